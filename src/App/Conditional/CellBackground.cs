@@ -1,0 +1,19 @@
+using Aspose.Cells;
+using App.Records;
+
+namespace App.Conditional
+{
+	internal class CellBackground
+	{
+		internal BackgroundType PatternType;
+
+		internal BackgroundData PatternData;
+
+		/// <summary>
+		/// Each background gets its own foreground and background color objects.
+		/// </summary>
+		internal InternalColor ForegroundColor = new InternalColor(false);
+
+		internal InternalColor BackgroundColor = new InternalColor(false);
+	}
+}

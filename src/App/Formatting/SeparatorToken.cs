@@ -1,0 +1,50 @@
+using App.Helpers;
+
+namespace App.Formatting
+{
+	internal class SeparatorToken : FormatPart
+	{
+		internal SeparatorToken(FormatContext context, string format) : base(context, format)
+		{
+		}
+		/// <summary>
+		/// Zero is returned as it is and skips rounding; other values are rounded away from zero to
+		/// the precision the context gives.
+		/// </summary>
+		protected override double Scale(double value)
+		{
+			if (value == 0.0)
+				return 0.0;
+			return RoundingHelper.RoundAwayFromZero(value, class1173_0.method_2());
+		}
+		protected override char[] FindSeparator(char[] chars, int[] starts, int[] lengths)
+		{
+			for (int i = 0; i < chars.Length; i++)
+			{
+				if (chars[i] == this.method_5())
+				{
+					starts[1] = i;
+					lengths[1] = 1;
+					break;
+				}
+			}
+			return chars;
+		}
+		protected override void ReadDigits(char[] chars, int start, int end, ParseOutput output)
+		{
+			this.class1173_0.method_5(-1);
+			while (start < end)
+			{
+				start = this.method_7(chars, start, end, output);
+			}
+			// A negative position means no separator was read, so the whole output length is
+			// taken; otherwise the length runs through the separator.
+			if (this.class1173_0.method_4() < 0)
+			{
+				output.method_1(true, output.method_4().Length);
+				return;
+			}
+			output.method_1(false, this.class1173_0.method_4() + 1);
+		}
+	}
+}

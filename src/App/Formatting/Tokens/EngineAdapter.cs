@@ -1,0 +1,111 @@
+using Aspose.Cells;
+using App.Formulas;
+using App.Formulas2;
+using System.Text;
+
+namespace App.Formatting.Tokens
+{
+	internal class EngineAdapter
+	{
+		private LegacyFormulaEngine legacyEngine;
+
+		private ModernFormulaEngine modernEngine;
+
+		private Workbook workbook;
+
+		/// <summary>
+		/// Both engines exist from construction, so the level is set on both regardless of which
+		/// one the workbook currently routes to.
+		/// </summary>
+		[System.Runtime.CompilerServices.SpecialName]
+		internal void SetLevel(int level)
+		{
+			if (this.legacyEngine != null)
+			{
+				this.legacyEngine.int_0 = level;
+			}
+			if (this.modernEngine != null)
+			{
+				this.modernEngine.int_0 = level;
+			}
+		}
+
+		internal void Calculate()
+		{
+			if (this.workbook.method_23())
+			{
+				this.modernEngine.method_0();
+				return;
+			}
+			this.legacyEngine.method_0();
+		}
+
+		internal void Refresh()
+		{
+			if (this.workbook.method_23())
+			{
+				this.modernEngine.method_1();
+				return;
+			}
+			this.legacyEngine.method_1();
+		}
+
+		internal EngineAdapter(WorksheetCollection sheets)
+		{
+			this.workbook = sheets.Workbook;
+			// Both engines are built up front; each call picks one by checking method_23 on the
+			// stored workbook.
+			this.legacyEngine = new LegacyFormulaEngine(sheets);
+			this.modernEngine = new ModernFormulaEngine(sheets);
+		}
+
+		internal string GetCellText(Cell cell)
+		{
+			if (this.workbook.method_23())
+			{
+				return this.modernEngine.method_3(cell);
+			}
+			return this.legacyEngine.method_3(cell);
+		}
+
+		internal string ReadText(int sheetIndex, byte[] data, int offset, int length, bool flag)
+		{
+			// A range index of -1 is passed when no range is involved.
+			return this.ReadTextFromRange(sheetIndex, -1, data, offset, length, flag);
+		}
+
+		internal string ReadTextFromRange(int sheetIndex, int rangeIndex, byte[] data, int offset, int length, bool flag)
+		{
+			if (this.workbook.method_23())
+			{
+				return this.modernEngine.method_5(sheetIndex, rangeIndex, data, offset, length, flag);
+			}
+			return this.legacyEngine.method_5(sheetIndex, rangeIndex, data, offset, length, flag);
+		}
+
+		internal void WriteFormula(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
+		{
+			if (this.workbook.method_23())
+			{
+				this.modernEngine.method_4(builder, node, row, column, flag);
+				return;
+			}
+			// The legacy engine uses method_6 rather than method_4 for this operation, unlike the
+			// modern one.
+			this.legacyEngine.method_6(builder, node, row, column, flag);
+		}
+
+		internal string FormatExpression(FormulaExpression expression)
+		{
+			if (this.workbook.method_23())
+			{
+				// Both branches use the same stringifier class; only the flag differs, false for
+				// the modern format and true for the legacy one.
+				FormulaStringifier modernStringifier = new FormulaStringifier();
+				return modernStringifier.ToString(expression, false);
+			}
+			FormulaStringifier legacyStringifier = new FormulaStringifier();
+			return legacyStringifier.ToString(expression, true);
+		}
+	}
+}

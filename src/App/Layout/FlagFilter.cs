@@ -1,0 +1,19 @@
+using Aspose.Cells;
+using App.Formatting.Tokens;
+
+namespace App.Layout {
+	internal class FlagFilter :IFormulaEvaluator {
+		private bool[] typeFlags;
+		private CellValue buffer;
+		private CellValue current;
+
+		public bool Matches(RowData row, int column) {
+			current = row.GetCellInto(column, buffer);
+			if (current.enum50_0 == CellValueType2.Item5) {
+				// Indexed by formula type, so typeFlags needs an entry for every type value.
+				return this.typeFlags[(int) ((CellFormula) current.object_0).GetFormulaType()];
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using Aspose.Cells;
+using App.Formatting.Tokens;
+using Formulas;
+
+namespace App.Layout
+{
+	/// <summary>
+	/// Recalculates a cell only when it holds a formula.
+	/// </summary>
+	internal class FormulaCalculator : IFormulaEvaluator
+	{
+		private CalcContext2 context;
+
+		private CellValue cellBuffer;
+
+		private CellValue currentCell;
+
+		public bool Evaluate(RowData rowData, int index)
+		{
+			// The read fills a reused buffer, so currentCell is valid only until the next call.
+			currentCell = rowData.GetCellInto(index, cellBuffer);
+			if (currentCell.enum50_0 != CellValueType2.const_5)
+			{
+				return false;
+			}
+			CellFormula formula = (CellFormula)currentCell.object_0;
+			if (formula.ResolveValue(context))
+			{
+				try
+				{
+					formula.Calculate(context);
+				}
+				catch (CircularReferenceException)
+				{
+					context.method_28();
+				}
+			}
+			// True means a formula was found, whether or not it needed to be calculated.
+			return true;
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using Aspose.Cells;
+
+namespace App.Layout
+{
+	/// <summary>
+	/// Caches one cell; a lookup for another column creates a new Cell in place of the old one.
+	/// </summary>
+	internal class SingleCellCache : CellCacheBase
+	{
+		private Cell cell;
+
+		private int currentIndex;
+
+		internal SingleCellCache(Row row)
+			: base(row)
+		{
+			currentIndex = -1;
+		}
+
+		public override int CurrentIndex
+		{
+			get
+			{
+				return currentIndex;
+			}
+			set
+			{
+				currentIndex = value;
+			}
+		}
+
+		public override void Clear()
+		{
+			cell = null;
+		}
+
+		public override Cell GetCell(int index)
+		{
+			CellValue value = new CellValue();
+			value = row_0.class6_0.ReadCell(index, value, 7);
+			// Same column: the Cell object is reused and refreshed with the newly read value and
+			// index.
+			if (cell != null && cell.Column == value.short_0)
+			{
+				cell.class972_0 = value;
+				cell.int_0 = index;
+			}
+			else
+			{
+				cell = new Cell(row_0, index);
+			}
+			return cell;
+		}
+
+		public override Cell FindCell(int column)
+		{
+			if (cell != null && cell.Column == column)
+			{
+				return cell;
+			}
+			return null;
+		}
+
+		public override Cell GetCell(int column, bool flag, bool secondFlag)
+		{
+			if (cell != null && cell.Column == column)
+			{
+				method_1(cell, column, flag, secondFlag);
+			}
+			else
+			{
+				cell = method_2(column, flag, secondFlag);
+			}
+			return cell;
+		}
+	}
+}

@@ -1,0 +1,74 @@
+using ns50;
+
+namespace App.Nodes
+{
+	/// <summary>
+	/// Render context; most getters ask the document again on each call.
+	/// </summary>
+	internal class PageContext
+	{
+		private int sequence;
+
+		private DocumentModel document;
+
+		private Navigator navigator;
+
+		internal int NextSequence()
+		{
+			// Starts at 0, so the first call returns 1.
+			sequence++;
+			return sequence;
+		}
+
+		internal PdfSaveOptions GetLayout()
+		{
+			return document.method_7();
+		}
+
+		internal OptionSet GetOptions()
+		{
+			return document.method_9();
+		}
+
+		internal PageCollection Pages
+		{
+			get
+			{
+				return document.Pages;
+			}
+		}
+
+		internal LinkRegistry GetRenderer()
+		{
+			return document.method_10();
+		}
+
+		internal MetricSet GetMetrics()
+		{
+			return document.method_11();
+		}
+
+		internal LayoutInfo GetLayoutInfo()
+		{
+			return document.method_12();
+		}
+
+		internal Navigator GetNavigator()
+		{
+			return navigator;
+		}
+
+		internal PdfEncryptionHandler GetSettings()
+		{
+			return document.method_16();
+		}
+
+		public PageContext(DocumentModel document)
+		{
+			this.document = document;
+			// Navigator gets this context while GetNavigator still returns null, so document must
+			// be set first.
+			navigator = new Navigator(this);
+		}
+	}
+}

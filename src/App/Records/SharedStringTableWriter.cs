@@ -1,0 +1,210 @@
+using System;
+using System.Drawing;
+using App.Formatting.Tokens;
+using Aspose.Cells;
+using Markup;
+using System.Collections;
+using App.Helpers;
+namespace App.Records
+{
+	internal class SharedStringTableWriter
+	{
+		private Workbook workbook;
+
+		private Class1984 package;
+
+		private Class2030 stylesWriter;
+
+		[Enabled(true)]
+		internal void Write(XmlWriter writer)
+		{
+			writer.method_21(true);
+			writer.method_12("sst");
+			if (StringIdResolver.bool_0)
+			{
+				writer.method_0("xmlns", StringIdResolver.string_0);
+			}
+			else
+			{
+				writer.method_0("xmlns", StringIdResolver.string_1);
+			}
+			SharedStringTable table = workbook.Worksheets.class1755_0;
+			Class1443 pending = package.class1443_0;
+			// The count attribute takes pending.uint_0 instead of the table's total length
+			// whenever pending entries exist.
+			writer.method_0("count", StringIdResolver.smethod_73((pending == null) ? table.TotalLength() : pending.uint_0));
+			writer.method_0("uniqueCount", StringIdResolver.smethod_75((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
+			// When extra entries are pending, only the first int_2 table entries are written here
+			// and the pending strings follow, so uniqueCount is int_2 plus the pending count.
+			int num = (pending == null) ? table.Count() : pending.int_2;
+			for (int i = 0; i < num; i++)
+			{
+				TextValue entry = table.entries[i];
+				writer.method_12("si");
+				// A null slot still gets an si element holding the literal text "r", so later
+				// indexes keep their positions.
+				if (entry == null)
+				{
+					SharedStringTableWriter.WriteText(writer, "r");
+				}
+				else
+				{
+					if (entry.IsRichText)
+					{
+						SharedStringTableWriter.WriteRichText(writer, (RichTextString)entry, workbook);
+					}
+					else
+					{
+						SharedStringTableWriter.WritePlainText(writer, entry);
+					}
+					if (entry.IsAnchored())
+					{
+						Class967 phonetic = ((Class970)entry).method_9();
+						if (phonetic != null && phonetic.class966_0.Count > 0)
+						{
+							SharedStringTableWriter.WritePhonetic(writer, phonetic, stylesWriter);
+						}
+					}
+				}
+				writer.method_18();
+			}
+			if (pending != null)
+			{
+				foreach (string current in pending.arrayList_0)
+				{
+					writer.method_12("si");
+					SharedStringTableWriter.WriteText(writer, current);
+					writer.method_18();
+				}
+			}
+			writer.method_18();
+			writer.method_22();
+			writer.Flush();
+		}
+
+		internal static void WritePhonetic(XmlWriter writer, Class967 phonetic, Class2030 styles)
+		{
+			for (int i = 0; i < phonetic.class966_0.Count; i++)
+			{
+				Class965 run = phonetic.class966_0[i];
+				writer.method_12("rPh");
+				writer.method_1("sb", null, StringIdResolver.smethod_75(run.int_0));
+				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
+				// 4.
+				writer.method_1("eb", null, StringIdResolver.smethod_75(run.int_0 + run.int_1 - 1));
+				SharedStringTableWriter.WriteText(writer, run.string_0);
+				writer.method_18();
+			}
+			writer.method_12("phoneticPr");
+			// fontId is written only when the phonetic font index has a mapped entry in the styles
+			// writer's table.
+			if (styles.class1980_0.hashtable_0.ContainsKey(phonetic.int_0))
+			{
+				int value = (int)styles.class1980_0.hashtable_0[phonetic.int_0];
+				writer.method_1("fontId", null, StringIdResolver.smethod_75(value));
+			}
+			Enum49 alignment = phonetic.method_0();
+			// const_2 writes no alignment attribute, and any value not listed in the switch falls
+			// back to "left".
+			if (alignment != Enum49.const_2)
+			{
+				string value2 = "left";
+				switch (alignment)
+				{
+				case Enum49.const_0:
+					value2 = "center";
+					break;
+				case Enum49.const_1:
+					value2 = "Distributed";
+					break;
+				case Enum49.const_3:
+					value2 = "noControl";
+					break;
+				}
+				writer.method_1("alignment", null, value2);
+			}
+			Enum67 type = phonetic.method_2();
+			// const_0 writes no type attribute, and unlisted values fall back to
+			// "fullwidthKatakana".
+			if (type != Enum67.const_0)
+			{
+				string value3 = "fullwidthKatakana";
+				switch (type)
+				{
+				case Enum67.const_1:
+					value3 = "halfwidthKatakana";
+					break;
+				case Enum67.const_2:
+					value3 = "Hiragana";
+					break;
+				case Enum67.const_3:
+					value3 = "noConversion";
+					break;
+				}
+				writer.method_1("type", null, value3);
+			}
+			writer.method_18();
+		}
+
+		internal static void WritePlainText(XmlWriter writer, TextValue value)
+		{
+			string text = value.Text;
+			// Plain text is cut to its first 32767 characters, and longer strings lose the rest.
+			if (text.Length > 32767)
+			{
+				text = text.Substring(0, 32767);
+			}
+			SharedStringTableWriter.WriteText(writer, text);
+		}
+
+		[Enabled(true)]
+		internal static void WriteText(XmlWriter writer, string text)
+		{
+			writer.method_12("t");
+			// Null and empty text both yield an empty t element with no xml:space attribute.
+			if (text != null && text != "")
+			{
+				if (StringIdResolver.smethod_169(text))
+				{
+					writer.method_1("xml:space", null, "preserve");
+				}
+				writer.method_6(text);
+			}
+			writer.method_18();
+		}
+
+		[Enabled(true)]
+		internal static void WriteRichText(XmlWriter writer, RichTextString value, Workbook workbook)
+		{
+			// Rich text without format runs is written as a single plain t element, with no r
+			// wrapper.
+			if (value.GetFormatRuns().Length == 0)
+			{
+				SharedStringTableWriter.WriteText(writer, value.Text);
+				return;
+			}
+			ArrayList arrayList = TextRun.Split(value, null, workbook);
+			for (int i = 0; i < arrayList.Count; i++)
+			{
+				TextRun run = (TextRun)arrayList[i];
+				writer.method_12("r");
+				// A run without a font gets no rPr element.
+				if (run.Font != null)
+				{
+					writer.method_12("rPr");
+					Class2030.smethod_0(run.Font, writer, "rFont");
+					writer.method_18();
+				}
+				SharedStringTableWriter.WriteText(writer, run.Text);
+				writer.method_18();
+			}
+		}
+
+		internal SharedStringTableWriter(Class1984 package, Class2030 stylesWriter)
+		{
+			workbook = package.workbook_0;
+			this.package = package;
+			this.stylesWriter = stylesWriter;
+		}
+	}
+}

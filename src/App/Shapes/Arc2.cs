@@ -1,0 +1,55 @@
+using System;
+using System.Drawing.Drawing2D;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// Open arc taken from the first two adjust values, which are angles in 60000ths of a degree,
+	/// so 2280000 is 38 degrees.
+	/// </summary>
+	internal class Arc2 : ShapeRenderer
+	{
+		internal Arc2(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		{
+		}
+
+		internal override GraphicsPath CreatePath(RectangleF rect)
+		{
+			float left = this.OriginX;
+			float top = this.OriginY;
+			float width = rect.Width;
+			float height = rect.Height;
+			GraphicsPath graphicsPath = new GraphicsPath();
+			float startAngle = 0f;
+			float endAngle = 0f;
+			if (this.Shape.class394_0 != null)
+			{
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				{
+					startAngle = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 60000f;
+					// The code reads a second value whenever the list holds at least one. A list
+					// with a single item will throw here.
+					endAngle = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 60000f;
+				}
+				else
+				{
+					startAngle = 38f;
+					endAngle = 270f;
+				}
+			}
+			else
+			{
+				startAngle = 38f;
+				endAngle = 270f;
+			}
+			// GDI+ wants a sweep, not an end angle. With the default angles of 38 and 270 the
+			// sweep is 232.
+			graphicsPath.AddArc(left, top, width, height, startAngle, endAngle - startAngle);
+			// Closing the figure joins the arc's two ends with a straight chord.
+			graphicsPath.CloseFigure();
+			return graphicsPath;
+		}
+	}
+}

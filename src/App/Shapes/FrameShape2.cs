@@ -1,0 +1,62 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace App.Shapes {
+    internal class FrameShape2 : ShapeRenderer {
+        internal FrameShape2(IGraphicsContext graphics, float x, float y, ShapeElement shape)
+        : base(graphics, x, y, shape) { }
+
+        /// <summary>
+        /// Draw is overridden so the frame lines can be stroked separately from the filled
+        /// rectangle.
+        /// </summary>
+        internal override void Draw() {
+            float x1 = this.OriginX;
+            float y1 = this.OriginY;
+
+            RectangleF rectMetafile1 = Shape.method_24();
+            float cx = rectMetafile1.Width;
+            RectangleF rectMetafile2 = Shape.method_24();
+            float cy = rectMetafile2.Height;
+            RectangleF rectangleF = new RectangleF(x1, y1, cx, cy);
+
+            GraphicsPath graphicsPath = new GraphicsPath();
+            graphicsPath.AddRectangle(rectangleF);
+
+            Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
+            IGraphicsContext graphics = this.interface70_0;
+            GraphicsState graphicsState = graphics.Save();
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+
+
+            Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
+
+            if (!Shape.Fill.method_0())
+                graphics.imethod_37(brush, rectangleF);
+
+            if (!Shape.Line.method_0()) {
+                // After the outer border, one vertical line at 1/8 of the width and one horizontal
+                // line at 1/8 of the height mark the frame band.
+                graphics.imethod_23(pen, x1, y1, cx, cy);
+                graphics.imethod_16(pen, x1 + cx / 8.0f, y1, x1 + cx / 8.0f, y1 + cy);
+                graphics.imethod_16(pen, x1, y1 + cy / 8.0f, x1 + cx, y1 + cy / 8.0f);
+            }
+            base.DrawText();
+            graphics.imethod_43(graphicsState);
+        }
+
+        internal override void DrawTextInBounds(RectangleF bounds) {
+            bounds = this.GetTextBounds(bounds);
+            base.DrawTextInBounds(bounds);
+        }
+
+        private RectangleF GetTextBounds(RectangleF bounds) {
+            // The text skips only the left 1/8 band and keeps the full height, including the top
+            // band.
+            float x = bounds.X + bounds.Width / 8.0f;
+            float y = bounds.Y;
+            return new RectangleF(x, y, 7.0f * bounds.Width / 8.0f, bounds.Height);
+        }
+    }
+}

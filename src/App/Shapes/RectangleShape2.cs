@@ -1,0 +1,57 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace App.Shapes
+{
+    /// <summary>
+    /// Draws the rectangle directly rather than through a path, then draws the text.
+    /// </summary>
+    internal class RectangleShape2 : ShapeRenderer
+    {
+        internal RectangleShape2(IGraphicsContext context, float left, float top, ShapeElement shape) : base(context, left, top, shape)
+        {
+        }
+
+        private void DrawRectangle(IGraphicsContext context, ShapeElement shape)
+        {
+            if (!shape.Fill.method_0())
+            {
+                var graphicsPath = new GraphicsPath();
+                graphicsPath.AddRectangle(shape.method_24());
+                var brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, graphicsPath);
+                context.imethod_37(brush, shape.method_24());
+            }
+            if (!shape.Line.method_0())
+            {
+                // Arrowheads are cleared while the pen is built, so the rectangle corners get no
+                // line-end caps. The original styles are put back afterwards because the Line
+                // object belongs to the shape.
+                var savedStartStyle = shape.Line.method_2();
+                var savedEndStyle = shape.Line.method_8();
+                shape.Line.method_3(ArrowheadStyle.const_0);
+                shape.Line.method_9(ArrowheadStyle.const_0);
+                var pen = ShapeRenderer3.CreateLinePen(shape.Line);
+                // Thin lines use integer coordinates, which keeps one-pixel edges sharp. Thicker
+                // lines keep float coordinates.
+                if (shape.Line.Weight <= 1f)
+                {
+                    var rectangle = new Rectangle((int)shape.X, (int)shape.Y, (int)shape.Width, (int)shape.Height);
+                    context.imethod_21(pen, rectangle);
+                }
+                else
+                {
+                    context.imethod_23(pen, shape.X, shape.Y, shape.Width, shape.Height);
+                }
+                shape.Line.method_3(savedStartStyle);
+                shape.Line.method_9(savedEndStyle);
+            }
+        }
+
+        internal override void Draw()
+        {
+            DrawRectangle(Canvas, Shape);
+            DrawText();
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+using App.Rendering2;
+
+namespace App.Shapes
+{
+	internal class ShapePainter283 : ShapeRenderer
+	{
+		internal ShapePainter283(IGraphicsContext graphics, float x, float y, ShapeElement shape) : base(graphics, x, y, shape)
+		{
+		}
+
+		/// <summary>
+		/// Draws the plain rectangle without arrowheads, since the arrowheads are cleared for the
+		/// pen and restored afterwards.
+		/// </summary>
+		private static void DrawRectangle(IGraphicsContext graphics, ShapeElement shape)
+		{
+			if (!shape.Fill.method_0())
+			{
+				GraphicsPath path = new GraphicsPath();
+				path.AddRectangle(shape.method_24());
+				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
+				// The fill uses the rectangle from method_24, while the outline below uses other
+				// coordinates.
+				graphics.imethod_37(brush, shape.method_24());
+			}
+			if (!shape.Line.method_0())
+			{
+				ArrowheadStyle startArrowhead = shape.Line.method_2();
+				ArrowheadStyle endArrowhead = shape.Line.method_8();
+				// Arrowheads are switched off before CreateLinePen, so the pen is built without
+				// them.
+				shape.Line.method_3(ArrowheadStyle.const_0);
+				shape.Line.method_9(ArrowheadStyle.const_0);
+				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
+
+				// Thin lines take their position from method_42; thicker ones use shape.X and
+				// shape.Y.
+				if (shape.Line.Weight <= 1)
+				{
+				    graphics.imethod_23(pen, shape.method_42().X, shape.method_42().Y,
+				                             shape.Width, shape.Height);
+				}
+				else
+				{
+				    graphics.imethod_23(pen, shape.X, shape.Y, shape.Width,
+				                             shape.Height);
+				}
+			    // The saved arrowheads are restored so the shape's line settings are left as they
+			    // were.
+			    shape.Line.method_3(startArrowhead);
+				shape.Line.method_9(endArrowhead);
+			}
+		}
+
+		internal override void Draw()
+		{
+			DrawRectangle(interface70_0, Shape); 
+			DrawText();
+		}
+	}
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace App.Shapes
+{
+	internal class StackedCapsuleShape : ShapeRenderer
+	{
+		internal StackedCapsuleShape(IGraphicsContext graphics, float left, float top, ShapeElement shape) : base(graphics, left, top, shape)
+		{
+		}
+
+		/// <summary>
+		/// Draws a centred bar with one circle above and one below, spaced by a gap.
+		/// </summary>
+		internal override void Draw()
+		{
+			GraphicsState state = interface70_0.Save();
+			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			float barHeight = 0;
+			float gap = 0;
+			float radius = 0;
+			// Multiplier on the gap; at 1 it leaves the gap unchanged.
+			float gainedNumber = 1;
+			if (Shape.class394_0 != null)
+			{
+				// Adjust values are read as parts of 100000 of the smaller side and need at least
+				// three entries; a nonzero count below three throws when indexing.
+				if (Shape.class394_0.arrayList_0.Count > 0)
+				{
+					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000;
+					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000 * gainedNumber;
+					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[2]) / 100000;
+
+				}
+				else
+				{
+					// Defaults: for a smaller side of 100 the bar is 23.52 high, the gap 2.93 and
+					// the radius 11.76.
+					barHeight = Math.Min(Shape.Width, Shape.Height) * 23520 / 100000;
+					gap = Math.Min(Shape.Width, Shape.Height) * 2930 / 100000;
+					radius = Math.Min(Shape.Width, Shape.Height) * 11760 / 100000;
+
+				}
+			}
+			else
+			{
+				barHeight = Math.Min(Shape.Width, Shape.Height) * 23520 / 100000;
+				gap = Math.Min(Shape.Width, Shape.Height) * 2930 / 100000;
+				radius = Math.Min(Shape.Width, Shape.Height) * 11760 / 100000;
+			}
+			float diameter = 2 * radius;
+			float bar = barHeight;
+			float spacing = gap;
+			float offset = radius;
+			// The bar spans the middle 73 percent of the width, starting at 13.5 percent, and is
+			// centred vertically.
+			RectangleF rect = new RectangleF(OriginX + 0.135f * Shape.method_24().Width, OriginY + (Shape.method_24().Height - bar) / 2, 0.73f * Shape.method_24().Width, bar);
+			GraphicsPath path = new GraphicsPath();
+			path.AddRectangle(rect);
+			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);	
+			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
+			// Unlike the other shapes, fill and outline are drawn whether or not Fill or Line
+			// report method_0.
+			interface70_0.imethod_37(brush, rect);
+			interface70_0.imethod_23(pen, OriginX + 0.135f * Shape.method_24().Width, OriginY + (Shape.method_24().Height - bar) / 2, 0.73f * Shape.method_24().Width, bar);
+			// The circle and bar stack, of height bar plus two diameters plus two gaps, is centred
+			// vertically; the top circle starts at the top of that stack.
+			interface70_0.imethod_32(brush, OriginX + Shape.method_24().Width / 2  - offset, OriginY + (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			interface70_0.imethod_10(pen, OriginX + Shape.method_24().Width / 2 - offset, OriginY + (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			// The bottom circle is placed symmetrically, one diameter above the bottom of the
+			// stack.
+			interface70_0.imethod_32(brush, OriginX + Shape.method_24().Width / 2 - offset, OriginY + Shape.method_24().Height - diameter - (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			interface70_0.imethod_10(pen, OriginX + Shape.method_24().Width / 2 - offset, OriginY + Shape.method_24().Height - diameter - (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			this.DrawText();
+
+			interface70_0.imethod_43(state);
+		}
+	}
+}

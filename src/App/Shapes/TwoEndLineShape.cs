@@ -1,0 +1,203 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+using App.Rendering2;
+using Shapes;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// Draws a callout as a box plus a single connector segment and a vertical line through the
+	/// first connector point.
+	/// </summary>
+	internal class TwoEndLineShape : ShapeRenderer
+	{
+		/// <summary>
+		/// Mirrors the canvas before drawing: case 2 flips vertically, case 3 flips both ways, case
+		/// 4 flips horizontally; any other value leaves the transform unchanged.
+		/// </summary>
+		internal TwoEndLineShape(IGraphicsContext graphics, float offsetX, float offsetY, ShapeElement shape) : base(graphics, offsetX, offsetY, shape)
+		{
+			if (Shape.int_10 == 2)
+			{
+				// Maps y to Height - y so the flipped drawing stays inside the same box.
+				interface70_0.imethod_53(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				return;
+			}
+			if (Shape.int_10 == 3)
+			{
+				interface70_0.imethod_53(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				return;
+			}
+			if (Shape.int_10 != 4)
+			{
+				return;
+			}
+			interface70_0.imethod_53(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+		}
+
+		internal override GraphicsPath CreatePath(RectangleF bounds)
+		{
+			GraphicsPath path = new GraphicsPath();
+			var x = bounds.X;
+			var y = bounds.Y;
+			var width = bounds.Width;
+			var height = bounds.Height;
+			float x1 = 0f;
+			float x2 = 0f;
+			float y1 = 0f;
+			float y2 = 0f;
+			// Reads the points as fractions of 100000 of the shape size, y at even indexes and x
+			// at odd ones. A non-empty list needs at least four entries or indexing throws.
+			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+			{
+				// Example: 50000 with Width 200 gives x1 = 0.5 * 200 = 100.
+				x1 = Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.class394_0.arrayList_0[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.class394_0.arrayList_0[2]) / 100000f * Shape.Height;
+			}
+			else
+			{
+				// Without stored values the connector sits to the left of the box and runs below
+				// it, so both pads below end up non-zero.
+				x1 = -0.08333f * Shape.Width;
+				x2 = -0.38333f * Shape.Width;
+				y1 = 0.1875f * Shape.Height;
+				y2 = 1.125f * Shape.Height;
+			}
+			// The pads shift the box so that a connector point at a negative offset, or one past
+			// the far edge, still falls inside the drawing area. Example: x1 = -20 gives padLeft =
+			// 20.
+			var minX = ((x1 > x2) ? x2 : x1);
+			float maxX = ((x1 < x2) ? x2 : x1);
+			float minY = ((y1 > y2) ? y2 : y1);
+			float maxY = ((y1 < y2) ? y2 : y1);
+			float padLeft = 0f;
+			float padRight = 0f;
+			float padTop = 0f;
+			float padBottom = 0f;
+			if (minX < 0f)
+			{
+				padLeft = (0f - minX);
+			}
+			if (maxX > width)
+			{
+				padRight = maxX - width;
+			}
+			if (maxY > height)
+			{
+				padBottom = maxY - height;
+			}
+			if (minY < 0f)
+			{
+				padTop = (0f - minY);
+			}
+			if (Shape.method_40())
+			{
+				// Mirrors the point inside the box (x becomes width - x). The space that was on
+				// the right is now on the left, so padRight takes the place of padLeft.
+				x1 = (0f - x1 + width);
+				x2 = (0f - x2 + width);
+				padLeft = padRight;
+			}
+			if (Shape.method_38())
+			{
+				y1 = (0f - y1 + height);
+				y2 = (0f - y2 + height);
+				padTop = padBottom;
+			}
+			var rect = new RectangleF(x + padLeft, y + padTop, width, height);
+			path.AddRectangle(rect);
+			path.AddLine(x + x1 + padLeft, y + y1 + padTop, x + x2 + padLeft, y + y2 + padTop);
+			// Starts a new figure so the vertical line is not joined to the end of the connector.
+			path.StartFigure();
+			path.AddLine(x + x1 + padLeft, y + padTop, x + x1 + padLeft, y + height + padTop);
+			return path;
+		}
+
+		/// <summary>
+		/// Repeats the pad calculation from CreatePath so the text box lands on the same shifted
+		/// rectangle as the drawn box. Both copies must change together.
+		/// </summary>
+		internal override void DrawText()
+		{
+			float x = Shape.X;
+			float y = Shape.Y;
+			float width = Shape.Width;
+			float height = Shape.Height;
+			float x1 = 0f;
+			float x2 = 0f;
+			float y1 = 0f;
+			float y2 = 0f;
+			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+			{
+				x1 = Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.class394_0.arrayList_0[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.class394_0.arrayList_0[2]) / 100000f * Shape.Height;
+			}
+			else
+			{
+				x1 = -0.08333f * Shape.Width;
+				x2 = -0.38333f * Shape.Width;
+				y1 = 0.1875f * Shape.Height;
+				y2 = 1.125f * Shape.Height;
+			}
+			float minX = ((x1 > x2) ? x2 : x1);
+			float maxX = ((x1 < x2) ? x2 : x1);
+			float minY = ((y1 > y2) ? y2 : y1);
+			float maxY = ((y1 < y2) ? y2 : y1);
+			float padLeft = 0f;
+			float padRight = 0f;
+			float padTop = 0f;
+			float padBottom = 0f;
+			if (minX < 0f)
+			{
+				padLeft = (0f - minX);
+			}
+			if (maxX > width)
+			{
+				padRight = maxX - width;
+			}
+			if (maxY > height)
+			{
+				padBottom = maxY - height;
+			}
+			if (minY < 0f)
+			{
+				padTop = (0f - minY);
+			}
+			if (Shape.method_40())
+			{
+				padLeft = padRight;
+			}
+			if (Shape.method_38())
+			{
+				padTop = padBottom;
+			}
+			var textRect = new RectangleF(x + padLeft, y + padTop, width, height);
+			if (!Shape.Line.method_0())
+			{
+				// Shrinks the box by half the line weight on each side so the text stays clear of
+				// the stroke.
+				textRect.Inflate(0f - Shape.Line.Weight / 2f, 0f - Shape.Line.Weight / 2f);
+			}
+			var fontScale = ShapeRenderer3.GetFontScaleFactor(Shape.Font);
+			if (Shape.TextHorizontalAlignment == default(TextAlignment) || Shape.TextHorizontalAlignment == TextAlignment.const_8)
+			{
+				textRect.Width -= fontScale;
+			}
+			if (Shape.TextHorizontalAlignment == TextAlignment.const_7 || Shape.TextHorizontalAlignment == TextAlignment.const_9)
+			{
+				textRect.X += fontScale;
+			}
+			// Text that is a single newline counts as empty and is not drawn.
+			if (!Shape.Text.Equals("\n"))
+			{
+				ShapeRenderer3.DrawShapeText(interface70_0, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+			}
+		}
+	}
+}

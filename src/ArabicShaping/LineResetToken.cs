@@ -1,0 +1,26 @@
+namespace ArabicShaping
+{
+	internal class LineResetToken : HeaderFooterCode
+	{
+		public LineResetToken(HeaderFooterState state)
+		{
+			this.State = state;
+		}
+
+		public override ParseResult Parse(ref string text)
+		{
+			// Removes one line-break character. If that ends the text, string_0 is cleared and
+			// method_5 runs again.
+			text = text.Substring(1);
+			this.State.method_5();
+			this.State.method_3();
+			if (text.Length < 1)
+			{
+				this.State.string_0 = "";
+				this.State.method_5();
+			}
+			this.State.class1543_6 = this.State.class1543_0;
+			return ParseResult.const_0;
+		}
+	}
+}

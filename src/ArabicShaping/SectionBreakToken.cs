@@ -1,0 +1,21 @@
+namespace ArabicShaping
+{
+	internal class SectionBreakToken : HeaderFooterCode
+	{
+		public SectionBreakToken(HeaderFooterState state)
+		{
+			this.State = state;
+		}
+
+		/// <summary>
+		/// Consumes exactly two characters; the code letter is not inspected.
+		/// </summary>
+		public override ParseResult Parse(ref string text)
+		{
+			text = text.Substring(2);
+			this.State.method_4();
+			this.State.class1543_6 = this.State.class1543_0;
+			return ParseResult.const_0;
+		}
+	}
+}

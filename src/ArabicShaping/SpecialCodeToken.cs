@@ -1,0 +1,130 @@
+using System;
+using System.Globalization;
+using System.IO;
+using Aspose.Cells;
+
+namespace ArabicShaping
+{
+	internal class SpecialCodeToken : HeaderFooterCode
+	{
+		public SpecialCodeToken(HeaderFooterState state)
+		{
+			this.State = state;
+		}
+
+		public override ParseResult Parse(ref string text)
+		{
+			// A lone '&' with no code letter is dropped and appends nothing.
+			if (text.Length < 2)
+			{
+				text = "";
+				return ParseResult.const_0;
+			}
+			// text[0] is the '&'; text[1] picks the code.
+			switch (text[1])
+			{
+			case '&':
+				this.State.string_0 += "&";
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			case ' ':
+			case '=':
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			case 'A':
+				this.State.string_0 += this.State.worksheet_0.Name;
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			case 'D':
+			{
+				// Date and time are read at parse time, so each run can differ.
+				DateTime now = DateTime.Now;
+				this.State.string_0 += this.State.worksheet_0.Workbook.Settings.method_5().Format(14, now).StringValue;
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			}
+			case 'F':
+				// Any exception from the path call is swallowed, so nothing is appended.
+				try
+				{
+					this.State.string_0 += Path.GetFileName(this.State.worksheet_0.Workbook.FileName);
+				}
+				catch
+				{
+				}
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			// Text is left whole so the handler in class1543_3 sees the full code.
+			case 'G':
+				this.State.class1543_6 = this.State.class1543_3;
+				return ParseResult.const_0;
+			case 'N':
+				this.State.string_0 += this.State.int_1.ToString();
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			case 'P':
+			{
+				int offset = 0;
+				int pageNumber = this.State.int_0;
+				int index = 2;
+				// "&P++" or "&P--" appends the page number and the sign, and consumes four
+				// characters.
+				if (text.Length > 3 && ((text[index] == '+' && text[index + 1] == '+') || (text[index] == '-' && text[index + 1] == '-')))
+				{
+					this.State.string_0 += (pageNumber + offset).ToString();
+					this.State.string_0 += text[index].ToString();
+					this.State.class1543_6 = this.State.class1543_0;
+					text = text.Substring(index + 2);
+					return ParseResult.const_0;
+				}
+				// E.g. int_0 = 3 and "&P+2x" appends "5" and leaves "x". A sign with no digits is
+				// consumed and ignored. A digit run too large for int makes int.Parse throw.
+				if (text.Length > 2 && (text[index] == '+' || text[index] == '-'))
+				{
+					index++;
+					if (text.Length > 3)
+					{
+						while (index < text.Length && char.IsDigit(text[index]))
+						{
+							index++;
+						}
+						if (index > 3)
+						{
+							string number = text.Substring(2, index - 2);
+							offset = int.Parse(number, NumberStyles.Integer);
+						}
+					}
+				}
+				this.State.string_0 += (pageNumber + offset).ToString();
+				this.State.class1543_6 = this.State.class1543_0;
+				text = text.Substring(index);
+				return ParseResult.const_0;
+			}
+			case 'T':
+			{
+				DateTime now = DateTime.Now;
+				this.State.string_0 += now.ToShortTimeString();
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			}
+			case 'Z':
+				try
+				{
+					this.State.string_0 += Path.GetDirectoryName(this.State.worksheet_0.Workbook.FileName);
+				}
+				catch
+				{
+				}
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			// Unknown codes are left unconsumed for the handler in class1543_4.
+			default:
+				this.State.class1543_6 = this.State.class1543_4;
+				return ParseResult.const_0;
+			}
+			// Every case that breaks here consumes exactly the '&' and the code letter.
+			text = text.Substring(2);
+			return ParseResult.const_0;
+		}
+	}
+}

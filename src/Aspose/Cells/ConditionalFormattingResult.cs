@@ -1,0 +1,178 @@
+using App.Formatting.Tokens;
+using Colors;
+using System;
+using System.Drawing;
+
+namespace Aspose.Cells
+{
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public class ConditionalFormattingResult
+    {
+        private ConditionalStyleData styleData;
+        internal ConditionalFormattingResult(ConditionalStyleData styleData)
+        {
+            this.styleData = styleData;
+        }
+        public Style ConditionalStyle
+        {
+            get
+            {
+
+                return this.styleData.style_0;
+            }
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        internal Style GetEffectiveStyle()
+        {
+            Style style = this.styleData.style_1;
+            if (this.ConditionalFormattingColorScale != null)
+            {
+                if (style.Pattern == BackgroundType.None)
+                {
+                    style.Pattern = BackgroundType.Solid;
+                    style.ForegroundColor = this.ColorScaleResult;
+                }
+                else if (style.Pattern == BackgroundType.Solid)
+                {
+                    style.ForegroundColor = this.ColorScaleResult;
+                }
+                else
+                {
+                    style.BackgroundColor = this.ColorScaleResult;
+                }
+            }
+            return style;
+        }
+
+        public ConditionalFormattingIcon ConditionalFormattingIcon
+        {
+            get
+            {
+                ConditionalFormattingIcon result;
+                if (this.styleData.hashtable_0 == null)
+                {
+                    result = null;
+                }
+                else
+                {
+                    IconSetStyleData iconSetStyle = (IconSetStyleData)this.styleData.hashtable_0["IconSetStyle"];
+                    if (iconSetStyle != null)
+                    {
+                        IconSet iconSet = iconSetStyle.iconSet_0;
+                        int count = iconSet.Cfvos.Count;
+                        int num = iconSetStyle.method_3();
+                        if (num == -1)
+                        {
+                            result = null;
+                            return result;
+                        }
+                        if (iconSet.Type == IconSetType.CustomSet)
+                        {
+                            if (iconSet.Reverse)
+                                num = count - 1 - num;
+                        }
+                        else if (!iconSet.Reverse)
+                            num = count - 1 - num;
+                        IconSetType iconSetType = iconSetStyle.method_2(num);
+                        result = new ConditionalFormattingIcon();
+                        if (iconSet.Type == IconSetType.CustomSet)
+                            result.Index = count - 1 - iconSet.CfIcons[num].Index;
+                        else
+                            result.Index = num;
+                        result.Type = iconSetType;
+                    }
+                    else
+                    {
+                        result = null;
+                    }
+                }
+                return result;
+            }
+        }
+
+        public DataBar ConditionalFormattingDataBar
+        {
+            get
+            {
+                DataBar result;
+                if (this.styleData.hashtable_0 == null)
+                {
+                    result = null;
+                }
+                else
+                {
+                    DataBarStyleData dataBarStyle = (DataBarStyleData)this.styleData.hashtable_0["DataBarStyle"];
+                    if (dataBarStyle != null)
+                    {
+                        DataBar dataBar = dataBarStyle.dataBar_0;
+                        result = dataBar;
+                    }
+                    else
+                    {
+                        result = null;
+                    }
+                }
+                return result;
+            }
+        }
+
+        public ColorScale ConditionalFormattingColorScale
+        {
+            get
+            {
+                ColorScale result;
+                if (this.styleData.hashtable_0 == null)
+                {
+                    result = null;
+                }
+                else
+                {
+                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.hashtable_0["ColorScaledStyle"];
+                    if (colorScaleStyle != null)
+                    {
+                        ColorScale colorScale = colorScaleStyle.colorScale_0;
+                        result = colorScale;
+                    }
+                    else
+                    {
+                        result = null;
+                    }
+                }
+                return result;
+            }
+        }
+
+        public Color ColorScaleResult
+        {
+            get
+            {
+                Color result = default(Color);
+                if (this.styleData.hashtable_0 == null)
+                {
+                    result = default(Color);
+                }
+                else
+                {
+                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.hashtable_0["ColorScaledStyle"];
+                    if (colorScaleStyle != null)
+                    {
+                        ColorScale colorScale = colorScaleStyle.colorScale_0;
+                        if (!colorScale.method_0())
+                        {
+                            result = colorScaleStyle.method_1();
+                        }
+                        else
+                        {
+                            result = colorScaleStyle.method_2();
+                        }
+                    }
+                    else
+                    {
+                        result = default(Color);
+                    }
+                }
+                return result;
+            }
+        }
+    }
+}

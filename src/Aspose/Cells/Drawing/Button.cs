@@ -1,0 +1,22 @@
+namespace Aspose.Cells.Drawing
+{
+	using App.Formatting.Tokens;
+	using System.Runtime.InteropServices;
+
+	[ComVisible(true)]
+	public class Button : Shape
+	{
+		/// <summary>
+		/// Buttons hold text, so a RichTextCell is attached on creation.
+		/// </summary>
+		internal Button(ShapeCollection collection) : base(collection, MsoDrawingType.Button, collection)
+		{
+			this.class2176_0 = new RichTextCell(this);
+		}
+
+		internal void Copy(Button source, CopyOptions copyOptions)
+		{
+			base.Copy(source, copyOptions);
+		}
+	}
+}

@@ -1,0 +1,105 @@
+namespace Aspose.Cells.Pivot {
+    /// <summary>
+    /// Values are implicit by position, so None is 0 and each group of 28 follows in order.
+    /// Inserting, removing or reordering a member renumbers every later one, which changes stored
+    /// values and what COM clients receive.
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public enum PivotTableStyleType {
+        None,
+        PivotTableStyleLight1,
+        PivotTableStyleLight2,
+        PivotTableStyleLight3,
+        PivotTableStyleLight4,
+        PivotTableStyleLight5,
+        PivotTableStyleLight6,
+        PivotTableStyleLight7,
+        PivotTableStyleLight8,
+        PivotTableStyleLight9,
+        PivotTableStyleLight10,
+        PivotTableStyleLight11,
+        PivotTableStyleLight12,
+        PivotTableStyleLight13,
+        PivotTableStyleLight14,
+        PivotTableStyleLight15,
+        PivotTableStyleLight16,
+        PivotTableStyleLight17,
+        PivotTableStyleLight18,
+        PivotTableStyleLight19,
+        PivotTableStyleLight20,
+        PivotTableStyleLight21,
+        PivotTableStyleLight22,
+        PivotTableStyleLight23,
+        PivotTableStyleLight24,
+        PivotTableStyleLight25,
+        PivotTableStyleLight26,
+        PivotTableStyleLight27,
+        PivotTableStyleLight28,
+        /// <summary>
+        /// Medium1 is 29, right after Light28 at 28.
+        /// </summary>
+        PivotTableStyleMedium1,
+        PivotTableStyleMedium2,
+        PivotTableStyleMedium3,
+        PivotTableStyleMedium4,
+        PivotTableStyleMedium5,
+        PivotTableStyleMedium6,
+        PivotTableStyleMedium7,
+        PivotTableStyleMedium8,
+        PivotTableStyleMedium9,
+        PivotTableStyleMedium10,
+        PivotTableStyleMedium11,
+        PivotTableStyleMedium12,
+        PivotTableStyleMedium13,
+        PivotTableStyleMedium14,
+        PivotTableStyleMedium15,
+        PivotTableStyleMedium16,
+        PivotTableStyleMedium17,
+        PivotTableStyleMedium18,
+        PivotTableStyleMedium19,
+        PivotTableStyleMedium20,
+        PivotTableStyleMedium21,
+        PivotTableStyleMedium22,
+        PivotTableStyleMedium23,
+        PivotTableStyleMedium24,
+        PivotTableStyleMedium25,
+        PivotTableStyleMedium26,
+        PivotTableStyleMedium27,
+        PivotTableStyleMedium28,
+        /// <summary>
+        /// Dark1 is 57, right after Medium28 at 56.
+        /// </summary>
+        PivotTableStyleDark1,
+        PivotTableStyleDark2,
+        PivotTableStyleDark3,
+        PivotTableStyleDark4,
+        PivotTableStyleDark5,
+        PivotTableStyleDark6,
+        PivotTableStyleDark7,
+        PivotTableStyleDark8,
+        PivotTableStyleDark9,
+        PivotTableStyleDark10,
+        PivotTableStyleDark11,
+        PivotTableStyleDark12,
+        PivotTableStyleDark13,
+        PivotTableStyleDark14,
+        PivotTableStyleDark15,
+        PivotTableStyleDark16,
+        PivotTableStyleDark17,
+        PivotTableStyleDark18,
+        PivotTableStyleDark19,
+        PivotTableStyleDark20,
+        PivotTableStyleDark21,
+        PivotTableStyleDark22,
+        PivotTableStyleDark23,
+        PivotTableStyleDark24,
+        PivotTableStyleDark25,
+        PivotTableStyleDark26,
+        PivotTableStyleDark27,
+        PivotTableStyleDark28,
+        /// <summary>
+        /// Custom is last at 85, so any member added above it shifts its value.
+        /// </summary>
+        Custom
+    }
+}

@@ -1,0 +1,211 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells.Properties
+{
+    [ComVisibleAttribute(true)]
+    public class CustomProperty
+    {
+        public string Name
+        {
+            set
+            {
+                this.name = value;
+            }
+            get
+            {
+                return this.name;
+            }
+        }
+
+        [BrowsableAttribute(false), EditorBrowsableAttribute(EditorBrowsableState.Never), ObsoleteAttribute("Use CustomProperty.Value property instead.")]
+        public string StringValue
+        {
+            set
+            {
+                this.value = value;
+            }
+            get
+            {
+                return this.value.ToString();
+            }
+        }
+
+        public string Value
+        {
+            set
+            {
+                this.value = value;
+            }
+            get
+            {
+                return this.value.ToString();
+            }
+        }
+
+        public CustomProperty()
+        {
+        }
+
+        private object value;
+
+        private string name;
+    }
+}
+
+namespace Biff8Records
+{
+    internal class CustomPropertyRecord : RecordBase
+    {
+        [App.Helpers.EnabledAttribute(true)]
+        internal CustomPropertyRecord(Aspose.Cells.Properties.CustomProperty property)
+        {
+            base.method_2(1048);
+            string name = property.Name;
+            string value = property.Value;
+            // Name is stored as one byte per character and value as two bytes per character, after
+            // a 7-byte header; e.g. name "Auth" and value "Bob" give 7 + 4 + 6 = 17 bytes.
+            this.length = (7 + name.Length) + (value.Length * 2);
+            this.byte_0 = new byte[this.length];
+            this.byte_0[1] = 0x10;
+            System.Array.Copy(BitConverter.GetBytes((int) (value.Length * 2)), 0, this.byte_0, 2, 4);
+            // The name length must fit in one byte, so names over 255 characters cannot be
+            // recorded correctly here.
+            this.byte_0[6] = (byte) name.Length;
+            // ASCII encoding writes exactly one byte per character, which keeps the copy length
+            // equal to name.Length.
+            System.Array.Copy(System.Text.Encoding.ASCII.GetBytes(name), 0, this.byte_0, 7, name.Length);
+            System.Array.Copy(System.Text.Encoding.Unicode.GetBytes(value), 0, this.byte_0, 7 + name.Length, value.Length * 2);
+        }
+
+        internal void WriteChunks(ns64.RecordWriter writer)
+        {
+            // Records shorter than 0x2020 bytes go out as a single record with the length as its
+            // size field.
+            if (this.length < 0x2020)
+            {
+                this.method_0((short) this.length);
+                base.WriteData(writer);
+            }
+            else
+            {
+                byte[] header = new byte[4];
+                // The first chunk keeps this record's own type and carries the first 0x2020 bytes
+                // of the payload.
+                System.Array.Copy(BitConverter.GetBytes(this.method_1()), 0, header, 0, 2);
+                System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
+                writer.method_3(header);
+                writer.method_2(this.byte_0, 0, 0x2020);
+                int offset;
+                // The loop only writes full 0x2020-byte chunks while more than that remains, so
+                // the tail below is always between 1 and 0x2020 bytes.
+                for (offset = 0x2020; (this.byte_0.Length - offset) > 0x2020; offset += 0x2020)
+                {
+                    // Chunks after the first are written with type 1084 rather than the original
+                    // record type.
+                    System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
+                    System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
+                    writer.method_3(header);
+                    writer.method_2(this.byte_0, offset, 0x2020);
+                }
+                System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
+                // The last chunk's size field is the remaining byte count, taken from the low two
+                // bytes of the int.
+                System.Array.Copy(BitConverter.GetBytes(this.byte_0.Length - offset), 0, header, 2, 2);
+                writer.method_3(header);
+                writer.method_2(this.byte_0, offset, this.byte_0.Length - offset);
+            }
+        }
+
+        internal static int SharedCounter;
+
+        private int length;
+    }
+}
+
+namespace Aspose.Cells.Properties
+{
+    [ComVisibleAttribute(true)]
+    public class CustomPropertyCollection : CollectionBase
+    {
+        internal CustomPropertyCollection()
+        {
+        }
+
+        /// <summary>
+        /// Names are compared with exact, case-sensitive equality; an existing match has its value
+        /// replaced and keeps its index.
+        /// </summary>
+        public int Add(string name, string value)
+        {
+            for (int index = 0; index < this.Count; index++)
+            {
+                if (this[index].Name == name)
+                {
+                    this[index].Value = value;
+                    return index;
+                }
+            }
+            CustomProperty property = new CustomProperty();
+            property.Name = name;
+            property.Value = value;
+            this.InnerList.Add(property);
+            return (this.InnerList.Count - 1);
+        }
+
+        public CustomProperty this[int index]
+        {
+            get
+            {
+                return (CustomProperty) this.InnerList[index];
+            }
+        }
+
+        /// <summary>
+        /// Returns the first property whose name matches exactly, or null when none does.
+        /// </summary>
+        public CustomProperty this[string name]
+        {
+            get
+            {
+                for (int index = 0; index < this.Count; index++)
+                {
+                    if (this[index].Name == name)
+                    {
+                        return this[index];
+                    }
+                }
+                return null;
+            }
+        }
+    }
+}
+
+namespace Biff8Records
+{
+
+    internal class ByteDataRecord : RecordBase
+    {
+        internal ByteDataRecord()
+        {
+            base.method_2(144);
+        }
+
+        internal override void WriteData(ns64.RecordWriter writer)
+        {
+            base.WriteData(writer);
+            // The extra block is written only when data is set; its length is written as a short.
+            if (this.data != null)
+            {
+                writer.method_8(512);
+                writer.method_7((short) this.data.Length);
+                writer.method_3(this.data);
+            }
+        }
+
+        private byte[] data;
+    }
+
+}

@@ -1,0 +1,39 @@
+using System;
+using ns64;
+
+namespace Biff8Records
+{
+	/// <summary>
+	/// Record with an 8-byte body: two 16-bit words at offsets 0 and 2, then single flag bytes at
+	/// offsets 4 and 6.
+	/// </summary>
+	internal class AnchorRecord : RecordBase
+	{
+		internal AnchorRecord()
+		{
+			base.method_2(128);
+			base.method_0(8);
+			this.byte_0 = new byte[8];
+		}
+
+		internal void SetSecondWord(ushort value)
+		{
+			Array.Copy(BitConverter.GetBytes(value), 0, this.byte_0, 2, 2);
+		}
+
+		internal void SetSecondFlag(byte value)
+		{
+			this.byte_0[6] = value;
+		}
+
+		internal void SetFirstWord(ushort value)
+		{
+			Array.Copy(BitConverter.GetBytes(value), 0, this.byte_0, 0, 2);
+		}
+
+		internal void SetFirstFlag(byte value)
+		{
+			this.byte_0[4] = value;
+		}
+	}
+}

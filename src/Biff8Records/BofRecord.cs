@@ -1,0 +1,97 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Security;
+using System.Runtime.Remoting;
+using System.Runtime.CompilerServices;
+using System.Security;
+using System.Windows.Forms;
+using System.Web.SessionState;
+using Microsoft.CSharp;
+using Microsoft.VisualBasic;
+
+
+namespace Biff8Records
+{
+	internal class BofRecord : RecordBase
+	{
+		// Represents the sheet by specifying type and file format.
+		internal BofRecord(Aspose.Cells.SheetType sheetType, Aspose.Cells.FileFormatType fileFormat)
+		{
+			// InitializeRecord allocates byte_0, so it must run before SetSheetType and the byte
+			// 13 write, which would otherwise land in an unallocated buffer.
+			InitializeRecord(fileFormat);
+			SetSheetType(sheetType);
+			// Sheet substreams overwrite the 4 set by InitializeRecord; the globals constructor
+			// keeps 4.
+			byte_0[13] = 3;
+		}
+	
+		private void InitializeRecord(Aspose.Cells.FileFormatType fileFormat)
+		{
+			method_2(2057);
+			method_0(16);
+			byte_0 = new byte[16];
+			byte_0[1] = 6;
+			Aspose.Cells.FileFormatType fileFormatType = fileFormat;
+			// Only Default gets the first byte pair; every other format gets the second.
+			if (fileFormatType == Aspose.Cells.FileFormatType.Default)
+			{
+				byte_0[4] = 124;
+				byte_0[5] = 32;
+			}
+			else
+			{
+				byte_0[4] = 23;
+				byte_0[5] = 25;
+			}
+			byte_0[6] = 205;
+			byte_0[7] = 7;
+			byte_0[8] = 201;
+			byte_0[9] = 192;
+			byte_0[12] = 6;
+			byte_0[13] = 4;
+		}
+	
+		// Used for the workbook globals stream.
+		internal BofRecord(Aspose.Cells.FileFormatType fileFormat)
+		{
+			InitializeRecord(fileFormat);
+			// Type bytes 2–3 get 5 here, where sheet records get 16, 32 or 64.
+			byte_0[2] = 5;
+			byte_0[3] = 0;
+		}
+	
+		private void SetSheetType(Aspose.Cells.SheetType sheetType)
+		{
+			switch (sheetType)
+			{
+				// Unknown sheet types fall back to the worksheet value 16.
+				default:
+				{
+					byte_0[2] = 16;
+					byte_0[3] = 0;
+					break;
+				}
+				case Aspose.Cells.SheetType.Worksheet:
+				{
+					byte_0[2] = 16;
+					byte_0[3] = 0;
+					break;
+				}
+				case Aspose.Cells.SheetType.Chart:
+				{
+					byte_0[2] = 32;
+					byte_0[3] = 0;
+					break;
+				}
+				case Aspose.Cells.SheetType.BIFF4Macro:
+				{
+					byte_0[2] = 64;
+					byte_0[3] = 0;
+					break;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace Biff8Records
+{
+	internal class ByteFlagRecord : RecordBase
+	{
+        /// <summary>
+        /// The body is two bytes: value in the low byte, high byte zero.
+        /// </summary>
+        internal ByteFlagRecord(byte value) : base()
+        {
+            base.method_2(4129);
+            this.method_0(2);
+            byte_0 = new byte[2];
+            byte_0[0] = value;
+        }
+	}
+}

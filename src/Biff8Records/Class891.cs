@@ -1,0 +1,527 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Formatting.Tokens;
+using ns64;
+
+namespace Biff8Records
+{
+	internal class NameRecord2 : RecordBase
+	{
+		internal NameRecord2()
+		{
+			method_2(2196);
+		}
+
+		internal void WriteName(Name name)
+		{
+			string text = name.method_16();
+			string comment = name.Comment;
+			method_0(16);
+			byte[] bytes = NumberParser.smethod_10(text);
+			byte[] bytes2 = NumberParser.smethod_10(comment);
+			// The added 2 covers the two flag bytes. Length must already be 16 from the call
+			// above.
+			method_0((short)(Length + (short)(2 + bytes.Length + bytes2.Length)));
+			byte_0 = new byte[(int)Length];
+			byte_0[0] = 148;
+			byte_0[1] = 8;
+			int num = 12;
+			Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, byte_0, 12, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)comment.Length), 0, byte_0, 14, 2);
+			num = 16;
+			// Flag 0 when the encoding used one byte per character, 1 otherwise. The stored
+			// lengths stay character counts either way.
+			if (bytes.Length == text.Length)
+			{
+				byte_0[num++] = 0;
+			}
+			else
+			{
+				byte_0[num++] = 1;
+			}
+			Array.Copy(bytes, 0, byte_0, num, bytes.Length);
+			num += bytes.Length;
+			if (bytes2.Length == comment.Length)
+			{
+				byte_0[num++] = 0;
+			}
+			else
+			{
+				byte_0[num++] = 1;
+			}
+			Array.Copy(bytes2, 0, byte_0, num, bytes2.Length);
+			num += bytes2.Length;
+		}
+	}
+	internal class MergedCellsRecord : RecordBase
+	{
+		internal System.Collections.ArrayList CellIndices;
+
+		internal MergedCellsRecord(FileFormatType fileFormatType)
+		{
+			fileFormatType_0 = fileFormatType;
+			method_2(23);
+			method_0(2);
+			CellIndices = new System.Collections.ArrayList();
+		}
+
+		internal override void WriteTo(RecordWriter writer)
+		{
+			method_0((short)(2 + CellIndices.Count * 2));
+			// One record holds at most 4106 entries (2 + 4106*2 = 8214 body bytes). From 4107
+			// entries on, they are split across continuation blocks.
+			if (CellIndices.Count < 4107)
+			{
+				writer.method_7(method_1());
+				writer.method_7(Length);
+				// The count field is CellIndices.Count / 3, so entries are expected in whole
+				// groups of three.
+				writer.method_6((ushort)(CellIndices.Count / 3));
+				for (int i = 0; i < CellIndices.Count; i++)
+				{
+					writer.method_6((ushort)CellIndices[i]);
+				}
+				return;
+			}
+			writer.method_7(method_1());
+			// The first block has a fixed length of 8210: the 2-byte count plus 4104 entries of 2
+			// bytes.
+			writer.method_7(8210);
+			writer.method_6((ushort)(CellIndices.Count / 3));
+			for (int i = 0; i < 4104; i++)
+			{
+				writer.method_6((ushort)CellIndices[i]);
+			}
+			int num11 = 4104;
+			int num12 = CellIndices.Count - 4104;
+			writer.method_8(60);
+			// Full continuation blocks carry 4110 entries (8220 bytes). A remainder of exactly
+			// 4110 falls through to the final block. For 9000 entries: 4104, then 4110, then a
+			// last block of 786 entries (1572 bytes).
+			while (num12 > 4110)
+			{
+				writer.method_7(8220);
+				for (int i = 0; i < 4110; i++)
+				{
+					writer.method_6((ushort)CellIndices[num11 + i]);
+				}
+				num11 += 4110;
+				num12 = CellIndices.Count - num11;
+				writer.method_8(60);
+			}
+			writer.method_7((short)(num12 * 2));
+			for (int i = 0; i < num12; i++)
+			{
+				writer.method_6((ushort)CellIndices[num11 + i]);
+			}
+		}
+	}
+	internal class AutoFilterRecord : RecordBase
+	{
+		private RecordBase[] childRecords;
+
+		internal AutoFilterRecord()
+		{
+			method_2(2174);
+		}
+
+		internal override void WriteTo(RecordWriter writer)
+		{
+			base.WriteTo(writer);
+			if (childRecords != null)
+			{
+				RecordBase[] array = childRecords;
+				int i = 0;
+				while (i < array.Length)
+				{
+					RecordBase record = array[i];
+					record.WriteTo(writer);
+					i++;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Fixed 60-byte body: header, field index at 12, flag at 14, value count at 26, date count
+		/// at 30, owner flag at 34, table id at 40 (-1 outside a ListObject).
+		/// </summary>
+		internal void LoadFilterColumn(FilterColumn filterColumn)
+		{
+			// Cleared first, so a failure partway leaves no children from an earlier column to be
+			// written.
+			childRecords = null;
+			// Filter must be a MultipleFilterCollection, otherwise the cast throws.
+			MultipleFilterCollection multipleFilterCollection = (MultipleFilterCollection)filterColumn.Filter;
+			method_0(60);
+			byte_0 = new byte[(int)Length];
+			int num = WriteHeader(filterColumn);
+			byte_0[num] = (byte)filterColumn.FieldIndex;
+			num += 2;
+			if (filterColumn.method_0())
+			{
+				byte_0[num] = 1;
+			}
+			num += 4;
+			num += 8;
+			int num2 = multipleFilterCollection.Count;
+			int num3 = 0;
+			IEnumerator enumerator = multipleFilterCollection.GetEnumerator();
+			while (enumerator.MoveNext())
+			{
+				object current = enumerator.Current;
+				if (current is DateTimeGroupItem)
+				{
+					num3++;
+				}
+			}
+			// Date items are counted apart, and a blank match adds one value criterion. Three
+			// items with one date and MatchBlank give 3 - 1 + 1 = 3 values and 1 date, four
+			// children.
+			num2 -= num3;
+			if (multipleFilterCollection.MatchBlank)
+			{
+				num2++;
+			}
+			Array.Copy(BitConverter.GetBytes(num2), 0, byte_0, num, 4);
+			num += 4;
+			Array.Copy(BitConverter.GetBytes(num3), 0, byte_0, num, 4);
+			num += 4;
+			AutoFilter autoFilter = filterColumn.FilterColumns.AutoFilter;
+			if (autoFilter.object_0 == null || autoFilter.object_0 is Worksheet)
+			{
+				byte_0[num] = 8;
+			}
+			num++;
+			num += 5;
+			int num4 = -1;
+			if (autoFilter.object_0 != null && autoFilter.object_0 is Aspose.Cells.Tables.ListObject)
+			{
+				num4 = ((Aspose.Cells.Tables.ListObject)autoFilter.object_0).Id;
+			}
+			Array.Copy(BitConverter.GetBytes(num4), 0, byte_0, num, 4);
+			// Children go values, then blank, then dates. The array size is num2 + num3, so this
+			// order and the counts above must stay in step. The collection is enumerated three
+			// times and must yield the same items each time.
+			childRecords = new RecordBase[num2 + num3];
+			int num5 = 0;
+			IEnumerator enumerator2 = multipleFilterCollection.GetEnumerator();
+			while (enumerator2.MoveNext())
+			{
+				object current2 = enumerator2.Current;
+				if (current2 is DateTimeGroupItem)
+				{
+					continue;
+				}
+				FilterCriterionRecord valueRecord = new FilterCriterionRecord();
+				valueRecord.SetValueCriterion(filterColumn, current2);
+				childRecords[num5] = valueRecord;
+				num5++;
+			}
+			if (multipleFilterCollection.MatchBlank)
+			{
+				FilterCriterionRecord blankRecord = new FilterCriterionRecord();
+				blankRecord.SetBlankCriterion(filterColumn);
+				childRecords[num5] = blankRecord;
+				num5++;
+			}
+			IEnumerator enumerator3 = multipleFilterCollection.GetEnumerator();
+			while (enumerator3.MoveNext())
+			{
+				object current3 = enumerator3.Current;
+				if (current3 is DateTimeGroupItem)
+				{
+					FilterCriterionRecord dateRecord = new FilterCriterionRecord();
+					dateRecord.SetDateCriterion(filterColumn, (DateTimeGroupItem)current3);
+					childRecords[num5] = dateRecord;
+					num5++;
+				}
+			}
+		}
+
+		private int WriteHeader(FilterColumn filterColumn)
+		{
+			byte_0[0] = 126;
+			byte_0[1] = 8;
+			byte_0[2] = 1;
+			CellArea cellArea = filterColumn.FilterColumns.AutoFilter.method_7();
+			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, byte_0, 8, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, byte_0, 10, 2);
+			return 12;
+		}
+	}
+	internal class FilterCriterionRecord : RecordBase
+	{
+		internal FilterCriterionRecord()
+		{
+			method_2(2175);
+			method_0(12);
+		}
+
+		/// <summary>
+		/// Body is 23 + UTF-16 bytes: header, 6 at 12, 2 at 13, character count at 14, exact-match
+		/// flag at 15, 1 at 22, then the text.
+		/// </summary>
+		internal void SetValueCriterion(FilterColumn filterColumn, object value)
+		{
+			string text = value.ToString();
+			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(text);
+			method_0((short)(Length + (short)(11 + bytes.Length)));
+			byte_0 = new byte[(int)Length];
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			byte_0[num] = 6;
+			byte_0[num + 1] = 2;
+			// The character count is cast to a single byte.
+			byte_0[num + 2] = (byte)(bytes.Length / 2);
+			// Set only when the text holds no ? or * wildcard.
+			if (text.IndexOf('?') < 0 && text.IndexOf('*') < 0)
+			{
+				byte_0[num + 3] = 1;
+			}
+			num += 10;
+			byte_0[num++] = 1;
+			Array.Copy(bytes, 0, byte_0, num, bytes.Length);
+		}
+
+		/// <summary>
+		/// 36-byte body: year at 12, month at 14, day as 4 bytes at 16, hour, minute and second as
+		/// 2 bytes from 20, grouping code at 32.
+		/// </summary>
+		internal void SetDateCriterion(FilterColumn filterColumn, DateTimeGroupItem dateTimeGroupItem)
+		{
+			method_0((short)(Length + 24));
+			byte_0 = new byte[(int)Length];
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Year), 0, byte_0, num, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Month), 0, byte_0, num + 2, 2);
+			Array.Copy(BitConverter.GetBytes(dateTimeGroupItem.Day), 0, byte_0, num + 4, 4);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Hour), 0, byte_0, num + 8, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Minute), 0, byte_0, num + 10, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Second), 0, byte_0, num + 12, 2);
+			num += 20;
+			int num2 = 0;
+			switch (dateTimeGroupItem.DateTimeGroupingType)
+			{
+			case DateTimeGroupingType.Day:
+				num2 = 2;
+				break;
+			case DateTimeGroupingType.Hour:
+				num2 = 3;
+				break;
+			case DateTimeGroupingType.Minute:
+				num2 = 4;
+				break;
+			case DateTimeGroupingType.Month:
+				num2 = 1;
+				break;
+			case DateTimeGroupingType.Second:
+				num2 = 5;
+				break;
+			}
+			// Groupings not listed leave the code at 0, which the zeroed buffer already holds.
+			if (num2 != 0)
+				Array.Copy(BitConverter.GetBytes(num2), 0, byte_0, num, 4);
+		}
+
+		internal void SetBlankCriterion(FilterColumn filterColumn)
+		{
+			method_0((short)(Length + 10));
+			byte_0 = new byte[(int)Length];
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			byte_0[num] = 12;
+			byte_0[num + 1] = 2;
+		}
+
+		/// <summary>
+		/// Row and column ints are copied as their low two bytes.
+		/// </summary>
+		private int WriteHeader(CellArea cellArea)
+		{
+			byte_0[0] = 127;
+			byte_0[1] = 8;
+			byte_0[2] = 1;
+			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, byte_0, 8, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, byte_0, 10, 2);
+			return 12;
+		}
+	}
+	internal class ConditionalFormatRecord : RecordBase
+	{
+		internal ConditionalFormatRecord()
+		{
+			method_2(2171);
+		}
+
+		/// <summary>
+		/// byte_0 is sized from 26 + method_2() + 17, so that sum must cover everything smethod_0
+		/// and smethod_2 write.
+		/// </summary>
+		internal void SetFormatCondition(FormatConditionEntry entry)
+		{
+			FormatCondition formatCondition = entry.formatCondition_0;
+			int num = 18;
+			num = 26;
+			if (entry.class2127_0 != null)
+			{
+				num += entry.method_2();
+			}
+			num += 17;
+			method_0((short)num);
+			byte_0 = new byte[num];
+			byte_0[0] = 123;
+			byte_0[1] = 8;
+			int num2 = 12;
+			num2 = 16;
+			Array.Copy(BitConverter.GetBytes((short)entry.int_1), 0, byte_0, 16, 2);
+			num2 = 18;
+			Array.Copy(BitConverter.GetBytes((short)entry.int_0), 0, byte_0, 18, 2);
+			num2 = 20;
+			// Only CellValue rules store an operator; other types store 0.
+			byte_0[20] = FormatConditionRecord.ToOperatorCode((formatCondition.Type == FormatConditionType.CellValue) ? formatCondition.Operator : OperatorType.None);
+			num2++;
+			byte_0[num2] = (byte)FormatConditionWriter.smethod_1(formatCondition);
+			num2++;
+			Array.Copy(BitConverter.GetBytes((ushort)formatCondition.Priority), 0, byte_0, num2, 2);
+			num2 += 2;
+			// Bit 0 is always set; bit 1 marks StopIfTrue.
+			byte_0[num2] = 1;
+			if (formatCondition.StopIfTrue)
+			{
+				byte_0[num2] |= 2;
+			}
+			num2++;
+			if (entry.class2127_0 != null)
+			{
+				byte_0[num2] = 1;
+				num2++;
+				num2 = FormatConditionWriter.smethod_0(entry.class811_0, entry.class2127_0, byte_0, num2);
+			}
+			else
+			{
+				num2++;
+			}
+			num2 = FormatConditionWriter.smethod_2(formatCondition, byte_0, num2);
+		}
+
+		internal void SetPriorityIndex(int priority)
+		{
+			method_0(18);
+			byte_0 = new byte[(int)Length];
+			byte_0[0] = 123;
+			byte_0[1] = 8;
+			byte_0[12] = 1;
+			Array.Copy(BitConverter.GetBytes((ushort)priority), 0, byte_0, 16, 2);
+		}
+	}
+	internal class FormatConditionRecord : RecordBase
+	{
+		internal FormatConditionRecord()
+		{
+			method_2(433);
+		}
+
+		internal void SetConditionData(FormatConditionEntry entry)
+		{
+			FormatCondition formatCondition = entry.formatCondition_0;
+			// 6 header bytes plus class811_0, or 6 zero bytes in its place. Formula arrays lose
+			// their 2-byte prefix, so a 10-byte formula with no class811_0 gives 12 + 8 = 20.
+			int num = ((entry.class811_0 != null) ? (entry.class811_0.Length + 6) : 12);
+			int num2 = 0;
+			int num3 = 0;
+			FormatConditionType formatConditionType = formatCondition.formatConditionType_0;
+			OperatorType operatorType = formatCondition.operatorType_0;
+			byte[] array;
+			// Pre-built formula bytes are always written as an Expression, which in turn forces
+			// the operator to None.
+			if (entry.byte_0 != null)
+			{
+				formatConditionType = FormatConditionType.Expression;
+				array = entry.byte_0;
+			}
+			else
+			{
+				formatCondition.method_11();
+				array = formatCondition.method_0();
+			}
+			if (formatConditionType == FormatConditionType.Expression)
+			{
+				operatorType = OperatorType.None;
+			}
+			num += array.Length - 2;
+			num2 = array.Length - 2;
+			// A second formula is sized only for CellValue Between or NotBetween with method_4
+			// present.
+			if (formatConditionType == FormatConditionType.CellValue && formatCondition.method_4() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
+			{
+				num += formatCondition.method_4().Length - 2;
+				num3 = formatCondition.method_4().Length - 2;
+			}
+			method_0((short)num);
+			byte_0 = new byte[(int)Length];
+			int num4 = 0;
+			switch (formatConditionType)
+			{
+			case FormatConditionType.CellValue:
+				byte_0[num4] = 1;
+				break;
+			case FormatConditionType.Expression:
+				byte_0[num4] = 2;
+				break;
+			}
+			byte_0[num4 + 1] = ToOperatorCode(operatorType);
+			num4 += 2;
+			Array.Copy(BitConverter.GetBytes((short)num2), 0, byte_0, num4, 2);
+			Array.Copy(BitConverter.GetBytes((short)num3), 0, byte_0, num4 + 2, 2);
+			num4 += 4;
+			if (entry.class811_0 != null)
+			{
+				Array.Copy(entry.class811_0.Data, 0, byte_0, num4, entry.class811_0.Length);
+				num4 += entry.class811_0.Length;
+			}
+			else
+			{
+				num4 += 6;
+			}
+			Array.Copy(array, 2, byte_0, num4, array.Length - 2);
+			num4 += array.Length - 2;
+			if (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween)
+			{
+				byte[] array2 = formatCondition.method_4();
+				Array.Copy(array2, 2, byte_0, num4, array2.Length - 2);
+				num4 += array2.Length - 2;
+			}
+		}
+
+		/// <summary>
+		/// None and any unlisted operator map to 0.
+		/// </summary>
+		internal static byte ToOperatorCode(OperatorType operatorType)
+		{
+			switch (operatorType)
+			{
+			case OperatorType.Between:
+				return 1;
+			case OperatorType.NotBetween:
+				return 2;
+			case OperatorType.Equal:
+				return 3;
+			case OperatorType.NotEqual:
+				return 4;
+			case OperatorType.GreaterThan:
+				return 5;
+			case OperatorType.LessThan:
+				return 6;
+			case OperatorType.GreaterOrEqual:
+				return 7;
+			case OperatorType.LessOrEqual:
+				return 8;
+			default:
+				return 0;
+			}
+		}
+	}
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Security;
+using System.Text;
+using System.Runtime.Remoting;
+using System.Runtime.CompilerServices;
+using System.Security;
+using System.Windows.Forms;
+using System.Web.SessionState;
+using Microsoft.CSharp;
+using Microsoft.VisualBasic;
+
+
+namespace Biff8Records
+{
+	/// <summary>
+	/// Each Write method reallocates byte_0, so only the last one called shapes the record.
+	/// </summary>
+	internal class FilePassRecord : RecordBase
+	{
+		public FilePassRecord() => method_2(47);
+	
+		internal void WriteEncryptionKey(Hashing.EncryptionKey key)
+		{
+			// 54 bytes are a 6-byte header plus three 16-byte blocks at offsets 6, 22 and 38. Each
+			// source array needs at least 16 bytes, or Array.Copy throws.
+			method_0(54);
+			byte_0 = new byte[54];
+			byte_0[0] = 1;
+			byte_0[2] = 1;
+			byte_0[4] = 1;
+			// Copy the first array to second array.
+			System.Array.Copy( key.method_6(), 0, byte_0, 6, 16);
+			// Copy the first array to second array.
+			System.Array.Copy( key.byte_1, 0, byte_0, 22, 16);
+			// Copy the first array to second array.
+			System.Array.Copy( key.byte_2, 0, byte_0, 38, 16);
+		}
+	
+		internal void WritePasswordHash(string password)
+		{
+			// Two values at offsets 2 and 4; only the first two bytes of each converted value are
+			// kept.
+			method_0(6);
+			byte_0 = new byte[Length];
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.smethod_2(password)), 0, byte_0, 2, 2);
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.smethod_1(password)), 0, byte_0, 4, 2);
+		}
+	
+		[App.Helpers.EnabledAttribute(true)]
+		internal void WriteObjectInfo(Hashing.ObjectInfo info)
+		{
+			// Example: byte_2 of 16, byte_4 of 20 and a 10-char string_0 give 18+32+20=70, plus a
+			// headerSize of 36+20+2=58, for 128 bytes in total.
+			method_0((short)(18 + info.byte_2.Length * 2 + info.byte_4.Length));
+			int headerSize = 36 + info.string_0.Length * 2 + 2;
+			method_0((short)(Length + headerSize));
+			byte_0 = new byte[Length];
+			byte_0[0] = 1;
+			byte_0[2] = 2;
+			byte_0[4] = 2;
+			byte_0[6] = 4;
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(headerSize - 4), 0, byte_0, 10, 4);
+			byte_0[14] = 4;
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(26625), 0, byte_0, 22, 4);
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(32772), 0, byte_0, 26, 4);
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(info.uint_4), 0, byte_0, 30, 4);
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(info.uint_0), 0, byte_0, 34, 4);
+			// Convert the string to array of byte.
+			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(info.string_0);
+			// Copy the first array to second array.
+			System.Array.Copy( bytes, 0, byte_0, 46, bytes.Length);
+			// The extra 2 bytes leave a zero terminator after the name, because a new array is
+			// zero-filled.
+			int offset = 46 + (bytes.Length + 2);
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(info.byte_2.Length), 0, byte_0, offset, 4);
+			offset += 4;
+			// Copy the first array to second array.
+			System.Array.Copy( info.byte_2, 0, byte_0, offset, info.byte_2.Length);
+			offset += info.byte_2.Length;
+			// Copy the first array to second array.
+			System.Array.Copy( info.byte_3, 0, byte_0, offset, info.byte_2.Length);
+			offset += info.byte_2.Length;
+			// Copy the first array to second array.
+			System.Array.Copy( System.BitConverter.GetBytes(info.byte_4.Length), 0, byte_0, offset, 4);
+			offset += 4;
+			// Copy the first array to second array.
+			System.Array.Copy( info.byte_4, 0, byte_0, offset, info.byte_4.Length);
+		}
+	}
+}

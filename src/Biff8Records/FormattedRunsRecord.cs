@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using Aspose.Cells.Charts;
+
+namespace Biff8Records
+{
+	internal class FormattedRunsRecord : RecordBase
+	{
+		internal FormattedRunsRecord() : base()
+		{
+			method_2(4176);
+		}
+
+		/// <summary>
+		/// Builds (start, font index) runs in start order. Gaps and the tail use defaultFontIndex,
+		/// and a closing run at textLength is always added.
+		/// </summary>
+		internal int WriteFormattedRuns(int textLength, int defaultFontIndex, ArrayList fontSettings)
+		{
+			fontSettings.Sort(new StartIndexComparer());
+			ArrayList runs = new ArrayList();
+			fontSettings.Sort(new StartIndexComparer());
+			int position = 0;
+			foreach (FontSetting fontSetting in fontSettings)
+			{
+				// A setting that starts inside the previous run is clipped. Only its uncovered
+				// remainder is emitted, and it uses the default font.
+				if (fontSetting.StartIndex < position)
+				{
+					if (fontSetting.StartIndex + fontSetting.Length <= position)
+					{
+						continue;
+					}
+					TextRunSpan overlapSpan = default(TextRunSpan);
+					overlapSpan.int_0 = position;
+					overlapSpan.int_1 = defaultFontIndex;
+					runs.Add(overlapSpan);
+				}
+				else
+				{
+					if (fontSetting.StartIndex > position)
+					{
+						TextRunSpan gapSpan = default(TextRunSpan);
+						gapSpan.int_0 = position;
+						gapSpan.int_1 = defaultFontIndex;
+						runs.Add(gapSpan);
+					}
+					TextRunSpan fontSpan = default(TextRunSpan);
+					fontSpan.int_0 = fontSetting.StartIndex;
+					if (fontSetting.method_2() == null)
+					{
+						fontSpan.int_1 = defaultFontIndex;
+					}
+					else
+					{
+						fontSpan.int_1 = fontSetting.Font.method_21();
+					}
+					runs.Add(fontSpan);
+				}
+				position = fontSetting.StartIndex + fontSetting.Length;
+			}
+			if (position < textLength)
+			{
+				TextRunSpan tailSpan = default(TextRunSpan);
+				tailSpan.int_0 = position;
+				tailSpan.int_1 = defaultFontIndex;
+				runs.Add(tailSpan);
+			}
+			TextRunSpan endSpan = default(TextRunSpan);
+			endSpan.int_0 = textLength;
+			endSpan.int_1 = defaultFontIndex;
+			runs.Add(endSpan);
+			int count = runs.Count;
+			// Two runs means one run plus the closing run. In that case no body is built and that
+			// run's font index is returned; otherwise the method returns -1.
+			if (count == 2)
+			{
+				return ((TextRunSpan)runs[0]).int_1;
+			}
+			// The size is 2 bytes for the count plus 4 per run, so 3 runs give 14 bytes.
+			method_0((short)(2 + 4 * count));
+			byte_0 = new byte[(int)Length];
+			Array.Copy(BitConverter.GetBytes((short)count), 0, byte_0, 0, 2);
+			int offset = 2;
+			foreach (TextRunSpan span in runs)
+			{
+				Array.Copy(BitConverter.GetBytes((short)span.int_0), 0, byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((short)span.int_1), 0, byte_0, offset + 2, 2);
+				offset += 4;
+			}
+			return -1;
+		}
+	}
+}

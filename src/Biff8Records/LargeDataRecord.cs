@@ -1,0 +1,62 @@
+using System;
+using ns64;
+
+namespace Biff8Records
+{
+	internal class LargeDataRecord : RecordBase
+	{
+		internal LargeDataRecord()
+		{
+			base.method_2(77);
+		}
+
+		internal void SetPayload(byte[] payload)
+		{
+			this.byte_0 = payload;
+		}
+
+		/// <summary>
+		/// Writes its own framing instead of the base writer so payloads past one block become
+		/// continuation records.
+		/// </summary>
+		internal override void WriteTo(RecordWriter writer)
+		{
+			byte[] header = new byte[6];
+			header[0] = 77;
+			// The 2 extra bytes count toward the first block's size, so at most 8222 payload bytes
+			// fit there.
+			if (this.byte_0.Length + 2 <= 8224)
+			{
+				Array.Copy(BitConverter.GetBytes(this.byte_0.Length + 2), 0, header, 2, 2);
+				writer.method_3(header);
+				writer.method_3(this.byte_0);
+				return;
+			}
+			Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
+			writer.method_3(header);
+			writer.method_1(this.byte_0, 8222);
+			int offset = 8222;
+			header = new byte[4];
+			// Type 60 is the continuation record; each one carries up to 8224 payload bytes.
+			header[0] = 60;
+			while (offset < this.byte_0.Length)
+			{
+				int remaining = this.byte_0.Length - offset;
+				if (remaining <= 8224)
+				{
+					Array.Copy(BitConverter.GetBytes(remaining), 0, header, 2, 2);
+					writer.method_3(header);
+					writer.method_2(this.byte_0, offset, remaining);
+					offset += remaining;
+				}
+				else
+				{
+					Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
+					writer.method_3(header);
+					writer.method_2(this.byte_0, offset, 8224);
+					offset += 8224;
+				}
+			}
+		}
+	}
+}

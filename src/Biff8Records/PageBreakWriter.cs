@@ -1,0 +1,89 @@
+using System;
+using ns64;
+using System.Collections;
+
+namespace Biff8Records
+{
+	/// <summary>
+	/// Writes page-break entries as one record, or as several when the data would exceed 8224
+	/// bytes.
+	/// </summary>
+	internal class PageBreakWriter : RecordBase
+	{
+		private short entrySize;
+
+		internal PageBreakWriter()
+		{
+			method_2(255);
+			this.entrySize = 8;
+		}
+
+		internal void WritePageBreaks(RecordWriter writer, ArrayList entries)
+		{
+			// Two header bytes plus eight bytes per entry; 10 breaks give 82 bytes.
+			int size = entries.Count*8 + 2;
+			int offset = 0;
+			// 8224 bytes is the BIFF8 limit on one record's data.
+			if ((int)size <= 8224)
+			{
+				this.byte_0 = new byte[size];
+				this.byte_0[0] = (byte)this.entrySize;
+				offset = 2;
+				for (int i = 0; (int)i < entries.Count; i++)
+				{
+					PageBreakEntry entry = (PageBreakEntry)entries[i];
+					// Each entry has a four-byte value, then a two-byte value at offset + 4. The
+					// other two bytes stay zero.
+					Array.Copy(BitConverter.GetBytes(entry.uint_0), 0, this.byte_0, offset, 4);
+					Array.Copy(BitConverter.GetBytes(entry.ushort_0), 0, this.byte_0, offset + 4, 2);
+					offset += 8;
+				}
+				writer.method_7(this.method_1());
+				writer.method_6((ushort)size);
+				writer.method_1(this.byte_0, this.byte_0.Length);
+				return;
+			}
+			int entriesPerRecord = 8222 / (int)this.entrySize;
+			size = entriesPerRecord * (int)this.entrySize;
+			for (int j = 0; (int)j < entries.Count; j++)
+			{
+				if (j == 0)
+				{
+					this.byte_0 = new byte[size];
+					this.byte_0[0] = (byte)this.entrySize;
+					offset = 2;
+				}
+				else if (j % entriesPerRecord == 0)
+				{
+					writer.method_7(this.method_1());
+					writer.method_6((ushort)this.byte_0.Length);
+					writer.method_1(this.byte_0, this.byte_0.Length);
+					// When the entries left after j fit in one record, the last buffer is sized
+					// exactly for them.
+					int remainingSize = 2 + (int)this.entrySize*(entries.Count - j);
+					if ((int)remainingSize <= 8224)
+					{
+						this.byte_0 = new byte[remainingSize];
+					}
+					else
+					{
+						this.byte_0 = new byte[size];
+					}
+					this.byte_0[0] = (byte)this.entrySize;
+					offset = 2;
+				}
+				PageBreakEntry entry2 = (PageBreakEntry)entries[j];
+				Array.Copy(BitConverter.GetBytes(entry2.uint_0), 0, this.byte_0, offset, 4);
+				Array.Copy(BitConverter.GetBytes(entry2.ushort_0), 0, this.byte_0, offset + 4, 2);
+				offset += 8;
+			}
+			// An offset of 2 means only the header has been written since the last flush.
+			if (offset != 2)
+			{
+				writer.method_7(this.method_1());
+				writer.method_6((ushort)this.byte_0.Length);
+				writer.method_1(this.byte_0, this.byte_0.Length);
+			}
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Text;
+using Aspose.Cells.Charts;
+using App.Cells;
+using HalfType = System.UInt16;
+
+namespace Biff8Records
+{
+	internal class PlotAreaRecord : RecordBase
+	{
+        internal PlotAreaRecord() : base()
+        {
+            base.method_2(2131);
+        }
+
+        /// <summary>
+        /// The body is 12 bytes. Each value is cast to 16 bits, so negative values or values above
+        /// 65535 wrap before they are written at offsets 4 to 11.
+        /// </summary>
+        internal void WriteRect(int x, int y, int width, int height)
+        {
+            this.method_0(12);
+            this.byte_0 = new byte[(int)this.Length];
+            this.byte_0[0] = 83;
+            this.byte_0[1] = 8;
+            Array.Copy(BitConverter.GetBytes((HalfType)x), 0, this.byte_0, 4, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)y), 0, this.byte_0, 6, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)width), 0, this.byte_0, 8, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)height), 0, this.byte_0, 10, 2);
+        }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Biff8Records
+{
+	internal class PrintSettingsRecord : RecordBase
+	{
+		/// <summary>
+		/// Only sets the record type; nothing here fills the body.
+		/// </summary>
+		internal PrintSettingsRecord()
+		{
+			base.method_2(161);
+		}
+	}
+}

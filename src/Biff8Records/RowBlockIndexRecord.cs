@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using ns64;
+using ns49;
+namespace Biff8Records
+{
+	internal class RowBlockIndexRecord : RecordBase
+	{
+		private ArrayList cellOffsets;
+		private long recordPosition;
+		internal RowBlockIndexRecord() : base()
+		{
+			method_2(215);
+		}
+		internal void SetCellOffsets(ArrayList offsets)
+		{
+			cellOffsets = offsets;
+		}
+		/// <summary>
+		/// The first entry is the distance back from this record to the first offset, for example
+		/// 1000 - 900 = 100; later entries are 16-bit gaps between neighbouring offsets.
+		/// </summary>
+		internal override void WriteContents(RecordWriter writer)
+		{
+			recordPosition = writer.method_10();
+			if (cellOffsets.Count > 0)
+			{
+				method_0((short)(2 * cellOffsets.Count));
+				writer.method_7(method_1());
+				writer.method_7(base.Length);
+				int num = cellOffsets.Count;
+				for (int i = 0; i < num; i++)
+				{
+					uint num2 = (uint)cellOffsets[i];
+					if (i == 0)
+					{
+						writer.method_4((uint)((int)recordPosition - (int)num2));
+					}
+					else if (i > 1)
+					{
+						writer.method_6((ushort)((int)num2 - (int)(uint)cellOffsets[i - 1]));
+					}
+				}
+			}
+			else
+			{
+				writer.method_7(method_1());
+				writer.method_8(4);
+				writer.method_5(0);
+			}
+		}
+	}
+}

@@ -1,0 +1,357 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Formatting.Tokens;
+using ns64;
+namespace Biff8Records
+{
+	/// <summary>
+	/// Writes one row of cell values; a row whose data exceeds 8224 bytes is split across
+	/// continuation records.
+	/// </summary>
+	internal class RowRecord : RecordBase
+	{
+		private ArrayList continueRecords;
+		private int remainingSize;
+		internal RowRecord()
+		{
+			method_2(90);
+		}
+		/// <summary>
+		/// Estimates the row size as 9 bytes per column from first to last cell, gaps included,
+		/// with string cells replaced by their real size, plus a 4-byte header.
+		/// </summary>
+		internal int ComputeRowSize(ElementStore row, ArrayList cells)
+		{
+			// A row that fails this check has size 0, and cells are never indexed, so empty cell
+			// lists are only reached when the check passes.
+			if (!row.method_3())
+			{
+				return 0;
+			}
+			int firstColumn = ((CellData)cells[0]).int_0;
+			int lastColumn = ((CellData)cells[cells.Count - 1]).int_0;
+			int size = lastColumn - firstColumn + 1;
+			size *= 9;
+			for (int i = 0; i < cells.Count; i++)
+			{
+				CellData cell = (CellData)cells[i];
+				if (cell.method_0() == CellValueType2.const_2)
+				{
+					size -= 9;
+					string text = cell.object_0.ToString();
+					// Single-byte strings take 4 + length bytes, others 4 + 2*length; e.g. "abc"
+					// gives 7 bytes.
+					if (NumberParser.smethod_24(text))
+					{
+						size += 4 + text.Length;
+					}
+					else
+					{
+						size += 4 + text.Length * 2;
+					}
+				}
+			}
+			return size + 4;
+		}
+		/// <summary>
+		/// Closes the current record at the bytes written so far and starts a continuation sized to
+		/// what remains, capped at 8224.
+		/// </summary>
+		private RecordBase AddContinueRecord(RecordBase record, ref int offset)
+		{
+			record.method_0((short)offset);
+			remainingSize -= offset;
+			offset = 0;
+			ContinueRecord continueRecord = new ContinueRecord();
+			byte[] data;
+			if (remainingSize < 8224)
+			{
+				data = new byte[remainingSize];
+			}
+			else
+			{
+				data = new byte[8224];
+			}
+			continueRecord.method_3(data);
+			continueRecords.Add(continueRecord);
+			return continueRecord;
+		}
+		internal void WriteRow(ElementStore row)
+		{
+			ArrayList cells = row.method_10();
+			remainingSize = ComputeRowSize(row, cells);
+			// Rows over the 8224-byte limit take the split path; continuation records are written
+			// after this one in WriteTo.
+			if (remainingSize > 8224)
+			{
+				byte_0 = new byte[8224];
+				byte[] buffer = byte_0;
+				RecordBase current = this;
+				continueRecords = new ArrayList();
+				int offset = 4;
+				byte_0[0] = (byte)row.EndColumn;
+				byte_0[1] = (byte)row.StartColumn;
+				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, byte_0, 2, 2);
+				for (int i = 0; i < cells.Count; i++)
+				{
+					CellData cell = (CellData)cells[i];
+					if (cell.method_0() == CellValueType2.const_2)
+					{
+						string text = cell.object_0.ToString();
+						byte[] array = NumberParser.smethod_10(text);
+						if (offset + 4 + array.Length > buffer.Length)
+						{
+							current = AddContinueRecord(current, ref offset);
+							buffer = current.Data;
+						}
+						buffer[offset] = 2;
+						Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, buffer, offset + 1, 2);
+						buffer[offset + 3] = 0;
+						if (array != null)
+						{
+							offset += 3;
+							int copied = 0;
+							int available = buffer.Length - offset;
+							int needed = array.Length + 1;
+							// A byte array as long as the text means one byte per character,
+							// recorded as encoding flag 0.
+							bool compressed = array.Length == text.Length;
+							if (available < needed)
+							{
+								bool first = true;
+								while (true)
+								{
+									if (available >= needed)
+									{
+										break;
+									}
+									if (first)
+									{
+										buffer[offset] = (byte)(compressed ? 0u : 1u);
+										offset++;
+										available--;
+										// For single-byte text an odd available count is reduced
+										// by one, so each chunk copied holds an even number of
+										// bytes.
+										if (compressed && available % 2 != 0)
+										{
+											available--;
+										}
+										first = false;
+									}
+									Array.Copy(array, copied, buffer, offset, available);
+									copied += available;
+									offset += available;
+									current = AddContinueRecord(current, ref offset);
+									buffer = current.Data;
+									// After a split, writing restarts at offset 0 of the new
+									// continuation buffer, with its full length available.
+									offset = 0;
+									available = buffer.Length;
+									needed = array.Length - copied;
+								}
+								Array.Copy(array, copied, buffer, offset, needed);
+								copied += needed;
+								offset += needed;
+							}
+							else
+							{
+								buffer[offset] = (byte)(compressed ? 0u : 1u);
+								offset++;
+								Array.Copy(array, 0, buffer, offset, array.Length);
+								offset += array.Length;
+							}
+						}
+					}
+					else if (offset + 9 > buffer.Length)
+					{
+						current = AddContinueRecord(current, ref offset);
+						buffer = current.Data;
+					}
+					if (cell.object_0 != null)
+					{
+						switch (cell.method_0())
+						{
+						case CellValueType2.const_0:
+							offset += 9;
+							break;
+						case CellValueType2.const_1:
+							buffer[offset] = 1;
+							Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, buffer, offset + 1, 8);
+							offset += 9;
+							break;
+						default:
+							if (cell.object_0 is ErrorType)
+							{
+								buffer[offset] = 16;
+								WriteErrorCode((ErrorType)cell.object_0, buffer, offset);
+								offset += 9;
+							}
+							break;
+						case CellValueType2.const_3:
+							buffer[offset] = 16;
+							WriteErrorCode(cell.method_1(), buffer, offset);
+							offset += 9;
+							break;
+						case CellValueType2.const_4:
+							buffer[offset] = 4;
+							if (cell.BoolValue)
+							{
+								buffer[offset + 1] = 1;
+							}
+							offset += 9;
+							break;
+						}
+					}
+					else
+					{
+						offset += 9;
+					}
+				}
+				return;
+			}
+			method_0((short)remainingSize);
+			byte_0 = new byte[remainingSize];
+			int position = 4;
+			byte_0[0] = (byte)row.EndColumn;
+			byte_0[1] = (byte)row.StartColumn;
+			// Column tracking starts one before the start column, so a gap before the first cell
+			// is also skipped.
+			int lastColumn = byte_0[1] - 1;
+			Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, byte_0, 2, 2);
+			for (int j = 0; j < cells.Count; j++)
+			{
+				CellData cell = (CellData)cells[j];
+				if (lastColumn + 1 != cell.int_0)
+				{
+					// Missing columns keep 9 zero bytes each, matching the 9-per-column estimate
+					// in ComputeRowSize.
+					position += (cell.int_0 - lastColumn - 1) * 9;
+				}
+				lastColumn = cell.int_0;
+				if (cell.object_0 != null)
+				{
+					switch (cell.method_0())
+					{
+					case CellValueType2.const_0:
+						position += 9;
+						break;
+					case CellValueType2.const_1:
+						byte_0[position] = 1;
+						Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, byte_0, position + 1, 8);
+						position += 9;
+						break;
+					default:
+					{
+						string s = cell.object_0.ToString();
+						bool result = false;
+						// Strings that parse as an error value, other than Recursive, are stored
+						// as error cells, not text.
+						ErrorType errorType = ErrorConverter.smethod_4(s, out result);
+						if (result && errorType != ErrorType.Recursive)
+						{
+							byte_0[position] = 16;
+							WriteErrorCode(errorType, byte_0, position);
+							position += 9;
+						}
+						else
+						{
+							byte_0[position] = 2;
+							byte[] array2 = NumberParser.smethod_10(s);
+							if (array2 != null)
+							{
+								if (array2.Length == s.Length)
+								{
+									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, byte_0, position + 1, 2);
+									byte_0[position + 3] = 0;
+									Array.Copy(array2, 0, byte_0, position + 4, array2.Length);
+								}
+								else
+								{
+									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, byte_0, position + 1, 2);
+									byte_0[position + 3] = 1;
+									Array.Copy(array2, 0, byte_0, position + 4, array2.Length);
+								}
+								position += 4 + array2.Length;
+							}
+							else
+							{
+								byte_0[position + 3] = 0;
+								position += 4;
+							}
+						}
+						break;
+					}
+					case CellValueType2.const_3:
+						byte_0[position] = 16;
+						WriteErrorCode(cell.method_1(), byte_0, position);
+						position += 9;
+						break;
+					case CellValueType2.const_4:
+						byte_0[position] = 4;
+						if (cell.BoolValue)
+						{
+							byte_0[position + 1] = 1;
+						}
+						position += 9;
+						break;
+					}
+				}
+				else
+				{
+					position += 9;
+				}
+			}
+		}
+		/// <summary>
+		/// Puts the error code one byte after the type byte; any other error type leaves that byte
+		/// as zero.
+		/// </summary>
+		private void WriteErrorCode(ErrorType errorType, byte[] buffer, int offset)
+		{
+			switch (errorType)
+			{
+			case ErrorType.Value:
+				buffer[offset + 1] = 15;
+				break;
+			case ErrorType.Div:
+				buffer[offset + 1] = 7;
+				break;
+			case ErrorType.Null:
+				buffer[offset + 1] = 0;
+				break;
+			case ErrorType.Name:
+				buffer[offset + 1] = 29;
+				break;
+			case ErrorType.Ref:
+				buffer[offset + 1] = 23;
+				break;
+			case ErrorType.NA:
+				buffer[offset + 1] = 42;
+				break;
+			case ErrorType.Number:
+				buffer[offset + 1] = 36;
+				break;
+			}
+		}
+		/// <summary>
+		/// The row record is written first, then each continuation record in the order it was
+		/// created.
+		/// </summary>
+		internal override void WriteTo(RecordWriter writer)
+		{
+			writer.method_7(method_1());
+			writer.method_7(Length);
+			writer.method_2(byte_0, 0, (int)Length);
+			if (continueRecords != null)
+			{
+				for (int i = 0; i < continueRecords.Count; i++)
+				{
+					ContinueRecord continueRecord = (ContinueRecord)continueRecords[i];
+					continueRecord.WriteTo(writer);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Text;
+namespace Biff8Records
+{
+	internal class SeriesIndexRecord : RecordBase
+	{
+		internal SeriesIndexRecord()
+		{
+			this.method_2(4170); // type
+			this.method_0(2); //Length
+			byte_0 = new byte[2];
+		}
+		internal void SetIndex(UInt16 index)
+		{
+			// Writes the index little-endian into the whole two-byte body.
+			Array.Copy(BitConverter.GetBytes(index), this.byte_0, 2);
+		}
+	}
+}

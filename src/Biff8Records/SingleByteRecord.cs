@@ -1,0 +1,16 @@
+namespace Biff8Records
+{
+	internal class SingleByteRecord : RecordBase
+	{
+        /// <summary>
+        /// The body is 18 bytes. Only the first holds value, and the rest stay zero.
+        /// </summary>
+        internal SingleByteRecord(byte value) : base()
+        {
+            base.method_2(4125);
+            this.method_0(18);
+            byte_0 = new byte[18];
+            byte_0[0] = value;
+        }
+	}
+}

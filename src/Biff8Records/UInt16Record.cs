@@ -1,0 +1,19 @@
+using System;
+using System.Text;
+
+namespace Biff8Records
+{
+	internal class UInt16Record : RecordBase
+	{
+        /// <summary>
+        /// The value is truncated to 16 bits, so 65537 is stored as 1.
+        /// </summary>
+        internal UInt16Record(int value) : base()
+		{
+			base.method_2(4134);
+			this.method_0(2);
+			this.byte_0 = new byte[2];
+			Array.Copy(BitConverter.GetBytes((ushort)value), this.byte_0, 2);
+		}
+	}
+}

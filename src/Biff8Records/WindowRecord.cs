@@ -1,0 +1,22 @@
+using System;
+using System.Text;
+
+namespace Biff8Records
+{
+	internal class WindowRecord : RecordBase
+	{
+		internal WindowRecord(ushort index, bool enabled)
+		{
+			this.method_2(2188);
+			this.method_0(16);
+			this.byte_0 = new byte[(int)this.Length];
+			this.byte_0[0] = 140;
+			this.byte_0[1] = 8;
+			Array.Copy(BitConverter.GetBytes(index), 0, this.byte_0, 2, 2);
+			if (!enabled)
+			{
+				this.byte_0[12] = 1;
+			}
+		}
+	}
+}

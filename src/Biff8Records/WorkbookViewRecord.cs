@@ -1,0 +1,53 @@
+using System;
+using Aspose.Cells;
+namespace Biff8Records
+{
+	/// <summary>
+	/// Writes the 18-byte window record from the workbook settings and the sheet collection.
+	/// </summary>
+	internal class WorkbookViewRecord : RecordBase
+	{
+		internal WorkbookViewRecord(WorksheetCollection worksheets)
+		{
+			method_2(61);
+			method_0(18);
+			byte_0 = new byte[18];
+			WorkbookSettings settings = worksheets.Workbook.Settings;
+			// The first four values are each cut to 16 bits, so values outside the ushort range
+			// wrap around.
+			Array.Copy(BitConverter.GetBytes((ushort)settings.method_18()), 0, byte_0, 0, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.method_20()), 0, byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.method_22()), 0, byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.method_24()), 0, byte_0, 6, 2);
+			// Offsets 14 and 16 get fixed defaults first; offset 16 is then overwritten by the tab
+			// bar width below.
+			byte_0[14] = 1;
+			byte_0[16] = 88;
+			byte_0[17] = 2;
+			Array.Copy(BitConverter.GetBytes((ushort)worksheets.ActiveSheetIndex), 0, byte_0, 10, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)worksheets.FirstVisibleTab), 0, byte_0, 12, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.SheetTabBarWidth), 0, byte_0, 16, 2);
+			// Window option bits are combined at offset 8; bit value 4 is never set here.
+			if (settings.IsHidden)
+			{
+				byte_0[8] |= 1;
+			}
+			if (settings.IsMinimized)
+			{
+				byte_0[8] |= 2;
+			}
+			if (settings.IsHScrollBarVisible)
+			{
+				byte_0[8] |= 8;
+			}
+			if (settings.IsVScrollBarVisible)
+			{
+				byte_0[8] |= 16;
+			}
+			if (settings.ShowTabs)
+			{
+				byte_0[8] |= 32;
+			}
+		}
+	}
+}

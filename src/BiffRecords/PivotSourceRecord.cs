@@ -1,0 +1,32 @@
+using System;
+using RangeModels;
+
+namespace BiffRecords
+{
+	internal class PivotSourceRecord : BinaryRecord
+	{
+		internal PivotSourceRecord(PivotSourceBlock sourceBlock)
+		{
+			this.Code = 245;
+			// Layout: four bytes of -1, a length prefix, the payload, then four zero bytes. A
+			// 10-byte payload gives 22; null gives 12.
+			int size = 4;
+			if (sourceBlock.byte_0 != null)
+			{
+				size += 4 + sourceBlock.byte_0.Length + 4;
+			}
+
+			else
+			{
+				size += 8;
+			}
+			this.ExtraBytes = new byte[size];
+			Array.Copy(BitConverter.GetBytes(-1), 0, this.ExtraBytes, 0, 4);
+			if (sourceBlock.byte_0 != null)
+			{
+				Array.Copy(BitConverter.GetBytes(sourceBlock.byte_0.Length), 0, this.ExtraBytes, 4, 4);
+				Array.Copy(sourceBlock.byte_0, 0, this.ExtraBytes, 8, sourceBlock.byte_0.Length);
+			}
+		}
+	}
+}

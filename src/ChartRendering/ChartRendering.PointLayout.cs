@@ -1,0 +1,209 @@
+using System.Collections;
+using System.Drawing;
+using App.Rendering;
+using App.Rendering2;
+using ns42;
+using ns46;
+
+namespace ChartRendering
+{
+	internal struct PointLayout
+	{
+		internal static ArrayList CollectPointLabels(IGraphicsContext graphics, ChartSeries series, Rectangle plotArea, float baseY, double baseValue, int pointCount)
+		{
+			ChartAxis categoryAxis;
+			ChartAxis valueAxis;
+			DataPoint2 dataPoint;
+			DataLabel dataLabel;
+			double minusError = 0.0;
+			double plusError = 0.0;
+			float minusOffset = 0.0f;
+			float plusOffset = 0.0f;
+			double pointX;
+			double pointY;
+			double pointValue;
+			double pointHeight;
+			Chart2 chart = series.Chart;
+			AxisGroup axisGroup = series.method_21();
+			if (axisGroup == AxisGroup.Primary)
+			{
+				categoryAxis = chart.method_1();
+				valueAxis = chart.method_9();
+			}
+			else
+			{
+				categoryAxis = chart.method_2();
+				valueAxis = chart.method_10();
+			}
+			double valueMin = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
+			double valueMax = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
+			// The base value goes through the same logarithmic mapping as the axis limits so the
+			// heights below compare like with like.
+			baseValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(baseValue) : baseValue;
+			double categoryMin = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MinValue) : categoryAxis.MinValue;
+			double categoryMax = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MaxValue) : categoryAxis.MaxValue;
+			bool hasDropLines = series.HasDropLines;
+			series.method_13();
+			series.method_14();
+			series.method_16();
+			series.method_17();
+			ArrayList labels = new ArrayList();
+			// Pixels per category unit. A zero category range divides by zero here, giving
+			// infinite or NaN positions.
+			double scale = (double)plotArea.Width / (categoryMax - categoryMin);
+			int count = pointCount;
+			if (categoryAxis.bool_12)
+			{
+				// When the category axis sets bool_12, its MaxValue decides how many points are
+				// visited instead of pointCount.
+				count = (int)categoryAxis.MaxValue;
+				if (categoryAxis.AxisBetweenCategories)
+				{
+					// Between categories, one extra unit of width lets each point sit half a step
+					// in from the edge. Example: categories 1..4 on 300 px give 75 px per unit,
+					// and the first point lands at 37.5 px.
+					scale = (double)plotArea.Width / (categoryMax - categoryMin + 1.0);
+				}
+			}
+			Pen pen = null;
+			ArrayList points = new ArrayList();
+			DataPointCollection dataPoints = series.method_10();
+			for (int i = 0; i < count; i++)
+			{
+				dataPoint = dataPoints.method_1(i);
+				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.imethod_2() && !dataPoint.method_10())
+				{
+					if (pen != null)
+					{
+						pen.Dispose();
+					}
+					// The pen from the last visible point is the one used to draw the whole line.
+					// Earlier pens are disposed as they are replaced.
+					pen = PenFactory.smethod_5(dataPoint.method_4());
+					pointX = (float)scale * (dataPoint.XValue - categoryMin);
+					if (categoryAxis.AxisBetweenCategories)
+					{
+						pointX += (float)scale / 2f;
+					}
+					pointX = ((!categoryAxis.IsPlotOrderReversed) ? ((double)plotArea.X + pointX) : ((double)(plotArea.X + plotArea.Width) - pointX));
+					pointY = baseY;
+					pointValue = dataPoint.YValue;
+					// Height is measured from baseValue, not from the axis minimum, so a point
+					// equal to baseValue sits on baseY. Example: values 0..100 on a 200 px plot
+					// with base 0 give 50 a height of 100 px.
+					pointHeight = (pointValue - baseValue) / (valueMax - valueMin) * (double)plotArea.Height;
+					ErrorBars xErrorBars = series.method_5();
+					PointF errorOrigin = new PointF((float)pointX, baseY);
+					minusError = 0.0;
+					plusError = 0.0;
+					minusOffset = 0f;
+					plusOffset = 0f;
+					if (xErrorBars != null)
+					{
+						switch (xErrorBars.Type)
+						{
+						case ErrorBarType2.ConstantValue:
+							minusError = (xErrorBars.MinusValue.Count > i) ? xErrorBars.method_2(xErrorBars.MinusValue[i]) : 0.0;
+							plusError = (xErrorBars.PlusValue.Count > i) ? xErrorBars.method_2(xErrorBars.PlusValue[i]) : 0.0;
+							break;
+						case ErrorBarType2.StandardDeviation:
+							minusError = xErrorBars.Amount;
+							plusError = minusError;
+							break;
+						case ErrorBarType2.PercentValue:
+							minusError = xErrorBars.Amount * dataPoint.XValue / 100.0;
+							// Percent error bars get opposite signs for minus and plus, unlike the
+							// other two types.
+							plusError = 0.0 - minusError;
+							break;
+						}
+						minusOffset = (float)(minusError / (categoryMax - categoryMin) * (double)plotArea.Width);
+						plusOffset = (float)(plusError / (categoryMax - categoryMin) * (double)plotArea.Width);
+						// Horizontal error bars are anchored at the point's height, and the
+						// vertical bars below then reuse the same origin.
+						if (!valueAxis.IsPlotOrderReversed)
+						{
+							errorOrigin.Y -= (float)pointHeight;
+						}
+						else
+						{
+							errorOrigin.Y += (float)pointHeight;
+						}
+						xErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
+					}
+					ErrorBars yErrorBars = series.method_4();
+					minusError = 0.0;
+					plusError = 0.0;
+					minusOffset = 0f;
+					plusOffset = 0f;
+					if (yErrorBars != null)
+					{
+						switch (yErrorBars.Type)
+						{
+						case ErrorBarType2.ConstantValue:
+							minusError = (yErrorBars.MinusValue.Count > i) ? yErrorBars.method_2(yErrorBars.MinusValue[i]) : 0.0;
+							plusError = (yErrorBars.PlusValue.Count > i) ? yErrorBars.method_2(yErrorBars.PlusValue[i]) : 0.0;
+							break;
+						case ErrorBarType2.StandardDeviation:
+							minusError = yErrorBars.Amount;
+							plusError = minusError;
+							break;
+						case ErrorBarType2.PercentValue:
+							minusError = yErrorBars.Amount * dataPoint.YValue / 100.0;
+							plusError = 0.0 - minusError;
+							break;
+						}
+						minusOffset = (float)minusError / (float)(valueMax - valueMin) * (float)plotArea.Height;
+						plusOffset = (float)plusError / (float)(valueMax - valueMin) * (float)plotArea.Height;
+						yErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
+					}
+					// Screen Y grows downward, so a normal value axis subtracts the height and a
+					// reversed axis adds it.
+					if (!valueAxis.IsPlotOrderReversed)
+					{
+						pointY -= pointHeight;
+					}
+					else
+					{
+						pointY += pointHeight;
+					}
+					PointF point = new PointF((float)pointX, (float)pointY);
+					points.Add(point);
+					dataLabel = dataPoint.method_6();
+					if (dataLabel.method_1())
+					{
+						// Each label entry carries the series index, point index, position and
+						// category axis, in that order.
+						object[] value = new object[4]
+						{
+							series.Index,
+							i,
+							point,
+							categoryAxis
+						};
+						labels.Add(value);
+					}
+				}
+				else
+				{
+					// A null keeps the slot for hidden or missing points so indexes stay aligned
+					// with data points.
+					points.Add(null);
+				}
+			}
+			if (pen == null)
+			{
+				// If no point was visible, the series' own pen is used so the drawing calls below
+				// always get a pen.
+				pen = PenFactory.smethod_5(series.method_6());
+			}
+			StackedChartRenderer.DrawLineSeries(graphics, series, points, pen, plotArea);
+			StackedChartRenderer.DrawMarkers(graphics, series, points, plotArea);
+			if (pen != null)
+			{
+				pen.Dispose();
+			}
+			return labels;
+		}
+	}
+}

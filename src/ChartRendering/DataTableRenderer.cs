@@ -1,0 +1,498 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+using App.Rendering;
+using App.Rendering2;
+using Aspose.Cells.Render;
+using ns42;
+using ns46;
+
+namespace ChartRendering
+{
+	internal struct DataTableRenderer
+	{
+		internal static void DrawDataTable(IGraphicsContext graphics, ChartLegend legend, bool entryFlag)
+		{
+			if (!legend.Chart.IsDataTableShown || legend.Chart.method_8().method_20())
+			{
+				return;
+			}
+			Chart2 chart = legend.Chart;
+			// Remember the current hint so it can be restored at the end, since the anti-alias
+			// switch below changes shared graphics state.
+			TextRenderingHint textRenderingHint = chart.vmethod_3().TextRenderingHint;
+			if (chart.method_3().method_1().method_3() && chart.vmethod_3().TextRenderingHint != TextRenderingHint.AntiAlias)
+			{
+				chart.vmethod_3().TextRenderingHint = TextRenderingHint.AntiAlias;
+			}
+			bool isPlotOrderReversed = chart.method_1().IsPlotOrderReversed;
+			int x = legend.rectangle_0.X;
+			int y = legend.rectangle_0.Y;
+			int width = legend.rectangle_0.Width;
+			Size headerSize = legend.method_7();
+			int tableHeight = headerSize.Height + legend.method_9();
+			MarkerPainter.smethod_2(graphics, legend.Chart.method_6());
+			ArrayList entries = legend.LegendEntries.method_1(true, entryFlag);
+			Rectangle tableRect = new Rectangle(x, y, width, tableHeight);
+			// The series block starts left of the table by the header width, so the series name
+			// column sits outside the value grid. It begins below the category row height.
+			Rectangle seriesRect = new Rectangle(x - headerSize.Width, y + legend.method_9(), width + headerSize.Width, headerSize.Height);
+			if (legend.IsOutlineShown)
+			{
+				PenFactory.smethod_6(graphics, tableRect, legend.method_0());
+				PenFactory.smethod_6(graphics, seriesRect, legend.method_0());
+			}
+			if (legend.vmethod_1())
+			{
+				float lineY = (float)seriesRect.Top;
+				// Separators go only between rows, so there are Count - 1 of them. The Y value
+				// accumulates each series' measured row height, which means that height must
+				// already be set by MeasureLegendSize.
+				for (int i = 0; i < entries.Count - 1; i++)
+				{
+					LegendEntry entry = (LegendEntry)entries[i];
+					ChartSeries series = entry.method_1();
+					float lineLeft = (float)seriesRect.Left;
+					lineY += (float)series.size_0.Height;
+					float lineRight = (float)seriesRect.Right;
+					float lineEndY = lineY;
+					PenFactory.smethod_0(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
+				}
+			}
+			int categoryCount = chart.method_7().method_10();
+			Font font = legend.Font;
+			IDataPointList categories = chart.method_7().imethod_0();
+			ArrayList categoryPoints = chart.method_7().method_0();
+			using (Brush brush = new SolidBrush(legend.FontColor))
+			{
+				// Every category gets an equal column. The value cells, the grid lines and the
+				// category levels all rely on this same width.
+				float columnWidth = (float)width / (float)categoryCount;
+				for (int j = 0; j < categoryCount; j++)
+				{
+					if (legend.imethod_1())
+					{
+						float lineX = (float)x + columnWidth * (float)j;
+						float lineTop = (float)tableRect.Top;
+						float lineEndX = lineX;
+						float lineBottom = (float)(tableRect.Top + legend.method_11());
+						PenFactory.smethod_0(graphics, lineX, lineTop, lineEndX, lineBottom, legend.method_0());
+					}
+					int index = j;
+					// When the plot order is reversed, columns stay left to right but the data
+					// index is mirrored. Column j shows category Count - 1 - j.
+					if (isPlotOrderReversed)
+					{
+						index = categoryCount - j - 1;
+					}
+					string text = "";
+					// Plain category values are used only when there are no multi-level
+					// categories. Otherwise the label falls back to the category point list. An
+					// index beyond both lists leaves the cell empty.
+					if (index < categories.Count && chart.method_7().method_4() == null)
+					{
+						IDataPoint category = categories[index];
+						text = DataLabelLayout.smethod_4(chart.vmethod_2(), category.imethod_0(), category.imethod_3(), category.imethod_1());
+					}
+					else if (index < categoryPoints.Count)
+					{
+						DataPoint point = (DataPoint)categoryPoints[index];
+						text = DataLabelLayout.smethod_4(chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					}
+					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.method_1()), columnWidth, (float)(legend.method_11() - legend.method_1()));
+					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
+					stringFormat.LineAlignment = StringAlignment.Near;
+					stringFormat.Alignment = StringAlignment.Center;
+					graphics.imethod_27(text, font, brush, textRect, stringFormat);
+				}
+				ArrayList[] levels = chart.method_7().method_4();
+				if (levels != null && levels.Length > 0 && chart.method_7().method_0().Count > 0)
+				{
+					ChartAxis axis = chart.method_1();
+					float levelSpacing = (float)legend.method_1();
+					ArrayList firstLevel = levels[0];
+					DataPoint firstPoint = (DataPoint)firstLevel[0];
+					string strValue = DataLabelLayout.smethod_4(chart.vmethod_2(), firstPoint.imethod_0(), firstPoint.imethod_3(), firstPoint.imethod_1());
+					// The measured size is not used here. Only the call itself takes place.
+					TextMetrics.smethod_12(axis.Chart.vmethod_3(), strValue, 0, font, new Size(width, legend.method_9()), TextPlacement.Center, TextPlacement.Center);
+					float gridTop = (float)y;
+					bool downward = false;
+					float levelTop = (float)seriesRect.Top;
+					float levelStart = 0f;
+					// In reversed order the levels are laid out from the right edge leftwards,
+					// matching the mirrored columns.
+					if (!isPlotOrderReversed)
+					{
+						levelStart = (float)tableRect.Left;
+					}
+					else
+					{
+						levelStart = (float)tableRect.Right;
+					}
+					DataTableRenderer.DrawCategoryLevels(graphics, levels, levelStart, levelTop, levelSpacing, downward, axis, (double)columnWidth, legend, TextPlacement.Center, gridTop, tableRect, false);
+				}
+				float rowTop = (float)seriesRect.Top;
+				for (int k = 0; k < entries.Count; k++)
+				{
+					LegendEntry entry = (LegendEntry)entries[k];
+					ChartSeries series = entry.method_1();
+					PointF location = new PointF((float)(seriesRect.Left + legend.method_2()), rowTop + (float)legend.method_1());
+					float textWidth = (float)series.size_0.Width;
+					float textHeight = (float)series.size_0.Height;
+					if (legend.vmethod_0())
+					{
+						RectangleF markerRect = new RectangleF((float)(seriesRect.Left + legend.method_3()), rowTop + (float)legend.method_1(), (float)legend.method_4(), legend.method_6());
+						DataTableRenderer.DrawLegendMarker(graphics, legend, markerRect, series);
+						location.X += (float)(legend.method_3() + legend.method_4());
+						textWidth -= (float)(legend.method_3() + legend.method_4());
+					}
+					string text = series.Name;
+					RectangleF nameRect = new RectangleF(location.X, location.Y, textWidth, textHeight);
+					StringFormat nameFormat = new StringFormat(StringFormat.GenericTypographic);
+					graphics.imethod_27(text, font, brush, nameRect, nameFormat);
+					for (int l = 0; l < series.method_10().Count; l++)
+					{
+						// Vertical separators go between value cells only, so none is drawn after
+						// the last point. The table outline closes the right edge.
+						if (legend.imethod_1() && l < series.method_10().Count - 1)
+						{
+							float lineX = (float)x + (float)(l + 1) * columnWidth;
+							float lineEndX = lineX;
+							float lineBottom = rowTop + (float)series.size_0.Height;
+							PenFactory.smethod_0(graphics, lineX, rowTop, lineEndX, lineBottom, legend.method_0());
+						}
+						int pointIndex = l;
+						if (isPlotOrderReversed)
+						{
+							pointIndex = series.method_10().Count - 1 - l;
+						}
+						DataPoint2 point = series.method_10().method_1(pointIndex);
+						// Points that fail this check get no text. Their cell stays blank but
+						// still takes up its column.
+						if (!point.imethod_0())
+						{
+							string format = point.vmethod_6();
+							bool sourceLinked = point.vmethod_7();
+							text = DataLabelLayout.smethod_4(chart.vmethod_2(), (object)point.YValue, format, sourceLinked);
+							// The cell height removes the vertical padding on both top and bottom.
+							// Text starts one padding below the row top.
+							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.method_1(), columnWidth, (float)(series.size_0.Height - 2 * legend.method_1()));
+							StringFormat valueFormat = new StringFormat(StringFormat.GenericTypographic);
+							valueFormat.Alignment = StringAlignment.Center;
+							valueFormat.LineAlignment = StringAlignment.Near;
+							graphics.imethod_27(text, font, brush, valueRect, valueFormat);
+						}
+					}
+					// Rows are stacked using each series' own measured height, so rows can differ
+					// in height.
+					rowTop += (float)series.size_0.Height;
+				}
+			}
+			// Restores the hint saved at entry. This only happens under the same condition that
+			// may have changed it, so other drawing on the same context is unaffected.
+			if (chart.method_3().method_1().method_3() && chart.vmethod_3().TextRenderingHint != textRenderingHint)
+			{
+				chart.vmethod_3().TextRenderingHint = textRenderingHint;
+			}
+		}
+
+		internal static void DrawLegendMarker(IGraphicsContext graphics, ChartLegend legend, RectangleF bounds, ChartSeries series)
+		{
+			// Bubble series get a square filled symbol. Every other type gets either a line with a
+			// marker or a filled bar.
+			if (series.Type != ChartTypeChart.Bubble && series.Type != ChartTypeChart.Bubble3D)
+			{
+				// Line-style series draw a horizontal stroke through the middle of the marker box.
+				// They return before the bar fill below is reached.
+				if (series.method_27())
+				{
+					if (series.method_6().IsVisible)
+					{
+						PenFactory.smethod_0(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.method_6());
+					}
+					// With no marker style, only the stroke is drawn.
+					if (series.method_8().MarkerStyle == MarkerStyle.NullType)
+					{
+						return;
+					}
+					float centerX = bounds.X + bounds.Width / 2f;
+					float centerY = bounds.Y + bounds.Height / 2f;
+					float markerSize;
+					if (series.method_8().MarkerSize == 0)
+					{
+						// A marker size of zero means the marker takes the default fraction of the
+						// cell height.
+						markerSize = bounds.Height * MarkerPainter.float_0;
+					}
+					else
+					{
+						// Converts the marker size from points to device units (size * 72 / the
+						// context's resolution value), so it can be compared with the legend cell
+						// height before deciding whether to scale.
+						int scaledSize = (int)((double)(series.Marker.MarkerSize * 72) / graphics.imethod_49());
+						if ((float)scaledSize <= bounds.Height * MarkerPainter.float_0)
+						{
+							markerSize = (float)series.method_8().MarkerSize;
+						}
+						else
+						{
+							float ratio = scaledSize / series.Chart.method_3().Height;
+							if (ratio > 1f)
+							{
+								ratio = 1f;
+							}
+							// Grows the default marker by up to double as the ratio rises, since
+							// the ratio is clamped to 1. For example, a cell 20 high with a factor
+							// of 0.5 and a ratio of 0.4 gives 20 * 0.5 * 1.4 = 14.
+							markerSize = bounds.Height * MarkerPainter.float_0 * (1f + ratio);
+							// Converts back with the inverse of the scaling above and rounds half
+							// up to a whole unit.
+							markerSize = (float)((int)((double)markerSize * graphics.imethod_49() / 72.0 + 0.5));
+						}
+					}
+					MarkerPainter.smethod_8(graphics, (double)centerX, (double)centerY, series.method_8(), (double)markerSize, true);
+					return;
+				}
+				float barHeight = (float)legend.method_5();
+				RectangleF barRect = new RectangleF(bounds.X, bounds.Y + bounds.Height / 2f - barHeight / 2f, bounds.Width, barHeight);
+				BrushFactory.smethod_0(graphics, barRect, series.method_7());
+				PenFactory.smethod_2(graphics, barRect, series.method_6());
+				return;
+			}
+			float symbolSize = (float)legend.method_5();
+			RectangleF symbolRect = new RectangleF(bounds.X, bounds.Y + (bounds.Height - symbolSize) / 2f, symbolSize, symbolSize);
+			using (Brush brush = BrushFactory.smethod_1(series.method_7(), symbolRect))
+			{
+				graphics.imethod_31(brush, symbolRect);
+			}
+			using (Pen pen = PenFactory.smethod_5(series.method_6()))
+			{
+				graphics.imethod_9(pen, symbolRect);
+			}
+		}
+
+		private static void DrawCategoryLevels(IGraphicsContext graphics, ArrayList[] levels, float startX, float startY, float levelSpacing, bool downward, ChartAxis axis, double columnWidth, ChartLegend legend, TextPlacement verticalPlacement, float gridTop, Rectangle bounds, bool option)
+		{
+			Chart2 chart = legend.Chart;
+			int pointIndex = 0;
+			float top_Y = startY;
+			// Level labels are measured within one column width and half the table height.
+			SizeF rectangleSize = new SizeF((float)columnWidth, (float)bounds.Height / 2f);
+			for (int i = 0; i < levels.Length; i++)
+			{
+				IList level = levels[i];
+				Size size = DataTableRenderer.MeasureLabelBlock(graphics, level, pointIndex, legend, rectangleSize);
+				float currentX = startX;
+				for (int j = 0; j < level.Count; j++)
+				{
+					DataPoint point = (DataPoint)level[j];
+					string text = DataLabelLayout.smethod_4(chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					int span = AxisScaleHelper.smethod_33(point);
+					float spanWidth = (float)((double)span * columnWidth);
+					float labelX;
+					if (!axis.IsPlotOrderReversed)
+					{
+						// Centres the label over the span of columns this point covers. In
+						// reversed order the span extends to the left of currentX.
+						labelX = currentX + spanWidth / 2f - (float)(size.Width / 2);
+					}
+					else
+					{
+						labelX = currentX - spanWidth / 2f - (float)(size.Width / 2);
+					}
+					// When not drawing downward, labels sit above the current baseline, and each
+					// following level moves further up.
+					float labelY = downward ? top_Y : (top_Y - (float)size.Height);
+					RectangleF rect = new RectangleF(labelX, labelY, (float)size.Width, (float)size.Height);
+					AxisScaleHelper.smethod_37(graphics, Rectangle.Round(rect), text, pointIndex, legend.Font, legend.FontColor, TextPlacement.Center, verticalPlacement);
+					if (axis.Chart.ChartDataTable.imethod_1())
+					{
+						PenFactory.smethod_0(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+					}
+					if (axis.Chart.ChartDataTable.imethod_1())
+					{
+						float topPointY = top_Y;
+						if (downward)
+						{
+							topPointY = top_Y + (levelSpacing + (float)size.Height);
+						}
+						else
+						{
+							topPointY = top_Y - (levelSpacing + (float)size.Height);
+						}
+						// Draws separators between the child points, from the grid top to one
+						// level beyond this label.
+						DataTableRenderer.DrawLevelGridLines(graphics, point.imethod_9(), currentX, gridTop, topPointY, downward, axis, columnWidth);
+					}
+					if (!axis.IsPlotOrderReversed)
+					{
+						currentX += spanWidth;
+					}
+					else
+					{
+						currentX -= spanWidth;
+					}
+				}
+				// Closes the level with a line at the edge reached after its last span.
+				if (axis.Chart.ChartDataTable.imethod_1())
+				{
+					PenFactory.smethod_0(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+				}
+				// Advances one level: the tallest label in the level plus the spacing.
+				if (downward)
+				{
+					top_Y += levelSpacing + (float)size.Height;
+				}
+				else
+				{
+					top_Y -= levelSpacing + (float)size.Height;
+				}
+			}
+		}
+
+		internal static Size MeasureLabelBlock(IGraphicsContext graphics, IList points, int pointIndex, ChartLegend legend, SizeF availableSize)
+		{
+			int maxWidth = 0;
+			int maxHeight = 0;
+			for (int i = 0; i < points.Count; i++)
+			{
+				DataPoint point = (DataPoint)points[i];
+				string strValue = DataLabelLayout.smethod_4(legend.Chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+				// Each label is measured against the same available box. The block size is the
+				// largest width and the largest height found, taken independently.
+				Size size = TextMetrics.smethod_0(graphics, strValue, pointIndex, legend.Font, availableSize, TextPlacement.Center, TextPlacement.Center);
+				if (size.Width > maxWidth)
+				{
+					maxWidth = size.Width;
+				}
+				if (size.Height > maxHeight)
+				{
+					maxHeight = size.Height;
+				}
+			}
+			return new Size(maxWidth, maxHeight);
+		}
+
+		private static void DrawLevelGridLines(IGraphicsContext graphics, IDataPointList points, float startX, float top_Y, float bottomY, bool downward, ChartAxis axis, double columnWidth)
+		{
+			float currentX = startX;
+			for (int i = 0; i < points.Count; i++)
+			{
+				DataPoint point = (DataPoint)(object)points[i];
+				int span = AxisScaleHelper.smethod_33(point);
+				float spanWidth = (float)((double)span * columnWidth);
+				if (!axis.IsPlotOrderReversed)
+				{
+					currentX += spanWidth;
+				}
+				else
+				{
+					currentX -= spanWidth;
+				}
+				PenFactory.smethod_0(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.method_4().method_0());
+			}
+		}
+
+		internal static Size MeasureLegendSize(IGraphicsContext graphics, ChartLegend legend, Rectangle bounds)
+		{
+			if (!legend.Chart.IsDataTableShown)
+			{
+				return new Size(0, 0);
+			}
+			// Series names may use a third of the bounds in each direction. The marker column is
+			// taken out of the width first so that names wrap in the space left over.
+			SizeF availableSize = new SizeF((float)((int)((double)bounds.Width / 3.0)), (float)((int)((double)bounds.Height / 3.0)));
+			int markerWidth = legend.method_4();
+			if (legend.vmethod_0())
+			{
+				availableSize.Width -= (float)(legend.method_3() + markerWidth);
+			}
+			SizeF totalSize = new SizeF(0f, 0f);
+			LegendEntryCollection legendEntries = legend.LegendEntries;
+			for (int i = 0; i < legendEntries.Count; i++)
+			{
+				LegendEntry entry = legendEntries.method_2(i);
+				ChartSeries series = entry.method_1();
+				string text = series.Name;
+				SizeF entrySize = MathHelper.smethod_31(graphics, text, legend.Font, availableSize);
+				entrySize.Width += 2f * (float)legend.method_2();
+				entrySize.Height += 2f * (float)legend.method_1();
+				if (legend.vmethod_0())
+				{
+					entrySize.Width += (float)(legend.method_3() + markerWidth);
+				}
+				// Stores each series' rounded row size. DrawDataTable later uses it for row
+				// heights, separators and name boxes.
+				series.size_0 = new Size(MathHelper.smethod_6(entrySize.Width), MathHelper.smethod_6(entrySize.Height));
+				if (totalSize.Width < entrySize.Width)
+				{
+					totalSize.Width = entrySize.Width;
+				}
+				// Rows stack vertically, so the heights add up while the width is the widest row.
+				totalSize.Height += entrySize.Height;
+			}
+			return new Size(MathHelper.smethod_6(totalSize.Width), MathHelper.smethod_6(totalSize.Height));
+		}
+
+		internal static int MeasureTableHeight(IGraphicsContext graphics, ChartLegend legend, Rectangle bounds)
+		{
+			// The height of "a" gives a single text line height, which limits category labels to
+			// two lines.
+			Size charSize = TextMetrics.smethod_3(graphics, "a", legend.Font);
+			int height = 0;
+			Font font = legend.Font;
+			Chart2 chart = legend.Chart;
+			ArrayList categoryPoints = chart.method_7().method_0();
+			ArrayList[] levels = chart.method_7().method_4();
+			float columnWidth = (float)bounds.Width / (float)categoryPoints.Count;
+			SizeF availableSize = new SizeF(columnWidth, (float)bounds.Height / 2f);
+			Size labelSize = new Size(0, 0);
+			if (categoryPoints.Count > 0)
+			{
+				for (int i = 0; i < categoryPoints.Count; i++)
+				{
+					DataPoint point = (DataPoint)categoryPoints[i];
+					string strValue = DataLabelLayout.smethod_4(legend.Chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					Size size = TextMetrics.smethod_0(graphics, strValue, 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
+					if (size.Width > labelSize.Width)
+					{
+						labelSize.Width = size.Width;
+					}
+					if (size.Height > labelSize.Height)
+					{
+						labelSize.Height = size.Height;
+					}
+				}
+			}
+			else
+			{
+				// With no categories, a sample numeric label is measured so that the header row
+				// still has a height.
+				labelSize = TextMetrics.smethod_0(graphics, "123", 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
+			}
+			if (labelSize.Height > charSize.Height * 2)
+			{
+				labelSize.Height = charSize.Height * 2;
+			}
+			// Sets the header row height: the label height plus top and bottom padding.
+			// DrawDataTable reads it back for the category cells and column lines.
+			legend.method_12(labelSize.Height + legend.method_1() * 2);
+			height += legend.method_11();
+			int levelsHeight = 0;
+			if (levels != null && levels.Length > 0 && categoryPoints.Count > 0)
+			{
+				// Each level adds one padding plus its tallest label.
+				height += legend.method_1() * levels.Length;
+				for (int j = 0; j < levels.Length; j++)
+				{
+					IList level = levels[j];
+					Size levelSize = DataTableRenderer.MeasureLabelBlock(graphics, level, 0, legend, availableSize);
+					levelsHeight += levelSize.Height;
+				}
+			}
+			return height + levelsHeight;
+		}
+	}
+}

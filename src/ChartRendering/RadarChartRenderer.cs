@@ -1,0 +1,173 @@
+using System;
+using System.Drawing;
+using System.Collections;
+using Aspose.Cells.Render;
+using App.Rendering2;
+using ns42;
+using App.Rendering;
+using ns46;
+
+namespace ChartRendering
+{
+	internal struct RadarChartRenderer
+	{
+		internal static ArrayList DrawRadarSeries(IGraphicsContext graphics, ChartSeries series, Rectangle bounds, int pointCount)
+		{
+			Chart2 chart = series.Chart;
+			AxisGroup axisGroup = series.method_21();
+			ChartAxis categoryAxis;
+			ChartAxis valueAxis;
+			if (axisGroup == AxisGroup.const_0)
+			{
+				categoryAxis = chart.method_1();
+				valueAxis = chart.method_9();
+			}
+			else
+			{
+				categoryAxis = chart.method_2();
+				valueAxis = chart.method_10();
+			}
+			// On a logarithmic axis the bounds go through MathHelper.smethod_19 before they are
+			// used as the scale.
+			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
+			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
+			SeriesCollection seriesCollection = chart.method_7();
+			ArrayList labels = new ArrayList();
+			double centerX = (double)bounds.X + (double)bounds.Width / 2.0;
+			double centerY = (double)bounds.Y + (double)bounds.Height / 2.0;
+			// Only the width sets the radius; the height is assumed to be at least as large.
+			double radius = bounds.Width / 2;
+			double angleStep = 6.2831853071795862 / (double)pointCount;
+			int seriesIndex = series.Index;
+			Pen pen = null;
+			ArrayList linePoints = new ArrayList();
+			ArrayList areaPoints = new ArrayList();
+			DataPointCollection dataPoints = series.method_10();
+			// The first point sits straight up at pi/2, and later points step clockwise because
+			// angle decreases each pass.
+			double angle = 1.5707963267948966;
+			for (int i = 0; i < pointCount; i++)
+			{
+				DataPoint2 dataPoint = dataPoints.method_1(i);
+				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.method_10())
+				{
+					// Each drawn point makes a new pen and disposes the old one, so the line is
+					// drawn with the pen of the last point drawn.
+					if (pen != null)
+					{
+						pen.Dispose();
+					}
+					pen = PenFactory.smethod_5(dataPoint.method_4());
+					double offset = Math.Abs(dataPoint.YValue - minValue);
+					// Distance is proportional to how far the value lies above the axis minimum;
+					// e.g. radius 100, min 0, max 50 and value 25 give 50.
+					double distance = radius * offset / (maxValue - minValue);
+					double pointX = centerX + distance * Math.Cos(angle);
+					double pointY = centerY - distance * Math.Sin(angle);
+					PointF point = new PointF((float)pointX, (float)pointY);
+					linePoints.Add(point);
+					areaPoints.Add(point);
+					MarkerPainter.smethod_8(graphics, (float)pointX, (float)pointY, series.method_8(), series.method_8().MarkerSize, false);
+					dataPoint.method_6();
+					SizeF labelSize = DataLabelLayout.smethod_0(graphics, categoryAxis, seriesCollection, seriesIndex, i, (int)radius);
+					// The label is pushed outward past the point by half its width plus half its
+					// height, so it clears the marker along the spoke.
+					double labelDistance = distance + (double)(labelSize.Width / 2f) + (double)(labelSize.Height / 2f);
+					double labelX = centerX + labelDistance * Math.Cos(angle);
+					double labelY = centerY - labelDistance * Math.Sin(angle);
+					// Layout order: series index, point index, position, category axis, radius;
+					// DrawDataLabels reads the entries back in this order.
+					object[] label = new object[]
+					{
+						seriesIndex,
+						i,
+						new PointF((float)labelX, (float)labelY),
+						categoryAxis,
+						radius
+					};
+					labels.Add(label);
+				}
+				else
+				{
+					// A null entry leaves a gap in the line, while the area polygon uses the
+					// centre so its vertex count stays equal to pointCount.
+					linePoints.Add(null);
+					areaPoints.Add(new PointF((float)centerX, (float)centerY));
+				}
+				// After the last point the first point is appended again so the outline closes
+				// back at the top; this always uses the starting angle.
+				if (i == pointCount - 1)
+				{
+					dataPoint = dataPoints.method_1(0);
+					if (dataPoint != null && !dataPoint.imethod_0())
+					{
+						double offset = Math.Abs(dataPoint.YValue - minValue);
+						double firstDistance = radius * offset / (maxValue - minValue);
+						double firstX = centerX + firstDistance * Math.Cos(1.5707963267948966);
+						double firstY = centerY - firstDistance * Math.Sin(1.5707963267948966);
+						PointF firstPoint = new PointF((float)firstX, (float)firstY);
+						linePoints.Add(firstPoint);
+					}
+					else
+					{
+						linePoints.Add(null);
+					}
+				}
+				angle -= angleStep;
+			}
+			if (series.method_22() != ChartTypeChart.RadarFilled)
+			{
+				if (pen == null)
+				{
+					pen = PenFactory.smethod_5(series.method_6());
+				}
+				StackedChartRenderer.DrawLineSeries(graphics, series, linePoints, pen, bounds);
+			}
+			else
+			{
+				RadarChartRenderer.FillRadarArea(graphics, areaPoints, series);
+			}
+			if (pen != null)
+			{
+				pen.Dispose();
+			}
+			return labels;
+		}
+
+		/// <summary>
+		/// Labels are drawn in a separate pass after the series so they sit on top of them.
+		/// </summary>
+		internal static void DrawDataLabels(IGraphicsContext graphics, Chart2 chart, ArrayList labels)
+		{
+			for (int i = 0; i < labels.Count; i++)
+			{
+				object[] label = (object[])labels[i];
+				int seriesIndex = (int)label[0];
+				int pointIndex = (int)label[1];
+				PointF position = (PointF)label[2];
+				ChartAxis axis = (ChartAxis)label[3];
+				int radius = Convert.ToInt32(label[4]);
+				StackedChartRenderer.PositionDataLabel(graphics, axis, seriesIndex, pointIndex, position, radius);
+			}
+		}
+
+		private static void FillRadarArea(IGraphicsContext graphics, IList points, ChartSeries series)
+		{
+			PointF[] array = new PointF[points.Count];
+			for (int i = 0; i < points.Count; i++)
+			{
+				PointF point = (PointF)points[i];
+				array[i] = point;
+			}
+			RectangleF area = ChartSeriesGeometry.GetPointsBounds(array);
+			using (Brush brush = BrushFactory.smethod_1(series.method_7(), area))
+			{
+				graphics.imethod_35(brush, array);
+			}
+			using (Pen pen = PenFactory.smethod_5(series.method_6()))
+			{
+				graphics.imethod_20(pen, array);
+			}
+		}
+	}
+}

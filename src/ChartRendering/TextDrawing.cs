@@ -1,0 +1,129 @@
+using System.Drawing;
+using App.Helpers;
+using App.Rendering;
+using App.Rendering2;
+using ns42;
+
+namespace ChartRendering
+{
+	internal struct TextDrawing
+	{
+		public static void DrawTextBoxItem(Chart2 chart, TextBoxItem textBox)
+		{
+			if (textBox.method_0().method_0() is ChartAxis && chart.method_8().method_20())
+			{
+				return;
+			}
+			ChartBarFormat format = textBox.method_0();
+			if (!textBox.IsVisible)
+			{
+				return;
+			}
+			IGraphicsContext graphics = chart.vmethod_3();
+			// method_11 runs before rectangle_0 is read, so the fill, border and text all use the
+			// bounds it leaves.
+			textBox.method_0().method_11();
+			Rectangle bounds = textBox.method_0().rectangle_0;
+			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+			{
+				graphics.imethod_36(brush, bounds);
+			}
+			if (textBox.method_0().method_2().IsVisible)
+			{
+				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().method_2()), bounds);
+			}
+			// The hint is saved so it can be put back after drawing. The restore only runs under
+			// the same two flags that allowed the switch.
+			System.Drawing.Text.TextRenderingHint previousHint = chart.vmethod_3().TextRenderingHint;
+			if (chart.method_3().method_1().method_3() && textBox.method_0().method_1().method_3() && chart.vmethod_3().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
+			{
+				chart.vmethod_3().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+			}
+			TextDrawing.DrawRotatedText(chart.vmethod_3(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
+			if (chart.method_3().method_1().method_3() && format.method_1().method_3() && chart.vmethod_3().TextRenderingHint != previousHint)
+			{
+				chart.vmethod_3().TextRenderingHint = previousHint;
+			}
+		}
+
+		public static void DrawLabelItem(Chart2 chart, LabelItem label)
+		{
+			if (label.vmethod_0() != 0 && label.vmethod_2())
+			{
+				IGraphicsContext graphics = chart.vmethod_3();
+				ChartBarFormat format = label.method_2();
+				format.method_11();
+				Rectangle bounds = format.rectangle_0;
+				using (Brush brush = BrushFactory.CreateBrush(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+				{
+					graphics.imethod_36(brush, bounds);
+				}
+				if (format.method_2().IsVisible)
+				{
+					graphics.imethod_21(PenFactory.CreatePen(format.method_2()), bounds);
+				}
+				TextDrawing.DrawRotatedText(chart.vmethod_3(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
+			}
+		}
+
+		public static Size ArrangeLabelItem(Chart2 chart, LabelItem label, SizeF maxSize, Rectangle area)
+		{
+			ChartBarFormat format = label.method_2();
+			Size size = new Size(0, 0);
+			if (label.vmethod_0() != 0 && label.vmethod_2())
+			{
+				size = TextMetrics.smethod_0(chart.vmethod_3(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
+				format.method_12(area.Width);
+				format.method_13(area.Height);
+			}
+			// A hidden or empty label still writes its size, 0x0, into rectangle_1.
+			format.rectangle_1.Size = size;
+			return size;
+		}
+
+		public static Size MeasureTextBoxItem(IGraphicsContext graphics, TextBoxItem textBox, SizeF maxSize)
+		{
+			return TextMetrics.smethod_0(graphics, textBox.Text, textBox.Rotation, textBox.method_0().Font, maxSize, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment);
+		}
+
+		public static void DrawRotatedText(IGraphicsContext graphics, Rectangle rectangle, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment, Aspose.Cells.TextDirectionType textDirection)
+		{
+			StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = TextMetrics.smethod_9(horizontalAlignment);
+			stringFormat.LineAlignment = TextMetrics.smethod_9(verticalAlignment);
+			// The sign is dropped here, so -90 also takes the 90 case. The turn itself still uses
+			// the signed rotation, and 255 selects stacked text drawn by TextMetrics.smethod_15.
+			switch ((int)System.Math.Abs(rotation))
+			{
+			case 0:
+				graphics.imethod_28(text, font, new SolidBrush(color), rectangle, stringFormat);
+				return;
+			case 90:
+				graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
+				graphics.imethod_44(-rotation);
+				// The box is swapped to height by width and centred on the origin so it fits the
+				// rotated frame. For a 100x40 box this gives (-20, -50, 40, 100).
+				rectangle = new Rectangle(-rectangle.Height / 2, -rectangle.Width / 2, rectangle.Height, rectangle.Width);
+				graphics.imethod_28(text, font, new SolidBrush(color), rectangle, stringFormat);
+				graphics.ResetTransform();
+				return;
+			case 255:
+				TextMetrics.smethod_15(graphics, text, font, color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, textDirection);
+				return;
+			}
+			// The diagonal is the widest single line that fits in the box at any angle, and it
+			// limits the measured width. A 30x40 box gives 50.
+			double diagonal = System.Math.Sqrt(System.Math.Pow((double)rectangle.Width, 2.0) + System.Math.Pow((double)rectangle.Height, 2.0));
+			// NoWrap keeps the text on one line, so the measured size describes one strip that is
+			// rotated as a whole.
+			stringFormat.FormatFlags = StringFormatFlags.NoWrap;
+			SizeF textSize = graphics.imethod_42(text, font, (int)diagonal, stringFormat);
+			graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
+			graphics.imethod_44(-rotation);
+			// The text rectangle is centred on the origin so it turns about the middle of the box.
+			RectangleF textRectangle = new RectangleF(-textSize.Width / 2f, -textSize.Height / 2f, textSize.Width, textSize.Height);
+			graphics.imethod_27(text, font, new SolidBrush(color), textRectangle, stringFormat);
+			graphics.ResetTransform();
+		}
+	}
+}

@@ -1,0 +1,305 @@
+using App.Formatting.Tokens;
+using App.Calculation;
+
+namespace Formulas
+{
+	/// <summary>
+	/// View over one stored row limited to firstColumn..lastColumn; columns are reported as
+	/// offsets.
+	/// </summary>
+	internal class SingleRowView : MatrixIteratorBase
+	{
+		private readonly ElementStore store;
+
+		private readonly CellEnumerator cellEnumerator;
+
+		private readonly short firstColumn;
+
+		private readonly short lastColumn;
+
+		private int currentColumn = -1;
+
+		private int minColumn = -1;
+
+		private int maxColumn = -1;
+
+		private bool boundsComputed;
+
+		public override int RowCount => 1;
+
+		public override int ColumnCount => lastColumn - firstColumn + 1;
+
+		public SingleRowView(CalcContext2 context, ElementStore row, int startColumn, int endColumn)
+			: base(context)
+		{
+			store = row;
+			firstColumn = (short)startColumn;
+			lastColumn = (short)endColumn;
+			cellEnumerator = row.GetEnumerator(startColumn, endColumn);
+		}
+
+		public override int GetLinearIndex()
+		{
+			return ColumnCount;
+		}
+
+		public override bool IsScalar()
+		{
+			return false;
+		}
+
+		public override bool IsRowVector()
+		{
+			return true;
+		}
+
+		public override bool IsColumnVector()
+		{
+			return false;
+		}
+
+		public override IExpression GetElement(int row, int column)
+		{
+			if (boundsComputed)
+			{
+				if (column >= minColumn && column <= maxColumn)
+				{
+					// A single occupied cell is answered from the cached node without searching
+					// the row.
+					if (minColumn == maxColumn)
+					{
+						return interface18_0;
+					}
+				}
+				else
+				{
+					return null;
+				}
+			}
+			return FindElement(store, column + firstColumn);
+		}
+
+		public override void Reset()
+		{
+			if (boundsComputed)
+			{
+				if (minColumn < maxColumn)
+				{
+					cellEnumerator.Reset();
+				}
+				else if (minColumn > -1)
+				{
+					// In the single-cell case buffer.short_0 acts as a one-shot flag: 0 means not
+					// yet returned, -1 means already returned.
+					buffer.short_0 = 0;
+				}
+			}
+			else
+			{
+				cellEnumerator.Reset();
+			}
+		}
+
+		public override bool MoveTo(int row, int column)
+		{
+			return MoveTo(column);
+		}
+
+		public override bool MoveTo(int column)
+		{
+			if (boundsComputed)
+			{
+				if (minColumn < 0)
+				{
+					return false;
+				}
+				// A target at or before the first occupied cell restarts from the beginning and
+				// returns the first occupied cell.
+				if (column <= minColumn)
+				{
+					if (minColumn < maxColumn)
+					{
+						cellEnumerator.Reset();
+						return MoveNext();
+					}
+					buffer.short_0 = 0;
+					return true;
+				}
+				if (column > maxColumn)
+				{
+					return false;
+				}
+				column += firstColumn;
+			}
+			else
+			{
+				if (column <= 0)
+				{
+					cellEnumerator.Reset();
+					return MoveNext();
+				}
+				column += firstColumn;
+				if (column > lastColumn)
+				{
+					return false;
+				}
+			}
+			// Here column is absolute, while currentColumn holds an offset.
+			if (currentColumn == column)
+			{
+				return true;
+			}
+			if (!cellEnumerator.MoveTo(column))
+			{
+				return false;
+			}
+			if (cellEnumerator.method_0().enum50_0 != 0)
+			{
+				currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+				return true;
+			}
+			while (cellEnumerator.MoveNext())
+			{
+				if (cellEnumerator.method_0().enum50_0 != 0)
+				{
+					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public override bool MoveNext()
+		{
+			if (boundsComputed)
+			{
+				if (minColumn < 0)
+				{
+					return false;
+				}
+				// One occupied cell: the first call succeeds and clears the flag, and later calls
+				// return false.
+				if (minColumn == maxColumn)
+				{
+					if (buffer.short_0 < 0)
+					{
+						return false;
+					}
+					buffer.short_0 = -1;
+					return true;
+				}
+			}
+			if (cellEnumerator.MoveNext())
+			{
+				if (cellEnumerator.method_0().enum50_0 != 0)
+				{
+					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					return true;
+				}
+				while (cellEnumerator.MoveNext())
+				{
+					if (cellEnumerator.method_0().enum50_0 != 0)
+					{
+						currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+						interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		public override int CurrentRow()
+		{
+			return 0;
+		}
+
+		public override int CurrentColumn()
+		{
+			return currentColumn;
+		}
+
+		public override int CurrentIndex()
+		{
+			return currentColumn;
+		}
+
+		public override ICellIterator GetColumn(int rowOffset)
+		{
+			return this;
+		}
+
+		public override ICellIterator GetRow(int columnOffset)
+		{
+			// Each column of a single-row view is a single value.
+			return new SingleValueReference(FindElement(store, columnOffset + firstColumn));
+		}
+
+		public override int GetMinColumn()
+		{
+			if (!boundsComputed)
+			{
+				ComputeBounds();
+			}
+			return minColumn;
+		}
+
+		public override int GetMaxColumn()
+		{
+			if (!boundsComputed)
+			{
+				ComputeBounds();
+			}
+			return maxColumn;
+		}
+
+		public override int GetMinRow()
+		{
+			if (!boundsComputed)
+			{
+				ComputeBounds();
+			}
+			if (minColumn >= 0)
+			{
+				return 0;
+			}
+			return -1;
+		}
+
+		public override int GetMaxRow()
+		{
+			if (!boundsComputed)
+			{
+				ComputeBounds();
+			}
+			if (minColumn >= 0)
+			{
+				return 0;
+			}
+			return -1;
+		}
+
+		private void ComputeBounds()
+		{
+			boundsComputed = true;
+			buffer.short_0 = firstColumn;
+			// Searches for the first occupied cell from firstColumn; a negative result means the
+			// row has nothing in range.
+			int num = store.method_6(buffer, -1, -1, true, false);
+			if (num < 0)
+			{
+				minColumn = -1;
+				maxColumn = -1;
+				return;
+			}
+			minColumn = buffer.short_0;
+			buffer.short_0 = lastColumn;
+			// Searches from the left edge just found to lastColumn for the right edge.
+			num = store.method_6(buffer, num, (short)minColumn, true, true);
+			maxColumn = buffer.short_0 - firstColumn;
+			minColumn -= firstColumn;
+		}
+	}
+}

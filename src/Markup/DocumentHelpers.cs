@@ -1,0 +1,127 @@
+using System.IO;
+
+namespace Markup
+{
+	internal class DocumentHelpers
+	{
+		public static DefaultTreeNode Parse(string text)
+		{
+			return DocumentHelpers.ParseWith(text, null, false);
+		}
+
+		public static DefaultTreeNode ParseWith(string text, IContentFilter filter, bool preserveWhitespace)
+		{
+			DefaultTreeNode document = new DefaultTreeNode();
+			document.method_9(text, preserveWhitespace);
+			return document;
+		}
+
+		public static DefaultTreeNode ParseStream(Stream stream, IContentFilter filter, bool preserveWhitespace)
+		{
+			DefaultTreeNode document = new DefaultTreeNode();
+			// The filter is assigned before method_8 runs, so it is already in place while the
+			// stream is read.
+			document.interface29_0 = filter;
+			document.method_8(stream, preserveWhitespace, false);
+			return document;
+		}
+
+		public static DefaultTreeNode ParseStreamDefault(Stream stream)
+		{
+			DefaultTreeNode document = new DefaultTreeNode();
+			document.method_8(stream, false, false);
+			return document;
+		}
+
+		public static bool IsEmpty(ElementNode node)
+		{
+			return node.method_8();
+		}
+
+		public static Binding FindItem(ElementNode node, string name, string namespaceUri)
+		{
+			return node.method_4(name, namespaceUri);
+		}
+
+		public static Attribute2 FindEntryByName(ElementNode node, string name)
+		{
+			// Returns the first attribute whose string_1 matches name, or null if there is none.
+			// The == comparison is ordinal and case-sensitive, and the namespace is ignored.
+			AttributeList attributes = node.vmethod_7();
+			for (int i = 0; i < attributes.Count; i++)
+			{
+				Attribute2 attribute = attributes[i];
+				if (attribute.string_1 == name)
+				{
+					return attribute;
+				}
+			}
+			return null;
+		}
+
+		public static Attribute2 GetEntry(ElementNode node, string name, string namespaceUri)
+		{
+			return node.vmethod_7()[name, namespaceUri];
+		}
+
+		public static Element Clone(Element element)
+		{
+			return element.method_6();
+		}
+
+		public static Element Combine(Element element, Element first, Element second)
+		{
+			return element.method_2(first, second);
+		}
+
+		public static string Render(Element element, bool formatted)
+		{
+			// The flag is stored on the element itself, so it stays set after this call returns
+			// and carries over to later renders.
+			element.bool_0 = formatted;
+			return element.vmethod_3();
+		}
+
+		public static void SetText(Element element, string text)
+		{
+			element.vmethod_1(text);
+		}
+
+		public static string GetText(Element element)
+		{
+			return element.vmethod_0();
+		}
+
+		public static void AppendText(ElementNode node, string text)
+		{
+			node.method_13(text);
+		}
+
+		/// <summary>
+		/// Loops until the reader reports const_0, const_1 or const_4. const_2, const_3 and every
+		/// other node kind are skipped with SkipElement and the loop checks again. Only const_4
+		/// consumes its node before returning false. const_0 and const_1 return with the reader
+		/// left where it is.
+		/// </summary>
+		public static bool TryReadValue(MarkupReader reader)
+		{
+			while (true)
+			{
+				switch (reader.NodeType())
+				{
+				case XmlNodeKind.const_0:
+					return false;
+				case XmlNodeKind.const_1:
+					return true;
+				case XmlNodeKind.const_2:
+				case XmlNodeKind.const_3:
+					break;
+				case XmlNodeKind.const_4:
+					reader.Advance();
+					return false;
+				}
+				reader.SkipElement();
+			}
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+using RangeModels;
+using Biff8Records;
+
+namespace PivotRecords
+{
+	internal class PivotAreaRecord : RecordBase
+	{
+		/// <summary>
+		/// The fixed 8 bytes are flags, first index, second index and area count.
+		/// </summary>
+		internal PivotAreaRecord(RangeReference reference)
+		{
+			method_2(246);
+			method_0(8);
+			byte_0 = new byte[Length];
+			Array.Copy(BitConverter.GetBytes(reference.Flags), 0, byte_0, 0, 2);
+			Array.Copy(BitConverter.GetBytes(reference.FirstIndex), 0, byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes(reference.SecondIndex), 0, byte_0, 4, 2);
+			// The count stays zero when GetAreas returns null.
+			if (reference.GetAreas() != null)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort) reference.GetOrCreateAreas().Count), 0, byte_0, 6, 2);
+			}
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using App.Formatting.Tokens;
+using RangeModels;
+using Biff8Records;
+using System;
+
+namespace PivotRecords
+{
+	internal class PivotDataFieldRecord : RecordBase
+	{
+		internal PivotDataFieldRecord()
+		{
+			method_2(197);
+		}
+
+		internal void Populate(PivotDataFieldData dataField)
+		{
+			// The name bytes are counted only when string_1 is set, although the written text
+			// comes from Name.
+			method_0((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.smethod_23(dataField.Name))));
+			this.byte_0 = new byte[(int)this.Length];
+			int offset = 0;
+			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.byte_0, 0, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.consolidationFunction_0), 0, this.byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)dataField.pivotFieldDataDisplayFormat_0), 0, this.byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.int_0), 0, this.byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.int_1), 0, this.byte_0, 8, 2);
+			Array.Copy(BitConverter.GetBytes(dataField.short_0), 0, this.byte_0, 10, 2);
+			offset = 12;
+			// With no name, the length slot holds 0xFFFF and the record ends at 14 bytes.
+			if (dataField.string_1 == null)
+			{
+				this.byte_0[offset++] = byte.MaxValue;
+				this.byte_0[offset++] = byte.MaxValue;
+				return;
+			}
+			string name = dataField.Name;
+			Array.Copy(BitConverter.GetBytes((short)name.Length), 0, this.byte_0, offset, 2);
+			offset += 2;
+			offset += CompressedStringReader.smethod_6(this.byte_0, offset, name);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Aspose.Cells;
+using RangeModels;
+using Biff8Records;
+
+namespace PivotRecords
+{
+	internal class PivotDateCacheRecord : RecordBase
+	{
+		internal PivotDateCacheRecord(PivotTableData data)
+		{
+			method_2(290);
+			method_0(12);
+			byte_0 = new byte[12];
+			// false selects the 1900 date system for the 8-byte serial.
+			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false);
+			Array.Copy(BitConverter.GetBytes(doubleFromDateTime), 0, byte_0, 0, 8);
+			// A null collection writes a zero count.
+			int count = ((data.class1453_0 != null) ? data.class1453_0.Count : 0);
+			Array.Copy(BitConverter.GetBytes(count), 0, byte_0, 8, 4);
+		}
+	}
+}

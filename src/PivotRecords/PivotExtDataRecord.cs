@@ -1,0 +1,69 @@
+using System;
+using RangeModels;
+using Biff8Records;
+
+namespace PivotRecords
+{
+	internal class PivotExtDataRecord : RecordBase
+	{
+		/// <summary>
+		/// The layout is a 2-byte payload length, a 2-byte item count, then the payload. A null
+		/// payload gives a 4-byte record with both counts possibly zero. A 6-byte payload gives
+		/// length 10.
+		/// </summary>
+		internal PivotExtDataRecord(PivotSourceBlock block)
+		{
+			method_2(249);
+			if (block.byte_0 != null)
+			{
+				method_0((short) ((int) block.byte_0.Length + 4));
+			}
+			else
+			{
+				method_0(4);
+			}
+			byte_0 = new byte[Length];
+			if (block.byte_0 != null)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort) block.byte_0.Length), 0, byte_0, 0, 2);
+			}
+			if (block.class1628_0 != null)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort) block.class1628_0.Count), 0, byte_0, 2, 2);
+			}
+			if (block.byte_0 != null)
+			{
+				Array.Copy(block.byte_0, 0, byte_0, 4, block.byte_0.Length);
+			}
+		}
+
+		/// <summary>
+		/// This uses the same layout as the block overload, taking its count from arrayList_1.
+		/// </summary>
+		internal PivotExtDataRecord(FilterField filterField)
+		{
+			method_2(249);
+			if (filterField.byte_0 != null)
+			{
+				method_0((short) (filterField.byte_0.Length + 4));
+			}
+			else
+			{
+				method_0(4);
+			}
+			byte_0 = new byte[Length];
+			if (filterField.byte_0 != null)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.byte_0.Length), 0, byte_0, 0, 2);
+			}
+			if (filterField.arrayList_1 != null)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.arrayList_1.Count), 0, byte_0, 2, 2);
+			}
+			if (filterField.byte_0 != null)
+			{
+				Array.Copy(filterField.byte_0, 0, byte_0, 4, filterField.byte_0.Length);
+			}
+		}
+	}
+}

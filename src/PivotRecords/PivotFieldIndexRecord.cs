@@ -1,0 +1,28 @@
+using RangeModels;
+using Biff8Records;
+using System;
+using Aspose.Cells.Pivot;
+
+namespace PivotRecords
+{
+	internal class PivotFieldIndexRecord : RecordBase
+	{
+		internal PivotFieldIndexRecord()
+		{
+			method_2(180);
+		}
+
+		internal void Populate(PivotFieldCollection fields)
+		{
+			// Two bytes for each field, written in collection order as each field's base index.
+			method_0((short)(fields.Count * 2));
+			this.byte_0 = new byte[(int)this.Length];
+			int offset = 0;
+			foreach (PivotField pivotField in fields.arrayList_0)
+			{
+				Array.Copy(BitConverter.GetBytes((short)pivotField.BaseIndex), 0, this.byte_0, offset, 2);
+				offset += 2;
+			}
+		}
+	}
+}

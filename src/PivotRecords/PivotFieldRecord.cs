@@ -1,0 +1,51 @@
+using App.Formatting.Tokens;
+using RangeModels;
+using Biff8Records;
+using System;
+using Aspose.Cells.Pivot;
+
+namespace PivotRecords
+{
+	internal class PivotFieldRecord : RecordBase
+	{
+		internal PivotFieldRecord()
+		{
+			method_2(177);
+		}
+
+		internal void Populate(PivotFieldData fieldData)
+		{
+			PivotField pivotField = fieldData.pivotField_0;
+			// Ten fixed bytes are reserved, eight for counts and flags plus a two-byte name
+			// length.
+			method_0((short)(10 + NumberParser.smethod_23(fieldData.string_0)));
+			this.byte_0 = new byte[(int)this.Length];
+			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
+			int offset = 0;
+			short extraItemCount = fieldData.method_0();
+			ushort flags = (ushort)pivotField.pivotFieldType_0;
+			// Bit 8 is added on top of the field type flags when this condition holds.
+			if (pivotField.method_6())
+			{
+				flags |= 8;
+			}
+			Array.Copy(BitConverter.GetBytes(flags), 0, this.byte_0, offset, 2);
+			Array.Copy(BitConverter.GetBytes(extraItemCount), 0, this.byte_0, offset + 2, 2);
+			Array.Copy(BitConverter.GetBytes(fieldData.ushort_0), 0, this.byte_0, offset + 4, 2);
+			// The total item count includes the extra items only when the field has real items;
+			// with none it stays zero.
+			Array.Copy(BitConverter.GetBytes((itemCount == 0) ? 0 : (itemCount + (int)extraItemCount)), 0, this.byte_0, offset + 6, 2);
+			offset += 8;
+			// A missing name is written as a 0xFFFF length, leaving no name bytes after it.
+			if (fieldData.string_0 == null)
+			{
+				this.byte_0[offset++] = byte.MaxValue;
+				this.byte_0[offset++] = byte.MaxValue;
+				return;
+			}
+			Array.Copy(BitConverter.GetBytes((short)fieldData.string_0.Length), 0, this.byte_0, offset, 2);
+			offset += 2;
+			offset += CompressedStringReader.smethod_6(this.byte_0, offset, fieldData.string_0);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using RangeModels;
+using Biff8Records;
+
+namespace PivotRecords
+{
+	internal class PivotIndexRecord : RecordBase
+	{
+		internal PivotIndexRecord(PivotSourceBlock block)
+		{
+			method_2(259);
+			method_0(4);
+			byte_0 = new byte[Length];
+			// Bytes 0–1 stay zero, and int_1 is cut to its low 16 bits.
+			Array.Copy(BitConverter.GetBytes((short) block.int_1), 0, byte_0, 2, 2);
+		}
+	}
+}

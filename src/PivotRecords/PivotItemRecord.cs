@@ -1,0 +1,32 @@
+using App.Formatting.Tokens;
+using RangeModels;
+using Biff8Records;
+using System;
+
+namespace PivotRecords
+{
+	internal class PivotItemRecord : RecordBase
+	{
+		internal PivotItemRecord()
+		{
+			method_2(256);
+			// The record always has a fixed 20-byte payload, allocated once so Populate can be
+			// called repeatedly.
+			method_0(20);
+			this.byte_0 = new byte[(int)this.Length];
+		}
+
+		internal void Populate(PivotItemData itemData)
+		{
+			Array.Copy(BitConverter.GetBytes(itemData.ushort_0), 0, this.byte_0, 0, 2);
+			this.byte_0[2] = itemData.byte_0;
+			this.byte_0[3] = itemData.byte_1;
+			Array.Copy(BitConverter.GetBytes(itemData.method_3()), 0, this.byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.method_2()), 0, this.byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.short_0), 0, this.byte_0, 8, 2);
+			// Bytes 10 and 11 are always 0xFFFF; bytes 12 to 19 stay zero.
+			this.byte_0[10] = byte.MaxValue;
+			this.byte_0[11] = byte.MaxValue;
+		}
+	}
+}

@@ -1,0 +1,324 @@
+using System.IO;
+using System.Collections;
+using Aspose.Cells.Pivot;
+using App.Records;
+using BiffRecords;
+using RangeModels;
+
+namespace PivotTableWriting
+{
+	internal class PivotTableWriter
+	{
+		private PivotTableData pivotTableData;
+
+		private MemoryStream buffer;
+
+		private PivotSerializer serializer;
+
+		internal PivotTableWriter(PivotSerializer serializer, PivotTableData pivotTableData)
+		{
+			this.serializer = serializer;
+			this.pivotTableData = pivotTableData;
+			this.buffer = new MemoryStream();
+		}
+
+		/// <summary>
+		/// Builds the whole record stream in memory, hands it to the serializer under the given
+		/// name, and then drops the buffer, so this overload can run only once per writer.
+		/// </summary>
+		internal void Write(string name, BiffStream stream)
+		{
+			this.Write();
+			PivotSerializer.smethod_1(name, this.buffer, stream);
+			this.buffer.Close();
+			this.buffer = null;
+		}
+
+		/// <summary>
+		/// When the data is null, nothing is written at all, not even the closing 180 record.
+		/// Otherwise the order is info, source block, fields, source records and header records,
+		/// and 180 always comes last.
+		/// </summary>
+		internal void Write()
+		{
+			if (this.pivotTableData == null)
+			{
+				return;
+			}
+			new PivotTableInfoRecord(this.pivotTableData).WriteTo(this.buffer);
+			this.WriteSourceBlock(this.buffer);
+			this.WritePivotFields(this.buffer);
+			this.WriteSourceRecords(this.buffer);
+			this.WriteHeaderRecords(this.buffer);
+			new BinaryRecord(180).WriteTo(this.buffer);
+		}
+
+		internal void WriteHeaderRecords(MemoryStream output)
+		{
+			new PivotHeaderRecord().WriteTo(output);
+			new PivotCacheInfoRecord(this.pivotTableData).WriteTo(output);
+			new BinaryRecord(1067).WriteTo(output);
+			new BinaryRecord(36).WriteTo(output);
+		}
+
+		internal void WritePivotFields(MemoryStream output)
+		{
+			// The field block, with its 181 count record and 182 end record, is written only when
+			// there is at least one field; each field ends with a 184 record.
+			if (this.pivotTableData.arrayList_0 != null && this.pivotTableData.arrayList_0.Count != 0)
+			{
+				new BinaryRecord(181, this.pivotTableData.arrayList_0.Count).WriteTo(output);
+				FilterField field = null;
+				for (int i = 0; i < this.pivotTableData.arrayList_0.Count; i++)
+				{
+					field = (FilterField)this.pivotTableData.arrayList_0[i];
+					new PivotFieldRecord(field).WriteTo(output);
+					// Fields with bool_1 set skip the filter flags, the item indexes and the 190
+					// end record, but they still get the range block and the final 184 record.
+					if (!field.bool_1)
+					{
+						new FilterFlagsRecord(field).WriteTo(output);
+						this.WriteItemIndexes(field, output);
+						new BinaryRecord(190).WriteTo(output);
+					}
+					if (field.sxRng_0 != null)
+					{
+						this.WriteSxRange(field, output);
+					}
+					if (field.arrayList_1 != null && field.arrayList_1.Count != 0)
+					{
+						new BinaryRecord(253, field.arrayList_1.Count).WriteTo(output);
+						for (int j = 0; j < field.arrayList_1.Count; j++)
+						{
+							this.WritePivotItems((RangeReference)field.arrayList_1[j], output);
+						}
+						new BinaryRecord(254).WriteTo(output);
+					}
+					new BinaryRecord(184).WriteTo(output);
+				}
+				new BinaryRecord(182).WriteTo(output);
+			}
+		}
+
+		internal void WriteSxRange(FilterField field, MemoryStream output)
+		{
+			SxRng sxRng = field.sxRng_0;
+			new SxRangeRecord(sxRng).WriteTo(output);
+			if (field.bool_1)
+			{
+				// For a field with bool_1 set, the ranges are written as a 225 count record, one
+				// 26 record per entry, and a 226 end record; without entries, an empty range
+				// record closed by 224 takes their place.
+				if (sxRng.arrayList_1 != null && sxRng.arrayList_1.Count != 0)
+				{
+					new BinaryRecord(225, sxRng.arrayList_1.Count).WriteTo(output);
+					for (int i = 0; i < sxRng.arrayList_1.Count; i++)
+					{
+						new BinaryRecord(26, (int)sxRng.arrayList_1[i]).WriteTo(output);
+					}
+					new BinaryRecord(226).WriteTo(output);
+				}
+				else
+				{
+					new SxRngEmptyRecord(sxRng).WriteTo(output);
+					new BinaryRecord(224).WriteTo(output);
+				}
+				this.WriteSxRangeItems(sxRng, output);
+			}
+			new BinaryRecord(220).WriteTo(output);
+		}
+
+		internal void WriteSxRangeItems(SxRng sxRng, MemoryStream output)
+		{
+			if (sxRng.arrayList_0 != null && sxRng.arrayList_0.Count != 0)
+			{
+				new BinaryRecord(221, sxRng.arrayList_0.Count).WriteTo(output);
+				for (int i = 0; i < sxRng.arrayList_0.Count; i++)
+				{
+					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)sxRng.arrayList_0[i]).WriteTo(output);
+				}
+				new BinaryRecord(222).WriteTo(output);
+			}
+		}
+
+		internal void WriteItemIndexes(FilterField field, MemoryStream output)
+		{
+			if (field.arrayList_0 != null && field.arrayList_0.Count != 0)
+			{
+				for (int i = 0; i < field.arrayList_0.Count; i++)
+				{
+					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)field.arrayList_0[i]).WriteTo(output);
+				}
+			}
+		}
+
+		internal void WritePivotItems(RangeReference reference, MemoryStream output)
+		{
+			new RangeSelectionRecord(reference).WriteTo(output);
+			PivotItemList areas = reference.GetAreas();
+			// The area count and end records appear only when there is at least one area; the 256
+			// end record for the selection is always written.
+			if (areas != null && areas.Count != 0)
+			{
+				RangeArea area = null;
+				new BinaryRecord(257, areas.Count).WriteTo(output);
+				for (int i = 0; i < areas.Count; i++)
+				{
+					area = areas[i];
+					new RangeAreaRecord(area).WriteTo(output);
+					new BinaryRecord(260).WriteTo(output);
+				}
+				new BinaryRecord(258).WriteTo(output);
+			}
+			new BinaryRecord(256).WriteTo(output);
+		}
+
+		internal void WriteSourceRecords(MemoryStream output)
+		{
+			// Each source block is written as its record, the optional group items, the range
+			// selections, and a 246 end record; the 243 count and 244 end records enclose them
+			// all.
+			if (this.pivotTableData.class1453_0 != null && this.pivotTableData.class1453_0.Count != 0)
+			{
+				new BinaryRecord(243, this.pivotTableData.class1453_0.Count).WriteTo(output);
+				PivotSourceBlock block = null;
+				for (int i = 0; i < this.pivotTableData.class1453_0.Count; i++)
+				{
+					block = this.pivotTableData.class1453_0[i];
+					new PivotSourceRecord(block).WriteTo(output);
+					if (block.class1630_0 != null)
+					{
+						this.WriteGroupItems(block.class1630_0, output);
+					}
+					if (block.class1628_0 != null && block.class1628_0.Count != 0)
+					{
+						for (int j = 0; j < block.class1628_0.Count; j++)
+						{
+							this.WritePivotItems(block.class1628_0[j], output);
+						}
+					}
+					new BinaryRecord(246).WriteTo(output);
+				}
+				new BinaryRecord(244).WriteTo(output);
+			}
+		}
+
+		internal void WriteGroupItems(PivotGroupSet groupSet, MemoryStream output)
+		{
+			new GroupSetRecord(groupSet, true).WriteTo(output);
+			new GroupRecord(groupSet).WriteTo(output);
+			GroupItemRecord groupItemRecord = null;
+			BinaryRecord groupEndRecord = null;
+			BinaryRecord indexEndRecord = null;
+			GroupIndexRecord groupIndexRecord = null;
+			PivotGroup group = null;
+			ArrayList indexes = null;
+			// Each group is written as a group item record, then one index record with a 383 end
+			// record per member, then a 252 end record; the set is closed by 250 and then 248.
+			for (int i = 0; i < groupSet.arrayList_0.Count; i++)
+			{
+				group = (PivotGroup)groupSet.arrayList_0[i];
+				groupItemRecord = new GroupItemRecord(group);
+				groupItemRecord.WriteTo(output);
+				indexes = group.arrayList_0;
+				// A group whose index list is empty still writes its item record and its 252 end
+				// record.
+				for (int j = 0; j < indexes.Count; j++)
+				{
+					groupIndexRecord = new GroupIndexRecord((int)indexes[j]);
+					groupIndexRecord.WriteTo(output);
+					indexEndRecord = new BinaryRecord(383);
+					indexEndRecord.WriteTo(output);
+				}
+				groupEndRecord = new BinaryRecord(252);
+				groupEndRecord.WriteTo(output);
+			}
+			new BinaryRecord(250).WriteTo(output);
+			new BinaryRecord(248).WriteTo(output);
+		}
+
+		internal void WriteSourceBlock(MemoryStream output)
+		{
+			PivotSourceInfoRecord sourceInfoRecord = new PivotSourceInfoRecord(this.pivotTableData);
+			sourceInfoRecord.WriteTo(output);
+			// Source types other than consolidation and list database add nothing between the
+			// source info record and the 186 end record.
+			switch (this.pivotTableData.pivotTableSourceType_0)
+			{
+			case Aspose.Cells.Pivot.PivotTableSourceType.Consilidation:
+				this.WriteConsolidationSource(output);
+				break;
+			case Aspose.Cells.Pivot.PivotTableSourceType.ListDatabase:
+				this.WriteWorksheetSource(output);
+				break;
+			}
+			new BinaryRecord(186).WriteTo(output);
+		}
+
+		internal void WriteWorksheetSource(MemoryStream output)
+		{
+			// The first worksheet source takes precedence over the raw bytes in byte_1; when
+			// neither is present, no source record and no 188 end record are written.
+			if (this.pivotTableData.class1599_0 != null && this.pivotTableData.class1599_0.Length != 0)
+			{
+				new WorksheetSourceRecord(this.pivotTableData.class1599_0[0]).WriteTo(output);
+				new BinaryRecord(188).WriteTo(output);
+				return;
+			}
+			if (this.pivotTableData.byte_1 != null)
+			{
+				new RawDataRecord(this.pivotTableData).WriteTo(output);
+				new BinaryRecord(188).WriteTo(output);
+			}
+		}
+
+		internal void WriteConsolidationSource(MemoryStream output)
+		{
+			new ConsolidationSourceRecord(this.pivotTableData).WriteTo(output);
+			this.WriteSourceNames(output);
+			this.WriteSourceIndexes(output);
+			new BinaryRecord(208).WriteTo(output);
+		}
+
+		internal void WriteSourceNames(MemoryStream output)
+		{
+			if (this.pivotTableData.string_0 != null && this.pivotTableData.string_0.Length != 0)
+			{
+				new BinaryRecord(209, this.pivotTableData.string_0.Length).WriteTo(output);
+				for (int i = 0; i < this.pivotTableData.string_0.Length; i++)
+				{
+					string[] array = this.pivotTableData.string_0[i];
+					// An empty inner name array writes no 211 block, yet the 209 count still
+					// includes it, so that count can exceed the number of 211 blocks that follow.
+					if (array.Length != 0)
+					{
+						new BinaryRecord(211, array.Length).WriteTo(output);
+						for (int j = 0; j < array.Length; j++)
+						{
+							new SourceNameCharRecord(array[j]).WriteTo(output);
+							new BinaryRecord(214).WriteTo(output);
+						}
+						new BinaryRecord(212).WriteTo(output);
+					}
+				}
+				new BinaryRecord(210).WriteTo(output);
+			}
+		}
+
+		internal void WriteSourceIndexes(MemoryStream output)
+		{
+			if (this.pivotTableData.int_1 != null && this.pivotTableData.int_1.Length != 0)
+			{
+				new BinaryRecord(215, this.pivotTableData.int_1.Length).WriteTo(output);
+				for (int i = 0; i < this.pivotTableData.int_1.Length; i++)
+				{
+					// Indexes into class1599_0 by the position in int_1, so class1599_0 must hold
+					// at least as many entries as int_1 or this throws.
+					new SourceIndexRecord(this.pivotTableData.int_1[i], this.pivotTableData.class1599_0[i]).WriteTo(output);
+					new BinaryRecord(218).WriteTo(output);
+				}
+				new BinaryRecord(216).WriteTo(output);
+			}
+		}
+	}
+}

@@ -1,0 +1,987 @@
+using System;
+using System.Collections;
+using System.IO;
+using Aspose.Cells;
+using App.Formatting.Tokens;
+using App.Layout;
+using BiffRecords;
+using App.Records;
+namespace PivotTableWriting;
+
+internal class WorksheetRecordWriter
+{
+	private Class1984 context;
+
+	private Workbook workbook;
+
+	private MemoryStream buffer;
+
+	private PivotSerializer serializer;
+
+	private Class1985 sheetInfo;
+
+	internal WorksheetRecordWriter(PivotSerializer serializer, Class1984 context)
+	{
+		this.context = context;
+		this.serializer = serializer;
+		workbook = context.workbook_0;
+		buffer = new MemoryStream();
+	}
+
+	/// <summary>
+	/// The buffer is closed and dropped after one sheet, so each instance writes one worksheet
+	/// only; a second call would fail on the null buffer.
+	/// </summary>
+	internal void Write(Class1985 sheetInfo, string partName, BiffStream output)
+	{
+		this.sheetInfo = sheetInfo;
+		Write();
+		// The whole sheet must be in the buffer before it is handed on, because the part is
+		// written from the finished buffer.
+		PivotSerializer.smethod_1(partName, buffer, output);
+		buffer.Close();
+		buffer = null;
+	}
+
+	/// <summary>
+	/// Section order in the output follows the call order here and must not be rearranged; each
+	/// section is framed by a begin record and its matching end record.
+	/// </summary>
+	private void Write()
+	{
+		Worksheet worksheet = sheetInfo.worksheet_0;
+		BinaryRecord beginSheet = new BinaryRecord(129);
+		beginSheet.WriteTo(buffer);
+		Class566 sheetProperties = new Class566();
+		sheetProperties.method_1(worksheet);
+		sheetProperties.WriteTo(buffer);
+		WriteSheetViews();
+		WriteSheetFormat(worksheet, workbook);
+		WriteColumns();
+		WriteSheetData();
+		// Protection is written only when the sheet reports protection data.
+		if (sheetInfo.worksheet_0.method_0() != null)
+		{
+			new Class549(worksheet.Protection).WriteTo(buffer);
+		}
+		WriteScenarios();
+		if (worksheet.HasAutofilter)
+		{
+			WriteAutoFilter(worksheet.AutoFilter, buffer);
+		}
+		WriteCustomViews();
+		if (worksheet.Cells.method_29() != null && worksheet.Cells.method_29().Count != 0)
+		{
+			WriteMergedCells(worksheet);
+		}
+		if (worksheet.conditionalFormattingCollection_0 != null && worksheet.ConditionalFormattings.Count != 0)
+		{
+			WriteConditionalFormattings(worksheet);
+		}
+		if (worksheet.Validations.Count != 0)
+		{
+			WriteValidations(worksheet);
+		}
+		if (sheetInfo.arrayList_0 != null && sheetInfo.arrayList_0.Count > 0)
+		{
+			WriteHyperlinks();
+		}
+		WritePageSetup(worksheet.PageSetup, sheetInfo.string_4, worksheet.HorizontalPageBreaks, worksheet.VerticalPageBreaks);
+		// Drawing, legacy drawing and background references are written only when their
+		// relationship id was set.
+		if (sheetInfo.class1807_0.string_0 != null)
+		{
+			Class527 drawingRecord = new Class527(sheetInfo.class1807_0.string_0);
+			drawingRecord.WriteTo(buffer);
+		}
+		if (sheetInfo.class765_1.string_0 != null)
+		{
+			Class542 legacyDrawingFooterRecord = new Class542(sheetInfo.class765_1.string_0);
+			legacyDrawingFooterRecord.WriteTo(buffer);
+		}
+		if (sheetInfo.class765_0.string_0 != null)
+		{
+			Class541 legacyDrawingRecord = new Class541(sheetInfo.class765_0.string_0);
+			legacyDrawingRecord.WriteTo(buffer);
+		}
+		if (sheetInfo.string_3 != null)
+		{
+			Class492 backgroundRecord = new Class492(sheetInfo.string_3);
+			backgroundRecord.WriteTo(buffer);
+		}
+		WriteOleObjects();
+		WriteControls();
+		WriteTableParts();
+		WriteExtendedConditionalFormattings();
+		WriteSlicers();
+		BinaryRecord endSheet = new BinaryRecord(130);
+		endSheet.WriteTo(buffer);
+	}
+
+	private void WriteScenarios()
+	{
+		Worksheet worksheet = sheetInfo.worksheet_0;
+		ScenarioCollection scenarios = worksheet.scenarioCollection_0;
+		// Both a missing collection and an empty one skip the section entirely.
+		if (scenarios == null || scenarios.Count == 0)
+		{
+			return;
+		}
+		Class433 beginScenarios = new Class433(scenarios);
+		beginScenarios.WriteTo(buffer);
+		foreach (Scenario item in scenarios)
+		{
+			Class434 scenarioRecord = new Class434(item);
+			scenarioRecord.WriteTo(buffer);
+			foreach (ScenarioInputCell inputCell in item.InputCells)
+			{
+				Class436 inputCellRecord = new Class436(inputCell);
+				inputCellRecord.WriteTo(buffer);
+			}
+			// Each scenario is closed after its input cells, and the whole list after the last
+			// scenario.
+			BinaryRecord.WriteVarIntTo(503, buffer);
+		}
+		BinaryRecord.WriteVarIntTo(501, buffer);
+	}
+
+	private void WriteCustomViews()
+	{
+		Worksheet worksheet = sheetInfo.worksheet_0;
+		if (worksheet.class991_0 == null || worksheet.class991_0.Count == 0)
+		{
+			return;
+		}
+		BinaryRecord beginViews = new BinaryRecord(422);
+		beginViews.WriteTo(buffer);
+		foreach (Class990 item in worksheet.class991_0)
+		{
+			Class435 viewRecord = new Class435(item);
+			viewRecord.WriteTo(buffer);
+			if (item.paneCollection_0 != null)
+			{
+				// Each custom view repeats the pane, selection and page setup sections in the same
+				// layout used for the sheet.
+				WritePanes(item.paneCollection_0, item.method_29());
+			}
+			if (item.class2172_0 != null)
+			{
+				WriteSelections(item.class2172_0);
+			}
+			WritePageSetup(item.pageSetup_0, item.string_0, item.horizontalPageBreakCollection_0, item.verticalPageBreakCollection_0);
+			BinaryRecord endView = new BinaryRecord(424);
+			endView.WriteTo(buffer);
+		}
+		BinaryRecord endViews = new BinaryRecord(425);
+		endViews.WriteTo(buffer);
+	}
+
+	private void WriteExtendedConditionalFormattings()
+	{
+		Worksheet worksheet = sheetInfo.worksheet_0;
+		// The extension block is written only when the collection reports extended content;
+		// otherwise no header is emitted.
+		if (!worksheet.ConditionalFormattings.method_8())
+		{
+			return;
+		}
+		new PivotHeaderRecord().WriteTo(buffer);
+		new BinaryRecord(1135).WriteTo(buffer);
+		for (int i = 0; i < worksheet.ConditionalFormattings.Count; i++)
+		{
+			FormatConditionCollection formatConditionCollection = worksheet.ConditionalFormattings[i];
+			// Groups not needing the extended form are skipped here, as they were written in the
+			// plain block already.
+			if (!formatConditionCollection.method_4(bool_0: true))
+			{
+				continue;
+			}
+			Class484 beginFormatting = new Class484();
+			beginFormatting.method_1(formatConditionCollection);
+			beginFormatting.WriteTo(buffer);
+			for (int j = 0; j < formatConditionCollection.Count; j++)
+			{
+				FormatCondition condition = formatConditionCollection[j];
+				Class485 beginRule = new Class485();
+				beginRule.method_1(condition);
+				beginRule.WriteTo(buffer);
+				switch (condition.Type)
+				{
+				case FormatConditionType.ColorScale:
+					WriteExtendedColorScale(condition);
+					break;
+				case FormatConditionType.DataBar:
+					WriteExtendedDataBar(condition);
+					break;
+				case FormatConditionType.IconSet:
+					WriteExtendedIconSet(condition);
+					break;
+				}
+				BinaryRecord endRule = new BinaryRecord(1049);
+				endRule.WriteTo(buffer);
+			}
+			BinaryRecord endFormatting = new BinaryRecord(1047);
+			endFormatting.WriteTo(buffer);
+		}
+		BinaryRecord endFormattings = new BinaryRecord(1136);
+		endFormattings.WriteTo(buffer);
+		BinaryRecord endExtension = new BinaryRecord(36);
+		endExtension.WriteTo(buffer);
+	}
+
+	private void WriteSlicers()
+	{
+		ArrayList relationships = sheetInfo.arrayList_1;
+		if (relationships == null)
+		{
+			return;
+		}
+		int count = relationships.Count;
+		ArrayList slicers = new ArrayList();
+		for (int i = 0; i < count; i++)
+		{
+			Class2005 relationship = (Class2005)relationships[i];
+			// Only relationships of the slicer type produce slicer records; all others are
+			// ignored.
+			if (relationship.string_2.Equals("http://schemas.microsoft.com/office/2007/relationships/slicer"))
+			{
+				slicers.Add(relationship);
+			}
+		}
+		int slicerCount = slicers.Count;
+		// No header or empty block is written when the sheet has relationships but none of them
+		// are slicers.
+		if (slicerCount <= 0)
+		{
+			return;
+		}
+		new PivotHeaderRecord().WriteTo(buffer);
+		new BinaryRecord(1079).WriteTo(buffer);
+		for (int num = 0; num < slicerCount; num++)
+		{
+			Class2005 relationship = (Class2005)slicers[num];
+			Class483 slicerRecord = new Class483(relationship.string_1);
+			slicerRecord.WriteTo(buffer);
+			BinaryRecord endSlicer = new BinaryRecord(1082);
+			endSlicer.WriteTo(buffer);
+		}
+		BinaryRecord endSlicers = new BinaryRecord(1080);
+		endSlicers.WriteTo(buffer);
+		BinaryRecord endExtension = new BinaryRecord(36);
+		endExtension.WriteTo(buffer);
+	}
+
+	private void WriteOleObjects()
+	{
+		ArrayList oleObjects = sheetInfo.arrayList_3;
+		// Assumes the object list is never null; an empty list writes nothing.
+		int count = oleObjects.Count;
+		if (count == 0)
+		{
+			return;
+		}
+		BinaryRecord beginObjects = new BinaryRecord(638);
+		beginObjects.WriteTo(buffer);
+		for (int i = 0; i < oleObjects.Count; i++)
+		{
+			OleObjectInfo oleObject = (OleObjectInfo)oleObjects[i];
+			Class488 objectRecord = new Class488(oleObject);
+			objectRecord.WriteTo(buffer);
+		}
+		BinaryRecord endObjects = new BinaryRecord(640);
+		endObjects.WriteTo(buffer);
+	}
+
+	private void WriteControls()
+	{
+		// Unlike WriteSlicers, this assumes the control list is never null.
+		if (sheetInfo.arrayList_4.Count == 0)
+		{
+			return;
+		}
+		BinaryRecord beginControls = new BinaryRecord(643);
+		beginControls.WriteTo(buffer);
+		ArrayList controls = sheetInfo.arrayList_4;
+		for (int i = 0; i < controls.Count; i++)
+		{
+			Class588 image = (Class588)controls[i];
+			Class490 controlRecord = new Class490(image);
+			controlRecord.WriteTo(buffer);
+		}
+		BinaryRecord endControls = new BinaryRecord(645);
+		endControls.WriteTo(buffer);
+	}
+
+	private void WriteTableParts()
+	{
+		int count = sheetInfo.hashtable_2.Count;
+		if (count == 0)
+		{
+			return;
+		}
+		// The begin record carries the number of table parts, which must match the part records
+		// that follow.
+		BinaryRecord beginParts = new BinaryRecord(660, count);
+		beginParts.WriteTo(buffer);
+		IEnumerator enumerator = sheetInfo.hashtable_2.Values.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			string relationshipId = (string)enumerator.Current;
+			Class558 partRecord = new Class558(relationshipId);
+			partRecord.WriteTo(buffer);
+		}
+		BinaryRecord endParts = new BinaryRecord(662);
+		endParts.WriteTo(buffer);
+	}
+
+	private void WriteSheetFormat(Worksheet worksheet, Workbook workbook)
+	{
+		Class565 formatRecord = new Class565(worksheet, workbook);
+		formatRecord.WriteTo(buffer);
+	}
+
+	/// <summary>
+	/// Static so other writers can emit an autofilter into their own stream.
+	/// </summary>
+	internal static void WriteAutoFilter(AutoFilter autoFilter, MemoryStream stream)
+	{
+		new Class494(autoFilter.method_7()).WriteTo(stream);
+		for (int i = 0; i < autoFilter.filterColumnCollection_0.Count; i++)
+		{
+			FilterColumn filterColumn = autoFilter.filterColumnCollection_0[i];
+			// Columns without a filter get no records at all, not even the column end record.
+			if (filterColumn.FilterType == FilterType.None)
+			{
+				continue;
+			}
+			new Class500(filterColumn).WriteTo(stream);
+			switch (filterColumn.FilterType)
+			{
+			case FilterType.ColorFilter:
+			{
+				ColorFilter colorFilter = (ColorFilter)filterColumn.Filter;
+				Class518 colorRecord = new Class518();
+				colorRecord.method_1(colorFilter);
+				colorRecord.WriteTo(stream);
+				break;
+			}
+			case FilterType.CustomFilters:
+			{
+				CustomFilterCollection customFilterCollection = (CustomFilterCollection)filterColumn.Filter;
+				int num = 0;
+				// The "and" flag is set only when there are at least two custom filters; a single
+				// filter is written with the flag clear.
+				if (customFilterCollection.And && customFilterCollection.Count > 1)
+				{
+					num = 1;
+				}
+				new BinaryRecord(172, num).WriteTo(stream);
+				for (int j = 0; j < customFilterCollection.Count; j++)
+				{
+					CustomFilter customFilter = customFilterCollection[j];
+					Class525 customRecord = new Class525();
+					customRecord.method_1(customFilter);
+					customRecord.WriteTo(stream);
+				}
+				new BinaryRecord(173).WriteTo(stream);
+				break;
+			}
+			case FilterType.DynamicFilter:
+			{
+				DynamicFilter dynamicFilter = (DynamicFilter)filterColumn.Filter;
+				Class529 dynamicRecord = new Class529();
+				dynamicRecord.method_1(dynamicFilter);
+				dynamicRecord.WriteTo(stream);
+				break;
+			}
+			case FilterType.MultipleFilters:
+			{
+				MultipleFilterCollection multipleFilterCollection = (MultipleFilterCollection)filterColumn.Filter;
+				new Class501(multipleFilterCollection).WriteTo(stream);
+				for (int k = 0; k < multipleFilterCollection.Count; k++)
+				{
+					object obj = multipleFilterCollection[k];
+					// Items are either date groups or plain strings; any other type would fail the
+					// string cast.
+					if (obj is DateTimeGroupItem)
+					{
+						Class526 dateGroupRecord = new Class526();
+						dateGroupRecord.method_1((DateTimeGroupItem)obj);
+						dateGroupRecord.WriteTo(stream);
+					}
+					else
+					{
+						new Class537((string)obj).WriteTo(stream);
+					}
+				}
+				new BinaryRecord(166).WriteTo(stream);
+				break;
+			}
+			case FilterType.IconFilter:
+			{
+				IconFilter iconFilter = (IconFilter)filterColumn.Filter;
+				Class540 iconRecord = new Class540();
+				iconRecord.method_1(iconFilter);
+				iconRecord.WriteTo(stream);
+				break;
+			}
+			case FilterType.Top10:
+			{
+				Top10Filter top10Filter = (Top10Filter)filterColumn.Filter;
+				Class562 top10Record = new Class562();
+				top10Record.method_1(top10Filter);
+				top10Record.WriteTo(stream);
+				break;
+			}
+			}
+			new BinaryRecord(164).WriteTo(stream);
+		}
+		new BinaryRecord(162).WriteTo(stream);
+	}
+
+	private void WritePageSetup(PageSetup pageSetup, string printerSettingsId, HorizontalPageBreakCollection horizontalPageBreaks, VerticalPageBreakCollection verticalPageBreaks)
+	{
+		// Print options, margins and page setup are written before page breaks, and the header and
+		// footer after them; this order is kept for the sheet and for every custom view.
+		if (pageSetup != null)
+		{
+			Class547 printOptions = new Class547(pageSetup);
+			printOptions.WriteTo(buffer);
+			Class543 margins = new Class543(pageSetup);
+			margins.WriteTo(buffer);
+			Class546 pageSetupRecord = new Class546(pageSetup, printerSettingsId);
+			pageSetupRecord.WriteTo(buffer);
+		}
+		if (horizontalPageBreaks != null && horizontalPageBreaks.Count > 0)
+		{
+			Class503 beginRowBreaks = new Class503(horizontalPageBreaks);
+			beginRowBreaks.WriteTo(buffer);
+			for (int i = 0; i < horizontalPageBreaks.Count; i++)
+			{
+				Class514 breakRecord = new Class514();
+				breakRecord.method_1(horizontalPageBreaks[i]);
+				breakRecord.WriteTo(buffer);
+			}
+			BinaryRecord endRowBreaks = new BinaryRecord(393);
+			endRowBreaks.WriteTo(buffer);
+		}
+		if (verticalPageBreaks != null && verticalPageBreaks.Count > 0)
+		{
+			Class495 beginColumnBreaks = new Class495(verticalPageBreaks);
+			beginColumnBreaks.WriteTo(buffer);
+			for (int j = 0; j < verticalPageBreaks.Count; j++)
+			{
+				Class514 breakRecord = new Class514();
+				breakRecord.method_2(verticalPageBreaks[j]);
+				breakRecord.WriteTo(buffer);
+			}
+			BinaryRecord endColumnBreaks = new BinaryRecord(395);
+			endColumnBreaks.WriteTo(buffer);
+		}
+		if (pageSetup != null)
+		{
+			WriteHeaderFooter(pageSetup);
+		}
+	}
+
+	private void WriteHeaderFooter(PageSetup pageSetup)
+	{
+		Class576 headerFooter = new Class576();
+		headerFooter.method_1(pageSetup);
+		headerFooter.WriteTo(buffer);
+		BinaryRecord endHeaderFooter = new BinaryRecord(480);
+		endHeaderFooter.WriteTo(buffer);
+	}
+
+	private void WriteHyperlinks()
+	{
+		for (int i = 0; i < sheetInfo.arrayList_0.Count; i++)
+		{
+			Class1981 link = (Class1981)sheetInfo.arrayList_0[i];
+			Class577 linkRecord = new Class577();
+			linkRecord.SetLink(link);
+			linkRecord.WriteTo(buffer);
+		}
+	}
+
+	private void WriteValidations(Worksheet worksheet)
+	{
+		if (worksheet.Validations.Count == 0)
+		{
+			return;
+		}
+		Class567 beginValidations = new Class567();
+		beginValidations.method_1(worksheet.Validations);
+		beginValidations.WriteTo(buffer);
+		for (int i = 0; i < worksheet.Validations.Count; i++)
+		{
+			Validation validation = worksheet.Validations[i];
+			Class575 validationRecord = new Class575();
+			validationRecord.method_1(validation);
+			validationRecord.WriteTo(buffer);
+		}
+		BinaryRecord endValidations = new BinaryRecord(574);
+		endValidations.WriteTo(buffer);
+	}
+
+	private void WriteConditionalFormattings(Worksheet worksheet)
+	{
+		if (worksheet.ConditionalFormattings.Count == 0)
+		{
+			return;
+		}
+		// Prepares the conditional formatting collection before it is read; the loop below depends
+		// on this call having run.
+		worksheet.ConditionalFormattings.method_7();
+		for (int i = 0; i < worksheet.ConditionalFormattings.Count; i++)
+		{
+			FormatConditionCollection formatConditionCollection = worksheet.ConditionalFormattings[i];
+			// A formatting group is written here only when this count is zero; the rest are left
+			// for the extension block written later.
+			if (formatConditionCollection.method_5(bool_0: false) != 0)
+			{
+				continue;
+			}
+			Class497 beginFormatting = new Class497();
+			beginFormatting.method_1(formatConditionCollection);
+			beginFormatting.WriteTo(buffer);
+			for (int j = 0; j < formatConditionCollection.Count; j++)
+			{
+				FormatCondition formatCondition = formatConditionCollection[j];
+				Class504 beginRule = new Class504();
+				beginRule.method_1(formatCondition);
+				beginRule.WriteTo(buffer);
+				if (formatCondition.Type == FormatConditionType.IconSet)
+				{
+					WriteIconSet(formatCondition);
+				}
+				else if (formatCondition.Type == FormatConditionType.DataBar)
+				{
+					WriteDataBar(formatCondition);
+					// Each data bar rule carries a nested extension holding its identifier as raw
+					// bytes, closed by its own end record.
+					new PivotHeaderRecord().WriteTo(buffer);
+					Guid guid = formatCondition.method_2();
+					new Class487(guid.ToByteArray()).WriteTo(buffer);
+					new BinaryRecord(36).WriteTo(buffer);
+				}
+				else if (formatCondition.Type == FormatConditionType.ColorScale)
+				{
+					WriteColorScale(formatCondition);
+				}
+				BinaryRecord endRule = new BinaryRecord(464);
+				endRule.WriteTo(buffer);
+			}
+			BinaryRecord endFormatting = new BinaryRecord(462);
+			endFormatting.WriteTo(buffer);
+		}
+	}
+
+	private void WriteIconSet(FormatCondition formatCondition)
+	{
+		IconSet iconSet = formatCondition.IconSet;
+		Class502 beginIconSet = new Class502(false);
+		beginIconSet.method_1(iconSet);
+		beginIconSet.WriteTo(buffer);
+		for (int i = 0; i < iconSet.Cfvos.Count; i++)
+		{
+			ConditionalFormattingValue value = iconSet.Cfvos[i];
+			WriteValue(value, extended: false);
+		}
+		BinaryRecord endIconSet = new BinaryRecord(466);
+		endIconSet.WriteTo(buffer);
+	}
+
+	private void WriteExtendedIconSet(FormatCondition formatCondition)
+	{
+		IconSet iconSet = formatCondition.IconSet;
+		Class502 beginIconSet = new Class502(true);
+		beginIconSet.method_1(iconSet);
+		beginIconSet.WriteTo(buffer);
+		for (int i = 0; i < iconSet.Cfvos.Count; i++)
+		{
+			ConditionalFormattingValue value = iconSet.Cfvos[i];
+			WriteValue(value, extended: true);
+		}
+		// Custom icons follow the values only for custom icon sets.
+		if (iconSet.IsCustom)
+		{
+			for (int num = 0; num < iconSet.CfIcons.Count; num++)
+			{
+				ConditionalFormattingIcon conditionalFormattingIcon = iconSet.CfIcons[num];
+				Class486 iconRecord = new Class486(conditionalFormattingIcon);
+				iconRecord.WriteTo(buffer);
+			}
+		}
+		BinaryRecord endIconSet = new BinaryRecord(1155);
+		endIconSet.WriteTo(buffer);
+	}
+
+	private void WriteValue(ConditionalFormattingValue value, bool extended)
+	{
+		Class517 valueRecord = new Class517(value, extended);
+		valueRecord.WriteTo(buffer);
+	}
+
+	private void WriteDataBar(FormatCondition formatCondition)
+	{
+		DataBar dataBar = formatCondition.DataBar;
+		new Class499(dataBar, false).WriteTo(buffer);
+		WriteValue(dataBar.conditionalFormattingValue_0, extended: false);
+		WriteValue(dataBar.conditionalFormattingValue_1, extended: false);
+		new Class519(dataBar.method_4(), workbook, false).WriteTo(buffer);
+		new BinaryRecord(468).WriteTo(buffer);
+	}
+
+	private void WriteExtendedDataBar(FormatCondition formatCondition)
+	{
+		DataBar dataBar = formatCondition.DataBar;
+		new Class499(dataBar, true).WriteTo(buffer);
+		WriteValue(dataBar.conditionalFormattingValue_0, extended: true);
+		WriteValue(dataBar.conditionalFormattingValue_1, extended: true);
+		ArrayList colors = new ArrayList();
+		// Colours are written only for parts that use an explicit colour, in the order border,
+		// negative fill, negative border, axis. A reader must match them in that order.
+		if (dataBar.BarBorder.Type == DataBarBorderType.DataBarBorderSolid)
+		{
+			colors.Add(dataBar.BarBorder.method_0());
+		}
+		if (dataBar.NegativeBarFormat.ColorType == NegativeBarColorType.Color)
+		{
+			colors.Add(dataBar.NegativeBarFormat.method_2());
+		}
+		if (dataBar.NegativeBarFormat.BorderColorType == NegativeBarColorType.Color)
+		{
+			colors.Add(dataBar.NegativeBarFormat.method_0());
+		}
+		if (dataBar.AxisPosition != DataBarAxisPosition.DataBarAxisNone)
+		{
+			colors.Add(dataBar.method_0());
+		}
+		foreach (InternalColor item in colors)
+		{
+			new Class519(item, workbook, true).WriteTo(buffer);
+		}
+		BinaryRecord endDataBar = new BinaryRecord(1156);
+		endDataBar.WriteTo(buffer);
+	}
+
+	private void WriteColorScale(FormatCondition formatCondition)
+	{
+		ColorScale colorScale = formatCondition.ColorScale;
+		BinaryRecord beginColorScale = new BinaryRecord(469);
+		beginColorScale.WriteTo(buffer);
+		WriteValue(colorScale.conditionalFormattingValue_0, extended: false);
+		// The middle value and colour are optional. A two-colour scale writes two values and two
+		// colours, a three-colour scale three of each, always in the same order.
+		if (colorScale.conditionalFormattingValue_1 != null)
+		{
+			WriteValue(colorScale.conditionalFormattingValue_1, extended: false);
+		}
+		WriteValue(colorScale.conditionalFormattingValue_2, extended: false);
+		Class519 colorRecord = new Class519(colorScale.method_1(), workbook, false);
+		colorRecord.WriteTo(buffer);
+		if (colorScale.conditionalFormattingValue_1 != null)
+		{
+			colorRecord = new Class519(colorScale.method_3(), workbook, false);
+			colorRecord.WriteTo(buffer);
+		}
+		colorRecord = new Class519(colorScale.method_5(), workbook, false);
+		colorRecord.WriteTo(buffer);
+		BinaryRecord endColorScale = new BinaryRecord(470);
+		endColorScale.WriteTo(buffer);
+	}
+
+	private void WriteExtendedColorScale(FormatCondition formatCondition)
+	{
+		BinaryRecord beginColorScale = new BinaryRecord(1157);
+		beginColorScale.WriteTo(buffer);
+		ColorScale colorScale = formatCondition.ColorScale;
+		WriteValue(colorScale.conditionalFormattingValue_0, extended: true);
+		if (colorScale.conditionalFormattingValue_1 != null)
+		{
+			WriteValue(colorScale.conditionalFormattingValue_1, extended: true);
+		}
+		WriteValue(colorScale.conditionalFormattingValue_2, extended: true);
+		Class519 colorRecord = new Class519(colorScale.method_1(), workbook, true);
+		colorRecord.WriteTo(buffer);
+		if (colorScale.conditionalFormattingValue_1 != null)
+		{
+			colorRecord = new Class519(colorScale.method_3(), workbook, true);
+			colorRecord.WriteTo(buffer);
+		}
+		colorRecord = new Class519(colorScale.method_5(), workbook, true);
+		colorRecord.WriteTo(buffer);
+		BinaryRecord endColorScale = new BinaryRecord(1158);
+		endColorScale.WriteTo(buffer);
+	}
+
+	private void WriteMergedCells(Worksheet worksheet)
+	{
+		Class1593 mergedAreas = worksheet.Cells.method_29();
+		// The begin record carries the count of merged areas, which must match the records written
+		// below.
+		BinaryRecord beginMerges = new BinaryRecord(177, mergedAreas.Count);
+		beginMerges.WriteTo(buffer);
+		for (int i = 0; i < mergedAreas.Count; i++)
+		{
+			CellArea area = mergedAreas[i];
+			Class544 mergeRecord = new Class544(area);
+			mergeRecord.WriteTo(buffer);
+		}
+		BinaryRecord endMerges = new BinaryRecord(178);
+		endMerges.WriteTo(buffer);
+	}
+
+	private void WriteColumns()
+	{
+		ColumnCollection columns = sheetInfo.worksheet_0.Cells.Columns;
+		// Nothing is written when there are no columns and no default column that needs writing,
+		// so no empty begin/end pair appears.
+		if (columns.Count == 0 && (columns.column_0 == null || !columns.column_0.method_20()))
+		{
+			return;
+		}
+		new BinaryRecord(390).WriteTo(buffer);
+		// The default-column run starts here unless a copy of a default column is made below; the
+		// tail run then covers from the first unwritten column up to 16383.
+		int defaultStart = 16383;
+		Column defaultColumn = columns.column_0;
+		if (defaultColumn != null && defaultColumn.method_20())
+		{
+			// A copy is written so that resetting its start index for each gap leaves the
+			// worksheet's own default column unchanged.
+			Column copy = new Column(defaultColumn.Index, sheetInfo.worksheet_0, columns.Width, defaultColumn);
+			defaultColumn = copy;
+			defaultStart = copy.Index;
+		}
+		else
+		{
+			defaultColumn = null;
+		}
+		int nextColumn = 0;
+		for (int i = 0; i < columns.Count; i++)
+		{
+			Column current = columns.GetColumnByIndex(i);
+			// A gap before the current column is filled with the default column only when one
+			// exists and the gap lies past its start. For example, with the default starting at 5,
+			// columns 0 to 2 written and column 9 next, the gap record spans 5 to 8.
+			if (current.Index - nextColumn != 0 && defaultColumn != null && current.Index > defaultStart)
+			{
+				if (nextColumn < defaultStart)
+				{
+					nextColumn = defaultStart;
+				}
+				// The default column is shared by every gap record and the tail record, so its
+				// start index is reset each time before it is written.
+				defaultColumn.method_0(nextColumn);
+				Class574 gapRecord = new Class574();
+				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+				gapRecord.WriteTo(buffer);
+			}
+			// The loop variable is advanced inside the merge loop below, so the for statement's
+			// own increment must stay in step with it.
+			current.method_5();
+			int span = 0;
+			// Following columns are folded into the current record while their indexes run on
+			// without a gap and they compare equal to the current one. For example, columns 3, 4
+			// and 5 with equal settings give one record with span 2 covering 3 to 5.
+			i++;
+			while (i < columns.Count)
+			{
+				Column following = columns.GetColumnByIndex(i);
+				if (following.Index != current.Index + span + 1 || !current.method_9(following))
+				{
+					// Steps back so that the for statement's increment lands on the column that
+					// broke the run, keeping it from being skipped.
+					i--;
+					break;
+				}
+				span++;
+				i++;
+			}
+			Class574 columnRecord = new Class574();
+			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+			columnRecord.WriteTo(buffer);
+			// Records the first column not yet covered, so the next gap or the tail starts right
+			// after this run.
+			nextColumn = current.Index + span + 1;
+		}
+		// When nextColumn is above 16383, the last run already reached the end and no tail record
+		// is written.
+		if (defaultColumn != null && nextColumn <= 16383)
+		{
+			if (nextColumn < defaultStart)
+			{
+				nextColumn = defaultStart;
+			}
+			defaultColumn.method_0(nextColumn);
+			Class574 tailRecord = new Class574();
+			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+			tailRecord.WriteTo(buffer);
+		}
+		new BinaryRecord(391).WriteTo(buffer);
+	}
+
+	private void WriteSheetData()
+	{
+		new BinaryRecord(145).WriteTo(buffer);
+		Cells cells = sheetInfo.worksheet_0.Cells;
+		RowStore rowStore = cells.method_5();
+		if (rowStore.Count > 0)
+		{
+			RowCollection rows = cells.Rows;
+			ICellEnumerator cursor = rowStore.CreateRangeCursor(-1, -1, false);
+			int rowIndex;
+			while ((rowIndex = cursor.MoveNext()) >= 0)
+			{
+				Row row = rows.method_10(rowIndex, false);
+				// A row with no cells still gets a row record, so its height and style are
+				// written.
+				if (row.class6_0.Count == 0)
+				{
+					WriteEmptyRow(row.class6_0);
+				}
+				else
+				{
+					WriteRow(cells, row);
+				}
+			}
+		}
+		new BinaryRecord(146).WriteTo(buffer);
+	}
+
+	private void WriteEmptyRow(RowData rowData)
+	{
+		Class579 rowRecord = new Class579();
+		rowRecord.method_1(rowData, 0, 0, context.class1983_0.hashtable_0);
+		rowRecord.WriteTo(buffer);
+	}
+
+	private void WriteRow(Cells cells, Row row)
+	{
+		RowData rowData = row.class6_0;
+		Class579 rowRecord = new Class579();
+		Hashtable styles = context.class1983_0.hashtable_0;
+		// The row record carries the first and last column that hold data; an empty row is written
+		// with 0 and 0 instead.
+		int firstColumn = rowData.FindIndex(rowData.LastIndexBefore(0));
+		int lastColumn = rowData.FindIndex(rowData.LastIndexBefore(rowData.Count - 1));
+		rowRecord.method_1(rowData, firstColumn, lastColumn, styles);
+		rowRecord.WriteTo(buffer);
+		_ = cells.Rows;
+		Cell previous = null;
+		bool notAdjacent;
+		ICellEnumerator cursor = rowData.CreateRangeCursor(-1, -1, false);
+		int columnIndex;
+		while ((columnIndex = cursor.MoveNext()) >= 0)
+		{
+			Cell cell = new Cell(row, columnIndex);
+			// Records that can omit their column rely on this flag; it is set for the first cell
+			// of a row and after any skipped column.
+			notAdjacent = previous == null || !(previous.Column + 1 == cell.Column);
+			switch (cell.class972_0.enum50_0)
+			{
+			case CellValueType2.Blank:
+			{
+				Class568 blankRecord = new Class568();
+				blankRecord.method_1(notAdjacent, cell, styles);
+				blankRecord.WriteTo(buffer);
+				break;
+			}
+			case CellValueType2.const_2:
+			{
+				Class569 record = new Class569();
+				record.method_1(notAdjacent, cell, styles);
+				record.WriteTo(buffer);
+				break;
+			}
+			case CellValueType2.const_3:
+			{
+				Class570 record = new Class570();
+				record.method_1(cell, styles);
+				record.WriteTo(buffer);
+				break;
+			}
+			case CellValueType2.const_4:
+			{
+				Class573 record = new Class573();
+				record.method_1(notAdjacent, cell, styles);
+				record.WriteTo(buffer);
+				break;
+			}
+			case CellValueType2.const_5:
+			{
+				Class571 record = new Class571();
+				record.method_1(cell, styles);
+				record.WriteTo(buffer);
+				break;
+			}
+			case CellValueType2.const_1:
+			case CellValueType2.const_6:
+			{
+				Class572 record = new Class572();
+				record.method_1(notAdjacent, cell, styles);
+				record.WriteTo(buffer);
+				break;
+			}
+			}
+			// Set after the switch so the next cell's adjacency is measured against this cell,
+			// even when no case matched its type.
+			previous = cell;
+			// Array and shared formula records follow directly after the cell record that heads
+			// them.
+			if (cell.method_10())
+			{
+				if (cell.IsArrayHeader)
+				{
+					new Class493(cell.method_47()).WriteTo(buffer);
+				}
+				else if (cell.method_39())
+				{
+					new Class550(cell.method_47()).WriteTo(buffer);
+				}
+			}
+		}
+	}
+
+	private void WriteSheetViews()
+	{
+		// The pane and selections sit inside the sheet view, which in turn sits inside the views
+		// block; both are closed in reverse order.
+		new BinaryRecord(133).WriteTo(buffer);
+		Class511 viewRecord = new Class511();
+		viewRecord.method_1(sheetInfo.worksheet_0);
+		viewRecord.WriteTo(buffer);
+		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.method_11());
+		WriteSelections(sheetInfo.worksheet_0.method_29());
+		new BinaryRecord(138).WriteTo(buffer);
+		new BinaryRecord(134).WriteTo(buffer);
+	}
+
+	private void WritePanes(PaneCollection panes, bool frozen)
+	{
+		// A view without panes writes no pane record.
+		if (panes != null)
+		{
+			Class578 paneRecord = new Class578();
+			paneRecord.method_1(panes, frozen);
+			paneRecord.WriteTo(buffer);
+		}
+	}
+
+	private void WriteSelections(Class2172 selections)
+	{
+		if (selections == null)
+		{
+			return;
+		}
+		for (int i = 0; i < selections.Count; i++)
+		{
+			Class2171 selection = (Class2171)selections[i];
+			Class548 selectionRecord = new Class548();
+			selectionRecord.method_1(selection);
+			selectionRecord.WriteTo(buffer);
+		}
+	}
+}

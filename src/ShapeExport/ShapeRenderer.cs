@@ -1,0 +1,1689 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using Aspose.Cells.Rendering;
+using App.Formatting.Tokens;
+using App.Records;
+using App.Rendering2;
+using App.Shapes;
+using FontFallback;
+using Shapes;
+using Snapshots;
+
+namespace ShapeExport
+{
+	/// <summary>
+	/// Converts a spreadsheet drawing object into a ShapeElement render model and exports it as an
+	/// image. Charts skip the model and render through their own chart object. Every other kind
+	/// goes through LoadShapeProperties first.
+	/// </summary>
+	internal class ShapeRenderer
+	{
+		internal static System.Drawing.RectangleF Calculate(Aspose.Cells.Drawing.Shape shape)
+		{
+			Aspose.Cells.Charts.Chart chart;
+			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
+			{
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				// Charts report their bounds straight from the chart object, without building a
+				// ShapeElement.
+				return new System.Drawing.RectangleF((float)chart.ChartObject.Left, (float)chart.ChartObject.Top, (float)chart.ChartObject.Width, (float)chart.ChartObject.Height);
+			}
+			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
+			LoadShapeProperties(shape, element);
+			element.method_46();
+			return element.method_43();
+		}
+
+		internal static System.Drawing.PointF ExportShapeImage(System.IO.Stream stream, ImageOrPrintOptions options, Aspose.Cells.Drawing.Shape shape)
+		{
+			Aspose.Cells.Charts.Chart chart;
+			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
+			{
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart.ToImage(stream, options);
+				// Chart images are written at the origin, so no offset is reported.
+				return new System.Drawing.PointF(0f, 0f);
+			}
+			Aspose.Cells.Drawing.Shape linkedShape;
+			// A shape with a link name is swapped for the shape it resolves to. If resolution
+			// returns null, the original shape is rendered.
+			if (shape.string_1 != null && shape.string_1 != "")
+			{
+				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				if (linkedShape != null)
+				{
+					shape = linkedShape;
+				}
+			}
+			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
+			LoadShapeProperties(shape, element);
+			// If the element reports nothing to draw, no image is written and the caller gets
+			// PointF.Empty.
+			if (!element.method_48())
+			{
+				return System.Drawing.PointF.Empty;
+			}
+			System.Drawing.Imaging.ImageFormat imageFormat = options.ImageFormat;
+			IGraphicsContext context = CreateGraphicsContext(shape, element, stream, imageFormat, options);
+			if (context != null)
+			{
+				context.imethod_2();
+				// Returns where the element sits, so the caller can place the written image.
+				return new System.Drawing.PointF(element.X, element.Y);
+			}
+			return System.Drawing.PointF.Empty;
+		}
+
+		internal static void ToImage(System.IO.Stream stream, ImageOrPrintOptions options, Aspose.Cells.Drawing.Shape shape)
+		{
+			Aspose.Cells.Charts.Chart chart;
+			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
+			{
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart.ToImage(stream, options);
+				return;
+			}
+			Aspose.Cells.Drawing.Shape linkedShape;
+			if (shape.string_1 != null && shape.string_1 != "")
+			{
+				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				if (linkedShape != null)
+				{
+					shape = linkedShape;
+				}
+			}
+			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
+			LoadShapeProperties(shape, element);
+			// For a top-level element, the image is drawn from the origin rather than the sheet
+			// position.
+			if (!element.bool_4)
+			{
+				element.X = 0f;
+				element.Y = 0f;
+			}
+			if (!element.method_48())
+			{
+				return;
+			}
+			System.Drawing.Imaging.ImageFormat imageFormat = options.ImageFormat;
+			IGraphicsContext context = CreateGraphicsContext(shape, element, stream, imageFormat, options);
+			if (context != null)
+			{
+				context.imethod_2();
+			}
+		}
+
+		internal static System.Drawing.Bitmap ToImage(ImageOrPrintOptions options, Aspose.Cells.Drawing.Shape shape)
+		{
+			Aspose.Cells.Charts.Chart chart;
+			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
+			{
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				return chart.ToImage(options);
+			}
+			Aspose.Cells.Drawing.Shape linkedShape;
+			if (shape.string_1 != null && shape.string_1 != "")
+			{
+				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				if (linkedShape != null)
+				{
+					shape = linkedShape;
+				}
+			}
+			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
+			LoadShapeProperties(shape, element);
+			if (!element.bool_4)
+			{
+				element.X = 0f;
+				element.Y = 0f;
+			}
+			if (!element.method_48())
+			{
+				return null;
+			}
+			// The bitmap overload always uses Bmp with no stream and reads the result back as a
+			// Bitmap. Null means nothing was drawn or no context was created.
+			System.Drawing.Imaging.ImageFormat imageFormat = System.Drawing.Imaging.ImageFormat.Bmp;
+			IGraphicsContext context = CreateGraphicsContext(shape, element, null, imageFormat, options);
+			if (context != null)
+			{
+				System.Drawing.Bitmap bitmap = context.imethod_3();
+				return bitmap;
+			}
+			return null;
+		}
+
+		private static IGraphicsContext CreateGraphicsContext(Aspose.Cells.Drawing.Shape shape, ShapeElement element, System.IO.Stream stream, System.Drawing.Imaging.ImageFormat imageFormat, ImageOrPrintOptions options)
+		{
+			int renderMode = ImageRenderFactory.int_0;
+			System.Drawing.RectangleF bounds = element.method_42();
+			System.Drawing.SizeF size = bounds.Size;
+			// Each dimension is rounded up so the image never cuts off a partial pixel. For
+			// example, 10.2 x 4.0 gives an 11 x 4 image.
+			float width = (float)Math.Ceiling((double)size.Width);
+			float height = (float)Math.Ceiling((double)size.Height);
+			return ImageRenderFactory.smethod_0(renderMode, (int)width, (int)height, imageFormat, options, stream, element);
+		}
+
+		private static float[] GetGroupOffset(Aspose.Cells.Drawing.Shape shape)
+		{
+			float offsetX = 0f;
+			float offsetY = 0f;
+			Aspose.Cells.Drawing.Shape current = shape;
+			while (current.method_37())
+			{
+				Aspose.Cells.Drawing.Shape parent = (Aspose.Cells.Drawing.Shape)current.method_13();
+				// Child offsets are stored in units of 1/4000 of the parent's size. For example,
+				// LeftInShape 1000 inside a parent 200 wide gives 1000 * 200 / 4000 = 50. The loop
+				// adds each level's offset while climbing toward the outermost group.
+				offsetX += (float)current.LeftInShape * (float)parent.Width / 4000f;
+				offsetY += (float)current.TopInShape * (float)parent.Height / 4000f;
+				current = parent;
+			}
+			float[] array = new float[2];
+			array[0] = offsetX;
+			array[1] = offsetY;
+			return array;
+		}
+
+		private static void AdjustRotatedBounds(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			bool adjust = false;
+			Aspose.Cells.Drawing.AutoShapeType type;
+			// Only top-level shapes get the rotated-bounds shift. Grouped children are placed
+			// through GetGroupOffset instead.
+			if (!shape.method_37())
+			{
+				type = shape.Type;
+				if (type == Aspose.Cells.Drawing.AutoShapeType.Line || type == Aspose.Cells.Drawing.AutoShapeType.StraightConnector ||
+					type == Aspose.Cells.Drawing.AutoShapeType.RightArrow ||
+					type == Aspose.Cells.Drawing.AutoShapeType.SnipSameSideCornerRectangle ||
+					type == Aspose.Cells.Drawing.AutoShapeType.RoundedRectangle)
+				{
+					adjust = true;
+				}
+				if (shape.method_34())
+				{
+					type = shape.Type;
+					if (type == Aspose.Cells.Drawing.AutoShapeType.Rectangle)
+					{
+						adjust = true;
+					}
+				}
+			}
+			if (adjust)
+			{
+				double rotationAngle = (double)shape.RotationAngle;
+				// The C# remainder keeps the sign of the dividend, so -90 stays -90 here. The next
+				// step moves it into 0..360, giving 270.
+				rotationAngle %= 360.0;
+				if (rotationAngle < 0.0)
+				{
+					rotationAngle += 360.0;
+				}
+				// Near a quarter turn (45..135 or 225..315 degrees) the visible width and height
+				// swap. The box is moved by half the difference so it stays centred. For width 100
+				// and height 40 the difference is 60, so X grows by 30 and Y shrinks by 30.
+				// Integer division drops the odd unit, so a difference of 61 still moves by 30.
+				int difference = Math.Abs(shape.Width - shape.Height);
+				if (shape.Width > shape.Height)
+				{
+					if ((rotationAngle >= 45.0 && rotationAngle < 135.0) || (rotationAngle >= 225.0 && rotationAngle < 315.0))
+					{
+						element.X += difference / 2;
+						element.Y -= difference / 2;
+					}
+					// A wider shape's adjustment ends here. The else branch moves the other way
+					// for taller or square shapes, and a square shape moves by zero.
+					return;
+				}
+				else if ((rotationAngle >= 45.0 && rotationAngle < 135.0) || (rotationAngle >= 225.0 && rotationAngle < 315.0))
+				{
+					element.X -= difference / 2;
+					element.Y += difference / 2;
+				}
+			}
+		}
+
+		internal static void LoadShapeProperties(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			Aspose.Cells.Drawing.MsoTextFrame textFrame = shape.TextFrame;
+			TextMargins margins = new TextMargins();
+			element.shape_0 = shape;
+			// Text margins arrive in points and are scaled by the resolution at 72 points per
+			// inch, then truncated. For example, 7.2pt at 96 gives 9.6, stored as 9.
+			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.method_29().method_67() / 72.0);
+			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().method_68() / 72.0);
+			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().method_68() / 72.0);
+			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().method_68() / 72.0);
+			element.method_17(margins);
+			// Margins are already stored on the element before this return. Elements of this kind,
+			// hidden shapes and undrawable shapes keep only the margins and the shape reference.
+			if (element.Type == ShapeKind.const_0)
+			{
+				return;
+			}
+			if (shape.IsHidden)
+			{
+				return;
+			}
+			// Bounds are taken for the current rotation before the size check. Only its entries
+			// [2] and [3] are used, as width and height for top-level shapes.
+			int[] bounds = shape.method_83((double)shape.RotationAngle);
+			if (!HasDrawableSize(shape))
+			{
+				return;
+			}
+			// Grouped children take their position from the accumulated group offset rather than
+			// Left/Top. This keeps them relative to the outermost group.
+			if (!shape.method_37())
+			{
+				element.X = (float)shape.Left;
+				element.Y = (float)shape.Top;
+			}
+			else
+			{
+				float[] offset = GetGroupOffset(shape);
+				element.X = offset[0];
+				element.Y = offset[1];
+			}
+			// This must run after X/Y are set, because it shifts them in place. It must run before
+			// Width/Height are assigned from the rotated bounds.
+			AdjustRotatedBounds(shape, element);
+			if (!shape.method_37())
+			{
+				element.Width = (float)bounds[2];
+				element.Height = (float)bounds[3];
+			}
+			else
+			{
+				element.Width = (float)shape.Width;
+				element.Height = (float)shape.Height;
+			}
+			element.bool_6 = shape.method_34();
+			element.AutoShapeType = shape.AutoShapeType;
+			element.method_2(shape.method_29().Workbook);
+			element.method_3(shape.method_30());
+			element.method_0(shape.method_90());
+
+			switch (shape.MsoDrawingType)
+			{
+			case Aspose.Cells.Drawing.MsoDrawingType.Group:
+				Aspose.Cells.Drawing.GroupShape groupShape = (Aspose.Cells.Drawing.GroupShape)shape;
+				ArrayList sortedShapes = new ArrayList();
+				// Insertion sort by ZOrderPosition, ascending. The comparison is strictly
+				// greater-than, so children with equal positions keep their original order.
+				// Children are therefore added back to front.
+				foreach (Aspose.Cells.Drawing.Shape groupedShape in groupShape.GetGroupedShapes())
+				{
+					if (sortedShapes.Count == 0)
+					{
+						sortedShapes.Add(groupedShape);
+					}
+					else
+					{
+						bool inserted = false;
+						for (int i = 0; i < sortedShapes.Count; i++)
+						{
+							if (((Aspose.Cells.Drawing.Shape)sortedShapes[i]).ZOrderPosition > groupedShape.ZOrderPosition)
+							{
+								sortedShapes.Insert(i, groupedShape);
+								inserted = true;
+								break;
+							}
+						}
+						if (!inserted)
+						{
+							sortedShapes.Add(groupedShape);
+						}
+					}
+				}
+				for (int j = 0; j < sortedShapes.Count; j++)
+				{
+					Aspose.Cells.Drawing.Shape child = (Aspose.Cells.Drawing.Shape)sortedShapes[j];
+					ShapeElement childElement = new ShapeElement(ConvertShapeType(child.MsoDrawingType));
+					// Each child points back to this element and sets bool_4. Because of that,
+					// ToImage leaves its X/Y alone and only resets the outermost element to the
+					// origin.
+					childElement.class409_0 = element;
+					childElement.bool_4 = true;
+					if (child.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
+					{
+						childElement.bool_5 = true;
+						childElement.chart_0 = ((Aspose.Cells.Drawing.ChartShape)sortedShapes[j]).method_94();
+					}
+					// Recurses, so nested groups build a tree of elements. Each level applies its
+					// own group offset.
+					LoadShapeProperties(child, childElement);
+					element.arrayList_1.Add(childElement);
+				}
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Line:
+				Aspose.Cells.Drawing.LineShape lineShape = (Aspose.Cells.Drawing.LineShape)shape;
+				LoadArrowheads(lineShape, element);
+				LoadFlipMode(shape, element);
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Rectangle:
+				Aspose.Cells.Drawing.RectangleShape rectangleShape = (Aspose.Cells.Drawing.RectangleShape)shape;
+				LoadText(rectangleShape.method_73(), element);
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Oval:
+				Aspose.Cells.Drawing.Oval oval = (Aspose.Cells.Drawing.Oval)shape;
+				LoadText(oval.method_73(), element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Arc:
+				LoadFlipMode(shape, element);
+				LoadArrowheads(shape, element);
+				LoadText(shape.method_73(), element);
+				LoadAdjustValues(shape, element);
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.TextBox:
+				Aspose.Cells.Drawing.TextBox textBox = (Aspose.Cells.Drawing.TextBox)shape;
+				LoadText(textBox.method_73(), element);
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Button:
+				Aspose.Cells.Drawing.Button button = (Aspose.Cells.Drawing.Button)shape;
+				LoadText(button.method_73(), element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.CheckBox:
+				Aspose.Cells.Drawing.CheckBox checkBox = (Aspose.Cells.Drawing.CheckBox)shape;
+				LoadText(checkBox.method_73(), element);
+				// Check box state comes from CheckedValue. Unlisted values count as unchecked.
+				element.method_32(ConvertCheckValue(checkBox.CheckedValue));
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.RadioButton:
+				Aspose.Cells.Drawing.RadioButton radioButton = (Aspose.Cells.Drawing.RadioButton)shape;
+				LoadText(radioButton.method_73(), element);
+				if (radioButton.IsChecked)
+				{
+					element.method_32(CheckState.const_1);
+				}
+				else
+				{
+					element.method_32(CheckState.const_0);
+				}
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Label:
+				Aspose.Cells.Drawing.Label label = (Aspose.Cells.Drawing.Label)shape;
+				LoadText(label.method_73(), element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Spinner:
+				Aspose.Cells.Drawing.Spinner spinner = (Aspose.Cells.Drawing.Spinner)shape;
+				element.CurrentValue = spinner.CurrentValue;
+				element.Min = spinner.Min;
+				element.Max = spinner.Max;
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.ScrollBar:
+				Aspose.Cells.Drawing.ScrollBar scrollBar = (Aspose.Cells.Drawing.ScrollBar)shape;
+				element.CurrentValue = scrollBar.CurrentValue;
+				element.Min = scrollBar.Min;
+				element.Max = scrollBar.Max;
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.ListBox:
+				Aspose.Cells.Drawing.ListBox listBox = (Aspose.Cells.Drawing.ListBox)shape;
+				if (listBox.InputRange != null && listBox.InputRange != "")
+				{
+					Aspose.Cells.Range range = listBox.method_69();
+					if (range != null)
+					{
+						// Only the first column of the input range is read, one entry per row. A
+						// missing cell adds an empty string, so list positions stay aligned with
+						// rows.
+						for (int k = range.Area.StartRow; k <= range.Area.EndRow; k++)
+						{
+							Aspose.Cells.Cell cell = range.cells_0.CheckCell(k, range.Area.StartColumn);
+							if (cell == null)
+							{
+								element.method_33().Add("");
+							}
+							else
+							{
+								element.method_33().Add(cell.method_16());
+							}
+						}
+					}
+					if (listBox.method_95() != null)
+					{
+						element.method_36(listBox.method_95());
+					}
+				}
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.GroupBox:
+				Aspose.Cells.Drawing.GroupBox groupBox = (Aspose.Cells.Drawing.GroupBox)shape;
+				LoadText(groupBox.method_73(), element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.ComboBox:
+				Aspose.Cells.Drawing.ComboBox comboBox = (Aspose.Cells.Drawing.ComboBox)shape;
+				if (comboBox.InputRange != null && comboBox.InputRange != "")
+				{
+					Aspose.Cells.Range range = comboBox.method_69();
+					if (range != null)
+					{
+						for (int l = range.Area.StartRow; l <= range.Area.EndRow; l++)
+						{
+							Aspose.Cells.Cell cell = range.cells_0.CheckCell(l, range.Area.StartColumn);
+							if (cell == null)
+							{
+								element.method_33().Add("");
+							}
+							else
+							{
+								element.method_33().Add(cell.method_16());
+							}
+						}
+					}
+					if (comboBox.SelectedValue != null)
+					{
+						element.method_37(comboBox.SelectedValue);
+					}
+				}
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Picture:
+			case Aspose.Cells.Drawing.MsoDrawingType.OleObject:
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Comment:
+				Aspose.Cells.Drawing.CommentShape commentShape = (Aspose.Cells.Drawing.CommentShape)shape;
+				LoadCommentPosition(commentShape, element);
+				LoadText(commentShape.method_94().method_2(), element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.Unknown:
+				LoadFlipMode(shape, element);
+				LoadText(shape.method_73(), element);
+				LoadAdjustValues(shape, element);
+				LoadRotation(shape, element);
+				break;
+			case Aspose.Cells.Drawing.MsoDrawingType.CellsDrawing:
+				LoadFlipMode(shape, element);
+				LoadArrowheads((Aspose.Cells.Drawing.CellsDrawing)shape, element);
+				LoadAdjustValues(shape, element);
+				LoadText(shape.method_73(), element);
+				LoadRotation(shape, element);
+				LoadCustomGeometry(shape, element);
+				LoadTextEffect(shape, element);
+				LoadLineFormat(shape, element);
+				break;
+			}
+			// Fill, line and flip run for every drawing type after the per-type switch. This
+			// includes types the switch does not list.
+			LoadFill(shape, element);
+			LoadLine(shape, element);
+			ApplyFlip(shape, element);
+			// The flag is passed to the element and then cleared on the shape. A later load of the
+			// same shape therefore sees false.
+			element.imethod_3(shape.bool_2);
+			shape.bool_2 = false;
+		}
+
+		private static void ApplyFlip(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			element.method_41(shape.method_31().method_9().method_12());
+			element.method_39(shape.method_31().method_9().method_10());
+		}
+
+		private static System.Collections.ArrayList ConvertPathPoints(Aspose.Cells.Drawing.Shape shape, Aspose.Cells.Drawing.ShapePathPointCollection pathPoints)
+		{
+			System.Collections.ArrayList arrayList = new System.Collections.ArrayList();
+			for (int i = 0; i < pathPoints.Count; i++)
+			{
+				Aspose.Cells.Drawing.ShapePathPoint pathPoint = pathPoints[i];
+				System.Drawing.Point point = new System.Drawing.Point(pathPoint.X, pathPoint.Y);
+				arrayList.Add(point);
+			}
+			return arrayList;
+		}
+
+		private static void LoadCustomGeometry(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			if (!shape.method_80())
+			{
+				return;
+			}
+			Aspose.Cells.Drawing.CustomGeometry customGeometry = (Aspose.Cells.Drawing.CustomGeometry)shape.method_81();
+			Aspose.Cells.Drawing.ShapePathCollection paths = customGeometry.Paths;
+			CustomGeometryData geometryData = new CustomGeometryData();
+			Aspose.Cells.Drawing.ShapeSegmentPathCollection segmentPaths = null;
+			ArrayList pathList = new ArrayList();
+			// A custom geometry with no paths leaves the element without geometry data.
+			if (paths.Count == 0)
+			{
+				return;
+			}
+			foreach (Aspose.Cells.Drawing.ShapePath path in paths)
+			{
+				// Only paths with bool_1 set are carried over. The others are dropped along with
+				// their segments.
+				if (path.bool_1)
+				{
+					ArrayList segmentList = new ArrayList();
+					GeometryPath geometryPath = new GeometryPath();
+					GeometrySegment segment = null;
+					segmentPaths = path.PathSegementList;
+					foreach (Aspose.Cells.Drawing.ShapeSegmentPath segmentPath in segmentPaths)
+					{
+						segment = new GeometrySegment();
+						segment.Type = ConvertPathSegmentType(segmentPath.Type);
+						segment.method_1(ConvertPathPoints(shape, segmentPath.Points));
+						segmentList.Add(segment);
+					}
+					geometryPath.method_1(segmentList);
+					// Width is taken from long_1 and height from long_0.
+					geometryPath.Width = path.long_1;
+					geometryPath.Height = path.long_0;
+					pathList.Add(geometryPath);
+				}
+			}
+			geometryData.method_1(pathList);
+			element.method_5(geometryData);
+		}
+
+		private static PathSegmentKind ConvertPathSegmentType(Aspose.Cells.Drawing.ShapePathType pathType)
+		{
+			switch (pathType)
+			{
+			case Aspose.Cells.Drawing.ShapePathType.LineTo:
+				return PathSegmentKind.const_0;
+			case Aspose.Cells.Drawing.ShapePathType.CubicBezierCurveTo:
+				return PathSegmentKind.const_1;
+			case Aspose.Cells.Drawing.ShapePathType.MoveTo:
+				return PathSegmentKind.const_2;
+			case Aspose.Cells.Drawing.ShapePathType.Close:
+				return PathSegmentKind.const_3;
+			case Aspose.Cells.Drawing.ShapePathType.End:
+				return PathSegmentKind.const_4;
+			case Aspose.Cells.Drawing.ShapePathType.ArcTo:
+				return PathSegmentKind.const_5;
+			}
+			// Path types not listed map to const_6.
+			return PathSegmentKind.const_6;
+		}
+
+		private static void LoadAdjustValues(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			if (shape.geometry_0 == null)
+			{
+				return;
+			}
+			Aspose.Cells.Drawing.Geometry geometry = shape.geometry_0;
+			if (geometry.class616_0 != null)
+			{
+				foreach (GeometryItem item in geometry.class616_0)
+				{
+					// Names are lowercased, so "Val" and "VAL" also match.
+					string name = item.string_1.ToLower();
+					if (name.StartsWith("val"))
+					{
+						// The number is taken from the fifth character on, skipping a
+						// four-character prefix. For example, "val 50000" gives "50000". Values
+						// that fail the numeric test are skipped without error.
+						string value = name.Substring(4).Trim();
+						if (NumberParser.smethod_13(value))
+						{
+							if (element.class394_0 == null)
+							{
+								element.class394_0 = new GeometryValues();
+							}
+							element.class394_0.arrayList_0.Add(int.Parse(value));
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Radio buttons and check boxes always count as drawable. Lines, connectors and
+		/// non-primitive shapes may be zero in one dimension but not in both, and never negative.
+		/// Everything else needs both dimensions above zero.
+		/// </summary>
+		private static bool HasDrawableSize(Aspose.Cells.Drawing.Shape shape)
+		{
+			if (shape.MsoDrawingType != Aspose.Cells.Drawing.MsoDrawingType.RadioButton)
+			{
+				if (shape.MsoDrawingType != Aspose.Cells.Drawing.MsoDrawingType.CheckBox)
+				{
+					switch (shape.AutoShapeType)
+					{
+					case Aspose.Cells.Drawing.AutoShapeType.NotPrimitive:
+					case Aspose.Cells.Drawing.AutoShapeType.Line:
+					case Aspose.Cells.Drawing.AutoShapeType.StraightConnector:
+					case Aspose.Cells.Drawing.AutoShapeType.ElbowConnector:
+						if (shape.Width == 0 && shape.Height == 0)
+						{
+							return false;
+						}
+						return shape.Width >= 0 && shape.Height >= 0;
+					}
+					return shape.Width > 0 && shape.Height > 0;
+				}
+			}
+			return true;
+		}
+
+		private static System.Drawing.Color ApplyTransparency(double transparency, System.Drawing.Color color)
+		{
+			// Transparency runs from 0 (opaque) to 1 and becomes alpha. For example, 0.25 gives
+			// (0.75 * 255) = 191.25, truncated to 191.
+			int alpha = (int)((1.0 - transparency) * 255.0);
+			return System.Drawing.Color.FromArgb(alpha, color);
+		}
+
+		private static void LoadFill(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			Aspose.Cells.Drawing.FillFormat fillFormat = shape.Fill;
+			FillSettings fillSettings = element.Fill.FillFormat;
+			// The element's own fill settings are attached first. Solid, Automatic and Style-less
+			// fills detach them again by passing null.
+			element.Fill.method_4(fillSettings);
+			switch (fillFormat.Type)
+			{
+			case Aspose.Cells.Drawing.FillType.None:
+				element.Fill.method_1(true);
+				break;
+			case Aspose.Cells.Drawing.FillType.Solid:
+				element.Fill.method_1(false);
+				element.Fill.method_3(ApplyTransparency(fillFormat.SolidFill.Transparency, fillFormat.SolidFill.Color));
+				element.Fill.method_4(null);
+				break;
+			case Aspose.Cells.Drawing.FillType.Gradient:
+				element.Fill.method_1(false);
+				fillSettings.method_2(FillKind.const_0);
+				LoadGradient(shape, fillSettings.method_0());
+				break;
+			case Aspose.Cells.Drawing.FillType.Texture:
+				Aspose.Cells.Drawing.TextureFill textureFill = fillFormat.TextureFill;
+				if (textureFill.ImageData == null)
+				{
+					element.Fill.method_1(true);
+					break;
+				}
+				// Any failure while loading or decoding the texture image falls back to no fill
+				// instead of propagating.
+				try
+				{
+					element.Fill.method_1(false);
+					fillSettings.method_2(FillKind.const_1);
+					LoadTexture(shape.Fill, fillSettings.TextureFill);
+					if (textureFill.ImageData != null)
+					{
+						byte[] imageData = textureFill.ImageData;
+						System.IO.MemoryStream imageStream = new System.IO.MemoryStream(imageData);
+						System.Drawing.Image image = System.Drawing.Image.FromStream(imageStream);
+						fillSettings.TextureFill.method_0(image);
+					}
+				}
+				catch
+				{
+					element.Fill.method_1(true);
+				}
+				break;
+			case Aspose.Cells.Drawing.FillType.Pattern:
+				element.Fill.method_1(false);
+				fillSettings.method_2(FillKind.const_2);
+				// Pattern colours with zero alpha are made fully opaque, so the hatch stays
+				// visible.
+				fillSettings.method_3(EnsureOpaque(shape.FillFormat.ForeColor), EnsureOpaque(shape.FillFormat.BackColor), ConvertFillPattern(fillFormat.Pattern));
+				break;
+			case Aspose.Cells.Drawing.FillType.Automatic:
+				element.Fill.method_1(false);
+				// Without a style there is nothing to derive an automatic fill from, so the shape
+				// is treated as unfilled.
+				if (shape.Style == null)
+				{
+					element.Fill.method_1(true);
+					element.Fill.method_4(null);
+					break;
+				}
+				if (shape.Style.class607_2 != null)
+				{
+					// A colour is taken from the style only when string_0 parses to a nonzero
+					// integer. Otherwise the fill keeps its existing colour.
+					if (Convert.ToInt32(shape.Style.class607_2.string_0) != 0)
+					{
+						System.Drawing.Color styleColor = shape.Style.class607_2.internalColor_0.method_6(shape.method_29().Workbook);
+						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
+					}
+				}
+				element.Fill.method_4(null);
+				break;
+			}
+		}
+
+		internal static GradientShape ConvertGradientFillType(Aspose.Cells.Drawing.GradientFillType gradientFillType)
+		{
+			switch (gradientFillType)
+			{
+			case Aspose.Cells.Drawing.GradientFillType.Linear:
+				return GradientShape.const_0;
+			case Aspose.Cells.Drawing.GradientFillType.Rectangular:
+				return GradientShape.const_1;
+			case Aspose.Cells.Drawing.GradientFillType.Radial:
+				return GradientShape.const_2;
+			case Aspose.Cells.Drawing.GradientFillType.Path:
+				return GradientShape.const_3;
+			default:
+				// Gradient types not listed map to const_1, the same value as Rectangular.
+				return GradientShape.const_1;
+			}
+		}
+
+		internal static GradientDirection ConvertGradientDirection(Aspose.Cells.Drawing.GradientDirectionType gradientDirectionType)
+		{
+			switch (gradientDirectionType)
+			{
+			case Aspose.Cells.Drawing.GradientDirectionType.FromDefault:
+				// FromDefault and unlisted directions both map to const_5.
+				return GradientDirection.const_5;
+			case Aspose.Cells.Drawing.GradientDirectionType.FromUpperLeftCorner:
+				return GradientDirection.const_0;
+			case Aspose.Cells.Drawing.GradientDirectionType.FromUpperRightCorner:
+				return GradientDirection.const_1;
+			case Aspose.Cells.Drawing.GradientDirectionType.FromLowerLeftCorner:
+				return GradientDirection.const_2;
+			case Aspose.Cells.Drawing.GradientDirectionType.FromLowerRightCorner:
+				return GradientDirection.const_3;
+			case Aspose.Cells.Drawing.GradientDirectionType.FromCenter:
+				return GradientDirection.const_4;
+			default:
+				return GradientDirection.const_5;
+			}
+		}
+
+		private static void LoadGradient(Aspose.Cells.Drawing.Shape shape, GradientSettings gradientSettings)
+		{
+			if (shape.Fill.GradientFill == null)
+			{
+				return;
+			}
+			Aspose.Cells.Workbook workbook = shape.method_29().Workbook;
+			Aspose.Cells.Drawing.GradientFill gradientFill = shape.Fill.GradientFill;
+			gradientSettings.method_1(gradientFill.bool_0);
+			gradientSettings.Angle = gradientFill.Angle;
+			gradientSettings.method_2(ConvertGradientFillType(gradientFill.FillType));
+			gradientSettings.method_3(ConvertGradientDirection(gradientFill.DirectionType));
+			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
+			{
+				Aspose.Cells.Drawing.GradientStop gradientStop = gradientFill.GradientStops[i];
+				int rgb = gradientStop.internalColor_0.method_7(workbook);
+				// The packed value holds red in the low byte, green in the next and blue in the
+				// third. For example, 0x00336699 gives red 0x99, green 0x66 and blue 0x33.
+				int red = rgb & 255;
+				int green = (rgb & 65280) >> 8;
+				int blue = (rgb & 16711680) >> 16;
+				System.Drawing.Color.FromArgb(gradientStop.method_2() * 255 / 100, red, green, blue);
+				red = (int)gradientStop.CellsColor.Color.R;
+				green = (int)gradientStop.CellsColor.Color.G;
+				blue = (int)gradientStop.CellsColor.Color.B;
+				// The stop's value on a 0..100 scale becomes alpha on 0..255. For example, 50
+				// gives 50 * 255 / 100 = 127 with integer division. The RGB comes from CellsColor.
+				System.Drawing.Color color = System.Drawing.Color.FromArgb(gradientStop.method_2() * 255 / 100, red, green, blue);
+				gradientSettings.GradientStops.Add(color, (float)gradientStop.Position);
+			}
+		}
+
+		private static void LoadTexture(Aspose.Cells.Drawing.FillFormat fillFormat, TextureSettings textureSettings)
+		{
+			Aspose.Cells.Drawing.TextureFill textureFill = fillFormat.TextureFill;
+			if (textureFill == null)
+			{
+				return;
+			}
+			// Tiled textures take offset, scale, alignment and mirror. Other textures take the
+			// picture type, the four edges and the scale instead.
+			textureSettings.method_1(textureFill.method_4());
+			if (textureFill.method_4())
+			{
+				textureSettings.OffsetX = textureFill.TilePicOption.OffsetX;
+				textureSettings.OffsetY = textureFill.TilePicOption.OffsetY;
+				textureSettings.ScaleX = textureFill.TilePicOption.ScaleX;
+				textureSettings.ScaleY = textureFill.TilePicOption.ScaleY;
+				textureSettings.method_2(ConvertRectangleAlignment(textureFill.TilePicOption.AlignmentType));
+				textureSettings.MirrorType = ConvertMirrorType(textureFill.TilePicOption.MirrorType);
+				return;
+			}
+			textureSettings.method_3(ConvertFillPictureType(textureFill.PicFormatOption.Type));
+			textureSettings.method_5(textureFill.PicFormatOption.Left);
+			textureSettings.method_7(textureFill.PicFormatOption.Right);
+			textureSettings.method_9(textureFill.PicFormatOption.Top);
+			textureSettings.method_11(textureFill.PicFormatOption.Bottom);
+			textureSettings.method_13(textureFill.PicFormatOption.Scale);
+		}
+
+		private static void LoadLine(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			// The line is marked hidden when not visible. Style, weight and colour are only loaded
+			// for visible lines.
+			element.Line.method_1(!shape.LineFormat.IsVisible);
+			if (shape.LineFormat.IsVisible)
+			{
+				Aspose.Cells.Drawing.MsoLineFormat lineFormat = shape.LineFormat;
+				element.Line.DashStyle = ConvertDashStyle(lineFormat.DashStyle);
+				element.Line.Style = ConvertLineStyle(lineFormat.Style);
+				// Points are converted to pixels and rounded by adding 0.5 before truncation. For
+				// example, 1pt at 96 gives 1.33 + 0.5 = 1.83, stored as 1. The weight never drops
+				// below 1.
+				element.Line.Weight = (int)((double)lineFormat.Weight * (double)shape.method_29().method_68() / 72.0 + 0.5);
+				if (element.Line.Weight < 1f)
+				{
+					element.Line.Weight = 1f;
+				}
+				element.Line.ForeColor = ApplyTransparency(lineFormat.Transparency, lineFormat.ForeColor);
+			}
+		}
+
+		private static void LoadArrowheads(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			// Begin and end arrowheads each take style, length and width. Unlisted values fall
+			// back to const_0 in each converter.
+			element.Line.method_3(ConvertArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
+			element.Line.method_7(ConvertArrowheadLength(shape.LineFormat.BeginArrowheadLength));
+			element.Line.method_5(ConvertArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
+			element.Line.method_9(ConvertArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
+			element.Line.method_13(ConvertArrowheadLength(shape.LineFormat.EndArrowheadLength));
+			element.Line.method_11(ConvertArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
+		}
+
+		private static void LoadText(RichTextCell textCell, ShapeElement element)
+		{
+			// Null or empty text leaves the element's text, font and alignment untouched.
+			if (textCell.Text != null && !(textCell.Text == ""))
+			{
+				element.Text = textCell.Text;
+				if (textCell.method_7() != null)
+				{
+					element.Font = ConvertToGdiFont(textCell.Font);
+					element.FontColor = System.Drawing.Color.FromArgb(255, textCell.Font.Color);
+				}
+				element.short_0 = textCell.short_0;
+				element.TextHorizontalAlignment = ConvertTextAlignment(textCell.TextHorizontalAlignment);
+				element.TextVerticalAlignment = ConvertTextAlignment(textCell.TextVerticalAlignment);
+				element.method_26(ConvertTextOrientation(textCell.TextOrientationType));
+				element.TextDirection = ConvertTextDirection(textCell.textDirectionType_0);
+				element.method_28(textCell.method_4());
+				element.method_29(textCell.method_0());
+				if (textCell.IsRichText)
+				{
+					ArrayList characters = textCell.GetCharacters();
+					Aspose.Cells.FontSetting firstSetting = null;
+					if (characters.Count > 0)
+					{
+						firstSetting = (Aspose.Cells.FontSetting)characters[0];
+					}
+					Aspose.Cells.Font font;
+					// A single run without visible phonetic text sets just the element font and
+					// colour and adds no text runs.
+					if (characters.Count == 1)
+					{
+						if (firstSetting.method_5() == null || !firstSetting.method_4().IsVisible)
+						{
+							Aspose.Cells.FontSetting onlySetting = (Aspose.Cells.FontSetting)characters[0];
+							string text = textCell.Text.Substring(onlySetting.StartIndex, onlySetting.Length);
+							font = ((onlySetting.method_2() == null) ? textCell.Font : onlySetting.Font);
+							element.Font = ConvertToGdiFont(font);
+							element.FontColor = System.Drawing.Color.FromArgb(255, font.Color);
+							return;
+						}
+					}
+					// This tracks whether every run matches the first in font and RGB colour.
+					// Alpha is not compared.
+					bool uniformFormat = true;
+					System.Drawing.Color firstColor = System.Drawing.Color.Empty;
+					System.Drawing.Font firstFont = null;
+					for (int i = 0; i < characters.Count; i++)
+					{
+						Aspose.Cells.FontSetting fontSetting = (Aspose.Cells.FontSetting)characters[i];
+						string text = textCell.Text.Substring(fontSetting.StartIndex, fontSetting.Length);
+						font = ((fontSetting.method_2() == null) ? textCell.Font : fontSetting.Font);
+						System.Drawing.Font gdiFont = ConvertToGdiFont(font);
+						element.FontColor = System.Drawing.Color.FromArgb(255, font.Color);
+						if (i == 0)
+						{
+							firstFont = gdiFont;
+							firstColor = System.Drawing.Color.FromArgb(255, font.Color);
+						}
+						else if ((uniformFormat && (!FontsEqual(firstFont, gdiFont) || firstColor.R != fontSetting.Font.Color.R || firstColor.G != fontSetting.Font.Color.G || firstColor.B != fontSetting.Font.Color.B)) || HasSpecialFormatting(fontSetting.Font))
+						{
+							uniformFormat = false;
+						}
+						// Phonetic text goes in its own run before the base text. Newline-only
+						// runs get none.
+						if (fontSetting.method_5() != null && fontSetting.method_4().IsVisible && text != "\n")
+						{
+							string phoneticText = fontSetting.method_4().Text;
+							bool notFirst = i > 0;
+							if (notFirst)
+							{
+								// Phonetic text after the first run starts on a new line. The base
+								// text that follows gets a leading space.
+								phoneticText = "\n" + phoneticText;
+							}
+							if (phoneticText != null && phoneticText != "")
+							{
+								System.Drawing.Font phoneticFont = gdiFont;
+								if (fontSetting.method_4().method_1() != null)
+								{
+									phoneticFont = new System.Drawing.Font(fontSetting.method_4().method_1(), gdiFont.Size);
+								}
+								System.Drawing.Color phoneticColor = System.Drawing.Color.FromArgb(255, font.Color);
+								if (!fontSetting.method_4().method_2().method_2())
+								{
+									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.method_4().method_2().method_6(element.method_1()));
+								}
+								TextRun phoneticRun = new TextRun(phoneticText, phoneticFont, phoneticColor, TextRunKind.const_2);
+								element.method_30().Add(phoneticRun);
+								if (text != null && text != "")
+								{
+									text = " " + text;
+								}
+							}
+						}
+						TextRun textRun = new TextRun(text, gdiFont, System.Drawing.Color.FromArgb(255, font.Color), TextRunKind.const_2);
+						element.method_30().Add(textRun);
+					}
+					// When the text has several runs with identical formatting, the element-wide
+					// font and colour are set from the first run. The runs are still kept.
+					if (uniformFormat && characters.Count > 1)
+					{
+						element.Font = firstFont;
+						element.FontColor = firstColor;
+						return;
+					}
+				}
+			}
+		}
+
+		private static bool FontsEqual(System.Drawing.Font first, System.Drawing.Font second)
+		{
+			// Colour is not part of this comparison. LoadText checks colour separately.
+			return first.Name == second.Name && first.Size == second.Size && first.Bold == second.Bold && first.Italic == second.Italic && first.Strikeout == second.Strikeout && first.Underline == second.Underline;
+		}
+
+		private static bool HasSpecialFormatting(Aspose.Cells.Font font)
+		{
+			return ((font.IsSubscript || font.IsSuperscript) && font.ScriptOffset != 0.0) || font.CapsType != CapsType.Nothing || font.IsNormalizeHeights;
+		}
+
+		private static void LoadCommentPosition(Aspose.Cells.Drawing.CommentShape commentShape, ShapeElement element)
+		{
+			element.method_9(commentShape.Comment.Column);
+			element.method_11(commentShape.Comment.Row);
+			element.method_6(commentShape.UpperLeftColumn);
+			element.method_7(commentShape.UpperLeftRow);
+		}
+
+		private static void LoadFlipMode(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			Aspose.Cells.Drawing.AutoShapeType autoShapeType = shape.AutoShapeType;
+			if (autoShapeType != Aspose.Cells.Drawing.AutoShapeType.Line && autoShapeType != Aspose.Cells.Drawing.AutoShapeType.StraightConnector)
+			{
+				// Flip codes: 1 means neither flag is set, 3 means both, 2 means only method_10 is
+				// set, and 4 means only method_12 is set. Lines and connectors use the same codes.
+				if (!shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 1;
+					return;
+				}
+				if (shape.method_31().method_9().method_10() && shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 3;
+					return;
+				}
+				if (shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 2;
+					return;
+				}
+				element.int_10 = 4;
+				return;
+			}
+			else
+			{
+				if (!shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 1;
+					return;
+				}
+				if (shape.method_31().method_9().method_10() && shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 3;
+					return;
+				}
+				if (shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				{
+					element.int_10 = 2;
+					return;
+				}
+				element.int_10 = 4;
+				return;
+			}
+		}
+
+		internal static System.Drawing.Font ConvertToGdiFont(Aspose.Cells.Font font)
+		{
+			System.Drawing.FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+			if (font.IsBold)
+			{
+				fontStyle |= System.Drawing.FontStyle.Bold;
+			}
+			if (font.IsItalic)
+			{
+				fontStyle |= System.Drawing.FontStyle.Italic;
+			}
+			if (font.IsStrikeout)
+			{
+				fontStyle |= System.Drawing.FontStyle.Strikeout;
+			}
+			if (font.Underline != FontUnderlineType.None)
+			{
+				fontStyle |= System.Drawing.FontStyle.Underline;
+			}
+			double size = font.DoubleSize;
+			try
+			{
+				// If the platform cannot build the font with this name and style, a style from
+				// FontFallbackResolver is used instead. The name and size stay the same.
+				return new System.Drawing.Font(font.Name, (float)size, fontStyle);
+			}
+			catch
+			{
+			}
+			FallbackFontInfo fontInfo = FontFallbackResolver.smethod_3(font.Name, fontStyle, false);
+			return new System.Drawing.Font(font.Name, (float)size, fontInfo.Style);
+		}
+
+		private static System.Drawing.Color EnsureOpaque(System.Drawing.Color color)
+		{
+			// Only fully transparent colours are changed. Partial alpha is kept.
+			if ((int)color.A == 0)
+			{
+				return System.Drawing.Color.FromArgb(255, color);
+			}
+			return color;
+		}
+
+		internal static ShapeKind ConvertShapeType(Aspose.Cells.Drawing.MsoDrawingType drawingType)
+		{
+			switch (drawingType)
+			{
+			case Aspose.Cells.Drawing.MsoDrawingType.Group:
+				return ShapeKind.const_1;
+			case Aspose.Cells.Drawing.MsoDrawingType.Line:
+				return ShapeKind.const_2;
+			case Aspose.Cells.Drawing.MsoDrawingType.Rectangle:
+				return ShapeKind.const_3;
+			case Aspose.Cells.Drawing.MsoDrawingType.Oval:
+				return ShapeKind.const_4;
+			case Aspose.Cells.Drawing.MsoDrawingType.Chart:
+				return ShapeKind.const_6;
+			case Aspose.Cells.Drawing.MsoDrawingType.TextBox:
+				return ShapeKind.const_7;
+			case Aspose.Cells.Drawing.MsoDrawingType.Button:
+				return ShapeKind.const_8;
+			case Aspose.Cells.Drawing.MsoDrawingType.Picture:
+				return ShapeKind.const_9;
+			case Aspose.Cells.Drawing.MsoDrawingType.CheckBox:
+				return ShapeKind.const_11;
+			case Aspose.Cells.Drawing.MsoDrawingType.RadioButton:
+				return ShapeKind.const_12;
+			case Aspose.Cells.Drawing.MsoDrawingType.Label:
+				return ShapeKind.const_13;
+			case Aspose.Cells.Drawing.MsoDrawingType.Spinner:
+				return ShapeKind.const_15;
+			case Aspose.Cells.Drawing.MsoDrawingType.ScrollBar:
+				return ShapeKind.const_16;
+			case Aspose.Cells.Drawing.MsoDrawingType.ListBox:
+				return ShapeKind.const_17;
+			case Aspose.Cells.Drawing.MsoDrawingType.GroupBox:
+				return ShapeKind.const_18;
+			case Aspose.Cells.Drawing.MsoDrawingType.ComboBox:
+				return ShapeKind.const_19;
+			case Aspose.Cells.Drawing.MsoDrawingType.Comment:
+				return ShapeKind.const_20;
+			case Aspose.Cells.Drawing.MsoDrawingType.OleObject:
+				return ShapeKind.const_21;
+			// Unlisted drawing types, including CellsDrawing below, map to const_22. Unknown is
+			// distinct and maps to const_23.
+			default:
+				return ShapeKind.const_22;
+			case Aspose.Cells.Drawing.MsoDrawingType.Unknown:
+				return ShapeKind.const_23;
+			case Aspose.Cells.Drawing.MsoDrawingType.CellsDrawing:
+				return ShapeKind.const_22;
+			}
+		}
+
+		private static DashStyleKind ConvertDashStyle(Aspose.Cells.Drawing.MsoLineDashStyle dashStyle)
+		{
+			switch (dashStyle)
+			{
+			case Aspose.Cells.Drawing.MsoLineDashStyle.Dash:
+				return DashStyleKind.const_0;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.DashDot:
+				return DashStyleKind.const_1;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.DashDotDot:
+				return DashStyleKind.const_4;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.DashLongDash:
+				return DashStyleKind.const_2;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.DashLongDashDot:
+				return DashStyleKind.const_3;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.RoundDot:
+				return DashStyleKind.const_5;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.Solid:
+				// Solid and unlisted dash styles both map to const_6.
+				return DashStyleKind.const_6;
+			case Aspose.Cells.Drawing.MsoLineDashStyle.SquareDot:
+				return DashStyleKind.const_7;
+			default:
+				return DashStyleKind.const_6;
+			}
+		}
+
+		private static LineStyle ConvertLineStyle(Aspose.Cells.Drawing.MsoLineStyle lineStyle)
+		{
+			switch (lineStyle)
+			{
+			case Aspose.Cells.Drawing.MsoLineStyle.Single:
+				return LineStyle.const_0;
+			case Aspose.Cells.Drawing.MsoLineStyle.ThickBetweenThin:
+				return LineStyle.const_1;
+			case Aspose.Cells.Drawing.MsoLineStyle.ThinThick:
+				return LineStyle.const_2;
+			case Aspose.Cells.Drawing.MsoLineStyle.ThickThin:
+				return LineStyle.const_3;
+			case Aspose.Cells.Drawing.MsoLineStyle.ThinThin:
+				return LineStyle.const_4;
+			default:
+				return LineStyle.const_0;
+			}
+		}
+
+		private static ArrowheadStyle ConvertArrowheadStyle(Aspose.Cells.Drawing.MsoArrowheadStyle arrowheadStyle)
+		{
+			switch (arrowheadStyle)
+			{
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.None:
+				return ArrowheadStyle.const_0;
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.Arrow:
+				return ArrowheadStyle.const_1;
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.ArrowStealth:
+				return ArrowheadStyle.const_2;
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.ArrowDiamond:
+				return ArrowheadStyle.const_3;
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.ArrowOval:
+				return ArrowheadStyle.const_4;
+			case Aspose.Cells.Drawing.MsoArrowheadStyle.ArrowOpen:
+				return ArrowheadStyle.const_5;
+			default:
+				return ArrowheadStyle.const_0;
+			}
+		}
+
+		private static ArrowheadLengthKind ConvertArrowheadLength(Aspose.Cells.Drawing.MsoArrowheadLength arrowheadLength)
+		{
+			switch (arrowheadLength)
+			{
+			case Aspose.Cells.Drawing.MsoArrowheadLength.Short:
+				return ArrowheadLengthKind.const_0;
+			case Aspose.Cells.Drawing.MsoArrowheadLength.Medium:
+				return ArrowheadLengthKind.const_1;
+			case Aspose.Cells.Drawing.MsoArrowheadLength.Long:
+				return ArrowheadLengthKind.const_2;
+			default:
+				return ArrowheadLengthKind.const_0;
+			}
+		}
+
+		private static ArrowheadLength ConvertArrowheadWidth(Aspose.Cells.Drawing.MsoArrowheadWidth arrowheadWidth)
+		{
+			switch (arrowheadWidth)
+			{
+			case Aspose.Cells.Drawing.MsoArrowheadWidth.Narrow:
+				return ArrowheadLength.const_0;
+			case Aspose.Cells.Drawing.MsoArrowheadWidth.Medium:
+				return ArrowheadLength.const_1;
+			case Aspose.Cells.Drawing.MsoArrowheadWidth.Wide:
+				return ArrowheadLength.const_2;
+			default:
+				return ArrowheadLength.const_0;
+			}
+		}
+
+		private static CheckState ConvertCheckValue(Aspose.Cells.Drawing.CheckValueType checkValue)
+		{
+			switch (checkValue)
+			{
+			case Aspose.Cells.Drawing.CheckValueType.UnChecked:
+				return CheckState.const_0;
+			case Aspose.Cells.Drawing.CheckValueType.Checked:
+				return CheckState.const_1;
+			case Aspose.Cells.Drawing.CheckValueType.Mixed:
+				return CheckState.const_2;
+			default:
+				return CheckState.const_0;
+			}
+		}
+
+		private static System.Drawing.Drawing2D.HatchStyle ConvertFillPattern(Aspose.Cells.Drawing.FillPattern fillPattern)
+		{
+			switch (fillPattern)
+			{
+			case Aspose.Cells.Drawing.FillPattern.Gray5:
+				return System.Drawing.Drawing2D.HatchStyle.Percent05;
+			case Aspose.Cells.Drawing.FillPattern.Gray10:
+				return System.Drawing.Drawing2D.HatchStyle.Percent10;
+			case Aspose.Cells.Drawing.FillPattern.Gray20:
+				return System.Drawing.Drawing2D.HatchStyle.Percent20;
+			case Aspose.Cells.Drawing.FillPattern.Gray30:
+				return System.Drawing.Drawing2D.HatchStyle.Percent30;
+			case Aspose.Cells.Drawing.FillPattern.Gray40:
+				return System.Drawing.Drawing2D.HatchStyle.Percent40;
+			case Aspose.Cells.Drawing.FillPattern.Gray50:
+				return System.Drawing.Drawing2D.HatchStyle.Percent50;
+			case Aspose.Cells.Drawing.FillPattern.Gray60:
+				return System.Drawing.Drawing2D.HatchStyle.Percent60;
+			case Aspose.Cells.Drawing.FillPattern.Gray70:
+				return System.Drawing.Drawing2D.HatchStyle.Percent70;
+			case Aspose.Cells.Drawing.FillPattern.Gray75:
+				return System.Drawing.Drawing2D.HatchStyle.Percent75;
+			case Aspose.Cells.Drawing.FillPattern.Gray80:
+				return System.Drawing.Drawing2D.HatchStyle.Percent80;
+			case Aspose.Cells.Drawing.FillPattern.Gray90:
+				return System.Drawing.Drawing2D.HatchStyle.Percent90;
+			case Aspose.Cells.Drawing.FillPattern.Gray25:
+				return System.Drawing.Drawing2D.HatchStyle.Percent25;
+			case Aspose.Cells.Drawing.FillPattern.LightDownwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.LightDownwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.LightUpwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.LightUpwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.DarkDownwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.DarkDownwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.DarkUpwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.DarkUpwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.WideDownwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.WideDownwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.WideUpwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.WideUpwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.LightVertical:
+				return System.Drawing.Drawing2D.HatchStyle.LightVertical;
+			case Aspose.Cells.Drawing.FillPattern.LightHorizontal:
+				return System.Drawing.Drawing2D.HatchStyle.LightHorizontal;
+			case Aspose.Cells.Drawing.FillPattern.NarrowVertical:
+				return System.Drawing.Drawing2D.HatchStyle.NarrowVertical;
+			case Aspose.Cells.Drawing.FillPattern.NarrowHorizontal:
+				return System.Drawing.Drawing2D.HatchStyle.NarrowHorizontal;
+			case Aspose.Cells.Drawing.FillPattern.DarkVertical:
+				return System.Drawing.Drawing2D.HatchStyle.DarkVertical;
+			case Aspose.Cells.Drawing.FillPattern.DarkHorizontal:
+				return System.Drawing.Drawing2D.HatchStyle.DarkHorizontal;
+			case Aspose.Cells.Drawing.FillPattern.DashedDownwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.DashedDownwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.DashedUpwardDiagonal:
+				return System.Drawing.Drawing2D.HatchStyle.DashedUpwardDiagonal;
+			case Aspose.Cells.Drawing.FillPattern.DashedVertical:
+				return System.Drawing.Drawing2D.HatchStyle.DashedVertical;
+			case Aspose.Cells.Drawing.FillPattern.DashedHorizontal:
+				return System.Drawing.Drawing2D.HatchStyle.DashedHorizontal;
+			case Aspose.Cells.Drawing.FillPattern.SmallConfetti:
+				return System.Drawing.Drawing2D.HatchStyle.SmallConfetti;
+			case Aspose.Cells.Drawing.FillPattern.LargeConfetti:
+				return System.Drawing.Drawing2D.HatchStyle.LargeConfetti;
+			case Aspose.Cells.Drawing.FillPattern.ZigZag:
+				return System.Drawing.Drawing2D.HatchStyle.ZigZag;
+			case Aspose.Cells.Drawing.FillPattern.Wave:
+				return System.Drawing.Drawing2D.HatchStyle.Wave;
+			case Aspose.Cells.Drawing.FillPattern.DiagonalBrick:
+				return System.Drawing.Drawing2D.HatchStyle.DiagonalBrick;
+			case Aspose.Cells.Drawing.FillPattern.HorizontalBrick:
+				return System.Drawing.Drawing2D.HatchStyle.HorizontalBrick;
+			case Aspose.Cells.Drawing.FillPattern.Weave:
+				return System.Drawing.Drawing2D.HatchStyle.Weave;
+			case Aspose.Cells.Drawing.FillPattern.Plaid:
+				return System.Drawing.Drawing2D.HatchStyle.Plaid;
+			case Aspose.Cells.Drawing.FillPattern.Divot:
+				return System.Drawing.Drawing2D.HatchStyle.Divot;
+			case Aspose.Cells.Drawing.FillPattern.DottedGrid:
+				return System.Drawing.Drawing2D.HatchStyle.DottedGrid;
+			case Aspose.Cells.Drawing.FillPattern.DottedDiamond:
+				return System.Drawing.Drawing2D.HatchStyle.DottedDiamond;
+			case Aspose.Cells.Drawing.FillPattern.Shingle:
+				return System.Drawing.Drawing2D.HatchStyle.Shingle;
+			case Aspose.Cells.Drawing.FillPattern.Trellis:
+				return System.Drawing.Drawing2D.HatchStyle.Trellis;
+			case Aspose.Cells.Drawing.FillPattern.Sphere:
+				return System.Drawing.Drawing2D.HatchStyle.Sphere;
+			case Aspose.Cells.Drawing.FillPattern.SmallGrid:
+				return System.Drawing.Drawing2D.HatchStyle.SmallGrid;
+			// LargeGrid maps to Cross, which is also the value for unlisted patterns.
+			case Aspose.Cells.Drawing.FillPattern.LargeGrid:
+				return System.Drawing.Drawing2D.HatchStyle.Cross;
+			case Aspose.Cells.Drawing.FillPattern.SmallCheckerBoard:
+				return System.Drawing.Drawing2D.HatchStyle.SmallCheckerBoard;
+			case Aspose.Cells.Drawing.FillPattern.LargeCheckerBoard:
+				return System.Drawing.Drawing2D.HatchStyle.LargeCheckerBoard;
+			case Aspose.Cells.Drawing.FillPattern.OutlinedDiamond:
+				return System.Drawing.Drawing2D.HatchStyle.OutlinedDiamond;
+			case Aspose.Cells.Drawing.FillPattern.SolidDiamond:
+				return System.Drawing.Drawing2D.HatchStyle.SolidDiamond;
+			default:
+				return System.Drawing.Drawing2D.HatchStyle.Cross;
+			}
+		}
+
+		private static RectAlignment ConvertRectangleAlignment(Aspose.Cells.Drawing.RectangleAlignmentType alignmentType)
+		{
+			switch (alignmentType)
+			{
+			case Aspose.Cells.Drawing.RectangleAlignmentType.Top:
+				return RectAlignment.const_6;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.TopRight:
+				return RectAlignment.const_8;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.Left:
+				return RectAlignment.const_4;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.Center:
+				return RectAlignment.const_2;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.Right:
+				return RectAlignment.const_5;
+			// All three bottom alignments map to const_0. Unlisted values map to const_7.
+			case Aspose.Cells.Drawing.RectangleAlignmentType.BottomLeft:
+				return RectAlignment.const_0;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.Bottom:
+				return RectAlignment.const_0;
+			case Aspose.Cells.Drawing.RectangleAlignmentType.BottomRight:
+				return RectAlignment.const_0;
+			default:
+				return RectAlignment.const_7;
+			}
+		}
+
+		private static MirrorKind ConvertMirrorType(Aspose.Cells.Drawing.MirrorType mirrorType)
+		{
+			switch (mirrorType)
+			{
+			case Aspose.Cells.Drawing.MirrorType.None:
+				return MirrorKind.const_0;
+			case Aspose.Cells.Drawing.MirrorType.Horizonal:
+				return MirrorKind.const_1;
+			case Aspose.Cells.Drawing.MirrorType.Vertical:
+				return MirrorKind.const_2;
+			case Aspose.Cells.Drawing.MirrorType.Both:
+				return MirrorKind.const_3;
+			default:
+				return MirrorKind.const_0;
+			}
+		}
+
+		private static PictureFillKind ConvertFillPictureType(Aspose.Cells.Drawing.FillPictureType fillPictureType)
+		{
+			switch (fillPictureType)
+			{
+			case Aspose.Cells.Drawing.FillPictureType.Stretch:
+				return PictureFillKind.const_0;
+			case Aspose.Cells.Drawing.FillPictureType.Stack:
+				return PictureFillKind.const_1;
+			case Aspose.Cells.Drawing.FillPictureType.StackAndScale:
+				return PictureFillKind.const_2;
+			default:
+				return PictureFillKind.const_0;
+			}
+		}
+
+		internal static TextAlignment ConvertTextAlignment(Aspose.Cells.TextAlignmentType textAlignmentType)
+		{
+			switch (textAlignmentType)
+			{
+			case Aspose.Cells.TextAlignmentType.Bottom:
+				return TextAlignment.const_0;
+			case Aspose.Cells.TextAlignmentType.Center:
+				return TextAlignment.const_1;
+			case Aspose.Cells.TextAlignmentType.CenterAcross:
+				return TextAlignment.const_2;
+			case Aspose.Cells.TextAlignmentType.Distributed:
+				return TextAlignment.const_3;
+			case Aspose.Cells.TextAlignmentType.Fill:
+				return TextAlignment.const_4;
+			case Aspose.Cells.TextAlignmentType.General:
+				return TextAlignment.const_5;
+			case Aspose.Cells.TextAlignmentType.Justify:
+				return TextAlignment.const_6;
+			case Aspose.Cells.TextAlignmentType.Left:
+				return TextAlignment.const_7;
+			case Aspose.Cells.TextAlignmentType.Right:
+				return TextAlignment.const_8;
+			case Aspose.Cells.TextAlignmentType.Top:
+				return TextAlignment.const_9;
+			default:
+				// Unlisted text alignments map to const_1, the same value as Center.
+				return TextAlignment.const_1;
+			}
+		}
+
+		internal static TextOrientation ConvertTextOrientation(Aspose.Cells.TextOrientationType textOrientationType)
+		{
+			switch (textOrientationType)
+			{
+			case Aspose.Cells.TextOrientationType.ClockWise:
+				return TextOrientation.Upward;
+			case Aspose.Cells.TextOrientationType.CounterClockWise:
+				return TextOrientation.Downward;
+			case Aspose.Cells.TextOrientationType.NoRotation:
+				return TextOrientation.const_2;
+			case Aspose.Cells.TextOrientationType.TopToBottom:
+				return TextOrientation.Horizontal;
+			default:
+				return TextOrientation.const_2;
+			}
+		}
+
+		internal static TextDirection ConvertTextDirection(Aspose.Cells.TextDirectionType textDirectionType)
+		{
+			switch (textDirectionType)
+			{
+			case Aspose.Cells.TextDirectionType.Context:
+				return TextDirection.const_0;
+			case Aspose.Cells.TextDirectionType.LeftToRight:
+				return TextDirection.const_1;
+			case Aspose.Cells.TextDirectionType.RightToLeft:
+				return TextDirection.const_2;
+			default:
+				return TextDirection.const_0;
+			}
+		}
+
+		private static void LoadRotation(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			// This rounds half away from zero, because the int cast alone truncates toward zero.
+			// For example, 12.5 becomes 13 and -12.5 becomes -13.
+			if ((double)shape.RotationAngle >= 0.0)
+			{
+				element.Rotation = (int)((double)shape.RotationAngle + 0.5);
+				return;
+			}
+			element.Rotation = (int)((double)shape.RotationAngle - 0.5);
+		}
+
+		private static void LoadTextEffect(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			Aspose.Cells.Drawing.TextEffectFormat textEffectFormat = shape.TextEffect;
+			TextEffectInfo textEffect = new TextEffectInfo();
+			// Copies the text-effect settings as they are. Only the alignment and the preset shape
+			// are converted.
+			textEffect.Text = textEffectFormat.Text;
+			textEffect.FontName = textEffectFormat.FontName;
+			textEffect.FontSize = textEffectFormat.FontSize;
+			textEffect.FontItalic = textEffectFormat.FontItalic;
+			textEffect.FontBold = textEffectFormat.FontBold;
+			textEffect.RotatedChars = textEffectFormat.RotatedChars;
+			textEffect.method_0(ConvertTextEffectAlignment(textEffectFormat.method_3()));
+			textEffect.PresetShape = ConvertTextEffectPreset(textEffectFormat.PresetShape);
+			element.method_23(textEffect);
+		}
+
+		private static TextEffectAlignment ConvertTextEffectAlignment(TextEffectKind textEffectKind)
+		{
+			switch (textEffectKind)
+			{
+			case TextEffectKind.const_0:
+				return TextEffectAlignment.const_0;
+			case TextEffectKind.const_1:
+				return TextEffectAlignment.const_1;
+			case TextEffectKind.const_2:
+				return TextEffectAlignment.const_2;
+			case TextEffectKind.const_3:
+				return TextEffectAlignment.const_3;
+			case TextEffectKind.const_4:
+				return TextEffectAlignment.const_4;
+			case TextEffectKind.const_5:
+				return TextEffectAlignment.const_5;
+			case TextEffectKind.const_6:
+				return TextEffectAlignment.const_6;
+			default:
+				// Unlisted alignment kinds map to const_1.
+				return TextEffectAlignment.const_1;
+			}
+		}
+
+		private static TextEffectPreset ConvertTextEffectPreset(Aspose.Cells.Drawing.MsoPresetTextEffectShape presetShape)
+		{
+			switch (presetShape)
+			{
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Mixed:
+				return TextEffectPreset.const_40;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.PlainText:
+				return TextEffectPreset.const_0;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Stop:
+				return TextEffectPreset.const_1;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.TriangleUp:
+				return TextEffectPreset.const_2;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.TriangleDown:
+				return TextEffectPreset.const_3;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ChevronUp:
+				return TextEffectPreset.const_4;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ChevronDown:
+				return TextEffectPreset.const_5;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.RingInside:
+				return TextEffectPreset.const_6;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.RingOutside:
+				return TextEffectPreset.const_7;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchUpCurve:
+				return TextEffectPreset.const_8;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchDownCurve:
+				return TextEffectPreset.const_9;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CircleCurve:
+				return TextEffectPreset.const_10;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ButtonCurve:
+				return TextEffectPreset.const_11;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchUpPour:
+				return TextEffectPreset.const_12;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchDownPour:
+				return TextEffectPreset.const_13;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CirclePour:
+				return TextEffectPreset.const_14;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ButtonPour:
+				return TextEffectPreset.const_15;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CurveUp:
+				return TextEffectPreset.const_16;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CurveDown:
+				return TextEffectPreset.const_17;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CascadeUp:
+				return TextEffectPreset.const_38;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CascadeDown:
+				return TextEffectPreset.const_39;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Wave1:
+				return TextEffectPreset.const_20;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Wave2:
+				return TextEffectPreset.const_21;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DoubleWave1:
+				return TextEffectPreset.const_22;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DoubleWave2:
+				return TextEffectPreset.const_23;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Inflate:
+				return TextEffectPreset.const_24;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Deflate:
+				return TextEffectPreset.const_25;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.InflateBottom:
+				return TextEffectPreset.const_26;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateBottom:
+				return TextEffectPreset.const_27;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.InflateTop:
+				return TextEffectPreset.const_28;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateTop:
+				return TextEffectPreset.const_29;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateInflate:
+				return TextEffectPreset.const_30;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateInflateDeflate:
+				return TextEffectPreset.const_31;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeRight:
+				return TextEffectPreset.const_32;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeLeft:
+				return TextEffectPreset.const_33;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeUp:
+				return TextEffectPreset.const_34;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeDown:
+				return TextEffectPreset.const_35;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.SlantUp:
+				return TextEffectPreset.const_36;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.SlantDown:
+				return TextEffectPreset.const_37;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CanUp:
+				return TextEffectPreset.const_18;
+			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CanDown:
+				return TextEffectPreset.const_19;
+			default:
+				// Unlisted preset shapes map to const_9, the same value as ArchDownCurve.
+				return TextEffectPreset.const_9;
+			}
+		}
+
+		private static void LoadLineFormat(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
+		{
+			LineFormatData lineData = shape.method_39();
+			LineInfo lineInfo = new LineInfo();
+			lineInfo.method_0(ConvertLineCap(lineData.method_1()));
+			lineInfo.method_1(lineData.method_2());
+			lineInfo.ForeColor = lineData.ForeColor;
+			lineInfo.method_20(lineData.method_16());
+			lineInfo.method_21(lineData.method_17());
+			lineInfo.method_5(lineData.method_4());
+			lineInfo.method_7(lineData.method_5());
+			lineInfo.method_17(lineData.method_14());
+			lineInfo.method_18(lineData.method_15());
+			lineInfo.method_3(lineData.method_3());
+			lineInfo.method_14(lineData.method_12());
+			lineInfo.method_15(lineData.method_13());
+			lineInfo.method_10(lineData.method_8());
+			lineInfo.method_12(lineData.method_10());
+			lineInfo.method_11(lineData.method_9());
+			lineInfo.method_13(lineData.method_11());
+			lineInfo.method_8(lineData.method_6());
+			lineInfo.method_9(lineData.method_7());
+			lineInfo.WeightPt = lineData.WeightPt;
+			element.method_21(lineInfo);
+		}
+
+		private static LineCapKind ConvertLineCap(LineCapSource lineCap)
+		{
+			switch (lineCap)
+			{
+			case LineCapSource.const_0:
+				return LineCapKind.const_0;
+			case LineCapSource.const_1:
+				return LineCapKind.const_1;
+			case LineCapSource.const_2:
+				return LineCapKind.const_2;
+			case LineCapSource.const_3:
+				return LineCapKind.const_3;
+			case LineCapSource.const_4:
+				return LineCapKind.const_4;
+			case LineCapSource.const_5:
+				return LineCapKind.const_5;
+			default:
+				// Unlisted cap kinds map to const_1.
+				return LineCapKind.const_1;
+			}
+		}
+	}
+}

@@ -1,0 +1,63 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+	internal class BevelShape : ShapeBase
+	{
+		internal BevelShape(IGraphicsContext graphics, float x, float y, ShapeInfo shapeInfo) : base(graphics, x, y, shapeInfo)
+		{
+		}
+
+		/// <summary>
+		/// Drawn directly: one filled rectangle plus two inner lines at 1/8 of the width and 1/8 of
+		/// the height.
+		/// </summary>
+		internal override void DrawShape()
+		{
+			float left = this.float_3;
+			float top = this.float_4;
+			float width = this.class1378_0.method_7().Width;
+			float height = this.class1378_0.method_7().Height;
+			RectangleF rectangleF = new RectangleF(left, top, width, height);
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddRectangle(rectangleF);
+			Brush fill = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
+			// The state is saved before anti-aliasing is turned on and restored after the text, so
+			// the setting does not leak.
+			GraphicsState state = this.interface70_0.Save();
+			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
+			// runs either way.
+			if (!this.class1378_0.Fill.method_0())
+			{
+				this.interface70_0.imethod_37(fill, rectangleF);
+			}
+			if (!this.class1378_0.Line.method_0())
+			{
+				this.interface70_0.imethod_23(pen, left, top, width, height);
+				this.interface70_0.imethod_16(pen, left + width / 8f, top, left + width / 8f, top + height);
+				this.interface70_0.imethod_16(pen, left, top + height / 8f, left + width, top + height / 8f);
+			}
+			base.vmethod_4();
+			this.interface70_0.imethod_43(state);
+		}
+
+		internal override void ApplyBounds(RectangleF bounds)
+		{
+			bounds = this.GetTextBounds(bounds);
+			base.ApplyBounds(bounds);
+		}
+
+		private RectangleF GetTextBounds(RectangleF bounds)
+		{
+			// The text starts right of the vertical bevel line at 1/8 of the width, for example 10
+			// for a width of 80, and fills the remaining 7/8 of the width.
+			float x = bounds.X + bounds.Width / 8f;
+			float y = bounds.Y;
+			return new RectangleF(x, y, 7f * bounds.Width / 8f, bounds.Height);
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+	/// <summary>
+	/// The outline fills the whole bounds; only the text area is narrowed.
+	/// </summary>
+	internal class EllipseShape : ShapeBase
+	{
+		internal EllipseShape(IGraphicsContext graphics, float x, float y, ShapeInfo shapeInfo) : base(graphics, x, y, shapeInfo)
+		{
+		}
+
+		internal override GraphicsPath BuildPath(RectangleF bounds)
+		{
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddEllipse(bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			return graphicsPath;
+		}
+
+		internal override void ApplyBounds(RectangleF bounds)
+		{
+			// The text is placed in the rectangle that RectangleHelper.smethod_21 derives from the
+			// bounds.
+			bounds = RectangleHelper.smethod_21(bounds);
+			base.ApplyBounds(bounds);
+		}
+	}
+}

@@ -1,0 +1,134 @@
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace Shapes
+{
+	/// <summary>
+	/// Four-adjust callout; its commands differ from the default shape in the third entry.
+	/// </summary>
+	internal class FourAdjustShapeAlternate : ShapeBase
+	{
+		private static readonly Point[] pathPoints = new Point[]
+		{
+			new Point(0, 0),
+			new Point(21600, 0),
+			new Point(21600, 21600),
+			new Point(0, 21600),
+			new Point(0, 0),
+			new Point(-2147483648, -2147483647),
+			new Point(-2147483646, -2147483645)
+		};
+
+		private static readonly ushort[] pathCommands = new ushort[]
+		{
+			4,
+			24576,
+			32768,
+			1,
+			43520,
+			32768
+		};
+
+		private static readonly Point[] connectionPoints = new Point[]
+		{
+			new Point(10800, 0),
+			new Point(0, 10800),
+			new Point(10800, 21600),
+			new Point(21600, 10800),
+			new Point(-2147483648, -2147483647)
+		};
+
+		private static readonly ns29.ShapeGuide[] guides = new ns29.ShapeGuide[]
+		{
+			new ns29.ShapeGuide(8192, 327, 0, 0),
+			new ns29.ShapeGuide(8192, 328, 0, 0),
+			new ns29.ShapeGuide(8192, 329, 0, 0),
+			new ns29.ShapeGuide(8192, 330, 0, 0),
+			new ns29.ShapeGuide(8192, 331, 0, 0),
+			new ns29.ShapeGuide(8192, 332, 0, 0),
+			new ns29.ShapeGuide(8192, 333, 0, 0),
+			new ns29.ShapeGuide(8192, 334, 0, 0)
+		};
+
+		private static readonly ns29.ShapeRectangle[] textRectangles = new ns29.ShapeRectangle[]
+		{
+			new ns29.ShapeRectangle(0, 0, 21600, 21600)
+		};
+
+		/// <summary>
+		/// Defaults for ids 327 to 330, matching the default four-adjust shape.
+		/// </summary>
+		private int[] adjustValues = new int[]
+		{
+			-1800,
+			24300,
+			-1800,
+			4050
+		};
+
+		internal FourAdjustShapeAlternate(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		{
+		}
+
+		internal override void Draw()
+		{
+			int x = (int)class1378_0.X;
+			int y = (int)class1378_0.Y;
+			int width = (int)class1378_0.Width;
+			int height = (int)class1378_0.Height;
+			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
+			GraphicsState state = interface70_0.Save();
+			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
+			int adjust1 = -1800;
+			int adjust2 = 24300;
+			int adjust3 = -1800;
+			int adjust4 = 4050;
+			// Missing ids fall back to locals that must stay equal to the field initialiser.
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			{
+				foreach (AdjustValue adjustment in adjustments)
+				{
+					if (adjustment.method_0() == 327)
+					{
+						// Conversion failure throws before the graphics state is restored.
+						adjust1 = System.Convert.ToInt32(adjustment.Value);
+					}
+					if (adjustment.method_0() == 328)
+					{
+						adjust2 = System.Convert.ToInt32(adjustment.Value);
+					}
+					if (adjustment.method_0() == 329)
+					{
+						adjust3 = System.Convert.ToInt32(adjustment.Value);
+					}
+					if (adjustment.method_0() == 330)
+					{
+						adjust4 = System.Convert.ToInt32(adjustment.Value);
+					}
+				}
+				adjustValues = new int[]
+				{
+					adjust1,
+					adjust2,
+					adjust3,
+					adjust4
+				};
+			}
+			// Path coordinates use the 21600 space scaled to the shape bounds.
+			ns29.ShapePathDefinition path = new ns29.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
+			if (class1378_0.Fill.method_5())
+			{
+				// White is written to the shape's fill when none is set.
+				class1378_0.Fill.method_3(Color.White);
+			}
+			ns29.AutoShape shape = new ns29.AutoShape(ns29.ShapePresetType.const_107, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
+			shape.Rotation = class1378_0.Rotation;
+			shape.Draw(interface70_0, class1378_0, bounds);
+			base.vmethod_4();
+			// Restores smoothing and transforms saved before drawing.
+			interface70_0.imethod_43(state);
+		}
+	}
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Drawing;
+using System.Collections;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+using ns29;
+using App.Rendering2;
+
+namespace Shapes
+{ 
+	/// <summary>
+	/// Renders one preset shape whose geometry spans a 21600 by 21600 coordinate space and whose
+	/// six adjustment handles are read from the shape's stored adjustments.
+	/// </summary>
+	internal class SixAdjustShapeRenderer : ShapeBase
+	{
+		private static readonly Point[] pathVertices
+			= new Point[8]
+				{
+					new Point(0, 0), new Point(21600, 0), new Point(21600, 21600), new Point(
+					0, 21600), new Point(0, 0), new Point(int.MinValue, -int.MaxValue
+					), new Point(-2147483646, -2147483645), new Point(-2147483644, 
+					-2147483643)
+				};
+
+		private static readonly ushort[] pathSegments
+			= new ushort[]{
+					4, 24576, 32768, 2, 43520, 32768
+				};
+
+		private static readonly Point[] connectionPoints
+			= new Point[5]
+				{
+					new Point(10800, 0), new Point(0, 10800), new Point(10800, 21600), 
+					new Point(21600, 10800), new Point(int.MinValue, -int.MaxValue)
+				};
+
+		/// <summary>
+		/// Eight guides refer to ids 327 through 334, while only six adjustment values are supplied
+		/// here.
+		/// </summary>
+		private static readonly ShapeGuide[] guides
+			= new ShapeGuide[8]
+				{
+					new ShapeGuide(8192, 327, 0, 0), new ShapeGuide(8192, 328, 0, 0),
+					new ShapeGuide(8192, 329, 0, 0), new ShapeGuide(8192, 330, 0, 0),
+					new ShapeGuide(8192, 331, 0, 0), new ShapeGuide(8192, 332, 0, 0),
+					new ShapeGuide(8192, 333, 0, 0), new ShapeGuide(8192, 334, 0, 0)
+				};
+
+		private static readonly ShapeRectangle[] textRectangles
+			= new ShapeRectangle[1]
+				{
+					new ShapeRectangle(0, 0, 21600, 21600)
+				};
+
+		/// <summary>
+		/// Defaults used when the shape stores no adjustments; DrawShape replaces this array only
+		/// when at least one adjustment is present.
+		/// </summary>
+		private int[] adjustValues = new int[6]
+											{
+												-10080, 24300, -3600, 4050, -1800, 4050
+											};
+
+		internal SixAdjustShapeRenderer(IGraphicsContext graphics, float scaleX, float scaleY,
+			ShapeInfo shapeInfo)
+			: base(graphics, scaleX, scaleY, shapeInfo)
+		{
+		}
+
+		internal override void DrawShape()
+		{
+			int x = (int)class1378_0.X;
+			int y = (int)class1378_0.Y;
+			int width = (int)class1378_0.Width;
+			int height = (int)class1378_0.Height;
+			RectangleF bounds = new RectangleF(x, y, width, height);
+			GraphicsState graphicsState = interface70_0.Save();
+			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
+			int adjust1 = -10080;
+			int adjust2 = 24300;
+			int adjust3 = -3600;
+			int adjust4 = 4050;
+			int adjust5 = -1800;
+			int adjust6 = 4050;
+			// With an empty adjustment list the field keeps its defaults; otherwise any id not
+			// found keeps its local default below.
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			{
+				// If an id appears more than once, the last occurrence wins because later items
+				// overwrite earlier ones.
+				foreach (AdjustValue item in adjustments)
+				{
+					if (item.method_0() == 327)
+					{
+						// Convert.ToInt32 throws when the stored value cannot be converted or
+						// falls outside the Int32 range.
+						adjust1 = Convert.ToInt32(item.Value);
+					}
+					if (item.method_0() == 328)
+					{
+						adjust2 = Convert.ToInt32(item.Value);
+					}
+					if (item.method_0() == 329)
+					{
+						adjust3 = Convert.ToInt32(item.Value);
+					}
+					if (item.method_0() == 330)
+					{
+						adjust4 = Convert.ToInt32(item.Value);
+					}
+					if (item.method_0() == 331)
+					{
+						adjust5 = Convert.ToInt32(item.Value);
+					}
+					if (item.method_0() == 332)
+					{
+						adjust6 = Convert.ToInt32(item.Value);
+					}
+				}
+				adjustValues = new int[6]
+										{
+											adjust1,
+											adjust2,
+											adjust3,
+											adjust4,
+											adjust5,
+											adjust6
+										};
+			}
+			ShapePathDefinition preset = new ShapePathDefinition(pathVertices, pathSegments, guides, adjustValues, textRectangles, 21600, 21600
+	, int.MinValue, int.MinValue, connectionPoints);
+			// A shape with no fill is given white before the fill colour is read for the
+			// AutoShape.
+			if (class1378_0.Fill.method_5())
+			{
+				class1378_0.Fill.method_3(Color.White);
+			}
+			AutoShape shape = new AutoShape(ShapePresetType.const_109, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), preset);
+			shape.Rotation = class1378_0.Rotation;
+			// Position and size are truncated to whole units before drawing, so fractional bounds
+			// lose their fraction.
+			shape.Draw(interface70_0, class1378_0, bounds);
+			base.vmethod_4();
+			// Restores the surface state saved at the start, undoing the anti-alias setting and
+			// any transform applied during drawing.
+			interface70_0.imethod_43(graphicsState);
+		}
+	}
+}

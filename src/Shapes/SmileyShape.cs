@@ -1,0 +1,120 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+    internal class SmileyShape : ShapeBase
+    {
+        internal SmileyShape(IGraphicsContext graphicsContext, float left, float top, ShapeInfo info) : base(graphicsContext, left, top, info)
+        {
+        }
+
+        internal override void DrawShape()
+        {
+            GraphicsState state = graphics.Save();
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            // The face is placed from drawLeft and drawTop, while the eyes and mouth are placed
+            // from shapeInfo X and Y plus offset.
+            RectangleF rect = new RectangleF(this.drawLeft, this.drawTop, shapeInfo.GetBounds().Width, shapeInfo.GetBounds().Height);
+            GraphicsPath path = new GraphicsPath();
+            path.AddEllipse(rect);
+            Brush brush = GeometryHelper.CreatePathBrush(shapeInfo.Fill, path);
+            Pen pen = GeometryHelper.CreatePen(shapeInfo.Line);
+            graphics.FillEllipse(brush, rect);
+            graphics.DrawEllipse(GeometryHelper.CreatePen(shapeInfo.Line), rect);
+            shapeInfo.Fill.GetColor();
+            GraphicsPath path2 = new GraphicsPath();
+            // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
+            // other eye) across and 30% down.
+            path2.AddEllipse((shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            Brush brush2 = null;
+            // A gradient fill is shaded over the eye's own path; a plain fill is shaded over the
+            // whole face box.
+            if (shapeInfo.Fill.IsGradient())
+            {
+                brush2 = GeometryHelper.CreateShadedPathBrush(shapeInfo.Fill, path2, 0.8f, 0f);
+            }
+            else
+            {
+                brush2 = GeometryHelper.CreateShadedRectBrush(shapeInfo.Fill, rect, 0.8f, 0f);
+            }
+            graphics.FillEllipse(brush2, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.DrawEllipse(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            GraphicsPath path3 = new GraphicsPath();
+            path3.AddEllipse((shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            Brush brush3 = null;
+            if (shapeInfo.Fill.IsGradient())
+            {
+                brush3 = GeometryHelper.CreateShadedPathBrush(shapeInfo.Fill, path3, 0.8f, 0f);
+            }
+            else
+            {
+                brush3 = GeometryHelper.CreateShadedRectBrush(shapeInfo.Fill, rect, 0.8f, 0f);
+            }
+            graphics.FillEllipse(brush3, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.DrawEllipse(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            // The mouth box, relative to the shape, runs 2/9 to 7/9 across and 7/10 to 8/10 down.
+            float mouthLeft = 2f * shapeInfo.GetBounds().Width / 9f;
+            float mouthTop = 7f * shapeInfo.GetBounds().Height / 10f;
+            float mouthWidth = 5f * shapeInfo.GetBounds().Width / 9f;
+            float mouthHeight = 1f * shapeInfo.GetBounds().Height / 10f;
+            float curve = 0f;
+            float radius = 0f;
+            float halfAngle = 0f;
+            if (shapeInfo.Adjustments.Items.Count > 0)
+            {
+                float adjust = Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value);
+                // A value of 16473 gives a flat mouth. Each 1888 units away moves the curve by one
+                // mouth height: lower values frown (negative curve), higher ones smile. With no
+                // adjustment, the mouth smiles by half the mouth height.
+                if (adjust < 16473f)
+                {
+                    curve = -(((16473f - adjust) / 1888f) * mouthHeight);
+                }
+                else if (adjust == 16473f)
+                {
+                    curve = 0f;
+                }
+                else
+                {
+                    curve = ((adjust - 16473f) / 1888f) * mouthHeight;
+                }
+            }
+            else
+            {
+                curve = mouthHeight * 0.5f;
+            }
+            float curveDepth = Math.Abs(curve);
+            if (curveDepth != 0f)
+            {
+                // This is the circle through the mouth ends with a sag of 2·curveDepth: r =
+                // curveDepth + mouthWidth²/(16·curveDepth). Since r ≥ mouthWidth/2, the Asin
+                // argument never exceeds 1. E.g. width 90, depth 5 → r 106.25, halfAngle about
+                // 25°.
+                radius = ((16f * curveDepth) * curveDepth) + (mouthWidth * mouthWidth);
+                radius /= 16f * curveDepth;
+                halfAngle = Convert.ToSingle((double)((180.0 * Math.Asin((double)((mouthWidth / 2f) / radius))) / 3.1415926535897931));
+            }
+            // A frown's arc is centred on 270° and peaks curveDepth above the mouth's middle line.
+            // A smile's arc is centred on 90° and dips curveDepth below it.
+            if (curve < 0f)
+            {
+                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
+            }
+            else if (curve > 0f)
+            {
+                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
+            }
+            else
+            {
+                // A zero curve, which includes a zero mouth height, draws a straight line through
+                // the middle.
+                graphics.DrawLine(pen, mouthLeft + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y, (mouthLeft + mouthWidth) + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y);
+            }
+            base.DrawContent();
+            graphics.Restore(state);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+	internal class TriangleShape : ShapeBase
+	{
+		internal TriangleShape(IGraphicsContext graphics, float x, float y, ShapeInfo shapeInfo) : base(graphics, x, y, shapeInfo)
+		{
+		}
+
+		internal override GraphicsPath BuildPath(RectangleF bounds)
+		{
+			GraphicsPath graphicsPath = new GraphicsPath();
+			PointF[] array = new PointF[3];
+			float halfWidth = bounds.Width / 2f;
+			// Cases 1 and 4 point upward and cases 2 and 3 point downward; any other value leaves
+			// all three points at the origin.
+			switch (this.class1378_0.int_5)
+			{
+			case 1:
+				// The vertices come from float_3 and float_4, not from bounds.X and bounds.Y.
+				array[0] = new PointF(halfWidth + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+				break;
+			case 2:
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(halfWidth + this.float_3, bounds.Height + this.float_4);
+				break;
+			case 3:
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(halfWidth + this.float_3, bounds.Height + this.float_4);
+				break;
+			case 4:
+				array[0] = new PointF(halfWidth + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+				break;
+			}
+			graphicsPath.AddLine(array[0], array[1]);
+			graphicsPath.AddLine(array[1], array[2]);
+			graphicsPath.AddLine(array[2], array[0]);
+			graphicsPath.CloseFigure();
+			return graphicsPath;
+		}
+
+		internal override void ApplyBounds(RectangleF bounds)
+		{
+			bounds = this.GetTextBounds(bounds);
+			base.ApplyBounds(bounds);
+		}
+
+		/// <summary>
+		/// The vertices are rebuilt here and must match BuildPath exactly, or the text will not
+		/// line up with the triangle.
+		/// </summary>
+		private RectangleF GetTextBounds(RectangleF bounds)
+		{
+			PointF[] array = new PointF[3];
+			float halfWidth = bounds.Width / 2f;
+			switch (this.class1378_0.int_5)
+			{
+			case 1:
+				array[0] = new PointF(halfWidth + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+				break;
+			case 2:
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(halfWidth + this.float_3, bounds.Height + this.float_4);
+				break;
+			case 3:
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(halfWidth + this.float_3, bounds.Height + this.float_4);
+				break;
+			case 4:
+				array[0] = new PointF(halfWidth + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+				break;
+			}
+			// x and y are the midpoint of edge 2 to 0, and the right side is the midpoint of edge
+			// 0 to 1. For an upward 100x80 triangle at the origin the box is (25,40) and 50x40.
+			float x = (array[2].X + array[0].X) / 2f;
+			float y = (array[2].Y + array[0].Y) / 2f;
+			float width = (array[1].X + array[0].X) / 2f - x;
+			// The height is always half the bounds, whichever way the triangle points.
+			float height = bounds.Height / 2f;
+			return new RectangleF(x, y, width, height);
+		}
+	}
+}

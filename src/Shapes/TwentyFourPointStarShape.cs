@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+	/// <summary>
+	/// Twenty-four-point star. The inner radius is stored in a field because DrawContent uses it to
+	/// shrink the caption area.
+	/// </summary>
+	internal class TwentyFourPointStarShape : ShapeBase
+	{
+		private float innerRadius;
+
+		internal TwentyFourPointStarShape(IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		{
+		}
+
+		internal override GraphicsPath CreatePath(RectangleF bounds)
+		{
+			float x = bounds.X;
+			float y = bounds.Y;
+			float width = bounds.Width;
+			float height = bounds.Height;
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			{
+				// The adjust value is a depth out of 10800. For example, a value of 1080 on a
+				// height of 100 gives 50 * 0.9 = 45.
+				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 10800f);
+			}
+			else
+			{
+				innerRadius = height / 2f * 0.7708333f;
+			}
+			float inset = bounds.Height / 2f - innerRadius;
+			float innerHeight = height - 2f * inset;
+			float innerWidth = innerHeight * width / height;
+			GraphicsPath path = new GraphicsPath();
+			PointF[] points = new PointF[3];
+			for (int i = 0; i < 24; i++)
+			{
+				// The outer points are 15 degrees apart. Sin is subtracted because screen Y grows
+				// downward, and the result is truncated to whole pixels.
+				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(i * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)(i * 15))) * (double)height / 2.0));
+				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)((i + 1) * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)((i + 1) * 15))) * (double)height / 2.0));
+				// The inner vertex sits at 7.5 plus i * 15 degrees, between the two outer points.
+				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(7.5f + (float)i * 15f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)(7.5f + (float)i * 15f))) * (double)innerHeight / 2.0));
+				path.AddLine(points[0], points[1]);
+				path.AddLine(points[1], points[2]);
+			}
+			return path;
+		}
+
+		internal override void DrawContent()
+		{
+			interface70_0.ResetTransform();
+			RectangleF textBounds = class1378_0.method_7();
+			// This depends on CreatePath having set innerRadius first, otherwise the stale or zero
+			// value from before is used.
+			textBounds.Width -= innerRadius;
+			textBounds.Height -= innerRadius;
+			if (!class1378_0.Line.method_0())
+			{
+				textBounds.Inflate(-(class1378_0.Line.Weight / 2f), -(class1378_0.Line.Weight / 2f));
+			}
+			float fontWidth = GeometryHelper.smethod_15(class1378_0.Font);
+			if (class1378_0.TextHorizontalAlignment == TextAlignment.const_7 || class1378_0.TextHorizontalAlignment == TextAlignment.const_9)
+			{
+				textBounds.X += fontWidth;
+			}
+			else if (class1378_0.TextHorizontalAlignment == TextAlignment.const_0 || class1378_0.TextHorizontalAlignment == TextAlignment.const_8)
+			{
+				textBounds.Width -= fontWidth;
+			}
+			textBounds.X += (float)class1378_0.TextFrame.LeftMargin + innerRadius / 2f;
+			textBounds.Y += (float)class1378_0.TextFrame.TopMargin + innerRadius / 2f;
+			// A text area shorter than the font height is enlarged to one line and shifted up by
+			// half the difference so it stays centred.
+			if (textBounds.Height < (float)class1378_0.Font.Height)
+			{
+				float shift = ((float)class1378_0.Font.Height - textBounds.Height) / 2f;
+				textBounds = new RectangleF(textBounds.X, textBounds.Y - shift, textBounds.Width, (float)class1378_0.Font.Height);
+			}
+			// A caption that is only a newline draws nothing.
+			if (class1378_0.Text.Equals("\n"))
+			{
+				return;
+			}
+			GeometryHelper.smethod_6(interface70_0, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+		}
+	}
+}

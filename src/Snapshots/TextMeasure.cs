@@ -1,0 +1,134 @@
+using Aspose.Cells.Drawing;
+using App.Formatting.Tokens;
+using App.Rendering;
+using App.Rendering2;
+using App.Shapes;
+using FontData;
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+
+namespace Snapshots;
+
+internal struct TextMeasure
+{
+	/// <summary>
+	/// Returns {width, height} in pixels. Height always comes from the measured text. Width does
+	/// too when bool_1 is false; otherwise the shape's own width is kept.
+	/// </summary>
+	internal static int[] ComputeTextSize(Shape shape)
+	{
+		MsoTextFrame msoTextFrame = shape.TextFrame;
+		int leftMargin = RoundUp(ToPixels(shape, msoTextFrame.LeftMarginPt));
+		int rightMargin = RoundUp(ToPixels(shape, msoTextFrame.RightMarginPt));
+		int topMargin = RoundUp(ToPixels(shape, msoTextFrame.TopMarginPt));
+		int bottomMargin = RoundUp(ToPixels(shape, msoTextFrame.BottomMarginPt));
+		int num = shape.Width - leftMargin - rightMargin;
+		// With bool_1 false the text is measured without wrapping to the shape's width.
+		if (!shape.method_73().bool_1)
+		{
+			num = 2147483647;
+		}
+		SizeF empty = new SizeF(0f, 0f);
+		RichTextCell richTextCell = shape.method_73();
+		Font font = ToDrawingFont(richTextCell.Font);
+		SizeF sizeF;
+		if (!richTextCell.IsRichText)
+		{
+			using Bitmap bitmap = new Bitmap(1, 1);
+			using Graphics graphics = Graphics.FromImage(bitmap);
+			// GenericTypographic drops the extra padding GDI+ adds by default. The 1x1 bitmap only
+			// supplies a Graphics to measure with.
+			StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
+			sizeF = (empty = graphics.MeasureString(richTextCell.Text, font, num, stringFormat));
+		}
+		else
+		{
+			ITextItemCollection textItems = new TextItemCollection();
+			TextLayoutEngine layoutEngine = new TextLayoutEngine(null);
+			layoutEngine.method_31(richTextCell.method_14(), richTextCell.Text, textItems);
+			TextFormat textFormat = new TextFormat();
+			textFormat.TextHorizontalAlignment = StringAlignment.Near;
+			textFormat.TextVerticalAlignment = StringAlignment.Near;
+			// The height is near int.MaxValue, so only the width can force wrapping.
+			RectangleF rect = new RectangleF(0f, 0f, num, 2.14748365E+09f);
+			TextLayoutCalculator calculator = new TextLayoutCalculator(rect, textFormat, textItems, font);
+			int rasterMode = ImageRenderFactory.RasterMode;
+			ShapeElement shapeElement = new ShapeElement(ShapeKind.const_7);
+			using MemoryStream stream = new MemoryStream();
+			// The 1x1 renderer writes to a throwaway stream and serves only as the layout context.
+			IGraphicsContext graphicsContext = ImageRenderFactory.CreateRenderer(rasterMode, 1, 1, ImageFormat.Bmp, null, stream, shapeElement);
+			sizeF = (empty = calculator.Calculate(graphicsContext).Size);
+		}
+		int num2 = shape.Width;
+		if (!shape.method_73().bool_1)
+		{
+			num2 = RoundUp(leftMargin + rightMargin + sizeF.Width);
+			// 3 pixels are added only when margins are non-zero. With margins of 4 and 4 and text
+			// 100.2 wide, the result is ceil(108.2) + 3 = 112.
+			if (leftMargin + rightMargin != 0)
+			{
+				num2 += 3;
+			}
+		}
+		int num3 = RoundUp(topMargin + bottomMargin + sizeF.Height);
+		if (topMargin + bottomMargin != 0)
+		{
+			num3 += 3;
+		}
+		return new int[]
+		{
+			num2,
+			num3
+		};
+	}
+
+	private static Font ToDrawingFont(Aspose.Cells.Font sourceFont)
+	{
+		FontStyle fontStyle = FontStyle.Regular;
+		if (sourceFont.IsBold)
+		{
+			fontStyle |= FontStyle.Bold;
+		}
+		if (sourceFont.IsItalic)
+		{
+			fontStyle |= FontStyle.Italic;
+		}
+		if (sourceFont.IsStrikeout)
+		{
+			fontStyle |= FontStyle.Strikeout;
+		}
+		if (sourceFont.Underline != Aspose.Cells.FontUnderlineType.None)
+		{
+			fontStyle |= FontStyle.Underline;
+		}
+		double doubleSize = sourceFont.DoubleSize;
+		Font result;
+		try
+		{
+			result = new Font(sourceFont.Name, (float)doubleSize, fontStyle);
+		}
+		catch
+		{
+			// If the family rejects the requested style, the style comes from the resolver, while
+			// the name and size are kept.
+			FallbackFontInfo fallback = FontFallbackResolver.smethod_3(sourceFont.Name, fontStyle, false);
+			result = new Font(sourceFont.Name, (float)doubleSize, fallback.Style);
+		}
+		return result;
+	}
+
+	private static double ToPixels(Shape shape, double points)
+	{
+		return points * (shape.method_29().method_67() / 72);
+	}
+
+	/// <summary>
+	/// Rounds toward positive infinity: 13.2 gives 14, and -0.5 gives 0.
+	/// </summary>
+	internal static int RoundUp(double value)
+	{
+		return (int)Math.Ceiling(value);
+	}
+}
