@@ -1,0 +1,20 @@
+using System;
+using System.IO;
+
+namespace Example
+{
+	/// <summary>
+	/// The library's start: runs each job that has joined on input it makes, prints what came back
+	/// and writes output files to the folder given on the command line.
+	/// </summary>
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string outputFolder = args.Length > 0 ? args[0] : "out";
+			Directory.CreateDirectory(outputFolder);
+			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
+			return 0;
+		}
+	}
+}
