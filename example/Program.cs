@@ -14,6 +14,7 @@ namespace Example
 			string outputFolder = args.Length > 0 ? args[0] : "out";
 			Directory.CreateDirectory(outputFolder);
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
+			CoreJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// The worksheets of a workbook, in tab order.
+	/// </summary>
+	[ComVisible(true)]
+	public class WorksheetCollection : CollectionBase
+	{
+		private Workbook workbook;
+
+		internal WorksheetCollection(Workbook workbook)
+		{
+			this.workbook = workbook;
+		}
+
+		public Worksheet this[int index]
+		{
+			get
+			{
+				return (Worksheet)this.InnerList[index];
+			}
+		}
+
+		/// <summary>
+		/// The sheet of that name, compared without case; null when there is none.
+		/// </summary>
+		public Worksheet this[string sheetName]
+		{
+			get
+			{
+				foreach (Worksheet sheet in this.InnerList)
+				{
+					if (string.Equals(sheet.Name, sheetName, StringComparison.OrdinalIgnoreCase))
+					{
+						return sheet;
+					}
+				}
+				return null;
+			}
+		}
+
+		internal Workbook Workbook
+		{
+			get
+			{
+				return this.workbook;
+			}
+		}
+
+		internal int IndexOf(Worksheet sheet)
+		{
+			return this.InnerList.IndexOf(sheet);
+		}
+
+		/// <summary>
+		/// Adds a sheet named "Sheet" and the first free number, and returns its index.
+		/// </summary>
+		public int Add()
+		{
+			int number = this.Count + 1;
+			while (this[("Sheet" + number)] != null)
+			{
+				number++;
+			}
+			return this.Add("Sheet" + number);
+		}
+
+		/// <summary>
+		/// Adds a sheet of that name and returns its index; a name already in use is refused.
+		/// </summary>
+		public int Add(string sheetName)
+		{
+			if (this[sheetName] != null)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "The same worksheet name already exists: " + sheetName);
+			}
+			Worksheet sheet = new Worksheet(this, sheetName);
+			return this.InnerList.Add(sheet);
+		}
+	}
+}

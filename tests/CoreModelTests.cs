@@ -1,0 +1,87 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using Aspose.Cells;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class CoreModelTests
+	{
+		private static Workbook MakeWorkbook(MemorySetting memorySetting)
+		{
+			Workbook workbook = new Workbook();
+			workbook.Settings.MemorySetting = memorySetting;
+			workbook.Worksheets.Add("Data");
+			return workbook;
+		}
+
+		[Theory]
+		[InlineData(MemorySetting.Normal)]
+		[InlineData(MemorySetting.MemoryPreference)]
+		public void PutValuesReadBackWithTypeAndValue(MemorySetting memorySetting)
+		{
+			Workbook workbook = MakeWorkbook(memorySetting);
+			Aspose.Cells.Cells cells = workbook.Worksheets["Data"].Cells;
+			cells["A1"].PutValue(123);
+			cells["C1"].PutValue("abc");
+			cells[1, 1].PutValue(true);
+			cells["A3"].PutValue(1.25);
+			cells["D4"].PutValue(1e300);
+			cells["E5"].PutValue("x");
+
+			Assert.Equal(CellValueType.IsNumeric, cells["A1"].Type);
+			Assert.Equal(123, Convert.ToInt32(cells["A1"].Value));
+			Assert.Equal(CellValueType.IsString, cells[0, 2].Type);
+			Assert.Equal("abc", cells[0, 2].Value);
+			Assert.Equal(CellValueType.IsBool, cells["B2"].Type);
+			Assert.Equal(true, cells["B2"].Value);
+			Assert.Equal(1.25, cells["A3"].Value);
+			Assert.Equal(1e300, cells["D4"].Value);
+			Assert.Equal(CellValueType.IsNull, cells["F6"].Type);
+			Assert.Equal(4, cells.MaxDataRow);
+			Assert.Equal(4, cells.MaxDataColumn);
+			Assert.Equal("B2", cells[1, 1].Name);
+		}
+
+		[Fact]
+		public void DatesRoundTripThroughSerialNumbers()
+		{
+			Assert.Equal(1.0, CellsHelper.GetDoubleFromDateTime(new DateTime(1900, 1, 1), false));
+			Assert.Equal(61.0, CellsHelper.GetDoubleFromDateTime(new DateTime(1900, 3, 1), false));
+			Assert.Equal(new DateTime(1900, 3, 1), CellsHelper.GetDateTimeFromDouble(61.0, false));
+			Assert.Equal(45292.0 - 1462.0, CellsHelper.GetDoubleFromDateTime(new DateTime(2024, 1, 1), true));
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			cell.PutValue(new DateTime(2024, 1, 1, 12, 0, 0));
+			Assert.Equal(CellValueType.IsDateTime, cell.Type);
+			Assert.Equal(new DateTime(2024, 1, 1, 12, 0, 0), cell.Value);
+		}
+
+		[Fact]
+		public void CellNamesAndIndexes()
+		{
+			Assert.Equal("AA10", CellsHelper.CellIndexToName(9, 26));
+			Assert.Equal("XFD", CellsHelper.ColumnIndexToName(16383));
+			int row, column;
+			CellsHelper.CellNameToIndex("$AB$12", out row, out column);
+			Assert.Equal(11, row);
+			Assert.Equal(27, column);
+			Assert.Throws<CellsException>(() => CellsHelper.CellNameToIndex("A0", out row, out column));
+			Assert.Throws<CellsException>(() => CellsHelper.CellNameToIndex("XFE1", out row, out column));
+		}
+
+		[Fact]
+		public void WorksheetsByNameAndIndex()
+		{
+			Workbook workbook = new Workbook();
+			int index = workbook.Worksheets.Add("Second");
+			Assert.Equal(1, index);
+			Assert.Same(workbook.Worksheets[1], workbook.Worksheets["second"]);
+			Assert.Equal("Sheet1", workbook.Worksheets[0].Name);
+			Assert.Equal(1, workbook.Worksheets["Second"].Index);
+			Assert.Null(workbook.Worksheets["Missing"]);
+			Assert.Throws<CellsException>(() => workbook.Worksheets.Add("SECOND"));
+		}
+	}
+}
