@@ -45,6 +45,41 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void InsertRowsMovesCellsDown()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(123);
+			cells["B5"].PutValue("x");
+			Cell b5 = cells["B5"];
+			cells.InsertRows(0, 2);
+			Assert.Equal(123, Convert.ToInt32(cells["A3"].Value));
+			Assert.Equal(CellValueType.IsNull, cells["A1"].Type);
+			Assert.Equal("B7", b5.Name);
+			Assert.Equal(6, cells.MaxDataRow);
+			cells.InsertRows(6, 1);
+			Assert.Equal("x", cells["B8"].Value);
+			Assert.Equal(123, Convert.ToInt32(cells["A3"].Value));
+		}
+
+		[Fact]
+		public void RowHeightsInPointsAndPixels()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			Assert.Equal(15.0, cells.GetRowHeight(3));
+			Assert.Equal(20, cells.GetRowHeightPixel(3));
+			cells.SetRowHeight(3, 30);
+			Assert.Equal(40, cells.GetRowHeightPixel(3));
+			cells.Rows[3].IsHidden = true;
+			Assert.Equal(0.0, cells.GetRowHeight(3));
+			Assert.Throws<CellsException>(() => cells.SetRowHeight(1, 410));
+			Assert.Equal(8.43, cells.GetColumnWidth(2));
+			cells.SetColumnWidth(2, 20);
+			Assert.Equal(20.0, cells.GetColumnWidth(2));
+		}
+
+		[Fact]
 		public void DatesRoundTripThroughSerialNumbers()
 		{
 			Assert.Equal(1.0, CellsHelper.GetDoubleFromDateTime(new DateTime(1900, 1, 1), false));

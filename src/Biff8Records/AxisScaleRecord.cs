@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Aspose.Cells;
 using Aspose.Cells.Charts;
-using App.Cells;
+using App.CellTools;
 
 namespace Biff8Records
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Aspose.Cells.Charts;
-using App.Cells;
+using App.CellTools;
 using HalfType = System.UInt16;
 
 namespace Biff8Records

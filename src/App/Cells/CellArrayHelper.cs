@@ -8,7 +8,7 @@ using App.Formatting.Tokens;
 using App.Helpers;
 using App.Web;
 
-namespace App.Cells
+namespace App.CellTools
 {
 	/// <summary>
 	/// Helpers that turn value lists into typed cell entries or row grids, and format or split

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace App.Cells
+namespace App.CellTools
 {
 	internal class SettingCollection : CollectionBase
 	{

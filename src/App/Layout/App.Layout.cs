@@ -9,11 +9,14 @@ namespace App.Layout {
         Item0, Item1, Item2
     }
     /// <summary>
-    /// This is a separate type from App.Formatting.Tokens.CellValueType2. It has seven members with
-    /// values 0 to 6.
+    /// The type of a stored cell value: 0 blank, 1 double, 2 bool, 3 error code, 4 shared string,
+    /// 5 formula, 6 packed number (CompactNumber). Callers name the members three ways.
     /// </summary>
     internal enum CellValueType2 {
-        Item0, Item1, Item2, Item3, Item4, Item5, Item6
+        Item0, Item1, Item2, Item3, Item4, Item5, Item6,
+        const_0 = 0, const_1, const_2, const_3, const_4, const_5, const_6,
+        Blank = 0, Number, Boolean, Error, String, Formula, Integer,
+        Numeric = 1, SharedString = 4, Text2 = 4
     }
     internal interface IIndexMath {
         // Methods
@@ -65,9 +68,9 @@ namespace App.Layout {
     /// </summary>
     internal interface ICellEnumerator {
         int MoveNext();
-        void SetPosition(int position);
+        void SeekTo(int position);
         void Reset();
-        void SetRange(int first, int last);
+        void SetBounds(int first, int last);
     }
     /// <summary>
     /// Extends IEnumerator, so it also carries the untyped Current alongside the typed record and
@@ -90,7 +93,7 @@ namespace App.Layout {
         double GetColumnWidthInch(int column);
         double GetColumnWidth(int first, int second);
         int GetColumnWidthPixel(int first, int second);
-        void LoadColumnWidths(int[] widths);
+        void SetColumnWidths(int[] widths);
     }
     internal interface IUnitConverter {
         // Methods
@@ -100,11 +103,11 @@ namespace App.Layout {
         // Methods
         [System.Runtime.CompilerServices.SpecialName]
         void SetScale(double scale);
-        int GetColumnOffset(int index);
-        int GetRowOffset(int index);
-        double GetColumnInch(int index);
-        double GetRowInch(int index);
-        int GetColumnIndex(int index);
+        int ToPixels(int value);
+        int ToUnits(int value);
+        double ToPoints(int value);
+        double ToInches(int value);
+        int ToTwips(int value);
     }
     internal interface IIndexMetrics {
         // Methods
@@ -119,11 +122,11 @@ namespace App.Layout {
     internal interface IRowHeightProvider {
         // Methods
         int GetRowHeightPixel(int row);
-        double GetRowHeight(int row);
+        double GetRowHeightUnits(int row);
         double GetRowHeightInch(int row);
         int GetRowHeightPixel(int first, int second);
-        double GetRowHeightRange(int first, int second);
-        void LoadRowHeights(int[] heights);
+        double GetRangeHeightUnits(int first, int second);
+        void ApplyRowHeights(int[] heights);
     }
     /// <summary>
     /// MaxDataColumn is a method while MaxDataRow is a property, so callers write MaxDataColumn()

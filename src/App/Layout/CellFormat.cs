@@ -43,7 +43,7 @@ namespace App.Layout
 			this.Flags = 0;
 			this.ExtraFlags = 0;
 			this.CopyMask = 15;
-			this.Height = (short)cells.method_1();
+			this.Height = (short)cells.GetDefaultRowHeight();
 			this.SetDefaultHeightMatched(cells.IsDefaultRowHeightMatched);
 		}
 

@@ -154,20 +154,20 @@ namespace App.Layout
         /// </summary>
         /// <param name="colIndex">列的索引。</param>
         /// <returns>列的宽度(像素)。</returns>
-        public int GetColumnWidthPixel(int colIndex) => this.calculator.GetColumnWidthPixel(colIndex);
+        public int GetColumnWidthPixel(int colIndex) => this.calculator.GetWidth(colIndex);
 
         /// <summary>
         /// 获取索引为colIndex的列的宽度(英寸)。
         /// </summary>
         /// <param name="colIndex">列的索引。</param>
         /// <returns>列的宽度(英寸)。</returns>
-        public double GetColumnWidthInch(int colIndex) => this.calculator.GetColumnWidthPixel(colIndex) / this.dpi;
+        public double GetColumnWidthInch(int colIndex) => this.calculator.GetWidth(colIndex) / this.dpi;
 
-        public double GetColumnWidth(int startIndex, int endIndex) => App.Formatting.Tokens.UnitConverter.PixelsToWidth(this.calculator.GetRangeWidthPixel(startIndex, endIndex), this.worksheets);
+        public double GetColumnWidth(int startIndex, int endIndex) => App.Formatting.Tokens.UnitConverter.PixelsToWidth(this.calculator.GetRangeWidth(startIndex, endIndex), this.worksheets);
 
-        public int GetColumnWidthPixel(int startIndex, int endIndex) => this.calculator.GetRangeWidthPixel(startIndex, endIndex);
+        public int GetColumnWidthPixel(int startIndex, int endIndex) => this.calculator.GetRangeWidth(startIndex, endIndex);
 
-        public void SetColumnWidths(int[] widths) => this.calculator.SetColumnWidths(widths);
+        public void SetColumnWidths(int[] widths) => this.calculator.SeekPosition(widths);
     }
 
     internal class RowHeightProvider : IRowHeightProvider

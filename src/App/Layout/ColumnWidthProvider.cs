@@ -33,7 +33,7 @@ namespace App.Layout
 		public double GetColumnWidthInch(int column)
 		{
 			// Hundredths go back to units, then to pixels, then to inches through pixelsPerInch.
-			return UnitConverter.WidthToPixels((double)hundredthWidths.GetWidth(column) / 100.0, worksheets) / pixelsPerInch;
+			return App.Formatting.Tokens.UnitConverter.WidthToPixels((double)hundredthWidths.GetWidth(column) / 100.0, worksheets) / pixelsPerInch;
 		}
 
 		public double GetColumnWidth(int firstColumn, int lastColumn)
@@ -49,7 +49,7 @@ namespace App.Layout
 		/// <summary>
 		/// Rewrites position in place, in pixels only.
 		/// </summary>
-		public void LoadColumnWidths(int[] position)
+		public void SetColumnWidths(int[] position)
 		{
 			pixelWidths.SeekPosition(position);
 		}

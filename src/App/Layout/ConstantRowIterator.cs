@@ -13,7 +13,7 @@ namespace App.Layout
 			return this.value;
 		}
 
-		public void MoveTo(int row)
+		public void SeekTo(int row)
 		{
 		}
 

@@ -27,7 +27,7 @@ namespace App.Layout
 			return first;
 		}
 
-		public void Restart(int index)
+		public void SeekTo(int index)
 		{
 			firstReturned = false;
 		}

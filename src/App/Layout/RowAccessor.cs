@@ -137,7 +137,7 @@ namespace App.Layout
                 if (this.cursor != null)
                 {
                     this.index = 0;
-                    this.cursor.Seek(rowIndex);
+                    this.cursor.SeekTo(rowIndex);
                     this.row = null;
                     this.rowData = null;
                 }
@@ -177,7 +177,7 @@ namespace App.Layout
 
             public bool IsReadOnly() => false;
 
-            public void SetRange(int startRow, int endRow) => this.cursor.SetRange(startRow, endRow);
+            public void SetRange(int startRow, int endRow) => this.cursor.SetBounds(startRow, endRow);
         }
     }
 }

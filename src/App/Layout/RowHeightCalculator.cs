@@ -4,7 +4,7 @@ namespace App.Layout
 	{
 		private double scaleFactor;
 
-		public void SetScaleFactor(double factor)
+		public void SetScale(double factor)
 		{
 			scaleFactor = factor;
 		}
@@ -14,7 +14,7 @@ namespace App.Layout
 			scaleFactor = factor;
 		}
 
-		public int Identity(int value)
+		public int ToTwips(int value)
 		{
 			return value;
 		}
@@ -52,7 +52,7 @@ namespace App.Layout
 			return units.ToPixels(rowMapper.GetRowHeight(row));
 		}
 
-		public double GetRowHeightPoints(int row)
+		public double GetRowHeightUnits(int row)
 		{
 			return units.ToPoints(rowMapper.GetRowHeight(row));
 		}
@@ -67,12 +67,12 @@ namespace App.Layout
 			return units.ToPixels(rowMapper.GetRowHeight(row, column));
 		}
 
-		public double GetRowHeightPoints(int row, int column)
+		public double GetRangeHeightUnits(int row, int column)
 		{
 			return units.ToPoints(rowMapper.GetRowHeight(row, column));
 		}
 
-		public void AdjustRowBounds(int[] bounds)
+		public void ApplyRowHeights(int[] bounds)
 		{
 			// Bounds 1 and 2 arrive as pixels but the mapper works in internal units, so they are
 			// converted before the call and back after. Both steps truncate, so with scale 1.5,

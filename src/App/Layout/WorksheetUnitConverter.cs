@@ -17,7 +17,7 @@ namespace App.Layout
 		/// </summary>
 		public int ToRowIndex(double width)
 		{
-			return UnitConverter.WidthToPixels(width, worksheets);
+			return App.Formatting.Tokens.UnitConverter.WidthToPixels(width, worksheets);
 		}
 	}
 }

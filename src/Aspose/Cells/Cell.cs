@@ -12,7 +12,7 @@ namespace Aspose.Cells
 	{
 		private Cells cells;
 
-		private int row;
+		private Row row;
 
 		private int column;
 
@@ -20,7 +20,7 @@ namespace Aspose.Cells
 
 		private bool isDate;
 
-		internal Cell(Cells cells, int row, int column)
+		internal Cell(Cells cells, Row row, int column)
 		{
 			this.cells = cells;
 			this.row = row;
@@ -31,7 +31,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.row;
+				return this.row.Index;
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return CellsHelper.CellIndexToName(this.row, this.column);
+				return CellsHelper.CellIndexToName(this.row.Index, this.column);
 			}
 		}
 

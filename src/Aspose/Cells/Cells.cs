@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Aspose.Cells
@@ -11,11 +10,22 @@ namespace Aspose.Cells
 	{
 		private Worksheet worksheet;
 
-		private SortedDictionary<int, SortedDictionary<int, Cell>> rows = new SortedDictionary<int, SortedDictionary<int, Cell>>();
+		private RowCollection rows;
+
+		private ColumnCollection columns;
+
+		/// <summary>
+		/// Height in twips (20 per point) of rows without their own: 15 points for a new sheet.
+		/// </summary>
+		private int defaultRowHeight = 300;
+
+		private bool defaultRowHeightMatched = true;
 
 		internal Cells(Worksheet worksheet)
 		{
 			this.worksheet = worksheet;
+			this.rows = new RowCollection(this);
+			this.columns = new ColumnCollection();
 		}
 
 		/// <summary>
@@ -25,23 +35,11 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (row < 0 || row > 1048575 || column < 0 || column > 16383)
+				if (column < 0 || column > 16383)
 				{
 					throw new CellsException(ExceptionType.InvalidData, "Invalid cell position: row " + row + ", column " + column);
 				}
-				SortedDictionary<int, Cell> cells;
-				if (!this.rows.TryGetValue(row, out cells))
-				{
-					cells = new SortedDictionary<int, Cell>();
-					this.rows.Add(row, cells);
-				}
-				Cell cell;
-				if (!cells.TryGetValue(column, out cell))
-				{
-					cell = new Cell(this, row, column);
-					cells.Add(column, cell);
-				}
-				return cell;
+				return this.rows.GetOrCreateRow(row).GetOrCreateCell(column);
 			}
 		}
 
@@ -55,6 +53,22 @@ namespace Aspose.Cells
 			}
 		}
 
+		public RowCollection Rows
+		{
+			get
+			{
+				return this.rows;
+			}
+		}
+
+		public ColumnCollection Columns
+		{
+			get
+			{
+				return this.columns;
+			}
+		}
+
 		/// <summary>
 		/// The last row holding a value; -1 when no cell holds one.
 		/// </summary>
@@ -62,19 +76,18 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				int max = -1;
-				foreach (KeyValuePair<int, SortedDictionary<int, Cell>> row in this.rows)
+				for (int i = this.rows.Count - 1; i >= 0; i--)
 				{
-					foreach (Cell cell in row.Value.Values)
+					Row row = this.rows.GetRowByIndex(i);
+					foreach (Cell cell in row.cellMap.Values)
 					{
-						if (cell.Value != null)
+						if (cell.Type != CellValueType.IsNull)
 						{
-							max = row.Key;
-							break;
+							return row.Index;
 						}
 					}
 				}
-				return max;
+				return -1;
 			}
 		}
 
@@ -86,18 +99,106 @@ namespace Aspose.Cells
 			get
 			{
 				int max = -1;
-				foreach (SortedDictionary<int, Cell> row in this.rows.Values)
+				foreach (Row row in this.rows)
 				{
-					foreach (Cell cell in row.Values)
+					for (int i = row.cellMap.Count - 1; i >= 0 && row.cellMap.Keys[i] > max; i--)
 					{
-						if (cell.Value != null && cell.Column > max)
+						if (row.cellMap.Values[i].Type != CellValueType.IsNull)
 						{
-							max = cell.Column;
+							max = row.cellMap.Keys[i];
+							break;
 						}
 					}
 				}
 				return max;
 			}
+		}
+
+		/// <summary>
+		/// Inserts totalRows empty rows at rowIndex; the rows from there move down.
+		/// </summary>
+		public void InsertRows(int rowIndex, int totalRows)
+		{
+			if (rowIndex < 0 || rowIndex > 1048575 || totalRows < 0)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid row index or count: " + rowIndex + ", " + totalRows);
+			}
+			if (totalRows > 0)
+			{
+				this.rows.InsertRows(rowIndex, totalRows);
+			}
+		}
+
+		/// <summary>
+		/// Sets a row's height in points.
+		/// </summary>
+		public void SetRowHeight(int row, double height)
+		{
+			this.rows[row].Height = height;
+		}
+
+		/// <summary>
+		/// A row's height in points; 0 for a hidden row.
+		/// </summary>
+		public double GetRowHeight(int row)
+		{
+			Row stored = this.rows.GetRowOrNull(row);
+			if (stored == null)
+			{
+				return this.defaultRowHeight / 20.0;
+			}
+			return stored.IsHidden ? 0.0 : stored.Height;
+		}
+
+		/// <summary>
+		/// A row's height in pixels at the workbook's vertical dpi: 15 points are 20 pixels at 96
+		/// dpi.
+		/// </summary>
+		public int GetRowHeightPixel(int row)
+		{
+			Row stored = this.rows.GetRowOrNull(row);
+			int twips = stored == null ? this.defaultRowHeight : (stored.IsHidden ? 0 : stored.GetHeightTwips());
+			return (int)(twips * this.worksheet.Worksheets.GetVerticalDpi() / 1440.0 + 0.5);
+		}
+
+		/// <summary>
+		/// Sets a column's width in characters.
+		/// </summary>
+		public void SetColumnWidth(int column, double width)
+		{
+			this.columns[column].Width = width;
+		}
+
+		/// <summary>
+		/// A column's width in characters; 0 for a hidden column.
+		/// </summary>
+		public double GetColumnWidth(int column)
+		{
+			return this.columns.GetColumnWidth(column);
+		}
+
+		/// <summary>
+		/// True while rows without their own height keep the height of the default font.
+		/// </summary>
+		internal bool IsDefaultRowHeightMatched
+		{
+			get
+			{
+				return this.defaultRowHeightMatched;
+			}
+		}
+
+		internal bool IsDefaultRowHidden()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Height in twips of rows without their own.
+		/// </summary>
+		internal int GetDefaultRowHeight()
+		{
+			return this.defaultRowHeight;
 		}
 
 		internal Worksheet Worksheet

@@ -51,6 +51,14 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Screen resolution that pixel sizes are taken at.
+		/// </summary>
+		internal int GetVerticalDpi()
+		{
+			return 96;
+		}
+
 		internal int IndexOf(Worksheet sheet)
 		{
 			return this.InnerList.IndexOf(sheet);

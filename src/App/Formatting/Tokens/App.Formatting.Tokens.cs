@@ -23,14 +23,6 @@ namespace App.Formatting.Tokens {
     internal enum CellFlags {
         Item0, Item1, Item2, Item3, Item4, Item5
     }
-    /// <summary>
-    /// Another CellValueType2, with seven members, lives in App.Layout. The two are unrelated
-    /// types, so which one a bare name resolves to depends on the namespace in scope, and moving
-    /// between them needs a numeric cast.
-    /// </summary>
-    internal enum CellValueType2 {
-        Item0, Item1, Item2, Item3, Item4
-    }
     internal enum FormulaNodeType {
         Item0, Item1, Item2, Item3, Item4, Item5, Item6
     }

@@ -84,7 +84,7 @@ namespace App.Formatting.Tokens
 			}
 			else
 			{
-				int index = this.FreeIndices.Pop();
+				int index = this.FreeIndices.method_0();
 				this.Formulas[index] = formula;
 				formula.Index = index;
 			}

@@ -19,7 +19,7 @@ namespace App.Formatting.Tokens
 
 		public int Count => rows.Count;
 
-		public int RowIndexAt(int index)
+		public int GetKey(int index)
 		{
 			return ((ElementStore)rows[index]).Index;
 		}

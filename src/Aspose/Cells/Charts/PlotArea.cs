@@ -5,7 +5,7 @@ using System.Xml;
 using Aspose.Cells;
 using Aspose.Cells.Drawing.Text;
 using Aspose.Cells.Drawing;
-using App.Cells;
+using App.CellTools;
 
 namespace Aspose.Cells.Charts
 {

@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// Kinds of number format.
+	/// </summary>
+	[ComVisible(true)]
+	public enum NumberCategoryType
+	{
+		General
+	}
+}
