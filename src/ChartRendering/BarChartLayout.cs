@@ -278,7 +278,7 @@ namespace ChartRendering
 			}
 			if (point.method_3().Formatting != Enum50.const_0)
 			{
-				using (Brush brush = BrushFactory.smethod_2(point.method_3(), bar, invert))
+				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bar, invert))
 				{
 					graphics.imethod_37(brush, bar);
 				}

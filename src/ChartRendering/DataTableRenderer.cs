@@ -257,7 +257,7 @@ namespace ChartRendering
 				}
 				float barHeight = (float)legend.method_5();
 				RectangleF barRect = new RectangleF(bounds.X, bounds.Y + bounds.Height / 2f - barHeight / 2f, bounds.Width, barHeight);
-				BrushFactory.smethod_0(graphics, barRect, series.method_7());
+				BrushFactory.FillRectangle(graphics, barRect, series.method_7());
 				PenFactory.smethod_2(graphics, barRect, series.method_6());
 				return;
 			}

@@ -521,7 +521,7 @@ namespace ChartRendering
 			}
 			if (point.method_3().Formatting != FormattingType.const_0)
 			{
-				using (Brush brush = BrushFactory.smethod_2(point.method_3(), bounds, inverted))
+				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bounds, inverted))
 				{
 					bounds.Y -= 0.5f;
 					graphics.imethod_37(brush, bounds);
@@ -719,7 +719,7 @@ namespace ChartRendering
 					// Points are scaled down by ten before being tested against the previous clip,
 					// so the test runs in that scaled space; matching points are dropped from the
 					// line but keep their registered bounds.
-					if (PenFactory.smethod_3(new System.Drawing.PointF(location.X / 10f, location.Y / 10f), oldClip))
+					if (PenFactory.IsOutside(new System.Drawing.PointF(location.X / 10f, location.Y / 10f), oldClip))
 					{
 						points[i] = null;
 					}

@@ -24,13 +24,13 @@ namespace ChartRendering
 			// bounds it leaves.
 			textBox.method_0().method_11();
 			Rectangle bounds = textBox.method_0().rectangle_0;
-			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+			using (Brush brush = BrushFactory.smethod_1(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
 				graphics.imethod_36(brush, bounds);
 			}
 			if (textBox.method_0().method_2().IsVisible)
 			{
-				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().method_2()), bounds);
+				graphics.imethod_21(PenFactory.smethod_5(textBox.method_0().method_2()), bounds);
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
@@ -54,13 +54,13 @@ namespace ChartRendering
 				ChartBarFormat format = label.method_2();
 				format.method_11();
 				Rectangle bounds = format.rectangle_0;
-				using (Brush brush = BrushFactory.CreateBrush(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+				using (Brush brush = BrushFactory.smethod_1(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
 				{
 					graphics.imethod_36(brush, bounds);
 				}
 				if (format.method_2().IsVisible)
 				{
-					graphics.imethod_21(PenFactory.CreatePen(format.method_2()), bounds);
+					graphics.imethod_21(PenFactory.smethod_5(format.method_2()), bounds);
 				}
 				TextDrawing.DrawRotatedText(chart.vmethod_3(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
@@ -100,7 +100,7 @@ namespace ChartRendering
 				return;
 			case 90:
 				graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
-				graphics.imethod_44(-rotation);
+				graphics.RotateTransform(-rotation);
 				// The box is swapped to height by width and centred on the origin so it fits the
 				// rotated frame. For a 100x40 box this gives (-20, -50, 40, 100).
 				rectangle = new Rectangle(-rectangle.Height / 2, -rectangle.Width / 2, rectangle.Height, rectangle.Width);
@@ -117,9 +117,9 @@ namespace ChartRendering
 			// NoWrap keeps the text on one line, so the measured size describes one strip that is
 			// rotated as a whole.
 			stringFormat.FormatFlags = StringFormatFlags.NoWrap;
-			SizeF textSize = graphics.imethod_42(text, font, (int)diagonal, stringFormat);
+			SizeF textSize = graphics.MeasureString(text, font, (int)diagonal, stringFormat);
 			graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
-			graphics.imethod_44(-rotation);
+			graphics.RotateTransform(-rotation);
 			// The text rectangle is centred on the origin so it turns about the middle of the box.
 			RectangleF textRectangle = new RectangleF(-textSize.Width / 2f, -textSize.Height / 2f, textSize.Width, textSize.Height);
 			graphics.imethod_27(text, font, new SolidBrush(color), textRectangle, stringFormat);

@@ -156,14 +156,14 @@ namespace ShapeExport
 
 		private static IGraphicsContext CreateGraphicsContext(Aspose.Cells.Drawing.Shape shape, ShapeElement element, System.IO.Stream stream, System.Drawing.Imaging.ImageFormat imageFormat, ImageOrPrintOptions options)
 		{
-			int renderMode = ImageRenderFactory.int_0;
+			int renderMode = ImageRenderFactory.RasterMode;
 			System.Drawing.RectangleF bounds = element.method_42();
 			System.Drawing.SizeF size = bounds.Size;
 			// Each dimension is rounded up so the image never cuts off a partial pixel. For
 			// example, 10.2 x 4.0 gives an 11 x 4 image.
 			float width = (float)Math.Ceiling((double)size.Width);
 			float height = (float)Math.Ceiling((double)size.Height);
-			return ImageRenderFactory.smethod_0(renderMode, (int)width, (int)height, imageFormat, options, stream, element);
+			return ImageRenderFactory.CreateRenderer(renderMode, (int)width, (int)height, imageFormat, options, stream, element);
 		}
 
 		private static float[] GetGroupOffset(Aspose.Cells.Drawing.Shape shape)

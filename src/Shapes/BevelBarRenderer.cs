@@ -81,15 +81,15 @@ namespace Shapes
 			// All fills are drawn before any outlines, so the edges are not painted over.
 			if (!this.Info.Fill.IsNone())
 			{
-				this.Context.FillRectangle(brush, firstBar);
-				this.Context.FillRectangle(brush, secondBar);
-				this.Context.FillPath(brush, arrowPath);
+				this.Context.imethod_37(brush, firstBar);
+				this.Context.imethod_37(brush, secondBar);
+				this.Context.imethod_33(brush, arrowPath);
 			}
 			if (!this.Info.Line.IsNone())
 			{
-				this.Context.DrawRectangle(pen, x, y + bodyTop, firstBarWidth, barHeight);
-				this.Context.DrawRectangle(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
-				this.Context.DrawPath(pen, arrowPath);
+				this.Context.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
+				this.Context.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
+				this.Context.imethod_18(pen, arrowPath);
 			}
 			base.FinishDraw();
 		}

@@ -59,7 +59,7 @@ namespace Shapes
             shape.Rotation = shapeInfo.Rotation;
             shape.Draw(graphics, shapeInfo, bounds);
             base.DrawContent();
-            graphics.Restore(state);
+            graphics.imethod_43(state);
         }
     }
 }

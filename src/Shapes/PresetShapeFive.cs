@@ -130,7 +130,7 @@ namespace Shapes
 
 
             base.DrawStrokeNormal();
-            this.graphics.Restore(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

@@ -146,7 +146,7 @@ namespace Shapes
 
 
             base.DrawStrokeNormal();
-            this.graphics.Restore(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

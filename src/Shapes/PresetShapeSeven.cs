@@ -137,7 +137,7 @@ namespace Shapes
             autoShape.Rotation = this.shapeInfo.Rotation;
             autoShape.Draw(this.graphics, this.shapeInfo, rect2);
             base.DrawStrokeNormal();
-            this.graphics.Restore(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

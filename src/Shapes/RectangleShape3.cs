@@ -23,7 +23,7 @@ namespace Shapes
 				// The brush is built from a path of the same bounds, so brush geometry matches the
 				// filled rectangle.
 				Brush brush = GeometryHelper.CreateBrush(shapeInfo.Fill, graphicsPath);
-				graphicsContext.FillRectangle(brush, shapeInfo.GetBounds());
+				graphicsContext.imethod_37(brush, shapeInfo.GetBounds());
 			}
 			if (!shapeInfo.Line.IsEmpty())
 			{
@@ -34,7 +34,7 @@ namespace Shapes
 				shapeInfo.Line.SetStartArrowhead(ArrowheadStyleKind.None);
 				shapeInfo.Line.SetEndArrowhead(ArrowheadStyleKind.None);
 				Pen pen = GeometryHelper.CreatePen(shapeInfo.Line);
-				graphicsContext.DrawRectangle(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
+				graphicsContext.imethod_23(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
 				shapeInfo.Line.SetStartArrowhead(startArrowhead);
 				shapeInfo.Line.SetEndArrowhead(endArrowhead);
 			}

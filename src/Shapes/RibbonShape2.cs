@@ -45,19 +45,19 @@ namespace Shapes
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, rightFoldPath, 0.8f, 0f);
 			if (!this.shapeInfo.Fill.IsNone())
 			{
-				this.graphics.FillPath(centerBrush, centerPath);
-				this.graphics.FillPath(leftBrush, leftPath);
-				this.graphics.FillPath(rightBrush, rightPath);
-				this.graphics.FillPath(leftFoldBrush, leftFoldPath);
-				this.graphics.FillPath(rightFoldBrush, rightFoldPath);
+				this.graphics.imethod_33(centerBrush, centerPath);
+				this.graphics.imethod_33(leftBrush, leftPath);
+				this.graphics.imethod_33(rightBrush, rightPath);
+				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
+				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
 			}
 			if (!this.shapeInfo.Line.IsNone())
 			{
-				this.graphics.DrawPath(line, centerPath);
-				this.graphics.DrawPath(line, leftPath);
-				this.graphics.DrawPath(line, rightPath);
-				this.graphics.DrawPath(line, leftFoldPath);
-				this.graphics.DrawPath(line, rightFoldPath);
+				this.graphics.imethod_18(line, centerPath);
+				this.graphics.imethod_18(line, leftPath);
+				this.graphics.imethod_18(line, rightPath);
+				this.graphics.imethod_18(line, leftFoldPath);
+				this.graphics.imethod_18(line, rightFoldPath);
 			}
 			base.DrawText();
 		}

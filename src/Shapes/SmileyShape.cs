@@ -22,8 +22,8 @@ namespace Shapes
             path.AddEllipse(rect);
             Brush brush = GeometryHelper.CreatePathBrush(shapeInfo.Fill, path);
             Pen pen = GeometryHelper.CreatePen(shapeInfo.Line);
-            graphics.FillEllipse(brush, rect);
-            graphics.DrawEllipse(GeometryHelper.CreatePen(shapeInfo.Line), rect);
+            graphics.imethod_31(brush, rect);
+            graphics.imethod_9(GeometryHelper.CreatePen(shapeInfo.Line), rect);
             shapeInfo.Fill.GetColor();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
@@ -40,8 +40,8 @@ namespace Shapes
             {
                 brush2 = GeometryHelper.CreateShadedRectBrush(shapeInfo.Fill, rect, 0.8f, 0f);
             }
-            graphics.FillEllipse(brush2, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
-            graphics.DrawEllipse(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush2, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.3f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
             GraphicsPath path3 = new GraphicsPath();
             path3.AddEllipse((shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
             Brush brush3 = null;
@@ -53,8 +53,8 @@ namespace Shapes
             {
                 brush3 = GeometryHelper.CreateShadedRectBrush(shapeInfo.Fill, rect, 0.8f, 0f);
             }
-            graphics.FillEllipse(brush3, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
-            graphics.DrawEllipse(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush3, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (shapeInfo.X + (shapeInfo.GetBounds().Width * 0.6f)) + this.offset, (shapeInfo.Y + (shapeInfo.GetBounds().Height * 0.3f)) + this.offset, shapeInfo.GetBounds().Width * 0.1f, shapeInfo.GetBounds().Height * 0.1f);
             // The mouth box, relative to the shape, runs 2/9 to 7/9 across and 7/10 to 8/10 down.
             float mouthLeft = 2f * shapeInfo.GetBounds().Width / 9f;
             float mouthTop = 7f * shapeInfo.GetBounds().Height / 10f;
@@ -101,20 +101,20 @@ namespace Shapes
             // A smile's arc is centred on 90° and dips curveDepth below it.
             if (curve < 0f)
             {
-                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
             }
             else if (curve > 0f)
             {
-                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + shapeInfo.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + shapeInfo.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
             }
             else
             {
                 // A zero curve, which includes a zero mouth height, draws a straight line through
                 // the middle.
-                graphics.DrawLine(pen, mouthLeft + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y, (mouthLeft + mouthWidth) + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y);
+                graphics.imethod_16(pen, mouthLeft + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y, (mouthLeft + mouthWidth) + this.offset + shapeInfo.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + shapeInfo.Y);
             }
             base.DrawContent();
-            graphics.Restore(state);
+            graphics.imethod_43(state);
         }
     }
 }

@@ -126,7 +126,7 @@ namespace Shapes
 			autoShape.Draw(graphics, shape, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
 			base.DrawText();
-			graphics.Restore(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

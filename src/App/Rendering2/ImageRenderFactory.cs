@@ -34,7 +34,7 @@ namespace App.Rendering2
 				}
 				// Both raster renderers, EMF and bitmap, go to the sink before returning; the
 				// vector surface does not.
-				sink.imethod_0(renderer);
+				sink.Host = renderer;
 				return renderer;
 			}
 			DrawingSurface surface = new DrawingSurface(width, height, imageFormat, options, stream, sink);

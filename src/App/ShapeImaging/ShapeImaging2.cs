@@ -141,10 +141,10 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static IGraphicsContext CreateContext(Shape shape, ShapeInfo shapeInfo, Stream stream, ImageFormat imageFormat, ImageOrPrintOptions options)
 		{
-			int kind = ImageRenderFactory.int_0;
+			int kind = ImageRenderFactory.RasterMode;
 			RectangleF bounds = shapeInfo.method_22();
 			SizeF size = bounds.Size;
-			return ImageRenderFactory.smethod_0(kind, (int) Math.Ceiling(size.Width), (int) Math.Ceiling(size.Height), imageFormat, options, stream, shapeInfo);
+			return ImageRenderFactory.CreateRenderer(kind, (int) Math.Ceiling(size.Width), (int) Math.Ceiling(size.Height), imageFormat, options, stream, shapeInfo);
 		}
 
 		/// <summary>

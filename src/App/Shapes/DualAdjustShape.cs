@@ -79,11 +79,11 @@ namespace App.Shapes
 			{
 				if (!Shape.Line.IsEmpty())
 				{
-					Context.DrawPath(pen, outlines[i]);
+					Context.imethod_18(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			Context.Restore(gstate);
+			Context.imethod_43(gstate);
 		}
 	}
 }

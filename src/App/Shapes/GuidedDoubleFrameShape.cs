@@ -105,11 +105,11 @@ namespace App.Shapes
 			{
 				if (!this.Shape.Line.IsEmpty())
 				{
-					this.Context.DrawPath(pen, outlines[i]);
+					this.Context.imethod_18(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			this.Context.Restore(state);
+			this.Context.imethod_43(state);
 		}
 	}
 }

@@ -72,11 +72,11 @@ namespace App.Shapes
 				// either case.
 				if (!Shape.Line.IsEmpty())
 				{
-					Context.DrawPath(pen, outlines[i]);
+					Context.imethod_18(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			Context.Restore(gstate);
+			Context.imethod_43(gstate);
 		}
 	}
 }

@@ -148,7 +148,7 @@ internal class ShapeRenderer : IDisposable
 			// Translate to the centre, rotate, translate back: the rotation pivots on the shape's
 			// centre rather than the surface origin.
 			Context.imethod_47(pointF.X, pointF.Y);
-			Context.imethod_44(shape.Rotation);
+			Context.RotateTransform(shape.Rotation);
 			Context.imethod_47(0f - pointF.X, 0f - pointF.Y);
 			Rotated = true;
 		}
@@ -333,7 +333,7 @@ internal class ShapeRenderer : IDisposable
 		RectangleF rectangleF = new RectangleF(Left, Top, Shape.method_24().Width, Shape.method_24().Height);
 		PointF pointF = new PointF(rectangleF.X + rectangleF.Width / 2f, rectangleF.Y + rectangleF.Height / 2f);
 		Context.imethod_47(pointF.X, pointF.Y);
-		Context.imethod_44(angle);
+		Context.RotateTransform(angle);
 		Context.imethod_47(0f - pointF.X, 0f - pointF.Y);
 		Rotated = true;
 	}

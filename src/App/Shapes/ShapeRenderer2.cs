@@ -220,7 +220,7 @@ namespace App.Shapes
 			float leftGap = 8f;
 			float rightGap = 8f;
 			Pen pen = new Pen(Color.Black);
-			SizeF textSize = graphics.imethod_39(shape.Text, shape.Font);
+			SizeF textSize = graphics.MeasureString(shape.Text, shape.Font);
 			RectangleF rect = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
 			if (!((double)(textSize.Width + leftGap + rightGap) > (double)shape.Width))
 			{
@@ -303,7 +303,7 @@ namespace App.Shapes
 			{
 				firstChar = shape.Text.Substring(0, 1);
 			}
-			SizeF charSize = graphics.imethod_39(firstChar, shape.Font);
+			SizeF charSize = graphics.MeasureString(firstChar, shape.Font);
 			if (layoutWidth < charSize.Width)
 			{
 				layoutWidth = charSize.Width;
@@ -392,7 +392,7 @@ namespace App.Shapes
 			borderPath.AddLine(listBounds.X, listBounds.Y, listBounds.X, listBounds.Bottom);
 			borderPath.AddLine(listBounds.X, listBounds.Bottom, listBounds.Right, listBounds.Bottom);
 			graphics.imethod_18(new Pen(Color.Black), borderPath);
-			SizeF charSize = graphics.imethod_39("a", shape.Font);
+			SizeF charSize = graphics.MeasureString("a", shape.Font);
 			float itemHeight = charSize.Height;
 			float itemY = bounds.Y + 1f;
 			int index = shape.method_34();

@@ -431,7 +431,7 @@ namespace App.Shapes
 					ShapeRenderer3.DrawRotatedText(graphics, shape, rect, text, angle, font, color, alignment, lineAlignment);
 				}
 			}
-			graphics.Restore(gstate);
+			graphics.imethod_43(gstate);
 		}
 
 		/// <summary>
@@ -602,7 +602,7 @@ namespace App.Shapes
 								// face the right way in vertical text.
 								if (ShapeRenderer3.IsBracket(character))
 								{
-									graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+									graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 									graphics.RotateTransform(90f);
 									graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 									graphics.ResetTransform();
@@ -723,7 +723,7 @@ namespace App.Shapes
 								{
 									if (ShapeRenderer3.IsBracket(character))
 									{
-										graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+										graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 										graphics.RotateTransform(90f);
 										graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 										graphics.ResetTransform();
@@ -761,7 +761,7 @@ namespace App.Shapes
 						{
 							if (ShapeRenderer3.IsBracket(character))
 							{
-								graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+								graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 								graphics.RotateTransform(90f);
 								graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 								graphics.ResetTransform();
@@ -981,20 +981,20 @@ namespace App.Shapes
 			switch (Math.Abs(angle))
 			{
 			case 0:
-				graphics.DrawString(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
 				return;
 			case 90:
-				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				rect = new RectangleF(-rect.Height / 2f, -rect.Width / 2f, rect.Height, rect.Width);
-				graphics.DrawString(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			case 180:
-				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				rect = new RectangleF(-rect.Width / 2f, -rect.Height / 2f, rect.Width, rect.Height);
-				graphics.DrawString(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			default:
@@ -1005,10 +1005,10 @@ namespace App.Shapes
 				double diagonal = Math.Sqrt(Math.Pow((double)rect.Width, 2.0) + Math.Pow((double)rect.Height, 2.0));
 				stringFormat.FormatFlags = StringFormatFlags.NoWrap;
 				SizeF textSize = graphics.MeasureString(text, font, (int)diagonal, stringFormat);
-				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				RectangleF textRect = new RectangleF(-textSize.Width / 2f, -textSize.Height / 2f, textSize.Width, textSize.Height);
-				graphics.DrawString(text, font, new SolidBrush(color), textRect, stringFormat);
+				graphics.imethod_27(text, font, new SolidBrush(color), textRect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			}

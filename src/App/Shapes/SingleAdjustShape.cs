@@ -103,11 +103,11 @@ namespace App.Shapes
 				// A shape with an empty line draws no outline but still gets its text.
 				if (!Shape.Line.IsEmpty())
 				{
-					Context.DrawPath(pen, outlines[i]);
+					Context.imethod_18(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			Context.Restore(gstate);
+			Context.imethod_43(gstate);
 		}
 	}
 }

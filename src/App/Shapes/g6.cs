@@ -328,14 +328,14 @@ namespace App.Shapes
             Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, geometryPaths[1]);
             if (!this.Shape.Fill.IsEmpty())
             {
-                this.Context.FillPath(brush, geometryPaths[1]);
+                this.Context.imethod_33(brush, geometryPaths[1]);
             }
             if (!this.Shape.Line.IsEmpty())
             {
-                this.Context.DrawPath(pen, geometryPaths[1]);
+                this.Context.imethod_18(pen, geometryPaths[1]);
             }
             base.DrawText();
-            this.Context.Restore(state);
+            this.Context.imethod_43(state);
         }
     }
 }
