@@ -75,7 +75,7 @@ namespace Biff8Records
 				Font font = tickLabels.method_0();
 				// The color is written only when ColorIndex is non-negative, is neither 32767 nor
 				// 32759, and smethod_0 returns false. The lowest bit of byte 24 is then cleared.
-				if (font != null && font.ColorIndex >= 0 && font.ColorIndex != 32767 && font.ColorIndex != 32759 && !ColorHelper.smethod_0(font.Color))
+				if (font != null && font.ColorIndex >= 0 && font.ColorIndex != 32767 && font.ColorIndex != 32759 && !ColorHelper.IsEmpty(font.Color))
 				{
 					Array.Copy(BitConverter.GetBytes((ushort)font.ColorIndex), 0, byte_0, 26, 2);
 					byte_0[3] = 1;

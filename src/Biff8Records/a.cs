@@ -248,7 +248,7 @@ namespace Biff8Records
             // Colour is written only for a non-null font whose colour fails smethod_0 and whose
             // ColorIndex is non-negative and is neither 0x7fff nor 0x7ff7. Otherwise the record
             // keeps the constructor's colour bytes.
-            if ((font != null) && ((!ColorHelper.smethod_0(font.Color) && (font.ColorIndex >= 0)) && ((font.ColorIndex != 0x7fff) && (font.ColorIndex != 0x7ff7))))
+            if ((font != null) && ((!ColorHelper.IsEmpty(font.Color) && (font.ColorIndex >= 0)) && ((font.ColorIndex != 0x7fff) && (font.ColorIndex != 0x7ff7))))
             {
                 this.byte_0[0x18] = (byte) (this.byte_0[0x18] & 0xfe);
                 // Colour is packed as 0x00BBGGRR. For example R=0x12, G=0x34, B=0x56 gives
