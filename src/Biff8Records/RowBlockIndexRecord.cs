@@ -20,7 +20,7 @@ namespace Biff8Records
 		/// The first entry is the distance back from this record to the first offset, for example
 		/// 1000 - 900 = 100; later entries are 16-bit gaps between neighbouring offsets.
 		/// </summary>
-		internal override void WriteContents(RecordWriter writer)
+		internal override void WriteTo(RecordWriter writer)
 		{
 			recordPosition = writer.method_10();
 			if (cellOffsets.Count > 0)

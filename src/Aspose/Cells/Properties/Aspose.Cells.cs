@@ -87,7 +87,7 @@ namespace Biff8Records
             if (this.length < 0x2020)
             {
                 this.method_0((short) this.length);
-                base.WriteData(writer);
+                base.WriteTo(writer);
             }
             else
             {
@@ -193,9 +193,9 @@ namespace Biff8Records
             base.method_2(144);
         }
 
-        internal override void WriteData(ns64.RecordWriter writer)
+        internal override void WriteTo(ns64.RecordWriter writer)
         {
-            base.WriteData(writer);
+            base.WriteTo(writer);
             // The extra block is written only when data is set; its length is written as a short.
             if (this.data != null)
             {
