@@ -1,5 +1,9 @@
+using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using Biff8Records;
+using Hashing;
 using ns64;
 using Xunit;
 
@@ -49,6 +53,74 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 0x85, 0, 11, 0, 0, 0, 0, 0, 3, 0, 3, 0, (byte)'a', (byte)'b', (byte)'c' }, narrow);
 			byte[] wide = Write(new StringRecord(3, "a\u00e9", default));
 			Assert.Equal(new byte[] { 0x85, 0, 12, 0, 0, 0, 0, 0, 3, 0, 2, 1, (byte)'a', 0, 0xE9, 0 }, wide);
+		}
+
+		[Fact]
+		public void PasswordFilePassCarriesTheVerifier()
+		{
+			FilePassRecord record = new FilePassRecord();
+			record.WritePasswordHash("test");
+			byte[] bytes = Write(record);
+			// FILEPASS (0x2F), XOR obfuscation (type 0), key, then the verifier 0xCBEB.
+			Assert.Equal(new byte[] { 0x2F, 0, 6, 0, 0, 0 }, new[] { bytes[0], bytes[1], bytes[2], bytes[3], bytes[4], bytes[5] });
+			Assert.Equal(new byte[] { 0xEB, 0xCB }, new[] { bytes[8], bytes[9] });
+		}
+
+		[Fact]
+		public void Rc4FilePassVerifierOpensWithThePassword()
+		{
+			FilePassRecord record = new FilePassRecord();
+			record.WriteEncryptionKey(new EncryptionKey("secret"));
+			byte[] bytes = Write(record);
+			Assert.Equal(new byte[] { 0x2F, 0, 54, 0, 1, 0, 1, 0, 1, 0 }, Sub(bytes, 0, 10));
+			byte[] salt = Sub(bytes, 10, 16);
+			MD5 md5 = MD5.Create();
+			byte[] passwordHash = md5.ComputeHash(Encoding.Unicode.GetBytes("secret"));
+			byte[] buffer = new byte[16 * 21];
+			for (int i = 0; i < 16; i++)
+			{
+				Array.Copy(passwordHash, 0, buffer, i * 21, 5);
+				Array.Copy(salt, 0, buffer, i * 21 + 5, 16);
+			}
+			byte[] blockKey = new byte[9];
+			Array.Copy(md5.ComputeHash(buffer), blockKey, 5);
+			// Block 0: the verifier and its MD5 follow the salt, enciphered by one RC4 stream.
+			byte[] plain = Rc4(md5.ComputeHash(blockKey), Sub(bytes, 26, 32));
+			Assert.Equal(md5.ComputeHash(Sub(plain, 0, 16)), Sub(plain, 16, 16));
+		}
+
+		private static byte[] Sub(byte[] bytes, int offset, int count)
+		{
+			byte[] result = new byte[count];
+			Array.Copy(bytes, offset, result, 0, count);
+			return result;
+		}
+
+		private static byte[] Rc4(byte[] key, byte[] data)
+		{
+			byte[] s = new byte[256];
+			for (int i = 0; i < 256; i++)
+			{
+				s[i] = (byte)i;
+			}
+			for (int i = 0, j = 0; i < 256; i++)
+			{
+				j = (j + s[i] + key[i % key.Length]) & 255;
+				byte t = s[i];
+				s[i] = s[j];
+				s[j] = t;
+			}
+			byte[] result = new byte[data.Length];
+			for (int k = 0, i = 0, j = 0; k < data.Length; k++)
+			{
+				i = (i + 1) & 255;
+				j = (j + s[i]) & 255;
+				byte t = s[i];
+				s[i] = s[j];
+				s[j] = t;
+				result[k] = (byte)(data[k] ^ s[(s[i] + s[j]) & 255]);
+			}
+			return result;
 		}
 	}
 }

@@ -1,0 +1,10 @@
+namespace Hashing;
+
+
+/// <summary>
+/// The digest algorithms DigestEngine knows.
+/// </summary>
+internal enum HashState
+{
+	Md5
+}
