@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Aspose.Cells;
 using Biff8Records;
 using Hashing;
 using ns64;
@@ -23,6 +24,15 @@ namespace Cells.Tests
 		{
 			// 0x1026 with a 2-byte body; 65537 keeps its low 16 bits.
 			Assert.Equal(new byte[] { 0x26, 0x10, 2, 0, 1, 0 }, Write(new UInt16Record(65537)));
+		}
+
+		[Fact]
+		public void BofTellsVersionAndSubstreamType()
+		{
+			// BIFF8 (0x0600); 5 = workbook globals, 0x10 = worksheet, 0x20 = chart.
+			Assert.Equal(new byte[] { 9, 8, 16, 0, 0, 6, 5, 0 }, Sub(Write(new BofRecord(default(FileFormatType))), 0, 8));
+			Assert.Equal(new byte[] { 0, 6, 0x10, 0 }, Sub(Write(new BofRecord(SheetType.Worksheet, default(FileFormatType))), 4, 4));
+			Assert.Equal(new byte[] { 0, 6, 0x20, 0 }, Sub(Write(new BofRecord(SheetType.Chart, default(FileFormatType))), 4, 4));
 		}
 
 		[Fact]

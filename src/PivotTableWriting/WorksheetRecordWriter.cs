@@ -91,7 +91,7 @@ internal class WorksheetRecordWriter
 		// relationship id was set.
 		if (sheetInfo.class1807_0.string_0 != null)
 		{
-			Class527 drawingRecord = new Class527(sheetInfo.class1807_0.string_0);
+			StringRecord drawingRecord = new StringRecord(sheetInfo.class1807_0.string_0);
 			drawingRecord.WriteTo(buffer);
 		}
 		if (sheetInfo.class765_1.string_0 != null)
@@ -196,14 +196,14 @@ internal class WorksheetRecordWriter
 			{
 				continue;
 			}
-			Class484 beginFormatting = new Class484();
-			beginFormatting.method_1(formatConditionCollection);
+			ConditionalFormattingsRecord beginFormatting = new ConditionalFormattingsRecord();
+			beginFormatting.Serialize(formatConditionCollection);
 			beginFormatting.WriteTo(buffer);
 			for (int j = 0; j < formatConditionCollection.Count; j++)
 			{
 				FormatCondition condition = formatConditionCollection[j];
-				Class485 beginRule = new Class485();
-				beginRule.method_1(condition);
+				ConditionalFormatRecord beginRule = new ConditionalFormatRecord();
+				beginRule.Serialize(condition);
 				beginRule.WriteTo(buffer);
 				switch (condition.Type)
 				{
@@ -260,7 +260,7 @@ internal class WorksheetRecordWriter
 		for (int num = 0; num < slicerCount; num++)
 		{
 			Class2005 relationship = (Class2005)slicers[num];
-			Class483 slicerRecord = new Class483(relationship.string_1);
+			PivotDisplayNameRecord slicerRecord = new PivotDisplayNameRecord(relationship.string_1);
 			slicerRecord.WriteTo(buffer);
 			BinaryRecord endSlicer = new BinaryRecord(1082);
 			endSlicer.WriteTo(buffer);
@@ -345,7 +345,7 @@ internal class WorksheetRecordWriter
 	/// </summary>
 	internal static void WriteAutoFilter(AutoFilter autoFilter, MemoryStream stream)
 	{
-		new Class494(autoFilter.method_7()).WriteTo(stream);
+		new MergedCellsRecord(autoFilter.method_7()).WriteTo(stream);
 		for (int i = 0; i < autoFilter.filterColumnCollection_0.Count; i++)
 		{
 			FilterColumn filterColumn = autoFilter.filterColumnCollection_0[i];
@@ -360,8 +360,8 @@ internal class WorksheetRecordWriter
 			case FilterType.ColorFilter:
 			{
 				ColorFilter colorFilter = (ColorFilter)filterColumn.Filter;
-				Class518 colorRecord = new Class518();
-				colorRecord.method_1(colorFilter);
+				ColorFilterRecord colorRecord = new ColorFilterRecord();
+				colorRecord.SetColorFilter(colorFilter);
 				colorRecord.WriteTo(stream);
 				break;
 			}
@@ -379,8 +379,8 @@ internal class WorksheetRecordWriter
 				for (int j = 0; j < customFilterCollection.Count; j++)
 				{
 					CustomFilter customFilter = customFilterCollection[j];
-					Class525 customRecord = new Class525();
-					customRecord.method_1(customFilter);
+					CustomFilterRecord customRecord = new CustomFilterRecord();
+					customRecord.SetCustomFilter(customFilter);
 					customRecord.WriteTo(stream);
 				}
 				new BinaryRecord(173).WriteTo(stream);
@@ -389,8 +389,8 @@ internal class WorksheetRecordWriter
 			case FilterType.DynamicFilter:
 			{
 				DynamicFilter dynamicFilter = (DynamicFilter)filterColumn.Filter;
-				Class529 dynamicRecord = new Class529();
-				dynamicRecord.method_1(dynamicFilter);
+				DynamicFilterRecord dynamicRecord = new DynamicFilterRecord();
+				dynamicRecord.SetDynamicFilter(dynamicFilter);
 				dynamicRecord.WriteTo(stream);
 				break;
 			}
@@ -405,8 +405,8 @@ internal class WorksheetRecordWriter
 					// string cast.
 					if (obj is DateTimeGroupItem)
 					{
-						Class526 dateGroupRecord = new Class526();
-						dateGroupRecord.method_1((DateTimeGroupItem)obj);
+						DateGroupItem dateGroupRecord = new DateGroupItem();
+						dateGroupRecord.SetDateGroupItem((DateTimeGroupItem)obj);
 						dateGroupRecord.WriteTo(stream);
 					}
 					else
@@ -458,8 +458,8 @@ internal class WorksheetRecordWriter
 			beginRowBreaks.WriteTo(buffer);
 			for (int i = 0; i < horizontalPageBreaks.Count; i++)
 			{
-				Class514 breakRecord = new Class514();
-				breakRecord.method_1(horizontalPageBreaks[i]);
+				BiffRecords.HorizontalPageBreak breakRecord = new BiffRecords.HorizontalPageBreak();
+				breakRecord.SetHorizontalPageBreak(horizontalPageBreaks[i]);
 				breakRecord.WriteTo(buffer);
 			}
 			BinaryRecord endRowBreaks = new BinaryRecord(393);
@@ -467,12 +467,12 @@ internal class WorksheetRecordWriter
 		}
 		if (verticalPageBreaks != null && verticalPageBreaks.Count > 0)
 		{
-			Class495 beginColumnBreaks = new Class495(verticalPageBreaks);
+			VerticalPageBreaksRecord beginColumnBreaks = new VerticalPageBreaksRecord(verticalPageBreaks);
 			beginColumnBreaks.WriteTo(buffer);
 			for (int j = 0; j < verticalPageBreaks.Count; j++)
 			{
-				Class514 breakRecord = new Class514();
-				breakRecord.method_2(verticalPageBreaks[j]);
+				BiffRecords.HorizontalPageBreak breakRecord = new BiffRecords.HorizontalPageBreak();
+				breakRecord.SetVerticalPageBreaks(verticalPageBreaks[j]);
 				breakRecord.WriteTo(buffer);
 			}
 			BinaryRecord endColumnBreaks = new BinaryRecord(395);
@@ -542,8 +542,8 @@ internal class WorksheetRecordWriter
 			{
 				continue;
 			}
-			Class497 beginFormatting = new Class497();
-			beginFormatting.method_1(formatConditionCollection);
+			ConditionalFormattingRecord beginFormatting = new ConditionalFormattingRecord();
+			beginFormatting.WriteConditions(formatConditionCollection);
 			beginFormatting.WriteTo(buffer);
 			for (int j = 0; j < formatConditionCollection.Count; j++)
 			{
@@ -562,7 +562,7 @@ internal class WorksheetRecordWriter
 					// bytes, closed by its own end record.
 					new PivotHeaderRecord().WriteTo(buffer);
 					Guid guid = formatCondition.method_2();
-					new Class487(guid.ToByteArray()).WriteTo(buffer);
+					new GuidDataRecord(guid.ToByteArray()).WriteTo(buffer);
 					new BinaryRecord(36).WriteTo(buffer);
 				}
 				else if (formatCondition.Type == FormatConditionType.ColorScale)
@@ -609,7 +609,7 @@ internal class WorksheetRecordWriter
 			for (int num = 0; num < iconSet.CfIcons.Count; num++)
 			{
 				ConditionalFormattingIcon conditionalFormattingIcon = iconSet.CfIcons[num];
-				Class486 iconRecord = new Class486(conditionalFormattingIcon);
+				IconSetRecord iconRecord = new IconSetRecord(conditionalFormattingIcon);
 				iconRecord.WriteTo(buffer);
 			}
 		}
@@ -619,7 +619,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteValue(ConditionalFormattingValue value, bool extended)
 	{
-		Class517 valueRecord = new Class517(value, extended);
+		ConditionalFormattingRuleRecord valueRecord = new ConditionalFormattingRuleRecord(value, extended);
 		valueRecord.WriteTo(buffer);
 	}
 
