@@ -56,6 +56,24 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void SharedStringSplitsIntoContinueWithNewFlagsByte()
+		{
+			System.Collections.ArrayList strings = new System.Collections.ArrayList();
+			strings.Add("abc");
+			strings.Add(new string('x', 9000));
+			byte[] bytes = Write(new SharedStringsRecord(strings, 3));
+			// SST (0xFC) full at 8224: totals 3 and 2, "abc", then 9000 'x' of which 8207 fit.
+			Assert.Equal(new byte[] { 0xFC, 0, 0x20, 0x20, 3, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c', 0x28, 0x23, 0 }, Sub(bytes, 0, 21));
+			int next = 4 + 8224;
+			// CONTINUE: a flags byte, then the other 793 characters.
+			Assert.Equal(new byte[] { 60, 0, 0x1A, 0x03, 0, (byte)'x' }, Sub(bytes, next, 6));
+			next += 4 + 794;
+			// EXTSST: 8 strings a bucket; the first string at stream offset 12, 12 into its record.
+			Assert.Equal(new byte[] { 0xFF, 0, 10, 0, 8, 0, 12, 0, 0, 0, 12, 0, 0, 0 }, Sub(bytes, next, 14));
+			Assert.Equal(next + 14, bytes.Length);
+		}
+
+		[Fact]
 		public void StringIsCompressedOnlyWhenEveryCharFitsOneByte()
 		{
 			// STRING (0x85): reserved int, index, count, flag, characters.

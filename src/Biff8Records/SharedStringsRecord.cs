@@ -1,0 +1,115 @@
+using System;
+using System.Collections;
+using ns64;
+
+namespace Biff8Records
+{
+	/// <summary>
+	/// SST (code 252), its CONTINUE records and the EXTSST index (code 255) after them. A string's
+	/// count and flags never split; its characters may, and the CONTINUE that takes them on starts
+	/// with a new flags byte.
+	/// </summary>
+	internal class SharedStringsRecord : RecordBase
+	{
+		private const int MaxData = 8224;
+
+		private ArrayList strings;
+
+		private int totalCount;
+
+		private byte[] block = new byte[MaxData];
+
+		private int used;
+
+		private long blockStart;
+
+		/// <summary>
+		/// strings are the unique strings in index order; totalCount counts every cell using one.
+		/// </summary>
+		internal SharedStringsRecord(ArrayList strings, int totalCount)
+		{
+			method_2(252);
+			this.strings = strings;
+			this.totalCount = totalCount;
+		}
+
+		internal override void WriteTo(RecordWriter writer)
+		{
+			// EXTSST indexes every dsst-th string: at least 8 a bucket, at most 128 buckets.
+			int perBucket = Math.Max(8, strings.Count / 128 + 1);
+			int bucketCount = (strings.Count + perBucket - 1) / perBucket;
+			byte[] index = new byte[2 + bucketCount * 8];
+			Array.Copy(BitConverter.GetBytes((ushort)perBucket), 0, index, 0, 2);
+			blockStart = writer.method_10();
+			Array.Copy(BitConverter.GetBytes(totalCount), 0, block, 0, 4);
+			Array.Copy(BitConverter.GetBytes(strings.Count), 0, block, 4, 4);
+			used = 8;
+			short code = method_1();
+			for (int i = 0; i < strings.Count; i++)
+			{
+				string text = (string)strings[i];
+				bool wide = false;
+				for (int j = 0; j < text.Length; j++)
+				{
+					if (text[j] > 255)
+					{
+						wide = true;
+						break;
+					}
+				}
+				int charSize = wide ? 2 : 1;
+				// The count, the flags and the first character go together.
+				if (used + 3 + ((text.Length > 0) ? charSize : 0) > MaxData)
+				{
+					Flush(writer, code);
+					code = 60;
+				}
+				if (i % perBucket == 0)
+				{
+					int entry = 2 + i / perBucket * 8;
+					Array.Copy(BitConverter.GetBytes((int)(blockStart + 4 + used)), 0, index, entry, 4);
+					Array.Copy(BitConverter.GetBytes((ushort)(4 + used)), 0, index, entry + 4, 2);
+				}
+				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, block, used, 2);
+				block[used + 2] = (byte)(wide ? 1 : 0);
+				used += 3;
+				int next = 0;
+				while (true)
+				{
+					int fit = Math.Min(text.Length - next, (MaxData - used) / charSize);
+					for (int j = 0; j < fit; j++)
+					{
+						char c = text[next + j];
+						block[used++] = (byte)c;
+						if (wide)
+						{
+							block[used++] = (byte)(c >> 8);
+						}
+					}
+					next += fit;
+					if (next == text.Length)
+					{
+						break;
+					}
+					Flush(writer, code);
+					code = 60;
+					block[0] = (byte)(wide ? 1 : 0);
+					used = 1;
+				}
+			}
+			Flush(writer, code);
+			writer.method_7(255);
+			writer.method_8(index.Length);
+			writer.method_3(index);
+		}
+
+		private void Flush(RecordWriter writer, short code)
+		{
+			writer.method_7(code);
+			writer.method_8(used);
+			writer.method_1(block, used);
+			blockStart = writer.method_10();
+			used = 0;
+		}
+	}
+}
