@@ -1,0 +1,173 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Formatting.Tokens;
+
+namespace Formulas
+{
+	/// <summary>
+	/// A workbook's formula text and token work, reached as WorksheetCollection.Formula: parses
+	/// text into BIFF8 tokens, writes tokens back as text, and keeps the two tables the tokens
+	/// point into: the sheet references (first and last sheet of a tRef3d/tArea3d, as the
+	/// EXTERNSHEET record lists them) and the names that tName tokens number from 1.
+	/// </summary>
+	internal class FormulaManager
+	{
+		internal static readonly string[] ErrorNames = new string[] { "#NULL!", "#DIV/0!", "#VALUE!", "#REF!", "#NAME?", "#NUM!", "#N/A" };
+
+		private static readonly byte[] ErrorCodes = new byte[] { 0, 7, 15, 23, 29, 36, 42 };
+
+		private WorksheetCollection worksheets;
+
+		private ArrayList externSheets = new ArrayList();
+
+		private ArrayList names = new ArrayList();
+
+		internal FormulaManager(WorksheetCollection worksheets)
+		{
+			this.worksheets = worksheets;
+		}
+
+		/// <summary>
+		/// Parses formula text, with or without its leading '=', into tokens. The row and column
+		/// of the cell are not needed for A1-style text; options is kept for the callers' form.
+		/// </summary>
+		internal byte[] Parse(int sheetIndex, int row, int column, string text, int options)
+		{
+			return new FormulaTextParser(this).Parse(text);
+		}
+
+		/// <summary>
+		/// The formula text of tokens owned by the cell at row and column, with a leading '='.
+		/// </summary>
+		internal string GetFormula(byte[] tokens, int row, int column)
+		{
+			return "=" + new FormulaTextWriter(this).Write(tokens, row, column);
+		}
+
+		/// <summary>
+		/// True when the formula is a tExp (1) or tTbl (2) token, the form the cells of an array or
+		/// shared formula and of a data table keep.
+		/// </summary>
+		internal bool HasToken(int token, byte[] tokens)
+		{
+			return tokens != null && tokens.Length >= 5 && tokens[0] == token;
+		}
+
+		/// <summary>
+		/// The cell a tExp or tTbl token points at: the header holding the formula body.
+		/// </summary>
+		internal void GetReference(byte[] tokens, out int row, out int column)
+		{
+			row = BitConverter.ToUInt16(tokens, 1);
+			column = BitConverter.ToUInt16(tokens, 3);
+		}
+
+		/// <summary>
+		/// The tExp token kept by each cell of an array formula whose header is at row, column.
+		/// </summary>
+		internal static byte[] CreateReference(int row, int column)
+		{
+			return new byte[] { 1, (byte)row, (byte)(row >> 8), (byte)column, (byte)(column >> 8) };
+		}
+
+		internal int SheetCount
+		{
+			get
+			{
+				return this.worksheets.Count;
+			}
+		}
+
+		internal int GetSheetIndex(string name)
+		{
+			Worksheet sheet = this.worksheets[name];
+			return sheet == null ? -1 : sheet.Index;
+		}
+
+		internal string GetSheetName(int index)
+		{
+			return this.worksheets[index].Name;
+		}
+
+		/// <summary>
+		/// The index of the sheet reference from first to last sheet of this workbook (book 0),
+		/// added when it is new.
+		/// </summary>
+		internal int GetExternSheetIndex(int firstSheet, int lastSheet)
+		{
+			for (int i = 0; i < this.externSheets.Count; i++)
+			{
+				CompositeKey key = (CompositeKey)this.externSheets[i];
+				if (key.Major == 0 && key.Minor == firstSheet && key.Revision == lastSheet)
+				{
+					return i;
+				}
+			}
+			return this.externSheets.Add(new CompositeKey(0, (ushort)firstSheet, (ushort)lastSheet));
+		}
+
+		internal CompositeKey GetExternSheet(int index)
+		{
+			if (index < 0 || index >= this.externSheets.Count)
+			{
+				return null;
+			}
+			return (CompositeKey)this.externSheets[index];
+		}
+
+		/// <summary>
+		/// The zero-based index of a name, compared without case, added when it is new: defined
+		/// names and the names of functions the library does not know.
+		/// </summary>
+		internal int GetNameIndex(string name)
+		{
+			for (int i = 0; i < this.names.Count; i++)
+			{
+				if (string.Equals((string)this.names[i], name, StringComparison.OrdinalIgnoreCase))
+				{
+					return i;
+				}
+			}
+			return this.names.Add(name);
+		}
+
+		internal string GetNameText(int index)
+		{
+			if (index < 0 || index >= this.names.Count)
+			{
+				return "#NAME?";
+			}
+			return (string)this.names[index];
+		}
+
+		internal static byte GetErrorCode(string name)
+		{
+			return FormulaManager.ErrorCodes[Array.IndexOf(FormulaManager.ErrorNames, name)];
+		}
+
+		internal static string GetErrorName(byte code)
+		{
+			int index = Array.IndexOf(FormulaManager.ErrorCodes, code);
+			return index < 0 ? "#N/A" : FormulaManager.ErrorNames[index];
+		}
+
+		/// <summary>
+		/// BIFF8 column word: the column in the low bits, bit 14 set for a relative column and bit
+		/// 15 for a relative row.
+		/// </summary>
+		internal static int PackColumn(int column, bool rowAbsolute, bool columnAbsolute)
+		{
+			int word = column;
+			if (!columnAbsolute)
+			{
+				word |= 0x4000;
+			}
+			if (!rowAbsolute)
+			{
+				word |= 0x8000;
+			}
+			return word;
+		}
+	}
+}
