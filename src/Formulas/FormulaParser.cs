@@ -463,7 +463,7 @@ namespace Formulas
 					function = FunctionInfo.GetByIndex(functionId);
 					if (function != null)
 					{
-						argumentCount = function.ParameterSpec().imethod_4();
+						argumentCount = function.ParameterSpec().GetLeadingCount();
 					}
 				}
 				else

@@ -183,7 +183,7 @@ namespace Formulas
 						throw new CellsException(ExceptionType.Formula, "Formula error: unknown function with id[" + BitConverter.ToUInt16(data, position + 1) + "]");
 					}
 					CompositeExpression functionCall = new CompositeExpression(FormulaOperations.GetReferenceKind(data[position]), function);
-					IExpression[] arguments = new IExpression[function.ParameterSpec().imethod_4()];
+					IExpression[] arguments = new IExpression[function.ParameterSpec().GetLeadingCount()];
 					if (stack.Count < arguments.Length)
 					{
 						throw new CellsException(ExceptionType.Formula, new StringBuilder("Formula error: need more parameters for function[").Append(function.Name).Append(": expected ").Append(arguments.Length)

@@ -15,42 +15,42 @@ namespace Formulas
 
 		protected byte[] Tokens;
 
-		public int GetPosition()
+		public int method_0()
 		{
 			return this.Position;
 		}
 
-		public void SetPosition(int position)
+		public void method_1(int position)
 		{
 			this.Position = position;
 		}
 
-		public int GetEnd()
+		public int method_2()
 		{
 			return this.End;
 		}
 
-		public void SetEnd(int end)
+		public void method_3(int end)
 		{
 			this.End = end;
 		}
 
-		public bool HasMoreTokens()
+		public bool method_4()
 		{
 			return this.Position < this.End;
 		}
 
-		public abstract void Parse(byte[] data, int start, int end);
+		public abstract void vmethod_0(byte[] data, int start, int end);
 
-		public abstract AreaToken CreateFormula(CalcContext2 context);
+		public abstract AreaToken vmethod_1(CalcContext2 context);
 
-		public abstract IExpression[][] GetExternalRanges();
+		public abstract IExpression[][] vmethod_2();
 
-		public abstract string GetText();
+		public abstract string vmethod_3();
 
-		public abstract ErrorResult CreateNameRef(CalcContext2 context);
+		public abstract ErrorResult vmethod_4(CalcContext2 context);
 
-		public virtual bool SkipToken()
+		public virtual bool vmethod_5()
 		{
 			switch (this.Tokens[this.Position])
 			{
@@ -165,7 +165,7 @@ namespace Formulas
 			return true;
 		}
 
-		public NameReference ReadNameToken(Workbook workbook)
+		public NameReference method_5(Workbook workbook)
 		{
 			byte token = this.Tokens[this.Position];
 			if (token <= 67)

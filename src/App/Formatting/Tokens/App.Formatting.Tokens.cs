@@ -32,7 +32,13 @@ namespace App.Formatting.Tokens {
         Item0, Item1, Item2, Item3, Item4
     }
     internal enum FormulaNodeType {
-        Item0, Item1, Item2, Item3, Item4, Item5, Item6
+        Item0, Item1, Item2, Item3, Item4, Item5, Item6,
+        // The evaluators name the kinds of FormulaNode: a token, an operator, a function of the
+        // library, and a function called through a name (number 255).
+        Operand = Item1, const_1 = Item1,
+        Operator = Item2, const_2 = Item2,
+        Function = Item3, const_3 = Item3,
+        const_5 = Item5
     }
     internal enum DataState {
         Item0, Item1, Item2

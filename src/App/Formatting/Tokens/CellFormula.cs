@@ -230,13 +230,13 @@ namespace App.Formatting.Tokens
 			this.PrepareContext(context);
 			FormulaParser parser = new FormulaParser(context, this.Formula, 0, -1);
 			TokenReader reader = parser.GetTokenStream();
-			if (!reader.HasNext())
+			if (!reader.method_4())
 			{
 				this.SetFormulaType(2);
 			}
-			else if (this.Formula[reader.Position()] == 1)
+			else if (this.Formula[reader.method_0()] == 1)
 			{
-				AreaToken token = reader.ReadArea(context);
+				AreaToken token = reader.vmethod_1(context);
 				CellFormula header = this.GetHeader(context.Cells, token.StartRow, token.StartColumn);
 				if (header != null && header.GetFormulaObject() != null)
 				{
@@ -516,23 +516,23 @@ namespace App.Formatting.Tokens
 				array = this.Formula;
 			}
 			TokenReader reader = context.GetTokenReader();
-			reader.Reset(array, 0, -1);
-			while (reader.HasNext())
+			reader.vmethod_0(array, 0, -1);
+			while (reader.method_4())
 			{
-				int position = reader.Position();
+				int position = reader.method_0();
 				switch (array[position])
 				{
 				case 1:
 				case 2:
 				{
-					AreaToken area = reader.ReadArea(context);
+					AreaToken area = reader.vmethod_1(context);
 					CellFormula header = this.GetHeader(context.Cells, area.StartRow, area.StartColumn);
 					if (header == null || header.GetFormulaObject() == null)
 					{
 						return;
 					}
 					array = header.GetFormulaObject().Formula;
-					reader.Reset(array, 0, -1);
+					reader.vmethod_0(array, 0, -1);
 					break;
 				}
 				case 33:
@@ -541,7 +541,7 @@ namespace App.Formatting.Tokens
 					// Function tokens of this group carry a 16-bit id right after the opcode, for
 					// 3 bytes in total.
 					this.MarkFunction((FunctionId)BitConverter.ToUInt16(array, position + 1));
-					reader.Seek(position + 3);
+					reader.method_1(position + 3);
 					break;
 				case 34:
 				case 66:
@@ -549,10 +549,10 @@ namespace App.Formatting.Tokens
 					// These tokens have one extra byte before the id, and the top bit of the id is
 					// masked off, for 4 bytes in total.
 					this.MarkFunction((FunctionId)(BitConverter.ToUInt16(array, position + 2) & 32767));
-					reader.Seek(position + 4);
+					reader.method_1(position + 4);
 					break;
 				default:
-					reader.Skip();
+					reader.vmethod_5();
 					break;
 				}
 			}
@@ -613,8 +613,8 @@ namespace App.Formatting.Tokens
 			this.PrepareContext(context);
 			FormulaTreeBuilder builder = new FormulaTreeBuilder(context);
 			TokenReader reader = builder.GetTokenStream();
-			reader.Reset(this.Formula, 0, -1);
-			AreaToken token = reader.ReadArea(context);
+			reader.vmethod_0(this.Formula, 0, -1);
+			AreaToken token = reader.vmethod_1(context);
 			CellFormula header;
 			if (token.StartRow == this.Row && token.StartColumn == (int)this.Column)
 			{
