@@ -9,14 +9,14 @@ namespace Markup
 			return DocumentHelpers.ParseWith(text, null, false);
 		}
 
-		public static DefaultTreeNode ParseWith(string text, IContentFilter filter, bool preserveWhitespace)
+		public static DefaultTreeNode ParseWith(string text, INodeResolver filter, bool preserveWhitespace)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
 			document.method_9(text, preserveWhitespace);
 			return document;
 		}
 
-		public static DefaultTreeNode ParseStream(Stream stream, IContentFilter filter, bool preserveWhitespace)
+		public static DefaultTreeNode ParseStream(Stream stream, INodeResolver filter, bool preserveWhitespace)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
 			// The filter is assigned before method_8 runs, so it is already in place while the
@@ -33,25 +33,25 @@ namespace Markup
 			return document;
 		}
 
-		public static bool IsEmpty(ElementNode node)
+		public static bool IsEmpty(ContainerNode node)
 		{
 			return node.method_8();
 		}
 
-		public static Binding FindItem(ElementNode node, string name, string namespaceUri)
+		public static NodeReference FindItem(ContainerNode node, string name, string namespaceUri)
 		{
-			return node.method_4(name, namespaceUri);
+			return node.CreateNamedReference(name, namespaceUri);
 		}
 
-		public static Attribute2 FindEntryByName(ElementNode node, string name)
+		public static Attribute2 FindEntryByName(ContainerNode node, string name)
 		{
-			// Returns the first attribute whose string_1 matches name, or null if there is none.
+			// Returns the first attribute whose LocalName matches name, or null if there is none.
 			// The == comparison is ordinal and case-sensitive, and the namespace is ignored.
-			AttributeList attributes = node.vmethod_7();
+			NodeContext attributes = node.GetContext();
 			for (int i = 0; i < attributes.Count; i++)
 			{
 				Attribute2 attribute = attributes[i];
-				if (attribute.string_1 == name)
+				if (attribute.LocalName == name)
 				{
 					return attribute;
 				}
@@ -59,40 +59,40 @@ namespace Markup
 			return null;
 		}
 
-		public static Attribute2 GetEntry(ElementNode node, string name, string namespaceUri)
+		public static Attribute2 GetEntry(ContainerNode node, string name, string namespaceUri)
 		{
-			return node.vmethod_7()[name, namespaceUri];
+			return node.GetContext()[name, namespaceUri];
 		}
 
-		public static Element Clone(Element element)
+		public static Node Clone(Node element)
 		{
-			return element.method_6();
+			return element.GetFirstChild();
 		}
 
-		public static Element Combine(Element element, Element first, Element second)
+		public static Node Combine(Node element, Node first, Node second)
 		{
-			return element.method_2(first, second);
+			return element.InsertChildAfter(first, second);
 		}
 
-		public static string Render(Element element, bool formatted)
+		public static string Render(Node element, bool formatted)
 		{
 			// The flag is stored on the element itself, so it stays set after this call returns
 			// and carries over to later renders.
-			element.bool_0 = formatted;
-			return element.vmethod_3();
+			element.PreserveSpace = formatted;
+			return element.GetIndentedText();
 		}
 
-		public static void SetText(Element element, string text)
+		public static void SetText(Node element, string text)
 		{
-			element.vmethod_1(text);
+			element.SetInnerText(text);
 		}
 
-		public static string GetText(Element element)
+		public static string GetText(Node element)
 		{
-			return element.vmethod_0();
+			return element.GetInnerText();
 		}
 
-		public static void AppendText(ElementNode node, string text)
+		public static void AppendText(ContainerNode node, string text)
 		{
 			node.method_13(text);
 		}

@@ -44,13 +44,13 @@ namespace Markup
 		/// Slot 0 holds the current element or text node; slots 1..AttributeCount hold attributes
 		/// and are reused between tags, so their strings must be cleared before reuse.
 		/// </summary>
-		public ParseNode[] Nodes;
-		public ParseNode CurrentNode;
+		public NodeInfo[] Nodes;
+		public NodeInfo CurrentNode;
 		public int AttributeCount;
 		private StreamReader reader;
 		public bool StrictNames;
 		private int bufferSize = 4096;
-		public Element Root = new DefaultTreeNode();
+		public Node Root = new DefaultTreeNode();
 		public StringBuilder TextBuilder = new StringBuilder(16);
 		/// <summary>
 		/// Position of the last consumed char; starts at -1 because every scan pre-increments
@@ -128,8 +128,8 @@ namespace Markup
 
 		private void Initialize()
 		{
-			this.Nodes = new ParseNode[8];
-			this.Nodes[0] = new ParseNode();
+			this.Nodes = new NodeInfo[8];
+			this.Nodes[0] = new NodeInfo();
 			this.CurrentNode = this.Nodes[0];
 			this.attrIndex = -1;
 			this.AttributeCount = 0;
@@ -160,7 +160,7 @@ namespace Markup
 				if (this.charIndex >= this.BufferLength && !this.TryRefill())
 				{
 					this.CurrentNode = this.Nodes[0];
-					this.CurrentNode.enum65_0 = XmlNodeKind.const_0;
+					this.CurrentNode.Kind = XmlNodeKind.const_0;
 					this.charIndex--;
 					return false;
 				}
@@ -189,7 +189,7 @@ namespace Markup
 							if (!this.TryRefill())
 							{
 								this.CurrentNode = this.Nodes[0];
-								this.CurrentNode.enum65_0 = XmlNodeKind.const_0;
+								this.CurrentNode.Kind = XmlNodeKind.const_0;
 								this.charIndex--;
 								return false;
 							}
@@ -212,12 +212,12 @@ namespace Markup
 			this.tokenStart = this.charIndex;
 			string text = this.ReadText();
 			this.CurrentNode = this.Nodes[0];
-			this.CurrentNode.string_1 = (this.CurrentNode.string_0 = null);
-			this.CurrentNode.string_3 = null;
+			this.CurrentNode.LocalName = (this.CurrentNode.Prefix = null);
+			this.CurrentNode.CachedName = null;
 			this.attrIndex = -1;
 			this.AttributeCount = 0;
-			this.CurrentNode.string_2 = text;
-			this.CurrentNode.enum65_0 = XmlNodeKind.const_3;
+			this.CurrentNode.Value = text;
+			this.CurrentNode.Kind = XmlNodeKind.const_3;
 			// ReadText stops on '<'; stepping back makes the next Read see that '<' again.
 			this.charIndex--;
 			return true;
@@ -230,10 +230,10 @@ namespace Markup
 		private void ReadTag()
 		{
 			this.CurrentNode = this.Nodes[0];
-			this.CurrentNode.string_0 = null;
-			this.CurrentNode.string_1 = (this.CurrentNode.string_2 = null);
-			this.CurrentNode.string_3 = null;
-			this.CurrentNode.bool_0 = false;
+			this.CurrentNode.Prefix = null;
+			this.CurrentNode.LocalName = (this.CurrentNode.Value = null);
+			this.CurrentNode.CachedName = null;
+			this.CurrentNode.PreserveSpace = false;
 			this.attrIndex = -1;
 			this.AttributeCount = 0;
 			this.charIndex++;
@@ -248,12 +248,12 @@ namespace Markup
 				this.ReadBangConstruct();
 				return;
 			case '?':
-				this.CurrentNode.enum65_0 = XmlNodeKind.const_6;
+				this.CurrentNode.Kind = XmlNodeKind.const_6;
 				this.SkipProcessingInstruction();
 				return;
 			case '/':
 			{
-				this.CurrentNode.enum65_0 = XmlNodeKind.const_4;
+				this.CurrentNode.Kind = XmlNodeKind.const_4;
 				// Outside strict mode an end tag's name is not recorded; the reader only skips to
 				// '>'.
 				if (!this.StrictNames)
@@ -289,7 +289,7 @@ namespace Markup
 						break;
 					case ':':
 						// The part before ':' becomes the prefix; the local name starts after it.
-						this.CurrentNode.string_0 = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
+						this.CurrentNode.Prefix = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 						this.tokenStart = this.charIndex + 1;
 						break;
 					}
@@ -308,7 +308,7 @@ namespace Markup
 				}
 				if (end >= this.tokenStart)
 				{
-					this.CurrentNode.string_1 = this.NameTable.Add(this.CharBuffer, this.tokenStart, end - this.tokenStart + 1);
+					this.CurrentNode.LocalName = this.NameTable.Add(this.CharBuffer, this.tokenStart, end - this.tokenStart + 1);
 				}
 				return;
 			}
@@ -321,7 +321,7 @@ namespace Markup
 				this.DecodeEscapedChar();
 				break;
 			}
-			this.CurrentNode.enum65_0 = XmlNodeKind.const_1;
+			this.CurrentNode.Kind = XmlNodeKind.const_1;
 			bool inName = true;
 			bool tagClosed = false;
 			this.tokenStart = this.charIndex;
@@ -345,13 +345,13 @@ namespace Markup
 					this.ResolveEntity();
 					break;
 				case ':':
-					this.CurrentNode.string_0 = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
+					this.CurrentNode.Prefix = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 					this.tokenStart = this.charIndex + 1;
 					break;
 				case '/':
 					inName = false;
 					tagClosed = true;
-					this.CurrentNode.bool_0 = true;
+					this.CurrentNode.PreserveSpace = true;
 					break;
 				case '_':
 					this.DecodeEscapedChar();
@@ -362,11 +362,11 @@ namespace Markup
 					break;
 				}
 			}
-			this.CurrentNode.string_1 = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
+			this.CurrentNode.LocalName = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 			if (tagClosed)
 			{
 				// For "<a/>" charIndex sits on '/', so it moves one more to rest on '>'.
-				if (this.CurrentNode.bool_0)
+				if (this.CurrentNode.PreserveSpace)
 				{
 					this.charIndex++;
 					if (this.charIndex >= this.BufferLength)
@@ -378,7 +378,7 @@ namespace Markup
 			}
 			this.tokenStart = this.charIndex + 1;
 			bool inAttributes = true;
-			ParseNode attribute = null;
+			NodeInfo attribute = null;
 			while (inAttributes)
 			{
 				this.charIndex++;
@@ -409,23 +409,23 @@ namespace Markup
 					// element itself; e.g. with 8 slots the 8th attribute doubles the array to 16.
 					if (this.AttributeCount >= this.Nodes.Length)
 					{
-						ParseNode[] grown = new ParseNode[this.Nodes.Length << 1];
+						NodeInfo[] grown = new NodeInfo[this.Nodes.Length << 1];
 						Array.Copy(this.Nodes, grown, this.Nodes.Length);
 						this.Nodes = grown;
 					}
 					if (this.Nodes[this.AttributeCount] == null)
 					{
-						attribute = new ParseNode();
-						attribute.enum65_0 = XmlNodeKind.const_2;
+						attribute = new NodeInfo();
+						attribute.Kind = XmlNodeKind.const_2;
 						this.Nodes[this.AttributeCount] = attribute;
 					}
 					else
 					{
 						attribute = this.Nodes[this.AttributeCount];
-						attribute.string_3 = null;
-						attribute.string_2 = null;
+						attribute.CachedName = null;
+						attribute.Value = null;
 					}
-					attribute.string_0 = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
+					attribute.Prefix = this.NameTable.Add(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 					this.tokenStart = this.charIndex + 1;
 					break;
 				case '=':
@@ -436,21 +436,21 @@ namespace Markup
 						// would reach the array end.
 						if (this.AttributeCount + 1 > this.Nodes.Length)
 						{
-							ParseNode[] grown = new ParseNode[this.Nodes.Length << 1];
+							NodeInfo[] grown = new NodeInfo[this.Nodes.Length << 1];
 							Array.Copy(this.Nodes, grown, this.Nodes.Length);
 							this.Nodes = grown;
 						}
 						if (this.Nodes[this.AttributeCount] == null)
 						{
-							attribute = new ParseNode();
-							attribute.enum65_0 = XmlNodeKind.const_2;
+							attribute = new NodeInfo();
+							attribute.Kind = XmlNodeKind.const_2;
 							this.Nodes[this.AttributeCount] = attribute;
 						}
 						else
 						{
 							attribute = this.Nodes[this.AttributeCount];
-							attribute.string_0 = null;
-							attribute.string_3 = null;
+							attribute.Prefix = null;
+							attribute.CachedName = null;
 						}
 					}
 					// The attribute name is the text between tokenStart and '=' with trailing
@@ -460,7 +460,7 @@ namespace Markup
 						char nameChar = this.CharBuffer[k];
 						if (nameChar != '\t' && nameChar != '\n' && nameChar != '\r' && nameChar != ' ')
 						{
-							attribute.string_1 = this.NameTable.Add(this.CharBuffer, this.tokenStart, k - this.tokenStart + 1);
+							attribute.LocalName = this.NameTable.Add(this.CharBuffer, this.tokenStart, k - this.tokenStart + 1);
 							break;
 						}
 					}
@@ -532,7 +532,7 @@ namespace Markup
 							{
 								inValue = false;
 								inAttributes = false;
-								this.CurrentNode.bool_0 = true;
+								this.CurrentNode.PreserveSpace = true;
 							}
 							break;
 						case '&':
@@ -557,7 +557,7 @@ namespace Markup
 					}
 					// For a quoted value charIndex is on the closing quote, so it is left out; an
 					// unquoted value ended by '>' or '/' also leaves that char out.
-					attribute.string_2 = new string(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
+					attribute.Value = new string(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 					this.tokenStart = this.charIndex + 1;
 					// Cleared so the next '=' without a prefix opens a fresh attribute slot.
 					attribute = null;
@@ -567,7 +567,7 @@ namespace Markup
 					break;
 				case '/':
 					inAttributes = false;
-					this.CurrentNode.bool_0 = true;
+					this.CurrentNode.PreserveSpace = true;
 					break;
 				case '&':
 					this.ResolveEntity();
@@ -576,7 +576,7 @@ namespace Markup
 			}
 			// Moves from '/' onto the following '>' so the tag ends at the same spot as a
 			// non-empty one.
-			if (this.CurrentNode.bool_0)
+			if (this.CurrentNode.PreserveSpace)
 			{
 				this.charIndex++;
 				if (this.charIndex >= this.BufferLength)
@@ -820,7 +820,7 @@ namespace Markup
 			char c = this.CharBuffer[this.charIndex];
 			if (c == '[')
 			{
-				this.CurrentNode.enum65_0 = XmlNodeKind.const_8;
+				this.CurrentNode.Kind = XmlNodeKind.const_8;
 				do
 				{
 					this.charIndex++;
@@ -865,16 +865,16 @@ namespace Markup
 					this.TextBuilder.Append(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart);
 					// charIndex is on '>', so the appended text ends with "]]"; the last 2 chars
 					// are cut. For "<![CDATA[ab]]>" the value is "ab".
-					this.CurrentNode.string_2 = this.TextBuilder.ToString(0, this.TextBuilder.Length - 2);
+					this.CurrentNode.Value = this.TextBuilder.ToString(0, this.TextBuilder.Length - 2);
 					this.TextBuilder.Remove(0, this.TextBuilder.Length);
 					return;
 				}
-				this.CurrentNode.string_2 = new string(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart - 2);
+				this.CurrentNode.Value = new string(this.CharBuffer, this.tokenStart, this.charIndex - this.tokenStart - 2);
 				return;
 			}
 			if (c == '-')
 			{
-				this.CurrentNode.enum65_0 = XmlNodeKind.const_7;
+				this.CurrentNode.Kind = XmlNodeKind.const_7;
 				bool inComment = true;
 				this.charIndex++;
 				if (this.charIndex >= this.BufferLength)
@@ -913,7 +913,7 @@ namespace Markup
 				}
 				return;
 			}
-			this.CurrentNode.enum65_0 = XmlNodeKind.const_5;
+			this.CurrentNode.Kind = XmlNodeKind.const_5;
 			bool inDeclaration = true;
 			while (inDeclaration)
 			{
@@ -1014,7 +1014,7 @@ namespace Markup
 		/// </summary>
 		public virtual void SkipElement()
 		{
-			if (this.Nodes[0].enum65_0 == XmlNodeKind.const_1 && !this.Nodes[0].bool_0)
+			if (this.Nodes[0].Kind == XmlNodeKind.const_1 && !this.Nodes[0].PreserveSpace)
 			{
 				int depth = 1;
 				while (depth > 0)
@@ -1177,7 +1177,7 @@ namespace Markup
 		/// </summary>
 		public string ReadElementText()
 		{
-			if (this.Nodes[0].bool_0)
+			if (this.Nodes[0].PreserveSpace)
 			{
 				this.Read();
 				return "";
@@ -1185,16 +1185,16 @@ namespace Markup
 			this.tokenStart = this.charIndex + 1;
 			string text = this.ReadText();
 			this.ReadTag();
-			while (this.CurrentNode.enum65_0 != XmlNodeKind.const_4)
+			while (this.CurrentNode.Kind != XmlNodeKind.const_4)
 			{
-				XmlNodeKind kind = this.CurrentNode.enum65_0;
+				XmlNodeKind kind = this.CurrentNode.Kind;
 				if (kind == XmlNodeKind.const_1)
 				{
 					throw new ParseException("ReadElementString only could be called when the content is simple or empty.");
 				}
 				if (kind == XmlNodeKind.const_3 || kind == XmlNodeKind.const_8)
 				{
-					text += this.CurrentNode.string_2;
+					text += this.CurrentNode.Value;
 				}
 				this.Read();
 			}
@@ -1211,7 +1211,7 @@ namespace Markup
 			bool searching = true;
 			while (searching)
 			{
-				switch (this.Nodes[0].enum65_0)
+				switch (this.Nodes[0].Kind)
 				{
 				case XmlNodeKind.const_0:
 				case XmlNodeKind.const_5:
@@ -1220,7 +1220,7 @@ namespace Markup
 				case XmlNodeKind.const_8:
 					if (!this.Read())
 					{
-						return this.Nodes[0].enum65_0;
+						return this.Nodes[0].Kind;
 					}
 					break;
 				default:
@@ -1228,7 +1228,7 @@ namespace Markup
 					break;
 				}
 			}
-			return this.Nodes[0].enum65_0;
+			return this.Nodes[0].Kind;
 		}
 
 		/// <summary>
@@ -1259,7 +1259,7 @@ namespace Markup
 
 		public bool IsEmptyElement()
 		{
-			return this.Nodes[0].bool_0;
+			return this.Nodes[0].PreserveSpace;
 		}
 
 		/// <summary>
@@ -1271,9 +1271,9 @@ namespace Markup
 			localName = this.NameTable.Add(localName);
 			for (int i = 1; i <= this.AttributeCount; i++)
 			{
-				if (StringHelper.IsSameReference(this.Nodes[i].string_1, localName))
+				if (StringHelper.IsSameReference(this.Nodes[i].LocalName, localName))
 				{
-					return this.Nodes[i].string_2;
+					return this.Nodes[i].Value;
 				}
 			}
 			return null;
@@ -1293,9 +1293,9 @@ namespace Markup
 			}
 			for (int i = 1; i <= this.AttributeCount; i++)
 			{
-				if (StringHelper.IsSameReference(this.Nodes[i].string_1, name))
+				if (StringHelper.IsSameReference(this.Nodes[i].LocalName, name))
 				{
-					return this.Nodes[i].string_2;
+					return this.Nodes[i].Value;
 				}
 			}
 			return null;
@@ -1311,24 +1311,24 @@ namespace Markup
 
 		public string LocalName()
 		{
-			return this.CurrentNode.string_1;
+			return this.CurrentNode.LocalName;
 		}
 
 		public string Prefix()
 		{
-			return this.CurrentNode.string_0;
+			return this.CurrentNode.Prefix;
 		}
 
 		public XmlNodeKind NodeType()
 		{
-			return this.CurrentNode.enum65_0;
+			return this.CurrentNode.Kind;
 		}
 
 		public string Value
 		{
 			get
 			{
-				return this.CurrentNode.string_2;
+				return this.CurrentNode.Value;
 			}
 		}
 
@@ -1345,17 +1345,17 @@ namespace Markup
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			XmlWriter writer = new XmlWriter(stringBuilder);
-			writer.method_14(this.Nodes[0].string_0, this.Nodes[0].string_1, null);
+			writer.StartQualifiedElement(this.Nodes[0].Prefix, this.Nodes[0].LocalName, null);
 			if (this.AttributeCount > 0)
 			{
 				for (int i = 1; i <= this.AttributeCount; i++)
 				{
-					writer.method_2(this.Nodes[i].string_0, this.Nodes[i].string_1, null, this.Nodes[i].string_2);
+					writer.WriteQualifiedAttribute(this.Nodes[i].Prefix, this.Nodes[i].LocalName, null, this.Nodes[i].Value);
 				}
 			}
 			string text = this.ReadInnerXml();
-			writer.method_23(text);
-			writer.method_18();
+			writer.WriteRawMarkup(text);
+			writer.EndElementAuto();
 			return stringBuilder.ToString();
 		}
 
@@ -1366,7 +1366,7 @@ namespace Markup
 		/// </summary>
 		public virtual string ReadInnerXml()
 		{
-			switch (this.CurrentNode.enum65_0)
+			switch (this.CurrentNode.Kind)
 			{
 			case XmlNodeKind.const_3:
 			case XmlNodeKind.const_4:
@@ -1377,7 +1377,7 @@ namespace Markup
 				this.Read();
 				return "";
 			}
-			if (this.Nodes[0].bool_0)
+			if (this.Nodes[0].PreserveSpace)
 			{
 				this.Read();
 				return "";
@@ -1385,7 +1385,7 @@ namespace Markup
 			this.CurrentNode = this.Nodes[0];
 			// The node is marked as end kind before scanning, since the scan consumes the matching
 			// end tag.
-			this.CurrentNode.enum65_0 = XmlNodeKind.const_4;
+			this.CurrentNode.Kind = XmlNodeKind.const_4;
 			this.tokenStart = this.charIndex + 1;
 			int depth = 1;
 			string result = null;
@@ -1531,48 +1531,48 @@ namespace Markup
 		/// Raw text mode is taken from the filter per element, restored on each end tag from
 		/// WhitespaceStack, and reset to its old value at the end.
 		/// </summary>
-		public virtual Element BuildTree(IContentFilter filter, bool includeRoot)
+		public virtual Node BuildTree(INodeResolver filter, bool includeRoot)
 		{
 			if (this.WhitespaceStack == null)
 			{
 				this.WhitespaceStack = new bool[256];
 			}
 			this.MoveToContent();
-			this.Root.class1051_1 = (this.Root.class1051_2 = null);
+			this.Root.NextSibling = (this.Root.LastChild = null);
 			bool savedRawTextMode = this.RawTextMode;
 			int depth = 0;
-			Element parent = this.Root;
+			Node parent = this.Root;
 			do
 			{
-				switch (this.CurrentNode.enum65_0)
+				switch (this.CurrentNode.Kind)
 				{
 				case XmlNodeKind.const_1:
 				{
-					ElementNode element = new ElementNode(parent);
+					ContainerNode element = new ContainerNode(parent);
 					element.Copy(this.Nodes[0]);
 					if (this.AttributeCount > 0)
 					{
-						element.class1056_0 = new AttributeList(element, this.AttributeCount);
+						element.Context = new NodeContext(element, this.AttributeCount);
 						for (int i = 1; i <= this.AttributeCount; i++)
 						{
 							Attribute2 attribute = new Attribute2(element);
 							attribute.Copy(this.Nodes[i]);
-							element.class1056_0.method_0(attribute);
+							element.Context.Add(attribute);
 						}
 					}
 					// Adds the element after the last child: it takes over the ring link to the
 					// first child and becomes the new last.
-					if (parent.class1051_2 != null)
+					if (parent.LastChild != null)
 					{
-						Element first = parent.class1051_2.class1051_1;
-						element.class1051_1 = first;
-						parent.class1051_2.class1051_1 = element;
-						parent.class1051_2 = element;
+						Node first = parent.LastChild.NextSibling;
+						element.NextSibling = first;
+						parent.LastChild.NextSibling = element;
+						parent.LastChild = element;
 					}
 					else
 					{
-						element.class1051_1 = element;
-						parent.class1051_2 = element;
+						element.NextSibling = element;
+						parent.LastChild = element;
 					}
 					// Only non-empty elements become the parent and get a stack entry, since no
 					// end tag will follow an empty one.
@@ -1581,8 +1581,8 @@ namespace Markup
 						parent = element;
 						if (filter != null)
 						{
-							FilterResult decision = filter.imethod_0(element);
-							this.RawTextMode = decision.bool_0;
+							ResolveResult decision = filter.Resolve(element);
+							this.RawTextMode = decision.IsTrue;
 						}
 						if (depth >= this.WhitespaceStack.Length)
 						{
@@ -1595,24 +1595,24 @@ namespace Markup
 				}
 				case XmlNodeKind.const_3:
 				{
-					Element text = new TextTreeNode(parent);
-					text.string_2 = this.Nodes[0].string_2;
-					if (parent.class1051_2 != null)
+					Node text = new ValueNode(parent);
+					text.Value = this.Nodes[0].Value;
+					if (parent.LastChild != null)
 					{
-						Element first = parent.class1051_2.class1051_1;
-						text.class1051_1 = first;
-						parent.class1051_2.class1051_1 = text;
-						parent.class1051_2 = text;
+						Node first = parent.LastChild.NextSibling;
+						text.NextSibling = first;
+						parent.LastChild.NextSibling = text;
+						parent.LastChild = text;
 					}
 					else
 					{
-						text.class1051_1 = text;
-						parent.class1051_2 = text;
+						text.NextSibling = text;
+						parent.LastChild = text;
 					}
 					break;
 				}
 				case XmlNodeKind.const_4:
-					parent = parent.class1051_0;
+					parent = parent.Parent;
 					depth--;
 					// Takes back the mode saved for the element being closed, the one at the new
 					// depth.
@@ -1627,8 +1627,8 @@ namespace Markup
 			{
 				return this.Root;
 			}
-			// Without the root, the result is its last child, the one linked through class1051_2.
-			return this.Root.class1051_2;
+			// Without the root, the result is its last child, the one linked through LastChild.
+			return this.Root.LastChild;
 		}
 
 		/// <summary>

@@ -44,7 +44,7 @@ namespace Markup
 				return string.Empty;
 			}
 			// A lone text child is returned directly, without a StringBuilder.
-			if (first.GetNextSibling() == null && first.Kind == XmlNodeKind.Text)
+			if (first.GetNextSibling() == null && first.Kind == XmlNodeKind.const_3)
 			{
 				return first.Value;
 			}
@@ -56,7 +56,7 @@ namespace Markup
 		public virtual void SetInnerText(string text)
 		{
 			Node first = GetFirstChild();
-			if (first != null && first.GetNextSibling() == null && first.Kind == XmlNodeKind.Text)
+			if (first != null && first.GetNextSibling() == null && first.Kind == XmlNodeKind.const_3)
 			{
 				first.Value = text;
 				return;
@@ -84,7 +84,7 @@ namespace Markup
 			LastChild = null;
 			// Element nodes are cast to ContainerNode, so Element kind must only be used by that
 			// type.
-			if (Kind == XmlNodeKind.Element)
+			if (Kind == XmlNodeKind.const_1)
 			{
 				((ContainerNode)this).Context = null;
 			}
@@ -98,7 +98,7 @@ namespace Markup
 				// nothing.
 				if (child.GetFirstChild() == null)
 				{
-					if (child.Kind == XmlNodeKind.Text)
+					if (child.Kind == XmlNodeKind.const_3)
 					{
 						builder.Append(child.GetInnerText());
 					}

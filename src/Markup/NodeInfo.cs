@@ -42,7 +42,7 @@ namespace Markup
 
 		public NodeInfo()
 		{
-			Kind = XmlNodeKind.None;
+			Kind = XmlNodeKind.const_0;
 		}
 	}
 }

@@ -26,21 +26,21 @@ namespace MetaXml
 		internal void Write(XmlWriter writer)
 		{
 			this.writer = writer;
-			writer.WriteStartDocument();
-			writer.WriteStartElement("office:document-meta");
-			writer.WriteAttributeString("xmlns", "office", null, "urn:oasis:names:tc:opendocument:xmlns:office:1.0");
-			writer.WriteAttributeString("xmlns", "xlink", null, "http://www.w3.org/1999/xlink");
-			writer.WriteAttributeString("xmlns", "dc", null, "http://purl.org/dc/elements/1.1/");
-			writer.WriteAttributeString("xmlns", "meta", null, "urn:oasis:names:tc:opendocument:xmlns:meta:1.0");
-			writer.WriteAttributeString("xmlns", "ooo", null, "http://openoffice.org/2004/office");
+			writer.WriteDeclaration(false);
+			writer.StartElement("office:document-meta");
+			writer.WriteQualifiedAttribute("xmlns", "office", null, "urn:oasis:names:tc:opendocument:xmlns:office:1.0");
+			writer.WriteQualifiedAttribute("xmlns", "xlink", null, "http://www.w3.org/1999/xlink");
+			writer.WriteQualifiedAttribute("xmlns", "dc", null, "http://purl.org/dc/elements/1.1/");
+			writer.WriteQualifiedAttribute("xmlns", "meta", null, "urn:oasis:names:tc:opendocument:xmlns:meta:1.0");
+			writer.WriteQualifiedAttribute("xmlns", "ooo", null, "http://openoffice.org/2004/office");
 			this.WriteMeta();
-			writer.WriteEndElement();
-			writer.WriteEndDocument();
+			writer.EndElementAuto();
+			writer.Flush();
 		}
 
 		private void WriteMeta()
 		{
-			this.writer.WriteStartElement("office:meta");
+			this.writer.StartElement("office:meta");
 			BuiltInDocumentPropertyCollection builtInDocumentProperties = this.workbook.BuiltInDocumentProperties;
 			if (!StringHelper.IsNullOrEmpty(builtInDocumentProperties.LastSavedBy))
 			{
@@ -96,13 +96,13 @@ namespace MetaXml
 					this.WriteUserDefined(documentProperty);
 				}
 			}
-			this.writer.WriteEndElement();
+			this.writer.EndElementAuto();
 		}
 
 		private void WriteUserDefined(DocumentProperty documentProperty)
 		{
-			this.writer.WriteStartElement("meta:user-defined");
-			this.writer.WriteAttribute("meta:name", documentProperty.Name);
+			this.writer.StartElement("meta:user-defined");
+			this.writer.WriteAttributeString("meta:name", documentProperty.Name);
 			string valueType = null;
 			string value = null;
 			// Boolean, date and number properties get a value type; every other type is written as
@@ -128,10 +128,10 @@ namespace MetaXml
 			}
 			if (valueType != null)
 			{
-				this.writer.WriteAttribute("meta:value-type", valueType);
+				this.writer.WriteAttributeString("meta:value-type", valueType);
 			}
 			this.writer.WriteString(value);
-			this.writer.WriteEndElement();
+			this.writer.EndElementAuto();
 		}
 	}
 }

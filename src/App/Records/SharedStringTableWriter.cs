@@ -18,29 +18,29 @@ namespace App.Records
 		[Enabled(true)]
 		internal void Write(XmlWriter writer)
 		{
-			writer.method_21(true);
-			writer.method_12("sst");
+			writer.WriteDeclaration(true);
+			writer.StartElement("sst");
 			if (StringIdResolver.bool_0)
 			{
-				writer.method_0("xmlns", StringIdResolver.string_0);
+				writer.WriteAttributeString("xmlns", StringIdResolver.string_0);
 			}
 			else
 			{
-				writer.method_0("xmlns", StringIdResolver.string_1);
+				writer.WriteAttributeString("xmlns", StringIdResolver.string_1);
 			}
 			SharedStringTable table = workbook.Worksheets.class1755_0;
 			Class1443 pending = package.class1443_0;
 			// The count attribute takes pending.uint_0 instead of the table's total length
 			// whenever pending entries exist.
-			writer.method_0("count", StringIdResolver.smethod_73((pending == null) ? table.TotalLength() : pending.uint_0));
-			writer.method_0("uniqueCount", StringIdResolver.smethod_75((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
+			writer.WriteAttributeString("count", StringIdResolver.smethod_73((pending == null) ? table.TotalLength() : pending.uint_0));
+			writer.WriteAttributeString("uniqueCount", StringIdResolver.smethod_75((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
 			// When extra entries are pending, only the first int_2 table entries are written here
 			// and the pending strings follow, so uniqueCount is int_2 plus the pending count.
 			int num = (pending == null) ? table.Count() : pending.int_2;
 			for (int i = 0; i < num; i++)
 			{
 				TextValue entry = table.entries[i];
-				writer.method_12("si");
+				writer.StartElement("si");
 				// A null slot still gets an si element holding the literal text "r", so later
 				// indexes keep their positions.
 				if (entry == null)
@@ -66,19 +66,19 @@ namespace App.Records
 						}
 					}
 				}
-				writer.method_18();
+				writer.EndElementAuto();
 			}
 			if (pending != null)
 			{
 				foreach (string current in pending.arrayList_0)
 				{
-					writer.method_12("si");
+					writer.StartElement("si");
 					SharedStringTableWriter.WriteText(writer, current);
-					writer.method_18();
+					writer.EndElementAuto();
 				}
 			}
-			writer.method_18();
-			writer.method_22();
+			writer.EndElementAuto();
+			writer.WriteNewLineIfIndented();
 			writer.Flush();
 		}
 
@@ -87,21 +87,21 @@ namespace App.Records
 			for (int i = 0; i < phonetic.class966_0.Count; i++)
 			{
 				Class965 run = phonetic.class966_0[i];
-				writer.method_12("rPh");
-				writer.method_1("sb", null, StringIdResolver.smethod_75(run.int_0));
+				writer.StartElement("rPh");
+				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.smethod_75(run.int_0));
 				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
 				// 4.
-				writer.method_1("eb", null, StringIdResolver.smethod_75(run.int_0 + run.int_1 - 1));
+				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.smethod_75(run.int_0 + run.int_1 - 1));
 				SharedStringTableWriter.WriteText(writer, run.string_0);
-				writer.method_18();
+				writer.EndElementAuto();
 			}
-			writer.method_12("phoneticPr");
+			writer.StartElement("phoneticPr");
 			// fontId is written only when the phonetic font index has a mapped entry in the styles
 			// writer's table.
 			if (styles.class1980_0.hashtable_0.ContainsKey(phonetic.int_0))
 			{
 				int value = (int)styles.class1980_0.hashtable_0[phonetic.int_0];
-				writer.method_1("fontId", null, StringIdResolver.smethod_75(value));
+				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.smethod_75(value));
 			}
 			Enum49 alignment = phonetic.method_0();
 			// const_2 writes no alignment attribute, and any value not listed in the switch falls
@@ -121,7 +121,7 @@ namespace App.Records
 					value2 = "noControl";
 					break;
 				}
-				writer.method_1("alignment", null, value2);
+				writer.WriteNamespacedAttributeString("alignment", null, value2);
 			}
 			Enum67 type = phonetic.method_2();
 			// const_0 writes no type attribute, and unlisted values fall back to
@@ -141,9 +141,9 @@ namespace App.Records
 					value3 = "noConversion";
 					break;
 				}
-				writer.method_1("type", null, value3);
+				writer.WriteNamespacedAttributeString("type", null, value3);
 			}
-			writer.method_18();
+			writer.EndElementAuto();
 		}
 
 		internal static void WritePlainText(XmlWriter writer, TextValue value)
@@ -160,17 +160,17 @@ namespace App.Records
 		[Enabled(true)]
 		internal static void WriteText(XmlWriter writer, string text)
 		{
-			writer.method_12("t");
+			writer.StartElement("t");
 			// Null and empty text both yield an empty t element with no xml:space attribute.
 			if (text != null && text != "")
 			{
 				if (StringIdResolver.smethod_169(text))
 				{
-					writer.method_1("xml:space", null, "preserve");
+					writer.WriteNamespacedAttributeString("xml:space", null, "preserve");
 				}
-				writer.method_6(text);
+				writer.WriteString(text);
 			}
-			writer.method_18();
+			writer.EndElementAuto();
 		}
 
 		[Enabled(true)]
@@ -187,16 +187,16 @@ namespace App.Records
 			for (int i = 0; i < arrayList.Count; i++)
 			{
 				TextRun run = (TextRun)arrayList[i];
-				writer.method_12("r");
+				writer.StartElement("r");
 				// A run without a font gets no rPr element.
 				if (run.Font != null)
 				{
-					writer.method_12("rPr");
+					writer.StartElement("rPr");
 					Class2030.smethod_0(run.Font, writer, "rFont");
-					writer.method_18();
+					writer.EndElementAuto();
 				}
 				SharedStringTableWriter.WriteText(writer, run.Text);
-				writer.method_18();
+				writer.EndElementAuto();
 			}
 		}
 

@@ -7,10 +7,10 @@ namespace App.Sources
 {
 	internal class EmbeddedStreamSource
 	{
-		private PackageEntry _entry;
+		private IconArchiveEntry _entry;
 		private ZipPackage _package;
 
-		public EmbeddedStreamSource(PackageEntry entry, ZipPackage package)
+		public EmbeddedStreamSource(IconArchiveEntry entry, ZipPackage package)
 		{
 			_entry = entry;
 			_package = package;
@@ -20,7 +20,7 @@ namespace App.Sources
 		{
 			// The entry is read fully and closed here, so the returned stream does not depend on
 			// the package staying open.
-			Stream stream = _package.OpenEntryStream(_entry);
+			Stream stream = _package.OpenEntry(_entry);
 
 			BinaryReader br=new BinaryReader(stream);
 

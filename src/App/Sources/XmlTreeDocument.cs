@@ -37,13 +37,13 @@ namespace App.Sources
 			// With no resolver, DTDs and external entities are not fetched during Load.
 			xmlDocument.XmlResolver = null;
 
-			IconArchiveEntry entry = package[   entryName];
+			IconArchiveEntry entry = package.GetEntry(entryName);
 			// A missing entry leaves Children empty, so a later AddNodeAt or AddNodeWithId fails
 			// on Children[0].
 			if(entry==null)
 				return;
 			XmlDocumentNode declaration = new XmlDocumentNode();
-			System.IO.Stream stream =package.method_39(entry);
+			System.IO.Stream stream =package.OpenEntry(entry);
 			xmlDocument.Load(stream);
 
 			this.Add(declaration);

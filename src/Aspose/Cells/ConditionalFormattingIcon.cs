@@ -97,7 +97,7 @@ namespace Aspose.Cells
 				if (image == null)
 				{
 					IconArchiveEntry entry = IconArchive.GetEntry(EnumNameHelper.ToString(type) + ".png");
-					BinaryReader binaryReader = new BinaryReader(IconArchive.OpenEntryStream(entry));
+					BinaryReader binaryReader = new BinaryReader(IconArchive.OpenEntry(entry));
 					// The whole entry is read into memory before the image is decoded.
 					byte[] buffer = new byte[(int)entry.Size];
 					binaryReader.Read(buffer, 0, buffer.Length);

@@ -268,7 +268,7 @@ namespace Aspose.Cells
 				// exists. A package that has that part but no known content type stays Unknown.
 				if (!FileFormatUtil.DetectOpenXmlFormat(package, fileFormatInfo))
 				{
-					if (package.method_41("content.xml", true) != -1)
+					if (package.FindEntry("content.xml", true) != -1)
 					{
 						fileFormatInfo.detectedFormat = FileFormatType.ODS;
 					}
@@ -324,7 +324,7 @@ namespace Aspose.Cells
 		/// </summary>
 		private static bool DetectOpenXmlFormat(ZipPackage package, FileFormatInfo info)
 		{
-			MarkupReader reader = OpcPackageHelper.smethod_4(package, "[Content_Types].xml", true);
+			MarkupReader reader = OpcPackageHelper.OpenReader(package, "[Content_Types].xml", true);
 			// The format is reset first, so a false or empty result always leaves the format
 			// Unknown.
 			info.detectedFormat = FileFormatType.Unknown;
@@ -338,12 +338,12 @@ namespace Aspose.Cells
 				return true;
 			}
 			reader.Read();
-			while (reader.NodeType() != XmlNodeKind.EndElement)
+			while (reader.NodeType() != XmlNodeKind.const_4)
 			{
 				reader.MoveToContent();
 				// Nodes that are not elements are skipped. Each element is tested by its
 				// ContentType attribute, and the first match ends the scan.
-				if (reader.NodeType() != XmlNodeKind.Element)
+				if (reader.NodeType() != XmlNodeKind.const_1)
 				{
 					reader.SkipElement();
 				}

@@ -1,0 +1,28 @@
+using System.IO.Compression;
+
+namespace App.Records
+{
+	/// <summary>
+	/// One entry of a ZipPackage.
+	/// </summary>
+	internal class IconArchiveEntry
+	{
+		internal ZipArchiveEntry entry;
+
+		internal IconArchiveEntry(ZipArchiveEntry entry)
+		{
+			this.entry = entry;
+		}
+
+		/// <summary>
+		/// The uncompressed size in bytes.
+		/// </summary>
+		internal long Size
+		{
+			get
+			{
+				return entry.Length;
+			}
+		}
+	}
+}

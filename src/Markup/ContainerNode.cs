@@ -1,0 +1,62 @@
+namespace Markup
+{
+	/// <summary>
+	/// An element of a built tree: a node with children and attributes (Context).
+	/// </summary>
+	internal class ContainerNode : Node
+	{
+		public NodeContext Context;
+
+		public ContainerNode(Node parent) : base(parent, XmlNodeKind.const_1)
+		{
+		}
+
+		/// <summary>
+		/// True when the element has no child nodes.
+		/// </summary>
+		public bool method_8()
+		{
+			return LastChild == null;
+		}
+
+		/// <summary>
+		/// Adds a text node with the given text after the last child.
+		/// </summary>
+		public void method_13(string text)
+		{
+			ValueNode textNode = new ValueNode(this);
+			textNode.Value = text;
+			AppendChild(textNode);
+		}
+
+		/// <summary>
+		/// The attribute list, made empty on first use.
+		/// </summary>
+		public override NodeContext GetContext()
+		{
+			if (Context == null)
+			{
+				Context = new NodeContext(this, 0);
+			}
+			return Context;
+		}
+
+		public override void WriteBody(XmlWriter writer)
+		{
+			writer.StartQualifiedElement(Prefix, LocalName, null);
+			if (Context != null)
+			{
+				for (int i = 0; i < Context.Count; i++)
+				{
+					Attribute2 attribute = Context[i];
+					writer.WriteQualifiedAttribute(attribute.Prefix, attribute.LocalName, null, attribute.Value);
+				}
+			}
+			for (Node child = GetFirstChild(); child != null; child = child.GetNextSibling())
+			{
+				child.WriteBody(writer);
+			}
+			writer.EndElementAuto();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace Markup
+{
+	/// <summary>
+	/// A text node of a built tree; the text is in Value.
+	/// </summary>
+	internal class ValueNode : Node
+	{
+		public ValueNode(Node parent) : base(parent, XmlNodeKind.const_3)
+		{
+		}
+
+		public override void WriteBody(XmlWriter writer)
+		{
+			writer.WriteString(Value);
+		}
+	}
+}

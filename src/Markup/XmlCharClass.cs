@@ -1,0 +1,13 @@
+namespace Markup
+{
+	/// <summary>
+	/// Character classes used by XmlWriter.
+	/// </summary>
+	internal class XmlCharClass
+	{
+		public static bool IsHexDigit(char c)
+		{
+			return HexDigits.smethod_1(c) >= 0;
+		}
+	}
+}
