@@ -39,7 +39,7 @@ namespace Shapes
             }
             else if (shapeInfo.Adjustments.Items.Count == 1)
             {
-                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).GetId() == 0x147)
+                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).method_0() == 0x147)
                 {
                     curve = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value) / 21600f;
                 }
@@ -47,7 +47,7 @@ namespace Shapes
                 {
                     curve = height / 10f;
                 }
-                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).GetId() == 0x148)
+                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).method_0() == 0x148)
                 {
                     middle = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value) / 21600f;
                 }

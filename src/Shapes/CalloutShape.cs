@@ -37,11 +37,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue item in adjustList)
 				{
-					if (item.GetId() == 327)
+					if (item.method_0() == 327)
 					{
 						adjustX = Convert.ToSingle(item.Value);
 					}
-					if (item.GetId() == 328)
+					if (item.method_0() == 328)
 					{
 						adjustY = Convert.ToSingle(item.Value);
 					}
@@ -430,11 +430,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue item in adjustList)
 				{
-					if (item.GetId() == 327)
+					if (item.method_0() == 327)
 					{
 						adjustX = Convert.ToSingle(item.Value);
 					}
-					if (item.GetId() == 328)
+					if (item.method_0() == 328)
 					{
 						adjustY = Convert.ToSingle(item.Value);
 					}

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using ShapeGeometry2;
+using ns29;
 using App.Rendering2;
 
 namespace Shapes

@@ -7,7 +7,7 @@ using System.IO;
 using System.Web;
 using System.Windows.Forms;
 using App.Rendering2;
-using ShapeGeometry2;
+using ns29;
 
 namespace Shapes {
     /// <summary>

@@ -91,21 +91,21 @@ namespace Shapes
                 // throws on values it cannot convert.
                 foreach (AdjustValue webPrstGeom in hashtable)
                 {
-                    if (webPrstGeom.GetId() == 327)
+                    if (webPrstGeom.method_0() == 327)
                         value[0] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 328)
+                    if (webPrstGeom.method_0() == 328)
                         value[1] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 329)
+                    if (webPrstGeom.method_0() == 329)
                         value[2] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 330)
+                    if (webPrstGeom.method_0() == 330)
                         value[3] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 331)
+                    if (webPrstGeom.method_0() == 331)
                         value[4] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 332)
+                    if (webPrstGeom.method_0() == 332)
                         value[5] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 333)
+                    if (webPrstGeom.method_0() == 333)
                         value[6] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.GetId() == 334)
+                    if (webPrstGeom.method_0() == 334)
                         value[7] = Convert.ToInt32(webPrstGeom.Value);
 
                 }

@@ -1,6 +1,6 @@
 using App.Rendering2;
 
-using ShapeGeometry2;
+using ns29;
 
 using System;
 using System.Collections;

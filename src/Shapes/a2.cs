@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using ShapeGeometry2;
+using ns29;
 using App.Rendering2;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
@@ -227,8 +227,8 @@ namespace Shapes
 			{
 				// A single adjustment overrides only the value its id matches. The other value
 				// keeps its default.
-				curl = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetId() == 327 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : height / 10f);
-				middle = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetId() == 328 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : 3f * height / 6f);
+				curl = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : height / 10f);
+				middle = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : 3f * height / 6f);
 			}
 			switch (this.shapeInfo.Direction)
 			{

@@ -1,0 +1,33 @@
+namespace Shapes
+{
+	/// <summary>
+	/// One adjust value of a legacy drawing shape: the drawing property id it was stored under
+	/// (327 to 336 for the first to tenth adjust value) and its value on the 21600-unit grid.
+	/// </summary>
+	internal class AdjustValue
+	{
+		private int id;
+
+		internal object Value;
+
+		internal AdjustValue()
+		{
+		}
+
+		internal AdjustValue(int id, object value)
+		{
+			this.id = id;
+			this.Value = value;
+		}
+
+		internal int method_0()
+		{
+			return this.id;
+		}
+
+		internal void method_1(int id)
+		{
+			this.id = id;
+		}
+	}
+}
