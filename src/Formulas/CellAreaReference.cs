@@ -140,7 +140,7 @@ namespace Formulas {
 									IExpression[] trimmed = new IExpression[column - rowStarts[previousRow] + 1];
 									Array.Copy(buffer, rowStarts[previousRow], trimmed, 0, trimmed.Length);
 									rows[previousRow] = trimmed;
-									ArrayDimensionHelper.smethod_6(buffer, 0, buffer.Length, null);
+									ArrayDimensionHelper.Fill(buffer, 0, buffer.Length, null);
 								} else {
 									rows[previousRow] = buffer;
 									buffer = new IExpression[buffer.Length];

@@ -1044,7 +1044,7 @@ namespace Formulas
 				// than keeping that prefill.
 				if ((flags & 0x8000) == 0 && defaultValue != 0.0)
 				{
-					ArrayDimensionHelper.smethod_4(values, 0, values.Length, defaultValue);
+					ArrayDimensionHelper.Fill(values, 0, values.Length, defaultValue);
 					flags |= 65536;
 				}
 				// The empty marking happens before the numbers are read, and skipping of empty
@@ -1102,7 +1102,7 @@ namespace Formulas
 							// They are zero-filled so that they do not keep stale data.
 							if (index > nextIndex)
 							{
-								ArrayDimensionHelper.smethod_4(values, nextIndex, index, 0.0);
+								ArrayDimensionHelper.Fill(values, nextIndex, index, 0.0);
 							}
 							nextIndex = index + 1;
 							IExpression item = iterator.Current.Dereference(context);
@@ -1146,7 +1146,7 @@ namespace Formulas
 							int index = iterator.GetAreaIndex();
 							if (index > nextIndex)
 							{
-								ArrayDimensionHelper.smethod_4(values, nextIndex, index, 0.0);
+								ArrayDimensionHelper.Fill(values, nextIndex, index, 0.0);
 							}
 							nextIndex = index + 1;
 							IExpression item = iterator.Current.Dereference(context);
@@ -1182,7 +1182,7 @@ namespace Formulas
 					// the reported count.
 					if (count > nextIndex)
 					{
-						ArrayDimensionHelper.smethod_4(values, nextIndex, count, 0.0);
+						ArrayDimensionHelper.Fill(values, nextIndex, count, 0.0);
 					}
 					return new NumberValue(count);
 				}
@@ -1343,7 +1343,7 @@ namespace Formulas
 					}
 					if (fillGaps)
 					{
-						ArrayDimensionHelper.smethod_4(values, expectedIndex, lastIndex, 0.0);
+						ArrayDimensionHelper.Fill(values, expectedIndex, lastIndex, 0.0);
 					}
 				}
 				expectedIndex = lastIndex + 1;
@@ -1402,7 +1402,7 @@ namespace Formulas
 				}
 				if (fillGaps)
 				{
-					ArrayDimensionHelper.smethod_4(values, expectedIndex, lastIndex, 0.0);
+					ArrayDimensionHelper.Fill(values, expectedIndex, lastIndex, 0.0);
 				}
 			}
 			return new NumberValue(lastIndex);
@@ -1431,7 +1431,7 @@ namespace Formulas
 						{
 							if (columnIndex < currentRow.Length)
 							{
-								ArrayDimensionHelper.smethod_4(currentRow, columnIndex, currentRow.Length, 0.0);
+								ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, 0.0);
 							}
 							rowIndex++;
 							if (rowIndex < row)
@@ -1440,7 +1440,7 @@ namespace Formulas
 								{
 									// Rows that were skipped entirely are filled to the length of
 									// the current row, so all rows are taken as the same width.
-									ArrayDimensionHelper.smethod_4(rows[rowIndex], 0, currentRow.Length, 0.0);
+									ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, 0.0);
 									rowIndex++;
 								}
 							}
@@ -1449,7 +1449,7 @@ namespace Formulas
 						}
 						if (column > columnIndex)
 						{
-							ArrayDimensionHelper.smethod_4(currentRow, columnIndex, column, 0.0);
+							ArrayDimensionHelper.Fill(currentRow, columnIndex, column, 0.0);
 						}
 						columnIndex = column + 1;
 						IExpression item = iterator.Current.Dereference(context);
@@ -1484,14 +1484,14 @@ namespace Formulas
 					}
 					if (columnIndex < currentRow.Length)
 					{
-						ArrayDimensionHelper.smethod_4(currentRow, columnIndex, currentRow.Length, 0.0);
+						ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, 0.0);
 					}
 					rowIndex++;
 					if (rowIndex < rows.Length)
 					{
 						while (rowIndex < rows.Length)
 						{
-							ArrayDimensionHelper.smethod_4(rows[rowIndex], 0, currentRow.Length, 0.0);
+							ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, 0.0);
 							rowIndex++;
 						}
 					}
@@ -1632,14 +1632,14 @@ namespace Formulas
 						{
 							if (columnIndex < currentRow.Length)
 							{
-								ArrayDimensionHelper.smethod_6(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
+								ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
 							}
 							rowIndex++;
 							if (rowIndex < row)
 							{
 								while (rowIndex < row)
 								{
-									ArrayDimensionHelper.smethod_6(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
+									ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
 									rowIndex++;
 								}
 							}
@@ -1648,7 +1648,7 @@ namespace Formulas
 						}
 						if (column > columnIndex)
 						{
-							ArrayDimensionHelper.smethod_6(currentRow, columnIndex, column, NumberValue.class708_0);
+							ArrayDimensionHelper.Fill(currentRow, columnIndex, column, NumberValue.class708_0);
 						}
 						columnIndex = column + 1;
 						IExpression item = iterator.Current.Dereference(context);
@@ -1681,14 +1681,14 @@ namespace Formulas
 					}
 					if (columnIndex < currentRow.Length)
 					{
-						ArrayDimensionHelper.smethod_6(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
+						ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
 					}
 					rowIndex++;
 					if (rowIndex < rows.Length)
 					{
 						while (rowIndex < rows.Length)
 						{
-							ArrayDimensionHelper.smethod_6(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
+							ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
 							rowIndex++;
 						}
 					}

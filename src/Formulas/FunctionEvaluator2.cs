@@ -423,7 +423,7 @@ namespace Formulas
 								// cleared. Later ranges then only multiply into rows that are
 								// null.
 								multiply = true;
-								App.Helpers.ArrayDimensionHelper.FillArrays(rows, 0, rows.Length, null);
+								App.Helpers.ArrayDimensionHelper.Fill(rows, 0, rows.Length, null);
 								continue;
 							}
 						}
@@ -434,7 +434,7 @@ namespace Formulas
 							{
 								iterator.Release(true);
 								multiply = true;
-								App.Helpers.ArrayDimensionHelper.FillArrays(rows, 0, rows.Length, null);
+								App.Helpers.ArrayDimensionHelper.Fill(rows, 0, rows.Length, null);
 								continue;
 							}
 						}
@@ -473,12 +473,12 @@ namespace Formulas
 									// row is cleared and the scan stops.
 									if (currentRow >= rows.Length)
 									{
-										App.Helpers.ArrayDimensionHelper.FillArrays(rows, rowIndex, rows.Length, null);
+										App.Helpers.ArrayDimensionHelper.Fill(rows, rowIndex, rows.Length, null);
 										rowIndex = currentRow;
 										break;
 									}
 
-									App.Helpers.ArrayDimensionHelper.FillArrays(rows, rowIndex, currentRow, null);
+									App.Helpers.ArrayDimensionHelper.Fill(rows, rowIndex, currentRow, null);
 									rowIndex = currentRow;
 								}
 								if (multiply)
@@ -610,7 +610,7 @@ namespace Formulas
 						rowIndex++;
 						if (rowIndex < rows.Length)
 						{
-							App.Helpers.ArrayDimensionHelper.FillArrays(rows, rowIndex, rows.Length, null);
+							App.Helpers.ArrayDimensionHelper.Fill(rows, rowIndex, rows.Length, null);
 						}
 					}
 
