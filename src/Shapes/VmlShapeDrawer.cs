@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
-using ShapeGeometry2;
+using ns29;
 
 namespace Shapes
 {
@@ -126,7 +126,7 @@ namespace Shapes
 			autoShape.Draw(graphics, shape, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
 			base.DrawText();
-			graphics.Restore(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

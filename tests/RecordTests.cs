@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using Aspose.Cells;
+using Biff8Records;
+using Hashing;
+using ns64;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class RecordTests
+	{
+		private static byte[] Write(RecordBase record)
+		{
+			MemoryStream stream = new MemoryStream();
+			record.WriteTo(new RecordWriter(stream));
+			return stream.ToArray();
+		}
+
+		[Fact]
+		public void RecordIsCodeLengthThenLittleEndianData()
+		{
+			// 0x1026 with a 2-byte body; 65537 keeps its low 16 bits.
+			Assert.Equal(new byte[] { 0x26, 0x10, 2, 0, 1, 0 }, Write(new UInt16Record(65537)));
+		}
+
+		[Fact]
+		public void BofTellsVersionAndSubstreamType()
+		{
+			// BIFF8 (0x0600); 5 = workbook globals, 0x10 = worksheet, 0x20 = chart.
+			Assert.Equal(new byte[] { 9, 8, 16, 0, 0, 6, 5, 0 }, Sub(Write(new BofRecord(default(FileFormatType))), 0, 8));
+			Assert.Equal(new byte[] { 0, 6, 0x10, 0 }, Sub(Write(new BofRecord(SheetType.Worksheet, default(FileFormatType))), 4, 4));
+			Assert.Equal(new byte[] { 0, 6, 0x20, 0 }, Sub(Write(new BofRecord(SheetType.Chart, default(FileFormatType))), 4, 4));
+		}
+
+		[Fact]
+		public void DataPastOneBlockGoesIntoContinueRecords()
+		{
+			byte[] payload = new byte[9000];
+			for (int i = 0; i < payload.Length; i++)
+			{
+				payload[i] = (byte)i;
+			}
+			LargeDataRecord record = new LargeDataRecord();
+			record.SetPayload(payload);
+			byte[] bytes = Write(record);
+			// 77, length 8224 (2 extra bytes + 8222 of payload), then CONTINUE (60) with the last 778.
+			Assert.Equal(6 + 8222 + 4 + 778, bytes.Length);
+			Assert.Equal(new byte[] { 77, 0, 0x20, 0x20 }, new[] { bytes[0], bytes[1], bytes[2], bytes[3] });
+			int next = 6 + 8222;
+			Assert.Equal(new byte[] { 60, 0, 0x0A, 0x03 }, new[] { bytes[next], bytes[next + 1], bytes[next + 2], bytes[next + 3] });
+			Assert.Equal(payload[8222], bytes[next + 4]);
+			Assert.Equal(payload[8999], bytes[bytes.Length - 1]);
+		}
+
+		[Fact]
+		public void SharedStringSplitsIntoContinueWithNewFlagsByte()
+		{
+			System.Collections.ArrayList strings = new System.Collections.ArrayList();
+			strings.Add("abc");
+			strings.Add(new string('x', 9000));
+			byte[] bytes = Write(new SharedStringsRecord(strings, 3));
+			// SST (0xFC) full at 8224: totals 3 and 2, "abc", then 9000 'x' of which 8207 fit.
+			Assert.Equal(new byte[] { 0xFC, 0, 0x20, 0x20, 3, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c', 0x28, 0x23, 0 }, Sub(bytes, 0, 21));
+			int next = 4 + 8224;
+			// CONTINUE: a flags byte, then the other 793 characters.
+			Assert.Equal(new byte[] { 60, 0, 0x1A, 0x03, 0, (byte)'x' }, Sub(bytes, next, 6));
+			next += 4 + 794;
+			// EXTSST: 8 strings a bucket; the first string at stream offset 12, 12 into its record.
+			Assert.Equal(new byte[] { 0xFF, 0, 10, 0, 8, 0, 12, 0, 0, 0, 12, 0, 0, 0 }, Sub(bytes, next, 14));
+			Assert.Equal(next + 14, bytes.Length);
+		}
+
+		[Fact]
+		public void StringIsCompressedOnlyWhenEveryCharFitsOneByte()
+		{
+			// STRING (0x85): reserved int, index, count, flag, characters.
+			byte[] narrow = Write(new StringRecord(3, "abc", default));
+			Assert.Equal(new byte[] { 0x85, 0, 11, 0, 0, 0, 0, 0, 3, 0, 3, 0, (byte)'a', (byte)'b', (byte)'c' }, narrow);
+			byte[] wide = Write(new StringRecord(3, "a\u00e9", default));
+			Assert.Equal(new byte[] { 0x85, 0, 12, 0, 0, 0, 0, 0, 3, 0, 2, 1, (byte)'a', 0, 0xE9, 0 }, wide);
+		}
+
+		[Fact]
+		public void PasswordFilePassCarriesTheVerifier()
+		{
+			FilePassRecord record = new FilePassRecord();
+			record.WritePasswordHash("test");
+			byte[] bytes = Write(record);
+			// FILEPASS (0x2F), XOR obfuscation (type 0), key, then the verifier 0xCBEB.
+			Assert.Equal(new byte[] { 0x2F, 0, 6, 0, 0, 0 }, new[] { bytes[0], bytes[1], bytes[2], bytes[3], bytes[4], bytes[5] });
+			Assert.Equal(new byte[] { 0xEB, 0xCB }, new[] { bytes[8], bytes[9] });
+		}
+
+		[Fact]
+		public void Rc4FilePassVerifierOpensWithThePassword()
+		{
+			FilePassRecord record = new FilePassRecord();
+			record.WriteEncryptionKey(new EncryptionKey("secret"));
+			byte[] bytes = Write(record);
+			Assert.Equal(new byte[] { 0x2F, 0, 54, 0, 1, 0, 1, 0, 1, 0 }, Sub(bytes, 0, 10));
+			byte[] salt = Sub(bytes, 10, 16);
+			MD5 md5 = MD5.Create();
+			byte[] passwordHash = md5.ComputeHash(Encoding.Unicode.GetBytes("secret"));
+			byte[] buffer = new byte[16 * 21];
+			for (int i = 0; i < 16; i++)
+			{
+				Array.Copy(passwordHash, 0, buffer, i * 21, 5);
+				Array.Copy(salt, 0, buffer, i * 21 + 5, 16);
+			}
+			byte[] blockKey = new byte[9];
+			Array.Copy(md5.ComputeHash(buffer), blockKey, 5);
+			// Block 0: the verifier and its MD5 follow the salt, enciphered by one RC4 stream.
+			byte[] plain = Rc4(md5.ComputeHash(blockKey), Sub(bytes, 26, 32));
+			Assert.Equal(md5.ComputeHash(Sub(plain, 0, 16)), Sub(plain, 16, 16));
+		}
+
+		private static byte[] Sub(byte[] bytes, int offset, int count)
+		{
+			byte[] result = new byte[count];
+			Array.Copy(bytes, offset, result, 0, count);
+			return result;
+		}
+
+		private static byte[] Rc4(byte[] key, byte[] data)
+		{
+			byte[] s = new byte[256];
+			for (int i = 0; i < 256; i++)
+			{
+				s[i] = (byte)i;
+			}
+			for (int i = 0, j = 0; i < 256; i++)
+			{
+				j = (j + s[i] + key[i % key.Length]) & 255;
+				byte t = s[i];
+				s[i] = s[j];
+				s[j] = t;
+			}
+			byte[] result = new byte[data.Length];
+			for (int k = 0, i = 0, j = 0; k < data.Length; k++)
+			{
+				i = (i + 1) & 255;
+				j = (j + s[i]) & 255;
+				byte t = s[i];
+				s[i] = s[j];
+				s[j] = t;
+				result[k] = (byte)(data[k] ^ s[(s[i] + s[j]) & 255]);
+			}
+			return result;
+		}
+	}
+}
