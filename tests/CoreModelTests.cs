@@ -107,6 +107,18 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CellAreaFromNames()
+		{
+			CellArea area = CellArea.CreateCellArea("A1", "$C$5");
+			Assert.Equal(0, area.StartRow);
+			Assert.Equal(4, area.EndRow);
+			Assert.Equal(0, area.StartColumn);
+			Assert.Equal(2, area.EndColumn);
+			Assert.Equal(typeof(CellArea).FullName + "(A1:C5)[0,0,4,2]", area.ToString());
+			Assert.Throws<CellsException>(() => CellArea.CreateCellArea("A1", "C"));
+		}
+
+		[Fact]
 		public void WorksheetsByNameAndIndex()
 		{
 			Workbook workbook = new Workbook();

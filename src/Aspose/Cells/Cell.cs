@@ -20,6 +20,11 @@ namespace Aspose.Cells
 
 		private bool isDate;
 
+		/// <summary>
+		/// The cell's own style; null while it takes the default.
+		/// </summary>
+		private Style style;
+
 		internal Cell(Cells cells, Row row, int column)
 		{
 			this.cells = cells;
@@ -119,6 +124,28 @@ namespace Aspose.Cells
 				}
 				return Convert.ToString(v, CultureInfo.CurrentCulture);
 			}
+		}
+
+		/// <summary>
+		/// A copy of the cell's style; changes reach the cell through SetStyle.
+		/// </summary>
+		public virtual Style GetStyle()
+		{
+			Style copy = new Style();
+			if (this.style != null)
+			{
+				copy.Copy(this.style);
+			}
+			return copy;
+		}
+
+		public virtual void SetStyle(Style style)
+		{
+			if (this.style == null)
+			{
+				this.style = new Style();
+			}
+			this.style.Copy(style);
 		}
 
 		public void PutValue(string stringValue)

@@ -3,7 +3,7 @@ namespace App.Formatting.Tokens {
     /// These enums number members from 0 in declaration order, so reordering changes their values.
     /// </summary>
     internal enum AreaRelation {
-        Item0, Item1, Item2, Item3, Item4
+        None, Intersect, Contains, Inside, Equal
     }
     internal enum BorderStyle {
         Item0, Item1
