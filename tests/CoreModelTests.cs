@@ -28,7 +28,7 @@ namespace Cells.Tests
 			cells[1, 1].PutValue(true);
 			cells["A3"].PutValue(1.25);
 			cells["D4"].PutValue(1e300);
-			cells["E5"].PutValue("x");
+			cells["E5"].class972_0.TrySetValue(ErrorType.Div, false);
 
 			Assert.Equal(CellValueType.IsNumeric, cells["A1"].Type);
 			Assert.Equal(123, Convert.ToInt32(cells["A1"].Value));
@@ -38,6 +38,8 @@ namespace Cells.Tests
 			Assert.Equal(true, cells["B2"].Value);
 			Assert.Equal(1.25, cells["A3"].Value);
 			Assert.Equal(1e300, cells["D4"].Value);
+			Assert.Equal(CellValueType.IsError, cells["E5"].Type);
+			Assert.Equal("#DIV/0!", cells["E5"].Value);
 			Assert.Equal(CellValueType.IsNull, cells["F6"].Type);
 			Assert.Equal(4, cells.MaxDataRow);
 			Assert.Equal(4, cells.MaxDataColumn);

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using App.Layout;
 
 namespace Aspose.Cells
 {
@@ -16,7 +17,11 @@ namespace Aspose.Cells
 
 		private int column;
 
-		private object value;
+		/// <summary>
+		/// The stored value: its type (CellValueType2) and data. Dates are numbers shown through
+		/// isDate.
+		/// </summary>
+		internal CellValue class972_0 = new CellValue();
 
 		private bool isDate;
 
@@ -60,17 +65,27 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The value: null, a string, a bool, an int, a double, a DateTime or an ErrorType.
+		/// The value: null, a string, a bool, an int, a double, a DateTime, or the text of an
+		/// error ("#DIV/0!").
 		/// </summary>
 		public object Value
 		{
 			get
 			{
-				if (this.isDate)
+				object value = this.class972_0.Value;
+				switch (this.class972_0.Type)
 				{
-					return CellsHelper.GetDateTimeFromDouble((double)this.value, this.cells.Worksheet.Workbook.Settings.Date1904);
+					case CellValueType2.Number:
+						if (this.isDate)
+						{
+							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells.Worksheet.Workbook.Settings.Date1904);
+						}
+						return value;
+					case CellValueType2.Error:
+						return ErrorText((byte)value);
+					default:
+						return value;
 				}
-				return this.value;
 			}
 		}
 
@@ -78,31 +93,23 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.value == null)
+				switch (this.class972_0.Type)
 				{
-					return CellValueType.IsNull;
+					case CellValueType2.Blank:
+						return CellValueType.IsNull;
+					case CellValueType2.Number:
+						return this.isDate ? CellValueType.IsDateTime : CellValueType.IsNumeric;
+					case CellValueType2.Integer:
+						return CellValueType.IsNumeric;
+					case CellValueType2.Boolean:
+						return CellValueType.IsBool;
+					case CellValueType2.Error:
+						return CellValueType.IsError;
+					case CellValueType2.String:
+						return CellValueType.IsString;
+					default:
+						return CellValueType.IsUnknown;
 				}
-				if (this.isDate)
-				{
-					return CellValueType.IsDateTime;
-				}
-				if (this.value is string)
-				{
-					return CellValueType.IsString;
-				}
-				if (this.value is bool)
-				{
-					return CellValueType.IsBool;
-				}
-				if (this.value is ErrorType)
-				{
-					return CellValueType.IsError;
-				}
-				if (this.value is double || this.value is int)
-				{
-					return CellValueType.IsNumeric;
-				}
-				return CellValueType.IsUnknown;
 			}
 		}
 
@@ -148,7 +155,7 @@ namespace Aspose.Cells
 			this.style.Copy(style);
 		}
 
-		public void PutValue(string stringValue)
+		public virtual void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
 		}
@@ -175,8 +182,65 @@ namespace Aspose.Cells
 
 		private void SetValue(object value, bool isDate)
 		{
-			this.value = value;
-			this.isDate = isDate;
+			if (value is string)
+			{
+				this.SetStringValue((string)value);
+			}
+			else
+			{
+				this.class972_0.TrySetValue(value, false);
+				this.isDate = isDate;
+			}
+		}
+
+		internal virtual void SetStringValue(string value)
+		{
+			if (value == null)
+			{
+				this.ClearValue();
+				return;
+			}
+			this.SetRawValue(CellValueType2.String, value, false);
+		}
+
+		/// <summary>
+		/// Stores a value of the given type as it is; flag marks a number shown as a date.
+		/// </summary>
+		internal virtual void SetRawValue(CellValueType2 valueType, object value, bool flag)
+		{
+			this.class972_0.Type = valueType;
+			this.class972_0.Value = value;
+			this.isDate = flag;
+		}
+
+		internal virtual void ClearValue()
+		{
+			this.SetRawValue(CellValueType2.Blank, null, false);
+		}
+
+		/// <summary>
+		/// The text of an error code: #NULL! 0, #DIV/0! 7, #VALUE! 15, #REF! 23, #NAME? 29,
+		/// #NUM! 36, #N/A 42.
+		/// </summary>
+		private static string ErrorText(byte code)
+		{
+			switch (code)
+			{
+				case 0:
+					return "#NULL!";
+				case 7:
+					return "#DIV/0!";
+				case 15:
+					return "#VALUE!";
+				case 23:
+					return "#REF!";
+				case 29:
+					return "#NAME?";
+				case 36:
+					return "#NUM!";
+				default:
+					return "#N/A";
+			}
 		}
 	}
 }
