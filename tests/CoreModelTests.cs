@@ -96,6 +96,37 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void StyleColoursResolveThroughPaletteAndTheme()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			Style style = cell.GetStyle();
+			Assert.True(style.ForegroundColor.IsEmpty);
+			style.ForegroundColor = System.Drawing.Color.FromArgb(255, 0, 0);
+			style.Font.Color = System.Drawing.Color.FromArgb(0, 0, 128);
+			cell.SetStyle(style);
+			Style stored = cell.GetStyle();
+			Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), stored.ForegroundColor.ToArgb());
+			Assert.Equal(System.Drawing.Color.FromArgb(0, 0, 128).ToArgb(), stored.Font.Color.ToArgb());
+			bool found;
+			Assert.Equal(10, stored.ForeInternalColor.GetPaletteIndex(workbook.Worksheets, 64, out found));
+			Assert.True(found);
+
+			// Accent 1 of the theme lightened by 40% is the familiar 95B3D7.
+			InternalColor accent = new InternalColor(false);
+			accent.SetColor(ColorType.Theme, 4);
+			Assert.Equal(0x4F81BD, accent.GetRgbValue(workbook));
+			accent.Tint = 0.4;
+			int rgb = accent.GetRgbValue(workbook);
+			Assert.InRange((rgb >> 16) & 255, 148, 150);
+			Assert.InRange((rgb >> 8) & 255, 178, 180);
+			Assert.InRange(rgb & 255, 214, 216);
+			accent.SetColor(ColorType.IndexedColor, 16);
+			accent.ClearTints();
+			Assert.Equal(0x800000, accent.GetRgbValue(workbook));
+		}
+
+		[Fact]
 		public void CellNamesAndIndexes()
 		{
 			Assert.Equal("AA10", CellsHelper.CellIndexToName(9, 26));

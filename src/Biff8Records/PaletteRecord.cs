@@ -16,7 +16,7 @@ namespace Biff8Records
 
         internal void WriteColors(Palette palette)
         {
-            System.Collections.SortedList sortedList = palette.method_0();
+            System.Collections.SortedList sortedList = palette.GetColors();
             this.byte_0 = new byte[this.Length];
             this.byte_0[0] = 56;
             int num = 2;

@@ -72,11 +72,11 @@ namespace Colors
 			HsvColor hsl = ToHsl(color);
 			if (amount < 0.0)
 			{
-				hsl.set_Value(hsl.get_Value() * (1.0 + amount));
+				hsl.Value = hsl.Value * (1.0 + amount);
 			}
 			else if (amount > 0.0)
 			{
-				hsl.set_Value(hsl.get_Value() * (1.0 - amount) + amount);
+				hsl.Value = hsl.Value * (1.0 - amount) + amount;
 			}
 			return FromHsl(hsl);
 		}
@@ -192,13 +192,13 @@ namespace Colors
 		{
 			HsvColor hsl = ToHsl(color);
 			// Keeps the rotated hue inside [0, 360).
-			if (hsl.get_Hue() < 180.0)
+			if (hsl.Hue < 180.0)
 			{
-				hsl.set_Hue(hsl.get_Hue() + 180.0);
+				hsl.Hue = hsl.Hue + 180.0;
 			}
 			else
 			{
-				hsl.set_Hue(hsl.get_Hue() - 180.0);
+				hsl.Hue = hsl.Hue - 180.0;
 			}
 			return FromHsl(hsl);
 		}
@@ -281,42 +281,42 @@ namespace Colors
 		internal static Color SetHue(Color color, double hue)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Hue(hue);
+			hsl.Hue = hue;
 			return FromHsl(hsl);
 		}
 
 		internal static Color ScaleHue(Color color, double factor)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Hue(hsl.get_Hue() * factor);
+			hsl.Hue = hsl.Hue * factor;
 			return FromHsl(hsl);
 		}
 
 		internal static Color OffsetHue(Color color, double offset)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Hue(hsl.get_Hue() + offset);
+			hsl.Hue = hsl.Hue + offset;
 			return FromHsl(hsl);
 		}
 
 		internal static Color SetSaturation(Color color, double saturation)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Saturation(saturation);
+			hsl.Saturation = saturation;
 			return FromHsl(hsl);
 		}
 
 		internal static Color ScaleSaturation(Color color, double factor)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Saturation(hsl.get_Saturation() * factor);
+			hsl.Saturation = hsl.Saturation * factor;
 			return FromHsl(hsl);
 		}
 
 		internal static Color OffsetSaturation(Color color, double offset)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Saturation(hsl.get_Saturation() + offset);
+			hsl.Saturation = hsl.Saturation + offset;
 			return FromHsl(hsl);
 		}
 
@@ -326,21 +326,21 @@ namespace Colors
 		internal static Color SetLightness(Color color, double lightness)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Value(lightness);
+			hsl.Value = lightness;
 			return FromHsl(hsl);
 		}
 
 		internal static Color ScaleLightness(Color color, double factor)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Value(hsl.get_Value() * factor);
+			hsl.Value = hsl.Value * factor;
 			return FromHsl(hsl);
 		}
 
 		internal static Color OffsetLightness(Color color, double offset)
 		{
 			HsvColor hsl = ToHsl(color);
-			hsl.set_Value(hsl.get_Value() + offset);
+			hsl.Value = hsl.Value + offset;
 			return FromHsl(hsl);
 		}
 
@@ -440,16 +440,16 @@ namespace Colors
 		internal static Color FromHsl(HsvColor hsl)
 		{
 			// With zero saturation the hue is ignored and the grey comes from lightness alone.
-			if (hsl.get_Saturation() == 0.0)
+			if (hsl.Saturation == 0.0)
 			{
-				int gray = (int)Math.Round(hsl.get_Value() * 255.0, MidpointRounding.AwayFromZero);
+				int gray = (int)Math.Round(hsl.Value * 255.0, MidpointRounding.AwayFromZero);
 				return Color.FromArgb(gray, gray, gray);
 			}
 			// Example: hue 0, saturation 1, lightness 0.5 gives q 1 and p 0, so the result is 255,
 			// 0, 0.
-			double q = ((hsl.get_Value() < 0.5) ? (hsl.get_Value() * (1.0 + hsl.get_Saturation())) : (hsl.get_Value() + hsl.get_Saturation() - hsl.get_Value() * hsl.get_Saturation()));
-			double p = 2.0 * hsl.get_Value() - q;
-			double hue = hsl.get_Hue() / 360.0;
+			double q = ((hsl.Value < 0.5) ? (hsl.Value * (1.0 + hsl.Saturation)) : (hsl.Value + hsl.Saturation - hsl.Value * hsl.Saturation));
+			double p = 2.0 * hsl.Value - q;
+			double hue = hsl.Hue / 360.0;
 			double[] components = new double[3]
 			{
 				hue + 1.0 / 3.0,

@@ -138,7 +138,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public virtual Style GetStyle()
 		{
-			Style copy = new Style();
+			Style copy = new Style(this.cells.Worksheet.Worksheets);
 			if (this.style != null)
 			{
 				copy.Copy(this.style);
@@ -150,7 +150,7 @@ namespace Aspose.Cells
 		{
 			if (this.style == null)
 			{
-				this.style = new Style();
+				this.style = new Style(this.cells.Worksheet.Worksheets);
 			}
 			this.style.Copy(style);
 		}

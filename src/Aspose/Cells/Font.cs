@@ -23,10 +23,16 @@ namespace Aspose.Cells
 
 		private bool isSubscript;
 
-		private Color color = Color.Black;
+		private InternalColor color = new InternalColor(false);
 
-		internal Font()
+		private WorksheetCollection worksheets;
+
+		/// <summary>
+		/// The font of style, or of no style (null) as in a rich-text run.
+		/// </summary>
+		internal Font(WorksheetCollection worksheets, Style style, bool isLocked)
 		{
+			this.worksheets = worksheets;
 		}
 
 		public string Name
@@ -142,15 +148,19 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The font colour, resolved through the workbook's palette and theme; empty while
+		/// automatic.
+		/// </summary>
 		public Color Color
 		{
 			get
 			{
-				return this.color;
+				return Style.ToColor(this.color, this.worksheets);
 			}
 			set
 			{
-				this.color = value;
+				Style.SetColor(this.color, value);
 			}
 		}
 
@@ -163,7 +173,7 @@ namespace Aspose.Cells
 			this.isStrikeout = source.isStrikeout;
 			this.isSuperscript = source.isSuperscript;
 			this.isSubscript = source.isSubscript;
-			this.color = source.color;
+			this.color.CopyFrom(source.color);
 		}
 	}
 }

@@ -9,7 +9,9 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class Style
 	{
-		private Font font = new Font();
+		private WorksheetCollection worksheets;
+
+		private Font font;
 
 		private int number;
 
@@ -31,16 +33,18 @@ namespace Aspose.Cells
 
 		private BackgroundType pattern = BackgroundType.None;
 
-		private Color foregroundColor = Color.Empty;
+		private InternalColor foregroundColor = new InternalColor(false);
 
-		private Color backgroundColor = Color.Empty;
+		private InternalColor backgroundColor = new InternalColor(false);
 
 		private bool isLocked = true;
 
 		private bool isFormulaHidden;
 
-		internal Style()
+		internal Style(WorksheetCollection worksheets)
 		{
+			this.worksheets = worksheets;
+			this.font = new Font(worksheets, this, false);
 		}
 
 		public Font Font
@@ -185,15 +189,19 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The pattern's foreground colour, resolved through the workbook's palette and theme;
+		/// empty while automatic.
+		/// </summary>
 		public Color ForegroundColor
 		{
 			get
 			{
-				return this.foregroundColor;
+				return ToColor(this.foregroundColor, this.worksheets);
 			}
 			set
 			{
-				this.foregroundColor = value;
+				SetColor(this.foregroundColor, value);
 			}
 		}
 
@@ -201,11 +209,27 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.backgroundColor;
+				return ToColor(this.backgroundColor, this.worksheets);
 			}
 			set
 			{
-				this.backgroundColor = value;
+				SetColor(this.backgroundColor, value);
+			}
+		}
+
+		internal InternalColor ForeInternalColor
+		{
+			get
+			{
+				return this.foregroundColor;
+			}
+		}
+
+		internal InternalColor BackgroundInternalColor
+		{
+			get
+			{
+				return this.backgroundColor;
 			}
 		}
 
@@ -249,10 +273,37 @@ namespace Aspose.Cells
 			this.indentLevel = source.indentLevel;
 			this.textDirection = source.textDirection;
 			this.pattern = source.pattern;
-			this.foregroundColor = source.foregroundColor;
-			this.backgroundColor = source.backgroundColor;
+			this.foregroundColor.CopyFrom(source.foregroundColor);
+			this.backgroundColor.CopyFrom(source.backgroundColor);
 			this.isLocked = source.isLocked;
 			this.isFormulaHidden = source.isFormulaHidden;
+		}
+
+		/// <summary>
+		/// An opaque colour, or Color.Empty for an automatic one.
+		/// </summary>
+		internal static Color ToColor(InternalColor color, WorksheetCollection worksheets)
+		{
+			Color resolved = color.ToDrawingColor(worksheets.Workbook);
+			if (resolved.IsEmpty)
+			{
+				return resolved;
+			}
+			return Color.FromArgb(255, resolved);
+		}
+
+		/// <summary>
+		/// Stores an RGB colour; Color.Empty makes it automatic.
+		/// </summary>
+		internal static void SetColor(InternalColor color, Color value)
+		{
+			color.ClearTints();
+			if (value.IsEmpty)
+			{
+				color.SetColor(ColorType.Automatic, 0);
+				return;
+			}
+			color.SetColor(ColorType.RGB, value.ToArgb() & 0xFFFFFF);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Colors;
 
 namespace Aspose.Cells
 {
@@ -12,6 +13,8 @@ namespace Aspose.Cells
 
 		private WorksheetCollection worksheets;
 
+		private ThemeData themeData = new ThemeData();
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -24,6 +27,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets;
+			}
+		}
+
+		/// <summary>
+		/// The theme whose colours theme-coloured styles take.
+		/// </summary>
+		internal ThemeData ThemeData
+		{
+			get
+			{
+				return this.themeData;
 			}
 		}
 

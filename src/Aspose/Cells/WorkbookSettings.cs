@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
 
 namespace Aspose.Cells
 {
@@ -17,7 +18,7 @@ namespace Aspose.Cells
 		internal WorkbookSettings(Workbook workbook)
 		{
 			this.workbook = workbook;
-			this.memorySetting = MemorySetting.Normal;
+			this.memorySetting = WorkbookDefaults.PerformanceMemoryMode;
 		}
 
 		/// <summary>

@@ -17,6 +17,8 @@ namespace Aspose.Cells
 
 		private Workbook workbook;
 
+		private Palette palette;
+
 		internal WorksheetCollection(Workbook workbook)
 		{
 			this.workbook = workbook;
@@ -62,6 +64,15 @@ namespace Aspose.Cells
 		internal int GetVerticalDpi()
 		{
 			return 96;
+		}
+
+		internal Palette GetPalette()
+		{
+			if (this.palette == null)
+			{
+				this.palette = new Palette();
+			}
+			return this.palette;
 		}
 
 		internal int IndexOf(Worksheet sheet)
