@@ -83,12 +83,12 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		// At most 30 arguments are accepted, and so is at least one.
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		double count = 0.0;
 		for (int i = 0; i < node.GetChildren().Count; i++)
@@ -172,11 +172,11 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		double count = 0.0;
 		for (int i = 0; i < node.GetChildren().Count; i++)
@@ -396,7 +396,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count != 1)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		FormulaNode child = (FormulaNode)node.GetChildren()[0];
 		byte[] tokens = child.GetTokens();
@@ -447,7 +447,7 @@ internal partial class FormulaEvaluator
 		}
 		if (node.GetChildren().Count > 1)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		FormulaNode child = (FormulaNode)node.GetChildren()[0];
 		byte[] tokens = child.GetTokens();
@@ -460,7 +460,7 @@ internal partial class FormulaEvaluator
 			case 29:
 			case 30:
 			case 31:
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 		}
 		object value;
@@ -528,7 +528,7 @@ internal partial class FormulaEvaluator
 		int sheetIndex = 0;
 		if (cell != null)
 		{
-			sheetIndex = cell.ParentCells.GetWorksheet().Index;
+			sheetIndex = cell.cells_0.method_11().Index;
 		}
 		int externIndex = 0;
 		int bookIndex = Workbook.Worksheets.GetInternalBookIndex();
@@ -631,7 +631,7 @@ internal partial class FormulaEvaluator
 		switch (argumentCount)
 		{
 		default:
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		case 1:
 		case 2:
 		{
@@ -688,7 +688,7 @@ internal partial class FormulaEvaluator
 					stringBuilder.Append(']');
 					if (node.GetChildren().Count == 1)
 					{
-						stringBuilder.Append(cell.ParentCells.GetWorksheet().Name);
+						stringBuilder.Append(cell.cells_0.method_11().Name);
 					}
 					else
 					{
@@ -701,7 +701,7 @@ internal partial class FormulaEvaluator
 						}
 						else
 						{
-							stringBuilder.Append(cell.ParentCells.GetWorksheet().Name);
+							stringBuilder.Append(cell.cells_0.method_11().Name);
 						}
 					}
 					return stringBuilder.ToString();
@@ -723,7 +723,7 @@ internal partial class FormulaEvaluator
 						// A sheet prefix is written only for another sheet of this same workbook.
 						// The name is quoted when NumberParser.RequiresQuotes says so, as in 'My
 						// Sheet'!$B$3.
-						if (bookIndex == Workbook.Worksheets.GetInternalBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.ParentCells.GetWorksheet().Index != sheetIndex))
+						if (bookIndex == Workbook.Worksheets.GetInternalBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.method_11().Index != sheetIndex))
 						{
 							string sheetName = Workbook.Worksheets[sheetIndex].Name;
 							bool quoted = NumberParser.RequiresQuotes(sheetName);
@@ -882,7 +882,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count < 2 || node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		// Child 0 is the selector, and the choices start at child 1.
 		object value = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
@@ -917,7 +917,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren().Count != 2)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		// A null number or significance yields 0 instead of an error.
 		object numberValue = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
@@ -966,11 +966,11 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetReferenceText());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		int count = 0;
 		object value = null;

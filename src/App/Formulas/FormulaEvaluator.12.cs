@@ -15,7 +15,7 @@ namespace App.Formulas
 			// spreadsheet error.
 			if (node.GetChildren().Count == 0)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			double total = 0.0;
 			int count = 0;
@@ -113,7 +113,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			// NormalizeValue turns the argument into a double where it can, using the workbook's
@@ -131,7 +131,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -146,7 +146,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -171,7 +171,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -195,7 +195,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -210,7 +210,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -274,7 +274,7 @@ namespace App.Formulas
 				}
 				return ErrorType.Number;
 			}
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 
 		private object EvaluateSubtotal(FormulaNode node, Cell cell)

@@ -515,7 +515,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			// Normalization uses the workbook's date system, so date-like inputs become serial
@@ -532,7 +532,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -547,7 +547,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -565,7 +565,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -587,7 +587,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -611,7 +611,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -654,7 +654,7 @@ namespace App.Formulas
 				// ATAN2(1, 0) gives 0 and ATAN2(0, 1) gives pi/2.
 				return Math.Atan2((double)y, (double)x);
 			}
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 
 		private object EvaluateSqrt(FormulaNode node, Cell cell)
@@ -663,7 +663,7 @@ namespace App.Formulas
 			{
 				// Any argument count other than one throws. The message names the sheet and cell
 				// so the failing formula can be located.
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);

@@ -587,7 +587,7 @@ internal partial class FormulaEvaluator
 			}
 			return ErrorType.Number;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 	}
 
 	/// <summary>
@@ -599,7 +599,7 @@ internal partial class FormulaEvaluator
 		int count = node.GetChildren().Count;
 		if (node.GetChildren() == null || count < 3 || count > 6)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.ParentCells.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 		}
 		object value = ValueConverter.NormalizeValue(EvaluateNode((FormulaNode)node.GetChildren()[0], cell), Workbook.Settings.Date1904);
 		if (!(value is double first))

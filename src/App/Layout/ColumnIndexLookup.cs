@@ -180,7 +180,7 @@ namespace App.Layout
 
         internal RowHeightProvider(Cells cells, RowCollection rows)
         {
-            worksheets = cells.GetWorksheet().GetWorksheets();
+            worksheets = cells.method_11().GetWorksheets();
             this.cells = cells;
             this.rows = rows;
             this.pixelUnits = new ScaledRowHeightUnits(1);

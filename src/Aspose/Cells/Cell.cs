@@ -11,7 +11,7 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class Cell
 	{
-		private Cells cells;
+		internal Cells cells_0;
 
 		private Row row;
 
@@ -32,7 +32,7 @@ namespace Aspose.Cells
 
 		internal Cell(Cells cells, Row row, int column)
 		{
-			this.cells = cells;
+			this.cells_0 = cells;
 			this.row = row;
 			this.column = column;
 		}
@@ -78,7 +78,7 @@ namespace Aspose.Cells
 					case CellValueType2.Number:
 						if (this.isDate)
 						{
-							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells.Worksheet.Workbook.Settings.Date1904);
+							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells_0.method_11().Workbook.Settings.Date1904);
 						}
 						return value;
 					case CellValueType2.Error:
@@ -87,6 +87,14 @@ namespace Aspose.Cells
 						return value;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The cell's reference text, such as "B3".
+		/// </summary>
+		internal string method_15()
+		{
+			return this.Name;
 		}
 
 		public CellValueType Type
@@ -138,7 +146,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public virtual Style GetStyle()
 		{
-			Style copy = new Style(this.cells.Worksheet.Worksheets);
+			Style copy = new Style(this.cells_0.method_11().Worksheets);
 			if (this.style != null)
 			{
 				copy.Copy(this.style);
@@ -150,7 +158,7 @@ namespace Aspose.Cells
 		{
 			if (this.style == null)
 			{
-				this.style = new Style(this.cells.Worksheet.Worksheets);
+				this.style = new Style(this.cells_0.method_11().Worksheets);
 			}
 			this.style.Copy(style);
 		}
@@ -177,7 +185,7 @@ namespace Aspose.Cells
 
 		public void PutValue(DateTime dateTime)
 		{
-			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells.Worksheet.Workbook.Settings.Date1904), true);
+			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells_0.method_11().Workbook.Settings.Date1904), true);
 		}
 
 		private void SetValue(object value, bool isDate)

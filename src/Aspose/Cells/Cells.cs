@@ -201,12 +201,10 @@ namespace Aspose.Cells
 			return this.defaultRowHeight;
 		}
 
-		internal Worksheet Worksheet
+		internal Worksheet method_11()
 		{
-			get
-			{
-				return this.worksheet;
-			}
+			return this.worksheet;
 		}
+
 	}
 }

@@ -551,7 +551,7 @@ namespace App.Formatting.Tokens
 			else 
 				col_num = 255;
 
-			Cells cells = cell.ParentCells;
+			Cells cells = cell.cells_0;
 			for (int r=0; r<row_num; r++)
 			{
 				DataRow row = newValue.Rows[r];
