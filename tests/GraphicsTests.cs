@@ -2,7 +2,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using App.Rendering;
 using App.Rendering2;
+using ChartRendering;
+using ns46;
 using Aspose.Cells.Rendering;
 using Xunit;
 
@@ -125,6 +128,33 @@ namespace Cells.Tests
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(17, 2).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(22, 2).A);
 			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(37, 12).ToArgb());
+		}
+
+		[Fact]
+		public void AutoShadeMovesAwayFromTheColour()
+		{
+			// 3-D faces are shaded: a light colour is darkened (200 * 0.7 = 140), a dark one is
+			// lightened ((255 - 40) * 0.3 + 40 = 104), AutoStrong goes twice as far for dark ones.
+			Assert.Equal(Color.FromArgb(140, 140, 140), FillColorResolver.ResolveFillColor(ShadeMode.Auto, Color.FromArgb(200, 200, 200)));
+			Assert.Equal(Color.FromArgb(104, 104, 104), FillColorResolver.ResolveFillColor(ShadeMode.Auto, Color.FromArgb(40, 40, 40)));
+			Assert.Equal(Color.FromArgb(147, 147, 147), FillColorResolver.ResolveFillColor(ShadeMode.AutoStrong, Color.FromArgb(40, 40, 40)));
+			Assert.Equal(Color.Black, FillColorResolver.ResolveFillColor(ShadeMode.Contrast, Color.White));
+			Assert.Equal(Color.Transparent, FillColorResolver.ResolveFillColor(ShadeMode.None, Color.Red));
+		}
+
+		[Fact]
+		public void AxisTickArithmeticIsDecimalExact()
+		{
+			// Bubble axes add and remove major units and round each tick to the unit's decimals,
+			// so 0.1 + 0.2 must land on 0.3 and a unit of 0.25 rounds to two places.
+			Assert.Equal(0.3, MathHelper.smethod_25(0.1, 0.2));
+			Assert.Equal(0.2, MathHelper.smethod_23(0.3, 0.1));
+			Assert.Equal(2, MathHelper.smethod_21(0.25));
+			Assert.Equal(0, MathHelper.smethod_21(5.0));
+			Assert.Equal(0.7, MathHelper.smethod_24(0.1 * 7, MathHelper.smethod_21(0.1)));
+			// A spline's tension is cut by the number of digits of its spread.
+			Assert.Equal(6, MathHelper.smethod_26(123456.7f));
+			Assert.Equal(1, MathHelper.smethod_26(3f));
 		}
 
 		private static GraphicsPath Rect(float x, float y, float width, float height)

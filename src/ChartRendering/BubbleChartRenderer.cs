@@ -215,7 +215,7 @@ namespace ChartRendering
             double radius;
             // Width mode makes the diameter proportional to the value: the largest bubble gets a
             // diameter of 2 * baseSize, so a radius of baseSize.
-            if (sizeMode != BubbleSizeMode.const_0)
+            if (sizeMode != BubbleSizeMode.Area)
             {
                 factor = (2 * baseSize) / maxBubbleValue;
                 radius = (bubbleValue * factor) / 2.0;

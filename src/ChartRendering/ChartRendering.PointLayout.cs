@@ -25,7 +25,7 @@ namespace ChartRendering
 			double pointHeight;
 			Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
@@ -102,15 +102,15 @@ namespace ChartRendering
 					{
 						switch (xErrorBars.Type)
 						{
-						case ErrorBarType2.ConstantValue:
+						case ErrorBarType2.const_0:
 							minusError = (xErrorBars.MinusValue.Count > i) ? xErrorBars.method_2(xErrorBars.MinusValue[i]) : 0.0;
 							plusError = (xErrorBars.PlusValue.Count > i) ? xErrorBars.method_2(xErrorBars.PlusValue[i]) : 0.0;
 							break;
-						case ErrorBarType2.StandardDeviation:
+						case ErrorBarType2.const_1:
 							minusError = xErrorBars.Amount;
 							plusError = minusError;
 							break;
-						case ErrorBarType2.PercentValue:
+						case ErrorBarType2.const_2:
 							minusError = xErrorBars.Amount * dataPoint.XValue / 100.0;
 							// Percent error bars get opposite signs for minus and plus, unlike the
 							// other two types.
@@ -140,15 +140,15 @@ namespace ChartRendering
 					{
 						switch (yErrorBars.Type)
 						{
-						case ErrorBarType2.ConstantValue:
+						case ErrorBarType2.const_0:
 							minusError = (yErrorBars.MinusValue.Count > i) ? yErrorBars.method_2(yErrorBars.MinusValue[i]) : 0.0;
 							plusError = (yErrorBars.PlusValue.Count > i) ? yErrorBars.method_2(yErrorBars.PlusValue[i]) : 0.0;
 							break;
-						case ErrorBarType2.StandardDeviation:
+						case ErrorBarType2.const_1:
 							minusError = yErrorBars.Amount;
 							plusError = minusError;
 							break;
-						case ErrorBarType2.PercentValue:
+						case ErrorBarType2.const_2:
 							minusError = yErrorBars.Amount * dataPoint.YValue / 100.0;
 							plusError = 0.0 - minusError;
 							break;

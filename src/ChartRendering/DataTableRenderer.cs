@@ -213,7 +213,7 @@ namespace ChartRendering
 						PenFactory.smethod_0(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.method_6());
 					}
 					// With no marker style, only the stroke is drawn.
-					if (series.method_8().MarkerStyle == MarkerStyle.NullType)
+					if (series.method_8().MarkerStyle == MarkerStyle.None)
 					{
 						return;
 					}

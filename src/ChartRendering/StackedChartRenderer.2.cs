@@ -154,7 +154,7 @@ namespace ChartRendering
 					isEmpty = true;
 				}
 				ErrorBars errorBars = series.method_4();
-				if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+				if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 				{
 					PointF location = new PointF(left + barWidth / 2f, baseLine);
 					double minus = 0.0;
@@ -462,7 +462,7 @@ namespace ChartRendering
 						isEmpty = true;
 					}
 					ErrorBars errorBars = series.method_4();
-					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF location = new PointF(left + barWidth / 2f, baseLine);
 						double minus = 0.0;
@@ -719,7 +719,7 @@ namespace ChartRendering
 						}
 						float y = (float)Math.Abs(stackedValue) / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height;
 						ErrorBars errorBars = series.method_4();
-						if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+						if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 						{
 							PointF location = new PointF((float)position, baseLine);
 							double minus = 0.0;

@@ -25,7 +25,7 @@ namespace ChartRendering
 			ns42.ChartAxis categoryAxis;
 			ns42.ChartAxis valueAxis;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
@@ -177,7 +177,7 @@ namespace ChartRendering
 									{
 										switch (errorBars.Type)
 										{
-										case ErrorBarType2.Custom:
+										case ErrorBarType2.const_0:
 										{
 											double amount = (errorBars.MinusValue.Count > j) ? errorBars.method_2(errorBars.MinusValue[j]) : 0.0;
 											minusValue = amount;
@@ -185,10 +185,10 @@ namespace ChartRendering
 											plusValue = amount;
 											break;
 										}
-										case ErrorBarType2.FixedValue:
+										case ErrorBarType2.const_1:
 											minusValue = (plusValue = errorBars.Amount);
 											break;
-										case ErrorBarType2.Percentage:
+										case ErrorBarType2.const_2:
 											// The minus amount is a percentage of this point's own
 											// value, not of the stacked sum, and plus is its
 											// negation. For example, 10% of 50 gives minus 5 and
@@ -427,19 +427,19 @@ namespace ChartRendering
 			ns42.ChartAxis categoryAxis;
 			ns42.ChartAxis valueAxis;
 			int stackedCount;
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
-				stackedCount = seriesCollection.method_14(AxisGroup.Primary, chartType);
+				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
 			}
 			else
 			{
 				categoryAxis = chart.method_2();
 				valueAxis = chart.method_10();
-				stackedCount = seriesCollection.method_14(AxisGroup.Secondary, chartType);
+				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
 			}
-			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
+			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				// Time-scale category axes place columns by date difference instead of index.
 				return DrawStackedColumnsByDate(graphics, series, plotArea);
@@ -590,7 +590,7 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.Custom:
+							case ErrorBarType2.const_0:
 							{
 								double amount = (errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
@@ -598,10 +598,10 @@ namespace ChartRendering
 								plusValue = amount;
 								break;
 							}
-							case ErrorBarType2.FixedValue:
+							case ErrorBarType2.const_1:
 								minusValue = (plusValue = errorBars.Amount);
 								break;
-							case ErrorBarType2.Percentage:
+							case ErrorBarType2.const_2:
 								minusValue = errorBars.Amount * value / 100.0;
 								plusValue = -minusValue;
 								break;
@@ -741,18 +741,18 @@ namespace ChartRendering
 			ns42.ChartAxis valueAxis;
 			int stackedCount;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
-				stackedCount = seriesCollection.method_14(AxisGroup.Primary, chartType);
+				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
 				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
 			}
 			else
 			{
 				categoryAxis = chart.method_2();
 				valueAxis = chart.method_10();
-				stackedCount = seriesCollection.method_14(AxisGroup.Secondary, chartType);
+				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
 				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
 			}
 			float zeroY = 0f;
@@ -903,7 +903,7 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.Custom:
+							case ErrorBarType2.const_0:
 							{
 								double amount = (errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
@@ -911,10 +911,10 @@ namespace ChartRendering
 								plusValue = amount;
 								break;
 							}
-							case ErrorBarType2.FixedValue:
+							case ErrorBarType2.const_1:
 								minusValue = (plusValue = errorBars.Amount);
 								break;
-							case ErrorBarType2.Percentage:
+							case ErrorBarType2.const_2:
 								minusValue = errorBars.Amount * yValue / 100.0;
 								plusValue = -minusValue;
 								break;

@@ -24,7 +24,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.method_21();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
@@ -36,7 +36,7 @@ namespace ChartRendering
 			}
 			// Date axes place points by their date rather than their index, so they go to the
 			// date-based variant.
-			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
+			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				return DrawPercentStackedLineSeriesByDate(graphics, series, plotArea, dropLineY);
 			}
@@ -185,17 +185,17 @@ namespace ChartRendering
 								{
 									switch (series.method_4().Type)
 									{
-									case ErrorBarType2.Custom:
+									case ErrorBarType2.const_0:
 										minusAmount = ((series.method_4().MinusValue.Count > j) ? series.method_4().method_2(series.method_4().MinusValue[j]) : 0.0);
 										plusAmount = ((series.method_4().PlusValue.Count > j) ? series.method_4().method_2(series.method_4().PlusValue[j]) : 0.0);
 										break;
-									case ErrorBarType2.FixedValue:
+									case ErrorBarType2.const_1:
 										minusAmount = series.method_4().Amount;
 										plusAmount = minusAmount;
 										break;
 									// Percentage error is a share of the point's own value, so the
 									// plus side is the negation of the minus side.
-									case ErrorBarType2.Percentage:
+									case ErrorBarType2.const_2:
 										minusAmount = series.method_4().Amount * yValue / 100.0;
 										plusAmount = 0.0 - minusAmount;
 										break;
@@ -408,7 +408,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categoryDates;
-			if (axisGroup == AxisGroup.Primary)
+			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.method_1();
 				valueAxis = chart.method_9();
@@ -546,15 +546,15 @@ namespace ChartRendering
 									{
 										switch (series.method_4().Type)
 										{
-										case ErrorBarType2.Custom:
+										case ErrorBarType2.const_0:
 											minusAmount = ((series.method_4().MinusValue.Count > j) ? series.method_4().method_2(series.method_4().MinusValue[j]) : 0.0);
 											plusAmount = ((series.method_4().PlusValue.Count > j) ? series.method_4().method_2(series.method_4().PlusValue[j]) : 0.0);
 											break;
-										case ErrorBarType2.FixedValue:
+										case ErrorBarType2.const_1:
 											minusAmount = series.method_4().Amount;
 											plusAmount = minusAmount;
 											break;
-										case ErrorBarType2.Percentage:
+										case ErrorBarType2.const_2:
 											minusAmount = series.method_4().Amount * yValue / 100.0;
 											plusAmount = 0.0 - minusAmount;
 											break;
@@ -758,7 +758,7 @@ namespace ChartRendering
 			int seriesCount = seriesCollection.Count;
 			ChartAxis valueAxis = chart.method_9();
 			ChartAxis categoryAxis = chart.method_1();
-			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
+			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				DrawDateLines(graphics, chart, originY, crossValue);
 				return;
@@ -933,7 +933,7 @@ namespace ChartRendering
 			// Here method_13().Y is the plot bottom. baseY is found by going up by the clip
 			// value's share of the axis range.
 			baseY = ((!chart.method_9().IsPlotOrderReversed) ? (chart.method_13().Y - (float)Math.Abs((valueAxis.MinValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height) : (chart.method_13().Y - (float)Math.Abs((valueAxis.MaxValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height));
-			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
+			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				DrawBarsOnValueAxis(graphics, chart, baseY, crossValue, clipMode, clipValue);
 				return;

@@ -347,7 +347,7 @@ namespace ChartRendering
 								// above baseY.
 								double offset = (value - originValue) / (maxValue - minValue) * (double)plotArea.Height;
 								ErrorBars errorBars = series.method_4();
-								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF errorOrigin = new PointF((float)x, baseY);
 									double minus = 0.0;
@@ -622,7 +622,7 @@ namespace ChartRendering
 			{
 				offset += dataPoint.float_0 / 2f;
 			}
-			else if (dataPoint.method_5().MarkerStyle != MarkerStyle.const_5)
+			else if (dataPoint.method_5().MarkerStyle != MarkerStyle.None)
 			{
 				offset += (float)((int)(dataPoint.method_5().MarkerSize / 2f));
 			}
@@ -638,17 +638,17 @@ namespace ChartRendering
 				left = location.X - size.Width / 2f;
 				top = location.Y - size.Height / 2f;
 				break;
-			case LabelPosition.const_5:
+			case LabelPosition.Above:
 				left = location.X - size.Width / 2f;
 				top = location.Y - size.Height - offset;
 				top -= (float)DataLabelLayout.int_0;
 				break;
-			case LabelPosition.const_6:
+			case LabelPosition.Below:
 				left = location.X - size.Width / 2f;
 				top = location.Y + offset;
 				top += (float)DataLabelLayout.int_0;
 				break;
-			case LabelPosition.const_7:
+			case LabelPosition.Left:
 				left = location.X - size.Width - offset;
 				top = location.Y - size.Height / 2f;
 				if (dataLabel.IsLegendKeyShown)
@@ -780,7 +780,7 @@ namespace ChartRendering
 								float value = (float)point.YValue;
 								float offset = (float)(((double)value - originValue) / (maxValue - minValue) * (double)plotArea.Height);
 								ErrorBars errorBars = series.method_4();
-								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF errorOrigin = new PointF(x, baseY);
 									double minus = 0.0;

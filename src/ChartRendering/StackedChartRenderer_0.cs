@@ -124,7 +124,7 @@ namespace ChartRendering
 						isZero = true;
 					}
 					ErrorBars errorBars = series.method_4();
-					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF errorPoint = new PointF(x + barWidth / 2f, baseline);
 						double minus = 0.0;
@@ -372,7 +372,7 @@ namespace ChartRendering
 						isZero = true;
 					}
 					ErrorBars errorBars = series.method_4();
-					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.const_2)
+					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF errorPoint = new PointF(x + barWidth / 2f, baseline);
 						double minus = 0.0;

@@ -405,7 +405,7 @@ namespace App.Rendering
                     return AxisCategoryType.CategoryScale;
 
                 case CategoryType.TimeScale:
-                    return AxisCategoryType.TimeScale;
+                    return AxisCategoryType.const_2;
 
             }
         }
@@ -678,12 +678,12 @@ namespace App.Rendering
             switch (errorBarType)
             {
                 case ErrorBarType.Custom:
-                    return ErrorBarType2.Custom;
+                    return ErrorBarType2.const_0;
                 // Unmatched error bar types, including a fixed-value type, resolve to FixedValue.
                 default:
-                    return ErrorBarType2.FixedValue;
+                    return ErrorBarType2.const_1;
                 case ErrorBarType.Percent:
-                    return ErrorBarType2.Percent;
+                    return ErrorBarType2.const_2;
                 case ErrorBarType.StDev:
                     return ErrorBarType2.StDev;
                 case ErrorBarType.StError:
@@ -721,13 +721,13 @@ namespace App.Rendering
             {
                 // Unlisted label positions let the renderer choose with BestFit.
                 default:
-                    return LabelPosition.BestFit;
+                    return LabelPosition.const_9;
                 case LabelPositionType.Center:
-                    return LabelPosition.Center;
+                    return LabelPosition.const_1;
                 case LabelPositionType.InsideBase:
-                    return LabelPosition.InsideBase;
+                    return LabelPosition.const_2;
                 case LabelPositionType.InsideEnd:
-                    return LabelPosition.InsideEnd;
+                    return LabelPosition.const_3;
                 case LabelPositionType.OutsideEnd:
                     return LabelPosition.OutsideEnd;
                 case LabelPositionType.Above:

@@ -1,0 +1,13 @@
+namespace App.Rendering
+{
+	/// <summary>
+	/// The kind of a gradient fill.
+	/// </summary>
+	internal enum GradientFillKind
+	{
+		Linear,
+		Radial,
+		Rectangle,
+		Path
+	}
+}

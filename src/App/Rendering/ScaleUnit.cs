@@ -1,0 +1,12 @@
+namespace App.Rendering
+{
+	/// <summary>
+	/// The unit of a date axis scale.
+	/// </summary>
+	internal enum ScaleUnit
+	{
+		Days,
+		Months,
+		Years
+	}
+}
