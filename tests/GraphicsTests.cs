@@ -5,6 +5,7 @@ using System.IO;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering;
+using ns42;
 using ns46;
 using Aspose.Cells.Rendering;
 using Xunit;
@@ -155,6 +156,36 @@ namespace Cells.Tests
 			// A spline's tension is cut by the number of digits of its spread.
 			Assert.Equal(6, MathHelper.smethod_26(123456.7f));
 			Assert.Equal(1, MathHelper.smethod_26(3f));
+		}
+
+		[Fact]
+		public void ChartLinesAndFillsFollowTheirFormat()
+		{
+			// A one-pixel dashed series line runs 19 pixels on and 5 off; a fill whose formatting
+			// is None paints nothing; a linear gradient fill runs from its first colour to its second.
+			ChartLineFormat dashed = new ChartLineFormat();
+			dashed.Formatting = FormattingMode.Custom;
+			dashed.Color = Color.Blue;
+			dashed.LineStyle.DashStyle = LineDashType.Dash;
+			ChartFillFormat none = new ChartFillFormat();
+			none.ForegroundColor = Color.Red;
+			ChartFillFormat gradient = new ChartFillFormat();
+			gradient.Formatting = FormattingMode.Gradient;
+			gradient.gradient = new ChartGradient(GradientFillKind.Linear, Color.Black, Color.White, 0f);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g =>
+			{
+				PenFactory.smethod_0(g, 0f, 5.5f, 48f, 5.5f, dashed);
+				BrushFactory.FillRectangle(g, new RectangleF(0f, 10f, 48f, 10f), none);
+				BrushFactory.FillRectangle(g, new RectangleF(0f, 20f, 48f, 10f), gradient);
+			};
+			Bitmap bitmap = CreateRaster(48, 30, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(10, 5).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(21, 5).A);
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(30, 5).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(24, 15).A);
+			Assert.True(bitmap.GetPixel(2, 25).R < 40);
+			Assert.True(bitmap.GetPixel(45, 25).R > 215);
 		}
 
 		private static GraphicsPath Rect(float x, float y, float width, float height)

@@ -251,7 +251,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBar(IGraphicsContext graphics, DataPoint2 point, RectangleF bar, Color barColor, float baseX, ChartAxis valueAxis)
 		{
-			if (point.method_3().Formatting != Enum50.const_0 || point.method_4().IsVisible)
+			if (point.method_3().Formatting != FormattingMode.None || point.method_4().IsVisible)
 			{
 				point.method_12(new RectangleF(bar.X, bar.Y, bar.Width, bar.Height));
 			}
@@ -276,7 +276,7 @@ namespace ChartRendering
 			{
 				invert = true;
 			}
-			if (point.method_3().Formatting != Enum50.const_0)
+			if (point.method_3().Formatting != FormattingMode.None)
 			{
 				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bar, invert))
 				{
@@ -307,7 +307,7 @@ namespace ChartRendering
 			}
 			// The shadow is drawn only when the point asks for it and has either a fill or a
 			// border. A fully unformatted point gets none.
-			if (!point.vmethod_11() || (point.method_3().Formatting == Enum50.const_0 && point.method_4().Formatting == Enum1084.const_0))
+			if (!point.vmethod_11() || (point.method_3().Formatting == FormattingMode.None && point.method_4().Formatting == FormattingMode.None))
 			{
 				return;
 			}

@@ -231,7 +231,7 @@ namespace ChartRendering
             RectangleF rect = new RectangleF(center.X - ((float)radius), center.Y - ((float)radius), 2f * (float)radius, 2f * (float)radius);
             // The stored rectangle holds the centre and the radius, not the drawn bounds.
             dataPoint.method_12(new RectangleF(center.X, center.Y, (float)radius, (float)radius));
-            if (dataPoint.method_3().Formatting != DataLabelFormattingType.None)
+            if (dataPoint.method_3().Formatting != FormattingMode.None)
             {
                 // The sign is re-read from the raw value because bubbleValue may already be its
                 // absolute value. Negative bubbles shown this way are filled white.

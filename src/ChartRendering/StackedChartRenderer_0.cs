@@ -495,7 +495,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBarShape(IGraphicsContext graphics, DataPoint2 point, System.Drawing.RectangleF bounds, Color color, float baseline, ChartAxis valueAxis)
 		{
-			if (point.method_3().Formatting != FormattingType.const_0 || point.method_4().IsVisible)
+			if (point.method_3().Formatting != FormattingMode.None || point.method_4().IsVisible)
 			{
 				point.method_12(new System.Drawing.RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height));
 			}
@@ -519,7 +519,7 @@ namespace ChartRendering
 			{
 				inverted = true;
 			}
-			if (point.method_3().Formatting != FormattingType.const_0)
+			if (point.method_3().Formatting != FormattingMode.None)
 			{
 				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bounds, inverted))
 				{
@@ -541,7 +541,7 @@ namespace ChartRendering
 			{
 				nearBaseline = true;
 			}
-			if (point.vmethod_11() && (point.method_3().Formatting != FormattingType.const_0 || point.method_4().Formatting != FormattingType.const_0))
+			if (point.vmethod_11() && (point.method_3().Formatting != FormattingMode.None || point.method_4().Formatting != FormattingMode.None))
 			{
 				using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black, 2f))
 				{
@@ -560,7 +560,7 @@ namespace ChartRendering
 
 		private static void DrawFilledRectangle(IGraphicsContext graphics, ChartBarFormat barFormat, System.Drawing.RectangleF bounds)
 		{
-			if (barFormat.method_1().Formatting != FormattingType.const_0)
+			if (barFormat.method_1().Formatting != FormattingMode.None)
 			{
 				using (Brush brush = BrushFactory.smethod_1(barFormat.method_1(), bounds))
 				{

@@ -1,13 +1,13 @@
 namespace App.Rendering
 {
 	/// <summary>
-	/// How a line or area is formatted.
+	/// How a line or area is formatted; None (0) draws nothing.
 	/// </summary>
 	internal enum FormattingMode
 	{
+		None,
 		Automatic,
 		Custom,
-		Gradient,
-		None
+		Gradient
 	}
 }

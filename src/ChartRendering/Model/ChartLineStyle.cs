@@ -1,0 +1,14 @@
+using App.Rendering;
+
+namespace ns42
+{
+	/// <summary>
+	/// The weight in pixels and the dash of a chart line.
+	/// </summary>
+	internal class ChartLineStyle
+	{
+		internal int Width = 1;
+
+		internal LineDashType DashStyle;
+	}
+}
