@@ -15,6 +15,7 @@ namespace Example
 			Directory.CreateDirectory(outputFolder);
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
+			RecordsJob.Run(outputFolder);
 			return 0;
 		}
 	}

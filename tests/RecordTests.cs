@@ -5,6 +5,7 @@ using System.Text;
 using Aspose.Cells;
 using Biff8Records;
 using Hashing;
+using ns63;
 using ns64;
 using Xunit;
 
@@ -17,6 +18,73 @@ namespace Cells.Tests
 			MemoryStream stream = new MemoryStream();
 			record.WriteTo(new RecordWriter(stream));
 			return stream.ToArray();
+		}
+
+		[Fact]
+		public void SavedXlsHoldsTheCellsInBiff8Records()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(1);
+			workbook.Worksheets[0].Cells["A2"].PutValue("abc");
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, SaveFormat.Excel97To2003);
+			byte[] file = output.ToArray();
+			Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, Sub(file, 0, 4));
+			byte[] stream = ReadWorkbookStream(file);
+			Assert.Equal(new byte[] { 9, 8, 16, 0, 0, 6, 5, 0 }, Sub(stream, 0, 8));
+			// NUMBER at A1 holding 1; LABELSST at A2 holding string 0 of the SST, which is "abc".
+			byte[] number = FindRecord(stream, 0x203);
+			Assert.Equal(new byte[] { 0, 0, 0, 0 }, Sub(number, 0, 4));
+			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0xFD));
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c' }, FindRecord(stream, 0xFC));
+		}
+
+		[Fact]
+		public void PasswordSavesEncipheredBehindFilePass()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(1);
+			workbook.Settings.Password = "secret";
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, SaveFormat.Excel97To2003);
+			byte[] file = output.ToArray();
+			byte[] stream = ReadWorkbookStream(file);
+			// FILEPASS follows the BOF; the salt gives the RC4 key of each 1024-byte block.
+			Assert.Equal(new byte[] { 0x2F, 0, 54, 0 }, Sub(stream, 20, 4));
+			byte[] salt = Sub(stream, 30, 16);
+			int position = FindRecordOffset(stream, 0x203);
+			byte[] number = Sub(stream, position, 14);
+			byte[] keyStream = Rc4(BlockKey("secret", salt, position / 1024), new byte[position % 1024 + 14]);
+			for (int i = 0; i < 14; i++)
+			{
+				number[i] ^= keyStream[position % 1024 + i];
+			}
+			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
+		}
+
+		private static byte[] ReadWorkbookStream(byte[] file)
+		{
+			return new CompoundFileReader(new MemoryStream(file)).method_9().method_0("Workbook").ToArray();
+		}
+
+		/// <summary>
+		/// The offset of the data of the first record with that code.
+		/// </summary>
+		private static int FindRecordOffset(byte[] stream, int code)
+		{
+			int offset = 0;
+			while (BitConverter.ToUInt16(stream, offset) != code)
+			{
+				offset += 4 + BitConverter.ToUInt16(stream, offset + 2);
+			}
+			return offset + 4;
+		}
+
+		private static byte[] FindRecord(byte[] stream, int code)
+		{
+			int offset = FindRecordOffset(stream, code);
+			return Sub(stream, offset, BitConverter.ToUInt16(stream, offset - 2));
 		}
 
 		[Fact]
@@ -101,9 +169,18 @@ namespace Cells.Tests
 			record.WriteEncryptionKey(new EncryptionKey("secret"));
 			byte[] bytes = Write(record);
 			Assert.Equal(new byte[] { 0x2F, 0, 54, 0, 1, 0, 1, 0, 1, 0 }, Sub(bytes, 0, 10));
-			byte[] salt = Sub(bytes, 10, 16);
+			// Block 0: the verifier and its MD5 follow the salt, enciphered by one RC4 stream.
+			byte[] plain = Rc4(BlockKey("secret", Sub(bytes, 10, 16), 0), Sub(bytes, 26, 32));
+			Assert.Equal(MD5.Create().ComputeHash(Sub(plain, 0, 16)), Sub(plain, 16, 16));
+		}
+
+		/// <summary>
+		/// MD5 of (5 bytes of MD5 over 16 times (5 bytes of MD5(password), salt), block number).
+		/// </summary>
+		private static byte[] BlockKey(string password, byte[] salt, int block)
+		{
 			MD5 md5 = MD5.Create();
-			byte[] passwordHash = md5.ComputeHash(Encoding.Unicode.GetBytes("secret"));
+			byte[] passwordHash = md5.ComputeHash(Encoding.Unicode.GetBytes(password));
 			byte[] buffer = new byte[16 * 21];
 			for (int i = 0; i < 16; i++)
 			{
@@ -112,9 +189,8 @@ namespace Cells.Tests
 			}
 			byte[] blockKey = new byte[9];
 			Array.Copy(md5.ComputeHash(buffer), blockKey, 5);
-			// Block 0: the verifier and its MD5 follow the salt, enciphered by one RC4 stream.
-			byte[] plain = Rc4(md5.ComputeHash(blockKey), Sub(bytes, 26, 32));
-			Assert.Equal(md5.ComputeHash(Sub(plain, 0, 16)), Sub(plain, 16, 16));
+			Array.Copy(BitConverter.GetBytes(block), 0, blockKey, 5, 4);
+			return md5.ComputeHash(blockKey);
 		}
 
 		private static byte[] Sub(byte[] bytes, int offset, int count)

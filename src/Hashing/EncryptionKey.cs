@@ -65,6 +65,25 @@ internal class EncryptionKey
 	}
 
 	/// <summary>
+	/// Enciphers count bytes of a stream from offset, in place. The key changes every 1024 bytes
+	/// of the stream, and within a block the key stream runs on from the block's start, so bytes
+	/// left clear before offset still use up their share of it.
+	/// </summary>
+	internal void Encrypt(byte[] stream, int offset, int count)
+	{
+		int end = offset + count;
+		while (offset < end)
+		{
+			int block = offset / 1024;
+			int blockEnd = Math.Min(end, (block + 1) * 1024);
+			byte[] state = CreateState(block);
+			Transform(state, new byte[offset % 1024], 0, offset % 1024);
+			Transform(state, stream, offset, blockEnd - offset);
+			offset = blockEnd;
+		}
+	}
+
+	/// <summary>
 	/// RC4 state for one 1024-byte block: the key is MD5(truncated hash, block number).
 	/// </summary>
 	private byte[] CreateState(int block)

@@ -100,6 +100,20 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Every cell made so far, by row, then column.
+		/// </summary>
+		internal IEnumerable<Cell> EnumerateCells()
+		{
+			foreach (SortedDictionary<int, Cell> row in this.rows.Values)
+			{
+				foreach (Cell cell in row.Values)
+				{
+					yield return cell;
+				}
+			}
+		}
+
 		internal Worksheet Worksheet
 		{
 			get

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace Aspose.Cells
@@ -33,6 +34,29 @@ namespace Aspose.Cells
 			{
 				return this.settings;
 			}
+		}
+
+		/// <summary>
+		/// Saves the workbook to a file in the format given.
+		/// </summary>
+		public void Save(string fileName, SaveFormat saveFormat)
+		{
+			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+			{
+				this.Save(stream, saveFormat);
+			}
+		}
+
+		/// <summary>
+		/// Saves the workbook to a stream in the format given; Excel97To2003 is the format written.
+		/// </summary>
+		public void Save(Stream stream, SaveFormat saveFormat)
+		{
+			if (saveFormat != SaveFormat.Excel97To2003)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Saving as " + saveFormat + " is not supported.");
+			}
+			new CellWriting.WorkbookWriter(this).Write(stream);
 		}
 	}
 }

@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private bool date1904;
 
+		private string password;
+
 		internal WorkbookSettings(Workbook workbook)
 		{
 			this.workbook = workbook;
@@ -47,6 +49,21 @@ namespace Aspose.Cells
 			set
 			{
 				this.date1904 = value;
+			}
+		}
+
+		/// <summary>
+		/// The password a saved file is enciphered with; null saves it clear.
+		/// </summary>
+		public string Password
+		{
+			get
+			{
+				return this.password;
+			}
+			set
+			{
+				this.password = value;
 			}
 		}
 	}
