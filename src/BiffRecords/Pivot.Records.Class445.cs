@@ -43,21 +43,21 @@ namespace BiffRecords
 			BinaryRecord result = null;
 			// Numeric types go first; any type not matched below, other than null, falls through
 			// to the generic object record.
-			if (!(item.object_0 is double) && !(item.object_0 is int) && !(item.object_0 is long))
+			if (!(item.Value is double) && !(item.Value is int) && !(item.Value is long))
 			{
-				if (item.object_0 is string)
+				if (item.Value is string)
 				{
 					result = new StringValueRecord(item);
 				}
-				else if (item.object_0 is bool)
+				else if (item.Value is bool)
 				{
 					result = new BoolValueRecord(item);
 				}
-				else if (item.object_0 is DateTime)
+				else if (item.Value is DateTime)
 				{
 					result = new DateValueRecord(item);
 				}
-				else if (item.object_0 == null)
+				else if (item.Value == null)
 				{
 					result = new BlankValueRecord(item);
 				}
