@@ -41,6 +41,24 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void DatesAreSerialsOfTheWorkbookDateSystem()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(new DateTime(2024, 1, 1));
+			byte[] stream = SaveWorkbookStream(workbook);
+			// NUMBER with the date XF (16); DATEMODE 0 for the 1900 system.
+			Assert.Equal(45292.0, BitConverter.ToDouble(FindRecord(stream, 0x203), 6));
+			Assert.Equal(16, BitConverter.ToUInt16(FindRecord(stream, 0x203), 4));
+			Assert.Equal(new byte[] { 0, 0 }, FindRecord(stream, 0x22));
+			workbook = new Workbook();
+			workbook.Settings.Date1904 = true;
+			workbook.Worksheets[0].Cells["A1"].PutValue(new DateTime(2024, 1, 1));
+			stream = SaveWorkbookStream(workbook);
+			Assert.Equal(45292.0 - 1462, BitConverter.ToDouble(FindRecord(stream, 0x203), 6));
+			Assert.Equal(new byte[] { 1, 0 }, FindRecord(stream, 0x22));
+		}
+
+		[Fact]
 		public void PasswordSavesEncipheredBehindFilePass()
 		{
 			Workbook workbook = new Workbook();
@@ -61,6 +79,13 @@ namespace Cells.Tests
 				number[i] ^= keyStream[position % 1024 + i];
 			}
 			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
+		}
+
+		private static byte[] SaveWorkbookStream(Workbook workbook)
+		{
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, SaveFormat.Excel97To2003);
+			return ReadWorkbookStream(output.ToArray());
 		}
 
 		private static byte[] ReadWorkbookStream(byte[] file)

@@ -76,6 +76,8 @@ namespace CellWriting
 			// CODEPAGE: UTF-16.
 			WriteRecord(writer, 66, BitConverter.GetBytes((ushort)1200));
 			WriteWindow(writer);
+			// DATEMODE: 1 when serial dates count from 1904.
+			WriteRecord(writer, 34, BitConverter.GetBytes((ushort)(workbook.Settings.Date1904 ? 1 : 0)));
 			WriteFontsAndXfs(writer);
 			// STYLE: the built-in Normal style on XF 0.
 			WriteRecord(writer, 659, new byte[] { 0, 128, 0, 255 });
