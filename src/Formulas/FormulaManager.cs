@@ -141,6 +141,78 @@ namespace Formulas
 			return (string)this.names[index];
 		}
 
+		/// <summary>
+		/// The bytes one token takes, with the values that follow a tArray token and the jump
+		/// table of a tAttrChoose.
+		/// </summary>
+		internal static int GetTokenLength(byte[] tokens, int position)
+		{
+			byte token = tokens[position];
+			if (token >= 3 && token <= 22)
+			{
+				return 1;
+			}
+			switch (token)
+			{
+			case 1:
+			case 2:
+				return 5;
+			case 23:
+				return 3 + tokens[position + 1] * ((tokens[position + 2] & 1) != 0 ? 2 : 1);
+			case 24:
+				return tokens[position + 1] == 25 ? 14 : 6;
+			case 25:
+				return (tokens[position + 1] & 4) != 0 ? 6 + 2 * BitConverter.ToUInt16(tokens, position + 2) : 4;
+			case 28:
+			case 29:
+				return 2;
+			case 30:
+				return 3;
+			case 31:
+				return 9;
+			}
+			switch (token < 32 ? -1 : token & 0x9F)
+			{
+			case 0:
+			{
+				int count = (tokens[position + 8] + 1) * (BitConverter.ToUInt16(tokens, position + 9) + 1);
+				int offset = position + 11;
+				for (int i = 0; i < count; i++)
+				{
+					offset += tokens[offset] == 2 ? 4 + BitConverter.ToUInt16(tokens, offset + 1) * ((tokens[offset + 3] & 1) != 0 ? 2 : 1) : 9;
+				}
+				return offset - position;
+			}
+			case 1:
+			case 9:
+			case 14:
+			case 15:
+				return 3;
+			case 2:
+				return 4;
+			case 3:
+			case 4:
+			case 10:
+			case 12:
+				return 5;
+			case 5:
+			case 11:
+			case 13:
+				return 9;
+			case 6:
+			case 7:
+			case 8:
+			case 25:
+			case 26:
+			case 28:
+				return 7;
+			case 27:
+			case 29:
+				return 11;
+			}
+			throw new CellsException(ExceptionType.Formula, "Invalid formula: unknown token " + token);
+		}
+
 		internal static byte GetErrorCode(string name)
 		{
 			return FormulaManager.ErrorCodes[Array.IndexOf(FormulaManager.ErrorNames, name)];
