@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
-using ShapeGeometry2;
+using ns29;
 
 namespace Shapes
 {
@@ -59,7 +59,7 @@ namespace Shapes
             shape.Rotation = shapeInfo.Rotation;
             shape.Draw(graphics, shapeInfo, bounds);
             base.DrawContent();
-            graphics.Restore(state);
+            graphics.imethod_43(state);
         }
     }
 }
