@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using Formulas;
 
 namespace Aspose.Cells
 {
@@ -19,6 +20,10 @@ namespace Aspose.Cells
 		private object value;
 
 		private bool isDate;
+
+		private byte[] formula;
+
+		private byte[] arrayFormula;
 
 		internal Cell(Cells cells, int row, int column)
 		{
@@ -121,6 +126,67 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The formula, starting with '=', or null when the cell holds none. Each cell of an array
+		/// formula gives the formula of the whole array. Setting it parses the text into tokens
+		/// and clears the value until the formula is calculated; a formula that cannot be parsed
+		/// is refused with a CellsException of type Formula.
+		/// </summary>
+		public string Formula
+		{
+			get
+			{
+				if (this.formula == null)
+				{
+					return null;
+				}
+				FormulaManager manager = this.cells.Worksheet.Worksheets.Formula;
+				if (manager.HasToken(1, this.formula))
+				{
+					int row, column;
+					manager.GetReference(this.formula, out row, out column);
+					return manager.GetFormula(this.cells[row, column].arrayFormula, row, column);
+				}
+				return manager.GetFormula(this.formula, this.row, this.column);
+			}
+			set
+			{
+				if (value == null || value.Length == 0)
+				{
+					this.formula = null;
+					return;
+				}
+				this.formula = this.cells.Worksheet.Worksheets.Formula.Parse(this.cells.Worksheet.Index, this.row, this.column, value, 0);
+				this.value = null;
+				this.isDate = false;
+			}
+		}
+
+		/// <summary>
+		/// Sets one formula over rowNumber rows and columnNumber columns from this cell. Each
+		/// cell of the area keeps a tExp token pointing here, and this cell keeps the tokens.
+		/// </summary>
+		public void SetArrayFormula(string arrayFormula, int rowNumber, int columnNumber)
+		{
+			if (rowNumber < 1 || columnNumber < 1)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
+			}
+			byte[] tokens = this.cells.Worksheet.Worksheets.Formula.Parse(this.cells.Worksheet.Index, this.row, this.column, arrayFormula, 0);
+			byte[] reference = FormulaManager.CreateReference(this.row, this.column);
+			for (int r = 0; r < rowNumber; r++)
+			{
+				for (int c = 0; c < columnNumber; c++)
+				{
+					Cell cell = this.cells[this.row + r, this.column + c];
+					cell.formula = reference;
+					cell.value = null;
+					cell.isDate = false;
+				}
+			}
+			this.arrayFormula = tokens;
+		}
+
 		public void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
@@ -150,6 +216,7 @@ namespace Aspose.Cells
 		{
 			this.value = value;
 			this.isDate = isDate;
+			this.formula = null;
 		}
 	}
 }

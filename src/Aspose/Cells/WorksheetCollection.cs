@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
+using Formulas;
 
 namespace Aspose.Cells
 {
@@ -16,6 +17,8 @@ namespace Aspose.Cells
 		internal static readonly Guid guid_0 = new Guid("00020820-0000-0000-C000-000000000046");
 
 		private Workbook workbook;
+
+		private FormulaManager formula;
 
 		internal WorksheetCollection(Workbook workbook)
 		{
@@ -53,6 +56,21 @@ namespace Aspose.Cells
 			get
 			{
 				return this.workbook;
+			}
+		}
+
+		/// <summary>
+		/// Parses and writes the workbook's formulas and keeps the tables their tokens use.
+		/// </summary>
+		internal FormulaManager Formula
+		{
+			get
+			{
+				if (this.formula == null)
+				{
+					this.formula = new FormulaManager(this);
+				}
+				return this.formula;
 			}
 		}
 
