@@ -145,7 +145,8 @@ namespace Aspose.Cells
 				{
 					int row, column;
 					manager.GetReference(this.formula, out row, out column);
-					return manager.GetFormula(this.cells[row, column].arrayFormula, row, column);
+					byte[] tokens = this.cells[row, column].arrayFormula;
+					return tokens == null ? null : manager.GetFormula(tokens, row, column);
 				}
 				return manager.GetFormula(this.formula, this.row, this.column);
 			}
