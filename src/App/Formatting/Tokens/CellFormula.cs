@@ -7,7 +7,7 @@ namespace App.Formatting.Tokens
 	using Aspose.Cells;
 	using App.Layout;
 	using App.Calculation;
-	using Formulas;
+	using global::Formulas;
 	using ArrayCollections;
 	using App.Helpers;
 
