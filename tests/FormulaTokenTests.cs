@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Aspose.Cells;
 using Formulas;
 using Xunit;
@@ -150,6 +152,24 @@ namespace Cells.Tests
 			// A fixed argument count gives tFunc (0x41), a varying one tFuncVar (0x42).
 			Assert.Equal(0x41, Tokens(workbook, "=ABS(1)")[3]);
 			Assert.Equal(0x42, Tokens(workbook, "=SUM(1)")[3]);
+		}
+
+		[Fact]
+		public void NumbersIgnoreTheCurrentCulture()
+		{
+			CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				Workbook workbook = MakeWorkbook();
+				Cell cell = workbook.Worksheets[0].Cells["A1"];
+				cell.Formula = "=1.5+0.25*1E-3";
+				Assert.Equal("=1.5+0.25*0.001", cell.Formula);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = saved;
+			}
 		}
 
 		[Fact]
