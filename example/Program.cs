@@ -16,6 +16,7 @@ namespace Example
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
 			RecordsJob.Run(outputFolder);
+			FormulaJob.Run(outputFolder);
 			return 0;
 		}
 	}
