@@ -15,6 +15,7 @@ namespace Example
 			Directory.CreateDirectory(outputFolder);
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
+			PropertiesJob.Run(outputFolder);
 			return 0;
 		}
 	}

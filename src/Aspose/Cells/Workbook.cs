@@ -34,5 +34,27 @@ namespace Aspose.Cells
 				return this.settings;
 			}
 		}
+
+		/// <summary>
+		/// The built-in document properties: title, author, ...
+		/// </summary>
+		public Properties.BuiltInDocumentPropertyCollection BuiltInDocumentProperties
+		{
+			get
+			{
+				return this.worksheets.BuiltInDocumentProperties;
+			}
+		}
+
+		/// <summary>
+		/// The custom document properties.
+		/// </summary>
+		public Properties.CustomDocumentPropertyCollection CustomDocumentProperties
+		{
+			get
+			{
+				return this.worksheets.CustomDocumentProperties;
+			}
+		}
 	}
 }

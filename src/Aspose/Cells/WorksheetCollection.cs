@@ -86,5 +86,33 @@ namespace Aspose.Cells
 			Worksheet sheet = new Worksheet(this, sheetName);
 			return this.InnerList.Add(sheet);
 		}
+
+		private Properties.BuiltInDocumentPropertyCollection builtInDocumentProperties;
+
+		private Properties.CustomDocumentPropertyCollection customDocumentProperties;
+
+		internal Properties.BuiltInDocumentPropertyCollection BuiltInDocumentProperties
+		{
+			get
+			{
+				if (this.builtInDocumentProperties == null)
+				{
+					this.builtInDocumentProperties = new Properties.BuiltInDocumentPropertyCollection();
+				}
+				return this.builtInDocumentProperties;
+			}
+		}
+
+		internal Properties.CustomDocumentPropertyCollection CustomDocumentProperties
+		{
+			get
+			{
+				if (this.customDocumentProperties == null)
+				{
+					this.customDocumentProperties = new Properties.CustomDocumentPropertyCollection();
+				}
+				return this.customDocumentProperties;
+			}
+		}
 	}
 }

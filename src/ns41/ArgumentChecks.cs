@@ -1,0 +1,23 @@
+using System;
+
+namespace ns41
+{
+	/// <summary>
+	/// Argument tests shared by the public collections.
+	/// </summary>
+	internal class ArgumentChecks
+	{
+		internal static bool IsNotNullOrEmpty(string value)
+		{
+			return !string.IsNullOrEmpty(value);
+		}
+
+		internal static void EnsureNotNull(object value, string name)
+		{
+			if (value == null)
+			{
+				throw new ArgumentNullException(name);
+			}
+		}
+	}
+}
