@@ -1,4 +1,5 @@
 using Aspose.Cells.Properties;
+using App.Helpers;
 using Markup;
 using Metadata;
 using ns22;

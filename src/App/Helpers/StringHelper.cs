@@ -17,5 +17,10 @@ namespace App.Helpers
 		private StringHelper()
 		{
 		}
+
+		public static bool IsNullOrEmpty(string value)
+		{
+			return string.IsNullOrEmpty(value);
+		}
 	}
 }

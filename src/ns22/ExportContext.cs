@@ -1,0 +1,15 @@
+namespace ns22
+{
+	/// <summary>
+	/// State shared by the writers of one OpenDocument save: the workbook being written.
+	/// </summary>
+	internal class ExportContext
+	{
+		internal ExportContext(Aspose.Cells.Workbook workbook)
+		{
+			this.workbook = workbook;
+		}
+
+		internal Aspose.Cells.Workbook workbook;
+	}
+}
