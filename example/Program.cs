@@ -17,6 +17,7 @@ namespace Example
 			CoreJob.Run(outputFolder);
 			RecordsJob.Run(outputFolder);
 			FormulaJob.Run(outputFolder);
+			PropertiesJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -58,5 +58,27 @@ namespace Aspose.Cells
 			}
 			new CellWriting.WorkbookWriter(this).Write(stream);
 		}
+
+		/// <summary>
+		/// The built-in document properties: title, author, ...
+		/// </summary>
+		public Properties.BuiltInDocumentPropertyCollection BuiltInDocumentProperties
+		{
+			get
+			{
+				return this.worksheets.BuiltInDocumentProperties;
+			}
+		}
+
+		/// <summary>
+		/// The custom document properties.
+		/// </summary>
+		public Properties.CustomDocumentPropertyCollection CustomDocumentProperties
+		{
+			get
+			{
+				return this.worksheets.CustomDocumentProperties;
+			}
+		}
 	}
 }
