@@ -8,7 +8,7 @@ namespace ns29
 	/// A legacy drawing shape laid out in its box: turns a path definition's grid coordinates and
 	/// segment commands into outlines and draws them with one line colour, weight and fill colour.
 	/// </summary>
-	internal class AutoShape
+	internal partial class AutoShape
 	{
 		private ShapePresetType type;
 
@@ -33,6 +33,10 @@ namespace ns29
 		/// </summary>
 		internal float Rotation;
 
+		private bool flipVertical;
+
+		private bool flipHorizontal;
+
 		internal AutoShape(ShapePresetType type, int x, int y, int width, int height, Color lineColor, float lineWeight, Color fillColor, ShapePathDefinition definition)
 		{
 			this.type = type;
@@ -44,6 +48,33 @@ namespace ns29
 			this.lineWeight = lineWeight;
 			this.fillColor = fillColor;
 			this.definition = definition;
+		}
+
+		internal void method_13(bool value)
+		{
+			this.flipVertical = value;
+		}
+
+		internal void method_14(bool value)
+		{
+			this.flipHorizontal = value;
+		}
+
+		private Matrix GetTransform()
+		{
+			Matrix matrix = new Matrix();
+			PointF center = new PointF(this.x + this.width / 2f, this.y + this.height / 2f);
+			if (this.Rotation != 0f)
+			{
+				matrix.RotateAt(this.Rotation, center);
+			}
+			if (this.flipHorizontal || this.flipVertical)
+			{
+				matrix.Translate(center.X, center.Y);
+				matrix.Scale(this.flipHorizontal ? -1f : 1f, this.flipVertical ? -1f : 1f);
+				matrix.Translate(-center.X, -center.Y);
+			}
+			return matrix;
 		}
 
 		/// <summary>
@@ -228,21 +259,6 @@ namespace ns29
 				top = gridY * scaleX + (gridY > this.definition.YRef ? this.height - this.definition.CoordHeight * scaleX : 0.0);
 			}
 			return new PointF((float)(this.x + left), (float)(this.y + top));
-		}
-
-		/// <summary>
-		/// The first text rectangle in the box; the whole box when the definition has none.
-		/// </summary>
-		internal RectangleF GetTextRectangle()
-		{
-			ShapeRectangle[] rectangles = this.definition.TextRectangles;
-			if (rectangles == null || rectangles.Length == 0)
-			{
-				return new RectangleF(this.x, this.y, this.width, this.height);
-			}
-			PointF topLeft = this.ToBox(this.definition.ResolveCoordinate(rectangles[0].TopLeft.X), this.definition.ResolveCoordinate(rectangles[0].TopLeft.Y));
-			PointF bottomRight = this.ToBox(this.definition.ResolveCoordinate(rectangles[0].BottomRight.X), this.definition.ResolveCoordinate(rectangles[0].BottomRight.Y));
-			return RectangleF.FromLTRB(Math.Min(topLeft.X, bottomRight.X), Math.Min(topLeft.Y, bottomRight.Y), Math.Max(topLeft.X, bottomRight.X), Math.Max(topLeft.Y, bottomRight.Y));
 		}
 	}
 }

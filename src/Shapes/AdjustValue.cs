@@ -8,13 +8,13 @@ namespace Shapes
 	{
 		private int id;
 
-		internal object Value;
+		internal int Value;
 
 		internal AdjustValue()
 		{
 		}
 
-		internal AdjustValue(int id, object value)
+		internal AdjustValue(int id, int value)
 		{
 			this.id = id;
 			this.Value = value;

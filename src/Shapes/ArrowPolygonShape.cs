@@ -15,11 +15,11 @@ namespace Shapes {
 		/// The bounds argument is not read; position comes from float_3/float_4 and size from
 		/// class1378_0.method_7().
 		/// </summary>
-		internal override GraphicsPath BuildPath(RectangleF bounds) {
+		internal override GraphicsPath CreatePath(RectangleF bounds) {
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			float adjust1 = 0f;
 			float adjust2 = 0f;
 			float adjust3 = 0f;

@@ -18,10 +18,10 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = OffsetX;
-			float y = OffsetY;
-			float width = this.Info.Width;
-			float height = this.Info.Height;
+			float x = float_3;
+			float y = float_4;
+			float width = this.class1378_0.Width;
+			float height = this.class1378_0.Height;
 			float bodyHeight = 0f;
 			float headLength = 0f;
 			RectangleF bounds = new RectangleF(x, y, width, height);
@@ -29,25 +29,25 @@ namespace Shapes
 			boundsPath.AddRectangle(bounds);
 			// The brush is sized over the full bounds rectangle, so a gradient spans bars and
 			// arrow together.
-			Brush brush = GeometryHelper.CreateBrush(this.Info.Fill, boundsPath);
-			Pen pen = GeometryHelper.CreatePen(this.Info.Line);
+			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
+			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			// Two values are taken by position as head base, then body inset. With one value, id
 			// 327 selects head base. Any other count uses the defaults.
-			if (this.Info.Adjustments.Values.Count == 2)
+			if (this.class1378_0.class223_0.arrayList_0.Count == 2)
 			{
-				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.Info.Adjustments.Values[0]).Value) / 21600f);
-				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.Info.Adjustments.Values[1]).Value) / 21600f);
+				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
+				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[1]).Value) / 21600f);
 			}
-			else if (this.Info.Adjustments.Values.Count == 1)
+			else if (this.class1378_0.class223_0.arrayList_0.Count == 1)
 			{
-				if (((AdjustValue)this.Info.Adjustments.Values[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327)
 				{
 					bodyHeight = height - 2f * (height * 0.27027777f);
-					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.Info.Adjustments.Values[0]).Value) / 21600f);
+					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
 				}
 				else
 				{
-					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.Info.Adjustments.Values[0]).Value) / 21600f);
+					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
 					headLength = width - width * 0.7558333f;
 				}
 			}
@@ -79,19 +79,19 @@ namespace Shapes
 			points[6] = new PointF(x + 0.15777f * baseWidth, y + height - bodyTop);
 			arrowPath.AddPolygon(points);
 			// All fills are drawn before any outlines, so the edges are not painted over.
-			if (!this.Info.Fill.IsNone())
+			if (!this.class1378_0.Fill.IsNone())
 			{
-				this.Context.imethod_37(brush, firstBar);
-				this.Context.imethod_37(brush, secondBar);
-				this.Context.imethod_33(brush, arrowPath);
+				this.interface70_0.imethod_37(brush, firstBar);
+				this.interface70_0.imethod_37(brush, secondBar);
+				this.interface70_0.imethod_33(brush, arrowPath);
 			}
-			if (!this.Info.Line.IsNone())
+			if (!this.class1378_0.Line.IsNone())
 			{
-				this.Context.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
-				this.Context.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
-				this.Context.imethod_18(pen, arrowPath);
+				this.interface70_0.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
+				this.interface70_0.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
+				this.interface70_0.imethod_18(pen, arrowPath);
 			}
-			base.FinishDraw();
+			base.vmethod_4();
 		}
 	}
 }

@@ -14,12 +14,12 @@ namespace Shapes
 		/// Drawn directly: one filled rectangle plus two inner lines at 1/8 of the width and 1/8 of
 		/// the height.
 		/// </summary>
-		internal override void DrawShape()
+		internal override void Draw()
 		{
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			RectangleF rectangleF = new RectangleF(left, top, width, height);
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(rectangleF);

@@ -15,41 +15,41 @@ namespace Shapes
         {
         }
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
-            float x = drawLeft;
-            float y = drawTop;
-            float width = shapeInfo.GetBounds().Width;
-            float height = shapeInfo.GetBounds().Height;
-            GraphicsState state = graphics.Save();
-            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            float x = float_3;
+            float y = float_4;
+            float width = class1378_0.GetBounds().Width;
+            float height = class1378_0.GetBounds().Height;
+            GraphicsState state = interface70_0.Save();
+            interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
             RectangleF rect = new RectangleF(x, y, width, height);
-            Brush brush = GeometryHelper.CreateRectBrush(shapeInfo.Fill, rect);
-            Pen pen = GeometryHelper.CreatePen(shapeInfo.Line);
+            Brush brush = GeometryHelper.smethod_0(class1378_0.Fill, rect);
+            Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
             float curve = 0f;
             float middle = 0f;
             // Adjustments are in 21600ths of the height. With two values, the first sets the
             // end-curve radius and the second the middle position. With one value, its id (0x147
             // or 0x148) says which of the two it sets, and the other keeps its default. E.g.
             // height 216, value 2160 → 21.6.
-            if (shapeInfo.Adjustments.Items.Count == 2)
+            if (class1378_0.class223_0.arrayList_0.Count == 2)
             {
-                curve = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value) / 21600f;
-                middle = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[1]).Value) / 21600f;
+                curve = height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+                middle = height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
             }
-            else if (shapeInfo.Adjustments.Items.Count == 1)
+            else if (class1378_0.class223_0.arrayList_0.Count == 1)
             {
-                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).method_0() == 0x147)
+                if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 0x147)
                 {
-                    curve = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value) / 21600f;
+                    curve = height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
                 }
                 else
                 {
                     curve = height / 10f;
                 }
-                if (((AdjustValue)shapeInfo.Adjustments.Items[0]).method_0() == 0x148)
+                if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 0x148)
                 {
-                    middle = height * Convert.ToSingle(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value) / 21600f;
+                    middle = height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
                 }
                 else
                 {
@@ -70,11 +70,11 @@ namespace Shapes
             middle = Math.Abs(middle);
             // Flips 1 and 2 put the ends on the left edge and the point on the right; 3 and 4
             // mirror that. Any other flip draws no brace, only the content.
-            switch (shapeInfo.Flip)
+            switch (class1378_0.int_5)
             {
                 case 1:
                 case 2:
-                if (!shapeInfo.Fill.IsEmpty())
+                if (!class1378_0.Fill.IsEmpty())
                 {
                     GraphicsPath path = new GraphicsPath();
                     // Each arc box is a full width wide and centred on an edge, so a quarter arc
@@ -87,24 +87,24 @@ namespace Shapes
                     path.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path.AddArc((float)(x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
                     path.CloseFigure();
-                    graphics.imethod_33(brush, path);
+                    interface70_0.imethod_33(brush, path);
                 }
-                if (shapeInfo.Line.IsEmpty())
+                if (class1378_0.Line.IsEmpty())
                 {
                     break;
                 }
                 // The outline is stroked piece by piece rather than through the fill path, so the
                 // edge that CloseFigure adds across the open side is never drawn.
-                graphics.imethod_5(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
-                graphics.imethod_5(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                graphics.imethod_5(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
-                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                interface70_0.imethod_5(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
+                interface70_0.imethod_5(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                interface70_0.imethod_5(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
+                interface70_0.imethod_5(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
                 case 3:
                 case 4:
-                if (!shapeInfo.Fill.IsEmpty())
+                if (!class1378_0.Fill.IsEmpty())
                 {
                     GraphicsPath path2 = new GraphicsPath();
                     path2.AddArc((x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
@@ -114,23 +114,23 @@ namespace Shapes
                     path2.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path2.AddArc((float)(x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
                     path2.CloseFigure();
-                    graphics.imethod_33(brush, path2);
+                    interface70_0.imethod_33(brush, path2);
                 }
-                if (shapeInfo.Line.IsEmpty())
+                if (class1378_0.Line.IsEmpty())
                 {
                     break;
                 }
-                graphics.imethod_5(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
-                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                graphics.imethod_5(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
-                graphics.imethod_5(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                interface70_0.imethod_5(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
+                interface70_0.imethod_5(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                interface70_0.imethod_5(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
+                interface70_0.imethod_5(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
             }
             // Content is drawn before the restore, so it still uses anti-aliasing.
-            base.DrawContent();
-            graphics.imethod_43(state);
+            base.vmethod_4();
+            interface70_0.imethod_43(state);
         }
     }
 }

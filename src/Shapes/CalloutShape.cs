@@ -16,7 +16,7 @@ namespace Shapes
 		{
 		}
 
-		internal override GraphicsPath BuildOutline(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float tipX = 0f;
@@ -32,7 +32,7 @@ namespace Shapes
 			float adjustY = 26041f;
 			// Adjustment values are in units where 21600 spans the full width or height. Id 327 is
 			// the horizontal tip offset and id 328 the vertical one, and either may be negative.
-			System.Collections.ArrayList adjustList = shapeInfo.adjustments.values;
+			System.Collections.ArrayList adjustList = class1378_0.class223_0.arrayList_0;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)
@@ -418,14 +418,14 @@ namespace Shapes
 		/// It must stay in step with BuildOutline, so that the text moves with the box whenever the
 		/// outline is shifted.
 		/// </summary>
-		internal override void DrawContent()
+		internal override void vmethod_4()
 		{
-			graphicsContext.ResetTransform();
+			interface70_0.ResetTransform();
 			float tipX = 0f;
 			float tipY = 0f;
 			float adjustX = 1111f;
 			float adjustY = 26041f;
-			System.Collections.ArrayList adjustList = shapeInfo.adjustments.values;
+			System.Collections.ArrayList adjustList = class1378_0.class223_0.arrayList_0;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)
@@ -439,27 +439,27 @@ namespace Shapes
 						adjustY = Convert.ToSingle(item.Value);
 					}
 				}
-				tipX = Math.Abs(shapeInfo.Width * (adjustX / 21600f));
-				tipY = Math.Abs(shapeInfo.Height * (adjustY / 21600f));
+				tipX = Math.Abs(class1378_0.Width * (adjustX / 21600f));
+				tipY = Math.Abs(class1378_0.Height * (adjustY / 21600f));
 			}
 			else
 			{
 				adjustX = 1111f;
 				adjustY = 26041f;
-				tipX = shapeInfo.Width * Math.Abs(0.05143518518518519f);
-				tipY = shapeInfo.Height * Math.Abs(1.2056018518518519f);
+				tipX = class1378_0.Width * Math.Abs(0.05143518518518519f);
+				tipY = class1378_0.Height * Math.Abs(1.2056018518518519f);
 			}
-			float diagonalAngle = (float)(Math.Atan(shapeInfo.Width / shapeInfo.Height) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan(class1378_0.Width / class1378_0.Height) * 180.0 / 3.1415926535897931);
 			float tipAngle = 0f;
 			if (adjustX > 0f && adjustY > 0f)
 			{
-				if (tipX < shapeInfo.Width / 2f && tipY > shapeInfo.Height)
+				if (tipX < class1378_0.Width / 2f && tipY > class1378_0.Height)
 				{
-					tipAngle = 90f + (float)(Math.Atan((shapeInfo.Width / 2f - tipX) / (tipY - shapeInfo.Height / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 90f + (float)(Math.Atan((class1378_0.Width / 2f - tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / 3.1415926535897931);
 				}
-				else if (tipX > shapeInfo.Width && tipY < shapeInfo.Height / 2f)
+				else if (tipX > class1378_0.Width && tipY < class1378_0.Height / 2f)
 				{
-					tipAngle = 360f - (float)(Math.Atan((shapeInfo.Height / 2f + tipY) / (tipX - shapeInfo.Width / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931);
 				}
 				else
 				{
@@ -470,17 +470,17 @@ namespace Shapes
 			{
 				if (adjustX < 0f && adjustY > 0f)
 				{
-					tipAngle = ((!(tipY > shapeInfo.Height / 2f)) ? (180f + (float)(Math.Atan((shapeInfo.Height / 2f - tipY) / (tipX + shapeInfo.Width / 2f)) * 180.0 / 3.1415926535897931)) : (90f + (float)(Math.Atan((shapeInfo.Width / 2f + tipX) / (tipY - shapeInfo.Height / 2f)) * 180.0 / 3.1415926535897931)));
+					tipAngle = ((!(tipY > class1378_0.Height / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f - tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931)) : (90f + (float)(Math.Atan((class1378_0.Width / 2f + tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / 3.1415926535897931)));
 				}
 				else
 				{
 					if (adjustX < 0f && adjustY < 0f)
 					{
-						tipAngle = 180f + (float)(Math.Atan((shapeInfo.Height / 2f + tipY) / (tipX + shapeInfo.Width / 2f)) * 180.0 / 3.1415926535897931);
+						tipAngle = 180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931);
 					}
 					else
 					{
-						tipAngle = ((!(tipX > shapeInfo.Width / 2f)) ? (180f + (float)(Math.Atan((shapeInfo.Height / 2f + tipY) / (shapeInfo.Width / 2f - tipX)) * 180.0 / 3.1415926535897931)) : (360f - (float)(Math.Atan((shapeInfo.Height / 2f + tipY) / (tipX - shapeInfo.Width / 2f)) * 180.0 / 3.1415926535897931)));
+						tipAngle = ((!(tipX > class1378_0.Width / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (class1378_0.Width / 2f - tipX)) * 180.0 / 3.1415926535897931)) : (360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931)));
 					}
 				}
 			}
@@ -490,28 +490,28 @@ namespace Shapes
 			RectangleF rect = default(RectangleF);
 			if (tipAngle > 0f && tipAngle < 90f - diagonalAngle)
 			{
-				rect = shapeInfo.GetTextRectangle();
+				rect = class1378_0.GetBounds();
 			}
 			else if (tipAngle > 90f - diagonalAngle && tipAngle < 90f)
 			{
-				rect = shapeInfo.GetTextRectangle();
+				rect = class1378_0.GetBounds();
 			}
 			else if (tipAngle > 90f && tipAngle < 90f + diagonalAngle)
 			{
 				if (adjustX < 0f)
 				{
 					float offsetX = tipX;
-					rect = new RectangleF(shapeInfo.X + offsetX, shapeInfo.Y, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 				else
 				{
-					rect = shapeInfo.GetTextRectangle();
+					rect = class1378_0.GetBounds();
 				}
 			}
 			else if (tipAngle > 90f + diagonalAngle && tipAngle < 180f)
 			{
 				float offsetX = tipX;
-				rect = new RectangleF(shapeInfo.X + offsetX, shapeInfo.Y, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+				rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 			}
 			else if (tipAngle > 180f && tipAngle < 180f + (90f - diagonalAngle))
 			{
@@ -519,12 +519,12 @@ namespace Shapes
 				{
 					float offsetX = tipX;
 					float offsetY = tipY;
-					rect = new RectangleF(shapeInfo.X + offsetX, shapeInfo.Y + offsetY, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 				else
 				{
 					float offsetX = tipX;
-					rect = new RectangleF(shapeInfo.X + offsetX, shapeInfo.Y, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 			}
 			else if (tipAngle > 180f + (90f - diagonalAngle) && tipAngle < 270f)
@@ -533,39 +533,39 @@ namespace Shapes
 				{
 					float offsetX = tipX;
 					float offsetY = tipY;
-					rect = new RectangleF(shapeInfo.X + offsetX, shapeInfo.Y + offsetY, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 				else
 				{
 					float offsetY = tipY;
-					rect = new RectangleF(shapeInfo.X, shapeInfo.Y + offsetY, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 			}
 			else if (tipAngle > 270f && tipAngle < 270f + diagonalAngle)
 			{
 				float offsetY = tipY;
-				rect = new RectangleF(shapeInfo.X, shapeInfo.Y + offsetY, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+				rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 			}
 			else if (tipAngle > 270f + diagonalAngle && tipAngle < 360f)
 			{
 				if (adjustY < 0f)
 				{
 					float offsetY = tipY;
-					rect = new RectangleF(shapeInfo.X, shapeInfo.Y + offsetY, shapeInfo.GetTextRectangle().Width, shapeInfo.GetTextRectangle().Height);
+					rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
 				}
 				else
 				{
-					rect = shapeInfo.GetTextRectangle();
+					rect = class1378_0.GetBounds();
 				}
 			}
-			if (!shapeInfo.Line.IsNone())
+			if (!class1378_0.Line.IsNone())
 			{
 				// The rectangle shrinks by half the line weight on each side so the text stays
 				// inside the stroked border. For example, a 4-pixel line takes 2 from each side.
-				rect.Inflate((0f - shapeInfo.Line.Weight) / 2f, (0f - shapeInfo.Line.Weight) / 2f);
+				rect.Inflate((0f - class1378_0.Line.Weight) / 2f, (0f - class1378_0.Line.Weight) / 2f);
 			}
-			float margin = GeometryHelper.GetTextIndent(shapeInfo.Font);
-			switch (shapeInfo.TextHorizontalAlignment)
+			float margin = GeometryHelper.smethod_15(class1378_0.Font);
+			switch (class1378_0.TextHorizontalAlignment)
 			{
 			case TextAlignment.General:
 			case TextAlignment.Right:
@@ -577,9 +577,9 @@ namespace Shapes
 				break;
 			}
 			// A text that is only a newline is treated as empty, and nothing is drawn for it.
-			if (!shapeInfo.Text.Equals("\n"))
+			if (!class1378_0.Text.Equals("\n"))
 			{
-				GeometryHelper.DrawText(graphicsContext, shapeInfo, rect, shapeInfo.Text, shapeInfo.GetTextFormat(), shapeInfo.Font, shapeInfo.FontColor, shapeInfo.TextHorizontalAlignment, shapeInfo.TextVerticalAlignment);
+				GeometryHelper.smethod_6(interface70_0, class1378_0, rect, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 			}
 		}
 	}

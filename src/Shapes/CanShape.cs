@@ -14,12 +14,12 @@ namespace Shapes
 		/// Drawn directly instead of through BuildPath: a horizontal can made from an end ellipse
 		/// and a body with rounded ends.
 		/// </summary>
-		internal override void DrawShape()
+		internal override void Draw()
 		{
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			RectangleF bounds = new RectangleF(left, top, width, height);
 			// The graphics state is saved here and restored at the end, so the anti-aliasing
 			// setting does not carry over to later drawing.

@@ -20,8 +20,8 @@ namespace Shapes
 		{
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			float shaftHeight = 0f;
 			float headHalfHeight = 0f;
 			float headLength = 0f;

@@ -20,7 +20,7 @@ namespace Shapes{
 					float vFlipM21=0;
 					float vFlipM22=-1;
 					float vFlipDx=0;
-					RectangleF vFlipBounds=this.class1378_0.method_22();
+					RectangleF vFlipBounds=this.class1378_0.GetBounds();
 					Matrix vFlipMatrix=new Matrix(vFlipM11,vFlipM12,vFlipM21,vFlipM22,vFlipDx,vFlipBounds.Height);
 					this.interface70_0.imethod_53(vFlipMatrix);
 					break;
@@ -29,8 +29,8 @@ namespace Shapes{
 					float rotM12=0;
 					float rotM21=0;
 					float rotM22=-1;
-					float rotDx=this.class1378_0.method_22().Width;
-					RectangleF rotBounds=this.class1378_0.method_22();
+					float rotDx=this.class1378_0.GetBounds().Width;
+					RectangleF rotBounds=this.class1378_0.GetBounds();
 					Matrix rotMatrix=new Matrix(rotM11,rotM12,rotM21,rotM22,rotDx,rotBounds.Height);
 					this.interface70_0.imethod_53(rotMatrix);
 					break;
@@ -39,7 +39,7 @@ namespace Shapes{
 					float hFlipM12=0;
 					float hFlipM21=0;
 					float hFlipM22=1;
-					RectangleF hFlipBounds=this.class1378_0.method_22();
+					RectangleF hFlipBounds=this.class1378_0.GetBounds();
 					float hFlipDx=hFlipBounds.Width;
 					float hFlipDy=0;
 					Matrix hFlipMatrix=new Matrix(hFlipM11,hFlipM12,hFlipM21,hFlipM22,hFlipDx,hFlipDy);

@@ -25,23 +25,23 @@ namespace Shapes
             this.adjustValues = new int[] { 0x708 };
         }
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // The position comes from shapeInfo X and Y truncated to whole units, not from
             // drawLeft and drawTop.
-            int x = (int)shapeInfo.X;
-            int y = (int)shapeInfo.Y;
-            int width = (int)shapeInfo.Width;
-            int height = (int)shapeInfo.Height;
+            int x = (int)class1378_0.X;
+            int y = (int)class1378_0.Y;
+            int width = (int)class1378_0.Width;
+            int height = (int)class1378_0.Height;
             RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
-            GraphicsState state = graphics.Save();
-            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState state = interface70_0.Save();
+            interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
             int adjust = 0;
             // Only the first adjustment is used. With none, 0x708 is set again, so a value from an
             // earlier draw is never reused.
-            if (shapeInfo.Adjustments.Items.Count > 0)
+            if (class1378_0.class223_0.arrayList_0.Count > 0)
             {
-                adjust = Convert.ToInt32(((AdjustValue)shapeInfo.Adjustments.Items[0]).Value);
+                adjust = Convert.ToInt32(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value);
                 this.adjustValues = new int[] { adjust };
             }
             else
@@ -51,15 +51,15 @@ namespace Shapes
             ShapePathDefinition pathDefinition = new ShapePathDefinition(vertices, segments, guides, this.adjustValues, textRectangles, 0x5460, 0x5460, -2147483648, -2147483648, connectionPoints);
             // Only one fill colour is passed to AutoShape, so a gradient is replaced by white.
             // This writes to the shape's own Fill and stays after the draw.
-            if (shapeInfo.Fill.IsGradient())
+            if (class1378_0.Fill.IsGradient())
             {
-                shapeInfo.Fill.SetColor(Color.White);
+                class1378_0.Fill.SetColor(Color.White);
             }
-            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, shapeInfo.Line.ForeColor, shapeInfo.Line.Weight, shapeInfo.Fill.GetColor(), pathDefinition);
-            shape.Rotation = shapeInfo.Rotation;
-            shape.Draw(graphics, shapeInfo, bounds);
-            base.DrawContent();
-            graphics.imethod_43(state);
+            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.GetColor(), pathDefinition);
+            shape.Rotation = class1378_0.Rotation;
+            shape.Draw(interface70_0, class1378_0, bounds);
+            base.vmethod_4();
+            interface70_0.imethod_43(state);
         }
     }
 }

@@ -19,11 +19,11 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float num;
-			if (shape.Adjustments.Items.Count > 0)
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
 			{
 				// The cut is the shorter side times adjust/21600. For bounds 60 by 40 and adjust
 				// 5400, the cut is 40 × 0.25 = 10.
-				num = Math.Min(bounds.Width, bounds.Height) * (Convert.ToSingle(((AdjustValue)shape.Adjustments.Items[0]).Value) / 21600f);
+				num = Math.Min(bounds.Width, bounds.Height) * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
 			}
 			else
 			{
@@ -39,14 +39,14 @@ namespace Shapes
 				return graphicsPath;
 			}
 			PointF[] array = new PointF[8];
-			array[0] = new PointF(num + this.offsetX, this.offsetY);
-			array[1] = new PointF(bounds.Width - num + this.offsetX, this.offsetY);
-			array[2] = new PointF(bounds.Width + this.offsetX, num + this.offsetY);
-			array[3] = new PointF(bounds.Width + this.offsetX, bounds.Height - num + this.offsetY);
-			array[4] = new PointF(bounds.Width - num + this.offsetX, bounds.Height + this.offsetY);
-			array[5] = new PointF(num + this.offsetX, bounds.Height + this.offsetY);
-			array[6] = new PointF(this.offsetX, bounds.Height - num + this.offsetY);
-			array[7] = new PointF(this.offsetX, num + this.offsetY);
+			array[0] = new PointF(num + this.float_3, this.float_4);
+			array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
+			array[2] = new PointF(bounds.Width + this.float_3, num + this.float_4);
+			array[3] = new PointF(bounds.Width + this.float_3, bounds.Height - num + this.float_4);
+			array[4] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
+			array[5] = new PointF(num + this.float_3, bounds.Height + this.float_4);
+			array[6] = new PointF(this.float_3, bounds.Height - num + this.float_4);
+			array[7] = new PointF(this.float_3, num + this.float_4);
 			graphicsPath.AddLine(array[0], array[1]);
 			graphicsPath.AddLine(array[1], array[2]);
 			graphicsPath.AddLine(array[2], array[3]);

@@ -10,7 +10,7 @@ namespace Shapes
 		{
 		}
 
-		internal override GraphicsPath BuildPath(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[4];

@@ -66,7 +66,7 @@ namespace Shapes
 		{ 
 		}
 
-		internal override void DrawShape()
+		internal override void Draw()
 		{
 			int x = (int)class1378_0.X;
 			int y = (int)class1378_0.Y;

@@ -13,7 +13,7 @@ namespace Shapes
 		{
 		}
 
-		internal override GraphicsPath BuildPath(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(bounds.X, bounds.Y, bounds.Width, bounds.Height);

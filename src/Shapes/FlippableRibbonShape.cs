@@ -21,26 +21,26 @@ namespace Shapes
 			// draw is mirrored. Flip 1 mirrors vertically about the bounds height. Flip 3 mirrors
 			// both axes. Flip 4 mirrors horizontally. Flip 2 and unknown values leave the drawing
 			// unchanged.
-			switch (this.shapeInfo.FlipType)
+			switch (this.class1378_0.int_5)
 			{
 			case 1:
 			{
-				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.shapeInfo.GetBounds().Height);
-				this.graphics.imethod_53(m);
+				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.class1378_0.GetBounds().Height);
+				this.interface70_0.imethod_53(m);
 				break;
 			}
 			case 2:
 				break;
 			case 3:
 			{
-				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.shapeInfo.GetBounds().Width, this.shapeInfo.GetBounds().Height);
-				this.graphics.imethod_53(m);
+				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.class1378_0.GetBounds().Width, this.class1378_0.GetBounds().Height);
+				this.interface70_0.imethod_53(m);
 				break;
 			}
 			case 4:
 			{
-				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.shapeInfo.GetBounds().Width, 0f);
-				this.graphics.imethod_53(m);
+				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.class1378_0.GetBounds().Width, 0f);
+				this.interface70_0.imethod_53(m);
 				break;
 			}
 			default:
@@ -50,90 +50,90 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = this.shapeInfo.X;
-			float y = this.shapeInfo.Y;
-			float width = this.shapeInfo.Width;
-			float height = this.shapeInfo.Height;
+			float x = this.class1378_0.X;
+			float y = this.class1378_0.Y;
+			float width = this.class1378_0.Width;
+			float height = this.class1378_0.Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			// The brush built from this bounding rectangle is discarded; each part gets its own
 			// brush below.
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(rect);
-			GeometryHelper.CreateBrush(this.shapeInfo.Fill, graphicsPath);
-			Pen line = GeometryHelper.CreatePen(this.shapeInfo.Line);
-			GraphicsPath centerPath = this.BuildPath(x, y, width, height, 0);
-			Brush centerBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, centerPath);
-			GraphicsPath leftPath = this.BuildPath(x, y, width, height, 1);
-			Brush leftBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, leftPath);
-			GraphicsPath rightPath = this.BuildPath(x, y, width, height, 2);
-			Brush rightBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, rightPath);
-			GraphicsPath leftFoldPath = this.BuildPath(x, y, width, height, 3);
-			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, leftFoldPath, 0.8f, 0f);
-			GraphicsPath rightFoldPath = this.BuildPath(x, y, width, height, 4);
-			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, rightFoldPath, 0.8f, 0f);
+			GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
+			Pen line = GeometryHelper.smethod_4(this.class1378_0.Line);
+			GraphicsPath centerPath = this.CreatePath(x, y, width, height, 0);
+			Brush centerBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, centerPath);
+			GraphicsPath leftPath = this.CreatePath(x, y, width, height, 1);
+			Brush leftBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, leftPath);
+			GraphicsPath rightPath = this.CreatePath(x, y, width, height, 2);
+			Brush rightBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, rightPath);
+			GraphicsPath leftFoldPath = this.CreatePath(x, y, width, height, 3);
+			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, leftFoldPath, 0.8f, 0f);
+			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
+			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
 			// Fills are all painted before any outline, so no fill covers an outline of a
 			// neighbouring part. Each pass is skipped when the fill or line is none.
-			if (!this.shapeInfo.Fill.IsNone())
+			if (!this.class1378_0.Fill.IsNone())
 			{
-				this.graphics.imethod_33(centerBrush, centerPath);
-				this.graphics.imethod_33(leftBrush, leftPath);
-				this.graphics.imethod_33(rightBrush, rightPath);
-				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
-				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
+				this.interface70_0.imethod_33(centerBrush, centerPath);
+				this.interface70_0.imethod_33(leftBrush, leftPath);
+				this.interface70_0.imethod_33(rightBrush, rightPath);
+				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
+				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.shapeInfo.Line.IsNone())
+			if (!this.class1378_0.Line.IsNone())
 			{
-				this.graphics.imethod_18(line, centerPath);
-				this.graphics.imethod_18(line, leftPath);
-				this.graphics.imethod_18(line, rightPath);
-				this.graphics.imethod_18(line, leftFoldPath);
-				this.graphics.imethod_18(line, rightFoldPath);
+				this.interface70_0.imethod_18(line, centerPath);
+				this.interface70_0.imethod_18(line, leftPath);
+				this.interface70_0.imethod_18(line, rightPath);
+				this.interface70_0.imethod_18(line, leftFoldPath);
+				this.interface70_0.imethod_18(line, rightFoldPath);
 			}
-			base.DrawText();
+			base.vmethod_4();
 		}
 
 		/// <summary>
 		/// Part selects the piece: 0 center, 1 left end, 2 right end, 3 left fold, and any other
 		/// value the right fold.
 		/// </summary>
-		internal GraphicsPath BuildPath(float x, float y, float width, float height, int part)
+		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.shapeInfo.Adjustments.Values.Count == 2)
+			if (this.class1378_0.class223_0.arrayList_0.Count == 2)
 			{
-				this.ribbonHeight = this.shapeInfo.Height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 				// The half-width adjustment is inverted as 21600 - value, so larger values narrow
 				// the center. A value of 2847 gives width/3 * 18753/21600, the same as the
 				// default.
-				this.centerHalfWidth = this.shapeInfo.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.shapeInfo.Adjustments.Values[1]).Value) / 21600f;
+				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.shapeInfo.Adjustments.Values.Count == 1)
+			else if (this.class1378_0.class223_0.arrayList_0.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327)
 				{
-					this.ribbonHeight = this.shapeInfo.Height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.ribbonHeight = this.shapeInfo.Height * 5452f / 21600f;
+					this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetPropertyId() == 328)
+				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 328)
 				{
-					this.centerHalfWidth = this.shapeInfo.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.centerHalfWidth = this.shapeInfo.Width / 3f * 18753f / 21600f;
+					this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
 				}
 			}
 			else
 			{
 				// Defaults match RibbonShape2: band about 0.25 of the height, half-width about
 				// 0.29 of the width.
-				this.ribbonHeight = this.shapeInfo.Height * 5452f / 21600f;
-				this.centerHalfWidth = this.shapeInfo.Width / 3f * 18753f / 21600f;
+				this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
+				this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
 			}
 			// inset is the horizontal run of each ribbon end outside the center panel; the
 			// geometry below mirrors RibbonShape2 part for part.

@@ -38,7 +38,7 @@ namespace Shapes
 			}
 		}
 
-		internal override GraphicsPath BuildPath(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			float x = bounds.X;
 			float y = bounds.Y;

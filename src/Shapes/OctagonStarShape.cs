@@ -60,10 +60,10 @@ namespace Shapes
 			return path;
 		}
 
-		internal override void DrawContent()
+		internal override void vmethod_4()
 		{
 			interface70_0.ResetTransform();
-			RectangleF textBounds = class1378_0.method_7();
+			RectangleF textBounds = class1378_0.GetBounds();
 			// This uses the innerRadius left by the last CreatePath call, so CreatePath must run
 			// before this method.
 			textBounds.Width -= innerRadius;

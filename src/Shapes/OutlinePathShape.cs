@@ -11,7 +11,7 @@ namespace Shapes {
 	internal class OutlinePathShape : ShapeBase {
 		internal OutlinePathShape(IGraphicsContext graphicsContext, float x, float y, ShapeInfo shapeInfo) : base(graphicsContext, x, y, shapeInfo) {
 		}
-		internal override GraphicsPath BuildPath(RectangleF bounds) {
+		internal override GraphicsPath CreatePath(RectangleF bounds) {
 			// width and height here mean the shaft width and the shaft length, not the box size.
 			float width = 1f;
 			float height = 1f;

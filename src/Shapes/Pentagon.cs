@@ -15,7 +15,7 @@ namespace Shapes
 		{
 		}
 
-		internal override GraphicsPath BuildPath(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			float x = bounds.X;
 			float y = bounds.Y;
@@ -61,11 +61,11 @@ namespace Shapes
 			return graphicsPath;
 		}
 
-		internal override void DrawText()
+		internal override void vmethod_4()
 		{
 			// The transform is reset first so text is placed in untransformed coordinates.
 			this.interface70_0.ResetTransform();
-			RectangleF textBounds = this.class1378_0.method_7();
+			RectangleF textBounds = this.class1378_0.GetBounds();
 			if (!this.class1378_0.Line.method_0())
 			{
 				// When the line test fails, the text box is shrunk by half the line weight on

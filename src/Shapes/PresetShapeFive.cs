@@ -56,30 +56,30 @@ namespace Shapes
         private static readonly ShapeRectangle[] textRectangles = new ShapeRectangle [] {         
             new ShapeRectangle(0, 0, 21600, 21600)};
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // Casts truncate: X = -0.5 becomes 0, not -1.
-            int left = (int)this.shapeInfo.X;
-            int top = (int)this.shapeInfo.Y;
-            int width = (int)this.shapeInfo.Width;
-            int height = (int)this.shapeInfo.Height;
+            int left = (int)this.class1378_0.X;
+            int top = (int)this.class1378_0.Y;
+            int width = (int)this.class1378_0.Width;
+            int height = (int)this.class1378_0.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
             // The smoothing change and any state changes made while drawing are undone by the
             // Restore after the stroke.
-            GraphicsState gstate = this.graphics.Save();
-            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.interface70_0.Save();
+            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.shapeInfo.adjustmentSet.values as ArrayList;
+            ArrayList hashtable = this.class1378_0.class223_0.arrayList_0 as ArrayList;
             // These must match the field defaults so that missing ids fall back correctly.
             int ADJ_0 =-1800;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.shapeInfo.adjustmentSet.values.Count > 0)
+            if (this.class1378_0.class223_0.arrayList_0.Count > 0)
             {
 
                 // Ids other than 327 to 330 are ignored, and a duplicate id keeps its last value.
@@ -111,7 +111,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates shapeInfo's fill, so the white color stays after this draw.
-            if (this.shapeInfo.Fill.IsNone()) this.shapeInfo.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset115,
@@ -119,18 +119,18 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.shapeInfo.Line.ForeColor,
-                this.shapeInfo.Line.Weight,
-                this.shapeInfo.Fill.GetColor(),
+                this.class1378_0.Line.ForeColor,
+                this.class1378_0.Line.Weight,
+                this.class1378_0.Fill.GetColor(),
                 pathDefinition);
             // Rotation has to be set before Draw is called.
-            autoShape.Rotation = this.shapeInfo.Rotation;
-            autoShape.Draw(this.graphics, this.shapeInfo, rect2);
+            autoShape.Rotation = this.class1378_0.Rotation;
+            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
 
 
 
-            base.DrawStrokeNormal();
-            this.graphics.imethod_43(gstate);
+            base.vmethod_4();
+            this.interface70_0.imethod_43(gstate);
         }
     }
 }

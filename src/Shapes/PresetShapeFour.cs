@@ -62,28 +62,28 @@ namespace Shapes
         private static readonly ShapeRectangle[] textRectangles = new ShapeRectangle [] {         
             new ShapeRectangle(0, 0, 21600, 21600)};
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // Truncating casts: a Y of 3.99 becomes 3.
-            int left = (int)this.shapeInfo.X;
-            int top = (int)this.shapeInfo.Y;
-            int width = (int)this.shapeInfo.Width;
-            int height = (int)this.shapeInfo.Height;
+            int left = (int)this.class1378_0.X;
+            int top = (int)this.class1378_0.Y;
+            int width = (int)this.class1378_0.Width;
+            int height = (int)this.class1378_0.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
             // Antialiasing applies to both the fill and the stroke. Restore puts back the caller's
             // graphics state.
-            GraphicsState gstate = this.graphics.Save();
-            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.interface70_0.Save();
+            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.shapeInfo.adjustmentSet.values as ArrayList;
+            ArrayList hashtable = this.class1378_0.class223_0.arrayList_0 as ArrayList;
             // A new array on every call, so a partial stored set fills the missing indices from
             // these defaults rather than from an earlier call's values.
             int[] value = new int[] { 23400,24400,25200,21600,25200,4050,23400,4050 };
-            if (this.shapeInfo.adjustmentSet.values.Count > 0)
+            if (this.class1378_0.class223_0.arrayList_0.Count > 0)
             {
 
                 // Id minus 327 gives the index: 330 sets value[3] and 334 sets value[7]. Other ids
@@ -127,7 +127,7 @@ namespace Shapes
                 connectorPoints);
 
             // Changes the stored fill in shapeInfo itself, so later readers see white.
-            if (this.shapeInfo.Fill.IsNone()) this.shapeInfo.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset122,
@@ -135,18 +135,18 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.shapeInfo.Line.ForeColor,
-                this.shapeInfo.Line.Weight,
-                this.shapeInfo.Fill.GetColor(),
+                this.class1378_0.Line.ForeColor,
+                this.class1378_0.Line.Weight,
+                this.class1378_0.Fill.GetColor(),
                 pathDefinition);
             // Set before Draw so that the stored rotation is applied.
-            autoShape.Rotation = this.shapeInfo.Rotation;
-            autoShape.Draw(this.graphics, this.shapeInfo, rect2);
+            autoShape.Rotation = this.class1378_0.Rotation;
+            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
 
 
 
-            base.DrawStrokeNormal();
-            this.graphics.imethod_43(gstate);
+            base.vmethod_4();
+            this.interface70_0.imethod_43(gstate);
         }
     }
 }

@@ -57,30 +57,30 @@ namespace Shapes
         private static readonly ShapeRectangle[] textRectangles = new ShapeRectangle [] {         
             new ShapeRectangle(0, 0, 21600, 21600)};
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // Truncating casts: a Height of 49.7 draws as 49.
-            int left = (int)this.shapeInfo.X;
-            int top = (int)this.shapeInfo.Y;
-            int width = (int)this.shapeInfo.Width;
-            int height = (int)this.shapeInfo.Height;
+            int left = (int)this.class1378_0.X;
+            int top = (int)this.class1378_0.Y;
+            int width = (int)this.class1378_0.Width;
+            int height = (int)this.class1378_0.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
             // The stroke drawn before Restore still uses antialiasing. The caller's state returns
             // afterwards.
-            GraphicsState gstate = this.graphics.Save();
-            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.interface70_0.Save();
+            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.shapeInfo.adjustmentSet.values as ArrayList;
+            ArrayList hashtable = this.class1378_0.class223_0.arrayList_0 as ArrayList;
             // Defaults must equal the field's, because any id that is not stored keeps this value.
             int ADJ_0 = -8280;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.shapeInfo.adjustmentSet.values.Count > 0)
+            if (this.class1378_0.class223_0.arrayList_0.Count > 0)
             {
 
                 // Unmatched ids are skipped and the last duplicate wins. Non-numeric values make
@@ -112,7 +112,7 @@ namespace Shapes
                 connectorPoints);
 
             // Writes into the shared shapeInfo, so the white fill persists beyond this call.
-            if (this.shapeInfo.Fill.IsNone()) this.shapeInfo.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset116,
@@ -120,15 +120,15 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.shapeInfo.Line.ForeColor,
-                this.shapeInfo.Line.Weight,
-                this.shapeInfo.Fill.GetColor(),
+                this.class1378_0.Line.ForeColor,
+                this.class1378_0.Line.Weight,
+                this.class1378_0.Fill.GetColor(),
                 pathDefinition);
             // Rotation is assigned before Draw so that the shape is drawn as stored.
-            autoShape.Rotation = this.shapeInfo.Rotation;
-            autoShape.Draw(this.graphics, this.shapeInfo, rect2);
-            base.DrawStrokeNormal();
-            this.graphics.imethod_43(gstate);
+            autoShape.Rotation = this.class1378_0.Rotation;
+            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            base.vmethod_4();
+            this.interface70_0.imethod_43(gstate);
         }
     }
 }

@@ -62,24 +62,24 @@ namespace Shapes
         private static readonly ShapeRectangle[] textRectangles = new ShapeRectangle [] {         
             new ShapeRectangle(0, 0, 21600, 21600)};
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // Fractions are dropped: a Width of 99.9 draws at 99.
-            int left = (int)this.shapeInfo.X;
-            int top = (int)this.shapeInfo.Y;
-            int width = (int)this.shapeInfo.Width;
-            int height = (int)this.shapeInfo.Height;
+            int left = (int)this.class1378_0.X;
+            int top = (int)this.class1378_0.Y;
+            int width = (int)this.class1378_0.Width;
+            int height = (int)this.class1378_0.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
             // The saved state is restored only after DrawStrokeNormal, so the stroke is also
             // antialiased.
-            GraphicsState gstate = this.graphics.Save();
-            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.interface70_0.Save();
+            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.shapeInfo.adjustmentSet.values as ArrayList;
+            ArrayList hashtable = this.class1378_0.class223_0.arrayList_0 as ArrayList;
             // Must stay in step with the field defaults, because a partial stored set falls back
             // to these values per index.
             int ADJ_0 = -10080;// default adjustment values
@@ -88,7 +88,7 @@ namespace Shapes
             int ADJ_3 = 4050;
             int ADJ_4 = -1800;
             int ADJ_5 = 4050;
-            if (this.shapeInfo.adjustmentSet.values.Count > 0)
+            if (this.class1378_0.class223_0.arrayList_0.Count > 0)
             {
 
                 // Each id sets one index: 327 sets index 0 and 332 sets index 5. Other ids are
@@ -128,7 +128,7 @@ namespace Shapes
 
             // Writes white into the shared shapeInfo, so callers see the fill as white after this
             // call.
-            if (this.shapeInfo.Fill.IsNone()) this.shapeInfo.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset121,
@@ -136,18 +136,18 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.shapeInfo.Line.ForeColor,
-                this.shapeInfo.Line.Weight,
-                this.shapeInfo.Fill.GetColor(),
+                this.class1378_0.Line.ForeColor,
+                this.class1378_0.Line.Weight,
+                this.class1378_0.Fill.GetColor(),
                 pathDefinition);
             // Rotation must be assigned before Draw.
-            autoShape.Rotation = this.shapeInfo.Rotation;
-            autoShape.Draw(this.graphics, this.shapeInfo, rect2);
+            autoShape.Rotation = this.class1378_0.Rotation;
+            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
 
 
 
-            base.DrawStrokeNormal();
-            this.graphics.imethod_43(gstate);
+            base.vmethod_4();
+            this.interface70_0.imethod_43(gstate);
         }
     }
 }

@@ -62,30 +62,30 @@ namespace Shapes
         private static readonly ShapeRectangle[] textRectangles = new ShapeRectangle [] {         
             new ShapeRectangle(0, 0, 21600, 21600)};
 
-        internal override void DrawShape()
+        internal override void Draw()
         {
             // Truncating casts: an X of 5.9 becomes 5, so the fractional position is lost.
-            int left = (int)this.shapeInfo.X;
-            int top = (int)this.shapeInfo.Y;
-            int width = (int)this.shapeInfo.Width;
-            int height = (int)this.shapeInfo.Height;
+            int left = (int)this.class1378_0.X;
+            int top = (int)this.class1378_0.Y;
+            int width = (int)this.class1378_0.Width;
+            int height = (int)this.class1378_0.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
             // Everything up to Restore, including the stroke, is drawn with antialiasing. The
             // original graphics state comes back afterwards.
-            GraphicsState gstate = this.graphics.Save();
-            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.interface70_0.Save();
+            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.shapeInfo.adjustmentSet.values as ArrayList;
+            ArrayList hashtable = this.class1378_0.class223_0.arrayList_0 as ArrayList;
             // These defaults mirror the field, so any id that is not stored keeps its default.
             int ADJ_0 = -8280;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.shapeInfo.adjustmentSet.values.Count > 0)
+            if (this.class1378_0.class223_0.arrayList_0.Count > 0)
             {
 
                 // Unknown ids are skipped and a repeated id takes its last value. A value that
@@ -118,7 +118,7 @@ namespace Shapes
                 connectorPoints);
 
             // This mutates the stored fill in shapeInfo instead of a local copy.
-            if (this.shapeInfo.Fill.IsNone()) this.shapeInfo.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset120,
@@ -126,18 +126,18 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.shapeInfo.Line.ForeColor,
-                this.shapeInfo.Line.Weight,
-                this.shapeInfo.Fill.GetColor(),
+                this.class1378_0.Line.ForeColor,
+                this.class1378_0.Line.Weight,
+                this.class1378_0.Fill.GetColor(),
                 pathDefinition);
             // Rotation has to be assigned before Draw to take effect in this draw.
-            autoShape.Rotation = this.shapeInfo.Rotation;
-            autoShape.Draw(this.graphics, this.shapeInfo, rect2);
+            autoShape.Rotation = this.class1378_0.Rotation;
+            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
 
 
 
-            base.DrawStrokeNormal();
-            this.graphics.imethod_43(gstate);
+            base.vmethod_4();
+            this.interface70_0.imethod_43(gstate);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Shapes
 				graphicsPath.AddRectangle(shapeInfo.GetBounds());
 				// The brush is built from a path of the same bounds, so brush geometry matches the
 				// filled rectangle.
-				Brush brush = GeometryHelper.CreateBrush(shapeInfo.Fill, graphicsPath);
+				Brush brush = GeometryHelper.smethod_0(shapeInfo.Fill, graphicsPath);
 				graphicsContext.imethod_37(brush, shapeInfo.GetBounds());
 			}
 			if (!shapeInfo.Line.IsEmpty())
@@ -33,7 +33,7 @@ namespace Shapes
 				// used, then restored. If either call throws, they stay None.
 				shapeInfo.Line.SetStartArrowhead(ArrowheadStyleKind.None);
 				shapeInfo.Line.SetEndArrowhead(ArrowheadStyleKind.None);
-				Pen pen = GeometryHelper.CreatePen(shapeInfo.Line);
+				Pen pen = GeometryHelper.smethod_4(shapeInfo.Line);
 				graphicsContext.imethod_23(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
 				shapeInfo.Line.SetStartArrowhead(startArrowhead);
 				shapeInfo.Line.SetEndArrowhead(endArrowhead);
@@ -42,8 +42,8 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			RectangleShape3.FillAndOutline(graphics, shape);
-			DrawText();
+			RectangleShape3.FillAndOutline(interface70_0, class1378_0);
+			vmethod_4();
 		}
 	}
 }

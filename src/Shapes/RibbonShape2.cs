@@ -25,77 +25,77 @@ namespace Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			float x = this.shapeInfo.X;
-			float y = this.shapeInfo.Y;
-			float width = this.shapeInfo.Width;
-			float height = this.shapeInfo.Height;
+			float x = this.class1378_0.X;
+			float y = this.class1378_0.Y;
+			float width = this.class1378_0.Width;
+			float height = this.class1378_0.Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
-			Pen line = GeometryHelper.CreatePen(this.shapeInfo.Line);
-			GraphicsPath centerPath = this.BuildPath(x, y, width, height, 0);
-			Brush centerBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, centerPath);
-			GraphicsPath leftPath = this.BuildPath(x, y, width, height, 1);
-			Brush leftBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, leftPath);
-			GraphicsPath rightPath = this.BuildPath(x, y, width, height, 2);
-			Brush rightBrush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, rightPath);
-			GraphicsPath leftFoldPath = this.BuildPath(x, y, width, height, 3);
+			Pen line = GeometryHelper.smethod_4(this.class1378_0.Line);
+			GraphicsPath centerPath = this.CreatePath(x, y, width, height, 0);
+			Brush centerBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, centerPath);
+			GraphicsPath leftPath = this.CreatePath(x, y, width, height, 1);
+			Brush leftBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, leftPath);
+			GraphicsPath rightPath = this.CreatePath(x, y, width, height, 2);
+			Brush rightBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, rightPath);
+			GraphicsPath leftFoldPath = this.CreatePath(x, y, width, height, 3);
 			// Both folds use the shaded brush at 0.8 so they read as the back of the ribbon
 			// against the plain ends.
-			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, leftFoldPath, 0.8f, 0f);
-			GraphicsPath rightFoldPath = this.BuildPath(x, y, width, height, 4);
-			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, rightFoldPath, 0.8f, 0f);
-			if (!this.shapeInfo.Fill.IsNone())
+			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, leftFoldPath, 0.8f, 0f);
+			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
+			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
+			if (!this.class1378_0.Fill.IsNone())
 			{
-				this.graphics.imethod_33(centerBrush, centerPath);
-				this.graphics.imethod_33(leftBrush, leftPath);
-				this.graphics.imethod_33(rightBrush, rightPath);
-				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
-				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
+				this.interface70_0.imethod_33(centerBrush, centerPath);
+				this.interface70_0.imethod_33(leftBrush, leftPath);
+				this.interface70_0.imethod_33(rightBrush, rightPath);
+				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
+				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.shapeInfo.Line.IsNone())
+			if (!this.class1378_0.Line.IsNone())
 			{
-				this.graphics.imethod_18(line, centerPath);
-				this.graphics.imethod_18(line, leftPath);
-				this.graphics.imethod_18(line, rightPath);
-				this.graphics.imethod_18(line, leftFoldPath);
-				this.graphics.imethod_18(line, rightFoldPath);
+				this.interface70_0.imethod_18(line, centerPath);
+				this.interface70_0.imethod_18(line, leftPath);
+				this.interface70_0.imethod_18(line, rightPath);
+				this.interface70_0.imethod_18(line, leftFoldPath);
+				this.interface70_0.imethod_18(line, rightFoldPath);
 			}
-			base.DrawText();
+			base.vmethod_4();
 		}
 
 		/// <summary>
 		/// Part selects the piece: 0 center, 1 left end, 2 right end, 3 left fold, and any other
 		/// value the right fold. Adjustments are reread on every call, so all five parts agree.
 		/// </summary>
-		internal GraphicsPath BuildPath(float x, float y, float width, float height, int part)
+		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.shapeInfo.Adjustments.Values.Count == 2)
+			if (this.class1378_0.class223_0.arrayList_0.Count == 2)
 			{
 				// Adjustments are on a 21600 scale. With two values, the first sets the ribbon
 				// band height and the second sets the center half-width as a fraction of a third
 				// of the width.
-				this.ribbonHeight = this.shapeInfo.Height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
-				this.centerHalfWidth = this.shapeInfo.Width / 3f * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[1]).Value) / 21600f;
+				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.shapeInfo.Adjustments.Values.Count == 1)
+			else if (this.class1378_0.class223_0.arrayList_0.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327)
 				{
-					this.ribbonHeight = this.shapeInfo.Height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.ribbonHeight = this.shapeInfo.Height * 5452f / 21600f;
+					this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).GetPropertyId() == 328)
+				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 328)
 				{
-					this.centerHalfWidth = this.shapeInfo.Width / 3f * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.centerHalfWidth = this.shapeInfo.Width / 3f * 18753f / 21600f;
+					this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
 				}
 			}
 			else
@@ -103,8 +103,8 @@ namespace Shapes
 				// Defaults: band = height * 5452/21600 (about 0.25). Half-width = width/3 *
 				// 18753/21600 (about 0.29 of the width). For a 300-wide shape this gives about
 				// 86.8, so the inset is 150 - 86.8 = 63.2.
-				this.ribbonHeight = this.shapeInfo.Height * 5452f / 21600f;
-				this.centerHalfWidth = this.shapeInfo.Width / 3f * 18753f / 21600f;
+				this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
+				this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
 			}
 			float inset = width / 2f - this.centerHalfWidth;
 			float bandTop = height - this.ribbonHeight;

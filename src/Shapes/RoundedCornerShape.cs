@@ -15,7 +15,7 @@ namespace Shapes
 		{
 		}
 
-		internal override void DrawShape()
+		internal override void Draw()
 		{
 			float x = class1378_0.X;
 			float y = class1378_0.Y;
@@ -30,11 +30,11 @@ namespace Shapes
 			GraphicsPath path2 = CreatePartPath(x, y, width, height, 2);
 			// Parts 2 and 4 use a shaded brush built with a 0.8 factor, so the curled undersides
 			// render in a different shade from the flat parts.
-			Brush brush2 = GeometryHelper.smethod_1(class1378_0.Fill, path2, 0.8f, 0f);
+			Brush brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path2, 0.8f, 0f);
 			GraphicsPath path3 = CreatePartPath(x, y, width, height, 3);
 			Brush brush3 = GeometryHelper.smethod_0(class1378_0.Fill, path3);
 			GraphicsPath path4 = CreatePartPath(x, y, width, height, 4);
-			Brush brush4 = GeometryHelper.smethod_1(class1378_0.Fill, path4, 0.8f, 0f);
+			Brush brush4 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path4, 0.8f, 0f);
 			if (!class1378_0.Fill.method_0())
 			{
 				// The fill order is 0, 1, 3, 2, 4, so the shaded curl pieces are painted last and
@@ -55,7 +55,7 @@ namespace Shapes
 				interface70_0.imethod_18(pen, path4);
 			}
 			// Text is drawn after the shape so it stays on top of the fill and outline.
-			base.DrawContent();
+			base.vmethod_4();
 		}
 
 		/// <summary>

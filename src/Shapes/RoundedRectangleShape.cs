@@ -15,7 +15,7 @@ namespace Shapes
 		{
 		}
 
-		internal override GraphicsPath BuildOutline(RectangleF bounds)
+		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float radius = Math.Min(bounds.Width, bounds.Height) * 0.2f;
@@ -44,10 +44,10 @@ namespace Shapes
 		/// The inset happens before base.DrawShape, so everything the base draws uses the reduced
 		/// rectangle.
 		/// </summary>
-		internal override void DrawShape(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = GetInnerBounds(bounds);
-			base.DrawShape(bounds);
+			base.ApplyBounds(bounds);
 		}
 
 		private RectangleF GetInnerBounds(RectangleF bounds)

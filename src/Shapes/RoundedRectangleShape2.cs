@@ -17,11 +17,11 @@ namespace Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[8];
 			float num = 0f;
-			if (shape.Adjustments.Items.Count > 0)
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
 			{
 				// The radius is the shorter side times adjust/21600. The default below uses 13% of
 				// the height, not of the shorter side.
-				num = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)shape.Adjustments.Items[0]).Value) / 21600f;
+				num = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 			}
 			else
 			{
@@ -41,17 +41,17 @@ namespace Shapes
 			// bounds is a local struct copy. Shifting it by -r puts the first square's center on
 			// the top-left corner, and Right/Bottom then put the other squares' centers on the
 			// other corners.
-			bounds.X = -num + offsetX;
-			bounds.Y = -num + offsetY;
+			bounds.X = -num + float_3;
+			bounds.Y = -num + float_4;
 			RectangleF rectangle = new RectangleF(bounds.Location, size);
-			array[0] = new PointF(num + this.offsetX, this.offsetY);
-			array[1] = new PointF(bounds.Width - num + this.offsetX, this.offsetY);
-			array[2] = new PointF(bounds.Width + this.offsetX, num + this.offsetY);
-			array[3] = new PointF(bounds.Width + this.offsetX, bounds.Height - num + this.offsetY);
-			array[4] = new PointF(bounds.Width - num + this.offsetX, bounds.Height + this.offsetY);
-			array[5] = new PointF(num + this.offsetX, bounds.Height + this.offsetY);
-			array[6] = new PointF(this.offsetX, bounds.Height - num + this.offsetY);
-			array[7] = new PointF(this.offsetX, num + this.offsetY);
+			array[0] = new PointF(num + this.float_3, this.float_4);
+			array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
+			array[2] = new PointF(bounds.Width + this.float_3, num + this.float_4);
+			array[3] = new PointF(bounds.Width + this.float_3, bounds.Height - num + this.float_4);
+			array[4] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
+			array[5] = new PointF(num + this.float_3, bounds.Height + this.float_4);
+			array[6] = new PointF(this.float_3, bounds.Height - num + this.float_4);
+			array[7] = new PointF(this.float_3, num + this.float_4);
 			graphicsPath.AddLine(array[6], array[7]);
 			// Each arc is centered on a corner, so corners curve inward. This one runs from
 			// (offsetX, offsetY + r) to (offsetX + r, offsetY).

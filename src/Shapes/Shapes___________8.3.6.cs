@@ -70,8 +70,8 @@ namespace Shapes
 					// A zero-width shape is drawn as a vertical line through the horizontal middle
 					// of its bounds. This test runs first, so a shape with both width and height
 					// zero also takes this branch.
-					PointF pointF = new PointF(this.class1378_0.method_22().X + this.class1378_0.method_22().Width / 2f, this.class1378_0.method_22().Y);
-					PointF pointF2 = new PointF(this.class1378_0.method_22().X + this.class1378_0.method_22().Width / 2f, this.class1378_0.method_7().Bottom);
+					PointF pointF = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.GetBounds().Width / 2f, this.class1378_0.GetBounds().Y);
+					PointF pointF2 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.GetBounds().Width / 2f, this.class1378_0.GetBounds().Bottom);
 					// When int_5 is 1 or 4, the line runs from top to bottom. Otherwise it runs
 					// from bottom to top. num always trims the drawn start and num2 the drawn end,
 					// so each arrowhead gap stays with its own end.
@@ -89,8 +89,8 @@ namespace Shapes
 				}
 				else if (this.class1378_0.Height == 0f)
 				{
-					PointF pointF3 = new PointF(this.class1378_0.X, this.class1378_0.Y + this.class1378_0.method_22().Height / 2f);
-					PointF pointF4 = new PointF(this.class1378_0.X + this.class1378_0.Width, this.class1378_0.Y + this.class1378_0.method_22().Height / 2f);
+					PointF pointF3 = new PointF(this.class1378_0.X, this.class1378_0.Y + this.class1378_0.GetBounds().Height / 2f);
+					PointF pointF4 = new PointF(this.class1378_0.X + this.class1378_0.Width, this.class1378_0.Y + this.class1378_0.GetBounds().Height / 2f);
 					// When int_5 is 1 or 2, the line runs left to right. Otherwise it runs right
 					// to left, with the same start and end trims as the vertical case.
 					if (this.class1378_0.int_5 == 1 || this.class1378_0.int_5 == 2)
@@ -116,10 +116,10 @@ namespace Shapes
 					double num5 = (double)this.class1378_0.Height * num / num3;
 					double num6 = (double)this.class1378_0.Width * num2 / num3;
 					double num7 = (double)this.class1378_0.Height * num2 / num3;
-					PointF pointF5 = new PointF(this.class1378_0.method_22().X, this.class1378_0.method_22().Y);
-					PointF pointF6 = new PointF(this.class1378_0.method_22().X, this.class1378_0.method_22().Y + this.class1378_0.Height);
-					PointF pointF7 = new PointF(this.class1378_0.method_22().X + this.class1378_0.Width, this.class1378_0.method_22().Y + this.class1378_0.Height);
-					PointF pointF8 = new PointF(this.class1378_0.method_22().X + this.class1378_0.Width, this.class1378_0.method_22().Y);
+					PointF pointF5 = new PointF(this.class1378_0.GetBounds().X, this.class1378_0.GetBounds().Y);
+					PointF pointF6 = new PointF(this.class1378_0.GetBounds().X, this.class1378_0.GetBounds().Y + this.class1378_0.Height);
+					PointF pointF7 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.Width, this.class1378_0.GetBounds().Y + this.class1378_0.Height);
+					PointF pointF8 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.Width, this.class1378_0.GetBounds().Y);
 					// int_5 picks the diagonal and its direction. 1 runs top-left to bottom-right,
 					// 2 bottom-left to top-right, 3 bottom-right to top-left, and any other value
 					// top-right to bottom-left.
@@ -300,10 +300,10 @@ namespace Shapes
 		/// </summary>
 		internal void DrawPath()
 		{
-			float x = this.class1378_0.method_7().X;
-			float y = this.class1378_0.method_7().Y;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float x = this.class1378_0.GetBounds().X;
+			float y = this.class1378_0.GetBounds().Y;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			System.Drawing.Drawing2D.GraphicsState gstate = this.interface70_0.Save();
 			this.interface70_0.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

@@ -16,11 +16,11 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float num;
-			if (shape.Adjustments.Items.Count > 0)
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
 			{
 				// The inset is the width times adjust/21600. For width 200 and adjust 5400, the
 				// inset is 50.
-				num = bounds.Width * Convert.ToSingle(((AdjustValue)shape.Adjustments.Items[0]).Value) / 21600f;
+				num = bounds.Width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 			}
 			else
 			{
@@ -37,31 +37,31 @@ namespace Shapes
 			PointF[] array = new PointF[4];
 			// Cases 1 and 3 are the same, and cases 2 and 4 mirror them. Each edge spans the width
 			// minus the inset. Any other value leaves all four points at the origin.
-			switch (shape.Orientation)
+			switch (class1378_0.int_5)
 			{
 			case 1:
-				array[0] = new PointF(num + this.offsetX, this.offsetY);
-				array[1] = new PointF(bounds.Width + this.offsetX, this.offsetY);
-				array[2] = new PointF(bounds.Width - num + this.offsetX, bounds.Height + this.offsetY);
-				array[3] = new PointF(this.offsetX, bounds.Height + this.offsetY);
+				array[0] = new PointF(num + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
+				array[3] = new PointF(this.float_3, bounds.Height + this.float_4);
 				break;
 			case 2:
-				array[0] = new PointF(this.offsetX, this.offsetY);
-				array[1] = new PointF(bounds.Width - num + this.offsetX, this.offsetY);
-				array[2] = new PointF(bounds.Width + this.offsetX, bounds.Height + this.offsetY);
-				array[3] = new PointF(num + this.offsetX, bounds.Height + this.offsetY);
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
+				array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[3] = new PointF(num + this.float_3, bounds.Height + this.float_4);
 				break;
 			case 3:
-				array[0] = new PointF(num + this.offsetX, this.offsetY);
-				array[1] = new PointF(bounds.Width + this.offsetX, this.offsetY);
-				array[2] = new PointF(bounds.Width - num + this.offsetX, bounds.Height + this.offsetY);
-				array[3] = new PointF(this.offsetX, bounds.Height + this.offsetY);
+				array[0] = new PointF(num + this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+				array[2] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
+				array[3] = new PointF(this.float_3, bounds.Height + this.float_4);
 				break;
 			case 4:
-				array[0] = new PointF(this.offsetX, this.offsetY);
-				array[1] = new PointF(bounds.Width - num + this.offsetX, this.offsetY);
-				array[2] = new PointF(bounds.Width + this.offsetX, bounds.Height + this.offsetY);
-				array[3] = new PointF(num + this.offsetX, bounds.Height + this.offsetY);
+				array[0] = new PointF(this.float_3, this.float_4);
+				array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
+				array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				array[3] = new PointF(num + this.float_3, bounds.Height + this.float_4);
 				break;
 			}
 			graphicsPath.AddLine(array[0], array[1]);
@@ -76,39 +76,39 @@ namespace Shapes
 		/// Draws the text in the shape bounds, shrunk by half the line weight and shifted or
 		/// narrowed on one side.
 		/// </summary>
-		internal override void DrawText()
+		internal override void vmethod_4()
 		{
 			// The transform is cleared so text is placed in untransformed coordinates, whatever
 			// was set while drawing the outline.
-			graphics.ResetTransform();
-			RectangleF rectangleF = shape.GetBounds();
-			if (!shape.Line.IsEmpty())
+			interface70_0.ResetTransform();
+			RectangleF rectangleF = class1378_0.GetBounds();
+			if (!class1378_0.Line.IsEmpty())
 			{
-				rectangleF.Inflate(-(shape.Line.Weight / 2f), -(shape.Line.Weight / 2f));
+				rectangleF.Inflate(-(class1378_0.Line.Weight / 2f), -(class1378_0.Line.Weight / 2f));
 			}
-			RectangleF rectangleF2 = shape.GetBounds();
+			RectangleF rectangleF2 = class1378_0.GetBounds();
 			// This uses a quarter of the full bounds width, not the inset.
 			float num = rectangleF2.Width / 4f;
-			float num2 = GeometryHelper.GetLineHeight(shape.Font);
+			float num2 = GeometryHelper.smethod_15(class1378_0.Font);
 			// Right and Justify move the box right without narrowing it. Left and Center narrow it
 			// and keep its left edge. For width 200 and line height 20, the amount is 70.
-			if (shape.TextHorizontalAlignment == TextAlignment.Right || shape.TextHorizontalAlignment == TextAlignment.Justify)
+			if (class1378_0.TextHorizontalAlignment == TextAlignment.Right || class1378_0.TextHorizontalAlignment == TextAlignment.Justify)
 			{
 				rectangleF.X += num2 + num;
 			}
-			else if (shape.TextHorizontalAlignment == TextAlignment.Left || shape.TextHorizontalAlignment == TextAlignment.Center)
+			else if (class1378_0.TextHorizontalAlignment == TextAlignment.Left || class1378_0.TextHorizontalAlignment == TextAlignment.Center)
 			{
 				rectangleF.Width -= num2 + num;
 			}
 			// Margins move the box but do not reduce its size.
-			rectangleF.X += (float)shape.TextFrame.LeftMargin;
-			rectangleF.Y += (float)shape.TextFrame.TopMargin;
+			rectangleF.X += (float)class1378_0.TextFrame.LeftMargin;
+			rectangleF.Y += (float)class1378_0.TextFrame.TopMargin;
 			// Text that is exactly one newline draws nothing.
-			if (shape.Text.Equals("\n"))
+			if (class1378_0.Text.Equals("\n"))
 			{
 				return;
 			}
-			GeometryHelper.DrawText(graphics, shape, rectangleF, shape.Text, shape.GetStringFormat(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment);
+			GeometryHelper.smethod_6(interface70_0, class1378_0, rectangleF, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 		}
 	}
 }

@@ -20,30 +20,30 @@ namespace Shapes
             PointF[] array = new PointF[3];
             // Corners are placed from pathLeft and pathTop, and only the size of bounds is used.
             // Any other flip leaves all three points at the origin, giving an empty figure.
-            switch (shapeInfo.Flip)
+            switch (class1378_0.int_5)
             {
                 case 1:
-                    array[0] = new PointF(this.pathLeft, this.pathTop);
-                    array[1] = new PointF(bounds.Width + this.pathLeft, bounds.Height + this.pathTop);
-                    array[2] = new PointF(this.pathLeft, bounds.Height + this.pathTop);
+                    array[0] = new PointF(this.float_3, this.float_4);
+                    array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
                     break;
 
                 case 2:
-                    array[0] = new PointF(this.pathLeft, this.pathTop);
-                    array[1] = new PointF(bounds.Width + this.pathLeft, this.pathTop);
-                    array[2] = new PointF(this.pathLeft, bounds.Height + this.pathTop);
+                    array[0] = new PointF(this.float_3, this.float_4);
+                    array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
                     break;
 
                 case 3:
-                    array[0] = new PointF(this.pathLeft, this.pathTop);
-                    array[1] = new PointF(bounds.Width + this.pathLeft, this.pathTop);
-                    array[2] = new PointF(bounds.Width + this.pathLeft, bounds.Height + this.pathTop);
+                    array[0] = new PointF(this.float_3, this.float_4);
+                    array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
+                    array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
                     break;
 
                 case 4:
-                    array[0] = new PointF(bounds.Width + this.pathLeft, this.pathTop);
-                    array[1] = new PointF(bounds.Width + this.pathLeft, bounds.Height + this.pathTop);
-                    array[2] = new PointF(this.pathLeft, bounds.Height + this.pathTop);
+                    array[0] = new PointF(bounds.Width + this.float_3, this.float_4);
+                    array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
                     break;
             }
             path.AddLine(array[0], array[1]);

@@ -52,10 +52,10 @@ namespace Shapes
 			return path;
 		}
 
-		internal override void DrawContent()
+		internal override void vmethod_4()
 		{
 			interface70_0.ResetTransform();
-			RectangleF textBounds = class1378_0.method_7();
+			RectangleF textBounds = class1378_0.GetBounds();
 			// This depends on CreatePath having set innerRadius first, otherwise the stale or zero
 			// value from before is used.
 			textBounds.Width -= innerRadius;

@@ -17,12 +17,12 @@ namespace Shapes
 		/// The outline is placed from float_3/float_4 and the method_7 size, not from the bounds
 		/// argument.
 		/// </summary>
-		internal override GraphicsPath BuildPath(System.Drawing.RectangleF bounds)
+		internal override GraphicsPath CreatePath(System.Drawing.RectangleF bounds)
 		{
 			float num = this.float_3;
 			float num2 = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			float num3 = 0f;
 			float num4 = 0f;
 			float num5 = 0f;

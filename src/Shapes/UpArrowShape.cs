@@ -13,7 +13,7 @@ namespace Shapes
 		internal UpArrowShape(IGraphicsContext graphicsContext, float left, float top, ShapeInfo shapeInfo) : base(graphicsContext, left, top, shapeInfo)
 		{
 		}
-		internal override GraphicsPath BuildPath(System.Drawing.RectangleF bounds)
+		internal override GraphicsPath CreatePath(System.Drawing.RectangleF bounds)
 		{
 			// Here width means the shaft width and height means the distance from the flat end to
 			// the head's base.

@@ -87,20 +87,20 @@ namespace Shapes
 		internal override void Draw()
 		{
 			// The casts drop fractional position and size, so drawing and text use whole units.
-			int x = (int)shape.X;
-			int y = (int)shape.Y;
-			int width = (int)shape.Width;
-			int height = (int)shape.Height;
+			int x = (int)class1378_0.X;
+			int y = (int)class1378_0.Y;
+			int width = (int)class1378_0.Width;
+			int height = (int)class1378_0.Height;
 			RectangleF textRect = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			// The graphics state is saved before anti-aliasing is switched on and restored last.
 			// The smoothing change then does not carry over to later drawing.
-			GraphicsState state = graphics.Save();
-			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (shape.Adjustments.Items.Count > 0)
+			GraphicsState state = interface70_0.Save();
+			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			if (class1378_0.class223_0.arrayList_0.Count > 0)
 			{
 				// Convert.ToInt32 rounds a floating value to the nearest integer. It throws if the
 				// value is outside the int range.
-				int num = Convert.ToInt32(((AdjustValue)shape.Adjustments.Items[0]).Value);
+				int num = Convert.ToInt32(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value);
 				this.adjustValues = new int[]
 				{
 					num
@@ -117,16 +117,16 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(VmlShapeDrawer.Vertices, VmlShapeDrawer.Segments, VmlShapeDrawer.Guides, this.adjustValues, VmlShapeDrawer.TextRectangles, 21600, 21600, -2147483648, -2147483648, VmlShapeDrawer.ConnectionPoints, VmlShapeDrawer.ConnectionKinds);
 			// This writes white into shape.Fill itself, so the change remains after Draw returns.
-			if (shape.Fill.IsDefault())
+			if (class1378_0.Fill.IsDefault())
 			{
-				shape.Fill.SetColor(Color.White);
+				class1378_0.Fill.SetColor(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, shape.Line.ForeColor, shape.Line.Weight, shape.Fill.GetColor(), pathDefinition);
-			autoShape.Rotation = shape.Rotation;
-			autoShape.Draw(graphics, shape, textRect);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.GetColor(), pathDefinition);
+			autoShape.Rotation = class1378_0.Rotation;
+			autoShape.Draw(interface70_0, class1378_0, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
-			base.DrawText();
-			graphics.imethod_43(state);
+			base.vmethod_4();
+			interface70_0.imethod_43(state);
 		}
 	}
 }

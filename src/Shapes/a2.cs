@@ -17,14 +17,14 @@ namespace Shapes
 		{
 		}
 
-		internal override void Render()
+		internal override void Draw()
 		{
-			float x = this.positionX;
-			float y = this.positionY;
-			float width = this.shapeInfo.GetBounds().Width;
-			float height = this.shapeInfo.GetBounds().Height;
+			float x = this.float_3;
+			float y = this.float_4;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			float foldRatio = 0f;
-			if (this.shapeInfo.Adjustments.Values.Count <= 0)
+			if (this.class1378_0.class223_0.arrayList_0.Count <= 0)
 			{
 				foldRatio = 0.17f;
 			}
@@ -32,22 +32,22 @@ namespace Shapes
 			{
 				// The adjustment counts down from the full 21600 scale, so larger values give a
 				// smaller fold. Example: 18000 gives 1 - 18000/21600 ≈ 0.167.
-				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 			}
 			RectangleF rectangleF = new RectangleF(x, y, width, height);
-			System.Drawing.Pen pen = GeometryHelper.CreatePen(this.shapeInfo.Line);
+			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			// The fold size comes from the width alone but is used on both axes, so the cut is
 			// always a 45-degree diagonal.
 			float foldSize = foldRatio * width;
 			// Saved before the smoothing mode is changed, so the caller's state comes back at the
 			// end.
-			System.Drawing.Drawing2D.GraphicsState graphicsState = this.graphics.Save();
-			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			System.Drawing.Drawing2D.GraphicsState graphicsState = this.interface70_0.Save();
+			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 			PointF[] outline = new PointF[5];
 			PointF[] fold = new PointF[3];
 			// Direction picks the folded corner: 1 bottom-right, 2 top-right, 3 top-left, 4
 			// bottom-left. Any other value leaves both arrays as points at the origin.
-			switch (this.shapeInfo.Direction)
+			switch (this.class1378_0.int_5)
 			{
 				case 1:
 				{
@@ -125,27 +125,27 @@ namespace Shapes
 					break;
 				}
 			}
-			if (!this.shapeInfo.Fill.IsEmpty())
+			if (!this.class1378_0.Fill.IsEmpty())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(outline);
-				Brush brush = GeometryHelper.CreateBrush(this.shapeInfo.Fill, graphicsPath);
+				Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
 				// The body is filled first so the shaded fold triangle paints over it.
-				this.graphics.imethod_35(brush, outline);
+				this.interface70_0.imethod_35(brush, outline);
 				GraphicsPath foldPath = new GraphicsPath();
 				foldPath.AddPolygon(fold);
-				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.shapeInfo.Fill, foldPath, 0.8f, 0f);
-				this.graphics.imethod_35(foldBrush, fold);
+				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, foldPath, 0.8f, 0f);
+				this.interface70_0.imethod_35(foldBrush, fold);
 			}
-			if (!this.shapeInfo.Line.IsEmpty())
+			if (!this.class1378_0.Line.IsEmpty())
 			{
-				this.graphics.imethod_20(pen, outline);
+				this.interface70_0.imethod_20(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
-				this.graphics.imethod_20(pen, fold);
+				this.interface70_0.imethod_20(pen, fold);
 			}
 			// Text is drawn before Restore, so it is still anti-aliased.
-			base.RenderText();
-			this.graphics.imethod_43(graphicsState);
+			base.vmethod_4();
+			this.interface70_0.imethod_43(graphicsState);
 		}
 	}
 
@@ -159,7 +159,7 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float inset = 0f;
-			if (this.shapeInfo.Adjustments.Values.Count <= 0)
+			if (this.class1378_0.class223_0.arrayList_0.Count <= 0)
 			{
 				// The inset is a fraction of the shorter side. Example: 100x50 bounds with 5400
 				// gives 50 * 0.25 = 12.5.
@@ -167,7 +167,7 @@ namespace Shapes
 			}
 			else
 			{
-				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
+				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
 			}
 			// A zero or negative inset has no slanted edges, so a plain rectangle is returned.
 			if (inset <= 0f)
@@ -178,7 +178,7 @@ namespace Shapes
 			}
 			// Only the size comes from the bounds. The position always comes from positionX and
 			// positionY, starting at the top edge and going clockwise.
-			PointF[] pointFArray = new PointF[] { new PointF(inset + this.positionX, this.positionY), new PointF(bounds.Width - inset + this.positionX, this.positionY), new PointF(bounds.Width + this.positionX, bounds.Height / 2f + this.positionY), new PointF(bounds.Width - inset + this.positionX, bounds.Height + this.positionY), new PointF(inset + this.positionX, bounds.Height + this.positionY), new PointF(this.positionX, bounds.Height / 2f + this.positionY) };
+			PointF[] pointFArray = new PointF[] { new PointF(inset + this.float_3, this.float_4), new PointF(bounds.Width - inset + this.float_3, this.float_4), new PointF(bounds.Width + this.float_3, bounds.Height / 2f + this.float_4), new PointF(bounds.Width - inset + this.float_3, bounds.Height + this.float_4), new PointF(inset + this.float_3, bounds.Height + this.float_4), new PointF(this.float_3, bounds.Height / 2f + this.float_4) };
 			graphicsPath.AddLine(pointFArray[0], pointFArray[1]);
 			graphicsPath.AddLine(pointFArray[1], pointFArray[2]);
 			graphicsPath.AddLine(pointFArray[2], pointFArray[3]);
@@ -196,27 +196,27 @@ namespace Shapes
 		{
 		}
 
-		internal override void Render()
+		internal override void Draw()
 		{
-			float x = this.left;
-			float y = this.top;
-			float width = this.shapeInfo.GetBounds().Width;
-			float height = this.shapeInfo.GetBounds().Height;
-			GraphicsState graphicsState = this.graphics.Save();
-			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			System.Drawing.RectangleF rectangleF = new RectangleF(this.left, this.top, width, height);
-			Brush brush = GeometryHelper.CreateRectBrush(this.shapeInfo.Fill, rectangleF);
-			System.Drawing.Pen pen = GeometryHelper.CreatePen(this.shapeInfo.Line);
+			float x = this.float_3;
+			float y = this.float_4;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
+			GraphicsState graphicsState = this.interface70_0.Save();
+			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			System.Drawing.RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, width, height);
+			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, rectangleF);
+			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			float curl = 0f;
 			float middle = 0f;
 			// Exactly two adjustments set the curl and the middle as fractions of the height.
 			// Example: height 200 and 2160 give a curl of 20.
-			if (this.shapeInfo.Adjustments.Values.Count == 2)
+			if (this.class1378_0.class223_0.arrayList_0.Count == 2)
 			{
-				curl = height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f;
-				middle = height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[1]).Value) / 21600f;
+				curl = height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+				middle = height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.shapeInfo.Adjustments.Values.Count != 1)
+			else if (this.class1378_0.class223_0.arrayList_0.Count != 1)
 			{
 				// With no adjustments, or more than two, the defaults are a tenth of the height
 				// and half of it.
@@ -227,17 +227,17 @@ namespace Shapes
 			{
 				// A single adjustment overrides only the value its id matches. The other value
 				// keeps its default.
-				curl = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : height / 10f);
-				middle = (((AdjustValue)this.shapeInfo.Adjustments.Values[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) / 21600f : 3f * height / 6f);
+				curl = (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f : height / 10f);
+				middle = (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
 			}
-			switch (this.shapeInfo.Direction)
+			switch (this.class1378_0.int_5)
 			{
 				// Directions 1 and 2 draw the same shape, and 3 and 4 draw its mirror. Any other
 				// value draws only the text.
 				case 1:
 				case 2:
 				{
-					if (!this.shapeInfo.Fill.IsEmpty())
+					if (!this.class1378_0.Fill.IsEmpty())
 					{
 						GraphicsPath path = new GraphicsPath();
 						// Each arc box is 2*curl tall and is centred on a side edge, so each
@@ -250,26 +250,26 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
 						path.CloseFigure();
-						this.graphics.imethod_33(brush, path);
+						this.interface70_0.imethod_33(brush, path);
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
-					if (this.shapeInfo.Line.IsEmpty())
+					if (this.class1378_0.Line.IsEmpty())
 					{
 						break;
 					}
-					this.graphics.imethod_5(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.interface70_0.imethod_5(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
+					this.interface70_0.imethod_5(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.interface70_0.imethod_5(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
+					this.interface70_0.imethod_5(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.interface70_0.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.interface70_0.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 				case 3:
 				case 4:
 				{
-					if (!this.shapeInfo.Fill.IsEmpty())
+					if (!this.class1378_0.Fill.IsEmpty())
 					{
 						GraphicsPath path = new GraphicsPath();
 						path.AddArc(x - width / 2f, y, width, 2f * curl, 270f, 90f);
@@ -279,23 +279,23 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
 						path.CloseFigure();
-						this.graphics.imethod_33(brush, path);
+						this.interface70_0.imethod_33(brush, path);
 					}
-					if (this.shapeInfo.Line.IsEmpty())
+					if (this.class1378_0.Line.IsEmpty())
 					{
 						break;
 					}
-					this.graphics.imethod_5(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.interface70_0.imethod_5(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
+					this.interface70_0.imethod_5(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.interface70_0.imethod_5(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
+					this.interface70_0.imethod_5(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.interface70_0.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.interface70_0.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 			}
-			base.RenderText();
-			this.graphics.imethod_43(graphicsState);
+			base.vmethod_4();
+			this.interface70_0.imethod_43(graphicsState);
 		}
 	}
 
@@ -332,37 +332,37 @@ namespace Shapes
 			this.adjustValues = new int[] { 1800 };
 		}
 
-		internal override void Render()
+		internal override void Draw()
 		{
 			// Coordinates are truncated to whole units before drawing.
-			int x = (int)this.shapeInfo.X;
-			int y = (int)this.shapeInfo.Y;
-			int width = (int)this.shapeInfo.Width;
-			int height = (int)this.shapeInfo.Height;
+			int x = (int)this.class1378_0.X;
+			int y = (int)this.class1378_0.Y;
+			int width = (int)this.class1378_0.Width;
+			int height = (int)this.class1378_0.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState graphicsState = this.graphics.Save();
-			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (this.shapeInfo.Adjustments.Values.Count <= 0)
+			GraphicsState graphicsState = this.interface70_0.Save();
+			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			if (this.class1378_0.class223_0.arrayList_0.Count <= 0)
 			{
 				this.adjustValues = new int[] { 1800 };
 			}
 			else
 			{
 				// Only the first adjustment is used.
-				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.shapeInfo.Adjustments.Values[0]).Value) };
+				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) };
 				this.adjustValues = values;
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(CustomGeometryShape2.PathVertices, CustomGeometryShape2.PathSegments, CustomGeometryShape2.Guides, this.adjustValues, CustomGeometryShape2.TextRectangles, 21600, 21600, -2147483648, -2147483648, CustomGeometryShape2.ConnectionPoints);
 			// This changes the shared shapeInfo, so the white fill stays after this call.
-			if (this.shapeInfo.Fill.IsDefault())
+			if (this.class1378_0.Fill.IsDefault())
 			{
-				this.shapeInfo.Fill.SetColor(System.Drawing.Color.White);
+				this.class1378_0.Fill.SetColor(System.Drawing.Color.White);
 			}
-			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.shapeInfo.Line.ForeColor, this.shapeInfo.Line.Weight, this.shapeInfo.Fill.GetColor(), pathDefinition)
+			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.GetColor(), pathDefinition)
 			{
-				Rotation = this.shapeInfo.Rotation
-			}).Draw(this.graphics, this.shapeInfo, rectangleF);
-			this.graphics.imethod_43(graphicsState);
+				Rotation = this.class1378_0.Rotation
+			}).Draw(this.interface70_0, this.class1378_0, rectangleF);
+			this.interface70_0.imethod_43(graphicsState);
 		}
 	}
 }

@@ -17,8 +17,8 @@ namespace Shapes
 			// run from y+15 to y+75.
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			GraphicsState gstate = this.interface70_0.Save();
 			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
@@ -57,10 +57,10 @@ namespace Shapes
 			this.vmethod_4();
 			this.interface70_0.imethod_43(gstate);
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -120,10 +120,10 @@ namespace Shapes
 			graphicsPath.AddPolygon(array);
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -182,10 +182,10 @@ namespace Shapes
 			graphicsPath.AddPolygon(array);
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -218,10 +218,10 @@ namespace Shapes
 			graphicsPath.AddPolygon(points);
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -244,16 +244,16 @@ namespace Shapes
 			// Curl sizes are fixed fractions of the box. For 200x100 they are 14.8 and 9.2.
 			// Arrange reads these fields through GetTextArea, so text placement depends on Draw
 			// having run first. Before that both values are zero.
-			this.curlWidth = 0.074f * this.class1378_0.method_7().Width;
-			this.curlHeight = 0.092f * this.class1378_0.method_7().Height;
+			this.curlWidth = 0.074f * this.class1378_0.GetBounds().Width;
+			this.curlHeight = 0.092f * this.class1378_0.GetBounds().Height;
 			GraphicsState gstate = this.interface70_0.Save();
 			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 			// The body starts two curl heights down and is two curl widths narrower than the box,
 			// which leaves room for the two rolled strips at the top right.
-			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.class1378_0.method_7().Width - 2f * this.curlWidth, this.class1378_0.method_7().Height - 2f * this.curlHeight);
+			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.class1378_0.GetBounds().Width - 2f * this.curlWidth, this.class1378_0.GetBounds().Height - 2f * this.curlHeight);
 			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			GraphicsPath boundsPath = new GraphicsPath();
-			boundsPath.AddRectangle(this.class1378_0.method_7());
+			boundsPath.AddRectangle(this.class1378_0.GetBounds());
 			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
 			if (!this.class1378_0.Fill.method_0())
 			{
@@ -353,10 +353,10 @@ namespace Shapes
 			this.vmethod_4();
 			this.interface70_0.imethod_43(gstate);
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -416,10 +416,10 @@ namespace Shapes
 			graphicsPath.AddPolygon(array);
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -447,7 +447,7 @@ namespace Shapes
 			GraphicsState gstate = this.interface70_0.Save();
 			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-			RectangleF rectangleF = new RectangleF(this.float_0, this.float_1, this.class1378_0.Width, this.class1378_0.Height);
+			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
 			if (!this.class1378_0.Fill.method_0())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
@@ -475,12 +475,12 @@ namespace Shapes
 			this.vmethod_4();
 			this.interface70_0.imethod_43(gstate);
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			// The text area is whatever RectangleHelper.smethod_21 derives from the circle's
 			// bounds.
 			bounds = RectangleHelper.smethod_21(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 	}
 	internal class StripedRectangleShape : ShapeBase
@@ -492,8 +492,8 @@ namespace Shapes
 		{
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.method_7().Width;
-			float height = this.class1378_0.method_7().Height;
+			float width = this.class1378_0.GetBounds().Width;
+			float height = this.class1378_0.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			GraphicsState gstate = this.interface70_0.Save();
 			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
@@ -516,10 +516,10 @@ namespace Shapes
 			this.vmethod_4();
 			this.interface70_0.imethod_43(gstate);
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -569,10 +569,10 @@ namespace Shapes
 			graphicsPath.CloseFigure();
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{
@@ -634,10 +634,10 @@ namespace Shapes
 			}
 			return graphicsPath;
 		}
-		internal override void Arrange(RectangleF bounds)
+		internal override void ApplyBounds(RectangleF bounds)
 		{
 			bounds = this.GetTextArea(bounds);
-			base.Arrange(bounds);
+			base.ApplyBounds(bounds);
 		}
 		private RectangleF GetTextArea(RectangleF bounds)
 		{

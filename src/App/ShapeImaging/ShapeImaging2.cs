@@ -142,7 +142,7 @@ namespace App.ShapeImaging
 		private static IGraphicsContext CreateContext(Shape shape, ShapeInfo shapeInfo, Stream stream, ImageFormat imageFormat, ImageOrPrintOptions options)
 		{
 			int kind = ImageRenderFactory.RasterMode;
-			RectangleF bounds = shapeInfo.method_22();
+			RectangleF bounds = shapeInfo.GetBounds();
 			SizeF size = bounds.Size;
 			return ImageRenderFactory.CreateRenderer(kind, (int) Math.Ceiling(size.Width), (int) Math.Ceiling(size.Height), imageFormat, options, stream, shapeInfo);
 		}
@@ -585,7 +585,7 @@ namespace App.ShapeImaging
 				return;
 			}
 			FillFormat fill = shape.Fill;
-			FillState fillState = shapeInfo.Fill.FillFormat;
+			FillSettings fillState = shapeInfo.Fill.FillFormat;
 			// The fill state is attached first so that gradient, texture and pattern can fill it
 			// in. Automatic and solid fills detach it again.
 			shapeInfo.Fill.method_4(fillState);
@@ -607,7 +607,7 @@ namespace App.ShapeImaging
 				break;
 			case Aspose.Cells.Drawing.FillType.Gradient:
 				shapeInfo.Fill.method_1(false);
-				fillState.method_2(FillMode.const_0);
+				fillState.method_2(FillKind.const_0);
 				LoadGradient(shape, fillState.method_0());
 				break;
 			case Aspose.Cells.Drawing.FillType.Texture:
@@ -622,7 +622,7 @@ namespace App.ShapeImaging
 					try
 					{
 						shapeInfo.Fill.method_1(false);
-						fillState.method_2(FillMode.const_1);
+						fillState.method_2(FillKind.const_1);
 						LoadTextureFill(fill, fillState.TextureFill);
 						if (fill.TextureFill.ImageData != null)
 						{
@@ -643,7 +643,7 @@ namespace App.ShapeImaging
 				break;
 			case Aspose.Cells.Drawing.FillType.Pattern:
 				shapeInfo.Fill.method_1(false);
-				fillState.method_2(FillMode.const_2);
+				fillState.method_2(FillKind.const_2);
 				// Pattern colours with alpha 0 are forced opaque, so that an unset alpha does not
 				// make the hatch invisible.
 				fillState.method_3(EnsureOpaque(shape.FillFormat.ForeColor), EnsureOpaque(shape.FillFormat.BackColor), MapFillPattern(fill.Pattern));
@@ -655,7 +655,7 @@ namespace App.ShapeImaging
 		/// Tiled textures take offset, scale, alignment and mirroring. Every other texture takes
 		/// the picture-fill type, the four edge values and scale.
 		/// </summary>
-		private static void LoadTextureFill(FillFormat fillFormat, TextureFillInfo textureFillInfo)
+		private static void LoadTextureFill(FillFormat fillFormat, TextureSettings textureFillInfo)
 		{
 			TextureFill textureFill = fillFormat.TextureFill;
 			if (textureFill == null)
@@ -681,16 +681,16 @@ namespace App.ShapeImaging
 			textureFillInfo.method_13(textureFill.PicFormatOption.Scale);
 		}
 
-		private static PictureFillMode MapPictureFillType(Aspose.Cells.Drawing.FillPictureType fillPictureType)
+		private static PictureFillKind MapPictureFillType(Aspose.Cells.Drawing.FillPictureType fillPictureType)
 		{
 			switch (fillPictureType)
 			{
 			default:
-				return PictureFillMode.const_0;
+				return PictureFillKind.const_0;
 			case Aspose.Cells.Drawing.FillPictureType.Stack:
-				return PictureFillMode.const_1;
+				return PictureFillKind.const_1;
 			case Aspose.Cells.Drawing.FillPictureType.StackAndScale:
-				return PictureFillMode.const_2;
+				return PictureFillKind.const_2;
 			}
 		}
 
@@ -738,7 +738,7 @@ namespace App.ShapeImaging
 			}
 		}
 
-		private static void LoadGradient(Shape shape, GradientInfo gradientInfo)
+		private static void LoadGradient(Shape shape, GradientSettings gradientInfo)
 		{
 			if (shape.Fill.GradientFill == null)
 			{
@@ -762,18 +762,18 @@ namespace App.ShapeImaging
 			}
 		}
 
-		internal static GradientKind MapGradientFillType(Aspose.Cells.Drawing.GradientFillType gradientFillType)
+		internal static GradientShape MapGradientFillType(Aspose.Cells.Drawing.GradientFillType gradientFillType)
 		{
 			switch (gradientFillType)
 			{
 			case Aspose.Cells.Drawing.GradientFillType.Linear:
-				return GradientKind.const_0;
+				return GradientShape.const_0;
 			case Aspose.Cells.Drawing.GradientFillType.Radial:
-				return GradientKind.const_2;
+				return GradientShape.const_2;
 			default:
-				return GradientKind.const_1;
+				return GradientShape.const_1;
 			case Aspose.Cells.Drawing.GradientFillType.Path:
-				return GradientKind.const_3;
+				return GradientShape.const_3;
 			}
 		}
 
@@ -884,7 +884,7 @@ namespace App.ShapeImaging
 				{
 					uniform = false;
 				}
-				TextRun run = new TextRun(text, runFont, Color.FromArgb(255, fontSetting.Font.Color), TextRunType.const_2);
+				TextRun run = new TextRun(text, runFont, Color.FromArgb(255, fontSetting.Font.Color), TextRunKind.const_2);
 				shapeInfo.method_10().Add(run);
 			}
 			if (uniform && characters.Count > 1)
@@ -1114,41 +1114,41 @@ namespace App.ShapeImaging
 			}
 		}
 
-		private static LineStyleKind MapLineStyle(MsoLineStyle msoLineStyle)
+		private static LineStyle MapLineStyle(MsoLineStyle msoLineStyle)
 		{
 			switch (msoLineStyle)
 			{
 			default:
-				return LineStyleKind.const_0;
+				return LineStyle.const_0;
 			case MsoLineStyle.Single:
-				return LineStyleKind.const_0;
+				return LineStyle.const_0;
 			case MsoLineStyle.ThickBetweenThin:
-				return LineStyleKind.const_1;
+				return LineStyle.const_1;
 			case MsoLineStyle.ThinThick:
-				return LineStyleKind.const_2;
+				return LineStyle.const_2;
 			case MsoLineStyle.ThickThin:
-				return LineStyleKind.const_3;
+				return LineStyle.const_3;
 			case MsoLineStyle.ThinThin:
-				return LineStyleKind.const_4;
+				return LineStyle.const_4;
 			}
 		}
 
-		private static ArrowheadStyleKind MapArrowheadStyle(MsoArrowheadStyle msoArrowheadStyle)
+		private static ArrowheadStyle MapArrowheadStyle(MsoArrowheadStyle msoArrowheadStyle)
 		{
 			switch (msoArrowheadStyle)
 			{
 			default:
-				return ArrowheadStyleKind.const_0;
+				return ArrowheadStyle.const_0;
 			case MsoArrowheadStyle.Arrow:
-				return ArrowheadStyleKind.const_1;
+				return ArrowheadStyle.const_1;
 			case MsoArrowheadStyle.ArrowStealth:
-				return ArrowheadStyleKind.const_2;
+				return ArrowheadStyle.const_2;
 			case MsoArrowheadStyle.ArrowDiamond:
-				return ArrowheadStyleKind.const_3;
+				return ArrowheadStyle.const_3;
 			case MsoArrowheadStyle.ArrowOval:
-				return ArrowheadStyleKind.const_4;
+				return ArrowheadStyle.const_4;
 			case MsoArrowheadStyle.ArrowOpen:
-				return ArrowheadStyleKind.const_5;
+				return ArrowheadStyle.const_5;
 			}
 		}
 
@@ -1167,18 +1167,18 @@ namespace App.ShapeImaging
 			}
 		}
 
-		private static ArrowheadWidthKind MapArrowheadWidth(MsoArrowheadWidth msoArrowheadWidth)
+		private static ArrowheadLength MapArrowheadWidth(MsoArrowheadWidth msoArrowheadWidth)
 		{
 			switch (msoArrowheadWidth)
 			{
 			default:
-				return ArrowheadWidthKind.const_0;
+				return ArrowheadLength.const_0;
 			case MsoArrowheadWidth.Narrow:
-				return ArrowheadWidthKind.const_0;
+				return ArrowheadLength.const_0;
 			case MsoArrowheadWidth.Medium:
-				return ArrowheadWidthKind.const_1;
+				return ArrowheadLength.const_1;
 			case MsoArrowheadWidth.Wide:
-				return ArrowheadWidthKind.const_2;
+				return ArrowheadLength.const_2;
 			}
 		}
 
@@ -1570,7 +1570,7 @@ namespace App.ShapeImaging
 				{
 					segmentInfo = new PathSegmentInfo();
 					segmentInfo.Type = MapPathSegmentKind(shapeSegmentPath.Type);
-					segmentInfo.method_1(ToPointList(shape, shapeSegmentPath.Points));
+					segmentInfo.SetItems(ToPointList(shape, shapeSegmentPath.Points));
 					segmentList.Add(segmentInfo);
 				}
 				pathInfo.method_1(segmentList);

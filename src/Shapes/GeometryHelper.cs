@@ -1,0 +1,84 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+using App.Shapes;
+
+namespace Shapes
+{
+	/// <summary>
+	/// Brushes, pens and text of the legacy drawing shapes, made from a shape's fill, line and
+	/// font the way the preset painters make them.
+	/// </summary>
+	internal class GeometryHelper
+	{
+		internal static Brush smethod_0(ShapeFill fill, GraphicsPath path)
+		{
+			return ShapeRenderer3.CreatePathFillBrush(fill, path);
+		}
+
+		internal static Brush smethod_0(ShapeFill fill, RectangleF bounds)
+		{
+			return ShapeRenderer3.CreateSolidOrFillBrush(fill, bounds);
+		}
+
+		/// <summary>
+		/// A plain colour fill darkened or lightened: each channel plus offset, times factor.
+		/// </summary>
+		internal static Brush CreateShadedBrush(ShapeFill fill, GraphicsPath path, float factor, float offset)
+		{
+			return ShapeRenderer3.CreateFillBrush(fill, path.GetBounds(), factor, offset);
+		}
+
+		internal static Brush CreateShadedBrush(ShapeFill fill, RectangleF bounds, float factor, float offset)
+		{
+			return ShapeRenderer3.CreateFillBrush(fill, bounds, factor, offset);
+		}
+
+		internal static Pen smethod_4(LineFormat line)
+		{
+			return ShapeRenderer3.CreateLinePen(line);
+		}
+
+		/// <summary>
+		/// The text indent for a font: a quarter of its size.
+		/// </summary>
+		internal static float smethod_15(Font font)
+		{
+			return ShapeRenderer3.GetFontScaleFactor(font);
+		}
+
+		/// <summary>
+		/// Draws text wrapped in rect. Upward and downward text is turned a quarter about the
+		/// centre of rect and laid out in the turned box.
+		/// </summary>
+		internal static void smethod_6(IGraphicsContext graphics, ShapeInfo shape, RectangleF rect, string text, TextOrientation orientation, Font font, Color color, TextAlignment alignment, TextAlignment lineAlignment)
+		{
+			if (string.IsNullOrEmpty(text) || text.Equals("\n") || font == null)
+			{
+				return;
+			}
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			float angle = 0f;
+			if (orientation == TextOrientation.Upward)
+			{
+				angle = -90f;
+			}
+			else if (orientation == TextOrientation.Downward)
+			{
+				angle = 90f;
+			}
+			if (angle != 0f)
+			{
+				float centerX = rect.X + rect.Width / 2f;
+				float centerY = rect.Y + rect.Height / 2f;
+				graphics.imethod_47(centerX, centerY);
+				graphics.RotateTransform(angle);
+				graphics.imethod_47(-centerX, -centerY);
+				rect = new RectangleF(centerX - rect.Height / 2f, centerY - rect.Width / 2f, rect.Height, rect.Width);
+			}
+			ShapeRenderer3.DrawWrappedText(graphics, text, font, color, rect.X, rect.Y, rect.Width, rect.Height, alignment, lineAlignment, TextDirection.LeftToRight);
+			graphics.imethod_43(state);
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace Shapes
+{
+	/// <summary>
+	/// Base of the legacy drawing shapes: draws the shape described by a ShapeInfo on a graphics
+	/// context at the given origin. By default the outline comes from CreatePath over the shape's
+	/// box, filled and stroked unless the fill or line is off, then the text is drawn.
+	/// </summary>
+	internal abstract class ShapeBase
+	{
+		internal ShapeInfo class1378_0;
+
+		internal IGraphicsContext interface70_0;
+
+		/// <summary>
+		/// The left and top the shape is drawn from.
+		/// </summary>
+		internal float float_3;
+
+		internal float float_4;
+
+		internal ShapeBase(IGraphicsContext graphics, float x, float y, ShapeInfo info)
+		{
+			this.interface70_0 = graphics;
+			this.float_3 = x;
+			this.float_4 = y;
+			this.class1378_0 = info;
+		}
+
+		/// <summary>
+		/// Fills and strokes the outline inside a saved state, turned by the shape's rotation
+		/// about the centre of its box, then draws the text.
+		/// </summary>
+		internal virtual void Draw()
+		{
+			RectangleF bounds = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
+			GraphicsState state = this.interface70_0.Save();
+			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			if (this.class1378_0.Rotation != 0)
+			{
+				float centerX = bounds.X + bounds.Width / 2f;
+				float centerY = bounds.Y + bounds.Height / 2f;
+				this.interface70_0.imethod_47(centerX, centerY);
+				this.interface70_0.RotateTransform(this.class1378_0.Rotation);
+				this.interface70_0.imethod_47(-centerX, -centerY);
+			}
+			GraphicsPath path = this.CreatePath(bounds);
+			if (path != null)
+			{
+				if (!this.class1378_0.Fill.method_0())
+				{
+					Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, path);
+					this.interface70_0.imethod_33(brush, path);
+				}
+				if (!this.class1378_0.Line.method_0())
+				{
+					Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+					this.interface70_0.imethod_18(pen, path);
+				}
+			}
+			this.vmethod_4();
+			this.interface70_0.imethod_43(state);
+		}
+
+		/// <summary>
+		/// The outline of the shape in bounds; a rectangle unless a shape gives its own.
+		/// </summary>
+		internal virtual GraphicsPath CreatePath(RectangleF bounds)
+		{
+			GraphicsPath path = new GraphicsPath();
+			path.AddRectangle(bounds);
+			return path;
+		}
+
+		/// <summary>
+		/// Draws the text in the shape's box less the text margins.
+		/// </summary>
+		internal virtual void vmethod_4()
+		{
+			RectangleF box = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
+			if (this.class1378_0.TextFrame != null)
+			{
+				box = RectangleF.FromLTRB(box.Left + (float)this.class1378_0.TextFrame.LeftMargin, box.Top + (float)this.class1378_0.TextFrame.TopMargin, box.Right - (float)this.class1378_0.TextFrame.RightMargin, box.Bottom - (float)this.class1378_0.TextFrame.BottomMargin);
+			}
+			this.ApplyBounds(box);
+		}
+
+		/// <summary>
+		/// Draws the text inside bounds; shapes narrow bounds to the part of their outline that
+		/// holds text before calling this.
+		/// </summary>
+		internal virtual void ApplyBounds(RectangleF bounds)
+		{
+			if (string.IsNullOrEmpty(this.class1378_0.Text) || bounds.Width <= 0f || bounds.Height <= 0f)
+			{
+				return;
+			}
+			GeometryHelper.smethod_6(this.interface70_0, this.class1378_0, bounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
+		}
+	}
+}

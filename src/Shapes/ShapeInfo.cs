@@ -1,0 +1,351 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using Aspose.Cells.Charts;
+using Aspose.Cells.Drawing;
+using App.Rendering2;
+using App.Shapes;
+
+using Font = System.Drawing.Font;
+
+namespace Shapes
+{
+	/// <summary>
+	/// What the legacy drawing shapes need of a worksheet shape: kind, box, rotation, flips,
+	/// fill, line, text, adjust values, paths and control state. As the drawing of an image
+	/// renderer it makes the ShapeBase for its kind and draws it, then its grouped children.
+	/// </summary>
+	internal class ShapeInfo : ISparklineItem
+	{
+		private ShapeKind kind;
+
+		internal float X;
+
+		internal float Y;
+
+		internal float Width;
+
+		internal float Height;
+
+		internal int Rotation;
+
+		/// <summary>
+		/// 1 no flip, 2 flipped vertically, 3 both, 4 flipped horizontally.
+		/// </summary>
+		internal int int_5 = 1;
+
+		internal AutoShapeType AutoShapeType;
+
+		internal ShapeFill Fill = new ShapeFill();
+
+		internal LineFormat Line = new LineFormat(null);
+
+		internal ShapePropertyList class223_0 = new ShapePropertyList();
+
+		internal string Text;
+
+		internal Font Font;
+
+		internal Color FontColor = Color.Black;
+
+		internal TextAlignment TextHorizontalAlignment;
+
+		internal TextAlignment TextVerticalAlignment;
+
+		internal TextMargins TextFrame;
+
+		internal PointF pointF_1;
+
+		internal PointF pointF_2;
+
+		internal int CurrentValue;
+
+		internal int Min;
+
+		internal int Max;
+
+		/// <summary>
+		/// The group this shape is drawn in, its grouped children (ShapeInfo), and whether it is
+		/// one of them.
+		/// </summary>
+		internal ShapeInfo class1378_0;
+
+		internal ArrayList arrayList_1 = new ArrayList();
+
+		internal bool bool_3;
+
+		/// <summary>
+		/// Set for a chart in a group; chart_0 is the chart.
+		/// </summary>
+		internal bool bool_4;
+
+		internal Chart chart_0;
+
+		internal bool bool_5;
+
+		internal Shape shape_0;
+
+		private TextEffectInfo textEffect;
+
+		private LineInfo lineInfo;
+
+		private PathCollectionInfo paths;
+
+		private TextOrientation textOrientation;
+
+		private ArrayList textRuns = new ArrayList();
+
+		private CheckState checkState;
+
+		private ArrayList items = new ArrayList();
+
+		private object selectedItems;
+
+		private string selectedValue;
+
+		private bool flipVertical;
+
+		private bool flipHorizontal;
+
+		private int upperLeftColumn;
+
+		private int upperLeftRow;
+
+		private int commentColumn;
+
+		private int commentRow;
+
+		private bool changed;
+
+		private RectangleF bounds;
+
+		private IGraphicsContext host;
+
+		private bool visible = true;
+
+		internal ShapeInfo(ShapeKind kind)
+		{
+			this.kind = kind;
+		}
+
+		internal ShapeKind Type
+		{
+			get
+			{
+				return this.kind;
+			}
+		}
+
+		internal RectangleF GetBounds()
+		{
+			return new RectangleF(this.X, this.Y, this.Width, this.Height);
+		}
+
+		internal TextEffectInfo method_0()
+		{
+			return this.textEffect;
+		}
+
+		internal void method_1(TextEffectInfo value)
+		{
+			this.textEffect = value;
+		}
+
+		internal LineInfo method_2()
+		{
+			return this.lineInfo;
+		}
+
+		internal void method_3(LineInfo value)
+		{
+			this.lineInfo = value;
+		}
+
+		internal PathCollectionInfo method_4()
+		{
+			return this.paths;
+		}
+
+		internal void method_5(PathCollectionInfo value)
+		{
+			this.paths = value;
+		}
+
+		internal void method_6(TextMargins margins)
+		{
+			this.TextFrame = margins;
+		}
+
+		internal TextOrientation method_8()
+		{
+			return this.textOrientation;
+		}
+
+		internal void method_9(TextOrientation value)
+		{
+			this.textOrientation = value;
+		}
+
+		/// <summary>
+		/// The text runs (TextRun) of rich text.
+		/// </summary>
+		internal ArrayList method_10()
+		{
+			return this.textRuns;
+		}
+
+		internal void method_12(CheckState value)
+		{
+			this.checkState = value;
+		}
+
+		/// <summary>
+		/// The item texts of a list or combo box.
+		/// </summary>
+		internal ArrayList method_13()
+		{
+			return this.items;
+		}
+
+		internal void method_16(object value)
+		{
+			this.selectedItems = value;
+		}
+
+		internal void method_17(string value)
+		{
+			this.selectedValue = value;
+		}
+
+		internal bool method_18()
+		{
+			return this.flipVertical;
+		}
+
+		internal void method_19(bool value)
+		{
+			this.flipVertical = value;
+		}
+
+		internal bool method_20()
+		{
+			return this.flipHorizontal;
+		}
+
+		internal void method_21(bool value)
+		{
+			this.flipHorizontal = value;
+		}
+
+		/// <summary>
+		/// Works out the bounds: the shape's box, grown to hold its grouped children. Grouped
+		/// shapes stand relative to the outermost group, so only that group moves them.
+		/// </summary>
+		internal void method_25()
+		{
+			this.bounds = this.GetBounds();
+			foreach (ShapeInfo child in this.arrayList_1)
+			{
+				child.method_25();
+				RectangleF childBounds = child.method_38();
+				if (!this.bool_3)
+				{
+					childBounds.Offset(this.X, this.Y);
+				}
+				this.bounds = RectangleF.Union(this.bounds, childBounds);
+			}
+		}
+
+		internal void method_26(int column)
+		{
+			this.upperLeftColumn = column;
+		}
+
+		internal void method_27(int row)
+		{
+			this.upperLeftRow = row;
+		}
+
+		internal void method_29(int column)
+		{
+			this.commentColumn = column;
+		}
+
+		internal void method_31(int row)
+		{
+			this.commentRow = row;
+		}
+
+		/// <summary>
+		/// Whether there is something to draw: a known kind with a box, flat in at most one
+		/// direction.
+		/// </summary>
+		internal bool method_37()
+		{
+			if (this.kind == ShapeKind.const_0)
+			{
+				return false;
+			}
+			return this.Width > 0f || this.Height > 0f;
+		}
+
+		internal RectangleF method_38()
+		{
+			return this.bounds;
+		}
+
+		internal void imethod_3(bool value)
+		{
+			this.changed = value;
+		}
+
+		public IGraphicsContext Host
+		{
+			get
+			{
+				return this.host;
+			}
+			set
+			{
+				this.host = value;
+			}
+		}
+
+		public bool Visible
+		{
+			get
+			{
+				return this.visible;
+			}
+			set
+			{
+				this.visible = value;
+			}
+		}
+
+		public int Priority
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// Draws the shape on Host, then its grouped children on the same context.
+		/// </summary>
+		public void Draw()
+		{
+			ShapeBase shape = ShapeFactory.Create(this.host, this);
+			if (shape != null)
+			{
+				shape.Draw();
+			}
+			foreach (ShapeInfo child in this.arrayList_1)
+			{
+				child.Host = this.host;
+				child.Draw();
+			}
+		}
+	}
+}
