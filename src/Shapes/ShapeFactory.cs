@@ -48,6 +48,10 @@ namespace Shapes
 				return new CustomGeometryShape2(graphics, info.X, info.Y, info);
 			case AutoShapeType.RightBracket:
 				return new CustomGeometryShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.RoundedRectangularCallout:
+				return new CalloutShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.TextPlainText:
+				return new TextShapeRenderer(graphics, info.X, info.Y, info);
 			case AutoShapeType.NotPrimitive:
 				return new PathShape(graphics, info.X, info.Y, info);
 			default:
