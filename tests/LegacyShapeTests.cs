@@ -166,6 +166,32 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void BracketFillsItsClosedPathAndStrokesOnlyTheOpenOne()
+		{
+			// The right bracket's tables: a closed copy of the outline ended by 0x8014 (fill only)
+			// and the open outline ended by 0x8000, which is not filled.
+			Point[] vertices = new Point[]
+			{
+				new Point(0, 0), new Point(10800, 0), new Point(21600, -2147483645), new Point(21600, -2147483647), new Point(21600, -2147483646),
+				new Point(21600, -2147483644), new Point(10800, 21600), new Point(0, 21600), new Point(0, 0),
+				new Point(0, 0), new Point(10800, 0), new Point(21600, -2147483645), new Point(21600, -2147483647), new Point(21600, -2147483646),
+				new Point(21600, -2147483644), new Point(10800, 21600), new Point(0, 21600)
+			};
+			ushort[] segments = new ushort[] { 0x2001, 1, 0x2001, 1, 0x6000, 0x8014, 0x2001, 1, 0x2001, 0x8000 };
+			ShapePathDefinition definition = Definition(vertices, segments, BracketGuides, new int[] { 1800 });
+			AutoShape shape = new AutoShape(ShapePresetType.Custom, 0, 0, 216, 216, Color.Black, 1f, Color.White, definition);
+			GraphicsPath fill;
+			GraphicsPath stroke;
+			shape.BuildPaths(out fill, out stroke);
+			Assert.Equal(9, fill.PointCount);
+			Assert.Equal(8, stroke.PointCount);
+			// The straight part runs from guide 1 (the adjust value) to guide 2 (21600 less it).
+			Assert.Equal(new PointF(216f, 18f), stroke.PathPoints[3]);
+			Assert.Equal(new PointF(216f, 198f), stroke.PathPoints[4]);
+			Assert.Equal(new PointF(0f, 216f), stroke.PathPoints[7]);
+		}
+
+		[Fact]
 		public void ClockwiseArcRunsFromStartRayToEndRay()
 		{
 			// One clockwise arc of the circle filling the grid, from its right point to its bottom.

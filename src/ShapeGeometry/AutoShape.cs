@@ -83,7 +83,8 @@ namespace ns29
 		/// starts at its first vertex without a move command. An escape's code is bits 8-12 and its
 		/// vertex count the low byte: 3 and 4 draw counter-clockwise arcs, 5 and 6 clockwise ones
 		/// (rectangle corners, start and end point; 4 and 6 begin a new figure), 0x0A leaves the
-		/// path unfilled, 0x0B unstroked. An end command with bit 0x10 leaves its path unstroked.
+		/// path unfilled, 0x0B unstroked. An end command with bit 0x10 leaves its path unstroked,
+		/// and a path without a close command is only stroked.
 		/// </summary>
 		internal void BuildPaths(out GraphicsPath fillPath, out GraphicsPath strokePath)
 		{
@@ -93,6 +94,7 @@ namespace ns29
 			bool fill = true;
 			bool stroke = true;
 			bool started = false;
+			bool closed = false;
 			PointF last = PointF.Empty;
 			int vertex = 0;
 			ushort[] segments = this.definition.Segments ?? new ushort[0];
@@ -139,13 +141,14 @@ namespace ns29
 				case 3:
 					current.CloseFigure();
 					started = false;
+					closed = true;
 					break;
 				case 4:
 					if ((segment & 0x10) != 0)
 					{
 						stroke = false;
 					}
-					if (fill)
+					if (fill && closed)
 					{
 						fillPath.AddPath(current, false);
 					}
@@ -157,6 +160,7 @@ namespace ns29
 					fill = true;
 					stroke = true;
 					started = false;
+					closed = false;
 					break;
 				case 5:
 				{
@@ -194,8 +198,14 @@ namespace ns29
 			// A table without a final end command still gives its outline.
 			if (current.PointCount > 0)
 			{
-				fillPath.AddPath(current, false);
-				strokePath.AddPath(current, false);
+				if (fill && closed)
+				{
+					fillPath.AddPath(current, false);
+				}
+				if (stroke)
+				{
+					strokePath.AddPath(current, false);
+				}
 			}
 		}
 
