@@ -96,7 +96,7 @@ namespace Shapes {
                 }
                 this.adjustValues = new int[]{num5, num6, num7};
             }
-            Point[] class1378_0 = new Point[]{
+            Point[] shape = new Point[]{
                 new Point(0, -2147483648), new Point(-2147483647, -2147483646), new Point(-2147483645, -2147483644), new Point(-2147483643, -2147483642), new Point(-2147483643, -2147483641), new Point(-2147483640, -2147483639), new Point(-2147483643, -2147483638), new Point(-2147483647, -2147483637), new Point(0, 21600), new Point(2700, -2147483635),
                 new Point(0, -2147483648), new Point(21600, -2147483648), new Point(-2147483634, -2147483646), new Point(-2147483633, -2147483644), new Point(-2147483632, -2147483642), new Point(-2147483632, -2147483641), new Point(-2147483631, -2147483639), new Point(-2147483632, -2147483638), new Point(-2147483634, -2147483637), new Point(21600, 21600),
                 new Point(18900, -2147483635), new Point(21600, -2147483648), new Point(-2147483643, -2147483641), new Point(-2147483629, -2147483628), new Point(-2147483627, -2147483626), new Point(-2147483625, -2147483624), new Point(-2147483625, -2147483623), new Point(-2147483643, -2147483641), new Point(-2147483632, -2147483641), new Point(-2147483622, -2147483628),
@@ -117,7 +117,7 @@ namespace Shapes {
                 new ShapeGuide(24577, 1073, 1095, 1), new ShapeGuide(40960, 1089, 0, 1069), new ShapeGuide(8193, 1043, 1, 10800), new ShapeGuide(57345, 1098, 1098, 1071), new ShapeGuide(32768, 1, 0, 1099), new ShapeGuide(8193, 1047, 1, 10800), new ShapeGuide(24577, 1101, 1066, -12), new ShapeGuide(32768, 10800, 0, 1047)
              };
             // The geometry is rebuilt on every Draw so it uses the adjustment values just chosen.
-            ShapePathDefinition geometry = new ShapePathDefinition(class1378_0, segments, formulas, this.adjustValues, new ShapeRectangle[]{new ShapeRectangle(-2147483643, -2147483619, -2147483632, -2147483641)}, 0x5460, 0x5460, 0x2a30, 0x2a30, new Point[]{new Point(10800, 0), new Point(2700, -2147483635), new Point(10800, -2147483612), new Point(18900, -2147483635)});
+            ShapePathDefinition geometry = new ShapePathDefinition(shape, segments, formulas, this.adjustValues, new ShapeRectangle[]{new ShapeRectangle(-2147483643, -2147483619, -2147483632, -2147483641)}, 0x5460, 0x5460, 0x2a30, 0x2a30, new Point[]{new Point(10800, 0), new Point(2700, -2147483635), new Point(10800, -2147483612), new Point(18900, -2147483635)});
             // A shape with no fill is given a white fill here. This must happen before the
             // AutoShape below reads the fill colour.
             if (this.class1378_0.Fill.method_5()) {
