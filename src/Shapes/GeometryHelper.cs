@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
@@ -6,8 +7,8 @@ using App.Shapes;
 namespace Shapes
 {
 	/// <summary>
-	/// Brushes, pens and text of the legacy drawing shapes, made from a shape's fill, line and
-	/// font the way the preset painters make them.
+	/// Brushes, pens, text and turned bounds of the legacy drawing shapes, made from a shape's
+	/// fill, line and font the way the preset painters make them.
 	/// </summary>
 	internal class GeometryHelper
 	{
@@ -79,6 +80,55 @@ namespace Shapes
 			}
 			ShapeRenderer3.DrawWrappedText(graphics, text, font, color, rect.X, rect.Y, rect.Width, rect.Height, alignment, lineAlignment, TextDirection.LeftToRight);
 			graphics.imethod_43(state);
+		}
+
+		/// <summary>
+		/// The box that holds rect turned by angle degrees about its centre; a quarter turn swaps
+		/// its width and height.
+		/// </summary>
+		internal static RectangleF RotateRectangle(RectangleF rect, int angle)
+		{
+			PointF[] corners = new PointF[]
+			{
+				new PointF(rect.Left, rect.Top),
+				new PointF(rect.Right, rect.Top),
+				new PointF(rect.Right, rect.Bottom),
+				new PointF(rect.Left, rect.Bottom)
+			};
+			return GetRotatedBounds(corners, new PointF(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f), angle);
+		}
+
+		/// <summary>
+		/// The points of list (PointF) as an array, without null entries.
+		/// </summary>
+		internal static PointF[] ToPointArray(ArrayList list)
+		{
+			return ShapeRenderer3.ToPointArray(list);
+		}
+
+		/// <summary>
+		/// The bounds of polygon turned by rotation degrees clockwise about center.
+		/// </summary>
+		internal static RectangleF GetRotatedBounds(PointF[] polygon, PointF center, int rotation)
+		{
+			PointF[] points = (PointF[])polygon.Clone();
+			using (Matrix matrix = new Matrix())
+			{
+				matrix.RotateAt(rotation, center);
+				matrix.TransformPoints(points);
+			}
+			float left = points[0].X;
+			float top = points[0].Y;
+			float right = left;
+			float bottom = top;
+			foreach (PointF point in points)
+			{
+				left = System.Math.Min(left, point.X);
+				top = System.Math.Min(top, point.Y);
+				right = System.Math.Max(right, point.X);
+				bottom = System.Math.Max(bottom, point.Y);
+			}
+			return RectangleF.FromLTRB(left, top, right, bottom);
 		}
 	}
 }
