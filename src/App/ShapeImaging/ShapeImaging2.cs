@@ -15,7 +15,9 @@ using FontFallback;
 using App.Rendering2;
 using GradientSerialization;
 using Shapes;
+using App.Shapes;
 
+using AdjustValue = Shapes.AdjustValue;
 using Font = System.Drawing.Font;
 using HatchStyle = System.Drawing.Drawing2D.HatchStyle;
 
