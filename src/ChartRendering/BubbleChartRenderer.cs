@@ -215,7 +215,7 @@ namespace ChartRendering
             double radius;
             // Width mode makes the diameter proportional to the value: the largest bubble gets a
             // diameter of 2 * baseSize, so a radius of baseSize.
-            if (sizeMode != BubbleSizeMode.const_0)
+            if (sizeMode != BubbleSizeMode.Area)
             {
                 factor = (2 * baseSize) / maxBubbleValue;
                 radius = (bubbleValue * factor) / 2.0;
@@ -231,7 +231,7 @@ namespace ChartRendering
             RectangleF rect = new RectangleF(center.X - ((float)radius), center.Y - ((float)radius), 2f * (float)radius, 2f * (float)radius);
             // The stored rectangle holds the centre and the radius, not the drawn bounds.
             dataPoint.method_12(new RectangleF(center.X, center.Y, (float)radius, (float)radius));
-            if (dataPoint.method_3().Formatting != DataLabelFormattingType.None)
+            if (dataPoint.method_3().Formatting != FormattingMode.None)
             {
                 // The sign is re-read from the raw value because bubbleValue may already be its
                 // absolute value. Negative bubbles shown this way are filled white.
