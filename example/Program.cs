@@ -15,6 +15,9 @@ namespace Example
 			Directory.CreateDirectory(outputFolder);
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
+			RecordsJob.Run(outputFolder);
+			FormulaJob.Run(outputFolder);
+			PropertiesJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using App.Layout;
+using Formulas;
 
 namespace Aspose.Cells
 {
@@ -29,6 +30,10 @@ namespace Aspose.Cells
 		/// The cell's own style; null while it takes the default.
 		/// </summary>
 		private Style style;
+
+		private byte[] formula;
+
+		private byte[] arrayFormula;
 
 		internal Cell(Cells cells, Row row, int column)
 		{
@@ -163,6 +168,68 @@ namespace Aspose.Cells
 			this.style.Copy(style);
 		}
 
+		/// <summary>
+		/// The formula, starting with '=', or null when the cell holds none. Each cell of an array
+		/// formula gives the formula of the whole array. Setting it parses the text into tokens
+		/// and clears the value until the formula is calculated; a formula that cannot be parsed
+		/// is refused with a CellsException of type Formula.
+		/// </summary>
+		public string Formula
+		{
+			get
+			{
+				if (this.formula == null)
+				{
+					return null;
+				}
+				FormulaManager manager = this.cells_0.method_11().Worksheets.Formula;
+				if (manager.HasToken(1, this.formula))
+				{
+					int row, column;
+					manager.GetReference(this.formula, out row, out column);
+					byte[] tokens = this.cells_0[row, column].arrayFormula;
+					return tokens == null ? null : manager.GetFormula(tokens, row, column);
+				}
+				return manager.GetFormula(this.formula, this.row.Index, this.column);
+			}
+			set
+			{
+				if (value == null || value.Length == 0)
+				{
+					this.formula = null;
+					return;
+				}
+				this.formula = this.cells_0.method_11().Worksheets.Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, value, 0);
+				this.ClearValue();
+				this.isDate = false;
+			}
+		}
+
+		/// <summary>
+		/// Sets one formula over rowNumber rows and columnNumber columns from this cell. Each
+		/// cell of the area keeps a tExp token pointing here, and this cell keeps the tokens.
+		/// </summary>
+		public void SetArrayFormula(string arrayFormula, int rowNumber, int columnNumber)
+		{
+			if (rowNumber < 1 || columnNumber < 1)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
+			}
+			byte[] tokens = this.cells_0.method_11().Worksheets.Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, arrayFormula, 0);
+			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.column);
+			for (int r = 0; r < rowNumber; r++)
+			{
+				for (int c = 0; c < columnNumber; c++)
+				{
+					Cell cell = this.cells_0[this.row.Index + r, this.column + c];
+					cell.formula = reference;
+					cell.ClearValue();
+					cell.isDate = false;
+				}
+			}
+			this.arrayFormula = tokens;
+		}
+
 		public virtual void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
@@ -190,6 +257,7 @@ namespace Aspose.Cells
 
 		private void SetValue(object value, bool isDate)
 		{
+			this.formula = null;
 			if (value is string)
 			{
 				this.SetStringValue((string)value);

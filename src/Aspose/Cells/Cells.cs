@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Aspose.Cells
@@ -199,6 +200,20 @@ namespace Aspose.Cells
 		internal int GetDefaultRowHeight()
 		{
 			return this.defaultRowHeight;
+		}
+
+		/// <summary>
+		/// Every cell made so far, by row, then column.
+		/// </summary>
+		internal IEnumerable<Cell> EnumerateCells()
+		{
+			for (int i = 0; i < this.rows.Count; i++)
+			{
+				foreach (Cell cell in this.rows.GetRowByIndex(i).cellMap.Values)
+				{
+					yield return cell;
+				}
+			}
 		}
 
 		internal Worksheet method_11()

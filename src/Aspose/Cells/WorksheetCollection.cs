@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
+using Formulas;
 
 namespace Aspose.Cells
 {
@@ -18,6 +19,8 @@ namespace Aspose.Cells
 		private Workbook workbook;
 
 		private Palette palette;
+
+		private FormulaManager formula;
 
 		internal WorksheetCollection(Workbook workbook)
 		{
@@ -75,6 +78,21 @@ namespace Aspose.Cells
 			return this.palette;
 		}
 
+		/// <summary>
+		/// Parses and writes the workbook's formulas and keeps the tables their tokens use.
+		/// </summary>
+		internal FormulaManager Formula
+		{
+			get
+			{
+				if (this.formula == null)
+				{
+					this.formula = new FormulaManager(this);
+				}
+				return this.formula;
+			}
+		}
+
 		internal int IndexOf(Worksheet sheet)
 		{
 			return this.InnerList.IndexOf(sheet);
@@ -104,6 +122,34 @@ namespace Aspose.Cells
 			}
 			Worksheet sheet = new Worksheet(this, sheetName);
 			return this.InnerList.Add(sheet);
+		}
+
+		private Properties.BuiltInDocumentPropertyCollection builtInDocumentProperties;
+
+		private Properties.CustomDocumentPropertyCollection customDocumentProperties;
+
+		internal Properties.BuiltInDocumentPropertyCollection BuiltInDocumentProperties
+		{
+			get
+			{
+				if (this.builtInDocumentProperties == null)
+				{
+					this.builtInDocumentProperties = new Properties.BuiltInDocumentPropertyCollection();
+				}
+				return this.builtInDocumentProperties;
+			}
+		}
+
+		internal Properties.CustomDocumentPropertyCollection CustomDocumentProperties
+		{
+			get
+			{
+				if (this.customDocumentProperties == null)
+				{
+					this.customDocumentProperties = new Properties.CustomDocumentPropertyCollection();
+				}
+				return this.customDocumentProperties;
+			}
 		}
 	}
 }
