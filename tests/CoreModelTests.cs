@@ -47,6 +47,55 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void SameTextKeepsOneSharedStringEntry()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 1000; i++)
+			{
+				cells[i, 0].PutValue("same text");
+			}
+			App.Formatting.Tokens.SharedStringTable table = workbook.Worksheets.class1755_0;
+			Assert.Equal(1, table.Count());
+			Assert.Equal(1000, table.GetByIndex(0).Offset);
+			cells["A1"].PutValue(5.0);
+			cells["A2"].PutValue("other");
+			Assert.Equal(2, table.Count());
+			Assert.Equal(998, table.GetByIndex(0).Offset);
+			Assert.Equal("same text", cells["A3"].Value);
+			for (int i = 2; i < 1000; i++)
+			{
+				cells[i, 0].PutValue((string)null);
+			}
+			Assert.Equal(1, table.Count());
+			Assert.Equal("other", cells["A2"].StringValue);
+		}
+
+		[Fact]
+		public void RichTextRunsOfACell()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["B2"];
+			cell.PutValue("Hello World");
+			Assert.Null(cell.GetCharacters());
+			cell.Characters(6, 5).Font.IsBold = true;
+			cell.Characters(0, 1).Font.IsItalic = true;
+			FontSetting[] runs = cell.GetCharacters();
+			Assert.Equal(3, runs.Length);
+			Assert.Equal(0, runs[0].StartIndex);
+			Assert.Equal(1, runs[0].Length);
+			Assert.True(runs[0].Font.IsItalic);
+			Assert.Equal(1, runs[1].StartIndex);
+			Assert.Equal(5, runs[1].Length);
+			Assert.False(runs[1].Font.IsBold);
+			Assert.Equal(6, runs[2].StartIndex);
+			Assert.Equal(5, runs[2].Length);
+			Assert.True(runs[2].Font.IsBold);
+			Assert.Equal("Hello World", cell.Value);
+			Assert.Throws<CellsException>(() => cell.Characters(8, 5));
+		}
+
+		[Fact]
 		public void InsertRowsMovesCellsDown()
 		{
 			Workbook workbook = new Workbook();

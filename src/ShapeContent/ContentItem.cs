@@ -119,7 +119,7 @@ namespace ShapeContent
                 this.content.Copy(other.content);
             }
             if (other.color != null)
-                this.EnsureColor().method_21(other.EnsureColor());
+                this.EnsureColor().CopyFrom(other.EnsureColor());
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using App.Formatting.Tokens;
 
 namespace ShapeContent;
 

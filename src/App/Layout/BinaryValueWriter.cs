@@ -12,7 +12,7 @@ namespace App.Layout {
 		public BinaryValueWriter(Aspose.Cells.Cells cells, byte[] formulaData)
 		{
 			formulas = cells.class977_0;
-			sharedStrings = cells.method_30().class1755_0;
+			sharedStrings = cells.GetWorksheets().class1755_0;
 			this.formulaData = formulaData;
 		}
 

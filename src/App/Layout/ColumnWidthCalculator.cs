@@ -14,7 +14,7 @@ namespace App.Layout
         /// </summary>
         internal ColumnWidthCalculator(Aspose.Cells.Cells cells, int columnCount)
         {
-            worksheets = cells.method_30();
+            worksheets = cells.GetWorksheets();
             dpi = worksheets.method_67();
             widthCalculator = new ColumnWidthCalculator2(cells, columnCount, new HundredthsUnitConverter(100.0));
         }

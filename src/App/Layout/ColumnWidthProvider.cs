@@ -19,7 +19,7 @@ namespace App.Layout
 
 		internal ColumnWidthProvider(Cells cells, int maxColumn)
 		{
-			worksheets = cells.method_30();
+			worksheets = cells.GetWorksheets();
 			pixelsPerInch = worksheets.method_67();
 			pixelWidths = new ColumnWidthCalculator2(cells, maxColumn, new WorksheetUnitConverter(worksheets));
 			hundredthWidths = new ColumnWidthCalculator2(cells, maxColumn, new HundredthsUnitConverter(100.0));

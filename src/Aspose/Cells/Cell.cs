@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using App.Layout;
+using App.Formatting.Tokens;
+using System.Collections;
 using Formulas;
 
 namespace Aspose.Cells
@@ -88,6 +90,8 @@ namespace Aspose.Cells
 						return value;
 					case CellValueType2.Error:
 						return ErrorText((byte)value);
+					case CellValueType2.String:
+						return ((TextValue)value).Text;
 					default:
 						return value;
 				}
@@ -151,7 +155,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public virtual Style GetStyle()
 		{
-			Style copy = new Style(this.cells_0.method_11().Worksheets);
+			Style copy = new Style(this.cells_0.GetWorksheets());
 			if (this.style != null)
 			{
 				copy.Copy(this.style);
@@ -163,7 +167,7 @@ namespace Aspose.Cells
 		{
 			if (this.style == null)
 			{
-				this.style = new Style(this.cells_0.method_11().Worksheets);
+				this.style = new Style(this.cells_0.GetWorksheets());
 			}
 			this.style.Copy(style);
 		}
@@ -182,7 +186,7 @@ namespace Aspose.Cells
 				{
 					return null;
 				}
-				FormulaManager manager = this.cells_0.method_11().Worksheets.Formula;
+				FormulaManager manager = this.cells_0.GetWorksheets().Formula;
 				if (manager.HasToken(1, this.formula))
 				{
 					int row, column;
@@ -199,7 +203,7 @@ namespace Aspose.Cells
 					this.formula = null;
 					return;
 				}
-				this.formula = this.cells_0.method_11().Worksheets.Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, value, 0);
+				this.formula = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, value, 0);
 				this.ClearValue();
 				this.isDate = false;
 			}
@@ -215,7 +219,7 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
 			}
-			byte[] tokens = this.cells_0.method_11().Worksheets.Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, arrayFormula, 0);
+			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, arrayFormula, 0);
 			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.column);
 			for (int r = 0; r < rowNumber; r++)
 			{
@@ -264,11 +268,16 @@ namespace Aspose.Cells
 			}
 			else
 			{
+				this.ReleaseText();
 				this.class972_0.TrySetValue(value, false);
 				this.isDate = isDate;
 			}
 		}
 
+		/// <summary>
+		/// Keeps the text as an entry of the workbook's shared-string table: cells holding the same
+		/// plain text share one entry.
+		/// </summary>
 		internal virtual void SetStringValue(string value)
 		{
 			if (value == null)
@@ -276,7 +285,8 @@ namespace Aspose.Cells
 				this.ClearValue();
 				return;
 			}
-			this.SetRawValue(CellValueType2.String, value, false);
+			TextValue entry = this.cells_0.GetWorksheets().class1755_0.GetOrAdd(value);
+			this.SetRawValue(CellValueType2.String, entry, false);
 		}
 
 		/// <summary>
@@ -284,6 +294,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal virtual void SetRawValue(CellValueType2 valueType, object value, bool flag)
 		{
+			this.ReleaseText();
 			this.class972_0.Type = valueType;
 			this.class972_0.Value = value;
 			this.isDate = flag;
@@ -292,6 +303,133 @@ namespace Aspose.Cells
 		internal virtual void ClearValue()
 		{
 			this.SetRawValue(CellValueType2.Blank, null, false);
+		}
+
+		/// <summary>
+		/// Gives back the cell's shared-string entry, if it holds one.
+		/// </summary>
+		private void ReleaseText()
+		{
+			if (this.class972_0.Type == CellValueType2.String)
+			{
+				TextValue entry = (TextValue)this.class972_0.Value;
+				if (entry.Index >= 0 && this.cells_0.GetWorksheets().class1755_0.GetByIndex(entry.Index) == entry)
+				{
+					this.cells_0.GetWorksheets().class1755_0.ReleaseEntry(entry);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The text of a string cell; empty for any other value.
+		/// </summary>
+		internal string GetStringText()
+		{
+			if (this.class972_0.Type == CellValueType2.String)
+			{
+				return ((TextValue)this.class972_0.Value).Text;
+			}
+			return "";
+		}
+
+		/// <summary>
+		/// The style the cell is shown with.
+		/// </summary>
+		internal Style GetDisplayStyle()
+		{
+			return this.GetStyle();
+		}
+
+		/// <summary>
+		/// The run of characters start..start+length-1 of a string cell, as one FontSetting whose
+		/// font can be changed; the cell's text becomes rich text.
+		/// </summary>
+		public FontSetting Characters(int startIndex, int length)
+		{
+			string text = this.GetStringText();
+			if (this.class972_0.Type != CellValueType2.String || startIndex < 0 || length < 1 || startIndex + length > text.Length)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid characters of cell " + this.Name + ": start " + startIndex + ", length " + length);
+			}
+			RichTextString rich = this.GetRichText();
+			ArrayList runs = rich.GetCharacters(this.cells_0.GetWorksheets(), this);
+			if (runs == null || runs.Count == 0)
+			{
+				runs = new ArrayList();
+				FontSetting whole = new FontSetting(0, text.Length, this.cells_0.GetWorksheets(), false);
+				whole.Font.Copy(this.GetStyle().Font);
+				runs.Add(whole);
+			}
+			int end = startIndex + length;
+			SplitAt(runs, startIndex);
+			SplitAt(runs, end);
+			// After the splits a run starts at startIndex; the runs up to end join it.
+			int first = 0;
+			while (((FontSetting)runs[first]).StartIndex != startIndex)
+			{
+				first++;
+			}
+			while (first + 1 < runs.Count && ((FontSetting)runs[first + 1]).StartIndex < end)
+			{
+				runs.RemoveAt(first + 1);
+			}
+			FontSetting result = (FontSetting)runs[first];
+			result.SetLength(length);
+			rich.SetCharacterList(runs);
+			rich.FormatRuns = null;
+			return result;
+		}
+
+		/// <summary>
+		/// The runs of a rich-text cell, or null for a cell without them.
+		/// </summary>
+		public FontSetting[] GetCharacters()
+		{
+			if (this.class972_0.Type != CellValueType2.String || !((TextValue)this.class972_0.Value).IsRichText)
+			{
+				return null;
+			}
+			ArrayList runs = ((RichTextString)this.class972_0.Value).GetCharacters(this.cells_0.GetWorksheets(), this);
+			if (runs == null)
+			{
+				return null;
+			}
+			return (FontSetting[])runs.ToArray(typeof(FontSetting));
+		}
+
+		/// <summary>
+		/// The cell's text as its own rich-text entry, taking the place of a shared plain entry.
+		/// </summary>
+		private RichTextString GetRichText()
+		{
+			TextValue entry = (TextValue)this.class972_0.Value;
+			if (entry.IsRichText)
+			{
+				return (RichTextString)entry;
+			}
+			RichTextString rich = new RichTextString(entry.Text, null, 1);
+			rich.Index = -1;
+			this.SetRawValue(CellValueType2.String, rich, false);
+			return rich;
+		}
+
+		/// <summary>
+		/// Splits the run that spans position so that a run starts there.
+		/// </summary>
+		private static void SplitAt(ArrayList runs, int position)
+		{
+			for (int i = 0; i < runs.Count; i++)
+			{
+				FontSetting run = (FontSetting)runs[i];
+				if (run.StartIndex < position && run.StartIndex + run.Length > position)
+				{
+					FontSetting tail = new FontSetting(position, run.StartIndex + run.Length - position, run.Worksheets, false);
+					tail.Font.Copy(run.Font);
+					run.SetLength(position - run.StartIndex);
+					runs.Insert(i + 1, tail);
+					return;
+				}
+			}
 		}
 
 		/// <summary>

@@ -159,7 +159,7 @@ namespace Aspose.Cells
 		{
 			Row stored = this.rows.GetRowOrNull(row);
 			int twips = stored == null ? this.defaultRowHeight : (stored.IsHidden ? 0 : stored.GetHeightTwips());
-			return (int)(twips * this.worksheet.Worksheets.GetVerticalDpi() / 1440.0 + 0.5);
+			return (int)(twips * this.GetWorksheets().GetVerticalDpi() / 1440.0 + 0.5);
 		}
 
 		/// <summary>
@@ -214,6 +214,11 @@ namespace Aspose.Cells
 					yield return cell;
 				}
 			}
+		}
+
+		internal WorksheetCollection GetWorksheets()
+		{
+			return this.worksheet.GetWorksheets();
 		}
 
 		internal Worksheet method_11()

@@ -164,6 +164,14 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Same name, size, weight, slant, effects and colour.
+		/// </summary>
+		internal bool IsSameAs(Font other)
+		{
+			return this.name == other.name && this.size == other.size && this.isBold == other.isBold && this.isItalic == other.isItalic && this.isStrikeout == other.isStrikeout && this.isSuperscript == other.isSuperscript && this.isSubscript == other.isSubscript && this.color.IsEqualTo(other.color);
+		}
+
 		internal void Copy(Font source)
 		{
 			this.name = source.name;

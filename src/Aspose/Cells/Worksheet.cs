@@ -60,12 +60,9 @@ namespace Aspose.Cells
 			}
 		}
 
-		internal WorksheetCollection Worksheets
+		internal WorksheetCollection GetWorksheets()
 		{
-			get
-			{
-				return this.worksheets;
-			}
+			return this.worksheets;
 		}
 	}
 }

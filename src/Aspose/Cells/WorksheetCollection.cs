@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Formulas;
+using App.Formatting.Tokens;
 
 namespace Aspose.Cells
 {
@@ -19,6 +20,17 @@ namespace Aspose.Cells
 		private Workbook workbook;
 
 		private Palette palette;
+
+		/// <summary>
+		/// The texts of the workbook's string cells, each kept once with its reference count.
+		/// </summary>
+		internal SharedStringTable class1755_0 = new SharedStringTable();
+
+		/// <summary>
+		/// The workbook's fonts; entry 0 is the default font. Font indexes as records give them
+		/// skip 4, so index 5 is entry 4.
+		/// </summary>
+		private ArrayList fonts;
 
 		private FormulaManager formula;
 
@@ -67,6 +79,66 @@ namespace Aspose.Cells
 		internal int GetVerticalDpi()
 		{
 			return 96;
+		}
+
+		internal ArrayList GetFonts()
+		{
+			if (this.fonts == null)
+			{
+				this.fonts = new ArrayList();
+				this.fonts.Add(new Font(this, null, false));
+			}
+			return this.fonts;
+		}
+
+		/// <summary>
+		/// The font at a record font index (4 is skipped); an index past the end gives the
+		/// default font.
+		/// </summary>
+		internal Font GetFont(int index)
+		{
+			ArrayList list = this.GetFonts();
+			if (index > 4)
+			{
+				index--;
+			}
+			if (index < 0 || index >= list.Count)
+			{
+				return (Font)list[0];
+			}
+			return (Font)list[index];
+		}
+
+		/// <summary>
+		/// The record font index of a font equal to font, adding a copy when there is none.
+		/// </summary>
+		internal int AddFont(Font font)
+		{
+			ArrayList list = this.GetFonts();
+			int index = -1;
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (((Font)list[i]).IsSameAs(font))
+				{
+					index = i;
+					break;
+				}
+			}
+			if (index < 0)
+			{
+				Font copy = new Font(this, null, false);
+				copy.Copy(font);
+				index = list.Add(copy);
+			}
+			return index >= 4 ? index + 1 : index;
+		}
+
+		/// <summary>
+		/// The default font that text of the sheet at sheetIndex takes.
+		/// </summary>
+		internal Font method_48(int sheetIndex)
+		{
+			return (Font)this.GetFonts()[0];
 		}
 
 		internal Palette GetPalette()
