@@ -1,4 +1,5 @@
 using System;
+using App.Layout;
 using System.Collections;
 using Aspose.Cells;
 using App.Formatting.Tokens;

@@ -218,7 +218,7 @@ namespace Formulas
 			{
 				while (this.rowEnumerator.MoveNext())
 				{
-					RowData rowData = this.rowEnumerator.imethod_2();
+					RowData rowData = this.rowEnumerator.CurrentRecord();
 					int index = rowData.vmethod_0(this.cellKey.short_0);
 					// Rows with no entry for this column, or an entry of cell type 0, are skipped
 					// as empty.
@@ -302,7 +302,7 @@ namespace Formulas
 				}
 				while (this.rowEnumerator.MoveNext())
 				{
-					RowData rowData = this.rowEnumerator.imethod_2();
+					RowData rowData = this.rowEnumerator.CurrentRecord();
 					if (rowData.Count >= 1)
 					{
 						int index = rowData.vmethod_0(this.cellKey.short_0);
@@ -390,7 +390,7 @@ namespace Formulas
 			int firstIndex = -1;
 			while (enumerator.MoveNext())
 			{
-				RowData rowData = enumerator.imethod_2();
+				RowData rowData = enumerator.CurrentRecord();
 				if (rowData.Count >= 1)
 				{
 					int index = rowData.vmethod_0(this.cellKey.short_0);
@@ -418,7 +418,7 @@ namespace Formulas
 				IRowEnumerator tailEnumerator = this.rows.GetRowEnumerator(this.firstUsed + 1, this.lastRow, true);
 				while (tailEnumerator.MoveNext())
 				{
-					RowData lastData = tailEnumerator.imethod_2();
+					RowData lastData = tailEnumerator.CurrentRecord();
 					if (lastData.Count >= 1)
 					{
 						int lastIndex = lastData.vmethod_0(this.cellKey.short_0);

@@ -262,7 +262,7 @@ internal partial class FormulaEvaluator
 				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.RowStore.GetRowEnumerator(startRow, endRow, false);
 				while (rowEnumerator.MoveNext())
 				{
-					Row row = rowEnumerator.GetCurrent();
+					Row row = rowEnumerator.imethod_1();
 					ICellEnumerator cellEnumerator = row.CellStore.GetCellEnumerator(startColumn, endColumn, false);
 					if (cellEnumerator == null)
 					{
@@ -279,7 +279,7 @@ internal partial class FormulaEvaluator
 						// resynced before it is advanced again.
 						if (rangeCell.HasChangedRows())
 						{
-							rowEnumerator.Resync();
+							rowEnumerator.imethod_3();
 						}
 						if (cellValue != null)
 						{

@@ -444,7 +444,7 @@ namespace App.Formulas
 							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.RowStore.GetRowEnumerator(startRow, endRow, false);
 							while (rowEnumerator.MoveNext())
 							{
-								Aspose.Cells.Row row = rowEnumerator.GetCurrentRow();
+								Aspose.Cells.Row row = rowEnumerator.imethod_1();
 								// Hidden rows are skipped only when the function code was
 								// 101..111. The enumerator visits only stored rows and cells, so
 								// blank cells add nothing.
@@ -468,7 +468,7 @@ namespace App.Formulas
 												// moves on.
 												if (current.IsFormula())
 												{
-													rowEnumerator.Resync();
+													rowEnumerator.imethod_3();
 												}
 												if (result != null)
 												{

@@ -35,10 +35,10 @@ namespace App.Layout {
         [System.Runtime.CompilerServices.SpecialName]
         int CurrentRowNumber();
         [System.Runtime.CompilerServices.SpecialName]
-        Aspose.Cells.Row CurrentRowObject();
+        Aspose.Cells.Row imethod_1();
         [System.Runtime.CompilerServices.SpecialName]
         RowData CurrentRecord();
-        void Rewind();
+        void imethod_3();
         [System.Runtime.CompilerServices.SpecialName]
         bool HasCurrent();
         void SetBounds(int first, int last);
@@ -135,7 +135,7 @@ namespace App.Layout {
     internal interface IRowAccessor {
         // Methods
         [System.Runtime.CompilerServices.SpecialName]
-        int MaxDataColumn();
+        int imethod_1();
         // Properties
         int MaxDataRow {
             get;

@@ -14,7 +14,7 @@ namespace App.Layout
             this.rows = rows;
         }
 
-        public RowData GetRowData(int rowIndex)
+        public RowData GetRecord(int rowIndex)
         {
             Row row = this.rows.GetRow(rowIndex, true, true, false);
             if (row == null) return null;
@@ -25,7 +25,7 @@ namespace App.Layout
 
         public Cell GetCell(int rowIndex, int columnIndex) => this.rows.GetCell(rowIndex, columnIndex, true, true, true);
 
-        public CellValue SetCellFormat(int rowIndex, CellValue value, int options)
+        public CellValue GetCellAt(int rowIndex, CellValue value, int options)
         {
             Row row = this.rows.GetRow(rowIndex, true, true, false);
             if (row == null) return null;
@@ -43,7 +43,7 @@ namespace App.Layout
             return row.rowData.ReadCell(index, value, options);
         }
 
-        public int FindMaxDataRow()
+        public int imethod_1()
         {
             RowStore store = this.rows.rowStore;
             if (store.Count > 0)
@@ -119,7 +119,7 @@ namespace App.Layout
                 index = this.cursor == null ? -1 : 0;
             }
 
-            public int CurrentIndex() => this.index;
+            public int CurrentRowNumber() => this.index;
 
             public void Reset()
             {
@@ -156,28 +156,28 @@ namespace App.Layout
                 return this.index > -1;
             }
 
-            public object Current => GetCurrentRow();
+            public object Current => imethod_1();
 
-            public RowData GetCurrentRowData()
+            public RowData CurrentRecord()
             {
                 if (this.rowData == null) this.rowData = this.store.GetRow(this.index);
                 return this.rowData;
             }
 
-            public Row GetCurrentRow()
+            public Row imethod_1()
             {
-                if (this.row == null) this.row = new Row(this.cells, this.rows, GetCurrentRowData(), false);
+                if (this.row == null) this.row = new Row(this.cells, this.rows, CurrentRecord(), false);
                 return this.row;
             }
 
-            public void Dispose()
+            public void imethod_3()
             {
 
             }
 
-            public bool IsReadOnly() => false;
+            public bool HasCurrent() => false;
 
-            public void SetRange(int startRow, int endRow) => this.cursor.SetBounds(startRow, endRow);
+            public void SetBounds(int startRow, int endRow) => this.cursor.SetBounds(startRow, endRow);
         }
     }
 }

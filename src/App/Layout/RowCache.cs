@@ -45,7 +45,7 @@ namespace App.Layout
 			{
 				get
 				{
-					return GetCurrentRow();
+					return imethod_1();
 				}
 			}
 
@@ -225,7 +225,7 @@ namespace App.Layout
 
 			public abstract bool MoveNext();
 
-			public RowData GetCurrentRowData()
+			public RowData CurrentRecord()
 			{
 				if (this.currentRowData == null)
 				{
@@ -234,7 +234,7 @@ namespace App.Layout
 				return this.currentRowData;
 			}
 
-			public Aspose.Cells.Row GetCurrentRow()
+			public Aspose.Cells.Row imethod_1()
 			{
 				if (this.currentRowObject == null)
 				{
@@ -253,7 +253,7 @@ namespace App.Layout
 			/// Entries inserted since construction shift the indices. A partial range is searched
 			/// again, and a full one is shifted by how far startRow moved.
 			/// </summary>
-			public void Refresh()
+			public void imethod_3()
 			{
 				if (this.endIndex - this.startIndex < this.expectedCount)
 				{
@@ -288,17 +288,17 @@ namespace App.Layout
 				}
 			}
 
-			public bool IsSynchronized()
+			public bool HasCurrent()
 			{
 				return true;
 			}
 
-			public void Synchronize(int fromRow, int toRow)
+			public void SetBounds(int fromRow, int toRow)
 			{
 				ExceptionHelper.Warn("Check the logic of using CellsAccessorImmutableCache.RowEnumerator, it should not be synchronized.");
 			}
 
-			public int GetCurrentColumn()
+			public int CurrentRowNumber()
 			{
 				return this.owner.GetLastColumn(this.position);
 			}
@@ -709,12 +709,12 @@ namespace App.Layout
 			return result;
 		}
 
-		public int MinDataRow()
+		public int imethod_1()
 		{
 			return this.maxRow;
 		}
 
-		public RowData GetRowInfo(int rowIndex)
+		public RowData GetRecord(int rowIndex)
 		{
 			Aspose.Cells.Row row = this.GetRow(rowIndex);
 			if (row == null)
@@ -986,7 +986,7 @@ namespace App.Layout
 			return result;
 		}
 
-		public CellValue GetCellStyle(int rowIndex, CellValue cellValue, int options)
+		public CellValue GetCellAt(int rowIndex, CellValue cellValue, int options)
 		{
 			Aspose.Cells.Row row = this.GetRow(rowIndex);
 			if (row != null)

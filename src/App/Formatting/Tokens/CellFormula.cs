@@ -586,7 +586,7 @@ namespace App.Formatting.Tokens
 			{
 				return this;
 			}
-			RowData rowData = cells.Rows.RowStore.GetRow(row);
+			RowData rowData = cells.Rows.RowStore.GetRecord(row);
 			if (rowData == null)
 			{
 				return null;
@@ -624,7 +624,7 @@ namespace App.Formatting.Tokens
 			{
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
-				cellValue = context.Cells.Rows.RowStore.FindCell(token.StartRow, cellValue, 4);
+				cellValue = context.Cells.Rows.RowStore.GetCellAt(token.StartRow, cellValue, 4);
 				if (cellValue == null || cellValue.ValueType != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);

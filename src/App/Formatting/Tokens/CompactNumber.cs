@@ -115,8 +115,8 @@ namespace App.Formatting.Tokens
 			// The 30-bit range is -2^29 to 2^29-1; anything inside fits the tag 2 form directly.
 			if (value <= 536870911 && value >= -536870912)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)value << 2 | 2;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)value << 2 | 2;
 				return;
 			}
 
@@ -125,8 +125,8 @@ namespace App.Formatting.Tokens
 			// loses nothing when the tag is ORed in.
 			if ((num & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)num >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)num >> 32);
 				return;
 			}
 			// Next tries storing 100 times the value with tag 1; if neither fits, the full double
@@ -134,12 +134,12 @@ namespace App.Formatting.Tokens
 			num = BitConverter.DoubleToInt64Bits((double)value * 100.0);
 			if ((num & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)num >> 32) | 1;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)num >> 32) | 1;
 				return;
 			}
-			cellValue.enum50_0 = CellValueType2.const_1;
-			cellValue.object_0 = (double)value;
+			cellValue.Type = CellValueType2.const_1;
+			cellValue.Value = (double)value;
 		}
 
 		internal static void EncodeDouble(double value, CellValue cellValue)
@@ -147,8 +147,8 @@ namespace App.Formatting.Tokens
 			// The range ends are checked with == because the later test uses strict bounds.
 			if (value == 536870911.0 || value == -536870912.0)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)value << 2 | 2;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)value << 2 | 2;
 				return;
 			}
 			if (value < 536870911.0 && value > -536870912.0)
@@ -160,16 +160,16 @@ namespace App.Formatting.Tokens
 				{
 					num <<= 2;
 					num |= 2;
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = num;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = num;
 					return;
 				}
 			}
 			long bits = BitConverter.DoubleToInt64Bits(value);
 			if ((bits & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)bits >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)bits >> 32);
 				return;
 			}
 			// Values near double.MaxValue are skipped because scaling by 100 would overflow.
@@ -216,8 +216,8 @@ namespace App.Formatting.Tokens
 				double scaled = double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 				if (scaled == 536870911.0 || scaled == -536870912.0)
 				{
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = (int)scaled << 2 | 3;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = (int)scaled << 2 | 3;
 					return;
 				}
 				if (scaled < 536870911.0 && scaled > -536870912.0)
@@ -227,21 +227,21 @@ namespace App.Formatting.Tokens
 					{
 						scaledInt <<= 2;
 						scaledInt |= 3;
-						cellValue.enum50_0 = CellValueType2.const_6;
-						cellValue.object_0 = scaledInt;
+						cellValue.Type = CellValueType2.const_6;
+						cellValue.Value = scaledInt;
 						return;
 					}
 				}
 				bits = BitConverter.DoubleToInt64Bits(scaled);
 				if ((bits & 0x3FFFFFFFFL) == 0L)
 				{
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = (int)((ulong)bits >> 32) | 1;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = (int)((ulong)bits >> 32) | 1;
 					return;
 				}
 			}
-			cellValue.enum50_0 = CellValueType2.const_1;
-			cellValue.object_0 = value;
+			cellValue.Type = CellValueType2.const_1;
+			cellValue.Value = value;
 		}
 
 		/// <summary>
@@ -268,8 +268,8 @@ namespace App.Formatting.Tokens
 			long bits = BitConverter.DoubleToInt64Bits(num);
 			if ((bits & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)bits >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)bits >> 32);
 				return;
 			}
 			// Always true here, since shorter fractions returned above; tries 100 times the value,
@@ -279,13 +279,13 @@ namespace App.Formatting.Tokens
 				bits = BitConverter.DoubleToInt64Bits(double.Parse(integerPart + fractionPart.Substring(0, 2) + "." + fractionPart.Substring(2), System.Globalization.CultureInfo.InvariantCulture));
 				if ((bits & 0x3FFFFFFFFL) == 0L)
 				{
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = (int)((ulong)bits >> 32) | 1;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = (int)((ulong)bits >> 32) | 1;
 					return;
 				}
 			}
-			cellValue.enum50_0 = CellValueType2.const_1;
-			cellValue.object_0 = num;
+			cellValue.Type = CellValueType2.const_1;
+			cellValue.Value = num;
 		}
 
 		/// <summary>
@@ -448,8 +448,8 @@ namespace App.Formatting.Tokens
 					}
 				}
 				// Tag 2 with a zero payload: the whole mantissa was zeros, so the value is 0.
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = 2;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = 2;
 				return;
 			}
 			// A positive exponent moves the point right; missing digits are padded with zeros.
@@ -482,8 +482,8 @@ namespace App.Formatting.Tokens
 			long bits = BitConverter.DoubleToInt64Bits(parsed);
 			if ((bits & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)bits >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)bits >> 32);
 				return;
 			}
 			// Beyond that the x100 exponent could go out of range.
@@ -493,13 +493,13 @@ namespace App.Formatting.Tokens
 				bits = BitConverter.DoubleToInt64Bits(parsed);
 				if ((bits & 0x3FFFFFFFFL) == 0L)
 				{
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = (int)((ulong)bits >> 32) | 1;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = (int)((ulong)bits >> 32) | 1;
 					return;
 				}
 			}
-			cellValue.enum50_0 = CellValueType2.const_1;
-			cellValue.object_0 = parsed;
+			cellValue.Type = CellValueType2.const_1;
+			cellValue.Value = parsed;
 		}
 
 		/// <summary>
@@ -513,8 +513,8 @@ namespace App.Formatting.Tokens
 				num = long.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 				if (num <= 536870911 && num >= -536870912)
 				{
-					cellValue.enum50_0 = CellValueType2.const_6;
-					cellValue.object_0 = (int)num << 2 | 3;
+					cellValue.Type = CellValueType2.const_6;
+					cellValue.Value = (int)num << 2 | 3;
 					return;
 				}
 				// Too big for 30 bits; tries the scaled double's bits with tag 1 next.
@@ -526,8 +526,8 @@ namespace App.Formatting.Tokens
 			}
 			if ((num & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)num >> 32) | 1;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)num >> 32) | 1;
 				return;
 			}
 			// Last resort: the real value, made by putting the point back two digits from the end.
@@ -535,13 +535,13 @@ namespace App.Formatting.Tokens
 			long bits = BitConverter.DoubleToInt64Bits(value);
 			if ((bits & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)bits >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)bits >> 32);
 			}
 			else
 			{
-				cellValue.enum50_0 = CellValueType2.const_1;
-				cellValue.object_0 = value;
+				cellValue.Type = CellValueType2.const_1;
+				cellValue.Value = value;
 			}
 		}
 
@@ -556,20 +556,20 @@ namespace App.Formatting.Tokens
 			long num = BitConverter.DoubleToInt64Bits(value);
 			if ((num & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)num >> 32);
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)num >> 32);
 				return;
 			}
 			num = BitConverter.DoubleToInt64Bits(double.Parse(text + "00", System.Globalization.CultureInfo.InvariantCulture));
 			if ((num & 0x3FFFFFFFFL) == 0L)
 			{
-				cellValue.enum50_0 = CellValueType2.const_6;
-				cellValue.object_0 = (int)((ulong)num >> 32) | 1;
+				cellValue.Type = CellValueType2.const_6;
+				cellValue.Value = (int)((ulong)num >> 32) | 1;
 			}
 			else
 			{
-				cellValue.enum50_0 = CellValueType2.const_1;
-				cellValue.object_0 = value;
+				cellValue.Type = CellValueType2.const_1;
+				cellValue.Value = value;
 			}
 		}
 

@@ -1,3 +1,4 @@
+using App.Layout;
 using System;
 using System.Collections;
 using System.Text;
