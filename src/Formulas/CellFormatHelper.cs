@@ -406,7 +406,7 @@ namespace Formulas
                         }
                     }
                 case TokenKind.Scientific:
-                    return "S" + ((TextFormat)format).GetOptions().GetDecimals();
+                    return "S" + ((NumericFormat)format).GetOptions().GetDecimals();
                 case TokenKind.Conditional:
                     ConditionalFormatSet conditionalSet = (ConditionalFormatSet)format;
                     FormatCondition2[] conditions = conditionalSet.GetConditions();

@@ -66,7 +66,7 @@ namespace Formulas
 
 		public static NumberValue ParseNumberNode(string text, CalcContext2 context)
 		{
-			ParsedNumber parsed = NameResolver.smethod_1(text, context.method_3());
+			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.method_3());
 			if (parsed == null)
 				return null;
 			switch (parsed.vmethod_0())
@@ -81,7 +81,7 @@ namespace Formulas
 
 		public static NumberValue ParseDateNode(string text, CalcContext2 context)
 		{
-			ParsedNumber parsed = NameResolver.smethod_1(text, context.method_3());
+			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.method_3());
 			if (parsed == null)
 				return null;
 			switch (parsed.vmethod_0())

@@ -31,9 +31,9 @@ namespace App.Formatting
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public override TokenKind Kind()
+		public override TokenKind GetKind()
 		{
-			return TokenKind.const_3;
+			return TokenKind.Date;
 		}
 
 		internal CachedDateTimeFormat(FormatContext context, string format) : base(context, format)
@@ -49,7 +49,7 @@ namespace App.Formatting
 				if (value.CompareTo(this.roundingLimit) > 0)
 				{
 					FormatResult unrounded = base.Format(args, value, number, round);
-					if (unrounded.method_5() == TokenKind.const_7)
+					if (unrounded.method_5() == TokenKind.Pending)
 					{
 						unrounded.method_3(args.method_2());
 					}
@@ -58,7 +58,7 @@ namespace App.Formatting
 				value = value.AddMilliseconds((double)this.roundingMilliseconds);
 			}
 			FormatResult result = base.Format(args, value, number, false);
-			if (result.method_5() != TokenKind.const_7)
+			if (result.method_5() != TokenKind.Pending)
 			{
 				return result;
 			}
@@ -67,8 +67,8 @@ namespace App.Formatting
 			StringBuilder sb = new StringBuilder();
 			for (int i = 0; i < this.tokens.Length; i++)
 			{
-				TokenKind kind = this.tokens[i].Kind();
-				if (kind == TokenKind.const_1)
+				TokenKind kind = this.tokens[i].GetKind();
+				if (kind == TokenKind.Literal)
 				{
 					FormatResult literal = ((LiteralToken)this.tokens[i]).Format(args, TypeCode.Double, 0.0);
 					base.method_1(result, literal, sb.Length);
@@ -86,7 +86,7 @@ namespace App.Formatting
 					}
 				}
 			}
-			result.method_0(TokenKind.const_3, sb.ToString());
+			result.SetText(TokenKind.Date, sb.ToString());
 			return result;
 		}
 
@@ -394,7 +394,7 @@ namespace App.Formatting
 						char[] array = text.ToCharArray();
 						// With an AM/PM marker the hour letters are turned into 'h' (12-hour);
 						// without one they are turned into 'H' (24-hour).
-						if (this.method_6(128))
+						if (this.HasPart(128))
 						{
 							if (DateTokenFallback.smethod_2(array, 0, array.Length, 'H', 'h'))
 							{
@@ -414,7 +414,7 @@ namespace App.Formatting
 					else
 					{
 						this.tokens[i] = (IFormatToken)parts[i];
-						if (!this.hasTimeField && this.tokens[i].Kind() == TokenKind.const_3)
+						if (!this.hasTimeField && this.tokens[i].GetKind() == TokenKind.Date)
 						{
 							this.hasTimeField = ((FormatElement)this.tokens[i]).HasTimeField();
 						}

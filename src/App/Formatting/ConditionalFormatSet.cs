@@ -214,7 +214,7 @@ namespace App.Formatting
 			{
 				if (rule.GetKind() == TokenKind.Date)
 				{
-					return ((DateFormat)rule).Format(args, dateTime, number, true);
+					return ((FormatElement)rule).Format(args, dateTime, number, true);
 				}
 				return this.FormatWith(rule, args, TypeCode.Double, number);
 			}

@@ -15,7 +15,7 @@ namespace App.Formatting
 		{
 			if (value == 0.0)
 				return 0.0;
-			return RoundingHelper.RoundAwayFromZero(value, class1173_0.method_2());
+			return RoundingHelper.RoundAwayFromZero(value, class1173_0.GetDecimals());
 		}
 		protected override char[] FindSeparator(char[] chars, int[] starts, int[] lengths)
 		{

@@ -1224,7 +1224,7 @@ internal partial class FormulaEvaluator
         }
         // When the pattern contains date or time tokens, a numeric value is read as a serial date
         // before formatting.
-        if (Regex.IsMatch(format, DateFormatPattern.Pattern, RegexOptions.IgnoreCase))
+        if (Regex.IsMatch(format, DateFormatPattern.DateFormatPattern2, RegexOptions.IgnoreCase))
         {
             if (isNumber)
             {
@@ -1252,7 +1252,7 @@ internal partial class FormulaEvaluator
         // use, so locale-specific separators and tokens are interpreted as that culture expects.
         if (isNumber || (value is DateTime))
         {
-            format = NameResolver.ConvertFormat(format, this.Workbook.Settings.GetCulture(), true);
+            format = NameResolver.FormatWithCode(format, this.Workbook.Settings.GetCulture(), true);
         }
         // The result is always the formatted text, not a number, except in the "[h]" and error
         // cases returned earlier.

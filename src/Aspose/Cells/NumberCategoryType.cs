@@ -8,6 +8,11 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public enum NumberCategoryType
 	{
-		General
+		General,
+		Text,
+		Number,
+		Date,
+		Time,
+		Fraction
 	}
 }

@@ -225,7 +225,7 @@ namespace App.Formatting.Tokens
                             // Any token type other than 0x30 marks the section as a date. That
                             // blocks later digit placeholders from starting a number and turns on
                             // date-separator translation.
-                            if (state.TokenType != 0x30)
+                            if (state.TokenKind != 0x30)
                             {
                                 inDate = true;
                                 inNumber = false;
@@ -280,7 +280,7 @@ namespace App.Formatting.Tokens
                     }
                     if (translator == null)
                     {
-                        resultLen = DateTokenFallback.AppendToken(chars, resultLen, chars.Length, builder);
+                        resultLen = DateTokenFallback.CopyLiteral(chars, resultLen, chars.Length, builder);
                         continue;
                     }
                 }

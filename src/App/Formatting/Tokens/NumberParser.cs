@@ -1,14 +1,171 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// Content sniffers used by file format detection.
+	/// Content sniffers used by file format detection; and, per instance, a reader of numbers as a
+	/// culture writes them: a sign or parentheses for negatives, the currency symbol before or
+	/// after, group separators between groups of three digits, one decimal separator, an exponent,
+	/// and a percent sign that divides by 100.
 	/// </summary>
 	internal class NumberParser
 	{
+		private readonly NumberFormatInfo info;
+
+		private ParsedNumber result;
+
+		internal NumberParser(CultureInfo culture)
+		{
+			this.info = culture.NumberFormat;
+		}
+
+		/// <summary>
+		/// The number as a double, or null when text is no number.
+		/// </summary>
+		internal object ParseObject(string text)
+		{
+			this.result = null;
+			if (text == null)
+			{
+				return null;
+			}
+			string s = text.Trim();
+			bool negative = false;
+			bool percent = false;
+			if (s.Length > 1 && s[0] == '(' && s[s.Length - 1] == ')')
+			{
+				negative = true;
+				s = s.Substring(1, s.Length - 2).Trim();
+			}
+			if (s.Length > 0 && (s[0] == '-' || s[0] == '+'))
+			{
+				if (negative)
+				{
+					return null;
+				}
+				negative = s[0] == '-';
+				s = s.Substring(1).TrimStart();
+			}
+			string currency = this.info.CurrencySymbol;
+			if (currency.Length > 0)
+			{
+				if (s.StartsWith(currency, StringComparison.Ordinal))
+				{
+					s = s.Substring(currency.Length).TrimStart();
+				}
+				else if (s.EndsWith(currency, StringComparison.Ordinal))
+				{
+					s = s.Substring(0, s.Length - currency.Length).TrimEnd();
+				}
+			}
+			if (s.Length > 0 && s[s.Length - 1] == '%')
+			{
+				percent = true;
+				s = s.Substring(0, s.Length - 1).TrimEnd();
+			}
+			else if (s.Length > 0 && s[0] == '%')
+			{
+				percent = true;
+				s = s.Substring(1).TrimStart();
+			}
+			string invariant = this.ToInvariant(s);
+			if (invariant == null)
+			{
+				return null;
+			}
+			double value = double.Parse(invariant, NumberStyles.Float, CultureInfo.InvariantCulture);
+			if (percent)
+			{
+				value /= 100.0;
+			}
+			if (negative)
+			{
+				value = -value;
+			}
+			this.result = new ParsedNumber(value, Aspose.Cells.CellValueType.IsNumeric);
+			return value;
+		}
+
+		internal ParsedNumber GetResult()
+		{
+			return this.result;
+		}
+
+		/// <summary>
+		/// Rewrites the digits in invariant notation, or returns null when they break the rules.
+		/// </summary>
+		private string ToInvariant(string s)
+		{
+			string decimalSeparator = this.info.NumberDecimalSeparator;
+			string groupSeparator = this.info.NumberGroupSeparator;
+			StringBuilder builder = new StringBuilder(s.Length);
+			int digits = 0;
+			int groupDigits = -1;
+			bool fraction = false;
+			int i = 0;
+			while (i < s.Length)
+			{
+				char c = s[i];
+				if (c >= '0' && c <= '9')
+				{
+					builder.Append(c);
+					digits++;
+					if (groupDigits >= 0 && !fraction)
+					{
+						groupDigits++;
+					}
+					i++;
+				}
+				else if (!fraction && string.CompareOrdinal(s, i, decimalSeparator, 0, decimalSeparator.Length) == 0)
+				{
+					if (groupDigits >= 0 && groupDigits != 3)
+					{
+						return null;
+					}
+					fraction = true;
+					builder.Append('.');
+					i += decimalSeparator.Length;
+				}
+				else if (!fraction && digits > 0 && groupSeparator.Length > 0 && string.CompareOrdinal(s, i, groupSeparator, 0, groupSeparator.Length) == 0)
+				{
+					// Each group after the first holds exactly three digits.
+					if (groupDigits >= 0 && groupDigits != 3)
+					{
+						return null;
+					}
+					groupDigits = 0;
+					i += groupSeparator.Length;
+				}
+				else if ((c == 'E' || c == 'e') && digits > 0)
+				{
+					if (groupDigits >= 0 && groupDigits != 3 && !fraction)
+					{
+						return null;
+					}
+					string exponent = s.Substring(i + 1);
+					int power;
+					if (!int.TryParse(exponent, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out power))
+					{
+						return null;
+					}
+					builder.Append('E').Append(exponent);
+					return builder.ToString();
+				}
+				else
+				{
+					return null;
+				}
+			}
+			if (digits == 0 || (groupDigits >= 0 && !fraction && groupDigits != 3))
+			{
+				return null;
+			}
+			return builder.ToString();
+		}
+
 		/// <summary>
 		/// Copies the rest of source, from its position, into destination.
 		/// </summary>
