@@ -18,6 +18,7 @@ namespace Example
 			RecordsJob.Run(outputFolder);
 			FormulaJob.Run(outputFolder);
 			PropertiesJob.Run(outputFolder);
+			NumberFormatJob.Run(outputFolder);
 			return 0;
 		}
 	}

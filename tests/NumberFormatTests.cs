@@ -1,12 +1,26 @@
+using System;
 using System.Globalization;
-using App.Formatting;
+using System.Threading;
 using App.Formatting.Tokens;
+using Aspose.Cells;
 using Xunit;
 
 namespace Cells.Tests
 {
-	public class NumberFormatTests
+	public class NumberFormatTests : IDisposable
 	{
+		private readonly CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+
+		public NumberFormatTests()
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+		}
+
+		public void Dispose()
+		{
+			Thread.CurrentThread.CurrentCulture = this.previous;
+		}
+
 		private static CalculationOptions EnUs()
 		{
 			return new CalculationOptions(new CultureInfo("en-US"), false);
@@ -18,15 +32,25 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void GroupedNumberWithTwoDecimals()
+		public void CellShowsValueByCustomFormat()
 		{
-			Assert.Equal("1,234.57", Show(1234.567, "#,##0.00"));
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue(1234.567);
+			Style style = cell.GetStyle();
+			style.Custom = "#,##0.00";
+			cell.SetStyle(style);
+			Assert.Equal("1,234.57", cell.StringValue);
 		}
 
 		[Fact]
-		public void BuiltinPercentFormat()
+		public void CellShowsValueByBuiltinNumber()
 		{
-			Assert.Equal("25.60%", EnUs().Format(10, 0.256).StringValue);
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue(0.256);
+			Style style = cell.GetStyle();
+			style.Number = 10;
+			cell.SetStyle(style);
+			Assert.Equal("25.60%", cell.StringValue);
 		}
 
 		[Fact]
@@ -66,17 +90,21 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void PercentTextBecomesNumber()
+		public void PercentTextPutWithConversionBecomesPercentage()
 		{
-			ParsedNumber parsed = NameResolver.TryParseCellValue("12.5%", EnUs());
-			Assert.Equal(0.125, (double)parsed.Value, 12);
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue("12.5%", true);
+			Assert.Equal(0.125, (double)cell.Value, 12);
+			Assert.Equal("12.50%", cell.StringValue);
 		}
 
 		[Fact]
-		public void IsoTextBecomesDateSerial()
+		public void IsoTextPutWithConversionBecomesDateSerial()
 		{
-			ParsedNumber parsed = NameResolver.TryParseCellValue("2023-03-15", EnUs());
-			Assert.Equal(45000.0, Aspose.Cells.CellsHelper.GetDoubleFromDateTime((System.DateTime)parsed.Value, false));
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue("2023-03-15", true);
+			Assert.Equal(CellValueType.IsDateTime, cell.Type);
+			Assert.Equal(45000.0, CellsHelper.GetDoubleFromDateTime((DateTime)cell.Value, false));
 		}
 
 		[Fact]

@@ -39,7 +39,7 @@ namespace ArabicShaping
 			{
 				// Date and time are read at parse time, so each run can differ.
 				DateTime now = DateTime.Now;
-				this.State.string_0 += this.State.worksheet_0.Workbook.Settings.method_5().Format(14, now).StringValue;
+				this.State.string_0 += this.State.worksheet_0.Workbook.Settings.GetCulture().Format(14, now).StringValue;
 				this.State.class1543_6 = this.State.class1543_0;
 				break;
 			}

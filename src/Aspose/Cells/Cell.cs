@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using App.Formatting;
+using App.Formatting.Tokens;
 using App.Layout;
 using Formulas;
 
@@ -119,7 +121,9 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The value as text.
+		/// The value as its number format shows it: the style's custom code, else its built-in
+		/// number. A date under General shows in the short date format, with the time when it has
+		/// one; an error shows its text.
 		/// </summary>
 		public string StringValue
 		{
@@ -130,11 +134,22 @@ namespace Aspose.Cells
 				{
 					return "";
 				}
-				if (v is bool)
+				if (this.Type == CellValueType.IsError)
 				{
-					return (bool)v ? "TRUE" : "FALSE";
+					return (string)v;
 				}
-				return Convert.ToString(v, CultureInfo.CurrentCulture);
+				CalculationOptions options = this.cells.Worksheet.Workbook.Settings.GetCulture();
+				string code = this.style == null ? null : this.style.Custom;
+				if (code == null || code.Length == 0)
+				{
+					int number = this.style == null ? 0 : this.style.Number;
+					if (number == 0 && v is DateTime)
+					{
+						number = ((DateTime)v).TimeOfDay.Ticks == 0 ? 14 : 22;
+					}
+					code = FormatCodeUtil.GetBuiltinFormat(number, options.GetCultureSettings());
+				}
+				return options.Format(code, v, false).StringValue;
 			}
 		}
 
@@ -225,6 +240,39 @@ namespace Aspose.Cells
 		public virtual void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
+		}
+
+		/// <summary>
+		/// With isConverted, text that reads as a number or a date is put as that value, and a
+		/// cell with the General format takes the format the text implies, such as "0.00%" for
+		/// "12.5%". Other text is put as text.
+		/// </summary>
+		public void PutValue(string stringValue, bool isConverted)
+		{
+			ParsedNumber parsed = null;
+			if (isConverted && stringValue != null)
+			{
+				parsed = NameResolver.TryParseCellValue(stringValue, this.cells.Worksheet.Workbook.Settings.GetCulture());
+			}
+			if (parsed == null)
+			{
+				this.PutValue(stringValue);
+				return;
+			}
+			if (parsed.vmethod_0() == CellValueType.IsDateTime)
+			{
+				this.PutValue((DateTime)parsed.Value);
+			}
+			else
+			{
+				this.SetValue((double)parsed.Value, false);
+			}
+			Style style = this.GetStyle();
+			if (parsed.FormatIndex != 0 && style.Number == 0 && (style.Custom == null || style.Custom.Length == 0))
+			{
+				style.Number = parsed.FormatIndex;
+				this.SetStyle(style);
+			}
 		}
 
 		public void PutValue(int intValue)

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
 
 namespace Aspose.Cells
 {
@@ -15,6 +17,22 @@ namespace Aspose.Cells
 		private bool date1904;
 
 		private string password;
+
+		private CalculationOptions calculationOptions;
+
+		/// <summary>
+		/// The options values are formatted and parsed under: the current culture and this
+		/// workbook's date system.
+		/// </summary>
+		internal CalculationOptions GetCulture()
+		{
+			if (this.calculationOptions == null || !this.calculationOptions.CultureInfo.Equals(CultureInfo.CurrentCulture))
+			{
+				this.calculationOptions = new CalculationOptions(CultureInfo.CurrentCulture, this.date1904);
+			}
+			this.calculationOptions.Date1904 = this.date1904;
+			return this.calculationOptions;
+		}
 
 		internal WorkbookSettings(Workbook workbook)
 		{

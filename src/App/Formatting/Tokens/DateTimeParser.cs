@@ -80,15 +80,23 @@ namespace App.Formatting.Tokens
 			}
 			string s = text.Trim();
 			DateTime value;
+			// A time implies "h:mm" (20) or "h:mm:ss" (21), a date the short date (14) and both
+			// together 22.
+			int formatIndex;
 			if (DateTime.TryParseExact(s, this.timePatterns, this.culture, DateTimeStyles.None, out value))
 			{
+				formatIndex = value.Second == 0 ? 20 : 21;
 				value = Aspose.Cells.CellsHelper.GetDateTimeFromDouble(value.TimeOfDay.TotalDays, this.date1904);
 			}
-			else if (!DateTime.TryParseExact(s, this.datePatterns, this.culture, DateTimeStyles.AllowInnerWhite, out value))
+			else if (DateTime.TryParseExact(s, this.datePatterns, this.culture, DateTimeStyles.AllowInnerWhite, out value))
+			{
+				formatIndex = value.TimeOfDay.Ticks == 0 ? 14 : 22;
+			}
+			else
 			{
 				return null;
 			}
-			this.result = new ParsedNumber(value, Aspose.Cells.CellValueType.IsDateTime);
+			this.result = new ParsedNumber(value, Aspose.Cells.CellValueType.IsDateTime, formatIndex);
 			return value;
 		}
 

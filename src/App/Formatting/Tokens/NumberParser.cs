@@ -85,7 +85,9 @@ namespace App.Formatting.Tokens
 			{
 				value = -value;
 			}
-			this.result = new ParsedNumber(value, Aspose.Cells.CellValueType.IsNumeric);
+			// A percentage with decimals implies "0.00%" (10), one without "0%" (9).
+			int formatIndex = percent ? (invariant.IndexOf('.') >= 0 ? 10 : 9) : 0;
+			this.result = new ParsedNumber(value, Aspose.Cells.CellValueType.IsNumeric, formatIndex);
 			return value;
 		}
 
