@@ -622,7 +622,7 @@ namespace ShapeExport
 						// four-character prefix. For example, "val 50000" gives "50000". Values
 						// that fail the numeric test are skipped without error.
 						string value = name.Substring(4).Trim();
-						if (NumberParser.smethod_13(value))
+						if (NumberParser.smethod_12(value))
 						{
 							if (element.class394_0 == null)
 							{

@@ -1167,7 +1167,7 @@ internal partial class FormulaEvaluator
                         return value;
                     }
                 }
-                else if (NumberParser.IsDateString(text))
+                else if (NumberParser.IsDateText(text))
                 {
                     try
                     {

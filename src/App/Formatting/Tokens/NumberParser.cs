@@ -97,6 +97,42 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
+		/// The number text reads as in the current culture, as a double, or null.
+		/// </summary>
+		internal static object ParseNumber(string text)
+		{
+			return new NumberParser(CultureInfo.CurrentCulture).ParseObject(text);
+		}
+
+		/// <summary>
+		/// Whether double.Parse reads text in the current culture.
+		/// </summary>
+		internal static bool IsNonEmpty(string text)
+		{
+			double value;
+			return double.TryParse(text, out value);
+		}
+
+		/// <summary>
+		/// Whether DateTime.Parse reads text in the current culture.
+		/// </summary>
+		internal static bool IsDateText(string text)
+		{
+			DateTime value;
+			return DateTime.TryParse(text, out value);
+		}
+
+		/// <summary>
+		/// Whether text is a whole number that int.Parse reads: an optional minus sign and up to
+		/// ten digits within the range of an int.
+		/// </summary>
+		internal static bool smethod_12(string text)
+		{
+			int value;
+			return text != null && text.Length > 0 && (char.IsDigit(text[0]) || text[0] == '-') && int.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out value);
+		}
+
+		/// <summary>
 		/// Rewrites the digits in invariant notation, or returns null when they break the rules.
 		/// </summary>
 		private string ToInvariant(string s)

@@ -875,7 +875,7 @@ namespace Aspose.Cells.Drawing
                 return;
             }
             string text = reference.Substring(1, num - 1);
-            if (!NumberParser.smethod_13(text))
+            if (!NumberParser.smethod_12(text))
             {
                 this.sourceFullName = reference;
                 return;
