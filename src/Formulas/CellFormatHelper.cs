@@ -60,7 +60,7 @@ namespace Formulas
             {
                 return 0.0;
             }
-            string pattern = style.GetCustomFormat();
+            string pattern = style.Custom;
             if (pattern != null && pattern != "")
             {
                 INumberFormat format = context.GetNumberFormat(pattern);
@@ -100,7 +100,7 @@ namespace Formulas
             {
                 // With no custom pattern, only the built-in format numbers listed here count as
                 // colored.
-                switch (style.GetNumber())
+                switch (style.Number)
                 {
                     case 6:
                     case 8:
@@ -124,13 +124,13 @@ namespace Formulas
             {
                 return "G";
             }
-            string str = style.GetCustomFormat();
+            string str = style.Custom;
             if (str != null && str != "")
             {
                 return CellFormatHelper.GetFormat(str, context.GetNumberFormat(str), context);
             }
             // Built-in formats map by their index, and any unlisted index gives "G".
-            switch (style.GetNumber())
+            switch (style.Number)
             {
                 case 1:
                     return "F0";
@@ -238,7 +238,7 @@ namespace Formulas
             {
                 return 0.0;
             }
-            string pattern = style.GetCustomFormat();
+            string pattern = style.Custom;
             if (pattern != null && pattern != "")
             {
                 if (pattern.IndexOf('(') > -1 && pattern.IndexOf(')') > -1)
@@ -266,7 +266,7 @@ namespace Formulas
                 return 0.0;
             }
             // Without a custom pattern, only these built-in indexes report parentheses.
-            switch (style.GetNumber())
+            switch (style.Number)
             {
                 case 5:
                 case 6:
