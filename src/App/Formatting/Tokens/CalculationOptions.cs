@@ -111,10 +111,16 @@ namespace App.Formatting.Tokens
 				case TypeCode.Boolean:
 				case TypeCode.Int32:
 					return format.Format(this.formatArgs, typeCode, value);
-			}
-			if (value is IConvertible)
-			{
-				return format.Format(this.formatArgs, TypeCode.Double, Convert.ToDouble(value, CultureInfo.InvariantCulture));
+				case TypeCode.SByte:
+				case TypeCode.Byte:
+				case TypeCode.Int16:
+				case TypeCode.UInt16:
+				case TypeCode.UInt32:
+				case TypeCode.Int64:
+				case TypeCode.UInt64:
+				case TypeCode.Single:
+				case TypeCode.Decimal:
+					return format.Format(this.formatArgs, TypeCode.Double, Convert.ToDouble(value, CultureInfo.InvariantCulture));
 			}
 			return format.Format(this.formatArgs, TypeCode.String, value.ToString());
 		}
