@@ -1941,7 +1941,7 @@ namespace ChartRendering
 					double stackEnd;
 					// The helper turns the value into its stacked length and outer end. A false
 					// result means the point has nothing visible in the axis range.
-					if (!StackValueHelper.smethod_4(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
+					if (!ChartSeriesHelper.ClampStackedValue(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
 					{
 						continue;
 					}
@@ -2048,7 +2048,7 @@ namespace ChartRendering
 					}
 					double value = point.YValue;
 					double stackEnd;
-					if (!StackValueHelper.smethod_4(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
+					if (!ChartSeriesHelper.ClampStackedValue(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
 					{
 						continue;
 					}
@@ -2144,7 +2144,7 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					double total = StackValueHelper.smethod_5(seriesList, pointIndex);
+					double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 					// A zero total would make the percentage undefined, so the whole category is
 					// skipped for this series.
 					if (total == 0.0)
@@ -2153,7 +2153,7 @@ namespace ChartRendering
 					}
 					double value = point.YValue;
 					double stackEnd = value;
-					if (!StackValueHelper.smethod_6(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis, total))
+					if (!ChartSeriesHelper.ClampStackedValuePercent(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis, total))
 					{
 						continue;
 					}
@@ -2251,14 +2251,14 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					double total = StackValueHelper.smethod_5(seriesList, pointIndex);
+					double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 					if (total == 0.0)
 					{
 						continue;
 					}
 					double value = point.YValue;
 					double stackEnd = value;
-					if (!StackValueHelper.smethod_6(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis, total))
+					if (!ChartSeriesHelper.ClampStackedValuePercent(ref value, out stackEnd, seriesList, stackPosition, pointIndex, valueAxis, total))
 					{
 						continue;
 					}

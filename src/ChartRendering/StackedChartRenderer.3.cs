@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using Aspose.Cells.Render;
 using App.Rendering2;
+using ns46;
 using App.Rendering;
 
 namespace ChartRendering

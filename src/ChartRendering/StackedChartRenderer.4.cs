@@ -4,6 +4,7 @@ using System.Drawing;
 using Aspose.Cells.Render;
 using App.Rendering;
 using App.Rendering2;
+using ns46;
 using ns42;
 
 namespace ChartRendering
@@ -969,9 +970,9 @@ namespace ChartRendering
 						continue;
 					}
 					double yValue = point.YValue;
-					// StackValueHelper returns the cumulative stack value. It can reject a point,
+					// ClampStackedValue returns the cumulative stack value. It can reject a point,
 					// and then no bar or label is made.
-					if (!StackValueHelper.smethod_4(ref yValue, out var stackedValue, seriesList, seriesPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
+					if (!ChartSeriesHelper.ClampStackedValue(ref yValue, out var stackedValue, seriesList, seriesPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
 					{
 						continue;
 					}

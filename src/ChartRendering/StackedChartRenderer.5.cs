@@ -65,7 +65,7 @@ namespace ChartRendering
 					{
 						double value = (double)point.YValue;
 						double stackedValue;
-						if (StackValueHelper.smethod_4(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
+						if (ChartSeriesHelper.ClampStackedValue(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis.MaxValue, valueAxis.MinValue))
 						{
 							if (stackMode == 1 && j == 0)
 							{
@@ -219,14 +219,14 @@ namespace ChartRendering
 					int seriesPosition = j;
 					if (point != null && !point.imethod_0() && !point.method_10())
 					{
-						double total = StackValueHelper.smethod_5(seriesList, pointIndex);
+						double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 						// A zero total would divide by zero in the percentage scaling below.
 						// Categories whose series sum to zero draw nothing and get no labels.
 						if (total != 0.0)
 						{
 							double value = (double)point.YValue;
 							double stackedValue;
-							if (StackValueHelper.smethod_6(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis, total))
+							if (ChartSeriesHelper.ClampStackedValuePercent(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis, total))
 							{
 								// Each segment is scaled to its percentage of the category total
 								// before being mapped to pixels. For example, value 25 of total
@@ -343,12 +343,12 @@ namespace ChartRendering
 					int seriesPosition = j;
 					if (point != null && !point.imethod_0() && !point.method_10())
 					{
-						double total = StackValueHelper.smethod_5(seriesList, pointIndex);
+						double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 						if (total != 0.0)
 						{
 							double value = (double)point.YValue;
 							double stackedValue;
-							if (StackValueHelper.smethod_6(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis, total))
+							if (ChartSeriesHelper.ClampStackedValuePercent(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis, total))
 							{
 								float height = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
 								float stackHeight = (float)stackedValue * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;

@@ -2,6 +2,7 @@ using System.Drawing;
 using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
+using ns46;
 using ns42;
 
 namespace ChartRendering

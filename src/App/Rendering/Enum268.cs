@@ -1,0 +1,10 @@
+namespace App.Rendering
+{
+	/// <summary>
+	/// The kind of a chart axis; const_0 is a category axis.
+	/// </summary>
+	internal enum Enum268
+	{
+		const_0
+	}
+}

@@ -1,0 +1,93 @@
+using System;
+using App.Rendering;
+using Aspose.Cells;
+using ns42;
+
+namespace ns46
+{
+	/// <summary>
+	/// Date arithmetic of date (time-scale) axes, whose values are serial day numbers, and the
+	/// spans of multi-level category labels.
+	/// </summary>
+	internal class AxisScaleHelper
+	{
+		private AxisScaleHelper()
+		{
+		}
+
+		/// <summary>
+		/// The number of whole base units from minDate to maxDate: days, calendar months or
+		/// calendar years. 31 Jan to 1 Mar counts 2 months.
+		/// </summary>
+		internal static int smethod_29(ScaleUnit unit, int maxDate, int minDate, bool date1904)
+		{
+			if (unit == ScaleUnit.Days)
+			{
+				return maxDate - minDate;
+			}
+			DateTime max = CellsHelper.GetDateTimeFromDouble((double)maxDate, date1904);
+			DateTime min = CellsHelper.GetDateTimeFromDouble((double)minDate, date1904);
+			if (unit == ScaleUnit.Months)
+			{
+				return (max.Year * 12 + max.Month) - (min.Year * 12 + min.Month);
+			}
+			return max.Year - min.Year;
+		}
+
+		/// <summary>
+		/// The date one step of the major unit after date, brought back to the start of its base
+		/// unit: 15 Jan plus 1 month on a month axis gives 1 Feb.
+		/// </summary>
+		internal static int smethod_31(ScaleUnit baseUnit, ScaleUnit majorUnitScale, int majorUnit, int date, bool date1904)
+		{
+			DateTime value = CellsHelper.GetDateTimeFromDouble((double)date, date1904);
+			switch (majorUnitScale)
+			{
+				case ScaleUnit.Months:
+					value = value.AddMonths(majorUnit);
+					break;
+				case ScaleUnit.Years:
+					value = value.AddYears(majorUnit);
+					break;
+				default:
+					value = value.AddDays((double)majorUnit);
+					break;
+			}
+			return smethod_32(baseUnit, (int)CellsHelper.GetDoubleFromDateTime(value, date1904), date1904);
+		}
+
+		/// <summary>
+		/// The first day of the base unit a date falls in: the day itself, the 1st of its month
+		/// or 1 January of its year.
+		/// </summary>
+		internal static int smethod_32(ScaleUnit baseUnit, int date, bool date1904)
+		{
+			if (baseUnit == ScaleUnit.Days)
+			{
+				return date;
+			}
+			DateTime value = CellsHelper.GetDateTimeFromDouble((double)date, date1904);
+			value = baseUnit == ScaleUnit.Months ? new DateTime(value.Year, value.Month, 1) : new DateTime(value.Year, 1, 1);
+			return (int)CellsHelper.GetDoubleFromDateTime(value, date1904);
+		}
+
+		/// <summary>
+		/// How many categories of the lowest level a multi-level label spans.
+		/// </summary>
+		internal static int smethod_33(DataPoint point)
+		{
+			IDataPointList children = point.imethod_9();
+			if (children == null || children.Count == 0)
+			{
+				return 1;
+			}
+			int span = 0;
+			for (int i = 0; i < children.Count; i++)
+			{
+				DataPoint child = children[i] as DataPoint;
+				span += child == null ? 1 : smethod_33(child);
+			}
+			return span;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System.Drawing;
+using App.Rendering2;
+using ChartRendering;
+using ns42;
+
+namespace ns46
+{
+	/// <summary>
+	/// Draws the plot area's background and border.
+	/// </summary>
+	internal class PlotAreaRenderer
+	{
+		private PlotAreaRenderer()
+		{
+		}
+
+		internal static void smethod_0(IGraphicsContext graphics, ChartBarFormat plotArea)
+		{
+			Rectangle bounds = plotArea.rectangle_1;
+			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.method_1());
+			PenFactory.smethod_6(graphics, bounds, plotArea.method_2());
+		}
+	}
+}

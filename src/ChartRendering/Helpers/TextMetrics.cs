@@ -1,0 +1,85 @@
+using System;
+using System.Drawing;
+using App.Rendering;
+using App.Rendering2;
+
+namespace ns46
+{
+	/// <summary>
+	/// Sizes of chart text on a drawing surface, straight or turned.
+	/// </summary>
+	internal class TextMetrics
+	{
+		private TextMetrics()
+		{
+		}
+
+		/// <summary>
+		/// The size of a text on one line, rounded up to whole pixels.
+		/// </summary>
+		internal static Size smethod_3(IGraphicsContext graphics, string text, Font font)
+		{
+			SizeF size = graphics.MeasureString(text, font);
+			return new Size((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
+		}
+
+		/// <summary>
+		/// The box a text takes when wrapped to the available width and turned by rotation
+		/// degrees; 255 stacks the letters one above the other.
+		/// </summary>
+		internal static Size smethod_0(IGraphicsContext graphics, string text, int rotation, Font font, SizeF maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		{
+			if (string.IsNullOrEmpty(text))
+			{
+				return new Size(0, 0);
+			}
+			using (StringFormat format = new StringFormat())
+			{
+				format.Alignment = smethod_9(horizontalAlignment);
+				format.LineAlignment = smethod_9(verticalAlignment);
+				if (rotation == 255)
+				{
+					float width = 0f;
+					float height = 0f;
+					foreach (char letter in text)
+					{
+						SizeF letterSize = graphics.imethod_41(letter.ToString(), font, maxSize, format);
+						width = Math.Max(width, letterSize.Width);
+						height += letterSize.Height;
+					}
+					return new Size((int)Math.Ceiling(width), (int)Math.Ceiling(height));
+				}
+				// A turned text wraps along its own direction, so a quarter turn wraps to the
+				// available height.
+				int wrapWidth = (int)(Math.Abs(rotation) == 90 ? maxSize.Height : maxSize.Width);
+				SizeF size = graphics.MeasureString(text, font, Math.Max(wrapWidth, 1), format);
+				double radians = (double)rotation * Math.PI / 180.0;
+				double cos = Math.Abs(Math.Cos(radians));
+				double sin = Math.Abs(Math.Sin(radians));
+				double turnedWidth = (double)size.Width * cos + (double)size.Height * sin;
+				double turnedHeight = (double)size.Width * sin + (double)size.Height * cos;
+				return new Size((int)Math.Ceiling(turnedWidth - 1E-06), (int)Math.Ceiling(turnedHeight - 1E-06));
+			}
+		}
+
+		/// <summary>
+		/// The string alignment of a chart text alignment: left and top are Near, right and
+		/// bottom Far, the centred kinds Center.
+		/// </summary>
+		internal static StringAlignment smethod_9(TextPlacement placement)
+		{
+			switch (placement)
+			{
+				case TextPlacement.Center:
+				case TextPlacement.CenterAcross:
+				case TextPlacement.Distributed:
+				case TextPlacement.Justify:
+					return StringAlignment.Center;
+				case TextPlacement.Right:
+				case TextPlacement.Bottom:
+					return StringAlignment.Far;
+			}
+			return StringAlignment.Near;
+		}
+	}
+}

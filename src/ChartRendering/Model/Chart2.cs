@@ -1,0 +1,187 @@
+using System.Collections;
+using System.Drawing;
+using App.Rendering2;
+using Aspose.Cells.Render;
+
+namespace ns42
+{
+	/// <summary>
+	/// A chart as the renderer lays it out and draws it: its type and 3-D view, its axes, series
+	/// and areas, and the drawing surface it is drawn on.
+	/// </summary>
+	internal class Chart2
+	{
+		internal ChartTypeChart Type;
+
+		/// <summary>
+		/// The size of the chart area in pixels.
+		/// </summary>
+		internal int Width;
+
+		internal int Height;
+
+		internal int Rotation = 20;
+
+		internal int Elevation = 15;
+
+		internal int DepthPercent = 100;
+
+		internal int GapDepth = 150;
+
+		internal int GapWidth = 150;
+
+		internal int HeightPercent = 100;
+
+		internal bool AutoScaling = true;
+
+		internal bool IsDataTableShown;
+
+		internal int FirstSliceAngle;
+
+		internal bool date1904;
+
+		/// <summary>
+		/// The depth of a 3-D pie as a share of its height, set when the pie is fitted.
+		/// </summary>
+		internal float pieDepth;
+
+		/// <summary>
+		/// True when each series is drawn in its own pass, so a pass draws only the series it
+		/// was asked for.
+		/// </summary>
+		internal bool drawsEachSeries = true;
+
+		internal ChartAxis categoryAxis;
+
+		internal ChartAxis valueAxis;
+
+		internal ChartAxis secondCategoryAxis;
+
+		internal ChartAxis secondValueAxis;
+
+		internal ChartAxis seriesAxis;
+
+		internal SeriesCollection series = new SeriesCollection();
+
+		internal ChartBarFormat chartArea;
+
+		internal ChartBarFormat plotArea;
+
+		internal ChartWalls walls;
+
+		internal ChartWalls floor;
+
+		internal ChartWalls plotBox;
+
+		internal ArrayList palettes = new ArrayList();
+
+		internal IGraphicsContext graphics;
+
+		internal Chart2()
+		{
+			this.chartArea = new ChartBarFormat(this);
+			this.plotArea = new ChartBarFormat(this);
+			this.walls = new ChartWalls(this);
+			this.floor = new ChartWalls(this);
+			this.plotBox = new ChartWalls(this);
+		}
+
+		internal ChartAxis method_1()
+		{
+			return this.categoryAxis;
+		}
+
+		internal ChartAxis method_2()
+		{
+			return this.secondCategoryAxis;
+		}
+
+		internal ChartAxis method_9()
+		{
+			return this.valueAxis;
+		}
+
+		internal ChartAxis method_10()
+		{
+			return this.secondValueAxis;
+		}
+
+		internal ChartAxis method_11()
+		{
+			return this.seriesAxis;
+		}
+
+		internal ChartBarFormat method_3()
+		{
+			return this.chartArea;
+		}
+
+		internal ChartWalls method_4()
+		{
+			return this.walls;
+		}
+
+		internal ChartWalls method_5()
+		{
+			return this.floor;
+		}
+
+		internal SeriesCollection method_7()
+		{
+			return this.series;
+		}
+
+		internal ChartBarFormat method_8()
+		{
+			return this.plotArea;
+		}
+
+		/// <summary>
+		/// The 3-D plot box.
+		/// </summary>
+		internal ChartWalls method_13()
+		{
+			return this.plotBox;
+		}
+
+		/// <summary>
+		/// The palette of a colour scheme; an unknown scheme takes the first.
+		/// </summary>
+		internal ChartPalette method_14(int scheme)
+		{
+			if (scheme < 0 || scheme >= this.palettes.Count)
+			{
+				scheme = 0;
+			}
+			return (ChartPalette)this.palettes[scheme];
+		}
+
+		internal int method_25()
+		{
+			return this.FirstSliceAngle;
+		}
+
+		internal void method_26(float depth)
+		{
+			this.pieDepth = depth;
+		}
+
+		internal bool method_34()
+		{
+			return this.drawsEachSeries;
+		}
+
+		/// <summary>
+		/// True when dates count from 1904 rather than 1900.
+		/// </summary>
+		internal bool vmethod_0()
+		{
+			return this.date1904;
+		}
+
+		internal IGraphicsContext vmethod_3()
+		{
+			return this.graphics;
+		}
+	}
+}

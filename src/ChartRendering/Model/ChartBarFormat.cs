@@ -1,0 +1,117 @@
+using System.Drawing;
+
+namespace ns42
+{
+	/// <summary>
+	/// The frame of a chart element (chart area, plot area, a label or title, up and down bars):
+	/// its fill, border, font, and the rectangle it is laid out in.
+	/// </summary>
+	internal class ChartBarFormat
+	{
+		private object owner;
+
+		internal ChartFillFormat fill = new ChartFillFormat();
+
+		internal ChartLineFormat line = new ChartLineFormat();
+
+		internal Font Font = new Font("Arial", 10f);
+
+		internal Color FontColor = Color.Black;
+
+		/// <summary>
+		/// Where the element is drawn, set from rectangle_1 by method_11.
+		/// </summary>
+		internal Rectangle rectangle_0;
+
+		/// <summary>
+		/// Where the layout put the element.
+		/// </summary>
+		internal Rectangle rectangle_1;
+
+		/// <summary>
+		/// A manual offset of the element in 1/4000 of the chart area's width and height.
+		/// </summary>
+		internal int offsetX;
+
+		internal int offsetY;
+
+		private int areaWidth;
+
+		private int areaHeight;
+
+		internal bool isAutoSize = true;
+
+		internal bool isAutoPosition = true;
+
+		/// <summary>
+		/// True when the plot area is not shown, so nothing that belongs to it is drawn.
+		/// </summary>
+		internal bool isHidden;
+
+		internal ChartBarFormat(object owner)
+		{
+			this.owner = owner;
+		}
+
+		/// <summary>
+		/// The element the frame belongs to (an axis for an axis title).
+		/// </summary>
+		internal object method_0()
+		{
+			return this.owner;
+		}
+
+		internal ChartFillFormat method_1()
+		{
+			return this.fill;
+		}
+
+		internal ChartLineFormat method_2()
+		{
+			return this.line;
+		}
+
+		/// <summary>
+		/// Fixes the drawing bounds: the laid-out rectangle moved by the manual offset.
+		/// </summary>
+		internal void method_11()
+		{
+			this.rectangle_0 = this.rectangle_1;
+			this.rectangle_0.X += this.offsetX * this.areaWidth / 4000;
+			this.rectangle_0.Y += this.offsetY * this.areaHeight / 4000;
+		}
+
+		internal void method_12(int width)
+		{
+			this.areaWidth = width;
+		}
+
+		internal void method_13(int height)
+		{
+			this.areaHeight = height;
+		}
+
+		internal bool method_20()
+		{
+			return this.isHidden;
+		}
+
+		internal bool imethod_0()
+		{
+			return this.isAutoSize;
+		}
+
+		internal bool imethod_3()
+		{
+			return this.isAutoPosition;
+		}
+
+		internal int Height
+		{
+			get
+			{
+				return this.rectangle_1.Height;
+			}
+		}
+	}
+}

@@ -1,0 +1,47 @@
+namespace ns42
+{
+	/// <summary>
+	/// One category value of a chart; on a multi-level category axis it spans the categories of
+	/// the level below it and holds those as its children.
+	/// </summary>
+	internal class DataPoint : IDataPoint
+	{
+		private object value;
+
+		private string numberFormat;
+
+		private bool isFormatLinked;
+
+		/// <summary>
+		/// The values of the level below that this one spans; null on the lowest level.
+		/// </summary>
+		internal IDataPointList children;
+
+		internal DataPoint(object value, string numberFormat, bool isFormatLinked)
+		{
+			this.value = value;
+			this.numberFormat = numberFormat;
+			this.isFormatLinked = isFormatLinked;
+		}
+
+		public object imethod_0()
+		{
+			return this.value;
+		}
+
+		public bool imethod_1()
+		{
+			return this.isFormatLinked;
+		}
+
+		public string imethod_3()
+		{
+			return this.numberFormat;
+		}
+
+		internal IDataPointList imethod_9()
+		{
+			return this.children;
+		}
+	}
+}

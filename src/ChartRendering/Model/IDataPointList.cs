@@ -1,0 +1,12 @@
+namespace ns42
+{
+	/// <summary>
+	/// The category values of a chart in category order.
+	/// </summary>
+	internal interface IDataPointList
+	{
+		int Count { get; }
+
+		IDataPoint this[int index] { get; }
+	}
+}
