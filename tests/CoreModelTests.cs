@@ -28,7 +28,7 @@ namespace Cells.Tests
 			cells[1, 1].PutValue(true);
 			cells["A3"].PutValue(1.25);
 			cells["D4"].PutValue(1e300);
-			cells["E5"].PutValue("x");
+			cells["E5"].class972_0.TrySetValue(ErrorType.Div, false);
 
 			Assert.Equal(CellValueType.IsNumeric, cells["A1"].Type);
 			Assert.Equal(123, Convert.ToInt32(cells["A1"].Value));
@@ -38,10 +38,47 @@ namespace Cells.Tests
 			Assert.Equal(true, cells["B2"].Value);
 			Assert.Equal(1.25, cells["A3"].Value);
 			Assert.Equal(1e300, cells["D4"].Value);
+			Assert.Equal(CellValueType.IsError, cells["E5"].Type);
+			Assert.Equal("#DIV/0!", cells["E5"].Value);
 			Assert.Equal(CellValueType.IsNull, cells["F6"].Type);
 			Assert.Equal(4, cells.MaxDataRow);
 			Assert.Equal(4, cells.MaxDataColumn);
 			Assert.Equal("B2", cells[1, 1].Name);
+		}
+
+		[Fact]
+		public void InsertRowsMovesCellsDown()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(123);
+			cells["B5"].PutValue("x");
+			Cell b5 = cells["B5"];
+			cells.InsertRows(0, 2);
+			Assert.Equal(123, Convert.ToInt32(cells["A3"].Value));
+			Assert.Equal(CellValueType.IsNull, cells["A1"].Type);
+			Assert.Equal("B7", b5.Name);
+			Assert.Equal(6, cells.MaxDataRow);
+			cells.InsertRows(6, 1);
+			Assert.Equal("x", cells["B8"].Value);
+			Assert.Equal(123, Convert.ToInt32(cells["A3"].Value));
+		}
+
+		[Fact]
+		public void RowHeightsInPointsAndPixels()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			Assert.Equal(15.0, cells.GetRowHeight(3));
+			Assert.Equal(20, cells.GetRowHeightPixel(3));
+			cells.SetRowHeight(3, 30);
+			Assert.Equal(40, cells.GetRowHeightPixel(3));
+			cells.Rows[3].IsHidden = true;
+			Assert.Equal(0.0, cells.GetRowHeight(3));
+			Assert.Throws<CellsException>(() => cells.SetRowHeight(1, 410));
+			Assert.Equal(8.43, cells.GetColumnWidth(2));
+			cells.SetColumnWidth(2, 20);
+			Assert.Equal(20.0, cells.GetColumnWidth(2));
 		}
 
 		[Fact]
@@ -69,6 +106,18 @@ namespace Cells.Tests
 			Assert.Equal(27, column);
 			Assert.Throws<CellsException>(() => CellsHelper.CellNameToIndex("A0", out row, out column));
 			Assert.Throws<CellsException>(() => CellsHelper.CellNameToIndex("XFE1", out row, out column));
+		}
+
+		[Fact]
+		public void CellAreaFromNames()
+		{
+			CellArea area = CellArea.CreateCellArea("A1", "$C$5");
+			Assert.Equal(0, area.StartRow);
+			Assert.Equal(4, area.EndRow);
+			Assert.Equal(0, area.StartColumn);
+			Assert.Equal(2, area.EndColumn);
+			Assert.Equal(typeof(CellArea).FullName + "(A1:C5)[0,0,4,2]", area.ToString());
+			Assert.Throws<CellsException>(() => CellArea.CreateCellArea("A1", "C"));
 		}
 
 		[Fact]

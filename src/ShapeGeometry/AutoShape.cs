@@ -8,7 +8,7 @@ namespace ns29
 	/// A legacy drawing shape laid out in its box: turns a path definition's grid coordinates and
 	/// segment commands into outlines and draws them with one line colour, weight and fill colour.
 	/// </summary>
-	internal class AutoShape
+	internal partial class AutoShape
 	{
 		private ShapePresetType type;
 
@@ -33,6 +33,10 @@ namespace ns29
 		/// </summary>
 		internal float Rotation;
 
+		private bool flipVertical;
+
+		private bool flipHorizontal;
+
 		internal AutoShape(ShapePresetType type, int x, int y, int width, int height, Color lineColor, float lineWeight, Color fillColor, ShapePathDefinition definition)
 		{
 			this.type = type;
@@ -46,13 +50,41 @@ namespace ns29
 			this.definition = definition;
 		}
 
+		internal void method_13(bool value)
+		{
+			this.flipVertical = value;
+		}
+
+		internal void method_14(bool value)
+		{
+			this.flipHorizontal = value;
+		}
+
+		private Matrix GetTransform()
+		{
+			Matrix matrix = new Matrix();
+			PointF center = new PointF(this.x + this.width / 2f, this.y + this.height / 2f);
+			if (this.Rotation != 0f)
+			{
+				matrix.RotateAt(this.Rotation, center);
+			}
+			if (this.flipHorizontal || this.flipVertical)
+			{
+				matrix.Translate(center.X, center.Y);
+				matrix.Scale(this.flipHorizontal ? -1f : 1f, this.flipVertical ? -1f : 1f);
+				matrix.Translate(-center.X, -center.Y);
+			}
+			return matrix;
+		}
+
 		/// <summary>
 		/// Reads the segment commands. Each command's type is its top three bits: 0 lines, 1
 		/// Bezier curves (three vertices each), 2 move, 3 close, 4 end of a path, 5 escape. A path
 		/// starts at its first vertex without a move command. An escape's code is bits 8-12 and its
 		/// vertex count the low byte: 3 and 4 draw counter-clockwise arcs, 5 and 6 clockwise ones
 		/// (rectangle corners, start and end point; 4 and 6 begin a new figure), 0x0A leaves the
-		/// path unfilled, 0x0B unstroked. An end command with bit 0x10 leaves its path unstroked.
+		/// path unfilled, 0x0B unstroked. An end command with bit 0x10 leaves its path unstroked,
+		/// and a path without a close command is only stroked.
 		/// </summary>
 		internal void BuildPaths(out GraphicsPath fillPath, out GraphicsPath strokePath)
 		{
@@ -62,6 +94,7 @@ namespace ns29
 			bool fill = true;
 			bool stroke = true;
 			bool started = false;
+			bool closed = false;
 			PointF last = PointF.Empty;
 			int vertex = 0;
 			ushort[] segments = this.definition.Segments ?? new ushort[0];
@@ -108,13 +141,14 @@ namespace ns29
 				case 3:
 					current.CloseFigure();
 					started = false;
+					closed = true;
 					break;
 				case 4:
 					if ((segment & 0x10) != 0)
 					{
 						stroke = false;
 					}
-					if (fill)
+					if (fill && closed)
 					{
 						fillPath.AddPath(current, false);
 					}
@@ -126,6 +160,7 @@ namespace ns29
 					fill = true;
 					stroke = true;
 					started = false;
+					closed = false;
 					break;
 				case 5:
 				{
@@ -163,8 +198,14 @@ namespace ns29
 			// A table without a final end command still gives its outline.
 			if (current.PointCount > 0)
 			{
-				fillPath.AddPath(current, false);
-				strokePath.AddPath(current, false);
+				if (fill && closed)
+				{
+					fillPath.AddPath(current, false);
+				}
+				if (stroke)
+				{
+					strokePath.AddPath(current, false);
+				}
 			}
 		}
 
@@ -228,21 +269,6 @@ namespace ns29
 				top = gridY * scaleX + (gridY > this.definition.YRef ? this.height - this.definition.CoordHeight * scaleX : 0.0);
 			}
 			return new PointF((float)(this.x + left), (float)(this.y + top));
-		}
-
-		/// <summary>
-		/// The first text rectangle in the box; the whole box when the definition has none.
-		/// </summary>
-		internal RectangleF GetTextRectangle()
-		{
-			ShapeRectangle[] rectangles = this.definition.TextRectangles;
-			if (rectangles == null || rectangles.Length == 0)
-			{
-				return new RectangleF(this.x, this.y, this.width, this.height);
-			}
-			PointF topLeft = this.ToBox(this.definition.ResolveCoordinate(rectangles[0].TopLeft.X), this.definition.ResolveCoordinate(rectangles[0].TopLeft.Y));
-			PointF bottomRight = this.ToBox(this.definition.ResolveCoordinate(rectangles[0].BottomRight.X), this.definition.ResolveCoordinate(rectangles[0].BottomRight.Y));
-			return RectangleF.FromLTRB(Math.Min(topLeft.X, bottomRight.X), Math.Min(topLeft.Y, bottomRight.Y), Math.Max(topLeft.X, bottomRight.X), Math.Max(topLeft.Y, bottomRight.Y));
 		}
 	}
 }

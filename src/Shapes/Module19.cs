@@ -196,7 +196,7 @@ namespace Shapes {
             painter.vmethod_1(brush, this.class1378_0.Line.ForeColor, (int) this.class1378_0.Line.Weight);
             // The draw point is divided by the scale so it lands at the shape's position once
             // scaled. X = 50 with a factor of 2 is passed as 25 and ends up at 50.
-            painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.class1378_0.method_7().X / num5), (int) (this.class1378_0.method_7().Y / num6)), format);
+            painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.class1378_0.GetBounds().X / num5), (int) (this.class1378_0.GetBounds().Y / num6)), format);
             this.interface70_0.imethod_43(gstate);
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using App.Layout;
+using Formulas;
 
 namespace Aspose.Cells
 {
@@ -12,15 +14,28 @@ namespace Aspose.Cells
 	{
 		private Cells cells;
 
-		private int row;
+		private Row row;
 
 		private int column;
 
-		private object value;
+		/// <summary>
+		/// The stored value: its type (CellValueType2) and data. Dates are numbers shown through
+		/// isDate.
+		/// </summary>
+		internal CellValue class972_0 = new CellValue();
 
 		private bool isDate;
 
-		internal Cell(Cells cells, int row, int column)
+		/// <summary>
+		/// The cell's own style; null while it takes the default.
+		/// </summary>
+		private Style style;
+
+		private byte[] formula;
+
+		private byte[] arrayFormula;
+
+		internal Cell(Cells cells, Row row, int column)
 		{
 			this.cells = cells;
 			this.row = row;
@@ -31,7 +46,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.row;
+				return this.row.Index;
 			}
 		}
 
@@ -50,22 +65,32 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return CellsHelper.CellIndexToName(this.row, this.column);
+				return CellsHelper.CellIndexToName(this.row.Index, this.column);
 			}
 		}
 
 		/// <summary>
-		/// The value: null, a string, a bool, an int, a double, a DateTime or an ErrorType.
+		/// The value: null, a string, a bool, an int, a double, a DateTime, or the text of an
+		/// error ("#DIV/0!").
 		/// </summary>
 		public object Value
 		{
 			get
 			{
-				if (this.isDate)
+				object value = this.class972_0.Value;
+				switch (this.class972_0.Type)
 				{
-					return CellsHelper.GetDateTimeFromDouble((double)this.value, this.cells.Worksheet.Workbook.Settings.Date1904);
+					case CellValueType2.Number:
+						if (this.isDate)
+						{
+							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells.Worksheet.Workbook.Settings.Date1904);
+						}
+						return value;
+					case CellValueType2.Error:
+						return ErrorText((byte)value);
+					default:
+						return value;
 				}
-				return this.value;
 			}
 		}
 
@@ -73,31 +98,23 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.value == null)
+				switch (this.class972_0.Type)
 				{
-					return CellValueType.IsNull;
+					case CellValueType2.Blank:
+						return CellValueType.IsNull;
+					case CellValueType2.Number:
+						return this.isDate ? CellValueType.IsDateTime : CellValueType.IsNumeric;
+					case CellValueType2.Integer:
+						return CellValueType.IsNumeric;
+					case CellValueType2.Boolean:
+						return CellValueType.IsBool;
+					case CellValueType2.Error:
+						return CellValueType.IsError;
+					case CellValueType2.String:
+						return CellValueType.IsString;
+					default:
+						return CellValueType.IsUnknown;
 				}
-				if (this.isDate)
-				{
-					return CellValueType.IsDateTime;
-				}
-				if (this.value is string)
-				{
-					return CellValueType.IsString;
-				}
-				if (this.value is bool)
-				{
-					return CellValueType.IsBool;
-				}
-				if (this.value is ErrorType)
-				{
-					return CellValueType.IsError;
-				}
-				if (this.value is double || this.value is int)
-				{
-					return CellValueType.IsNumeric;
-				}
-				return CellValueType.IsUnknown;
 			}
 		}
 
@@ -121,7 +138,91 @@ namespace Aspose.Cells
 			}
 		}
 
-		public void PutValue(string stringValue)
+		/// <summary>
+		/// A copy of the cell's style; changes reach the cell through SetStyle.
+		/// </summary>
+		public virtual Style GetStyle()
+		{
+			Style copy = new Style();
+			if (this.style != null)
+			{
+				copy.Copy(this.style);
+			}
+			return copy;
+		}
+
+		public virtual void SetStyle(Style style)
+		{
+			if (this.style == null)
+			{
+				this.style = new Style();
+			}
+			this.style.Copy(style);
+		}
+
+		/// <summary>
+		/// The formula, starting with '=', or null when the cell holds none. Each cell of an array
+		/// formula gives the formula of the whole array. Setting it parses the text into tokens
+		/// and clears the value until the formula is calculated; a formula that cannot be parsed
+		/// is refused with a CellsException of type Formula.
+		/// </summary>
+		public string Formula
+		{
+			get
+			{
+				if (this.formula == null)
+				{
+					return null;
+				}
+				FormulaManager manager = this.cells.Worksheet.Worksheets.Formula;
+				if (manager.HasToken(1, this.formula))
+				{
+					int row, column;
+					manager.GetReference(this.formula, out row, out column);
+					byte[] tokens = this.cells[row, column].arrayFormula;
+					return tokens == null ? null : manager.GetFormula(tokens, row, column);
+				}
+				return manager.GetFormula(this.formula, this.row.Index, this.column);
+			}
+			set
+			{
+				if (value == null || value.Length == 0)
+				{
+					this.formula = null;
+					return;
+				}
+				this.formula = this.cells.Worksheet.Worksheets.Formula.Parse(this.cells.Worksheet.Index, this.row.Index, this.column, value, 0);
+				this.ClearValue();
+				this.isDate = false;
+			}
+		}
+
+		/// <summary>
+		/// Sets one formula over rowNumber rows and columnNumber columns from this cell. Each
+		/// cell of the area keeps a tExp token pointing here, and this cell keeps the tokens.
+		/// </summary>
+		public void SetArrayFormula(string arrayFormula, int rowNumber, int columnNumber)
+		{
+			if (rowNumber < 1 || columnNumber < 1)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
+			}
+			byte[] tokens = this.cells.Worksheet.Worksheets.Formula.Parse(this.cells.Worksheet.Index, this.row.Index, this.column, arrayFormula, 0);
+			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.column);
+			for (int r = 0; r < rowNumber; r++)
+			{
+				for (int c = 0; c < columnNumber; c++)
+				{
+					Cell cell = this.cells[this.row.Index + r, this.column + c];
+					cell.formula = reference;
+					cell.ClearValue();
+					cell.isDate = false;
+				}
+			}
+			this.arrayFormula = tokens;
+		}
+
+		public virtual void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
 		}
@@ -148,8 +249,66 @@ namespace Aspose.Cells
 
 		private void SetValue(object value, bool isDate)
 		{
-			this.value = value;
-			this.isDate = isDate;
+			this.formula = null;
+			if (value is string)
+			{
+				this.SetStringValue((string)value);
+			}
+			else
+			{
+				this.class972_0.TrySetValue(value, false);
+				this.isDate = isDate;
+			}
+		}
+
+		internal virtual void SetStringValue(string value)
+		{
+			if (value == null)
+			{
+				this.ClearValue();
+				return;
+			}
+			this.SetRawValue(CellValueType2.String, value, false);
+		}
+
+		/// <summary>
+		/// Stores a value of the given type as it is; flag marks a number shown as a date.
+		/// </summary>
+		internal virtual void SetRawValue(CellValueType2 valueType, object value, bool flag)
+		{
+			this.class972_0.Type = valueType;
+			this.class972_0.Value = value;
+			this.isDate = flag;
+		}
+
+		internal virtual void ClearValue()
+		{
+			this.SetRawValue(CellValueType2.Blank, null, false);
+		}
+
+		/// <summary>
+		/// The text of an error code: #NULL! 0, #DIV/0! 7, #VALUE! 15, #REF! 23, #NAME? 29,
+		/// #NUM! 36, #N/A 42.
+		/// </summary>
+		private static string ErrorText(byte code)
+		{
+			switch (code)
+			{
+				case 0:
+					return "#NULL!";
+				case 7:
+					return "#DIV/0!";
+				case 15:
+					return "#VALUE!";
+				case 23:
+					return "#REF!";
+				case 29:
+					return "#NAME?";
+				case 36:
+					return "#NUM!";
+				default:
+					return "#N/A";
+			}
 		}
 	}
 }
