@@ -7,6 +7,7 @@ using App.Rendering2;
 using ChartRendering;
 using ns42;
 using ns46;
+using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;
 using Xunit;
 
@@ -186,6 +187,41 @@ namespace Cells.Tests
 			Assert.Equal(0, bitmap.GetPixel(24, 15).A);
 			Assert.True(bitmap.GetPixel(2, 25).R < 40);
 			Assert.True(bitmap.GetPixel(45, 25).R > 215);
+		}
+
+		[Fact]
+		public void ErrorBarsStopAtThePlotAreaAndCapOnlyTrueEnds()
+		{
+			// A column's error bar recorded at (20, 30) with plus 10 and minus 40 inside a 40x40
+			// plot area: the plus bar runs up to y 20 and gets a 6-pixel cap; the minus bar is cut
+			// at the plot bottom and, its true end lying outside, gets no cap.
+			ErrorBars errorBars = new ErrorBars();
+			errorBars.lineFormat.Formatting = FormattingMode.Custom;
+			errorBars.lineFormat.Color = Color.Red;
+			errorBars.method_0(new PointF(20.5f, 30.5f), 40f, 10f);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => ChartSeriesHelper.DrawDropLines(g, errorBars, ChartTypeChart.Column, new Rectangle(0, 0, 40, 40));
+			Bitmap bitmap = CreateRaster(40, 50, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 25).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(22, 20).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(20, 15).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 38).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(20, 45).A);
+			Assert.Equal(0, bitmap.GetPixel(22, 39).A);
+		}
+
+		[Fact]
+		public void DateAxisStepsByCalendarUnits()
+		{
+			// A month axis counts calendar months and steps to the first of the next month:
+			// 31 Jan 2020 to 1 Mar 2020 is 2 months; 15 Jan plus one month starts 1 Feb.
+			int jan31 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 31), false);
+			int mar1 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 3, 1), false);
+			int jan15 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 15), false);
+			Assert.Equal(2, AxisScaleHelper.smethod_29(ScaleUnit.Months, mar1, jan31, false));
+			Assert.Equal(30, AxisScaleHelper.smethod_29(ScaleUnit.Days, mar1, jan31, false));
+			Assert.Equal(new System.DateTime(2020, 2, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_31(ScaleUnit.Months, ScaleUnit.Months, 1, jan15, false), false));
+			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
 		}
 
 		private static GraphicsPath Rect(float x, float y, float width, float height)
