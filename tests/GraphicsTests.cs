@@ -224,6 +224,43 @@ namespace Cells.Tests
 			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
 		}
 
+		[Fact]
+		public void PieSlicesTakeTheirShareOfTheCircle()
+		{
+			// A pie of 1, 1, 2 from twelve o'clock: red covers 0-90 degrees clockwise, green
+			// 90-180, blue 180-360, so the colours near the rim change at those angles.
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Pie;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			for (int i = 0; i < 3; i++)
+			{
+				series.Points.Add(new DataPoint2(series.Points, i));
+			}
+			PieRenderer pie = new PieRenderer(0f, 0f, 100f, 100f, new double[] { 1, 1, 2 }, new Color[] { Color.Red, Color.Lime, Color.Blue }, 0, new string[3], series.Points);
+			pie.method_4(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => pie.Draw(g);
+			Bitmap bitmap = CreateRaster(100, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 10).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 80).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 100).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 170).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 190).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 350).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+		}
+
+		/// <summary>
+		/// The pixel 40 pixels from the centre of a 100x100 pie, at an angle clockwise from
+		/// twelve o'clock.
+		/// </summary>
+		private static Color RimColor(Bitmap bitmap, double degrees)
+		{
+			double radians = degrees * System.Math.PI / 180.0;
+			return bitmap.GetPixel((int)(50.0 + 40.0 * System.Math.Sin(radians)), (int)(50.0 - 40.0 * System.Math.Cos(radians)));
+		}
+
 		private static GraphicsPath Rect(float x, float y, float width, float height)
 		{
 			GraphicsPath path = new GraphicsPath();

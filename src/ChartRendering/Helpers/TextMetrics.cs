@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using App.Rendering;
 using App.Rendering2;
+using TextDirectionType = Aspose.Cells.TextDirectionType;
 
 namespace ns46
 {
@@ -80,6 +81,38 @@ namespace ns46
 					return StringAlignment.Far;
 			}
 			return StringAlignment.Near;
+		}
+		/// <summary>
+		/// Draws a text stacked one letter per line, the stack centred in the box; right-to-left
+		/// text stacks from its last letter.
+		/// </summary>
+		internal static void smethod_15(IGraphicsContext graphics, string text, Font font, Color color, int x, int y, int width, int height, TextDirectionType direction)
+		{
+			if (string.IsNullOrEmpty(text))
+			{
+				return;
+			}
+			char[] letters = text.ToCharArray();
+			if (direction == TextDirectionType.RightToLeft)
+			{
+				Array.Reverse(letters);
+			}
+			float total = 0f;
+			SizeF[] sizes = new SizeF[letters.Length];
+			for (int i = 0; i < letters.Length; i++)
+			{
+				sizes[i] = graphics.MeasureString(letters[i].ToString(), font);
+				total += sizes[i].Height;
+			}
+			float top = (float)y + ((float)height - total) / 2f;
+			using (Brush brush = new SolidBrush(color))
+			{
+				for (int i = 0; i < letters.Length; i++)
+				{
+					graphics.DrawString(letters[i].ToString(), font, brush, (float)x + ((float)width - sizes[i].Width) / 2f, top);
+					top += sizes[i].Height;
+				}
+			}
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace ns42
 		internal string numberFormat = "";
 
 		/// <summary>
-		/// A text set by hand, shown instead of the values; empty when the label is built.
+		/// The text the label shows, set when its chart lays it out.
 		/// </summary>
 		internal string Text = "";
 
@@ -85,14 +85,16 @@ namespace ns42
 		}
 
 		/// <summary>
-		/// The point at the given share of the radius along the middle of the label's slice, and
-		/// that middle angle in degrees clockwise from three o'clock (90 is straight down).
+		/// A point on the middle line of the label's slice, the given share of the radius in from
+		/// the rim (0.25 lies three quarters out), and that middle angle in degrees clockwise
+		/// from three o'clock (90 is straight down).
 		/// </summary>
 		internal PointF vmethod_0(float fraction, out float angle)
 		{
 			angle = this.sliceAngle;
 			double radians = (double)this.sliceAngle * System.Math.PI / 180.0;
-			return new PointF((float)((double)this.sliceCenter.X + (double)(this.sliceRadiusX * fraction) * System.Math.Cos(radians)), (float)((double)this.sliceCenter.Y + (double)(this.sliceRadiusY * fraction) * System.Math.Sin(radians)));
+			double share = 1.0 - (double)fraction;
+			return new PointF((float)((double)this.sliceCenter.X + (double)this.sliceRadiusX * share * System.Math.Cos(radians)), (float)((double)this.sliceCenter.Y + (double)this.sliceRadiusY * share * System.Math.Sin(radians)));
 		}
 
 		internal DataPoint2 method_12()
