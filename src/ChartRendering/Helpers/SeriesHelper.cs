@@ -98,6 +98,23 @@ namespace ns46
 			return dates;
 		}
 
+		/// <summary>
+		/// Where stacked 3-D bars stand: 1 on the axis minimum when the whole scale lies above
+		/// zero, 2 on the maximum when it lies below zero, 0 on zero otherwise.
+		/// </summary>
+		internal static int smethod_38(IList seriesList, ChartAxis valueAxis)
+		{
+			if (valueAxis.MinValue > 0.0)
+			{
+				return 1;
+			}
+			if (valueAxis.MaxValue < 0.0)
+			{
+				return 2;
+			}
+			return 0;
+		}
+
 		private static bool IsNumeric(object value)
 		{
 			return value is double || value is int || value is float || value is long || value is short || value is byte || value is decimal || value is DateTime;
