@@ -64,6 +64,14 @@ namespace ns46
 		}
 
 		/// <summary>
+		/// smethod_0 for a whole-pixel available size.
+		/// </summary>
+		internal static Size smethod_12(IGraphicsContext graphics, string text, int rotation, Font font, Size maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		{
+			return smethod_0(graphics, text, rotation, font, new SizeF((float)maxSize.Width, (float)maxSize.Height), horizontalAlignment, verticalAlignment);
+		}
+
+		/// <summary>
 		/// The string alignment of a chart text alignment: left and top are Near, right and
 		/// bottom Far, the centred kinds Center.
 		/// </summary>

@@ -77,6 +77,8 @@ namespace ns42
 
 		internal IGraphicsContext graphics;
 
+		internal ChartLegend ChartDataTable;
+
 		internal Chart2()
 		{
 			this.chartArea = new ChartBarFormat(this);
@@ -84,6 +86,7 @@ namespace ns42
 			this.walls = new ChartWalls(this);
 			this.floor = new ChartWalls(this);
 			this.plotBox = new ChartWalls(this);
+			this.ChartDataTable = new ChartLegend(this);
 		}
 
 		internal ChartAxis method_1()

@@ -1,0 +1,134 @@
+using System.Drawing;
+
+namespace ns42
+{
+	/// <summary>
+	/// A legend-like block of a chart, as the data table under the plot: its entries, font,
+	/// lines and paddings, and the sizes its layout measures.
+	/// </summary>
+	internal class ChartLegend
+	{
+		internal Chart2 Chart;
+
+		internal Font Font = new Font("Arial", 10f);
+
+		internal Color FontColor = Color.Black;
+
+		internal bool IsOutlineShown = true;
+
+		internal bool hasHorizontalLines = true;
+
+		internal bool hasVerticalLines = true;
+
+		internal bool showsLegendKeys = true;
+
+		internal LegendEntryCollection LegendEntries = new LegendEntryCollection();
+
+		internal ChartLineFormat line = new ChartLineFormat();
+
+		/// <summary>
+		/// Where the block is drawn.
+		/// </summary>
+		internal Rectangle rectangle_0;
+
+		/// <summary>
+		/// The size of the series block (names and keys) and the height of the table's header,
+		/// set by the layout.
+		/// </summary>
+		internal Size seriesBlockSize;
+
+		internal int headerHeight;
+
+		private int categoryRowHeight;
+
+		internal int verticalPadding = 2;
+
+		internal int horizontalPadding = 3;
+
+		internal int keyMargin = 3;
+
+		internal int keyWidth = 20;
+
+		internal float keyHeight = 8f;
+
+		internal int barHeight = 7;
+
+		internal ChartLegend(Chart2 chart)
+		{
+			this.Chart = chart;
+		}
+
+		internal ChartLineFormat method_0()
+		{
+			return this.line;
+		}
+
+		internal int method_1()
+		{
+			return this.verticalPadding;
+		}
+
+		internal int method_2()
+		{
+			return this.horizontalPadding;
+		}
+
+		internal int method_3()
+		{
+			return this.keyMargin;
+		}
+
+		internal int method_4()
+		{
+			return this.keyWidth;
+		}
+
+		/// <summary>
+		/// The height of the bar a column-like series shows as its key.
+		/// </summary>
+		internal int method_5()
+		{
+			return this.barHeight;
+		}
+
+		internal float method_6()
+		{
+			return this.keyHeight;
+		}
+
+		internal Size method_7()
+		{
+			return this.seriesBlockSize;
+		}
+
+		internal int method_9()
+		{
+			return this.headerHeight;
+		}
+
+		internal int method_11()
+		{
+			return this.categoryRowHeight;
+		}
+
+		internal void method_12(int height)
+		{
+			this.categoryRowHeight = height;
+		}
+
+		internal bool vmethod_0()
+		{
+			return this.showsLegendKeys;
+		}
+
+		internal bool vmethod_1()
+		{
+			return this.hasHorizontalLines;
+		}
+
+		internal bool imethod_1()
+		{
+			return this.hasVerticalLines;
+		}
+	}
+}

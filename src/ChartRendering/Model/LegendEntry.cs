@@ -1,0 +1,22 @@
+namespace ns42
+{
+	/// <summary>
+	/// One entry of a legend or data table: the series it stands for.
+	/// </summary>
+	internal class LegendEntry
+	{
+		private ChartSeries series;
+
+		internal bool isDeleted;
+
+		internal LegendEntry(ChartSeries series)
+		{
+			this.series = series;
+		}
+
+		internal ChartSeries method_1()
+		{
+			return this.series;
+		}
+	}
+}
