@@ -87,6 +87,8 @@ namespace ns42
 			this.floor = new ChartWalls(this);
 			this.plotBox = new ChartWalls(this);
 			this.ChartDataTable = new ChartLegend(this);
+			// The default scheme: the chart fill colours of the default 97-2003 palette.
+			this.palettes.Add(new ChartPalette(new Color[] { Color.FromArgb(0x99, 0x99, 0xFF), Color.FromArgb(0x99, 0x33, 0x66), Color.FromArgb(0xFF, 0xFF, 0xCC), Color.FromArgb(0xCC, 0xFF, 0xFF), Color.FromArgb(0x66, 0x00, 0x66), Color.FromArgb(0xFF, 0x80, 0x80), Color.FromArgb(0x00, 0x66, 0xCC), Color.FromArgb(0xCC, 0xCC, 0xFF) }));
 		}
 
 		internal ChartAxis method_1()
