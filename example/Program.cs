@@ -19,6 +19,7 @@ namespace Example
 			FormulaJob.Run(outputFolder);
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
+			FileFormatJob.Run(outputFolder);
 			return 0;
 		}
 	}
