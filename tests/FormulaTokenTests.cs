@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Threading;
+using App.Formatting.Tokens;
 using Aspose.Cells;
 using Formulas;
 using Xunit;
@@ -152,6 +153,48 @@ namespace Cells.Tests
 			// A fixed argument count gives tFunc (0x41), a varying one tFuncVar (0x42).
 			Assert.Equal(0x41, Tokens(workbook, "=ABS(1)")[3]);
 			Assert.Equal(0x42, Tokens(workbook, "=SUM(1)")[3]);
+		}
+
+		[Fact]
+		public void FormulaTreeHoldsFunctionsOperatorsAndOperands()
+		{
+			Workbook workbook = MakeWorkbook();
+			Cell cell = workbook.Worksheets[0].Cells["C1"];
+			cell.Formula = "=SUM(A1,(2))*-B1";
+			FormulaNode root = workbook.Worksheets.Formula.method_11(cell);
+			Assert.Equal(FormulaNodeType.Operator, root.Type);
+			Assert.Equal(5, root.GetTokens()[0]);
+			FormulaNode sum = (FormulaNode)root.GetChildren()[0];
+			Assert.Equal(FormulaNodeType.Function, sum.Type);
+			Assert.Equal("SUM", sum.GetLabel());
+			Assert.Equal(2, sum.GetChildren().Count);
+			// A1 as a reference operand; the parentheses around 2 leave no node.
+			Assert.Equal(new byte[] { 0x24, 0, 0, 0, 0xC0 }, ((FormulaNode)sum.GetChildren()[0]).GetTokens());
+			Assert.Equal(FormulaNodeType.Operand, ((FormulaNode)sum.GetChildren()[1]).Type);
+			Assert.Equal(new byte[] { 30, 2, 0 }, ((FormulaNode)sum.GetChildren()[1]).GetTokens());
+			FormulaNode negate = (FormulaNode)root.GetChildren()[1];
+			Assert.Equal(new byte[] { 19 }, negate.GetTokens());
+			Assert.Same(root, negate.GetParent());
+			Assert.Equal(0x44, ((FormulaNode)negate.GetChildren()[0]).GetTokens()[0]);
+		}
+
+		[Fact]
+		public void FormulaTreeOfNamesArraysAndArrayCells()
+		{
+			Workbook workbook = MakeWorkbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=MYFUNC({1,\"x\"})";
+			FormulaNode call = workbook.Worksheets.Formula.method_11(cells["A1"]);
+			Assert.Equal(FormulaNodeType.const_5, call.Type);
+			Assert.Equal("MYFUNC", call.GetLabel());
+			FormulaNode array = (FormulaNode)call.GetChildren()[0];
+			FormulaNode[][] values = (FormulaNode[][])array.GetChildren()[0];
+			Assert.Equal(new byte[] { 31, 0, 0, 0, 0, 0, 0, 0xF0, 0x3F }, values[0][0].GetTokens());
+			Assert.Equal(new byte[] { 23, 1, 0, (byte)'x' }, values[0][1].GetTokens());
+			cells["B1"].SetArrayFormula("=ROW(C1:C2)", 2, 1);
+			FormulaNode row = workbook.Worksheets.Formula.method_11(cells["B2"]);
+			Assert.Equal("ROW", row.GetLabel());
+			Assert.Null(workbook.Worksheets.Formula.method_11(cells["D1"]));
 		}
 
 		[Fact]

@@ -46,6 +46,20 @@ namespace Formulas
 		}
 
 		/// <summary>
+		/// The FormulaNode tree of a cell's formula, for the legacy evaluator; null when the cell
+		/// holds no formula.
+		/// </summary>
+		internal FormulaNode method_11(Cell cell)
+		{
+			byte[] tokens = cell.GetFormulaTokens();
+			if (tokens == null)
+			{
+				return null;
+			}
+			return new FormulaNodeBuilder(this, this.worksheets).Build(tokens);
+		}
+
+		/// <summary>
 		/// True when the formula is a tExp (1) or tTbl (2) token, the form the cells of an array or
 		/// shared formula and of a data table keep.
 		/// </summary>

@@ -408,11 +408,11 @@ namespace App.Formulas
 			{
 				case 0:
 					{
-						if (cell.method_35() != null && this.Workbook.Worksheets.Formula.HasToken(1, cell.method_35()))
+						if (cell.method_35() != null && this.Workbook.Worksheets.Formula.method_14(1, cell.method_35()))
 						{
 							int row;
 							int column;
-							cell.cells_0.method_30().Formula.GetReference(cell.method_35(), out row, out column);
+							cell.cells_0.method_30().Formula.method_15(cell.method_35(), out row, out column);
 							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.interface9_0.GetCell(row, column);
 							if (anchorCell != null && anchorCell.method_55() == 0 && anchorCell.method_47() != null && !anchorCell.method_47().method_1() && anchorCell.method_47().method_3() == 0)
 							{

@@ -222,6 +222,19 @@ namespace Aspose.Cells
 			this.arrayFormula = tokens;
 		}
 
+		/// <summary>
+		/// The tokens of the cell's formula; a cell of an array formula gives those its header
+		/// keeps. Null when the cell holds no formula.
+		/// </summary>
+		internal byte[] GetFormulaTokens()
+		{
+			if (this.formula != null && this.formula.Length >= 5 && this.formula[0] == 1)
+			{
+				return this.cells[BitConverter.ToUInt16(this.formula, 1), BitConverter.ToUInt16(this.formula, 3)].arrayFormula;
+			}
+			return this.formula;
+		}
+
 		public virtual void PutValue(string stringValue)
 		{
 			this.SetValue(stringValue, false);
