@@ -198,6 +198,21 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CopiedFormulaPointsIntoTheOtherWorkbook()
+		{
+			Workbook source = MakeWorkbook();
+			byte[] tokens = Tokens(source, "=SUM('My Sheet'!A1,Sheet2!B1,Total)");
+			Workbook destination = new Workbook();
+			destination.Worksheets.Add("My Sheet");
+			FormulaInfo info = new FormulaInfo();
+			info.Copy(new FormulaInfo(tokens, CellArea.CreateCellArea(0, 0, 1, 0), true), source.Worksheets, destination.Worksheets);
+			Assert.True(info.IsArray());
+			Assert.Equal(1, info.CellArea.EndRow);
+			// Sheet2 is missing from the destination, so its reference becomes #REF!.
+			Assert.Equal("=SUM('My Sheet'!A1,#REF!B1,Total)", destination.Worksheets.Formula.GetFormula(info.Formula, 0, 0));
+		}
+
+		[Fact]
 		public void NumbersIgnoreTheCurrentCulture()
 		{
 			CultureInfo saved = Thread.CurrentThread.CurrentCulture;

@@ -227,6 +227,54 @@ namespace Formulas
 			throw new CellsException(ExceptionType.Formula, "Invalid formula: unknown token " + token);
 		}
 
+		/// <summary>
+		/// A copy of tokens another workbook's manager made, pointing into this workbook's tables:
+		/// a sheet reference goes to the sheets of the same names here, or to the deleted sheet
+		/// (65535) when this workbook has none of that name, and a name to the name of the same
+		/// text.
+		/// </summary>
+		internal byte[] CopyTokens(FormulaManager source, byte[] tokens)
+		{
+			if (tokens == null)
+			{
+				return null;
+			}
+			byte[] copy = (byte[])tokens.Clone();
+			if (source == this)
+			{
+				return copy;
+			}
+			int position = 0;
+			while (position < copy.Length)
+			{
+				byte token = copy[position];
+				int kind = token >= 32 ? token & 0x1F : -1;
+				if (kind == 3)
+				{
+					this.WriteUInt16(copy, position + 1, this.GetNameIndex(source.GetNameText(BitConverter.ToUInt16(copy, position + 1) - 1)) + 1);
+				}
+				else if (kind == 25 || kind == 26 || kind == 27 || kind == 28 || kind == 29)
+				{
+					CompositeKey key = source.GetExternSheet(BitConverter.ToUInt16(copy, position + 1));
+					int first = key == null || key.Minor >= source.SheetCount ? -1 : this.GetSheetIndex(source.GetSheetName(key.Minor));
+					int last = key == null || key.Revision >= source.SheetCount ? -1 : this.GetSheetIndex(source.GetSheetName(key.Revision));
+					this.WriteUInt16(copy, position + 1, this.GetExternSheetIndex(first < 0 ? 65535 : first, last < 0 ? 65535 : last));
+					if (kind == 25)
+					{
+						this.WriteUInt16(copy, position + 3, this.GetNameIndex(source.GetNameText(BitConverter.ToUInt16(copy, position + 3) - 1)) + 1);
+					}
+				}
+				position += FormulaManager.GetTokenLength(copy, position);
+			}
+			return copy;
+		}
+
+		private void WriteUInt16(byte[] data, int offset, int value)
+		{
+			data[offset] = (byte)value;
+			data[offset + 1] = (byte)(value >> 8);
+		}
+
 		internal static byte GetErrorCode(string name)
 		{
 			return FormulaManager.ErrorCodes[Array.IndexOf(FormulaManager.ErrorNames, name)];

@@ -46,7 +46,7 @@ namespace App.Formatting.Tokens
 			return null;
 		}
 
-		internal virtual FormulaBody GetFormulaObject()
+		internal virtual FormulaInfo GetFormulaObject()
 		{
 			return null;
 		}
@@ -179,7 +179,7 @@ namespace App.Formatting.Tokens
 					Cell cell = cells.CheckCell(row, column);
 					if (cell != null)
 					{
-						FormulaBody body = cell.GetFormulaBody();
+						FormulaInfo body = cell.GetFormulaBody();
 						byte[] tokens = body.Formula;
 						return PrecedentResolver.ContainsPrecedent(tokens, -1, -1, worksheets, precedents, visited);
 					}
@@ -240,7 +240,7 @@ namespace App.Formatting.Tokens
 				CellFormula header = this.GetHeader(context.Cells, token.StartRow, token.StartColumn);
 				if (header != null && header.GetFormulaObject() != null)
 				{
-					FormulaBody body = header.GetFormulaObject();
+					FormulaInfo body = header.GetFormulaObject();
 					context.ArrayArea = body.CellArea;
 					parser = new FormulaParser(context, body.Formula, 0, -1);
 					this.Evaluate(parser, context);
@@ -639,7 +639,7 @@ namespace App.Formatting.Tokens
 			}
 			context.Row = token.StartRow;
 			context.Column = (short)token.StartColumn;
-			FormulaBody body = header.GetFormulaObject();
+			FormulaInfo body = header.GetFormulaObject();
 			CellArea cellArea = body.CellArea;
 			int startRow = cellArea.StartRow;
 			int startColumn = cellArea.StartColumn;
