@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
 using Aspose.Cells;
 using Aspose.Cells.Properties;
 
@@ -8,7 +11,8 @@ namespace Example
 	{
 		/// <summary>
 		/// Sets built-in and custom document properties of a workbook, looks them up by name and
-		/// removes one, printing what the collections hold.
+		/// removes one; then writes a small OpenDocument spreadsheet (properties.ods) and opens it,
+		/// printing its sheets, cell values and document properties.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -33,6 +37,34 @@ namespace Example
 			Console.WriteLine("Properties: custom[\"PRICE\"] = " + custom["PRICE"].Value + ", Contains(\"owner\") " + custom.Contains("owner"));
 			custom.Remove("price");
 			Console.WriteLine("Properties: after Remove(\"price\") " + custom.Count + " custom properties, Contains(\"Price\") " + custom.Contains("Price"));
+
+			string path = Path.Combine(outputFolder, "properties.ods");
+			File.Delete(path);
+			using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+			{
+				WriteEntry(zip, "mimetype", "application/vnd.oasis.opendocument.spreadsheet");
+				WriteEntry(zip, "content.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\"><office:body><office:spreadsheet>"
+					+ "<table:table table:name=\"S\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"5\"><text:p>5</text:p></table:table-cell><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell>"
+					+ "<table:table-cell office:value-type=\"date\" office:date-value=\"2024-03-31\"><text:p>2024-03-31</text:p></table:table-cell></table:table-row></table:table></office:spreadsheet></office:body></office:document-content>");
+				WriteEntry(zip, "meta.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-meta xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\" xmlns:meta=\"urn:oasis:names:tc:opendocument:xmlns:meta:1.0\"><office:meta>"
+					+ "<dc:title>T</dc:title><meta:user-defined meta:name=\"Price\" meta:value-type=\"float\">3.5</meta:user-defined></office:meta></office:document-meta>");
+			}
+			using (FileStream stream = File.OpenRead(path))
+			{
+				Workbook opened = new Workbook(stream, LoadFormat.ODS);
+				Worksheet sheet = opened.Worksheets[0];
+				Console.WriteLine("Properties: opened " + path + ": sheet \"" + sheet.Name + "\", A1 = " + sheet.Cells["A1"].Value + ", B1 = " + sheet.Cells["B1"].Value + ", C1 = " + ((DateTime)sheet.Cells["C1"].Value).ToString("yyyy-MM-dd"));
+				Console.WriteLine("Properties: opened Title \"" + opened.BuiltInDocumentProperties.Title + "\", custom Price = " + opened.CustomDocumentProperties["Price"].Value + " (" + opened.CustomDocumentProperties["Price"].Type + ")");
+			}
+		}
+
+		private static void WriteEntry(ZipArchive zip, string name, string text)
+		{
+			using (Stream entry = zip.CreateEntry(name).Open())
+			{
+				byte[] bytes = Encoding.UTF8.GetBytes(text);
+				entry.Write(bytes, 0, bytes.Length);
+			}
 		}
 	}
 }

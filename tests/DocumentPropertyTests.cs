@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Xml;
 using Aspose.Cells;
 using Aspose.Cells.Properties;
 using Xunit;
@@ -68,6 +72,137 @@ namespace Cells.Tests
 			Assert.Equal(2, builtIn.Count);
 			Assert.Equal("B", builtIn.Author);
 			Assert.Equal(new DateTime(2020, 1, 31, 9, 5, 0), builtIn["createtime"].Value);
+		}
+
+		private const string ContentStart = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\"><office:body><office:spreadsheet>";
+
+		private const string ContentEnd = "</office:spreadsheet></office:body></office:document-content>";
+
+		private const string Meta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-meta xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\" xmlns:meta=\"urn:oasis:names:tc:opendocument:xmlns:meta:1.0\"><office:meta><dc:title>T</dc:title><meta:user-defined meta:name=\"Price\" meta:value-type=\"float\">3.5</meta:user-defined></office:meta></office:document-meta>";
+
+		/// <summary>
+		/// A zip with a mimetype, the spreadsheet body given and, when given, meta.xml.
+		/// </summary>
+		private static MemoryStream MakeOds(string mimeType, string spreadsheet, string meta)
+		{
+			MemoryStream stream = new MemoryStream();
+			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+			{
+				WriteEntry(zip, "mimetype", mimeType);
+				WriteEntry(zip, "content.xml", ContentStart + spreadsheet + ContentEnd);
+				if (meta != null)
+				{
+					WriteEntry(zip, "meta.xml", meta);
+				}
+			}
+			stream.Position = 0;
+			return stream;
+		}
+
+		private static void WriteEntry(ZipArchive zip, string name, string text)
+		{
+			using (Stream entry = zip.CreateEntry(name).Open())
+			{
+				byte[] bytes = Encoding.UTF8.GetBytes(text);
+				entry.Write(bytes, 0, bytes.Length);
+			}
+		}
+
+		[Fact]
+		public void OpeningAnOdsBringsInSheetsValuesAndProperties()
+		{
+			string sheet = "<table:table table:name=\"S\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"5\"><text:p>5</text:p></table:table-cell><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, Meta), LoadFormat.ODS);
+			Assert.Single(workbook.Worksheets);
+			Worksheet s = workbook.Worksheets["S"];
+			Assert.Equal(5.0, s.Cells["A1"].Value);
+			Assert.Equal("x", s.Cells["B1"].Value);
+			Assert.Equal("T", workbook.BuiltInDocumentProperties.Title);
+			Assert.Equal(3.5, workbook.CustomDocumentProperties["Price"].Value);
+			Assert.Equal(PropertyType.Double, workbook.CustomDocumentProperties["Price"].Type);
+		}
+
+		[Fact]
+		public void RepeatedRowsAndCellsFillEachCellAndTextJoinsParagraphs()
+		{
+			string sheet = "<table:table table:name=\"R\"><table:table-column table:number-columns-repeated=\"3\"/><table:table-header-rows><table:table-row table:number-rows-repeated=\"2\">"
+				+ "<table:table-cell table:number-columns-repeated=\"2\" office:value-type=\"float\" office:value=\"1.5\"/><table:covered-table-cell/>"
+				+ "<table:table-cell office:value-type=\"boolean\" office:boolean-value=\"true\"/></table:table-row></table:table-header-rows>"
+				+ "<table:table-row><table:table-cell/><table:table-cell office:value-type=\"string\"><text:p>a<text:span>b</text:span><text:s text:c=\"2\"/>c<text:line-break/>d</text:p><text:p>e</text:p></table:table-cell></table:table-row></table:table>"
+				+ "<table:table table:name=\"Second\"/>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
+			Assert.Equal(new[] { "R", "Second" }, new[] { workbook.Worksheets[0].Name, workbook.Worksheets[1].Name });
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			foreach (string name in new[] { "A1", "B1", "A2", "B2" })
+			{
+				Assert.Equal(1.5, cells[name].Value);
+			}
+			Assert.Null(cells["C1"].Value);
+			Assert.Equal(true, cells["D2"].Value);
+			Assert.Null(cells["A3"].Value);
+			Assert.Equal("ab  c\nd\ne", cells["B3"].Value);
+		}
+
+		[Fact]
+		public void DatesAreReadUnderTheNullDateOfTheCalculationSettings()
+		{
+			string sheet = "<table:calculation-settings><table:null-date table:date-value=\"1904-01-01\"/></table:calculation-settings><table:table table:name=\"D\"><table:table-row>"
+				+ "<table:table-cell office:value-type=\"date\" office:date-value=\"2020-01-31T09:05:00\"/><table:table-cell office:value-type=\"time\" office:time-value=\"PT12H00M00S\"/></table:table-row></table:table>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
+			Assert.True(workbook.Settings.Date1904);
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			Assert.Equal(new DateTime(2020, 1, 31, 9, 5, 0), cells["A1"].Value);
+			Assert.Equal(CellValueType.IsDateTime, cells["B1"].Type);
+			Assert.Equal(12, ((DateTime)cells["B1"].Value).Hour);
+		}
+
+		[Fact]
+		public void APackageOfAnotherDocumentKindIsRefused()
+		{
+			Assert.Throws<CellsException>(() => new Workbook(MakeOds("application/vnd.oasis.opendocument.text", "", null), LoadFormat.ODS));
+		}
+
+		[Fact]
+		public void MetaElementsMapToBuiltInAndTypedCustomProperties()
+		{
+			string meta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-meta xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\" xmlns:meta=\"urn:oasis:names:tc:opendocument:xmlns:meta:1.0\"><office:meta>"
+				+ "<meta:initial-creator>Ann</meta:initial-creator><dc:creator>Bob</dc:creator><dc:date>not a date</dc:date><meta:creation-date>2020-01-31T09:05:00</meta:creation-date>"
+				+ "<meta:user-defined meta:name=\"Due\" meta:value-type=\"date\">2020-02-01</meta:user-defined><meta:user-defined meta:name=\"Ok\" meta:value-type=\"boolean\">True</meta:user-defined>"
+				+ "<meta:user-defined meta:name=\"Note\">n</meta:user-defined><meta:editing-cycles>3</meta:editing-cycles></office:meta></office:document-meta>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", meta), LoadFormat.ODS);
+			BuiltInDocumentPropertyCollection builtIn = workbook.BuiltInDocumentProperties;
+			Assert.Equal("Ann", builtIn.Author);
+			Assert.Equal("Bob", builtIn.LastSavedBy);
+			Assert.False(builtIn.Contains("LastSavedTime"));
+			Assert.Equal(new DateTime(2020, 1, 31, 9, 5, 0), builtIn.CreatedTime);
+			CustomDocumentPropertyCollection custom = workbook.CustomDocumentProperties;
+			Assert.Equal(new DateTime(2020, 2, 1), custom["Due"].Value);
+			Assert.Equal(false, custom["Ok"].Value);
+			Assert.Equal("n", custom["Note"].Value);
+			Assert.Equal("3", custom["meta:editing-cycles"].Value);
+		}
+
+		[Fact]
+		public void MetaXmlWriterWritesThePropertiesTheReaderTakesBack()
+		{
+			Workbook workbook = new Workbook();
+			workbook.BuiltInDocumentProperties.Title = "T";
+			workbook.CustomDocumentProperties.Add("Price", 3.5);
+			StringBuilder meta = new StringBuilder();
+			new MetaXml.MetaXmlWriter(new ns22.ExportContext(workbook)).Write(new Markup.XmlWriter(meta));
+			XmlDocument document = new XmlDocument();
+			document.LoadXml(meta.ToString());
+			XmlNamespaceManager names = new XmlNamespaceManager(document.NameTable);
+			names.AddNamespace("office", "urn:oasis:names:tc:opendocument:xmlns:office:1.0");
+			names.AddNamespace("dc", "http://purl.org/dc/elements/1.1/");
+			names.AddNamespace("meta", "urn:oasis:names:tc:opendocument:xmlns:meta:1.0");
+			Assert.Equal("T", document.SelectSingleNode("/office:document-meta/office:meta/dc:title", names).InnerText);
+			XmlElement price = (XmlElement)document.SelectSingleNode("/office:document-meta/office:meta/meta:user-defined[@meta:name='Price']", names);
+			Assert.Equal("float", price.GetAttribute("value-type", "urn:oasis:names:tc:opendocument:xmlns:meta:1.0"));
+			Assert.Equal("3.5", price.InnerText);
+			Workbook reopened = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", meta.ToString()), LoadFormat.ODS);
+			Assert.Equal("T", reopened.BuiltInDocumentProperties.Title);
+			Assert.Equal(3.5, reopened.CustomDocumentProperties["Price"].Value);
 		}
 	}
 }

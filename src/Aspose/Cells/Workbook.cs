@@ -23,6 +23,18 @@ namespace Aspose.Cells
 			this.worksheets.Add();
 		}
 
+		/// <summary>
+		/// Opens a workbook from a stream in the given format; LoadFormat.ODS is the format read.
+		/// </summary>
+		public Workbook(Stream stream, LoadFormat loadFormat) : this()
+		{
+			if (loadFormat != LoadFormat.ODS)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Loading " + loadFormat + " is not supported.");
+			}
+			new MetaXml.WorkbookLoader(this).Read(stream);
+		}
+
 		public WorksheetCollection Worksheets
 		{
 			get
