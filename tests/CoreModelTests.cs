@@ -43,6 +43,9 @@ namespace Cells.Tests
 			Assert.Equal(CellValueType.IsNull, cells["F6"].Type);
 			Assert.Equal(4, cells.MaxDataRow);
 			Assert.Equal(4, cells.MaxDataColumn);
+			// Reading F6 made a blank cell: it counts for MaxRow but holds no data.
+			Assert.Equal(5, cells.MaxRow);
+			Assert.Null(cells.CheckCell(6, 6));
 			Assert.Equal("B2", cells[1, 1].Name);
 		}
 

@@ -116,6 +116,38 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The last row holding any cell, with or without a value; -1 when there is none.
+		/// </summary>
+		public int MaxRow
+		{
+			get
+			{
+				for (int i = this.rows.Count - 1; i >= 0; i--)
+				{
+					Row row = this.rows.GetRowByIndex(i);
+					if (row.GetEverCreatedCellCount() > 0)
+					{
+						return row.Index;
+					}
+				}
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// The cell at row and column if it exists, else null; nothing is made.
+		/// </summary>
+		internal Cell CheckCell(int row, int column)
+		{
+			Row stored = this.rows.GetRowOrNull(row);
+			if (stored == null)
+			{
+				return null;
+			}
+			return stored.GetCellOrNull(column);
+		}
+
+		/// <summary>
 		/// Inserts totalRows empty rows at rowIndex; the rows from there move down.
 		/// </summary>
 		public void InsertRows(int rowIndex, int totalRows)

@@ -77,6 +77,22 @@ namespace Aspose.Cells
 			return cell;
 		}
 
+		/// <summary>
+		/// How many cells the row holds, made by a write or a read.
+		/// </summary>
+		internal int GetEverCreatedCellCount()
+		{
+			return this.cellMap.Count;
+		}
+
+		/// <summary>
+		/// The cell at position index (0 to GetEverCreatedCellCount() - 1) in column order.
+		/// </summary>
+		internal Cell GetCellByIndex(int index)
+		{
+			return this.cellMap.Values[index];
+		}
+
 		internal int GetHeightTwips()
 		{
 			return this.height < 0 ? this.cells.GetDefaultRowHeight() : this.height;
