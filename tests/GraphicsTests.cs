@@ -7,6 +7,7 @@ using App.Rendering2;
 using ChartRendering;
 using ns42;
 using ns46;
+using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;
 using Xunit;
 
@@ -186,6 +187,78 @@ namespace Cells.Tests
 			Assert.Equal(0, bitmap.GetPixel(24, 15).A);
 			Assert.True(bitmap.GetPixel(2, 25).R < 40);
 			Assert.True(bitmap.GetPixel(45, 25).R > 215);
+		}
+
+		[Fact]
+		public void ErrorBarsStopAtThePlotAreaAndCapOnlyTrueEnds()
+		{
+			// A column's error bar recorded at (20, 30) with plus 10 and minus 40 inside a 40x40
+			// plot area: the plus bar runs up to y 20 and gets a 6-pixel cap; the minus bar is cut
+			// at the plot bottom and, its true end lying outside, gets no cap.
+			ErrorBars errorBars = new ErrorBars();
+			errorBars.lineFormat.Formatting = FormattingMode.Custom;
+			errorBars.lineFormat.Color = Color.Red;
+			errorBars.method_0(new PointF(20.5f, 30.5f), 40f, 10f);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => ChartSeriesHelper.DrawDropLines(g, errorBars, ChartTypeChart.Column, new Rectangle(0, 0, 40, 40));
+			Bitmap bitmap = CreateRaster(40, 50, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 25).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(22, 20).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(20, 15).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 38).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(20, 45).A);
+			Assert.Equal(0, bitmap.GetPixel(22, 39).A);
+		}
+
+		[Fact]
+		public void DateAxisStepsByCalendarUnits()
+		{
+			// A month axis counts calendar months and steps to the first of the next month:
+			// 31 Jan 2020 to 1 Mar 2020 is 2 months; 15 Jan plus one month starts 1 Feb.
+			int jan31 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 31), false);
+			int mar1 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 3, 1), false);
+			int jan15 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 15), false);
+			Assert.Equal(2, AxisScaleHelper.smethod_29(ScaleUnit.Months, mar1, jan31, false));
+			Assert.Equal(30, AxisScaleHelper.smethod_29(ScaleUnit.Days, mar1, jan31, false));
+			Assert.Equal(new System.DateTime(2020, 2, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_31(ScaleUnit.Months, ScaleUnit.Months, 1, jan15, false), false));
+			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
+		}
+
+		[Fact]
+		public void PieSlicesTakeTheirShareOfTheCircle()
+		{
+			// A pie of 1, 1, 2 from twelve o'clock: red covers 0-90 degrees clockwise, green
+			// 90-180, blue 180-360, so the colours near the rim change at those angles.
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Pie;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			for (int i = 0; i < 3; i++)
+			{
+				series.Points.Add(new DataPoint2(series.Points, i));
+			}
+			PieRenderer pie = new PieRenderer(0f, 0f, 100f, 100f, new double[] { 1, 1, 2 }, new Color[] { Color.Red, Color.Lime, Color.Blue }, 0, new string[3], series.Points);
+			pie.method_4(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => pie.Draw(g);
+			Bitmap bitmap = CreateRaster(100, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 10).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 80).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 100).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 170).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 190).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 350).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+		}
+
+		/// <summary>
+		/// The pixel 40 pixels from the centre of a 100x100 pie, at an angle clockwise from
+		/// twelve o'clock.
+		/// </summary>
+		private static Color RimColor(Bitmap bitmap, double degrees)
+		{
+			double radians = degrees * System.Math.PI / 180.0;
+			return bitmap.GetPixel((int)(50.0 + 40.0 * System.Math.Sin(radians)), (int)(50.0 - 40.0 * System.Math.Cos(radians)));
 		}
 
 		private static GraphicsPath Rect(float x, float y, float width, float height)
