@@ -133,6 +133,28 @@ namespace Cells.Tests
 			Assert.Equal(20.0, cells.GetColumnWidth(2));
 		}
 
+		[Theory]
+		[InlineData(42.0)]
+		[InlineData(-7.0)]
+		[InlineData(1.25)]
+		[InlineData(0.1)]
+		[InlineData(1e300)]
+		public void NumbersPackIntoCompactIntsWhereTheyFit(double number)
+		{
+			App.Layout.CellValue value = new App.Layout.CellValue();
+			App.Formatting.Tokens.CompactNumber.EncodeDouble(number, value);
+			if (value.Type == App.Layout.CellValueType2.Integer)
+			{
+				Assert.Equal(number, App.Formatting.Tokens.CompactNumber.ToDouble((int)value.Value));
+			}
+			else
+			{
+				Assert.Equal(App.Layout.CellValueType2.Number, value.Type);
+				Assert.Equal(number, (double)value.Value);
+			}
+			Assert.Equal(number != 1e300, value.Type == App.Layout.CellValueType2.Integer);
+		}
+
 		[Fact]
 		public void DatesRoundTripThroughSerialNumbers()
 		{

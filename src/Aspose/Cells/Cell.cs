@@ -90,6 +90,8 @@ namespace Aspose.Cells
 							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells_0.method_11().Workbook.Settings.Date1904);
 						}
 						return value;
+					case CellValueType2.Integer:
+						return CompactNumber.ToDouble((int)value);
 					case CellValueType2.Error:
 						return ErrorText((byte)value);
 					case CellValueType2.String:

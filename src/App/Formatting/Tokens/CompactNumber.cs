@@ -41,10 +41,10 @@ namespace App.Formatting.Tokens
 			switch (encoded & 3)
 			{
 			default:
-				return NumberFormatter.smethod_16(BitConverter.Int64BitsToDouble((long)encoded << 32));
+				return NumberFormatter.DoubleToInvariantString(BitConverter.Int64BitsToDouble((long)encoded << 32));
 			case 1:
 			{
-				string text = NumberFormatter.smethod_16(BitConverter.Int64BitsToDouble((encoded & 0xFFFFFFFCu) << 32));
+				string text = NumberFormatter.DoubleToInvariantString(BitConverter.Int64BitsToDouble((encoded & 0xFFFFFFFCu) << 32));
 				// Formats a tag 1 value by moving the decimal point two places left in the text of
 				// the scaled double, which avoids rounding noise from dividing by 100.
 				int num = text.IndexOf('.');
@@ -177,7 +177,7 @@ namespace App.Formatting.Tokens
 			{
 				// The scaled value is built by moving the decimal point in the text rather than
 				// multiplying, so 1.23 becomes exactly 123 instead of 122.99999999999999.
-				string text = NumberFormatter.smethod_16(value);
+				string text = NumberFormatter.DoubleToInvariantString(value);
 				int pos = text.IndexOf('E') + 1;
 				if (pos > 0)
 				{
