@@ -117,7 +117,7 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void RowHeightsInPointsAndPixels()
+		public void RowHeightsAndColumnWidthsInPixels()
 		{
 			Workbook workbook = new Workbook();
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
@@ -129,8 +129,14 @@ namespace Cells.Tests
 			Assert.Equal(0.0, cells.GetRowHeight(3));
 			Assert.Throws<CellsException>(() => cells.SetRowHeight(1, 410));
 			Assert.Equal(8.43, cells.GetColumnWidth(2));
+			Assert.Equal(64, cells.GetColumnWidthPixel(2));
 			cells.SetColumnWidth(2, 20);
 			Assert.Equal(20.0, cells.GetColumnWidth(2));
+			Assert.Equal(145, cells.GetColumnWidthPixel(2));
+			cells.SetColumnWidth(3, 0.5);
+			Assert.Equal(6, cells.GetColumnWidthPixel(3));
+			cells.Columns[4].IsHidden = true;
+			Assert.Equal(0, cells.GetColumnWidthPixel(4));
 		}
 
 		[Theory]

@@ -21,14 +21,14 @@ namespace RangeModels
 		}
 		internal void AddDxf(Style style)
 		{
-			DxfIndex = context.pivotTable.pivotTables.worksheet.GetWorksheets().Dxfs.Add(style);
+			DxfIndex = context.pivotTable.pivotTables.worksheet.method_2().Dxfs.Add(style);
 		}
 		internal Style GetDxf()
 		{
 			// Returns null when no style was added or the index is past the workbook's dxf list.
-			if (DxfIndex != -1 && DxfIndex < context.pivotTable.pivotTables.worksheet.GetWorksheets().Dxfs.Count)
+			if (DxfIndex != -1 && DxfIndex < context.pivotTable.pivotTables.worksheet.method_2().Dxfs.Count)
 			{
-				return context.pivotTable.pivotTables.worksheet.GetWorksheets().Dxfs[DxfIndex];
+				return context.pivotTable.pivotTables.worksheet.method_2().Dxfs[DxfIndex];
 			}
 			return null;
 		}

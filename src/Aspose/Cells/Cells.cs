@@ -227,6 +227,15 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// A column's width in pixels: its characters times the default font's digit width, plus
+		/// the column's padding; 8.43 characters are 64 pixels with a 7-pixel digit.
+		/// </summary>
+		public int GetColumnWidthPixel(int column)
+		{
+			return App.Formatting.Tokens.UnitConverter.WidthToPixels(this.GetColumnWidth(column), this.GetWorksheets());
+		}
+
+		/// <summary>
 		/// Height in twips of rows without their own.
 		/// </summary>
 		internal int GetDefaultRowHeight()
@@ -250,7 +259,7 @@ namespace Aspose.Cells
 
 		internal WorksheetCollection GetWorksheets()
 		{
-			return this.worksheet.GetWorksheets();
+			return this.worksheet.method_2();
 		}
 
 		internal Worksheet method_11()

@@ -14,6 +14,13 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private ViewType viewType = ViewType.NormalView;
+
+		/// <summary>
+		/// Zoom of the page layout view, in percent.
+		/// </summary>
+		private int pageLayoutZoom = 100;
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -60,7 +67,27 @@ namespace Aspose.Cells
 			}
 		}
 
-		internal WorksheetCollection GetWorksheets()
+		public ViewType ViewType
+		{
+			get
+			{
+				return this.viewType;
+			}
+			set
+			{
+				this.viewType = value;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's zoom factors; entry 0 is the page layout view's (1.0 for 100%).
+		/// </summary>
+		internal double[] method_43()
+		{
+			return new double[] { this.pageLayoutZoom / 100.0 };
+		}
+
+		internal WorksheetCollection method_2()
 		{
 			return this.worksheets;
 		}

@@ -74,11 +74,74 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Screen resolution that pixel sizes are taken at.
+		/// Screen resolution that pixel sizes are taken at, across and down.
 		/// </summary>
+		private int dpi = 96;
+
+		/// <summary>
+		/// Width in pixels of the default font's widest digit; -1 until measured.
+		/// </summary>
+		private int digitWidth = -1;
+
+		internal int method_67()
+		{
+			return this.dpi;
+		}
+
 		internal int GetVerticalDpi()
 		{
-			return 96;
+			return this.dpi;
+		}
+
+		/// <summary>
+		/// The widest of the digits 0 to 9 in the default font, in whole pixels at method_67()
+		/// dpi, as the font installed for that name measures it: 7 for an 11-point Calibri or a
+		/// 10-point Arial at 96 dpi. Column widths count in this unit.
+		/// </summary>
+		internal int method_64()
+		{
+			if (this.digitWidth < 0)
+			{
+				Font font = (Font)this.GetFonts()[0];
+				System.Drawing.FontStyle style = (font.IsBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular) | (font.IsItalic ? System.Drawing.FontStyle.Italic : System.Drawing.FontStyle.Regular);
+				float widest = 0f;
+				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(1, 1))
+				{
+					bitmap.SetResolution(this.dpi, this.dpi);
+					using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+					using (System.Drawing.Font measured = new System.Drawing.Font(font.Name, (float)font.DoubleSize, style, System.Drawing.GraphicsUnit.Point))
+					{
+						for (char digit = '0'; digit <= '9'; digit++)
+						{
+							// Ten digits in a row give the advance without the side bearings.
+							float width = graphics.MeasureString(new string(digit, 10), measured, int.MaxValue, System.Drawing.StringFormat.GenericTypographic).Width / 10f;
+							if (width > widest)
+							{
+								widest = width;
+							}
+						}
+					}
+				}
+				this.digitWidth = Math.Max(1, (int)Math.Round(widest));
+			}
+			return this.digitWidth;
+		}
+
+		/// <summary>
+		/// Pixels a column adds to its characters: two of margin on each side, each a quarter of a
+		/// digit rounded up, and one of gridline; 5 for a 7-pixel digit.
+		/// </summary>
+		internal int method_65()
+		{
+			return 2 * ((this.method_64() + 3) / 4) + 1;
+		}
+
+		/// <summary>
+		/// The padding of method_65 in 256ths of a digit width.
+		/// </summary>
+		internal int method_63()
+		{
+			return this.method_65() * 256 / this.method_64();
 		}
 
 		internal ArrayList GetFonts()
