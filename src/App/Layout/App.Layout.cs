@@ -1,9 +1,10 @@
 namespace App.Layout {
     /// <summary>
-    /// Item0 is 0 and the others sit at 16, 17 and 19. So 17 is 16 plus 1, and 19 is 16 plus 3.
+    /// None is 0 and the cached modes sit at 16, 17 and 19: 16 plus LoadAll (1), plus LoadAll
+    /// and SkipEmpty (3).
     /// </summary>
     internal enum EnumerationMode {
-        Item0, Item1 = 16, Item2 = 17, Item3 = 19
+        None, LoadAll = 1, SkipEmpty = 2, const_1 = 16, const_2 = 17, const_3 = 19
     }
     internal enum GridDirection {
         Item0, Item1, Item2
