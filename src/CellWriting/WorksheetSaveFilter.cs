@@ -187,7 +187,7 @@ namespace CellWriting
 		/// Called per cell; a new row object starts fresh row state before the cell is handled.
 		/// Always returns false.
 		/// </summary>
-		public bool ProcessRow(RowData row, int position)
+		public bool Matches(RowData row, int position)
 		{
 			if (this.currentRow != row)
 			{
