@@ -47,7 +47,7 @@ namespace App.Layout {
     }
     internal interface IColumnLookup {
         // Methods
-        int GetIndexAt(int index);
+        int GetWidth(int index);
     }
     internal interface IVisibilityCheck {
         // Methods
