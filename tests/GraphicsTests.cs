@@ -261,6 +261,61 @@ namespace Cells.Tests
 			return bitmap.GetPixel((int)(50.0 + 40.0 * System.Math.Sin(radians)), (int)(50.0 - 40.0 * System.Math.Cos(radians)));
 		}
 
+		[Fact]
+		public void ClusteredColumnHeightsFollowTheValues()
+		{
+			// Columns of 1, 2 and 3 on a 0..3 value axis in a 300x300 plot area stand on one
+			// baseline (y 320) with heights in the ratio 1:2:3.
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Column;
+			chart.Width = 300;
+			chart.Height = 300;
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 3.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Column;
+			for (int i = 0; i < 3; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.YValue = i + 1;
+				point.fill.Formatting = FormattingMode.Custom;
+				point.fill.ForegroundColor = Color.Blue;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => StackedChartRenderer.GetBarLayouts(g, series, new Rectangle(0, 20, 300, 300), 320f, 0.0, 3);
+			Bitmap bitmap = CreateRaster(300, 330, ImageFormat.Bmp, null, sink).imethod_3();
+			int[] heights = new int[3];
+			for (int i = 0; i < 3; i++)
+			{
+				int x = 100 * i + 50;
+				int top = 0;
+				while (top < 330 && bitmap.GetPixel(x, top).A == 0)
+				{
+					top++;
+				}
+				int bottom = 329;
+				while (bottom > top && bitmap.GetPixel(x, bottom).A == 0)
+				{
+					bottom--;
+				}
+				heights[i] = bottom - top;
+				Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(x, bottom - 1).ToArgb());
+				Assert.InRange(bottom, 319, 321);
+			}
+			Assert.InRange(heights[1] - 2 * heights[0], -2, 2);
+			Assert.InRange(heights[2] - 3 * heights[0], -2, 2);
+			Assert.InRange(heights[0], 98, 102);
+			// Bars are 40 wide with 30 of gap on each side of a 100-wide slot.
+			Assert.Equal(0, bitmap.GetPixel(25, 318).A);
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(35, 318).ToArgb());
+		}
+
 		private static GraphicsPath Rect(float x, float y, float width, float height)
 		{
 			GraphicsPath path = new GraphicsPath();

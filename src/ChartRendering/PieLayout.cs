@@ -289,7 +289,7 @@ namespace ChartRendering
 						width = chart.Width * 0.2f;
 					}
 					float height = chart.Height;
-					SizeF sizeF = TextMeasurer.smethod_38(graphics, chart.method_7(), series.Index, point.Index, fraction, width, height, 0.0);
+					SizeF sizeF = DataLabelLayout.smethod_38(graphics, chart.method_7(), series.Index, point.Index, fraction, width, height, 0.0);
 					RectangleF labelRect = RectangleF.Empty;
 					float angle;
 					PointF pointF;

@@ -1,4 +1,9 @@
+using System.Drawing;
+using App.Formatting.Tokens;
 using App.Rendering;
+using App.Rendering2;
+using ChartRendering;
+using ns42;
 using Aspose.Cells.Render;
 
 namespace ns46
@@ -63,6 +68,123 @@ namespace ns46
 					return LabelPosition.Right;
 			}
 			return LabelPosition.OutsideEnd;
+		}
+
+		/// <summary>
+		/// A value as a label shows it, in the given number format.
+		/// </summary>
+		internal static string smethod_4(CalculationOptions options, object value, string format, bool isFormatLinked)
+		{
+			return DisplayFormatter.FormatValue(options, value, format);
+		}
+
+		/// <summary>
+		/// The size a point's label takes, wrapped to maxWidth.
+		/// </summary>
+		internal static SizeF smethod_0(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, int maxWidth)
+		{
+			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
+			string text = GetText(axis, seriesCollection, seriesIndex, pointIndex, 0.0);
+			if (label == null || text.Length == 0)
+			{
+				return SizeF.Empty;
+			}
+			Size size = TextMetrics.smethod_0(graphics, text, 0, label.method_0().Font, new SizeF((float)maxWidth, (float)axis.Chart.Height), TextPlacement.Center, TextPlacement.Center);
+			return new SizeF((float)size.Width, (float)size.Height);
+		}
+
+		internal static void smethod_1(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, Rectangle bounds)
+		{
+			smethod_2(graphics, axis, seriesCollection, seriesIndex, pointIndex, new RectangleF((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height));
+		}
+
+		/// <summary>
+		/// Draws a point's label in the bounds: its frame's fill and border, then its text.
+		/// </summary>
+		internal static void smethod_2(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, RectangleF bounds)
+		{
+			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
+			string text = GetText(axis, seriesCollection, seriesIndex, pointIndex, 0.0);
+			if (label == null || text.Length == 0)
+			{
+				return;
+			}
+			ChartBarFormat frame = label.method_0();
+			BrushFactory.FillRectangle(graphics, bounds, frame.method_1());
+			PenFactory.smethod_2(graphics, bounds, frame.method_2());
+			using (Brush brush = new SolidBrush(frame.FontColor))
+			{
+				using (StringFormat format = new StringFormat())
+				{
+					format.Alignment = StringAlignment.Center;
+					format.LineAlignment = StringAlignment.Center;
+					graphics.imethod_27(text, frame.Font, brush, bounds, format);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The size of a pie slice's label, whose percentage is the slice's share.
+		/// </summary>
+		internal static SizeF smethod_38(IGraphicsContext graphics, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, double fraction, float width, float height, double angle)
+		{
+			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
+			ChartSeries series = seriesCollection[seriesIndex];
+			string text = GetText(series.Chart.method_1(), seriesCollection, seriesIndex, pointIndex, fraction);
+			if (label == null || text.Length == 0)
+			{
+				return SizeF.Empty;
+			}
+			Size size = TextMetrics.smethod_0(graphics, text, (int)angle, label.method_0().Font, new SizeF(width, height), TextPlacement.Center, TextPlacement.Center);
+			return new SizeF((float)size.Width, (float)size.Height);
+		}
+
+		private static DataLabel GetLabel(SeriesCollection seriesCollection, int seriesIndex, int pointIndex)
+		{
+			ChartSeries series = seriesCollection[seriesIndex];
+			DataPoint2 point = series.method_10().method_1(pointIndex);
+			DataLabel label = point == null ? null : point.method_6();
+			return label ?? series.method_3();
+		}
+
+		/// <summary>
+		/// The text of a point's label: series name, category, value and percentage as the label
+		/// shows them, joined by its separator.
+		/// </summary>
+		private static string GetText(ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, double fraction)
+		{
+			ChartSeries series = seriesCollection[seriesIndex];
+			DataPoint2 point = series.method_10().method_1(pointIndex);
+			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
+			if (point == null || label == null)
+			{
+				return "";
+			}
+			CalculationOptions options = series.Chart.vmethod_2();
+			string format = label.LinkedSource ? point.vmethod_6() : label.imethod_3();
+			string text = "";
+			if (label.IsSeriesNameShown)
+			{
+				text = series.Name;
+			}
+			if (label.IsCategoryNameShown && pointIndex < axis.arrayList_1.Count)
+			{
+				text = Join(text, smethod_4(options, axis.arrayList_1[pointIndex], "", true), label.SeparatorValue);
+			}
+			if (label.IsValueShown)
+			{
+				text = Join(text, smethod_4(options, point.YValue, format, label.LinkedSource), label.SeparatorValue);
+			}
+			if (label.IsPercentageShown)
+			{
+				text = Join(text, smethod_4(options, fraction, label.imethod_3() == "" ? "0%" : label.imethod_3(), false), label.SeparatorValue);
+			}
+			return text;
+		}
+
+		private static string Join(string text, string part, string separator)
+		{
+			return text.Length == 0 ? part : text + separator + part;
 		}
 	}
 }

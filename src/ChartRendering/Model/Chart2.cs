@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Drawing;
+using App.Formatting.Tokens;
 using App.Rendering2;
 using Aspose.Cells.Render;
 
@@ -78,6 +79,8 @@ namespace ns42
 		internal IGraphicsContext graphics;
 
 		internal ChartLegend ChartDataTable;
+
+		internal CalculationOptions options;
 
 		internal Chart2()
 		{
@@ -182,6 +185,14 @@ namespace ns42
 		internal bool vmethod_0()
 		{
 			return this.date1904;
+		}
+
+		/// <summary>
+		/// The formatting options of the workbook, which label values are formatted with.
+		/// </summary>
+		internal CalculationOptions vmethod_2()
+		{
+			return this.options;
 		}
 
 		internal IGraphicsContext vmethod_3()
