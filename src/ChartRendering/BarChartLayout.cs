@@ -8,8 +8,6 @@ using App.Rendering2;
 using Aspose.Cells.Render;
 using ns42;
 using ns46;
-using ns57;
-using ns65;
 
 namespace ChartRendering
 {

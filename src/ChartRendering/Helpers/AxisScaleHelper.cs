@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
 using App.Rendering;
-using Aspose.Cells;
+using CellsHelper = Aspose.Cells.CellsHelper;
 using ns42;
 
 namespace ns46
@@ -88,6 +91,33 @@ namespace ns46
 				span += child == null ? 1 : smethod_33(child);
 			}
 			return span;
+		}
+
+		/// <summary>
+		/// Draws a category label of a data table in its box, turned by rotation degrees about
+		/// the box's centre; a quarter turn lays the text along the box's height.
+		/// </summary>
+		internal static void smethod_37(IGraphicsContext graphics, Rectangle bounds, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		{
+			using (StringFormat format = new StringFormat())
+			{
+				format.Alignment = TextMetrics.smethod_9(horizontalAlignment);
+				format.LineAlignment = TextMetrics.smethod_9(verticalAlignment);
+				using (Brush brush = new SolidBrush(color))
+				{
+					if (rotation == 0)
+					{
+						graphics.imethod_28(text, font, brush, bounds, format);
+						return;
+					}
+					GraphicsState state = graphics.Save();
+					graphics.imethod_47((float)bounds.X + (float)bounds.Width / 2f, (float)bounds.Y + (float)bounds.Height / 2f);
+					graphics.RotateTransform((float)(-rotation));
+					RectangleF box = Math.Abs(rotation) == 90 ? new RectangleF((float)(-bounds.Height) / 2f, (float)(-bounds.Width) / 2f, (float)bounds.Height, (float)bounds.Width) : new RectangleF((float)(-bounds.Width) / 2f, (float)(-bounds.Height) / 2f, (float)bounds.Width, (float)bounds.Height);
+					graphics.imethod_27(text, font, brush, box, format);
+					graphics.imethod_43(state);
+				}
+			}
 		}
 	}
 }
