@@ -316,6 +316,42 @@ namespace Cells.Tests
 			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(35, 318).ToArgb());
 		}
 
+		[Fact]
+		public void LineSeriesJoinsPointsAtTheirValues()
+		{
+			// A line of 1 and 3 on a 0..4 axis in a 200x100 plot area: the points sit in the
+			// middle of their category slots (x 51 and 151) at heights 25 and 75, and the line
+			// passes through the middle (101, 50).
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Line;
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 4.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Line;
+			double[] values = new double[] { 1, 3 };
+			for (int i = 0; i < values.Length; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.YValue = values[i];
+				point.line.Formatting = FormattingMode.Custom;
+				point.line.Color = Color.Red;
+				point.line.LineStyle.Width = 3;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => StackedChartRenderer.LayoutLineSeries(g, series, new Rectangle(0, 0, 200, 100), 100f, 0.0, 2);
+			Bitmap bitmap = CreateRaster(200, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(101, 50).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(140, 30).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(101, 80).A);
+			Assert.Equal(0, bitmap.GetPixel(20, 50).A);
+		}
+
 		private static GraphicsPath Rect(float x, float y, float width, float height)
 		{
 			GraphicsPath path = new GraphicsPath();
