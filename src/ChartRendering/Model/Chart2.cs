@@ -1,16 +1,20 @@
 using System.Collections;
 using System.Drawing;
 using App.Formatting.Tokens;
+using App.Rendering;
 using App.Rendering2;
 using Aspose.Cells.Render;
+using ChartRendering;
+using ns46;
 
 namespace ns42
 {
 	/// <summary>
 	/// A chart as the renderer lays it out and draws it: its type and 3-D view, its axes, series
-	/// and areas, and the drawing surface it is drawn on.
+	/// and areas, and the drawing surface it is drawn on. As the item an image renderer draws, it
+	/// takes that renderer as its Host and draws itself on it.
 	/// </summary>
-	internal class Chart2
+	internal class Chart2 : ISparklineItem
 	{
 		internal ChartTypeChart Type;
 
@@ -81,6 +85,8 @@ namespace ns42
 		internal ChartLegend ChartDataTable;
 
 		internal CalculationOptions options;
+
+		private bool visible = true;
 
 		internal Chart2()
 		{
@@ -198,6 +204,90 @@ namespace ns42
 		internal IGraphicsContext vmethod_3()
 		{
 			return this.graphics;
+		}
+
+		public IGraphicsContext Host
+		{
+			get
+			{
+				return this.graphics;
+			}
+			set
+			{
+				this.graphics = value;
+			}
+		}
+
+		public bool Visible
+		{
+			get
+			{
+				return this.visible;
+			}
+			set
+			{
+				this.visible = value;
+			}
+		}
+
+		public int Priority
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
+		/// types whose renderers are built (columns, lines, pies), each with its data labels.
+		/// A plot area the layout left empty takes the middle eight tenths of the chart.
+		/// </summary>
+		public void Draw()
+		{
+			IGraphicsContext context = this.graphics;
+			RectangleF area = new RectangleF(0f, 0f, (float)this.Width, (float)this.Height);
+			BrushFactory.FillRectangle(context, area, this.chartArea.method_1());
+			PenFactory.smethod_2(context, area, this.chartArea.method_2());
+			if (this.plotArea.rectangle_1.IsEmpty)
+			{
+				this.plotArea.rectangle_1 = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);
+			}
+			switch (this.Type)
+			{
+				case ChartTypeChart.Pie:
+				case ChartTypeChart.PieExploded:
+				case ChartTypeChart.Pie3D:
+				case ChartTypeChart.Pie3DExploded:
+					if (this.series.Count > 0)
+					{
+						PieLayout.RenderPie(context, this);
+					}
+					return;
+			}
+			PlotAreaRenderer.smethod_0(context, this.plotArea);
+			if (this.valueAxis == null || this.categoryAxis == null || this.valueAxis.MaxValue <= this.valueAxis.MinValue)
+			{
+				return;
+			}
+			Rectangle plot = this.plotArea.rectangle_1;
+			double cross = this.valueAxis.method_14();
+			double min = this.valueAxis.method_17(this.valueAxis.MinValue);
+			double max = this.valueAxis.method_17(this.valueAxis.MaxValue);
+			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
+			int categoryCount = this.series.method_10();
+			ArrayList layouts = new ArrayList();
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column }))
+			{
+				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
+			}
+			StackedChartRenderer.DrawDataLabels2(context, this, layouts);
+			ArrayList labels = new ArrayList();
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
+			{
+				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
+			}
+			StackedChartRenderer.DrawDataLabels(context, this, labels);
 		}
 	}
 }

@@ -67,12 +67,16 @@ namespace ns42
 
 		internal ChartMarker marker = new ChartMarker();
 
+		/// <summary>
+		/// The point's label; it shows nothing until one of its parts is switched on.
+		/// </summary>
 		internal DataLabel dataLabel;
 
 		internal DataPoint2(DataPointCollection owner, int index)
 		{
 			this.owner = owner;
 			this.Index = index;
+			this.dataLabel = new DataLabel(this);
 		}
 
 		internal Chart2 Chart

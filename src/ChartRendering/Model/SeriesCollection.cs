@@ -42,8 +42,12 @@ namespace ns42
 			}
 		}
 
+		/// <summary>
+		/// Adds a series; its Index becomes its position, which the layouts look it up by.
+		/// </summary>
 		internal void Add(ChartSeries series)
 		{
+			series.Index = this.list.Count;
 			this.list.Add(series);
 		}
 
