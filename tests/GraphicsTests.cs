@@ -368,6 +368,46 @@ namespace Cells.Tests
 			Assert.Equal(0, bitmap.GetPixel(20, 50).A);
 		}
 
+		[Fact]
+		public void BubbleAreasFollowTheirSizes()
+		{
+			// Bubbles sized by area: a bubble of size 1 next to one of size 4 has half its radius.
+			// On 0..4 axes over a 200x200 plot area the bubble at (3, 3) is centred at (150, 50).
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Bubble;
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.categoryAxis.MaxValue = 4.0;
+			chart.categoryAxis.MajorUnit = 1.0;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 4.0;
+			chart.valueAxis.MajorUnit = 1.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Bubble;
+			for (int i = 0; i < 2; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.XValue = 1 + 2 * i;
+				point.YValue = 1 + 2 * i;
+				point.bubbleSize = i == 0 ? 1.0 : 4.0;
+				point.fill.Formatting = FormattingMode.Custom;
+				point.fill.ForegroundColor = Color.Blue;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => BubbleChartRenderer.DrawBubbleSeries(g, series, new Rectangle(0, 0, 200, 200), 200f, 0.0, 2);
+			Bitmap bitmap = CreateRaster(200, 200, ImageFormat.Bmp, null, sink).imethod_3();
+			RectangleF small = series.Points[0].bounds;
+			RectangleF large = series.Points[1].bounds;
+			Assert.Equal(large.Width / 2f, small.Width, 2);
+			Assert.Equal(150f, large.X, 1);
+			Assert.Equal(50f, large.Y, 1);
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(150, 50).ToArgb());
+		}
+
 		private static GraphicsPath Rect(float x, float y, float width, float height)
 		{
 			GraphicsPath path = new GraphicsPath();

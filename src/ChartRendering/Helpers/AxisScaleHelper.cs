@@ -119,5 +119,38 @@ namespace ns46
 				}
 			}
 		}
+
+		/// <summary>
+		/// Refreshes a value axis after its scale changed: its ticks become the values from the
+		/// maximum down to the minimum in major units, each rounded to the unit's decimals. The
+		/// series and flag the bubble layout passes do not change the ticks.
+		/// </summary>
+		internal static void smethod_19(IGraphicsContext graphics, ChartAxis axis, ChartSeries series, bool flag)
+		{
+			RebuildTicks(axis);
+		}
+
+		/// <summary>
+		/// Refreshes the x axis of a bubble or scatter chart after its scale changed, as
+		/// smethod_19 does for the value axis.
+		/// </summary>
+		internal static void smethod_20(IGraphicsContext graphics, ChartAxis axis, Rectangle plotArea, int pointCount, bool flag, ChartSeries series)
+		{
+			RebuildTicks(axis);
+		}
+
+		private static void RebuildTicks(ChartAxis axis)
+		{
+			if (!(axis.MajorUnit > 0.0) || axis.MaxValue < axis.MinValue)
+			{
+				return;
+			}
+			int digits = MathHelper.smethod_21(axis.MajorUnit);
+			axis.arrayList_1.Clear();
+			for (double tick = axis.MaxValue; tick >= axis.MinValue - axis.MajorUnit * 1E-09; tick = MathHelper.smethod_23(tick, axis.MajorUnit))
+			{
+				axis.arrayList_1.Add(MathHelper.smethod_24(tick, digits));
+			}
+		}
 	}
 }

@@ -240,7 +240,8 @@ namespace ns42
 
 		/// <summary>
 		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
-		/// types whose renderers are built (columns, lines, pies), each with its data labels.
+		/// types whose renderers are built (columns, lines, bubbles, pies), each with its data
+		/// labels.
 		/// A plot area the layout left empty takes the middle eight tenths of the chart.
 		/// </summary>
 		public void Draw()
@@ -286,6 +287,10 @@ namespace ns42
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
+			{
+				labels.AddRange(BubbleChartRenderer.DrawBubbleSeries(context, each, plot, baseline, cross, categoryCount));
 			}
 			StackedChartRenderer.DrawDataLabels(context, this, labels);
 		}

@@ -64,9 +64,12 @@ namespace ns42
 
 		internal DataLabel dataLabel;
 
-		internal ErrorBars yErrorBars;
+		/// <summary>
+		/// The Y and X error bars; a series without them keeps bars that show no end.
+		/// </summary>
+		internal ErrorBars yErrorBars = new ErrorBars();
 
-		internal ErrorBars xErrorBars;
+		internal ErrorBars xErrorBars = new ErrorBars();
 
 		internal ChartLineFormat dropLines = new ChartLineFormat();
 
@@ -81,6 +84,9 @@ namespace ns42
 		internal ChartSeries()
 		{
 			this.points = new DataPointCollection(this);
+			this.yErrorBars.DisplayType = ErrorBarDisplayType2.None;
+			this.xErrorBars.DisplayType = ErrorBarDisplayType2.None;
+			this.xErrorBars.isVertical = false;
 		}
 
 		internal DataPointCollection Points
