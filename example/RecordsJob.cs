@@ -7,8 +7,8 @@ namespace Example
 	public static class RecordsJob
 	{
 		/// <summary>
-		/// Saves a workbook as XLS (BIFF8), once clear and once with a password, and prints the
-		/// files' sizes and first bytes.
+		/// Saves a workbook (a number, a bold string, a date) as XLS (BIFF8), once clear and once
+		/// with a password, and prints the files' sizes, first bytes and detected formats.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -16,6 +16,9 @@ namespace Example
 			Cells cells = workbook.Worksheets[0].Cells;
 			cells["A1"].PutValue(1);
 			cells["A2"].PutValue("abc");
+			Style style = cells["A2"].GetStyle();
+			style.Font.IsBold = true;
+			cells["A2"].SetStyle(style);
 			cells["B1"].PutValue(new DateTime(2024, 1, 1));
 			workbook.Worksheets.Add("Second");
 			workbook.Worksheets[1].Cells["B2"].PutValue(true);
@@ -31,7 +34,8 @@ namespace Example
 		private static void Print(string path)
 		{
 			byte[] bytes = File.ReadAllBytes(path);
-			Console.WriteLine("Records: " + Path.GetFileName(path) + ", " + bytes.Length + " bytes, starting " + BitConverter.ToString(bytes, 0, 4));
+			FileFormatInfo info = FileFormatUtil.DetectFileFormat(path);
+			Console.WriteLine("Records: " + Path.GetFileName(path) + ", " + bytes.Length + " bytes, starting " + BitConverter.ToString(bytes, 0, 4) + ", detected " + info.LoadFormat + (info.IsEncrypted ? ", encrypted" : ""));
 		}
 	}
 }

@@ -30,6 +30,7 @@ namespace Cells.Tests
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			byte[] file = output.ToArray();
 			Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, Sub(file, 0, 4));
+			Assert.Equal(LoadFormat.Excel97To2003, FileFormatUtil.DetectFileFormat(new MemoryStream(file)).LoadFormat);
 			byte[] stream = ReadWorkbookStream(file);
 			Assert.Equal(new byte[] { 9, 8, 16, 0, 0, 6, 5, 0 }, Sub(stream, 0, 8));
 			// NUMBER at A1 holding 1; LABELSST at A2 holding string 0 of the SST, which is "abc".
@@ -38,6 +39,50 @@ namespace Cells.Tests
 			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0xFD));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c' }, FindRecord(stream, 0xFC));
+		}
+
+		[Fact]
+		public void CellStylesBecomeFontsFormatsAndXfs()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A2"];
+			cell.PutValue(2.5);
+			Style style = cell.GetStyle();
+			style.Font.IsBold = true;
+			style.Custom = "0.000";
+			cell.SetStyle(style);
+			byte[] stream = SaveWorkbookStream(workbook);
+			// The cell's XF follows the 15 style XFs and the default cell XF.
+			int xf = BitConverter.ToUInt16(FindRecord(stream, 0x203), 4);
+			Assert.Equal(16, xf);
+			byte[] xfData = FindRecords(stream, 0xE0)[xf];
+			// Its font is the first after the default one, weight 700; its format the first
+			// custom one, 164.
+			Assert.Equal(1, BitConverter.ToUInt16(xfData, 0));
+			Assert.Equal(700, BitConverter.ToUInt16(FindRecords(stream, 0x31)[1], 6));
+			Assert.Equal(164, BitConverter.ToUInt16(xfData, 2));
+			Assert.Equal(new byte[] { 164, 0, 5, 0, 1, (byte)'0', 0, (byte)'.', 0, (byte)'0', 0, (byte)'0', 0, (byte)'0', 0 }, FindRecord(stream, 0x41E));
+		}
+
+		[Fact]
+		public void FontIndexFourIsSkipped()
+		{
+			Workbook workbook = new Workbook();
+			for (int i = 0; i < 4; i++)
+			{
+				Cell cell = workbook.Worksheets[0].Cells[i, 0];
+				cell.PutValue(i);
+				Style style = cell.GetStyle();
+				style.Font.Size = 20 + i;
+				cell.SetStyle(style);
+			}
+			byte[] stream = SaveWorkbookStream(workbook);
+			// Default, then sizes 20 to 22 at 1 to 3; size 23 is font 5, the fifth record.
+			System.Collections.Generic.List<byte[]> xfs = FindRecords(stream, 0xE0);
+			System.Collections.Generic.List<byte[]> fonts = FindRecords(stream, 0x31);
+			Assert.Equal(5, fonts.Count);
+			Assert.Equal(5, BitConverter.ToUInt16(xfs[xfs.Count - 1], 0));
+			Assert.Equal(23 * 20, BitConverter.ToUInt16(fonts[4], 0));
 		}
 
 		[Fact]
@@ -67,6 +112,7 @@ namespace Cells.Tests
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			byte[] file = output.ToArray();
+			Assert.True(FileFormatUtil.DetectFileFormat(new MemoryStream(file)).IsEncrypted);
 			byte[] stream = ReadWorkbookStream(file);
 			// FILEPASS follows the BOF; the salt gives the RC4 key of each 1024-byte block.
 			Assert.Equal(new byte[] { 0x2F, 0, 54, 0 }, Sub(stream, 20, 4));
@@ -104,6 +150,19 @@ namespace Cells.Tests
 				offset += 4 + BitConverter.ToUInt16(stream, offset + 2);
 			}
 			return offset + 4;
+		}
+
+		private static System.Collections.Generic.List<byte[]> FindRecords(byte[] stream, int code)
+		{
+			System.Collections.Generic.List<byte[]> records = new System.Collections.Generic.List<byte[]>();
+			for (int offset = 0; offset < stream.Length; offset += 4 + BitConverter.ToUInt16(stream, offset + 2))
+			{
+				if (BitConverter.ToUInt16(stream, offset) == code)
+				{
+					records.Add(Sub(stream, offset + 4, BitConverter.ToUInt16(stream, offset + 2)));
+				}
+			}
+			return records;
 		}
 
 		private static byte[] FindRecord(byte[] stream, int code)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using Aspose.Cells;
 using Biff8Records;
+using Formulas;
 using Hashing;
 using ns63;
 using ns64;
@@ -22,11 +23,14 @@ namespace CellWriting
 		private const int MaxColumns = 256;
 
 		/// <summary>
-		/// XFs 0-14 are styles, 15 is the default cell XF, 16 the cell XF of dates.
+		/// XFs 0-14 are styles, 15 is the default cell XF; the cells' own XFs follow.
 		/// </summary>
 		private const int DefaultXf = 15;
 
-		private const int DateXf = 16;
+		/// <summary>
+		/// Custom number formats are numbered from 164, past the built-in ones.
+		/// </summary>
+		private const int FirstCustomFormat = 164;
 
 		private Workbook workbook;
 
@@ -36,9 +40,30 @@ namespace CellWriting
 
 		private int stringCount;
 
+		/// <summary>
+		/// FONT bodies: the default font first, then the cells' own fonts.
+		/// </summary>
+		private ArrayList fonts = new ArrayList();
+
+		private Hashtable fontIndexes = new Hashtable();
+
+		/// <summary>
+		/// The cells' XF bodies, from XF 16 on.
+		/// </summary>
+		private ArrayList xfs = new ArrayList();
+
+		private Hashtable xfIndexes = new Hashtable();
+
+		private byte[] defaultXf;
+
+		private ArrayList formats = new ArrayList();
+
 		internal WorkbookWriter(Workbook workbook)
 		{
 			this.workbook = workbook;
+			Style style = new Style(workbook.Worksheets);
+			GetFontIndex(style.Font);
+			defaultXf = GetXf(style, 0, 0);
 		}
 
 		/// <summary>
@@ -81,6 +106,9 @@ namespace CellWriting
 			WriteFontsAndXfs(writer);
 			// STYLE: the built-in Normal style on XF 0.
 			WriteRecord(writer, 659, new byte[] { 0, 128, 0, 255 });
+			PaletteRecord palette = new PaletteRecord();
+			palette.WriteColors(workbook.Worksheets.GetPalette());
+			palette.WriteTo(writer);
 			long[] positions = new long[sheets.Count];
 			for (int i = 0; i < sheets.Count; i++)
 			{
@@ -219,7 +247,7 @@ namespace CellWriting
 				}
 				else
 				{
-					data[6] = GetErrorCode((ErrorType)value);
+					data[6] = FormulaManager.GetErrorCode((string)value);
 					data[7] = 1;
 				}
 				break;
@@ -237,29 +265,8 @@ namespace CellWriting
 			}
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Row), 0, data, 0, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)(cell.Type == CellValueType.IsDateTime ? DateXf : DefaultXf)), 0, data, 4, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
 			WriteRecord(writer, code, data);
-		}
-
-		private static byte GetErrorCode(ErrorType error)
-		{
-			switch (error)
-			{
-			case ErrorType.Null:
-				return 0;
-			case ErrorType.Div:
-				return 7;
-			case ErrorType.Value:
-				return 15;
-			case ErrorType.Ref:
-				return 23;
-			case ErrorType.Name:
-				return 29;
-			case ErrorType.Number:
-				return 36;
-			default:
-				return 42;
-			}
 		}
 
 		/// <summary>
@@ -278,47 +285,179 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// Four FONT records (index 4 is never used) of Arial 10, then the XFs: 15 style XFs, the
-		/// default cell XF and the date cell XF (number format 14).
+		/// The XF of a cell's style. A date whose style keeps the General format takes format 14.
+		/// </summary>
+		private int GetXfIndex(Cell cell)
+		{
+			Style style = cell.GetStyle();
+			int format = style.Number;
+			if (style.Custom != null)
+			{
+				format = formats.IndexOf(style.Custom);
+				if (format < 0)
+				{
+					format = formats.Add(style.Custom);
+				}
+				format += FirstCustomFormat;
+			}
+			else if (format == 0 && cell.Type == CellValueType.IsDateTime)
+			{
+				format = 14;
+			}
+			byte[] xf = GetXf(style, GetFontIndex(style.Font), format);
+			string key = BitConverter.ToString(xf);
+			if (key == BitConverter.ToString(defaultXf))
+			{
+				return DefaultXf;
+			}
+			object index = xfIndexes[key];
+			if (index == null)
+			{
+				index = DefaultXf + 1 + xfs.Count;
+				xfIndexes[key] = index;
+				xfs.Add(xf);
+			}
+			return (int)index;
+		}
+
+		/// <summary>
+		/// A cell XF on style 0: font, number format, alignment and protection, all its own.
+		/// </summary>
+		private byte[] GetXf(Style style, int font, int format)
+		{
+			byte[] xf = new byte[20];
+			Array.Copy(BitConverter.GetBytes((ushort)font), 0, xf, 0, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)format), 0, xf, 2, 2);
+			xf[4] = (byte)((style.IsLocked ? 1 : 0) | (style.IsFormulaHidden ? 2 : 0));
+			xf[6] = (byte)(GetHorizontalCode(style.HorizontalAlignment) | (style.IsTextWrapped ? 8 : 0) | GetVerticalCode(style.VerticalAlignment) << 4);
+			// Angles below zero count on from 90: -45 is 135; 255 stacks the letters.
+			xf[7] = (byte)(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle);
+			xf[8] = (byte)((style.IndentLevel & 15) | (style.ShrinkToFit ? 16 : 0) | (int)style.TextDirection << 6);
+			xf[9] = 0xFC;
+			// The fill pattern, then its colours; 64 and 65 are the system foreground and
+			// background.
+			xf[17] = (byte)((style.Pattern == BackgroundType.Solid ? 1 : 0) << 2);
+			int colors = GetColorIndex(style.ForegroundColor, 64) | GetColorIndex(style.BackgroundColor, 65) << 7;
+			Array.Copy(BitConverter.GetBytes((ushort)colors), 0, xf, 18, 2);
+			return xf;
+		}
+
+		private static int GetHorizontalCode(TextAlignmentType alignment)
+		{
+			switch (alignment)
+			{
+			case TextAlignmentType.Left:
+				return 1;
+			case TextAlignmentType.Center:
+				return 2;
+			case TextAlignmentType.Right:
+				return 3;
+			case TextAlignmentType.Fill:
+				return 4;
+			case TextAlignmentType.Justify:
+				return 5;
+			case TextAlignmentType.CenterAcross:
+				return 6;
+			case TextAlignmentType.Distributed:
+				return 7;
+			default:
+				return 0;
+			}
+		}
+
+		private static int GetVerticalCode(TextAlignmentType alignment)
+		{
+			switch (alignment)
+			{
+			case TextAlignmentType.Top:
+				return 0;
+			case TextAlignmentType.Center:
+				return 1;
+			case TextAlignmentType.Justify:
+				return 3;
+			case TextAlignmentType.Distributed:
+				return 4;
+			default:
+				return 2;
+			}
+		}
+
+		/// <summary>
+		/// The FONT index of a font; index 4 is never used, so the fifth font on is one higher.
+		/// </summary>
+		private int GetFontIndex(Font font)
+		{
+			byte[] name = Encoding.Unicode.GetBytes(font.Name);
+			byte[] data = new byte[16 + name.Length];
+			Array.Copy(BitConverter.GetBytes((ushort)Math.Round(font.DoubleSize * 20)), 0, data, 0, 2);
+			data[2] = (byte)((font.IsBold ? 1 : 0) | (font.IsItalic ? 2 : 0) | (font.IsStrikeout ? 8 : 0));
+			Array.Copy(BitConverter.GetBytes((ushort)GetColorIndex(font.Color, 0x7FFF)), 0, data, 4, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)(font.IsBold ? 700 : 400)), 0, data, 6, 2);
+			data[8] = (byte)(font.IsSuperscript ? 1 : (font.IsSubscript ? 2 : 0));
+			data[14] = (byte)font.Name.Length;
+			data[15] = 1;
+			Array.Copy(name, 0, data, 16, name.Length);
+			string key = BitConverter.ToString(data);
+			object index = fontIndexes[key];
+			if (index == null)
+			{
+				index = (fonts.Count < 4) ? fonts.Count : fonts.Count + 1;
+				fontIndexes[key] = index;
+				fonts.Add(data);
+			}
+			return (int)index;
+		}
+
+		/// <summary>
+		/// The palette index nearest a colour; an empty colour is the automatic one.
+		/// </summary>
+		private int GetColorIndex(System.Drawing.Color color, int automatic)
+		{
+			if (color.IsEmpty)
+			{
+				return automatic;
+			}
+			return workbook.Worksheets.GetPalette().GetNearestIndex(color.B << 16 | color.G << 8 | color.R);
+		}
+
+		/// <summary>
+		/// The FONT records (the default one four times over while fewer are used, for indices 0 to
+		/// 3), the FORMAT records of custom formats, then the XFs: 15 style XFs on the default font,
+		/// the default cell XF and the cells' own.
 		/// </summary>
 		private void WriteFontsAndXfs(RecordWriter writer)
 		{
-			byte[] name = Encoding.Unicode.GetBytes("Arial");
-			byte[] font = new byte[16 + name.Length];
-			Array.Copy(BitConverter.GetBytes((ushort)200), 0, font, 0, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)0x7FFF), 0, font, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)400), 0, font, 6, 2);
-			font[14] = 5;
-			font[15] = 1;
-			Array.Copy(name, 0, font, 16, name.Length);
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < Math.Max(4, fonts.Count); i++)
 			{
-				WriteRecord(writer, 49, font);
+				WriteRecord(writer, 49, (byte[])fonts[i < fonts.Count ? i : 0]);
 			}
-			for (int i = 0; i <= DateXf; i++)
+			for (int i = 0; i < formats.Count; i++)
 			{
+				string format = (string)formats[i];
+				byte[] data = new byte[5 + format.Length * 2];
+				Array.Copy(BitConverter.GetBytes((ushort)(FirstCustomFormat + i)), 0, data, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)format.Length), 0, data, 2, 2);
+				data[4] = 1;
+				Encoding.Unicode.GetBytes(format, 0, format.Length, data, 5);
+				WriteRecord(writer, 1054, data);
+			}
+			for (int i = 0; i < DefaultXf; i++)
+			{
+				// A style XF: locked, no parent.
 				byte[] xf = new byte[20];
-				if (i < DefaultXf)
-				{
-					// A style XF: locked, no parent.
-					Array.Copy(BitConverter.GetBytes((ushort)0xFFF5), 0, xf, 4, 2);
-					xf[9] = (byte)(i == 0 ? 0 : 0xF4);
-				}
-				else
-				{
-					// A cell XF on style 0; the date XF sets its own number format.
-					xf[4] = 1;
-					if (i == DateXf)
-					{
-						xf[2] = 14;
-						xf[9] = 4;
-					}
-				}
-				// Bottom aligned; pattern colours 64 and 65 (system foreground and background).
+				Array.Copy(BitConverter.GetBytes((ushort)0xFFF5), 0, xf, 4, 2);
 				xf[6] = 32;
+				xf[9] = (byte)(i == 0 ? 0 : 0xF4);
 				xf[18] = 0xC0;
 				xf[19] = 0x20;
 				WriteRecord(writer, 224, xf);
+			}
+			byte[] cellXf = (byte[])defaultXf.Clone();
+			cellXf[9] = 0;
+			WriteRecord(writer, 224, cellXf);
+			for (int i = 0; i < xfs.Count; i++)
+			{
+				WriteRecord(writer, 224, (byte[])xfs[i]);
 			}
 		}
 
