@@ -179,6 +179,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void BinaryRecordIsVarIntIdAndLengthThenData()
+		{
+			// Seven bits a byte, the high bit set while more follow: 129 is 81 01, 366 is EE 02.
+			MemoryStream stream = new MemoryStream();
+			new BiffRecords.BinaryRecord(129).WriteTo(stream);
+			new BiffRecords.BinaryRecord(366, 5).WriteTo(stream);
+			Assert.Equal(new byte[] { 0x81, 1, 0, 0xEE, 2, 4, 5, 0, 0, 0 }, stream.ToArray());
+		}
+
+		[Fact]
 		public void BofTellsVersionAndSubstreamType()
 		{
 			// BIFF8 (0x0600); 5 = workbook globals, 0x10 = worksheet, 0x20 = chart.

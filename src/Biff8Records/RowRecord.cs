@@ -26,7 +26,7 @@ namespace Biff8Records
 		{
 			// A row that fails this check has size 0, and cells are never indexed, so empty cell
 			// lists are only reached when the check passes.
-			if (!row.method_3())
+			if (!row.HasData())
 			{
 				return 0;
 			}
@@ -37,7 +37,7 @@ namespace Biff8Records
 			for (int i = 0; i < cells.Count; i++)
 			{
 				CellData cell = (CellData)cells[i];
-				if (cell.method_0() == CellValueType2.const_2)
+				if (cell.method_0() == CellValueType2.String)
 				{
 					size -= 9;
 					string text = cell.object_0.ToString();
@@ -80,7 +80,7 @@ namespace Biff8Records
 		}
 		internal void WriteRow(ElementStore row)
 		{
-			ArrayList cells = row.method_10();
+			ArrayList cells = row.ReadAllCells();
 			remainingSize = ComputeRowSize(row, cells);
 			// Rows over the 8224-byte limit take the split path; continuation records are written
 			// after this one in WriteTo.
@@ -97,7 +97,7 @@ namespace Biff8Records
 				for (int i = 0; i < cells.Count; i++)
 				{
 					CellData cell = (CellData)cells[i];
-					if (cell.method_0() == CellValueType2.const_2)
+					if (cell.method_0() == CellValueType2.String)
 					{
 						string text = cell.object_0.ToString();
 						byte[] array = NumberParser.smethod_10(text);
@@ -174,10 +174,10 @@ namespace Biff8Records
 					{
 						switch (cell.method_0())
 						{
-						case CellValueType2.const_0:
+						case CellValueType2.Blank:
 							offset += 9;
 							break;
-						case CellValueType2.const_1:
+						case CellValueType2.Number:
 							buffer[offset] = 1;
 							Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, buffer, offset + 1, 8);
 							offset += 9;
@@ -190,12 +190,12 @@ namespace Biff8Records
 								offset += 9;
 							}
 							break;
-						case CellValueType2.const_3:
+						case CellValueType2.Error:
 							buffer[offset] = 16;
 							WriteErrorCode(cell.method_1(), buffer, offset);
 							offset += 9;
 							break;
-						case CellValueType2.const_4:
+						case CellValueType2.Boolean:
 							buffer[offset] = 4;
 							if (cell.BoolValue)
 							{
@@ -235,10 +235,10 @@ namespace Biff8Records
 				{
 					switch (cell.method_0())
 					{
-					case CellValueType2.const_0:
+					case CellValueType2.Blank:
 						position += 9;
 						break;
-					case CellValueType2.const_1:
+					case CellValueType2.Number:
 						byte_0[position] = 1;
 						Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, byte_0, position + 1, 8);
 						position += 9;
@@ -284,12 +284,12 @@ namespace Biff8Records
 						}
 						break;
 					}
-					case CellValueType2.const_3:
+					case CellValueType2.Error:
 						byte_0[position] = 16;
 						WriteErrorCode(cell.method_1(), byte_0, position);
 						position += 9;
 						break;
-					case CellValueType2.const_4:
+					case CellValueType2.Boolean:
 						byte_0[position] = 4;
 						if (cell.BoolValue)
 						{

@@ -80,15 +80,15 @@ namespace BiffRecords
 					break;
 				case Aspose.Cells.ColorType.IndexedColor:
 					buffer[offset]=(byte)3;
-					buffer[offset + 1]=(byte)color.method_4();
+					buffer[offset + 1]=(byte)color.GetColorValue();
 					break;
 				case Aspose.Cells.ColorType.Theme:
 					buffer[offset]=(byte)6;
-					buffer[offset + 1]=(byte)color.method_4();
+					buffer[offset + 1]=(byte)color.GetColorValue();
 					break;
 			}
 			Array.Copy(BitConverter.GetBytes((short)(color.Tint * 32767.0)), 0, buffer, offset + 2, 2);
-			int rgb=color.method_7(workbook);
+			int rgb=color.GetRgbValue(workbook);
 			buffer[offset + 4]=(byte)((rgb & 0xff0000)>>16);
 			buffer[offset + 5]=(byte)((rgb & 0xff00)>>8);
 			buffer[offset + 6]=(byte)((rgb & 0xff)>>0);
