@@ -1,3 +1,4 @@
+using App.Shapes;
 namespace Shapes
 {
 	using App.Rendering2;
@@ -43,9 +44,9 @@ namespace Shapes
 			// negated because screen y grows downward.
 			for (int i = 0; i < 4; i++)
 			{
-				points[0] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleHelper.ToRadians((double)(i * 90))) * (double)width / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleHelper.ToRadians((double)(i * 90))) * (double)height / 2.0));
-				points[1] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleHelper.ToRadians((double)(45 + i * 90))) * (double)innerWidth / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleHelper.ToRadians((double)(45 + i * 90))) * (double)innerHeight / 2.0));
-				points[2] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleHelper.ToRadians((double)((i + 1) * 90))) * (double)width / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleHelper.ToRadians((double)((i + 1) * 90))) * (double)height / 2.0));
+				points[0] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(i * 90))) * (double)width / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleMath.ToRadians((double)(i * 90))) * (double)height / 2.0));
+				points[1] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(45 + i * 90))) * (double)innerWidth / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleMath.ToRadians((double)(45 + i * 90))) * (double)innerHeight / 2.0));
+				points[2] = new PointF((float)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)((i + 1) * 90))) * (double)width / 2.0), (float)((double)(y + height / 2f) + -Math.Sin(AngleMath.ToRadians((double)((i + 1) * 90))) * (double)height / 2.0));
 				graphicsPath.AddLine(points[0], points[1]);
 				graphicsPath.AddLine(points[1], points[2]);
 			}

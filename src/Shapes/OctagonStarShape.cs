@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using App.Shapes;
 
 namespace Shapes
 {
@@ -47,11 +48,11 @@ namespace Shapes
 				// Each outer point is truncated to whole pixels by the (int) cast. Sin is
 				// subtracted because screen Y grows downward, which makes the angles run
 				// counterclockwise on screen.
-				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(i * 45))) * (double)width / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleHelper.smethod_0((double)(i * 45))) * (double)height / 2.0));
-				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)((i + 1) * 45))) * (double)width / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleHelper.smethod_0((double)((i + 1) * 45))) * (double)height / 2.0));
+				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)(i * 45))) * (double)width / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleMath.ToRadians((double)(i * 45))) * (double)height / 2.0));
+				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)((i + 1) * 45))) * (double)width / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleMath.ToRadians((double)((i + 1) * 45))) * (double)height / 2.0));
 				// The inner vertex sits halfway between two outer points, at 22.5 degrees plus i *
 				// 45.
-				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(22.5f + (float)i * 45f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleHelper.smethod_0((double)(22.5f + (float)i * 45f))) * (double)innerHeight / 2.0));
+				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)(22.5f + (float)i * 45f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f - Math.Sin(AngleMath.ToRadians((double)(22.5f + (float)i * 45f))) * (double)innerHeight / 2.0));
 				// Consecutive segments join into one figure, so the eight spikes form a single
 				// outline without a closing call.
 				path.AddLine(points[0], points[1]);

@@ -1,3 +1,4 @@
+using App.Shapes;
 using System.Collections;
 namespace Shapes
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using App.Shapes;
 
 namespace Shapes
 {
@@ -39,11 +40,11 @@ namespace Shapes
 			PointF[] points = new PointF[3];
 			for (int i = 0; i < 16; i++)
 			{
-				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)((float)i * 22.5f))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)((float)i * 22.5f))) * (double)height / 2.0));
-				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)((float)(i + 1) * 22.5f))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)((float)(i + 1) * 22.5f))) * (double)height / 2.0));
+				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)((float)i * 22.5f))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)((float)i * 22.5f))) * (double)height / 2.0));
+				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)((float)(i + 1) * 22.5f))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)((float)(i + 1) * 22.5f))) * (double)height / 2.0));
 				// The inner vertex sits at 11.25 plus i * 22.5 degrees, halfway between the outer
 				// points. Coordinates are truncated to whole pixels.
-				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(11.25f + (float)i * 22.5f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)(11.25f + (float)i * 22.5f))) * (double)innerHeight / 2.0));
+				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)(11.25f + (float)i * 22.5f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)(11.25f + (float)i * 22.5f))) * (double)innerHeight / 2.0));
 				path.AddLine(points[0], points[1]);
 				path.AddLine(points[1], points[2]);
 			}

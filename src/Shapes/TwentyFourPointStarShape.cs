@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using App.Shapes;
 
 namespace Shapes
 {
@@ -42,10 +43,10 @@ namespace Shapes
 			{
 				// The outer points are 15 degrees apart. Sin is subtracted because screen Y grows
 				// downward, and the result is truncated to whole pixels.
-				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(i * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)(i * 15))) * (double)height / 2.0));
-				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)((i + 1) * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)((i + 1) * 15))) * (double)height / 2.0));
+				points[0] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)(i * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)(i * 15))) * (double)height / 2.0));
+				points[2] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)((i + 1) * 15))) * (double)width / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)((i + 1) * 15))) * (double)height / 2.0));
 				// The inner vertex sits at 7.5 plus i * 15 degrees, between the two outer points.
-				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleHelper.smethod_0((double)(7.5f + (float)i * 15f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleHelper.smethod_0((double)(7.5f + (float)i * 15f))) * (double)innerHeight / 2.0));
+				points[1] = new PointF((float)(int)(x + width / 2f + Math.Cos(AngleMath.ToRadians((double)(7.5f + (float)i * 15f))) * (double)innerWidth / 2.0), (float)(int)(y + height / 2f + -Math.Sin(AngleMath.ToRadians((double)(7.5f + (float)i * 15f))) * (double)innerHeight / 2.0));
 				path.AddLine(points[0], points[1]);
 				path.AddLine(points[1], points[2]);
 			}

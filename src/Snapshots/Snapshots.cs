@@ -4,10 +4,10 @@ namespace Snapshots
         Item0, Item1, Item2
     }
     internal enum LineCapSource {
-        Item0, Item1, Item2, Item3, Item4, Item5
+        const_0, const_1, const_2, const_3, const_4, const_5
     }
     internal enum PathFillMode {
-        Item0, Item1, Item2, Item3, Item4, Item5
+        None, Normal, Lighten, LightenLess, Darken, DarkenLess, const_1 = Normal, const_4 = Darken
     }
     internal enum PrintOption {
         Item0, Item1, Item2, Item3, Item4, Item5 = 8

@@ -20,13 +20,13 @@ namespace App.Shapes
 		{
 			// Margins scale with the shape: for a 200 by 100 box, marginX is 14.8 and marginY is
 			// 9.2.
-			marginX = 0.074f * Shape.method_24().Width;
-			marginY = 0.092f * Shape.method_24().Height;
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			marginX = 0.074f * Shape.GetBounds().Width;
+			marginY = 0.092f * Shape.GetBounds().Height;
+			GraphicsState state = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			// The front sheet starts two vertical margins down and is two horizontal margins
 			// narrower, leaving room for the back sheets at the top right.
-			RectangleF frame = new RectangleF((float)(OriginX), (float)(OriginY + 2 * marginY), Shape.method_24().Width - 2 * marginX, Shape.method_24().Height - 2 * marginY);
+			RectangleF frame = new RectangleF((float)(OriginX), (float)(OriginY + 2 * marginY), Shape.GetBounds().Width - 2 * marginX, Shape.GetBounds().Height - 2 * marginY);
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(frame);
@@ -50,7 +50,7 @@ namespace App.Shapes
 				path2.AddBezier(pts[2], point2, point, pts[3]);
 				path2.AddLine(pts[3], pts[0]);
 				path2.CloseFigure();
-				interface70_0.imethod_33(brush, path2);
+				Context.imethod_33(brush, path2);
 				// Middle sheet, one margin in and one up from the front sheet, ending at 0.66 of
 				// the shape height plus one margin.
 				GraphicsPath path3 = new GraphicsPath();
@@ -62,7 +62,7 @@ namespace App.Shapes
 				pts2[4] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + marginY + 0.66f * Shape.Height);
 				pts2[5] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + 2 * marginY);
 				path3.AddPolygon(pts2);
-				interface70_0.imethod_33(brush, path3);
+				Context.imethod_33(brush, path3);
 				// Back sheet reaches the top right corner of the shape and ends at 0.66 of the
 				// height.
 				GraphicsPath path4 = new GraphicsPath();
@@ -74,7 +74,7 @@ namespace App.Shapes
 				pts3[4] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + 0.66f * Shape.Height);
 				pts3[5] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + marginY);
 				path4.AddPolygon(pts3);
-				interface70_0.imethod_33(brush, path4);
+				Context.imethod_33(brush, path4);
 			}
 			if (!Shape.Line.method_0())
 			{
@@ -93,7 +93,7 @@ namespace App.Shapes
 				path5.AddBezier(pts4[2], point4, point3, pts4[3]);
 				path5.AddLine(pts4[3], pts4[0]);
 				path5.CloseFigure();
-				interface70_0.imethod_18(pen, path5);
+				Context.imethod_18(pen, path5);
 				GraphicsPath path6 = new GraphicsPath();
 				PointF[] pts5 = new PointF[6];
 				pts5[0] = new PointF((float)OriginX + marginX, (float)OriginY + 2 * marginY);
@@ -103,7 +103,7 @@ namespace App.Shapes
 				pts5[4] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + marginY + 0.66f * Shape.Height);
 				pts5[5] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + 2 * marginY);
 				path6.AddPolygon(pts5);
-				interface70_0.imethod_18(pen, path6);
+				Context.imethod_18(pen, path6);
 				GraphicsPath path7 = new GraphicsPath();
 				PointF[] pts6 = new PointF[6];
 				pts6[0] = new PointF((float)OriginX + 2 * marginX, (float)OriginY + marginY);
@@ -113,12 +113,12 @@ namespace App.Shapes
 				pts6[4] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + 0.66f * Shape.Height);
 				pts6[5] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + marginY);
 				path7.AddPolygon(pts6);
-				interface70_0.imethod_18(pen, path7);
+				Context.imethod_18(pen, path7);
 			}
 			this.DrawText();
 
 			// Restores the state saved at the start, which also undoes the anti-alias setting.
-			interface70_0.imethod_43(state);
+			Context.imethod_43(state);
 		}
 
 		internal override void DrawTextInBounds(RectangleF bounds)

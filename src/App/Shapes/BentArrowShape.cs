@@ -16,7 +16,7 @@ namespace App.Shapes
 			// Flip modes 0 and 1 leave the context untouched. The matrices below mirror about the
 			// shape's own bounds, translating by its height or width so the mirrored image stays
 			// in place.
-			switch (base.Shape.FlipMode)
+			switch (base.Shape.int_10)
 			{
 			case 0:
 				break;
@@ -70,16 +70,16 @@ namespace App.Shapes
 			float single_bar = 0f;
 			float single_ang_deg = 0f;
 			float single_height = 0f;
-			if (base.Shape.Adjustments!=null)
-			if (base.Shape.Adjustments.Values.Count > 0)
+			if (base.Shape.class394_0!=null)
+			if (base.Shape.class394_0.arrayList_0.Count > 0)
 			{
 				// Bar and gap sizes scale with the shape's own Height, not the bounds passed in,
 				// so the two must agree for the shape to fit. Indices 1 and 2 are read whenever
 				// the list is non-empty.
-				single_bar = base.Shape.Height * Convert.ToSingle(base.Shape.Adjustments.Values[0]) /100000f;
+				single_bar = base.Shape.Height * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0]) /100000f;
                 // The angle is stored in 1/60000 of a degree; 6600000 gives 110 degrees.
-                single_ang_deg = Convert.ToSingle(base.Shape.Adjustments.Values[1]) / 60000f;
-                single_height = base.Shape.Height * Convert.ToSingle(base.Shape.Adjustments.Values[2]) / 100000f;
+                single_ang_deg = Convert.ToSingle(base.Shape.class394_0.arrayList_0[1]) / 60000f;
+                single_height = base.Shape.Height * Convert.ToSingle(base.Shape.class394_0.arrayList_0[2]) / 100000f;
 			}
 			else
 			{
@@ -98,9 +98,9 @@ namespace App.Shapes
 			// angle and the branches pick the slant direction. Exactly 90 falls into the
 			// supplement case, where Tan is very large and the slant offsets tend to zero.
 			if (single_ang_deg < 90)
-				single_ang_rad = (float)AngleMath.DegreesToRadians(single_ang_deg);
+				single_ang_rad = (float)AngleMath.ToRadians(single_ang_deg);
 			else
-				single_ang_rad = (float)AngleMath.DegreesToRadians(180 - single_ang_deg);
+				single_ang_rad = (float)AngleMath.ToRadians(180 - single_ang_deg);
 			float single_par_adj2 = 0.135f * bounds.Width;
 			float single_par_adj3 = bounds.Width - single_par_adj2;
 			// single_adj4_location is the top of the upper bar, centring both bars and the gap;

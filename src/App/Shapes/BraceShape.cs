@@ -18,7 +18,7 @@ namespace App.Shapes
 		/// </summary>
 		internal BraceShape(IGraphicsContext graphics, float left, float top, ShapeElement shape) : base(graphics, left, top, shape)
 		{
-			switch (this.Shape.FlipMode)
+			switch (this.Shape.int_10)
 			{
 			case 2:
 			{
@@ -72,20 +72,20 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					// Eight adjustment values are read by index up to 7. Values are fractions in
 					// units of 1/100000 of the shape size, and the pairs are stored as y then x.
-					x1 = System.Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f * this.Shape.Width;
-					y1 = System.Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f * this.Shape.Height;
-					x2 = System.Convert.ToSingle(this.Shape.Adjustments.Values[3]) / 100000f * this.Shape.Width;
-					y2 = System.Convert.ToSingle(this.Shape.Adjustments.Values[2]) / 100000f * this.Shape.Height;
-					x3 = System.Convert.ToSingle(this.Shape.Adjustments.Values[5]) / 100000f * this.Shape.Width;
-					y3 = System.Convert.ToSingle(this.Shape.Adjustments.Values[4]) / 100000f * this.Shape.Height;
-					x4 = System.Convert.ToSingle(this.Shape.Adjustments.Values[7]) / 100000f * this.Shape.Width;
-					y4 = System.Convert.ToSingle(this.Shape.Adjustments.Values[6]) / 100000f * this.Shape.Height;
+					x1 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
+					y1 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
+					x2 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+					y2 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
+					x3 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[5]) / 100000f * this.Shape.Width;
+					y3 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[4]) / 100000f * this.Shape.Height;
+					x4 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[7]) / 100000f * this.Shape.Width;
+					y4 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[6]) / 100000f * this.Shape.Height;
 				}
 				else
 				{
@@ -147,7 +147,7 @@ namespace App.Shapes
 			}
 			// Reflects the points about the box width and height. After mirroring, the former
 			// right or bottom overhang becomes the shift. This must follow the offset calculation.
-			if (this.Shape.IsFlippedHorizontally())
+			if (this.Shape.method_40())
 			{
 				x1 = -x1 + width;
 				x2 = -x2 + width;
@@ -155,7 +155,7 @@ namespace App.Shapes
 				x4 = -x4 + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.IsFlippedVertically())
+			if (this.Shape.method_38())
 			{
 				y1 = -y1 + height;
 				y2 = -y2 + height;
@@ -170,7 +170,7 @@ namespace App.Shapes
 			// area.
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			if (!this.Shape.Fill.IsEmpty())
+			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.imethod_33(brush, fillPath);
@@ -203,16 +203,16 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (this.Shape.Adjustments != null && this.Shape.Adjustments.Values.Count > 0)
+			if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 0)
 			{
-				x1 = System.Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f * this.Shape.Width;
-				y1 = System.Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f * this.Shape.Height;
-				x2 = System.Convert.ToSingle(this.Shape.Adjustments.Values[3]) / 100000f * this.Shape.Width;
-				y2 = System.Convert.ToSingle(this.Shape.Adjustments.Values[2]) / 100000f * this.Shape.Height;
-				x3 = System.Convert.ToSingle(this.Shape.Adjustments.Values[5]) / 100000f * this.Shape.Width;
-				y3 = System.Convert.ToSingle(this.Shape.Adjustments.Values[4]) / 100000f * this.Shape.Height;
-				x4 = System.Convert.ToSingle(this.Shape.Adjustments.Values[7]) / 100000f * this.Shape.Width;
-				y4 = System.Convert.ToSingle(this.Shape.Adjustments.Values[6]) / 100000f * this.Shape.Height;
+				x1 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
+				y1 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
+				x2 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+				y2 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
+				x3 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[5]) / 100000f * this.Shape.Width;
+				y3 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[4]) / 100000f * this.Shape.Height;
+				x4 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[7]) / 100000f * this.Shape.Width;
+				y4 = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[6]) / 100000f * this.Shape.Height;
 			}
 			else
 			{
@@ -253,7 +253,7 @@ namespace App.Shapes
 			{
 				offsetTop = -minY;
 			}
-			if (this.Shape.IsFlippedHorizontally())
+			if (this.Shape.method_40())
 			{
 				x1 = -x1 + width;
 				x2 = -x2 + width;
@@ -261,7 +261,7 @@ namespace App.Shapes
 				x4 = -x4 + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.IsFlippedVertically())
+			if (this.Shape.method_38())
 			{
 				y1 = -y1 + height;
 				y2 = -y2 + height;
@@ -270,7 +270,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(x + offsetLeft, y + offsetTop, width, height);
-			if (!this.Shape.Line.IsEmpty())
+			if (!this.Shape.Line.method_0())
 			{
 				// Insets the box by half the line weight on each side so text stays inside the
 				// border stroke.
@@ -290,7 +290,7 @@ namespace App.Shapes
 			// Text that is exactly a single newline counts as empty, and drawing is skipped.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextWrap(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

@@ -17,7 +17,7 @@ namespace App.Shapes
 		/// </summary>
 		internal BracketShape(IGraphicsContext graphics, float left, float top, ShapeElement shape) : base(graphics, left, top, shape)
 		{
-			switch (this.Shape.FlipMode)
+			switch (this.Shape.int_10)
 			{
 			case 2:
 			{
@@ -71,19 +71,19 @@ namespace App.Shapes
 			float barY = 0f;
 			float bendX = 0f;
 			float bendY = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					// Adjustment values are fractions in units of 1/100000 of the shape size, so
 					// 50000 on a 200-wide shape gives 100. The list is read by index up to 5, so a
 					// non-empty list is assumed to hold at least six entries.
-					tipX = System.Convert.ToSingle(this.Shape.Adjustments.Values[5]) / 100000f * this.Shape.Width;
-					tipY = System.Convert.ToSingle(this.Shape.Adjustments.Values[4]) / 100000f * this.Shape.Height;
-					barX = System.Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f * this.Shape.Width;
-					barY = System.Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f * this.Shape.Height;
-					bendX = System.Convert.ToSingle(this.Shape.Adjustments.Values[3]) / 100000f * this.Shape.Width;
-					bendY = System.Convert.ToSingle(this.Shape.Adjustments.Values[2]) / 100000f * this.Shape.Height;
+					tipX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[5]) / 100000f * this.Shape.Width;
+					tipY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[4]) / 100000f * this.Shape.Height;
+					barX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
+					barY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
+					bendX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+					bendY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
 				}
 				else
 				{
@@ -139,14 +139,14 @@ namespace App.Shapes
 			// Mirroring reflects each point about the box width, so the overhang that was on the
 			// right becomes the left shift. This must run after the offsets are measured on the
 			// unmirrored points.
-			if (this.Shape.IsFlippedHorizontally())
+			if (this.Shape.method_40())
 			{
 				tipX = -tipX + width;
 				barX = -barX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.IsFlippedVertically())
+			if (this.Shape.method_38())
 			{
 				tipY = -tipY + height;
 				barY = -barY + height;
@@ -160,7 +160,7 @@ namespace App.Shapes
 			// with the area that is actually filled.
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			if (!this.Shape.Fill.IsEmpty())
+			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.imethod_33(brush, fillPath);
@@ -189,14 +189,14 @@ namespace App.Shapes
 			float barY = 0f;
 			float bendX = 0f;
 			float bendY = 0f;
-			if (this.Shape.Adjustments != null && this.Shape.Adjustments.Values.Count > 0)
+			if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 0)
 			{
-				tipX = System.Convert.ToSingle(this.Shape.Adjustments.Values[5]) / 100000f * this.Shape.Width;
-				tipY = System.Convert.ToSingle(this.Shape.Adjustments.Values[4]) / 100000f * this.Shape.Height;
-				barX = System.Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f * this.Shape.Width;
-				barY = System.Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f * this.Shape.Height;
-				bendX = System.Convert.ToSingle(this.Shape.Adjustments.Values[3]) / 100000f * this.Shape.Width;
-				bendY = System.Convert.ToSingle(this.Shape.Adjustments.Values[2]) / 100000f * this.Shape.Height;
+				tipX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[5]) / 100000f * this.Shape.Width;
+				tipY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[4]) / 100000f * this.Shape.Height;
+				barX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
+				barY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
+				bendX = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+				bendY = System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
 			}
 			else
 			{
@@ -231,14 +231,14 @@ namespace App.Shapes
 			{
 				offsetBottom = maxY - height;
 			}
-			if (this.Shape.IsFlippedHorizontally())
+			if (this.Shape.method_40())
 			{
 				tipX = -tipX + width;
 				barX = -barX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.IsFlippedVertically())
+			if (this.Shape.method_38())
 			{
 				tipY = -tipY + height;
 				barY = -barY + height;
@@ -246,7 +246,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(x + offsetLeft, y + offsetTop, width, height);
-			if (!this.Shape.Line.IsEmpty())
+			if (!this.Shape.Line.method_0())
 			{
 				// Shrinks the box by half the line weight on every side so text does not overlap
 				// the border stroke.
@@ -267,7 +267,7 @@ namespace App.Shapes
 			// drawn.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextWrap(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

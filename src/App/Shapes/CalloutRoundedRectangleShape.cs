@@ -33,7 +33,7 @@ namespace App.Shapes
 				// Mirrors vertically: y becomes height minus y. The height translation pulls the
 				// mirrored shape back into its own bounds.
 				Matrix verticalFlip = new Matrix(verticalM11, verticalM12, verticalM21, verticalM22, verticalDx, verticalBounds.Height);
-				interface70_0.imethod_53(verticalFlip);
+				Context.imethod_53(verticalFlip);
 				return;
 			}
 			case 3:
@@ -47,7 +47,7 @@ namespace App.Shapes
 				float rotateDx = Shape.method_42().Width;
 				RectangleF rotateBounds = Shape.method_42();
 				Matrix rotation = new Matrix(rotateM11, rotateM12, rotateM21, rotateM22, rotateDx, rotateBounds.Height);
-				interface70_0.imethod_53(rotation);
+				Context.imethod_53(rotation);
 				return;
 			}
 			case 4:
@@ -62,7 +62,7 @@ namespace App.Shapes
 			float horizontalM22 = 1f;
 			RectangleF horizontalBounds = Shape.method_42();
 			Matrix horizontalFlip = new Matrix(horizontalM11, horizontalM12, horizontalM21, horizontalM22, horizontalBounds.Width, 0f);
-			interface70_0.imethod_53(horizontalFlip);
+			Context.imethod_53(horizontalFlip);
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -443,28 +443,28 @@ namespace App.Shapes
 			RectangleF textArea = default(RectangleF);
 			if (calloutAngle > 0f && calloutAngle < 90f - diagonalAngle)
 			{
-				textArea = Shape.method_24();
+				textArea = Shape.GetBounds();
 			}
 			else if (calloutAngle > 90f - diagonalAngle && calloutAngle < 90f)
 			{
-				textArea = Shape.method_24();
+				textArea = Shape.GetBounds();
 			}
 			else if (calloutAngle > 90f && calloutAngle < 90f + diagonalAngle)
 			{
 				if (calloutX > Shape.Width)
 				{
 					float offsetX = calloutX - Shape.Width;
-					textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 				else
 				{
-					textArea = Shape.method_24();
+					textArea = Shape.GetBounds();
 				}
 			}
 			else if (calloutAngle > 90f + diagonalAngle && calloutAngle < 180f)
 			{
 				float offsetX = calloutX - Shape.Width;
-				textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.method_24().Width, Shape.method_24().Height);
+				textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.GetBounds().Width, Shape.GetBounds().Height);
 			}
 			else if (calloutAngle > 180f && calloutAngle < 180f + (90f - diagonalAngle))
 			{
@@ -472,12 +472,12 @@ namespace App.Shapes
 				{
 					float offsetX = calloutX - Shape.Width;
 					float offsetY = calloutY - Shape.Height;
-					textArea = new RectangleF(Shape.X + offsetX, Shape.Y + offsetY, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X + offsetX, Shape.Y + offsetY, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 				else
 				{
 					float offsetX = calloutX - Shape.Width;
-					textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X + offsetX, Shape.Y, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 			}
 			else if (calloutAngle > 180f + (90f - diagonalAngle) && calloutAngle < 270f)
@@ -486,29 +486,29 @@ namespace App.Shapes
 				{
 					float offsetX = calloutX - Shape.Width;
 					float offsetY = calloutY - Shape.Height;
-					textArea = new RectangleF(Shape.X + offsetX, Shape.Y + offsetY, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X + offsetX, Shape.Y + offsetY, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 				else
 				{
 					float offsetY = calloutY - Shape.Height;
-					textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 			}
 			else if (calloutAngle > 270f && calloutAngle < 270f + diagonalAngle)
 			{
 				float offsetY = calloutY - Shape.Height;
-				textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.method_24().Width, Shape.method_24().Height);
+				textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.GetBounds().Width, Shape.GetBounds().Height);
 			}
 			else if (calloutAngle > 270f + diagonalAngle && calloutAngle < 360f)
 			{
 				if (calloutY > Shape.Height)
 				{
 					float offsetY = calloutY - Shape.Height;
-					textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.method_24().Width, Shape.method_24().Height);
+					textArea = new RectangleF(Shape.X, Shape.Y + offsetY, Shape.GetBounds().Width, Shape.GetBounds().Height);
 				}
 				else
 				{
-					textArea = Shape.method_24();
+					textArea = Shape.GetBounds();
 				}
 			}
 			RectangleF textBounds = textArea;
@@ -534,7 +534,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(interface70_0, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 		}
 	}
 }

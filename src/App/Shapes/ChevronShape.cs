@@ -31,7 +31,7 @@ namespace App.Shapes
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
-						this.interface70_0.imethod_53(flipVertical);
+						this.Context.imethod_53(flipVertical);
 						break;
 					}
 				case 3:
@@ -42,14 +42,14 @@ namespace App.Shapes
 						// the drawing 180 degrees in place. For example, with 200 x 100, the point
 						// (0, 0) goes to (200, 100).
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
-						this.interface70_0.imethod_53(rotateHalf);
+						this.Context.imethod_53(rotateHalf);
 						break;
 					}
 				case 4:
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
-						this.interface70_0.imethod_53(flipHorizontal);
+						this.Context.imethod_53(flipHorizontal);
 						break;
 					}
 				default:
@@ -162,10 +162,10 @@ namespace App.Shapes
 			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
-				this.interface70_0.imethod_33(brush, fillPath);
+				this.Context.imethod_33(brush, fillPath);
 			}
-			this.interface70_0.imethod_16(pen, left + startX + offsetLeft, top + startY + offsetTop, left + bendX + offsetLeft, top + bendY + offsetTop);
-			this.interface70_0.imethod_16(pen, left + bendX + offsetLeft, top + bendY + offsetTop, left + endX + offsetLeft, top + endY + offsetTop);
+			this.Context.imethod_16(pen, left + startX + offsetLeft, top + startY + offsetTop, left + bendX + offsetLeft, top + bendY + offsetTop);
+			this.Context.imethod_16(pen, left + bendX + offsetLeft, top + bendY + offsetTop, left + endX + offsetLeft, top + endY + offsetTop);
 			this.DrawText();
 		}
 
@@ -263,7 +263,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.interface70_0, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

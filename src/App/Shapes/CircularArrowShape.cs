@@ -27,8 +27,8 @@ namespace App.Shapes
 				case 1:
 					// The 315 degree point: for a 100 by 100 box at the origin, about (85.4, 85.4)
 					// in case 1, since Y is flipped by subtracting the sine.
-					double endX = x + width / 2 + width / 2 * Math.Cos(AngleMath.smethod_0(315));
-					double endY = y + height / 2 - height / 2 * Math.Sin(AngleMath.smethod_0(315));
+					double endX = x + width / 2 + width / 2 * Math.Cos(AngleMath.ToRadians(315));
+					double endY = y + height / 2 - height / 2 * Math.Sin(AngleMath.ToRadians(315));
 					path.AddArc(x, y, width, height, 45f, -300f);
 					path.AddLine(x + width / 2, y + height, x + width, y + height);
 					path.AddLine(x + width, y + height, x + width, (float)(endY));
@@ -36,10 +36,10 @@ namespace App.Shapes
 					break;
 				case 2:
 					path.AddArc(x, y, width, height, -45f, 300f);
-					endX = x + width / 2 + width / 2 * Math.Cos(AngleMath.smethod_0(315));
+					endX = x + width / 2 + width / 2 * Math.Cos(AngleMath.ToRadians(315));
 					// Adding the sine here mirrors the corner to the top edge, matching the arc
 					// starting at -45 degrees.
-					endY = y + height / 2 + height / 2 * Math.Sin(AngleMath.smethod_0(315));
+					endY = y + height / 2 + height / 2 * Math.Sin(AngleMath.ToRadians(315));
 					path.AddLine(x + width / 2, y, x + width, y);
 					path.AddLine(x + width, y, x + width, (float)(endY));
 					path.AddLine(x + width, (float)(endY), (float)endX, (float)endY);
@@ -48,16 +48,16 @@ namespace App.Shapes
 					path.AddArc(x, y, width, height, 270f, 300f);
 					// Subtracting the cosine mirrors the corner to the left side for cases 3 and
 					// 4.
-					endX = x + width /2 - width / 2 * Math.Cos(AngleMath.smethod_0(315));
-					endY = y + height / 2 + height / 2 * Math.Sin(AngleMath.smethod_0(315));
+					endX = x + width /2 - width / 2 * Math.Cos(AngleMath.ToRadians(315));
+					endY = y + height / 2 + height / 2 * Math.Sin(AngleMath.ToRadians(315));
 					path.AddLine((float)endX, (float)endY, x, (float)endY);
 					path.AddLine(x, (float)endY, x, y);
 					path.AddLine(x, y, x + width / 2, y);
 					break;
 				case 4:
 					path.AddArc(x, y, width, height, 90f, -300f);
-					endX = x + width / 2 -  width / 2 * Math.Cos(AngleMath.smethod_0(315));
-					endY = y + height / 2 - height / 2 * Math.Sin(AngleMath.smethod_0(315));
+					endX = x + width / 2 -  width / 2 * Math.Cos(AngleMath.ToRadians(315));
+					endY = y + height / 2 - height / 2 * Math.Sin(AngleMath.ToRadians(315));
 					path.AddLine((float)endX, (float)endY, x, (float)endY);
 					path.AddLine(x, (float)endY, x, y + height);
 					path.AddLine(x, y + height, x + width / 2, y + height);

@@ -29,18 +29,18 @@ namespace App.Shapes
 			ArrowheadStyle arrowhead = ArrowheadStyle.None;
 			bool hasBeginArrow = false;
 			bool hasEndArrow = false;
-			if (Shape.Line.GetBeginArrowhead() != ArrowheadStyle.None)
+			if (Shape.Line.method_2() != ArrowheadStyle.None)
 			{
-				arrowhead = Shape.Line.GetBeginArrowhead();
+				arrowhead = Shape.Line.method_2();
 				hasBeginArrow = true;
 			}
-			if (Shape.Line.GetEndArrowhead() != ArrowheadStyle.None)
+			if (Shape.Line.method_8() != ArrowheadStyle.None)
 			{
-				arrowhead = Shape.Line.GetEndArrowhead();
+				arrowhead = Shape.Line.method_8();
 				hasEndArrow = true;
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (!Shape.Line.IsHidden())
+			if (!Shape.Line.method_0())
 			{
 				PointF start = default(PointF);
 				PointF end = default(PointF);
@@ -158,7 +158,7 @@ namespace App.Shapes
 					// run it from bottom to top. The path direction therefore tells the pen which
 					// end is the begin end, so the begin and end arrowheads land on the right
 					// ends.
-					if (Shape.Orientation == 1 || Shape.Orientation == 4)
+					if (Shape.int_10 == 1 || Shape.int_10 == 4)
 					{
 						graphicsPath.AddLine(start, end);
 					}
@@ -280,7 +280,7 @@ namespace App.Shapes
 					// For a horizontal line, orientation 1 and 2 run left to right, and 3 and 4
 					// run right to left. This pairing differs from the vertical branch, so the two
 					// checks cannot be merged.
-					if (Shape.Orientation == 1 || Shape.Orientation == 2)
+					if (Shape.int_10 == 1 || Shape.int_10 == 2)
 					{
 						graphicsPath.AddLine(start, end);
 					}
@@ -310,7 +310,7 @@ namespace App.Shapes
 					default:
 						// An Orientation outside 1 to 4 matches no case here, so no segment is
 						// added and the path comes back empty.
-						switch (Shape.Orientation)
+						switch (Shape.int_10)
 						{
 						case 1:
 							// Heavy lines use only small half-weight or full-weight trims. Thin
@@ -532,7 +532,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Triangle:
-						switch (Shape.Orientation)
+						switch (Shape.int_10)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -733,7 +733,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Stealth:
-						switch (Shape.Orientation)
+						switch (Shape.int_10)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -848,7 +848,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Diamond:
-						switch (Shape.Orientation)
+						switch (Shape.int_10)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -966,7 +966,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Oval:
-						switch (Shape.Orientation)
+						switch (Shape.int_10)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -1081,7 +1081,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Open:
-						if (Shape.Orientation == 1)
+						if (Shape.int_10 == 1)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1108,7 +1108,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[0], openPoints[3]);
 						}
-						else if (Shape.Orientation == 2)
+						else if (Shape.int_10 == 2)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1135,7 +1135,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[1], openPoints[2]);
 						}
-						else if (Shape.Orientation == 3)
+						else if (Shape.int_10 == 3)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1162,7 +1162,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[3], openPoints[0]);
 						}
-						else if (Shape.Orientation == 4)
+						else if (Shape.int_10 == 4)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1212,7 +1212,7 @@ namespace App.Shapes
 			// settings.
 			GraphicsState graphicsState = Context.Save();
 			this.Context.SmoothingMode = SmoothingMode.AntiAlias;
-			if (!Shape.Line.IsHidden())
+			if (!Shape.Line.method_0())
 			{
 				// The outline size comes from the shape's bounds, while Left and Top position it.
 				// GetBounds is called twice, once per dimension.

@@ -260,7 +260,7 @@ namespace App.Shapes
 		/// </summary>
 		internal override void DrawText()
 		{
-			RectangleF textBounds = this.GetTextBounds(Shape.method_24());
+			RectangleF textBounds = this.GetTextBounds(Shape.GetBounds());
 			base.DrawTextInBounds(textBounds);
 		}
 

@@ -17,34 +17,34 @@ namespace App.Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			float x = OriginX;
 			float y = OriginY;
-			float width = Shape.method_24().Width;
-			float height = Shape.method_24().Height;
+			float width = Shape.GetBounds().Width;
+			float height = Shape.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			if (!Shape.Fill.method_0())
-				interface70_0.imethod_31(brush, rect);
+				Context.imethod_31(brush, rect);
 			if (!Shape.Line.method_0())
 			{
-				interface70_0.imethod_10(pen, x, y, width, height);
+				Context.imethod_10(pen, x, y, width, height);
 				// Y subtracts the sine so angles run counterclockwise on a downward-growing axis;
 				// for a 100 by 100 box at the origin the 45 degree end is about (85.4, 14.6).
-				interface70_0.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.smethod_0(45))), y + height / 2 -
-					(float)(height / 2 * Math.Sin(AngleMath.smethod_0(45))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.smethod_0(225))), y + height / 2 -
-					(float)(height / 2 * Math.Sin(AngleMath.smethod_0(225))));
-				interface70_0.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.smethod_0(135))), y + height / 2 -
-					(float)(height / 2 * Math.Sin(AngleMath.smethod_0(135))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.smethod_0(315))), y + height / 2 -
-					(float)(height / 2 * Math.Sin(AngleMath.smethod_0(315))));
+				Context.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(45))), y + height / 2 -
+					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(45))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(225))), y + height / 2 -
+					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(225))));
+				Context.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(135))), y + height / 2 -
+					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(135))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(315))), y + height / 2 -
+					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(315))));
 			}
 			this.DrawText();
 
-			interface70_0.imethod_43(state);
+			Context.imethod_43(state);
 		}
 
 		/// <summary>

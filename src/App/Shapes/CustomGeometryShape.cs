@@ -198,11 +198,11 @@ namespace App.Shapes
 
 			{
 				// Fill goes first so the outline is drawn on top of it.
-				if( !this.Shape.Fill.IsEmpty() )
+				if( !this.Shape.Fill.method_0() )
 					this.Context.imethod_33(brush_, gps[i]);
 				
 
-				if( !this.Shape.Line.IsEmpty() )
+				if( !this.Shape.Line.method_0() )
 					this.Context.imethod_18(pen_, gps[i]);
 				
 			}

@@ -280,7 +280,7 @@ namespace App.Shapes
 		}
 		internal override void DrawText()
 		{
-			RectangleF rc = this.GetTextBounds(base.Shape.method_24());
+			RectangleF rc = this.GetTextBounds(base.Shape.GetBounds());
 			base.DrawTextInBounds(rc);
 		}
 		/// <summary>

@@ -254,7 +254,7 @@ namespace App.Shapes
 		{
 			// Text goes into an area inset from the cuts so that it does not run into the snipped
 			// corners.
-			RectangleF rect = GetTextBounds(base.Shape.method_24());
+			RectangleF rect = GetTextBounds(base.Shape.GetBounds());
 			base.DrawTextInBounds(rect);
 		}
 

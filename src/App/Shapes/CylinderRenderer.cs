@@ -19,10 +19,10 @@ namespace App.Shapes
 			float fX=this.Left;
 			float fY=this.Top;
 
-			float fWidth=this.Shape.method_24().Width;
-			float fHeight=this.Shape.method_24().Height;
-			GraphicsState gs=this.interface70_0.Save();
-			this.interface70_0.SmoothingMode=SmoothingMode.AntiAlias;
+			float fWidth=this.Shape.GetBounds().Width;
+			float fHeight=this.Shape.GetBounds().Height;
+			GraphicsState gs=this.Context.Save();
+			this.Context.SmoothingMode=SmoothingMode.AntiAlias;
 
 			RectangleF rect=new RectangleF(this.Left,this.Top,fWidth,fHeight);
 			GraphicsPath path1=new GraphicsPath();
@@ -74,18 +74,18 @@ namespace App.Shapes
 						path2.AddLine(fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 						path2.AddArc(fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
 						path2.CloseFigure();
-						this.interface70_0.imethod_33(fillBrush,path2);
+						this.Context.imethod_33(fillBrush,path2);
 					}
 					if(!this.Shape.Line.method_0())
 					{
 						// The outline is stroked as separate arcs and lines, so no closing edge is
 						// drawn where the fill path is closed.
-						this.interface70_0.imethod_5(linePen,fX+fWidth/2,fY,fWidth,2*singleA,270,-90);
-						this.interface70_0.imethod_5(linePen,fX-fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,0,90);
-						this.interface70_0.imethod_5(linePen,fX-fWidth/2,fY+singleB,fWidth,2*singleA,270,90);
-						this.interface70_0.imethod_5(linePen,fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
-						this.interface70_0.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
-						this.interface70_0.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
+						this.Context.imethod_5(linePen,fX+fWidth/2,fY,fWidth,2*singleA,270,-90);
+						this.Context.imethod_5(linePen,fX-fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,0,90);
+						this.Context.imethod_5(linePen,fX-fWidth/2,fY+singleB,fWidth,2*singleA,270,90);
+						this.Context.imethod_5(linePen,fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
+						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
+						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 					}
 					break;
 				case 3:
@@ -100,21 +100,21 @@ namespace App.Shapes
 						path2.AddLine(fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 						path2.AddArc(fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
 						path2.CloseFigure();
-						this.interface70_0.imethod_33(fillBrush,path2);
+						this.Context.imethod_33(fillBrush,path2);
 					}
 					if(!this.Shape.Line.method_0())
 					{
-						this.interface70_0.imethod_5(linePen,fX-fWidth/2,fY,fWidth,2*singleA,270,90);
-						this.interface70_0.imethod_5(linePen,fX+fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,180,-90);
-						this.interface70_0.imethod_5(linePen,fX+fWidth/2,fY+singleB,fWidth,2*singleA,270,-90);
-						this.interface70_0.imethod_5(linePen,fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
-						this.interface70_0.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
-						this.interface70_0.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
+						this.Context.imethod_5(linePen,fX-fWidth/2,fY,fWidth,2*singleA,270,90);
+						this.Context.imethod_5(linePen,fX+fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,180,-90);
+						this.Context.imethod_5(linePen,fX+fWidth/2,fY+singleB,fWidth,2*singleA,270,-90);
+						this.Context.imethod_5(linePen,fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
+						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
+						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 					}
 					break;
 			}
             base.DrawText();
-			this.interface70_0.imethod_43(gs);
+			this.Context.imethod_43(gs);
 		}
     }
 }

@@ -18,10 +18,10 @@ namespace App.Shapes
         {
             var x = Left;
             var y = Top;
-            var width = Shape.method_24().Width;
-            var height = Shape.method_24().Height;
-            var graphicsState = Canvas.Save();
-            Canvas.SmoothingMode = SmoothingMode.AntiAlias;
+            var width = Shape.GetBounds().Width;
+            var height = Shape.GetBounds().Height;
+            var graphicsState = Context.Save();
+            Context.SmoothingMode = SmoothingMode.AntiAlias;
             var pen = ShapeRenderer3.CreateLinePen(Shape.Line);
             float arcHeight = 0f;
             float middle = 0f;
@@ -79,22 +79,22 @@ namespace App.Shapes
                             0f, 90f);
                         graphicsPath.CloseFigure();
                         var brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
-                        Canvas.imethod_33(brush, graphicsPath);
+                        Context.imethod_33(brush, graphicsPath);
                     }
                     if (!Shape.Line.method_0())
                     {
                         // The outline is drawn as separate arcs and lines rather than by stroking
                         // the fill path, so the closing chord that CloseFigure adds to the fill is
                         // never stroked.
-                        Canvas.imethod_5(pen, x - width / 2f, y, width, 2f * arcHeight, 270f, 90f);
-                        Canvas.imethod_5(pen, x + width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.imethod_5(pen, x - width / 2f, y, width, 2f * arcHeight, 270f, 90f);
+                        Context.imethod_5(pen, x + width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
                             180f, -90f);
-                        Canvas.imethod_5(pen, x + width / 2f, y + middle, width, 2f * arcHeight, 270f, -90f);
-                        Canvas.imethod_5(pen, x - width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.imethod_5(pen, x + width / 2f, y + middle, width, 2f * arcHeight, 270f, -90f);
+                        Context.imethod_5(pen, x - width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
                             0f, 90f);
-                        Canvas.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
+                        Context.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
                             y + middle - arcHeight);
-                        Canvas.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
+                        Context.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
                             y + height - arcHeight);
                     }
                     break;
@@ -118,19 +118,19 @@ namespace App.Shapes
                             180f, -90f);
                         graphicsPath2.CloseFigure();
                         var brush2 = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath2);
-                        Canvas.imethod_33(brush2, graphicsPath2);
+                        Context.imethod_33(brush2, graphicsPath2);
                     }
                     if (!Shape.Line.method_0())
                     {
-                        Canvas.imethod_5(pen, x + width / 2f, y, width, 2f * arcHeight, 270f, -90f);
-                        Canvas.imethod_5(pen, x - width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.imethod_5(pen, x + width / 2f, y, width, 2f * arcHeight, 270f, -90f);
+                        Context.imethod_5(pen, x - width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
                             0f, 90f);
-                        Canvas.imethod_5(pen, x - width / 2f, y + middle, width, 2f * arcHeight, 270f, 90f);
-                        Canvas.imethod_5(pen, x + width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.imethod_5(pen, x - width / 2f, y + middle, width, 2f * arcHeight, 270f, 90f);
+                        Context.imethod_5(pen, x + width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
                             180f, -90f);
-                        Canvas.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
+                        Context.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
                             y + middle - arcHeight);
-                        Canvas.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
+                        Context.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
                             y + height - arcHeight);
                     }
                     break;
@@ -138,7 +138,7 @@ namespace App.Shapes
             base.DrawText();
             // The saved state is restored last so that the antialias setting does not carry over
             // to later drawing.
-            Canvas.imethod_43(graphicsState);
+            Context.imethod_43(graphicsState);
         }
     }
 }

@@ -16,14 +16,14 @@ namespace App.Shapes {
             float y1 = this.OriginY;
 
             // The size comes from method_24, while the position comes from OriginX/OriginY.
-            RectangleF rectMetafile1 = Shape.method_24();
+            RectangleF rectMetafile1 = Shape.GetBounds();
             float cx = rectMetafile1.Width;
-            RectangleF rectMetafile2 = Shape.method_24();
+            RectangleF rectMetafile2 = Shape.GetBounds();
             float cy = rectMetafile2.Height;
             // This rectangle only sizes the fill brush, so gradients span the whole cylinder.
             RectangleF rectangleF = new RectangleF(x1, y1, cx, cy);
 
-            IGraphicsContext graphics = this.interface70_0;
+            IGraphicsContext graphics = this.Context;
             GraphicsState graphicsState = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             GraphicsPath graphicsPath = new GraphicsPath();

@@ -18,26 +18,26 @@ namespace App.Shapes
 		{
 			float x = OriginX;
 			float y = OriginY;
-			float width = Shape.method_24().Width;
-			float height = Shape.method_24().Height;
+			float width = Shape.GetBounds().Width;
+			float height = Shape.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			if (!Shape.Fill.method_0())
-				interface70_0.imethod_37(brush, rect);
+				Context.imethod_37(brush, rect);
 			if (!Shape.Line.method_0())
 			{
-				interface70_0.imethod_23(pen, x, y, width, height);
-				interface70_0.imethod_16(pen, x + width / 8, y, x + width / 8, y + height);
-				interface70_0.imethod_16(pen, x + 7 * width / 8, y, x + 7 * width / 8, y + height);
+				Context.imethod_23(pen, x, y, width, height);
+				Context.imethod_16(pen, x + width / 8, y, x + width / 8, y + height);
+				Context.imethod_16(pen, x + 7 * width / 8, y, x + 7 * width / 8, y + height);
 			}
 			base.DrawText();
 
-			interface70_0.imethod_43(state);
+			Context.imethod_43(state);
 		}
 
 		internal override void DrawTextInBounds(RectangleF bounds)

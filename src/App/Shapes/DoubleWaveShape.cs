@@ -31,13 +31,13 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			float amplitude = 0f;
 			float shift = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
 				// A non-empty list must contain two values, because index 1 is read.
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					amplitude = Convert.ToSingle(this.Shape.Adjustments.Values[0]) * height / 100000f;
-					shift = Convert.ToSingle(this.Shape.Adjustments.Values[1]) * width / 100000f;
+					amplitude = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * height / 100000f;
+					shift = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) * width / 100000f;
 				}
 				else
 				{
@@ -57,7 +57,7 @@ namespace App.Shapes
 			// When the flips agree, the top edge runs left to right. When exactly one flip is set,
 			// the branches below mirror the path: the top edge runs right to left and the bottom
 			// edge left to right.
-			if (this.Shape.IsFlippedHorizontally() == this.Shape.IsFlippedVertically())
+			if (this.Shape.method_40() == this.Shape.method_38())
 			{
 				// A positive shift moves the bottom edge right by twice the shift. A negative
 				// shift moves the top edge instead.

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -20,12 +21,12 @@ namespace App.Shapes
             long adjust2 = 0L;
 			// A non-empty adjustment list must hold at least two values, or reading index 1
 			// throws. With no list, or an empty one, both values default to 50000.
-			if (Shape.Adjustments != null)
+			if (Shape.class394_0 != null)
 			{
-				if (Shape.Adjustments.Values.Count > 0)
+				if (Shape.class394_0.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.Adjustments.Values[0]);
-					adjust2 = Convert.ToInt64(Shape.Adjustments.Values[1]);
+					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
+					adjust2 = Convert.ToInt64(Shape.class394_0.arrayList_0[1]);
 				}
 				else
 				{
@@ -50,7 +51,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Filled);
 			float left;
 			float top;
-			if (!Shape.IsGroupChild && !Shape.IsCanvasChild)
+			if (!Shape.bool_4 && !Shape.bool_6)
 			{
 				left = -Shape.GetOffset().X;
 				top = -Shape.GetOffset().Y;
@@ -77,7 +78,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!Shape.Line.IsEmpty())
+				if (!Shape.Line.method_0())
 				{
 					Context.imethod_18(pen, outlines[i]);
 				}

@@ -13,16 +13,16 @@ namespace App.Shapes
 			// The preset is built fresh on each call with one fill mode, so the drawn paths come
 			// only from the box size.
 			GeometryPresetShape preset=new GeometryPresetShape();
-			preset.method_0(GeometryFillMode.const_77);
+			preset.SetFillMode(GeometryFillMode.const_77);
 			float fX=this.OriginX;
 			float fY=this.OriginY;
-			float fWidth=this.Shape.method_24().Width;
-			float fHeight=this.Shape.method_24().Height;
+			float fWidth=this.Shape.GetBounds().Width;
+			float fHeight=this.Shape.GetBounds().Height;
 			RectangleF rect=new RectangleF(fX,fY,fWidth,fHeight);
-			GraphicsState gs=this.interface70_0.Save();
-			this.interface70_0.SmoothingMode=SmoothingMode.AntiAlias;
+			GraphicsState gs=this.Context.Save();
+			this.Context.SmoothingMode=SmoothingMode.AntiAlias;
 			Pen linePen=ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			GraphicsPath [] paths=preset.method_1(rect.X,rect.Y,rect.Width,rect.Height);
+			GraphicsPath [] paths=preset.CreatePaths(rect.X,rect.Y,rect.Width,rect.Height);
 			int pathCount=paths.Length;
 			// With no paths, Draw returns before the text is drawn and before the saved graphics
 			// state is restored.
@@ -35,13 +35,13 @@ namespace App.Shapes
 				if(!this.Shape.Fill.method_0())
 				{
 					Brush fillBrush=ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill,paths[index]);
-					this.interface70_0.imethod_33(fillBrush,paths[index]);
+					this.Context.imethod_33(fillBrush,paths[index]);
 				}
 				if(!this.Shape.Line.method_0())
-					this.interface70_0.imethod_18(linePen,paths[index]);
+					this.Context.imethod_18(linePen,paths[index]);
 			}
             base.DrawText();
-			this.interface70_0.imethod_43(gs);
+			this.Context.imethod_43(gs);
 		}
     }
 }

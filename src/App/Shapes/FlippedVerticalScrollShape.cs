@@ -21,7 +21,7 @@ namespace App.Shapes
 		/// </summary>
 		internal FlippedVerticalScrollShape(IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
 		{
-			if (!this.Shape.IsFlippedVertically())
+			if (!this.Shape.method_38())
 			{
 				this.Shape.Rotation = 180;
 				return;
@@ -51,7 +51,7 @@ namespace App.Shapes
 			GraphicsPath rightCurlPath = this.BuildFlippedScrollPath(x, y, width, height, 4);
 			// Fill and line are checked independently, and the text is drawn even when neither is
 			// present.
-			if (!this.Shape.Fill.IsEmpty())
+			if (!this.Shape.Fill.method_0())
 			{
 				this.Context.imethod_33(brush, bodyPath);
 				this.Context.imethod_33(brush, leftEndPath);
@@ -59,7 +59,7 @@ namespace App.Shapes
 				this.Context.imethod_33(brush, leftCurlPath);
 				this.Context.imethod_33(brush, rightCurlPath);
 			}
-			if (!this.Shape.Line.IsEmpty())
+			if (!this.Shape.Line.method_0())
 			{
 				this.Context.imethod_18(pen, bodyPath);
 				this.Context.imethod_18(pen, leftEndPath);
@@ -78,16 +78,16 @@ namespace App.Shapes
 		public GraphicsPath BuildFlippedScrollPath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath path = new GraphicsPath();
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
 				// A non-empty list must hold at least two values, because index 1 is read
 				// unconditionally.
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					// Values are out of 100000. For example, 25000 on a height of 80 gives a roll
 					// height of 20.
-					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f;
+					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

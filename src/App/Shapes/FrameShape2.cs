@@ -15,9 +15,9 @@ namespace App.Shapes {
             float x1 = this.OriginX;
             float y1 = this.OriginY;
 
-            RectangleF rectMetafile1 = Shape.method_24();
+            RectangleF rectMetafile1 = Shape.GetBounds();
             float cx = rectMetafile1.Width;
-            RectangleF rectMetafile2 = Shape.method_24();
+            RectangleF rectMetafile2 = Shape.GetBounds();
             float cy = rectMetafile2.Height;
             RectangleF rectangleF = new RectangleF(x1, y1, cx, cy);
 
@@ -25,7 +25,7 @@ namespace App.Shapes {
             graphicsPath.AddRectangle(rectangleF);
 
             Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
-            IGraphicsContext graphics = this.interface70_0;
+            IGraphicsContext graphics = this.Context;
             GraphicsState graphicsState = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
 

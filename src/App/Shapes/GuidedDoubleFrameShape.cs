@@ -2,6 +2,7 @@ using System;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
 using System.Drawing;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -19,11 +20,11 @@ namespace App.Shapes
 		{
 			// A non-empty list reads only index 0. A missing or empty list defaults to 50000.
 			long adjust = 0L;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					adjust = Convert.ToInt64(this.Shape.Adjustments.Values[0]);
+					adjust = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
 				}
 				else
 				{
@@ -103,7 +104,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!this.Shape.Line.IsEmpty())
+				if (!this.Shape.Line.method_0())
 				{
 					this.Context.imethod_18(pen, outlines[i]);
 				}

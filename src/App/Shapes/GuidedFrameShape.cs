@@ -1,6 +1,7 @@
 using System.Drawing.Drawing2D;
 using App.Rendering2;
 using System.Drawing;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -67,7 +68,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!this.Shape.Line.IsEmpty())
+				if (!this.Shape.Line.method_0())
 				{
 					this.Context.imethod_18(pen, outlines[i]);
 				}

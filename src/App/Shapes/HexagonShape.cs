@@ -69,7 +69,7 @@ namespace App.Shapes
 		{
 			// GetTextBounds overwrites cornerInset, so the field holds whichever computation ran
 			// last.
-			RectangleF textBounds=this.GetTextBounds(this.Shape.method_24());
+			RectangleF textBounds=this.GetTextBounds(this.Shape.GetBounds());
 			base.DrawTextInBounds(textBounds);
 		}
 		/// <summary>

@@ -80,12 +80,12 @@ namespace App.Shapes
 		{
 			// Text starts from the shape's box, shrunk by half the line weight when a line is
 			// drawn so it stays inside the stroke.
-			RectangleF textBounds = this.Shape.method_24();
+			RectangleF textBounds = this.Shape.GetBounds();
 			if (!this.Shape.Line.method_0())
 			{
 				textBounds.Inflate(-(this.Shape.Line.Weight / 2f), -(this.Shape.Line.Weight / 2f));
 			}
-			RectangleF shapeBounds = this.Shape.method_24();
+			RectangleF shapeBounds = this.Shape.GetBounds();
 			float thirdWidth = shapeBounds.Width / 3f;
 			float scaleFactor = ShapeRenderer3.GetFontScaleFactor(this.Shape.Font);
 			// For the alignments shown, text is pushed away from the notch by a third of the width
@@ -105,7 +105,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.graphicsContext_0, this.Shape, textBounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, textBounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

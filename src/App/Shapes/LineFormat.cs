@@ -57,6 +57,14 @@ namespace App.Shapes
         }
 
         /// <summary>
+        /// Whether no line is drawn.
+        /// </summary>
+        internal bool method_0()
+        {
+            return !IsVisible();
+        }
+
+        /// <summary>
         /// Gets whether the line is visible
         /// </summary>
         /// <returns>The <see cref="bool"/></returns>
@@ -117,7 +125,7 @@ namespace App.Shapes
         /// Gets the begin arrowhead style
         /// </summary>
         /// <returns>The <see cref="ArrowheadStyle"/></returns>
-        public ArrowheadStyle GetBeginArrowheadStyle()
+        public ArrowheadStyle method_2()
         {
             // Nothing is set in the constructor, so until a setter runs this returns the default
             // value of ArrowheadStyle.
@@ -128,7 +136,7 @@ namespace App.Shapes
         /// Sets the begin arrowhead style
         /// </summary>
         /// <param name="value">The value<see cref="ArrowheadStyle"/></param>
-        public void SetBeginArrowheadStyle(ArrowheadStyle value)
+        public void method_3(ArrowheadStyle value)
         {
             beginArrowheadStyle = value;
         }
@@ -178,7 +186,7 @@ namespace App.Shapes
         /// Gets the end arrowhead style
         /// </summary>
         /// <returns>The <see cref="ArrowheadStyle"/></returns>
-        public ArrowheadStyle GetEndArrowheadStyle()
+        public ArrowheadStyle method_8()
         {
             // Begin and end arrowheads are stored apart, so changing one end never changes the
             // other.
@@ -189,7 +197,7 @@ namespace App.Shapes
         /// Sets the end arrowhead style
         /// </summary>
         /// <param name="value">The value<see cref="ArrowheadStyle"/></param>
-        public void SetEndArrowheadStyle(ArrowheadStyle value)
+        public void method_9(ArrowheadStyle value)
         {
             endArrowheadStyle = value;
         }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -40,7 +41,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Filled);
 			float left;
 			float top;
-			if (!Shape.IsGroupChild && !Shape.IsCanvasChild)
+			if (!Shape.bool_4 && !Shape.bool_6)
 			{
 				left = -Shape.GetOffset().X;
 				top = -Shape.GetOffset().Y;
@@ -70,7 +71,7 @@ namespace App.Shapes
 			{
 				// Outlines are stroked only when the line is not empty, and the text is drawn in
 				// either case.
-				if (!Shape.Line.IsEmpty())
+				if (!Shape.Line.method_0())
 				{
 					Context.imethod_18(pen, outlines[i]);
 				}

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -22,14 +23,14 @@ namespace App.Shapes
 			// Adjustments default to 50000 each when the list is missing or empty; a lone first
 			// value leaves the second at 50000.
 			long adjust1 = 0L, adjust2 = 0L;
-			if (this.Shape.AdjustList != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.AdjustList.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					// Convert.ToInt64 throws if a stored value cannot be converted to a number.
-					adjust1 = Convert.ToInt64(this.Shape.AdjustList.Values[0]);
-					adjust2 = this.Shape.AdjustList.Values.Count > 1
-						? Convert.ToInt64(this.Shape.AdjustList.Values[1])
+					adjust1 = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
+					adjust2 = this.Shape.class394_0.arrayList_0.Count > 1
+						? Convert.ToInt64(this.Shape.class394_0.arrayList_0[1])
 						: 50000L;
 				}
 				else
@@ -135,7 +136,7 @@ namespace App.Shapes
 		
 			for (int i = 0; i < length; i++)
 			{				
-				if (!this.Shape.Line.IsEmpty())
+				if (!this.Shape.Line.method_0())
 					this.Context.imethod_18(pen_, gps[i]);
 			}
 			// Text is drawn after the outline, still inside the saved state.

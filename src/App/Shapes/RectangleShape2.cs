@@ -18,9 +18,9 @@ namespace App.Shapes
             if (!shape.Fill.method_0())
             {
                 var graphicsPath = new GraphicsPath();
-                graphicsPath.AddRectangle(shape.method_24());
+                graphicsPath.AddRectangle(shape.GetBounds());
                 var brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, graphicsPath);
-                context.imethod_37(brush, shape.method_24());
+                context.imethod_37(brush, shape.GetBounds());
             }
             if (!shape.Line.method_0())
             {
@@ -50,7 +50,7 @@ namespace App.Shapes
 
         internal override void Draw()
         {
-            DrawRectangle(Canvas, Shape);
+            DrawRectangle(Context, Shape);
             DrawText();
         }
     }

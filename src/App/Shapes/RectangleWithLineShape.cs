@@ -30,7 +30,7 @@ namespace App.Shapes
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
-						this.interface70_0.imethod_53(flipVertical);
+						this.Context.imethod_53(flipVertical);
 						break;
 					}
 				case 3:
@@ -38,14 +38,14 @@ namespace App.Shapes
 						float width = this.Shape.method_42().Width;
 						RectangleF bounds = this.Shape.method_42();
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
-						this.interface70_0.imethod_53(rotateHalf);
+						this.Context.imethod_53(rotateHalf);
 						break;
 					}
 				case 4:
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
-						this.interface70_0.imethod_53(flipHorizontal);
+						this.Context.imethod_53(flipHorizontal);
 						break;
 					}
 				default:
@@ -235,7 +235,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.interface70_0, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

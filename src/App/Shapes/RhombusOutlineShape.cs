@@ -16,8 +16,8 @@ namespace App.Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// Uses Left and Top, unlike the shapes that use OriginX and OriginY.
 			RectangleF frame = new RectangleF(Left, Top, Shape.Width, Shape.Height);
@@ -26,7 +26,7 @@ namespace App.Shapes
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(frame);
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
-				interface70_0.imethod_31(brush, frame);
+				Context.imethod_31(brush, frame);
 			}
 			if (!Shape.Line.method_0())
 			{
@@ -37,13 +37,13 @@ namespace App.Shapes
 				pts[1] = new PointF((frame.Left + frame.Right) / 2, frame.Y);
 				pts[2] = new PointF(frame.Right, (frame.Top + frame.Bottom) / 2);
 				pts[3] = new PointF((frame.Left + frame.Right) / 2, frame.Bottom);
-				interface70_0.imethod_9(pen, frame);
-				interface70_0.imethod_15(pen, pts[0], pts[2]);
-				interface70_0.imethod_15(pen, pts[1], pts[3]);
+				Context.imethod_9(pen, frame);
+				Context.imethod_15(pen, pts[0], pts[2]);
+				Context.imethod_15(pen, pts[1], pts[3]);
 			}
 			this.DrawText();
 
-			interface70_0.imethod_43(state);
+			Context.imethod_43(state);
 		}
 
 		/// <summary>

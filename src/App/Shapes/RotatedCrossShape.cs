@@ -22,14 +22,14 @@ namespace App.Shapes
 			
             // Converting to degrees and back leaves the angle unchanged; it is the diagonal slope
             // atan(Height/Width). A zero Width gives infinity and so a right angle.
-            float double_ang1 = (float)AngleMath.DegreesToRadians(AngleMath.RadiansToDegrees(Math.Atan(bounds.Height / bounds.Width)));
+            float double_ang1 = (float)AngleMath.ToRadians(AngleMath.RadiansToDegrees(Math.Atan(bounds.Height / bounds.Width)));
 			PointF[] pointFArray = new PointF[12];
             float single_adj1 = 0;
-			if (base.Shape.Adjustments != null)
-                if (base.Shape.Adjustments.Values.Count > 0)
+			if (base.Shape.class394_0 != null)
+                if (base.Shape.class394_0.arrayList_0.Count > 0)
             {
                 // The band thickness is in 1/100000 of the shorter side of the bounds.
-                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.Adjustments.Values[0])) / 100000;
+                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0])) / 100000;
             }
 				else
 				{

@@ -29,12 +29,12 @@ namespace App.Shapes
 			// With no adjustments at all, both corners default to 16% of the shorter side. An
 			// adjustment list that is present but empty gives zero for both, which produces a
 			// plain rectangle.
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
 				}
 				else
 				{
@@ -50,7 +50,7 @@ namespace App.Shapes
 				// uses secondRadius.
 				if (radius != 0f && secondRadius != 0f)
 				{
-					switch (this.Shape.Orientation)
+					switch (this.Shape.int_10)
 					{
 					case 1:
 						points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -111,7 +111,7 @@ namespace App.Shapes
 				}
 				else if (radius == 0f && secondRadius != 0f)
 				{
-					switch (this.Shape.Orientation)
+					switch (this.Shape.int_10)
 					{
 					case 1:
 						points[0] = new PointF(bounds.X, bounds.Y);
@@ -150,7 +150,7 @@ namespace App.Shapes
 				}
 				else if (radius != 0f && secondRadius == 0f)
 				{
-					switch (this.Shape.Orientation)
+					switch (this.Shape.int_10)
 					{
 					case 1:
 						points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -212,7 +212,7 @@ namespace App.Shapes
 				diameter = radius * 2f;
 				SizeF arcSize = new SizeF(diameter, diameter);
 				RectangleF arcBounds = new RectangleF(bounds.Location, arcSize);
-				switch (this.Shape.Orientation)
+				switch (this.Shape.int_10)
 				{
 				case 1:
 					points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -290,12 +290,12 @@ namespace App.Shapes
 		{
 			float radius = 0f;
 			float secondRadius = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
 				}
 				else
 				{
@@ -320,7 +320,7 @@ namespace App.Shapes
 			float topInset = 0f;
 			float rightInset = 0f;
 			float bottomInset = 0f;
-			switch (this.Shape.Orientation)
+			switch (this.Shape.int_10)
 			{
 			case 1:
 				// Both corners share this edge, so it takes the larger of the two insets. Each

@@ -37,20 +37,20 @@ namespace App.Shapes
 			// Reordering these calls changes which piece shows where they overlap.
 			if (!this.Shape.Fill.method_0())
 			{
-				this.interface70_0.imethod_33(brush, gp);
-				this.interface70_0.imethod_33(brush, gp2);
-				this.interface70_0.imethod_33(brush, gp4);
-				this.interface70_0.imethod_33(brush, gp3);
-				this.interface70_0.imethod_33(brush, gp5);
+				this.Context.imethod_33(brush, gp);
+				this.Context.imethod_33(brush, gp2);
+				this.Context.imethod_33(brush, gp4);
+				this.Context.imethod_33(brush, gp3);
+				this.Context.imethod_33(brush, gp5);
 			}
 			// Outlines are drawn after every fill so that no later fill covers an earlier edge.
 			if (!this.Shape.Line.method_0())
 			{
-				this.interface70_0.imethod_18(pen, gp);
-				this.interface70_0.imethod_18(pen, gp2);
-				this.interface70_0.imethod_18(pen, gp3);
-				this.interface70_0.imethod_18(pen, gp4);
-				this.interface70_0.imethod_18(pen, gp5);
+				this.Context.imethod_18(pen, gp);
+				this.Context.imethod_18(pen, gp2);
+				this.Context.imethod_18(pen, gp3);
+				this.Context.imethod_18(pen, gp4);
+				this.Context.imethod_18(pen, gp5);
 			}
 			this.DrawText();
 		}
@@ -60,7 +60,7 @@ namespace App.Shapes
 		/// </summary>
 		internal override void DrawText()
 		{
-			RectangleF rectangleF = this.Shape.method_24();
+			RectangleF rectangleF = this.Shape.GetBounds();
 			if (!this.Shape.Line.method_0())
 			{
 				// Only half the weight is removed per side, because a pen stroke is centred on the
@@ -121,7 +121,7 @@ namespace App.Shapes
 			rectangleF.Width -= 2f * (curl + 5f);
 			rectangleF.Y += curl;
 			rectangleF.Height -= 2f * curl;
-			ShapeRenderer3.DrawShapeText(this.interface70_0, this.Shape, rectangleF, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rectangleF, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 		/// <summary>
 		/// Builds one of five pieces (part 0 to 4) for the orientation in int_10, which can be 1 to

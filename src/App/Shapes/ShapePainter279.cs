@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -260,20 +261,20 @@ namespace App.Shapes
 			}, 0L, 0L, PathFillMode.const_1, true, true);
 			GeometryPresetShape presetShape = new GeometryPresetShape(avList, avar, avGuide, avHandle, avConnectionSite, new GeometryPoint(-27273042329637L, -27273042329650L), new GeometryPoint(-27273042329636L, -27273042329649L));
 			// The fill mode must be set before method_1 builds the paths.
-			presetShape.method_0(GeometryFillMode.const_1);
+			presetShape.SetFillMode(GeometryFillMode.const_1);
 			float m = OriginX;
 			float n = OriginY;
 			// Only the width and height of method_24 are used. The position comes from OriginX and
 			// OriginY.
-			RectangleF rectf = Shape.method_24();
+			RectangleF rectf = Shape.GetBounds();
 			float width = rectf.Width;
-			rectf = Shape.method_24();
+			rectf = Shape.GetBounds();
 			float height = rectf.Height;
 			RectangleF bounds = new RectangleF(m, n, width, height);
 			// The state is saved so the anti-alias setting can be undone by imethod_43 after
 			// drawing.
-			GraphicsState gs = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState gs = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			// The pen is created once and reused for every path.
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			GraphicsPath[] paths = presetShape.method_1(bounds.X, bounds.Y, bounds.Width, bounds.Height);
@@ -289,16 +290,16 @@ namespace App.Shapes
 				if (!Shape.Fill.method_0())
 				{
 					Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, paths[index1]);
-					interface70_0.imethod_33(brush, paths[index1]);
+					Context.imethod_33(brush, paths[index1]);
 				}
 				if (!Shape.Line.method_0())
 				{
-					interface70_0.imethod_18(pen, paths[index1]);
+					Context.imethod_18(pen, paths[index1]);
 				}
 			}
 			// Text is drawn after all paths, so it is never covered by the fill.
 			base.DrawText();
-			interface70_0.imethod_43(gs);
+			Context.imethod_43(gs);
 		}
 	}
 }

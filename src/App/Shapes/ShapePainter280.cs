@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -21,18 +22,18 @@ namespace App.Shapes
 				case 2:
 					// Maps y to Height - y. For example, with a height of 100, y = 0 lands at 100
 					// and y = 100 lands at 0.
-					interface70_0.imethod_53(new Matrix(1, 0f, 0f, -1f, 0f, Shape.method_42().Height));
+					Context.imethod_53(new Matrix(1, 0f, 0f, -1f, 0f, Shape.method_42().Height));
 
 					break;
 				case 3:
 					// Maps (x, y) to (Width - x, Height - y), which equals a 180-degree turn about
 					// the centre.
-					interface70_0.imethod_53(new Matrix(-1, 0f, 0f, -1f, Shape.method_42().Width,
+					Context.imethod_53(new Matrix(-1, 0f, 0f, -1f, Shape.method_42().Width,
 					                                    Shape.method_42().Height));
 
 					break;
 				case 4:
-					interface70_0.imethod_53(new Matrix(-1, 0f, 0f, 1f, Shape.method_42().Width, 0f));
+					Context.imethod_53(new Matrix(-1, 0f, 0f, 1f, Shape.method_42().Width, 0f));
 
 					break;
 			}
@@ -143,17 +144,17 @@ namespace App.Shapes
 			numArray1[21] = -27273042329632L;
 			avConnectionSite[index2] = new PathDefinition(commands, numArray1, 0L, 0L, PathFillMode.const_1, true, true);
 			GeometryPresetShape presetShape = new GeometryPresetShape(avList, avar, avGuide, avHandle, avConnectionSite, new GeometryPoint(-27273042329626L, -27273042329628L), new GeometryPoint(-27273042329627L, -27273042329629L));
-			presetShape.method_0(GeometryFillMode.const_1);
+			presetShape.SetFillMode(GeometryFillMode.const_1);
 			float m = OriginX;
 			float n = OriginY;
-			RectangleF rectf = Shape.method_24();
+			RectangleF rectf = Shape.GetBounds();
 			float width = rectf.Width;
-			rectf = Shape.method_24();
+			rectf = Shape.GetBounds();
 			float height = rectf.Height;
 
 			RectangleF bounds = new RectangleF(m, n, width, height);
-			GraphicsState gs = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState gs = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			GraphicsPath[] paths = presetShape.method_1(bounds.X, bounds.Y, 
 				bounds.Width, bounds.Height);
@@ -169,15 +170,15 @@ namespace App.Shapes
 				if (!Shape.Fill.method_0())
 				{
 					Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, paths[index1]);
-					interface70_0.imethod_33(brush, paths[index1]);
+					Context.imethod_33(brush, paths[index1]);
 				}
 				if (!Shape.Line.method_0())
 				{
-					interface70_0.imethod_18(pen, paths[index1]);
+					Context.imethod_18(pen, paths[index1]);
 				}
 			}
 			base.DrawText();
-			interface70_0.imethod_43(gs);
+			Context.imethod_43(gs);
 		}
 	}
 }

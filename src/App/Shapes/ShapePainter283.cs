@@ -20,11 +20,11 @@ namespace App.Shapes
 			if (!shape.Fill.method_0())
 			{
 				GraphicsPath path = new GraphicsPath();
-				path.AddRectangle(shape.method_24());
+				path.AddRectangle(shape.GetBounds());
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
 				// The fill uses the rectangle from method_24, while the outline below uses other
 				// coordinates.
-				graphics.imethod_37(brush, shape.method_24());
+				graphics.imethod_37(brush, shape.GetBounds());
 			}
 			if (!shape.Line.method_0())
 			{
@@ -57,7 +57,7 @@ namespace App.Shapes
 
 		internal override void Draw()
 		{
-			DrawRectangle(interface70_0, Shape); 
+			DrawRectangle(Context, Shape); 
 			DrawText();
 		}
 	}

@@ -137,10 +137,10 @@ internal class ShapeRenderer : IDisposable
 		}
 		if (shape.Rotation != 0)
 		{
-			RectangleF rectangleF = new RectangleF(Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+			RectangleF rectangleF = new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 			// A zero width or height cannot give a usable centre, so method_42's rectangle is used
 			// instead.
-			if (Shape.method_24().Height == 0f || Shape.method_24().Width == 0f)
+			if (Shape.GetBounds().Height == 0f || Shape.GetBounds().Width == 0f)
 			{
 				rectangleF = new RectangleF(Shape.method_42().X, Shape.method_42().Y, Shape.method_42().Width, Shape.method_42().Height);
 			}
@@ -222,7 +222,7 @@ internal class ShapeRenderer : IDisposable
 		bool flag = false;
 		// Only an unflagged gradient fill has its angle adjusted below; other fill types keep
 		// their angle.
-		if (!Shape.Fill.method_0() && Shape.Fill.FillFormat.method_1() == FillType.GradientFill && !Shape.Fill.FillFormat.method_0().method_0())
+		if (!Shape.Fill.method_0() && Shape.Fill.FillFormat.method_1() == FillKind.Gradient && !Shape.Fill.FillFormat.method_0().method_0())
 		{
 			flag = true;
 		}
@@ -244,16 +244,16 @@ internal class ShapeRenderer : IDisposable
 
 	internal virtual void Draw()
 	{
-		new RectangleF(Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+		new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		GraphicsState gstate = Context.Save();
 		Context.SmoothingMode = SmoothingMode.AntiAlias;
 		if (!Shape.Fill.method_0())
 		{
-			DrawFill(Context, Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+			DrawFill(Context, Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		}
 		if (!Shape.Line.method_0())
 		{
-			DrawOutline(Context, Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+			DrawOutline(Context, Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		}
 		DrawText();
 		Context.imethod_43(gstate);
@@ -261,7 +261,7 @@ internal class ShapeRenderer : IDisposable
 
 	internal virtual void DrawText()
 	{
-		DrawTextInBounds(Shape.method_24());
+		DrawTextInBounds(Shape.GetBounds());
 	}
 
 	internal virtual void DrawTextInBounds(RectangleF bounds)
@@ -271,10 +271,10 @@ internal class ShapeRenderer : IDisposable
 		{
 			return;
 		}
-		bounds.X += Shape.TextFrame.LeftMargin;
-		bounds.Width -= Shape.TextFrame.LeftMargin + Shape.TextFrame.RightMargin;
-		bounds.Y += Shape.TextFrame.TopMargin;
-		bounds.Height -= Shape.TextFrame.TopMargin + Shape.TextFrame.BottomMargin;
+		bounds.X += (float)Shape.TextFrame.LeftMargin;
+		bounds.Width -= (float)Shape.TextFrame.LeftMargin + (float)Shape.TextFrame.RightMargin;
+		bounds.Y += (float)Shape.TextFrame.TopMargin;
+		bounds.Height -= (float)Shape.TextFrame.TopMargin + (float)Shape.TextFrame.BottomMargin;
 		// Unless vertical overflow is allowed, a box shorter than one font line grows to one line
 		// height, centred on the old box.
 		if (bounds.Height < (float)Shape.Font.Height && Shape.shape_0.TextVerticalOverflow != TextOverflowType.Overflow)
@@ -330,7 +330,7 @@ internal class ShapeRenderer : IDisposable
 
 	private void RotateAroundCenter(int angle)
 	{
-		RectangleF rectangleF = new RectangleF(Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+		RectangleF rectangleF = new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		PointF pointF = new PointF(rectangleF.X + rectangleF.Width / 2f, rectangleF.Y + rectangleF.Height / 2f);
 		Context.imethod_47(pointF.X, pointF.Y);
 		Context.RotateTransform(angle);

@@ -58,7 +58,7 @@ namespace App.Shapes
 				if ((double)shape.Width == 0.0)
 				{
 					PointF start = new PointF(shape.X, shape.Y);
-					PointF end = new PointF(shape.X, shape.method_24().Bottom);
+					PointF end = new PointF(shape.X, shape.GetBounds().Bottom);
 					if (shape.int_10 == 1 || shape.int_10 == 4)
 					{
 						start.Y += (float)startInset;
@@ -149,14 +149,14 @@ namespace App.Shapes
 		{
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			if (shape.shape_0.IsHidden || bounds.Width == 0f || bounds.Height == 0f)
 			{
 				return;
 			}
 			if (!shape.Fill.method_0())
 			{
-				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, shape.method_24());
+				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, shape.GetBounds());
 				GraphicsPath path = new GraphicsPath();
 				path.AddPie(bounds.X, bounds.Y, bounds.Width, bounds.Height, 0f, 360f);
 				path.CloseFigure();
@@ -169,7 +169,7 @@ namespace App.Shapes
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				graphics.imethod_10(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			}
-			RectangleF textBounds = shape.method_24();
+			RectangleF textBounds = shape.GetBounds();
 			textBounds = ShapeRenderer2.GetEllipseInnerRect(textBounds);
 			if (!shape.Line.method_0())
 			{
@@ -206,7 +206,7 @@ namespace App.Shapes
 
 		internal static void DrawTextOnly(IGraphicsContext graphics, ShapeElement shape)
 		{
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			if ((double)bounds.Height < shape.Font.Height)
 			{
 				float offset = ((float)shape.Font.Height - bounds.Height) / 2f;
@@ -243,7 +243,7 @@ namespace App.Shapes
 			Color controlDark = Color.FromKnownColor(KnownColor.ControlDark);
 			Color white = Color.White;
 			Color black = Color.Black;
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			graphics.imethod_38(new SolidBrush(btnFace), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			GraphicsPath shadowPath = new GraphicsPath();
 			shadowPath.AddLine(bounds.X + 1f, bounds.Bottom - 1f, bounds.Right - 1f, bounds.Bottom - 1f);
@@ -258,8 +258,8 @@ namespace App.Shapes
 			outlinePath.AddLine(bounds.Right, bounds.Y, bounds.Right, bounds.Bottom);
 			graphics.imethod_18(new Pen(black), outlinePath);
 			GraphicsState state = graphics.Save();
-			graphics.imethod_46(shape.method_24());
-			ShapeRenderer3.DrawShapeText(graphics, shape, shape.method_24(), shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
+			graphics.imethod_46(shape.GetBounds());
+			ShapeRenderer3.DrawShapeText(graphics, shape, shape.GetBounds(), shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
 			graphics.imethod_43(state);
 		}
 
@@ -383,7 +383,7 @@ namespace App.Shapes
 
 		internal static void DrawListBoxControl(IGraphicsContext graphics, ShapeElement shape)
 		{
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			float scrollWidth = 14f;
 			RectangleF listBounds = new RectangleF(bounds.X, bounds.Y, bounds.Width - scrollWidth, bounds.Height);
 			graphics.imethod_38(new SolidBrush(Color.White), listBounds.X, listBounds.Y, listBounds.Width, listBounds.Height);
@@ -441,7 +441,7 @@ namespace App.Shapes
 
 		internal static void DrawComboBoxControl(IGraphicsContext graphics, ShapeElement shape)
 		{
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			graphics.imethod_38(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			float buttonWidth = 0f;
 			if (bounds.Width > bounds.Height)
@@ -480,15 +480,15 @@ namespace App.Shapes
 
 		internal static void DrawCellArrowLine(IGraphicsContext graphics, ShapeElement shape)
 		{
-			if ((float)shape.method_10() > (float)shape.Row && (float)shape.method_8() + 1f <= (float)shape.Column)
+			if ((float)shape.GetUpperLeftRow() > (float)shape.Row && (float)shape.GetUpperLeftColumn() + 1f <= (float)shape.Column)
 			{
 				graphics.imethod_47(shape.method_13(), 0f);
 			}
-			else if ((float)shape.method_8() + 1f > (float)shape.Column && (float)shape.method_10() <= (float)shape.Row)
+			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() <= (float)shape.Row)
 			{
 				graphics.imethod_47(0f, shape.method_15());
 			}
-			else if ((float)shape.method_8() + 1f > (float)shape.Column && (float)shape.method_10() > (float)shape.Row)
+			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() > (float)shape.Row)
 			{
 				graphics.imethod_47(0f, 0f);
 			}
@@ -497,10 +497,10 @@ namespace App.Shapes
 				graphics.imethod_47(shape.method_13(), shape.method_15());
 			}
 			ShapeRenderer2.DrawCellFrame(graphics, shape);
-			RectangleF textBounds = shape.method_24();
+			RectangleF textBounds = shape.GetBounds();
 			textBounds.Inflate(-3f, -1f);
 			ShapeRenderer3.DrawShapeText(graphics, shape, textBounds, shape.Text, TextOrientation.const_2, shape.Font, Color.Black, TextAlignment.const_7, TextAlignment.const_9, shape.TextDirection);
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			PointF arrowStart = new PointF(bounds.X, bounds.Y);
 			PointF shadowTop = new PointF(bounds.Right + 1f, bounds.Y + 3f);
 			PointF shadowBottom = new PointF(bounds.Right + 1f, bounds.Bottom + 2f);
@@ -515,40 +515,40 @@ namespace App.Shapes
 			AdjustableArrowCap arrowCap = new AdjustableArrowCap(3f, 3f);
 			pen.CustomStartCap = arrowCap;
 			PointF arrowEnd = new PointF(shape.method_13(), shape.method_15());
-			if ((float)shape.method_10() > (float)shape.Row && (float)shape.method_8() + 1f <= (float)shape.Column)
+			if ((float)shape.GetUpperLeftRow() > (float)shape.Row && (float)shape.GetUpperLeftColumn() + 1f <= (float)shape.Column)
 			{
 				arrowStart = new PointF(0f, shape.method_42().Height - 5f);
 				arrowEnd = new PointF(shape.method_13(), 0f);
-				if (shape.method_15() < shape.method_24().Height)
+				if (shape.method_15() < shape.GetBounds().Height)
 				{
 					arrowStart = new PointF(0f, shape.method_15());
 				}
 			}
-			else if ((float)shape.method_8() + 1f > (float)shape.Column && (float)shape.method_10() <= (float)shape.Row)
+			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() <= (float)shape.Row)
 			{
 				arrowStart = new PointF(shape.method_42().Width - 5f, 0f);
-				arrowEnd = new PointF(shape.method_24().Width, shape.method_15());
-				if (shape.method_13() < shape.method_24().Width)
+				arrowEnd = new PointF(shape.GetBounds().Width, shape.method_15());
+				if (shape.method_13() < shape.GetBounds().Width)
 				{
 					arrowStart = new PointF(shape.method_13(), 0f);
 				}
 			}
-			else if ((float)shape.method_8() + 1f > (float)shape.Column && (float)shape.method_10() > (float)shape.Row)
+			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() > (float)shape.Row)
 			{
-				if (shape.method_15() > shape.method_24().Height && shape.method_13() > shape.method_24().Width)
+				if (shape.method_15() > shape.GetBounds().Height && shape.method_13() > shape.GetBounds().Width)
 				{
 					arrowStart = new PointF(shape.method_42().Width - 5f, shape.method_15());
-					arrowEnd = new PointF(shape.method_24().Width, shape.method_24().Height);
+					arrowEnd = new PointF(shape.GetBounds().Width, shape.GetBounds().Height);
 				}
-				else if (shape.method_15() <= shape.method_24().Height && shape.method_13() > shape.method_24().Width)
+				else if (shape.method_15() <= shape.GetBounds().Height && shape.method_13() > shape.GetBounds().Width)
 				{
 					arrowStart = new PointF(shape.method_42().Width - 5f, shape.method_15());
-					arrowEnd = new PointF(shape.method_24().Width, 0f);
+					arrowEnd = new PointF(shape.GetBounds().Width, 0f);
 				}
-				else if (shape.method_15() > shape.method_24().Height && shape.method_13() <= shape.method_24().Width)
+				else if (shape.method_15() > shape.GetBounds().Height && shape.method_13() <= shape.GetBounds().Width)
 				{
 					arrowStart = new PointF(shape.method_13(), shape.method_42().Height - 5f);
-					arrowEnd = new PointF(shape.method_42().Width - 5f, shape.method_24().Height);
+					arrowEnd = new PointF(shape.method_42().Width - 5f, shape.GetBounds().Height);
 				}
 			}
 			graphics.imethod_15(pen, arrowStart, arrowEnd);
@@ -611,7 +611,7 @@ namespace App.Shapes
 
 		internal static void DrawScrollBarControl(IGraphicsContext graphics, ShapeElement shape)
 		{
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			graphics.imethod_38(new SolidBrush(Color.FromArgb(240, 240, 240)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			float lineY = bounds.Bottom - 1f;
 			int[] bottomShades = new int[]
@@ -1111,7 +1111,7 @@ namespace App.Shapes
 
 		internal static void DrawSpinButtonControl(IGraphicsContext graphics, ShapeElement shape)
 		{
-			RectangleF bounds = shape.method_24();
+			RectangleF bounds = shape.GetBounds();
 			graphics.imethod_38(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			RectangleF upButton = new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height / 2f);
 			ShapeRenderer2.DrawButtonFace(graphics, upButton);
@@ -1465,9 +1465,9 @@ namespace App.Shapes
 			if (!shape.Fill.method_0())
 			{
 				GraphicsPath path = new GraphicsPath();
-				path.AddRectangle(shape.method_24());
+				path.AddRectangle(shape.GetBounds());
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
-				graphics.imethod_37(brush, shape.method_24());
+				graphics.imethod_37(brush, shape.GetBounds());
 			}
 			if (!shape.Line.method_0())
 			{

@@ -7,6 +7,8 @@ using Aspose.Cells.Drawing;
 using App.Helpers;
 using App.Rendering2;
 using Shapes;
+using Snapshots;
+using AdjustValue = App.Rendering2.AdjustValue;
 
 namespace App.Shapes
 {
@@ -126,13 +128,13 @@ namespace App.Shapes
 
 		private static void ApplyArrowheads(Pen pen, LineFormat lineFormat)
 		{
-			if (lineFormat.GetBeginArrowheadStyle() != ArrowheadStyle.None)
+			if (lineFormat.method_2() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.GetBeginArrowheadStyle(), lineFormat.GetBeginArrowheadLength(), lineFormat.GetBeginArrowheadWidth(), true, lineFormat);
+				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.method_2(), lineFormat.GetBeginArrowheadLength(), lineFormat.GetBeginArrowheadWidth(), true, lineFormat);
 			}
-			if (lineFormat.GetEndArrowheadStyle() != ArrowheadStyle.None)
+			if (lineFormat.method_8() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.GetEndArrowheadStyle(), lineFormat.GetEndArrowheadLength(), lineFormat.GetEndArrowheadWidth(), false, lineFormat);
+				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.method_8(), lineFormat.GetEndArrowheadLength(), lineFormat.GetEndArrowheadWidth(), false, lineFormat);
 			}
 		}
 
@@ -427,7 +429,7 @@ namespace App.Shapes
 					}
 					// The shape's own text rotation is taken away from the orientation angle.
 					// DrawRotatedText then turns the graphics by the negative of the result.
-					angle -= (int)shape.GetTextRotation();
+					angle -= (int)shape.method_27();
 					ShapeRenderer3.DrawRotatedText(graphics, shape, rect, text, angle, font, color, alignment, lineAlignment);
 				}
 			}
@@ -443,7 +445,7 @@ namespace App.Shapes
 			TextBodyProperties properties = new TextBodyProperties();
 			properties.TextDirection = shape.TextDirection;
 			properties.TextHorizontalAlignment = ShapeRenderer3.ToStringAlignment(shape.TextHorizontalAlignment);
-			properties.SetTextOrientation(shape.GetTextOrientation());
+			properties.SetTextOrientation(shape.method_25());
 			properties.TextVerticalAlignment = ShapeRenderer3.ToStringAlignment(shape.TextVerticalAlignment);
 			// For Distributed or Justify, the whole text becomes one temporary run. That run is
 			// cleared again at the end, so the shape's run list is left empty afterwards and not
@@ -457,7 +459,7 @@ namespace App.Shapes
 				shape.GetTextRuns().Add(item);
 			}
 			int angle;
-			switch (shape.GetTextOrientation())
+			switch (shape.method_25())
 			{
 			case TextOrientation.Upward:
 				angle = -90;
@@ -473,8 +475,8 @@ namespace App.Shapes
 			// height swap, so the lines run along the long side.
 			RectangleF layoutRect = GeometryHelper.RotateRectangle(rect, -angle);
 			TextLayout layout = new TextLayout(layoutRect, properties, shape.GetTextRuns(), shape.Font);
-			layout.TextVerticalOverflow = shape.Shape.TextVerticalOverflow;
-			angle -= (int)shape.GetTextRotation();
+			layout.TextVerticalOverflow = shape.shape_0.TextVerticalOverflow;
+			angle -= (int)shape.method_27();
 			layout.Draw(graphics, -angle);
 			if (shape.TextHorizontalAlignment == TextAlignment.Distributed || shape.TextHorizontalAlignment == TextAlignment.Justify)
 			{
@@ -969,7 +971,7 @@ namespace App.Shapes
 		private static void DrawRotatedText(IGraphicsContext graphics, ShapeElement shape, RectangleF rect, string text, int angle, Font font, Color color, TextAlignment alignment, TextAlignment lineAlignment)
 		{
 			StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
-			if (shape.Shape.TextHorizontalOverflow == TextOverflowType.Overflow && shape.Shape.TextVerticalOverflow == TextOverflowType.Overflow)
+			if (shape.shape_0.TextHorizontalOverflow == TextOverflowType.Overflow && shape.shape_0.TextVerticalOverflow == TextOverflowType.Overflow)
 			{
 				// When text may overflow in both directions, lines are no longer limited to whole
 				// lines and glyphs may go past the layout box.
@@ -1056,7 +1058,7 @@ namespace App.Shapes
 			ArrayList points = new ArrayList();
 			// Directions 1 and 4 run along the top-left to bottom-right diagonal. Directions 2 and
 			// 3 run along the bottom-left to top-right diagonal.
-			if (shape.LineDirection == 1 || shape.LineDirection == 4)
+			if (shape.int_10 == 1 || shape.int_10 == 4)
 			{
 				points.Add(new PointF(shape.X, shape.Y));
 				points.Add(new PointF(shape.GetBounds().Right, shape.GetBounds().Bottom));
@@ -1099,7 +1101,7 @@ namespace App.Shapes
 				}
 				// Open arrowheads are drawn as strokes with round caps, so they get 2 × weight of
 				// extra room in both length and width.
-				if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Open)
+				if (lineFormat.method_2() == ArrowheadStyle.Open)
 				{
 					beginLength += 2f * weight;
 					beginWidth += 2f * weight;
@@ -1113,7 +1115,7 @@ namespace App.Shapes
 				// Only the pointed styles pull the arrow base back from the endpoint by beginWidth
 				// along the line. Diamond and Oval stay centred on the endpoint. Their outer point
 				// is added further down.
-				switch (lineFormat.GetBeginArrowheadStyle())
+				switch (lineFormat.method_2())
 				{
 				case ArrowheadStyle.Triangle:
 				case ArrowheadStyle.Stealth:
@@ -1125,7 +1127,7 @@ namespace App.Shapes
 				// The begin tip is moved inward from whichever corner the begin point sits on for
 				// this direction.
 				double tipX;
-				if (shape.LineDirection == 1 || shape.LineDirection == 2)
+				if (shape.int_10 == 1 || shape.int_10 == 2)
 				{
 					tipX = (double)shape.X + offsetX;
 				}
@@ -1134,7 +1136,7 @@ namespace App.Shapes
 					tipX = (double)shape.GetBounds().Right - offsetX;
 				}
 				double tipY;
-				if (shape.LineDirection == 1 || shape.LineDirection == 4)
+				if (shape.int_10 == 1 || shape.int_10 == 4)
 				{
 					tipY = (double)shape.Y + offsetY;
 				}
@@ -1143,7 +1145,7 @@ namespace App.Shapes
 					tipY = (double)shape.GetBounds().Bottom - offsetY;
 				}
 				PointF[] beginPoints;
-				switch (shape.LineDirection)
+				switch (shape.int_10)
 				{
 				case 1:
 				default:
@@ -1155,7 +1157,7 @@ namespace App.Shapes
 					double arrowLength = (double)beginLength;
 					// With no arrowhead, the begin end only needs the stroke's own width across
 					// the line, so weight is used as the size and the endpoint as the tip.
-					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
+					if (lineFormat.method_2() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1172,7 +1174,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().Right;
 					double startY = (double)shape.GetBounds().Bottom;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
+					if (lineFormat.method_2() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1189,7 +1191,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().X;
 					double endY = (double)shape.GetBounds().Y;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
+					if (lineFormat.method_2() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1206,7 +1208,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().X;
 					double endY = (double)shape.GetBounds().Bottom;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
+					if (lineFormat.method_2() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1220,12 +1222,12 @@ namespace App.Shapes
 				points.AddRange(beginPoints);
 				// A diamond or oval head sticks out past the endpoint by half its width. The point
 				// is pushed outward along the line so the bounds include that overhang.
-				if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Diamond)
+				if (lineFormat.method_2() == ArrowheadStyle.Diamond)
 				{
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
 					offsetY = (double)shape.Height * halfWidth / lineLength;
-					if (shape.LineDirection == 1 || shape.LineDirection == 2)
+					if (shape.int_10 == 1 || shape.int_10 == 2)
 					{
 						tipX = (double)shape.X - offsetX;
 					}
@@ -1233,7 +1235,7 @@ namespace App.Shapes
 					{
 						tipX = (double)shape.GetBounds().Right + offsetX;
 					}
-					if (shape.LineDirection == 1 || shape.LineDirection == 4)
+					if (shape.int_10 == 1 || shape.int_10 == 4)
 					{
 						tipY = (double)shape.Y - offsetY;
 					}
@@ -1243,12 +1245,12 @@ namespace App.Shapes
 					}
 					points.Add(new PointF((float)tipX, (float)tipY));
 				}
-				else if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Oval)
+				else if (lineFormat.method_2() == ArrowheadStyle.Oval)
 				{
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
 					offsetY = (double)shape.Height * halfWidth / lineLength;
-					if (shape.LineDirection == 1 || shape.LineDirection == 2)
+					if (shape.int_10 == 1 || shape.int_10 == 2)
 					{
 						tipX = (double)shape.X - offsetX;
 					}
@@ -1256,7 +1258,7 @@ namespace App.Shapes
 					{
 						tipX = (double)shape.GetBounds().Right + offsetX;
 					}
-					if (shape.LineDirection == 1 || shape.LineDirection == 4)
+					if (shape.int_10 == 1 || shape.int_10 == 4)
 					{
 						tipY = (double)shape.Y - offsetY;
 					}
@@ -1294,7 +1296,7 @@ namespace App.Shapes
 					endLength = 6f * weight;
 					break;
 				}
-				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Open)
+				if (lineFormat.method_8() == ArrowheadStyle.Open)
 				{
 					endLength += 2f * weight;
 					endWidth += 2f * weight;
@@ -1302,7 +1304,7 @@ namespace App.Shapes
 				double endLineLength = Math.Sqrt(Math.Pow((double)shape.Width, 2.0) + Math.Pow((double)shape.Height, 2.0));
 				double endOffsetX = 0.0;
 				double endOffsetY = 0.0;
-				switch (lineFormat.GetEndArrowheadStyle())
+				switch (lineFormat.method_8())
 				{
 				case ArrowheadStyle.Triangle:
 				case ArrowheadStyle.Stealth:
@@ -1314,7 +1316,7 @@ namespace App.Shapes
 				// The end point lies at the opposite corner from the begin point, so the sides of
 				// this test are the reverse of the begin-tip test.
 				double endTipX;
-				if (shape.LineDirection == 3 || shape.LineDirection == 4)
+				if (shape.int_10 == 3 || shape.int_10 == 4)
 				{
 					endTipX = (double)shape.X + endOffsetX;
 				}
@@ -1323,7 +1325,7 @@ namespace App.Shapes
 					endTipX = (double)shape.GetBounds().Right - endOffsetX;
 				}
 				double endTipY;
-				if (shape.LineDirection == 3 || shape.LineDirection == 2)
+				if (shape.int_10 == 3 || shape.int_10 == 2)
 				{
 					endTipY = (double)shape.Y + endOffsetY;
 				}
@@ -1338,7 +1340,7 @@ namespace App.Shapes
 				// (originX, originY) is the end point and (targetX, targetY) the begin point.
 				// Together they set the line's slope for the perpendicular points. Unknown
 				// directions fall back to the layout used for direction 3.
-				switch (shape.LineDirection)
+				switch (shape.int_10)
 				{
 				case 1:
 					originX = (double)shape.GetBounds().Right;
@@ -1373,7 +1375,7 @@ namespace App.Shapes
 				}
 				double endArrowLength = (double)endLength;
 				PointF[] endPoints;
-				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.None)
+				if (lineFormat.method_8() == ArrowheadStyle.None)
 				{
 					endPoints = ShapeRenderer3.GetPerpendicularPoints(originX, originY, originX, originY, (double)weight, targetX, targetY);
 				}
@@ -1382,12 +1384,12 @@ namespace App.Shapes
 					endPoints = ShapeRenderer3.GetPerpendicularPoints(originX, originY, endTipX, endTipY, endArrowLength, targetX, targetY);
 				}
 				points.AddRange(endPoints);
-				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Diamond)
+				if (lineFormat.method_8() == ArrowheadStyle.Diamond)
 				{
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
 					endOffsetY = (double)shape.Height * halfWidth / endLineLength;
-					if (shape.LineDirection == 3 || shape.LineDirection == 4)
+					if (shape.int_10 == 3 || shape.int_10 == 4)
 					{
 						endTipX = (double)shape.X - endOffsetX;
 					}
@@ -1395,7 +1397,7 @@ namespace App.Shapes
 					{
 						endTipX = (double)shape.GetBounds().Right + endOffsetX;
 					}
-					if (shape.LineDirection == 3 || shape.LineDirection == 2)
+					if (shape.int_10 == 3 || shape.int_10 == 2)
 					{
 						endTipY = (double)shape.Y - endOffsetY;
 					}
@@ -1405,12 +1407,12 @@ namespace App.Shapes
 					}
 					points.Add(new PointF((float)endTipX, (float)endTipY));
 				}
-				else if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Oval)
+				else if (lineFormat.method_8() == ArrowheadStyle.Oval)
 				{
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
 					endOffsetY = (double)shape.Height * halfWidth / endLineLength;
-					if (shape.LineDirection == 3 || shape.LineDirection == 4)
+					if (shape.int_10 == 3 || shape.int_10 == 4)
 					{
 						endTipX = (double)shape.X - endOffsetX;
 					}
@@ -1418,7 +1420,7 @@ namespace App.Shapes
 					{
 						endTipX = (double)shape.GetBounds().Right + endOffsetX;
 					}
-					if (shape.LineDirection == 3 || shape.LineDirection == 2)
+					if (shape.int_10 == 3 || shape.int_10 == 2)
 					{
 						endTipY = (double)shape.Y - endOffsetY;
 					}
@@ -1462,11 +1464,11 @@ namespace App.Shapes
 			float extraHeight = 0f;
 			float adjustOffset = 0f;
 			float weight = (float)shape.Line.Weight;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
 				// Adjustment values are in 1/100000 of the larger side, centred on 50000. For
 				// example, 80000 on a 200-wide shape gives an offset of 60.
-				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * (Convert.ToSingle(shape.Adjustments.Values[0]) - 50000f) / 100000f;
+				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * (Convert.ToSingle(shape.class394_0.arrayList_0[0]) - 50000f) / 100000f;
 			}
 			else
 			{
@@ -1474,13 +1476,13 @@ namespace App.Shapes
 				// position of 50000.
 				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * 50000f / 100000f;
 			}
-			if (shape.Line.GetBeginArrowheadStyle() != ArrowheadStyle.None)
+			if (shape.Line.method_2() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.GetArrowheadSize(shape.Line.GetBeginArrowheadStyle(), shape.Line.GetBeginArrowheadLength(), shape.Line.GetBeginArrowheadWidth(), shape.Line, ref arrowLength, ref beginSize);
+				ShapeRenderer3.GetArrowheadSize(shape.Line.method_2(), shape.Line.GetBeginArrowheadLength(), shape.Line.GetBeginArrowheadWidth(), shape.Line, ref arrowLength, ref beginSize);
 			}
-			if (shape.Line.GetEndArrowheadStyle() != ArrowheadStyle.None)
+			if (shape.Line.method_8() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.GetArrowheadSize(shape.Line.GetEndArrowheadStyle(), shape.Line.GetEndArrowheadLength(), shape.Line.GetEndArrowheadWidth(), shape.Line, ref arrowLength, ref endSize);
+				ShapeRenderer3.GetArrowheadSize(shape.Line.method_8(), shape.Line.GetEndArrowheadLength(), shape.Line.GetEndArrowheadWidth(), shape.Line, ref arrowLength, ref endSize);
 			}
 			if (shape.Width > shape.Height)
 			{
@@ -1654,12 +1656,12 @@ namespace App.Shapes
 			float extentY = 0f;
 			float offsetX = 0f;
 			float offsetY = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				extentX = shape.Width / 2f + Math.Abs(shape.Width * (Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f));
-				extentY = shape.Height / 2f + Math.Abs(shape.Height * (Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f));
-				offsetX = shape.Width / 2f + shape.Width * (Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f);
-				offsetY = shape.Height / 2f + shape.Height * (Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f);
+				extentX = shape.Width / 2f + Math.Abs(shape.Width * (Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f));
+				extentY = shape.Height / 2f + Math.Abs(shape.Height * (Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f));
+				offsetX = shape.Width / 2f + shape.Width * (Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f);
+				offsetY = shape.Height / 2f + shape.Height * (Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f);
 			}
 			else
 			{
@@ -1754,7 +1756,7 @@ namespace App.Shapes
 			result.Inflate(shape.Line.Weight, shape.Line.Weight);
 			// With arrowheads present, 4 units are added across the shorter side to leave room for
 			// the heads.
-			if (shape.Line.GetBeginArrowheadStyle() != ArrowheadStyle.None || shape.Line.GetEndArrowheadStyle() != ArrowheadStyle.None)
+			if (shape.Line.method_2() != ArrowheadStyle.None || shape.Line.method_8() != ArrowheadStyle.None)
 			{
 				if (result.Width < result.Height)
 				{
@@ -1796,7 +1798,7 @@ namespace App.Shapes
 		/// </summary>
 		private static Color GetAdjustedFillColor(ShapeFill fill, float factor, float offset)
 		{
-			Color color = fill.GetColor();
+			Color color = fill.method_2();
 			float alpha = (float)color.A;
 			float red = (float)color.R + (float)((int)offset);
 			red = (float)(Math.Max(0f, Math.Min(red, 255f)) * (double)factor);
@@ -1813,7 +1815,7 @@ namespace App.Shapes
 		/// </summary>
 		internal static Brush CreateFillBrush(ShapeFill fill, RectangleF bounds, float factor, float offset)
 		{
-			if (fill.IsNoFill())
+			if (fill.method_0())
 			{
 				return new SolidBrush(Color.Empty);
 			}
@@ -1831,7 +1833,7 @@ namespace App.Shapes
 
 		internal static Brush CreateSolidOrFillBrush(ShapeFill fill, RectangleF bounds)
 		{
-			if (fill.IsNoFill())
+			if (fill.method_0())
 			{
 				return new SolidBrush(Color.Empty);
 			}
@@ -1842,25 +1844,25 @@ namespace App.Shapes
 			}
 			else
 			{
-				result = new SolidBrush(fill.GetColor());
+				result = new SolidBrush(fill.method_2());
 			}
 			return result;
 		}
 
 		internal static Brush CreatePathFillBrush(ShapeFill fill, GraphicsPath path)
 		{
-			if (fill.IsNoFill())
+			if (fill.method_0())
 			{
 				return new SolidBrush(Color.Empty);
 			}
 			Brush result;
 			if (fill.HasFillFormat())
 			{
-				result = fill.FillFormat.CreatePathBrush(path, null, false, 1f);
+				result = fill.FillFormat.CreateBrush(path, null, false, 1f);
 			}
 			else
 			{
-				result = new SolidBrush(fill.GetColor());
+				result = new SolidBrush(fill.method_2());
 			}
 			return result;
 		}
@@ -1875,12 +1877,12 @@ namespace App.Shapes
 			float x1 = 0f;
 			float y2 = 0f;
 			float x2 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.Adjustments.Values[2]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.class394_0.arrayList_0[2]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
 			}
 			else
 			{
@@ -1927,14 +1929,14 @@ namespace App.Shapes
 			float y1 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				x3 = Convert.ToSingle(shape.Adjustments.Values[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.Adjustments.Values[4]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.Adjustments.Values[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.class394_0.arrayList_0[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.class394_0.arrayList_0[4]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.class394_0.arrayList_0[2]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -1989,16 +1991,16 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.Adjustments.Values[2]) / 100000f * (float)shape.Height;
-				x3 = Convert.ToSingle(shape.Adjustments.Values[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.Adjustments.Values[4]) / 100000f * (float)shape.Height;
-				x4 = Convert.ToSingle(shape.Adjustments.Values[7]) / 100000f * (float)shape.Width;
-				y4 = Convert.ToSingle(shape.Adjustments.Values[6]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.class394_0.arrayList_0[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.class394_0.arrayList_0[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.class394_0.arrayList_0[4]) / 100000f * (float)shape.Height;
+				x4 = Convert.ToSingle(shape.class394_0.arrayList_0[7]) / 100000f * (float)shape.Width;
+				y4 = Convert.ToSingle(shape.class394_0.arrayList_0[6]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2047,11 +2049,11 @@ namespace App.Shapes
 			float x1 = 0f;
 			float x2 = 0f;
 			float y1 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2094,14 +2096,14 @@ namespace App.Shapes
 			float y1 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				x3 = Convert.ToSingle(shape.Adjustments.Values[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.Adjustments.Values[4]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.Adjustments.Values[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.class394_0.arrayList_0[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.class394_0.arrayList_0[4]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.class394_0.arrayList_0[2]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2153,16 +2155,16 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				x1 = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.Adjustments.Values[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.Adjustments.Values[2]) / 100000f * (float)shape.Height;
-				x3 = Convert.ToSingle(shape.Adjustments.Values[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.Adjustments.Values[4]) / 100000f * (float)shape.Height;
-				x4 = Convert.ToSingle(shape.Adjustments.Values[7]) / 100000f * (float)shape.Width;
-				y4 = Convert.ToSingle(shape.Adjustments.Values[6]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.class394_0.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.class394_0.arrayList_0[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.class394_0.arrayList_0[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.class394_0.arrayList_0[4]) / 100000f * (float)shape.Height;
+				x4 = Convert.ToSingle(shape.class394_0.arrayList_0[7]) / 100000f * (float)shape.Width;
+				y4 = Convert.ToSingle(shape.class394_0.arrayList_0[6]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2218,10 +2220,10 @@ namespace App.Shapes
 			float adjustY = 0f;
 			float extraWidth = 0f;
 			float extraHeight = 0f;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				adjustX = Convert.ToSingle(shape.Adjustments.Values[0]) / 100000f * width;
-				adjustY = Convert.ToSingle(shape.Adjustments.Values[1]) / 100000f * height;
+				adjustX = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * width;
+				adjustY = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * height;
 			}
 			else
 			{
@@ -2391,9 +2393,9 @@ namespace App.Shapes
 		internal static RectangleF GetArcPresetBounds(ShapeElement shape)
 		{
 			long adjust = 0L;
-			if (shape.Adjustments != null && shape.Adjustments.Values.Count > 0)
+			if (shape.class394_0 != null && shape.class394_0.arrayList_0.Count > 0)
 			{
-				adjust = Convert.ToInt64(shape.Adjustments.Values[0]);
+				adjust = Convert.ToInt64(shape.class394_0.arrayList_0[0]);
 				if (shape.IsFlipped() && shape.Rotation != 180)
 				{
 					adjust = Math.Abs(adjust);
@@ -2450,10 +2452,10 @@ namespace App.Shapes
 		{
 			long adjust1 = 0L;
 			long adjust2 = 0L;
-			if (shape.Adjustments != null)
+			if (shape.class394_0 != null)
 			{
-				adjust1 = Convert.ToInt64(shape.Adjustments.Values[0]);
-				adjust2 = Convert.ToInt64(shape.Adjustments.Values[1]);
+				adjust1 = Convert.ToInt64(shape.class394_0.arrayList_0[0]);
+				adjust2 = Convert.ToInt64(shape.class394_0.arrayList_0[1]);
 			}
 			else
 			{
@@ -2568,13 +2570,13 @@ namespace App.Shapes
 				// shape's own cell.
 				if (shape.GetUpperLeftRow() > shape.Row && shape.GetUpperLeftColumn() + 1 <= shape.Column)
 				{
-					deltaX = -shape.GetOffsetX();
+					deltaX = -shape.method_13();
 					deltaY = 0f;
 				}
 				else if (shape.GetUpperLeftColumn() + 1 > shape.Column && shape.GetUpperLeftRow() <= shape.Row)
 				{
 					deltaX = 0f;
-					deltaY = -shape.GetOffsetY();
+					deltaY = -shape.method_15();
 				}
 				else if (shape.GetUpperLeftColumn() + 1 > shape.Column && shape.GetUpperLeftRow() > shape.Row)
 				{
@@ -2583,8 +2585,8 @@ namespace App.Shapes
 				}
 				else
 				{
-					deltaX = -shape.GetOffsetX();
-					deltaY = -shape.GetOffsetY();
+					deltaX = -shape.method_13();
+					deltaY = -shape.method_15();
 				}
 				result.X += deltaX;
 				result.Y += deltaY;
@@ -2606,9 +2608,9 @@ namespace App.Shapes
 			float ratio = rect.Width / rect.Height;
 			if (adjustments != null)
 			{
-				if (adjustments.Values.Count > 0)
+				if (adjustments.arrayList_0.Count > 0)
 				{
-					shaftHeight = rect.Height * Convert.ToSingle(adjustments.Values[0]) / scale;
+					shaftHeight = rect.Height * Convert.ToSingle(adjustments.arrayList_0[0]) / scale;
 					// Tall arrows keep a ratio of 1, so the head length is measured against the
 					// width alone.
 					if (rect.Width < rect.Height)
@@ -2617,7 +2619,7 @@ namespace App.Shapes
 					}
 					// For example, on a 200 x 100 box an adjustment of 50000 gives ratio 2 and a
 					// shaft of 200 × (1 − 0.25) = 150.
-					shaftLength = rect.Width * (1f - Convert.ToSingle(adjustments.Values[1]) / (scale * ratio));
+					shaftLength = rect.Width * (1f - Convert.ToSingle(adjustments.arrayList_0[1]) / (scale * ratio));
 				}
 				else
 				{

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -19,11 +20,11 @@ namespace App.Shapes
 			// With no adjustment list, or an empty one, adj1 falls back to 50000, which is half of
 			// the 100000 scale the x1 formula divides by.
 			long adjust1 = 0L;
-			if (Shape.Adjustments != null)
+			if (Shape.class394_0 != null)
 			{
-				if (Shape.Adjustments.Values.Count > 0)
+				if (Shape.class394_0.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.Adjustments.Values[0]);
+					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
 				}
 				else
 				{
@@ -70,7 +71,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Filled);
 			float left;
 			float top;
-			if (!Shape.IsGroupChild && !Shape.IsCanvasChild)
+			if (!Shape.bool_4 && !Shape.bool_6)
 			{
 				left = -Shape.GetOffset().X;
 				top = -Shape.GetOffset().Y;
@@ -101,7 +102,7 @@ namespace App.Shapes
 			for (int i = 0; i < count; i++)
 			{
 				// A shape with an empty line draws no outline but still gets its text.
-				if (!Shape.Line.IsEmpty())
+				if (!Shape.Line.method_0())
 				{
 					Context.imethod_18(pen, outlines[i]);
 				}

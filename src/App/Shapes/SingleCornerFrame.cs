@@ -22,11 +22,11 @@ namespace App.Shapes
 			float radius = 0f;
 			float diameter = 0f;
 			GraphicsPath path = new GraphicsPath();
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
 				}
 				else
 				{
@@ -51,7 +51,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[5];
 			if (radius != 0f)
 			{
-				switch (this.Shape.Orientation)
+				switch (this.Shape.int_10)
 				{
 				case 1:
 					points[0] = new PointF(bounds.X, bounds.Y);
@@ -120,11 +120,11 @@ namespace App.Shapes
 		private RectangleF GetTextBounds(RectangleF bounds)
 		{
 			float radius = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
 				}
 				else
 				{
@@ -145,7 +145,7 @@ namespace App.Shapes
 			float topInset = 0f;
 			float rightInset = 0f;
 			float bottomInset = 0f;
-			switch (this.Shape.Orientation)
+			switch (this.Shape.int_10)
 			{
 			case 1:
 				topInset = inset;

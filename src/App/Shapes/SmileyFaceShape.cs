@@ -17,35 +17,35 @@ namespace App.Shapes
 
         internal override void Draw()
         {
-            var graphicsState = Canvas.Save();
-            Canvas.SmoothingMode = SmoothingMode.AntiAlias;
-            var rectangleF = new RectangleF(Left, Top, Shape.method_24().Width, Shape.method_24().Height);
+            var graphicsState = Context.Save();
+            Context.SmoothingMode = SmoothingMode.AntiAlias;
+            var rectangleF = new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
             var graphicsPath = new GraphicsPath();
             graphicsPath.AddRectangle(rectangleF);
             var brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
             var pen = ShapeRenderer3.CreateLinePen(Shape.Line);
-            Canvas.imethod_31(brush, rectangleF);
-            Canvas.imethod_9(pen, rectangleF);
+            Context.imethod_31(brush, rectangleF);
+            Context.imethod_9(pen, rectangleF);
             // The return value is dropped, so the eyes are filled with the same brush as the face.
             Shape.Fill.method_2();
-            Canvas.imethod_32(brush, Shape.X + (Shape.method_24().Width * 0.3f) + Offset,
-                Shape.Y + (Shape.method_24().Height * 0.3f) + Offset, Shape.method_24().Width * 0.1f,
-                Shape.method_24().Height * 0.1f);
-            Canvas.imethod_10(pen, Shape.X + (Shape.method_24().Width * 0.3f) + Offset,
-                Shape.Y + (Shape.method_24().Height * 0.3f) + Offset, Shape.method_24().Width * 0.1f,
-                Shape.method_24().Height * 0.1f);
-            Canvas.imethod_32(brush, Shape.X + (Shape.method_24().Width * 0.6f) + Offset,
-                Shape.Y + (Shape.method_24().Height * 0.3f) + Offset, Shape.method_24().Width * 0.1f,
-                Shape.method_24().Height * 0.1f);
-            Canvas.imethod_10(pen, Shape.X + (Shape.method_24().Width * 0.6f) + Offset,
-                Shape.Y + (Shape.method_24().Height * 0.3f) + Offset, Shape.method_24().Width * 0.1f,
-                Shape.method_24().Height * 0.1f);
+            Context.imethod_32(brush, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
+                Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
+                Shape.GetBounds().Height * 0.1f);
+            Context.imethod_10(pen, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
+                Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
+                Shape.GetBounds().Height * 0.1f);
+            Context.imethod_32(brush, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
+                Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
+                Shape.GetBounds().Height * 0.1f);
+            Context.imethod_10(pen, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
+                Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
+                Shape.GetBounds().Height * 0.1f);
             // The mouth box spans 2/9 to 7/9 of the width and 7/10 to 8/10 of the height, relative
             // to the shape.
-            var mouthLeft = 2f * Shape.method_24().Width / 9f;
-            var mouthTop = 7f * Shape.method_24().Height / 10f;
-            var mouthWidth = 5f * Shape.method_24().Width / 9f;
-            var mouthHeight = 1f * Shape.method_24().Height / 10f;
+            var mouthLeft = 2f * Shape.GetBounds().Width / 9f;
+            var mouthTop = 7f * Shape.GetBounds().Height / 10f;
+            var mouthWidth = 5f * Shape.GetBounds().Width / 9f;
+            var mouthHeight = 1f * Shape.GetBounds().Height / 10f;
             var smile = 0f;
             var radius = 0f;
             var halfSweep = 0f;
@@ -83,23 +83,23 @@ namespace App.Shapes
             // makes a smile. Zero draws a straight line.
             if (smile < 0f)
             {
-                Canvas.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
+                Context.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
                     (mouthTop + (mouthHeight / 2f)) - depth + Offset + Shape.Y, 2f * radius, 2f * radius, 270f - halfSweep,
                     2f * halfSweep);
             }
             else if (smile > 0f)
             {
-                Canvas.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
+                Context.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
                     ((mouthTop + (mouthHeight / 2f)) + depth) - (2f * radius) + Offset + Shape.Y, 2f * radius, 2f * radius, 90f - halfSweep,
                     2f * halfSweep);
             }
             else
             {
-                Canvas.imethod_16(pen, mouthLeft + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y,
+                Context.imethod_16(pen, mouthLeft + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y,
                     mouthLeft + mouthWidth + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y);
             }
             base.DrawText();
-            Canvas.imethod_43(graphicsState);
+            Context.imethod_43(graphicsState);
         }
     }
 }

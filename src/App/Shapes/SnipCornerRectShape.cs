@@ -82,7 +82,7 @@ namespace App.Shapes
 
         internal override void DrawText() 
         { 
-            RectangleF textRectangle = this.GetTextRectangle(this.Shape.method_24()); 
+            RectangleF textRectangle = this.GetTextRectangle(this.Shape.GetBounds()); 
             base.DrawTextInBounds(textRectangle); 
         } 
 

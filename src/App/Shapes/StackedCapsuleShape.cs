@@ -16,8 +16,8 @@ namespace App.Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = Context.Save();
+			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			float barHeight = 0;
 			float gap = 0;
 			float radius = 0;
@@ -56,26 +56,26 @@ namespace App.Shapes
 			float offset = radius;
 			// The bar spans the middle 73 percent of the width, starting at 13.5 percent, and is
 			// centred vertically.
-			RectangleF rect = new RectangleF(OriginX + 0.135f * Shape.method_24().Width, OriginY + (Shape.method_24().Height - bar) / 2, 0.73f * Shape.method_24().Width, bar);
+			RectangleF rect = new RectangleF(OriginX + 0.135f * Shape.GetBounds().Width, OriginY + (Shape.GetBounds().Height - bar) / 2, 0.73f * Shape.GetBounds().Width, bar);
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);	
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// Unlike the other shapes, fill and outline are drawn whether or not Fill or Line
 			// report method_0.
-			interface70_0.imethod_37(brush, rect);
-			interface70_0.imethod_23(pen, OriginX + 0.135f * Shape.method_24().Width, OriginY + (Shape.method_24().Height - bar) / 2, 0.73f * Shape.method_24().Width, bar);
+			Context.imethod_37(brush, rect);
+			Context.imethod_23(pen, OriginX + 0.135f * Shape.GetBounds().Width, OriginY + (Shape.GetBounds().Height - bar) / 2, 0.73f * Shape.GetBounds().Width, bar);
 			// The circle and bar stack, of height bar plus two diameters plus two gaps, is centred
 			// vertically; the top circle starts at the top of that stack.
-			interface70_0.imethod_32(brush, OriginX + Shape.method_24().Width / 2  - offset, OriginY + (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
-			interface70_0.imethod_10(pen, OriginX + Shape.method_24().Width / 2 - offset, OriginY + (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.imethod_32(brush, OriginX + Shape.GetBounds().Width / 2  - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.imethod_10(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
 			// The bottom circle is placed symmetrically, one diameter above the bottom of the
 			// stack.
-			interface70_0.imethod_32(brush, OriginX + Shape.method_24().Width / 2 - offset, OriginY + Shape.method_24().Height - diameter - (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
-			interface70_0.imethod_10(pen, OriginX + Shape.method_24().Width / 2 - offset, OriginY + Shape.method_24().Height - diameter - (Shape.method_24().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.imethod_32(brush, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.imethod_10(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
 			this.DrawText();
 
-			interface70_0.imethod_43(state);
+			Context.imethod_43(state);
 		}
 	}
 }

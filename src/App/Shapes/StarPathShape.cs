@@ -23,19 +23,19 @@ namespace App.Shapes
 			float inset = 0f;
 			// The adjustment is a fraction of 100000 with a default of 20040. The side is chosen
 			// by the same rule as the arc loop.
-			if (Shape.Adjustments != null)
+			if (Shape.class394_0 != null)
 			{
-				if (Shape.Adjustments.Values.Count > 0)
+				if (Shape.class394_0.arrayList_0.Count > 0)
 				{
 					if (width > height)
 					{
 						float side = Math.Min(width, height);
-						inset = side * Convert.ToSingle(Shape.Adjustments.Values[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
 					}
 					else
 					{
 						float side = Math.Max(width, height);
-						inset = side * Convert.ToSingle(Shape.Adjustments.Values[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
 					}
 				}
 				else
@@ -80,7 +80,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[3];
 			// Flip modes 1 and 4 draw upright and 2 and 3 mirror y within the enlarged height. Any
 			// other value yields an empty path.
-			switch (Shape.FlipMode)
+			switch (Shape.int_10)
 			{
 			case 1:
 			case 4:

@@ -13,10 +13,10 @@ namespace App.Shapes
 
         internal override void Draw() 
         { 
-            IGraphicsContext graphics = this.interface70_0; 
+            IGraphicsContext graphics = this.Context; 
             // Antialiasing is switched on for this shape only; the saved state is restored at the
             // end so later shapes keep their own smoothing mode.
-            GraphicsState state = this.interface70_0.Save(); 
+            GraphicsState state = this.Context.Save(); 
             graphics.SmoothingMode = SmoothingMode.AntiAlias; 
             LineInfo lineInfo = this.Shape.method_20(); 
             TextEffectInfo textInfo = this.Shape.method_22(); 
@@ -59,7 +59,7 @@ namespace App.Shapes
             // This second pass must use the same font size, offset and format as the measuring
             // pass, or the gradient will not line up with the glyphs.
             painter.vmethod_4(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format); 
-            this.interface70_0.imethod_43(state); 
+            this.Context.imethod_43(state); 
         } 
     } 
 }

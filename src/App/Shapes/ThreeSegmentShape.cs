@@ -21,19 +21,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				interface70_0.imethod_53(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.imethod_53(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				interface70_0.imethod_53(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.imethod_53(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			interface70_0.imethod_53(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.imethod_53(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -212,7 +212,7 @@ namespace App.Shapes
 			}
 			if (!Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(interface70_0, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 			}
 		}
 	}

@@ -85,12 +85,12 @@ namespace App.Shapes
         /// </summary>
         internal override void DrawText()
         {
-            var textBounds = Shape.method_24();
+            var textBounds = Shape.GetBounds();
             if (!Shape.Line.method_0())
             {
                 textBounds.Inflate(-(Shape.Line.Weight / 2f), -(Shape.Line.Weight / 2f));
             }
-            var bounds = Shape.method_24();
+            var bounds = Shape.GetBounds();
             var indent = bounds.Width / 4f;
             var fontHeight = ShapeRenderer3.GetFontScaleFactor(Shape.Font);
             if (Shape.TextHorizontalAlignment == TextAlignment.const_7 ||
@@ -109,7 +109,7 @@ namespace App.Shapes
             {
                 return;
             }
-            ShapeRenderer3.DrawShapeText(Canvas, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font,
+            ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font,
                 Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment,
                 Shape.TextDirection);
         }

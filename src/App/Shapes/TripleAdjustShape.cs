@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -21,13 +22,13 @@ namespace App.Shapes
 			// A non-empty adjustment list must hold three values, or the indexer throws. The
 			// defaults are -25532, -670584 and 75000, so the first two fall outside the 0 to
 			// 100000 span.
-			if (Shape.Adjustments != null)
+			if (Shape.class394_0 != null)
 			{
-				if (Shape.Adjustments.Values.Count > 0)
+				if (Shape.class394_0.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.Adjustments.Values[0]);
-					adjust2 = Convert.ToInt64(Shape.Adjustments.Values[1]);
-					adjust3 = Convert.ToInt64(Shape.Adjustments.Values[2]);
+					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
+					adjust2 = Convert.ToInt64(Shape.class394_0.arrayList_0[1]);
+					adjust3 = Convert.ToInt64(Shape.class394_0.arrayList_0[2]);
 				}
 				else
 				{
@@ -97,7 +98,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Filled);
 			float left;
 			float top;
-			if (!Shape.IsGroupChild && !Shape.IsCanvasChild)
+			if (!Shape.bool_4 && !Shape.bool_6)
 			{
 				left = -Shape.GetOffset().X;
 				top = -Shape.GetOffset().Y;
@@ -124,7 +125,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!Shape.Line.IsEmpty())
+				if (!Shape.Line.method_0())
 				{
 					Context.imethod_18(pen, outlines[i]);
 				}

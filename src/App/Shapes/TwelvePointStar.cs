@@ -24,17 +24,17 @@ namespace App.Shapes
             float height = bounds.Height;
             float adjustment = 0f;
             // The stored value is 1/100000 of the height.
-            if ((this.Shape.Adjustments != null) && (this.Shape.Adjustments.Values.Count > 0))
+            if ((this.Shape.class394_0 != null) && (this.Shape.class394_0.arrayList_0.Count > 0))
             {
                 if (width > height)
                 {
                     adjustment = Math.Min(width, height);
-                    adjustment = (((adjustment * Convert.ToSingle(this.Shape.Adjustments.Values[0]))) / 100000f);
+                    adjustment = (((adjustment * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]))) / 100000f);
                 }
                 else
                 {
                     adjustment = Math.Max(width, height);
-                    adjustment = (((adjustment * Convert.ToSingle(this.Shape.Adjustments.Values[0]))) / 100000f);
+                    adjustment = (((adjustment * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]))) / 100000f);
                 }
             }
             else if (width > height)
@@ -74,7 +74,7 @@ namespace App.Shapes
             RectangleF rect = new RectangleF((Shape.GetBounds().X + (Shape.GetBounds().Width * 0.26f)), (Shape.GetBounds().Y + (Shape.GetBounds().Height * 0.27f)), (Shape.GetBounds().Width * 0.48f), (this.Shape.GetBounds().Height * 0.48f));
             // Shrinks by half the line weight on each side so text does not overlap the drawn
             // outline.
-            if (!Shape.Line.IsHidden())
+            if (!Shape.Line.method_0())
             {
                 rect.Inflate(-(this.Shape.Line.Weight / 2f), -(this.Shape.Line.Weight / 2f));
             }
@@ -101,7 +101,7 @@ namespace App.Shapes
             // Text consisting only of a single newline is treated as empty and nothing is drawn.
             if (!this.Shape.Text.Equals("\n"))
             {
-                ShapeRenderer3.DrawShapeText(context, this.Shape, rect, this.Shape.Text, this.Shape.GetTextWrap(),
+                ShapeRenderer3.DrawShapeText(Context, this.Shape, rect, this.Shape.Text, this.Shape.method_25(),
                     this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment,
                     this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
             }

@@ -42,7 +42,7 @@ namespace App.Shapes
 			GraphicsPath rightCurlPath = this.BuildScrollPath(x, y, width, height, 4);
 			// An empty fill skips filling and an empty line skips stroking. Both are checked
 			// separately, so a shape with neither still draws its text.
-			if (!this.Shape.Fill.IsEmpty())
+			if (!this.Shape.Fill.method_0())
 			{
 				this.Context.imethod_33(brush, bodyPath);
 				this.Context.imethod_33(brush, leftEndPath);
@@ -50,7 +50,7 @@ namespace App.Shapes
 				this.Context.imethod_33(brush, leftCurlPath);
 				this.Context.imethod_33(brush, rightCurlPath);
 			}
-			if (!this.Shape.Line.IsEmpty())
+			if (!this.Shape.Line.method_0())
 			{
 				this.Context.imethod_18(pen, bodyPath);
 				this.Context.imethod_18(pen, leftEndPath);
@@ -70,16 +70,16 @@ namespace App.Shapes
 		internal GraphicsPath BuildScrollPath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath path = new GraphicsPath();
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
 				// Any non-empty list reads both index 0 and index 1, so a list with a single value
 				// throws.
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					// Adjustments are fractions of 100000. For example, 16667 on a height of 120
 					// gives a roll of about 20.
-					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.Adjustments.Values[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.Adjustments.Values[1]) / 100000f;
+					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

@@ -32,13 +32,13 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			float amplitude = 0f;
 			float shift = 0f;
-			if (this.Shape.Adjustments != null)
+			if (this.Shape.class394_0 != null)
 			{
 				// A non-empty list must hold two values, because index 1 is read.
-				if (this.Shape.Adjustments.Values.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					amplitude = Convert.ToSingle(this.Shape.Adjustments.Values[0]) * height / 100000f;
-					shift = Convert.ToSingle(this.Shape.Adjustments.Values[1]) * width / 100000f;
+					amplitude = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * height / 100000f;
+					shift = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) * width / 100000f;
 				}
 				else
 				{
@@ -57,7 +57,7 @@ namespace App.Shapes
 			float waveWidth = width - 2f * Math.Abs(shift);
 			// A path is built only when both flips agree. When only one flip is set, the returned
 			// path is empty and nothing is drawn.
-			if (this.Shape.IsFlippedHorizontally() == this.Shape.IsFlippedVertically())
+			if (this.Shape.method_40() == this.Shape.method_38())
 			{
 				if (shift >= 0f)
 				{

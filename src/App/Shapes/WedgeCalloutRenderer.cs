@@ -20,15 +20,15 @@ namespace App.Shapes
 			{
 			case 2:
 				// Vertical flip: y' = Height - y.
-				this.interface70_0.imethod_53(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.method_42().Height));
+				this.Context.imethod_53(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.method_42().Height));
 				return;
 			case 3:
 				// Flip on both axes: x' = Width - x and y' = Height - y.
-				this.interface70_0.imethod_53(new Matrix(-1f, 0f, 0f, -1f, this.Shape.method_42().Width, this.Shape.method_42().Height));
+				this.Context.imethod_53(new Matrix(-1f, 0f, 0f, -1f, this.Shape.method_42().Width, this.Shape.method_42().Height));
 				break;
 			case 4:
 				// Horizontal flip: x' = Width - x.
-				this.interface70_0.imethod_53(new Matrix(-1f, 0f, 0f, 1f, this.Shape.method_42().Width, 0f));
+				this.Context.imethod_53(new Matrix(-1f, 0f, 0f, 1f, this.Shape.method_42().Width, 0f));
 				return;
 			case 1:
 				break;
@@ -328,11 +328,11 @@ namespace App.Shapes
 			RectangleF textBounds = default(RectangleF);
 			if ((double)tipAngle > 0.0 && (double)tipAngle < (double)(90f - diagonalAngle))
 			{
-				textBounds = this.Shape.method_24();
+				textBounds = this.Shape.GetBounds();
 			}
 			else if ((double)tipAngle > (double)(90f - diagonalAngle) && (double)tipAngle < 90.0)
 			{
-				textBounds = this.Shape.method_24();
+				textBounds = this.Shape.GetBounds();
 			}
 			else if ((double)tipAngle > 90.0 && (double)tipAngle < (double)(90f + diagonalAngle))
 			{
@@ -340,17 +340,17 @@ namespace App.Shapes
 				{
 					float offsetX = tipX - this.Shape.Width;
 					// The size always comes from method_24, and only the position is moved.
-					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 				else
 				{
-					textBounds = this.Shape.method_24();
+					textBounds = this.Shape.GetBounds();
 				}
 			}
 			else if ((double)tipAngle > (double)(90f + diagonalAngle) && (double)tipAngle < 180.0)
 			{
 				float offsetX = tipX - this.Shape.Width;
-				textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.method_24().Width, this.Shape.method_24().Height);
+				textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 			}
 			else if ((double)tipAngle > 180.0 && (double)tipAngle < (double)(180f + (90f - diagonalAngle)))
 			{
@@ -358,12 +358,12 @@ namespace App.Shapes
 				{
 					float offsetX = tipX - this.Shape.Width;
 					float offsetY = tipY - this.Shape.Height;
-					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y + offsetY, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y + offsetY, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 				else
 				{
 					float offsetX = tipX - this.Shape.Width;
-					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 			}
 			else if ((double)tipAngle > (double)(180f + (90f - diagonalAngle)) && (double)tipAngle < 270.0)
@@ -372,29 +372,29 @@ namespace App.Shapes
 				{
 					float offsetX = tipX - this.Shape.Width;
 					float offsetY = tipY - this.Shape.Height;
-					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y + offsetY, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X + offsetX, this.Shape.Y + offsetY, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 				else
 				{
 					float offsetY = tipY - this.Shape.Height;
-					textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 			}
 			else if ((double)tipAngle > 270.0 && (double)tipAngle < (double)(270f + diagonalAngle))
 			{
 				float offsetY = tipY - this.Shape.Height;
-				textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.method_24().Width, this.Shape.method_24().Height);
+				textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 			}
 			else if ((double)tipAngle > (double)(270f + diagonalAngle) && (double)tipAngle < 360.0)
 			{
 				if ((double)tipY > (double)this.Shape.Height)
 				{
 					float offsetY = tipY - this.Shape.Height;
-					textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.method_24().Width, this.Shape.method_24().Height);
+					textBounds = new RectangleF(this.Shape.X, this.Shape.Y + offsetY, this.Shape.GetBounds().Width, this.Shape.GetBounds().Height);
 				}
 				else
 				{
-					textBounds = this.Shape.method_24();
+					textBounds = this.Shape.GetBounds();
 				}
 			}
 			// When method_0 is false, the rectangle shrinks by half the line weight on each side,
@@ -421,7 +421,7 @@ namespace App.Shapes
 			// Text that is only a single newline is not drawn.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.interface70_0, this.Shape, textBounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, textBounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

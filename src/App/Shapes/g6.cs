@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
 using App.Shapes;
+using Snapshots;
 
 namespace App.Shapes
 {
@@ -25,7 +26,7 @@ namespace App.Shapes
 {
     internal class FillSettings
     {
-        public FillSettings(ShapeContext context)
+        public FillSettings(ShapeElement context)
         {
             this.context = context;
             this.textureSettings = new TextureSettings();
@@ -43,7 +44,7 @@ namespace App.Shapes
             }
         }
 
-        internal GradientSettings GetGradientFill()
+        internal GradientSettings method_0()
         {
             if (this.gradientSettings == null)
             {
@@ -52,17 +53,17 @@ namespace App.Shapes
             return this.gradientSettings;
         }
 
-        internal FillKind GetFillKind()
+        internal FillKind method_1()
         {
             return this.fillKind;
         }
 
-        internal void SetFillKind(FillKind value)
+        internal void method_2(FillKind value)
         {
             this.fillKind = value;
         }
 
-        internal void SetHatchFill(Color foreColor, Color backColor, HatchStyle hatchStyle)
+        internal void method_3(Color foreColor, Color backColor, HatchStyle hatchStyle)
         {
             // The kind and the brush are set together so the hatch case in CreateBrush has a brush
             // to read.
@@ -85,12 +86,12 @@ namespace App.Shapes
             switch (this.fillKind)
             {
                 case FillKind.Gradient:
-                    result = this.GetGradientFill().CreateBrush(path, pen, flag, brightness);
+                    result = this.method_0().CreateBrush(path, pen, flag, brightness);
                     break;
                 case FillKind.Texture:
                     result = this.TextureFill.CreateBrush(path, brightness);
                     break;
-                // Needs SetHatchFill first, because SetFillKind(Hatch) alone leaves hatchBrush
+                // Needs method_3 first, because method_2(Hatch) alone leaves hatchBrush
                 // null.
                 case FillKind.Hatch:
                     {
@@ -118,7 +119,7 @@ namespace App.Shapes
 
         private GradientSettings gradientSettings;
 
-        private ShapeContext context;
+        private ShapeElement context;
     }
 }
 
@@ -192,7 +193,7 @@ namespace App.Shapes
         {
             // Only flip type 4 mirrors the shape; 1 and every other value leave the transform
             // unchanged.
-            switch (this.Shape.FlipType)
+            switch (this.Shape.int_10)
             {
                 case 1:
                     return;
@@ -203,7 +204,7 @@ namespace App.Shapes
             }
             // Maps x to width − x: with a frame width of 120, x 0 goes to 120 and x 30 goes to 90,
             // so the mirrored shape stays in the same frame.
-            Matrix matrix = new Matrix(-1f, 0f, 0f, 1f, this.Shape.GetFrameBounds().Width, 0f);
+            Matrix matrix = new Matrix(-1f, 0f, 0f, 1f, this.Shape.GetBounds().Width, 0f);
             this.Context.MultiplyTransform(matrix);
         }
 
@@ -211,11 +212,11 @@ namespace App.Shapes
         {
             // With no adjustments, or an empty list, the single adjustment defaults to 8333.
             long val = 0L;
-            if (this.Shape.Adjustments != null)
+            if (this.Shape.class394_0 != null)
             {
-                if (this.Shape.Adjustments.Values.Count > 0)
+                if (this.Shape.class394_0.arrayList_0.Count > 0)
                 {
-                    val = Convert.ToInt64(this.Shape.Adjustments.Values[0]);
+                    val = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
                 }
                 else
                 {
@@ -307,7 +308,7 @@ namespace App.Shapes
             }, 0L, 0L, PathFillMode.None, true, true);
             // The text rectangle runs from (il, it) to (r, ib), which are slots 17, 18, 9 and 19.
             GeometryPresetShape geometry = new GeometryPresetShape(adjustValues, guides, connectionSites, pathRanges, paths, new GeometryPoint(-27273042329618L, -27273042329619L), new GeometryPoint(-27273042329610L, -27273042329620L));
-            geometry.SetMode(GeometryFillMode.Preset);
+            geometry.SetFillMode(GeometryFillMode.Preset);
             float x = this.OriginX;
             float y = this.OriginY;
             float width = this.Shape.GetBounds().Width;
@@ -326,11 +327,11 @@ namespace App.Shapes
             }
             // The fill is painted before the outline so the outline ends up on top.
             Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, geometryPaths[1]);
-            if (!this.Shape.Fill.IsEmpty())
+            if (!this.Shape.Fill.method_0())
             {
                 this.Context.imethod_33(brush, geometryPaths[1]);
             }
-            if (!this.Shape.Line.IsEmpty())
+            if (!this.Shape.Line.method_0())
             {
                 this.Context.imethod_18(pen, geometryPaths[1]);
             }
@@ -344,7 +345,7 @@ namespace App.Rendering2
 {
     internal class GeometryPresetShape
     {
-        internal void SetMode(GeometryFillMode value)
+        internal void SetFillMode(GeometryFillMode value)
         {
             // Setting the current mode again does nothing and keeps the adjust values. A request
             // for Custom is ignored here. Leaving Custom drops all custom geometry before the

@@ -191,7 +191,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.interface70_0, this.Shape, rect, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rect, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 	/// <summary>
@@ -252,8 +252,8 @@ namespace App.Shapes
 		{
 			float num = this.OriginX;
 			float num2 = this.OriginY;
-			float width = this.Shape.method_24().Width;
-			float height = this.Shape.method_24().Height;
+			float width = this.Shape.GetBounds().Width;
+			float height = this.Shape.GetBounds().Height;
 			float num3 = 0.25f;
 			if (this.Shape.class394_0 != null)
 			{
@@ -299,8 +299,8 @@ namespace App.Shapes
 			float num = 0f;
 			float x = this.Shape.X;
 			float y = this.Shape.Y;
-			float width = this.Shape.method_24().Width;
-			float height = this.Shape.method_24().Height;
+			float width = this.Shape.GetBounds().Width;
+			float height = this.Shape.GetBounds().Height;
 			System.Drawing.Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			if (this.Shape.class394_0 != null)
 			{
@@ -338,7 +338,7 @@ namespace App.Shapes
 				graphicsPath.AddArc(x + num2, y, 2f*num2, 2f*num2, 180f, 90f);
 				graphicsPath.CloseFigure();
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.interface70_0.imethod_33(brush_, graphicsPath);
+				this.Context.imethod_33(brush_, graphicsPath);
 			}
 			if (!this.Shape.Line.method_0())
 			{
@@ -357,7 +357,7 @@ namespace App.Shapes
 				graphicsPath2.AddArc(x - num2, y + height/2f - 2f*num2, 2f*num2, 2f*num2, 90f, -90f);
 				graphicsPath2.AddArc(x + num2, y, 2f*num2, 2f*num2, 180f, 90f);
 				graphicsPath2.StartFigure();
-				this.interface70_0.imethod_18(pen, graphicsPath2);
+				this.Context.imethod_18(pen, graphicsPath2);
 			}
 			base.DrawText();
 		}
@@ -376,8 +376,8 @@ namespace App.Shapes
 		{
 			// The state is saved so that the antialias setting does not leak into later drawing.
 			// It is restored after the text.
-			var graphicsState = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			var graphicsState = this.Context.Save();
+			this.Context.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			System.Drawing.Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			if (!this.Shape.Fill.method_0())
 			{
@@ -390,25 +390,25 @@ namespace App.Shapes
 					{
 						// The radius is the adjustment in 1/100000 of the height. For example,
 						// 16667 on a height of 60 gives 10, and the default of 0.24 gives 14.4.
-						num = this.Shape.method_24().Height*System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000f;
+						num = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000f;
 					}
 					else
 					{
-						num = this.Shape.method_24().Height*0.24f;
+						num = this.Shape.GetBounds().Height*0.24f;
 					}
 				}
 				else
 				{
-					num = this.Shape.method_24().Height*0.24f;
+					num = this.Shape.GetBounds().Height*0.24f;
 				}
 				// With a zero or negative radius, only the left and right edges are added, as two
 				// separate figures.
 				if (num <= 0f)
 				{
 					array[0] = new System.Drawing.PointF(this.OriginX, this.OriginY);
-					array[1] = new System.Drawing.PointF(this.OriginX, this.Shape.method_24().Height + this.OriginY);
-					array[2] = new System.Drawing.PointF(this.Shape.method_24().Width + this.OriginX, this.OriginY);
-					array[3] = new System.Drawing.PointF(this.Shape.method_24().Width + this.OriginX, this.Shape.method_24().Height + this.OriginY);
+					array[1] = new System.Drawing.PointF(this.OriginX, this.Shape.GetBounds().Height + this.OriginY);
+					array[2] = new System.Drawing.PointF(this.Shape.GetBounds().Width + this.OriginX, this.OriginY);
+					array[3] = new System.Drawing.PointF(this.Shape.GetBounds().Width + this.OriginX, this.Shape.GetBounds().Height + this.OriginY);
 					graphicsPath.AddLine(array[0], array[1]);
 					graphicsPath.StartFigure();
 					graphicsPath.AddLine(array[2], array[3]);
@@ -421,18 +421,18 @@ namespace App.Shapes
 					var rect = new System.Drawing.RectangleF(location, size);
 					// Fill arcs are positioned from method_24's Right, Bottom, Left and Top,
 					// whereas the stroke arcs below are placed from OriginX and OriginY.
-					rect.X = this.Shape.method_24().Right - num2;
+					rect.X = this.Shape.GetBounds().Right - num2;
 					graphicsPath.AddArc(rect, 270f, 90f);
-					rect.Y = this.Shape.method_24().Bottom - num2;
+					rect.Y = this.Shape.GetBounds().Bottom - num2;
 					graphicsPath.AddArc(rect, 0f, 90f);
-					rect.X = this.Shape.method_24().Left;
+					rect.X = this.Shape.GetBounds().Left;
 					graphicsPath.AddArc(rect, 90f, 90f);
-					rect.Y = this.Shape.method_24().Top;
+					rect.Y = this.Shape.GetBounds().Top;
 					graphicsPath.AddArc(rect, 180f, 90f);
 					graphicsPath.CloseFigure();
 				}
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.interface70_0.imethod_33(brush_, graphicsPath);
+				this.Context.imethod_33(brush_, graphicsPath);
 			}
 			if (!this.Shape.Line.method_0())
 			{
@@ -441,18 +441,18 @@ namespace App.Shapes
 				float num3 = 0f;
 				if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 0)
 				{
-					num3 = this.Shape.method_24().Height*System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000f;
+					num3 = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000f;
 				}
 				else
 				{
-					num3 = this.Shape.method_24().Height*0.24f;
+					num3 = this.Shape.GetBounds().Height*0.24f;
 				}
 				if (num3 <= 0f)
 				{
 					array2[0] = new System.Drawing.PointF(this.OriginX, this.OriginY);
-					array2[1] = new System.Drawing.PointF(this.OriginX, this.Shape.method_24().Height + this.OriginY);
-					array2[2] = new System.Drawing.PointF(this.Shape.method_24().Width + this.OriginX, this.OriginY);
-					array2[3] = new System.Drawing.PointF(this.Shape.method_24().Width + this.OriginX, this.Shape.method_24().Height + this.OriginY);
+					array2[1] = new System.Drawing.PointF(this.OriginX, this.Shape.GetBounds().Height + this.OriginY);
+					array2[2] = new System.Drawing.PointF(this.Shape.GetBounds().Width + this.OriginX, this.OriginY);
+					array2[3] = new System.Drawing.PointF(this.Shape.GetBounds().Width + this.OriginX, this.Shape.GetBounds().Height + this.OriginY);
 					graphicsPath2.AddLine(array2[0], array2[1]);
 					graphicsPath2.StartFigure();
 					graphicsPath2.AddLine(array2[2], array2[3]);
@@ -463,9 +463,9 @@ namespace App.Shapes
 					var size2 = new System.Drawing.SizeF(num4, num4);
 					var location2 = new System.Drawing.PointF(this.OriginX, this.OriginY);
 					var rect2 = new System.Drawing.RectangleF(location2, size2);
-					rect2.X = this.Shape.method_24().Width - num4 + this.OriginX;
+					rect2.X = this.Shape.GetBounds().Width - num4 + this.OriginX;
 					graphicsPath2.AddArc(rect2, 270f, 90f);
-					rect2.Y = this.Shape.method_24().Height - num4 + this.OriginY;
+					rect2.Y = this.Shape.GetBounds().Height - num4 + this.OriginY;
 					graphicsPath2.AddArc(rect2, 0f, 90f);
 					// Breaking the figure here keeps the top and bottom connecting lines out of
 					// the stroke. The right and left arc pairs are drawn unconnected.
@@ -476,10 +476,10 @@ namespace App.Shapes
 					graphicsPath2.AddArc(rect2, 180f, 90f);
 					graphicsPath2.StartFigure();
 				}
-				this.interface70_0.imethod_18(pen, graphicsPath2);
+				this.Context.imethod_18(pen, graphicsPath2);
 			}
 			base.DrawText();
-			this.interface70_0.imethod_43(graphicsState);
+			this.Context.imethod_43(graphicsState);
 		}
 	}
 	/// <summary>
@@ -495,8 +495,8 @@ namespace App.Shapes
 		{
 			float x = this.OriginX;
 			float y = this.OriginY;
-			float width = this.Shape.method_24().Width;
-			float height = this.Shape.method_24().Height;
+			float width = this.Shape.GetBounds().Width;
+			float height = this.Shape.GetBounds().Height;
 			float num = 0.17f;
 			if (this.Shape.class394_0 != null)
 			{
@@ -520,8 +520,8 @@ namespace App.Shapes
 			float num2 = num*((width > height) ? height : width);
 			// The graphics state is saved before the smoothing mode changes and restored after the
 			// text is drawn, so the caller's settings are left as they were.
-			var graphicsState = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			var graphicsState = this.Context.Save();
+			this.Context.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			var array = new System.Drawing.PointF[5];
 			var array2 = new System.Drawing.PointF[3];
 			System.Drawing.PointF pointF;
@@ -614,20 +614,20 @@ namespace App.Shapes
 				// The brush is built from the full bounding rectangle, not the polygon, so
 				// gradients span the whole shape.
 				System.Drawing.Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.interface70_0.imethod_35(brush, array);
+				this.Context.imethod_35(brush, array);
 				// The triangle is filled after the body so it paints over it. Reversing the order
 				// would hide the fold edge.
-				this.interface70_0.imethod_35(brush, array2);
+				this.Context.imethod_35(brush, array2);
 			}
 			if (!this.Shape.Line.method_0())
 			{
-				this.interface70_0.imethod_20(pen_, array);
+				this.Context.imethod_20(pen_, array);
 				// The triangle is stroked last, so its edges stay visible on top of the body
 				// outline.
-				this.interface70_0.imethod_20(pen_, array2);
+				this.Context.imethod_20(pen_, array2);
 			}
 			base.DrawText();
-			this.interface70_0.imethod_43(graphicsState);
+			this.Context.imethod_43(graphicsState);
 		}
 	}
 	internal class FrameShape : ShapeRenderer

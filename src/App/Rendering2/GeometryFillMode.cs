@@ -1,0 +1,17 @@
+namespace App.Rendering2
+{
+	/// <summary>
+	/// Where a GeometryPresetShape takes its paths and guides from. Custom (and the names the
+	/// painters give it when they build their own filled or stroked geometry) keeps the shape's own
+	/// definition; any other value names a definition held by PresetShapeRegistry.
+	/// </summary>
+	internal enum GeometryFillMode
+	{
+		Custom = 0,
+		Preset = Custom,
+		Filled = Custom,
+		Stroke = Custom,
+		const_1 = Custom,
+		const_77 = 77
+	}
+}

@@ -1,0 +1,17 @@
+using System.Collections;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// The custom geometry of a shape: its paths (GeometryPath).
+	/// </summary>
+	internal class CustomGeometryData
+	{
+		internal ArrayList GetPaths()
+		{
+			return this.paths;
+		}
+
+		private ArrayList paths = new ArrayList();
+	}
+}

@@ -1,0 +1,25 @@
+using System.Collections;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// One segment of a custom geometry path: its kind and its points (System.Drawing.Point) in
+	/// the path's coordinates.
+	/// </summary>
+	internal class GeometrySegment
+	{
+		internal GeometrySegment(PathSegmentKind type)
+		{
+			this.Type = type;
+		}
+
+		internal PathSegmentKind Type;
+
+		internal ArrayList GetPoints()
+		{
+			return this.points;
+		}
+
+		private ArrayList points = new ArrayList();
+	}
+}

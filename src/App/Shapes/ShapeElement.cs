@@ -1,0 +1,587 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Aspose.Cells;
+using Aspose.Cells.Drawing;
+using App.Rendering2;
+
+using Font = System.Drawing.Font;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// The render model of one worksheet drawing object: its kind and box in pixels, rotation and
+	/// flips, fill, line, text, adjust values, custom geometry and control state. As the drawing of
+	/// an image renderer it draws itself through ShapeRenderer2, then its grouped children.
+	/// </summary>
+	internal class ShapeElement : ISparklineItem
+	{
+		private ShapeKind kind;
+
+		internal float X;
+
+		internal float Y;
+
+		internal float Width;
+
+		internal float Height;
+
+		internal int Rotation;
+
+		internal AutoShapeType AutoShapeType;
+
+		internal ShapeFill Fill = new ShapeFill();
+
+		internal LineFormat Line;
+
+		/// <summary>
+		/// The adjust values of the preset geometry; null when the shape has none.
+		/// </summary>
+		internal GeometryValues class394_0;
+
+		internal string Text;
+
+		internal Font Font;
+
+		internal Color FontColor = Color.Black;
+
+		internal TextAlignment TextHorizontalAlignment = TextAlignment.Left;
+
+		internal TextAlignment TextVerticalAlignment = TextAlignment.Top;
+
+		internal TextDirection TextDirection;
+
+		internal TextMargins TextFrame = new TextMargins();
+
+		/// <summary>
+		/// The ends of a line or connector, set by the painters.
+		/// </summary>
+		internal PointF pointF_1;
+
+		internal PointF pointF_2;
+
+		internal int CurrentValue;
+
+		internal int Min;
+
+		internal int Max;
+
+		/// <summary>
+		/// 1 no flip, 2 flipped vertically, 3 both, 4 flipped horizontally; lines and connectors
+		/// read it as the direction they run in.
+		/// </summary>
+		internal int int_10 = 1;
+
+		/// <summary>
+		/// The rotation of the text in degrees.
+		/// </summary>
+		internal short short_0;
+
+		/// <summary>
+		/// The group this element is drawn in, its grouped children (ShapeElement), whether it is
+		/// one of them, and whether it is a chart in a group.
+		/// </summary>
+		internal ShapeElement class409_0;
+
+		internal ArrayList arrayList_1 = new ArrayList();
+
+		internal bool bool_4;
+
+		internal bool bool_5;
+
+		/// <summary>
+		/// Set for a shape on a drawing canvas: placed, like a grouped shape, by its parent.
+		/// </summary>
+		internal bool bool_6;
+
+		/// <summary>
+		/// Lines keep their ends unturned when set.
+		/// </summary>
+		internal bool IgnoreRotation;
+
+		internal string SelectedValue;
+
+		internal Aspose.Cells.Drawing.Shape shape_0;
+
+		private Workbook workbook;
+
+		private Worksheet worksheet;
+
+		private TextEffectInfo textEffect;
+
+		private LineInfo lineInfo;
+
+		private CustomGeometryData customGeometry;
+
+		private TextOrientation textOrientation = TextOrientation.NoRotation;
+
+		private ArrayList textRuns = new ArrayList();
+
+		private CheckState checkState;
+
+		private ArrayList items = new ArrayList();
+
+		private int selectedIndex = -1;
+
+		private ArrayList selectedItems;
+
+		private bool flipVertical;
+
+		private bool flipHorizontal;
+
+		private int upperLeftColumn;
+
+		private int upperLeftRow;
+
+		internal int Column;
+
+		internal int Row;
+
+		/// <summary>
+		/// The cell offsets of a comment box within its cell, in pixels.
+		/// </summary>
+		internal int Left;
+
+		internal int Top;
+
+		private float offsetX;
+
+		private float offsetY;
+
+		private GraphicsPath outline;
+
+		private RectangleF bounds;
+
+		private bool changed;
+
+		private IGraphicsContext host;
+
+		private bool visible = true;
+
+		internal ShapeElement(ShapeKind kind)
+		{
+			this.kind = kind;
+			this.Line = new LineFormat(this);
+		}
+
+		internal ShapeKind Type
+		{
+			get
+			{
+				return this.kind;
+			}
+		}
+
+		/// <summary>
+		/// The box of the shape itself.
+		/// </summary>
+		internal RectangleF GetBounds()
+		{
+			return new RectangleF(this.X, this.Y, this.Width, this.Height);
+		}
+
+		/// <summary>
+		/// The box inside the text margins.
+		/// </summary>
+		internal RectangleF GetTextBounds()
+		{
+			RectangleF box = this.GetBounds();
+			float left = (float)this.TextFrame.LeftMargin;
+			float top = (float)this.TextFrame.TopMargin;
+			float right = (float)this.TextFrame.RightMargin;
+			float bottom = (float)this.TextFrame.BottomMargin;
+			return new RectangleF(box.X + left, box.Y + top, Math.Max(0f, box.Width - left - right), Math.Max(0f, box.Height - top - bottom));
+		}
+
+		internal Workbook method_1()
+		{
+			return this.workbook;
+		}
+
+		internal void method_2(Workbook value)
+		{
+			this.workbook = value;
+		}
+
+		internal void method_3(Worksheet value)
+		{
+			this.worksheet = value;
+		}
+
+		internal CustomGeometryData GetCustomGeometry()
+		{
+			return this.customGeometry;
+		}
+
+		internal void method_5(CustomGeometryData value)
+		{
+			this.customGeometry = value;
+		}
+
+		internal void method_6(int column)
+		{
+			this.upperLeftColumn = column;
+		}
+
+		internal void method_7(int row)
+		{
+			this.upperLeftRow = row;
+		}
+
+		internal int GetUpperLeftColumn()
+		{
+			return this.upperLeftColumn;
+		}
+
+		internal void method_9(int column)
+		{
+			this.Column = column;
+		}
+
+		internal int GetUpperLeftRow()
+		{
+			return this.upperLeftRow;
+		}
+
+		internal void method_11(int row)
+		{
+			this.Row = row;
+		}
+
+		internal float method_13()
+		{
+			return this.offsetX;
+		}
+
+		internal void SetOffsetX(float value)
+		{
+			this.offsetX = value;
+		}
+
+		internal float method_15()
+		{
+			return this.offsetY;
+		}
+
+		internal void SetOffsetY(float value)
+		{
+			this.offsetY = value;
+		}
+
+		internal PointF GetOffset()
+		{
+			return new PointF(this.offsetX, this.offsetY);
+		}
+
+		internal void method_17(TextMargins margins)
+		{
+			this.TextFrame = margins;
+		}
+
+		/// <summary>
+		/// Keeps the outline the painter drew, for what is laid over it afterwards.
+		/// </summary>
+		internal void method_19(GraphicsPath path)
+		{
+			this.outline = path;
+		}
+
+		internal LineInfo method_20()
+		{
+			return this.lineInfo;
+		}
+
+		internal void method_21(LineInfo value)
+		{
+			this.lineInfo = value;
+		}
+
+		internal TextEffectInfo method_22()
+		{
+			return this.textEffect;
+		}
+
+		internal void method_23(TextEffectInfo value)
+		{
+			this.textEffect = value;
+		}
+
+		internal TextOrientation method_25()
+		{
+			return this.textOrientation;
+		}
+
+		internal void method_26(TextOrientation value)
+		{
+			this.textOrientation = value;
+		}
+
+		internal float method_27()
+		{
+			return (float)this.short_0;
+		}
+
+		/// <summary>
+		/// The text runs (TextRun) of rich text.
+		/// </summary>
+		internal ArrayList GetTextRuns()
+		{
+			return this.textRuns;
+		}
+
+		internal CheckState method_31()
+		{
+			return this.checkState;
+		}
+
+		internal void method_32(CheckState value)
+		{
+			this.checkState = value;
+		}
+
+		/// <summary>
+		/// The item texts of a list or combo box.
+		/// </summary>
+		internal ArrayList method_33()
+		{
+			return this.items;
+		}
+
+		/// <summary>
+		/// The first item shown: the lowest selected index, or 0.
+		/// </summary>
+		internal int method_34()
+		{
+			if (this.selectedIndex >= 0)
+			{
+				return this.selectedIndex;
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// The selected indexes (int) of a list box, or null.
+		/// </summary>
+		internal ArrayList method_35()
+		{
+			return this.selectedItems;
+		}
+
+		internal void method_36(object value)
+		{
+			this.selectedItems = null;
+			this.selectedIndex = -1;
+			if (value is int)
+			{
+				this.selectedItems = new ArrayList();
+				this.selectedItems.Add(value);
+			}
+			else if (value is ICollection)
+			{
+				this.selectedItems = new ArrayList((ICollection)value);
+			}
+			if (this.selectedItems != null)
+			{
+				foreach (object index in this.selectedItems)
+				{
+					int item = Convert.ToInt32(index);
+					if (this.selectedIndex < 0 || item < this.selectedIndex)
+					{
+						this.selectedIndex = item;
+					}
+				}
+			}
+		}
+
+		internal void method_37(string value)
+		{
+			this.SelectedValue = value;
+		}
+
+		internal bool method_38()
+		{
+			return this.flipVertical;
+		}
+
+		internal void method_39(bool value)
+		{
+			this.flipVertical = value;
+		}
+
+		internal bool method_40()
+		{
+			return this.flipHorizontal;
+		}
+
+		internal void method_41(bool value)
+		{
+			this.flipHorizontal = value;
+		}
+
+		internal bool IsFlipped()
+		{
+			return this.flipVertical || this.flipHorizontal;
+		}
+
+		/// <summary>
+		/// The box the image is made for: the shape's box, grown to hold its grouped children.
+		/// </summary>
+		internal RectangleF method_42()
+		{
+			this.method_46();
+			return this.bounds;
+		}
+
+		internal RectangleF method_43()
+		{
+			return this.bounds;
+		}
+
+		/// <summary>
+		/// Works out the bounds. Grouped shapes stand relative to the outermost group, so only
+		/// that group moves them.
+		/// </summary>
+		internal void method_46()
+		{
+			this.bounds = this.GetBounds();
+			foreach (ShapeElement child in this.arrayList_1)
+			{
+				child.method_46();
+				RectangleF childBounds = child.method_43();
+				if (!this.bool_4)
+				{
+					childBounds.Offset(this.X, this.Y);
+				}
+				this.bounds = RectangleF.Union(this.bounds, childBounds);
+			}
+		}
+
+		/// <summary>
+		/// Whether there is something to draw: a known kind with a box, flat in at most one
+		/// direction.
+		/// </summary>
+		internal bool method_48()
+		{
+			if (this.kind == ShapeKind.const_0)
+			{
+				return false;
+			}
+			return this.Width > 0f || this.Height > 0f;
+		}
+
+		/// <summary>
+		/// Pixels from (startColumn, startOffset) to (endColumn, endOffset) on the shape's sheet.
+		/// </summary>
+		internal float GetColumnWidth(int startColumn, int startOffset, int endColumn, int endOffset)
+		{
+			float width = (float)(endOffset - startOffset);
+			for (int column = startColumn; column < endColumn; column++)
+			{
+				width += (float)this.GetColumnPixels(column);
+			}
+			return width;
+		}
+
+		internal float GetRowHeight(int startRow, int startOffset, int endRow, int endOffset)
+		{
+			float height = (float)(endOffset - startOffset);
+			for (int row = startRow; row < endRow; row++)
+			{
+				height += (float)this.worksheet.Cells.GetRowHeightPixel(row);
+			}
+			return height;
+		}
+
+		/// <summary>
+		/// A width in characters is 7 pixels a character plus 5 of padding, at the default font.
+		/// </summary>
+		private int GetColumnPixels(int column)
+		{
+			double width = this.worksheet.Cells.GetColumnWidth(column);
+			if (width <= 0.0)
+			{
+				return 0;
+			}
+			return (int)(width * 7.0 + 5.0);
+		}
+
+		internal bool imethod_2()
+		{
+			return this.changed;
+		}
+
+		internal void imethod_3(bool value)
+		{
+			this.changed = value;
+		}
+
+		public IGraphicsContext Host
+		{
+			get
+			{
+				return this.host;
+			}
+			set
+			{
+				this.host = value;
+			}
+		}
+
+		public bool Visible
+		{
+			get
+			{
+				return this.visible;
+			}
+			set
+			{
+				this.visible = value;
+			}
+		}
+
+		public int Priority
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// The painter of the shape's preset, placed at its box. Kinds without a painter here
+		/// draw nothing.
+		/// </summary>
+		private ShapeRenderer CreatePainter()
+		{
+			switch (this.AutoShapeType)
+			{
+			case AutoShapeType.Rectangle:
+				return new RectangleShape2(this.host, this.X, this.Y, this);
+			case AutoShapeType.Hexagon:
+				return new HexagonShape(this.host, this.X, this.Y, this);
+			case AutoShapeType.Star5:
+				return new StarPathShape(this.host, this.X, this.Y, this);
+			default:
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Draws the shape on Host, then its grouped children on the same context.
+		/// </summary>
+		public void Draw()
+		{
+			ShapeRenderer painter = this.CreatePainter();
+			if (painter != null)
+			{
+				painter.Draw();
+			}
+			foreach (ShapeElement child in this.arrayList_1)
+			{
+				child.Host = this.host;
+				child.Draw();
+			}
+		}
+	}
+}

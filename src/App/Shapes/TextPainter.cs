@@ -1,0 +1,116 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// Paints WordArt text as outlined glyph paths: a fill brush, an outline colour and width, and
+	/// an optional shadow drawn first at an offset.
+	/// </summary>
+	internal class TextPainter
+	{
+		/// <summary>
+		/// Sets a solid fill colour with the outline.
+		/// </summary>
+		internal virtual void vmethod_0(Color fillColor, Color outlineColor, int outlineWidth)
+		{
+			this.vmethod_1(new SolidBrush(fillColor), outlineColor, outlineWidth);
+		}
+
+		internal virtual void vmethod_1(Brush fillBrush, Color outlineColor, int outlineWidth)
+		{
+			this.fillBrush = fillBrush;
+			this.outlineColor = outlineColor;
+			this.outlineWidth = outlineWidth;
+		}
+
+		/// <summary>
+		/// Clears the shadow settings before new ones are given.
+		/// </summary>
+		internal virtual void vmethod_2()
+		{
+			this.shadowColor = Color.Empty;
+			this.shadowDistance = 0;
+			this.shadowOffset = Point.Empty;
+		}
+
+		internal virtual void vmethod_3(bool value)
+		{
+			this.shadow = value;
+		}
+
+		internal void method_0(Color color, int distance, Point offset)
+		{
+			this.shadowColor = color;
+			this.shadowDistance = distance;
+			this.shadowOffset = offset;
+		}
+
+		/// <summary>
+		/// Draws the text at origin: the shadow, then the fill, then the outline.
+		/// </summary>
+		internal virtual void vmethod_4(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format)
+		{
+			if (text == null || text == "")
+			{
+				return;
+			}
+			GraphicsPath path = CreatePath(family, style, size, text, origin, format);
+			if (this.shadow)
+			{
+				GraphicsPath shadowPath = (GraphicsPath)path.Clone();
+				Matrix matrix = new Matrix();
+				matrix.Translate((float)(this.shadowOffset.X + this.shadowDistance), (float)(this.shadowOffset.Y + this.shadowDistance));
+				shadowPath.Transform(matrix);
+				graphics.imethod_33(new SolidBrush(this.shadowColor), shadowPath);
+			}
+			if (this.fillBrush != null)
+			{
+				graphics.imethod_33(this.fillBrush, path);
+			}
+			if (this.outlineWidth > 0)
+			{
+				graphics.imethod_18(new Pen(this.outlineColor, (float)this.outlineWidth), path);
+			}
+		}
+
+		/// <summary>
+		/// Measures the text as vmethod_4 would draw it: width and height of its glyph outline,
+		/// from the origin.
+		/// </summary>
+		internal virtual void vmethod_5(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format, ref float width, ref float height)
+		{
+			if (text == null || text == "")
+			{
+				width = 0f;
+				height = 0f;
+				return;
+			}
+			RectangleF bounds = CreatePath(family, style, size, text, origin, format).GetBounds();
+			width = bounds.Right - (float)origin.X;
+			height = bounds.Bottom - (float)origin.Y;
+		}
+
+		private static GraphicsPath CreatePath(FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format)
+		{
+			GraphicsPath path = new GraphicsPath();
+			path.AddString(text, family, (int)style, (float)size, origin, format);
+			return path;
+		}
+
+		private Brush fillBrush;
+
+		private Color outlineColor;
+
+		private int outlineWidth;
+
+		private bool shadow;
+
+		private Color shadowColor;
+
+		private int shadowDistance;
+
+		private Point shadowOffset;
+	}
+}
