@@ -79,13 +79,13 @@ namespace Shapes
 			points[6] = new PointF(x + 0.15777f * baseWidth, y + height - bodyTop);
 			arrowPath.AddPolygon(points);
 			// All fills are drawn before any outlines, so the edges are not painted over.
-			if (!this.class1378_0.Fill.IsNone())
+			if (!this.class1378_0.Fill.method_0())
 			{
 				this.interface70_0.imethod_37(brush, firstBar);
 				this.interface70_0.imethod_37(brush, secondBar);
 				this.interface70_0.imethod_33(brush, arrowPath);
 			}
-			if (!this.class1378_0.Line.IsNone())
+			if (!this.class1378_0.Line.method_0())
 			{
 				this.interface70_0.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
 				this.interface70_0.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);

@@ -74,7 +74,7 @@ namespace Shapes
             {
                 case 1:
                 case 2:
-                if (!class1378_0.Fill.IsEmpty())
+                if (!class1378_0.Fill.method_0())
                 {
                     GraphicsPath path = new GraphicsPath();
                     // Each arc box is a full width wide and centred on an edge, so a quarter arc
@@ -89,7 +89,7 @@ namespace Shapes
                     path.CloseFigure();
                     interface70_0.imethod_33(brush, path);
                 }
-                if (class1378_0.Line.IsEmpty())
+                if (class1378_0.Line.method_0())
                 {
                     break;
                 }
@@ -104,7 +104,7 @@ namespace Shapes
                 break;
                 case 3:
                 case 4:
-                if (!class1378_0.Fill.IsEmpty())
+                if (!class1378_0.Fill.method_0())
                 {
                     GraphicsPath path2 = new GraphicsPath();
                     path2.AddArc((x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
@@ -116,7 +116,7 @@ namespace Shapes
                     path2.CloseFigure();
                     interface70_0.imethod_33(brush, path2);
                 }
-                if (class1378_0.Line.IsEmpty())
+                if (class1378_0.Line.method_0())
                 {
                     break;
                 }

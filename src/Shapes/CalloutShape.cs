@@ -1,3 +1,4 @@
+using App.Shapes;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -558,7 +559,7 @@ namespace Shapes
 					rect = class1378_0.GetBounds();
 				}
 			}
-			if (!class1378_0.Line.IsNone())
+			if (!class1378_0.Line.method_0())
 			{
 				// The rectangle shrinks by half the line weight on each side so the text stays
 				// inside the stroked border. For example, a 4-pixel line takes 2 from each side.

@@ -51,11 +51,11 @@ namespace Shapes
             ShapePathDefinition pathDefinition = new ShapePathDefinition(vertices, segments, guides, this.adjustValues, textRectangles, 0x5460, 0x5460, -2147483648, -2147483648, connectionPoints);
             // Only one fill colour is passed to AutoShape, so a gradient is replaced by white.
             // This writes to the shape's own Fill and stays after the draw.
-            if (class1378_0.Fill.IsGradient())
+            if (class1378_0.Fill.method_5())
             {
-                class1378_0.Fill.SetColor(Color.White);
+                class1378_0.Fill.method_3(Color.White);
             }
-            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.GetColor(), pathDefinition);
+            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
             shape.Rotation = class1378_0.Rotation;
             shape.Draw(interface70_0, class1378_0, bounds);
             base.vmethod_4();

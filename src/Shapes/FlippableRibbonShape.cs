@@ -73,7 +73,7 @@ namespace Shapes
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
 			// Fills are all painted before any outline, so no fill covers an outline of a
 			// neighbouring part. Each pass is skipped when the fill or line is none.
-			if (!this.class1378_0.Fill.IsNone())
+			if (!this.class1378_0.Fill.method_0())
 			{
 				this.interface70_0.imethod_33(centerBrush, centerPath);
 				this.interface70_0.imethod_33(leftBrush, leftPath);
@@ -81,7 +81,7 @@ namespace Shapes
 				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
 				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.class1378_0.Line.IsNone())
+			if (!this.class1378_0.Line.method_0())
 			{
 				this.interface70_0.imethod_18(line, centerPath);
 				this.interface70_0.imethod_18(line, leftPath);

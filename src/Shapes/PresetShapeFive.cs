@@ -111,7 +111,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates shapeInfo's fill, so the white color stays after this draw.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset115,
@@ -121,7 +121,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Rotation has to be set before Draw is called.
             autoShape.Rotation = this.class1378_0.Rotation;

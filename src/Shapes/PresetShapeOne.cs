@@ -118,7 +118,7 @@ namespace Shapes
 
             // This writes white into the shared shapeInfo, so the change outlives this call and is
             // seen by later readers of the fill.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset107,
@@ -128,7 +128,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Rotation is set before Draw so that the shape is drawn rotated as stored.
             autoShape.Rotation = this.class1378_0.Rotation;

@@ -121,7 +121,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates the stored fill, not a copy, so later draws see white.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset117,
@@ -131,7 +131,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Must precede Draw so that the stored rotation is applied.
             autoShape.Rotation = this.class1378_0.Rotation;

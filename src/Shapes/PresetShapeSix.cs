@@ -112,7 +112,7 @@ namespace Shapes
                 connectorPoints);
 
             // Writes into the shared shapeInfo, so the white fill persists beyond this call.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset116,
@@ -122,7 +122,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Rotation is assigned before Draw so that the shape is drawn as stored.
             autoShape.Rotation = this.class1378_0.Rotation;

@@ -128,7 +128,7 @@ namespace Shapes
 
             // Writes white into the shared shapeInfo, so callers see the fill as white after this
             // call.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset121,
@@ -138,7 +138,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Rotation must be assigned before Draw.
             autoShape.Rotation = this.class1378_0.Rotation;

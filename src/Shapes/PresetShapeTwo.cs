@@ -118,7 +118,7 @@ namespace Shapes
                 connectorPoints);
 
             // This mutates the stored fill in shapeInfo instead of a local copy.
-            if (this.class1378_0.Fill.IsNone()) this.class1378_0.Fill.SetColor(Color.White);
+            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset120,
@@ -128,7 +128,7 @@ namespace Shapes
                 height,
                 this.class1378_0.Line.ForeColor,
                 this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.GetColor(),
+                this.class1378_0.Fill.method_2(),
                 pathDefinition);
             // Rotation has to be assigned before Draw to take effect in this draw.
             autoShape.Rotation = this.class1378_0.Rotation;

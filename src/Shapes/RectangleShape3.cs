@@ -1,3 +1,4 @@
+using App.Shapes;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
@@ -16,7 +17,7 @@ namespace Shapes
 		/// </summary>
 		private static void FillAndOutline(IGraphicsContext graphicsContext, ShapeInfo shapeInfo)
 		{
-			if (!shapeInfo.Fill.IsEmpty())
+			if (!shapeInfo.Fill.method_0())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddRectangle(shapeInfo.GetBounds());
@@ -25,18 +26,18 @@ namespace Shapes
 				Brush brush = GeometryHelper.smethod_0(shapeInfo.Fill, graphicsPath);
 				graphicsContext.imethod_37(brush, shapeInfo.GetBounds());
 			}
-			if (!shapeInfo.Line.IsEmpty())
+			if (!shapeInfo.Line.method_0())
 			{
-				ArrowheadStyleKind startArrowhead = shapeInfo.Line.GetStartArrowhead();
-				ArrowheadStyleKind endArrowhead = shapeInfo.Line.GetEndArrowhead();
+				ArrowheadStyle startArrowhead = shapeInfo.Line.method_2();
+				ArrowheadStyle endArrowhead = shapeInfo.Line.method_8();
 				// Arrowheads are cleared on the shared line object only while the pen is made and
 				// used, then restored. If either call throws, they stay None.
-				shapeInfo.Line.SetStartArrowhead(ArrowheadStyleKind.None);
-				shapeInfo.Line.SetEndArrowhead(ArrowheadStyleKind.None);
+				shapeInfo.Line.method_3(ArrowheadStyle.None);
+				shapeInfo.Line.method_9(ArrowheadStyle.None);
 				Pen pen = GeometryHelper.smethod_4(shapeInfo.Line);
 				graphicsContext.imethod_23(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
-				shapeInfo.Line.SetStartArrowhead(startArrowhead);
-				shapeInfo.Line.SetEndArrowhead(endArrowhead);
+				shapeInfo.Line.method_3(startArrowhead);
+				shapeInfo.Line.method_9(endArrowhead);
 			}
 		}
 

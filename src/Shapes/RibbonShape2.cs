@@ -43,7 +43,7 @@ namespace Shapes
 			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, leftFoldPath, 0.8f, 0f);
 			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
-			if (!this.class1378_0.Fill.IsNone())
+			if (!this.class1378_0.Fill.method_0())
 			{
 				this.interface70_0.imethod_33(centerBrush, centerPath);
 				this.interface70_0.imethod_33(leftBrush, leftPath);
@@ -51,7 +51,7 @@ namespace Shapes
 				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
 				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.class1378_0.Line.IsNone())
+			if (!this.class1378_0.Line.method_0())
 			{
 				this.interface70_0.imethod_18(line, centerPath);
 				this.interface70_0.imethod_18(line, leftPath);

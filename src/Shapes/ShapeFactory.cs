@@ -1,3 +1,4 @@
+using App.Shapes;
 using Aspose.Cells.Drawing;
 using App.Rendering2;
 

@@ -1,3 +1,4 @@
+using App.Shapes;
 using App.Rendering2;
 
 using ns29;
@@ -34,34 +35,34 @@ namespace Shapes
 				// edge. The begin and end styles are read separately.
 				switch (this.class1378_0.Line.method_2())
 				{
-					case ArrowheadStyleKind.const_1:
-					case ArrowheadStyleKind.const_2:
+					case ArrowheadStyle.const_1:
+					case ArrowheadStyle.const_2:
 						num = 0.0;
 						break;
-					case ArrowheadStyleKind.const_3:
+					case ArrowheadStyle.const_3:
 						num = 0.0;
 						break;
-					case ArrowheadStyleKind.const_4:
+					case ArrowheadStyle.const_4:
 						num = 0.0;
 						break;
-					case ArrowheadStyleKind.const_5:
+					case ArrowheadStyle.const_5:
 						num = weight * 0.6000000238418579;
 						break;
 				}
 				double num2 = 0.0;
 				switch (this.class1378_0.Line.method_8())
 				{
-					case ArrowheadStyleKind.const_1:
-					case ArrowheadStyleKind.const_2:
+					case ArrowheadStyle.const_1:
+					case ArrowheadStyle.const_2:
 						num2 = 0.0;
 						break;
-					case ArrowheadStyleKind.const_3:
+					case ArrowheadStyle.const_3:
 						num2 = 0.0;
 						break;
-					case ArrowheadStyleKind.const_4:
+					case ArrowheadStyle.const_4:
 						num2 = 0.0;
 						break;
-					case ArrowheadStyleKind.const_5:
+					case ArrowheadStyle.const_5:
 						num2 = weight * 0.6000000238418579;
 						break;
 				}

@@ -24,7 +24,7 @@ namespace Shapes
             Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
             interface70_0.imethod_31(brush, rect);
             interface70_0.imethod_9(GeometryHelper.smethod_4(class1378_0.Line), rect);
-            class1378_0.Fill.GetColor();
+            class1378_0.Fill.method_2();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
             // other eye) across and 30% down.
@@ -32,7 +32,7 @@ namespace Shapes
             Brush brush2 = null;
             // A gradient fill is shaded over the eye's own path; a plain fill is shaded over the
             // whole face box.
-            if (class1378_0.Fill.IsGradient())
+            if (class1378_0.Fill.method_5())
             {
                 brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path2, 0.8f, 0f);
             }
@@ -45,7 +45,7 @@ namespace Shapes
             GraphicsPath path3 = new GraphicsPath();
             path3.AddEllipse((class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
             Brush brush3 = null;
-            if (class1378_0.Fill.IsGradient())
+            if (class1378_0.Fill.method_5())
             {
                 brush3 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path3, 0.8f, 0f);
             }

@@ -1,3 +1,4 @@
+using App.Shapes;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -82,7 +83,7 @@ namespace Shapes
 			// was set while drawing the outline.
 			interface70_0.ResetTransform();
 			RectangleF rectangleF = class1378_0.GetBounds();
-			if (!class1378_0.Line.IsEmpty())
+			if (!class1378_0.Line.method_0())
 			{
 				rectangleF.Inflate(-(class1378_0.Line.Weight / 2f), -(class1378_0.Line.Weight / 2f));
 			}

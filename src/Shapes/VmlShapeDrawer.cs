@@ -117,11 +117,11 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(VmlShapeDrawer.Vertices, VmlShapeDrawer.Segments, VmlShapeDrawer.Guides, this.adjustValues, VmlShapeDrawer.TextRectangles, 21600, 21600, -2147483648, -2147483648, VmlShapeDrawer.ConnectionPoints, VmlShapeDrawer.ConnectionKinds);
 			// This writes white into shape.Fill itself, so the change remains after Draw returns.
-			if (class1378_0.Fill.IsDefault())
+			if (class1378_0.Fill.method_5())
 			{
-				class1378_0.Fill.SetColor(Color.White);
+				class1378_0.Fill.method_3(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.GetColor(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
 			autoShape.Rotation = class1378_0.Rotation;
 			autoShape.Draw(interface70_0, class1378_0, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.

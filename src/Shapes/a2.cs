@@ -125,7 +125,7 @@ namespace Shapes
 					break;
 				}
 			}
-			if (!this.class1378_0.Fill.IsEmpty())
+			if (!this.class1378_0.Fill.method_0())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(outline);
@@ -137,7 +137,7 @@ namespace Shapes
 				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, foldPath, 0.8f, 0f);
 				this.interface70_0.imethod_35(foldBrush, fold);
 			}
-			if (!this.class1378_0.Line.IsEmpty())
+			if (!this.class1378_0.Line.method_0())
 			{
 				this.interface70_0.imethod_20(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
@@ -237,7 +237,7 @@ namespace Shapes
 				case 1:
 				case 2:
 				{
-					if (!this.class1378_0.Fill.IsEmpty())
+					if (!this.class1378_0.Fill.method_0())
 					{
 						GraphicsPath path = new GraphicsPath();
 						// Each arc box is 2*curl tall and is centred on a side edge, so each
@@ -254,7 +254,7 @@ namespace Shapes
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
-					if (this.class1378_0.Line.IsEmpty())
+					if (this.class1378_0.Line.method_0())
 					{
 						break;
 					}
@@ -269,7 +269,7 @@ namespace Shapes
 				case 3:
 				case 4:
 				{
-					if (!this.class1378_0.Fill.IsEmpty())
+					if (!this.class1378_0.Fill.method_0())
 					{
 						GraphicsPath path = new GraphicsPath();
 						path.AddArc(x - width / 2f, y, width, 2f * curl, 270f, 90f);
@@ -281,7 +281,7 @@ namespace Shapes
 						path.CloseFigure();
 						this.interface70_0.imethod_33(brush, path);
 					}
-					if (this.class1378_0.Line.IsEmpty())
+					if (this.class1378_0.Line.method_0())
 					{
 						break;
 					}
@@ -354,11 +354,11 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(CustomGeometryShape2.PathVertices, CustomGeometryShape2.PathSegments, CustomGeometryShape2.Guides, this.adjustValues, CustomGeometryShape2.TextRectangles, 21600, 21600, -2147483648, -2147483648, CustomGeometryShape2.ConnectionPoints);
 			// This changes the shared shapeInfo, so the white fill stays after this call.
-			if (this.class1378_0.Fill.IsDefault())
+			if (this.class1378_0.Fill.method_5())
 			{
-				this.class1378_0.Fill.SetColor(System.Drawing.Color.White);
+				this.class1378_0.Fill.method_3(System.Drawing.Color.White);
 			}
-			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.GetColor(), pathDefinition)
+			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition)
 			{
 				Rotation = this.class1378_0.Rotation
 			}).Draw(this.interface70_0, this.class1378_0, rectangleF);

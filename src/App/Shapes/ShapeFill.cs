@@ -39,6 +39,14 @@ namespace App.Shapes
 			this.attached = value;
 		}
 
+		/// <summary>
+		/// Whether the fill is a gradient, texture or hatch rather than one colour.
+		/// </summary>
+		internal bool method_5()
+		{
+			return this.attached != null;
+		}
+
 		internal bool HasFillFormat()
 		{
 			return this.attached != null;

@@ -277,7 +277,7 @@ namespace App.Shapes
 			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			// The pen is created once and reused for every path.
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
-			GraphicsPath[] paths = presetShape.method_1(bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			GraphicsPath[] paths = presetShape.CreatePaths(bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			int length = paths.Length;
 			if (length == 0)
 			{

@@ -156,7 +156,7 @@ namespace App.Shapes
 			GraphicsState gs = Context.Save();
 			Context.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
-			GraphicsPath[] paths = presetShape.method_1(bounds.X, bounds.Y, 
+			GraphicsPath[] paths = presetShape.CreatePaths(bounds.X, bounds.Y, 
 				bounds.Width, bounds.Height);
 			int length = paths.Length;
 			if (length == 0)

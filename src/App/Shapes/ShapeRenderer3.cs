@@ -20,7 +20,7 @@ namespace App.Shapes
 		/// </summary>
 		internal static Pen CreateLinePen(LineFormat lineFormat)
 		{
-			if (lineFormat.IsVisible())
+			if (lineFormat.method_0())
 			{
 				return new Pen(Color.Empty);
 			}
@@ -1068,7 +1068,7 @@ namespace App.Shapes
 				points.Add(new PointF(shape.X, shape.GetBounds().Bottom));
 				points.Add(new PointF(shape.GetBounds().Right, shape.Y));
 			}
-			if (!lineFormat.IsVisible())
+			if (!lineFormat.method_0())
 			{
 				// Arrowhead sizes scale with the line weight. For example, a weight of 2 with a
 				// Wide begin width gives beginWidth 12.

@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private Aspose.Cells.Drawing.ShapeCollection shapes;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
@@ -56,6 +58,21 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// The drawing objects on the sheet.
+		/// </summary>
+		public Aspose.Cells.Drawing.ShapeCollection Shapes
+		{
+			get
+			{
+				if (this.shapes == null)
+				{
+					this.shapes = new Aspose.Cells.Drawing.ShapeCollection(this);
+				}
+				return this.shapes;
 			}
 		}
 

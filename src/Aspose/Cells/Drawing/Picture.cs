@@ -8,6 +8,10 @@ namespace Aspose.Cells.Drawing
 	[ComVisible(true)]
 	public class Picture : Shape
 	{
+		internal Picture(ShapeCollection shapes) : base(shapes, MsoDrawingType.Picture, shapes)
+		{
+		}
+
 		public byte[] Data
 		{
 			get

@@ -1,0 +1,28 @@
+using System;
+using Aspose.Cells;
+using Aspose.Cells.Drawing;
+
+namespace Example
+{
+	public static class ShapeJob
+	{
+		/// <summary>
+		/// Adds a spinner to the first sheet, sets its range and value, copies it and prints both.
+		/// </summary>
+		public static void Run(string outputFolder)
+		{
+			Workbook workbook = new Workbook();
+			ShapeCollection shapes = workbook.Worksheets[0].Shapes;
+			Spinner spinner = shapes.AddSpinner(1, 0, 1, 0, 40, 16);
+			spinner.Min = 0;
+			spinner.Max = 10;
+			spinner.CurrentValue = 5;
+			Spinner copy = shapes.AddCopy(spinner, 1, 0, 3, 0);
+			foreach (Spinner item in new Spinner[] { spinner, copy })
+			{
+				Console.WriteLine("Shapes: spinner at (" + item.Left + ", " + item.Top + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);
+			}
+			Console.WriteLine("Shapes: " + shapes.Count + " shapes on the sheet");
+		}
+	}
+}
