@@ -20,6 +20,41 @@ namespace Markup
 		}
 
 		/// <summary>
+		/// The children of the element.
+		/// </summary>
+		public NodeReference method_5()
+		{
+			return GetSelfReference();
+		}
+
+		/// <summary>
+		/// The value of the attribute with the local name, or null when the element has none.
+		/// </summary>
+		public string method_9(string name)
+		{
+			Attribute2 attribute = (Context == null) ? null : Context[name, null];
+			return (attribute == null) ? null : attribute.Value;
+		}
+
+		/// <summary>
+		/// The element with its attributes and children as markup, unindented.
+		/// </summary>
+		public virtual string vmethod_3()
+		{
+			System.Text.StringBuilder output = new System.Text.StringBuilder();
+			XmlWriter writer = new XmlWriter(output);
+			try
+			{
+				WriteBody(writer);
+			}
+			finally
+			{
+				writer.Close();
+			}
+			return output.ToString();
+		}
+
+		/// <summary>
 		/// Adds a text node with the given text after the last child.
 		/// </summary>
 		public void method_13(string text)

@@ -1,3 +1,5 @@
+using System.Collections;
+
 namespace Markup
 {
 	/// <summary>
@@ -28,6 +30,35 @@ namespace Markup
 				}
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// The number of children this reference takes.
+		/// </summary>
+		public int Count
+		{
+			get
+			{
+				return GetTaken().Count;
+			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return GetTaken().GetEnumerator();
+		}
+
+		private ArrayList GetTaken()
+		{
+			ArrayList list = new ArrayList();
+			for (Node child = owner.GetFirstChild(); child != null; child = child.GetNextSibling())
+			{
+				if (Takes(child))
+				{
+					list.Add(child);
+				}
+			}
+			return list;
 		}
 
 		protected virtual bool Takes(Node child)

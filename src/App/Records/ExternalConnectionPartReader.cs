@@ -48,7 +48,7 @@ namespace App.Records
 						if (childItem is ContainerNode)
 						{
 							child = (ContainerNode)childItem;
-							if (child.string_1 == "dbPr")
+							if (child.LocalName == "dbPr")
 							{
 								if (!this.IsOlapDatabaseConnection(children))
 								{
@@ -62,7 +62,7 @@ namespace App.Records
 							}
 							else
 							{
-								if (child.string_1 == "olapPr")
+								if (child.LocalName == "olapPr")
 								{
 									if (connection == null)
 									{
@@ -72,27 +72,27 @@ namespace App.Records
 								}
 								else
 								{
-									if (child.string_1 == "textPr")
+									if (child.LocalName == "textPr")
 									{
 										connection = new PlainExternalConnection();
 										this.ReadTextProperties((PlainExternalConnection)connection, child);
 									}
 									else
 									{
-										if (child.string_1 == "webPr")
+										if (child.LocalName == "webPr")
 										{
 											connection = new ExternalConnectionPlaceholder();
 											this.ReadWebProperties((ExternalConnectionPlaceholder)connection, child);
 										}
 										else
 										{
-											if (child.string_1 == "parameters")
+											if (child.LocalName == "parameters")
 											{
 												this.ReadParameters(connection.Parameters, child);
 											}
 											else
 											{
-												if (child.string_1 == "extLst" && connection != null)
+												if (child.LocalName == "extLst" && connection != null)
 												{
 													connection.string_0 = child.vmethod_3();
 												}
@@ -306,11 +306,11 @@ namespace App.Records
 				if (item is ContainerNode)
 				{
 					child = (ContainerNode)item;
-					if (child.string_1 == "olapPr")
+					if (child.LocalName == "olapPr")
 					{
 						hasOlap = true;
 					}
-					if (child.string_1 == "dbPr")
+					if (child.LocalName == "dbPr")
 					{
 						hasDb = true;
 					}

@@ -11,5 +11,52 @@ namespace App.Records
 		{
 			return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
 		}
+
+		/// <summary>
+		/// True while parts are written in the strict SpreadsheetML namespace (string_0) rather
+		/// than the transitional one (string_1).
+		/// </summary>
+		internal static bool bool_0;
+
+		internal const string string_0 = "http://purl.oclc.org/ooxml/spreadsheetml/main";
+
+		internal const string string_1 = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+
+		internal static string smethod_73(uint value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		internal static string smethod_75(int value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		internal static int smethod_81(string text)
+		{
+			return int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
+		}
+
+		internal static double smethod_79(string text)
+		{
+			return ParseDouble(text);
+		}
+
+		/// <summary>
+		/// True when the text starts or ends with white space, which a reader keeps only under
+		/// xml:space="preserve".
+		/// </summary>
+		internal static bool smethod_169(string text)
+		{
+			return text.Length > 0 && (char.IsWhiteSpace(text[0]) || char.IsWhiteSpace(text[text.Length - 1]));
+		}
+
+		/// <summary>
+		/// The little-endian 16-bit number at offset.
+		/// </summary>
+		internal static int ReadUInt16(byte[] data, int offset)
+		{
+			return data[offset] | (data[offset + 1] << 8);
+		}
 	}
 }

@@ -1,5 +1,7 @@
 using System.IO;
 using System.Runtime.InteropServices;
+using App.Records;
+using Aspose.Cells.ExternalConnections;
 using Colors;
 
 namespace Aspose.Cells
@@ -16,11 +18,62 @@ namespace Aspose.Cells
 
 		private ThemeData themeData = new ThemeData();
 
+		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
 			this.worksheets = new WorksheetCollection(this);
 			this.worksheets.Add();
+		}
+
+		/// <summary>
+		/// Opens an xlsx file: its data connections are read; the workbook holds one empty sheet.
+		/// </summary>
+		public Workbook(string file) : this()
+		{
+			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
+			{
+				this.Read(stream);
+			}
+		}
+
+		/// <summary>
+		/// Opens an xlsx held in the stream: its data connections are read; the workbook holds
+		/// one empty sheet.
+		/// </summary>
+		public Workbook(Stream stream) : this()
+		{
+			this.Read(stream);
+		}
+
+		private void Read(Stream stream)
+		{
+			ZipPackage package = ZipPackage.Read(stream);
+			try
+			{
+				int index = package.FindEntry("xl/connections.xml", true);
+				if (index != -1)
+				{
+					XmlPart part = new XmlPart(package.OpenEntry(package.GetEntry(index)));
+					new ExternalConnectionPartReader(new LoadContext(this, package), "xl/connections.xml").Read(part);
+				}
+			}
+			finally
+			{
+				package.Close();
+			}
+		}
+
+		/// <summary>
+		/// The workbook's data connections.
+		/// </summary>
+		public ExternalConnectionCollection DataConnections
+		{
+			get
+			{
+				return this.dataConnections;
+			}
 		}
 
 		public WorksheetCollection Worksheets
@@ -62,10 +115,16 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003 is the format written.
+		/// Saves the workbook to a stream in the format given; Excel97To2003 and Xlsx are the
+		/// formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
 		{
+			if (saveFormat == SaveFormat.Xlsx)
+			{
+				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
 			if (saveFormat != SaveFormat.Excel97To2003)
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Saving as " + saveFormat + " is not supported.");

@@ -1,0 +1,20 @@
+using Aspose.Cells;
+
+namespace App.Records
+{
+	/// <summary>
+	/// What the part writers of one package share: the workbook and the strings pending beside
+	/// its shared-string table (null when there are none).
+	/// </summary>
+	internal class Class1984
+	{
+		internal Workbook workbook_0;
+
+		internal Class1443 class1443_0;
+
+		internal Class1984(Workbook workbook)
+		{
+			this.workbook_0 = workbook;
+		}
+	}
+}

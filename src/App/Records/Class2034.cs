@@ -1,0 +1,449 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using App.Formatting.Tokens;
+using Aspose.Cells;
+using Aspose.Cells.ExternalConnections;
+using Markup;
+
+namespace App.Records
+{
+	/// <summary>
+	/// Writes a workbook as an Office Open XML package over System.IO.Compression: content types,
+	/// relationships, the workbook part, styles, one part per sheet with its cells and formulas,
+	/// the shared strings, and the connections part when the workbook has data connections.
+	/// Formulas are written without values and the workbook asks to be calculated on load.
+	/// </summary>
+	internal class Class2034
+	{
+		private const string RelationshipNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+
+		private const string PackageRelationshipNamespace = "http://schemas.openxmlformats.org/package/2006/relationships";
+
+		private const string ContentTypeNamespace = "http://schemas.openxmlformats.org/package/2006/content-types";
+
+		private const string SpreadsheetContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.";
+
+		private Workbook workbook;
+
+		private Stream stream;
+
+		private FileFormatType fileFormatType;
+
+		private OoxmlSaveOptions saveOptions;
+
+		private Class1984 package;
+
+		internal Class2034(Workbook workbook, Stream stream, FileFormatType fileFormatType, OoxmlSaveOptions saveOptions)
+		{
+			this.workbook = workbook;
+			this.stream = stream;
+			this.fileFormatType = fileFormatType;
+			this.saveOptions = saveOptions;
+			this.package = new Class1984(workbook);
+		}
+
+		internal void Write()
+		{
+			CompactSharedStrings();
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			bool connections = this.workbook.DataConnections.Count > 0;
+			// The archive is made in memory, so a stream that cannot seek takes it whole.
+			MemoryStream buffer = new MemoryStream();
+			using (ZipArchive archive = new ZipArchive(buffer, ZipArchiveMode.Create, true))
+			{
+				WritePart(archive, "[Content_Types].xml", delegate(XmlWriter writer)
+				{
+					WriteContentTypes(writer, sheets.Count, connections);
+				});
+				WritePart(archive, "_rels/.rels", delegate(XmlWriter writer)
+				{
+					WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.xml" });
+				});
+				WritePart(archive, "xl/workbook.xml", WriteWorkbook);
+				ArrayList relationships = new ArrayList();
+				for (int i = 0; i < sheets.Count; i++)
+				{
+					relationships.Add("worksheet");
+					relationships.Add("worksheets/sheet" + (i + 1) + ".xml");
+				}
+				relationships.Add("styles");
+				relationships.Add("styles.xml");
+				relationships.Add("sharedStrings");
+				relationships.Add("sharedStrings.xml");
+				if (connections)
+				{
+					relationships.Add("connections");
+					relationships.Add("connections.xml");
+				}
+				WritePart(archive, "xl/_rels/workbook.xml.rels", delegate(XmlWriter writer)
+				{
+					WriteRelationships(writer, (string[])relationships.ToArray(typeof(string)));
+				});
+				Class2030 styles = new Class2030(this.package);
+				WritePart(archive, "xl/styles.xml", styles.Write);
+				for (int i = 0; i < sheets.Count; i++)
+				{
+					Worksheet sheet = sheets[i];
+					WritePart(archive, "xl/worksheets/sheet" + (i + 1) + ".xml", delegate(XmlWriter writer)
+					{
+						WriteSheet(writer, sheet);
+					});
+				}
+				WritePart(archive, "xl/sharedStrings.xml", new SharedStringTableWriter(this.package, styles).Write);
+				if (connections)
+				{
+					WritePart(archive, "xl/connections.xml", WriteConnections);
+				}
+			}
+			buffer.WriteTo(this.stream);
+		}
+
+		private delegate void PartWriter(XmlWriter writer);
+
+		private static void WritePart(ZipArchive archive, string name, PartWriter write)
+		{
+			using (Stream entry = archive.CreateEntry(name).Open())
+			{
+				XmlWriter writer = new XmlWriter(entry, new UTF8Encoding(false));
+				write(writer);
+				writer.Flush();
+			}
+		}
+
+		/// <summary>
+		/// Packs the shared-string table when cells let go of entries, so its live entries are
+		/// 0..Count-1, the indexes the sheet parts give.
+		/// </summary>
+		private void CompactSharedStrings()
+		{
+			SharedStringTable table = this.workbook.Worksheets.class1755_0;
+			if (!table.NeedsCompaction())
+			{
+				return;
+			}
+			int[] counts = new int[table.entries.Length];
+			for (int i = 0; i < counts.Length; i++)
+			{
+				counts[i] = (table.entries[i] == null) ? 0 : table.entries[i].Offset;
+			}
+			table.CompactEntries(counts, new int[counts.Length]);
+		}
+
+		private static string MainNamespace
+		{
+			get
+			{
+				return StringIdResolver.bool_0 ? StringIdResolver.string_0 : StringIdResolver.string_1;
+			}
+		}
+
+		private void WriteContentTypes(XmlWriter writer, int sheetCount, bool connections)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("Types");
+			writer.WriteAttributeString("xmlns", ContentTypeNamespace);
+			WriteContentType(writer, "Default", "Extension", "rels", "application/vnd.openxmlformats-package.relationships+xml");
+			WriteContentType(writer, "Default", "Extension", "xml", "application/xml");
+			string main = (this.fileFormatType == FileFormatType.Xlsm) ? "application/vnd.ms-excel.sheet.macroEnabled.main+xml" : SpreadsheetContentType + "sheet.main+xml";
+			WriteContentType(writer, "Override", "PartName", "/xl/workbook.xml", main);
+			for (int i = 0; i < sheetCount; i++)
+			{
+				WriteContentType(writer, "Override", "PartName", "/xl/worksheets/sheet" + (i + 1) + ".xml", SpreadsheetContentType + "worksheet+xml");
+			}
+			WriteContentType(writer, "Override", "PartName", "/xl/styles.xml", SpreadsheetContentType + "styles+xml");
+			WriteContentType(writer, "Override", "PartName", "/xl/sharedStrings.xml", SpreadsheetContentType + "sharedStrings+xml");
+			if (connections)
+			{
+				WriteContentType(writer, "Override", "PartName", "/xl/connections.xml", SpreadsheetContentType + "connections+xml");
+			}
+			writer.EndElementAuto();
+		}
+
+		private static void WriteContentType(XmlWriter writer, string element, string keyName, string key, string contentType)
+		{
+			writer.StartElement(element);
+			writer.WriteAttributeString(keyName, key);
+			writer.WriteAttributeString("ContentType", contentType);
+			writer.EndElementAuto();
+		}
+
+		/// <summary>
+		/// pairs holds a relationship type's last segment, then its target, for each relationship.
+		/// </summary>
+		private static void WriteRelationships(XmlWriter writer, string[] pairs)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("Relationships");
+			writer.WriteAttributeString("xmlns", PackageRelationshipNamespace);
+			for (int i = 0; i < pairs.Length; i += 2)
+			{
+				writer.StartElement("Relationship");
+				writer.WriteAttributeString("Id", "rId" + (i / 2 + 1));
+				writer.WriteAttributeString("Type", RelationshipNamespace + "/" + pairs[i]);
+				writer.WriteAttributeString("Target", pairs[i + 1]);
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+		}
+
+		private void WriteWorkbook(XmlWriter writer)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("workbook");
+			writer.WriteAttributeString("xmlns", MainNamespace);
+			writer.WriteAttributeString("xmlns:r", RelationshipNamespace);
+			if (this.workbook.Settings.Date1904)
+			{
+				writer.StartElement("workbookPr");
+				writer.WriteAttributeString("date1904", "1");
+				writer.EndElementAuto();
+			}
+			writer.StartElement("sheets");
+			for (int i = 0; i < this.workbook.Worksheets.Count; i++)
+			{
+				writer.StartElement("sheet");
+				writer.WriteAttributeString("name", this.workbook.Worksheets[i].Name);
+				writer.WriteAttributeString("sheetId", StringIdResolver.smethod_75(i + 1));
+				writer.WriteAttributeString("r:id", "rId" + (i + 1));
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+			writer.StartElement("calcPr");
+			writer.WriteAttributeString("fullCalcOnLoad", "1");
+			writer.EndElementAuto();
+			writer.EndElementAuto();
+		}
+
+		private void WriteSheet(XmlWriter writer, Worksheet sheet)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("worksheet");
+			writer.WriteAttributeString("xmlns", MainNamespace);
+			writer.WriteAttributeString("xmlns:r", RelationshipNamespace);
+			writer.StartElement("sheetData");
+			int row = -1;
+			foreach (Cell cell in sheet.Cells.EnumerateCells())
+			{
+				string formula = cell.Formula;
+				if (cell.Type == CellValueType.IsNull && formula == null)
+				{
+					continue;
+				}
+				if (cell.Row != row)
+				{
+					if (row != -1)
+					{
+						writer.EndElementAuto();
+					}
+					row = cell.Row;
+					writer.StartElement("row");
+					writer.WriteAttributeString("r", StringIdResolver.smethod_75(row + 1));
+				}
+				WriteCell(writer, cell, formula);
+			}
+			if (row != -1)
+			{
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+			writer.EndElementAuto();
+		}
+
+		/// <summary>
+		/// A string value is the index of its shared-string entry; a formula's string result is
+		/// written in place (t="str"), for it is not counted in the table.
+		/// </summary>
+		private void WriteCell(XmlWriter writer, Cell cell, string formula)
+		{
+			writer.StartElement("c");
+			writer.WriteAttributeString("r", cell.Name);
+			string value = null;
+			object raw = cell.class972_0.Value;
+			switch (cell.Type)
+			{
+			case CellValueType.IsString:
+				if (formula == null)
+				{
+					writer.WriteAttributeString("t", "s");
+					value = StringIdResolver.smethod_75(((TextValue)raw).Index);
+				}
+				else
+				{
+					writer.WriteAttributeString("t", "str");
+					value = ((TextValue)raw).Text;
+				}
+				break;
+			case CellValueType.IsBool:
+				writer.WriteAttributeString("t", "b");
+				value = ((bool)raw) ? "1" : "0";
+				break;
+			case CellValueType.IsError:
+				writer.WriteAttributeString("t", "e");
+				value = (string)cell.Value;
+				break;
+			case CellValueType.IsDateTime:
+				writer.WriteAttributeString("s", StringIdResolver.smethod_75(Class2030.DateXf));
+				value = ((double)raw).ToString("R", CultureInfo.InvariantCulture);
+				break;
+			case CellValueType.IsNumeric:
+				value = Convert.ToDouble(raw).ToString("R", CultureInfo.InvariantCulture);
+				break;
+			}
+			if (formula != null)
+			{
+				writer.StartElement("f");
+				writer.WriteString(formula.Substring(1));
+				writer.EndElementAuto();
+			}
+			if (value != null)
+			{
+				writer.StartElement("v");
+				writer.WriteString(value);
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+		}
+
+		/// <summary>
+		/// A database connection is written from its settings; other kinds, whose own properties
+		/// are not read, are written back as they were read.
+		/// </summary>
+		private void WriteConnections(XmlWriter writer)
+		{
+			ExternalConnectionCollection connections = this.workbook.DataConnections;
+			writer.WriteDeclaration(true);
+			writer.StartElement("connections");
+			writer.WriteAttributeString("xmlns", MainNamespace);
+			for (int i = 0; i < connections.Count; i++)
+			{
+				ExternalConnection connection = connections[i];
+				if (connection.GetType() != typeof(DBConnection))
+				{
+					if (connection.string_6 != null)
+					{
+						writer.WriteRawMarkup(connection.string_6);
+					}
+					continue;
+				}
+				writer.StartElement("connection");
+				WriteConnectionAttributes(writer, connection);
+				DBConnection db = (DBConnection)connection;
+				writer.StartElement("dbPr");
+				WriteOptional(writer, "connection", db.ConnectionInfo);
+				WriteOptional(writer, "command", db.Command);
+				WriteOptional(writer, "serverCommand", db.GetCommandSource());
+				writer.WriteAttributeString("commandType", StringIdResolver.smethod_75((int)db.CommandType));
+				writer.EndElementAuto();
+				WriteParameters(writer, connection.Parameters);
+				if (connection.string_0 != null)
+				{
+					writer.WriteRawMarkup(connection.string_0);
+				}
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+		}
+
+		private static void WriteConnectionAttributes(XmlWriter writer, ExternalConnection connection)
+		{
+			writer.WriteAttributeString("id", StringIdResolver.smethod_75(connection.ConnectionId));
+			WriteOptional(writer, "sourceFile", connection.SourceFile);
+			WriteOptional(writer, "odcFile", connection.OdcFile);
+			WriteFlag(writer, "keepAlive", connection.KeepAlive);
+			if (connection.RefreshInternal != 0)
+			{
+				writer.WriteAttributeString("interval", StringIdResolver.smethod_75(connection.RefreshInternal));
+			}
+			WriteOptional(writer, "name", connection.Name);
+			WriteOptional(writer, "description", connection.ConnectionDescription);
+			writer.WriteAttributeString("type", StringIdResolver.smethod_75((int)connection.Type));
+			if (connection.ReConnectionMethod != ReConnectionMethodType.Required)
+			{
+				writer.WriteAttributeString("reconnectionMethod", StringIdResolver.smethod_75((int)connection.ReConnectionMethod));
+			}
+			writer.WriteAttributeString("refreshedVersion", StringIdResolver.smethod_75(connection.method_0()));
+			if (connection.method_1() != 0)
+			{
+				writer.WriteAttributeString("minRefreshableVersion", StringIdResolver.smethod_75(connection.method_1()));
+			}
+			WriteFlag(writer, "savePassword", connection.SavePassword);
+			WriteFlag(writer, "new", connection.IsNew);
+			WriteFlag(writer, "deleted", connection.IsDeleted);
+			WriteFlag(writer, "onlyUseConnectionFile", connection.OnlyUseConnectionFile);
+			WriteFlag(writer, "background", connection.BackgroundRefresh);
+			WriteFlag(writer, "refreshOnLoad", connection.RefreshOnLoad);
+			WriteFlag(writer, "saveData", connection.SaveData);
+			if (connection.Credentials != CredentialsMethodType.Integrated)
+			{
+				writer.WriteAttributeString("credentials", connection.Credentials.ToString().ToLowerInvariant());
+			}
+			WriteOptional(writer, "singleSignOnId", connection.SSOId);
+		}
+
+		private static void WriteParameters(XmlWriter writer, ConnectionParameterCollection parameters)
+		{
+			if (parameters.Count == 0)
+			{
+				return;
+			}
+			writer.StartElement("parameters");
+			writer.WriteAttributeString("count", StringIdResolver.smethod_75(parameters.Count));
+			for (int i = 0; i < parameters.Count; i++)
+			{
+				ConnectionParameter parameter = parameters[i];
+				writer.StartElement("parameter");
+				WriteOptional(writer, "name", parameter.Name);
+				if (parameter.SqlType != SqlDataType.SqlUnknownType)
+				{
+					writer.WriteAttributeString("sqlType", StringIdResolver.smethod_75((int)parameter.SqlType));
+				}
+				if (parameter.Type != ConnectionParameterType.Prompt)
+				{
+					writer.WriteAttributeString("parameterType", parameter.Type.ToString().ToLowerInvariant());
+				}
+				WriteFlag(writer, "refreshOnChange", parameter.RefreshOnChange);
+				WriteOptional(writer, "prompt", parameter.Prompt);
+				object value = parameter.Value;
+				if (value is bool)
+				{
+					writer.WriteAttributeString("boolean", ((bool)value) ? "1" : "0");
+				}
+				else if (value is double)
+				{
+					writer.WriteAttributeString("double", ((double)value).ToString("R", CultureInfo.InvariantCulture));
+				}
+				else if (value is int)
+				{
+					writer.WriteAttributeString("integer", StringIdResolver.smethod_75((int)value));
+				}
+				else if (value is string)
+				{
+					writer.WriteAttributeString("string", (string)value);
+				}
+				WriteOptional(writer, "cell", parameter.CellReference);
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+		}
+
+		private static void WriteOptional(XmlWriter writer, string name, string value)
+		{
+			if (value != null)
+			{
+				writer.WriteAttributeString(name, value);
+			}
+		}
+
+		private static void WriteFlag(XmlWriter writer, string name, bool value)
+		{
+			if (value)
+			{
+				writer.WriteAttributeString(name, "1");
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace App.Records
+{
+	/// <summary>
+	/// How a text run is drawn beside its font.
+	/// </summary>
+	internal enum RunFlags
+	{
+		Normal
+	}
+}
