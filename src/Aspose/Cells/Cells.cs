@@ -116,6 +116,38 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The last row holding any cell, with or without a value; -1 when there is none.
+		/// </summary>
+		public int MaxRow
+		{
+			get
+			{
+				for (int i = this.rows.Count - 1; i >= 0; i--)
+				{
+					Row row = this.rows.GetRowByIndex(i);
+					if (row.GetEverCreatedCellCount() > 0)
+					{
+						return row.Index;
+					}
+				}
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// The cell at row and column if it exists, else null; nothing is made.
+		/// </summary>
+		internal Cell CheckCell(int row, int column)
+		{
+			Row stored = this.rows.GetRowOrNull(row);
+			if (stored == null)
+			{
+				return null;
+			}
+			return stored.GetCellOrNull(column);
+		}
+
+		/// <summary>
 		/// Inserts totalRows empty rows at rowIndex; the rows from there move down.
 		/// </summary>
 		public void InsertRows(int rowIndex, int totalRows)
@@ -195,6 +227,15 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// A column's width in pixels: its characters times the default font's digit width, plus
+		/// the column's padding; 8.43 characters are 64 pixels with a 7-pixel digit.
+		/// </summary>
+		public int GetColumnWidthPixel(int column)
+		{
+			return App.Formatting.Tokens.UnitConverter.WidthToPixels(this.GetColumnWidth(column), this.GetWorksheets());
+		}
+
+		/// <summary>
 		/// Height in twips of rows without their own.
 		/// </summary>
 		internal int GetDefaultRowHeight()
@@ -218,7 +259,7 @@ namespace Aspose.Cells
 
 		internal WorksheetCollection GetWorksheets()
 		{
-			return this.worksheet.GetWorksheets();
+			return this.worksheet.method_2();
 		}
 
 		internal Worksheet method_11()

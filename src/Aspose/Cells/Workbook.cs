@@ -76,6 +76,24 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Opens a workbook from a stream in the given format; LoadFormat.ODS and LoadFormat.Xlsx
+		/// (its data connections) are the formats read.
+		/// </summary>
+		public Workbook(Stream stream, LoadFormat loadFormat) : this()
+		{
+			if (loadFormat == LoadFormat.Xlsx)
+			{
+				this.Read(stream);
+				return;
+			}
+			if (loadFormat != LoadFormat.ODS)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Loading " + loadFormat + " is not supported.");
+			}
+			new MetaXml.WorkbookLoader(this).Read(stream);
+		}
+
 		public WorksheetCollection Worksheets
 		{
 			get
