@@ -138,6 +138,19 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void FormattedCharactersAreWrittenAsRuns()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue("ab");
+			cells["A1"].Characters(0, 1).Font.IsBold = true;
+			MemoryStream output = Save(workbook);
+			string sst = Part(output, "xl/sharedStrings.xml");
+			Assert.Contains("uniqueCount=\"1\"><si><r><rPr><b /><sz val=\"11\" /><rFont val=\"Calibri\" /></rPr><t>a</t></r><r><rPr><sz val=\"11\" /><rFont val=\"Calibri\" /></rPr><t>b</t></r></si></sst>", sst);
+			Assert.Contains("<c r=\"A1\" t=\"s\"><v>0</v></c>", Part(output, "xl/worksheets/sheet1.xml"));
+		}
+
+		[Fact]
 		public void DatabaseConnectionIsReadAndWrittenBack()
 		{
 			Workbook workbook = new Workbook(WithConnections("<connection id=\"1\" name=\"Q1\" type=\"1\" refreshedVersion=\"3\"><dbPr connection=\"DSN=x\" command=\"SELECT 1\" commandType=\"2\"/></connection>"));

@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using App.Formatting.Tokens;
+using App.Layout;
 using Aspose.Cells;
 using Aspose.Cells.ExternalConnections;
 using Markup;
@@ -15,7 +16,8 @@ namespace App.Records
 	/// Writes a workbook as an Office Open XML package over System.IO.Compression: content types,
 	/// relationships, the workbook part, styles, one part per sheet with its cells and formulas,
 	/// the shared strings, and the connections part when the workbook has data connections.
-	/// Formulas are written without values and the workbook asks to be calculated on load.
+	/// Formulas are written without values and the workbook asks to be calculated on load; the
+	/// save options change nothing in what is written.
 	/// </summary>
 	internal class Class2034
 	{
@@ -33,8 +35,6 @@ namespace App.Records
 
 		private FileFormatType fileFormatType;
 
-		private OoxmlSaveOptions saveOptions;
-
 		private Class1984 package;
 
 		internal Class2034(Workbook workbook, Stream stream, FileFormatType fileFormatType, OoxmlSaveOptions saveOptions)
@@ -42,12 +42,12 @@ namespace App.Records
 			this.workbook = workbook;
 			this.stream = stream;
 			this.fileFormatType = fileFormatType;
-			this.saveOptions = saveOptions;
 			this.package = new Class1984(workbook);
 		}
 
 		internal void Write()
 		{
+			PackRichText();
 			CompactSharedStrings();
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			bool connections = this.workbook.DataConnections.Count > 0;
@@ -111,6 +111,40 @@ namespace App.Records
 				XmlWriter writer = new XmlWriter(entry, new UTF8Encoding(false));
 				write(writer);
 				writer.Flush();
+			}
+		}
+
+		/// <summary>
+		/// Gives each formatted cell text the format runs of its character settings (start, font
+		/// index) and a place in the shared-string table, where the sheet parts refer to it.
+		/// </summary>
+		private void PackRichText()
+		{
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			SharedStringTable table = sheets.class1755_0;
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				foreach (Cell cell in sheets[i].Cells.EnumerateCells())
+				{
+					RichTextString rich = cell.class972_0.Value as RichTextString;
+					if (cell.class972_0.Type != CellValueType2.String || rich == null || rich.GetCharacterList() == null || rich.GetCharacterList().Count == 0)
+					{
+						continue;
+					}
+					ArrayList characters = rich.GetCharacterList();
+					byte[] runs = new byte[characters.Count * 4];
+					for (int j = 0; j < characters.Count; j++)
+					{
+						FontSetting setting = (FontSetting)characters[j];
+						Array.Copy(BitConverter.GetBytes((ushort)setting.StartIndex), 0, runs, j * 4, 2);
+						Array.Copy(BitConverter.GetBytes((ushort)sheets.AddFont(setting.Font)), 0, runs, j * 4 + 2, 2);
+					}
+					rich.FormatRuns = runs;
+					if (rich.Index < 0 || table.GetByIndex(rich.Index) != rich)
+					{
+						table.AppendRichText(rich);
+					}
+				}
 			}
 		}
 
