@@ -32,6 +32,26 @@ namespace App.Records
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
+		internal static string smethod_74(double value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		internal static string smethod_76(float value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		internal static string smethod_77(short value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		internal static string smethod_78(byte value)
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
 		internal static int smethod_81(string text)
 		{
 			return int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);

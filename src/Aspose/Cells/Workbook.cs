@@ -20,6 +20,11 @@ namespace Aspose.Cells
 
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
 
+		/// <summary>
+		/// What the workbook kept from the package it was read from; null for a new workbook.
+		/// </summary>
+		internal Class1999 class1999_0;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);

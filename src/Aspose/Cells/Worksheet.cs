@@ -21,6 +21,11 @@ namespace Aspose.Cells
 		/// </summary>
 		private int pageLayoutZoom = 100;
 
+		/// <summary>
+		/// What the sheet kept from the package it was read from; null for a new sheet.
+		/// </summary>
+		internal App.Records.Class1998 class1998_0;
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
