@@ -81,23 +81,23 @@ namespace BiffRecords
 				for (int i = 0; i < items.Count; i++)
 				{
 					item = (CacheItem)items[i];
-					if (item.object_0 is DateTime)
+					if (item.Value is DateTime)
 					{
 						hasDate = true;
 					}
-					else if (item.object_0 is double)
+					else if (item.Value is double)
 					{
 						hasNumber = true;
 					}
-					else if (item.object_0 is bool)
+					else if (item.Value is bool)
 					{
 						hasBool = true;
 					}
-					else if (EnumConverter.smethod_52(item.object_0))
+					else if (EnumConverter.smethod_52(item.Value))
 					{
 						hasEnumValue = true;
 					}
-					else if (item.object_0 is string)
+					else if (item.Value is string)
 					{
 						hasString = true;
 					}
@@ -128,7 +128,7 @@ namespace BiffRecords
 				{
 					item = (CacheItem)items[i];
 					// Null items count as non-numeric, so one blank item sets the flag.
-					if (item.object_0 is string || item.object_0 == null || item.object_0 is bool || EnumConverter.smethod_52(item.object_0))
+					if (item.Value is string || item.Value == null || item.Value is bool || EnumConverter.smethod_52(item.Value))
 					{
 						return true;
 					}

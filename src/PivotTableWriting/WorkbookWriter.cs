@@ -14,7 +14,7 @@ namespace PivotTableWriting
 {
 	internal class WorkbookWriter
 	{
-		internal WorkbookWriter(ContentWriter contentWriter, SheetData sheetData)
+		internal WorkbookWriter(PivotSerializer contentWriter, SheetData sheetData)
 		{
 			this.contentWriter = contentWriter;
 			this.sheetData = sheetData;
@@ -24,7 +24,7 @@ namespace PivotTableWriting
 		internal void Write(string partName, BiffStream output)
 		{
 			this.Write();
-			ContentWriter.WritePart(partName, this.stream, output);
+			PivotSerializer.smethod_1(partName, this.stream, output);
 			this.stream.Close();
 			this.stream = null;
 		}
@@ -173,6 +173,6 @@ namespace PivotTableWriting
 
 		private MemoryStream stream;
 
-		private ContentWriter contentWriter;
+		private PivotSerializer contentWriter;
 	}
 }
