@@ -35,4 +35,14 @@ internal class ObjectInfo
 	/// Encrypted verifier hash.
 	/// </summary>
 	internal byte[] byte_4;
+
+	/// <summary>
+	/// Would decipher a block of the library's own hidden resources with the given seed. No
+	/// decoder for them is part of this library, so it refuses; plain resources are read through
+	/// ResourceLoader.GetResourceStream.
+	/// </summary>
+	internal byte[] method_5(byte[] data, uint seed)
+	{
+		throw new System.NotSupportedException("Enciphered resources are not read.");
+	}
 }

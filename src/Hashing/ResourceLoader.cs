@@ -89,4 +89,12 @@ internal class ResourceLoader
 			reader.method_9().Add(current.name, nested.method_9());
 		}
 	}
+
+	/// <summary>
+	/// A plain resource embedded in the library under its full name, or null when there is none.
+	/// </summary>
+	internal static Stream GetResourceStream(string name)
+	{
+		return typeof(ResourceLoader).Assembly.GetManifestResourceStream(name);
+	}
 }

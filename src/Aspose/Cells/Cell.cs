@@ -396,6 +396,14 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// What the sheet's conditional formats give the cell, or null when none applies.
+		/// </summary>
+		public ConditionalFormattingResult GetConditionalFormattingResult()
+		{
+			return this.cells_0.method_11().ConditionalFormattings.GetResult(this);
+		}
+
+		/// <summary>
 		/// The style the cell is shown with.
 		/// </summary>
 		internal Style GetDisplayStyle()

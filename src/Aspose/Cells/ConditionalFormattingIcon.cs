@@ -7,6 +7,7 @@ using System.Threading;
 using App.Formatting.Tokens;
 using App.Helpers;
 using App.Records;
+using Hashing;
 namespace Aspose.Cells
 {
 	[System.Runtime.InteropServices.ComVisible(true)]

@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private ConditionalFormattingCollection conditionalFormattings;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
@@ -45,6 +47,21 @@ namespace Aspose.Cells
 			get
 			{
 				return this.cells;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's conditional formats.
+		/// </summary>
+		public ConditionalFormattingCollection ConditionalFormattings
+		{
+			get
+			{
+				if (this.conditionalFormattings == null)
+				{
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+				}
+				return this.conditionalFormattings;
 			}
 		}
 

@@ -1,0 +1,75 @@
+using System;
+using System.Drawing;
+using Aspose.Cells;
+
+namespace App.Formatting.Tokens
+{
+	/// <summary>
+	/// The colour a colour scale gives a cell's number: below the lowest threshold the lowest
+	/// colour, above the highest the highest, and between two thresholds each channel blended in
+	/// proportion, so half way from red (255, 0, 0) to green (0, 128, 0) is (128, 64, 0).
+	/// </summary>
+	internal class ColorScaleStyleData
+	{
+		internal ColorScale colorScale_0;
+
+		private double value;
+
+		private double[] numbers;
+
+		internal ColorScaleStyleData(ColorScale colorScale, double value, double[] numbers)
+		{
+			this.colorScale_0 = colorScale;
+			this.value = value;
+			this.numbers = numbers;
+		}
+
+		/// <summary>
+		/// The colour of a 2-colour scale, from MinColor to MaxColor.
+		/// </summary>
+		internal Color method_1()
+		{
+			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers);
+			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers);
+			return Blend(this.colorScale_0.MinColor, this.colorScale_0.MaxColor, low, high);
+		}
+
+		/// <summary>
+		/// The colour of a 3-colour scale, from MinColor through MidColor to MaxColor.
+		/// </summary>
+		internal Color method_2()
+		{
+			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers);
+			double mid = this.colorScale_0.MidCfvo.Resolve(this.numbers);
+			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers);
+			if (this.value <= mid)
+			{
+				return Blend(this.colorScale_0.MinColor, this.colorScale_0.MidColor, low, mid);
+			}
+			return Blend(this.colorScale_0.MidColor, this.colorScale_0.MaxColor, mid, high);
+		}
+
+		private Color Blend(Color from, Color to, double low, double high)
+		{
+			if (double.IsNaN(low) || double.IsNaN(high))
+			{
+				return Color.Empty;
+			}
+			if (this.value <= low || high <= low)
+			{
+				return from;
+			}
+			if (this.value >= high)
+			{
+				return to;
+			}
+			double part = (this.value - low) / (high - low);
+			return Color.FromArgb(Mix(from.A, to.A, part), Mix(from.R, to.R, part), Mix(from.G, to.G, part), Mix(from.B, to.B, part));
+		}
+
+		private static int Mix(int from, int to, double part)
+		{
+			return (int)Math.Round(from + (to - from) * part, MidpointRounding.AwayFromZero);
+		}
+	}
+}

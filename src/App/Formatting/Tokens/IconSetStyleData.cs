@@ -1,0 +1,55 @@
+using Aspose.Cells;
+
+namespace App.Formatting.Tokens
+{
+	/// <summary>
+	/// The level an icon-set rule gives a cell's number: the highest threshold it reaches,
+	/// counted from 0 for the lowest.
+	/// </summary>
+	internal class IconSetStyleData
+	{
+		internal IconSet iconSet_0;
+
+		private int level;
+
+		internal IconSetStyleData(IconSet iconSet, double value, double[] numbers)
+		{
+			this.iconSet_0 = iconSet;
+			this.level = 0;
+			ConditionalFormattingValueCollection cfvos = iconSet.Cfvos;
+			for (int i = 1; i < cfvos.Count; i++)
+			{
+				double threshold = cfvos[i].Resolve(numbers);
+				if (double.IsNaN(threshold))
+				{
+					this.level = -1;
+					return;
+				}
+				if (cfvos[i].IsGTE ? value >= threshold : value > threshold)
+				{
+					this.level = i;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The icon's set: its own set for a custom icon set, else the rule's set.
+		/// </summary>
+		internal IconSetType method_2(int level)
+		{
+			if (this.iconSet_0.Type == IconSetType.CustomSet)
+			{
+				return this.iconSet_0.CfIcons[level].Type;
+			}
+			return this.iconSet_0.Type;
+		}
+
+		/// <summary>
+		/// The level, or -1 when a threshold is not a constant number.
+		/// </summary>
+		internal int method_3()
+		{
+			return this.level;
+		}
+	}
+}

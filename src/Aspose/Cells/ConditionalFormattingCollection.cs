@@ -1,0 +1,113 @@
+using System.Collections;
+using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// The conditional formats of a worksheet: each item is a set of rules over a set of areas.
+	/// </summary>
+	[ComVisible(true)]
+	public class ConditionalFormattingCollection : CollectionBase
+	{
+		internal Worksheet worksheet_0;
+
+		internal ConditionalFormattingCollection(Worksheet worksheet)
+		{
+			this.worksheet_0 = worksheet;
+		}
+
+		public FormatConditionCollection this[int index]
+		{
+			get
+			{
+				return (FormatConditionCollection)this.InnerList[index];
+			}
+		}
+
+		/// <summary>
+		/// Adds an empty set of rules and returns its index.
+		/// </summary>
+		public int Add()
+		{
+			return this.InnerList.Add(new FormatConditionCollection(this));
+		}
+
+		/// <summary>
+		/// What the rules over the cell give it, or null when none applies. The first cell-value
+		/// rule that holds gives the style; the first colour scale, data bar and icon set give the
+		/// rest, for a cell holding a number.
+		/// </summary>
+		internal ConditionalFormattingResult GetResult(Cell cell)
+		{
+			ConditionalStyleData data = new ConditionalStyleData();
+			double value;
+			bool isNumber = FormatCondition.TryGetNumber(cell, out value);
+			for (int i = 0; i < this.Count; i++)
+			{
+				FormatConditionCollection conditions = this[i];
+				if (!conditions.Contains(cell.Row, cell.Column))
+				{
+					continue;
+				}
+				for (int j = 0; j < conditions.Count; j++)
+				{
+					FormatCondition condition = conditions[j];
+					string key = null;
+					switch (condition.Type)
+					{
+						case FormatConditionType.CellValue:
+							if (data.style_0 == null && condition.Matches(cell))
+							{
+								data.style_0 = condition.Style;
+							}
+							continue;
+						case FormatConditionType.ColorScale:
+							key = "ColorScaledStyle";
+							break;
+						case FormatConditionType.DataBar:
+							key = "DataBarStyle";
+							break;
+						case FormatConditionType.IconSet:
+							key = "IconSetStyle";
+							break;
+						default:
+							continue;
+					}
+					if (!isNumber || (data.hashtable_0 != null && data.hashtable_0.ContainsKey(key)))
+					{
+						continue;
+					}
+					if (data.hashtable_0 == null)
+					{
+						data.hashtable_0 = new Hashtable();
+					}
+					switch (condition.Type)
+					{
+						case FormatConditionType.ColorScale:
+							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, value, conditions.GetNumbers());
+							break;
+						case FormatConditionType.DataBar:
+							data.hashtable_0[key] = new DataBarStyleData(condition.DataBar);
+							break;
+						default:
+							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, value, conditions.GetNumbers());
+							break;
+					}
+				}
+			}
+			if (data.style_0 == null && data.hashtable_0 == null)
+			{
+				return null;
+			}
+			data.style_1 = cell.GetStyle();
+			if (data.style_0 != null && data.style_0.Pattern != BackgroundType.None)
+			{
+				data.style_1.Pattern = data.style_0.Pattern;
+				data.style_1.ForegroundColor = data.style_0.ForegroundColor;
+				data.style_1.BackgroundColor = data.style_0.BackgroundColor;
+			}
+			return new ConditionalFormattingResult(data);
+		}
+	}
+}

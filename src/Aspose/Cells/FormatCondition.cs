@@ -1,0 +1,296 @@
+using System;
+using System.Globalization;
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// One conditional-format rule: a cell-value comparison with its style, or a colour scale,
+	/// data bar or icon set. Operands of a cell-value rule are read as constants: a number, a
+	/// quoted text, TRUE or FALSE, with or without a leading '='.
+	/// </summary>
+	[ComVisible(true)]
+	public class FormatCondition
+	{
+		internal FormatConditionCollection formatConditionCollection_0;
+
+		private FormatConditionType type;
+
+		private OperatorType operatorType = OperatorType.None;
+
+		private string formula1;
+
+		private string formula2;
+
+		private Style style;
+
+		private IconSet iconSet;
+
+		private ColorScale colorScale;
+
+		private DataBar dataBar;
+
+		internal FormatCondition(FormatConditionCollection collection, FormatConditionType type)
+		{
+			this.formatConditionCollection_0 = collection;
+			this.type = type;
+			switch (type)
+			{
+				case FormatConditionType.IconSet:
+					this.iconSet = new IconSet(this);
+					break;
+				case FormatConditionType.ColorScale:
+					this.colorScale = new ColorScale(this);
+					break;
+				case FormatConditionType.DataBar:
+					this.dataBar = new DataBar(this);
+					break;
+			}
+		}
+
+		public FormatConditionType Type
+		{
+			get
+			{
+				return this.type;
+			}
+		}
+
+		public OperatorType Operator
+		{
+			get
+			{
+				return this.operatorType;
+			}
+			set
+			{
+				this.operatorType = value;
+			}
+		}
+
+		public string Formula1
+		{
+			get
+			{
+				return this.formula1;
+			}
+			set
+			{
+				this.formula1 = value;
+			}
+		}
+
+		public string Formula2
+		{
+			get
+			{
+				return this.formula2;
+			}
+			set
+			{
+				this.formula2 = value;
+			}
+		}
+
+		/// <summary>
+		/// The style a matching cell takes; changes to it reach the rule.
+		/// </summary>
+		public Style Style
+		{
+			get
+			{
+				if (this.style == null)
+				{
+					this.style = new Style(this.GetWorksheet().method_2());
+				}
+				return this.style;
+			}
+			set
+			{
+				this.Style.Copy(value);
+			}
+		}
+
+		/// <summary>
+		/// The icon set of an IconSet rule; null for other rules.
+		/// </summary>
+		public IconSet IconSet
+		{
+			get
+			{
+				return this.iconSet;
+			}
+		}
+
+		/// <summary>
+		/// The colour scale of a ColorScale rule; null for other rules.
+		/// </summary>
+		public ColorScale ColorScale
+		{
+			get
+			{
+				return this.colorScale;
+			}
+		}
+
+		/// <summary>
+		/// The data bar of a DataBar rule; null for other rules.
+		/// </summary>
+		public DataBar DataBar
+		{
+			get
+			{
+				return this.dataBar;
+			}
+		}
+
+		internal Worksheet GetWorksheet()
+		{
+			return this.formatConditionCollection_0.conditionalFormattingCollection_0.worksheet_0;
+		}
+
+		/// <summary>
+		/// Whether a cell-value rule holds for the cell. A blank cell counts as 0 against a number
+		/// and as "" against a text; text compares without case. A value of another kind than
+		/// the operand only meets NotEqual and NotBetween, and an operand that is no constant
+		/// (a formula needing calculation) makes the rule hold for no cell.
+		/// </summary>
+		internal bool Matches(Cell cell)
+		{
+			if (this.type != FormatConditionType.CellValue || this.operatorType == OperatorType.None)
+			{
+				return false;
+			}
+			object first = ParseOperand(this.formula1);
+			object second = null;
+			bool between = this.operatorType == OperatorType.Between || this.operatorType == OperatorType.NotBetween;
+			if (between)
+			{
+				second = ParseOperand(this.formula2);
+				if (second == null)
+				{
+					return false;
+				}
+			}
+			if (first == null)
+			{
+				return false;
+			}
+			object value = cell.Value;
+			if (value == null)
+			{
+				value = first is string ? (object)"" : 0.0;
+			}
+			else if (value is DateTime)
+			{
+				value = (double)cell.class972_0.Value;
+			}
+			else if (cell.Type == CellValueType.IsError)
+			{
+				// An error compares with no operand.
+				value = cell.Type;
+			}
+			int? low = Compare(value, first);
+			if (between)
+			{
+				int? high = Compare(value, second);
+				bool inside = false;
+				if (low != null && high != null)
+				{
+					// The operands may come in either order.
+					inside = Compare(first, second) <= 0 ? (low >= 0 && high <= 0) : (low <= 0 && high >= 0);
+				}
+				return this.operatorType == OperatorType.Between ? inside : !inside;
+			}
+			switch (this.operatorType)
+			{
+				case OperatorType.Equal:
+					return low == 0;
+				case OperatorType.NotEqual:
+					return low != 0;
+				case OperatorType.GreaterThan:
+					return low > 0;
+				case OperatorType.GreaterOrEqual:
+					return low >= 0;
+				case OperatorType.LessThan:
+					return low < 0;
+				case OperatorType.LessOrEqual:
+					return low <= 0;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A number, a text or a boolean; null when the operand is missing or is a formula that
+		/// needs calculating.
+		/// </summary>
+		internal static object ParseOperand(string operand)
+		{
+			if (operand == null)
+			{
+				return null;
+			}
+			string text = operand.Trim();
+			if (text.StartsWith("="))
+			{
+				text = text.Substring(1).Trim();
+			}
+			double number;
+			if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			{
+				return number;
+			}
+			if (text.Length >= 2 && text[0] == '"' && text[text.Length - 1] == '"')
+			{
+				return text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
+			}
+			if (string.Compare(text, "TRUE", true, CultureInfo.InvariantCulture) == 0)
+			{
+				return true;
+			}
+			if (string.Compare(text, "FALSE", true, CultureInfo.InvariantCulture) == 0)
+			{
+				return false;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The order of two values of the same kind, or null for values of different kinds.
+		/// </summary>
+		private static int? Compare(object value, object operand)
+		{
+			if (value is double && operand is double)
+			{
+				return ((double)value).CompareTo((double)operand);
+			}
+			if (value is string && operand is string)
+			{
+				return Math.Sign(string.Compare((string)value, (string)operand, true, CultureInfo.InvariantCulture));
+			}
+			if (value is bool && operand is bool)
+			{
+				return ((bool)value).CompareTo((bool)operand);
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The cell's number; dates give their serial number. False for any other value.
+		/// </summary>
+		internal static bool TryGetNumber(Cell cell, out double number)
+		{
+			number = 0;
+			switch (cell.Type)
+			{
+				case CellValueType.IsNumeric:
+					number = Convert.ToDouble(cell.Value, CultureInfo.InvariantCulture);
+					return true;
+				case CellValueType.IsDateTime:
+					number = (double)cell.class972_0.Value;
+					return true;
+			}
+			return false;
+		}
+	}
+}

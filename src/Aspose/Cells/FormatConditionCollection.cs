@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// Rules that share the same cell areas; the first added comes first.
+	/// </summary>
+	[ComVisible(true)]
+	public class FormatConditionCollection
+	{
+		internal ConditionalFormattingCollection conditionalFormattingCollection_0;
+
+		/// <summary>
+		/// The CellArea items the rules apply to.
+		/// </summary>
+		internal ArrayList AreaList = new ArrayList();
+
+		private ArrayList conditions = new ArrayList();
+
+		internal FormatConditionCollection(ConditionalFormattingCollection collection)
+		{
+			this.conditionalFormattingCollection_0 = collection;
+		}
+
+		public int Count
+		{
+			get
+			{
+				return this.conditions.Count;
+			}
+		}
+
+		public FormatCondition this[int index]
+		{
+			get
+			{
+				return (FormatCondition)this.conditions[index];
+			}
+		}
+
+		public int AddArea(CellArea cellArea)
+		{
+			return this.AreaList.Add(cellArea);
+		}
+
+		/// <summary>
+		/// Adds a rule comparing the cell value with formula1 (and formula2 for Between and
+		/// NotBetween); returns its index.
+		/// </summary>
+		public int AddCondition(FormatConditionType type, OperatorType operatorType, string formula1, string formula2)
+		{
+			FormatCondition condition = new FormatCondition(this, type);
+			condition.Operator = operatorType;
+			condition.Formula1 = formula1;
+			condition.Formula2 = formula2;
+			return this.conditions.Add(condition);
+		}
+
+		/// <summary>
+		/// Adds a rule of the given type with its default settings; returns its index.
+		/// </summary>
+		public int AddCondition(FormatConditionType type)
+		{
+			return this.conditions.Add(new FormatCondition(this, type));
+		}
+
+		internal bool Contains(int row, int column)
+		{
+			foreach (CellArea area in this.AreaList)
+			{
+				if (row >= area.StartRow && row <= area.EndRow && column >= area.StartColumn && column <= area.EndColumn)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The numbers held in the areas, in ascending order; text, booleans and blanks are left
+		/// out, and dates count as their serial numbers.
+		/// </summary>
+		internal double[] GetNumbers()
+		{
+			List<double> numbers = new List<double>();
+			Worksheet sheet = this.conditionalFormattingCollection_0.worksheet_0;
+			foreach (Cell cell in sheet.Cells.EnumerateCells())
+			{
+				double number;
+				if (this.Contains(cell.Row, cell.Column) && FormatCondition.TryGetNumber(cell, out number))
+				{
+					numbers.Add(number);
+				}
+			}
+			numbers.Sort();
+			return numbers.ToArray();
+		}
+	}
+}
