@@ -21,6 +21,7 @@ namespace Example
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
 			ConditionalFormattingJob.Run(outputFolder);
+			ReplaceJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -317,6 +317,48 @@ namespace Aspose.Cells
 			this.SetValue(boolValue, false);
 		}
 
+		/// <summary>
+		/// Puts a value of any kind: null clears the cell; text, booleans, numbers and dates go
+		/// as themselves; any other object goes as its text.
+		/// </summary>
+		public void PutValue(object objectValue)
+		{
+			if (objectValue == null)
+			{
+				this.formula = null;
+				this.ClearValue();
+				return;
+			}
+			switch (System.Type.GetTypeCode(objectValue.GetType()))
+			{
+				case TypeCode.String:
+					this.PutValue((string)objectValue);
+					break;
+				case TypeCode.Boolean:
+					this.PutValue((bool)objectValue);
+					break;
+				case TypeCode.DateTime:
+					this.PutValue((DateTime)objectValue);
+					break;
+				case TypeCode.SByte:
+				case TypeCode.Byte:
+				case TypeCode.Int16:
+				case TypeCode.UInt16:
+				case TypeCode.Int32:
+				case TypeCode.UInt32:
+				case TypeCode.Int64:
+				case TypeCode.UInt64:
+				case TypeCode.Single:
+				case TypeCode.Double:
+				case TypeCode.Decimal:
+					this.PutValue(Convert.ToDouble(objectValue, CultureInfo.InvariantCulture));
+					break;
+				default:
+					this.PutValue(objectValue.ToString());
+					break;
+			}
+		}
+
 		public void PutValue(DateTime dateTime)
 		{
 			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells_0.method_11().Workbook.Settings.Date1904), true);
@@ -393,6 +435,46 @@ namespace Aspose.Cells
 				return ((TextValue)this.class972_0.Value).Text;
 			}
 			return "";
+		}
+
+		/// <summary>
+		/// The value of a boolean cell.
+		/// </summary>
+		public bool BoolValue
+		{
+			get
+			{
+				if (this.class972_0.Type != CellValueType2.Boolean)
+				{
+					throw new CellsException(ExceptionType.InvalidData, "Cell " + this.Name + " does not hold a boolean value.");
+				}
+				return (bool)this.class972_0.Value;
+			}
+		}
+
+		/// <summary>
+		/// The number of a numeric cell, with its fraction cut off: 2.7 gives 2. A date gives its
+		/// serial number.
+		/// </summary>
+		public int IntValue
+		{
+			get
+			{
+				if (!this.class972_0.IsNumeric())
+				{
+					throw new CellsException(ExceptionType.InvalidData, "Cell " + this.Name + " does not hold a number.");
+				}
+				object value = this.class972_0.Value;
+				return (int)(this.class972_0.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)value) : (double)value);
+			}
+		}
+
+		/// <summary>
+		/// Whether the cell has a style of its own rather than the default.
+		/// </summary>
+		internal bool HasOwnStyle()
+		{
+			return this.style != null;
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
 using Colors;
 
 namespace Aspose.Cells
@@ -60,6 +61,64 @@ namespace Aspose.Cells
 			{
 				return this.settings;
 			}
+		}
+
+		/// <summary>
+		/// Replaces text in every sheet's string cells; by default only a cell holding exactly
+		/// that text, with the same case. Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Replaces text as the options say: in part of a cell's text, or without regard to case.
+		/// Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, int newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// As Replace(string, double): a whole, case-sensitive match whatever the options say.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every numeric cell whose whole part is intValue; returns how many.
+		/// </summary>
+		public int Replace(int intValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(intValue, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every boolean cell holding boolValue; returns how many.
+		/// </summary>
+		public int Replace(bool boolValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(boolValue, newValue);
 		}
 
 		/// <summary>

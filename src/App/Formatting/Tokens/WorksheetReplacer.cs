@@ -49,7 +49,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is boolean value
-						if (cell.CellValue.ValueType == CellValueType2.Boolean 
+						if (cell.class972_0.Type == CellValueType2.Boolean 
 							&& cell.BoolValue == toReplace)
 						{
 							cell.PutValue(newValue);
@@ -78,7 +78,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is numeric value
-						if (cell.CellValue.IsNumeric() && cell.IntValue == toReplace)
+						if (cell.class972_0.IsNumeric() && cell.IntValue == toReplace)
 						{
 							num_replaced++;
 							cell.PutValue(newValue);
@@ -112,9 +112,9 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							String str = cell.GetStringValue();
+							String str = cell.GetStringText();
 
 							if (_options.MatchEntireCellContents)
 							{
@@ -202,11 +202,11 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
 							// The typed-value overloads always compare exactly and case
 							// sensitively, ignoring the options.
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								num_replaced++;
 								cell.PutValue(newValue);
@@ -236,9 +236,9 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								num_replaced++;
 								cell.PutValue(newValue);
@@ -272,16 +272,16 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								num_replaced++;
 
 								cell.PutValue(newValue[0]);
 								// Style of the matched cell, copied onto filled cells that have
-								// none of their own (index -1).
-								int my_style = cell.GetStyleIndex();								
+								// none of their own.
+								Style my_style = cell.GetStyle();								
 
 								int from, to;
 
@@ -296,11 +296,11 @@ namespace App.Formatting.Tokens
 									{
 										if (l <= 16384)
 										{
-											cell = cells.GetCell(l, to, false);
+											cell = cells[l, to];
 											cell.PutValue(newValue[l-from+1]);
 
-											if (cell.GetStyleIndex() == -1)
-												cell.SetStyleIndex(my_style);
+											if (!cell.HasOwnStyle())
+												cell.SetStyle(my_style);
 										}
 									}
 								}
@@ -320,11 +320,11 @@ namespace App.Formatting.Tokens
 										{
 											if (l <= 255)
 											{
-												cell = cells.GetCell(from, l, false);
+												cell = cells[from, l];
 												cell.PutValue(newValue[l-to+1]);
 
-												if (cell.GetStyleIndex() == -1)
-													cell.SetStyleIndex(my_style);
+												if (!cell.HasOwnStyle())
+													cell.SetStyle(my_style);
 											}
 										}
 									}
@@ -355,14 +355,14 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								num_replaced++;
 
 								cell.PutValue(newValue[0]);
-								int my_style = cell.GetStyleIndex();								
+								Style my_style = cell.GetStyle();								
 
 								int from, to;
 
@@ -375,11 +375,11 @@ namespace App.Formatting.Tokens
 									{
 										if (l <= 16384)
 										{
-											cell = cells.GetCell(l, to, false);
+											cell = cells[l, to];
 											cell.PutValue(newValue[l-from+1]);
 
-											if (cell.GetStyleIndex() == -1)
-												cell.SetStyleIndex(my_style);
+											if (!cell.HasOwnStyle())
+												cell.SetStyle(my_style);
 										}
 									}
 								}
@@ -395,11 +395,11 @@ namespace App.Formatting.Tokens
 										{
 											if (l <= 255)
 											{
-												cell = cells.GetCell(from, l, false);
+												cell = cells[from, l];
 												cell.PutValue(newValue[l-to+1]);
 
-												if (cell.GetStyleIndex() == -1)
-													cell.SetStyleIndex(my_style);
+												if (!cell.HasOwnStyle())
+													cell.SetStyle(my_style);
 											}
 										}
 									}
@@ -430,9 +430,9 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								num_replaced++;
 								// A null first value aborts the whole scan and returns 0 even
@@ -441,7 +441,7 @@ namespace App.Formatting.Tokens
                                     return 0;
 
 								cell.PutValue(newValue[0]);
-								int my_style = cell.GetStyleIndex();								
+								Style my_style = cell.GetStyle();								
 
 								int from, to;
 
@@ -454,7 +454,7 @@ namespace App.Formatting.Tokens
 									{
 										if (l <= 16384)
 										{
-											cell = cells.GetCell(l, to, false);
+											cell = cells[l, to];
 											// A null entry stops at that point; cells written
 											// before it stay changed and the result is 0.
 											if (newValue[l-from+1]==null)
@@ -462,8 +462,8 @@ namespace App.Formatting.Tokens
 
                                             cell.PutValue(newValue[l-from+1]);
 
-											if (cell.GetStyleIndex() == -1)
-												cell.SetStyleIndex(my_style);
+											if (!cell.HasOwnStyle())
+												cell.SetStyle(my_style);
 										}
 									}
 								}
@@ -479,13 +479,13 @@ namespace App.Formatting.Tokens
 										{
 											if (l <= 255)
 											{
-												cell = cells.GetCell(from, l, false);
+												cell = cells[from, l];
 												if (newValue[l-to+1]==null)
                                                     return 0;
 												cell.PutValue(newValue[l-to+1]);
 
-												if (cell.GetStyleIndex() == -1)
-													cell.SetStyleIndex(my_style);
+												if (!cell.HasOwnStyle())
+													cell.SetStyle(my_style);
 											}
 										}
 									}
@@ -515,9 +515,9 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.CellValue.ValueType == CellValueType2.String)
+						if (cell.class972_0.Type == CellValueType2.String)
 						{
-							if (cell.GetStringValue() == toReplace)
+							if (cell.GetStringText() == toReplace)
 							{
 								// The table is written with its top-left corner on the matched
 								// cell, overwriting cells to the right and below.
@@ -563,7 +563,7 @@ namespace App.Formatting.Tokens
 					if (row.IsNull(colum)) 
 						continue; 
 
-					cell = cells.GetCell(s_row + r, s_col + c, false);							
+					cell = cells[s_row + r, s_col + c];							
 					object val = row[colum];
 					switch (System.Type.GetTypeCode(val.GetType())) 
 					{ 
@@ -639,11 +639,11 @@ namespace App.Formatting.Tokens
 
 						case TypeCode.DateTime: 
 							cell.PutValue((DateTime)val); 
-							Style style = cell.GetStyleObject();
+							Style style = cell.GetStyle();
 							// Number format 14 is applied so the date shows as a date instead of a
 							// serial number.
 							style.Number = 14;
-							cell.SetStyleObject(style); 
+							cell.SetStyle(style); 
 							break; 
 
 						case TypeCode.String: 
