@@ -76,6 +76,9 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Takes source's settings; a formula is kept as its text, not moved by the offsets.
+		/// </summary>
 		internal void Copy(ConditionalFormattingValue source, WorksheetCollection sourceSheets, WorksheetCollection destSheets, CopyOptions copyOptions, int rowOffset, int columnOffset)
 		{
 			this.type = source.type;
