@@ -7,7 +7,7 @@ namespace Example
 	public static class RecordsJob
 	{
 		/// <summary>
-		/// Saves a workbook (a number, a bold string, a date) as XLS (BIFF8), once clear and once
+		/// Saves a workbook (a number, a bold string, a formula, a date) as XLS (BIFF8), once clear and once
 		/// with a password, and prints the files' sizes, first bytes and detected formats.
 		/// </summary>
 		public static void Run(string outputFolder)
@@ -19,6 +19,7 @@ namespace Example
 			Style style = cells["A2"].GetStyle();
 			style.Font.IsBold = true;
 			cells["A2"].SetStyle(style);
+			cells["A3"].Formula = "=A1*2";
 			cells["B1"].PutValue(new DateTime(2024, 1, 1));
 			workbook.Worksheets.Add("Second");
 			workbook.Worksheets[1].Cells["B2"].PutValue(true);

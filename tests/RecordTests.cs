@@ -26,6 +26,7 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook();
 			workbook.Worksheets[0].Cells["A1"].PutValue(1);
 			workbook.Worksheets[0].Cells["A2"].PutValue("abc");
+			workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			byte[] file = output.ToArray();
@@ -39,6 +40,41 @@ namespace Cells.Tests
 			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0xFD));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c' }, FindRecord(stream, 0xFC));
+			// FORMULA at A3: not calculated yet (an empty string, FFFF), always calculate, then
+			// 9 bytes of tokens: A1 (relative), 2, multiply.
+			byte[] formula = FindRecord(stream, 6);
+			Assert.Equal(new byte[] { 2, 0, 0, 0 }, Sub(formula, 0, 4));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0xFF, 0xFF, 1, 0 }, Sub(formula, 6, 10));
+			Assert.Equal(new byte[] { 9, 0, 0x44, 0, 0, 0, 0xC0, 0x1E, 2, 0, 5 }, Sub(formula, 20, 11));
+		}
+
+		[Fact]
+		public void ArrayConstantValuesFollowTheTokens()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].Formula = "=SUM({1,2;3,4})";
+			byte[] formula = FindRecord(SaveWorkbookStream(workbook), 6);
+			// 12 bytes of tokens (tArray's 8, SUM's 4), then 2 columns and 2 rows (each less 1)
+			// of four numbers.
+			Assert.Equal(12, BitConverter.ToUInt16(formula, 20));
+			Assert.Equal(new byte[] { 0x40, 0, 0, 0, 0, 0, 0, 0, 0x42, 1, 4, 0 }, Sub(formula, 22, 12));
+			Assert.Equal(new byte[] { 1, 1, 0, 1 }, Sub(formula, 34, 4));
+			Assert.Equal(34 + 3 + 4 * 9, formula.Length);
+			Assert.Equal(4.0, BitConverter.ToDouble(formula, 34 + 3 + 3 * 9 + 1));
+		}
+
+		[Fact]
+		public void SheetReferencesGoThroughExternSheet()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add("Second");
+			workbook.Worksheets[1].Cells["A1"].Formula = "=Sheet1!A1+10";
+			byte[] stream = SaveWorkbookStream(workbook);
+			// SUPBOOK of this workbook's 2 sheets; EXTERNSHEET with one entry, sheet 0 to 0; the
+			// token points at entry 0.
+			Assert.Equal(new byte[] { 2, 0, 1, 4 }, FindRecord(stream, 0x1AE));
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 }, FindRecord(stream, 0x17));
+			Assert.Equal(new byte[] { 0x5A, 0, 0 }, Sub(FindRecord(stream, 6), 22, 3));
 		}
 
 		[Fact]

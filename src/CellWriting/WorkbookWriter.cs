@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using Aspose.Cells;
+using App.Formatting.Tokens;
 using Biff8Records;
 using Formulas;
 using Hashing;
@@ -115,6 +116,7 @@ namespace CellWriting
 				positions[i] = writer.method_10() + 4;
 				new StringRecord(0, workbook.Worksheets[i].Name, FileFormatType.Default).WriteTo(writer);
 			}
+			WriteReferenceTables(writer);
 			new SharedStringsRecord(strings, stringCount).WriteTo(writer);
 			new EmptyRecord().WriteTo(writer);
 			// Each BOUNDSHEET points at the BOF of its sheet.
@@ -204,7 +206,7 @@ namespace CellWriting
 			ArrayList list = new ArrayList();
 			foreach (Cell cell in sheet.Cells.EnumerateCells())
 			{
-				if (cell.Row < MaxRows && cell.Column < MaxColumns && cell.Type != CellValueType.IsNull)
+				if (cell.Row < MaxRows && cell.Column < MaxColumns && (cell.Type != CellValueType.IsNull || cell.GetFormulaTokens() != null))
 				{
 					list.Add(cell);
 				}
@@ -214,6 +216,12 @@ namespace CellWriting
 
 		private void WriteCell(RecordWriter writer, Cell cell)
 		{
+			byte[] tokens = cell.GetFormulaTokens();
+			if (tokens != null)
+			{
+				WriteFormula(writer, cell, tokens);
+				return;
+			}
 			byte[] data;
 			short code;
 			object value = cell.Value;
@@ -267,6 +275,121 @@ namespace CellWriting
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
 			WriteRecord(writer, code, data);
+		}
+
+		/// <summary>
+		/// FORMULA: the cell, its last result, always calculate (1), then the tokens; the values of
+		/// array constants, which follow their tArray token in the cell, go after all tokens. A
+		/// string result follows in a STRING record.
+		/// </summary>
+		private void WriteFormula(RecordWriter writer, Cell cell, byte[] tokens)
+		{
+			MemoryStream rgce = new MemoryStream();
+			MemoryStream rgcb = new MemoryStream();
+			for (int position = 0; position < tokens.Length; )
+			{
+				int length = FormulaManager.GetTokenLength(tokens, position);
+				if (tokens[position] >= 32 && (tokens[position] & 0x9F) == 0)
+				{
+					rgce.Write(tokens, position, 8);
+					rgcb.Write(tokens, position + 8, length - 8);
+				}
+				else
+				{
+					rgce.Write(tokens, position, length);
+				}
+				position += length;
+			}
+			byte[] data = new byte[22 + rgce.Length + rgcb.Length];
+			Array.Copy(BitConverter.GetBytes((ushort)cell.Row), 0, data, 0, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
+			// A result that is not a number: its kind at 6, a bool or error at 8, and FFFF at 12.
+			object value = cell.Value;
+			switch (cell.Type)
+			{
+			case CellValueType.IsNumeric:
+				Array.Copy(BitConverter.GetBytes(Convert.ToDouble(value)), 0, data, 6, 8);
+				break;
+			case CellValueType.IsDateTime:
+				Array.Copy(BitConverter.GetBytes(CellsHelper.GetDoubleFromDateTime((DateTime)value, workbook.Settings.Date1904)), 0, data, 6, 8);
+				break;
+			case CellValueType.IsBool:
+				data[6] = 1;
+				data[8] = (byte)((bool)value ? 1 : 0);
+				break;
+			case CellValueType.IsError:
+				data[6] = 2;
+				data[8] = FormulaManager.GetErrorCode((string)value);
+				break;
+			case CellValueType.IsString:
+				break;
+			default:
+				// Not calculated yet: an empty string.
+				data[6] = 3;
+				break;
+			}
+			if (cell.Type != CellValueType.IsNumeric && cell.Type != CellValueType.IsDateTime)
+			{
+				data[12] = 255;
+				data[13] = 255;
+			}
+			data[14] = 1;
+			Array.Copy(BitConverter.GetBytes((ushort)rgce.Length), 0, data, 20, 2);
+			rgce.ToArray().CopyTo(data, 22);
+			rgcb.ToArray().CopyTo(data, 22 + rgce.Length);
+			WriteRecord(writer, 6, data);
+			if (cell.Type == CellValueType.IsString)
+			{
+				string text = (string)value;
+				byte[] result = new byte[3 + text.Length * 2];
+				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, result, 0, 2);
+				result[2] = 1;
+				Encoding.Unicode.GetBytes(text, 0, text.Length, result, 3);
+				WriteRecord(writer, 519, result);
+			}
+		}
+
+		/// <summary>
+		/// What the formula tokens point into: the sheet references of tRef3d and tArea3d (a
+		/// SUPBOOK of this workbook, then EXTERNSHEET) and the names of tName, numbered from 1
+		/// (NAME records, their definitions empty).
+		/// </summary>
+		private void WriteReferenceTables(RecordWriter writer)
+		{
+			FormulaManager manager = workbook.Worksheets.Formula;
+			ArrayList sheets = new ArrayList();
+			for (int i = 0; manager.GetExternSheet(i) != null; i++)
+			{
+				sheets.Add(manager.GetExternSheet(i));
+			}
+			if (sheets.Count > 0)
+			{
+				byte[] book = new byte[4];
+				Array.Copy(BitConverter.GetBytes((ushort)workbook.Worksheets.Count), 0, book, 0, 2);
+				book[2] = 1;
+				book[3] = 4;
+				WriteRecord(writer, 430, book);
+				byte[] data = new byte[2 + sheets.Count * 6];
+				Array.Copy(BitConverter.GetBytes((ushort)sheets.Count), 0, data, 0, 2);
+				for (int i = 0; i < sheets.Count; i++)
+				{
+					CompositeKey key = (CompositeKey)sheets[i];
+					Array.Copy(BitConverter.GetBytes((ushort)key.Minor), 0, data, 2 + i * 6 + 2, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)key.Revision), 0, data, 2 + i * 6 + 4, 2);
+				}
+				WriteRecord(writer, 23, data);
+			}
+			// GetNameText gives "#NAME?" past the last name.
+			for (int i = 0; manager.GetNameText(i) != "#NAME?"; i++)
+			{
+				string name = manager.GetNameText(i);
+				byte[] data = new byte[15 + name.Length * 2];
+				data[3] = (byte)name.Length;
+				data[14] = 1;
+				Encoding.Unicode.GetBytes(name, 0, name.Length, data, 15);
+				WriteRecord(writer, 24, data);
+			}
 		}
 
 		/// <summary>
