@@ -64,6 +64,23 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void ArrayFormulaCellsPointAtTheAreaRecord()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["B1"].SetArrayFormula("=A1:A2*2", 2, 1);
+			byte[] stream = SaveWorkbookStream(workbook);
+			// Both cells hold tExp B1; ARRAY follows B1's FORMULA: rows 0-1, column 1, its tokens.
+			System.Collections.Generic.List<byte[]> formulas = FindRecords(stream, 6);
+			Assert.Equal(2, formulas.Count);
+			Assert.Equal(new byte[] { 5, 0, 1, 0, 0, 1, 0 }, Sub(formulas[0], 20, 7));
+			Assert.Equal(new byte[] { 5, 0, 1, 0, 0, 1, 0 }, Sub(formulas[1], 20, 7));
+			byte[] array = FindRecord(stream, 0x221);
+			Assert.Equal(new byte[] { 0, 0, 1, 0, 1, 1, 1, 0 }, Sub(array, 0, 8));
+			Assert.Equal(FindRecordOffset(stream, 6) + formulas[0].Length + 4, FindRecordOffset(stream, 0x221));
+			Assert.Equal(new byte[] { 13, 0, 0x45 }, Sub(array, 12, 3));
+		}
+
+		[Fact]
 		public void SheetReferencesGoThroughExternSheet()
 		{
 			Workbook workbook = new Workbook();

@@ -184,9 +184,31 @@ namespace CellWriting
 				Array.Copy(BitConverter.GetBytes((ushort)(lastColumn + 1)), 0, dimensions, 10, 2);
 			}
 			WriteRecord(writer, 512, dimensions);
+			// The cells of an array formula all give the tokens their top-left cell keeps: the
+			// first cell met with them heads the area, which runs to the last.
+			Hashtable areas = new Hashtable();
 			for (int i = 0; i < cells.Count; i++)
 			{
-				WriteCell(writer, (Cell)cells[i]);
+				Cell cell = (Cell)cells[i];
+				byte[] tokens = cell.GetFormulaTokens();
+				if (tokens != null)
+				{
+					int[] area = (int[])areas[tokens];
+					if (area == null)
+					{
+						areas[tokens] = new int[] { cell.Row, cell.Column, cell.Row, cell.Column, 1 };
+					}
+					else
+					{
+						area[2] = Math.Max(area[2], cell.Row);
+						area[3] = Math.Max(area[3], cell.Column);
+						area[4]++;
+					}
+				}
+			}
+			for (int i = 0; i < cells.Count; i++)
+			{
+				WriteCell(writer, (Cell)cells[i], areas);
 			}
 			// WINDOW2: gridlines, headers, zeros, outline symbols; the first sheet selected and
 			// shown.
@@ -214,12 +236,12 @@ namespace CellWriting
 			return list;
 		}
 
-		private void WriteCell(RecordWriter writer, Cell cell)
+		private void WriteCell(RecordWriter writer, Cell cell, Hashtable areas)
 		{
 			byte[] tokens = cell.GetFormulaTokens();
 			if (tokens != null)
 			{
-				WriteFormula(writer, cell, tokens);
+				WriteFormula(writer, cell, tokens, (int[])areas[tokens]);
 				return;
 			}
 			byte[] data;
@@ -278,29 +300,15 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// FORMULA: the cell, its last result, always calculate (1), then the tokens; the values of
-		/// array constants, which follow their tArray token in the cell, go after all tokens. A
-		/// string result follows in a STRING record.
+		/// FORMULA: the cell, its last result, always calculate (1), then the tokens. The cells of an
+		/// array formula keep a tExp token pointing at the top-left cell, whose FORMULA is followed
+		/// by ARRAY with the area and the tokens. A string result follows in a STRING record.
 		/// </summary>
-		private void WriteFormula(RecordWriter writer, Cell cell, byte[] tokens)
+		private void WriteFormula(RecordWriter writer, Cell cell, byte[] tokens, int[] area)
 		{
-			MemoryStream rgce = new MemoryStream();
-			MemoryStream rgcb = new MemoryStream();
-			for (int position = 0; position < tokens.Length; )
-			{
-				int length = FormulaManager.GetTokenLength(tokens, position);
-				if (tokens[position] >= 32 && (tokens[position] & 0x9F) == 0)
-				{
-					rgce.Write(tokens, position, 8);
-					rgcb.Write(tokens, position + 8, length - 8);
-				}
-				else
-				{
-					rgce.Write(tokens, position, length);
-				}
-				position += length;
-			}
-			byte[] data = new byte[22 + rgce.Length + rgcb.Length];
+			bool isArray = area[4] > 1;
+			byte[] parsed = GetParsedFormula(isArray ? FormulaManager.CreateReference(area[0], area[1]) : tokens);
+			byte[] data = new byte[20 + parsed.Length];
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Row), 0, data, 0, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
@@ -335,10 +343,20 @@ namespace CellWriting
 				data[13] = 255;
 			}
 			data[14] = 1;
-			Array.Copy(BitConverter.GetBytes((ushort)rgce.Length), 0, data, 20, 2);
-			rgce.ToArray().CopyTo(data, 22);
-			rgcb.ToArray().CopyTo(data, 22 + rgce.Length);
+			parsed.CopyTo(data, 20);
 			WriteRecord(writer, 6, data);
+			if (isArray && cell.Row == area[0] && cell.Column == area[1])
+			{
+				byte[] body = GetParsedFormula(tokens);
+				byte[] array = new byte[12 + body.Length];
+				Array.Copy(BitConverter.GetBytes((ushort)area[0]), 0, array, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)area[2]), 0, array, 2, 2);
+				array[4] = (byte)area[1];
+				array[5] = (byte)area[3];
+				array[6] = 1;
+				body.CopyTo(array, 12);
+				WriteRecord(writer, 545, array);
+			}
 			if (cell.Type == CellValueType.IsString)
 			{
 				string text = (string)value;
@@ -348,6 +366,35 @@ namespace CellWriting
 				Encoding.Unicode.GetBytes(text, 0, text.Length, result, 3);
 				WriteRecord(writer, 519, result);
 			}
+		}
+
+		/// <summary>
+		/// The length of the tokens, the tokens, then the values of array constants, which follow
+		/// their tArray token in the cell but go after all tokens in the file.
+		/// </summary>
+		private static byte[] GetParsedFormula(byte[] tokens)
+		{
+			MemoryStream rgce = new MemoryStream();
+			MemoryStream rgcb = new MemoryStream();
+			for (int position = 0; position < tokens.Length; )
+			{
+				int length = FormulaManager.GetTokenLength(tokens, position);
+				if (tokens[position] >= 32 && (tokens[position] & 0x9F) == 0)
+				{
+					rgce.Write(tokens, position, 8);
+					rgcb.Write(tokens, position + 8, length - 8);
+				}
+				else
+				{
+					rgce.Write(tokens, position, length);
+				}
+				position += length;
+			}
+			byte[] parsed = new byte[2 + rgce.Length + rgcb.Length];
+			Array.Copy(BitConverter.GetBytes((ushort)rgce.Length), 0, parsed, 0, 2);
+			rgce.ToArray().CopyTo(parsed, 2);
+			rgcb.ToArray().CopyTo(parsed, 2 + rgce.Length);
+			return parsed;
 		}
 
 		/// <summary>
