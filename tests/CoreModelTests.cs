@@ -43,6 +43,9 @@ namespace Cells.Tests
 			Assert.Equal(CellValueType.IsNull, cells["F6"].Type);
 			Assert.Equal(4, cells.MaxDataRow);
 			Assert.Equal(4, cells.MaxDataColumn);
+			// Reading F6 made a blank cell: it counts for MaxRow but holds no data.
+			Assert.Equal(5, cells.MaxRow);
+			Assert.Null(cells.CheckCell(6, 6));
 			Assert.Equal("B2", cells[1, 1].Name);
 		}
 
@@ -114,7 +117,7 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void RowHeightsInPointsAndPixels()
+		public void RowHeightsAndColumnWidthsInPixels()
 		{
 			Workbook workbook = new Workbook();
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
@@ -126,8 +129,36 @@ namespace Cells.Tests
 			Assert.Equal(0.0, cells.GetRowHeight(3));
 			Assert.Throws<CellsException>(() => cells.SetRowHeight(1, 410));
 			Assert.Equal(8.43, cells.GetColumnWidth(2));
+			Assert.Equal(64, cells.GetColumnWidthPixel(2));
 			cells.SetColumnWidth(2, 20);
 			Assert.Equal(20.0, cells.GetColumnWidth(2));
+			Assert.Equal(145, cells.GetColumnWidthPixel(2));
+			cells.SetColumnWidth(3, 0.5);
+			Assert.Equal(6, cells.GetColumnWidthPixel(3));
+			cells.Columns[4].IsHidden = true;
+			Assert.Equal(0, cells.GetColumnWidthPixel(4));
+		}
+
+		[Theory]
+		[InlineData(42.0)]
+		[InlineData(-7.0)]
+		[InlineData(1.25)]
+		[InlineData(0.1)]
+		[InlineData(1e300)]
+		public void NumbersPackIntoCompactIntsWhereTheyFit(double number)
+		{
+			App.Layout.CellValue value = new App.Layout.CellValue();
+			App.Formatting.Tokens.CompactNumber.EncodeDouble(number, value);
+			if (value.Type == App.Layout.CellValueType2.Integer)
+			{
+				Assert.Equal(number, App.Formatting.Tokens.CompactNumber.ToDouble((int)value.Value));
+			}
+			else
+			{
+				Assert.Equal(App.Layout.CellValueType2.Number, value.Type);
+				Assert.Equal(number, (double)value.Value);
+			}
+			Assert.Equal(number != 1e300, value.Type == App.Layout.CellValueType2.Integer);
 		}
 
 		[Fact]
