@@ -157,6 +157,25 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void WidthsAndHeightsGoIntoColinfoAndRow()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells.SetColumnWidth(1, 20);
+			cells.SetRowHeight(1, 30);
+			cells.Rows[3].IsHidden = true;
+			byte[] stream = SaveWorkbookStream(workbook);
+			// Column B: (20 digits + 5/7 of a digit of padding) x 256 = 5302, the default XF.
+			Assert.Equal(new byte[] { 1, 0, 1, 0, 0xB6, 0x14, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0x7D));
+			// Row 2: 600 twips, a height of its own (0x40); row 4: hidden (0x20), 300 twips.
+			System.Collections.Generic.List<byte[]> rows = FindRecords(stream, 0x208);
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0x58, 2 }, Sub(rows[0], 0, 8));
+			Assert.Equal(new byte[] { 0x40, 1 }, Sub(rows[0], 12, 2));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0x2C, 1 }, Sub(rows[1], 0, 8));
+			Assert.Equal(new byte[] { 0x20, 1 }, Sub(rows[1], 12, 2));
+		}
+
+		[Fact]
 		public void PasswordSavesEncipheredBehindFilePass()
 		{
 			Workbook workbook = new Workbook();

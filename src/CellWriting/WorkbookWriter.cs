@@ -183,7 +183,9 @@ namespace CellWriting
 				Array.Copy(BitConverter.GetBytes((ushort)firstColumn), 0, dimensions, 8, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)(lastColumn + 1)), 0, dimensions, 10, 2);
 			}
+			WriteSizes(writer, sheet.Cells);
 			WriteRecord(writer, 512, dimensions);
+			WriteRows(writer, sheet.Cells);
 			// The cells of an array formula all give the tokens their top-left cell keeps: the
 			// first cell met with them heads the area, which runs to the last.
 			Hashtable areas = new Hashtable();
@@ -218,6 +220,65 @@ namespace CellWriting
 			WriteRecord(writer, 574, window);
 			new EmptyRecord().WriteTo(writer);
 			return stream;
+		}
+
+		/// <summary>
+		/// DEFAULTROWHEIGHT (in twips), DEFCOLWIDTH, and COLINFO for each column of its own width or
+		/// hidden; a width counts in 1/256 of a digit, with the 5 pixels of padding of a 7-pixel
+		/// digit.
+		/// </summary>
+		private void WriteSizes(RecordWriter writer, Cells cells)
+		{
+			byte[] data = new byte[4];
+			Array.Copy(BitConverter.GetBytes((ushort)cells.GetDefaultRowHeight()), 0, data, 2, 2);
+			WriteRecord(writer, 549, data);
+			WriteRecord(writer, 85, BitConverter.GetBytes((ushort)cells.Columns.Width));
+			foreach (Column column in cells.Columns)
+			{
+				if (column.Index >= MaxColumns || (!column.HasCustomWidth() && !column.IsHidden))
+				{
+					continue;
+				}
+				data = new byte[12];
+				Array.Copy(BitConverter.GetBytes((ushort)column.Index), 0, data, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)column.Index), 0, data, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)((column.Width + 5.0 / 7) * 256)), 0, data, 4, 2);
+				data[6] = DefaultXf;
+				data[8] = (byte)(column.IsHidden ? 1 : 0);
+				WriteRecord(writer, 125, data);
+			}
+		}
+
+		/// <summary>
+		/// ROW for each row of its own height (in twips) or hidden, before the cells.
+		/// </summary>
+		private void WriteRows(RecordWriter writer, Cells cells)
+		{
+			foreach (Row row in cells.Rows)
+			{
+				if (row.Index >= MaxRows)
+				{
+					break;
+				}
+				if (!row.HasCustomHeight() && !row.IsHidden)
+				{
+					continue;
+				}
+				byte[] data = new byte[16];
+				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, data, 0, 2);
+				int count = row.GetEverCreatedCellCount();
+				if (count > 0)
+				{
+					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(0).Column, MaxColumns - 1)), 0, data, 2, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(count - 1).Column + 1, MaxColumns)), 0, data, 4, 2);
+				}
+				Array.Copy(BitConverter.GetBytes((ushort)row.GetHeightTwips()), 0, data, 6, 2);
+				// Hidden (0x20) and a height of its own (0x40); the 0x100 bit is always set.
+				data[12] = (byte)((row.IsHidden ? 0x20 : 0) | (row.HasCustomHeight() ? 0x40 : 0));
+				data[13] = 1;
+				data[14] = DefaultXf;
+				WriteRecord(writer, 520, data);
+			}
 		}
 
 		/// <summary>
