@@ -118,6 +118,22 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void RichTextKeepsItsRunsInTheSst()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			cell.PutValue("Hello world");
+			cell.Characters(6, 5).Font.IsBold = true;
+			workbook.Worksheets[0].Cells["A2"].PutValue("Hello world");
+			byte[] sst = FindRecord(SaveWorkbookStream(workbook), 0xFC);
+			// Two entries: the rich one (flags 8, 2 runs: from 0 the default font, from 6 the
+			// bold font 1), then the plain one.
+			Assert.Equal(new byte[] { 2, 0, 0, 0, 2, 0, 0, 0, 11, 0, 8, 2, 0 }, Sub(sst, 0, 13));
+			Assert.Equal(new byte[] { 0, 0, 0, 0, 6, 0, 1, 0 }, Sub(sst, 24, 8));
+			Assert.Equal(new byte[] { 11, 0, 0, (byte)'H' }, Sub(sst, 32, 4));
+		}
+
+		[Fact]
 		public void FontIndexFourIsSkipped()
 		{
 			Workbook workbook = new Workbook();
@@ -295,7 +311,7 @@ namespace Cells.Tests
 			System.Collections.ArrayList strings = new System.Collections.ArrayList();
 			strings.Add("abc");
 			strings.Add(new string('x', 9000));
-			byte[] bytes = Write(new SharedStringsRecord(strings, 3));
+			byte[] bytes = Write(new SharedStringsRecord(strings, new System.Collections.ArrayList(new object[2]), 3));
 			// SST (0xFC) full at 8224: totals 3 and 2, "abc", then 9000 'x' of which 8207 fit.
 			Assert.Equal(new byte[] { 0xFC, 0, 0x20, 0x20, 3, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c', 0x28, 0x23, 0 }, Sub(bytes, 0, 21));
 			int next = 4 + 8224;

@@ -7,13 +7,16 @@ namespace Biff8Records
 	/// <summary>
 	/// SST (code 252), its CONTINUE records and the EXTSST index (code 255) after them. A string's
 	/// count and flags never split; its characters may, and the CONTINUE that takes them on starts
-	/// with a new flags byte.
+	/// with a new flags byte. The formatting runs of a rich string (first character, font) follow
+	/// its characters and split only between runs.
 	/// </summary>
 	internal class SharedStringsRecord : RecordBase
 	{
 		private const int MaxData = 8224;
 
 		private ArrayList strings;
+
+		private ArrayList runs;
 
 		private int totalCount;
 
@@ -24,12 +27,15 @@ namespace Biff8Records
 		private long blockStart;
 
 		/// <summary>
-		/// strings are the unique strings in index order; totalCount counts every cell using one.
+		/// strings are the unique strings in index order; runs holds, at the index of each rich
+		/// string, its runs as pairs of first character and font index; totalCount counts every
+		/// cell using one.
 		/// </summary>
-		internal SharedStringsRecord(ArrayList strings, int totalCount)
+		internal SharedStringsRecord(ArrayList strings, ArrayList runs, int totalCount)
 		{
 			method_2(252);
 			this.strings = strings;
+			this.runs = runs;
 			this.totalCount = totalCount;
 		}
 
@@ -58,8 +64,10 @@ namespace Biff8Records
 					}
 				}
 				int charSize = wide ? 2 : 1;
-				// The count, the flags and the first character go together.
-				if (used + 3 + ((text.Length > 0) ? charSize : 0) > MaxData)
+				int[] textRuns = (int[])runs[i];
+				int header = (textRuns == null) ? 3 : 5;
+				// The count, the flags (and the run count) and the first character go together.
+				if (used + header + ((text.Length > 0) ? charSize : 0) > MaxData)
 				{
 					Flush(writer, code);
 					code = 60;
@@ -72,7 +80,12 @@ namespace Biff8Records
 				}
 				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, block, used, 2);
 				block[used + 2] = (byte)(wide ? 1 : 0);
-				used += 3;
+				if (textRuns != null)
+				{
+					block[used + 2] |= 8;
+					Array.Copy(BitConverter.GetBytes((ushort)(textRuns.Length / 2)), 0, block, used + 3, 2);
+				}
+				used += header;
 				int next = 0;
 				while (true)
 				{
@@ -95,6 +108,17 @@ namespace Biff8Records
 					code = 60;
 					block[0] = (byte)(wide ? 1 : 0);
 					used = 1;
+				}
+				for (int j = 0; textRuns != null && j < textRuns.Length; j += 2)
+				{
+					if (used + 4 > MaxData)
+					{
+						Flush(writer, code);
+						code = 60;
+					}
+					Array.Copy(BitConverter.GetBytes((ushort)textRuns[j]), 0, block, used, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)textRuns[j + 1]), 0, block, used + 2, 2);
+					used += 4;
 				}
 			}
 			Flush(writer, code);

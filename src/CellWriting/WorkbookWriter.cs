@@ -37,6 +37,11 @@ namespace CellWriting
 
 		private ArrayList strings = new ArrayList();
 
+		/// <summary>
+		/// The formatting runs of each SST string: null for a plain one.
+		/// </summary>
+		private ArrayList stringRuns = new ArrayList();
+
 		private Hashtable stringIndexes = new Hashtable();
 
 		private int stringCount;
@@ -117,7 +122,7 @@ namespace CellWriting
 				new StringRecord(0, workbook.Worksheets[i].Name, FileFormatType.Default).WriteTo(writer);
 			}
 			WriteReferenceTables(writer);
-			new SharedStringsRecord(strings, stringCount).WriteTo(writer);
+			new SharedStringsRecord(strings, stringRuns, stringCount).WriteTo(writer);
 			new EmptyRecord().WriteTo(writer);
 			// Each BOUNDSHEET points at the BOF of its sheet.
 			for (int i = 0; i < sheets.Count; i++)
@@ -312,14 +317,17 @@ namespace CellWriting
 			{
 			case CellValueType.IsString:
 			{
-				// LABELSST: the string's index in the SST.
+				// LABELSST: the string's index in the SST; a rich string is one with its runs.
 				string text = (string)value;
-				object index = stringIndexes[text];
+				int[] runs = GetRuns(cell);
+				string key = (runs == null) ? text : text + "\0" + string.Join(",", Array.ConvertAll(runs, x => x.ToString()));
+				object index = stringIndexes[key];
 				if (index == null)
 				{
 					index = strings.Count;
-					stringIndexes[text] = index;
+					stringIndexes[key] = index;
 					strings.Add(text);
+					stringRuns.Add(runs);
 				}
 				stringCount++;
 				code = 253;
@@ -358,6 +366,26 @@ namespace CellWriting
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
 			WriteRecord(writer, code, data);
+		}
+
+		/// <summary>
+		/// The runs of a rich-text cell as pairs of first character and font index; null for plain
+		/// text.
+		/// </summary>
+		private int[] GetRuns(Cell cell)
+		{
+			FontSetting[] characters = cell.GetCharacters();
+			if (characters == null || characters.Length == 0)
+			{
+				return null;
+			}
+			int[] runs = new int[characters.Length * 2];
+			for (int i = 0; i < characters.Length; i++)
+			{
+				runs[i * 2] = characters[i].StartIndex;
+				runs[i * 2 + 1] = GetFontIndex(characters[i].Font);
+			}
+			return runs;
 		}
 
 		/// <summary>
