@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -46,6 +47,38 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 2, 0, 0, 0 }, Sub(formula, 0, 4));
 			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0xFF, 0xFF, 1, 0 }, Sub(formula, 6, 10));
 			Assert.Equal(new byte[] { 9, 0, 0x44, 0, 0, 0, 0xC0, 0x1E, 2, 0, 5 }, Sub(formula, 20, 11));
+		}
+
+		[Fact]
+		public void LibreOfficeReadsTheSavedXls()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "records-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				workbook.Worksheets[0].Cells["A1"].PutValue(1);
+				workbook.Worksheets[0].Cells["A2"].PutValue("abc");
+				workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
+				string path = Path.Combine(folder, "cells.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to csv --outdir " + folder + " " + path);
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				start.RedirectStandardError = true;
+				using (Process process = Process.Start(start))
+				{
+					process.StandardOutput.ReadToEnd();
+					process.StandardError.ReadToEnd();
+					Assert.True(process.WaitForExit(180000));
+				}
+				// The formula is calculated when the file is opened.
+				Assert.Equal(new string[] { "1", "abc", "2" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
 		}
 
 		[Fact]
