@@ -13,9 +13,10 @@ using ns64;
 namespace CellWriting
 {
 	/// <summary>
-	/// Writes a workbook as the BIFF8 "Workbook" stream: the globals substream (fonts, XFs, styles,
-	/// sheet list, shared strings), then one substream per sheet with its cells. Sheets keep at
-	/// most 65536 rows and 256 columns; cells past them are left out.
+	/// Writes a workbook as the BIFF8 "Workbook" stream: the globals substream (fonts, formats, XFs,
+	/// palette, sheet list, sheet references and names, shared strings), then one substream per
+	/// sheet with its sizes, cells and formulas. Sheets keep at most 65536 rows and 256 columns;
+	/// cells past them are left out.
 	/// </summary>
 	internal class WorkbookWriter
 	{
@@ -73,8 +74,8 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// Writes the compound file holding the "Workbook" stream; with the workbook's password set,
-		/// the stream is RC4-enciphered behind a FILEPASS record.
+		/// Writes the compound file holding the "Workbook" stream; with the workbook's password set
+		/// (not empty), the stream is RC4-enciphered behind a FILEPASS record.
 		/// </summary>
 		internal void Write(Stream stream)
 		{
@@ -97,7 +98,7 @@ namespace CellWriting
 			RecordWriter writer = new RecordWriter(stream);
 			new BofRecord(FileFormatType.Default).WriteTo(writer);
 			EncryptionKey key = null;
-			if (password != null)
+			if (!string.IsNullOrEmpty(password))
 			{
 				key = new EncryptionKey(password);
 				FilePassRecord filePass = new FilePassRecord();
