@@ -71,7 +71,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The password a saved file is enciphered with; null saves it clear.
+		/// The password a saved file is enciphered with; null or empty saves it clear.
 		/// </summary>
 		public string Password
 		{
