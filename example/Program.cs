@@ -21,6 +21,8 @@ namespace Example
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
+			ConditionalFormattingJob.Run(outputFolder);
+			ReplaceJob.Run(outputFolder);
 			return 0;
 		}
 	}

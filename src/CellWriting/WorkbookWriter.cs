@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using Aspose.Cells;
+using App.Formatting.Tokens;
 using Biff8Records;
 using Formulas;
 using Hashing;
@@ -12,9 +13,10 @@ using ns64;
 namespace CellWriting
 {
 	/// <summary>
-	/// Writes a workbook as the BIFF8 "Workbook" stream: the globals substream (fonts, XFs, styles,
-	/// sheet list, shared strings), then one substream per sheet with its cells. Sheets keep at
-	/// most 65536 rows and 256 columns; cells past them are left out.
+	/// Writes a workbook as the BIFF8 "Workbook" stream: the globals substream (fonts, formats, XFs,
+	/// palette, sheet list, sheet references and names, shared strings), then one substream per
+	/// sheet with its sizes, cells and formulas. Sheets keep at most 65536 rows and 256 columns;
+	/// cells past them are left out.
 	/// </summary>
 	internal class WorkbookWriter
 	{
@@ -35,6 +37,11 @@ namespace CellWriting
 		private Workbook workbook;
 
 		private ArrayList strings = new ArrayList();
+
+		/// <summary>
+		/// The formatting runs of each SST string: null for a plain one.
+		/// </summary>
+		private ArrayList stringRuns = new ArrayList();
 
 		private Hashtable stringIndexes = new Hashtable();
 
@@ -67,8 +74,8 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// Writes the compound file holding the "Workbook" stream; with the workbook's password set,
-		/// the stream is RC4-enciphered behind a FILEPASS record.
+		/// Writes the compound file holding the "Workbook" stream; with the workbook's password set
+		/// (not empty), the stream is RC4-enciphered behind a FILEPASS record.
 		/// </summary>
 		internal void Write(Stream stream)
 		{
@@ -91,7 +98,7 @@ namespace CellWriting
 			RecordWriter writer = new RecordWriter(stream);
 			new BofRecord(FileFormatType.Default).WriteTo(writer);
 			EncryptionKey key = null;
-			if (password != null)
+			if (!string.IsNullOrEmpty(password))
 			{
 				key = new EncryptionKey(password);
 				FilePassRecord filePass = new FilePassRecord();
@@ -115,7 +122,8 @@ namespace CellWriting
 				positions[i] = writer.method_10() + 4;
 				new StringRecord(0, workbook.Worksheets[i].Name, FileFormatType.Default).WriteTo(writer);
 			}
-			new SharedStringsRecord(strings, stringCount).WriteTo(writer);
+			WriteReferenceTables(writer);
+			new SharedStringsRecord(strings, stringRuns, stringCount).WriteTo(writer);
 			new EmptyRecord().WriteTo(writer);
 			// Each BOUNDSHEET points at the BOF of its sheet.
 			for (int i = 0; i < sheets.Count; i++)
@@ -181,10 +189,34 @@ namespace CellWriting
 				Array.Copy(BitConverter.GetBytes((ushort)firstColumn), 0, dimensions, 8, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)(lastColumn + 1)), 0, dimensions, 10, 2);
 			}
+			WriteSizes(writer, sheet.Cells);
 			WriteRecord(writer, 512, dimensions);
+			WriteRows(writer, sheet.Cells);
+			// The cells of an array formula all give the tokens their top-left cell keeps: the
+			// first cell met with them heads the area, which runs to the last.
+			Hashtable areas = new Hashtable();
 			for (int i = 0; i < cells.Count; i++)
 			{
-				WriteCell(writer, (Cell)cells[i]);
+				Cell cell = (Cell)cells[i];
+				byte[] tokens = cell.GetFormulaTokens();
+				if (tokens != null)
+				{
+					int[] area = (int[])areas[tokens];
+					if (area == null)
+					{
+						areas[tokens] = new int[] { cell.Row, cell.Column, cell.Row, cell.Column, 1 };
+					}
+					else
+					{
+						area[2] = Math.Max(area[2], cell.Row);
+						area[3] = Math.Max(area[3], cell.Column);
+						area[4]++;
+					}
+				}
+			}
+			for (int i = 0; i < cells.Count; i++)
+			{
+				WriteCell(writer, (Cell)cells[i], areas);
 			}
 			// WINDOW2: gridlines, headers, zeros, outline symbols; the first sheet selected and
 			// shown.
@@ -197,6 +229,65 @@ namespace CellWriting
 		}
 
 		/// <summary>
+		/// DEFAULTROWHEIGHT (in twips), DEFCOLWIDTH, and COLINFO for each column of its own width or
+		/// hidden; a width counts in 1/256 of a digit, with the 5 pixels of padding of a 7-pixel
+		/// digit.
+		/// </summary>
+		private void WriteSizes(RecordWriter writer, Cells cells)
+		{
+			byte[] data = new byte[4];
+			Array.Copy(BitConverter.GetBytes((ushort)cells.GetDefaultRowHeight()), 0, data, 2, 2);
+			WriteRecord(writer, 549, data);
+			WriteRecord(writer, 85, BitConverter.GetBytes((ushort)cells.Columns.Width));
+			foreach (Column column in cells.Columns)
+			{
+				if (column.Index >= MaxColumns || (!column.HasCustomWidth() && !column.IsHidden))
+				{
+					continue;
+				}
+				data = new byte[12];
+				Array.Copy(BitConverter.GetBytes((ushort)column.Index), 0, data, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)column.Index), 0, data, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)((column.Width + 5.0 / 7) * 256)), 0, data, 4, 2);
+				data[6] = DefaultXf;
+				data[8] = (byte)(column.IsHidden ? 1 : 0);
+				WriteRecord(writer, 125, data);
+			}
+		}
+
+		/// <summary>
+		/// ROW for each row of its own height (in twips) or hidden, before the cells.
+		/// </summary>
+		private void WriteRows(RecordWriter writer, Cells cells)
+		{
+			foreach (Row row in cells.Rows)
+			{
+				if (row.Index >= MaxRows)
+				{
+					break;
+				}
+				if (!row.HasCustomHeight() && !row.IsHidden)
+				{
+					continue;
+				}
+				byte[] data = new byte[16];
+				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, data, 0, 2);
+				int count = row.GetEverCreatedCellCount();
+				if (count > 0)
+				{
+					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(0).Column, MaxColumns - 1)), 0, data, 2, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(count - 1).Column + 1, MaxColumns)), 0, data, 4, 2);
+				}
+				Array.Copy(BitConverter.GetBytes((ushort)row.GetHeightTwips()), 0, data, 6, 2);
+				// Hidden (0x20) and a height of its own (0x40); the 0x100 bit is always set.
+				data[12] = (byte)((row.IsHidden ? 0x20 : 0) | (row.HasCustomHeight() ? 0x40 : 0));
+				data[13] = 1;
+				data[14] = DefaultXf;
+				WriteRecord(writer, 520, data);
+			}
+		}
+
+		/// <summary>
 		/// The cells holding a value within the BIFF8 limits, by row, then column.
 		/// </summary>
 		private ArrayList GetCells(Worksheet sheet)
@@ -204,7 +295,7 @@ namespace CellWriting
 			ArrayList list = new ArrayList();
 			foreach (Cell cell in sheet.Cells.EnumerateCells())
 			{
-				if (cell.Row < MaxRows && cell.Column < MaxColumns && cell.Type != CellValueType.IsNull)
+				if (cell.Row < MaxRows && cell.Column < MaxColumns && (cell.Type != CellValueType.IsNull || cell.GetFormulaTokens() != null))
 				{
 					list.Add(cell);
 				}
@@ -212,8 +303,14 @@ namespace CellWriting
 			return list;
 		}
 
-		private void WriteCell(RecordWriter writer, Cell cell)
+		private void WriteCell(RecordWriter writer, Cell cell, Hashtable areas)
 		{
+			byte[] tokens = cell.GetFormulaTokens();
+			if (tokens != null)
+			{
+				WriteFormula(writer, cell, tokens, (int[])areas[tokens]);
+				return;
+			}
 			byte[] data;
 			short code;
 			object value = cell.Value;
@@ -221,14 +318,17 @@ namespace CellWriting
 			{
 			case CellValueType.IsString:
 			{
-				// LABELSST: the string's index in the SST.
+				// LABELSST: the string's index in the SST; a rich string is one with its runs.
 				string text = (string)value;
-				object index = stringIndexes[text];
+				int[] runs = GetRuns(cell);
+				string key = (runs == null) ? text : text + "\0" + string.Join(",", Array.ConvertAll(runs, x => x.ToString()));
+				object index = stringIndexes[key];
 				if (index == null)
 				{
 					index = strings.Count;
-					stringIndexes[text] = index;
+					stringIndexes[key] = index;
 					strings.Add(text);
+					stringRuns.Add(runs);
 				}
 				stringCount++;
 				code = 253;
@@ -267,6 +367,166 @@ namespace CellWriting
 			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
 			WriteRecord(writer, code, data);
+		}
+
+		/// <summary>
+		/// The runs of a rich-text cell as pairs of first character and font index; null for plain
+		/// text.
+		/// </summary>
+		private int[] GetRuns(Cell cell)
+		{
+			FontSetting[] characters = cell.GetCharacters();
+			if (characters == null || characters.Length == 0)
+			{
+				return null;
+			}
+			int[] runs = new int[characters.Length * 2];
+			for (int i = 0; i < characters.Length; i++)
+			{
+				runs[i * 2] = characters[i].StartIndex;
+				runs[i * 2 + 1] = GetFontIndex(characters[i].Font);
+			}
+			return runs;
+		}
+
+		/// <summary>
+		/// FORMULA: the cell, its last result, always calculate (1), then the tokens. The cells of an
+		/// array formula keep a tExp token pointing at the top-left cell, whose FORMULA is followed
+		/// by ARRAY with the area and the tokens. A string result follows in a STRING record.
+		/// </summary>
+		private void WriteFormula(RecordWriter writer, Cell cell, byte[] tokens, int[] area)
+		{
+			bool isArray = area[4] > 1;
+			byte[] parsed = GetParsedFormula(isArray ? FormulaManager.CreateReference(area[0], area[1]) : tokens);
+			byte[] data = new byte[20 + parsed.Length];
+			Array.Copy(BitConverter.GetBytes((ushort)cell.Row), 0, data, 0, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)cell.Column), 0, data, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)GetXfIndex(cell)), 0, data, 4, 2);
+			// A result that is not a number: its kind at 6, a bool or error at 8, and FFFF at 12.
+			object value = cell.Value;
+			switch (cell.Type)
+			{
+			case CellValueType.IsNumeric:
+				Array.Copy(BitConverter.GetBytes(Convert.ToDouble(value)), 0, data, 6, 8);
+				break;
+			case CellValueType.IsDateTime:
+				Array.Copy(BitConverter.GetBytes(CellsHelper.GetDoubleFromDateTime((DateTime)value, workbook.Settings.Date1904)), 0, data, 6, 8);
+				break;
+			case CellValueType.IsBool:
+				data[6] = 1;
+				data[8] = (byte)((bool)value ? 1 : 0);
+				break;
+			case CellValueType.IsError:
+				data[6] = 2;
+				data[8] = FormulaManager.GetErrorCode((string)value);
+				break;
+			case CellValueType.IsString:
+				break;
+			default:
+				// Not calculated yet: an empty string.
+				data[6] = 3;
+				break;
+			}
+			if (cell.Type != CellValueType.IsNumeric && cell.Type != CellValueType.IsDateTime)
+			{
+				data[12] = 255;
+				data[13] = 255;
+			}
+			data[14] = 1;
+			parsed.CopyTo(data, 20);
+			WriteRecord(writer, 6, data);
+			if (isArray && cell.Row == area[0] && cell.Column == area[1])
+			{
+				byte[] body = GetParsedFormula(tokens);
+				byte[] array = new byte[12 + body.Length];
+				Array.Copy(BitConverter.GetBytes((ushort)area[0]), 0, array, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)area[2]), 0, array, 2, 2);
+				array[4] = (byte)area[1];
+				array[5] = (byte)area[3];
+				array[6] = 1;
+				body.CopyTo(array, 12);
+				WriteRecord(writer, 545, array);
+			}
+			if (cell.Type == CellValueType.IsString)
+			{
+				string text = (string)value;
+				byte[] result = new byte[3 + text.Length * 2];
+				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, result, 0, 2);
+				result[2] = 1;
+				Encoding.Unicode.GetBytes(text, 0, text.Length, result, 3);
+				WriteRecord(writer, 519, result);
+			}
+		}
+
+		/// <summary>
+		/// The length of the tokens, the tokens, then the values of array constants, which follow
+		/// their tArray token in the cell but go after all tokens in the file.
+		/// </summary>
+		private static byte[] GetParsedFormula(byte[] tokens)
+		{
+			MemoryStream rgce = new MemoryStream();
+			MemoryStream rgcb = new MemoryStream();
+			for (int position = 0; position < tokens.Length; )
+			{
+				int length = FormulaManager.GetTokenLength(tokens, position);
+				if (tokens[position] >= 32 && (tokens[position] & 0x9F) == 0)
+				{
+					rgce.Write(tokens, position, 8);
+					rgcb.Write(tokens, position + 8, length - 8);
+				}
+				else
+				{
+					rgce.Write(tokens, position, length);
+				}
+				position += length;
+			}
+			byte[] parsed = new byte[2 + rgce.Length + rgcb.Length];
+			Array.Copy(BitConverter.GetBytes((ushort)rgce.Length), 0, parsed, 0, 2);
+			rgce.ToArray().CopyTo(parsed, 2);
+			rgcb.ToArray().CopyTo(parsed, 2 + rgce.Length);
+			return parsed;
+		}
+
+		/// <summary>
+		/// What the formula tokens point into: the sheet references of tRef3d and tArea3d (a
+		/// SUPBOOK of this workbook, then EXTERNSHEET) and the names of tName, numbered from 1
+		/// (NAME records, their definitions empty).
+		/// </summary>
+		private void WriteReferenceTables(RecordWriter writer)
+		{
+			FormulaManager manager = workbook.Worksheets.Formula;
+			ArrayList sheets = new ArrayList();
+			for (int i = 0; manager.GetExternSheet(i) != null; i++)
+			{
+				sheets.Add(manager.GetExternSheet(i));
+			}
+			if (sheets.Count > 0)
+			{
+				byte[] book = new byte[4];
+				Array.Copy(BitConverter.GetBytes((ushort)workbook.Worksheets.Count), 0, book, 0, 2);
+				book[2] = 1;
+				book[3] = 4;
+				WriteRecord(writer, 430, book);
+				byte[] data = new byte[2 + sheets.Count * 6];
+				Array.Copy(BitConverter.GetBytes((ushort)sheets.Count), 0, data, 0, 2);
+				for (int i = 0; i < sheets.Count; i++)
+				{
+					CompositeKey key = (CompositeKey)sheets[i];
+					Array.Copy(BitConverter.GetBytes((ushort)key.Minor), 0, data, 2 + i * 6 + 2, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)key.Revision), 0, data, 2 + i * 6 + 4, 2);
+				}
+				WriteRecord(writer, 23, data);
+			}
+			// GetNameText gives "#NAME?" past the last name.
+			for (int i = 0; manager.GetNameText(i) != "#NAME?"; i++)
+			{
+				string name = manager.GetNameText(i);
+				byte[] data = new byte[15 + name.Length * 2];
+				data[3] = (byte)name.Length;
+				data[14] = 1;
+				Encoding.Unicode.GetBytes(name, 0, name.Length, data, 15);
+				WriteRecord(writer, 24, data);
+			}
 		}
 
 		/// <summary>
