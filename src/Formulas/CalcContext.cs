@@ -11,7 +11,7 @@ namespace Formulas;
 /// <summary>
 /// Holds the state for one calculation pass, including the stack of cells that are being computed.
 /// </summary>
-internal class CalcContext
+internal class CalcContext2
 {
 	public Workbook OwnerWorkbook;
 

@@ -33,7 +33,7 @@ namespace Formulas
 			return this.count >= this.entries.Length;
 		}
 
-		public ValueHolder Get(int row, int column)
+		public ValueHolder GetCell(int row, int column)
 		{
 			if (column >= this.firstColumn && column <= this.lastColumn)
 			{
@@ -42,7 +42,7 @@ namespace Formulas
 			return this.fallback;
 		}
 
-		public void Set(int row, int column, ValueHolder holder)
+		public void SetCell(int row, int column, ValueHolder holder)
 		{
 			if (column >= this.firstColumn && column <= this.lastColumn)
 			{

@@ -163,7 +163,7 @@ namespace Formulas
 		{
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(row, column);
+				ValueHolder holder = this.cache.GetCell(row, column);
 				if (holder != null)
 				{
 					// This holder exists but has no value yet, so it is the shared blank holder.
@@ -269,7 +269,7 @@ namespace Formulas
 				this.FillBlankValue(arguments);
 				if (this.cache != null)
 				{
-					this.cache.Set(row, column, this.cachedValue);
+					this.cache.SetCell(row, column, this.cachedValue);
 				}
 				return this.cachedValue.GetValue();
 			}
@@ -279,7 +279,7 @@ namespace Formulas
 				IExpression result = this.CombineValues(arguments);
 				result.Freeze();
 				newHolder.SetValue(result);
-				this.cache.Set(row, column, newHolder);
+				this.cache.SetCell(row, column, newHolder);
 				return result;
 			}
 			return this.CombineValues(arguments);
@@ -358,7 +358,7 @@ namespace Formulas
 			if (this.cache != null && this.cache.IsFull())
 			{
 				// A full cache covers every position, so its holder is non-null here.
-				this.current = this.cache.Get(row, column).GetValue();
+				this.current = this.cache.GetCell(row, column).GetValue();
 				return true;
 			}
 			IExpression[] values = new IExpression[this.iterators.Length];
@@ -458,7 +458,7 @@ namespace Formulas
 			}
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(row, column);
+				ValueHolder holder = this.cache.GetCell(row, column);
 				if (holder != null)
 				{
 					// The position was already computed (or lies outside the cache's range and
@@ -472,7 +472,7 @@ namespace Formulas
 					{
 						this.FillBlankValue(values);
 						this.current = this.cachedValue.GetValue();
-						this.cache.Set(row, column, this.cachedValue);
+						this.cache.SetCell(row, column, this.cachedValue);
 					}
 					else
 					{
@@ -480,7 +480,7 @@ namespace Formulas
 						this.current = this.CombineValues(values);
 						this.current.Freeze();
 						holder.SetValue(this.current);
-						this.cache.Set(row, column, holder);
+						this.cache.SetCell(row, column, holder);
 					}
 				}
 			}

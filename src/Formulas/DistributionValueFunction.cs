@@ -2,7 +2,7 @@ using App.Layout;
 
 namespace Formulas
 {
-	internal class DistributionValueFunction : SolverBase
+	internal class DistributionValueFunction : App.Calculation.RootSolver
 	{
 		private double degreesOfFreedom;
 
@@ -15,7 +15,7 @@ namespace Formulas
 		/// Non-numeric results, such as the error for invalid input, are mapped to 0 instead of
 		/// propagating.
 		/// </summary>
-		protected override double EvaluateDistribution(double x)
+		protected override double EvaluateFunction(double x)
 		{
 			IExpression value = DistributionFunctions.ChiSquareCdf(x, this.degreesOfFreedom);
 			if (value.GetValueCategory() != CalcResultType.Number)

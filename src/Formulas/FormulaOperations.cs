@@ -175,7 +175,7 @@ namespace Formulas
 						string upperText = operandText.ToUpper();
 						if (upperText.Equals("TRUE"))
 						{
-							operand = TrueValue.class705_0;
+							operand = TrueValue.Instance;
 						}
 						else
 						{
@@ -299,7 +299,7 @@ namespace Formulas
 			case CellValueType2.const_2:
 				if (!(bool)cell.object_0)
 					return FalseValue.Instance;
-				return TrueValue.class705_0;
+				return TrueValue.Instance;
 			case CellValueType2.const_3:
 				return ErrorResult.smethod_0((byte)cell.object_0);
 			case CellValueType2.const_4:
@@ -334,7 +334,7 @@ namespace Formulas
 			case CellValueType2.const_2:
 				if (!(bool)value)
 					return FalseValue.Instance;
-				return TrueValue.class705_0;
+				return TrueValue.Instance;
 			case CellValueType2.const_3:
 				return ErrorResult.smethod_0((byte)value);
 			case CellValueType2.const_4:
@@ -396,7 +396,7 @@ namespace Formulas
 			case TypeCode.Boolean:
 				if (!(bool)value)
 					return FalseValue.Instance;
-				return TrueValue.class705_0;
+				return TrueValue.Instance;
 			}
 		}
 
@@ -947,7 +947,7 @@ namespace Formulas
 						return ValueError.Instance;
 					// A number outside method_16's accepted range gives #NUM!.
 					if (!context.method_16(number.DoubleValue))
-						return NumErrorNode.class709_0;
+						return NumErrorNode.Instance;
 					values[i] = context.ToDateTime(number.DoubleValue);
 				}
 			}
@@ -970,7 +970,7 @@ namespace Formulas
 				if (argument == null)
 				{
 					// A missing complex argument gives #NUM!, not 0.
-					return NumErrorNode.class709_0;
+					return NumErrorNode.Instance;
 				}
 				switch (argument.GetValueCategory())
 				{
@@ -992,11 +992,11 @@ namespace Formulas
 					catch
 					{
 					}
-					return NumErrorNode.class709_0;
+					return NumErrorNode.Instance;
 				case CalcResultType.const_3:
 					break;
 				default:
-					return NumErrorNode.class709_0;
+					return NumErrorNode.Instance;
 				}
 				// Plain numbers become complex numbers with no imaginary part.
 				values[index] = new ComplexNumber(((NumberValue)argument).DoubleValue, 0.0);
@@ -1931,7 +1931,7 @@ namespace Formulas
 		public static IExpression CreateNumberNodeSafe(double value)
 		{
 			if (double.IsNaN(value) || double.IsInfinity(value))
-				return NumErrorNode.class709_0;
+				return NumErrorNode.Instance;
 			return new NumberValue(value);
 		}
 
@@ -1979,11 +1979,11 @@ namespace Formulas
 			case "#N/A":
 				return NotAvailableError.Instance;
 			case "#NAME?":
-				return NameErrorNode.class709_0;
+				return NameErrorNode.Instance;
 			case "#NULL!":
-				return EmptyIntersectionError.class709_0;
+				return EmptyIntersectionError.Instance;
 			case "#NUM!":
-				return NumErrorNode.class709_0;
+				return NumErrorNode.Instance;
 			case "#REF!":
 				return RefErrorValue.Instance;
 			case "#VALUE!":

@@ -117,7 +117,7 @@ namespace Formulas
 						break;
 					}
 					case 4:
-						values[r][c] = data[position] != 0 ? TrueValue.class705_0 : FalseValue.Instance;
+						values[r][c] = data[position] != 0 ? TrueValue.Instance : FalseValue.Instance;
 						position += 8;
 						break;
 					case 16:

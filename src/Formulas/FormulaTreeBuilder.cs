@@ -149,7 +149,7 @@ namespace Formulas
 				}
 				case 29:
 				{
-					BooleanValue booleanValue = ((data[position + 1] != 0) ? TrueValue.class705_0 : FalseValue.Instance);
+					BooleanValue booleanValue = ((data[position + 1] != 0) ? TrueValue.Instance : FalseValue.Instance);
 					stack.Push(booleanValue);
 					tokenReader.method_1(position + 2);
 					break;

@@ -31,7 +31,7 @@ namespace Formulas
 			return this.count >= this.entries.Length;
 		}
 
-		public ValueHolder Get(int row, int column)
+		public ValueHolder GetCell(int row, int column)
 		{
 			if (row >= this.firstRow && row <= this.lastRow)
 			{
@@ -40,7 +40,7 @@ namespace Formulas
 			return this.fallback;
 		}
 
-		public void Set(int row, int column, ValueHolder holder)
+		public void SetCell(int row, int column, ValueHolder holder)
 		{
 			if (row >= this.firstRow && row <= this.lastRow)
 			{

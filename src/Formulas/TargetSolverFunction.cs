@@ -1,6 +1,6 @@
 namespace Formulas
 {
-	internal class TargetSolverFunction : SolverBase
+	internal class TargetSolverFunction : App.Calculation.RootSolver
 	{
 		private readonly double degreesOfFreedom;
 
@@ -16,7 +16,7 @@ namespace Formulas
 		/// The residual is the two-tailed area minus the target. Its derivative with respect to x
 		/// is minus twice the density, which drives the Newton steps.
 		/// </summary>
-		protected override void ComputeValueAndGradient(double x, double[] output)
+		protected override void EvaluateWithDerivative(double x, double[] output)
 		{
 			output[0] = StudentT.TailProbability(x, this.degreesOfFreedom, 2) - this.targetProbability;
 			output[1] = -2.0 * StudentT.Density(x, this.degreesOfFreedom);

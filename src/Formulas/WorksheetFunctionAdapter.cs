@@ -47,7 +47,7 @@ namespace Formulas
 					return false;
 				}
 			}
-			this.lastResult = this.aggregator.Add(FormulaOperations.ResolveCellNode(this.worksheet, value, false, this.context), this.context, true);
+			this.lastResult = this.aggregator.AddValue(FormulaOperations.ResolveCellNode(this.worksheet, value, false, this.context), this.context, true);
 			// Returning true ends the visit, and the error becomes the result.
 			if (this.lastResult != null && this.lastResult.GetValueCategory() == CalcResultType.Error)
 			{

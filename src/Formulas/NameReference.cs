@@ -1,0 +1,71 @@
+using System.Text;
+using App.Calculation;
+
+namespace Formulas
+{
+	/// <summary>
+	/// A defined name met in a formula (tName, tNameX): the name object, the extern sheet it was
+	/// reached through (-1 for the workbook's own names) and the argument kind of its token.
+	/// </summary>
+	internal class NameReference : ValueBase
+	{
+		private ArgumentKind kind;
+
+		private object name;
+
+		private int externSheetIndex;
+
+		internal NameReference(ArgumentKind kind, object name, int externSheetIndex)
+		{
+			this.kind = kind;
+			this.name = name;
+			this.externSheetIndex = externSheetIndex;
+		}
+
+		/// <summary>
+		/// True when the name comes from another workbook (reached through an extern sheet).
+		/// </summary>
+		internal bool method_0()
+		{
+			return this.externSheetIndex >= 0 && !(this.name is string);
+		}
+
+		public override CalcResultType GetValueCategory()
+		{
+			return CalcResultType.Name;
+		}
+
+		public override byte GetTypeCode()
+		{
+			return 35;
+		}
+
+		public override object GetRawValue()
+		{
+			return this.name;
+		}
+
+		public override ArgumentKind GetValueMode()
+		{
+			return this.kind;
+		}
+
+		/// <summary>
+		/// A name that is not a function's has no value of its own here: #NAME?.
+		/// </summary>
+		public override IExpression Calculate(CalcContext2 context)
+		{
+			return NameErrorNode.Instance;
+		}
+
+		public override IExpression Dereference(CalcContext2 context)
+		{
+			return this.Calculate(context);
+		}
+
+		public override void ToString(StringBuilder builder, CalcContext2 context)
+		{
+			builder.Append(this.name);
+		}
+	}
+}
