@@ -52,23 +52,23 @@ internal class BlockStackCursor : ICellIterator
 			{
 				continue;
 			}
-			int blockLast = current.GetLastRow();
+			int blockLast = current.MaxRow();
 			if (blockLast > -1)
 			{
 				last = i * rowsPerBlock + blockLast;
 				if (first < 0)
 				{
-					first = i * rowsPerBlock + current.GetFirstRow();
+					first = i * rowsPerBlock + current.MinRow();
 				}
 				// The running minimum is only refined while it is above zero, since zero cannot be
 				// improved on.
 				if (minColumn > 0)
 				{
-					minColumn = Math.Min(current.GetFirstColumn(), minColumn);
+					minColumn = Math.Min(current.MinColumn(), minColumn);
 				}
 				if (maxColumn < columns)
 				{
-					maxColumn = Math.Max(current.GetLastColumn(), maxColumn);
+					maxColumn = Math.Max(current.MaxColumn(), maxColumn);
 				}
 			}
 			else
@@ -103,22 +103,22 @@ internal class BlockStackCursor : ICellIterator
 		return blocks;
 	}
 
-	public int GetCellCount()
+	public int CellCount()
 	{
 		return RowCount * columnCount;
 	}
 
-	public bool IsSingleCell()
+	public bool IsDegenerate()
 	{
 		return false;
 	}
 
-	public bool IsSingleRow()
+	public bool IsHorizontal()
 	{
 		return false;
 	}
 
-	public bool IsSingleColumn()
+	public bool IsVertical()
 	{
 		return columnCount < 2;
 	}
@@ -133,7 +133,7 @@ internal class BlockStackCursor : ICellIterator
 		return block.GetCell(row % blockRows, column);
 	}
 
-	public CalcResultType GetScanOrder()
+	public CalcResultType Kind()
 	{
 		return CalcResultType.Standard;
 	}
@@ -212,22 +212,22 @@ internal class BlockStackCursor : ICellIterator
 		return false;
 	}
 
-	public int GetRow()
+	public int CurrentRow()
 	{
-		return blockRows * blockIndex + current.GetRow();
+		return blockRows * blockIndex + current.CurrentRow();
 	}
 
-	public int GetColumn()
+	public int CurrentColumn()
 	{
-		return current.GetColumn();
+		return current.CurrentColumn();
 	}
 
-	public int GetIndex()
+	public int CurrentIndex()
 	{
-		return (blockRows * blockIndex + current.GetRow()) * columnCount + current.GetColumn();
+		return (blockRows * blockIndex + current.CurrentRow()) * columnCount + current.CurrentColumn();
 	}
 
-	public ICellIterator GetRowCursor(int row)
+	public ICellIterator GetRow(int row)
 	{
 		ICellIterator block = blocks[row / blockRows];
 		if (block == null)
@@ -235,17 +235,17 @@ internal class BlockStackCursor : ICellIterator
 			// A missing block is presented as an empty row of the full width.
 			return new FlatArrayView(null, false, 0, columnCount, 0, 1, CalcResultType.Standard);
 		}
-		return block.GetRowCursor(row % blockRows);
+		return block.GetRow(row % blockRows);
 	}
 
-	public ICellIterator GetColumnCursor(int column)
+	public ICellIterator GetColumn(int column)
 	{
 		ICellIterator[] columns = new ICellIterator[blocks.Length];
 		for (int i = 0; i < columns.Length; i++)
 		{
 			if (blocks[i] != null)
 			{
-				columns[i] = blocks[i].GetColumnCursor(column);
+				columns[i] = blocks[i].GetColumn(column);
 			}
 		}
 		// The column cursor is a stack of per-block column cursors one column wide, with the same
@@ -253,7 +253,7 @@ internal class BlockStackCursor : ICellIterator
 		return new BlockStackCursor(columns, blockRows, 1);
 	}
 
-	public ICellIterator Simplify()
+	public ICellIterator EnableCache()
 	{
 		ICellIterator[] simplifiedBlocks = null;
 		for (int i = 0; i < blocks.Length; i++)
@@ -262,7 +262,7 @@ internal class BlockStackCursor : ICellIterator
 			{
 				continue;
 			}
-			ICellIterator simplified = blocks[i].Simplify();
+			ICellIterator simplified = blocks[i].EnableCache();
 			if (simplified != blocks[i])
 			{
 				// A new cursor is built only once some block simplifies to a different object.
@@ -275,7 +275,7 @@ internal class BlockStackCursor : ICellIterator
 				{
 					if (blocks[i] != null)
 					{
-						simplifiedBlocks[i] = blocks[i].Simplify();
+						simplifiedBlocks[i] = blocks[i].EnableCache();
 					}
 				}
 				return new BlockStackCursor(simplifiedBlocks, blockRows, columnCount);
@@ -284,33 +284,33 @@ internal class BlockStackCursor : ICellIterator
 		return this;
 	}
 
-	public void SetVolatile(bool value)
+	public void SetTransposed(bool value)
 	{
 		for (int i = 0; i < blocks.Length; i++)
 		{
 			if (blocks[i] != null)
 			{
-				blocks[i].SetVolatile(value);
+				blocks[i].SetTransposed(value);
 			}
 		}
 	}
 
-	public int GetFirstRow()
+	public int MinRow()
 	{
 		return firstRow;
 	}
 
-	public int GetLastRow()
+	public int MaxRow()
 	{
 		return lastRow;
 	}
 
-	public int GetFirstColumn()
+	public int MinColumn()
 	{
 		return firstColumn;
 	}
 
-	public int GetLastColumn()
+	public int MaxColumn()
 	{
 		return lastColumn;
 	}

@@ -1,7 +1,6 @@
 using App.Formatting.Tokens;
 using App.Helpers;
 using Aspose.Cells;
-using ns38;
 using System;
 using System.Text;
 

@@ -132,12 +132,12 @@ internal class JaggedCellCursor : ICellIterator
 		columnIndex = int.MinValue;
 	}
 
-	public int GetCellCount()
+	public int CellCount()
 	{
 		return RowCount * ColumnCount;
 	}
 
-	public bool IsSingleCell()
+	public bool IsDegenerate()
 	{
 		if (rowCount < 2)
 		{
@@ -146,17 +146,17 @@ internal class JaggedCellCursor : ICellIterator
 		return false;
 	}
 
-	public bool IsSingleRow()
+	public bool IsHorizontal()
 	{
 		return rowCount < 2;
 	}
 
-	public bool IsSingleColumn()
+	public bool IsVertical()
 	{
 		return columnCount < 2;
 	}
 
-	public CalcResultType GetScanOrder()
+	public CalcResultType Kind()
 	{
 		return scanOrder;
 	}
@@ -329,22 +329,22 @@ internal class JaggedCellCursor : ICellIterator
 		return false;
 	}
 
-	public int GetRow()
+	public int CurrentRow()
 	{
 		return rowIndex + rowOffset;
 	}
 
-	public int GetColumn()
+	public int CurrentColumn()
 	{
 		return columnIndex + currentShift;
 	}
 
-	public int GetIndex()
+	public int CurrentIndex()
 	{
 		return (rowIndex + rowOffset) * columnCount + columnIndex + currentShift;
 	}
 
-	public ICellIterator GetRowCursor(int row)
+	public ICellIterator GetRow(int row)
 	{
 		if (rowCount == 1)
 		{
@@ -353,7 +353,7 @@ internal class JaggedCellCursor : ICellIterator
 		return new FlatArrayView(rows[row], false, (rowShifts != null && row < rowShifts.Length) ? (columnOffset + rowShifts[row]) : columnOffset, columnCount, 0, 1, scanOrder);
 	}
 
-	public ICellIterator GetColumnCursor(int column)
+	public ICellIterator GetColumn(int column)
 	{
 		if (columnCount == 1)
 		{
@@ -362,31 +362,31 @@ internal class JaggedCellCursor : ICellIterator
 		return new ArrayRangeView(rows, column, rowOffset, rowCount, scanOrder);
 	}
 
-	public ICellIterator Simplify()
+	public ICellIterator EnableCache()
 	{
 		return this;
 	}
 
-	public void SetVolatile(bool value)
+	public void SetTransposed(bool value)
 	{
 	}
 
-	public int GetFirstRow()
+	public int MinRow()
 	{
 		return firstRow + rowOffset;
 	}
 
-	public int GetLastRow()
+	public int MaxRow()
 	{
 		return lastRow + rowOffset;
 	}
 
-	public int GetFirstColumn()
+	public int MinColumn()
 	{
 		return firstColumn;
 	}
 
-	public int GetLastColumn()
+	public int MaxColumn()
 	{
 		return lastColumn;
 	}

@@ -63,17 +63,17 @@ class RangeIterator : ICellIterator
 		firstColumn = area.StartColumn;
 		lastColumn = area.EndColumn;
 		rowsPerSheet = lastRow - firstRow + 1;
-		ResetIterator();
+		Reset();
 	}
 
 	[SpecialName]
-	public int Count()
+	public int CellCount()
 	{
 		return RowCount * ColumnCount;
 	}
 
 	[SpecialName]
-	public bool IsSingleCell()
+	public bool IsDegenerate()
 	{
 		if (firstRow == lastRow && firstColumn == lastColumn)
 		{
@@ -83,7 +83,7 @@ class RangeIterator : ICellIterator
 	}
 
 	[SpecialName]
-	public bool IsSingleRow()
+	public bool IsHorizontal()
 	{
 		if (rowsPerSheet < 2)
 		{
@@ -93,12 +93,12 @@ class RangeIterator : ICellIterator
 	}
 
 	[SpecialName]
-	public bool IsSingleColumn()
+	public bool IsVertical()
 	{
 		return firstColumn == lastColumn;
 	}
 
-	public IExpression CellAt(int row, int column)
+	public IExpression GetCell(int row, int column)
 	{
 		// A single row or a single column is broadcast, so any index along that axis maps to
 		// offset 0.
@@ -136,7 +136,7 @@ class RangeIterator : ICellIterator
 		return CalcResultType.Standard;
 	}
 
-	public void ResetIterator()
+	public void Reset()
 	{
 		currentSheet = firstSheet;
 		currentRow = firstRow;
@@ -222,26 +222,26 @@ class RangeIterator : ICellIterator
 	public IExpression Current => new RangeValue(ArgumentKind.Value, new AreaToken(key, currentRow, currentColumn, currentRow, currentColumn));
 
 	[SpecialName]
-	public int Position()
+	public int CurrentRow()
 	{
 		return currentRow - firstRow + rowsPerSheet * (currentSheet - firstSheet);
 	}
 
 	[SpecialName]
-	public int ColumnOffset()
+	public int CurrentColumn()
 	{
 		return currentColumn - firstColumn;
 	}
 
 	[SpecialName]
-	public int LinearIndex()
+	public int CurrentIndex()
 	{
 		// Row-major index over the stacked rows. Example: 3 columns, stacked row 2, column offset
 		// 1 gives 7.
 		return (currentRow - firstRow + rowsPerSheet * (currentSheet - firstSheet)) * (lastColumn - firstColumn + 1) + currentColumn - firstColumn;
 	}
 
-	public ICellIterator SliceRows(int row)
+	public ICellIterator GetRow(int row)
 	{
 		if (firstRow == lastRow)
 		{
@@ -259,7 +259,7 @@ class RangeIterator : ICellIterator
 		return new RangeIterator(new AreaToken(sliceKey, num, firstColumn, num, lastColumn));
 	}
 
-	public ICellIterator SliceColumns(int column)
+	public ICellIterator GetColumn(int column)
 	{
 		if (firstColumn == lastColumn)
 		{
@@ -279,36 +279,36 @@ class RangeIterator : ICellIterator
 		return new RangeIterator(new AreaToken(sliceKey, firstRow, num, lastRow, num));
 	}
 
-	public ICellIterator AsIterator()
+	public ICellIterator EnableCache()
 	{
 		return this;
 	}
 
 	[SpecialName]
-	public void SetTracking(bool enabled)
+	public void SetTransposed(bool enabled)
 	{
 	}
 
 	[SpecialName]
-	public virtual int FirstRowIndex()
-	{
-		return 0;
-	}
-
-	[SpecialName]
-	public virtual int FirstColumnIndex()
+	public virtual int MinRow()
 	{
 		return 0;
 	}
 
 	[SpecialName]
-	public virtual int LastRowIndex()
+	public virtual int MinColumn()
+	{
+		return 0;
+	}
+
+	[SpecialName]
+	public virtual int MaxRow()
 	{
 		return RowCount - 1;
 	}
 
 	[SpecialName]
-	public virtual int LastColumnIndex()
+	public virtual int MaxColumn()
 	{
 		return ColumnCount - 1;
 	}

@@ -100,29 +100,29 @@ namespace Formulas
 			rowPosition = firstRowPosition - 1;
 		}
 
-		public override int GetLinearIndex()
+		public override int CellCount()
 		{
 			// Total cell count of the rectangle, e.g. 3 rows by 4 columns gives 12, whether or not
 			// the cells are occupied.
 			return RowCount * ColumnCount;
 		}
 
-		public override bool IsScalar()
+		public override bool IsDegenerate()
 		{
 			return false;
 		}
 
-		public override bool IsRowVector()
+		public override bool IsHorizontal()
 		{
 			return false;
 		}
 
-		public override bool IsColumnVector()
+		public override bool IsVertical()
 		{
 			return false;
 		}
 
-		public override IExpression GetElement(int row, int column)
+		public override IExpression GetCell(int row, int column)
 		{
 			if (row >= minRow && row <= maxRow)
 			{
@@ -336,12 +336,12 @@ namespace Formulas
 			return new SingleColumnView(context, rows, columnOffset + firstColumn, firstRow, lastRow);
 		}
 
-		public override ICellIterator EnableCaching()
+		public override ICellIterator EnableCache()
 		{
 			return this;
 		}
 
-		public override int GetMinRow()
+		public override int MinRow()
 		{
 			if (!boundsComputed)
 			{
@@ -350,7 +350,7 @@ namespace Formulas
 			return minRow;
 		}
 
-		public override int GetMaxRow()
+		public override int MaxRow()
 		{
 			if (!boundsComputed)
 			{
@@ -359,7 +359,7 @@ namespace Formulas
 			return maxRow;
 		}
 
-		public override int GetMinColumn()
+		public override int MinColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -368,7 +368,7 @@ namespace Formulas
 			return minColumn;
 		}
 
-		public override int GetMaxColumn()
+		public override int MaxColumn()
 		{
 			if (!boundsComputed)
 			{

@@ -23,15 +23,15 @@ namespace Formulas {
 			return ErrorType.Ref;
 		}
 
-		public override object GetErrorCode()
+		public override object GetRawValue()
 		{
 			// This is the byte code for the #REF! error, returned boxed.
 			return (byte)23;
 		}
 
-		public override ResultKind GetResultType(CalcContext2 context)
+		public override ResultKind GetResultKind(CalcContext2 context)
 		{
-			return ResultKind.Error;
+			return ResultKind.RefErrorText;
 		}
 		#endregion
         /// <summary>

@@ -90,27 +90,27 @@ namespace Formulas
 			}
 		}
 
-		public override int GetLinearIndex()
+		public override int CellCount()
 		{
 			return RowCount;
 		}
 
-		public override bool IsScalar()
+		public override bool IsDegenerate()
 		{
 			return false;
 		}
 
-		public override bool IsRowVector()
+		public override bool IsHorizontal()
 		{
 			return false;
 		}
 
-		public override bool IsColumnVector()
+		public override bool IsVertical()
 		{
 			return true;
 		}
 
-		public override IExpression GetElement(int row, int columnOffset)
+		public override IExpression GetCell(int row, int columnOffset)
 		{
 			if (row >= minRow && row <= maxRow)
 			{
@@ -265,7 +265,7 @@ namespace Formulas
 			return this;
 		}
 
-		public override int GetMinRow()
+		public override int MinRow()
 		{
 			if (!boundsComputed)
 			{
@@ -274,7 +274,7 @@ namespace Formulas
 			return minRow;
 		}
 
-		public override int GetMaxRow()
+		public override int MaxRow()
 		{
 			if (!boundsComputed)
 			{
@@ -283,7 +283,7 @@ namespace Formulas
 			return maxRow;
 		}
 
-		public override int GetMinColumn()
+		public override int MinColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -296,7 +296,7 @@ namespace Formulas
 			return -1;
 		}
 
-		public override int GetMaxColumn()
+		public override int MaxColumn()
 		{
 			if (!boundsComputed)
 			{

@@ -38,27 +38,27 @@ namespace Formulas
 			cellEnumerator = row.GetEnumerator(startColumn, endColumn);
 		}
 
-		public override int GetLinearIndex()
+		public override int CellCount()
 		{
 			return ColumnCount;
 		}
 
-		public override bool IsScalar()
+		public override bool IsDegenerate()
 		{
 			return false;
 		}
 
-		public override bool IsRowVector()
+		public override bool IsHorizontal()
 		{
 			return true;
 		}
 
-		public override bool IsColumnVector()
+		public override bool IsVertical()
 		{
 			return false;
 		}
 
-		public override IExpression GetElement(int row, int column)
+		public override IExpression GetCell(int row, int column)
 		{
 			if (boundsComputed)
 			{
@@ -237,7 +237,7 @@ namespace Formulas
 			return new SingleValueReference(FindElement(store, columnOffset + firstColumn));
 		}
 
-		public override int GetMinColumn()
+		public override int MinColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -246,7 +246,7 @@ namespace Formulas
 			return minColumn;
 		}
 
-		public override int GetMaxColumn()
+		public override int MaxColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -255,7 +255,7 @@ namespace Formulas
 			return maxColumn;
 		}
 
-		public override int GetMinRow()
+		public override int MinRow()
 		{
 			if (!boundsComputed)
 			{
@@ -268,7 +268,7 @@ namespace Formulas
 			return -1;
 		}
 
-		public override int GetMaxRow()
+		public override int MaxRow()
 		{
 			if (!boundsComputed)
 			{

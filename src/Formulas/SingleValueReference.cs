@@ -30,32 +30,32 @@ namespace Formulas
 			this.kind = kind;
 		}
 
-		public int GetValueCount()
+		public int CellCount()
 		{
 			return 1;
 		}
 
-		public bool IsScalar()
+		public bool IsDegenerate()
 		{
 			return true;
 		}
 
-		public bool IsCached()
+		public bool IsHorizontal()
 		{
 			return true;
 		}
 
-		public bool IsReusable()
+		public bool IsVertical()
 		{
 			return true;
 		}
 
-		public CalcResultType GetKind()
+		public CalcResultType Kind()
 		{
 			return kind;
 		}
 
-		public IExpression GetValueAt(int row, int column)
+		public IExpression GetCell(int row, int column)
 		{
 			return value;
 		}
@@ -64,7 +64,7 @@ namespace Formulas
 		/// Arms the iterator so that a null value yields no step; a non-null value leaves MoveNext
 		/// free to step once.
 		/// </summary>
-		public void MarkIfEmpty()
+		public void Reset()
 		{
 			visited = value == null;
 		}
@@ -100,17 +100,17 @@ namespace Formulas
 
 		public IExpression Current => value;
 
-		public int GetStartRow()
+		public int CurrentRow()
 		{
 			return 0;
 		}
 
-		public int GetStartColumn()
+		public int CurrentColumn()
 		{
 			return 0;
 		}
 
-		public int GetAreaIndex()
+		public int CurrentIndex()
 		{
 			return 0;
 		}
@@ -119,29 +119,29 @@ namespace Formulas
 		/// Offsets and duplicates return this instance, so the shared visited flag is seen by every
 		/// holder.
 		/// </summary>
-		public ICellIterator OffsetRows(int offset)
+		public ICellIterator GetRow(int offset)
 		{
 			return this;
 		}
 
-		public ICellIterator OffsetColumns(int offset)
+		public ICellIterator GetColumn(int offset)
 		{
 			return this;
 		}
 
-		public ICellIterator Duplicate()
+		public ICellIterator EnableCache()
 		{
 			return this;
 		}
 
-		public void SetSkipEmpty(bool skip)
+		public void SetTransposed(bool skip)
 		{
 		}
 
 		/// <summary>
 		/// All Find methods report index 0 for the one cell, or -1 when there is no value.
 		/// </summary>
-		public virtual int FindNextIndex()
+		public virtual int MinRow()
 		{
 			if (value == null)
 			{
@@ -150,7 +150,7 @@ namespace Formulas
 			return 0;
 		}
 
-		public virtual int FindLastIndex()
+		public virtual int MaxRow()
 		{
 			if (value == null)
 			{
@@ -159,7 +159,7 @@ namespace Formulas
 			return 0;
 		}
 
-		public virtual int FindPreviousIndex()
+		public virtual int MinColumn()
 		{
 			if (value == null)
 			{
@@ -168,7 +168,7 @@ namespace Formulas
 			return 0;
 		}
 
-		public virtual int FindFirstIndex()
+		public virtual int MaxColumn()
 		{
 			if (value == null)
 			{

@@ -15,7 +15,7 @@ namespace App.Layout
 
 		private CellValue currentCell;
 
-		public bool Evaluate(RowData rowData, int index)
+		public bool Matches(RowData rowData, int index)
 		{
 			// The read fills a reused buffer, so currentCell is valid only until the next call.
 			currentCell = rowData.GetCellInto(index, cellBuffer);

@@ -41,7 +41,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal byte[] Formula;
 
-		internal virtual ArrayFormulaBody GetArrayFormulaObject()
+		internal virtual FormulaInfo GetArrayFormulaObject()
 		{
 			return null;
 		}
@@ -925,7 +925,7 @@ namespace App.Formatting.Tokens
 				this.startColumn = cellArea.StartColumn;
 			}
 
-			public bool Evaluate(RowData row, int index)
+			public bool Matches(RowData row, int index)
 			{
 				CellValue current = row.ReadCell(index, this.cellValue, 5);
 				if (current.ValueType != CellValueType2.Formula)

@@ -1,0 +1,22 @@
+using System.Collections;
+
+namespace App.Formatting.Tokens
+{
+	/// <summary>
+	/// Properties kept with the cached rows of an external sheet, such as a refresh error.
+	/// </summary>
+	internal class RowMetadata
+	{
+		private Hashtable properties = new Hashtable();
+
+		internal void Add(object key, object value)
+		{
+			this.properties[key] = value;
+		}
+
+		internal object GetProperty(object key)
+		{
+			return this.properties[key];
+		}
+	}
+}
