@@ -858,7 +858,7 @@ namespace Formulas {
                 }
                 else
                 {
-                    result = ErrorResult.Create(ErrorConverter.FromErrorType(Aspose.Cells.ErrorType.Value));
+                    result = ErrorResult.smethod_0(ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value));
                 }
             }
             return result;

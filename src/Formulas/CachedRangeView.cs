@@ -16,15 +16,15 @@ namespace Formulas
 			// source skips over.
 			if (source.IsHorizontal())
 			{
-				this.interface20_0 = new HorizontalDimension(source.ColumnCount);
+				this.dimension = new HorizontalDimension(source.ColumnCount);
 				return;
 			}
 			if (source.IsVertical())
 			{
-				this.interface20_0 = new VerticalDimension(source.RowCount);
+				this.dimension = new VerticalDimension(source.RowCount);
 				return;
 			}
-			this.interface20_0 = new GridDimension(source.RowCount, source.ColumnCount);
+			this.dimension = new GridDimension(source.RowCount, source.ColumnCount);
 		}
 
 		protected abstract IExpression CreateCellValue(IExpression value);
@@ -33,9 +33,9 @@ namespace Formulas
 
 		public override IExpression GetCell(int row, int column)
 		{
-			if (this.interface19_0 != null)
+			if (this.cache != null)
 			{
-				ValueHolder holder = this.interface19_0.GetCell(row, column);
+				ValueHolder holder = this.cache.GetCell(row, column);
 				if (holder != null)
 				{
 					// A holder without a value is filled with the empty value on first read, so
@@ -55,20 +55,20 @@ namespace Formulas
 				// Gaps share one holder, so every empty cell in the cache points to the same
 				// object.
 				this.EnsureEmptyValue();
-				if (this.interface19_0 != null)
+				if (this.cache != null)
 				{
-					this.interface19_0.SetCell(row, column, this.cachedValue);
+					this.cache.SetCell(row, column, this.cachedValue);
 				}
 				return this.cachedValue.GetValue();
 			}
 			IExpression result;
-			if (this.interface19_0 != null)
+			if (this.cache != null)
 			{
 				ValueHolder newHolder = new ValueHolder();
 				value = this.CreateCellValue(value);
 				value.imethod_15();
 				newHolder.SetValue(value);
-				this.interface19_0.SetCell(row, column, newHolder);
+				this.cache.SetCell(row, column, newHolder);
 				result = value;
 			}
 			else
@@ -108,10 +108,10 @@ namespace Formulas
 
 		public override void Reset()
 		{
-			this.interface20_0.Reset();
+			this.dimension.Reset();
 			// Once every cache slot is filled the source is no longer read, so it is left as it
 			// is.
-			if (this.interface19_0 != null && this.interface19_0.IsFull())
+			if (this.cache != null && this.cache.IsFull())
 			{
 				return;
 			}
@@ -122,12 +122,12 @@ namespace Formulas
 
 		public override bool MoveTo(int row, int column)
 		{
-			if (this.interface20_0.MoveTo(row, column))
+			if (this.dimension.MoveTo(row, column))
 			{
 				// A full cache answers every position without touching the source.
-				if (this.interface19_0 != null && this.interface19_0.IsFull())
+				if (this.cache != null && this.cache.IsFull())
 				{
-					this.interface18_0 = this.interface19_0.GetCell(row, column).GetValue();
+					this.current = this.cache.GetCell(row, column).GetValue();
 					return true;
 				}
 				if (this.source.MoveTo(row, column))
@@ -135,39 +135,39 @@ namespace Formulas
 					this.sourceExhausted = false;
 					// The source skips empty cells, so it may land past the requested position; a
 					// mismatch means the requested cell is empty.
-					if (this.interface20_0.Compare(this.source) == 0)
+					if (this.dimension.Compare(this.source) == 0)
 					{
 						this.inSync = true;
-						if (this.interface19_0 != null)
+						if (this.cache != null)
 						{
-							ValueHolder holder = this.interface19_0.GetCell(row, column);
+							ValueHolder holder = this.cache.GetCell(row, column);
 							if (holder != null)
 							{
-								this.interface18_0 = holder.GetValue();
+								this.current = holder.GetValue();
 							}
 							else
 							{
 								holder = new ValueHolder();
-								this.interface18_0 = this.CreateCellValue(this.source.Current);
-								this.interface18_0.imethod_15();
-								holder.SetValue(this.interface18_0);
-								this.interface19_0.SetCell(row, column, holder);
+								this.current = this.CreateCellValue(this.source.Current);
+								this.current.imethod_15();
+								holder.SetValue(this.current);
+								this.cache.SetCell(row, column, holder);
 							}
 						}
 						else
 						{
-							this.interface18_0 = this.CreateCellValue(this.source.Current);
+							this.current = this.CreateCellValue(this.source.Current);
 						}
 						return true;
 					}
 					this.inSync = false;
 					this.EnsureEmptyValue();
-					this.interface18_0 = this.cachedValue.GetValue();
+					this.current = this.cachedValue.GetValue();
 					// The shared empty holder is stored only in slots that are still null, so a
 					// real value cached earlier is never overwritten.
-					if (this.interface19_0 != null && this.interface19_0.GetCell(row, column) == null)
+					if (this.cache != null && this.cache.GetCell(row, column) == null)
 					{
-						this.interface19_0.SetCell(row, column, this.cachedValue);
+						this.cache.SetCell(row, column, this.cachedValue);
 					}
 				}
 				else
@@ -175,7 +175,7 @@ namespace Formulas
 					// Once the source has no more cells, every remaining position is empty.
 					this.sourceExhausted = true;
 					this.EnsureEmptyValue();
-					this.interface18_0 = this.cachedValue.GetValue();
+					this.current = this.cachedValue.GetValue();
 				}
 				return true;
 			}
@@ -184,18 +184,18 @@ namespace Formulas
 
 		public override bool MoveNext()
 		{
-			if (this.interface20_0.MoveNext())
+			if (this.dimension.MoveNext())
 			{
-				if (this.interface19_0 != null && this.interface19_0.IsFull())
+				if (this.cache != null && this.cache.IsFull())
 				{
-					this.interface18_0 = this.interface19_0.GetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn()).GetValue();
+					this.current = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()).GetValue();
 					return true;
 				}
 				// After exhaustion the source is never advanced again until Reset.
 				if (this.sourceExhausted)
 				{
 					this.EnsureEmptyValue();
-					this.interface18_0 = this.cachedValue.GetValue();
+					this.current = this.cachedValue.GetValue();
 					return true;
 				}
 				// The source is advanced only while it sits at the same position as the dimension;
@@ -206,21 +206,21 @@ namespace Formulas
 					{
 						this.sourceExhausted = true;
 						this.EnsureEmptyValue();
-						this.interface18_0 = this.cachedValue.GetValue();
-						if (this.interface19_0 != null && this.interface19_0.GetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn()) == null)
+						this.current = this.cachedValue.GetValue();
+						if (this.cache != null && this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()) == null)
 						{
-							this.interface19_0.SetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn(), this.cachedValue);
+							this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
 						}
 						return true;
 					}
-					if (this.interface20_0.Compare(this.source) != 0)
+					if (this.dimension.Compare(this.source) != 0)
 					{
 						this.inSync = false;
 						this.EnsureEmptyValue();
-						this.interface18_0 = this.cachedValue.GetValue();
-						if (this.interface19_0 != null && this.interface19_0.GetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn()) == null)
+						this.current = this.cachedValue.GetValue();
+						if (this.cache != null && this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()) == null)
 						{
-							this.interface19_0.SetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn(), this.cachedValue);
+							this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
 						}
 						return true;
 					}
@@ -229,37 +229,37 @@ namespace Formulas
 				{
 					// The source still points at a later filled cell; it catches up when the
 					// dimension reaches that position.
-					if (this.interface20_0.Compare(this.source) != 0)
+					if (this.dimension.Compare(this.source) != 0)
 					{
 						this.EnsureEmptyValue();
-						this.interface18_0 = this.cachedValue.GetValue();
-						if (this.interface19_0 != null && this.interface19_0.GetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn()) == null)
+						this.current = this.cachedValue.GetValue();
+						if (this.cache != null && this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()) == null)
 						{
-							this.interface19_0.SetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn(), this.cachedValue);
+							this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
 						}
 						return true;
 					}
 					this.inSync = true;
 				}
-				if (this.interface19_0 != null)
+				if (this.cache != null)
 				{
-					ValueHolder holder = this.interface19_0.GetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn());
+					ValueHolder holder = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
 					if (holder != null)
 					{
-						this.interface18_0 = holder.GetValue();
+						this.current = holder.GetValue();
 					}
 					else
 					{
 						holder = new ValueHolder();
-						this.interface18_0 = this.CreateCellValue(this.source.Current);
-						this.interface18_0.imethod_15();
-						holder.SetValue(this.interface18_0);
-						this.interface19_0.SetCell(this.interface20_0.CurrentRow(), this.interface20_0.CurrentColumn(), holder);
+						this.current = this.CreateCellValue(this.source.Current);
+						this.current.imethod_15();
+						holder.SetValue(this.current);
+						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
 					}
 				}
 				else
 				{
-					this.interface18_0 = this.CreateCellValue(this.source.Current);
+					this.current = this.CreateCellValue(this.source.Current);
 				}
 				return true;
 			}
@@ -269,11 +269,11 @@ namespace Formulas
 		public override ICellIterator GetRow(int row)
 		{
 			// A single-row range is its own row; a single column yields one cell.
-			if (this.interface20_0.RowCount == 1)
+			if (this.dimension.RowCount == 1)
 			{
 				return this;
 			}
-			if (this.interface20_0.ColumnCount == 1)
+			if (this.dimension.ColumnCount == 1)
 			{
 				return new SingleValueReference(this.GetCell(row, 0));
 			}
@@ -282,11 +282,11 @@ namespace Formulas
 
 		public override ICellIterator GetColumn(int column)
 		{
-			if (this.interface20_0.ColumnCount == 1)
+			if (this.dimension.ColumnCount == 1)
 			{
 				return this;
 			}
-			if (this.interface20_0.RowCount == 1)
+			if (this.dimension.RowCount == 1)
 			{
 				return new SingleValueReference(this.GetCell(0, column));
 			}
@@ -295,7 +295,7 @@ namespace Formulas
 
 		public override ICellIterator EnableCache()
 		{
-			if (this.interface19_0 != null)
+			if (this.cache != null)
 			{
 				return this;
 			}
@@ -312,15 +312,15 @@ namespace Formulas
 			// back to the shared empty holder.
 			if (this.source.RowCount == 1)
 			{
-				this.interface19_0 = new ColumnCache(this.source.MinColumn(), this.source.MaxColumn(), this.cachedValue);
+				this.cache = new ColumnCache(this.source.MinColumn(), this.source.MaxColumn(), this.cachedValue);
 			}
 			else if (this.source.ColumnCount == 1)
 			{
-				this.interface19_0 = new RowCache(this.source.MinRow(), this.source.MaxRow(), this.cachedValue);
+				this.cache = new RowCache(this.source.MinRow(), this.source.MaxRow(), this.cachedValue);
 			}
 			else
 			{
-				this.interface19_0 = new SparseCellCache(this.source.MinRow(), this.source.MinColumn(), this.source.MaxRow(), this.source.MaxColumn(), this.cachedValue);
+				this.cache = new SparseCellCache(this.source.MinRow(), this.source.MinColumn(), this.source.MaxRow(), this.source.MaxColumn(), this.cachedValue);
 			}
 			return this;
 		}

@@ -63,7 +63,7 @@ namespace Formulas
 		public override IExpression MarkReferenceDims(int[] dims, CalcContext2 context, bool expand)
 		{
 			ICellIterator iterator = new ReferenceIterator(this, context, expand);
-			IExpression result = iterator.GetValueAt(dims[0], dims[1]);
+			IExpression result = iterator.GetCell(dims[0], dims[1]);
 			dims[0] = iterator.RowCount;
 			dims[1] = iterator.ColumnCount;
 			return result;

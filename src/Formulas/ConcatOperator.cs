@@ -130,12 +130,12 @@ namespace Formulas
 				}
 			}
 			// An absent or null side adds no text, and if both are absent the result is
-			// ResultKind.Empty rather than empty text.
+			// ResultKind.EmptyText rather than empty text.
 			if (leftText == null)
 			{
 				if (rightText == null)
 				{
-					return ResultKind.Empty;
+					return ResultKind.EmptyText;
 				}
 				return new ResultKind(rightText);
 			}

@@ -37,7 +37,7 @@ namespace Formulas
 			ICellIterator iterator = iterators[0];
 			// A single cell: test each slot once. A slot with no value is judged by its blank
 			// rule, and the first failure stops the loop.
-			if (iterator.IsScalar())
+			if (iterator.IsDegenerate())
 			{
 				int i;
 				for (i = 0; i < iterators.Length; ++i)
@@ -135,7 +135,7 @@ namespace Formulas
 					{
 						if (iterator != null)
 						{
-							iterator.Release(true);
+							iterator.SetTransposed(true);
 							iterators[i] = null;
 						}
 					}
@@ -169,16 +169,16 @@ namespace Formulas
 							{
 								continue;
 							}
-							int currentRow = iterator.GetCurrentRow();
-							int currentColumn = iterator.GetCurrentColumn();
+							int currentRow = iterator.CurrentRow();
+							int currentColumn = iterator.CurrentColumn();
 							// An iterator lagging behind the position is advanced to it. When it
 							// runs out, its remaining cells are all blank.
 							if (((currentRow == row) && (currentColumn < column)) || (currentRow < row))
 							{
 								if (iterator.MoveTo(row, column))
 								{
-									currentRow = iterator.GetCurrentRow();
-									currentColumn = iterator.GetCurrentColumn();
+									currentRow = iterator.CurrentRow();
+									currentColumn = iterator.CurrentColumn();
 								}
 								else
 								{
@@ -188,7 +188,7 @@ namespace Formulas
 									}
 									if (allBlanksMatch || (!noBlanksMatch && blankMatches[i]))
 									{
-										iterator.Release(true);
+										iterator.SetTransposed(true);
 										iterators[i] = null;
 									}
 									else
@@ -210,8 +210,8 @@ namespace Formulas
 										nextRow = rowCount;
 										while (iterator.MoveNext())
 										{
-											currentRow = iterator.GetCurrentRow();
-											currentColumn = iterator.GetCurrentColumn();
+											currentRow = iterator.CurrentRow();
+											currentColumn = iterator.CurrentColumn();
 											if ((currentRow > nextRow) || ((currentRow == nextRow) && (currentColumn > nextColumn)))
 											{
 												nextRow = currentRow;
@@ -228,8 +228,8 @@ namespace Formulas
 								}
 								if (iterator.MoveNext())
 								{
-									currentRow = iterator.GetCurrentRow();
-									currentColumn = iterator.GetCurrentColumn();
+									currentRow = iterator.CurrentRow();
+									currentColumn = iterator.CurrentColumn();
 									if ((currentRow > nextRow) || ((currentRow == nextRow) && (currentColumn > nextColumn)))
 									{
 										// Only ranges whose blanks fail may push the jump target.
@@ -258,7 +258,7 @@ namespace Formulas
 									nextRow = rowCount;
 									continue;
 								}
-								iterator.Release(true);
+								iterator.SetTransposed(true);
 								iterators[i] = null;
 								if (matched)
 								{
@@ -352,12 +352,12 @@ namespace Formulas
 
 					// Same algorithm as the two-dimensional walk, but using one linear index per
 					// cell.
-					int index = iterator.GetCurrentIndex();
+					int index = iterator.CurrentIndex();
 					if (index < position)
 					{
 						if (iterator.MoveTo(position))
 						{
-							index = iterator.GetCurrentIndex();
+							index = iterator.CurrentIndex();
 						}
 						else
 						{
@@ -368,7 +368,7 @@ namespace Formulas
 
 							if (allBlanksMatch || (!noBlanksMatch && blankMatches[i]))
 							{
-								iterator.Release(true);
+								iterator.SetTransposed(true);
 								iterators[i] = null;
 							}
 							else
@@ -387,7 +387,7 @@ namespace Formulas
 								nextPosition = rowCount;
 								while (iterator.MoveNext())
 								{
-									index = iterator.GetCurrentIndex();
+									index = iterator.CurrentIndex();
 									if (index >= nextPosition)
 									{
 										nextPosition = index;
@@ -404,7 +404,7 @@ namespace Formulas
 						}
 						if (iterator.MoveNext())
 						{
-							index = iterator.GetCurrentIndex();
+							index = iterator.CurrentIndex();
 							if (index > nextPosition)
 							{
 								if (noBlanksMatch || (!allBlanksMatch && !blankMatches[i]))
@@ -428,7 +428,7 @@ namespace Formulas
 							nextPosition = rowCount;
 							continue;
 						}
-						iterator.Release(true);
+						iterator.SetTransposed(true);
 						iterators[i] = null;
 						if (matched)
 						{

@@ -74,6 +74,24 @@ namespace Formulas
 			return result;
 		}
 
+		/// <summary>
+		/// The x whose F upper tail is probability: the tail is the regularized beta at
+		/// d2/(d2+d1*x), so x comes from the inverse beta.
+		/// </summary>
+		public static IExpression FInverse(double probability, double numeratorDegrees, double denominatorDegrees)
+		{
+			if (probability <= 0.0 || probability > 1.0 || numeratorDegrees < 1.0 || denominatorDegrees < 1.0 || numeratorDegrees >= 1E+10 || denominatorDegrees >= 1E+10)
+			{
+				return NumErrorNode.Instance;
+			}
+			double y = IncompleteBeta.InverseRegularizedBeta(probability, denominatorDegrees / 2.0, numeratorDegrees / 2.0);
+			if (y <= 0.0)
+			{
+				return NumErrorNode.Instance;
+			}
+			return new NumberValue(denominatorDegrees * (1.0 - y) / (numeratorDegrees * y));
+		}
+
 		public static IExpression ScaledBeta(double x, double alpha, double beta, double lower, double upper)
 		{
 			if (x < lower || x > upper || upper <= lower || alpha < 0.0 || beta < 0.0)
@@ -355,7 +373,7 @@ namespace Formulas
 			// x = 0 returns 0 without calling the cumulative routine.
 			if (x <= 0.0)
 			{
-				return NumberValue.ZeroValue;
+				return NumberValue.Zero;
 			}
 			IExpression result;
 			try
@@ -374,7 +392,7 @@ namespace Formulas
 			double average = DistributionFunctions.Mean(values, start, end, 1);
 			// Gives the right-tail probability 1 - Φ(z) under the standard normal.
 			double z = (average - mean) / (sigma / Math.Sqrt((double)values.Length));
-			return 1.0 - FinancialMath.NormalCdf(z);
+			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
 		internal static double OneSampleTTest(double[] values, int start, int end, double mean)
@@ -382,7 +400,7 @@ namespace Formulas
 			double average = DistributionFunctions.Mean(values, start, end, 1);
 			double variance = DistributionFunctions.SampleVariance(values, 1, values.Length);
 			double z = (average - mean) / Math.Sqrt(variance / (double)values.Length);
-			return 1.0 - FinancialMath.NormalCdf(z);
+			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
 		/// <summary>

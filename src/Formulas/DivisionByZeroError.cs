@@ -28,7 +28,7 @@ namespace Formulas
 
 		public override ResultKind GetResultKind(CalcContext2 context)
 		{
-			return ResultKind.DivisionByZero;
+			return ResultKind.DivZeroText;
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)

@@ -12,7 +12,7 @@ namespace Formulas
 		/// Each code maps to a shared error instance. Codes not listed here, such as 1, give
 		/// ValueError, the same as code 15.
 		/// </summary>
-		internal static ErrorResult FromCode(byte code)
+		internal static ErrorResult smethod_0(byte code)
 		{
 			ErrorResult result;
 			switch (code)
@@ -79,7 +79,7 @@ namespace Formulas
 
 		public override bool IsEqualTo(IExpression other)
 		{
-			// Equality is by reference. This works because FromCode hands out one shared instance
+			// Equality is by reference. This works because smethod_0 hands out one shared instance
 			// per error kind.
 			return other == this;
 		}

@@ -40,7 +40,7 @@ namespace Formulas
 
 		public override ResultKind GetResultKind(CalcContext2 context)
 		{
-			return ResultKind.Boolean;
+			return ResultKind.FalseText;
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)

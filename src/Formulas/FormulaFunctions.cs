@@ -271,7 +271,7 @@ internal class FormulaFunctions
 			return new NumberValue(num);
 		}
 		case FunctionId.const_325:
-			return ChiSquareDistribution.TInverse(array[0], (long)array[1]);
+			return DistributionFunctions.InverseBetaShape(array[0], (long)array[1]);
 		case FunctionId.const_264:
 			if (array[0] <= 0.0)
 			{
@@ -279,9 +279,9 @@ internal class FormulaFunctions
 			}
 			return new NumberValue(GammaHelper.LogGamma(array[0]));
 		case FunctionId.const_267:
-			return ChiSquareDistribution.ChiDistribution(array[0], (long)array[1]);
+			return DistributionFunctions.ChiSquareCdf(array[0], (long)array[1]);
 		case FunctionId.const_268:
-			return ChiSquareDistribution.ChiInverse(array[0], (long)array[1]);
+			return DistributionFunctions.InverseChiSquare(array[0], (long)array[1]);
 		case FunctionId.const_269:
 			if (!(array[0] < 0.0) && !(array[1] < 0.0) && !(array[0] < array[1]))
 			{
@@ -298,11 +298,11 @@ internal class FormulaFunctions
 				// Two-sided interval: alpha is halved before the inverse normal. Probability must
 				// lie strictly between 0 and 1, deviation must be positive, and size must be at
 				// least 1.
-				return new NumberValue(FinancialMath.StandardNormalInverse(1.0 - array[0] * 0.5) * array[1] / Math.Sqrt(array[2]));
+				return new NumberValue(InverseNormal.Quantile(1.0 - array[0] * 0.5) * array[1] / Math.Sqrt(array[2]));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_271:
-			return ChiSquareDistribution.CriticalBinomial((int)array[0], array[1], array[2]);
+			return DistributionFunctions.BinomialCumulative((int)array[0], array[1], array[2]);
 		case FunctionId.const_272:
 		{
 			double num = array[0];
@@ -324,9 +324,9 @@ internal class FormulaFunctions
 			return new NumberValue(negative ? (0.0 - num - 1.0) : (num + 1.0));
 		}
 		case FunctionId.const_274:
-			return ChiSquareDistribution.FDistribution(array[0], (long)array[1], (long)array[2]);
+			return DistributionFunctions.FCdf(array[0], (long)array[1], (long)array[2]);
 		case FunctionId.const_275:
-			return ChiSquareDistribution.FInverse(array[0], (long)array[1], (long)array[2]);
+			return DistributionFunctions.FInverse(array[0], (long)array[1], (long)array[2]);
 		case FunctionId.const_277:
 		{
 			// Hyperbolic tangent written as (e^2x - 1)/(e^2x + 1).
@@ -350,7 +350,7 @@ internal class FormulaFunctions
 			}
 			return new NumberValue(array[1] * (double)(int)(array[0] / array[1]));
 		case FunctionId.const_280:
-			return ChiSquareDistribution.GammaInverse(array[0], array[1], array[2]);
+			return DistributionFunctions.GammaQuantile(array[0], array[1], array[2]);
 		case FunctionId.const_281:
 			// A zero value or zero step gives 0 before the sign check runs.
 			if (array[0] == 0.0 || array[1] == 0.0)
@@ -372,7 +372,7 @@ internal class FormulaFunctions
 				return new NumberValue(num * array[1]);
 			}
 		case FunctionId.const_282:
-			return ChiSquareDistribution.HypergeometricDistribution(array[0], array[1], array[2], array[3]);
+			return DistributionFunctions.HypergeometricProbability(array[0], array[1], array[2], array[3]);
 		case FunctionId.const_283:
 			if (!(array[0] <= 0.0) && !(array[2] <= 0.0))
 			{
@@ -382,7 +382,7 @@ internal class FormulaFunctions
 		case FunctionId.const_284:
 			if (!(array[0] < 0.0) && !(array[0] > 1.0) && !(array[2] <= 0.0))
 			{
-				return new NumberValue(Math.Exp(array[1] + array[2] * FinancialMath.StandardNormalInverse(array[0])));
+				return new NumberValue(Math.Exp(array[1] + array[2] * InverseNormal.Quantile(array[0])));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_285:
@@ -410,7 +410,7 @@ internal class FormulaFunctions
 		case FunctionId.const_289:
 			if (!(array[0] <= 0.0) && !(array[0] >= 1.0))
 			{
-				return new NumberValue(FinancialMath.StandardNormalInverse(array[0]));
+				return new NumberValue(InverseNormal.Quantile(array[0]));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_291:
@@ -430,17 +430,17 @@ internal class FormulaFunctions
 		case FunctionId.const_292:
 			if (!(array[0] < 0.0) && !(array[1] < 0.0) && !(array[0] < array[1]))
 			{
-				return new NumberValue(ChiSquareDistribution.Permutations(array[0], array[1]));
+				return new NumberValue(DistributionFunctions.FallingFactorial(array[0], array[1]));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_294:
-			return ChiSquareDistribution.TDistribution(array[0], array[1], (int)array[2]);
+			return DistributionFunctions.StudentTTailResult(array[0], array[1], (int)array[2]);
 		case FunctionId.const_416:
 			if (array[0] < 0.0)
 			{
 				return NumErrorNode.Instance;
 			}
-			return new NumberValue(1.0 - BaseConversion.Erf(array[0]));
+			return new NumberValue(1.0 - BaseConversion.ErrorFunction(array[0]));
 		case FunctionId.const_407:
 			if (array[0] < 0.0)
 			{
@@ -684,7 +684,7 @@ internal class FormulaFunctions
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_266:
-			return ChiSquareDistribution.BinomialDistribution((int)array[0], (int)array[1], array[2], flags[0]);
+			return DistributionFunctions.BinomialProbability((int)array[0], (int)array[1], array[2], flags[0]);
 		case FunctionId.const_293:
 			if (!(array[0] < 0.0) && !(array[1] < 0.0))
 			{
@@ -702,17 +702,17 @@ internal class FormulaFunctions
 					double sum = 0.0;
 					for (int i = 0; i <= events; i++)
 					{
-						sum += Math.Exp(0.0 - array[1]) * Math.Pow(array[1], i) / (double)ChiSquareDistribution.Permutations(i, i);
+						sum += Math.Exp(0.0 - array[1]) * Math.Pow(array[1], i) / (double)DistributionFunctions.FallingFactorial(i, i);
 					}
 					return new NumberValue(sum);
 				}
-				return new NumberValue(Math.Exp(0.0 - array[1]) * Math.Pow(array[1], events) / (double)ChiSquareDistribution.Permutations(events, events));
+				return new NumberValue(Math.Exp(0.0 - array[1]) * Math.Pow(array[1], events) / (double)DistributionFunctions.FallingFactorial(events, events));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_295:
 			if (!(array[0] < 0.0) && !(array[1] <= 0.0) && !(array[2] <= 0.0))
 			{
-				return new NumberValue(ChiSquareDistribution.Weibull(array[0], array[1], array[2], flags[0]));
+				return new NumberValue(DistributionFunctions.WeibullDistribution(array[0], array[1], array[2], flags[0]));
 			}
 			return NumErrorNode.Instance;
 		case FunctionId.const_286:
@@ -722,7 +722,7 @@ internal class FormulaFunctions
 			}
 			return new NumberValue(FinancialMath.NormalDistribution(array[0], array[1], array[2], flags[0]));
 		case FunctionId.const_279:
-			return ChiSquareDistribution.GammaDistribution(array[0], array[1], array[2], flags[0]);
+			return DistributionFunctions.PoissonCdf(array[0], array[1], array[2], flags[0]);
 		default:
 			return null;
 		}
@@ -739,13 +739,13 @@ internal class FormulaFunctions
 		switch (functionId)
 		{
 		case FunctionId.const_161:
-			return new ResultKind(TextFunctions.RemoveNonPrintable(array[0]));
+			return new ResultKind(App.Calculation.TextFunctions.RemoveNonPrintable(array[0]));
 		case FunctionId.const_111:
 			return new ResultKind(array[0].ToLower());
 		case FunctionId.const_112:
 			return new ResultKind(array[0].ToUpper());
 		case FunctionId.const_113:
-			return new ResultKind(TextFunctions.ProperCase(array[0]));
+			return new ResultKind(App.Calculation.TextFunctions.ToProperCase(array[0]));
 		case FunctionId.const_116:
 			if (!array[0].Equals(array[1]))
 			{
@@ -753,7 +753,7 @@ internal class FormulaFunctions
 			}
 			return TrueValue.Instance;
 		case FunctionId.const_117:
-			return new ResultKind(TextFunctions.TrimSpaces(array[0]));
+			return new ResultKind(App.Calculation.TextFunctions.TrimExtraSpaces(array[0]));
 		case FunctionId.const_120:
 			if (array[0].Length < 1)
 			{
@@ -793,7 +793,7 @@ internal class FormulaFunctions
 			return new NumberValue(double.Parse(BaseConversion.ConvertBase(text2, 16, 10)));
 		}
 		case FunctionId.const_208:
-			return new NumberValue(TextFunctions.ByteLength(array[0].ToCharArray()));
+			return new NumberValue(App.Calculation.TextFunctions.CountBytes(array[0]));
 		default:
 			return null;
 		}
@@ -893,7 +893,7 @@ internal class FormulaFunctions
 			// Start must be at least 1 and length non-negative. Otherwise the result is #VALUE!.
 			if (!(numbers[0] < 1.0) && !(numbers[1] < 0.0))
 			{
-				return new ResultKind(TextFunctions.MidBytes(array[0], (int)numbers[0], (int)numbers[1]));
+				return App.Calculation.TextFunctions.SubstringByBytes(array[0], (int)numbers[0], (int)numbers[1]) is string part ? (IExpression)new ResultKind(part) : ValueError.Instance;
 			}
 			return ValueError.Instance;
 		case FunctionId.const_204:
@@ -906,7 +906,7 @@ internal class FormulaFunctions
 				{
 					return error;
 				}
-				return new ResultKind(TextFunctions.ReplaceBytes(array[0], (int)numbers[0], (int)numbers[1], newText[0]));
+				return App.Calculation.TextFunctions.ReplaceMid(array[0], (int)numbers[0], (int)numbers[1], newText[0]) is string replaced ? (IExpression)new ResultKind(replaced) : ValueError.Instance;
 			}
 			return ValueError.Instance;
 		case FunctionId.const_118:
@@ -1219,7 +1219,7 @@ internal class FormulaFunctions
 				case Aspose.Cells.ErrorType.Div:
 					return new NumberValue(2.0);
 				case Aspose.Cells.ErrorType.Null:
-					return NumberValue.One;
+					return NumberValue.OneValue;
 				case Aspose.Cells.ErrorType.Name:
 					return new NumberValue(5.0);
 				case Aspose.Cells.ErrorType.Ref:

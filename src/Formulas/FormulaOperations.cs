@@ -31,11 +31,11 @@ namespace Formulas
 			{
 				if (column < columnCount)
 				{
-					value = range.GetValueAt(row, column);
+					value = range.GetCell(row, column);
 				}
 				else if (columnCount == 1)
 				{
-					value = range.GetValueAt(row, 0);
+					value = range.GetCell(row, 0);
 				}
 				else
 				{
@@ -46,11 +46,11 @@ namespace Formulas
 			{
 				if (column < columnCount)
 				{
-					value = range.GetValueAt(0, column);
+					value = range.GetCell(0, column);
 				}
 				else if (columnCount == 1)
 				{
-					value = range.GetValueAt(0, 0);
+					value = range.GetCell(0, 0);
 				}
 				else
 				{
@@ -110,11 +110,11 @@ namespace Formulas
 			{
 				string text = ((ResultKind)criteria).StringValue;
 				// Empty criteria text matches only when equal to the operand held in
-				// ResultKind.class704_0.
+				// ResultKind.EmptyText.
 				if (text.Equals(""))
 				{
 					BranchNode emptyNode = new EqualOperator();
-					emptyNode.SetRightOperand(ResultKind.class704_0);
+					emptyNode.SetRightOperand(ResultKind.EmptyText);
 					return emptyNode;
 				}
 				BranchNode operatorNode;
@@ -229,9 +229,9 @@ namespace Formulas
 			// Formula cells are resolved according to the context. Without recursive calculation,
 			// a formula whose value is still blank gives 0, and a log entry is written when
 			// method_5 allows it.
-			if (cell.enum50_0 == CellValueType2.const_5)
+			if (cell.Type == CellValueType2.const_5)
 			{
-				CellFormula formula = (CellFormula)cell.object_0;
+				CellFormula formula = (CellFormula)cell.Value;
 				if (!context.bool_3)
 				{
 					if (formula.enum50_0 == CellValueType2.Blank)
@@ -242,7 +242,7 @@ namespace Formulas
 								.Append(CellsHelper.CellIndexToName(formula.Row, formula.Column))
 								.ToString());
 						}
-						return NumberValue.class708_0;
+						return NumberValue.Zero;
 					}
 				}
 				else
@@ -274,7 +274,7 @@ namespace Formulas
 				}
 				return formula.GetCalcResult(context);
 			}
-			return ToValueNodeFromObject(cell.enum50_0, cell.object_0, context);
+			return ToValueNodeFromObject(cell.Type, cell.Value, context);
 		}
 
 		/// <summary>
@@ -283,34 +283,34 @@ namespace Formulas
 		/// </summary>
 		public static IExpression ToValueNode(CellValue cell, CalcContext2 context)
 		{
-			switch (cell.enum50_0)
+			switch (cell.Type)
 			{
 			default:
-				return new ResultKind(cell.object_0.ToString());
+				return new ResultKind(cell.Value.ToString());
 			case CellValueType2.Blank:
 				return null;
 			case CellValueType2.const_1:
 			{
-				double number = (double)cell.object_0;
+				double number = (double)cell.Value;
 				if (number == 0.0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			case CellValueType2.const_2:
-				if (!(bool)cell.object_0)
+				if (!(bool)cell.Value)
 					return FalseValue.Instance;
 				return TrueValue.Instance;
 			case CellValueType2.const_3:
-				return ErrorResult.smethod_0((byte)cell.object_0);
+				return ErrorResult.smethod_0((byte)cell.Value);
 			case CellValueType2.const_4:
-				return new ResultKind((string)cell.object_0);
+				return new ResultKind((string)cell.Value);
 			case CellValueType2.const_5:
-				return ((CellFormula)cell.object_0).GetCalcResult(context);
+				return ((CellFormula)cell.Value).GetCalcResult(context);
 			case CellValueType2.const_6:
 			{
-				int number = (int)cell.object_0;
+				int number = (int)cell.Value;
 				if (number == 0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			}
@@ -328,7 +328,7 @@ namespace Formulas
 			{
 				double number = (double)value;
 				if (number == 0.0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			case CellValueType2.const_2:
@@ -349,7 +349,7 @@ namespace Formulas
 				// directly.
 				double number = CompactNumber.ToDouble((int)value);
 				if (number == 0.0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			}
@@ -370,7 +370,7 @@ namespace Formulas
 			{
 				double number = (double)value;
 				if (number == 0.0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			case TypeCode.DateTime:
@@ -390,7 +390,7 @@ namespace Formulas
 			{
 				int number = (int)value;
 				if (number == 0)
-					return NumberValue.class708_0;
+					return NumberValue.Zero;
 				return new NumberValue(number);
 			}
 			case TypeCode.Boolean:
@@ -514,7 +514,7 @@ namespace Formulas
 					{
 						// The shared zero node is checked by reference first, as a shortcut before
 						// the double comparison.
-						if (left == NumberValue.class708_0)
+						if (left == NumberValue.Zero)
 						{
 							return true;
 						}
@@ -586,7 +586,7 @@ namespace Formulas
 		/// </summary>
 		private static int CompareDoubles(double first, double second)
 		{
-			if (FloatingComparer.smethod_0(first, second))
+			if (App.Calculation.FloatingPointUtil.AreApproximatelyEqual(first, second))
 				return 0;
 			if (first > second)
 				return 1;
@@ -698,7 +698,7 @@ namespace Formulas
 					return context.worksheet_0.method_20();
 				return true;
 			case CalcResultType.const_3:
-				if (node != NumberValue.class708_0)
+				if (node != NumberValue.Zero)
 				{
 					return ((NumberValue)node).DoubleValue == 0.0;
 				}
@@ -779,7 +779,7 @@ namespace Formulas
 				case CalcResultType.const_2:
 					// A boolean compared with text is turned into its text form so that the string
 					// comparison below can be used.
-					left = ((BooleanValue)left).GetBoolean() ? ResultKind.class704_1 : ResultKind.class704_2;
+					left = ((BooleanValue)left).GetBoolean() ? ResultKind.TrueText : ResultKind.FalseText;
 					break;
 				}
 				break;
@@ -796,7 +796,7 @@ namespace Formulas
 						NumberValue number = ParseNumberNode(((ResultKind)left).StringValue, context);
 						if (number != null)
 						{
-							return FloatingComparer.smethod_0(number.DoubleValue, ((NumberValue)right).DoubleValue);
+							return App.Calculation.FloatingPointUtil.AreApproximatelyEqual(number.DoubleValue, ((NumberValue)right).DoubleValue);
 						}
 						return false;
 					}
@@ -1020,8 +1020,8 @@ namespace Formulas
 					if (argument.GetValueCategory() == CalcResultType.const_0)
 						return (ErrorResult)argument;
 					ranges[i] = argument.CreateReference(context, false);
-					if (ranges[i].GetKind() == CalcResultType.const_0)
-						return (ErrorResult)ranges[i].GetValueAt(0, 0);
+					if (ranges[i].Kind() == CalcResultType.const_0)
+						return (ErrorResult)ranges[i].GetCell(0, 0);
 				}
 			}
 			return null;
@@ -1036,9 +1036,9 @@ namespace Formulas
 				if (argument.GetValueCategory() == CalcResultType.const_0)
 					return (ErrorResult)argument;
 				ICellIterator range = argument.CreateReference(context, false);
-				if (range.GetKind() == CalcResultType.const_0)
-					return (ErrorResult)range.GetValueAt(0, 0);
-				double[] values = new double[range.GetValueCount()];
+				if (range.Kind() == CalcResultType.const_0)
+					return (ErrorResult)range.GetCell(0, 0);
+				double[] values = new double[range.CellCount()];
 				// Unless packing is requested, the row is prefilled with defaultValue. Flag 65536
 				// is then turned on as well, so AggregateNumbers overwrites gaps with 0 rather
 				// than keeping that prefill.
@@ -1050,9 +1050,9 @@ namespace Formulas
 				// The empty marking happens before the numbers are read, and skipping of empty
 				// cells is turned back on afterwards. AggregateNumbers needs to see the empty
 				// cells.
-				range.MarkIfEmpty();
+				range.Reset();
 				argument = AggregateNumbers(range, values, context, flags);
-				range.SetSkipEmpty(true);
+				range.SetTransposed(true);
 				if (argument.GetValueCategory() == CalcResultType.const_0)
 					return (ErrorResult)argument;
 				// The row is cut to the count that was reported, so packed output drops the unused
@@ -1097,7 +1097,7 @@ namespace Formulas
 							// In compact mode every skipped item shifts later values left by one,
 							// so the write index is the area index minus the number skipped so
 							// far.
-							int index = iterator.GetAreaIndex() - skipped;
+							int index = iterator.CurrentIndex() - skipped;
 							// Cells the iterator does not visit lie between nextIndex and index.
 							// They are zero-filled so that they do not keep stale data.
 							if (index > nextIndex)
@@ -1137,13 +1137,13 @@ namespace Formulas
 						}
 						// The count is the expected total less the skipped items. Zero-filled gaps
 						// still count as values.
-						count = (((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length) - skipped;
+						count = (((flags & 131072) != 0) ? iterator.CellCount() : values.Length) - skipped;
 					}
 					else
 					{
 						while (iterator.MoveNext())
 						{
-							int index = iterator.GetAreaIndex();
+							int index = iterator.CurrentIndex();
 							if (index > nextIndex)
 							{
 								ArrayDimensionHelper.Fill(values, nextIndex, index, 0.0);
@@ -1176,7 +1176,7 @@ namespace Formulas
 								}
 							}
 						}
-						count = ((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length;
+						count = ((flags & 131072) != 0) ? iterator.CellCount() : values.Length;
 					}
 					// This zero-fills the trailing cells that the iterator never reached, up to
 					// the reported count.
@@ -1209,7 +1209,7 @@ namespace Formulas
 								NumberValue number = item.GetNumberValue(context, mode);
 								if (number != null)
 								{
-									values[iterator.GetAreaIndex() - skipped] = number.DoubleValue;
+									values[iterator.CurrentIndex() - skipped] = number.DoubleValue;
 								}
 								else
 								{
@@ -1220,7 +1220,7 @@ namespace Formulas
 							}
 						}
 					}
-					return new NumberValue((((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length) - skipped);
+					return new NumberValue((((flags & 131072) != 0) ? iterator.CellCount() : values.Length) - skipped);
 				}
 				while (iterator.MoveNext())
 				{
@@ -1241,7 +1241,7 @@ namespace Formulas
 							NumberValue number = item.GetNumberValue(context, mode);
 							if (number != null)
 							{
-								values[iterator.GetAreaIndex()] = number.DoubleValue;
+								values[iterator.CurrentIndex()] = number.DoubleValue;
 							}
 							else if (failOnInvalid)
 							{
@@ -1250,7 +1250,7 @@ namespace Formulas
 						}
 					}
 				}
-				return new NumberValue(((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length);
+				return new NumberValue(((flags & 131072) != 0) ? iterator.CellCount() : values.Length);
 			}
 			// Without option bit 4, empty or unvisited cells are not numbers. Under failOnInvalid
 			// they are an error, and otherwise they are dropped from the packed output.
@@ -1261,7 +1261,7 @@ namespace Formulas
 				int skipped = 0;
 				while (iterator.MoveNext())
 				{
-					index = iterator.GetAreaIndex();
+					index = iterator.CurrentIndex();
 					if (index > nextIndex)
 					{
 						if (failOnInvalid)
@@ -1313,7 +1313,7 @@ namespace Formulas
 				{
 					// Under failOnInvalid, a tail the iterator never reached means missing values,
 					// and that is an error.
-					index = (((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length);
+					index = (((flags & 131072) != 0) ? iterator.CellCount() : values.Length);
 					if (index > nextIndex)
 					{
 						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
@@ -1334,7 +1334,7 @@ namespace Formulas
 			int lastIndex = -1;
 			while (iterator.MoveNext())
 			{
-				lastIndex = iterator.GetAreaIndex();
+				lastIndex = iterator.CurrentIndex();
 				if (lastIndex > expectedIndex)
 				{
 					if (failOnInvalid)
@@ -1393,7 +1393,7 @@ namespace Formulas
 				}
 			}
 			// The reported count is always the full expected length, whatever was filled.
-			lastIndex = (((flags & 131072) != 0) ? iterator.GetValueCount() : values.Length);
+			lastIndex = (((flags & 131072) != 0) ? iterator.CellCount() : values.Length);
 			if (lastIndex > expectedIndex)
 			{
 				if (failOnInvalid)
@@ -1425,8 +1425,8 @@ namespace Formulas
 					double[] currentRow = rows[0];
 					while (iterator.MoveNext())
 					{
-						int row = iterator.GetStartRow();
-						int column = iterator.GetStartColumn();
+						int row = iterator.CurrentRow();
+						int column = iterator.CurrentColumn();
 						if (row > rowIndex)
 						{
 							if (columnIndex < currentRow.Length)
@@ -1516,7 +1516,7 @@ namespace Formulas
 							NumberValue number = item.GetNumberValue(context, mode);
 							if (number != null)
 							{
-								rows[iterator.GetStartRow()][iterator.GetStartColumn()] = number.DoubleValue;
+								rows[iterator.CurrentRow()][iterator.CurrentColumn()] = number.DoubleValue;
 							}
 							else if (failOnInvalid)
 							{
@@ -1537,8 +1537,8 @@ namespace Formulas
 				double[] currentRow = rows[0];
 				while (iterator.MoveNext())
 				{
-					int row = iterator.GetStartRow();
-					int column = iterator.GetStartColumn();
+					int row = iterator.CurrentRow();
+					int column = iterator.CurrentColumn();
 					if (row > rowIndex)
 					{
 						if (columnIndex < currentRow.Length)
@@ -1601,7 +1601,7 @@ namespace Formulas
 						NumberValue number = item.GetNumberValue(context, mode);
 						if (number != null)
 						{
-							rows[iterator.GetStartRow()][iterator.GetStartColumn()] = number.DoubleValue;
+							rows[iterator.CurrentRow()][iterator.CurrentColumn()] = number.DoubleValue;
 						}
 					}
 				}
@@ -1626,20 +1626,20 @@ namespace Formulas
 					IExpression[] currentRow = rows[0];
 					while (iterator.MoveNext())
 					{
-						int row = iterator.GetStartRow();
-						int column = iterator.GetStartColumn();
+						int row = iterator.CurrentRow();
+						int column = iterator.CurrentColumn();
 						if (row > rowIndex)
 						{
 							if (columnIndex < currentRow.Length)
 							{
-								ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
+								ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.Zero);
 							}
 							rowIndex++;
 							if (rowIndex < row)
 							{
 								while (rowIndex < row)
 								{
-									ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
+									ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.Zero);
 									rowIndex++;
 								}
 							}
@@ -1648,13 +1648,13 @@ namespace Formulas
 						}
 						if (column > columnIndex)
 						{
-							ArrayDimensionHelper.Fill(currentRow, columnIndex, column, NumberValue.class708_0);
+							ArrayDimensionHelper.Fill(currentRow, columnIndex, column, NumberValue.Zero);
 						}
 						columnIndex = column + 1;
 						IExpression item = iterator.Current.Dereference(context);
 						if (item == null)
 						{
-							currentRow[column] = NumberValue.class708_0;
+							currentRow[column] = NumberValue.Zero;
 						}
 						else if (item.GetValueCategory() == CalcResultType.const_0)
 						{
@@ -1681,14 +1681,14 @@ namespace Formulas
 					}
 					if (columnIndex < currentRow.Length)
 					{
-						ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.class708_0);
+						ArrayDimensionHelper.Fill(currentRow, columnIndex, currentRow.Length, NumberValue.Zero);
 					}
 					rowIndex++;
 					if (rowIndex < rows.Length)
 					{
 						while (rowIndex < rows.Length)
 						{
-							ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.class708_0);
+							ArrayDimensionHelper.Fill(rows[rowIndex], 0, currentRow.Length, NumberValue.Zero);
 							rowIndex++;
 						}
 					}
@@ -1713,7 +1713,7 @@ namespace Formulas
 							NumberValue number = item.GetNumberValue(context, mode);
 							if (number != null)
 							{
-								rows[iterator.GetStartRow()][iterator.GetStartColumn()] = number;
+								rows[iterator.CurrentRow()][iterator.CurrentColumn()] = number;
 							}
 							else if (failOnInvalid)
 							{
@@ -1731,8 +1731,8 @@ namespace Formulas
 				IExpression[] currentRow = rows[0];
 				while (iterator.MoveNext())
 				{
-					int row = iterator.GetStartRow();
-					int column = iterator.GetStartColumn();
+					int row = iterator.CurrentRow();
+					int column = iterator.CurrentColumn();
 					if (row > rowIndex)
 					{
 						if (columnIndex < currentRow.Length)
@@ -1795,7 +1795,7 @@ namespace Formulas
 						NumberValue number = item.GetNumberValue(context, mode);
 						if (number != null)
 						{
-							rows[iterator.GetStartRow()][iterator.GetStartColumn()] = number;
+							rows[iterator.CurrentRow()][iterator.CurrentColumn()] = number;
 						}
 					}
 				}
@@ -1998,10 +1998,10 @@ namespace Formulas
 			ICellIterator range = node.CreateReference(context, false);
 			// A single-cell range that is not in mode const_1 is replaced by the evaluated value
 			// of its cell. An empty cell becomes a reference to a null value.
-			if (range.IsScalar() && (node.GetValueMode() != App.Calculation.ArgumentKind.const_1 || node.GetValueModeIn(context) != App.Calculation.ArgumentKind.const_1))
+			if (range.IsDegenerate() && (node.GetValueMode() != App.Calculation.ArgumentKind.const_1 || node.GetValueModeIn(context) != App.Calculation.ArgumentKind.const_1))
 			{
-				node = range.GetValueAt(0, 0);
-				range.SetSkipEmpty(true);
+				node = range.GetCell(0, 0);
+				range.SetTransposed(true);
 				if (node != null)
 				{
 					node = node.Calculate(context);

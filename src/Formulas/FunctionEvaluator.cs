@@ -258,9 +258,9 @@ namespace Formulas
 				}
 				if (call.Function.Index == FunctionId.const_263)
 				{
-					return ChiSquareDistribution.Distribution(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
+					return DistributionFunctions.ScaledBeta(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
 				}
-				return ChiSquareDistribution.Inverse(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
+				return DistributionFunctions.ScaledDistributionQuantile(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
 			}
 			case FunctionId.const_143:
 			case FunctionId.const_217:
@@ -560,7 +560,7 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_203)
 				{
-					return TextFunctions.FindBytes(texts[0].ToUpper(), texts[1].ToUpper(), start);
+					return App.Calculation.TextFunctions.FindTextFrom(texts[0].ToUpper(), texts[1].ToUpper(), start) is double upperPosition ? (IExpression)new NumberValue(upperPosition) : ValueError.Instance;
 				}
 				// A start position one past the end is still allowed, so an empty needle can match
 				// at the end.
@@ -589,7 +589,7 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_202)
 				{
-					return TextFunctions.FindBytes(texts[0], texts[1], start);
+					return App.Calculation.TextFunctions.FindTextFrom(texts[0], texts[1], start) is double position ? (IExpression)new NumberValue(position) : ValueError.Instance;
 				}
 				if (start - 1 > texts[1].Length)
 				{
@@ -624,11 +624,11 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_205)
 				{
-					return new ResultKind(TextFunctions.MidBytes(texts[0], 1, count));
+					return App.Calculation.TextFunctions.SubstringByBytes(texts[0], 1, count) is string left ? (IExpression)new ResultKind(left) : ValueError.Instance;
 				}
 				if (function == FunctionId.const_206)
 				{
-					return new ResultKind(TextFunctions.RightBytes(texts[0], count));
+					return App.Calculation.TextFunctions.RightBytes(texts[0], count) is string right ? (IExpression)new ResultKind(right) : ValueError.Instance;
 				}
 				if (count >= texts[0].Length)
 				{
@@ -1548,7 +1548,7 @@ namespace Formulas
 				// A workbook with no file name returns empty text.
 				if (fileName == null || fileName == "")
 				{
-					return ResultKind.Empty;
+					return ResultKind.EmptyText;
 				}
 				fileName = fileName.Replace('/', '\\');
 				int separator = fileName.LastIndexOf('\\');
@@ -1608,15 +1608,15 @@ namespace Formulas
 				case "WIDTH":
 					return new NumberValue(Math.Round(cells.GetColumnWidth(column)));
 				case "FORMAT":
-					return new ResultKind(CellInfoReader.GetFormat(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetFormat(cells, row, column, context));
 				case "COLOR":
-					return new NumberValue(CellInfoReader.GetColor(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetColor(cells, row, column, context));
 				case "PARENTHESES":
-					return new NumberValue(CellInfoReader.GetParentheses(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetParenthesesFlag(cells, row, column, context));
 				case "PROTECT":
-					return new NumberValue(CellInfoReader.GetProtection(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetLockedFlag(cells, row, column, context));
 				case "PREFIX":
-					return new ResultKind(CellInfoReader.GetPrefix(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetAlignmentMark(cells, row, column, context));
 				case "CONTENTS":
 				{
 					// An empty cell reads as zero.
@@ -1628,7 +1628,7 @@ namespace Formulas
 					return contents;
 				}
 				case "TYPE":
-					return new ResultKind(CellInfoReader.GetContentType(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetCellTypeMark(cells, row, column, context));
 				}
 				break;
 			}

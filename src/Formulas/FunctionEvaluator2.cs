@@ -64,13 +64,13 @@ namespace Formulas
 
 					ICellIterator iterator = argument.CreateReference(context, false);
 					argument = AccumulateRange(aggregator, iterator, context, fromReference, false);
-					iterator.Release(true);
+					iterator.SetTransposed(true);
 				}
 				else
 				{
 					ICellIterator iterator = argument.CreateReference(context, false);
 					argument = AccumulateRange(aggregator, iterator, context, fromReference, true);
-					iterator.Release(true);
+					iterator.SetTransposed(true);
 				}
 
 				if (argument != null && argument.GetValueCategory() == CalcResultType.Error)
@@ -97,8 +97,8 @@ namespace Formulas
 				IExpression value;
 				if (!ignoresPositions && !aggregator.HandleBooleanReference(fromReference))
 				{
-					int currentRow = iterator.GetCurrentRow();
-					int currentColumn = iterator.GetCurrentColumn();
+					int currentRow = iterator.CurrentRow();
+					int currentColumn = iterator.CurrentColumn();
 					if (currentRow != row || currentColumn != column)
 					{
 						// Number of empty cells between the last visited position and this one in
@@ -130,7 +130,7 @@ namespace Formulas
 								// A cell whose formula returns an array is walked recursively
 								// without further evaluation.
 								value = AccumulateRange(aggregator, nested, context, fromReference, false);
-								nested.Release(true);
+								nested.SetTransposed(true);
 							}
 						}
 						else
@@ -176,7 +176,7 @@ namespace Formulas
 						{
 							ICellIterator nested = value.CreateReference(context, false);
 							value = AccumulateRange(aggregator, nested, context, fromReference, false);
-							nested.Release(true);
+							nested.SetTransposed(true);
 						}
 					}
 					else
@@ -237,7 +237,7 @@ namespace Formulas
 					{
 						// Releases the iterators acquired so far before returning early, here and
 						// on the other early returns below.
-						iterators[j].Release(true);
+						iterators[j].SetTransposed(true);
 					}
 
 					return ValueError.Instance;
@@ -247,21 +247,21 @@ namespace Formulas
 				{
 					for (int j = 0; j < i; j++)
 					{
-						iterators[j].Release(true);
+						iterators[j].SetTransposed(true);
 					}
 
 					return argument;
 				}
 
 				ICellIterator iterator = FormulaOperations.GetNodeAsRange(argument, context);
-				if (iterator.GetKind() == IteratorKind.Error)
+				if (iterator.Kind() == CalcResultType.Error)
 				{
 					for (int j = 0; j < i; j++)
 					{
-						iterators[j].Release(true);
+						iterators[j].SetTransposed(true);
 					}
 
-					return iterator.GetValueAt(0, 0);
+					return iterator.GetCell(0, 0);
 				}
 
 				iterators[i] = iterator;
@@ -269,10 +269,10 @@ namespace Formulas
 				{
 					rowCount = iterator.RowCount;
 					columnCount = iterator.ColumnCount;
-					firstRow = iterator.GetFirstRow();
-					lastRow = iterator.GetLastRow();
-					firstColumn = iterator.GetFirstColumn();
-					lastColumn = iterator.GetLastColumn();
+					firstRow = iterator.MinRow();
+					lastRow = iterator.MaxRow();
+					firstColumn = iterator.MinColumn();
+					lastColumn = iterator.MaxColumn();
 				}
 				else if (rowCount == iterator.RowCount)
 				{
@@ -292,13 +292,13 @@ namespace Formulas
 					// The bounds are narrowed to the intersection of the ranges' stored extents.
 					// misaligned marks that some range starts or ends elsewhere, so later reads
 					// must seek with MoveTo instead of using plain iteration.
-					if (iterator.GetLastRow() > lastRow)
+					if (iterator.MaxRow() > lastRow)
 					{
 						misaligned = true;
 					}
-					else if (iterator.GetLastRow() < lastRow)
+					else if (iterator.MaxRow() < lastRow)
 					{
-						lastRow = iterator.GetLastRow();
+						lastRow = iterator.MaxRow();
 						if (lastRow < firstRow)
 						{
 							continue;
@@ -306,39 +306,39 @@ namespace Formulas
 
 						misaligned = true;
 					}
-					if (iterator.GetFirstRow() < firstRow)
+					if (iterator.MinRow() < firstRow)
 					{
 						misaligned = true;
 					}
-					else if (iterator.GetFirstRow() > firstRow)
+					else if (iterator.MinRow() > firstRow)
 					{
-						firstRow = iterator.GetFirstRow();
+						firstRow = iterator.MinRow();
 						if (firstRow > lastRow)
 						{
 							continue;
 						}
 						misaligned = true;
 					}
-					if (iterator.GetLastColumn() > lastColumn)
+					if (iterator.MaxColumn() > lastColumn)
 					{
 						misaligned = true;
 					}
-					else if (iterator.GetLastColumn() < lastColumn)
+					else if (iterator.MaxColumn() < lastColumn)
 					{
-						lastColumn = iterator.GetLastColumn();
+						lastColumn = iterator.MaxColumn();
 						if (lastColumn < firstColumn)
 						{
 							continue;
 						}
 						misaligned = true;
 					}
-					if (iterator.GetFirstColumn() < firstColumn)
+					if (iterator.MinColumn() < firstColumn)
 					{
 						misaligned = true;
 					}
-					else if (iterator.GetFirstColumn() > firstColumn)
+					else if (iterator.MinColumn() > firstColumn)
 					{
-						firstColumn = iterator.GetFirstColumn();
+						firstColumn = iterator.MinColumn();
 						if (lastColumn >= firstColumn)
 						{
 							misaligned = true;
@@ -358,7 +358,7 @@ namespace Formulas
 					double product = 1.0;
 					for (i = 0; i < iterators.Length; i++)
 					{
-						IExpression value = iterators[i].GetValueAt(0, 0);
+						IExpression value = iterators[i].GetCell(0, 0);
 						if (value != null)
 						{
 							value = value.Dereference(context);
@@ -418,7 +418,7 @@ namespace Formulas
 						{
 							if (!iterator.MoveTo(firstRow, firstColumn))
 							{
-								iterator.Release(true);
+								iterator.SetTransposed(true);
 								// A range with no cells makes every product zero, so all rows are
 								// cleared. Later ranges then only multiply into rows that are
 								// null.
@@ -432,7 +432,7 @@ namespace Formulas
 							iterator.Reset();
 							if (!iterator.MoveNext())
 							{
-								iterator.Release(true);
+								iterator.SetTransposed(true);
 								multiply = true;
 								App.Helpers.ArrayDimensionHelper.Fill(rows, 0, rows.Length, null);
 								continue;
@@ -451,7 +451,7 @@ namespace Formulas
 						rowIsZero = true;
 						while (true)
 						{
-							int currentRow = iterator.GetCurrentRow() - firstRow;
+							int currentRow = iterator.CurrentRow() - firstRow;
 							if (currentRow > rowIndex)
 							{
 								if (rowValues != null)
@@ -490,7 +490,7 @@ namespace Formulas
 								rowIsZero = true;
 							}
 
-							int column = iterator.GetCurrentColumn() - firstColumn;
+							int column = iterator.CurrentColumn() - firstColumn;
 							// Cells to the right of the area are skipped by jumping to the start
 							// of the next row.
 							if (column >= columnCount)
@@ -538,7 +538,7 @@ namespace Formulas
 								{
 									for (int j = k; j < iterators.Length; j++)
 									{
-										iterators[j].Release(true);
+										iterators[j].SetTransposed(true);
 									}
 
 									return value;
@@ -601,7 +601,7 @@ namespace Formulas
 							}
 						}
 
-						iterator.Release(true);
+						iterator.SetTransposed(true);
 						multiply = true;
 						if (rowValues != null && nextColumn < columnCount)
 						{
@@ -638,11 +638,11 @@ namespace Formulas
 					ICellIterator iterator;
 					if (alongRows)
 					{
-						iterator = iterators[n].GetColumnIterator(firstColumn);
+						iterator = iterators[n].GetColumn(firstColumn);
 					}
 					else
 					{
-						iterator = iterators[n].GetRowIterator(firstRow);
+						iterator = iterators[n].GetRow(firstRow);
 					}
 					int next = 0;
 					if (misaligned)
@@ -651,7 +651,7 @@ namespace Formulas
 						{
 							if (!iterator.MoveTo(firstRow, 0))
 							{
-								iterators[n].Release(true);
+								iterators[n].SetTransposed(true);
 								multiplyValues = true;
 								App.Helpers.ArrayDimensionHelper.Fill(values, 0, values.Length, 0.0);
 								continue;
@@ -659,7 +659,7 @@ namespace Formulas
 						}
 						else if (!iterator.MoveTo(0, firstColumn))
 						{
-							iterators[n].Release(true);
+							iterators[n].SetTransposed(true);
 							multiplyValues = true;
 							App.Helpers.ArrayDimensionHelper.Fill(values, 0, values.Length, 0.0);
 							continue;
@@ -670,7 +670,7 @@ namespace Formulas
 						iterator.Reset();
 						if (!iterator.MoveNext())
 						{
-							iterators[n].Release(true);
+							iterators[n].SetTransposed(true);
 							multiplyValues = true;
 							App.Helpers.ArrayDimensionHelper.Fill(values, 0, values.Length, 0.0);
 							continue;
@@ -682,11 +682,11 @@ namespace Formulas
 						int position;
 						if (alongRows)
 						{
-							position = iterator.GetCurrentRow() - firstRow;
+							position = iterator.CurrentRow() - firstRow;
 						}
 						else
 						{
-							position = iterator.GetCurrentColumn() - firstColumn;
+							position = iterator.CurrentColumn() - firstColumn;
 						}
 						if (misaligned && position >= values.Length)
 						{
@@ -712,7 +712,7 @@ namespace Formulas
 							{
 								for (int j = n; j < iterators.Length; j++)
 								{
-									iterators[j].Release(true);
+									iterators[j].SetTransposed(true);
 								}
 
 								return value;
@@ -750,7 +750,7 @@ namespace Formulas
 					{
 						App.Helpers.ArrayDimensionHelper.Fill(values, next, values.Length, 0.0);
 					}
-					iterators[n].Release(true);
+					iterators[n].SetTransposed(true);
 					multiplyValues = true;
 				}
 
@@ -772,14 +772,14 @@ namespace Formulas
 					{
 						for (int j = i; j < iterators.Length; j++)
 						{
-							iterators[j].Release(true);
+							iterators[j].SetTransposed(true);
 						}
 
 						return value;
 					}
 				}
 
-				iterator.Release(true);
+				iterator.SetTransposed(true);
 				i++;
 			}
 
@@ -897,9 +897,9 @@ namespace Formulas
 					{
 						if (argument.GetValueCategory() != CalcResultType.Standard)
 						{
-							if (App.Helpers.ExceptionHelper.IsTracing())
+							if (App.Helpers.ExceptionHelper.IsLogEnabled())
 							{
-								App.Helpers.ExceptionHelper.Trace("Unexpected parameter for SUBTOTAL: expected Reference but was " + argument);
+								App.Helpers.ExceptionHelper.smethod_3("Unexpected parameter for SUBTOTAL: expected Reference but was " + argument);
 							}
 						}
 						else
@@ -954,12 +954,12 @@ namespace Formulas
 									IExpression value = aggregator.AddValue(iterator.Current, context, true);
 									if (value != null && value.GetValueCategory() == CalcResultType.Error)
 									{
-										iterator.Release(true);
+										iterator.SetTransposed(true);
 										return value;
 									}
 								}
 
-								iterator.Release(true);
+								iterator.SetTransposed(true);
 							}
 						}
 					}

@@ -49,13 +49,13 @@ namespace Formulas {
 			ICellIterator cells = table.CreateReference(context, false);
 			// A one-cell table that holds an error returns that error. A one-cell reference is
 			// treated as having no match.
-			if (cells.IsSingleCell()) {
-				if (cells.GetScanOrder() == CalcResultType.Error) {
-					cells.SetVolatile(true);
+			if (cells.IsDegenerate()) {
+				if (cells.Kind() == CalcResultType.Error) {
+					cells.SetTransposed(true);
 					return cells.GetCell(0, 0);
 				}
 				if (table.GetValueMode() == App.Calculation.ArgumentKind.Reference) {
-					cells.SetVolatile(true);
+					cells.SetTransposed(true);
 					return NotAvailableError.Instance;
 				}
 			}
@@ -69,7 +69,7 @@ namespace Formulas {
 				bool[] approximate = new bool[1];
 				ErrorResult error = FormulaOperations.CollectBooleans(args, context, 3, approximate);
 				if (error != null) {
-					cells.SetVolatile(true);
+					cells.SetTransposed(true);
 					return error;
 				}
 				if (!approximate[0]) {
@@ -77,7 +77,7 @@ namespace Formulas {
 				}
 			}
 			int position = FindPosition(lookupValue, cells, matchMode, vertical, context);
-			cells.SetVolatile(true);
+			cells.SetTransposed(true);
 			if (position == -1) {
 				return NotAvailableError.Instance;
 			}
@@ -203,7 +203,7 @@ namespace Formulas {
 				return lookupArray;
 			}
 			ICellIterator cells = lookupArray.CreateReference(context, false);
-			if (cells.GetScanOrder() == CalcResultType.Error) {
+			if (cells.Kind() == CalcResultType.Error) {
 				return cells.GetCell(0, 0);
 			}
 			int rowCount = cells.RowCount;
@@ -216,14 +216,14 @@ namespace Formulas {
 			if (args.Length > 2) {
 				resultVector = args[2];
 				if (resultVector == null) {
-					cells.SetVolatile(true);
+					cells.SetTransposed(true);
 					return ValueError.Instance;
 				}
 				if (resultVector.GetValueCategory() == CalcResultType.Standard) {
 					AreaToken area = ((RangeValue)resultVector).Area();
 					if (area.Height > 1) {
 						if (area.Width > 1) {
-							cells.SetVolatile(true);
+							cells.SetTransposed(true);
 							return NotAvailableError.Instance;
 						}
 						resultInColumn = true;
@@ -244,22 +244,22 @@ namespace Formulas {
 					}
 				} else {
 					resultCells = resultVector.CreateReference(context, false);
-					if (resultCells.GetScanOrder() == CalcResultType.Error) {
-						cells.SetVolatile(true);
+					if (resultCells.Kind() == CalcResultType.Error) {
+						cells.SetTransposed(true);
 						return resultCells.GetCell(0, 0);
 					}
 					// A non-range result source must be a single row or column.
 					if (resultCells.RowCount > 1 && resultCells.ColumnCount > 1) {
-						cells.SetVolatile(true);
+						cells.SetTransposed(true);
 						return NotAvailableError.Instance;
 					}
 				}
 			}
 			// Always uses the ascending approximate match, with no exact-match option.
 			int position = FindPosition(lookupValue, cells, 1, searchRows, context);
-			cells.SetVolatile(true);
+			cells.SetTransposed(true);
 			if (resultCells != null) {
-				resultCells.SetVolatile(true);
+				resultCells.SetTransposed(true);
 			}
 			if (position == -1) {
 				return NotAvailableError.Instance;
@@ -270,12 +270,12 @@ namespace Formulas {
 				if (rowCount == 1) {
 					// Past the end of a result source that is not a range, the answer is
 					// not-available. Range sources let GetCell handle the overflow.
-					if (position >= columnCount && resultCells.GetScanOrder() != CalcResultType.Standard) {
+					if (position >= columnCount && resultCells.Kind() != CalcResultType.Standard) {
 						return NotAvailableError.Instance;
 					}
 					return resultCells.GetCell(0, position);
 				}
-				if (position >= rowCount && resultCells.GetScanOrder() != CalcResultType.Standard) {
+				if (position >= rowCount && resultCells.Kind() != CalcResultType.Standard) {
 					return NotAvailableError.Instance;
 				}
 				return resultCells.GetCell(position, 0);
@@ -367,24 +367,24 @@ namespace Formulas {
 				return lookupArray;
 			}
 			ICellIterator cells = lookupArray.CreateReference(context, false);
-			if (cells.IsSingleCell()) {
-				if (cells.GetScanOrder() == CalcResultType.Error) {
-					cells.SetVolatile(true);
+			if (cells.IsDegenerate()) {
+				if (cells.Kind() == CalcResultType.Error) {
+					cells.SetTransposed(true);
 					return cells.GetCell(0, 0);
 				}
 				if (lookupArray.GetValueMode() == App.Calculation.ArgumentKind.Reference) {
-					cells.SetVolatile(true);
+					cells.SetTransposed(true);
 					return NotAvailableError.Instance;
 				}
 			}
 			// Match needs a single row or column. A 2-D area gives not-available.
 			bool vertical;
-			if (cells.IsSingleRow()) {
+			if (cells.IsHorizontal()) {
 				vertical = false;
-			} else if (cells.IsSingleColumn()) {
+			} else if (cells.IsVertical()) {
 				vertical = true;
 			} else {
-				cells.SetVolatile(true);
+				cells.SetTransposed(true);
 				return NotAvailableError.Instance;
 			}
 			int matchType = 1;
@@ -404,7 +404,7 @@ namespace Formulas {
 				}
 			}
 			int position = FindPosition(lookupValue, cells, matchType, vertical, context);
-			cells.SetVolatile(true);
+			cells.SetTransposed(true);
 			if (position == -1) {
 				return NotAvailableError.Instance;
 			}
@@ -432,7 +432,7 @@ namespace Formulas {
 		}
 
 		private static int FindPosition(IExpression lookupValue, ICellIterator cells, int matchMode, bool vertical, CalcContext2 context) {
-			cells = ((!vertical) ? cells.GetRowCursor(0) : cells.GetColumnCursor(0));
+			cells = ((!vertical) ? cells.GetRow(0) : cells.GetColumn(0));
 			switch (matchMode) {
 				default:
 					return FindInAscending(lookupValue, cells, context);
@@ -453,7 +453,7 @@ namespace Formulas {
 			while (cells.MoveNext()) {
 				IExpression candidate = cells.Current.Dereference(context);
 				if (candidate != null && candidate.GetValueCategory() == lookupValue.GetValueCategory() && FormulaOperations.NodesEqual(lookupValue, candidate, context)) {
-					return cells.GetIndex();
+					return cells.CurrentIndex();
 				}
 			}
 			return -1;
@@ -475,14 +475,14 @@ namespace Formulas {
 				}
 				int comparison = FormulaOperations.Compare(lookupValue, candidate, context);
 				if (comparison == 0) {
-					return cells.GetIndex();
+					return cells.CurrentIndex();
 				}
 				// The scan stops at the first value smaller than the lookup value. Until then it
 				// keeps the last larger value, which suits data sorted in descending order.
 				if (comparison >= 0) {
 					break;
 				}
-				result = cells.GetIndex();
+				result = cells.CurrentIndex();
 			}
 			return result;
 		}
@@ -493,7 +493,7 @@ namespace Formulas {
 		/// </summary>
 		private static int FindInAscending(IExpression lookupValue, ICellIterator cells, CalcContext2 context) {
 			int low = 0;
-			int high = cells.GetCellCount() - 1;
+			int high = cells.CellCount() - 1;
 			int result = -1;
 			int comparison = 0;
 			CalcResultType kind = lookupValue.GetValueCategory();
@@ -526,7 +526,7 @@ namespace Formulas {
 				if (comparison == 0) {
 					// With duplicates, the last equal cell after the hit is returned.
 					// FindLastEqual returns -1 when the next cell differs, so Max keeps the hit.
-					return Math.Max(cells.GetIndex(), FindLastEqual(lookupValue, cells, context));
+					return Math.Max(cells.CurrentIndex(), FindLastEqual(lookupValue, cells, context));
 				}
 				if (comparison > 0) {
 					low = index + 1;
@@ -547,7 +547,7 @@ namespace Formulas {
 				if (candidate == null || candidate.GetValueCategory() != lookupValue.GetValueCategory() || !FormulaOperations.NodesEqual(lookupValue, candidate, context)) {
 					break;
 				}
-				result = cells.GetIndex();
+				result = cells.CurrentIndex();
 			}
 			return result;
 		}

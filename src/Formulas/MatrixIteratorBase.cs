@@ -113,13 +113,13 @@ namespace Formulas
 		{
 			// The cast to short truncates indices above short.MaxValue, so such indices can never
 			// match the check below.
-			buffer.Position = (short)index;
+			buffer.Column = (short)index;
 			int position = store.Locate(buffer, -1, -1, true, true);
 			// A found element is detected by Locate leaving Position equal to the index. Position
 			// is then stepped back by one before Load, which reads the element into the buffer.
-			if (buffer.Position == index)
+			if (buffer.Column == index)
 			{
-				buffer.Position--;
+				buffer.Column--;
 				store.Load(position, buffer);
 				return FormulaOperations.ToValueNode(buffer, context);
 			}

@@ -29,7 +29,7 @@ namespace Formulas
 
 		public override ResultKind GetResultKind(CalcContext2 context)
 		{
-			return ResultKind.NotAvailable;
+			return ResultKind.NotAvailableText;
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)

@@ -23,7 +23,7 @@ namespace Formulas
 				bool result;
 				// The shared zero and one instances count as valid without testing; any other
 				// value is valid only when finite and not NaN.
-				if (this != NumberValue.ZeroValue)
+				if (this != NumberValue.Zero)
 				{
 					if (this != NumberValue.OneValue)
 					{
@@ -126,7 +126,7 @@ namespace Formulas
 
 		private double value;
 
-		internal static readonly NumberValue ZeroValue = new NumberValue(0.0);
+		internal static readonly NumberValue Zero = new NumberValue(0.0);
 
 		internal static readonly NumberValue OneValue = new NumberValue(1.0);
 	}

@@ -262,7 +262,7 @@ namespace Formulas
 		{
 			ICellIterator left = ToIterator(GetLeftOperand(), context);
 			ICellIterator right = ToIterator(GetRightOperand(), context);
-			if ((left == null || left.IsScalar()) && (right == null || right.IsScalar()))
+			if ((left == null || left.IsDegenerate()) && (right == null || right.IsDegenerate()))
 			{
 				Refresh();
 				return new SingleValueReference(this);

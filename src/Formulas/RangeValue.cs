@@ -495,7 +495,7 @@ namespace Formulas
                 {
                     return new WorksheetRowView(context, cells.GetRowSource(), area.StartColumn, area.StartRow, area.EndRow);
                 }
-                return new BlockCellsView(context, cells, area.StartRow, area.StartColumn, area.EndRow, area.EndColumn);
+                return new CellRangeIterator(context, cells, area.StartRow, area.StartColumn, area.EndRow, area.EndColumn);
             }
         }
 

@@ -193,9 +193,9 @@ namespace Formulas
 				cellEnumerator.MoveTo(column);
 				// A zero kind means the enumerator stopped on an empty slot, so the search
 				// continues forward.
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
 					return true;
 				}
 				if (AdvanceInRow())
@@ -241,16 +241,16 @@ namespace Formulas
 		/// </summary>
 		private bool AdvanceInRow()
 		{
-			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().enum50_0 != 0)
+			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().Type != 0)
 			{
-				currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+				currentColumn = cellEnumerator.method_0().Column - firstColumn;
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
 					return true;
 				}
 			}
@@ -397,15 +397,15 @@ namespace Formulas
 				// firstColumn only the right edge is searched.
 				if (minColumn > firstColumn)
 				{
-					buffer.short_0 = firstColumn;
+					buffer.Column = firstColumn;
 					num = store.method_6(buffer, -1, -1, true, false);
 					if (num <= -1)
 					{
 						continue;
 					}
-					if (minColumn > buffer.short_0)
+					if (minColumn > buffer.Column)
 					{
-						minColumn = buffer.short_0;
+						minColumn = buffer.Column;
 					}
 					if (minRow < 0)
 					{
@@ -416,28 +416,28 @@ namespace Formulas
 					lastRowPosition = i;
 					if (maxColumn < lastColumn)
 					{
-						short foundColumn = buffer.short_0;
-						buffer.short_0 = lastColumn;
+						short foundColumn = buffer.Column;
+						buffer.Column = lastColumn;
 						// Searches right from the cell just found, so the right-edge search does
 						// not rescan the left part of the row.
 						num = store.method_6(buffer, num, foundColumn, true, true);
-						if (maxColumn < buffer.short_0)
+						if (maxColumn < buffer.Column)
 						{
-							maxColumn = buffer.short_0;
+							maxColumn = buffer.Column;
 						}
 					}
 				}
 				else
 				{
-					buffer.short_0 = lastColumn;
+					buffer.Column = lastColumn;
 					num = store.method_6(buffer, -1, -1, true, true);
 					if (num <= -1)
 					{
 						continue;
 					}
-					if (maxColumn < buffer.short_0)
+					if (maxColumn < buffer.Column)
 					{
-						maxColumn = buffer.short_0;
+						maxColumn = buffer.Column;
 					}
 					if (minRow < 0)
 					{

@@ -18,8 +18,8 @@ namespace Formulas
 			// With a 3-column range, the cell at row 2, column 1 has index 7. The indexes of the
 			// two inputs are compared as plain integers, so cells pair up by position, not by
 			// reference address.
-			int firstIndex = first.GetCurrentRow() * first.ColumnCount + first.GetCurrentColumn();
-			int secondIndex = second.GetCurrentRow() * second.ColumnCount + second.GetCurrentColumn();
+			int firstIndex = first.CurrentRow() * first.ColumnCount + first.CurrentColumn();
+			int secondIndex = second.CurrentRow() * second.ColumnCount + second.CurrentColumn();
 			while (true)
 			{
 				// Only the first iterator has a cell at this position, so that cell has no
@@ -44,7 +44,7 @@ namespace Formulas
 					{
 						return null;
 					}
-					firstIndex = first.GetCurrentRow() * first.ColumnCount + first.GetCurrentColumn();
+					firstIndex = first.CurrentRow() * first.ColumnCount + first.CurrentColumn();
 				}
 				else if (firstIndex > secondIndex)
 				{
@@ -65,7 +65,7 @@ namespace Formulas
 					{
 						return null;
 					}
-					secondIndex = second.GetCurrentRow() * second.ColumnCount + second.GetCurrentColumn();
+					secondIndex = second.CurrentRow() * second.ColumnCount + second.CurrentColumn();
 				}
 				else
 				{
@@ -108,18 +108,18 @@ namespace Formulas
 					{
 						return null;
 					}
-					firstIndex = first.GetCurrentRow() * first.ColumnCount + first.GetCurrentColumn();
+					firstIndex = first.CurrentRow() * first.ColumnCount + first.CurrentColumn();
 					if (!second.MoveNext())
 					{
 						return null;
 					}
-					secondIndex = second.GetCurrentRow() * second.ColumnCount + second.GetCurrentColumn();
+					secondIndex = second.CurrentRow() * second.ColumnCount + second.CurrentColumn();
 				}
 			}
 		}
 		private static bool IsNonEmptyReference(ICellIterator iterator)
 		{
-			return iterator.IsReference() && iterator.GetResultType() != CalcResultType.Empty;
+			return iterator.Kind() == CalcResultType.Standard && iterator.Kind() != CalcResultType.Empty;
 		}
 		/// <summary>
 		/// Used only for a 1x1 CHITEST input. It returns null for a number, for an empty or
@@ -128,11 +128,11 @@ namespace Formulas
 		/// </summary>
 		private static IExpression GetSingleCellError(ICellIterator iterator, CalcContext2 context)
 		{
-			if (!iterator.IsReference() || iterator.GetResultType() == CalcResultType.Empty)
+			if (!iterator.Kind() == CalcResultType.Standard || iterator.Kind() == CalcResultType.Empty)
 			{
 				return null;
 			}
-			IExpression value = iterator.GetValue(0, 0);
+			IExpression value = iterator.GetCell(0, 0);
 			if (value == null)
 			{
 				return ValueError.Instance;
@@ -549,7 +549,7 @@ namespace Formulas
 						}
 						return NotAvailableError.Instance;
 					}
-					return ChiSquareDistribution.UpperTailProbability(statistic, degreesOfFreedom);
+					return DistributionFunctions.ChiSquareCdf(statistic, degreesOfFreedom);
 				}
 			}
 			return result;
@@ -610,11 +610,11 @@ namespace Formulas
 				IExpression value;
 				if (vertical)
 				{
-					value = knownY.GetValue(i, 0);
+					value = knownY.GetCell(i, 0);
 				}
 				else
 				{
-					value = knownY.GetValue(0, i);
+					value = knownY.GetCell(0, i);
 				}
 				// Each known cell must turn into a number. The first non-number is returned as it
 				// is, usually an error.
@@ -639,11 +639,11 @@ namespace Formulas
 				{
 					if (vertical)
 					{
-						value = knownX.GetValue(i, 0);
+						value = knownX.GetCell(i, 0);
 					}
 					else
 					{
-						value = knownX.GetValue(0, i);
+						value = knownX.GetCell(0, i);
 					}
 					value = FormulaOperations.EnsureNumberNode(value, context);
 					if (value.GetValueCategory() != CalcResultType.Number)

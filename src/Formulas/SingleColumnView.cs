@@ -65,8 +65,8 @@ namespace Formulas
 			{
 				boundsComputed = true;
 				ElementStore store = rowList.RowAt(firstRowPosition);
-				interface18_0 = FindElement(store, columnIndex);
-				if (interface18_0 != null)
+				current = FindElement(store, columnIndex);
+				if (current != null)
 				{
 					minRow = store.Index - firstRow;
 					maxRow = minRow;
@@ -116,7 +116,7 @@ namespace Formulas
 			{
 				if (minRow == maxRow)
 				{
-					return interface18_0;
+					return current;
 				}
 				int num = rows.LowerBoundIndex(row + firstRow);
 				if (num < 0)
@@ -179,8 +179,8 @@ namespace Formulas
 				ElementStore store = rows.RowAt(rowPosition);
 				if (store.Index >= row)
 				{
-					interface18_0 = FindElement(store, column);
-					if (interface18_0 != null)
+					current = FindElement(store, column);
+					if (current != null)
 					{
 						currentRow = store.Index - firstRow;
 						return true;
@@ -214,8 +214,8 @@ namespace Formulas
 			}
 			rowPosition++;
 			ElementStore store = rows.RowAt(rowPosition);
-			interface18_0 = FindElement(store, column);
-			if (interface18_0 != null)
+			current = FindElement(store, column);
+			if (current != null)
 			{
 				currentRow = store.Index - firstRow;
 				return true;
@@ -224,8 +224,8 @@ namespace Formulas
 			while (rowPosition <= lastRowPosition)
 			{
 				store = rows.RowAt(rowPosition);
-				interface18_0 = FindElement(store, column);
-				if (interface18_0 != null)
+				current = FindElement(store, column);
+				if (current != null)
 				{
 					currentRow = store.Index - firstRow;
 					return true;
@@ -320,8 +320,8 @@ namespace Formulas
 			while (rowPosition <= lastRowPosition)
 			{
 				ElementStore store = rows.RowAt(rowPosition);
-				interface18_0 = FindElement(store, column);
-				if (interface18_0 != null)
+				current = FindElement(store, column);
+				if (current != null)
 				{
 					firstRowPosition = rowPosition;
 					minRow = store.Index - firstRow;
@@ -333,8 +333,8 @@ namespace Formulas
 						while (rowPosition > firstRowPosition)
 						{
 							store = rows.RowAt(rowPosition);
-							interface18_0 = FindElement(store, column);
-							if (interface18_0 != null)
+							current = FindElement(store, column);
+							if (current != null)
 							{
 								lastRowPosition = rowPosition;
 								maxRow = store.Index - firstRow;

@@ -68,7 +68,7 @@ namespace Formulas
 					// the row.
 					if (minColumn == maxColumn)
 					{
-						return interface18_0;
+						return current;
 					}
 				}
 				else
@@ -91,7 +91,7 @@ namespace Formulas
 				{
 					// In the single-cell case buffer.short_0 acts as a one-shot flag: 0 means not
 					// yet returned, -1 means already returned.
-					buffer.short_0 = 0;
+					buffer.Column = 0;
 				}
 			}
 			else
@@ -122,7 +122,7 @@ namespace Formulas
 						cellEnumerator.Reset();
 						return MoveNext();
 					}
-					buffer.short_0 = 0;
+					buffer.Column = 0;
 					return true;
 				}
 				if (column > maxColumn)
@@ -153,17 +153,17 @@ namespace Formulas
 			{
 				return false;
 			}
-			if (cellEnumerator.method_0().enum50_0 != 0)
+			if (cellEnumerator.method_0().Type != 0)
 			{
-				currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+				currentColumn = cellEnumerator.method_0().Column - firstColumn;
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
-					interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 					return true;
 				}
 			}
@@ -182,28 +182,28 @@ namespace Formulas
 				// return false.
 				if (minColumn == maxColumn)
 				{
-					if (buffer.short_0 < 0)
+					if (buffer.Column < 0)
 					{
 						return false;
 					}
-					buffer.short_0 = -1;
+					buffer.Column = -1;
 					return true;
 				}
 			}
 			if (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
-					interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 					return true;
 				}
 				while (cellEnumerator.MoveNext())
 				{
-					if (cellEnumerator.method_0().enum50_0 != 0)
+					if (cellEnumerator.method_0().Type != 0)
 					{
-						currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
-						interface18_0 = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+						currentColumn = cellEnumerator.method_0().Column - firstColumn;
+						current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 						return true;
 					}
 				}
@@ -284,7 +284,7 @@ namespace Formulas
 		private void ComputeBounds()
 		{
 			boundsComputed = true;
-			buffer.short_0 = firstColumn;
+			buffer.Column = firstColumn;
 			// Searches for the first occupied cell from firstColumn; a negative result means the
 			// row has nothing in range.
 			int num = store.method_6(buffer, -1, -1, true, false);
@@ -294,11 +294,11 @@ namespace Formulas
 				maxColumn = -1;
 				return;
 			}
-			minColumn = buffer.short_0;
-			buffer.short_0 = lastColumn;
+			minColumn = buffer.Column;
+			buffer.Column = lastColumn;
 			// Searches from the left edge just found to lastColumn for the right edge.
 			num = store.method_6(buffer, num, (short)minColumn, true, true);
-			maxColumn = buffer.short_0 - firstColumn;
+			maxColumn = buffer.Column - firstColumn;
 			minColumn -= firstColumn;
 		}
 	}

@@ -28,7 +28,7 @@ namespace Formulas
 
 		public override ResultKind GetResultKind(CalcContext2 context)
 		{
-			return ResultKind.ValueError;
+			return ResultKind.ValueErrorText;
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)

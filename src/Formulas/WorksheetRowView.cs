@@ -12,7 +12,7 @@ namespace Formulas
 		public WorksheetRowView(CalcContext2 context, Worksheet worksheet, int column, int firstRow, int lastRow) : base(context, worksheet)
 		{
 			this.rows = worksheet.Cells.Rows.interface9_0;
-			this.cellKey.short_0 = (short)column;
+			this.cellKey.Column = (short)column;
 			this.firstRow = firstRow;
 			this.lastRow = lastRow;
 		}
@@ -20,7 +20,7 @@ namespace Formulas
 		public override RangeIteratorBase Clone()
 		{
 			// The clone reuses the computed bounds so it does not scan the worksheet again.
-			WorksheetRowView view = new WorksheetRowView(this.context, this.worksheet, (int)this.cellKey.short_0, this.firstRow, this.lastRow);
+			WorksheetRowView view = new WorksheetRowView(this.context, this.worksheet, (int)this.cellKey.Column, this.firstRow, this.lastRow);
 			view.Copy(this);
 			view.currentRow = this.currentRow;
 			if (this.boundsComputed)
@@ -105,11 +105,11 @@ namespace Formulas
 				}
 				if (this.firstUsed == this.lastUsed)
 				{
-					if (this.interface18_0 == null)
+					if (this.current == null)
 					{
-						this.interface18_0 = this.CreateCurrent();
+						this.current = this.CreateCurrent();
 					}
-					return this.interface18_0;
+					return this.current;
 				}
 			}
 			// The value 4 is passed here, while GetRange passes pageSize.
@@ -219,7 +219,7 @@ namespace Formulas
 				while (this.rowEnumerator.MoveNext())
 				{
 					RowData rowData = this.rowEnumerator.CurrentRecord();
-					int index = rowData.vmethod_0(this.cellKey.short_0);
+					int index = rowData.vmethod_0(this.cellKey.Column);
 					// Rows with no entry for this column, or an entry of cell type 0, are skipped
 					// as empty.
 					if (index > -1 && (int)rowData.GetCellType(index) != 0)
@@ -230,7 +230,7 @@ namespace Formulas
 						this.cellData = rowData.ReadCell(index, this.cellKey, this.pageSize);
 						// Clears the value built for the previous cell so CreateCurrent rebuilds
 						// it for the new one.
-						this.interface18_0 = null;
+						this.current = null;
 						return true;
 					}
 				}
@@ -282,12 +282,12 @@ namespace Formulas
 			IExpression[] array;
 			if (this.firstUsed == this.lastUsed)
 			{
-				if (this.interface18_0 == null)
+				if (this.current == null)
 				{
-					this.interface18_0 = this.CreateCurrent();
+					this.current = this.CreateCurrent();
 				}
 				array = new IExpression[1];
-				array[0] = this.interface18_0;
+				array[0] = this.current;
 			}
 			else
 			{
@@ -305,7 +305,7 @@ namespace Formulas
 					RowData rowData = this.rowEnumerator.CurrentRecord();
 					if (rowData.Count >= 1)
 					{
-						int index = rowData.vmethod_0(this.cellKey.short_0);
+						int index = rowData.vmethod_0(this.cellKey.Column);
 						if (index >= 0 && (int)rowData.GetCellType(index) != 0)
 						{
 							CellValue cell = rowData.ReadCell(index, this.cellKey, 4);
@@ -393,7 +393,7 @@ namespace Formulas
 				RowData rowData = enumerator.CurrentRecord();
 				if (rowData.Count >= 1)
 				{
-					int index = rowData.vmethod_0(this.cellKey.short_0);
+					int index = rowData.vmethod_0(this.cellKey.Column);
 					if (index >= 0 && (int)rowData.GetCellType(index) != 0)
 					{
 						firstData = rowData;
@@ -421,7 +421,7 @@ namespace Formulas
 					RowData lastData = tailEnumerator.CurrentRecord();
 					if (lastData.Count >= 1)
 					{
-						int lastIndex = lastData.vmethod_0(this.cellKey.short_0);
+						int lastIndex = lastData.vmethod_0(this.cellKey.Column);
 						if (lastIndex >= 0 && (int)lastData.GetCellType(lastIndex) != 0)
 						{
 							this.lastUsed = lastData.Capacity();

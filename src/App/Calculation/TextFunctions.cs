@@ -58,6 +58,22 @@ namespace App.Calculation
 			return builder.ToString();
 		}
 
+		/// <summary>
+		/// The text without its control characters (codes 0 to 31), as CLEAN gives it.
+		/// </summary>
+		internal static string RemoveNonPrintable(string text)
+		{
+			StringBuilder builder = new StringBuilder(text.Length);
+			foreach (char ch in text)
+			{
+				if (ch >= ' ')
+				{
+					builder.Append(ch);
+				}
+			}
+			return builder.ToString();
+		}
+
 		internal static string TrimExtraSpaces(string text)
 		{
 			// Leading and trailing runs of spaces are dropped, and each inner run becomes a single

@@ -19,11 +19,11 @@ namespace App.Layout
 		{
 			// The read fills a reused buffer, so currentCell is valid only until the next call.
 			currentCell = rowData.GetCellInto(index, cellBuffer);
-			if (currentCell.enum50_0 != CellValueType2.const_5)
+			if (currentCell.Type != CellValueType2.const_5)
 			{
 				return false;
 			}
-			CellFormula formula = (CellFormula)currentCell.object_0;
+			CellFormula formula = (CellFormula)currentCell.Value;
 			if (formula.ResolveValue(context))
 			{
 				try

@@ -249,7 +249,7 @@ namespace App.Formatting.Tokens
 				{
 					if (context.IsLogging())
 					{
-						ExceptionHelper.Log(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
+						ExceptionHelper.smethod_3(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
 					}
 					this.SetFormulaType(2);
 				}
@@ -294,7 +294,7 @@ namespace App.Formatting.Tokens
 				}
 				if (context.IsLogging())
 				{
-					ExceptionHelper.Log(context.DescribeCircularReference(null).ToString());
+					ExceptionHelper.smethod_3(context.DescribeCircularReference(null).ToString());
 				}
 				this.SetFormulaType(2);
 				this.ValueType = CellValueType2.Numeric;
@@ -313,7 +313,7 @@ namespace App.Formatting.Tokens
 			CellValue cellValue = new CellValue();
 			if (cellValue.TrySetValue(value, false))
 			{
-				this.ValueType = cellValue.ValueType;
+				this.ValueType = cellValue.Type;
 				this.Value = cellValue.Value;
 				return;
 			}
@@ -322,7 +322,7 @@ namespace App.Formatting.Tokens
 
 		internal void SetValueFromCellValue(Cell cell, CellValue cellValue)
 		{
-			switch (cellValue.ValueType)
+			switch (cellValue.Type)
 			{
 			case CellValueType2.String:
 				this.ValueType = CellValueType2.String;
@@ -625,7 +625,7 @@ namespace App.Formatting.Tokens
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
 				cellValue = context.Cells.Rows.RowStore.GetCellAt(token.StartRow, cellValue, 4);
-				if (cellValue == null || cellValue.ValueType != CellValueType2.Formula)
+				if (cellValue == null || cellValue.Type != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);
 					return null;
@@ -668,7 +668,7 @@ namespace App.Formatting.Tokens
 								stringBuilder.Append("<-");
 								stringBuilder.Append(CellsHelper.CellIndexToName(this.Row, this.Column));
 							}
-							ExceptionHelper.Log(stringBuilder.ToString());
+							ExceptionHelper.smethod_3(stringBuilder.ToString());
 						}
 					}
 				}
@@ -686,7 +686,7 @@ namespace App.Formatting.Tokens
 						{
 							throw new CellsException(ExceptionType.Formula, stringBuilder.ToString());
 						}
-						ExceptionHelper.Log(stringBuilder.ToString());
+						ExceptionHelper.smethod_3(stringBuilder.ToString());
 					}
 					// After a circular reference is logged, the header counts as finished and the
 					// whole area is filled by EmptyLayout(2) rather than evaluated.
@@ -709,7 +709,7 @@ namespace App.Formatting.Tokens
 				{
 					if (!calculateAll)
 					{
-						CalcResultType valuesType = values.GetResultType();
+						CalcResultType valuesType = values.Kind();
 						if (valuesType == CalcResultType.Reference || valuesType == CalcResultType.Range)
 						{
 							cached = new OwnedCellArea(cellArea, values);
@@ -722,9 +722,9 @@ namespace App.Formatting.Tokens
 					}
 					// A single value, a single row spread over several rows, or a single column
 					// spread over several columns is expanded to fill a larger target area.
-					if (!cellArea.IsSingleCell() && (values.IsSingleCell() || (values.IsSingleRow() && cellArea.Height > 1) || (values.IsSingleColumn() && cellArea.Width > 1)))
+					if (!cellArea.IsSingleCell() && (values.IsDegenerate() || (values.IsHorizontal() && cellArea.Height > 1) || (values.IsVertical() && cellArea.Width > 1)))
 					{
-						values = values.Expand();
+						values = values.EnableCache();
 					}
 				}
 				else
@@ -735,7 +735,7 @@ namespace App.Formatting.Tokens
 			if (calculateAll)
 			{
 				context.Cells.ProcessArea(cellArea, startRow, startColumn, new CellFormula.ArrayFormulaVisitor(context, values, cellArea), false, false);
-				values.Release(true);
+				values.SetTransposed(true);
 				return null;
 			}
 			if (cached != null)
@@ -798,11 +798,11 @@ namespace App.Formatting.Tokens
 			{
 				if (exception.Code == ExceptionType.Formula)
 				{
-					ExceptionHelper.Log(exception.Message);
+					ExceptionHelper.smethod_3(exception.Message);
 				}
 				else
 				{
-					ExceptionHelper.Log(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
+					ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
 				}
 			}
 			this.SetFormulaType(2);
@@ -813,7 +813,7 @@ namespace App.Formatting.Tokens
 		{
 			if (context.IsLogging())
 			{
-				ExceptionHelper.Log(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
+				ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
 			}
 			this.SetFormulaType(2);
 			context.PopCell();
@@ -841,7 +841,7 @@ namespace App.Formatting.Tokens
 			default:
 				if (ExceptionHelper.IsLogEnabled())
 				{
-					ExceptionHelper.Log("Unsupported calculated result[type=" + result.GetResultType() + ", value=" + result.GetValue() + "]");
+					ExceptionHelper.smethod_3("Unsupported calculated result[type=" + result.GetResultType() + ", value=" + result.GetValue() + "]");
 				}
 				this.ValueType = CellValueType2.Numeric;
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
@@ -882,12 +882,12 @@ namespace App.Formatting.Tokens
 					return null;
 				}
 				values = expression.ToRange(context, false);
-				if (values.IsSingleCell() && values.GetItem(0, 0) == expression)
+				if (values.IsDegenerate() && values.GetCell(0, 0) == expression)
 				{
 					break;
 				}
 				expression = FormulaOperations.GetRangeNode(values, context, ArgumentKind.Value, row, column);
-				values.Release(true);
+				values.SetTransposed(true);
 			}
 			return expression;
 		}
@@ -928,7 +928,7 @@ namespace App.Formatting.Tokens
 			public bool Matches(RowData row, int index)
 			{
 				CellValue current = row.ReadCell(index, this.cellValue, 5);
-				if (current.ValueType != CellValueType2.Formula)
+				if (current.Type != CellValueType2.Formula)
 				{
 					return false;
 				}

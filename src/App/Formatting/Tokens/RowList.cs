@@ -171,11 +171,11 @@ namespace App.Formatting.Tokens
 			{
 				CellValue cell = new CellValue(columnIndex);
 				int num = row.method_6(cell, -1, -1, false, true);
-				if (cell.short_0 == columnIndex)
+				if (cell.Column == columnIndex)
 				{
 					// The column is moved back by one before method_7 is called with the found
 					// position.
-					cell.short_0 = (short)(cell.short_0 - 1);
+					cell.Column = (short)(cell.Column - 1);
 					row.method_7(num, cell);
 					return cell;
 				}
