@@ -19,6 +19,8 @@ namespace Example
 			FormulaJob.Run(outputFolder);
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
+			FileFormatJob.Run(outputFolder);
+			XlsxJob.Run(outputFolder);
 			return 0;
 		}
 	}
