@@ -1,4 +1,5 @@
 using App.Formatting.Tokens;
+using Aspose.Cells;
 
 namespace Formulas
 {
@@ -112,6 +113,31 @@ namespace Formulas
 		internal bool IsEndColumnAbsolute()
 		{
 			return this.columnAbsolute;
+		}
+
+		internal void method_2(int row)
+		{
+			this.StartRow = row;
+		}
+
+		internal void method_8(int row)
+		{
+			this.EndRow = row;
+		}
+
+		internal void method_5(int column)
+		{
+			this.StartColumn = column;
+		}
+
+		internal void method_11(int column)
+		{
+			this.EndColumn = column;
+		}
+
+		internal CellArea GetCellArea()
+		{
+			return CellArea.CreateCellArea(this.StartRow, this.StartColumn, this.EndRow, this.EndColumn);
 		}
 	}
 }

@@ -255,7 +255,7 @@ namespace Formulas
 						// slot only ever holds the result of combining degenerate values, so it
 						// can be filled from the degenerate operands alone.
 						IExpression value = CombineElements((leftOperand != null && leftOperand.IsDegenerate()) ? leftOperand.GetCell(0, 0) : null, (rightOperand != null && rightOperand.IsDegenerate()) ? rightOperand.GetCell(0, 0) : null);
-						value.Freeze();
+						value.Refresh();
 						holder.SetValue(value);
 					}
 					return holder.GetValue();
@@ -350,7 +350,7 @@ namespace Formulas
 				{
 					ValueHolder newHolder = new ValueHolder();
 					leftValue = CombineElements(leftValue, rightValue);
-					leftValue.Freeze();
+					leftValue.Refresh();
 					newHolder.SetValue(leftValue);
 					cache.SetCell(row, column, newHolder);
 					return leftValue;
@@ -377,13 +377,13 @@ namespace Formulas
 			{
 				cachedValue = new ValueHolder();
 				IExpression combined = CombineElements(left, right);
-				combined.Freeze();
+				combined.Refresh();
 				cachedValue.SetValue(combined);
 			}
 			else if (!cachedValue.GetHasValue())
 			{
 				IExpression value = CombineElements(left, right);
-				value.Freeze();
+				value.Refresh();
 				cachedValue.SetValue(value);
 			}
 		}
@@ -625,7 +625,7 @@ namespace Formulas
 				{
 					holder = new ValueHolder();
 					current = CombineElements(leftValue, rightValue);
-					current.Freeze();
+					current.Refresh();
 					holder.SetValue(current);
 					cache.SetCell(row, column, holder);
 				}
@@ -937,7 +937,7 @@ namespace Formulas
 				{
 					holder = new ValueHolder();
 					current = CombineElements(leftValue, rightValue);
-					current.Freeze();
+					current.Refresh();
 					holder.SetValue(current);
 					cache.SetCell(dimension.CurrentRow(), dimension.CurrentColumn(), holder);
 				}

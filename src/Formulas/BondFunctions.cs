@@ -852,7 +852,7 @@ namespace Formulas {
             {
                 // Redemption is truncated to an int before it goes to the solver.
                 IExpression solved = new YieldSolver(settlement, maturity, rate, (int)redemption, frequency, basis, price, 0.001).Calculate(0.05);
-                if ((int)solved.GetValueType() != 0)
+                if ((int)solved.GetValueCategory() != 0)
                 {
                     result = solved;
                 }

@@ -43,7 +43,7 @@ namespace Formulas
 					if (!holder.GetHasValue())
 					{
 						IExpression emptyValue = this.CreateCellValue(null);
-						emptyValue.imethod_15();
+						emptyValue.Refresh();
 						holder.SetValue(emptyValue);
 					}
 					return holder.GetValue();
@@ -66,7 +66,7 @@ namespace Formulas
 			{
 				ValueHolder newHolder = new ValueHolder();
 				value = this.CreateCellValue(value);
-				value.imethod_15();
+				value.Refresh();
 				newHolder.SetValue(value);
 				this.cache.SetCell(row, column, newHolder);
 				result = value;
@@ -88,14 +88,14 @@ namespace Formulas
 			{
 				this.cachedValue = new ValueHolder();
 				IExpression value = this.CreateCellValue(null);
-				value.imethod_15();
+				value.Refresh();
 				this.cachedValue.SetValue(value);
 				return;
 			}
 			if (!this.cachedValue.GetHasValue())
 			{
 				IExpression value2 = this.CreateCellValue(null);
-				value2.imethod_15();
+				value2.Refresh();
 				this.cachedValue.SetValue(value2);
 			}
 		}
@@ -149,7 +149,7 @@ namespace Formulas
 							{
 								holder = new ValueHolder();
 								this.current = this.CreateCellValue(this.source.Current);
-								this.current.imethod_15();
+								this.current.Refresh();
 								holder.SetValue(this.current);
 								this.cache.SetCell(row, column, holder);
 							}
@@ -252,7 +252,7 @@ namespace Formulas
 					{
 						holder = new ValueHolder();
 						this.current = this.CreateCellValue(this.source.Current);
-						this.current.imethod_15();
+						this.current.Refresh();
 						holder.SetValue(this.current);
 						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
 					}

@@ -437,7 +437,7 @@ namespace Formulas {
 			EvaluationCount++;
 			// Blocks from another workbook load through the evaluator. Blocks from the current
 			// workbook read the worksheet cells directly.
-			bool external = Link.Major != context.method_2();
+			bool external = Link.Major != context.GetBookIndex();
 			if (Link.Minor != Link.Revision) {
 				CellAreaReference.AreaPart[] areaParts = (CellAreaReference.AreaPart[])parts;
 				ICellIterator[] cursors = new ICellIterator[areaParts.Length];

@@ -182,7 +182,7 @@ namespace Formulas
 						IExpression combined = this.CombineValues(values);
 						// Cached results are frozen because the same instance is returned to every
 						// later caller.
-						combined.Freeze();
+						combined.Refresh();
 						holder.SetValue(combined);
 					}
 					return holder.GetValue();
@@ -277,7 +277,7 @@ namespace Formulas
 			{
 				ValueHolder newHolder = new ValueHolder();
 				IExpression result = this.CombineValues(arguments);
-				result.Freeze();
+				result.Refresh();
 				newHolder.SetValue(result);
 				this.cache.SetCell(row, column, newHolder);
 				return result;
@@ -478,7 +478,7 @@ namespace Formulas
 					{
 						holder = new ValueHolder();
 						this.current = this.CombineValues(values);
-						this.current.Freeze();
+						this.current.Refresh();
 						holder.SetValue(this.current);
 						this.cache.SetCell(row, column, holder);
 					}
@@ -511,7 +511,7 @@ namespace Formulas
 			}
 			if (this.cache != null && this.cache.IsFull())
 			{
-				this.current = this.cache.Get(this.dimension.CurrentRow(), this.dimension.CurrentColumn()).GetValue();
+				this.current = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()).GetValue();
 				return true;
 			}
 			IExpression[] values = new IExpression[this.iterators.Length];
@@ -694,7 +694,7 @@ namespace Formulas
 			}
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
+				ValueHolder holder = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
 				if (holder != null)
 				{
 					this.current = holder.GetValue();
@@ -705,15 +705,15 @@ namespace Formulas
 					{
 						this.FillBlankValue(values);
 						this.current = this.cachedValue.GetValue();
-						this.cache.Set(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
+						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
 					}
 					else
 					{
 						holder = new ValueHolder();
 						this.current = this.CombineValues(values);
-						this.current.Freeze();
+						this.current.Refresh();
 						holder.SetValue(this.current);
-						this.cache.Set(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
+						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
 					}
 				}
 			}

@@ -149,11 +149,12 @@ namespace Formulas
 				DistributionValueFunction function = new DistributionValueFunction(degreesOfFreedom);
 				// Solves for x where ChiSquareCdf(x) equals probability. Because that function is
 				// an upper tail, probability is a right-tail area.
-				if (!function.SolveForTarget(0.0, probability, 0.5 * degreesOfFreedom, degreesOfFreedom))
+				double root = 0.0;
+				if (!function.SolveBracket(ref root, probability, 0.5 * degreesOfFreedom, degreesOfFreedom))
 				{
 					return NumErrorNode.Instance;
 				}
-				result = new NumberValue(function.GetRoot());
+				result = new NumberValue(root);
 			}
 			catch (Exception)
 			{
@@ -211,13 +212,14 @@ namespace Formulas
 			try
 			{
 				// Newton's method from x = 1, with at most 100 iterations and tolerance 1e-12.
-				if (!function.SolveNewton(1.0, 100, 1E-12))
+				double root = 1.0;
+				if (!function.SolveNewton(ref root, 100, 1E-12))
 				{
 					result = NumErrorNode.Instance;
 				}
 				else
 				{
-					result = new NumberValue(function.GetRoot());
+					result = new NumberValue(root);
 				}
 			}
 			catch (Exception)

@@ -195,7 +195,7 @@ namespace Formulas
 									// operand prepared by method_0.
 									if (typeCode == 11 || typeCode == 14)
 									{
-										textNode.method_0(context);
+										textNode.CompilePattern(context);
 									}
 									operand = textNode;
 								}
@@ -232,7 +232,7 @@ namespace Formulas
 			if (cell.Type == CellValueType2.const_5)
 			{
 				CellFormula formula = (CellFormula)cell.Value;
-				if (!context.bool_3)
+				if (!context.CalculateOnDemand)
 				{
 					if (formula.enum50_0 == CellValueType2.Blank)
 					{
@@ -508,7 +508,7 @@ namespace Formulas
 					}
 					return false;
 				case CalcResultType.const_2:
-					return ((ResultKind)left).method_1((ResultKind)right);
+					return ((ResultKind)left).MatchesPattern((ResultKind)right);
 				case CalcResultType.const_3:
 					if (context.worksheet_0.method_20())
 					{
@@ -807,9 +807,9 @@ namespace Formulas
 				switch (criteria.GetTypeCode())
 				{
 				case 11:
-					return ((ResultKind)right).method_1((ResultKind)left);
+					return ((ResultKind)right).MatchesPattern((ResultKind)left);
 				case 14:
-					return !((ResultKind)right).method_1((ResultKind)left);
+					return !((ResultKind)right).MatchesPattern((ResultKind)left);
 				}
 				break;
 			}

@@ -22,7 +22,7 @@ namespace Formulas
 
 		protected override IExpression CreateCellValue(IExpression value)
 		{
-			ArgumentKind argumentKind = expression.imethod_4();
+			ArgumentKind argumentKind = expression.GetValueMode();
 			FunctionInfo function = expression.Function;
 			// Builds a new one-argument call for each cell with the same function and argument
 			// kind, leaving the original expression unchanged.

@@ -589,7 +589,7 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_202)
 				{
-					return App.Calculation.TextFunctions.FindTextFrom(texts[0], texts[1], start) is double position ? (IExpression)new NumberValue(position) : ValueError.Instance;
+					return App.Calculation.TextFunctions.FindTextFrom(texts[0], texts[1], start) is double bytePosition ? (IExpression)new NumberValue(bytePosition) : ValueError.Instance;
 				}
 				if (start - 1 > texts[1].Length)
 				{
@@ -1522,7 +1522,7 @@ namespace Formulas
 			}
 			case "FILENAME":
 			{
-				string sheetName = context.CurrentSheet.Name;
+				string sheetName = context.worksheet_0.Name;
 				StringBuilder stringBuilder = new StringBuilder();
 				if (args.Length > 1)
 				{
@@ -1601,7 +1601,7 @@ namespace Formulas
 				}
 				if (cells == null)
 				{
-					cells = context.CurrentSheet.Cells;
+					cells = context.worksheet_0.Cells;
 				}
 				switch (infoType)
 				{

@@ -923,14 +923,14 @@ namespace Formulas
 								// Only the current workbook's sheets are visited through their
 								// cell collection. A span into another workbook falls back to the
 								// generic iterator below, which gets no row-aware visiting.
-								if (key.Major == context.GetSelfReferenceIndex())
+								if (key.Major == context.GetBookIndex())
 								{
 									cells = context.Worksheets[key.Minor].Cells;
 								}
 							}
 							else
 							{
-								cells = context.CurrentCells;
+								cells = context.Cells;
 							}
 
 							if (cells != null)
@@ -1031,7 +1031,7 @@ namespace Formulas
 			case CalcResultType.Standard:
 			{
 				AreaToken area = ((RangeValue)value).Area();
-				Aspose.Cells.Worksheet worksheet = context.CurrentWorksheet;
+				Aspose.Cells.Worksheet worksheet = context.worksheet_0;
 				if (area.GetSheetKey() != null)
 				{
 					App.Formatting.Tokens.CompositeKey key = area.GetSheetKey();

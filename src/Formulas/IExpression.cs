@@ -46,7 +46,7 @@ namespace Formulas
 
 		BooleanValue GetBooleanValue(CalcContext2 context);
 
-		ICellIterator CreateReference(CalcContext2 context, bool flag);
+		ICellIterator CreateReference(CalcContext2 context, bool expand);
 
 		bool IsReference();
 

@@ -123,7 +123,7 @@ namespace Formulas {
 			switch (table.GetValueCategory()) {
 				case CalcResultType.Composite: {
 						CompositeExpression call = (CompositeExpression)table;
-						if (!context.bool_1 && call.Function.method_0().imethod_0() == App.Calculation.ArgumentKind.Value) {
+						if (!context.InArrayContext && call.Function.ParameterSpec().GetLeadingKind() == App.Calculation.ArgumentKind.Value) {
 							return ResolveLookupTable(call.Calculate(context), split, offset, vertical, context);
 						}
 						break;
@@ -302,7 +302,7 @@ namespace Formulas {
 			switch (lookupArray.GetValueCategory()) {
 				case CalcResultType.Composite: {
 						CompositeExpression call = (CompositeExpression)lookupArray;
-						if (!context.bool_1 && call.Function.method_0().imethod_0() == App.Calculation.ArgumentKind.Value) {
+						if (!context.InArrayContext && call.Function.ParameterSpec().GetLeadingKind() == App.Calculation.ArgumentKind.Value) {
 							return ResolveLookupVector(call.Calculate(context), split, context);
 						}
 						break;
@@ -419,7 +419,7 @@ namespace Formulas {
 			switch (lookupArray.GetValueCategory()) {
 				case CalcResultType.Composite: {
 						CompositeExpression call = (CompositeExpression)lookupArray;
-						if (!context.bool_1 && call.Function.method_0().imethod_0() == App.Calculation.ArgumentKind.Value) {
+						if (!context.InArrayContext && call.Function.ParameterSpec().GetLeadingKind() == App.Calculation.ArgumentKind.Value) {
 							return ResolveMatchArray(call.Calculate(context), context);
 						}
 						return lookupArray;
@@ -447,7 +447,7 @@ namespace Formulas {
 			// Text lookups call method_0 on the value first, before any comparison.
 			if (lookupValue.GetValueCategory() == CalcResultType.Text) {
 				ResultKind text = (ResultKind)lookupValue;
-				text.method_0(context);
+				text.CompilePattern(context);
 			}
 			cells.Reset();
 			while (cells.MoveNext()) {
@@ -462,7 +462,7 @@ namespace Formulas {
 		private static int FindInDescending(IExpression lookupValue, ICellIterator cells, CalcContext2 context) {
 			if (lookupValue.GetValueCategory() == CalcResultType.Text) {
 				ResultKind text = (ResultKind)lookupValue;
-				text.method_0(context);
+				text.CompilePattern(context);
 			}
 			int result = -1;
 			cells.Reset();

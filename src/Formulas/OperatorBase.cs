@@ -278,7 +278,7 @@ namespace Formulas
 			}
 			// Array context or an array operand keeps the whole range; otherwise the operand
 			// collapses to one dereferenced value.
-			if (context.ArrayMode || operand.GetValueMode() == App.Calculation.ArgumentKind.Array)
+			if (context.InArrayContext || operand.GetValueMode() == App.Calculation.ArgumentKind.Array)
 			{
 				return operand.CreateReference(context, expand: false);
 			}

@@ -144,27 +144,27 @@ abstract class RangeBinaryNode : OperatorBase
 			// A null key means the area is on the sheet currently being calculated. A keyed area
 			// must match the other side's sheet, or the context's workbook and sheet when the
 			// other side has no key; otherwise the result is #VALUE!.
-			CompositeKey key = leftArea.GetKey();
+			CompositeKey key = leftArea.GetSheetKey();
 			if (key != null)
 			{
-				if (rightArea.GetKey() == null)
+				if (rightArea.GetSheetKey() == null)
 				{
-					if (key.Major != context.GetWorkbookIndex() || key.Minor != context.SheetIndex)
+					if (key.Major != context.GetBookIndex() || key.Minor != context.SheetIndex)
 					{
 						return ValueError.Instance;
 					}
 				}
-				else if (key.Major != rightArea.GetKey().Major || key.Minor != rightArea.GetKey().Minor)
+				else if (key.Major != rightArea.GetSheetKey().Major || key.Minor != rightArea.GetSheetKey().Minor)
 				{
 					return ValueError.Instance;
 				}
 			}
 			else
 			{
-				key = rightArea.GetKey();
+				key = rightArea.GetSheetKey();
 				if (key != null)
 				{
-					if (key.Major != context.GetWorkbookIndex() || key.Minor != context.SheetIndex)
+					if (key.Major != context.GetBookIndex() || key.Minor != context.SheetIndex)
 					{
 						return ValueError.Instance;
 					}

@@ -40,7 +40,7 @@ class RangeIterator : ICellIterator
 
 	public RangeIterator(AreaToken area)
 	{
-		key = area.GetKey();
+		key = area.GetSheetKey();
 		if (key != null)
 		{
 			firstSheet = key.Minor;

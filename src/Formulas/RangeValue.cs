@@ -134,7 +134,7 @@ namespace Formulas
             {
                 return GetCellValue(context, key, area.StartRow, area.StartColumn, false);
             }
-            return GetIntersection(context, key, context.row, context.column, true);
+            return GetIntersection(context, key, context.Row, context.Column, true);
         }
 
         /// <summary>
@@ -189,12 +189,12 @@ namespace Formulas
         {
             if (key == null)
             {
-                CellValue cell = context.worksheet.Cells.Rows.rowStore.FindCell(row, new CellValue(column), 4);
+                CellValue cell = context.worksheet_0.Cells.Rows.rowStore.FindCell(row, new CellValue(column), 4);
                 if (cell == null)
                 {
                     return null;
                 }
-                return FormulaOperations.ResolveCellNode(context.worksheet, cell, resolve, context);
+                return FormulaOperations.ResolveCellNode(context.worksheet_0, cell, resolve, context);
             }
             else
             {
@@ -410,7 +410,7 @@ namespace Formulas
                 }
                 else
                 {
-                    cell = FormulaOperations.GetCellNode(context.worksheet.Cells, area.StartRow, area.StartColumn, true, context);
+                    cell = FormulaOperations.GetCellNode(context.worksheet_0.Cells, area.StartRow, area.StartColumn, true, context);
                 }
                 return new SingleValueReference(cell, CalcResultType.Standard);
             }
@@ -427,7 +427,7 @@ namespace Formulas
             }
             if (ReferenceEquals(key, context.sheetKey))
             {
-                Aspose.Cells.Cells cells = context.worksheet.Cells;
+                Aspose.Cells.Cells cells = context.worksheet_0.Cells;
                 iterator = CreateWorksheetIterator(context, cells);
                 context.CacheIterator(area, key, iterator);
             }
@@ -554,7 +554,7 @@ namespace Formulas
                 // 1:3 in A1 or R1:R3 in R1C1. This needs the two column absolute flags to match.
                 if (area.StartColumn == 0 && area.IsStartColumnAbsolute() == area.IsEndColumnAbsolute() && area.EndColumn == context.GetMaxColumn())
                 {
-                    if (context.isA1Style)
+                    if (context.A1Style)
                     {
                         if (area.IsStartRowAbsolute())
                         {
@@ -579,7 +579,7 @@ namespace Formulas
                         builder.Append('[');
                         // Relative R1C1 rows are written as an offset from the row being
                         // calculated; for StartRow 4 in row 2 this writes R[2].
-                        builder.Append(area.StartRow - context.row);
+                        builder.Append(area.StartRow - context.Row);
                         builder.Append(']');
                     }
                     builder.Append(":R");
@@ -589,13 +589,13 @@ namespace Formulas
                         return;
                     }
                     builder.Append('[');
-                    builder.Append(area.EndRow - context.row);
+                    builder.Append(area.EndRow - context.Row);
                     builder.Append(']');
                     return;
                 }
                 else if (area.StartRow == 0 && area.IsStartRowAbsolute() == area.IsEndRowAbsolute() && area.EndRow == context.GetMaxRow())
                 {
-                    if (context.isA1Style)
+                    if (context.A1Style)
                     {
                         if (area.IsStartColumnAbsolute())
                         {
@@ -618,7 +618,7 @@ namespace Formulas
                     else
                     {
                         builder.Append('[');
-                        builder.Append(area.StartColumn - context.column);
+                        builder.Append(area.StartColumn - context.Column);
                         builder.Append(']');
                     }
                     builder.Append(":C");
@@ -628,11 +628,11 @@ namespace Formulas
                         return;
                     }
                     builder.Append('[');
-                    builder.Append(area.EndColumn - context.column);
+                    builder.Append(area.EndColumn - context.Column);
                     builder.Append(']');
                     return;
                 }
-                else if (!context.isA1Style)
+                else if (!context.A1Style)
                 {
                     builder.Append('R');
                     if (area.IsStartRowAbsolute())
@@ -642,7 +642,7 @@ namespace Formulas
                     else
                     {
                         builder.Append('[');
-                        builder.Append(area.StartRow - context.row);
+                        builder.Append(area.StartRow - context.Row);
                         builder.Append(']');
                     }
                     builder.Append('C');
@@ -653,7 +653,7 @@ namespace Formulas
                     else
                     {
                         builder.Append('[');
-                        builder.Append(area.StartColumn - context.column);
+                        builder.Append(area.StartColumn - context.Column);
                         builder.Append(']');
                     }
                     // The second corner is written only for a range marked explicit or one with
@@ -668,7 +668,7 @@ namespace Formulas
                         else
                         {
                             builder.Append('[');
-                            builder.Append(area.EndRow - context.row);
+                            builder.Append(area.EndRow - context.Row);
                             builder.Append(']');
                         }
                         builder.Append('C');
@@ -678,7 +678,7 @@ namespace Formulas
                             return;
                         }
                         builder.Append('[');
-                        builder.Append(area.EndColumn - context.column);
+                        builder.Append(area.EndColumn - context.Column);
                         builder.Append(']');
                     }
                     return;

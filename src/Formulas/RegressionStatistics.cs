@@ -128,7 +128,7 @@ namespace Formulas
 		/// </summary>
 		private static IExpression GetSingleCellError(ICellIterator iterator, CalcContext2 context)
 		{
-			if (!iterator.Kind() == CalcResultType.Standard || iterator.Kind() == CalcResultType.Empty)
+			if (iterator.Kind() != CalcResultType.Standard || iterator.Kind() == CalcResultType.Empty)
 			{
 				return null;
 			}
@@ -719,7 +719,7 @@ namespace Formulas
 				IExpression collectError = FormulaOperations.CollectMatrixNodes(newX, rows, context, ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value) << 4 | 28672);
 				// A failed collection is fatal only in a multi-cell array formula. Otherwise the
 				// cells that failed become #VALUE! in the loop below.
-				if (collectError != null && context.IsArrayFormula && !context.ArrayRange.IsSingleCell())
+				if (collectError != null && context.InArrayContext && !context.ArrayArea.IsSingleCell())
 				{
 					return ValueError.Instance;
 				}

@@ -134,7 +134,7 @@ namespace Formulas
 			{
 				builder.Append(context.Worksheets[sheetIndex].Name);
 				builder.Append("!");
-				if (context.UseA1Notation)
+				if (context.A1Style)
 				{
 					builder.Append(Aspose.Cells.CellsHelper.CellIndexToName(formula.Row, formula.Column));
 					return;

@@ -247,7 +247,7 @@ namespace App.Formatting.Tokens
 				}
 				else
 				{
-					if (context.IsLogging())
+					if (context.method_5())
 					{
 						ExceptionHelper.smethod_3(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
 					}
@@ -292,7 +292,7 @@ namespace App.Formatting.Tokens
 				{
 					throw new CellsException(ExceptionType.Formula, context.DescribeCircularReference(null).ToString());
 				}
-				if (context.IsLogging())
+				if (context.method_5())
 				{
 					ExceptionHelper.smethod_3(context.DescribeCircularReference(null).ToString());
 				}
@@ -515,7 +515,7 @@ namespace App.Formatting.Tokens
 			{
 				array = this.Formula;
 			}
-			TokenReader reader = context.GetTokenReader();
+			TokenReader reader = context.method_14();
 			reader.vmethod_0(array, 0, -1);
 			while (reader.method_4())
 			{
@@ -643,7 +643,7 @@ namespace App.Formatting.Tokens
 			CellArea cellArea = body.CellArea;
 			int startRow = cellArea.StartRow;
 			int startColumn = cellArea.StartColumn;
-			context.InArray = true;
+			context.InArrayContext = true;
 			context.ArrayArea = cellArea;
 			// The cache key uses the header's position, which was just set on the context, so
 			// every member of the same array shares one entry.
@@ -658,7 +658,7 @@ namespace App.Formatting.Tokens
 				{
 					if (headerType == 2)
 					{
-						if (context.IsLogging())
+						if (context.method_5())
 						{
 							StringBuilder stringBuilder = new StringBuilder();
 							stringBuilder.Append("Calculated header without cached result, finish all cells in array formula. Maybe ");
@@ -674,7 +674,7 @@ namespace App.Formatting.Tokens
 				}
 				else
 				{
-					if (!context.IgnoreErrors || context.IsLogging())
+					if (!context.IgnoreErrors || context.method_5())
 					{
 						StringBuilder stringBuilder = context.DescribeCircularReference(null);
 						if (header != this)
@@ -704,7 +704,7 @@ namespace App.Formatting.Tokens
 				values = FormulaOperations.GetNodeAsRange(expression, context);
 				header.SetFormulaType(0);
 				context.PopCell();
-				CalcResultType expressionType = expression.GetResultType();
+				CalcResultType expressionType = expression.GetValueCategory();
 				if (expressionType == CalcResultType.Reference || expressionType == CalcResultType.Range || expressionType == CalcResultType.Name)
 				{
 					if (!calculateAll)
@@ -762,7 +762,7 @@ namespace App.Formatting.Tokens
 					result = parser.Calculate();
 					if (result != null)
 					{
-						result = result.Resolve(context);
+						result = result.Dereference(context);
 					}
 				}
 				catch (CircularReferenceException)
@@ -785,7 +785,7 @@ namespace App.Formatting.Tokens
 				result = parser.Calculate();
 				if (result != null)
 				{
-					result = result.Resolve(context);
+					result = result.Dereference(context);
 				}
 			}
 			context.PopCell();
@@ -794,7 +794,7 @@ namespace App.Formatting.Tokens
 
 		private void HandleCellsException(CellsException exception, CalcContext2 context)
 		{
-			if (context.IsLogging())
+			if (context.method_5())
 			{
 				if (exception.Code == ExceptionType.Formula)
 				{
@@ -811,7 +811,7 @@ namespace App.Formatting.Tokens
 
 		private void HandleException(Exception exception, CalcContext2 context)
 		{
-			if (context.IsLogging())
+			if (context.method_5())
 			{
 				ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
 			}
@@ -832,7 +832,7 @@ namespace App.Formatting.Tokens
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
 				return;
 			}
-			switch (result.GetResultType())
+			switch (result.GetValueCategory())
 			{
 			case CalcResultType.Error:
 				this.ValueType = CellValueType2.Error;
@@ -841,24 +841,24 @@ namespace App.Formatting.Tokens
 			default:
 				if (ExceptionHelper.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported calculated result[type=" + result.GetResultType() + ", value=" + result.GetValue() + "]");
+					ExceptionHelper.smethod_3("Unsupported calculated result[type=" + result.GetValueCategory() + ", value=" + result.GetRawValue() + "]");
 				}
 				this.ValueType = CellValueType2.Numeric;
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
 				return;
 			case CalcResultType.Boolean:
 				this.ValueType = CellValueType2.Boolean;
-				this.Value = result.GetValue();
+				this.Value = result.GetRawValue();
 				return;
 			case CalcResultType.String:
 				this.ValueType = CellValueType2.String;
-				this.Value = result.GetValue();
+				this.Value = result.GetRawValue();
 				return;
 			case CalcResultType.Number:
 				if (((NumberValue)result).IsValid)
 				{
 					this.ValueType = CellValueType2.Numeric;
-					this.Value = result.GetValue();
+					this.Value = result.GetRawValue();
 					return;
 				}
 				this.ValueType = CellValueType2.Error;
@@ -874,14 +874,14 @@ namespace App.Formatting.Tokens
 		private IExpression GetArrayElement(ICellIterator values, CalcContext2 context, int row, int column)
 		{
 			IExpression expression = FormulaOperations.GetRangeNode(values, context, ArgumentKind.Value, row, column);
-			while (expression != null && expression.GetArgumentKind() != ArgumentKind.Value)
+			while (expression != null && expression.GetValueMode() != ArgumentKind.Value)
 			{
 				expression = expression.Calculate(context);
 				if (expression == null)
 				{
 					return null;
 				}
-				values = expression.ToRange(context, false);
+				values = expression.CreateReference(context, false);
 				if (values.IsDegenerate() && values.GetCell(0, 0) == expression)
 				{
 					break;
@@ -898,7 +898,7 @@ namespace App.Formatting.Tokens
 			context.State = ContextState.Normal;
 			context.Row = this.Row;
 			context.Column = this.Column;
-			context.InArray = this.IsInArray;
+			context.InArrayContext = this.IsInArray;
 		}
 
 		/// <summary>
@@ -943,7 +943,7 @@ namespace App.Formatting.Tokens
 						result = formula.GetArrayElement(this.values, this.context, row.Capacity() - this.startRow, current.Column - this.startColumn);
 						if (result != null)
 						{
-							result = result.Resolve(this.context);
+							result = result.Dereference(this.context);
 						}
 						formula.SetResult(result);
 						this.context.PopCell();
@@ -967,7 +967,7 @@ namespace App.Formatting.Tokens
 				result = formula.GetArrayElement(this.values, this.context, row.Capacity() - this.startRow, current.Column - this.startColumn);
 				if (result != null)
 				{
-					result = result.Resolve(this.context);
+					result = result.Dereference(this.context);
 				}
 				formula.SetResult(result);
 				this.context.PopCell();
