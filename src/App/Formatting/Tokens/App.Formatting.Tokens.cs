@@ -317,9 +317,10 @@ namespace App.Formatting.Tokens {
     /// </summary>
     internal struct SheetArea {
         // Fields
-        public int StartRow;
-        public int StartColumn;
-        public Aspose.Cells.Worksheet Sheet;
-        public Aspose.Cells.CellArea Area;
+        public int int_0;
+        public int int_1;
+        public Aspose.Cells.Worksheet worksheet_0;
+        public Aspose.Cells.CellArea cellArea_0;
+        internal int SheetIndex { get { return int_1; } }
     }
 }

@@ -1,0 +1,763 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using Aspose.Cells;
+using App.Formatting.Tokens;
+
+namespace App.Calculation
+{
+	/// <summary>
+	/// Conversions of the formula evaluator's values: null (empty), double, string, bool, DateTime,
+	/// ErrorType and object[][] arrays (a range's values row by row). Dates become serial numbers
+	/// in the workbook's 1900 or 1904 date system.
+	/// </summary>
+	internal class ValueConverter
+	{
+		/// <summary>
+		/// A number where the value can be one: numbers, booleans (1 or 0), dates, and text that
+		/// reads as a number or a date. Empty gives 0, an array its first element, errors pass
+		/// through and other text gives #VALUE!.
+		/// </summary>
+		internal static object NormalizeValue(object value, bool date1904)
+		{
+			if (value == null)
+			{
+				return 0.0;
+			}
+			if (value is double || value is ErrorType)
+			{
+				return value;
+			}
+			if (value is bool)
+			{
+				return (bool)value ? 1.0 : 0.0;
+			}
+			if (value is DateTime)
+			{
+				return CellsHelper.GetDoubleFromDateTime((DateTime)value, date1904);
+			}
+			if (value is string)
+			{
+				object number = ParseText((string)value, CultureInfo.CurrentCulture, date1904);
+				if (number == null)
+				{
+					return ErrorType.Value;
+				}
+				return number;
+			}
+			if (value is object[][])
+			{
+				return NormalizeValue(FirstElement((object[][])value), date1904);
+			}
+			if (value is IConvertible)
+			{
+				return ((IConvertible)value).ToDouble(CultureInfo.InvariantCulture);
+			}
+			return ErrorType.Value;
+		}
+
+		/// <summary>
+		/// As NormalizeValue, but text that is no number counts as 0, as the A-suffixed functions
+		/// (MAXA, MINA) count it.
+		/// </summary>
+		internal static object smethod_29(object value, bool date1904)
+		{
+			if (value is string && ParseText((string)value, CultureInfo.CurrentCulture, date1904) == null)
+			{
+				return 0.0;
+			}
+			return NormalizeValue(value, date1904);
+		}
+
+		/// <summary>
+		/// A number through the culture and date system of the settings: empty stays null, text
+		/// that reads as no number gives #VALUE!.
+		/// </summary>
+		internal static object ToNumber(object value, WorkbookSettings settings)
+		{
+			if (value == null)
+			{
+				return null;
+			}
+			if (value is object[][])
+			{
+				value = FirstElement((object[][])value);
+			}
+			if (value is string)
+			{
+				object number = ParseText((string)value, settings.GetCulture().CultureInfo, settings.Date1904);
+				if (number == null)
+				{
+					return ErrorType.Value;
+				}
+				return number;
+			}
+			return NormalizeValue(value, settings.Date1904);
+		}
+
+		/// <summary>
+		/// As ToNumber; a literal boolean counts 1 or 0, a boolean from elsewhere gives #VALUE!.
+		/// </summary>
+		internal static object ToNumber(Workbook workbook, object value, bool isLiteral, WorkbookSettings settings)
+		{
+			if (value is bool && !isLiteral)
+			{
+				return ErrorType.Value;
+			}
+			return ToNumber(value, settings);
+		}
+
+		/// <summary>
+		/// Text in the settings' culture to a number (or date serial), or null when it reads as none.
+		/// </summary>
+		internal static object ConvertWithSettings(object value, WorkbookSettings settings)
+		{
+			if (value is double)
+			{
+				return value;
+			}
+			if (!(value is string))
+			{
+				return null;
+			}
+			return ParseText((string)value, settings.GetCulture().CultureInfo, settings.Date1904);
+		}
+
+		/// <summary>
+		/// Text to a number (or date serial), or null when it reads as none.
+		/// </summary>
+		internal static object ConvertToNumber(string text, WorkbookSettings settings)
+		{
+			return ConvertWithSettings(text, settings);
+		}
+
+		/// <summary>
+		/// Text typed as a criterion or value: a number, a date serial, TRUE/FALSE, or the text.
+		/// </summary>
+		internal static object ParseValue(object value, WorkbookSettings settings)
+		{
+			if (!(value is string))
+			{
+				return value;
+			}
+			string text = (string)value;
+			object number = ParseText(text, settings.GetCulture().CultureInfo, settings.Date1904);
+			if (number != null)
+			{
+				return number;
+			}
+			if (string.Compare(text, "TRUE", StringComparison.OrdinalIgnoreCase) == 0)
+			{
+				return true;
+			}
+			if (string.Compare(text, "FALSE", StringComparison.OrdinalIgnoreCase) == 0)
+			{
+				return false;
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// An INDEX row or column: empty stays null, errors pass, anything else as a number.
+		/// </summary>
+		internal static object smethod_27(object value, WorkbookSettings settings)
+		{
+			return ToNumber(value, settings);
+		}
+
+		/// <summary>
+		/// A whole number read from a position or count argument: a position (one-based) comes back
+		/// zero-based; a negative result means the argument is invalid.
+		/// </summary>
+		internal static int smethod_30(Workbook workbook, object value, bool isPosition)
+		{
+			object number = ToNumber(value, workbook.Settings);
+			if (!(number is double))
+			{
+				return -1;
+			}
+			double count = Math.Floor((double)number);
+			if (isPosition)
+			{
+				count -= 1.0;
+			}
+			if (count < 0.0 || count > int.MaxValue)
+			{
+				return -1;
+			}
+			return (int)count;
+		}
+
+		/// <summary>
+		/// A value as text: numbers as in the general format, booleans as TRUE/FALSE, empty as "";
+		/// errors pass through and an array gives its first element.
+		/// </summary>
+		internal static object GetStringValue(object value)
+		{
+			if (value == null)
+			{
+				return "";
+			}
+			if (value is string || value is ErrorType)
+			{
+				return value;
+			}
+			if (value is bool)
+			{
+				return (bool)value ? "TRUE" : "FALSE";
+			}
+			if (value is object[][])
+			{
+				return GetStringValue(FirstElement((object[][])value));
+			}
+			if (value is double)
+			{
+				return ((double)value).ToString("G15", CultureInfo.CurrentCulture);
+			}
+			if (value is IFormattable)
+			{
+				return ((IFormattable)value).ToString(null, CultureInfo.CurrentCulture);
+			}
+			return value.ToString();
+		}
+
+		/// <summary>
+		/// A concatenation operand as text (see GetStringValue).
+		/// </summary>
+		internal static object smethod_26(object value)
+		{
+			return GetStringValue(value);
+		}
+
+		/// <summary>
+		/// A value as text (see GetStringValue).
+		/// </summary>
+		internal static object ToText(object value)
+		{
+			return GetStringValue(value);
+		}
+
+		/// <summary>
+		/// A condition as a boolean: numbers are true unless 0, TRUE/FALSE text reads as such, empty
+		/// is false; other text gives #VALUE! and errors pass through.
+		/// </summary>
+		internal static object smethod_20(object value, bool date1904)
+		{
+			if (value == null)
+			{
+				return false;
+			}
+			if (value is bool || value is ErrorType)
+			{
+				return value;
+			}
+			if (value is object[][])
+			{
+				return smethod_20(FirstElement((object[][])value), date1904);
+			}
+			if (value is string)
+			{
+				string text = (string)value;
+				if (string.Compare(text, "TRUE", StringComparison.OrdinalIgnoreCase) == 0)
+				{
+					return true;
+				}
+				if (string.Compare(text, "FALSE", StringComparison.OrdinalIgnoreCase) == 0)
+				{
+					return false;
+				}
+				return ErrorType.Value;
+			}
+			object number = NormalizeValue(value, date1904);
+			if (number is double)
+			{
+				return (double)number != 0.0;
+			}
+			return number;
+		}
+
+		/// <summary>
+		/// A condition as a boolean (see smethod_20).
+		/// </summary>
+		internal static object ToBoolean(object value, bool date1904)
+		{
+			return smethod_20(value, date1904);
+		}
+
+		/// <summary>
+		/// A value as a date serial: numbers stay, text must read as a date or number; anything else
+		/// gives #VALUE!.
+		/// </summary>
+		internal static object smethod_22(object value, bool date1904)
+		{
+			if (value is object[][])
+			{
+				value = FirstElement((object[][])value);
+			}
+			if (value is double || value is ErrorType)
+			{
+				return value;
+			}
+			if (value is DateTime)
+			{
+				return CellsHelper.GetDoubleFromDateTime((DateTime)value, date1904);
+			}
+			if (value is string)
+			{
+				object number = ParseText((string)value, CultureInfo.CurrentCulture, date1904);
+				if (number != null)
+				{
+					return number;
+				}
+			}
+			return ErrorType.Value;
+		}
+
+		/// <summary>
+		/// A date argument as a serial through the settings' culture and date system.
+		/// </summary>
+		internal static object ToDateSerial(object value, WorkbookSettings settings)
+		{
+			if (value is object[][])
+			{
+				value = FirstElement((object[][])value);
+			}
+			if (value == null)
+			{
+				return 0.0;
+			}
+			if (value is string)
+			{
+				object number = ParseText((string)value, settings.GetCulture().CultureInfo, settings.Date1904);
+				if (number == null)
+				{
+					return ErrorType.Value;
+				}
+				return number;
+			}
+			return NormalizeValue(value, settings.Date1904);
+		}
+
+		/// <summary>
+		/// Date serials from a value or array (holidays): empty entries are skipped, text must read
+		/// as a date; the first error is returned.
+		/// </summary>
+		internal static object ToDateArray(object value, Cell cell, bool date1904)
+		{
+			ArrayList list = new ArrayList();
+			foreach (object item in Flatten(value))
+			{
+				if (item == null)
+				{
+					continue;
+				}
+				object serial = smethod_22(item, date1904);
+				if (serial is ErrorType)
+				{
+					return serial;
+				}
+				list.Add(Math.Floor((double)serial));
+			}
+			return (double[])list.ToArray(typeof(double));
+		}
+
+		/// <summary>
+		/// The numbers of a value: a scalar converts as NormalizeValue, an array gives its numbers
+		/// and skips other entries; with stopOnError the first error is returned.
+		/// </summary>
+		internal static object ToDoubleArray(object value, Cell cell, bool date1904, bool stopOnError)
+		{
+			ArrayList numbers = new ArrayList();
+			object error = AddNumbersFiltered(numbers, value, cell, false, false, false, false, date1904, stopOnError);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			return (double[])numbers.ToArray(typeof(double));
+		}
+
+		/// <summary>
+		/// Adds the numbers of a value to the list (see AddNumbersFiltered with no text or logical
+		/// entries of arrays); returns the first error.
+		/// </summary>
+		internal static object AddNumbers(ArrayList numbers, object value, Cell cell, bool date1904)
+		{
+			return AddNumbersFiltered(numbers, value, cell, false, false, false, false, date1904, true);
+		}
+
+		/// <summary>
+		/// Adds numbers to the list. A scalar argument counts when it converts (text that reads as
+		/// no number gives #VALUE!); in an array numbers count, text counts 0 with includeText and
+		/// booleans 1/0 with includeLogical, else they are skipped. Returns the first error when
+		/// stopOnError, else null.
+		/// </summary>
+		internal static object AddNumbersFiltered(ArrayList numbers, object value, Cell cell, bool includeText, bool includeLogical, bool includeReferenceText, bool includeReferenceLogical, bool date1904, bool stopOnError)
+		{
+			if (value == null)
+			{
+				return null;
+			}
+			if (!(value is object[][]))
+			{
+				object number = NormalizeValue(value, date1904);
+				if (number is ErrorType)
+				{
+					return stopOnError ? number : null;
+				}
+				numbers.Add(number);
+				return null;
+			}
+			foreach (object item in Flatten(value))
+			{
+				if (item is ErrorType)
+				{
+					if (stopOnError)
+					{
+						return item;
+					}
+				}
+				else if (item is double)
+				{
+					numbers.Add(item);
+				}
+				else if (item is DateTime)
+				{
+					numbers.Add(CellsHelper.GetDoubleFromDateTime((DateTime)item, date1904));
+				}
+				else if (item is bool)
+				{
+					if (includeLogical || includeReferenceLogical)
+					{
+						numbers.Add((bool)item ? 1.0 : 0.0);
+					}
+				}
+				else if (item is string)
+				{
+					if (includeText || includeReferenceText)
+					{
+						numbers.Add(0.0);
+					}
+				}
+				else if (item != null && item is IConvertible)
+				{
+					numbers.Add(((IConvertible)item).ToDouble(CultureInfo.InvariantCulture));
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Adds numbers for the descriptive statistics (see AddNumbersFiltered); with includeEmpty
+		/// an empty array entry counts 0. The hidden-row flag has no rows to skip in an array.
+		/// </summary>
+		internal static object CollectNumbers(ArrayList collected, object value, Cell cell, bool includeText, bool includeLogical, bool includeEmpty, bool skipHidden, bool date1904, bool reserved)
+		{
+			if (includeEmpty && value is object[][])
+			{
+				foreach (object item in Flatten(value))
+				{
+					if (item == null)
+					{
+						collected.Add(0.0);
+					}
+				}
+			}
+			return AddNumbersFiltered(collected, value, cell, includeText, includeLogical, includeText, includeLogical, date1904, true);
+		}
+
+		/// <summary>
+		/// Adds numbers (see CollectNumbers).
+		/// </summary>
+		internal static object smethod_17(ArrayList numbers, object value, Cell cell, bool includeText, bool includeLogical, bool includeEmpty, bool skipHidden, bool date1904, bool reserved)
+		{
+			return CollectNumbers(numbers, value, cell, includeText, includeLogical, includeEmpty, skipHidden, date1904, reserved);
+		}
+
+		/// <summary>
+		/// Adds each non-empty entry of a value as text (complex numbers are text).
+		/// </summary>
+		internal static void CollectStrings(ArrayList collected, object value)
+		{
+			foreach (object item in Flatten(value))
+			{
+				if (item != null)
+				{
+					collected.Add(GetStringValue(item));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Appends the entries of a value (an array row by row) to the list.
+		/// </summary>
+		internal static void smethod_32(ArrayList items, object value)
+		{
+			foreach (object item in Flatten(value))
+			{
+				items.Add(item);
+			}
+		}
+
+		/// <summary>
+		/// A value as a matrix of numbers: a scalar gives 1x1; entries that are not numbers give 0.
+		/// </summary>
+		internal static double[][] ToDoubleMatrix(object value, bool date1904)
+		{
+			object[][] rows = value as object[][];
+			if (rows == null)
+			{
+				rows = new object[][] { new object[] { value } };
+			}
+			double[][] matrix = new double[rows.Length][];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				matrix[i] = new double[rows[i] == null ? 0 : rows[i].Length];
+				for (int j = 0; j < matrix[i].Length; j++)
+				{
+					object number = NormalizeValue(rows[i][j], date1904);
+					matrix[i][j] = number is double ? (double)number : 0.0;
+				}
+			}
+			return matrix;
+		}
+
+		/// <summary>
+		/// A matrix of numbers (see ToDoubleMatrix).
+		/// </summary>
+		internal static double[][] smethod_12(object value, bool date1904)
+		{
+			return ToDoubleMatrix(value, date1904);
+		}
+
+		/// <summary>
+		/// A matrix of numbers, or the first error, or #VALUE! for an entry that is no number.
+		/// </summary>
+		internal static object ToDoubleMatrixOrError(object value, bool date1904)
+		{
+			foreach (object item in Flatten(value))
+			{
+				object number = NormalizeValue(item, date1904);
+				if (number is ErrorType)
+				{
+					return number;
+				}
+				if (item is string)
+				{
+					return ErrorType.Value;
+				}
+			}
+			return ToDoubleMatrix(value, date1904);
+		}
+
+		/// <summary>
+		/// A matrix of numbers boxed as values; null stays null.
+		/// </summary>
+		internal static object ToObjectMatrix(double[][] matrix)
+		{
+			if (matrix == null)
+			{
+				return null;
+			}
+			object[][] result = new object[matrix.Length][];
+			for (int i = 0; i < matrix.Length; i++)
+			{
+				result[i] = new object[matrix[i].Length];
+				for (int j = 0; j < matrix[i].Length; j++)
+				{
+					result[i][j] = matrix[i][j];
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// A statistics result as a value: a matrix or a row of numbers becomes an array; a number or
+		/// error stays as it is.
+		/// </summary>
+		internal static object smethod_9(object result)
+		{
+			if (result is double[][])
+			{
+				return ToObjectMatrix((double[][])result);
+			}
+			if (result is double[])
+			{
+				return ToObjectMatrix(new double[][] { (double[])result });
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The paired numbers of two values (PROB's values and probabilities) as object[] {x, p};
+		/// #N/A when the counts differ, the first error as it is.
+		/// </summary>
+		internal static object smethod_14(object values, object probabilities, WorkbookSettings settings)
+		{
+			ArrayList x = new ArrayList();
+			ArrayList p = new ArrayList();
+			object error = AddNumbers(x, values, null, settings.Date1904);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			error = AddNumbers(p, probabilities, null, settings.Date1904);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			if (x.Count != p.Count || x.Count == 0)
+			{
+				return ErrorType.NA;
+			}
+			return new object[] { (double[])x.ToArray(typeof(double)), (double[])p.ToArray(typeof(double)) };
+		}
+
+		/// <summary>
+		/// Whether a token is a reference (cell, area, name, 3-D or relative), whose text entries
+		/// the logical functions skip.
+		/// </summary>
+		internal static bool IsTextOperator(byte token)
+		{
+			switch (token & 0x1F)
+			{
+			case 0x03:
+			case 0x04:
+			case 0x05:
+			case 0x06:
+			case 0x07:
+			case 0x0A:
+			case 0x0B:
+			case 0x0C:
+			case 0x0D:
+			case 0x19:
+			case 0x1A:
+			case 0x1B:
+			case 0x1C:
+			case 0x1D:
+				return token >= 0x20;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether a reference node is reduced to one cell by implicit intersection.
+		/// </summary>
+		internal static bool smethod_8(FormulaNode node)
+		{
+			return App.Web.ArgumentChecker.IsReferenceInConditional(node, false);
+		}
+
+		/// <summary>
+		/// Reads an A1 cell name (with optional $ signs); false when the text is no cell name.
+		/// </summary>
+		internal static bool CellNameToIndex(string text, out int row, out int column)
+		{
+			row = -1;
+			column = -1;
+			if (text == null)
+			{
+				return false;
+			}
+			string name = text.Replace("$", "").ToUpper(CultureInfo.InvariantCulture);
+			int i = 0;
+			int col = 0;
+			while (i < name.Length && name[i] >= 'A' && name[i] <= 'Z')
+			{
+				col = col * 26 + (name[i] - 'A' + 1);
+				i++;
+			}
+			if (i == 0 || i > 3 || i == name.Length)
+			{
+				return false;
+			}
+			int r = 0;
+			for (int j = i; j < name.Length; j++)
+			{
+				if (name[j] < '0' || name[j] > '9' || r > 1048576)
+				{
+					return false;
+				}
+				r = r * 10 + (name[j] - '0');
+			}
+			if (r < 1 || r > 1048576 || col > 16384)
+			{
+				return false;
+			}
+			row = r - 1;
+			column = col - 1;
+			return true;
+		}
+
+		private static object ParseText(string text, CultureInfo culture, bool date1904)
+		{
+			string trimmed = text.Trim();
+			if (trimmed.Length == 0)
+			{
+				return null;
+			}
+			double number;
+			if (double.TryParse(trimmed, NumberStyles.Float | NumberStyles.AllowThousands, culture, out number))
+			{
+				return number;
+			}
+			object parsed = new NumberParser(culture).ParseObject(trimmed);
+			if (parsed is double)
+			{
+				return parsed;
+			}
+			DateTime date;
+			if (DateTime.TryParse(trimmed, culture, DateTimeStyles.NoCurrentDateDefault, out date))
+			{
+				if (date.Date == DateTime.MinValue.Date)
+				{
+					return date.TimeOfDay.TotalDays;
+				}
+				return CellsHelper.GetDoubleFromDateTime(date, date1904);
+			}
+			return null;
+		}
+
+		private static object FirstElement(object[][] rows)
+		{
+			if (rows.Length == 0 || rows[0] == null || rows[0].Length == 0)
+			{
+				return null;
+			}
+			return rows[0][0];
+		}
+
+		private static IEnumerable Flatten(object value)
+		{
+			ArrayList items = new ArrayList();
+			if (value is object[][])
+			{
+				foreach (object[] row in (object[][])value)
+				{
+					if (row != null)
+					{
+						items.AddRange(row);
+					}
+				}
+			}
+			else if (value is Array)
+			{
+				foreach (object item in (Array)value)
+				{
+					if (item is Array)
+					{
+						items.AddRange((Array)item);
+					}
+					else
+					{
+						items.Add(item);
+					}
+				}
+			}
+			else
+			{
+				items.Add(value);
+			}
+			return items;
+		}
+	}
+}
