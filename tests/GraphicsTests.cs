@@ -225,40 +225,187 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void PieSlicesTakeTheirShareOfTheCircle()
+		public void PieChartSlicesTakeTheirShareOfTheCircle()
 		{
-			// A pie of 1, 1, 2 from twelve o'clock: red covers 0-90 degrees clockwise, green
-			// 90-180, blue 180-360, so the colours near the rim change at those angles.
+			// A pie of 1, 1, 2 with varied colours, drawn through its renderer: from twelve
+			// o'clock red covers 0-90 degrees clockwise, green 90-180 and blue 180-360, so the
+			// colours near the rim change at those angles.
 			Chart2 chart = new Chart2();
 			chart.Type = ChartTypeChart.Pie;
+			chart.Width = 100;
+			chart.Height = 100;
+			chart.method_8().rectangle_1 = new Rectangle(0, 0, 100, 100);
+			chart.options = new App.Formatting.Tokens.CalculationOptions(System.Globalization.CultureInfo.GetCultureInfo("en-US"), false);
+			chart.palettes[0] = new ChartPalette(new Color[] { Color.Red, Color.Lime, Color.Blue });
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
 			ChartSeries series = new ChartSeries();
 			series.Chart = chart;
-			for (int i = 0; i < 3; i++)
+			series.Type = ChartTypeChart.Pie;
+			series.IsColorVaried = true;
+			double[] values = new double[] { 1, 1, 2 };
+			for (int i = 0; i < values.Length; i++)
 			{
-				series.Points.Add(new DataPoint2(series.Points, i));
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.YValue = values[i];
+				series.Points.Add(point);
 			}
-			PieRenderer pie = new PieRenderer(0f, 0f, 100f, 100f, new double[] { 1, 1, 2 }, new Color[] { Color.Red, Color.Lime, Color.Blue }, 0, new string[3], series.Points);
-			pie.method_4(series);
-			RecordingSink sink = new RecordingSink();
-			sink.drawing = g => pie.Draw(g);
-			Bitmap bitmap = CreateRaster(100, 100, ImageFormat.Bmp, null, sink).imethod_3();
-			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 10).ToArgb());
-			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, 80).ToArgb());
-			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 100).ToArgb());
-			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, 170).ToArgb());
-			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 190).ToArgb());
-			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, 350).ToArgb());
-			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+			chart.method_7().Add(series);
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new ImageOrPrintOptions(), null, chart).imethod_3();
+			Rectangle pie = chart.method_8().rectangle_1;
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, pie, 10).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, pie, 80).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, pie, 100).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, pie, 170).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, pie, 190).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, pie, 350).ToArgb());
 		}
 
 		/// <summary>
-		/// The pixel 40 pixels from the centre of a 100x100 pie, at an angle clockwise from
-		/// twelve o'clock.
+		/// The pixel at four fifths of the radius of a pie drawn in a box, at an angle clockwise
+		/// from twelve o'clock.
 		/// </summary>
-		private static Color RimColor(Bitmap bitmap, double degrees)
+		private static Color RimColor(Bitmap bitmap, Rectangle pie, double degrees)
 		{
 			double radians = degrees * System.Math.PI / 180.0;
-			return bitmap.GetPixel((int)(50.0 + 40.0 * System.Math.Sin(radians)), (int)(50.0 - 40.0 * System.Math.Cos(radians)));
+			double centerX = pie.X + pie.Width / 2.0;
+			double centerY = pie.Y + pie.Height / 2.0;
+			return bitmap.GetPixel((int)(centerX + 0.4 * pie.Width * System.Math.Sin(radians)), (int)(centerY - 0.4 * pie.Height * System.Math.Cos(radians)));
+		}
+
+		[Fact]
+		public void ClusteredColumnChartDrawsToPng()
+		{
+			// A 300x330 column chart of 1, 2 and 3 on a 0..3 value axis, its plot area at
+			// (0, 20, 300, 300), written as PNG: three bars stand on one baseline (y 320) with
+			// heights in the ratio 1:2:3, each 40 wide in the middle of a 100-wide slot.
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Column;
+			chart.Width = 300;
+			chart.Height = 330;
+			chart.method_8().rectangle_1 = new Rectangle(0, 20, 300, 300);
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 3.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Column;
+			for (int i = 0; i < 3; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.YValue = i + 1;
+				point.fill.Formatting = FormattingMode.Custom;
+				point.fill.ForegroundColor = Color.Blue;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			MemoryStream stream = new MemoryStream();
+			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 300, 330, ImageFormat.Png, new ImageOrPrintOptions(), stream, chart).imethod_2();
+			stream.Position = 0;
+			using (Bitmap bitmap = new Bitmap(stream))
+			{
+				int[] heights = new int[3];
+				for (int i = 0; i < 3; i++)
+				{
+					int x = 100 * i + 50;
+					int top = 0;
+					while (top < 330 && bitmap.GetPixel(x, top).A == 0)
+					{
+						top++;
+					}
+					int bottom = 329;
+					while (bottom > top && bitmap.GetPixel(x, bottom).A == 0)
+					{
+						bottom--;
+					}
+					heights[i] = bottom - top;
+					Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(x, bottom - 1).ToArgb());
+					Assert.InRange(bottom, 319, 321);
+				}
+				Assert.InRange(heights[1] - 2 * heights[0], -2, 2);
+				Assert.InRange(heights[2] - 3 * heights[0], -2, 2);
+				Assert.InRange(heights[0], 98, 102);
+				Assert.Equal(0, bitmap.GetPixel(25, 318).A);
+				Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(35, 318).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void LineSeriesJoinsPointsAtTheirValues()
+		{
+			// A line of 1 and 3 on a 0..4 axis in a 200x100 plot area: the points sit in the
+			// middle of their category slots (x 51 and 151) at heights 25 and 75, and the line
+			// passes through the middle (101, 50).
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Line;
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 4.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Line;
+			double[] values = new double[] { 1, 3 };
+			for (int i = 0; i < values.Length; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.YValue = values[i];
+				point.line.Formatting = FormattingMode.Custom;
+				point.line.Color = Color.Red;
+				point.line.LineStyle.Width = 3;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => StackedChartRenderer.LayoutLineSeries(g, series, new Rectangle(0, 0, 200, 100), 100f, 0.0, 2);
+			Bitmap bitmap = CreateRaster(200, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(101, 50).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(140, 30).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(101, 80).A);
+			Assert.Equal(0, bitmap.GetPixel(20, 50).A);
+		}
+
+		[Fact]
+		public void BubbleAreasFollowTheirSizes()
+		{
+			// Bubbles sized by area: a bubble of size 1 next to one of size 4 has half its radius.
+			// On 0..4 axes over a 200x200 plot area the bubble at (3, 3) is centred at (150, 50).
+			Chart2 chart = new Chart2();
+			chart.Type = ChartTypeChart.Bubble;
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.categoryAxis.MaxValue = 4.0;
+			chart.categoryAxis.MajorUnit = 1.0;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			chart.valueAxis.MaxValue = 4.0;
+			chart.valueAxis.MajorUnit = 1.0;
+			ChartSeries series = new ChartSeries();
+			series.Chart = chart;
+			series.Type = ChartTypeChart.Bubble;
+			for (int i = 0; i < 2; i++)
+			{
+				DataPoint2 point = new DataPoint2(series.Points, i);
+				point.XValue = 1 + 2 * i;
+				point.YValue = 1 + 2 * i;
+				point.bubbleSize = i == 0 ? 1.0 : 4.0;
+				point.fill.Formatting = FormattingMode.Custom;
+				point.fill.ForegroundColor = Color.Blue;
+				series.Points.Add(point);
+			}
+			chart.method_7().Add(series);
+			RecordingSink sink = new RecordingSink();
+			sink.drawing = g => BubbleChartRenderer.DrawBubbleSeries(g, series, new Rectangle(0, 0, 200, 200), 200f, 0.0, 2);
+			Bitmap bitmap = CreateRaster(200, 200, ImageFormat.Bmp, null, sink).imethod_3();
+			RectangleF small = series.Points[0].bounds;
+			RectangleF large = series.Points[1].bounds;
+			Assert.Equal(large.Width / 2f, small.Width, 2);
+			Assert.Equal(150f, large.X, 1);
+			Assert.Equal(50f, large.Y, 1);
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(150, 50).ToArgb());
 		}
 
 		private static GraphicsPath Rect(float x, float y, float width, float height)
