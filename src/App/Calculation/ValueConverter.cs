@@ -571,20 +571,16 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// A statistics result as a value: a matrix or a row of numbers becomes an array; a number or
-		/// error stays as it is.
+		/// A list of numbers (FREQUENCY's counts) as a one-column array.
 		/// </summary>
-		internal static object smethod_9(object result)
+		internal static object smethod_9(double[] result)
 		{
-			if (result is double[][])
+			object[][] column = new object[result.Length][];
+			for (int i = 0; i < result.Length; i++)
 			{
-				return ToObjectMatrix((double[][])result);
+				column[i] = new object[] { result[i] };
 			}
-			if (result is double[])
-			{
-				return ToObjectMatrix(new double[][] { (double[])result });
-			}
-			return result;
+			return column;
 		}
 
 		/// <summary>
