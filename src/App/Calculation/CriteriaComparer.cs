@@ -1,7 +1,7 @@
 using Aspose.Cells;
 using System;
 using App.Formatting.Tokens;
-using Lookup;
+using App.Helpers;
 
 namespace App.Calculation
 {
@@ -875,9 +875,9 @@ namespace App.Calculation
 		/// Uses the criterion's parsed operator and its numeric form together with the workbook's
 		/// date system.
 		/// </summary>
-		internal static object CompareCriterion(object value, CriteriaPair criteria, WorkbookSettings settings)
+		internal static object CompareCriterion(object value, CriteriaValue criteria, WorkbookSettings settings)
 		{
-			return CriteriaComparer.CompareWithSettings(value, criteria.Value, criteria.GetOperator(), settings, criteria.NumericValue);
+			return CriteriaComparer.CompareWithSettings(value, criteria.criterionText, criteria.GetOperator(), settings, criteria.criterionValue);
 		}
 
 		/// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using Aspose.Cells;
 using App.Formatting.Tokens;
 using App.Calculation;
-using Lookup;
+using App.Web;
 
 namespace App.Formulas
 {
@@ -713,7 +713,7 @@ namespace App.Formulas
 			{
 				if (node.GetParent() != null)
 				{
-					useArrayCriteria = ArgumentChecker.smethod_2(node);
+					useArrayCriteria = ArgumentChecker.IsWithinSumProduct(node);
 				}
 			}
 			object range = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);

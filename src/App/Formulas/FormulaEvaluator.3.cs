@@ -3,7 +3,7 @@ using Aspose.Cells;
 using App.Formatting.Tokens;
 using App.Layout;
 using App.Calculation;
-using Lookup;
+using App.Web;
 
 namespace App.Formulas;
 
@@ -493,7 +493,7 @@ internal partial class FormulaEvaluator
 		}
 		if (!arrayMode)
 		{
-			useSingleCell = ArgumentChecker.smethod_0(node, extendedMode);
+			useSingleCell = ArgumentChecker.IsReferenceInConditional(node, extendedMode);
 		}
 		// In single-cell mode the range collapses to one cell. When IsRowOriented is set, that
 		// cell is the top-left one. Otherwise smethod_1 picks a position relative to the caller.
@@ -504,7 +504,7 @@ internal partial class FormulaEvaluator
 			{
 				return ResolveFunctionValue(node, sheet, callerCell, startRow, startColumn);
 			}
-			int[] position = ArgumentChecker.smethod_1(callerCell, startRow, startColumn, endRow, endColumn);
+			int[] position = ArgumentChecker.IntersectCellWithRange(callerCell, startRow, startColumn, endRow, endColumn);
 			if (position != null)
 			{
 				return ResolveFunctionValue(node, sheet, callerCell, position[0], position[1]);

@@ -363,7 +363,7 @@ namespace App.Formulas
 								default:
 									// For other parents the argument checker decides whether only
 									// the first cell of the named range is used.
-									useFirstValue = Lookup.ArgumentChecker.smethod_0(node, true);
+									useFirstValue = App.Web.ArgumentChecker.IsReferenceInConditional(node, true);
 									break;
 							}
 						}

@@ -3,7 +3,7 @@ using System.Collections;
 using App.Formatting.Tokens;
 using App.Layout;
 using App.Calculation;
-using Lookup;
+using App.Web;
 using App.Helpers;
 using Aspose.Cells;
 
