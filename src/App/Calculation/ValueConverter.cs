@@ -339,8 +339,8 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Date serials from a value or array (holidays): empty entries are skipped, text must read
-		/// as a date; the first error is returned.
+		/// The dates of a value or array (holidays): empty entries are skipped, text must read as a
+		/// date; the first error is returned.
 		/// </summary>
 		internal static object ToDateArray(object value, Cell cell, bool date1904)
 		{
@@ -356,9 +356,9 @@ namespace App.Calculation
 				{
 					return serial;
 				}
-				list.Add(Math.Floor((double)serial));
+				list.Add(CellsHelper.GetDateTimeFromDouble(Math.Floor((double)serial), date1904));
 			}
-			return (double[])list.ToArray(typeof(double));
+			return (DateTime[])list.ToArray(typeof(DateTime));
 		}
 
 		/// <summary>
