@@ -1,0 +1,465 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+
+namespace App.Calculation
+{
+	/// <summary>
+	/// Distribution worksheet functions (GAMMADIST/GAMMAINV, BETADIST/BETAINV, BINOMDIST,
+	/// EXPONDIST, POISSON, TDIST/TINV, CHIDIST/CHIINV, FDIST/FINV) and the order statistics LARGE,
+	/// SMALL, PERCENTILE and QUARTILE. Each gives a double or its error value.
+	/// </summary>
+	internal class AnnuityCalculator
+	{
+		/// <summary>
+		/// GAMMADIST: the gamma density or distribution at x.
+		/// </summary>
+		internal static object ComputeAnnuity(double x, double alpha, double beta, bool cumulative)
+		{
+			if (x < 0.0 || alpha <= 0.0 || beta <= 0.0)
+			{
+				return ErrorType.Number;
+			}
+			if (cumulative)
+			{
+				return StatisticsFunctions.RegularizedGammaP(alpha, x / beta);
+			}
+			if (x == 0.0)
+			{
+				return alpha < 1.0 ? (object)ErrorType.Number : (alpha == 1.0 ? 1.0 / beta : 0.0);
+			}
+			return Math.Exp((alpha - 1.0) * Math.Log(x) - x / beta - alpha * Math.Log(beta) - StatisticsFunctions.LogGamma(alpha));
+		}
+
+		/// <summary>
+		/// GAMMAINV: the x whose gamma distribution is the probability.
+		/// </summary>
+		internal static object StraightLine(double probability, double alpha, double beta)
+		{
+			if (probability < 0.0 || probability > 1.0 || alpha <= 0.0 || beta <= 0.0)
+			{
+				return ErrorType.Number;
+			}
+			if (probability == 0.0)
+			{
+				return 0.0;
+			}
+			return Invert(delegate(double x)
+			{
+				return StatisticsFunctions.RegularizedGammaP(alpha, x / beta);
+			}, probability, true, alpha * beta);
+		}
+
+		/// <summary>
+		/// BINOMDIST: the probability of successes out of trials, or of at most that many.
+		/// </summary>
+		internal static object InterestPaymentForPeriod(int successes, int trials, double probability, bool cumulative)
+		{
+			if (successes < 0 || trials < 0 || successes > trials || probability < 0.0 || probability > 1.0)
+			{
+				return ErrorType.Number;
+			}
+			if (!cumulative)
+			{
+				return BinomialTerm(successes, trials, probability);
+			}
+			double sum = 0.0;
+			for (int k = 0; k <= successes; k++)
+			{
+				sum += BinomialTerm(k, trials, probability);
+			}
+			return Math.Min(sum, 1.0);
+		}
+
+		/// <summary>
+		/// EXPONDIST: the exponential density or distribution at x.
+		/// </summary>
+		internal static object RateOfInvestment(double x, double lambda, bool cumulative)
+		{
+			if (x < 0.0 || lambda <= 0.0)
+			{
+				return ErrorType.Number;
+			}
+			return cumulative ? 1.0 - Math.Exp(-lambda * x) : lambda * Math.Exp(-lambda * x);
+		}
+
+		/// <summary>
+		/// POISSON: the probability of x events, or of at most x, at the mean.
+		/// </summary>
+		internal static object smethod_4(int x, double mean, bool cumulative)
+		{
+			if (x < 0 || mean < 0.0)
+			{
+				return ErrorType.Number;
+			}
+			if (cumulative)
+			{
+				return 1.0 - StatisticsFunctions.RegularizedGammaP(x + 1.0, mean);
+			}
+			return Math.Exp(x * Math.Log(mean) - mean - StatisticsFunctions.LogGamma(x + 1.0));
+		}
+
+		/// <summary>
+		/// BETADIST: the beta distribution at x over the interval lower..upper.
+		/// </summary>
+		internal static object ComputeTypedAnnuity(double x, double alpha, double beta, double lower, double upper)
+		{
+			if (alpha <= 0.0 || beta <= 0.0 || lower >= upper || x < lower || x > upper)
+			{
+				return ErrorType.Number;
+			}
+			return RegularizedBeta((x - lower) / (upper - lower), alpha, beta);
+		}
+
+		/// <summary>
+		/// BETAINV: the x in lower..upper whose beta distribution is the probability.
+		/// </summary>
+		internal static object smethod_6(double probability, double alpha, double beta, double lower, double upper)
+		{
+			if (probability <= 0.0 || probability > 1.0 || alpha <= 0.0 || beta <= 0.0 || lower >= upper)
+			{
+				return ErrorType.Number;
+			}
+			double low = 0.0;
+			double high = 1.0;
+			for (int i = 0; i < 200; i++)
+			{
+				double middle = (low + high) / 2.0;
+				if (RegularizedBeta(middle, alpha, beta) < probability)
+				{
+					low = middle;
+				}
+				else
+				{
+					high = middle;
+				}
+			}
+			return lower + (low + high) / 2.0 * (upper - lower);
+		}
+
+		/// <summary>
+		/// TDIST: the one- or two-tailed probability of Student's t beyond x.
+		/// </summary>
+		internal static object smethod_9(double x, double freedom, int tails)
+		{
+			freedom = Math.Floor(freedom);
+			if (x < 0.0 || freedom < 1.0 || (tails != 1 && tails != 2))
+			{
+				return ErrorType.Number;
+			}
+			return tails * StudentTail(x, freedom);
+		}
+
+		/// <summary>
+		/// TINV: the t whose two-tailed probability is the given one.
+		/// </summary>
+		internal static object smethod_10(double probability, double freedom)
+		{
+			freedom = Math.Floor(freedom);
+			if (probability <= 0.0 || probability > 1.0 || freedom < 1.0)
+			{
+				return ErrorType.Number;
+			}
+			return Invert(delegate(double t)
+			{
+				return 2.0 * StudentTail(t, freedom);
+			}, probability, false, 1.0);
+		}
+
+		/// <summary>
+		/// CHIDIST: the probability of chi-square beyond x.
+		/// </summary>
+		internal static object smethod_11(double x, double freedom)
+		{
+			freedom = Math.Floor(freedom);
+			if (x < 0.0 || freedom < 1.0 || freedom > 1e10)
+			{
+				return ErrorType.Number;
+			}
+			return 1.0 - StatisticsFunctions.RegularizedGammaP(freedom / 2.0, x / 2.0);
+		}
+
+		/// <summary>
+		/// CHIINV: the x whose chi-square tail probability is the given one.
+		/// </summary>
+		internal static object smethod_12(double probability, double freedom)
+		{
+			freedom = Math.Floor(freedom);
+			if (probability <= 0.0 || probability > 1.0 || freedom < 1.0 || freedom > 1e10)
+			{
+				return ErrorType.Number;
+			}
+			return Invert(delegate(double x)
+			{
+				return 1.0 - StatisticsFunctions.RegularizedGammaP(freedom / 2.0, x / 2.0);
+			}, probability, false, freedom);
+		}
+
+		/// <summary>
+		/// FDIST: the probability of F beyond x.
+		/// </summary>
+		internal static object smethod_13(double x, double first, double second)
+		{
+			first = Math.Floor(first);
+			second = Math.Floor(second);
+			if (x < 0.0 || first < 1.0 || second < 1.0 || first >= 1e10 || second >= 1e10)
+			{
+				return ErrorType.Number;
+			}
+			return FTail(x, first, second);
+		}
+
+		/// <summary>
+		/// FINV: the x whose F tail probability is the given one.
+		/// </summary>
+		internal static object smethod_14(double probability, double first, double second)
+		{
+			first = Math.Floor(first);
+			second = Math.Floor(second);
+			if (probability <= 0.0 || probability > 1.0 || first < 1.0 || second < 1.0 || first >= 1e10 || second >= 1e10)
+			{
+				return ErrorType.Number;
+			}
+			return Invert(delegate(double x)
+			{
+				return FTail(x, first, second);
+			}, probability, false, 1.0);
+		}
+
+		/// <summary>
+		/// LARGE (truncate false, k rounded up) or SMALL (truncate true, k truncated): the k-th
+		/// largest or smallest number of the values.
+		/// </summary>
+		internal static object CalculateWithScalar(object[][] values, object k, bool truncate)
+		{
+			ArrayList numbers = new ArrayList();
+			object error = ValueConverter.AddNumbersFiltered(numbers, values, null, false, false, false, false, false, true);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			double[] sorted = (double[])numbers.ToArray(typeof(double));
+			Array.Sort(sorted);
+			return OrderStatistic(sorted, (double)k, truncate);
+		}
+
+		/// <summary>
+		/// LARGE or SMALL for each k of an array, in the array's shape.
+		/// </summary>
+		internal static object CalculateWithArray(object[][] values, object[][] ks, bool truncate)
+		{
+			ArrayList numbers = new ArrayList();
+			object error = ValueConverter.AddNumbersFiltered(numbers, values, null, false, false, false, false, false, true);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			double[] sorted = (double[])numbers.ToArray(typeof(double));
+			Array.Sort(sorted);
+			object[][] result = new object[ks.Length][];
+			for (int i = 0; i < ks.Length; i++)
+			{
+				result[i] = new object[ks[i] == null ? 0 : ks[i].Length];
+				for (int j = 0; j < result[i].Length; j++)
+				{
+					object k = ValueConverter.NormalizeValue(ks[i][j], false);
+					result[i][j] = k is double ? OrderStatistic(sorted, (double)k, truncate) : k;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// PERCENTILE: the k-th percentile of the numbers of the data, interpolated; an array k
+		/// gives an array unless the formula is row oriented, where its first entry counts.
+		/// </summary>
+		internal static object CompareEqual(object data, object k, WorkbookSettings settings, bool isRowOriented)
+		{
+			return Percentiles(data, k, settings, isRowOriented, 1.0);
+		}
+
+		/// <summary>
+		/// QUARTILE: the quarter (0..4, truncated) of the numbers of the data.
+		/// </summary>
+		internal static object CompareLessThan(object data, object quart, WorkbookSettings settings, bool isRowOriented)
+		{
+			return Percentiles(data, quart, settings, isRowOriented, 4.0);
+		}
+
+		private static object Percentiles(object data, object k, WorkbookSettings settings, bool isRowOriented, double parts)
+		{
+			if (data is ErrorType)
+			{
+				return data;
+			}
+			ArrayList numbers = new ArrayList();
+			object error = ValueConverter.AddNumbersFiltered(numbers, data, null, false, false, false, false, settings.Date1904, true);
+			if (error is ErrorType)
+			{
+				return error;
+			}
+			double[] sorted = (double[])numbers.ToArray(typeof(double));
+			Array.Sort(sorted);
+			if (k is object[][] && !isRowOriented)
+			{
+				object[][] ks = (object[][])k;
+				object[][] result = new object[ks.Length][];
+				for (int i = 0; i < ks.Length; i++)
+				{
+					result[i] = new object[ks[i] == null ? 0 : ks[i].Length];
+					for (int j = 0; j < result[i].Length; j++)
+					{
+						result[i][j] = Percentile(sorted, ValueConverter.ToNumber(ks[i][j], settings), parts);
+					}
+				}
+				return result;
+			}
+			return Percentile(sorted, ValueConverter.ToNumber(k, settings), parts);
+		}
+
+		private static object Percentile(double[] sorted, object k, double parts)
+		{
+			if (k is ErrorType)
+			{
+				return k;
+			}
+			double fraction = k == null ? 0.0 : (double)k;
+			if (parts == 4.0)
+			{
+				fraction = Math.Floor(fraction);
+			}
+			fraction /= parts;
+			if (sorted.Length == 0 || fraction < 0.0 || fraction > 1.0)
+			{
+				return ErrorType.Number;
+			}
+			double position = fraction * (sorted.Length - 1);
+			int index = (int)Math.Floor(position);
+			if (index >= sorted.Length - 1)
+			{
+				return sorted[sorted.Length - 1];
+			}
+			return sorted[index] + (position - index) * (sorted[index + 1] - sorted[index]);
+		}
+
+		private static object OrderStatistic(double[] sorted, double k, bool smallest)
+		{
+			int position = (int)(smallest ? k : Math.Ceiling(k));
+			if (position < 1 || position > sorted.Length)
+			{
+				return ErrorType.Number;
+			}
+			return smallest ? sorted[position - 1] : sorted[sorted.Length - position];
+		}
+
+		private static double BinomialTerm(int k, int n, double p)
+		{
+			if (p == 0.0)
+			{
+				return k == 0 ? 1.0 : 0.0;
+			}
+			if (p == 1.0)
+			{
+				return k == n ? 1.0 : 0.0;
+			}
+			double log = StatisticsFunctions.LogGamma(n + 1.0) - StatisticsFunctions.LogGamma(k + 1.0) - StatisticsFunctions.LogGamma(n - k + 1.0);
+			return Math.Exp(log + k * Math.Log(p) + (n - k) * Math.Log(1.0 - p));
+		}
+
+		private static double StudentTail(double t, double freedom)
+		{
+			return 0.5 * RegularizedBeta(freedom / (freedom + t * t), freedom / 2.0, 0.5);
+		}
+
+		private static double FTail(double x, double first, double second)
+		{
+			return RegularizedBeta(second / (second + first * x), second / 2.0, first / 2.0);
+		}
+
+		private delegate double Distribution(double x);
+
+		/// <summary>
+		/// The x &gt;= 0 where a monotone distribution (rising, or a falling tail) takes the
+		/// probability, by bisection from a bracket grown from the scale.
+		/// </summary>
+		private static double Invert(Distribution function, double probability, bool rising, double scale)
+		{
+			double low = 0.0;
+			double high = Math.Max(scale, 1.0);
+			for (int i = 0; i < 2000 && (rising ? function(high) < probability : function(high) > probability); i++)
+			{
+				low = high;
+				high *= 2.0;
+			}
+			for (int i = 0; i < 200; i++)
+			{
+				double middle = (low + high) / 2.0;
+				if (rising ? function(middle) < probability : function(middle) > probability)
+				{
+					low = middle;
+				}
+				else
+				{
+					high = middle;
+				}
+			}
+			return (low + high) / 2.0;
+		}
+
+		/// <summary>
+		/// The regularized incomplete beta function I_x(a, b), by its continued fraction.
+		/// </summary>
+		private static double RegularizedBeta(double x, double a, double b)
+		{
+			if (x <= 0.0)
+			{
+				return 0.0;
+			}
+			if (x >= 1.0)
+			{
+				return 1.0;
+			}
+			double front = Math.Exp(StatisticsFunctions.LogGamma(a + b) - StatisticsFunctions.LogGamma(a) - StatisticsFunctions.LogGamma(b) + a * Math.Log(x) + b * Math.Log(1.0 - x));
+			if (x > (a + 1.0) / (a + b + 2.0))
+			{
+				return 1.0 - front * BetaFraction(1.0 - x, b, a) / b;
+			}
+			return front * BetaFraction(x, a, b) / a;
+		}
+
+		private static double BetaFraction(double x, double a, double b)
+		{
+			double c = 1.0;
+			double d = 1.0 - (a + b) * x / (a + 1.0);
+			if (Math.Abs(d) < 1e-300)
+			{
+				d = 1e-300;
+			}
+			d = 1.0 / d;
+			double h = d;
+			for (int m = 1; m < 1000; m++)
+			{
+				double aa = m * (b - m) * x / ((a + 2.0 * m - 1.0) * (a + 2.0 * m));
+				d = 1.0 + aa * d;
+				d = Math.Abs(d) < 1e-300 ? 1e-300 : d;
+				c = 1.0 + aa / c;
+				c = Math.Abs(c) < 1e-300 ? 1e-300 : c;
+				d = 1.0 / d;
+				h *= d * c;
+				aa = -(a + m) * (a + b + m) * x / ((a + 2.0 * m) * (a + 2.0 * m + 1.0));
+				d = 1.0 + aa * d;
+				d = Math.Abs(d) < 1e-300 ? 1e-300 : d;
+				c = 1.0 + aa / c;
+				c = Math.Abs(c) < 1e-300 ? 1e-300 : c;
+				d = 1.0 / d;
+				double delta = d * c;
+				h *= delta;
+				if (Math.Abs(delta - 1.0) < 1e-16)
+				{
+					break;
+				}
+			}
+			return h;
+		}
+	}
+}
