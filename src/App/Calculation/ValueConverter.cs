@@ -550,13 +550,14 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// A matrix of numbers boxed as values; null stays null.
+		/// A matrix of numbers boxed as values; no matrix (MMULT of mismatched or MINVERSE of
+		/// singular matrices) gives #VALUE!.
 		/// </summary>
 		internal static object ToObjectMatrix(double[][] matrix)
 		{
 			if (matrix == null)
 			{
-				return null;
+				return ErrorType.Value;
 			}
 			object[][] result = new object[matrix.Length][];
 			for (int i = 0; i < matrix.Length; i++)
