@@ -117,7 +117,7 @@ namespace App.Formulas
 				}
 				return EngineeringFunctions.DecToOct((long)args[0]);
 			case "COMBIN":
-				return MathFunctions.Combin(args[0], args[1]);
+				return MathFunctions.Combination(args[0], args[1]);
 			case "CONFIDENCE":
 				return StatisticsFunctions.Confidence(args[0], args[1], (int)args[2]);
 			case "COUPDAYBS":
@@ -221,7 +221,7 @@ namespace App.Formulas
 				return FinancialFunctions.PriceOddPeriod(settlement, maturity, coupon, yield, frequency, basis);
 			}
 			case "EVEN":
-				return MathFunctions.Even(args[0]);
+				return MathFunctions.FloorOdd(args[0]);
 			case "EFFECT":
 				return FinancialFunctions.EffectiveInterestRate(args[0], (int)args[1]);
 			case "ERF":
@@ -317,7 +317,7 @@ namespace App.Formulas
 				}
 				return EngineeringFunctions.OctToHex((long)args[0]);
 			case "ODD":
-				return MathFunctions.Odd(args[0]);
+				return MathFunctions.CeilingOdd(args[0]);
 			case "ODDFPRICE":
 			{
 				DateTime settlement = CellsHelper.GetDateTimeFromDouble(args[0], this.Workbook.Settings.Date1904);
@@ -449,7 +449,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Value;
 				}
-				return MathFunctions.Roman(number, mode);
+				return MathFunctions.ToRoman(number, mode);
 			}
 			case "SQRTPI":
 				if (args[0] < 0.0)

@@ -75,7 +75,7 @@ namespace App.Formulas
 			if (values is ErrorType)
 				return values;
 			double[] valueArray = (double[])values;
-			return MathFunctions.SeriesSum(firstValue, secondValue, thirdValue, valueArray);
+			return MathFunctions.EvaluatePolynomial(firstValue, secondValue, thirdValue, valueArray);
 		}
 
 		private object EvaluateDatabaseFunction(FormulaNode node, Cell cell, bool countNonEmpty)
@@ -395,15 +395,15 @@ namespace App.Formulas
 				// otherwise.
 				if (((double[])arguments[0]).Length != ((double[])arguments[1]).Length)
 					return ErrorType.NA;
-				return MathFunctions.SumX2MinusY2((double[])arguments[0], (double[])arguments[1]);
+				return MathFunctions.SumSquaresDifference((double[])arguments[0], (double[])arguments[1]);
 			case "SUMX2PY2":
 				if (((double[])arguments[0]).Length != ((double[])arguments[1]).Length)
 					return ErrorType.NA;
-				return MathFunctions.SumX2PlusY2((double[])arguments[0], (double[])arguments[1]);
+				return MathFunctions.SumOfSquaredSums((double[])arguments[0], (double[])arguments[1]);
 			case "SUMXMY2":
 				if (((double[])arguments[0]).Length != ((double[])arguments[1]).Length)
 					return ErrorType.NA;
-				return MathFunctions.SumXMinusY2((double[])arguments[0], (double[])arguments[1]);
+				return MathFunctions.SumSquaredDeltas((double[])arguments[0], (double[])arguments[1]);
 			case "TRIMMEAN":
 				{
 					object trimPercent = this.ToNumberValue((FormulaNode)node.GetChildren()[1], cell);

@@ -372,13 +372,13 @@ namespace App.Formulas
 						// basis 0 and basis 4.
 						if (startDate < endDate)
 						{
-							result = DateCalculator.Days360(startDate, endDate, false, this.Workbook.Settings.Date1904) / 360.0;
+							result = DateCalculator.GetDays360(startDate, endDate, false, this.Workbook.Settings.Date1904) / 360.0;
 						}
 						else
 						{
 							if (startDate > endDate)
 							{
-								result = DateCalculator.Days360(endDate, startDate, false, this.Workbook.Settings.Date1904) / 360.0;
+								result = DateCalculator.GetDays360(endDate, startDate, false, this.Workbook.Settings.Date1904) / 360.0;
 							}
 							else
 							{
@@ -391,13 +391,13 @@ namespace App.Formulas
 						{
 							// Actual day count over the average year length of the spanned years,
 							// e.g. 182 days over 365.0 gives about 0.4986.
-							result = (endDate - startDate) / DateCalculator.GetAverageYearLength(startDate, endDate, this.Workbook.Settings.Date1904);
+							result = (endDate - startDate) / DateCalculator.GetAverageYearDays(startDate, endDate, this.Workbook.Settings.Date1904);
 						}
 						else
 						{
 							if (startDate > endDate)
 							{
-								result = (startDate - endDate) / DateCalculator.GetAverageYearLength(endDate, startDate, this.Workbook.Settings.Date1904);
+								result = (startDate - endDate) / DateCalculator.GetAverageYearDays(endDate, startDate, this.Workbook.Settings.Date1904);
 							}
 							else
 							{
@@ -416,13 +416,13 @@ namespace App.Formulas
 					case 4:
 						if (startDate < endDate)
 						{
-							result = DateCalculator.Days360(startDate, endDate, true, this.Workbook.Settings.Date1904) / 360.0;
+							result = DateCalculator.GetDays360(startDate, endDate, true, this.Workbook.Settings.Date1904) / 360.0;
 						}
 						else
 						{
 							if (startDate > endDate)
 							{
-								result = DateCalculator.Days360(endDate, startDate, true, this.Workbook.Settings.Date1904) / 360.0;
+								result = DateCalculator.GetDays360(endDate, startDate, true, this.Workbook.Settings.Date1904) / 360.0;
 							}
 							else
 							{

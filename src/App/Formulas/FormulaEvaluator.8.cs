@@ -1041,7 +1041,7 @@ namespace App.Formulas
 						}
 						else return ooo3;
 					}
-					return DateCalculator.smethod_1(num2, num3, dette, Workbook.Settings.Date1904);
+					return DateCalculator.GetDays360(num2, num3, dette, Workbook.Settings.Date1904);
 				}
 				return ooo2;
 			}

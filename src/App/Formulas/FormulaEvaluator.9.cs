@@ -113,9 +113,9 @@ internal partial class FormulaEvaluator
 		default:
 			return ErrorType.Name;
 		case "GCD":
-			return MathFunctions.GreatestCommonDivisor(values);
+			return MathFunctions.GreatestCommonDivisorOfAll(values);
 		case "LCM":
-			return MathFunctions.LeastCommonMultiple(values);
+			return MathFunctions.ProductOverLcm(values);
 		// With no numbers the result is #NUM!. For an even count the two middle values are
 		// averaged, so {1,3,5,7} gives (3+5)/2 = 4; for an odd count the middle element is
 		// returned as is.

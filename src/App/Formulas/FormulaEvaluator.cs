@@ -858,7 +858,7 @@ namespace App.Formulas {
                     // Months are truncated toward zero by the int cast. Example: 2.9 becomes 2 and
                     // -1.5 becomes -1.
                     int months = (int)App.Helpers.ValueConverter.ToDouble(obj2);
-                    return DateCalculator.smethod_0(dateTimeFromDouble, months);
+                    return DateCalculator.GetEndOfMonth(dateTimeFromDouble, months);
                 }
                 // A non-numeric month count is returned as normalized, whether or not it is an
                 // error.
