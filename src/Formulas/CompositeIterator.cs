@@ -163,7 +163,7 @@ namespace Formulas
 		{
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(row, column);
+				ValueHolder holder = this.cache.GetCell(row, column);
 				if (holder != null)
 				{
 					// This holder exists but has no value yet, so it is the shared blank holder.
@@ -182,7 +182,7 @@ namespace Formulas
 						IExpression combined = this.CombineValues(values);
 						// Cached results are frozen because the same instance is returned to every
 						// later caller.
-						combined.Freeze();
+						combined.Refresh();
 						holder.SetValue(combined);
 					}
 					return holder.GetValue();
@@ -269,7 +269,7 @@ namespace Formulas
 				this.FillBlankValue(arguments);
 				if (this.cache != null)
 				{
-					this.cache.Set(row, column, this.cachedValue);
+					this.cache.SetCell(row, column, this.cachedValue);
 				}
 				return this.cachedValue.GetValue();
 			}
@@ -277,9 +277,9 @@ namespace Formulas
 			{
 				ValueHolder newHolder = new ValueHolder();
 				IExpression result = this.CombineValues(arguments);
-				result.Freeze();
+				result.Refresh();
 				newHolder.SetValue(result);
-				this.cache.Set(row, column, newHolder);
+				this.cache.SetCell(row, column, newHolder);
 				return result;
 			}
 			return this.CombineValues(arguments);
@@ -358,7 +358,7 @@ namespace Formulas
 			if (this.cache != null && this.cache.IsFull())
 			{
 				// A full cache covers every position, so its holder is non-null here.
-				this.current = this.cache.Get(row, column).GetValue();
+				this.current = this.cache.GetCell(row, column).GetValue();
 				return true;
 			}
 			IExpression[] values = new IExpression[this.iterators.Length];
@@ -458,7 +458,7 @@ namespace Formulas
 			}
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(row, column);
+				ValueHolder holder = this.cache.GetCell(row, column);
 				if (holder != null)
 				{
 					// The position was already computed (or lies outside the cache's range and
@@ -472,15 +472,15 @@ namespace Formulas
 					{
 						this.FillBlankValue(values);
 						this.current = this.cachedValue.GetValue();
-						this.cache.Set(row, column, this.cachedValue);
+						this.cache.SetCell(row, column, this.cachedValue);
 					}
 					else
 					{
 						holder = new ValueHolder();
 						this.current = this.CombineValues(values);
-						this.current.Freeze();
+						this.current.Refresh();
 						holder.SetValue(this.current);
-						this.cache.Set(row, column, holder);
+						this.cache.SetCell(row, column, holder);
 					}
 				}
 			}
@@ -511,7 +511,7 @@ namespace Formulas
 			}
 			if (this.cache != null && this.cache.IsFull())
 			{
-				this.current = this.cache.Get(this.dimension.CurrentRow(), this.dimension.CurrentColumn()).GetValue();
+				this.current = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn()).GetValue();
 				return true;
 			}
 			IExpression[] values = new IExpression[this.iterators.Length];
@@ -694,7 +694,7 @@ namespace Formulas
 			}
 			if (this.cache != null)
 			{
-				ValueHolder holder = this.cache.Get(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
+				ValueHolder holder = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
 				if (holder != null)
 				{
 					this.current = holder.GetValue();
@@ -705,15 +705,15 @@ namespace Formulas
 					{
 						this.FillBlankValue(values);
 						this.current = this.cachedValue.GetValue();
-						this.cache.Set(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
+						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), this.cachedValue);
 					}
 					else
 					{
 						holder = new ValueHolder();
 						this.current = this.CombineValues(values);
-						this.current.Freeze();
+						this.current.Refresh();
 						holder.SetValue(this.current);
-						this.cache.Set(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
+						this.cache.SetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn(), holder);
 					}
 				}
 			}

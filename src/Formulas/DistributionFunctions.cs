@@ -74,6 +74,24 @@ namespace Formulas
 			return result;
 		}
 
+		/// <summary>
+		/// The x whose F upper tail is probability: the tail is the regularized beta at
+		/// d2/(d2+d1*x), so x comes from the inverse beta.
+		/// </summary>
+		public static IExpression FInverse(double probability, double numeratorDegrees, double denominatorDegrees)
+		{
+			if (probability <= 0.0 || probability > 1.0 || numeratorDegrees < 1.0 || denominatorDegrees < 1.0 || numeratorDegrees >= 1E+10 || denominatorDegrees >= 1E+10)
+			{
+				return NumErrorNode.Instance;
+			}
+			double y = IncompleteBeta.InverseRegularizedBeta(probability, denominatorDegrees / 2.0, numeratorDegrees / 2.0);
+			if (y <= 0.0)
+			{
+				return NumErrorNode.Instance;
+			}
+			return new NumberValue(denominatorDegrees * (1.0 - y) / (numeratorDegrees * y));
+		}
+
 		public static IExpression ScaledBeta(double x, double alpha, double beta, double lower, double upper)
 		{
 			if (x < lower || x > upper || upper <= lower || alpha < 0.0 || beta < 0.0)
@@ -131,11 +149,12 @@ namespace Formulas
 				DistributionValueFunction function = new DistributionValueFunction(degreesOfFreedom);
 				// Solves for x where ChiSquareCdf(x) equals probability. Because that function is
 				// an upper tail, probability is a right-tail area.
-				if (!function.SolveForTarget(0.0, probability, 0.5 * degreesOfFreedom, degreesOfFreedom))
+				double root = 0.0;
+				if (!function.SolveBracket(ref root, probability, 0.5 * degreesOfFreedom, degreesOfFreedom))
 				{
 					return NumErrorNode.Instance;
 				}
-				result = new NumberValue(function.GetRoot());
+				result = new NumberValue(root);
 			}
 			catch (Exception)
 			{
@@ -193,13 +212,14 @@ namespace Formulas
 			try
 			{
 				// Newton's method from x = 1, with at most 100 iterations and tolerance 1e-12.
-				if (!function.SolveNewton(1.0, 100, 1E-12))
+				double root = 1.0;
+				if (!function.SolveNewton(ref root, 100, 1E-12))
 				{
 					result = NumErrorNode.Instance;
 				}
 				else
 				{
-					result = new NumberValue(function.GetRoot());
+					result = new NumberValue(root);
 				}
 			}
 			catch (Exception)
@@ -355,7 +375,7 @@ namespace Formulas
 			// x = 0 returns 0 without calling the cumulative routine.
 			if (x <= 0.0)
 			{
-				return NumberValue.ZeroValue;
+				return NumberValue.Zero;
 			}
 			IExpression result;
 			try
@@ -374,7 +394,7 @@ namespace Formulas
 			double average = DistributionFunctions.Mean(values, start, end, 1);
 			// Gives the right-tail probability 1 - Φ(z) under the standard normal.
 			double z = (average - mean) / (sigma / Math.Sqrt((double)values.Length));
-			return 1.0 - FinancialMath.NormalCdf(z);
+			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
 		internal static double OneSampleTTest(double[] values, int start, int end, double mean)
@@ -382,7 +402,7 @@ namespace Formulas
 			double average = DistributionFunctions.Mean(values, start, end, 1);
 			double variance = DistributionFunctions.SampleVariance(values, 1, values.Length);
 			double z = (average - mean) / Math.Sqrt(variance / (double)values.Length);
-			return 1.0 - FinancialMath.NormalCdf(z);
+			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
 		/// <summary>

@@ -65,8 +65,8 @@ namespace Formulas
 			{
 				boundsComputed = true;
 				ElementStore store = rowList.RowAt(firstRowPosition);
-				interface18_0 = FindElement(store, columnIndex);
-				if (interface18_0 != null)
+				current = FindElement(store, columnIndex);
+				if (current != null)
 				{
 					minRow = store.Index - firstRow;
 					maxRow = minRow;
@@ -90,33 +90,33 @@ namespace Formulas
 			}
 		}
 
-		public override int GetLinearIndex()
+		public override int CellCount()
 		{
 			return RowCount;
 		}
 
-		public override bool IsScalar()
+		public override bool IsDegenerate()
 		{
 			return false;
 		}
 
-		public override bool IsRowVector()
+		public override bool IsHorizontal()
 		{
 			return false;
 		}
 
-		public override bool IsColumnVector()
+		public override bool IsVertical()
 		{
 			return true;
 		}
 
-		public override IExpression GetElement(int row, int columnOffset)
+		public override IExpression GetCell(int row, int columnOffset)
 		{
 			if (row >= minRow && row <= maxRow)
 			{
 				if (minRow == maxRow)
 				{
-					return interface18_0;
+					return current;
 				}
 				int num = rows.LowerBoundIndex(row + firstRow);
 				if (num < 0)
@@ -179,8 +179,8 @@ namespace Formulas
 				ElementStore store = rows.RowAt(rowPosition);
 				if (store.Index >= row)
 				{
-					interface18_0 = FindElement(store, column);
-					if (interface18_0 != null)
+					current = FindElement(store, column);
+					if (current != null)
 					{
 						currentRow = store.Index - firstRow;
 						return true;
@@ -214,8 +214,8 @@ namespace Formulas
 			}
 			rowPosition++;
 			ElementStore store = rows.RowAt(rowPosition);
-			interface18_0 = FindElement(store, column);
-			if (interface18_0 != null)
+			current = FindElement(store, column);
+			if (current != null)
 			{
 				currentRow = store.Index - firstRow;
 				return true;
@@ -224,8 +224,8 @@ namespace Formulas
 			while (rowPosition <= lastRowPosition)
 			{
 				store = rows.RowAt(rowPosition);
-				interface18_0 = FindElement(store, column);
-				if (interface18_0 != null)
+				current = FindElement(store, column);
+				if (current != null)
 				{
 					currentRow = store.Index - firstRow;
 					return true;
@@ -265,7 +265,7 @@ namespace Formulas
 			return this;
 		}
 
-		public override int GetMinRow()
+		public override int MinRow()
 		{
 			if (!boundsComputed)
 			{
@@ -274,7 +274,7 @@ namespace Formulas
 			return minRow;
 		}
 
-		public override int GetMaxRow()
+		public override int MaxRow()
 		{
 			if (!boundsComputed)
 			{
@@ -283,7 +283,7 @@ namespace Formulas
 			return maxRow;
 		}
 
-		public override int GetMinColumn()
+		public override int MinColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -296,7 +296,7 @@ namespace Formulas
 			return -1;
 		}
 
-		public override int GetMaxColumn()
+		public override int MaxColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -320,8 +320,8 @@ namespace Formulas
 			while (rowPosition <= lastRowPosition)
 			{
 				ElementStore store = rows.RowAt(rowPosition);
-				interface18_0 = FindElement(store, column);
-				if (interface18_0 != null)
+				current = FindElement(store, column);
+				if (current != null)
 				{
 					firstRowPosition = rowPosition;
 					minRow = store.Index - firstRow;
@@ -333,8 +333,8 @@ namespace Formulas
 						while (rowPosition > firstRowPosition)
 						{
 							store = rows.RowAt(rowPosition);
-							interface18_0 = FindElement(store, column);
-							if (interface18_0 != null)
+							current = FindElement(store, column);
+							if (current != null)
 							{
 								lastRowPosition = rowPosition;
 								maxRow = store.Index - firstRow;

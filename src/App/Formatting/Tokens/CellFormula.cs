@@ -41,7 +41,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal byte[] Formula;
 
-		internal virtual ArrayFormulaBody GetArrayFormulaObject()
+		internal virtual FormulaInfo GetArrayFormulaObject()
 		{
 			return null;
 		}
@@ -247,9 +247,9 @@ namespace App.Formatting.Tokens
 				}
 				else
 				{
-					if (context.IsLogging())
+					if (context.method_5())
 					{
-						ExceptionHelper.Log(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
+						ExceptionHelper.smethod_3(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
 					}
 					this.SetFormulaType(2);
 				}
@@ -292,9 +292,9 @@ namespace App.Formatting.Tokens
 				{
 					throw new CellsException(ExceptionType.Formula, context.DescribeCircularReference(null).ToString());
 				}
-				if (context.IsLogging())
+				if (context.method_5())
 				{
-					ExceptionHelper.Log(context.DescribeCircularReference(null).ToString());
+					ExceptionHelper.smethod_3(context.DescribeCircularReference(null).ToString());
 				}
 				this.SetFormulaType(2);
 				this.ValueType = CellValueType2.Numeric;
@@ -313,7 +313,7 @@ namespace App.Formatting.Tokens
 			CellValue cellValue = new CellValue();
 			if (cellValue.TrySetValue(value, false))
 			{
-				this.ValueType = cellValue.ValueType;
+				this.ValueType = cellValue.Type;
 				this.Value = cellValue.Value;
 				return;
 			}
@@ -322,7 +322,7 @@ namespace App.Formatting.Tokens
 
 		internal void SetValueFromCellValue(Cell cell, CellValue cellValue)
 		{
-			switch (cellValue.ValueType)
+			switch (cellValue.Type)
 			{
 			case CellValueType2.String:
 				this.ValueType = CellValueType2.String;
@@ -515,7 +515,7 @@ namespace App.Formatting.Tokens
 			{
 				array = this.Formula;
 			}
-			TokenReader reader = context.GetTokenReader();
+			TokenReader reader = context.method_14();
 			reader.vmethod_0(array, 0, -1);
 			while (reader.method_4())
 			{
@@ -625,7 +625,7 @@ namespace App.Formatting.Tokens
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
 				cellValue = context.Cells.Rows.RowStore.GetCellAt(token.StartRow, cellValue, 4);
-				if (cellValue == null || cellValue.ValueType != CellValueType2.Formula)
+				if (cellValue == null || cellValue.Type != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);
 					return null;
@@ -643,7 +643,7 @@ namespace App.Formatting.Tokens
 			CellArea cellArea = body.CellArea;
 			int startRow = cellArea.StartRow;
 			int startColumn = cellArea.StartColumn;
-			context.InArray = true;
+			context.InArrayContext = true;
 			context.ArrayArea = cellArea;
 			// The cache key uses the header's position, which was just set on the context, so
 			// every member of the same array shares one entry.
@@ -658,7 +658,7 @@ namespace App.Formatting.Tokens
 				{
 					if (headerType == 2)
 					{
-						if (context.IsLogging())
+						if (context.method_5())
 						{
 							StringBuilder stringBuilder = new StringBuilder();
 							stringBuilder.Append("Calculated header without cached result, finish all cells in array formula. Maybe ");
@@ -668,13 +668,13 @@ namespace App.Formatting.Tokens
 								stringBuilder.Append("<-");
 								stringBuilder.Append(CellsHelper.CellIndexToName(this.Row, this.Column));
 							}
-							ExceptionHelper.Log(stringBuilder.ToString());
+							ExceptionHelper.smethod_3(stringBuilder.ToString());
 						}
 					}
 				}
 				else
 				{
-					if (!context.IgnoreErrors || context.IsLogging())
+					if (!context.IgnoreErrors || context.method_5())
 					{
 						StringBuilder stringBuilder = context.DescribeCircularReference(null);
 						if (header != this)
@@ -686,7 +686,7 @@ namespace App.Formatting.Tokens
 						{
 							throw new CellsException(ExceptionType.Formula, stringBuilder.ToString());
 						}
-						ExceptionHelper.Log(stringBuilder.ToString());
+						ExceptionHelper.smethod_3(stringBuilder.ToString());
 					}
 					// After a circular reference is logged, the header counts as finished and the
 					// whole area is filled by EmptyLayout(2) rather than evaluated.
@@ -704,12 +704,12 @@ namespace App.Formatting.Tokens
 				values = FormulaOperations.GetNodeAsRange(expression, context);
 				header.SetFormulaType(0);
 				context.PopCell();
-				CalcResultType expressionType = expression.GetResultType();
+				CalcResultType expressionType = expression.GetValueCategory();
 				if (expressionType == CalcResultType.Reference || expressionType == CalcResultType.Range || expressionType == CalcResultType.Name)
 				{
 					if (!calculateAll)
 					{
-						CalcResultType valuesType = values.GetResultType();
+						CalcResultType valuesType = values.Kind();
 						if (valuesType == CalcResultType.Reference || valuesType == CalcResultType.Range)
 						{
 							cached = new OwnedCellArea(cellArea, values);
@@ -722,9 +722,9 @@ namespace App.Formatting.Tokens
 					}
 					// A single value, a single row spread over several rows, or a single column
 					// spread over several columns is expanded to fill a larger target area.
-					if (!cellArea.IsSingleCell() && (values.IsSingleCell() || (values.IsSingleRow() && cellArea.Height > 1) || (values.IsSingleColumn() && cellArea.Width > 1)))
+					if (!cellArea.IsSingleCell() && (values.IsDegenerate() || (values.IsHorizontal() && cellArea.Height > 1) || (values.IsVertical() && cellArea.Width > 1)))
 					{
-						values = values.Expand();
+						values = values.EnableCache();
 					}
 				}
 				else
@@ -735,7 +735,7 @@ namespace App.Formatting.Tokens
 			if (calculateAll)
 			{
 				context.Cells.ProcessArea(cellArea, startRow, startColumn, new CellFormula.ArrayFormulaVisitor(context, values, cellArea), false, false);
-				values.Release(true);
+				values.SetTransposed(true);
 				return null;
 			}
 			if (cached != null)
@@ -762,7 +762,7 @@ namespace App.Formatting.Tokens
 					result = parser.Calculate();
 					if (result != null)
 					{
-						result = result.Resolve(context);
+						result = result.Dereference(context);
 					}
 				}
 				catch (CircularReferenceException)
@@ -785,7 +785,7 @@ namespace App.Formatting.Tokens
 				result = parser.Calculate();
 				if (result != null)
 				{
-					result = result.Resolve(context);
+					result = result.Dereference(context);
 				}
 			}
 			context.PopCell();
@@ -794,15 +794,15 @@ namespace App.Formatting.Tokens
 
 		private void HandleCellsException(CellsException exception, CalcContext2 context)
 		{
-			if (context.IsLogging())
+			if (context.method_5())
 			{
 				if (exception.Code == ExceptionType.Formula)
 				{
-					ExceptionHelper.Log(exception.Message);
+					ExceptionHelper.smethod_3(exception.Message);
 				}
 				else
 				{
-					ExceptionHelper.Log(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
+					ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
 				}
 			}
 			this.SetFormulaType(2);
@@ -811,9 +811,9 @@ namespace App.Formatting.Tokens
 
 		private void HandleException(Exception exception, CalcContext2 context)
 		{
-			if (context.IsLogging())
+			if (context.method_5())
 			{
-				ExceptionHelper.Log(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
+				ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
 			}
 			this.SetFormulaType(2);
 			context.PopCell();
@@ -832,7 +832,7 @@ namespace App.Formatting.Tokens
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
 				return;
 			}
-			switch (result.GetResultType())
+			switch (result.GetValueCategory())
 			{
 			case CalcResultType.Error:
 				this.ValueType = CellValueType2.Error;
@@ -841,24 +841,24 @@ namespace App.Formatting.Tokens
 			default:
 				if (ExceptionHelper.IsLogEnabled())
 				{
-					ExceptionHelper.Log("Unsupported calculated result[type=" + result.GetResultType() + ", value=" + result.GetValue() + "]");
+					ExceptionHelper.smethod_3("Unsupported calculated result[type=" + result.GetValueCategory() + ", value=" + result.GetRawValue() + "]");
 				}
 				this.ValueType = CellValueType2.Numeric;
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
 				return;
 			case CalcResultType.Boolean:
 				this.ValueType = CellValueType2.Boolean;
-				this.Value = result.GetValue();
+				this.Value = result.GetRawValue();
 				return;
 			case CalcResultType.String:
 				this.ValueType = CellValueType2.String;
-				this.Value = result.GetValue();
+				this.Value = result.GetRawValue();
 				return;
 			case CalcResultType.Number:
 				if (((NumberValue)result).IsValid)
 				{
 					this.ValueType = CellValueType2.Numeric;
-					this.Value = result.GetValue();
+					this.Value = result.GetRawValue();
 					return;
 				}
 				this.ValueType = CellValueType2.Error;
@@ -874,20 +874,20 @@ namespace App.Formatting.Tokens
 		private IExpression GetArrayElement(ICellIterator values, CalcContext2 context, int row, int column)
 		{
 			IExpression expression = FormulaOperations.GetRangeNode(values, context, ArgumentKind.Value, row, column);
-			while (expression != null && expression.GetArgumentKind() != ArgumentKind.Value)
+			while (expression != null && expression.GetValueMode() != ArgumentKind.Value)
 			{
 				expression = expression.Calculate(context);
 				if (expression == null)
 				{
 					return null;
 				}
-				values = expression.ToRange(context, false);
-				if (values.IsSingleCell() && values.GetItem(0, 0) == expression)
+				values = expression.CreateReference(context, false);
+				if (values.IsDegenerate() && values.GetCell(0, 0) == expression)
 				{
 					break;
 				}
 				expression = FormulaOperations.GetRangeNode(values, context, ArgumentKind.Value, row, column);
-				values.Release(true);
+				values.SetTransposed(true);
 			}
 			return expression;
 		}
@@ -898,7 +898,7 @@ namespace App.Formatting.Tokens
 			context.State = ContextState.Normal;
 			context.Row = this.Row;
 			context.Column = this.Column;
-			context.InArray = this.IsInArray;
+			context.InArrayContext = this.IsInArray;
 		}
 
 		/// <summary>
@@ -928,7 +928,7 @@ namespace App.Formatting.Tokens
 			public bool Matches(RowData row, int index)
 			{
 				CellValue current = row.ReadCell(index, this.cellValue, 5);
-				if (current.ValueType != CellValueType2.Formula)
+				if (current.Type != CellValueType2.Formula)
 				{
 					return false;
 				}
@@ -943,7 +943,7 @@ namespace App.Formatting.Tokens
 						result = formula.GetArrayElement(this.values, this.context, row.Capacity() - this.startRow, current.Column - this.startColumn);
 						if (result != null)
 						{
-							result = result.Resolve(this.context);
+							result = result.Dereference(this.context);
 						}
 						formula.SetResult(result);
 						this.context.PopCell();
@@ -967,7 +967,7 @@ namespace App.Formatting.Tokens
 				result = formula.GetArrayElement(this.values, this.context, row.Capacity() - this.startRow, current.Column - this.startColumn);
 				if (result != null)
 				{
-					result = result.Resolve(this.context);
+					result = result.Dereference(this.context);
 				}
 				formula.SetResult(result);
 				this.context.PopCell();
