@@ -20,6 +20,7 @@ namespace Example
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
+			ChartJob.Run(outputFolder);
 			return 0;
 		}
 	}

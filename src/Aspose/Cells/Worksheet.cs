@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private Aspose.Cells.Charts.ChartCollection charts;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
@@ -37,6 +39,21 @@ namespace Aspose.Cells
 			set
 			{
 				this.name = value;
+			}
+		}
+
+		/// <summary>
+		/// The charts on the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.ChartCollection Charts
+		{
+			get
+			{
+				if (this.charts == null)
+				{
+					this.charts = new Aspose.Cells.Charts.ChartCollection(this);
+				}
+				return this.charts;
 			}
 		}
 

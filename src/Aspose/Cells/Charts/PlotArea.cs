@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Xml;
 using Aspose.Cells;
-using Aspose.Cells.Drawing.Text;
 using Aspose.Cells.Drawing;
-using App.CellTools;
 
 namespace Aspose.Cells.Charts
 {

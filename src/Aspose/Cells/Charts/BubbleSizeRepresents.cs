@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells.Charts
+{
+	/// <summary>
+	/// What a bubble's size value gives: its area or its width.
+	/// </summary>
+	[ComVisible(true)]
+	public enum BubbleSizeRepresents
+	{
+		SizeIsArea,
+		SizeIsWidth
+	}
+}

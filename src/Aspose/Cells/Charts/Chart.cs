@@ -1,0 +1,350 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
+using App.Rendering;
+using App.Rendering2;
+using Aspose.Cells.Drawing;
+using Aspose.Cells.Render;
+using Aspose.Cells.Rendering;
+using ns42;
+
+namespace Aspose.Cells.Charts
+{
+	/// <summary>
+	/// A chart on a worksheet: its type, its series taken from cells, its plot area and axes.
+	/// </summary>
+	[ComVisible(true)]
+	public class Chart
+	{
+		private Worksheet worksheet;
+
+		private ChartType type;
+
+		private int upperLeftRow;
+
+		private int upperLeftColumn;
+
+		private int lowerRightRow;
+
+		private int lowerRightColumn;
+
+		private SeriesCollection nSeries;
+
+		private PlotArea plotArea;
+
+		private Walls walls;
+
+		private Axis categoryAxis = new Axis();
+
+		private Axis valueAxis = new Axis();
+
+		/// <summary>
+		/// Layout flags; the values 8 and 16 mark a plot area placed by hand.
+		/// </summary>
+		private byte flags;
+
+		/// <summary>
+		/// True for a chart made here, which takes the default formatting of a new chart.
+		/// </summary>
+		private bool isDefaultStyle;
+
+		internal Chart(Worksheet worksheet, ChartType type, int upperLeftRow, int upperLeftColumn, int lowerRightRow, int lowerRightColumn)
+		{
+			this.worksheet = worksheet;
+			this.type = type;
+			this.upperLeftRow = upperLeftRow;
+			this.upperLeftColumn = upperLeftColumn;
+			this.lowerRightRow = lowerRightRow;
+			this.lowerRightColumn = lowerRightColumn;
+			this.isDefaultStyle = true;
+			this.nSeries = new SeriesCollection(this);
+			this.plotArea = new PlotArea(this);
+			this.plotArea.ApplyDefaultStyle();
+			this.walls = new Walls(this);
+		}
+
+		public ChartType Type
+		{
+			get
+			{
+				return this.type;
+			}
+			set
+			{
+				this.type = value;
+			}
+		}
+
+		public Worksheet Worksheet
+		{
+			get
+			{
+				return this.worksheet;
+			}
+		}
+
+		public SeriesCollection NSeries
+		{
+			get
+			{
+				return this.nSeries;
+			}
+		}
+
+		public PlotArea PlotArea
+		{
+			get
+			{
+				return this.plotArea;
+			}
+		}
+
+		/// <summary>
+		/// The walls of a 3-D chart; the corners of its plot box are known once it was drawn.
+		/// </summary>
+		public Walls Walls
+		{
+			get
+			{
+				return this.walls;
+			}
+		}
+
+		public Axis CategoryAxis
+		{
+			get
+			{
+				return this.categoryAxis;
+			}
+		}
+
+		public Axis ValueAxis
+		{
+			get
+			{
+				return this.valueAxis;
+			}
+		}
+
+		/// <summary>
+		/// The chart's place on its sheet in pixels, from the cells it was added over.
+		/// </summary>
+		internal Rectangle ChartObject
+		{
+			get
+			{
+				Cells cells = this.worksheet.Cells;
+				int x = 0;
+				int y = 0;
+				int width = 0;
+				int height = 0;
+				for (int column = 0; column < this.lowerRightColumn; column++)
+				{
+					if (column < this.upperLeftColumn)
+					{
+						x += cells.GetColumnWidthPixel(column);
+					}
+					else
+					{
+						width += cells.GetColumnWidthPixel(column);
+					}
+				}
+				for (int row = 0; row < this.lowerRightRow; row++)
+				{
+					if (row < this.upperLeftRow)
+					{
+						y += cells.GetRowHeightPixel(row);
+					}
+					else
+					{
+						height += cells.GetRowHeightPixel(row);
+					}
+				}
+				return new Rectangle(x, y, width, height);
+			}
+		}
+
+		internal byte method_13()
+		{
+			return this.flags;
+		}
+
+		internal void method_14(byte value)
+		{
+			this.flags = value;
+		}
+
+		internal bool method_15()
+		{
+			return this.isDefaultStyle;
+		}
+
+		/// <summary>
+		/// Writes the chart as an image in the options' format to the stream.
+		/// </summary>
+		public void ToImage(Stream stream, ImageOrPrintOptions options)
+		{
+			Chart2 chart = this.method_16();
+			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, options.ImageFormat, options, stream, chart).imethod_2();
+			this.method_17(chart);
+		}
+
+		/// <summary>
+		/// Draws the chart on a new bitmap of its size.
+		/// </summary>
+		public Bitmap ToImage(ImageOrPrintOptions options)
+		{
+			Chart2 chart = this.method_16();
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, ImageFormat.Bmp, options, null, chart).imethod_3();
+			this.method_17(chart);
+			return bitmap;
+		}
+
+		/// <summary>
+		/// The renderer's model of the chart: its size, the workbook's formatting options, the
+		/// plot area, the axis scales and each series' points read from its cells.
+		/// </summary>
+		internal Chart2 method_16()
+		{
+			Workbook workbook = this.worksheet.Workbook;
+			Rectangle bounds = this.ChartObject;
+			Chart2 chart = new Chart2();
+			// The renderer's chart types carry the same names as the public ones.
+			chart.Type = (ChartTypeChart)Enum.Parse(typeof(ChartTypeChart), this.type.ToString());
+			chart.Width = bounds.Width;
+			chart.Height = bounds.Height;
+			chart.options = workbook.Settings.GetCulture();
+			chart.date1904 = workbook.Settings.Date1904;
+			chart.chartArea.fill.Formatting = FormattingMode.Custom;
+			chart.chartArea.fill.ForegroundColor = Color.White;
+			chart.chartArea.line.Formatting = FormattingMode.Custom;
+			chart.chartArea.line.Color = Color.Black;
+			chart.chartArea.line.LineStyle.Width = 1;
+			if (!this.plotArea.IsAutomaticSize)
+			{
+				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
+			}
+			Chart.smethod_0(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
+			chart.categoryAxis = new ChartAxis();
+			chart.categoryAxis.Chart = chart;
+			chart.valueAxis = new ChartAxis();
+			chart.valueAxis.Chart = chart;
+			bool isPie = ChartCollection.smethod_3(this.type);
+			bool isLine = this.type.ToString().StartsWith("Line");
+			double low = 0.0;
+			double high = 0.0;
+			Cells cells = this.worksheet.Cells;
+			for (int i = 0; i < this.nSeries.Count; i++)
+			{
+				Series each = this.nSeries[i];
+				ChartSeries series = new ChartSeries();
+				series.Chart = chart;
+				series.Type = chart.Type;
+				series.Name = each.Name == null ? "Series" + (i + 1) : each.Name;
+				series.IsColorVaried = isPie;
+				string values = each.Values;
+				int colon = values.IndexOf(':');
+				int firstRow;
+				int firstColumn;
+				int lastRow;
+				int lastColumn;
+				CellsHelper.CellNameToIndex(colon < 0 ? values : values.Substring(0, colon), out firstRow, out firstColumn);
+				lastRow = firstRow;
+				lastColumn = firstColumn;
+				if (colon >= 0)
+				{
+					CellsHelper.CellNameToIndex(values.Substring(colon + 1), out lastRow, out lastColumn);
+				}
+				int index = 0;
+				for (int row = firstRow; row <= lastRow; row++)
+				{
+					for (int column = firstColumn; column <= lastColumn; column++)
+					{
+						DataPoint2 point = new DataPoint2(series.Points, index);
+						point.XValue = index + 1;
+						// Automatic colours come from the palette: one per series, or one per
+						// point where colours vary by point (pies).
+						Color color = chart.method_14(0).GetColor(isPie ? index : i);
+						point.fill.Formatting = FormattingMode.Custom;
+						point.fill.ForegroundColor = color;
+						point.line.Formatting = FormattingMode.Custom;
+						point.line.Color = isLine ? color : Color.Black;
+						point.line.LineStyle.Width = isLine ? 2 : 1;
+						Cell cell = cells[row, column];
+						switch (cell.Type)
+						{
+							case CellValueType.IsNumeric:
+								point.YValue = Convert.ToDouble(cell.Value);
+								low = Math.Min(low, point.YValue);
+								high = Math.Max(high, point.YValue);
+								break;
+							case CellValueType.IsDateTime:
+								point.YValue = CellsHelper.GetDoubleFromDateTime((DateTime)cell.Value, chart.date1904);
+								low = Math.Min(low, point.YValue);
+								high = Math.Max(high, point.YValue);
+								break;
+							case CellValueType.IsNull:
+								point.isBlank = true;
+								break;
+							default:
+								point.isNotNumeric = true;
+								break;
+						}
+						series.Points.Add(point);
+						index++;
+					}
+				}
+				chart.method_7().Add(series);
+			}
+			this.valueAxis.method_0(low, high);
+			chart.valueAxis.MinValue = this.valueAxis.MinValue;
+			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
+			return chart;
+		}
+
+		/// <summary>
+		/// Keeps what the drawing found out: the corners and size of a 3-D chart's plot box.
+		/// </summary>
+		internal void method_17(Chart2 chart)
+		{
+			ChartWalls box = chart.method_13();
+			if (box.arrayList_0.Count > 0)
+			{
+				this.walls.SetCubeGeometry(box.method_3(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
+				this.walls.CopyCubePoints(box.arrayList_0);
+			}
+		}
+
+		/// <summary>
+		/// Copies a frame's area and border to the renderer's frame format.
+		/// </summary>
+		private static void smethod_0(Area area, Line border, ChartBarFormat format)
+		{
+			switch (area.Formatting)
+			{
+				case FormattingType.Custom:
+					format.fill.Formatting = FormattingMode.Custom;
+					format.fill.ForegroundColor = area.ForegroundColor;
+					break;
+				case FormattingType.None:
+					format.fill.Formatting = FormattingMode.None;
+					break;
+				default:
+					format.fill.Formatting = FormattingMode.Automatic;
+					break;
+			}
+			if (border.IsVisible)
+			{
+				format.line.Formatting = FormattingMode.Custom;
+				format.line.Color = border.Color;
+				format.line.LineStyle.Width = border.Weight == WeightType.WideLine ? 3 : (border.Weight == WeightType.MediumLine ? 2 : 1);
+			}
+			else
+			{
+				format.line.Formatting = FormattingMode.None;
+			}
+		}
+	}
+}

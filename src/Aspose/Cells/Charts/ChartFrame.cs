@@ -1,0 +1,212 @@
+using System.Runtime.InteropServices;
+using Aspose.Cells.Drawing;
+
+namespace Aspose.Cells.Charts
+{
+	/// <summary>
+	/// A framed element of a chart: its border, its area and its place in the chart, in units of
+	/// 1/4000 of the chart's width and height.
+	/// </summary>
+	[ComVisible(true)]
+	public class ChartFrame
+	{
+		private Chart chart;
+
+		private ChartFrameKind kind;
+
+		private Line border = new Line();
+
+		private Area area = new Area();
+
+		private int x;
+
+		private int y;
+
+		private int width;
+
+		private int height;
+
+		private bool isAutomatic = true;
+
+		internal bool m_IsAutoXPos = true;
+
+		internal bool m_IsAutoYPos = true;
+
+		internal bool m_isAutoSize = true;
+
+		/// <summary>
+		/// True when the inner bounds (the plot without its tick labels) were set last.
+		/// </summary>
+		internal bool IsInnerMode;
+
+		internal ChartFrame(Chart chart)
+		{
+			this.chart = chart;
+		}
+
+		internal Chart Chart
+		{
+			get
+			{
+				return this.chart;
+			}
+		}
+
+		public Line Border
+		{
+			get
+			{
+				return this.border;
+			}
+		}
+
+		public Area Area
+		{
+			get
+			{
+				return this.area;
+			}
+		}
+
+		/// <summary>
+		/// True while the chart lays the frame out itself.
+		/// </summary>
+		public bool IsAutomaticSize
+		{
+			get
+			{
+				return this.isAutomatic;
+			}
+		}
+
+		public virtual int X
+		{
+			get
+			{
+				return this.method_22();
+			}
+			set
+			{
+				this.method_21(value);
+				this.method_30(false);
+				this.m_IsAutoXPos = false;
+			}
+		}
+
+		public virtual int Y
+		{
+			get
+			{
+				return this.method_24();
+			}
+			set
+			{
+				this.method_23(value);
+				this.method_30(false);
+				this.m_IsAutoYPos = false;
+			}
+		}
+
+		public virtual int Height
+		{
+			get
+			{
+				return this.method_25();
+			}
+			set
+			{
+				this.method_26(value);
+				this.method_30(false);
+				this.m_isAutoSize = false;
+			}
+		}
+
+		public virtual int Width
+		{
+			get
+			{
+				return this.method_28();
+			}
+			set
+			{
+				this.method_27(value);
+				this.method_30(false);
+				this.m_isAutoSize = false;
+			}
+		}
+
+		/// <summary>
+		/// Lets the chart place and size the frame again.
+		/// </summary>
+		public virtual void SetPositionAuto()
+		{
+			this.method_30(true);
+			this.m_IsAutoXPos = true;
+			this.m_IsAutoYPos = true;
+			this.m_isAutoSize = true;
+		}
+
+		internal void method_8(ChartFrameKind kind)
+		{
+			this.kind = kind;
+		}
+
+		internal void method_21(int value)
+		{
+			this.x = value;
+		}
+
+		internal int method_22()
+		{
+			return this.x;
+		}
+
+		internal void method_23(int value)
+		{
+			this.y = value;
+		}
+
+		internal int method_24()
+		{
+			return this.y;
+		}
+
+		internal int method_25()
+		{
+			return this.height;
+		}
+
+		internal void method_26(int value)
+		{
+			this.height = value;
+		}
+
+		internal void method_27(int value)
+		{
+			this.width = value;
+		}
+
+		internal int method_28()
+		{
+			return this.width;
+		}
+
+		internal void method_30(bool isAutomatic)
+		{
+			this.isAutomatic = isAutomatic;
+		}
+
+		internal void Copy(ChartFrame source)
+		{
+			this.x = source.x;
+			this.y = source.y;
+			this.width = source.width;
+			this.height = source.height;
+			this.isAutomatic = source.isAutomatic;
+			this.m_IsAutoXPos = source.m_IsAutoXPos;
+			this.m_IsAutoYPos = source.m_IsAutoYPos;
+			this.m_isAutoSize = source.m_isAutoSize;
+			this.IsInnerMode = source.IsInnerMode;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Aspose.Cells.Charts
+{
+	/// <summary>
+	/// Which element of a chart a frame is.
+	/// </summary>
+	internal enum ChartFrameKind
+	{
+		const_0,
+		const_1
+	}
+}

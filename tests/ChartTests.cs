@@ -1,0 +1,206 @@
+using System;
+using System.Drawing;
+using System.IO;
+using Aspose.Cells;
+using Aspose.Cells.Charts;
+using Aspose.Cells.Rendering;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class ChartTests
+	{
+		/// <summary>
+		/// The first colour of the default chart palette, which the first series (or a pie's first
+		/// slice) takes.
+		/// </summary>
+		private static readonly Color First = Color.FromArgb(0x99, 0x99, 0xFF);
+
+		private static Chart MakeChart(ChartType type, params double[] values)
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			for (int i = 0; i < values.Length; i++)
+			{
+				sheet.Cells[i, 0].PutValue(values[i]);
+			}
+			Chart chart = sheet.Charts[sheet.Charts.Add(type, 1, 2, 16, 9)];
+			if (values.Length > 0)
+			{
+				chart.NSeries.Add("A1:A" + values.Length, true);
+			}
+			return chart;
+		}
+
+		private static Bitmap DrawPng(Chart chart)
+		{
+			MemoryStream stream = new MemoryStream();
+			chart.ToImage(stream, new ImageOrPrintOptions());
+			stream.Position = 0;
+			return new Bitmap(stream);
+		}
+
+		[Fact]
+		public void ClusteredColumnBarsStandInTheRatioOfTheirCells()
+		{
+			// A1:A3 = 1, 2, 3: three bars of the first palette colour stand on one baseline, their
+			// heights 1:2:3, on the grey plot area of a new column chart.
+			using (Bitmap bitmap = DrawPng(MakeChart(ChartType.Column, 1, 2, 3)))
+			{
+				int[] heights = new int[3];
+				int[] bottoms = new int[3];
+				int[] lefts = new int[3];
+				int bars = 0;
+				bool inBar = false;
+				for (int x = 0; x < bitmap.Width; x++)
+				{
+					int top = -1;
+					int bottom = -1;
+					for (int row = 0; row < bitmap.Height; row++)
+					{
+						if (bitmap.GetPixel(x, row).ToArgb() == First.ToArgb())
+						{
+							if (top < 0)
+							{
+								top = row;
+							}
+							bottom = row;
+						}
+					}
+					if (top >= 0 && !inBar)
+					{
+						Assert.True(bars < 3);
+						heights[bars] = bottom - top;
+						bottoms[bars] = bottom;
+						lefts[bars] = x;
+						bars++;
+					}
+					inBar = top >= 0;
+				}
+				Assert.Equal(3, bars);
+				Assert.InRange(bottoms[1] - bottoms[0], -1, 1);
+				Assert.InRange(bottoms[2] - bottoms[0], -1, 1);
+				Assert.InRange(heights[1] - 2 * heights[0], -2, 2);
+				Assert.InRange(heights[2] - 3 * heights[0], -2, 2);
+				Assert.Equal(Color.FromArgb(192, 192, 192).ToArgb(), bitmap.GetPixel(lefts[0] + 5, bottoms[0] - heights[0] - 5).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void PieSlicesTakeTheirShareOfTheCircle()
+		{
+			// 1, 1, 2: clockwise from twelve o'clock slices of 90, 90 and 180 degrees in the first
+			// three palette colours, on a plot area left white.
+			using (Bitmap bitmap = DrawPng(MakeChart(ChartType.Pie, 1, 1, 2)))
+			{
+				int left = bitmap.Width;
+				int right = 0;
+				int top = bitmap.Height;
+				int bottom = 0;
+				for (int x = 2; x < bitmap.Width - 2; x++)
+				{
+					for (int y = 2; y < bitmap.Height - 2; y++)
+					{
+						if (bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+						{
+							left = Math.Min(left, x);
+							right = Math.Max(right, x);
+							top = Math.Min(top, y);
+							bottom = Math.Max(bottom, y);
+						}
+					}
+				}
+				Rectangle pie = new Rectangle(left, top, right - left, bottom - top);
+				Color second = Color.FromArgb(0x99, 0x33, 0x66);
+				Color third = Color.FromArgb(0xFF, 0xFF, 0xCC);
+				Assert.Equal(First.ToArgb(), RimColor(bitmap, pie, 10).ToArgb());
+				Assert.Equal(First.ToArgb(), RimColor(bitmap, pie, 80).ToArgb());
+				Assert.Equal(second.ToArgb(), RimColor(bitmap, pie, 100).ToArgb());
+				Assert.Equal(second.ToArgb(), RimColor(bitmap, pie, 170).ToArgb());
+				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 190).ToArgb());
+				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 350).ToArgb());
+			}
+		}
+
+		/// <summary>
+		/// The pixel at four fifths of the radius of a pie drawn in a box, at an angle clockwise
+		/// from twelve o'clock.
+		/// </summary>
+		private static Color RimColor(Bitmap bitmap, Rectangle pie, double degrees)
+		{
+			double radians = degrees * Math.PI / 180.0;
+			double centerX = pie.X + pie.Width / 2.0;
+			double centerY = pie.Y + pie.Height / 2.0;
+			return bitmap.GetPixel((int)(centerX + 0.4 * pie.Width * Math.Sin(radians)), (int)(centerY - 0.4 * pie.Height * Math.Cos(radians)));
+		}
+
+		[Fact]
+		public void LineChartDrawsItsSeriesOnThePlotArea()
+		{
+			// A chart without series leaves its plot area plain; a line of 1, 3, 2 draws on it in
+			// the first palette colour.
+			using (Bitmap blank = MakeChart(ChartType.Line).ToImage(new ImageOrPrintOptions()))
+			using (Bitmap line = MakeChart(ChartType.Line, 1, 3, 2).ToImage(new ImageOrPrintOptions()))
+			{
+				Assert.Equal(blank.Size, line.Size);
+				Assert.Equal(0, CountColor(blank, First));
+				Assert.True(CountColor(line, First) > 100);
+			}
+		}
+
+		private static int CountColor(Bitmap bitmap, Color color)
+		{
+			int count = 0;
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				for (int y = 0; y < bitmap.Height; y++)
+				{
+					if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		[Fact]
+		public void CubePointsPastTheCountThrow()
+		{
+			// A chart not drawn in 3-D has no plot box corners.
+			Chart chart = MakeChart(ChartType.Column, 1, 2);
+			chart.ToImage(new ImageOrPrintOptions()).Dispose();
+			Assert.Equal(0, chart.Walls.GetCubePointCount());
+			CellsException error = Assert.Throws<CellsException>(() => chart.Walls.GetCubePointXPx(0));
+			Assert.Equal("index must be less than GetCubePointCount()", error.Message);
+			Assert.Equal(ExceptionType.Chart, error.Code);
+		}
+
+		[Theory]
+		[InlineData(new double[] { 1, 2, 3 }, 0.0, 3.0)]
+		[InlineData(new double[] { 0.3, 7 }, 0.0, 8.0)]
+		[InlineData(new double[] { -3, 7 }, -4.0, 8.0)]
+		[InlineData(new double[] { -1, -23 }, -25.0, 0.0)]
+		public void ValueAxisTakesWholeStepsAroundTheValues(double[] values, double min, double max)
+		{
+			// Steps of 1, 2 or 5 times a power of ten, about a fifth of the range from zero.
+			Chart chart = MakeChart(ChartType.Column, values);
+			chart.ToImage(new ImageOrPrintOptions()).Dispose();
+			Assert.Equal(min, chart.ValueAxis.MinValue, 9);
+			Assert.Equal(max, chart.ValueAxis.MaxValue, 9);
+		}
+
+		[Fact]
+		public void SeriesFollowColumnsOrRowsOfTheRange()
+		{
+			Chart chart = MakeChart(ChartType.Column);
+			Assert.Equal(0, chart.NSeries.Add("A1:B3", true));
+			Assert.Equal(2, chart.NSeries.Add("A1:B3", false));
+			Assert.Equal(5, chart.NSeries.Count);
+			Assert.Equal("A1:A3", chart.NSeries[0].Values);
+			Assert.Equal("B1:B3", chart.NSeries[1].Values);
+			Assert.Equal("A3:B3", chart.NSeries[4].Values);
+			Assert.Throws<CellsException>(() => chart.Worksheet.Charts.Add(ChartType.Pie, 5, 5, 5, 9));
+		}
+	}
+}
