@@ -21,6 +21,7 @@ namespace Example
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
 			ChartJob.Run(outputFolder);
+			XlsxJob.Run(outputFolder);
 			return 0;
 		}
 	}
