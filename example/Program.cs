@@ -22,6 +22,8 @@ namespace Example
 			FileFormatJob.Run(outputFolder);
 			ChartJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
+			ConditionalFormattingJob.Run(outputFolder);
+			ReplaceJob.Run(outputFolder);
 			return 0;
 		}
 	}

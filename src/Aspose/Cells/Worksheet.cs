@@ -16,6 +16,8 @@ namespace Aspose.Cells
 
 		private Aspose.Cells.Charts.ChartCollection charts;
 
+		private ConditionalFormattingCollection conditionalFormattings;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
@@ -62,6 +64,21 @@ namespace Aspose.Cells
 			get
 			{
 				return this.cells;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's conditional formats.
+		/// </summary>
+		public ConditionalFormattingCollection ConditionalFormattings
+		{
+			get
+			{
+				if (this.conditionalFormattings == null)
+				{
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+				}
+				return this.conditionalFormattings;
 			}
 		}
 
