@@ -202,5 +202,15 @@ namespace Cells.Tests
 			Assert.Equal("A3:B3", chart.NSeries[4].Values);
 			Assert.Throws<CellsException>(() => chart.Worksheet.Charts.Add(ChartType.Pie, 5, 5, 5, 9));
 		}
+	
+		[Fact]
+		public void FallbackMetricsMeasureByArialAdvanceWidths()
+		{
+			// Arial's advance widths in 2048 units to the em: each digit 1139, "A" 1366. At 2048
+			// pixels per em a width is its advance; at 11, "A0" is 2505 * 11 / 2048 = 13.45 pixels.
+			Assert.Equal(1139f, App.Helpers.GraphicsPathHelper.MeasureMaxDigitWidth("Arial", 2048, FontStyle.Regular));
+			Assert.Equal(13, App.Helpers.GraphicsPathHelper.MeasureTextWidth("A0", "Arial", 11f, FontStyle.Regular));
+			Assert.Equal(FontStyle.Regular, FontData.FontFallbackResolver.smethod_3("No Such Font", FontStyle.Bold, false).Style);
+		}
 	}
 }

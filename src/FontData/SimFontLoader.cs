@@ -5,6 +5,7 @@ using App.Helpers;
 using App.Records;
 using App.Nodes;
 using Markup;
+using Hashing;
 
 namespace FontData
 {

@@ -1,0 +1,9 @@
+namespace FontData
+{
+	/// <summary>
+	/// Where text measurements come from.
+	/// </summary>
+	internal interface IMeasurementSource
+	{
+	}
+}
