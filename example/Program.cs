@@ -21,6 +21,7 @@ namespace Example
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
+			PageJob.Run(outputFolder);
 			return 0;
 		}
 	}

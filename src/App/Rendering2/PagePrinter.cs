@@ -122,10 +122,18 @@ namespace App.Rendering2
 		private PrinterSettings CreatePrinterSettings(string printerName)
 		{
 			PrinterSettings printerSettings = new PrinterSettings();
-			printerSettings.PrinterName = printerName;
-			// IsValid is false when no installed printer has this name, so a wrong name fails here
-			// rather than at Print.
-			if (!printerSettings.IsValid)
+			// Mono's PrinterName setter fails on a name no installed printer has, so such a name is
+			// not set and fails here rather than at Print.
+			bool installed = false;
+			foreach (string name in PrinterSettings.InstalledPrinters)
+			{
+				installed |= name == printerName;
+			}
+			if (installed)
+			{
+				printerSettings.PrinterName = printerName;
+			}
+			if (!installed || !printerSettings.IsValid)
 			{
 				throw new CellsException(ExceptionType.InvalidData, "\"" + printerName + "\" Printer not found!");
 			}

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Aspose.Cells.Charts;
 using Aspose.Cells.Drawing;
 
 

@@ -25,6 +25,8 @@ namespace Aspose.Cells
 
 		private InternalColor color = new InternalColor(false);
 
+		private FontUnderlineType underline;
+
 		private WorksheetCollection worksheets;
 
 		/// <summary>
@@ -164,6 +166,33 @@ namespace Aspose.Cells
 			}
 		}
 
+		public FontUnderlineType Underline
+		{
+			get
+			{
+				return this.underline;
+			}
+			set
+			{
+				this.underline = value;
+			}
+		}
+
+		/// <summary>
+		/// The font colour as stored: automatic, RGB, theme (with tint) or palette index.
+		/// </summary>
+		internal InternalColor InternalColor
+		{
+			get
+			{
+				return this.color;
+			}
+			set
+			{
+				this.color = value;
+			}
+		}
+
 		/// <summary>
 		/// Same name, size, weight, slant, effects and colour.
 		/// </summary>
@@ -181,6 +210,7 @@ namespace Aspose.Cells
 			this.isStrikeout = source.isStrikeout;
 			this.isSuperscript = source.isSuperscript;
 			this.isSubscript = source.isSubscript;
+			this.underline = source.underline;
 			this.color.CopyFrom(source.color);
 		}
 	}

@@ -20,6 +20,8 @@ namespace Aspose.Cells
 
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
 
+		private string fileName;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -113,6 +115,17 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The path the workbook was last saved to; null until then.
+		/// </summary>
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+		}
+
 		public WorkbookSettings Settings
 		{
 			get
@@ -126,6 +139,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public void Save(string fileName, SaveFormat saveFormat)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveFormat);
@@ -133,7 +147,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003 and Xlsx are the
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
 		/// formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
@@ -141,6 +155,11 @@ namespace Aspose.Cells
 			if (saveFormat == SaveFormat.Xlsx)
 			{
 				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Pdf)
+			{
+				new ns50.DocumentModel(this).Write(stream);
 				return;
 			}
 			if (saveFormat != SaveFormat.Excel97To2003)

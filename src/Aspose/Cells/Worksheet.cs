@@ -21,6 +21,8 @@ namespace Aspose.Cells
 		/// </summary>
 		private int pageLayoutZoom = 100;
 
+		private PageSetup pageSetup = new PageSetup();
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -56,6 +58,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 

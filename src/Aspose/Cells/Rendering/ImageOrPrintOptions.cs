@@ -1,4 +1,5 @@
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 
 namespace Aspose.Cells.Rendering
@@ -10,6 +11,12 @@ namespace Aspose.Cells.Rendering
 	public class ImageOrPrintOptions
 	{
 		private ImageFormat imageFormat = ImageFormat.Png;
+
+		private PrintPageEventHandler customPrintPageEventHandler;
+
+		private QueryPageSettingsEventHandler customQueryPageSettingsEventHandler;
+
+		private bool printWithStatusDialog = true;
 
 		/// <summary>
 		/// The format of the image written; PNG unless set.
@@ -23,6 +30,51 @@ namespace Aspose.Cells.Rendering
 			set
 			{
 				this.imageFormat = value;
+			}
+		}
+
+		/// <summary>
+		/// When set, printing calls this handler for each page instead of drawing the sheet's pages.
+		/// </summary>
+		public PrintPageEventHandler CustomPrintPageEventHandler
+		{
+			get
+			{
+				return this.customPrintPageEventHandler;
+			}
+			set
+			{
+				this.customPrintPageEventHandler = value;
+			}
+		}
+
+		/// <summary>
+		/// When set, printing calls this handler before each page to change its page settings.
+		/// </summary>
+		public QueryPageSettingsEventHandler CustomQueryPageSettingsEventHandler
+		{
+			get
+			{
+				return this.customQueryPageSettingsEventHandler;
+			}
+			set
+			{
+				this.customQueryPageSettingsEventHandler = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether printing shows the print controller's status dialog; true unless set.
+		/// </summary>
+		public bool PrintWithStatusDialog
+		{
+			get
+			{
+				return this.printWithStatusDialog;
+			}
+			set
+			{
+				this.printWithStatusDialog = value;
 			}
 		}
 	}

@@ -1,0 +1,287 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using Aspose.Cells;
+using Aspose.Cells.Rendering;
+
+namespace ArabicShaping
+{
+	/// <summary>
+	/// Lays a worksheet's used range out into pages (down, then across) and draws a page: the cells'
+	/// text, the grid, and the header and footer expanded for that page. Sizes are pixels at 96 dpi;
+	/// the margins are the default ones (0.7 inch at the sides, 0.75 inch at top and bottom, header
+	/// and footer 0.3 inch from the edge).
+	/// </summary>
+	internal class PageRenderer
+	{
+		private const float MarginLeft = 67.2f;
+
+		private const float MarginTop = 72f;
+
+		private const float HeaderMargin = 28.8f;
+
+		private ImageOrPrintOptions options;
+
+		/// <summary>
+		/// One WorksheetHolder per page.
+		/// </summary>
+		internal ArrayList arrayList_1 = new ArrayList();
+
+		internal PageRenderer(Worksheet worksheet, ImageOrPrintOptions options)
+		{
+			this.options = options;
+			Cells cells = worksheet.Cells;
+			int maxRow = cells.MaxDataRow;
+			int maxColumn = cells.MaxDataColumn;
+			if (maxRow < 0 || maxColumn < 0)
+			{
+				return;
+			}
+			SizeF page = PageRenderer.smethod_0(worksheet);
+			ArrayList columnStarts = PageRenderer.smethod_1(page.Width - 2f * MarginLeft, maxColumn, cells, false);
+			ArrayList rowStarts = PageRenderer.smethod_1(page.Height - 2f * MarginTop, maxRow, cells, true);
+			for (int c = 0; c < columnStarts.Count; c++)
+			{
+				int lastColumn = (c + 1 < columnStarts.Count) ? ((int)columnStarts[c + 1] - 1) : maxColumn;
+				for (int r = 0; r < rowStarts.Count; r++)
+				{
+					int lastRow = (r + 1 < rowStarts.Count) ? ((int)rowStarts[r + 1] - 1) : maxRow;
+					this.arrayList_1.Add(new WorksheetHolder(worksheet, (int)rowStarts[r], lastRow, (int)columnStarts[c], lastColumn));
+				}
+			}
+		}
+
+		internal int PageCount
+		{
+			get
+			{
+				return this.arrayList_1.Count;
+			}
+		}
+
+		/// <summary>
+		/// The paper of the sheet in pixels, turned for landscape.
+		/// </summary>
+		internal static SizeF smethod_0(Worksheet worksheet)
+		{
+			SizeF size = (worksheet.PageSetup.PaperSize == PaperSizeType.PaperA4) ? new SizeF(793.7f, 1122.5f) : new SizeF(816f, 1056f);
+			if (worksheet.PageSetup.Orientation == PageOrientationType.Landscape)
+			{
+				size = new SizeF(size.Height, size.Width);
+			}
+			return size;
+		}
+
+		/// <summary>
+		/// The first row (or column) of each page: a page takes rows while they fit in room; a row
+		/// taller than room gets a page of its own.
+		/// </summary>
+		private static ArrayList smethod_1(float room, int last, Cells cells, bool rows)
+		{
+			ArrayList starts = new ArrayList();
+			starts.Add(0);
+			float used = 0f;
+			for (int i = 0; i <= last; i++)
+			{
+				float size = rows ? cells.GetRowHeightPixel(i) : cells.GetColumnWidthPixel(i);
+				if (used > 0f && used + size > room)
+				{
+					starts.Add(i);
+					used = 0f;
+				}
+				used += size;
+			}
+			return starts;
+		}
+
+		/// <summary>
+		/// Prints page pageIndex on e.Graphics; false when there is no such page.
+		/// </summary>
+		internal bool method_5(int pageIndex, ImageOrPrintOptions options, PrintPageEventArgs e)
+		{
+			if (pageIndex < 0 || pageIndex >= this.arrayList_1.Count)
+			{
+				return false;
+			}
+			// The page goes to the printer as an image at twice the pixels; a printer's graphics
+			// count in hundredths of an inch.
+			SizeF size = PageRenderer.smethod_0(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			using (Bitmap bitmap = this.method_11(pageIndex, 2f))
+			{
+				e.Graphics.DrawImage(bitmap, 0f, 0f, size.Width * 100f / 96f, size.Height * 100f / 96f);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Page pageIndex drawn on a white bitmap of scale times its pixels.
+		/// </summary>
+		private Bitmap method_11(int pageIndex, float scale)
+		{
+			SizeF size = PageRenderer.smethod_0(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			Bitmap bitmap = new Bitmap((int)Math.Ceiling(size.Width * scale), (int)Math.Ceiling(size.Height * scale));
+			bitmap.SetResolution(96f * scale, 96f * scale);
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.Clear(Color.White);
+				this.method_7(pageIndex, graphics, scale);
+			}
+			return bitmap;
+		}
+
+		/// <summary>
+		/// Writes page pageIndex to stream as an image in the options' format.
+		/// </summary>
+		internal void method_8(int pageIndex, Stream stream)
+		{
+			using (Bitmap bitmap = this.method_11(pageIndex, 1f))
+			{
+				bitmap.Save(stream, this.options.ImageFormat);
+			}
+		}
+
+		/// <summary>
+		/// Draws page pageIndex with its top-left corner at the origin of graphics, whose units are
+		/// scale times a pixel at 96 dpi.
+		/// </summary>
+		internal void method_7(int pageIndex, Graphics graphics, float scale)
+		{
+			ArrayList texts = new ArrayList();
+			ArrayList lines = new ArrayList();
+			this.method_6(pageIndex, texts, lines);
+			graphics.ScaleTransform(scale, scale);
+			using (Pen pen = new Pen(Color.LightGray, 1f))
+			{
+				for (int i = 0; i < lines.Count; i += 2)
+				{
+					graphics.DrawLine(pen, (PointF)lines[i], (PointF)lines[i + 1]);
+				}
+			}
+			foreach (PageTextItem item in texts)
+			{
+				Color color = item.Font.Color;
+				using (System.Drawing.Font font = TextMeasure.smethod_0(item.Font, 1.0))
+				using (Brush brush = new SolidBrush(color.IsEmpty ? Color.Black : color))
+				{
+					graphics.DrawString(item.Text, font, brush, item.X, item.Y, TextMeasure.Format);
+				}
+			}
+		}
+
+		/// <summary>
+		/// What page pageIndex shows: texts gets PageTextItem runs placed on the page, lines the grid
+		/// as pairs of end points.
+		/// </summary>
+		internal void method_6(int pageIndex, ArrayList texts, ArrayList lines)
+		{
+			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
+			Worksheet worksheet = holder.worksheet_0;
+			Cells cells = worksheet.Cells;
+			SizeF page = PageRenderer.smethod_0(worksheet);
+			int columnCount = holder.int_3 - holder.int_2 + 1;
+			float[] lefts = new float[columnCount + 1];
+			lefts[0] = MarginLeft;
+			for (int c = 0; c < columnCount; c++)
+			{
+				lefts[c + 1] = lefts[c] + cells.GetColumnWidthPixel(holder.int_2 + c);
+			}
+			float top = MarginTop;
+			for (int row = holder.int_0; row <= holder.int_1; row++)
+			{
+				float bottom = top + cells.GetRowHeightPixel(row);
+				lines.Add(new PointF(lefts[0], top));
+				lines.Add(new PointF(lefts[columnCount], top));
+				for (int c = 0; c < columnCount; c++)
+				{
+					Cell cell = cells.CheckCell(row, holder.int_2 + c);
+					string text = (cell == null) ? "" : cell.StringValue;
+					if (text.Length == 0 || bottom <= top)
+					{
+						continue;
+					}
+					Aspose.Cells.Font font = cell.GetStyle().Font;
+					SizeF size = TextMeasure.smethod_16(text, font, 1.0);
+					// Numbers stand at the right of their cell, other values at the left.
+					float x = (cell.Type == CellValueType.IsNumeric) ? (lefts[c + 1] - 2f - size.Width) : (lefts[c] + 2f);
+					texts.Add(new PageTextItem(text, font, x, bottom - 1f - size.Height, size.Width, size.Height));
+				}
+				top = bottom;
+			}
+			lines.Add(new PointF(lefts[0], top));
+			lines.Add(new PointF(lefts[columnCount], top));
+			for (int c = 0; c <= columnCount; c++)
+			{
+				lines.Add(new PointF(lefts[c], MarginTop));
+				lines.Add(new PointF(lefts[c], top));
+			}
+			int number = pageIndex + 1;
+			this.method_9(worksheet.PageSetup.GetText(true), worksheet, number, page, true, texts);
+			this.method_9(worksheet.PageSetup.GetText(false), worksheet, number, page, false, texts);
+		}
+
+		/// <summary>
+		/// Expands a header (or footer) text for page number and places its sections' lines: left,
+		/// centred or right between the side margins, the header's first line HeaderMargin from the
+		/// top edge, the footer's last line HeaderMargin from the bottom edge.
+		/// </summary>
+		private void method_9(string text, Worksheet worksheet, int number, SizeF page, bool isHeader, ArrayList texts)
+		{
+			if (text.Length == 0)
+			{
+				return;
+			}
+			HeaderFooterState state = this.method_10(text, worksheet, number, page);
+			for (int section = 0; section < 3; section++)
+			{
+				ArrayList sectionLines = state.arrayList_0[section];
+				float height = 0f;
+				foreach (ArrayList line in sectionLines)
+				{
+					height += PageRenderer.smethod_2(line, false);
+				}
+				float y = isHeader ? HeaderMargin : (page.Height - HeaderMargin - height);
+				foreach (ArrayList line in sectionLines)
+				{
+					float lineHeight = PageRenderer.smethod_2(line, false);
+					float width = PageRenderer.smethod_2(line, true);
+					float x = (section == 0) ? MarginLeft : ((section == 1) ? ((page.Width - width) / 2f) : (page.Width - MarginLeft - width));
+					foreach (PageTextItem run in line)
+					{
+						if (run.Text.Length != 0)
+						{
+							texts.Add(new PageTextItem(run.Text, run.Font, x, y + lineHeight - run.Height, run.Width, run.Height));
+						}
+						x += run.Width;
+					}
+					y += lineHeight;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The header or footer text expanded for page number of this sheet's pages.
+		/// </summary>
+		internal HeaderFooterState method_10(string text, Worksheet worksheet, int number, SizeF page)
+		{
+			HeaderFooterState state = new HeaderFooterState(worksheet, number, this.arrayList_1.Count, page.Width - 2f * MarginLeft);
+			state.method_6(text);
+			return state;
+		}
+
+		/// <summary>
+		/// A line's width (the sum of its runs') or height (its tallest run's).
+		/// </summary>
+		private static float smethod_2(ArrayList line, bool width)
+		{
+			float result = 0f;
+			foreach (PageTextItem run in line)
+			{
+				result = width ? (result + run.Width) : Math.Max(result, run.Height);
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace ArabicShaping
+{
+	/// <summary>
+	/// Takes the codes SpecialCodeToken leaves: &L, &C and &R go to SectionBreakToken, &G (a
+	/// picture, not drawn) is dropped, the rest are font codes for FontCodeToken.
+	/// </summary>
+	internal class SectionCodeToken : HeaderFooterCode
+	{
+		public SectionCodeToken(HeaderFooterState state)
+		{
+			this.State = state;
+		}
+
+		public override ParseResult Parse(ref string text)
+		{
+			// The text so far keeps the font it was written in.
+			if (this.State.string_0.Length != 0)
+			{
+				this.State.method_5();
+			}
+			switch (text[1])
+			{
+			case 'L':
+				this.State.int_2 = 0;
+				this.State.class1543_6 = this.State.class1543_7;
+				break;
+			case 'C':
+				this.State.int_2 = 1;
+				this.State.class1543_6 = this.State.class1543_7;
+				break;
+			case 'R':
+				this.State.int_2 = 2;
+				this.State.class1543_6 = this.State.class1543_7;
+				break;
+			case 'G':
+				text = text.Substring(2);
+				this.State.class1543_6 = this.State.class1543_0;
+				break;
+			default:
+				this.State.class1543_6 = this.State.class1543_8;
+				break;
+			}
+			return ParseResult.const_0;
+		}
+	}
+}

@@ -1,0 +1,195 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Text;
+using ArabicShaping;
+using Aspose.Cells;
+using Aspose.Cells.Rendering;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class PageTests
+	{
+		/// <summary>
+		/// A sheet "Data" of rows rows of text in column A; 45 rows of 20 pixels fill a Letter page.
+		/// </summary>
+		private static Worksheet MakeSheet(int rows)
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			sheet.Name = "Data";
+			for (int i = 0; i < rows; i++)
+			{
+				sheet.Cells[i, 0].PutValue("Row " + (i + 1));
+			}
+			sheet.PageSetup.SetHeader(0, "&LPage &P of &N");
+			sheet.PageSetup.SetFooter(1, "&C&A");
+			return sheet;
+		}
+
+		private static int DarkPixels(Bitmap bitmap, Rectangle area)
+		{
+			int count = 0;
+			for (int y = area.Top; y < area.Bottom; y++)
+			{
+				for (int x = area.Left; x < area.Right; x++)
+				{
+					if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f)
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		private static string LineText(ArrayList line)
+		{
+			StringBuilder builder = new StringBuilder();
+			foreach (PageTextItem run in line)
+			{
+				builder.Append(run.Text);
+			}
+			return builder.ToString();
+		}
+
+		[Fact]
+		public void PageImageShowsHeaderAndFooterOfItsPage()
+		{
+			Worksheet sheet = MakeSheet(120);
+			SheetRender render = new SheetRender(sheet, new ImageOrPrintOptions());
+			Assert.Equal(3, render.PageCount);
+			MemoryStream stream = new MemoryStream();
+			render.ToImage(1, stream);
+			stream.Position = 0;
+			using (Bitmap bitmap = new Bitmap(stream))
+			{
+				Assert.Equal(new Size(816, 1056), bitmap.Size);
+				// The header band (0.3 inch from the top, left margin) and the footer band (centre,
+				// 0.3 inch from the bottom) hold text; the band between header and cells is blank.
+				Assert.True(DarkPixels(bitmap, new Rectangle(67, 28, 150, 20)) > 20);
+				Assert.True(DarkPixels(bitmap, new Rectangle(358, 1008, 100, 20)) > 10);
+				Assert.Equal(0, DarkPixels(bitmap, new Rectangle(67, 50, 600, 20)));
+				// The grid: the top line of the cells at 0.75 inch, the left one at 0.7 inch.
+				Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(100, 72).ToArgb());
+				Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(67, 100).ToArgb());
+			}
+			ArrayList texts = new ArrayList();
+			new PageRenderer(sheet, new ImageOrPrintOptions()).method_6(1, texts, new ArrayList());
+			StringBuilder header = new StringBuilder();
+			string footer = null;
+			foreach (PageTextItem item in texts)
+			{
+				if (item.Y < 50f)
+				{
+					header.Append(item.Text);
+				}
+				else if (item.Y > 1000f)
+				{
+					footer = item.Text;
+				}
+			}
+			Assert.Equal("Page 2 of 3", header.ToString());
+			Assert.Equal("Data", footer);
+			Assert.Contains(texts.ToArray(), item => ((PageTextItem)item).Text == "Row 46");
+		}
+
+		[Fact]
+		public void BoldCodeTogglesBoldOfTheTextAfterIt()
+		{
+			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);
+			state.method_6("a&Bb&Bc");
+			ArrayList line = (ArrayList)state.arrayList_0[1][0];
+			Assert.Equal(3, line.Count);
+			Assert.False(((PageTextItem)line[0]).Font.IsBold);
+			Assert.Equal("b", ((PageTextItem)line[1]).Text);
+			Assert.True(((PageTextItem)line[1]).Font.IsBold);
+			Assert.False(((PageTextItem)line[2]).Font.IsBold);
+		}
+
+		[Fact]
+		public void CodesExpandIntoSectionsLinesAndFonts()
+		{
+			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 4, 9, 600f);
+			state.method_6("&L&\"Arial,Bold Italic\"&14&P+2/&N&C&&x\nnext&R&A &I&U");
+			ArrayList left = (ArrayList)state.arrayList_0[0][0];
+			Assert.Equal("6/9", LineText(left));
+			PageTextItem run = (PageTextItem)left[0];
+			Assert.Equal("Arial", run.Font.Name);
+			Assert.True(run.Font.IsBold && run.Font.IsItalic);
+			Assert.Equal(14, run.Font.Size);
+			// Each section starts again from the default font.
+			Assert.Equal(2, state.arrayList_0[1].Count);
+			Assert.Equal("&x", LineText((ArrayList)state.arrayList_0[1][0]));
+			Assert.Equal("next", LineText((ArrayList)state.arrayList_0[1][1]));
+			Assert.False(((PageTextItem)((ArrayList)state.arrayList_0[1][1])[0]).Font.IsBold);
+			Assert.Equal("Data ", LineText((ArrayList)state.arrayList_0[2][0]));
+		}
+
+		[Fact]
+		public void UnknownCodeLetterIsNoFontSize()
+		{
+			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);
+			Assert.Throws<FormatException>(() => state.method_6("&Qx"));
+		}
+
+		[Fact]
+		public void PrintingPagesTwoToFourOfFivePrintsThree()
+		{
+			Worksheet sheet = MakeSheet(200);
+			ImageOrPrintOptions options = new ImageOrPrintOptions();
+			options.PrintWithStatusDialog = false;
+			int pages = 0;
+			options.CustomQueryPageSettingsEventHandler = (sender, e) => pages++;
+			SheetRender render = new SheetRender(sheet, options);
+			Assert.Equal(5, render.PageCount);
+			// "PDF" is CUPS's PDF printer (printer-driver-cups-pdf); each page printed asks for its
+			// page settings once.
+			render.ToPrinter("PDF", 1, 3);
+			Assert.Equal(3, pages);
+		}
+
+		[Fact]
+		public void UnknownPrinterThrows()
+		{
+			SheetRender render = new SheetRender(MakeSheet(10), new ImageOrPrintOptions());
+			CellsException error = Assert.Throws<CellsException>(() => render.ToPrinter("No Such Printer"));
+			Assert.Equal("\"No Such Printer\" Printer not found!", error.Message);
+		}
+
+		[Fact]
+		public void SavedPdfHoldsCellTextsAndHeader()
+		{
+			Worksheet sheet = MakeSheet(120);
+			string path = Path.Combine(Path.GetTempPath(), "pages-" + Guid.NewGuid().ToString("N") + ".pdf");
+			try
+			{
+				sheet.Workbook.Save(path, SaveFormat.Pdf);
+				byte[] bytes = File.ReadAllBytes(path);
+				Assert.Equal("%PDF-", Encoding.ASCII.GetString(bytes, 0, 5));
+				ProcessStartInfo start = new ProcessStartInfo("pdftotext", "\"" + path + "\" -");
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				using (Process process = Process.Start(start))
+				{
+					string text = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					Assert.Equal(0, process.ExitCode);
+					Assert.Contains("Page 1 of 3", text);
+					Assert.Contains("Page 3 of 3", text);
+					Assert.Contains("Row 1\n", text);
+					Assert.Contains("Row 120", text);
+					Assert.Contains("Data", text);
+				}
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+	}
+}
