@@ -24,6 +24,7 @@ namespace Example
 			XlsxJob.Run(outputFolder);
 			ConditionalFormattingJob.Run(outputFolder);
 			ReplaceJob.Run(outputFolder);
+			PageJob.Run(outputFolder);
 			return 0;
 		}
 	}

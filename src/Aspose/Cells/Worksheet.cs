@@ -30,6 +30,8 @@ namespace Aspose.Cells
 		/// </summary>
 		internal App.Records.Class1998 class1998_0;
 
+		private PageSetup pageSetup = new PageSetup();
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -95,6 +97,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 
