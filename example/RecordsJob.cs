@@ -7,7 +7,7 @@ namespace Example
 	public static class RecordsJob
 	{
 		/// <summary>
-		/// Saves a workbook (a number, a bold string, a formula, a date) as XLS (BIFF8), once clear and once
+		/// Saves a workbook (a number, a bold string, a formula, a date, B1:C2 merged) as XLS (BIFF8), once clear and once
 		/// with a password, and prints the files' sizes, first bytes and detected formats.
 		/// </summary>
 		public static void Run(string outputFolder)
@@ -21,6 +21,7 @@ namespace Example
 			cells["A2"].SetStyle(style);
 			cells["A3"].Formula = "=A1*2";
 			cells["B1"].PutValue(new DateTime(2024, 1, 1));
+			cells.Merge(0, 1, 2, 2);
 			workbook.Worksheets.Add("Second");
 			workbook.Worksheets[1].Cells["B2"].PutValue(true);
 			string path = Path.Combine(outputFolder, "records.xls");

@@ -28,6 +28,7 @@ namespace Cells.Tests
 			workbook.Worksheets[0].Cells["A1"].PutValue(1);
 			workbook.Worksheets[0].Cells["A2"].PutValue("abc");
 			workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
+			workbook.Worksheets[0].Cells.Merge(0, 1, 2, 2);
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			byte[] file = output.ToArray();
@@ -47,6 +48,27 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 2, 0, 0, 0 }, Sub(formula, 0, 4));
 			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0xFF, 0xFF, 1, 0 }, Sub(formula, 6, 10));
 			Assert.Equal(new byte[] { 9, 0, 0x44, 0, 0, 0, 0xC0, 0x1E, 2, 0, 5 }, Sub(formula, 20, 11));
+			// MERGEDCELLS: one area, rows 0-1, columns 1-2 (B1:C2).
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 1, 0, 2, 0 }, FindRecord(stream, 0xE5));
+		}
+
+		[Fact]
+		public void MergedCellsSplitPer1026AreasAndStopAtTheSheetLimits()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 1027; i++)
+			{
+				cells.Merge(i * 2, 0, 2, 1);
+			}
+			cells.Merge(65535, 300, 2, 2);
+			cells.Merge(65534, 255, 3, 2);
+			System.Collections.Generic.List<byte[]> records = FindRecords(SaveWorkbookStream(workbook), 0xE5);
+			Assert.Equal(2, records.Count);
+			Assert.Equal(1026, BitConverter.ToUInt16(records[0], 0));
+			Assert.Equal(2 + 1026 * 8, records[0].Length);
+			// The 1027th area, then the one cut to rows 65534-65535 in column 255.
+			Assert.Equal(new byte[] { 2, 0, 0x04, 8, 0x05, 8, 0, 0, 0, 0, 0xFE, 0xFF, 0xFF, 0xFF, 0xFF, 0, 0xFF, 0 }, records[1]);
 		}
 
 		[Fact]

@@ -224,8 +224,49 @@ namespace CellWriting
 			Array.Copy(BitConverter.GetBytes((ushort)(active ? 0x06B6 : 0x00B6)), 0, window, 0, 2);
 			window[6] = 64;
 			WriteRecord(writer, 574, window);
+			WriteMergedCells(writer, sheet.Cells);
 			new EmptyRecord().WriteTo(writer);
 			return stream;
+		}
+
+		/// <summary>
+		/// MERGEDCELLS: the count, then first row, last row, first column, last column of each
+		/// merged area; at most 1026 areas a record. Areas past the sheet's limits are left out,
+		/// those reaching past them are cut there.
+		/// </summary>
+		private void WriteMergedCells(RecordWriter writer, Cells cells)
+		{
+			Class1593 merged = cells.method_29();
+			if (merged == null)
+			{
+				return;
+			}
+			ArrayList areas = new ArrayList();
+			for (int i = 0; i < merged.Count; i++)
+			{
+				CellArea area = merged[i];
+				if (area.StartRow < MaxRows && area.StartColumn < MaxColumns)
+				{
+					area.EndRow = Math.Min(area.EndRow, MaxRows - 1);
+					area.EndColumn = Math.Min(area.EndColumn, MaxColumns - 1);
+					areas.Add(area);
+				}
+			}
+			for (int first = 0; first < areas.Count; first += 1026)
+			{
+				int count = Math.Min(1026, areas.Count - first);
+				byte[] data = new byte[2 + count * 8];
+				Array.Copy(BitConverter.GetBytes((ushort)count), 0, data, 0, 2);
+				for (int i = 0; i < count; i++)
+				{
+					CellArea area = (CellArea)areas[first + i];
+					Array.Copy(BitConverter.GetBytes((ushort)area.StartRow), 0, data, 2 + i * 8, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)area.EndRow), 0, data, 4 + i * 8, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)area.StartColumn), 0, data, 6 + i * 8, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)area.EndColumn), 0, data, 8 + i * 8, 2);
+				}
+				WriteRecord(writer, 229, data);
+			}
 		}
 
 		/// <summary>

@@ -22,6 +22,8 @@ namespace Aspose.Cells
 
 		private bool defaultRowHeightMatched = true;
 
+		private Class1593 mergedAreas;
+
 		internal Cells(Worksheet worksheet)
 		{
 			this.worksheet = worksheet;
@@ -159,7 +161,40 @@ namespace Aspose.Cells
 			if (totalRows > 0)
 			{
 				this.rows.InsertRows(rowIndex, totalRows);
+				if (this.mergedAreas != null)
+				{
+					this.mergedAreas.InsertRows(rowIndex, totalRows);
+				}
 			}
+		}
+
+		/// <summary>
+		/// Merges the area of totalRows by totalColumns cells from firstRow, firstColumn. The area
+		/// may not overlap one already merged; a single cell is left as it is.
+		/// </summary>
+		public void Merge(int firstRow, int firstColumn, int totalRows, int totalColumns)
+		{
+			if (firstRow < 0 || firstColumn < 0 || totalRows < 1 || totalColumns < 1 || firstRow + totalRows > 1048576 || firstColumn + totalColumns > 16384)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Invalid merged area: row " + firstRow + ", column " + firstColumn + ", " + totalRows + " x " + totalColumns);
+			}
+			if (totalRows == 1 && totalColumns == 1)
+			{
+				return;
+			}
+			if (this.mergedAreas == null)
+			{
+				this.mergedAreas = new Class1593();
+			}
+			this.mergedAreas.Add(CellArea.CreateCellArea(firstRow, firstColumn, firstRow + totalRows - 1, firstColumn + totalColumns - 1));
+		}
+
+		/// <summary>
+		/// The merged areas; null while none was merged.
+		/// </summary>
+		internal Class1593 method_29()
+		{
+			return this.mergedAreas;
 		}
 
 		/// <summary>
