@@ -14,12 +14,19 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private ConditionalFormattingCollection conditionalFormattings;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
 		/// Zoom of the page layout view, in percent.
 		/// </summary>
 		private int pageLayoutZoom = 100;
+
+		/// <summary>
+		/// What the sheet kept from the package it was read from; null for a new sheet.
+		/// </summary>
+		internal App.Records.Class1998 class1998_0;
 
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
@@ -45,6 +52,21 @@ namespace Aspose.Cells
 			get
 			{
 				return this.cells;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's conditional formats.
+		/// </summary>
+		public ConditionalFormattingCollection ConditionalFormattings
+		{
+			get
+			{
+				if (this.conditionalFormattings == null)
+				{
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+				}
+				return this.conditionalFormattings;
 			}
 		}
 
