@@ -1,6 +1,6 @@
 using App.Records;
 using App.Nodes;
-using FontFallback;
+using FontData;
 using System;
 using System.Drawing;
 

@@ -136,5 +136,23 @@ namespace FontData
 			}
 			return (int)Math.Round((double)units * (double)fontSize / (double)this.UnitsPerEm);
 		}
+
+		/// <summary>
+		/// The size of a string in the named font at the size, in points: the advance widths of
+		/// its characters and the font's line height, measured through System.Drawing.
+		/// </summary>
+		internal static SizeF smethod_2(string familyName, float size, string text, FontStyle style)
+		{
+			using (Font font = new Font(familyName, size, style, GraphicsUnit.Point))
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.PageUnit = GraphicsUnit.Point;
+				StringFormat format = new StringFormat(StringFormat.GenericTypographic);
+				format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+				float width = (text == null || text == "") ? 0f : graphics.MeasureString(text, font, new PointF(0f, 0f), format).Width;
+				return new SizeF(width, font.GetHeight(graphics));
+			}
+		}
 	}
 }

@@ -6,7 +6,7 @@ using App.Formatting.Tokens;
 using App.Records;
 using App.Rendering2;
 using App.Shapes;
-using FontFallback;
+using FontData;
 using Shapes;
 using Snapshots;
 

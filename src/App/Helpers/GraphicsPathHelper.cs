@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using FontData;
 using App.Nodes;
-using FontFallback;
 namespace App.Helpers
 {
 	internal class GraphicsPathHelper

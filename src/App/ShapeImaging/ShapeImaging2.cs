@@ -11,7 +11,7 @@ using Aspose.Cells.Rendering;
 
 using App.Formatting.Tokens;
 using Snapshots;
-using FontFallback;
+using FontData;
 using App.Rendering2;
 using GradientSerialization;
 using Shapes;
