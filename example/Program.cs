@@ -21,6 +21,11 @@ namespace Example
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
 			ShapeJob.Run(outputFolder);
+			ChartJob.Run(outputFolder);
+			XlsxJob.Run(outputFolder);
+			ConditionalFormattingJob.Run(outputFolder);
+			ReplaceJob.Run(outputFolder);
+			PageJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -1,7 +1,6 @@
 using App.Formatting.Tokens;
 using App.Helpers;
 using Aspose.Cells;
-using ns38;
 using System;
 using System.Text;
 
@@ -259,9 +258,9 @@ namespace Formulas
 				}
 				if (call.Function.Index == FunctionId.const_263)
 				{
-					return ChiSquareDistribution.Distribution(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
+					return DistributionFunctions.ScaledBeta(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
 				}
-				return ChiSquareDistribution.Inverse(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
+				return DistributionFunctions.ScaledDistributionQuantile(numbers[0], numbers[1], numbers[2], lowerBound, upperBound);
 			}
 			case FunctionId.const_143:
 			case FunctionId.const_217:
@@ -561,7 +560,7 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_203)
 				{
-					return TextFunctions.FindBytes(texts[0].ToUpper(), texts[1].ToUpper(), start);
+					return App.Calculation.TextFunctions.FindTextFrom(texts[0].ToUpper(), texts[1].ToUpper(), start) is double upperPosition ? (IExpression)new NumberValue(upperPosition) : ValueError.Instance;
 				}
 				// A start position one past the end is still allowed, so an empty needle can match
 				// at the end.
@@ -590,7 +589,7 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_202)
 				{
-					return TextFunctions.FindBytes(texts[0], texts[1], start);
+					return App.Calculation.TextFunctions.FindTextFrom(texts[0], texts[1], start) is double bytePosition ? (IExpression)new NumberValue(bytePosition) : ValueError.Instance;
 				}
 				if (start - 1 > texts[1].Length)
 				{
@@ -625,11 +624,11 @@ namespace Formulas
 				}
 				if (function == FunctionId.const_205)
 				{
-					return new ResultKind(TextFunctions.MidBytes(texts[0], 1, count));
+					return App.Calculation.TextFunctions.SubstringByBytes(texts[0], 1, count) is string left ? (IExpression)new ResultKind(left) : ValueError.Instance;
 				}
 				if (function == FunctionId.const_206)
 				{
-					return new ResultKind(TextFunctions.RightBytes(texts[0], count));
+					return App.Calculation.TextFunctions.RightBytes(texts[0], count) is string right ? (IExpression)new ResultKind(right) : ValueError.Instance;
 				}
 				if (count >= texts[0].Length)
 				{
@@ -1523,7 +1522,7 @@ namespace Formulas
 			}
 			case "FILENAME":
 			{
-				string sheetName = context.CurrentSheet.Name;
+				string sheetName = context.worksheet_0.Name;
 				StringBuilder stringBuilder = new StringBuilder();
 				if (args.Length > 1)
 				{
@@ -1549,7 +1548,7 @@ namespace Formulas
 				// A workbook with no file name returns empty text.
 				if (fileName == null || fileName == "")
 				{
-					return ResultKind.Empty;
+					return ResultKind.EmptyText;
 				}
 				fileName = fileName.Replace('/', '\\');
 				int separator = fileName.LastIndexOf('\\');
@@ -1602,22 +1601,22 @@ namespace Formulas
 				}
 				if (cells == null)
 				{
-					cells = context.CurrentSheet.Cells;
+					cells = context.worksheet_0.Cells;
 				}
 				switch (infoType)
 				{
 				case "WIDTH":
 					return new NumberValue(Math.Round(cells.GetColumnWidth(column)));
 				case "FORMAT":
-					return new ResultKind(CellInfoReader.GetFormat(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetFormat(cells, row, column, context));
 				case "COLOR":
-					return new NumberValue(CellInfoReader.GetColor(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetColor(cells, row, column, context));
 				case "PARENTHESES":
-					return new NumberValue(CellInfoReader.GetParentheses(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetParenthesesFlag(cells, row, column, context));
 				case "PROTECT":
-					return new NumberValue(CellInfoReader.GetProtection(cells, row, column, context));
+					return new NumberValue(CellFormatHelper.GetLockedFlag(cells, row, column, context));
 				case "PREFIX":
-					return new ResultKind(CellInfoReader.GetPrefix(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetAlignmentMark(cells, row, column, context));
 				case "CONTENTS":
 				{
 					// An empty cell reads as zero.
@@ -1629,7 +1628,7 @@ namespace Formulas
 					return contents;
 				}
 				case "TYPE":
-					return new ResultKind(CellInfoReader.GetContentType(cells, row, column, context));
+					return new ResultKind(CellFormatHelper.GetCellTypeMark(cells, row, column, context));
 				}
 				break;
 			}

@@ -100,29 +100,29 @@ namespace Formulas
 			rowPosition = firstRowPosition - 1;
 		}
 
-		public override int GetLinearIndex()
+		public override int CellCount()
 		{
 			// Total cell count of the rectangle, e.g. 3 rows by 4 columns gives 12, whether or not
 			// the cells are occupied.
 			return RowCount * ColumnCount;
 		}
 
-		public override bool IsScalar()
+		public override bool IsDegenerate()
 		{
 			return false;
 		}
 
-		public override bool IsRowVector()
+		public override bool IsHorizontal()
 		{
 			return false;
 		}
 
-		public override bool IsColumnVector()
+		public override bool IsVertical()
 		{
 			return false;
 		}
 
-		public override IExpression GetElement(int row, int column)
+		public override IExpression GetCell(int row, int column)
 		{
 			if (row >= minRow && row <= maxRow)
 			{
@@ -193,9 +193,9 @@ namespace Formulas
 				cellEnumerator.MoveTo(column);
 				// A zero kind means the enumerator stopped on an empty slot, so the search
 				// continues forward.
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
 					return true;
 				}
 				if (AdvanceInRow())
@@ -241,16 +241,16 @@ namespace Formulas
 		/// </summary>
 		private bool AdvanceInRow()
 		{
-			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().enum50_0 != 0)
+			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().Type != 0)
 			{
-				currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+				currentColumn = cellEnumerator.method_0().Column - firstColumn;
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().enum50_0 != 0)
+				if (cellEnumerator.method_0().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().short_0 - firstColumn;
+					currentColumn = cellEnumerator.method_0().Column - firstColumn;
 					return true;
 				}
 			}
@@ -336,12 +336,12 @@ namespace Formulas
 			return new SingleColumnView(context, rows, columnOffset + firstColumn, firstRow, lastRow);
 		}
 
-		public override ICellIterator EnableCaching()
+		public override ICellIterator EnableCache()
 		{
 			return this;
 		}
 
-		public override int GetMinRow()
+		public override int MinRow()
 		{
 			if (!boundsComputed)
 			{
@@ -350,7 +350,7 @@ namespace Formulas
 			return minRow;
 		}
 
-		public override int GetMaxRow()
+		public override int MaxRow()
 		{
 			if (!boundsComputed)
 			{
@@ -359,7 +359,7 @@ namespace Formulas
 			return maxRow;
 		}
 
-		public override int GetMinColumn()
+		public override int MinColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -368,7 +368,7 @@ namespace Formulas
 			return minColumn;
 		}
 
-		public override int GetMaxColumn()
+		public override int MaxColumn()
 		{
 			if (!boundsComputed)
 			{
@@ -397,15 +397,15 @@ namespace Formulas
 				// firstColumn only the right edge is searched.
 				if (minColumn > firstColumn)
 				{
-					buffer.short_0 = firstColumn;
+					buffer.Column = firstColumn;
 					num = store.method_6(buffer, -1, -1, true, false);
 					if (num <= -1)
 					{
 						continue;
 					}
-					if (minColumn > buffer.short_0)
+					if (minColumn > buffer.Column)
 					{
-						minColumn = buffer.short_0;
+						minColumn = buffer.Column;
 					}
 					if (minRow < 0)
 					{
@@ -416,28 +416,28 @@ namespace Formulas
 					lastRowPosition = i;
 					if (maxColumn < lastColumn)
 					{
-						short foundColumn = buffer.short_0;
-						buffer.short_0 = lastColumn;
+						short foundColumn = buffer.Column;
+						buffer.Column = lastColumn;
 						// Searches right from the cell just found, so the right-edge search does
 						// not rescan the left part of the row.
 						num = store.method_6(buffer, num, foundColumn, true, true);
-						if (maxColumn < buffer.short_0)
+						if (maxColumn < buffer.Column)
 						{
-							maxColumn = buffer.short_0;
+							maxColumn = buffer.Column;
 						}
 					}
 				}
 				else
 				{
-					buffer.short_0 = lastColumn;
+					buffer.Column = lastColumn;
 					num = store.method_6(buffer, -1, -1, true, true);
 					if (num <= -1)
 					{
 						continue;
 					}
-					if (maxColumn < buffer.short_0)
+					if (maxColumn < buffer.Column)
 					{
-						maxColumn = buffer.short_0;
+						maxColumn = buffer.Column;
 					}
 					if (minRow < 0)
 					{

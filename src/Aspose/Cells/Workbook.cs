@@ -1,5 +1,8 @@
 using System.IO;
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
+using App.Records;
+using Aspose.Cells.ExternalConnections;
 using Colors;
 
 namespace Aspose.Cells
@@ -16,6 +19,15 @@ namespace Aspose.Cells
 
 		private ThemeData themeData = new ThemeData();
 
+		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
+
+		/// <summary>
+		/// What the workbook kept from the package it was read from; null for a new workbook.
+		/// </summary>
+		internal Class1999 class1999_0;
+
+		private string fileName;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -24,10 +36,65 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Opens a workbook from a stream in the given format; LoadFormat.ODS is the format read.
+		/// Opens an xlsx file: its data connections are read; the workbook holds one empty sheet.
+		/// </summary>
+		public Workbook(string file) : this()
+		{
+			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
+			{
+				this.Read(stream);
+			}
+		}
+
+		/// <summary>
+		/// Opens an xlsx held in the stream: its data connections are read; the workbook holds
+		/// one empty sheet.
+		/// </summary>
+		public Workbook(Stream stream) : this()
+		{
+			this.Read(stream);
+		}
+
+		private void Read(Stream stream)
+		{
+			ZipPackage package = ZipPackage.Read(stream);
+			try
+			{
+				int index = package.FindEntry("xl/connections.xml", true);
+				if (index != -1)
+				{
+					XmlPart part = new XmlPart(package.OpenEntry(package.GetEntry(index)));
+					new ExternalConnectionPartReader(new LoadContext(this, package), "xl/connections.xml").Read(part);
+				}
+			}
+			finally
+			{
+				package.Close();
+			}
+		}
+
+		/// <summary>
+		/// The workbook's data connections.
+		/// </summary>
+		public ExternalConnectionCollection DataConnections
+		{
+			get
+			{
+				return this.dataConnections;
+			}
+		}
+
+		/// <summary>
+		/// Opens a workbook from a stream in the given format; LoadFormat.ODS and LoadFormat.Xlsx
+		/// (its data connections) are the formats read.
 		/// </summary>
 		public Workbook(Stream stream, LoadFormat loadFormat) : this()
 		{
+			if (loadFormat == LoadFormat.Xlsx)
+			{
+				this.Read(stream);
+				return;
+			}
 			if (loadFormat != LoadFormat.ODS)
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Loading " + loadFormat + " is not supported.");
@@ -54,6 +121,17 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The path the workbook was last saved to; null until then.
+		/// </summary>
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+		}
+
 		public WorkbookSettings Settings
 		{
 			get
@@ -63,10 +141,69 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// Replaces text in every sheet's string cells; by default only a cell holding exactly
+		/// that text, with the same case. Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Replaces text as the options say: in part of a cell's text, or without regard to case.
+		/// Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, int newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// As Replace(string, double): a whole, case-sensitive match whatever the options say.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every numeric cell whose whole part is intValue; returns how many.
+		/// </summary>
+		public int Replace(int intValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(intValue, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every boolean cell holding boolValue; returns how many.
+		/// </summary>
+		public int Replace(bool boolValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(boolValue, newValue);
+		}
+
+		/// <summary>
 		/// Saves the workbook to a file in the format given.
 		/// </summary>
 		public void Save(string fileName, SaveFormat saveFormat)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveFormat);
@@ -74,10 +211,21 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003 is the format written.
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
+		/// formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
 		{
+			if (saveFormat == SaveFormat.Xlsx)
+			{
+				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Pdf)
+			{
+				new ns50.DocumentModel(this).Write(stream);
+				return;
+			}
 			if (saveFormat != SaveFormat.Excel97To2003)
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Saving as " + saveFormat + " is not supported.");

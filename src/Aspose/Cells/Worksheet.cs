@@ -16,12 +16,23 @@ namespace Aspose.Cells
 
 		private Aspose.Cells.Drawing.ShapeCollection shapes;
 
+		private Aspose.Cells.Charts.ChartCollection charts;
+
+		private ConditionalFormattingCollection conditionalFormattings;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
 		/// Zoom of the page layout view, in percent.
 		/// </summary>
 		private int pageLayoutZoom = 100;
+
+		/// <summary>
+		/// What the sheet kept from the package it was read from; null for a new sheet.
+		/// </summary>
+		internal App.Records.Class1998 class1998_0;
+
+		private PageSetup pageSetup = new PageSetup();
 
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
@@ -42,11 +53,41 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The charts on the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.ChartCollection Charts
+		{
+			get
+			{
+				if (this.charts == null)
+				{
+					this.charts = new Aspose.Cells.Charts.ChartCollection(this);
+				}
+				return this.charts;
+			}
+		}
+
 		public Cells Cells
 		{
 			get
 			{
 				return this.cells;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's conditional formats.
+		/// </summary>
+		public ConditionalFormattingCollection ConditionalFormattings
+		{
+			get
+			{
+				if (this.conditionalFormattings == null)
+				{
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+				}
+				return this.conditionalFormattings;
 			}
 		}
 
@@ -73,6 +114,17 @@ namespace Aspose.Cells
 					this.shapes = new Aspose.Cells.Drawing.ShapeCollection(this);
 				}
 				return this.shapes;
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 
