@@ -549,11 +549,22 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// The painter of the shape's preset, placed at its box. Kinds without a painter here
-		/// draw nothing.
+		/// The painter of the shape, placed at its box: rectangles and lines by their kind, auto
+		/// shapes by their preset. Kinds and presets without a painter here draw nothing.
 		/// </summary>
 		private ShapeRenderer CreatePainter()
 		{
+			switch (this.kind)
+			{
+			case ShapeKind.const_2:
+				return new ConnectorShape(this.host, this.X, this.Y, this);
+			case ShapeKind.const_3:
+				return new RectangleShape2(this.host, this.X, this.Y, this);
+			case ShapeKind.const_22:
+				break;
+			default:
+				return null;
+			}
 			switch (this.AutoShapeType)
 			{
 			case AutoShapeType.Rectangle:
@@ -562,6 +573,15 @@ namespace App.Shapes
 				return new HexagonShape(this.host, this.X, this.Y, this);
 			case AutoShapeType.Star5:
 				return new StarPathShape(this.host, this.X, this.Y, this);
+			case AutoShapeType.Line:
+			case AutoShapeType.StraightConnector:
+				return new ConnectorShape(this.host, this.X, this.Y, this);
+			case AutoShapeType.NotPrimitive:
+				if (this.customGeometry == null)
+				{
+					return null;
+				}
+				return new CustomGeometryShape(this.host, this.X, this.Y, this);
 			default:
 				return null;
 			}

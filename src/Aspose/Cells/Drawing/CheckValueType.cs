@@ -1,0 +1,12 @@
+namespace Aspose.Cells.Drawing
+{
+	/// <summary>
+	/// States of a check box.
+	/// </summary>
+	public enum CheckValueType
+	{
+		UnChecked,
+		Checked,
+		Mixed
+	}
+}

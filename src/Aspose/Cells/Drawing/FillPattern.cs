@@ -1,0 +1,57 @@
+namespace Aspose.Cells.Drawing
+{
+	/// <summary>
+	/// Hatch patterns of a pattern fill.
+	/// </summary>
+	public enum FillPattern
+	{
+		Gray5,
+		Gray10,
+		Gray20,
+		Gray30,
+		Gray40,
+		Gray50,
+		Gray60,
+		Gray70,
+		Gray75,
+		Gray80,
+		Gray90,
+		Gray25,
+		LightDownwardDiagonal,
+		LightUpwardDiagonal,
+		DarkDownwardDiagonal,
+		DarkUpwardDiagonal,
+		WideDownwardDiagonal,
+		WideUpwardDiagonal,
+		LightVertical,
+		LightHorizontal,
+		NarrowVertical,
+		NarrowHorizontal,
+		DarkVertical,
+		DarkHorizontal,
+		DashedDownwardDiagonal,
+		DashedUpwardDiagonal,
+		DashedVertical,
+		DashedHorizontal,
+		SmallConfetti,
+		LargeConfetti,
+		ZigZag,
+		Wave,
+		DiagonalBrick,
+		HorizontalBrick,
+		Weave,
+		Plaid,
+		Divot,
+		DottedGrid,
+		DottedDiamond,
+		Shingle,
+		Trellis,
+		Sphere,
+		SmallGrid,
+		LargeGrid,
+		SmallCheckerBoard,
+		LargeCheckerBoard,
+		OutlinedDiamond,
+		SolidDiamond
+	}
+}

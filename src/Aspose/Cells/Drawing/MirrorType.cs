@@ -1,0 +1,13 @@
+namespace Aspose.Cells.Drawing
+{
+	/// <summary>
+	/// How a tiled picture fill is mirrored.
+	/// </summary>
+	public enum MirrorType
+	{
+		None,
+		Horizonal,
+		Vertical,
+		Both
+	}
+}
