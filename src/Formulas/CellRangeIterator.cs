@@ -314,7 +314,7 @@ namespace Formulas
 			}
 			cellData = currentRowData.ReadCell(index, columnReference, pageSize);
 			// Drops the expression built for the previous cell.
-			currentExpression = null;
+			current = null;
 			return true;
 		}
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Text;
 using App.Calculation;
 
@@ -74,6 +76,395 @@ namespace Formulas
 				}
 			}
 			builder.Append(')');
+		}
+		/// <summary>
+		/// Routes the call by its function to the function library. A function the library does
+		/// not know goes to the custom function the calculation was given; without one it is
+		/// #NAME?.
+		/// </summary>
+		public override IExpression Calculate(CalcContext2 context)
+		{
+			IExpression[] args = this.arguments;
+			FunctionId id = this.function.Index;
+			switch (id)
+			{
+			case FunctionId.const_65:
+			case FunctionId.const_66:
+			case FunctionId.const_15:
+			case FunctionId.const_16:
+			case FunctionId.const_17:
+			case FunctionId.const_18:
+			case FunctionId.const_20:
+			case FunctionId.const_21:
+			case FunctionId.const_22:
+			case FunctionId.const_23:
+			case FunctionId.const_24:
+			case FunctionId.const_25:
+			case FunctionId.const_26:
+			case FunctionId.const_27:
+			case FunctionId.const_39:
+			case FunctionId.const_110:
+			case FunctionId.const_96:
+			case FunctionId.const_97:
+			case FunctionId.const_98:
+			case FunctionId.const_99:
+			case FunctionId.const_183:
+			case FunctionId.const_142:
+			case FunctionId.const_224:
+			case FunctionId.const_225:
+			case FunctionId.const_226:
+			case FunctionId.const_227:
+			case FunctionId.const_228:
+			case FunctionId.const_276:
+			case FunctionId.const_229:
+			case FunctionId.const_209:
+			case FunctionId.const_210:
+			case FunctionId.const_141:
+			case FunctionId.const_290:
+			case FunctionId.const_334:
+			case FunctionId.const_335:
+			case FunctionId.const_329:
+			case FunctionId.const_325:
+			case FunctionId.const_264:
+			case FunctionId.const_267:
+			case FunctionId.const_268:
+			case FunctionId.const_269:
+			case FunctionId.const_270:
+			case FunctionId.const_271:
+			case FunctionId.const_272:
+			case FunctionId.const_274:
+			case FunctionId.const_275:
+			case FunctionId.const_277:
+			case FunctionId.const_278:
+			case FunctionId.const_280:
+			case FunctionId.const_281:
+			case FunctionId.const_282:
+			case FunctionId.const_283:
+			case FunctionId.const_284:
+			case FunctionId.const_285:
+			case FunctionId.const_287:
+			case FunctionId.const_288:
+			case FunctionId.const_289:
+			case FunctionId.const_291:
+			case FunctionId.const_292:
+			case FunctionId.const_294:
+			case FunctionId.const_416:
+			case FunctionId.const_407:
+			case FunctionId.const_408:
+			case FunctionId.const_409:
+			case FunctionId.const_412:
+			case FunctionId.const_413:
+			case FunctionId.const_414:
+			case FunctionId.const_417:
+			case FunctionId.const_418:
+			case FunctionId.const_419:
+			case FunctionId.const_420:
+			case FunctionId.const_342:
+			case FunctionId.const_456:
+			case FunctionId.const_435:
+			case FunctionId.const_436:
+			case FunctionId.const_437:
+			case FunctionId.const_438:
+				return FormulaFunctions.EvaluateMathFunction(id, args, context, CalculationMode.Numeric, args.Length);
+			case FunctionId.const_13:
+			case FunctionId.const_201:
+			case FunctionId.const_108:
+			case FunctionId.const_14:
+			case FunctionId.const_56:
+			case FunctionId.const_57:
+			case FunctionId.const_58:
+			case FunctionId.const_59:
+			case FunctionId.const_60:
+			case FunctionId.const_166:
+			case FunctionId.const_167:
+			case FunctionId.const_196:
+			case FunctionId.const_214:
+			case FunctionId.const_263:
+			case FunctionId.const_265:
+			case FunctionId.const_143:
+			case FunctionId.const_217:
+			case FunctionId.const_242:
+			case FunctionId.const_379:
+			case FunctionId.const_380:
+			case FunctionId.const_381:
+			case FunctionId.const_403:
+			case FunctionId.const_415:
+			case FunctionId.const_410:
+			case FunctionId.const_411:
+				return FunctionEvaluator.EvaluateNumeric(this, args, context, args.Length, CalculationMode.Numeric);
+			case FunctionId.const_273:
+			case FunctionId.const_266:
+			case FunctionId.const_293:
+			case FunctionId.const_295:
+			case FunctionId.const_286:
+			case FunctionId.const_279:
+				return FormulaFunctions.EvaluateDistribution(id, args, context, CalculationMode.Numeric, args.Length);
+			case FunctionId.const_161:
+			case FunctionId.const_111:
+			case FunctionId.const_112:
+			case FunctionId.const_113:
+			case FunctionId.const_116:
+			case FunctionId.const_117:
+			case FunctionId.const_120:
+			case FunctionId.const_32:
+			case FunctionId.const_384:
+			case FunctionId.const_385:
+			case FunctionId.const_377:
+			case FunctionId.const_208:
+				return FormulaFunctions.EvaluateTextFunction(id, args, context, args.Length);
+			case FunctionId.const_388:
+			case FunctionId.const_389:
+			case FunctionId.const_391:
+			case FunctionId.const_392:
+			case FunctionId.const_393:
+			case FunctionId.const_394:
+			case FunctionId.const_395:
+			case FunctionId.const_396:
+			case FunctionId.const_397:
+			case FunctionId.const_398:
+			case FunctionId.const_399:
+			case FunctionId.const_400:
+			case FunctionId.const_401:
+			case FunctionId.const_402:
+				return FormulaFunctions.EvaluateComplexFunction(id, args, context, args.Length);
+			case FunctionId.const_430:
+			case FunctionId.const_431:
+			case FunctionId.const_432:
+				return FormulaFunctions.EvaluateDateFinance(id, args, context);
+			case FunctionId.const_439:
+			case FunctionId.const_440:
+				return FormulaFunctions.EvaluateBondFinance(id, args, context);
+			case FunctionId.ImPower:
+				return FormulaFunctions.EvaluateComplexPower(args, context);
+			case FunctionId.Search:
+			case FunctionId.SearchB:
+			case FunctionId.Find:
+			case FunctionId.FindB:
+				return FunctionEvaluator.EvaluateStringSearch(id, args, context, 2, 1, CalculationMode.Numeric);
+			case FunctionId.Substitute:
+				return FunctionEvaluator.EvaluateStringSearch(id, args, context, 3, 1, CalculationMode.Numeric);
+			case FunctionId.Left:
+			case FunctionId.Right:
+			case FunctionId.LeftB:
+			case FunctionId.RightB:
+			case FunctionId.Oct2Bin:
+			case FunctionId.Oct2Hex:
+			case FunctionId.Bin2Oct:
+			case FunctionId.Bin2Hex:
+			case FunctionId.Hex2Bin:
+			case FunctionId.Hex2Oct:
+				return FunctionEvaluator.EvaluateStringSearch(id, args, context, 1, 1, CalculationMode.Numeric);
+			case FunctionId.Mid:
+			case FunctionId.MidB:
+				return FormulaFunctions.EvaluateSubstringFunction(id, args, context, 1, 2, CalculationMode.Numeric);
+			case FunctionId.Rept:
+				return FormulaFunctions.EvaluateSubstringFunction(id, args, context, 1, 1, CalculationMode.Numeric);
+			case FunctionId.Replace:
+			case FunctionId.ReplaceB:
+				return FormulaFunctions.EvaluateSubstringFunction(id, args, context, 1, 2, CalculationMode.Numeric);
+			case FunctionId.DateValue:
+			case FunctionId.TimeValue:
+				return FormulaFunctions.EvaluateTruncation(id, args[0], context);
+			case FunctionId.Sum:
+				return FunctionEvaluator2.AccumulateArguments(new SumAggregator2(), args, context, 0);
+			case FunctionId.Average:
+				return FunctionEvaluator2.AccumulateArguments(new AverageAggregator(false), args, context, 0);
+			case FunctionId.Min:
+				return FunctionEvaluator2.AccumulateArguments(new MinAggregator(false), args, context, 0);
+			case FunctionId.Max:
+				return FunctionEvaluator2.AccumulateArguments(new MaxAggregator(false), args, context, 0);
+			case FunctionId.Product:
+				return FunctionEvaluator2.AccumulateArguments(new ProductAggregator(), args, context, 0);
+			case FunctionId.SumSq:
+				return FunctionEvaluator2.AccumulateArguments(new SumOfSquaresAggregator(), args, context, 0);
+			case FunctionId.GeoMean:
+				return FunctionEvaluator2.AccumulateArguments(new GeometricMeanAggregator(), args, context, 0);
+			case FunctionId.HarMean:
+				return FunctionEvaluator2.AccumulateArguments(new HarmonicMeanAggregator(), args, context, 0);
+			case FunctionId.Gcd:
+				return FunctionEvaluator2.AccumulateArguments(new GcdAggregator(), args, context, 0);
+			case FunctionId.Multinomial:
+				return FunctionEvaluator2.AccumulateArguments(new MultinomialAggregator(), args, context, 0);
+			case FunctionId.Count:
+				return FunctionEvaluator2.AccumulateArguments(new SkipCounter(false), args, context, 0);
+			case FunctionId.CountA:
+				return FunctionEvaluator2.AccumulateArguments(new SkipCounter(true), args, context, 0);
+			case FunctionId.Var:
+				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(false, false), args, context, 0);
+			case FunctionId.VarP:
+				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(true, false), args, context, 0);
+			case FunctionId.StDev:
+			case FunctionId.StDevP:
+			case FunctionId.Median:
+			case FunctionId.AveDev:
+			case FunctionId.DevSq:
+			case FunctionId.Kurt:
+			case FunctionId.Skew:
+				return FunctionEvaluator2.AccumulateArguments(new OrderStatisticAccumulator(16, id), args, context, 0);
+			case FunctionId.SumProduct:
+				return FunctionEvaluator2.EvaluateElementwise(args, context);
+			case FunctionId.Subtotal:
+				return FunctionEvaluator2.EvaluateSubtotal(args, context);
+			case FunctionId.Concatenate:
+				return FunctionEvaluator2.EvaluateConcatenate(args, context);
+			case FunctionId.CountIf:
+				return new CountAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }).Process(new ICellIterator[] { FormulaOperations.GetNodeAsRange(args[0], context) }, new bool[1]);
+			case FunctionId.SumIf:
+			{
+				ICellIterator range = FormulaOperations.GetNodeAsRange(args[0], context);
+				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range;
+				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, false).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
+			}
+			case FunctionId.VLookup:
+				return LookupFunctions.EvaluateLookupValue(args, context, true);
+			case FunctionId.HLookup:
+				return LookupFunctions.EvaluateLookupValue(args, context, false);
+			case FunctionId.Match:
+				return LookupFunctions.EvaluateMatchPosition(args, context);
+			case FunctionId.Index:
+				return LookupFunctions.EvaluateIndex(args, context);
+			case FunctionId.Slope:
+			case FunctionId.Intercept:
+				return RegressionStatistics.LinearFit(id, null, FormulaOperations.GetNodeAsRange(args[0], context), FormulaOperations.GetNodeAsRange(args[1], context), context);
+			case FunctionId.Forecast:
+				return RegressionStatistics.LinearFit(id, args[0], FormulaOperations.GetNodeAsRange(args[1], context), FormulaOperations.GetNodeAsRange(args[2], context), context);
+			case FunctionId.Correl:
+			case FunctionId.Covar:
+			case FunctionId.Steyx:
+				return RegressionStatistics.CorrelationTest(id, FormulaOperations.GetNodeAsRange(args[0], context), FormulaOperations.GetNodeAsRange(args[1], context), context);
+			case FunctionId.Not:
+				return FormulaFunctions.EvaluateNot(id, args, context, 1);
+			case FunctionId.True:
+				return TrueValue.Instance;
+			case FunctionId.False:
+				return FalseValue.Instance;
+			case FunctionId.Pi:
+				return new NumberValue(System.Math.PI);
+			case FunctionId.Na:
+				return NotAvailableError.Instance;
+			case FunctionId.Text:
+				return FormulaFunctions.EvaluateTextFormat(args[0], args[1], context);
+			case FunctionId.Value:
+				return FormulaFunctions.EvaluateValue(args[0], context);
+			case FunctionId.Type:
+				return FormulaFunctions.EvaluateTypeCode(args.Length > 0 ? args[0] : null, context);
+			case FunctionId.ErrorType:
+				return FormulaFunctions.EvaluateErrorType(args[0], context);
+			case FunctionId.Rows:
+				return FormulaFunctions.EvaluateRowsOrColumns(true, args[0], context);
+			case FunctionId.Columns:
+				return FormulaFunctions.EvaluateRowsOrColumns(false, args[0], context);
+			case FunctionId.Row:
+				return FunctionEvaluator.EvaluateRowOrColumn(args, context, true);
+			case FunctionId.Column:
+				return FunctionEvaluator.EvaluateRowOrColumn(args, context, false);
+			case FunctionId.Roman:
+				return CompositeExpression.Roman(args, context);
+			case FunctionId.Days360:
+				return CompositeExpression.Days360(args, context);
+			case FunctionId.EOMonth:
+				return CompositeExpression.EndOfMonth(args, context);
+			case FunctionId.None:
+				return this.CalculateCustom(context);
+			default:
+				return NameErrorNode.Instance;
+			}
+		}
+
+		private static IExpression Roman(IExpression[] args, CalcContext2 context)
+		{
+			double[] numbers = new double[args.Length];
+			ErrorResult error = FormulaOperations.CollectNumbers(args, context, 0, numbers, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			object roman = MathFunctions.ToRoman((int)numbers[0], numbers.Length > 1 ? (int)numbers[1] : 0);
+			if (roman is string)
+			{
+				return new ResultKind((string)roman);
+			}
+			return ValueError.Instance;
+		}
+
+		private static IExpression Days360(IExpression[] args, CalcContext2 context)
+		{
+			double[] numbers = new double[2];
+			ErrorResult error = FormulaOperations.CollectNumbers(args, context, 0, numbers, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			bool[] european = new bool[1];
+			if (args.Length > 2)
+			{
+				error = FormulaOperations.CollectBooleans(args, context, 2, european);
+				if (error != null)
+				{
+					return error;
+				}
+			}
+			return new NumberValue(DateCalculator.GetDays360(numbers[0], numbers[1], european[0], context.GetSettings().Date1904));
+		}
+
+		private static IExpression EndOfMonth(IExpression[] args, CalcContext2 context)
+		{
+			DateTime[] dates = new DateTime[1];
+			ErrorResult error = FormulaOperations.CollectDates(args, context, 0, dates, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			double[] months = new double[1];
+			error = FormulaOperations.CollectNumbers(args, context, 1, months, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			return FormulaOperations.FromDateTime(DateCalculator.GetEndOfMonth(dates[0], (int)months[0]), context);
+		}
+
+		/// <summary>
+		/// Hands the function's name and its calculated arguments (numbers, text, booleans, or
+		/// arrays of them for ranges) to the custom function; its answer becomes the result.
+		/// </summary>
+		private IExpression CalculateCustom(CalcContext2 context)
+		{
+			if (context.CustomFunction == null)
+			{
+				return NameErrorNode.Instance;
+			}
+			ArrayList parameters = new ArrayList();
+			for (int i = 0; i < this.arguments.Length; i++)
+			{
+				IExpression argument = this.arguments[i];
+				if (argument == null)
+				{
+					parameters.Add(null);
+					continue;
+				}
+				ICellIterator range = argument.CreateReference(context, false);
+				if (range.IsDegenerate())
+				{
+					IExpression value = argument.Dereference(context);
+					parameters.Add(value == null ? null : value.GetRawValue());
+					continue;
+				}
+				object[][] rows = new object[range.RowCount][];
+				for (int r = 0; r < rows.Length; r++)
+				{
+					rows[r] = new object[range.ColumnCount];
+					for (int c = 0; c < rows[r].Length; c++)
+					{
+						IExpression cell = range.GetCell(r, c);
+						cell = cell == null ? null : cell.Dereference(context);
+						rows[r][c] = cell == null ? null : cell.GetRawValue();
+					}
+				}
+				parameters.Add(rows);
+			}
+			object result = context.CustomFunction.CalculateCustomFunction(this.function.Name, parameters, new ArrayList());
+			return FormulaOperations.FromObject(result, context);
 		}
 	}
 }

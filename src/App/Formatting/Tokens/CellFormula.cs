@@ -330,7 +330,7 @@ namespace App.Formatting.Tokens
 				return;
 			case CellValueType2.Numeric:
 			{
-				double doubleFromDateTime = DateConverter.GetDoubleFromDateTime((DateTime)cellValue.Value, cell.Worksheet.Workbook.Settings.Date1904);
+				double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime((DateTime)cellValue.Value, cell.Worksheet.Workbook.Settings.Date1904);
 				if (doubleFromDateTime < 0.0)
 				{
 					this.ValueType = CellValueType2.String;
