@@ -226,9 +226,9 @@ internal class CalcContext2
 		return CalcOptions;
 	}
 
-	internal CultureInfo method_3()
+	internal CalculationOptions method_3()
 	{
-		return CalcOptions.CultureInfo;
+		return CalcOptions;
 	}
 
 	internal INumberFormat GetNumberFormat(string code)

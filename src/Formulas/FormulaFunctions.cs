@@ -3,6 +3,7 @@
 #pragma warning disable CS8601  // Possible null reference assignment.
 
 using System;
+using App.Formatting;
 using App.Formatting.Tokens;
 using App.Helpers;
 

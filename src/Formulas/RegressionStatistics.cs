@@ -473,7 +473,7 @@ namespace Formulas
 				return ValueError.Instance;
 			}
 			// Shapes must match exactly, not just the number of cells.
-			if (actual.GetShape() != expected.GetShape())
+			if (actual.RowCount != expected.RowCount || actual.ColumnCount != expected.ColumnCount)
 			{
 				return NotAvailableError.Instance;
 			}

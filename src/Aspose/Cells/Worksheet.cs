@@ -21,6 +21,8 @@ namespace Aspose.Cells
 		/// </summary>
 		private int pageLayoutZoom = 100;
 
+		private bool transitionEvaluation;
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -90,6 +92,24 @@ namespace Aspose.Cells
 		internal WorksheetCollection method_2()
 		{
 			return this.worksheets;
+		}
+
+		/// <summary>
+		/// Transition formula evaluation (the sheet's Lotus setting): text in arithmetic and
+		/// comparisons counts as 0. Off for a new sheet.
+		/// </summary>
+		internal bool method_20()
+		{
+			return this.transitionEvaluation;
+		}
+
+		/// <summary>
+		/// Under transition formula evaluation TRUE and FALSE count as 1 and 0 wherever a number
+		/// is taken.
+		/// </summary>
+		internal bool TreatsBooleansAsNumbers()
+		{
+			return this.transitionEvaluation;
 		}
 	}
 }
