@@ -27,5 +27,47 @@ namespace Formulas
 				return 15;
 			}
 		}
+		/// <summary>
+		/// The error a stored code stands for; an unknown code is #VALUE!.
+		/// </summary>
+		internal static ErrorType FromCode(byte code)
+		{
+			switch (code)
+			{
+			case 0:
+				return ErrorType.Null;
+			case 7:
+				return ErrorType.Div;
+			case 23:
+				return ErrorType.Ref;
+			case 29:
+				return ErrorType.Name;
+			case 36:
+				return ErrorType.Number;
+			case 42:
+				return ErrorType.NA;
+			default:
+				return ErrorType.Value;
+			}
+		}
+
+		/// <summary>
+		/// The error an error text (#DIV/0!, #N/A ...) names; isError is false for other text.
+		/// </summary>
+		internal static ErrorType ParseError(string text, out bool isError)
+		{
+			string[] names = new string[] { "#NULL!", "#DIV/0!", "#VALUE!", "#REF!", "#NAME?", "#NUM!", "#N/A" };
+			byte[] codes = new byte[] { 0, 7, 15, 23, 29, 36, 42 };
+			for (int i = 0; i < names.Length; i++)
+			{
+				if (string.Equals(text, names[i], System.StringComparison.OrdinalIgnoreCase))
+				{
+					isError = true;
+					return FromCode(codes[i]);
+				}
+			}
+			isError = false;
+			return ErrorType.Value;
+		}
 	}
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Text;
 using Aspose.Cells;
+using Formulas;
 
 namespace App.Formatting.Tokens
 {
@@ -153,7 +154,7 @@ namespace App.Formatting.Tokens
 			return new CellData(column, value);
 		}
 
-		internal int FindCell(App.Layout.CellValue cell, int offset, short column, bool skipBlanks, bool findPrevious)
+		internal int method_6(App.Layout.CellValue cell, int offset, short column, bool skipBlanks, bool findPrevious)
 		{
 			if (offset < 0)
 			{

@@ -173,10 +173,10 @@ namespace App.Formatting.Tokens
 				int num = row.method_6(cell, -1, -1, false, true);
 				if (cell.Column == columnIndex)
 				{
-					// The column is moved back by one before method_7 is called with the found
+					// The column is moved back by one before SeekCell is called with the found
 					// position.
 					cell.Column = (short)(cell.Column - 1);
-					row.method_7(num, cell);
+					row.SeekCell(num, cell);
 					return cell;
 				}
 			}
@@ -188,7 +188,7 @@ namespace App.Formatting.Tokens
 			ElementStore row = FindRow(rowIndex);
 			if (row != null)
 			{
-				return row.method_13(columnIndex);
+				return row.GetValue(columnIndex);
 			}
 			return null;
 		}
