@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -26,6 +27,8 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook();
 			workbook.Worksheets[0].Cells["A1"].PutValue(1);
 			workbook.Worksheets[0].Cells["A2"].PutValue("abc");
+			workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
+			workbook.Worksheets[0].Cells.Merge(0, 1, 2, 2);
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			byte[] file = output.ToArray();
@@ -39,6 +42,111 @@ namespace Cells.Tests
 			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0xFD));
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c' }, FindRecord(stream, 0xFC));
+			// FORMULA at A3: not calculated yet (an empty string, FFFF), always calculate, then
+			// 9 bytes of tokens: A1 (relative), 2, multiply.
+			byte[] formula = FindRecord(stream, 6);
+			Assert.Equal(new byte[] { 2, 0, 0, 0 }, Sub(formula, 0, 4));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0xFF, 0xFF, 1, 0 }, Sub(formula, 6, 10));
+			Assert.Equal(new byte[] { 9, 0, 0x44, 0, 0, 0, 0xC0, 0x1E, 2, 0, 5 }, Sub(formula, 20, 11));
+			// MERGEDCELLS: one area, rows 0-1, columns 1-2 (B1:C2).
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 1, 0, 2, 0 }, FindRecord(stream, 0xE5));
+		}
+
+		[Fact]
+		public void MergedCellsSplitPer1026AreasAndStopAtTheSheetLimits()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 1027; i++)
+			{
+				cells.Merge(i * 2, 0, 2, 1);
+			}
+			cells.Merge(65535, 300, 2, 2);
+			cells.Merge(65534, 255, 3, 2);
+			System.Collections.Generic.List<byte[]> records = FindRecords(SaveWorkbookStream(workbook), 0xE5);
+			Assert.Equal(2, records.Count);
+			Assert.Equal(1026, BitConverter.ToUInt16(records[0], 0));
+			Assert.Equal(2 + 1026 * 8, records[0].Length);
+			// The 1027th area, then the one cut to rows 65534-65535 in column 255.
+			Assert.Equal(new byte[] { 2, 0, 0x04, 8, 0x05, 8, 0, 0, 0, 0, 0xFE, 0xFF, 0xFF, 0xFF, 0xFF, 0, 0xFF, 0 }, records[1]);
+		}
+
+		[Fact]
+		public void LibreOfficeReadsTheSavedXls()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "records-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				workbook.Worksheets[0].Cells["A1"].PutValue(1);
+				workbook.Worksheets[0].Cells["A2"].PutValue("abc");
+				workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
+				string path = Path.Combine(folder, "cells.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to csv --outdir " + folder + " " + path);
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				start.RedirectStandardError = true;
+				using (Process process = Process.Start(start))
+				{
+					process.StandardOutput.ReadToEnd();
+					process.StandardError.ReadToEnd();
+					Assert.True(process.WaitForExit(180000));
+				}
+				// The formula is calculated when the file is opened.
+				Assert.Equal(new string[] { "1", "abc", "2" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void ArrayConstantValuesFollowTheTokens()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].Formula = "=SUM({1,2;3,4})";
+			byte[] formula = FindRecord(SaveWorkbookStream(workbook), 6);
+			// 12 bytes of tokens (tArray's 8, SUM's 4), then 2 columns and 2 rows (each less 1)
+			// of four numbers.
+			Assert.Equal(12, BitConverter.ToUInt16(formula, 20));
+			Assert.Equal(new byte[] { 0x40, 0, 0, 0, 0, 0, 0, 0, 0x42, 1, 4, 0 }, Sub(formula, 22, 12));
+			Assert.Equal(new byte[] { 1, 1, 0, 1 }, Sub(formula, 34, 4));
+			Assert.Equal(34 + 3 + 4 * 9, formula.Length);
+			Assert.Equal(4.0, BitConverter.ToDouble(formula, 34 + 3 + 3 * 9 + 1));
+		}
+
+		[Fact]
+		public void ArrayFormulaCellsPointAtTheAreaRecord()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["B1"].SetArrayFormula("=A1:A2*2", 2, 1);
+			byte[] stream = SaveWorkbookStream(workbook);
+			// Both cells hold tExp B1; ARRAY follows B1's FORMULA: rows 0-1, column 1, its tokens.
+			System.Collections.Generic.List<byte[]> formulas = FindRecords(stream, 6);
+			Assert.Equal(2, formulas.Count);
+			Assert.Equal(new byte[] { 5, 0, 1, 0, 0, 1, 0 }, Sub(formulas[0], 20, 7));
+			Assert.Equal(new byte[] { 5, 0, 1, 0, 0, 1, 0 }, Sub(formulas[1], 20, 7));
+			byte[] array = FindRecord(stream, 0x221);
+			Assert.Equal(new byte[] { 0, 0, 1, 0, 1, 1, 1, 0 }, Sub(array, 0, 8));
+			Assert.Equal(FindRecordOffset(stream, 6) + formulas[0].Length + 4, FindRecordOffset(stream, 0x221));
+			Assert.Equal(new byte[] { 13, 0, 0x45 }, Sub(array, 12, 3));
+		}
+
+		[Fact]
+		public void SheetReferencesGoThroughExternSheet()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add("Second");
+			workbook.Worksheets[1].Cells["A1"].Formula = "=Sheet1!A1+10";
+			byte[] stream = SaveWorkbookStream(workbook);
+			// SUPBOOK of this workbook's 2 sheets; EXTERNSHEET with one entry, sheet 0 to 0; the
+			// token points at entry 0.
+			Assert.Equal(new byte[] { 2, 0, 1, 4 }, FindRecord(stream, 0x1AE));
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 }, FindRecord(stream, 0x17));
+			Assert.Equal(new byte[] { 0x5A, 0, 0 }, Sub(FindRecord(stream, 6), 22, 3));
 		}
 
 		[Fact]
@@ -62,6 +170,22 @@ namespace Cells.Tests
 			Assert.Equal(700, BitConverter.ToUInt16(FindRecords(stream, 0x31)[1], 6));
 			Assert.Equal(164, BitConverter.ToUInt16(xfData, 2));
 			Assert.Equal(new byte[] { 164, 0, 5, 0, 1, (byte)'0', 0, (byte)'.', 0, (byte)'0', 0, (byte)'0', 0, (byte)'0', 0 }, FindRecord(stream, 0x41E));
+		}
+
+		[Fact]
+		public void RichTextKeepsItsRunsInTheSst()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			cell.PutValue("Hello world");
+			cell.Characters(6, 5).Font.IsBold = true;
+			workbook.Worksheets[0].Cells["A2"].PutValue("Hello world");
+			byte[] sst = FindRecord(SaveWorkbookStream(workbook), 0xFC);
+			// Two entries: the rich one (flags 8, 2 runs: from 0 the default font, from 6 the
+			// bold font 1), then the plain one.
+			Assert.Equal(new byte[] { 2, 0, 0, 0, 2, 0, 0, 0, 11, 0, 8, 2, 0 }, Sub(sst, 0, 13));
+			Assert.Equal(new byte[] { 0, 0, 0, 0, 6, 0, 1, 0 }, Sub(sst, 24, 8));
+			Assert.Equal(new byte[] { 11, 0, 0, (byte)'H' }, Sub(sst, 32, 4));
 		}
 
 		[Fact]
@@ -101,6 +225,25 @@ namespace Cells.Tests
 			stream = SaveWorkbookStream(workbook);
 			Assert.Equal(45292.0 - 1462, BitConverter.ToDouble(FindRecord(stream, 0x203), 6));
 			Assert.Equal(new byte[] { 1, 0 }, FindRecord(stream, 0x22));
+		}
+
+		[Fact]
+		public void WidthsAndHeightsGoIntoColinfoAndRow()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells.SetColumnWidth(1, 20);
+			cells.SetRowHeight(1, 30);
+			cells.Rows[3].IsHidden = true;
+			byte[] stream = SaveWorkbookStream(workbook);
+			// Column B: (20 digits + 5/7 of a digit of padding) x 256 = 5302, the default XF.
+			Assert.Equal(new byte[] { 1, 0, 1, 0, 0xB6, 0x14, 15, 0, 0, 0, 0, 0 }, FindRecord(stream, 0x7D));
+			// Row 2: 600 twips, a height of its own (0x40); row 4: hidden (0x20), 300 twips.
+			System.Collections.Generic.List<byte[]> rows = FindRecords(stream, 0x208);
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0x58, 2 }, Sub(rows[0], 0, 8));
+			Assert.Equal(new byte[] { 0x40, 1 }, Sub(rows[0], 12, 2));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0, 0, 0x2C, 1 }, Sub(rows[1], 0, 8));
+			Assert.Equal(new byte[] { 0x20, 1 }, Sub(rows[1], 12, 2));
 		}
 
 		[Fact]
@@ -223,7 +366,7 @@ namespace Cells.Tests
 			System.Collections.ArrayList strings = new System.Collections.ArrayList();
 			strings.Add("abc");
 			strings.Add(new string('x', 9000));
-			byte[] bytes = Write(new SharedStringsRecord(strings, 3));
+			byte[] bytes = Write(new SharedStringsRecord(strings, new System.Collections.ArrayList(new object[2]), 3));
 			// SST (0xFC) full at 8224: totals 3 and 2, "abc", then 9000 'x' of which 8207 fit.
 			Assert.Equal(new byte[] { 0xFC, 0, 0x20, 0x20, 3, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, (byte)'a', (byte)'b', (byte)'c', 0x28, 0x23, 0 }, Sub(bytes, 0, 21));
 			int next = 4 + 8224;

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
 using App.Records;
 using Aspose.Cells.ExternalConnections;
 using Colors;
@@ -19,6 +20,13 @@ namespace Aspose.Cells
 		private ThemeData themeData = new ThemeData();
 
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
+
+		/// <summary>
+		/// What the workbook kept from the package it was read from; null for a new workbook.
+		/// </summary>
+		internal Class1999 class1999_0;
+
+		private string fileName;
 
 		public Workbook()
 		{
@@ -113,6 +121,17 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The path the workbook was last saved to; null until then.
+		/// </summary>
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+		}
+
 		public WorkbookSettings Settings
 		{
 			get
@@ -122,10 +141,69 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// Replaces text in every sheet's string cells; by default only a cell holding exactly
+		/// that text, with the same case. Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Replaces text as the options say: in part of a cell's text, or without regard to case.
+		/// Returns how many cells changed.
+		/// </summary>
+		public int Replace(string placeHolder, string newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, int newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts a number into every string cell holding exactly placeHolder; returns how many.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// As Replace(string, double): a whole, case-sensitive match whatever the options say.
+		/// </summary>
+		public int Replace(string placeHolder, double newValue, ReplaceOptions options)
+		{
+			return new WorksheetReplacer(this.worksheets, options).Replace(placeHolder, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every numeric cell whose whole part is intValue; returns how many.
+		/// </summary>
+		public int Replace(int intValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(intValue, newValue);
+		}
+
+		/// <summary>
+		/// Puts newValue into every boolean cell holding boolValue; returns how many.
+		/// </summary>
+		public int Replace(bool boolValue, object newValue)
+		{
+			return new WorksheetReplacer(this.worksheets).Replace(boolValue, newValue);
+		}
+
+		/// <summary>
 		/// Saves the workbook to a file in the format given.
 		/// </summary>
 		public void Save(string fileName, SaveFormat saveFormat)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveFormat);
@@ -133,7 +211,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003 and Xlsx are the
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
 		/// formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
@@ -141,6 +219,11 @@ namespace Aspose.Cells
 			if (saveFormat == SaveFormat.Xlsx)
 			{
 				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Pdf)
+			{
+				new ns50.DocumentModel(this).Write(stream);
 				return;
 			}
 			if (saveFormat != SaveFormat.Excel97To2003)

@@ -14,6 +14,10 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private Aspose.Cells.Charts.ChartCollection charts;
+
+		private ConditionalFormattingCollection conditionalFormattings;
+
 		private ViewType viewType = ViewType.NormalView;
 
 		/// <summary>
@@ -22,6 +26,13 @@ namespace Aspose.Cells
 		private int pageLayoutZoom = 100;
 
 		private bool transitionEvaluation;
+
+		/// <summary>
+		/// What the sheet kept from the package it was read from; null for a new sheet.
+		/// </summary>
+		internal App.Records.Class1998 class1998_0;
+
+		private PageSetup pageSetup = new PageSetup();
 
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
@@ -42,11 +53,41 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The charts on the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.ChartCollection Charts
+		{
+			get
+			{
+				if (this.charts == null)
+				{
+					this.charts = new Aspose.Cells.Charts.ChartCollection(this);
+				}
+				return this.charts;
+			}
+		}
+
 		public Cells Cells
 		{
 			get
 			{
 				return this.cells;
+			}
+		}
+
+		/// <summary>
+		/// The sheet's conditional formats.
+		/// </summary>
+		public ConditionalFormattingCollection ConditionalFormattings
+		{
+			get
+			{
+				if (this.conditionalFormattings == null)
+				{
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+				}
+				return this.conditionalFormattings;
 			}
 		}
 
@@ -58,6 +99,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 
