@@ -234,7 +234,7 @@ namespace Formulas
 				CellFormula formula = (CellFormula)cell.Value;
 				if (!context.CalculateOnDemand)
 				{
-					if (formula.enum50_0 == CellValueType2.Blank)
+					if (formula.ValueType == CellValueType2.Blank)
 					{
 						if (context.method_5())
 						{

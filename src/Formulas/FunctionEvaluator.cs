@@ -1585,7 +1585,7 @@ namespace Formulas
 					{
 						CompositeKey sheetKey = area.GetSheetKey();
 						WorksheetCollection worksheets = context.Worksheets;
-						if (sheetKey.Major != worksheets.GetBookIndex())
+						if (sheetKey.Major != context.GetBookIndex())
 						{
 							return NotAvailableError.Instance;
 						}

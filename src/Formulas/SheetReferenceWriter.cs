@@ -30,7 +30,7 @@ namespace Formulas {
 			Aspose.Cells.WorksheetCollection workSheets = context.Worksheets;
 			int bookIndex = key.Major;
 			// Any book other than this workbook's own is written as an external reference.
-			if (bookIndex != workSheets.GetOwnBookIndex())
+			if (bookIndex != context.GetBookIndex())
 			{
 				Formulas.SheetReferenceWriter.AppendExternalReference(context, bookIndex, key.Minor, key.Revision, builder);
 				return;
