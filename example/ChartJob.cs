@@ -9,7 +9,7 @@ namespace Example
 	public static class ChartJob
 	{
 		/// <summary>
-		/// Puts 1, 2 and 3 into A1:A3, adds a clustered column chart of them over the cells C2:I16
+		/// Puts 1, 2 and 3 into A1:A3, adds a 3-D column chart of them over the cells C2:I16
 		/// and writes it as a PNG file.
 		/// </summary>
 		public static void Run(string outputFolder)
@@ -19,14 +19,14 @@ namespace Example
 			sheet.Cells["A1"].PutValue(1);
 			sheet.Cells["A2"].PutValue(2);
 			sheet.Cells["A3"].PutValue(3);
-			Chart chart = sheet.Charts[sheet.Charts.Add(ChartType.Column, 1, 2, 16, 9)];
+			Chart chart = sheet.Charts[sheet.Charts.Add(ChartType.Column3D, 1, 2, 16, 9)];
 			chart.NSeries.Add("A1:A3", true);
 			string path = Path.Combine(outputFolder, "chart.png");
 			using (FileStream stream = File.Create(path))
 			{
 				chart.ToImage(stream, new ImageOrPrintOptions());
 			}
-			Console.WriteLine("Chart: column chart of " + chart.NSeries[0].Values + " written to " + path + " (" + new FileInfo(path).Length + " bytes), value axis " + chart.ValueAxis.MinValue + " to " + chart.ValueAxis.MaxValue);
+			Console.WriteLine("Chart: 3-D column chart of " + chart.NSeries[0].Values + " written to " + path + " (" + new FileInfo(path).Length + " bytes), value axis " + chart.ValueAxis.MinValue + " to " + chart.ValueAxis.MaxValue + ", " + chart.Walls.GetCubePointCount() + " corners of the plot box, the first at (" + chart.Walls.GetCubePointXPx(0) + ", " + chart.Walls.GetCubePointYPx(0) + ")");
 		}
 	}
 }

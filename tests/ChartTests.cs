@@ -165,13 +165,28 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void CubePointsPastTheCountThrow()
+		public void Column3DChartDrawsItsColumnsInAPlotBoxOfEightCorners()
 		{
-			// A chart not drawn in 3-D has no plot box corners.
-			Chart chart = MakeChart(ChartType.Column, 1, 2);
-			chart.ToImage(new ImageOrPrintOptions()).Dispose();
+			// A 3-D column chart of 1, 2, 3 draws its columns in the first palette colour on the
+			// grey walls, where a chart without series draws no column; the walls then report the
+			// eight corners of the plot box, the top four straight above the floor's, and refuse
+			// a ninth with the chart error text.
+			Chart chart = MakeChart(ChartType.Column3D, 1, 2, 3);
 			Assert.Equal(0, chart.Walls.GetCubePointCount());
-			CellsException error = Assert.Throws<CellsException>(() => chart.Walls.GetCubePointXPx(0));
+			using (Bitmap blank = MakeChart(ChartType.Column3D).ToImage(new ImageOrPrintOptions()))
+			using (Bitmap columns = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				Assert.Equal(0, CountColor(blank, First));
+				Assert.True(CountColor(columns, First) > 1000);
+				Assert.True(CountColor(columns, Color.FromArgb(192, 192, 192)) > 1000);
+			}
+			Assert.Equal(8, chart.Walls.GetCubePointCount());
+			for (int i = 0; i < 4; i++)
+			{
+				Assert.Equal(chart.Walls.GetCubePointXPx(i), chart.Walls.GetCubePointXPx(i + 4));
+				Assert.True(chart.Walls.GetCubePointYPx(i + 4) < chart.Walls.GetCubePointYPx(i));
+			}
+			CellsException error = Assert.Throws<CellsException>(() => chart.Walls.GetCubePointXPx(8));
 			Assert.Equal("index must be less than GetCubePointCount()", error.Message);
 			Assert.Equal(ExceptionType.Chart, error.Code);
 		}

@@ -240,8 +240,8 @@ namespace ns42
 
 		/// <summary>
 		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
-		/// types whose renderers are built (columns, lines, bubbles, pies), each with its data
-		/// labels.
+		/// types whose renderers are built (columns, 3-D columns, lines, bubbles, pies), each with
+		/// its data labels.
 		/// A plot area the layout left empty takes the middle eight tenths of the chart.
 		/// </summary>
 		public void Draw()
@@ -266,7 +266,11 @@ namespace ns42
 					}
 					return;
 			}
-			PlotAreaRenderer.smethod_0(context, this.plotArea);
+			bool isColumn3D = this.Type == ChartTypeChart.Column3D || this.Type == ChartTypeChart.Column3DClustered;
+			if (!isColumn3D)
+			{
+				PlotAreaRenderer.smethod_0(context, this.plotArea);
+			}
 			if (this.valueAxis == null || this.categoryAxis == null || this.valueAxis.MaxValue <= this.valueAxis.MinValue)
 			{
 				return;
@@ -275,6 +279,16 @@ namespace ns42
 			double cross = this.valueAxis.method_14();
 			double min = this.valueAxis.method_17(this.valueAxis.MinValue);
 			double max = this.valueAxis.method_17(this.valueAxis.MaxValue);
+			if (isColumn3D)
+			{
+				// The plot box is fitted into the plot area, its floor, walls and corners drawn,
+				// then the columns stand in it on the crossing value, series in depth rows.
+				ChartPlacer.PlaceChart(this, plot, false);
+				ChartPlacer.DrawBar3D(context, this, false);
+				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Height);
+				StackedChartRenderer.DrawColumns3D(context, this, floor, cross, this.series.method_10());
+				return;
+			}
 			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
 			int categoryCount = this.series.method_10();
 			ArrayList layouts = new ArrayList();

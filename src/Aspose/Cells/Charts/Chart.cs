@@ -227,10 +227,17 @@ namespace Aspose.Cells.Charts
 				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
 			}
 			Chart.smethod_0(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
+			Chart.smethod_1(this.walls, chart.plotBox.fill);
 			chart.categoryAxis = new ChartAxis();
 			chart.categoryAxis.Chart = chart;
 			chart.valueAxis = new ChartAxis();
 			chart.valueAxis.Chart = chart;
+			if (this.type.ToString().IndexOf("3D") >= 0)
+			{
+				// 3-D charts have a third axis, along which the series stand in depth.
+				chart.seriesAxis = new ChartAxis();
+				chart.seriesAxis.Chart = chart;
+			}
 			bool isPie = ChartCollection.smethod_3(this.type);
 			bool isLine = this.type.ToString().StartsWith("Line");
 			double low = 0.0;
@@ -322,19 +329,7 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		private static void smethod_0(Area area, Line border, ChartBarFormat format)
 		{
-			switch (area.Formatting)
-			{
-				case FormattingType.Custom:
-					format.fill.Formatting = FormattingMode.Custom;
-					format.fill.ForegroundColor = area.ForegroundColor;
-					break;
-				case FormattingType.None:
-					format.fill.Formatting = FormattingMode.None;
-					break;
-				default:
-					format.fill.Formatting = FormattingMode.Automatic;
-					break;
-			}
+			Chart.smethod_1(area, format.fill);
 			if (border.IsVisible)
 			{
 				format.line.Formatting = FormattingMode.Custom;
@@ -344,6 +339,26 @@ namespace Aspose.Cells.Charts
 			else
 			{
 				format.line.Formatting = FormattingMode.None;
+			}
+		}
+	
+		/// <summary>
+		/// Copies an area's fill to the renderer's fill format.
+		/// </summary>
+		private static void smethod_1(Area area, ChartFillFormat fill)
+		{
+			switch (area.Formatting)
+			{
+				case FormattingType.Custom:
+					fill.Formatting = FormattingMode.Custom;
+					fill.ForegroundColor = area.ForegroundColor;
+					break;
+				case FormattingType.None:
+					fill.Formatting = FormattingMode.None;
+					break;
+				default:
+					fill.Formatting = FormattingMode.Automatic;
+					break;
 			}
 		}
 	}
