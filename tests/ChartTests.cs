@@ -226,6 +226,11 @@ namespace Cells.Tests
 			Assert.Equal(1139f, App.Helpers.GraphicsPathHelper.MeasureMaxDigitWidth("Arial", 2048, FontStyle.Regular));
 			Assert.Equal(13, App.Helpers.GraphicsPathHelper.MeasureTextWidth("A0", "Arial", 11f, FontStyle.Regular));
 			Assert.Equal(FontStyle.Regular, FontData.FontFallbackResolver.smethod_3("No Such Font", FontStyle.Bold, false).Style);
+			// At 15 points (20 pixels to the em) "00" is 2 * 1139 * 20 / 2048 = 22.25 pixels wide and
+			// a line 2355 * 20 / 2048 = 23.0 pixels high.
+			SizeF size = FontData.FallbackFontInfo.smethod_2("Arial", 15f, "00", FontStyle.Regular);
+			Assert.Equal(22.246f, size.Width, 2);
+			Assert.Equal(22.998f, size.Height, 2);
 		}
 	}
 }

@@ -136,5 +136,21 @@ namespace FontData
 			}
 			return (int)Math.Round((double)units * (double)fontSize / (double)this.UnitsPerEm);
 		}
+	
+		/// <summary>
+		/// The size in pixels (at 96 to the inch) of a text in the named font at a size in points:
+		/// its advance widths and the font's line spacing, by the fallback metrics.
+		/// </summary>
+		internal static SizeF smethod_2(string fontName, float size, string text, FontStyle style)
+		{
+			FallbackFontInfo font = FontFallbackResolver.smethod_3(fontName, style, false);
+			double pixelsPerEm = (double)size * 96.0 / 72.0;
+			long units = 0L;
+			for (int i = 0; i < text.Length; i++)
+			{
+				units += font.method_41(text[i]);
+			}
+			return new SizeF((float)((double)units * pixelsPerEm / (double)font.UnitsPerEm), (float)((double)font.LineSpacing * pixelsPerEm / (double)font.UnitsPerEm));
+		}
 	}
 }
