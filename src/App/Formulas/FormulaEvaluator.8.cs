@@ -363,7 +363,7 @@ namespace App.Formulas
 								default:
 									// For other parents the argument checker decides whether only
 									// the first cell of the named range is used.
-									useFirstValue = Lookup.ArgumentChecker.smethod_0(node, true);
+									useFirstValue = App.Web.ArgumentChecker.IsReferenceInConditional(node, true);
 									break;
 							}
 						}
@@ -1041,7 +1041,7 @@ namespace App.Formulas
 						}
 						else return ooo3;
 					}
-					return DateCalculator.smethod_1(num2, num3, dette, Workbook.Settings.Date1904);
+					return DateCalculator.GetDays360(num2, num3, dette, Workbook.Settings.Date1904);
 				}
 				return ooo2;
 			}

@@ -25,6 +25,13 @@ namespace Aspose.Cells
 		/// </summary>
 		private int pageLayoutZoom = 100;
 
+		/// <summary>
+		/// What the sheet kept from the package it was read from; null for a new sheet.
+		/// </summary>
+		internal App.Records.Class1998 class1998_0;
+
+		private PageSetup pageSetup = new PageSetup();
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -90,6 +97,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 
