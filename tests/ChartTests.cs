@@ -87,6 +87,72 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void BarLengthsFollowTheirValuesFromOneAxis()
+		{
+			// Horizontal bars of 1, 2, 3 start at one left edge and are 1:2:3 long.
+			using (Bitmap bitmap = MakeChart(ChartType.Bar, 1, 2, 3).ToImage(new ImageOrPrintOptions()))
+			{
+				int[] lefts = new int[3];
+				int[] lengths = new int[3];
+				int bars = 0;
+				bool inBar = false;
+				for (int y = 0; y < bitmap.Height; y++)
+				{
+					int left = -1;
+					int right = -1;
+					for (int x = 0; x < bitmap.Width; x++)
+					{
+						if (bitmap.GetPixel(x, y).ToArgb() == First.ToArgb())
+						{
+							if (left < 0)
+							{
+								left = x;
+							}
+							right = x;
+						}
+					}
+					if (left >= 0 && !inBar)
+					{
+						Assert.True(bars < 3);
+						lefts[bars] = left;
+						// The fill sits inside a one-pixel border at each end.
+						lengths[bars] = right - left + 2;
+						bars++;
+					}
+					inBar = left >= 0;
+				}
+				Assert.Equal(3, bars);
+				Assert.InRange(lefts[1] - lefts[0], -1, 1);
+				Assert.InRange(lefts[2] - lefts[0], -1, 1);
+				// The first category is drawn at the bottom, so the longest bar is the first found.
+				Assert.InRange(lengths[1] - 2 * lengths[2], -2, 2);
+				Assert.InRange(lengths[0] - 3 * lengths[2], -2, 2);
+			}
+		}
+
+		[Fact]
+		public void RadarPointsLieAtTheirValuesFromTheCentre()
+		{
+			// A radar of 1, 2, 3 on a 0..3 scale: the first spoke points up, so the series line
+			// crosses the vertical through the centre at a third of the radius. The circle takes
+			// the largest square in the middle of the plot area (the middle eight tenths of the
+			// chart).
+			Chart chart = MakeChart(ChartType.Radar, 1, 2, 3);
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int side = Math.Min(bitmap.Width * 8 / 10, bitmap.Height * 8 / 10);
+				int centerX = bitmap.Width / 10 + bitmap.Width * 8 / 10 / 2;
+				int centerY = bitmap.Height / 10 + bitmap.Height * 8 / 10 / 2;
+				int top = 0;
+				while (top < centerY && bitmap.GetPixel(centerX, top).ToArgb() != First.ToArgb())
+				{
+					top++;
+				}
+				Assert.InRange(centerY - top, side / 6 - 2, side / 6 + 2);
+			}
+		}
+
+		[Fact]
 		public void PieSlicesTakeTheirShareOfTheCircle()
 		{
 			// 1, 1, 2: clockwise from twelve o'clock slices of 90, 90 and 180 degrees in the first
@@ -134,13 +200,15 @@ namespace Cells.Tests
 			return bitmap.GetPixel((int)(centerX + 0.4 * pie.Width * Math.Sin(radians)), (int)(centerY - 0.4 * pie.Height * Math.Cos(radians)));
 		}
 
-		[Fact]
-		public void LineChartDrawsItsSeriesOnThePlotArea()
+		[Theory]
+		[InlineData(ChartType.Line)]
+		[InlineData(ChartType.Area)]
+		public void LineAndAreaChartsDrawTheirSeriesOnThePlotArea(ChartType type)
 		{
-			// A chart without series leaves its plot area plain; a line of 1, 3, 2 draws on it in
-			// the first palette colour.
-			using (Bitmap blank = MakeChart(ChartType.Line).ToImage(new ImageOrPrintOptions()))
-			using (Bitmap line = MakeChart(ChartType.Line, 1, 3, 2).ToImage(new ImageOrPrintOptions()))
+			// A chart without series leaves its plot area plain; a line or area of 1, 3, 2 draws on
+			// it in the first palette colour.
+			using (Bitmap blank = MakeChart(type).ToImage(new ImageOrPrintOptions()))
+			using (Bitmap line = MakeChart(type, 1, 3, 2).ToImage(new ImageOrPrintOptions()))
 			{
 				Assert.Equal(blank.Size, line.Size);
 				Assert.Equal(0, CountColor(blank, First));

@@ -240,8 +240,8 @@ namespace ns42
 
 		/// <summary>
 		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
-		/// types whose renderers are built (columns, 3-D columns, lines, bubbles, pies), each with
-		/// its data labels.
+		/// types whose renderers are built (columns, 3-D columns, bars, areas, lines, bubbles,
+		/// radars, pies), each with its data labels.
 		/// A plot area the layout left empty takes the middle eight tenths of the chart.
 		/// </summary>
 		public void Draw()
@@ -267,12 +267,27 @@ namespace ns42
 					return;
 			}
 			bool isColumn3D = this.Type == ChartTypeChart.Column3D || this.Type == ChartTypeChart.Column3DClustered;
-			if (!isColumn3D)
+			bool isRadar = this.Type == ChartTypeChart.Radar || this.Type == ChartTypeChart.RadarWithDataMarkers || this.Type == ChartTypeChart.RadarFilled;
+			if (!isColumn3D && !isRadar)
 			{
 				PlotAreaRenderer.smethod_0(context, this.plotArea);
 			}
 			if (this.valueAxis == null || this.categoryAxis == null || this.valueAxis.MaxValue <= this.valueAxis.MinValue)
 			{
+				return;
+			}
+			if (isRadar)
+			{
+				// The radar's circle takes the largest square in the middle of the plot area.
+				Rectangle plotBounds = this.plotArea.rectangle_1;
+				int side = System.Math.Min(plotBounds.Width, plotBounds.Height);
+				Rectangle square = new Rectangle(plotBounds.X + (plotBounds.Width - side) / 2, plotBounds.Y + (plotBounds.Height - side) / 2, side, side);
+				ArrayList radarLabels = new ArrayList();
+				foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.RadarFilled }))
+				{
+					radarLabels.AddRange(RadarChartRenderer.DrawRadarSeries(context, each, square, this.series.method_10()));
+				}
+				RadarChartRenderer.DrawDataLabels(context, this, radarLabels);
 				return;
 			}
 			Rectangle plot = this.plotArea.rectangle_1;
@@ -297,7 +312,19 @@ namespace ns42
 				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
 			}
 			StackedChartRenderer.DrawDataLabels2(context, this, layouts);
+			// Bars run from the crossing value's column to the right.
+			float baseX = (float)((double)plot.Left + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Width);
+			ArrayList bars = new ArrayList();
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar }))
+			{
+				bars.AddRange(BarChartLayout.LayoutClusteredBars(context, this, each, plot, baseX, cross, categoryCount));
+			}
+			BarChartLayout.RenderLayoutBars(context, this, plot, bars);
 			ArrayList labels = new ArrayList();
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
+			{
+				labels.AddRange(ChartSeriesGeometry.BuildSeriesPoints(context, this, each, plot, baseline, cross, categoryCount));
+			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));

@@ -232,14 +232,16 @@ namespace Aspose.Cells.Charts
 			chart.categoryAxis.Chart = chart;
 			chart.valueAxis = new ChartAxis();
 			chart.valueAxis.Chart = chart;
+			chart.categoryAxis.crossAxis = chart.valueAxis;
+			chart.valueAxis.crossAxis = chart.categoryAxis;
 			if (this.type.ToString().IndexOf("3D") >= 0)
 			{
 				// 3-D charts have a third axis, along which the series stand in depth.
 				chart.seriesAxis = new ChartAxis();
 				chart.seriesAxis.Chart = chart;
 			}
-			bool isPie = ChartCollection.smethod_3(this.type);
-			bool isLine = this.type.ToString().StartsWith("Line");
+			bool isPie = ChartCollection.smethod_3(this.type) && !this.type.ToString().StartsWith("Radar");
+			bool isLine = this.type.ToString().StartsWith("Line") || this.type == ChartType.Radar || this.type == ChartType.RadarWithDataMarkers;
 			double low = 0.0;
 			double high = 0.0;
 			Cells cells = this.worksheet.Cells;
@@ -251,6 +253,13 @@ namespace Aspose.Cells.Charts
 				series.Type = chart.Type;
 				series.Name = each.Name == null ? "Series" + (i + 1) : each.Name;
 				series.IsColorVaried = isPie;
+				// A series' own colours (areas and lines draw with them) are its palette colour.
+				Color seriesColor = chart.method_14(0).GetColor(i);
+				series.fill.Formatting = FormattingMode.Custom;
+				series.fill.ForegroundColor = seriesColor;
+				series.line.Formatting = FormattingMode.Custom;
+				series.line.Color = isLine ? seriesColor : Color.Black;
+				series.line.LineStyle.Width = isLine ? 2 : 1;
 				string values = each.Values;
 				int colon = values.IndexOf(':');
 				int firstRow;
