@@ -136,21 +136,23 @@ namespace FontData
 			}
 			return (int)Math.Round((double)units * (double)fontSize / (double)this.UnitsPerEm);
 		}
-	
+
 		/// <summary>
-		/// The size in pixels (at 96 to the inch) of a text in the named font at a size in points:
-		/// its advance widths and the font's line spacing, by the fallback metrics.
+		/// The size of a string in the named font at the size, in points: the advance widths of
+		/// its characters and the font's line height, measured through System.Drawing.
 		/// </summary>
-		internal static SizeF smethod_2(string fontName, float size, string text, FontStyle style)
+		internal static SizeF smethod_2(string familyName, float size, string text, FontStyle style)
 		{
-			FallbackFontInfo font = FontFallbackResolver.smethod_3(fontName, style, false);
-			double pixelsPerEm = (double)size * 96.0 / 72.0;
-			long units = 0L;
-			for (int i = 0; i < text.Length; i++)
+			using (Font font = new Font(familyName, size, style, GraphicsUnit.Point))
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
-				units += font.method_41(text[i]);
+				graphics.PageUnit = GraphicsUnit.Point;
+				StringFormat format = new StringFormat(StringFormat.GenericTypographic);
+				format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+				float width = (text == null || text == "") ? 0f : graphics.MeasureString(text, font, new PointF(0f, 0f), format).Width;
+				return new SizeF(width, font.GetHeight(graphics));
 			}
-			return new SizeF((float)((double)units * pixelsPerEm / (double)font.UnitsPerEm), (float)((double)font.LineSpacing * pixelsPerEm / (double)font.UnitsPerEm));
 		}
 	}
 }
