@@ -227,12 +227,21 @@ namespace Aspose.Cells.Charts
 				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
 			}
 			Chart.smethod_0(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
+			Chart.smethod_1(this.walls, chart.plotBox.fill);
 			chart.categoryAxis = new ChartAxis();
 			chart.categoryAxis.Chart = chart;
 			chart.valueAxis = new ChartAxis();
 			chart.valueAxis.Chart = chart;
-			bool isPie = ChartCollection.smethod_3(this.type);
-			bool isLine = this.type.ToString().StartsWith("Line");
+			chart.categoryAxis.crossAxis = chart.valueAxis;
+			chart.valueAxis.crossAxis = chart.categoryAxis;
+			if (this.type.ToString().IndexOf("3D") >= 0)
+			{
+				// 3-D charts have a third axis, along which the series stand in depth.
+				chart.seriesAxis = new ChartAxis();
+				chart.seriesAxis.Chart = chart;
+			}
+			bool isPie = ChartCollection.smethod_3(this.type) && !this.type.ToString().StartsWith("Radar");
+			bool isLine = this.type.ToString().StartsWith("Line") || this.type == ChartType.Radar || this.type == ChartType.RadarWithDataMarkers;
 			double low = 0.0;
 			double high = 0.0;
 			Cells cells = this.worksheet.Cells;
@@ -244,6 +253,13 @@ namespace Aspose.Cells.Charts
 				series.Type = chart.Type;
 				series.Name = each.Name == null ? "Series" + (i + 1) : each.Name;
 				series.IsColorVaried = isPie;
+				// A series' own colours (areas and lines draw with them) are its palette colour.
+				Color seriesColor = chart.method_14(0).GetColor(i);
+				series.fill.Formatting = FormattingMode.Custom;
+				series.fill.ForegroundColor = seriesColor;
+				series.line.Formatting = FormattingMode.Custom;
+				series.line.Color = isLine ? seriesColor : Color.Black;
+				series.line.LineStyle.Width = isLine ? 2 : 1;
 				string values = each.Values;
 				int colon = values.IndexOf(':');
 				int firstRow;
@@ -322,19 +338,7 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		private static void smethod_0(Area area, Line border, ChartBarFormat format)
 		{
-			switch (area.Formatting)
-			{
-				case FormattingType.Custom:
-					format.fill.Formatting = FormattingMode.Custom;
-					format.fill.ForegroundColor = area.ForegroundColor;
-					break;
-				case FormattingType.None:
-					format.fill.Formatting = FormattingMode.None;
-					break;
-				default:
-					format.fill.Formatting = FormattingMode.Automatic;
-					break;
-			}
+			Chart.smethod_1(area, format.fill);
 			if (border.IsVisible)
 			{
 				format.line.Formatting = FormattingMode.Custom;
@@ -344,6 +348,26 @@ namespace Aspose.Cells.Charts
 			else
 			{
 				format.line.Formatting = FormattingMode.None;
+			}
+		}
+	
+		/// <summary>
+		/// Copies an area's fill to the renderer's fill format.
+		/// </summary>
+		private static void smethod_1(Area area, ChartFillFormat fill)
+		{
+			switch (area.Formatting)
+			{
+				case FormattingType.Custom:
+					fill.Formatting = FormattingMode.Custom;
+					fill.ForegroundColor = area.ForegroundColor;
+					break;
+				case FormattingType.None:
+					fill.Formatting = FormattingMode.None;
+					break;
+				default:
+					fill.Formatting = FormattingMode.Automatic;
+					break;
 			}
 		}
 	}
