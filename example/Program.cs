@@ -16,6 +16,7 @@ namespace Example
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
 			RecordsJob.Run(outputFolder);
+			LightCellsJob.Run(outputFolder);
 			FormulaJob.Run(outputFolder);
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);

@@ -270,6 +270,102 @@ namespace Cells.Tests
 			Assert.Equal(1.0, BitConverter.ToDouble(number, 6));
 		}
 
+		/// <summary>
+		/// Gives rows rowCount of the first sheet, from row first on, each with a string in column A
+		/// and a number in column B; the second row is 30 points high.
+		/// </summary>
+		private class RowProvider : LightCellsDataProvider
+		{
+			private int row;
+
+			private int column;
+
+			private int[] rows;
+
+			internal RowProvider(params int[] rows)
+			{
+				this.rows = rows;
+				this.row = -1;
+			}
+
+			public bool StartSheet(int sheetIndex)
+			{
+				return sheetIndex == 0;
+			}
+
+			public int NextRow()
+			{
+				this.column = -1;
+				return ++this.row < this.rows.Length ? this.rows[this.row] : -1;
+			}
+
+			public void StartRow(Row row)
+			{
+				if (this.row == 1)
+				{
+					row.Height = 30;
+				}
+			}
+
+			public int NextCell()
+			{
+				return ++this.column < 2 ? this.column : -1;
+			}
+
+			public void StartCell(Cell cell)
+			{
+				if (cell.Column == 0)
+				{
+					cell.PutValue("r" + cell.Row);
+				}
+				else
+				{
+					cell.PutValue(cell.Row * 1.5);
+				}
+			}
+		}
+
+		[Fact]
+		public void LightCellsProviderStreamsItsCellsIntoTheFile()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["D9"].PutValue("stored");
+			workbook.Worksheets.Add("Second");
+			workbook.Worksheets[1].Cells["A1"].PutValue(7);
+			XlsSaveOptions options = new XlsSaveOptions();
+			options.LightCellsDataProvider = new RowProvider(0, 1, 2);
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, options);
+			byte[] stream = ReadWorkbookStream(output.ToArray());
+			// Sheet 1: A1:B3 from the provider, in place of the stored D9; sheet 2 keeps its A1.
+			System.Collections.Generic.List<byte[]> labels = FindRecords(stream, 0xFD);
+			System.Collections.Generic.List<byte[]> numbers = FindRecords(stream, 0x203);
+			Assert.Equal(3, labels.Count);
+			Assert.Equal(4, numbers.Count);
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(new byte[] { (byte)i, 0, 0, 0 }, Sub(labels[i], 0, 4));
+				Assert.Equal(i, BitConverter.ToInt32(labels[i], 6));
+				Assert.Equal(new byte[] { (byte)i, 0, 1, 0 }, Sub(numbers[i], 0, 4));
+				Assert.Equal(i * 1.5, BitConverter.ToDouble(numbers[i], 6));
+			}
+			Assert.Equal(7.0, BitConverter.ToDouble(numbers[3], 6));
+			Assert.Equal(new byte[] { 0, 0, 0, 0, 3, 0, 0, 0, 0, 0, 2, 0, 0, 0 }, FindRecord(stream, 0x200));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 3, 0, 0, 0, 2, 0, 0, (byte)'r', (byte)'0' }, Sub(FindRecord(stream, 0xFC), 0, 13));
+			// Row 2 is 600 twips high; the streamed strings are not kept in the workbook.
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0x58, 2 }, Sub(FindRecord(stream, 0x208), 0, 8));
+			Assert.Equal(1, workbook.Worksheets.class1755_0.Count());
+			Assert.Equal("stored", workbook.Worksheets[0].Cells["D9"].Value);
+		}
+
+		[Fact]
+		public void LightCellsRowsMustAscend()
+		{
+			XlsSaveOptions options = new XlsSaveOptions();
+			options.LightCellsDataProvider = new RowProvider(2, 2);
+			Assert.Throws<CellsException>(() => new Workbook().Save(new MemoryStream(), options));
+		}
+
 		private static byte[] SaveWorkbookStream(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();

@@ -65,12 +65,26 @@ namespace CellWriting
 
 		private ArrayList formats = new ArrayList();
 
+		/// <summary>
+		/// The light cells source of the save; null when every sheet writes its stored cells.
+		/// </summary>
+		private LightCellsWriterBase lightCells;
+
 		internal WorkbookWriter(Workbook workbook)
 		{
 			this.workbook = workbook;
 			Style style = new Style(workbook.Worksheets);
 			GetFontIndex(style.Font);
 			defaultXf = GetXf(style, 0, 0);
+		}
+
+		/// <summary>
+		/// Writes the file; the sheets lightCells starts take their cells from it.
+		/// </summary>
+		internal void Write(Stream stream, LightCellsWriterBase lightCells)
+		{
+			this.lightCells = lightCells;
+			Write(stream);
 		}
 
 		/// <summary>
@@ -171,29 +185,50 @@ namespace CellWriting
 			MemoryStream stream = new MemoryStream();
 			RecordWriter writer = new RecordWriter(stream);
 			new BofRecord(SheetType.Worksheet, FileFormatType.Default).WriteTo(writer);
-			ArrayList cells = GetCells(sheet);
-			// DIMENSIONS: first row, last row + 1, first column, last column + 1.
-			byte[] dimensions = new byte[14];
-			if (cells.Count > 0)
-			{
-				int firstColumn = MaxColumns;
-				int lastColumn = 0;
-				for (int i = 0; i < cells.Count; i++)
-				{
-					int column = ((Cell)cells[i]).Column;
-					firstColumn = Math.Min(firstColumn, column);
-					lastColumn = Math.Max(lastColumn, column);
-				}
-				Array.Copy(BitConverter.GetBytes(((Cell)cells[0]).Row), 0, dimensions, 0, 4);
-				Array.Copy(BitConverter.GetBytes(((Cell)cells[cells.Count - 1]).Row + 1), 0, dimensions, 4, 4);
-				Array.Copy(BitConverter.GetBytes((ushort)firstColumn), 0, dimensions, 8, 2);
-				Array.Copy(BitConverter.GetBytes((ushort)(lastColumn + 1)), 0, dimensions, 10, 2);
-			}
 			WriteSizes(writer, sheet.Cells);
-			WriteRecord(writer, 512, dimensions);
+			// DIMENSIONS: first row, last row + 1, first column, last column + 1 of the cells
+			// written; all 0 for none. Filled in once the cells are written.
+			long dimensionsPosition = writer.method_10() + 4;
+			WriteRecord(writer, 512, new byte[14]);
+			int[] bounds = new int[] { MaxRows, -1, MaxColumns, -1 };
+			if (lightCells != null && lightCells.StartSheet(sheet.Index))
+			{
+				WriteLightCells(writer, sheet.Cells, bounds);
+			}
+			else
+			{
+				WriteStoredCells(writer, sheet, bounds);
+			}
+			if (bounds[1] > -1)
+			{
+				long end = stream.Position;
+				stream.Position = dimensionsPosition;
+				writer.method_5(bounds[0]);
+				writer.method_5(bounds[1] + 1);
+				writer.method_6((ushort)bounds[2]);
+				writer.method_6((ushort)(bounds[3] + 1));
+				stream.Position = end;
+			}
+			// WINDOW2: gridlines, headers, zeros, outline symbols; the first sheet selected and
+			// shown.
+			byte[] window = new byte[18];
+			Array.Copy(BitConverter.GetBytes((ushort)(active ? 0x06B6 : 0x00B6)), 0, window, 0, 2);
+			window[6] = 64;
+			WriteRecord(writer, 574, window);
+			WriteMergedCells(writer, sheet.Cells);
+			new EmptyRecord().WriteTo(writer);
+			return stream;
+		}
+
+		/// <summary>
+		/// The ROW records, then the cells of the sheet's store. The cells of an array formula all
+		/// give the tokens their top-left cell keeps: the first cell met with them heads the area,
+		/// which runs to the last.
+		/// </summary>
+		private void WriteStoredCells(RecordWriter writer, Worksheet sheet, int[] bounds)
+		{
+			ArrayList cells = GetCells(sheet);
 			WriteRows(writer, sheet.Cells);
-			// The cells of an array formula all give the tokens their top-left cell keeps: the
-			// first cell met with them heads the area, which runs to the last.
 			Hashtable areas = new Hashtable();
 			for (int i = 0; i < cells.Count; i++)
 			{
@@ -217,16 +252,52 @@ namespace CellWriting
 			for (int i = 0; i < cells.Count; i++)
 			{
 				WriteCell(writer, (Cell)cells[i], areas);
+				Extend(bounds, (Cell)cells[i]);
 			}
-			// WINDOW2: gridlines, headers, zeros, outline symbols; the first sheet selected and
-			// shown.
-			byte[] window = new byte[18];
-			Array.Copy(BitConverter.GetBytes((ushort)(active ? 0x06B6 : 0x00B6)), 0, window, 0, 2);
-			window[6] = 64;
-			WriteRecord(writer, 574, window);
-			WriteMergedCells(writer, sheet.Cells);
-			new EmptyRecord().WriteTo(writer);
-			return stream;
+		}
+
+		/// <summary>
+		/// The rows and cells the light cells provider gives, each written as it comes: a ROW for a
+		/// row of its own height or hidden, then its cells; a formula stands alone.
+		/// </summary>
+		private void WriteLightCells(RecordWriter writer, Cells cells, int[] bounds)
+		{
+			foreach (object item in lightCells.ReadRows(cells))
+			{
+				Row row = item as Row;
+				if (row != null)
+				{
+					if (row.Index < MaxRows)
+					{
+						WriteRow(writer, row);
+					}
+					continue;
+				}
+				Cell cell = (Cell)item;
+				byte[] tokens = cell.GetFormulaTokens();
+				if (cell.Row >= MaxRows || cell.Column >= MaxColumns || (cell.Type == CellValueType.IsNull && tokens == null))
+				{
+					continue;
+				}
+				Hashtable areas = new Hashtable();
+				if (tokens != null)
+				{
+					areas[tokens] = new int[] { cell.Row, cell.Column, cell.Row, cell.Column, 1 };
+				}
+				WriteCell(writer, cell, areas);
+				Extend(bounds, cell);
+			}
+		}
+
+		/// <summary>
+		/// Widens the bounds (first row, last row, first column, last column) to hold the cell.
+		/// </summary>
+		private static void Extend(int[] bounds, Cell cell)
+		{
+			bounds[0] = Math.Min(bounds[0], cell.Row);
+			bounds[1] = Math.Max(bounds[1], cell.Row);
+			bounds[2] = Math.Min(bounds[2], cell.Column);
+			bounds[3] = Math.Max(bounds[3], cell.Column);
 		}
 
 		/// <summary>
@@ -307,25 +378,30 @@ namespace CellWriting
 				{
 					break;
 				}
-				if (!row.HasCustomHeight() && !row.IsHidden)
-				{
-					continue;
-				}
-				byte[] data = new byte[16];
-				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, data, 0, 2);
-				int count = row.GetEverCreatedCellCount();
-				if (count > 0)
-				{
-					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(0).Column, MaxColumns - 1)), 0, data, 2, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(count - 1).Column + 1, MaxColumns)), 0, data, 4, 2);
-				}
-				Array.Copy(BitConverter.GetBytes((ushort)row.GetHeightTwips()), 0, data, 6, 2);
-				// Hidden (0x20) and a height of its own (0x40); the 0x100 bit is always set.
-				data[12] = (byte)((row.IsHidden ? 0x20 : 0) | (row.HasCustomHeight() ? 0x40 : 0));
-				data[13] = 1;
-				data[14] = DefaultXf;
-				WriteRecord(writer, 520, data);
+				WriteRow(writer, row);
 			}
+		}
+
+		private void WriteRow(RecordWriter writer, Row row)
+		{
+			if (!row.HasCustomHeight() && !row.IsHidden)
+			{
+				return;
+			}
+			byte[] data = new byte[16];
+			Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, data, 0, 2);
+			int count = row.GetEverCreatedCellCount();
+			if (count > 0)
+			{
+				Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(0).Column, MaxColumns - 1)), 0, data, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)Math.Min(row.GetCellByIndex(count - 1).Column + 1, MaxColumns)), 0, data, 4, 2);
+			}
+			Array.Copy(BitConverter.GetBytes((ushort)row.GetHeightTwips()), 0, data, 6, 2);
+			// Hidden (0x20) and a height of its own (0x40); the 0x100 bit is always set.
+			data[12] = (byte)((row.IsHidden ? 0x20 : 0) | (row.HasCustomHeight() ? 0x40 : 0));
+			data[13] = 1;
+			data[14] = DefaultXf;
+			WriteRecord(writer, 520, data);
 		}
 
 		/// <summary>

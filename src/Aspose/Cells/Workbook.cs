@@ -22,6 +22,11 @@ namespace Aspose.Cells
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
 
 		/// <summary>
+		/// The options of the save under way; null between saves.
+		/// </summary>
+		private SaveOptions saveOptions;
+
+		/// <summary>
 		/// What the workbook kept from the package it was read from; null for a new workbook.
 		/// </summary>
 		internal Class1999 class1999_0;
@@ -212,6 +217,56 @@ namespace Aspose.Cells
 				throw new CellsException(ExceptionType.InvalidData, "Saving as " + saveFormat + " is not supported.");
 			}
 			new CellWriting.WorkbookWriter(this).Write(stream);
+		}
+
+		/// <summary>
+		/// Saves the workbook to a file with the options given.
+		/// </summary>
+		public void Save(string fileName, SaveOptions saveOptions)
+		{
+			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+			{
+				this.Save(stream, saveOptions);
+			}
+		}
+
+		/// <summary>
+		/// Saves the workbook to a stream with the options given. An XLS save streams the cells of
+		/// the sheets its LightCellsDataProvider starts from the provider, in place of the stored
+		/// ones; other formats save as Save(stream, format) does.
+		/// </summary>
+		public void Save(Stream stream, SaveOptions saveOptions)
+		{
+			if (saveOptions == null)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "Save options must not be null.");
+			}
+			if (saveOptions.SaveFormat != SaveFormat.Excel97To2003)
+			{
+				this.Save(stream, saveOptions.SaveFormat);
+				return;
+			}
+			this.saveOptions = saveOptions;
+			try
+			{
+				Excel.Export.WorkbookSaveContext context = new Excel.Export.WorkbookSaveContext(this, saveOptions);
+				context.Writer.Write(stream, context.LightCells);
+			}
+			finally
+			{
+				this.saveOptions = null;
+			}
+		}
+
+		/// <summary>
+		/// The options of the save under way; null between saves.
+		/// </summary>
+		internal SaveOptions SaveOptions
+		{
+			get
+			{
+				return this.saveOptions;
+			}
 		}
 
 		/// <summary>
