@@ -21,9 +21,11 @@ namespace Example
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
+			ChartJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
 			ConditionalFormattingJob.Run(outputFolder);
 			ReplaceJob.Run(outputFolder);
+			PageJob.Run(outputFolder);
 			return 0;
 		}
 	}

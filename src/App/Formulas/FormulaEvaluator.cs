@@ -3,7 +3,7 @@ using System.Collections;
 using App.Formatting.Tokens;
 using App.Layout;
 using App.Calculation;
-using Lookup;
+using App.Web;
 using App.Helpers;
 using Aspose.Cells;
 
@@ -858,7 +858,7 @@ namespace App.Formulas {
                     // Months are truncated toward zero by the int cast. Example: 2.9 becomes 2 and
                     // -1.5 becomes -1.
                     int months = (int)App.Helpers.ValueConverter.ToDouble(obj2);
-                    return DateCalculator.smethod_0(dateTimeFromDouble, months);
+                    return DateCalculator.GetEndOfMonth(dateTimeFromDouble, months);
                 }
                 // A non-numeric month count is returned as normalized, whether or not it is an
                 // error.

@@ -31,6 +31,8 @@ namespace Aspose.Cells
 		/// </summary>
 		internal Class1999 class1999_0;
 
+		private string fileName;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -124,6 +126,17 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The path the workbook was last saved to; null until then.
+		/// </summary>
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+		}
+
 		public WorkbookSettings Settings
 		{
 			get
@@ -195,6 +208,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public void Save(string fileName, SaveFormat saveFormat)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveFormat);
@@ -202,7 +216,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003 and Xlsx are the
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
 		/// formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
@@ -210,6 +224,11 @@ namespace Aspose.Cells
 			if (saveFormat == SaveFormat.Xlsx)
 			{
 				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Pdf)
+			{
+				new ns50.DocumentModel(this).Write(stream);
 				return;
 			}
 			if (saveFormat != SaveFormat.Excel97To2003)

@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private Aspose.Cells.Charts.ChartCollection charts;
+
 		private ConditionalFormattingCollection conditionalFormattings;
 
 		private ViewType viewType = ViewType.NormalView;
@@ -27,6 +29,8 @@ namespace Aspose.Cells
 		/// What the sheet kept from the package it was read from; null for a new sheet.
 		/// </summary>
 		internal App.Records.Class1998 class1998_0;
+
+		private PageSetup pageSetup = new PageSetup();
 
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
@@ -44,6 +48,21 @@ namespace Aspose.Cells
 			set
 			{
 				this.name = value;
+			}
+		}
+
+		/// <summary>
+		/// The charts on the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.ChartCollection Charts
+		{
+			get
+			{
+				if (this.charts == null)
+				{
+					this.charts = new Aspose.Cells.Charts.ChartCollection(this);
+				}
+				return this.charts;
 			}
 		}
 
@@ -78,6 +97,17 @@ namespace Aspose.Cells
 			get
 			{
 				return this.worksheets.IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// How the sheet is printed: orientation, paper, header and footer.
+		/// </summary>
+		public PageSetup PageSetup
+		{
+			get
+			{
+				return this.pageSetup;
 			}
 		}
 
