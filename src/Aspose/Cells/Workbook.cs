@@ -243,6 +243,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public void Save(string fileName, SaveOptions saveOptions)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveOptions);
