@@ -17,7 +17,7 @@ namespace Example
 			spinner.Min = 0;
 			spinner.Max = 10;
 			spinner.CurrentValue = 5;
-			Spinner copy = shapes.AddCopy(spinner, 1, 0, 3, 0);
+			Spinner copy = (Spinner)shapes.AddCopy(spinner, 1, 0, 3, 0);
 			foreach (Spinner item in new Spinner[] { spinner, copy })
 			{
 				Console.WriteLine("Shapes: spinner at (" + item.Left + ", " + item.Top + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);

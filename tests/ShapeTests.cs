@@ -23,7 +23,7 @@ namespace Cells.Tests
 			spinner.Min = 0;
 			spinner.Max = 10;
 			spinner.CurrentValue = 5;
-			Spinner copy = shapes.AddCopy(spinner, 0, 10, 0, 60);
+			Spinner copy = (Spinner)shapes.AddCopy(spinner, 0, 10, 0, 60);
 			Assert.Equal(2, shapes.Count);
 			Assert.Equal(0, copy.Min);
 			Assert.Equal(10, copy.Max);
@@ -32,6 +32,18 @@ namespace Cells.Tests
 			Assert.Equal(40, copy.Height);
 			Assert.Equal(60, copy.Left);
 			Assert.Equal(10, copy.Top);
+		}
+
+		[Fact]
+		public void CopiedLabelKeepsItsText()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Label label = shapes.AddLabel(0, 0, 0, 0, 20, 80);
+			label.Text = "Total";
+			Label copy = (Label)shapes.AddCopy(label, 1, 0, 0, 0);
+			Assert.Equal("Total", copy.Text);
+			copy.Text = "Sum";
+			Assert.Equal("Total", label.Text);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using App.Drawing.Placement;
+using App.Formatting.Tokens;
 
 namespace Aspose.Cells.Drawing
 {
@@ -148,6 +149,21 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// The text the shape shows.
+		/// </summary>
+		public string Text
+		{
+			get
+			{
+				return this.method_73().Text;
+			}
+			set
+			{
+				this.method_73().Text = value;
+			}
+		}
+
 		public MsoFormatPicture FormatPicture
 		{
 			get
@@ -178,6 +194,18 @@ namespace Aspose.Cells.Drawing
 			{
 				this.textHorizontalOverflow = value;
 			}
+		}
+
+		/// <summary>
+		/// The shape's text, made on first use.
+		/// </summary>
+		internal RichTextCell method_73()
+		{
+			if (this.class2176_0 == null)
+			{
+				this.class2176_0 = new RichTextCell(this);
+			}
+			return this.class2176_0;
 		}
 
 		/// <summary>
@@ -257,6 +285,8 @@ namespace Aspose.Cells.Drawing
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
 		}
+
+		internal RichTextCell class2176_0;
 
 		private ShapeCollection shapes;
 

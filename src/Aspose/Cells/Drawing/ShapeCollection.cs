@@ -33,15 +33,77 @@ namespace Aspose.Cells.Drawing
 			return spinner;
 		}
 
-		/// <summary>
-		/// Adds a copy of a spinner, placed like the new one is given.
-		/// </summary>
-		public Spinner AddCopy(Spinner source, int upperLeftRow, int top, int upperLeftColumn, int left)
+		public Button AddButton(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
 		{
-			Spinner spinner = new Spinner(this);
-			spinner.Copy(source, new CopyOptions());
-			this.Place(spinner, upperLeftRow, top, upperLeftColumn, left, source.Height, source.Width);
-			return spinner;
+			Button button = new Button(this);
+			this.Place(button, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return button;
+		}
+
+		public TextBox AddTextBox(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			TextBox textBox = new TextBox(this);
+			this.Place(textBox, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return textBox;
+		}
+
+		public Label AddLabel(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			Label label = new Label(this);
+			this.Place(label, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return label;
+		}
+
+		/// <summary>
+		/// Adds a copy of a spinner, button, text box, label, rectangle or oval, placed like a new
+		/// one of its size. Other kinds give null.
+		/// </summary>
+		public Shape AddCopy(Shape source, int upperLeftRow, int top, int upperLeftColumn, int left)
+		{
+			CopyOptions options = new CopyOptions();
+			Shape copy;
+			if (source is Spinner)
+			{
+				Spinner spinner = new Spinner(this);
+				spinner.Copy((Spinner)source, options);
+				copy = spinner;
+			}
+			else if (source is Button)
+			{
+				Button button = new Button(this);
+				button.Copy((Button)source, options);
+				copy = button;
+			}
+			else if (source is TextBox)
+			{
+				TextBox textBox = new TextBox(this);
+				textBox.Copy((TextBox)source, options);
+				copy = textBox;
+			}
+			else if (source is Label)
+			{
+				Label label = new Label(this);
+				label.Copy((Label)source, options);
+				copy = label;
+			}
+			else if (source is RectangleShape)
+			{
+				RectangleShape rectangle = new RectangleShape(this);
+				rectangle.Copy((RectangleShape)source, options);
+				copy = rectangle;
+			}
+			else if (source is Oval)
+			{
+				Oval oval = new Oval(this);
+				oval.Copy((Oval)source, options);
+				copy = oval;
+			}
+			else
+			{
+				return null;
+			}
+			this.Place(copy, upperLeftRow, top, upperLeftColumn, left, source.Height, source.Width);
+			return copy;
 		}
 
 		internal void Add(Shape shape)
