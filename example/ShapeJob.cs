@@ -20,7 +20,7 @@ namespace Example
 			Spinner copy = (Spinner)shapes.AddCopy(spinner, 1, 0, 3, 0);
 			foreach (Spinner item in new Spinner[] { spinner, copy })
 			{
-				Console.WriteLine("Shapes: spinner at (" + item.Left + ", " + item.Top + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);
+				Console.WriteLine("Shapes: spinner in row " + item.UpperLeftRow + ", column " + item.UpperLeftColumn + " at (" + item.LeftToCorner + ", " + item.TopToCorner + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);
 			}
 			Console.WriteLine("Shapes: " + shapes.Count + " shapes on the sheet");
 		}

@@ -61,14 +61,25 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void SpinnerAnchoredInALaterCellStandsPastTheCellsBefore()
+		public void ShapeIsAnchoredByTheCellsItsCornersStandIn()
 		{
-			Workbook workbook = new Workbook();
-			Worksheet sheet = workbook.Worksheets[0];
-			Spinner spinner = sheet.Shapes.AddSpinner(2, 3, 0, 4, 40, 16);
+			Worksheet sheet = new Workbook().Worksheets[0];
+			int rowHeight = sheet.Cells.GetRowHeightPixel(0);
+			Spinner spinner = sheet.Shapes.AddSpinner(2, 3, 0, 4, 2 * rowHeight, 16);
+			Assert.Equal(2, spinner.UpperLeftRow);
+			Assert.Equal(3, spinner.Top);
 			Assert.Equal(4, spinner.Left);
-			Assert.Equal(sheet.Cells.GetRowHeightPixel(0) + sheet.Cells.GetRowHeightPixel(1) + 3, spinner.Top);
-			Assert.True(spinner.Top > 3);
+			Assert.Equal(2 * rowHeight + 3, spinner.TopToCorner);
+			Assert.Equal(4, spinner.LeftToCorner);
+			// Two rows further down the lower edge stands 3 pixels into row 4.
+			Assert.Equal(4, spinner.LowerRightRow);
+			Assert.Equal(3, spinner.Bottom);
+			Assert.Equal(0, spinner.LowerRightColumn);
+			Assert.Equal(20, spinner.Right);
+			Assert.Equal(2 * rowHeight, spinner.Height);
+			spinner.UpperLeftColumn = 1;
+			Assert.Equal(1, spinner.LowerRightColumn);
+			Assert.Equal(16, spinner.Width);
 		}
 
 		[Fact]

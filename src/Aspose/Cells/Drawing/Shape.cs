@@ -6,7 +6,8 @@ namespace Aspose.Cells.Drawing
 {
 	/// <summary>
 	/// A drawing object on a worksheet: an auto shape, a form control, a picture, a comment box or
-	/// a group of them. Its place is kept in pixels from the sheet's upper left corner.
+	/// a group of them. It is anchored by the cells its corners stand in and the pixel offsets
+	/// into them.
 	/// </summary>
 	[ComVisible(true)]
 	public class Shape
@@ -43,6 +44,28 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// Whether the shape is a group of shapes.
+		/// </summary>
+		public bool IsGroup
+		{
+			get
+			{
+				return this.drawingType == MsoDrawingType.Group;
+			}
+		}
+
+		/// <summary>
+		/// The collection the shape belongs to.
+		/// </summary>
+		internal ShapeCollection Shapes
+		{
+			get
+			{
+				return this.shapes;
+			}
+		}
+
 		public string Name
 		{
 			get
@@ -56,7 +79,34 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
-		/// Pixels from the sheet's left edge to the shape's left edge.
+		/// The row and column the upper left corner stands in.
+		/// </summary>
+		public int UpperLeftRow
+		{
+			get
+			{
+				return this.upperLeftRow;
+			}
+			set
+			{
+				this.SetCellAnchor(value, this.Top, this.upperLeftColumn, this.Left);
+			}
+		}
+
+		public int UpperLeftColumn
+		{
+			get
+			{
+				return this.upperLeftColumn;
+			}
+			set
+			{
+				this.SetCellAnchor(this.upperLeftRow, this.Top, value, this.Left);
+			}
+		}
+
+		/// <summary>
+		/// Pixels from the left edge of the upper left cell to the shape's left edge.
 		/// </summary>
 		public int Left
 		{
@@ -66,12 +116,13 @@ namespace Aspose.Cells.Drawing
 			}
 			set
 			{
-				int width = this.Width;
-				this.anchor.SetLeftExact(value);
-				this.anchor.SetRightExact(value + width);
+				this.SetCellAnchor(this.upperLeftRow, this.Top, this.upperLeftColumn, value);
 			}
 		}
 
+		/// <summary>
+		/// Pixels from the top edge of the upper left cell to the shape's top edge.
+		/// </summary>
 		public int Top
 		{
 			get
@@ -80,9 +131,62 @@ namespace Aspose.Cells.Drawing
 			}
 			set
 			{
-				int height = this.Height;
-				this.anchor.SetTopExact(value);
-				this.anchor.SetBottomExact(value + height);
+				this.SetCellAnchor(this.upperLeftRow, value, this.upperLeftColumn, this.Left);
+			}
+		}
+
+		/// <summary>
+		/// The row and column the lower right corner stands in, and the pixels from their upper
+		/// left edges to the shape's right and bottom edges.
+		/// </summary>
+		public int LowerRightRow
+		{
+			get
+			{
+				return this.lowerRightRow;
+			}
+		}
+
+		public int LowerRightColumn
+		{
+			get
+			{
+				return this.lowerRightColumn;
+			}
+		}
+
+		public int Right
+		{
+			get
+			{
+				return this.anchor.Right;
+			}
+		}
+
+		public int Bottom
+		{
+			get
+			{
+				return this.anchor.Bottom;
+			}
+		}
+
+		/// <summary>
+		/// Pixels from the sheet's left edge to the shape's left edge.
+		/// </summary>
+		public int LeftToCorner
+		{
+			get
+			{
+				return this.ColumnStart(this.upperLeftColumn) + this.Left;
+			}
+		}
+
+		public int TopToCorner
+		{
+			get
+			{
+				return this.RowStart(this.upperLeftRow) + this.Top;
 			}
 		}
 
@@ -90,11 +194,11 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				return this.anchor.Right - this.anchor.Left;
+				return this.ColumnStart(this.lowerRightColumn) + this.Right - this.LeftToCorner;
 			}
 			set
 			{
-				this.anchor.SetRightExact(this.anchor.GetLeftExact() + value);
+				this.SetLowerRight(this.LeftToCorner + value, this.TopToCorner + this.Height);
 			}
 		}
 
@@ -102,11 +206,11 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				return this.anchor.Bottom - this.anchor.Top;
+				return this.RowStart(this.lowerRightRow) + this.Bottom - this.TopToCorner;
 			}
 			set
 			{
-				this.anchor.SetBottomExact(this.anchor.GetTopExact() + value);
+				this.SetLowerRight(this.LeftToCorner + this.Width, this.TopToCorner + value);
 			}
 		}
 
@@ -244,26 +348,82 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal void SetCellAnchor(int row, int top, int column, int left)
 		{
-			Cells cells = this.shapes.Worksheet.Cells;
-			int x = left;
+			int width = this.Width;
+			int height = this.Height;
+			this.upperLeftRow = row;
+			this.upperLeftColumn = column;
+			this.anchor.SetLeftExact(left);
+			this.anchor.SetTopExact(top);
+			this.SetLowerRight(this.LeftToCorner + width, this.TopToCorner + height);
+		}
+
+		/// <summary>
+		/// Puts the lower right corner at the given pixels from the sheet's upper left corner:
+		/// in the cell that holds them, at the offsets left over.
+		/// </summary>
+		private void SetLowerRight(int x, int y)
+		{
+			int column = 0;
+			int columnStart = 0;
+			while (true)
+			{
+				int next = columnStart + this.ColumnPixels(column);
+				if (next > x || next == columnStart && column > 16383)
+				{
+					break;
+				}
+				columnStart = next;
+				column++;
+			}
+			int row = 0;
+			int rowStart = 0;
+			while (true)
+			{
+				int next = rowStart + this.Sheet().Cells.GetRowHeightPixel(row);
+				if (next > y || next == rowStart && row > 1048575)
+				{
+					break;
+				}
+				rowStart = next;
+				row++;
+			}
+			this.lowerRightColumn = column;
+			this.lowerRightRow = row;
+			this.anchor.SetRightExact(x - columnStart);
+			this.anchor.SetBottomExact(y - rowStart);
+		}
+
+		private Worksheet Sheet()
+		{
+			return this.shapes.Worksheet;
+		}
+
+		private int ColumnStart(int column)
+		{
+			int x = 0;
 			for (int i = 0; i < column; i++)
 			{
-				x += ColumnPixels(cells.GetColumnWidth(i));
+				x += this.ColumnPixels(i);
 			}
-			int y = top;
-			for (int j = 0; j < row; j++)
+			return x;
+		}
+
+		private int RowStart(int row)
+		{
+			int y = 0;
+			for (int i = 0; i < row; i++)
 			{
-				y += cells.GetRowHeightPixel(j);
+				y += this.Sheet().Cells.GetRowHeightPixel(i);
 			}
-			this.Left = x;
-			this.Top = y;
+			return y;
 		}
 
 		/// <summary>
 		/// A width in characters is 7 pixels a character plus 5 of padding, at the default font.
 		/// </summary>
-		private static int ColumnPixels(double width)
+		private int ColumnPixels(int column)
 		{
+			double width = this.Sheet().Cells.GetColumnWidth(column);
 			if (width <= 0.0)
 			{
 				return 0;
@@ -280,6 +440,10 @@ namespace Aspose.Cells.Drawing
 			this.name = source.name;
 			this.autoShapeType = source.autoShapeType;
 			this.anchor.Copy(source.anchor);
+			this.upperLeftRow = source.upperLeftRow;
+			this.upperLeftColumn = source.upperLeftColumn;
+			this.lowerRightRow = source.lowerRightRow;
+			this.lowerRightColumn = source.lowerRightColumn;
 			this.isHidden = source.isHidden;
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
@@ -297,6 +461,14 @@ namespace Aspose.Cells.Drawing
 		private string name;
 
 		private ShapeAnchor anchor;
+
+		private int upperLeftRow;
+
+		private int upperLeftColumn;
+
+		private int lowerRightRow;
+
+		private int lowerRightColumn;
 
 		private Shape group;
 
