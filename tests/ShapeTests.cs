@@ -133,6 +133,19 @@ namespace Cells.Tests
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 55).ToArgb());
 		}
 
+		[Fact]
+		public void FivePointStarOutlineHasTenVertices()
+		{
+			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			element.AutoShapeType = AutoShapeType.Star5;
+			element.Width = 100f;
+			element.Height = 100f;
+			IGraphicsContext context = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, element);
+			GraphicsPath path = new StarPathShape(context, 0f, 0f, element).CreatePath(new RectangleF(0f, 0f, 100f, 100f));
+			System.Collections.Generic.HashSet<PointF> vertices = new System.Collections.Generic.HashSet<PointF>(path.PathPoints);
+			Assert.Equal(10, vertices.Count);
+		}
+
 		/// <summary>
 		/// Guide slots: 0 c, 1 w, 2 h, 5 hc, 6 vc, 7 l, 8 t, 9 r, 10 b; formula i is slot 11 + i.
 		/// </summary>
