@@ -1,0 +1,81 @@
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells.Drawing
+{
+	/// <summary>
+	/// One colour stop of a gradient fill: its place from 0 to 100, its colour and its alpha
+	/// from 0 (clear) to 100 (opaque).
+	/// </summary>
+	[ComVisible(true)]
+	public class GradientStop
+	{
+		internal GradientStop(GradientStopCollection stops)
+		{
+			this.stops = stops;
+			this.internalColor_0 = new InternalColor(true);
+		}
+
+		public double Position
+		{
+			get
+			{
+				return this.position;
+			}
+			set
+			{
+				this.position = value;
+			}
+		}
+
+		/// <summary>
+		/// The stop's colour, read from and written to the stop.
+		/// </summary>
+		public CellsColor CellsColor
+		{
+			get
+			{
+				CellsColor color = new CellsColor(this.stops.GradientFill.workbook_0);
+				color.internalColor_0 = this.internalColor_0;
+				return color;
+			}
+			set
+			{
+				this.internalColor_0 = value.internalColor_0;
+			}
+		}
+
+		internal int method_2()
+		{
+			return this.alpha;
+		}
+
+		internal void method_3(int value)
+		{
+			this.alpha = value;
+		}
+
+		/// <summary>
+		/// Whether another stop has the same place, colour and alpha.
+		/// </summary>
+		internal bool method_4(GradientStop other)
+		{
+			return this.position == other.position && this.alpha == other.alpha && this.internalColor_0.IsEqualTo(other.internalColor_0);
+		}
+
+		internal void Copy(GradientStop source)
+		{
+			this.position = source.position;
+			this.alpha = source.alpha;
+			this.internalColor_0 = new InternalColor(true);
+			this.internalColor_0.CopyFrom(source.internalColor_0);
+		}
+
+		internal InternalColor internalColor_0;
+
+		private GradientStopCollection stops;
+
+		private double position;
+
+		private int alpha = 100;
+	}
+}
