@@ -366,7 +366,7 @@ namespace App.Calculation
 			return Math.Exp(log + k * Math.Log(p) + (n - k) * Math.Log(1.0 - p));
 		}
 
-		private static double StudentTail(double t, double freedom)
+		internal static double StudentTail(double t, double freedom)
 		{
 			return 0.5 * RegularizedBeta(freedom / (freedom + t * t), freedom / 2.0, 0.5);
 		}
