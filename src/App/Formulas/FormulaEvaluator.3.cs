@@ -168,9 +168,9 @@ internal partial class FormulaEvaluator
 			{
 				Cell blankCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
-				// A cell whose enum50_0 is const_0 is treated the same as a missing cell and gives
+				// A cell whose Type is const_0 is treated the same as a missing cell and gives
 				// null.
-				if (blankCell == null || blankCell.class972_0.enum50_0 == Enum50.const_0)
+				if (blankCell == null || blankCell.class972_0.Type == CellValueType2.const_0)
 				{
 					return null;
 				}
@@ -184,7 +184,7 @@ internal partial class FormulaEvaluator
 			}
 			Cell otherCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
 			ApplyRangeShift(callerCell, sheet.Index, row, column);
-			if (otherCell == null || otherCell.class972_0.enum50_0 == Enum50.const_0)
+			if (otherCell == null || otherCell.class972_0.Type == CellValueType2.const_0)
 			{
 				return null;
 			}

@@ -20,6 +20,14 @@ namespace Aspose.Cells
 
 		private CalculationOptions calculationOptions;
 
+		private bool iteration;
+
+		private int maxIteration = 100;
+
+		private int calcStackSize = 200;
+
+		private bool createCalcChain;
+
 		/// <summary>
 		/// The options values are formatted and parsed under: the current culture and this
 		/// workbook's date system.
@@ -67,6 +75,67 @@ namespace Aspose.Cells
 			set
 			{
 				this.date1904 = value;
+			}
+		}
+
+		/// <summary>
+		/// True when formulas that refer to themselves are calculated again and again, up to
+		/// MaxIteration times, instead of being refused.
+		/// </summary>
+		public bool Iteration
+		{
+			get
+			{
+				return this.iteration;
+			}
+			set
+			{
+				this.iteration = value;
+			}
+		}
+
+		/// <summary>
+		/// The most passes over a circular reference when Iteration is on.
+		/// </summary>
+		public int MaxIteration
+		{
+			get
+			{
+				return this.maxIteration;
+			}
+			set
+			{
+				this.maxIteration = value;
+			}
+		}
+
+		/// <summary>
+		/// How deep formulas may call on other formulas' cells in one calculation.
+		/// </summary>
+		public int CalcStackSize
+		{
+			get
+			{
+				return this.calcStackSize;
+			}
+			set
+			{
+				this.calcStackSize = value;
+			}
+		}
+
+		/// <summary>
+		/// True when calculating records which cells each formula depends on.
+		/// </summary>
+		public bool CreateCalcChain
+		{
+			get
+			{
+				return this.createCalcChain;
+			}
+			set
+			{
+				this.createCalcChain = value;
 			}
 		}
 

@@ -322,5 +322,6 @@ namespace App.Formatting.Tokens {
         public Aspose.Cells.Worksheet worksheet_0;
         public Aspose.Cells.CellArea cellArea_0;
         internal int SheetIndex { get { return int_1; } }
+        internal Aspose.Cells.CellArea Area { get { return cellArea_0; } }
     }
 }
