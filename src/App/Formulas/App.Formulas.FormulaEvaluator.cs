@@ -174,8 +174,8 @@ namespace App.Formulas
 		}
 		private object EvaluateWithHelper(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
-			ArrayFunctionHelper helper = new ArrayFunctionHelper(this, this.Workbook);
-			return helper.method_0(node, cell);
+			LookupFunction helper = new LookupFunction(this, this.Workbook);
+			return helper.Evaluate(node, cell);
 		}
 		private object EvaluateLength(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool countBytes)
 		{

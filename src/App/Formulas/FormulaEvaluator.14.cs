@@ -433,7 +433,7 @@ namespace App.Formulas
 							// with a larger limit instead of letting the call stack overflow.
 							if (this.evaluationStack.Count == this.calcStackSize)
 							{
-								throw new CircularReferenceException();
+								throw new global::Formulas.CircularReferenceException();
 							}
 							object obj = this.EvaluateCellValue(node, cell);
 							this.evaluationStack.RemoveAt(this.evaluationStack.Count - 1);
@@ -553,7 +553,7 @@ namespace App.Formulas
 					this.evaluationStack.RemoveAt(this.evaluationStack.Count - 1);
 					this.CalculateCell(topCell);
 				}
-				catch (CircularReferenceException)
+				catch (global::Formulas.CircularReferenceException)
 				{
 					resetStates = true;
 					this.calcStackSize += this.Workbook.Settings.CalcStackSize;

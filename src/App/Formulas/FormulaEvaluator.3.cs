@@ -533,7 +533,7 @@ internal partial class FormulaEvaluator
 		}
 		// The range is recorded as a dependency of the caller's formula only when building the
 		// calculation chain in this mode.
-		if (enum106_0 == CalculationMode.const_0 && createCalcChain && callerCell != null)
+		if (calculationMode == CalculationMode.const_0 && createCalcChain && callerCell != null)
 		{
 			callerCell.cells_0.class977_0.class52_0.method_1(((CellFormula)callerCell.class972_0.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 		}

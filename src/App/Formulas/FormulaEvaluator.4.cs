@@ -17,7 +17,7 @@ namespace App.Formulas
 		/// </summary>
 		internal void ApplyRangeShift(Cell cell, int first, int second, int third)
 		{
-			if (this.enum106_0 == CalculationMode.Default && this.createCalcChain)
+			if (this.calculationMode == CalculationMode.Default && this.createCalcChain)
 			{
 				if (cell != null)
 				{
