@@ -721,12 +721,12 @@ internal partial class FormulaEvaluator
 						int sheetIndex = array3[3];
 						StringBuilder address = new StringBuilder();
 						// A sheet prefix is written only for another sheet of this same workbook.
-						// The name is quoted when NumberParser.RequiresQuotes says so, as in 'My
+						// The name is quoted when FormulaTextWriter.NeedsQuotes says so, as in 'My
 						// Sheet'!$B$3.
 						if (bookIndex == Workbook.Worksheets.GetInternalBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.method_11().Index != sheetIndex))
 						{
 							string sheetName = Workbook.Worksheets[sheetIndex].Name;
-							bool quoted = NumberParser.RequiresQuotes(sheetName);
+							bool quoted = global::Formulas.FormulaTextWriter.NeedsQuotes(sheetName);
 							if (quoted)
 							{
 								address.Append("'");

@@ -249,7 +249,7 @@ namespace App.Formulas
 					sheetName = (string)value4;
 					// A sheet name that matches this check is wrapped in single quotes before the
 					// "!" is added.
-					if (sheetName != null && NumberParser.smethod_15(sheetName))
+					if (sheetName != null && global::Formulas.FormulaTextWriter.NeedsQuotes(sheetName))
 					{
 						sheetName = "'" + sheetName + "'";
 					}

@@ -389,10 +389,10 @@ internal partial class FormulaEvaluator{
 					case TypeCode.String:
 					{
 						string text = (string)obj2;
-						// The row offset string is screened with smethod_13, while the column
-						// offset string is screened with IsNonEmpty. double.Parse may still throw,
+						// The row and column offset strings are both screened with IsNonEmpty.
+						// double.Parse may still throw,
 						// and that is mapped to #VALUE!.
-						if (!NumberParser.smethod_13(text))
+						if (!NumberParser.IsNonEmpty(text))
 						{
 							node.SetLabel("OFFSET");
 							return ErrorType.Value;
