@@ -121,6 +121,35 @@ namespace Formulas
 			return this.externSheets.Add(new CompositeKey(0, (ushort)firstSheet, (ushort)lastSheet));
 		}
 
+		/// <summary>
+		/// The number of sheet references (EXTERNSHEET entries).
+		/// </summary>
+		internal int Count
+		{
+			get
+			{
+				return this.externSheets.Count;
+			}
+		}
+
+		/// <summary>
+		/// The book of sheet reference index: 0 is this workbook; -1 for no such reference.
+		/// </summary>
+		internal int method_12(int index)
+		{
+			CompositeKey key = this.GetExternSheet(index);
+			return key == null ? -1 : key.Major;
+		}
+
+		/// <summary>
+		/// The first sheet of sheet reference index; -1 for no such reference.
+		/// </summary>
+		internal int method_13(int index)
+		{
+			CompositeKey key = this.GetExternSheet(index);
+			return key == null ? -1 : key.Minor;
+		}
+
 		internal CompositeKey GetExternSheet(int index)
 		{
 			if (index < 0 || index >= this.externSheets.Count)

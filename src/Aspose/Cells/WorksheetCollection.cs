@@ -228,6 +228,22 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The table of sheet references formula tokens number (see FormulaManager).
+		/// </summary>
+		internal FormulaManager method_27()
+		{
+			return this.Formula;
+		}
+
+		/// <summary>
+		/// The book number sheet references give this workbook.
+		/// </summary>
+		internal int method_32()
+		{
+			return 0;
+		}
+
 		internal int IndexOf(Worksheet sheet)
 		{
 			return this.InnerList.IndexOf(sheet);
