@@ -358,7 +358,7 @@ namespace App.Formulas
 							area.cellArea_0.EndRow = row;
 							area.cellArea_0.StartColumn = col;
 							area.cellArea_0.EndColumn = col;
-							area.int_1 = cell.cells_0.method_11().SheetIndex;
+							area.int_1 = cell.cells_0.method_11().Index;
 							return area;
 						}
 						if (label == "ROWS" || label == "COLUMNS")

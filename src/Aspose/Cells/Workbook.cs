@@ -20,6 +20,19 @@ namespace Aspose.Cells
 
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
 
+		private string fileName;
+
+		/// <summary>
+		/// The path the workbook was opened from or last saved to; null for a new workbook.
+		/// </summary>
+		public string FileName
+		{
+			get
+			{
+				return this.fileName;
+			}
+		}
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -32,6 +45,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public Workbook(string file) : this()
 		{
+			this.fileName = file;
 			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				this.Read(stream);
@@ -126,6 +140,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public void Save(string fileName, SaveFormat saveFormat)
 		{
+			this.fileName = fileName;
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				this.Save(stream, saveFormat);
