@@ -477,7 +477,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27()[externSheetIndex];
+				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int row = (int) BitConverter.ToUInt16(node.GetTokens(), 3);
@@ -514,7 +514,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27()[externSheetIndex];
+				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int startRow = (int) BitConverter.ToUInt16(node.GetTokens(), 3);

@@ -57,7 +57,7 @@ namespace App.Formulas
 					 _str = array[0].Substring(1, (array[0].Length - 2) - 1 + 1);
 					}
 
-					int sheetIndex = Workbook.Worksheets.method_20(_str);
+					int sheetIndex = Workbook.Worksheets.Formula.GetSheetIndex(_str);
 					if (sheetIndex == -1) return ErrorType.Ref;
 					Worksheet worksheet = Workbook.Worksheets[sheetIndex];
 

@@ -334,7 +334,7 @@ namespace App.Formulas
 							// An exact match returns the first equal item. Unlike types 1 and -1,
 							// it passes the original, not upper-cased, text to the comparison.
 							string itemText = item.ToString();
-							int comparison = StringHelper.smethod_3(text, itemText, true);
+							int comparison = App.Helpers.StringHelper.MatchWildcard(text, itemText, true);
 							if (comparison == 0)
 							{
 								return (double)i;
