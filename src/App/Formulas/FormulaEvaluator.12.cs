@@ -441,7 +441,7 @@ namespace App.Formulas
 						}
 						else
 						{
-							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.RowStore.GetRowEnumerator(startRow, endRow, false);
+							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
 							while (rowEnumerator.MoveNext())
 							{
 								Aspose.Cells.Row row = rowEnumerator.imethod_1();
@@ -450,7 +450,7 @@ namespace App.Formulas
 								// blank cells add nothing.
 								if (!skipHidden || !row.IsHidden)
 								{
-									ICellEnumerator cellEnumerator = row.CellStore.GetCellEnumerator(startColumn, endColumn, false);
+									ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
 									if (cellEnumerator != null)
 									{
 										int column;

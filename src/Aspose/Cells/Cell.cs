@@ -46,6 +46,14 @@ namespace Aspose.Cells
 			this.column = column;
 		}
 
+		internal Row row_0
+		{
+			get
+			{
+				return this.row;
+			}
+		}
+
 		public int Row
 		{
 			get

@@ -78,6 +78,48 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The row as the formula evaluator reads its cells (its cell store).
+		/// </summary>
+		internal Row class6_0
+		{
+			get
+			{
+				return this;
+			}
+		}
+
+		internal RowCollection rowCollection_0
+		{
+			get
+			{
+				return this.cells.Rows;
+			}
+		}
+
+		/// <summary>
+		/// Walks the columns of the row's cells from first to last; with onlyValues cells
+		/// without a value are passed over.
+		/// </summary>
+		internal App.Layout.ICellEnumerator vmethod_10(int first, int last, bool onlyValues)
+		{
+			return new App.Layout.ColumnCursor(this, first, last, onlyValues);
+		}
+
+		/// <summary>
+		/// What the cell at column holds: Formula for a formula cell, else its value's type;
+		/// Blank when there is no cell.
+		/// </summary>
+		internal App.Layout.CellValueType2 vmethod_25(int column)
+		{
+			Cell cell = this.GetCellOrNull(column);
+			if (cell == null)
+			{
+				return App.Layout.CellValueType2.Blank;
+			}
+			return cell.GetFormulaTokens() != null ? App.Layout.CellValueType2.Formula : cell.class972_0.Type;
+		}
+
+		/// <summary>
 		/// How many cells the row holds, made by a write or a read.
 		/// </summary>
 		internal int GetEverCreatedCellCount()

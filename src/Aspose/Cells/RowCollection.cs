@@ -51,6 +51,54 @@ namespace Aspose.Cells
 			return this.rows.Values.GetEnumerator();
 		}
 
+		/// <summary>
+		/// The rows as the formula evaluator reads them (its row store).
+		/// </summary>
+		internal RowCollection interface9_0
+		{
+			get
+			{
+				return this;
+			}
+		}
+
+		/// <summary>
+		/// The last row holding a value; -1 when none does.
+		/// </summary>
+		internal int MaxDataRow
+		{
+			get
+			{
+				return this.cells.MaxDataRow;
+			}
+		}
+
+		/// <summary>
+		/// The last row holding any cell; -1 when none does.
+		/// </summary>
+		internal int imethod_1()
+		{
+			return this.cells.MaxRow;
+		}
+
+		/// <summary>
+		/// The cell at row and column if it exists, else null.
+		/// </summary>
+		internal Cell GetCell(int rowIndex, int column)
+		{
+			Row row = this.GetRowOrNull(rowIndex);
+			return row == null ? null : row.GetCellOrNull(column);
+		}
+
+		/// <summary>
+		/// Walks the stored rows from first to last; with onlyDataRows rows without cells are
+		/// passed over.
+		/// </summary>
+		internal App.Layout.IRowEnumerator GetRowEnumerator(int first, int last, bool onlyDataRows)
+		{
+			return new App.Layout.RowRangeEnumerator(this, first, last, onlyDataRows);
+		}
+
 		internal Row GetRowOrNull(int rowIndex)
 		{
 			Row row;
