@@ -7,7 +7,7 @@ namespace App.Formatting.Tokens {
 		// Fields
 		private Workbook workbook;
 		private App.Formulas.FormulaEvaluator legacyEvaluator;
-		private App.Formulas2.FormulaEvaluator newEvaluator;
+		private App.Formulas.FormulaEvaluator newEvaluator;
 
 		// Methods
 		internal WorkbookEngineSelector(Workbook sourceWorkbook) {
@@ -19,7 +19,7 @@ namespace App.Formatting.Tokens {
 				// The workbook is initialized for the new engine before the evaluator is built
 				// from it.
 				sourceWorkbook.InitializeNewEngine();
-				this.newEvaluator = new App.Formulas2.FormulaEvaluator(this.workbook);
+				this.newEvaluator = new App.Formulas.FormulaEvaluator(this.workbook);
 			} else {
 				this.legacyEvaluator = new App.Formulas.FormulaEvaluator(this.workbook);
 			}
@@ -27,7 +27,7 @@ namespace App.Formatting.Tokens {
 
 		internal void SetCell(Cell cell) {
 			if (this.workbook.IsNewEngineEnabled()) {
-				this.newEvaluator.currentCell = cell;
+				this.newEvaluator.CurrentCell = cell;
 			} else {
 				this.legacyEvaluator.CurrentCell = cell;
 			}
@@ -42,13 +42,10 @@ namespace App.Formatting.Tokens {
 		}
 
 		/// <summary>
-		/// Both flags apply only to the new engine. With the legacy engine this call does nothing.
+		/// Both flags belonged to the second copy of the engine, which is not built; the built
+		/// engine has neither, so this call does nothing.
 		/// </summary>
 		internal void ConfigureFlags(bool compatibilityMode, bool allowDirectRange) {
-			if (this.workbook.IsNewEngineEnabled()) {
-				this.newEvaluator.CompatibilityMode = compatibilityMode;
-				this.newEvaluator.allowDirectRange = allowDirectRange;
-			}
 		}
 
 		internal object EvaluateCell(FormulaNode node, Cell cell) {
