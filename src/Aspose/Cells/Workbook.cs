@@ -45,6 +45,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public Workbook(string file) : this()
 		{
+			this.fileName = file;
 			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				this.Read(stream);
