@@ -42,10 +42,13 @@ namespace App.Formatting.Tokens {
 		}
 
 		/// <summary>
-		/// Both flags belonged to the second copy of the engine, which is not built; the built
-		/// engine has neither, so this call does nothing.
+		/// Both flags apply only to the new engine. With the legacy engine this call does nothing.
 		/// </summary>
 		internal void ConfigureFlags(bool compatibilityMode, bool allowDirectRange) {
+			if (this.workbook.IsNewEngineEnabled()) {
+				this.newEvaluator.CompatibilityMode = compatibilityMode;
+				this.newEvaluator.allowDirectRange = allowDirectRange;
+			}
 		}
 
 		internal object EvaluateCell(FormulaNode node, Cell cell) {
