@@ -21,6 +21,7 @@ namespace Example
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
+			ShapeJob.Run(outputFolder);
 			ChartJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
 			ConditionalFormattingJob.Run(outputFolder);
