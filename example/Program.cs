@@ -25,6 +25,7 @@ namespace Example
 			ConditionalFormattingJob.Run(outputFolder);
 			ReplaceJob.Run(outputFolder);
 			PageJob.Run(outputFolder);
+			VbaJob.Run(outputFolder);
 			return 0;
 		}
 	}

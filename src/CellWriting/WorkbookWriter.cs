@@ -81,6 +81,12 @@ namespace CellWriting
 		{
 			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.guid_0);
 			file.method_9().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
+			if (workbook.projectModel_0 != null)
+			{
+				CompoundStorage projectStorage = new CompoundStorage(Guid.Empty);
+				file.method_9().Add("_VBA_PROJECT_CUR", projectStorage);
+				new Office.Vba.VbaProjectWriter(workbook.projectModel_0, projectStorage).Write();
+			}
 			// The compound file is made in memory, for its writer reads back what it writes.
 			MemoryStream buffer = new MemoryStream();
 			file.Save(buffer);
@@ -107,6 +113,11 @@ namespace CellWriting
 			}
 			// CODEPAGE: UTF-16.
 			WriteRecord(writer, 66, BitConverter.GetBytes((ushort)1200));
+			if (workbook.projectModel_0 != null)
+			{
+				// OBPROJ: the file holds a VBA project.
+				WriteRecord(writer, 211, new byte[0]);
+			}
 			WriteWindow(writer);
 			// DATEMODE: 1 when serial dates count from 1904.
 			WriteRecord(writer, 34, BitConverter.GetBytes((ushort)(workbook.Settings.Date1904 ? 1 : 0)));

@@ -28,6 +28,11 @@ namespace Aspose.Cells
 
 		private string fileName;
 
+		/// <summary>
+		/// The VBA project; null when the workbook holds none.
+		/// </summary>
+		internal Office.Vba.ProjectModel projectModel_0;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -231,6 +236,19 @@ namespace Aspose.Cells
 				throw new CellsException(ExceptionType.InvalidData, "Saving as " + saveFormat + " is not supported.");
 			}
 			new CellWriting.WorkbookWriter(this).Write(stream);
+		}
+
+		/// <summary>
+		/// Adds a standard VBA module with the code given to the workbook's VBA project, which is
+		/// made when the workbook holds none. The project is saved with the workbook as XLS.
+		/// </summary>
+		public void AddVbaModule(string name, string code)
+		{
+			if (this.projectModel_0 == null)
+			{
+				this.projectModel_0 = new Office.Vba.ProjectModel();
+			}
+			this.projectModel_0.method_5(name, code);
 		}
 
 		/// <summary>

@@ -202,6 +202,7 @@ namespace Office.Vba
 			Stream stream = new MemoryStream();
 			// StreamWriter here uses its default encoding, not the project encoding.
 			StreamWriter writer = new StreamWriter(stream);
+			writer.NewLine = "\r\n";
 			// The stream is added before it is filled, and Flush at the end pushes the text into
 			// it.
 			this.rootStorage.Add("PROJECT", stream);

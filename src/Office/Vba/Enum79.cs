@@ -1,0 +1,13 @@
+namespace Office.Vba
+{
+	/// <summary>
+	/// The kind of a module, as the id of its dir-stream type record.
+	/// </summary>
+	internal enum Enum79
+	{
+		/// <summary>
+		/// A standard (procedural) module.
+		/// </summary>
+		Procedural = 0x21
+	}
+}

@@ -1,0 +1,10 @@
+namespace Office.Vba
+{
+	/// <summary>
+	/// The platform a project was made for (the dir stream's PROJECTSYSKIND).
+	/// </summary>
+	internal enum Enum80
+	{
+		Win32 = 1
+	}
+}

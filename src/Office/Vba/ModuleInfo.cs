@@ -1,0 +1,83 @@
+using System.IO;
+using System.Text;
+
+namespace Office.Vba
+{
+	/// <summary>
+	/// One module of a project: its name, the stream that holds it and its source. The module
+	/// stream is the source compressed, with no performance cache before it, so the source
+	/// starts at offset 0.
+	/// </summary>
+	internal class ModuleInfo
+	{
+		/// <summary>
+		/// The module name.
+		/// </summary>
+		internal string string_0;
+
+		/// <summary>
+		/// The name of the module's stream in the VBA storage.
+		/// </summary>
+		internal string string_1;
+
+		/// <summary>
+		/// The description.
+		/// </summary>
+		internal string string_2 = "";
+
+		/// <summary>
+		/// The offset of the compressed source in the module stream.
+		/// </summary>
+		internal int int_0;
+
+		/// <summary>
+		/// The help topic.
+		/// </summary>
+		internal int int_1;
+
+		/// <summary>
+		/// The cookie, 0xFFFF.
+		/// </summary>
+		internal int int_2 = 0xffff;
+
+		internal Enum79 enum79_0 = Enum79.Procedural;
+
+		/// <summary>
+		/// Read-only.
+		/// </summary>
+		internal bool bool_0;
+
+		/// <summary>
+		/// Private.
+		/// </summary>
+		internal bool bool_1;
+
+		/// <summary>
+		/// The module stream as stored.
+		/// </summary>
+		internal byte[] byte_0;
+
+		private string code;
+
+		/// <summary>
+		/// A standard module named so, whose source is its name attribute line followed by the
+		/// code, compressed in the encoding given.
+		/// </summary>
+		internal ModuleInfo(string name, string code, Encoding encoding)
+		{
+			this.string_0 = name;
+			this.string_1 = name;
+			this.code = "Attribute VB_Name = \"" + name + "\"\r\n" + code;
+			MemoryStream source = new MemoryStream(encoding.GetBytes(this.code));
+			this.byte_0 = ((MemoryStream)VbaCompressor.smethod_1(source, 0)).ToArray();
+		}
+
+		/// <summary>
+		/// The source text.
+		/// </summary>
+		internal string method_0()
+		{
+			return this.code;
+		}
+	}
+}
