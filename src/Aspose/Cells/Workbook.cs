@@ -33,6 +33,11 @@ namespace Aspose.Cells
 
 		private string fileName;
 
+		/// <summary>
+		/// The VBA project; null when the workbook holds none.
+		/// </summary>
+		internal Office.Vba.ProjectModel projectModel_0;
+
 		public Workbook()
 		{
 			this.settings = new WorkbookSettings(this);
@@ -288,6 +293,19 @@ namespace Aspose.Cells
 			{
 				return this.saveOptions;
 			}
+		}
+
+		/// <summary>
+		/// Adds a standard VBA module with the code given to the workbook's VBA project, which is
+		/// made when the workbook holds none. The project is saved with the workbook as XLS.
+		/// </summary>
+		public void AddVbaModule(string name, string code)
+		{
+			if (this.projectModel_0 == null)
+			{
+				this.projectModel_0 = new Office.Vba.ProjectModel();
+			}
+			this.projectModel_0.method_5(name, code);
 		}
 
 		/// <summary>
