@@ -274,6 +274,35 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CellsNeverWrittenLeaveAGapAndStayUnwritten()
+		{
+			// A1 = 2 and A3 = 2 with A2 never written: two columns, and A2 is still not there.
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			sheet.Cells["A1"].PutValue(2);
+			sheet.Cells["A3"].PutValue(2);
+			Chart chart = sheet.Charts[sheet.Charts.Add(ChartType.Column, 1, 2, 16, 9)];
+			chart.NSeries.Add("A1:A3", true);
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int y = bitmap.Height * 8 / 10;
+				int bars = 0;
+				bool inBar = false;
+				for (int x = 0; x < bitmap.Width; x++)
+				{
+					bool here = bitmap.GetPixel(x, y).ToArgb() == First.ToArgb();
+					if (here && !inBar)
+					{
+						bars++;
+					}
+					inBar = here;
+				}
+				Assert.Equal(2, bars);
+			}
+			Assert.Null(sheet.Cells.CheckCell(1, 0));
+		}
+
+		[Fact]
 		public void SeriesFollowColumnsOrRowsOfTheRange()
 		{
 			Chart chart = MakeChart(ChartType.Column);

@@ -240,7 +240,8 @@ namespace Aspose.Cells.Charts
 				chart.seriesAxis = new ChartAxis();
 				chart.seriesAxis.Chart = chart;
 			}
-			bool isPie = ChartCollection.smethod_3(this.type) && !this.type.ToString().StartsWith("Radar");
+			// Pies and doughnuts vary their colours by point.
+			bool isVaried = ChartCollection.smethod_3(this.type) && !this.type.ToString().StartsWith("Radar");
 			bool isLine = this.type.ToString().StartsWith("Line") || this.type == ChartType.Radar || this.type == ChartType.RadarWithDataMarkers;
 			double low = 0.0;
 			double high = 0.0;
@@ -252,7 +253,7 @@ namespace Aspose.Cells.Charts
 				series.Chart = chart;
 				series.Type = chart.Type;
 				series.Name = each.Name == null ? "Series" + (i + 1) : each.Name;
-				series.IsColorVaried = isPie;
+				series.IsColorVaried = isVaried;
 				// A series' own colours (areas and lines draw with them) are its palette colour.
 				Color seriesColor = chart.method_14(0).GetColor(i);
 				series.fill.Formatting = FormattingMode.Custom;
@@ -282,14 +283,15 @@ namespace Aspose.Cells.Charts
 						point.XValue = index + 1;
 						// Automatic colours come from the palette: one per series, or one per
 						// point where colours vary by point (pies).
-						Color color = chart.method_14(0).GetColor(isPie ? index : i);
+						Color color = chart.method_14(0).GetColor(isVaried ? index : i);
 						point.fill.Formatting = FormattingMode.Custom;
 						point.fill.ForegroundColor = color;
 						point.line.Formatting = FormattingMode.Custom;
 						point.line.Color = isLine ? color : Color.Black;
 						point.line.LineStyle.Width = isLine ? 2 : 1;
-						Cell cell = cells[row, column];
-						switch (cell.Type)
+						// Reading leaves the sheet as it is: a cell never written is blank.
+						Cell cell = cells.CheckCell(row, column);
+						switch (cell == null ? CellValueType.IsNull : cell.Type)
 						{
 							case CellValueType.IsNumeric:
 								point.YValue = Convert.ToDouble(cell.Value);
