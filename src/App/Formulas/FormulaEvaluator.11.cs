@@ -259,11 +259,11 @@ internal partial class FormulaEvaluator
 				{
 					endRow = worksheet.Cells.MaxRow;
 				}
-				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.RowStore.GetRowEnumerator(startRow, endRow, false);
+				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
 				while (rowEnumerator.MoveNext())
 				{
 					Row row = rowEnumerator.imethod_1();
-					ICellEnumerator cellEnumerator = row.CellStore.GetCellEnumerator(startColumn, endColumn, false);
+					ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
 					if (cellEnumerator == null)
 					{
 						continue;
@@ -531,7 +531,7 @@ internal partial class FormulaEvaluator
 			sheetIndex = cell.cells_0.method_11().Index;
 		}
 		int externIndex = 0;
-		int bookIndex = Workbook.Worksheets.GetInternalBookIndex();
+		int bookIndex = Workbook.Worksheets.method_32();
 		int baseRow = 0;
 		int baseColumn = 0;
 		if (cell != null)
@@ -547,8 +547,8 @@ internal partial class FormulaEvaluator
 		case 122:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.GetExternSheets().GetBookIndex(externIndex);
-			sheetIndex = Workbook.Worksheets.GetExternSheets().GetSheetIndex(externIndex);
+			bookIndex = Workbook.Worksheets.method_27().method_12(externIndex);
+			sheetIndex = Workbook.Worksheets.method_27().method_13(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[5];
 			array[2] = bookIndex;
@@ -559,8 +559,8 @@ internal partial class FormulaEvaluator
 		case 123:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.GetExternSheets().GetBookIndex(externIndex);
-			sheetIndex = Workbook.Worksheets.GetExternSheets().GetSheetIndex(externIndex);
+			bookIndex = Workbook.Worksheets.method_27().method_12(externIndex);
+			sheetIndex = Workbook.Worksheets.method_27().method_13(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[7];
 			array[2] = bookIndex;
@@ -721,12 +721,12 @@ internal partial class FormulaEvaluator
 						int sheetIndex = array3[3];
 						StringBuilder address = new StringBuilder();
 						// A sheet prefix is written only for another sheet of this same workbook.
-						// The name is quoted when NumberParser.RequiresQuotes says so, as in 'My
+						// The name is quoted when FormulaTextWriter.NeedsQuotes says so, as in 'My
 						// Sheet'!$B$3.
-						if (bookIndex == Workbook.Worksheets.GetInternalBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.method_11().Index != sheetIndex))
+						if (bookIndex == Workbook.Worksheets.method_32() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.method_11().Index != sheetIndex))
 						{
 							string sheetName = Workbook.Worksheets[sheetIndex].Name;
-							bool quoted = NumberParser.RequiresQuotes(sheetName);
+							bool quoted = global::Formulas.FormulaTextWriter.NeedsQuotes(sheetName);
 							if (quoted)
 							{
 								address.Append("'");
@@ -766,7 +766,7 @@ internal partial class FormulaEvaluator
 						{
 							int bookIndex = array4[2];
 							int sheetIndex = array4[3];
-							if (bookIndex == Workbook.Worksheets.GetInternalBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count)
+							if (bookIndex == Workbook.Worksheets.method_32() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count)
 							{
 								if (text.ToUpper() == "WIDTH")
 								{
@@ -774,7 +774,7 @@ internal partial class FormulaEvaluator
 									// up. For example, 8.43 gives 8 and 8.5 gives 9.
 									return (double)(int)(Workbook.Worksheets[sheetIndex].Cells.GetColumnWidth(array4[1]) + 0.5);
 								}
-								targetCell = Workbook.Worksheets[sheetIndex].Cells.Rows.RowStore.GetCell(array4[0], array4[1]);
+								targetCell = Workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.GetCell(array4[0], array4[1]);
 							}
 						}
 					}

@@ -7,7 +7,7 @@ namespace App.Formatting.Tokens {
 		// Fields
 		private Workbook workbook;
 		private App.Formulas.FormulaEvaluator legacyEvaluator;
-		private App.Formulas2.FormulaEvaluator newEvaluator;
+		private App.Formulas.FormulaEvaluator newEvaluator;
 
 		// Methods
 		internal WorkbookEngineSelector(Workbook sourceWorkbook) {
@@ -19,7 +19,7 @@ namespace App.Formatting.Tokens {
 				// The workbook is initialized for the new engine before the evaluator is built
 				// from it.
 				sourceWorkbook.InitializeNewEngine();
-				this.newEvaluator = new App.Formulas2.FormulaEvaluator(this.workbook);
+				this.newEvaluator = new App.Formulas.FormulaEvaluator(this.workbook);
 			} else {
 				this.legacyEvaluator = new App.Formulas.FormulaEvaluator(this.workbook);
 			}
@@ -27,7 +27,7 @@ namespace App.Formatting.Tokens {
 
 		internal void SetCell(Cell cell) {
 			if (this.workbook.IsNewEngineEnabled()) {
-				this.newEvaluator.currentCell = cell;
+				this.newEvaluator.CurrentCell = cell;
 			} else {
 				this.legacyEvaluator.CurrentCell = cell;
 			}
