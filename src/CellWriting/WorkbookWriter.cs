@@ -81,6 +81,7 @@ namespace CellWriting
 		{
 			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.guid_0);
 			file.method_9().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
+			PivotRecords.PivotSheetWriter.AddCacheStreams(file.method_9(), workbook);
 			if (workbook.projectModel_0 != null)
 			{
 				CompoundStorage projectStorage = new CompoundStorage(Guid.Empty);
@@ -127,6 +128,7 @@ namespace CellWriting
 			PaletteRecord palette = new PaletteRecord();
 			palette.WriteColors(workbook.Worksheets.GetPalette());
 			palette.WriteTo(writer);
+			PivotRecords.PivotSheetWriter.WriteCaches(writer, workbook);
 			long[] positions = new long[sheets.Count];
 			for (int i = 0; i < sheets.Count; i++)
 			{
@@ -229,6 +231,7 @@ namespace CellWriting
 			{
 				WriteCell(writer, (Cell)cells[i], areas);
 			}
+			PivotRecords.PivotSheetWriter.WriteViews(writer, sheet);
 			// WINDOW2: gridlines, headers, zeros, outline symbols; the first sheet selected and
 			// shown.
 			byte[] window = new byte[18];

@@ -32,6 +32,8 @@ namespace Aspose.Cells
 
 		private PageSetup pageSetup = new PageSetup();
 
+		private Aspose.Cells.Pivot.PivotTableCollection pivotTables;
+
 		internal Worksheet(WorksheetCollection worksheets, string name)
 		{
 			this.worksheets = worksheets;
@@ -48,6 +50,21 @@ namespace Aspose.Cells
 			set
 			{
 				this.name = value;
+			}
+		}
+
+		/// <summary>
+		/// The pivot tables on the sheet.
+		/// </summary>
+		public Aspose.Cells.Pivot.PivotTableCollection PivotTables
+		{
+			get
+			{
+				if (this.pivotTables == null)
+				{
+					this.pivotTables = new Aspose.Cells.Pivot.PivotTableCollection(this);
+				}
+				return this.pivotTables;
 			}
 		}
 

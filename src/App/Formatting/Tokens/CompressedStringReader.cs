@@ -9,6 +9,27 @@ namespace App.Formatting.Tokens
 	internal class CompressedStringReader
 	{
 		/// <summary>
+		/// Writes text at offset behind its option byte, compressed (0) when every character fits
+		/// one byte, else as UTF-16 (1); gives the bytes written.
+		/// </summary>
+		internal static int smethod_6(byte[] buffer, int offset, string text)
+		{
+			if (NumberParser.smethod_24(text))
+			{
+				buffer[offset] = 0;
+				for (int i = 0; i < text.Length; i++)
+				{
+					buffer[offset + 1 + i] = (byte)text[i];
+				}
+				return 1 + text.Length;
+			}
+			buffer[offset] = 1;
+			byte[] bytes = Encoding.Unicode.GetBytes(text);
+			Array.Copy(bytes, 0, buffer, offset + 1, bytes.Length);
+			return 1 + bytes.Length;
+		}
+
+		/// <summary>
 		/// The characters of count compressed bytes from offset.
 		/// </summary>
 		internal static string smethod_4(byte[] data, int offset, int count)

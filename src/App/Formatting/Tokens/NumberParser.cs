@@ -105,6 +105,34 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
+		/// Whether every character of text fits one byte, so the text can be stored compressed.
+		/// </summary>
+		internal static bool smethod_24(string text)
+		{
+			foreach (char c in text)
+			{
+				if (c > 255)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The bytes text takes stored with its option byte: one a character when it can be
+		/// compressed, else two; none for null.
+		/// </summary>
+		internal static int smethod_23(string text)
+		{
+			if (text == null)
+			{
+				return 0;
+			}
+			return 1 + (smethod_24(text) ? text.Length : text.Length * 2);
+		}
+
+		/// <summary>
 		/// Whether double.Parse reads text in the current culture.
 		/// </summary>
 		internal static bool IsNonEmpty(string text)

@@ -1,0 +1,236 @@
+using System;
+using System.Collections;
+using RangeModels;
+
+namespace Aspose.Cells.Pivot
+{
+	/// <summary>
+	/// A pivot table: a source range whose first row names its fields, the cell its report starts
+	/// at, and the fields put in its row, column and data areas.
+	/// </summary>
+	public class PivotTable
+	{
+		private string name;
+
+		private bool enableFieldList = true;
+
+		private string pivotTableStyleName;
+
+		private PivotFieldCollection baseFields = new PivotFieldCollection();
+
+		private PivotFieldCollection rowFields = new PivotFieldCollection();
+
+		private PivotFieldCollection columnFields = new PivotFieldCollection();
+
+		private PivotFieldCollection dataFields = new PivotFieldCollection();
+
+		/// <summary>
+		/// The source sheet and range: first row, first column, last row, last column.
+		/// </summary>
+		internal Worksheet worksheet_0;
+
+		internal int[] int_0;
+
+		/// <summary>
+		/// The report's top-left cell.
+		/// </summary>
+		internal int int_1;
+
+		internal int int_2;
+
+		internal PivotTable(string name, Worksheet source, int[] area, int row, int column)
+		{
+			this.name = name;
+			this.worksheet_0 = source;
+			this.int_0 = area;
+			this.int_1 = row;
+			this.int_2 = column;
+			for (int i = area[1]; i <= area[3]; i++)
+			{
+				Cell cell = source.Cells.CheckCell(area[0], i);
+				object value = (cell == null) ? null : cell.Value;
+				this.baseFields.arrayList_0.Add(new PivotField((value == null) ? "" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), i - area[1]));
+			}
+		}
+
+		public string Name
+		{
+			get
+			{
+				return this.name;
+			}
+			set
+			{
+				this.name = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether the field list shows for the table.
+		/// </summary>
+		public bool EnableFieldList
+		{
+			get
+			{
+				return this.enableFieldList;
+			}
+			set
+			{
+				this.enableFieldList = value;
+			}
+		}
+
+		/// <summary>
+		/// The name of the table style; null for none.
+		/// </summary>
+		public string PivotTableStyleName
+		{
+			get
+			{
+				return this.pivotTableStyleName;
+			}
+			set
+			{
+				this.pivotTableStyleName = value;
+			}
+		}
+
+		/// <summary>
+		/// The fields of the source range, one a column.
+		/// </summary>
+		public PivotFieldCollection BaseFields
+		{
+			get
+			{
+				return this.baseFields;
+			}
+		}
+
+		public PivotFieldCollection RowFields
+		{
+			get
+			{
+				return this.rowFields;
+			}
+		}
+
+		public PivotFieldCollection ColumnFields
+		{
+			get
+			{
+				return this.columnFields;
+			}
+		}
+
+		public PivotFieldCollection DataFields
+		{
+			get
+			{
+				return this.dataFields;
+			}
+		}
+
+		/// <summary>
+		/// Puts the source field of that name into the row, column or data area and gives its
+		/// position there. A field is in the row or the column area, not both; it may be in the
+		/// data area as well.
+		/// </summary>
+		public int AddFieldToArea(PivotFieldType fieldType, string fieldName)
+		{
+			PivotField field = null;
+			foreach (PivotField baseField in this.baseFields.arrayList_0)
+			{
+				if (string.Equals(baseField.Name, fieldName, StringComparison.OrdinalIgnoreCase))
+				{
+					field = baseField;
+					break;
+				}
+			}
+			if (field == null)
+			{
+				throw new CellsException(ExceptionType.InvalidData, "The source range has no field named " + fieldName + ".");
+			}
+			PivotFieldCollection area;
+			switch (fieldType)
+			{
+			case PivotFieldType.Row:
+				area = this.rowFields;
+				break;
+			case PivotFieldType.Column:
+				area = this.columnFields;
+				break;
+			case PivotFieldType.Data:
+				area = this.dataFields;
+				break;
+			default:
+				throw new CellsException(ExceptionType.InvalidData, "A field goes in the row, column or data area.");
+			}
+			if (area.arrayList_0.Contains(field))
+			{
+				return area.arrayList_0.IndexOf(field);
+			}
+			if (fieldType == PivotFieldType.Data)
+			{
+				field.bool_0 = true;
+			}
+			else
+			{
+				if (field.pivotFieldType_0 != PivotFieldType.Undefined)
+				{
+					throw new CellsException(ExceptionType.InvalidData, "The field " + fieldName + " is in the " + field.pivotFieldType_0 + " area already.");
+				}
+				field.pivotFieldType_0 = fieldType;
+			}
+			return area.arrayList_0.Add(field);
+		}
+
+		/// <summary>
+		/// Reads the source range into a new cache: each field's distinct values in the order met,
+		/// and each data row as the item index of its value in every field. The fields of the row
+		/// and column areas take the cache items as their items.
+		/// </summary>
+		internal PivotTableData method_0()
+		{
+			PivotTableData data = new PivotTableData();
+			data.arrayList_0 = new ArrayList();
+			ArrayList indexes = new ArrayList();
+			for (int i = 0; i < this.baseFields.Count; i++)
+			{
+				FilterField cacheField = new FilterField();
+				cacheField.string_0 = this.baseFields[i].Name;
+				cacheField.arrayList_0 = new ArrayList();
+				data.arrayList_0.Add(cacheField);
+				indexes.Add(new Hashtable());
+			}
+			for (int row = this.int_0[0] + 1; row <= this.int_0[2]; row++)
+			{
+				int[] record = new int[this.baseFields.Count];
+				for (int i = 0; i < record.Length; i++)
+				{
+					Cell cell = this.worksheet_0.Cells.CheckCell(row, this.int_0[1] + i);
+					object value = (cell == null) ? null : cell.Value;
+					object key = (value == null) ? DBNull.Value : value;
+					Hashtable itemIndexes = (Hashtable)indexes[i];
+					FilterField cacheField = (FilterField)data.arrayList_0[i];
+					if (!itemIndexes.ContainsKey(key))
+					{
+						CacheItem item = new CacheItem();
+						item.Value = value;
+						itemIndexes[key] = cacheField.arrayList_0.Count;
+						cacheField.arrayList_0.Add(item);
+					}
+					record[i] = (int)itemIndexes[key];
+				}
+				data.arrayList_1.Add(record);
+			}
+			data.int_4 = data.arrayList_1.Count;
+			data.int_9 = data.arrayList_1.Count;
+			data.int_2 = this.baseFields.Count;
+			foreach (PivotField field in this.baseFields.arrayList_0)
+			{
+				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).arrayList_0;
+			}
+			return data;
+		}
+	}
+}
