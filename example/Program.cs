@@ -16,10 +16,12 @@ namespace Example
 			Console.WriteLine("Output folder: " + Path.GetFullPath(outputFolder));
 			CoreJob.Run(outputFolder);
 			RecordsJob.Run(outputFolder);
+			LightCellsJob.Run(outputFolder);
 			FormulaJob.Run(outputFolder);
 			PropertiesJob.Run(outputFolder);
 			NumberFormatJob.Run(outputFolder);
 			FileFormatJob.Run(outputFolder);
+			ShapeJob.Run(outputFolder);
 			ChartJob.Run(outputFolder);
 			XlsxJob.Run(outputFolder);
 			ConditionalFormattingJob.Run(outputFolder);

@@ -168,9 +168,9 @@ internal partial class FormulaEvaluator
 			{
 				Cell blankCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
-				// A cell whose enum50_0 is const_0 is treated the same as a missing cell and gives
+				// A cell whose Type is const_0 is treated the same as a missing cell and gives
 				// null.
-				if (blankCell == null || blankCell.class972_0.enum50_0 == Enum50.const_0)
+				if (blankCell == null || blankCell.class972_0.Type == CellValueType2.const_0)
 				{
 					return null;
 				}
@@ -184,7 +184,7 @@ internal partial class FormulaEvaluator
 			}
 			Cell otherCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
 			ApplyRangeShift(callerCell, sheet.Index, row, column);
-			if (otherCell == null || otherCell.class972_0.enum50_0 == Enum50.const_0)
+			if (otherCell == null || otherCell.class972_0.Type == CellValueType2.const_0)
 			{
 				return null;
 			}
@@ -533,7 +533,7 @@ internal partial class FormulaEvaluator
 		}
 		// The range is recorded as a dependency of the caller's formula only when building the
 		// calculation chain in this mode.
-		if (enum106_0 == CalculationMode.const_0 && createCalcChain && callerCell != null)
+		if (calculationMode == CalculationMode.const_0 && createCalcChain && callerCell != null)
 		{
 			callerCell.cells_0.class977_0.class52_0.method_1(((CellFormula)callerCell.class972_0.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 		}

@@ -17,7 +17,7 @@ namespace App.Formulas
 		/// </summary>
 		internal void ApplyRangeShift(Cell cell, int first, int second, int third)
 		{
-			if (this.enum106_0 == CalculationMode.Default && this.createCalcChain)
+			if (this.calculationMode == CalculationMode.Default && this.createCalcChain)
 			{
 				if (cell != null)
 				{
@@ -358,7 +358,7 @@ namespace App.Formulas
 							area.cellArea_0.EndRow = row;
 							area.cellArea_0.StartColumn = col;
 							area.cellArea_0.EndColumn = col;
-							area.int_1 = cell.cells_0.method_11().SheetIndex;
+							area.int_1 = cell.cells_0.method_11().Index;
 							return area;
 						}
 						if (label == "ROWS" || label == "COLUMNS")
@@ -477,7 +477,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27()[externSheetIndex];
+				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int row = (int) BitConverter.ToUInt16(node.GetTokens(), 3);
@@ -514,7 +514,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27()[externSheetIndex];
+				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int startRow = (int) BitConverter.ToUInt16(node.GetTokens(), 3);

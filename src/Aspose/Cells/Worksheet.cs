@@ -14,6 +14,8 @@ namespace Aspose.Cells
 
 		private Cells cells;
 
+		private Aspose.Cells.Drawing.ShapeCollection shapes;
+
 		private Aspose.Cells.Charts.ChartCollection charts;
 
 		private ConditionalFormattingCollection conditionalFormattings;
@@ -24,6 +26,8 @@ namespace Aspose.Cells
 		/// Zoom of the page layout view, in percent.
 		/// </summary>
 		private int pageLayoutZoom = 100;
+
+		private bool transitionEvaluation;
 
 		/// <summary>
 		/// What the sheet kept from the package it was read from; null for a new sheet.
@@ -118,6 +122,21 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The drawing objects on the sheet.
+		/// </summary>
+		public Aspose.Cells.Drawing.ShapeCollection Shapes
+		{
+			get
+			{
+				if (this.shapes == null)
+				{
+					this.shapes = new Aspose.Cells.Drawing.ShapeCollection(this);
+				}
+				return this.shapes;
+			}
+		}
+
+		/// <summary>
 		/// How the sheet is printed: orientation, paper, header and footer.
 		/// </summary>
 		public PageSetup PageSetup
@@ -159,6 +178,24 @@ namespace Aspose.Cells
 		internal WorksheetCollection method_2()
 		{
 			return this.worksheets;
+		}
+
+		/// <summary>
+		/// Transition formula evaluation (the sheet's Lotus setting): text in arithmetic and
+		/// comparisons counts as 0. Off for a new sheet.
+		/// </summary>
+		internal bool method_20()
+		{
+			return this.transitionEvaluation;
+		}
+
+		/// <summary>
+		/// Under transition formula evaluation TRUE and FALSE count as 1 and 0 wherever a number
+		/// is taken.
+		/// </summary>
+		internal bool TreatsBooleansAsNumbers()
+		{
+			return this.transitionEvaluation;
 		}
 	}
 }
