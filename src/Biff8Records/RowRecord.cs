@@ -249,7 +249,7 @@ namespace Biff8Records
 						bool result = false;
 						// Strings that parse as an error value, other than Recursive, are stored
 						// as error cells, not text.
-						ErrorType errorType = ErrorConverter.smethod_4(s, out result);
+						ErrorType errorType = ErrorConverter.ParseError(s, out result);
 						if (result && errorType != ErrorType.Recursive)
 						{
 							byte_0[position] = 16;

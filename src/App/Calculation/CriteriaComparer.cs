@@ -664,11 +664,11 @@ namespace App.Calculation
 		{
 			if (left is ErrorType)
 			{
-				left = ErrorConverter.ConvertError((ErrorType)left);
+				left = ErrorConverter.ToErrorString((ErrorType)left);
 			}
 			if (right is ErrorType)
 			{
-				right = ErrorConverter.ConvertError((ErrorType)right);
+				right = ErrorConverter.ToErrorString((ErrorType)right);
 			}
 			if (left != null && right != null)
 			{

@@ -745,7 +745,7 @@ namespace App.Formulas
 			{
 				// An error used as a criterion is converted to a value so that cells holding that
 				// error can be matched, rather than being passed on as an error.
-				criterion = ErrorConverter.smethod_5((ErrorType)criterion);
+				criterion = ErrorConverter.ToErrorString((ErrorType)criterion);
 			}
 			else if (useArrayCriteria && criterion is Array)
 			{

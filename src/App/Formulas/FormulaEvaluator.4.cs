@@ -162,7 +162,7 @@ namespace App.Formulas
 				return ErrorType.Ref;
 			}
 			case 28:
-				return ErrorConverter.smethod_7((int) (node.GetTokens()[1]));
+				return ErrorConverter.FromCode(node.GetTokens()[1]);
 
 			case 29:
 				if (node.GetTokens()[1] != 0)

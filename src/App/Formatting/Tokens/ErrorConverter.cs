@@ -1,12 +1,16 @@
 using Aspose.Cells;
 
-namespace Formulas
+namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// An error's code as cells and formula tokens store it.
+	/// An error's code as cells and formula tokens store it, and its text (#DIV/0!, #N/A ...).
 	/// </summary>
 	internal class ErrorConverter
 	{
+		private static readonly string[] Names = new string[] { "#NULL!", "#DIV/0!", "#VALUE!", "#REF!", "#NAME?", "#NUM!", "#N/A" };
+
+		private static readonly byte[] Codes = new byte[] { 0, 7, 15, 23, 29, 36, 42 };
+
 		internal static byte ToErrorCode(ErrorType error)
 		{
 			switch (error)
@@ -56,18 +60,34 @@ namespace Formulas
 		/// </summary>
 		internal static ErrorType ParseError(string text, out bool isError)
 		{
-			string[] names = new string[] { "#NULL!", "#DIV/0!", "#VALUE!", "#REF!", "#NAME?", "#NUM!", "#N/A" };
-			byte[] codes = new byte[] { 0, 7, 15, 23, 29, 36, 42 };
-			for (int i = 0; i < names.Length; i++)
+			for (int i = 0; i < ErrorConverter.Names.Length; i++)
 			{
-				if (string.Equals(text, names[i], System.StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(text, ErrorConverter.Names[i], System.StringComparison.OrdinalIgnoreCase))
 				{
 					isError = true;
-					return FromCode(codes[i]);
+					return FromCode(ErrorConverter.Codes[i]);
 				}
 			}
 			isError = false;
 			return ErrorType.Value;
+		}
+
+		/// <summary>
+		/// True when text is an error's text.
+		/// </summary>
+		internal static bool smethod_10(string text)
+		{
+			bool isError;
+			ErrorConverter.ParseError(text, out isError);
+			return isError;
+		}
+
+		/// <summary>
+		/// The text of an error; Recursive, which has no text of its own, is #VALUE! as its code.
+		/// </summary>
+		internal static string ToErrorString(ErrorType error)
+		{
+			return ErrorConverter.Names[System.Array.IndexOf(ErrorConverter.Codes, ErrorConverter.ToErrorCode(error))];
 		}
 	}
 }
