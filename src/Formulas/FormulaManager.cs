@@ -9,7 +9,8 @@ namespace Formulas
 	/// A workbook's formula text and token work, reached as WorksheetCollection.Formula: parses
 	/// text into BIFF8 tokens, writes tokens back as text, and keeps the two tables the tokens
 	/// point into: the sheet references (first and last sheet of a tRef3d/tArea3d, as the
-	/// EXTERNSHEET record lists them) and the names that tName tokens number from 1.
+	/// EXTERNSHEET record lists them); the names that tName tokens number from 1 are the
+	/// workbook's Names.
 	/// </summary>
 	internal class FormulaManager
 	{
@@ -21,20 +22,19 @@ namespace Formulas
 
 		private ArrayList externSheets = new ArrayList();
 
-		private ArrayList names = new ArrayList();
-
 		internal FormulaManager(WorksheetCollection worksheets)
 		{
 			this.worksheets = worksheets;
 		}
 
 		/// <summary>
-		/// Parses formula text, with or without its leading '=', into tokens. The row and column
-		/// of the cell are not needed for A1-style text; options is kept for the callers' form.
+		/// Parses formula text, with or without its leading '=', into tokens; a name takes the one
+		/// local to the sheet at sheetIndex first. The row and column of the cell are not needed
+		/// for A1-style text; options is kept for the callers' form.
 		/// </summary>
 		internal byte[] Parse(int sheetIndex, int row, int column, string text, int options)
 		{
-			return new FormulaTextParser(this).Parse(text);
+			return new FormulaTextParser(this, sheetIndex).Parse(text);
 		}
 
 		/// <summary>
@@ -52,6 +52,20 @@ namespace Formulas
 		internal FormulaNode method_11(Cell cell)
 		{
 			byte[] tokens = cell.GetFormulaTokens();
+			if (tokens == null)
+			{
+				return null;
+			}
+			return new FormulaNodeBuilder(this, this.worksheets).Build(tokens);
+		}
+
+		/// <summary>
+		/// The FormulaNode tree of a defined name's formula; null when it has none. The name's
+		/// references are read as written, so the cell is kept for the callers' form.
+		/// </summary>
+		internal FormulaNode method_9(Name name, Cell cell)
+		{
+			byte[] tokens = name.GetTokens();
 			if (tokens == null)
 			{
 				return null;
@@ -160,28 +174,27 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// The zero-based index of a name, compared without case, added when it is new: defined
-		/// names and the names of functions the library does not know.
+		/// The zero-based index in Names of a name, compared without case: the one local to the
+		/// sheet at sheetIndex, else the workbook's, added when there is none (defined names and
+		/// the names of functions the library does not know).
 		/// </summary>
-		internal int GetNameIndex(string name)
+		internal int GetNameIndex(int sheetIndex, string name)
 		{
-			for (int i = 0; i < this.names.Count; i++)
+			int[] found = this.worksheets.Names.method_11(sheetIndex, name, false, false);
+			if (found[1] >= 0)
 			{
-				if (string.Equals((string)this.names[i], name, StringComparison.OrdinalIgnoreCase))
-				{
-					return i;
-				}
+				return found[1];
 			}
-			return this.names.Add(name);
+			return found[0] >= 0 ? found[0] : this.worksheets.Names.Add(name);
 		}
 
 		internal string GetNameText(int index)
 		{
-			if (index < 0 || index >= this.names.Count)
+			if (index < 0 || index >= this.worksheets.Names.Count)
 			{
 				return "#NAME?";
 			}
-			return (string)this.names[index];
+			return this.worksheets.Names[index].Text;
 		}
 
 		/// <summary>
@@ -280,7 +293,7 @@ namespace Formulas
 				int kind = token >= 32 ? token & 0x1F : -1;
 				if (kind == 3)
 				{
-					this.WriteUInt16(copy, position + 1, this.GetNameIndex(source.GetNameText(BitConverter.ToUInt16(copy, position + 1) - 1)) + 1);
+					this.WriteUInt16(copy, position + 1, this.GetNameIndex(-1, source.GetNameText(BitConverter.ToUInt16(copy, position + 1) - 1)) + 1);
 				}
 				else if (kind == 25 || kind == 26 || kind == 27 || kind == 28 || kind == 29)
 				{
@@ -290,7 +303,7 @@ namespace Formulas
 					this.WriteUInt16(copy, position + 1, this.GetExternSheetIndex(first < 0 ? 65535 : first, last < 0 ? 65535 : last));
 					if (kind == 25)
 					{
-						this.WriteUInt16(copy, position + 3, this.GetNameIndex(source.GetNameText(BitConverter.ToUInt16(copy, position + 3) - 1)) + 1);
+						this.WriteUInt16(copy, position + 3, this.GetNameIndex(-1, source.GetNameText(BitConverter.ToUInt16(copy, position + 3) - 1)) + 1);
 					}
 				}
 				position += FormulaManager.GetTokenLength(copy, position);

@@ -23,6 +23,8 @@ namespace Formulas
 
 		private FormulaManager manager;
 
+		private int sheetIndex;
+
 		private string text;
 
 		private int position;
@@ -33,9 +35,10 @@ namespace Formulas
 
 		private long lastOperandEnd;
 
-		internal FormulaTextParser(FormulaManager manager)
+		internal FormulaTextParser(FormulaManager manager, int sheetIndex)
 		{
 			this.manager = manager;
+			this.sheetIndex = sheetIndex;
 		}
 
 		/// <summary>
@@ -915,7 +918,7 @@ namespace Formulas
 		{
 			this.lastOperand = this.output.Position;
 			this.output.WriteByte(67);
-			this.WriteUInt16(this.manager.GetNameIndex(name) + 1);
+			this.WriteUInt16(this.manager.GetNameIndex(this.sheetIndex, name) + 1);
 			this.WriteUInt16(0);
 			this.lastOperandEnd = this.output.Position;
 		}

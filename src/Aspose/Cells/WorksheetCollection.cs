@@ -229,6 +229,33 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The workbook's defined names.
+		/// </summary>
+		public NameCollection Names
+		{
+			get
+			{
+				if (this.names == null)
+				{
+					this.names = new NameCollection(this);
+				}
+				return this.names;
+			}
+		}
+
+		private NameCollection names;
+
+		/// <summary>
+		/// The block of cells a defined name refers to ("Rate", or "Sheet1!Rate" for a local name);
+		/// null when there is no such name or it refers to no block of cells.
+		/// </summary>
+		public Range GetRangeByName(string rangeName)
+		{
+			Name name = this.Names[rangeName];
+			return name == null ? null : name.GetRange();
+		}
+
+		/// <summary>
 		/// The table of sheet references formula tokens number (see FormulaManager).
 		/// </summary>
 		internal FormulaManager method_27()

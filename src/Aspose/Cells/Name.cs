@@ -1,0 +1,134 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// A defined name: its text, the sheet it is local to (none for a workbook name) and the
+	/// formula it refers to, kept as tokens. Names the library does not know, met in formulas
+	/// (an unknown function, a name not yet defined), stand here too, with no formula.
+	/// </summary>
+	[ComVisible(true)]
+	public class Name
+	{
+		private WorksheetCollection worksheets;
+
+		private string text;
+
+		private Worksheet sheet;
+
+		private byte[] tokens;
+
+		internal Name(WorksheetCollection worksheets, string text, Worksheet sheet)
+		{
+			this.worksheets = worksheets;
+			this.text = text;
+			this.sheet = sheet;
+		}
+
+		/// <summary>
+		/// The name's text, without the sheet of a local name.
+		/// </summary>
+		public string Text
+		{
+			get
+			{
+				return this.text;
+			}
+		}
+
+		/// <summary>
+		/// The formula the name refers to, with its leading '=' (as "=Sheet1!$A$1"); null for none.
+		/// A local name's formula is read on its own sheet.
+		/// </summary>
+		public string RefersTo
+		{
+			get
+			{
+				return this.tokens == null ? null : this.worksheets.Formula.GetFormula(this.tokens, 0, 0);
+			}
+			set
+			{
+				this.tokens = value == null || value.Trim() == "" ? null : this.worksheets.Formula.Parse(this.sheet == null ? -1 : this.sheet.Index, 0, 0, value, 0);
+			}
+		}
+
+		/// <summary>
+		/// The sheet the name is local to; null for a workbook name.
+		/// </summary>
+		internal Worksheet GetWorksheet()
+		{
+			return this.sheet;
+		}
+
+		/// <summary>
+		/// The tokens of the name's formula; null for none.
+		/// </summary>
+		internal byte[] GetTokens()
+		{
+			return this.tokens;
+		}
+
+		/// <summary>
+		/// When the whole formula is one reference with a sheet (tRef3d, tArea3d): the sheet
+		/// reference index, first row, first column, last row and last column; else null. The
+		/// relative parts of the reference count from row and column (references written
+		/// without '$' are read from A1). The flag is kept for the callers' form.
+		/// </summary>
+		internal int[] GetCellArea(int row, int column, bool flag)
+		{
+			byte[] data = this.tokens;
+			if (data == null || data[0] < 32 || !(data.Length == 7 && (data[0] & 0x1F) == 26 || data.Length == 11 && (data[0] & 0x1F) == 27))
+			{
+				return null;
+			}
+			int externSheet = BitConverter.ToUInt16(data, 1);
+			if (data.Length == 7)
+			{
+				int refRow = Name.Shift(BitConverter.ToUInt16(data, 3), BitConverter.ToUInt16(data, 5), 0x8000, row);
+				int refColumn = Name.Shift(BitConverter.ToUInt16(data, 5) & 0x3FFF, BitConverter.ToUInt16(data, 5), 0x4000, column);
+				return new int[] { externSheet, refRow, refColumn, refRow, refColumn };
+			}
+			int columnWord1 = BitConverter.ToUInt16(data, 7);
+			int columnWord2 = BitConverter.ToUInt16(data, 9);
+			return new int[] { externSheet, Name.Shift(BitConverter.ToUInt16(data, 3), columnWord1, 0x8000, row), Name.Shift(columnWord1 & 0x3FFF, columnWord1, 0x4000, column), Name.Shift(BitConverter.ToUInt16(data, 5), columnWord2, 0x8000, row), Name.Shift(columnWord2 & 0x3FFF, columnWord2, 0x4000, column) };
+		}
+
+		private static int Shift(int value, int columnWord, int relativeBit, int offset)
+		{
+			return (columnWord & relativeBit) != 0 ? value + offset : value;
+		}
+
+		/// <summary>
+		/// True when the name refers to a block of cells (see GetCellArea).
+		/// </summary>
+		internal bool method_31()
+		{
+			return this.GetCellArea(0, 0, false) != null;
+		}
+
+		/// <summary>
+		/// The block of cells of this workbook the name refers to; null when it refers to none,
+		/// or to a sheet that is gone.
+		/// </summary>
+		internal Range GetRange()
+		{
+			int[] area = this.GetCellArea(0, 0, false);
+			if (area == null || this.worksheets.Formula.method_12(area[0]) != this.worksheets.method_32())
+			{
+				return null;
+			}
+			int sheetIndex = this.worksheets.Formula.method_13(area[0]);
+			if (sheetIndex < 0 || sheetIndex >= this.worksheets.Count)
+			{
+				return null;
+			}
+			CellArea cellArea = new CellArea();
+			cellArea.StartRow = area[1];
+			cellArea.StartColumn = area[2];
+			cellArea.EndRow = area[3];
+			cellArea.EndColumn = area[4];
+			return new Range(this.worksheets[sheetIndex], cellArea);
+		}
+	}
+}
