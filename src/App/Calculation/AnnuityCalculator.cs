@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Aspose.Cells;
+using Formulas;
 
 namespace App.Calculation
 {
@@ -22,13 +23,13 @@ namespace App.Calculation
 			}
 			if (cumulative)
 			{
-				return StatisticsFunctions.RegularizedGammaP(alpha, x / beta);
+				return GammaHelper.RegularizedLowerGamma(alpha, x / beta);
 			}
 			if (x == 0.0)
 			{
 				return alpha < 1.0 ? (object)ErrorType.Number : (alpha == 1.0 ? 1.0 / beta : 0.0);
 			}
-			return Math.Exp((alpha - 1.0) * Math.Log(x) - x / beta - alpha * Math.Log(beta) - StatisticsFunctions.LogGamma(alpha));
+			return Math.Exp((alpha - 1.0) * Math.Log(x) - x / beta - alpha * Math.Log(beta) - GammaHelper.LogGamma(alpha));
 		}
 
 		/// <summary>
@@ -46,7 +47,7 @@ namespace App.Calculation
 			}
 			return Invert(delegate(double x)
 			{
-				return StatisticsFunctions.RegularizedGammaP(alpha, x / beta);
+				return GammaHelper.RegularizedLowerGamma(alpha, x / beta);
 			}, probability, true, alpha * beta);
 		}
 
@@ -94,9 +95,9 @@ namespace App.Calculation
 			}
 			if (cumulative)
 			{
-				return 1.0 - StatisticsFunctions.RegularizedGammaP(x + 1.0, mean);
+				return 1.0 - GammaHelper.RegularizedLowerGamma(x + 1.0, mean);
 			}
-			return Math.Exp(x * Math.Log(mean) - mean - StatisticsFunctions.LogGamma(x + 1.0));
+			return Math.Exp(x * Math.Log(mean) - mean - GammaHelper.LogGamma(x + 1.0));
 		}
 
 		/// <summary>
@@ -108,7 +109,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return RegularizedBeta((x - lower) / (upper - lower), alpha, beta);
+			return IncompleteBeta.RegularizedBeta((x - lower) / (upper - lower), alpha, beta);
 		}
 
 		/// <summary>
@@ -125,7 +126,7 @@ namespace App.Calculation
 			for (int i = 0; i < 200; i++)
 			{
 				double middle = (low + high) / 2.0;
-				if (RegularizedBeta(middle, alpha, beta) < probability)
+				if (IncompleteBeta.RegularizedBeta(middle, alpha, beta) < probability)
 				{
 					low = middle;
 				}
@@ -176,7 +177,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return 1.0 - StatisticsFunctions.RegularizedGammaP(freedom / 2.0, x / 2.0);
+			return 1.0 - GammaHelper.RegularizedLowerGamma(freedom / 2.0, x / 2.0);
 		}
 
 		/// <summary>
@@ -191,7 +192,7 @@ namespace App.Calculation
 			}
 			return Invert(delegate(double x)
 			{
-				return 1.0 - StatisticsFunctions.RegularizedGammaP(freedom / 2.0, x / 2.0);
+				return 1.0 - GammaHelper.RegularizedLowerGamma(freedom / 2.0, x / 2.0);
 			}, probability, false, freedom);
 		}
 
@@ -362,18 +363,18 @@ namespace App.Calculation
 			{
 				return k == n ? 1.0 : 0.0;
 			}
-			double log = StatisticsFunctions.LogGamma(n + 1.0) - StatisticsFunctions.LogGamma(k + 1.0) - StatisticsFunctions.LogGamma(n - k + 1.0);
+			double log = GammaHelper.LogGamma(n + 1.0) - GammaHelper.LogGamma(k + 1.0) - GammaHelper.LogGamma(n - k + 1.0);
 			return Math.Exp(log + k * Math.Log(p) + (n - k) * Math.Log(1.0 - p));
 		}
 
 		internal static double StudentTail(double t, double freedom)
 		{
-			return 0.5 * RegularizedBeta(freedom / (freedom + t * t), freedom / 2.0, 0.5);
+			return 0.5 * IncompleteBeta.RegularizedBeta(freedom / (freedom + t * t), freedom / 2.0, 0.5);
 		}
 
 		private static double FTail(double x, double first, double second)
 		{
-			return RegularizedBeta(second / (second + first * x), second / 2.0, first / 2.0);
+			return IncompleteBeta.RegularizedBeta(second / (second + first * x), second / 2.0, first / 2.0);
 		}
 
 		private delegate double Distribution(double x);
@@ -404,62 +405,6 @@ namespace App.Calculation
 				}
 			}
 			return (low + high) / 2.0;
-		}
-
-		/// <summary>
-		/// The regularized incomplete beta function I_x(a, b), by its continued fraction.
-		/// </summary>
-		private static double RegularizedBeta(double x, double a, double b)
-		{
-			if (x <= 0.0)
-			{
-				return 0.0;
-			}
-			if (x >= 1.0)
-			{
-				return 1.0;
-			}
-			double front = Math.Exp(StatisticsFunctions.LogGamma(a + b) - StatisticsFunctions.LogGamma(a) - StatisticsFunctions.LogGamma(b) + a * Math.Log(x) + b * Math.Log(1.0 - x));
-			if (x > (a + 1.0) / (a + b + 2.0))
-			{
-				return 1.0 - front * BetaFraction(1.0 - x, b, a) / b;
-			}
-			return front * BetaFraction(x, a, b) / a;
-		}
-
-		private static double BetaFraction(double x, double a, double b)
-		{
-			double c = 1.0;
-			double d = 1.0 - (a + b) * x / (a + 1.0);
-			if (Math.Abs(d) < 1e-300)
-			{
-				d = 1e-300;
-			}
-			d = 1.0 / d;
-			double h = d;
-			for (int m = 1; m < 1000; m++)
-			{
-				double aa = m * (b - m) * x / ((a + 2.0 * m - 1.0) * (a + 2.0 * m));
-				d = 1.0 + aa * d;
-				d = Math.Abs(d) < 1e-300 ? 1e-300 : d;
-				c = 1.0 + aa / c;
-				c = Math.Abs(c) < 1e-300 ? 1e-300 : c;
-				d = 1.0 / d;
-				h *= d * c;
-				aa = -(a + m) * (a + b + m) * x / ((a + 2.0 * m) * (a + 2.0 * m + 1.0));
-				d = 1.0 + aa * d;
-				d = Math.Abs(d) < 1e-300 ? 1e-300 : d;
-				c = 1.0 + aa / c;
-				c = Math.Abs(c) < 1e-300 ? 1e-300 : c;
-				d = 1.0 / d;
-				double delta = d * c;
-				h *= delta;
-				if (Math.Abs(delta - 1.0) < 1e-16)
-				{
-					break;
-				}
-			}
-			return h;
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using Aspose.Cells;
+using Formulas;
 
 namespace App.Calculation
 {
@@ -676,7 +677,7 @@ namespace App.Calculation
 
 		private static double ErrorFunction(double x)
 		{
-			double value = StatisticsFunctions.RegularizedGammaP(0.5, x * x);
+			double value = GammaHelper.RegularizedLowerGamma(0.5, x * x);
 			return x < 0.0 ? -value : value;
 		}
 	}

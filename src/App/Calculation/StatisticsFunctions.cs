@@ -1,5 +1,6 @@
 using System;
 using Aspose.Cells;
+using Formulas;
 
 namespace App.Calculation
 {
@@ -512,7 +513,7 @@ namespace App.Calculation
 			{
 				return ErrorType.NA;
 			}
-			return 1.0 - RegularizedGammaP(freedom / 2.0, statistic / 2.0);
+			return 1.0 - GammaHelper.RegularizedLowerGamma(freedom / 2.0, statistic / 2.0);
 		}
 
 		internal static object Confidence(double alpha, double sigma, int size)
@@ -566,7 +567,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return LogGamma(x);
+			return GammaHelper.LogGamma(x);
 		}
 
 		/// <summary>
@@ -659,84 +660,13 @@ namespace App.Calculation
 		/// </summary>
 		internal static double NormalCdf(double z)
 		{
-			double half = 0.5 * RegularizedGammaP(0.5, z * z / 2.0);
+			double half = 0.5 * GammaHelper.RegularizedLowerGamma(0.5, z * z / 2.0);
 			return z >= 0.0 ? 0.5 + half : 0.5 - half;
-		}
-
-		/// <summary>
-		/// ln Γ(x) for x &gt; 0 (Lanczos).
-		/// </summary>
-		internal static double LogGamma(double x)
-		{
-			double[] coefficients = new double[] { 76.18009172947146, -86.50532032941677, 24.01409824083091, -1.231739572450155, 0.001208650973866179, -5.395239384953E-06 };
-			double y = x;
-			double tmp = x + 5.5;
-			tmp -= (x + 0.5) * Math.Log(tmp);
-			double series = 1.000000000190015;
-			for (int i = 0; i < coefficients.Length; i++)
-			{
-				series += coefficients[i] / ++y;
-			}
-			return -tmp + Math.Log(2.5066282746310007 * series / x);
-		}
-
-		/// <summary>
-		/// The regularized lower incomplete gamma function P(a, x).
-		/// </summary>
-		internal static double RegularizedGammaP(double a, double x)
-		{
-			if (x <= 0.0)
-			{
-				return 0.0;
-			}
-			double logPrefix = -x + a * Math.Log(x) - LogGamma(a);
-			if (x < a + 1.0)
-			{
-				double term = 1.0 / a;
-				double sum = term;
-				for (int n = 1; n < 1000; n++)
-				{
-					term *= x / (a + n);
-					sum += term;
-					if (Math.Abs(term) < Math.Abs(sum) * 1e-16)
-					{
-						break;
-					}
-				}
-				return sum * Math.Exp(logPrefix);
-			}
-			double b = x + 1.0 - a;
-			double c = 1.0 / 1e-300;
-			double d = 1.0 / b;
-			double h = d;
-			for (int i = 1; i < 1000; i++)
-			{
-				double an = -i * (i - a);
-				b += 2.0;
-				d = an * d + b;
-				if (Math.Abs(d) < 1e-300)
-				{
-					d = 1e-300;
-				}
-				c = b + an / c;
-				if (Math.Abs(c) < 1e-300)
-				{
-					c = 1e-300;
-				}
-				d = 1.0 / d;
-				double delta = d * c;
-				h *= delta;
-				if (Math.Abs(delta - 1.0) < 1e-16)
-				{
-					break;
-				}
-			}
-			return 1.0 - Math.Exp(logPrefix) * h;
 		}
 
 		private static double LogCombination(double n, double k)
 		{
-			return LogGamma(n + 1.0) - LogGamma(k + 1.0) - LogGamma(n - k + 1.0);
+			return GammaHelper.LogGamma(n + 1.0) - GammaHelper.LogGamma(k + 1.0) - GammaHelper.LogGamma(n - k + 1.0);
 		}
 
 		private static double LogPower(double value, double power)
