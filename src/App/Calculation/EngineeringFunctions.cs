@@ -146,17 +146,17 @@ namespace App.Calculation
 
 		internal static object Erf(double upper)
 		{
-			return ErrorFunction(upper);
+			return BaseConversion.ErrorFunction(upper);
 		}
 
 		internal static object Erf(double lower, double upper)
 		{
-			return ErrorFunction(upper) - ErrorFunction(lower);
+			return BaseConversion.ErrorFunction(upper) - BaseConversion.ErrorFunction(lower);
 		}
 
 		internal static object Erfc(double x)
 		{
-			return 1.0 - ErrorFunction(x);
+			return 1.0 - BaseConversion.ErrorFunction(x);
 		}
 
 		/// <summary>
@@ -673,12 +673,6 @@ namespace App.Calculation
 				sum += function(from + i * h) * (i % 2 == 1 ? 4.0 : 2.0);
 			}
 			return sum * h / 3.0;
-		}
-
-		private static double ErrorFunction(double x)
-		{
-			double value = GammaHelper.RegularizedLowerGamma(0.5, x * x);
-			return x < 0.0 ? -value : value;
 		}
 	}
 }

@@ -54,7 +54,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return mean + deviation * global::Formulas.InverseNormal.Quantile(probability);
+			return global::Formulas.FinancialMath.NormalInverse(probability, mean, deviation);
 		}
 
 		/// <summary>
@@ -66,12 +66,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			double z = (x - mean) / deviation;
-			if (cumulative)
-			{
-				return StatisticsFunctions.NormalCdf(z);
-			}
-			return Math.Exp(-z * z / 2.0) / (Math.Sqrt(2.0 * Math.PI) * deviation);
+			return global::Formulas.FinancialMath.NormalDistribution(x, mean, deviation, cumulative);
 		}
 
 		/// <summary>
@@ -79,7 +74,7 @@ namespace App.Calculation
 		/// </summary>
 		internal static object smethod_3(double z)
 		{
-			return StatisticsFunctions.NormalCdf(z);
+			return global::Formulas.FinancialMath.StandardNormalDistribution(z);
 		}
 	}
 }

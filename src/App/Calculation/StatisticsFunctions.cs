@@ -477,7 +477,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return 1.0 - NormalCdf((Mean(values) - x) / (sigma / Math.Sqrt(values.Length)));
+			return 1.0 - global::Formulas.FinancialMath.StandardNormalDistribution((Mean(values) - x) / (sigma / Math.Sqrt(values.Length)));
 		}
 
 		/// <summary>
@@ -602,7 +602,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return NormalCdf((Math.Log(x) - mean) / sd);
+			return global::Formulas.FinancialMath.StandardNormalDistribution((Math.Log(x) - mean) / sd);
 		}
 
 		internal static object NegBinomDist(double failures, double successes, double probability)
@@ -653,15 +653,6 @@ namespace App.Calculation
 				return 1.0 - Math.Exp(-power);
 			}
 			return alpha / Math.Pow(beta, alpha) * Math.Pow(x, alpha - 1.0) * Math.Exp(-power);
-		}
-
-		/// <summary>
-		/// The standard normal distribution function.
-		/// </summary>
-		internal static double NormalCdf(double z)
-		{
-			double half = 0.5 * GammaHelper.RegularizedLowerGamma(0.5, z * z / 2.0);
-			return z >= 0.0 ? 0.5 + half : 0.5 - half;
 		}
 
 		private static double LogCombination(double n, double k)
