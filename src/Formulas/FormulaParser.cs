@@ -122,7 +122,7 @@ namespace Formulas
 					switch (data[position + 1])
 					{
 					case 29:
-						stack.Push(new ExtensionTokenA(data, position));
+						stack.Push(NameErrorNode.Instance);
 						tokenReader.method_1(position + 6);
 						break;
 					case 25:
