@@ -168,7 +168,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return BesselSeries(x, order, 1.0);
+			return BaseConversion.BesselI(x, order);
 		}
 
 		/// <summary>
@@ -186,11 +186,11 @@ namespace App.Calculation
 				double value = Math.Sqrt(2.0 / (Math.PI * ax)) * Math.Cos(ax - order * Math.PI / 2.0 - Math.PI / 4.0);
 				return x < 0.0 && order % 2 == 1 ? -value : value;
 			}
-			return BesselSeries(x, order, -1.0);
+			return BaseConversion.BesselJ(x, order);
 		}
 
 		/// <summary>
-		/// The Bessel function Yn(x), x &gt; 0, as the integral of its Schläfli representation.
+		/// The Bessel function Yn(x), x &gt; 0 (BaseConversion.BesselY).
 		/// </summary>
 		internal static object BesselY(double x, int order)
 		{
@@ -198,19 +198,11 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			double first = Simpson(delegate(double t)
-			{
-				return Math.Sin(x * Math.Sin(t) - order * t);
-			}, 0.0, Math.PI, 2000) / Math.PI;
-			double second = Simpson(delegate(double t)
-			{
-				return Math.Exp(order * t - x * Math.Sinh(t)) + (order % 2 == 0 ? 1.0 : -1.0) * Math.Exp(-order * t - x * Math.Sinh(t));
-			}, 0.0, DecayLimit(x, order, false), 20000) / Math.PI;
-			return first - second;
+			return BaseConversion.BesselY(x, order);
 		}
 
 		/// <summary>
-		/// The modified Bessel function Kn(x), x &gt; 0, as the integral of e^(-x cosh t) cosh(nt).
+		/// The modified Bessel function Kn(x), x &gt; 0 (BaseConversion.BesselK).
 		/// </summary>
 		internal static object BesselK(double x, int order)
 		{
@@ -218,10 +210,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			return Simpson(delegate(double t)
-			{
-				return 0.5 * (Math.Exp(order * t - x * Math.Cosh(t)) + Math.Exp(-order * t - x * Math.Cosh(t)));
-			}, 0.0, DecayLimit(x, order, true), 20000);
+			return BaseConversion.BesselK(x, order);
 		}
 
 		/// <summary>
@@ -623,56 +612,6 @@ namespace App.Calculation
 				text = text.PadLeft(places, '0');
 			}
 			return text;
-		}
-
-		/// <summary>
-		/// The power series of Jn (sign -1) or In (sign +1).
-		/// </summary>
-		private static double BesselSeries(double x, int order, double sign)
-		{
-			double half = x / 2.0;
-			double term = Math.Pow(half, order);
-			for (int i = 2; i <= order; i++)
-			{
-				term /= i;
-			}
-			double sum = term;
-			for (int k = 1; k < 500; k++)
-			{
-				term *= sign * half * half / (k * (double)(k + order));
-				sum += term;
-				if (Math.Abs(term) < 1e-17 * Math.Abs(sum))
-				{
-					break;
-				}
-			}
-			return sum;
-		}
-
-		/// <summary>
-		/// Where e^(order t - x sinh t) (or cosh t) has fallen below e^-60.
-		/// </summary>
-		private static double DecayLimit(double x, int order, bool useCosh)
-		{
-			double t = 0.5;
-			while ((useCosh ? x * Math.Cosh(t) : x * Math.Sinh(t)) - order * t < 60.0 && t < 700.0)
-			{
-				t += 0.5;
-			}
-			return t;
-		}
-
-		private delegate double Integrand(double t);
-
-		private static double Simpson(Integrand function, double from, double to, int steps)
-		{
-			double h = (to - from) / steps;
-			double sum = function(from) + function(to);
-			for (int i = 1; i < steps; i++)
-			{
-				sum += function(from + i * h) * (i % 2 == 1 ? 4.0 : 2.0);
-			}
-			return sum * h / 3.0;
 		}
 	}
 }
