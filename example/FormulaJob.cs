@@ -8,7 +8,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Sets formulas and an array formula on cells, reads their text back, shows a formula
-		/// that is refused, and writes the formulas to formulas.txt.
+		/// that is refused, defines a name a formula uses, and writes the formulas to formulas.txt.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -22,9 +22,12 @@ namespace Example
 			cells["B4"].Formula = "={1,2;3,4}";
 			cells["B5"].Formula = "=MYFUNC(A1)";
 			cells["C1"].SetArrayFormula("=A1:A3*2", 3, 1);
+			workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Rate")].RefersTo = "=Sheet2!$A$1";
+			cells["B7"].Formula = "=Rate*2";
+			Console.WriteLine("Formula: name Rate " + workbook.Worksheets.Names["Rate"].RefersTo + " on " + workbook.Worksheets.GetRangeByName("Rate").Worksheet.Name);
 			using (StreamWriter writer = new StreamWriter(Path.Combine(outputFolder, "formulas.txt")))
 			{
-				foreach (string name in new string[] { "B1", "B2", "B3", "B4", "B5", "C1", "C2", "C3" })
+				foreach (string name in new string[] { "B1", "B2", "B3", "B4", "B5", "B7", "C1", "C2", "C3" })
 				{
 					string line = name + " " + cells[name].Formula;
 					Console.WriteLine("Formula: " + line);
