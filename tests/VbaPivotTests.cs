@@ -169,6 +169,19 @@ namespace Cells.Tests
 			// SXDI: field 1 summed.
 			Assert.Equal(new short[] { 1, 0, 0 }, Shorts(Find(records, 197, 0), 0, 3));
 			Assert.NotNull(Find(records, 241, 0));
+			// The tag of the table by name, SXViewEx9, then the SXADDL view records: the name,
+			// version 10 and 12 info, the style, the end.
+			Assert.Equal("Amounts", Encoding.ASCII.GetString(Find(records, 2050, 0), 19, 7));
+			Assert.NotNull(Find(records, 2064, 0));
+			Assert.Equal(new byte[] { 3, 0, 1, 0, 0, 0 }, Sub(Find(records, 2148, 0), 4, 6));
+			Assert.Equal(new byte[] { 3, 52 }, Sub(Find(records, 2148, 1), 4, 2));
+			Assert.Equal(new byte[] { 3, 255 }, Sub(Find(records, 2148, 2), 4, 2));
+			Assert.Equal(new byte[] { 0, 0, 7, 0 }, Sub(Find(records, 2148, 3), 4, 4));
+			Assert.Equal("Amounts", Encoding.ASCII.GetString(Find(records, 2148, 3), 15, 7));
+			Assert.Equal(new byte[] { 0, 2, 4, 65 }, Sub(Find(records, 2148, 4), 4, 4));
+			Assert.Equal(new byte[] { 0, 25 }, Sub(Find(records, 2148, 5), 4, 2));
+			Assert.Equal(new byte[] { 0, 30 }, Sub(Find(records, 2148, 6), 4, 2));
+			Assert.Equal(new byte[] { 0, 255 }, Sub(Find(records, 2148, 7), 4, 2));
 			// The cache stream: SXDB with 3 records, stream 1, 2 fields; the fields and items;
 			// each record as its item indexes.
 			ArrayList cache = ReadRecords(root.method_1("_SX_DB_CUR").method_0("0001").ToArray());
@@ -209,6 +222,21 @@ namespace Cells.Tests
 			{
 				Directory.Delete(folder, true);
 			}
+		}
+
+		[Fact]
+		public void TableSettingsReachTheViewRecords()
+		{
+			Workbook workbook = NewSales();
+			PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Styled")];
+			pivot.EnableFieldList = false;
+			pivot.PivotTableStyleName = "PivotStyleLight16";
+			ArrayList records = ReadRecords(Save(workbook).method_0("Workbook").ToArray());
+			// The field list hidden: bit 2 of the version 10 flags.
+			Assert.Equal(69, Find(records, 2148, 4)[7]);
+			byte[] style = Find(records, 2148, 6);
+			Assert.Equal(17, BitConverter.ToInt16(style, 14));
+			Assert.Equal("PivotStyleLight16", Encoding.Unicode.GetString(style, 16, 34));
 		}
 
 		[Fact]

@@ -15,8 +15,9 @@ namespace PivotRecords
 	/// Writes a workbook's pivot tables into an XLS file, each table with a cache of its own: in the
 	/// globals the cache list (SXSTREAMID, SXVS, DCONREF for the source range), on each sheet its
 	/// tables' views (SXVIEW, the fields' SXVD, SXVI and SXVDEX, the SXIVD of the row and column
-	/// areas, the SXDI of the data fields, SXEX), and the caches' records in the streams of the
-	/// "_SX_DB_CUR" storage. Caches are numbered from 1 in the order of the sheets and their tables.
+	/// areas, the SXDI of the data fields, SXEX, then QSISXTAG, SXViewEx9 and SXADDL), and the
+	/// caches' records in the streams of the "_SX_DB_CUR" storage. Caches are numbered from 1 in
+	/// the order of the sheets and their tables.
 	/// </summary>
 	internal class PivotSheetWriter
 	{
@@ -120,6 +121,13 @@ namespace PivotRecords
 					extra[i] = 255;
 				}
 				WriteRecord(writer, 241, extra);
+				// The later-version part: the table's tag, its SXViewEx9 and the SXADDL records of the
+				// view.
+				PivotFieldNameRecord tag = new PivotFieldNameRecord();
+				tag.Populate(new PivotNameData(table.Name ?? ""));
+				tag.WriteTo(writer);
+				new PivotAutoFormatRecord(new PivotAutoFormatData()).WriteTo(writer);
+				PivotRecordWriter.WritePivotTable(writer, table);
 			}
 		}
 

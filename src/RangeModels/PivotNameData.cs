@@ -1,0 +1,26 @@
+namespace RangeModels
+{
+	/// <summary>
+	/// The tag naming a pivot table or query table (QSISXTAG): the 14 bytes after the record id
+	/// (future-record flags, the kind, flags, the versions that last updated it and that may
+	/// update it), its name, and a closing word.
+	/// </summary>
+	internal class PivotNameData
+	{
+		internal string string_0;
+
+		internal byte[] byte_0 = new byte[14];
+
+		internal ushort ushort_0;
+
+		/// <summary>
+		/// The tag of a pivot table (kind 1) last updated by version 3.
+		/// </summary>
+		internal PivotNameData(string name)
+		{
+			this.string_0 = name;
+			this.byte_0[2] = 1;
+			this.byte_0[10] = 3;
+		}
+	}
+}
