@@ -23,7 +23,7 @@ namespace Cells.Tests
 			spinner.Min = 0;
 			spinner.Max = 10;
 			spinner.CurrentValue = 5;
-			Spinner copy = shapes.AddCopy(spinner, 0, 10, 0, 60);
+			Spinner copy = (Spinner)shapes.AddCopy(spinner, 0, 10, 0, 60);
 			Assert.Equal(2, shapes.Count);
 			Assert.Equal(0, copy.Min);
 			Assert.Equal(10, copy.Max);
@@ -32,6 +32,18 @@ namespace Cells.Tests
 			Assert.Equal(40, copy.Height);
 			Assert.Equal(60, copy.Left);
 			Assert.Equal(10, copy.Top);
+		}
+
+		[Fact]
+		public void CopiedLabelKeepsItsText()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Label label = shapes.AddLabel(0, 0, 0, 0, 20, 80);
+			label.Text = "Total";
+			Label copy = (Label)shapes.AddCopy(label, 1, 0, 0, 0);
+			Assert.Equal("Total", copy.Text);
+			copy.Text = "Sum";
+			Assert.Equal("Total", label.Text);
 		}
 
 		[Fact]
@@ -49,14 +61,25 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void SpinnerAnchoredInALaterCellStandsPastTheCellsBefore()
+		public void ShapeIsAnchoredByTheCellsItsCornersStandIn()
 		{
-			Workbook workbook = new Workbook();
-			Worksheet sheet = workbook.Worksheets[0];
-			Spinner spinner = sheet.Shapes.AddSpinner(2, 3, 0, 4, 40, 16);
+			Worksheet sheet = new Workbook().Worksheets[0];
+			int rowHeight = sheet.Cells.GetRowHeightPixel(0);
+			Spinner spinner = sheet.Shapes.AddSpinner(2, 3, 0, 4, 2 * rowHeight, 16);
+			Assert.Equal(2, spinner.UpperLeftRow);
+			Assert.Equal(3, spinner.Top);
 			Assert.Equal(4, spinner.Left);
-			Assert.Equal(sheet.Cells.GetRowHeightPixel(0) + sheet.Cells.GetRowHeightPixel(1) + 3, spinner.Top);
-			Assert.True(spinner.Top > 3);
+			Assert.Equal(2 * rowHeight + 3, spinner.TopToCorner);
+			Assert.Equal(4, spinner.LeftToCorner);
+			// Two rows further down the lower edge stands 3 pixels into row 4.
+			Assert.Equal(4, spinner.LowerRightRow);
+			Assert.Equal(3, spinner.Bottom);
+			Assert.Equal(0, spinner.LowerRightColumn);
+			Assert.Equal(20, spinner.Right);
+			Assert.Equal(2 * rowHeight, spinner.Height);
+			spinner.UpperLeftColumn = 1;
+			Assert.Equal(1, spinner.LowerRightColumn);
+			Assert.Equal(16, spinner.Width);
 		}
 
 		[Fact]
@@ -108,6 +131,19 @@ namespace Cells.Tests
 			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
 			Assert.Equal(0, bitmap.GetPixel(97, 97).A);
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 55).ToArgb());
+		}
+
+		[Fact]
+		public void FivePointStarOutlineHasTenVertices()
+		{
+			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			element.AutoShapeType = AutoShapeType.Star5;
+			element.Width = 100f;
+			element.Height = 100f;
+			IGraphicsContext context = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, element);
+			GraphicsPath path = new StarPathShape(context, 0f, 0f, element).CreatePath(new RectangleF(0f, 0f, 100f, 100f));
+			System.Collections.Generic.HashSet<PointF> vertices = new System.Collections.Generic.HashSet<PointF>(path.PathPoints);
+			Assert.Equal(10, vertices.Count);
 		}
 
 		/// <summary>
