@@ -182,12 +182,12 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 0, 25 }, Sub(Find(records, 2148, 5), 4, 2));
 			Assert.Equal(new byte[] { 0, 30 }, Sub(Find(records, 2148, 6), 4, 2));
 			Assert.Equal(new byte[] { 0, 255 }, Sub(Find(records, 2148, 7), 4, 2));
-			// The cache stream: SXDB with 3 records, stream 1, 2 fields; the fields and items;
-			// each record as its item indexes.
+			// The cache stream: SXDB with 3 records, stream 1, refreshed on opening, 2 fields; the
+			// fields and items; each record as its item indexes.
 			ArrayList cache = ReadRecords(root.method_1("_SX_DB_CUR").method_0("0001").ToArray());
 			byte[] source = Find(cache, 198, 0);
 			Assert.Equal(3, BitConverter.ToInt32(source, 0));
-			Assert.Equal(new short[] { 1, 0x21, 3, 2, 2 }, Shorts(source, 4, 5));
+			Assert.Equal(new short[] { 1, 0x25, 3, 2, 2 }, Shorts(source, 4, 5));
 			Assert.Equal("Name", Encoding.ASCII.GetString(Find(cache, 199, 0), 17, 4));
 			Assert.Equal("Amount", Encoding.ASCII.GetString(Find(cache, 199, 1), 17, 6));
 			Assert.Equal("Ann", Encoding.ASCII.GetString(Find(cache, 205, 0), 3, 3));

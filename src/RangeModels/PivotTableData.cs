@@ -19,9 +19,10 @@ namespace RangeModels
 		internal int int_7;
 
 		/// <summary>
-		/// Flags: the records are saved (1), refresh is enabled (0x20).
+		/// Flags: the records are saved (1), the cache is refreshed when the file opens (4), for
+		/// the report's cells are not written; refresh is enabled (0x20).
 		/// </summary>
-		internal ushort ushort_0 = 0x21;
+		internal ushort ushort_0 = 0x25;
 
 		/// <summary>
 		/// The number of records used.
