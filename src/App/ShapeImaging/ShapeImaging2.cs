@@ -1369,9 +1369,9 @@ namespace App.ShapeImaging
 			ShapeProperties properties = shape.method_82();
 			for (int i = 327; i < 337; i++)
 			{
-				if (properties.method_3((ShapePropertyId) i))
+				if (properties.HasProperty((ShapePropertyId) i))
 				{
-					int value = properties.method_2((ShapePropertyId) i);
+					int value = properties.GetPropertyValue((ShapePropertyId) i);
 					AdjustValue adjustValue = new AdjustValue();
 					adjustValue.method_1(i);
 					adjustValue.Value = value;
