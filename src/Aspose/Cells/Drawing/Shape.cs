@@ -301,6 +301,14 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// The shape's stored record: drawing properties and record flags.
+		/// </summary>
+		internal ShapeRecord method_31()
+		{
+			return this.record;
+		}
+
+		/// <summary>
 		/// The shape's text, made on first use.
 		/// </summary>
 		internal RichTextCell method_73()
@@ -461,6 +469,8 @@ namespace Aspose.Cells.Drawing
 		private string name;
 
 		private ShapeAnchor anchor;
+
+		private ShapeRecord record = new ShapeRecord();
 
 		private int upperLeftRow;
 
