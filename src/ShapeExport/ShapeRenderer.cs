@@ -9,6 +9,7 @@ using App.Shapes;
 using FontData;
 using Shapes;
 using Snapshots;
+using TextRun = App.Shapes.TextRun;
 
 namespace ShapeExport
 {
@@ -195,7 +196,7 @@ namespace ShapeExport
 			// through GetGroupOffset instead.
 			if (!shape.method_37())
 			{
-				type = shape.Type;
+				type = shape.AutoShapeType;
 				if (type == Aspose.Cells.Drawing.AutoShapeType.Line || type == Aspose.Cells.Drawing.AutoShapeType.StraightConnector ||
 					type == Aspose.Cells.Drawing.AutoShapeType.RightArrow ||
 					type == Aspose.Cells.Drawing.AutoShapeType.SnipSameSideCornerRectangle ||
@@ -205,7 +206,7 @@ namespace ShapeExport
 				}
 				if (shape.method_34())
 				{
-					type = shape.Type;
+					type = shape.AutoShapeType;
 					if (type == Aspose.Cells.Drawing.AutoShapeType.Rectangle)
 					{
 						adjust = true;
@@ -974,7 +975,7 @@ namespace ShapeExport
 									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.method_4().method_2().method_6(element.method_1()));
 								}
 								TextRun phoneticRun = new TextRun(phoneticText, phoneticFont, phoneticColor, TextRunKind.const_2);
-								element.method_30().Add(phoneticRun);
+								element.GetTextRuns().Add(phoneticRun);
 								if (text != null && text != "")
 								{
 									text = " " + text;
@@ -982,7 +983,7 @@ namespace ShapeExport
 							}
 						}
 						TextRun textRun = new TextRun(text, gdiFont, System.Drawing.Color.FromArgb(255, font.Color), TextRunKind.const_2);
-						element.method_30().Add(textRun);
+						element.GetTextRuns().Add(textRun);
 					}
 					// When the text has several runs with identical formatting, the element-wide
 					// font and colour are set from the first run. The runs are still kept.

@@ -12,6 +12,11 @@ namespace App.Shapes
 			return this.paths;
 		}
 
+		internal void method_1(ArrayList value)
+		{
+			this.paths = value;
+		}
+
 		private ArrayList paths = new ArrayList();
 	}
 }

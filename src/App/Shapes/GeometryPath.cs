@@ -16,6 +16,11 @@ namespace App.Shapes
 			return this.segments;
 		}
 
+		internal void method_1(ArrayList value)
+		{
+			this.segments = value;
+		}
+
 		private ArrayList segments = new ArrayList();
 	}
 }

@@ -8,16 +8,16 @@ namespace App.Shapes
 	/// </summary>
 	internal class GeometrySegment
 	{
-		internal GeometrySegment(PathSegmentKind type)
-		{
-			this.Type = type;
-		}
-
 		internal PathSegmentKind Type;
 
 		internal ArrayList GetPoints()
 		{
 			return this.points;
+		}
+
+		internal void method_1(ArrayList value)
+		{
+			this.points = value;
 		}
 
 		private ArrayList points = new ArrayList();

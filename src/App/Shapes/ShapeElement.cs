@@ -80,7 +80,7 @@ namespace App.Shapes
 
 		/// <summary>
 		/// The group this element is drawn in, its grouped children (ShapeElement), whether it is
-		/// one of them, and whether it is a chart in a group.
+		/// one of them, and whether it is a chart in a group (chart_0).
 		/// </summary>
 		internal ShapeElement class409_0;
 
@@ -89,6 +89,8 @@ namespace App.Shapes
 		internal bool bool_4;
 
 		internal bool bool_5;
+
+		internal Aspose.Cells.Charts.Chart chart_0;
 
 		/// <summary>
 		/// Set for a shape on a drawing canvas: placed, like a grouped shape, by its parent.
