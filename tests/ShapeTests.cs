@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -8,6 +9,7 @@ using App.Drawing.Placement;
 using App.Rendering2;
 using App.Shapes;
 using Snapshots;
+using GradientSerialization;
 using Xunit;
 
 namespace Cells.Tests
@@ -211,6 +213,51 @@ namespace Cells.Tests
 			Assert.Equal(33.33f, points[1].X, 1);
 			Assert.Equal(26.67f, points[1].Y, 1);
 			Assert.Equal(new PointF(100f, 0f), points[3]);
+		}
+
+		[Fact]
+		public void GradientStopsSerialiseToTheirByteLayoutAndReadBack()
+		{
+			GradientFill fill = new GradientFill(new Workbook());
+			fill.GradientStops.Add(0, Color.Red, 100);
+			fill.GradientStops.Add(100, Color.Blue, 100);
+			byte[] bytes = GradientStopSerializer.SerializeStops(fill.GradientStops);
+			Assert.Equal(new byte[] { 2, 0, 2, 0, 8, 0, 0xFF, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0xFF, 0, 0, 0, 1, 0 }, bytes);
+			GradientStopCollection read = GradientStopSerializer.DeserializeStops(new GradientStopCollection(fill), bytes, false);
+			Assert.Equal(2, read.Count);
+			Assert.Equal(0, read[0].Position);
+			Assert.Equal(100, read[1].Position);
+			Assert.Equal(Color.Red.ToArgb() & 0xFFFFFF, read[0].CellsColor.Color.ToArgb() & 0xFFFFFF);
+			Assert.Equal(Color.Blue.ToArgb() & 0xFFFFFF, read[1].CellsColor.Color.ToArgb() & 0xFFFFFF);
+			Assert.Equal(bytes, GradientStopSerializer.SerializeStops(read));
+		}
+
+		[Fact]
+		public void ReversedStopsFlipAndMirroredStopsReflectAboutTheMiddle()
+		{
+			GradientFill fill = new GradientFill(new Workbook());
+			fill.GradientStops.Add(0, Color.Red, 100);
+			fill.GradientStops.Add(25, Color.Lime, 100);
+			byte[] bytes = GradientStopSerializer.SerializeStops(fill.GradientStops);
+			GradientStopCollection reversed = GradientStopSerializer.DeserializeStops(new GradientStopCollection(fill), bytes, true);
+			Assert.Equal(75, reversed[0].Position);
+			Assert.Equal(100, reversed[1].Position);
+			Assert.Equal(Color.Lime.ToArgb() & 0xFFFFFF, reversed[0].CellsColor.Color.ToArgb() & 0xFFFFFF);
+			GradientStopCollection mirrored = GradientStopSerializer.CreateStopsFromBytes(fill, bytes, false, true);
+			Assert.Equal(4, mirrored.Count);
+			Assert.Equal(new double[] { 0, 12.5, 87.5, 100 }, new double[] { mirrored[0].Position, mirrored[1].Position, mirrored[2].Position, mirrored[3].Position });
+			Assert.Equal(Color.Red.ToArgb() & 0xFFFFFF, mirrored[3].CellsColor.Color.ToArgb() & 0xFFFFFF);
+		}
+
+		[Fact]
+		public void PresetGradientRunsFromNoughtToAHundred()
+		{
+			GradientStopCollection stops = GradientStopSerializer.CreatePresetStops(new GradientFill(new Workbook()), GradientPresetType.Moss, false, false);
+			Assert.Equal(3, stops.Count);
+			Assert.Equal(0, stops[0].Position);
+			Assert.Equal(50, stops[1].Position);
+			Assert.Equal(100, stops[2].Position);
+			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, GradientStopSerializer.GetTextureBytes(TextureType.Oak).Take(4).ToArray());
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace GradientSerialization
             for (int i = 0; i < stops.Count; i++)
             {
                 GradientStop stop = stops[i];
-                Color color = stop.internalColor_0.method_6(workbook);
+                Color color = stop.internalColor_0.ToDrawingColor(workbook);
                 dest[destinationIndex] = color.R;
                 dest[destinationIndex + 1] = color.G;
                 dest[destinationIndex + 2] = color.B;
@@ -132,7 +132,7 @@ namespace GradientSerialization
                         GradientStop mirrored = new GradientStop(gradientStopCollection) {
                             Position = 100.0 - stop.Position
                         };
-                        mirrored.internalColor_0.method_21(stop.internalColor_0);
+                        mirrored.internalColor_0.CopyFrom(stop.internalColor_0);
                         gradientStopCollection.Insert(num, mirrored);
                     }
                 }
