@@ -321,6 +321,19 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// Whether the shape's geometry is a custom one, drawn from its own paths.
+		/// </summary>
+		internal bool method_80()
+		{
+			return this.geometry_0 != null && this.geometry_0.IsCustom;
+		}
+
+		internal Geometry method_81()
+		{
+			return this.geometry_0;
+		}
+
+		/// <summary>
 		/// The linked cell on the shape's sheet, or null.
 		/// </summary>
 		internal Cell method_67()
@@ -459,6 +472,11 @@ namespace Aspose.Cells.Drawing
 		}
 
 		internal RichTextCell class2176_0;
+
+		/// <summary>
+		/// The preset's adjust guides or the custom paths; null for a plain shape.
+		/// </summary>
+		internal Geometry geometry_0;
 
 		private ShapeCollection shapes;
 
