@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
 using App.Drawing.Placement;
+using App.Formatting.Tokens;
 using App.Rendering2;
 using App.Shapes;
 using Snapshots;
@@ -258,6 +259,23 @@ namespace Cells.Tests
 			Assert.Equal(50, stops[1].Position);
 			Assert.Equal(100, stops[2].Position);
 			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, GradientStopSerializer.GetTextureBytes(TextureType.Oak).Take(4).ToArray());
+		}
+
+		[Fact]
+		public void CopiedTextKeepsItsFontAndRunsApart()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Label box = shapes.AddLabel(0, 0, 0, 0, 20, 80);
+			box.Text = "Total";
+			box.method_73().Font.Name = "Arial";
+			box.method_73().GetCharacters().Add(new FontSetting(0, 3, shapes.Worksheet.Workbook.Worksheets, false));
+			Label copy = (Label)shapes.AddCopy(box, 1, 0, 0, 0);
+			Assert.True(copy.method_73().IsRichText);
+			Assert.Equal("Arial", copy.method_73().Font.Name);
+			((FontSetting)copy.method_73().GetCharacters()[0]).SetLength(5);
+			Assert.Equal(3, ((FontSetting)box.method_73().GetCharacters()[0]).Length);
+			copy.method_73().Font.Name = "Courier New";
+			Assert.Equal("Arial", box.method_73().Font.Name);
 		}
 	}
 }

@@ -745,7 +745,7 @@ namespace ShapeExport
 					// integer. Otherwise the fill keeps its existing colour.
 					if (Convert.ToInt32(shape.Style.class607_2.string_0) != 0)
 					{
-						System.Drawing.Color styleColor = shape.Style.class607_2.internalColor_0.method_6(shape.method_29().Workbook);
+						System.Drawing.Color styleColor = shape.Style.class607_2.internalColor_0.ToDrawingColor(shape.method_29().Workbook);
 						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
 					}
 				}
@@ -919,11 +919,11 @@ namespace ShapeExport
 					// colour and adds no text runs.
 					if (characters.Count == 1)
 					{
-						if (firstSetting.method_5() == null || !firstSetting.method_4().IsVisible)
+						if (firstSetting.PeekExtendedSettings() == null || !firstSetting.GetExtendedSettings().IsVisible)
 						{
 							Aspose.Cells.FontSetting onlySetting = (Aspose.Cells.FontSetting)characters[0];
 							string text = textCell.Text.Substring(onlySetting.StartIndex, onlySetting.Length);
-							font = ((onlySetting.method_2() == null) ? textCell.Font : onlySetting.Font);
+							font = ((onlySetting.GetCachedFont() == null) ? textCell.Font : onlySetting.Font);
 							element.Font = ConvertToGdiFont(font);
 							element.FontColor = System.Drawing.Color.FromArgb(255, font.Color);
 							return;
@@ -938,7 +938,7 @@ namespace ShapeExport
 					{
 						Aspose.Cells.FontSetting fontSetting = (Aspose.Cells.FontSetting)characters[i];
 						string text = textCell.Text.Substring(fontSetting.StartIndex, fontSetting.Length);
-						font = ((fontSetting.method_2() == null) ? textCell.Font : fontSetting.Font);
+						font = ((fontSetting.GetCachedFont() == null) ? textCell.Font : fontSetting.Font);
 						System.Drawing.Font gdiFont = ConvertToGdiFont(font);
 						element.FontColor = System.Drawing.Color.FromArgb(255, font.Color);
 						if (i == 0)
@@ -952,9 +952,9 @@ namespace ShapeExport
 						}
 						// Phonetic text goes in its own run before the base text. Newline-only
 						// runs get none.
-						if (fontSetting.method_5() != null && fontSetting.method_4().IsVisible && text != "\n")
+						if (fontSetting.PeekExtendedSettings() != null && fontSetting.GetExtendedSettings().IsVisible && text != "\n")
 						{
-							string phoneticText = fontSetting.method_4().Text;
+							string phoneticText = fontSetting.GetExtendedSettings().Text;
 							bool notFirst = i > 0;
 							if (notFirst)
 							{

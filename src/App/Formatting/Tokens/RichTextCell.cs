@@ -1,3 +1,4 @@
+using System.Collections;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
 
@@ -35,7 +36,58 @@ namespace App.Formatting.Tokens
 		internal short short_0;
 
 		/// <summary>
-		/// Takes the text, alignment and rotation of another shape's text; the owner stays.
+		/// The font of the whole text, made on first use from the owner's workbook.
+		/// </summary>
+		internal Font Font
+		{
+			get
+			{
+				if (this.font == null)
+				{
+					this.font = new Font(this.owner.method_29().Workbook.Worksheets, null, false);
+				}
+				return this.font;
+			}
+		}
+
+		/// <summary>
+		/// The font if it was ever set or read, else null; unlike Font, this never makes one.
+		/// </summary>
+		internal Font method_7()
+		{
+			return this.font;
+		}
+
+		internal TextOrientationType TextOrientationType = TextOrientationType.NoRotation;
+
+		internal TextDirectionType textDirectionType_0;
+
+		/// <summary>
+		/// Whether runs of the text carry their own fonts.
+		/// </summary>
+		internal bool IsRichText
+		{
+			get
+			{
+				return this.characters != null && this.characters.Count > 0;
+			}
+		}
+
+		/// <summary>
+		/// The formatted runs of the text as FontSetting, in text order.
+		/// </summary>
+		internal ArrayList GetCharacters()
+		{
+			if (this.characters == null)
+			{
+				this.characters = new ArrayList();
+			}
+			return this.characters;
+		}
+
+		/// <summary>
+		/// Takes the text, its font and runs, alignment, rotation and direction of another shape's
+		/// text; the owner stays.
 		/// </summary>
 		internal void Copy(RichTextCell source)
 		{
@@ -43,10 +95,30 @@ namespace App.Formatting.Tokens
 			this.TextHorizontalAlignment = source.TextHorizontalAlignment;
 			this.TextVerticalAlignment = source.TextVerticalAlignment;
 			this.short_0 = source.short_0;
+			this.TextOrientationType = source.TextOrientationType;
+			this.textDirectionType_0 = source.textDirectionType_0;
+			if (source.font != null)
+			{
+				this.Font.Copy(source.font);
+			}
+			this.characters = null;
+			if (source.characters != null)
+			{
+				foreach (FontSetting run in source.characters)
+				{
+					FontSetting copy = new FontSetting(run.StartIndex, run.Length, this.owner.method_29().Workbook.Worksheets, false);
+					copy.Copy(run);
+					this.GetCharacters().Add(copy);
+				}
+			}
 		}
 
 		private Shape owner;
 
 		private string text;
+
+		private Font font;
+
+		private ArrayList characters;
 	}
 }

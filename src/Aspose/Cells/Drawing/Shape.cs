@@ -226,6 +226,51 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// The rotation of the shape in degrees, clockwise.
+		/// </summary>
+		public double RotationAngle
+		{
+			get
+			{
+				return this.rotationAngle;
+			}
+			set
+			{
+				this.rotationAngle = value;
+			}
+		}
+
+		/// <summary>
+		/// The left of a grouped shape in its group, in 1/4000 of the group's width.
+		/// </summary>
+		public int LeftInShape
+		{
+			get
+			{
+				return this.leftInShape;
+			}
+			set
+			{
+				this.leftInShape = value;
+			}
+		}
+
+		/// <summary>
+		/// The top of a grouped shape in its group, in 1/4000 of the group's height.
+		/// </summary>
+		public int TopInShape
+		{
+			get
+			{
+				return this.topInShape;
+			}
+			set
+			{
+				this.topInShape = value;
+			}
+		}
+
 		public bool IsHidden
 		{
 			get
@@ -400,7 +445,7 @@ namespace Aspose.Cells.Drawing
 			int rowStart = 0;
 			while (true)
 			{
-				int next = rowStart + this.Sheet().Cells.GetRowHeightPixel(row);
+				int next = rowStart + this.method_29().Cells.GetRowHeightPixel(row);
 				if (next > y || next == rowStart && row > 1048575)
 				{
 					break;
@@ -414,7 +459,7 @@ namespace Aspose.Cells.Drawing
 			this.anchor.SetBottomExact(y - rowStart);
 		}
 
-		private Worksheet Sheet()
+		internal Worksheet method_29()
 		{
 			return this.shapes.Worksheet;
 		}
@@ -434,7 +479,7 @@ namespace Aspose.Cells.Drawing
 			int y = 0;
 			for (int i = 0; i < row; i++)
 			{
-				y += this.Sheet().Cells.GetRowHeightPixel(i);
+				y += this.method_29().Cells.GetRowHeightPixel(i);
 			}
 			return y;
 		}
@@ -444,7 +489,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		private int ColumnPixels(int column)
 		{
-			double width = this.Sheet().Cells.GetColumnWidth(column);
+			double width = this.method_29().Cells.GetColumnWidth(column);
 			if (width <= 0.0)
 			{
 				return 0;
@@ -466,6 +511,7 @@ namespace Aspose.Cells.Drawing
 			this.lowerRightRow = source.lowerRightRow;
 			this.lowerRightColumn = source.lowerRightColumn;
 			this.isHidden = source.isHidden;
+			this.rotationAngle = source.rotationAngle;
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
@@ -501,6 +547,12 @@ namespace Aspose.Cells.Drawing
 		private Shape group;
 
 		private bool isHidden;
+
+		private double rotationAngle;
+
+		private int leftInShape;
+
+		private int topInShape;
 
 		private string linkedCell;
 
