@@ -277,5 +277,19 @@ namespace Cells.Tests
 			copy.method_73().Font.Name = "Courier New";
 			Assert.Equal("Arial", box.method_73().Font.Name);
 		}
+
+		[Fact]
+		public void CopiedShapeKeepsItsOwnOutline()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Button button = shapes.AddButton(0, 0, 0, 0, 20, 80);
+			button.LineFormat.Weight = 2;
+			button.LineFormat.EndArrowheadStyle = MsoArrowheadStyle.ArrowOpen;
+			Button copy = (Button)shapes.AddCopy(button, 1, 0, 0, 0);
+			Assert.Equal(2, copy.LineFormat.Weight);
+			Assert.Equal(MsoArrowheadStyle.ArrowOpen, copy.LineFormat.EndArrowheadStyle);
+			copy.LineFormat.Weight = 3;
+			Assert.Equal(2, button.LineFormat.Weight);
+		}
 	}
 }

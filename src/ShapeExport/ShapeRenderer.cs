@@ -858,7 +858,7 @@ namespace ShapeExport
 		{
 			// The line is marked hidden when not visible. Style, weight and colour are only loaded
 			// for visible lines.
-			element.Line.method_1(!shape.LineFormat.IsVisible);
+			element.Line.SetVisible(shape.LineFormat.IsVisible);
 			if (shape.LineFormat.IsVisible)
 			{
 				Aspose.Cells.Drawing.MsoLineFormat lineFormat = shape.LineFormat;
@@ -881,11 +881,11 @@ namespace ShapeExport
 			// Begin and end arrowheads each take style, length and width. Unlisted values fall
 			// back to const_0 in each converter.
 			element.Line.method_3(ConvertArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
-			element.Line.method_7(ConvertArrowheadLength(shape.LineFormat.BeginArrowheadLength));
-			element.Line.method_5(ConvertArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
+			element.Line.SetBeginArrowheadLength(ConvertArrowheadLength(shape.LineFormat.BeginArrowheadLength));
+			element.Line.SetBeginArrowheadWidth(ConvertArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
 			element.Line.method_9(ConvertArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
-			element.Line.method_13(ConvertArrowheadLength(shape.LineFormat.EndArrowheadLength));
-			element.Line.method_11(ConvertArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
+			element.Line.SetEndArrowheadLength(ConvertArrowheadLength(shape.LineFormat.EndArrowheadLength));
+			element.Line.SetEndArrowheadWidth(ConvertArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
 		}
 
 		private static void LoadText(RichTextCell textCell, ShapeElement element)
@@ -1223,33 +1223,33 @@ namespace ShapeExport
 			}
 		}
 
-		private static ArrowheadLengthKind ConvertArrowheadLength(Aspose.Cells.Drawing.MsoArrowheadLength arrowheadLength)
+		private static ArrowheadLength ConvertArrowheadLength(Aspose.Cells.Drawing.MsoArrowheadLength arrowheadLength)
 		{
 			switch (arrowheadLength)
 			{
 			case Aspose.Cells.Drawing.MsoArrowheadLength.Short:
-				return ArrowheadLengthKind.const_0;
+				return ArrowheadLength.const_0;
 			case Aspose.Cells.Drawing.MsoArrowheadLength.Medium:
-				return ArrowheadLengthKind.const_1;
+				return ArrowheadLength.const_1;
 			case Aspose.Cells.Drawing.MsoArrowheadLength.Long:
-				return ArrowheadLengthKind.const_2;
+				return ArrowheadLength.const_2;
 			default:
-				return ArrowheadLengthKind.const_0;
+				return ArrowheadLength.const_0;
 			}
 		}
 
-		private static ArrowheadLength ConvertArrowheadWidth(Aspose.Cells.Drawing.MsoArrowheadWidth arrowheadWidth)
+		private static ArrowheadLengthKind ConvertArrowheadWidth(Aspose.Cells.Drawing.MsoArrowheadWidth arrowheadWidth)
 		{
 			switch (arrowheadWidth)
 			{
 			case Aspose.Cells.Drawing.MsoArrowheadWidth.Narrow:
-				return ArrowheadLength.const_0;
+				return ArrowheadLengthKind.const_0;
 			case Aspose.Cells.Drawing.MsoArrowheadWidth.Medium:
-				return ArrowheadLength.const_1;
+				return ArrowheadLengthKind.const_1;
 			case Aspose.Cells.Drawing.MsoArrowheadWidth.Wide:
-				return ArrowheadLength.const_2;
+				return ArrowheadLengthKind.const_2;
 			default:
-				return ArrowheadLength.const_0;
+				return ArrowheadLengthKind.const_0;
 			}
 		}
 

@@ -271,6 +271,17 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// The shape's outline.
+		/// </summary>
+		public MsoLineFormat LineFormat
+		{
+			get
+			{
+				return this.lineFormat;
+			}
+		}
+
 		public bool IsHidden
 		{
 			get
@@ -512,6 +523,7 @@ namespace Aspose.Cells.Drawing
 			this.lowerRightColumn = source.lowerRightColumn;
 			this.isHidden = source.isHidden;
 			this.rotationAngle = source.rotationAngle;
+			this.lineFormat.Copy(source.lineFormat);
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
@@ -549,6 +561,8 @@ namespace Aspose.Cells.Drawing
 		private bool isHidden;
 
 		private double rotationAngle;
+
+		private MsoLineFormat lineFormat = new MsoLineFormat();
 
 		private int leftInShape;
 
