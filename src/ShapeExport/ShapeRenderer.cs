@@ -255,9 +255,9 @@ namespace ShapeExport
 			// Text margins arrive in points and are scaled by the resolution at 72 points per
 			// inch, then truncated. For example, 7.2pt at 96 gives 9.6, stored as 9.
 			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.method_29().method_67() / 72.0);
-			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().method_68() / 72.0);
-			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().method_68() / 72.0);
-			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().method_68() / 72.0);
+			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
+			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
+			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
 			element.method_17(margins);
 			// Margins are already stored on the element before this return. Elements of this kind,
 			// hidden shapes and undrawable shapes keep only the margins and the shape reference.
@@ -867,7 +867,7 @@ namespace ShapeExport
 				// Points are converted to pixels and rounded by adding 0.5 before truncation. For
 				// example, 1pt at 96 gives 1.33 + 0.5 = 1.83, stored as 1. The weight never drops
 				// below 1.
-				element.Line.Weight = (int)((double)lineFormat.Weight * (double)shape.method_29().method_68() / 72.0 + 0.5);
+				element.Line.Weight = (int)((double)lineFormat.Weight * (double)shape.method_29().GetVerticalDpi() / 72.0 + 0.5);
 				if (element.Line.Weight < 1f)
 				{
 					element.Line.Weight = 1f;

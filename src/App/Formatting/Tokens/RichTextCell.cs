@@ -44,7 +44,7 @@ namespace App.Formatting.Tokens
 			{
 				if (this.font == null)
 				{
-					this.font = new Font(this.owner.method_29().Workbook.Worksheets, null, false);
+					this.font = new Font(this.owner.method_29(), null, false);
 				}
 				return this.font;
 			}
@@ -106,7 +106,7 @@ namespace App.Formatting.Tokens
 			{
 				foreach (FontSetting run in source.characters)
 				{
-					FontSetting copy = new FontSetting(run.StartIndex, run.Length, this.owner.method_29().Workbook.Worksheets, false);
+					FontSetting copy = new FontSetting(run.StartIndex, run.Length, this.owner.method_29(), false);
 					copy.Copy(run);
 					this.GetCharacters().Add(copy);
 				}

@@ -456,7 +456,7 @@ namespace Aspose.Cells.Drawing
 			int rowStart = 0;
 			while (true)
 			{
-				int next = rowStart + this.method_29().Cells.GetRowHeightPixel(row);
+				int next = rowStart + this.Sheet().Cells.GetRowHeightPixel(row);
 				if (next > y || next == rowStart && row > 1048575)
 				{
 					break;
@@ -470,9 +470,17 @@ namespace Aspose.Cells.Drawing
 			this.anchor.SetBottomExact(y - rowStart);
 		}
 
-		internal Worksheet method_29()
+		private Worksheet Sheet()
 		{
 			return this.shapes.Worksheet;
+		}
+
+		/// <summary>
+		/// The worksheets of the shape's workbook.
+		/// </summary>
+		internal WorksheetCollection method_29()
+		{
+			return this.shapes.Worksheet.method_2();
 		}
 
 		private int ColumnStart(int column)
@@ -490,7 +498,7 @@ namespace Aspose.Cells.Drawing
 			int y = 0;
 			for (int i = 0; i < row; i++)
 			{
-				y += this.method_29().Cells.GetRowHeightPixel(i);
+				y += this.Sheet().Cells.GetRowHeightPixel(i);
 			}
 			return y;
 		}
@@ -500,7 +508,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		private int ColumnPixels(int column)
 		{
-			double width = this.method_29().Cells.GetColumnWidth(column);
+			double width = this.Sheet().Cells.GetColumnWidth(column);
 			if (width <= 0.0)
 			{
 				return 0;
