@@ -727,7 +727,7 @@ namespace ShapeExport
 				fillSettings.method_2(FillKind.const_2);
 				// Pattern colours with zero alpha are made fully opaque, so the hatch stays
 				// visible.
-				fillSettings.method_3(EnsureOpaque(shape.FillFormat.ForeColor), EnsureOpaque(shape.FillFormat.BackColor), ConvertFillPattern(fillFormat.Pattern));
+				fillSettings.method_3(EnsureOpaque(fillFormat.ForeColor), EnsureOpaque(fillFormat.BackColor), ConvertFillPattern(fillFormat.Pattern));
 				break;
 			case Aspose.Cells.Drawing.FillType.Automatic:
 				element.Fill.method_1(false);
@@ -809,7 +809,7 @@ namespace ShapeExport
 			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
 			{
 				Aspose.Cells.Drawing.GradientStop gradientStop = gradientFill.GradientStops[i];
-				int rgb = gradientStop.internalColor_0.method_7(workbook);
+				int rgb = gradientStop.internalColor_0.GetBgrValue(workbook);
 				// The packed value holds red in the low byte, green in the next and blue in the
 				// third. For example, 0x00336699 gives red 0x99, green 0x66 and blue 0x33.
 				int red = rgb & 255;

@@ -282,6 +282,32 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// The margins around the shape's text.
+		/// </summary>
+		public MsoTextFrame TextFrame
+		{
+			get
+			{
+				return this.textFrame;
+			}
+		}
+
+		/// <summary>
+		/// The shape's fill, made on first use.
+		/// </summary>
+		public FillFormat Fill
+		{
+			get
+			{
+				if (this.fill == null)
+				{
+					this.fill = new FillFormat(this.method_29().Workbook);
+				}
+				return this.fill;
+			}
+		}
+
 		public bool IsHidden
 		{
 			get
@@ -532,6 +558,7 @@ namespace Aspose.Cells.Drawing
 			this.isHidden = source.isHidden;
 			this.rotationAngle = source.rotationAngle;
 			this.lineFormat.Copy(source.lineFormat);
+			this.textFrame.Copy(source.textFrame);
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
@@ -571,6 +598,10 @@ namespace Aspose.Cells.Drawing
 		private double rotationAngle;
 
 		private MsoLineFormat lineFormat = new MsoLineFormat();
+
+		private MsoTextFrame textFrame = new MsoTextFrame();
+
+		private FillFormat fill;
 
 		private int leftInShape;
 
