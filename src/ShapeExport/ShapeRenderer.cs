@@ -1005,7 +1005,7 @@ namespace ShapeExport
 
 		private static bool HasSpecialFormatting(Aspose.Cells.Font font)
 		{
-			return ((font.IsSubscript || font.IsSuperscript) && font.ScriptOffset != 0.0) || font.CapsType != CapsType.Nothing || font.IsNormalizeHeights;
+			return ((font.IsSubscript || font.IsSuperscript) && font.ScriptOffset != 0.0) || font.CapsType != TextCapsType.None || font.IsNormalizeHeights;
 		}
 
 		private static void LoadCommentPosition(Aspose.Cells.Drawing.CommentShape commentShape, ShapeElement element)

@@ -23,6 +23,12 @@ namespace Aspose.Cells
 
 		private bool isSubscript;
 
+		private double scriptOffset;
+
+		private TextCapsType capsType;
+
+		private bool isNormalizeHeights;
+
 		private InternalColor color = new InternalColor(false);
 
 		private FontUnderlineType underline;
@@ -112,6 +118,48 @@ namespace Aspose.Cells
 			set
 			{
 				this.isStrikeout = value;
+			}
+		}
+
+		/// <summary>
+		/// How far a superscript or subscript is raised or lowered, in percent of the size.
+		/// </summary>
+		public double ScriptOffset
+		{
+			get
+			{
+				return this.scriptOffset;
+			}
+			set
+			{
+				this.scriptOffset = value;
+			}
+		}
+
+		public TextCapsType CapsType
+		{
+			get
+			{
+				return this.capsType;
+			}
+			set
+			{
+				this.capsType = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether upper and lower case letters are drawn at one height.
+		/// </summary>
+		public bool IsNormalizeHeights
+		{
+			get
+			{
+				return this.isNormalizeHeights;
+			}
+			set
+			{
+				this.isNormalizeHeights = value;
 			}
 		}
 
@@ -210,6 +258,9 @@ namespace Aspose.Cells
 			this.isStrikeout = source.isStrikeout;
 			this.isSuperscript = source.isSuperscript;
 			this.isSubscript = source.isSubscript;
+			this.scriptOffset = source.scriptOffset;
+			this.capsType = source.capsType;
+			this.isNormalizeHeights = source.isNormalizeHeights;
 			this.underline = source.underline;
 			this.color.CopyFrom(source.color);
 		}
