@@ -308,6 +308,21 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// The shape's WordArt text, made on first use.
+		/// </summary>
+		public TextEffectFormat TextEffect
+		{
+			get
+			{
+				if (this.textEffect == null)
+				{
+					this.textEffect = new TextEffectFormat();
+				}
+				return this.textEffect;
+			}
+		}
+
 		public bool IsHidden
 		{
 			get
@@ -602,6 +617,8 @@ namespace Aspose.Cells.Drawing
 		private MsoTextFrame textFrame = new MsoTextFrame();
 
 		private FillFormat fill;
+
+		private TextEffectFormat textEffect;
 
 		private int leftInShape;
 
