@@ -218,7 +218,7 @@ namespace Formulas
 					return false;
 				}
 				currentRowData = rowEnumerator.CurrentRecord();
-				cellEnumerator = currentRowData.GetCellEnumerator(column + firstColumn, isLoaded ? (maxColumn + firstColumn) : lastColumn, false);
+				cellEnumerator = currentRowData.CreateRangeView(column + firstColumn, isLoaded ? (maxColumn + firstColumn) : lastColumn, false);
 			}
 			if (cellEnumerator != null && MoveToNextCell())
 			{
@@ -276,11 +276,11 @@ namespace Formulas
 			currentRowData = rowEnumerator.CurrentRecord();
 			if (isLoaded)
 			{
-				cellEnumerator = currentRowData.GetCellEnumerator(minColumn + firstColumn, maxColumn + firstColumn, false);
+				cellEnumerator = currentRowData.CreateRangeView(minColumn + firstColumn, maxColumn + firstColumn, false);
 			}
 			else
 			{
-				cellEnumerator = currentRowData.GetCellEnumerator(firstColumn, lastColumn, false);
+				cellEnumerator = currentRowData.CreateRangeView(firstColumn, lastColumn, false);
 			}
 		}
 
@@ -429,7 +429,7 @@ namespace Formulas
 					// relies on that.
 					if (minColumn > firstColumn)
 					{
-						cells = rowData.GetCellEnumerator(firstColumn, array[0], lastColumn, array[1], false);
+						cells = rowData.CreateRangeViewFromBounds(firstColumn, array[0], lastColumn, array[1], false);
 						while ((index = cells.MoveNext()) >= 0)
 						{
 							if (rowData.GetCellType(index) != 0)
@@ -446,7 +446,7 @@ namespace Formulas
 						{
 							minRow = maxRow;
 						}
-						int column = rowData.GetColumnIndex(index);
+						int column = rowData.FindIndex(index);
 						if (column < minColumn)
 						{
 							minColumn = column;
@@ -455,13 +455,13 @@ namespace Formulas
 						{
 							if (index < array[1])
 							{
-								cells = rowData.GetCellEnumerator(column, index, lastColumn, array[1], true);
+								cells = rowData.CreateRangeViewFromBounds(column, index, lastColumn, array[1], true);
 								// Walks right to left and stops once it passes maxColumn, since
 								// nothing further left can raise it.
 								while (true)
 								{
 									index = cells.MoveNext();
-									column = rowData.GetColumnIndex(index);
+									column = rowData.FindIndex(index);
 									if (column < maxColumn)
 									{
 										break;
@@ -488,7 +488,7 @@ namespace Formulas
 							columnsComplete = true;
 							break;
 						}
-						cells = rowData.GetCellEnumerator(firstColumn, array[0], lastColumn, array[1], true);
+						cells = rowData.CreateRangeViewFromBounds(firstColumn, array[0], lastColumn, array[1], true);
 						while ((index = cells.MoveNext()) >= 0)
 						{
 							if (rowData.GetCellType(index) != 0)
@@ -501,7 +501,7 @@ namespace Formulas
 							continue;
 						}
 						maxRow = rowData.Capacity();
-						int column = rowData.GetColumnIndex(index);
+						int column = rowData.FindIndex(index);
 						if (maxColumn < column)
 						{
 							maxColumn = column;
@@ -511,7 +511,7 @@ namespace Formulas
 			}
 			if (columnsComplete)
 			{
-				cells = rowData.GetCellEnumerator(firstColumn, array[0], lastColumn, array[1], false);
+				cells = rowData.CreateRangeViewFromBounds(firstColumn, array[0], lastColumn, array[1], false);
 				while ((index = cells.MoveNext()) >= 0)
 				{
 					if (rowData.GetCellType(index) != 0)
@@ -529,7 +529,7 @@ namespace Formulas
 					while (rows.MoveNext())
 					{
 						rowData = rows.CurrentRecord();
-						cells = rowData.GetCellEnumerator(firstColumn, lastColumn, false);
+						cells = rowData.CreateRangeView(firstColumn, lastColumn, false);
 						if (cells != null)
 						{
 							while ((index = cells.MoveNext()) >= 0)

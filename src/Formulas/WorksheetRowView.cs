@@ -92,7 +92,7 @@ namespace Formulas
 					return this.cellData;
 				}
 			}
-			return this.rows.imethod_3(this.firstRow + row, this.cellKey, this.pageSize);
+			return this.rows.GetCellAt(this.firstRow + row, this.cellKey, this.pageSize);
 		}
 
 		public override IExpression GetCell(int row, int column)
@@ -113,7 +113,7 @@ namespace Formulas
 				}
 			}
 			// The value 4 is passed here, while GetRange passes pageSize.
-			CellValue cell = this.rows.imethod_3(this.firstRow + row, this.cellKey, 4);
+			CellValue cell = this.rows.GetCellAt(this.firstRow + row, this.cellKey, 4);
 			if (cell == null)
 			{
 				return null;
@@ -219,7 +219,7 @@ namespace Formulas
 				while (this.rowEnumerator.MoveNext())
 				{
 					RowData rowData = this.rowEnumerator.CurrentRecord();
-					int index = rowData.vmethod_0(this.cellKey.Column);
+					int index = rowData.LowerBound(this.cellKey.Column);
 					// Rows with no entry for this column, or an entry of cell type 0, are skipped
 					// as empty.
 					if (index > -1 && (int)rowData.GetCellType(index) != 0)
@@ -305,7 +305,7 @@ namespace Formulas
 					RowData rowData = this.rowEnumerator.CurrentRecord();
 					if (rowData.Count >= 1)
 					{
-						int index = rowData.vmethod_0(this.cellKey.Column);
+						int index = rowData.LowerBound(this.cellKey.Column);
 						if (index >= 0 && (int)rowData.GetCellType(index) != 0)
 						{
 							CellValue cell = rowData.ReadCell(index, this.cellKey, 4);
@@ -393,7 +393,7 @@ namespace Formulas
 				RowData rowData = enumerator.CurrentRecord();
 				if (rowData.Count >= 1)
 				{
-					int index = rowData.vmethod_0(this.cellKey.Column);
+					int index = rowData.LowerBound(this.cellKey.Column);
 					if (index >= 0 && (int)rowData.GetCellType(index) != 0)
 					{
 						firstData = rowData;
@@ -421,7 +421,7 @@ namespace Formulas
 					RowData lastData = tailEnumerator.CurrentRecord();
 					if (lastData.Count >= 1)
 					{
-						int lastIndex = lastData.vmethod_0(this.cellKey.Column);
+						int lastIndex = lastData.LowerBound(this.cellKey.Column);
 						if (lastIndex >= 0 && (int)lastData.GetCellType(lastIndex) != 0)
 						{
 							this.lastUsed = lastData.Capacity();

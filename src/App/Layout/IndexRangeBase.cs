@@ -102,9 +102,23 @@ namespace App.Layout
 		/// </summary>
 		public ICellEnumerator CreateRangeView(int startValue, int endValue, bool descending)
 		{
-			if (this.Count < 1)
+			int[] bounds = new int[2];
+			if (!this.FindIndexRange(startValue, endValue, bounds))
 			{
 				return null;
+			}
+			return this.CreateRangeViewFromBounds(startValue, bounds[0], endValue, bounds[1], descending);
+		}
+
+		/// <summary>
+		/// Puts the first and last entry indexes whose keys lie in startValue..endValue (-1 for
+		/// open) into bounds; false when no entry does.
+		/// </summary>
+		public bool FindIndexRange(int startValue, int endValue, int[] bounds)
+		{
+			if (this.Count < 1)
+			{
+				return false;
 			}
 			int first;
 			if (startValue < 0)
@@ -132,11 +146,9 @@ namespace App.Layout
 					last = this.FindEdge(-last - 1, true);
 				}
 			}
-			if (last < first)
-			{
-				return null;
-			}
-			return this.CreateRangeViewFromBounds(startValue, first, endValue, last, descending);
+			bounds[0] = first;
+			bounds[1] = last;
+			return last >= first;
 		}
 	}
 }

@@ -668,6 +668,11 @@ namespace App.Layout
 			return array[array.Length - 2];
 		}
 
+		int IKeyedList.GetKey(int index)
+		{
+			return this.GetFirstColumn(index);
+		}
+
 		public int GetLastColumn(int index)
 		{
 			int[] array = this.rowEntries[index];

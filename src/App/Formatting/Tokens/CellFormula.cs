@@ -10,6 +10,7 @@ namespace App.Formatting.Tokens
 	using global::Formulas;
 	using ArrayCollections;
 	using App.Helpers;
+	using ValueConverter = App.Helpers.ValueConverter;
 
 	/// <summary>
 	/// Holds one formula cell: its position, cached result and a packed flags byte. Bits 0-1 hold
@@ -71,7 +72,7 @@ namespace App.Formatting.Tokens
 				// byte 0 is the encoding marker and is not part of the text.
 				if (this.Formula[0] == 0)
 				{
-					result = CompressedStringReader.Decode(this.Formula, 1, this.Formula.Length - 1);
+					result = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -100,7 +101,7 @@ namespace App.Formatting.Tokens
 			{
 				if (this.Formula[0] == 0)
 				{
-					text = CompressedStringReader.Decode(this.Formula, 1, this.Formula.Length - 1);
+					text = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -591,7 +592,7 @@ namespace App.Formatting.Tokens
 			{
 				return null;
 			}
-			int index = rowData.FindColumn(column);
+			int index = rowData.LowerBound(column);
 			if (index < 0)
 			{
 				return null;
