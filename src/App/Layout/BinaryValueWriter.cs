@@ -32,14 +32,14 @@ namespace App.Layout {
 					// With no formula data, the formula is dropped and its stored value is written
 					// to the cell.
 					formulas.RemoveAt(index);
-					value.enum50_0 = formula.enum50_0;
+					value.Type = formula.ValueType;
 					// Text results go through the shared string table rather than being stored
 					// directly.
-					if (formula.enum50_0 == CellValueType2.Item4) {
-						value.object_0 = sharedStrings.GetOrAdd((string) formula.Value);
+					if (formula.ValueType == CellValueType2.Item4) {
+						value.Value = sharedStrings.GetOrAdd((string) formula.Value);
 					}
 					else {
-						value.object_0 = formula.Value;
+						value.Value = formula.Value;
 					}
 					row.SetCell(column, value);
 				}

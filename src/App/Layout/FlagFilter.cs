@@ -9,9 +9,9 @@ namespace App.Layout {
 
 		public bool Matches(RowData row, int column) {
 			current = row.GetCellInto(column, buffer);
-			if (current.enum50_0 == CellValueType2.Item5) {
+			if (current.Type == CellValueType2.Item5) {
 				// Indexed by formula type, so typeFlags needs an entry for every type value.
-				return this.typeFlags[(int) ((CellFormula) current.object_0).GetFormulaType()];
+				return this.typeFlags[(int) ((CellFormula) current.Value).GetFormulaType()];
 			}
 			return false;
 		}

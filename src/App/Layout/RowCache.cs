@@ -295,7 +295,7 @@ namespace App.Layout
 
 			public void SetBounds(int fromRow, int toRow)
 			{
-				ExceptionHelper.Warn("Check the logic of using CellsAccessorImmutableCache.RowEnumerator, it should not be synchronized.");
+				ExceptionHelper.smethod_3("Check the logic of using CellsAccessorImmutableCache.RowEnumerator, it should not be synchronized.");
 			}
 
 			public int CurrentRowNumber()
@@ -311,7 +311,7 @@ namespace App.Layout
 			{
 				if (this.endIndex - this.startIndex < this.expectedCount)
 				{
-					this.rowIterator.MoveTo(row);
+					this.rowIterator.SeekTo(row);
 					this.nextIteratorRow = this.rowIterator.MoveNext();
 				}
 				else
@@ -996,13 +996,13 @@ namespace App.Layout
 			Aspose.Cells.Row row = this.GetRow(rowIndex);
 			if (row != null)
 			{
-				Aspose.Cells.Cell cell = row.cellCollection.FindCell(cellValue.column);
+				Aspose.Cells.Cell cell = row.cellCollection.FindCell(cellValue.Column);
 				if (cell != null)
 				{
 					cell.UpdateValue();
 					return cell.value;
 				}
-				int num = row.cellCollection.IndexOfColumn(cellValue.column);
+				int num = row.cellCollection.IndexOfColumn(cellValue.Column);
 				if (num >= 0)
 				{
 					return row.rowData.ReadCell(num, cellValue, options);

@@ -32,8 +32,8 @@ namespace App.Layout {
 				current = row.ReadCell(column, buffer, 3);
 				// A buffered read is marked back as this formula before use.
 				if (current == buffer) {
-					current.enum50_0 = CellValueType2.Item5;
-					current.object_0 = formula;
+					current.Type = CellValueType2.Item5;
+					current.Value = formula;
 				}
 				str = new Cell(new Row(cells, rows, row, false), column, current, current == buffer).method_32();
 			}

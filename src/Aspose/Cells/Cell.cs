@@ -118,6 +118,23 @@ namespace Aspose.Cells
 			return this.Name;
 		}
 
+		internal Worksheet Worksheet
+		{
+			get
+			{
+				return this.cells_0.method_11();
+			}
+		}
+
+		/// <summary>
+		/// A key for the cell at row and column of the sheet at sheetIndex, one for each place:
+		/// the column in the low 14 bits, the row in the next 20, the sheet above.
+		/// </summary>
+		internal static long GetCellKey(int row, int column, int sheetIndex)
+		{
+			return (long)sheetIndex << 34 | (long)row << 14 | (long)column;
+		}
+
 		public CellValueType Type
 		{
 			get

@@ -302,5 +302,10 @@ namespace Aspose.Cells
 			return this.worksheet;
 		}
 
+		internal Workbook GetWorkbook()
+		{
+			return this.worksheet.Workbook;
+		}
+
 	}
 }
