@@ -113,7 +113,7 @@ internal class CalcContext2
 		for (int i = 0; i < CellStackTop; i++)
 		{
 			long key = CellStack[i];
-			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.FormulaTable[CellFormula.GetKeyColumn(key)];
+			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.class977_0[CellFormula.GetKeyColumn(key)];
 			if (formula.GetFormulaType() != 2)
 			{
 				if (kept != i)
@@ -359,7 +359,7 @@ internal class CalcContext2
 		for (int i = top - 1; i >= 0; i--)
 		{
 			long key = CellStack[i];
-			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.FormulaTable[CellFormula.GetKeyColumn(key)];
+			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.class977_0[CellFormula.GetKeyColumn(key)];
 			builder.Append(Worksheets[CellFormula.GetKeyRow(key)].Name).Append('!').Append(CellsHelper.CellIndexToName(formula.Row, formula.Column));
 			if (i > 0)
 			{

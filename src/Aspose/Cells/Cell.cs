@@ -130,9 +130,33 @@ namespace Aspose.Cells
 		/// A key for the cell at row and column of the sheet at sheetIndex, one for each place:
 		/// the column in the low 14 bits, the row in the next 20, the sheet above.
 		/// </summary>
-		internal static long GetCellKey(int row, int column, int sheetIndex)
+		internal static long smethod_17(int sheetIndex, int row, int column)
 		{
 			return (long)sheetIndex << 34 | (long)row << 14 | (long)column;
+		}
+
+		/// <summary>
+		/// The sheet index of a key made by smethod_17.
+		/// </summary>
+		internal static int smethod_18(long key)
+		{
+			return (int)(key >> 34);
+		}
+
+		/// <summary>
+		/// The row of a key made by smethod_17.
+		/// </summary>
+		internal static int smethod_19(long key)
+		{
+			return (int)(key >> 14) & 0xFFFFF;
+		}
+
+		/// <summary>
+		/// The column of a key made by smethod_17.
+		/// </summary>
+		internal static int smethod_20(long key)
+		{
+			return (int)key & 0x3FFF;
 		}
 
 		public CellValueType Type

@@ -587,7 +587,7 @@ namespace App.Formatting.Tokens
 			{
 				return this;
 			}
-			RowData rowData = cells.Rows.RowStore.GetRecord(row);
+			RowData rowData = cells.Rows.interface9_0.GetRecord(row);
 			if (rowData == null)
 			{
 				return null;
@@ -625,7 +625,7 @@ namespace App.Formatting.Tokens
 			{
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
-				cellValue = context.Cells.Rows.RowStore.GetCellAt(token.StartRow, cellValue, 4);
+				cellValue = context.Cells.Rows.interface9_0.GetCellAt(token.StartRow, cellValue, 4);
 				if (cellValue == null || cellValue.Type != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);
@@ -648,7 +648,7 @@ namespace App.Formatting.Tokens
 			context.ArrayArea = cellArea;
 			// The cache key uses the header's position, which was just set on the context, so
 			// every member of the same array shares one entry.
-			long key = Cell.GetCellKey(context.Row, context.Column, context.SheetIndex);
+			long key = Cell.smethod_17(context.SheetIndex, context.Row, context.Column);
 			CellAreaInfo cached = context.GetCachedArea(key);
 			ICellIterator values = null;
 			if (cached == null)

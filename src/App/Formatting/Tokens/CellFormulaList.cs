@@ -68,7 +68,7 @@ namespace App.Formatting.Tokens
 			Worksheet[] array = this.worksheet.GetAllSheets();
 			foreach (Worksheet sheet in array)
 			{
-				sheet.Cells.FormulaList.Listener = null;
+				sheet.Cells.class977_0.Listener = null;
 			}
 		}
 
