@@ -30,14 +30,14 @@ namespace App.Layout
             Row row = this.rows.GetRow(rowIndex, true, true, false);
             if (row == null) return null;
             // An existing cell object is preferred; its value is loaded before being returned.
-            Cell cell = row.cellMap.GetCell(value.Column);
+            Cell cell = row.cellCollection.FindCell(value.Column);
             if (cell != null)
             {
-                cell.EnsureValue();
-                return cell.cellValue;
+                cell.UpdateValue();
+                return cell.class972_0;
             }
 
-            int index = row.cellMap.IndexOf(value.Column);
+            int index = row.cellCollection.IndexOfColumn(value.Column);
             // A column with no stored cell gives null.
             if (index < 0) return null;
             return row.rowData.ReadCell(index, value, options);

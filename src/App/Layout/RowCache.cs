@@ -1000,7 +1000,7 @@ namespace App.Layout
 				if (cell != null)
 				{
 					cell.UpdateValue();
-					return cell.value;
+					return cell.class972_0;
 				}
 				int num = row.cellCollection.IndexOfColumn(cellValue.Column);
 				if (num >= 0)
