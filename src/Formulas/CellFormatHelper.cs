@@ -360,7 +360,7 @@ namespace Formulas
                     }
                     return stringBuilder.ToString();
                 case TokenKind.Date:
-                    DateFormat dateFormat = (DateFormat)format;
+                    FormatElement dateFormat = (FormatElement)format;
                     // The order of these part checks decides which code wins when a pattern
                     // contains several parts.
                     if (dateFormat.HasPart(1))
