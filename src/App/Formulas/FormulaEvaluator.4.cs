@@ -49,9 +49,9 @@ namespace App.Formulas
 					{
 						if (cell.method_41())
 						{
-							byte[] array = cell.method_35();
-							int baseRow = (int) BitConverter.ToUInt16(array, 3);
-							int baseColumn = (int) array[5];
+							int baseRow;
+							int baseColumn;
+							this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out baseRow, out baseColumn);
 							// A leading '$' marks the row as absolute. Without one, the row moves
 							// by the distance from the base row. Example: name "B2", base row 0,
 							// cell row 4 gives row 1 + 4 = 5.

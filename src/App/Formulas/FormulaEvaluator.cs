@@ -218,11 +218,10 @@ namespace App.Formulas {
         internal object EvaluateCellValue(FormulaNode node, Cell cell) {
             object result = null;
             if (cell != null && cell.method_40()) {
-                byte[] data = cell.method_35();
-                // The master position is read from the cell's formula bytes: the row as a
-                // little-endian UInt16 at offset 3, and the column as the byte at offset 5.
-                ushort masterRow = BitConverter.ToUInt16(data, 3);
-                byte masterColumn = data[5];
+                // The master position is the one the cell's tExp token points at.
+                int masterRow;
+                int masterColumn;
+                this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out masterRow, out masterColumn);
                 if (masterRow != (int)cell.Row || masterColumn != (int)cell.Column) {
                     Cell masterCell = cell.row_0.rowCollection_0.interface9_0.GetCell((int)masterRow, (int)masterColumn);
                     if (masterCell == null) {

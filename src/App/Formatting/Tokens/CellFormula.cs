@@ -206,7 +206,7 @@ namespace App.Formatting.Tokens
 			}
 			else
 			{
-				copy.Formula = FormulaResultWriter.Copy(sourceWorksheets, destWorksheets, this.Formula, -1, 0, 0);
+				copy.Formula = destWorksheets.Formula.CopyTokens(sourceWorksheets.Formula, this.Formula);
 				if (copyOptions != null && copyOptions.ReferenceMap != null)
 				{
 					PrecedentResolver.UpdateReferences(copy.Formula, -1, -1, copyOptions.ReferenceMap, destWorksheets);

@@ -56,7 +56,7 @@ namespace App.Formatting.Tokens
 			// share one FormulaInfo object.
 			FormulaHeaderCell cell = new FormulaHeaderCell(row, column, new FormulaInfo());
 			cell.CopyFrom(this);
-			cell.Formula = FormulaResultWriter.Copy(sourceSheets, destinationSheets, this.Formula, -1, 0, 0);
+			cell.Formula = destinationSheets.Formula.CopyTokens(sourceSheets.Formula, this.Formula);
 			cell.formulaInfo.Copy(this.formulaInfo, sourceSheets, destinationSheets);
 			// Sheet references are remapped only when options carry a SheetMap. Null options leave
 			// them as copied.

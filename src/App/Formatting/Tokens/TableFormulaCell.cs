@@ -64,7 +64,7 @@ namespace App.Formatting.Tokens
 			// Options are not read and no sheet remapping takes place.
 			TableFormulaCell cell = new TableFormulaCell(row, column, new TableDescriptor());
 			cell.CopyFrom(this);
-			cell.Formula = FormulaResultWriter.Copy(sourceSheets, destinationSheets, this.Formula, -1, 0, 0);
+			cell.Formula = destinationSheets.Formula.CopyTokens(sourceSheets.Formula, this.Formula);
 			cell.table.Copy(this.table);
 			return cell;
 		}

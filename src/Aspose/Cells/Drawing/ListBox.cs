@@ -317,7 +317,7 @@ namespace Aspose.Cells.Drawing
 			base.Copy(source, copyOptions);
 			this.selectionType = source.selectionType;
 			this.shadow = source.shadow;
-			this.byte_0 = FormulaResultWriter.Copy(source.method_29(), this.method_29(), source.byte_0, 0, 0, 0);
+			this.byte_0 = this.method_29().Formula.CopyTokens(source.method_29().Formula, source.byte_0);
 			if (source.selectedIndexes != null)
 			{
 				// Indices are copied one by one so the two list boxes never share a list.
