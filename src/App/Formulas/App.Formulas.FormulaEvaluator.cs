@@ -690,7 +690,7 @@ namespace App.Formulas
 				object obj2 = this.EvaluateNode((App.Formatting.Tokens.FormulaNode)node.GetChildren()[1], cell);
 				if (node.GetChildren().Count == 2)
 				{
-					return App.Calculation.LookupHelpers.smethod_0(obj, obj2, this.Workbook.Settings.Date1904);
+					return App.Calculation.LookupHelpers.VectorLookup(obj, obj2, this.Workbook.Settings.Date1904);
 				}
 				object obj3 = this.EvaluateNode((App.Formatting.Tokens.FormulaNode)node.GetChildren()[2], cell);
 				// The two-argument form is handed off before this check, so a null lookup value

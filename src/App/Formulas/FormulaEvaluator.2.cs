@@ -978,7 +978,7 @@ namespace App.Formulas
 				// It takes the integer part plus the first digits characters after the point. For
 				// 3.14159 with 2 digits this gives 3 + 1/10 + 4/100 = 3.14. This way a binary
 				// multiply by a power of ten cannot shift the digits.
-				string text = App.Helpers.NumberFormatter.FormatDouble(absolute);
+				string text = App.Helpers.NumberFormatter.DoubleToInvariantString(absolute);
 				if (text.IndexOf('E') == -1)
 				{
 					int pointIndex = text.IndexOf('.');

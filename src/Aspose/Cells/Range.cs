@@ -73,6 +73,17 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The cell at rowOffset and columnOffset from the range's first cell.
+		/// </summary>
+		public Cell this[int rowOffset, int columnOffset]
+		{
+			get
+			{
+				return this.worksheet.Cells[this.area.StartRow + rowOffset, this.area.StartColumn + columnOffset];
+			}
+		}
+
 		internal CellArea Area
 		{
 			get
