@@ -14,6 +14,8 @@ namespace App.Formatting.Tokens
 
 		private bool isArray;
 
+		private int recalcState;
+
 		internal FormulaInfo()
 		{
 		}
@@ -28,6 +30,28 @@ namespace App.Formatting.Tokens
 		internal bool IsArray()
 		{
 			return this.isArray;
+		}
+
+		/// <summary>
+		/// True for a shared formula: its cells are calculated one by one, not as one array.
+		/// </summary>
+		internal bool method_1()
+		{
+			return !this.isArray;
+		}
+
+		/// <summary>
+		/// The recalculation state of the area: 1 while the evaluator calculates its cells in
+		/// order up to the one asked for (set through method_4), 0 otherwise.
+		/// </summary>
+		internal int method_3()
+		{
+			return this.recalcState;
+		}
+
+		internal void method_4(int state)
+		{
+			this.recalcState = state;
 		}
 
 		/// <summary>
