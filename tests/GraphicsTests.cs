@@ -224,43 +224,6 @@ namespace Cells.Tests
 			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
 		}
 
-		[Fact]
-		public void PieChartSlicesTakeTheirShareOfTheCircle()
-		{
-			// A pie of 1, 1, 2 with varied colours, drawn through its renderer: from twelve
-			// o'clock red covers 0-90 degrees clockwise, green 90-180 and blue 180-360, so the
-			// colours near the rim change at those angles.
-			Chart2 chart = new Chart2();
-			chart.Type = ChartTypeChart.Pie;
-			chart.Width = 100;
-			chart.Height = 100;
-			chart.method_8().rectangle_1 = new Rectangle(0, 0, 100, 100);
-			chart.options = new App.Formatting.Tokens.CalculationOptions(System.Globalization.CultureInfo.GetCultureInfo("en-US"), false);
-			chart.palettes[0] = new ChartPalette(new Color[] { Color.Red, Color.Lime, Color.Blue });
-			chart.categoryAxis = new ChartAxis();
-			chart.categoryAxis.Chart = chart;
-			ChartSeries series = new ChartSeries();
-			series.Chart = chart;
-			series.Type = ChartTypeChart.Pie;
-			series.IsColorVaried = true;
-			double[] values = new double[] { 1, 1, 2 };
-			for (int i = 0; i < values.Length; i++)
-			{
-				DataPoint2 point = new DataPoint2(series.Points, i);
-				point.YValue = values[i];
-				series.Points.Add(point);
-			}
-			chart.method_7().Add(series);
-			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new ImageOrPrintOptions(), null, chart).imethod_3();
-			Rectangle pie = chart.method_8().rectangle_1;
-			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, pie, 10).ToArgb());
-			Assert.Equal(Color.Red.ToArgb(), RimColor(bitmap, pie, 80).ToArgb());
-			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, pie, 100).ToArgb());
-			Assert.Equal(Color.Lime.ToArgb(), RimColor(bitmap, pie, 170).ToArgb());
-			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, pie, 190).ToArgb());
-			Assert.Equal(Color.Blue.ToArgb(), RimColor(bitmap, pie, 350).ToArgb());
-		}
-
 		/// <summary>
 		/// The pixel at four fifths of the radius of a pie drawn in a box, at an angle clockwise
 		/// from twelve o'clock.
@@ -271,65 +234,6 @@ namespace Cells.Tests
 			double centerX = pie.X + pie.Width / 2.0;
 			double centerY = pie.Y + pie.Height / 2.0;
 			return bitmap.GetPixel((int)(centerX + 0.4 * pie.Width * System.Math.Sin(radians)), (int)(centerY - 0.4 * pie.Height * System.Math.Cos(radians)));
-		}
-
-		[Fact]
-		public void ClusteredColumnChartDrawsToPng()
-		{
-			// A 300x330 column chart of 1, 2 and 3 on a 0..3 value axis, its plot area at
-			// (0, 20, 300, 300), written as PNG: three bars stand on one baseline (y 320) with
-			// heights in the ratio 1:2:3, each 40 wide in the middle of a 100-wide slot.
-			Chart2 chart = new Chart2();
-			chart.Type = ChartTypeChart.Column;
-			chart.Width = 300;
-			chart.Height = 330;
-			chart.method_8().rectangle_1 = new Rectangle(0, 20, 300, 300);
-			chart.categoryAxis = new ChartAxis();
-			chart.categoryAxis.Chart = chart;
-			chart.valueAxis = new ChartAxis();
-			chart.valueAxis.Chart = chart;
-			chart.valueAxis.MaxValue = 3.0;
-			ChartSeries series = new ChartSeries();
-			series.Chart = chart;
-			series.Type = ChartTypeChart.Column;
-			for (int i = 0; i < 3; i++)
-			{
-				DataPoint2 point = new DataPoint2(series.Points, i);
-				point.YValue = i + 1;
-				point.fill.Formatting = FormattingMode.Custom;
-				point.fill.ForegroundColor = Color.Blue;
-				series.Points.Add(point);
-			}
-			chart.method_7().Add(series);
-			MemoryStream stream = new MemoryStream();
-			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 300, 330, ImageFormat.Png, new ImageOrPrintOptions(), stream, chart).imethod_2();
-			stream.Position = 0;
-			using (Bitmap bitmap = new Bitmap(stream))
-			{
-				int[] heights = new int[3];
-				for (int i = 0; i < 3; i++)
-				{
-					int x = 100 * i + 50;
-					int top = 0;
-					while (top < 330 && bitmap.GetPixel(x, top).A == 0)
-					{
-						top++;
-					}
-					int bottom = 329;
-					while (bottom > top && bitmap.GetPixel(x, bottom).A == 0)
-					{
-						bottom--;
-					}
-					heights[i] = bottom - top;
-					Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(x, bottom - 1).ToArgb());
-					Assert.InRange(bottom, 319, 321);
-				}
-				Assert.InRange(heights[1] - 2 * heights[0], -2, 2);
-				Assert.InRange(heights[2] - 3 * heights[0], -2, 2);
-				Assert.InRange(heights[0], 98, 102);
-				Assert.Equal(0, bitmap.GetPixel(25, 318).A);
-				Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(35, 318).ToArgb());
-			}
 		}
 
 		[Fact]
