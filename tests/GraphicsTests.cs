@@ -224,18 +224,6 @@ namespace Cells.Tests
 			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
 		}
 
-		/// <summary>
-		/// The pixel at four fifths of the radius of a pie drawn in a box, at an angle clockwise
-		/// from twelve o'clock.
-		/// </summary>
-		private static Color RimColor(Bitmap bitmap, Rectangle pie, double degrees)
-		{
-			double radians = degrees * System.Math.PI / 180.0;
-			double centerX = pie.X + pie.Width / 2.0;
-			double centerY = pie.Y + pie.Height / 2.0;
-			return bitmap.GetPixel((int)(centerX + 0.4 * pie.Width * System.Math.Sin(radians)), (int)(centerY - 0.4 * pie.Height * System.Math.Cos(radians)));
-		}
-
 		[Fact]
 		public void LineSeriesJoinsPointsAtTheirValues()
 		{
