@@ -29,7 +29,7 @@ namespace App.Calculation
 			{
 				return alpha < 1.0 ? (object)ErrorType.Number : (alpha == 1.0 ? 1.0 / beta : 0.0);
 			}
-			return Math.Exp((alpha - 1.0) * Math.Log(x) - x / beta - alpha * Math.Log(beta) - GammaHelper.LogGamma(alpha));
+			return GammaHelper.GammaDensity(x, alpha, beta);
 		}
 
 		/// <summary>
@@ -45,10 +45,7 @@ namespace App.Calculation
 			{
 				return 0.0;
 			}
-			return Invert(delegate(double x)
-			{
-				return GammaHelper.RegularizedLowerGamma(alpha, x / beta);
-			}, probability, true, alpha * beta);
+			return GammaHelper.GammaInverse(probability, alpha, beta);
 		}
 
 		/// <summary>
@@ -121,21 +118,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Number;
 			}
-			double low = 0.0;
-			double high = 1.0;
-			for (int i = 0; i < 200; i++)
-			{
-				double middle = (low + high) / 2.0;
-				if (IncompleteBeta.RegularizedBeta(middle, alpha, beta) < probability)
-				{
-					low = middle;
-				}
-				else
-				{
-					high = middle;
-				}
-			}
-			return lower + (low + high) / 2.0 * (upper - lower);
+			return lower + IncompleteBeta.InverseRegularizedBeta(probability, alpha, beta) * (upper - lower);
 		}
 
 		/// <summary>
