@@ -237,29 +237,13 @@ namespace App.Calculation
 			{
 				return ErrorType.Div;
 			}
-			double meanX = 0.0;
-			double meanY = 0.0;
-			for (int i = 0; i < n; i++)
-			{
-				meanX += first[i];
-				meanY += second[i];
-			}
-			meanX /= n;
-			meanY /= n;
-			double sxy = 0.0;
-			double sxx = 0.0;
-			double syy = 0.0;
-			for (int i = 0; i < n; i++)
-			{
-				sxy += (first[i] - meanX) * (second[i] - meanY);
-				sxx += (first[i] - meanX) * (first[i] - meanX);
-				syy += (second[i] - meanY) * (second[i] - meanY);
-			}
+			double sxx = StatisticsFunctions.SquaredDeviations(first);
+			double syy = StatisticsFunctions.SquaredDeviations(second);
 			if (sxx == 0.0 || syy == 0.0)
 			{
 				return ErrorType.Div;
 			}
-			return sxy / Math.Sqrt(sxx * syy);
+			return StatisticsFunctions.CrossDeviations(first, second) / Math.Sqrt(sxx * syy);
 		}
 
 		/// <summary>
@@ -288,24 +272,8 @@ namespace App.Calculation
 				}
 				return new double[] { sxy / sxx, 0.0 };
 			}
-			double meanX = 0.0;
-			double meanY = 0.0;
-			for (int i = 0; i < n; i++)
-			{
-				meanX += x[i];
-				meanY += y[i];
-			}
-			meanX /= n;
-			meanY /= n;
-			double numerator = 0.0;
-			double denominator = 0.0;
-			for (int i = 0; i < n; i++)
-			{
-				numerator += (x[i] - meanX) * (y[i] - meanY);
-				denominator += (x[i] - meanX) * (x[i] - meanX);
-			}
-			double slope = numerator / denominator;
-			return new double[] { slope, meanY - slope * meanX };
+			double slope = StatisticsFunctions.CrossDeviations(x, y) / StatisticsFunctions.SquaredDeviations(x);
+			return new double[] { slope, StatisticsFunctions.Mean(y) - slope * StatisticsFunctions.Mean(x) };
 		}
 
 		internal static double[] smethod_1(double[] y, double[] x, bool useConstant)

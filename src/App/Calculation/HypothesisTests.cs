@@ -32,8 +32,8 @@ namespace App.Calculation
 				{
 					differences[i] = first[i] - second[i];
 				}
-				double mean = Mean(differences);
-				double variance = Variance(differences, mean);
+				double mean = StatisticsFunctions.Mean(differences);
+				double variance = StatisticsFunctions.SquaredDeviations(differences) / (n - 1);
 				if (variance == 0.0)
 				{
 					return ErrorType.Div;
@@ -49,10 +49,10 @@ namespace App.Calculation
 				{
 					return ErrorType.Div;
 				}
-				double mean1 = Mean(first);
-				double mean2 = Mean(second);
-				double variance1 = Variance(first, mean1);
-				double variance2 = Variance(second, mean2);
+				double mean1 = StatisticsFunctions.Mean(first);
+				double mean2 = StatisticsFunctions.Mean(second);
+				double variance1 = StatisticsFunctions.SquaredDeviations(first) / (n1 - 1);
+				double variance2 = StatisticsFunctions.SquaredDeviations(second) / (n2 - 1);
 				if (type == 2)
 				{
 					freedom = n1 + n2 - 2;
@@ -77,26 +77,6 @@ namespace App.Calculation
 				}
 			}
 			return tails * AnnuityCalculator.StudentTail(Math.Abs(t), freedom);
-		}
-
-		private static double Mean(double[] values)
-		{
-			double sum = 0.0;
-			foreach (double value in values)
-			{
-				sum += value;
-			}
-			return sum / values.Length;
-		}
-
-		private static double Variance(double[] values, double mean)
-		{
-			double sum = 0.0;
-			foreach (double value in values)
-			{
-				sum += (value - mean) * (value - mean);
-			}
-			return sum / (values.Length - 1);
 		}
 	}
 }

@@ -233,14 +233,7 @@ namespace App.Calculation
 			{
 				return ErrorType.Div;
 			}
-			double meanX = Mean(first);
-			double meanY = Mean(second);
-			double sum = 0.0;
-			for (int i = 0; i < first.Length; i++)
-			{
-				sum += (first[i] - meanX) * (second[i] - meanY);
-			}
-			return sum / first.Length;
+			return CrossDeviations(first, second) / first.Length;
 		}
 
 		/// <summary>
@@ -669,7 +662,7 @@ namespace App.Calculation
 			return power * Math.Log(value);
 		}
 
-		private static double Mean(double[] values)
+		internal static double Mean(double[] values)
 		{
 			double sum = 0.0;
 			foreach (double value in values)
@@ -679,7 +672,7 @@ namespace App.Calculation
 			return sum / values.Length;
 		}
 
-		private static double SquaredDeviations(double[] values)
+		internal static double SquaredDeviations(double[] values)
 		{
 			double mean = Mean(values);
 			double sum = 0.0;
@@ -690,7 +683,7 @@ namespace App.Calculation
 			return sum;
 		}
 
-		private static double CrossDeviations(double[] x, double[] y)
+		internal static double CrossDeviations(double[] x, double[] y)
 		{
 			double meanX = Mean(x);
 			double meanY = Mean(y);
