@@ -84,16 +84,7 @@ namespace Cells.Tests
 				workbook.Worksheets[0].Cells["A3"].Formula = "=A1*2";
 				string path = Path.Combine(folder, "cells.xls");
 				workbook.Save(path, SaveFormat.Excel97To2003);
-				ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to csv --outdir " + folder + " " + path);
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				start.RedirectStandardError = true;
-				using (Process process = Process.Start(start))
-				{
-					process.StandardOutput.ReadToEnd();
-					process.StandardError.ReadToEnd();
-					Assert.True(process.WaitForExit(180000));
-				}
+				LibreOffice.Convert(path, folder, "csv");
 				// The formula is calculated when the file is opened.
 				Assert.Equal(new string[] { "1", "abc", "2" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
 			}

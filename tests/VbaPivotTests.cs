@@ -55,16 +55,7 @@ namespace Cells.Tests
 				workbook.AddVbaModule("Module1", "Sub Hello()\r\n    MsgBox \"Hello\"\r\nEnd Sub\r\n");
 				string path = Path.Combine(folder, "vba.xls");
 				workbook.Save(path, SaveFormat.Excel97To2003);
-				ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to ods --outdir " + folder + " " + path);
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				start.RedirectStandardError = true;
-				using (Process process = Process.Start(start))
-				{
-					process.StandardOutput.ReadToEnd();
-					process.StandardError.ReadToEnd();
-					Assert.True(process.WaitForExit(180000));
-				}
+				LibreOffice.Convert(path, folder, "ods");
 				using (ZipArchive archive = ZipFile.OpenRead(Path.Combine(folder, "vba.ods")))
 				{
 					ZipArchiveEntry entry = archive.GetEntry("Basic/VBAProject/Module1.xml");
@@ -352,16 +343,7 @@ namespace Cells.Tests
 		{
 			string path = Path.Combine(folder, name + ".xls");
 			workbook.Save(path, SaveFormat.Excel97To2003);
-			ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to ods --outdir " + folder + " " + path);
-			start.UseShellExecute = false;
-			start.RedirectStandardOutput = true;
-			start.RedirectStandardError = true;
-			using (Process process = Process.Start(start))
-			{
-				process.StandardOutput.ReadToEnd();
-				process.StandardError.ReadToEnd();
-				Assert.True(process.WaitForExit(180000));
-			}
+			LibreOffice.Convert(path, folder, "ods");
 			using (ZipArchive archive = ZipFile.OpenRead(Path.Combine(folder, name + ".ods")))
 			{
 				using (StreamReader reader = new StreamReader(archive.GetEntry("content.xml").Open()))

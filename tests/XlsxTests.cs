@@ -86,16 +86,7 @@ namespace Cells.Tests
 			{
 				string path = Path.Combine(folder, "cells.xlsx");
 				ABA().Save(path, SaveFormat.Xlsx);
-				ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to csv --outdir " + folder + " " + path);
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				start.RedirectStandardError = true;
-				using (Process process = Process.Start(start))
-				{
-					process.StandardOutput.ReadToEnd();
-					process.StandardError.ReadToEnd();
-					Assert.True(process.WaitForExit(180000));
-				}
+				LibreOffice.Convert(path, folder, "csv");
 				Assert.Equal(new string[] { "a", "b", "a", "1" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
 			}
 			finally

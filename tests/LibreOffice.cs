@@ -1,0 +1,31 @@
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Cells.Tests
+{
+	/// <summary>
+	/// Has LibreOffice (headless, with a profile of its own in the folder) convert a saved file.
+	/// </summary>
+	internal static class LibreOffice
+	{
+		/// <summary>
+		/// Converts the file at path into the format given (csv, ods) in the folder; returns the
+		/// converted file's path.
+		/// </summary>
+		internal static string Convert(string path, string folder, string format)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("libreoffice", "-env:UserInstallation=file://" + folder + "/profile --headless --convert-to " + format + " --outdir " + folder + " " + path);
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			using (Process process = Process.Start(start))
+			{
+				process.StandardOutput.ReadToEnd();
+				process.StandardError.ReadToEnd();
+				Assert.True(process.WaitForExit(180000));
+			}
+			return Path.Combine(folder, Path.GetFileNameWithoutExtension(path) + "." + format);
+		}
+	}
+}
