@@ -10,6 +10,7 @@ namespace App.Formatting.Tokens
 	using global::Formulas;
 	using ArrayCollections;
 	using App.Helpers;
+	using ValueConverter = App.Helpers.ValueConverter;
 
 	/// <summary>
 	/// Holds one formula cell: its position, cached result and a packed flags byte. Bits 0-1 hold
@@ -71,7 +72,7 @@ namespace App.Formatting.Tokens
 				// byte 0 is the encoding marker and is not part of the text.
 				if (this.Formula[0] == 0)
 				{
-					result = CompressedStringReader.Decode(this.Formula, 1, this.Formula.Length - 1);
+					result = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -100,7 +101,7 @@ namespace App.Formatting.Tokens
 			{
 				if (this.Formula[0] == 0)
 				{
-					text = CompressedStringReader.Decode(this.Formula, 1, this.Formula.Length - 1);
+					text = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -206,7 +207,7 @@ namespace App.Formatting.Tokens
 			}
 			else
 			{
-				copy.Formula = FormulaResultWriter.Copy(sourceWorksheets, destWorksheets, this.Formula, -1, 0, 0);
+				copy.Formula = destWorksheets.Formula.CopyTokens(sourceWorksheets.Formula, this.Formula);
 				if (copyOptions != null && copyOptions.ReferenceMap != null)
 				{
 					PrecedentResolver.UpdateReferences(copy.Formula, -1, -1, copyOptions.ReferenceMap, destWorksheets);
@@ -586,12 +587,12 @@ namespace App.Formatting.Tokens
 			{
 				return this;
 			}
-			RowData rowData = cells.Rows.RowStore.GetRecord(row);
+			RowData rowData = cells.Rows.interface9_0.GetRecord(row);
 			if (rowData == null)
 			{
 				return null;
 			}
-			int index = rowData.FindColumn(column);
+			int index = rowData.LowerBound(column);
 			if (index < 0)
 			{
 				return null;
@@ -624,7 +625,7 @@ namespace App.Formatting.Tokens
 			{
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
-				cellValue = context.Cells.Rows.RowStore.GetCellAt(token.StartRow, cellValue, 4);
+				cellValue = context.Cells.Rows.interface9_0.GetCellAt(token.StartRow, cellValue, 4);
 				if (cellValue == null || cellValue.Type != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);
@@ -647,7 +648,7 @@ namespace App.Formatting.Tokens
 			context.ArrayArea = cellArea;
 			// The cache key uses the header's position, which was just set on the context, so
 			// every member of the same array shares one entry.
-			long key = Cell.GetCellKey(context.Row, context.Column, context.SheetIndex);
+			long key = Cell.smethod_17(context.SheetIndex, context.Row, context.Column);
 			CellAreaInfo cached = context.GetCachedArea(key);
 			ICellIterator values = null;
 			if (cached == null)
