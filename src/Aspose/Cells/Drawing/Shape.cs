@@ -497,7 +497,7 @@ namespace Aspose.Cells.Drawing
 			int rowStart = 0;
 			while (true)
 			{
-				int next = rowStart + this.Sheet().Cells.GetRowHeightPixel(row);
+				int next = rowStart + this.method_30().Cells.GetRowHeightPixel(row);
 				if (next > y || next == rowStart && row > 1048575)
 				{
 					break;
@@ -511,7 +511,10 @@ namespace Aspose.Cells.Drawing
 			this.anchor.SetBottomExact(y - rowStart);
 		}
 
-		private Worksheet Sheet()
+		/// <summary>
+		/// The worksheet the shape is on.
+		/// </summary>
+		internal Worksheet method_30()
 		{
 			return this.shapes.Worksheet;
 		}
@@ -539,7 +542,7 @@ namespace Aspose.Cells.Drawing
 			int y = 0;
 			for (int i = 0; i < row; i++)
 			{
-				y += this.Sheet().Cells.GetRowHeightPixel(i);
+				y += this.method_30().Cells.GetRowHeightPixel(i);
 			}
 			return y;
 		}
@@ -549,7 +552,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		private int ColumnPixels(int column)
 		{
-			double width = this.Sheet().Cells.GetColumnWidth(column);
+			double width = this.method_30().Cells.GetColumnWidth(column);
 			if (width <= 0.0)
 			{
 				return 0;
