@@ -28,6 +28,7 @@ namespace Example
 			ReplaceJob.Run(outputFolder);
 			PageJob.Run(outputFolder);
 			VbaJob.Run(outputFolder);
+			CommentJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -37,7 +37,7 @@ namespace PivotTableWriting
 					if(fontIndex<fontMap.Count)
 					{
 						fontIndex=(int)fontMap[fontIndex];
-						fontSetting.Font.Copy(worksheets.method_47(fontIndex));
+						fontSetting.Font.Copy(worksheets.GetFont(fontIndex));
 					}
 					pos+=4;
 				}

@@ -18,6 +18,8 @@ namespace Aspose.Cells
 
 		private Aspose.Cells.Charts.ChartCollection charts;
 
+		private CommentCollection comments;
+
 		private ConditionalFormattingCollection conditionalFormattings;
 
 		private ViewType viewType = ViewType.NormalView;
@@ -133,6 +135,21 @@ namespace Aspose.Cells
 					this.shapes = new Aspose.Cells.Drawing.ShapeCollection(this);
 				}
 				return this.shapes;
+			}
+		}
+
+		/// <summary>
+		/// The comments on the sheet's cells.
+		/// </summary>
+		public CommentCollection Comments
+		{
+			get
+			{
+				if (this.comments == null)
+				{
+					this.comments = new CommentCollection(this);
+				}
+				return this.comments;
 			}
 		}
 

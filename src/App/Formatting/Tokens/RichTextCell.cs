@@ -86,6 +86,60 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
+		/// The run of characters start..start+length-1 as one FontSetting whose font can be
+		/// changed; the runs around it keep their fonts.
+		/// </summary>
+		internal FontSetting Characters(int startIndex, int length)
+		{
+			ArrayList runs = this.GetCharacters();
+			if (runs.Count == 0)
+			{
+				FontSetting whole = new FontSetting(0, this.text == null ? 0 : this.text.Length, this.owner.method_29(), false);
+				whole.Font.Copy(this.Font);
+				runs.Add(whole);
+			}
+			int end = startIndex + length;
+			SplitAt(runs, startIndex);
+			SplitAt(runs, end);
+			// After the splits a run starts at startIndex, unless it lies past the text; the runs
+			// up to end join it.
+			int first = 0;
+			while (first < runs.Count && ((FontSetting)runs[first]).StartIndex < startIndex)
+			{
+				first++;
+			}
+			if (first == runs.Count || ((FontSetting)runs[first]).StartIndex != startIndex)
+			{
+				FontSetting run = new FontSetting(startIndex, length, this.owner.method_29(), false);
+				run.Font.Copy(this.Font);
+				runs.Insert(first, run);
+			}
+			while (first + 1 < runs.Count && ((FontSetting)runs[first + 1]).StartIndex < end)
+			{
+				runs.RemoveAt(first + 1);
+			}
+			FontSetting result = (FontSetting)runs[first];
+			result.SetLength(length);
+			return result;
+		}
+
+		private static void SplitAt(ArrayList runs, int position)
+		{
+			for (int i = 0; i < runs.Count; i++)
+			{
+				FontSetting run = (FontSetting)runs[i];
+				if (run.StartIndex < position && run.StartIndex + run.Length > position)
+				{
+					FontSetting tail = new FontSetting(position, run.StartIndex + run.Length - position, run.Worksheets, false);
+					tail.Font.Copy(run.Font);
+					run.SetLength(position - run.StartIndex);
+					runs.Insert(i + 1, tail);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Takes the text, its font and runs, alignment, rotation and direction of another shape's
 		/// text; the owner stays.
 		/// </summary>

@@ -20,7 +20,7 @@ namespace Aspose.Cells.Drawing
             class2176_0 = new RichTextCell(this);
         }
 
-        internal Comment GetComment()
+        internal Comment method_94()
         {
             return comment;
         }
