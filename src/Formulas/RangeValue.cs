@@ -189,7 +189,7 @@ namespace Formulas
         {
             if (key == null)
             {
-                CellValue cell = context.worksheet_0.Cells.Rows.rowStore.FindCell(row, new CellValue(column), 4);
+                CellValue cell = context.worksheet_0.Cells.Rows.interface9_0.GetCellAt(row, new CellValue(column), 4);
                 if (cell == null)
                 {
                     return null;
@@ -205,7 +205,7 @@ namespace Formulas
                         return RefErrorValue.Instance;
                     }
                     Aspose.Cells.Worksheet worksheet = context.Worksheets[key.Minor];
-                    CellValue cell = worksheet.Cells.Rows.rowStore.FindCell(row, new CellValue(column), 4);
+                    CellValue cell = worksheet.Cells.Rows.interface9_0.GetCellAt(row, new CellValue(column), 4);
                     if (cell == null)
                     {
                         return null;

@@ -85,7 +85,7 @@ namespace App.Layout
 
 		private RowData FindRowData(int index, bool create)
 		{
-			RowStore store = rows.class2_0;
+			RowStore store = rows.rowStore;
 			int position = store.LowerBound(index);
 			if (position < 0)
 			{

@@ -80,11 +80,11 @@ namespace App.Layout
 			if (head == null)
 			{
 				head = new RowNode();
-				head.row = new Row(OwnerSheet, Rows, Rows.class2_0.vmethod_15(index), flag);
+				head.row = new Row(OwnerSheet, Rows, Rows.rowStore.GetRow(index), flag);
 				return head.row;
 			}
 			// Matches on the position found for index, not the index itself.
-			int num = Rows.class2_0.FindIndex(index);
+			int num = Rows.rowStore.FindIndex(index);
 			if (head.row.Index == num)
 			{
 				head.row.class6_0.TruncateAt(index);
@@ -107,7 +107,7 @@ namespace App.Layout
 				{
 					previous.next = null;
 					// Evicted and newly appended rows always pass true, whatever the flag given.
-					node.row = new Row(OwnerSheet, Rows, Rows.class2_0.vmethod_15(index), true);
+					node.row = new Row(OwnerSheet, Rows, Rows.rowStore.GetRow(index), true);
 					node.next = head;
 					head = node;
 					return head.row;
@@ -117,7 +117,7 @@ namespace App.Layout
 				count++;
 			}
 			node = new RowNode();
-			node.row = new Row(OwnerSheet, Rows, Rows.class2_0.vmethod_15(index), true);
+			node.row = new Row(OwnerSheet, Rows, Rows.rowStore.GetRow(index), true);
 			node.next = head;
 			head = node;
 			return head.row;

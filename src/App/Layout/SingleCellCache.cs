@@ -40,7 +40,7 @@ namespace App.Layout
 			value = row_0.class6_0.ReadCell(index, value, 7);
 			// Same column: the Cell object is reused and refreshed with the newly read value and
 			// index.
-			if (cell != null && cell.Column == value.short_0)
+			if (cell != null && cell.Column == value.Column)
 			{
 				cell.class972_0 = value;
 				cell.int_0 = index;

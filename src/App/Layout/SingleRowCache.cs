@@ -46,13 +46,13 @@ namespace App.Layout
 			currentIndex = index;
 			// The cached row is reused only when its stored position matches the one looked up for
 			// this index.
-			if (row != null && row.class6_0.Capacity() == Rows.class2_0.FindIndex(index))
+			if (row != null && row.class6_0.Capacity() == Rows.rowStore.FindIndex(index))
 			{
 				row.class6_0.TruncateAt(index);
 				return row;
 			}
 			// Replaces the cached row; the previous one is no longer held here.
-			row = new Row(OwnerSheet, Rows, Rows.class2_0.vmethod_15(index), flag);
+			row = new Row(OwnerSheet, Rows, Rows.rowStore.GetRow(index), flag);
 			return row;
 		}
 
