@@ -44,7 +44,7 @@ namespace App.Layout
 			// emptied too.
 			for (; head != null; head = head.next)
 			{
-				head.row.class48_0.Clear();
+				head.row.cellCollection.Clear();
 			}
 		}
 

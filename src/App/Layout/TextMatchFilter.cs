@@ -35,7 +35,7 @@ namespace App.Layout {
 					current.Type = CellValueType2.Item5;
 					current.Value = formula;
 				}
-				str = new Cell(new Row(cells, rows, row, false), column, current, current == buffer).method_32();
+				str = new Cell(new Row(cells, rows, row, false), column, current, current == buffer).StringValue;
 			}
 			if (partialMatch) {
 				// Only the cell text is upper-cased, so searchText must already be upper-case; an

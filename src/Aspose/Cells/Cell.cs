@@ -20,7 +20,10 @@ namespace Aspose.Cells
 
 		private Row row;
 
-		private int column;
+		/// <summary>
+		/// The cell's position in its row's data.
+		/// </summary>
+		internal int int_0;
 
 		/// <summary>
 		/// The stored value: its type (CellValueType2) and data. Dates are numbers shown through
@@ -39,11 +42,47 @@ namespace Aspose.Cells
 
 		private byte[] arrayFormula;
 
-		internal Cell(Cells cells, Row row, int column)
+		internal Cell(Row row, int index)
+			: this(row, index, row.rowData.ReadCell(index, new CellValue(), 7), true)
 		{
-			this.cells_0 = cells;
+		}
+
+		/// <summary>
+		/// A cell at position index of the row's data holding value; with owned the value object
+		/// is taken as it is, else copied.
+		/// </summary>
+		internal Cell(Row row, int index, CellValue value, bool owned)
+		{
+			this.cells_0 = row.cells;
 			this.row = row;
-			this.column = column;
+			this.int_0 = index;
+			this.class972_0 = owned ? value : new CellValue(value);
+		}
+
+		/// <summary>
+		/// The text shown for value as a cell of row.
+		/// </summary>
+		internal static string GetStringValue(Cells cells, RowData row, CellValue value)
+		{
+			return new Cell(new Row(cells, cells.Rows, row, false), -1, value, false).StringValue;
+		}
+
+		/// <summary>
+		/// Reads the value again from the row's data, where the cell may have moved.
+		/// </summary>
+		internal void UpdateValue()
+		{
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
+			this.class972_0 = this.row.rowData.ReadCell(this.int_0, this.class972_0, 7);
+		}
+
+		/// <summary>
+		/// Writes the value back to the row's data.
+		/// </summary>
+		private void StoreValue()
+		{
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
+			this.row.rowData.WriteCell(this.int_0, this.class972_0, 7);
 		}
 
 		internal Row row_0
@@ -66,7 +105,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.column;
+				return this.class972_0.Column;
 			}
 		}
 
@@ -77,7 +116,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return CellsHelper.CellIndexToName(this.row.Index, this.column);
+				return CellsHelper.CellIndexToName(this.row.Index, this.Column);
 			}
 		}
 
@@ -260,7 +299,7 @@ namespace Aspose.Cells
 					byte[] tokens = this.cells_0[row, column].arrayFormula;
 					return tokens == null ? null : manager.GetFormula(tokens, row, column);
 				}
-				return manager.GetFormula(this.formula, this.row.Index, this.column);
+				return manager.GetFormula(this.formula, this.row.Index, this.Column);
 			}
 			set
 			{
@@ -269,7 +308,7 @@ namespace Aspose.Cells
 					this.formula = null;
 					return;
 				}
-				this.formula = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, value, 0);
+				this.formula = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, value, 0);
 				this.ClearValue();
 				this.isDate = false;
 			}
@@ -285,13 +324,13 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
 			}
-			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.column, arrayFormula, 0);
-			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.column);
+			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, arrayFormula, 0);
+			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.Column);
 			for (int r = 0; r < rowNumber; r++)
 			{
 				for (int c = 0; c < columnNumber; c++)
 				{
-					Cell cell = this.cells_0[this.row.Index + r, this.column + c];
+					Cell cell = this.cells_0[this.row.Index + r, this.Column + c];
 					cell.formula = reference;
 					cell.ClearValue();
 					cell.isDate = false;
@@ -424,6 +463,7 @@ namespace Aspose.Cells
 			{
 				this.ReleaseText();
 				this.class972_0.TrySetValue(value, false);
+				this.StoreValue();
 				this.isDate = isDate;
 			}
 		}
@@ -451,6 +491,7 @@ namespace Aspose.Cells
 			this.ReleaseText();
 			this.class972_0.Type = valueType;
 			this.class972_0.Value = value;
+			this.StoreValue();
 			this.isDate = flag;
 		}
 

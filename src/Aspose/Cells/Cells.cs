@@ -24,10 +24,16 @@ namespace Aspose.Cells
 
 		private Class1593 mergedAreas;
 
+		/// <summary>
+		/// The sheet's formulas, by the slot their cells hold.
+		/// </summary>
+		internal App.Formatting.Tokens.CellFormulaList class977_0;
+
 		internal Cells(Worksheet worksheet)
 		{
 			this.worksheet = worksheet;
-			this.rows = new RowCollection(this);
+			this.class977_0 = new App.Formatting.Tokens.CellFormulaList(worksheet);
+			this.rows = new RowCollection(this, this.class977_0);
 			this.columns = new ColumnCollection();
 		}
 
@@ -82,9 +88,9 @@ namespace Aspose.Cells
 				for (int i = this.rows.Count - 1; i >= 0; i--)
 				{
 					Row row = this.rows.GetRowByIndex(i);
-					foreach (Cell cell in row.cellMap.Values)
+					for (int j = 0; j < row.GetEverCreatedCellCount(); j++)
 					{
-						if (cell.Type != CellValueType.IsNull)
+						if (row.GetCellByIndex(j).Type != CellValueType.IsNull)
 						{
 							return row.Index;
 						}
@@ -104,11 +110,11 @@ namespace Aspose.Cells
 				int max = -1;
 				foreach (Row row in this.rows)
 				{
-					for (int i = row.cellMap.Count - 1; i >= 0 && row.cellMap.Keys[i] > max; i--)
+					for (int i = row.GetEverCreatedCellCount() - 1; i >= 0 && row.rowData.FindIndex(i) > max; i--)
 					{
-						if (row.cellMap.Values[i].Type != CellValueType.IsNull)
+						if (row.GetCellByIndex(i).Type != CellValueType.IsNull)
 						{
-							max = row.cellMap.Keys[i];
+							max = row.rowData.FindIndex(i);
 							break;
 						}
 					}
@@ -285,11 +291,22 @@ namespace Aspose.Cells
 		{
 			for (int i = 0; i < this.rows.Count; i++)
 			{
-				foreach (Cell cell in this.rows.GetRowByIndex(i).cellMap.Values)
+				Row row = this.rows.GetRowByIndex(i);
+				for (int j = 0; j < row.GetEverCreatedCellCount(); j++)
 				{
-					yield return cell;
+					yield return row.GetCellByIndex(j);
 				}
 			}
+		}
+
+		internal App.Layout.RowStore GetRowStore()
+		{
+			return this.rows.rowStore;
+		}
+
+		internal RowCollection GetRowCollection()
+		{
+			return this.rows;
 		}
 
 		internal WorksheetCollection GetWorksheets()

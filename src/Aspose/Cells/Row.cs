@@ -9,30 +9,33 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class Row
 	{
-		private Cells cells;
+		internal Cells cells;
 
-		private int index;
+		private RowCollection rows;
 
 		/// <summary>
-		/// Height in twips (20 per point); -1 while the row takes the sheet's default height.
+		/// The row in the sheet's row store: its index, height and flags in its format, its cells.
 		/// </summary>
-		private int height = -1;
+		internal App.Layout.RowData rowData;
 
-		private bool isHidden;
+		/// <summary>
+		/// The Cell objects handed out over rowData.
+		/// </summary>
+		internal App.Layout.CellCacheBase cellCollection;
 
-		internal SortedList<int, Cell> cellMap = new SortedList<int, Cell>();
-
-		internal Row(Cells cells, int index)
+		internal Row(Cells cells, RowCollection rows, App.Layout.RowData rowData, bool flag)
 		{
 			this.cells = cells;
-			this.index = index;
+			this.rows = rows;
+			this.rowData = rowData;
+			this.cellCollection = new App.Layout.CellListCache(int.MaxValue, this);
 		}
 
 		public int Index
 		{
 			get
 			{
-				return this.index;
+				return this.rowData.Capacity();
 			}
 		}
 
@@ -51,7 +54,10 @@ namespace Aspose.Cells
 				{
 					throw new CellsException(ExceptionType.InvalidData, "Row height must be between 0 and 409.5 points.");
 				}
-				this.height = (int)(value * 20.0 + 0.5);
+				App.Layout.CellFormat format = new App.Layout.CellFormat(this.rowData.GetFormat(new App.Layout.CellFormat(), 15));
+				format.Height = (short)(value * 20.0 + 0.5);
+				format.SetDefaultHeightMatched(false);
+				this.rowData.SetFormat(format, 5);
 			}
 		}
 
@@ -59,11 +65,13 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.isHidden;
+				return this.rowData.GetFormat(new App.Layout.CellFormat(), 1).IsHidden();
 			}
 			set
 			{
-				this.isHidden = value;
+				App.Layout.CellFormat format = new App.Layout.CellFormat(this.rowData.GetFormat(new App.Layout.CellFormat(), 15));
+				format.SetHidden(value);
+				this.rowData.SetFormat(format, 1);
 			}
 		}
 
@@ -72,19 +80,17 @@ namespace Aspose.Cells
 		/// </summary>
 		public Cell GetCellOrNull(int column)
 		{
-			Cell cell;
-			this.cellMap.TryGetValue(column, out cell);
-			return cell;
+			return this.cellCollection.GetCell(column, false, false);
 		}
 
 		/// <summary>
 		/// The row as the formula evaluator reads its cells (its cell store).
 		/// </summary>
-		internal Row class6_0
+		internal App.Layout.RowData class6_0
 		{
 			get
 			{
-				return this;
+				return this.rowData;
 			}
 		}
 
@@ -92,7 +98,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.cells.Rows;
+				return this.rows;
 			}
 		}
 
@@ -102,7 +108,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal App.Layout.ICellEnumerator vmethod_10(int first, int last, bool onlyValues)
 		{
-			return new App.Layout.ColumnCursor(this, first, last, onlyValues);
+			return this.rowData.CreateRangeCursor(first, last, false);
 		}
 
 		/// <summary>
@@ -124,7 +130,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal int GetEverCreatedCellCount()
 		{
-			return this.cellMap.Count;
+			return this.rowData.Count;
 		}
 
 		/// <summary>
@@ -132,36 +138,22 @@ namespace Aspose.Cells
 		/// </summary>
 		internal Cell GetCellByIndex(int index)
 		{
-			return this.cellMap.Values[index];
+			return this.cellCollection.GetCell(index);
 		}
 
 		internal int GetHeightTwips()
 		{
-			return this.height < 0 ? this.cells.GetDefaultRowHeight() : this.height;
+			return this.rowData.GetFormat(new App.Layout.CellFormat(), 4).Height;
 		}
 
 		internal bool HasCustomHeight()
 		{
-			return this.height > -1;
+			return !this.rowData.GetFormat(new App.Layout.CellFormat(), 1).IsDefaultHeightMatched();
 		}
 
 		internal Cell GetOrCreateCell(int column)
 		{
-			Cell cell;
-			if (!this.cellMap.TryGetValue(column, out cell))
-			{
-				cell = new Cell(this.cells, this, column);
-				this.cellMap.Add(column, cell);
-			}
-			return cell;
-		}
-
-		/// <summary>
-		/// Moves the row to a new index, with its cells.
-		/// </summary>
-		internal void SetIndex(int index)
-		{
-			this.index = index;
+			return this.cellCollection.GetCell(column, true, false);
 		}
 	}
 }

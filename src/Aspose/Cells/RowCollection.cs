@@ -1,22 +1,41 @@
 using System.Collections;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using App.Layout;
 
 namespace Aspose.Cells
 {
 	/// <summary>
-	/// The rows of a worksheet that hold cells or settings, ordered by index.
+	/// The rows of a worksheet that hold cells or settings, ordered by index, kept in a row store:
+	/// PackedRowStore under MemoryPreference, else ArrayRowTable.
 	/// </summary>
 	[ComVisible(true)]
 	public class RowCollection : IEnumerable
 	{
 		private Cells cells;
 
-		private SortedList<int, Row> rows = new SortedList<int, Row>();
+		internal RowStore rowStore;
 
-		internal RowCollection(Cells cells)
+		/// <summary>
+		/// The Row objects handed out over the store.
+		/// </summary>
+		private RowCollectionBase rowCache;
+
+		private IRowAccessor accessor;
+
+		internal RowCollection(Cells cells, App.Formatting.Tokens.CellFormulaList formulas)
 		{
 			this.cells = cells;
+			App.Formatting.Tokens.SharedStringTable strings = cells.GetWorksheets().class1755_0;
+			if (cells.GetWorkbook().Settings.MemorySetting == MemorySetting.MemoryPreference)
+			{
+				this.rowStore = new PackedRowStore(16, 16, 16, 16, strings, formulas);
+			}
+			else
+			{
+				this.rowStore = new ArrayRowTable(16, 16, strings, formulas);
+			}
+			this.rowCache = new RowListCache(int.MaxValue, cells, this);
+			this.accessor = this.rowStore.CreateRowEnumerator(cells, this, EnumerationMode.None);
 		}
 
 		/// <summary>
@@ -34,7 +53,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.rows.Count;
+				return this.rowStore.Count;
 			}
 		}
 
@@ -43,67 +62,48 @@ namespace Aspose.Cells
 		/// </summary>
 		public Row GetRowByIndex(int position)
 		{
-			return this.rows.Values[position];
+			return this.rowCache.GetRow(this.rowStore.GetRow(position).Capacity(), false, false, true);
 		}
 
 		public IEnumerator GetEnumerator()
 		{
-			return this.rows.Values.GetEnumerator();
-		}
-
-		/// <summary>
-		/// The rows as the formula evaluator reads them (its row store).
-		/// </summary>
-		internal RowCollection interface9_0
-		{
-			get
+			for (int i = 0; i < this.Count; i++)
 			{
-				return this;
+				yield return this.GetRowByIndex(i);
 			}
 		}
 
 		/// <summary>
-		/// The last row holding a value; -1 when none does.
+		/// The rows as the formula evaluator reads them.
 		/// </summary>
-		internal int MaxDataRow
+		internal IRowAccessor interface9_0
 		{
 			get
 			{
-				return this.cells.MaxDataRow;
+				return this.accessor;
 			}
 		}
 
 		/// <summary>
-		/// The last row holding any cell; -1 when none does.
+		/// The row with index; with create a missing row is added.
 		/// </summary>
-		internal int imethod_1()
+		internal Row GetRow(int rowIndex, bool create, bool secondFlag, bool thirdFlag)
 		{
-			return this.cells.MaxRow;
+			return this.rowCache.GetRow(rowIndex, create, secondFlag, thirdFlag);
 		}
 
 		/// <summary>
-		/// The cell at row and column if it exists, else null.
+		/// The cell at row and column; with create a missing one is made.
 		/// </summary>
-		internal Cell GetCell(int rowIndex, int column)
+		internal Cell GetCell(int rowIndex, int column, bool create, bool secondFlag, bool thirdFlag)
 		{
-			Row row = this.GetRowOrNull(rowIndex);
-			return row == null ? null : row.GetCellOrNull(column);
-		}
-
-		/// <summary>
-		/// Walks the stored rows from first to last; with onlyDataRows rows without cells are
-		/// passed over.
-		/// </summary>
-		internal App.Layout.IRowEnumerator GetRowEnumerator(int first, int last, bool onlyDataRows)
-		{
-			return new App.Layout.RowRangeEnumerator(this, first, last, onlyDataRows);
+			Row row = this.GetRow(rowIndex, create, secondFlag, thirdFlag);
+			return row == null ? null : row.cellCollection.GetCell(column, create, false);
 		}
 
 		internal Row GetRowOrNull(int rowIndex)
 		{
-			Row row;
-			this.rows.TryGetValue(rowIndex, out row);
-			return row;
+			return this.GetRow(rowIndex, false, false, true);
 		}
 
 		internal Row GetOrCreateRow(int rowIndex)
@@ -112,13 +112,7 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid row index: " + rowIndex);
 			}
-			Row row;
-			if (!this.rows.TryGetValue(rowIndex, out row))
-			{
-				row = new Row(this.cells, rowIndex);
-				this.rows.Add(rowIndex, row);
-			}
-			return row;
+			return this.GetRow(rowIndex, true, false, true);
 		}
 
 		/// <summary>
@@ -127,25 +121,21 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void InsertRows(int rowIndex, int count)
 		{
-			List<Row> moved = new List<Row>();
-			for (int i = this.rows.Count - 1; i >= 0; i--)
+			int position = this.rowStore.LowerBound(rowIndex);
+			if (position < 0)
 			{
-				Row row = this.rows.Values[i];
-				if (row.Index < rowIndex)
-				{
-					break;
-				}
-				this.rows.RemoveAt(i);
-				if (row.Index + count <= 1048575)
-				{
-					row.SetIndex(row.Index + count);
-					moved.Add(row);
-				}
+				position = -position - 1;
 			}
-			foreach (Row row in moved)
+			int last = this.rowStore.LowerBound(1048576 - count);
+			if (last < 0)
 			{
-				this.rows.Add(row.Index, row);
+				last = -last - 1;
 			}
+			if (last < this.rowStore.Count)
+			{
+				this.rowStore.Remove(last, this.rowStore.Count - last);
+			}
+			this.rowStore.InsertRange(position, count);
 		}
 	}
 }

@@ -32,6 +32,7 @@ namespace App.Formatting.Tokens
 		internal IEnumerable ReadRows(Cells cells)
 		{
 			int lastRow = -1;
+			App.Layout.RowStore scratch = new App.Layout.ArrayRowTable(1, 16, cells.GetWorksheets().class1755_0, cells.class977_0);
 			for (int rowIndex = this.dataProvider.NextRow(); rowIndex > -1; rowIndex = this.dataProvider.NextRow())
 			{
 				if (rowIndex <= lastRow || rowIndex > 1048575)
@@ -39,7 +40,10 @@ namespace App.Formatting.Tokens
 					throw new CellsException(ExceptionType.InvalidData, "Invalid light cells row " + rowIndex + " after row " + lastRow);
 				}
 				lastRow = rowIndex;
-				Row row = new Row(cells, rowIndex);
+				App.Layout.CellFormat format = new App.Layout.CellFormat();
+				format.LoadFromRow(rowIndex, cells);
+				scratch.Remove(0, scratch.Count);
+				Row row = new Row(cells, cells.Rows, scratch.GetRow(scratch.InsertRow(0, format, -1)), false);
 				this.dataProvider.StartRow(row);
 				yield return row;
 				int lastColumn = -1;
@@ -50,7 +54,7 @@ namespace App.Formatting.Tokens
 						throw new CellsException(ExceptionType.InvalidData, "Invalid light cells column " + column + " after column " + lastColumn + " in row " + rowIndex);
 					}
 					lastColumn = column;
-					Cell cell = new Cell(cells, row, column);
+					Cell cell = row.GetOrCreateCell(column);
 					this.dataProvider.StartCell(cell);
 					yield return cell;
 					cell.ClearValue();
