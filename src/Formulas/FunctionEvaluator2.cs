@@ -939,7 +939,7 @@ namespace Formulas
 								// The visitor receives the row collection so it can consult row
 								// state while visiting, which the generic iterator path does not.
 								SubtotalCellVisitor visitor = new SubtotalCellVisitor(context, cells.GetRowCollection(), aggregator);
-								cells.VisitRange(area.GetCellArea(), area.StartRow, area.StartColumn, visitor, false, true);
+								cells.ProcessArea(area.GetCellArea(), area.StartRow, area.StartColumn, visitor, false, true);
 								if (visitor.HasError())
 								{
 									return visitor.GetError();

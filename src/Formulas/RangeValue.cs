@@ -480,7 +480,7 @@ namespace Formulas
                 {
                     return new SingleValueReference(FormulaOperations.GetCellNode(cells, area.StartRow, area.StartColumn, true, context), CalcResultType.Standard);
                 }
-                RowData row = cells.Rows.rowStore.GetRow(area.StartRow);
+                RowData row = cells.Rows.interface9_0.GetRecord(area.StartRow);
                 if (row != null)
                 {
                     return new RowCellsView(context, cells.method_11(), row, area.StartColumn, area.EndColumn);

@@ -299,6 +299,29 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// Hands each stored cell of area, from startRow and startColumn on, to visitor row by row.
+		/// </summary>
+		internal void ProcessArea(CellArea area, int startRow, int startColumn, App.Layout.IFormulaEvaluator visitor, bool flag, bool secondFlag)
+		{
+			App.Layout.RowStore store = this.rows.rowStore;
+			int position = store.LowerBound(startRow);
+			for (position = position < 0 ? -position - 1 : position; position < store.Count; position++)
+			{
+				App.Layout.RowData row = store.GetRow(position);
+				int rowIndex = row.Capacity();
+				if (rowIndex > area.EndRow)
+				{
+					break;
+				}
+				int index = row.LowerBound(rowIndex == startRow ? startColumn : area.StartColumn);
+				for (index = index < 0 ? -index - 1 : index; index < row.Count && row.FindIndex(index) <= area.EndColumn; index++)
+				{
+					visitor.Matches(row, index);
+				}
+			}
+		}
+
 		internal App.Layout.RowStore GetRowStore()
 		{
 			return this.rows.rowStore;
