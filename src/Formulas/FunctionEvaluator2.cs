@@ -938,11 +938,11 @@ namespace Formulas
 								AreaToken area = range.Area();
 								// The visitor receives the row collection so it can consult row
 								// state while visiting, which the generic iterator path does not.
-								SubtotalCellVisitor visitor = new SubtotalCellVisitor(context, cells.GetRowCollection(), aggregator);
+								WorksheetFunctionAdapter visitor = new WorksheetFunctionAdapter(context, cells.method_11(), aggregator);
 								cells.ProcessArea(area.GetCellArea(), area.StartRow, area.StartColumn, visitor, false, true);
-								if (visitor.HasError())
+								if (visitor.HasResult() && visitor.GetResult().GetValueCategory() == CalcResultType.Error)
 								{
-									return visitor.GetError();
+									return visitor.GetResult();
 								}
 							}
 							else

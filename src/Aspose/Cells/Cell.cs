@@ -68,6 +68,18 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The cell's formula tokens with the cell's area; null for a cell without a formula.
+		/// </summary>
+		internal FormulaInfo GetFormulaBody()
+		{
+			if (this.formula == null)
+			{
+				return null;
+			}
+			return new FormulaInfo(this.formula, CellArea.CreateCellArea(this.Row, this.Column, this.Row, this.Column), this.arrayFormula != null);
+		}
+
+		/// <summary>
 		/// Reads the value again from the row's data, where the cell may have moved.
 		/// </summary>
 		internal void UpdateValue()
@@ -562,6 +574,14 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Whether the cell has a style of its own rather than the default.
 		/// </summary>
+		/// <summary>
+		/// The index of the cell's style in the workbook's style table; 15 without its own.
+		/// </summary>
+		internal int GetStyleIndex()
+		{
+			return this.style == null ? 15 : this.cells_0.GetWorkbook().GetStyles().IndexOf(this.style);
+		}
+
 		internal bool HasOwnStyle()
 		{
 			return this.style != null;
