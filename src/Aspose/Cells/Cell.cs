@@ -521,6 +521,14 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Whether the cell has a style of its own rather than the default.
 		/// </summary>
+		/// <summary>
+		/// The index of the cell's style in the workbook's style table; 15 without its own.
+		/// </summary>
+		internal int GetStyleIndex()
+		{
+			return this.style == null ? 15 : this.cells_0.GetWorkbook().GetStyles().IndexOf(this.style);
+		}
+
 		internal bool HasOwnStyle()
 		{
 			return this.style != null;

@@ -292,6 +292,15 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The style index of the cell at row and column; 15 for a cell without its own style.
+		/// </summary>
+		internal int GetStyleIndex(int row, int column)
+		{
+			Cell cell = this.CheckCell(row, column);
+			return cell == null ? 15 : cell.GetStyleIndex();
+		}
+
 		internal WorksheetCollection GetWorksheets()
 		{
 			return this.worksheet.method_2();

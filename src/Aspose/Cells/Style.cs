@@ -47,6 +47,11 @@ namespace Aspose.Cells
 			this.font = new Font(worksheets, this, false);
 		}
 
+		internal WorksheetCollection GetOwner()
+		{
+			return this.worksheets;
+		}
+
 		public Font Font
 		{
 			get

@@ -17,6 +17,8 @@ namespace Aspose.Cells
 
 		private WorksheetCollection worksheets;
 
+		private StyleCollection styles;
+
 		private ThemeData themeData = new ThemeData();
 
 		private ExternalConnectionCollection dataConnections = new ExternalConnectionCollection();
@@ -328,6 +330,18 @@ namespace Aspose.Cells
 			{
 				return this.worksheets.CustomDocumentProperties;
 			}
+		}
+
+		/// <summary>
+		/// The styles that cells refer to by index.
+		/// </summary>
+		internal StyleCollection GetStyles()
+		{
+			if (this.styles == null)
+			{
+				this.styles = new StyleCollection(this.worksheets);
+			}
+			return this.styles;
 		}
 	}
 }

@@ -198,6 +198,19 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// Every sheet of the workbook, in order.
+		/// </summary>
+		internal Worksheet[] GetAllSheets()
+		{
+			Worksheet[] sheets = new Worksheet[this.worksheets.Count];
+			for (int i = 0; i < sheets.Length; i++)
+			{
+				sheets[i] = this.worksheets[i];
+			}
+			return sheets;
+		}
+
+		/// <summary>
 		/// Transition formula evaluation (the sheet's Lotus setting): text in arithmetic and
 		/// comparisons counts as 0. Off for a new sheet.
 		/// </summary>

@@ -61,7 +61,7 @@ namespace App.Formatting.Tokens
 			this.Listener = null;
 			// When the calc chain is enabled, listeners on every sheet are cleared, not only this
 			// one.
-			if (!this.worksheet.Workbook.CalcChainEnabled)
+			if (!this.worksheet.Workbook.Settings.CreateCalcChain)
 			{
 				return;
 			}

@@ -41,5 +41,23 @@ namespace App.Formatting.Tokens
 			}
 			return builder.ToString();
 		}
+
+		/// <summary>
+		/// The text at offset: its length in two bytes, an option byte (0 compressed, 1 UTF-16),
+		/// then its characters.
+		/// </summary>
+		internal static string ReadString(byte[] data, int offset)
+		{
+			int length = BitConverter.ToUInt16(data, offset);
+			if (length == 0)
+			{
+				return "";
+			}
+			if (data[offset + 2] == 0)
+			{
+				return smethod_4(data, offset + 3, length);
+			}
+			return Encoding.Unicode.GetString(data, offset + 3, length * 2);
+		}
 	}
 }

@@ -120,6 +120,24 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
+		/// The text one byte a character when every character fits one byte, else its UTF-16
+		/// bytes.
+		/// </summary>
+		internal static byte[] ToCompressedBytes(string text)
+		{
+			if (!smethod_24(text))
+			{
+				return Encoding.Unicode.GetBytes(text);
+			}
+			byte[] bytes = new byte[text.Length];
+			for (int i = 0; i < text.Length; i++)
+			{
+				bytes[i] = (byte)text[i];
+			}
+			return bytes;
+		}
+
+		/// <summary>
 		/// The bytes text takes stored with its option byte: one a character when it can be
 		/// compressed, else two; none for null.
 		/// </summary>
