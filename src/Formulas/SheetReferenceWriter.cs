@@ -99,7 +99,7 @@ namespace Formulas {
 			builder.Append('\'');
 			if (!context.UsesExternalIndexes())
 			{
-				string fileName = externalBook.GetFileName(workSheets.Workbook);
+				string fileName = externalBook.GetFileName();
 				fileName = fileName.Replace('/', '\\');
 				int num = fileName.LastIndexOf('\\');
 				// A path with no backslash but a drive prefix such as "C:book.xls" is split after

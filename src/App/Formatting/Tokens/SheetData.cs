@@ -60,6 +60,14 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
+		/// The values cached from the sheet at the index; null when it has no cache.
+		/// </summary>
+		internal RowList GetSheetRows(int sheetIndex)
+		{
+			return (RowList)this.rowLists[sheetIndex];
+		}
+
+		/// <summary>
 		/// Starts an empty cache for the sheet at the index, replacing any earlier one.
 		/// </summary>
 		internal RowList CreateRowList(int sheetIndex)
