@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using App.Formatting;
 using App.Formatting.Tokens;
 using App.Layout;
-using App.Formatting.Tokens;
 using System.Collections;
 using Formulas;
 
