@@ -527,6 +527,42 @@ namespace Aspose.Cells.Drawing
 			return this.shapes.Worksheet.method_2();
 		}
 
+		/// <summary>
+		/// The shape's place in the drawing order of its worksheet: its index in the worksheet's
+		/// shape collection, -1 when it is not there (a grouped child).
+		/// </summary>
+		public int ZOrderPosition
+		{
+			get
+			{
+				return ((System.Collections.IList)this.shapes).IndexOf(this);
+			}
+		}
+
+		/// <summary>
+		/// The shape's box turned by the angle: left, top, width and height in pixels. Near a
+		/// quarter turn (45..135 or 225..315 degrees) width and height swap; the left and top stay.
+		/// </summary>
+		internal int[] method_83(double angle)
+		{
+			angle %= 360.0;
+			if (angle < 0.0)
+			{
+				angle += 360.0;
+			}
+			if ((angle >= 45.0 && angle < 135.0) || (angle >= 225.0 && angle < 315.0))
+			{
+				return new int[] { this.Left, this.Top, this.Height, this.Width };
+			}
+			return new int[] { this.Left, this.Top, this.Width, this.Height };
+		}
+
+		/// <summary>
+		/// The byte length of the shape's drawing records. The group sums it over its children;
+		/// nothing in the build sets it yet, so it stays 0.
+		/// </summary>
+		internal int Length;
+
 		private int ColumnStart(int column)
 		{
 			int x = 0;
