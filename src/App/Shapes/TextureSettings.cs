@@ -23,6 +23,53 @@ namespace App.Shapes
 			this.tile = value;
 		}
 
+		/// <summary>
+		/// Where a tiled image is aligned in the shape.
+		/// </summary>
+		internal void method_2(RectAlignment value)
+		{
+			this.alignment = value;
+		}
+
+		/// <summary>
+		/// How a stretched picture fills the shape (stretch, stack, stack and scale).
+		/// </summary>
+		internal void method_3(PictureFillKind value)
+		{
+			this.pictureFill = value;
+		}
+
+		/// <summary>
+		/// The left, right, top and bottom edges of a stretched picture, as fractions of the shape.
+		/// </summary>
+		internal void method_5(double value)
+		{
+			this.left = value;
+		}
+
+		internal void method_7(double value)
+		{
+			this.right = value;
+		}
+
+		internal void method_9(double value)
+		{
+			this.top = value;
+		}
+
+		internal void method_11(double value)
+		{
+			this.bottom = value;
+		}
+
+		/// <summary>
+		/// The scale of a stacked picture.
+		/// </summary>
+		internal void method_13(double value)
+		{
+			this.scale = value;
+		}
+
 		internal double OffsetX;
 
 		internal double OffsetY;
@@ -82,5 +129,19 @@ namespace App.Shapes
 		private Image image;
 
 		private bool tile;
+
+		private RectAlignment alignment;
+
+		private PictureFillKind pictureFill;
+
+		private double left;
+
+		private double right;
+
+		private double top;
+
+		private double bottom;
+
+		private double scale;
 	}
 }

@@ -111,6 +111,14 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The text the cell shows: its value as its number format gives it.
+		/// </summary>
+		internal string method_16()
+		{
+			return this.StringValue;
+		}
+
+		/// <summary>
 		/// The cell's reference text, such as "B3".
 		/// </summary>
 		internal string method_15()

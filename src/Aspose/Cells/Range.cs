@@ -19,6 +19,17 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The cells of the range's worksheet.
+		/// </summary>
+		internal Cells cells_0
+		{
+			get
+			{
+				return this.worksheet.Cells;
+			}
+		}
+
+		/// <summary>
 		/// The worksheet the range lies on.
 		/// </summary>
 		public Worksheet Worksheet
