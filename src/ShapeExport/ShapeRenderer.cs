@@ -448,9 +448,9 @@ namespace ShapeExport
 							}
 						}
 					}
-					if (listBox.method_95() != null)
+					if (listBox.GetSelectedList() != null)
 					{
-						element.method_36(listBox.method_95());
+						element.method_36(listBox.GetSelectedList());
 					}
 				}
 				break;
@@ -965,14 +965,14 @@ namespace ShapeExport
 							if (phoneticText != null && phoneticText != "")
 							{
 								System.Drawing.Font phoneticFont = gdiFont;
-								if (fontSetting.method_4().method_1() != null)
+								if (fontSetting.GetExtendedSettings().GetTextValue() != null)
 								{
-									phoneticFont = new System.Drawing.Font(fontSetting.method_4().method_1(), gdiFont.Size);
+									phoneticFont = new System.Drawing.Font(fontSetting.GetExtendedSettings().GetTextValue(), gdiFont.Size);
 								}
 								System.Drawing.Color phoneticColor = System.Drawing.Color.FromArgb(255, font.Color);
-								if (!fontSetting.method_4().method_2().method_2())
+								if (!fontSetting.GetExtendedSettings().EnsureColor().IsAutomatic())
 								{
-									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.method_4().method_2().method_6(element.method_1()));
+									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.GetExtendedSettings().EnsureColor().ToDrawingColor(element.method_1()));
 								}
 								TextRun phoneticRun = new TextRun(phoneticText, phoneticFont, phoneticColor, TextRunKind.const_2);
 								element.GetTextRuns().Add(phoneticRun);

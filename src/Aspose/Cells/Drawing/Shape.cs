@@ -558,6 +558,23 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// The theme style the shape refers to; null, as no style is read or set in the build.
+		/// </summary>
+		internal ShapeStyle Style
+		{
+			get
+			{
+				return this.style;
+			}
+		}
+
+		/// <summary>
+		/// Whether the shape changed since it was last drawn; the exporter hands it to the drawn
+		/// element and clears it. Nothing sets it yet.
+		/// </summary>
+		internal bool bool_2;
+
+		/// <summary>
 		/// The byte length of the shape's drawing records. The group sums it over its children;
 		/// nothing in the build sets it yet, so it stays 0.
 		/// </summary>
@@ -632,6 +649,8 @@ namespace Aspose.Cells.Drawing
 		private AutoShapeType autoShapeType;
 
 		private string name;
+
+		private ShapeStyle style;
 
 		private ShapeAnchor anchor;
 
