@@ -40,9 +40,9 @@ namespace App.Shapes
 		/// </summary>
 		internal GeometryValues class394_0;
 
-		internal string Text;
+		internal string Text = "";
 
-		internal Font Font;
+		internal Font Font = ShapeRenderer3.DefaultFont;
 
 		internal Color FontColor = Color.Black;
 
