@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using App.Formatting;
 using App.Formatting.Tokens;
 using App.Layout;
-using App.Formatting.Tokens;
 using System.Collections;
 using Formulas;
 
@@ -159,6 +158,14 @@ namespace Aspose.Cells
 						return value;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The text the cell shows: its value as its number format gives it.
+		/// </summary>
+		internal string method_16()
+		{
+			return this.StringValue;
 		}
 
 		/// <summary>
