@@ -2049,12 +2049,12 @@ namespace Formulas
 
 		public static IExpression GetWorksheetCellNode(CalcContext2 context, int sheetIndex, int blockIndex, int row, int column)
 		{
-			SheetData sheetData = context.Worksheets.method_35()[sheetIndex];
+			SheetData sheetData = context.Worksheets.GetExternalLinks()[sheetIndex];
 			// A block index outside the sheet's blocks, or a block with no rows, gives #REF!. A
 			// missing cell in a block that exists is blank, so null is returned.
-			if (sheetData.method_4() != null && blockIndex < sheetData.method_4().Length)
+			if (sheetData.GetSheetNames() != null && blockIndex < sheetData.GetSheetNames().Length)
 			{
-				RowList rowList = sheetData.method_10(blockIndex);
+				RowList rowList = sheetData.GetSheetRows(blockIndex);
 				if (rowList == null)
 				{
 					return RefErrorValue.Instance;

@@ -1038,7 +1038,7 @@ namespace Formulas
 					Aspose.Cells.WorksheetCollection worksheets = context.Worksheets;
 					// A sheet reference resolves only within this workbook, to a single sheet that
 					// exists. Anything else gives a reference error.
-					if (key.Major == worksheets.GetSelfReferenceIndex() && key.Minor == key.Revision && key.Minor < worksheets.Count)
+					if (key.Major == context.GetBookIndex() && key.Minor == key.Revision && key.Minor < worksheets.Count)
 					{
 						worksheet = worksheets[(int)key.Minor];
 					}

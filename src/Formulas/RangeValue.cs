@@ -231,7 +231,7 @@ namespace Formulas
         internal CompositeKey GetReferenceSpan(CalcContext2 context)
         {
             CompositeKey key = area.GetSheetKey();
-            if (key != null && key.Minor == 65534 && key.Revision == 65534 && context.Worksheets.GetExternalLinks()[key.Major].Type == LinkEntryType.AddIn)
+            if (key != null && key.Minor == 65534 && key.Revision == 65534 && context.Worksheets.GetExternalLinks()[key.Major].Type == LinkEntryType.Item2)
             {
                 key = null;
             }

@@ -78,7 +78,7 @@ namespace Formulas {
 		public static void AppendExternalReference(Formulas.CalcContext2 context, int bookIndex, int firstSheet, int lastSheet, System.Text.StringBuilder builder)
 		{
 			Aspose.Cells.WorksheetCollection workSheets = context.Worksheets;
-			App.Formatting.Tokens.SheetData externalBook = workSheets.GetExternalBooks()[bookIndex];
+			App.Formatting.Tokens.SheetData externalBook = workSheets.GetExternalLinks()[bookIndex];
 			if (firstSheet == 65535)
 			{
 				builder.Append("#REF");

@@ -184,11 +184,11 @@ namespace Formulas
 				int externSheetIndex = (int)BitConverter.ToUInt16(this.Tokens, this.Position + 1);
 				int nameIndex = (int)(BitConverter.ToUInt16(this.Tokens, this.Position + 3) - 1);
 				WorksheetCollection worksheets = workbook.Worksheets;
-				int externIndex = worksheets.GetExternSheetTable().GetExternIndexByExternSheet(externSheetIndex);
+				int externIndex = worksheets.Formula.GetExternSheet(externSheetIndex).Major;
 				SheetData externSheet = null;
-				if (worksheets.GetExternalSheets() != null && externIndex < worksheets.GetExternalSheets().Count)
+				if (worksheets.GetExternalLinks() != null && externIndex < worksheets.GetExternalLinks().Count)
 				{
-					externSheet = worksheets.GetExternalSheets()[externIndex];
+					externSheet = worksheets.GetExternalLinks()[externIndex];
 					if (externSheet.IsInternal())
 					{
 						externSheet = null;

@@ -27,6 +27,11 @@ namespace Aspose.Cells
 		internal SharedStringTable class1755_0 = new SharedStringTable();
 
 		/// <summary>
+		/// The workbooks formulas refer to, by book index; entry 0 is this workbook.
+		/// </summary>
+		private System.Collections.Generic.List<SheetData> externalLinks;
+
+		/// <summary>
 		/// The workbook's fonts; entry 0 is the default font. Font indexes as records give them
 		/// skip 4, so index 5 is entry 4.
 		/// </summary>
@@ -328,6 +333,22 @@ namespace Aspose.Cells
 				}
 				return this.customDocumentProperties;
 			}
+		}
+
+		/// <summary>
+		/// The workbooks formulas refer to, by book index: entry 0 is this workbook (an internal
+		/// link), linked workbooks follow.
+		/// </summary>
+		internal System.Collections.Generic.List<SheetData> GetExternalLinks()
+		{
+			if (this.externalLinks == null)
+			{
+				SheetData self = new SheetData();
+				self.Type = LinkEntryType.Item1;
+				this.externalLinks = new System.Collections.Generic.List<SheetData>();
+				this.externalLinks.Add(self);
+			}
+			return this.externalLinks;
 		}
 	}
 }

@@ -24,6 +24,14 @@ namespace App.Formatting.Tokens
 
 		internal LinkEntryType Type;
 
+		/// <summary>
+		/// True for the link of a workbook to itself.
+		/// </summary>
+		internal bool IsInternal()
+		{
+			return this.Type == LinkEntryType.Item1;
+		}
+
 		internal string[] GetSheetNames()
 		{
 			return this.sheetNames;
