@@ -14,11 +14,19 @@ namespace App.Formatting
 
 		protected FormatResult formatResult = new FormatResult();
 
+		private FormatInfo info;
+
 		internal DateTokenFallback(FormatContext context, string format)
 		{
 			this.formatContext = context;
+			this.info = new FormatInfo(format);
 			char[] chars = format.ToCharArray();
 			this.WriteChars(chars, 0, chars.Length);
+		}
+
+		public FormatInfo GetInfo()
+		{
+			return this.info;
 		}
 
 		/// <summary>

@@ -27,14 +27,22 @@ namespace App.Formatting
 		/// </summary>
 		private int parts;
 
+		private FormatInfo info;
+
 		internal FormatElement(FormatContext context, string format)
 		{
 			this.class1171_0 = context;
+			this.info = new FormatInfo(format);
 			if (format != null && format.Length > 0)
 			{
 				char[] chars = format.ToCharArray();
 				this.ParseFormat(chars, 0, chars.Length);
 			}
+		}
+
+		public FormatInfo GetInfo()
+		{
+			return this.info;
 		}
 
 		public virtual bool HasElapsed()

@@ -12,5 +12,10 @@ namespace App.Formatting
 		FormatResult Format(FormatArgs args, double value);
 
 		Aspose.Cells.NumberCategoryType NumberCategoryType { get; }
+
+		/// <summary>
+		/// The section's code and the colour it names.
+		/// </summary>
+		FormatInfo GetInfo();
 	}
 }
