@@ -28,7 +28,9 @@ namespace Cells.Tests
 			cells[1, 1].PutValue(true);
 			cells["A3"].PutValue(1.25);
 			cells["D4"].PutValue(1e300);
-			cells["E5"].class972_0.TrySetValue(ErrorType.Div, false);
+			Cell errorCell = cells["E5"];
+			errorCell.class972_0.TrySetValue(ErrorType.Div, false);
+			errorCell.SetRawValue(errorCell.class972_0.Type, errorCell.class972_0.Value, false);
 
 			Assert.Equal(CellValueType.IsNumeric, cells["A1"].Type);
 			Assert.Equal(123, Convert.ToInt32(cells["A1"].Value));

@@ -80,7 +80,7 @@ namespace App.Formatting
 			this.formatResult.Reset();
 			if (number < 0.0 || number >= MaxSerial)
 			{
-				this.formatResult.SetText(TokenKind.Date, args.method_2());
+				this.formatResult.SetError(TokenKind.Date, args.method_2());
 			}
 			else
 			{
@@ -112,7 +112,7 @@ namespace App.Formatting
 			if (number < 0.0 || number >= MaxSerial)
 			{
 				this.formatResult.Reset();
-				this.formatResult.SetText(TokenKind.Date, args.method_2());
+				this.formatResult.SetError(TokenKind.Date, args.method_2());
 				return this.formatResult;
 			}
 			return this.Format(args, Aspose.Cells.CellsHelper.GetDateTimeFromDouble(number, date1904), number, true);

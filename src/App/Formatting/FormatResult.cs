@@ -16,8 +16,11 @@ namespace App.Formatting
 
 		private int fillPosition = -1;
 
+		private bool isError;
+
 		internal void Reset()
 		{
+			this.isError = false;
 			this.kind = TokenKind.Literal;
 			this.text = null;
 			this.fillPosition = -1;
@@ -27,6 +30,20 @@ namespace App.Formatting
 		{
 			this.kind = kind;
 			this.text = text;
+		}
+
+		/// <summary>
+		/// The text for a value the format cannot show (a date out of range); IsError tells it.
+		/// </summary>
+		internal void SetError(TokenKind kind, string text)
+		{
+			this.SetText(kind, text);
+			this.isError = true;
+		}
+
+		internal bool IsError()
+		{
+			return this.isError;
 		}
 
 		internal TokenKind method_5()
