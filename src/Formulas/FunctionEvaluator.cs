@@ -1,5 +1,6 @@
 using App.Formatting.Tokens;
 using App.Helpers;
+using ns38;
 using Aspose.Cells;
 using System;
 using System.Text;

@@ -16,5 +16,16 @@ namespace ns38
 		{
 			return null;
 		}
+
+		/// <summary>
+		/// The sheet reference, first row, first column, last row and last column of the table
+		/// reference text ("Table1[Column]") seen from the cell at row and column of the sheet at
+		/// sheetIndex. No table holds the reference (the sheets keep none), which the calculation
+		/// reports as a formula error.
+		/// </summary>
+		internal static int[] ResolveStructuredReference(WorksheetCollection sheets, int sheetIndex, int row, int column, string text)
+		{
+			throw new CellsException(ExceptionType.Formula, "Invalid table reference: " + text);
+		}
 	}
 }

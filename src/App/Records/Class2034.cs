@@ -154,7 +154,8 @@ namespace App.Records
 		/// </summary>
 		private void CompactSharedStrings()
 		{
-			SharedStringTable table = this.workbook.Worksheets.class1755_0;
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			SharedStringTable table = sheets.class1755_0;
 			if (!table.NeedsCompaction())
 			{
 				return;
@@ -164,7 +165,26 @@ namespace App.Records
 			{
 				counts[i] = (table.entries[i] == null) ? 0 : table.entries[i].Offset;
 			}
+			// A row store may keep a string cell as its entry's index: the cells store their entries
+			// again once the entries have moved.
+			ArrayList places = new ArrayList();
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				foreach (Cell cell in sheets[i].Cells.EnumerateCells())
+				{
+					if (cell.class972_0.Type == CellValueType2.String)
+					{
+						places.Add(new object[] { sheets[i].Cells, cell.Row, cell.Column, cell.class972_0.Value });
+					}
+				}
+			}
 			table.CompactEntries(counts, new int[counts.Length]);
+			foreach (object[] place in places)
+			{
+				Cell cell = ((Cells)place[0])[(int)place[1], (int)place[2]];
+				cell.class972_0.Value = place[3];
+				cell.StoreValue();
+			}
 		}
 
 		private static string MainNamespace

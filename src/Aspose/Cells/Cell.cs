@@ -90,7 +90,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Writes the value back to the row's data.
 		/// </summary>
-		private void StoreValue()
+		internal void StoreValue()
 		{
 			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
 			this.row.rowData.WriteCell(this.int_0, this.class972_0, 7);
@@ -678,7 +678,7 @@ namespace Aspose.Cells
 				return (RichTextString)entry;
 			}
 			RichTextString rich = new RichTextString(entry.Text, null, 1);
-			rich.Index = -1;
+			this.cells_0.GetWorksheets().class1755_0.AppendRichText(rich);
 			this.SetRawValue(CellValueType2.String, rich, false);
 			return rich;
 		}

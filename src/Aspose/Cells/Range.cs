@@ -95,6 +95,11 @@ namespace Aspose.Cells
 			}
 		}
 
+		/// <summary>
+		/// The table (ListObject) whose area the range is; null for a range a name reaches.
+		/// </summary>
+		internal object Owner;
+
 		internal CellArea Area
 		{
 			get

@@ -135,7 +135,23 @@ namespace Aspose.Cells
 			{
 				this.rowStore.Remove(last, this.rowStore.Count - last);
 			}
+			// A packed store's row is a view that reads its index once: the rows handed out are
+			// attached again after the shift.
+			ArrayList moved = new ArrayList();
+			for (int i = position; i < this.rowStore.Count; i++)
+			{
+				Row row = this.rowCache.GetRowAt(this.rowStore.GetRow(i).Capacity());
+				if (row != null)
+				{
+					moved.Add(row);
+					moved.Add(row.Index + count);
+				}
+			}
 			this.rowStore.InsertRange(position, count);
+			for (int i = 0; i < moved.Count; i += 2)
+			{
+				((Row)moved[i]).rowData = this.rowStore.GetRow(this.rowStore.LowerBound((int)moved[i + 1]));
+			}
 		}
 	}
 }

@@ -234,6 +234,28 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The range of the table (ListObject) named name; null when there is none. The sheets
+		/// keep no tables, so no name finds one.
+		/// </summary>
+		internal Range GetTableRange(string name)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The sheet references of the formulas' tokens (EXTERNSHEET entries), by index.
+		/// </summary>
+		internal CompositeKey[] GetSheetKeys()
+		{
+			CompositeKey[] keys = new CompositeKey[this.Formula.Count];
+			for (int i = 0; i < keys.Length; i++)
+			{
+				keys[i] = this.Formula.GetExternSheet(i);
+			}
+			return keys;
+		}
+
+		/// <summary>
 		/// The workbook's defined names.
 		/// </summary>
 		public NameCollection Names

@@ -47,7 +47,7 @@ namespace App.Formatting.Tokens
 
 		internal override bool CalculateDependencies(Cells cells, WorksheetCollection sheets, Hashtable cellMap, Hashtable nameMap)
 		{
-			return PrecedentResolver.CollectDependencies(this.GetFormulaObject().Formula, -1, -1, sheets, cellMap, nameMap);
+			return PrecedentResolver.ContainsPrecedent(this.GetFormulaObject().Formula, -1, -1, sheets, cellMap, nameMap);
 		}
 
 		internal override CellFormula Clone(int row, int column, WorksheetCollection sourceSheets, WorksheetCollection destinationSheets, CopyOptions options)

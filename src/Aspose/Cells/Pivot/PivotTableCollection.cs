@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using Formulas;
+using RangeModels;
 
 namespace Aspose.Cells.Pivot
 {
@@ -69,6 +72,103 @@ namespace Aspose.Cells.Pivot
 			CellsHelper.CellNameToIndex(destCellName, out row, out column);
 			int[] area = new int[] { firstRow, firstColumn, lastRow, lastColumn };
 			return this.arrayList_0.Add(new PivotTable(tableName, source, area, row, column));
+		}
+
+		/// <summary>
+		/// GETPIVOTDATA: the sum of the data field named dataField ("Sales" or "Sum of Sales")
+		/// over the source rows that hold, for each field and item pair of arguments from the
+		/// third on, that item in that row or column field. The pivot table is the one whose
+		/// report begins nearest above and left of the cell at row and column. #REF! when there
+		/// is no such table, data field, field or item, or no source row matches.
+		/// </summary>
+		internal IExpression GetPivotData(int row, int column, string dataField, IExpression[] arguments, CalcContext2 context)
+		{
+			PivotTable table = null;
+			foreach (PivotTable candidate in this.arrayList_0)
+			{
+				if (candidate.int_1 <= row && candidate.int_2 <= column && (table == null || candidate.int_1 > table.int_1 || (candidate.int_1 == table.int_1 && candidate.int_2 > table.int_2)))
+				{
+					table = candidate;
+				}
+			}
+			PivotField data = null;
+			if (table != null)
+			{
+				foreach (PivotField field in table.DataFields.arrayList_0)
+				{
+					if (string.Equals(field.Name, dataField, StringComparison.OrdinalIgnoreCase) || string.Equals(field.Function + " of " + field.Name, dataField, StringComparison.OrdinalIgnoreCase))
+					{
+						data = field;
+					}
+				}
+			}
+			if (data == null || arguments.Length % 2 != 0)
+			{
+				return RefErrorValue.Instance;
+			}
+			string[] pairs = new string[arguments.Length - 2];
+			ErrorResult error = FormulaOperations.CollectStrings(arguments, context, 2, pairs);
+			if (error != null)
+			{
+				return error;
+			}
+			PivotTableData cache = table.method_0();
+			int[] fields = new int[pairs.Length / 2];
+			int[] items = new int[fields.Length];
+			for (int i = 0; i < fields.Length; i++)
+			{
+				fields[i] = -1;
+				items[i] = -1;
+				foreach (PivotField field in table.BaseFields.arrayList_0)
+				{
+					if (field.pivotFieldType_0 != PivotFieldType.Undefined && string.Equals(field.Name, pairs[2 * i], StringComparison.OrdinalIgnoreCase))
+					{
+						fields[i] = field.BaseIndex;
+					}
+				}
+				if (fields[i] < 0)
+				{
+					return RefErrorValue.Instance;
+				}
+				ArrayList cacheItems = ((FilterField)cache.arrayList_0[fields[i]]).arrayList_0;
+				for (int j = 0; j < cacheItems.Count; j++)
+				{
+					object value = ((CacheItem)cacheItems[j]).Value;
+					if (value != null && string.Equals(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), pairs[2 * i + 1], StringComparison.OrdinalIgnoreCase))
+					{
+						items[i] = j;
+					}
+				}
+				if (items[i] < 0)
+				{
+					return RefErrorValue.Instance;
+				}
+			}
+			double sum = 0.0;
+			bool found = false;
+			ArrayList dataItems = ((FilterField)cache.arrayList_0[data.BaseIndex]).arrayList_0;
+			foreach (int[] record in cache.arrayList_1)
+			{
+				bool match = true;
+				for (int i = 0; i < fields.Length && match; i++)
+				{
+					match = record[fields[i]] == items[i];
+				}
+				if (match)
+				{
+					found = true;
+					object value = ((CacheItem)dataItems[record[data.BaseIndex]]).Value;
+					if (value is double || value is int)
+					{
+						sum += Convert.ToDouble(value);
+					}
+				}
+			}
+			if (!found)
+			{
+				return RefErrorValue.Instance;
+			}
+			return new NumberValue(sum);
 		}
 	}
 }
