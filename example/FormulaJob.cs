@@ -34,6 +34,11 @@ namespace Example
 					writer.WriteLine(line);
 				}
 			}
+			cells["D1"].PutValue(2);
+			cells["D2"].PutValue(3);
+			cells["D3"].Formula = "=D1*D2+1";
+			workbook.CalculateFormula();
+			Console.WriteLine("Formula: calculated D3 =D1*D2+1 gives " + cells["D3"].Value);
 			try
 			{
 				cells["B6"].Formula = "=SUM(1,";

@@ -154,6 +154,47 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// Calculates every formula cell of every sheet and keeps each result as the cell's value.
+		/// </summary>
+		public void CalculateFormula()
+		{
+			this.CalculateFormula(null);
+		}
+
+		/// <summary>
+		/// As CalculateFormula(), with customFunction answering the functions the engine does not know.
+		/// </summary>
+		public void CalculateFormula(ICustomFunction customFunction)
+		{
+			Formulas.CalcContext2 context = new Formulas.CalcContext2(this, this.settings.GetCulture(), customFunction);
+			for (int i = 0; i < this.worksheets.Count; i++)
+			{
+				Cells cells = this.worksheets[i].Cells;
+				context.Reset(this.worksheets[i]);
+				foreach (Cell cell in cells.EnumerateCells())
+				{
+					FormulaInfo body = cell.GetFormulaBody();
+					if (body == null)
+					{
+						continue;
+					}
+					CellFormula formula = new CellFormula(cell.Row, cell.Column, body.Formula);
+					cells.class977_0.Add(formula);
+					formula.Calculate(context);
+					cells.class977_0.RemoveAt(formula.Index);
+					if (formula.ValueType == App.Layout.CellValueType2.String)
+					{
+						cell.SetStringValue((string)formula.Value);
+					}
+					else
+					{
+						cell.SetRawValue(formula.ValueType, formula.Value, false);
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// Replaces text in every sheet's string cells; by default only a cell holding exactly
 		/// that text, with the same case. Returns how many cells changed.
 		/// </summary>

@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Threading;
+using Aspose.Cells;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class FormulaCalculationTests
+	{
+		private static Workbook Calculate(string formula, out Cell cell)
+		{
+			CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				Workbook workbook = new Workbook();
+				Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+				cells["A1"].PutValue(2);
+				cells["A2"].PutValue(3);
+				cells["B1"].PutValue(1);
+				cells["B2"].PutValue(5);
+				cells["B3"].PutValue(10);
+				cells["B4"].PutValue("x");
+				cells["C1"].PutValue(1);
+				cells["C2"].PutValue(2);
+				cells["C3"].PutValue(3);
+				cells["D1"].PutValue("a");
+				cells["D2"].PutValue("b");
+				cells["D3"].PutValue("c");
+				cells["G1"].Formula = formula;
+				workbook.CalculateFormula();
+				cell = cells["G1"];
+				return workbook;
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = saved;
+			}
+		}
+
+		[Fact]
+		public void CalculateFormulaGivesEachFormulaCellItsValue()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(2);
+			cells["A2"].PutValue(3);
+			cells["A3"].Formula = "=A1*A2+1";
+			workbook.CalculateFormula();
+			Assert.Equal(7.0, Convert.ToDouble(cells["A3"].Value));
+		}
+
+		[Theory]
+		[InlineData("=\"a\"&A1", "a2")]
+		[InlineData("=1/0", "#DIV/0!")]
+		[InlineData("=A1=2", "True")]
+		[InlineData("=ROUND(2.345,2)", "2.35")]
+		[InlineData("=MOD(-3,2)", "1")]
+		[InlineData("=GCD(12,18)", "6")]
+		[InlineData("=ROMAN(1999)", "MCMXCIX")]
+		[InlineData("=LOG(8,2)", "3")]
+		[InlineData("=ROUND(STDEV(2,4,4,4,5,5,7,9),5)", "2.13809")]
+		[InlineData("=VLOOKUP(2,C1:D3,2,FALSE)", "b")]
+		[InlineData("=MATCH(3,C1:C3,0)", "3")]
+		[InlineData("=PROPER(\"hello world\")", "Hello World")]
+		[InlineData("=SUBSTITUTE(\"a-b-c\",\"-\",\"+\")", "a+b+c")]
+		[InlineData("=DAYS360(DATE(2020,1,31),DATE(2020,3,31))", "60")]
+		[InlineData("=EOMONTH(DATE(2021,1,15),1)", "44255")]
+		[InlineData("=ROUND(PMT(0.08/12,10,10000),2)", "-1037.03")]
+		[InlineData("=ROUND(FV(0.06/12,10,-200,-500,1),2)", "2581.4")]
+		[InlineData("=ROUND(TBILLPRICE(DATE(2008,3,31),DATE(2008,6,1),0.09),2)", "98.45")]
+		[InlineData("=ROUND(CHIDIST(18.307,10),3)", "0.05")]
+		[InlineData("=ROUND(NORMSINV(0.975),5)", "1.95996")]
+		[InlineData("=IMABS(\"3+4i\")", "5")]
+		[InlineData("=DEC2BIN(10)", "1010")]
+		[InlineData("=HEX2DEC(\"FF\")", "255")]
+		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
+		public void FunctionsGiveTheirResults(string formula, string expected)
+		{
+			Cell cell;
+			Calculate(formula, out cell);
+			Assert.Equal(expected, Convert.ToString(cell.Value, CultureInfo.InvariantCulture));
+		}
+	}
+}
