@@ -9,7 +9,7 @@ namespace Cells.Tests
 {
 	public class FormulaCalculationTests
 	{
-		private static Workbook Calculate(string formula, out Cell cell)
+		private static Cell Calculate(string formula)
 		{
 			CultureInfo saved = Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
@@ -31,8 +31,7 @@ namespace Cells.Tests
 				cells["D3"].PutValue("c");
 				cells["G1"].Formula = formula;
 				workbook.CalculateFormula();
-				cell = cells["G1"];
-				return workbook;
+				return cells["G1"];
 			}
 			finally
 			{
@@ -79,9 +78,25 @@ namespace Cells.Tests
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
-			Cell cell;
-			Calculate(formula, out cell);
-			Assert.Equal(expected, Convert.ToString(cell.Value, CultureInfo.InvariantCulture));
+			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));
+		}
+
+		private class DoubleFunction : ICustomFunction
+		{
+			public object CalculateCustomFunction(string functionName, ArrayList paramsList, ArrayList contextObjects)
+			{
+				return functionName == "MYDOUBLE" ? (object)(Convert.ToDouble(paramsList[0]) * 2) : null;
+			}
+		}
+
+		[Fact]
+		public void ACustomFunctionAnswersAFunctionTheEngineDoesNotKnow()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=MYDOUBLE(21)";
+			workbook.CalculateFormula(new DoubleFunction());
+			Assert.Equal(42.0, Convert.ToDouble(cells["A1"].Value));
 		}
 	}
 }
