@@ -63,6 +63,8 @@ namespace Cells.Tests
 		[InlineData("=ROUND(STDEV(2,4,4,4,5,5,7,9),5)", "2.13809")]
 		[InlineData("=VLOOKUP(2,C1:D3,2,FALSE)", "b")]
 		[InlineData("=MATCH(3,C1:C3,0)", "3")]
+		[InlineData("=INDEX(C1:D3,3,2)", "c")]
+		[InlineData("=LOOKUP(2,C1:C3,D1:D3)", "b")]
 		[InlineData("=PROPER(\"hello world\")", "Hello World")]
 		[InlineData("=SUBSTITUTE(\"a-b-c\",\"-\",\"+\")", "a+b+c")]
 		[InlineData("=DAYS360(DATE(2020,1,31),DATE(2020,3,31))", "60")]

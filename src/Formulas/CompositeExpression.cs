@@ -322,6 +322,8 @@ namespace Formulas
 			case FunctionId.Match:
 				return LookupFunctions.EvaluateMatchPosition(args, context);
 			case FunctionId.Index:
+				return FunctionEvaluator.EvaluateIndex(this.kind, args, context);
+			case FunctionId.Lookup:
 				return LookupFunctions.EvaluateIndex(args, context);
 			case FunctionId.Slope:
 			case FunctionId.Intercept:
