@@ -29,6 +29,9 @@ namespace Cells.Tests
 				cells["D1"].PutValue("a");
 				cells["D2"].PutValue("b");
 				cells["D3"].PutValue("c");
+				cells["E1"].PutValue(1);
+				cells["E2"].PutValue(2);
+				cells["E3"].PutValue(3);
 				cells["G1"].Formula = formula;
 				workbook.CalculateFormula();
 				return cells["G1"];
@@ -77,6 +80,9 @@ namespace Cells.Tests
 		[InlineData("=IMABS(\"3+4i\")", "5")]
 		[InlineData("=DEC2BIN(10)", "1010")]
 		[InlineData("=HEX2DEC(\"FF\")", "255")]
+		[InlineData("=SLOPE(C1:C3,E1:E3)", "1")]
+		[InlineData("=INTERCEPT(C1:C3,E1:E3)", "0")]
+		[InlineData("=FORECAST(4,C1:C3,E1:E3)", "4")]
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
