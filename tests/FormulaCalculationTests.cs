@@ -75,6 +75,7 @@ namespace Cells.Tests
 		[InlineData("=ROUND(PMT(0.08/12,10,10000),2)", "-1037.03")]
 		[InlineData("=ROUND(FV(0.06/12,10,-200,-500,1),2)", "2581.4")]
 		[InlineData("=ROUND(TBILLPRICE(DATE(2008,3,31),DATE(2008,6,1),0.09),2)", "98.45")]
+		[InlineData("=ROUND(BINOMDIST(6,10,0.5,FALSE),6)", "0.205078")]
 		[InlineData("=ROUND(CHIDIST(18.307,10),3)", "0.05")]
 		[InlineData("=ROUND(NORMSINV(0.975),5)", "1.95996")]
 		[InlineData("=IMABS(\"3+4i\")", "5")]

@@ -198,7 +198,7 @@ namespace Formulas
 			case FunctionId.const_295:
 			case FunctionId.const_286:
 			case FunctionId.const_279:
-				return FormulaFunctions.EvaluateDistribution(id, args, context, CalculationMode.Numeric, args.Length);
+				return FormulaFunctions.EvaluateDistribution(id, args, context, CalculationMode.Numeric, args.Length - 1);
 			case FunctionId.const_161:
 			case FunctionId.const_111:
 			case FunctionId.const_112:
