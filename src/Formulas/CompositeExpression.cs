@@ -312,7 +312,9 @@ namespace Formulas
 			case FunctionId.SumIf:
 			{
 				ICellIterator range = FormulaOperations.GetNodeAsRange(args[0], context);
-				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range;
+				// The context hands one iterator out for each area, so the range summed and tested
+				// is walked through a copy.
+				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range is RangeIteratorBase ? ((RangeIteratorBase)range).Clone() : range;
 				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, false).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
 			}
 			case FunctionId.VLookup:

@@ -34,6 +34,13 @@ namespace Formulas
 		/// </summary>
 		public IExpression Process(ICellIterator[] iterators, bool[] required)
 		{
+			foreach (ICellIterator each in iterators)
+			{
+				if (each != null)
+				{
+					each.Reset();
+				}
+			}
 			ICellIterator iterator = iterators[0];
 			// A single cell: test each slot once. A slot with no value is judged by its blank
 			// rule, and the first failure stops the loop.
