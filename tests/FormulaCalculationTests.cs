@@ -110,5 +110,27 @@ namespace Cells.Tests
 			workbook.CalculateFormula(new DoubleFunction());
 			Assert.Equal(42.0, Convert.ToDouble(cells["A1"].Value));
 		}
+
+		[Fact]
+		public void AFormulaCellMetThroughAReferenceIsCalculatedFirst()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=A2+1";
+			cells["A2"].Formula = "=5";
+			workbook.CalculateFormula();
+			Assert.Equal(6.0, Convert.ToDouble(cells["A1"].Value));
+			Assert.Equal(5.0, Convert.ToDouble(cells["A2"].Value));
+		}
+
+		[Fact]
+		public void AFormulaReferringToItselfReadsZeroForItself()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=A1+1";
+			workbook.CalculateFormula();
+			Assert.Equal(1.0, Convert.ToDouble(cells["A1"].Value));
+		}
 	}
 }

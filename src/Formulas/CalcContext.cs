@@ -294,6 +294,10 @@ internal class CalcContext2
 
 	internal void PushCell(CellFormula formula)
 	{
+		if (shared != null)
+		{
+			CellStackTop = shared.CellStackTop;
+		}
 		if (CellStackTop == CellStack.Length && shared == null)
 		{
 			GrowStack();

@@ -15,6 +15,12 @@ namespace App.Layout
 
 		private CellValue currentCell;
 
+		internal FormulaCalculator(CalcContext2 context)
+		{
+			this.context = context;
+			this.cellBuffer = new CellValue();
+		}
+
 		public bool Matches(RowData rowData, int index)
 		{
 			// The read fills a reused buffer, so currentCell is valid only until the next call.
