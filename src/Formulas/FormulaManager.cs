@@ -136,6 +136,28 @@ namespace Formulas
 		}
 
 		/// <summary>
+		/// The index of the sheet reference from first to last sheet of book (a link's index;
+		/// 0 is this workbook), added when it is new and add is true; -1 when it is new and add
+		/// is false.
+		/// </summary>
+		internal int method_11(int book, int firstSheet, int lastSheet, bool add)
+		{
+			for (int i = 0; i < this.externSheets.Count; i++)
+			{
+				CompositeKey key = (CompositeKey)this.externSheets[i];
+				if (key.Major == book && key.Minor == firstSheet && key.Revision == lastSheet)
+				{
+					return i;
+				}
+			}
+			if (!add)
+			{
+				return -1;
+			}
+			return this.externSheets.Add(new CompositeKey((ushort)book, (ushort)firstSheet, (ushort)lastSheet));
+		}
+
+		/// <summary>
 		/// The number of sheet references (EXTERNSHEET entries).
 		/// </summary>
 		internal int Count

@@ -47,7 +47,7 @@ namespace PivotTableWriting
 
 		private void WriteNames()
 		{
-			ArrayList arrayList = this.sheetData.GetNames();
+			ArrayList arrayList = this.sheetData.method_0();
 			if (arrayList.Count <= 0)
 			{
 				return;

@@ -14,5 +14,10 @@ namespace Aspose.Cells
 		/// leave them.
 		/// </summary>
 		internal Hashtable ReferenceMap;
+
+		/// <summary>
+		/// Whether a copied OLE object keeps the name of its source file.
+		/// </summary>
+		internal bool bool_0;
 	}
 }

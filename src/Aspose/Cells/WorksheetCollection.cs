@@ -29,7 +29,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbooks formulas refer to, by book index; entry 0 is this workbook.
 		/// </summary>
-		private System.Collections.Generic.List<SheetData> externalLinks;
+		private SheetLinkList externalLinks;
 
 		/// <summary>
 		/// The workbook's fonts; entry 0 is the default font. Font indexes as records give them
@@ -361,16 +361,61 @@ namespace Aspose.Cells
 		/// The workbooks formulas refer to, by book index: entry 0 is this workbook (an internal
 		/// link), linked workbooks follow.
 		/// </summary>
-		internal System.Collections.Generic.List<SheetData> GetExternalLinks()
+		internal SheetLinkList GetExternalLinks()
 		{
 			if (this.externalLinks == null)
 			{
 				SheetData self = new SheetData();
 				self.Type = LinkEntryType.Item1;
-				this.externalLinks = new System.Collections.Generic.List<SheetData>();
+				this.externalLinks = new SheetLinkList();
 				this.externalLinks.Add(self);
 			}
 			return this.externalLinks;
+		}
+
+		private int oleObjectCount;
+
+		private ns63.CompoundFileReader linkStorage;
+
+		private PictureStore pictures;
+
+		/// <summary>
+		/// The number of OLE objects numbered so far; each new one takes the next number.
+		/// </summary>
+		internal int method_0()
+		{
+			return this.oleObjectCount;
+		}
+
+		internal void method_1(int value)
+		{
+			this.oleObjectCount = value;
+		}
+
+		/// <summary>
+		/// The storages of the workbook's OLE links (one "LNK" stream per linked object); null
+		/// until a link is made.
+		/// </summary>
+		internal ns63.CompoundFileReader method_8()
+		{
+			return this.linkStorage;
+		}
+
+		internal void method_9(ns63.CompoundFileReader value)
+		{
+			this.linkStorage = value;
+		}
+
+		/// <summary>
+		/// The pictures the drawing objects of the workbook show.
+		/// </summary>
+		internal PictureStore method_76()
+		{
+			if (this.pictures == null)
+			{
+				this.pictures = new PictureStore();
+			}
+			return this.pictures;
 		}
 	}
 }

@@ -21,15 +21,15 @@ namespace App.Formatting.Tokens
 			this.sheetData = sheetData;
 		}
 
-		internal int SheetIndex
+		/// <summary>
+		/// The sheet the name is scoped to; for an OLE link, the number of its storage.
+		/// </summary>
+		internal int method_3()
 		{
-			get
-			{
-				return this.sheetIndex;
-			}
+			return this.sheetIndex;
 		}
 
-		internal void SetSheetIndex(int index)
+		internal void method_4(int index)
 		{
 			this.sheetIndex = index;
 		}
@@ -39,7 +39,7 @@ namespace App.Formatting.Tokens
 			return this.flags;
 		}
 
-		internal void SetFlags(ushort flags)
+		internal void method_11(ushort flags)
 		{
 			this.flags = flags;
 		}

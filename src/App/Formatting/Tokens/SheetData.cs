@@ -4,7 +4,7 @@ using System.Collections;
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// One link to another workbook (Item0), a DDE source (Item3) or an OLE object (Item4): the
+	/// One link to another workbook (Item0), a DDE source (Item3) or an OLE object (const_4): the
 	/// linked file, the names of its sheets, its defined names and the values cached from each
 	/// of its sheets.
 	/// </summary>
@@ -45,7 +45,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The defined names (FormulaExpression), never null.
 		/// </summary>
-		internal ArrayList GetNames()
+		internal ArrayList method_0()
 		{
 			return this.names;
 		}

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using App.Formatting.Tokens;
+using App.Drawing.Placement;
 using App.Helpers;
 using GradientSerialization;
 using ns63;
@@ -630,7 +631,7 @@ namespace Aspose.Cells.Drawing
             if (this.IsLink && this.linkIndex == -1)
             {
                 WorksheetCollection worksheetCollection = this.Shapes.method_33();
-                SheetLinkList sheetLinks = worksheetCollection.method_35();
+                SheetLinkList sheetLinks = worksheetCollection.GetExternalLinks();
                 for (int i = 0; i < sheetLinks.Count; i++)
                 {
                     SheetData sheetData = sheetLinks[i];
@@ -666,7 +667,7 @@ namespace Aspose.Cells.Drawing
         internal int FindEntryIndex()
         {
             int sheetIndex = this.method_29().method_27().method_12(this.linkIndex);
-            SheetData sheetData = this.method_29().method_35()[sheetIndex];
+            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int i;
             for (i = 0; i < sheetData.method_0().Count; i++)
             {
@@ -686,24 +687,24 @@ namespace Aspose.Cells.Drawing
         internal void SelectLinkEntry(int entryIndex)
         {
             int sheetIndex = this.method_29().method_27().method_12(this.linkIndex);
-            SheetData sheetData = this.method_29().method_35()[sheetIndex];
+            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             FormulaExpression expression = (FormulaExpression)sheetData.method_0()[entryIndex];
             this.oleIndex = expression.method_3();
             string progID = null;
             string sourceFullName = null;
-            sheetData.method_20(out progID, out sourceFullName);
+            sheetData.GetLinkParts(out progID, out sourceFullName);
             this.ProgID = progID;
             this.sourceFullName = sourceFullName;
         }
 
         internal void LinkToWorksheetSource(string sourcePath)
         {
-            WorksheetCollection worksheetCollection = this.shapeCollection_0.method_33();
-            int sheetIndex = worksheetCollection.method_35().method_2(this.progId, sourcePath, true);
-            SheetData sheetData = worksheetCollection.method_35()[sheetIndex];
+            WorksheetCollection worksheetCollection = this.Shapes.method_33();
+            int sheetIndex = worksheetCollection.GetExternalLinks().method_2(this.progId, sourcePath, true);
+            SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
             int num = worksheetCollection.method_27().method_11(sheetIndex, 65534, 65534, true);
             this.linkIndex = num;
-            this.sourceFullName = sheetData.method_25();
+            this.sourceFullName = sheetData.GetFileName();
             if (sheetData.Type == LinkEntryType.const_4)
             {
                 if (worksheetCollection.method_8() == null)
@@ -717,14 +718,14 @@ namespace Aspose.Cells.Drawing
                     sheetData.method_0().Add(expression);
                     expression.method_4(this.oleIndex);
                     expression.method_11(86);
-                    string text = "LNK" + NumberFormatter.smethod_11(this.oleIndex);
+                    string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                     MemoryStream memoryStream = new MemoryStream();
                     worksheetCollection.method_8().method_9().Add(text, memoryStream);
                     return;
                 }
                 FormulaExpression firstExpression = (FormulaExpression)sheetData.method_0()[0];
                 this.oleIndex = firstExpression.method_3();
-                firstExpression.method_11((ushort)(firstExpression.method_10() | 16));
+                firstExpression.method_11((ushort)(firstExpression.GetFlags() | 16));
             }
         }
 
@@ -855,7 +856,7 @@ namespace Aspose.Cells.Drawing
                 return null;
             }
             WorksheetCollection worksheetCollection = this.Shapes.method_33();
-            SheetLinkList sheetLinks = worksheetCollection.method_35();
+            SheetLinkList sheetLinks = worksheetCollection.GetExternalLinks();
             num += ((worksheetCollection.method_32() > num) ? 1 : 0);
             return string.Concat(new object[]
             {
@@ -882,9 +883,9 @@ namespace Aspose.Cells.Drawing
             }
             this.optionFlags = 3;
             int sheetIndex = int.Parse(text);
-            WorksheetCollection worksheetCollection = this.shapeCollection_0.method_33();
-            SheetData sheetData = worksheetCollection.method_35()[sheetIndex];
-            this.sourceFullName = sheetData.method_25();
+            WorksheetCollection worksheetCollection = this.Shapes.method_33();
+            SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
+            this.sourceFullName = sheetData.GetFileName();
             this.linkIndex = this.method_29().method_27().method_11(sheetIndex, 65534, 65534, true);
             if (sheetData.Type == LinkEntryType.const_4)
             {
@@ -893,7 +894,7 @@ namespace Aspose.Cells.Drawing
                     worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
-                string text2 = "LNK" + NumberFormatter.smethod_11(this.oleIndex);
+                string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                 worksheetCollection.method_8().method_9().Add(text2, memoryStream);
                 if (sheetData.method_0().Count == 0)
                 {
@@ -906,7 +907,7 @@ namespace Aspose.Cells.Drawing
                 }
                 FormulaExpression firstExpression = (FormulaExpression)sheetData.method_0()[0];
                 firstExpression.method_4(this.oleIndex);
-                firstExpression.method_11((ushort)(firstExpression.method_10() | 16));
+                firstExpression.method_11((ushort)(firstExpression.GetFlags() | 16));
             }
         }
 
@@ -929,7 +930,7 @@ namespace Aspose.Cells.Drawing
             int num = (int)BitConverter.ToUInt16(array, 5);
             this.linkIndex = num;
             int sheetIndex = this.method_29().method_27().method_12(num);
-            SheetData sheetData = this.method_29().method_35()[sheetIndex];
+            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int num2 = (int)BitConverter.ToUInt16(array, 7);
             FormulaExpression expression = (FormulaExpression)sheetData.method_0()[num2 - 1];
             if (sheetData.Type == LinkEntryType.const_4)
@@ -939,10 +940,10 @@ namespace Aspose.Cells.Drawing
                     worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
-                string text = "LNK" + NumberFormatter.smethod_11(this.oleIndex);
+                string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                 worksheetCollection.method_8().method_9().Add(text, memoryStream);
                 expression.method_4(this.oleIndex);
-                expression.method_11((ushort)(expression.method_10() | 16));
+                expression.method_11((ushort)(expression.GetFlags() | 16));
             }
         }
 
@@ -1081,7 +1082,7 @@ namespace Aspose.Cells.Drawing
             get
             {
                 OleImageEntry imageEntry = this.GetImageEntry();
-                if (imageEntry != null && imageEntry.method_4() != null && imageEntry.method_4().method_6() != null)
+                if (imageEntry != null && imageEntry.ImageData != null)
                 {
                     return imageEntry.ImageFormat;
                 }

@@ -689,5 +689,19 @@ namespace Aspose.Cells.Drawing
 		private TextOverflowType textVerticalOverflow = TextOverflowType.Overflow;
 
 		private TextOverflowType textHorizontalOverflow = TextOverflowType.Overflow;
+
+		private App.Shapes.GeometryValues adjustValues;
+
+		/// <summary>
+		/// The adjust values of the shape's preset geometry, in the order the preset reads them.
+		/// </summary>
+		internal App.Shapes.GeometryValues method_32()
+		{
+			if (this.adjustValues == null)
+			{
+				this.adjustValues = new App.Shapes.GeometryValues();
+			}
+			return this.adjustValues;
+		}
 	}
 }

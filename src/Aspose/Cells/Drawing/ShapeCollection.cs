@@ -127,6 +127,55 @@ namespace Aspose.Cells.Drawing
 			this.Add(shape);
 		}
 
+		/// <summary>
+		/// The OLE objects among the shapes.
+		/// </summary>
+		public OleObjectCollection OleObjects
+		{
+			get
+			{
+				if (this.oleObjects == null)
+				{
+					this.oleObjects = new OleObjectCollection(this);
+				}
+				return this.oleObjects;
+			}
+		}
+
+		/// <summary>
+		/// Adds an OLE object showing imageData (a picture; null for none), numbered after the
+		/// workbook's other OLE objects.
+		/// </summary>
+		internal OleObject AddOleObject(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width, byte[] imageData)
+		{
+			OleObject oleObject = new OleObject(this);
+			WorksheetCollection worksheets = this.method_33();
+			worksheets.method_1(worksheets.method_0() + 1);
+			oleObject.SetOleIndex(worksheets.method_0());
+			if (imageData != null)
+			{
+				oleObject.SetImageIndex(worksheets.method_76().method_0().Add(new OleImageEntry(imageData)));
+			}
+			this.Place(oleObject, upperLeftRow, top, upperLeftColumn, left, height, width);
+			this.OleObjects.Add(oleObject);
+			return oleObject;
+		}
+
+		/// <summary>
+		/// Takes a shape out of the collection.
+		/// </summary>
+		internal void method_15(Shape shape)
+		{
+			this.InnerList.Remove(shape);
+		}
+
+		internal WorksheetCollection method_33()
+		{
+			return this.worksheet.method_2();
+		}
+
+		private OleObjectCollection oleObjects;
+
 		private Worksheet worksheet;
 	}
 }
