@@ -1,8 +1,13 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
+using App.Rendering2;
+using App.Shapes;
 using Xunit;
 
 namespace Cells.Tests
@@ -68,6 +73,74 @@ namespace Cells.Tests
 			read.ParseStorageBytes(storage);
 			Assert.Equal(data, read.ObjectData);
 			Assert.False(read.IsNativeStorage());
+		}
+
+		/// <summary>
+		/// Has a painter draw on the surface it is given.
+		/// </summary>
+		private class PaintSink : ISparklineItem
+		{
+			internal Action<IGraphicsContext> Paint;
+
+			public IGraphicsContext Host { get; set; }
+
+			public void Draw()
+			{
+				this.Paint(this.Host);
+			}
+
+			public bool Visible { get; set; }
+
+			public int Priority
+			{
+				get { return 0; }
+			}
+		}
+
+		/// <summary>
+		/// A 100x100 auto shape element filled red with a 1 pt black line, drawn by paint.
+		/// </summary>
+		private static Bitmap Paint(Action<IGraphicsContext, ShapeElement> paint, params int[] adjustValues)
+		{
+			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			element.Width = 100f;
+			element.Height = 100f;
+			element.Fill.method_3(Color.Red);
+			element.Line.Weight = 1f;
+			element.Text = "";
+			element.Font = new System.Drawing.Font("Arial", 10f);
+			if (adjustValues.Length > 0)
+			{
+				element.class394_0 = new GeometryValues();
+				foreach (int value in adjustValues)
+				{
+					element.class394_0.arrayList_0.Add(value);
+				}
+			}
+			PaintSink sink = new PaintSink();
+			sink.Paint = host => paint(host, element);
+			return ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, sink).imethod_3();
+		}
+
+		[Fact]
+		public void DispatchedMathPlusPainterDrawsACross()
+		{
+			Bitmap bitmap = Paint(ShapeRenderer2.PaintShapeKind139);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 50).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 20).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 50).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(20, 20).A);
+			Assert.Equal(0, bitmap.GetPixel(50, 5).A);
+		}
+
+		[Fact]
+		public void OctagonCutsItsCornersByItsAdjustValue()
+		{
+			Bitmap cut = Paint(ShapeRenderer2.PaintShapeKind36);
+			Assert.Equal(0, cut.GetPixel(4, 4).A);
+			Assert.Equal(Color.Red.ToArgb(), cut.GetPixel(50, 50).ToArgb());
+			Bitmap square = Paint(ShapeRenderer2.PaintShapeKind36, 0);
+			Assert.Equal(Color.Red.ToArgb(), square.GetPixel(4, 4).ToArgb());
 		}
 	}
 }

@@ -1,0 +1,37 @@
+using System;
+
+namespace App.Shapes
+{
+	/// <summary>
+	/// Reads the adjust values of a shape's preset geometry, falling back to the preset's default
+	/// where the shape gives none.
+	/// </summary>
+	internal static class PresetAdjust
+	{
+		/// <summary>
+		/// Adjust value index as a fraction: the stored value (or defaultValue) over 100000.
+		/// </summary>
+		internal static float Get(ShapeElement shape, int index, int defaultValue)
+		{
+			return PresetAdjust.GetRaw(shape, index, defaultValue) / 100000f;
+		}
+
+		/// <summary>
+		/// Adjust value index as an angle in degrees: the stored value (or defaultValue) is in
+		/// 60000ths of a degree.
+		/// </summary>
+		internal static float GetAngle(ShapeElement shape, int index, int defaultValue)
+		{
+			return PresetAdjust.GetRaw(shape, index, defaultValue) / 60000f;
+		}
+
+		private static float GetRaw(ShapeElement shape, int index, int defaultValue)
+		{
+			if (shape.class394_0 != null && index < shape.class394_0.arrayList_0.Count)
+			{
+				return Convert.ToSingle(shape.class394_0.arrayList_0[index]);
+			}
+			return defaultValue;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+
+namespace App.Shapes
+{
+	internal class ShapePainter306 : ShapeRenderer
+	{
+		internal ShapePainter306(IGraphicsContext graphics, float left, float top, ShapeElement shape) : base(graphics, left, top, shape)
+		{
+		}
+
+		/// <summary>
+		/// The math equal preset: two bars adj1 (23520, of the shorter side) thick, adj2 (11760) apart, across 73.49% of the width.
+		/// </summary>
+		internal override GraphicsPath CreatePath(RectangleF bounds)
+		{
+			float x = bounds.X;
+			float y = bounds.Y;
+			float w = bounds.Width;
+			float h = bounds.Height;
+			float ss = Math.Min(w, h);
+			float t = ss * PresetAdjust.Get(Shape, 0, 23520);
+			float hc = x + w / 2f;
+			float vc = y + h / 2f;
+			float dx = w * 0.36745f;
+			float gap = ss * PresetAdjust.Get(Shape, 1, 11760);
+			GraphicsPath path = new GraphicsPath();
+			path.AddRectangle(new RectangleF(hc - dx, vc - gap / 2f - t, 2f * dx, t));
+			path.AddRectangle(new RectangleF(hc - dx, vc + gap / 2f, 2f * dx, t));
+			return path;
+		}
+	}
+}
