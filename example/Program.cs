@@ -29,7 +29,7 @@ namespace Example
 			PageJob.Run(outputFolder);
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
-			OleJob.Run(outputFolder);
+			OleSparklineJob.Run(outputFolder);
 			return 0;
 		}
 	}

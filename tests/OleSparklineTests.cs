@@ -5,9 +5,12 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
+using Aspose.Cells.Charts;
 using Aspose.Cells.Drawing;
+using Aspose.Cells.Rendering;
 using App.Rendering2;
 using App.Shapes;
+using App.Sparklines;
 using Xunit;
 
 namespace Cells.Tests
@@ -141,6 +144,78 @@ namespace Cells.Tests
 			Assert.Equal(Color.Red.ToArgb(), cut.GetPixel(50, 50).ToArgb());
 			Bitmap square = Paint(ShapeRenderer2.PaintShapeKind36, 0);
 			Assert.Equal(Color.Red.ToArgb(), square.GetPixel(4, 4).ToArgb());
+		}
+
+		private static readonly Color SeriesBlue = Color.FromArgb(0x37, 0x60, 0x92);
+
+		private static Bitmap PageImage(Worksheet sheet)
+		{
+			MemoryStream stream = new MemoryStream();
+			new SheetRender(sheet, new ImageOrPrintOptions()).ToImage(0, stream);
+			stream.Position = 0;
+			return new Bitmap(stream);
+		}
+
+		private static int CountNear(Bitmap bitmap, Color color)
+		{
+			int count = 0;
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				for (int y = 0; y < 200; y++)
+				{
+					Color pixel = bitmap.GetPixel(x, y);
+					if (Math.Abs(pixel.R - color.R) < 24 && Math.Abs(pixel.G - color.G) < 24 && Math.Abs(pixel.B - color.B) < 24)
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		[Fact]
+		public void PageImageDrawsALineSparklineInItsCell()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			double[] values = { 1, 5, 2, 8 };
+			for (int i = 0; i < values.Length; i++)
+			{
+				sheet.Cells[0, i].PutValue(values[i]);
+			}
+			Bitmap without = PageImage(sheet);
+			sheet.SparklineGroupCollection.Add(SparklineType.Line, "A1:D1", false, CellArea.CreateCellArea("E1", "E1"));
+			Bitmap with = PageImage(sheet);
+			Assert.Equal(0, CountNear(without, SeriesBlue));
+			Assert.True(CountNear(with, SeriesBlue) > 20);
+		}
+
+		[Fact]
+		public void OneSparklineForEachRowOrColumnOfTheData()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			int rows = sheet.SparklineGroupCollection.Add(SparklineType.Column, "Sheet1!$A$1:$D$3", false, CellArea.CreateCellArea("E1", "E3"));
+			int columns = sheet.SparklineGroupCollection.Add(SparklineType.Column, "A1:D3", true, CellArea.CreateCellArea("A4", "D4"));
+			Assert.Equal(3, sheet.SparklineGroupCollection[rows].Count);
+			Assert.Equal(2, sheet.SparklineGroupCollection[rows][2].Row);
+			Assert.Equal(4, sheet.SparklineGroupCollection[columns].Count);
+			Assert.Equal(3, sheet.SparklineGroupCollection[columns][3].Column);
+			Assert.Throws<CellsException>(() => sheet.SparklineGroupCollection.Add(SparklineType.Line, "A1:D3", false, CellArea.CreateCellArea("E1", "E2")));
+		}
+
+		[Fact]
+		public void WinLossDrawsPositivesUpAndNegativesRedBelowTheMiddle()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			sheet.Cells[0, 0].PutValue(3);
+			sheet.Cells[0, 1].PutValue(-2);
+			SparklineGroup group = sheet.SparklineGroupCollection[sheet.SparklineGroupCollection.Add(SparklineType.Stacked, "A1:B1", false, CellArea.CreateCellArea("C1", "C1"))];
+			SparklineRenderer renderer = new SparklineRenderer(group, group[0], 40, 20);
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).imethod_3();
+			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(11, 5).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(11, 14).A);
+			Assert.Equal(Color.FromArgb(0xD0, 0, 0).ToArgb(), bitmap.GetPixel(29, 14).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(29, 5).A);
 		}
 	}
 }

@@ -6,6 +6,9 @@ using System.Drawing.Printing;
 using System.IO;
 using Aspose.Cells;
 using Aspose.Cells.Rendering;
+using Aspose.Cells.Charts;
+using App.Rendering2;
+using App.Sparklines;
 
 namespace ArabicShaping
 {
@@ -36,6 +39,16 @@ namespace ArabicShaping
 			Cells cells = worksheet.Cells;
 			int maxRow = cells.MaxDataRow;
 			int maxColumn = cells.MaxDataColumn;
+			// The cells sparklines are drawn in belong to the printed range.
+			SparklineGroupCollection sparklineGroups = worksheet.SparklineGroupCollection;
+			for (int g = 0; g < sparklineGroups.Count; g++)
+			{
+				for (int i = 0; i < sparklineGroups[g].Count; i++)
+				{
+					maxRow = Math.Max(maxRow, sparklineGroups[g][i].Row);
+					maxColumn = Math.Max(maxColumn, sparklineGroups[g][i].Column);
+				}
+			}
 			if (maxRow < 0 || maxColumn < 0)
 			{
 				return;
@@ -160,6 +173,7 @@ namespace ArabicShaping
 					graphics.DrawLine(pen, (PointF)lines[i], (PointF)lines[i + 1]);
 				}
 			}
+			this.DrawSparklines(pageIndex, graphics);
 			foreach (PageTextItem item in texts)
 			{
 				Color color = item.Font.Color;
@@ -167,6 +181,50 @@ namespace ArabicShaping
 				using (Brush brush = new SolidBrush(color.IsEmpty ? Color.Black : color))
 				{
 					graphics.DrawString(item.Text, font, brush, item.X, item.Y, TextMeasure.Format);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Draws each sparkline whose cell is on page pageIndex: a SparklineRenderer draws it on an
+		/// image the size of its cell, which is put in the cell.
+		/// </summary>
+		private void DrawSparklines(int pageIndex, Graphics graphics)
+		{
+			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
+			Cells cells = holder.worksheet_0.Cells;
+			SparklineGroupCollection sparklineGroups = holder.worksheet_0.SparklineGroupCollection;
+			for (int g = 0; g < sparklineGroups.Count; g++)
+			{
+				SparklineGroup group = sparklineGroups[g];
+				for (int i = 0; i < group.Count; i++)
+				{
+					Sparkline sparkline = group[i];
+					if (sparkline.Row < holder.int_0 || sparkline.Row > holder.int_1 || sparkline.Column < holder.int_2 || sparkline.Column > holder.int_3)
+					{
+						continue;
+					}
+					float left = MarginLeft;
+					for (int c = holder.int_2; c < sparkline.Column; c++)
+					{
+						left += cells.GetColumnWidthPixel(c);
+					}
+					float top = MarginTop;
+					for (int r = holder.int_0; r < sparkline.Row; r++)
+					{
+						top += cells.GetRowHeightPixel(r);
+					}
+					int width = cells.GetColumnWidthPixel(sparkline.Column);
+					int height = cells.GetRowHeightPixel(sparkline.Row);
+					if (width <= 0 || height <= 0)
+					{
+						continue;
+					}
+					SparklineRenderer renderer = new SparklineRenderer(group, sparkline, width, height);
+					using (Bitmap image = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Png, this.options, null, renderer).imethod_3())
+					{
+						graphics.DrawImage(image, left, top, width, height);
+					}
 				}
 			}
 		}

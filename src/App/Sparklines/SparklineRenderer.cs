@@ -12,6 +12,19 @@ namespace App.Sparklines
 		private int height;
 		private IGraphicsContext host;
 		private bool visible;
+
+		/// <summary>
+		/// Draws sparkline of sparklineGroup in a box of width by height pixels.
+		/// </summary>
+		internal SparklineRenderer(SparklineGroup sparklineGroup, Sparkline sparkline, int width, int height)
+		{
+			this.sparklineGroup = sparklineGroup;
+			this.sparkline = sparkline;
+			this.width = width;
+			this.height = height;
+			this.visible = true;
+		}
+
 		public IGraphicsContext Host
 		{
 			get

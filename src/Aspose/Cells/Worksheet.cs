@@ -227,5 +227,22 @@ namespace Aspose.Cells
 		{
 			return this.transitionEvaluation;
 		}
+
+		private Aspose.Cells.Charts.SparklineGroupCollection sparklineGroups;
+
+		/// <summary>
+		/// The sparkline groups of the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.SparklineGroupCollection SparklineGroupCollection
+		{
+			get
+			{
+				if (this.sparklineGroups == null)
+				{
+					this.sparklineGroups = new Aspose.Cells.Charts.SparklineGroupCollection(this);
+				}
+				return this.sparklineGroups;
+			}
+		}
 	}
 }

@@ -3,15 +3,18 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
+using Aspose.Cells.Charts;
 using Aspose.Cells.Drawing;
+using Aspose.Cells.Rendering;
 
 namespace Example
 {
-	public static class OleJob
+	public static class OleSparklineJob
 	{
 		/// <summary>
 		/// Embeds the bytes of a small word-processing document in an OLE object of a worksheet
-		/// and prints the format and program id it resolves to.
+		/// and prints the format and program id it resolves to; then draws a page with a line
+		/// sparkline of four values to a PNG file.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -32,6 +35,17 @@ namespace Example
 			OleObject ole = oleObjects[oleObjects.Add(1, 1, 60, 80, null)];
 			ole.ObjectData = docx.ToArray();
 			Console.WriteLine("OLE object: " + ole.ObjectData.Length + " bytes embedded, format " + ole.FileFormatType + ", program id " + ole.ProgID);
+
+			Worksheet sheet = workbook.Worksheets[0];
+			double[] values = { 1, 5, 2, 8 };
+			for (int i = 0; i < values.Length; i++)
+			{
+				sheet.Cells[0, i].PutValue(values[i]);
+			}
+			sheet.SparklineGroupCollection.Add(SparklineType.Line, "A1:D1", false, CellArea.CreateCellArea("E1", "E1"));
+			string imagePath = Path.Combine(outputFolder, "sparkline.png");
+			new SheetRender(sheet, new ImageOrPrintOptions()).ToImage(0, imagePath);
+			Console.WriteLine("Sparkline: line of A1:D1 drawn in E1 of " + Path.GetFileName(imagePath) + " (" + new FileInfo(imagePath).Length + " bytes)");
 		}
 	}
 }
