@@ -93,6 +93,21 @@ namespace Cells.Tests
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));
 		}
 
+		[Fact]
+		public void AnArrayFormulaGivesEachCellOfItsAreaItsElement()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 3; i++)
+			{
+				cells[i, 4].PutValue(i + 1);
+				cells[i, 5].PutValue(i + 4);
+			}
+			cells["G1"].SetArrayFormula("=E1:E3*F1:F3", 3, 1);
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 4.0, 10.0, 18.0 }, new object[] { cells["G1"].Value, cells["G2"].Value, cells["G3"].Value });
+		}
+
 		private class DoubleFunction : ICustomFunction
 		{
 			public object CalculateCustomFunction(string functionName, ArrayList paramsList, ArrayList contextObjects)

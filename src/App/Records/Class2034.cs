@@ -316,7 +316,7 @@ namespace App.Records
 			writer.StartElement("c");
 			writer.WriteAttributeString("r", cell.Name);
 			string value = null;
-			object raw = cell.class972_0.Value;
+			object raw = formula == null ? cell.class972_0.Value : cell.Value;
 			switch (cell.Type)
 			{
 			case CellValueType.IsString:
@@ -328,7 +328,7 @@ namespace App.Records
 				else
 				{
 					writer.WriteAttributeString("t", "str");
-					value = ((TextValue)raw).Text;
+					value = (string)raw;
 				}
 				break;
 			case CellValueType.IsBool:

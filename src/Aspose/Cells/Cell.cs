@@ -37,10 +37,6 @@ namespace Aspose.Cells
 		/// </summary>
 		private Style style;
 
-		private byte[] formula;
-
-		private byte[] arrayFormula;
-
 		internal Cell(Row row, int index)
 			: this(row, index, row.rowData.ReadCell(index, new CellValue(), 7), true)
 		{
@@ -67,15 +63,25 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The cell's formula tokens with the cell's area; null for a cell without a formula.
+		/// The cell's formula tokens with the cell's area: an array formula's header gives the
+		/// whole array's; null for a cell without a formula.
 		/// </summary>
 		internal FormulaInfo GetFormulaBody()
 		{
-			if (this.formula == null)
+			CellFormula formula = this.GetCellFormula();
+			if (formula == null)
 			{
 				return null;
 			}
-			return new FormulaInfo(this.formula, CellArea.CreateCellArea(this.Row, this.Column, this.Row, this.Column), this.arrayFormula != null);
+			return formula.GetFormulaObject() ?? new FormulaInfo(formula.Formula, CellArea.CreateCellArea(this.Row, this.Column, this.Row, this.Column), false);
+		}
+
+		/// <summary>
+		/// The formula the row store keeps for the cell; null for a cell without one.
+		/// </summary>
+		internal CellFormula GetCellFormula()
+		{
+			return this.class972_0.Type == CellValueType2.Formula ? (CellFormula)this.class972_0.Value : null;
 		}
 
 		/// <summary>
@@ -140,7 +146,13 @@ namespace Aspose.Cells
 			get
 			{
 				object value = this.class972_0.Value;
-				switch (this.class972_0.Type)
+				CellValueType2 type = this.class972_0.Type;
+				if (type == CellValueType2.Formula)
+				{
+					type = ((CellFormula)value).ValueType;
+					value = ((CellFormula)value).Value;
+				}
+				switch (type)
 				{
 					case CellValueType2.Number:
 						if (this.isDate)
@@ -153,7 +165,7 @@ namespace Aspose.Cells
 					case CellValueType2.Error:
 						return ErrorText((byte)value);
 					case CellValueType2.String:
-						return ((TextValue)value).Text;
+						return value is TextValue ? ((TextValue)value).Text : value;
 					default:
 						return value;
 				}
@@ -221,7 +233,8 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				switch (this.class972_0.Type)
+				CellFormula formula = this.GetCellFormula();
+				switch (formula == null ? this.class972_0.Type : formula.ValueType)
 				{
 					case CellValueType2.Blank:
 						return CellValueType.IsNull;
@@ -306,36 +319,52 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.formula == null)
+				CellFormula formula = this.GetCellFormula();
+				if (formula == null)
 				{
 					return null;
 				}
 				FormulaManager manager = this.cells_0.GetWorksheets().Formula;
-				if (manager.HasToken(1, this.formula))
+				if (formula.IsInArray)
 				{
 					int row, column;
-					manager.GetReference(this.formula, out row, out column);
-					byte[] tokens = this.cells_0[row, column].arrayFormula;
-					return tokens == null ? null : manager.GetFormula(tokens, row, column);
+					manager.GetReference(formula.Formula, out row, out column);
+					FormulaInfo body = this.cells_0[row, column].GetFormulaBody();
+					return body == null || !body.IsArray() ? null : manager.GetFormula(body.Formula, row, column);
 				}
-				return manager.GetFormula(this.formula, this.row.Index, this.Column);
+				return manager.GetFormula(formula.Formula, this.row.Index, this.Column);
 			}
 			set
 			{
 				if (value == null || value.Length == 0)
 				{
-					this.formula = null;
+					if (this.GetCellFormula() != null)
+					{
+						this.ClearValue();
+					}
 					return;
 				}
-				this.formula = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, value, 0);
-				this.ClearValue();
-				this.isDate = false;
+				this.SetFormula(new CellFormula(this.row.Index, this.Column, this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, value, 0)));
 			}
 		}
 
 		/// <summary>
+		/// Puts formula into the sheet's formula list and the row store as the cell's value.
+		/// </summary>
+		private void SetFormula(CellFormula formula)
+		{
+			this.ReleaseText();
+			this.cells_0.class977_0.Add(formula);
+			this.class972_0.Type = CellValueType2.Formula;
+			this.class972_0.Value = formula;
+			this.StoreValue();
+			this.isDate = false;
+		}
+
+		/// <summary>
 		/// Sets one formula over rowNumber rows and columnNumber columns from this cell. Each
-		/// cell of the area keeps a tExp token pointing here, and this cell keeps the tokens.
+		/// cell of the area keeps a tExp token pointing here, and this cell, the array's header,
+		/// keeps the tokens with the area.
 		/// </summary>
 		public void SetArrayFormula(string arrayFormula, int rowNumber, int columnNumber)
 		{
@@ -345,17 +374,18 @@ namespace Aspose.Cells
 			}
 			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, arrayFormula, 0);
 			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.Column);
+			CellArea area = CellArea.CreateCellArea(this.row.Index, this.Column, this.row.Index + rowNumber - 1, this.Column + columnNumber - 1);
 			for (int r = 0; r < rowNumber; r++)
 			{
 				for (int c = 0; c < columnNumber; c++)
 				{
-					Cell cell = this.cells_0[this.row.Index + r, this.Column + c];
-					cell.formula = reference;
-					cell.ClearValue();
-					cell.isDate = false;
+					int row = this.row.Index + r, column = this.Column + c;
+					CellFormula formula = r + c == 0 ? new FormulaHeaderCell(row, column, new FormulaInfo(tokens, area, true)) : new CellFormula(row, column);
+					formula.Formula = reference;
+					formula.SetInArray(true);
+					this.cells_0[row, column].SetFormula(formula);
 				}
 			}
-			this.arrayFormula = tokens;
 		}
 
 		/// <summary>
@@ -364,11 +394,13 @@ namespace Aspose.Cells
 		/// </summary>
 		internal byte[] GetFormulaTokens()
 		{
-			if (this.formula != null && this.formula.Length >= 5 && this.formula[0] == 1)
+			CellFormula formula = this.GetCellFormula();
+			if (formula != null && formula.IsInArray)
 			{
-				return this.cells_0[BitConverter.ToUInt16(this.formula, 1), BitConverter.ToUInt16(this.formula, 3)].arrayFormula;
+				FormulaInfo body = this.cells_0[BitConverter.ToUInt16(formula.Formula, 1), BitConverter.ToUInt16(formula.Formula, 3)].GetFormulaBody();
+				return body == null || !body.IsArray() ? null : body.Formula;
 			}
-			return this.formula;
+			return formula == null ? null : formula.Formula;
 		}
 
 		public virtual void PutValue(string stringValue)
@@ -432,7 +464,6 @@ namespace Aspose.Cells
 		{
 			if (objectValue == null)
 			{
-				this.formula = null;
 				this.ClearValue();
 				return;
 			}
@@ -473,7 +504,6 @@ namespace Aspose.Cells
 
 		private void SetValue(object value, bool isDate)
 		{
-			this.formula = null;
 			if (value is string)
 			{
 				this.SetStringValue((string)value);
@@ -520,10 +550,15 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Gives back the cell's shared-string entry, if it holds one.
+		/// Gives back the cell's shared-string entry or its place in the formula list, if it
+		/// holds one.
 		/// </summary>
 		private void ReleaseText()
 		{
+			if (this.class972_0.Type == CellValueType2.Formula)
+			{
+				this.cells_0.class977_0.RemoveAt(((CellFormula)this.class972_0.Value).Index);
+			}
 			if (this.class972_0.Type == CellValueType2.String)
 			{
 				TextValue entry = (TextValue)this.class972_0.Value;

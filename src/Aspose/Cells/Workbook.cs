@@ -168,19 +168,15 @@ namespace Aspose.Cells
 		{
 			Formulas.CalcContext2 context = new Formulas.CalcContext2(this, this.settings.GetCulture(), customFunction);
 			CellArea all = CellArea.CreateCellArea(0, 0, context.GetMaxRow(), context.GetMaxColumn());
-			// The row store holds each formula as a CellFormula while the sheets are calculated,
-			// so a formula met through a reference is calculated on demand.
+			// Every formula the row stores keep is calculated again, so a formula met through a
+			// reference is calculated on demand.
 			for (int i = 0; i < this.worksheets.Count; i++)
 			{
-				Cells cells = this.worksheets[i].Cells;
-				foreach (Cell cell in cells.EnumerateCells())
+				foreach (CellFormula formula in this.worksheets[i].Cells.class977_0.Formulas)
 				{
-					FormulaInfo body = cell.GetFormulaBody();
-					if (body != null)
+					if (formula != null)
 					{
-						CellFormula formula = new CellFormula(cell.Row, cell.Column, body.Formula);
-						cells.class977_0.Add(formula);
-						cell.SetRawValue(App.Layout.CellValueType2.Formula, formula, false);
+						formula.SetFormulaType(0);
 					}
 				}
 			}
@@ -188,27 +184,6 @@ namespace Aspose.Cells
 			{
 				context.Reset(this.worksheets[i]);
 				this.worksheets[i].Cells.ProcessArea(all, 0, 0, new App.Layout.FormulaCalculator(context), false, false);
-			}
-			for (int i = 0; i < this.worksheets.Count; i++)
-			{
-				Cells cells = this.worksheets[i].Cells;
-				foreach (Cell cell in cells.EnumerateCells())
-				{
-					CellFormula formula = cell.class972_0.Value as CellFormula;
-					if (formula == null)
-					{
-						continue;
-					}
-					cells.class977_0.RemoveAt(formula.Index);
-					if (formula.ValueType == App.Layout.CellValueType2.String)
-					{
-						cell.SetStringValue((string)formula.Value);
-					}
-					else
-					{
-						cell.SetRawValue(formula.ValueType, formula.Value, false);
-					}
-				}
 			}
 		}
 

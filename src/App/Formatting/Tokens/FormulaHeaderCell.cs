@@ -60,10 +60,10 @@ namespace App.Formatting.Tokens
 			cell.formulaInfo.Copy(this.formulaInfo, sourceSheets, destinationSheets);
 			// Sheet references are remapped only when options carry a SheetMap. Null options leave
 			// them as copied.
-			bool flag = options != null && options.SheetMap != null;
+			bool flag = options != null && options.ReferenceMap != null;
 			if (flag)
 			{
-				PrecedentResolver.RemapSheets(cell.GetFormulaObject().Formula, -1, -1, options.SheetMap, destinationSheets);
+				PrecedentResolver.UpdateReferences(cell.GetFormulaObject().Formula, -1, -1, options.ReferenceMap, destinationSheets);
 			}
 			return cell;
 		}
