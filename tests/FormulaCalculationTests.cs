@@ -88,6 +88,10 @@ namespace Cells.Tests
 		[InlineData("=INTERCEPT(C1:C3,E1:E3)", "0")]
 		[InlineData("=FORECAST(4,C1:C3,E1:E3)", "4")]
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
+		[InlineData("=SLOPE(C1:C3,C1:C3)", "1")]
+		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
+		[InlineData("=MDETERM({1,2;3,4})", "-2")]
+		[InlineData("=IMSUM(\"3+4i\",\"1-2i\")", "4+2i")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

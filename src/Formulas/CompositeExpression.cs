@@ -329,13 +329,23 @@ namespace Formulas
 				return LookupFunctions.EvaluateIndex(args, context);
 			case FunctionId.Slope:
 			case FunctionId.Intercept:
-				return RegressionStatistics.LinearFit(id, null, FormulaOperations.GetNodeAsRange(args[0], context), FormulaOperations.GetNodeAsRange(args[1], context), context);
 			case FunctionId.Forecast:
-				return RegressionStatistics.LinearFit(id, args[0], FormulaOperations.GetNodeAsRange(args[1], context), FormulaOperations.GetNodeAsRange(args[2], context), context);
+			{
+				int first = id == FunctionId.Forecast ? 1 : 0;
+				ICellIterator knownY = FormulaOperations.GetNodeAsRange(args[first], context);
+				return RegressionStatistics.LinearFit(id, first == 1 ? args[0] : null, knownY, CompositeExpression.GetOtherRange(args[first + 1], knownY, context), context);
+			}
 			case FunctionId.Correl:
 			case FunctionId.Covar:
 			case FunctionId.Steyx:
-				return RegressionStatistics.CorrelationTest(id, FormulaOperations.GetNodeAsRange(args[0], context), FormulaOperations.GetNodeAsRange(args[1], context), context);
+			{
+				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
+				return RegressionStatistics.CorrelationTest(id, first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+			}
+			case FunctionId.MDeterm:
+				return CompositeExpression.Determinant(FormulaOperations.GetNodeAsRange(args[0], context), context);
+			case FunctionId.ImSum:
+				return CompositeExpression.ImSum(args, context);
 			case FunctionId.Not:
 				return FormulaFunctions.EvaluateNot(id, args, context, 1);
 			case FunctionId.True:
@@ -373,6 +383,56 @@ namespace Formulas
 			default:
 				return NameErrorNode.Instance;
 			}
+		}
+
+		/// <summary>
+		/// The range of argument, walked through a copy when it is the iterator first: the context
+		/// hands out one iterator for each area, so the same area passed twice would be walked
+		/// by both walks at once.
+		/// </summary>
+		private static ICellIterator GetOtherRange(IExpression argument, ICellIterator first, CalcContext2 context)
+		{
+			ICellIterator range = FormulaOperations.GetNodeAsRange(argument, context);
+			return range == first && range is RangeIteratorBase ? ((RangeIteratorBase)range).Clone() : range;
+		}
+
+		/// <summary>
+		/// MDETERM: #VALUE! for a matrix that is not square or holds a value that is not a number.
+		/// </summary>
+		private static IExpression Determinant(ICellIterator range, CalcContext2 context)
+		{
+			if (range.RowCount != range.ColumnCount)
+			{
+				return ValueError.Instance;
+			}
+			double[][] rows = new double[range.RowCount][];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				rows[i] = new double[range.ColumnCount];
+			}
+			range.Reset();
+			ErrorResult error = FormulaOperations.CollectMatrixNumbers(range, rows, context, App.Formatting.Tokens.ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value) << 4 | 12288);
+			if (error != null)
+			{
+				return error;
+			}
+			return FormulaOperations.CreateNumberNodeSafe(RegressionStatistics.Determinant(rows));
+		}
+
+		private static IExpression ImSum(IExpression[] args, CalcContext2 context)
+		{
+			ComplexNumber[] numbers = new ComplexNumber[args.Length];
+			ErrorResult error = FormulaOperations.CollectComplexNumbers(args, context, 0, numbers);
+			if (error != null)
+			{
+				return error;
+			}
+			ComplexNumber sum = numbers[0];
+			for (int i = 1; i < numbers.Length; i++)
+			{
+				sum = sum.Add(numbers[i]);
+			}
+			return new ResultKind(sum.ToString());
 		}
 
 		private static IExpression Roman(IExpression[] args, CalcContext2 context)
