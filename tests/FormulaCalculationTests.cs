@@ -143,13 +143,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void AFormulaReferringToItselfReadsZeroForItself()
+		public void ACircularReferenceLeavesItsCellsZeroAndTheCalculationGoesOn()
 		{
 			Workbook workbook = new Workbook();
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
 			cells["A1"].Formula = "=A1+1";
+			cells["B1"].Formula = "=B2+1";
+			cells["B2"].Formula = "=B1+1";
+			cells["C1"].Formula = "=2*3";
 			workbook.CalculateFormula();
-			Assert.Equal(1.0, Convert.ToDouble(cells["A1"].Value));
+			Assert.Equal(new object[] { 0.0, 0.0, 0.0, 6.0 }, new object[] { cells["A1"].Value, cells["B1"].Value, cells["B2"].Value, cells["C1"].Value });
 		}
 	}
 }

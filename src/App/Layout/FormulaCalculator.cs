@@ -30,16 +30,16 @@ namespace App.Layout
 				return false;
 			}
 			CellFormula formula = (CellFormula)currentCell.Value;
-			if (formula.ResolveValue(context))
+			try
 			{
-				try
+				if (formula.ResolveValue(context))
 				{
 					formula.Calculate(context);
 				}
-				catch (CircularReferenceException)
-				{
-					context.method_28();
-				}
+			}
+			catch (CircularReferenceException)
+			{
+				context.method_28();
 			}
 			// True means a formula was found, whether or not it needed to be calculated.
 			return true;

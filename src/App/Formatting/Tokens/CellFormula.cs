@@ -278,7 +278,8 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// Returns true only when the cached value is current, meaning type 0. Meeting type 1 means
 		/// the cell was reached again during its own evaluation. That throws unless errors are
-		/// ignored, in which case the cell takes 0 and is marked finished so the cycle ends.
+		/// ignored, in which case the cell takes 0 and is marked finished, and a
+		/// CircularReferenceException ends the cycle's calculations.
 		/// </summary>
 		internal bool ResolveValue(CalcContext2 context)
 		{
@@ -300,7 +301,7 @@ namespace App.Formatting.Tokens
 				this.SetFormulaType(2);
 				this.ValueType = CellValueType2.Numeric;
 				this.Value = WorkbookDefaults.ZeroDoubleValue;
-				return false;
+				throw new CircularReferenceException();
 			}
 		}
 
