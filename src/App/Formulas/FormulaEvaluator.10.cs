@@ -168,7 +168,7 @@ namespace App.Formulas
 			// the flag forced on. The null check here does not cover the next line, which
 			// dereferences the cell.
 			bool previousState = (cell == null ? false : cell.method_40());
-			cell.method_12().method_4(true);
+			cell.method_12().SetInArray(true);
 			double[][][] matrices = new double[node.GetChildren().Count][][];
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
@@ -177,7 +177,7 @@ namespace App.Formulas
 				// serial numbers, TRUE counts as 1, and text and other types are ignored.
 				if (node.GetChildren().Count == 1)
 				{
-					cell.method_12().method_4(previousState);
+					cell.method_12().SetInArray(previousState);
 					if (value is object[][])
 					{
 						object[][] rows = (object[][])value;
@@ -329,7 +329,7 @@ namespace App.Formulas
 					matrix[0] = single;
 				}
 			}
-			cell.method_12().method_4(previousState);
+			cell.method_12().SetInArray(previousState);
 			// All arguments must have the same number of rows, otherwise the result is a value
 			// error. Column counts are not compared here.
 			int expectedRows = -1;

@@ -535,7 +535,7 @@ internal partial class FormulaEvaluator
 		// calculation chain in this mode.
 		if (calculationMode == CalculationMode.const_0 && createCalcChain && callerCell != null)
 		{
-			callerCell.cells_0.class977_0.class52_0.method_1(((CellFormula)callerCell.class972_0.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
+			callerCell.cells_0.class977_0.Listener.RegisterRange(((CellFormula)callerCell.class972_0.Value).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 		}
 		if (node.GetParent() == null)
 		{

@@ -21,7 +21,7 @@ namespace App.Formulas
 			{
 				if (cell != null)
 				{
-					cell.cells_0.class977_0.class52_0.method_0(((CellFormula) cell.class972_0.object_0).Index, first, second, third);
+					cell.cells_0.class977_0.Listener.RegisterCell(((CellFormula) cell.class972_0.Value).Index, first, second, third);
 				}
 			}
 		}
@@ -73,6 +73,23 @@ namespace App.Formulas
 				}
 			}
 			return ErrorType.Name;
+		}
+
+		/// <summary>
+		/// The values of an array constant, whose elements are scalar token nodes.
+		/// </summary>
+		private object[][] EvaluateArrayConstant(FormulaNode[][] elements, Cell cell)
+		{
+			object[][] values = new object[elements.Length][];
+			for (int i = 0; i < elements.Length; i++)
+			{
+				values[i] = new object[elements[i].Length];
+				for (int j = 0; j < elements[i].Length; j++)
+				{
+					values[i][j] = this.EvaluateNode(elements[i][j], cell);
+				}
+			}
+			return values;
 		}
 
 		/// <summary>
@@ -204,7 +221,7 @@ namespace App.Formulas
 				// child; with no child the result is null.
 				if (node.GetChildren() != null && node.GetChildren().Count != 0)
 				{
-					return node.GetChildren()[0];
+					return this.EvaluateArrayConstant((FormulaNode[][])node.GetChildren()[0], cell);
 				}
 				return null;
 

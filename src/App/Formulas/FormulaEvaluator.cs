@@ -52,6 +52,13 @@ namespace App.Formulas {
         private Hashtable iterationCells;
 
         /// <summary>
+        /// Set through WorkbookEngineSelector.ConfigureFlags for the new engine.
+        /// </summary>
+        internal bool CompatibilityMode;
+
+        internal bool allowDirectRange;
+
+        /// <summary>
         /// The calculation stack size and calc-chain setting are read once here, so later changes
         /// to workbook.Settings do not reach this instance.
         /// </summary>

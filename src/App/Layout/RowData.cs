@@ -80,6 +80,28 @@ namespace App.Layout
 			return this.InsertCells(index, values, 0, values.Length);
 		}
 
+		/// <summary>
+		/// A cursor over the indexes of the cells in columns first..last; null when none lies
+		/// there. The flag is kept for the callers' form.
+		/// </summary>
+		internal ICellEnumerator vmethod_10(int first, int last, bool flag)
+		{
+			int start = this.LowerBound(first);
+			int end = this.LowerBound(last);
+			start = start < 0 ? -start - 1 : start;
+			end = end < 0 ? -end - 2 : end;
+			if (start > end)
+			{
+				return null;
+			}
+			return this.CreateRangeCursor(start, end, false);
+		}
+
+		internal CellValueType2 vmethod_25(int index)
+		{
+			return this.GetCellType(index);
+		}
+
 		public virtual int CopyRowFrom(RowData source, bool cloneValues)
 		{
 			// The row is cleared first, so afterwards it holds only the source's cells and nothing

@@ -738,6 +738,206 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The cell's formula as App.Formulas.FormulaEvaluator reads it (its tokens, calculation
+		/// state and result); null for a cell without one.
+		/// </summary>
+		internal CellFormula method_12()
+		{
+			return this.GetCellFormula();
+		}
+
+		internal bool method_10()
+		{
+			return this.method_12() != null;
+		}
+
+		internal bool IsFormula()
+		{
+			return this.method_10();
+		}
+
+		/// <summary>
+		/// Calculating a formula cell can make rows, so a row walk over it is resynced.
+		/// </summary>
+		internal bool HasChangedRows()
+		{
+			return this.method_10();
+		}
+
+		/// <summary>
+		/// The formula tokens the cell keeps: a tExp token for a cell of an array formula.
+		/// </summary>
+		internal byte[] method_35()
+		{
+			CellFormula formula = this.method_12();
+			return formula == null ? null : formula.Formula;
+		}
+
+		/// <summary>
+		/// The formula of the whole area, kept by the header of an array formula; else null.
+		/// </summary>
+		internal FormulaInfo method_47()
+		{
+			CellFormula formula = this.method_12();
+			return formula == null ? null : formula.GetFormulaObject();
+		}
+
+		/// <summary>
+		/// True while the cell is calculated as an array: a cell of an array formula.
+		/// </summary>
+		internal bool method_40()
+		{
+			CellFormula formula = this.method_12();
+			return formula != null && formula.IsInArray;
+		}
+
+		internal bool IsInArray
+		{
+			get
+			{
+				return this.method_40();
+			}
+		}
+
+		internal bool IsInArrayFormula()
+		{
+			return this.method_40();
+		}
+
+		internal bool IsArrayFormula()
+		{
+			return this.method_40();
+		}
+
+		internal bool IsArrayHeader
+		{
+			get
+			{
+				CellFormula formula = this.method_12();
+				return formula != null && formula.IsArrayHeader;
+			}
+		}
+
+		/// <summary>
+		/// True for a cell whose tokens point at the header of an array or shared formula.
+		/// </summary>
+		internal bool method_41()
+		{
+			byte[] tokens = this.method_35();
+			return tokens != null && tokens.Length >= 5 && (tokens[0] == 1 || tokens[0] == 2);
+		}
+
+		/// <summary>
+		/// The calculation state: 0 not calculated, 1 being calculated, 2 done (also for a cell
+		/// without a formula).
+		/// </summary>
+		internal int method_55()
+		{
+			CellFormula formula = this.method_12();
+			return formula == null ? 2 : formula.GetFormulaType();
+		}
+
+		internal void method_56(int state)
+		{
+			CellFormula formula = this.method_12();
+			if (formula != null)
+			{
+				formula.SetFormulaType((byte)state);
+			}
+		}
+
+		/// <summary>
+		/// True when a pass over a circular reference has already given the cell its value.
+		/// </summary>
+		internal bool method_57()
+		{
+			CellFormula formula = this.method_12();
+			return formula != null && formula.IsCalculated();
+		}
+
+		internal void method_58(bool value)
+		{
+			CellFormula formula = this.method_12();
+			if (formula != null)
+			{
+				formula.SetCalculated(value);
+			}
+		}
+
+		/// <summary>
+		/// The value as the evaluator takes it: null, a double, a bool, a string or an ErrorType;
+		/// for a formula cell its last result.
+		/// </summary>
+		internal object method_54()
+		{
+			CellFormula formula = this.method_12();
+			App.Layout.CellValueType2 type = formula == null ? this.class972_0.Type : formula.ValueType;
+			object value = formula == null ? this.class972_0.Value : formula.Value;
+			switch (type)
+			{
+				case App.Layout.CellValueType2.Number:
+				case App.Layout.CellValueType2.Boolean:
+					return value;
+				case App.Layout.CellValueType2.Integer:
+					return CompactNumber.ToDouble((int)value);
+				case App.Layout.CellValueType2.Error:
+					return ErrorConverter.FromCode((byte)value);
+				case App.Layout.CellValueType2.String:
+					return value is TextValue ? ((TextValue)value).Text : value;
+				default:
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// Keeps a result of the evaluator as the formula's value, with the calculation state; an
+		/// array gives its first element and no result gives 0.
+		/// </summary>
+		internal void method_60(object value, int state)
+		{
+			CellFormula formula = this.method_12();
+			if (formula == null)
+			{
+				return;
+			}
+			if (value is Cell)
+			{
+				value = ((Cell)value).method_54();
+			}
+			while (value is object[][])
+			{
+				object[][] rows = (object[][])value;
+				value = rows.Length == 0 || rows[0].Length == 0 ? null : rows[0][0];
+			}
+			if (value is ErrorType)
+			{
+				formula.ValueType = App.Layout.CellValueType2.Error;
+				formula.Value = ErrorConverter.ToErrorCode((ErrorType)value);
+			}
+			else if (value is DateTime)
+			{
+				formula.ValueType = App.Layout.CellValueType2.Number;
+				formula.Value = CellsHelper.GetDoubleFromDateTime((DateTime)value, this.cells_0.GetWorkbook().Settings.Date1904);
+			}
+			else if (value is bool || value is string)
+			{
+				formula.ValueType = value is bool ? App.Layout.CellValueType2.Boolean : App.Layout.CellValueType2.String;
+				formula.Value = value;
+			}
+			else
+			{
+				formula.ValueType = App.Layout.CellValueType2.Number;
+				formula.Value = value == null || value is Cell ? 0.0 : Convert.ToDouble(value, CultureInfo.InvariantCulture);
+			}
+			formula.SetFormulaType((byte)state);
+		}
+
+		internal string GetReference()
+		{
+			return this.Name;
+		}
+
+		/// <summary>
 		/// The text of an error code: #NULL! 0, #DIV/0! 7, #VALUE! 15, #REF! 23, #NAME? 29,
 		/// #NUM! 36, #N/A 42.
 		/// </summary>

@@ -377,5 +377,139 @@ namespace Aspose.Cells
 			}
 			return this.styles;
 		}
+
+		/// <summary>
+		/// False: formulas are held as BIFF8 tokens over the 256-column grid, not in the form of
+		/// the larger grid.
+		/// </summary>
+		internal bool method_23()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// A defined name may read as a cell address beyond the BIFF8 grid (such as "AAA1"); the
+		/// evaluator then takes the name's text for that cell.
+		/// </summary>
+		internal bool method_22()
+		{
+			return !this.method_23();
+		}
+
+		/// <summary>
+		/// Whether WorkbookEngineSelector runs its new engine: for formulas of the larger grid.
+		/// </summary>
+		internal bool IsNewEngineEnabled()
+		{
+			return this.method_23();
+		}
+
+		/// <summary>
+		/// Gives every sheet's formulas a calc-chain listener when the settings keep a calc chain,
+		/// so the new engine can record what each formula reads.
+		/// </summary>
+		internal void InitializeNewEngine()
+		{
+			if (!this.settings.CreateCalcChain)
+			{
+				return;
+			}
+			for (int i = 0; i < this.worksheets.Count; i++)
+			{
+				CellFormulaList formulas = this.worksheets[i].Cells.class977_0;
+				if (formulas.Listener == null)
+				{
+					formulas.Listener = new App.Layout.FormulaPool(formulas);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Calculates through App.Formulas.FormulaEvaluator, started by WorkbookEngineSelector:
+		/// the formula text on sheet, for a cell of its own that is not stored, or with null
+		/// text every formula cell of the workbook. Every formula is taken as not calculated, and
+		/// those met are calculated and keep their results. Gives the text's result: a number,
+		/// text, a bool, an error's text or an array of them.
+		/// </summary>
+		internal object CalculateWithEngine(Worksheet sheet, string formula, ICustomFunction customFunction)
+		{
+			for (int i = 0; i < this.worksheets.Count; i++)
+			{
+				foreach (CellFormula stored in this.worksheets[i].Cells.class977_0.Formulas)
+				{
+					if (stored != null)
+					{
+						stored.SetFormulaType(0);
+						stored.SetCalculated(false);
+					}
+				}
+			}
+			WorkbookEngineSelector engine = new WorkbookEngineSelector(this);
+			engine.RegisterCustomFunction(customFunction != null, customFunction);
+			if (formula == null)
+			{
+				for (int i = 0; i < this.worksheets.Count; i++)
+				{
+					foreach (Cell cell in this.worksheets[i].Cells.EnumerateCells())
+					{
+						if (!cell.method_10())
+						{
+							continue;
+						}
+						engine.SetCell(cell);
+						try
+						{
+							engine.GetCellValue(cell);
+						}
+						catch (Formulas.CircularReferenceException)
+						{
+							// The calculation went deeper than CalcStackSize: the cells left on the
+							// evaluator's stack are calculated again with a larger limit.
+							engine.Recalculate();
+						}
+					}
+				}
+				return null;
+			}
+			byte[] tokens = this.worksheets.Formula.Parse(sheet.Index, 0, 0, formula, 0);
+			FormulaNode node = new Formulas.FormulaNodeBuilder(this.worksheets.Formula, this.worksheets).Build(tokens);
+			App.Layout.CellValue value = new App.Layout.CellValue();
+			value.Type = App.Layout.CellValueType2.Formula;
+			value.Value = new CellFormula(0, 0, tokens);
+			Cell context = new Cell(sheet.Cells.Rows.GetOrCreateRow(0), -1, value, true);
+			engine.SetCell(context);
+			return ToPublicValue(engine.EvaluateCellInContext(node, context));
+		}
+
+		/// <summary>
+		/// An evaluator result as Cell.Value gives values: an error as its text, a reference as
+		/// the value of its first cell.
+		/// </summary>
+		private static object ToPublicValue(object value)
+		{
+			if (value is ErrorType)
+			{
+				return ErrorConverter.ToErrorString((ErrorType)value);
+			}
+			if (value is Cell)
+			{
+				return ToPublicValue(((Cell)value).method_54());
+			}
+			object[][] rows = value as object[][];
+			if (rows != null)
+			{
+				object[][] copy = new object[rows.Length][];
+				for (int i = 0; i < rows.Length; i++)
+				{
+					copy[i] = new object[rows[i] == null ? 0 : rows[i].Length];
+					for (int j = 0; j < copy[i].Length; j++)
+					{
+						copy[i][j] = ToPublicValue(rows[i][j]);
+					}
+				}
+				return copy;
+			}
+			return value;
+		}
 	}
 }

@@ -227,5 +227,29 @@ namespace Aspose.Cells
 		{
 			return this.transitionEvaluation;
 		}
+
+		/// <summary>
+		/// Calculates formula text (with or without its leading '=') on this sheet without
+		/// storing it: the formula cells it reads are calculated first and keep their results.
+		/// Gives a number, text, a bool, an error's text ("#NUM!") or, for an array, the rows of
+		/// its values.
+		/// </summary>
+		public object CalculateFormula(string formula)
+		{
+			return this.CalculateFormula(formula, null);
+		}
+
+		/// <summary>
+		/// As CalculateFormula(formula), with customFunction answering the functions the engine
+		/// does not know.
+		/// </summary>
+		public object CalculateFormula(string formula, ICustomFunction customFunction)
+		{
+			if (formula == null || formula.Trim().TrimStart('=').Length == 0)
+			{
+				throw new CellsException(ExceptionType.Formula, "No formula to calculate.");
+			}
+			return this.Workbook.CalculateWithEngine(this, formula, customFunction);
+		}
 	}
 }

@@ -372,5 +372,27 @@ namespace Aspose.Cells
 			}
 			return this.externalLinks;
 		}
+
+		/// <summary>
+		/// Writes formula tokens and FormulaNode trees as text for the formula evaluator.
+		/// </summary>
+		internal App.Formatting.Tokens.EngineAdapter GetFormulaWriter()
+		{
+			if (this.formulaWriter == null)
+			{
+				this.formulaWriter = new App.Formatting.Tokens.EngineAdapter(this);
+			}
+			return this.formulaWriter;
+		}
+
+		private App.Formatting.Tokens.EngineAdapter formulaWriter;
+
+		/// <summary>
+		/// The workbooks formulas link to, for the evaluator; null while there is none.
+		/// </summary>
+		internal App.Formulas.ExternalLinkTable method_2()
+		{
+			return this.GetExternalLinks().Count > 1 ? new App.Formulas.ExternalLinkTable(this.GetExternalLinks()) : null;
+		}
 	}
 }

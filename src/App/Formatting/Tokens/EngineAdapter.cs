@@ -1,6 +1,6 @@
 using Aspose.Cells;
 using App.Formulas;
-using App.Formulas2;
+using ModernFormulaEngine = App.Formulas.LegacyFormulaEngine;
 using System.Text;
 
 namespace App.Formatting.Tokens

@@ -83,6 +83,26 @@ namespace Aspose.Cells.Pivot
 		/// </summary>
 		internal IExpression GetPivotData(int row, int column, string dataField, IExpression[] arguments, CalcContext2 context)
 		{
+			if (arguments.Length % 2 != 0)
+			{
+				return RefErrorValue.Instance;
+			}
+			string[] pairs = new string[arguments.Length - 2];
+			ErrorResult error = FormulaOperations.CollectStrings(arguments, context, 2, pairs);
+			if (error != null)
+			{
+				return error;
+			}
+			object sum = this.method_2(row, column, dataField, pairs);
+			return sum is double ? (IExpression)new NumberValue((double)sum) : RefErrorValue.Instance;
+		}
+
+		/// <summary>
+		/// GETPIVOTDATA for App.Formulas.FormulaEvaluator: pairs holds the field and item pairs
+		/// (their text); the sum as a double, else ErrorType.Ref.
+		/// </summary>
+		internal object method_2(int row, int column, string dataField, object[] pairs)
+		{
 			PivotTable table = null;
 			foreach (PivotTable candidate in this.arrayList_0)
 			{
@@ -102,15 +122,9 @@ namespace Aspose.Cells.Pivot
 					}
 				}
 			}
-			if (data == null || arguments.Length % 2 != 0)
+			if (data == null || pairs.Length % 2 != 0)
 			{
-				return RefErrorValue.Instance;
-			}
-			string[] pairs = new string[arguments.Length - 2];
-			ErrorResult error = FormulaOperations.CollectStrings(arguments, context, 2, pairs);
-			if (error != null)
-			{
-				return error;
+				return ErrorType.Ref;
 			}
 			PivotTableData cache = table.method_0();
 			int[] fields = new int[pairs.Length / 2];
@@ -121,27 +135,27 @@ namespace Aspose.Cells.Pivot
 				items[i] = -1;
 				foreach (PivotField field in table.BaseFields.arrayList_0)
 				{
-					if (field.pivotFieldType_0 != PivotFieldType.Undefined && string.Equals(field.Name, pairs[2 * i], StringComparison.OrdinalIgnoreCase))
+					if (field.pivotFieldType_0 != PivotFieldType.Undefined && string.Equals(field.Name, Convert.ToString(pairs[2 * i], System.Globalization.CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase))
 					{
 						fields[i] = field.BaseIndex;
 					}
 				}
 				if (fields[i] < 0)
 				{
-					return RefErrorValue.Instance;
+					return ErrorType.Ref;
 				}
 				ArrayList cacheItems = ((FilterField)cache.arrayList_0[fields[i]]).arrayList_0;
 				for (int j = 0; j < cacheItems.Count; j++)
 				{
 					object value = ((CacheItem)cacheItems[j]).Value;
-					if (value != null && string.Equals(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), pairs[2 * i + 1], StringComparison.OrdinalIgnoreCase))
+					if (value != null && string.Equals(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), Convert.ToString(pairs[2 * i + 1], System.Globalization.CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase))
 					{
 						items[i] = j;
 					}
 				}
 				if (items[i] < 0)
 				{
-					return RefErrorValue.Instance;
+					return ErrorType.Ref;
 				}
 			}
 			double sum = 0.0;
@@ -166,9 +180,9 @@ namespace Aspose.Cells.Pivot
 			}
 			if (!found)
 			{
-				return RefErrorValue.Instance;
+				return ErrorType.Ref;
 			}
-			return new NumberValue(sum);
+			return sum;
 		}
 	}
 }

@@ -1,0 +1,120 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Threading;
+using Aspose.Cells;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class FormulaEvaluatorTests
+	{
+		private class Doubler : ICustomFunction
+		{
+			public object CalculateCustomFunction(string functionName, ArrayList paramsList, ArrayList contextObjects)
+			{
+				return functionName == "MYDOUBLE" ? (object)(2 * Convert.ToDouble(paramsList[0])) : null;
+			}
+		}
+
+		private static object Calculate(Workbook workbook, string formula)
+		{
+			CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				return workbook.Worksheets[0].CalculateFormula(formula);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = saved;
+			}
+		}
+
+		private static object Calculate(string formula)
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(2);
+			workbook.Worksheets[0].Cells["A2"].PutValue(3);
+			return Calculate(workbook, formula);
+		}
+
+		[Fact]
+		public void CalculateFormulaReadsCellsThroughTheEvaluator()
+		{
+			Assert.Equal(11.0, Calculate("=A1*A2+SUM(A1:A2)"));
+		}
+
+		[Fact]
+		public void IndirectAndOtherSheets()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(2);
+			workbook.Worksheets.Add("Sheet2");
+			workbook.Worksheets[1].Cells["A1"].PutValue("y");
+			Assert.Equal(2.0, Calculate(workbook, "=INDIRECT(\"A1\")"));
+			Assert.Equal("yx", Calculate(workbook, "=Sheet2!A1&\"x\""));
+		}
+
+		[Fact]
+		public void Functions()
+		{
+			Assert.Equal(-87.92, Math.Round((double)Calculate("=PMT(0.1/12,12,1000)"), 2));
+			Assert.Equal(2.0, Calculate("=MATCH(3,{1,3,5},0)"));
+			Assert.Equal(2.0, Calculate("=STDEVP(2,4,4,4,5,5,7,9)"));
+			Assert.Equal("1010", Calculate("=DEC2BIN(10)"));
+			Assert.Equal(2.0, Calculate("=WEEKDAY(DATE(2024,1,1))"));
+			Assert.Equal("#NUM!", Calculate("=EXP(710)"));
+		}
+
+		[Fact]
+		public void ArrayFormulas()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(1);
+			cells["A2"].PutValue(2);
+			cells["A3"].PutValue(3);
+			cells["B1"].SetArrayFormula("=A1:A3*10", 3, 1);
+			cells["C1"].SetArrayFormula("=SUM(A1:A3*A1:A3)", 1, 1);
+			Assert.Equal(20.0, Calculate(workbook, "=B2"));
+			Assert.Equal(10.0, cells["B1"].Value);
+			Assert.Equal(20.0, cells["B2"].Value);
+			Assert.Equal(30.0, cells["B3"].Value);
+			Assert.Equal(14.0, Calculate(workbook, "=C1"));
+		}
+
+		[Fact]
+		public void Iteration()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=A2+1";
+			cells["A2"].Formula = "=A1/2";
+			workbook.Settings.Iteration = true;
+			Assert.Equal(2.0, (double)Calculate(workbook, "=A1"), 2);
+			Assert.Equal(1.0, (double)cells["A2"].Value, 2);
+			workbook.Settings.Iteration = false;
+			Assert.Equal(1.0, Calculate(workbook, "=A1"));
+			Assert.Equal(0.0, cells["A2"].Value);
+		}
+
+		[Fact]
+		public void CustomFunction()
+		{
+			Workbook workbook = new Workbook();
+			Assert.Equal(42.0, workbook.Worksheets[0].CalculateFormula("=MYDOUBLE(21)", new Doubler()));
+			Assert.Equal("#NAME?", workbook.Worksheets[0].CalculateFormula("=MYDOUBLE(21)"));
+		}
+
+		[Fact]
+		public void DateSystem1904()
+		{
+			Workbook workbook = new Workbook();
+			object d1900 = Calculate(workbook, "=DATE(2024,1,1)");
+			workbook.Settings.Date1904 = true;
+			object d1904 = Calculate(workbook, "=DATE(2024,1,1)");
+			Assert.Equal(1462.0, Convert.ToDouble(d1900) - Convert.ToDouble(d1904));
+		}
+	}
+}
