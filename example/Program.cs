@@ -29,6 +29,7 @@ namespace Example
 			PageJob.Run(outputFolder);
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
+			EvaluatorJob.Run(outputFolder);
 			return 0;
 		}
 	}
