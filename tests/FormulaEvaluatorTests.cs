@@ -100,6 +100,21 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void ChainDeeperThanTheCalcStackIsCalculatedAgainWithALargerStack()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 9; i++)
+			{
+				cells[i, 0].Formula = "=A" + (i + 2) + "+1";
+			}
+			cells[9, 0].PutValue(1);
+			workbook.Settings.CalcStackSize = 3;
+			Assert.Equal(10.0, Calculate(workbook, "=A1"));
+			Assert.Equal(6.0, cells["A5"].Value);
+		}
+
+		[Fact]
 		public void CustomFunction()
 		{
 			Workbook workbook = new Workbook();

@@ -478,7 +478,15 @@ namespace Aspose.Cells
 			value.Value = new CellFormula(0, 0, tokens);
 			Cell context = new Cell(sheet.Cells.Rows.GetOrCreateRow(0), -1, value, true);
 			engine.SetCell(context);
-			return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			try
+			{
+				return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			}
+			catch (Formulas.CircularReferenceException)
+			{
+				engine.Recalculate();
+				return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			}
 		}
 
 		/// <summary>
