@@ -123,6 +123,14 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void EmptyFormulaIsRefused()
+		{
+			Workbook workbook = new Workbook();
+			CellsException e = Assert.Throws<CellsException>(() => workbook.Worksheets[0].CalculateFormula(" = "));
+			Assert.Equal(ExceptionType.Formula, e.Code);
+		}
+
+		[Fact]
 		public void DateSystem1904()
 		{
 			Workbook workbook = new Workbook();
