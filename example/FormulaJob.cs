@@ -8,7 +8,8 @@ namespace Example
 	{
 		/// <summary>
 		/// Sets formulas and an array formula on cells, reads their text back, shows a formula
-		/// that is refused, defines a name a formula uses, and writes the formulas to formulas.txt.
+		/// that is refused, defines a name a formula uses, writes the formulas to formulas.txt, and
+		/// calculates them.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -34,11 +35,18 @@ namespace Example
 					writer.WriteLine(line);
 				}
 			}
+			cells["A1"].PutValue(1);
+			cells["A2"].PutValue(2);
+			cells["A3"].PutValue(3);
 			cells["D1"].PutValue(2);
 			cells["D2"].PutValue(3);
 			cells["D3"].Formula = "=D1*D2+1";
+			cells["D4"].Formula = "=ROMAN(1999)&\" \"&IMSUM(\"3+4i\",\"1-2i\")";
 			workbook.CalculateFormula();
-			Console.WriteLine("Formula: calculated D3 =D1*D2+1 gives " + cells["D3"].Value);
+			foreach (string name in new string[] { "B2", "B3", "B5", "C1", "C2", "C3", "D3", "D4" })
+			{
+				Console.WriteLine("Formula: calculated " + name + " " + cells[name].Formula + " gives " + cells[name].Value);
+			}
 			try
 			{
 				cells["B6"].Formula = "=SUM(1,";

@@ -107,7 +107,6 @@ namespace Formulas
 			case FunctionId.const_96:
 			case FunctionId.const_97:
 			case FunctionId.const_98:
-			case FunctionId.const_99:
 			case FunctionId.const_183:
 			case FunctionId.const_142:
 			case FunctionId.const_224:
@@ -234,6 +233,19 @@ namespace Formulas
 			case FunctionId.const_439:
 			case FunctionId.const_440:
 				return FormulaFunctions.EvaluateBondFinance(id, args, context);
+			case FunctionId.Choose:
+				return FormulaFunctions.EvaluateMathFunction(id, args, context, CalculationMode.Numeric, 1);
+			case FunctionId.If:
+				return FunctionEvaluator.EvaluateChoose(args, context);
+			case FunctionId.IsNa:
+			case FunctionId.IsError:
+			case FunctionId.IsRef:
+			case FunctionId.IsErr:
+			case FunctionId.IsText:
+			case FunctionId.IsNumber:
+			case FunctionId.IsBlank:
+			case FunctionId.IsLogical:
+				return FormulaFunctions.EvaluateIsCheck(id, args[0], context);
 			case FunctionId.ImPower:
 				return FormulaFunctions.EvaluateComplexPower(args, context);
 			case FunctionId.Search:
