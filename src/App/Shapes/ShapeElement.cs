@@ -161,6 +161,10 @@ namespace App.Shapes
 
 		private bool visible = true;
 
+		private bool justifyLastLine;
+
+		private bool textLocked;
+
 		internal ShapeElement(ShapeKind kind)
 		{
 			this.kind = kind;
@@ -194,6 +198,14 @@ namespace App.Shapes
 			float right = (float)this.TextFrame.RightMargin;
 			float bottom = (float)this.TextFrame.BottomMargin;
 			return new RectangleF(box.X + left, box.Y + top, Math.Max(0f, box.Width - left - right), Math.Max(0f, box.Height - top - bottom));
+		}
+
+		/// <summary>
+		/// Whether the line ends keep their places when the shape is turned.
+		/// </summary>
+		internal void method_0(bool value)
+		{
+			this.IgnoreRotation = value;
 		}
 
 		internal Workbook method_1()
@@ -322,6 +334,20 @@ namespace App.Shapes
 		internal float method_27()
 		{
 			return (float)this.short_0;
+		}
+
+		/// <summary>
+		/// Whether the last line of justified or distributed text is spread as well, and whether
+		/// the text is locked, as the shape's text gives them.
+		/// </summary>
+		internal void method_28(bool value)
+		{
+			this.justifyLastLine = value;
+		}
+
+		internal void method_29(bool value)
+		{
+			this.textLocked = value;
 		}
 
 		/// <summary>

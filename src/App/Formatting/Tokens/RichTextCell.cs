@@ -167,6 +167,27 @@ namespace App.Formatting.Tokens
 			}
 		}
 
+		/// <summary>
+		/// Whether the text is locked when the sheet is protected. Nothing in the build sets it yet.
+		/// </summary>
+		internal bool method_0()
+		{
+			return this.locked;
+		}
+
+		/// <summary>
+		/// Whether the last line of justified or distributed text is spread as well. Nothing in
+		/// the build sets it yet.
+		/// </summary>
+		internal bool method_4()
+		{
+			return this.justifyLastLine;
+		}
+
+		private bool locked = true;
+
+		private bool justifyLastLine;
+
 		private Shape owner;
 
 		private string text;

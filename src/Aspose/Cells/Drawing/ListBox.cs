@@ -202,7 +202,7 @@ namespace Aspose.Cells.Drawing
 					ArrayList arrayList = new ArrayList();
 					WorksheetCollection worksheets = this.method_29();
 					Worksheet worksheet = this.method_30();
-					Range range = FormatRouter.ParseRange(worksheets, worksheet, this.byte_0, 0, 0, 0);
+					Range range = this.method_69();
 					if (range != null)
 					{
 						foreach (ushort index in this.selectedIndexes)

@@ -580,6 +580,99 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal int Length;
 
+		/// <summary>
+		/// The name of the shape this one is drawn as: when set, the image exporter draws the shape
+		/// of that name (see ShapeLinkResolver) in its place. Nothing in the build sets it yet.
+		/// </summary>
+		internal string string_1;
+
+		/// <summary>
+		/// Whether the shape is placed as a grouped shape is: its anchor box is the box turned by
+		/// its rotation, and it turns about its own centre. Nothing in the build sets it yet.
+		/// </summary>
+		internal bool method_34()
+		{
+			return this.rotatedAnchor;
+		}
+
+		/// <summary>
+		/// Whether the line ends keep their places when the shape is turned (the render model's
+		/// IgnoreRotation). Nothing in the build sets it yet.
+		/// </summary>
+		internal bool method_90()
+		{
+			return this.ignoreRotation;
+		}
+
+		/// <summary>
+		/// The DrawingML outline of a shape drawn from its own geometry, made on first use.
+		/// </summary>
+		internal Snapshots.LineFormatData method_39()
+		{
+			if (this.lineFormatData == null)
+			{
+				this.lineFormatData = new Snapshots.LineFormatData();
+			}
+			return this.lineFormatData;
+		}
+
+		/// <summary>
+		/// The cells a list or combo box takes its items from (as "A1:A3" or "Sheet2!$A$1:$A$3"),
+		/// kept as formula tokens in byte_0; null for none.
+		/// </summary>
+		public string InputRange
+		{
+			get
+			{
+				if (this.byte_0 == null)
+				{
+					return null;
+				}
+				return this.method_29().Formula.GetFormula(this.byte_0, 0, 0).Substring(1);
+			}
+			set
+			{
+				this.byte_0 = value == null || value.Trim() == "" ? null : this.method_29().Formula.Parse(this.method_30().Index, 0, 0, value, 0);
+			}
+		}
+
+		/// <summary>
+		/// The tokens of InputRange.
+		/// </summary>
+		internal byte[] byte_0;
+
+		/// <summary>
+		/// The block of cells InputRange names, on the shape's sheet unless it names another;
+		/// null when it names none.
+		/// </summary>
+		internal Range method_69()
+		{
+			string text = this.InputRange;
+			if (text == null)
+			{
+				return null;
+			}
+			Worksheet sheet = this.method_30();
+			int bang = text.LastIndexOf('!');
+			if (bang >= 0)
+			{
+				sheet = this.method_29()[text.Substring(0, bang).Trim('\'')];
+				text = text.Substring(bang + 1);
+			}
+			object area = CellArea.TryParseRange(text, false);
+			if (sheet == null || area == null)
+			{
+				return null;
+			}
+			return new Range(sheet, (CellArea)area);
+		}
+
+		private bool rotatedAnchor;
+
+		private bool ignoreRotation;
+
+		private Snapshots.LineFormatData lineFormatData;
+
 		private int ColumnStart(int column)
 		{
 			int x = 0;
