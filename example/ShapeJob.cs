@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
 
@@ -7,7 +8,8 @@ namespace Example
 	public static class ShapeJob
 	{
 		/// <summary>
-		/// Adds a spinner to the first sheet, sets its range and value, copies it and prints both.
+		/// Adds a spinner to the first sheet, sets its range and value, copies it and prints both;
+		/// then draws a button with a caption to shape-button.png.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -23,6 +25,11 @@ namespace Example
 				Console.WriteLine("Shapes: spinner in row " + item.UpperLeftRow + ", column " + item.UpperLeftColumn + " at (" + item.LeftToCorner + ", " + item.TopToCorner + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);
 			}
 			Console.WriteLine("Shapes: " + shapes.Count + " shapes on the sheet");
+			Button button = shapes.AddButton(5, 0, 1, 0, 24, 96);
+			button.Text = "Calculate";
+			string imageFile = Path.Combine(outputFolder, "shape-button.png");
+			button.ToImage(imageFile, new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Console.WriteLine("Shapes: button drawn to " + Path.GetFileName(imageFile) + ", bounds " + button.Calculate());
 		}
 	}
 }

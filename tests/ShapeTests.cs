@@ -291,5 +291,92 @@ namespace Cells.Tests
 			copy.LineFormat.Weight = 3;
 			Assert.Equal(2, button.LineFormat.Weight);
 		}
+
+		/// <summary>
+		/// Puts a shape made by its internal constructor on the sheet at A1 with the given size.
+		/// </summary>
+		private static T Place<T>(ShapeCollection shapes, T shape, int width, int height) where T : Shape
+		{
+			shapes.Add(shape);
+			shape.SetCellAnchor(0, 0, 0, 0);
+			shape.Width = width;
+			shape.Height = height;
+			return shape;
+		}
+
+		private static Bitmap RedShapeImage(Shape shape)
+		{
+			shape.Fill.Type = FillType.Solid;
+			shape.Fill.SolidFill.Color = Color.Red;
+			shape.LineFormat.Weight = 1;
+			return shape.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+		}
+
+		[Fact]
+		public void RectangleToImageIsFilledRedAndOutlinedBlack()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Bitmap bitmap = RedShapeImage(Place(shapes, new RectangleShape(shapes), 100, 50));
+			Assert.Equal(new Size(100, 50), bitmap.Size);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 25).ToArgb());
+			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 0).ToArgb());
+		}
+
+		[Fact]
+		public void CalculateGivesTheBoxFromTheCellOffsets()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			RectangleShape rectangle = Place(shapes, new RectangleShape(shapes), 100, 50);
+			rectangle.Left = 4;
+			rectangle.Top = 3;
+			Assert.Equal(new RectangleF(4f, 3f, 100f, 50f), rectangle.Calculate());
+			// A quarter turn swaps the sides; a rounded rectangle's box also moves by half their
+			// difference, so it stays centred where it was.
+			rectangle.RotationAngle = 90;
+			Assert.Equal(new RectangleF(4f, 3f, 50f, 100f), rectangle.Calculate());
+			CellsDrawing rounded = Place(shapes, new CellsDrawing(shapes), 100, 50);
+			rounded.AutoShapeType = AutoShapeType.RoundedRectangle;
+			rounded.RotationAngle = 90;
+			Assert.Equal(new RectangleF(25f, -25f, 50f, 100f), rounded.Calculate());
+		}
+
+		[Fact]
+		public void ShapeWithALinkNameIsDrawnAsTheShapeOfThatName()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			CellsDrawing star = Place(shapes, new CellsDrawing(shapes), 100, 100);
+			star.AutoShapeType = AutoShapeType.Star5;
+			star.Name = "Star";
+			RectangleShape rectangle = Place(shapes, new RectangleShape(shapes), 100, 100);
+			rectangle.string_1 = "Star";
+			star.Fill.Type = FillType.Solid;
+			star.Fill.SolidFill.Color = Color.Red;
+			Bitmap bitmap = RedShapeImage(rectangle);
+			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+			rectangle.string_1 = "None";
+			Assert.Equal(Color.Red.ToArgb(), RedShapeImage(rectangle).GetPixel(2, 2).ToArgb());
+		}
+
+		[Fact]
+		public void ListItemsComeFromTheInputRangeAndTheLinkedCellPicksOne()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			sheet.Cells["A1"].PutValue("Red");
+			sheet.Cells["A2"].PutValue("Green");
+			sheet.Cells["A3"].PutValue("Blue");
+			ListBox list = Place(sheet.Shapes, new ListBox(sheet.Shapes), 80, 60);
+			list.InputRange = "$A$1:$A$3";
+			Assert.Equal(3, list.ItemCount);
+			Assert.Equal("A1:A3", list.InputRange.Replace("$", ""));
+			ComboBox combo = Place(sheet.Shapes, new ComboBox(sheet.Shapes), 80, 20);
+			combo.InputRange = "A1:A3";
+			combo.LinkedCell = "B1";
+			Assert.Null(combo.SelectedValue);
+			sheet.Cells["B1"].PutValue(2);
+			Assert.Equal("Green", combo.SelectedValue);
+			sheet.Cells["B1"].PutValue(4);
+			Assert.Null(combo.SelectedValue);
+		}
 	}
 }

@@ -667,6 +667,41 @@ namespace Aspose.Cells.Drawing
 			return new Range(sheet, (CellArea)area);
 		}
 
+		/// <summary>
+		/// Draws the shape to the stream as an image of its size, in the options' image format.
+		/// </summary>
+		public void ToImage(System.IO.Stream stream, Aspose.Cells.Rendering.ImageOrPrintOptions options)
+		{
+			ShapeExport.ShapeRenderer.ToImage(stream, options, this);
+		}
+
+		/// <summary>
+		/// Draws the shape to an image file, in the options' image format.
+		/// </summary>
+		public void ToImage(string imageFile, Aspose.Cells.Rendering.ImageOrPrintOptions options)
+		{
+			using (System.IO.FileStream stream = new System.IO.FileStream(imageFile, System.IO.FileMode.Create))
+			{
+				this.ToImage(stream, options);
+			}
+		}
+
+		/// <summary>
+		/// Draws the shape on a new bitmap of its size; null when there is nothing to draw.
+		/// </summary>
+		public System.Drawing.Bitmap ToImage(Aspose.Cells.Rendering.ImageOrPrintOptions options)
+		{
+			return ShapeExport.ShapeRenderer.ToImage(options, this);
+		}
+
+		/// <summary>
+		/// The box the shape's image covers, in pixels, from the upper left of its cell.
+		/// </summary>
+		public System.Drawing.RectangleF Calculate()
+		{
+			return ShapeExport.ShapeRenderer.Calculate(this);
+		}
+
 		private bool rotatedAnchor;
 
 		private bool ignoreRotation;
