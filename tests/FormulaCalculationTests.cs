@@ -52,6 +52,7 @@ namespace Cells.Tests
 			cells["A3"].Formula = "=A1*A2+1";
 			workbook.CalculateFormula();
 			Assert.Equal(7.0, Convert.ToDouble(cells["A3"].Value));
+			Assert.Equal(7, cells["A3"].IntValue);
 		}
 
 		[Theory]

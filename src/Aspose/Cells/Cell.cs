@@ -85,6 +85,22 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The value the cell shows: a formula cell's is its formula's last result.
+		/// </summary>
+		private CellValue GetResult()
+		{
+			CellFormula formula = this.GetCellFormula();
+			if (formula == null)
+			{
+				return this.class972_0;
+			}
+			CellValue result = new CellValue();
+			result.Type = formula.ValueType;
+			result.Value = formula.Value;
+			return result;
+		}
+
+		/// <summary>
 		/// Reads the value again from the row's data, where the cell may have moved.
 		/// </summary>
 		internal void UpdateValue()
@@ -145,14 +161,9 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				object value = this.class972_0.Value;
-				CellValueType2 type = this.class972_0.Type;
-				if (type == CellValueType2.Formula)
-				{
-					type = ((CellFormula)value).ValueType;
-					value = ((CellFormula)value).Value;
-				}
-				switch (type)
+				CellValue result = this.GetResult();
+				object value = result.Value;
+				switch (result.Type)
 				{
 					case CellValueType2.Number:
 						if (this.isDate)
@@ -233,8 +244,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				CellFormula formula = this.GetCellFormula();
-				switch (formula == null ? this.class972_0.Type : formula.ValueType)
+				switch (this.GetResult().Type)
 				{
 					case CellValueType2.Blank:
 						return CellValueType.IsNull;
@@ -351,7 +361,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Puts formula into the sheet's formula list and the row store as the cell's value.
 		/// </summary>
-		private void SetFormula(CellFormula formula)
+		internal virtual void SetFormula(CellFormula formula)
 		{
 			this.ReleaseText();
 			this.cells_0.class977_0.Add(formula);
@@ -588,11 +598,12 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.class972_0.Type != CellValueType2.Boolean)
+				CellValue result = this.GetResult();
+				if (result.Type != CellValueType2.Boolean)
 				{
 					throw new CellsException(ExceptionType.InvalidData, "Cell " + this.Name + " does not hold a boolean value.");
 				}
-				return (bool)this.class972_0.Value;
+				return (bool)result.Value;
 			}
 		}
 
@@ -604,12 +615,12 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (!this.class972_0.IsNumeric())
+				CellValue result = this.GetResult();
+				if (!result.IsNumeric())
 				{
 					throw new CellsException(ExceptionType.InvalidData, "Cell " + this.Name + " does not hold a number.");
 				}
-				object value = this.class972_0.Value;
-				return (int)(this.class972_0.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)value) : (double)value);
+				return (int)(result.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)result.Value) : (double)result.Value);
 			}
 		}
 
