@@ -3,6 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.Threading;
 using Aspose.Cells;
+using Aspose.Cells.Pivot;
 using Xunit;
 
 namespace Cells.Tests
@@ -120,6 +121,26 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook();
 			Assert.Equal(42.0, workbook.Worksheets[0].CalculateFormula("=MYDOUBLE(21)", new Doubler()));
 			Assert.Equal("#NAME?", workbook.Worksheets[0].CalculateFormula("=MYDOUBLE(21)"));
+		}
+
+		[Fact]
+		public void GetPivotDataSumsTheSourceRowsOfTheItem()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue("Name");
+			cells["B1"].PutValue("Amount");
+			cells["A2"].PutValue("Ann");
+			cells["B2"].PutValue(10);
+			cells["A3"].PutValue("Bob");
+			cells["B3"].PutValue(20);
+			cells["A4"].PutValue("Ann");
+			cells["B4"].PutValue(5);
+			PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Amounts")];
+			pivot.AddFieldToArea(PivotFieldType.Row, "Name");
+			pivot.AddFieldToArea(PivotFieldType.Data, "Amount");
+			Assert.Equal(15.0, Calculate(workbook, "=GETPIVOTDATA(\"Amount\",D1,\"Name\",\"Ann\")"));
+			Assert.Equal("#REF!", Calculate(workbook, "=GETPIVOTDATA(\"Amount\",D1,\"Name\",\"Cy\")"));
 		}
 
 		[Fact]
