@@ -123,9 +123,13 @@ namespace Shapes
 
 		private bool visible = true;
 
+		/// <summary>
+		/// The fill stays off until the shape's own fill is read.
+		/// </summary>
 		internal ShapeInfo(ShapeKind kind)
 		{
 			this.kind = kind;
+			this.Fill.method_1(true);
 		}
 
 		internal ShapeKind Type

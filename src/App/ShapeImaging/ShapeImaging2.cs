@@ -18,6 +18,7 @@ using Shapes;
 using App.Shapes;
 
 using AdjustValue = Shapes.AdjustValue;
+using FillPattern = Aspose.Cells.Drawing.FillPattern;
 using Font = System.Drawing.Font;
 using HatchStyle = System.Drawing.Drawing2D.HatchStyle;
 
@@ -186,7 +187,7 @@ namespace App.ShapeImaging
 			{
 				adjust = true;
 			}
-			else if (shape.Type == AutoShapeType.Line || shape.Type == AutoShapeType.StraightConnector || shape.Type == AutoShapeType.RightArrow || shape.Type == AutoShapeType.LeftBrace || shape.Type == AutoShapeType.TextPlainText)
+			else if (shape.AutoShapeType == AutoShapeType.Line || shape.AutoShapeType == AutoShapeType.StraightConnector || shape.AutoShapeType == AutoShapeType.RightArrow || shape.AutoShapeType == AutoShapeType.LeftBrace || shape.AutoShapeType == AutoShapeType.TextPlainText)
 			{
 				adjust = true;
 			}
@@ -240,9 +241,9 @@ namespace App.ShapeImaging
 				// Margins arrive in points and are scaled by a per-inch factor with 72 points per
 				// inch. At a factor of 96, 7.2pt becomes 9. The cast to int truncates.
 				margins.LeftMargin = (int) (textFrame.LeftMarginPt * (double) shape.method_29().method_67() / 72.0);
-				margins.TopMargin = (int) (textFrame.TopMarginPt * (double) shape.method_29().method_68() / 72.0);
-				margins.RightMargin = (int) (textFrame.RightMarginPt * (double) shape.method_29().method_68() / 72.0);
-				margins.BottomMargin = (int) (textFrame.BottomMarginPt * (double) shape.method_29().method_68() / 72.0);
+				margins.TopMargin = (int) (textFrame.TopMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
+				margins.RightMargin = (int) (textFrame.RightMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
+				margins.BottomMargin = (int) (textFrame.BottomMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
 			}
 			else
 			{
@@ -387,7 +388,7 @@ namespace App.ShapeImaging
 			}
 			case MsoDrawingType.Polygon:
 				SetFlipMode(shape, shapeInfo);
-				LoadArrowheads((PolygonShape) shape, shapeInfo);
+				LoadArrowheads(shape, shapeInfo);
 				LoadAdjustValues(shape, shapeInfo);
 				LoadText(shape.method_73(), shapeInfo);
 				LoadRotation(shape, shapeInfo);
@@ -582,7 +583,7 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void LoadFill(Shape shape, ShapeInfo shapeInfo)
 		{
-			if (!shape.FillFormat.IsVisible)
+			if (!shape.Fill.IsVisible)
 			{
 				return;
 			}
@@ -648,7 +649,7 @@ namespace App.ShapeImaging
 				fillState.method_2(FillKind.const_2);
 				// Pattern colours with alpha 0 are forced opaque, so that an unset alpha does not
 				// make the hatch invisible.
-				fillState.method_3(EnsureOpaque(shape.FillFormat.ForeColor), EnsureOpaque(shape.FillFormat.BackColor), MapFillPattern(fill.Pattern));
+				fillState.method_3(EnsureOpaque(shape.Fill.ForeColor), EnsureOpaque(shape.Fill.BackColor), MapFillPattern(fill.Pattern));
 				break;
 			}
 		}
@@ -748,8 +749,8 @@ namespace App.ShapeImaging
 			}
 			GradientFill gradientFill = shape.Fill.GradientFill;
 			gradientInfo.Angle = gradientFill.Angle;
-			gradientInfo.method_0(MapGradientFillType(gradientFill.FillType));
-			gradientInfo.method_1(MapGradientDirection(gradientFill.DirectionType));
+			gradientInfo.method_2(MapGradientFillType(gradientFill.FillType));
+			gradientInfo.method_3(MapGradientDirection(gradientFill.DirectionType));
 			// Stops are copied in their stored order with their positions unchanged.
 			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
 			{
@@ -804,7 +805,7 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void LoadLine(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.Line.method_1(!shape.LineFormat.IsVisible);
+			shapeInfo.Line.SetVisible(shape.LineFormat.IsVisible);
 			if (shape.LineFormat.IsVisible)
 			{
 				MsoLineFormat lineFormat = shape.LineFormat;
@@ -813,7 +814,7 @@ namespace App.ShapeImaging
 				// Points are converted to pixels with the same per-inch factor as the margins and
 				// rounded half up. A 0.25pt line at a factor of 96 gives 0.83, which truncates to
 				// 0 and is then raised to the 1 pixel minimum.
-				shapeInfo.Line.Weight = (int) (lineFormat.Weight * (double) shape.method_29().method_68() / 72.0 + 0.5);
+				shapeInfo.Line.Weight = (int) (lineFormat.Weight * (double) shape.method_29().GetVerticalDpi() / 72.0 + 0.5);
 				if (shapeInfo.Line.Weight < 1f)
 				{
 					shapeInfo.Line.Weight = 1f;
@@ -825,11 +826,11 @@ namespace App.ShapeImaging
 		private static void LoadArrowheads(Shape shape, ShapeInfo shapeInfo)
 		{
 			shapeInfo.Line.method_3(MapArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
-			shapeInfo.Line.method_7(MapArrowheadLength(shape.LineFormat.BeginArrowheadLength));
-			shapeInfo.Line.method_5(MapArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
+			shapeInfo.Line.SetBeginArrowheadLength(MapArrowheadLength(shape.LineFormat.BeginArrowheadLength));
+			shapeInfo.Line.SetBeginArrowheadWidth(MapArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
 			shapeInfo.Line.method_9(MapArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
-			shapeInfo.Line.method_13(MapArrowheadLength(shape.LineFormat.EndArrowheadLength));
-			shapeInfo.Line.method_11(MapArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
+			shapeInfo.Line.SetEndArrowheadLength(MapArrowheadLength(shape.LineFormat.EndArrowheadLength));
+			shapeInfo.Line.SetEndArrowheadWidth(MapArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
 		}
 
 		/// <summary>
@@ -942,7 +943,7 @@ namespace App.ShapeImaging
 					return true;
 				}
 			}
-			if (font.CapsType != Aspose.Cells.CapsType.None)
+			if (font.CapsType != TextCapsType.None)
 			{
 				return true;
 			}
@@ -1154,33 +1155,33 @@ namespace App.ShapeImaging
 			}
 		}
 
-		private static ArrowheadLengthKind MapArrowheadLength(MsoArrowheadLength msoArrowheadLength)
+		private static ArrowheadLength MapArrowheadLength(MsoArrowheadLength msoArrowheadLength)
 		{
 			switch (msoArrowheadLength)
 			{
 			default:
-				return ArrowheadLengthKind.const_0;
+				return ArrowheadLength.const_0;
 			case MsoArrowheadLength.Short:
-				return ArrowheadLengthKind.const_0;
+				return ArrowheadLength.const_0;
 			case MsoArrowheadLength.Medium:
-				return ArrowheadLengthKind.const_1;
+				return ArrowheadLength.const_1;
 			case MsoArrowheadLength.Long:
-				return ArrowheadLengthKind.const_2;
+				return ArrowheadLength.const_2;
 			}
 		}
 
-		private static ArrowheadLength MapArrowheadWidth(MsoArrowheadWidth msoArrowheadWidth)
+		private static ArrowheadLengthKind MapArrowheadWidth(MsoArrowheadWidth msoArrowheadWidth)
 		{
 			switch (msoArrowheadWidth)
 			{
 			default:
-				return ArrowheadLength.const_0;
+				return ArrowheadLengthKind.const_0;
 			case MsoArrowheadWidth.Narrow:
-				return ArrowheadLength.const_0;
+				return ArrowheadLengthKind.const_0;
 			case MsoArrowheadWidth.Medium:
-				return ArrowheadLength.const_1;
+				return ArrowheadLengthKind.const_1;
 			case MsoArrowheadWidth.Wide:
-				return ArrowheadLength.const_2;
+				return ArrowheadLengthKind.const_2;
 			}
 		}
 

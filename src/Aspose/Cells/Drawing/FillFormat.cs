@@ -115,5 +115,16 @@ namespace Aspose.Cells.Drawing
 				this.backColor = value;
 			}
 		}
+
+		/// <summary>
+		/// Whether the shape is filled at all: false for a fill of type None.
+		/// </summary>
+		public bool IsVisible
+		{
+			get
+			{
+				return this.type != FillType.None;
+			}
+		}
 	}
 }

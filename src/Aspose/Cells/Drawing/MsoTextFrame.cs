@@ -65,12 +65,31 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
+		/// <summary>
+		/// Whether the margins are left to the drawing: when set, the text stands at the shape's
+		/// edge and the four margins are not applied.
+		/// </summary>
+		public bool IsAutoMargin
+		{
+			get
+			{
+				return this.isAutoMargin;
+			}
+			set
+			{
+				this.isAutoMargin = value;
+			}
+		}
+
+		private bool isAutoMargin;
+
 		internal void Copy(MsoTextFrame source)
 		{
 			this.leftMarginPt = source.leftMarginPt;
 			this.rightMarginPt = source.rightMarginPt;
 			this.topMarginPt = source.topMarginPt;
 			this.bottomMarginPt = source.bottomMarginPt;
+			this.isAutoMargin = source.isAutoMargin;
 		}
 	}
 }

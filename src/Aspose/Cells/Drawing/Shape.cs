@@ -558,6 +558,14 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// The drawing properties of the shape's legacy drawing record, read by property id.
+		/// </summary>
+		internal Snapshots.ShapeProperties method_82()
+		{
+			return new Snapshots.ShapeProperties(this, this.record.method_2());
+		}
+
+		/// <summary>
 		/// The theme style the shape refers to; null, as no style is read or set in the build.
 		/// </summary>
 		internal ShapeStyle Style

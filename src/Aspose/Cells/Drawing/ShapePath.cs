@@ -24,6 +24,11 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal bool bool_1;
 
+		/// <summary>
+		/// How the path is filled; Normal until set.
+		/// </summary>
+		internal Snapshots.PathFillMode enum158_0 = Snapshots.PathFillMode.Normal;
+
 		private ShapeSegmentPathCollection segments = new ShapeSegmentPathCollection();
 
 		public ShapeSegmentPathCollection PathSegementList
