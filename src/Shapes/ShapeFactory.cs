@@ -42,6 +42,20 @@ namespace Shapes
 				return new RectangleShape2(graphics, info.X, info.Y, info);
 			case AutoShapeType.RoundedRectangle:
 				return new RoundedRectangleShape3(graphics, info.X, info.Y, info);
+			case AutoShapeType.Oval:
+				return new EllipseShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.Diamond:
+				return new DiamondShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.Triangle:
+				return new TriangleShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.Trapezoid:
+				return new TrapezoidShape3(graphics, info.X, info.Y, info);
+			case AutoShapeType.Pentagon:
+				return new PentagonShape2(graphics, info.X, info.Y, info);
+			case AutoShapeType.Hexagon:
+				return new HexagonPath(graphics, info.X, info.Y, info);
+			case AutoShapeType.Star5:
+				return new FivePointStarShape(graphics, info.X, info.Y, info);
 			case AutoShapeType.Line:
 			case AutoShapeType.StraightConnector:
 				return new LineConnectorShape(graphics, info.X, info.Y, info);

@@ -462,9 +462,9 @@ namespace App.ShapeImaging
 							}
 						}
 					}
-					if (listBox.method_95() != null)
+					if (listBox.GetSelectedList() != null)
 					{
-						shapeInfo.method_16(listBox.method_95());
+						shapeInfo.method_16(listBox.GetSelectedList());
 					}
 				}
 				break;
