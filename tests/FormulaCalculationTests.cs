@@ -88,9 +88,28 @@ namespace Cells.Tests
 		[InlineData("=INTERCEPT(C1:C3,E1:E3)", "0")]
 		[InlineData("=FORECAST(4,C1:C3,E1:E3)", "4")]
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
+		[InlineData("=SLOPE(C1:C3,C1:C3)", "1")]
+		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
+		[InlineData("=MDETERM({1,2;3,4})", "-2")]
+		[InlineData("=IMSUM(\"3+4i\",\"1-2i\")", "4+2i")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));
+		}
+
+		[Fact]
+		public void AnArrayFormulaGivesEachCellOfItsAreaItsElement()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 3; i++)
+			{
+				cells[i, 4].PutValue(i + 1);
+				cells[i, 5].PutValue(i + 4);
+			}
+			cells["G1"].SetArrayFormula("=E1:E3*F1:F3", 3, 1);
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 4.0, 10.0, 18.0 }, new object[] { cells["G1"].Value, cells["G2"].Value, cells["G3"].Value });
 		}
 
 		private class DoubleFunction : ICustomFunction
@@ -124,13 +143,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void AFormulaReferringToItselfReadsZeroForItself()
+		public void ACircularReferenceLeavesItsCellsZeroAndTheCalculationGoesOn()
 		{
 			Workbook workbook = new Workbook();
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
 			cells["A1"].Formula = "=A1+1";
+			cells["B1"].Formula = "=B2+1";
+			cells["B2"].Formula = "=B1+1";
+			cells["C1"].Formula = "=2*3";
 			workbook.CalculateFormula();
-			Assert.Equal(1.0, Convert.ToDouble(cells["A1"].Value));
+			Assert.Equal(new object[] { 0.0, 0.0, 0.0, 6.0 }, new object[] { cells["A1"].Value, cells["B1"].Value, cells["B2"].Value, cells["C1"].Value });
 		}
 	}
 }
