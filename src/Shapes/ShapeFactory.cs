@@ -63,6 +63,8 @@ namespace Shapes
 				return new CustomGeometryShape2(graphics, info.X, info.Y, info);
 			case AutoShapeType.RightBracket:
 				return new CustomGeometryShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.RightBrace:
+				return new BracketShape2(graphics, info.X, info.Y, info);
 			case AutoShapeType.RoundedRectangularCallout:
 				return new CalloutShape(graphics, info.X, info.Y, info);
 			case AutoShapeType.TextPlainText:
