@@ -117,5 +117,21 @@ namespace Aspose.Cells
 		{
 			return this.is3ColorScale;
 		}
+	
+
+		internal InternalColor method_1()
+		{
+			return DataBar.ToInternalColor(this.minColor);
+		}
+
+		internal InternalColor method_3()
+		{
+			return DataBar.ToInternalColor(this.midColor);
+		}
+
+		internal InternalColor method_5()
+		{
+			return DataBar.ToInternalColor(this.maxColor);
+		}
 	}
 }

@@ -152,5 +152,77 @@ namespace Aspose.Cells
 			part = Math.Max(0, Math.Min(1, part));
 			return (this.minLength + (this.maxLength - this.minLength) * part) / 100;
 		}
+	
+
+		private DataBarBorder barBorder = new DataBarBorder();
+
+		private NegativeBarFormat negativeBarFormat = new NegativeBarFormat();
+
+		private DataBarAxisPosition axisPosition = DataBarAxisPosition.DataBarAxisAutomatic;
+
+		private Color axisColor = Color.Black;
+
+		public DataBarBorder BarBorder
+		{
+			get
+			{
+				return this.barBorder;
+			}
+		}
+
+		public NegativeBarFormat NegativeBarFormat
+		{
+			get
+			{
+				return this.negativeBarFormat;
+			}
+		}
+
+		public DataBarAxisPosition AxisPosition
+		{
+			get
+			{
+				return this.axisPosition;
+			}
+			set
+			{
+				this.axisPosition = value;
+			}
+		}
+
+		public Color AxisColor
+		{
+			get
+			{
+				return this.axisColor;
+			}
+			set
+			{
+				this.axisColor = value;
+			}
+		}
+
+		/// <summary>
+		/// The axis colour as the file writes it.
+		/// </summary>
+		internal InternalColor method_0()
+		{
+			return DataBar.ToInternalColor(this.axisColor);
+		}
+
+		/// <summary>
+		/// The bar colour as the file writes it.
+		/// </summary>
+		internal InternalColor method_4()
+		{
+			return DataBar.ToInternalColor(this.color);
+		}
+
+		internal static InternalColor ToInternalColor(Color color)
+		{
+			InternalColor result = new InternalColor(false);
+			result.SetColor(ColorType.RGB, color.ToArgb());
+			return result;
+		}
 	}
 }

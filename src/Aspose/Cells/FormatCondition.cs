@@ -292,5 +292,16 @@ namespace Aspose.Cells
 			}
 			return false;
 		}
+	
+
+		private Guid guid = Guid.NewGuid();
+
+		/// <summary>
+		/// The identifier that ties a data bar rule to its extension in the file.
+		/// </summary>
+		internal Guid method_2()
+		{
+			return this.guid;
+		}
 	}
 }

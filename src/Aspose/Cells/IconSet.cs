@@ -113,5 +113,17 @@ namespace Aspose.Cells
 					return 3;
 			}
 		}
+	
+
+		/// <summary>
+		/// True when the icons were chosen one by one rather than by the set's type.
+		/// </summary>
+		public bool IsCustom
+		{
+			get
+			{
+				return this.cfIcons.Count > 0;
+			}
+		}
 	}
 }

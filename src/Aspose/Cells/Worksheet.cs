@@ -227,5 +227,133 @@ namespace Aspose.Cells
 		{
 			return this.transitionEvaluation;
 		}
+	
+
+		internal ScenarioCollection scenarioCollection_0;
+
+		/// <summary>
+		/// The sheet's custom views (Class990), null when it has none.
+		/// </summary>
+		internal Class991 class991_0;
+
+		private AutoFilter autoFilter;
+
+		private Protection protection;
+
+		private ValidationCollection validations;
+
+		private HorizontalPageBreakCollection horizontalPageBreaks;
+
+		private VerticalPageBreakCollection verticalPageBreaks;
+
+		private PaneCollection panes;
+
+		private Class2172 selections;
+
+		/// <summary>
+		/// The sheet's autofilter.
+		/// </summary>
+		public AutoFilter AutoFilter
+		{
+			get
+			{
+				if (this.autoFilter == null)
+				{
+					this.autoFilter = new AutoFilter();
+				}
+				return this.autoFilter;
+			}
+		}
+
+		/// <summary>
+		/// True when the autofilter covers a range.
+		/// </summary>
+		public bool HasAutofilter
+		{
+			get
+			{
+				return this.autoFilter != null && this.autoFilter.bool_0;
+			}
+		}
+
+		public Protection Protection
+		{
+			get
+			{
+				if (this.protection == null)
+				{
+					this.protection = new Protection();
+				}
+				return this.protection;
+			}
+		}
+
+		public ValidationCollection Validations
+		{
+			get
+			{
+				if (this.validations == null)
+				{
+					this.validations = new ValidationCollection();
+				}
+				return this.validations;
+			}
+		}
+
+		public HorizontalPageBreakCollection HorizontalPageBreaks
+		{
+			get
+			{
+				if (this.horizontalPageBreaks == null)
+				{
+					this.horizontalPageBreaks = new HorizontalPageBreakCollection();
+				}
+				return this.horizontalPageBreaks;
+			}
+		}
+
+		public VerticalPageBreakCollection VerticalPageBreaks
+		{
+			get
+			{
+				if (this.verticalPageBreaks == null)
+				{
+					this.verticalPageBreaks = new VerticalPageBreakCollection();
+				}
+				return this.verticalPageBreaks;
+			}
+		}
+
+		/// <summary>
+		/// The protection the file writes: null while the sheet is not protected.
+		/// </summary>
+		internal Protection method_0()
+		{
+			return (this.protection != null && this.protection.bool_0) ? this.protection : null;
+		}
+
+		/// <summary>
+		/// The window's panes, null when it is neither split nor frozen.
+		/// </summary>
+		public PaneCollection GetPanes()
+		{
+			return this.panes;
+		}
+
+		/// <summary>
+		/// True when the panes are frozen rather than split.
+		/// </summary>
+		internal bool method_11()
+		{
+			return this.panes != null && this.panes.bool_0;
+		}
+
+		/// <summary>
+		/// The window's selections (Class2171), null for the default selection of A1.
+		/// </summary>
+		internal Class2172 method_29()
+		{
+			return this.selections;
+		}
 	}
 }

@@ -1,0 +1,20 @@
+using System.Collections;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// A selection in one pane of a window: the active cell and the selected areas (CellArea).
+	/// </summary>
+	internal class Class2171
+	{
+		internal int int_0;
+
+		internal int int_1;
+
+		internal int int_2;
+
+		internal int int_3 = 3;
+
+		internal ArrayList arrayList_0 = new ArrayList();
+	}
+}

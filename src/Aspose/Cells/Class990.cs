@@ -1,0 +1,39 @@
+using System;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// A custom view of a worksheet: its window, selections and print settings.
+	/// </summary>
+	internal class Class990
+	{
+		internal Guid guid_0;
+
+		internal PaneCollection paneCollection_0;
+
+		internal Class2172 class2172_0;
+
+		internal PageSetup pageSetup_0;
+
+		/// <summary>
+		/// The relationship id of the view's printer settings.
+		/// </summary>
+		internal string string_0;
+
+		internal HorizontalPageBreakCollection horizontalPageBreakCollection_0;
+
+		internal VerticalPageBreakCollection verticalPageBreakCollection_0;
+
+		internal int int_0 = 100;
+
+		internal bool bool_0;
+
+		/// <summary>
+		/// True when the view's panes are frozen.
+		/// </summary>
+		internal bool method_29()
+		{
+			return this.paneCollection_0 != null && this.paneCollection_0.bool_0;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using System.Runtime.InteropServices;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// A worksheet's protection: the password hash and what users may still do.
+	/// </summary>
+	[ComVisible(true)]
+	public class Protection
+	{
+		internal bool bool_0;
+
+		internal ushort ushort_0;
+
+		/// <summary>
+		/// What stays allowed, in the order of the file's flags: edit objects, edit scenarios,
+		/// format cells, format columns, format rows, insert columns, insert rows, insert
+		/// hyperlinks, delete columns, delete rows, select locked cells, sort, filter, use pivot
+		/// tables, select unlocked cells.
+		/// </summary>
+		internal bool[] bool_1 = new bool[] { false, false, false, false, false, false, false, false, false, false, true, false, false, false, true };
+
+		internal Protection()
+		{
+		}
+	}
+}
