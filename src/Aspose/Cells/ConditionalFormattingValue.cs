@@ -152,5 +152,36 @@ namespace Aspose.Cells
 				return double.NaN;
 			}
 		}
+	
+
+		internal bool IsFormula
+		{
+			get
+			{
+				return this.type == FormatConditionValueType.Formula;
+			}
+		}
+
+		internal byte[] GetFormulaData()
+		{
+			return FormatCondition.GetFormulaData(this.condition.GetWorksheet(), this.value as string);
+		}
+
+		/// <summary>
+		/// The value as a number: 0 when it is not one, as for Min and Max.
+		/// </summary>
+		internal object GetValue()
+		{
+			double number;
+			if (this.value is string && double.TryParse((string)this.value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			{
+				return number;
+			}
+			if (this.value != null && !(this.value is string) && !(this.value is bool))
+			{
+				return Convert.ToDouble(this.value, CultureInfo.InvariantCulture);
+			}
+			return 0.0;
+		}
 	}
 }

@@ -303,5 +303,153 @@ namespace Aspose.Cells
 		{
 			return this.guid;
 		}
+	
+
+		private string text;
+
+		private TimePeriodType timePeriod;
+
+		private AboveAverage aboveAverage;
+
+		private Top10 top10;
+
+		private int priority = 1;
+
+		private bool stopIfTrue;
+
+		/// <summary>
+		/// The text a text rule looks for.
+		/// </summary>
+		public string Text
+		{
+			get
+			{
+				return this.text;
+			}
+			set
+			{
+				this.text = value;
+			}
+		}
+
+		public TimePeriodType TimePeriod
+		{
+			get
+			{
+				return this.timePeriod;
+			}
+			set
+			{
+				this.timePeriod = value;
+			}
+		}
+
+		public AboveAverage AboveAverage
+		{
+			get
+			{
+				if (this.aboveAverage == null && this.type == FormatConditionType.AboveAverage)
+				{
+					this.aboveAverage = new AboveAverage();
+				}
+				return this.aboveAverage;
+			}
+		}
+
+		public Top10 Top10
+		{
+			get
+			{
+				if (this.top10 == null && this.type == FormatConditionType.Top10)
+				{
+					this.top10 = new Top10();
+				}
+				return this.top10;
+			}
+		}
+
+		public int Priority
+		{
+			get
+			{
+				return this.priority;
+			}
+			set
+			{
+				this.priority = value;
+			}
+		}
+
+		public bool StopIfTrue
+		{
+			get
+			{
+				return this.stopIfTrue;
+			}
+			set
+			{
+				this.stopIfTrue = value;
+			}
+		}
+
+		internal Guid GetGuid()
+		{
+			return this.guid;
+		}
+
+		/// <summary>
+		/// The index of the rule's differential format: its position among the sheet's rules that
+		/// carry a style, -1 without one.
+		/// </summary>
+		internal int GetDxfId()
+		{
+			if (this.style == null)
+			{
+				return -1;
+			}
+			int index = 0;
+			foreach (FormatConditionCollection conditions in this.formatConditionCollection_0.conditionalFormattingCollection_0)
+			{
+				for (int i = 0; i < conditions.Count; i++)
+				{
+					if (conditions[i] == this)
+					{
+						return index;
+					}
+					if (conditions[i].style != null)
+					{
+						index++;
+					}
+				}
+			}
+			return -1;
+		}
+
+		internal byte[] GetFormula1Data()
+		{
+			return FormatCondition.GetFormulaData(this.GetWorksheet(), this.formula1);
+		}
+
+		internal byte[] GetFormula2Data()
+		{
+			return FormatCondition.GetFormulaData(this.GetWorksheet(), this.formula2);
+		}
+
+		/// <summary>
+		/// A formula as the file holds it: the token length, the tokens, then the length of the extra
+		/// data (none), or null for no formula. The tokens are the formula engine's.
+		/// </summary>
+		internal static byte[] GetFormulaData(Worksheet sheet, string formula)
+		{
+			if (formula == null || formula.Length == 0 || sheet == null)
+			{
+				return null;
+			}
+			byte[] tokens = sheet.Workbook.Worksheets.Formula.Parse(sheet.Index, 0, 0, formula, 0);
+			byte[] data = new byte[tokens.Length + 8];
+			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, data, 0, 4);
+			Array.Copy(tokens, 0, data, 4, tokens.Length);
+			return data;
+		}
 	}
 }

@@ -98,5 +98,19 @@ namespace Aspose.Cells
 			numbers.Sort();
 			return numbers.ToArray();
 		}
+	
+
+		/// <summary>
+		/// True when the rules belong to a pivot table.
+		/// </summary>
+		internal bool isPivot;
+
+		internal ArrayList cellAreas
+		{
+			get
+			{
+				return this.AreaList;
+			}
+		}
 	}
 }
