@@ -30,6 +30,7 @@ namespace Example
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
 			EvaluatorJob.Run(outputFolder);
+			OleJob.Run(outputFolder);
 			return 0;
 		}
 	}

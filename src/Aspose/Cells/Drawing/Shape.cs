@@ -558,6 +558,14 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// The drawing properties of the shape's legacy drawing record, read by property id.
+		/// </summary>
+		internal Snapshots.ShapeProperties method_82()
+		{
+			return new Snapshots.ShapeProperties(this, this.record.method_2());
+		}
+
+		/// <summary>
 		/// The theme style the shape refers to; null, as no style is read or set in the build.
 		/// </summary>
 		internal ShapeStyle Style
@@ -817,5 +825,19 @@ namespace Aspose.Cells.Drawing
 		private TextOverflowType textVerticalOverflow = TextOverflowType.Overflow;
 
 		private TextOverflowType textHorizontalOverflow = TextOverflowType.Overflow;
+
+		private App.Shapes.GeometryValues adjustValues;
+
+		/// <summary>
+		/// The adjust values of the shape's preset geometry, in the order the preset reads them.
+		/// </summary>
+		internal App.Shapes.GeometryValues method_32()
+		{
+			if (this.adjustValues == null)
+			{
+				this.adjustValues = new App.Shapes.GeometryValues();
+			}
+			return this.adjustValues;
+		}
 	}
 }
