@@ -78,6 +78,19 @@ namespace Cells.Tests
 			Assert.False(read.IsNativeStorage());
 		}
 
+		[Fact]
+		public void LinkedWorkbookBecomesAnOleLinkWithItsOwnStorage()
+		{
+			Workbook workbook = new Workbook();
+			OleObjectCollection oleObjects = workbook.Worksheets[0].Shapes.OleObjects;
+			OleObject ole = oleObjects[oleObjects.Add(1, 1, 60, 80, null, "C:\\books\\linked.xls")];
+			Assert.True(ole.IsLink);
+			Assert.Equal("Excel.Sheet.8", ole.ProgID);
+			Assert.Equal("[1]!''''", ole.GetLinkReference());
+			Assert.Equal("C:\\books\\linked.xls", workbook.Worksheets.GetExternalLinks()[1].GetFileName());
+			Assert.NotNull(workbook.Worksheets.method_8().method_9().method_0("LNK" + ole.GetOleIndex().ToString("X8")));
+		}
+
 		/// <summary>
 		/// Has a painter draw on the surface it is given.
 		/// </summary>
