@@ -1,7 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Aspose.Cells;
+using Aspose.Cells.Drawing;
+using Aspose.Cells.Rendering;
+using App.Drawing.Placement;
+using App.ShapeImaging;
 using ns29;
+using Shapes;
 using Xunit;
 
 namespace Cells.Tests
@@ -225,6 +232,127 @@ namespace Cells.Tests
 			Assert.Equal(25f, points[1].X, 3);
 			Assert.Equal(175f, points[2].X, 3);
 			Assert.Equal(new PointF(200f, 100f), points[3]);
+		}
+
+		private static T Place<T>(T shape, int left, int top, int width, int height) where T : Shape
+		{
+			shape.SetCellAnchor(0, top, 0, left);
+			shape.Width = width;
+			shape.Height = height;
+			shape.method_30().Shapes.Add(shape);
+			return shape;
+		}
+
+		private static ShapeCollection NewShapes()
+		{
+			return new Workbook().Worksheets[0].Shapes;
+		}
+
+		/// <summary>
+		/// The shape as the legacy family sees it, and the class that draws it.
+		/// </summary>
+		private static ShapeBase Drawer(Shape shape, out ShapeInfo info)
+		{
+			info = new ShapeInfo(ShapeImaging2.MapShapeKind(shape.MsoDrawingType));
+			ShapeImaging2.LoadShapeState(shape, info);
+			return ShapeFactory.Create(null, info);
+		}
+
+		[Fact]
+		public void CalculateGivesTheBoxOfAnOvalARectangleAndAStar()
+		{
+			ShapeCollection shapes = NewShapes();
+			Oval oval = Place(new Oval(shapes), 20, 10, 80, 40);
+			RectangleShape rectangle = Place(new RectangleShape(shapes), 5, 30, 100, 50);
+			CellsDrawing star = Place(new CellsDrawing(shapes, AutoShapeType.Star5), 40, 0, 60, 60);
+			Assert.Equal(new RectangleF(20f, 10f, 80f, 40f), ShapeImaging2.Calculate(oval));
+			Assert.Equal(new RectangleF(5f, 30f, 100f, 50f), ShapeImaging2.Calculate(rectangle));
+			Assert.Equal(new RectangleF(40f, 0f, 60f, 60f), ShapeImaging2.Calculate(star));
+		}
+
+		[Fact]
+		public void StarOutlineHasTenVertices()
+		{
+			ShapeInfo info;
+			ShapeBase drawer = Drawer(Place(new CellsDrawing(NewShapes(), AutoShapeType.Star5), 0, 0, 100, 100), out info);
+			Assert.IsType<FivePointStarShape>(drawer);
+			GraphicsPath path = drawer.CreatePath(info.GetBounds());
+			Assert.Equal(10, new HashSet<PointF>(path.PathPoints).Count);
+			// The tips reach the box's edges.
+			RectangleF bounds = path.GetBounds();
+			Assert.InRange(bounds.Left, -1f, 1f);
+			Assert.InRange(bounds.Right, 99f, 101f);
+			Assert.InRange(bounds.Top, -1f, 1f);
+		}
+
+		[Fact]
+		public void RectangleImageIsFilledAtItsCentre()
+		{
+			RectangleShape rectangle = Place(new RectangleShape(NewShapes()), 30, 20, 100, 50);
+			rectangle.Fill.Type = FillType.Solid;
+			rectangle.Fill.SolidFill.Color = Color.Red;
+			Bitmap image = ShapeImaging2.ToImage(new ImageOrPrintOptions(), rectangle);
+			Assert.Equal(new Size(100, 50), image.Size);
+			Color centre = image.GetPixel(50, 25);
+			Assert.Equal(Color.Red.ToArgb(), centre.ToArgb());
+		}
+
+		private static CellsDrawing RoundedRectangle(ShapeCollection shapes, int adjust)
+		{
+			CellsDrawing shape = Place(new CellsDrawing(shapes, AutoShapeType.RoundedRectangle), 0, 0, 100, 50);
+			shape.Fill.Type = FillType.Solid;
+			shape.Fill.SolidFill.Color = Color.Red;
+			if (adjust >= 0)
+			{
+				// The corner radius, stored as the legacy drawing record's first adjust value.
+				shape.method_31().method_2().method_1(327, PropertyAccessMode.const_0, adjust);
+			}
+			return shape;
+		}
+
+		[Fact]
+		public void RoundedCornerFollowsTheAdjustValue()
+		{
+			ShapeCollection shapes = NewShapes();
+			// 1080 of 21600 is a radius of a twentieth of the shorter side (2.5 px); by default
+			// it is a fifth (10 px).
+			Bitmap small = RoundedRectangle(shapes, 1080).ToImage(new ImageOrPrintOptions());
+			Bitmap standard = ShapeImaging2.ToImage(new ImageOrPrintOptions(), RoundedRectangle(shapes, -1));
+			Assert.Equal(Color.Red.ToArgb(), small.GetPixel(2, 2).ToArgb());
+			Assert.Equal(0, standard.GetPixel(2, 2).A);
+			Assert.Equal(Color.Red.ToArgb(), standard.GetPixel(50, 25).ToArgb());
+		}
+
+		[Fact]
+		public void AdjustValuesAreReadByIdInAscendingOrder()
+		{
+			CellsDrawing shape = RoundedRectangle(NewShapes(), 1000);
+			shape.method_31().method_2().method_1(329, PropertyAccessMode.const_0, 500);
+			ShapeInfo info;
+			Drawer(shape, out info);
+			Assert.Equal(2, info.class223_0.arrayList_0.Count);
+			AdjustValue first = (AdjustValue)info.class223_0.arrayList_0[0];
+			AdjustValue second = (AdjustValue)info.class223_0.arrayList_0[1];
+			Assert.Equal(327, first.method_0());
+			Assert.Equal(1000, first.Value);
+			Assert.Equal(329, second.method_0());
+			Assert.Equal(500, second.Value);
+		}
+
+		[Fact]
+		public void QuarterTurnedArrowKeepsItsCentreAndSwapsItsSides()
+		{
+			CellsDrawing arrow = Place(new CellsDrawing(NewShapes(), AutoShapeType.RightArrow), 20, 40, 100, 40);
+			arrow.RotationAngle = 90.0;
+			Assert.Equal(new RectangleF(50f, 10f, 40f, 100f), ShapeImaging2.Calculate(arrow));
+		}
+
+		[Fact]
+		public void HiddenShapeGivesNoImage()
+		{
+			Oval oval = Place(new Oval(NewShapes()), 0, 0, 40, 40);
+			oval.IsHidden = true;
+			Assert.Null(ShapeImaging2.ToImage(new ImageOrPrintOptions(), oval));
 		}
 	}
 }

@@ -680,6 +680,11 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		public void ToImage(System.IO.Stream stream, Aspose.Cells.Rendering.ImageOrPrintOptions options)
 		{
+			if (this.IsLegacyDrawing())
+			{
+				App.ShapeImaging.ShapeImaging2.ToImage(stream, options, this);
+				return;
+			}
 			ShapeExport.ShapeRenderer.ToImage(stream, options, this);
 		}
 
@@ -699,6 +704,10 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		public System.Drawing.Bitmap ToImage(Aspose.Cells.Rendering.ImageOrPrintOptions options)
 		{
+			if (this.IsLegacyDrawing())
+			{
+				return App.ShapeImaging.ShapeImaging2.ToImage(options, this);
+			}
 			return ShapeExport.ShapeRenderer.ToImage(options, this);
 		}
 
@@ -707,7 +716,21 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		public System.Drawing.RectangleF Calculate()
 		{
+			if (this.IsLegacyDrawing())
+			{
+				return App.ShapeImaging.ShapeImaging2.Calculate(this);
+			}
 			return ShapeExport.ShapeRenderer.Calculate(this);
+		}
+
+		/// <summary>
+		/// Whether the legacy drawing family draws the shape: a freeform polygon or an arc, which
+		/// only it maps, or a shape whose legacy drawing record carries its adjust values
+		/// (property ids 327 to 335), which only it reads.
+		/// </summary>
+		internal bool IsLegacyDrawing()
+		{
+			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0;
 		}
 
 		private bool rotatedAnchor;
