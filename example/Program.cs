@@ -30,6 +30,7 @@ namespace Example
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
 			OleJob.Run(outputFolder);
+			XlsbJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -1,5 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
 using Aspose.Cells;
 using App.Records;
 using PivotSlicers;
@@ -55,6 +59,94 @@ namespace Cells.Tests
 			Assert.Equal("1", names[0]);
 			Assert.Equal("2", names[1]);
 			Assert.Equal("3", names[2]);
+		}
+	
+
+		private static MemoryStream SaveXlsb(Workbook workbook)
+		{
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, SaveFormat.Xlsb);
+			output.Position = 0;
+			return output;
+		}
+
+		private static byte[] Part(Stream package, string name)
+		{
+			package.Position = 0;
+			using (ZipArchive archive = new ZipArchive(package, ZipArchiveMode.Read, true))
+			{
+				ZipArchiveEntry entry = archive.GetEntry(name);
+				Assert.NotNull(entry);
+				using (Stream input = entry.Open())
+				{
+					MemoryStream bytes = new MemoryStream();
+					input.CopyTo(bytes);
+					return bytes.ToArray();
+				}
+			}
+		}
+
+		private static int ReadVarInt(byte[] data, ref int offset, int maxBytes)
+		{
+			int value = 0;
+			for (int i = 0; i < maxBytes; i++)
+			{
+				byte b = data[offset++];
+				value |= (b & 0x7F) << (7 * i);
+				if ((b & 0x80) == 0)
+				{
+					break;
+				}
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// The records of a binary part: id, then data.
+		/// </summary>
+		private static List<KeyValuePair<int, byte[]>> Records(byte[] part)
+		{
+			List<KeyValuePair<int, byte[]>> records = new List<KeyValuePair<int, byte[]>>();
+			int offset = 0;
+			while (offset < part.Length)
+			{
+				int id = ReadVarInt(part, ref offset, 2);
+				int length = ReadVarInt(part, ref offset, 4);
+				byte[] data = new byte[length];
+				Array.Copy(part, offset, data, 0, length);
+				offset += length;
+				records.Add(new KeyValuePair<int, byte[]>(id, data));
+			}
+			return records;
+		}
+
+		[Fact]
+		public void SaveAsXlsbWritesTheSheetPart()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(1);
+			cells["A2"].PutValue("abc");
+			cells.Merge(0, 1, 2, 2);
+			MemoryStream package = SaveXlsb(workbook);
+			byte[] sheet = Part(package, "xl/worksheets/sheet1.bin");
+			Assert.Equal(new byte[] { 0x81, 0x01, 0x00 }, new byte[] { sheet[0], sheet[1], sheet[2] });
+			Assert.Equal(new byte[] { 0x82, 0x01, 0x00 }, new byte[] { sheet[sheet.Length - 3], sheet[sheet.Length - 2], sheet[sheet.Length - 1] });
+			List<KeyValuePair<int, byte[]>> records = Records(sheet);
+			KeyValuePair<int, byte[]> begin = records.Find(r => r.Key == 177);
+			Assert.Equal(1, BitConverter.ToInt32(begin.Value, 0));
+			byte[] merge = records.Find(r => r.Key == 176).Value;
+			Assert.Equal(new int[] { 0, 1, 1, 2 }, new int[] { BitConverter.ToInt32(merge, 0), BitConverter.ToInt32(merge, 4), BitConverter.ToInt32(merge, 8), BitConverter.ToInt32(merge, 12) });
+			// A1 is a number cell (5) with its column, then row 2 starts and A2 is a text cell (6).
+			int a1 = records.FindIndex(r => r.Key == 5);
+			Assert.Equal(0, BitConverter.ToInt32(records[a1].Value, 0));
+			Assert.Equal(1.0, BitConverter.ToDouble(records[a1].Value, 8));
+			byte[] a2 = records.Find(r => r.Key == 6).Value;
+			Assert.Equal(0, BitConverter.ToInt32(a2, 0));
+			Assert.Equal(3, BitConverter.ToInt32(a2, 8));
+			Assert.Equal("abc", Encoding.Unicode.GetString(a2, 12, 6));
+			package.Position = 0;
+			Assert.Equal(FileFormatType.Xlsb, FileFormatUtil.DetectFileFormat(package).FileFormatType);
 		}
 	}
 }

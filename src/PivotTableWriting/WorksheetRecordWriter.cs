@@ -74,7 +74,7 @@ internal class WorksheetRecordWriter
 		{
 			WriteMergedCells(worksheet);
 		}
-		if (worksheet.conditionalFormattingCollection_0 != null && worksheet.ConditionalFormattings.Count != 0)
+		if (worksheet.ConditionalFormattings.Count != 0)
 		{
 			WriteConditionalFormattings(worksheet);
 		}
@@ -827,7 +827,7 @@ internal class WorksheetRecordWriter
 	{
 		new BinaryRecord(145).WriteTo(buffer);
 		Cells cells = sheetInfo.worksheet_0.Cells;
-		RowStore rowStore = cells.method_5();
+		RowStore rowStore = cells.GetRowStore();
 		if (rowStore.Count > 0)
 		{
 			RowCollection rows = cells.Rows;
@@ -835,7 +835,7 @@ internal class WorksheetRecordWriter
 			int rowIndex;
 			while ((rowIndex = cursor.MoveNext()) >= 0)
 			{
-				Row row = rows.method_10(rowIndex, false);
+				Row row = rows.GetRow(rowIndex, false, false, true);
 				// A row with no cells still gets a row record, so its height and style are
 				// written.
 				if (row.class6_0.Count == 0)
@@ -880,7 +880,7 @@ internal class WorksheetRecordWriter
 			// Records that can omit their column rely on this flag; it is set for the first cell
 			// of a row and after any skipped column.
 			notAdjacent = previous == null || !(previous.Column + 1 == cell.Column);
-			switch (cell.class972_0.enum50_0)
+			switch (cell.class972_0.Type)
 			{
 			case CellValueType2.Blank:
 			{

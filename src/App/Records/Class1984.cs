@@ -12,6 +12,8 @@ namespace App.Records
 
 		internal Class1443 class1443_0;
 
+		internal Class1983 class1983_0 = new Class1983();
+
 		internal Class1984(Workbook workbook)
 		{
 			this.workbook_0 = workbook;

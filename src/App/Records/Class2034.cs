@@ -102,9 +102,9 @@ namespace App.Records
 			buffer.WriteTo(this.stream);
 		}
 
-		private delegate void PartWriter(XmlWriter writer);
+		internal delegate void PartWriter(XmlWriter writer);
 
-		private static void WritePart(ZipArchive archive, string name, PartWriter write)
+		internal static void WritePart(ZipArchive archive, string name, PartWriter write)
 		{
 			using (Stream entry = archive.CreateEntry(name).Open())
 			{
@@ -217,7 +217,7 @@ namespace App.Records
 			writer.EndElementAuto();
 		}
 
-		private static void WriteContentType(XmlWriter writer, string element, string keyName, string key, string contentType)
+		internal static void WriteContentType(XmlWriter writer, string element, string keyName, string key, string contentType)
 		{
 			writer.StartElement(element);
 			writer.WriteAttributeString(keyName, key);

@@ -961,5 +961,14 @@ namespace Aspose.Cells
 					return "#N/A";
 			}
 		}
+
+		/// <summary>
+		/// True when the cell heads a shared formula.
+		/// </summary>
+		internal bool method_39()
+		{
+			CellFormula formula = this.method_12();
+			return formula != null && formula.IsSharedHeader();
+		}
 	}
 }

@@ -68,5 +68,46 @@ namespace Aspose.Cells
 		{
 			return this.width >= 0;
 		}
+	
+
+		/// <summary>
+		/// A copy of source at index, for a sheet whose standard width is width.
+		/// </summary>
+		internal Column(int index, Worksheet worksheet, double width, Column source)
+		{
+			this.columns = worksheet.Cells.Columns;
+			this.index = index;
+			this.width = source.width;
+			this.isHidden = source.isHidden;
+		}
+
+		internal void method_0(int index)
+		{
+			this.index = index;
+		}
+
+		/// <summary>
+		/// The width in 1/256 of a character, as the file writes it.
+		/// </summary>
+		internal int method_5()
+		{
+			return (int)(this.Width * 256 + 0.5);
+		}
+
+		/// <summary>
+		/// True when other has the same settings, so both are written as one run.
+		/// </summary>
+		internal bool method_9(Column other)
+		{
+			return this.Width == other.Width && this.isHidden == other.isHidden && this.HasCustomWidth() == other.HasCustomWidth();
+		}
+
+		/// <summary>
+		/// True when the column differs from a plain one and so must be written.
+		/// </summary>
+		internal bool method_20()
+		{
+			return this.HasCustomWidth() || this.isHidden;
+		}
 	}
 }

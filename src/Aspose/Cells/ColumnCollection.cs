@@ -98,5 +98,11 @@ namespace Aspose.Cells
 			}
 			return column.IsHidden ? 0.0 : column.Width;
 		}
+	
+
+		/// <summary>
+		/// The settings columns without their own take, null when they are the plain ones.
+		/// </summary>
+		internal Column column_0;
 	}
 }

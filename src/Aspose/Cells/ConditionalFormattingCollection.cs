@@ -109,5 +109,54 @@ namespace Aspose.Cells
 			}
 			return new ConditionalFormattingResult(data);
 		}
+	
+
+		/// <summary>
+		/// Gives the rules distinct priorities in the order they stand when two share one, as the file
+		/// requires.
+		/// </summary>
+		internal void method_7()
+		{
+			Hashtable seen = new Hashtable();
+			bool shared = false;
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				for (int i = 0; i < conditions.Count; i++)
+				{
+					if (seen.ContainsKey(conditions[i].Priority))
+					{
+						shared = true;
+					}
+					seen[conditions[i].Priority] = true;
+				}
+			}
+			if (!shared)
+			{
+				return;
+			}
+			int priority = 1;
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				for (int i = 0; i < conditions.Count; i++)
+				{
+					conditions[i].Priority = priority++;
+				}
+			}
+		}
+
+		/// <summary>
+		/// True when some rule needs the extended (2010) form.
+		/// </summary>
+		internal bool method_8()
+		{
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				if (conditions.method_4(true))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 	}
 }

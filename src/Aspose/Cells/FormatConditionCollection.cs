@@ -112,5 +112,41 @@ namespace Aspose.Cells
 				return this.AreaList;
 			}
 		}
+	
+
+		/// <summary>
+		/// True when some rule needs the extended (2010) form; data bars count too when bool_0, for
+		/// their 2010 settings are written in that form (bool_0).
+		/// </summary>
+		internal bool method_4(bool bool_0)
+		{
+			return this.method_5(bool_0) > 0;
+		}
+
+		/// <summary>
+		/// How many rules only the extended form holds: icon sets of the 2010 kinds or of icons chosen
+		/// one by one, and with bool_0 the data bars.
+		/// </summary>
+		internal int method_5(bool bool_0)
+		{
+			int count = 0;
+			for (int i = 0; i < this.Count; i++)
+			{
+				FormatCondition condition = this[i];
+				if (condition.Type == FormatConditionType.IconSet)
+				{
+					IconSetType type = condition.IconSet.Type;
+					if (condition.IconSet.IsCustom || type == IconSetType.Stars3 || type == IconSetType.Triangles3 || type == IconSetType.Boxes5)
+					{
+						count++;
+					}
+				}
+				else if (bool_0 && condition.Type == FormatConditionType.DataBar)
+				{
+					count++;
+				}
+			}
+			return count;
+		}
 	}
 }

@@ -258,14 +258,19 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
-		/// formats written.
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx, Xlsb and Pdf are
+		/// the formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
 		{
 			if (saveFormat == SaveFormat.Xlsx)
 			{
 				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Xlsb)
+			{
+				new BinaryPackageWriter(this, stream).Write();
 				return;
 			}
 			if (saveFormat == SaveFormat.Pdf)

@@ -379,5 +379,33 @@ namespace Aspose.Cells
 			}
 			return this.Workbook.CalculateWithEngine(this, formula, customFunction);
 		}
+
+		private bool isVisible = true;
+
+		private bool isVeryHidden;
+
+		/// <summary>
+		/// Whether the sheet's tab shows.
+		/// </summary>
+		public bool IsVisible
+		{
+			get
+			{
+				return this.isVisible;
+			}
+			set
+			{
+				this.isVisible = value;
+				this.isVeryHidden = false;
+			}
+		}
+
+		/// <summary>
+		/// True when the sheet is hidden so that only code can show it again.
+		/// </summary>
+		internal bool IsVeryHidden()
+		{
+			return !this.isVisible && this.isVeryHidden;
+		}
 	}
 }

@@ -1,0 +1,191 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using App.Formatting.Tokens;
+using Aspose.Cells;
+using BiffRecords;
+using Markup;
+using PivotTableWriting;
+
+namespace App.Records
+{
+	/// <summary>
+	/// Writes a workbook as a binary (BIFF12) package: content types, relationships, the workbook
+	/// part with its sheet list and externals, one part per sheet (WorksheetRecordWriter) and one
+	/// part per linked workbook (WorkbookWriter) with the relationship to its file.
+	/// </summary>
+	internal class BinaryPackageWriter
+	{
+		private const string RelationshipNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+
+		private const string BinaryContentType = "application/vnd.ms-excel.";
+
+		private Workbook workbook;
+
+		private Stream stream;
+
+		private Class1984 package;
+
+		private PivotSerializer serializer = new PivotSerializer();
+
+		/// <summary>
+		/// Part name, then content type, for each part but the workbook.
+		/// </summary>
+		private ArrayList overrides = new ArrayList();
+
+		/// <summary>
+		/// Type, then target, for each relationship of the workbook part.
+		/// </summary>
+		private ArrayList relationships = new ArrayList();
+
+		internal BinaryPackageWriter(Workbook workbook, Stream stream)
+		{
+			this.workbook = workbook;
+			this.stream = stream;
+			this.package = new Class1984(workbook);
+		}
+
+		internal void Write()
+		{
+			// The archive is made in memory, so a stream that cannot seek takes it whole.
+			MemoryStream buffer = new MemoryStream();
+			BiffStream output = new BiffStream(buffer);
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				string part = "worksheets/sheet" + (i + 1) + ".bin";
+				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
+				this.AddPart(part, "worksheet", "worksheet");
+			}
+			ArrayList externalIds = new ArrayList();
+			List<SheetData> links = sheets.GetExternalLinks();
+			int count = 0;
+			for (int i = 0; i < links.Count; i++)
+			{
+				if (links[i].Type != LinkEntryType.Item0)
+				{
+					externalIds.Add(null);
+					continue;
+				}
+				count++;
+				string part = "externalLinks/externalLink" + count + ".bin";
+				new WorkbookWriter(this.serializer, links[i]).Write("xl/" + part, output);
+				// The link part names its file by the relationship rId1, as SupBookRecord writes.
+				string file = links[i].GetFileName();
+				BinaryPackageWriter.WritePart(output, "xl/externalLinks/_rels/externalLink" + count + ".bin.rels", delegate(XmlWriter writer)
+				{
+					BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/externalLinkPath", file }, true);
+				});
+				this.AddPart(part, "externalLink", "externalLink");
+				externalIds.Add("rId" + (this.relationships.Count / 2));
+			}
+			BinaryPackageWriter.WritePart(output, "xl/workbook.bin", this.WriteWorkbook(links, externalIds));
+			BinaryPackageWriter.WritePart(output, "[Content_Types].xml", this.WriteContentTypes);
+			BinaryPackageWriter.WritePart(output, "_rels/.rels", delegate(XmlWriter writer)
+			{
+				BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/officeDocument", "xl/workbook.bin" }, false);
+			});
+			BinaryPackageWriter.WritePart(output, "xl/_rels/workbook.bin.rels", delegate(XmlWriter writer)
+			{
+				BinaryPackageWriter.WriteRelationships(writer, (string[])this.relationships.ToArray(typeof(string)), false);
+			});
+			output.Close();
+			buffer.WriteTo(this.stream);
+		}
+
+		private void AddPart(string part, string relationshipType, string contentType)
+		{
+			this.relationships.Add(RelationshipNamespace + "/" + relationshipType);
+			this.relationships.Add(part);
+			this.overrides.Add("/xl/" + part);
+			this.overrides.Add(BinaryContentType + contentType);
+		}
+
+		/// <summary>
+		/// The workbook part: the sheets with their relationship ids, then the workbooks the formulas
+		/// may refer to (this one, and the linked ones by their link part's relationship).
+		/// </summary>
+		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
+		{
+			MemoryStream part = new MemoryStream();
+			new BinaryRecord(131).WriteTo(part);
+			new BinaryRecord(143).WriteTo(part);
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				BiffRecords.SheetInfo sheetRecord = new BiffRecords.SheetInfo();
+				sheetRecord.SetSheetInfo(new LinkElement(i + 1, sheets[i]), i + 1);
+				sheetRecord.WriteTo(part);
+			}
+			new BinaryRecord(144).WriteTo(part);
+			if (externalIds.Count > 1 || (externalIds.Count == 1 && externalIds[0] != null))
+			{
+				new BinaryRecord(353).WriteTo(part);
+				for (int i = 0; i < links.Count; i++)
+				{
+					if (externalIds[i] != null)
+					{
+						new SupBookSourceRecord((string)externalIds[i]).WriteTo(part);
+					}
+					else
+					{
+						new BinaryRecord(358).WriteTo(part);
+					}
+				}
+				new BinaryRecord(362, 0).WriteTo(part);
+				new BinaryRecord(354).WriteTo(part);
+			}
+			new BinaryRecord(132).WriteTo(part);
+			return part;
+		}
+
+		private void WriteContentTypes(XmlWriter writer)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("Types");
+			writer.WriteAttributeString("xmlns", "http://schemas.openxmlformats.org/package/2006/content-types");
+			Class2034.WriteContentType(writer, "Default", "Extension", "bin", BinaryContentType + "sheet.binary.macroEnabled.main");
+			Class2034.WriteContentType(writer, "Default", "Extension", "rels", "application/vnd.openxmlformats-package.relationships+xml");
+			Class2034.WriteContentType(writer, "Default", "Extension", "xml", "application/xml");
+			for (int i = 0; i < this.overrides.Count; i += 2)
+			{
+				Class2034.WriteContentType(writer, "Override", "PartName", (string)this.overrides[i], (string)this.overrides[i + 1]);
+			}
+			writer.EndElementAuto();
+		}
+
+		/// <summary>
+		/// pairs holds a relationship type, then its target, for each relationship; with external
+		/// the targets lie outside the package.
+		/// </summary>
+		private static void WriteRelationships(XmlWriter writer, string[] pairs, bool external)
+		{
+			writer.WriteDeclaration(true);
+			writer.StartElement("Relationships");
+			writer.WriteAttributeString("xmlns", "http://schemas.openxmlformats.org/package/2006/relationships");
+			for (int i = 0; i < pairs.Length; i += 2)
+			{
+				writer.StartElement("Relationship");
+				writer.WriteAttributeString("Id", "rId" + (i / 2 + 1));
+				writer.WriteAttributeString("Type", pairs[i]);
+				writer.WriteAttributeString("Target", pairs[i + 1]);
+				if (external)
+				{
+					writer.WriteAttributeString("TargetMode", "External");
+				}
+				writer.EndElementAuto();
+			}
+			writer.EndElementAuto();
+		}
+
+		private static void WritePart(BiffStream output, string name, Class2034.PartWriter write)
+		{
+			Class2034.WritePart(output.archive, name, write);
+		}
+
+		private static void WritePart(BiffStream output, string name, MemoryStream part)
+		{
+			PivotSerializer.smethod_1(name, part, output);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace App.Records
+{
+	/// <summary>
+	/// A legacy drawing part of a sheet (comments' shapes, or header and footer pictures): the id
+	/// of its relationship, null when the sheet has none.
+	/// </summary>
+	internal class Class765
+	{
+		internal string string_0;
+	}
+}

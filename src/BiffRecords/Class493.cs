@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using App.Formatting.Tokens;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// An array formula (426): the area it covers, its flags and its tokens.
+	/// </summary>
+	internal class Class493 : BinaryRecord
+	{
+		internal Class493(FormulaInfo formula)
+		{
+			this.Code = 426;
+			this.ExtraBytes = new byte[16 + 1 + 8 + formula.Formula.Length];
+			RecordHelpers.WriteCellArea(formula.CellArea, this.ExtraBytes, 0);
+			Array.Copy(BitConverter.GetBytes(formula.Formula.Length), 0, this.ExtraBytes, 17, 4);
+			Array.Copy(formula.Formula, 0, this.ExtraBytes, 21, formula.Formula.Length);
+		}
+	}
+}

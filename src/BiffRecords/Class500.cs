@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// The beginning of a filter column (163): the column within the filter range and its button flags.
+	/// </summary>
+	internal class Class500 : BinaryRecord
+	{
+		internal Class500(FilterColumn filterColumn)
+		{
+			this.Code = 163;
+			this.ExtraBytes = new byte[6];
+			Array.Copy(BitConverter.GetBytes(filterColumn.int_0), 0, this.ExtraBytes, 0, 4);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// An icon filter (1091): the icon set and the icon kept.
+	/// </summary>
+	internal class Class540 : BinaryRecord
+	{
+		internal Class540()
+		{
+			this.Code = 1091;
+		}
+
+		internal void method_1(IconFilter filter)
+		{
+			this.ExtraBytes = new byte[8];
+			Array.Copy(BitConverter.GetBytes(EnumConverter.ToIconSetCode(filter.IconSetType)), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(filter.IconId), 0, this.ExtraBytes, 4, 4);
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A merged area (176).
+	/// </summary>
+	internal class Class544 : BinaryRecord
+	{
+		internal Class544(CellArea area)
+		{
+			this.Code = 176;
+			this.ExtraBytes = new byte[16];
+			RecordHelpers.WriteCellArea(area, this.ExtraBytes, 0);
+		}
+	}
+}

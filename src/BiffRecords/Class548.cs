@@ -1,0 +1,29 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A selection (152): its pane, active cell and selected areas.
+	/// </summary>
+	internal class Class548 : BinaryRecord
+	{
+		internal Class548()
+		{
+			this.Code = 152;
+		}
+
+		internal void method_1(Class2171 selection)
+		{
+			this.ExtraBytes = new byte[20 + selection.arrayList_0.Count * 16];
+			Array.Copy(BitConverter.GetBytes(selection.int_3), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(selection.int_0), 0, this.ExtraBytes, 4, 4);
+			Array.Copy(BitConverter.GetBytes(selection.int_1), 0, this.ExtraBytes, 8, 4);
+			Array.Copy(BitConverter.GetBytes(selection.int_2), 0, this.ExtraBytes, 12, 4);
+			RecordHelpers.WriteCellAreas(selection.arrayList_0, this.ExtraBytes, 16);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using App.Formatting.Tokens;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A shared formula (427): the area it covers and its tokens.
+	/// </summary>
+	internal class Class550 : BinaryRecord
+	{
+		internal Class550(FormulaInfo formula)
+		{
+			this.Code = 427;
+			this.ExtraBytes = new byte[16 + 8 + formula.Formula.Length];
+			RecordHelpers.WriteCellArea(formula.CellArea, this.ExtraBytes, 0);
+			Array.Copy(BitConverter.GetBytes(formula.Formula.Length), 0, this.ExtraBytes, 16, 4);
+			Array.Copy(formula.Formula, 0, this.ExtraBytes, 20, formula.Formula.Length);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A boolean cell (4, or 15 without its column).
+	/// </summary>
+	internal class Class569 : BinaryRecord
+	{
+		internal Class569()
+		{
+			this.Code = 4;
+		}
+
+		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
+		{
+			this.Code = withColumn ? 4 : 15;
+			this.ExtraBytes = new byte[withColumn ? 9 : 5];
+			int offset = Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			if ((bool)cell.class972_0.Value)
+			{
+				this.ExtraBytes[offset] = 1;
+			}
+		}
+	}
+}

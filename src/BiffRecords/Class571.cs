@@ -1,0 +1,75 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+using App.Formatting.Tokens;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A formula cell (8 text, 9 number, 10 boolean, 11 error result): the cached result, flags and the formula tokens.
+	/// </summary>
+	internal class Class571 : BinaryRecord
+	{
+		internal Class571()
+		{
+			this.Code = 9;
+		}
+
+		internal void method_1(Cell cell, Hashtable styles)
+		{
+			CellFormula formula = cell.class972_0.Value as CellFormula;
+			CellValueType2 type = (formula == null) ? CellValueType2.Number : formula.ValueType;
+			object value = (formula == null) ? null : formula.Value;
+			byte[] tokens = cell.GetFormulaTokens();
+			if (tokens == null && formula != null)
+			{
+				tokens = formula.Formula;
+			}
+			if (tokens == null)
+			{
+				tokens = new byte[0];
+			}
+			byte[] result;
+			switch (type)
+			{
+			case CellValueType2.String:
+			{
+				string text = (value is TextValue) ? ((TextValue)value).Text : Convert.ToString(value);
+				this.Code = 8;
+				result = new byte[4 + text.Length * 2];
+				RecordHelpers.WriteString(result, 0, text);
+				break;
+			}
+			case CellValueType2.Boolean:
+				this.Code = 10;
+				result = new byte[] { (byte)((value is bool && (bool)value) ? 1 : 0) };
+				break;
+			case CellValueType2.Error:
+				this.Code = 11;
+				result = new byte[] { (value is byte) ? (byte)value : (byte)0 };
+				break;
+			default:
+				this.Code = 9;
+				double number = 0;
+				if (value is int)
+				{
+					number = CompactNumber.ToDouble((int)value);
+				}
+				else if (value != null && !(value is string))
+				{
+					number = Convert.ToDouble(value);
+				}
+				result = BitConverter.GetBytes(number);
+				break;
+			}
+			this.ExtraBytes = new byte[8 + result.Length + 2 + 8 + tokens.Length];
+			int offset = Class568.WriteHeader(this.ExtraBytes, true, cell, styles);
+			Array.Copy(result, 0, this.ExtraBytes, offset, result.Length);
+			offset += result.Length + 2;
+			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, this.ExtraBytes, offset, 4);
+			Array.Copy(tokens, 0, this.ExtraBytes, offset + 4, tokens.Length);
+		}
+	}
+}

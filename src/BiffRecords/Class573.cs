@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+using App.Formatting.Tokens;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A string cell (6, or 17 without its column): the text in place after the cell header.
+	/// </summary>
+	internal class Class573 : BinaryRecord
+	{
+		internal Class573()
+		{
+			this.Code = 6;
+		}
+
+		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
+		{
+			this.Code = withColumn ? 6 : 17;
+			object value = cell.class972_0.Value;
+			string text = (value is TextValue) ? ((TextValue)value).Text : Convert.ToString(value);
+			this.ExtraBytes = new byte[(withColumn ? 8 : 4) + 4 + text.Length * 2];
+			int offset = Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			RecordHelpers.WriteString(this.ExtraBytes, offset, text);
+		}
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A data validation (64): kind, error style, operator and flags, the areas, the four messages and the two formulas.
+	/// </summary>
+	internal class Class575 : BinaryRecord
+	{
+		internal Class575()
+		{
+			this.Code = 64;
+		}
+
+		internal void method_1(Validation validation)
+		{
+			string[] texts = new string[] { validation.string_2, validation.string_3, validation.string_0, validation.string_1 };
+			int size = 4 + 4 + validation.arrayList_0.Count * 16 + 16;
+			foreach (string text in texts)
+			{
+				if (text != null)
+				{
+					size += text.Length * 2;
+				}
+			}
+			size += Class575.FormulaSize(validation.byte_0) + Class575.FormulaSize(validation.byte_1);
+			this.ExtraBytes = new byte[size];
+			int flags = (validation.int_0 & 0xF) | ((validation.int_1 & 7) << 4) | ((validation.int_2 & 0xF) << 20);
+			if (validation.bool_0)
+			{
+				flags |= 0x100;
+			}
+			if (validation.bool_1)
+			{
+				flags |= 0x200;
+			}
+			if (validation.bool_2)
+			{
+				flags |= 0x40000;
+			}
+			if (validation.bool_3)
+			{
+				flags |= 0x80000;
+			}
+			Array.Copy(BitConverter.GetBytes(flags), 0, this.ExtraBytes, 0, 4);
+			RecordHelpers.WriteCellAreas(validation.arrayList_0, this.ExtraBytes, 4);
+			int offset = 8 + validation.arrayList_0.Count * 16;
+			foreach (string text in texts)
+			{
+				offset = RecordHelpers.WriteString(this.ExtraBytes, offset, text);
+			}
+			offset = Class575.WriteFormula(validation.byte_0, this.ExtraBytes, offset);
+			Class575.WriteFormula(validation.byte_1, this.ExtraBytes, offset);
+		}
+
+		private static int FormulaSize(byte[] tokens)
+		{
+			return 8 + ((tokens == null) ? 0 : tokens.Length);
+		}
+
+		/// <summary>
+		/// Writes the token length, the tokens and an empty extra data length.
+		/// </summary>
+		private static int WriteFormula(byte[] tokens, byte[] data, int offset)
+		{
+			int length = (tokens == null) ? 0 : tokens.Length;
+			Array.Copy(BitConverter.GetBytes(length), 0, data, offset, 4);
+			if (tokens != null)
+			{
+				Array.Copy(tokens, 0, data, offset + 4, length);
+			}
+			return offset + 8 + length;
+		}
+	}
+}

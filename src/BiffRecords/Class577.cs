@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using Aspose.Cells;
+using App.Layout;
+using PivotTableWriting;
+using App.Records;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// A hyperlink (494): its area, relationship id, location, tooltip and display text.
+	/// </summary>
+	internal class Class577 : BinaryRecord
+	{
+		internal Class577()
+		{
+			this.Code = 494;
+		}
+
+		internal void SetLink(Class1981 link)
+		{
+			string[] texts = new string[] { link.string_0, link.string_1, link.string_2, link.string_3 };
+			int size = 16;
+			foreach (string text in texts)
+			{
+				size += 4 + ((text == null) ? 0 : text.Length * 2);
+			}
+			this.ExtraBytes = new byte[size];
+			RecordHelpers.WriteCellArea(link.cellArea_0, this.ExtraBytes, 0);
+			int offset = 16;
+			foreach (string text in texts)
+			{
+				offset = RecordHelpers.WriteString(this.ExtraBytes, offset, text);
+			}
+		}
+	}
+}
