@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
+using App.Formatting.Tokens;
 using App.Records;
 using PivotSlicers;
 using Xunit;
@@ -147,6 +148,36 @@ namespace Cells.Tests
 			Assert.Equal("abc", Encoding.Unicode.GetString(a2, 12, 6));
 			package.Position = 0;
 			Assert.Equal(FileFormatType.Xlsb, FileFormatUtil.DetectFileFormat(package).FileFormatType);
+		}
+	
+
+		[Fact]
+		public void ExternalLinkKeepsSheetNameAndCachedValue()
+		{
+			Workbook workbook = new Workbook();
+			SheetData link = new SheetData();
+			link.Type = LinkEntryType.Item0;
+			link.SetReference("Book2.xlsx");
+			link.SetSheetNames(new string[] { "Sheet1" });
+			link.CreateRowList(0).SetValue(0, 0, 5.0);
+			workbook.Worksheets.GetExternalLinks().Add(link);
+			MemoryStream package = SaveXlsb(workbook);
+			string relationships = Encoding.UTF8.GetString(Part(package, "xl/externalLinks/_rels/externalLink1.bin.rels"));
+			Assert.Contains("Target=\"Book2.xlsx\"", relationships);
+			Assert.Contains("TargetMode=\"External\"", relationships);
+			byte[] part = Part(package, "xl/externalLinks/externalLink1.bin");
+			SheetData read = new SheetData();
+			Hashtable targets = new Hashtable();
+			targets["rId1"] = new HyperlinkEntry(null, null, "Book2.xlsx", "External");
+			new PivotTableWriting.WorkbookReader(new RecordDataReader(), read).Read(new RecordReader(new MemoryStream(part)), targets);
+			Assert.Equal(LinkEntryType.Item0, read.Type);
+			Assert.Equal("Book2.xlsx", read.GetFileName());
+			Assert.Equal(new string[] { "Sheet1" }, read.GetSheetNames());
+			Assert.Equal(5.0, read.GetRowList("Sheet1").GetValue(0, 0));
+			// The workbook part lists this workbook, then the linked one by its relationship.
+			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/workbook.bin"));
+			Assert.Equal(358, records[records.FindIndex(r => r.Key == 353) + 1].Key);
+			Assert.Contains(records, r => r.Key == 357);
 		}
 	}
 }

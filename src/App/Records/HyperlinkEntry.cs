@@ -1,5 +1,6 @@
 using System;
 using App.Drawing.Placement;
+using Aspose.Cells;
 namespace App.Records
 {
 	/// <summary>
@@ -33,14 +34,14 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// With refresh, registry.method_7 runs before Index is read.
+		/// With refresh, the registry entry gains a reference before Index is read.
 		/// </summary>
 		internal int GetIndex(bool refresh)
 		{
 			int result;
 			if (refresh && this.registry != null)
 			{
-				this.registry.method_7();
+				this.registry.AddReference();
 			}
 			result = this.Index;
 			return result;
