@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
+using Aspose.Cells.Pivot;
 using App.Formatting.Tokens;
 using App.Records;
 using PivotSlicers;
@@ -178,6 +179,48 @@ namespace Cells.Tests
 			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/workbook.bin"));
 			Assert.Equal(358, records[records.FindIndex(r => r.Key == 353) + 1].Key);
 			Assert.Contains(records, r => r.Key == 357);
+		}
+	
+
+		[Fact]
+		public void PivotTableWritesItsCacheDefinition()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue("Name");
+			cells["B1"].PutValue("Amount");
+			cells["A2"].PutValue("Ann");
+			cells["B2"].PutValue(3);
+			cells["A3"].PutValue("Bob");
+			cells["B3"].PutValue(4);
+			cells["A4"].PutValue("Ann");
+			cells["B4"].PutValue(5);
+			PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Amounts")];
+			pivot.AddFieldToArea(PivotFieldType.Row, "Name");
+			pivot.AddFieldToArea(PivotFieldType.Data, "Amount");
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/pivotCache/pivotCacheDefinition1.bin"));
+			Assert.Equal(179, records[0].Key);
+			Assert.Equal(3, BitConverter.ToInt32(records[0].Value, 12));
+			List<string> names = new List<string>();
+			List<string> nameItems = new List<string>();
+			int field = -1;
+			foreach (KeyValuePair<int, byte[]> record in records)
+			{
+				if (record.Key == 183)
+				{
+					field++;
+					names.Add(Encoding.Unicode.GetString(record.Value, 16, BitConverter.ToInt32(record.Value, 12) * 2));
+				}
+				else if (record.Key == 24 && field == 0)
+				{
+					nameItems.Add(Encoding.Unicode.GetString(record.Value, 4, BitConverter.ToInt32(record.Value, 0) * 2));
+				}
+			}
+			Assert.Equal(new string[] { "Name", "Amount" }, names.ToArray());
+			Assert.Equal(new string[] { "Ann", "Bob" }, nameItems.ToArray());
+			// The source is the sheet's range A1:B4.
+			byte[] source = records.Find(r => r.Key == 187).Value;
+			Assert.Equal(new int[] { 0, 3, 0, 1 }, new int[] { BitConverter.ToInt32(source, 0), BitConverter.ToInt32(source, 4), BitConverter.ToInt32(source, 8), BitConverter.ToInt32(source, 12) });
 		}
 	}
 }

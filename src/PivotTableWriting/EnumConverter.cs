@@ -1,4 +1,5 @@
 using Aspose.Cells;
+using Aspose.Cells.Pivot;
 
 namespace PivotTableWriting
 {
@@ -176,6 +177,23 @@ namespace PivotTableWriting
 				}
 				return 0;
 			}
+		}
+	
+
+		/// <summary>
+		/// What a range group gathers by: 0 numbers, 1 seconds .. 7 years.
+		/// </summary>
+		internal static int smethod_47(PivotGroupByType type)
+		{
+			return (int)type;
+		}
+
+		/// <summary>
+		/// True for an error value.
+		/// </summary>
+		internal static bool smethod_52(object value)
+		{
+			return value is ErrorType;
 		}
 	}
 }

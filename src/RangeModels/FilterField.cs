@@ -10,5 +10,120 @@ namespace RangeModels
 		internal string string_0;
 
 		internal ArrayList arrayList_0;
+	
+
+		/// <summary>
+		/// The field's items were given mixed types on purpose; the field is made by grouping another
+		/// (it has no items of its own); the field holds text longer than 255 characters.
+		/// </summary>
+		internal bool bool_0;
+
+		internal bool bool_1;
+
+		internal bool bool_2;
+
+		internal Aspose.Cells.Pivot.SxRng sxRng_0;
+
+		/// <summary>
+		/// The field's discrete groupings as range references (RangeReference).
+		/// </summary>
+		internal ArrayList arrayList_1;
+
+		/// <summary>
+		/// True when no item has a value, so the field's type is unknown.
+		/// </summary>
+		internal bool method_14()
+		{
+			if (this.arrayList_0 == null)
+			{
+				return true;
+			}
+			foreach (CacheItem item in this.arrayList_0)
+			{
+				if (item.Value != null)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// True when the field has numbers and all are whole.
+		/// </summary>
+		internal bool method_12()
+		{
+			bool found = false;
+			if (this.arrayList_0 != null)
+			{
+				foreach (CacheItem item in this.arrayList_0)
+				{
+					if (item.Value is double || item.Value is int || item.Value is long)
+					{
+						double number = System.Convert.ToDouble(item.Value);
+						if (number != System.Math.Floor(number))
+						{
+							return false;
+						}
+						found = true;
+					}
+				}
+			}
+			return found;
+		}
+
+		/// <summary>
+		/// True when some item is blank.
+		/// </summary>
+		internal bool method_29()
+		{
+			if (this.arrayList_0 != null)
+			{
+				foreach (CacheItem item in this.arrayList_0)
+				{
+					if (item.Value == null)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// True when some item is a number.
+		/// </summary>
+		internal bool method_6()
+		{
+			if (this.arrayList_0 != null)
+			{
+				foreach (CacheItem item in this.arrayList_0)
+				{
+					if (item.Value is double || item.Value is int || item.Value is long)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// True when some item is a date.
+		/// </summary>
+		internal bool method_8()
+		{
+			if (this.arrayList_0 != null)
+			{
+				foreach (CacheItem item in this.arrayList_0)
+				{
+					if (item.Value is System.DateTime)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
 	}
 }

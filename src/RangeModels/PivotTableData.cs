@@ -50,5 +50,31 @@ namespace RangeModels
 		/// The name of the user who last refreshed the cache.
 		/// </summary>
 		internal string string_1 = "";
+	
+
+		/// <summary>
+		/// The extension data (9 bytes) written after the cache's records, null for none.
+		/// </summary>
+		internal byte[] byte_0;
+
+		/// <summary>
+		/// A source range's record as read, kept when it was not understood.
+		/// </summary>
+		internal byte[] byte_1;
+
+		internal Class1453 class1453_0;
+
+		/// <summary>
+		/// The worksheet ranges the cache reads: one for a list, several for a consolidation.
+		/// </summary>
+		internal Class1599[] class1599_0;
+
+		/// <summary>
+		/// A consolidation's page field item names, by page field; and for each range its page item
+		/// indexes.
+		/// </summary>
+		internal string[][] string_0;
+
+		internal int[] int_1;
 	}
 }

@@ -11,8 +11,9 @@ namespace App.Records
 {
 	/// <summary>
 	/// Writes a workbook as a binary (BIFF12) package: content types, relationships, the workbook
-	/// part with its sheet list and externals, one part per sheet (WorksheetRecordWriter) and one
-	/// part per linked workbook (WorkbookWriter) with the relationship to its file.
+	/// part with its sheet list and externals, one part per sheet (WorksheetRecordWriter), the
+	/// cache definition of each pivot table (PivotTableWriter) and one part per linked workbook
+	/// (WorkbookWriter) with the relationship to its file.
 	/// </summary>
 	internal class BinaryPackageWriter
 	{
@@ -56,6 +57,18 @@ namespace App.Records
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
 				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
+			}
+			int caches = 0;
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				Aspose.Cells.Pivot.PivotTableCollection tables = sheets[i].PivotTables;
+				for (int j = 0; j < tables.Count; j++)
+				{
+					caches++;
+					string part = "pivotCache/pivotCacheDefinition" + caches + ".bin";
+					new PivotTableWriter(this.serializer, tables[j].method_0()).Write("xl/" + part, output);
+					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
+				}
 			}
 			ArrayList externalIds = new ArrayList();
 			List<SheetData> links = sheets.GetExternalLinks();

@@ -186,8 +186,9 @@ namespace Aspose.Cells.Pivot
 
 		/// <summary>
 		/// Reads the source range into a new cache: each field's distinct values in the order met,
-		/// and each data row as the item index of its value in every field. The fields of the row
-		/// and column areas take the cache items as their items.
+		/// and each data row as the item index of its value in every field; the cache reads the
+		/// source range of its sheet. The fields of the row and column areas take the cache items as
+		/// their items.
 		/// </summary>
 		internal PivotTableData method_0()
 		{
@@ -226,6 +227,10 @@ namespace Aspose.Cells.Pivot
 			data.int_4 = data.arrayList_1.Count;
 			data.int_9 = data.arrayList_1.Count;
 			data.int_2 = this.baseFields.Count;
+			Class1599 source = new Class1599();
+			source.string_0 = this.worksheet_0.Name;
+			source.cellArea_0 = CellArea.CreateCellArea(this.int_0[0], this.int_0[1], this.int_0[2], this.int_0[3]);
+			data.class1599_0 = new Class1599[] { source };
 			foreach (PivotField field in this.baseFields.arrayList_0)
 			{
 				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).arrayList_0;

@@ -5,6 +5,11 @@ namespace Aspose.Cells.Pivot
 	/// </summary>
 	public enum PivotTableSourceType
 	{
-		ListDatabase = 1
+		ListDatabase = 1,
+
+		/// <summary>
+		/// Several ranges consolidated, with page fields naming them.
+		/// </summary>
+		Consilidation = 4
 	}
 }

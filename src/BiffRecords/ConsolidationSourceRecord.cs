@@ -1,0 +1,23 @@
+using System;
+using RangeModels;
+using PivotTableWriting;
+
+namespace BiffRecords
+{
+	/// <summary>
+	/// The beginning of a consolidation source (207): whether its page fields are made automatically, and how many ranges it has.
+	/// </summary>
+	internal class ConsolidationSourceRecord : BinaryRecord
+	{
+		internal ConsolidationSourceRecord(PivotTableData data)
+		{
+			this.Code = 207;
+			this.ExtraBytes = new byte[5];
+			if (data.string_0 == null || data.string_0.Length == 0)
+			{
+				this.ExtraBytes[0] = 1;
+			}
+			Array.Copy(BitConverter.GetBytes((data.class1599_0 == null) ? 0 : data.class1599_0.Length), 0, this.ExtraBytes, 1, 4);
+		}
+	}
+}

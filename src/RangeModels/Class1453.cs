@@ -1,0 +1,23 @@
+using System.Collections;
+
+namespace RangeModels
+{
+	/// <summary>
+	/// The source blocks (PivotSourceBlock) of a cache.
+	/// </summary>
+	internal class Class1453 : CollectionBase
+	{
+		internal PivotSourceBlock this[int index]
+		{
+			get
+			{
+				return (PivotSourceBlock)this.InnerList[index];
+			}
+		}
+
+		internal int Add(PivotSourceBlock block)
+		{
+			return this.InnerList.Add(block);
+		}
+	}
+}

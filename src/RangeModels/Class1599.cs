@@ -1,0 +1,16 @@
+using Aspose.Cells;
+
+namespace RangeModels
+{
+	/// <summary>
+	/// A worksheet range a cache reads: the sheet's name and the area, or a defined name.
+	/// </summary>
+	internal class Class1599
+	{
+		internal string string_0;
+
+		internal CellArea cellArea_0;
+
+		internal string string_1;
+	}
+}

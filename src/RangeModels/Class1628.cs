@@ -1,0 +1,23 @@
+using System.Collections;
+
+namespace RangeModels
+{
+	/// <summary>
+	/// The range references (RangeReference) of a source block.
+	/// </summary>
+	internal class Class1628 : CollectionBase
+	{
+		internal RangeReference this[int index]
+		{
+			get
+			{
+				return (RangeReference)this.InnerList[index];
+			}
+		}
+
+		internal int Add(RangeReference reference)
+		{
+			return this.InnerList.Add(reference);
+		}
+	}
+}

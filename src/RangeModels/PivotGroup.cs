@@ -1,0 +1,14 @@
+using System.Collections;
+
+namespace RangeModels
+{
+	/// <summary>
+	/// One group of a field's items: its name and the indexes of the items it holds.
+	/// </summary>
+	internal class PivotGroup
+	{
+		internal string string_0;
+
+		internal ArrayList arrayList_0 = new ArrayList();
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections;
+
+namespace RangeModels
+{
+	/// <summary>
+	/// The groups (PivotGroup) a field's items are gathered in, and the field they are made from.
+	/// </summary>
+	internal class PivotGroupSet
+	{
+		internal int int_0;
+
+		internal ArrayList arrayList_0 = new ArrayList();
+	}
+}

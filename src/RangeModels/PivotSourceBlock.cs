@@ -1,0 +1,14 @@
+namespace RangeModels
+{
+	/// <summary>
+	/// A calculated item block of a cache: its formula data, its groups and its ranges.
+	/// </summary>
+	internal class PivotSourceBlock
+	{
+		internal byte[] byte_0;
+
+		internal PivotGroupSet class1630_0;
+
+		internal Class1628 class1628_0;
+	}
+}
