@@ -31,6 +31,7 @@ namespace Example
 			CommentJob.Run(outputFolder);
 			EvaluatorJob.Run(outputFolder);
 			OleSparklineJob.Run(outputFolder);
+			XlsbJob.Run(outputFolder);
 			return 0;
 		}
 	}
