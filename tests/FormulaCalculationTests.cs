@@ -96,6 +96,18 @@ namespace Cells.Tests
 		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
 		[InlineData("=MDETERM({1,2;3,4})", "-2")]
 		[InlineData("=IMSUM(\"3+4i\",\"1-2i\")", "4+2i")]
+		[InlineData("=ROUND(PRICEMAT(DATE(2008,2,15),DATE(2008,4,13),DATE(2007,11,11),0.061,0.061,0),4)", "99.9845")]
+		[InlineData("=AMORLINC(2400,DATE(2008,8,19),DATE(2008,12,31),300,1,0.15,1)", "360")]
+		[InlineData("=SUM(INDIRECT(\"C1:C3\"))", "6")]
+		[InlineData("=SUM(OFFSET(A1,1,2,2,1))", "5")]
+		[InlineData("=CELL(\"address\",B3)", "$B$3")]
+		[InlineData("=NPV(0.1,110,121)", "200")]
+		[InlineData("=N(TRUE)&T(\"a\")", "1a")]
+		[InlineData("=AVERAGEA(B1:B4)", "4")]
+		[InlineData("=LCM(4,6)", "12")]
+		[InlineData("=SUMXMY2({2,3,9},{6,5,11})", "24")]
+		[InlineData("=ROUND(PEARSON({9,7,5,3,1},{10,6,1,5,3}),6)", "0.699379")]
+		[InlineData("=ROUND(CHITEST({58,35;11,25;10,23},{45.35,47.65;17.56,18.44;16.09,16.91}),6)", "0.000308")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

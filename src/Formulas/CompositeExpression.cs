@@ -78,6 +78,16 @@ namespace Formulas
 			builder.Append(')');
 		}
 		/// <summary>
+		/// A call that gives a reference (OFFSET, INDEX, INDIRECT ...) is walked through the cells
+		/// of its result.
+		/// </summary>
+		public override ICellIterator CreateReference(CalcContext2 context, bool flag)
+		{
+			IExpression result = this.Calculate(context);
+			return result == null || result == this ? base.CreateReference(context, flag) : result.CreateReference(context, flag);
+		}
+
+		/// <summary>
 		/// Routes the call by its function to the function library. A function the library does
 		/// not know goes to the custom function the calculation was given; without one it is
 		/// #NAME?.
@@ -233,6 +243,52 @@ namespace Formulas
 			case FunctionId.const_439:
 			case FunctionId.const_440:
 				return FormulaFunctions.EvaluateBondFinance(id, args, context);
+			case FunctionId.const_423:
+			case FunctionId.const_424:
+			case FunctionId.const_452:
+			case FunctionId.const_453:
+				return FunctionEvaluator.EvaluateDateBased(id, args, context, 3, 5, CalculationMode.Numeric);
+			case FunctionId.const_425:
+			case FunctionId.const_426:
+			case FunctionId.const_427:
+			case FunctionId.const_428:
+			case FunctionId.const_429:
+			case FunctionId.const_433:
+			case FunctionId.const_434:
+			case FunctionId.const_444:
+			case FunctionId.const_445:
+			case FunctionId.const_446:
+			case FunctionId.const_447:
+			case FunctionId.const_448:
+			case FunctionId.const_449:
+			case FunctionId.const_450:
+			case FunctionId.const_451:
+			case FunctionId.const_462:
+				return FunctionEvaluator.EvaluateDateBased(id, args, context, 2, 5, CalculationMode.Numeric);
+			case FunctionId.const_454:
+			case FunctionId.const_455:
+				return FunctionEvaluator.EvaluateDateBased(id, args, context, 4, 5, CalculationMode.Numeric);
+			case FunctionId.const_461:
+				return FunctionEvaluator.EvaluateDateBased(id, args, context, 3, 4, CalculationMode.Numeric);
+			case FunctionId.const_458:
+			case FunctionId.const_459:
+				return FunctionEvaluator.EvaluateDateSchedule(id, args, context, 1, 2, 4, CalculationMode.Numeric);
+			case FunctionId.Indirect:
+				return FunctionEvaluator.EvaluateText(id, args, context, 1);
+			case FunctionId.Hyperlink:
+				return FunctionEvaluator.EvaluateText(id, args, context, 2);
+			case FunctionId.Offset:
+				return FunctionEvaluator.EvaluateOffset(this.kind, args, context);
+			case FunctionId.Cell:
+				return FunctionEvaluator.EvaluateCellInfo(args, context);
+			case FunctionId.Npv:
+				return FunctionEvaluator2.EvaluateAggregate(args, context);
+			case FunctionId.GetPivotData:
+				return FunctionEvaluator2.EvaluatePivotData(args, context);
+			case FunctionId.T:
+				return FormulaFunctions.EvaluateTextValue(args[0], context);
+			case FunctionId.N:
+				return FormulaFunctions.EvaluateNumberValue(args[0], context);
 			case FunctionId.Choose:
 				return FormulaFunctions.EvaluateMathFunction(id, args, context, CalculationMode.Numeric, 1);
 			case FunctionId.If:
@@ -301,8 +357,20 @@ namespace Formulas
 				return FunctionEvaluator2.AccumulateArguments(new SkipCounter(false), args, context, 0);
 			case FunctionId.CountA:
 				return FunctionEvaluator2.AccumulateArguments(new SkipCounter(true), args, context, 0);
+			case FunctionId.AverageA:
+				return FunctionEvaluator2.AccumulateArguments(new AverageAggregator(true), args, context, 0);
+			case FunctionId.MinA:
+				return FunctionEvaluator2.AccumulateArguments(new MinAggregator(true), args, context, 0);
+			case FunctionId.MaxA:
+				return FunctionEvaluator2.AccumulateArguments(new MaxAggregator(true), args, context, 0);
+			case FunctionId.Lcm:
+				return FunctionEvaluator2.AccumulateArguments(new ProductAccumulator(), args, context, 0);
 			case FunctionId.Var:
 				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(false, false), args, context, 0);
+			case FunctionId.VarA:
+				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(false, true), args, context, 0);
+			case FunctionId.VarPA:
+				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(true, true), args, context, 0);
 			case FunctionId.VarP:
 				return FunctionEvaluator2.AccumulateArguments(new VarianceAccumulator(true, false), args, context, 0);
 			case FunctionId.StDev:
@@ -312,6 +380,8 @@ namespace Formulas
 			case FunctionId.DevSq:
 			case FunctionId.Kurt:
 			case FunctionId.Skew:
+			case FunctionId.StDevA:
+			case FunctionId.StDevPA:
 				return FunctionEvaluator2.AccumulateArguments(new OrderStatisticAccumulator(16, id), args, context, 0);
 			case FunctionId.SumProduct:
 				return FunctionEvaluator2.EvaluateElementwise(args, context);
@@ -353,6 +423,23 @@ namespace Formulas
 			{
 				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
 				return RegressionStatistics.CorrelationTest(id, first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+			}
+			case FunctionId.SumXMY2:
+			case FunctionId.SumX2MY2:
+			case FunctionId.SumX2PY2:
+			{
+				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
+				return RegressionStatistics.ComputeDistance(id, first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+			}
+			case FunctionId.Pearson:
+			{
+				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
+				return RegressionStatistics.PearsonCorrelation(first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+			}
+			case FunctionId.ChiTest:
+			{
+				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
+				return RegressionStatistics.ChiSquareTest(first, CompositeExpression.GetOtherRange(args[1], first, context), context);
 			}
 			case FunctionId.MDeterm:
 				return CompositeExpression.Determinant(FormulaOperations.GetNodeAsRange(args[0], context), context);
