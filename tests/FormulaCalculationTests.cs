@@ -108,6 +108,13 @@ namespace Cells.Tests
 		[InlineData("=SUMXMY2({2,3,9},{6,5,11})", "24")]
 		[InlineData("=ROUND(PEARSON({9,7,5,3,1},{10,6,1,5,3}),6)", "0.699379")]
 		[InlineData("=ROUND(CHITEST({58,35;11,25;10,23},{45.35,47.65;17.56,18.44;16.09,16.91}),6)", "0.000308")]
+		[InlineData("=AVERAGEIF(B1:B4,\">4\")", "7.5")]
+		[InlineData("=SUMIFS(C1:C3,B1:B3,\">1\",E1:E3,\"<3\")", "2")]
+		[InlineData("=INDEX(MMULT({1,2;3,4},{5;6}),2,1)", "39")]
+		[InlineData("=INDEX(LINEST({1,9,5,7},{0,4,2,3}),1)", "2")]
+		[InlineData("=ROUND(MIRR({-120000,39000,30000,21000,37000,46000},0.1,0.12),6)", "0.126094")]
+		[InlineData("=QUARTILE({1,2,4,7,8,9,10,12},1)", "3.5")]
+		[InlineData("=SERIESSUM(2,1,2,{3,4})", "38")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

@@ -392,13 +392,18 @@ namespace Formulas
 			case FunctionId.CountIf:
 				return new CountAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }).Process(new ICellIterator[] { FormulaOperations.GetNodeAsRange(args[0], context) }, new bool[1]);
 			case FunctionId.SumIf:
+			case FunctionId.AverageIf:
 			{
 				ICellIterator range = FormulaOperations.GetNodeAsRange(args[0], context);
 				// The context hands one iterator out for each area, so the range summed and tested
 				// is walked through a copy.
 				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range is RangeIteratorBase ? ((RangeIteratorBase)range).Clone() : range;
-				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, false).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
+				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, id == FunctionId.AverageIf).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
 			}
+			case FunctionId.CountIfs:
+			case FunctionId.SumIfs:
+			case FunctionId.AverageIfs:
+				return CompositeExpression.CalculateIfs(id, args, context);
 			case FunctionId.VLookup:
 				return LookupFunctions.EvaluateLookupValue(args, context, true);
 			case FunctionId.HLookup:
@@ -442,7 +447,43 @@ namespace Formulas
 				return RegressionStatistics.ChiSquareTest(first, CompositeExpression.GetOtherRange(args[1], first, context), context);
 			}
 			case FunctionId.MDeterm:
-				return CompositeExpression.Determinant(FormulaOperations.GetNodeAsRange(args[0], context), context);
+				return CompositeExpression.Determinant(args[0], context);
+			case FunctionId.MMult:
+			case FunctionId.MInverse:
+				return CompositeExpression.MatrixProduct(id, args, context);
+			case FunctionId.Linest:
+			case FunctionId.Logest:
+			case FunctionId.Trend:
+			case FunctionId.Growth:
+				return CompositeExpression.Regression(id, args, context);
+			case FunctionId.Percentile:
+			case FunctionId.Quartile:
+			case FunctionId.PercentRank:
+			case FunctionId.ZTest:
+			case FunctionId.TTest:
+				return CompositeExpression.ListStatistic(id, args, context);
+			case FunctionId.SeriesSum:
+			{
+				double[] numbers = new double[3];
+				double[][] coefficients = new double[1][];
+				ErrorResult error = FormulaOperations.CollectNumbers(args, context, 0, numbers, CalculationMode.Numeric);
+				if (error == null)
+				{
+					error = FormulaOperations.CollectMatrixRows(args, context, 3, coefficients, CompositeExpression.NumbersOnly, 0.0);
+				}
+				return error != null ? error : FormulaOperations.CreateNumberNodeSafe(MathFunctions.EvaluatePolynomial(numbers[0], numbers[1], numbers[2], coefficients[0]));
+			}
+			case FunctionId.Mirr:
+			{
+				double[][] values = new double[1][];
+				double[] rates = new double[2];
+				ErrorResult error = FormulaOperations.CollectMatrixRows(args, context, 0, values, CompositeExpression.NumbersOnly, 0.0);
+				if (error == null)
+				{
+					error = FormulaOperations.CollectNumbers(args, context, 1, rates, CalculationMode.Numeric);
+				}
+				return error != null ? error : BondFunctions.ModifiedInternalRateOfReturn(values[0], 0, values[0].Length, rates[0], rates[1]);
+			}
 			case FunctionId.ImSum:
 				return CompositeExpression.ImSum(args, context);
 			case FunctionId.Not:
@@ -496,26 +537,181 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// MDETERM: #VALUE! for a matrix that is not square or holds a value that is not a number.
+		/// The flags for FormulaOperations.CollectMatrixRows that keep the numbers of a range or
+		/// array, skip its text, booleans and empty cells, and stop at its first error.
 		/// </summary>
-		private static IExpression Determinant(ICellIterator range, CalcContext2 context)
+		private const int NumbersOnly = 8192 | 16384 | 32768;
+
+		/// <summary>
+		/// The numbers of a matrix argument, row by row: #VALUE! for a value that is not a number.
+		/// </summary>
+		private static ErrorResult CollectMatrix(IExpression argument, CalcContext2 context, out double[][] rows)
 		{
-			if (range.RowCount != range.ColumnCount)
-			{
-				return ValueError.Instance;
-			}
-			double[][] rows = new double[range.RowCount][];
+			ICellIterator range = FormulaOperations.GetNodeAsRange(argument, context);
+			rows = new double[range.RowCount][];
 			for (int i = 0; i < rows.Length; i++)
 			{
 				rows[i] = new double[range.ColumnCount];
 			}
 			range.Reset();
-			ErrorResult error = FormulaOperations.CollectMatrixNumbers(range, rows, context, App.Formatting.Tokens.ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value) << 4 | 12288);
+			return FormulaOperations.CollectMatrixNumbers(range, rows, context, App.Formatting.Tokens.ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value) << 4 | 12288);
+		}
+
+		/// <summary>
+		/// MDETERM: #VALUE! for a matrix that is not square or holds a value that is not a number.
+		/// </summary>
+		private static IExpression Determinant(IExpression argument, CalcContext2 context)
+		{
+			double[][] rows;
+			ErrorResult error = CompositeExpression.CollectMatrix(argument, context, out rows);
 			if (error != null)
 			{
 				return error;
 			}
+			if (rows.Length != rows[0].Length)
+			{
+				return ValueError.Instance;
+			}
 			return FormulaOperations.CreateNumberNodeSafe(RegressionStatistics.Determinant(rows));
+		}
+
+		/// <summary>
+		/// MMULT and MINVERSE: #VALUE! where the sizes do not meet (the columns of the first
+		/// matrix against the rows of the second, or a matrix to invert that is not square);
+		/// #NUM! for a matrix that cannot be inverted.
+		/// </summary>
+		private static IExpression MatrixProduct(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			double[][][] matrices = new double[args.Length][][];
+			for (int i = 0; i < args.Length; i++)
+			{
+				ErrorResult error = CompositeExpression.CollectMatrix(args[i], context, out matrices[i]);
+				if (error != null)
+				{
+					return error;
+				}
+			}
+			double[][] left = matrices[0];
+			if (left[0].Length != (id == FunctionId.MInverse ? left.Length : matrices[1].Length))
+			{
+				return ValueError.Instance;
+			}
+			double[][] result = id == FunctionId.MInverse ? RegressionStatistics.Invert(left) : RegressionStatistics.Multiply(left, matrices[1]);
+			return result == null ? (IExpression)NumErrorNode.Instance : new ArrayValue(FormulaOperations.ToNodeMatrix(result));
+		}
+
+		/// <summary>
+		/// LINEST, LOGEST, TREND and GROWTH: the known y, then the known x and (TREND and GROWTH)
+		/// the new x, which may be left out; then whether to fit a constant (TRUE when left out)
+		/// and (LINEST and LOGEST) whether to add the statistics.
+		/// </summary>
+		private static IExpression Regression(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			int count = id == FunctionId.Trend || id == FunctionId.Growth ? 3 : 2;
+			ICellIterator[] given = new ICellIterator[Math.Min(args.Length, count)];
+			bool[] flags = new bool[Math.Max(0, Math.Min(args.Length - count, 4 - count))];
+			ErrorResult error = FormulaOperations.CollectArrays(args, context, 0, given, null);
+			if (error == null)
+			{
+				error = FormulaOperations.CollectBooleans(args, context, count, flags);
+			}
+			if (error != null)
+			{
+				return error;
+			}
+			ICellIterator[] ranges = new ICellIterator[count];
+			Array.Copy(given, ranges, given.Length);
+			bool useConstant = flags.Length < 1 || flags[0];
+			if (count == 2)
+			{
+				return RegressionStatistics.ComputeLinearRegression(ranges[0], ranges[1], context, useConstant, flags.Length > 1 && flags[1], id == FunctionId.Logest);
+			}
+			return RegressionStatistics.GrowthTrend(ranges[0], ranges[1], ranges[2], context, useConstant, id == FunctionId.Growth);
+		}
+
+		/// <summary>
+		/// PERCENTILE, QUARTILE, PERCENTRANK, ZTEST and TTEST over the numbers of their range or
+		/// array arguments (two for TTEST), with the numbers that follow them: #NUM! for an empty
+		/// list or a fraction, quartile, significance or test type out of range; #N/A for a rank
+		/// outside the list, no numbers to test, or paired lists of other lengths.
+		/// </summary>
+		private static IExpression ListStatistic(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			double[][] lists = new double[id == FunctionId.TTest ? 2 : 1][];
+			double[] numbers = new double[args.Length - lists.Length];
+			ErrorResult error = FormulaOperations.CollectMatrixRows(args, context, 0, lists, CompositeExpression.NumbersOnly, 0.0);
+			if (error == null)
+			{
+				error = FormulaOperations.CollectNumbers(args, context, lists.Length, numbers, CalculationMode.Numeric);
+			}
+			if (error != null)
+			{
+				return error;
+			}
+			double[] values = lists[0];
+			if (id == FunctionId.TTest)
+			{
+				if ((int)numbers[1] < 1 || (int)numbers[1] > 3)
+				{
+					return NumErrorNode.Instance;
+				}
+				return (int)numbers[1] == 1 && values.Length != lists[1].Length ? (IExpression)NotAvailableError.Instance : DistributionFunctions.TTestTwoSample(values, lists[1], (int)numbers[0], (int)numbers[1]);
+			}
+			if (id == FunctionId.ZTest)
+			{
+				if (values.Length < 1)
+				{
+					return NotAvailableError.Instance;
+				}
+				double sigma = numbers.Length > 1 ? numbers[1] : StatisticsMath.SampleStandardDeviation(values, 0, values.Length);
+				return sigma == 0.0 ? (IExpression)DivisionByZeroError.Instance : FormulaOperations.CreateNumberNodeSafe(DistributionFunctions.OneSampleZTest(values, 0, values.Length, numbers[0], sigma));
+			}
+			Array.Sort(values);
+			if (values.Length < 1 || (numbers.Length > 1 && numbers[1] < 1.0))
+			{
+				return NumErrorNode.Instance;
+			}
+			if (id == FunctionId.PercentRank)
+			{
+				if (numbers[0] < values[0] || numbers[0] > values[values.Length - 1])
+				{
+					return NotAvailableError.Instance;
+				}
+				return new NumberValue(DistributionFunctions.PercentRank(values, 0, values.Length, numbers[0], numbers.Length > 1 ? (int)numbers[1] : 3));
+			}
+			double k = id == FunctionId.Quartile ? (int)numbers[0] / 4.0 : numbers[0];
+			return k < 0.0 || k > 1.0 ? (IExpression)NumErrorNode.Instance : new NumberValue(DistributionFunctions.PercentileValue(values, 0, values.Length, k));
+		}
+
+		/// <summary>
+		/// COUNTIFS, SUMIFS and AVERAGEIFS: each range tested is followed by its criterion; SUMIFS
+		/// and AVERAGEIFS take the range they add up first.
+		/// </summary>
+		private static IExpression CalculateIfs(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			int first = id == FunctionId.CountIfs ? 0 : 1;
+			OperatorBase[] criteria = new OperatorBase[(args.Length - first) / 2];
+			ICellIterator[] ranges = new ICellIterator[criteria.Length + first];
+			for (int i = 0; i < ranges.Length; i++)
+			{
+				int index = i < first ? 0 : first + 2 * (i - first);
+				ranges[i] = FormulaOperations.GetNodeAsRange(args[index], context);
+				// The context hands one iterator out for each area, so an area met again is walked
+				// through a copy.
+				if (Array.IndexOf(ranges, ranges[i], 0, i) >= 0 && ranges[i] is RangeIteratorBase)
+				{
+					ranges[i] = ((RangeIteratorBase)ranges[i]).Clone();
+				}
+				if (i >= first)
+				{
+					criteria[i - first] = FormulaOperations.BuildCriteria(args[index + 1], context);
+				}
+			}
+			if (first == 0)
+			{
+				return new CountAggregator(context, criteria).Process(ranges, new bool[ranges.Length]);
+			}
+			return new SumAggregator(context, criteria, id == FunctionId.AverageIfs).Process(ranges, new bool[ranges.Length]);
 		}
 
 		private static IExpression ImSum(IExpression[] args, CalcContext2 context)
