@@ -54,7 +54,6 @@ namespace Cells.Tests
 		[InlineData(OperatorType.LessOrEqual, "2", null, new bool[] { true, true, false })]
 		[InlineData(OperatorType.NotEqual, "2", null, new bool[] { true, false, true })]
 		[InlineData(OperatorType.Equal, "\"2\"", null, new bool[] { false, false, false })]
-		[InlineData(OperatorType.GreaterThan, "=A1", null, new bool[] { false, false, false })]
 		public void CellValueRuleComparesWithConstantOperands(OperatorType op, string formula1, string formula2, bool[] expected)
 		{
 			Worksheet sheet;
@@ -66,6 +65,64 @@ namespace Cells.Tests
 			{
 				Assert.Equal(expected[i], sheet.Cells[i, 0].GetConditionalFormattingResult() != null);
 			}
+		}
+
+		[Fact]
+		public void CellValueRuleComparesWithTheCellsItsOperandReferences()
+		{
+			Worksheet sheet;
+			FormatCondition rule = MakeRule(out sheet, FormatConditionType.CellValue);
+			// B1:B3 = 1, 5, =1+2: "=B1" is read from each row's own B cell, a formula calculated.
+			sheet.Cells["B1"].PutValue(1);
+			sheet.Cells["B2"].PutValue(5);
+			sheet.Cells["B3"].Formula = "=1+2";
+			rule.Operator = OperatorType.Equal;
+			rule.Formula1 = "=B1";
+			Assert.NotNull(sheet.Cells["A1"].GetConditionalFormattingResult());
+			Assert.Null(sheet.Cells["A2"].GetConditionalFormattingResult());
+			Assert.NotNull(sheet.Cells["A3"].GetConditionalFormattingResult());
+			// "$B$2 - 3" is the same cell for every row: only A2 and A3 are at least 2.
+			rule.Operator = OperatorType.GreaterOrEqual;
+			rule.Formula1 = "=$B$2-3";
+			Assert.Null(sheet.Cells["A1"].GetConditionalFormattingResult());
+			Assert.NotNull(sheet.Cells["A2"].GetConditionalFormattingResult());
+			Assert.NotNull(sheet.Cells["A3"].GetConditionalFormattingResult());
+		}
+
+		[Fact]
+		public void ExpressionRuleChecksEachCellWithItsOwnRow()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			// A2:A6 = 1..5, B2:B6 = 3, 3, 3, 1, 9; the rule over A2:A6 holds where A > B and the
+			// A value is below the limit in $D$1.
+			int[] b = { 3, 3, 3, 1, 9 };
+			for (int i = 0; i < 5; i++)
+			{
+				sheet.Cells[i + 1, 0].PutValue(i + 1);
+				sheet.Cells[i + 1, 1].PutValue(b[i]);
+			}
+			sheet.Cells["D1"].PutValue(10);
+			FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+			conditions.AddArea(new CellArea { StartRow = 1, EndRow = 5, StartColumn = 0, EndColumn = 0 });
+			FormatCondition rule = conditions[conditions.AddCondition(FormatConditionType.Expression)];
+			rule.Formula1 = "=AND(A2>B2,A2<$D$1)";
+			rule.Style.Pattern = BackgroundType.Solid;
+			rule.Style.ForegroundColor = Color.Red;
+
+			bool[] expected = { false, false, false, true, false };
+			for (int i = 0; i < 5; i++)
+			{
+				ConditionalFormattingResult result = sheet.Cells[i + 1, 0].GetConditionalFormattingResult();
+				Assert.Equal(expected[i], result != null);
+			}
+			Assert.Equal(Color.Red.ToArgb(), sheet.Cells["A5"].GetConditionalFormattingResult().ConditionalStyle.ForegroundColor.ToArgb());
+			// A number holds when it is not 0; the limit moves for every row at once.
+			sheet.Cells["D1"].PutValue(4);
+			Assert.Null(sheet.Cells["A5"].GetConditionalFormattingResult());
+			rule.Formula1 = "=A2-B2";
+			Assert.Null(sheet.Cells["A4"].GetConditionalFormattingResult());
+			Assert.NotNull(sheet.Cells["A2"].GetConditionalFormattingResult());
 		}
 
 		[Fact]
@@ -128,6 +185,11 @@ namespace Cells.Tests
 			// A number threshold of 1.5: 2 lies on the upper part, 0.5 / 3.5 of the way to white.
 			scale.MidCfvo.Type = FormatConditionValueType.Number;
 			scale.MidCfvo.Value = 1.5;
+			Assert.Equal(Color.FromArgb(122, 122, 122).ToArgb(), sheet.Cells["A2"].GetConditionalFormattingResult().ColorScaleResult.ToArgb());
+			// A formula threshold is calculated: $B$1 / 2 is 1.5 again.
+			sheet.Cells["B1"].PutValue(3);
+			scale.MidCfvo.Type = FormatConditionValueType.Formula;
+			scale.MidCfvo.Value = "=$B$1/2";
 			Assert.Equal(Color.FromArgb(122, 122, 122).ToArgb(), sheet.Cells["A2"].GetConditionalFormattingResult().ColorScaleResult.ToArgb());
 		}
 

@@ -35,7 +35,7 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// What the rules over the cell give it, or null when none applies. The first cell-value
-		/// rule that holds gives the style; the first colour scale, data bar and icon set give the
+		/// or expression rule that holds gives the style; the first colour scale, data bar and icon set give the
 		/// rest, for a cell holding a number.
 		/// </summary>
 		internal ConditionalFormattingResult GetResult(Cell cell)
@@ -57,6 +57,7 @@ namespace Aspose.Cells
 					switch (condition.Type)
 					{
 						case FormatConditionType.CellValue:
+						case FormatConditionType.Expression:
 							if (data.style_0 == null && condition.Matches(cell))
 							{
 								data.style_0 = condition.Style;
@@ -85,13 +86,13 @@ namespace Aspose.Cells
 					switch (condition.Type)
 					{
 						case FormatConditionType.ColorScale:
-							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, value, conditions.GetNumbers());
+							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, cell, value, conditions.GetNumbers());
 							break;
 						case FormatConditionType.DataBar:
 							data.hashtable_0[key] = new DataBarStyleData(condition.DataBar);
 							break;
 						default:
-							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, value, conditions.GetNumbers());
+							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, cell, value, conditions.GetNumbers());
 							break;
 					}
 				}

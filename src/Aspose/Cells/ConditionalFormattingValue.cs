@@ -6,8 +6,8 @@ namespace Aspose.Cells
 {
 	/// <summary>
 	/// A threshold of a colour scale, data bar or icon set: the lowest or highest number of the
-	/// areas, a number, a percent of the span, a percentile, or a formula. A formula is read as a
-	/// constant number, as the rule's operands are.
+	/// areas, a number, a percent of the span, a percentile, or a formula. A value given as text
+	/// is a formula the engine calculates, as the rule's operands are.
 	/// </summary>
 	[ComVisible(true)]
 	public class ConditionalFormattingValue
@@ -88,10 +88,10 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// The threshold among numbers sorted ascending. Percentiles interpolate between
-		/// neighbours, so the 50th percentile of 1, 2, 4, 5 is 3. NaN when there are no numbers or
-		/// the value is not a constant number.
+		/// neighbours, so the 50th percentile of 1, 2, 4, 5 is 3. A formula is calculated for cell.
+		/// NaN when there are no numbers or the value gives no number.
 		/// </summary>
-		internal double Resolve(double[] numbers)
+		internal double Resolve(double[] numbers, Cell cell)
 		{
 			if (numbers.Length == 0)
 			{
@@ -110,7 +110,7 @@ namespace Aspose.Cells
 				case FormatConditionValueType.AutomaticMax:
 					return Math.Max(0, max);
 			}
-			double number = this.GetNumber();
+			double number = this.GetNumber(cell);
 			if (double.IsNaN(number))
 			{
 				return number;
@@ -132,11 +132,11 @@ namespace Aspose.Cells
 			}
 		}
 
-		private double GetNumber()
+		private double GetNumber(Cell cell)
 		{
 			if (this.value is string)
 			{
-				object operand = FormatCondition.ParseOperand((string)this.value);
+				object operand = this.condition.Calculate((string)this.value, cell);
 				return operand is double ? (double)operand : double.NaN;
 			}
 			if (this.value == null || this.value is bool)

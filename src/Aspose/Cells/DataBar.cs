@@ -142,8 +142,8 @@ namespace Aspose.Cells
 				return double.NaN;
 			}
 			double[] numbers = this.condition.formatConditionCollection_0.GetNumbers();
-			double low = this.conditionalFormattingValue_0.Resolve(numbers);
-			double high = this.conditionalFormattingValue_1.Resolve(numbers);
+			double low = this.conditionalFormattingValue_0.Resolve(numbers, cell);
+			double high = this.conditionalFormattingValue_1.Resolve(numbers, cell);
 			if (double.IsNaN(low) || double.IsNaN(high))
 			{
 				return double.NaN;

@@ -1,13 +1,15 @@
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
+using Formulas;
 
 namespace Aspose.Cells
 {
 	/// <summary>
-	/// One conditional-format rule: a cell-value comparison with its style, or a colour scale,
-	/// data bar or icon set. Operands of a cell-value rule are read as constants: a number, a
-	/// quoted text, TRUE or FALSE, with or without a leading '='.
+	/// One conditional-format rule: a cell-value comparison or an expression with its style, or a
+	/// colour scale, data bar or icon set. Operands and expressions are formulas, with or without
+	/// a leading '=', calculated by the formula engine for the cell being checked.
 	/// </summary>
 	[ComVisible(true)]
 	public class FormatCondition
@@ -150,23 +152,29 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Whether a cell-value rule holds for the cell. A blank cell counts as 0 against a number
+		/// Whether an expression rule or a cell-value rule holds for the cell. An expression holds
+		/// when it gives TRUE or a number other than 0. A blank cell counts as 0 against a number
 		/// and as "" against a text; text compares without case. A value of another kind than
-		/// the operand only meets NotEqual and NotBetween, and an operand that is no constant
-		/// (a formula needing calculation) makes the rule hold for no cell.
+		/// the operand (an error, say) only meets NotEqual and NotBetween, and a missing operand,
+		/// or one giving a blank, makes the rule hold for no cell.
 		/// </summary>
 		internal bool Matches(Cell cell)
 		{
+			if (this.type == FormatConditionType.Expression)
+			{
+				object result = this.Calculate(this.formula1, cell);
+				return result is bool ? (bool)result : result is double && (double)result != 0;
+			}
 			if (this.type != FormatConditionType.CellValue || this.operatorType == OperatorType.None)
 			{
 				return false;
 			}
-			object first = ParseOperand(this.formula1);
+			object first = this.Calculate(this.formula1, cell);
 			object second = null;
 			bool between = this.operatorType == OperatorType.Between || this.operatorType == OperatorType.NotBetween;
 			if (between)
 			{
-				second = ParseOperand(this.formula2);
+				second = this.Calculate(this.formula2, cell);
 				if (second == null)
 				{
 					return false;
@@ -221,38 +229,69 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// A number, a text or a boolean; null when the operand is missing or is a formula that
-		/// needs calculating.
+		/// What formula gives for cell, calculated by the formula engine with cell as the formula's
+		/// cell: the relative parts of its references are taken as offsets from the top-left cell of
+		/// the rule's first area, so "=A1>B1" over A1:A5 reads each row's own A and B cells. A
+		/// reference gives its first cell's value, an array its first element; null for no formula.
 		/// </summary>
-		internal static object ParseOperand(string operand)
+		internal object Calculate(string formula, Cell cell)
 		{
-			if (operand == null)
+			if (formula == null || formula.Trim().Length == 0)
 			{
 				return null;
 			}
-			string text = operand.Trim();
-			if (text.StartsWith("="))
+			WorksheetCollection sheets = this.GetWorksheet().Workbook.Worksheets;
+			byte[] tokens = sheets.Formula.Parse(this.GetWorksheet().Index, 0, 0, formula, 0);
+			if (this.formatConditionCollection_0.AreaList.Count > 0)
 			{
-				text = text.Substring(1).Trim();
+				CellArea origin = (CellArea)this.formatConditionCollection_0.AreaList[0];
+				MakeRelative(tokens, origin.StartRow, origin.StartColumn);
 			}
-			double number;
-			if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			WorkbookEngineSelector engine = new WorkbookEngineSelector(sheets.Workbook);
+			engine.SetCell(cell);
+			object value = engine.EvaluateCellInContext(new FormulaNodeBuilder(sheets.Formula, sheets).Build(tokens), cell);
+			if (value is Cell)
 			{
-				return number;
+				value = ((Cell)value).method_54();
 			}
-			if (text.Length >= 2 && text[0] == '"' && text[text.Length - 1] == '"')
+			while (value is object[][])
 			{
-				return text.Substring(1, text.Length - 2).Replace("\"\"", "\"");
+				object[][] rows = (object[][])value;
+				value = rows.Length == 0 || rows[0].Length == 0 ? null : rows[0][0];
 			}
-			if (string.Compare(text, "TRUE", true, CultureInfo.InvariantCulture) == 0)
+			return value;
+		}
+
+		/// <summary>
+		/// Turns the tRef and tArea tokens into tRefN and tAreaN ones, whose relative rows and
+		/// columns are offsets from the cell calculated for: each relative part becomes its
+		/// distance from row and column.
+		/// </summary>
+		private static void MakeRelative(byte[] tokens, int row, int column)
+		{
+			for (int position = 0; position < tokens.Length; position += FormulaManager.GetTokenLength(tokens, position))
 			{
-				return true;
+				int code = tokens[position] < 0x20 ? 0 : tokens[position] & 0x1F;
+				int parts = code == 4 ? 1 : (code == 5 ? 2 : 0);
+				for (int i = 0; i < parts; i++)
+				{
+					// tRef: row at 1, column byte at 3, flags at 4; tArea: rows at 1 and 3,
+					// columns at 5 and 7, flags at 6 and 8.
+					int columnAt = position + (code == 4 ? 3 : 5 + 2 * i);
+					if ((tokens[columnAt + 1] & 0x80) != 0)
+					{
+						Array.Copy(BitConverter.GetBytes((ushort)(BitConverter.ToUInt16(tokens, position + 1 + 2 * i) - row)), 0, tokens, position + 1 + 2 * i, 2);
+					}
+					if ((tokens[columnAt + 1] & 0x40) != 0)
+					{
+						tokens[columnAt] = (byte)(tokens[columnAt] - column);
+					}
+				}
+				if (parts > 0)
+				{
+					tokens[position] += 8;
+				}
 			}
-			if (string.Compare(text, "FALSE", true, CultureInfo.InvariantCulture) == 0)
-			{
-				return false;
-			}
-			return null;
 		}
 
 		/// <summary>

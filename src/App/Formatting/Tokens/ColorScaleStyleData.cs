@@ -17,9 +17,12 @@ namespace App.Formatting.Tokens
 
 		private double[] numbers;
 
-		internal ColorScaleStyleData(ColorScale colorScale, double value, double[] numbers)
+		private Cell cell;
+
+		internal ColorScaleStyleData(ColorScale colorScale, Cell cell, double value, double[] numbers)
 		{
 			this.colorScale_0 = colorScale;
+			this.cell = cell;
 			this.value = value;
 			this.numbers = numbers;
 		}
@@ -29,8 +32,8 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal Color method_1()
 		{
-			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers);
-			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers);
+			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
+			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers, this.cell);
 			return Blend(this.colorScale_0.MinColor, this.colorScale_0.MaxColor, low, high);
 		}
 
@@ -39,9 +42,9 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal Color method_2()
 		{
-			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers);
-			double mid = this.colorScale_0.MidCfvo.Resolve(this.numbers);
-			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers);
+			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
+			double mid = this.colorScale_0.MidCfvo.Resolve(this.numbers, this.cell);
+			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers, this.cell);
 			if (this.value <= mid)
 			{
 				return Blend(this.colorScale_0.MinColor, this.colorScale_0.MidColor, low, mid);

@@ -12,14 +12,14 @@ namespace App.Formatting.Tokens
 
 		private int level;
 
-		internal IconSetStyleData(IconSet iconSet, double value, double[] numbers)
+		internal IconSetStyleData(IconSet iconSet, Cell cell, double value, double[] numbers)
 		{
 			this.iconSet_0 = iconSet;
 			this.level = 0;
 			ConditionalFormattingValueCollection cfvos = iconSet.Cfvos;
 			for (int i = 1; i < cfvos.Count; i++)
 			{
-				double threshold = cfvos[i].Resolve(numbers);
+				double threshold = cfvos[i].Resolve(numbers, cell);
 				if (double.IsNaN(threshold))
 				{
 					this.level = -1;
@@ -45,7 +45,7 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
-		/// The level, or -1 when a threshold is not a constant number.
+		/// The level, or -1 when a threshold gives no number.
 		/// </summary>
 		internal int method_3()
 		{
