@@ -98,44 +98,6 @@ namespace Cells.Tests
 			Assert.Equal(7, anchor.Right);
 		}
 
-		/// <summary>
-		/// Draws an auto shape element of the given size, filled red with the default 1 pt black
-		/// line, into a bitmap of its size.
-		/// </summary>
-		private static Bitmap DrawElement(AutoShapeType type, int width, int height)
-		{
-			ShapeElement element = new ShapeElement(ShapeKind.const_22);
-			element.AutoShapeType = type;
-			element.Width = width;
-			element.Height = height;
-			element.Fill.method_3(Color.Red);
-			element.Line.Weight = 1f;
-			element.Text = "";
-			element.Font = new System.Drawing.Font("Arial", 10f);
-			element.shape_0 = new Workbook().Worksheets[0].Shapes.AddSpinner(0, 0, 0, 0, height, width);
-			IGraphicsContext context = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, element);
-			return context.imethod_3();
-		}
-
-		[Fact]
-		public void RectangleElementIsFilledAndOutlined()
-		{
-			Bitmap bitmap = DrawElement(AutoShapeType.Rectangle, 100, 50);
-			Assert.Equal(new Size(100, 50), bitmap.Size);
-			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
-			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 25).ToArgb());
-			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 0).ToArgb());
-		}
-
-		[Fact]
-		public void StarElementLeavesItsCornersTransparent()
-		{
-			Bitmap bitmap = DrawElement(AutoShapeType.Star5, 100, 100);
-			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
-			Assert.Equal(0, bitmap.GetPixel(97, 97).A);
-			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 55).ToArgb());
-		}
-
 		[Fact]
 		public void FivePointStarOutlineHasTenVertices()
 		{
@@ -377,6 +339,77 @@ namespace Cells.Tests
 			Assert.Equal("Green", combo.SelectedValue);
 			sheet.Cells["B1"].PutValue(4);
 			Assert.Null(combo.SelectedValue);
+		}
+
+		[Fact]
+		public void ButtonToImageDrawsItsCaption()
+		{
+			Button button = new Workbook().Worksheets[0].Shapes.AddButton(0, 0, 0, 0, 24, 80);
+			Bitmap blank = button.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			button.Text = "Go";
+			Bitmap bitmap = button.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.Equal(new Size(80, 24), bitmap.Size);
+			// The face is the control colour; the caption darkens pixels near its upper left.
+			Color face = Color.FromKnownColor(KnownColor.Control);
+			Assert.Equal(face.ToArgb(), bitmap.GetPixel(60, 12).ToArgb());
+			Assert.Equal(0, DarkPixels(blank, new Rectangle(1, 1, 30, 20)));
+			Assert.True(DarkPixels(bitmap, new Rectangle(1, 1, 30, 20)) > 10);
+		}
+
+		private static int DarkPixels(Bitmap bitmap, Rectangle area)
+		{
+			int count = 0;
+			for (int x = area.Left; x < area.Right; x++)
+			{
+				for (int y = area.Top; y < area.Bottom; y++)
+				{
+					Color pixel = bitmap.GetPixel(x, y);
+					if (pixel.A > 128 && pixel.R + pixel.G + pixel.B < 300)
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		[Fact]
+		public void OvalToImageLeavesItsCornersTransparent()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Bitmap bitmap = RedShapeImage(Place(shapes, new Oval(shapes), 100, 50));
+			Assert.Equal(new Size(100, 50), bitmap.Size);
+			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+			Assert.Equal(0, bitmap.GetPixel(97, 47).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(5, 25).ToArgb());
+		}
+
+		[Fact]
+		public void StarToImageIsTheFivePointedPreset()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			CellsDrawing star = Place(shapes, new CellsDrawing(shapes), 100, 100);
+			star.AutoShapeType = AutoShapeType.Star5;
+			Bitmap bitmap = RedShapeImage(star);
+			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
+			Assert.Equal(0, bitmap.GetPixel(50, 90).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 55).ToArgb());
+		}
+
+		[Fact]
+		public void TickedCheckBoxDrawsItsTick()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			CheckBox box = Place(shapes, new CheckBox(shapes), 80, 20);
+			// The 10-pixel glyph box stands 5 pixels in, centred down the control; the tick runs
+			// inside it from (8, 11) through (10, 13) to (12, 9).
+			Rectangle inside = new Rectangle(7, 7, 7, 7);
+			Assert.Equal(0, DarkPixels(box.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions()), inside));
+			box.CheckedValue = CheckValueType.Checked;
+			Bitmap bitmap = box.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.True(DarkPixels(bitmap, inside) >= 5);
+			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(10, 13).ToArgb());
 		}
 	}
 }

@@ -577,41 +577,114 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// The painter of the shape, placed at its box: rectangles and lines by their kind, auto
-		/// shapes by their preset. Kinds and presets without a painter here draw nothing.
+		/// Draws the shape itself through the ShapeRenderer2 painter of its kind: form controls,
+		/// ovals, lines and rectangles by their kind, auto shapes by their preset. Groups, charts
+		/// and presets without a painter draw nothing themselves.
 		/// </summary>
-		private ShapeRenderer CreatePainter()
+		private void DrawShape()
 		{
+			IGraphicsContext graphics = this.host;
 			switch (this.kind)
 			{
 			case ShapeKind.const_2:
-				return new ConnectorShape(this.host, this.X, this.Y, this);
+				ShapeRenderer2.RenderConnectorShape(graphics, this);
+				return;
 			case ShapeKind.const_3:
-				return new RectangleShape2(this.host, this.X, this.Y, this);
+			case ShapeKind.const_7:
+			case ShapeKind.const_20:
+				ShapeRenderer2.PaintShapeKind24(graphics, this);
+				return;
+			case ShapeKind.const_4:
+				ShapeRenderer2.DrawFilledTextBox(graphics, this);
+				return;
+			case ShapeKind.const_8:
+				ShapeRenderer2.DrawButton(graphics, this);
+				return;
+			case ShapeKind.const_9:
+				ShapeRenderer2.DrawPictureShape(graphics, this);
+				return;
+			case ShapeKind.const_11:
+			case ShapeKind.const_12:
+				ShapeRenderer2.DrawCheckBoxControl(graphics, this);
+				return;
+			case ShapeKind.const_13:
+				ShapeRenderer2.DrawTextOnly(graphics, this);
+				return;
+			case ShapeKind.const_15:
+				ShapeRenderer2.DrawSpinButtonControl(graphics, this);
+				return;
+			case ShapeKind.const_16:
+				ShapeRenderer2.DrawScrollBarControl(graphics, this);
+				return;
+			case ShapeKind.const_17:
+				ShapeRenderer2.DrawListBoxControl(graphics, this);
+				return;
+			case ShapeKind.const_18:
+				ShapeRenderer2.DrawCalloutBox(graphics, this);
+				return;
+			case ShapeKind.const_19:
+				ShapeRenderer2.DrawComboBoxControl(graphics, this);
+				return;
+			case ShapeKind.const_21:
+				ShapeRenderer2.DrawOleObjectImage(graphics, this);
+				return;
 			case ShapeKind.const_22:
+			case ShapeKind.const_23:
 				break;
 			default:
-				return null;
+				return;
 			}
 			switch (this.AutoShapeType)
 			{
 			case AutoShapeType.Rectangle:
-				return new RectangleShape2(this.host, this.X, this.Y, this);
+				ShapeRenderer2.PaintShapeKind24(graphics, this);
+				break;
+			case AutoShapeType.RoundedRectangle:
+				ShapeRenderer2.PaintShapeKind27(graphics, this);
+				break;
+			case AutoShapeType.Oval:
+				ShapeRenderer2.DrawFilledTextBox(graphics, this);
+				break;
+			case AutoShapeType.Triangle:
+				ShapeRenderer2.PaintShapeKind29(graphics, this);
+				break;
+			case AutoShapeType.Trapezoid:
+				ShapeRenderer2.PaintShapeKind32(graphics, this);
+				break;
+			case AutoShapeType.Diamond:
+				ShapeRenderer2.PaintShapeKind33(graphics, this);
+				break;
+			case AutoShapeType.Pentagon:
+				ShapeRenderer2.PaintShapeKind34(graphics, this);
+				break;
 			case AutoShapeType.Hexagon:
-				return new HexagonShape(this.host, this.X, this.Y, this);
+				ShapeRenderer2.PaintShapeKind35(graphics, this);
+				break;
+			case AutoShapeType.Arc:
+				ShapeRenderer2.PaintShapeKind79(graphics, this);
+				break;
 			case AutoShapeType.Star5:
-				return new StarPathShape(this.host, this.X, this.Y, this);
+				ShapeRenderer2.PaintShapeKind124(graphics, this);
+				break;
+			case AutoShapeType.RectangularCallout:
+				ShapeRenderer2.PaintShapeKind44(graphics, this);
+				break;
+			case AutoShapeType.RoundedRectangularCallout:
+				ShapeRenderer2.PaintShapeKind133(graphics, this);
+				break;
+			case AutoShapeType.TextPlainText:
+				ShapeRenderer2.PaintShapeKind23(graphics, this);
+				break;
 			case AutoShapeType.Line:
 			case AutoShapeType.StraightConnector:
-				return new ConnectorShape(this.host, this.X, this.Y, this);
+				ShapeRenderer2.RenderConnectorShape(graphics, this);
+				break;
 			case AutoShapeType.NotPrimitive:
-				if (this.customGeometry == null)
+				if (this.customGeometry != null)
 				{
-					return null;
+					ShapeRenderer2.PaintShapeKind168(graphics, this);
 				}
-				return new CustomGeometryShape(this.host, this.X, this.Y, this);
-			default:
-				return null;
+				break;
 			}
 		}
 
@@ -620,11 +693,7 @@ namespace App.Shapes
 		/// </summary>
 		public void Draw()
 		{
-			ShapeRenderer painter = this.CreatePainter();
-			if (painter != null)
-			{
-				painter.Draw();
-			}
+			this.DrawShape();
 			foreach (ShapeElement child in this.arrayList_1)
 			{
 				child.Host = this.host;
