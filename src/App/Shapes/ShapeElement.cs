@@ -672,6 +672,27 @@ namespace App.Shapes
 			case AutoShapeType.RoundedRectangularCallout:
 				ShapeRenderer2.PaintShapeKind133(graphics, this);
 				break;
+			case AutoShapeType.SnipSameSideCornerRectangle:
+				ShapeRenderer2.PaintShapeKind37(graphics, this);
+				break;
+			case AutoShapeType.OvalCallout:
+				ShapeRenderer2.PaintShapeKind108(graphics, this);
+				break;
+			case AutoShapeType.RightBracket:
+				ShapeRenderer2.PaintShapeKind165(graphics, this);
+				break;
+			case AutoShapeType.LeftBrace:
+				ShapeRenderer2.PaintShapeKind166(graphics, this);
+				break;
+			case AutoShapeType.RightBrace:
+				ShapeRenderer2.PaintShapeKind167(graphics, this);
+				break;
+			case AutoShapeType.DoubleBracket:
+				ShapeRenderer2.PaintShapeKind169(graphics, this);
+				break;
+			case AutoShapeType.DoubleBrace:
+				ShapeRenderer2.PaintShapeKind170(graphics, this);
+				break;
 			case AutoShapeType.TextPlainText:
 				ShapeRenderer2.PaintShapeKind23(graphics, this);
 				break;
