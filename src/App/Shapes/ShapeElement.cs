@@ -694,7 +694,10 @@ namespace App.Shapes
 				ShapeRenderer2.PaintShapeKind170(graphics, this);
 				break;
 			case AutoShapeType.TextPlainText:
-				ShapeRenderer2.PaintShapeKind23(graphics, this);
+				if (this.textEffect != null)
+				{
+					ShapeRenderer2.PaintShapeKind23(graphics, this);
+				}
 				break;
 			case AutoShapeType.Line:
 			case AutoShapeType.StraightConnector:
