@@ -103,6 +103,7 @@ namespace Cells.Tests
 		[InlineData("=CELL(\"address\",B3)", "$B$3")]
 		[InlineData("=NPV(0.1,110,121)", "200")]
 		[InlineData("=N(TRUE)&T(\"a\")", "1a")]
+		[InlineData("=AREAS((A1:B2,C1:C3))", "2")]
 		[InlineData("=AVERAGEA(B1:B4)", "4")]
 		[InlineData("=LCM(4,6)", "12")]
 		[InlineData("=SUMXMY2({2,3,9},{6,5,11})", "24")]

@@ -285,6 +285,8 @@ namespace Formulas
 				return FunctionEvaluator2.EvaluateAggregate(args, context);
 			case FunctionId.GetPivotData:
 				return FunctionEvaluator2.EvaluatePivotData(args, context);
+			case FunctionId.Areas:
+				return FormulaFunctions.EvaluateSumOfValues(args[0], context);
 			case FunctionId.T:
 				return FormulaFunctions.EvaluateTextValue(args[0], context);
 			case FunctionId.N:
