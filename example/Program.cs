@@ -29,7 +29,9 @@ namespace Example
 			PageJob.Run(outputFolder);
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
-			OleJob.Run(outputFolder);
+			EvaluatorJob.Run(outputFolder);
+			OleSparklineJob.Run(outputFolder);
+			XlsbJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -258,14 +258,19 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx and Pdf are the
-		/// formats written.
+		/// Saves the workbook to a stream in the format given; Excel97To2003, Xlsx, Xlsb and Pdf are
+		/// the formats written.
 		/// </summary>
 		public void Save(Stream stream, SaveFormat saveFormat)
 		{
 			if (saveFormat == SaveFormat.Xlsx)
 			{
 				SharedStringSaver.Save(this, stream, FileFormatType.Xlsx, null);
+				return;
+			}
+			if (saveFormat == SaveFormat.Xlsb)
+			{
+				new BinaryPackageWriter(this, stream).Write();
 				return;
 			}
 			if (saveFormat == SaveFormat.Pdf)
@@ -478,7 +483,15 @@ namespace Aspose.Cells
 			value.Value = new CellFormula(0, 0, tokens);
 			Cell context = new Cell(sheet.Cells.Rows.GetOrCreateRow(0), -1, value, true);
 			engine.SetCell(context);
-			return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			try
+			{
+				return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			}
+			catch (Formulas.CircularReferenceException)
+			{
+				engine.Recalculate();
+				return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			}
 		}
 
 		/// <summary>

@@ -378,5 +378,50 @@ namespace Aspose.Cells
 		{
 			return this.selections;
 		}
+
+		private Aspose.Cells.Charts.SparklineGroupCollection sparklineGroups;
+
+		/// <summary>
+		/// The sparkline groups of the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.SparklineGroupCollection SparklineGroupCollection
+		{
+			get
+			{
+				if (this.sparklineGroups == null)
+				{
+					this.sparklineGroups = new Aspose.Cells.Charts.SparklineGroupCollection(this);
+				}
+				return this.sparklineGroups;
+			}
+		}
+
+		private bool isVisible = true;
+
+		private bool isVeryHidden;
+
+		/// <summary>
+		/// Whether the sheet's tab shows.
+		/// </summary>
+		public bool IsVisible
+		{
+			get
+			{
+				return this.isVisible;
+			}
+			set
+			{
+				this.isVisible = value;
+				this.isVeryHidden = false;
+			}
+		}
+
+		/// <summary>
+		/// True when the sheet is hidden so that only code can show it again.
+		/// </summary>
+		internal bool IsVeryHidden()
+		{
+			return !this.isVisible && this.isVeryHidden;
+		}
 	}
 }
