@@ -593,7 +593,7 @@ namespace CellWriting
 		/// The length of the tokens, the tokens, then the values of array constants, which follow
 		/// their tArray token in the cell but go after all tokens in the file.
 		/// </summary>
-		private static byte[] GetParsedFormula(byte[] tokens)
+		internal static byte[] GetParsedFormula(byte[] tokens)
 		{
 			MemoryStream rgce = new MemoryStream();
 			MemoryStream rgcb = new MemoryStream();
@@ -621,7 +621,7 @@ namespace CellWriting
 		/// <summary>
 		/// What the formula tokens point into: the sheet references of tRef3d and tArea3d (a
 		/// SUPBOOK of this workbook, then EXTERNSHEET) and the names of tName, numbered from 1
-		/// (NAME records, their definitions empty).
+		/// (NAME records with their formulas).
 		/// </summary>
 		private void WriteReferenceTables(RecordWriter writer)
 		{
@@ -648,15 +648,10 @@ namespace CellWriting
 				}
 				WriteRecord(writer, 23, data);
 			}
-			// GetNameText gives "#NAME?" past the last name.
-			for (int i = 0; manager.GetNameText(i) != "#NAME?"; i++)
+			NameCollection names = workbook.Worksheets.Names;
+			for (int i = 0; i < names.Count; i++)
 			{
-				string name = manager.GetNameText(i);
-				byte[] data = new byte[15 + name.Length * 2];
-				data[3] = (byte)name.Length;
-				data[14] = 1;
-				Encoding.Unicode.GetBytes(name, 0, name.Length, data, 15);
-				WriteRecord(writer, 24, data);
+				new DefinedNameRecord(names[i]).WriteTo(writer);
 			}
 		}
 

@@ -130,5 +130,105 @@ namespace Aspose.Cells
 			cellArea.EndColumn = area[4];
 			return new Range(this.worksheets[sheetIndex], cellArea);
 		}
+
+		/// <summary>
+		/// The built-in names, by their one-byte code.
+		/// </summary>
+		private static readonly string[] BuiltInNames = new string[] { "Consolidate_Area", "Auto_Open", "Auto_Close", "Extract", "Database", "Criteria", "Print_Area", "Print_Titles", "Recorder", "Data_Form", "Auto_Activate", "Auto_Deactivate", "Sheet_Title", "_FilterDatabase" };
+
+		/// <summary>
+		/// A built-in name (const_0) when the text, compared without case, is one of the built-in
+		/// names; else const_1.
+		/// </summary>
+		internal Enum80 Type
+		{
+			get
+			{
+				return this.method_25() < 255 ? Enum80.const_0 : Enum80.const_1;
+			}
+		}
+
+		/// <summary>
+		/// The code of a built-in name; 255 for another.
+		/// </summary>
+		internal byte method_25()
+		{
+			for (int i = 0; i < Name.BuiltInNames.Length; i++)
+			{
+				if (string.Equals(Name.BuiltInNames[i], this.text, StringComparison.OrdinalIgnoreCase))
+				{
+					return (byte)i;
+				}
+			}
+			return 255;
+		}
+
+		/// <summary>
+		/// The 1-based index of the sheet the name is local to; 0 for a workbook name.
+		/// </summary>
+		public int SheetIndex
+		{
+			get
+			{
+				return this.sheet == null ? 0 : this.sheet.Index + 1;
+			}
+		}
+
+		/// <summary>
+		/// The NAME record's option flags: 0x20 for a built-in name.
+		/// </summary>
+		internal short method_0()
+		{
+			return (short)(this.Type == Enum80.const_0 ? 0x20 : 0);
+		}
+
+		/// <summary>
+		/// The formula as the file keeps it: the length of its tokens, the tokens, then the values
+		/// of array constants; null for none.
+		/// </summary>
+		internal byte[] method_2()
+		{
+			return this.tokens == null ? null : CellWriting.WorkbookWriter.GetParsedFormula(this.tokens);
+		}
+
+		/// <summary>
+		/// The name's keyboard shortcut: 0, for names keep none.
+		/// </summary>
+		internal byte method_12()
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The name's custom menu text; null, for names keep none.
+		/// </summary>
+		internal string method_4()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The name's description; null, for names keep none.
+		/// </summary>
+		internal string method_6()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The name's help topic; null, for names keep none.
+		/// </summary>
+		internal string method_8()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The name's status bar text; null, for names keep none.
+		/// </summary>
+		internal string method_10()
+		{
+			return null;
+		}
 	}
 }

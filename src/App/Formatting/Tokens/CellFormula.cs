@@ -418,13 +418,13 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
-		/// NumberParser.ToCompressedBytes returning one byte per character is taken to mean the
+		/// NumberParser.smethod_10 returning one byte per character is taken to mean the
 		/// compact encoding was enough (marker 0). Otherwise the text is stored as UTF-16 (marker
 		/// 1). Either way bit 7 is set to mark the content as raw text.
 		/// </summary>
 		internal CellFormula(int row, int column, string text) : this(row, column)
 		{
-			byte[] array = NumberParser.ToCompressedBytes(text);
+			byte[] array = NumberParser.smethod_10(text);
 			if (array.Length == text.Length)
 			{
 				this.Formula = new byte[array.Length + 1];

@@ -123,7 +123,7 @@ namespace App.Formatting.Tokens
 		/// The text one byte a character when every character fits one byte, else its UTF-16
 		/// bytes.
 		/// </summary>
-		internal static byte[] ToCompressedBytes(string text)
+		internal static byte[] smethod_10(string text)
 		{
 			if (!smethod_24(text))
 			{

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Aspose.Cells;
+using ns63;
+using Xunit;
+
+namespace Cells.Tests
+{
+	public class XlsRecordTests
+	{
+		[Fact]
+		public void DefinedNameFormulaIsReadByLibreOffice()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsrec-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				NameCollection names = workbook.Worksheets.Names;
+				names[names.Add("Rate")].RefersTo = "=Sheet1!$A$1";
+				workbook.Worksheets[0].Cells["A1"].PutValue(21);
+				workbook.Worksheets[0].Cells["B1"].Formula = "=Rate*2";
+				string path = Path.Combine(folder, "names.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				LibreOffice.Convert(path, folder, "csv");
+				Assert.Equal("21,42", File.ReadAllText(Path.Combine(folder, "names.csv")).Trim());
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void NameRecordKeepsItsSheetAndFormulaAndABuiltInNameItsCode()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add("Sheet2");
+			NameCollection names = workbook.Worksheets.Names;
+			names[names.Add("Sheet2!Rate")].RefersTo = "=Sheet2!$B$2";
+			names[names.Add("Sheet1!print_area")].RefersTo = "=Sheet1!$A$1:$B$3";
+			List<byte[]> records = FindRecords(SaveWorkbookStream(workbook), 0x18);
+			Assert.Equal(2, records.Count);
+			// No options, 4 characters, 7 bytes of tokens, local to the second sheet; "Rate" in
+			// single bytes, then tRef3d of EXTERNSHEET entry 0 at B2, absolute.
+			byte[] rate = records[0];
+			Assert.Equal(new byte[] { 0, 0, 0, 4, 7, 0, 0, 0, 2, 0 }, Sub(rate, 0, 10));
+			Assert.Equal(new byte[] { 0, (byte)'R', (byte)'a', (byte)'t', (byte)'e' }, Sub(rate, 14, 5));
+			Assert.Equal(26, rate[19] & 0x1F);
+			Assert.Equal(new byte[] { 0, 0, 1, 0, 1, 0 }, Sub(rate, 20, 6));
+			Assert.Equal(26, rate.Length);
+			// Built-in (0x20), one character: code 6, then tArea3d.
+			byte[] printArea = records[1];
+			Assert.Equal(new byte[] { 0x20, 0, 0, 1, 11, 0, 0, 0, 1, 0 }, Sub(printArea, 0, 10));
+			Assert.Equal(new byte[] { 0, 6 }, Sub(printArea, 14, 2));
+			Assert.Equal(27, printArea[16] & 0x1F);
+			Assert.Equal(14 + 2 + 11, printArea.Length);
+		}
+
+		private static byte[] SaveWorkbookStream(Workbook workbook)
+		{
+			MemoryStream output = new MemoryStream();
+			workbook.Save(output, SaveFormat.Excel97To2003);
+			return new CompoundFileReader(new MemoryStream(output.ToArray())).method_9().method_0("Workbook").ToArray();
+		}
+
+		private static List<byte[]> FindRecords(byte[] stream, int code)
+		{
+			List<byte[]> records = new List<byte[]>();
+			for (int offset = 0; offset < stream.Length; offset += 4 + BitConverter.ToUInt16(stream, offset + 2))
+			{
+				if (BitConverter.ToUInt16(stream, offset) == code)
+				{
+					records.Add(Sub(stream, offset + 4, BitConverter.ToUInt16(stream, offset + 2)));
+				}
+			}
+			return records;
+		}
+
+		private static byte[] Sub(byte[] bytes, int offset, int count)
+		{
+			byte[] result = new byte[count];
+			Array.Copy(bytes, offset, result, 0, count);
+			return result;
+		}
+	}
+}
