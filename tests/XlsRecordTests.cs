@@ -58,6 +58,26 @@ namespace Cells.Tests
 			Assert.Equal(14 + 2 + 11, printArea.Length);
 		}
 
+		[Fact]
+		public void FontRecordKeepsUnderlineScriptAndTheNearestPaletteColour()
+		{
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			cell.PutValue("x");
+			Style style = cell.GetStyle();
+			style.Font.Underline = FontUnderlineType.Double;
+			style.Font.IsSubscript = true;
+			style.Font.IsItalic = true;
+			// Not in the palette: the nearest entry is red, 10.
+			style.Font.Color = System.Drawing.Color.FromArgb(250, 0, 0);
+			cell.SetStyle(style);
+			List<byte[]> fonts = FindRecords(SaveWorkbookStream(workbook), 0x31);
+			// The default font, automatic colour (0x7FFF), then the cell's: italic (2), colour
+			// 10, weight 400, subscript (2), double underline (2).
+			Assert.Equal(new byte[] { 0xFF, 0x7F }, Sub(fonts[0], 4, 2));
+			Assert.Equal(new byte[] { 2, 0, 10, 0, 0x90, 1, 2, 0, 2 }, Sub(fonts[1], 2, 9));
+		}
+
 		private static byte[] SaveWorkbookStream(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();

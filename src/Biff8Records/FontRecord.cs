@@ -24,18 +24,18 @@ namespace Biff8Records
 		private int GetColorIndex(Aspose.Cells.Font font, out bool found)
 		{
 			found = true;
-			if (font.InternalColor.method_2())
+			if (font.InternalColor.IsAutomatic())
 			{
 				return 32767;
 			}
 			// 32767 is passed as the fallback index; found reports whether the color resolved.
-			return font.InternalColor.method_1(font.Sheets, 32767, out found);
+			return font.InternalColor.GetNearestPaletteIndex(font.Sheets, 32767, out found);
 		}
 	
 		[App.Helpers.EnabledAttribute(true)]
-		internal App.Formatting.Tokens.PropertyBag WriteFont(Aspose.Cells.Font font, Aspose.Cells.FileFormatType fileFormat)
+		internal App.Formatting.Tokens.RowMetadata WriteFont(Aspose.Cells.Font font, Aspose.Cells.FileFormatType fileFormat)
 		{
-			App.Formatting.Tokens.PropertyBag properties = null;
+			App.Formatting.Tokens.RowMetadata properties = null;
 			// Convert the font name to an array of bytes.
 			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(font.Name);
 			int nameLength = font.Name.Length;
@@ -87,9 +87,9 @@ namespace Biff8Records
 			{
 				if (properties == null)
 				{
-					properties = new App.Formatting.Tokens.PropertyBag();
+					properties = new App.Formatting.Tokens.RowMetadata();
 				}
-				properties.Add(App.Formatting.Tokens.FontPropertyKey.FontColor, font.InternalColor);
+				properties.Add(App.Formatting.Tokens.PropertyKey.FontColor, font.InternalColor);
 			}
 			// Copy an array to another array.
 			System.Array.Copy( System.BitConverter.GetBytes((short)font.Weight), 0, byte_0, 6, 2);

@@ -48,7 +48,7 @@ namespace CellWriting
 		private int stringCount;
 
 		/// <summary>
-		/// FONT bodies: the default font first, then the cells' own fonts.
+		/// FONT records: the default font first, then the cells' own fonts.
 		/// </summary>
 		private ArrayList fonts = new ArrayList();
 
@@ -773,23 +773,15 @@ namespace CellWriting
 		/// </summary>
 		private int GetFontIndex(Font font)
 		{
-			byte[] name = Encoding.Unicode.GetBytes(font.Name);
-			byte[] data = new byte[16 + name.Length];
-			Array.Copy(BitConverter.GetBytes((ushort)Math.Round(font.DoubleSize * 20)), 0, data, 0, 2);
-			data[2] = (byte)((font.IsBold ? 1 : 0) | (font.IsItalic ? 2 : 0) | (font.IsStrikeout ? 8 : 0));
-			Array.Copy(BitConverter.GetBytes((ushort)GetColorIndex(font.Color, 0x7FFF)), 0, data, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)(font.IsBold ? 700 : 400)), 0, data, 6, 2);
-			data[8] = (byte)(font.IsSuperscript ? 1 : (font.IsSubscript ? 2 : 0));
-			data[14] = (byte)font.Name.Length;
-			data[15] = 1;
-			Array.Copy(name, 0, data, 16, name.Length);
-			string key = BitConverter.ToString(data);
+			FontRecord record = new FontRecord();
+			record.WriteFont(font, FileFormatType.Default);
+			string key = BitConverter.ToString(record.Data);
 			object index = fontIndexes[key];
 			if (index == null)
 			{
 				index = (fonts.Count < 4) ? fonts.Count : fonts.Count + 1;
 				fontIndexes[key] = index;
-				fonts.Add(data);
+				fonts.Add(record);
 			}
 			return (int)index;
 		}
@@ -815,7 +807,7 @@ namespace CellWriting
 		{
 			for (int i = 0; i < Math.Max(4, fonts.Count); i++)
 			{
-				WriteRecord(writer, 49, (byte[])fonts[i < fonts.Count ? i : 0]);
+				((FontRecord)fonts[i < fonts.Count ? i : 0]).WriteTo(writer);
 			}
 			for (int i = 0; i < formats.Count; i++)
 			{

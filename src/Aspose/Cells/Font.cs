@@ -264,5 +264,62 @@ namespace Aspose.Cells
 			this.underline = source.underline;
 			this.color.CopyFrom(source.color);
 		}
+
+		/// <summary>
+		/// The sheets of the workbook the font belongs to.
+		/// </summary>
+		internal WorksheetCollection Sheets
+		{
+			get
+			{
+				return this.worksheets;
+			}
+		}
+
+		/// <summary>
+		/// Size in twips (1/20 point).
+		/// </summary>
+		internal int method_16()
+		{
+			return (int)System.Math.Round(this.size * 20);
+		}
+
+		/// <summary>
+		/// 700 for bold, else 400.
+		/// </summary>
+		internal int Weight
+		{
+			get
+			{
+				return this.isBold ? 700 : 400;
+			}
+		}
+
+		/// <summary>
+		/// 1 for superscript, 2 for subscript, 0 for neither.
+		/// </summary>
+		internal ushort method_6()
+		{
+			return (ushort)(this.isSuperscript ? 1 : (this.isSubscript ? 2 : 0));
+		}
+
+		/// <summary>
+		/// The font family: 0, not given, for fonts keep none.
+		/// </summary>
+		internal byte method_9()
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The character set: 0 (ANSI), for fonts keep none of their own.
+		/// </summary>
+		internal int Charset
+		{
+			get
+			{
+				return 0;
+			}
+		}
 	}
 }

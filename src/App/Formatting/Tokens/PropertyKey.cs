@@ -1,10 +1,12 @@
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// Keys of the properties kept with a linked sheet's cached rows.
+	/// Keys of the properties kept in a RowMetadata: a linked sheet's cached rows' refresh error,
+	/// the colour of a font the palette has not.
 	/// </summary>
 	internal enum PropertyKey
 	{
-		RefreshError
+		RefreshError,
+		FontColor
 	}
 }

@@ -3,7 +3,8 @@ using System.Collections;
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// Properties kept with the cached rows of an external sheet, such as a refresh error.
+	/// Properties by key: those kept with the cached rows of an external sheet, such as a refresh
+	/// error, or what a FONT record could not hold, such as a colour the palette has not.
 	/// </summary>
 	internal class RowMetadata
 	{
