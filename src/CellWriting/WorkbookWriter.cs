@@ -113,7 +113,7 @@ namespace CellWriting
 			ArrayList sheets = new ArrayList();
 			for (int i = 0; i < workbook.Worksheets.Count; i++)
 			{
-				sheets.Add(WriteSheet(workbook.Worksheets[i], i == 0));
+				sheets.Add(WriteSheet(workbook.Worksheets[i], i == workbook.Worksheets.ActiveSheetIndex));
 			}
 			MemoryStream stream = new MemoryStream();
 			RecordWriter writer = new RecordWriter(stream);
@@ -133,7 +133,7 @@ namespace CellWriting
 				// OBPROJ: the file holds a VBA project.
 				WriteRecord(writer, 211, new byte[0]);
 			}
-			WriteWindow(writer);
+			new WorkbookViewRecord(workbook.Worksheets).WriteTo(writer);
 			// DATEMODE: 1 when serial dates count from 1904.
 			WriteRecord(writer, 34, BitConverter.GetBytes((ushort)(workbook.Settings.Date1904 ? 1 : 0)));
 			WriteFontsAndXfs(writer);
@@ -653,21 +653,6 @@ namespace CellWriting
 			{
 				new DefinedNameRecord(names[i]).WriteTo(writer);
 			}
-		}
-
-		/// <summary>
-		/// WINDOW1: the workbook window, its first sheet active.
-		/// </summary>
-		private void WriteWindow(RecordWriter writer)
-		{
-			byte[] data = new byte[18];
-			Array.Copy(BitConverter.GetBytes((ushort)16384), 0, data, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)8192), 0, data, 6, 2);
-			// Horizontal and vertical scroll bars and sheet tabs shown.
-			data[8] = 56;
-			data[14] = 1;
-			Array.Copy(BitConverter.GetBytes((ushort)600), 0, data, 16, 2);
-			WriteRecord(writer, 61, data);
 		}
 
 		/// <summary>

@@ -153,5 +153,104 @@ namespace Aspose.Cells
 				this.password = value;
 			}
 		}
+
+		/// <summary>
+		/// The workbook window's left edge in twips: 0, for the workbook keeps no window of its own.
+		/// </summary>
+		internal int method_18()
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The workbook window's top edge in twips: 0, for the workbook keeps no window of its own.
+		/// </summary>
+		internal int method_20()
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The workbook window's width in twips: 16384, for the workbook keeps no window of its own.
+		/// </summary>
+		internal int method_22()
+		{
+			return 16384;
+		}
+
+		/// <summary>
+		/// The workbook window's height in twips: 8192, for the workbook keeps no window of its own.
+		/// </summary>
+		internal int method_24()
+		{
+			return 8192;
+		}
+
+		/// <summary>
+		/// The width of the sheet tab bar in thousandths of the window's: 600, for the workbook
+		/// keeps no window of its own.
+		/// </summary>
+		internal int SheetTabBarWidth
+		{
+			get
+			{
+				return 600;
+			}
+		}
+
+		/// <summary>
+		/// Whether the workbook window is hidden: no, for the workbook keeps no window of its own.
+		/// </summary>
+		internal bool IsHidden
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Whether the workbook window is minimized: no, for the workbook keeps no window of its own.
+		/// </summary>
+		internal bool IsMinimized
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Whether the horizontal scroll bar is shown: yes, for the workbook keeps no window of its own.
+		/// </summary>
+		internal bool IsHScrollBarVisible
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Whether the vertical scroll bar is shown: yes, for the workbook keeps no window of its own.
+		/// </summary>
+		internal bool IsVScrollBarVisible
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Whether the sheet tabs are shown: yes, for the workbook keeps no window of its own.
+		/// </summary>
+		internal bool ShowTabs
+		{
+			get
+			{
+				return true;
+			}
+		}
 	}
 }

@@ -439,5 +439,28 @@ namespace Aspose.Cells
 			}
 			return this.pictures;
 		}
+
+		/// <summary>
+		/// The index of the active sheet: the first, for the workbook keeps no window of its own.
+		/// </summary>
+		internal int ActiveSheetIndex
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// The index of the first sheet tab shown: the first, for the workbook keeps no window of
+		/// its own.
+		/// </summary>
+		internal int FirstVisibleTab
+		{
+			get
+			{
+				return 0;
+			}
+		}
 	}
 }
