@@ -41,11 +41,8 @@ namespace Biff8Records
 
 		internal override void WriteTo(RecordWriter writer)
 		{
-			// EXTSST indexes every dsst-th string: at least 8 a bucket, at most 128 buckets.
-			int perBucket = Math.Max(8, strings.Count / 128 + 1);
-			int bucketCount = (strings.Count + perBucket - 1) / perBucket;
-			byte[] index = new byte[2 + bucketCount * 8];
-			Array.Copy(BitConverter.GetBytes((ushort)perBucket), 0, index, 0, 2);
+			// EXTSST indexes every 8th string.
+			ArrayList index = new ArrayList();
 			blockStart = writer.method_10();
 			Array.Copy(BitConverter.GetBytes(totalCount), 0, block, 0, 4);
 			Array.Copy(BitConverter.GetBytes(strings.Count), 0, block, 4, 4);
@@ -72,11 +69,12 @@ namespace Biff8Records
 					Flush(writer, code);
 					code = 60;
 				}
-				if (i % perBucket == 0)
+				if (i % 8 == 0)
 				{
-					int entry = 2 + i / perBucket * 8;
-					Array.Copy(BitConverter.GetBytes((int)(blockStart + 4 + used)), 0, index, entry, 4);
-					Array.Copy(BitConverter.GetBytes((ushort)(4 + used)), 0, index, entry + 4, 2);
+					PageBreakEntry entry = new PageBreakEntry();
+					entry.uint_0 = (uint)(blockStart + 4 + used);
+					entry.ushort_0 = (ushort)(4 + used);
+					index.Add(entry);
 				}
 				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, block, used, 2);
 				block[used + 2] = (byte)(wide ? 1 : 0);
@@ -122,9 +120,7 @@ namespace Biff8Records
 				}
 			}
 			Flush(writer, code);
-			writer.method_7(255);
-			writer.method_8(index.Length);
-			writer.method_3(index);
+			new PageBreakWriter().WritePageBreaks(writer, index);
 		}
 
 		private void Flush(RecordWriter writer, short code)
