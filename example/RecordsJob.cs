@@ -7,8 +7,9 @@ namespace Example
 	public static class RecordsJob
 	{
 		/// <summary>
-		/// Saves a workbook (a number, a bold string, a formula, a date, B1:C2 merged) as XLS (BIFF8), once clear and once
-		/// with a password, and prints the files' sizes, first bytes and detected formats.
+		/// Saves a workbook (a number, a bold string, a formula, a date, B1:C2 merged, a defined name Rate used in a
+		/// formula) as XLS (BIFF8), once clear and once with a password, and prints the files' sizes, first bytes and
+		/// detected formats.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -20,6 +21,8 @@ namespace Example
 			style.Font.IsBold = true;
 			cells["A2"].SetStyle(style);
 			cells["A3"].Formula = "=A1*2";
+			workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Rate")].RefersTo = "=Sheet1!$A$1";
+			cells["A4"].Formula = "=Rate*2";
 			cells["B1"].PutValue(new DateTime(2024, 1, 1));
 			cells.Merge(0, 1, 2, 2);
 			workbook.Worksheets.Add("Second");
