@@ -177,8 +177,8 @@ namespace Cells.Tests
 			Assert.Equal(5.0, read.GetRowList("Sheet1").GetValue(0, 0));
 			// The workbook part lists this workbook, then the linked one by its relationship.
 			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/workbook.bin"));
-			Assert.Equal(358, records[records.FindIndex(r => r.Key == 353) + 1].Key);
-			Assert.Contains(records, r => r.Key == 357);
+			Assert.Equal(357, records[records.FindIndex(r => r.Key == 353) + 1].Key);
+			Assert.Contains(records, r => r.Key == 355);
 		}
 	
 
@@ -221,6 +221,85 @@ namespace Cells.Tests
 			// The source is the sheet's range A1:B4.
 			byte[] source = records.Find(r => r.Key == 187).Value;
 			Assert.Equal(new int[] { 0, 3, 0, 1 }, new int[] { BitConverter.ToInt32(source, 0), BitConverter.ToInt32(source, 4), BitConverter.ToInt32(source, 8), BitConverter.ToInt32(source, 12) });
+		}
+	
+
+		[Fact]
+		public void LibreOfficeReadsTheSavedXlsb()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				workbook.Worksheets.Add();
+				workbook.Worksheets[1].Cells["A1"].PutValue(10);
+				Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+				cells["A1"].PutValue(1);
+				cells["B1"].PutValue(true);
+				cells["A2"].PutValue("abc");
+				cells["A3"].Formula = "=A1*2+Sheet2!A1";
+				cells["B3"].Formula = "=\"x\"&A2";
+				string path = Path.Combine(folder, "cells.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				LibreOffice.Convert(path, folder, "csv");
+				// The formulas are calculated when the file is opened: their tokens and the sheet
+				// they refer to were read.
+				Assert.Equal(new string[] { "1,TRUE", "abc,", "12,xabc" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void CellsNextToTheLastOneOmitTheirColumn()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(1.5);
+			cells["B1"].PutValue(2.5);
+			cells["D1"].PutValue(3.5);
+			cells["E1"].PutValue(true);
+			cells["F1"].PutValue("t");
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			int row = records.FindIndex(r => r.Key == 0);
+			// The row spans columns 0 to 5.
+			Assert.Equal(0, BitConverter.ToInt32(records[row].Value, 17));
+			Assert.Equal(5, BitConverter.ToInt32(records[row].Value, 21));
+			// A1 and D1 (after a gap) carry their column (5); B1, E1 and F1 follow the cell before
+			// them and take the short records (16 number, 15 boolean, 17 text).
+			Assert.Equal(new int[] { 5, 16, 5, 15, 17 }, new int[] { records[row + 1].Key, records[row + 2].Key, records[row + 3].Key, records[row + 4].Key, records[row + 5].Key });
+			Assert.Equal(3, BitConverter.ToInt32(records[row + 3].Value, 0));
+			Assert.Equal(2.5, BitConverter.ToDouble(records[row + 2].Value, 4));
+		}
+
+		[Fact]
+		public void FormulaTokensTakeTheBinaryForm()
+		{
+			// A1+B$2 in the 97-2003 form: rows of two bytes.
+			byte[] tokens = new byte[] { 0x44, 0, 0, 0, 0xC0, 0x44, 1, 0, 1, 0x40, 0x03 };
+			Assert.Equal(new byte[] { 0x44, 0, 0, 0, 0, 0, 0xC0, 0x44, 1, 0, 0, 0, 1, 0x40, 0x03 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(tokens));
+			// A compressed string of two characters becomes UTF-16 with a two-byte length.
+			Assert.Equal(new byte[] { 0x17, 2, 0, (byte)'a', 0, (byte)'b', 0 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x17, 2, 0, (byte)'a', (byte)'b' }));
+			// The IF jump hint goes; the function token stays.
+			Assert.Equal(new byte[] { 0x1D, 1, 0x42, 3, 1, 0 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x1D, 1, 0x19, 0x02, 4, 0, 0x42, 3, 1, 0 }));
+			// An array constant has no binary form here.
+			Assert.Null(BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x40, 0, 0, 0, 0, 0, 0, 0 }));
+		}
+
+		[Fact]
+		public void AFormulaWithoutBinaryFormKeepsItsResult()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=SUM({1,2})";
+			workbook.CalculateFormula();
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			Assert.DoesNotContain(records, r => r.Key == 9);
+			byte[] cell = records.Find(r => r.Key == 5).Value;
+			Assert.Equal(3.0, BitConverter.ToDouble(cell, 8));
 		}
 	}
 }

@@ -15,10 +15,11 @@ namespace BiffRecords
 		internal Class493(FormulaInfo formula)
 		{
 			this.Code = 426;
-			this.ExtraBytes = new byte[16 + 1 + 8 + formula.Formula.Length];
+			byte[] tokens = FormulaTokenConverter.ToBinaryForm(formula.Formula) ?? new byte[0];
+			this.ExtraBytes = new byte[16 + 1 + 8 + tokens.Length];
 			RecordHelpers.WriteCellArea(formula.CellArea, this.ExtraBytes, 0);
-			Array.Copy(BitConverter.GetBytes(formula.Formula.Length), 0, this.ExtraBytes, 17, 4);
-			Array.Copy(formula.Formula, 0, this.ExtraBytes, 21, formula.Formula.Length);
+			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, this.ExtraBytes, 17, 4);
+			Array.Copy(tokens, 0, this.ExtraBytes, 21, tokens.Length);
 		}
 	}
 }

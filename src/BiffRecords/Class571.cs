@@ -8,7 +8,7 @@ using App.Formatting.Tokens;
 namespace BiffRecords
 {
 	/// <summary>
-	/// A formula cell (8 text, 9 number, 10 boolean, 11 error result): the cached result, flags and the formula tokens.
+	/// A formula cell (8 text, 9 number, 10 boolean, 11 error result): the cached result, flags and the formula tokens in the binary form.
 	/// </summary>
 	internal class Class571 : BinaryRecord
 	{
@@ -27,10 +27,7 @@ namespace BiffRecords
 			{
 				tokens = formula.Formula;
 			}
-			if (tokens == null)
-			{
-				tokens = new byte[0];
-			}
+			tokens = FormulaTokenConverter.ToBinaryForm(tokens);
 			byte[] result;
 			switch (type)
 			{
@@ -63,6 +60,15 @@ namespace BiffRecords
 				}
 				result = BitConverter.GetBytes(number);
 				break;
+			}
+			if (tokens == null)
+			{
+				// A formula the binary form cannot hold is kept as its result: the value cell
+				// records (5, 6, 4, 3) hold the result as the formula records do, without formula.
+				this.Code = (this.Code == 9) ? 5 : ((this.Code == 8) ? 6 : ((this.Code == 10) ? 4 : 3));
+				this.ExtraBytes = new byte[8 + result.Length];
+				Array.Copy(result, 0, this.ExtraBytes, Class568.WriteHeader(this.ExtraBytes, true, cell, styles), result.Length);
+				return;
 			}
 			this.ExtraBytes = new byte[8 + result.Length + 2 + 8 + tokens.Length];
 			int offset = Class568.WriteHeader(this.ExtraBytes, true, cell, styles);

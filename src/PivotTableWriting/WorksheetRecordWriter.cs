@@ -835,7 +835,7 @@ internal class WorksheetRecordWriter
 			int rowIndex;
 			while ((rowIndex = cursor.MoveNext()) >= 0)
 			{
-				Row row = rows.GetRow(rowIndex, false, false, true);
+				Row row = rows.GetRowByIndex(rowIndex);
 				// A row with no cells still gets a row record, so its height and style are
 				// written.
 				if (row.class6_0.Count == 0)

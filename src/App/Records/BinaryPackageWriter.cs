@@ -116,7 +116,8 @@ namespace App.Records
 
 		/// <summary>
 		/// The workbook part: the sheets with their relationship ids, then the workbooks the formulas
-		/// may refer to (this one, and the linked ones by their link part's relationship).
+		/// may refer to (this one, and the linked ones by their link part's relationship) and the
+		/// sheet references of the formulas' tokens.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
@@ -131,7 +132,7 @@ namespace App.Records
 				sheetRecord.WriteTo(part);
 			}
 			new BinaryRecord(144).WriteTo(part);
-			if (externalIds.Count > 1 || (externalIds.Count == 1 && externalIds[0] != null))
+			if (sheets.GetSheetKeys().Length > 0 || externalIds.Count > 1)
 			{
 				new BinaryRecord(353).WriteTo(part);
 				for (int i = 0; i < links.Count; i++)
@@ -142,10 +143,10 @@ namespace App.Records
 					}
 					else
 					{
-						new BinaryRecord(358).WriteTo(part);
+						new BinaryRecord(357).WriteTo(part);
 					}
 				}
-				new BinaryRecord(362, 0).WriteTo(part);
+				new WindowInfo(sheets).WriteTo(part);
 				new BinaryRecord(354).WriteTo(part);
 			}
 			new BinaryRecord(132).WriteTo(part);

@@ -437,7 +437,7 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// A formula as the file holds it: the token length, the tokens, then the length of the extra
-		/// data (none), or null for no formula. The tokens are the formula engine's.
+		/// data (none), or null for no formula or one the binary form cannot hold.
 		/// </summary>
 		internal static byte[] GetFormulaData(Worksheet sheet, string formula)
 		{
@@ -445,7 +445,11 @@ namespace Aspose.Cells
 			{
 				return null;
 			}
-			byte[] tokens = sheet.Workbook.Worksheets.Formula.Parse(sheet.Index, 0, 0, formula, 0);
+			byte[] tokens = BiffRecords.FormulaTokenConverter.ToBinaryForm(sheet.Workbook.Worksheets.Formula.Parse(sheet.Index, 0, 0, formula, 0));
+			if (tokens == null)
+			{
+				return null;
+			}
 			byte[] data = new byte[tokens.Length + 8];
 			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, data, 0, 4);
 			Array.Copy(tokens, 0, data, 4, tokens.Length);
