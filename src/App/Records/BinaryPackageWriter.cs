@@ -11,9 +11,9 @@ namespace App.Records
 {
 	/// <summary>
 	/// Writes a workbook as a binary (BIFF12) package: content types, relationships, the workbook
-	/// part with its sheet list and externals, one part per sheet (WorksheetRecordWriter), the
-	/// cache definition of each pivot table (PivotTableWriter) and one part per linked workbook
-	/// (WorkbookWriter) with the relationship to its file.
+	/// part with its sheet list and externals, the styles part, one part per sheet
+	/// (WorksheetRecordWriter), the cache definition of each pivot table (PivotTableWriter) and
+	/// one part per linked workbook (WorkbookWriter) with the relationship to its file.
 	/// </summary>
 	internal class BinaryPackageWriter
 	{
@@ -70,6 +70,8 @@ namespace App.Records
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
 				}
 			}
+			PivotSerializer.smethod_1("xl/styles.bin", this.WriteStyles(), output);
+			this.AddPart("styles.bin", "styles", "styles");
 			ArrayList externalIds = new ArrayList();
 			List<SheetData> links = sheets.GetExternalLinks();
 			int count = 0;
@@ -150,6 +152,43 @@ namespace App.Records
 				new BinaryRecord(354).WriteTo(part);
 			}
 			new BinaryRecord(132).WriteTo(part);
+			return part;
+		}
+
+		/// <summary>
+		/// The styles part, laid out as the xlsx writer's: the workbook's fonts, the two fills and
+		/// the border the format requires, one style format and two cell formats, 0 the default
+		/// and 1 (Class2030.DateXf) the default with the short date format (14).
+		/// </summary>
+		private MemoryStream WriteStyles()
+		{
+			MemoryStream part = new MemoryStream();
+			new BinaryRecord(278).WriteTo(part);
+			ArrayList fonts = this.workbook.Worksheets.GetFonts();
+			new BinaryRecord(611, fonts.Count).WriteTo(part);
+			foreach (Font font in fonts)
+			{
+				new FontEntryRecord(font, this.workbook).WriteTo(part);
+			}
+			new BinaryRecord(612).WriteTo(part);
+			new BinaryRecord(603, 2).WriteTo(part);
+			new FillEntryRecord(0).WriteTo(part);
+			new FillEntryRecord(17).WriteTo(part);
+			new BinaryRecord(604).WriteTo(part);
+			new BinaryRecord(613, 1).WriteTo(part);
+			new BorderEntryRecord().WriteTo(part);
+			new BinaryRecord(614).WriteTo(part);
+			new BinaryRecord(626, 1).WriteTo(part);
+			new CellFormatRecord(0xFFFF, 0).WriteTo(part);
+			new BinaryRecord(627).WriteTo(part);
+			new BinaryRecord(617, 2).WriteTo(part);
+			new CellFormatRecord(0, 0).WriteTo(part);
+			new CellFormatRecord(0, 14).WriteTo(part);
+			new BinaryRecord(618).WriteTo(part);
+			new BinaryRecord(619, 1).WriteTo(part);
+			new CellStyleRecord("Normal", 0, 0).WriteTo(part);
+			new BinaryRecord(620).WriteTo(part);
+			new BinaryRecord(279).WriteTo(part);
 			return part;
 		}
 
