@@ -66,7 +66,10 @@ namespace App.Records
 				{
 					caches++;
 					string part = "pivotCache/pivotCacheDefinition" + caches + ".bin";
-					new PivotTableWriter(this.serializer, tables[j].method_0()).Write("xl/" + part, output);
+					RangeModels.PivotTableData cache = tables[j].method_0();
+					// No records part is written, so the cache does not say its records are saved.
+					cache.ushort_0 &= 0xFFFE;
+					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
 				}
 			}

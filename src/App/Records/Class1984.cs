@@ -3,8 +3,8 @@ using Aspose.Cells;
 namespace App.Records
 {
 	/// <summary>
-	/// What the part writers of one package share: the workbook and the strings pending beside
-	/// its shared-string table (null when there are none).
+	/// What the part writers of one package share: the workbook, the strings pending beside
+	/// its shared-string table (null when there are none) and the cell formats of the styles part.
 	/// </summary>
 	internal class Class1984
 	{

@@ -358,7 +358,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The window's panes, null when it is neither split nor frozen.
 		/// </summary>
-		public PaneCollection GetPanes()
+		internal PaneCollection GetPanes()
 		{
 			return this.panes;
 		}
