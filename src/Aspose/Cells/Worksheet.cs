@@ -379,6 +379,23 @@ namespace Aspose.Cells
 			return this.selections;
 		}
 
+		private Aspose.Cells.Charts.SparklineGroupCollection sparklineGroups;
+
+		/// <summary>
+		/// The sparkline groups of the sheet.
+		/// </summary>
+		public Aspose.Cells.Charts.SparklineGroupCollection SparklineGroupCollection
+		{
+			get
+			{
+				if (this.sparklineGroups == null)
+				{
+					this.sparklineGroups = new Aspose.Cells.Charts.SparklineGroupCollection(this);
+				}
+				return this.sparklineGroups;
+			}
+		}
+
 		private bool isVisible = true;
 
 		private bool isVeryHidden;
