@@ -322,5 +322,19 @@ namespace Cells.Tests
 			Assert.Equal(0, BitConverter.ToUInt16(styles[begin + 1].Value, 2));
 			Assert.Equal(14, BitConverter.ToUInt16(styles[begin + 2].Value, 2));
 		}
+	
+
+		[Fact]
+		public void The1904DateSystemIsAWorkbookProperty()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Settings.Date1904 = true;
+			workbook.Worksheets[0].Cells["A1"].PutValue(new DateTime(2024, 3, 5));
+			MemoryStream package = SaveXlsb(workbook);
+			List<KeyValuePair<int, byte[]>> book = Records(Part(package, "xl/workbook.bin"));
+			Assert.Equal(1, book.Find(r => r.Key == 153).Value[0] & 1);
+			byte[] cell = Records(Part(package, "xl/worksheets/sheet1.bin")).Find(r => r.Key == 5).Value;
+			Assert.Equal(45356.0 - 1462, BitConverter.ToDouble(cell, 8));
+		}
 	}
 }

@@ -120,14 +120,15 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// The workbook part: the sheets with their relationship ids, then the workbooks the formulas
-		/// may refer to (this one, and the linked ones by their link part's relationship) and the
-		/// sheet references of the formulas' tokens.
+		/// The workbook part: its properties, the sheets with their relationship ids, then the
+		/// workbooks the formulas may refer to (this one, and the linked ones by their link part's
+		/// relationship) and the sheet references of the formulas' tokens.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(131).WriteTo(part);
+			new WorkbookPropertiesRecord(this.workbook).WriteTo(part);
 			new BinaryRecord(143).WriteTo(part);
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			for (int i = 0; i < sheets.Count; i++)
