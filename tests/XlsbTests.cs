@@ -336,5 +336,35 @@ namespace Cells.Tests
 			byte[] cell = Records(Part(package, "xl/worksheets/sheet1.bin")).Find(r => r.Key == 5).Value;
 			Assert.Equal(45356.0 - 1462, BitConverter.ToDouble(cell, 8));
 		}
+	
+
+		[Fact]
+		public void ConditionalFormatsAreWrittenInTheSheetPart()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+			conditions.AddArea(new CellArea { StartRow = 0, EndRow = 4, StartColumn = 0, EndColumn = 0 });
+			conditions.AddCondition(FormatConditionType.CellValue, OperatorType.Between, "2", "4");
+			conditions.AddCondition(FormatConditionType.ColorScale);
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			int begin = records.FindIndex(r => r.Key == 461);
+			// Two rules over A1:A5.
+			Assert.Equal(2, BitConverter.ToInt32(records[begin].Value, 0));
+			Assert.Equal(new int[] { 1, 0, 4, 0, 0 }, new int[] { BitConverter.ToInt32(records[begin].Value, 8), BitConverter.ToInt32(records[begin].Value, 12), BitConverter.ToInt32(records[begin].Value, 16), BitConverter.ToInt32(records[begin].Value, 20), BitConverter.ToInt32(records[begin].Value, 24) });
+			// A cell value rule (1) with the operator between (1) and its formulas 2 and 4 (integer
+			// tokens, each with its length and an empty extra data length).
+			byte[] rule = records[begin + 1].Value;
+			Assert.Equal(463, records[begin + 1].Key);
+			Assert.Equal(1, BitConverter.ToInt32(rule, 0));
+			Assert.Equal(1, BitConverter.ToInt32(rule, 16));
+			Assert.Equal(11, BitConverter.ToInt32(rule, 30));
+			Assert.Equal(11, BitConverter.ToInt32(rule, 34));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0x1E, 2, 0, 0, 0, 0, 0, 3, 0, 0, 0, 0x1E, 4, 0, 0, 0, 0, 0 }, new ArraySegment<byte>(rule, rule.Length - 22, 22));
+			// The colour scale rule (3) holds its thresholds and colours.
+			int scale = records.FindIndex(r => r.Key == 469);
+			Assert.Equal(3, BitConverter.ToInt32(records[scale - 1].Value, 0));
+			Assert.Equal(new int[] { 471, 471, 471, 564, 564, 564, 470, 464 }, records.GetRange(scale + 1, 8).ConvertAll(r => r.Key).ToArray());
+		}
 	}
 }

@@ -19,9 +19,9 @@ namespace BiffRecords
 		internal void method_1(FormatCondition condition)
 		{
 			byte[][] formulas = new byte[3][];
-			formulas[0] = Class504.Tokens(condition.GetFormula1Data());
-			formulas[1] = Class504.Tokens(condition.GetFormula2Data());
-			int size = 48 + 4 + ((condition.Text == null) ? 0 : condition.Text.Length * 2);
+			formulas[0] = condition.GetFormula1Data();
+			formulas[1] = condition.GetFormula2Data();
+			int size = 42 + 4 + ((condition.Text == null) ? 0 : condition.Text.Length * 2);
 			for (int i = 0; i < 3; i++)
 			{
 				if (formulas[i] != null)
@@ -78,7 +78,7 @@ namespace BiffRecords
 				Array.Copy(BitConverter.GetBytes((formulas[i] == null) ? 0 : formulas[i].Length), 0, this.ExtraBytes, offset, 4);
 				offset += 4;
 			}
-			offset = RecordHelpers.WriteString(this.ExtraBytes, offset + 6, condition.Text);
+			offset = RecordHelpers.WriteString(this.ExtraBytes, offset, condition.Text);
 			for (int i = 0; i < 3; i++)
 			{
 				if (formulas[i] != null)
@@ -87,21 +87,6 @@ namespace BiffRecords
 					offset += formulas[i].Length;
 				}
 			}
-		}
-
-		/// <summary>
-		/// A rule formula as the record holds it: the token length and the tokens, without extra data.
-		/// </summary>
-		private static byte[] Tokens(byte[] data)
-		{
-			if (data == null)
-			{
-				return null;
-			}
-			int length = BitConverter.ToInt32(data, 0);
-			byte[] result = new byte[length + 4];
-			Array.Copy(data, 0, result, 0, length + 4);
-			return result;
 		}
 	}
 }
