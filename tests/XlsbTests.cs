@@ -366,5 +366,22 @@ namespace Cells.Tests
 			Assert.Equal(3, BitConverter.ToInt32(records[scale - 1].Value, 0));
 			Assert.Equal(new int[] { 471, 471, 471, 564, 564, 564, 470, 464 }, records.GetRange(scale + 1, 8).ConvertAll(r => r.Key).ToArray());
 		}
+	
+
+		[Fact]
+		public void CommentsGoToTheSheetsCommentsPart()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			sheet.Comments[sheet.Comments.Add("B2")].Note = "note";
+			MemoryStream package = SaveXlsb(workbook);
+			Assert.Contains("Target=\"../comments1.bin\"", Encoding.UTF8.GetString(Part(package, "xl/worksheets/_rels/sheet1.bin.rels")));
+			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/comments1.bin"));
+			byte[] comment = records.Find(r => r.Key == 635).Value;
+			// Author 0, at B2.
+			Assert.Equal(new int[] { 0, 1, 1, 1, 1 }, new int[] { BitConverter.ToInt32(comment, 0), BitConverter.ToInt32(comment, 4), BitConverter.ToInt32(comment, 8), BitConverter.ToInt32(comment, 12), BitConverter.ToInt32(comment, 16) });
+			byte[] text = records.Find(r => r.Key == 637).Value;
+			Assert.Equal("note", Encoding.Unicode.GetString(text, 5, BitConverter.ToInt32(text, 1) * 2));
+		}
 	}
 }

@@ -12,8 +12,9 @@ namespace App.Records
 	/// <summary>
 	/// Writes a workbook as a binary (BIFF12) package: content types, relationships, the workbook
 	/// part with its sheet list and externals, the styles part, one part per sheet
-	/// (WorksheetRecordWriter), the cache definition of each pivot table (PivotTableWriter) and
-	/// one part per linked workbook (WorkbookWriter) with the relationship to its file.
+	/// (WorksheetRecordWriter) with its comments part, the cache definition of each pivot table
+	/// (PivotTableWriter) and one part per linked workbook (WorkbookWriter) with the relationship
+	/// to its file.
 	/// </summary>
 	internal class BinaryPackageWriter
 	{
@@ -52,11 +53,24 @@ namespace App.Records
 			MemoryStream buffer = new MemoryStream();
 			BiffStream output = new BiffStream(buffer);
 			WorksheetCollection sheets = this.workbook.Worksheets;
+			int comments = 0;
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
 				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
+				if (sheets[i].Comments.Count > 0)
+				{
+					comments++;
+					string target = "comments" + comments + ".bin";
+					PivotSerializer.smethod_1("xl/" + target, BinaryPackageWriter.WriteComments(sheets[i].Comments), output);
+					this.overrides.Add("/xl/" + target);
+					this.overrides.Add(BinaryContentType + "comments");
+					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
+					{
+						BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/comments", "../" + target }, false);
+					});
+				}
 			}
 			int caches = 0;
 			for (int i = 0; i < sheets.Count; i++)
@@ -193,6 +207,29 @@ namespace App.Records
 			new CellStyleRecord("Normal", 0, 0).WriteTo(part);
 			new BinaryRecord(620).WriteTo(part);
 			new BinaryRecord(279).WriteTo(part);
+			return part;
+		}
+
+		/// <summary>
+		/// A sheet's comments part: one author (the comments name none), then each comment's cell
+		/// and text.
+		/// </summary>
+		private static MemoryStream WriteComments(CommentCollection comments)
+		{
+			MemoryStream part = new MemoryStream();
+			new BinaryRecord(628).WriteTo(part);
+			new BinaryRecord(630).WriteTo(part);
+			new CommentAuthorRecord("").WriteTo(part);
+			new BinaryRecord(631).WriteTo(part);
+			new BinaryRecord(633).WriteTo(part);
+			for (int i = 0; i < comments.Count; i++)
+			{
+				new NoteRecord(0, comments[i]).WriteTo(part);
+				new CommentTextRecord(comments[i].Note).WriteTo(part);
+				new BinaryRecord(636).WriteTo(part);
+			}
+			new BinaryRecord(634).WriteTo(part);
+			new BinaryRecord(629).WriteTo(part);
 			return part;
 		}
 
