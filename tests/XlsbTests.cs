@@ -383,5 +383,22 @@ namespace Cells.Tests
 			byte[] text = records.Find(r => r.Key == 637).Value;
 			Assert.Equal("note", Encoding.Unicode.GetString(text, 5, BitConverter.ToInt32(text, 1) * 2));
 		}
+	
+
+		[Fact]
+		public void TheWorkbookPartListsTheSheetsWithTheirState()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add();
+			workbook.Worksheets[1].IsVisible = false;
+			List<KeyValuePair<int, byte[]>> sheets = Records(Part(SaveXlsb(workbook), "xl/workbook.bin")).FindAll(r => r.Key == 156);
+			Assert.Equal(2, sheets.Count);
+			// State (0 visible, 1 hidden), sheet id, relationship id, name.
+			Assert.Equal(0, sheets[0].Value[0]);
+			Assert.Equal(1, sheets[1].Value[0]);
+			Assert.Equal(2, BitConverter.ToInt32(sheets[1].Value, 4));
+			Assert.Equal("rId2", Encoding.Unicode.GetString(sheets[1].Value, 12, 8));
+			Assert.Equal("Sheet2", Encoding.Unicode.GetString(sheets[1].Value, 24, 12));
+		}
 	}
 }
