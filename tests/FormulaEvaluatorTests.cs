@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Threading;
 using Aspose.Cells;
 using Aspose.Cells.Pivot;
+using App.Formatting.Tokens;
 using Xunit;
 
 namespace Cells.Tests
@@ -159,6 +160,30 @@ namespace Cells.Tests
 			workbook.Settings.Date1904 = true;
 			object d1904 = Calculate(workbook, "=DATE(2024,1,1)");
 			Assert.Equal(1462.0, Convert.ToDouble(d1900) - Convert.ToDouble(d1904));
+		}
+
+		[Fact]
+		public void ExternalReferencesReadTheLinksCachedValues()
+		{
+			Workbook workbook = new Workbook();
+			SheetData link = new SheetData();
+			link.Type = LinkEntryType.Item0;
+			link.SetReference("Book2.xlsx");
+			link.SetSheetNames(new string[] { "Sheet1" });
+			link.CreateRowList(0).SetValue(0, 0, 5.0);
+			link.GetSheetRows(0).SetValue(1, 1, "x");
+			workbook.Worksheets.GetExternalLinks().Add(link);
+			Assert.Equal(5.0, Calculate(workbook, "=[1]Sheet1!A1"));
+			// SUM passes over the text in B2, as over a local area.
+			Assert.Equal(5.0, Calculate(workbook, "=SUM([Book2.xlsx]Sheet1!A1:B2)"));
+			// A cell the link holds no value for is empty.
+			Assert.Null(Calculate(workbook, "=[1]Sheet1!B1"));
+			// The workbook's own calculation reads the same cache.
+			Aspose.Cells.Cell cell = workbook.Worksheets[0].Cells["C1"];
+			cell.Formula = "=SUM([1]Sheet1!A1:B2)";
+			workbook.CalculateFormula();
+			Assert.Equal("=SUM([1]Sheet1!A1:B2)", cell.Formula);
+			Assert.Equal(5.0, cell.Value);
 		}
 	}
 }

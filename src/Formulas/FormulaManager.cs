@@ -158,6 +158,36 @@ namespace Formulas
 		}
 
 		/// <summary>
+		/// The index of the sheet reference to a sheet of a linked workbook, named by its link
+		/// number ("1" in [1]Sheet1!A1) or its file name, added when it is new; -1 when no link
+		/// to a workbook holds that sheet.
+		/// </summary>
+		internal int GetExternSheetIndex(string book, string sheet)
+		{
+			SheetLinkList links = this.worksheets.GetExternalLinks();
+			int index;
+			if (!int.TryParse(book, out index))
+			{
+				index = links.FindIndex(link => link.GetFileName() != null && string.Equals(System.IO.Path.GetFileName(link.GetFileName()), book, StringComparison.OrdinalIgnoreCase));
+			}
+			if (index < 1 || index >= links.Count || links[index].Type != LinkEntryType.Item0 || links[index].GetSheetNames() == null)
+			{
+				return -1;
+			}
+			int sheetIndex = Array.FindIndex(links[index].GetSheetNames(), name => string.Equals(name, sheet, StringComparison.OrdinalIgnoreCase));
+			return sheetIndex < 0 ? -1 : this.method_11(index, sheetIndex, sheetIndex, true);
+		}
+
+		/// <summary>
+		/// The sheet names of the workbook linked at book; null when there is none.
+		/// </summary>
+		internal string[] GetLinkSheetNames(int book)
+		{
+			SheetLinkList links = this.worksheets.GetExternalLinks();
+			return book < links.Count ? links[book].GetSheetNames() : null;
+		}
+
+		/// <summary>
 		/// The number of sheet references (EXTERNSHEET entries).
 		/// </summary>
 		internal int Count

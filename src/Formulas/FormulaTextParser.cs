@@ -297,6 +297,16 @@ namespace Formulas
 				this.ParseSheetOperand(this.ReadQuotedSheets());
 				return;
 			}
+			if (c == '[')
+			{
+				int start = this.position;
+				int close = this.text.IndexOf(']', start);
+				this.position = close < 0 ? this.text.Length : close + 1;
+				string name = this.text.Substring(start, this.position - start) + this.ReadWord();
+				this.Expect('!');
+				this.ParseSheetOperand(this.ReadExternalSheet(name, start));
+				return;
+			}
 			if (char.IsLetter(c) || c == '_' || c == '\\' || c == '$')
 			{
 				this.ParseWord();
@@ -404,6 +414,10 @@ namespace Formulas
 			this.Expect('!');
 			string name = builder.ToString();
 			int first = this.manager.GetSheetIndex(name);
+			if (first < 0 && name.StartsWith("["))
+			{
+				return this.ReadExternalSheet(name, start);
+			}
 			int last = first;
 			int colon = name.IndexOf(':');
 			if (first < 0 && colon > 0)
@@ -420,11 +434,23 @@ namespace Formulas
 			{
 				this.Fail("unknown sheet in " + this.text.Substring(sheets[2], this.position - sheets[2]));
 			}
-			int externSheet = this.manager.GetExternSheetIndex(sheets[0], sheets[1]);
+			int externSheet = sheets.Length > 3 ? sheets[3] : this.manager.GetExternSheetIndex(sheets[0], sheets[1]);
 			if (!this.TryReference(externSheet))
 			{
 				this.Fail("reference expected after sheet name");
 			}
+		}
+
+		/// <summary>
+		/// The sheet of [1]Sheet1 or [Book2.xlsx]Sheet1, a sheet of a linked workbook named by its
+		/// link number or file name, in ReadQuotedSheets' form with the sheet reference to it as a
+		/// fourth entry; the entries are -1 when no link holds that sheet.
+		/// </summary>
+		private int[] ReadExternalSheet(string name, int start)
+		{
+			int close = name.IndexOf(']');
+			int externSheet = close < 0 ? -1 : this.manager.GetExternSheetIndex(name.Substring(1, close - 1), name.Substring(close + 1));
+			return new int[] { externSheet, externSheet, start, externSheet };
 		}
 
 		/// <summary>

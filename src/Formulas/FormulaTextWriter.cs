@@ -444,11 +444,22 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// Sheet1!, Sheet1:Sheet3! or, when a name needs it, 'My Sheet'! with quotes doubled.
+		/// Sheet1!, Sheet1:Sheet3!, [1]Sheet1! for a sheet of a linked workbook (by its link
+		/// number) or, when a name needs it, 'My Sheet'! with quotes doubled.
 		/// </summary>
 		private string SheetText(int externSheet)
 		{
 			CompositeKey key = this.manager.GetExternSheet(externSheet);
+			if (key != null && key.Major != 0)
+			{
+				string[] names = this.manager.GetLinkSheetNames(key.Major);
+				if (names == null || key.Minor >= names.Length)
+				{
+					return "#REF!";
+				}
+				string sheet = "[" + key.Major + "]" + names[key.Minor];
+				return FormulaTextWriter.NeedsQuotes(names[key.Minor]) ? "'" + sheet.Replace("'", "''") + "'!" : sheet + "!";
+			}
 			if (key == null || key.Minor >= this.manager.SheetCount || key.Revision >= this.manager.SheetCount)
 			{
 				return "#REF!";

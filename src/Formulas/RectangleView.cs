@@ -196,6 +196,7 @@ namespace Formulas
 				if (cellEnumerator.method_0().Type != 0)
 				{
 					currentColumn = cellEnumerator.method_0().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 					return true;
 				}
 				if (AdvanceInRow())
@@ -244,6 +245,7 @@ namespace Formulas
 			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().Type != 0)
 			{
 				currentColumn = cellEnumerator.method_0().Column - firstColumn;
+				current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
@@ -251,6 +253,7 @@ namespace Formulas
 				if (cellEnumerator.method_0().Type != 0)
 				{
 					currentColumn = cellEnumerator.method_0().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
 					return true;
 				}
 			}
