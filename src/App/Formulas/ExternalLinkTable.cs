@@ -18,8 +18,9 @@ namespace App.Formulas
 		}
 
 		/// <summary>
-		/// The value of the link at index. No linked workbook is read, so an external link
-		/// gives #REF!, as an index beyond the table does.
+		/// The value of the link at index (the index of a 0x18 0x1D token). The index names a link
+		/// but no cell of it, so there is no cached value to give: #REF!, as for an index beyond
+		/// the table. (References to a linked workbook's cells are read by ExternalRangeResolver.)
 		/// </summary>
 		internal object method_50(int index)
 		{
