@@ -25,17 +25,10 @@ namespace Aspose.Cells
 		internal int int_0;
 
 		/// <summary>
-		/// The stored value: its type (CellValueType2) and data. Dates are numbers shown through
-		/// isDate.
+		/// The stored value: its type (CellValueType2), data and style index. Dates are numbers
+		/// shown through a date format, as the file formats keep them.
 		/// </summary>
 		internal CellValue class972_0 = new CellValue();
-
-		private bool isDate;
-
-		/// <summary>
-		/// The cell's own style; null while it takes the default.
-		/// </summary>
-		private Style style;
 
 		internal Cell(Row row, int index)
 			: this(row, index, row.rowData.ReadCell(index, new CellValue(), 7), true)
@@ -166,13 +159,13 @@ namespace Aspose.Cells
 				switch (result.Type)
 				{
 					case CellValueType2.Number:
-						if (this.isDate)
-						{
-							return CellsHelper.GetDateTimeFromDouble((double)value, this.cells_0.method_11().Workbook.Settings.Date1904);
-						}
-						return value;
 					case CellValueType2.Integer:
-						return CompactNumber.ToDouble((int)value);
+						double number = result.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)value) : (double)value;
+						if (this.IsDateFormatted())
+						{
+							return CellsHelper.GetDateTimeFromDouble(number, this.cells_0.method_11().Workbook.Settings.Date1904);
+						}
+						return number;
 					case CellValueType2.Error:
 						return ErrorText((byte)value);
 					case CellValueType2.String:
@@ -249,9 +242,8 @@ namespace Aspose.Cells
 					case CellValueType2.Blank:
 						return CellValueType.IsNull;
 					case CellValueType2.Number:
-						return this.isDate ? CellValueType.IsDateTime : CellValueType.IsNumeric;
 					case CellValueType2.Integer:
-						return CellValueType.IsNumeric;
+						return this.IsDateFormatted() ? CellValueType.IsDateTime : CellValueType.IsNumeric;
 					case CellValueType2.Boolean:
 						return CellValueType.IsBool;
 					case CellValueType2.Error:
@@ -266,8 +258,7 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// The value as its number format shows it: the style's custom code, else its built-in
-		/// number. A date under General shows in the short date format, with the time when it has
-		/// one; an error shows its text.
+		/// number; an error shows its text.
 		/// </summary>
 		public string StringValue
 		{
@@ -283,18 +274,25 @@ namespace Aspose.Cells
 					return (string)v;
 				}
 				CalculationOptions options = this.cells_0.method_11().Workbook.Settings.GetCulture();
-				string code = this.style == null ? null : this.style.Custom;
-				if (code == null || code.Length == 0)
-				{
-					int number = this.style == null ? 0 : this.style.Number;
-					if (number == 0 && v is DateTime)
-					{
-						number = ((DateTime)v).TimeOfDay.Ticks == 0 ? 14 : 22;
-					}
-					code = FormatCodeUtil.GetBuiltinFormat(number, options.GetCultureSettings());
-				}
-				return options.Format(code, v, false).StringValue;
+				return options.Format(this.GetFormatCode(options), v, false).StringValue;
 			}
+		}
+
+		/// <summary>
+		/// The cell's number format code: its style's custom code, else its built-in number's.
+		/// </summary>
+		private string GetFormatCode(CalculationOptions options)
+		{
+			Style style = this.GetDisplayStyle();
+			return style.Custom == null || style.Custom.Length == 0 ? FormatCodeUtil.GetBuiltinFormat(style.Number, options.GetCultureSettings()) : style.Custom;
+		}
+
+		/// <summary>
+		/// Whether the cell's number format shows a number as a date or a time.
+		/// </summary>
+		private bool IsDateFormatted()
+		{
+			return DateFormatPattern.IsDateFormatCode(this.GetFormatCode(this.cells_0.method_11().Workbook.Settings.GetCulture()));
 		}
 
 		/// <summary>
@@ -303,20 +301,24 @@ namespace Aspose.Cells
 		public virtual Style GetStyle()
 		{
 			Style copy = new Style(this.cells_0.GetWorksheets());
-			if (this.style != null)
-			{
-				copy.Copy(this.style);
-			}
+			copy.Copy(this.GetDisplayStyle());
 			return copy;
 		}
 
+		/// <summary>
+		/// A cell without its own style gets a new entry of the workbook's style table, its index
+		/// kept in the row store; the entry is the cell's alone and takes style's settings.
+		/// </summary>
 		public virtual void SetStyle(Style style)
 		{
-			if (this.style == null)
+			StyleCollection styles = this.cells_0.GetWorkbook().GetStyles();
+			if (!this.HasOwnStyle())
 			{
-				this.style = new Style(this.cells_0.GetWorksheets());
+				this.class972_0.StyleIndex = styles.IndexOf(new Style(this.cells_0.GetWorksheets()));
+				this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
+				this.row.rowData.WriteCell(this.int_0, this.class972_0, 2);
 			}
-			this.style.Copy(style);
+			styles[this.class972_0.StyleIndex].Copy(style);
 		}
 
 		/// <summary>
@@ -368,7 +370,6 @@ namespace Aspose.Cells
 			this.class972_0.Type = CellValueType2.Formula;
 			this.class972_0.Value = formula;
 			this.StoreValue();
-			this.isDate = false;
 		}
 
 		/// <summary>
@@ -435,6 +436,12 @@ namespace Aspose.Cells
 				this.PutValue(stringValue);
 				return;
 			}
+			Style style = this.GetStyle();
+			if (parsed.FormatIndex != 0 && style.Number == 0 && (style.Custom == null || style.Custom.Length == 0))
+			{
+				style.Number = parsed.FormatIndex;
+				this.SetStyle(style);
+			}
 			if (parsed.vmethod_0() == CellValueType.IsDateTime)
 			{
 				this.PutValue((DateTime)parsed.Value);
@@ -442,12 +449,6 @@ namespace Aspose.Cells
 			else
 			{
 				this.SetValue((double)parsed.Value, false);
-			}
-			Style style = this.GetStyle();
-			if (parsed.FormatIndex != 0 && style.Number == 0 && (style.Custom == null || style.Custom.Length == 0))
-			{
-				style.Number = parsed.FormatIndex;
-				this.SetStyle(style);
 			}
 		}
 
@@ -523,7 +524,24 @@ namespace Aspose.Cells
 				this.ReleaseText();
 				this.class972_0.TrySetValue(value, false);
 				this.StoreValue();
-				this.isDate = isDate;
+				if (isDate)
+				{
+					this.SetDateFormat();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gives a number put as a date the short date format, or the date and time format when it
+		/// has a time, unless the cell's number format shows a date already.
+		/// </summary>
+		private void SetDateFormat()
+		{
+			if (!this.IsDateFormatted())
+			{
+				Style style = this.GetStyle();
+				style.Number = (double)this.class972_0.Value % 1 == 0 ? 14 : 22;
+				this.SetStyle(style);
 			}
 		}
 
@@ -551,7 +569,10 @@ namespace Aspose.Cells
 			this.class972_0.Type = valueType;
 			this.class972_0.Value = value;
 			this.StoreValue();
-			this.isDate = flag;
+			if (flag)
+			{
+				this.SetDateFormat();
+			}
 		}
 
 		internal virtual void ClearValue()
@@ -625,19 +646,20 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Whether the cell has a style of its own rather than the default.
-		/// </summary>
-		/// <summary>
 		/// The index of the cell's style in the workbook's style table; 15 without its own.
 		/// </summary>
 		internal int GetStyleIndex()
 		{
-			return this.style == null ? 15 : this.cells_0.GetWorkbook().GetStyles().IndexOf(this.style);
+			return this.HasOwnStyle() ? this.class972_0.StyleIndex : 15;
 		}
 
+		/// <summary>
+		/// Whether the cell has a style of its own rather than the default: the first 16 entries
+		/// of the style table are the default's.
+		/// </summary>
 		internal bool HasOwnStyle()
 		{
-			return this.style != null;
+			return this.class972_0.StyleIndex > 15;
 		}
 
 		/// <summary>
@@ -649,11 +671,11 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The style the cell is shown with.
+		/// The style the cell is shown with: its entry of the workbook's style table, read only.
 		/// </summary>
 		internal Style GetDisplayStyle()
 		{
-			return this.GetStyle();
+			return this.cells_0.GetWorkbook().GetStyles()[this.GetStyleIndex()];
 		}
 
 		/// <summary>
