@@ -177,6 +177,58 @@ namespace Cells.Tests
 			Assert.Equal(new DateTime(2024, 1, 1, 12, 0, 0), cell.Value);
 		}
 
+		[Theory]
+		[InlineData(MemorySetting.Normal)]
+		[InlineData(MemorySetting.MemoryPreference)]
+		public void StyleStaysInTheStoreWhenTheCellObjectIsDropped(MemorySetting memorySetting)
+		{
+			Aspose.Cells.Cells cells = MakeWorkbook(memorySetting).Worksheets["Data"].Cells;
+			Cell cell = cells["B2"];
+			Style style = cell.GetStyle();
+			style.Font.IsBold = true;
+			cell.SetStyle(style);
+			int index = cell.GetStyleIndex();
+			for (int i = 0; i < 100; i++)
+			{
+				cells[3 + i % 20, i].PutValue(i);
+			}
+			Cell again = cells["B2"];
+			Assert.NotSame(cell, again);
+			Assert.True(again.GetStyle().Font.IsBold);
+			Assert.False(cells["C2"].GetStyle().Font.IsBold);
+			// The entry of the style table is the cell's own: setting its style again reuses it.
+			style.Font.IsItalic = true;
+			again.SetStyle(style);
+			Assert.Equal(index, cells["B2"].GetStyleIndex());
+			Assert.True(cells["B2"].GetStyle().Font.IsItalic);
+		}
+
+		[Theory]
+		[InlineData(MemorySetting.Normal)]
+		[InlineData(MemorySetting.MemoryPreference)]
+		public void DateIsANumberShownThroughADateFormat(MemorySetting memorySetting)
+		{
+			Aspose.Cells.Cells cells = MakeWorkbook(memorySetting).Worksheets["Data"].Cells;
+			cells["A1"].PutValue(new DateTime(2024, 1, 1));
+			cells["A2"].PutValue(new DateTime(2024, 1, 1, 6, 0, 0));
+			Style style = cells["A3"].GetStyle();
+			style.Custom = "yyyy-mm-dd";
+			cells["A3"].SetStyle(style);
+			cells["A3"].PutValue(45292);
+			for (int i = 0; i < 100; i++)
+			{
+				cells[3 + i % 20, i].PutValue(i);
+			}
+			Assert.Equal(CellValueType.IsDateTime, cells["A1"].Type);
+			Assert.Equal(new DateTime(2024, 1, 1), cells["A1"].Value);
+			Assert.Equal(14, cells["A1"].GetStyle().Number);
+			Assert.Equal(22, cells["A2"].GetStyle().Number);
+			Assert.Equal(new DateTime(2024, 1, 1), cells["A3"].Value);
+			cells["A3"].PutValue(new DateTime(2024, 1, 2, 12, 0, 0));
+			Assert.Equal("yyyy-mm-dd", cells["A3"].GetStyle().Custom);
+			Assert.Equal(CellValueType.IsNumeric, cells["A4"].Type);
+		}
+
 		[Fact]
 		public void StyleColoursResolveThroughPaletteAndTheme()
 		{

@@ -23,12 +23,16 @@ namespace Aspose.Cells
 		/// </summary>
 		internal App.Layout.CellCacheBase cellCollection;
 
+		/// <summary>
+		/// With flag, a row the row collection hands out, which keeps the Cell objects of its 16
+		/// last used cells; else a passing row (an enumerator's, a text filter's), which keeps one.
+		/// </summary>
 		internal Row(Cells cells, RowCollection rows, App.Layout.RowData rowData, bool flag)
 		{
 			this.cells = cells;
 			this.rows = rows;
 			this.rowData = rowData;
-			this.cellCollection = new App.Layout.CellListCache(int.MaxValue, this);
+			this.cellCollection = flag ? (App.Layout.CellCacheBase)new App.Layout.CellListCache(16, this) : new App.Layout.SingleCellCache(this);
 		}
 
 		public int Index

@@ -29,12 +29,14 @@ namespace Aspose.Cells
 			if (cells.GetWorkbook().Settings.MemorySetting == MemorySetting.MemoryPreference)
 			{
 				this.rowStore = new PackedRowStore(16, 16, 16, 16, strings, formulas);
+				// Only the last used Row object is kept, as the packed store keeps one row's view.
+				this.rowCache = new SingleRowCache(cells, this);
 			}
 			else
 			{
 				this.rowStore = new ArrayRowTable(16, 16, strings, formulas);
+				this.rowCache = new RowListCache(16, cells, this);
 			}
-			this.rowCache = new RowListCache(int.MaxValue, cells, this);
 			this.accessor = this.rowStore.CreateRowEnumerator(cells, this, EnumerationMode.None);
 		}
 
