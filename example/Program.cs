@@ -30,7 +30,8 @@ namespace Example
 			VbaJob.Run(outputFolder);
 			CommentJob.Run(outputFolder);
 			EvaluatorJob.Run(outputFolder);
-			OleJob.Run(outputFolder);
+			OleSparklineJob.Run(outputFolder);
+			XlsbJob.Run(outputFolder);
 			return 0;
 		}
 	}

@@ -35,7 +35,7 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// What the rules over the cell give it, or null when none applies. The first cell-value
-		/// rule that holds gives the style; the first colour scale, data bar and icon set give the
+		/// or expression rule that holds gives the style; the first colour scale, data bar and icon set give the
 		/// rest, for a cell holding a number.
 		/// </summary>
 		internal ConditionalFormattingResult GetResult(Cell cell)
@@ -57,6 +57,7 @@ namespace Aspose.Cells
 					switch (condition.Type)
 					{
 						case FormatConditionType.CellValue:
+						case FormatConditionType.Expression:
 							if (data.style_0 == null && condition.Matches(cell))
 							{
 								data.style_0 = condition.Style;
@@ -85,13 +86,13 @@ namespace Aspose.Cells
 					switch (condition.Type)
 					{
 						case FormatConditionType.ColorScale:
-							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, value, conditions.GetNumbers());
+							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, cell, value, conditions.GetNumbers());
 							break;
 						case FormatConditionType.DataBar:
 							data.hashtable_0[key] = new DataBarStyleData(condition.DataBar);
 							break;
 						default:
-							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, value, conditions.GetNumbers());
+							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, cell, value, conditions.GetNumbers());
 							break;
 					}
 				}
@@ -108,6 +109,55 @@ namespace Aspose.Cells
 				data.style_1.BackgroundColor = data.style_0.BackgroundColor;
 			}
 			return new ConditionalFormattingResult(data);
+		}
+	
+
+		/// <summary>
+		/// Gives the rules distinct priorities in the order they stand when two share one, as the file
+		/// requires.
+		/// </summary>
+		internal void method_7()
+		{
+			Hashtable seen = new Hashtable();
+			bool shared = false;
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				for (int i = 0; i < conditions.Count; i++)
+				{
+					if (seen.ContainsKey(conditions[i].Priority))
+					{
+						shared = true;
+					}
+					seen[conditions[i].Priority] = true;
+				}
+			}
+			if (!shared)
+			{
+				return;
+			}
+			int priority = 1;
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				for (int i = 0; i < conditions.Count; i++)
+				{
+					conditions[i].Priority = priority++;
+				}
+			}
+		}
+
+		/// <summary>
+		/// True when some rule needs the extended (2010) form.
+		/// </summary>
+		internal bool method_8()
+		{
+			foreach (FormatConditionCollection conditions in this.InnerList)
+			{
+				if (conditions.method_4(true))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 	}
 }
