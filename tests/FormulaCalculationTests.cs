@@ -116,6 +116,7 @@ namespace Cells.Tests
 		[InlineData("=ROUND(MIRR({-120000,39000,30000,21000,37000,46000},0.1,0.12),6)", "0.126094")]
 		[InlineData("=QUARTILE({1,2,4,7,8,9,10,12},1)", "3.5")]
 		[InlineData("=SERIESSUM(2,1,2,{3,4})", "38")]
+		[InlineData("=SUMPRODUCT(--(E1:E3>1))", "2")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));
@@ -134,6 +135,20 @@ namespace Cells.Tests
 			cells["G1"].SetArrayFormula("=E1:E3*F1:F3", 3, 1);
 			workbook.CalculateFormula();
 			Assert.Equal(new object[] { 4.0, 10.0, 18.0 }, new object[] { cells["G1"].Value, cells["G2"].Value, cells["G3"].Value });
+		}
+
+		[Fact]
+		public void AnArrayFormulaCallsAFunctionOfAValueOnEachCellOfItsRange()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			for (int i = 0; i < 3; i++)
+			{
+				cells[i, 4].PutValue(i + 1);
+			}
+			cells["G1"].SetArrayFormula("=ABS(E1:E3-5)", 3, 1);
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 4.0, 3.0, 2.0 }, new object[] { cells["G1"].Value, cells["G2"].Value, cells["G3"].Value });
 		}
 
 		private class DoubleFunction : ICustomFunction

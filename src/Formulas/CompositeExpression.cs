@@ -83,8 +83,60 @@ namespace Formulas
 		/// </summary>
 		public override ICellIterator CreateReference(CalcContext2 context, bool flag)
 		{
+			ICellIterator lifted = this.Lift(context);
+			if (lifted != null)
+			{
+				return lifted;
+			}
 			IExpression result = this.Calculate(context);
 			return result == null || result == this ? base.CreateReference(context, flag) : result.CreateReference(context, flag);
+		}
+
+		/// <summary>
+		/// The value of the call: its result, dereferenced when it is a reference.
+		/// </summary>
+		public override IExpression Dereference(CalcContext2 context)
+		{
+			IExpression result = this.Calculate(context);
+			return result == null || result == this ? result : result.Dereference(context);
+		}
+
+		/// <summary>
+		/// In an array formula, or where an argument is an array, a function that takes a value
+		/// where a range stands is called on each of its cells: a call of one argument through
+		/// FunctionApplicationView, of two through BinaryExpression, of more through
+		/// FunctionCallNode; the other arguments go to each call whole. Null when no argument is
+		/// a range to walk.
+		/// </summary>
+		private ICellIterator Lift(CalcContext2 context)
+		{
+			ICellIterator[] ranges = new ICellIterator[this.arguments.Length];
+			bool lifted = false;
+			for (int i = 0; i < ranges.Length; i++)
+			{
+				IExpression argument = this.arguments[i];
+				if (argument != null && this.function.ParameterSpec().GetOddKind(i) == ArgumentKind.Value && (context.InArrayContext || argument.GetValueMode() == ArgumentKind.Array))
+				{
+					ranges[i] = argument.CreateReference(context, false);
+					lifted |= !ranges[i].IsDegenerate();
+				}
+			}
+			if (!lifted)
+			{
+				return null;
+			}
+			for (int i = 0; i < ranges.Length; i++)
+			{
+				if (this.arguments[i] != null && (ranges[i] == null || ranges[i].IsDegenerate()))
+				{
+					ranges[i] = new SingleValueReference(this.arguments[i]);
+				}
+			}
+			if (ranges.Length == 1)
+			{
+				return new FunctionApplicationView(this, context, ranges[0]);
+			}
+			return ranges.Length == 2 ? (ICellIterator)new BinaryExpression(this, context, ranges[0], ranges[1]) : new FunctionCallNode(this, context, ranges);
 		}
 
 		/// <summary>

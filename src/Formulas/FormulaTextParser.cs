@@ -35,6 +35,12 @@ namespace Formulas
 
 		private long lastOperandEnd;
 
+		/// <summary>
+		/// Where each token with a class (name, reference, area, function) starts, in writing
+		/// order: those of an argument a function takes as an array take the array class.
+		/// </summary>
+		private ArrayList operands = new ArrayList();
+
 		internal FormulaTextParser(FormulaManager manager, int sheetIndex)
 		{
 			this.manager = manager;
@@ -592,6 +598,10 @@ namespace Formulas
 						{
 							this.SetClass(this.lastOperand, function.ParameterSpec().GetOddKind(count));
 						}
+						if (function != null && function.ParameterSpec().GetOddKind(count) == ArgumentKind.Array)
+						{
+							this.SetArrayClass(argumentStart);
+						}
 					}
 					count++;
 					if (this.AtEnd())
@@ -610,6 +620,7 @@ namespace Formulas
 				}
 			}
 			this.lastOperand = -1;
+			this.operands.Add(this.output.Position);
 			if (function == null)
 			{
 				this.output.WriteByte(66);
@@ -914,8 +925,25 @@ namespace Formulas
 			buffer[offset] = (byte)((buffer[offset] & 0x9F) | classBits);
 		}
 
+		/// <summary>
+		/// The tokens of a value class written from start on take the array class, so that the
+		/// operators and functions of the argument are calculated over whole ranges.
+		/// </summary>
+		private void SetArrayClass(long start)
+		{
+			byte[] buffer = this.output.GetBuffer();
+			foreach (long offset in this.operands)
+			{
+				if (offset >= start && (buffer[offset] & 0x60) == 64)
+				{
+					this.SetClass(offset, ArgumentKind.Array);
+				}
+			}
+		}
+
 		private void WriteName(string name)
 		{
+			this.operands.Add(this.output.Position);
 			this.lastOperand = this.output.Position;
 			this.output.WriteByte(67);
 			this.WriteUInt16(this.manager.GetNameIndex(this.sheetIndex, name) + 1);
@@ -926,6 +954,7 @@ namespace Formulas
 		private void WriteRef(int externSheet, int row, int column, bool rowAbsolute, bool columnAbsolute)
 		{
 			this.lastOperand = this.output.Position;
+			this.operands.Add(this.lastOperand);
 			this.output.WriteByte((byte)(externSheet < 0 ? 68 : 90));
 			if (externSheet >= 0)
 			{
@@ -939,6 +968,7 @@ namespace Formulas
 		private void WriteArea(int externSheet, int row1, int row2, int column1, int column2, bool rowAbsolute1, bool rowAbsolute2, bool columnAbsolute1, bool columnAbsolute2)
 		{
 			this.lastOperand = this.output.Position;
+			this.operands.Add(this.lastOperand);
 			this.output.WriteByte((byte)(externSheet < 0 ? 69 : 91));
 			if (externSheet >= 0)
 			{
