@@ -117,6 +117,9 @@ namespace Cells.Tests
 		[InlineData("=QUARTILE({1,2,4,7,8,9,10,12},1)", "3.5")]
 		[InlineData("=SERIESSUM(2,1,2,{3,4})", "38")]
 		[InlineData("=SUMPRODUCT(--(E1:E3>1))", "2")]
+		[InlineData("=IFERROR(1/0,AND(B1:B4,OR(FALSE,1)))", "True")]
+		[InlineData("=YEAR(DATE(2021,3,15))&\"-\"&WEEKDAY(DATE(2021,3,15),2)", "2021-1")]
+		[InlineData("=LARGE(B1:B4,2)", "5")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

@@ -491,9 +491,12 @@ namespace Formulas
 				return RegressionStatistics.ComputeDistance(id, first, CompositeExpression.GetOtherRange(args[1], first, context), context);
 			}
 			case FunctionId.Pearson:
+			case FunctionId.Rsq:
 			{
 				ICellIterator first = FormulaOperations.GetNodeAsRange(args[0], context);
-				return RegressionStatistics.PearsonCorrelation(first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+				IExpression r = RegressionStatistics.PearsonCorrelation(first, CompositeExpression.GetOtherRange(args[1], first, context), context);
+				// RSQ is the square of Pearson's r.
+				return id == FunctionId.Rsq && r is NumberValue ? new NumberValue(((NumberValue)r).DoubleValue * ((NumberValue)r).DoubleValue) : r;
 			}
 			case FunctionId.ChiTest:
 			{
@@ -539,7 +542,8 @@ namespace Formulas
 				return error != null ? error : BondFunctions.ModifiedInternalRateOfReturn(values[0], 0, values[0].Length, rates[0], rates[1]);
 			}
 			case FunctionId.ImSum:
-				return CompositeExpression.ImSum(args, context);
+			case FunctionId.ImProduct:
+				return CompositeExpression.ImSum(id, args, context);
 			case FunctionId.Not:
 				return FormulaFunctions.EvaluateNot(id, args, context, 1);
 			case FunctionId.True:
@@ -572,6 +576,80 @@ namespace Formulas
 				return CompositeExpression.Days360(args, context);
 			case FunctionId.EOMonth:
 				return CompositeExpression.EndOfMonth(args, context);
+			case FunctionId.And:
+			case FunctionId.Or:
+				return CompositeExpression.AllOrAny(id == FunctionId.And, args, context);
+			case FunctionId.IfError:
+			{
+				IExpression value = args[0] == null ? null : args[0].Dereference(context);
+				if (value != null && value.GetValueCategory() == CalcResultType.Error)
+				{
+					value = args[1] == null ? null : args[1].Dereference(context);
+				}
+				return value == null ? NumberValue.Zero : value;
+			}
+			case FunctionId.IsNonText:
+				return FormulaOperations.FromObject(ValueInspector.smethod_7(CompositeExpression.ToObject(args[0] == null ? null : args[0].Dereference(context))), context);
+			case FunctionId.Day:
+			case FunctionId.Month:
+			case FunctionId.Year:
+			case FunctionId.Second:
+			case FunctionId.Minute:
+			case FunctionId.Hour:
+				// GetDatePart numbers the parts in this order: day, month, year, second, minute,
+				// hour.
+				return CompositeExpression.FromResult(DateFunctions.GetDatePart(Array.IndexOf(CompositeExpression.DateParts, id), CompositeExpression.ToObject(args[0] == null ? null : args[0].Dereference(context)), context.Workbook.Settings), context);
+			case FunctionId.Now:
+				return FormulaOperations.FromDateTime(DateTime.Now, context);
+			case FunctionId.Today:
+				return FormulaOperations.FromDateTime(DateTime.Today, context);
+			case FunctionId.Weekday:
+			case FunctionId.WeekNum:
+			case FunctionId.EDate:
+			case FunctionId.WorkDay:
+				return CompositeExpression.DateAndNumber(id, args, context);
+			case FunctionId.YearFrac:
+			case FunctionId.NetworkDays:
+				return CompositeExpression.TwoDates(id, args, context);
+			case FunctionId.DateDif:
+			{
+				double[] serials = new double[2];
+				string[] unit = new string[1];
+				ErrorResult error = FormulaOperations.CollectNumbers(args, context, 0, serials, CalculationMode.Numeric);
+				if (error == null)
+				{
+					error = FormulaOperations.CollectStrings(args, context, 2, unit);
+				}
+				return error != null ? error : CompositeExpression.FromResult(DateFunctions.smethod_1(serials[0], serials[1], unit[0], context.GetSettings().Date1904), context);
+			}
+			case FunctionId.Large:
+			case FunctionId.Small:
+			{
+				double[] k = new double[1];
+				ErrorResult error = FormulaOperations.CollectNumbers(args, context, 1, k, CalculationMode.Numeric);
+				return error != null ? error : CompositeExpression.FromResult(AnnuityCalculator.CalculateWithScalar(CompositeExpression.ToRows(args[0], context), k[0], id == FunctionId.Small), context);
+			}
+			case FunctionId.Mode:
+			{
+				ArrayList rows = new ArrayList();
+				foreach (IExpression argument in args)
+				{
+					rows.AddRange(CompositeExpression.ToRows(argument, context));
+				}
+				return CompositeExpression.FromResult(DirectCalculationFunction.Calculate(rows.ToArray(typeof(object[]))), context);
+			}
+			case FunctionId.CountBlank:
+				return new NumberValue(ArrayFormulaHelper.CountBlanks(CompositeExpression.ToRows(args[0], context)));
+			case FunctionId.Transpose:
+				return CompositeExpression.FromResult(ArrayMath.TransposeObjects(CompositeExpression.ToRows(args[0], context)), context);
+			case FunctionId.Frequency:
+			case FunctionId.TrimMean:
+			case FunctionId.Prob:
+			case FunctionId.Irr:
+			case FunctionId.Xnpv:
+				return CompositeExpression.ListsAndNumbers(id, args, context);
+			case FunctionId.Rand:
+				return new NumberValue(CompositeExpression.Random.NextDouble());
 			case FunctionId.None:
 				return this.CalculateCustom(context);
 			default:
@@ -768,7 +846,10 @@ namespace Formulas
 			return new SumAggregator(context, criteria, id == FunctionId.AverageIfs).Process(ranges, new bool[ranges.Length]);
 		}
 
-		private static IExpression ImSum(IExpression[] args, CalcContext2 context)
+		/// <summary>
+		/// IMSUM and IMPRODUCT: the sum or product of the complex numbers.
+		/// </summary>
+		private static IExpression ImSum(FunctionId id, IExpression[] args, CalcContext2 context)
 		{
 			ComplexNumber[] numbers = new ComplexNumber[args.Length];
 			ErrorResult error = FormulaOperations.CollectComplexNumbers(args, context, 0, numbers);
@@ -779,7 +860,7 @@ namespace Formulas
 			ComplexNumber sum = numbers[0];
 			for (int i = 1; i < numbers.Length; i++)
 			{
-				sum = sum.Add(numbers[i]);
+				sum = id == FunctionId.ImProduct ? sum.Multiply(numbers[i]) : sum.Add(numbers[i]);
 			}
 			return new ResultKind(sum.ToString());
 		}
@@ -835,6 +916,252 @@ namespace Formulas
 				return error;
 			}
 			return FormulaOperations.FromDateTime(DateCalculator.GetEndOfMonth(dates[0], (int)months[0]), context);
+		}
+
+		/// <summary>
+		/// The functions the date parts are numbered by in DateFunctions.GetDatePart.
+		/// </summary>
+		private static readonly FunctionId[] DateParts = new FunctionId[] { FunctionId.Day, FunctionId.Month, FunctionId.Year, FunctionId.Second, FunctionId.Minute, FunctionId.Hour };
+
+		private static readonly Random Random = new Random();
+
+		/// <summary>
+		/// A value as the helpers of App.Calculation take it: a number, text, a boolean, an
+		/// error as its ErrorType, null for an empty cell.
+		/// </summary>
+		private static object ToObject(IExpression value)
+		{
+			if (value == null)
+			{
+				return null;
+			}
+			return value.GetValueCategory() == CalcResultType.Error ? ((ErrorResult)value).GetErrorType() : value.GetRawValue();
+		}
+
+		/// <summary>
+		/// The values of a range, an array or a single value as rows of values (see ToObject).
+		/// </summary>
+		private static object[][] ToRows(IExpression argument, CalcContext2 context)
+		{
+			ICellIterator range = argument == null ? new SingleValueReference((IExpression)null) : argument.CreateReference(context, false);
+			object[][] rows = new object[range.RowCount][];
+			for (int r = 0; r < rows.Length; r++)
+			{
+				rows[r] = new object[range.ColumnCount];
+				for (int c = 0; c < rows[r].Length; c++)
+				{
+					IExpression cell = range.GetCell(r, c);
+					rows[r][c] = CompositeExpression.ToObject(cell == null ? null : cell.Dereference(context));
+				}
+			}
+			range.SetTransposed(true);
+			return rows;
+		}
+
+		/// <summary>
+		/// The answer of a helper of App.Calculation: an ErrorType becomes its error, rows of
+		/// values an array (an empty entry 0).
+		/// </summary>
+		private static IExpression FromResult(object value, CalcContext2 context)
+		{
+			if (value is Aspose.Cells.ErrorType)
+			{
+				return ErrorResult.smethod_0(App.Formatting.Tokens.ErrorConverter.ToErrorCode((Aspose.Cells.ErrorType)value));
+			}
+			object[][] rows = value as object[][];
+			if (rows == null)
+			{
+				return FormulaOperations.FromObject(value, context);
+			}
+			IExpression[][] nodes = new IExpression[rows.Length][];
+			for (int r = 0; r < rows.Length; r++)
+			{
+				nodes[r] = new IExpression[rows[r].Length];
+				for (int c = 0; c < rows[r].Length; c++)
+				{
+					nodes[r][c] = rows[r][c] == null ? NumberValue.Zero : CompositeExpression.FromResult(rows[r][c], context);
+				}
+			}
+			return new ArrayValue(nodes);
+		}
+
+		/// <summary>
+		/// AND and OR: a number is TRUE unless 0; the text and empty cells of a range or array
+		/// are passed over, text given itself must read TRUE or FALSE; #VALUE! when no value is
+		/// met. An error is given back.
+		/// </summary>
+		private static IExpression AllOrAny(bool all, IExpression[] args, CalcContext2 context)
+		{
+			bool result = all;
+			bool met = false;
+			foreach (IExpression argument in args)
+			{
+				IExpression value = argument == null ? FalseValue.Instance : argument.Calculate(context);
+				bool walk = value != null && (value.GetValueCategory() == CalcResultType.Standard || value.GetValueCategory() == CalcResultType.Array);
+				ICellIterator cells = walk ? value.CreateReference(context, false) : new SingleValueReference(value == null ? null : value.Dereference(context));
+				cells.Reset();
+				while (cells.MoveNext())
+				{
+					IExpression cell = cells.Current == null ? null : cells.Current.Dereference(context);
+					if (cell == null || (walk && cell.GetValueCategory() == CalcResultType.Text))
+					{
+						continue;
+					}
+					if (cell.GetValueCategory() == CalcResultType.Error)
+					{
+						cells.SetTransposed(true);
+						return cell;
+					}
+					BooleanValue flag = cell.GetBooleanValue(context);
+					if (flag == null)
+					{
+						cells.SetTransposed(true);
+						return ValueError.Instance;
+					}
+					met = true;
+					result = all ? result && flag.GetBoolean() : result || flag.GetBoolean();
+				}
+				cells.SetTransposed(true);
+			}
+			return !met ? ValueError.Instance : result ? (IExpression)TrueValue.Instance : FalseValue.Instance;
+		}
+
+		/// <summary>
+		/// WEEKDAY and WEEKNUM (a date, then the numbering, 1 when left out), EDATE (a date and
+		/// the months to add) and WORKDAY (a date, the working days to go and the holidays).
+		/// </summary>
+		private static IExpression DateAndNumber(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			DateTime[] dates = new DateTime[1];
+			double[] numbers = new double[] { 1.0 };
+			double[][] holidays = new double[1][];
+			ErrorResult error = FormulaOperations.CollectDates(args, context, 0, dates, CalculationMode.Numeric);
+			if (error == null && args.Length > 1)
+			{
+				error = FormulaOperations.CollectNumbers(args, context, 1, numbers, CalculationMode.Numeric);
+			}
+			if (error == null && args.Length > 2 && args[2] != null)
+			{
+				error = FormulaOperations.CollectMatrixRows(args, context, 2, holidays, CompositeExpression.NumbersOnly, 0.0);
+			}
+			if (error != null)
+			{
+				return error;
+			}
+			switch (id)
+			{
+			case FunctionId.Weekday:
+				return CompositeExpression.FromResult(DateFunctions.GetWeekday((int)numbers[0], dates[0]), context);
+			case FunctionId.WeekNum:
+				return CompositeExpression.FromResult(DateFunctions.GetWeekNumber(dates[0], (int)numbers[0]), context);
+			case FunctionId.EDate:
+				return FormulaOperations.FromDateTime(dates[0].AddMonths((int)numbers[0]), context);
+			default:
+				return CompositeExpression.FromResult(DateFunctions.Workday(dates[0], (int)numbers[0], CompositeExpression.ToDates(holidays[0], context)), context);
+			}
+		}
+
+		private static DateTime[] ToDates(double[] serials, CalcContext2 context)
+		{
+			DateTime[] dates = new DateTime[serials == null ? 0 : serials.Length];
+			for (int i = 0; i < dates.Length; i++)
+			{
+				dates[i] = context.ToDateTime(serials[i]);
+			}
+			return dates;
+		}
+
+		/// <summary>
+		/// YEARFRAC (two dates and the day count basis, 0 when left out: the interest of one at
+		/// the rate one) and NETWORKDAYS (two dates and the holidays).
+		/// </summary>
+		private static IExpression TwoDates(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			DateTime[] dates = new DateTime[2];
+			ErrorResult error = FormulaOperations.CollectDates(args, context, 0, dates, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			if (id == FunctionId.NetworkDays)
+			{
+				double[][] holidays = new double[1][];
+				if (args.Length > 2 && args[2] != null)
+				{
+					error = FormulaOperations.CollectMatrixRows(args, context, 2, holidays, CompositeExpression.NumbersOnly, 0.0);
+				}
+				return error != null ? error : CompositeExpression.FromResult(DateFunctions.NetworkDays(dates[0], dates[1], CompositeExpression.ToDates(holidays[0], context), context.GetSettings().Date1904), context);
+			}
+			double[] basis = new double[args.Length > 2 && args[2] != null ? 1 : 0];
+			error = FormulaOperations.CollectNumbers(args, context, 2, basis, CalculationMode.Numeric);
+			if (error != null)
+			{
+				return error;
+			}
+			int days = basis.Length > 0 ? (int)basis[0] : 0;
+			if (days < 0 || days > 4)
+			{
+				return NumErrorNode.Instance;
+			}
+			return dates[0] > dates[1] ? new NumberValue(BondFunctions.AccruedInterest(dates[1], dates[0], 1.0, 1.0, days)) : new NumberValue(BondFunctions.AccruedInterest(dates[0], dates[1], 1.0, 1.0, days));
+		}
+
+		/// <summary>
+		/// The functions of number lists and numbers: FREQUENCY (the data and the bins, counted
+		/// into a column), TRIMMEAN (the list and the fraction to leave out), PROB (values, their
+		/// probabilities, the lower and upper limits), IRR (the cash flows and a guess, 0.1 when
+		/// left out) and XNPV (the rate, then the cash flows and their dates).
+		/// </summary>
+		private static IExpression ListsAndNumbers(FunctionId id, IExpression[] args, CalcContext2 context)
+		{
+			int first = id == FunctionId.Xnpv ? 1 : 0;
+			double[][] lists = new double[id == FunctionId.Frequency || id == FunctionId.Prob || id == FunctionId.Xnpv ? 2 : 1][];
+			double[] numbers = new double[args.Length - lists.Length];
+			int given = 0;
+			for (int i = 0; i < args.Length; i++)
+			{
+				given += args[i] != null && (i < first || i >= first + lists.Length) ? 1 : 0;
+			}
+			ErrorResult error = FormulaOperations.CollectMatrixRows(args, context, first, lists, CompositeExpression.NumbersOnly, 0.0);
+			if (error == null)
+			{
+				error = FormulaOperations.CollectNumbers(args, context, first == 0 ? lists.Length : 0, numbers, CalculationMode.Numeric);
+			}
+			if (error != null)
+			{
+				return error;
+			}
+			double[] values = lists[0];
+			switch (id)
+			{
+			case FunctionId.Frequency:
+			{
+				bool sorted;
+				double[] counts = StatisticsFunctions.smethod_21(values, lists[1], out sorted);
+				double[][] column = new double[counts.Length][];
+				for (int i = 0; i < counts.Length; i++)
+				{
+					column[i] = new double[] { counts[i] };
+				}
+				return new ArrayValue(FormulaOperations.ToNodeMatrix(column));
+			}
+			case FunctionId.TrimMean:
+				return CompositeExpression.FromResult(StatisticsFunctions.TrimMean(values, numbers[0]), context);
+			case FunctionId.Prob:
+				return CompositeExpression.FromResult(given > 1 ? StatisticsFunctions.ProbabilityInRange(values, lists[1], numbers[0], numbers[1]) : StatisticsFunctions.ProbabilityAt(values, lists[1], numbers[0]), context);
+			case FunctionId.Irr:
+			{
+				if (values.Length < 1)
+				{
+					return NumErrorNode.Instance;
+				}
+				double[] others = new double[values.Length - 1];
+				Array.Copy(values, 1, others, 0, others.Length);
+				return CompositeExpression.FromResult(new PercentRankCalculator().Calculate(values[0], others, given > 0 ? numbers[0] : 0.1), context);
+			}
+			default:
+				return CompositeExpression.FromResult(App.Calculation.FinancialMath.ScheduledNetPresentValue(numbers[0], new ArrayList(values), new ArrayList(lists[1])), context);
+			}
 		}
 
 		/// <summary>
