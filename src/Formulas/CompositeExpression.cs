@@ -112,10 +112,12 @@ namespace Formulas
 		{
 			ICellIterator[] ranges = new ICellIterator[this.arguments.Length];
 			bool lifted = false;
+			// IF and CHOOSE give back one of their arguments: that too is taken cell by cell.
+			bool choice = this.function.Index == FunctionId.If || this.function.Index == FunctionId.Choose;
 			for (int i = 0; i < ranges.Length; i++)
 			{
 				IExpression argument = this.arguments[i];
-				if (argument != null && this.function.ParameterSpec().GetOddKind(i) == ArgumentKind.Value && (context.InArrayContext || argument.GetValueMode() == ArgumentKind.Array))
+				if (argument != null && (choice || this.function.ParameterSpec().GetOddKind(i) == ArgumentKind.Value) && (context.InArrayContext || argument.GetValueMode() == ArgumentKind.Array))
 				{
 					ranges[i] = argument.CreateReference(context, false);
 					lifted |= !ranges[i].IsDegenerate();
