@@ -56,6 +56,7 @@ namespace Formulas
 			this.text = formula;
 			this.position = 0;
 			this.output = new MemoryStream();
+			this.operands.Clear();
 			this.SkipSpaces();
 			if (this.Peek() == '=')
 			{
