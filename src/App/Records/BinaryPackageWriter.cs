@@ -11,9 +11,10 @@ namespace App.Records
 {
 	/// <summary>
 	/// Writes a workbook as a binary (BIFF12) package: content types, relationships, the workbook
-	/// part with its sheet list and externals, one part per sheet (WorksheetRecordWriter), the
-	/// cache definition of each pivot table (PivotTableWriter) and one part per linked workbook
-	/// (WorkbookWriter) with the relationship to its file.
+	/// part with its sheet list and externals, the styles part, one part per sheet
+	/// (WorksheetRecordWriter) with its comments part, the cache definition of each pivot table
+	/// (PivotTableWriter) and one part per linked workbook (WorkbookWriter) with the relationship
+	/// to its file.
 	/// </summary>
 	internal class BinaryPackageWriter
 	{
@@ -52,11 +53,24 @@ namespace App.Records
 			MemoryStream buffer = new MemoryStream();
 			BiffStream output = new BiffStream(buffer);
 			WorksheetCollection sheets = this.workbook.Worksheets;
+			int comments = 0;
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
 				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
+				if (sheets[i].Comments.Count > 0)
+				{
+					comments++;
+					string target = "comments" + comments + ".bin";
+					PivotSerializer.smethod_1("xl/" + target, BinaryPackageWriter.WriteComments(sheets[i].Comments), output);
+					this.overrides.Add("/xl/" + target);
+					this.overrides.Add(BinaryContentType + "comments");
+					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
+					{
+						BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/comments", "../" + target }, false);
+					});
+				}
 			}
 			int caches = 0;
 			for (int i = 0; i < sheets.Count; i++)
@@ -66,10 +80,15 @@ namespace App.Records
 				{
 					caches++;
 					string part = "pivotCache/pivotCacheDefinition" + caches + ".bin";
-					new PivotTableWriter(this.serializer, tables[j].method_0()).Write("xl/" + part, output);
+					RangeModels.PivotTableData cache = tables[j].method_0();
+					// No records part is written, so the cache does not say its records are saved.
+					cache.ushort_0 &= 0xFFFE;
+					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
 				}
 			}
+			PivotSerializer.smethod_1("xl/styles.bin", this.WriteStyles(), output);
+			this.AddPart("styles.bin", "styles", "styles");
 			ArrayList externalIds = new ArrayList();
 			List<SheetData> links = sheets.GetExternalLinks();
 			int count = 0;
@@ -115,13 +134,15 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// The workbook part: the sheets with their relationship ids, then the workbooks the formulas
-		/// may refer to (this one, and the linked ones by their link part's relationship).
+		/// The workbook part: its properties, the sheets with their relationship ids, then the
+		/// workbooks the formulas may refer to (this one, and the linked ones by their link part's
+		/// relationship) and the sheet references of the formulas' tokens.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(131).WriteTo(part);
+			new WorkbookPropertiesRecord(this.workbook).WriteTo(part);
 			new BinaryRecord(143).WriteTo(part);
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			for (int i = 0; i < sheets.Count; i++)
@@ -131,7 +152,7 @@ namespace App.Records
 				sheetRecord.WriteTo(part);
 			}
 			new BinaryRecord(144).WriteTo(part);
-			if (externalIds.Count > 1 || (externalIds.Count == 1 && externalIds[0] != null))
+			if (sheets.GetSheetKeys().Length > 0 || externalIds.Count > 1)
 			{
 				new BinaryRecord(353).WriteTo(part);
 				for (int i = 0; i < links.Count; i++)
@@ -142,13 +163,73 @@ namespace App.Records
 					}
 					else
 					{
-						new BinaryRecord(358).WriteTo(part);
+						new BinaryRecord(357).WriteTo(part);
 					}
 				}
-				new BinaryRecord(362, 0).WriteTo(part);
+				new WindowInfo(sheets).WriteTo(part);
 				new BinaryRecord(354).WriteTo(part);
 			}
 			new BinaryRecord(132).WriteTo(part);
+			return part;
+		}
+
+		/// <summary>
+		/// The styles part, laid out as the xlsx writer's: the workbook's fonts, the two fills and
+		/// the border the format requires, one style format and two cell formats, 0 the default
+		/// and 1 (Class2030.DateXf) the default with the short date format (14).
+		/// </summary>
+		private MemoryStream WriteStyles()
+		{
+			MemoryStream part = new MemoryStream();
+			new BinaryRecord(278).WriteTo(part);
+			ArrayList fonts = this.workbook.Worksheets.GetFonts();
+			new BinaryRecord(611, fonts.Count).WriteTo(part);
+			foreach (Font font in fonts)
+			{
+				new FontEntryRecord(font, this.workbook).WriteTo(part);
+			}
+			new BinaryRecord(612).WriteTo(part);
+			new BinaryRecord(603, 2).WriteTo(part);
+			new FillEntryRecord(0).WriteTo(part);
+			new FillEntryRecord(17).WriteTo(part);
+			new BinaryRecord(604).WriteTo(part);
+			new BinaryRecord(613, 1).WriteTo(part);
+			new BorderEntryRecord().WriteTo(part);
+			new BinaryRecord(614).WriteTo(part);
+			new BinaryRecord(626, 1).WriteTo(part);
+			new CellFormatRecord(0xFFFF, 0).WriteTo(part);
+			new BinaryRecord(627).WriteTo(part);
+			new BinaryRecord(617, 2).WriteTo(part);
+			new CellFormatRecord(0, 0).WriteTo(part);
+			new CellFormatRecord(0, 14).WriteTo(part);
+			new BinaryRecord(618).WriteTo(part);
+			new BinaryRecord(619, 1).WriteTo(part);
+			new CellStyleRecord("Normal", 0, 0).WriteTo(part);
+			new BinaryRecord(620).WriteTo(part);
+			new BinaryRecord(279).WriteTo(part);
+			return part;
+		}
+
+		/// <summary>
+		/// A sheet's comments part: one author (the comments name none), then each comment's cell
+		/// and text.
+		/// </summary>
+		private static MemoryStream WriteComments(CommentCollection comments)
+		{
+			MemoryStream part = new MemoryStream();
+			new BinaryRecord(628).WriteTo(part);
+			new BinaryRecord(630).WriteTo(part);
+			new CommentAuthorRecord("").WriteTo(part);
+			new BinaryRecord(631).WriteTo(part);
+			new BinaryRecord(633).WriteTo(part);
+			for (int i = 0; i < comments.Count; i++)
+			{
+				new NoteRecord(0, comments[i]).WriteTo(part);
+				new CommentTextRecord(comments[i].Note).WriteTo(part);
+				new BinaryRecord(636).WriteTo(part);
+			}
+			new BinaryRecord(634).WriteTo(part);
+			new BinaryRecord(629).WriteTo(part);
 			return part;
 		}
 
