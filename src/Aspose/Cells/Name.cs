@@ -166,7 +166,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The 1-based index of the sheet the name is local to; 0 for a workbook name.
 		/// </summary>
-		public int SheetIndex
+		internal int SheetIndex
 		{
 			get
 			{
