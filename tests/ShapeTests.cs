@@ -411,5 +411,26 @@ namespace Cells.Tests
 			Assert.True(DarkPixels(bitmap, inside) >= 5);
 			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(10, 13).ToArgb());
 		}
+
+		[Fact]
+		public void AutoSizedTextBoxIsDrawnAsLargeAsItsText()
+		{
+			TextBox box = new Workbook().Worksheets[0].Shapes.AddTextBox(0, 0, 0, 0, 20, 40);
+			box.Text = "A text far longer than the box";
+			Assert.Equal(new SizeF(40f, 20f), box.Calculate().Size);
+			box.TextFrame.AutoSize = true;
+			Bitmap bitmap = box.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			SizeF text;
+			using (Bitmap scratch = new Bitmap(1, 1))
+			using (Graphics graphics = Graphics.FromImage(scratch))
+			using (System.Drawing.Font font = new System.Drawing.Font("Calibri", 11f))
+			{
+				text = graphics.MeasureString(box.Text, font, int.MaxValue, StringFormat.GenericTypographic);
+			}
+			// The margins, 7.2 pt at the sides and 3.6 pt above and below, are 10 and 5 pixels at
+			// 96 dpi; 3 pixels more come with them each way.
+			Assert.Equal(new Size((int)Math.Ceiling(20 + text.Width) + 3, (int)Math.Ceiling(10 + text.Height) + 3), bitmap.Size);
+			Assert.True(DarkPixels(bitmap, new Rectangle(10, 5, bitmap.Width - 20, bitmap.Height - 10)) > 50);
+		}
 	}
 }

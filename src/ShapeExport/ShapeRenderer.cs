@@ -385,6 +385,12 @@ namespace ShapeExport
 			case Aspose.Cells.Drawing.MsoDrawingType.TextBox:
 				Aspose.Cells.Drawing.TextBox textBox = (Aspose.Cells.Drawing.TextBox)shape;
 				LoadText(textBox.method_73(), element);
+				if (textBox.TextFrame.AutoSize)
+				{
+					int[] size = TextMeasure.ComputeTextSize(textBox);
+					element.Width = size[0];
+					element.Height = size[1];
+				}
 				LoadRotation(shape, element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Button:

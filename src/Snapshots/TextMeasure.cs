@@ -5,6 +5,7 @@ using App.Rendering2;
 using App.Shapes;
 using FontData;
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -45,15 +46,15 @@ internal struct TextMeasure
 		}
 		else
 		{
-			ITextItemCollection textItems = new TextItemCollection();
-			TextLayoutEngine layoutEngine = new TextLayoutEngine(null);
-			layoutEngine.method_31(richTextCell.method_14(), richTextCell.Text, textItems);
-			TextFormat textFormat = new TextFormat();
+			ArrayList textItems = new ArrayList();
+			TextLayoutEngine layoutEngine = new TextLayoutEngine(richTextCell.Font);
+			layoutEngine.method_31(richTextCell.GetCharacters(), richTextCell.Text, textItems);
+			TextBodyProperties textFormat = new TextBodyProperties();
 			textFormat.TextHorizontalAlignment = StringAlignment.Near;
 			textFormat.TextVerticalAlignment = StringAlignment.Near;
 			// The height is near int.MaxValue, so only the width can force wrapping.
 			RectangleF rect = new RectangleF(0f, 0f, num, 2.14748365E+09f);
-			TextLayoutCalculator calculator = new TextLayoutCalculator(rect, textFormat, textItems, font);
+			TextLayout calculator = new TextLayout(rect, textFormat, textItems, font);
 			int rasterMode = ImageRenderFactory.RasterMode;
 			ShapeElement shapeElement = new ShapeElement(ShapeKind.const_7);
 			using MemoryStream stream = new MemoryStream();
@@ -121,7 +122,7 @@ internal struct TextMeasure
 
 	private static double ToPixels(Shape shape, double points)
 	{
-		return points * (shape.method_29().method_67() / 72);
+		return points * (shape.method_29().method_67() / 72.0);
 	}
 
 	/// <summary>

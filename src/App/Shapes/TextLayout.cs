@@ -90,6 +90,22 @@ namespace App.Shapes
 		}
 
 		/// <summary>
+		/// The box the laid-out text covers, from the top left of the bounds: as wide as its
+		/// widest line and as tall as its lines together.
+		/// </summary>
+		internal RectangleF Calculate(IGraphicsContext graphics)
+		{
+			float width = 0f;
+			float height = 0f;
+			foreach (Line line in this.BuildLines(graphics))
+			{
+				width = Math.Max(width, line.Width);
+				height += line.Height;
+			}
+			return new RectangleF(this.bounds.X, this.bounds.Y, width, height);
+		}
+
+		/// <summary>
 		/// Splits the runs into words and fills lines up to the box width; a newline ends a line,
 		/// and a word wider than the box stands alone on its line.
 		/// </summary>

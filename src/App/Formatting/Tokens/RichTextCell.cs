@@ -151,6 +151,7 @@ namespace App.Formatting.Tokens
 			this.short_0 = source.short_0;
 			this.TextOrientationType = source.TextOrientationType;
 			this.textDirectionType_0 = source.textDirectionType_0;
+			this.bool_1 = source.bool_1;
 			if (source.font != null)
 			{
 				this.Font.Copy(source.font);
@@ -183,6 +184,12 @@ namespace App.Formatting.Tokens
 		{
 			return this.justifyLastLine;
 		}
+
+		/// <summary>
+		/// Whether the text wraps at the shape's width; when false an auto-sized shape takes the
+		/// width of its longest line. Nothing in the build sets it yet.
+		/// </summary>
+		internal bool bool_1;
 
 		private bool locked = true;
 

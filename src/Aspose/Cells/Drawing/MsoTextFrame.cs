@@ -83,6 +83,24 @@ namespace Aspose.Cells.Drawing
 
 		private bool isAutoMargin;
 
+		/// <summary>
+		/// Whether the shape takes its size from its text: a text box is then drawn as large as
+		/// its measured text with the margins around it.
+		/// </summary>
+		public bool AutoSize
+		{
+			get
+			{
+				return this.autoSize;
+			}
+			set
+			{
+				this.autoSize = value;
+			}
+		}
+
+		private bool autoSize;
+
 		internal void Copy(MsoTextFrame source)
 		{
 			this.leftMarginPt = source.leftMarginPt;
@@ -90,6 +108,7 @@ namespace Aspose.Cells.Drawing
 			this.topMarginPt = source.topMarginPt;
 			this.bottomMarginPt = source.bottomMarginPt;
 			this.isAutoMargin = source.isAutoMargin;
+			this.autoSize = source.autoSize;
 		}
 	}
 }
