@@ -208,7 +208,8 @@ namespace Cells.Tests
 		[InlineData(MemorySetting.MemoryPreference)]
 		public void DateIsANumberShownThroughADateFormat(MemorySetting memorySetting)
 		{
-			Aspose.Cells.Cells cells = MakeWorkbook(memorySetting).Worksheets["Data"].Cells;
+			Workbook workbook = MakeWorkbook(memorySetting);
+			Aspose.Cells.Cells cells = workbook.Worksheets["Data"].Cells;
 			cells["A1"].PutValue(new DateTime(2024, 1, 1));
 			cells["A2"].PutValue(new DateTime(2024, 1, 1, 6, 0, 0));
 			Style style = cells["A3"].GetStyle();
@@ -227,6 +228,11 @@ namespace Cells.Tests
 			cells["A3"].PutValue(new DateTime(2024, 1, 2, 12, 0, 0));
 			Assert.Equal("yyyy-mm-dd", cells["A3"].GetStyle().Custom);
 			Assert.Equal(CellValueType.IsNumeric, cells["A4"].Type);
+			// A formula's result shows through the format as well, and is saved as its serial.
+			cells["A3"].Formula = "=A1+1";
+			workbook.CalculateFormula();
+			Assert.Equal(new DateTime(2024, 1, 2), cells["A3"].Value);
+			workbook.Save(new System.IO.MemoryStream(), SaveFormat.Xlsx);
 		}
 
 		[Fact]

@@ -341,7 +341,8 @@ namespace App.Records
 				break;
 			case CellValueType.IsDateTime:
 				writer.WriteAttributeString("s", StringIdResolver.smethod_75(Class2030.DateXf));
-				value = ((double)raw).ToString("R", CultureInfo.InvariantCulture);
+				// A formula's result comes as the DateTime its date format shows.
+				value = (raw is DateTime ? CellsHelper.GetDoubleFromDateTime((DateTime)raw, this.workbook.Settings.Date1904) : (double)raw).ToString("R", CultureInfo.InvariantCulture);
 				break;
 			case CellValueType.IsNumeric:
 				value = Convert.ToDouble(raw).ToString("R", CultureInfo.InvariantCulture);

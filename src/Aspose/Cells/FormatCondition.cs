@@ -191,7 +191,7 @@ namespace Aspose.Cells
 			}
 			else if (value is DateTime)
 			{
-				value = (double)cell.class972_0.Value;
+				value = CellsHelper.GetDoubleFromDateTime((DateTime)value, cell.Worksheet.Workbook.Settings.Date1904);
 			}
 			else if (cell.Type == CellValueType.IsError)
 			{
