@@ -184,6 +184,7 @@ namespace Cells.Tests
 		{
 			Aspose.Cells.Cells cells = MakeWorkbook(memorySetting).Worksheets["Data"].Cells;
 			Cell cell = cells["B2"];
+			Cell plain = cells["C2"];
 			Style style = cell.GetStyle();
 			style.Font.IsBold = true;
 			cell.SetStyle(style);
@@ -201,6 +202,10 @@ namespace Cells.Tests
 			again.SetStyle(style);
 			Assert.Equal(index, cells["B2"].GetStyleIndex());
 			Assert.True(cells["B2"].GetStyle().Font.IsItalic);
+			// A value put through a dropped Cell object keeps the style stored since.
+			cells["C2"].SetStyle(style);
+			plain.PutValue(3);
+			Assert.True(cells["C2"].GetStyle().Font.IsBold);
 		}
 
 		[Theory]

@@ -103,11 +103,13 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Writes the value back to the row's data.
+		/// Writes the value back to the row's data, keeping the style index stored there: another
+		/// Cell object of the same cell may have set it since.
 		/// </summary>
 		internal void StoreValue()
 		{
 			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
+			this.class972_0.StyleIndex = this.row.rowData.ReadCell(this.int_0, new CellValue(), 2).StyleIndex;
 			this.row.rowData.WriteCell(this.int_0, this.class972_0, 7);
 		}
 
