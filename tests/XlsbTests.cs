@@ -177,8 +177,8 @@ namespace Cells.Tests
 			Assert.Equal(5.0, read.GetRowList("Sheet1").GetValue(0, 0));
 			// The workbook part lists this workbook, then the linked one by its relationship.
 			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/workbook.bin"));
-			Assert.Equal(358, records[records.FindIndex(r => r.Key == 353) + 1].Key);
-			Assert.Contains(records, r => r.Key == 357);
+			Assert.Equal(357, records[records.FindIndex(r => r.Key == 353) + 1].Key);
+			Assert.Contains(records, r => r.Key == 355);
 		}
 	
 
@@ -221,6 +221,184 @@ namespace Cells.Tests
 			// The source is the sheet's range A1:B4.
 			byte[] source = records.Find(r => r.Key == 187).Value;
 			Assert.Equal(new int[] { 0, 3, 0, 1 }, new int[] { BitConverter.ToInt32(source, 0), BitConverter.ToInt32(source, 4), BitConverter.ToInt32(source, 8), BitConverter.ToInt32(source, 12) });
+		}
+	
+
+		[Fact]
+		public void LibreOfficeReadsTheSavedXlsb()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				workbook.Worksheets.Add();
+				workbook.Worksheets[1].Cells["A1"].PutValue(10);
+				Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+				cells["A1"].PutValue(1);
+				cells["B1"].PutValue(true);
+				cells["A2"].PutValue("abc");
+				cells["A3"].Formula = "=A1*2+Sheet2!A1";
+				cells["B3"].Formula = "=\"x\"&A2";
+				string path = Path.Combine(folder, "cells.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				LibreOffice.Convert(path, folder, "csv");
+				// The formulas are calculated when the file is opened: their tokens and the sheet
+				// they refer to were read.
+				Assert.Equal(new string[] { "1,TRUE", "abc,", "12,xabc" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void CellsNextToTheLastOneOmitTheirColumn()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(1.5);
+			cells["B1"].PutValue(2.5);
+			cells["D1"].PutValue(3.5);
+			cells["E1"].PutValue(true);
+			cells["F1"].PutValue("t");
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			int row = records.FindIndex(r => r.Key == 0);
+			// The row spans columns 0 to 5.
+			Assert.Equal(0, BitConverter.ToInt32(records[row].Value, 17));
+			Assert.Equal(5, BitConverter.ToInt32(records[row].Value, 21));
+			// A1 and D1 (after a gap) carry their column (5); B1, E1 and F1 follow the cell before
+			// them and take the short records (16 number, 15 boolean, 17 text).
+			Assert.Equal(new int[] { 5, 16, 5, 15, 17 }, new int[] { records[row + 1].Key, records[row + 2].Key, records[row + 3].Key, records[row + 4].Key, records[row + 5].Key });
+			Assert.Equal(3, BitConverter.ToInt32(records[row + 3].Value, 0));
+			Assert.Equal(2.5, BitConverter.ToDouble(records[row + 2].Value, 4));
+		}
+
+		[Fact]
+		public void FormulaTokensTakeTheBinaryForm()
+		{
+			// A1+B$2 in the 97-2003 form: rows of two bytes.
+			byte[] tokens = new byte[] { 0x44, 0, 0, 0, 0xC0, 0x44, 1, 0, 1, 0x40, 0x03 };
+			Assert.Equal(new byte[] { 0x44, 0, 0, 0, 0, 0, 0xC0, 0x44, 1, 0, 0, 0, 1, 0x40, 0x03 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(tokens));
+			// A compressed string of two characters becomes UTF-16 with a two-byte length.
+			Assert.Equal(new byte[] { 0x17, 2, 0, (byte)'a', 0, (byte)'b', 0 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x17, 2, 0, (byte)'a', (byte)'b' }));
+			// The IF jump hint goes; the function token stays.
+			Assert.Equal(new byte[] { 0x1D, 1, 0x42, 3, 1, 0 }, BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x1D, 1, 0x19, 0x02, 4, 0, 0x42, 3, 1, 0 }));
+			// An array constant has no binary form here.
+			Assert.Null(BiffRecords.FormulaTokenConverter.ToBinaryForm(new byte[] { 0x40, 0, 0, 0, 0, 0, 0, 0 }));
+		}
+
+		[Fact]
+		public void AFormulaWithoutBinaryFormKeepsItsResult()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].Formula = "=SUM({1,2})";
+			workbook.CalculateFormula();
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			Assert.DoesNotContain(records, r => r.Key == 9);
+			byte[] cell = records.Find(r => r.Key == 5).Value;
+			Assert.Equal(3.0, BitConverter.ToDouble(cell, 8));
+		}
+	
+
+		[Fact]
+		public void DateCellsTakeTheDateFormatOfTheStylesPart()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(new DateTime(2024, 3, 5));
+			workbook.Worksheets[0].Cells["A2"].PutValue(2.0);
+			MemoryStream package = SaveXlsb(workbook);
+			List<KeyValuePair<int, byte[]>> sheet = Records(Part(package, "xl/worksheets/sheet1.bin"));
+			List<KeyValuePair<int, byte[]>> numbers = sheet.FindAll(r => r.Key == 5);
+			Assert.Equal(1, BitConverter.ToInt32(numbers[0].Value, 4) & 0xFFFFFF);
+			Assert.Equal(45356.0, BitConverter.ToDouble(numbers[0].Value, 8));
+			Assert.Equal(0, BitConverter.ToInt32(numbers[1].Value, 4) & 0xFFFFFF);
+			// The styles part's cell formats: 0 the default, 1 the short date (14).
+			List<KeyValuePair<int, byte[]>> styles = Records(Part(package, "xl/styles.bin"));
+			int begin = styles.FindIndex(r => r.Key == 617);
+			Assert.Equal(2, BitConverter.ToInt32(styles[begin].Value, 0));
+			Assert.Equal(0, BitConverter.ToUInt16(styles[begin + 1].Value, 2));
+			Assert.Equal(14, BitConverter.ToUInt16(styles[begin + 2].Value, 2));
+		}
+	
+
+		[Fact]
+		public void The1904DateSystemIsAWorkbookProperty()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Settings.Date1904 = true;
+			workbook.Worksheets[0].Cells["A1"].PutValue(new DateTime(2024, 3, 5));
+			MemoryStream package = SaveXlsb(workbook);
+			List<KeyValuePair<int, byte[]>> book = Records(Part(package, "xl/workbook.bin"));
+			Assert.Equal(1, book.Find(r => r.Key == 153).Value[0] & 1);
+			byte[] cell = Records(Part(package, "xl/worksheets/sheet1.bin")).Find(r => r.Key == 5).Value;
+			Assert.Equal(45356.0 - 1462, BitConverter.ToDouble(cell, 8));
+		}
+	
+
+		[Fact]
+		public void ConditionalFormatsAreWrittenInTheSheetPart()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+			conditions.AddArea(new CellArea { StartRow = 0, EndRow = 4, StartColumn = 0, EndColumn = 0 });
+			conditions.AddCondition(FormatConditionType.CellValue, OperatorType.Between, "2", "4");
+			conditions.AddCondition(FormatConditionType.ColorScale);
+			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin"));
+			int begin = records.FindIndex(r => r.Key == 461);
+			// Two rules over A1:A5.
+			Assert.Equal(2, BitConverter.ToInt32(records[begin].Value, 0));
+			Assert.Equal(new int[] { 1, 0, 4, 0, 0 }, new int[] { BitConverter.ToInt32(records[begin].Value, 8), BitConverter.ToInt32(records[begin].Value, 12), BitConverter.ToInt32(records[begin].Value, 16), BitConverter.ToInt32(records[begin].Value, 20), BitConverter.ToInt32(records[begin].Value, 24) });
+			// A cell value rule (1) with the operator between (1) and its formulas 2 and 4 (integer
+			// tokens, each with its length and an empty extra data length).
+			byte[] rule = records[begin + 1].Value;
+			Assert.Equal(463, records[begin + 1].Key);
+			Assert.Equal(1, BitConverter.ToInt32(rule, 0));
+			Assert.Equal(1, BitConverter.ToInt32(rule, 16));
+			Assert.Equal(11, BitConverter.ToInt32(rule, 30));
+			Assert.Equal(11, BitConverter.ToInt32(rule, 34));
+			Assert.Equal(new byte[] { 3, 0, 0, 0, 0x1E, 2, 0, 0, 0, 0, 0, 3, 0, 0, 0, 0x1E, 4, 0, 0, 0, 0, 0 }, new ArraySegment<byte>(rule, rule.Length - 22, 22));
+			// The colour scale rule (3) holds its thresholds and colours.
+			int scale = records.FindIndex(r => r.Key == 469);
+			Assert.Equal(3, BitConverter.ToInt32(records[scale - 1].Value, 0));
+			Assert.Equal(new int[] { 471, 471, 471, 564, 564, 564, 470, 464 }, records.GetRange(scale + 1, 8).ConvertAll(r => r.Key).ToArray());
+		}
+	
+
+		[Fact]
+		public void CommentsGoToTheSheetsCommentsPart()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			sheet.Comments[sheet.Comments.Add("B2")].Note = "note";
+			MemoryStream package = SaveXlsb(workbook);
+			Assert.Contains("Target=\"../comments1.bin\"", Encoding.UTF8.GetString(Part(package, "xl/worksheets/_rels/sheet1.bin.rels")));
+			List<KeyValuePair<int, byte[]>> records = Records(Part(package, "xl/comments1.bin"));
+			byte[] comment = records.Find(r => r.Key == 635).Value;
+			// Author 0, at B2.
+			Assert.Equal(new int[] { 0, 1, 1, 1, 1 }, new int[] { BitConverter.ToInt32(comment, 0), BitConverter.ToInt32(comment, 4), BitConverter.ToInt32(comment, 8), BitConverter.ToInt32(comment, 12), BitConverter.ToInt32(comment, 16) });
+			byte[] text = records.Find(r => r.Key == 637).Value;
+			Assert.Equal("note", Encoding.Unicode.GetString(text, 5, BitConverter.ToInt32(text, 1) * 2));
+		}
+	
+
+		[Fact]
+		public void TheWorkbookPartListsTheSheetsWithTheirState()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add();
+			workbook.Worksheets[1].IsVisible = false;
+			List<KeyValuePair<int, byte[]>> sheets = Records(Part(SaveXlsb(workbook), "xl/workbook.bin")).FindAll(r => r.Key == 156);
+			Assert.Equal(2, sheets.Count);
+			// State (0 visible, 1 hidden), sheet id, relationship id, name.
+			Assert.Equal(0, sheets[0].Value[0]);
+			Assert.Equal(1, sheets[1].Value[0]);
+			Assert.Equal(2, BitConverter.ToInt32(sheets[1].Value, 4));
+			Assert.Equal("rId2", Encoding.Unicode.GetString(sheets[1].Value, 12, 8));
+			Assert.Equal("Sheet2", Encoding.Unicode.GetString(sheets[1].Value, 24, 12));
 		}
 	}
 }
