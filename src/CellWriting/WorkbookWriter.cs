@@ -48,7 +48,7 @@ namespace CellWriting
 		private int stringCount;
 
 		/// <summary>
-		/// FONT bodies: the default font first, then the cells' own fonts.
+		/// FONT records: the default font first, then the cells' own fonts.
 		/// </summary>
 		private ArrayList fonts = new ArrayList();
 
@@ -113,7 +113,7 @@ namespace CellWriting
 			ArrayList sheets = new ArrayList();
 			for (int i = 0; i < workbook.Worksheets.Count; i++)
 			{
-				sheets.Add(WriteSheet(workbook.Worksheets[i], i == 0));
+				sheets.Add(WriteSheet(workbook.Worksheets[i], i == workbook.Worksheets.ActiveSheetIndex));
 			}
 			MemoryStream stream = new MemoryStream();
 			RecordWriter writer = new RecordWriter(stream);
@@ -133,7 +133,7 @@ namespace CellWriting
 				// OBPROJ: the file holds a VBA project.
 				WriteRecord(writer, 211, new byte[0]);
 			}
-			WriteWindow(writer);
+			new WorkbookViewRecord(workbook.Worksheets).WriteTo(writer);
 			// DATEMODE: 1 when serial dates count from 1904.
 			WriteRecord(writer, 34, BitConverter.GetBytes((ushort)(workbook.Settings.Date1904 ? 1 : 0)));
 			WriteFontsAndXfs(writer);
@@ -656,21 +656,6 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// WINDOW1: the workbook window, its first sheet active.
-		/// </summary>
-		private void WriteWindow(RecordWriter writer)
-		{
-			byte[] data = new byte[18];
-			Array.Copy(BitConverter.GetBytes((ushort)16384), 0, data, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)8192), 0, data, 6, 2);
-			// Horizontal and vertical scroll bars and sheet tabs shown.
-			data[8] = 56;
-			data[14] = 1;
-			Array.Copy(BitConverter.GetBytes((ushort)600), 0, data, 16, 2);
-			WriteRecord(writer, 61, data);
-		}
-
-		/// <summary>
 		/// The XF of a cell's style. A date whose style keeps the General format takes format 14.
 		/// </summary>
 		private int GetXfIndex(Cell cell)
@@ -773,23 +758,15 @@ namespace CellWriting
 		/// </summary>
 		private int GetFontIndex(Font font)
 		{
-			byte[] name = Encoding.Unicode.GetBytes(font.Name);
-			byte[] data = new byte[16 + name.Length];
-			Array.Copy(BitConverter.GetBytes((ushort)Math.Round(font.DoubleSize * 20)), 0, data, 0, 2);
-			data[2] = (byte)((font.IsBold ? 1 : 0) | (font.IsItalic ? 2 : 0) | (font.IsStrikeout ? 8 : 0));
-			Array.Copy(BitConverter.GetBytes((ushort)GetColorIndex(font.Color, 0x7FFF)), 0, data, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)(font.IsBold ? 700 : 400)), 0, data, 6, 2);
-			data[8] = (byte)(font.IsSuperscript ? 1 : (font.IsSubscript ? 2 : 0));
-			data[14] = (byte)font.Name.Length;
-			data[15] = 1;
-			Array.Copy(name, 0, data, 16, name.Length);
-			string key = BitConverter.ToString(data);
+			FontRecord record = new FontRecord();
+			record.WriteFont(font, FileFormatType.Default);
+			string key = BitConverter.ToString(record.Data);
 			object index = fontIndexes[key];
 			if (index == null)
 			{
 				index = (fonts.Count < 4) ? fonts.Count : fonts.Count + 1;
 				fontIndexes[key] = index;
-				fonts.Add(data);
+				fonts.Add(record);
 			}
 			return (int)index;
 		}
@@ -815,7 +792,7 @@ namespace CellWriting
 		{
 			for (int i = 0; i < Math.Max(4, fonts.Count); i++)
 			{
-				WriteRecord(writer, 49, (byte[])fonts[i < fonts.Count ? i : 0]);
+				((FontRecord)fonts[i < fonts.Count ? i : 0]).WriteTo(writer);
 			}
 			for (int i = 0; i < formats.Count; i++)
 			{
