@@ -97,9 +97,10 @@ namespace ArabicShaping
 			ArrayList starts = new ArrayList();
 			starts.Add(0);
 			float used = 0f;
+			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, last + 1);
 			for (int i = 0; i <= last; i++)
 			{
-				float size = rows ? cells.GetRowHeightPixel(i) : cells.GetColumnWidthPixel(i);
+				float size = rows ? cells.GetRowHeightPixel(i) : columns.GetColumnWidthPixel(i);
 				if (used > 0f && used + size > room)
 				{
 					starts.Add(i);
@@ -193,6 +194,7 @@ namespace ArabicShaping
 		{
 			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
 			Cells cells = holder.worksheet_0.Cells;
+			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
 			SparklineGroupCollection sparklineGroups = holder.worksheet_0.SparklineGroupCollection;
 			for (int g = 0; g < sparklineGroups.Count; g++)
 			{
@@ -204,17 +206,13 @@ namespace ArabicShaping
 					{
 						continue;
 					}
-					float left = MarginLeft;
-					for (int c = holder.int_2; c < sparkline.Column; c++)
-					{
-						left += cells.GetColumnWidthPixel(c);
-					}
+					float left = MarginLeft + ((sparkline.Column > holder.int_2) ? columns.GetColumnWidthPixel(holder.int_2, sparkline.Column - 1) : 0);
 					float top = MarginTop;
 					for (int r = holder.int_0; r < sparkline.Row; r++)
 					{
 						top += cells.GetRowHeightPixel(r);
 					}
-					int width = cells.GetColumnWidthPixel(sparkline.Column);
+					int width = columns.GetColumnWidthPixel(sparkline.Column);
 					int height = cells.GetRowHeightPixel(sparkline.Row);
 					if (width <= 0 || height <= 0)
 					{
@@ -240,11 +238,12 @@ namespace ArabicShaping
 			Cells cells = worksheet.Cells;
 			SizeF page = PageRenderer.smethod_0(worksheet);
 			int columnCount = holder.int_3 - holder.int_2 + 1;
+			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
 			float[] lefts = new float[columnCount + 1];
 			lefts[0] = MarginLeft;
 			for (int c = 0; c < columnCount; c++)
 			{
-				lefts[c + 1] = lefts[c] + cells.GetColumnWidthPixel(holder.int_2 + c);
+				lefts[c + 1] = lefts[c] + columns.GetColumnWidthPixel(holder.int_2 + c);
 			}
 			float top = MarginTop;
 			for (int row = holder.int_0; row <= holder.int_1; row++)

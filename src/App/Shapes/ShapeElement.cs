@@ -503,12 +503,8 @@ namespace App.Shapes
 		/// </summary>
 		internal float GetColumnWidth(int startColumn, int startOffset, int endColumn, int endOffset)
 		{
-			float width = (float)(endOffset - startOffset);
-			for (int column = startColumn; column < endColumn; column++)
-			{
-				width += (float)this.GetColumnPixels(column);
-			}
-			return width;
+			int columns = (endColumn > startColumn) ? new App.Layout.ColumnWidthProvider(this.worksheet.Cells, endColumn).GetColumnWidthPixel(startColumn, endColumn - 1) : 0;
+			return (float)(endOffset - startOffset + columns);
 		}
 
 		internal float GetRowHeight(int startRow, int startOffset, int endRow, int endOffset)
@@ -519,19 +515,6 @@ namespace App.Shapes
 				height += (float)this.worksheet.Cells.GetRowHeightPixel(row);
 			}
 			return height;
-		}
-
-		/// <summary>
-		/// A width in characters is 7 pixels a character plus 5 of padding, at the default font.
-		/// </summary>
-		private int GetColumnPixels(int column)
-		{
-			double width = this.worksheet.Cells.GetColumnWidth(column);
-			if (width <= 0.0)
-			{
-				return 0;
-			}
-			return (int)(width * 7.0 + 5.0);
 		}
 
 		internal bool imethod_2()

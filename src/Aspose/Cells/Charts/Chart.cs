@@ -136,21 +136,11 @@ namespace Aspose.Cells.Charts
 			get
 			{
 				Cells cells = this.worksheet.Cells;
-				int x = 0;
+				App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, this.lowerRightColumn);
+				int x = (this.upperLeftColumn > 0) ? columns.GetColumnWidthPixel(0, this.upperLeftColumn - 1) : 0;
 				int y = 0;
-				int width = 0;
+				int width = columns.GetColumnWidthPixel(this.upperLeftColumn, this.lowerRightColumn - 1);
 				int height = 0;
-				for (int column = 0; column < this.lowerRightColumn; column++)
-				{
-					if (column < this.upperLeftColumn)
-					{
-						x += cells.GetColumnWidthPixel(column);
-					}
-					else
-					{
-						width += cells.GetColumnWidthPixel(column);
-					}
-				}
 				for (int row = 0; row < this.lowerRightRow; row++)
 				{
 					if (row < this.upperLeftRow)

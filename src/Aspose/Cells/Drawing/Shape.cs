@@ -481,18 +481,8 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		private void SetLowerRight(int x, int y)
 		{
-			int column = 0;
-			int columnStart = 0;
-			while (true)
-			{
-				int next = columnStart + this.ColumnPixels(column);
-				if (next > x || next == columnStart && column > 16383)
-				{
-					break;
-				}
-				columnStart = next;
-				column++;
-			}
+			int[] position = new int[] { 0, 0, x };
+			new App.Layout.ColumnWidthProvider(this.method_30().Cells, 16384).SetColumnWidths(position);
 			int row = 0;
 			int rowStart = 0;
 			while (true)
@@ -505,9 +495,9 @@ namespace Aspose.Cells.Drawing
 				rowStart = next;
 				row++;
 			}
-			this.lowerRightColumn = column;
+			this.lowerRightColumn = position[0];
 			this.lowerRightRow = row;
-			this.anchor.SetRightExact(x - columnStart);
+			this.anchor.SetRightExact(position[1]);
 			this.anchor.SetBottomExact(y - rowStart);
 		}
 
@@ -741,12 +731,7 @@ namespace Aspose.Cells.Drawing
 
 		private int ColumnStart(int column)
 		{
-			int x = 0;
-			for (int i = 0; i < column; i++)
-			{
-				x += this.ColumnPixels(i);
-			}
-			return x;
+			return (column > 0) ? new App.Layout.ColumnWidthProvider(this.method_30().Cells, column).GetColumnWidthPixel(0, column - 1) : 0;
 		}
 
 		private int RowStart(int row)
@@ -757,19 +742,6 @@ namespace Aspose.Cells.Drawing
 				y += this.method_30().Cells.GetRowHeightPixel(i);
 			}
 			return y;
-		}
-
-		/// <summary>
-		/// A width in characters is 7 pixels a character plus 5 of padding, at the default font.
-		/// </summary>
-		private int ColumnPixels(int column)
-		{
-			double width = this.method_30().Cells.GetColumnWidth(column);
-			if (width <= 0.0)
-			{
-				return 0;
-			}
-			return (int)(width * 7.0 + 5.0);
 		}
 
 		/// <summary>
