@@ -19,11 +19,14 @@ namespace Cells.Tests
 			// 4 + 100 pixels from C's left edge: past C's 64 pixels, 40 into D.
 			Assert.Equal(3, spinner.LowerRightColumn);
 			Assert.Equal(40, spinner.Right);
-			// A corner exactly on C's right edge stays in C with its whole width.
+			// A corner exactly on C's right edge stays in C with its whole width; so does one on
+			// row 1's lower edge (20 pixels) in row 1.
 			spinner.Width = 60;
 			Assert.Equal(2, spinner.LowerRightColumn);
 			Assert.Equal(64, spinner.Right);
 			Assert.Equal(60, spinner.Width);
+			Assert.Equal(0, spinner.LowerRightRow);
+			Assert.Equal(20, spinner.Bottom);
 		}
 	}
 }

@@ -477,7 +477,8 @@ namespace Aspose.Cells.Drawing
 
 		/// <summary>
 		/// Puts the lower right corner at the given pixels from the sheet's upper left corner:
-		/// in the cell that holds them, at the offsets left over.
+		/// in the cell that holds them, at the offsets left over; a corner on a cell's right or
+		/// lower edge stays in that cell.
 		/// </summary>
 		private void SetLowerRight(int x, int y)
 		{
@@ -488,7 +489,7 @@ namespace Aspose.Cells.Drawing
 			while (true)
 			{
 				int next = rowStart + this.method_30().Cells.GetRowHeightPixel(row);
-				if (next > y || next == rowStart && row > 1048575)
+				if (next >= y || next == rowStart && row > 1048575)
 				{
 					break;
 				}
