@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using Aspose.Cells;
 using ns63;
 using Xunit;
@@ -76,6 +77,46 @@ namespace Cells.Tests
 			// 10, weight 400, subscript (2), double underline (2).
 			Assert.Equal(new byte[] { 0xFF, 0x7F }, Sub(fonts[0], 4, 2));
 			Assert.Equal(new byte[] { 2, 0, 10, 0, 0x90, 1, 2, 0, 2 }, Sub(fonts[1], 2, 9));
+		}
+
+		[Fact]
+		public void ConditionalFormatsAreReadBackByLibreOffice()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlscf-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+				conditions.AddArea(new CellArea { StartRow = 1, EndRow = 3, StartColumn = 0, EndColumn = 1 });
+				FormatCondition between = conditions[conditions.AddCondition(FormatConditionType.CellValue, OperatorType.Between, "2", "=10")];
+				between.Style.Pattern = BackgroundType.Solid;
+				between.Style.ForegroundColor = System.Drawing.Color.Yellow;
+				FormatCondition expression = conditions[conditions.AddCondition(FormatConditionType.Expression)];
+				expression.Formula1 = "=$B2>A2";
+				expression.Style.Font.IsBold = true;
+				expression.Style.Font.Color = System.Drawing.Color.Red;
+				// A colour scale has no CF record: it is left out.
+				conditions.AddCondition(FormatConditionType.ColorScale);
+				string path = Path.Combine(folder, "cf.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
+				string xml;
+				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
+				{
+					xml = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd() + new StreamReader(zip.GetEntry("xl/styles.xml").Open()).ReadToEnd();
+				}
+				// The areas, then the rules in their order, the expression's references read from A2.
+				Assert.Matches("<conditionalFormatting sqref=\"A2:B4\"><cfRule type=\"cellIs\"[^>]* operator=\"between\"[^>]*><formula>2</formula><formula>10</formula></cfRule><cfRule type=\"expression\"[^>]*><formula>\\$B2&gt;A2</formula></cfRule></conditionalFormatting>", xml);
+				// The fill is yellow; the font bold and red.
+				Assert.Contains("<dxf><fill><patternFill><bgColor rgb=\"FFFFFF00\"/></patternFill></fill></dxf>", xml);
+				Assert.Matches("<dxf><font><b val=\"1\"/>.*<color rgb=\"FFFF0000\"/></font></dxf>", xml);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
 		}
 
 		private static byte[] SaveWorkbookStream(Workbook workbook)

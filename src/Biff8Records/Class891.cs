@@ -15,7 +15,7 @@ namespace Biff8Records
 
 		internal void WriteName(Name name)
 		{
-			string text = name.method_16();
+			string text = name.Text;
 			string comment = name.Comment;
 			method_0(16);
 			byte[] bytes = NumberParser.smethod_10(text);
@@ -156,7 +156,7 @@ namespace Biff8Records
 			method_0(60);
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn);
-			byte_0[num] = (byte)filterColumn.FieldIndex;
+			byte_0[num] = (byte)filterColumn.int_0;
 			num += 2;
 			if (filterColumn.method_0())
 			{
@@ -432,8 +432,8 @@ namespace Biff8Records
 			int num = ((entry.class811_0 != null) ? (entry.class811_0.Length + 6) : 12);
 			int num2 = 0;
 			int num3 = 0;
-			FormatConditionType formatConditionType = formatCondition.formatConditionType_0;
-			OperatorType operatorType = formatCondition.operatorType_0;
+			FormatConditionType formatConditionType = formatCondition.Type;
+			OperatorType operatorType = formatCondition.Operator;
 			byte[] array;
 			// Pre-built formula bytes are always written as an Expression, which in turn forces
 			// the operator to None.

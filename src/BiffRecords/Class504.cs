@@ -37,7 +37,7 @@ namespace BiffRecords
 			{
 			case FormatConditionType.CellValue:
 				type = 1;
-				parameter = EnumConverter.ToOperatorCode(condition.Operator);
+				parameter = Biff8Records.FormatConditionRecord.ToOperatorCode(condition.Operator);
 				break;
 			case FormatConditionType.ColorScale:
 				type = 3;

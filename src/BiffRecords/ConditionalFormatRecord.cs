@@ -35,7 +35,7 @@ namespace BiffRecords
 				ExtraBytes[num2] = 1;
 				ExtraBytes[num2 + 4] = 0;
 				// Cell-value rules store the comparison operator code at num2+16.
-				ExtraBytes[num2 + 16] = (byte)EnumConverter.ToOperatorCode(condition.Operator);
+				ExtraBytes[num2 + 16] = Biff8Records.FormatConditionRecord.ToOperatorCode(condition.Operator);
 				break;
 			case FormatConditionType.ColorScale:
 				ExtraBytes[num2] = 3;

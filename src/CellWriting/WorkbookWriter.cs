@@ -230,6 +230,7 @@ namespace CellWriting
 			window[6] = 64;
 			WriteRecord(writer, 574, window);
 			WriteMergedCells(writer, sheet.Cells);
+			WriteConditionalFormats(writer, sheet);
 			new EmptyRecord().WriteTo(writer);
 			return stream;
 		}
@@ -351,6 +352,73 @@ namespace CellWriting
 					Array.Copy(BitConverter.GetBytes((ushort)area.EndColumn), 0, data, 8 + i * 8, 2);
 				}
 				WriteRecord(writer, 229, data);
+			}
+		}
+
+		/// <summary>
+		/// CONDFMT with its id, the bounds and the areas within the sheet's limits, then a CF for
+		/// each cell value or expression rule; the other kinds need records BIFF8 lacks. A CFEx
+		/// for each rule follows them all, with its priority and stop-if-true.
+		/// </summary>
+		private void WriteConditionalFormats(RecordWriter writer, Worksheet sheet)
+		{
+			ArrayList entries = new ArrayList();
+			for (int i = 0; i < sheet.ConditionalFormattings.Count; i++)
+			{
+				FormatConditionCollection conditions = sheet.ConditionalFormattings[i];
+				ArrayList areas = new ArrayList();
+				int[] bounds = new int[] { MaxRows, 0, MaxColumns, 0 };
+				foreach (CellArea area in conditions.AreaList)
+				{
+					if (area.StartRow < MaxRows && area.StartColumn < MaxColumns)
+					{
+						int[] cut = new int[] { area.StartRow, Math.Min(area.EndRow, MaxRows - 1), area.StartColumn, Math.Min(area.EndColumn, MaxColumns - 1) };
+						areas.Add(cut);
+						bounds = new int[] { Math.Min(bounds[0], cut[0]), Math.Max(bounds[1], cut[1]), Math.Min(bounds[2], cut[2]), Math.Max(bounds[3], cut[3]) };
+					}
+				}
+				ArrayList rules = new ArrayList();
+				for (int j = 0; j < conditions.Count; j++)
+				{
+					FormatCondition condition = conditions[j];
+					if (condition.Type == FormatConditionType.CellValue || condition.Type == FormatConditionType.Expression)
+					{
+						rules.Add(new FormatConditionEntry(condition, rules.Count, i + 1, new DifferentialFormat(condition.GetDxfId() < 0 ? null : condition.Style, workbook)));
+					}
+				}
+				if (areas.Count == 0 || rules.Count == 0)
+				{
+					continue;
+				}
+				byte[] data = new byte[14 + areas.Count * 8];
+				Array.Copy(BitConverter.GetBytes((ushort)rules.Count), 0, data, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)((i + 1) << 1)), 0, data, 2, 2);
+				for (int k = 0; k < 4; k++)
+				{
+					Array.Copy(BitConverter.GetBytes((ushort)bounds[k]), 0, data, 4 + k * 2, 2);
+				}
+				Array.Copy(BitConverter.GetBytes((ushort)areas.Count), 0, data, 12, 2);
+				for (int a = 0; a < areas.Count; a++)
+				{
+					for (int k = 0; k < 4; k++)
+					{
+						Array.Copy(BitConverter.GetBytes((ushort)((int[])areas[a])[k]), 0, data, 14 + a * 8 + k * 2, 2);
+					}
+				}
+				WriteRecord(writer, 432, data);
+				foreach (FormatConditionEntry entry in rules)
+				{
+					FormatConditionRecord record = new FormatConditionRecord();
+					record.SetConditionData(entry);
+					record.WriteTo(writer);
+				}
+				entries.AddRange(rules);
+			}
+			foreach (FormatConditionEntry entry in entries)
+			{
+				ConditionalFormatRecord record = new ConditionalFormatRecord();
+				record.SetFormatCondition(entry);
+				record.WriteTo(writer);
 			}
 		}
 
@@ -638,15 +706,15 @@ namespace CellWriting
 				book[2] = 1;
 				book[3] = 4;
 				WriteRecord(writer, 430, book);
-				byte[] data = new byte[2 + sheets.Count * 6];
-				Array.Copy(BitConverter.GetBytes((ushort)sheets.Count), 0, data, 0, 2);
-				for (int i = 0; i < sheets.Count; i++)
+				// EXTERNSHEET: the SUPBOOK (0), first and last sheet of each reference.
+				MergedCellsRecord externSheet = new MergedCellsRecord(FileFormatType.Default);
+				foreach (CompositeKey key in sheets)
 				{
-					CompositeKey key = (CompositeKey)sheets[i];
-					Array.Copy(BitConverter.GetBytes((ushort)key.Minor), 0, data, 2 + i * 6 + 2, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)key.Revision), 0, data, 2 + i * 6 + 4, 2);
+					externSheet.CellIndices.Add((ushort)0);
+					externSheet.CellIndices.Add((ushort)key.Minor);
+					externSheet.CellIndices.Add((ushort)key.Revision);
 				}
-				WriteRecord(writer, 23, data);
+				externSheet.WriteTo(writer);
 			}
 			NameCollection names = workbook.Worksheets.Names;
 			for (int i = 0; i < names.Count; i++)

@@ -48,35 +48,6 @@ namespace PivotTableWriting
 		}
 
 		/// <summary>
-		/// The comparison of a cell value rule: 1 between, 2 not between, 3 equal, 4 not equal,
-		/// 5 greater, 6 less, 7 greater or equal, 8 less or equal; 0 for none.
-		/// </summary>
-		internal static int ToOperatorCode(OperatorType type)
-		{
-			switch (type)
-			{
-			case OperatorType.Between:
-				return 1;
-			case OperatorType.NotBetween:
-				return 2;
-			case OperatorType.Equal:
-				return 3;
-			case OperatorType.NotEqual:
-				return 4;
-			case OperatorType.GreaterThan:
-				return 5;
-			case OperatorType.LessThan:
-				return 6;
-			case OperatorType.GreaterOrEqual:
-				return 7;
-			case OperatorType.LessOrEqual:
-				return 8;
-			default:
-				return 0;
-			}
-		}
-
-		/// <summary>
 		/// The comparison of a custom filter: 1 less, 2 equal, 3 less or equal, 4 greater, 5 not
 		/// equal, 6 greater or equal; 0 for none.
 		/// </summary>

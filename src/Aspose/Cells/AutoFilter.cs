@@ -12,10 +12,16 @@ namespace Aspose.Cells
 
 		internal bool bool_0;
 
-		internal FilterColumnCollection filterColumnCollection_0 = new FilterColumnCollection();
+		internal FilterColumnCollection filterColumnCollection_0;
+
+		/// <summary>
+		/// The table the filter belongs to; null for the sheet's own.
+		/// </summary>
+		internal object object_0;
 
 		internal AutoFilter()
 		{
+			this.filterColumnCollection_0 = new FilterColumnCollection(this);
 		}
 
 		/// <summary>

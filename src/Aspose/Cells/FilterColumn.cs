@@ -14,8 +14,13 @@ namespace Aspose.Cells
 
 		private object filter;
 
-		internal FilterColumn(int fieldIndex, FilterType filterType, object filter)
+		private FilterColumnCollection filterColumns;
+
+		private bool buttonHidden;
+
+		internal FilterColumn(FilterColumnCollection filterColumns, int fieldIndex, FilterType filterType, object filter)
 		{
+			this.filterColumns = filterColumns;
 			this.int_0 = fieldIndex;
 			this.filterType = filterType;
 			this.filter = filter;
@@ -39,6 +44,25 @@ namespace Aspose.Cells
 			{
 				return this.filter;
 			}
+		}
+
+		/// <summary>
+		/// The filter's columns, this one among them.
+		/// </summary>
+		internal FilterColumnCollection FilterColumns
+		{
+			get
+			{
+				return this.filterColumns;
+			}
+		}
+
+		/// <summary>
+		/// Whether the column's drop-down button is hidden.
+		/// </summary>
+		internal bool method_0()
+		{
+			return this.buttonHidden;
 		}
 	}
 }

@@ -9,8 +9,14 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class FilterColumnCollection : CollectionBase
 	{
-		internal FilterColumnCollection()
+		/// <summary>
+		/// The filter the columns belong to.
+		/// </summary>
+		internal AutoFilter AutoFilter;
+
+		internal FilterColumnCollection(AutoFilter autoFilter)
 		{
+			this.AutoFilter = autoFilter;
 		}
 
 		public FilterColumn this[int index]

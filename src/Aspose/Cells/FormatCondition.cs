@@ -494,5 +494,51 @@ namespace Aspose.Cells
 			Array.Copy(tokens, 0, data, 4, tokens.Length);
 			return data;
 		}
+
+		private byte[] formula1Data;
+
+		private byte[] formula2Data;
+
+		/// <summary>
+		/// Parses the formulas into the form a CF record keeps: the token length, then the tokens,
+		/// whose relative parts are offsets from the top-left cell of the rule's first area; an
+		/// empty formula for none.
+		/// </summary>
+		internal void method_11()
+		{
+			this.formula1Data = this.GetParsedFormula(this.formula1);
+			this.formula2Data = this.GetParsedFormula(this.formula2);
+		}
+
+		private byte[] GetParsedFormula(string formula)
+		{
+			if (formula == null || formula.Trim().Length == 0)
+			{
+				return new byte[2];
+			}
+			byte[] tokens = this.GetWorksheet().Workbook.Worksheets.Formula.Parse(this.GetWorksheet().Index, 0, 0, formula, 0);
+			if (this.formatConditionCollection_0.AreaList.Count > 0)
+			{
+				CellArea origin = (CellArea)this.formatConditionCollection_0.AreaList[0];
+				MakeRelative(tokens, origin.StartRow, origin.StartColumn);
+			}
+			return CellWriting.WorkbookWriter.GetParsedFormula(tokens);
+		}
+
+		/// <summary>
+		/// The first formula as method_11 parsed it.
+		/// </summary>
+		internal byte[] method_0()
+		{
+			return this.formula1Data;
+		}
+
+		/// <summary>
+		/// The second formula as method_11 parsed it.
+		/// </summary>
+		internal byte[] method_4()
+		{
+			return this.formula2Data;
+		}
 	}
 }

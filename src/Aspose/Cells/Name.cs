@@ -230,5 +230,22 @@ namespace Aspose.Cells
 		{
 			return null;
 		}
+
+		private string comment;
+
+		/// <summary>
+		/// The name's comment; empty for none.
+		/// </summary>
+		public string Comment
+		{
+			get
+			{
+				return this.comment ?? "";
+			}
+			set
+			{
+				this.comment = value;
+			}
+		}
 	}
 }

@@ -9,5 +9,10 @@ namespace Aspose.Cells.Tables
 		/// Whether the table's first row holds its column headers.
 		/// </summary>
 		internal bool ShowHeaderRow;
+
+		/// <summary>
+		/// The table's identifier in the file.
+		/// </summary>
+		internal int Id;
 	}
 }

@@ -1,0 +1,55 @@
+using Aspose.Cells;
+
+namespace Biff8Records
+{
+	/// <summary>
+	/// One rule as the CF and CFEx records write it: the rule, where it stands, and its formatting.
+	/// </summary>
+	internal class FormatConditionEntry
+	{
+		internal FormatCondition formatCondition_0;
+
+		/// <summary>
+		/// The rule's place among the CF records after its CONDFMT.
+		/// </summary>
+		internal int int_0;
+
+		/// <summary>
+		/// The identifier of the rule's CONDFMT.
+		/// </summary>
+		internal int int_1;
+
+		/// <summary>
+		/// The rule's formatting (DXFN); null writes none.
+		/// </summary>
+		internal DifferentialFormat class811_0;
+
+		/// <summary>
+		/// The formatting past what the DXFN holds (XFExtNoFRT), which CFEx then carries with the
+		/// DXFN; null for none.
+		/// </summary>
+		internal byte[] class2127_0;
+
+		/// <summary>
+		/// Formula bytes (length, then tokens) to write as an expression rule in place of the
+		/// rule's own formulas; null for its own.
+		/// </summary>
+		internal byte[] byte_0;
+
+		internal FormatConditionEntry(FormatCondition condition, int index, int id, DifferentialFormat format)
+		{
+			formatCondition_0 = condition;
+			int_0 = index;
+			int_1 = id;
+			class811_0 = format;
+		}
+
+		/// <summary>
+		/// The size of the formatting CFEx carries: the DXFN and the extension.
+		/// </summary>
+		internal int method_2()
+		{
+			return class811_0.Length + class2127_0.Length;
+		}
+	}
+}
