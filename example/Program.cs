@@ -32,6 +32,7 @@ namespace Example
 			EvaluatorJob.Run(outputFolder);
 			OleSparklineJob.Run(outputFolder);
 			XlsbJob.Run(outputFolder);
+			SaveStyleJob.Run(outputFolder);
 			return 0;
 		}
 	}

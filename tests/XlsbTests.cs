@@ -312,15 +312,16 @@ namespace Cells.Tests
 			MemoryStream package = SaveXlsb(workbook);
 			List<KeyValuePair<int, byte[]>> sheet = Records(Part(package, "xl/worksheets/sheet1.bin"));
 			List<KeyValuePair<int, byte[]>> numbers = sheet.FindAll(r => r.Key == 5);
-			Assert.Equal(1, BitConverter.ToInt32(numbers[0].Value, 4) & 0xFFFFFF);
+			Assert.Equal(16, BitConverter.ToInt32(numbers[0].Value, 4) & 0xFFFFFF);
 			Assert.Equal(45356.0, BitConverter.ToDouble(numbers[0].Value, 8));
 			Assert.Equal(0, BitConverter.ToInt32(numbers[1].Value, 4) & 0xFFFFFF);
-			// The styles part's cell formats: 0 the default, 1 the short date (14).
+			// The styles part's cell formats: one per style, 0 the default, 16 the date cell's
+			// with the short date format (14).
 			List<KeyValuePair<int, byte[]>> styles = Records(Part(package, "xl/styles.bin"));
 			int begin = styles.FindIndex(r => r.Key == 617);
-			Assert.Equal(2, BitConverter.ToInt32(styles[begin].Value, 0));
+			Assert.Equal(17, BitConverter.ToInt32(styles[begin].Value, 0));
 			Assert.Equal(0, BitConverter.ToUInt16(styles[begin + 1].Value, 2));
-			Assert.Equal(14, BitConverter.ToUInt16(styles[begin + 2].Value, 2));
+			Assert.Equal(14, BitConverter.ToUInt16(styles[begin + 17].Value, 2));
 		}
 	
 

@@ -123,7 +123,7 @@ namespace Cells.Tests
 			string sheet = Part(output, "xl/worksheets/sheet1.xml");
 			Assert.Contains("<c r=\"A1\" t=\"b\"><v>1</v></c>", sheet);
 			Assert.Contains("<c r=\"B1\"><v>2.5</v></c>", sheet);
-			Assert.Contains("<c r=\"C1\" s=\"1\"><v>2</v></c>", sheet);
+			Assert.Contains("<c r=\"C1\" s=\"16\"><v>2</v></c>", sheet);
 			Assert.Contains("<xf numFmtId=\"14\"", Part(output, "xl/styles.xml"));
 			Assert.Contains("<si><t xml:space=\"preserve\"> a</t></si>", Part(output, "xl/sharedStrings.xml"));
 		}

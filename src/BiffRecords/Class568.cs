@@ -25,8 +25,8 @@ namespace BiffRecords
 		}
 
 		/// <summary>
-		/// Writes the column (when withColumn) and the 24-bit format index of the cell (the date format
-		/// for a date), and returns the offset after them.
+		/// Writes the column (when withColumn) and the 24-bit format index of the cell, and returns
+		/// the offset after them.
 		/// </summary>
 		internal static int WriteHeader(byte[] data, bool withColumn, Cell cell, Hashtable styles)
 		{
@@ -38,10 +38,6 @@ namespace BiffRecords
 			}
 			Cell stored = cell.cells_0.CheckCell(cell.Row, cell.Column);
 			int format = Class568.GetFormatIndex((stored == null) ? cell.GetStyleIndex() : stored.GetStyleIndex(), styles);
-			if (stored != null && stored.Type == CellValueType.IsDateTime)
-			{
-				format = Class2030.DateXf;
-			}
 			data[offset] = (byte)format;
 			data[offset + 1] = (byte)(format >> 8);
 			data[offset + 2] = (byte)(format >> 16);

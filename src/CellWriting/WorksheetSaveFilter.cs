@@ -1,6 +1,7 @@
 using App.Formatting.Tokens;
 using App.Helpers;
 using App.Layout;
+using Aspose.Cells;
 using System;
 using System.Drawing;
 
@@ -70,7 +71,7 @@ namespace CellWriting
 		internal WorksheetSaveFilter(Aspose.Cells.Workbook workbook, Aspose.Cells.SaveOptions saveOptions)
 		{
 			this.workbook = workbook;
-			this.styles = workbook.Worksheets.GetStyles();
+			this.styles = workbook.GetStyles();
 			this.compactStrings = true;
 			// Default limits are the largest row and column index of the newer formats; the legacy
 			// binary format narrows them below to 65535 rows and 255 columns.
@@ -119,7 +120,7 @@ namespace CellWriting
 			this.columnCount = lastColumn + 1;
 			if (this.compactStrings)
 			{
-				this.sharedStrings = workbook.Worksheets.sharedStrings;
+				this.sharedStrings = workbook.Worksheets.class1755_0;
 				// Even when the table has nothing to compact, a sheet that preserves strings will
 				// add new shared text, so counting must still run.
 				if (!this.sharedStrings.NeedsCompaction())
@@ -227,15 +228,15 @@ namespace CellWriting
 				if (this.remapStyles || this.trackRowFlags)
 				{
 					Aspose.Cells.ColumnCollection columns = this.cells.Columns;
-					if (columns.defaultColumn != null)
+					if (columns.column_0 != null)
 					{
-						int columnStyle = columns.defaultColumn.GetStyleIndex();
+						int columnStyle = columns.column_0.GetStyleIndex();
 						// The default column's style is remapped first so the flag lookup below
 						// uses the index that will be saved.
 						if (this.remapStyles && columnStyle > this.styleMapThreshold)
 						{
 							columnStyle = this.styleMap[columnStyle];
-							columns.defaultColumn.SetStyleIndex(columnStyle);
+							columns.column_0.SetStyleIndex(columnStyle);
 						}
 						if (this.checkStyleFlags && columnStyle > -1)
 						{
@@ -290,12 +291,6 @@ namespace CellWriting
 						result.SecondaryFlags[i] = true;
 					}
 				}
-				if (this.compactStrings || this.checkStyleFlags)
-				{
-					// A column lookup is installed for the cell pass so column styles resolve
-					// quickly; it is cleared again after the sheet.
-					this.cells.columnLookup = new ColumnWidthTable(this.cells, 16383);
-				}
 				RowStore rowStore = this.cells.GetRowStore();
 				ICellEnumerator rowCursor = rowStore.CreateCursor();
 				this.lastRowIndex = -1;
@@ -315,7 +310,6 @@ namespace CellWriting
 				}
 				if (this.checkStyleFlags)
 				{
-					this.cells.ClearColumnLookup();
 					// If the last tracked row ends before the final row of the format and the
 					// default flags carry bit 1, the previous row gets its collapsed bit so the
 					// pattern continues past the data.
@@ -323,10 +317,6 @@ namespace CellWriting
 					{
 						this.previousRow.SetFlags(1, CellFormat.ByteWithCollapsedBit(this.previousRow.GetFlags(1), true));
 					}
-				}
-				else if (this.compactStrings)
-				{
-					this.cells.ClearColumnLookup();
 				}
 			}
 			if (!this.compactStrings)
@@ -554,18 +544,18 @@ namespace CellWriting
 							this.AddFlags(this.styleIndex);
 						}
 						Aspose.Cells.Style style = this.styles[this.styleIndex];
-						TextValue stringValue = this.sharedStrings.GetOrAdd(Aspose.Cells.Cell.GetStringValue(this.cells, style, plainValue));
+						TextValue stringValue = this.sharedStrings.GetOrAdd(Aspose.Cells.Cell.GetStringValue(this.cells, this.currentRow, plainValue));
 						if (stringValue.Index < this.stringUseCounts.Length)
 						{
 							this.stringUseCounts[stringValue.Index]++;
 						}
-						if (plainValue.ValueType == CellValueType2.Formula)
+						if (plainValue.Type == CellValueType2.Formula)
 						{
 							// A formula cell loses its formula entry, since the cell now holds
 							// plain text.
-							this.cells.formulas.RemoveAt(((CellFormula)plainValue.Value).Index);
+							this.cells.class977_0.RemoveAt(((CellFormula)plainValue.Value).Index);
 						}
-						plainValue.ValueType = CellValueType2.SharedString;
+						plainValue.Type = CellValueType2.SharedString;
 						plainValue.Value = stringValue;
 						if (remappedValue)
 						{

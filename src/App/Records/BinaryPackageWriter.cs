@@ -49,6 +49,9 @@ namespace App.Records
 
 		internal void Write()
 		{
+			new CellWriting.WorksheetSaveFilter(this.workbook, new XlsbSaveOptions(null)).BuildFlagMap();
+			Class2034.ReloadCells(this.workbook);
+			MemoryStream stylesPart = this.WriteStyles();
 			// The archive is made in memory, so a stream that cannot seek takes it whole.
 			MemoryStream buffer = new MemoryStream();
 			BiffStream output = new BiffStream(buffer);
@@ -87,7 +90,7 @@ namespace App.Records
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
 				}
 			}
-			PivotSerializer.smethod_1("xl/styles.bin", this.WriteStyles(), output);
+			PivotSerializer.smethod_1("xl/styles.bin", stylesPart, output);
 			this.AddPart("styles.bin", "styles", "styles");
 			ArrayList externalIds = new ArrayList();
 			List<SheetData> links = sheets.GetExternalLinks();
@@ -174,14 +177,25 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// The styles part, laid out as the xlsx writer's: the workbook's fonts, the two fills and
-		/// the border the format requires, one style format and two cell formats, 0 the default
-		/// and 1 (Class2030.DateXf) the default with the short date format (14).
+		/// The styles part, laid out as the xlsx writer's (Class2030): number formats, fonts,
+		/// fills, the border the format requires, one style format and one cell format per style
+		/// of the workbook, which the sheets' records give as their format from styles[16] on.
 		/// </summary>
 		private MemoryStream WriteStyles()
 		{
+			Class2030 styles = new Class2030(this.package);
+			for (int i = 16; i < styles.FormatIds.Length; i++)
+			{
+				this.package.class1983_0.hashtable_0[i] = i;
+			}
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(278).WriteTo(part);
+			new BinaryRecord(615, styles.Formats.Count).WriteTo(part);
+			for (int i = 0; i < styles.Formats.Count; i++)
+			{
+				new NumberFormatEntryRecord(164 + i, (string)styles.Formats[i]).WriteTo(part);
+			}
+			new BinaryRecord(616).WriteTo(part);
 			ArrayList fonts = this.workbook.Worksheets.GetFonts();
 			new BinaryRecord(611, fonts.Count).WriteTo(part);
 			foreach (Font font in fonts)
@@ -189,19 +203,25 @@ namespace App.Records
 				new FontEntryRecord(font, this.workbook).WriteTo(part);
 			}
 			new BinaryRecord(612).WriteTo(part);
-			new BinaryRecord(603, 2).WriteTo(part);
-			new FillEntryRecord(0).WriteTo(part);
-			new FillEntryRecord(17).WriteTo(part);
+			new BinaryRecord(603, 2 + styles.Fills.Count).WriteTo(part);
+			new FillEntryRecord(0, null, this.workbook).WriteTo(part);
+			new FillEntryRecord(17, null, this.workbook).WriteTo(part);
+			foreach (Style style in styles.Fills)
+			{
+				new FillEntryRecord(1, style, this.workbook).WriteTo(part);
+			}
 			new BinaryRecord(604).WriteTo(part);
 			new BinaryRecord(613, 1).WriteTo(part);
 			new BorderEntryRecord().WriteTo(part);
 			new BinaryRecord(614).WriteTo(part);
 			new BinaryRecord(626, 1).WriteTo(part);
-			new CellFormatRecord(0xFFFF, 0).WriteTo(part);
+			new CellFormatRecord(0xFFFF, 0, 0, 0).WriteTo(part);
 			new BinaryRecord(627).WriteTo(part);
-			new BinaryRecord(617, 2).WriteTo(part);
-			new CellFormatRecord(0, 0).WriteTo(part);
-			new CellFormatRecord(0, 14).WriteTo(part);
+			new BinaryRecord(617, styles.FormatIds.Length).WriteTo(part);
+			for (int i = 0; i < styles.FormatIds.Length; i++)
+			{
+				new CellFormatRecord(0, styles.FormatIds[i], styles.FontIds[i], styles.FillIds[i]).WriteTo(part);
+			}
 			new BinaryRecord(618).WriteTo(part);
 			new BinaryRecord(619, 1).WriteTo(part);
 			new CellStyleRecord("Normal", 0, 0).WriteTo(part);

@@ -6,21 +6,69 @@ using Markup;
 namespace App.Records
 {
 	/// <summary>
-	/// Writes the styles part: the workbook's fonts, the fills and border the format requires,
-	/// and two cell formats: 0 the default, 1 the default with the short date format (14).
+	/// Writes the styles part from the workbook's style table: its number formats, fonts, fills
+	/// and the border the format requires, and one cell format per style, so a cell's format is
+	/// its style index.
 	/// </summary>
 	internal class Class2030
 	{
-		internal const int DateXf = 1;
-
 		private Class1984 package;
 
 		internal Class1980 class1980_0 = new Class1980();
 
+		/// <summary>
+		/// Per style: its number format, font and fill in the lists the part gives.
+		/// </summary>
+		internal int[] FormatIds;
+
+		internal int[] FontIds;
+
+		internal int[] FillIds;
+
+		/// <summary>
+		/// The custom number formats, ids 164 on.
+		/// </summary>
+		internal ArrayList Formats = new ArrayList();
+
+		/// <summary>
+		/// The first style of each solid fill, fills 2 on (0 and 1 are the two the format requires).
+		/// </summary>
+		internal ArrayList Fills = new ArrayList();
+
 		internal Class2030(Class1984 package)
 		{
 			this.package = package;
-			ArrayList fonts = package.workbook_0.Worksheets.GetFonts();
+			StyleCollection styles = package.workbook_0.GetStyles();
+			WorksheetCollection sheets = package.workbook_0.Worksheets;
+			this.FormatIds = new int[styles.Count];
+			this.FontIds = new int[styles.Count];
+			this.FillIds = new int[styles.Count];
+			ArrayList colors = new ArrayList();
+			for (int i = 0; i < styles.Count; i++)
+			{
+				Style style = styles[i];
+				int font = sheets.AddFont(style.Font);
+				this.FontIds[i] = font > 4 ? font - 1 : font;
+				this.FormatIds[i] = style.Number;
+				if (style.Custom != null)
+				{
+					if (!this.Formats.Contains(style.Custom))
+					{
+						this.Formats.Add(style.Custom);
+					}
+					this.FormatIds[i] = 164 + this.Formats.IndexOf(style.Custom);
+				}
+				if (style.Pattern == BackgroundType.Solid)
+				{
+					if (!colors.Contains(style.ForegroundColor))
+					{
+						colors.Add(style.ForegroundColor);
+						this.Fills.Add(style);
+					}
+					this.FillIds[i] = 2 + colors.IndexOf(style.ForegroundColor);
+				}
+			}
+			ArrayList fonts = sheets.GetFonts();
 			for (int i = 0; i < fonts.Count; i++)
 			{
 				this.class1980_0.hashtable_0[i] = i;
@@ -32,6 +80,19 @@ namespace App.Records
 			writer.WriteDeclaration(true);
 			writer.StartElement("styleSheet");
 			writer.WriteAttributeString("xmlns", StringIdResolver.bool_0 ? StringIdResolver.string_0 : StringIdResolver.string_1);
+			if (this.Formats.Count > 0)
+			{
+				writer.StartElement("numFmts");
+				writer.WriteAttributeString("count", StringIdResolver.smethod_75(this.Formats.Count));
+				for (int i = 0; i < this.Formats.Count; i++)
+				{
+					writer.StartElement("numFmt");
+					writer.WriteAttributeString("numFmtId", StringIdResolver.smethod_75(164 + i));
+					writer.WriteAttributeString("formatCode", (string)this.Formats[i]);
+					writer.EndElementAuto();
+				}
+				writer.EndElementAuto();
+			}
 			ArrayList fonts = this.package.workbook_0.Worksheets.GetFonts();
 			writer.StartElement("fonts");
 			writer.WriteAttributeString("count", StringIdResolver.smethod_75(fonts.Count));
@@ -43,12 +104,20 @@ namespace App.Records
 			}
 			writer.EndElementAuto();
 			writer.StartElement("fills");
-			writer.WriteAttributeString("count", "2");
-			foreach (string pattern in new string[] { "none", "gray125" })
+			writer.WriteAttributeString("count", StringIdResolver.smethod_75(2 + this.Fills.Count));
+			ArrayList fills = new ArrayList(new object[] { "none", "gray125" });
+			fills.AddRange(this.Fills);
+			foreach (object fill in fills)
 			{
 				writer.StartElement("fill");
 				writer.StartElement("patternFill");
-				writer.WriteAttributeString("patternType", pattern);
+				writer.WriteAttributeString("patternType", (fill as string) ?? "solid");
+				if (fill is Style && !((Style)fill).ForegroundColor.IsEmpty)
+				{
+					writer.StartElement("fgColor");
+					writer.WriteAttributeString("rgb", ((Style)fill).ForegroundColor.ToArgb().ToString("X8"));
+					writer.EndElementAuto();
+				}
 				writer.EndElementAuto();
 				writer.EndElementAuto();
 			}
@@ -65,12 +134,14 @@ namespace App.Records
 			writer.EndElementAuto();
 			writer.StartElement("cellStyleXfs");
 			writer.WriteAttributeString("count", "1");
-			WriteXf(writer, 0, false);
+			WriteXf(writer, 0, 0, 0, false);
 			writer.EndElementAuto();
 			writer.StartElement("cellXfs");
-			writer.WriteAttributeString("count", "2");
-			WriteXf(writer, 0, true);
-			WriteXf(writer, 14, true);
+			writer.WriteAttributeString("count", StringIdResolver.smethod_75(this.FormatIds.Length));
+			for (int i = 0; i < this.FormatIds.Length; i++)
+			{
+				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], true);
+			}
 			writer.EndElementAuto();
 			writer.StartElement("cellStyles");
 			writer.WriteAttributeString("count", "1");
@@ -84,12 +155,12 @@ namespace App.Records
 			writer.Flush();
 		}
 
-		private static void WriteXf(XmlWriter writer, int numberFormat, bool cellXf)
+		private static void WriteXf(XmlWriter writer, int numberFormat, int font, int fill, bool cellXf)
 		{
 			writer.StartElement("xf");
 			writer.WriteAttributeString("numFmtId", StringIdResolver.smethod_75(numberFormat));
-			writer.WriteAttributeString("fontId", "0");
-			writer.WriteAttributeString("fillId", "0");
+			writer.WriteAttributeString("fontId", StringIdResolver.smethod_75(font));
+			writer.WriteAttributeString("fillId", StringIdResolver.smethod_75(fill));
 			writer.WriteAttributeString("borderId", "0");
 			if (cellXf)
 			{
@@ -97,6 +168,14 @@ namespace App.Records
 				if (numberFormat != 0)
 				{
 					writer.WriteAttributeString("applyNumberFormat", "1");
+				}
+				if (font != 0)
+				{
+					writer.WriteAttributeString("applyFont", "1");
+				}
+				if (fill != 0)
+				{
+					writer.WriteAttributeString("applyFill", "1");
 				}
 			}
 			writer.EndElementAuto();

@@ -37,18 +37,22 @@ namespace App.Records
 
 		private Class1984 package;
 
+		private OoxmlSaveOptions saveOptions;
+
 		internal Class2034(Workbook workbook, Stream stream, FileFormatType fileFormatType, OoxmlSaveOptions saveOptions)
 		{
 			this.workbook = workbook;
 			this.stream = stream;
 			this.fileFormatType = fileFormatType;
 			this.package = new Class1984(workbook);
+			this.saveOptions = saveOptions;
 		}
 
 		internal void Write()
 		{
 			PackRichText();
-			CompactSharedStrings();
+			new CellWriting.WorksheetSaveFilter(this.workbook, this.saveOptions).BuildFlagMap();
+			ReloadCells(this.workbook);
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			bool connections = this.workbook.DataConnections.Count > 0;
 			// The archive is made in memory, so a stream that cannot seek takes it whole.
@@ -143,47 +147,24 @@ namespace App.Records
 					if (rich.Index < 0 || table.GetByIndex(rich.Index) != rich)
 					{
 						table.AppendRichText(rich);
+						cell.StoreValue();
 					}
 				}
 			}
 		}
 
 		/// <summary>
-		/// Packs the shared-string table when cells let go of entries, so its live entries are
-		/// 0..Count-1, the indexes the sheet parts give.
+		/// Cells made before the save filter renumbered styles and strings in the row store read
+		/// their values again.
 		/// </summary>
-		private void CompactSharedStrings()
+		internal static void ReloadCells(Workbook workbook)
 		{
-			WorksheetCollection sheets = this.workbook.Worksheets;
-			SharedStringTable table = sheets.class1755_0;
-			if (!table.NeedsCompaction())
+			for (int i = 0; i < workbook.Worksheets.Count; i++)
 			{
-				return;
-			}
-			int[] counts = new int[table.entries.Length];
-			for (int i = 0; i < counts.Length; i++)
-			{
-				counts[i] = (table.entries[i] == null) ? 0 : table.entries[i].Offset;
-			}
-			// A row store may keep a string cell as its entry's index: the cells store their entries
-			// again once the entries have moved.
-			ArrayList places = new ArrayList();
-			for (int i = 0; i < sheets.Count; i++)
-			{
-				foreach (Cell cell in sheets[i].Cells.EnumerateCells())
+				foreach (Cell cell in workbook.Worksheets[i].Cells.EnumerateCells())
 				{
-					if (cell.class972_0.Type == CellValueType2.String)
-					{
-						places.Add(new object[] { sheets[i].Cells, cell.Row, cell.Column, cell.class972_0.Value });
-					}
+					cell.UpdateValue();
 				}
-			}
-			table.CompactEntries(counts, new int[counts.Length]);
-			foreach (object[] place in places)
-			{
-				Cell cell = ((Cells)place[0])[(int)place[1], (int)place[2]];
-				cell.class972_0.Value = place[3];
-				cell.StoreValue();
 			}
 		}
 
@@ -283,7 +264,7 @@ namespace App.Records
 			foreach (Cell cell in sheet.Cells.EnumerateCells())
 			{
 				string formula = cell.Formula;
-				if (cell.Type == CellValueType.IsNull && formula == null)
+				if (cell.Type == CellValueType.IsNull && formula == null && cell.GetStyleIndex() == 15)
 				{
 					continue;
 				}
@@ -315,6 +296,10 @@ namespace App.Records
 		{
 			writer.StartElement("c");
 			writer.WriteAttributeString("r", cell.Name);
+			if (cell.GetStyleIndex() != 15)
+			{
+				writer.WriteAttributeString("s", StringIdResolver.smethod_75(cell.GetStyleIndex()));
+			}
 			string value = null;
 			object raw = formula == null ? cell.class972_0.Value : cell.Value;
 			switch (cell.Type)
@@ -340,7 +325,6 @@ namespace App.Records
 				value = (string)cell.Value;
 				break;
 			case CellValueType.IsDateTime:
-				writer.WriteAttributeString("s", StringIdResolver.smethod_75(Class2030.DateXf));
 				value = ((double)raw).ToString("R", CultureInfo.InvariantCulture);
 				break;
 			case CellValueType.IsNumeric:

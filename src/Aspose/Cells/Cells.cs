@@ -356,5 +356,20 @@ namespace Aspose.Cells
 			return this.worksheet.Workbook;
 		}
 
+		/// <summary>
+		/// Whether values that are not text are saved as the text they show.
+		/// </summary>
+		internal bool PreserveString;
+
+		/// <summary>
+		/// The style index of the column (or of columns without their own settings); -1 when
+		/// neither has a style.
+		/// </summary>
+		internal int GetColumnStyleIndex(int column)
+		{
+			Column stored = this.Columns.GetColumnOrNull(column) ?? this.Columns.column_0;
+			return stored == null ? -1 : stored.GetStyleIndex();
+		}
+
 	}
 }

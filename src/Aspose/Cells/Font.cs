@@ -264,5 +264,13 @@ namespace Aspose.Cells
 			this.underline = source.underline;
 			this.color.CopyFrom(source.color);
 		}
+
+		/// <summary>
+		/// The record index of this font in the workbook's font table, added there when missing.
+		/// </summary>
+		internal int GetFontIndex()
+		{
+			return this.worksheets.AddFont(this);
+		}
 	}
 }

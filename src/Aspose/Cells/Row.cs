@@ -159,5 +159,21 @@ namespace Aspose.Cells
 		{
 			return this.cellCollection.GetCell(column, true, false);
 		}
+
+		/// <summary>
+		/// Whether the row's format flag is set, so its stored style index applies to it.
+		/// </summary>
+		internal static bool IsStyleDefined(App.Layout.RowData row)
+		{
+			return App.Layout.CellFormat.ByteIsEmphasized(row.GetFlags(0));
+		}
+
+		/// <summary>
+		/// The style index of row's own style, or 15 when it has none.
+		/// </summary>
+		internal static int GetStyleIndex(App.Layout.RowData row)
+		{
+			return IsStyleDefined(row) ? row.Count2() : 15;
+		}
 	}
 }

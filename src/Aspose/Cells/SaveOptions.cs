@@ -53,5 +53,13 @@ namespace Aspose.Cells
 		{
 			return int.MaxValue;
 		}
+
+		/// <summary>
+		/// The most styles a saved workbook keeps: the record limit of the format.
+		/// </summary>
+		internal int GetStyleOptions()
+		{
+			return this.GetRecordLimit();
+		}
 	}
 }

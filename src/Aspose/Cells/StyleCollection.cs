@@ -47,5 +47,107 @@ namespace Aspose.Cells
 			}
 			return index;
 		}
+
+		/// <summary>
+		/// How many entries past the 16 built-in ones no cell, row or column uses; every format
+		/// (whatever its style limit) keeps the built-in entries and drops these.
+		/// </summary>
+		internal int CountUnused(int limit, App.Formatting.Tokens.FormatOption format)
+		{
+			bool[] used = this.MarkUsed();
+			int count = 0;
+			for (int i = 16; i < used.Length; i++)
+			{
+				if (!used[i])
+				{
+					count++;
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// Drops the entries no cell, row or column uses and gives each old index its new one.
+		/// Element 0 holds the highest index that stays as it is; null when nothing is dropped.
+		/// </summary>
+		internal int[] BuildIndexMap()
+		{
+			bool[] used = this.MarkUsed();
+			int first = 16;
+			while (first < used.Length && used[first])
+			{
+				first++;
+			}
+			if (first == used.Length)
+			{
+				return null;
+			}
+			int[] map = new int[used.Length];
+			map[0] = first - 1;
+			int next = first;
+			for (int i = first; i < used.Length; i++)
+			{
+				map[i] = used[i] ? next++ : 15;
+				if (used[i])
+				{
+					this.styles[map[i]] = this.styles[i];
+				}
+			}
+			this.styles.RemoveRange(next, this.styles.Count - next);
+			return map;
+		}
+
+		/// <summary>
+		/// Per entry, the row border flags it gives (thick top or bottom borders); null, for the
+		/// styles keep no borders and so give none.
+		/// </summary>
+		internal byte[] BuildFlagTable()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Which entries the cells, rows and columns of every sheet refer to.
+		/// </summary>
+		private bool[] MarkUsed()
+		{
+			bool[] used = new bool[this.styles.Count];
+			WorksheetCollection sheets = this.styles[15].GetOwner();
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				Cells cells = sheets[i].Cells;
+				for (int j = -1; j < cells.Columns.Count; j++)
+				{
+					Column column = j < 0 ? cells.Columns.column_0 : cells.Columns.GetColumnByIndex(j);
+					if (column != null && column.GetStyleIndex() > -1)
+					{
+						used[column.GetStyleIndex()] = true;
+					}
+				}
+				App.Layout.RowStore rows = cells.GetRowStore();
+				App.Layout.ICellEnumerator rowCursor = rows.CreateCursor();
+				int position;
+				while ((position = rowCursor.MoveNext()) >= 0)
+				{
+					App.Layout.RowData row = rows.GetRow(position);
+					used[Row.GetStyleIndex(row)] = true;
+					if (row.Count == 0)
+					{
+						continue;
+					}
+					App.Layout.ICellEnumerator cellCursor = row.CreateCursor();
+					int index;
+					while ((index = cellCursor.MoveNext()) >= 0)
+					{
+						int style = row.FindCellIndex(index);
+						if (style > -1)
+						{
+							used[style] = true;
+						}
+					}
+				}
+			}
+			return used;
+		}
 	}
 }

@@ -262,7 +262,7 @@ namespace App.Formatting.Tokens {
         Item0, Item1, Item2, Item3
     }
     internal enum FormatOption {
-        Item0, Item1, Item2
+        Excel, Html, Item2
     }
     internal enum Rotation {
         Item0, Item1, Item2, Item3, Item4
