@@ -325,7 +325,8 @@ namespace App.Records
 				value = (string)cell.Value;
 				break;
 			case CellValueType.IsDateTime:
-				value = ((double)raw).ToString("R", CultureInfo.InvariantCulture);
+				// A formula's result comes as the DateTime its date format shows.
+				value = (raw is DateTime ? CellsHelper.GetDoubleFromDateTime((DateTime)raw, this.workbook.Settings.Date1904) : (double)raw).ToString("R", CultureInfo.InvariantCulture);
 				break;
 			case CellValueType.IsNumeric:
 				value = Convert.ToDouble(raw).ToString("R", CultureInfo.InvariantCulture);
