@@ -20,6 +20,8 @@ namespace Cells.Tests
 			cells["A1"].PutValue(1.23456);
 			Style style = cells["A1"].GetStyle();
 			style.Custom = "0.000";
+			style.HorizontalAlignment = TextAlignmentType.Center;
+			style.IsTextWrapped = true;
 			cells["A1"].SetStyle(style);
 			cells["B1"].PutValue("bold");
 			style = cells["B1"].GetStyle();
@@ -69,6 +71,7 @@ namespace Cells.Tests
 			Assert.Contains("formatCode=\"0.000\"", result[1]);
 			Assert.Contains("<b val=\"true\"/>", result[1]);
 			Assert.Contains("rgb=\"FFFF0000\"", result[1]);
+			Assert.Contains("<alignment horizontal=\"center\" vertical=\"bottom\" textRotation=\"0\" wrapText=\"true\"", result[1]);
 		}
 
 		/// <summary>

@@ -1,17 +1,26 @@
 using System;
+using Aspose.Cells;
 
 namespace BiffRecords
 {
 	/// <summary>
 	/// A cell format of the styles part (47): its parent style format, number format, font, fill and
-	/// border, bottom aligned and locked.
+	/// border, the alignment and protection of its style (bottom aligned and locked without one).
 	/// </summary>
 	internal class CellFormatRecord : BinaryRecord
 	{
 		/// <summary>
-		/// A style format has no parent (parent 0xFFFF); a cell format names the number format it sets.
+		/// The horizontal (alc) and vertical (alcv) codes of each TextAlignmentType, in its order.
 		/// </summary>
-		internal CellFormatRecord(int parent, int numberFormat, int font, int fill)
+		private static readonly int[] Horizontal = { 0, 0, 2, 6, 7, 4, 5, 1, 3, 0 };
+
+		private static readonly int[] Vertical = { 2, 2, 1, 2, 4, 2, 3, 2, 2, 0 };
+
+		/// <summary>
+		/// A style format has no parent (parent 0xFFFF) and no style; a cell format marks the
+		/// settings it gives.
+		/// </summary>
+		internal CellFormatRecord(int parent, int numberFormat, int font, int fill, Style style)
 		{
 			this.Code = 47;
 			this.ExtraBytes = new byte[16];
@@ -19,11 +28,17 @@ namespace BiffRecords
 			Array.Copy(BitConverter.GetBytes((ushort)numberFormat), 0, this.ExtraBytes, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)font), 0, this.ExtraBytes, 4, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)fill), 0, this.ExtraBytes, 6, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)0x1010), 0, this.ExtraBytes, 12, 2);
-			if (parent != 0xFFFF && numberFormat != 0)
+			int flags = 0x1010;
+			if (style != null)
 			{
-				this.ExtraBytes[14] = 1;
+				// Angles below zero count on from 90: -45 is 135.
+				this.ExtraBytes[10] = (byte)(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle);
+				this.ExtraBytes[11] = (byte)style.IndentLevel;
+				flags = Horizontal[(int)style.HorizontalAlignment] | Vertical[(int)style.VerticalAlignment] << 3 | (style.IsTextWrapped ? 0x40 : 0) | (style.ShrinkToFit ? 0x100 : 0) | (style.IsLocked ? 0x1000 : 0) | (style.IsFormulaHidden ? 0x2000 : 0);
+				bool aligned = (flags & 0xFFF) != 0x10 || this.ExtraBytes[10] != 0 || this.ExtraBytes[11] != 0;
+				this.ExtraBytes[14] = (byte)((numberFormat != 0 ? 1 : 0) | (font != 0 ? 2 : 0) | (aligned ? 4 : 0) | (fill != 0 ? 16 : 0) | ((flags & 0x3000) != 0x1000 ? 32 : 0));
 			}
+			Array.Copy(BitConverter.GetBytes((ushort)flags), 0, this.ExtraBytes, 12, 2);
 		}
 	}
 }

@@ -215,12 +215,12 @@ namespace App.Records
 			new BorderEntryRecord().WriteTo(part);
 			new BinaryRecord(614).WriteTo(part);
 			new BinaryRecord(626, 1).WriteTo(part);
-			new CellFormatRecord(0xFFFF, 0, 0, 0).WriteTo(part);
+			new CellFormatRecord(0xFFFF, 0, 0, 0, null).WriteTo(part);
 			new BinaryRecord(627).WriteTo(part);
 			new BinaryRecord(617, styles.FormatIds.Length).WriteTo(part);
 			for (int i = 0; i < styles.FormatIds.Length; i++)
 			{
-				new CellFormatRecord(0, styles.FormatIds[i], styles.FontIds[i], styles.FillIds[i]).WriteTo(part);
+				new CellFormatRecord(0, styles.FormatIds[i], styles.FontIds[i], styles.FillIds[i], this.workbook.GetStyles()[i]).WriteTo(part);
 			}
 			new BinaryRecord(618).WriteTo(part);
 			new BinaryRecord(619, 1).WriteTo(part);

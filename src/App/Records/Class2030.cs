@@ -7,8 +7,8 @@ namespace App.Records
 {
 	/// <summary>
 	/// Writes the styles part from the workbook's style table: its number formats, fonts, fills
-	/// and the border the format requires, and one cell format per style, so a cell's format is
-	/// its style index.
+	/// and the border the format requires, and one cell format per style (with its alignment and
+	/// protection), so a cell's format is its style index.
 	/// </summary>
 	internal class Class2030
 	{
@@ -134,13 +134,13 @@ namespace App.Records
 			writer.EndElementAuto();
 			writer.StartElement("cellStyleXfs");
 			writer.WriteAttributeString("count", "1");
-			WriteXf(writer, 0, 0, 0, false);
+			WriteXf(writer, 0, 0, 0, null);
 			writer.EndElementAuto();
 			writer.StartElement("cellXfs");
 			writer.WriteAttributeString("count", StringIdResolver.smethod_75(this.FormatIds.Length));
 			for (int i = 0; i < this.FormatIds.Length; i++)
 			{
-				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], true);
+				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], this.package.workbook_0.GetStyles()[i]);
 			}
 			writer.EndElementAuto();
 			writer.StartElement("cellStyles");
@@ -155,30 +155,77 @@ namespace App.Records
 			writer.Flush();
 		}
 
-		private static void WriteXf(XmlWriter writer, int numberFormat, int font, int fill, bool cellXf)
+		/// <summary>
+		/// A cell format gives its style's settings; a style format (no style) gives none.
+		/// </summary>
+		private static void WriteXf(XmlWriter writer, int numberFormat, int font, int fill, Style style)
 		{
 			writer.StartElement("xf");
 			writer.WriteAttributeString("numFmtId", StringIdResolver.smethod_75(numberFormat));
 			writer.WriteAttributeString("fontId", StringIdResolver.smethod_75(font));
 			writer.WriteAttributeString("fillId", StringIdResolver.smethod_75(fill));
 			writer.WriteAttributeString("borderId", "0");
-			if (cellXf)
+			if (style != null)
 			{
 				writer.WriteAttributeString("xfId", "0");
-				if (numberFormat != 0)
+				WriteFlag(writer, "applyNumberFormat", numberFormat != 0);
+				WriteFlag(writer, "applyFont", font != 0);
+				WriteFlag(writer, "applyFill", fill != 0);
+				bool aligned = style.HorizontalAlignment != TextAlignmentType.General || style.VerticalAlignment != TextAlignmentType.Bottom || style.IsTextWrapped || style.ShrinkToFit || style.RotationAngle != 0 || style.IndentLevel != 0;
+				bool protectedXf = !style.IsLocked || style.IsFormulaHidden;
+				WriteFlag(writer, "applyAlignment", aligned);
+				WriteFlag(writer, "applyProtection", protectedXf);
+				if (aligned)
 				{
-					writer.WriteAttributeString("applyNumberFormat", "1");
+					writer.StartElement("alignment");
+					if (style.HorizontalAlignment != TextAlignmentType.General)
+					{
+						writer.WriteAttributeString("horizontal", GetAlignmentName(style.HorizontalAlignment));
+					}
+					if (style.VerticalAlignment != TextAlignmentType.Bottom)
+					{
+						writer.WriteAttributeString("vertical", GetAlignmentName(style.VerticalAlignment));
+					}
+					if (style.RotationAngle != 0)
+					{
+						// Angles below zero count on from 90: -45 is 135.
+						writer.WriteAttributeString("textRotation", StringIdResolver.smethod_75(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle));
+					}
+					WriteFlag(writer, "wrapText", style.IsTextWrapped);
+					if (style.IndentLevel != 0)
+					{
+						writer.WriteAttributeString("indent", StringIdResolver.smethod_75(style.IndentLevel));
+					}
+					WriteFlag(writer, "shrinkToFit", style.ShrinkToFit);
+					writer.EndElementAuto();
 				}
-				if (font != 0)
+				if (protectedXf)
 				{
-					writer.WriteAttributeString("applyFont", "1");
-				}
-				if (fill != 0)
-				{
-					writer.WriteAttributeString("applyFill", "1");
+					writer.StartElement("protection");
+					writer.WriteAttributeString("locked", style.IsLocked ? "1" : "0");
+					WriteFlag(writer, "hidden", style.IsFormulaHidden);
+					writer.EndElementAuto();
 				}
 			}
 			writer.EndElementAuto();
+		}
+
+		private static void WriteFlag(XmlWriter writer, string name, bool value)
+		{
+			if (value)
+			{
+				writer.WriteAttributeString(name, "1");
+			}
+		}
+
+		/// <summary>
+		/// The attribute value of an alignment: the name with a small first letter, CenterAcross
+		/// being "centerContinuous".
+		/// </summary>
+		private static string GetAlignmentName(TextAlignmentType alignment)
+		{
+			string name = alignment == TextAlignmentType.CenterAcross ? "CenterContinuous" : alignment.ToString();
+			return char.ToLowerInvariant(name[0]) + name.Substring(1);
 		}
 
 		/// <summary>
