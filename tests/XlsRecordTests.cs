@@ -119,6 +119,32 @@ namespace Cells.Tests
 			}
 		}
 
+		[Fact]
+		public void ConditionalFormatRecordsKeepTheAreasOperatorFormulaPriorityAndStop()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+			conditions.AddArea(new CellArea { StartRow = 2, EndRow = 5, StartColumn = 250, EndColumn = 300 });
+			conditions.AddArea(new CellArea { StartRow = 0, EndRow = 0, StartColumn = 256, EndColumn = 260 });
+			// No comparison: left out.
+			conditions.AddCondition(FormatConditionType.CellValue);
+			FormatCondition rule = conditions[conditions.AddCondition(FormatConditionType.CellValue, OperatorType.GreaterThan, "5", null)];
+			rule.Priority = 3;
+			rule.StopIfTrue = true;
+			byte[] stream = SaveWorkbookStream(workbook);
+			// One CF, id 1; bounds and the one area within the limits: rows 2-5, columns 250-255.
+			byte[] condfmt = FindRecords(stream, 0x1B0)[0];
+			Assert.Equal(new byte[] { 1, 0, 2, 0, 2, 0, 5, 0, 250, 0, 255, 0, 1, 0, 2, 0, 5, 0, 250, 0, 255, 0 }, condfmt);
+			// A cell value rule (1), greater (5), a 3-byte formula, no second; a DXFN setting
+			// nothing, then tInt 5.
+			byte[] cf = FindRecords(stream, 0x1B1)[0];
+			Assert.Equal(new byte[] { 1, 5, 3, 0, 0, 0, 0xFF, 0xFF, 0x3F, 0, 2, 0x80, 0x1E, 5, 0 }, cf);
+			// CFEx of CONDFMT 1, rule 0: greater, cell value template, priority 3, active and stop.
+			byte[] cfex = FindRecords(stream, 0x87B)[0];
+			Assert.Equal(new byte[] { 1, 0, 0, 0, 5, 0, 3, 0, 3, 0, 16 }, Sub(cfex, 16, 11));
+		}
+
 		private static byte[] SaveWorkbookStream(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();

@@ -356,8 +356,8 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// CONDFMT with its id, the bounds and the areas within the sheet's limits, then a CF for
-		/// each cell value or expression rule; the other kinds need records BIFF8 lacks. A CFEx
+		/// CONDFMT with its id, the bounds and the areas within the sheet's limits (cut there), then
+		/// a CF for each cell value or expression rule; the other kinds need records BIFF8 lacks. A CFEx
 		/// for each rule follows them all, with its priority and stop-if-true.
 		/// </summary>
 		private void WriteConditionalFormats(RecordWriter writer, Worksheet sheet)
@@ -381,7 +381,8 @@ namespace CellWriting
 				for (int j = 0; j < conditions.Count; j++)
 				{
 					FormatCondition condition = conditions[j];
-					if (condition.Type == FormatConditionType.CellValue || condition.Type == FormatConditionType.Expression)
+					// A cell value rule without a comparison holds for no cell.
+					if ((condition.Type == FormatConditionType.CellValue && condition.Operator != OperatorType.None) || condition.Type == FormatConditionType.Expression)
 					{
 						rules.Add(new FormatConditionEntry(condition, rules.Count, i + 1, new DifferentialFormat(condition.GetDxfId() < 0 ? null : condition.Style, workbook)));
 					}
