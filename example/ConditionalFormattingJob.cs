@@ -10,7 +10,8 @@ namespace Example
 	{
 		/// <summary>
 		/// Puts 1, 2, 3 into A1:A3 with a cell-value rule, a colour scale, an icon set and a data
-		/// bar over them, prints what each cell gets and writes A3's icon and A2's bar as PNG files.
+		/// bar over them, prints what each cell gets, writes A3's icon and A2's bar as PNG files and
+		/// saves the workbook as an Excel 97-2003 file.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -39,6 +40,9 @@ namespace Example
 			}
 			File.WriteAllBytes(Path.Combine(outputFolder, "conditional-icon-A3.png"), sheet.Cells["A3"].GetConditionalFormattingResult().ConditionalFormattingIcon.ImageData);
 			File.WriteAllBytes(Path.Combine(outputFolder, "conditional-databar-A2.png"), bar.ToImage(sheet.Cells["A2"], new ImageOrPrintOptions()));
+			// The cell value rule goes into the Excel 97-2003 file; the other kinds have no record there.
+			workbook.Save(Path.Combine(outputFolder, "conditional.xls"), SaveFormat.Excel97To2003);
+			Console.WriteLine("Conditional formatting: saved conditional.xls");
 		}
 	}
 }

@@ -236,7 +236,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's comment; empty for none.
 		/// </summary>
-		public string Comment
+		internal string Comment
 		{
 			get
 			{
