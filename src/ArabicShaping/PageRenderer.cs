@@ -98,9 +98,10 @@ namespace ArabicShaping
 			starts.Add(0);
 			float used = 0f;
 			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, last + 1);
+			App.Layout.IRowHeightProvider heights = new App.Layout.RowHeightProvider(cells, cells.Rows);
 			for (int i = 0; i <= last; i++)
 			{
-				float size = rows ? cells.GetRowHeightPixel(i) : columns.GetColumnWidthPixel(i);
+				float size = rows ? heights.GetRowHeightPixel(i) : columns.GetColumnWidthPixel(i);
 				if (used > 0f && used + size > room)
 				{
 					starts.Add(i);
@@ -195,6 +196,7 @@ namespace ArabicShaping
 			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
 			Cells cells = holder.worksheet_0.Cells;
 			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
+			App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
 			SparklineGroupCollection sparklineGroups = holder.worksheet_0.SparklineGroupCollection;
 			for (int g = 0; g < sparklineGroups.Count; g++)
 			{
@@ -207,13 +209,9 @@ namespace ArabicShaping
 						continue;
 					}
 					float left = MarginLeft + ((sparkline.Column > holder.int_2) ? columns.GetColumnWidthPixel(holder.int_2, sparkline.Column - 1) : 0);
-					float top = MarginTop;
-					for (int r = holder.int_0; r < sparkline.Row; r++)
-					{
-						top += cells.GetRowHeightPixel(r);
-					}
+					float top = MarginTop + ((sparkline.Row > holder.int_0) ? rows.GetRowHeightPixel(holder.int_0, sparkline.Row - 1) : 0);
 					int width = columns.GetColumnWidthPixel(sparkline.Column);
-					int height = cells.GetRowHeightPixel(sparkline.Row);
+					int height = rows.GetRowHeightPixel(sparkline.Row);
 					if (width <= 0 || height <= 0)
 					{
 						continue;
@@ -245,10 +243,11 @@ namespace ArabicShaping
 			{
 				lefts[c + 1] = lefts[c] + columns.GetColumnWidthPixel(holder.int_2 + c);
 			}
+			App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
 			float top = MarginTop;
 			for (int row = holder.int_0; row <= holder.int_1; row++)
 			{
-				float bottom = top + cells.GetRowHeightPixel(row);
+				float bottom = top + rows.GetRowHeightPixel(row);
 				lines.Add(new PointF(lefts[0], top));
 				lines.Add(new PointF(lefts[columnCount], top));
 				for (int c = 0; c < columnCount; c++)

@@ -16,9 +16,9 @@ namespace App.Layout
             {
                 Column column = columns.GetColumnByIndex(columnIndex);
                 // A stored column without a custom width returns -1; an unstored column takes the
-                // default width.
+                // style index of columns without their own entry.
                 if (column.HasCustomWidth())
-                    return column.GetWidthPixel();
+                    return column.GetStyleIndex();
                 else
                     return -1;
             }
@@ -37,11 +37,11 @@ namespace App.Layout
         {
             trailingWidth = -1;
             ColumnCollection columns = cells.Columns;
-            Column trailing = cells.Columns.trailingColumn;
+            Column trailing = cells.Columns.column_0;
             if (trailing != null && trailing.HasCustomWidth())
             {
                 firstTrailingColumn = trailing.Index;
-                trailingWidth = trailing.GetWidthPixel();
+                trailingWidth = trailing.GetStyleIndex();
             }
             else
                 firstTrailingColumn = maxColumn + 1;
@@ -74,9 +74,9 @@ namespace App.Layout
                 for (int j = 0; j < last; j++)
                 {
                     Column column = columns.GetColumnByIndex(j);
-                    // A width of -1 marks no own width, so the prefilled value is kept.
-                    if (column.GetWidthPixel() != -1)
-                        widths[column.Index] = column.GetWidthPixel();
+                    // A style index of -1 marks no own style, so the prefilled value is kept.
+                    if (column.GetStyleIndex() != -1)
+                        widths[column.Index] = column.GetStyleIndex();
                 }
             }
         }

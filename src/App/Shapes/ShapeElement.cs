@@ -509,12 +509,8 @@ namespace App.Shapes
 
 		internal float GetRowHeight(int startRow, int startOffset, int endRow, int endOffset)
 		{
-			float height = (float)(endOffset - startOffset);
-			for (int row = startRow; row < endRow; row++)
-			{
-				height += (float)this.worksheet.Cells.GetRowHeightPixel(row);
-			}
-			return height;
+			int rows = (endRow > startRow) ? new App.Layout.RowHeightProvider(this.worksheet.Cells, this.worksheet.Cells.Rows).GetRowHeightPixel(startRow, endRow - 1) : 0;
+			return (float)(endOffset - startOffset + rows);
 		}
 
 		internal bool imethod_2()

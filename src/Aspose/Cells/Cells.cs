@@ -225,14 +225,12 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// A row's height in pixels at the workbook's vertical dpi: 15 points are 20 pixels at 96
-		/// dpi.
+		/// A row's height in whole pixels at the workbook's vertical dpi, a part pixel dropped: 15
+		/// points are 20 pixels at 96 dpi, 12.5 points 16.
 		/// </summary>
 		public int GetRowHeightPixel(int row)
 		{
-			Row stored = this.rows.GetRowOrNull(row);
-			int twips = stored == null ? this.defaultRowHeight : (stored.IsHidden ? 0 : stored.GetHeightTwips());
-			return (int)(twips * this.GetWorksheets().GetVerticalDpi() / 1440.0 + 0.5);
+			return new App.Layout.RowHeightProvider(this, this.rows).GetRowHeightPixel(row);
 		}
 
 		/// <summary>

@@ -109,5 +109,20 @@ namespace Aspose.Cells
 		{
 			return this.HasCustomWidth() || this.isHidden;
 		}
+
+		/// <summary>
+		/// The index of the column's style in the workbook's style table; -1 while it has none.
+		/// </summary>
+		internal int GetStyleIndex()
+		{
+			return this.styleIndex;
+		}
+
+		internal void SetStyleIndex(int index)
+		{
+			this.styleIndex = index;
+		}
+
+		private int styleIndex = -1;
 	}
 }

@@ -104,5 +104,84 @@ namespace Aspose.Cells
 		/// The settings columns without their own take, null when they are the plain ones.
 		/// </summary>
 		internal Column column_0;
+
+		/// <summary>
+		/// The position of the column with columnIndex among the stored ones; -1 when it is not
+		/// stored.
+		/// </summary>
+		internal int IndexOfColumn(int columnIndex)
+		{
+			return this.columns.IndexOfKey(columnIndex);
+		}
+
+		/// <summary>
+		/// The style index a column without its own entry takes: column_0's from its index on,
+		/// else 15, the default style's.
+		/// </summary>
+		internal int GetDefaultWidth(int columnIndex)
+		{
+			return (this.column_0 != null && columnIndex >= this.column_0.Index) ? this.column_0.GetStyleIndex() : 15;
+		}
+
+		/// <summary>
+		/// The widths of the columns first to last, each through converter, summed.
+		/// </summary>
+		internal int GetColumnWidth(int first, int last, App.Layout.IUnitConverter converter)
+		{
+			int total = 0;
+			for (int i = first; i <= last; i++)
+			{
+				total += converter.ToRowIndex(this.GetColumnWidth(i));
+			}
+			return total;
+		}
+
+		/// <summary>
+		/// Moves position (a column, the units into it, the units still to go; negative to go
+		/// left) to the column where the move ends, as ColumnWidthCalculator2.SeekPosition does,
+		/// with each width through converter.
+		/// </summary>
+		internal void ApplyWidths(int[] position, App.Layout.IUnitConverter converter)
+		{
+			int column = position[0];
+			int distance = position[1] + position[2];
+			if (position[2] < 0)
+			{
+				int remaining = -position[2] - position[1];
+				while (remaining > 0)
+				{
+					column--;
+					if (column < 0)
+					{
+						position[0] = 0;
+						position[1] = 0;
+						position[2] = converter.ToRowIndex(this.GetColumnWidth(0));
+						return;
+					}
+					int width = converter.ToRowIndex(this.GetColumnWidth(column));
+					// A move ending on a column's left edge stays in that column.
+					if (width >= remaining)
+					{
+						position[0] = column;
+						position[1] = width - remaining;
+						position[2] = remaining;
+						return;
+					}
+					remaining -= width;
+				}
+				distance = -remaining;
+			}
+			int columnWidth = converter.ToRowIndex(this.GetColumnWidth(column));
+			// A move ending on a column's right edge stays in that column.
+			while (distance > columnWidth && column < 16383)
+			{
+				distance -= columnWidth;
+				column++;
+				columnWidth = converter.ToRowIndex(this.GetColumnWidth(column));
+			}
+			position[0] = column;
+			position[1] = distance;
+			position[2] = columnWidth - distance;
+		}
 	}
 }

@@ -150,6 +150,15 @@ namespace Aspose.Cells
 			return this.rowData.GetFormat(new App.Layout.CellFormat(), 4).Height;
 		}
 
+		/// <summary>
+		/// Height in twips of the row stored at position index of store; 0 for a hidden row.
+		/// </summary>
+		internal static int GetStoredHeight(App.Layout.RowStore store, int index)
+		{
+			App.Layout.CellFormat format = store.GetRowFormat(index, new App.Layout.CellFormat(), 5);
+			return format.IsHidden() ? 0 : format.Height;
+		}
+
 		internal bool HasCustomHeight()
 		{
 			return !this.rowData.GetFormat(new App.Layout.CellFormat(), 1).IsDefaultHeightMatched();

@@ -103,6 +103,15 @@ namespace Aspose.Cells
 			return row == null ? null : row.cellCollection.GetCell(column, create, false);
 		}
 
+		/// <summary>
+		/// The position of the row with rowIndex in the store; -1 when it is not stored.
+		/// </summary>
+		internal int IndexOfRow(int rowIndex)
+		{
+			int position = this.rowStore.LowerBound(rowIndex);
+			return position < 0 ? -1 : position;
+		}
+
 		internal Row GetRowOrNull(int rowIndex)
 		{
 			return this.GetRow(rowIndex, false, false, true);

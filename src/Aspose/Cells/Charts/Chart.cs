@@ -138,20 +138,10 @@ namespace Aspose.Cells.Charts
 				Cells cells = this.worksheet.Cells;
 				App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, this.lowerRightColumn);
 				int x = (this.upperLeftColumn > 0) ? columns.GetColumnWidthPixel(0, this.upperLeftColumn - 1) : 0;
-				int y = 0;
+				App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
+				int y = (this.upperLeftRow > 0) ? rows.GetRowHeightPixel(0, this.upperLeftRow - 1) : 0;
 				int width = columns.GetColumnWidthPixel(this.upperLeftColumn, this.lowerRightColumn - 1);
-				int height = 0;
-				for (int row = 0; row < this.lowerRightRow; row++)
-				{
-					if (row < this.upperLeftRow)
-					{
-						y += cells.GetRowHeightPixel(row);
-					}
-					else
-					{
-						height += cells.GetRowHeightPixel(row);
-					}
-				}
+				int height = (this.lowerRightRow > this.upperLeftRow) ? rows.GetRowHeightPixel(this.upperLeftRow, this.lowerRightRow - 1) : 0;
 				return new Rectangle(x, y, width, height);
 			}
 		}

@@ -484,22 +484,12 @@ namespace Aspose.Cells.Drawing
 		{
 			int[] position = new int[] { 0, 0, x };
 			new App.Layout.ColumnWidthProvider(this.method_30().Cells, 16384).SetColumnWidths(position);
-			int row = 0;
-			int rowStart = 0;
-			while (true)
-			{
-				int next = rowStart + this.method_30().Cells.GetRowHeightPixel(row);
-				if (next >= y || next == rowStart && row > 1048575)
-				{
-					break;
-				}
-				rowStart = next;
-				row++;
-			}
+			int[] rowPosition = new int[] { 0, 0, y };
+			new App.Layout.RowHeightProvider(this.method_30().Cells, this.method_30().Cells.Rows).ApplyRowHeights(rowPosition);
 			this.lowerRightColumn = position[0];
-			this.lowerRightRow = row;
+			this.lowerRightRow = rowPosition[0];
 			this.anchor.SetRightExact(position[1]);
-			this.anchor.SetBottomExact(y - rowStart);
+			this.anchor.SetBottomExact(rowPosition[1]);
 		}
 
 		/// <summary>
@@ -737,12 +727,7 @@ namespace Aspose.Cells.Drawing
 
 		private int RowStart(int row)
 		{
-			int y = 0;
-			for (int i = 0; i < row; i++)
-			{
-				y += this.method_30().Cells.GetRowHeightPixel(i);
-			}
-			return y;
+			return (row > 0) ? new App.Layout.RowHeightProvider(this.method_30().Cells, this.method_30().Cells.Rows).GetRowHeightPixel(0, row - 1) : 0;
 		}
 
 		/// <summary>
