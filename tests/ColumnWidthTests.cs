@@ -28,5 +28,22 @@ namespace Cells.Tests
 			Assert.Equal(0, spinner.LowerRightRow);
 			Assert.Equal(20, spinner.Bottom);
 		}
+
+		[Fact]
+		public void ShapeCornersStandOnRowHeightsInPixels()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			// Row 1 is 12.5 points: 250 twips are 16.67 pixels at 96 dpi, and the part pixel is
+			// dropped; row 2 is hidden, so row 3 starts at 16.
+			sheet.Cells.SetRowHeight(0, 12.5);
+			sheet.Cells.Rows[1].IsHidden = true;
+			Assert.Equal(16, sheet.Cells.GetRowHeightPixel(0));
+			Spinner spinner = sheet.Shapes.AddSpinner(2, 3, 0, 0, 50, 20);
+			Assert.Equal(19, spinner.TopToCorner);
+			// 3 + 50 pixels from row 3's top: past rows 3 and 4 (20 pixels each), 13 into row 5.
+			Assert.Equal(4, spinner.LowerRightRow);
+			Assert.Equal(13, spinner.Bottom);
+			Assert.Equal(50, spinner.Height);
+		}
 	}
 }

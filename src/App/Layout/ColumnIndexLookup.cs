@@ -364,7 +364,7 @@ namespace App.Layout
                 int defaultHeight = (cells.IsDefaultRowHidden()) ? 0 : converter.ToPixels(cells.GetDefaultRowHeight());
                 // Walks stored rows downward from row; gaps between them count as rows of default
                 // height.
-                ICellEnumerator cursor = store.CreateRangeView(row, -1, true);
+                ICellEnumerator cursor = store.CreateRangeView(-1, row, true);
                 if (cursor != null)
                 {
                     int index;
