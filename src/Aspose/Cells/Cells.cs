@@ -216,12 +216,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public double GetRowHeight(int row)
 		{
-			Row stored = this.rows.GetRowOrNull(row);
-			if (stored == null)
-			{
-				return this.defaultRowHeight / 20.0;
-			}
-			return stored.IsHidden ? 0.0 : stored.Height;
+			return new App.Layout.RowHeightProvider(this, this.rows).GetRowHeightUnits(row);
 		}
 
 		/// <summary>
