@@ -291,6 +291,12 @@ namespace CellWriting
 						result.SecondaryFlags[i] = true;
 					}
 				}
+				if (this.compactStrings || this.checkStyleFlags)
+				{
+					// A column lookup is installed for the cell pass so column styles resolve
+					// quickly; it is cleared again after the sheet.
+					this.cells.columnLookup = new ColumnWidthTable(this.cells, 16383);
+				}
 				RowStore rowStore = this.cells.GetRowStore();
 				ICellEnumerator rowCursor = rowStore.CreateCursor();
 				this.lastRowIndex = -1;
@@ -310,6 +316,7 @@ namespace CellWriting
 				}
 				if (this.checkStyleFlags)
 				{
+					this.cells.ClearColumnLookup();
 					// If the last tracked row ends before the final row of the format and the
 					// default flags carry bit 1, the previous row gets its collapsed bit so the
 					// pattern continues past the data.
@@ -317,6 +324,10 @@ namespace CellWriting
 					{
 						this.previousRow.SetFlags(1, CellFormat.ByteWithCollapsedBit(this.previousRow.GetFlags(1), true));
 					}
+				}
+				else if (this.compactStrings)
+				{
+					this.cells.ClearColumnLookup();
 				}
 			}
 			if (!this.compactStrings)

@@ -360,8 +360,22 @@ namespace Aspose.Cells
 		/// </summary>
 		internal int GetColumnStyleIndex(int column)
 		{
+			if (this.columnLookup != null)
+			{
+				return this.columnLookup.GetWidth(column);
+			}
 			Column stored = this.Columns.GetColumnOrNull(column) ?? this.Columns.column_0;
 			return stored == null ? -1 : stored.GetStyleIndex();
+		}
+
+		/// <summary>
+		/// The column style lookup a save pass installs for its cell walk; null otherwise.
+		/// </summary>
+		internal App.Layout.IColumnLookup columnLookup;
+
+		internal void ClearColumnLookup()
+		{
+			this.columnLookup = null;
 		}
 
 	}
