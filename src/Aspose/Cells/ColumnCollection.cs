@@ -138,8 +138,8 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// Moves position (a column, the units into it, the units still to go; negative to go
-		/// left) to the column where the move ends, as ColumnWidthCalculator2.SeekPosition does,
-		/// with each width through converter.
+		/// left) to the column where the move ends: that column, the units into it and the units
+		/// left to its right edge, each width through converter.
 		/// </summary>
 		internal void ApplyWidths(int[] position, App.Layout.IUnitConverter converter)
 		{
