@@ -266,6 +266,14 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The record index of this font in the workbook's font table, added there when missing.
+		/// </summary>
+		internal int GetFontIndex()
+		{
+			return this.worksheets.AddFont(this);
+		}
+
+		/// <summary>
 		/// The sheets of the workbook the font belongs to.
 		/// </summary>
 		internal WorksheetCollection Sheets
