@@ -113,6 +113,14 @@ namespace Aspose.Cells
 			this.row.rowData.WriteCell(this.int_0, this.class972_0, 7);
 		}
 
+		/// <summary>
+		/// Keeps the value the cell has just taken: StoreValue.
+		/// </summary>
+		internal virtual void ResetState()
+		{
+			this.StoreValue();
+		}
+
 		internal Row row_0
 		{
 			get
@@ -316,11 +324,39 @@ namespace Aspose.Cells
 			StyleCollection styles = this.cells_0.GetWorkbook().GetStyles();
 			if (!this.HasOwnStyle())
 			{
-				this.class972_0.StyleIndex = styles.IndexOf(new Style(this.cells_0.GetWorksheets()));
-				this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
-				this.row.rowData.WriteCell(this.int_0, this.class972_0, 2);
+				this.SetStyleIndex(styles.IndexOf(new Style(this.cells_0.GetWorksheets())));
 			}
 			styles[this.class972_0.StyleIndex].Copy(style);
+		}
+
+		/// <summary>
+		/// Keeps styleIndex, an index of the workbook's style table, as the cell's in the row store.
+		/// </summary>
+		internal virtual void SetStyleIndex(int styleIndex)
+		{
+			this.class972_0.StyleIndex = styleIndex;
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
+			this.row.rowData.WriteCell(this.int_0, this.class972_0, 2);
+		}
+
+		/// <summary>
+		/// The model keeps every setting of a style, so the whole style applies whether or not
+		/// explicitFlag asks for only the settings made explicitly.
+		/// </summary>
+		public virtual void SetStyle(Style style, bool explicitFlag)
+		{
+			this.SetStyle(style);
+		}
+
+		/// <summary>
+		/// Applies the settings flag selects; the model's StyleFlag selects all or none.
+		/// </summary>
+		public virtual void SetStyle(Style style, StyleFlag flag)
+		{
+			if (flag.All)
+			{
+				this.SetStyle(style);
+			}
 		}
 
 		/// <summary>
@@ -367,11 +403,11 @@ namespace Aspose.Cells
 		/// </summary>
 		internal virtual void SetFormula(CellFormula formula)
 		{
-			this.ReleaseText();
+			this.ResetValue();
 			this.cells_0.class977_0.Add(formula);
 			this.class972_0.Type = CellValueType2.Formula;
 			this.class972_0.Value = formula;
-			this.StoreValue();
+			this.ResetState();
 		}
 
 		/// <summary>
@@ -523,9 +559,9 @@ namespace Aspose.Cells
 			}
 			else
 			{
-				this.ReleaseText();
+				this.ResetValue();
 				this.class972_0.TrySetValue(value, false);
-				this.StoreValue();
+				this.ResetState();
 				if (isDate)
 				{
 					this.SetDateFormat();
@@ -567,10 +603,10 @@ namespace Aspose.Cells
 		/// </summary>
 		internal virtual void SetRawValue(CellValueType2 valueType, object value, bool flag)
 		{
-			this.ReleaseText();
+			this.ResetValue();
 			this.class972_0.Type = valueType;
 			this.class972_0.Value = value;
-			this.StoreValue();
+			this.ResetState();
 			if (flag)
 			{
 				this.SetDateFormat();
@@ -584,9 +620,9 @@ namespace Aspose.Cells
 
 		/// <summary>
 		/// Gives back the cell's shared-string entry or its place in the formula list, if it
-		/// holds one.
+		/// holds one, before the cell takes another value.
 		/// </summary>
-		private void ReleaseText()
+		internal virtual void ResetValue()
 		{
 			if (this.class972_0.Type == CellValueType2.Formula)
 			{

@@ -184,5 +184,43 @@ namespace Aspose.Cells
 		{
 			return IsStyleDefined(row) ? row.Count2() : 15;
 		}
+
+		/// <summary>
+		/// Gives the row and each of its cells the settings of style that flag selects; the model's
+		/// StyleFlag selects all or none.
+		/// </summary>
+		public virtual void ApplyStyle(Style style, StyleFlag flag)
+		{
+			if (!flag.All)
+			{
+				return;
+			}
+			Style entry = new Style(this.cells.GetWorksheets());
+			entry.Copy(style);
+			this.method_12(true);
+			this.vmethod_1(this.cells.GetWorkbook().GetStyles().IndexOf(entry));
+			for (int i = 0; i < this.GetEverCreatedCellCount(); i++)
+			{
+				this.GetCellByIndex(i).SetStyle(style, flag);
+			}
+		}
+
+		/// <summary>
+		/// Sets whether the row has a style of its own, the style index it keeps.
+		/// </summary>
+		internal void method_12(bool value)
+		{
+			App.Layout.CellFormat format = new App.Layout.CellFormat(this.rowData.GetFormat(new App.Layout.CellFormat(), 15));
+			format.SetEmphasized(value);
+			this.rowData.SetFormat(format, 1);
+		}
+
+		/// <summary>
+		/// Keeps styleIndex, an index of the workbook's style table, as the row's style index.
+		/// </summary>
+		internal void vmethod_1(int styleIndex)
+		{
+			this.rowData.SetCount(styleIndex);
+		}
 	}
 }

@@ -1,9 +1,7 @@
 using System;
 using Aspose.Cells;
 using App.Layout;
-using ns13;
 using Biff8Records;
-using ns49;
 namespace App.Formatting.Tokens
 {
 	internal class LightCell : Cell
@@ -24,26 +22,26 @@ namespace App.Formatting.Tokens
 
 		internal override void SetStringValue(string value)
 		{
-			class972_0.enum50_0 = CellValueType2.Text2;
+			class972_0.Type = CellValueType2.Text2;
 			TextValue textValue = new TextValue(value, 1);
 			textValue.Index = -1;
-			class972_0.object_0 = textValue;
+			class972_0.Value = textValue;
 		}
 
 		internal override void SetRawValue(CellValueType2 valueType, object value, bool flag)
 		{
-			class972_0.enum50_0 = valueType;
-			class972_0.object_0 = value;
+			class972_0.Type = valueType;
+			class972_0.Value = value;
 		}
 
 		internal override void SetStyleIndex(int styleIndex)
 		{
-			class972_0.int_0 = styleIndex;
+			class972_0.StyleIndex = styleIndex;
 		}
 
 		internal void ApplyStyleIndex(int styleIndex)
 		{
-			class972_0.method_0(styleIndex);
+			class972_0.StyleIndex = styleIndex;
 		}
 
 		/// <summary>
@@ -54,26 +52,26 @@ namespace App.Formatting.Tokens
 		{
 			if (style == null)
 			{
-				method_31(-1);
+				SetStyleIndex(-1);
 				return;
 			}
-			class972_0.int_0 = lightCellsWriter.method_2(style);
+			class972_0.StyleIndex = lightCellsWriter.method_2(style);
 		}
 
 		/// <summary>
 		/// Lookup order is the cell's own index, then the row's; when the row yields 15, cells_0 is
-		/// consulted for class972_0.short_0, and 15 is kept if that lookup is negative.
+		/// consulted for class972_0.Column, and 15 is kept if that lookup is negative.
 		/// </summary>
 		public override Style GetStyle()
 		{
 			Style style = new Style(lightCellsWriter.worksheetCollection_0);
-			int num = class972_0.int_0;
+			int num = class972_0.StyleIndex;
 			if (num < 0)
 			{
-				num = Row.smethod_6(row_0.class6_0);
+				num = Aspose.Cells.Row.GetStyleIndex(row_0.class6_0);
 				if (num == 15)
 				{
-					num = cells_0.interface11_0.imethod_0(class972_0.short_0);
+					num = cells_0.GetColumnStyleIndex(class972_0.Column);
 					if (num < 0)
 					{
 						num = 15;
@@ -91,14 +89,14 @@ namespace App.Formatting.Tokens
 
 		internal override void ClearValue()
 		{
-			class972_0.enum50_0 = CellValueType2.Blank;
-			class972_0.object_0 = null;
+			class972_0.Type = CellValueType2.Blank;
+			class972_0.Value = null;
 		}
 
 		internal override void SetFormula(CellFormula formula)
 		{
-			class972_0.enum50_0 = CellValueType2.Formula;
-			class972_0.object_0 = formula;
+			class972_0.Type = CellValueType2.Formula;
+			class972_0.Value = formula;
 		}
 
 		/// <summary>

@@ -1,15 +1,31 @@
 using System.Collections;
 using Aspose.Cells;
+using App.Layout;
 
 namespace App.Formatting.Tokens
 {
 	/// <summary>
 	/// Streams a sheet's rows and cells from a LightCellsDataProvider while the file is written:
-	/// each row and cell is made, filled by the provider and handed on, and is kept nowhere.
+	/// each row (a LightRow) and cell (a LightCell) is made, filled by the provider and handed on,
+	/// and is kept nowhere.
 	/// </summary>
 	internal abstract class LightCellsWriterBase
 	{
 		private LightCellsDataProvider dataProvider;
+
+		/// <summary>
+		/// The worksheets of the sheet being written, whose style table the light cells' styles
+		/// go into.
+		/// </summary>
+		internal WorksheetCollection worksheetCollection_0;
+
+		/// <summary>
+		/// The style-table entries the light cells have taken; the first usedStyles of them belong
+		/// to the row being written.
+		/// </summary>
+		private ArrayList styleEntries = new ArrayList();
+
+		private int usedStyles;
 
 		internal LightCellsWriterBase(LightCellsDataProvider dataProvider)
 		{
@@ -26,13 +42,12 @@ namespace App.Formatting.Tokens
 
 		/// <summary>
 		/// Each row the provider gives, followed by its cells; rows and the cells of a row must come
-		/// in ascending order. A cell's string goes back to the shared-string table once the next
-		/// item is asked for.
+		/// in ascending order.
 		/// </summary>
 		internal IEnumerable ReadRows(Cells cells)
 		{
+			this.worksheetCollection_0 = cells.GetWorksheets();
 			int lastRow = -1;
-			App.Layout.RowStore scratch = new App.Layout.ArrayRowTable(1, 16, cells.GetWorksheets().class1755_0, cells.class977_0);
 			for (int rowIndex = this.dataProvider.NextRow(); rowIndex > -1; rowIndex = this.dataProvider.NextRow())
 			{
 				if (rowIndex <= lastRow || rowIndex > 1048575)
@@ -40,10 +55,12 @@ namespace App.Formatting.Tokens
 					throw new CellsException(ExceptionType.InvalidData, "Invalid light cells row " + rowIndex + " after row " + lastRow);
 				}
 				lastRow = rowIndex;
-				App.Layout.CellFormat format = new App.Layout.CellFormat();
+				// The cells of the last row are written: its style entries serve again.
+				this.usedStyles = 0;
+				CellFormat format = new CellFormat();
 				format.LoadFromRow(rowIndex, cells);
-				scratch.Remove(0, scratch.Count);
-				Row row = new Row(cells, cells.Rows, scratch.GetRow(scratch.InsertRow(0, format, -1)), false);
+				LightRow row = new LightRow(cells, cells.Rows, this);
+				row.class6_0.SetFormat(format, 15);
 				this.dataProvider.StartRow(row);
 				yield return row;
 				int lastColumn = -1;
@@ -54,12 +71,45 @@ namespace App.Formatting.Tokens
 						throw new CellsException(ExceptionType.InvalidData, "Invalid light cells column " + column + " after column " + lastColumn + " in row " + rowIndex);
 					}
 					lastColumn = column;
-					Cell cell = row.GetOrCreateCell(column);
+					LightCell cell = new LightCell(row, this, column, new CellValue(column));
 					this.dataProvider.StartCell(cell);
 					yield return cell;
-					cell.ClearValue();
 				}
 			}
+		}
+
+		/// <summary>
+		/// The row data of a light row: the one row of a table of its own, which keeps no cells.
+		/// </summary>
+		internal RowData CreateRowData(Cells cells)
+		{
+			RowStore table = new ArrayRowTable(1, 0, cells.GetWorksheets().class1755_0, cells.class977_0);
+			return table.GetRow(table.InsertRow(0, new CellFormat(), 0));
+		}
+
+		/// <summary>
+		/// The entry at index of the style table.
+		/// </summary>
+		internal Style method_1(int index)
+		{
+			return this.worksheetCollection_0.Workbook.GetStyles()[index];
+		}
+
+		/// <summary>
+		/// The index of a style-table entry that takes style's settings. A row's cells are written
+		/// before the next row comes, so the entries the light cells take serve again from each
+		/// row on: the table grows by the most styles one row sets, not by one for each cell.
+		/// </summary>
+		internal int method_2(Style style)
+		{
+			StyleCollection styles = this.worksheetCollection_0.Workbook.GetStyles();
+			if (this.usedStyles == this.styleEntries.Count)
+			{
+				this.styleEntries.Add(styles.IndexOf(new Style(this.worksheetCollection_0)));
+			}
+			int index = (int)this.styleEntries[this.usedStyles++];
+			styles[index].Copy(style);
+			return index;
 		}
 	}
 }

@@ -1,12 +1,11 @@
 using Biff8Records;
-using ns49;
 using Aspose.Cells;
 namespace App.Formatting.Tokens
 {
 	internal class LightRow : Row
 	{
 		private LightCellsWriterBase lightCellsWriter;
-		internal LightRow(Cells cells, RowCollection rows, LightCellsWriterBase writer) : base(cells, rows, new RowWriter(), false)
+		internal LightRow(Cells cells, RowCollection rows, LightCellsWriterBase writer) : base(cells, rows, writer.CreateRowData(cells), false)
 		{
 			lightCellsWriter = writer;
 		}
