@@ -9,7 +9,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Fills 120 rows of sheet "Data" (three pages) with a header "Page &P of &N" and footer
-		/// "&A", draws page 2 as a PNG and saves the workbook as PDF.
+		/// "&A", draws page 2 as a PNG and saves the workbook as PDF and as XLS.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -30,6 +30,7 @@ namespace Example
 			string pdfPath = Path.Combine(outputFolder, "pages.pdf");
 			workbook.Save(pdfPath, SaveFormat.Pdf);
 			Console.WriteLine("Pages: saved " + Path.GetFileName(pdfPath) + " (" + new FileInfo(pdfPath).Length + " bytes)");
+			workbook.Save(Path.Combine(outputFolder, "pages.xls"), SaveFormat.Excel97To2003);
 		}
 	}
 }

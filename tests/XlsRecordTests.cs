@@ -145,6 +145,42 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 5, 0, 3, 0, 3, 0, 16 }, Sub(cfex, 16, 11));
 		}
 
+		[Fact]
+		public void HeaderAndFooterAreReadByLibreOffice()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlshf-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				PageSetup pageSetup = workbook.Worksheets[0].PageSetup;
+				pageSetup.SetHeader(1, "Sales &A");
+				pageSetup.SetFooter(0, "&LPage &P");
+				workbook.Worksheets.Add("Sheet2");
+				string path = Path.Combine(folder, "hf.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
+				string first;
+				string second;
+				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
+				{
+					first = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
+					second = new StreamReader(zip.GetEntry("xl/worksheets/sheet2.xml").Open()).ReadToEnd();
+				}
+				// The centre header and the left footer keep their codes (LibreOffice adds a font
+				// code after the section's); the second sheet has neither record, so neither text.
+				Assert.Matches("<oddHeader>&amp;C[^<]*Sales &amp;A</oddHeader><oddFooter>&amp;L[^<]*Page &amp;P</oddFooter>", first);
+				Assert.Contains("<oddHeader></oddHeader><oddFooter></oddFooter>", second);
+				byte[] stream = SaveWorkbookStream(workbook);
+				Assert.Single(FindRecords(stream, 0x14));
+				Assert.Single(FindRecords(stream, 0x15));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		private static byte[] SaveWorkbookStream(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();

@@ -424,15 +424,16 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// DEFAULTROWHEIGHT (in twips), DEFCOLWIDTH, and COLINFO for each column of its own width or
-		/// hidden; a width counts in 1/256 of a digit, with the 5 pixels of padding of a 7-pixel
-		/// digit.
+		/// DEFAULTROWHEIGHT (in twips), the page settings' HEADER and FOOTER, DEFCOLWIDTH, and
+		/// COLINFO for each column of its own width or hidden; a width counts in 1/256 of a digit,
+		/// with the 5 pixels of padding of a 7-pixel digit.
 		/// </summary>
 		private void WriteSizes(RecordWriter writer, Cells cells)
 		{
 			byte[] data = new byte[4];
 			Array.Copy(BitConverter.GetBytes((ushort)cells.GetDefaultRowHeight()), 0, data, 2, 2);
 			WriteRecord(writer, 549, data);
+			WriteHeaderFooter(writer, cells.method_11().PageSetup);
 			WriteRecord(writer, 85, BitConverter.GetBytes((ushort)cells.Columns.Width));
 			foreach (Column column in cells.Columns)
 			{
@@ -447,6 +448,27 @@ namespace CellWriting
 				data[6] = DefaultXf;
 				data[8] = (byte)(column.IsHidden ? 1 : 0);
 				WriteRecord(writer, 125, data);
+			}
+		}
+
+		/// <summary>
+		/// HEADER, then FOOTER, each only when one of its left, centre and right sections has text.
+		/// </summary>
+		private static void WriteHeaderFooter(RecordWriter writer, PageSetup pageSetup)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				string[] sections = new string[3];
+				for (int j = 0; j < 3; j++)
+				{
+					sections[j] = i == 0 ? pageSetup.GetHeader(j) : pageSetup.GetFooter(j);
+				}
+				if (string.Concat(sections) != "")
+				{
+					HeaderFooterRecord record = new HeaderFooterRecord(i == 0);
+					record.SetSections(sections);
+					record.WriteTo(writer);
+				}
 			}
 		}
 
