@@ -14,10 +14,5 @@ namespace RangeModels
 				return (PivotSourceBlock)this.InnerList[index];
 			}
 		}
-
-		internal int Add(PivotSourceBlock block)
-		{
-			return this.InnerList.Add(block);
-		}
 	}
 }

@@ -14,10 +14,5 @@ namespace RangeModels
 				return (RangeReference)this.InnerList[index];
 			}
 		}
-
-		internal int Add(RangeReference reference)
-		{
-			return this.InnerList.Add(reference);
-		}
 	}
 }

@@ -4,7 +4,6 @@ namespace Aspose.Cells.Pivot
     {
         internal int m_iMaxDocRecord;
         internal int m_imoMaxPosItem;
-    
 
 		/// <summary>
 		/// The grouping: by what, whether the start and end are automatic, the numeric start, end
@@ -32,5 +31,5 @@ namespace Aspose.Cells.Pivot
 		internal System.Collections.ArrayList arrayList_0;
 
 		internal System.Collections.ArrayList arrayList_1;
-	}
+    }
 }
