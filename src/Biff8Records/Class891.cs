@@ -156,7 +156,7 @@ namespace Biff8Records
 			method_0(60);
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn);
-			byte_0[num] = (byte)filterColumn.int_0;
+			byte_0[num] = (byte)filterColumn.FieldIndex;
 			num += 2;
 			if (filterColumn.method_0())
 			{

@@ -15,7 +15,7 @@ namespace BiffRecords
 		{
 			this.Code = 163;
 			this.ExtraBytes = new byte[6];
-			Array.Copy(BitConverter.GetBytes(filterColumn.int_0), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(filterColumn.FieldIndex), 0, this.ExtraBytes, 0, 4);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class FilterColumn
 	{
-		internal int int_0;
+		internal int FieldIndex;
 
 		private FilterType filterType = FilterType.None;
 
@@ -21,7 +21,7 @@ namespace Aspose.Cells
 		internal FilterColumn(FilterColumnCollection filterColumns, int fieldIndex, FilterType filterType, object filter)
 		{
 			this.filterColumns = filterColumns;
-			this.int_0 = fieldIndex;
+			this.FieldIndex = fieldIndex;
 			this.filterType = filterType;
 			this.filter = filter;
 		}
