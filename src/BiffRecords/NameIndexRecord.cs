@@ -18,7 +18,7 @@ namespace BiffRecords
 				Array.Copy(BitConverter.GetBytes((ushort)expression.method_3()), 0, this.ExtraBytes, 2, 2);
 				return;
 			}
-			if (sheetData.Type == LinkEntryType.const_4)
+			if (sheetData.Type == LinkEntryType.Item4)
 			{
 				Array.Copy(BitConverter.GetBytes((short)expression.GetFlags()), 0, this.ExtraBytes, 0, 2);
 				this.ExtraBytes[6] = 1;

@@ -262,7 +262,7 @@ namespace PivotTableWriting
 				{
 					if (b == 2)
 					{
-						this.sheetData.Type = LinkEntryType.const_4;
+						this.sheetData.Type = LinkEntryType.Item4;
 						text = ((HyperlinkEntry)this.relationships[text]).Target;
 						this.sheetData.SetLink(text2, text);
 					}

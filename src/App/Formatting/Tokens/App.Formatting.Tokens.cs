@@ -236,7 +236,7 @@ namespace App.Formatting.Tokens {
         Item0, Item1, Item2
     }
     internal enum LinkEntryType {
-        Item0, Item1, Item2, Item3, const_4, Item5
+        Item0, Item1, Item2, Item3, Item4, Item5, const_4 = Item4
     }
     /// <summary>
     /// Values are not sequential. Item0 is 0, Item1 is 255 (all eight low bits), and Item2 to Item6
