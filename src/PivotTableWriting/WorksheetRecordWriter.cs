@@ -74,7 +74,7 @@ internal class WorksheetRecordWriter
 		{
 			WriteMergedCells(worksheet);
 		}
-		if (worksheet.ConditionalFormattings.Count != 0)
+		if (worksheet.conditionalFormattingCollection_0 != null && worksheet.ConditionalFormattings.Count != 0)
 		{
 			WriteConditionalFormattings(worksheet);
 		}

@@ -20,7 +20,7 @@ namespace Aspose.Cells
 
 		private CommentCollection comments;
 
-		private ConditionalFormattingCollection conditionalFormattings;
+		internal ConditionalFormattingCollection conditionalFormattingCollection_0;
 
 		private ViewType viewType = ViewType.NormalView;
 
@@ -104,11 +104,11 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.conditionalFormattings == null)
+				if (this.conditionalFormattingCollection_0 == null)
 				{
-					this.conditionalFormattings = new ConditionalFormattingCollection(this);
+					this.conditionalFormattingCollection_0 = new ConditionalFormattingCollection(this);
 				}
-				return this.conditionalFormattings;
+				return this.conditionalFormattingCollection_0;
 			}
 		}
 
