@@ -35,9 +35,10 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// The code of the cell's number format: G general, F fixed, "," thousands, C currency, P
-		/// percent, S scientific, D date and time kinds, followed by the decimals; "-" is appended
-		/// when negatives show in colour and "()" when they show in parentheses.
+		/// The code of the cell's number format, as Formulas.CellFormatHelper gives it: G general,
+		/// F fixed, "," thousands, C currency, P percent, S scientific, D date and time kinds,
+		/// followed by the decimals, "-" when negatives show in colour and "()" when positives show
+		/// in parentheses.
 		/// </summary>
 		internal static object Format(Cell cell)
 		{
@@ -45,65 +46,16 @@ namespace App.Calculation
 			{
 				return "G";
 			}
-			Style style = cell.GetStyle();
-			string custom = style.Custom;
-			if (custom != null && custom.Length > 0)
-			{
-				return CustomFormatCode(custom);
-			}
-			switch (style.Number)
-			{
-			case 1:
-				return "F0";
-			case 2:
-				return "F2";
-			case 3:
-				return ",0";
-			case 4:
-				return ",2";
-			case 5:
-				return "C0";
-			case 6:
-				return "C0-";
-			case 7:
-				return "C2";
-			case 8:
-				return "C2-";
-			case 9:
-				return "P0";
-			case 10:
-				return "P2";
-			case 11:
-				return "S2";
-			case 14:
-			case 22:
-				return "D4";
-			case 15:
-				return "D1";
-			case 16:
-				return "D2";
-			case 17:
-				return "D3";
-			case 18:
-				return "D7";
-			case 19:
-				return "D6";
-			case 20:
-				return "D9";
-			case 21:
-				return "D8";
-			case 37:
-				return ",0";
-			case 38:
-				return ",0-";
-			case 39:
-				return ",2";
-			case 40:
-				return ",2-";
-			case 48:
-				return "S1";
-			}
-			return "G";
+			return global::Formulas.CellFormatHelper.GetFormat(cell.cells_0, cell.Row, cell.Column, Context(cell));
+		}
+
+		/// <summary>
+		/// A context over the cell's workbook, for CellFormatHelper's number-format reading.
+		/// </summary>
+		private static global::Formulas.CalcContext2 Context(Cell cell)
+		{
+			Workbook workbook = cell.cells_0.GetWorkbook();
+			return new global::Formulas.CalcContext2(workbook, workbook.Settings.GetCulture(), null);
 		}
 
 		internal static object GetContents(Cell cell)
@@ -116,25 +68,16 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// The alignment prefix of a text cell: ' left (or default), " right, ^ centred,
-		/// \ filled; "" for anything else.
+		/// The alignment prefix of a text cell: ' left (or general), " right, ^ centred, \ filled;
+		/// "" for anything else.
 		/// </summary>
 		internal static object GetPrefix(Cell cell)
 		{
-			if (cell == null || cell.Type != CellValueType.IsString)
+			if (cell == null)
 			{
 				return "";
 			}
-			switch (cell.GetStyle().HorizontalAlignment)
-			{
-			case TextAlignmentType.Right:
-				return "\"";
-			case TextAlignmentType.Center:
-				return "^";
-			case TextAlignmentType.Fill:
-				return "\\";
-			}
-			return "'";
+			return global::Formulas.CellFormatHelper.GetAlignmentMark(cell.cells_0, cell.Row, cell.Column, null);
 		}
 
 		internal static object Protect(Cell cell)
@@ -143,7 +86,7 @@ namespace App.Calculation
 			{
 				return 1.0;
 			}
-			return cell.GetStyle().IsLocked ? 1.0 : 0.0;
+			return global::Formulas.CellFormatHelper.GetLockedFlag(cell.cells_0, cell.Row, cell.Column, null);
 		}
 
 		/// <summary>
@@ -151,11 +94,11 @@ namespace App.Calculation
 		/// </summary>
 		internal static object GetCellType(Cell cell)
 		{
-			if (cell == null || cell.Type == CellValueType.IsNull)
+			if (cell == null)
 			{
 				return "b";
 			}
-			return cell.Type == CellValueType.IsString ? "l" : "v";
+			return global::Formulas.CellFormatHelper.GetCellTypeMark(cell.cells_0, cell.Row, cell.Column, null);
 		}
 
 		/// <summary>
@@ -179,8 +122,7 @@ namespace App.Calculation
 			{
 				return 0.0;
 			}
-			string code = Format(cell).ToString();
-			return code.EndsWith("-") ? 1.0 : 0.0;
+			return global::Formulas.CellFormatHelper.GetColor(cell.cells_0, cell.Row, cell.Column, Context(cell));
 		}
 
 		/// <summary>
@@ -192,66 +134,7 @@ namespace App.Calculation
 			{
 				return 0.0;
 			}
-			string custom = cell.GetStyle().Custom;
-			if (custom == null)
-			{
-				return 0.0;
-			}
-			string positive = custom.Split(';')[0];
-			return positive.IndexOf('(') != -1 ? 1.0 : 0.0;
-		}
-
-		private static string CustomFormatCode(string custom)
-		{
-			string positive = custom.Split(';')[0];
-			string lower = positive.ToLowerInvariant();
-			int decimals = 0;
-			int point = positive.IndexOf('.');
-			if (point != -1)
-			{
-				for (int i = point + 1; i < positive.Length && (positive[i] == '0' || positive[i] == '#'); i++)
-				{
-					decimals++;
-				}
-			}
-			string suffix = custom.Split(';').Length > 1 && custom.Split(';')[1].IndexOf('[') != -1 ? "-" : "";
-			if (positive.IndexOf('(') != -1)
-			{
-				suffix += "()";
-			}
-			if (lower.IndexOf('y') != -1 || lower.IndexOf('d') != -1)
-			{
-				if (lower.IndexOf('m') != -1 && lower.IndexOf('y') != -1 && lower.IndexOf('d') != -1)
-				{
-					return "D1";
-				}
-				return lower.IndexOf('y') != -1 ? "D2" : "D3";
-			}
-			if (lower.IndexOf('h') != -1 || lower.IndexOf('s') != -1)
-			{
-				return lower.IndexOf('s') != -1 ? "D6" : "D7";
-			}
-			if (lower.IndexOf('e') != -1)
-			{
-				return "S" + decimals + suffix;
-			}
-			if (positive.IndexOf('%') != -1)
-			{
-				return "P" + decimals + suffix;
-			}
-			if (positive.IndexOf('$') != -1)
-			{
-				return "C" + decimals + suffix;
-			}
-			if (positive.IndexOf(',') != -1)
-			{
-				return "," + decimals + suffix;
-			}
-			if (positive.IndexOf('0') != -1)
-			{
-				return "F" + decimals + suffix;
-			}
-			return "G";
+			return global::Formulas.CellFormatHelper.GetParenthesesFlag(cell.cells_0, cell.Row, cell.Column, Context(cell));
 		}
 	}
 }
