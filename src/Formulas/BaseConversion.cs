@@ -139,8 +139,18 @@ namespace Formulas
 			return 1.0 / (x + fraction);
 		}
 
+		/// <summary>
+		/// J_n: its power series for moderate x, the asymptotic form beyond, where the series'
+		/// alternating terms cancel.
+		/// </summary>
 		internal static double BesselJ(double x, int n)
 		{
+			if (Math.Abs(x) > 25.0 + n)
+			{
+				double ax = Math.Abs(x);
+				double value = Math.Sqrt(2.0 / (Math.PI * ax)) * Math.Cos(ax - n * Math.PI / 2.0 - Math.PI / 4.0);
+				return x < 0.0 && n % 2 == 1 ? -value : value;
+			}
 			return BesselSeries(x, n, -1.0);
 		}
 

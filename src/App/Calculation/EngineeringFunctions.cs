@@ -172,19 +172,13 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// The Bessel function Jn(x): its power series for moderate x, the asymptotic form beyond.
+		/// The Bessel function Jn(x) (BaseConversion.BesselJ).
 		/// </summary>
 		internal static object BesselJ(double x, int order)
 		{
 			if (order < 0)
 			{
 				return ErrorType.Number;
-			}
-			if (Math.Abs(x) > 25.0 + order)
-			{
-				double ax = Math.Abs(x);
-				double value = Math.Sqrt(2.0 / (Math.PI * ax)) * Math.Cos(ax - order * Math.PI / 2.0 - Math.PI / 4.0);
-				return x < 0.0 && order % 2 == 1 ? -value : value;
 			}
 			return BaseConversion.BesselJ(x, order);
 		}
