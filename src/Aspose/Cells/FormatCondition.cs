@@ -241,12 +241,7 @@ namespace Aspose.Cells
 				return null;
 			}
 			WorksheetCollection sheets = this.GetWorksheet().Workbook.Worksheets;
-			byte[] tokens = sheets.Formula.Parse(this.GetWorksheet().Index, 0, 0, formula, 0);
-			if (this.formatConditionCollection_0.AreaList.Count > 0)
-			{
-				CellArea origin = (CellArea)this.formatConditionCollection_0.AreaList[0];
-				MakeRelative(tokens, origin.StartRow, origin.StartColumn);
-			}
+			byte[] tokens = this.ParseRelative(formula);
 			WorkbookEngineSelector engine = new WorkbookEngineSelector(sheets.Workbook);
 			engine.SetCell(cell);
 			object value = engine.EvaluateCellInContext(new FormulaNodeBuilder(sheets.Formula, sheets).Build(tokens), cell);
@@ -516,13 +511,22 @@ namespace Aspose.Cells
 			{
 				return new byte[2];
 			}
+			return CellWriting.WorkbookWriter.GetParsedFormula(this.ParseRelative(formula));
+		}
+
+		/// <summary>
+		/// The formula's tokens, its relative references made offsets from the top-left cell of the
+		/// rule's first area (see MakeRelative).
+		/// </summary>
+		private byte[] ParseRelative(string formula)
+		{
 			byte[] tokens = this.GetWorksheet().Workbook.Worksheets.Formula.Parse(this.GetWorksheet().Index, 0, 0, formula, 0);
 			if (this.formatConditionCollection_0.AreaList.Count > 0)
 			{
 				CellArea origin = (CellArea)this.formatConditionCollection_0.AreaList[0];
 				MakeRelative(tokens, origin.StartRow, origin.StartColumn);
 			}
-			return CellWriting.WorkbookWriter.GetParsedFormula(tokens);
+			return tokens;
 		}
 
 		/// <summary>
