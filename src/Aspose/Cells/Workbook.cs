@@ -170,16 +170,7 @@ namespace Aspose.Cells
 			CellArea all = CellArea.CreateCellArea(0, 0, context.GetMaxRow(), context.GetMaxColumn());
 			// Every formula the row stores keep is calculated again, so a formula met through a
 			// reference is calculated on demand.
-			for (int i = 0; i < this.worksheets.Count; i++)
-			{
-				foreach (CellFormula formula in this.worksheets[i].Cells.class977_0.Formulas)
-				{
-					if (formula != null)
-					{
-						formula.SetFormulaType(0);
-					}
-				}
-			}
+			this.MarkFormulasUncalculated();
 			for (int i = 0; i < this.worksheets.Count; i++)
 			{
 				context.Reset(this.worksheets[i]);
@@ -438,17 +429,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal object CalculateWithEngine(Worksheet sheet, string formula, ICustomFunction customFunction)
 		{
-			for (int i = 0; i < this.worksheets.Count; i++)
-			{
-				foreach (CellFormula stored in this.worksheets[i].Cells.class977_0.Formulas)
-				{
-					if (stored != null)
-					{
-						stored.SetFormulaType(0);
-						stored.SetCalculated(false);
-					}
-				}
-			}
+			this.MarkFormulasUncalculated();
 			WorkbookEngineSelector engine = new WorkbookEngineSelector(this);
 			engine.RegisterCustomFunction(customFunction != null, customFunction);
 			if (formula == null)
@@ -491,6 +472,25 @@ namespace Aspose.Cells
 			{
 				engine.Recalculate();
 				return ToPublicValue(engine.EvaluateCellInContext(node, context));
+			}
+		}
+
+		/// <summary>
+		/// Marks every formula the row stores keep as not calculated, for both engines: the
+		/// calculation state (FormulaType 0) and the evaluator's calculated flag.
+		/// </summary>
+		private void MarkFormulasUncalculated()
+		{
+			for (int i = 0; i < this.worksheets.Count; i++)
+			{
+				foreach (CellFormula formula in this.worksheets[i].Cells.class977_0.Formulas)
+				{
+					if (formula != null)
+					{
+						formula.SetFormulaType(0);
+						formula.SetCalculated(false);
+					}
+				}
 			}
 		}
 
