@@ -18,8 +18,6 @@ namespace App.Records
 	/// </summary>
 	internal class BinaryPackageWriter
 	{
-		private const string RelationshipNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
-
 		private const string BinaryContentType = "application/vnd.ms-excel.";
 
 		private Workbook workbook;
@@ -71,7 +69,7 @@ namespace App.Records
 					this.overrides.Add(BinaryContentType + "comments");
 					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
 					{
-						BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/comments", "../" + target }, false);
+						Class2034.WriteRelationships(writer, new string[] { "comments", "../" + target }, false);
 					});
 				}
 			}
@@ -109,7 +107,7 @@ namespace App.Records
 				string file = links[i].GetFileName();
 				BinaryPackageWriter.WritePart(output, "xl/externalLinks/_rels/externalLink" + count + ".bin.rels", delegate(XmlWriter writer)
 				{
-					BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/externalLinkPath", file }, true);
+					Class2034.WriteRelationships(writer, new string[] { "externalLinkPath", file }, true);
 				});
 				this.AddPart(part, "externalLink", "externalLink");
 				externalIds.Add("rId" + (this.relationships.Count / 2));
@@ -118,11 +116,11 @@ namespace App.Records
 			BinaryPackageWriter.WritePart(output, "[Content_Types].xml", this.WriteContentTypes);
 			BinaryPackageWriter.WritePart(output, "_rels/.rels", delegate(XmlWriter writer)
 			{
-				BinaryPackageWriter.WriteRelationships(writer, new string[] { RelationshipNamespace + "/officeDocument", "xl/workbook.bin" }, false);
+				Class2034.WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.bin" }, false);
 			});
 			BinaryPackageWriter.WritePart(output, "xl/_rels/workbook.bin.rels", delegate(XmlWriter writer)
 			{
-				BinaryPackageWriter.WriteRelationships(writer, (string[])this.relationships.ToArray(typeof(string)), false);
+				Class2034.WriteRelationships(writer, (string[])this.relationships.ToArray(typeof(string)), false);
 			});
 			output.Close();
 			buffer.WriteTo(this.stream);
@@ -130,7 +128,7 @@ namespace App.Records
 
 		private void AddPart(string part, string relationshipType, string contentType)
 		{
-			this.relationships.Add(RelationshipNamespace + "/" + relationshipType);
+			this.relationships.Add(relationshipType);
 			this.relationships.Add(part);
 			this.overrides.Add("/xl/" + part);
 			this.overrides.Add(BinaryContentType + contentType);
@@ -264,30 +262,6 @@ namespace App.Records
 			for (int i = 0; i < this.overrides.Count; i += 2)
 			{
 				Class2034.WriteContentType(writer, "Override", "PartName", (string)this.overrides[i], (string)this.overrides[i + 1]);
-			}
-			writer.EndElementAuto();
-		}
-
-		/// <summary>
-		/// pairs holds a relationship type, then its target, for each relationship; with external
-		/// the targets lie outside the package.
-		/// </summary>
-		private static void WriteRelationships(XmlWriter writer, string[] pairs, bool external)
-		{
-			writer.WriteDeclaration(true);
-			writer.StartElement("Relationships");
-			writer.WriteAttributeString("xmlns", "http://schemas.openxmlformats.org/package/2006/relationships");
-			for (int i = 0; i < pairs.Length; i += 2)
-			{
-				writer.StartElement("Relationship");
-				writer.WriteAttributeString("Id", "rId" + (i / 2 + 1));
-				writer.WriteAttributeString("Type", pairs[i]);
-				writer.WriteAttributeString("Target", pairs[i + 1]);
-				if (external)
-				{
-					writer.WriteAttributeString("TargetMode", "External");
-				}
-				writer.EndElementAuto();
 			}
 			writer.EndElementAuto();
 		}

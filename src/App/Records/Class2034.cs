@@ -65,7 +65,7 @@ namespace App.Records
 				});
 				WritePart(archive, "_rels/.rels", delegate(XmlWriter writer)
 				{
-					WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.xml" });
+					WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.xml" }, false);
 				});
 				WritePart(archive, "xl/workbook.xml", WriteWorkbook);
 				ArrayList relationships = new ArrayList();
@@ -85,7 +85,7 @@ namespace App.Records
 				}
 				WritePart(archive, "xl/_rels/workbook.xml.rels", delegate(XmlWriter writer)
 				{
-					WriteRelationships(writer, (string[])relationships.ToArray(typeof(string)));
+					WriteRelationships(writer, (string[])relationships.ToArray(typeof(string)), false);
 				});
 				Class2030 styles = new Class2030(this.package);
 				WritePart(archive, "xl/styles.xml", styles.Write);
@@ -207,9 +207,10 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// pairs holds a relationship type's last segment, then its target, for each relationship.
+		/// pairs holds a relationship type's last segment, then its target, for each relationship;
+		/// with external the targets lie outside the package.
 		/// </summary>
-		private static void WriteRelationships(XmlWriter writer, string[] pairs)
+		internal static void WriteRelationships(XmlWriter writer, string[] pairs, bool external)
 		{
 			writer.WriteDeclaration(true);
 			writer.StartElement("Relationships");
@@ -220,6 +221,10 @@ namespace App.Records
 				writer.WriteAttributeString("Id", "rId" + (i / 2 + 1));
 				writer.WriteAttributeString("Type", RelationshipNamespace + "/" + pairs[i]);
 				writer.WriteAttributeString("Target", pairs[i + 1]);
+				if (external)
+				{
+					writer.WriteAttributeString("TargetMode", "External");
+				}
 				writer.EndElementAuto();
 			}
 			writer.EndElementAuto();
