@@ -55,6 +55,35 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// Adds a preset shape: a RectangleShape, Oval or LineShape for those kinds, an arc drawn
+		/// by the legacy family, else a CellsDrawing of the type.
+		/// </summary>
+		public Shape AddAutoShape(AutoShapeType type, int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			Shape shape;
+			switch (type)
+			{
+			case AutoShapeType.Rectangle:
+				shape = new RectangleShape(this);
+				break;
+			case AutoShapeType.Oval:
+				shape = new Oval(this);
+				break;
+			case AutoShapeType.Line:
+				shape = new LineShape(this);
+				break;
+			case AutoShapeType.Arc:
+				shape = new Shape(this, MsoDrawingType.Arc, AutoShapeType.Arc, this);
+				break;
+			default:
+				shape = new CellsDrawing(this, type);
+				break;
+			}
+			this.Place(shape, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return shape;
+		}
+
+		/// <summary>
 		/// Adds a copy of a spinner, button, text box, label, rectangle or oval, placed like a new
 		/// one of its size. Other kinds give null.
 		/// </summary>
