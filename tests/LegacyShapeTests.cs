@@ -234,13 +234,9 @@ namespace Cells.Tests
 			Assert.Equal(new PointF(200f, 100f), points[3]);
 		}
 
-		private static T Place<T>(T shape, int left, int top, int width, int height) where T : Shape
+		private static Shape Place(ShapeCollection shapes, AutoShapeType type, int left, int top, int width, int height)
 		{
-			shape.SetCellAnchor(0, top, 0, left);
-			shape.Width = width;
-			shape.Height = height;
-			shape.method_30().Shapes.Add(shape);
-			return shape;
+			return shapes.AddAutoShape(type, 0, top, 0, left, height, width);
 		}
 
 		private static ShapeCollection NewShapes()
@@ -262,9 +258,9 @@ namespace Cells.Tests
 		public void CalculateGivesTheBoxOfAnOvalARectangleAndAStar()
 		{
 			ShapeCollection shapes = NewShapes();
-			Oval oval = Place(new Oval(shapes), 20, 10, 80, 40);
-			RectangleShape rectangle = Place(new RectangleShape(shapes), 5, 30, 100, 50);
-			CellsDrawing star = Place(new CellsDrawing(shapes, AutoShapeType.Star5), 40, 0, 60, 60);
+			Oval oval = (Oval)Place(shapes, AutoShapeType.Oval, 20, 10, 80, 40);
+			RectangleShape rectangle = (RectangleShape)Place(shapes, AutoShapeType.Rectangle, 5, 30, 100, 50);
+			CellsDrawing star = (CellsDrawing)Place(shapes, AutoShapeType.Star5, 40, 0, 60, 60);
 			Assert.Equal(new RectangleF(20f, 10f, 80f, 40f), ShapeImaging2.Calculate(oval));
 			Assert.Equal(new RectangleF(5f, 30f, 100f, 50f), ShapeImaging2.Calculate(rectangle));
 			Assert.Equal(new RectangleF(40f, 0f, 60f, 60f), ShapeImaging2.Calculate(star));
@@ -274,7 +270,7 @@ namespace Cells.Tests
 		public void StarOutlineHasTenVertices()
 		{
 			ShapeInfo info;
-			ShapeBase drawer = Drawer(Place(new CellsDrawing(NewShapes(), AutoShapeType.Star5), 0, 0, 100, 100), out info);
+			ShapeBase drawer = Drawer((CellsDrawing)Place(NewShapes(), AutoShapeType.Star5, 0, 0, 100, 100), out info);
 			Assert.IsType<FivePointStarShape>(drawer);
 			GraphicsPath path = drawer.CreatePath(info.GetBounds());
 			Assert.Equal(10, new HashSet<PointF>(path.PathPoints).Count);
@@ -288,7 +284,7 @@ namespace Cells.Tests
 		[Fact]
 		public void RectangleImageIsFilledAtItsCentre()
 		{
-			RectangleShape rectangle = Place(new RectangleShape(NewShapes()), 30, 20, 100, 50);
+			RectangleShape rectangle = (RectangleShape)Place(NewShapes(), AutoShapeType.Rectangle, 30, 20, 100, 50);
 			rectangle.Fill.Type = FillType.Solid;
 			rectangle.Fill.SolidFill.Color = Color.Red;
 			Bitmap image = ShapeImaging2.ToImage(new ImageOrPrintOptions(), rectangle);
@@ -299,7 +295,7 @@ namespace Cells.Tests
 
 		private static CellsDrawing RoundedRectangle(ShapeCollection shapes, int adjust)
 		{
-			CellsDrawing shape = Place(new CellsDrawing(shapes, AutoShapeType.RoundedRectangle), 0, 0, 100, 50);
+			CellsDrawing shape = (CellsDrawing)Place(shapes, AutoShapeType.RoundedRectangle, 0, 0, 100, 50);
 			shape.Fill.Type = FillType.Solid;
 			shape.Fill.SolidFill.Color = Color.Red;
 			if (adjust >= 0)
@@ -342,15 +338,30 @@ namespace Cells.Tests
 		[Fact]
 		public void QuarterTurnedArrowKeepsItsCentreAndSwapsItsSides()
 		{
-			CellsDrawing arrow = Place(new CellsDrawing(NewShapes(), AutoShapeType.RightArrow), 20, 40, 100, 40);
+			CellsDrawing arrow = (CellsDrawing)Place(NewShapes(), AutoShapeType.RightArrow, 20, 40, 100, 40);
 			arrow.RotationAngle = 90.0;
 			Assert.Equal(new RectangleF(50f, 10f, 40f, 100f), ShapeImaging2.Calculate(arrow));
 		}
 
 		[Fact]
+		public void ArcIsAQuarterCurveFromTheTopEdgeToTheRightEdge()
+		{
+			Shape arc = NewShapes().AddAutoShape(AutoShapeType.Arc, 0, 10, 0, 20, 60, 60);
+			Assert.Equal(new RectangleF(20f, 10f, 60f, 60f), arc.Calculate());
+			Bitmap image = arc.ToImage(new ImageOrPrintOptions());
+			// The ellipse is centred on the lower left corner: the curve leaves the upper left
+			// corner, passes (42, 18) and ends at the lower right corner, and is not filled.
+			Assert.True(image.GetPixel(1, 0).A > 0);
+			Assert.True(image.GetPixel(42, 18).A > 0);
+			Assert.True(image.GetPixel(59, 58).A > 0);
+			Assert.Equal(0, image.GetPixel(10, 50).A);
+			Assert.Equal(0, image.GetPixel(50, 5).A);
+		}
+
+		[Fact]
 		public void HiddenShapeGivesNoImage()
 		{
-			Oval oval = Place(new Oval(NewShapes()), 0, 0, 40, 40);
+			Oval oval = (Oval)Place(NewShapes(), AutoShapeType.Oval, 0, 0, 40, 40);
 			oval.IsHidden = true;
 			Assert.Null(ShapeImaging2.ToImage(new ImageOrPrintOptions(), oval));
 		}

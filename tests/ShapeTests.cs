@@ -254,18 +254,6 @@ namespace Cells.Tests
 			Assert.Equal(2, button.LineFormat.Weight);
 		}
 
-		/// <summary>
-		/// Puts a shape made by its internal constructor on the sheet at A1 with the given size.
-		/// </summary>
-		private static T Place<T>(ShapeCollection shapes, T shape, int width, int height) where T : Shape
-		{
-			shapes.Add(shape);
-			shape.SetCellAnchor(0, 0, 0, 0);
-			shape.Width = width;
-			shape.Height = height;
-			return shape;
-		}
-
 		private static Bitmap RedShapeImage(Shape shape)
 		{
 			shape.Fill.Type = FillType.Solid;
@@ -278,7 +266,7 @@ namespace Cells.Tests
 		public void RectangleToImageIsFilledRedAndOutlinedBlack()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			Bitmap bitmap = RedShapeImage(Place(shapes, new RectangleShape(shapes), 100, 50));
+			Bitmap bitmap = RedShapeImage((RectangleShape)shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 50, 100));
 			Assert.Equal(new Size(100, 50), bitmap.Size);
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 25).ToArgb());
@@ -289,7 +277,7 @@ namespace Cells.Tests
 		public void CalculateGivesTheBoxFromTheCellOffsets()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			RectangleShape rectangle = Place(shapes, new RectangleShape(shapes), 100, 50);
+			RectangleShape rectangle = (RectangleShape)shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 50, 100);
 			rectangle.Left = 4;
 			rectangle.Top = 3;
 			Assert.Equal(new RectangleF(4f, 3f, 100f, 50f), rectangle.Calculate());
@@ -297,8 +285,7 @@ namespace Cells.Tests
 			// difference, so it stays centred where it was.
 			rectangle.RotationAngle = 90;
 			Assert.Equal(new RectangleF(4f, 3f, 50f, 100f), rectangle.Calculate());
-			CellsDrawing rounded = Place(shapes, new CellsDrawing(shapes), 100, 50);
-			rounded.AutoShapeType = AutoShapeType.RoundedRectangle;
+			Shape rounded = shapes.AddAutoShape(AutoShapeType.RoundedRectangle, 0, 0, 0, 0, 50, 100);
 			rounded.RotationAngle = 90;
 			Assert.Equal(new RectangleF(25f, -25f, 50f, 100f), rounded.Calculate());
 		}
@@ -307,10 +294,9 @@ namespace Cells.Tests
 		public void ShapeWithALinkNameIsDrawnAsTheShapeOfThatName()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			CellsDrawing star = Place(shapes, new CellsDrawing(shapes), 100, 100);
-			star.AutoShapeType = AutoShapeType.Star5;
+			Shape star = shapes.AddAutoShape(AutoShapeType.Star5, 0, 0, 0, 0, 100, 100);
 			star.Name = "Star";
-			RectangleShape rectangle = Place(shapes, new RectangleShape(shapes), 100, 100);
+			RectangleShape rectangle = (RectangleShape)shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 100, 100);
 			rectangle.string_1 = "Star";
 			star.Fill.Type = FillType.Solid;
 			star.Fill.SolidFill.Color = Color.Red;
@@ -327,11 +313,11 @@ namespace Cells.Tests
 			sheet.Cells["A1"].PutValue("Red");
 			sheet.Cells["A2"].PutValue("Green");
 			sheet.Cells["A3"].PutValue("Blue");
-			ListBox list = Place(sheet.Shapes, new ListBox(sheet.Shapes), 80, 60);
+			ListBox list = sheet.Shapes.AddListBox(0, 0, 0, 0, 60, 80);
 			list.InputRange = "$A$1:$A$3";
 			Assert.Equal(3, list.ItemCount);
 			Assert.Equal("A1:A3", list.InputRange.Replace("$", ""));
-			ComboBox combo = Place(sheet.Shapes, new ComboBox(sheet.Shapes), 80, 20);
+			ComboBox combo = sheet.Shapes.AddComboBox(0, 0, 0, 0, 20, 80);
 			combo.InputRange = "A1:A3";
 			combo.LinkedCell = "B1";
 			Assert.Null(combo.SelectedValue);
@@ -377,7 +363,7 @@ namespace Cells.Tests
 		public void OvalToImageLeavesItsCornersTransparent()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			Bitmap bitmap = RedShapeImage(Place(shapes, new Oval(shapes), 100, 50));
+			Bitmap bitmap = RedShapeImage((Oval)shapes.AddAutoShape(AutoShapeType.Oval, 0, 0, 0, 0, 50, 100));
 			Assert.Equal(new Size(100, 50), bitmap.Size);
 			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
 			Assert.Equal(0, bitmap.GetPixel(97, 47).A);
@@ -388,20 +374,33 @@ namespace Cells.Tests
 		[Fact]
 		public void StarToImageIsTheFivePointedPreset()
 		{
-			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			CellsDrawing star = Place(shapes, new CellsDrawing(shapes), 100, 100);
-			star.AutoShapeType = AutoShapeType.Star5;
+			Shape star = new Workbook().Worksheets[0].Shapes.AddAutoShape(AutoShapeType.Star5, 0, 0, 0, 0, 60, 60);
 			Bitmap bitmap = RedShapeImage(star);
 			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
-			Assert.Equal(0, bitmap.GetPixel(50, 90).A);
-			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 55).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(30, 54).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(30, 33).ToArgb());
+			// A circle between the inner and the outer vertices crosses each of the five points
+			// in and out: ten edges, so ten vertices.
+			int edges = 0;
+			bool inside = false;
+			for (int step = 0; step <= 360; step++)
+			{
+				double angle = step * Math.PI / 180.0;
+				bool filled = bitmap.GetPixel(30 + (int)Math.Round(20.0 * Math.Sin(angle)), 33 - (int)Math.Round(20.0 * Math.Cos(angle))).A > 0;
+				if (step > 0 && filled != inside)
+				{
+					edges++;
+				}
+				inside = filled;
+			}
+			Assert.Equal(10, edges);
 		}
 
 		[Fact]
 		public void TickedCheckBoxDrawsItsTick()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
-			CheckBox box = Place(shapes, new CheckBox(shapes), 80, 20);
+			CheckBox box = shapes.AddCheckBox(0, 0, 0, 0, 20, 80);
 			// The 10-pixel glyph box stands 5 pixels in, centred down the control; the tick runs
 			// inside it from (8, 11) through (10, 13) to (12, 9).
 			Rectangle inside = new Rectangle(7, 7, 7, 7);
@@ -410,6 +409,53 @@ namespace Cells.Tests
 			Bitmap bitmap = box.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
 			Assert.True(DarkPixels(bitmap, inside) >= 5);
 			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(10, 13).ToArgb());
+		}
+
+		[Fact]
+		public void ListBoxDrawsItsItemsAndScrollBarItsArrows()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			sheet.Cells["A1"].PutValue("a");
+			sheet.Cells["A2"].PutValue("b");
+			sheet.Cells["A3"].PutValue("c");
+			ListBox list = sheet.Shapes.AddListBox(0, 0, 0, 0, 60, 80);
+			list.InputRange = "A1:A3";
+			Bitmap bitmap = list.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			// Each item is a band of dark rows left of the list's own scroll bar.
+			int bands = 0;
+			bool dark = false;
+			for (int y = 2; y < 58; y++)
+			{
+				bool rowDark = Enumerable.Range(2, 40).Any(x => bitmap.GetPixel(x, y).GetBrightness() < 0.7f);
+				if (rowDark && !dark)
+				{
+					bands++;
+				}
+				dark = rowDark;
+			}
+			Assert.Equal(3, bands);
+			ScrollBar bar = sheet.Shapes.AddScrollBar(0, 0, 0, 0, 80, 16);
+			bitmap = bar.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.True(DarkPixels(bitmap, new Rectangle(0, 0, 16, 16)) > 5);
+			Assert.True(DarkPixels(bitmap, new Rectangle(0, 64, 16, 16)) > 5);
+			Assert.Equal(0, DarkPixels(bitmap, new Rectangle(0, 16, 16, 48)));
+		}
+
+		[Fact]
+		public void PictureDrawsTheImageItWasGiven()
+		{
+			Bitmap red = new Bitmap(4, 4);
+			using (Graphics graphics = Graphics.FromImage(red))
+			{
+				graphics.Clear(Color.Red);
+			}
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			red.Save(stream, ImageFormat.Png);
+			stream.Position = 0;
+			Picture picture = new Workbook().Worksheets[0].Shapes.AddPicture(0, 0, 0, 0, 30, 40, stream);
+			Bitmap bitmap = picture.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.Equal(new Size(40, 30), bitmap.Size);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 15).ToArgb());
 		}
 
 		[Fact]

@@ -56,6 +56,8 @@ namespace Shapes
 				return new HexagonPath(graphics, info.X, info.Y, info);
 			case AutoShapeType.Star5:
 				return new FivePointStarShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.Arc:
+				return new ArcShape(graphics, info.X, info.Y, info);
 			case AutoShapeType.Line:
 			case AutoShapeType.StraightConnector:
 				return new LineConnectorShape(graphics, info.X, info.Y, info);

@@ -54,6 +54,61 @@ namespace Aspose.Cells.Drawing
 			return label;
 		}
 
+		public CheckBox AddCheckBox(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			CheckBox checkBox = new CheckBox(this);
+			this.Place(checkBox, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return checkBox;
+		}
+
+		public ComboBox AddComboBox(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			ComboBox comboBox = new ComboBox(this);
+			this.Place(comboBox, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return comboBox;
+		}
+
+		public ListBox AddListBox(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			ListBox listBox = new ListBox(this);
+			this.Place(listBox, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return listBox;
+		}
+
+		public RadioButton AddRadioButton(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			RadioButton radioButton = new RadioButton(this);
+			this.Place(radioButton, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return radioButton;
+		}
+
+		public ScrollBar AddScrollBar(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			ScrollBar scrollBar = new ScrollBar(this);
+			this.Place(scrollBar, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return scrollBar;
+		}
+
+		public GroupBox AddGroupBox(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width)
+		{
+			GroupBox groupBox = new GroupBox(this);
+			this.Place(groupBox, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return groupBox;
+		}
+
+		/// <summary>
+		/// Adds a picture of the image the stream holds, read from its current position.
+		/// </summary>
+		public Picture AddPicture(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width, System.IO.Stream stream)
+		{
+			System.IO.MemoryStream memory = new System.IO.MemoryStream();
+			stream.CopyTo(memory);
+			Picture picture = new Picture(this);
+			picture.Data = memory.ToArray();
+			this.Place(picture, upperLeftRow, top, upperLeftColumn, left, height, width);
+			return picture;
+		}
+
 		/// <summary>
 		/// Adds a preset shape: a RectangleShape, Oval or LineShape for those kinds, an arc drawn
 		/// by the legacy family, else a CellsDrawing of the type.

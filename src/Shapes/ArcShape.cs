@@ -1,0 +1,48 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using App.Rendering2;
+using ns29;
+
+namespace Shapes
+{
+	/// <summary>
+	/// The arc: a quarter of the ellipse centred on the box's lower left corner, clockwise from
+	/// the upper left corner to the lower right one. Its path is open, so it is only stroked.
+	/// </summary>
+	internal class ArcShape : ShapeBase
+	{
+		private static readonly Point[] Vertices = new Point[]
+		{
+			new Point(-21600, 0),
+			new Point(21600, 43200),
+			new Point(0, 0),
+			new Point(21600, 21600)
+		};
+
+		private static readonly ushort[] Segments = new ushort[]
+		{
+			0xA504,
+			0x8000
+		};
+
+		internal ArcShape(IGraphicsContext graphicsContext, float x, float y, ShapeInfo shapeInfo) : base(graphicsContext, x, y, shapeInfo)
+		{
+		}
+
+		internal override void Draw()
+		{
+			int x = (int)class1378_0.X;
+			int y = (int)class1378_0.Y;
+			int width = (int)class1378_0.Width;
+			int height = (int)class1378_0.Height;
+			GraphicsState state = interface70_0.Save();
+			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			ShapePathDefinition definition = new ShapePathDefinition(ArcShape.Vertices, ArcShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, null);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), definition);
+			autoShape.Rotation = class1378_0.Rotation;
+			autoShape.Draw(interface70_0, class1378_0, new RectangleF(x, y, width, height));
+			base.vmethod_4();
+			interface70_0.imethod_43(state);
+		}
+	}
+}
