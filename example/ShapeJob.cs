@@ -9,7 +9,8 @@ namespace Example
 	{
 		/// <summary>
 		/// Adds a spinner to the first sheet, sets its range and value, copies it and prints both;
-		/// then draws a button with a caption to shape-button.png.
+		/// then draws a button with a caption to shape-button.png, and a star and a checked check box
+		/// beside it to shape-star.png and shape-checkbox.png.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -30,6 +31,18 @@ namespace Example
 			string imageFile = Path.Combine(outputFolder, "shape-button.png");
 			button.ToImage(imageFile, new Aspose.Cells.Rendering.ImageOrPrintOptions());
 			Console.WriteLine("Shapes: button drawn to " + Path.GetFileName(imageFile) + ", bounds " + button.Calculate());
+			Shape star = shapes.AddAutoShape(AutoShapeType.Star5, 5, 0, 3, 0, 60, 60);
+			star.Fill.Type = FillType.Solid;
+			star.Fill.SolidFill.Color = System.Drawing.Color.Gold;
+			CheckBox checkBox = shapes.AddCheckBox(5, 0, 4, 0, 20, 96);
+			checkBox.Text = "Checked";
+			checkBox.CheckedValue = CheckValueType.Checked;
+			foreach (Shape shape in new Shape[] { star, checkBox })
+			{
+				imageFile = Path.Combine(outputFolder, shape == star ? "shape-star.png" : "shape-checkbox.png");
+				shape.ToImage(imageFile, new Aspose.Cells.Rendering.ImageOrPrintOptions());
+				Console.WriteLine("Shapes: " + (shape == star ? "star" : "checked check box") + " drawn to " + Path.GetFileName(imageFile) + ", bounds " + shape.Calculate());
+			}
 		}
 	}
 }
