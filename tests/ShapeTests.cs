@@ -274,6 +274,18 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void AutomaticFillTakesTheThemeStyleFillColour()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Shape rectangle = shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 50, 100);
+			Assert.Equal(FillType.Automatic, rectangle.Fill.Type);
+			// Theme colour 4 (accent 1) of the new workbook's theme.
+			Assert.Equal(Color.FromArgb(0x4F, 0x81, 0xBD).ToArgb(), rectangle.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions()).GetPixel(50, 25).ToArgb());
+			Shape line = shapes.AddAutoShape(AutoShapeType.Line, 0, 0, 0, 0, 50, 100);
+			Assert.Equal(0, line.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions()).GetPixel(80, 10).A);
+		}
+
+		[Fact]
 		public void CalculateGivesTheBoxFromTheCellOffsets()
 		{
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;

@@ -32,6 +32,11 @@ namespace Colors
 			this.entries.Add(new LevelEntry(kind, level));
 		}
 
+		internal void Add(LevelEntry entry)
+		{
+			this.entries.Add(entry);
+		}
+
 		internal void RemoveAt(int index)
 		{
 			this.entries.RemoveAt(index);

@@ -745,13 +745,13 @@ namespace ShapeExport
 					element.Fill.method_4(null);
 					break;
 				}
-				if (shape.Style.class607_2 != null)
+				if (shape.Style.Secondary != null)
 				{
-					// A colour is taken from the style only when string_0 parses to a nonzero
+					// A colour is taken from the style only when its name parses to a nonzero
 					// integer. Otherwise the fill keeps its existing colour.
-					if (Convert.ToInt32(shape.Style.class607_2.string_0) != 0)
+					if (Convert.ToInt32(shape.Style.Secondary.Name) != 0)
 					{
-						System.Drawing.Color styleColor = shape.Style.class607_2.internalColor_0.ToDrawingColor(shape.method_29().Workbook);
+						System.Drawing.Color styleColor = shape.Style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
 						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
 					}
 				}

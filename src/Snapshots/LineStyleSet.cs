@@ -16,12 +16,12 @@ namespace Snapshots
         /// </summary>
         internal int GetLineWidth(Aspose.Cells.Drawing.Shape shape)
         {
-            int a = App.Records.StringIdResolver.ResolveIndex(this.Primary.Name);
+            int a = App.Records.StringIdResolver.smethod_81(this.Primary.Name);
             if (a == 0)
             {
                 return 0;
             }
-            App.Records.DrawingCollection drawings = shape.GetWorksheet().Workbook.Drawings;
+            App.Records.DrawingCollection drawings = shape.method_29().Workbook.Drawings;
             // The index is 1-based, hence a - 1 below. An index past the list, or a line with no
             // width set, uses the fixed widths.
             if ((drawings != null) && (drawings.Lines != null) && (a <= drawings.GetLines().Count))
@@ -71,7 +71,7 @@ namespace Snapshots
                 default:
                     this.Primary = new ThemeStyle("2");
                     this.Primary.Color.SetColor(Aspose.Cells.ColorType.Theme, 4);
-                    this.Primary.Color.GetTransforms().Add(new Colors.LevelEntry(Colors.GradientStopKind.Shade, 0xc350));
+                    this.Primary.Color.EnsureTintTransforms().Add(new Colors.LevelEntry(Colors.GradientStopKind.Shade, 0xc350));
                     this.Secondary = new ThemeStyle("1");
                     this.Secondary.Color.SetColor(Aspose.Cells.ColorType.Theme, 4);
                     this.Tertiary = new ThemeStyle("0");

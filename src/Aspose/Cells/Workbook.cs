@@ -124,6 +124,11 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The theme's line list; null, as no theme with one is read.
+		/// </summary>
+		internal App.Records.DrawingCollection Drawings;
+
+		/// <summary>
 		/// The theme whose colours theme-coloured styles take.
 		/// </summary>
 		internal ThemeData ThemeData

@@ -55,6 +55,16 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
+		/// The width in EMUs, for a line of the theme's line list; -1 where none is set.
+		/// </summary>
+		internal int WidthInEmu = -1;
+
+		internal bool IsWidthSet()
+		{
+			return this.WidthInEmu >= 0;
+		}
+
+		/// <summary>
 		/// Sets the colour, and shows the line.
 		/// </summary>
 		internal void method_22(Color value)

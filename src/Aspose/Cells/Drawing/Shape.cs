@@ -547,13 +547,24 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
-		/// The theme style the shape refers to; null, as no style is read or set in the build.
+		/// The theme style an auto shape, line, arc or freeform refers to, chosen by its preset;
+		/// null for other kinds.
 		/// </summary>
-		internal ShapeStyle Style
+		internal Snapshots.LineStyleSet Style
 		{
 			get
 			{
-				return this.style;
+				switch (this.drawingType)
+				{
+				case MsoDrawingType.Rectangle:
+				case MsoDrawingType.Oval:
+				case MsoDrawingType.Line:
+				case MsoDrawingType.Arc:
+				case MsoDrawingType.Polygon:
+				case MsoDrawingType.CellsDrawing:
+					return new Snapshots.LineStyleSet(this.autoShapeType);
+				}
+				return null;
 			}
 		}
 
@@ -767,7 +778,6 @@ namespace Aspose.Cells.Drawing
 
 		private string name;
 
-		private ShapeStyle style;
 
 		private ShapeAnchor anchor;
 
