@@ -319,7 +319,7 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void ListItemsComeFromTheInputRangeAndTheLinkedCellPicksOne()
+		public void ListItemsComeFromTheInputRangeAreDrawnAndTheLinkedCellPicksOne()
 		{
 			Worksheet sheet = new Workbook().Worksheets[0];
 			sheet.Cells["A1"].PutValue("Red");
@@ -329,6 +329,20 @@ namespace Cells.Tests
 			list.InputRange = "$A$1:$A$3";
 			Assert.Equal(3, list.ItemCount);
 			Assert.Equal("A1:A3", list.InputRange.Replace("$", ""));
+			Bitmap bitmap = list.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			// Each item is a band of dark rows left of the list's own scroll bar.
+			int bands = 0;
+			bool dark = false;
+			for (int y = 2; y < 58; y++)
+			{
+				bool rowDark = Enumerable.Range(2, 40).Any(x => bitmap.GetPixel(x, y).GetBrightness() < 0.7f);
+				if (rowDark && !dark)
+				{
+					bands++;
+				}
+				dark = rowDark;
+			}
+			Assert.Equal(3, bands);
 			ComboBox combo = sheet.Shapes.AddComboBox(0, 0, 0, 0, 20, 80);
 			combo.InputRange = "A1:A3";
 			combo.LinkedCell = "B1";
@@ -424,30 +438,10 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void ListBoxDrawsItsItemsAndScrollBarItsArrows()
+		public void ScrollBarDrawsItsTwoArrows()
 		{
-			Worksheet sheet = new Workbook().Worksheets[0];
-			sheet.Cells["A1"].PutValue("a");
-			sheet.Cells["A2"].PutValue("b");
-			sheet.Cells["A3"].PutValue("c");
-			ListBox list = sheet.Shapes.AddListBox(0, 0, 0, 0, 60, 80);
-			list.InputRange = "A1:A3";
-			Bitmap bitmap = list.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
-			// Each item is a band of dark rows left of the list's own scroll bar.
-			int bands = 0;
-			bool dark = false;
-			for (int y = 2; y < 58; y++)
-			{
-				bool rowDark = Enumerable.Range(2, 40).Any(x => bitmap.GetPixel(x, y).GetBrightness() < 0.7f);
-				if (rowDark && !dark)
-				{
-					bands++;
-				}
-				dark = rowDark;
-			}
-			Assert.Equal(3, bands);
-			ScrollBar bar = sheet.Shapes.AddScrollBar(0, 0, 0, 0, 80, 16);
-			bitmap = bar.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			ScrollBar bar = new Workbook().Worksheets[0].Shapes.AddScrollBar(0, 0, 0, 0, 80, 16);
+			Bitmap bitmap = bar.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
 			Assert.True(DarkPixels(bitmap, new Rectangle(0, 0, 16, 16)) > 5);
 			Assert.True(DarkPixels(bitmap, new Rectangle(0, 64, 16, 16)) > 5);
 			Assert.Equal(0, DarkPixels(bitmap, new Rectangle(0, 16, 16, 48)));
