@@ -12,6 +12,13 @@ namespace App.Rendering
 {
     using Aspose.Cells.Charts;
     using System;
+    using ArrowheadLengthKind = App.Shapes.ArrowheadLength;
+    using ArrowheadStyleKind = App.Shapes.ArrowheadStyle;
+    using ArrowheadWidthKind = App.Shapes.ArrowheadLengthKind;
+    using DashStyleKind = LineDashType;
+    using LineCapKind = App.Shapes.LineCapKind;
+    using LineStyleKind = App.Shapes.LineStyle;
+    using MirrorKind = App.Shapes.MirrorKind;
 
     /// <summary>
     /// Maps spreadsheet chart and drawing enumerations to the renderer's own enumerations.

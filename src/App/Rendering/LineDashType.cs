@@ -12,6 +12,11 @@ namespace App.Rendering
 		DashDotDot,
 		DarkGray,
 		MediumGray,
-		LightGray
+		LightGray,
+		LongDash,
+		LongDashDot,
+		RoundDot,
+		SquareDot,
+		LineDashDotDot = DashDotDot
 	}
 }

@@ -9,6 +9,7 @@ namespace App.Shapes
 		const_0 = None,
 		Triangle = 1,
 		const_1 = Triangle,
+		Arrow = Triangle,
 		Stealth = 2,
 		const_2 = Stealth,
 		Diamond = 3,

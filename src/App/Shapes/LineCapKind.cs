@@ -16,6 +16,7 @@ namespace App.Shapes
 		Anchor = 4,
 		const_4 = Anchor,
 		Custom = 5,
-		const_5 = Custom
+		const_5 = Custom,
+		None = 6
 	}
 }

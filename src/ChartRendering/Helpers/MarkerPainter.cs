@@ -22,6 +22,15 @@ namespace ns46
 		}
 
 		/// <summary>
+		/// Fits a table's legend keys to its text: a key is as high as a line of the table's
+		/// font, so a marker of default size takes float_0 of the line.
+		/// </summary>
+		internal static void smethod_2(IGraphicsContext graphics, ChartLegend table)
+		{
+			table.keyHeight = TextMetrics.smethod_3(graphics, "a", table.Font).Height;
+		}
+
+		/// <summary>
 		/// Draws the marker centred on (x, y). size is in pixels when inPixels holds (legend keys
 		/// are sized so), else in points.
 		/// </summary>

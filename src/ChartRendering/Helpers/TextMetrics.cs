@@ -51,8 +51,9 @@ namespace ns46
 					return new Size((int)Math.Ceiling(width), (int)Math.Ceiling(height));
 				}
 				// A turned text wraps along its own direction, so a quarter turn wraps to the
-				// available height.
-				int wrapWidth = (int)(Math.Abs(rotation) == 90 ? maxSize.Height : maxSize.Width);
+				// available height; an unbounded size (a table of no categories) does not wrap.
+				float wrapSize = Math.Abs(rotation) == 90 ? maxSize.Height : maxSize.Width;
+				int wrapWidth = wrapSize < int.MaxValue ? (int)wrapSize : int.MaxValue;
 				SizeF size = graphics.MeasureString(text, font, Math.Max(wrapWidth, 1), format);
 				double radians = (double)rotation * Math.PI / 180.0;
 				double cos = Math.Abs(Math.Cos(radians));

@@ -140,6 +140,14 @@ namespace ns42
 			return this.floor;
 		}
 
+		/// <summary>
+		/// The data table under the plot area.
+		/// </summary>
+		internal ChartLegend method_6()
+		{
+			return this.ChartDataTable;
+		}
+
 		internal SeriesCollection method_7()
 		{
 			return this.series;
@@ -253,6 +261,19 @@ namespace ns42
 			if (this.plotArea.rectangle_1.IsEmpty)
 			{
 				this.plotArea.rectangle_1 = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);
+			}
+			if (this.IsDataTableShown)
+			{
+				// The data table takes the bottom of the plot area, its series names to the left
+				// of the value columns, which line up with the plot's categories.
+				ChartLegend table = this.ChartDataTable;
+				Rectangle bounds = this.plotArea.rectangle_1;
+				table.seriesBlockSize = DataTableRenderer.MeasureLegendSize(context, table, bounds);
+				table.headerHeight = DataTableRenderer.MeasureTableHeight(context, table, bounds);
+				int tableHeight = table.seriesBlockSize.Height + table.headerHeight;
+				this.plotArea.rectangle_1 = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Y, bounds.Width - table.seriesBlockSize.Width, bounds.Height - tableHeight);
+				table.rectangle_0 = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Bottom - tableHeight, bounds.Width - table.seriesBlockSize.Width, tableHeight);
+				DataTableRenderer.DrawDataTable(context, table, false);
 			}
 			switch (this.Type)
 			{

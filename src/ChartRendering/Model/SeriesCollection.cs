@@ -26,6 +26,11 @@ namespace ns42
 
 		internal IDataPointList categoryPoints;
 
+		internal SeriesCollection()
+		{
+			this.categoryPoints = new DataPointList(this.categories);
+		}
+
 		internal int Count
 		{
 			get

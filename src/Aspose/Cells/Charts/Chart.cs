@@ -50,6 +50,8 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		private bool isDefaultStyle;
 
+		private bool showDataTable;
+
 		internal Chart(Worksheet worksheet, ChartType type, int upperLeftRow, int upperLeftColumn, int lowerRightRow, int lowerRightColumn)
 		{
 			this.worksheet = worksheet;
@@ -129,6 +131,21 @@ namespace Aspose.Cells.Charts
 		}
 
 		/// <summary>
+		/// Whether the table of the series' values is drawn under the plot area.
+		/// </summary>
+		public bool ShowDataTable
+		{
+			get
+			{
+				return this.showDataTable;
+			}
+			set
+			{
+				this.showDataTable = value;
+			}
+		}
+
+		/// <summary>
 		/// The chart's place on its sheet in pixels, from the cells it was added over.
 		/// </summary>
 		internal Rectangle ChartObject
@@ -191,8 +208,7 @@ namespace Aspose.Cells.Charts
 			Workbook workbook = this.worksheet.Workbook;
 			Rectangle bounds = this.ChartObject;
 			Chart2 chart = new Chart2();
-			// The renderer's chart types carry the same names as the public ones.
-			chart.Type = (ChartTypeChart)Enum.Parse(typeof(ChartTypeChart), this.type.ToString());
+			chart.Type = ChartEnumMapper.ToRenderChartType(this.type);
 			chart.Width = bounds.Width;
 			chart.Height = bounds.Height;
 			chart.options = workbook.Settings.GetCulture();
@@ -202,6 +218,10 @@ namespace Aspose.Cells.Charts
 			chart.chartArea.line.Formatting = FormattingMode.Custom;
 			chart.chartArea.line.Color = Color.Black;
 			chart.chartArea.line.LineStyle.Width = 1;
+			chart.IsDataTableShown = this.showDataTable;
+			chart.ChartDataTable.line.Formatting = FormattingMode.Custom;
+			chart.ChartDataTable.line.Color = Color.Black;
+			chart.ChartDataTable.line.LineStyle.Width = 1;
 			if (!this.plotArea.IsAutomaticSize)
 			{
 				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
@@ -295,6 +315,7 @@ namespace Aspose.Cells.Charts
 					}
 				}
 				chart.method_7().Add(series);
+				chart.ChartDataTable.LegendEntries.Add(new LegendEntry(series));
 			}
 			this.valueAxis.method_0(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
@@ -325,7 +346,7 @@ namespace Aspose.Cells.Charts
 			{
 				format.line.Formatting = FormattingMode.Custom;
 				format.line.Color = border.Color;
-				format.line.LineStyle.Width = border.Weight == WeightType.WideLine ? 3 : (border.Weight == WeightType.MediumLine ? 2 : 1);
+				format.line.LineStyle.Width = ChartEnumMapper.ToLineWeight(border.Weight);
 			}
 			else
 			{
@@ -338,18 +359,10 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		private static void smethod_1(Area area, ChartFillFormat fill)
 		{
-			switch (area.Formatting)
+			fill.Formatting = ChartEnumMapper.ToLineFormatKind(area.Formatting);
+			if (fill.Formatting == FormattingMode.Custom)
 			{
-				case FormattingType.Custom:
-					fill.Formatting = FormattingMode.Custom;
-					fill.ForegroundColor = area.ForegroundColor;
-					break;
-				case FormattingType.None:
-					fill.Formatting = FormattingMode.None;
-					break;
-				default:
-					fill.Formatting = FormattingMode.Automatic;
-					break;
+				fill.ForegroundColor = area.ForegroundColor;
 			}
 		}
 	}
