@@ -10,7 +10,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Puts 1, 2 and 3 into A1:A3, adds a 3-D column chart of them over the cells C2:I16
-		/// and writes it as a PNG file.
+		/// and writes it as a PNG file; then a column chart of them with its data table.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -27,6 +27,15 @@ namespace Example
 				chart.ToImage(stream, new ImageOrPrintOptions());
 			}
 			Console.WriteLine("Chart: 3-D column chart of " + chart.NSeries[0].Values + " written to " + path + " (" + new FileInfo(path).Length + " bytes), value axis " + chart.ValueAxis.MinValue + " to " + chart.ValueAxis.MaxValue + ", " + chart.Walls.GetCubePointCount() + " corners of the plot box, the first at (" + chart.Walls.GetCubePointXPx(0) + ", " + chart.Walls.GetCubePointYPx(0) + ")");
+			Chart tableChart = sheet.Charts[sheet.Charts.Add(ChartType.Column, 1, 2, 16, 9)];
+			tableChart.NSeries.Add("A1:A3", true);
+			tableChart.ShowDataTable = true;
+			string tablePath = Path.Combine(outputFolder, "chart-table.png");
+			using (FileStream stream = File.Create(tablePath))
+			{
+				tableChart.ToImage(stream, new ImageOrPrintOptions());
+			}
+			Console.WriteLine("Chart: column chart of " + tableChart.NSeries[0].Values + " with its data table written to " + tablePath + " (" + new FileInfo(tablePath).Length + " bytes)");
 		}
 	}
 }

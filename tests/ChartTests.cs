@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Aspose.Cells;
@@ -300,6 +301,91 @@ namespace Cells.Tests
 				Assert.Equal(2, bars);
 			}
 			Assert.Null(sheet.Cells.CheckCell(1, 0));
+		}
+
+		[Fact]
+		public void DataTableTakesTheBottomOfThePlotWithOneCellAValue()
+		{
+			// A column chart of 4, 9, 2, 7 with its data table: the grey plot area ends higher than
+			// without it, and below it a row of 4 value cells, each with its value's text, is
+			// closed by black lines over the row's full height.
+			Chart chart = MakeChart(ChartType.Column, 4, 9, 2, 7);
+			using (Bitmap plain = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				chart.ShowDataTable = true;
+				using (Bitmap table = chart.ToImage(new ImageOrPrintOptions()))
+				{
+					int plotBottom = PlotBottom(table);
+					Assert.True(plotBottom < PlotBottom(plain) - 20);
+					// The rows of black lines below the plot (whose border covers the table's top):
+					// the top and the bottom of the value row.
+					int black = Color.Black.ToArgb();
+					List<int> lines = new List<int>();
+					for (int y = plotBottom + 1; y < table.Height - 1; y++)
+					{
+						int run = 0;
+						for (int x = 0; x < table.Width; x++)
+						{
+							run += table.GetPixel(x, y).ToArgb() == black ? 1 : 0;
+						}
+						if (run > table.Width / 2)
+						{
+							lines.Add(y);
+						}
+					}
+					Assert.Equal(2, lines.Count);
+					int top = lines[0] + 2;
+					int bottom = lines[1] - 2;
+					// Columns black over the value row's full height, inside the chart's border:
+					// the name cell's left edge, then the 5 edges of the 4 value cells.
+					List<int> edges = new List<int>();
+					for (int x = 1; x < table.Width - 1; x++)
+					{
+						bool full = true;
+						for (int y = top; y <= bottom && full; y++)
+						{
+							full = table.GetPixel(x, y).ToArgb() == black;
+						}
+						if (full)
+						{
+							edges.Add(x);
+						}
+					}
+					Assert.Equal(6, edges.Count);
+					for (int i = 1; i < 5; i++)
+					{
+						Assert.InRange(edges[i + 1] - edges[i] - (edges[2] - edges[1]), -1, 1);
+						int dark = 0;
+						for (int x = edges[i] + 1; x < edges[i + 1]; x++)
+						{
+							for (int y = top; y <= bottom; y++)
+							{
+								dark += table.GetPixel(x, y).GetBrightness() < 0.5f ? 1 : 0;
+							}
+						}
+						Assert.True(dark > 5);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The lowest row of the grey plot area.
+		/// </summary>
+		private static int PlotBottom(Bitmap bitmap)
+		{
+			int bottom = -1;
+			for (int y = 0; y < bitmap.Height; y++)
+			{
+				for (int x = 0; x < bitmap.Width; x++)
+				{
+					if (bitmap.GetPixel(x, y).ToArgb() == Color.FromArgb(192, 192, 192).ToArgb())
+					{
+						bottom = y;
+					}
+				}
+			}
+			return bottom;
 		}
 
 		[Fact]
