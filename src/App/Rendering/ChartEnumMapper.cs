@@ -957,9 +957,8 @@ namespace App.Rendering
                 // This source uses LineDashDotDot, not the DashDotDot used by ToDashStyleKind.
                 case LineType.DashDotDot:
                     return DashStyleKind.LineDashDotDot;
-                // Unlisted line types resolve to Solid. Note that DashDotDot maps to
-                // LineDashDotDot here, while the Mso dash mapping above uses DashDotDot, so the
-                // two sources do not share a target for that style.
+                // Unlisted line types resolve to Solid. LineDashDotDot is the renderer's
+                // DashDotDot under a second name, so both sources draw that style alike.
                 default:
                     return DashStyleKind.Solid;
                 case LineType.DarkGray:
