@@ -12,6 +12,13 @@ namespace App.Rendering
 {
     using Aspose.Cells.Charts;
     using System;
+    using ArrowheadLengthKind = App.Shapes.ArrowheadLength;
+    using ArrowheadStyleKind = App.Shapes.ArrowheadStyle;
+    using ArrowheadWidthKind = App.Shapes.ArrowheadLengthKind;
+    using DashStyleKind = LineDashType;
+    using LineCapKind = App.Shapes.LineCapKind;
+    using LineStyleKind = App.Shapes.LineStyle;
+    using MirrorKind = App.Shapes.MirrorKind;
 
     /// <summary>
     /// Maps spreadsheet chart and drawing enumerations to the renderer's own enumerations.
@@ -950,9 +957,8 @@ namespace App.Rendering
                 // This source uses LineDashDotDot, not the DashDotDot used by ToDashStyleKind.
                 case LineType.DashDotDot:
                     return DashStyleKind.LineDashDotDot;
-                // Unlisted line types resolve to Solid. Note that DashDotDot maps to
-                // LineDashDotDot here, while the Mso dash mapping above uses DashDotDot, so the
-                // two sources do not share a target for that style.
+                // Unlisted line types resolve to Solid. LineDashDotDot is the renderer's
+                // DashDotDot under a second name, so both sources draw that style alike.
                 default:
                     return DashStyleKind.Solid;
                 case LineType.DarkGray:
