@@ -181,6 +181,46 @@ namespace Cells.Tests
 			}
 		}
 
+		[Fact]
+		public void EvenPageHeaderGoesIntoOneHeaderFooterRecordAndLibreOfficeStillOpensTheFile()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlshfe-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				PageSetup pageSetup = workbook.Worksheets[0].PageSetup;
+				pageSetup.SetHeader(1, "Odd");
+				pageSetup.IsHFDiffOddEven = true;
+				pageSetup.SetEvenHeader(1, "Even");
+				workbook.Worksheets.Add("Sheet2");
+				byte[] stream = SaveWorkbookStream(workbook);
+				byte[] record = Assert.Single(FindRecords(stream, 0x89C));
+				// The record type again, flags 1 (odd and even differ) + 4 + 8, the even header's
+				// 6 characters and no other text, then "&CEven" as a two-byte string.
+				Assert.Equal(new byte[] { 0x9C, 8 }, Sub(record, 0, 2));
+				Assert.Equal(13, record[28]);
+				Assert.Equal(new byte[] { 6, 0, 0, 0, 0, 0, 0, 0, 6, 0, 1 }, Sub(record, 30, 11));
+				Assert.Equal("&CEven", System.Text.Encoding.Unicode.GetString(record, 41, 12));
+				Assert.Equal(41 + 12, record.Length);
+				string path = Path.Combine(folder, "even.xls");
+				workbook.Save(path, SaveFormat.Excel97To2003);
+				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
+				string first;
+				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
+				{
+					first = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
+				}
+				// LibreOffice skips the record (it keeps no even-page texts from an .xls) and reads
+				// the rest of the sheet.
+				Assert.Matches("<oddHeader>&amp;C[^<]*Odd</oddHeader>", first);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		private static byte[] SaveWorkbookStream(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();

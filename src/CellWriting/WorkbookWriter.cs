@@ -452,7 +452,8 @@ namespace CellWriting
 		}
 
 		/// <summary>
-		/// HEADER, then FOOTER, each only when one of its left, centre and right sections has text.
+		/// HEADER, then FOOTER, each only when one of its left, centre and right sections has text,
+		/// then HEADERFOOTER.
 		/// </summary>
 		private static void WriteHeaderFooter(RecordWriter writer, PageSetup pageSetup)
 		{
@@ -469,6 +470,13 @@ namespace CellWriting
 					record.SetSections(sections);
 					record.WriteTo(writer);
 				}
+			}
+			// HEADERFOOTER ends the page settings block, only when even or first pages have texts.
+			if (pageSetup.method_25(true, HeaderFooterSection.Even) + pageSetup.method_25(false, HeaderFooterSection.Even) + pageSetup.method_25(true, HeaderFooterSection.First) + pageSetup.method_25(false, HeaderFooterSection.First) != "")
+			{
+				HeaderFooterExtRecord record = new HeaderFooterExtRecord();
+				record.FillFromPageSetup(pageSetup, null);
+				record.WriteTo(writer);
 			}
 		}
 

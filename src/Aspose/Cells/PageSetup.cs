@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using App.Formatting.Tokens;
 
 namespace Aspose.Cells
 {
@@ -16,6 +17,12 @@ namespace Aspose.Cells
 		private string[] headers = new string[3];
 
 		private string[] footers = new string[3];
+
+		private string[] evenHeaders = new string[3];
+
+		private string[] evenFooters = new string[3];
+
+		private bool isHFDiffOddEven;
 
 		internal PageSetup()
 		{
@@ -69,11 +76,66 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// True when even pages take the texts set by SetEvenHeader and SetEvenFooter.
+		/// </summary>
+		public bool IsHFDiffOddEven
+		{
+			get
+			{
+				return this.isHFDiffOddEven;
+			}
+			set
+			{
+				this.isHFDiffOddEven = value;
+			}
+		}
+
+		public void SetEvenHeader(int section, string headerScript)
+		{
+			this.evenHeaders[section] = headerScript;
+		}
+
+		public void SetEvenFooter(int section, string footerScript)
+		{
+			this.evenFooters[section] = footerScript;
+		}
+
+		/// <summary>
+		/// The whole header or footer text of odd (Item0), even or first pages; no first-page
+		/// texts are kept, so theirs is empty.
+		/// </summary>
+		internal string method_25(bool isHeader, HeaderFooterSection section)
+		{
+			if (section == HeaderFooterSection.First)
+			{
+				return "";
+			}
+			if (section == HeaderFooterSection.Even)
+			{
+				return Join(isHeader ? this.evenHeaders : this.evenFooters);
+			}
+			return this.GetText(isHeader);
+		}
+
+		/// <summary>
+		/// The flags of the HEADERFOOTER record: different odd and even pages (1), then scaled
+		/// with the document (4) and aligned with the margins (8), which are always on here.
+		/// </summary>
+		internal byte method_21()
+		{
+			return (byte)((this.isHFDiffOddEven ? 1 : 0) | 12);
+		}
+
+		/// <summary>
 		/// The whole header or footer text: each set section's text after its &L, &C or &R code.
 		/// </summary>
 		internal string GetText(bool isHeader)
 		{
-			string[] texts = isHeader ? this.headers : this.footers;
+			return Join(isHeader ? this.headers : this.footers);
+		}
+
+		private static string Join(string[] texts)
+		{
 			string text = "";
 			for (int i = 0; i < 3; i++)
 			{

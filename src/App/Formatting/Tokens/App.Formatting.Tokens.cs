@@ -247,7 +247,7 @@ namespace App.Formatting.Tokens {
         Item0, Item1 = 255, Item2 = 1, Item3 = 2, Item4 = 4, Item5 = 8, Item6 = 16, Item7 = 17, Item8 = 18, Item9 = 20, Item10 = 21
     }
     internal enum HeaderFooterSection {
-        Item0, Item1, Item2
+        Item0, Even, First
     }
     internal enum FileKind {
         Item0, Item1, Item2, Item3
