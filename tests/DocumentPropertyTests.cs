@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
 using System.Xml;
 using Aspose.Cells;
 using Aspose.Cells.Properties;
+using Aspose.Cells.Rendering;
 using Xunit;
 
 namespace Cells.Tests
@@ -74,25 +77,32 @@ namespace Cells.Tests
 			Assert.Equal(new DateTime(2020, 1, 31, 9, 5, 0), builtIn["createtime"].Value);
 		}
 
-		private const string ContentStart = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\"><office:body><office:spreadsheet>";
+		private const string Names = "xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\" xmlns:style=\"urn:oasis:names:tc:opendocument:xmlns:style:1.0\" xmlns:fo=\"urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0\"";
+
+		private const string ContentStart = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-content " + Names + "><office:body><office:spreadsheet>";
 
 		private const string ContentEnd = "</office:spreadsheet></office:body></office:document-content>";
 
 		private const string Meta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-meta xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\" xmlns:meta=\"urn:oasis:names:tc:opendocument:xmlns:meta:1.0\"><office:meta><dc:title>T</dc:title><meta:user-defined meta:name=\"Price\" meta:value-type=\"float\">3.5</meta:user-defined></office:meta></office:document-meta>";
 
 		/// <summary>
-		/// A zip with a mimetype, the spreadsheet body given and, when given, meta.xml.
+		/// A zip with a mimetype, the spreadsheet body given and, when given, meta.xml, content.xml's
+		/// automatic styles and styles.xml's master and automatic styles.
 		/// </summary>
-		private static MemoryStream MakeOds(string mimeType, string spreadsheet, string meta)
+		private static MemoryStream MakeOds(string mimeType, string spreadsheet, string meta, string automatic = null, string styles = null)
 		{
 			MemoryStream stream = new MemoryStream();
 			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
 			{
 				WriteEntry(zip, "mimetype", mimeType);
-				WriteEntry(zip, "content.xml", ContentStart + spreadsheet + ContentEnd);
+				WriteEntry(zip, "content.xml", ContentStart.Replace("<office:body>", automatic + "<office:body>") + spreadsheet + ContentEnd);
 				if (meta != null)
 				{
 					WriteEntry(zip, "meta.xml", meta);
+				}
+				if (styles != null)
+				{
+					WriteEntry(zip, "styles.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-styles " + Names + ">" + styles + "</office:document-styles>");
 				}
 			}
 			stream.Position = 0;
@@ -120,6 +130,85 @@ namespace Cells.Tests
 			Assert.Equal("T", workbook.BuiltInDocumentProperties.Title);
 			Assert.Equal(3.5, workbook.CustomDocumentProperties["Price"].Value);
 			Assert.Equal(PropertyType.Double, workbook.CustomDocumentProperties["Price"].Type);
+			Assert.Null(s.PageSetup.GetHeader(1));
+		}
+
+		[Fact]
+		public void MasterPagesGiveSheetsTheirPageLayoutHeadersAndFooters()
+		{
+			string styles = "<office:automatic-styles><style:page-layout style:name=\"pm1\"><style:page-layout-properties style:print-orientation=\"landscape\" fo:page-width=\"29.7cm\" fo:page-height=\"210mm\"/></style:page-layout></office:automatic-styles>"
+				+ "<office:master-styles><style:master-page style:name=\"Default\" style:page-layout-name=\"pm1\"><style:header><style:region-center><text:p>Budget</text:p></style:region-center></style:header>"
+				+ "<style:footer><style:region-left><text:p>Page <text:page-number>1</text:page-number></text:p></style:region-left></style:footer></style:master-page>"
+				+ "<style:master-page style:name=\"Report\"><style:header><style:region-right><text:p>Odd</text:p></style:region-right></style:header><style:header-left><style:region-right><text:p>Even</text:p></style:region-right></style:header-left>"
+				+ "<style:footer><style:region-left><text:p>R&amp;D <text:sheet-name>?</text:sheet-name></text:p><text:p><text:date/></text:p></style:region-left></style:footer><style:footer-left><style:region-left><text:p><text:page-count/></text:p></style:region-left></style:footer-left></style:master-page></office:master-styles>";
+			string automatic = "<office:automatic-styles><style:style style:name=\"ta1\" style:family=\"table\" style:master-page-name=\"Default\"/><style:style style:name=\"ta2\" style:family=\"table\" style:master-page-name=\"Report\"/></office:automatic-styles>";
+			string sheets = "<table:table table:name=\"S\" table:style-name=\"ta1\"><table:table-row><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>"
+				+ "<table:table table:name=\"E\" table:style-name=\"ta2\"/><table:table table:name=\"N\"/>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheets, null, automatic, styles), LoadFormat.ODS);
+			PageSetup page = workbook.Worksheets["S"].PageSetup;
+			Assert.Equal("Budget", page.GetHeader(1));
+			Assert.Equal("Page &P", page.GetFooter(0));
+			Assert.Equal(PageOrientationType.Landscape, page.Orientation);
+			Assert.Equal(PaperSizeType.PaperA4, page.PaperSize);
+			Assert.False(page.IsHFDiffOddEven);
+			ArrayList texts = new ArrayList();
+			new ArabicShaping.PageRenderer(workbook.Worksheets["S"], new ImageOrPrintOptions()).method_6(0, texts, new ArrayList());
+			Assert.Contains(texts.ToArray(), item => ((ArabicShaping.PageTextItem)item).Text == "Budget" && ((ArabicShaping.PageTextItem)item).Y < 50f);
+			Assert.Contains(texts.ToArray(), item => ((ArabicShaping.PageTextItem)item).Text == "Page 1" && ((ArabicShaping.PageTextItem)item).Y > 700f);
+			MemoryStream image = new MemoryStream();
+			new SheetRender(workbook.Worksheets["S"], new ImageOrPrintOptions()).ToImage(0, image);
+			using (Bitmap bitmap = new Bitmap(image))
+			{
+				// A4 across; "Budget" in the middle of the header band, nothing at its left.
+				Assert.Equal(new Size(1123, 794), bitmap.Size);
+				Assert.True(DarkPixels(bitmap, new Rectangle(520, 28, 80, 20)) > 20);
+				Assert.Equal(0, DarkPixels(bitmap, new Rectangle(67, 28, 150, 20)));
+			}
+			// Even pages differ only when both the header and the footer have left-page versions.
+			PageSetup report = workbook.Worksheets["E"].PageSetup;
+			Assert.True(report.IsHFDiffOddEven);
+			Assert.Equal("Odd", report.GetHeader(2));
+			Assert.Equal("&REven", report.method_25(true, App.Formatting.Tokens.HeaderFooterSection.Even));
+			Assert.Equal("&L&N", report.method_25(false, App.Formatting.Tokens.HeaderFooterSection.Even));
+			Assert.Equal("R&&D &A\n&D", report.GetFooter(0));
+			Assert.Equal(PageOrientationType.Portrait, report.Orientation);
+			Assert.Null(workbook.Worksheets["N"].PageSetup.GetHeader(1));
+		}
+
+		[Fact]
+		public void CellsTakeTheirOwnStyleElseTheirRowsElseTheirColumns()
+		{
+			string automatic = "<office:automatic-styles><style:style style:name=\"ce1\" style:family=\"table-cell\"><style:text-properties fo:font-weight=\"bold\"/></style:style>"
+				+ "<style:style style:name=\"ce2\" style:family=\"table-cell\"><style:text-properties fo:font-weight=\"normal\"/></style:style></office:automatic-styles>";
+			string sheet = "<table:table table:name=\"C\"><table:table-column table:default-cell-style-name=\"ce1\"/><table:table-column table:number-columns-repeated=\"2\" table:default-cell-style-name=\"ce2\"/>"
+				+ "<table:table-row><table:table-cell office:value-type=\"float\" office:value=\"1\"/><table:table-cell office:value-type=\"float\" office:value=\"2\"/></table:table-row>"
+				+ "<table:table-row><table:table-cell table:style-name=\"ce2\" office:value-type=\"float\" office:value=\"3\"/></table:table-row>"
+				+ "<table:table-row table:default-cell-style-name=\"ce1\"><table:table-cell/><table:table-cell office:value-type=\"float\" office:value=\"4\"/></table:table-row>"
+				+ "<table:table-row><table:table-cell office:value-type=\"date\" office:date-value=\"2020-01-31\"/></table:table-row></table:table>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null, automatic), LoadFormat.ODS);
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			Assert.True(cells["A1"].GetStyle().Font.IsBold);
+			Assert.False(cells["B1"].GetStyle().Font.IsBold);
+			Assert.False(cells["A2"].GetStyle().Font.IsBold);
+			Assert.True(cells["B3"].GetStyle().Font.IsBold);
+			Assert.True(cells["A4"].GetStyle().Font.IsBold);
+			Assert.Equal(new DateTime(2020, 1, 31), cells["A4"].Value);
+		}
+
+		private static int DarkPixels(Bitmap bitmap, Rectangle area)
+		{
+			int count = 0;
+			for (int y = area.Top; y < area.Bottom; y++)
+			{
+				for (int x = area.Left; x < area.Right; x++)
+				{
+					if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f)
+					{
+						count++;
+					}
+				}
+			}
+			return count;
 		}
 
 		[Fact]

@@ -91,8 +91,19 @@ namespace MetaXml
 				{
 					if (reader.LocalName() == "table")
 					{
+						Worksheet sheet = this.workbook.Worksheets[sheetIndex];
+						string styleName = reader.GetAttributeByName("table:style-name");
+						this.context.Sheet = sheet;
 						int row = 0;
-						this.ReadRows(reader, this.workbook.Worksheets[sheetIndex].Cells, ref row);
+						int column = 0;
+						this.ReadRows(reader, new WorksheetLayout(this.context, sheet), ref row, ref column);
+						// The table style's master page gives the sheet its page layout, headers and
+						// footers.
+						HeaderFooterSettings settings = (styleName == null) ? null : (HeaderFooterSettings)this.context.masterPages[styleName];
+						if (settings != null && !this.secondPass)
+						{
+							settings.ApplyTo(sheet.PageSetup, this.context);
+						}
 						sheetIndex++;
 					}
 					else
@@ -108,9 +119,11 @@ namespace MetaXml
 		}
 
 		/// <summary>
-		/// Rows sit in the table or in its header-rows, row-group and rows elements.
+		/// Rows sit in the table or in its header-rows, row-group and rows elements, columns in it
+		/// or its header-columns, column-group and columns elements. Columns and rows with a
+		/// default cell style go into the layout as spans.
 		/// </summary>
-		private void ReadRows(MarkupReader reader, Cells cells, ref int row)
+		private void ReadRows(MarkupReader reader, WorksheetLayout layout, ref int row, ref int column)
 		{
 			if (reader.IsEmptyElement())
 			{
@@ -125,14 +138,38 @@ namespace MetaXml
 				case "table-row":
 				{
 					int count = GetCount(reader, "table:number-rows-repeated");
-					this.ReadRow(reader, cells, row, count);
+					string style = reader.GetAttributeByName("table:default-cell-style-name");
+					if (style != null)
+					{
+						SpanDescriptor span = new SpanDescriptor();
+						span.firstIndex = row;
+						span.lastIndex = count;
+						span.text = style;
+						layout.Rows.Add(span);
+					}
+					this.ReadRow(reader, layout, row, count);
 					row += count;
+					break;
+				}
+				case "table-column":
+				{
+					int count = GetCount(reader, "table:number-columns-repeated");
+					int style = this.GetStyleIndex(reader.GetAttributeByName("table:default-cell-style-name"));
+					if (style != 15)
+					{
+						layout.SetRange(column, count).Style = style;
+					}
+					column += count;
+					reader.SkipElement();
 					break;
 				}
 				case "table-header-rows":
 				case "table-row-group":
 				case "table-rows":
-					this.ReadRows(reader, cells, ref row);
+				case "table-header-columns":
+				case "table-column-group":
+				case "table-columns":
+					this.ReadRows(reader, layout, ref row, ref column);
 					break;
 				default:
 					reader.SkipElement();
@@ -141,7 +178,7 @@ namespace MetaXml
 			}
 		}
 
-		private void ReadRow(MarkupReader reader, Cells cells, int row, int rowCount)
+		private void ReadRow(MarkupReader reader, WorksheetLayout layout, int row, int rowCount)
 		{
 			if (reader.IsEmptyElement())
 			{
@@ -156,7 +193,7 @@ namespace MetaXml
 				if (name == "table-cell" || name == "covered-table-cell")
 				{
 					int count = GetCount(reader, "table:number-columns-repeated");
-					this.ReadCell(reader, cells, row, rowCount, column, count);
+					this.ReadCell(reader, layout, row, rowCount, column, count);
 					column += count;
 				}
 				else
@@ -169,10 +206,17 @@ namespace MetaXml
 		/// <summary>
 		/// Puts the cell's value into every cell it repeats over. The value comes from the
 		/// office:value-type attributes; a string without office:string-value takes the text of
-		/// its paragraphs, joined by line breaks. A cell without value type stays empty.
+		/// its paragraphs, joined by line breaks. A cell without value type stays empty. The cell
+		/// takes its own style, else its row's default cell style, else its column's.
 		/// </summary>
-		private void ReadCell(MarkupReader reader, Cells cells, int row, int rowCount, int column, int columnCount)
+		private void ReadCell(MarkupReader reader, WorksheetLayout layout, int row, int rowCount, int column, int columnCount)
 		{
+			string styleName = reader.GetAttributeByName("table:style-name");
+			SpanDescriptor rowSpan = layout.GetRow(row);
+			if (styleName == null && rowSpan != null)
+			{
+				styleName = rowSpan.text;
+			}
 			string valueType = reader.GetAttributeByName("office:value-type");
 			object value = null;
 			bool usesDateSystem = false;
@@ -198,7 +242,7 @@ namespace MetaXml
 				value = reader.GetAttributeByName("office:string-value");
 				break;
 			}
-			string text = ReadParagraphs(reader);
+			string text = ReadParagraphs(reader, false);
 			if (valueType == "string" && value == null)
 			{
 				value = (text == null) ? "" : text;
@@ -207,6 +251,7 @@ namespace MetaXml
 			{
 				return;
 			}
+			Cells cells = layout.Sheet.Cells;
 			int lastRow = Math.Min(row + rowCount, 1048576);
 			int lastColumn = Math.Min(column + columnCount, 16384);
 			for (int i = row; i < lastRow; i++)
@@ -214,6 +259,12 @@ namespace MetaXml
 				for (int j = column; j < lastColumn; j++)
 				{
 					Cell cell = cells[i, j];
+					int style = (styleName == null) ? layout.GetRangeStyle(j) : this.GetStyleIndex(styleName);
+					if (style != 15)
+					{
+						// Before the value, so a date's number format goes into the cell's own entry.
+						cell.SetStyle(this.workbook.GetStyles()[style]);
+					}
 					if (value is double)
 					{
 						cell.PutValue((double)value);
@@ -234,6 +285,16 @@ namespace MetaXml
 			}
 		}
 
+		/// <summary>
+		/// The index in the workbook's style table of a cell style read from the package; 15, the
+		/// default cell format, for none.
+		/// </summary>
+		private int GetStyleIndex(string name)
+		{
+			object index = (name == null) ? null : this.context.styleRegistry.lookup[name];
+			return (index == null) ? 15 : (int)index;
+		}
+
 		private static int GetCount(MarkupReader reader, string name)
 		{
 			string text = reader.GetAttributeByName(name);
@@ -242,9 +303,10 @@ namespace MetaXml
 
 		/// <summary>
 		/// Reads past the current element and returns the text of its text:p children, or null
-		/// when it has none.
+		/// when it has none. With codes, the text is that of a header or footer: an ampersand is
+		/// doubled and the fields become their codes.
 		/// </summary>
-		private static string ReadParagraphs(MarkupReader reader)
+		internal static string ReadParagraphs(MarkupReader reader, bool codes)
 		{
 			if (reader.IsEmptyElement())
 			{
@@ -265,7 +327,7 @@ namespace MetaXml
 					{
 						text.Append('\n');
 					}
-					ReadInline(reader, text);
+					ReadInline(reader, text, codes);
 				}
 				else
 				{
@@ -277,10 +339,18 @@ namespace MetaXml
 
 		/// <summary>
 		/// Appends the text inside the current element: text nodes, spans, text:s (text:c spaces),
-		/// text:tab and text:line-break.
+		/// text:tab and text:line-break; with codes, the page number, page count, sheet name, date,
+		/// time and file name fields as &P, &N, &A, &D, &T and &F.
 		/// </summary>
-		private static void ReadInline(MarkupReader reader, StringBuilder text)
+		private static void ReadInline(MarkupReader reader, StringBuilder text, bool codes)
 		{
+			int field = codes ? Array.IndexOf(Fields, reader.LocalName()) : -1;
+			if (field != -1)
+			{
+				text.Append('&').Append("PNADTF"[field]);
+				reader.SkipElement();
+				return;
+			}
 			if (reader.IsEmptyElement())
 			{
 				switch (reader.LocalName())
@@ -306,13 +376,13 @@ namespace MetaXml
 				case XmlNodeKind.const_0:
 					return;
 				case XmlNodeKind.const_1:
-					ReadInline(reader, text);
+					ReadInline(reader, text, codes);
 					break;
 				case XmlNodeKind.const_4:
 					reader.Read();
 					return;
 				case XmlNodeKind.const_3:
-					text.Append(reader.Value);
+					text.Append(codes ? reader.Value.Replace("&", "&&") : reader.Value);
 					reader.Read();
 					break;
 				default:
@@ -321,5 +391,7 @@ namespace MetaXml
 				}
 			}
 		}
+
+		private static readonly string[] Fields = { "page-number", "page-count", "sheet-name", "date", "time", "file-name" };
 	}
 }

@@ -36,6 +36,7 @@ namespace MetaXml
 				WorkbookReader reader = new WorkbookReader(package, this.workbook);
 				reader.Read();
 				this.ReadCoreParts();
+				new StylePartReader(this.context).Read(package);
 				this.ReadSheets(false);
 				this.ReadAuxiliaryParts();
 				// Sheets are read twice, before and after the auxiliary parts, and all these

@@ -1,7 +1,6 @@
 namespace Metadata;
 
 using ns20;
-using ns65;
 
 internal class HeaderFooterSettings
 {

@@ -1,7 +1,5 @@
 namespace Metadata;
 
-using ns65;
-
 /// <summary>
 /// Holds a text with a first and a last index.
 /// </summary>

@@ -1,6 +1,5 @@
 namespace Metadata;
 
-using ns65;
 using System.Collections;
 
 internal class StyleRegistry
