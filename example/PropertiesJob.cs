@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Text;
 using Aspose.Cells;
 using Aspose.Cells.Properties;
+using Aspose.Cells.Rendering;
 
 namespace Example
 {
@@ -12,7 +13,9 @@ namespace Example
 		/// <summary>
 		/// Sets built-in and custom document properties of a workbook, looks them up by name and
 		/// removes one; then writes a small OpenDocument spreadsheet (properties.ods) and opens it,
-		/// printing its sheets, cell values and document properties.
+		/// printing its sheets, cell values and document properties; then one with a master page
+		/// (master-page.ods), printing the page settings it gives its sheet, drawing the sheet's first
+		/// page (master-page.png) and saving it as master-page.xls.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -55,6 +58,27 @@ namespace Example
 				Worksheet sheet = opened.Worksheets[0];
 				Console.WriteLine("Properties: opened " + path + ": sheet \"" + sheet.Name + "\", A1 = " + sheet.Cells["A1"].Value + ", B1 = " + sheet.Cells["B1"].Value + ", C1 = " + ((DateTime)sheet.Cells["C1"].Value).ToString("yyyy-MM-dd"));
 				Console.WriteLine("Properties: opened Title \"" + opened.BuiltInDocumentProperties.Title + "\", custom Price = " + opened.CustomDocumentProperties["Price"].Value + " (" + opened.CustomDocumentProperties["Price"].Type + ")");
+			}
+
+			string names = "xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:style=\"urn:oasis:names:tc:opendocument:xmlns:style:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\" xmlns:fo=\"urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0\"";
+			path = Path.Combine(outputFolder, "master-page.ods");
+			File.Delete(path);
+			using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+			{
+				WriteEntry(zip, "mimetype", "application/vnd.oasis.opendocument.spreadsheet");
+				WriteEntry(zip, "content.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-content " + names + "><office:automatic-styles><style:style style:name=\"ta1\" style:family=\"table\" style:master-page-name=\"Default\"/></office:automatic-styles>"
+					+ "<office:body><office:spreadsheet><table:table table:name=\"Budget\" table:style-name=\"ta1\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"120\"/></table:table-row></table:table></office:spreadsheet></office:body></office:document-content>");
+				WriteEntry(zip, "styles.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document-styles " + names + "><office:automatic-styles><style:page-layout style:name=\"pm1\"><style:page-layout-properties style:print-orientation=\"landscape\"/></style:page-layout></office:automatic-styles>"
+					+ "<office:master-styles><style:master-page style:name=\"Default\" style:page-layout-name=\"pm1\"><style:header><style:region-center><text:p>Budget</text:p></style:region-center></style:header><style:header-left><style:region-center><text:p>Even</text:p></style:region-center></style:header-left>"
+					+ "<style:footer><style:region-left><text:p>Page <text:page-number>1</text:page-number></text:p></style:region-left></style:footer><style:footer-left><style:region-left><text:p>Page <text:page-number>2</text:page-number></text:p></style:region-left></style:footer-left></style:master-page></office:master-styles></office:document-styles>");
+			}
+			using (FileStream stream = File.OpenRead(path))
+			{
+				Workbook opened = new Workbook(stream, LoadFormat.ODS);
+				PageSetup page = opened.Worksheets[0].PageSetup;
+				Console.WriteLine("Properties: opened " + path + ": header centre \"" + page.GetHeader(1) + "\", footer left \"" + page.GetFooter(0) + "\", " + page.Orientation + ", IsHFDiffOddEven " + page.IsHFDiffOddEven);
+				new SheetRender(opened.Worksheets[0], new ImageOrPrintOptions()).ToImage(0, Path.Combine(outputFolder, "master-page.png"));
+				opened.Save(Path.Combine(outputFolder, "master-page.xls"), SaveFormat.Excel97To2003);
 			}
 		}
 

@@ -139,7 +139,7 @@ namespace Cells.Tests
 			string styles = "<office:automatic-styles><style:page-layout style:name=\"pm1\"><style:page-layout-properties style:print-orientation=\"landscape\" fo:page-width=\"29.7cm\" fo:page-height=\"210mm\"/></style:page-layout></office:automatic-styles>"
 				+ "<office:master-styles><style:master-page style:name=\"Default\" style:page-layout-name=\"pm1\"><style:header><style:region-center><text:p>Budget</text:p></style:region-center></style:header>"
 				+ "<style:footer><style:region-left><text:p>Page <text:page-number>1</text:page-number></text:p></style:region-left></style:footer></style:master-page>"
-				+ "<style:master-page style:name=\"Report\"><style:header><style:region-right><text:p>Odd</text:p></style:region-right></style:header><style:header-left><style:region-right><text:p>Even</text:p></style:region-right></style:header-left>"
+				+ "<style:master-page style:name=\"Report\"><style:header><style:region-right><text:p>Odd</text:p></style:region-right></style:header><style:header-left><text:p>Even</text:p></style:header-left>"
 				+ "<style:footer><style:region-left><text:p>R&amp;D <text:sheet-name>?</text:sheet-name></text:p><text:p><text:date/></text:p></style:region-left></style:footer><style:footer-left><style:region-left><text:p><text:page-count/></text:p></style:region-left></style:footer-left></style:master-page></office:master-styles>";
 			string automatic = "<office:automatic-styles><style:style style:name=\"ta1\" style:family=\"table\" style:master-page-name=\"Default\"/><style:style style:name=\"ta2\" style:family=\"table\" style:master-page-name=\"Report\"/></office:automatic-styles>";
 			string sheets = "<table:table table:name=\"S\" table:style-name=\"ta1\"><table:table-row><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>"
@@ -161,14 +161,15 @@ namespace Cells.Tests
 			{
 				// A4 across; "Budget" in the middle of the header band, nothing at its left.
 				Assert.Equal(new Size(1123, 794), bitmap.Size);
-				Assert.True(DarkPixels(bitmap, new Rectangle(520, 28, 80, 20)) > 20);
-				Assert.Equal(0, DarkPixels(bitmap, new Rectangle(67, 28, 150, 20)));
+				Assert.True(PageTests.DarkPixels(bitmap, new Rectangle(520, 28, 80, 20)) > 20);
+				Assert.Equal(0, PageTests.DarkPixels(bitmap, new Rectangle(67, 28, 150, 20)));
 			}
-			// Even pages differ only when both the header and the footer have left-page versions.
+			// Even pages differ only when both the header and the footer have left-page versions;
+			// paragraphs outside the regions are the centre's.
 			PageSetup report = workbook.Worksheets["E"].PageSetup;
 			Assert.True(report.IsHFDiffOddEven);
 			Assert.Equal("Odd", report.GetHeader(2));
-			Assert.Equal("&REven", report.method_25(true, App.Formatting.Tokens.HeaderFooterSection.Even));
+			Assert.Equal("&CEven", report.method_25(true, App.Formatting.Tokens.HeaderFooterSection.Even));
 			Assert.Equal("&L&N", report.method_25(false, App.Formatting.Tokens.HeaderFooterSection.Even));
 			Assert.Equal("R&&D &A\n&D", report.GetFooter(0));
 			Assert.Equal(PageOrientationType.Portrait, report.Orientation);
@@ -195,21 +196,6 @@ namespace Cells.Tests
 			Assert.Equal(new DateTime(2020, 1, 31), cells["A4"].Value);
 		}
 
-		private static int DarkPixels(Bitmap bitmap, Rectangle area)
-		{
-			int count = 0;
-			for (int y = area.Top; y < area.Bottom; y++)
-			{
-				for (int x = area.Left; x < area.Right; x++)
-				{
-					if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f)
-					{
-						count++;
-					}
-				}
-			}
-			return count;
-		}
 
 		[Fact]
 		public void RepeatedRowsAndCellsFillEachCellAndTextJoinsParagraphs()

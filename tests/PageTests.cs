@@ -31,7 +31,7 @@ namespace Cells.Tests
 			return sheet;
 		}
 
-		private static int DarkPixels(Bitmap bitmap, Rectangle area)
+		internal static int DarkPixels(Bitmap bitmap, Rectangle area)
 		{
 			int count = 0;
 			for (int y = area.Top; y < area.Bottom; y++)

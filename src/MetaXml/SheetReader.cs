@@ -342,7 +342,7 @@ namespace MetaXml
 		/// text:tab and text:line-break; with codes, the page number, page count, sheet name, date,
 		/// time and file name fields as &P, &N, &A, &D, &T and &F.
 		/// </summary>
-		private static void ReadInline(MarkupReader reader, StringBuilder text, bool codes)
+		internal static void ReadInline(MarkupReader reader, StringBuilder text, bool codes)
 		{
 			int field = codes ? Array.IndexOf(Fields, reader.LocalName()) : -1;
 			if (field != -1)

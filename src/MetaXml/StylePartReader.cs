@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.Text;
 using Aspose.Cells;
 using App.Records;
 using Markup;
@@ -222,7 +223,14 @@ namespace MetaXml
 				while (DocumentHelpers.TryReadValue(reader))
 				{
 					int index = Array.IndexOf(Regions, reader.LocalName());
-					if (index == -1)
+					if (reader.LocalName() == "p")
+					{
+						// Paragraphs outside the regions are the centre's.
+						StringBuilder text = new StringBuilder((texts[1] == null) ? "" : texts[1] + "\n");
+						SheetReader.ReadInline(reader, text, true);
+						texts[1] = text.ToString();
+					}
+					else if (index == -1)
 					{
 						reader.SkipElement();
 					}
