@@ -688,6 +688,336 @@ namespace App.Shapes
 					ShapeRenderer2.PaintShapeKind168(graphics, this);
 				}
 				break;
+			case AutoShapeType.SmileyFace:
+				ShapeRenderer2.PaintShapeKind26(graphics, this);
+				break;
+			case AutoShapeType.SnipSingleCornerRectangle:
+				ShapeRenderer2.PaintShapeKind28(graphics, this);
+				break;
+			case AutoShapeType.RightTriangle:
+				ShapeRenderer2.PaintShapeKind30(graphics, this);
+				break;
+			case AutoShapeType.Parallelogram:
+				ShapeRenderer2.PaintShapeKind31(graphics, this);
+				break;
+			case AutoShapeType.Octagon:
+				ShapeRenderer2.PaintShapeKind36(graphics, this);
+				break;
+			case AutoShapeType.SnipDiagonalCornerRectangle:
+				ShapeRenderer2.PaintShapeKind38(graphics, this);
+				break;
+			case AutoShapeType.SnipAndRoundSingleCornerRectangle:
+				ShapeRenderer2.PaintShapeKind39(graphics, this);
+				break;
+			case AutoShapeType.RoundSingleCornerRectangle:
+				ShapeRenderer2.PaintShapeKind40(graphics, this);
+				break;
+			case AutoShapeType.RoundSameSideCornerRectangle:
+				ShapeRenderer2.PaintShapeKind41(graphics, this);
+				break;
+			case AutoShapeType.RoundDiagonalCornerRectangle:
+				ShapeRenderer2.PaintShapeKind42(graphics, this);
+				break;
+			case AutoShapeType.Chord:
+				ShapeRenderer2.PaintShapeKind46(graphics, this);
+				break;
+			case AutoShapeType.Corner:
+				ShapeRenderer2.PaintShapeKind49(graphics, this);
+				break;
+			case AutoShapeType.NonIsoscelesTrapezoid:
+				ShapeRenderer2.PaintShapeKind51(graphics, this);
+				break;
+			case AutoShapeType.Cube:
+				ShapeRenderer2.PaintShapeKind52(graphics, this);
+				break;
+			case AutoShapeType.Can:
+				ShapeRenderer2.PaintShapeKind53(graphics, this);
+				break;
+			case AutoShapeType.FlowChartOr:
+				ShapeRenderer2.PaintShapeKind54(graphics, this);
+				break;
+			case AutoShapeType.Plus:
+				ShapeRenderer2.PaintShapeKind55(graphics, this);
+				break;
+			case AutoShapeType.DiagonalStripe:
+				ShapeRenderer2.PaintShapeKind56(graphics, this);
+				break;
+			case AutoShapeType.Frame:
+				ShapeRenderer2.PaintShapeKind57(graphics, this);
+				break;
+			case AutoShapeType.Plaque:
+				ShapeRenderer2.PaintShapeKind58(graphics, this);
+				break;
+			case AutoShapeType.BlockArc:
+				ShapeRenderer2.PaintShapeKind59(graphics, this);
+				break;
+			case AutoShapeType.Heart:
+				ShapeRenderer2.PaintShapeKind60(graphics, this);
+				break;
+			case AutoShapeType.HalfFrame:
+				ShapeRenderer2.PaintShapeKind61(graphics, this);
+				break;
+			case AutoShapeType.ElbowConnector:
+				ShapeRenderer2.PaintShapeKind62(graphics, this);
+				break;
+			case AutoShapeType.BentConnector2:
+				ShapeRenderer2.PaintShapeKind63(graphics, this);
+				break;
+			case AutoShapeType.BentConnector4:
+				ShapeRenderer2.PaintShapeKind64(graphics, this);
+				break;
+			case AutoShapeType.BentConnector5:
+				ShapeRenderer2.PaintShapeKind65(graphics, this);
+				break;
+			case AutoShapeType.MathPlus:
+				ShapeRenderer2.PaintShapeKind68(graphics, this);
+				break;
+			case AutoShapeType.MathMinus:
+				ShapeRenderer2.PaintShapeKind69(graphics, this);
+				break;
+			case AutoShapeType.MathMultiply:
+				ShapeRenderer2.PaintShapeKind70(graphics, this);
+				break;
+			case AutoShapeType.MathEqual:
+				ShapeRenderer2.PaintShapeKind71(graphics, this);
+				break;
+			case AutoShapeType.MathDivide:
+				ShapeRenderer2.PaintShapeKind72(graphics, this);
+				break;
+			case AutoShapeType.Heptagon:
+				ShapeRenderer2.PaintShapeKind75(graphics, this);
+				break;
+			case AutoShapeType.Decagon:
+				ShapeRenderer2.PaintShapeKind76(graphics, this);
+				break;
+			case AutoShapeType.Dodecagon:
+				ShapeRenderer2.PaintShapeKind77(graphics, this);
+				break;
+			case AutoShapeType.Pie:
+				ShapeRenderer2.PaintShapeKind78(graphics, this);
+				break;
+			case AutoShapeType.Teardrop:
+				ShapeRenderer2.PaintShapeKind80(graphics, this);
+				break;
+			case AutoShapeType.LightningBolt:
+				ShapeRenderer2.PaintShapeKind82(graphics, this);
+				break;
+			case AutoShapeType.Bevel:
+				ShapeRenderer2.PaintShapeKind83(graphics, this);
+				break;
+			case AutoShapeType.Donut:
+				ShapeRenderer2.PaintShapeKind84(graphics, this);
+				break;
+			case AutoShapeType.NoSmoking:
+				ShapeRenderer2.PaintShapeKind85(graphics, this);
+				break;
+			case AutoShapeType.FoldedCorner:
+				ShapeRenderer2.PaintShapeKind86(graphics, this);
+				break;
+			case AutoShapeType.FlowChartProcess:
+				ShapeRenderer2.PaintShapeKind87(graphics, this);
+				break;
+			case AutoShapeType.FlowChartPredefinedProcess:
+				ShapeRenderer2.PaintShapeKind88(graphics, this);
+				break;
+			case AutoShapeType.FlowChartInternalStorage:
+				ShapeRenderer2.PaintShapeKind89(graphics, this);
+				break;
+			case AutoShapeType.FlowChartTerminator:
+				ShapeRenderer2.PaintShapeKind90(graphics, this);
+				break;
+			case AutoShapeType.FlowChartManualInput:
+				ShapeRenderer2.PaintShapeKind91(graphics, this);
+				break;
+			case AutoShapeType.FlowChartManualOperation:
+				ShapeRenderer2.PaintShapeKind92(graphics, this);
+				break;
+			case AutoShapeType.FlowChartOffpageConnector:
+				ShapeRenderer2.PaintShapeKind93(graphics, this);
+				break;
+			case AutoShapeType.FlowChartPunchedCard:
+				ShapeRenderer2.PaintShapeKind94(graphics, this);
+				break;
+			case AutoShapeType.FlowChartPunchedTape:
+				ShapeRenderer2.PaintShapeKind95(graphics, this);
+				break;
+			case AutoShapeType.FlowChartSummingJunction:
+				ShapeRenderer2.PaintShapeKind96(graphics, this);
+				break;
+			case AutoShapeType.FlowChartCollate:
+				ShapeRenderer2.PaintShapeKind97(graphics, this);
+				break;
+			case AutoShapeType.FlowChartSort:
+				ShapeRenderer2.PaintShapeKind98(graphics, this);
+				break;
+			case AutoShapeType.FlowChartMerge:
+				ShapeRenderer2.PaintShapeKind99(graphics, this);
+				break;
+			case AutoShapeType.FlowChartOnlineStorage:
+				ShapeRenderer2.PaintShapeKind100(graphics, this);
+				break;
+			case AutoShapeType.FlowChartDelay:
+				ShapeRenderer2.PaintShapeKind101(graphics, this);
+				break;
+			case AutoShapeType.FlowChartMagneticTape:
+				ShapeRenderer2.PaintShapeKind102(graphics, this);
+				break;
+			case AutoShapeType.FlowChartMagneticDisk:
+				ShapeRenderer2.PaintShapeKind103(graphics, this);
+				break;
+			case AutoShapeType.FlowChartMagneticDrum:
+				ShapeRenderer2.PaintShapeKind104(graphics, this);
+				break;
+			case AutoShapeType.FlowChartDisplay:
+				ShapeRenderer2.PaintShapeKind105(graphics, this);
+				break;
+			case AutoShapeType.IrregularSeal1:
+				ShapeRenderer2.PaintShapeKind106(graphics, this);
+				break;
+			case AutoShapeType.IrregularSeal2:
+				ShapeRenderer2.PaintShapeKind107(graphics, this);
+				break;
+			case AutoShapeType.Cloud:
+				ShapeRenderer2.PaintShapeKind109(graphics, this);
+				break;
+			case AutoShapeType.Sun:
+				ShapeRenderer2.PaintShapeKind110(graphics, this);
+				break;
+			case AutoShapeType.Moon:
+				ShapeRenderer2.PaintShapeKind111(graphics, this);
+				break;
+			case AutoShapeType.BentArrow:
+				ShapeRenderer2.PaintShapeKind112(graphics, this);
+				break;
+			case AutoShapeType.UturnArrow:
+				ShapeRenderer2.PaintShapeKind113(graphics, this);
+				break;
+			case AutoShapeType.LeftUpArrow:
+				ShapeRenderer2.PaintShapeKind114(graphics, this);
+				break;
+			case AutoShapeType.BentUpArrow:
+				ShapeRenderer2.PaintShapeKind115(graphics, this);
+				break;
+			case AutoShapeType.LeftRightUpArrow:
+				ShapeRenderer2.PaintShapeKind116(graphics, this);
+				break;
+			case AutoShapeType.StripedRightArrow:
+				ShapeRenderer2.PaintShapeKind118(graphics, this);
+				break;
+			case AutoShapeType.Chevron:
+				ShapeRenderer2.PaintShapeKind119(graphics, this);
+				break;
+			case AutoShapeType.NotchedRightArrow:
+				ShapeRenderer2.PaintShapeKind120(graphics, this);
+				break;
+			case AutoShapeType.UpDownArrow:
+				ShapeRenderer2.PaintShapeKind121(graphics, this);
+				break;
+			case AutoShapeType.LeftRightArrow:
+				ShapeRenderer2.PaintShapeKind122(graphics, this);
+				break;
+			case AutoShapeType.Star4:
+				ShapeRenderer2.PaintShapeKind123(graphics, this);
+				break;
+			case AutoShapeType.Star6:
+				ShapeRenderer2.PaintShapeKind125(graphics, this);
+				break;
+			case AutoShapeType.Star7:
+				ShapeRenderer2.PaintShapeKind126(graphics, this);
+				break;
+			case AutoShapeType.Star8:
+				ShapeRenderer2.PaintShapeKind127(graphics, this);
+				break;
+			case AutoShapeType.Star10:
+				ShapeRenderer2.PaintShapeKind128(graphics, this);
+				break;
+			case AutoShapeType.Star12:
+				ShapeRenderer2.PaintShapeKind129(graphics, this);
+				break;
+			case AutoShapeType.Star16:
+				ShapeRenderer2.PaintShapeKind130(graphics, this);
+				break;
+			case AutoShapeType.Star24:
+				ShapeRenderer2.PaintShapeKind131(graphics, this);
+				break;
+			case AutoShapeType.Star32:
+				ShapeRenderer2.PaintShapeKind132(graphics, this);
+				break;
+			case AutoShapeType.FlowChartDocument:
+				ShapeRenderer2.PaintShapeKind134(graphics, this);
+				break;
+			case AutoShapeType.FlowChartMultidocument:
+				ShapeRenderer2.PaintShapeKind135(graphics, this);
+				break;
+			case AutoShapeType.FlowChartInputOutput:
+				ShapeRenderer2.PaintShapeKind136(graphics, this);
+				break;
+			case AutoShapeType.HomePlate:
+				ShapeRenderer2.PaintShapeKind137(graphics, this);
+				break;
+			case AutoShapeType.MathNotEqual:
+				ShapeRenderer2.PaintShapeKind138(graphics, this);
+				break;
+			case AutoShapeType.BorderCallout1:
+				ShapeRenderer2.PaintShapeKind144(graphics, this);
+				break;
+			case AutoShapeType.BorderCallout2:
+				ShapeRenderer2.PaintShapeKind146(graphics, this);
+				break;
+			case AutoShapeType.Callout2:
+				ShapeRenderer2.PaintShapeKind147(graphics, this);
+				break;
+			case AutoShapeType.Callout3:
+				ShapeRenderer2.PaintShapeKind149(graphics, this);
+				break;
+			case AutoShapeType.AccentBorderCallout1:
+				ShapeRenderer2.PaintShapeKind150(graphics, this);
+				break;
+			case AutoShapeType.AccentCallout1:
+				ShapeRenderer2.PaintShapeKind151(graphics, this);
+				break;
+			case AutoShapeType.AccentBorderCallout2:
+				ShapeRenderer2.PaintShapeKind152(graphics, this);
+				break;
+			case AutoShapeType.AccentCallout2:
+				ShapeRenderer2.PaintShapeKind153(graphics, this);
+				break;
+			case AutoShapeType.AccentBorderCallout3:
+				ShapeRenderer2.PaintShapeKind154(graphics, this);
+				break;
+			case AutoShapeType.AccentCallout3:
+				ShapeRenderer2.PaintShapeKind155(graphics, this);
+				break;
+			case AutoShapeType.VerticalScroll:
+				ShapeRenderer2.PaintShapeKind157(graphics, this);
+				break;
+			case AutoShapeType.HorizontalScroll:
+				ShapeRenderer2.PaintShapeKind158(graphics, this);
+				break;
+			case AutoShapeType.DownRibbon:
+				ShapeRenderer2.PaintShapeKind159(graphics, this);
+				break;
+			case AutoShapeType.UpRibbon:
+				ShapeRenderer2.PaintShapeKind160(graphics, this);
+				break;
+			case AutoShapeType.Wave:
+				ShapeRenderer2.PaintShapeKind161(graphics, this);
+				break;
+			case AutoShapeType.DoubleWave:
+				ShapeRenderer2.PaintShapeKind162(graphics, this);
+				break;
+			case AutoShapeType.CurvedConnector:
+				ShapeRenderer2.PaintShapeKind163(graphics, this);
+				break;
+			case AutoShapeType.CurvedConnector2:
+				ShapeRenderer2.PaintShapeKind164(graphics, this);
+				break;
+			case AutoShapeType.LineInv:
+				ShapeRenderer2.PaintShapeKind171(graphics, this);
+				break;
+			case AutoShapeType.CurvedConnector4:
+				ShapeRenderer2.PaintShapeKind172(graphics, this);
+				break;
 			}
 		}
 
