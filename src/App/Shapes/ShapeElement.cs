@@ -472,7 +472,7 @@ namespace App.Shapes
 		/// </summary>
 		internal void method_46()
 		{
-			this.bounds = this.GetBounds();
+			this.bounds = this.GetPresetBounds();
 			foreach (ShapeElement child in this.arrayList_1)
 			{
 				child.method_46();
@@ -483,6 +483,49 @@ namespace App.Shapes
 				}
 				this.bounds = RectangleF.Union(this.bounds, childBounds);
 			}
+		}
+
+		/// <summary>
+		/// The box of an auto shape whose preset reaches past it: a callout's tip or leader, a
+		/// connector's bends, a line's ends and arrowheads, through the ShapeRenderer3 helper that
+		/// reads the preset's adjust values (its defaults when there are none). Else the box itself.
+		/// </summary>
+		private RectangleF GetPresetBounds()
+		{
+			if (this.kind != ShapeKind.const_22 && this.kind != ShapeKind.const_23)
+			{
+				return this.GetBounds();
+			}
+			switch (this.AutoShapeType)
+			{
+			case AutoShapeType.RectangularCallout:
+			case AutoShapeType.RoundedRectangularCallout:
+				return ShapeRenderer3.GetAdjustedShapeBounds(this, false);
+			case AutoShapeType.OvalCallout:
+				return ShapeRenderer3.GetDonutBounds(this);
+			case AutoShapeType.BorderCallout1:
+			case AutoShapeType.AccentCallout1:
+			case AutoShapeType.AccentBorderCallout1:
+				return ShapeRenderer3.GetTextRectangleBounds(this);
+			case AutoShapeType.BorderCallout2:
+			case AutoShapeType.Callout2:
+			case AutoShapeType.AccentCallout2:
+			case AutoShapeType.AccentBorderCallout2:
+				return ShapeRenderer3.GetTrapezoidBounds(this);
+			case AutoShapeType.Callout3:
+			case AutoShapeType.AccentCallout3:
+			case AutoShapeType.AccentBorderCallout3:
+				return ShapeRenderer3.GetWedgeBounds(this);
+			case AutoShapeType.ElbowConnector:
+				return ShapeRenderer3.GetArcPresetBounds(this);
+			case AutoShapeType.BentConnector4:
+				return ShapeRenderer3.GetBlockArcBounds(this);
+			case AutoShapeType.Line:
+			case AutoShapeType.StraightConnector:
+			case AutoShapeType.LineInv:
+				return ShapeRenderer3.GetLineArrowBounds(this);
+			}
+			return this.GetBounds();
 		}
 
 		/// <summary>
