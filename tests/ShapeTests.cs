@@ -432,5 +432,80 @@ namespace Cells.Tests
 			Assert.Equal(new Size((int)Math.Ceiling(20 + text.Width) + 3, (int)Math.Ceiling(10 + text.Height) + 3), bitmap.Size);
 			Assert.True(DarkPixels(bitmap, new Rectangle(10, 5, bitmap.Width - 20, bitmap.Height - 10)) > 50);
 		}
+
+		/// <summary>
+		/// A preset made through the public adder at A1, 120x80 with the default fill and line.
+		/// </summary>
+		private static Shape Preset(AutoShapeType type)
+		{
+			return new Workbook().Worksheets[0].Shapes.AddAutoShape(type, 0, 0, 0, 0, 80, 120);
+		}
+
+		private static Bitmap PresetImage(AutoShapeType type)
+		{
+			return Preset(type).ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+		}
+
+		[Fact]
+		public void SmileyFaceHasTwoEyesAndAMouth()
+		{
+			Bitmap bitmap = PresetImage(AutoShapeType.SmileyFace);
+			Assert.NotEqual(0, bitmap.GetPixel(40, 25).A);
+			Assert.NotEqual(0, bitmap.GetPixel(80, 25).A);
+			Assert.Equal(0, bitmap.GetPixel(60, 25).A);
+			Assert.Contains(Enumerable.Range(45, 25), y => bitmap.GetPixel(60, y).A != 0);
+		}
+
+		[Fact]
+		public void EightPointStarOutlineHasSixteenVertices()
+		{
+			Shape star = Preset(AutoShapeType.Star8);
+			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			ShapeExport.ShapeRenderer.LoadShapeProperties(star, element);
+			IGraphicsContext context = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 120, 80, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, element);
+			GraphicsPath path = new EightPointStar(context, 0f, 0f, element).CreatePath(new RectangleF(0f, 0f, 120f, 80f));
+			Assert.Equal(16, new System.Collections.Generic.HashSet<PointF>(path.PathPoints).Count);
+			Assert.Equal(Color.Red.ToArgb(), RedShapeImage(star).GetPixel(60, 40).ToArgb());
+		}
+
+		[Fact]
+		public void ChevronPointsOutOnTheRightAndInOnTheLeftWithinItsBox()
+		{
+			Shape chevron = Preset(AutoShapeType.Chevron);
+			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), chevron.Calculate());
+			Bitmap bitmap = RedShapeImage(chevron);
+			Assert.Equal(0, bitmap.GetPixel(20, 40).A);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(100, 40).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 3).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(110, 3).A);
+		}
+
+		[Fact]
+		public void WedgeCalloutBoundsAndImageHoldItsTip()
+		{
+			// The tip stands 20.473% of the width left of the centre and 61.957% of the height
+			// below it: at (35.4, 89.6).
+			Shape callout = Preset(AutoShapeType.RectangularCallout);
+			Assert.True(callout.Calculate().Bottom >= 89.5f);
+			Bitmap bitmap = callout.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.NotEqual(0, bitmap.GetPixel(35, 88).A);
+		}
+
+		[Fact]
+		public void FlowChartOrCrossesAtItsCentre()
+		{
+			Bitmap bitmap = PresetImage(AutoShapeType.FlowChartOr);
+			Assert.NotEqual(0, bitmap.GetPixel(60, 40).A);
+			Assert.NotEqual(0, bitmap.GetPixel(60, 10).A);
+			Assert.Equal(0, bitmap.GetPixel(30, 20).A);
+		}
+
+		[Fact]
+		public void LeftBracePointsLeftAtMidHeight()
+		{
+			Bitmap bitmap = PresetImage(AutoShapeType.LeftBrace);
+			Assert.NotEqual(0, bitmap.GetPixel(1, 40).A);
+			Assert.Equal(0, bitmap.GetPixel(1, 10).A);
+		}
 	}
 }
