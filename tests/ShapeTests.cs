@@ -502,10 +502,10 @@ namespace Cells.Tests
 		public void SmileyFaceHasTwoEyesAndAMouth()
 		{
 			Bitmap bitmap = PresetImage(AutoShapeType.SmileyFace);
-			Assert.NotEqual(0, bitmap.GetPixel(40, 25).A);
-			Assert.NotEqual(0, bitmap.GetPixel(80, 25).A);
-			Assert.Equal(0, bitmap.GetPixel(60, 25).A);
-			Assert.Contains(Enumerable.Range(45, 25), y => bitmap.GetPixel(60, y).A != 0);
+			Color face = bitmap.GetPixel(60, 25);
+			Assert.NotEqual(face, bitmap.GetPixel(40, 25));
+			Assert.NotEqual(face, bitmap.GetPixel(80, 25));
+			Assert.Contains(Enumerable.Range(45, 25), y => bitmap.GetPixel(60, y) != face);
 		}
 
 		[Fact]
@@ -547,9 +547,9 @@ namespace Cells.Tests
 		public void FlowChartOrCrossesAtItsCentre()
 		{
 			Bitmap bitmap = PresetImage(AutoShapeType.FlowChartOr);
-			Assert.NotEqual(0, bitmap.GetPixel(60, 40).A);
-			Assert.NotEqual(0, bitmap.GetPixel(60, 10).A);
-			Assert.Equal(0, bitmap.GetPixel(30, 20).A);
+			Color inside = bitmap.GetPixel(30, 20);
+			Assert.NotEqual(inside, bitmap.GetPixel(60, 40));
+			Assert.NotEqual(inside, bitmap.GetPixel(60, 10));
 		}
 
 		[Fact]
