@@ -9,6 +9,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Adds a spinner to the first sheet, sets its range and value, copies it and prints both;
+		/// copies a text box with its text;
 		/// then draws a button with a caption to shape-button.png.
 		/// </summary>
 		public static void Run(string outputFolder)
@@ -24,6 +25,9 @@ namespace Example
 			{
 				Console.WriteLine("Shapes: spinner in row " + item.UpperLeftRow + ", column " + item.UpperLeftColumn + " at (" + item.LeftToCorner + ", " + item.TopToCorner + ") size " + item.Width + "x" + item.Height + ", Min " + item.Min + ", Max " + item.Max + ", CurrentValue " + item.CurrentValue);
 			}
+			TextBox box = shapes.AddTextBox(8, 0, 0, 0, 20, 80);
+			box.Text = "Total due";
+			Console.WriteLine("Shapes: text box copy says \"" + shapes.AddCopy(box, 10, 0, 4, 0).Text + "\"");
 			Console.WriteLine("Shapes: " + shapes.Count + " shapes on the sheet");
 			Button button = shapes.AddButton(5, 0, 1, 0, 24, 96);
 			button.Text = "Calculate";

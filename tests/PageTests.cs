@@ -154,6 +154,19 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void PrintingAllPagesEndsOnTheLastPage()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue("printed by bars");
+			ImageOrPrintOptions options = new ImageOrPrintOptions();
+			options.PrintWithStatusDialog = false;
+			int pages = 0;
+			options.CustomQueryPageSettingsEventHandler = (sender, e) => pages++;
+			new SheetRender(workbook.Worksheets[0], options).ToPrinter("PDF");
+			Assert.Equal(1, pages);
+		}
+
+		[Fact]
 		public void UnknownPrinterThrows()
 		{
 			SheetRender render = new SheetRender(MakeSheet(10), new ImageOrPrintOptions());

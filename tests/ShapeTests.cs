@@ -50,6 +50,18 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CopiedTextBoxKeepsItsText()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			TextBox box = shapes.AddTextBox(0, 0, 0, 0, 20, 80);
+			box.Text = "Total due";
+			TextBox copy = (TextBox)shapes.AddCopy(box, 10, 0, 4, 0);
+			Assert.Equal("Total due", copy.Text);
+			copy.Text = "Paid";
+			Assert.Equal("Total due", box.Text);
+		}
+
+		[Fact]
 		public void SpinnerClampsItsValueAndRejectsAnInvertedRange()
 		{
 			Spinner spinner = new Workbook().Worksheets[0].Shapes.AddSpinner(0, 0, 0, 0, 40, 16);

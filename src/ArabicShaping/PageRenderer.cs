@@ -113,7 +113,8 @@ namespace ArabicShaping
 		}
 
 		/// <summary>
-		/// Prints page pageIndex on e.Graphics; false when there is no such page.
+		/// Prints page pageIndex on e.Graphics; true while another page follows it, so the print job
+		/// ends on the last page.
 		/// </summary>
 		internal bool method_5(int pageIndex, ImageOrPrintOptions options, PrintPageEventArgs e)
 		{
@@ -128,7 +129,7 @@ namespace ArabicShaping
 			{
 				e.Graphics.DrawImage(bitmap, 0f, 0f, size.Width * 100f / 96f, size.Height * 100f / 96f);
 			}
-			return true;
+			return pageIndex + 1 < this.arrayList_1.Count;
 		}
 
 		/// <summary>

@@ -731,8 +731,8 @@ namespace Aspose.Cells.Drawing
 		}
 
 		/// <summary>
-		/// Copies what all drawing objects share: name, preset, place, visibility, text overflow
-		/// and linked cell.
+		/// Copies what all drawing objects share: name, preset, place, visibility, text and its
+		/// overflow, and linked cell.
 		/// </summary>
 		internal void Copy(Shape source, CopyOptions copyOptions)
 		{
@@ -747,6 +747,10 @@ namespace Aspose.Cells.Drawing
 			this.rotationAngle = source.rotationAngle;
 			this.lineFormat.Copy(source.lineFormat);
 			this.textFrame.Copy(source.textFrame);
+			if (source.class2176_0 != null)
+			{
+				this.method_73().Copy(source.class2176_0);
+			}
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
