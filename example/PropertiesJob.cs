@@ -12,7 +12,7 @@ namespace Example
 		/// <summary>
 		/// Sets built-in and custom document properties of a workbook, looks them up by name and
 		/// removes one; then writes a small OpenDocument spreadsheet (properties.ods) and opens it,
-		/// printing its sheets, cell values and document properties.
+		/// printing its sheets, cell values and document properties, and opens it again by path.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -56,6 +56,8 @@ namespace Example
 				Console.WriteLine("Properties: opened " + path + ": sheet \"" + sheet.Name + "\", A1 = " + sheet.Cells["A1"].Value + ", B1 = " + sheet.Cells["B1"].Value + ", C1 = " + ((DateTime)sheet.Cells["C1"].Value).ToString("yyyy-MM-dd"));
 				Console.WriteLine("Properties: opened Title \"" + opened.BuiltInDocumentProperties.Title + "\", custom Price = " + opened.CustomDocumentProperties["Price"].Value + " (" + opened.CustomDocumentProperties["Price"].Type + ")");
 			}
+			Workbook byPath = new Workbook(path);
+			Console.WriteLine("Properties: opened by path, format detected: sheet \"" + byPath.Worksheets[0].Name + "\", A1 = " + byPath.Worksheets[0].Cells["A1"].Value + ", Title \"" + byPath.BuiltInDocumentProperties.Title + "\"");
 		}
 
 		private static void WriteEntry(ZipArchive zip, string name, string text)

@@ -123,6 +123,26 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void OdsOpenedByPathIsReadAsOds()
+		{
+			string sheet = "<table:table table:name=\"S\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"5\"/><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";
+			string path = Path.Combine(Path.GetTempPath(), "open-" + Guid.NewGuid().ToString("N") + ".ods");
+			File.WriteAllBytes(path, MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, Meta).ToArray());
+			try
+			{
+				Workbook workbook = new Workbook(path);
+				Assert.Equal("S", workbook.Worksheets[0].Name);
+				Assert.Equal(5.0, workbook.Worksheets[0].Cells["A1"].Value);
+				Assert.Equal("x", workbook.Worksheets[0].Cells["B1"].Value);
+				Assert.Equal("T", workbook.BuiltInDocumentProperties.Title);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
 		public void RepeatedRowsAndCellsFillEachCellAndTextJoinsParagraphs()
 		{
 			string sheet = "<table:table table:name=\"R\"><table:table-column table:number-columns-repeated=\"3\"/><table:table-header-rows><table:table-row table:number-rows-repeated=\"2\">"

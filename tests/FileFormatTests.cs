@@ -180,6 +180,17 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void OpeningAFormatWithNoReaderIsRefused()
+		{
+			MemoryStream xls = new MemoryStream();
+			new Workbook().Save(xls, SaveFormat.Excel97To2003);
+			xls.Position = 0;
+			CellsException error = Assert.Throws<CellsException>(() => new Workbook(xls));
+			Assert.Equal("Loading Excel97To2003 is not supported.", error.Message);
+			Assert.Throws<CellsException>(() => new Workbook(new MemoryStream(new byte[] { 1, 2, 3 })));
+		}
+
+		[Fact]
 		public void MapsExtensionsAndFormats()
 		{
 			Assert.Equal(SaveFormat.Xlsx, FileFormatUtil.ExtensionToSaveFormat("xlsx"));

@@ -54,6 +54,10 @@ namespace Cells.Tests
 			MemoryStream stream = new MemoryStream();
 			using (ZipArchive archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
 			{
+				using (StreamWriter writer = new StreamWriter(archive.CreateEntry("[Content_Types].xml").Open()))
+				{
+					writer.Write("<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/></Types>");
+				}
 				using (StreamWriter writer = new StreamWriter(archive.CreateEntry("xl/connections.xml").Open()))
 				{
 					writer.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><connections xmlns=\"" + Main + "\">" + connections + "</connections>");

@@ -48,24 +48,36 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// Opens an xlsx file: its data connections are read; the workbook holds one empty sheet.
+		/// Opens a file in the format FileFormatUtil.DetectFileFormat finds in it, as
+		/// Workbook(Stream, LoadFormat) does.
 		/// </summary>
 		public Workbook(string file) : this()
 		{
 			this.fileName = file;
 			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
-				this.Read(stream);
+				this.Open(stream);
 			}
 		}
 
 		/// <summary>
-		/// Opens an xlsx held in the stream: its data connections are read; the workbook holds
-		/// one empty sheet.
+		/// Opens a workbook held in the stream in the format FileFormatUtil.DetectFileFormat finds
+		/// in it, as Workbook(Stream, LoadFormat) does.
 		/// </summary>
 		public Workbook(Stream stream) : this()
 		{
-			this.Read(stream);
+			this.Open(stream);
+		}
+
+		/// <summary>
+		/// Detection may leave the stream elsewhere, so it is read again from where it started.
+		/// </summary>
+		private void Open(Stream stream)
+		{
+			long position = stream.Position;
+			LoadFormat loadFormat = FileFormatUtil.DetectFileFormat(stream).LoadFormat;
+			stream.Position = position;
+			this.Open(stream, loadFormat);
 		}
 
 		private void Read(Stream stream)
@@ -102,6 +114,11 @@ namespace Aspose.Cells
 		/// (its data connections) are the formats read.
 		/// </summary>
 		public Workbook(Stream stream, LoadFormat loadFormat) : this()
+		{
+			this.Open(stream, loadFormat);
+		}
+
+		private void Open(Stream stream, LoadFormat loadFormat)
 		{
 			if (loadFormat == LoadFormat.Xlsx)
 			{
