@@ -89,7 +89,7 @@ namespace Biff8Records
 				{
 					properties = new App.Formatting.Tokens.RowMetadata();
 				}
-				properties.Add(App.Formatting.Tokens.PropertyKey.FontColor, font.InternalColor);
+				properties.Add(App.Formatting.Tokens.FontPropertyKey.FontColor, font.InternalColor);
 			}
 			// Copy an array to another array.
 			System.Array.Copy( System.BitConverter.GetBytes((short)font.Weight), 0, byte_0, 6, 2);

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Aspose.Cells.Charts;
-using App.CellTools;
 using HalfType = System.UInt16;
 
 namespace Biff8Records

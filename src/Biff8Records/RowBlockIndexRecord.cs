@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using ns64;
-using ns49;
 namespace Biff8Records
 {
 	internal class RowBlockIndexRecord : RecordBase

@@ -102,7 +102,7 @@ namespace PivotTableWriting
 			RowList rowList = this.sheetData.CreateRowList(rowsCount);
 			if (flag)
 			{
-				rowList.GetMetadata().Add(PropertyKey.RefreshError, "true");
+				rowList.GetMetadata().Add(FontPropertyKey.RefreshError, "true");
 			}
 			ElementStore store = null;
 			while (true)

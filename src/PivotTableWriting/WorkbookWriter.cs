@@ -100,7 +100,7 @@ namespace PivotTableWriting
 				if (rowList != null)
 				{
 					bool refreshError = false;
-					object obj = rowList.GetMetadata().GetProperty(PropertyKey.RefreshError);
+					object obj = rowList.GetMetadata().GetProperty(FontPropertyKey.RefreshError);
 					if (obj != null && ((string)obj).Equals("true"))
 					{
 						refreshError = true;

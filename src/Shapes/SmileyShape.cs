@@ -7,6 +7,12 @@ namespace Shapes
 {
     internal class SmileyShape : ShapeBase
     {
+        /// <summary>
+        /// Added to the eyes' and mouth's places; 0, as the other legacy painters draw from the
+        /// shape's own X and Y.
+        /// </summary>
+        private float offset;
+
         internal SmileyShape(IGraphicsContext graphicsContext, float left, float top, ShapeInfo info) : base(graphicsContext, left, top, info)
         {
         }

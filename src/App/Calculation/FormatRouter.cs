@@ -2,8 +2,6 @@ namespace App.Calculation
 {
 	using Aspose.Cells;
 	using App.Formulas;
-using App.Formulas2;
-	using Common;
 	using System;
 	using System.Collections;
 

@@ -5,7 +5,6 @@ namespace App.Calculation
 	using App.Formatting.Tokens;
 	using App.Records;
 	using App.Formulas;
-	using App.Formulas2;
 
 	internal class SheetExportRouter
 	{

@@ -57,6 +57,20 @@ namespace App.Records
 			return int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>
+		/// The number a relationship id such as "rId12" ends in (12), so that rId2 orders before
+		/// rId10; 0 when it ends in no digit.
+		/// </summary>
+		internal static int smethod_137(string id)
+		{
+			int start = id.Length;
+			while (start > 0 && char.IsDigit(id[start - 1]))
+			{
+				start--;
+			}
+			return (start < id.Length) ? smethod_81(id.Substring(start)) : 0;
+		}
+
 		internal static double smethod_79(string text)
 		{
 			return ParseDouble(text);

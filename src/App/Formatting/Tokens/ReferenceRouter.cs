@@ -2,7 +2,6 @@ namespace App.Formatting.Tokens
 {
 	using Aspose.Cells;
 	using App.Formulas;
-	using App.Formulas2;
 
 	internal class ReferenceRouter
 	{

@@ -4,7 +4,7 @@ namespace App.Formatting.Tokens
 	/// Keys of the properties kept in a RowMetadata: a linked sheet's cached rows' refresh error,
 	/// the colour of a font the palette has not.
 	/// </summary>
-	internal enum PropertyKey
+	internal enum FontPropertyKey
 	{
 		RefreshError,
 		FontColor
