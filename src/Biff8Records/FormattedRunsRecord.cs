@@ -48,13 +48,13 @@ namespace Biff8Records
 					}
 					TextRunSpan fontSpan = default(TextRunSpan);
 					fontSpan.int_0 = fontSetting.StartIndex;
-					if (fontSetting.method_2() == null)
+					if (fontSetting.GetCachedFont() == null)
 					{
 						fontSpan.int_1 = defaultFontIndex;
 					}
 					else
 					{
-						fontSpan.int_1 = fontSetting.Font.method_21();
+						fontSpan.int_1 = fontSetting.Font.GetFontIndex();
 					}
 					runs.Add(fontSpan);
 				}

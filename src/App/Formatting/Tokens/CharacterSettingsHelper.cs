@@ -18,7 +18,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal static void Normalize(ArrayList runs, int textLength, Font defaultFont, bool merge)
 		{
-			runs.Sort(new StartComparer());
+			runs.Sort(new StartIndexComparer());
 			for (int i = runs.Count - 1; i >= 0; i--)
 			{
 				FontSetting run = (FontSetting)runs[i];
@@ -87,14 +87,6 @@ namespace App.Formatting.Tokens
 				formatRuns = trimmed;
 			}
 			return formatRuns;
-		}
-
-		private class StartComparer : IComparer
-		{
-			public int Compare(object x, object y)
-			{
-				return ((FontSetting)x).StartIndex.CompareTo(((FontSetting)y).StartIndex);
-			}
 		}
 	}
 }
