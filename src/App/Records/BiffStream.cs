@@ -18,7 +18,55 @@ namespace App.Records
 
 		internal void Close()
 		{
+			this.method_24();
 			this.archive.Dispose();
 		}
+
+		/// <summary>
+		/// Begins the entry name, ending the one before; its time can be set until the first Write.
+		/// </summary>
+		internal IconArchiveEntry method_19(string name)
+		{
+			this.method_24();
+			this.current = new IconArchiveEntry(this.archive.CreateEntry(name));
+			return this.current;
+		}
+
+		/// <summary>
+		/// Ends the entry begun last.
+		/// </summary>
+		internal void method_24()
+		{
+			if (this.currentStream != null)
+			{
+				this.currentStream.Dispose();
+				this.currentStream = null;
+			}
+			this.current = null;
+		}
+
+		/// <summary>
+		/// Writes to the entry begun last.
+		/// </summary>
+		internal void Write(byte[] buffer, int offset, int count)
+		{
+			if (this.currentStream == null)
+			{
+				this.currentStream = this.current.entry.Open();
+			}
+			this.currentStream.Write(buffer, offset, count);
+		}
+
+		internal void Flush()
+		{
+			if (this.currentStream != null)
+			{
+				this.currentStream.Flush();
+			}
+		}
+
+		private IconArchiveEntry current;
+
+		private Stream currentStream;
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO.Compression;
 
 namespace App.Records
@@ -23,6 +24,14 @@ namespace App.Records
 			{
 				return entry.Length;
 			}
+		}
+
+		/// <summary>
+		/// Sets the time the entry was last changed.
+		/// </summary>
+		internal void method_5(DateTime time)
+		{
+			this.entry.LastWriteTime = time;
 		}
 	}
 }
