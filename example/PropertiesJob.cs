@@ -15,7 +15,7 @@ namespace Example
 		/// removes one; then writes a small OpenDocument spreadsheet (properties.ods) and opens it,
 		/// printing its sheets, cell values and document properties; then one with a master page
 		/// (master-page.ods), printing the page settings it gives its sheet, drawing the sheet's first
-		/// page (master-page.png) and saving it as master-page.xls.
+		/// page (master-page.png) and saving it as master-page.xls; and opens properties.ods again by path.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -59,6 +59,9 @@ namespace Example
 				Console.WriteLine("Properties: opened " + path + ": sheet \"" + sheet.Name + "\", A1 = " + sheet.Cells["A1"].Value + ", B1 = " + sheet.Cells["B1"].Value + ", C1 = " + ((DateTime)sheet.Cells["C1"].Value).ToString("yyyy-MM-dd"));
 				Console.WriteLine("Properties: opened Title \"" + opened.BuiltInDocumentProperties.Title + "\", custom Price = " + opened.CustomDocumentProperties["Price"].Value + " (" + opened.CustomDocumentProperties["Price"].Type + ")");
 			}
+			Workbook byPath = new Workbook(Path.Combine(outputFolder, "properties.ods"));
+			Console.WriteLine("Properties: opened by path, format detected: sheet \"" + byPath.Worksheets[0].Name + "\", A1 = " + byPath.Worksheets[0].Cells["A1"].Value + ", Title \"" + byPath.BuiltInDocumentProperties.Title + "\"");
+
 
 			string names = "xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:style=\"urn:oasis:names:tc:opendocument:xmlns:style:1.0\" xmlns:table=\"urn:oasis:names:tc:opendocument:xmlns:table:1.0\" xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\" xmlns:fo=\"urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0\"";
 			path = Path.Combine(outputFolder, "master-page.ods");
