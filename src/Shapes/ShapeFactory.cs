@@ -58,6 +58,8 @@ namespace Shapes
 				return new FivePointStarShape(graphics, info.X, info.Y, info);
 			case AutoShapeType.Arc:
 				return new ArcShape(graphics, info.X, info.Y, info);
+			case AutoShapeType.SmileyFace:
+				return new SmileyShape(graphics, info.X, info.Y, info);
 			case AutoShapeType.Line:
 			case AutoShapeType.StraightConnector:
 				return new LineConnectorShape(graphics, info.X, info.Y, info);
