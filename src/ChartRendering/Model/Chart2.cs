@@ -180,6 +180,105 @@ namespace ns42
 			this.pieDepth = depth;
 		}
 
+		/// <summary>
+		/// The 3-D family a chart type is drawn by, 0 for the flat types: 1 columns in depth rows,
+		/// 2 clustered, 3 stacked and 4 100% stacked columns, 5 clustered, 6 stacked and 7 100%
+		/// stacked bars, 8 lines, 9 areas, 10 stacked and 11 100% stacked areas. Cylinders, cones
+		/// and pyramids take the family of their column or bar.
+		/// </summary>
+		private static int smethod_0(ChartTypeChart type)
+		{
+			string name = type.ToString();
+			if (name.StartsWith("Pie") || name.StartsWith("Bubble") || name.StartsWith("Surface"))
+			{
+				return 0;
+			}
+			bool isShape = name.StartsWith("Cyl") || name.StartsWith("Con") || name.StartsWith("Pyr");
+			if (name.EndsWith("Column3D"))
+			{
+				return 1;
+			}
+			if (name.Contains("Bar") && (name.Contains("3D") || isShape))
+			{
+				return name.EndsWith("100PercentStacked") ? 7 : (name.EndsWith("Stacked") ? 6 : 5);
+			}
+			if (name.StartsWith("Column3D") || isShape)
+			{
+				return name.EndsWith("100PercentStacked") ? 4 : (name.EndsWith("Stacked") ? 3 : 2);
+			}
+			if (name == "Line3D")
+			{
+				return 8;
+			}
+			if (name.StartsWith("Area3D"))
+			{
+				return name.EndsWith("100PercentStacked") ? 11 : (name.EndsWith("Stacked") ? 10 : 9);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Fills the series members the type's renderer reads: stacks overlap fully, cylinders,
+		/// cones and pyramids take their shape, each series has a default label, and 3-D types
+		/// get a series axis.
+		/// </summary>
+		private void method_36()
+		{
+			string name = this.Type.ToString();
+			if (Chart2.smethod_0(this.Type) > 0 && this.seriesAxis == null)
+			{
+				this.seriesAxis = new ChartAxis();
+				this.seriesAxis.Chart = this;
+			}
+			foreach (ChartSeries each in this.series.method_16())
+			{
+				if (each.method_30() || each.method_32())
+				{
+					each.Overlap = 100;
+				}
+				// The 3-D bars measure their labels by the series' default label.
+				if (each.dataLabel == null)
+				{
+					each.dataLabel = new DataLabel(null);
+				}
+				// The renderer's shapes in order: box, pyramid, pyramid to the stack's
+				// maximum, cylinder, cone, cone to the maximum.
+				if (name.StartsWith("Cyl"))
+				{
+					each.BarShape = BarShape.Pyramid2;
+				}
+				else if (name.StartsWith("Con"))
+				{
+					each.BarShape = BarShape.Cone2;
+				}
+				else if (name.StartsWith("Pyr"))
+				{
+					each.BarShape = BarShape.Stacked;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Widens a value range to what stacked series span: each category's sums of positive and
+		/// of negative values, or -100 to 100 per cent for 100% stacks.
+		/// </summary>
+		internal void method_35(ref double low, ref double high)
+		{
+			if (this.series.Count == 0 || !this.series[0].method_30() && !this.series[0].method_32())
+			{
+				return;
+			}
+			for (int i = 0; i < this.series.method_10(); i++)
+			{
+				double positive;
+				double negative;
+				StackedChartRenderer.GetStackedTotalsAtIndex(this.series, i, out positive, out negative);
+				bool percent = this.series[0].method_32();
+				low = System.Math.Min(low, percent ? (negative < 0.0 ? -100.0 : 0.0) : negative);
+				high = System.Math.Max(high, percent ? (positive > 0.0 ? 100.0 : 0.0) : positive);
+			}
+		}
+
 		internal bool method_34()
 		{
 			return this.drawsEachSeries;
@@ -266,7 +365,9 @@ namespace ns42
 					}
 					return;
 			}
-			bool isColumn3D = this.Type == ChartTypeChart.Column3D || this.Type == ChartTypeChart.Column3DClustered;
+			this.method_36();
+			int family3D = Chart2.smethod_0(this.Type);
+			bool isColumn3D = family3D > 0;
 			bool isRadar = this.Type == ChartTypeChart.Radar || this.Type == ChartTypeChart.RadarWithDataMarkers || this.Type == ChartTypeChart.RadarFilled;
 			if (!isColumn3D && !isRadar)
 			{
@@ -298,10 +399,46 @@ namespace ns42
 			{
 				// The plot box is fitted into the plot area, its floor, walls and corners drawn,
 				// then the columns stand in it on the crossing value, series in depth rows.
-				ChartPlacer.PlaceChart(this, plot, false);
-				ChartPlacer.DrawBar3D(context, this, false);
+				// Bars lie along the box's width, all others stand on its floor.
+				bool isBar = family3D >= 5 && family3D <= 7;
+				ChartPlacer.PlaceChart(this, plot, isBar);
+				ChartPlacer.DrawBar3D(context, this, isBar);
 				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Height);
-				StackedChartRenderer.DrawColumns3D(context, this, floor, cross, this.series.method_10());
+				float left = (float)((double)this.plotBox.X + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Width);
+				int count = this.series.method_10();
+				switch (family3D)
+				{
+					case 1:
+						StackedChartRenderer.DrawColumns3D(context, this, floor, cross, count);
+						break;
+					case 2:
+						StackedChartRenderer.DrawCategoryLines(context, this, floor, cross, count);
+						break;
+					case 3:
+						StackedChartRenderer.DrawClippedSeries(context, this, cross, count);
+						break;
+					case 4:
+						StackedChartRenderer.DrawColumns(context, this, cross, count);
+						break;
+					case 5:
+						BarChartLayout.PlaceLineMarkers(context, this, left, cross, count);
+						break;
+					case 6:
+						BarChartLayout.PlaceFloatingBars(context, this, cross, count);
+						break;
+					case 7:
+						BarChartLayout.PlacePercentFloatingBars(context, this, cross, count);
+						break;
+					case 8:
+						StackedChartRenderer.DrawColumns3DLogarithmic(context, this, floor, cross, count);
+						break;
+					case 9:
+						ChartSeriesGeometry.Draw3DColumns(context, this, floor, cross, count);
+						break;
+					default:
+						ChartSeriesGeometry.Draw3DStackedColumns(context, this, floor, cross, count, family3D == 11);
+						break;
+				}
 				return;
 			}
 			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
@@ -311,6 +448,14 @@ namespace ns42
 			{
 				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
+			{
+				layouts.AddRange(StackedChartRenderer.BuildColumnBars(context, each, plot, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
+			{
+				layouts.AddRange(StackedChartRenderer.DrawStackedColumnChart(context, each, plot, categoryCount));
+			}
 			StackedChartRenderer.DrawDataLabels2(context, this, layouts);
 			// Bars run from the crossing value's column to the right.
 			float baseX = (float)((double)plot.Left + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Width);
@@ -319,15 +464,39 @@ namespace ns42
 			{
 				bars.AddRange(BarChartLayout.LayoutClusteredBars(context, this, each, plot, baseX, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
+			{
+				bars.AddRange(BarChartLayout.LayoutStackedBars(context, this, each, plot, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
+			{
+				bars.AddRange(BarChartLayout.LayoutPercentStackedBars(context, this, each, plot, categoryCount));
+			}
 			BarChartLayout.RenderLayoutBars(context, this, plot, bars);
 			ArrayList labels = new ArrayList();
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildSeriesPoints(context, this, each, plot, baseline, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
+			{
+				labels.AddRange(ChartSeriesGeometry.BuildStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
+			{
+				labels.AddRange(ChartSeriesGeometry.BuildPercentStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
+			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
+			{
+				labels.AddRange(StackedChartRenderer.BuildLinePoints(context, each, plot, plot.Bottom, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
+			{
+				labels.AddRange(StackedChartRenderer.DrawPercentStackedLineSeries(context, each, plot, plot.Bottom, categoryCount));
 			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
 			{

@@ -296,6 +296,7 @@ namespace Aspose.Cells.Charts
 				}
 				chart.method_7().Add(series);
 			}
+			chart.method_35(ref low, ref high);
 			this.valueAxis.method_0(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
 			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
