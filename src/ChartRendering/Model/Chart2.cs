@@ -236,6 +236,23 @@ namespace ns42
 				{
 					each.Overlap = 100;
 				}
+				if (name.StartsWith("Scatter"))
+				{
+					// Scatter points stand at their X values, each with a marker in its colour
+					// (none where the type says so), joined by a line except in a plain scatter.
+					this.categoryAxis.AxisBetweenCategories = false;
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						DataPoint2 point = each.Points.method_1(i);
+						// A line of no colour draws nothing.
+						point.line.Color = name == "Scatter" ? Color.Empty : point.fill.ForegroundColor;
+						point.line.LineStyle.Width = 2;
+						point.line.Formatting = name == "Scatter" ? FormattingMode.None : FormattingMode.Custom;
+						point.marker.MarkerStyle = name.EndsWith("WithoutDataMarker") ? MarkerStyle.None : MarkerStyle.Automatic;
+						point.marker.fill.Formatting = FormattingMode.Custom;
+						point.marker.fill.ForegroundColor = point.fill.ForegroundColor;
+					}
+				}
 				// The 3-D bars measure their labels by the series' default label.
 				if (each.dataLabel == null)
 				{
@@ -497,6 +514,11 @@ namespace ns42
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.DrawPercentStackedLineSeries(context, each, plot, plot.Bottom, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
+			{
+				each.Smooth = each.Type.ToString().Contains("Curves");
+				labels.AddRange(PointLayout.CollectPointLabels(context, each, plot, baseline, cross, categoryCount));
 			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
 			{

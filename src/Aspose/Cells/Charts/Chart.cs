@@ -300,6 +300,13 @@ namespace Aspose.Cells.Charts
 			this.valueAxis.method_0(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
 			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
+			if (this.type.ToString().StartsWith("Scatter"))
+			{
+				// Scatter points stand at their X values, which run 1 to n.
+				this.categoryAxis.method_0(0.0, chart.method_7().method_10());
+				chart.categoryAxis.MinValue = this.categoryAxis.MinValue;
+				chart.categoryAxis.MaxValue = this.categoryAxis.MaxValue;
+			}
 			return chart;
 		}
 
