@@ -376,8 +376,13 @@ namespace ns42
 				case ChartTypeChart.PieExploded:
 				case ChartTypeChart.Pie3D:
 				case ChartTypeChart.Pie3DExploded:
+				case ChartTypeChart.Doughnut:
+				case ChartTypeChart.DoughnutExploded:
 					if (this.series.Count > 0)
 					{
+						Rectangle pie = this.plotArea.rectangle_1;
+						PieLayout.InsetForPie3D(this, ref pie);
+						this.plotArea.rectangle_1 = pie;
 						PieLayout.RenderPie(context, this);
 					}
 					return;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using App.Rendering2;
 using Aspose.Cells.Render;
 using ChartRendering;
@@ -10,7 +11,8 @@ namespace ns42
 	/// <summary>
 	/// Draws the slices of a pie in a box and places their labels. Slices run clockwise from
 	/// the first slice angle, measured from twelve o'clock, each taking its share of 360
-	/// degrees; a 3-D pie stands on a darker side as thick as the chart's pie depth.
+	/// degrees; a 3-D pie stands on a darker side as thick as the chart's pie depth, and a
+	/// doughnut's slices are cut to a ring.
 	/// </summary>
 	internal class PieRenderer
 	{
@@ -157,11 +159,35 @@ namespace ns42
 				if (sweep > 0f)
 				{
 					Color color = i < this.colors.Length ? this.colors[i] : Color.Gray;
+					DataPoint2 point = this.points.method_1(i);
+					if (this.IsDoughnut())
+					{
+						// A doughnut's slice is the part of its ring between the rim and a hole
+						// of half the diameter.
+						using (GraphicsPath ring = new GraphicsPath())
+						{
+							ring.AddArc(box, start, sweep);
+							ring.AddArc(box.X + box.Width / 4f, box.Y + box.Height / 4f, box.Width / 2f, box.Height / 2f, start + sweep, -sweep);
+							ring.CloseFigure();
+							using (Brush brush = new SolidBrush(color))
+							{
+								graphics.imethod_33(brush, ring);
+							}
+							if (outline && point != null && point.method_4().IsVisible)
+							{
+								using (Pen pen = PenFactory.smethod_5(point.method_4()))
+								{
+									graphics.imethod_18(pen, ring);
+								}
+							}
+						}
+						start += sweep;
+						continue;
+					}
 					using (Brush brush = new SolidBrush(shade == 1f ? color : ColorShading.Shade(color, shade - 1f)))
 					{
 						graphics.imethod_34(brush, box.X, box.Y, box.Width, box.Height, start, sweep);
 					}
-					DataPoint2 point = this.points.method_1(i);
 					if (outline && point != null && point.method_4().IsVisible)
 					{
 						using (Pen pen = PenFactory.smethod_5(point.method_4()))
@@ -204,6 +230,11 @@ namespace ns42
 				return 0f;
 			}
 			return chart.pieDepth * this.bounds.Height;
+		}
+
+		private bool IsDoughnut()
+		{
+			return this.series != null && (this.series.Chart.Type == ChartTypeChart.Doughnut || this.series.Chart.Type == ChartTypeChart.DoughnutExploded);
 		}
 
 		private static float Normalize(float angle)
