@@ -253,6 +253,26 @@ namespace ns42
 						point.marker.fill.ForegroundColor = point.fill.ForegroundColor;
 					}
 				}
+				if (this.Type == ChartTypeChart.StockHighLowClose || this.Type == ChartTypeChart.StockOpenHighLowClose)
+				{
+					// A stock chart is a line chart whose series draw no line: high-low lines
+					// join each category's highest and lowest points (each pass walks all the
+					// series to find them), and with an opening series
+					// up bars (white) and down bars (black) run from the first to the last.
+					each.Type = ChartTypeChart.LineWithDataMarkers;
+					this.drawsEachSeries = false;
+					each.hasHighLowLines = true;
+					each.highLowLines.Formatting = FormattingMode.Custom;
+					each.highLowLines.Color = Color.Black;
+					each.highLowLines.LineStyle.Width = 1;
+					each.HasUpDownBars = this.Type == ChartTypeChart.StockOpenHighLowClose;
+					Chart2.smethod_1(each.upBars, Color.White);
+					Chart2.smethod_1(each.downBars, Color.Black);
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						each.Points.method_1(i).line.Color = Color.Empty;
+					}
+				}
 				// The 3-D bars measure their labels by the series' default label.
 				if (each.dataLabel == null)
 				{
@@ -273,6 +293,15 @@ namespace ns42
 					each.BarShape = BarShape.Stacked;
 				}
 			}
+		}
+
+		private static void smethod_1(ChartBarFormat bar, Color color)
+		{
+			bar.fill.Formatting = FormattingMode.Custom;
+			bar.fill.ForegroundColor = color;
+			bar.line.Formatting = FormattingMode.Custom;
+			bar.line.Color = Color.Black;
+			bar.line.LineStyle.Width = 1;
 		}
 
 		/// <summary>
