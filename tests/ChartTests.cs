@@ -259,6 +259,235 @@ namespace Cells.Tests
 			Assert.Equal(ExceptionType.Chart, error.Code);
 		}
 
+		/// <summary>
+		/// A chart of one series per column: 4, 9, 2, 7 in A1:A4, then 3, 1, 5, 2 in B, then 5, 6,
+		/// 1, 8 in C, as many as asked for.
+		/// </summary>
+		private static Chart MakeSeriesChart(ChartType type, int seriesCount)
+		{
+			double[][] columns = { new double[] { 4, 9, 2, 7 }, new double[] { 3, 1, 5, 2 }, new double[] { 5, 6, 1, 8 } };
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			for (int column = 0; column < seriesCount; column++)
+			{
+				for (int row = 0; row < 4; row++)
+				{
+					sheet.Cells[row, column].PutValue(columns[column][row]);
+				}
+			}
+			Chart chart = sheet.Charts[sheet.Charts.Add(type, 1, 4, 16, 11)];
+			chart.NSeries.Add("A1:" + (char)('A' + seriesCount - 1) + "4", true);
+			return chart;
+		}
+
+		/// <summary>
+		/// For each run of columns that hold a pixel of the given colour, the top and bottom rows
+		/// of the given colours in its middle column.
+		/// </summary>
+		private static int[][] ColumnSpans(Bitmap bitmap, Color find, params Color[] colors)
+		{
+			System.Collections.Generic.List<int[]> spans = new System.Collections.Generic.List<int[]>();
+			int start = -1;
+			for (int x = 0; x <= bitmap.Width; x++)
+			{
+				bool here = false;
+				for (int y = 0; x < bitmap.Width && y < bitmap.Height && !here; y++)
+				{
+					here = bitmap.GetPixel(x, y).ToArgb() == find.ToArgb();
+				}
+				if (here && start < 0)
+				{
+					start = x;
+				}
+				if (!here && start >= 0)
+				{
+					int middle = (start + x) / 2;
+					int top = -1;
+					int bottom = -1;
+					for (int y = 0; y < bitmap.Height; y++)
+					{
+						if (Array.Exists(colors, c => c.ToArgb() == bitmap.GetPixel(middle, y).ToArgb()))
+						{
+							top = top < 0 ? y : top;
+							bottom = y;
+						}
+					}
+					spans.Add(new int[] { middle, top, bottom });
+					start = -1;
+				}
+			}
+			return spans.ToArray();
+		}
+
+		private static readonly Color Second = Color.FromArgb(0x99, 0x33, 0x66);
+
+		[Fact]
+		public void StackedColumnsStandOnEachOtherToTheirSums()
+		{
+			// 4, 9, 2, 7 under 3, 1, 5, 2: four columns of both colours, 7 : 10 : 7 : 9 high, on a
+			// value axis that reaches the highest sum.
+			Chart chart = MakeSeriesChart(ChartType.ColumnStacked, 2);
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int[][] columns = ColumnSpans(bitmap, First, First, Second);
+				Assert.Equal(4, columns.Length);
+				double unit = (columns[1][2] - columns[1][1]) / 10.0;
+				Assert.InRange(columns[0][2] - columns[0][1] - 7 * unit, -3, 3);
+				Assert.InRange(columns[2][2] - columns[2][1] - 7 * unit, -3, 3);
+				Assert.InRange(columns[3][2] - columns[3][1] - 9 * unit, -3, 3);
+				foreach (int[] column in columns)
+				{
+					Assert.Equal(Second.ToArgb(), bitmap.GetPixel(column[0], column[1] + 2).ToArgb());
+					Assert.Equal(First.ToArgb(), bitmap.GetPixel(column[0], column[2] - 2).ToArgb());
+				}
+			}
+			Assert.Equal(10.0, chart.ValueAxis.MaxValue);
+		}
+
+		[Fact]
+		public void PercentStackedColumnsAllReachTheTop()
+		{
+			// Each column is its category's whole, so all four are equally high on a 0 to 100 axis,
+			// the first series' share (4 of 7, 9 of 10, ...) at the bottom.
+			Chart chart = MakeSeriesChart(ChartType.Column100PercentStacked, 2);
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int[][] columns = ColumnSpans(bitmap, First, First, Second);
+				Assert.Equal(4, columns.Length);
+				int[][] firsts = ColumnSpans(bitmap, First, First);
+				for (int i = 0; i < 4; i++)
+				{
+					Assert.InRange(columns[i][1] - columns[0][1], -1, 1);
+					Assert.InRange(columns[i][2] - columns[0][2], -1, 1);
+				}
+				int height = columns[0][2] - columns[0][1];
+				Assert.InRange(firsts[1][2] - firsts[1][1] - height * 9 / 10, -3, 3);
+				Assert.InRange(firsts[2][2] - firsts[2][1] - height * 2 / 7, -3, 3);
+			}
+			Assert.Equal(100.0, chart.ValueAxis.MaxValue);
+		}
+
+		[Fact]
+		public void ScatterMarkersStandAtTheirValues()
+		{
+			// Four markers of 4, 9, 2, 7 at evenly spaced X values, joined by no line: 9 highest,
+			// 2 lowest.
+			using (Bitmap bitmap = MakeSeriesChart(ChartType.Scatter, 1).ToImage(new ImageOrPrintOptions()))
+			{
+				int[][] markers = ColumnSpans(bitmap, First, First);
+				Assert.Equal(4, markers.Length);
+				Assert.InRange(markers[2][0] - markers[1][0] - (markers[1][0] - markers[0][0]), -2, 2);
+				Assert.InRange(markers[3][0] - markers[2][0] - (markers[1][0] - markers[0][0]), -2, 2);
+				Assert.True(markers[1][1] < markers[3][1] && markers[3][1] < markers[0][1] && markers[0][1] < markers[2][1]);
+				// A marker is a small square, so no line runs between them.
+				Assert.InRange(markers[0][2] - markers[0][1], 3, 12);
+			}
+		}
+
+		[Fact]
+		public void DoughnutSlicesRingAHole()
+		{
+			// 4, 9, 2, 7 of 22 clockwise from twelve o'clock: 65, 147, 33 and 115 degrees of a ring
+			// whose middle is left white.
+			using (Bitmap bitmap = MakeSeriesChart(ChartType.Doughnut, 1).ToImage(new ImageOrPrintOptions()))
+			{
+				Rectangle ring = Rectangle.Empty;
+				for (int x = 2; x < bitmap.Width - 2; x++)
+				{
+					for (int y = 2; y < bitmap.Height - 2; y++)
+					{
+						if (bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+						{
+							ring = ring.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ring, new Rectangle(x, y, 1, 1));
+						}
+					}
+				}
+				Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(ring.X + ring.Width / 2, ring.Y + ring.Height / 2).ToArgb());
+				Assert.Equal(First.ToArgb(), RingColor(bitmap, ring, 60).ToArgb());
+				Assert.Equal(Second.ToArgb(), RingColor(bitmap, ring, 71).ToArgb());
+				Assert.Equal(Second.ToArgb(), RingColor(bitmap, ring, 207).ToArgb());
+				Assert.Equal(Color.FromArgb(0xFF, 0xFF, 0xCC).ToArgb(), RingColor(bitmap, ring, 218).ToArgb());
+				Assert.Equal(Color.FromArgb(0xFF, 0xFF, 0xCC).ToArgb(), RingColor(bitmap, ring, 240).ToArgb());
+				Assert.Equal(Color.FromArgb(0xCC, 0xFF, 0xFF).ToArgb(), RingColor(bitmap, ring, 251).ToArgb());
+			}
+		}
+
+		/// <summary>
+		/// The pixel three quarters of the way out along the ray at an angle clockwise from twelve
+		/// o'clock, from the middle of an ellipse drawn in a box (slices end at true angles).
+		/// </summary>
+		private static Color RingColor(Bitmap bitmap, Rectangle box, double degrees)
+		{
+			double radians = degrees * Math.PI / 180.0;
+			double a = box.Width / 2.0;
+			double b = box.Height / 2.0;
+			double r = 0.75 / Math.Sqrt(Math.Pow(Math.Sin(radians) / a, 2) + Math.Pow(Math.Cos(radians) / b, 2));
+			return bitmap.GetPixel((int)(box.X + a + r * Math.Sin(radians)), (int)(box.Y + b - r * Math.Cos(radians)));
+		}
+
+		[Theory]
+		[InlineData(ChartType.Cylinder)]
+		[InlineData(ChartType.Cone)]
+		[InlineData(ChartType.Pyramid)]
+		[InlineData(ChartType.Line3D)]
+		[InlineData(ChartType.Area3D)]
+		public void ThreeDShapesStandInThePlotBoxTallestAtTheNine(ChartType type)
+		{
+			// The series' shapes, in shades of its colour, stand in the box ChartPlacer lays out;
+			// the highest reaches up in the second of the four categories.
+			Chart chart = MakeSeriesChart(type, 1);
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int left = bitmap.Width;
+				int right = 0;
+				int peakX = 0;
+				int peakY = bitmap.Height;
+				for (int x = 0; x < bitmap.Width; x++)
+				{
+					for (int y = 0; y < peakY; y++)
+					{
+						Color pixel = bitmap.GetPixel(x, y);
+						if (pixel.B > pixel.R + 40)
+						{
+							left = Math.Min(left, x);
+							right = Math.Max(right, x);
+							peakX = x;
+							peakY = y;
+						}
+					}
+					for (int y = peakY; y < bitmap.Height; y++)
+					{
+						Color pixel = bitmap.GetPixel(x, y);
+						if (pixel.B > pixel.R + 40)
+						{
+							left = Math.Min(left, x);
+							right = Math.Max(right, x);
+						}
+					}
+				}
+				Assert.True(right - left > bitmap.Width / 3);
+				Assert.InRange((double)(peakX - left) / (right - left), 0.15, 0.55);
+			}
+			Assert.Equal(8, chart.Walls.GetCubePointCount());
+		}
+
+		[Fact]
+		public void StockHighLowLinesSpanEachCategory()
+		{
+			// Highs and lows of 4, 9, 2, 7 / 3, 1, 5, 2 / 5, 6, 1, 8: black lines 2, 8, 4 and 6 long
+			// and no series line.
+			using (Bitmap bitmap = MakeSeriesChart(ChartType.StockHighLowClose, 3).ToImage(new ImageOrPrintOptions()))
+			{
+				Bitmap inner = bitmap.Clone(new Rectangle(bitmap.Width / 10 + 3, bitmap.Height / 10 + 3, bitmap.Width * 8 / 10 - 6, bitmap.Height * 8 / 10 - 6), bitmap.PixelFormat);
+				int[][] lines = ColumnSpans(inner, Color.Black, Color.Black);
+				Assert.Equal(4, lines.Length);
+				int unit = lines[0][2] - lines[0][1];
+				Assert.InRange(lines[1][2] - lines[1][1] - 4 * unit, -4, 4);
+				Assert.InRange(lines[3][2] - lines[3][1] - 3 * unit, -4, 4);
+				Assert.Equal(0, CountColor(inner, First));
+			}
+		}
+
 		[Theory]
 		[InlineData(new double[] { 1, 2, 3 }, 0.0, 3.0)]
 		[InlineData(new double[] { 0.3, 7 }, 0.0, 8.0)]

@@ -558,6 +558,12 @@ namespace ns42
 			{
 				labels.AddRange(BubbleChartRenderer.DrawBubbleSeries(context, each, plot, baseline, cross, categoryCount));
 			}
+			// The series' error bars, whose ends the layouts above collected.
+			foreach (ChartSeries each in this.series.method_16())
+			{
+				ChartSeriesHelper.DrawDropLines(context, each.method_4(), each.Type, plot);
+				ChartSeriesHelper.DrawDropLines(context, each.method_5(), each.Type, plot);
+			}
 			StackedChartRenderer.DrawDataLabels(context, this, labels);
 		}
 	}
