@@ -10,7 +10,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Puts 1, 2 and 3 into A1:A3, adds a 3-D column chart of them over the cells C2:I16
-		/// and writes it as a PNG file.
+		/// and writes it as a PNG file; then writes a chart of each further renderer family.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -27,6 +27,24 @@ namespace Example
 				chart.ToImage(stream, new ImageOrPrintOptions());
 			}
 			Console.WriteLine("Chart: 3-D column chart of " + chart.NSeries[0].Values + " written to " + path + " (" + new FileInfo(path).Length + " bytes), value axis " + chart.ValueAxis.MinValue + " to " + chart.ValueAxis.MaxValue + ", " + chart.Walls.GetCubePointCount() + " corners of the plot box, the first at (" + chart.Walls.GetCubePointXPx(0) + ", " + chart.Walls.GetCubePointYPx(0) + ")");
+			// More chart types over 4, 9, 2, 7 in E1:E4 and 3, 1, 5, 2 in F1:F4 (a third series
+			// 5, 6, 1, 8 in G1:G4 for the stock chart's high, low and close).
+			double[] values = { 4, 9, 2, 7, 3, 1, 5, 2, 5, 6, 1, 8 };
+			for (int i = 0; i < values.Length; i++)
+			{
+				sheet.Cells[i % 4, 4 + i / 4].PutValue(values[i]);
+			}
+			foreach (ChartType type in new ChartType[] { ChartType.ColumnStacked, ChartType.Area100PercentStacked, ChartType.Scatter, ChartType.Doughnut, ChartType.Cylinder, ChartType.Bar3DStacked, ChartType.StockHighLowClose })
+			{
+				Chart each = sheet.Charts[sheet.Charts.Add(type, 1, 2, 16, 9)];
+				each.NSeries.Add(type == ChartType.StockHighLowClose ? "E1:G4" : "E1:F4", true);
+				string typePath = Path.Combine(outputFolder, "chart-" + type + ".png");
+				using (FileStream stream = File.Create(typePath))
+				{
+					each.ToImage(stream, new ImageOrPrintOptions());
+				}
+				Console.WriteLine("Chart: " + type + " of " + each.NSeries.Count + " series written to " + typePath + ", value axis " + each.ValueAxis.MinValue + " to " + each.ValueAxis.MaxValue);
+			}
 		}
 	}
 }
