@@ -384,9 +384,9 @@ namespace ns42
 		}
 
 		/// <summary>
-		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
-		/// types whose renderers are built (columns, 3-D columns, bars, areas, lines, bubbles,
-		/// radars, pies), each with its data labels.
+		/// Draws the chart on its Host: the chart area, the plot area, and the series, each type
+		/// handed to its renderer (pies and doughnuts, radars, the 3-D families, then the flat
+		/// columns, bars, areas, lines, scatters and bubbles), with their data labels.
 		/// A plot area the layout left empty takes the middle eight tenths of the chart.
 		/// </summary>
 		public void Draw()
@@ -449,8 +449,8 @@ namespace ns42
 			if (isColumn3D)
 			{
 				// The plot box is fitted into the plot area, its floor, walls and corners drawn,
-				// then the columns stand in it on the crossing value, series in depth rows.
-				// Bars lie along the box's width, all others stand on its floor.
+				// then the family's shapes stand in it on the crossing value. Bars lie along the
+				// box's width, all others stand on its floor.
 				bool isBar = family3D >= 5 && family3D <= 7;
 				ChartPlacer.PlaceChart(this, plot, isBar);
 				ChartPlacer.DrawBar3D(context, this, isBar);
