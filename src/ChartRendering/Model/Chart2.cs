@@ -188,6 +188,151 @@ namespace ns42
 			this.pieDepth = depth;
 		}
 
+		/// <summary>
+		/// The 3-D family a chart type is drawn by, 0 for the flat types: 1 columns in depth rows,
+		/// 2 clustered, 3 stacked and 4 100% stacked columns, 5 clustered, 6 stacked and 7 100%
+		/// stacked bars, 8 lines, 9 areas, 10 stacked and 11 100% stacked areas. Cylinders, cones
+		/// and pyramids take the family of their column or bar.
+		/// </summary>
+		private static int smethod_0(ChartTypeChart type)
+		{
+			string name = type.ToString();
+			if (name.StartsWith("Pie") || name.StartsWith("Bubble") || name.StartsWith("Surface"))
+			{
+				return 0;
+			}
+			bool isShape = name.StartsWith("Cyl") || name.StartsWith("Con") || name.StartsWith("Pyr");
+			if (name.EndsWith("Column3D"))
+			{
+				return 1;
+			}
+			if (name.Contains("Bar") && (name.Contains("3D") || isShape))
+			{
+				return name.EndsWith("100PercentStacked") ? 7 : (name.EndsWith("Stacked") ? 6 : 5);
+			}
+			if (name.StartsWith("Column3D") || isShape)
+			{
+				return name.EndsWith("100PercentStacked") ? 4 : (name.EndsWith("Stacked") ? 3 : 2);
+			}
+			if (name == "Line3D")
+			{
+				return 8;
+			}
+			if (name.StartsWith("Area3D"))
+			{
+				return name.EndsWith("100PercentStacked") ? 11 : (name.EndsWith("Stacked") ? 10 : 9);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Fills the series members the type's renderer reads: stacks overlap fully, cylinders,
+		/// cones and pyramids take their shape, each series has a default label, and 3-D types
+		/// get a series axis.
+		/// </summary>
+		private void method_36()
+		{
+			string name = this.Type.ToString();
+			if (Chart2.smethod_0(this.Type) > 0 && this.seriesAxis == null)
+			{
+				this.seriesAxis = new ChartAxis();
+				this.seriesAxis.Chart = this;
+			}
+			foreach (ChartSeries each in this.series.method_16())
+			{
+				if (each.method_30() || each.method_32())
+				{
+					each.Overlap = 100;
+				}
+				if (name.StartsWith("Scatter"))
+				{
+					// Scatter points stand at their X values, each with a marker in its colour
+					// (none where the type says so), joined by a line except in a plain scatter.
+					this.categoryAxis.AxisBetweenCategories = false;
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						DataPoint2 point = each.Points.method_1(i);
+						// A line of no colour draws nothing.
+						point.line.Color = name == "Scatter" ? Color.Empty : point.fill.ForegroundColor;
+						point.line.LineStyle.Width = 2;
+						point.line.Formatting = name == "Scatter" ? FormattingMode.None : FormattingMode.Custom;
+						point.marker.MarkerStyle = name.EndsWith("WithoutDataMarker") ? MarkerStyle.None : MarkerStyle.Automatic;
+						point.marker.fill.Formatting = FormattingMode.Custom;
+						point.marker.fill.ForegroundColor = point.fill.ForegroundColor;
+					}
+				}
+				if (this.Type == ChartTypeChart.StockHighLowClose || this.Type == ChartTypeChart.StockOpenHighLowClose)
+				{
+					// A stock chart is a line chart whose series draw no line: high-low lines
+					// join each category's highest and lowest points (each pass walks all the
+					// series to find them), and with an opening series
+					// up bars (white) and down bars (black) run from the first to the last.
+					each.Type = ChartTypeChart.LineWithDataMarkers;
+					this.drawsEachSeries = false;
+					each.hasHighLowLines = true;
+					each.highLowLines.Formatting = FormattingMode.Custom;
+					each.highLowLines.Color = Color.Black;
+					each.highLowLines.LineStyle.Width = 1;
+					each.HasUpDownBars = this.Type == ChartTypeChart.StockOpenHighLowClose;
+					Chart2.smethod_1(each.upBars, Color.White);
+					Chart2.smethod_1(each.downBars, Color.Black);
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						each.Points.method_1(i).line.Color = Color.Empty;
+					}
+				}
+				// The 3-D bars measure their labels by the series' default label.
+				if (each.dataLabel == null)
+				{
+					each.dataLabel = new DataLabel(null);
+				}
+				// The renderer's shapes in order: box, pyramid, pyramid to the stack's
+				// maximum, cylinder, cone, cone to the maximum.
+				if (name.StartsWith("Cyl"))
+				{
+					each.BarShape = BarShape.Pyramid2;
+				}
+				else if (name.StartsWith("Con"))
+				{
+					each.BarShape = BarShape.Cone2;
+				}
+				else if (name.StartsWith("Pyr"))
+				{
+					each.BarShape = BarShape.Stacked;
+				}
+			}
+		}
+
+		private static void smethod_1(ChartBarFormat bar, Color color)
+		{
+			bar.fill.Formatting = FormattingMode.Custom;
+			bar.fill.ForegroundColor = color;
+			bar.line.Formatting = FormattingMode.Custom;
+			bar.line.Color = Color.Black;
+			bar.line.LineStyle.Width = 1;
+		}
+
+		/// <summary>
+		/// Widens a value range to what stacked series span: each category's sums of positive and
+		/// of negative values, or -100 to 100 per cent for 100% stacks.
+		/// </summary>
+		internal void method_35(ref double low, ref double high)
+		{
+			if (this.series.Count == 0 || !this.series[0].method_30() && !this.series[0].method_32())
+			{
+				return;
+			}
+			for (int i = 0; i < this.series.method_10(); i++)
+			{
+				double positive;
+				double negative;
+				StackedChartRenderer.GetStackedTotalsAtIndex(this.series, i, out positive, out negative);
+				bool percent = this.series[0].method_32();
+				low = System.Math.Min(low, percent ? (negative < 0.0 ? -100.0 : 0.0) : negative);
+				high = System.Math.Max(high, percent ? (positive > 0.0 ? 100.0 : 0.0) : positive);
+			}
+		}
+
 		internal bool method_34()
 		{
 			return this.drawsEachSeries;
@@ -247,9 +392,9 @@ namespace ns42
 		}
 
 		/// <summary>
-		/// Draws the chart on its Host: the chart area, the plot area, and the series of the
-		/// types whose renderers are built (columns, 3-D columns, bars, areas, lines, bubbles,
-		/// radars, pies), each with its data labels.
+		/// Draws the chart on its Host: the chart area, the plot area, and the series, each type
+		/// handed to its renderer (pies and doughnuts, radars, the 3-D families, then the flat
+		/// columns, bars, areas, lines, scatters and bubbles), with their data labels.
 		/// A plot area the layout left empty takes the middle eight tenths of the chart.
 		/// </summary>
 		public void Draw()
@@ -281,13 +426,20 @@ namespace ns42
 				case ChartTypeChart.PieExploded:
 				case ChartTypeChart.Pie3D:
 				case ChartTypeChart.Pie3DExploded:
+				case ChartTypeChart.Doughnut:
+				case ChartTypeChart.DoughnutExploded:
 					if (this.series.Count > 0)
 					{
+						Rectangle pie = this.plotArea.rectangle_1;
+						PieLayout.InsetForPie3D(this, ref pie);
+						this.plotArea.rectangle_1 = pie;
 						PieLayout.RenderPie(context, this);
 					}
 					return;
 			}
-			bool isColumn3D = this.Type == ChartTypeChart.Column3D || this.Type == ChartTypeChart.Column3DClustered;
+			this.method_36();
+			int family3D = Chart2.smethod_0(this.Type);
+			bool isColumn3D = family3D > 0;
 			bool isRadar = this.Type == ChartTypeChart.Radar || this.Type == ChartTypeChart.RadarWithDataMarkers || this.Type == ChartTypeChart.RadarFilled;
 			if (!isColumn3D && !isRadar)
 			{
@@ -318,11 +470,47 @@ namespace ns42
 			if (isColumn3D)
 			{
 				// The plot box is fitted into the plot area, its floor, walls and corners drawn,
-				// then the columns stand in it on the crossing value, series in depth rows.
-				ChartPlacer.PlaceChart(this, plot, false);
-				ChartPlacer.DrawBar3D(context, this, false);
+				// then the family's shapes stand in it on the crossing value. Bars lie along the
+				// box's width, all others stand on its floor.
+				bool isBar = family3D >= 5 && family3D <= 7;
+				ChartPlacer.PlaceChart(this, plot, isBar);
+				ChartPlacer.DrawBar3D(context, this, isBar);
 				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Height);
-				StackedChartRenderer.DrawColumns3D(context, this, floor, cross, this.series.method_10());
+				float left = (float)((double)this.plotBox.X + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Width);
+				int count = this.series.method_10();
+				switch (family3D)
+				{
+					case 1:
+						StackedChartRenderer.DrawColumns3D(context, this, floor, cross, count);
+						break;
+					case 2:
+						StackedChartRenderer.DrawCategoryLines(context, this, floor, cross, count);
+						break;
+					case 3:
+						StackedChartRenderer.DrawClippedSeries(context, this, cross, count);
+						break;
+					case 4:
+						StackedChartRenderer.DrawColumns(context, this, cross, count);
+						break;
+					case 5:
+						BarChartLayout.PlaceLineMarkers(context, this, left, cross, count);
+						break;
+					case 6:
+						BarChartLayout.PlaceFloatingBars(context, this, cross, count);
+						break;
+					case 7:
+						BarChartLayout.PlacePercentFloatingBars(context, this, cross, count);
+						break;
+					case 8:
+						StackedChartRenderer.DrawColumns3DLogarithmic(context, this, floor, cross, count);
+						break;
+					case 9:
+						ChartSeriesGeometry.Draw3DColumns(context, this, floor, cross, count);
+						break;
+					default:
+						ChartSeriesGeometry.Draw3DStackedColumns(context, this, floor, cross, count, family3D == 11);
+						break;
+				}
 				return;
 			}
 			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
@@ -332,6 +520,14 @@ namespace ns42
 			{
 				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
+			{
+				layouts.AddRange(StackedChartRenderer.BuildColumnBars(context, each, plot, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
+			{
+				layouts.AddRange(StackedChartRenderer.DrawStackedColumnChart(context, each, plot, categoryCount));
+			}
 			StackedChartRenderer.DrawDataLabels2(context, this, layouts);
 			// Bars run from the crossing value's column to the right.
 			float baseX = (float)((double)plot.Left + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Width);
@@ -340,19 +536,54 @@ namespace ns42
 			{
 				bars.AddRange(BarChartLayout.LayoutClusteredBars(context, this, each, plot, baseX, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
+			{
+				bars.AddRange(BarChartLayout.LayoutStackedBars(context, this, each, plot, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
+			{
+				bars.AddRange(BarChartLayout.LayoutPercentStackedBars(context, this, each, plot, categoryCount));
+			}
 			BarChartLayout.RenderLayoutBars(context, this, plot, bars);
 			ArrayList labels = new ArrayList();
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildSeriesPoints(context, this, each, plot, baseline, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
+			{
+				labels.AddRange(ChartSeriesGeometry.BuildStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
+			{
+				labels.AddRange(ChartSeriesGeometry.BuildPercentStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
+			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
 			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
+			{
+				labels.AddRange(StackedChartRenderer.BuildLinePoints(context, each, plot, plot.Bottom, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
+			{
+				labels.AddRange(StackedChartRenderer.DrawPercentStackedLineSeries(context, each, plot, plot.Bottom, categoryCount));
+			}
+			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
+			{
+				each.Smooth = each.Type.ToString().Contains("Curves");
+				labels.AddRange(PointLayout.CollectPointLabels(context, each, plot, baseline, cross, categoryCount));
+			}
 			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
 			{
 				labels.AddRange(BubbleChartRenderer.DrawBubbleSeries(context, each, plot, baseline, cross, categoryCount));
+			}
+			// The series' error bars, whose ends the layouts above collected.
+			foreach (ChartSeries each in this.series.method_16())
+			{
+				ChartSeriesHelper.DrawDropLines(context, each.method_4(), each.Type, plot);
+				ChartSeriesHelper.DrawDropLines(context, each.method_5(), each.Type, plot);
 			}
 			StackedChartRenderer.DrawDataLabels(context, this, labels);
 		}
