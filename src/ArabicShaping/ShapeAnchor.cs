@@ -191,7 +191,7 @@ namespace ArabicShaping
 			}
 			else
 			{
-				ShapeProperties properties = this.GetShape().method_82();
+				Snapshots.ShapeProperties properties = this.GetShape().method_82();
 				if (properties.HasProperty(ShapePropertyId.const_7) && properties.HasProperty(ShapePropertyId.const_8))
 				{
 					float adjustX = properties.GetPropertyValue(ShapePropertyId.const_7);

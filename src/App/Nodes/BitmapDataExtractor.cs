@@ -1,7 +1,5 @@
 namespace App.Nodes;
 
-using ns65;
-
 /// <summary>
 /// Copies a bitmap's pixel rows by saving it as BMP and reading the pixel array from that stream.
 /// </summary>

@@ -13,9 +13,9 @@ namespace App.Nodes
         /// </summary>
         public Relationship(string id, string type, string target, bool isExternal)
         {
-            Guard.ValidateArgument(id, "id");
-            Guard.ValidateArgument(type, "type");
-            Guard.ValidateArgument(target, "target");
+            ns41.ArgumentChecks.EnsureNotNull(id, "id");
+            ns41.ArgumentChecks.EnsureNotNull(type, "type");
+            ns41.ArgumentChecks.EnsureNotNull(target, "target");
             this.id = id;
             this.target = target;
             this.type = type;

@@ -450,6 +450,15 @@ namespace Aspose.Cells.Drawing
 			return this.group != null;
 		}
 
+		/// <summary>
+		/// The anchor: UpperLeftColumn, Left, UpperLeftRow, Top, LowerRightColumn, Right,
+		/// LowerRightRow, Bottom, Width, Height.
+		/// </summary>
+		internal double[] method_23()
+		{
+			return new double[] { this.UpperLeftColumn, this.Left, this.UpperLeftRow, this.Top, this.LowerRightColumn, this.Right, this.LowerRightRow, this.Bottom, this.Width, this.Height };
+		}
+
 		internal Shape method_13()
 		{
 			return this.group;
