@@ -46,6 +46,9 @@ namespace Example
 			string imagePath = Path.Combine(outputFolder, "sparkline.png");
 			new SheetRender(sheet, new ImageOrPrintOptions()).ToImage(0, imagePath);
 			Console.WriteLine("Sparkline: line of A1:D1 drawn in E1 of " + Path.GetFileName(imagePath) + " (" + new FileInfo(imagePath).Length + " bytes)");
+			string pdfPath = Path.Combine(outputFolder, "sparkline.pdf");
+			workbook.Save(pdfPath, SaveFormat.Pdf);
+			Console.WriteLine("Sparkline: saved as image in " + Path.GetFileName(pdfPath) + " (" + new FileInfo(pdfPath).Length + " bytes)");
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Fills 120 rows of sheet "Data" (three pages) with a header "Page &P of &N" and footer
-		/// "&A", draws page 2 as a PNG and saves the workbook as PDF and as XLS.
+		/// "&A", draws page 2 as a PNG and saves the workbook as PDF (titled "Data pages") and as XLS.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -28,6 +28,7 @@ namespace Example
 			render.ToImage(1, imagePath);
 			Console.WriteLine("Pages: " + render.PageCount + " pages; page 2 drawn to " + Path.GetFileName(imagePath) + " (" + new FileInfo(imagePath).Length + " bytes)");
 			string pdfPath = Path.Combine(outputFolder, "pages.pdf");
+			workbook.BuiltInDocumentProperties.Title = "Data pages";
 			workbook.Save(pdfPath, SaveFormat.Pdf);
 			Console.WriteLine("Pages: saved " + Path.GetFileName(pdfPath) + " (" + new FileInfo(pdfPath).Length + " bytes)");
 			workbook.Save(Path.Combine(outputFolder, "pages.xls"), SaveFormat.Excel97To2003);

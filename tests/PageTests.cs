@@ -161,30 +161,97 @@ namespace Cells.Tests
 			Assert.Equal("\"No Such Printer\" Printer not found!", error.Message);
 		}
 
+		/// <summary>
+		/// What a poppler tool (pdftotext to standard output) prints for the file at path.
+		/// </summary>
+		private static string Run(string tool, string options, string path)
+		{
+			ProcessStartInfo start = new ProcessStartInfo(tool, options + " \"" + path + "\"" + (tool == "pdftotext" ? " -" : ""));
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			using (Process process = Process.Start(start))
+			{
+				string text = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				Assert.Equal(0, process.ExitCode);
+				return text;
+			}
+		}
+
+		private static string SavePdf(Workbook workbook)
+		{
+			string path = Path.Combine(Path.GetTempPath(), "pages-" + Guid.NewGuid().ToString("N") + ".pdf");
+			workbook.Save(path, SaveFormat.Pdf);
+			return path;
+		}
+
 		[Fact]
-		public void SavedPdfHoldsCellTextsAndHeader()
+		public void SavedPdfHoldsCellTextsHeaderAndSparkline()
 		{
 			Worksheet sheet = MakeSheet(120);
-			string path = Path.Combine(Path.GetTempPath(), "pages-" + Guid.NewGuid().ToString("N") + ".pdf");
+			sheet.PageSetup.SetFooter(1, "&C&B&A");
+			sheet.Cells["C120"].PutValue(1);
+			sheet.Cells["D120"].PutValue(5);
+			sheet.Cells["E120"].PutValue(2);
+			sheet.SparklineGroupCollection.Add(Aspose.Cells.Charts.SparklineType.Line, "C120:E120", false, CellArea.CreateCellArea("F120", "F120"));
+			string path = SavePdf(sheet.Workbook);
 			try
 			{
-				sheet.Workbook.Save(path, SaveFormat.Pdf);
-				byte[] bytes = File.ReadAllBytes(path);
-				Assert.Equal("%PDF-", Encoding.ASCII.GetString(bytes, 0, 5));
-				ProcessStartInfo start = new ProcessStartInfo("pdftotext", "\"" + path + "\" -");
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				using (Process process = Process.Start(start))
-				{
-					string text = process.StandardOutput.ReadToEnd();
-					process.WaitForExit();
-					Assert.Equal(0, process.ExitCode);
-					Assert.Contains("Page 1 of 3", text);
-					Assert.Contains("Page 3 of 3", text);
-					Assert.Contains("Row 1\n", text);
-					Assert.Contains("Row 120", text);
-					Assert.Contains("Data", text);
-				}
+				Assert.Matches(@"Pages: +3\n", Run("pdfinfo", "", path));
+				string text = Run("pdftotext", "", path);
+				Assert.Contains("Page 1 of 3", text);
+				Assert.Contains("Page 3 of 3", text);
+				Assert.Contains("Row 1\n", text);
+				Assert.Contains("Row 120", text);
+				Assert.Contains("Data", text);
+				// The sparkline is an image of its cell (64 x 20 pixels) on the last page.
+				Assert.Matches(@"\n +3 +\d+ +image +64 +20 +rgb", Run("pdfimages", "-list", path));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void PdfContentIsZlibCompressed()
+		{
+			MemoryStream stream = new MemoryStream();
+			MakeSheet(1).Workbook.Save(stream, SaveFormat.Pdf);
+			string file = Encoding.GetEncoding(28591).GetString(stream.ToArray());
+			int start = file.IndexOf("/Filter /FlateDecode >>\nstream\n") + 31;
+			byte[] data = Encoding.GetEncoding(28591).GetBytes(file.Substring(start, file.IndexOf("\nendstream", start) - start));
+			Assert.Equal(new byte[] { 0x78, 0x9C }, new byte[] { data[0], data[1] });
+			MemoryStream content = new MemoryStream();
+			using (System.IO.Compression.DeflateStream inflate = new System.IO.Compression.DeflateStream(new MemoryStream(data, 2, data.Length - 6), System.IO.Compression.CompressionMode.Decompress))
+			{
+				inflate.CopyTo(content);
+			}
+			Assert.Contains("(Row 1) Tj", Encoding.ASCII.GetString(content.ToArray()));
+			uint a = 1;
+			uint b = 0;
+			foreach (byte value in content.ToArray())
+			{
+				a = (a + value) % 65521;
+				b = (b + a) % 65521;
+			}
+			Assert.Equal((b << 16) | a, (uint)(data[data.Length - 4] << 24 | data[data.Length - 3] << 16 | data[data.Length - 2] << 8 | data[data.Length - 1]));
+		}
+
+		[Fact]
+		public void EmptyWorkbookPdfIsOneBlankPageWithItsInformation()
+		{
+			Workbook workbook = new Workbook();
+			workbook.BuiltInDocumentProperties.Title = "Sales (draft)";
+			workbook.BuiltInDocumentProperties.Author = "Ann";
+			string path = SavePdf(workbook);
+			try
+			{
+				string info = Run("pdfinfo", "", path);
+				Assert.Matches(@"Title: +Sales \(draft\)\n", info);
+				Assert.Matches(@"Author: +Ann\n", info);
+				Assert.Matches(@"Pages: +1\n", info);
+				Assert.Equal("", Run("pdftotext", "", path).Trim());
 			}
 			finally
 			{

@@ -188,10 +188,26 @@ namespace ArabicShaping
 		}
 
 		/// <summary>
-		/// Draws each sparkline whose cell is on page pageIndex: a SparklineRenderer draws it on an
-		/// image the size of its cell, which is put in the cell.
+		/// Draws each sparkline whose cell is on page pageIndex in its cell.
 		/// </summary>
 		private void DrawSparklines(int pageIndex, Graphics graphics)
+		{
+			ArrayList images = new ArrayList();
+			this.method_12(pageIndex, images);
+			for (int i = 0; i < images.Count; i += 2)
+			{
+				using (Bitmap image = (Bitmap)images[i])
+				{
+					graphics.DrawImage(image, (RectangleF)images[i + 1]);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The sparklines whose cells are on page pageIndex: images gets for each the image a
+		/// SparklineRenderer draws it on, the size of its cell, and the cell's rectangle in pixels.
+		/// </summary>
+		internal void method_12(int pageIndex, ArrayList images)
 		{
 			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
 			Cells cells = holder.worksheet_0.Cells;
@@ -217,10 +233,8 @@ namespace ArabicShaping
 						continue;
 					}
 					SparklineRenderer renderer = new SparklineRenderer(group, sparkline, width, height);
-					using (Bitmap image = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Png, this.options, null, renderer).imethod_3())
-					{
-						graphics.DrawImage(image, left, top, width, height);
-					}
+					images.Add(ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Png, this.options, null, renderer).imethod_3());
+					images.Add(new RectangleF(left, top, width, height));
 				}
 			}
 		}

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 using Aspose.Cells;
@@ -10,137 +11,208 @@ using App.Nodes;
 namespace ns50
 {
 	/// <summary>
-	/// A workbook as a PDF document: every worksheet's pages in order, their text in the standard
-	/// Helvetica fonts and their grid as lines. A workbook without data gives one blank page.
+	/// A workbook as a PDF document: every worksheet's pages in order, each a node tree (the grid
+	/// as lines, the sparklines as images, the texts in the standard Helvetica fonts) written by a
+	/// DocumentContext. A workbook without data gives one blank page. The save options come from
+	/// their defaults and the workbook's title, author, subject and keywords.
 	/// </summary>
 	internal class DocumentModel
 	{
-		private static readonly string[] FontNames = new string[] { "Helvetica", "Helvetica-Bold", "Helvetica-Oblique", "Helvetica-BoldOblique" };
-
 		private Workbook workbook;
+
+		private App.Nodes.PdfSaveOptions options = new App.Nodes.PdfSaveOptions();
+
+		private OptionSet optionSet = new OptionSet();
+
+		private PageCollection pages = new PageCollection();
+
+		private LinkRegistry links = new LinkRegistry();
+
+		private MetricSet metrics = new MetricSet();
+
+		private LayoutInfo layoutInfo = new LayoutInfo();
+
+		private PdfEncryptionHandler encryption;
 
 		internal DocumentModel(Workbook workbook)
 		{
 			this.workbook = workbook;
+			Aspose.Cells.Properties.BuiltInDocumentPropertyCollection properties = workbook.BuiltInDocumentProperties;
+			this.options.SetTitle(properties.Title);
+			this.options.SetAuthor(properties.Author);
+			this.options.SetSubject(properties.Subject);
+			this.options.SetKeywords(properties.Keywords);
+		}
+
+		internal App.Nodes.PdfSaveOptions method_7()
+		{
+			return this.options;
+		}
+
+		internal OptionSet method_9()
+		{
+			return this.optionSet;
+		}
+
+		internal PageCollection Pages
+		{
+			get
+			{
+				return this.pages;
+			}
+		}
+
+		internal LinkRegistry method_10()
+		{
+			return this.links;
+		}
+
+		internal MetricSet method_11()
+		{
+			return this.metrics;
+		}
+
+		internal LayoutInfo method_12()
+		{
+			return this.layoutInfo;
+		}
+
+		internal PdfEncryptionHandler method_16()
+		{
+			return this.encryption;
 		}
 
 		internal void Write(Stream stream)
 		{
-			ArrayList renderers = new ArrayList();
-			ArrayList pageIndexes = new ArrayList();
-			ImageOrPrintOptions options = new ImageOrPrintOptions();
-			for (int i = 0; i < this.workbook.Worksheets.Count; i++)
-			{
-				PageRenderer renderer = new PageRenderer(this.workbook.Worksheets[i], options);
-				for (int page = 0; page < renderer.PageCount; page++)
-				{
-					renderers.Add(renderer);
-					pageIndexes.Add(page);
-				}
-			}
 			PdfWriter writer = new PdfWriter(stream);
+			DocumentContext visitor = new DocumentContext(new PageContext(this), writer);
+			this.method_0(visitor);
 			writer.Write("%PDF-1.4\n%\u00e2\u00e3\u00cf\u00d3\n");
 			int catalog = writer.method_0();
-			int pages = writer.method_0();
-			int[] fonts = new int[FontNames.Length];
+			int pagesObject = writer.method_0();
+			int info = writer.method_0();
+			int[] fonts = new int[DrawingFont.StandardNames.Length];
 			for (int i = 0; i < fonts.Length; i++)
 			{
 				fonts[i] = writer.method_0();
 			}
-			int count = System.Math.Max(1, renderers.Count);
-			int[] pageObjects = new int[count];
-			int[] contents = new int[count];
-			for (int i = 0; i < count; i++)
+			ArrayList pageList = this.pages.GetChildren();
+			int[] pageObjects = new int[pageList.Count];
+			StringBuilder kids = new StringBuilder();
+			for (int i = 0; i < pageObjects.Length; i++)
 			{
 				pageObjects[i] = writer.method_0();
-				contents[i] = writer.method_0();
-			}
-			writer.method_1(catalog);
-			writer.Write("<< /Type /Catalog /Pages " + pages + " 0 R >>");
-			writer.method_2();
-			StringBuilder kids = new StringBuilder();
-			for (int i = 0; i < count; i++)
-			{
 				kids.Append(pageObjects[i]).Append(" 0 R ");
 			}
-			writer.method_1(pages);
-			writer.Write("<< /Type /Pages /Kids [" + kids.ToString() + "] /Count " + count + " >>");
+			writer.method_1(catalog);
+			writer.Write("<< /Type /Catalog /Pages " + pagesObject + " 0 R >>");
 			writer.method_2();
-			StringBuilder resources = new StringBuilder("<< /Font << ");
+			writer.method_1(pagesObject);
+			writer.Write("<< /Type /Pages /Kids [" + kids.ToString() + "] /Count " + pageObjects.Length + " >>");
+			writer.method_2();
+			writer.method_1(info);
+			writer.Write(this.method_1());
+			writer.method_2();
+			StringBuilder fontResources = new StringBuilder("/Font << ");
 			for (int i = 0; i < fonts.Length; i++)
 			{
 				writer.method_1(fonts[i]);
-				writer.Write("<< /Type /Font /Subtype /Type1 /BaseFont /" + FontNames[i] + " /Encoding /WinAnsiEncoding >>");
+				writer.Write("<< /Type /Font /Subtype /Type1 /BaseFont /" + DrawingFont.StandardNames[i] + " /Encoding /WinAnsiEncoding >>");
 				writer.method_2();
-				resources.Append("/F").Append(i).Append(' ').Append(fonts[i]).Append(" 0 R ");
+				fontResources.Append("/F").Append(i).Append(' ').Append(fonts[i]).Append(" 0 R ");
 			}
-			resources.Append(">> >>");
-			for (int i = 0; i < count; i++)
+			fontResources.Append(">>");
+			bool flate = this.options.GetFilterForCore() == CompressionFilterKind.Flate;
+			for (int i = 0; i < pageObjects.Length; i++)
 			{
-				SizeF size = new SizeF(816f, 1056f);
-				string content = "";
-				if (renderers.Count != 0)
-				{
-					PageRenderer renderer = (PageRenderer)renderers[i];
-					int pageIndex = (int)pageIndexes[i];
-					size = PageRenderer.smethod_0(((WorksheetHolder)renderer.arrayList_1[pageIndex]).worksheet_0);
-					content = DocumentModel.smethod_0(renderer, pageIndex, size.Height * 0.75f);
-				}
+				PdfPage page = (PdfPage)pageList[i];
+				byte[] content = PdfWriter.smethod_0(visitor.method_0(page));
+				int contents = writer.method_0();
+				writer.method_5(contents, "", content, flate);
 				writer.method_1(pageObjects[i]);
-				writer.Write("<< /Type /Page /Parent " + pages + " 0 R /MediaBox [0 0 " + PdfWriter.smethod_1(size.Width * 0.75f) + " " + PdfWriter.smethod_1(size.Height * 0.75f) + "] /Resources " + resources.ToString() + " /Contents " + contents[i] + " 0 R >>");
+				writer.Write("<< /Type /Page /Parent " + pagesObject + " 0 R /MediaBox [0 0 " + PdfWriter.smethod_1(page.Size.Width) + " " + PdfWriter.smethod_1(page.Size.Height) + "] /Resources << " + fontResources.ToString() + " /XObject << " + visitor.method_1() + ">> >> /Contents " + contents + " 0 R >>");
 				writer.method_2();
-				writer.method_3(contents[i], content);
 			}
-			writer.method_4(catalog);
+			writer.method_4(catalog, info);
 		}
 
 		/// <summary>
-		/// The content stream of a page: pixels become points (0.75), y counted up from the bottom
-		/// edge at height points.
+		/// Builds the pages: a sheet page's pixels become points (0.75); its grid lines go in a
+		/// shape collection between an element list of its sparklines and one of its texts.
 		/// </summary>
-		private static string smethod_0(PageRenderer renderer, int pageIndex, float height)
+		private void method_0(DocumentContext visitor)
 		{
-			ArrayList texts = new ArrayList();
-			ArrayList lines = new ArrayList();
-			renderer.method_6(pageIndex, texts, lines);
-			StringBuilder builder = new StringBuilder();
-			builder.Append("0.75 0.75 0.75 RG 0.75 w\n");
-			for (int i = 0; i < lines.Count; i += 2)
+			ImageOrPrintOptions imageOptions = new ImageOrPrintOptions();
+			for (int sheet = 0; sheet < this.workbook.Worksheets.Count; sheet++)
 			{
-				PointF start = (PointF)lines[i];
-				PointF end = (PointF)lines[i + 1];
-				PdfWriter.smethod_2(new PointF(start.X * 0.75f, height - start.Y * 0.75f), builder);
-				builder.Append(" m ");
-				PdfWriter.smethod_2(new PointF(end.X * 0.75f, height - end.Y * 0.75f), builder);
-				builder.Append(" l S\n");
-			}
-			foreach (PageTextItem item in texts)
-			{
-				Aspose.Cells.Font font = item.Font;
-				Color color = font.Color;
-				if (color.IsEmpty)
+				PageRenderer renderer = new PageRenderer(this.workbook.Worksheets[sheet], imageOptions);
+				for (int index = 0; index < renderer.PageCount; index++)
 				{
-					color = Color.Black;
-				}
-				float size = (float)System.Math.Max(1.0, font.DoubleSize);
-				// The item's Y is the top of its text; the baseline sits an ascent (about 0.8 of
-				// the size) below it.
-				PointF baseline = new PointF(item.X * 0.75f, height - item.Y * 0.75f - size * 0.8f);
-				builder.Append("BT /F").Append((font.IsBold ? 1 : 0) + (font.IsItalic ? 2 : 0)).Append(' ').Append(PdfWriter.smethod_1(size)).Append(" Tf ");
-				builder.Append(PdfWriter.smethod_1(color.R / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.G / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.B / 255f)).Append(" rg ");
-				PdfWriter.smethod_2(baseline, builder);
-				builder.Append(" Td (");
-				foreach (char c in item.Text)
-				{
-					if (c == '(' || c == ')' || c == '\\')
+					SizeF size = PageRenderer.smethod_0(((WorksheetHolder)renderer.arrayList_1[index]).worksheet_0);
+					PdfPage page = new PdfPage(new SizeF(size.Width * 0.75f, size.Height * 0.75f));
+					ArrayList texts = new ArrayList();
+					ArrayList lines = new ArrayList();
+					renderer.method_6(index, texts, lines);
+					// The sparklines' images go under the grid, as on page images.
+					ElementList pictures = new ElementList();
+					ArrayList images = new ArrayList();
+					renderer.method_12(index, images);
+					for (int i = 0; i < images.Count; i += 2)
 					{
-						builder.Append('\\');
+						MemoryStream imageStream = new MemoryStream();
+						using (Bitmap image = (Bitmap)images[i])
+						{
+							image.Save(imageStream, ImageFormat.Png);
+						}
+						RectangleF cell = (RectangleF)images[i + 1];
+						new ImageElement(imageStream, new SizeF(cell.Width * 0.75f, cell.Height * 0.75f)).Draw(ref pictures, new PointF(cell.Left * 0.75f, cell.Bottom * 0.75f));
 					}
-					builder.Append(c);
+					page.Add(pictures);
+					ShapeCollection2 grid = new ShapeCollection2();
+					for (int i = 0; i < lines.Count; i += 2)
+					{
+						PointF start = (PointF)lines[i];
+						PointF end = (PointF)lines[i + 1];
+						grid.AddItem(new ShapeItem(new PolylineShape(new float[] { start.X * 0.75f, start.Y * 0.75f, end.X * 0.75f, end.Y * 0.75f }), Color.FromArgb(191, 191, 191), 0.75f));
+					}
+					page.Add(grid);
+					ElementList elements = new ElementList();
+					foreach (PageTextItem item in texts)
+					{
+						App.Records.TextRun run = new App.Records.TextRun();
+						run.Text = item.Text;
+						run.Font = item.Font;
+						new TextRunElement(run, visitor).Render(ref elements, new PointF(item.X * 0.75f, item.Y * 0.75f));
+					}
+					page.Add(elements);
+					this.pages.Add(page);
 				}
-				builder.Append(") Tj ET\n");
 			}
-			return builder.ToString();
+			if (this.pages.GetChildren().Count == 0)
+			{
+				this.pages.Add(new PdfPage(new SizeF(612f, 792f)));
+			}
+		}
+
+		/// <summary>
+		/// The document information dictionary: the options' title, author, subject and keywords
+		/// that are set.
+		/// </summary>
+		private string method_1()
+		{
+			string[] keys = new string[] { "Title", "Author", "Subject", "Keywords" };
+			string[] values = new string[] { this.options.GetTitle(), this.options.GetAuthor(), this.options.GetSubject(), this.options.GetKeywords() };
+			StringBuilder builder = new StringBuilder("<< ");
+			for (int i = 0; i < keys.Length; i++)
+			{
+				if (!string.IsNullOrEmpty(values[i]))
+				{
+					builder.Append('/').Append(keys[i]).Append(' ');
+					PdfWriter.smethod_4(values[i], builder);
+					builder.Append(' ');
+				}
+			}
+			return builder.Append(">>").ToString();
 		}
 	}
 }

@@ -2,13 +2,14 @@ using System.Collections;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 
 namespace App.Nodes
 {
 	/// <summary>
 	/// Writes the bytes of a PDF file: text in Latin-1, numbered objects whose offsets it keeps for
-	/// the cross-reference table, streams, and the trailer.
+	/// the cross-reference table, streams (plain or Flate-compressed), and the trailer.
 	/// </summary>
 	internal class PdfWriter
 	{
@@ -54,13 +55,14 @@ namespace App.Nodes
 		}
 
 		/// <summary>
-		/// Writes object number as a stream holding content.
+		/// Writes object number as a stream of data whose dictionary holds entries besides its
+		/// length and filter.
 		/// </summary>
-		internal void method_3(int number, string content)
+		internal void method_5(int number, string entries, byte[] data, bool flate)
 		{
-			byte[] bytes = PdfWriter.smethod_0(content);
+			byte[] bytes = flate ? PdfWriter.smethod_3(data) : data;
 			this.method_1(number);
-			this.Write("<< /Length " + bytes.Length + " >>\nstream\n");
+			this.Write("<< " + entries + " /Length " + bytes.Length + (flate ? " /Filter /FlateDecode" : "") + " >>\nstream\n");
 			this.stream.Write(bytes, 0, bytes.Length);
 			this.position += bytes.Length;
 			this.Write("\nendstream");
@@ -68,9 +70,38 @@ namespace App.Nodes
 		}
 
 		/// <summary>
-		/// Writes the cross-reference table and the trailer naming the catalog object root.
+		/// The data in the zlib format Flate streams hold: a two-byte header, the deflated data and
+		/// the Adler-32 checksum of the data, high byte first.
 		/// </summary>
-		internal void method_4(int root)
+		internal static byte[] smethod_3(byte[] data)
+		{
+			MemoryStream output = new MemoryStream();
+			output.WriteByte(0x78);
+			output.WriteByte(0x9C);
+			using (DeflateStream deflate = new DeflateStream(output, CompressionMode.Compress, true))
+			{
+				deflate.Write(data, 0, data.Length);
+			}
+			uint a = 1;
+			uint b = 0;
+			foreach (byte value in data)
+			{
+				a = (a + value) % 65521;
+				b = (b + a) % 65521;
+			}
+			uint adler = (b << 16) | a;
+			for (int shift = 24; shift >= 0; shift -= 8)
+			{
+				output.WriteByte((byte)(adler >> shift));
+			}
+			return output.ToArray();
+		}
+
+		/// <summary>
+		/// Writes the cross-reference table and the trailer naming the catalog object root and the
+		/// document information object info.
+		/// </summary>
+		internal void method_4(int root, int info)
 		{
 			long start = this.position;
 			StringBuilder builder = new StringBuilder();
@@ -79,7 +110,7 @@ namespace App.Nodes
 			{
 				builder.Append(offset.ToString("0000000000")).Append(" 00000 n \n");
 			}
-			builder.Append("trailer\n<< /Size ").Append(this.offsets.Count + 1).Append(" /Root ").Append(root).Append(" 0 R >>\nstartxref\n").Append(start).Append("\n%%EOF\n");
+			builder.Append("trailer\n<< /Size ").Append(this.offsets.Count + 1).Append(" /Root ").Append(root).Append(" 0 R /Info ").Append(info).Append(" 0 R >>\nstartxref\n").Append(start).Append("\n%%EOF\n");
 			this.Write(builder.ToString());
 		}
 
@@ -89,6 +120,23 @@ namespace App.Nodes
 		internal static void smethod_2(PointF point, StringBuilder builder)
 		{
 			builder.Append(PdfWriter.smethod_1(point.X)).Append(' ').Append(PdfWriter.smethod_1(point.Y));
+		}
+
+		/// <summary>
+		/// Appends text as a string: in parentheses, with parentheses and backslashes escaped.
+		/// </summary>
+		internal static void smethod_4(string text, StringBuilder builder)
+		{
+			builder.Append('(');
+			foreach (char c in text)
+			{
+				if (c == '(' || c == ')' || c == '\\')
+				{
+					builder.Append('\\');
+				}
+				builder.Append(c);
+			}
+			builder.Append(')');
 		}
 
 		internal static string smethod_1(float value)

@@ -1,0 +1,143 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Text;
+
+namespace App.Nodes
+{
+	/// <summary>
+	/// Writes a page's nodes as the page's content: nodes are placed in points from the page's
+	/// top-left corner, PDF counts up from its bottom-left; pictures become image objects written
+	/// through the writer, named in the page's resources.
+	/// </summary>
+	internal class DocumentContext : NodeVisitor
+	{
+		private PageContext context;
+
+		private PdfWriter writer;
+
+		private StringBuilder content;
+
+		private StringBuilder images;
+
+		private float height;
+
+		internal DocumentContext(PageContext context, PdfWriter writer)
+		{
+			this.context = context;
+			this.writer = writer;
+		}
+
+		/// <summary>
+		/// The content of page; its images are written and listed by method_1.
+		/// </summary>
+		internal string method_0(PdfPage page)
+		{
+			this.content = new StringBuilder();
+			this.images = new StringBuilder();
+			this.height = page.Size.Height;
+			page.Accept(this);
+			return this.content.ToString();
+		}
+
+		/// <summary>
+		/// The XObject entries of the images of the page last written.
+		/// </summary>
+		internal string method_1()
+		{
+			return this.images.ToString();
+		}
+
+		internal override void VisitPolyline(PolylineShape polyline)
+		{
+			for (int i = 0; i < polyline.Points.Count; i++)
+			{
+				this.method_2((PointF)polyline.Points[i]);
+				this.content.Append((i == 0) ? " m " : " l ");
+			}
+			this.content.Append("S\n");
+		}
+
+		internal override void VisitShapeCollection(ShapeCollection2 shapes)
+		{
+			foreach (ShapeItem item in shapes.GetItems())
+			{
+				this.method_3(item.Color).Append(" RG ").Append(PdfWriter.smethod_1(item.Width)).Append(" w\n");
+				item.Shape.Accept(this);
+			}
+		}
+
+		internal override void VisitText(TextElement text)
+		{
+			float size = text.Font.Size;
+			this.content.Append("BT /F").Append(text.Font.method_0()).Append(' ').Append(PdfWriter.smethod_1(size)).Append(" Tf ");
+			this.method_3(text.Color).Append(" rg ");
+			if (text.IsSuperscript || text.IsSubscript)
+			{
+				this.content.Append(PdfWriter.smethod_1(size * (text.IsSuperscript ? 0.33f : -0.2f))).Append(" Ts ");
+			}
+			// The location is the top of the text; the baseline sits an ascent (about 0.8 of the
+			// size) below it.
+			this.method_2(new PointF(text.Location.X, text.Location.Y + size * 0.8f));
+			this.content.Append(" Td ");
+			PdfWriter.smethod_4(text.Text, this.content);
+			this.content.Append(" Tj ET\n");
+		}
+
+		/// <summary>
+		/// Writes the picture as an RGB image object (Flate-compressed when the options compress
+		/// images with Flate) and draws it in its rectangle; transparent parts become white.
+		/// </summary>
+		internal override void VisitPicture(PictureDrawing picture)
+		{
+			byte[] pixels;
+			int stride;
+			int width;
+			int height;
+			using (Bitmap source = new Bitmap(picture.Stream))
+			using (Bitmap bitmap = new Bitmap(source.Width, source.Height, PixelFormat.Format24bppRgb))
+			{
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+				{
+					graphics.Clear(Color.White);
+					graphics.DrawImage(source, 0, 0, source.Width, source.Height);
+				}
+				BitmapDataExtractor.ExtractPixels(bitmap, out pixels, out stride);
+				width = bitmap.Width;
+				height = bitmap.Height;
+			}
+			byte[] rgb = new byte[width * height * 3];
+			for (int y = 0; y < height; y++)
+			{
+				for (int x = 0; x < width; x++)
+				{
+					for (int c = 0; c < 3; c++)
+					{
+						rgb[(y * width + x) * 3 + c] = pixels[y * stride + x * 3 + 2 - c];
+					}
+				}
+			}
+			PdfSaveOptions options = this.context.GetLayout();
+			bool flate = options.GetCompressImages() && options.GetFilterForMode() == CompressionFilterKind.Flate;
+			int number = this.writer.method_0();
+			this.writer.method_5(number, "/Type /XObject /Subtype /Image /Width " + width + " /Height " + height + " /ColorSpace /DeviceRGB /BitsPerComponent 8", rgb, flate);
+			string name = "/Im" + this.context.NextSequence();
+			this.images.Append(name).Append(' ').Append(number).Append(" 0 R ");
+			this.content.Append("q ").Append(PdfWriter.smethod_1(picture.Size.Width)).Append(" 0 0 ").Append(PdfWriter.smethod_1(picture.Size.Height)).Append(' ');
+			this.method_2(new PointF(picture.Location.X, picture.Location.Y + picture.Size.Height));
+			this.content.Append(" cm ").Append(name).Append(" Do Q\n");
+		}
+
+		/// <summary>
+		/// Appends a point of the page, counted up from the bottom edge.
+		/// </summary>
+		private void method_2(PointF point)
+		{
+			PdfWriter.smethod_2(new PointF(point.X, this.height - point.Y), this.content);
+		}
+
+		private StringBuilder method_3(Color color)
+		{
+			return this.content.Append(PdfWriter.smethod_1(color.R / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.G / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.B / 255f));
+		}
+	}
+}

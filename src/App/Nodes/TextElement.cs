@@ -1,0 +1,61 @@
+using System.Drawing;
+using Aspose.Cells;
+using FontData;
+
+namespace App.Nodes
+{
+	/// <summary>
+	/// A piece of text on a page in one font and colour; Location is the top-left corner of its
+	/// line in points.
+	/// </summary>
+	internal class TextElement : Node
+	{
+		internal DrawingFont Font;
+
+		internal Color Color;
+
+		internal PointF Location;
+
+		internal string Text;
+
+		internal bool IsSuperscript;
+
+		internal bool IsSubscript;
+
+		internal FontUnderlineType fontUnderlineType_0;
+
+		internal TextElement(DrawingFont font, Color color, PointF location, string text, bool isSuperscript, bool isSubscript)
+		{
+			this.Font = font;
+			this.Color = color;
+			this.Location = location;
+			this.Text = text;
+			this.IsSuperscript = isSuperscript;
+			this.IsSubscript = isSubscript;
+		}
+
+		/// <summary>
+		/// The size in points of the text in its own font.
+		/// </summary>
+		internal SizeF Size
+		{
+			get
+			{
+				return FallbackFontInfo.smethod_2(this.Font.Name, this.Font.Size, this.Text, this.Font.Style);
+			}
+		}
+
+		/// <summary>
+		/// The size in points of the text in the standard font it is written in.
+		/// </summary>
+		internal virtual SizeF vmethod_2()
+		{
+			return FallbackFontInfo.smethod_2("Arial", this.Font.Size, this.Text, this.Font.Style);
+		}
+
+		public override void Visit(NodeVisitor visitor)
+		{
+			visitor.VisitText(this);
+		}
+	}
+}
