@@ -96,7 +96,7 @@ namespace FontData
 		/// The advance width of a character's glyph in font units; a character without a glyph
 		/// takes the default advance width.
 		/// </summary>
-		private int method_41(char character)
+		internal int method_41(char character)
 		{
 			GlyphEntry glyph = this.encodingTable == null ? null : this.encodingTable.method_1(character);
 			if (glyph == null || this.horizontalMetrics == null)

@@ -80,7 +80,30 @@ namespace App.Nodes
 			this.method_2(new PointF(text.Location.X, text.Location.Y + size * 0.8f));
 			this.content.Append(" Td ");
 			PdfWriter.smethod_4(text.Text, this.content);
-			this.content.Append(" Tj ET\n");
+			// The rise is of the graphics state, so it is taken back for the texts after.
+			this.content.Append((text.IsSuperscript || text.IsSubscript) ? " Tj 0 Ts ET\n" : " Tj ET\n");
+			// An underline runs the text's width a tenth of the size below the baseline, a
+			// strikeout 0.3 of the size above it.
+			if (text.fontUnderlineType_0 != Aspose.Cells.FontUnderlineType.None)
+			{
+				this.method_4(text, size * 0.9f);
+			}
+			if ((text.Font.Style & FontStyle.Strikeout) != 0)
+			{
+				this.method_4(text, size * 0.5f);
+			}
+		}
+
+		/// <summary>
+		/// Strokes a line of the text's width and colour at y below its top.
+		/// </summary>
+		private void method_4(TextElement text, float y)
+		{
+			this.method_3(text.Color).Append(" RG ").Append(PdfWriter.smethod_1(text.Font.Size / 20f)).Append(" w ");
+			this.method_2(new PointF(text.Location.X, text.Location.Y + y));
+			this.content.Append(" m ");
+			this.method_2(new PointF(text.Location.X + text.vmethod_2().Width, text.Location.Y + y));
+			this.content.Append(" l S\n");
 		}
 
 		/// <summary>

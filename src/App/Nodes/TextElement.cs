@@ -46,11 +46,18 @@ namespace App.Nodes
 		}
 
 		/// <summary>
-		/// The size in points of the text in the standard font it is written in.
+		/// The text in the standard font it is written in: its width in points from the fallback
+		/// metrics (Helvetica's widths are Arial's), and the font size as its height.
 		/// </summary>
 		internal virtual SizeF vmethod_2()
 		{
-			return FallbackFontInfo.smethod_2("Arial", this.Font.Size, this.Text, this.Font.Style);
+			FallbackFontInfo metrics = SimFontLoader.GetInstance();
+			float units = 0f;
+			foreach (char c in this.Text)
+			{
+				units += metrics.method_41(c);
+			}
+			return new SizeF(units * this.Font.Size / metrics.UnitsPerEm, this.Font.Size);
 		}
 
 		public override void Visit(NodeVisitor visitor)
