@@ -8,7 +8,7 @@ namespace Example
 	{
 		/// <summary>
 		/// Puts 1 in A1 and "abc" in A2, merges B1:C2, saves the workbook as xlsb and detects the
-		/// saved file's format.
+		/// saved file's format; then saves an array formula and a comment as xlsb.
 		/// </summary>
 		public static void Run(string outputFolder)
 		{
@@ -21,6 +21,18 @@ namespace Example
 			workbook.Save(path, SaveFormat.Xlsb);
 			FileFormatInfo info = FileFormatUtil.DetectFileFormat(path);
 			Console.WriteLine("Xlsb: saved " + Path.GetFileName(path) + " (" + new FileInfo(path).Length + " bytes), detected as " + info.FileFormatType);
+			// An array formula {=A1:A3*2} over C1:C3 and a comment on B2.
+			workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			for (int i = 0; i < 3; i++)
+			{
+				sheet.Cells[i, 0].PutValue(i + 1);
+			}
+			sheet.Cells["C1"].SetArrayFormula("=A1:A3*2", 3, 1);
+			sheet.Comments[sheet.Comments.Add("B2")].Note = "note";
+			path = Path.Combine(outputFolder, "array.xlsb");
+			workbook.Save(path, SaveFormat.Xlsb);
+			Console.WriteLine("Xlsb: saved " + Path.GetFileName(path) + " with {=A1:A3*2} in C1:C3 and the comment \"note\" on B2");
 		}
 	}
 }

@@ -254,6 +254,37 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void LibreOfficeReadsTheArrayFormulaAndTheComment()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				for (int i = 0; i < 3; i++)
+				{
+					sheet.Cells[i, 0].PutValue(i + 1);
+				}
+				sheet.Cells["C1"].SetArrayFormula("=A1:A3*2", 3, 1);
+				sheet.Comments[sheet.Comments.Add("B2")].Note = "note";
+				string path = Path.Combine(folder, "array.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				LibreOffice.Convert(path, folder, "csv");
+				Assert.Equal(new string[] { "1,,2", "2,,4", "3,,6" }, File.ReadAllText(Path.Combine(folder, "array.csv")).Trim().Split('\n'));
+				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
+				{
+					Assert.Contains("t=\"array\" ref=\"C1:C3\">A1:A3*2</f>", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
+					Assert.Contains(">note<", new StreamReader(archive.GetEntry("xl/comments1.xml").Open()).ReadToEnd());
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void CellsNextToTheLastOneOmitTheirColumn()
 		{
 			Workbook workbook = new Workbook();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using App.Formatting.Tokens;
 
 namespace BiffRecords
 {
@@ -11,6 +12,20 @@ namespace BiffRecords
 	/// </summary>
 	internal class FormulaTokenConverter
 	{
+		/// <summary>
+		/// An array formula's header as FormulaRecord writes it: the length of the tokens, the
+		/// tokens in the binary form (none where they have no such form) and an empty extra data
+		/// length.
+		/// </summary>
+		internal static FormulaInfo ToArrayFormula(FormulaInfo formula)
+		{
+			byte[] tokens = ToBinaryForm(formula.Formula) ?? new byte[0];
+			byte[] data = new byte[8 + tokens.Length];
+			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, data, 0, 4);
+			Array.Copy(tokens, 0, data, 4, tokens.Length);
+			return new FormulaInfo(data, formula.CellArea, true);
+		}
+
 		/// <summary>
 		/// The converted tokens, or null when they hold a token the binary form is not given for
 		/// here (array constants, tables, sub-expressions, extended tokens).

@@ -935,7 +935,7 @@ internal class WorksheetRecordWriter
 			{
 				if (cell.IsArrayHeader)
 				{
-					new Class493(cell.method_47()).WriteTo(buffer);
+					new FormulaRecord(FormulaTokenConverter.ToArrayFormula(cell.method_47())).WriteTo(buffer);
 				}
 				else if (cell.method_39())
 				{

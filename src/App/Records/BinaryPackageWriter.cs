@@ -237,7 +237,7 @@ namespace App.Records
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(628).WriteTo(part);
 			new BinaryRecord(630).WriteTo(part);
-			new CommentAuthorRecord("").WriteTo(part);
+			new FrameRecord("").WriteTo(part);
 			new BinaryRecord(631).WriteTo(part);
 			new BinaryRecord(633).WriteTo(part);
 			for (int i = 0; i < comments.Count; i++)

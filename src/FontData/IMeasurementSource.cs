@@ -1,9 +1,0 @@
-namespace FontData
-{
-	/// <summary>
-	/// Where text measurements come from.
-	/// </summary>
-	internal interface IMeasurementSource
-	{
-	}
-}
