@@ -418,6 +418,28 @@ namespace Cells.Tests
 	
 
 		[Fact]
+		public void ACommentKeepsItsFontRuns()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			Comment comment = sheet.Comments[sheet.Comments.Add("B2")];
+			comment.Note = "bold rest";
+			comment.method_2().Characters(0, 4).Font.IsBold = true;
+			MemoryStream package = SaveXlsb(workbook);
+			byte[] text = Records(Part(package, "xl/comments1.bin")).Find(r => r.Key == 637).Value;
+			// Runs follow (1), the text, two runs: from 0 in the bold font, from 4 in font 0.
+			Assert.Equal(1, text[0]);
+			Assert.Equal("bold rest", Encoding.Unicode.GetString(text, 5, 18));
+			Assert.Equal(2, BitConverter.ToInt32(text, 23));
+			int bold = BitConverter.ToUInt16(text, 29);
+			Assert.Equal(new int[] { 0, 4, 0 }, new int[] { BitConverter.ToUInt16(text, 27), BitConverter.ToUInt16(text, 31), BitConverter.ToUInt16(text, 33) });
+			// The styles part lists that font with the weight 700.
+			List<KeyValuePair<int, byte[]>> fonts = Records(Part(package, "xl/styles.bin")).FindAll(r => r.Key == 43);
+			Assert.Equal(700, BitConverter.ToUInt16(fonts[bold].Value, 4));
+			Assert.Equal(400, BitConverter.ToUInt16(fonts[0].Value, 4));
+		}
+
+		[Fact]
 		public void TheWorkbookPartListsTheSheetsWithTheirState()
 		{
 			Workbook workbook = new Workbook();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 using Aspose.Cells;
 using App.Formatting.Tokens;
@@ -20,7 +21,7 @@ namespace BiffRecords
         internal void SetDataLabExtFRTInfoFormat(RichTextCell format, Aspose.Cells.Workbook workbook)
         {
             int num = 0;
-           FontSettingCollection fonts = format.GetFonts();
+           ArrayList fonts = format.IsRichText ? format.GetCharacters() : null;
 
             // With no font runs, one run covering the whole text is written using the cell's own
             // font.
@@ -45,7 +46,7 @@ namespace BiffRecords
 
             if(num == 1)
             {
-                int oldIndex = format.GetFontIndex();
+                int oldIndex = format.Font.GetFontIndex();
                 // The single run always starts at character 0.
                 Array.Copy(BitConverter.GetBytes(0), 0, this.ExtraBytes, dataOutIdx, 2);
                 dataOutIdx += 2;
@@ -61,7 +62,7 @@ namespace BiffRecords
                 {
                     FontSetting fs = (FontSetting)fonts[i];
                     int startIndex = fs.StartIndex;
-                    int oldIndex = fs.Font.GetIdx();
+                    int oldIndex = fs.Font.GetFontIndex();
                     int fontIdx =FindFont(oldIndex, workbook.Worksheets);
                     // Start index and font index are truncated to their low 2 bytes. A font that
                     // FindFont cannot locate gives -1, stored as 0xFFFF.
@@ -88,7 +89,7 @@ namespace BiffRecords
             for(fidx = 0; fidx < wsc.GetFonts().Count; fidx++)
             {
                 Font font = (Font)wsc.GetFonts()[fidx];
-                if(ofontIdx == font.GetIdx())
+                if(ofontIdx == font.GetFontIndex())
                     break;
             }
             if(fidx >= wsc.GetFonts().Count)

@@ -304,8 +304,8 @@ internal class WorksheetRecordWriter
 		ArrayList controls = sheetInfo.arrayList_4;
 		for (int i = 0; i < controls.Count; i++)
 		{
-			Class588 image = (Class588)controls[i];
-			Class490 controlRecord = new Class490(image);
+			NameSource image = (NameSource)controls[i];
+			NameHashBlock controlRecord = new NameHashBlock(image);
 			controlRecord.WriteTo(buffer);
 		}
 		BinaryRecord endControls = new BinaryRecord(645);

@@ -49,22 +49,31 @@ namespace App.Records
 		{
 			new CellWriting.WorksheetSaveFilter(this.workbook, new XlsbSaveOptions(null)).BuildFlagMap();
 			Class2034.ReloadCells(this.workbook);
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			// The comments parts come before the styles part, which lists the fonts of their runs.
+			MemoryStream[] commentParts = new MemoryStream[sheets.Count];
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				if (sheets[i].Comments.Count > 0)
+				{
+					commentParts[i] = BinaryPackageWriter.WriteComments(sheets[i].Comments, this.workbook);
+				}
+			}
 			MemoryStream stylesPart = this.WriteStyles();
 			// The archive is made in memory, so a stream that cannot seek takes it whole.
 			MemoryStream buffer = new MemoryStream();
 			BiffStream output = new BiffStream(buffer);
-			WorksheetCollection sheets = this.workbook.Worksheets;
 			int comments = 0;
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
 				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
-				if (sheets[i].Comments.Count > 0)
+				if (commentParts[i] != null)
 				{
 					comments++;
 					string target = "comments" + comments + ".bin";
-					PivotSerializer.smethod_1("xl/" + target, BinaryPackageWriter.WriteComments(sheets[i].Comments), output);
+					PivotSerializer.smethod_1("xl/" + target, commentParts[i], output);
 					this.overrides.Add("/xl/" + target);
 					this.overrides.Add(BinaryContentType + "comments");
 					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
@@ -230,9 +239,9 @@ namespace App.Records
 
 		/// <summary>
 		/// A sheet's comments part: one author (the comments name none), then each comment's cell
-		/// and text.
+		/// and text with its font runs.
 		/// </summary>
-		private static MemoryStream WriteComments(CommentCollection comments)
+		private static MemoryStream WriteComments(CommentCollection comments, Workbook workbook)
 		{
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(628).WriteTo(part);
@@ -243,7 +252,13 @@ namespace App.Records
 			for (int i = 0; i < comments.Count; i++)
 			{
 				new NoteRecord(0, comments[i]).WriteTo(part);
-				new CommentTextRecord(comments[i].Note).WriteTo(part);
+				if (comments[i].Note == null)
+				{
+					comments[i].Note = "";
+				}
+				DataLabExtFRTInfoFormatRecord text = new DataLabExtFRTInfoFormatRecord();
+				text.SetDataLabExtFRTInfoFormat(comments[i].method_2(), workbook);
+				text.WriteTo(part);
 				new BinaryRecord(636).WriteTo(part);
 			}
 			new BinaryRecord(634).WriteTo(part);

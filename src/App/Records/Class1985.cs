@@ -5,7 +5,7 @@ namespace App.Records
 {
 	/// <summary>
 	/// What the sheet part writer needs of one sheet besides the sheet: its hyperlinks
-	/// (Class1981), relationships (Class2005), OLE objects, controls (Class588) and table parts,
+	/// (Class1981), relationships (Class2005), OLE objects, controls (NameSource) and table parts,
 	/// and the relationship ids of its drawing, legacy drawings, background and printer settings.
 	/// </summary>
 	internal class Class1985

@@ -1,0 +1,24 @@
+namespace App.Records
+{
+	/// <summary>
+	/// An ActiveX control of a sheet as its record (NameHashBlock) writes it: the shape id as
+	/// text, the id of its part's relationship and the control's name.
+	/// </summary>
+	internal class NameSource
+	{
+		/// <summary>
+		/// The shape id, as digits.
+		/// </summary>
+		internal string string_1;
+
+		/// <summary>
+		/// The relationship id of the control's part.
+		/// </summary>
+		internal string string_6;
+
+		/// <summary>
+		/// The control's name.
+		/// </summary>
+		internal string string_0;
+	}
+}
