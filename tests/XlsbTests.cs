@@ -285,6 +285,38 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void TheWorkbookPartHoldsTheCalculationSettings()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				foreach (bool iteration in new bool[] { false, true })
+				{
+					Workbook workbook = new Workbook();
+					for (int i = 0; i < 3; i++)
+					{
+						workbook.Worksheets[0].Cells[i, 0].PutValue(10 * (i + 1));
+					}
+					workbook.Settings.Iteration = iteration;
+					workbook.Settings.MaxIteration = 50;
+					string path = Path.Combine(folder, "calc" + iteration + ".xlsb");
+					workbook.Save(path, SaveFormat.Xlsb);
+					List<KeyValuePair<int, byte[]>> settings = Records(Part(File.OpenRead(path), "xl/workbook.bin")).FindAll(r => r.Key == 157);
+					Assert.Single(settings);
+					Assert.Equal(26, settings[0].Value.Length);
+					Assert.Equal(iteration ? 50 : 0, BitConverter.ToInt32(settings[0].Value, 8));
+					Assert.Equal(iteration ? 4 : 0, BitConverter.ToUInt16(settings[0].Value, 24) & 4);
+					Assert.Equal(new string[] { "10", "20", "30" }, File.ReadAllText(LibreOffice.Convert(path, folder, "csv")).Trim().Split('\n'));
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void CellsNextToTheLastOneOmitTheirColumn()
 		{
 			Workbook workbook = new Workbook();

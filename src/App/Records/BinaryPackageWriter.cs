@@ -146,7 +146,7 @@ namespace App.Records
 		/// <summary>
 		/// The workbook part: its properties, the sheets with their relationship ids, then the
 		/// workbooks the formulas may refer to (this one, and the linked ones by their link part's
-		/// relationship) and the sheet references of the formulas' tokens.
+		/// relationship), the sheet references of the formulas' tokens and the calculation settings.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
@@ -179,6 +179,7 @@ namespace App.Records
 				new WindowInfo(sheets).WriteTo(part);
 				new BinaryRecord(354).WriteTo(part);
 			}
+			new WorkbookSettingsRecord(this.workbook.Settings).WriteTo(part);
 			new BinaryRecord(132).WriteTo(part);
 			return part;
 		}

@@ -28,6 +28,22 @@ namespace Aspose.Cells
 
 		private bool createCalcChain;
 
+		private CalcModeType calcMode;
+
+		private bool reCalculateOnOpen = true;
+
+		private double maxChange = 0.001;
+
+		private bool precisionAsDisplayed;
+
+		private bool recalculateBeforeSave = true;
+
+		/// <summary>
+		/// The id of the calculation engine that last calculated the workbook, which a file
+		/// saved without ReCalculateOnOpen keeps; none here.
+		/// </summary>
+		internal int int_1;
+
 		/// <summary>
 		/// The options values are formatted and parsed under: the current culture and this
 		/// workbook's date system.
@@ -137,6 +153,89 @@ namespace Aspose.Cells
 			{
 				this.createCalcChain = value;
 			}
+		}
+
+		/// <summary>
+		/// When the program that opens the saved file calculates its formulas.
+		/// </summary>
+		public CalcModeType CalcMode
+		{
+			get
+			{
+				return this.calcMode;
+			}
+			set
+			{
+				this.calcMode = value;
+			}
+		}
+
+		/// <summary>
+		/// True when the program that opens the saved file calculates all its formulas at once.
+		/// </summary>
+		public bool ReCalculateOnOpen
+		{
+			get
+			{
+				return this.reCalculateOnOpen;
+			}
+			set
+			{
+				this.reCalculateOnOpen = value;
+			}
+		}
+
+		/// <summary>
+		/// The change between two passes under Iteration below which the passes stop.
+		/// </summary>
+		public double MaxChange
+		{
+			get
+			{
+				return this.maxChange;
+			}
+			set
+			{
+				this.maxChange = value;
+			}
+		}
+
+		/// <summary>
+		/// True when calculations take values as their cells display them.
+		/// </summary>
+		public bool PrecisionAsDisplayed
+		{
+			get
+			{
+				return this.precisionAsDisplayed;
+			}
+			set
+			{
+				this.precisionAsDisplayed = value;
+			}
+		}
+
+		/// <summary>
+		/// True when the program that opens the saved file calculates it before saving it again.
+		/// </summary>
+		public bool RecalculateBeforeSave
+		{
+			get
+			{
+				return this.recalculateBeforeSave;
+			}
+			set
+			{
+				this.recalculateBeforeSave = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether formulas are shown in the R1C1 reference style: only A1 is read and written.
+		/// </summary>
+		internal bool method_3()
+		{
+			return false;
 		}
 
 		/// <summary>
