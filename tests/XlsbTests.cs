@@ -433,6 +433,45 @@ namespace Cells.Tests
 	
 
 		[Fact]
+		public void ARuleStyleIsWrittenAsADxf()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				for (int i = 0; i < 3; i++)
+				{
+					sheet.Cells[i, 0].PutValue(10 * (i + 1));
+				}
+				FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+				conditions.AddArea(new CellArea { StartRow = 0, EndRow = 2, StartColumn = 0, EndColumn = 0 });
+				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.GreaterThan, "15", null);
+				Style style = conditions[0].Style;
+				style.Pattern = BackgroundType.Solid;
+				style.ForegroundColor = System.Drawing.Color.FromArgb(0x12, 0x34, 0x56);
+				style.Font.IsBold = true;
+				string path = Path.Combine(folder, "rule.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
+				{
+					string styles = new StreamReader(archive.GetEntry("xl/styles.xml").Open()).ReadToEnd();
+					Assert.Contains("<dxfs count=\"1\"><dxf><font><b val=\"1\"/></font>", styles);
+					Assert.Contains("<bgColor rgb=\"FF123456\"/>", styles);
+					Assert.Matches("operator=\"greaterThan\"[^>]*dxfId=\"0\"", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
+				}
+				// A rule without a style writes no DXF.
+				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.LessThan, "0", null);
+				Assert.Single(Records(Part(SaveXlsb(workbook), "xl/styles.bin")).FindAll(r => r.Key == 507));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void CommentsGoToTheSheetsCommentsPart()
 		{
 			Workbook workbook = new Workbook();

@@ -1,5 +1,6 @@
 using System;
 using Aspose.Cells;
+using PivotTableWriting;
 
 namespace BiffRecords
 {
@@ -9,13 +10,6 @@ namespace BiffRecords
 	/// </summary>
 	internal class CellFormatRecord : BinaryRecord
 	{
-		/// <summary>
-		/// The horizontal (alc) and vertical (alcv) codes of each TextAlignmentType, in its order.
-		/// </summary>
-		private static readonly int[] Horizontal = { 0, 0, 2, 6, 7, 4, 5, 1, 3, 0 };
-
-		private static readonly int[] Vertical = { 2, 2, 1, 2, 4, 2, 3, 2, 2, 0 };
-
 		/// <summary>
 		/// A style format has no parent (parent 0xFFFF) and no style; a cell format marks the
 		/// settings it gives.
@@ -34,7 +28,7 @@ namespace BiffRecords
 				// Angles below zero count on from 90: -45 is 135.
 				this.ExtraBytes[10] = (byte)(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle);
 				this.ExtraBytes[11] = (byte)style.IndentLevel;
-				flags = Horizontal[(int)style.HorizontalAlignment] | Vertical[(int)style.VerticalAlignment] << 3 | (style.IsTextWrapped ? 0x40 : 0) | (style.ShrinkToFit ? 0x100 : 0) | (style.IsLocked ? 0x1000 : 0) | (style.IsFormulaHidden ? 0x2000 : 0);
+				flags = EnumConverter.GetHorizontalAlignmentCode(style.HorizontalAlignment) | EnumConverter.GetVerticalAlignmentCode(style.VerticalAlignment) << 3 | (style.IsTextWrapped ? 0x40 : 0) | (style.ShrinkToFit ? 0x100 : 0) | (style.IsLocked ? 0x1000 : 0) | (style.IsFormulaHidden ? 0x2000 : 0);
 				bool aligned = (flags & 0xFFF) != 0x10 || this.ExtraBytes[10] != 0 || this.ExtraBytes[11] != 0;
 				this.ExtraBytes[14] = (byte)((numberFormat != 0 ? 1 : 0) | (font != 0 ? 2 : 0) | (aligned ? 4 : 0) | (fill != 0 ? 16 : 0) | ((flags & 0x3000) != 0x1000 ? 32 : 0));
 			}

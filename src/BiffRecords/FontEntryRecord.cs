@@ -19,7 +19,7 @@ namespace BiffRecords
 			Array.Copy(BitConverter.GetBytes((ushort)flags), 0, this.ExtraBytes, 2, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)(font.IsBold ? 700 : 400)), 0, this.ExtraBytes, 4, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)(font.IsSuperscript ? 1 : (font.IsSubscript ? 2 : 0))), 0, this.ExtraBytes, 6, 2);
-			this.ExtraBytes[8] = (byte)((font.Underline == FontUnderlineType.None) ? 0 : ((font.Underline == FontUnderlineType.Double) ? 2 : 1));
+			this.ExtraBytes[8] = (byte)EnumConverter.GetUnderlineCode(font.Underline);
 			this.ExtraBytes[9] = 2;
 			BinaryRecord.WriteColor(this.ExtraBytes, 12, font.InternalColor, 64, workbook);
 			RecordHelpers.WriteString(this.ExtraBytes, 21, name);

@@ -44,7 +44,7 @@ namespace BiffRecords
                     arList.Add(WriteUShort(0x001A,(ushort)EnumConverter.GetUnderlineCode(ft.Underline)));
 
                 if(style.IsModified(StyleModifyFlag.FontScript))
-                    arList.Add(WriteUShort(0x001B,ft.GetScriptCode()));
+                    arList.Add(WriteUShort(0x001B,ft.method_6()));
                 // Unlike the other font properties, the scheme entry does not check a modify flag.
                 // It is emitted whenever a scheme type is set.
                 if(style.Font.GetSchemeType()!=null)
@@ -57,19 +57,19 @@ namespace BiffRecords
                     arList.Add(WriteBoolean(0x1D,ft.IsStrikeout ));
                 
                 if(style.IsModified(StyleModifyFlag.FontFamily))
-                    arList.Add(WriteByte(0x0023,ft.GetFamilyCode()));
+                    arList.Add(WriteByte(0x0023,ft.method_9()));
 
                 if(style.IsModified(StyleModifyFlag.FontSize))
-                    arList.Add(WriteInt(0x0024,ft.GetRawSize()));
+                    arList.Add(WriteInt(0x0024,ft.method_16()));
 
             }
             if(style.IsModified(StyleModifyFlag.NumberFormat))// NumberFormat
             {
                 int nf = style.GetNumberFormatIndex();
                 
-                // The custom format string and the format index are both written. WriteString
-                // fails if Custom is null.
-                arList.Add(WriteString(0x0026,style.Custom));
+                // The custom format string (empty for a built-in format) and the format index are
+                // both written.
+                arList.Add(WriteString(0x0026,style.Custom ?? ""));
                 arList.Add(WriteUShort(0x0029,(ushort)nf));
             }
             if(style.IsModified(StyleModifyFlag.Pattern) ||style.IsModified(StyleModifyFlag.ForegroundColor) ||style.IsModified(StyleModifyFlag.BackgroundColor)||style.IsGradient)

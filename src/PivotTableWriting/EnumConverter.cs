@@ -9,6 +9,68 @@ namespace PivotTableWriting
 	internal class EnumConverter
 	{
 		/// <summary>
+		/// The underline of a font record: 0 none, 1 single, 2 double, 0x21 and 0x22 the accounting
+		/// ones; the other lines count as single.
+		/// </summary>
+		internal static int GetUnderlineCode(FontUnderlineType underline)
+		{
+			switch (underline)
+			{
+			case FontUnderlineType.None:
+				return 0;
+			case FontUnderlineType.Double:
+				return 2;
+			case FontUnderlineType.Accounting:
+				return 0x21;
+			case FontUnderlineType.DoubleAccounting:
+				return 0x22;
+			default:
+				return 1;
+			}
+		}
+
+		/// <summary>
+		/// The font scheme: 0 none, 1 major, 2 minor.
+		/// </summary>
+		internal static byte GetFontSchemeCode(string scheme)
+		{
+			return (byte)(scheme == "major" ? 1 : (scheme == "minor" ? 2 : 0));
+		}
+
+		/// <summary>
+		/// The fill pattern: 0 none, 1 solid.
+		/// </summary>
+		internal static int GetPatternCode(BackgroundType pattern)
+		{
+			return pattern == BackgroundType.Solid ? 1 : 0;
+		}
+
+		/// <summary>
+		/// The horizontal (alc) and vertical (alcv) codes of each TextAlignmentType, in its order.
+		/// </summary>
+		private static readonly int[] Horizontal = { 0, 0, 2, 6, 7, 4, 5, 1, 3, 0 };
+
+		private static readonly int[] Vertical = { 2, 2, 1, 2, 4, 2, 3, 2, 2, 0 };
+
+		internal static int GetHorizontalAlignmentCode(TextAlignmentType alignment)
+		{
+			return Horizontal[(int)alignment];
+		}
+
+		internal static int GetVerticalAlignmentCode(TextAlignmentType alignment)
+		{
+			return Vertical[(int)alignment];
+		}
+
+		/// <summary>
+		/// The border line: CellBorderType is in the format's order.
+		/// </summary>
+		internal static int GetBorderLineCode(CellBorderType line)
+		{
+			return (int)line;
+		}
+
+		/// <summary>
 		/// The threshold kind: 1 number, 2 lowest, 3 highest, 4 percent, 5 percentile, 7 formula,
 		/// 8 and 9 the automatic lowest and highest.
 		/// </summary>

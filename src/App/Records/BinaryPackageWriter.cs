@@ -187,7 +187,8 @@ namespace App.Records
 		/// <summary>
 		/// The styles part, laid out as the xlsx writer's (Class2030): number formats, fonts,
 		/// fills, the border the format requires, one style format and one cell format per style
-		/// of the workbook, which the sheets' records give as their format from styles[16] on.
+		/// of the workbook, which the sheets' records give as their format from styles[16] on, and
+		/// the styles of the conditional formats' rules.
 		/// </summary>
 		private MemoryStream WriteStyles()
 		{
@@ -234,6 +235,34 @@ namespace App.Records
 			new BinaryRecord(619, 1).WriteTo(part);
 			new CellStyleRecord("Normal", 0, 0).WriteTo(part);
 			new BinaryRecord(620).WriteTo(part);
+			// The styles of the conditional formats' rules, in the order of their GetDxfId.
+			ArrayList dxfs = new ArrayList();
+			for (int i = 0; i < this.workbook.Worksheets.Count; i++)
+			{
+				Worksheet sheet = this.workbook.Worksheets[i];
+				for (int j = 0; sheet.conditionalFormattingCollection_0 != null && j < sheet.ConditionalFormattings.Count; j++)
+				{
+					FormatConditionCollection conditions = sheet.ConditionalFormattings[j];
+					for (int k = 0; k < conditions.Count; k++)
+					{
+						if (conditions[k].GetDxfId() >= 0)
+						{
+							dxfs.Add(conditions[k].Style);
+						}
+					}
+				}
+			}
+			if (dxfs.Count > 0)
+			{
+				new BinaryRecord(505, dxfs.Count).WriteTo(part);
+				foreach (Style style in dxfs)
+				{
+					StyleRecord dxf = new StyleRecord();
+					dxf.SetStyle(style, false, this.workbook);
+					dxf.WriteTo(part);
+				}
+				new BinaryRecord(506).WriteTo(part);
+			}
 			new BinaryRecord(279).WriteTo(part);
 			return part;
 		}

@@ -33,6 +33,8 @@ namespace Aspose.Cells
 
 		private FontUnderlineType underline;
 
+		private int modified;
+
 		private WorksheetCollection worksheets;
 
 		/// <summary>
@@ -52,6 +54,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.name = value;
+				this.method_29(StyleModifyFlag.FontName);
 			}
 		}
 
@@ -67,6 +70,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.size = value;
+				this.method_29(StyleModifyFlag.FontSize);
 			}
 		}
 
@@ -82,6 +86,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.size = value;
+				this.method_29(StyleModifyFlag.FontSize);
 			}
 		}
 
@@ -94,6 +99,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isBold = value;
+				this.method_29(StyleModifyFlag.FontWeight);
 			}
 		}
 
@@ -106,6 +112,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isItalic = value;
+				this.method_29(StyleModifyFlag.FontItalic);
 			}
 		}
 
@@ -118,6 +125,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isStrikeout = value;
+				this.method_29(StyleModifyFlag.FontStrike);
 			}
 		}
 
@@ -175,6 +183,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isSuperscript = value;
+				this.method_29(StyleModifyFlag.FontScript);
 				if (value)
 				{
 					this.isSubscript = false;
@@ -191,6 +200,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isSubscript = value;
+				this.method_29(StyleModifyFlag.FontScript);
 				if (value)
 				{
 					this.isSuperscript = false;
@@ -211,6 +221,7 @@ namespace Aspose.Cells
 			set
 			{
 				Style.SetColor(this.color, value);
+				this.method_29(StyleModifyFlag.FontColor);
 			}
 		}
 
@@ -223,6 +234,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.underline = value;
+				this.method_29(StyleModifyFlag.FontUnderline);
 			}
 		}
 
@@ -263,6 +275,43 @@ namespace Aspose.Cells
 			this.isNormalizeHeights = source.isNormalizeHeights;
 			this.underline = source.underline;
 			this.color.CopyFrom(source.color);
+			this.modified = source.modified;
+		}
+
+		/// <summary>
+		/// Whether the setting was set on this font; Font, when any was.
+		/// </summary>
+		internal bool IsModified(StyleModifyFlag flag)
+		{
+			return (this.modified & (1 << (int)flag)) != 0;
+		}
+
+		/// <summary>
+		/// Marks the setting, and the font, as set.
+		/// </summary>
+		internal void method_29(StyleModifyFlag flag)
+		{
+			this.modified |= 1 << (int)flag | 1 << (int)StyleModifyFlag.Font;
+		}
+
+		/// <summary>
+		/// The palette index of the colour; 0x7FFF, the automatic font colour, where none matches.
+		/// </summary>
+		internal int ColorIndex
+		{
+			get
+			{
+				bool found;
+				return this.color.GetPaletteIndex(this.worksheets, 0x7FFF, out found);
+			}
+		}
+
+		/// <summary>
+		/// The font scheme (major or minor theme font): null, the model keeps none.
+		/// </summary>
+		internal string GetSchemeType()
+		{
+			return null;
 		}
 
 		/// <summary>

@@ -432,8 +432,8 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The index of the rule's differential format: its position among the sheet's rules that
-		/// carry a style, -1 without one.
+		/// The index of the rule's differential format: its position among the workbook's rules
+		/// that carry a style, sheet by sheet, -1 without one.
 		/// </summary>
 		internal int GetDxfId()
 		{
@@ -442,17 +442,25 @@ namespace Aspose.Cells
 				return -1;
 			}
 			int index = 0;
-			foreach (FormatConditionCollection conditions in this.formatConditionCollection_0.conditionalFormattingCollection_0)
+			WorksheetCollection sheets = this.GetWorksheet().Workbook.Worksheets;
+			for (int s = 0; s < sheets.Count; s++)
 			{
-				for (int i = 0; i < conditions.Count; i++)
+				if (sheets[s].conditionalFormattingCollection_0 == null)
 				{
-					if (conditions[i] == this)
+					continue;
+				}
+				foreach (FormatConditionCollection conditions in sheets[s].conditionalFormattingCollection_0)
+				{
+					for (int i = 0; i < conditions.Count; i++)
 					{
-						return index;
-					}
-					if (conditions[i].style != null)
-					{
-						index++;
+						if (conditions[i] == this)
+						{
+							return index;
+						}
+						if (conditions[i].style != null)
+						{
+							index++;
+						}
 					}
 				}
 			}

@@ -41,6 +41,11 @@ namespace Aspose.Cells
 
 		private bool isFormulaHidden;
 
+		/// <summary>
+		/// One bit per StyleModifyFlag set on the style (the font keeps its own).
+		/// </summary>
+		private int modified;
+
 		internal Style(WorksheetCollection worksheets)
 		{
 			this.worksheets = worksheets;
@@ -73,6 +78,7 @@ namespace Aspose.Cells
 			{
 				this.number = value;
 				this.custom = null;
+				this.SetModified(StyleModifyFlag.NumberFormat);
 			}
 		}
 
@@ -88,6 +94,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.custom = value;
+				this.SetModified(StyleModifyFlag.NumberFormat);
 			}
 		}
 
@@ -100,6 +107,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.horizontalAlignment = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -112,6 +120,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.verticalAlignment = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -124,6 +133,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isTextWrapped = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -136,6 +146,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.shrinkToFit = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -155,6 +166,7 @@ namespace Aspose.Cells
 					throw new CellsException(ExceptionType.InvalidData, "Rotation angle must be between -90 and 90, or 255.");
 				}
 				this.rotationAngle = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -167,6 +179,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.indentLevel = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -179,6 +192,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.textDirection = value;
+				this.SetModified(StyleModifyFlag.TextDirection);
 			}
 		}
 
@@ -191,6 +205,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.pattern = value;
+				this.SetModified(StyleModifyFlag.Pattern);
 			}
 		}
 
@@ -207,6 +222,7 @@ namespace Aspose.Cells
 			set
 			{
 				SetColor(this.foregroundColor, value);
+				this.SetModified(StyleModifyFlag.ForegroundColor);
 			}
 		}
 
@@ -219,6 +235,7 @@ namespace Aspose.Cells
 			set
 			{
 				SetColor(this.backgroundColor, value);
+				this.SetModified(StyleModifyFlag.BackgroundColor);
 			}
 		}
 
@@ -247,6 +264,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isLocked = value;
+				this.SetModified(StyleModifyFlag.Locked);
 			}
 		}
 
@@ -259,6 +277,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isFormulaHidden = value;
+				this.SetModified(StyleModifyFlag.Locked);
 			}
 		}
 
@@ -282,6 +301,97 @@ namespace Aspose.Cells
 			this.backgroundColor.CopyFrom(source.backgroundColor);
 			this.isLocked = source.isLocked;
 			this.isFormulaHidden = source.isFormulaHidden;
+			this.modified = source.modified;
+		}
+
+		/// <summary>
+		/// Whether the setting was set on this style or, for a font setting, on its font.
+		/// </summary>
+		internal bool IsModified(StyleModifyFlag flag)
+		{
+			return (this.modified & (1 << (int)flag)) != 0 || this.font.IsModified(flag);
+		}
+
+		internal void SetModified(StyleModifyFlag flag)
+		{
+			this.modified |= 1 << (int)flag;
+		}
+
+		/// <summary>
+		/// The palette index of the pattern's foreground colour; 64 where none matches.
+		/// </summary>
+		internal int GetForegroundColorIndex()
+		{
+			bool found;
+			return this.foregroundColor.GetPaletteIndex(this.worksheets, 64, out found);
+		}
+
+		/// <summary>
+		/// The palette index of the pattern's background colour; 65 where none matches.
+		/// </summary>
+		internal int GetBackgroundColorIndex()
+		{
+			bool found;
+			return this.backgroundColor.GetPaletteIndex(this.worksheets, 65, out found);
+		}
+
+		/// <summary>
+		/// The number format's id: the built-in index, or for a custom code the id the styles part
+		/// gives it (164 on, in the order the workbook's styles first use each code; a code no
+		/// style uses takes the next).
+		/// </summary>
+		internal int GetNumberFormatIndex()
+		{
+			if (this.custom == null)
+			{
+				return this.number;
+			}
+			System.Collections.ArrayList codes = new System.Collections.ArrayList();
+			StyleCollection styles = this.worksheets.Workbook.GetStyles();
+			for (int i = 0; i < styles.Count; i++)
+			{
+				if (styles[i].custom != null && !codes.Contains(styles[i].custom))
+				{
+					codes.Add(styles[i].custom);
+				}
+			}
+			int index = codes.IndexOf(this.custom);
+			return 164 + (index < 0 ? codes.Count : index);
+		}
+
+		/// <summary>
+		/// The font; every style here has one.
+		/// </summary>
+		internal Font GetFontOrNull()
+		{
+			return this.font;
+		}
+
+		/// <summary>
+		/// False: the model keeps no gradient fills.
+		/// </summary>
+		internal bool IsGradient
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Null: the model keeps no cell borders.
+		/// </summary>
+		internal BorderCollection GetBorders()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// True: every style here is made by the user; the model keeps no built-in styles.
+		/// </summary>
+		internal bool IsCustomStyle()
+		{
+			return true;
 		}
 
 		/// <summary>
