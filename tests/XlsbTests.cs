@@ -64,6 +64,23 @@ namespace Cells.Tests
 		}
 	
 
+		/// <summary>
+		/// Runs the test in a folder of its own, deleted afterwards.
+		/// </summary>
+		private static void InTempFolder(Action<string> test)
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				test(folder);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		private static MemoryStream SaveXlsb(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();
@@ -227,9 +244,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheSavedXlsb()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				workbook.Worksheets.Add();
@@ -246,19 +261,13 @@ namespace Cells.Tests
 				// The formulas are calculated when the file is opened: their tokens and the sheet
 				// they refer to were read.
 				Assert.Equal(new string[] { "1,TRUE", "abc,", "12,xabc" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
 		public void LibreOfficeReadsTheArrayFormulaAndTheComment()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -277,19 +286,13 @@ namespace Cells.Tests
 					Assert.Contains("t=\"array\" ref=\"C1:C3\">A1:A3*2</f>", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
 					Assert.Contains(">note<", new StreamReader(archive.GetEntry("xl/comments1.xml").Open()).ReadToEnd());
 				}
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
 		public void TheWorkbookPartHoldsTheCalculationSettings()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			InTempFolder(delegate(string folder)
 			{
 				foreach (bool iteration in new bool[] { false, true })
 				{
@@ -309,11 +312,7 @@ namespace Cells.Tests
 					Assert.Equal(iteration ? 4 : 0, BitConverter.ToUInt16(settings[0].Value, 24) & 4);
 					Assert.Equal(new string[] { "10", "20", "30" }, File.ReadAllText(LibreOffice.Convert(path, folder, "csv")).Trim().Split('\n'));
 				}
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
@@ -435,9 +434,7 @@ namespace Cells.Tests
 		[Fact]
 		public void ARuleStyleIsWrittenAsADxf()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -464,11 +461,7 @@ namespace Cells.Tests
 				// A rule without a style writes no DXF.
 				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.LessThan, "0", null);
 				Assert.Single(Records(Part(SaveXlsb(workbook), "xl/styles.bin")).FindAll(r => r.Key == 507));
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]

@@ -791,7 +791,7 @@ namespace CellWriting
 			Array.Copy(BitConverter.GetBytes((ushort)font), 0, xf, 0, 2);
 			Array.Copy(BitConverter.GetBytes((ushort)format), 0, xf, 2, 2);
 			xf[4] = (byte)((style.IsLocked ? 1 : 0) | (style.IsFormulaHidden ? 2 : 0));
-			xf[6] = (byte)(GetHorizontalCode(style.HorizontalAlignment) | (style.IsTextWrapped ? 8 : 0) | GetVerticalCode(style.VerticalAlignment) << 4);
+			xf[6] = (byte)(PivotTableWriting.EnumConverter.GetHorizontalAlignmentCode(style.HorizontalAlignment) | (style.IsTextWrapped ? 8 : 0) | PivotTableWriting.EnumConverter.GetVerticalAlignmentCode(style.VerticalAlignment) << 4);
 			// Angles below zero count on from 90: -45 is 135; 255 stacks the letters.
 			xf[7] = (byte)(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle);
 			xf[8] = (byte)((style.IndentLevel & 15) | (style.ShrinkToFit ? 16 : 0) | (int)style.TextDirection << 6);
@@ -802,46 +802,6 @@ namespace CellWriting
 			int colors = GetColorIndex(style.ForegroundColor, 64) | GetColorIndex(style.BackgroundColor, 65) << 7;
 			Array.Copy(BitConverter.GetBytes((ushort)colors), 0, xf, 18, 2);
 			return xf;
-		}
-
-		private static int GetHorizontalCode(TextAlignmentType alignment)
-		{
-			switch (alignment)
-			{
-			case TextAlignmentType.Left:
-				return 1;
-			case TextAlignmentType.Center:
-				return 2;
-			case TextAlignmentType.Right:
-				return 3;
-			case TextAlignmentType.Fill:
-				return 4;
-			case TextAlignmentType.Justify:
-				return 5;
-			case TextAlignmentType.CenterAcross:
-				return 6;
-			case TextAlignmentType.Distributed:
-				return 7;
-			default:
-				return 0;
-			}
-		}
-
-		private static int GetVerticalCode(TextAlignmentType alignment)
-		{
-			switch (alignment)
-			{
-			case TextAlignmentType.Top:
-				return 0;
-			case TextAlignmentType.Center:
-				return 1;
-			case TextAlignmentType.Justify:
-				return 3;
-			case TextAlignmentType.Distributed:
-				return 4;
-			default:
-				return 2;
-			}
 		}
 
 		/// <summary>
