@@ -305,7 +305,7 @@ namespace Cells.Tests
 					workbook.Settings.MaxIteration = 50;
 					string path = Path.Combine(folder, "calc" + iteration + ".xlsb");
 					workbook.Save(path, SaveFormat.Xlsb);
-					List<KeyValuePair<int, byte[]>> settings = Records(Part(File.OpenRead(path), "xl/workbook.bin")).FindAll(r => r.Key == 157);
+					List<KeyValuePair<int, byte[]>> settings = Records(Part(new MemoryStream(File.ReadAllBytes(path)), "xl/workbook.bin")).FindAll(r => r.Key == 157);
 					Assert.Single(settings);
 					Assert.Equal(26, settings[0].Value.Length);
 					Assert.Equal(iteration ? 50 : 0, BitConverter.ToInt32(settings[0].Value, 8));
