@@ -64,6 +64,23 @@ namespace Cells.Tests
 		}
 	
 
+		/// <summary>
+		/// Runs the test in a folder of its own, deleted afterwards.
+		/// </summary>
+		private static void InTempFolder(Action<string> test)
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				test(folder);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		private static MemoryStream SaveXlsb(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();
@@ -227,9 +244,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheSavedXlsb()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				workbook.Worksheets.Add();
@@ -246,11 +261,58 @@ namespace Cells.Tests
 				// The formulas are calculated when the file is opened: their tokens and the sheet
 				// they refer to were read.
 				Assert.Equal(new string[] { "1,TRUE", "abc,", "12,xabc" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
-			}
-			finally
+			});
+		}
+
+		[Fact]
+		public void LibreOfficeReadsTheArrayFormulaAndTheComment()
+		{
+			InTempFolder(delegate(string folder)
 			{
-				Directory.Delete(folder, true);
-			}
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				for (int i = 0; i < 3; i++)
+				{
+					sheet.Cells[i, 0].PutValue(i + 1);
+				}
+				sheet.Cells["C1"].SetArrayFormula("=A1:A3*2", 3, 1);
+				sheet.Comments[sheet.Comments.Add("B2")].Note = "note";
+				string path = Path.Combine(folder, "array.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				LibreOffice.Convert(path, folder, "csv");
+				Assert.Equal(new string[] { "1,,2", "2,,4", "3,,6" }, File.ReadAllText(Path.Combine(folder, "array.csv")).Trim().Split('\n'));
+				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
+				{
+					Assert.Contains("t=\"array\" ref=\"C1:C3\">A1:A3*2</f>", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
+					Assert.Contains(">note<", new StreamReader(archive.GetEntry("xl/comments1.xml").Open()).ReadToEnd());
+				}
+			});
+		}
+
+		[Fact]
+		public void TheWorkbookPartHoldsTheCalculationSettings()
+		{
+			InTempFolder(delegate(string folder)
+			{
+				foreach (bool iteration in new bool[] { false, true })
+				{
+					Workbook workbook = new Workbook();
+					for (int i = 0; i < 3; i++)
+					{
+						workbook.Worksheets[0].Cells[i, 0].PutValue(10 * (i + 1));
+					}
+					workbook.Settings.Iteration = iteration;
+					workbook.Settings.MaxIteration = 50;
+					string path = Path.Combine(folder, "calc" + iteration + ".xlsb");
+					workbook.Save(path, SaveFormat.Xlsb);
+					List<KeyValuePair<int, byte[]>> settings = Records(Part(new MemoryStream(File.ReadAllBytes(path)), "xl/workbook.bin")).FindAll(r => r.Key == 157);
+					Assert.Single(settings);
+					Assert.Equal(26, settings[0].Value.Length);
+					Assert.Equal(iteration ? 50 : 0, BitConverter.ToInt32(settings[0].Value, 8));
+					Assert.Equal(iteration ? 4 : 0, BitConverter.ToUInt16(settings[0].Value, 24) & 4);
+					Assert.Equal(new string[] { "10", "20", "30" }, File.ReadAllText(LibreOffice.Convert(path, folder, "csv")).Trim().Split('\n'));
+				}
+			});
 		}
 
 		[Fact]
@@ -370,6 +432,39 @@ namespace Cells.Tests
 	
 
 		[Fact]
+		public void ARuleStyleIsWrittenAsADxf()
+		{
+			InTempFolder(delegate(string folder)
+			{
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				for (int i = 0; i < 3; i++)
+				{
+					sheet.Cells[i, 0].PutValue(10 * (i + 1));
+				}
+				FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+				conditions.AddArea(new CellArea { StartRow = 0, EndRow = 2, StartColumn = 0, EndColumn = 0 });
+				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.GreaterThan, "15", null);
+				Style style = conditions[0].Style;
+				style.Pattern = BackgroundType.Solid;
+				style.ForegroundColor = System.Drawing.Color.FromArgb(0x12, 0x34, 0x56);
+				style.Font.IsBold = true;
+				string path = Path.Combine(folder, "rule.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
+				{
+					string styles = new StreamReader(archive.GetEntry("xl/styles.xml").Open()).ReadToEnd();
+					Assert.Contains("<dxfs count=\"1\"><dxf><font><b val=\"1\"/></font>", styles);
+					Assert.Contains("<bgColor rgb=\"FF123456\"/>", styles);
+					Assert.Matches("operator=\"greaterThan\"[^>]*dxfId=\"0\"", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
+				}
+				// A rule without a style writes no DXF.
+				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.LessThan, "0", null);
+				Assert.Single(Records(Part(SaveXlsb(workbook), "xl/styles.bin")).FindAll(r => r.Key == 507));
+			});
+		}
+
+		[Fact]
 		public void CommentsGoToTheSheetsCommentsPart()
 		{
 			Workbook workbook = new Workbook();
@@ -385,6 +480,28 @@ namespace Cells.Tests
 			Assert.Equal("note", Encoding.Unicode.GetString(text, 5, BitConverter.ToInt32(text, 1) * 2));
 		}
 	
+
+		[Fact]
+		public void ACommentKeepsItsFontRuns()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			Comment comment = sheet.Comments[sheet.Comments.Add("B2")];
+			comment.Note = "bold rest";
+			comment.method_2().Characters(0, 4).Font.IsBold = true;
+			MemoryStream package = SaveXlsb(workbook);
+			byte[] text = Records(Part(package, "xl/comments1.bin")).Find(r => r.Key == 637).Value;
+			// Runs follow (1), the text, two runs: from 0 in the bold font, from 4 in font 0.
+			Assert.Equal(1, text[0]);
+			Assert.Equal("bold rest", Encoding.Unicode.GetString(text, 5, 18));
+			Assert.Equal(2, BitConverter.ToInt32(text, 23));
+			int bold = BitConverter.ToUInt16(text, 29);
+			Assert.Equal(new int[] { 0, 4, 0 }, new int[] { BitConverter.ToUInt16(text, 27), BitConverter.ToUInt16(text, 31), BitConverter.ToUInt16(text, 33) });
+			// The styles part lists that font with the weight 700.
+			List<KeyValuePair<int, byte[]>> fonts = Records(Part(package, "xl/styles.bin")).FindAll(r => r.Key == 43);
+			Assert.Equal(700, BitConverter.ToUInt16(fonts[bold].Value, 4));
+			Assert.Equal(400, BitConverter.ToUInt16(fonts[0].Value, 4));
+		}
 
 		[Fact]
 		public void TheWorkbookPartListsTheSheetsWithTheirState()

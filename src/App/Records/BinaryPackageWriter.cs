@@ -49,22 +49,31 @@ namespace App.Records
 		{
 			new CellWriting.WorksheetSaveFilter(this.workbook, new XlsbSaveOptions(null)).BuildFlagMap();
 			Class2034.ReloadCells(this.workbook);
+			WorksheetCollection sheets = this.workbook.Worksheets;
+			// The comments parts come before the styles part, which lists the fonts of their runs.
+			MemoryStream[] commentParts = new MemoryStream[sheets.Count];
+			for (int i = 0; i < sheets.Count; i++)
+			{
+				if (sheets[i].Comments.Count > 0)
+				{
+					commentParts[i] = BinaryPackageWriter.WriteComments(sheets[i].Comments, this.workbook);
+				}
+			}
 			MemoryStream stylesPart = this.WriteStyles();
 			// The archive is made in memory, so a stream that cannot seek takes it whole.
 			MemoryStream buffer = new MemoryStream();
 			BiffStream output = new BiffStream(buffer);
-			WorksheetCollection sheets = this.workbook.Worksheets;
 			int comments = 0;
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
 				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
-				if (sheets[i].Comments.Count > 0)
+				if (commentParts[i] != null)
 				{
 					comments++;
 					string target = "comments" + comments + ".bin";
-					PivotSerializer.smethod_1("xl/" + target, BinaryPackageWriter.WriteComments(sheets[i].Comments), output);
+					PivotSerializer.smethod_1("xl/" + target, commentParts[i], output);
 					this.overrides.Add("/xl/" + target);
 					this.overrides.Add(BinaryContentType + "comments");
 					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
@@ -137,7 +146,7 @@ namespace App.Records
 		/// <summary>
 		/// The workbook part: its properties, the sheets with their relationship ids, then the
 		/// workbooks the formulas may refer to (this one, and the linked ones by their link part's
-		/// relationship) and the sheet references of the formulas' tokens.
+		/// relationship), the sheet references of the formulas' tokens and the calculation settings.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
@@ -170,6 +179,7 @@ namespace App.Records
 				new WindowInfo(sheets).WriteTo(part);
 				new BinaryRecord(354).WriteTo(part);
 			}
+			new WorkbookSettingsRecord(this.workbook.Settings).WriteTo(part);
 			new BinaryRecord(132).WriteTo(part);
 			return part;
 		}
@@ -177,7 +187,8 @@ namespace App.Records
 		/// <summary>
 		/// The styles part, laid out as the xlsx writer's (Class2030): number formats, fonts,
 		/// fills, the border the format requires, one style format and one cell format per style
-		/// of the workbook, which the sheets' records give as their format from styles[16] on.
+		/// of the workbook, which the sheets' records give as their format from styles[16] on, and
+		/// the styles of the conditional formats' rules.
 		/// </summary>
 		private MemoryStream WriteStyles()
 		{
@@ -224,26 +235,60 @@ namespace App.Records
 			new BinaryRecord(619, 1).WriteTo(part);
 			new CellStyleRecord("Normal", 0, 0).WriteTo(part);
 			new BinaryRecord(620).WriteTo(part);
+			// The styles of the conditional formats' rules, in the order of their GetDxfId.
+			ArrayList dxfs = new ArrayList();
+			for (int i = 0; i < this.workbook.Worksheets.Count; i++)
+			{
+				Worksheet sheet = this.workbook.Worksheets[i];
+				for (int j = 0; sheet.conditionalFormattingCollection_0 != null && j < sheet.ConditionalFormattings.Count; j++)
+				{
+					FormatConditionCollection conditions = sheet.ConditionalFormattings[j];
+					for (int k = 0; k < conditions.Count; k++)
+					{
+						if (conditions[k].GetDxfId() >= 0)
+						{
+							dxfs.Add(conditions[k].Style);
+						}
+					}
+				}
+			}
+			if (dxfs.Count > 0)
+			{
+				new BinaryRecord(505, dxfs.Count).WriteTo(part);
+				foreach (Style style in dxfs)
+				{
+					StyleRecord dxf = new StyleRecord();
+					dxf.SetStyle(style, false, this.workbook);
+					dxf.WriteTo(part);
+				}
+				new BinaryRecord(506).WriteTo(part);
+			}
 			new BinaryRecord(279).WriteTo(part);
 			return part;
 		}
 
 		/// <summary>
 		/// A sheet's comments part: one author (the comments name none), then each comment's cell
-		/// and text.
+		/// and text with its font runs.
 		/// </summary>
-		private static MemoryStream WriteComments(CommentCollection comments)
+		private static MemoryStream WriteComments(CommentCollection comments, Workbook workbook)
 		{
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(628).WriteTo(part);
 			new BinaryRecord(630).WriteTo(part);
-			new CommentAuthorRecord("").WriteTo(part);
+			new FrameRecord("").WriteTo(part);
 			new BinaryRecord(631).WriteTo(part);
 			new BinaryRecord(633).WriteTo(part);
 			for (int i = 0; i < comments.Count; i++)
 			{
 				new NoteRecord(0, comments[i]).WriteTo(part);
-				new CommentTextRecord(comments[i].Note).WriteTo(part);
+				if (comments[i].Note == null)
+				{
+					comments[i].Note = "";
+				}
+				DataLabExtFRTInfoFormatRecord text = new DataLabExtFRTInfoFormatRecord();
+				text.SetDataLabExtFRTInfoFormat(comments[i].method_2(), workbook);
+				text.WriteTo(part);
 				new BinaryRecord(636).WriteTo(part);
 			}
 			new BinaryRecord(634).WriteTo(part);
