@@ -175,18 +175,22 @@ namespace Cells.Tests
 		}
 
 		/// <summary>
-		/// What a poppler tool (pdftotext to standard output) prints for the file at path.
+		/// What a poppler tool (pdftotext to standard output) prints for the file at path; the tool
+		/// reports no error in it.
 		/// </summary>
 		private static string Run(string tool, string options, string path)
 		{
 			ProcessStartInfo start = new ProcessStartInfo(tool, options + " \"" + path + "\"" + (tool == "pdftotext" ? " -" : ""));
 			start.UseShellExecute = false;
 			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
 			using (Process process = Process.Start(start))
 			{
 				string text = process.StandardOutput.ReadToEnd();
+				string errors = process.StandardError.ReadToEnd();
 				process.WaitForExit();
 				Assert.Equal(0, process.ExitCode);
+				Assert.Equal("", errors);
 				return text;
 			}
 		}

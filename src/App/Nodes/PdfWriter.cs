@@ -82,6 +82,13 @@ namespace App.Nodes
 			{
 				deflate.Write(data, 0, data.Length);
 			}
+			// Mono's DeflateStream writes nothing for no data; a Flate stream needs a final
+			// block, so an empty one (fixed codes, end of block) is written.
+			if (output.Length == 2)
+			{
+				output.WriteByte(0x03);
+				output.WriteByte(0x00);
+			}
 			uint a = 1;
 			uint b = 0;
 			foreach (byte value in data)
