@@ -71,17 +71,12 @@ namespace App.Nodes
 			float size = text.Font.Size;
 			this.content.Append("BT /F").Append(text.Font.method_0()).Append(' ').Append(PdfWriter.smethod_1(size)).Append(" Tf ");
 			this.method_3(text.Color).Append(" rg ");
-			if (text.IsSuperscript || text.IsSubscript)
-			{
-				this.content.Append(PdfWriter.smethod_1(size * (text.IsSuperscript ? 0.33f : -0.2f))).Append(" Ts ");
-			}
 			// The location is the top of the text; the baseline sits an ascent (about 0.8 of the
 			// size) below it.
 			this.method_2(new PointF(text.Location.X, text.Location.Y + size * 0.8f));
 			this.content.Append(" Td ");
 			PdfWriter.smethod_4(text.Text, this.content);
-			// The rise is of the graphics state, so it is taken back for the texts after.
-			this.content.Append((text.IsSuperscript || text.IsSubscript) ? " Tj 0 Ts ET\n" : " Tj ET\n");
+			this.content.Append(" Tj ET\n");
 			// An underline runs the text's width a tenth of the size below the baseline, a
 			// strikeout 0.3 of the size above it.
 			if (text.fontUnderlineType_0 != Aspose.Cells.FontUnderlineType.None)
