@@ -1,7 +1,8 @@
 namespace App.Nodes
 {
 	/// <summary>
-	/// Moves through the pages of the render context it belongs to.
+	/// The page navigator a render context makes with itself; nothing asks it anything, so it
+	/// keeps only its context.
 	/// </summary>
 	internal class Navigator
 	{

@@ -1,7 +1,8 @@
 namespace App.Nodes
 {
 	/// <summary>
-	/// Encrypts a PDF's strings and streams; nothing sets one, so the document is not encrypted.
+	/// The encryption handler PdfSaveOptions and PageContext hand out; nothing sets one, so the
+	/// document is not encrypted and the class holds nothing.
 	/// </summary>
 	internal class PdfEncryptionHandler
 	{
