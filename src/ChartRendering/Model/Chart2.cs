@@ -226,9 +226,8 @@ namespace ns42
 		}
 
 		/// <summary>
-		/// Fills the series members the type's renderer reads: stacks overlap fully, cylinders,
-		/// cones and pyramids take their shape, each series has a default label, and 3-D types
-		/// get a series axis.
+		/// Fills the series members the type's renderer reads: stacks overlap fully, each series
+		/// has a default label, and 3-D types get a series axis.
 		/// </summary>
 		private void method_36()
 		{
@@ -285,20 +284,6 @@ namespace ns42
 				if (each.dataLabel == null)
 				{
 					each.dataLabel = new DataLabel(null);
-				}
-				// The renderer's shapes in order: box, pyramid, pyramid to the stack's
-				// maximum, cylinder, cone, cone to the maximum.
-				if (name.StartsWith("Cyl"))
-				{
-					each.BarShape = BarShape.Pyramid2;
-				}
-				else if (name.StartsWith("Con"))
-				{
-					each.BarShape = BarShape.Cone2;
-				}
-				else if (name.StartsWith("Pyr"))
-				{
-					each.BarShape = BarShape.Stacked;
 				}
 			}
 		}

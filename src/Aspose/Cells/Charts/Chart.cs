@@ -254,6 +254,12 @@ namespace Aspose.Cells.Charts
 				series.Type = chart.Type;
 				series.Name = each.Name == null ? "Series" + (i + 1) : each.Name;
 				series.IsColorVaried = isVaried;
+				// Cylinders, cones and pyramids take the shape their type names.
+				string name = this.type.ToString();
+				if (name.StartsWith("Cyl") || name.StartsWith("Con") || name.StartsWith("Pyr"))
+				{
+					series.BarShape = ChartEnumMapper.ToBar3DShapeKind(name.StartsWith("Cyl") ? Bar3DShapeType.Cylinder : (name.StartsWith("Con") ? Bar3DShapeType.ConeToPoint : Bar3DShapeType.PyramidToPoint));
+				}
 				// A series' own colours (areas and lines draw with them) are its palette colour.
 				Color seriesColor = chart.method_14(0).GetColor(i);
 				series.fill.Formatting = FormattingMode.Custom;
