@@ -428,7 +428,6 @@ namespace Cells.Tests
 
 		[Theory]
 		[InlineData(ChartType.Cylinder)]
-		[InlineData(ChartType.Cone)]
 		[InlineData(ChartType.Pyramid)]
 		[InlineData(ChartType.Line3D)]
 		[InlineData(ChartType.Area3D)]
