@@ -320,6 +320,21 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void RightArrowWithAnAdjustValueDrawsThroughItsLegacyPainter()
+		{
+			CellsDrawing arrow = (CellsDrawing)Place(NewShapes(), AutoShapeType.RightArrow, 0, 0, 120, 80);
+			arrow.Fill.Type = FillType.Solid;
+			arrow.Fill.SolidFill.Color = Color.Red;
+			// The head starts at three quarters of the width.
+			arrow.method_31().method_2().method_1(327, PropertyAccessMode.const_0, 16200);
+			Bitmap image = arrow.ToImage(new ImageOrPrintOptions());
+			Assert.Equal(Color.Red.ToArgb(), image.GetPixel(10, 40).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), image.GetPixel(100, 20).ToArgb());
+			Assert.Equal(0, image.GetPixel(10, 10).A);
+			Assert.Equal(0, image.GetPixel(115, 10).A);
+		}
+
+		[Fact]
 		public void AdjustValuesAreReadByIdInAscendingOrder()
 		{
 			CellsDrawing shape = RoundedRectangle(NewShapes(), 1000);
