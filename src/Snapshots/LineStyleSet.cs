@@ -52,6 +52,15 @@ namespace Snapshots
                 case Aspose.Cells.Drawing.AutoShapeType.Arc:
                 case Aspose.Cells.Drawing.AutoShapeType.Line:
                 case Aspose.Cells.Drawing.AutoShapeType.StraightConnector:
+                case Aspose.Cells.Drawing.AutoShapeType.LineInv:
+                case Aspose.Cells.Drawing.AutoShapeType.ElbowConnector:
+                case Aspose.Cells.Drawing.AutoShapeType.BentConnector2:
+                case Aspose.Cells.Drawing.AutoShapeType.BentConnector4:
+                case Aspose.Cells.Drawing.AutoShapeType.BentConnector5:
+                case Aspose.Cells.Drawing.AutoShapeType.CurvedConnector:
+                case Aspose.Cells.Drawing.AutoShapeType.CurvedConnector2:
+                case Aspose.Cells.Drawing.AutoShapeType.CurvedConnector4:
+                case Aspose.Cells.Drawing.AutoShapeType.CurvedConnector5:
                 case Aspose.Cells.Drawing.AutoShapeType.LeftBracket:
                 case Aspose.Cells.Drawing.AutoShapeType.RightBracket:
                 case Aspose.Cells.Drawing.AutoShapeType.LeftBrace:
