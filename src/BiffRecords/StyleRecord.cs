@@ -2,6 +2,7 @@ using System;
 using Aspose.Cells;
 using System.Collections;
 using App.Records;
+using App.Conditional;
 using PivotTableWriting;
 
 namespace BiffRecords
@@ -126,10 +127,10 @@ namespace BiffRecords
             }
             if(style.IsModified(StyleModifyFlag.Borders) && style.GetBorders()!=null)
             {
-                BorderCollection bdc = style.GetBorders();
+                BorderSet bdc = style.GetBorders();
                 // Each border is fetched before its modify flag is checked, so only borders
                 // flagged as modified produce entries.
-                Border bd = bdc[BorderType.TopBorder];
+                BorderSide bd = bdc[BorderType.TopBorder];
                 if(style.IsModified(StyleModifyFlag.TopBorder)) // TopBorder
                     arList.Add(WriteBordRecord(0x0006,BorderType.TopBorder,bd,style,false,workbook));
                 bd = bdc[BorderType.BottomBorder];
@@ -294,7 +295,7 @@ namespace BiffRecords
         /// Also reuses ExtraBytes: the colour at 4 and the line-style code in 2 bytes at 12, for 14
         /// bytes in total.
         /// </summary>
-        byte[] WriteBordRecord(int type, BorderType idx, Border bd,Style style,bool isAuto,Workbook workbook)
+        byte[] WriteBordRecord(int type, BorderType idx, BorderSide bd,Style style,bool isAuto,Workbook workbook)
         {
             ExtraBytes = new byte[14];
             Array.Copy(BitConverter.GetBytes((ushort)type),0 , ExtraBytes,0,2);
@@ -306,9 +307,9 @@ namespace BiffRecords
             }
             else
             {
-                WriteColor(ExtraBytes, 4, bd.InternalColor,0x40, workbook);
+                WriteColor(ExtraBytes, 4, bd.Color,0x40, workbook);
             }
-            int outvalue = EnumConverter.GetBorderLineCode(bd.LineStyle);
+            int outvalue = EnumConverter.GetBorderLineCode(bd.LineType);
             Array.Copy(BitConverter.GetBytes((ushort)outvalue), 0, ExtraBytes, 12, 2);
             return ExtraBytes;
         }

@@ -20,5 +20,29 @@ namespace App.Conditional
 		internal bool DiagonalDown;
 
 		internal bool DiagonalUp;
+
+		/// <summary>
+		/// A side by BorderType, as the DXF writer (StyleRecord) asks for it; both diagonals are
+		/// the one Diagonal side.
+		/// </summary>
+		internal BorderSide this[BorderType type]
+		{
+			get
+			{
+				switch (type)
+				{
+				case BorderType.TopBorder:
+					return this.Top;
+				case BorderType.BottomBorder:
+					return this.Bottom;
+				case BorderType.LeftBorder:
+					return this.Left;
+				case BorderType.RightBorder:
+					return this.Right;
+				default:
+					return this.Diagonal;
+				}
+			}
+		}
 	}
 }

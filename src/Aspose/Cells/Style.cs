@@ -381,7 +381,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Null: the model keeps no cell borders.
 		/// </summary>
-		internal BorderCollection GetBorders()
+		internal App.Conditional.BorderSet GetBorders()
 		{
 			return null;
 		}
