@@ -144,14 +144,16 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// The workbook part: its properties, the sheets with their relationship ids, then the
-		/// workbooks the formulas may refer to (this one, and the linked ones by their link part's
-		/// relationship), the sheet references of the formulas' tokens and the calculation settings.
+		/// The workbook part: the file version (ExcelFunctionGroupCount), its properties, the sheets
+		/// with their relationship ids, then the workbooks the formulas may refer to (this one, and
+		/// the linked ones by their link part's relationship), the sheet references of the formulas'
+		/// tokens and the calculation settings.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(131).WriteTo(part);
+			new ExcelFunctionGroupCount().WriteTo(part);
 			new WorkbookPropertiesRecord(this.workbook).WriteTo(part);
 			new BinaryRecord(143).WriteTo(part);
 			WorksheetCollection sheets = this.workbook.Worksheets;
