@@ -488,7 +488,7 @@ namespace Cells.Tests
 			Worksheet sheet = workbook.Worksheets[0];
 			Comment comment = sheet.Comments[sheet.Comments.Add("B2")];
 			comment.Note = "bold rest";
-			comment.method_2().Characters(0, 4).Font.IsBold = true;
+			comment.Characters(0, 4).Font.IsBold = true;
 			MemoryStream package = SaveXlsb(workbook);
 			byte[] text = Records(Part(package, "xl/comments1.bin")).Find(r => r.Key == 637).Value;
 			// Runs follow (1), the text, two runs: from 0 in the bold font, from 4 in font 0.

@@ -72,6 +72,15 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The run of characters start..start+length-1 of the comment's text, as one FontSetting
+		/// whose font can be changed.
+		/// </summary>
+		public FontSetting Characters(int startIndex, int length)
+		{
+			return this.method_2().Characters(startIndex, length);
+		}
+
+		/// <summary>
 		/// The text of the comment with its font and runs, held by the comment shape.
 		/// </summary>
 		internal RichTextCell method_2()
