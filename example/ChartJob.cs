@@ -38,16 +38,21 @@ namespace Example
 			}
 			Console.WriteLine("Chart: column chart of " + tableChart.NSeries[0].Values + " with its data table written to " + tablePath + " (" + new FileInfo(tablePath).Length + " bytes)");
 			// More chart types over 4, 9, 2, 7 in E1:E4 and 3, 1, 5, 2 in F1:F4 (a third series
-			// 5, 6, 1, 8 in G1:G4 for the stock chart's high, low and close).
+			// 5, 6, 1, 8 in G1:G4 for the stock chart's high, low and close, and the bubble chart's
+			// sizes).
 			double[] values = { 4, 9, 2, 7, 3, 1, 5, 2, 5, 6, 1, 8 };
 			for (int i = 0; i < values.Length; i++)
 			{
 				sheet.Cells[i % 4, 4 + i / 4].PutValue(values[i]);
 			}
-			foreach (ChartType type in new ChartType[] { ChartType.ColumnStacked, ChartType.Area100PercentStacked, ChartType.Scatter, ChartType.Doughnut, ChartType.Cylinder, ChartType.Bar3DStacked, ChartType.StockHighLowClose })
+			foreach (ChartType type in new ChartType[] { ChartType.ColumnStacked, ChartType.Area100PercentStacked, ChartType.Scatter, ChartType.Doughnut, ChartType.Cylinder, ChartType.Bar3DStacked, ChartType.StockHighLowClose, ChartType.Bubble })
 			{
 				Chart each = sheet.Charts[sheet.Charts.Add(type, 1, 2, 16, 9)];
 				each.NSeries.Add(type == ChartType.StockHighLowClose ? "E1:G4" : "E1:F4", true);
+				for (int i = 0; type == ChartType.Bubble && i < each.NSeries.Count; i++)
+				{
+					each.NSeries[i].BubbleSizes = "G1:G4";
+				}
 				string typePath = Path.Combine(outputFolder, "chart-" + type + ".png");
 				using (FileStream stream = File.Create(typePath))
 				{

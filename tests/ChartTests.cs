@@ -371,17 +371,48 @@ namespace Cells.Tests
 		[Fact]
 		public void ScatterMarkersStandAtTheirValues()
 		{
-			// Four markers of 4, 9, 2, 7 at evenly spaced X values, joined by no line: 9 highest,
-			// 2 lowest.
-			using (Bitmap bitmap = MakeSeriesChart(ChartType.Scatter, 1).ToImage(new ImageOrPrintOptions()))
+			// Four markers of 4, 9, 2, 7 at the X values 0, 1, 4, 5 in B1:B4, joined by no line:
+			// the second gap three times the first, 9 highest, 2 lowest.
+			Chart chart = MakeSeriesChart(ChartType.Scatter, 1);
+			double[] x = { 0, 1, 4, 5 };
+			for (int i = 0; i < 4; i++)
+			{
+				chart.Worksheet.Cells[i, 1].PutValue(x[i]);
+			}
+			chart.NSeries[0].XValues = "B1:B4";
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
 			{
 				int[][] markers = ColumnSpans(bitmap, First, First);
 				Assert.Equal(4, markers.Length);
-				Assert.InRange(markers[2][0] - markers[1][0] - (markers[1][0] - markers[0][0]), -2, 2);
+				Assert.InRange(markers[2][0] - markers[1][0] - 3 * (markers[1][0] - markers[0][0]), -3, 3);
 				Assert.InRange(markers[3][0] - markers[2][0] - (markers[1][0] - markers[0][0]), -2, 2);
 				Assert.True(markers[1][1] < markers[3][1] && markers[3][1] < markers[0][1] && markers[0][1] < markers[2][1]);
 				// A marker is a small square, so no line runs between them.
 				Assert.InRange(markers[0][2] - markers[0][1], 3, 12);
+			}
+		}
+
+		[Fact]
+		public void BubblesGrowWithTheirSizes()
+		{
+			// Bubbles of 4, 9, 2, 7 at 1 to 4 with the sizes 1, 2, 3, 4 in B1:B4: each wider than
+			// the one before, the 9 highest. The axes widen to fit them, else the last is cut in half
+			// at the plot's edge.
+			Chart chart = MakeSeriesChart(ChartType.Bubble, 1);
+			for (int i = 0; i < 4; i++)
+			{
+				chart.Worksheet.Cells[i, 1].PutValue(i + 1);
+			}
+			chart.NSeries[0].BubbleSizes = "B1:B4";
+			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				int[][] bubbles = ColumnSpans(bitmap, First, First);
+				Assert.Equal(4, bubbles.Length);
+				for (int i = 1; i < 4; i++)
+				{
+					Assert.True(bubbles[i][2] - bubbles[i][1] > bubbles[i - 1][2] - bubbles[i - 1][1] + 4);
+					Assert.True(bubbles[1][1] + bubbles[1][2] < bubbles[i == 1 ? 0 : i][1] + bubbles[i == 1 ? 0 : i][2]);
+				}
 			}
 		}
 

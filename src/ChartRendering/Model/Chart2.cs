@@ -449,6 +449,14 @@ namespace ns42
 				return;
 			}
 			Rectangle plot = this.plotArea.rectangle_1;
+			if ((this.Type == ChartTypeChart.Bubble || this.Type == ChartTypeChart.Bubble3D) && this.series.Count > 0)
+			{
+				// The automatic bounds widen so that the bubbles at the edges fit; AutoScaleAxes
+				// adds the new bounds at the ends of the axes' ticks, which are built first.
+				AxisScaleHelper.smethod_19(context, this.valueAxis, this.series[0], false);
+				AxisScaleHelper.smethod_20(context, this.categoryAxis, plot, this.series.method_10(), false, this.series[0]);
+				BubbleChartRenderer.AutoScaleAxes(context, this.series, plot, this.series.method_10(), true, true, this.categoryAxis.isAutoMax, this.categoryAxis.isAutoMin, true, true, this.valueAxis.isAutoMax, this.valueAxis.isAutoMin);
+			}
 			double cross = this.valueAxis.method_14();
 			double min = this.valueAxis.method_17(this.valueAxis.MinValue);
 			double max = this.valueAxis.method_17(this.valueAxis.MaxValue);

@@ -70,9 +70,9 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// Sets the automatic bounds from the lowest and highest value shown: the scale starts at
 		/// zero unless all values are below it, and its ends are whole steps of about a fifth of
-		/// the range, each step 1, 2 or 5 times a power of ten.
+		/// the range, each step 1, 2 or 5 times a power of ten. Returns the step.
 		/// </summary>
-		internal void method_0(double low, double high)
+		internal double method_0(double low, double high)
 		{
 			if (low > 0.0)
 			{
@@ -98,6 +98,7 @@ namespace Aspose.Cells.Charts
 			{
 				this.maxValue = System.Math.Ceiling(high / step) * step;
 			}
+			return step;
 		}
 	}
 }

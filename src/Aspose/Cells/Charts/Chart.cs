@@ -245,6 +245,8 @@ namespace Aspose.Cells.Charts
 			bool isLine = this.type.ToString().StartsWith("Line") || this.type == ChartType.Radar || this.type == ChartType.RadarWithDataMarkers;
 			double low = 0.0;
 			double high = 0.0;
+			double xLow = 0.0;
+			double xHigh = 0.0;
 			Cells cells = this.worksheet.Cells;
 			for (int i = 0; i < this.nSeries.Count; i++)
 			{
@@ -286,7 +288,11 @@ namespace Aspose.Cells.Charts
 					for (int column = firstColumn; column <= lastColumn; column++)
 					{
 						DataPoint2 point = new DataPoint2(series.Points, index);
-						point.XValue = index + 1;
+						// Without X values the points stand at 1 to n; without sizes no bubble shows.
+						point.XValue = Chart.smethod_2(cells, each.XValues, index, chart.date1904, index + 1);
+						point.bubbleSize = Chart.smethod_2(cells, each.BubbleSizes, index, chart.date1904, 0.0);
+						xLow = Math.Min(xLow, point.XValue);
+						xHigh = Math.Max(xHigh, point.XValue);
 						// Automatic colours come from the palette: one per series, or one per
 						// point where colours vary by point (pies).
 						Color color = chart.method_14(0).GetColor(isVaried ? index : i);
@@ -324,15 +330,21 @@ namespace Aspose.Cells.Charts
 				chart.ChartDataTable.LegendEntries.Add(new LegendEntry(series));
 			}
 			chart.method_35(ref low, ref high);
-			this.valueAxis.method_0(low, high);
+			double step = this.valueAxis.method_0(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
 			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
-			if (this.type.ToString().StartsWith("Scatter"))
+			if (this.type.ToString().StartsWith("Scatter") || this.type.ToString().StartsWith("Bubble"))
 			{
-				// Scatter points stand at their X values, which run 1 to n.
-				this.categoryAxis.method_0(0.0, chart.method_7().method_10());
+				// Scatter points and bubbles stand at their X values. The bubbles widen the
+				// bounds left automatic by whole steps (BubbleChartRenderer.AutoScaleAxes).
+				chart.categoryAxis.MajorUnit = this.categoryAxis.method_0(xLow, xHigh);
 				chart.categoryAxis.MinValue = this.categoryAxis.MinValue;
 				chart.categoryAxis.MaxValue = this.categoryAxis.MaxValue;
+				chart.valueAxis.MajorUnit = step;
+				chart.categoryAxis.isAutoMin = this.categoryAxis.IsAutomaticMinValue;
+				chart.categoryAxis.isAutoMax = this.categoryAxis.IsAutomaticMaxValue;
+				chart.valueAxis.isAutoMin = this.valueAxis.IsAutomaticMinValue;
+				chart.valueAxis.isAutoMax = this.valueAxis.IsAutomaticMaxValue;
 			}
 			return chart;
 		}
@@ -347,6 +359,41 @@ namespace Aspose.Cells.Charts
 			{
 				this.walls.SetCubeGeometry(box.method_3(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
 				this.walls.CopyCubePoints(box.arrayList_0);
+			}
+		}
+
+		/// <summary>
+		/// The number in the index-th cell (row by row) of a range such as "B1:B4", or the given
+		/// value where there is no range or the cell holds no number.
+		/// </summary>
+		private static double smethod_2(Cells cells, string range, int index, bool date1904, double otherwise)
+		{
+			if (range == null)
+			{
+				return otherwise;
+			}
+			int colon = range.IndexOf(':');
+			int firstRow;
+			int firstColumn;
+			int lastRow;
+			int lastColumn;
+			CellsHelper.CellNameToIndex(colon < 0 ? range : range.Substring(0, colon), out firstRow, out firstColumn);
+			lastRow = firstRow;
+			lastColumn = firstColumn;
+			if (colon >= 0)
+			{
+				CellsHelper.CellNameToIndex(range.Substring(colon + 1), out lastRow, out lastColumn);
+			}
+			int width = lastColumn - firstColumn + 1;
+			Cell cell = (firstRow + index / width <= lastRow) ? cells.CheckCell(firstRow + index / width, firstColumn + index % width) : null;
+			switch (cell == null ? CellValueType.IsNull : cell.Type)
+			{
+				case CellValueType.IsNumeric:
+					return Convert.ToDouble(cell.Value);
+				case CellValueType.IsDateTime:
+					return CellsHelper.GetDoubleFromDateTime((DateTime)cell.Value, date1904);
+				default:
+					return otherwise;
 			}
 		}
 

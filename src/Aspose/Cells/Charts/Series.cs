@@ -14,6 +14,10 @@ namespace Aspose.Cells.Charts
 
 		private string name;
 
+		private string xValues;
+
+		private string bubbleSizes;
+
 		internal Series(SeriesCollection collection, string values)
 		{
 			this.collection = collection;
@@ -32,6 +36,37 @@ namespace Aspose.Cells.Charts
 			set
 			{
 				this.values = value;
+			}
+		}
+
+		/// <summary>
+		/// The range of the X values of a scatter or bubble series, such as "B1:B3"; without it
+		/// the points stand at 1 to n.
+		/// </summary>
+		public string XValues
+		{
+			get
+			{
+				return this.xValues;
+			}
+			set
+			{
+				this.xValues = value;
+			}
+		}
+
+		/// <summary>
+		/// The range of the sizes of a bubble series' bubbles, such as "C1:C3".
+		/// </summary>
+		public string BubbleSizes
+		{
+			get
+			{
+				return this.bubbleSizes;
+			}
+			set
+			{
+				this.bubbleSizes = value;
 			}
 		}
 
