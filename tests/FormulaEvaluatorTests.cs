@@ -153,6 +153,14 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CalculatingOnAnEmptySheetLeavesItEmpty()
+		{
+			Workbook workbook = new Workbook();
+			Assert.Equal(1.0, Calculate(workbook, "=ROW()"));
+			Assert.Equal(0, workbook.Worksheets[0].Cells.Rows.Count);
+		}
+
+		[Fact]
 		public void DateSystem1904()
 		{
 			Workbook workbook = new Workbook();

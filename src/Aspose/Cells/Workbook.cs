@@ -484,7 +484,11 @@ namespace Aspose.Cells
 			App.Layout.CellValue value = new App.Layout.CellValue();
 			value.Type = App.Layout.CellValueType2.Formula;
 			value.Value = new CellFormula(0, 0, tokens);
-			Cell context = new Cell(sheet.Cells.Rows.GetOrCreateRow(0), -1, value, true);
+			// Where the sheet has no row 0, the context cell stands in a row of a store of its own,
+			// so the sheet stays as it was.
+			App.Layout.ArrayRowTable scratch = new App.Layout.ArrayRowTable(1, 1, null, null);
+			Row row = sheet.Cells.Rows.GetRowOrNull(0) ?? new Row(sheet.Cells, sheet.Cells.Rows, scratch.GetRow(scratch.InsertRow(0, new App.Layout.CellFormat(), -1)), false);
+			Cell context = new Cell(row, -1, value, true);
 			engine.SetCell(context);
 			try
 			{
