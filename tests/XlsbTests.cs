@@ -465,6 +465,27 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void ExpressionAndUniqueValueRulesAreReadBack()
+		{
+			InTempFolder(delegate(string folder)
+			{
+				Workbook workbook = new Workbook();
+				Worksheet sheet = workbook.Worksheets[0];
+				FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+				conditions.AddArea(new CellArea { StartRow = 1, EndRow = 3, StartColumn = 0, EndColumn = 0 });
+				conditions[conditions.AddCondition(FormatConditionType.Expression)].Formula1 = "=A2>15";
+				conditions.AddCondition(FormatConditionType.UniqueValues);
+				string path = Path.Combine(folder, "rules.xlsb");
+				workbook.Save(path, SaveFormat.Xlsb);
+				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
+				{
+					// The expression reads from the area's top-left cell, as in an .xls.
+					Assert.Matches("<conditionalFormatting sqref=\"A2:A4\"><cfRule type=\"expression\"[^>]*><formula>A2&gt;15</formula></cfRule><cfRule type=\"uniqueValues\"", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
+				}
+			});
+		}
+
+		[Fact]
 		public void CommentsGoToTheSheetsCommentsPart()
 		{
 			Workbook workbook = new Workbook();

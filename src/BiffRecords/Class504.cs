@@ -39,6 +39,12 @@ namespace BiffRecords
 				type = 1;
 				parameter = Biff8Records.FormatConditionRecord.ToOperatorCode(condition.Operator);
 				break;
+			case FormatConditionType.Expression:
+				template = 1;
+				break;
+			case FormatConditionType.UniqueValues:
+				template = 7;
+				break;
 			case FormatConditionType.ColorScale:
 				type = 3;
 				template = 2;
