@@ -7,7 +7,7 @@ namespace App.Conditional
 	{
 		internal BackgroundType PatternType;
 
-		internal BackgroundData PatternData;
+		internal PatternData PatternData;
 
 		/// <summary>
 		/// Each background gets its own foreground and background color objects.
