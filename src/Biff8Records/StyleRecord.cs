@@ -25,7 +25,7 @@ namespace Biff8Records
 			bool isModified;
 			// Font properties are only considered when the style has a font object and the font
 			// flag is set; each font attribute then needs its own modify flag.
-			if (style.method_41() != null && style.IsModified(StyleModifyFlag.Font))
+			if (style.GetFontOrNull() != null && style.IsModified(StyleModifyFlag.Font))
 			{
 				font = style.Font;
 				isModified = style.IsModified(StyleModifyFlag.FontColor);
@@ -46,7 +46,7 @@ namespace Biff8Records
 				isModified = style.IsModified(StyleModifyFlag.FontUnderline);
 				if (isModified)
 				{
-					properties.Add(CreateUShortProperty(26, (ushort)EnumConverter.ToOleUnderline(font.Underline)));
+					properties.Add(CreateUShortProperty(26, (ushort)EnumConverter.GetUnderlineCode(font.Underline)));
 				}
 				isModified = style.IsModified(StyleModifyFlag.FontScript);
 				if (isModified)
@@ -55,9 +55,9 @@ namespace Biff8Records
 				}
 				// Unlike its neighbours, this charset property is written whenever the value is
 				// non-null, regardless of any modify flag.
-				if (style.Font.method_0() != null)
+				if (style.Font.GetSchemeType() != null)
 				{
-					properties.Add(CreateByteProperty(37, EnumConverter.ToOleUnderlineCharset(style.Font.method_0())));
+					properties.Add(CreateByteProperty(37, EnumConverter.GetFontSchemeCode(style.Font.GetSchemeType())));
 				}
 				isModified = style.IsModified(StyleModifyFlag.FontItalic);
 				if (isModified)
@@ -85,7 +85,7 @@ namespace Biff8Records
 			{
 				// The format string and its numeric index are written together as a pair,
 				// properties 38 and 41.
-				int numberFormatIndex = style.method_45();
+				int numberFormatIndex = style.GetNumberFormatIndex();
 				properties.Add(CreateStringProperty(38, style.Custom));
 				properties.Add(CreateUShortProperty(41, (ushort)numberFormatIndex));
 			}
@@ -94,7 +94,7 @@ namespace Biff8Records
 			isModified = style.IsModified(StyleModifyFlag.Pattern) || style.IsModified(StyleModifyFlag.ForegroundColor) || style.IsModified(StyleModifyFlag.BackgroundColor);
 			if (isModified)
 			{
-				int pattern = EnumConverter.ToOleBorderPattern(style.Pattern);
+				int pattern = EnumConverter.GetPatternCode(style.Pattern);
 				isModified = style.IsModified(StyleModifyFlag.Pattern);
 				if (isModified)
 				{
@@ -103,19 +103,19 @@ namespace Biff8Records
 				isModified = style.IsModified(StyleModifyFlag.ForegroundColor);
 				if (isModified)
 				{
-					properties.Add(CreateColorProperty(1, style.ForeInternalColor, style.method_1(), convert: false, workbook));
+					properties.Add(CreateColorProperty(1, style.ForeInternalColor, style.GetForegroundColorIndex(), convert: false, workbook));
 				}
 				isModified = style.IsModified(StyleModifyFlag.BackgroundColor);
 				if (isModified)
 				{
-					properties.Add(CreateColorProperty(2, style.BackgroundInternalColor, style.method_0(), convert: false, workbook));
+					properties.Add(CreateColorProperty(2, style.BackgroundInternalColor, style.GetBackgroundColorIndex(), convert: false, workbook));
 				}
 			}
 			isModified = style.IsModified(StyleModifyFlag.TextDirection);
 			if (isModified)
 			{
-				properties.Add(CreateByteProperty(15, (byte)EnumConverter.ToOleTextHAlign(style.HorizontalAlignment)));
-				properties.Add(CreateByteProperty(16, (byte)EnumConverter.ToOleTextVAlign(style.VerticalAlignment)));
+				properties.Add(CreateByteProperty(15, (byte)EnumConverter.GetHorizontalAlignmentCode(style.HorizontalAlignment)));
+				properties.Add(CreateByteProperty(16, (byte)EnumConverter.GetVerticalAlignmentCode(style.VerticalAlignment)));
 				int rotation = style.RotationAngle;
 				// Negative angles are folded above 90, e.g. -45 becomes 135, so the value fits an
 				// unsigned byte.
@@ -141,10 +141,10 @@ namespace Biff8Records
 			isModified = style.IsModified(StyleModifyFlag.Borders);
 			// Borders need both the general border flag and a border collection; each side then
 			// also needs its own flag.
-			if (isModified && style.method_4() != null)
+			if (isModified && style.GetBorders() != null)
 			{
-				Aspose.Cells.BorderCollection borderCollection = style.method_4();
-				Border border = borderCollection[BorderType.TopBorder];
+				App.Conditional.BorderSet borderCollection = style.GetBorders();
+				App.Conditional.BorderSide border = borderCollection[BorderType.TopBorder];
 				isModified = style.IsModified(StyleModifyFlag.TopBorder);
 				if (isModified)
 				{
@@ -279,7 +279,7 @@ namespace Biff8Records
 		/// Border property is 14 bytes: the colour block at offset 4 and the 2-byte line style at
 		/// offset 12.
 		/// </summary>
-		private byte[] CreateBorderProperty(int type, BorderType borderType, Border border, Style style, bool convert, Workbook workbook)
+		private byte[] CreateBorderProperty(int type, BorderType borderType, App.Conditional.BorderSide border, Style style, bool convert, Workbook workbook)
 		{
 			byte_0 = new byte[14];
 			Array.Copy(BitConverter.GetBytes((ushort)type), 0, byte_0, 0, 2);
@@ -290,9 +290,9 @@ namespace Biff8Records
 			}
 			else
 			{
-				WriteColor(byte_0, 4, border.InternalColor, 64, workbook);
+				WriteColor(byte_0, 4, border.Color, 64, workbook);
 			}
-			int value = EnumConverter.ToOleCellBorderStyle10(border.LineStyle);
+			int value = EnumConverter.GetBorderLineCode(border.LineType);
 			Array.Copy(BitConverter.GetBytes((ushort)value), 0, byte_0, 12, 2);
 			return byte_0;
 		}
@@ -304,7 +304,7 @@ namespace Biff8Records
 		{
 			// An automatic colour is written as flag 1 followed by the automatic index, and no RGB
 			// bytes.
-			if (color.method_2())
+			if (color.IsAutomatic())
 			{
 				byte_0[offset] = 1;
 				Array.Copy(BitConverter.GetBytes((ushort)autoIndex), 0, byte_0, offset + 1, 2);
@@ -319,10 +319,10 @@ namespace Biff8Records
 			{
 				byte_0[offset] = (byte)((GetColorTypeCode(color.ColorType) << 1) + 1);
 			}
-			byte_0[offset + 1] = (byte)color.method_4();
+			byte_0[offset + 1] = (byte)color.GetColorValue();
 			// Tint is scaled to a signed 16-bit value; e.g. tint 0.5 gives 16383.
 			Array.Copy(BitConverter.GetBytes((short)(color.Tint * 32767.0)), 0, byte_0, offset + 2, 2);
-			int rgb = color.method_7(workbook);
+			int rgb = color.GetRgbValue(workbook);
 			// RGB is stored as red, green, blue bytes, followed by a fixed 255 in the last byte.
 			byte_0[offset + 4] = (byte)((rgb & 16711680) >> 16);
 			byte_0[offset + 5] = (byte)((rgb & 65280) >> 8);
