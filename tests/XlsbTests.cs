@@ -215,7 +215,12 @@ namespace Cells.Tests
 			PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Amounts")];
 			pivot.AddFieldToArea(PivotFieldType.Row, "Name");
 			pivot.AddFieldToArea(PivotFieldType.Data, "Amount");
-			List<KeyValuePair<int, byte[]>> records = Records(Part(SaveXlsb(workbook), "xl/pivotCache/pivotCacheDefinition1.bin"));
+			MemoryStream saved = SaveXlsb(workbook);
+			// The workbook part lists the cache: id 1 and its relationship id.
+			byte[] cacheId = Records(Part(saved, "xl/workbook.bin")).Find(r => r.Key == 386).Value;
+			Assert.Equal(1, BitConverter.ToInt32(cacheId, 0));
+			Assert.Equal("rId2", Encoding.Unicode.GetString(cacheId, 8, BitConverter.ToInt32(cacheId, 4) * 2));
+			List<KeyValuePair<int, byte[]>> records = Records(Part(saved, "xl/pivotCache/pivotCacheDefinition1.bin"));
 			Assert.Equal(179, records[0].Key);
 			Assert.Equal(3, BitConverter.ToInt32(records[0].Value, 12));
 			List<string> names = new List<string>();

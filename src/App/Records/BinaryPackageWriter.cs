@@ -38,6 +38,11 @@ namespace App.Records
 		/// </summary>
 		private ArrayList relationships = new ArrayList();
 
+		/// <summary>
+		/// The id and relationship id of each pivot cache part written, in pairs.
+		/// </summary>
+		private ArrayList cacheIds = new ArrayList();
+
 		internal BinaryPackageWriter(Workbook workbook, Stream stream)
 		{
 			this.workbook = workbook;
@@ -95,6 +100,8 @@ namespace App.Records
 					cache.ushort_0 &= 0xFFFE;
 					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
+					this.cacheIds.Add(StringIdResolver.smethod_75(caches));
+					this.cacheIds.Add("rId" + (this.relationships.Count / 2));
 				}
 			}
 			PivotSerializer.smethod_1("xl/styles.bin", stylesPart, output);
@@ -147,7 +154,7 @@ namespace App.Records
 		/// The workbook part: the file version (ExcelFunctionGroupCount), its properties, the sheets
 		/// with their relationship ids, then the workbooks the formulas may refer to (this one, and
 		/// the linked ones by their link part's relationship), the sheet references of the formulas'
-		/// tokens and the calculation settings.
+		/// tokens, the calculation settings and the ids of the pivot cache parts.
 		/// </summary>
 		private MemoryStream WriteWorkbook(List<SheetData> links, ArrayList externalIds)
 		{
@@ -182,6 +189,16 @@ namespace App.Records
 				new BinaryRecord(354).WriteTo(part);
 			}
 			new WorkbookSettingsRecord(this.workbook.Settings).WriteTo(part);
+			if (this.cacheIds.Count > 0)
+			{
+				new BinaryRecord(384).WriteTo(part);
+				for (int i = 0; i < this.cacheIds.Count; i += 2)
+				{
+					new NameStringRecord((string)this.cacheIds[i], (string)this.cacheIds[i + 1]).WriteTo(part);
+					new BinaryRecord(387).WriteTo(part);
+				}
+				new BinaryRecord(385).WriteTo(part);
+			}
 			new BinaryRecord(132).WriteTo(part);
 			return part;
 		}

@@ -57,6 +57,11 @@ namespace App.Records
 			return int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 		}
 
+		internal static uint smethod_82(string text)
+		{
+			return uint.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
+		}
+
 		/// <summary>
 		/// The number a relationship id such as "rId12" ends in (12), so that rId2 orders before
 		/// rId10; 0 when it ends in no digit.
