@@ -30,6 +30,11 @@ namespace RangeModels
 		internal ArrayList arrayList_1;
 
 		/// <summary>
+		/// The formula tokens of a calculated field; null for a field read from the source.
+		/// </summary>
+		internal byte[] byte_0;
+
+		/// <summary>
 		/// True when no item has a value, so the field's type is unknown.
 		/// </summary>
 		internal bool method_14()

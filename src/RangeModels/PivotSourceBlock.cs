@@ -10,5 +10,10 @@ namespace RangeModels
 		internal PivotGroupSet class1630_0;
 
 		internal Class1628 class1628_0;
+
+		/// <summary>
+		/// The index its formula record (PivotIndexRecord) writes.
+		/// </summary>
+		internal int int_1;
 	}
 }

@@ -25,6 +25,11 @@ namespace RangeModels
 		internal ushort ushort_0 = 0x25;
 
 		/// <summary>
+		/// When the cache was last refreshed.
+		/// </summary>
+		internal System.DateTime dateTime_0;
+
+		/// <summary>
 		/// The number of records used.
 		/// </summary>
 		internal int int_9;

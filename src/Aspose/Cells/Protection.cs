@@ -23,5 +23,32 @@ namespace Aspose.Cells
 		internal Protection()
 		{
 		}
+
+		/// <summary>
+		/// The password hash.
+		/// </summary>
+		internal ushort GetPlainValue()
+		{
+			return this.ushort_0;
+		}
+
+		/// <summary>
+		/// Contents may be edited while the sheet is not protected.
+		/// </summary>
+		internal bool AllowEditingContent
+		{
+			get
+			{
+				return !this.bool_0;
+			}
+		}
+
+		internal bool AllowEditingObject
+		{
+			get
+			{
+				return this.bool_1[0];
+			}
+		}
 	}
 }
