@@ -179,6 +179,9 @@ namespace Cells.Tests
 			byte[] source = Find(cache, 198, 0);
 			Assert.Equal(3, BitConverter.ToInt32(source, 0));
 			Assert.Equal(new short[] { 1, 0x25, 3, 2, 2 }, Shorts(source, 4, 5));
+			// SXDBEX follows: a refresh date and no formulas.
+			Assert.Equal(290, ((short[])cache[2])[0]);
+			Assert.Equal(0, BitConverter.ToInt32(Find(cache, 290, 0), 8));
 			Assert.Equal("Name", Encoding.ASCII.GetString(Find(cache, 199, 0), 17, 4));
 			Assert.Equal("Amount", Encoding.ASCII.GetString(Find(cache, 199, 1), 17, 6));
 			Assert.Equal("Ann", Encoding.ASCII.GetString(Find(cache, 205, 0), 3, 3));

@@ -232,7 +232,7 @@ namespace PivotRecords
 		}
 
 		/// <summary>
-		/// A cache stream: SXDB, then each field (SXFDB, SXFDBType and its items), then each record
+		/// A cache stream: SXDB, SXDBEX (the refresh date, no formulas), then each field (SXFDB, SXFDBType and its items), then each record
 		/// as the index of its value in every field (SXDBB), and EOF. Indexes take a byte while a
 		/// field has fewer than 256 items, else two (flag 0x200).
 		/// </summary>
@@ -241,6 +241,7 @@ namespace PivotRecords
 			MemoryStream stream = new MemoryStream();
 			RecordWriter writer = new RecordWriter(stream);
 			new PivotSourceRecord(cache).WriteTo(writer);
+			new PivotDateCacheRecord(cache).WriteTo(writer);
 			bool[] shortIndexes = new bool[cache.arrayList_0.Count];
 			for (int f = 0; f < cache.arrayList_0.Count; f++)
 			{

@@ -227,6 +227,8 @@ namespace Aspose.Cells.Pivot
 			data.int_4 = data.arrayList_1.Count;
 			data.int_9 = data.arrayList_1.Count;
 			data.int_2 = this.baseFields.Count;
+			// The cache is refreshed as it is read from the sheet.
+			data.dateTime_0 = DateTime.Now;
 			Class1599 source = new Class1599();
 			source.string_0 = this.worksheet_0.Name;
 			source.cellArea_0 = CellArea.CreateCellArea(this.int_0[0], this.int_0[1], this.int_0[2], this.int_0[3]);
