@@ -223,6 +223,8 @@ namespace Cells.Tests
 			List<KeyValuePair<int, byte[]>> records = Records(Part(saved, "xl/pivotCache/pivotCacheDefinition1.bin"));
 			Assert.Equal(179, records[0].Key);
 			Assert.Equal(3, BitConverter.ToInt32(records[0].Value, 12));
+			// The refresh date, when the cache was built from the sheet, is written (not 0).
+			Assert.True(BitConverter.ToDouble(records[0].Value, 2) > 45000);
 			List<string> names = new List<string>();
 			List<string> nameItems = new List<string>();
 			int field = -1;

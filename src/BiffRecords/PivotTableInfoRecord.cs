@@ -1,4 +1,5 @@
 using System;
+using Aspose.Cells;
 using RangeModels;
 using PivotTableWriting;
 
@@ -16,6 +17,7 @@ namespace BiffRecords
 			this.ExtraBytes = new byte[20 + 4 + ((user == null) ? 0 : user.Length * 2)];
 			this.ExtraBytes[0] = 3;
 			this.ExtraBytes[1] = 3;
+			Array.Copy(BitConverter.GetBytes(CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false)), 0, this.ExtraBytes, 2, 8);
 			// Saved records (1), refresh on load (4) and refresh enabled (0x20) move to the file's
 			// saveData (bit 0), refreshOnLoad (bit 2) and enableRefresh (bit 4).
 			int flags = 0;
