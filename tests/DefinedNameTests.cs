@@ -38,6 +38,23 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CalculateFormulaGivesTheValueANameRefersTo()
+		{
+			Workbook workbook = MakeWorkbook();
+			NameCollection names = workbook.Worksheets.Names;
+			names[names.Add("Rate")].RefersTo = "=Sheet1!$A$1";
+			names[names.Add("Span")].RefersTo = "=Sheet1!$A$1:$A$2";
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(4);
+			cells["A2"].PutValue(5);
+			cells["B1"].Formula = "=Rate*2";
+			cells["B2"].Formula = "=SUM(Span)";
+			cells["B3"].Formula = "=Rate";
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 8.0, 9.0, 4.0 }, new object[] { cells["B1"].Value, cells["B2"].Value, cells["B3"].Value });
+		}
+
+		[Fact]
 		public void SheetLocalNameShadowsWorkbookName()
 		{
 			Workbook workbook = MakeWorkbook();

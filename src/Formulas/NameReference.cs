@@ -51,16 +51,23 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// A name that is not a function's has no value of its own here: #NAME?.
+		/// A workbook's own name gives the value of its formula; any other, #NAME?.
 		/// </summary>
 		public override IExpression Calculate(CalcContext2 context)
 		{
-			return NameErrorNode.Instance;
+			Aspose.Cells.Name own = this.name as Aspose.Cells.Name;
+			IExpression expression = own == null ? null : new FormulaTreeBuilder(context).Parse(own.GetTokens(), 0, -1, false);
+			return expression == null ? NameErrorNode.Instance : expression.Calculate(context);
 		}
 
 		public override IExpression Dereference(CalcContext2 context)
 		{
-			return this.Calculate(context);
+			return this.Calculate(context).Dereference(context);
+		}
+
+		public override ICellIterator CreateReference(CalcContext2 context, bool flag)
+		{
+			return this.Calculate(context).CreateReference(context, flag);
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)
