@@ -26,6 +26,7 @@ namespace Cells.Tests
 			cells["B1"].PutValue("bold");
 			style = cells["B1"].GetStyle();
 			style.Font.IsBold = true;
+			style.Font.Underline = FontUnderlineType.Single;
 			style.Pattern = BackgroundType.Solid;
 			style.ForegroundColor = Color.FromArgb(255, 0, 0);
 			cells["B1"].SetStyle(style);
@@ -70,6 +71,7 @@ namespace Cells.Tests
 			Assert.Equal("1.235,bold", result[0]);
 			Assert.Contains("formatCode=\"0.000\"", result[1]);
 			Assert.Contains("<b val=\"true\"/>", result[1]);
+			Assert.Contains("<u val=\"single\"/>", result[1]);
 			Assert.Contains("rgb=\"FFFF0000\"", result[1]);
 			Assert.Contains("<alignment horizontal=\"center\" vertical=\"bottom\" textRotation=\"0\" wrapText=\"true\"", result[1]);
 		}

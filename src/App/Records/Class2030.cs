@@ -246,6 +246,11 @@ namespace App.Records
 			{
 				WriteEmpty(writer, "strike", null);
 			}
+			if (font.Underline != FontUnderlineType.None)
+			{
+				FontUnderlineType underline = font.Underline;
+				WriteEmpty(writer, "u", underline == FontUnderlineType.Double ? "double" : (underline == FontUnderlineType.Accounting ? "singleAccounting" : (underline == FontUnderlineType.DoubleAccounting ? "doubleAccounting" : null)));
+			}
 			if (font.IsSuperscript || font.IsSubscript)
 			{
 				WriteEmpty(writer, "vertAlign", font.IsSuperscript ? "superscript" : "subscript");
