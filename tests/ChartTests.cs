@@ -186,6 +186,8 @@ namespace Cells.Tests
 				Assert.Equal(second.ToArgb(), RimColor(bitmap, pie, 170).ToArgb());
 				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 190).ToArgb());
 				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 350).ToArgb());
+				// A flat pie is round on a chart wider than it is high.
+				Assert.InRange(pie.Width - pie.Height, -2, 2);
 			}
 		}
 

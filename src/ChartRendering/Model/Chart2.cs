@@ -416,6 +416,11 @@ namespace ns42
 					if (this.series.Count > 0)
 					{
 						Rectangle pie = this.plotArea.rectangle_1;
+						if (this.Type != ChartTypeChart.Pie3D && this.Type != ChartTypeChart.Pie3DExploded)
+						{
+							// A flat pie is seen from straight above, so ResolvePieArea fits it round.
+							this.Elevation = 90;
+						}
 						PieLayout.InsetForPie3D(this, ref pie);
 						this.plotArea.rectangle_1 = pie;
 						PieLayout.RenderPie(context, this);
