@@ -48,6 +48,9 @@ namespace Cells.Tests
 			// heights 1:2:3, on the grey plot area of a new column chart.
 			using (Bitmap bitmap = DrawPng(MakeChart(ChartType.Column, 1, 2, 3)))
 			{
+				// The chart area's black outline shows on its right and bottom edges too.
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(bitmap.Width - 1, bitmap.Height / 2).ToArgb());
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(bitmap.Width / 2, bitmap.Height - 1).ToArgb());
 				int[] heights = new int[3];
 				int[] bottoms = new int[3];
 				int[] lefts = new int[3];
