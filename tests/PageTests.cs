@@ -99,6 +99,26 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void DateStandsAtTheRightOfItsCellAsNumbersDo()
+		{
+			// A1 (x 67 to 131, y 72 to 92) holds 3/15/2024 shown as "3/15".
+			Workbook workbook = new Workbook();
+			Cell cell = workbook.Worksheets[0].Cells["A1"];
+			cell.PutValue(new DateTime(2024, 3, 15));
+			Style style = cell.GetStyle();
+			style.Custom = "m/d";
+			cell.SetStyle(style);
+			MemoryStream stream = new MemoryStream();
+			new SheetRender(workbook.Worksheets[0], new ImageOrPrintOptions()).ToImage(0, stream);
+			stream.Position = 0;
+			using (Bitmap bitmap = new Bitmap(stream))
+			{
+				Assert.Equal(0, DarkPixels(bitmap, new Rectangle(69, 74, 20, 16)));
+				Assert.True(DarkPixels(bitmap, new Rectangle(110, 74, 19, 16)) > 10);
+			}
+		}
+
+		[Fact]
 		public void BoldCodeTogglesBoldOfTheTextAfterIt()
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);

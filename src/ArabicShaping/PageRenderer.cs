@@ -275,8 +275,8 @@ namespace ArabicShaping
 					}
 					Aspose.Cells.Font font = cell.GetStyle().Font;
 					SizeF size = TextMeasure.smethod_16(text, font, 1.0);
-					// Numbers stand at the right of their cell, other values at the left.
-					float x = (cell.Type == CellValueType.IsNumeric) ? (lefts[c + 1] - 2f - size.Width) : (lefts[c] + 2f);
+					// Numbers (dates too) stand at the right of their cell, other values at the left.
+					float x = (cell.Type == CellValueType.IsNumeric || cell.Type == CellValueType.IsDateTime) ? (lefts[c + 1] - 2f - size.Width) : (lefts[c] + 2f);
 					texts.Add(new PageTextItem(text, font, x, bottom - 1f - size.Height, size.Width, size.Height));
 				}
 				top = bottom;
