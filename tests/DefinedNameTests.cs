@@ -50,8 +50,11 @@ namespace Cells.Tests
 			cells["B1"].Formula = "=Rate*2";
 			cells["B2"].Formula = "=SUM(Span)";
 			cells["B3"].Formula = "=Rate";
+			// A name met again inside its own formula gives #NAME?, as an unknown name does.
+			names[names.Add("Loop")].RefersTo = "=Loop+1";
+			cells["B4"].Formula = "=Loop";
 			workbook.CalculateFormula();
-			Assert.Equal(new object[] { 8.0, 9.0, 4.0 }, new object[] { cells["B1"].Value, cells["B2"].Value, cells["B3"].Value });
+			Assert.Equal(new object[] { 8.0, 9.0, 4.0, "#NAME?" }, new object[] { cells["B1"].Value, cells["B2"].Value, cells["B3"].Value, cells["B4"].Value });
 		}
 
 		[Fact]

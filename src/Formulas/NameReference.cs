@@ -51,13 +51,33 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// A workbook's own name gives the value of its formula; any other, #NAME?.
+		/// The names whose formulas are being calculated on this thread.
+		/// </summary>
+		[System.ThreadStatic]
+		private static System.Collections.ArrayList open;
+
+		/// <summary>
+		/// A workbook's own name gives the value of its formula; any other, and a name met again
+		/// inside its own formula, #NAME?.
 		/// </summary>
 		public override IExpression Calculate(CalcContext2 context)
 		{
 			Aspose.Cells.Name own = this.name as Aspose.Cells.Name;
-			IExpression expression = own == null ? null : new FormulaTreeBuilder(context).Parse(own.GetTokens(), 0, -1, false);
-			return expression == null ? NameErrorNode.Instance : expression.Calculate(context);
+			open = open ?? new System.Collections.ArrayList();
+			if (own == null || open.Contains(own))
+			{
+				return NameErrorNode.Instance;
+			}
+			open.Add(own);
+			try
+			{
+				IExpression expression = new FormulaTreeBuilder(context).Parse(own.GetTokens(), 0, -1, false);
+				return expression == null ? NameErrorNode.Instance : expression.Calculate(context);
+			}
+			finally
+			{
+				open.Remove(own);
+			}
 		}
 
 		public override IExpression Dereference(CalcContext2 context)
