@@ -157,6 +157,28 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void LineWithDataMarkersMarksEachPoint()
+		{
+			// Three points, each marked by a square of the series' colour over its line.
+			int[] counts = new int[2];
+			ChartType[] types = { ChartType.Line, ChartType.LineWithDataMarkers };
+			for (int k = 0; k < 2; k++)
+			{
+				using (Bitmap bitmap = DrawPng(MakeChart(types[k], 1, 3, 2)))
+				{
+					for (int x = 0; x < bitmap.Width; x++)
+					{
+						for (int y = 0; y < bitmap.Height; y++)
+						{
+							counts[k] += bitmap.GetPixel(x, y).ToArgb() == First.ToArgb() ? 1 : 0;
+						}
+					}
+				}
+			}
+			Assert.True(counts[1] > counts[0] + 60, counts[0] + " " + counts[1]);
+		}
+
+		[Fact]
 		public void PieSlicesTakeTheirShareOfTheCircle()
 		{
 			// 1, 1, 2: clockwise from twelve o'clock slices of 90, 90 and 180 degrees in the first

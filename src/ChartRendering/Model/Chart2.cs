@@ -260,6 +260,21 @@ namespace ns42
 						point.marker.fill.ForegroundColor = point.fill.ForegroundColor;
 					}
 				}
+				if (name.EndsWith("WithDataMarkers"))
+				{
+					// A line or radar type with markers marks each point in its colour (radars draw
+					// the series' marker).
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						DataPoint2 point = each.Points.method_1(i);
+						foreach (ChartMarker marker in new ChartMarker[] { point.marker, each.Marker })
+						{
+							marker.MarkerStyle = MarkerStyle.Automatic;
+							marker.fill.Formatting = FormattingMode.Custom;
+							marker.fill.ForegroundColor = point.fill.ForegroundColor;
+						}
+					}
+				}
 				if (this.Type == ChartTypeChart.StockHighLowClose || this.Type == ChartTypeChart.StockOpenHighLowClose)
 				{
 					// A stock chart is a line chart whose series draw no line: high-low lines
