@@ -48,6 +48,9 @@ namespace Cells.Tests
 			// heights 1:2:3, on the grey plot area of a new column chart.
 			using (Bitmap bitmap = DrawPng(MakeChart(ChartType.Column, 1, 2, 3)))
 			{
+				// The chart area's black outline shows on its right and bottom edges too.
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(bitmap.Width - 1, bitmap.Height / 2).ToArgb());
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(bitmap.Width / 2, bitmap.Height - 1).ToArgb());
 				int[] heights = new int[3];
 				int[] bottoms = new int[3];
 				int[] lefts = new int[3];
@@ -154,6 +157,28 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void LineWithDataMarkersMarksEachPoint()
+		{
+			// Three points, each marked by a square of the series' colour over its line.
+			int[] counts = new int[2];
+			ChartType[] types = { ChartType.Line, ChartType.LineWithDataMarkers };
+			for (int k = 0; k < 2; k++)
+			{
+				using (Bitmap bitmap = DrawPng(MakeChart(types[k], 1, 3, 2)))
+				{
+					for (int x = 0; x < bitmap.Width; x++)
+					{
+						for (int y = 0; y < bitmap.Height; y++)
+						{
+							counts[k] += bitmap.GetPixel(x, y).ToArgb() == First.ToArgb() ? 1 : 0;
+						}
+					}
+				}
+			}
+			Assert.True(counts[1] > counts[0] + 60, counts[0] + " " + counts[1]);
+		}
+
+		[Fact]
 		public void PieSlicesTakeTheirShareOfTheCircle()
 		{
 			// 1, 1, 2: clockwise from twelve o'clock slices of 90, 90 and 180 degrees in the first
@@ -186,6 +211,8 @@ namespace Cells.Tests
 				Assert.Equal(second.ToArgb(), RimColor(bitmap, pie, 170).ToArgb());
 				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 190).ToArgb());
 				Assert.Equal(third.ToArgb(), RimColor(bitmap, pie, 350).ToArgb());
+				// A flat pie is round on a chart wider than it is high.
+				Assert.InRange(pie.Width - pie.Height, -2, 2);
 			}
 		}
 

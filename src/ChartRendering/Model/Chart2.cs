@@ -260,6 +260,21 @@ namespace ns42
 						point.marker.fill.ForegroundColor = point.fill.ForegroundColor;
 					}
 				}
+				if (name.EndsWith("WithDataMarkers"))
+				{
+					// A line or radar type with markers marks each point in its colour (radars draw
+					// the series' marker).
+					for (int i = 0; i < each.Points.Count; i++)
+					{
+						DataPoint2 point = each.Points.method_1(i);
+						foreach (ChartMarker marker in new ChartMarker[] { point.marker, each.Marker })
+						{
+							marker.MarkerStyle = MarkerStyle.Automatic;
+							marker.fill.Formatting = FormattingMode.Custom;
+							marker.fill.ForegroundColor = point.fill.ForegroundColor;
+						}
+					}
+				}
 				if (this.Type == ChartTypeChart.StockHighLowClose || this.Type == ChartTypeChart.StockOpenHighLowClose)
 				{
 					// A stock chart is a line chart whose series draw no line: high-low lines
@@ -387,7 +402,8 @@ namespace ns42
 			IGraphicsContext context = this.graphics;
 			RectangleF area = new RectangleF(0f, 0f, (float)this.Width, (float)this.Height);
 			BrushFactory.FillRectangle(context, area, this.chartArea.method_1());
-			PenFactory.smethod_2(context, area, this.chartArea.method_2());
+			// The outline stands on the last pixel row and column, inside the image.
+			PenFactory.smethod_2(context, new RectangleF(0f, 0f, this.Width - 1, this.Height - 1), this.chartArea.method_2());
 			if (this.plotArea.rectangle_1.IsEmpty)
 			{
 				this.plotArea.rectangle_1 = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);
@@ -416,6 +432,11 @@ namespace ns42
 					if (this.series.Count > 0)
 					{
 						Rectangle pie = this.plotArea.rectangle_1;
+						if (this.Type != ChartTypeChart.Pie3D && this.Type != ChartTypeChart.Pie3DExploded)
+						{
+							// A flat pie is seen from straight above, so ResolvePieArea fits it round.
+							this.Elevation = 90;
+						}
 						PieLayout.InsetForPie3D(this, ref pie);
 						this.plotArea.rectangle_1 = pie;
 						PieLayout.RenderPie(context, this);
