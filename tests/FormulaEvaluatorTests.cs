@@ -70,6 +70,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void IntRoundsDown()
+		{
+			Assert.Equal(-3.0, Calculate("=INT(-2.5)"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

@@ -285,8 +285,8 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// A value as a date serial: numbers stay, text must read as a date or number; anything else
-		/// gives #VALUE!.
+		/// A value as a whole date serial (INT): numbers are rounded down, text must read as a date
+		/// or number; anything else gives #VALUE!.
 		/// </summary>
 		internal static object smethod_22(object value, bool date1904)
 		{
@@ -294,20 +294,24 @@ namespace App.Calculation
 			{
 				value = FirstElement((object[][])value);
 			}
-			if (value is double || value is ErrorType)
+			if (value is double)
+			{
+				return Math.Floor((double)value);
+			}
+			if (value is ErrorType)
 			{
 				return value;
 			}
 			if (value is DateTime)
 			{
-				return CellsHelper.GetDoubleFromDateTime((DateTime)value, date1904);
+				return Math.Floor(CellsHelper.GetDoubleFromDateTime((DateTime)value, date1904));
 			}
 			if (value is string)
 			{
 				object number = ParseText((string)value, CultureInfo.CurrentCulture, date1904);
 				if (number != null)
 				{
-					return number;
+					return Math.Floor((double)number);
 				}
 			}
 			return ErrorType.Value;
