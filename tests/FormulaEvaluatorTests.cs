@@ -76,6 +76,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CorrelationOverCellRanges()
+		{
+			Assert.Equal(1.0, Calculate("=RSQ(A1:A2,A1:A2)"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

@@ -401,7 +401,7 @@ namespace App.Calculation
 			{
 				return null;
 			}
-			if (!(value is object[][]))
+			if (!(value is Array))
 			{
 				object number = NormalizeValue(value, date1904);
 				if (number is ErrorType)
