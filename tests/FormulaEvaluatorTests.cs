@@ -82,6 +82,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void RangeOperatorJoinsAReferenceFromAFunction()
+		{
+			Assert.Equal(5.0, Calculate("=SUM(A1:INDEX(A1:A2,2))"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

@@ -57,6 +57,11 @@ namespace Formulas
 					FormulaNode right = this.Pop(stack);
 					FormulaNode left = this.Pop(stack);
 					FormulaNode node = this.CreateNode(FormulaNodeType.Operator, position, length);
+					if (token == 15 || token == 17)
+					{
+						// The evaluator tells the intersection and range operators by these labels.
+						node.SetLabel(token == 15 ? " " : ":");
+					}
 					node.AddChild(left);
 					node.AddChild(right);
 					stack.Push(node);
