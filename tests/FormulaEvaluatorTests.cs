@@ -88,6 +88,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void IntersectionOfTwoRanges()
+		{
+			Assert.Equal(3.0, Calculate("=SUM(A1:A2 A2:B2)"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

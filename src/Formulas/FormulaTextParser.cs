@@ -208,6 +208,7 @@ namespace Formulas
 		/// </summary>
 		private void ParseUnion(bool union)
 		{
+			long operandStart = this.output.Position;
 			this.ParseIntersection();
 			if (!union)
 			{
@@ -215,8 +216,11 @@ namespace Formulas
 			}
 			while (this.SkipSpaces() && this.Peek() == ',')
 			{
+				this.SetReferenceOperand(operandStart);
 				this.position++;
+				operandStart = this.output.Position;
 				this.ParseIntersection();
+				this.SetReferenceOperand(operandStart);
 				this.output.WriteByte(16);
 			}
 		}
@@ -226,6 +230,7 @@ namespace Formulas
 		/// </summary>
 		private void ParseIntersection()
 		{
+			long operandStart = this.output.Position;
 			this.ParseRange();
 			while (true)
 			{
@@ -236,8 +241,23 @@ namespace Formulas
 					this.position = start;
 					return;
 				}
+				this.SetReferenceOperand(operandStart);
+				operandStart = this.output.Position;
 				this.ParseRange();
+				this.SetReferenceOperand(operandStart);
 				this.output.WriteByte(15);
+			}
+		}
+
+		/// <summary>
+		/// An operand of the union or intersection operator that is a single reference, name or
+		/// reference-giving function takes the reference class.
+		/// </summary>
+		private void SetReferenceOperand(long start)
+		{
+			if (this.lastOperand >= start && this.lastOperandEnd == this.output.Position)
+			{
+				this.SetClass(this.lastOperand, ArgumentKind.Reference);
 			}
 		}
 
