@@ -22,6 +22,20 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CalculateFormulaTakesTheNamesValues()
+		{
+			Workbook workbook = MakeWorkbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(3);
+			cells["A2"].PutValue(4);
+			workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Data")].RefersTo = "=Sheet1!$A$1:$A$2";
+			workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Tax")].RefersTo = "=0.5";
+			cells["B1"].Formula = "=SUM(Data)*Tax";
+			workbook.CalculateFormula();
+			Assert.Equal(3.5, cells["B1"].Value);
+		}
+
+		[Fact]
 		public void NameInFormulaReadsBackAndReachesItsCell()
 		{
 			Workbook workbook = MakeWorkbook();

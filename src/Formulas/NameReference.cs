@@ -51,16 +51,34 @@ namespace Formulas
 		}
 
 		/// <summary>
-		/// A name that is not a function's has no value of its own here: #NAME?.
+		/// A name of the workbook gives what its formula gives (a reference stays a reference); a
+		/// name without a formula, or one of another workbook, gives #NAME?.
 		/// </summary>
 		public override IExpression Calculate(CalcContext2 context)
 		{
-			return NameErrorNode.Instance;
+			byte[] tokens = this.name is Aspose.Cells.Name ? ((Aspose.Cells.Name)this.name).GetTokens() : null;
+			IExpression expression = tokens == null ? null : new FormulaParser(context, tokens, 0, -1).Calculate();
+			if (expression == null)
+			{
+				return NameErrorNode.Instance;
+			}
+			IExpression result = expression.Calculate(context);
+			if (result is RangeValue)
+			{
+				// The reference takes the class of the name's token, as the function asks for it.
+				((RangeValue)result).SetResultKind(this.kind);
+			}
+			return result;
 		}
 
 		public override IExpression Dereference(CalcContext2 context)
 		{
-			return this.Calculate(context);
+			return this.Calculate(context).Dereference(context);
+		}
+
+		public override ICellIterator CreateReference(CalcContext2 context, bool flag)
+		{
+			return this.Calculate(context).CreateReference(context, flag);
 		}
 
 		public override void ToString(StringBuilder builder, CalcContext2 context)
