@@ -142,6 +142,18 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CellValueRuleRanksTextAboveNumbers()
+		{
+			Worksheet sheet;
+			FormatCondition rule = MakeRule(out sheet, FormatConditionType.CellValue);
+			sheet.Cells["A1"].PutValue("x");
+			rule.Operator = OperatorType.GreaterThan;
+			rule.Formula1 = "2";
+			Assert.NotNull(sheet.Cells["A1"].GetConditionalFormattingResult());
+			Assert.Null(sheet.Cells["A2"].GetConditionalFormattingResult());
+		}
+
+		[Fact]
 		public void ColorScaleBlendsBetweenItsThresholdColours()
 		{
 			Worksheet sheet;

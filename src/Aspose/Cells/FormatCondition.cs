@@ -290,10 +290,17 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The order of two values of the same kind, or null for values of different kinds.
+		/// The order of two values: numbers come before text and text before booleans, as in a
+		/// formula's comparison; null where either is no such value.
 		/// </summary>
 		private static int? Compare(object value, object operand)
 		{
+			int valueKind = KindOrder(value);
+			int operandKind = KindOrder(operand);
+			if (valueKind >= 0 && operandKind >= 0 && valueKind != operandKind)
+			{
+				return Math.Sign(valueKind - operandKind);
+			}
 			if (value is double && operand is double)
 			{
 				return ((double)value).CompareTo((double)operand);
@@ -307,6 +314,11 @@ namespace Aspose.Cells
 				return ((bool)value).CompareTo((bool)operand);
 			}
 			return null;
+		}
+
+		private static int KindOrder(object value)
+		{
+			return value is double ? 0 : value is string ? 1 : value is bool ? 2 : -1;
 		}
 
 		/// <summary>
