@@ -102,6 +102,7 @@ namespace Cells.Tests
 		[InlineData("=SUM(OFFSET(A1,1,2,2,1))", "5")]
 		[InlineData("=CELL(\"address\",B3)", "$B$3")]
 		[InlineData("=NPV(0.1,110,121)", "200")]
+		[InlineData("=NPER(0,-100,1000)", "10")]
 		[InlineData("=N(TRUE)&T(\"a\")", "1a")]
 		[InlineData("=AREAS((A1:B2,C1:C3))", "2")]
 		[InlineData("=AVERAGEA(B1:B4)", "4")]

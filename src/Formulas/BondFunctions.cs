@@ -429,7 +429,11 @@ namespace Formulas {
         internal static double PeriodCount(double rate, double payment, double presentValue, double futureValue, double type)
         {
             // Closed-form number of periods: n = log_(1+rate)((pmt*(1+r*t)/r - fv)/(pv +
-            // pmt*(1+r*t)/r)). A rate of zero divides by zero.
+            // pmt*(1+r*t)/r)). Without interest the payments just cover pv and fv.
+            if (rate == 0.0)
+            {
+                return -(presentValue + futureValue) / payment;
+            }
             double ratio = (payment * (1.0 + rate * type) / rate - futureValue) / (presentValue + payment * (1.0 + rate * type) / rate);
             return Math.Log(ratio, 1.0 + rate);
         }
