@@ -103,6 +103,7 @@ namespace Cells.Tests
 		[InlineData("=CELL(\"address\",B3)", "$B$3")]
 		[InlineData("=NPV(0.1,110,121)", "200")]
 		[InlineData("=NPER(0,-100,1000)", "10")]
+		[InlineData("=COUNT(1,\"2\",\"a\",TRUE)", "3")]
 		[InlineData("=N(TRUE)&T(\"a\")", "1a")]
 		[InlineData("=AREAS((A1:B2,C1:C3))", "2")]
 		[InlineData("=AVERAGEA(B1:B4)", "4")]

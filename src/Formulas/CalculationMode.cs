@@ -12,7 +12,7 @@ namespace Formulas
 		ParseText = 1,
 		Number = 3,
 		Integer = 3,
-		const_5 = 5,
+		const_5 = 7,
 		Numeric = 7
 	}
 }
