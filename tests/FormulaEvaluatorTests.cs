@@ -95,6 +95,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void TextCriterionOverNumbers()
+		{
+			Assert.Equal(2.0, Calculate("=COUNTIF(A1:A2,\"<>x\")"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

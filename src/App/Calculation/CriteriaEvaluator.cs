@@ -135,7 +135,7 @@ namespace App.Calculation
 			{
 				value = ErrorConverter.ToErrorString((ErrorType)value);
 			}
-			object numeric = criterion is string ? ValueConverter.ConvertWithSettings((string)criterion, settings) : criterion;
+			object numeric = criterion is string ? ValueConverter.ConvertWithSettings((string)criterion, settings) ?? criterion : criterion;
 			object result = CriteriaComparer.CompareWithSettings(value, criterion, op, settings, numeric);
 			return result is bool && (bool)result;
 		}
