@@ -101,6 +101,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CriteriaRangeBelowTheData()
+		{
+			Assert.Equal(0.0, Calculate("=COUNTIF(A5:A6,1)"));
+		}
+
+		[Fact]
 		public void ArrayFormulas()
 		{
 			Workbook workbook = new Workbook();

@@ -152,6 +152,11 @@ namespace App.Calculation
 				int sheetIndex = ((SheetArea)range).int_1;
 				int rowCount = area.EndRow - area.StartRow + 1;
 				int columnCount = area.EndColumn - area.StartColumn + 1;
+				if (rowCount < 1)
+				{
+					// The area lies below the sheet's last row, which cut it to no rows.
+					return new object[0][];
+				}
 				if (rows >= 0 && (rows != rowCount || columns != columnCount))
 				{
 					return null;
