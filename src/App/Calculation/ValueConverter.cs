@@ -132,7 +132,7 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Text typed as a criterion or value: a number, a date serial, TRUE/FALSE, or the text.
+		/// Text typed as a criterion or value: a number, a date serial, TRUE/FALSE, else #VALUE!.
 		/// </summary>
 		internal static object ParseValue(object value, WorkbookSettings settings)
 		{
@@ -154,7 +154,7 @@ namespace App.Calculation
 			{
 				return false;
 			}
-			return text;
+			return ErrorType.Value;
 		}
 
 		/// <summary>
