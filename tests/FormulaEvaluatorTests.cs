@@ -64,6 +64,7 @@ namespace Cells.Tests
 			Assert.Equal(-87.92, Math.Round((double)Calculate("=PMT(0.1/12,12,1000)"), 2));
 			Assert.Equal(10.0, Calculate("=NPER(0,-100,1000)"));
 			Assert.Equal("#VALUE!", Calculate("=VALUE(\"abc\")"));
+			Assert.Equal(true, Calculate("=TRUE>\"z\""));
 			Assert.Equal(2.0, Calculate("=MATCH(3,{1,3,5},0)"));
 			Assert.Equal(2.0, Calculate("=STDEVP(2,4,4,4,5,5,7,9)"));
 			Assert.Equal("1010", Calculate("=DEC2BIN(10)"));

@@ -496,6 +496,13 @@ namespace App.Calculation
 						return false;
 					}
 					}
+				case TypeCode.Boolean:
+					// A boolean is ordered above text, as the text-versus-boolean branch below has it.
+					if (right is string)
+					{
+						return op == ">" || op == ">=" || op == "<>";
+					}
+					goto default;
 				default:
 					num = CriteriaComparer.Compare(left.ToString(), right.ToString(), op, useWildcards);
 					if (num == 1)
