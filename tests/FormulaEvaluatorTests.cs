@@ -65,6 +65,7 @@ namespace Cells.Tests
 			Assert.Equal(10.0, Calculate("=NPER(0,-100,1000)"));
 			Assert.Equal("#VALUE!", Calculate("=VALUE(\"abc\")"));
 			Assert.Equal(true, Calculate("=TRUE>\"z\""));
+			Assert.Equal(3.178, Math.Round((double)Calculate("=GAMMALN(5)"), 3));
 			Assert.Equal(2.0, Calculate("=MATCH(3,{1,3,5},0)"));
 			Assert.Equal(2.0, Calculate("=STDEVP(2,4,4,4,5,5,7,9)"));
 			Assert.Equal("1010", Calculate("=DEC2BIN(10)"));

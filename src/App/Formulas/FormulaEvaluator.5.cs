@@ -339,7 +339,7 @@ internal partial class FormulaEvaluator
                 return this.StraightLineDepreciation(node, cell);
 
             case "GAMMALN":
-                return this.EvaluateStatisticsByName(node, cell);
+                return this.EvaluateAnalysisFunction(node, cell);
 
             case "GCD":
                 return this.EvaluateStatisticsByName(node, cell);
