@@ -80,7 +80,7 @@ namespace Cells.Tests
 		[Fact]
 		public void Fraction()
 		{
-			Assert.Equal("1/2", Show(0.5, "# ?/?"));
+			Assert.Equal(" 1/2", Show(0.5, "# ?/?"));
 		}
 
 		[Fact]

@@ -172,10 +172,8 @@ namespace App.Formatting
 				{
 					this.formatResult.SetFill(values[i], text.Length);
 				}
-				else if (!hasInteger || i < integerEnd || i >= numeratorStart || integerText.Length > 0)
+				else
 				{
-					// The literal between the integer part and the numerator goes with an empty
-					// integer part.
 					text.Append(values[i]);
 				}
 			}
