@@ -78,6 +78,7 @@ namespace Cells.Tests
 		[InlineData("=PROPER(\"hello world\")", "Hello World")]
 		[InlineData("=SUBSTITUTE(\"a-b-c\",\"-\",\"+\")", "a+b+c")]
 		[InlineData("=DAYS360(DATE(2020,1,31),DATE(2020,3,31))", "60")]
+		[InlineData("=DAYS360(DATE(2023,2,28),DATE(2023,3,31))", "30")]
 		[InlineData("=EOMONTH(DATE(2021,1,15),1)", "44255")]
 		[InlineData("=ROUND(PMT(0.08/12,10,10000),2)", "-1037.03")]
 		[InlineData("=ROUND(FV(0.06/12,10,-200,-500,1),2)", "2581.4")]

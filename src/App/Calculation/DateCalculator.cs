@@ -64,6 +64,8 @@ namespace App.Calculation
 					days += 1.0;
 				}
 			}
+			// US method: a start on the last day of February counts as the 30th.
+			int startDay = !european && startDate.Month == 2 && startDate.AddDays(1).Month == 3 && startDate.Year != 1900 ? 30 : startDate.Day;
 			if (endDate.Year > startDate.Year)
 			{
 				days += (endDate.Month - 1) * 30;
@@ -72,7 +74,7 @@ namespace App.Calculation
 				{
 					if (!european)
 					{
-						if (startDate.Day == 30 || startDate.Day == 31)
+						if (startDay >= 30)
 						{
 							days -= 1.0;
 						}
@@ -82,7 +84,7 @@ namespace App.Calculation
 						days -= 1.0;
 					}
 				}
-				days += (13 - startDate.Month) * 30 - startDate.Day;
+				days += (13 - startDate.Month) * 30 - startDay;
 				if (startDate.Day == 31)
 				{
 					days += 1.0;
@@ -127,7 +129,7 @@ namespace App.Calculation
 				{
 					if (!european)
 					{
-						if (startDate.Day == 30 || startDate.Day == 31)
+						if (startDay >= 30)
 						{
 							days -= 1.0;
 						}
