@@ -78,6 +78,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void MoreDecimalsThanADoubleHolds()
+		{
+			Assert.Equal("1.50000000000000000000", Show(1.5, "0.00000000000000000000"));
+		}
+
+		[Fact]
 		public void Fraction()
 		{
 			Assert.Equal(" 1/2", Show(0.5, "# ?/?"));

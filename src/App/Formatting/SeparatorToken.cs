@@ -15,7 +15,7 @@ namespace App.Formatting
 		{
 			if (value == 0.0)
 				return 0.0;
-			return RoundingHelper.RoundAwayFromZero(value, class1173_0.GetDecimals());
+			return RoundingHelper.RoundAwayFromZero(value, System.Math.Min(class1173_0.GetDecimals(), 15));
 		}
 		protected override char[] FindSeparator(char[] chars, int[] starts, int[] lengths)
 		{
