@@ -176,6 +176,18 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void AThreeDimensionalCellReferenceReadsEverySheet()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(1);
+			workbook.Worksheets[workbook.Worksheets.Add("S2")].Cells["A1"].PutValue(2);
+			Cell cell = workbook.Worksheets[0].Cells["B1"];
+			cell.Formula = "=SUM(Sheet1:S2!A1)";
+			workbook.CalculateFormula();
+			Assert.Equal(3.0, cell.Value);
+		}
+
+		[Fact]
 		public void AFormulaCellMetThroughAReferenceIsCalculatedFirst()
 		{
 			Workbook workbook = new Workbook();

@@ -391,7 +391,7 @@ namespace Formulas
                 }
                 return new RangeIterator(target);
             }
-            if (area.IsSingleCell())
+            if (area.IsSingleCell() && (key == null || key.Minor == key.Revision))
             {
                 IExpression cell;
                 // A single cell on another sheet is read from that sheet, whether local or
