@@ -102,6 +102,7 @@ namespace Cells.Tests
 		[InlineData("=SUM(INDIRECT(\"C1:C3\"))", "6")]
 		[InlineData("=SUM(OFFSET(A1,1,2,2,1))", "5")]
 		[InlineData("=CELL(\"address\",B3)", "$B$3")]
+		[InlineData("=ADDRESS(1,1,1,TRUE,\"My Sheet\")", "'My Sheet'!$A$1")]
 		[InlineData("=NPV(0.1,110,121)", "200")]
 		[InlineData("=NPER(0,-100,1000)", "10")]
 		[InlineData("=COUNT(1,\"2\",\"a\",TRUE)", "3")]

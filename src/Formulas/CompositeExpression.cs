@@ -241,7 +241,6 @@ namespace Formulas
 			case FunctionId.const_166:
 			case FunctionId.const_167:
 			case FunctionId.const_196:
-			case FunctionId.const_214:
 			case FunctionId.const_263:
 			case FunctionId.const_265:
 			case FunctionId.const_143:
@@ -255,6 +254,9 @@ namespace Formulas
 			case FunctionId.const_410:
 			case FunctionId.const_411:
 				return FunctionEvaluator.EvaluateNumeric(this, args, context, args.Length, CalculationMode.Numeric);
+			case FunctionId.const_214:
+				// ADDRESS: only row, column and the absolute mode are numbers.
+				return FunctionEvaluator.EvaluateNumeric(this, args, context, 3, CalculationMode.Numeric);
 			case FunctionId.const_273:
 			case FunctionId.const_266:
 			case FunctionId.const_293:
