@@ -1409,6 +1409,21 @@ namespace Formulas
 				return reference;
 			}
 			AreaToken area = ((RangeValue)reference).Area();
+			int count = isRow ? area.EndRow - area.StartRow + 1 : area.EndColumn - area.StartColumn + 1;
+			if (context.InArrayContext && count > 1)
+			{
+				// In an array formula the numbers of all the area's rows (a column) or columns (a row).
+				IExpression[][] numbers = new IExpression[isRow ? count : 1][];
+				for (int i = 0; i < numbers.Length; i++)
+				{
+					numbers[i] = new IExpression[isRow ? 1 : count];
+				}
+				for (int i = 0; i < count; i++)
+				{
+					numbers[isRow ? i : 0][isRow ? 0 : i] = new NumberValue(1.0 + (double)((isRow ? area.StartRow : area.StartColumn) + i));
+				}
+				return new ArrayValue(numbers);
+			}
 			return new NumberValue(1.0 + (double)(isRow ? area.StartRow : area.StartColumn));
 		}
 
