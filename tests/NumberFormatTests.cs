@@ -105,6 +105,14 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void NumberTextBeyondADoubleStaysText()
+		{
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue("1E+400", true);
+			Assert.Equal("1E+400", cell.Value);
+		}
+
+		[Fact]
 		public void IsoTextPutWithConversionBecomesDateSerial()
 		{
 			Cell cell = new Workbook().Worksheets[0].Cells["A1"];

@@ -76,7 +76,12 @@ namespace App.Formatting.Tokens
 			{
 				return null;
 			}
-			double value = double.Parse(invariant, NumberStyles.Float, CultureInfo.InvariantCulture);
+			double value;
+			if (!double.TryParse(invariant, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+			{
+				// Beyond the range of a double: no number.
+				return null;
+			}
 			if (percent)
 			{
 				value /= 100.0;
