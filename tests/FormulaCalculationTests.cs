@@ -59,6 +59,7 @@ namespace Cells.Tests
 		[InlineData("=\"a\"&A1", "a2")]
 		[InlineData("=1/0", "#DIV/0!")]
 		[InlineData("=A1=2", "True")]
+		[InlineData("=0.1+0.2=0.3", "True")]
 		[InlineData("=IF(A1>2,\"big\",\"small\")", "small")]
 		[InlineData("=CHOOSE(2,\"a\",\"b\")", "b")]
 		[InlineData("=ISERROR(1/0)", "True")]

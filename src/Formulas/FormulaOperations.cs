@@ -577,7 +577,7 @@ namespace Formulas
 				}
 				return false;
 			case CalcResultType.const_3:
-				return ((NumberValue)node).DoubleValue == number;
+				return CompareDoubles(((NumberValue)node).DoubleValue, number) == 0;
 			}
 		}
 
