@@ -59,6 +59,7 @@ namespace Cells.Tests
 		[InlineData("=\"a\"&A1", "a2")]
 		[InlineData("=1/0", "#DIV/0!")]
 		[InlineData("=A1=2", "True")]
+		[InlineData("=0.1+0.2=0.3", "True")]
 		[InlineData("=IF(A1>2,\"big\",\"small\")", "small")]
 		[InlineData("=CHOOSE(2,\"a\",\"b\")", "b")]
 		[InlineData("=ISERROR(1/0)", "True")]
@@ -78,6 +79,7 @@ namespace Cells.Tests
 		[InlineData("=PROPER(\"hello world\")", "Hello World")]
 		[InlineData("=SUBSTITUTE(\"a-b-c\",\"-\",\"+\")", "a+b+c")]
 		[InlineData("=DAYS360(DATE(2020,1,31),DATE(2020,3,31))", "60")]
+		[InlineData("=DAYS360(DATE(2023,2,28),DATE(2023,3,31))", "30")]
 		[InlineData("=EOMONTH(DATE(2021,1,15),1)", "44255")]
 		[InlineData("=ROUND(PMT(0.08/12,10,10000),2)", "-1037.03")]
 		[InlineData("=ROUND(FV(0.06/12,10,-200,-500,1),2)", "2581.4")]
@@ -92,6 +94,8 @@ namespace Cells.Tests
 		[InlineData("=INTERCEPT(C1:C3,E1:E3)", "0")]
 		[InlineData("=FORECAST(4,C1:C3,E1:E3)", "4")]
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
+		[InlineData("=SUMPRODUCT(ROW(C1:C3)*1)", "6")]
+		[InlineData("=SUMPRODUCT(1/COUNTIF(B1:B3,B1:B3))+SUMPRODUCT(SUMIF(C1:C3,C1:C3))+SUMPRODUCT(COUNTIFS(C1:C3,C1:C3))", "12")]
 		[InlineData("=SLOPE(C1:C3,C1:C3)", "1")]
 		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
 		[InlineData("=MDETERM({1,2;3,4})", "-2")]
@@ -101,7 +105,10 @@ namespace Cells.Tests
 		[InlineData("=SUM(INDIRECT(\"C1:C3\"))", "6")]
 		[InlineData("=SUM(OFFSET(A1,1,2,2,1))", "5")]
 		[InlineData("=CELL(\"address\",B3)", "$B$3")]
+		[InlineData("=ADDRESS(1,1,1,TRUE,\"My Sheet\")", "'My Sheet'!$A$1")]
 		[InlineData("=NPV(0.1,110,121)", "200")]
+		[InlineData("=NPER(0,-100,1000)", "10")]
+		[InlineData("=COUNT(1,\"2\",\"a\",TRUE)", "3")]
 		[InlineData("=N(TRUE)&T(\"a\")", "1a")]
 		[InlineData("=AREAS((A1:B2,C1:C3))", "2")]
 		[InlineData("=AVERAGEA(B1:B4)", "4")]
@@ -170,6 +177,18 @@ namespace Cells.Tests
 			cells["A1"].Formula = "=MYDOUBLE(21)";
 			workbook.CalculateFormula(new DoubleFunction());
 			Assert.Equal(42.0, Convert.ToDouble(cells["A1"].Value));
+		}
+
+		[Fact]
+		public void AThreeDimensionalCellReferenceReadsEverySheet()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets[0].Cells["A1"].PutValue(1);
+			workbook.Worksheets[workbook.Worksheets.Add("S2")].Cells["A1"].PutValue(2);
+			Cell cell = workbook.Worksheets[0].Cells["B1"];
+			cell.Formula = "=SUM(Sheet1:S2!A1)";
+			workbook.CalculateFormula();
+			Assert.Equal(3.0, cell.Value);
 		}
 
 		[Fact]

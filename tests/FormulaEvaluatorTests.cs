@@ -62,11 +62,51 @@ namespace Cells.Tests
 		public void Functions()
 		{
 			Assert.Equal(-87.92, Math.Round((double)Calculate("=PMT(0.1/12,12,1000)"), 2));
+			Assert.Equal(10.0, Calculate("=NPER(0,-100,1000)"));
+			Assert.Equal("#VALUE!", Calculate("=VALUE(\"abc\")"));
+			Assert.Equal(true, Calculate("=TRUE>\"z\""));
+			Assert.Equal(3.178, Math.Round((double)Calculate("=GAMMALN(5)"), 3));
 			Assert.Equal(2.0, Calculate("=MATCH(3,{1,3,5},0)"));
 			Assert.Equal(2.0, Calculate("=STDEVP(2,4,4,4,5,5,7,9)"));
 			Assert.Equal("1010", Calculate("=DEC2BIN(10)"));
 			Assert.Equal(2.0, Calculate("=WEEKDAY(DATE(2024,1,1))"));
 			Assert.Equal("#NUM!", Calculate("=EXP(710)"));
+		}
+
+		[Fact]
+		public void IntRoundsDown()
+		{
+			Assert.Equal(-3.0, Calculate("=INT(-2.5)"));
+		}
+
+		[Fact]
+		public void CorrelationOverCellRanges()
+		{
+			Assert.Equal(1.0, Calculate("=RSQ(A1:A2,A1:A2)"));
+		}
+
+		[Fact]
+		public void RangeOperatorJoinsAReferenceFromAFunction()
+		{
+			Assert.Equal(5.0, Calculate("=SUM(A1:INDEX(A1:A2,2))"));
+		}
+
+		[Fact]
+		public void IntersectionOfTwoRanges()
+		{
+			Assert.Equal(3.0, Calculate("=SUM(A1:A2 A2:B2)"));
+		}
+
+		[Fact]
+		public void TextCriterionOverNumbers()
+		{
+			Assert.Equal(2.0, Calculate("=COUNTIF(A1:A2,\"<>x\")"));
+		}
+
+		[Fact]
+		public void CriteriaRangeBelowTheData()
+		{
+			Assert.Equal(0.0, Calculate("=COUNTIF(A5:A6,1)"));
 		}
 
 		[Fact]

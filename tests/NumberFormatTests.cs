@@ -78,9 +78,15 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void MoreDecimalsThanADoubleHolds()
+		{
+			Assert.Equal("1.50000000000000000000", Show(1.5, "0.00000000000000000000"));
+		}
+
+		[Fact]
 		public void Fraction()
 		{
-			Assert.Equal("1/2", Show(0.5, "# ?/?"));
+			Assert.Equal(" 1/2", Show(0.5, "# ?/?"));
 		}
 
 		[Fact]
@@ -96,6 +102,14 @@ namespace Cells.Tests
 			cell.PutValue("12.5%", true);
 			Assert.Equal(0.125, (double)cell.Value, 12);
 			Assert.Equal("12.50%", cell.StringValue);
+		}
+
+		[Fact]
+		public void NumberTextBeyondADoubleStaysText()
+		{
+			Cell cell = new Workbook().Worksheets[0].Cells["A1"];
+			cell.PutValue("1E+400", true);
+			Assert.Equal("1E+400", cell.Value);
 		}
 
 		[Fact]

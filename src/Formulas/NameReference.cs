@@ -57,22 +57,34 @@ namespace Formulas
 		private static System.Collections.ArrayList open;
 
 		/// <summary>
-		/// A workbook's own name gives the value of its formula; any other, and a name met again
-		/// inside its own formula, #NAME?.
+		/// A name of the workbook gives what its formula gives (a reference stays a reference); a
+		/// name without a formula, one of another workbook, or one met again inside its own
+		/// formula gives #NAME?.
 		/// </summary>
 		public override IExpression Calculate(CalcContext2 context)
 		{
 			Aspose.Cells.Name own = this.name as Aspose.Cells.Name;
 			open = open ?? new System.Collections.ArrayList();
-			if (own == null || open.Contains(own))
+			byte[] tokens = (own == null || open.Contains(own)) ? null : own.GetTokens();
+			if (tokens == null)
 			{
 				return NameErrorNode.Instance;
 			}
 			open.Add(own);
 			try
 			{
-				IExpression expression = new FormulaTreeBuilder(context).Parse(own.GetTokens(), 0, -1, false);
-				return expression == null ? NameErrorNode.Instance : expression.Calculate(context);
+				IExpression expression = new FormulaParser(context, tokens, 0, -1).Calculate();
+				if (expression == null)
+				{
+					return NameErrorNode.Instance;
+				}
+				IExpression result = expression.Calculate(context);
+				if (result is RangeValue)
+				{
+					// The reference takes the class of the name's token, as the function asks for it.
+					((RangeValue)result).SetResultKind(this.kind);
+				}
+				return result;
 			}
 			finally
 			{

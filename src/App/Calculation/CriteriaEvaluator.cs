@@ -135,7 +135,7 @@ namespace App.Calculation
 			{
 				value = ErrorConverter.ToErrorString((ErrorType)value);
 			}
-			object numeric = criterion is string ? ValueConverter.ConvertWithSettings((string)criterion, settings) : criterion;
+			object numeric = criterion is string ? ValueConverter.ConvertWithSettings((string)criterion, settings) ?? criterion : criterion;
 			object result = CriteriaComparer.CompareWithSettings(value, criterion, op, settings, numeric);
 			return result is bool && (bool)result;
 		}
@@ -152,6 +152,11 @@ namespace App.Calculation
 				int sheetIndex = ((SheetArea)range).int_1;
 				int rowCount = area.EndRow - area.StartRow + 1;
 				int columnCount = area.EndColumn - area.StartColumn + 1;
+				if (rowCount < 1)
+				{
+					// The area lies below the sheet's last row, which cut it to no rows.
+					return new object[0][];
+				}
 				if (rows >= 0 && (rows != rowCount || columns != columnCount))
 				{
 					return null;
