@@ -157,6 +157,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void FilledRadarOfOnePointDraws()
+		{
+			// One value gives no area to fill (GDI+ refused the one-point polygon).
+			using (Bitmap bitmap = DrawPng(MakeChart(ChartType.RadarFilled, 4)))
+			{
+				Assert.True(bitmap.Width > 0);
+			}
+		}
+
+		[Fact]
 		public void LineWithDataMarkersMarksEachPoint()
 		{
 			// Three points, each marked by a square of the series' colour over its line.

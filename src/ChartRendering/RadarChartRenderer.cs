@@ -123,7 +123,7 @@ namespace ChartRendering
 				}
 				StackedChartRenderer.DrawLineSeries(graphics, series, linePoints, pen, bounds);
 			}
-			else
+			else if (areaPoints.Count > 1)
 			{
 				RadarChartRenderer.FillRadarArea(graphics, areaPoints, series);
 			}
