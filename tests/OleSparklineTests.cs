@@ -230,5 +230,21 @@ namespace Cells.Tests
 			Assert.Equal(Color.FromArgb(0xD0, 0, 0).ToArgb(), bitmap.GetPixel(29, 14).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(29, 5).A);
 		}
+
+		[Fact]
+		public void ColumnsStandOnZero()
+		{
+			// -4 and 2 in a 40x20 box: zero lies a third down the plot; -4 hangs below it, 2 stands above.
+			Worksheet sheet = new Workbook().Worksheets[0];
+			sheet.Cells[0, 0].PutValue(-4);
+			sheet.Cells[0, 1].PutValue(2);
+			SparklineGroup group = sheet.SparklineGroupCollection[sheet.SparklineGroupCollection.Add(SparklineType.Column, "A1:B1", false, CellArea.CreateCellArea("C1", "C1"))];
+			SparklineRenderer renderer = new SparklineRenderer(group, group[0], 40, 20);
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).imethod_3();
+			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(11, 14).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(11, 4).A);
+			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(29, 4).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(29, 14).A);
+		}
 	}
 }

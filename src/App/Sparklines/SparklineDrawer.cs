@@ -8,8 +8,8 @@ namespace App.Sparklines
 {
 	/// <summary>
 	/// Draws one sparkline's values in a box of the given pixels, 2 pixels in from its edges: a
-	/// line through the values (Line), a column from the lower of zero and the least value to each
-	/// value (Column), or an upward bar for each positive and a red downward bar for each negative
+	/// line through the values (Line), a column from zero to each value
+	/// (Column), or an upward bar for each positive and a red downward bar for each negative
 	/// value (Stacked). A value that is NaN is left out (a line breaks there).
 	/// </summary>
 	internal class SparklineDrawer
@@ -88,9 +88,10 @@ namespace App.Sparklines
 					}
 					continue;
 				}
-				double axis = Math.Min(0, min);
-				float top = this.ToY(value, axis, max, plotHeight);
-				float bottom = this.ToY(axis, axis, max, plotHeight);
+				double low = Math.Min(0, min);
+				double high = Math.Max(0, max);
+				float top = this.ToY(value, low, high, plotHeight);
+				float bottom = this.ToY(0, low, high, plotHeight);
 				this.host.imethod_38(brush, x, Math.Min(top, bottom), barWidth, Math.Max(1f, Math.Abs(bottom - top)));
 			}
 		}
