@@ -305,13 +305,28 @@ namespace Cells.Tests
 			rectangle.Left = 4;
 			rectangle.Top = 3;
 			Assert.Equal(new RectangleF(4f, 3f, 100f, 50f), rectangle.Calculate());
-			// A quarter turn swaps the sides; a rounded rectangle's box also moves by half their
-			// difference, so it stays centred where it was.
+			// A quarter turn swaps the sides, and the box moves by half their difference, so it
+			// stays centred where it was.
 			rectangle.RotationAngle = 90;
-			Assert.Equal(new RectangleF(4f, 3f, 50f, 100f), rectangle.Calculate());
+			Assert.Equal(new RectangleF(29f, -22f, 50f, 100f), rectangle.Calculate());
 			Shape rounded = shapes.AddAutoShape(AutoShapeType.RoundedRectangle, 0, 0, 0, 0, 50, 100);
 			rounded.RotationAngle = 90;
 			Assert.Equal(new RectangleF(25f, -25f, 50f, 100f), rounded.Calculate());
+		}
+
+		[Fact]
+		public void TurnedRectangleIsDrawnTurnedAboutItsCentreInTheTurnedImage()
+		{
+			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
+			Shape rectangle = shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 60, 120);
+			foreach (double angle in new double[] { 90, -90 })
+			{
+				rectangle.RotationAngle = angle;
+				Bitmap bitmap = RedShapeImage(rectangle);
+				Assert.Equal(new Size(60, 120), bitmap.Size);
+				Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(30, 3).ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(30, 116).ToArgb());
+			}
 		}
 
 		[Fact]

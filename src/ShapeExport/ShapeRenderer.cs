@@ -164,6 +164,13 @@ namespace ShapeExport
 			// example, 10.2 x 4.0 gives an 11 x 4 image.
 			float width = (float)Math.Ceiling((double)size.Width);
 			float height = (float)Math.Ceiling((double)size.Height);
+			if (element.bool_6 && element.Rotation % 360 != 0)
+			{
+				// A turned shape keeps its unturned size and is drawn turned about its centre, so
+				// its box is centred in the image of the turned box.
+				element.X = (width - element.Width) / 2f;
+				element.Y = (height - element.Height) / 2f;
+			}
 			return ImageRenderFactory.CreateRenderer(renderMode, (int)width, (int)height, imageFormat, options, stream, element);
 		}
 
@@ -292,7 +299,7 @@ namespace ShapeExport
 			// This must run after X/Y are set, because it shifts them in place. It must run before
 			// Width/Height are assigned from the rotated bounds.
 			AdjustRotatedBounds(shape, element);
-			if (!shape.method_37())
+			if (!shape.method_37() && !shape.method_34())
 			{
 				element.Width = (float)bounds[2];
 				element.Height = (float)bounds[3];
@@ -374,6 +381,7 @@ namespace ShapeExport
 			case Aspose.Cells.Drawing.MsoDrawingType.Oval:
 				Aspose.Cells.Drawing.Oval oval = (Aspose.Cells.Drawing.Oval)shape;
 				LoadText(oval.method_73(), element);
+				LoadRotation(shape, element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Arc:
 				LoadFlipMode(shape, element);
@@ -1503,13 +1511,14 @@ namespace ShapeExport
 		private static void LoadRotation(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
 			// This rounds half away from zero, because the int cast alone truncates toward zero.
-			// For example, 12.5 becomes 13 and -12.5 becomes -13.
+			// For example, 12.5 becomes 13 and -12.5 becomes -13, kept as 347: the painters turn
+			// only angles above 0.
 			if ((double)shape.RotationAngle >= 0.0)
 			{
 				element.Rotation = (int)((double)shape.RotationAngle + 0.5);
 				return;
 			}
-			element.Rotation = (int)((double)shape.RotationAngle - 0.5);
+			element.Rotation = ((int)((double)shape.RotationAngle - 0.5) % 360 + 360) % 360;
 		}
 
 		private static void LoadTextEffect(Aspose.Cells.Drawing.Shape shape, ShapeElement element)

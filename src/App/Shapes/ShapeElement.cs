@@ -492,6 +492,14 @@ namespace App.Shapes
 		/// </summary>
 		private RectangleF GetPresetBounds()
 		{
+			if (this.bool_6 && !this.bool_4 && this.Rotation % 360 != 0)
+			{
+				// A turned top-level shape's image covers its turned box, at its place. The helper
+				// adds the line weight on every side; the box alone is kept.
+				RectangleF turned = ShapeRenderer3.GetRotatedBounds(this);
+				turned.Inflate(-this.Line.Weight, -this.Line.Weight);
+				return turned;
+			}
 			if (this.kind != ShapeKind.const_22 && this.kind != ShapeKind.const_23)
 			{
 				return this.GetBounds();
@@ -617,7 +625,17 @@ namespace App.Shapes
 				ShapeRenderer2.PaintShapeKind24(graphics, this);
 				return;
 			case ShapeKind.const_4:
+				// The oval's painter draws its box unturned: a turned oval is turned about its
+				// centre here, as the other painters turn theirs.
+				GraphicsState state = graphics.Save();
+				if (this.bool_6 && this.Rotation % 360 != 0)
+				{
+					graphics.imethod_47(this.X + this.Width / 2f, this.Y + this.Height / 2f);
+					graphics.RotateTransform(this.Rotation);
+					graphics.imethod_47(-this.X - this.Width / 2f, -this.Y - this.Height / 2f);
+				}
 				ShapeRenderer2.DrawFilledTextBox(graphics, this);
+				graphics.imethod_43(state);
 				return;
 			case ShapeKind.const_8:
 				ShapeRenderer2.DrawButton(graphics, this);

@@ -5,7 +5,7 @@ namespace Aspose.Cells.Drawing
 	[ComVisible(true)]
 	public class Oval : Shape
 	{
-		internal Oval(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.Oval, collection)
+		internal Oval(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.Oval, Aspose.Cells.Drawing.AutoShapeType.Oval, collection)
 		{
 		}
 

@@ -5,7 +5,7 @@ namespace Aspose.Cells.Drawing
 	[ComVisible(true)]
 	public class RectangleShape : Shape
 	{
-		internal RectangleShape(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.Rectangle, collection)
+		internal RectangleShape(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.Rectangle, Aspose.Cells.Drawing.AutoShapeType.Rectangle, collection)
 		{
 		}
 

@@ -238,6 +238,7 @@ namespace Aspose.Cells.Drawing
 			set
 			{
 				this.rotationAngle = value;
+				this.rotatedAnchor = true;
 			}
 		}
 
@@ -596,8 +597,9 @@ namespace Aspose.Cells.Drawing
 		internal string string_1;
 
 		/// <summary>
-		/// Whether the shape is placed as a grouped shape is: its anchor box is the box turned by
-		/// its rotation, and it turns about its own centre. Nothing in the build sets it yet.
+		/// Whether the shape is placed as a grouped shape is: it keeps its unturned size, turns about
+		/// its own centre, and its image covers the box turned by its rotation. Set with
+		/// RotationAngle.
 		/// </summary>
 		internal bool method_34()
 		{
