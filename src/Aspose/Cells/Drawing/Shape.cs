@@ -766,7 +766,7 @@ namespace Aspose.Cells.Drawing
 			this.lowerRightRow = source.lowerRightRow;
 			this.lowerRightColumn = source.lowerRightColumn;
 			this.isHidden = source.isHidden;
-			this.rotationAngle = source.rotationAngle;
+			this.RotationAngle = source.rotationAngle;
 			this.lineFormat.Copy(source.lineFormat);
 			this.textFrame.Copy(source.textFrame);
 			if (source.class2176_0 != null)
