@@ -19,7 +19,8 @@ namespace MetaXml
 
 		/// <summary>
 		/// A date, or a date and time without zone, e.g. 2020-01-31T09:05:00; a trailing Z is
-		/// ignored. Other text throws FormatException.
+		/// ignored, and fractions of a second beyond seven digits (LibreOffice writes nine). Other
+		/// text throws FormatException.
 		/// </summary>
 		internal static DateTime ParseDateTime(string text)
 		{
@@ -27,6 +28,11 @@ namespace MetaXml
 			if (text.EndsWith("Z"))
 			{
 				text = text.Substring(0, text.Length - 1);
+			}
+			int dot = text.IndexOf('.');
+			if (dot != -1 && text.Length > dot + 8)
+			{
+				text = text.Substring(0, dot + 8);
 			}
 			return DateTime.ParseExact(text, DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
 		}
