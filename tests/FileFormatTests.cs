@@ -171,6 +171,7 @@ namespace Cells.Tests
 				Assert.Equal(FileFormatType.CSV, FileFormatUtil.DetectFileFormat(csv).FileFormatType);
 				Assert.Equal(LoadFormat.CSV, FileFormatUtil.DetectFileFormat(csv).LoadFormat);
 				Assert.Equal(FileFormatType.TabDelimited, FileFormatUtil.DetectFileFormat(txt).FileFormatType);
+				Assert.Equal(LoadFormat.TabDelimited, FileFormatUtil.DetectFileFormat(txt).LoadFormat);
 				Assert.Equal(FileFormatType.Unknown, FileFormatUtil.DetectFileFormat(other).FileFormatType);
 			}
 			finally

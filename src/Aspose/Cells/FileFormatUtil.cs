@@ -541,6 +541,8 @@ namespace Aspose.Cells
 				return LoadFormat.Xlsx;
 			case FileFormatType.CSV:
 				return LoadFormat.CSV;
+			case FileFormatType.TabDelimited:
+				return LoadFormat.TabDelimited;
 			case FileFormatType.Excel2003XML:
 				return LoadFormat.SpreadsheetML;
 			case FileFormatType.Xlsb:
