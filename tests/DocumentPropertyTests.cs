@@ -198,6 +198,20 @@ namespace Cells.Tests
 
 
 		[Fact]
+		public void CellStylesTakeBoldAndItalicFromTheirParentStyles()
+		{
+			string styles = "<office:styles><style:style style:name=\"Heading\" style:family=\"table-cell\"><style:text-properties fo:font-weight=\"bold\"/></style:style>"
+				+ "<style:style style:name=\"Heading_20_1\" style:family=\"table-cell\" style:parent-style-name=\"Heading\"><style:text-properties fo:font-size=\"18pt\"/></style:style></office:styles>";
+			string automatic = "<office:automatic-styles><style:style style:name=\"ce1\" style:family=\"table-cell\" style:parent-style-name=\"Heading_20_1\"><style:text-properties fo:font-style=\"italic\"/></style:style></office:automatic-styles>";
+			string sheet = "<table:table table:name=\"H\"><table:table-row><table:table-cell table:style-name=\"Heading_20_1\" office:value-type=\"float\" office:value=\"1\"/><table:table-cell table:style-name=\"ce1\" office:value-type=\"float\" office:value=\"2\"/></table:table-row></table:table>";
+			Aspose.Cells.Cells cells = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null, automatic, styles), LoadFormat.ODS).Worksheets[0].Cells;
+			Assert.True(cells["A1"].GetStyle().Font.IsBold);
+			Assert.False(cells["A1"].GetStyle().Font.IsItalic);
+			Assert.True(cells["B1"].GetStyle().Font.IsBold);
+			Assert.True(cells["B1"].GetStyle().Font.IsItalic);
+		}
+
+		[Fact]
 		public void OdsOpenedByPathIsReadAsOds()
 		{
 			string sheet = "<table:table table:name=\"S\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"5\"/><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";

@@ -14,7 +14,7 @@ namespace MetaXml
 	/// Reads the styles of styles.xml, then the automatic styles of content.xml, into the
 	/// context: page layouts as PageStyles, master pages as HeaderFooterSettings (each table
 	/// style's under the table style's name), cell styles as indices of the workbook's style table
-	/// (a style that sets bold or italic gets an entry, any other is the default, 15). Both parts
+	/// (a style that sets or inherits bold or italic gets an entry, any other is the default, 15). Both parts
 	/// are optional.
 	/// </summary>
 	internal class StylePartReader
@@ -265,16 +265,19 @@ namespace MetaXml
 				reader.SkipElement();
 				return;
 			}
-			bool bold = false;
-			bool italic = false;
+			// What the style does not set it takes from its parent (read before it).
+			object parent = this.context.styleRegistry.lookup[reader.GetAttributeByName("style:parent-style-name") ?? ""];
+			Font parentFont = (parent == null) ? null : this.context.workbook.GetStyles()[(int)parent].Font;
+			bool bold = parentFont != null && parentFont.IsBold;
+			bool italic = parentFont != null && parentFont.IsItalic;
 			if (Enter(reader))
 			{
 				while (DocumentHelpers.TryReadValue(reader))
 				{
 					if (reader.LocalName() == "text-properties")
 					{
-						bold = reader.GetAttributeByName("fo:font-weight") == "bold";
-						italic = reader.GetAttributeByName("fo:font-style") == "italic";
+						bold = (reader.GetAttributeByName("fo:font-weight") ?? (bold ? "bold" : "")) == "bold";
+						italic = (reader.GetAttributeByName("fo:font-style") ?? (italic ? "italic" : "")) == "italic";
 					}
 					reader.SkipElement();
 				}
