@@ -232,6 +232,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void OdsFurtherInTheStreamIsReadFromThePosition()
+		{
+			MemoryStream stream = new MemoryStream();
+			stream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+			MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", Meta).CopyTo(stream);
+			stream.Position = 3;
+			Assert.Equal("S", new Workbook(stream).Worksheets[0].Name);
+		}
+
+		[Fact]
 		public void RepeatedRowsAndCellsFillEachCellAndTextJoinsParagraphs()
 		{
 			string sheet = "<table:table table:name=\"R\"><table:table-column table:number-columns-repeated=\"3\"/><table:table-header-rows><table:table-row table:number-rows-repeated=\"2\">"

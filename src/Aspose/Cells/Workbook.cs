@@ -120,6 +120,14 @@ namespace Aspose.Cells
 
 		private void Open(Stream stream, LoadFormat loadFormat)
 		{
+			// A package's offsets count from the stream's start; one further in is read from a copy.
+			if (stream.CanSeek && stream.Position != 0)
+			{
+				MemoryStream copy = new MemoryStream();
+				stream.CopyTo(copy);
+				copy.Position = 0;
+				stream = copy;
+			}
 			if (loadFormat == LoadFormat.Xlsx)
 			{
 				this.Read(stream);
