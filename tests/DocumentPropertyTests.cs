@@ -302,11 +302,12 @@ namespace Cells.Tests
 		}
 
 		[Fact]
-		public void DatesWithNineDigitsOfSecondsAreRead()
+		public void DatesWithNineDigitsOfSecondsAndAllKeywordsAreRead()
 		{
-			string meta = Meta.Replace("<dc:title>T</dc:title>", "<meta:creation-date>2021-03-04T05:06:07.123456789</meta:creation-date>");
+			string meta = Meta.Replace("<dc:title>T</dc:title>", "<meta:creation-date>2021-03-04T05:06:07.123456789</meta:creation-date><meta:keyword>a, b</meta:keyword><meta:keyword>c</meta:keyword>");
 			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", meta), LoadFormat.ODS);
 			Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7).AddTicks(1234567), workbook.BuiltInDocumentProperties.CreatedTime);
+			Assert.Equal("a, b, c", workbook.BuiltInDocumentProperties.Keywords);
 		}
 
 		[Fact]

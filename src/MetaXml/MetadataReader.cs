@@ -127,7 +127,9 @@ namespace MetaXml
 					builtInProperties.Subject = reader.ReadElementText();
 					break;
 				case "keyword":
-					builtInProperties.Keywords = reader.ReadElementText();
+					// Each keyword stands in an element of its own.
+					string keyword = reader.ReadElementText();
+					builtInProperties.Keywords = (builtInProperties.Keywords == null) ? keyword : builtInProperties.Keywords + ", " + keyword;
 					break;
 				case "title":
 					builtInProperties.Title = reader.ReadElementText();
