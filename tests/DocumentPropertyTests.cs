@@ -247,7 +247,7 @@ namespace Cells.Tests
 			string sheet = "<table:table table:name=\"R\"><table:table-column table:number-columns-repeated=\"3\"/><table:table-header-rows><table:table-row table:number-rows-repeated=\"2\">"
 				+ "<table:table-cell table:number-columns-repeated=\"2\" office:value-type=\"float\" office:value=\"1.5\"/><table:covered-table-cell/>"
 				+ "<table:table-cell office:value-type=\"boolean\" office:boolean-value=\"true\"/></table:table-row></table:table-header-rows>"
-				+ "<table:table-row><table:table-cell/><table:table-cell office:value-type=\"string\"><text:p>a<text:span>b</text:span><text:s text:c=\"2\"/>c<text:line-break/>d</text:p><text:p>e</text:p></table:table-cell></table:table-row></table:table>"
+				+ "<table:table-row><table:table-cell/><table:table-cell table:number-columns-spanned=\"2\" table:number-rows-spanned=\"2\" office:value-type=\"string\"><text:p>a<text:span>b</text:span><text:s text:c=\"2\"/>c<text:line-break/>d</text:p><text:p>e</text:p></table:table-cell></table:table-row></table:table>"
 				+ "<table:table table:name=\"Second\"/>";
 			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
 			Assert.Equal(new[] { "R", "Second" }, new[] { workbook.Worksheets[0].Name, workbook.Worksheets[1].Name });
@@ -260,6 +260,7 @@ namespace Cells.Tests
 			Assert.Equal(true, cells["D2"].Value);
 			Assert.Null(cells["A3"].Value);
 			Assert.Equal("ab  c\nd\ne", cells["B3"].Value);
+			Assert.Equal(CellArea.CreateCellArea("B3", "C4"), cells.method_29()[0]);
 		}
 
 		[Fact]

@@ -207,10 +207,17 @@ namespace MetaXml
 		/// Puts the cell's value into every cell it repeats over. The value comes from the
 		/// office:value-type attributes; a string without office:string-value takes the text of
 		/// its paragraphs, joined by line breaks. A cell without value type stays empty. The cell
-		/// takes its own style, else its row's default cell style, else its column's.
+		/// takes its own style, else its row's default cell style, else its column's. A spanned
+		/// cell is merged with the cells it covers.
 		/// </summary>
 		private void ReadCell(MarkupReader reader, WorksheetLayout layout, int row, int rowCount, int column, int columnCount)
 		{
+			int spannedRows = GetCount(reader, "table:number-rows-spanned");
+			int spannedColumns = GetCount(reader, "table:number-columns-spanned");
+			if (!this.secondPass && spannedRows * spannedColumns > 1)
+			{
+				layout.Sheet.Cells.Merge(row, column, spannedRows, spannedColumns);
+			}
 			string styleName = reader.GetAttributeByName("table:style-name");
 			SpanDescriptor rowSpan = layout.GetRow(row);
 			if (styleName == null && rowSpan != null)
