@@ -198,6 +198,20 @@ namespace Cells.Tests
 
 
 		[Fact]
+		public void CellStylesTakeBoldAndItalicFromTheirParentStyles()
+		{
+			string styles = "<office:styles><style:style style:name=\"Heading\" style:family=\"table-cell\"><style:text-properties fo:font-weight=\"bold\"/></style:style>"
+				+ "<style:style style:name=\"Heading_20_1\" style:family=\"table-cell\" style:parent-style-name=\"Heading\"><style:text-properties fo:font-size=\"18pt\"/></style:style></office:styles>";
+			string automatic = "<office:automatic-styles><style:style style:name=\"ce1\" style:family=\"table-cell\" style:parent-style-name=\"Heading_20_1\"><style:text-properties fo:font-style=\"italic\"/></style:style></office:automatic-styles>";
+			string sheet = "<table:table table:name=\"H\"><table:table-row><table:table-cell table:style-name=\"Heading_20_1\" office:value-type=\"float\" office:value=\"1\"/><table:table-cell table:style-name=\"ce1\" office:value-type=\"float\" office:value=\"2\"/></table:table-row></table:table>";
+			Aspose.Cells.Cells cells = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null, automatic, styles), LoadFormat.ODS).Worksheets[0].Cells;
+			Assert.True(cells["A1"].GetStyle().Font.IsBold);
+			Assert.False(cells["A1"].GetStyle().Font.IsItalic);
+			Assert.True(cells["B1"].GetStyle().Font.IsBold);
+			Assert.True(cells["B1"].GetStyle().Font.IsItalic);
+		}
+
+		[Fact]
 		public void OdsOpenedByPathIsReadAsOds()
 		{
 			string sheet = "<table:table table:name=\"S\"><table:table-row><table:table-cell office:value-type=\"float\" office:value=\"5\"/><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";
@@ -218,12 +232,22 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void OdsFurtherInTheStreamIsReadFromThePosition()
+		{
+			MemoryStream stream = new MemoryStream();
+			stream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+			MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", Meta).CopyTo(stream);
+			stream.Position = 3;
+			Assert.Equal("S", new Workbook(stream).Worksheets[0].Name);
+		}
+
+		[Fact]
 		public void RepeatedRowsAndCellsFillEachCellAndTextJoinsParagraphs()
 		{
 			string sheet = "<table:table table:name=\"R\"><table:table-column table:number-columns-repeated=\"3\"/><table:table-header-rows><table:table-row table:number-rows-repeated=\"2\">"
 				+ "<table:table-cell table:number-columns-repeated=\"2\" office:value-type=\"float\" office:value=\"1.5\"/><table:covered-table-cell/>"
 				+ "<table:table-cell office:value-type=\"boolean\" office:boolean-value=\"true\"/></table:table-row></table:table-header-rows>"
-				+ "<table:table-row><table:table-cell/><table:table-cell office:value-type=\"string\"><text:p>a<text:span>b</text:span><text:s text:c=\"2\"/>c<text:line-break/>d</text:p><text:p>e</text:p></table:table-cell></table:table-row></table:table>"
+				+ "<table:table-row><table:table-cell/><table:table-cell table:number-columns-spanned=\"2\" table:number-rows-spanned=\"2\" office:value-type=\"string\"><text:p>a<text:span>b</text:span><text:s text:c=\"2\"/>c<text:line-break/>d</text:p><text:p>e</text:p></table:table-cell></table:table-row></table:table>"
 				+ "<table:table table:name=\"Second\"/>";
 			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
 			Assert.Equal(new[] { "R", "Second" }, new[] { workbook.Worksheets[0].Name, workbook.Worksheets[1].Name });
@@ -236,6 +260,7 @@ namespace Cells.Tests
 			Assert.Equal(true, cells["D2"].Value);
 			Assert.Null(cells["A3"].Value);
 			Assert.Equal("ab  c\nd\ne", cells["B3"].Value);
+			Assert.Equal(CellArea.CreateCellArea("B3", "C4"), cells.method_29()[0]);
 		}
 
 		[Fact]
@@ -275,6 +300,15 @@ namespace Cells.Tests
 			Assert.Equal(false, custom["Ok"].Value);
 			Assert.Equal("n", custom["Note"].Value);
 			Assert.Equal("3", custom["meta:editing-cycles"].Value);
+		}
+
+		[Fact]
+		public void DatesWithNineDigitsOfSecondsAndAllKeywordsAreRead()
+		{
+			string meta = Meta.Replace("<dc:title>T</dc:title>", "<meta:creation-date>2021-03-04T05:06:07.123456789</meta:creation-date><meta:keyword>a, b</meta:keyword><meta:keyword>c</meta:keyword>");
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", meta), LoadFormat.ODS);
+			Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7).AddTicks(1234567), workbook.BuiltInDocumentProperties.CreatedTime);
+			Assert.Equal("a, b, c", workbook.BuiltInDocumentProperties.Keywords);
 		}
 
 		[Fact]
