@@ -472,6 +472,20 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void DuplicateAndAverageRulesKeepTheirTemplates()
+		{
+			Workbook workbook = new Workbook();
+			Worksheet sheet = workbook.Worksheets[0];
+			FormatConditionCollection conditions = sheet.ConditionalFormattings[sheet.ConditionalFormattings.Add()];
+			conditions.AddArea(new CellArea { StartRow = 0, EndRow = 4, StartColumn = 0, EndColumn = 0 });
+			conditions.AddCondition(FormatConditionType.DuplicateValues);
+			conditions[conditions.AddCondition(FormatConditionType.AboveAverage)].AboveAverage.IsAboveAverage = false;
+			List<byte[]> rules = Records(Part(SaveXlsb(workbook), "xl/worksheets/sheet1.bin")).FindAll(r => r.Key == 463).ConvertAll(r => r.Value);
+			// Expression rules (2) with the templates duplicate values (27) and below average (26).
+			Assert.Equal(new int[] { 2, 27, 2, 26 }, new int[] { BitConverter.ToInt32(rules[0], 0), BitConverter.ToInt32(rules[0], 4), BitConverter.ToInt32(rules[1], 0), BitConverter.ToInt32(rules[1], 4) });
+		}
+
+		[Fact]
 		public void ExpressionAndUniqueValueRulesAreReadBack()
 		{
 			InTempFolder(delegate(string folder)

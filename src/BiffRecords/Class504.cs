@@ -62,6 +62,13 @@ namespace BiffRecords
 				template = 5;
 				parameter = condition.Top10.Rank;
 				break;
+			case FormatConditionType.DuplicateValues:
+				template = 27;
+				break;
+			case FormatConditionType.AboveAverage:
+				template = condition.AboveAverage.IsAboveAverage ? (condition.AboveAverage.IsEqualAverage ? 29 : 25) : (condition.AboveAverage.IsEqualAverage ? 30 : 26);
+				parameter = condition.AboveAverage.StdDev;
+				break;
 			}
 			Array.Copy(BitConverter.GetBytes(type), 0, this.ExtraBytes, 0, 4);
 			Array.Copy(BitConverter.GetBytes(template), 0, this.ExtraBytes, 4, 4);
