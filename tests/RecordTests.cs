@@ -219,6 +219,17 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void HiddenSheetKeepsItsStateInBoundSheet()
+		{
+			Workbook workbook = new Workbook();
+			workbook.Worksheets.Add("Hidden");
+			workbook.Worksheets[1].IsVisible = false;
+			System.Collections.Generic.List<byte[]> sheets = FindRecords(SaveWorkbookStream(workbook), 0x85);
+			// The state byte follows the BOF position: 0 visible, 1 hidden.
+			Assert.Equal(new byte[] { 0, 1 }, new[] { sheets[0][4], sheets[1][4] });
+		}
+
+		[Fact]
 		public void WidthsAndHeightsGoIntoColinfoAndRow()
 		{
 			Workbook workbook = new Workbook();

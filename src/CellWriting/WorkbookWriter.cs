@@ -147,7 +147,9 @@ namespace CellWriting
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				positions[i] = writer.method_10() + 4;
-				new StringRecord(0, workbook.Worksheets[i].Name, FileFormatType.Default).WriteTo(writer);
+				// The state byte: 0 visible, 1 hidden, 2 very hidden.
+				Worksheet sheet = workbook.Worksheets[i];
+				new StringRecord((short)(sheet.IsVisible ? 0 : sheet.IsVeryHidden() ? 2 : 1), sheet.Name, FileFormatType.Default).WriteTo(writer);
 			}
 			WriteReferenceTables(writer);
 			new SharedStringsRecord(strings, stringRuns, stringCount).WriteTo(writer);
