@@ -269,19 +269,11 @@ namespace Aspose.Cells.Charts
 				series.line.Formatting = FormattingMode.Custom;
 				series.line.Color = isLine ? seriesColor : Color.Black;
 				series.line.LineStyle.Width = isLine ? 2 : 1;
-				string values = each.Values;
-				int colon = values.IndexOf(':');
 				int firstRow;
 				int firstColumn;
 				int lastRow;
 				int lastColumn;
-				CellsHelper.CellNameToIndex(colon < 0 ? values : values.Substring(0, colon), out firstRow, out firstColumn);
-				lastRow = firstRow;
-				lastColumn = firstColumn;
-				if (colon >= 0)
-				{
-					CellsHelper.CellNameToIndex(values.Substring(colon + 1), out lastRow, out lastColumn);
-				}
+				Chart.smethod_3(each.Values, out firstRow, out firstColumn, out lastRow, out lastColumn);
 				int index = 0;
 				for (int row = firstRow; row <= lastRow; row++)
 				{
@@ -372,18 +364,11 @@ namespace Aspose.Cells.Charts
 			{
 				return otherwise;
 			}
-			int colon = range.IndexOf(':');
 			int firstRow;
 			int firstColumn;
 			int lastRow;
 			int lastColumn;
-			CellsHelper.CellNameToIndex(colon < 0 ? range : range.Substring(0, colon), out firstRow, out firstColumn);
-			lastRow = firstRow;
-			lastColumn = firstColumn;
-			if (colon >= 0)
-			{
-				CellsHelper.CellNameToIndex(range.Substring(colon + 1), out lastRow, out lastColumn);
-			}
+			Chart.smethod_3(range, out firstRow, out firstColumn, out lastRow, out lastColumn);
 			int width = lastColumn - firstColumn + 1;
 			Cell cell = (firstRow + index / width <= lastRow) ? cells.CheckCell(firstRow + index / width, firstColumn + index % width) : null;
 			switch (cell == null ? CellValueType.IsNull : cell.Type)
@@ -394,6 +379,21 @@ namespace Aspose.Cells.Charts
 					return CellsHelper.GetDoubleFromDateTime((DateTime)cell.Value, date1904);
 				default:
 					return otherwise;
+			}
+		}
+
+		/// <summary>
+		/// The first and last row and column of a range such as "B1:B4" (or one cell, "B1").
+		/// </summary>
+		private static void smethod_3(string range, out int firstRow, out int firstColumn, out int lastRow, out int lastColumn)
+		{
+			int colon = range.IndexOf(':');
+			CellsHelper.CellNameToIndex(colon < 0 ? range : range.Substring(0, colon), out firstRow, out firstColumn);
+			lastRow = firstRow;
+			lastColumn = firstColumn;
+			if (colon >= 0)
+			{
+				CellsHelper.CellNameToIndex(range.Substring(colon + 1), out lastRow, out lastColumn);
 			}
 		}
 
