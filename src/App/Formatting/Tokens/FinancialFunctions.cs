@@ -1217,11 +1217,7 @@ namespace App.Formatting.Tokens {
 
         // 计算投资的总期数
         internal static double ComputeNumberOfPeriods(double rate, double pmt, double pv, double fv, double type) {
-            double ratio = 0;
-            if (rate == 0) return -(pv + fv) / pmt;
-
-            ratio = (pmt * (1 + rate * type) / rate - fv) / (pv + pmt * (1 + rate * type) / rate);
-            return System.Math.Log(ratio, 1 + rate);
+            return global::Formulas.BondFunctions.PeriodCount(rate, pmt, pv, fv, type);
         }
 
         // 固定余额递减法计算的折旧值
