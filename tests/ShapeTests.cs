@@ -586,5 +586,22 @@ namespace Cells.Tests
 			Assert.NotEqual(0, bitmap.GetPixel(1, 40).A);
 			Assert.Equal(0, bitmap.GetPixel(1, 10).A);
 		}
+
+		[Fact]
+		public void RightArrowPointsRightInsideItsBox()
+		{
+			Shape arrow = Preset(AutoShapeType.RightArrow);
+			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), arrow.Calculate());
+			Bitmap bitmap = arrow.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			// By the preset's defaults the body spans y 20 to 60 and the head runs from x 80 (half
+			// the height long) to the tip at (120, 40); both take theme colour 4.
+			int accent = Color.FromArgb(0x4F, 0x81, 0xBD).ToArgb();
+			Assert.Equal(accent, bitmap.GetPixel(10, 40).ToArgb());
+			Assert.Equal(accent, bitmap.GetPixel(85, 10).ToArgb());
+			Assert.Equal(accent, bitmap.GetPixel(110, 40).ToArgb());
+			Assert.Equal(0, bitmap.GetPixel(10, 15).A);
+			Assert.Equal(0, bitmap.GetPixel(75, 10).A);
+			Assert.Equal(0, bitmap.GetPixel(115, 10).A);
+		}
 	}
 }

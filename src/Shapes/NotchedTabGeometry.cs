@@ -26,10 +26,10 @@ namespace Shapes
 			switch (this.class1378_0.class223_0.arrayList_0.Count)
 			{
 				default:
-					// The default constants are fractions of size, not 21600 units: 0.2336574 of
-					// the height is cut from top and bottom, so at height 100 bodyHeight = 53.27.
-					bodyHeight = bounds.Height - 2f * (bounds.Height * 0.2336574f);
-					headBase = bounds.Width * 0.74703705f;
+					// No adjust values: the preset's defaults, a body of half the height and a head
+					// half the shorter side long.
+					bodyHeight = bounds.Height / 2f;
+					headBase = bounds.Width - Math.Min(bounds.Width, bounds.Height) / 2f;
 					break;
 				case 1:
 					// With one value, id 327 sets the head base. Any other id is read as the body

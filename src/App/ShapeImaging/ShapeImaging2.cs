@@ -596,8 +596,9 @@ namespace App.ShapeImaging
 			{
 			case Aspose.Cells.Drawing.FillType.Automatic:
 				shapeInfo.Fill.method_1(false);
-				// Automatic fill is drawn as opaque white.
-				shapeInfo.Fill.method_3(ApplyTransparency(0.0, Color.White));
+				// Automatic fill is drawn in the colour of the preset's theme fill reference, as in
+				// the render model; a reference of 0, or no theme style, gives opaque white.
+				shapeInfo.Fill.method_3(ApplyTransparency(0.0, (shape.Style != null && shape.Style.Secondary.Name != "0") ? shape.Style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
 				shapeInfo.Fill.method_4(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.Solid:

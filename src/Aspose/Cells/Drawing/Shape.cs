@@ -728,12 +728,13 @@ namespace Aspose.Cells.Drawing
 
 		/// <summary>
 		/// Whether the legacy drawing family draws the shape: a freeform polygon or an arc, which
-		/// only it maps, or a shape whose legacy drawing record carries its adjust values
-		/// (property ids 327 to 335), which only it reads.
+		/// only it maps, a right arrow, which only it paints, or a shape whose legacy drawing
+		/// record carries its adjust values (property ids 327 to 335), which only it reads.
 		/// </summary>
 		internal bool IsLegacyDrawing()
 		{
-			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0;
+			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0
+				|| this.autoShapeType == AutoShapeType.RightArrow;
 		}
 
 		private bool rotatedAnchor;
