@@ -586,5 +586,21 @@ namespace Cells.Tests
 			Assert.NotEqual(0, bitmap.GetPixel(1, 40).A);
 			Assert.Equal(0, bitmap.GetPixel(1, 10).A);
 		}
+
+		[Fact]
+		public void LeftBracketIsALeftStrokeWithArmsReachingRight()
+		{
+			// The corners take 1800 of 21600 of the height (6.7 px); the arms run along the top and
+			// bottom edges to the right side, and nothing is filled.
+			Shape bracket = Preset(AutoShapeType.LeftBracket);
+			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), bracket.Calculate());
+			Bitmap bitmap = bracket.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.NotEqual(0, bitmap.GetPixel(0, 40).A);
+			Assert.Equal(0, bitmap.GetPixel(0, 2).A);
+			Assert.NotEqual(0, bitmap.GetPixel(100, 0).A);
+			Assert.NotEqual(0, bitmap.GetPixel(100, 79).A);
+			Assert.Equal(0, bitmap.GetPixel(60, 40).A);
+			Assert.Equal(0, bitmap.GetPixel(115, 40).A);
+		}
 	}
 }

@@ -595,7 +595,9 @@ namespace App.ShapeImaging
 			switch (fill.Type)
 			{
 			case Aspose.Cells.Drawing.FillType.Automatic:
-				shapeInfo.Fill.method_1(false);
+				// A preset whose theme fill reference is 0 (lines, arcs, connectors, brackets and
+				// braces) is left unfilled.
+				shapeInfo.Fill.method_1(shape.Style != null && Convert.ToInt32(shape.Style.Secondary.Name) == 0);
 				// Automatic fill is drawn as opaque white.
 				shapeInfo.Fill.method_3(ApplyTransparency(0.0, Color.White));
 				shapeInfo.Fill.method_4(null);
