@@ -593,15 +593,31 @@ namespace Cells.Tests
 			Shape arrow = Preset(AutoShapeType.RightArrow);
 			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), arrow.Calculate());
 			Bitmap bitmap = arrow.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
-			// By the preset's defaults the body spans y 20 to 60 and the head runs from x 80 (half
-			// the height long) to the tip at (120, 40); both take theme colour 4.
+			// By the painter's defaults the body spans y 18.7 to 61.3 and the head runs from x 89.6
+			// to the tip at (120, 40); both take theme colour 4.
 			int accent = Color.FromArgb(0x4F, 0x81, 0xBD).ToArgb();
 			Assert.Equal(accent, bitmap.GetPixel(10, 40).ToArgb());
-			Assert.Equal(accent, bitmap.GetPixel(85, 10).ToArgb());
+			Assert.Equal(accent, bitmap.GetPixel(95, 15).ToArgb());
 			Assert.Equal(accent, bitmap.GetPixel(110, 40).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(10, 15).A);
-			Assert.Equal(0, bitmap.GetPixel(75, 10).A);
+			Assert.Equal(0, bitmap.GetPixel(85, 10).A);
 			Assert.Equal(0, bitmap.GetPixel(115, 10).A);
+		}
+
+		[Fact]
+		public void LeftBracketIsALeftStrokeWithArmsReachingRight()
+		{
+			// The corners take 1800 of 21600 of the height (6.7 px); the arms run along the top and
+			// bottom edges to the right side, and nothing is filled.
+			Shape bracket = Preset(AutoShapeType.LeftBracket);
+			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), bracket.Calculate());
+			Bitmap bitmap = bracket.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			Assert.NotEqual(0, bitmap.GetPixel(0, 40).A);
+			Assert.Equal(0, bitmap.GetPixel(0, 2).A);
+			Assert.NotEqual(0, bitmap.GetPixel(100, 0).A);
+			Assert.NotEqual(0, bitmap.GetPixel(100, 79).A);
+			Assert.Equal(0, bitmap.GetPixel(60, 40).A);
+			Assert.Equal(0, bitmap.GetPixel(115, 40).A);
 		}
 	}
 }

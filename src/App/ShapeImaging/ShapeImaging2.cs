@@ -595,9 +595,10 @@ namespace App.ShapeImaging
 			switch (fill.Type)
 			{
 			case Aspose.Cells.Drawing.FillType.Automatic:
-				shapeInfo.Fill.method_1(false);
-				// Automatic fill is drawn in the colour of the preset's theme fill reference, as in
-				// the render model; a reference of 0, or no theme style, gives opaque white.
+				// A preset whose theme fill reference is 0 (lines, arcs, connectors, brackets and
+				// braces) is left unfilled; others are filled in the reference's theme colour, as in the
+				// render model, and a shape with no theme style in opaque white.
+				shapeInfo.Fill.method_1(shape.Style != null && shape.Style.Secondary.Name == "0");
 				shapeInfo.Fill.method_3(ApplyTransparency(0.0, (shape.Style != null && shape.Style.Secondary.Name != "0") ? shape.Style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
 				shapeInfo.Fill.method_4(null);
 				break;

@@ -734,7 +734,7 @@ namespace Aspose.Cells.Drawing
 		internal bool IsLegacyDrawing()
 		{
 			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0
-				|| this.autoShapeType == AutoShapeType.RightArrow;
+				|| this.autoShapeType == AutoShapeType.RightArrow || this.autoShapeType == AutoShapeType.LeftBracket;
 		}
 
 		private bool rotatedAnchor;
