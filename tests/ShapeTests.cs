@@ -526,6 +526,24 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void CurvedConnector5RunsFromUpperLeftToLowerRightUnfilled()
+		{
+			Shape connector = Preset(AutoShapeType.CurvedConnector5);
+			Assert.Equal(new RectangleF(0f, 0f, 120f, 80f), connector.Calculate());
+			Bitmap bitmap = connector.ToImage(new Aspose.Cells.Rendering.ImageOrPrintOptions());
+			// One S from corner to corner, upright at the centre; the two bays between the S and
+			// the diagonal, and the box, stay clear.
+			Assert.True(DarkPixels(bitmap, new Rectangle(0, 0, 10, 3)) > 0);
+			Assert.True(DarkPixels(bitmap, new Rectangle(100, 76, 20, 4)) > 0);
+			Assert.True(DarkPixels(bitmap, new Rectangle(58, 36, 5, 8)) > 0);
+			Assert.Equal(0, DarkPixels(bitmap, new Rectangle(100, 0, 20, 20)));
+			Assert.Equal(0, DarkPixels(bitmap, new Rectangle(0, 60, 20, 20)));
+			Assert.Equal(0, bitmap.GetPixel(30, 12).A);
+			Assert.Equal(0, bitmap.GetPixel(90, 68).A);
+			Assert.Equal(0, bitmap.GetPixel(30, 50).A);
+		}
+
+		[Fact]
 		public void SmileyFaceHasTwoEyesAndAMouth()
 		{
 			Bitmap bitmap = PresetImage(AutoShapeType.SmileyFace);

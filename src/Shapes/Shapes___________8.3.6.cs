@@ -684,12 +684,17 @@ namespace Shapes
 		private static readonly Point[] Handles = new Point[0];
 	}
 	/// <summary>
-	/// Callout outline driven by three adjust values. All three default to 0, and they are replaced
-	/// under the same rules as TwoAdjustCalloutShape.
+	/// Callout outline driven by three adjust values. All three default to 10800, the preset's
+	/// middle; a listed value replaces them under the same rules as TwoAdjustCalloutShape.
 	/// </summary>
 	internal class ThreeAdjustCalloutShape : ShapeBase
 	{
-		private int[] adjustValues = new int[3];
+		private int[] adjustValues = new int[]
+		{
+			10800,
+			10800,
+			10800
+		};
 
 		internal ThreeAdjustCalloutShape(IGraphicsContext graphics, float left, float top, ShapeInfo shapeInfo) : base(graphics, left, top, shapeInfo)
 		{

@@ -733,7 +733,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal bool IsLegacyDrawing()
 		{
-			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0;
+			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0 || this.autoShapeType == AutoShapeType.CurvedConnector5;
 		}
 
 		private bool rotatedAnchor;
