@@ -48,6 +48,47 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void TypedBooleansAndNumberTextCountAsTheirNumbers()
+		{
+			Workbook workbook = new Workbook();
+			Assert.Equal(2.0, Calculate(workbook, "=SUM(TRUE,1)"));
+			Assert.Equal(2.0, Calculate(workbook, "=AVERAGE(TRUE,3)"));
+			Assert.Equal(5.0, Calculate(workbook, "=MAX(\"5\",2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=MIN(\"1\",2)"));
+			Assert.Equal(4.0, Calculate(workbook, "=ABS(\"-4\")"));
+			Assert.Equal(1.0, Calculate(workbook, "=INT(TRUE)"));
+			Assert.Equal(2.0, Calculate(workbook, "=EVEN(TRUE)"));
+			Assert.Equal(2.0, Calculate(workbook, "=GEOMEAN(TRUE,4)"));
+			Assert.Equal(0.57735, (double)Calculate(workbook, "=STDEV(1,2,TRUE)"), 5);
+			Assert.Equal(2.0, Calculate(workbook, "=COUNT(TRUE,\"x\",1)"));
+			Assert.Equal("#VALUE!", Calculate(workbook, "=SUM(\"x\",1)"));
+		}
+
+		[Fact]
+		public void BooleansAndTextInCellsArePassedOverByPlainFunctionsAndCountedByTheAFunctions()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(3);
+			cells["A2"].PutValue(true);
+			cells["A3"].PutValue("7");
+			cells["A4"].PutValue("text");
+			cells["A5"].PutValue(2.5);
+			Assert.Equal(3.0, Calculate(workbook, "=SUM(A1,A2,A3)"));
+			Assert.Equal(5.5, Calculate(workbook, "=SUM(A1:A5)"));
+			Assert.Equal(3.0, Calculate(workbook, "=AVERAGE(A1,A2,A3)"));
+			Assert.Equal(4.0 / 3.0, (double)Calculate(workbook, "=AVERAGEA(A1,A2,A3)"), 10);
+			Assert.Equal(2.75, Calculate(workbook, "=AVERAGE(A1:A5)"));
+			Assert.Equal(1.3, (double)Calculate(workbook, "=AVERAGEA(A1:A5)"), 10);
+			Assert.Equal(2.5, Calculate(workbook, "=MIN(A1:A5)"));
+			Assert.Equal(0.0, Calculate(workbook, "=MINA(A1:A5)"));
+			Assert.Equal(3.0, Calculate(workbook, "=MAXA(A1:A5)"));
+			Assert.Equal(0.125, (double)Calculate(workbook, "=VAR(A1:A5)"), 10);
+			Assert.Equal(1.95, (double)Calculate(workbook, "=VARA(A1:A5)"), 10);
+			Assert.Equal(5.5, Calculate(workbook, "=SUMIF(A1:A5,\">2\")"));
+		}
+
+		[Fact]
 		public void IndirectAndOtherSheets()
 		{
 			Workbook workbook = new Workbook();

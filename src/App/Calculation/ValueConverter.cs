@@ -57,14 +57,28 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// As NormalizeValue, but text that is no number counts as 0, as the A-suffixed functions
-		/// (MAXA, MINA) count it.
+		/// As NormalizeValue, but text counts as 0, as the A-suffixed functions (MAXA, MINA,
+		/// AVERAGEA) count text in a cell or range.
 		/// </summary>
 		internal static object smethod_29(object value, bool date1904)
 		{
-			if (value is string && ParseText((string)value, CultureInfo.CurrentCulture, date1904) == null)
+			if (value is string)
 			{
 				return 0.0;
+			}
+			return NormalizeValue(value, date1904);
+		}
+
+		/// <summary>
+		/// A typed argument (its node's first token is no reference) as a number, as NormalizeValue
+		/// converts it: a boolean counts 1 or 0, text must read as a number. Empty, arrays, errors
+		/// and values from a cell or range stay as they are.
+		/// </summary>
+		internal static object ToTypedNumber(object value, FormulaNode node, bool date1904)
+		{
+			if (value == null || value is Array || value is ErrorType || (node.GetTokens() != null && IsTextOperator(node.GetTokens()[0])))
+			{
+				return value;
 			}
 			return NormalizeValue(value, date1904);
 		}
@@ -96,13 +110,15 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// As ToNumber; a literal boolean counts 1 or 0, a boolean from elsewhere gives #VALUE!.
+		/// As ToNumber, for an argument that SUM or AVERAGE adds: a typed boolean counts 1 or 0 and
+		/// typed text must read as a number; a boolean or text from a cell or range (fromReference:
+		/// the argument is no typed literal) is passed over and adds 0.
 		/// </summary>
-		internal static object ToNumber(Workbook workbook, object value, bool isLiteral, WorkbookSettings settings)
+		internal static object ToNumber(Workbook workbook, object value, bool fromReference, WorkbookSettings settings)
 		{
-			if (value is bool && !isLiteral)
+			if (fromReference && (value is bool || value is string))
 			{
-				return ErrorType.Value;
+				return 0.0;
 			}
 			return ToNumber(value, settings);
 		}
@@ -285,8 +301,8 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// A value as a whole date serial (INT): numbers are rounded down, text must read as a date
-		/// or number; anything else gives #VALUE!.
+		/// A value as a whole date serial (INT): numbers are rounded down, a boolean is 1 or 0, text
+		/// must read as a date or number; anything else gives #VALUE!.
 		/// </summary>
 		internal static object smethod_22(object value, bool date1904)
 		{
@@ -297,6 +313,10 @@ namespace App.Calculation
 			if (value is double)
 			{
 				return Math.Floor((double)value);
+			}
+			if (value is bool)
+			{
+				return (bool)value ? 1.0 : 0.0;
 			}
 			if (value is ErrorType)
 			{
@@ -381,8 +401,8 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Adds the numbers of a value to the list (see AddNumbersFiltered with no text or logical
-		/// entries of arrays); returns the first error.
+		/// Adds the numbers of a value to the list (see AddNumbersFiltered: text and booleans in
+		/// arrays are passed over); returns the first error.
 		/// </summary>
 		internal static object AddNumbers(ArrayList numbers, object value, Cell cell, bool date1904)
 		{
@@ -390,12 +410,13 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Adds numbers to the list. A scalar argument counts when it converts (text that reads as
-		/// no number gives #VALUE!); in an array numbers count, text counts 0 with includeText and
-		/// booleans 1/0 with includeLogical, else they are skipped. Returns the first error when
-		/// stopOnError, else null.
+		/// Adds numbers to the list. A scalar argument counts when it converts (a boolean 1 or 0,
+		/// text that reads as no number gives #VALUE!). In an array (a range's values) numbers count;
+		/// text and booleans are passed over unless countOthers, as the A-suffixed functions count
+		/// them: then text counts 0 unless skipText, a boolean 1 or 0 unless skipLogical. Returns
+		/// the first error when stopOnError, else null.
 		/// </summary>
-		internal static object AddNumbersFiltered(ArrayList numbers, object value, Cell cell, bool includeText, bool includeLogical, bool includeReferenceText, bool includeReferenceLogical, bool date1904, bool stopOnError)
+		internal static object AddNumbersFiltered(ArrayList numbers, object value, Cell cell, bool skipText, bool skipLogical, bool countOthers, bool reserved, bool date1904, bool stopOnError)
 		{
 			if (value == null)
 			{
@@ -430,14 +451,14 @@ namespace App.Calculation
 				}
 				else if (item is bool)
 				{
-					if (includeLogical || includeReferenceLogical)
+					if (countOthers && !skipLogical)
 					{
 						numbers.Add((bool)item ? 1.0 : 0.0);
 					}
 				}
 				else if (item is string)
 				{
-					if (includeText || includeReferenceText)
+					if (countOthers && !skipText)
 					{
 						numbers.Add(0.0);
 					}
@@ -451,30 +472,20 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Adds numbers for the descriptive statistics (see AddNumbersFiltered); with includeEmpty
-		/// an empty array entry counts 0. The hidden-row flag has no rows to skip in an array.
+		/// Adds numbers for the descriptive statistics (see AddNumbersFiltered). The plain functions
+		/// pass skipText and skipLogical (or no flag), the A-suffixed ones countOthers alone.
 		/// </summary>
-		internal static object CollectNumbers(ArrayList collected, object value, Cell cell, bool includeText, bool includeLogical, bool includeEmpty, bool skipHidden, bool date1904, bool reserved)
+		internal static object CollectNumbers(ArrayList collected, object value, Cell cell, bool skipText, bool skipLogical, bool countOthers, bool reserved, bool date1904, bool reservedB)
 		{
-			if (includeEmpty && value is object[][])
-			{
-				foreach (object item in Flatten(value))
-				{
-					if (item == null)
-					{
-						collected.Add(0.0);
-					}
-				}
-			}
-			return AddNumbersFiltered(collected, value, cell, includeText, includeLogical, includeText, includeLogical, date1904, true);
+			return AddNumbersFiltered(collected, value, cell, skipText, skipLogical, countOthers, reserved, date1904, true);
 		}
 
 		/// <summary>
 		/// Adds numbers (see CollectNumbers).
 		/// </summary>
-		internal static object smethod_17(ArrayList numbers, object value, Cell cell, bool includeText, bool includeLogical, bool includeEmpty, bool skipHidden, bool date1904, bool reserved)
+		internal static object smethod_17(ArrayList numbers, object value, Cell cell, bool skipText, bool skipLogical, bool countOthers, bool reserved, bool date1904, bool reservedB)
 		{
-			return CollectNumbers(numbers, value, cell, includeText, includeLogical, includeEmpty, skipHidden, date1904, reserved);
+			return CollectNumbers(numbers, value, cell, skipText, skipLogical, countOthers, reserved, date1904, reservedB);
 		}
 
 		/// <summary>

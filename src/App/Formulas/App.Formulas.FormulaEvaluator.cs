@@ -28,7 +28,7 @@ namespace App.Formulas
 							double num;
 							if (!(obj is Array))
 							{
-								obj = App.Calculation.ValueConverter.smethod_29(obj, this.Workbook.Settings.Date1904);
+								obj = App.Calculation.ValueConverter.smethod_29(App.Calculation.ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
 								if (obj is Aspose.Cells.ErrorType)
 								{
 									result = (Aspose.Cells.ErrorType)obj;

@@ -474,7 +474,7 @@ namespace App.Formulas
 			int count = 0;
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
-				object value = EvaluateNode((FormulaNode)node.GetChildren()[i], cell);
+				object value = ValueConverter.ToTypedNumber(EvaluateNode((FormulaNode)node.GetChildren()[i], cell), (FormulaNode)node.GetChildren()[i], Workbook.Settings.Date1904);
 				if (value is ErrorType)
 				{
 					return value;
@@ -531,7 +531,7 @@ namespace App.Formulas
 			int count = 0;
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
-				object value = EvaluateNode((FormulaNode)node.GetChildren()[i], cell);
+				object value = ValueConverter.ToTypedNumber(EvaluateNode((FormulaNode)node.GetChildren()[i], cell), (FormulaNode)node.GetChildren()[i], Workbook.Settings.Date1904);
 				if (value is ErrorType)
 				{
 					return value;
@@ -584,9 +584,9 @@ namespace App.Formulas
 			double sum = 0;
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
-				// Values typed directly as literals are converted with literal semantics. Results
-				// from references, marked by the node type or its leading token, lose that flag.
-				// Here OFFSET is the one exception that keeps literal conversion.
+				// Values typed as literals and operator results, marked by the node type or their
+				// leading token, convert: a typed boolean counts 1 or 0. Other arguments come from
+				// references (OFFSET among them), whose booleans and text SUM passes over.
 				bool isLiteral = true;
 				FormulaNode item = (FormulaNode)node.GetChildren()[i];
 				object value = EvaluateNode(item, cell);

@@ -25,9 +25,10 @@ namespace App.Formulas
 				object value = this.EvaluateNode(child, cell);
 				if (value != null)
 				{
-					// Array arguments count only numbers and dates, with dates turned into serial
-					// numbers. Text, logicals and nulls inside the array are skipped, but an error
-					// value stops the whole average.
+					// Array arguments count numbers and dates, with dates turned into serial
+					// numbers. Text and logicals inside the array are skipped by AVERAGE and counted
+					// by AVERAGEA (TRUE 1, text 0); nulls are skipped, and an error value stops the
+					// whole average.
 					if (value is Array)
 					{
 						Array rows = (Array)value;
@@ -38,7 +39,7 @@ namespace App.Formulas
 							{
 								for (int k = 0; k < row.Length; k++)
 								{
-									object item = row.GetValue(k);
+									object item = node.GetLabel() == "AVERAGEA" && row.GetValue(k) != null ? ValueConverter.smethod_29(row.GetValue(k), this.Workbook.Settings.Date1904) : row.GetValue(k);
 									if (item != null)
 									{
 										if (item is ErrorType)
@@ -67,17 +68,25 @@ namespace App.Formulas
 						{
 							return value;
 						}
-						// Text arguments are normally coerced to numbers. When the first token of
-						// the child is one of the listed codes, coercion is turned off and the
-						// argument is treated as a non-text operand.
+						// A typed argument (an operator, or one of the listed first tokens) counts as
+						// its number. A boolean or text from a cell is passed over by AVERAGE and
+						// counted by AVERAGEA (TRUE 1, text 0).
 						bool convertText = true;
 						if (child.GetTokens() != null)
 						{
 							byte token = child.GetTokens()[0];
-							if (token == 11 || token == 23 || token == 29 || token == 33 || token == 34)
+							if (child.Type == FormulaNodeType.const_2 || token == 11 || token == 23 || token == 29 || token == 33 || token == 34)
 							{
 								convertText = false;
 							}
+						}
+						if (convertText && (value is bool || value is string))
+						{
+							if (node.GetLabel() != "AVERAGEA")
+							{
+								continue;
+							}
+							value = ValueConverter.smethod_29(value, this.Workbook.Settings.Date1904);
 						}
 						value = ValueConverter.ToNumber(this.Workbook, value, convertText, this.Workbook.Settings);
 						if (value is ErrorType)

@@ -138,6 +138,9 @@ namespace App.Formulas
 					return Math.Abs((double)thisValue);
 				case TypeCode.DateTime:
 					return Math.Abs(Aspose.Cells.CellsHelper.GetDoubleFromDateTime((DateTime)thisValue, this.Workbook.Settings.Date1904));
+				case TypeCode.String:
+					thisValue = App.Calculation.ValueConverter.ToNumber(this.Workbook, thisValue, false, this.Workbook.Settings);
+					return thisValue is double ? (object)Math.Abs((double)thisValue) : thisValue;
 			}
 			return Aspose.Cells.ErrorType.Value;
 		}

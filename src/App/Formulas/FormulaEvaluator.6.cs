@@ -456,7 +456,7 @@ namespace App.Formulas
 			if (hasReturnType)
 			{
 				object typeValue = this.EvaluateNode((FormulaNode)node.GetChildren()[1], cell);
-				typeValue = ValueConverter.ToNumber(this.Workbook, typeValue, true, this.Workbook.Settings);
+				typeValue = ValueConverter.ToNumber(this.Workbook, typeValue, false, this.Workbook.Settings);
 				bool typeIsError = typeValue is ErrorType;
 				if (typeIsError)
 				{
@@ -487,7 +487,7 @@ namespace App.Formulas
 							value = row.GetValue(j);
 							// Any item that fails numeric conversion aborts the whole array with
 							// that error.
-							value = ValueConverter.ToNumber(this.Workbook, value, true, this.Workbook.Settings);
+							value = ValueConverter.ToNumber(this.Workbook, value, false, this.Workbook.Settings);
 							bool itemIsError = value is ErrorType;
 							if (itemIsError)
 							{
@@ -503,7 +503,7 @@ namespace App.Formulas
 				}
 				return weekdays;
 			}
-			value = ValueConverter.ToNumber(this.Workbook, value, true, this.Workbook.Settings);
+			value = ValueConverter.ToNumber(this.Workbook, value, false, this.Workbook.Settings);
 			bool valueIsError = value is ErrorType;
 			if (valueIsError)
 			{
@@ -819,7 +819,7 @@ namespace App.Formulas
 				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 			}
 			object value = this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
-			value = ValueConverter.ToNumber(this.Workbook, value, true, this.Workbook.Settings);
+			value = ValueConverter.ToNumber(this.Workbook, value, false, this.Workbook.Settings);
 			bool valueIsError = value is ErrorType;
 			if (valueIsError)
 			{
@@ -831,7 +831,7 @@ namespace App.Formulas
 			if (hasReturnType)
 			{
 				value = this.EvaluateNode((FormulaNode)node.GetChildren()[1], cell);
-				value = ValueConverter.ToNumber(this.Workbook, value, true, this.Workbook.Settings);
+				value = ValueConverter.ToNumber(this.Workbook, value, false, this.Workbook.Settings);
 				bool typeIsError = value is ErrorType;
 				if (typeIsError)
 				{

@@ -699,7 +699,7 @@ internal partial class FormulaEvaluator{
 			while (i < node.GetChildren().Count)
 			{
 				FormulaNode child = (FormulaNode)node.GetChildren()[i];
-				object obj = this.EvaluateNode(child, cell);
+				object obj = ValueConverter.ToTypedNumber(this.EvaluateNode(child, cell), child, this.Workbook.Settings.Date1904);
 				if (obj != null)
 				{
 					if (obj is ErrorType)
@@ -737,8 +737,8 @@ internal partial class FormulaEvaluator{
 						break;
 					}
 					case TypeCode.String:
-						// Text is ignored unless the argument's first token is 23. In that case
-						// the result is #VALUE!.
+						// Text from a cell is ignored. Typed text (token 23) came converted
+						// above, to its number or to #VALUE!.
 						if (((FormulaNode)node.GetChildren()[i]).GetTokens() != null && ((FormulaNode)node.GetChildren()[i]).GetTokens()[0] == 23)
 						{
 							return ErrorType.Value;
@@ -840,7 +840,7 @@ internal partial class FormulaEvaluator{
 			while (i < node.GetChildren().Count)
 			{
 				FormulaNode child = (FormulaNode)node.GetChildren()[i];
-				object obj = this.EvaluateNode(child, cell);
+				object obj = ValueConverter.ToTypedNumber(this.EvaluateNode(child, cell), child, this.Workbook.Settings.Date1904);
 				if (obj != null)
 				{
 					if (obj is ErrorType)
@@ -1017,7 +1017,7 @@ internal partial class FormulaEvaluator{
 					}
 					else
 					{
-					    obj = ValueConverter.smethod_29(obj, this.Workbook.Settings.Date1904);
+					    obj = ValueConverter.smethod_29(ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
 						if (obj is ErrorType)
 						{
 							return obj;
