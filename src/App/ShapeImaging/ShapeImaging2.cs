@@ -598,8 +598,9 @@ namespace App.ShapeImaging
 				// A preset whose theme fill reference is 0 (lines, arcs, connectors, brackets and
 				// braces) is left unfilled; others are filled in the reference's theme colour, as in the
 				// render model, and a shape with no theme style in opaque white.
-				shapeInfo.Fill.method_1(shape.Style != null && shape.Style.Secondary.Name == "0");
-				shapeInfo.Fill.method_3(ApplyTransparency(0.0, (shape.Style != null && shape.Style.Secondary.Name != "0") ? shape.Style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
+				Snapshots.LineStyleSet style = shape.Style;
+				shapeInfo.Fill.method_1(style != null && style.Secondary.Name == "0");
+				shapeInfo.Fill.method_3(ApplyTransparency(0.0, (style != null && style.Secondary.Name != "0") ? style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
 				shapeInfo.Fill.method_4(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.Solid:
