@@ -127,6 +127,8 @@ namespace Cells.Tests
 		[InlineData("=IFERROR(1/0,AND(B1:B4,OR(FALSE,1)))", "True")]
 		[InlineData("=YEAR(DATE(2021,3,15))&\"-\"&WEEKDAY(DATE(2021,3,15),2)", "2021-1")]
 		[InlineData("=LARGE(B1:B4,2)", "5")]
+		[InlineData("=HLOOKUP(2,A1:A1,1,FALSE)", "2")]
+		[InlineData("=GCD(12,\"18\")", "6")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

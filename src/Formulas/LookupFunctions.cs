@@ -47,16 +47,11 @@ namespace Formulas {
 				return table;
 			}
 			ICellIterator cells = table.CreateReference(context, false);
-			// A one-cell table that holds an error returns that error. A one-cell reference is
-			// treated as having no match.
+			// A one-cell table that holds an error returns that error.
 			if (cells.IsDegenerate()) {
 				if (cells.Kind() == CalcResultType.Error) {
 					cells.SetTransposed(true);
 					return cells.GetCell(0, 0);
-				}
-				if (table.GetValueMode() == App.Calculation.ArgumentKind.Reference) {
-					cells.SetTransposed(true);
-					return NotAvailableError.Instance;
 				}
 			}
 			int matchMode = 1;

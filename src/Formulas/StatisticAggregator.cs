@@ -172,9 +172,9 @@ namespace Formulas
 							}
 							if (this.AcceptsDirectValues)
 							{
-								// Strict conversion: text that is not a number yields #VALUE!
-								// rather than being skipped.
-								NumberValue number = expression.GetNumberValue(context, CalculationMode.StrictNumber);
+								// Typed text is parsed and text from cells is not: text that is
+								// not a number yields #VALUE! rather than being skipped.
+								NumberValue number = expression.GetNumberValue(context, isReference ? CalculationMode.StrictNumber : CalculationMode.ParseText);
 								if (number == null)
 								{
 									return ValueError.Instance;
