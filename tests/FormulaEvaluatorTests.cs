@@ -274,5 +274,28 @@ namespace Cells.Tests
 			Assert.Equal("=SUM([1]Sheet1!A1:B2)", cell.Formula);
 			Assert.Equal(5.0, cell.Value);
 		}
+
+		[Fact]
+		public void StatisticsPassOverBooleansAndTextInSingleCellReferences()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(3);
+			cells["A2"].PutValue(true);
+			cells["A3"].PutValue("7");
+			cells["A4"].PutValue("text");
+			cells["A5"].PutValue(2.5);
+			Assert.Equal(2.73861, (double)Calculate(workbook, "=GEOMEAN(A1,A2,A5)"), 5);
+			Assert.Equal(0.125, (double)Calculate(workbook, "=VAR(A1,A2,A5)"), 10);
+			Assert.Equal(0.125, (double)Calculate(workbook, "=VAR(A1,A2,A3,A4,A5)"), 10);
+			Assert.Equal(2.75, Calculate(workbook, "=MEDIAN(A1,A2,A3,A4,A5)"));
+			Assert.Equal(15.25, Calculate(workbook, "=SUMSQ(A1,A2,A5)"));
+			Assert.Equal("#DIV/0!", Calculate(workbook, "=SKEW(A1,A2,A5)"));
+			// The A-suffixed functions count them as in a range: TRUE 1, text 0.
+			Assert.Equal(1.95, (double)Calculate(workbook, "=VARA(A1,A2,A3,A4,A5)"), 10);
+			// Typed literals still count: TRUE as 1, "7" as 7.
+			Assert.Equal(1.08333, (double)Calculate(workbook, "=VAR(3,TRUE,2.5)"), 5);
+			Assert.Equal(6.5625, (double)Calculate(workbook, "=VAR(3,TRUE,\"7\",2.5)"), 10);
+		}
 	}
 }

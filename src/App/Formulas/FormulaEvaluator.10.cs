@@ -382,7 +382,12 @@ namespace App.Formulas
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
 				FormulaNode child = (FormulaNode)node.GetChildren()[i];
-				object value = EvaluateNode(child, cell);
+				object value = ValueConverter.ToTypedNumber(EvaluateNode(child, cell), child, Workbook.Settings.Date1904);
+				if (value is bool || value is string)
+				{
+					// Typed arguments came converted; a boolean or text from a cell is passed over.
+					continue;
+				}
 				if (!(value is Array))
 				{
 					if (value == null)

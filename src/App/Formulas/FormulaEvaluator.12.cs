@@ -638,11 +638,13 @@ namespace App.Formulas
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
 				FormulaNode child = (FormulaNode)node.GetChildren()[i];
-				object value = this.EvaluateNode(child, cell);
+				object value = ValueConverter.ToTypedNumber(this.EvaluateNode(child, cell), child, this.Workbook.Settings.Date1904);
 				// CollectNumbers adds the accepted values to collected according to the include
 				// and skip flags, and returns an error value if one was found, which stops the
 				// evaluation.
-				value = ValueConverter.CollectNumbers(collected, value, cell, includeText, includeLogical, includeEmpty, skipHidden, this.Workbook.Settings.Date1904, false);
+				// Typed arguments came converted; a boolean or text still here came from a cell and
+				// goes in as a range's value would (MULTINOMIAL converts it as a typed one).
+				value = ValueConverter.CollectNumbers(collected, (value is bool || value is string) && node.GetLabel() != "MULTINOMIAL" ? new object[][] { new object[] { value } } : value, cell, includeText, includeLogical, includeEmpty, skipHidden, this.Workbook.Settings.Date1904, false);
 				if (value != null && value is ErrorType)
 				{
 					return value;

@@ -92,8 +92,10 @@ internal partial class FormulaEvaluator
 		for (int i = 0; i < node.GetChildren().Count; i++)
 		{
 			FormulaNode child = (FormulaNode)node.GetChildren()[i];
-			object value = EvaluateNode(child, cell);
-			if (value != null)
+			object value = ValueConverter.ToTypedNumber(EvaluateNode(child, cell), child, Workbook.Settings.Date1904);
+			// MEDIAN passes over a boolean or text from a cell, as in a range; typed ones came
+			// converted.
+			if (value != null && !(node.GetLabel() == "MEDIAN" && (value is bool || value is string)))
 			{
 				// AddNumbers returns an ErrorType when an argument holds an error; any other
 				// return value is ignored.
