@@ -274,5 +274,38 @@ namespace Cells.Tests
 			Assert.Equal("=SUM([1]Sheet1!A1:B2)", cell.Formula);
 			Assert.Equal(5.0, cell.Value);
 		}
+
+		private static Workbook MixedColumn()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(3);
+			cells["A2"].PutValue(true);
+			cells["A3"].PutValue("7");
+			cells["A4"].PutValue("text");
+			cells["A5"].PutValue(2.5);
+			return workbook;
+		}
+
+		[Fact]
+		public void BooleanCellsMeetNoNumericCriterion()
+		{
+			Workbook workbook = MixedColumn();
+			Assert.Equal(2.0, Calculate(workbook, "=COUNTIF(A1:A5,\">2\")"));
+			Assert.Equal(2.0, Calculate(workbook, "=COUNTIFS(A1:A5,\">2\")"));
+			Assert.Equal(4.0, Calculate(workbook, "=COUNTIF(A1:A5,\"<>3\")"));
+			Assert.Equal(1.0, Calculate(workbook, "=COUNTIF(A1:A5,TRUE)"));
+		}
+
+		[Fact]
+		public void IfConditionTextOtherThanTrueOrFalseIsValueError()
+		{
+			Workbook workbook = MixedColumn();
+			Assert.Equal("#VALUE!", Calculate(workbook, "=IF(A4,1,2)"));
+			Assert.Equal("#VALUE!", Calculate(workbook, "=IF(A3,1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(A2,1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(\"TRUE\",1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(A5,1,2)"));
+		}
 	}
 }

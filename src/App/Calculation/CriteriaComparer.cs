@@ -989,6 +989,10 @@ namespace App.Calculation
 					}
 					}
 				default:
+					if (left is bool && numericCriterion is double)
+					{
+						return op == "<>";
+					}
 					num = CriteriaComparer.Compare(left.ToString(), criterion.ToString(), op);
 					if (num == 1)
 					{

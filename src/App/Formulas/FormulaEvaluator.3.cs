@@ -133,7 +133,7 @@ internal partial class FormulaEvaluator
 				}
 				// For the condition, an empty cell is false and errors pass through. A nonzero
 				// number is true. Text is true or false only if it reads TRUE or FALSE in any
-				// case; any other text gives null.
+				// case; any other text gives #VALUE! for IF and null for OR.
 				if (conditionValue == null)
 				{
 					return false;
@@ -162,7 +162,7 @@ internal partial class FormulaEvaluator
 				case "FALSE":
 					return false;
 				}
-				return null;
+				return node.GetParent().GetLabel() == "IF" ? (object)ErrorType.Value : null;
 			}
 			case "ISBLANK":
 			{
