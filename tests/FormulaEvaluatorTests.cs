@@ -275,8 +275,7 @@ namespace Cells.Tests
 			Assert.Equal(5.0, cell.Value);
 		}
 
-		[Fact]
-		public void StatisticsPassOverBooleansAndTextInSingleCellReferences()
+		private static Workbook MixedColumn()
 		{
 			Workbook workbook = new Workbook();
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
@@ -285,6 +284,13 @@ namespace Cells.Tests
 			cells["A3"].PutValue("7");
 			cells["A4"].PutValue("text");
 			cells["A5"].PutValue(2.5);
+			return workbook;
+		}
+
+		[Fact]
+		public void StatisticsPassOverBooleansAndTextInSingleCellReferences()
+		{
+			Workbook workbook = MixedColumn();
 			Assert.Equal(2.73861, (double)Calculate(workbook, "=GEOMEAN(A1,A2,A5)"), 5);
 			Assert.Equal(0.125, (double)Calculate(workbook, "=VAR(A1,A2,A5)"), 10);
 			Assert.Equal(0.125, (double)Calculate(workbook, "=VAR(A1,A2,A3,A4,A5)"), 10);
@@ -296,6 +302,27 @@ namespace Cells.Tests
 			// Typed literals still count: TRUE as 1, "7" as 7.
 			Assert.Equal(1.08333, (double)Calculate(workbook, "=VAR(3,TRUE,2.5)"), 5);
 			Assert.Equal(6.5625, (double)Calculate(workbook, "=VAR(3,TRUE,\"7\",2.5)"), 10);
+		}
+
+		[Fact]
+		public void BooleanCellsMeetNoNumericCriterion()
+		{
+			Workbook workbook = MixedColumn();
+			Assert.Equal(2.0, Calculate(workbook, "=COUNTIF(A1:A5,\">2\")"));
+			Assert.Equal(2.0, Calculate(workbook, "=COUNTIFS(A1:A5,\">2\")"));
+			Assert.Equal(4.0, Calculate(workbook, "=COUNTIF(A1:A5,\"<>3\")"));
+			Assert.Equal(1.0, Calculate(workbook, "=COUNTIF(A1:A5,TRUE)"));
+		}
+
+		[Fact]
+		public void IfConditionTextOtherThanTrueOrFalseIsValueError()
+		{
+			Workbook workbook = MixedColumn();
+			Assert.Equal("#VALUE!", Calculate(workbook, "=IF(A4,1,2)"));
+			Assert.Equal("#VALUE!", Calculate(workbook, "=IF(A3,1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(A2,1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(\"TRUE\",1,2)"));
+			Assert.Equal(1.0, Calculate(workbook, "=IF(A5,1,2)"));
 		}
 	}
 }
