@@ -274,5 +274,22 @@ namespace Cells.Tests
 			Assert.Equal("=SUM([1]Sheet1!A1:B2)", cell.Formula);
 			Assert.Equal(5.0, cell.Value);
 		}
+
+		[Fact]
+		public void ModeTakesNumbersFromAllItsArguments()
+		{
+			Workbook workbook = new Workbook();
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["A1"].PutValue(3);
+			cells["A2"].PutValue(true);
+			cells["A3"].PutValue("7");
+			cells["A4"].PutValue("text");
+			cells["A5"].PutValue(2.5);
+			Assert.Equal(2.0, Calculate(workbook, "=MODE(1,2,2)"));
+			Assert.Equal(3.0, Calculate(workbook, "=MODE(A1:A5,3)"));
+			Assert.Equal(3.0, Calculate(workbook, "=MODE(A1,A1,A5)"));
+			// TRUE and "7" from cells are passed over, so nothing repeats.
+			Assert.Equal("#N/A", Calculate(workbook, "=MODE(A2,A2,A3,A3,1)"));
+		}
 	}
 }

@@ -893,8 +893,17 @@ internal partial class FormulaEvaluator
 
 	private object EvaluateDirectCalculation(FormulaNode node, Cell cell)
 	{
-		object value = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
-		return DirectCalculationFunction.Calculate(value);
+		ArrayList numbers = new ArrayList();
+		for (int i = 0; i < node.GetChildren().Count; i++)
+		{
+			FormulaNode child = (FormulaNode)node.GetChildren()[i];
+			object value = ValueConverter.ToTypedNumber(EvaluateNode(child, cell), child, Workbook.Settings.Date1904);
+			if ((value = ValueConverter.AddNumbers(numbers, value is Array ? value : new object[] { value }, cell, Workbook.Settings.Date1904)) is ErrorType)
+			{
+				return value;
+			}
+		}
+		return DirectCalculationFunction.Calculate(numbers.ToArray(typeof(double)));
 	}
 
 	/// <summary>
