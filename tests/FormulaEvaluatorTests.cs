@@ -324,5 +324,16 @@ namespace Cells.Tests
 			Assert.Equal(1.0, Calculate(workbook, "=IF(\"TRUE\",1,2)"));
 			Assert.Equal(1.0, Calculate(workbook, "=IF(A5,1,2)"));
 		}
+
+		[Fact]
+		public void ModeTakesNumbersFromAllItsArguments()
+		{
+			Workbook workbook = MixedColumn();
+			Assert.Equal(2.0, Calculate(workbook, "=MODE(1,2,2)"));
+			Assert.Equal(3.0, Calculate(workbook, "=MODE(A1:A5,3)"));
+			Assert.Equal(3.0, Calculate(workbook, "=MODE(A1,A1,A5)"));
+			// TRUE and "7" from cells are passed over, so nothing repeats.
+			Assert.Equal("#N/A", Calculate(workbook, "=MODE(A2,A2,A3,A3,1)"));
+		}
 	}
 }
