@@ -93,9 +93,9 @@ internal partial class FormulaEvaluator
 		{
 			FormulaNode child = (FormulaNode)node.GetChildren()[i];
 			object value = ValueConverter.ToTypedNumber(EvaluateNode(child, cell), child, Workbook.Settings.Date1904);
-			// MEDIAN passes over a boolean or text from a cell, as in a range; typed ones came
-			// converted.
-			if (value != null && !(node.GetLabel() == "MEDIAN" && (value is bool || value is string)))
+			// MEDIAN and MODE pass over a boolean or text from a cell, as in a range; typed ones
+			// came converted.
+			if (value != null && !((node.GetLabel() == "MEDIAN" || node.GetLabel() == "MODE") && (value is bool || value is string)))
 			{
 				// AddNumbers returns an ErrorType when an argument holds an error; any other
 				// return value is ignored.
@@ -114,6 +114,9 @@ internal partial class FormulaEvaluator
 		{
 		default:
 			return ErrorType.Name;
+		// MODE's numbers go back to EvaluateDirectCalculation.
+		case "MODE":
+			return values;
 		case "GCD":
 			return MathFunctions.GreatestCommonDivisorOfAll(values);
 		case "LCM":
@@ -895,17 +898,8 @@ internal partial class FormulaEvaluator
 
 	private object EvaluateDirectCalculation(FormulaNode node, Cell cell)
 	{
-		ArrayList numbers = new ArrayList();
-		for (int i = 0; i < node.GetChildren().Count; i++)
-		{
-			FormulaNode child = (FormulaNode)node.GetChildren()[i];
-			object value = ValueConverter.ToTypedNumber(EvaluateNode(child, cell), child, Workbook.Settings.Date1904);
-			if ((value = ValueConverter.AddNumbers(numbers, value is Array ? value : new object[] { value }, cell, Workbook.Settings.Date1904)) is ErrorType)
-			{
-				return value;
-			}
-		}
-		return DirectCalculationFunction.Calculate(numbers.ToArray(typeof(double)));
+		object value = EvaluateStatisticsByName(node, cell);
+		return DirectCalculationFunction.Calculate(value);
 	}
 
 	/// <summary>
