@@ -736,52 +736,6 @@ internal partial class FormulaEvaluator{
 						}
 						break;
 					}
-					case TypeCode.String:
-						// Text from a cell is ignored. Typed text (token 23) came converted
-						// above, to its number or to #VALUE!.
-						if (((FormulaNode)node.GetChildren()[i]).GetTokens() != null && ((FormulaNode)node.GetChildren()[i]).GetTokens()[0] == 23)
-						{
-							return ErrorType.Value;
-						}
-						break;
-					case TypeCode.Boolean:
-						if (((FormulaNode)node.GetChildren()[i]).GetTokens() != null)
-						{
-							// A boolean counts as 1 or 0 only when the argument's first token is
-							// one of the listed codes. Otherwise it is ignored.
-							switch (((FormulaNode)node.GetChildren()[i]).GetTokens()[0])
-							{
-							case 9:
-							case 10:
-							case 11:
-							case 12:
-							case 13:
-							case 14:
-							case 29:
-							case 33:
-							case 34:
-								// A true value raises the maximum to 1, or seeds it with 1. A
-								// false value raises a negative maximum to 0. A false as the first
-								// value leaves the maximum at its initial 0.
-								if ((bool)obj)
-								{
-									if (num < 1.0 || flag)
-									{
-										num = 1.0;
-									}
-								}
-								else if (num < 0.0)
-								{
-									num = 0.0;
-								}
-								if (flag)
-								{
-									flag = false;
-								}
-								break;
-							}
-						}
-						break;
 					}
 					// An array is taken as an array of rows. Only double elements count, and text,
 					// bool and null entries are skipped.
@@ -877,48 +831,6 @@ internal partial class FormulaEvaluator{
 						}
 						break;
 					}
-					case TypeCode.String:
-						if (((FormulaNode)node.GetChildren()[i]).GetTokens() != null && ((FormulaNode)node.GetChildren()[i]).GetTokens()[0] == 23)
-						{
-							return ErrorType.Value;
-						}
-						break;
-					case TypeCode.Boolean:
-						if (((FormulaNode)node.GetChildren()[i]).GetTokens() != null)
-						{
-							switch (((FormulaNode)node.GetChildren()[i]).GetTokens()[0])
-							{
-							case 9:
-							case 10:
-							case 11:
-							case 12:
-							case 13:
-							case 14:
-							case 29:
-							case 33:
-							case 34:
-								if ((bool)obj)
-								{
-									// This mirrors the maximum case. A true value lowers the
-									// minimum to 1, or seeds it with 1, and a false value lowers a
-									// positive minimum to 0.
-									if (num > 1.0 || flag)
-									{
-										num = 1.0;
-									}
-								}
-								else if (num > 0.0)
-								{
-									num = 0.0;
-								}
-								if (flag)
-								{
-									flag = false;
-								}
-								break;
-							}
-						}
-						break;
 					}
 					if (obj is Array)
 					{
