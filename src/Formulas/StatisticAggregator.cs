@@ -172,7 +172,8 @@ namespace Formulas
 							}
 							if (this.AcceptsDirectValues)
 							{
-								// Typed text is parsed and text from cells is not: text that is
+								// Text given as a value (typed, or a single cell in a value
+								// parameter) is parsed and text in a range is not: text that is
 								// not a number yields #VALUE! rather than being skipped.
 								NumberValue number = expression.GetNumberValue(context, isReference ? CalculationMode.StrictNumber : CalculationMode.ParseText);
 								if (number == null)
