@@ -92,38 +92,10 @@ namespace App.Calculation
 			}
 			else
 			{
-				days += (endDate.Month - startDate.Month) * 30 + endDate.Day - startDate.Day;
-				switch (startDate.Day)
+				days += (endDate.Month - startDate.Month) * 30 + endDate.Day - startDay;
+				if (startDate.Day == 31)
 				{
-					case 28:
-						{
-							if (!european && startDate.Month == 2)
-							{
-								int year = startDate.Year;
-								if (year != 1900 && !DateTime.IsLeapYear(startDate.Year))
-								{
-									days -= 2.0;
-								}
-							}
-							break;
-						}
-					case 29:
-						{
-							if (!european && startDate.Month == 2)
-							{
-								if (DateTime.IsLeapYear(startDate.Year))
-								{
-									days -= 1.0;
-								}
-							}
-							break;
-						}
-					default:
-						if (startDate.Day == 31)
-						{
-							days += 1.0;
-						}
-						break;
+					days += 1.0;
 				}
 				if (endDate.Day == 31)
 				{
