@@ -96,6 +96,7 @@ namespace Cells.Tests
 		[InlineData("=SUMPRODUCT(C1:C3,C1:C3)", "14")]
 		[InlineData("=SUMPRODUCT(ROW(C1:C3)*1)", "6")]
 		[InlineData("=SUMPRODUCT(1/COUNTIF(B1:B3,B1:B3))+SUMPRODUCT(SUMIF(C1:C3,C1:C3))+SUMPRODUCT(COUNTIFS(C1:C3,C1:C3))", "12")]
+		[InlineData("=SUMPRODUCT(SUMIF(C1:C3,C1:C3,C1:C3))", "6")]
 		[InlineData("=SLOPE(C1:C3,C1:C3)", "1")]
 		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
 		[InlineData("=MDETERM({1,2;3,4})", "-2")]

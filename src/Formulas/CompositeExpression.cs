@@ -448,21 +448,12 @@ namespace Formulas
 			case FunctionId.Concatenate:
 				return FunctionEvaluator2.EvaluateConcatenate(args, context);
 			case FunctionId.CountIf:
-			{
-				// The context hands one iterator out for each area, and a criterion taken cell by
-				// cell from the same area walks it: the range counted is walked through a copy.
-				ICellIterator counted = FormulaOperations.GetNodeAsRange(args[0], context);
-				return new CountAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }).Process(new ICellIterator[] { counted is RangeIteratorBase ? ((RangeIteratorBase)counted).Clone() : counted }, new bool[1]);
-			}
+				return new CountAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }).Process(new ICellIterator[] { FormulaOperations.GetNodeAsRange(args[0], context) }, new bool[1]);
 			case FunctionId.SumIf:
 			case FunctionId.AverageIf:
 			{
 				ICellIterator range = FormulaOperations.GetNodeAsRange(args[0], context);
-				// The context hands one iterator out for each area, so the range summed and tested
-				// is walked through a copy, as is the range tested where a criterion taken cell by
-				// cell walks the same area.
-				range = range is RangeIteratorBase ? ((RangeIteratorBase)range).Clone() : range;
-				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range is RangeIteratorBase ? ((RangeIteratorBase)range).Clone() : range;
+				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : range;
 				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, id == FunctionId.AverageIf).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
 			}
 			case FunctionId.CountIfs:
@@ -839,12 +830,6 @@ namespace Formulas
 			{
 				int index = i < first ? 0 : first + 2 * (i - first);
 				ranges[i] = FormulaOperations.GetNodeAsRange(args[index], context);
-				// The context hands one iterator out for each area, so each area is walked through
-				// a copy: it may be met again, or walked by a criterion taken cell by cell.
-				if (ranges[i] is RangeIteratorBase)
-				{
-					ranges[i] = ((RangeIteratorBase)ranges[i]).Clone();
-				}
 				if (i >= first)
 				{
 					criteria[i - first] = FormulaOperations.BuildCriteria(args[index + 1], context);

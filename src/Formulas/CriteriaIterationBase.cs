@@ -34,11 +34,17 @@ namespace Formulas
 		/// </summary>
 		public IExpression Process(ICellIterator[] iterators, bool[] required)
 		{
-			foreach (ICellIterator each in iterators)
+			for (int i = 0; i < iterators.Length; i++)
 			{
-				if (each != null)
+				// The context hands one iterator out for each area, so each area is walked through
+				// a copy: it may be met again, or walked by a criterion taken cell by cell.
+				if (iterators[i] is RangeIteratorBase)
 				{
-					each.Reset();
+					iterators[i] = ((RangeIteratorBase)iterators[i]).Clone();
+				}
+				if (iterators[i] != null)
+				{
+					iterators[i].Reset();
 				}
 			}
 			ICellIterator iterator = iterators[0];
