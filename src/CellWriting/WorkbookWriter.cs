@@ -386,7 +386,7 @@ namespace CellWriting
 					// A cell value rule without a comparison holds for no cell.
 					if ((condition.Type == FormatConditionType.CellValue && condition.Operator != OperatorType.None) || condition.Type == FormatConditionType.Expression)
 					{
-						rules.Add(new FormatConditionEntry(condition, rules.Count, i + 1, new DifferentialFormat(condition.GetDxfId() < 0 ? null : condition.Style, workbook)));
+						rules.Add(new FormatConditionEntry(condition, rules.Count, i + 1, new DifferentialFormat(condition.HasStyle ? condition.Style : null, workbook)));
 					}
 				}
 				if (areas.Count == 0 || rules.Count == 0)

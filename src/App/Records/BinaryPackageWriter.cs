@@ -264,7 +264,7 @@ namespace App.Records
 					FormatConditionCollection conditions = sheet.ConditionalFormattings[j];
 					for (int k = 0; k < conditions.Count; k++)
 					{
-						if (conditions[k].GetDxfId() >= 0)
+						if (conditions[k].HasStyle)
 						{
 							dxfs.Add(conditions[k].Style);
 						}

@@ -444,6 +444,17 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// Whether the rule carries a style, without making one as Style does.
+		/// </summary>
+		internal bool HasStyle
+		{
+			get
+			{
+				return this.style != null;
+			}
+		}
+
+		/// <summary>
 		/// The index of the rule's differential format: its position among the workbook's rules
 		/// that carry a style, sheet by sheet, -1 without one.
 		/// </summary>
