@@ -83,9 +83,8 @@ namespace CellWriting
 				lastRow = 65535;
 				lastColumn = 255;
 				this.checkStyleFlags = true;
-				// Style remapping is only worth doing when at least one style goes unused under
-				// the chosen style options.
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Excel) > 0);
+				// BuildIndexMap below leaves style remapping off when no style goes unused.
+				this.remapStyles = true;
 				break;
 			case Aspose.Cells.SaveFormat.Xlsx:
 			case Aspose.Cells.SaveFormat.Xlsm:
@@ -93,7 +92,7 @@ namespace CellWriting
 			case Aspose.Cells.SaveFormat.Xltm:
 			case Aspose.Cells.SaveFormat.Xlsb:
 				this.checkStyleFlags = true;
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Excel) > 0);
+				this.remapStyles = true;
 				break;
 			case Aspose.Cells.SaveFormat.CSV:
 			case Aspose.Cells.SaveFormat.TabDelimited:
@@ -110,7 +109,7 @@ namespace CellWriting
 			case Aspose.Cells.SaveFormat.Html:
 			case Aspose.Cells.SaveFormat.MHtml:
 				this.compactStrings = false;
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Html) > 0);
+				this.remapStyles = true;
 				break;
 			default:
 				this.remapStyles = true;

@@ -53,13 +53,5 @@ namespace Aspose.Cells
 		{
 			return int.MaxValue;
 		}
-
-		/// <summary>
-		/// The most styles a saved workbook keeps: the record limit of the format.
-		/// </summary>
-		internal int GetStyleOptions()
-		{
-			return this.GetRecordLimit();
-		}
 	}
 }

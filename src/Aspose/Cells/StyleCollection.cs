@@ -49,24 +49,6 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// How many entries past the 16 built-in ones no cell, row or column uses; every format
-		/// (whatever its style limit) keeps the built-in entries and drops these.
-		/// </summary>
-		internal int CountUnused(int limit, App.Formatting.Tokens.FormatOption format)
-		{
-			bool[] used = this.MarkUsed();
-			int count = 0;
-			for (int i = 16; i < used.Length; i++)
-			{
-				if (!used[i])
-				{
-					count++;
-				}
-			}
-			return count;
-		}
-
-		/// <summary>
 		/// Drops the entries no cell, row or column uses and gives each old index its new one.
 		/// Element 0 holds the highest index that stays as it is; null when nothing is dropped.
 		/// </summary>
