@@ -553,7 +553,6 @@ namespace CellWriting
 						{
 							this.AddFlags(this.styleIndex);
 						}
-						Aspose.Cells.Style style = this.styles[this.styleIndex];
 						TextValue stringValue = this.sharedStrings.GetOrAdd(Aspose.Cells.Cell.GetStringValue(this.cells, this.currentRow, plainValue));
 						if (stringValue.Index < this.stringUseCounts.Length)
 						{
