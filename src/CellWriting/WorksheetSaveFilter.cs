@@ -200,6 +200,17 @@ namespace CellWriting
 		}
 
 		/// <summary>
+		/// Whether BuildFlagMap may move cells' style indexes or shared-string entries.
+		/// </summary>
+		internal bool Renumbers
+		{
+			get
+			{
+				return this.compactStrings || this.remapStyles;
+			}
+		}
+
+		/// <summary>
 		/// Returns null when no sheet needs primary or secondary flags, and also when every pass is
 		/// off.
 		/// </summary>

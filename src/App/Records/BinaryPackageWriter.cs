@@ -52,8 +52,12 @@ namespace App.Records
 
 		internal void Write()
 		{
-			new CellWriting.WorksheetSaveFilter(this.workbook, new XlsbSaveOptions(null)).BuildFlagMap();
-			Class2034.ReloadCells(this.workbook);
+			CellWriting.WorksheetSaveFilter filter = new CellWriting.WorksheetSaveFilter(this.workbook, new XlsbSaveOptions(null));
+			filter.BuildFlagMap();
+			if (filter.Renumbers)
+			{
+				Class2034.ReloadCells(this.workbook);
+			}
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			// The comments parts come before the styles part, which lists the fonts of their runs.
 			MemoryStream[] commentParts = new MemoryStream[sheets.Count];

@@ -51,8 +51,12 @@ namespace App.Records
 		internal void Write()
 		{
 			PackRichText();
-			new CellWriting.WorksheetSaveFilter(this.workbook, this.saveOptions).BuildFlagMap();
-			ReloadCells(this.workbook);
+			CellWriting.WorksheetSaveFilter filter = new CellWriting.WorksheetSaveFilter(this.workbook, this.saveOptions);
+			filter.BuildFlagMap();
+			if (filter.Renumbers)
+			{
+				ReloadCells(this.workbook);
+			}
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			bool connections = this.workbook.DataConnections.Count > 0;
 			// The archive is made in memory, so a stream that cannot seek takes it whole.
