@@ -28,8 +28,7 @@ namespace Biff8Records
 				flags = flags & ~0x50000u | 0x20000000;
 				pattern = new byte[4];
 				pattern[1] = 1 << 2;
-				System.Drawing.Color fill = style.ForegroundColor;
-				int color = fill.IsEmpty ? 65 : workbook.Worksheets.GetPalette().GetNearestIndex(fill.B << 16 | fill.G << 8 | fill.R);
+				int color = CellWriting.WorkbookWriter.GetColorIndex(workbook, style.ForegroundColor, 65);
 				Array.Copy(BitConverter.GetBytes((ushort)(64 | color << 7)), 0, pattern, 2, 2);
 			}
 			if (font != null)

@@ -809,7 +809,7 @@ namespace CellWriting
 			// The fill pattern, then its colours; 64 and 65 are the system foreground and
 			// background.
 			xf[17] = (byte)((style.Pattern == BackgroundType.Solid ? 1 : 0) << 2);
-			int colors = GetColorIndex(style.ForegroundColor, 64) | GetColorIndex(style.BackgroundColor, 65) << 7;
+			int colors = GetColorIndex(workbook, style.ForegroundColor, 64) | GetColorIndex(workbook, style.BackgroundColor, 65) << 7;
 			Array.Copy(BitConverter.GetBytes((ushort)colors), 0, xf, 18, 2);
 			return xf;
 		}
@@ -835,7 +835,7 @@ namespace CellWriting
 		/// <summary>
 		/// The palette index nearest a colour; an empty colour is the automatic one.
 		/// </summary>
-		private int GetColorIndex(System.Drawing.Color color, int automatic)
+		internal static int GetColorIndex(Workbook workbook, System.Drawing.Color color, int automatic)
 		{
 			if (color.IsEmpty)
 			{
