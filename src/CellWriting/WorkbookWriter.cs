@@ -333,10 +333,8 @@ namespace CellWriting
 			for (int i = 0; i < merged.Count; i++)
 			{
 				CellArea area = merged[i];
-				if (area.StartRow < MaxRows && area.StartColumn < MaxColumns)
+				if (CutArea(ref area))
 				{
-					area.EndRow = Math.Min(area.EndRow, MaxRows - 1);
-					area.EndColumn = Math.Min(area.EndColumn, MaxColumns - 1);
 					areas.Add(area);
 				}
 			}
@@ -347,14 +345,35 @@ namespace CellWriting
 				Array.Copy(BitConverter.GetBytes((ushort)count), 0, data, 0, 2);
 				for (int i = 0; i < count; i++)
 				{
-					CellArea area = (CellArea)areas[first + i];
-					Array.Copy(BitConverter.GetBytes((ushort)area.StartRow), 0, data, 2 + i * 8, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)area.EndRow), 0, data, 4 + i * 8, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)area.StartColumn), 0, data, 6 + i * 8, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)area.EndColumn), 0, data, 8 + i * 8, 2);
+					WriteArea(data, 2 + i * 8, (CellArea)areas[first + i]);
 				}
 				WriteRecord(writer, 229, data);
 			}
+		}
+
+		/// <summary>
+		/// Cuts area at the sheet's limits; false when it starts past them.
+		/// </summary>
+		private static bool CutArea(ref CellArea area)
+		{
+			if (area.StartRow >= MaxRows || area.StartColumn >= MaxColumns)
+			{
+				return false;
+			}
+			area.EndRow = Math.Min(area.EndRow, MaxRows - 1);
+			area.EndColumn = Math.Min(area.EndColumn, MaxColumns - 1);
+			return true;
+		}
+
+		/// <summary>
+		/// The first row, last row, first column and last column of area, as ushorts at offset.
+		/// </summary>
+		private static void WriteArea(byte[] data, int offset, CellArea area)
+		{
+			Array.Copy(BitConverter.GetBytes((ushort)area.StartRow), 0, data, offset, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)area.EndRow), 0, data, offset + 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)area.StartColumn), 0, data, offset + 4, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)area.EndColumn), 0, data, offset + 6, 2);
 		}
 
 		/// <summary>
@@ -372,11 +391,11 @@ namespace CellWriting
 				int[] bounds = new int[] { MaxRows, 0, MaxColumns, 0 };
 				foreach (CellArea area in conditions.AreaList)
 				{
-					if (area.StartRow < MaxRows && area.StartColumn < MaxColumns)
+					CellArea cut = area;
+					if (CutArea(ref cut))
 					{
-						int[] cut = new int[] { area.StartRow, Math.Min(area.EndRow, MaxRows - 1), area.StartColumn, Math.Min(area.EndColumn, MaxColumns - 1) };
 						areas.Add(cut);
-						bounds = new int[] { Math.Min(bounds[0], cut[0]), Math.Max(bounds[1], cut[1]), Math.Min(bounds[2], cut[2]), Math.Max(bounds[3], cut[3]) };
+						bounds = new int[] { Math.Min(bounds[0], cut.StartRow), Math.Max(bounds[1], cut.EndRow), Math.Min(bounds[2], cut.StartColumn), Math.Max(bounds[3], cut.EndColumn) };
 					}
 				}
 				ArrayList rules = new ArrayList();
@@ -403,10 +422,7 @@ namespace CellWriting
 				Array.Copy(BitConverter.GetBytes((ushort)areas.Count), 0, data, 12, 2);
 				for (int a = 0; a < areas.Count; a++)
 				{
-					for (int k = 0; k < 4; k++)
-					{
-						Array.Copy(BitConverter.GetBytes((ushort)((int[])areas[a])[k]), 0, data, 14 + a * 8 + k * 2, 2);
-					}
+					WriteArea(data, 14 + a * 8, (CellArea)areas[a]);
 				}
 				WriteRecord(writer, 432, data);
 				foreach (FormatConditionEntry entry in rules)
