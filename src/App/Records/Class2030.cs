@@ -28,7 +28,7 @@ namespace App.Records
 		/// <summary>
 		/// The custom number formats, ids 164 on.
 		/// </summary>
-		internal ArrayList Formats = new ArrayList();
+		internal ArrayList Formats;
 
 		/// <summary>
 		/// The first style of each solid fill, fills 2 on (0 and 1 are the two the format requires).
@@ -44,6 +44,7 @@ namespace App.Records
 			this.FontIds = new int[styles.Count];
 			this.FillIds = new int[styles.Count];
 			ArrayList colors = new ArrayList();
+			this.Formats = styles.GetCustomFormats();
 			for (int i = 0; i < styles.Count; i++)
 			{
 				Style style = styles[i];
@@ -52,10 +53,6 @@ namespace App.Records
 				this.FormatIds[i] = style.Number;
 				if (style.Custom != null)
 				{
-					if (!this.Formats.Contains(style.Custom))
-					{
-						this.Formats.Add(style.Custom);
-					}
 					this.FormatIds[i] = 164 + this.Formats.IndexOf(style.Custom);
 				}
 				if (style.Pattern == BackgroundType.Solid)

@@ -346,15 +346,7 @@ namespace Aspose.Cells
 			{
 				return this.number;
 			}
-			System.Collections.ArrayList codes = new System.Collections.ArrayList();
-			StyleCollection styles = this.worksheets.Workbook.GetStyles();
-			for (int i = 0; i < styles.Count; i++)
-			{
-				if (styles[i].custom != null && !codes.Contains(styles[i].custom))
-				{
-					codes.Add(styles[i].custom);
-				}
-			}
+			System.Collections.ArrayList codes = this.worksheets.Workbook.GetStyles().GetCustomFormats();
 			int index = codes.IndexOf(this.custom);
 			return 164 + (index < 0 ? codes.Count : index);
 		}

@@ -49,6 +49,23 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
+		/// The entries' custom number format codes, each once, in the order of first use; the
+		/// styles part numbers them from 164 in this order.
+		/// </summary>
+		internal System.Collections.ArrayList GetCustomFormats()
+		{
+			System.Collections.ArrayList codes = new System.Collections.ArrayList();
+			for (int i = 0; i < this.styles.Count; i++)
+			{
+				if (this.styles[i].Custom != null && !codes.Contains(this.styles[i].Custom))
+				{
+					codes.Add(this.styles[i].Custom);
+				}
+			}
+			return codes;
+		}
+
+		/// <summary>
 		/// Drops the entries no cell, row or column uses and gives each old index its new one.
 		/// Element 0 holds the highest index that stays as it is; null when nothing is dropped.
 		/// </summary>
