@@ -83,9 +83,8 @@ namespace CellWriting
 				lastRow = 65535;
 				lastColumn = 255;
 				this.checkStyleFlags = true;
-				// Style remapping is only worth doing when at least one style goes unused under
-				// the chosen style options.
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Excel) > 0);
+				// BuildIndexMap below leaves style remapping off when no style goes unused.
+				this.remapStyles = true;
 				break;
 			case Aspose.Cells.SaveFormat.Xlsx:
 			case Aspose.Cells.SaveFormat.Xlsm:
@@ -93,7 +92,7 @@ namespace CellWriting
 			case Aspose.Cells.SaveFormat.Xltm:
 			case Aspose.Cells.SaveFormat.Xlsb:
 				this.checkStyleFlags = true;
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Excel) > 0);
+				this.remapStyles = true;
 				break;
 			case Aspose.Cells.SaveFormat.CSV:
 			case Aspose.Cells.SaveFormat.TabDelimited:
@@ -110,7 +109,7 @@ namespace CellWriting
 			case Aspose.Cells.SaveFormat.Html:
 			case Aspose.Cells.SaveFormat.MHtml:
 				this.compactStrings = false;
-				this.remapStyles = (this.styles.CountUnused(saveOptions.GetStyleOptions(), FormatOption.Html) > 0);
+				this.remapStyles = true;
 				break;
 			default:
 				this.remapStyles = true;
@@ -198,6 +197,17 @@ namespace CellWriting
 			this.position = position;
 			this.ProcessCell();
 			return false;
+		}
+
+		/// <summary>
+		/// Whether BuildFlagMap may move cells' style indexes or shared-string entries.
+		/// </summary>
+		internal bool Renumbers
+		{
+			get
+			{
+				return this.compactStrings || this.remapStyles;
+			}
 		}
 
 		/// <summary>
@@ -554,7 +564,6 @@ namespace CellWriting
 						{
 							this.AddFlags(this.styleIndex);
 						}
-						Aspose.Cells.Style style = this.styles[this.styleIndex];
 						TextValue stringValue = this.sharedStrings.GetOrAdd(Aspose.Cells.Cell.GetStringValue(this.cells, this.currentRow, plainValue));
 						if (stringValue.Index < this.stringUseCounts.Length)
 						{

@@ -49,21 +49,20 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// How many entries past the 16 built-in ones no cell, row or column uses; every format
-		/// (whatever its style limit) keeps the built-in entries and drops these.
+		/// The entries' custom number format codes, each once, in the order of first use; the
+		/// styles part numbers them from 164 in this order.
 		/// </summary>
-		internal int CountUnused(int limit, App.Formatting.Tokens.FormatOption format)
+		internal System.Collections.ArrayList GetCustomFormats()
 		{
-			bool[] used = this.MarkUsed();
-			int count = 0;
-			for (int i = 16; i < used.Length; i++)
+			System.Collections.ArrayList codes = new System.Collections.ArrayList();
+			for (int i = 0; i < this.styles.Count; i++)
 			{
-				if (!used[i])
+				if (this.styles[i].Custom != null && !codes.Contains(this.styles[i].Custom))
 				{
-					count++;
+					codes.Add(this.styles[i].Custom);
 				}
 			}
-			return count;
+			return codes;
 		}
 
 		/// <summary>
