@@ -747,21 +747,19 @@ namespace ShapeExport
 				element.Fill.method_1(false);
 				// Without a style there is nothing to derive an automatic fill from, so the shape
 				// is treated as unfilled.
-				if (shape.Style == null)
+				LineStyleSet style = shape.Style;
+				if (style == null)
 				{
 					element.Fill.method_1(true);
 					element.Fill.method_4(null);
 					break;
 				}
-				if (shape.Style.Secondary != null)
+				// A colour is taken from the style only when its name parses to a nonzero
+				// integer. Otherwise the fill keeps its existing colour.
+				if (Convert.ToInt32(style.Secondary.Name) != 0)
 				{
-					// A colour is taken from the style only when its name parses to a nonzero
-					// integer. Otherwise the fill keeps its existing colour.
-					if (Convert.ToInt32(shape.Style.Secondary.Name) != 0)
-					{
-						System.Drawing.Color styleColor = shape.Style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
-						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
-					}
+					System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
+					element.Fill.method_3(ApplyTransparency(0.0, styleColor));
 				}
 				element.Fill.method_4(null);
 				break;
