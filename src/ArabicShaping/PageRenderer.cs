@@ -97,8 +97,8 @@ namespace ArabicShaping
 			ArrayList starts = new ArrayList();
 			starts.Add(0);
 			float used = 0f;
-			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, last + 1);
-			App.Layout.IRowHeightProvider heights = new App.Layout.RowHeightProvider(cells, cells.Rows);
+			App.Layout.IColumnWidthProvider columns = rows ? null : new App.Layout.ColumnWidthProvider(cells, last + 1);
+			App.Layout.IRowHeightProvider heights = rows ? new App.Layout.RowHeightProvider(cells, cells.Rows) : null;
 			for (int i = 0; i <= last; i++)
 			{
 				float size = rows ? heights.GetRowHeightPixel(i) : columns.GetColumnWidthPixel(i);
