@@ -554,7 +554,7 @@ namespace App.Shapes
 		/// </summary>
 		internal float GetColumnWidth(int startColumn, int startOffset, int endColumn, int endOffset)
 		{
-			int columns = (endColumn > startColumn) ? new App.Layout.ColumnWidthProvider(this.worksheet.Cells, endColumn).GetColumnWidthPixel(startColumn, endColumn - 1) : 0;
+			int columns = (endColumn > startColumn) ? new App.Layout.CachedColumnWidthProvider(this.worksheet.Cells, endColumn).GetColumnWidthPixel(startColumn, endColumn - 1) : 0;
 			return (float)(endOffset - startOffset + columns);
 		}
 

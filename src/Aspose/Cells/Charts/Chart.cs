@@ -153,7 +153,7 @@ namespace Aspose.Cells.Charts
 			get
 			{
 				Cells cells = this.worksheet.Cells;
-				App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, this.lowerRightColumn);
+				App.Layout.IColumnWidthProvider columns = new App.Layout.CachedColumnWidthProvider(cells, this.lowerRightColumn);
 				int x = (this.upperLeftColumn > 0) ? columns.GetColumnWidthPixel(0, this.upperLeftColumn - 1) : 0;
 				App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
 				int y = (this.upperLeftRow > 0) ? rows.GetRowHeightPixel(0, this.upperLeftRow - 1) : 0;

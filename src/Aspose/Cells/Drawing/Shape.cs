@@ -493,7 +493,7 @@ namespace Aspose.Cells.Drawing
 		private void SetLowerRight(int x, int y)
 		{
 			int[] position = new int[] { 0, 0, x };
-			new App.Layout.ColumnWidthProvider(this.method_30().Cells, 16384).SetColumnWidths(position);
+			new App.Layout.CachedColumnWidthProvider(this.method_30().Cells, 16384).SetColumnWidths(position);
 			int[] rowPosition = new int[] { 0, 0, y };
 			new App.Layout.RowHeightProvider(this.method_30().Cells, this.method_30().Cells.Rows).ApplyRowHeights(rowPosition);
 			this.lowerRightColumn = position[0];
@@ -747,7 +747,7 @@ namespace Aspose.Cells.Drawing
 
 		private int ColumnStart(int column)
 		{
-			return (column > 0) ? new App.Layout.ColumnWidthProvider(this.method_30().Cells, column).GetColumnWidthPixel(0, column - 1) : 0;
+			return (column > 0) ? new App.Layout.CachedColumnWidthProvider(this.method_30().Cells, column).GetColumnWidthPixel(0, column - 1) : 0;
 		}
 
 		private int RowStart(int row)
