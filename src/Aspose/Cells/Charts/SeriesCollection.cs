@@ -40,21 +40,11 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		public int Add(string area, bool isVertical)
 		{
-			int colon = area.IndexOf(':');
 			int firstRow;
 			int firstColumn;
 			int lastRow;
 			int lastColumn;
-			CellsHelper.CellNameToIndex(colon < 0 ? area : area.Substring(0, colon), out firstRow, out firstColumn);
-			if (colon < 0)
-			{
-				lastRow = firstRow;
-				lastColumn = firstColumn;
-			}
-			else
-			{
-				CellsHelper.CellNameToIndex(area.Substring(colon + 1), out lastRow, out lastColumn);
-			}
+			Chart.smethod_3(area, out firstRow, out firstColumn, out lastRow, out lastColumn);
 			int first = this.series.Count;
 			int count = isVertical ? lastColumn - firstColumn + 1 : lastRow - firstRow + 1;
 			for (int i = 0; i < count; i++)
