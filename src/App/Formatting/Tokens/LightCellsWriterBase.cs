@@ -27,6 +27,12 @@ namespace App.Formatting.Tokens
 
 		private int usedStyles;
 
+		/// <summary>
+		/// The table the light rows of a ReadRows pass take their row data from: it holds the row
+		/// being written, and is cleared for each row.
+		/// </summary>
+		private RowStore rowTable;
+
 		internal LightCellsWriterBase(LightCellsDataProvider dataProvider)
 		{
 			this.dataProvider = dataProvider;
@@ -47,6 +53,7 @@ namespace App.Formatting.Tokens
 		internal IEnumerable ReadRows(Cells cells)
 		{
 			this.worksheetCollection_0 = cells.GetWorksheets();
+			this.rowTable = new ArrayRowTable(1, 0, this.worksheetCollection_0.class1755_0, cells.class977_0);
 			int lastRow = -1;
 			for (int rowIndex = this.dataProvider.NextRow(); rowIndex > -1; rowIndex = this.dataProvider.NextRow())
 			{
@@ -79,12 +86,13 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
-		/// The row data of a light row: the one row of a table of its own, which keeps no cells.
+		/// The row data of a light row: a new row, which keeps no cells, in place of the last one
+		/// in the pass's table. The last row's cells are written before the next row comes.
 		/// </summary>
-		internal RowData CreateRowData(Cells cells)
+		internal RowData CreateRowData()
 		{
-			RowStore table = new ArrayRowTable(1, 0, cells.GetWorksheets().class1755_0, cells.class977_0);
-			return table.GetRow(table.InsertRow(0, new CellFormat(), 0));
+			this.rowTable.Remove(0, this.rowTable.Count);
+			return this.rowTable.GetRow(this.rowTable.InsertRow(0, new CellFormat(), 0));
 		}
 
 		/// <summary>

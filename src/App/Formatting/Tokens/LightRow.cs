@@ -5,7 +5,7 @@ namespace App.Formatting.Tokens
 	internal class LightRow : Row
 	{
 		private LightCellsWriterBase lightCellsWriter;
-		internal LightRow(Cells cells, RowCollection rows, LightCellsWriterBase writer) : base(cells, rows, writer.CreateRowData(cells), false)
+		internal LightRow(Cells cells, RowCollection rows, LightCellsWriterBase writer) : base(cells, rows, writer.CreateRowData(), false)
 		{
 			lightCellsWriter = writer;
 		}
