@@ -67,13 +67,7 @@ namespace Cells.Tests
 		[Fact]
 		public void BooleansAndTextInCellsArePassedOverByPlainFunctionsAndCountedByTheAFunctions()
 		{
-			Workbook workbook = new Workbook();
-			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
-			cells["A1"].PutValue(3);
-			cells["A2"].PutValue(true);
-			cells["A3"].PutValue("7");
-			cells["A4"].PutValue("text");
-			cells["A5"].PutValue(2.5);
+			Workbook workbook = MixedColumn();
 			Assert.Equal(3.0, Calculate(workbook, "=SUM(A1,A2,A3)"));
 			Assert.Equal(5.5, Calculate(workbook, "=SUM(A1:A5)"));
 			Assert.Equal(3.0, Calculate(workbook, "=AVERAGE(A1,A2,A3)"));
