@@ -176,13 +176,7 @@ namespace Cells.Tests
 			{
 				using (Bitmap bitmap = DrawPng(MakeChart(types[k], 1, 3, 2)))
 				{
-					for (int x = 0; x < bitmap.Width; x++)
-					{
-						for (int y = 0; y < bitmap.Height; y++)
-						{
-							counts[k] += bitmap.GetPixel(x, y).ToArgb() == First.ToArgb() ? 1 : 0;
-						}
-					}
+					counts[k] = CountColor(bitmap, First);
 				}
 			}
 			Assert.True(counts[1] > counts[0] + 60, counts[0] + " " + counts[1]);
@@ -304,16 +298,14 @@ namespace Cells.Tests
 		private static Chart MakeSeriesChart(ChartType type, int seriesCount)
 		{
 			double[][] columns = { new double[] { 4, 9, 2, 7 }, new double[] { 3, 1, 5, 2 }, new double[] { 5, 6, 1, 8 } };
-			Workbook workbook = new Workbook();
-			Worksheet sheet = workbook.Worksheets[0];
+			Chart chart = MakeChart(type);
 			for (int column = 0; column < seriesCount; column++)
 			{
 				for (int row = 0; row < 4; row++)
 				{
-					sheet.Cells[row, column].PutValue(columns[column][row]);
+					chart.Worksheet.Cells[row, column].PutValue(columns[column][row]);
 				}
 			}
-			Chart chart = sheet.Charts[sheet.Charts.Add(type, 1, 4, 16, 11)];
 			chart.NSeries.Add("A1:" + (char)('A' + seriesCount - 1) + "4", true);
 			return chart;
 		}
