@@ -157,9 +157,7 @@ namespace Cells.Tests
 		[Fact]
 		public void PlainTextFallsBackToThePathExtension()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "fileformat-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				string csv = Path.Combine(folder, "data.csv");
 				string txt = Path.Combine(folder, "data.TXT");
@@ -173,11 +171,7 @@ namespace Cells.Tests
 				Assert.Equal(FileFormatType.TabDelimited, FileFormatUtil.DetectFileFormat(txt).FileFormatType);
 				Assert.Equal(LoadFormat.TabDelimited, FileFormatUtil.DetectFileFormat(txt).LoadFormat);
 				Assert.Equal(FileFormatType.Unknown, FileFormatUtil.DetectFileFormat(other).FileFormatType);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]

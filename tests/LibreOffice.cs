@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using Xunit;
 
 namespace Cells.Tests
@@ -26,6 +28,34 @@ namespace Cells.Tests
 				Assert.True(process.WaitForExit(180000));
 			}
 			return Path.Combine(folder, Path.GetFileNameWithoutExtension(path) + "." + format);
+		}
+
+		/// <summary>
+		/// Converts the file at path to xlsx in the folder and returns the text of each part named.
+		/// </summary>
+		internal static string[] ReadXlsxParts(string path, string folder, params string[] parts)
+		{
+			using (ZipArchive archive = ZipFile.OpenRead(Convert(path, folder, "xlsx")))
+			{
+				return Array.ConvertAll(parts, part => new StreamReader(archive.GetEntry(part).Open()).ReadToEnd());
+			}
+		}
+
+		/// <summary>
+		/// Runs the test in a folder of its own, deleted afterwards.
+		/// </summary>
+		internal static void InTempFolder(Action<string> test)
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				test(folder);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
 		}
 	}
 }

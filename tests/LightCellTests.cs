@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Aspose.Cells;
 using Xunit;
@@ -67,9 +66,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LightCellAndRowStylesReachTheFile()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "lightcells-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				int styles = workbook.GetStyles().Count;
@@ -83,11 +80,7 @@ namespace Cells.Tests
 				// The cell's and the row's styles take one entry of the style table, the row's
 				// serving again for the cell's.
 				Assert.Equal(styles + 1, workbook.GetStyles().Count);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 	}
 }

@@ -74,9 +74,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheSavedXls()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "records-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				workbook.Worksheets[0].Cells["A1"].PutValue(1);
@@ -87,11 +85,7 @@ namespace Cells.Tests
 				LibreOffice.Convert(path, folder, "csv");
 				// The formula is calculated when the file is opened.
 				Assert.Equal(new string[] { "1", "abc", "2" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]

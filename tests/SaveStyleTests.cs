@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
@@ -39,9 +38,8 @@ namespace Cells.Tests
 		/// </summary>
 		private static string[] SaveAndRead(Workbook workbook, SaveFormat format, string extension)
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "savestyle-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			string[] result = null;
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				string path = Path.Combine(folder, "styled." + extension);
 				workbook.Save(path, format);
@@ -50,16 +48,9 @@ namespace Cells.Tests
 				string csv = File.ReadAllText(Path.Combine(folder, "styled.csv")).Trim();
 				string copy = Path.Combine(folder, "copy");
 				Directory.CreateDirectory(copy);
-				using (ZipArchive archive = ZipFile.OpenRead(LibreOffice.Convert(path, copy, "xlsx")))
-				using (StreamReader reader = new StreamReader(archive.GetEntry("xl/styles.xml").Open()))
-				{
-					return new string[] { csv, reader.ReadToEnd() };
-				}
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+				result = new string[] { csv, LibreOffice.ReadXlsxParts(path, copy, "xl/styles.xml")[0] };
+			});
+			return result;
 		}
 
 		[Theory]

@@ -47,9 +47,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheVbaModule()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "vba-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				workbook.AddVbaModule("Module1", "Sub Hello()\r\n    MsgBox \"Hello\"\r\nEnd Sub\r\n");
@@ -65,11 +63,7 @@ namespace Cells.Tests
 						Assert.Contains("Sub Hello()\n    MsgBox &quot;Hello&quot;\nEnd Sub", reader.ReadToEnd().Replace("\r\n", "\n"));
 					}
 				}
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
@@ -197,9 +191,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsThePivotTable()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "pivot-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = NewSales();
 				PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Amounts")];
@@ -211,11 +203,7 @@ namespace Cells.Tests
 				Assert.Contains("table:source-field-name=\"Name\" table:orientation=\"row\"", content);
 				Assert.Contains("table:data-pilot-member table:name=\"Bob\"", content);
 				Assert.Contains("table:source-field-name=\"Amount\" table:orientation=\"data\" table:used-hierarchy=\"-1\" table:function=\"sum\"", content);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using Aspose.Cells;
 using ns63;
 using Xunit;
@@ -13,9 +12,7 @@ namespace Cells.Tests
 		[Fact]
 		public void DefinedNameFormulaIsReadByLibreOffice()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsrec-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				NameCollection names = workbook.Worksheets.Names;
@@ -26,11 +23,7 @@ namespace Cells.Tests
 				workbook.Save(path, SaveFormat.Excel97To2003);
 				LibreOffice.Convert(path, folder, "csv");
 				Assert.Equal("21,42", File.ReadAllText(Path.Combine(folder, "names.csv")).Trim());
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
@@ -82,9 +75,7 @@ namespace Cells.Tests
 		[Fact]
 		public void ConditionalFormatsAreReadBackByLibreOffice()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlscf-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -101,22 +92,13 @@ namespace Cells.Tests
 				conditions.AddCondition(FormatConditionType.ColorScale);
 				string path = Path.Combine(folder, "cf.xls");
 				workbook.Save(path, SaveFormat.Excel97To2003);
-				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
-				string xml;
-				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
-				{
-					xml = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd() + new StreamReader(zip.GetEntry("xl/styles.xml").Open()).ReadToEnd();
-				}
+				string xml = string.Concat(LibreOffice.ReadXlsxParts(path, folder, "xl/worksheets/sheet1.xml", "xl/styles.xml"));
 				// The areas, then the rules in their order, the expression's references read from A2.
 				Assert.Matches("<conditionalFormatting sqref=\"A2:B4\"><cfRule type=\"cellIs\"[^>]* operator=\"between\"[^>]*><formula>2</formula><formula>10</formula></cfRule><cfRule type=\"expression\"[^>]*><formula>\\$B2&gt;A2</formula></cfRule></conditionalFormatting>", xml);
 				// The fill is yellow; the font bold and red.
 				Assert.Contains("<dxf><fill><patternFill><bgColor rgb=\"FFFFFF00\"/></patternFill></fill></dxf>", xml);
 				Assert.Matches("<dxf><font><b val=\"1\"/>.*<color rgb=\"FFFF0000\"/></font></dxf>", xml);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
@@ -148,9 +130,7 @@ namespace Cells.Tests
 		[Fact]
 		public void HeaderAndFooterAreReadByLibreOffice()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlshf-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				PageSetup pageSetup = workbook.Worksheets[0].PageSetup;
@@ -159,14 +139,9 @@ namespace Cells.Tests
 				workbook.Worksheets.Add("Sheet2");
 				string path = Path.Combine(folder, "hf.xls");
 				workbook.Save(path, SaveFormat.Excel97To2003);
-				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
-				string first;
-				string second;
-				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
-				{
-					first = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
-					second = new StreamReader(zip.GetEntry("xl/worksheets/sheet2.xml").Open()).ReadToEnd();
-				}
+				string[] sheets = LibreOffice.ReadXlsxParts(path, folder, "xl/worksheets/sheet1.xml", "xl/worksheets/sheet2.xml");
+				string first = sheets[0];
+				string second = sheets[1];
 				// The centre header and the left footer keep their codes (LibreOffice adds a font
 				// code after the section's); the second sheet has neither record, so neither text.
 				Assert.Matches("<oddHeader>&amp;C[^<]*Sales &amp;A</oddHeader><oddFooter>&amp;L[^<]*Page &amp;P</oddFooter>", first);
@@ -174,19 +149,13 @@ namespace Cells.Tests
 				byte[] stream = SaveWorkbookStream(workbook);
 				Assert.Single(FindRecords(stream, 0x14));
 				Assert.Single(FindRecords(stream, 0x15));
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
 		public void EvenPageHeaderGoesIntoOneHeaderFooterRecordAndLibreOfficeStillOpensTheFile()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlshfe-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				PageSetup pageSetup = workbook.Worksheets[0].PageSetup;
@@ -205,20 +174,11 @@ namespace Cells.Tests
 				Assert.Equal(41 + 12, record.Length);
 				string path = Path.Combine(folder, "even.xls");
 				workbook.Save(path, SaveFormat.Excel97To2003);
-				string xlsx = LibreOffice.Convert(path, folder, "xlsx");
-				string first;
-				using (ZipArchive zip = ZipFile.OpenRead(xlsx))
-				{
-					first = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
-				}
+				string first = LibreOffice.ReadXlsxParts(path, folder, "xl/worksheets/sheet1.xml")[0];
 				// LibreOffice skips the record (it keeps no even-page texts from an .xls) and reads
 				// the rest of the sheet.
 				Assert.Matches("<oddHeader>&amp;C[^<]*Odd</oddHeader>", first);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		private static byte[] SaveWorkbookStream(Workbook workbook)

@@ -64,23 +64,6 @@ namespace Cells.Tests
 		}
 	
 
-		/// <summary>
-		/// Runs the test in a folder of its own, deleted afterwards.
-		/// </summary>
-		private static void InTempFolder(Action<string> test)
-		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsb-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
-			{
-				test(folder);
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
-		}
-
 		private static MemoryStream SaveXlsb(Workbook workbook)
 		{
 			MemoryStream output = new MemoryStream();
@@ -251,7 +234,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheSavedXlsb()
 		{
-			InTempFolder(delegate(string folder)
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				workbook.Worksheets.Add();
@@ -274,7 +257,7 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheArrayFormulaAndTheComment()
 		{
-			InTempFolder(delegate(string folder)
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -288,18 +271,16 @@ namespace Cells.Tests
 				workbook.Save(path, SaveFormat.Xlsb);
 				LibreOffice.Convert(path, folder, "csv");
 				Assert.Equal(new string[] { "1,,2", "2,,4", "3,,6" }, File.ReadAllText(Path.Combine(folder, "array.csv")).Trim().Split('\n'));
-				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
-				{
-					Assert.Contains("t=\"array\" ref=\"C1:C3\">A1:A3*2</f>", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
-					Assert.Contains(">note<", new StreamReader(archive.GetEntry("xl/comments1.xml").Open()).ReadToEnd());
-				}
+				string[] parts = LibreOffice.ReadXlsxParts(path, folder, "xl/worksheets/sheet1.xml", "xl/comments1.xml");
+				Assert.Contains("t=\"array\" ref=\"C1:C3\">A1:A3*2</f>", parts[0]);
+				Assert.Contains(">note<", parts[1]);
 			});
 		}
 
 		[Fact]
 		public void TheWorkbookPartHoldsTheCalculationSettings()
 		{
-			InTempFolder(delegate(string folder)
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				foreach (bool iteration in new bool[] { false, true })
 				{
@@ -441,7 +422,7 @@ namespace Cells.Tests
 		[Fact]
 		public void ARuleStyleIsWrittenAsADxf()
 		{
-			InTempFolder(delegate(string folder)
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -458,13 +439,11 @@ namespace Cells.Tests
 				style.Font.IsBold = true;
 				string path = Path.Combine(folder, "rule.xlsb");
 				workbook.Save(path, SaveFormat.Xlsb);
-				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
-				{
-					string styles = new StreamReader(archive.GetEntry("xl/styles.xml").Open()).ReadToEnd();
-					Assert.Contains("<dxfs count=\"1\"><dxf><font><b val=\"1\"/></font>", styles);
-					Assert.Contains("<bgColor rgb=\"FF123456\"/>", styles);
-					Assert.Matches("operator=\"greaterThan\"[^>]*dxfId=\"0\"", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
-				}
+				string[] parts = LibreOffice.ReadXlsxParts(path, folder, "xl/styles.xml", "xl/worksheets/sheet1.xml");
+				string styles = parts[0];
+				Assert.Contains("<dxfs count=\"1\"><dxf><font><b val=\"1\"/></font>", styles);
+				Assert.Contains("<bgColor rgb=\"FF123456\"/>", styles);
+				Assert.Matches("operator=\"greaterThan\"[^>]*dxfId=\"0\"", parts[1]);
 				// A rule without a style writes no DXF.
 				conditions.AddCondition(FormatConditionType.CellValue, OperatorType.LessThan, "0", null);
 				Assert.Single(Records(Part(SaveXlsb(workbook), "xl/styles.bin")).FindAll(r => r.Key == 507));
@@ -488,7 +467,7 @@ namespace Cells.Tests
 		[Fact]
 		public void ExpressionAndUniqueValueRulesAreReadBack()
 		{
-			InTempFolder(delegate(string folder)
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				Workbook workbook = new Workbook();
 				Worksheet sheet = workbook.Worksheets[0];
@@ -498,11 +477,8 @@ namespace Cells.Tests
 				conditions.AddCondition(FormatConditionType.UniqueValues);
 				string path = Path.Combine(folder, "rules.xlsb");
 				workbook.Save(path, SaveFormat.Xlsb);
-				using (ZipArchive archive = new ZipArchive(File.OpenRead(LibreOffice.Convert(path, folder, "xlsx"))))
-				{
-					// The expression reads from the area's top-left cell, as in an .xls.
-					Assert.Matches("<conditionalFormatting sqref=\"A2:A4\"><cfRule type=\"expression\"[^>]*><formula>A2&gt;15</formula></cfRule><cfRule type=\"uniqueValues\"", new StreamReader(archive.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd());
-				}
+				// The expression reads from the area's top-left cell, as in an .xls.
+				Assert.Matches("<conditionalFormatting sqref=\"A2:A4\"><cfRule type=\"expression\"[^>]*><formula>A2&gt;15</formula></cfRule><cfRule type=\"uniqueValues\"", LibreOffice.ReadXlsxParts(path, folder, "xl/worksheets/sheet1.xml")[0]);
 			});
 		}
 

@@ -84,19 +84,13 @@ namespace Cells.Tests
 		[Fact]
 		public void LibreOfficeReadsTheSavedCells()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "xlsx-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			try
+			LibreOffice.InTempFolder(delegate(string folder)
 			{
 				string path = Path.Combine(folder, "cells.xlsx");
 				ABA().Save(path, SaveFormat.Xlsx);
 				LibreOffice.Convert(path, folder, "csv");
 				Assert.Equal(new string[] { "a", "b", "a", "1" }, File.ReadAllText(Path.Combine(folder, "cells.csv")).Trim().Split('\n'));
-			}
-			finally
-			{
-				Directory.Delete(folder, true);
-			}
+			});
 		}
 
 		[Fact]
