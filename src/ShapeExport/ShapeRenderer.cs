@@ -754,12 +754,15 @@ namespace ShapeExport
 					element.Fill.method_4(null);
 					break;
 				}
-				// A colour is taken from the style only when its name parses to a nonzero
-				// integer. Otherwise the fill keeps its existing colour.
-				if (Convert.ToInt32(style.Secondary.Name) != 0)
+				if (style.Secondary != null)
 				{
-					System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
-					element.Fill.method_3(ApplyTransparency(0.0, styleColor));
+					// A colour is taken from the style only when its name parses to a nonzero
+					// integer. Otherwise the fill keeps its existing colour.
+					if (Convert.ToInt32(style.Secondary.Name) != 0)
+					{
+						System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
+						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
+					}
 				}
 				element.Fill.method_4(null);
 				break;
