@@ -274,8 +274,6 @@ namespace Aspose.Cells.Charts
 				int lastRow;
 				int lastColumn;
 				Chart.smethod_3(each.Values, out firstRow, out firstColumn, out lastRow, out lastColumn);
-				int[] xBounds = null;
-				int[] sizeBounds = null;
 				int index = 0;
 				for (int row = firstRow; row <= lastRow; row++)
 				{
@@ -283,8 +281,8 @@ namespace Aspose.Cells.Charts
 					{
 						DataPoint2 point = new DataPoint2(series.Points, index);
 						// Without X values the points stand at 1 to n; without sizes no bubble shows.
-						point.XValue = Chart.smethod_2(cells, each.XValues, ref xBounds, index, chart.date1904, index + 1);
-						point.bubbleSize = Chart.smethod_2(cells, each.BubbleSizes, ref sizeBounds, index, chart.date1904, 0.0);
+						point.XValue = Chart.smethod_2(cells, each.XValues, index, chart.date1904, index + 1);
+						point.bubbleSize = Chart.smethod_2(cells, each.BubbleSizes, index, chart.date1904, 0.0);
 						xLow = Math.Min(xLow, point.XValue);
 						xHigh = Math.Max(xHigh, point.XValue);
 						// Automatic colours come from the palette: one per series, or one per
@@ -358,23 +356,21 @@ namespace Aspose.Cells.Charts
 
 		/// <summary>
 		/// The number in the index-th cell (row by row) of a range such as "B1:B4", or the given
-		/// value where there is no range or the cell holds no number. The first call for a range
-		/// parses it into bounds (first row, first column, last row, last column); the calls for
-		/// the series' other points read them from there.
+		/// value where there is no range or the cell holds no number.
 		/// </summary>
-		private static double smethod_2(Cells cells, string range, ref int[] bounds, int index, bool date1904, double otherwise)
+		private static double smethod_2(Cells cells, string range, int index, bool date1904, double otherwise)
 		{
 			if (range == null)
 			{
 				return otherwise;
 			}
-			if (bounds == null)
-			{
-				bounds = new int[4];
-				Chart.smethod_3(range, out bounds[0], out bounds[1], out bounds[2], out bounds[3]);
-			}
-			int width = bounds[3] - bounds[1] + 1;
-			Cell cell = (bounds[0] + index / width <= bounds[2]) ? cells.CheckCell(bounds[0] + index / width, bounds[1] + index % width) : null;
+			int firstRow;
+			int firstColumn;
+			int lastRow;
+			int lastColumn;
+			Chart.smethod_3(range, out firstRow, out firstColumn, out lastRow, out lastColumn);
+			int width = lastColumn - firstColumn + 1;
+			Cell cell = (firstRow + index / width <= lastRow) ? cells.CheckCell(firstRow + index / width, firstColumn + index % width) : null;
 			switch (cell == null ? CellValueType.IsNull : cell.Type)
 			{
 				case CellValueType.IsNumeric:
