@@ -248,7 +248,7 @@ namespace App.Calculation
 				{
 					// The width comes from the first row, so later rows are read only up to that
 					// width.
-					columnCount = leftRow.Length;
+					columnCount = (leftRow != null) ? leftRow.Length : ((rightRow != null) ? rightRow.Length : 0);
 				}
 				result[i] = new object[columnCount];
 				for (int j = 0; j < columnCount; j++)
@@ -277,9 +277,8 @@ namespace App.Calculation
 				bool bothPresent = leftRow != null && rightRow != null;
 				if (bothPresent)
 				{
-					// columnCount is set only when row 0 has both sides present. If it does not,
-					// later rows get zero-width results.
-					bool firstRow = i == 0;
+					// columnCount is set from the first row that has both sides present.
+					bool firstRow = columnCount == 0;
 					if (firstRow)
 					{
 						columnCount = leftRow.Length;
@@ -432,11 +431,10 @@ namespace App.Calculation
 				bool isNull = value == null;
 				if (isNull)
 				{
-					// A null element becomes the suffix alone, which requires the suffix to be
-					// non-null.
+					// A null element becomes the suffix alone.
 					result[i] = new object[]
 					{
-						suffix.ToString()
+						(suffix == null) ? "" : suffix.ToString()
 					};
 				}
 				else
@@ -501,7 +499,7 @@ namespace App.Calculation
 								object[] rightRow = rightMatrix[i];
 								for (int j = 0; j < row.Length; j++)
 								{
-									row[j] = NumericFunctions.AreEqual(workbook, row[j], rightRow[j]);
+									row[j] = NumericFunctions.AreEqual(workbook, row[j], (rightRow == null) ? null : rightRow[j]);
 								}
 							}
 						}
@@ -603,14 +601,14 @@ namespace App.Calculation
 				if (rowPresent)
 				{
 					Array row = (Array)rows.GetValue(i);
-					bool firstRow = i == 0;
+					bool firstRow = columnCount == 0;
 					if (firstRow)
 					{
 						columnCount = row.Length;
 					}
 					mask[i] = new object[columnCount];
 					// The loop runs over this row's own length while the result width comes from
-					// row 0. A row longer than row 0 would overflow.
+					// the first present row. A row longer than that would overflow.
 					for (int j = 0; j < row.Length; j++)
 					{
 						bool isNull = row.GetValue(j) == null;
@@ -728,7 +726,7 @@ namespace App.Calculation
 			{
 				Array firstRow = (Array)first.GetValue(i);
 				Array secondRow = (Array)second.GetValue(i);
-				for (int j = 0; j < length; j++)
+				for (int j = 0; firstRow != null && secondRow != null && j < length; j++)
 				{
 					object value = firstRow.GetValue(j);
 					object value2 = secondRow.GetValue(j);
@@ -983,13 +981,13 @@ namespace App.Calculation
 					switch (mode)
 					{
 					case -1:
-						result[i][j] = NumericFunctions.TruncateToDigits(values[i][j], digits, workbook);
+						result[i][j] = NumericFunctions.TruncateToDigits((values[i] == null) ? null : values[i][j], digits, workbook);
 						break;
 					case 0:
-						result[i][j] = NumericFunctions.RoundToDigits(values[i][j], digits, workbook);
+						result[i][j] = NumericFunctions.RoundToDigits((values[i] == null) ? null : values[i][j], digits, workbook);
 						break;
 					case 1:
-						result[i][j] = NumericFunctions.RoundAwayToDigits(values[i][j], digits, workbook);
+						result[i][j] = NumericFunctions.RoundAwayToDigits((values[i] == null) ? null : values[i][j], digits, workbook);
 						break;
 					}
 				}
