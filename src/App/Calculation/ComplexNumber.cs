@@ -56,7 +56,7 @@ namespace App.Calculation
 		{
 			// A minus at index 0 belongs to the real part, so only a later minus separates the
 			// parts; any "+" wins.
-			int minusIndex = text.IndexOf("-");
+			int minusIndex = text.IndexOf("-", Math.Min(1, text.Length));
 			if (text.IndexOf("+") != -1)
 			{
 				return "+";
@@ -109,7 +109,7 @@ namespace App.Calculation
 			}
 			else
 			{
-				signIndex = text.IndexOf(sign);
+				signIndex = text.IndexOf(sign, sign.Equals("-") ? 1 : 0);
 				length = text.Length;
 				string realText = text.Substring(0, signIndex);
 				// Takes the text between the sign and the suffix: "3+4i" has signIndex 1 and
@@ -244,7 +244,7 @@ namespace App.Calculation
 			// Principal logarithm, ln|z| + i·arg z with the angle in (-π, π]; zero gives a real
 			// part of negative infinity.
 			double logModulus = Math.Log(Math.Sqrt(real * real + imaginary * imaginary));
-			return new ComplexNumber(logModulus, Math.Atan2(imaginary, real), suffix);
+			return new ComplexNumber(logModulus, Math.Atan2(imaginary, real), suffix.Length == 0 ? "i" : suffix);
 		}
 
 		public ComplexNumber SquareRoot()
