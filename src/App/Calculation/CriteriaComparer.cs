@@ -1195,8 +1195,11 @@ namespace App.Calculation
 								}
 								else
 								{
-									// ">=" relies only on the 1E-16 check and does not use the
-									// approximate-equality test.
+									// ">=" uses the approximate-equality test and the 1E-16 check.
+									if (NumericFunctions.AreApproximatelyEqual(left, right))
+									{
+										return true;
+									}
 									if (!(left > right) && Math.Abs(left - right) > 1E-16)
 									{
 										return false;
