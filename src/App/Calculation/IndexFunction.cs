@@ -79,9 +79,9 @@ internal class IndexFunction
 					index = (int)App.Helpers.ValueConverter.ToDouble(columnValue);
 					index--;
 					object[] row = (object[])rows[0];
-					if (index > row.Length - 1)
+					if (index < 0 || index > row.Length - 1)
 					{
-						return ErrorType.Ref;
+						return (index == -1) ? reference : ErrorType.Ref;
 					}
 					if (rows.Length == 1)
 					{
@@ -121,7 +121,7 @@ internal class IndexFunction
 						{
 							return rows[0];
 						}
-						return new object[1] { rows };
+						return new object[1][] { rows };
 					}
 					index--;
 					if (index > rows.Length - 1)
