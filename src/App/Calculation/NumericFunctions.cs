@@ -515,7 +515,7 @@ namespace App.Calculation
 				if (Math.Abs(num2) < 1.0)
 				{
 					double num4 = 1.0 / num2;
-					if (num4 % 2.0 != 0.0)
+					if (NumericFunctions.AreApproximatelyEqual(num4, Math.Round(num4)) && Math.Round(num4) % 2.0 != 0.0)
 					{
 						num3 = 0.0 - Math.Pow(0.0 - num, num2);
 						if (double.IsNaN(num3))
@@ -667,7 +667,7 @@ namespace App.Calculation
 			// A result's sign follows the divisor, as in spreadsheet MOD: when the signs differ
 			// the remainder is shifted by the divisor, so MOD(-7, 3) gives -1 + 3 = 2 and MOD(7,
 			// -3) gives 1 - 3 = -2.
-			if (Math.Sign(num) != Math.Sign(num2))
+			if (num3 != 0.0 && Math.Sign(num) != Math.Sign(num2))
 			{
 				num3 += num2;
 			}
