@@ -56,8 +56,8 @@ internal abstract class RootSolver
 			remaining--;
 		}
 		root = next;
-		// Returns true whether or not the tolerance was reached.
-		return true;
+		// Returns true only when the tolerance was reached.
+		return error < tolerance;
 	}
 
 	/// <summary>
