@@ -132,7 +132,7 @@ namespace App.Calculation
 		/// <summary>
 		/// Positions and counts are in bytes, where a char above 0x7F counts as two. start is
 		/// 1-based. A start below 1 or a negative count gives #VALUE!. A start past the end of the
-		/// text also gives #VALUE!, because nothing is appended.
+		/// text gives an empty string, because nothing is appended.
 		/// </summary>
 		internal static object SubstringByBytes(string text, int start, int byteCount)
 		{
@@ -148,6 +148,10 @@ namespace App.Calculation
 					bytePosition += width;
 					if (bytePosition > start)
 					{
+						if (byteCount == 0)
+						{
+							return "";
+						}
 						if (width == 2)
 						{
 							// The start byte falls on the second half of a wide char. That half
@@ -206,7 +210,7 @@ namespace App.Calculation
 				}
 				if (builder.Length == 0)
 				{
-					return ErrorType.Value;
+					return "";
 				}
 				return builder.ToString();
 			}
@@ -399,9 +403,10 @@ namespace App.Calculation
 				if (findText.IndexOfAny(new char[] { '?', '*' }) != -1)
 				{
 					// Wildcards become a regex. Any other regex metacharacters in findText are
-					// kept as regex syntax. '?' is rewritten as ".?", so it also matches no char.
-					findText = findText.Replace("?", ".?");
-					findText = findText.Replace("*", ".*");
+					// escaped. '?' is rewritten as ".", so it matches exactly one char.
+					findText = Regex.Escape(findText);
+					findText = findText.Replace("\\?", ".");
+					findText = findText.Replace("\\*", ".*");
 					if (start != 0)
 					{
 						withinText = withinText.Substring(start);
@@ -436,7 +441,7 @@ namespace App.Calculation
 			int patternLength = pattern.Length;
 			// This fails early unless the pattern fits between startNum and the end. Lengths are
 			// in chars, measured after upper-casing.
-			if ((startNum + patternLength) > sourceLength)
+			if ((startNum + patternLength - 1) > sourceLength)
 			{
 				return ErrorType.Value;
 			}
@@ -506,10 +511,10 @@ namespace App.Calculation
 		{
 			int sourceLength = withinText.Length;
 			int patternLength = findText.Length;
-			// The check requires startNum + length <= text length, so a match that ends on the
-			// last char is rejected. For example, finding "c" in "abc" from 1 gives 1+1 <= 3,
-			// which is allowed. Finding "bc" from 2 gives 4 > 3, which is rejected.
-			if ((startNum + patternLength) > sourceLength)
+			// The check requires startNum + length - 1 <= text length, so the pattern must fit
+			// between startNum and the end. For example, finding "c" in "abc" from 1 gives
+			// 1 <= 3, which is allowed. Finding "bc" from 2 gives 3 <= 3, which is allowed.
+			if ((startNum + patternLength - 1) > sourceLength)
 			{
 				return ErrorType.Value;
 			}
@@ -566,14 +571,20 @@ namespace App.Calculation
 
 		internal static object ReplaceMid(string text, int start, int byteCount, string newText)
 		{
-			// The byte slice is located first. Every occurrence of that slice anywhere in the text
-			// is then replaced, not only the one at start. Padding spaces from a split wide char
-			// become part of the searched text.
+			// The byte slice is located first, and the chars it covers at start are then
+			// replaced. A padding space from a split wide char stands for that whole char.
 			object part = SubstringByBytes(text, start, byteCount);
 			if (!part.Equals(ErrorType.Value))
 			{
 				string oldText = (string) part;
-				return text.Replace(oldText, newText);
+				int charStart = 0;
+				int bytes = 0;
+				while ((charStart < text.Length) && ((bytes + GetByteWidth(text[charStart])) < start))
+				{
+					bytes += GetByteWidth(text[charStart]);
+					charStart++;
+				}
+				return text.Substring(0, charStart) + newText + text.Substring(Math.Min(charStart + oldText.Length, text.Length));
 			}
 			return ErrorType.Value;
 		}
