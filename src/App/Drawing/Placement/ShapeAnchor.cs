@@ -141,7 +141,7 @@ namespace App.Drawing.Placement
 
 		public void SetDirty(bool value)
 		{
-			dirty = true;
+			dirty = value;
 		}
 
 		public bool HasInsetMargin()
