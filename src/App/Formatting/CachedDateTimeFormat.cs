@@ -119,14 +119,16 @@ namespace App.Formatting
 						buffer.Length = 0;
 						inDatePart = false;
 					}
-					// A '*' or '_' always takes the next character with it, which is the fill or
-					// padding character; this assumes the marker is never the last character of
-					// the format.
+					// A '*' or '_' takes the next character with it, when there is one, which is the
+					// fill or padding character.
 					inLiteral = true;
 					buffer.Append(format[start]);
 					start++;
-					buffer.Append(format[start]);
-					start++;
+					if (start < end)
+					{
+						buffer.Append(format[start]);
+						start++;
+					}
 					break;
 
 				case '.':
