@@ -112,9 +112,9 @@ namespace App.Formatting.Tokens
 			{
 				throw new CellsException(ExceptionType.Formula, "Invalid formula");
 			}
-			// The current row is passed for both row arguments. Surrounding whitespace is trimmed
-			// before parsing.
-			this.Formula = worksheets.Formula.Parse(sheetIndex, this.Row, this.Row, text.Trim(), 0);
+			// The current row and column are passed as the cell position. Surrounding whitespace is
+			// trimmed before parsing.
+			this.Formula = worksheets.Formula.Parse(sheetIndex, this.Row, this.Column, text.Trim(), 0);
 			this.flags &= 127;
 		}
 
