@@ -58,6 +58,7 @@ namespace App.Formatting.Tokens
 		{
 			this.Formulas = new CellFormula[16];
 			this.FreeIndices = new FreeIndexStack();
+			this.Count = 0;
 			this.Listener = null;
 			// When the calc chain is enabled, listeners on every sheet are cleared, not only this
 			// one.
