@@ -515,7 +515,7 @@ namespace App.Formatting.Tokens
 			{
 				oldSize = this.GetRecordSize(offset);
 			}
-			else
+			else if (column > this.EndColumn)
 			{
 				this.SetEndColumn(column);
 			}
