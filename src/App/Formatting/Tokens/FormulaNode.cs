@@ -133,8 +133,8 @@ namespace App.Formatting.Tokens
 		{
 			for (int i = 0; i < this.children.Count; i++)
 			{
-				FormulaNode child = (FormulaNode)this.children[i];
-				if (child.tokens != null)
+				FormulaNode child = this.children[i] as FormulaNode;
+				if (child != null && child.tokens != null)
 				{
 					switch (child.tokens[0])
 					{
