@@ -109,12 +109,12 @@ namespace App.Formatting.Tokens {
 					if (entry != null) {
 						if (j != num) {
 							num2 += entry.Offset;
+							this.entries[num] = entry;
+							this.entries[j] = null;
 						}
 						this.count++;
 						indexMap[j] = num;
 						entry.Index = num;
-						this.entries[num] = entry;
-						this.entries[j] = null;
 						num++;
 					}
 				}
@@ -333,7 +333,11 @@ namespace App.Formatting.Tokens {
 				this.freeIndices.Add(index);
 				this.entries[index] = null;
 				this.count--;
-				return this.GetOrAdd(text);
+				TextValue plain = this.GetOrAdd(text);
+				if (richText.Offset > 1) {
+					plain.Offset += richText.Offset - 1;
+				}
+				return plain;
 			}
 			// Only earlier slots are searched, so the lower-indexed duplicate survives and this
 			// slot is freed.
