@@ -380,7 +380,11 @@ namespace App.Formatting.Tokens
 					dataLabels = trendline.DataLabels;
 				}
 			}
-			// Reaching here with a null reference leaves dataLabels null and this line throws.
+			// A null reference leaves dataLabels null, and the label is dropped without changes.
+			if (dataLabels == null)
+			{
+				return;
+			}
 			dataLabels.byte_2 = primaryData;
 			ApplyToFrame(dataLabels, false, false);
 			dataLabels.method_48(string_0);
