@@ -143,7 +143,7 @@ namespace App.Formatting.Tokens
 									// matching would count and rewrite every string cell.
 									if (str.IndexOf(toReplace) != -1)
 									{													
-										cell.PutValue(str.Replace(toReplace, newValue));
+										cell.PutValue(toReplace.Length == 0 ? str : str.Replace(toReplace, newValue));
 										num_replaced++;
 									}							
 								}
@@ -163,7 +163,7 @@ namespace App.Formatting.Tokens
 										// Scanning resumes after each match, so matches never
 										// overlap; "aaa" with "AA" gives one replacement and keeps
 										// the last "a".
-										while ((index = strUp.IndexOf(toReplace, pos)) != -1)
+										while (toReplace.Length > 0 && (index = strUp.IndexOf(toReplace, pos)) != -1)
 										{ 
 											sb.Append(str.Substring(pos, index - pos)); 
 											sb.Append(newValue); 
@@ -541,15 +541,15 @@ namespace App.Formatting.Tokens
 			//maximun size allowed for rows and columns
 			int row_num, col_num;
 			// With the block starting at s_row 65000 and 1000 table rows, the sum exceeds 65535,
-			// so row_num becomes 65535 rather than the 535 rows left.
+			// so row_num is cut to the 535 rows left.
 			if ((s_row + newValue.Rows.Count) <= 65535) 
 				row_num = newValue.Rows.Count; 
 			else 
-				row_num = 65535; 
+				row_num = 65535 - s_row; 
 			if ((s_col + newValue.Columns.Count) <= 255) 
 				col_num = newValue.Columns.Count; 
 			else 
-				col_num = 255;
+				col_num = 255 - s_col;
 
 			Cells cells = cell.cells_0;
 			for (int r=0; r<row_num; r++)
@@ -610,9 +610,9 @@ namespace App.Formatting.Tokens
 							break; 
 
 						case TypeCode.Int64: 
-							// Negative longs also pass this test, and a negative value below the
-							// int range would not survive the int cast.
-							if ((long)val <= 0x1fffffff)
+							// Negative longs within the int range also pass this test; those below
+							// the int range are stored as double.
+							if ((long)val <= 0x1fffffff && (long)val >= int.MinValue)
 								cell.PutValue((int)((long)val));
 							else
 								cell.PutValue((double)((long)val)); 
