@@ -161,7 +161,7 @@ namespace App.Formulas
 								// negative here. Example: MROUND(10, 3) gives 10/3 + 0.5 = 3.83,
 								// truncated to 3, result 9; MROUND(-7, -2) gives 3.5 + 0.5 = 4,
 								// result -8.
-								int d = (int)(num / num2 + 0.5);
+								double d = Math.Floor(num / num2 + 0.5);
 								return num2 * (double)d;
 							}
 							return Aspose.Cells.ErrorType.Number;
@@ -1004,8 +1004,8 @@ namespace App.Formulas
 			if (node.GetChildren().Count == 2)
 			{
 				App.Formatting.Tokens.FormulaNode child = (App.Formatting.Tokens.FormulaNode)node.GetChildren()[1];
-				object obj = this.EvaluateNode(child, cell);
-				// The condition value is assumed non-null here; a text or other type gives #REF!.
+				object obj = this.EvaluateNode(child, cell) ?? false;
+				// An empty condition value counts as FALSE; a text or other type gives #REF!.
 				TypeCode typeCode = Type.GetTypeCode(obj.GetType());
 				if (typeCode == TypeCode.Boolean)
 				{
