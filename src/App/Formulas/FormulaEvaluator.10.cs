@@ -164,9 +164,8 @@ namespace App.Formulas
 		private object SumValues(FormulaNode node, Cell cell)
 		{
 			// The array-formula flag is saved before it is forced on, so the arguments evaluate as
-			// whole arrays. It is put back on both return paths. An error return in between leaves
-			// the flag forced on. The null check here does not cover the next line, which
-			// dereferences the cell.
+			// whole arrays. It is put back on every return path, error returns included. The null
+			// check here does not cover the next line, which dereferences the cell.
 			bool previousState = (cell == null ? false : cell.method_40());
 			cell.method_12().SetInArray(true);
 			double[][][] matrices = new double[node.GetChildren().Count][][];
@@ -274,6 +273,7 @@ namespace App.Formulas
 								{
 									if (element is ErrorType)
 									{
+										cell.method_12().SetInArray(previousState);
 										return element;
 									}
 									switch (Type.GetTypeCode(element.GetType()))
@@ -316,10 +316,12 @@ namespace App.Formulas
 				{
 					if (value is ErrorType)
 					{
+						cell.method_12().SetInArray(previousState);
 						return value;
 					}
 					if (!(value is double))
 					{
+						cell.method_12().SetInArray(previousState);
 						return ErrorType.Value;
 					}
 					matrices[i] = new double[1][];
@@ -392,7 +394,7 @@ namespace App.Formulas
 				{
 					if (value == null)
 					{
-						// An empty scalar argument counts as 0, and any zero makes the mean 0 at
+						// An empty scalar argument counts as 0, and any zero is a number error at
 						// once. Negative values, and NaN, which fails the >= 0 test, are number
 						// errors.
 						value = 0d;
@@ -407,7 +409,7 @@ namespace App.Formulas
 					}
 					else if ((double)value == 0)
 					{
-						return 0d;
+						return ErrorType.Number;
 					}
 					else if (!((double)value >= 0))
 					{
@@ -429,8 +431,11 @@ namespace App.Formulas
 					}
 					for (int j = 0; j < numbers.Count; j++)
 					{
-						// Array members are multiplied in without the zero or sign checks that
-						// scalar arguments get.
+						// Array members get the same zero and sign checks as scalar arguments.
+						if (!((double)numbers[j] > 0))
+						{
+							return ErrorType.Number;
+						}
 						product *= (double)numbers[j];
 					}
 					count = count + (double)numbers.Count;
