@@ -381,9 +381,8 @@ namespace App.Formulas
 											}
 										}
 									}
-									// This also runs for double[][] arguments, because they are
-									// Arrays too, so their values are added a second time here.
-									if (argument is Array)
+									// Other array arguments are walked item by item here.
+									else if (argument is Array)
 									{
 										Array rows = (Array)argument;
 										for (int l = 0; l < rows.Length; l++)
@@ -837,13 +836,13 @@ namespace App.Formulas
 			{
 				return value;
 			}
-			string fromUnit = value.ToString();
+			string fromUnit = (value == null) ? "" : value.ToString();
 			value = this.EvaluateNode((FormulaNode)node.GetChildren()[2], cell);
 			if (value is ErrorType)
 			{
 				return value;
 			}
-			string toUnit = value.ToString();
+			string toUnit = (value == null) ? "" : value.ToString();
 			return EngineeringFunctions.ConvertUnit(number, fromUnit, toUnit);
 		}
 
