@@ -272,9 +272,9 @@ namespace App.Formulas
 			case "ISPMT":
 				return FinancialFunctions.AccruedInterestAmount(args[0], args[1], args[2], args[3]);
 			case "LOG":
-				// A negative number or a negative base gives #NUM!. The !(x >= 0) form also
+				// A number or base that is not positive gives #NUM!. The !(x > 0) form also
 				// rejects a NaN base.
-				if (args[0] < 0.0 || (args.Length >= 2 && !(args[1] >= 0.0)))
+				if (args[0] <= 0.0 || (args.Length >= 2 && !(args[1] > 0.0)))
 				{
 					return ErrorType.Number;
 				}
@@ -403,6 +403,10 @@ namespace App.Formulas
 			case "QUOTIENT":
 				// The (int) cast truncates toward zero, so 7/2 gives 3 and -7/2 gives -3. The
 				// result is boxed as int, not double.
+				if (args[1] == 0.0)
+				{
+					return ErrorType.Div;
+				}
 				return (int)(args[0] / args[1]);
 			case "RADIANS":
 				return args[0] * 3.141592653589793 / 180.0;
