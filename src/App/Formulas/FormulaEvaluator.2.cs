@@ -185,7 +185,7 @@ namespace App.Formulas
 						// pair. A string that parses as a value is compared in its parsed form.
 						// Each criterion cell is replaced in place by a {operator, operand} array,
 						// which the row matching below depends on.
-						if (text[0] != '=' && text[0] != '<' && text[0] != '>')
+						if (text.Length == 0 || (text[0] != '=' && text[0] != '<' && text[0] != '>'))
 						{
 							if (criteria[j][k] is string)
 							{
