@@ -52,19 +52,18 @@ namespace App.Formulas
 							int baseRow;
 							int baseColumn;
 							this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out baseRow, out baseColumn);
-							// A leading '$' marks the row as absolute. Without one, the row moves
-							// by the distance from the base row. Example: name "B2", base row 0,
-							// cell row 4 gives row 1 + 4 = 5.
+							// A leading '$' marks the column as absolute. Without one, the column
+							// moves by the distance from the base column.
 							if (name.Text.IndexOf('$') != 0)
 							{
-								row += cell.Row - baseRow;
-							}
-							// This check only asks whether the last '$' sits at position 0, so
-							// "$B2" keeps the column fixed, while "B$2" and "$B$2" shift it.
-							// Changing either test changes which references move.
-							if (name.Text.LastIndexOf('$') != 0)
-							{
 								column += cell.Column - baseColumn;
+							}
+							// A '$' after position 0 marks the row as absolute, so "$B2" and "B2"
+							// shift the row, while "B$2" and "$B$2" keep it fixed. Example: name
+							// "B2", base row 0, cell row 4 gives row 1 + 4 = 5.
+							if (name.Text.LastIndexOf('$') <= 0)
+							{
+								row += cell.Row - baseRow;
 							}
 							return this.ResolveFunctionValue(node, this.Workbook.Worksheets[sheetIndex], cell, row, column);
 						}
