@@ -624,7 +624,7 @@ namespace App.Formulas
 								// The day count is truncated toward zero, so 2.9 becomes 2 and
 								// -2.9 becomes -2.
 								days = (int)App.Helpers.ValueConverter.ToDouble(value);
-								// Weekend code defaults to 1; a non-number is passed on as its
+								// Weekend code defaults to 1, also when empty; a non-number is passed on as its
 								// string form, and an error value is passed on the same way rather
 								// than being returned.
 								object weekend = 1;
@@ -637,7 +637,7 @@ namespace App.Formulas
 									{
 										weekend = App.Helpers.ValueConverter.ToInt(value);
 									}
-									else
+									else if (value != null)
 									{
 										weekend = value.ToString();
 									}
@@ -758,7 +758,7 @@ namespace App.Formulas
 									{
 										weekend = App.Helpers.ValueConverter.ToInt(value);
 									}
-									else
+									else if (value != null)
 									{
 										weekend = value.ToString();
 									}
@@ -957,16 +957,15 @@ namespace App.Formulas
 				double scale = Math.Pow(10.0, (double)decimals);
 				double number = (double)value;
 				double rounded;
-				// Rounds half away from zero through an int cast: 2.345 with 2 decimals gives
-				// (int)(234.5 + 0.5) / 100 = 2.35, and -2.345 gives -2.35. The int cast limits the
-				// scaled value to the Int32 range.
+				// Rounds half away from zero by truncation: 2.345 with 2 decimals gives
+				// Truncate(234.5 + 0.5) / 100 = 2.35, and -2.345 gives -2.35.
 				if (number > 0.0)
 				{
-					rounded = (double)((int)(number * scale + 0.5)) / scale;
+					rounded = Math.Truncate(number * scale + 0.5) / scale;
 				}
 				else
 				{
-					rounded = (double)((int)(number * scale - 0.5)) / scale;
+					rounded = Math.Truncate(number * scale - 0.5) / scale;
 				}
 				bool noCommas = false;
 				bool hasNoCommas = node.GetChildren().Count == 3;
@@ -996,11 +995,11 @@ namespace App.Formulas
 				{
 					// Group and decimal separators come from the current thread culture, not the
 					// workbook, so the same value can format differently on different machines.
-					StringBuilder format = new StringBuilder("#" + CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator + "##0");
+					StringBuilder format = new StringBuilder("#,##0");
 					bool hasFraction = decimals > 0;
 					if (hasFraction)
 					{
-						format.Append(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+						format.Append(".");
 						for (int i = 0; i < decimals; i++)
 						{
 							format.Append("0");
@@ -1100,8 +1099,8 @@ namespace App.Formulas
 		}
 
 		/// <summary>
-		/// Takes 2 to 5 arguments, but the third is always read, so a call with only two arguments
-		/// reaches past the end of the child list. The fourth defaults to 0, and the fifth is
+		/// Takes 2 to 5 arguments; the third defaults to 0 when only two are given. The
+		/// fourth defaults to 0, and the fifth is
 		/// forced to 0 or 1 by testing against zero.
 		/// </summary>
 		private object EvaluateDepreciation2(FormulaNode node, Aspose.Cells.Cell cell)
@@ -1132,7 +1131,7 @@ namespace App.Formulas
 				{
 					double second = (double)value;
 					double third = 0.0;
-					value = ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[2], cell), this.Workbook.Settings.Date1904);
+					value = count > 2 ? ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[2], cell), this.Workbook.Settings.Date1904) : (object)0.0;
 					bool thirdNotNumber = !(value is double);
 					if (thirdNotNumber)
 					{
