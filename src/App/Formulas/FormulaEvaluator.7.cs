@@ -362,6 +362,7 @@ internal partial class FormulaEvaluator{
 			object obj2 = this.EvaluateNode(child, cell);
 			if (obj2 is ErrorType)
 			{
+				node.SetLabel("OFFSET");
 				return obj2;
 			}
 			child = (FormulaNode)node.GetChildren()[2];
