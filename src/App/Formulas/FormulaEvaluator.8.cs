@@ -108,10 +108,9 @@ namespace App.Formulas
 									}
 								}
 
-								// Columns are cast through byte and rows through ushort, so
-								// indexes are truncated to 0-255 and 0-65535 before the range is
-								// read; a wider index would wrap rather than fail.
-								return CalculateRange(node, worksheet, cell, (int)(ushort)startRow, (int)(ushort)endRow, (int)(byte)startColumn, (int)(byte)endColumn, false, true);
+								// Row and column indexes are passed on as parsed, so the range is
+								// read at the indexes the text names.
+								return CalculateRange(node, worksheet, cell, startRow, endRow, startColumn, endColumn, false, true);
 							}
 						}
 						return ErrorType.Ref;
