@@ -18,6 +18,10 @@ namespace App.Formulas
 			{
 				result = result - 65535 - 1;
 			}
+			else if (result < 0)
+			{
+				result = result + 65535 + 1;
+			}
 			return result;
 		}
 
