@@ -386,6 +386,10 @@ namespace App.Formulas2
 			case "QUOTIENT":
 				// The (int) cast truncates toward zero, so 7 / 2 = 3.5 gives 3 and -7 / 2 = -3.5
 				// gives -3. The result is boxed as int, not double.
+				if (array[1] == 0.0)
+				{
+					return ErrorType.Div;
+				}
 				return (int)(array[0] / array[1]);
 			case "RADIANS":
 				// Degrees to radians: 180 gives π and 90 gives about 1.5708.
