@@ -428,7 +428,7 @@ namespace App.Formulas2
 														// '>' is an implicit equality test. Text that parses
 														// as a number or other value is converted first, so
 														// "5" matches a numeric 5.
-														bool isPlainValue = text[0] != '=' && text[0] != '<' && text[0] != '>';
+														bool isPlainValue = text.Length == 0 || (text[0] != '=' && text[0] != '<' && text[0] != '>');
 														if (isPlainValue)
 														{
 															bool isString = criteria[k][i] is string;
@@ -1190,9 +1190,8 @@ namespace App.Formulas2
 						{
 							return -1.0;
 						}
-						// This boxes an int, not a double, so callers that cast the result to
-						// double would fail on the false case.
-						return 0;
+						// The false case yields 0 as a double, like the true case.
+						return 0.0;
 					}
 					// An array from a nested operator is negated only under a SUMPRODUCT parent;
 					// anywhere else it yields #VALUE.
@@ -1261,9 +1260,8 @@ namespace App.Formulas2
 						{
 							return -1.0;
 						}
-						// This boxes an int, not a double, so callers that cast the result to
-						// double would fail on the false case.
-						return 0;
+						// The false case yields 0 as a double, like the true case.
+						return 0.0;
 					case TypeCode.Double:
 						return -1.0 * (double)functionValue;
 					case TypeCode.String:
