@@ -318,9 +318,9 @@ namespace App.Formulas2
 							area.cellArea_0.EndRow = cellRow;
 							area.cellArea_0.StartColumn = cellColumn;
 							area.cellArea_0.EndColumn = cellColumn;
-							// This path and the default below read cell.cells_0. It relies on cell
-							// being non-null whenever the node has a parent.
-							area.int_1 = cell.cells_0.method_11().Index;
+							// This path and the default below use the formula cell's sheet. With
+							// no formula cell, the active sheet is used.
+							area.int_1 = (cell != null) ? cell.cells_0.method_11().Index : workbook.Worksheets.ActiveSheetIndex;
 							return area;
 						}
 						case "ROW":
@@ -328,7 +328,7 @@ namespace App.Formulas2
 						case "COLUMN":
 							return cellColumn + 1.0;
 						default:
-							return EvaluateReference(null, cell.cells_0.method_11(), cell, cellRow, cellColumn);
+							return EvaluateReference(null, (cell != null) ? cell.cells_0.method_11() : workbook.Worksheets[workbook.Worksheets.ActiveSheetIndex], cell, cellRow, cellColumn);
 						}
 					}
 					if (cell == null)
@@ -441,8 +441,8 @@ namespace App.Formulas2
 						}
 					}
 					// For a table with a header row, the header is skipped. The first data cell is
-					// at offset 1, and the area runs from FirstRow + 1 to FirstRow + RowCount - 2.
-					// For example, FirstRow 0 and RowCount 5 give rows 1 to 3.
+					// at offset 1, and the area runs from FirstRow + 1 to FirstRow + RowCount - 1.
+					// For example, FirstRow 0 and RowCount 5 give rows 1 to 4.
 					if (range.object_0 != null && range.object_0 is ListObject && ((ListObject)range.object_0).ShowHeaderRow)
 					{
 						if (useFirstCell)
@@ -450,7 +450,7 @@ namespace App.Formulas2
 							Cell firstDataCell = range[1, 0];
 							return EvaluateReference(null, firstDataCell.cells_0.method_11(), cell, firstDataCell.Row, firstDataCell.Column);
 						}
-						return ResolveRange(node, range.Worksheet, cell, range.FirstRow + 1, range.FirstRow + range.RowCount - 2, range.FirstColumn, range.FirstColumn + range.ColumnCount - 1);
+						return ResolveRange(node, range.Worksheet, cell, range.FirstRow + 1, range.FirstRow + range.RowCount - 1, range.FirstColumn, range.FirstColumn + range.ColumnCount - 1);
 					}
 					if (useFirstCell)
 					{
