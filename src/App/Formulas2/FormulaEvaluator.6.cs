@@ -1101,6 +1101,10 @@ namespace App.Formulas2
 							{
 								// MMULT needs the column count of the first matrix to equal the
 								// row count of the second; otherwise it is a value error.
+								if (first == null)
+								{
+									return ErrorType.Value;
+								}
 								if (first[0].Length != second.Length)
 								{
 									return ErrorType.Value;
