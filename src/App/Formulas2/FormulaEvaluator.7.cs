@@ -394,8 +394,8 @@ namespace App.Formulas2 {
 				if (value is Array)
 				{
 					ArrayList numbers = new ArrayList();
-					// Numbers taken from arrays are multiplied in without the zero or sign checks
-					// that single values get.
+					// Numbers taken from arrays are multiplied in without the zero check that
+					// single values get; a negative one gives #NUM!.
 					value = ValueConverter.CollectNumbers(numbers, value, cell, false, false, false, false, this.workbook.Settings.Date1904, false);
 					if (value is ErrorType)
 					{
@@ -404,6 +404,10 @@ namespace App.Formulas2 {
 					int lastNumber = numbers.Count - 1;
 					for (int j = 0; j <= lastNumber; j++)
 					{
+						if ((double) numbers[j] < 0)
+						{
+							return ErrorType.Number;
+						}
 						product *= (double) numbers[j];
 					}
 					count += numbers.Count;
@@ -713,8 +717,8 @@ namespace App.Formulas2 {
 						}
 					}
 				}
-				// Array cells are always converted with text parsing on, and any error in a cell
-				// ends the sum.
+				// Text in array cells is skipped, other array cells are converted with text parsing
+				// on, and any error in a cell ends the sum.
 				if (value is object[][])
 				{
 					object[][] rows = (object[][]) value;
@@ -730,6 +734,10 @@ namespace App.Formulas2 {
 									if (row[k] is ErrorType)
 									{
 										return row[k];
+									}
+									if (row[k] is string)
+									{
+										continue;
 									}
 									object number = ValueConverter.ToNumber(this.workbook, row[k], true, this.workbook.Settings);
 									if (number is ErrorType)
@@ -852,7 +860,29 @@ namespace App.Formulas2 {
 				}
 				if (value is Array)
 				{
-					return ArrayFormulaHelper.ToObjectMatrix(this.workbook, value);
+					object[][] matrix = (object[][]) ArrayFormulaHelper.ToObjectMatrix(this.workbook, value);
+					object[][] negated = new object[matrix.Length][];
+					for (int i = 0; i < matrix.Length; i++)
+					{
+						negated[i] = new object[matrix[i].Length];
+						for (int j = 0; j < matrix[i].Length; j++)
+						{
+							object item = matrix[i][j];
+							if (item == null)
+							{
+								negated[i][j] = true;
+							}
+							else if (item is ErrorType)
+							{
+								negated[i][j] = item;
+							}
+							else
+							{
+								negated[i][j] = NumericFunctions.IsZero(this.workbook, item);
+							}
+						}
+					}
+					return negated;
 				}
 				return NumericFunctions.IsZero(this.workbook, value);
 			}
@@ -1005,6 +1035,10 @@ namespace App.Formulas2 {
 			if (value is ErrorType)
 			{
 				return value;
+			}
+			if (!(value is double))
+			{
+				return ErrorType.Value;
 			}
 			double rate = (double) value;
 			// This blocks a rate of -1 or less, where 1 + rate would be zero or negative in the
