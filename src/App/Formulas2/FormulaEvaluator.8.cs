@@ -326,7 +326,11 @@ namespace App.Formulas2
 				// counts only the rows.
 				return (double) array.Length;
 			}
-			// A null value would throw here, because the null case is not handled above.
+			// A null value is not a number, so it gives #VALUE!.
+			if (value == null)
+			{
+				return ErrorType.Value;
+			}
 			TypeCode typeCode = Type.GetTypeCode(value.GetType());
 			if (typeCode == TypeCode.Double)
 			{
@@ -376,8 +380,12 @@ namespace App.Formulas2
 			}
 			if (value is SheetArea)
 			{
-				// For a SheetArea, the start column plus 1 is returned no matter whether the
-				// function is ROW or COLUMN.
+				// For a SheetArea, the start row plus 1 is returned for ROW, and the start
+				// column plus 1 for any other label.
+				if (node.GetLabel() == "ROW")
+				{
+					return (((SheetArea) value).cellArea_0.StartRow + 1.0);
+				}
 				return (((SheetArea) value).cellArea_0.StartColumn + 1.0);
 			}
 			if (value is Array)
