@@ -148,15 +148,15 @@ namespace App.Formulas2
 		}
 
 		/// <summary>
-		/// Rows are 4-byte integers at offsets 0 and 4; columns are 3-byte values at offsets 8 and
-		/// 10, so the two column fields overlap by one byte.
+		/// Rows are 4-byte integers at offsets 0 and 4; columns are 2-byte values at offsets 8 and
+		/// 10.
 		/// </summary>
 		internal void ReadAreaToken(byte[] token, int offset, out int startRow, out int startColumn, out int endRow, out int endColumn)
 		{
 			startRow = BitConverter.ToInt32(token, offset);
 			endRow = BitConverter.ToInt32(token, offset + 4);
-			startColumn = ByteReader.ReadUInt24(token, offset + 8);
-			endColumn = ByteReader.ReadUInt24(token, offset + 10);
+			startColumn = BitConverter.ToUInt16(token, offset + 8);
+			endColumn = BitConverter.ToUInt16(token, offset + 10);
 		}
 
 		private object EvaluateSubtotal(FormulaNode node, Cell cell)
@@ -699,13 +699,13 @@ namespace App.Formulas2
 				return value;
 			}
 			// The unit arguments are taken as their text form without further conversion.
-			string fromUnit = value.ToString();
+			string fromUnit = (value == null) ? "" : value.ToString();
 			value = EvaluateNode((FormulaNode)node.GetChildren()[2], cell);
 			if (value is ErrorType)
 			{
 				return value;
 			}
-			string toUnit = value.ToString();
+			string toUnit = (value == null) ? "" : value.ToString();
 			return EngineeringFunctions.smethod_2(number, fromUnit, toUnit);
 		}
 
