@@ -659,6 +659,11 @@ namespace App.Formulas2
 						startColumn = temp2;
 					}
 
+					if (cell == null)
+					{
+						return ErrorType.Value;
+					}
+
 					return this.CalculateRange(node, cell.ParentCells.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, isArray);
 				}
 			}
