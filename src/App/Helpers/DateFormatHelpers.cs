@@ -19,8 +19,10 @@ namespace App.Helpers
             char current = pattern[index];
             switch (current)
             {
+                case 'F':
                 case 'G':
                 case 'H':
+                case 'K':
                 case 'M':
                 case 'd':
                 case 'f':
