@@ -165,7 +165,7 @@ namespace App.Helpers
 
     public static string FormatDouble(double value, string format)
     {
-      return value.ToString(format);
+      return value.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static string DoubleToMaxNineDecimals(double value)
