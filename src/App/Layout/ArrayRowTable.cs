@@ -131,7 +131,11 @@ namespace App.Layout {
 					return 0;
 				}
 				// A negative start means "from the beginning" and is clamped to 0.
-				return Row.InsertItems(index, other.Row.Cells, (start < 0) ? 0 : start, count);
+				int first = (start < 0) ? 0 : start;
+				if (copyValues) {
+					return Row.InsertItems(index, CopyCells(other.Row.Cells, first, count), 0, count);
+				}
+				return Row.InsertItems(index, other.Row.Cells, first, count);
 			}
 
 			public override int CopyRowFrom(global::App.Layout.RowData source, bool copyValues) {
@@ -151,13 +155,15 @@ namespace App.Layout {
 					return 0;
 				}
 				if (copyValues) {
-					// If the two rows already share one cell array, only the count needs matching;
-					// clearing it and inserting would read from the array being overwritten.
+					// If the two rows already share one cell array, this row first gets its own
+					// array, so filling it cannot overwrite the other row's cells.
 					if (Row.Cells != other.Row.Cells) {
 						Row.Used = 0;
-						Row.InsertItems(0, other.Row.Cells, 0, other.Row.Used);
+						Row.InsertItems(0, CopyCells(other.Row.Cells, 0, other.Row.Used), 0, other.Row.Used);
 					} else {
-						Row.Used = other.Row.Used;
+						Row.Cells = new CellValue[Row.Cells.Length];
+						Row.Used = 0;
+						Row.InsertItems(0, CopyCells(other.Row.Cells, 0, other.Row.Used), 0, other.Row.Used);
 					}
 				} else {
 					// Without a value copy the cell array is shared, the same as the fast path in
@@ -166,6 +172,14 @@ namespace App.Layout {
 					Row.Used = other.Row.Used;
 				}
 				return 0;
+			}
+
+			private static CellValue[] CopyCells(CellValue[] cells, int start, int count) {
+				CellValue[] copies = new CellValue[count];
+				for (int i = 0; i < count; i++) {
+					copies[i] = new CellValue(cells[start + i]);
+				}
+				return copies;
 			}
 
 			public override int FindCellIndex(int index) {
