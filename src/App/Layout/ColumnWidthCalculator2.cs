@@ -236,10 +236,10 @@ namespace App.Layout
 				{
 					if (column >= cumulativeWidths.Length)
 					{
-						if (remaining <= gapWidth)
+						if (remaining <= (column - cumulativeWidths.Length + 1) * defaultWidth)
 						{
-							// remaining is at least 1 here, so gapWidth, and thus defaultWidth,
-							// are positive.
+							// remaining is at least 1 here, so this part of the gap, and thus
+							// defaultWidth, are positive.
 							steps = (remaining - 1) / defaultWidth;
 							remaining -= steps * defaultWidth;
 							position[0] = column - steps;
@@ -247,7 +247,7 @@ namespace App.Layout
 							position[2] = remaining;
 							return;
 						}
-						remaining -= gapWidth;
+						remaining -= (column - cumulativeWidths.Length + 1) * defaultWidth;
 						column = cumulativeWidths.Length - 1;
 					}
 					// Turns remaining into a distance from column 0's left edge, then searches
@@ -266,6 +266,10 @@ namespace App.Layout
 								return;
 							}
 						}
+						position[0] = 0;
+						position[1] = remaining;
+						position[2] = cumulativeWidths[0] - remaining;
+						return;
 					}
 					position[0] = 0;
 					position[1] = 0;
