@@ -14,7 +14,7 @@ namespace App.Layout
 		/// </summary>
 		public int ToRowIndex(double width)
 		{
-			return (int)(width * factor);
+			return (int)((decimal)width * (decimal)factor);
 		}
 	}
 }
