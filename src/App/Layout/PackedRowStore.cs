@@ -1430,7 +1430,7 @@ namespace App.Layout
 				toBlock--;
 				if (toBlock < from)
 				{
-					return from << 5;
+					return -(from << 5) - 1;
 				}
 				return SearchBlocks(value, low, high, from, toBlock);
 			}
@@ -1870,6 +1870,7 @@ namespace App.Layout
 					// When none does, removal runs to the very first row.
 					if (blocks[scan][0] < amount)
 					{
+						amount -= blocks[scan][0];
 						scan--;
 						continue;
 					}
@@ -1901,6 +1902,7 @@ namespace App.Layout
 			{
 				if (blocks[endBlock][0] < amount)
 				{
+					amount -= blocks[endBlock][0];
 					endBlock++;
 					continue;
 				}
@@ -2064,6 +2066,7 @@ namespace App.Layout
 				{
 					return total - (blocks[endIndex][0] - endSlot) + 1;
 				}
+				total += endSlot + 1;
 			}
 			if (endIndex == startIndex)
 			{
@@ -2102,9 +2105,9 @@ namespace App.Layout
 						int used = PackedCellList.ComputeDataEnd(data, start, next);
 						if (next - used < extra)
 						{
-							if (data.Length - end >= extra - (next - used))
+							if (data.Length - end >= extra)
 							{
-								Array.Copy(data, next, data, next + extra - (next - used), end - next);
+								Array.Copy(data, next, data, next + extra, end - next);
 							}
 							else
 							{
@@ -2213,10 +2216,10 @@ namespace App.Layout
 					Array.Copy(source, start, tail, 97, length);
 					ShiftOffsets(tail, 1, 97 - start);
 					blocks[blockIndex] = tail;
-					source[0] = (byte)(source[0] - slot);
+					source[0] = (byte)slot;
 					AdjustBlock(blockIndex, 0, shift);
 					blockIndex++;
-					if (blockIndex == lastBlock)
+					if (blockIndex > lastBlock)
 					{
 						return;
 					}
