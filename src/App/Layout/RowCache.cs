@@ -535,7 +535,7 @@ namespace App.Layout
 			this.rowStore = rowCollection.rowStore;
 			this.rowEntries = new int[this.rowStore.Count][];
 			this.count = 0;
-			if (this.rowEntries.Length > 1)
+			if (this.rowEntries.Length > 0)
 			{
 				if ((mode & EnumerationMode.LoadAll) != EnumerationMode.None)
 				{
