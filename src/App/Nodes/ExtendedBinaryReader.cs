@@ -34,6 +34,7 @@ namespace App.Nodes
 				byte character = base.ReadByte();
 				if ((character == 0))
 				{
+					base.ReadBytes(length - index - 1);
 					break;
 				}
 				builder.Append(((char) character));
