@@ -133,11 +133,11 @@ namespace App.Nodes
 		{
             SizeF sizeF = new SizeF(rectangleF_0.Width / 2f, rectangleF_0.Height / 2f);
             PointF pointF = new PointF(rectangleF_0.X + sizeF.Width, rectangleF_0.Y + sizeF.Height);
-            // Y is taken as centre minus point, so angles grow counterclockwise on screen despite
-            // Y pointing down. Example: rect (0,0,100,100) has centre (50,50), and point (50,0)
-            // gives atan2(50,0), which is 90°.
-            float num = (float)Math.Atan2((double)(pointF.Y - pointF_0.Y), (double)(pointF_0.X - pointF.X));
-            float num2 = (float)Math.Atan2((double)(pointF.Y - pointF_1.Y), (double)(pointF_1.X - pointF.X));
+            // Y is taken as point minus centre, so angles grow clockwise on screen as Y points
+            // down. Example: rect (0,0,100,100) has centre (50,50), and point (50,0)
+            // gives atan2(-50,0), which is -90°.
+            float num = (float)Math.Atan2((double)(pointF_0.Y - pointF.Y), (double)(pointF_0.X - pointF.X));
+            float num2 = (float)Math.Atan2((double)(pointF_1.Y - pointF.Y), (double)(pointF_1.X - pointF.X));
             ArcSegment gLArc = new ArcSegment();
             gLArc.SetLocation(rectangleF_0.Location);
             gLArc.Size = rectangleF_0.Size;
