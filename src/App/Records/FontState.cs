@@ -339,6 +339,7 @@ namespace App.Records {
 			}
 			if (other.changeTracker.HasFlag(ArchiveAttributes.Item9) && !changeTracker.HasFlag(ArchiveAttributes.Item9)) {
 				IsStrikeout = other.IsStrikeout;
+				SetDoubleStrike(other.GetDoubleStrike());
 			}
 			if (other.changeTracker.HasFlag(ArchiveAttributes.Item9) && !changeTracker.HasFlag(ArchiveAttributes.Item9)) {
 				IsStrikeout = other.IsStrikeout;
@@ -440,7 +441,7 @@ namespace App.Records {
 					}
 				}
 			}
-			if (GetSizeTwips() != -1 && changeTracker.HasFlag(ArchiveAttributes.Item12) && !font.IsModified(StyleModifyFlag.FontWeight)) {
+			if (GetSizeTwips() != -1 && changeTracker.HasFlag(ArchiveAttributes.Item12) && !font.IsModified(StyleModifyFlag.FontSize)) {
 				font.method_17(GetSizeTwips());
 			}
 			if (Size != -1.0 && changeTracker.HasFlag(ArchiveAttributes.Item4) && !font.IsModified(StyleModifyFlag.FontSize)) {
