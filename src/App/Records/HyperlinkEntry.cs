@@ -65,6 +65,7 @@ namespace App.Records
 			}
 			this.Target = target;
 			this.TargetMode = targetMode;
+			this.Index = -1;
 		}
 	}
 }
