@@ -29,9 +29,9 @@ namespace App.Shapes
 				if (this.Shape.class394_0.arrayList_0.Count > 0)
 				{
 					startAngle = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 60000f;
-					// The code reads a second value whenever the list holds at least one. A list
-					// with a single item will throw here.
-					endAngle = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 60000f;
+					// The second value is read only when the list holds one; otherwise the default
+					// end angle is kept.
+					endAngle = this.Shape.class394_0.arrayList_0.Count > 1 ? Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 60000f : 270f;
 				}
 				else
 				{
@@ -46,9 +46,7 @@ namespace App.Shapes
 			}
 			// GDI+ wants a sweep, not an end angle. With the default angles of 38 and 270 the
 			// sweep is 232.
-			graphicsPath.AddArc(left, top, width, height, startAngle, endAngle - startAngle);
-			// Closing the figure joins the arc's two ends with a straight chord.
-			graphicsPath.CloseFigure();
+			graphicsPath.AddArc(left, top, width, height, startAngle, endAngle - startAngle + (endAngle < startAngle ? 360f : 0f));
 			return graphicsPath;
 		}
 	}
