@@ -55,7 +55,7 @@ namespace App.Shapes {
             float dx = rectEllipse.X - bounds.X;
             float dy = rectEllipse.Y - bounds.Y;
 
-            float x = bounds.X;
+            float x = (Shape.int_10 == 3 || Shape.int_10 == 4) ? bounds.X + dx : bounds.X;
             float y = bounds.Y + dy;
             // The text box is inset by dy at the top and bottom, but it is trimmed by dx on one
             // side only, because only one side is rounded.
