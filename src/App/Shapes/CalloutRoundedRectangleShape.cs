@@ -129,7 +129,7 @@ namespace App.Shapes
 			// fall exactly on a boundary match no branch below, so the path then stays empty apart
 			// from CloseFigure.
 			float calloutAngle = 0f;
-			if (adjustX > 0f && adjustY > 0f)
+			if (adjustX >= 0f && adjustY > 0f)
 			{
 				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
 			}
@@ -143,8 +143,8 @@ namespace App.Shapes
 			}
 			else
 			{
-				// Also reached when either adjustment is zero, which places the pointer in the
-				// fourth quadrant.
+				// Also reached when the vertical adjustment is zero, or the horizontal one is zero
+				// with a negative vertical one, which places the pointer in the fourth quadrant.
 				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
 			}
 			// Each branch inserts the two pointer lines between the arcs of the side they leave
@@ -424,7 +424,7 @@ namespace App.Shapes
 			}
 			float diagonalAngle = (float)(Math.Atan((double)(Shape.Width / Shape.Height)) * 180.0 / 3.1415926535897931);
 			float calloutAngle = 0f;
-			if (adjustX > 0f && adjustY > 0f)
+			if (adjustX >= 0f && adjustY > 0f)
 			{
 				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
 			}
@@ -441,7 +441,11 @@ namespace App.Shapes
 				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
 			}
 			RectangleF textArea = default(RectangleF);
-			if (calloutAngle > 0f && calloutAngle < 90f - diagonalAngle)
+			if (calloutX <= Shape.Width && calloutY <= Shape.Height)
+			{
+				textArea = Shape.GetBounds();
+			}
+			else if (calloutAngle > 0f && calloutAngle < 90f - diagonalAngle)
 			{
 				textArea = Shape.GetBounds();
 			}
