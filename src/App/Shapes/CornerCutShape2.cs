@@ -54,7 +54,7 @@ namespace App.Shapes
 					switch (Shape.int_10)
 					{
 					case 1:
-						ptf[0] = new PointF(bounds.X, bounds.Y);
+						ptf[0] = new PointF(cut1 + bounds.X, bounds.Y);
 						ptf[1] = new PointF(bounds.Right, bounds.Y);
 						ptf[2] = new PointF(bounds.Right, bounds.Bottom - cut1);
 						ptf[3] = new PointF(bounds.Right - cut1, bounds.Bottom);
@@ -165,7 +165,7 @@ namespace App.Shapes
 						octagonPoints[7] = new PointF(bounds.X, cut2 + bounds.Y);
 						break;
 					case 3:
-						octagonPoints[0] = new PointF(cut2 + bounds.X, bounds.Y);
+						octagonPoints[0] = new PointF(cut1 + bounds.X, bounds.Y);
 						octagonPoints[1] = new PointF(bounds.Right - cut2, bounds.Y);
 						octagonPoints[2] = new PointF(bounds.Right, cut2 + bounds.Y);
 						octagonPoints[3] = new PointF(bounds.Right, bounds.Bottom - cut1);
