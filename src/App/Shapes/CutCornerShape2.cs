@@ -279,10 +279,10 @@ namespace App.Shapes
 			}
 			else
 			{
-				// With no adjustment object, this sets secondCut, while CreatePath puts the
-				// default in firstCut. The result is top/bottom insets that follow the second-cut
+				// With no adjustment object, this sets firstCut, as CreatePath puts the
+				// default in firstCut. The result is top/bottom insets that follow the first-cut
 				// orientation mapping below.
-				secondCut = Math.Min(bounds.Width, bounds.Height) * 0.16f;
+				firstCut = Math.Min(bounds.Width, bounds.Height) * 0.16f;
 			}
 			// With no cut on either end, the full bounds are returned unchanged. Negative cuts are
 			// treated the same as zero here, although CreatePath would still draw them.
