@@ -43,7 +43,7 @@ namespace App.Shapes
 						singleA=0.1F;
 					// singleB is where the centre point sits down the height; the default 3/6 puts
 					// it halfway.
-					singleB=fHeight*Convert.ToSingle(this.Shape.class394_0.arrayList_0[1])/100000;
+					singleB=this.Shape.class394_0.arrayList_0.Count>1?fHeight*Convert.ToSingle(this.Shape.class394_0.arrayList_0[1])/100000:3*fHeight/6;
 				}
 				else
 				{
