@@ -37,9 +37,11 @@ namespace App.Shapes
                     {
                         arcHeight = 0.1f;
                     }
-                    // This reads index 1 whenever the list is not empty, so a list with one entry
-                    // throws here.
-                    middle = height * Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f;
+                    // The second value sets the middle point; a list with one entry keeps the
+                    // default middle.
+                    middle = Shape.class394_0.arrayList_0.Count > 1
+                        ? height * Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f
+                        : 3f * height / 6f;
                 }
                 else
                 {
