@@ -24,7 +24,7 @@ namespace App.Shapes
             var graphicsPath = new GraphicsPath();
             float startAngle;
             float endAngle;
-            if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+            if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 1)
             {
                 startAngle = Convert.ToSingle(Shape.class394_0.arrayList_0[0])/60000f;
                 endAngle = Convert.ToSingle(Shape.class394_0.arrayList_0[1])/60000f;
