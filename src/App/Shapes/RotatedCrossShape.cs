@@ -78,11 +78,11 @@ namespace App.Shapes
             // band ends and the four inner notches at the centre.
             pointFArray[0] = new PointF(OriginX + single_a1 + single_adj2, OriginY + single_adj3 - single_b1);
             pointFArray[1] = new PointF(OriginX + bounds.Width / 2, OriginY + bounds.Height / 2 - single_e1);
-            pointFArray[2] = new PointF(OriginX + bounds.Width / 2 + single_adj2 - single_a1, OriginY + single_adj3 - single_b1);
-            pointFArray[3] = new PointF(OriginX + bounds.Width / 2 + single_adj2 + single_a1, OriginY + single_adj3 + single_b1);
+            pointFArray[2] = new PointF(OriginX + bounds.Width - single_adj2 - single_a1, OriginY + single_adj3 - single_b1);
+            pointFArray[3] = new PointF(OriginX + bounds.Width - single_adj2 + single_a1, OriginY + single_adj3 + single_b1);
             pointFArray[4] = new PointF(OriginX + bounds.Width / 2 + single_d1, OriginY + bounds.Height / 2);
-            pointFArray[5] = new PointF(OriginX + bounds.Width / 2 + single_adj2 + single_a1, OriginY + bounds.Height - (single_adj3 + single_b1));
-            pointFArray[6] = new PointF(OriginX + bounds.Width / 2 + single_adj2 - single_a1, OriginY + bounds.Height - (single_adj3 - single_b1));
+            pointFArray[5] = new PointF(OriginX + bounds.Width - single_adj2 + single_a1, OriginY + bounds.Height - (single_adj3 + single_b1));
+            pointFArray[6] = new PointF(OriginX + bounds.Width - single_adj2 - single_a1, OriginY + bounds.Height - (single_adj3 - single_b1));
             pointFArray[7] = new PointF(OriginX + bounds.Width / 2, OriginY + bounds.Height / 2 + single_e1);
             pointFArray[8] = new PointF(OriginX + single_adj2 + single_a1, OriginY + bounds.Height - (single_adj3 - single_b1));
             pointFArray[9] = new PointF(OriginX + single_adj2 - single_a1, OriginY + bounds.Height - (single_adj3 + single_b1));
