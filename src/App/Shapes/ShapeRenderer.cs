@@ -185,7 +185,7 @@ internal class ShapeRenderer : IDisposable
 		{
 			// Shifts the swapped box back by half the width/height difference; e.g. width 100,
 			// height 40 gives a shift of (-30, 30).
-			matrix.Translate(MathHelper.smethod_12(shape.Height / 2f - shape.Width / 2f), shape.Width / 2f - shape.Height / 2f);
+			matrix.Translate(MathHelper.smethod_12(shape.Height / 2f - shape.Width / 2f), MathHelper.smethod_12(shape.Width / 2f - shape.Height / 2f));
 		}
 		Rotated = true;
 		return matrix;
