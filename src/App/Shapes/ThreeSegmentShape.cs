@@ -52,7 +52,7 @@ namespace App.Shapes
 			// Needs at least six entries. The list is read in pairs of y then x, with the pair at
 			// 4 and 5 as the free end, the pair at 2 and 3 as the bend, and the pair at 0 and 1 as
 			// the end touching the box.
-			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 5)
 			{
 				x1 = Convert.ToSingle(Shape.class394_0.arrayList_0[5]) / 100000f * Shape.Width;
 				y1 = Convert.ToSingle(Shape.class394_0.arrayList_0[4]) / 100000f * Shape.Height;
@@ -142,7 +142,7 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 5)
 			{
 				x1 = Convert.ToSingle(Shape.class394_0.arrayList_0[5]) / 100000f * Shape.Width;
 				y1 = Convert.ToSingle(Shape.class394_0.arrayList_0[4]) / 100000f * Shape.Height;
