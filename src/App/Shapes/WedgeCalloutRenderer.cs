@@ -51,10 +51,10 @@ namespace App.Shapes
 			float adjustY = 0f;
 			if (this.Shape.class394_0 != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.class394_0.arrayList_0.Count > 1)
 				{
 					// Adjust values are in 1/100000 of the shape size, and their signs pick the
-					// quadrant. Index 1 is read whenever the list is not empty.
+					// quadrant. Index 1 is read whenever the list holds at least two values.
 					adjustX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]);
 					adjustY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]);
 					// Worked example: Width 100 and adjust -20473 give 50 + 100 * 0.20473 =
@@ -71,7 +71,7 @@ namespace App.Shapes
 				}
 				else
 				{
-					// Default adjust values are used when the list is empty or missing. Their tipY
+					// Default adjust values are used when the list has fewer than two values. Their tipY
 					// = 1.11957 * Height always lies below the body, so the rectangle shortcut
 					// never applies.
 					adjustX = -20473f;
@@ -92,9 +92,10 @@ namespace App.Shapes
 			float diagonalAngle = (float)(Math.Atan((double)(bounds.Width / bounds.Height)) * 180.0 / 3.1415926535897931);
 			float tipAngle;
 			// Both tip coordinates are positive, so atan(tipY / tipX) is in 0..90. The adjust
-			// signs map it into one of four quadrants. A zero adjust falls through to the last
-			// one, 360 - angle.
-			if ((double)adjustX > 0.0 && (double)adjustY > 0.0)
+			// signs map it into one of four quadrants. A zero horizontal adjust with a positive
+			// vertical one takes the first; any other zero adjust falls through to the last one,
+			// 360 - angle.
+			if ((double)adjustX >= 0.0 && (double)adjustY > 0.0)
 			{
 				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
 			}
@@ -289,9 +290,9 @@ namespace App.Shapes
 			float tipY = 0f;
 			float adjustX = 0f;
 			float adjustY = 0f;
-			// Unlike CreatePath there is no rectangle shortcut here. A tip inside the body still
-			// goes through the sector logic.
-			if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 0)
+			// As in CreatePath, a tip inside the body on both axes leaves the text rectangle
+			// unmoved; otherwise the sector logic places it.
+			if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 1)
 			{
 				adjustX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]);
 				adjustY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]);
@@ -307,7 +308,7 @@ namespace App.Shapes
 			}
 			float diagonalAngle = (float)(Math.Atan((double)(this.Shape.Width / this.Shape.Height)) * 180.0 / 3.1415926535897931);
 			float tipAngle;
-			if ((double)adjustX > 0.0 && (double)adjustY > 0.0)
+			if ((double)adjustX >= 0.0 && (double)adjustY > 0.0)
 			{
 				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
 			}
@@ -326,7 +327,11 @@ namespace App.Shapes
 			// If the angle lands exactly on a sector bound, no branch matches, and the text
 			// rectangle stays empty at (0,0).
 			RectangleF textBounds = default(RectangleF);
-			if ((double)tipAngle > 0.0 && (double)tipAngle < (double)(90f - diagonalAngle))
+			if (tipX <= this.Shape.Width && tipY <= this.Shape.Height)
+			{
+				textBounds = this.Shape.GetBounds();
+			}
+			else if ((double)tipAngle > 0.0 && (double)tipAngle < (double)(90f - diagonalAngle))
 			{
 				textBounds = this.Shape.GetBounds();
 			}
