@@ -378,10 +378,10 @@ namespace App.Rendering2
         internal GraphicsPath[] CreatePaths(float x, float y, float width, float height)
         {
             GeometryPresetShape definition = this;
-            // In a non-Custom mode, paths and formulas come from the registry definition while
-            // adjust values come from this instance. Per-shape adjustments therefore drive the
-            // shared formulas.
-            if (this.mode != GeometryFillMode.Custom)
+            // In a non-Custom mode with a registry definition, paths and formulas come from that
+            // definition while adjust values come from this instance. Per-shape adjustments
+            // therefore drive the shared formulas.
+            if (this.mode != GeometryFillMode.Custom && this.presetDefinition != null)
             {
                 definition = this.presetDefinition;
             }
@@ -432,7 +432,7 @@ namespace App.Rendering2
         internal void EvaluateGuides(float width, float height, out GuideFlags[] guideValueFlags, out double[] guideValues)
         {
             GeometryPresetShape definition = this;
-            if (this.mode != GeometryFillMode.Custom)
+            if (this.mode != GeometryFillMode.Custom && this.presetDefinition != null)
             {
                 definition = this.presetDefinition;
             }
