@@ -13,7 +13,8 @@ namespace App.Sources
 		{
 			Name 	= name;
 			// Null or empty input becomes "", so the closing concatenation never meets null.
-			// Imported elements pass XmlElement.Value, which is null.
+			// Imported elements pass the escaped text of a text-only element, else
+			// XmlElement.Value, which is null.
 			if(innerText!=null && innerText.Length>0)
 			{
 				InnerText = innerText;
@@ -27,7 +28,7 @@ namespace App.Sources
 			text += "<" + this.Name;
 
 			foreach(XmlAttributeEntry attr in this.Attributes)
-				text += " " + attr.Name + "=\"" + attr.Value + "\"";
+				text += " " + attr.Name + "=\"" + System.Security.SecurityElement.Escape(attr.Value) + "\"";
 
 			text += ">";
 			foreach(XmlNodeBase elm in this.Children)
@@ -45,7 +46,7 @@ namespace App.Sources
 			writer.Buffer += "<" + this.Name;
 
 			foreach(XmlAttributeEntry attr in this.Attributes)
-				writer.Buffer += " " + attr.Name + "=\"" + attr.Value + "\"";
+				writer.Buffer += " " + attr.Name + "=\"" + System.Security.SecurityElement.Escape(attr.Value) + "\"";
 
 			writer.Buffer += ">";
 			foreach(XmlNodeBase elm in this.Children)
