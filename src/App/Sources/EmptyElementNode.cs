@@ -21,7 +21,7 @@ namespace App.Sources
 			text += "<" + this.Name;
 
 			foreach(XmlAttributeEntry attr in this.Attributes)
-				text += " " + attr.Name + "=\"" + attr.Value + "\"";
+				text += " " + attr.Name + "=\"" + System.Security.SecurityElement.Escape(attr.Value) + "\"";
 
 			text += "/>";
 		}
@@ -31,7 +31,7 @@ namespace App.Sources
 			writer.Buffer += "<" + this.Name;
 
 			foreach(XmlAttributeEntry attr in this.Attributes)
-				writer.Buffer += " " + attr.Name + "=\"" + attr.Value + "\"";
+				writer.Buffer += " " + attr.Name + "=\"" + System.Security.SecurityElement.Escape(attr.Value) + "\"";
 
 			writer.Buffer += "/>";
 		}
