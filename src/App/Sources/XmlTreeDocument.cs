@@ -112,7 +112,7 @@ namespace App.Sources
 						}
 						else
 						{
-							child = new ElementNode(childXmlNode.Name,childXmlNode.Value);
+							child = new ElementNode(childXmlNode.Name,(childXmlNode.HasChildNodes && childXmlNode.SelectSingleNode("*")==null) ? System.Security.SecurityElement.Escape(childXmlNode.InnerText) : childXmlNode.Value);
 							foreach(System.Xml.XmlAttribute xmlAttr in childXmlNode.Attributes)
 							{
 								((ElementNode)child).Attributes.Add(new XmlAttributeEntry(xmlAttr.Name,xmlAttr.Value));
@@ -128,7 +128,8 @@ namespace App.Sources
 						declaration.Declaration = childXmlNode.OuterXml;
 						ImportXmlNodes(childXmlNode,declaration);
 						break;
-					// Text, comments, whitespace and other node kinds are not imported.
+					// Text, comments, whitespace and other node kinds are not imported as nodes; a text-only
+					// element keeps its text, escaped, as InnerText.
 					default:
 						break;
 
