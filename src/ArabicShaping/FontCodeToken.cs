@@ -34,6 +34,10 @@ namespace ArabicShaping
 					string fontName = text.Substring(start, index - start);
 					this.State.method_0(fontName);
 				}
+				if (index == text.Length)
+				{
+					index--;
+				}
 				break;
 			}
 			case 'B':
