@@ -180,8 +180,16 @@ namespace ArabicShaping
 					// 100000. For example, width 200 and a first value of -25000 give pointerX =
 					// 100 + 200 * -0.25 = 50. Only the first two parsed entries are used, in list
 					// order.
-					pointerX = (float)(this.shape.Width / 2) + (float)this.shape.Width * (Convert.ToSingle(adjustValues[0]) / 100000f);
-					pointerY = (float)(this.shape.Height / 2) + (float)this.shape.Height * (Convert.ToSingle(adjustValues[1]) / 100000f);
+					if (adjustValues.Count >= 2)
+					{
+						pointerX = (float)(this.shape.Width / 2) + (float)this.shape.Width * (Convert.ToSingle(adjustValues[0]) / 100000f);
+						pointerY = (float)(this.shape.Height / 2) + (float)this.shape.Height * (Convert.ToSingle(adjustValues[1]) / 100000f);
+					}
+					else
+					{
+						pointerX = (float)(this.shape.Width / 2) + (float)this.shape.Width * -0.20473f;
+						pointerY = (float)(this.shape.Height / 2) + (float)this.shape.Height * 0.61957f;
+					}
 				}
 				else
 				{
@@ -218,8 +226,8 @@ namespace ArabicShaping
 				int offset = cells.GetColumnWidthPixel(column) - this.GetShape().Left;
 				while ((float)offset < pointerX)
 				{
-					offset += cells.GetColumnWidthPixel(column);
 					column++;
+					offset += cells.GetColumnWidthPixel(column);
 				}
 			}
 			else if (pointerX < 0f)
@@ -239,8 +247,8 @@ namespace ArabicShaping
 				int offset = cells.GetRowHeightPixel(row) - this.GetShape().Top;
 				while ((float)offset < pointerY)
 				{
-					offset += cells.GetRowHeightPixel(row);
 					row++;
+					offset += cells.GetRowHeightPixel(row);
 				}
 			}
 			else if (pointerY < 0f)
