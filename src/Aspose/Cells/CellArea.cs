@@ -96,7 +96,7 @@ namespace Aspose.Cells
                         }
                         // Here StartColumn is greater than other's and the rows match, so a
                         // narrower or equal end column means this lies within other.
-                        if (EndColumn <= other.EndColumn) return AreaRelation.Contains;
+                        if (EndColumn <= other.EndColumn) return AreaRelation.Inside;
                         return AreaRelation.Intersect;
                     }
                     if (StartColumn <= other.StartColumn && EndColumn >= other.EndColumn) return AreaRelation.Contains;
