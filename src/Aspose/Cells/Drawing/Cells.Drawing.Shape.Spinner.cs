@@ -62,7 +62,7 @@ namespace Aspose.Cells.Drawing
                 {
                     if (value >= 0)
                     {
-                        cell.PutValue((int)ScrollValue + 1);
+                        cell.PutValue((int)ScrollValue);
                     }
                     else
                     {
