@@ -383,7 +383,7 @@ namespace Aspose.Cells
 		{
 			if (this.IsAutomatic())
 			{
-				return color.IsEmpty || color == defaultColor;
+				return color.IsEmpty || (color.ToArgb() & 16777215) == (defaultColor.ToArgb() & 16777215);
 			}
 			Color resolved = this.ToDrawingColor(workbook);
 			if (color.IsEmpty)
