@@ -29,7 +29,7 @@ namespace Aspose.Cells.Properties
             }
             get
             {
-                return this.value.ToString();
+                return this.value == null ? null : this.value.ToString();
             }
         }
 
@@ -41,7 +41,7 @@ namespace Aspose.Cells.Properties
             }
             get
             {
-                return this.value.ToString();
+                return this.value == null ? null : this.value.ToString();
             }
         }
 
@@ -64,7 +64,7 @@ namespace Biff8Records
         {
             base.method_2(1048);
             string name = property.Name;
-            string value = property.Value;
+            string value = property.Value ?? string.Empty;
             // Name is stored as one byte per character and value as two bytes per character, after
             // a 7-byte header; e.g. name "Auth" and value "Bob" give 7 + 4 + 6 = 17 bytes.
             this.length = (7 + name.Length) + (value.Length * 2);
