@@ -488,7 +488,7 @@ namespace Biff8Records
 			}
 			Array.Copy(array, 2, byte_0, num4, array.Length - 2);
 			num4 += array.Length - 2;
-			if (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween)
+			if (formatConditionType == FormatConditionType.CellValue && formatCondition.method_4() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
 			{
 				byte[] array2 = formatCondition.method_4();
 				Array.Copy(array2, 2, byte_0, num4, array2.Length - 2);
