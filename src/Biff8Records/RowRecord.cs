@@ -94,9 +94,20 @@ namespace Biff8Records
 				byte_0[0] = (byte)row.EndColumn;
 				byte_0[1] = (byte)row.StartColumn;
 				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, byte_0, 2, 2);
+				int splitLastColumn = byte_0[1] - 1;
 				for (int i = 0; i < cells.Count; i++)
 				{
 					CellData cell = (CellData)cells[i];
+					for (; splitLastColumn + 1 < cell.int_0; splitLastColumn++)
+					{
+						if (offset + 9 > buffer.Length)
+						{
+							current = AddContinueRecord(current, ref offset);
+							buffer = current.Data;
+						}
+						offset += 9;
+					}
+					splitLastColumn = cell.int_0;
 					if (cell.method_0() == CellValueType2.String)
 					{
 						string text = cell.object_0.ToString();
@@ -132,10 +143,10 @@ namespace Biff8Records
 										buffer[offset] = (byte)(compressed ? 0u : 1u);
 										offset++;
 										available--;
-										// For single-byte text an odd available count is reduced
+										// For two-byte text an odd available count is reduced
 										// by one, so each chunk copied holds an even number of
 										// bytes.
-										if (compressed && available % 2 != 0)
+										if (!compressed && available % 2 != 0)
 										{
 											available--;
 										}
