@@ -57,8 +57,8 @@ namespace ChartRendering
                 DataPoint2 dataPoint = points.method_1(i);
                 if ((dataPoint != null) && !dataPoint.imethod_0())
                 {
-                    // The range test uses raw XValue and YValue against bounds that may be
-                    // log-transformed.
+                    // XValue and YValue are already on the bounds' scale: on a logarithmic axis
+                    // ChartSeriesHelper.ApplyLogarithmicScale replaced them with their logarithms.
                     if (!dataPoint.imethod_2() && ((dataPoint.YValue <= yMax) && ((dataPoint.YValue >= yMin) && ((dataPoint.XValue <= xMax) && (dataPoint.XValue >= xMin)))))
                     {
                         // The scale is truncated to float before multiplying, so positions carry
@@ -74,7 +74,7 @@ namespace ChartRendering
                         double yOffset = (((yValue - originValue) / (yMax - yMin)) * plotArea.Height);
                         ErrorBars xErrorBars = series.method_5();
                         // Both error bar sets start at the bubble centre. X starts at baseY, and Y
-                        // is moved only inside the x error bar block below.
+                        // is moved to the bubble centre below.
                         PointF errorBarOrigin = new PointF((float) xPos, baseY);
                         double minusAmount = 0.0;
                         double plusAmount = 0.0;
@@ -97,32 +97,32 @@ namespace ChartRendering
                                     break;
 
                                 case ErrorBarType2.const_2:
-                                    // For a percentage type, plus is the negated minus amount, so
-                                    // the two lengths have opposite signs. For example, 10 percent
-                                    // of x = 50 gives minus 5 and plus -5.
+                                    // For a percentage type, plus equals the minus amount. For
+                                    // example, 10 percent of x = 50 gives minus 5 and plus 5.
                                     minusAmount = ((xErrorBars.Amount * dataPoint.XValue) / 100.0);
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             // Error amounts are converted to pixels with the same scale as point
                             // positions.
                             minusLength = (float)((minusAmount / (xMax - xMin)) * plotArea.Width);
                             plusLength = (float)((plusAmount / (xMax - xMin)) * plotArea.Width);
-                            // The origin's Y is set here only when x error bars exist. The y error
-                            // bars below reuse this origin, so without x error bars they are drawn
-                            // at baseY.
-                            if (!yAxis.IsPlotOrderReversed)
-                            {
-                                errorBarOrigin.Y = (float)(errorBarOrigin.Y - yOffset);
-                            }
-                            else
-                            {
-                                errorBarOrigin.Y = (float)(errorBarOrigin.Y + yOffset);
-                            }
                         }
-                        // This call sits outside the null check, so it runs even when method_5
-                        // returned null.
-                        xErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                        // The origin's Y is moved to the bubble centre. The y error bars below
+                        // reuse this origin.
+                        if (!yAxis.IsPlotOrderReversed)
+                        {
+                            errorBarOrigin.Y = (float)(errorBarOrigin.Y - yOffset);
+                        }
+                        else
+                        {
+                            errorBarOrigin.Y = (float)(errorBarOrigin.Y + yOffset);
+                        }
+                        // This call runs only when method_5 returned error bars.
+                        if (xErrorBars != null)
+                        {
+                            xErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                        }
                         ErrorBars yErrorBars = series.method_4();
                         // The amounts and lengths are reset so x error values do not carry over
                         // into the y error bars.
@@ -146,14 +146,17 @@ namespace ChartRendering
 
                                 case ErrorBarType2.const_2:
                                     minusAmount = ((yErrorBars.Amount * dataPoint.YValue) / 100.0);
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             minusLength = (((float)minusAmount) / ((float)(yMax - yMin))) * plotArea.Height;
                             plusLength = (((float)plusAmount) / ((float)(yMax - yMin))) * plotArea.Height;
                         }
-                        // Like the x call, this runs even when method_4 returned null.
-                        yErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                        // Like the x call, this runs only when method_4 returned error bars.
+                        if (yErrorBars != null)
+                        {
+                            yErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                        }
                         // Screen Y grows downward, so a normal axis subtracts the offset and a
                         // reversed axis adds it.
                         if (!yAxis.IsPlotOrderReversed)
