@@ -960,9 +960,9 @@ namespace ChartRendering
                 }
                 else
                 {
-                    // The minor step adds axis.MinorUnit itself, not the transformed minorUnit
-                    // used in the guard and at the start.
-                    minorValue += axis.MinorUnit;
+                    // The minor step adds the transformed minorUnit, the same one used in the
+                    // guard and at the start.
+                    minorValue += minorUnit;
                 }
             }
         }
