@@ -49,8 +49,8 @@ namespace ChartRendering
 				return ChartSeriesGeometry.BuildDateAxisSeriesPoints( graphics, chart, series, plotArea, baseline, (float)baseValue );
 			}
 			// On a logarithmic axis the min, max and base values all go through the same transform
-			// so the offset formula below stays linear in that space. The data value itself is not
-			// transformed.
+			// so the offset formula below stays linear in that space. The data value is already
+			// there: ChartSeriesHelper.ApplyLogarithmicScale replaced it with its logarithm.
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19( valueAxis.MaxValue ) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19( valueAxis.MinValue ) : valueAxis.MinValue;
 			baseValue = ( valueAxis.IsLogarithmic ? MathHelper.smethod_19( baseValue ) : baseValue );
@@ -170,7 +170,8 @@ namespace ChartRendering
 				}
 				else if ( dataPoint == null )
 				{
-					missingIndexes.Add( i );
+					missingIndexes.Add( categoryAxis.IsPlotOrderReversed ? categoryCount - 1 - i : i );
+					ChartSeriesGeometry.InsertSortedByX( new PointF( (float)x, baseline ), points );
 				}
 				else
 				{
@@ -317,7 +318,8 @@ namespace ChartRendering
 				}
 				else if ( dataPoint == null )
 				{
-					missingIndexes.Add( i );
+					missingIndexes.Add( categoryAxis.IsPlotOrderReversed ? count - 1 - i : i );
+					ChartSeriesGeometry.InsertSortedByX( new PointF( x, baseline ), points );
 				}
 				else
 				{
@@ -1220,11 +1222,10 @@ namespace ChartRendering
 			for ( int i = 0; i < points.Count; i++ )
 			{
 				PointF point = (PointF)points[i];
-				// Points are matched to data points by list position, which assumes the sorted
-				// list order equals category order. With a reversed category axis the X values
-				// descend, so sorting reverses the list and index i no longer names the same
-				// category.
-				DataPoint2 dataPoint = series.method_10().method_1( i );
+				// Points are matched to data points by list position. With a reversed category
+				// axis the X values descend, so sorting reverses the list and the position is
+				// counted from the end.
+				DataPoint2 dataPoint = series.method_10().method_1( categoryAxis.IsPlotOrderReversed ? points.Count - 1 - i : i );
 				if ( dataPoint != null )
 				{
 					dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
@@ -1249,12 +1250,13 @@ namespace ChartRendering
 				for ( int j = 0; j < points.Count; j++ )
 				{
 					PointF point = (PointF)points[j];
-					if ( !ChartSeriesGeometry.ContainsIndex( j, missingIndexes ) && series.Points[j] != null )
+					int pointIndex = categoryAxis.IsPlotOrderReversed ? points.Count - 1 - j : j;
+					if ( !ChartSeriesGeometry.ContainsIndex( j, missingIndexes ) && series.Points[pointIndex] != null )
 					{
 						labels.Add( new object[]
 						{
 							series.Index,
-							j,
+							pointIndex,
 							new PointF( point.X, ( point.Y + baseline ) / 2f ),
 							categoryAxis
 						} );
@@ -2428,8 +2430,8 @@ namespace ChartRendering
 					{
 						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).method_10().method_1( pointIndex );
 						// The flag is checked on the current series' point, not on each added
-						// point, and the current point is dereferenced even when null.
-						if ( otherPoint != null && !dataPoint.imethod_0() )
+						// point; a missing current point counts as unflagged.
+						if ( otherPoint != null && ( dataPoint == null || !dataPoint.imethod_0() ) )
 						{
 							totalValue += Math.Abs( otherPoint.YValue );
 						}
@@ -2814,6 +2816,10 @@ namespace ChartRendering
 				for ( int j = 0; j < layerDataPoints.Count; j++ )
 				{
 					DataPoint2 dataPoint = (DataPoint2)layerDataPoints[j];
+					if ( dataPoint == null )
+					{
+						continue;
+					}
 					PointF[] top = (PointF[])seriesLayer[j];
 					PointF[] bottom = (PointF[])floorLayer[j];
 					for ( int k = 0; k < top.Length; k++ )
