@@ -371,7 +371,7 @@ namespace ChartRendering
 							firstY = pointF.Y;
 							hasFirst = true;
 						}
-						else if (n == seriesCount - 1)
+						else if (n == allPoints.Count - 1)
 						{
 							lastY = pointF.Y;
 							hasLast = true;
