@@ -340,14 +340,13 @@ namespace ChartRendering
 								minY = current.Y;
 							}
 						}
-						// lastY comes from the list at position seriesCount - 1, where seriesCount
-						// counts the whole series collection.
+						// lastY comes from the last walked list in seriesPoints.
 						if (s == 0)
 						{
 							firstY = current.Y;
 							hasFirst = true;
 						}
-						else if (s == seriesCount - 1)
+						else if (s == seriesPoints.Count - 1)
 						{
 							lastY = current.Y;
 							hasLast = true;
@@ -709,7 +708,7 @@ namespace ChartRendering
 						firstY = current.Y;
 						hasFirst = true;
 					}
-					else if (s == seriesCount - 1)
+					else if (s == seriesPoints.Count - 1)
 					{
 						lastY = current.Y;
 						hasLast = true;
@@ -858,10 +857,14 @@ namespace ChartRendering
 				{
 					category = dateCount - 1 - i;
 				}
-				// The date is read at the display-ordered index, then snapped to the base unit.
-				int date = int.Parse(categoryDates[category].ToString());
+				// The date is read at the index of the drawn point, then snapped to the base unit.
+				int date = int.Parse(categoryDates[categoryAxis.IsPlotOrderReversed ? (dateCount - 1 - category) : category].ToString());
 				date = AxisScaleHelper.smethod_32(baseUnit, date, chart.vmethod_0());
 				int slot = AxisScaleHelper.smethod_29(baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+				if (categoryAxis.IsPlotOrderReversed)
+				{
+					slot = slotCount - 1 - slot;
+				}
 				float slotX = (float)slotWidth * (float)slot;
 				slotX += chart.method_13().X + gap / 2f;
 				IList seriesList = seriesCollection.method_16();
