@@ -899,6 +899,10 @@ namespace ChartRendering
 							};
 							labels.Add(entry);
 						}
+						else
+						{
+							segments.Add(null);
+						}
 					}
 					StackedChartRenderer.DrawConnectedSegments(graphics, chart, segments);
 					segments.Clear();
