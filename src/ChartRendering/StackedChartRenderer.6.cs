@@ -221,6 +221,10 @@ namespace ChartRendering
 							};
 							labelEntries.Add(labelEntry);
 						}
+						else
+						{
+							barEntries.Add(null);
+						}
 					}
 					StackedChartRenderer.DrawConnectedSegments(graphics, chart, barEntries);
 					barEntries.Clear();
