@@ -942,7 +942,7 @@ namespace ChartRendering
 							first = location.Y;
 							hasFirst = true;
 						}
-						else if (l == seriesCount - 1)
+						else if (l == seriesLines.Count - 1)
 						{
 							last = location.Y;
 							hasLast = true;
