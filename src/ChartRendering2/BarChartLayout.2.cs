@@ -95,8 +95,9 @@ namespace ChartRendering2
                                 if ((segment.Count == 2) || (splitIndex == 0))
                                 {
                                     DrawScaledPolyline(graphics, pen, ToPointArray(segment), scaledTension);
+                                    System.Drawing.PointF lastPoint = (System.Drawing.PointF)segment[segment.Count - 1];
                                     segment.Clear();
-                                    segment.Add(point);
+                                    segment.Add(lastPoint);
                                     hasOutsidePoint = false;
                                     hasInsidePoint = false;
                                 }
@@ -107,10 +108,10 @@ namespace ChartRendering2
                                     // the two pieces join.
                                     graphics.imethod_7(pen, CopyPointRange(segment, 0, splitIndex), tension);
                                     DrawScaledPolyline(graphics, pen, CopyPointRange(segment, splitIndex, segment.Count - 1), scaledTension);
+                                    System.Drawing.PointF lastPoint = (System.Drawing.PointF)segment[segment.Count - 1];
                                     segment.Clear();
-                                    // The buffer restarts from the current point. This holds only
-                                    // the first outside point, not the last collected one.
-                                    segment.Add(point);
+                                    // The buffer restarts from the last collected outside point.
+                                    segment.Add(lastPoint);
                                     hasOutsidePoint = false;
                                     hasInsidePoint = false;
                                 }
@@ -379,11 +380,11 @@ namespace ChartRendering2
                                     break;
 
                                 case App.Rendering.ErrorBarType2.const_2:
-                                    // In the percentage case the plus amount is the negation of
-                                    // the minus amount, unlike the other two cases, which pass
-                                    // equal signs.
+                                    // In the percentage case the plus amount equals the minus
+                                    // amount, as in the other two cases, which pass equal
+                                    // signs.
                                     minusAmount = (errorBar.Amount * yValue) / 100.0;
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             // Error amounts are scaled by the same pixels-per-unit factor as the
@@ -787,7 +788,7 @@ namespace ChartRendering2
 
                                 case App.Rendering.ErrorBarType2.const_2:
                                     minusAmount = (errorBar.Amount * yValue) / 100.0;
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             minusLength = (((float)minusAmount) / ((float)(maxValue - minValue))) * plotArea.Height;
