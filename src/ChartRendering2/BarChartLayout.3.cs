@@ -98,9 +98,9 @@ namespace ChartRendering2
                     float barWidth = (float)categoryWidth / ((float)groupSeriesCount - overlap * ((float)groupSeriesCount - 1f) + gapWidth);
                     float overlapWidth = barWidth * overlap;
                     float gapSize = barWidth * gapWidth;
-                    // offset is not reset per point, so it grows by one shift for every point
-                    // processed in this loop.
-                    offset += (float)(seriesPosition * (barWidth - overlapWidth));
+                    // offset is the series' slot shift within its category, set afresh for every
+                    // point processed in this loop.
+                    offset = (float)(seriesPosition * (barWidth - overlapWidth));
                     // Half the gap is left on each side, so a lone bar is centred in its category.
                     float barX = (float)(categoryWidth * (double)j + (double)gapSize / 2.0) + offset;
                     if (!(axis.AxisBetweenCategories || Chart.IsDataTableShown))
