@@ -213,8 +213,8 @@ namespace ChartRendering2
                                 }
 
                                 // A category whose values are all zero or missing has no share to
-                                // plot, so no point, label or drop line is produced and no
-                                // placeholder is added.
+                                // plot, so no point, label or drop line is produced; a null
+                                // placeholder is added instead.
                                 if (absoluteTotal != 0.0)
                                 {
                                     // Pixel distance from zero to this layer's top. Example:
@@ -325,9 +325,9 @@ namespace ChartRendering2
                                     }
 
                                     PointF linePoint = new PointF((float)position, (float)offset);
-                                    // linePoints gets a point only when absoluteTotal is nonzero,
-                                    // so a zero-total category adds no entry. The later entries
-                                    // then shift down one index, away from their categories.
+                                    // linePoints gets a point only when absoluteTotal is nonzero;
+                                    // a zero-total category adds a null placeholder instead, so
+                                    // the list index stays equal to the category index.
                                     linePoints.Add(linePoint);
                                     if (current.Equals(series))
                                     {
@@ -347,6 +347,14 @@ namespace ChartRendering2
                                             categoryAxis
                                         };
                                         labelInfos.Add(labelInfo);
+                                    }
+                                }
+                                else
+                                {
+                                    linePoints.Add(null);
+                                    if (current.Equals(series))
+                                    {
+                                        ownPoints.Add(null);
                                     }
                                 }
                             }
@@ -774,6 +782,22 @@ namespace ChartRendering2
                                             categoryAxis
                                         };
                                         labelInfos.Add(labelInfo);
+                                    }
+                                }
+                                else
+                                {
+                                    if (categoryAxis.IsPlotOrderReversed)
+                                    {
+                                        linePoints.Insert(0, null);
+                                    }
+                                    else
+                                    {
+                                        linePoints.Add(null);
+                                    }
+
+                                    if (current.Equals(series))
+                                    {
+                                        ownPoints.Add(null);
                                     }
                                 }
                             }
