@@ -981,6 +981,12 @@ namespace ChartRendering2
 							};
 							points.Add(value4);
 						}
+						else
+						{
+							// A null keeps later segments aligned with their categories, so the
+							// joining step can tell where a value is missing.
+							segments.Add(null);
+						}
 					}
 					BarChartLayout.ConnectSegmentPairs(graphics, chart, segments);
 					segments.Clear();
