@@ -247,6 +247,12 @@ namespace ChartRendering2
 								};
 								labels.Add(label);
 							}
+							else
+							{
+								// A null entry keeps segment positions in step with the categories
+								// for ConnectSegmentPairs.
+								segments.Add(null);
+							}
 						}
 						BarChartLayout.ConnectSegmentPairs(graphics, chart, segments);
 						segments.Clear();
