@@ -104,18 +104,21 @@ namespace ChartRendering2
 						}
 						minusLength = (float)(amount / (maxX - minX) * (double)plotArea.Width);
 						plusLength = (float)(amount2 / (maxX - minX) * (double)plotArea.Width);
-						// The error bar origin moves with the point's Y offset, and the direction
-						// flips when the value axis is reversed.
-						if (!valAxis.IsPlotOrderReversed)
-						{
-							errorOrigin.Y -= (float)yOffset;
-						}
-						else
-						{
-							errorOrigin.Y += (float)yOffset;
-						}
 					}
-					xErrorBar.method_0(errorOrigin, minusLength, plusLength);
+					// The error bar origin moves with the point's Y offset, and the direction
+					// flips when the value axis is reversed.
+					if (!valAxis.IsPlotOrderReversed)
+					{
+						errorOrigin.Y -= (float)yOffset;
+					}
+					else
+					{
+						errorOrigin.Y += (float)yOffset;
+					}
+					if (xErrorBar != null)
+					{
+						xErrorBar.method_0(errorOrigin, minusLength, plusLength);
+					}
 					ErrorBar yErrorBar = series.method_3();
 					amount = 0.0;
 					amount2 = 0.0;
@@ -146,8 +149,8 @@ namespace ChartRendering2
 						}
 						minusLength = (float)amount / (float)(maxY - minY) * (float)plotArea.Height;
 						plusLength = (float)amount2 / (float)(maxY - minY) * (float)plotArea.Height;
+						yErrorBar.method_0(errorOrigin, minusLength, plusLength);
 					}
-					yErrorBar.method_0(errorOrigin, minusLength, plusLength);
 					if (!valAxis.IsPlotOrderReversed)
 					{
 						y -= yOffset;
@@ -557,11 +560,11 @@ namespace ChartRendering2
 			{
 				if (last == 0.0)
 				{
-					return 1;
+					return 2;
 				}
 				if (first == 0.0)
 				{
-					return 2;
+					return 1;
 				}
 				return 3;
 			}
