@@ -2481,9 +2481,9 @@ namespace ChartRendering2
 					for (int m = 0; m < seriesList.Count; m++)
 					{
 						DataPoint point3 = ((ChartSeries)seriesList[m]).method_9().method_1(pointIndex);
-						// This test checks the current series' point, not point3, so a hidden
-						// current point leaves the whole column total at 0.
-						if (point3 != null && point.imethod_0() == false)
+						// This test checks the current series' point, not point3; a missing current
+						// point counts as unflagged.
+						if (point3 != null && (point == null || point.imethod_0() == false))
 						{
 							double yValue3 = point3.YValue;
 							total += Math.Abs(yValue3);
@@ -2978,12 +2978,14 @@ namespace ChartRendering2
 				for (int j = 0; j < seriesPoints.Count; j++)
 				{
 					DataPoint point = (DataPoint)seriesPoints[j];
+					if (point == null)
+						continue;
 					PointF[] topEdge = (PointF[])layerEdges[j];
 					PointF[] baseEdge = (PointF[])baseEdges[j];
 					for (int k = 0; k < topEdge.Length; k++)
 					{
-						// Each point is dereferenced without a null check, so every slot in
-						// adjustPoints must hold a point.
+						// Missing points are skipped above; each present point records its
+						// top and base corners.
 						point.arrayList_0.Add(topEdge[k]);
 						point.arrayList_2.Add(baseEdge[k]);
 					}
