@@ -90,6 +90,16 @@ namespace ChartRendering2
 					double offset = ratio * (double)plotArea.Height;
 					ns44.ErrorBar xErrorBar = series.GetXErrorBar();
 					PointF point = new PointF((float)x, baseline);
+					if (!valueAxis.IsPlotOrderReversed)
+					{
+						// The point's Y is moved before either error bar is arranged, so both
+						// error bars are arranged at the data point.
+						point.Y -= (float)offset;
+					}
+					else
+					{
+						point.Y += (float)offset;
+					}
 					double amount = 0.0;
 					double amount2 = 0.0;
 					float minusLength = 0f;
@@ -117,17 +127,6 @@ namespace ChartRendering2
 						// padding added to categoryRange above.
 						minusLength = (float)(amount / (categoryMax - categoryMin) * plotArea.Width);
 						plusLength = (float)(amount2 / (categoryMax - categoryMin) * plotArea.Width);
-						if (!valueAxis.IsPlotOrderReversed)
-						{
-							// The point's Y is moved only when an X error bar exists. The Y error
-							// bar below reuses this point, so without an X error bar it is
-							// arranged at the baseline.
-							point.Y -= (float)offset;
-						}
-						else
-						{
-							point.Y += (float)offset;
-						}
 						xErrorBar.Arrange(point, minusLength, plusLength);
 					}
 					ns44.ErrorBar yErrorBar = series.GetYErrorBar();
