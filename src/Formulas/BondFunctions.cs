@@ -850,7 +850,7 @@ namespace Formulas {
                 double periodDays = BondFunctions.DaysInCouponPeriod(settlement, maturity, frequency, basis);
                 double numerator = redemption / 100.0 + rate / (double)frequency - (price / 100.0 + accruedDays / periodDays * rate / (double)frequency);
                 double denominator = price / 100.0 + accruedDays / periodDays * rate / (double)frequency;
-                result = new NumberValue(numerator / denominator * (double)frequency * periodDays / (periodDays - accruedDays + 1.0));
+                result = new NumberValue(numerator / denominator * (double)frequency * periodDays / (periodDays - accruedDays));
             }
             else
             {
@@ -1243,22 +1243,21 @@ namespace Formulas {
             {
                 if (negativeCount != end - start)
                 {
-                    // Values are split by sign but keep their relative order only. Their original
-                    // periods are lost, so each group is discounted as if it were consecutive from
-                    // period 1.
-                    double[] positives = new double[end - start - negativeCount];
-                    double[] negatives = new double[negativeCount];
+                    // Values are split by sign and keep their original periods. Slots holding a
+                    // value of the other sign stay zero in each group.
+                    double[] positives = new double[end - start];
+                    double[] negatives = new double[end - start];
                     int positiveIndex = 0;
                     int negativeIndex = 0;
                     for (int i = start; i < end; i++)
                     {
                         if (values[i] < 0.0)
                         {
-                            negatives[negativeIndex++] = values[i];
+                            negatives[i - start] = values[i];
                         }
                         else
                         {
-                            positives[positiveIndex++] = values[i];
+                            positives[i - start] = values[i];
                         }
                     }
                     double futurePositive = -BondFunctions.NetPresentValue(reinvestRate, positives) * Math.Pow(1.0 + reinvestRate, (double)positives.Length);
