@@ -244,6 +244,7 @@ namespace Formulas {
 								rowStarts[row - i] = columnOffset;
 							} else if (columnOffset != firstStart) {
 								rowStarts = new int[rows.Length];
+								rowStarts[0] = firstStart;
 								// Rows set before starts differed all share the first row's start.
 								for (int j = row - i + 1; j < rows.Length; j++) {
 									rowStarts[j] = firstStart;
