@@ -482,9 +482,9 @@ namespace Formulas
                         {
                             i++;
                         }
-                        if (i < array.Length)
+                        if (i >= array.Length)
                         {
-                            i++;
+                            break;
                         }
                     }
                     else if (c == '"' || c == '\'')
@@ -500,9 +500,9 @@ namespace Formulas
                         {
                             i++;
                         }
-                        if (i < array.Length)
+                        if (i >= array.Length)
                         {
-                            i++;
+                            break;
                         }
                     }
                     else if (c == currencySymbol)
