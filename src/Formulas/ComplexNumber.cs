@@ -65,7 +65,7 @@ namespace Formulas
 		private string DetectSign(string text)
 		{
 			// A leading minus isn't a separator, so "-4i" has no sign and is parsed whole.
-			int minusIndex = text.IndexOf("-");
+			int minusIndex = text.LastIndexOf("-");
 			// A "+" anywhere, even inside an exponent, is taken as the real/imaginary separator.
 			if (text.IndexOf("+") != -1)
 			{
@@ -123,9 +123,9 @@ namespace Formulas
 			}
 			else
 			{
-				// Splits at the first occurrence of the sign; "3-4i" gives real "3", imaginary
-				// "4", made negative below.
-				signIndex = text.IndexOf(sign);
+				// Splits at the first occurrence of the sign past a leading minus; "3-4i" gives real
+				// "3", imaginary "4", made negative below.
+				signIndex = sign.Equals("-") ? text.IndexOf(sign, 1) : text.IndexOf(sign);
 				length = text.Length;
 				string realPart = text.Substring(0, signIndex);
 				// Length minus 2 drops the sign and the trailing unit.
