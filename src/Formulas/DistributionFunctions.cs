@@ -17,7 +17,7 @@ namespace Formulas
 			double rank = 0.0;
 			if (index > -1)
 			{
-				rank = (double)index / (double)(end - start - 1);
+				rank = (double)(index - start) / (double)(end - start - 1);
 			}
 			else
 			{
@@ -25,7 +25,7 @@ namespace Formulas
 				// -index-2 is the element just below x. An insertion point of 3 gives -4, and
 				// -(-4)-2 = 2.
 				index = -index - 2;
-				rank = ((double)index + (x - values[index]) / (values[index + 1] - values[index])) / (double)(end - start - 1);
+				rank = ((double)(index - start) + (x - values[index]) / (values[index + 1] - values[index])) / (double)(end - start - 1);
 			}
 			// For example, rank 0.12345 with significance 3 gives (int)123.45 = 123, which becomes
 			// 0.123.
@@ -393,15 +393,17 @@ namespace Formulas
 		{
 			double average = DistributionFunctions.Mean(values, start, end, 1);
 			// Gives the right-tail probability 1 - Φ(z) under the standard normal.
-			double z = (average - mean) / (sigma / Math.Sqrt((double)values.Length));
+			double z = (average - mean) / (sigma / Math.Sqrt((double)(end - start)));
 			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
 		internal static double OneSampleTTest(double[] values, int start, int end, double mean)
 		{
 			double average = DistributionFunctions.Mean(values, start, end, 1);
-			double variance = DistributionFunctions.SampleVariance(values, 1, values.Length);
-			double z = (average - mean) / Math.Sqrt(variance / (double)values.Length);
+			double[] range = new double[end - start];
+			Array.Copy(values, start, range, 0, end - start);
+			double variance = DistributionFunctions.SampleVariance(range, 1, range.Length);
+			double z = (average - mean) / Math.Sqrt(variance / (double)range.Length);
 			return 1.0 - FinancialMath.StandardNormalDistribution(z);
 		}
 
