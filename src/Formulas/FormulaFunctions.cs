@@ -248,9 +248,9 @@ internal class FormulaFunctions
 			return new NumberValue(array[0] * 180.0 / Math.PI);
 		case FunctionId.const_329:
 		{
-			// A base below double.Epsilon, including any negative base, is handled here. A
+			// A base whose magnitude is below double.Epsilon is handled here. A
 			// negative exponent gives #DIV/0!, a positive one gives 0, and exponent 0 gives #NUM.
-			if (array[0] < double.Epsilon)
+			if (Math.Abs(array[0]) < double.Epsilon)
 			{
 				if (array[1] < 0.0)
 				{
