@@ -419,7 +419,7 @@ namespace Formulas
 				{
 					return NumErrorNode.Instance;
 				}
-				return new NumberValue(BaseConversion.ErrorFunction(lower) - BaseConversion.ErrorFunction(upper));
+				return new NumberValue(BaseConversion.ErrorFunction(upper) - BaseConversion.ErrorFunction(lower));
 			}
 			case FunctionId.const_410:
 				return new NumberValue((numbers[0] == ((numbers.Length > 1) ? numbers[1] : 0.0)) ? 1.0 : 0.0);
