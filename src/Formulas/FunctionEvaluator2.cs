@@ -797,6 +797,10 @@ namespace Formulas
 			if (arguments[0] != null)
 			{
 				IExpression value = arguments[0].Calculate(context);
+				if (value == null)
+				{
+					value = NumberValue.Zero;
+				}
 				if (value.GetValueCategory() == CalcResultType.Error)
 				{
 					return value;
