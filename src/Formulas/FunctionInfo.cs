@@ -699,7 +699,7 @@ namespace Formulas
 			case FunctionId.Offset:
 				return new FunctionInfo("OFFSET", "3-5-R-RV-AV");
 			case FunctionId.Search:
-				return new FunctionInfo("SEARCH", "2-3-R-V-V");
+				return new FunctionInfo("SEARCH", "2-3-V-V-V");
 			case FunctionId.Transpose:
 				return new FunctionInfo("TRANSPOSE", "1-1-A-A-A");
 			case FunctionId.Type:
@@ -1151,7 +1151,7 @@ namespace Formulas
 			case FunctionId.Quotient:
 				return new FunctionInfo("QUOTIENT", "2-2-V-V-V");
 			case FunctionId.Delta:
-				return new FunctionInfo("DELTA", "2-2-V-V-V");
+				return new FunctionInfo("DELTA", "1-2-V-V-V");
 			case FunctionId.GeStep:
 				return new FunctionInfo("GESTEP", "1-2-V-V-V");
 			case FunctionId.IsEven:
