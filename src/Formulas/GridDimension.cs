@@ -18,6 +18,7 @@ namespace Formulas
 		{
 			this.rowCount = rowCount;
 			this.columnCount = columnCount;
+			this.column = columnCount;
 		}
 
 		public int RowCount
