@@ -73,11 +73,14 @@ internal class JaggedCellCursor : ICellIterator
 		while (rowIndex < rowLimit)
 		{
 			IExpression[] row = rows[rowIndex];
-			// A row past the end of shifts keeps the last shift that was seen, not the base
-			// offset.
+			// A row past the end of shifts uses the base offset.
 			if (shifts != null && rowIndex < shifts.Length)
 			{
 				currentShift = columnOffset + shifts[rowIndex];
+			}
+			else
+			{
+				currentShift = columnOffset;
 			}
 			int minIndex = Math.Max(0, -currentShift);
 			if (row != null)
@@ -223,6 +226,10 @@ internal class JaggedCellCursor : ICellIterator
 			{
 				return NextRow();
 			}
+			if (currentRow[columnIndex] == null && !NextInRow())
+			{
+				return NextRow();
+			}
 		}
 		column -= currentShift;
 		if (column == columnIndex)
@@ -291,7 +298,7 @@ internal class JaggedCellCursor : ICellIterator
 			return false;
 		}
 		columnIndex = Math.Max(0, firstColumn - currentShift);
-		return true;
+		return columnIndex < rowEnd;
 	}
 
 	private bool NextRow()
@@ -350,6 +357,7 @@ internal class JaggedCellCursor : ICellIterator
 		{
 			return this;
 		}
+		row -= rowOffset;
 		return new FlatArrayView(rows[row], false, (rowShifts != null && row < rowShifts.Length) ? (columnOffset + rowShifts[row]) : columnOffset, columnCount, 0, 1, scanOrder);
 	}
 
