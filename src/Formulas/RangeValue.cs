@@ -261,7 +261,7 @@ namespace Formulas
             }
             if (key.Major == context.GetBookIndex())
             {
-                return key.Minor >= context.Worksheets.Count;
+                return Math.Max(key.Minor, key.Revision) >= context.Worksheets.Count;
             }
             SheetData link = context.Worksheets.GetExternalLinks()[key.Major];
             if (link.GetSheetNames() != null && Math.Max(key.Minor, key.Revision) < link.GetSheetNames().Length)
