@@ -81,6 +81,8 @@ namespace Formulas
 				lastRowPosition = -1;
 				minRow = -1;
 				maxRow = -1;
+				minColumn = -1;
+				maxColumn = -1;
 				return;
 			}
 			ElementStore store = rowList.RowAt(firstRowPosition);
@@ -94,7 +96,10 @@ namespace Formulas
 				// With a single stored row the enumerator is built here, because Reset and MoveTo
 				// reuse it without creating one.
 				maxRow = minRow;
+				currentRow = minRow;
 				cellEnumerator = store.GetEnumerator(startColumn, endColumn);
+				rowPosition = firstRowPosition;
+				return;
 			}
 			// One before the first position, so the first MoveNext lands on firstRowPosition.
 			rowPosition = firstRowPosition - 1;
@@ -129,7 +134,7 @@ namespace Formulas
 				column += firstColumn;
 				// Once bounds are known, columns outside the occupied span are answered without
 				// searching the row.
-				if (boundsComputed && (column < minColumn || column > maxColumn))
+				if (boundsComputed && (column - firstColumn < minColumn || column - firstColumn > maxColumn))
 				{
 					return null;
 				}
@@ -166,8 +171,15 @@ namespace Formulas
 			}
 			rowPosition = firstRowPosition;
 			ElementStore store = rows.RowAt(rowPosition);
-			currentRow = store.Index;
-			cellEnumerator = store.GetEnumerator(minColumn, maxColumn);
+			currentRow = store.Index - firstRow;
+			cellEnumerator = GetRowEnumerator(store);
+		}
+
+		private CellEnumerator GetRowEnumerator(ElementStore store)
+		{
+			// Computed bounds are offsets, so the row is searched with absolute columns.
+			int offset = boundsComputed && minColumn >= 0 ? firstColumn : 0;
+			return store.GetEnumerator(minColumn + offset, maxColumn + offset);
 		}
 
 		public override bool MoveTo(int row, int column)
@@ -267,7 +279,7 @@ namespace Formulas
 		private bool AdvanceToCurrentRow()
 		{
 			ElementStore store = rows.RowAt(rowPosition);
-			cellEnumerator = store.GetEnumerator(minColumn, maxColumn);
+			cellEnumerator = GetRowEnumerator(store);
 			if (AdvanceInRow())
 			{
 				currentRow = store.Index - firstRow;
@@ -277,7 +289,7 @@ namespace Formulas
 			while (rowPosition <= lastRowPosition)
 			{
 				store = rows.RowAt(rowPosition);
-				cellEnumerator = store.GetEnumerator(minColumn, maxColumn);
+				cellEnumerator = GetRowEnumerator(store);
 				if (AdvanceInRow())
 				{
 					currentRow = store.Index - firstRow;
