@@ -308,12 +308,12 @@ namespace Formulas
 					switch (functionId)
 					{
 					case FunctionId.Steyx:
-						if (squaresFirst == 0.0)
+						if (squaresSecond == 0.0)
 						{
 							return DivisionByZeroError.Instance;
 						}
 						// Standard error is sqrt((Syy - Sxy^2/Sxx) / (n - 2)), with the deviation
-						// sums of the known y in squaresFirst. Only squaresFirst is tested for
+						// sums of the known y in squaresFirst. Only squaresSecond is tested for
 						// zero before the division.
 						return FormulaOperations.CreateNumberNodeSafe(Math.Sqrt((squaresFirst - crossProducts * crossProducts / squaresSecond) / ((double)count - 2.0)));
 					case FunctionId.Correl:
