@@ -130,7 +130,7 @@ namespace Formulas
 
 		public override void Reset()
 		{
-			if (firstRowPosition > -1)
+			if (firstRowPosition > -1 && minRow != maxRow)
 			{
 				rowPosition = firstRowPosition - 1;
 			}
@@ -345,6 +345,7 @@ namespace Formulas
 					}
 					// Only one row has a cell, which puts the view in the single-row mode that the
 					// other methods check for.
+					current = FindElement(rows.RowAt(firstRowPosition), column);
 					lastRowPosition = firstRowPosition;
 					maxRow = minRow;
 					currentRow = minRow;
