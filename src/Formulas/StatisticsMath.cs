@@ -92,7 +92,7 @@ namespace Formulas
 				standardized = (values[j] - mean) / deviation;
 				sum += standardized * standardized * standardized;
 			}
-			return new NumberValue(sum * (double)(end - start) / (double)((end - start - 1) * (end - start - 2)));
+			return new NumberValue(sum * (double)(end - start) / ((double)(end - start - 1) * (double)(end - start - 2)));
 		}
 
 		/// <summary>
