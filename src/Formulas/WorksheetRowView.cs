@@ -29,9 +29,8 @@ namespace Formulas
 				view.lastUsed = this.lastUsed;
 				if (this.lastUsed > -1)
 				{
-					// This line gives the enumerator to the instance being cloned, not to the
-					// clone.
-					this.rowEnumerator = this.rows.GetRowEnumerator(this.firstRow + this.firstUsed, this.firstRow + this.lastUsed, false);
+					// This line gives the clone its own enumerator over the filled rows.
+					view.rowEnumerator = this.rows.GetRowEnumerator(this.firstRow + this.firstUsed, this.firstRow + this.lastUsed, false);
 				}
 			}
 			return view;
@@ -319,7 +318,7 @@ namespace Formulas
 				// progress can go on.
 				if (this.currentRow > -1)
 				{
-					this.rowEnumerator.MoveTo(this.currentRow + 1);
+					this.rowEnumerator.MoveTo(this.firstRow + this.currentRow + 1);
 				}
 				else
 				{
@@ -436,7 +435,7 @@ namespace Formulas
 								this.rowEnumerator = this.rows.GetRowEnumerator(this.firstUsed, this.lastUsed, false);
 								if (this.currentRow > -1)
 								{
-									this.rowEnumerator.MoveTo(this.currentRow + 1);
+									this.rowEnumerator.MoveTo(this.firstRow + this.currentRow + 1);
 								}
 							}
 							this.firstUsed -= this.firstRow;
