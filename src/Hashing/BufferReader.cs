@@ -39,6 +39,7 @@ internal class BufferReader
 	{
 		Array.Copy(this.buffer, this.position, destination, destinationIndex, count);
 		this.position += count;
+		this.length -= count;
 		return count;
 	}
 }
