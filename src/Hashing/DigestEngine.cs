@@ -212,6 +212,9 @@ internal class DigestEngine
 		state.WordB = 4023233417u;
 		state.WordC = 2562383102u;
 		state.WordD = 271733878u;
+		state.BufferLength = 0u;
+		state.BitCountLow = 0u;
+		state.BitCountHigh = 0u;
 	}
 
 	/// <summary>
