@@ -12,6 +12,7 @@ namespace Markup
 		public static DefaultTreeNode ParseWith(string text, INodeResolver filter, bool preserveWhitespace)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
+			document.interface29_0 = filter;
 			document.method_9(text, preserveWhitespace);
 			return document;
 		}
