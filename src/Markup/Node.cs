@@ -149,7 +149,7 @@ namespace Markup
 			{
 				Node current = this.LastChild;
 				// After one full lap without finding reference, child is returned unlinked.
-				while (current.NextSibling != reference)
+				while (current != reference)
 				{
 					current = current.NextSibling;
 					if (current == this.LastChild)
@@ -158,9 +158,13 @@ namespace Markup
 					}
 				}
 				child.Parent = this;
+				child.NextSibling = current.NextSibling;
 				current.NextSibling = child;
-				child.NextSibling = reference;
-				return reference;
+				if (current == this.LastChild)
+				{
+					this.LastChild = child;
+				}
+				return child;
 			}
 			return child;
 		}
@@ -259,9 +263,11 @@ namespace Markup
 			}
 			set
 			{
+				CachedName = null;
 				int index = value.IndexOf(':');
 				if (index == -1)
 				{
+					Prefix = null;
 					LocalName = value;
 					return;
 				}
