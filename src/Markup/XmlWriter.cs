@@ -37,6 +37,7 @@ namespace Markup
 		private char[] buffer;
 		private int bufferSize;
 		private static byte[] charProperties;
+		private static readonly object charPropertiesLock = new object();
 		private static char[] selfClosingTagEnd = new char[] {
 			' ',
 			'/',
@@ -666,17 +667,21 @@ namespace Markup
 			// range.
 			if (XmlWriter.charProperties == null)
 			{
-				XmlWriter.charProperties = new byte[65536];
-				byte[] array;
-				Monitor.Enter(array = XmlWriter.charProperties);
+				Monitor.Enter(XmlWriter.charPropertiesLock);
 				try
 				{
-					byte[] properties = CharTypeTables.GetCharProperties();
-					Array.Copy(properties, 0, XmlWriter.charProperties, 0, properties.Length);
+					if (XmlWriter.charProperties == null)
+					{
+						byte[] array = new byte[65536];
+						byte[] properties = CharTypeTables.GetCharProperties();
+						Array.Copy(properties, 0, array, 0, properties.Length);
+						Thread.MemoryBarrier();
+						XmlWriter.charProperties = array;
+					}
 				}
 				finally
 				{
-					Monitor.Exit(array);
+					Monitor.Exit(XmlWriter.charPropertiesLock);
 				}
 			}
 		}
