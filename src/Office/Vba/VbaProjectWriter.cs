@@ -190,6 +190,7 @@ namespace Office.Vba
 					writer.Write(module.method_0());
 					writer.Flush();
 					stream.Seek(0L, SeekOrigin.Begin);
+					stream = VbaCompressor.smethod_1(stream, 0);
 				}
 				// Each module stream is named after string_1, so two modules with the same
 				// string_1 collide in the storage.
@@ -200,8 +201,8 @@ namespace Office.Vba
 		private void WriteProjectStream()
 		{
 			Stream stream = new MemoryStream();
-			// StreamWriter here uses its default encoding, not the project encoding.
-			StreamWriter writer = new StreamWriter(stream);
+			// StreamWriter here uses the project encoding.
+			StreamWriter writer = new StreamWriter(stream, this.project.encoding_0);
 			writer.NewLine = "\r\n";
 			// The stream is added before it is filled, and Flush at the end pushes the text into
 			// it.
