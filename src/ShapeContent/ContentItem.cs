@@ -30,7 +30,7 @@ namespace ShapeContent
                 // Setting the current kind keeps the existing value. A different kind replaces it
                 // with a new, empty value, and its old data is lost. Unlisted kinds leave the
                 // content unchanged.
-                if (this.Type == value)
+                if (this.content != null && this.Type == value)
                 {
                     return;
                 }
