@@ -34,7 +34,7 @@ namespace Shapes
 			new ShapeGuide(8192, 328, 0, 0),
 			new ShapeGuide(8192, 329, 0, 0),
 			new ShapeGuide(32768, 21600, 0, 328),
-			new ShapeGuide(8192, 329, 0, 0),
+			new ShapeGuide(32768, 21600, 0, 329),
 			new ShapeGuide(24576, 327, 1027, 0),
 			new ShapeGuide(57344, 328, 328, 1031),
 			new ShapeGuide(8192, 327, 21600, 0),
