@@ -85,9 +85,8 @@ namespace Shapes{
 				path.AddLine(points[2],points[0]);		
 				return path;
 			}
-			// int_5 selects the flip variant. Cases 1, 2 and 4 build the same points with
-			// float_3/float_4 offsets. Case 3 applies float_3 only to x values that do not depend
-			// on width, and float_4 only to the top tip. Any other value leaves every point at the
+			// int_5 selects the flip variant. Cases 1 to 4 build the same points with
+			// float_3/float_4 offsets. Any other value leaves every point at the
 			// origin.
 			switch(this.class1378_0.int_5){
 				case 1:
@@ -118,16 +117,16 @@ namespace Shapes{
 					break;
 				case 3:
 					//生成箭头的顶点坐标点的数组。
-					points[0]=new PointF(float_3,bounds.Height-shapeHeight);
-					points[1]=new PointF(bounds.Width/2,float_4);
-					points[2]=new PointF(bounds.Width,bounds.Height-shapeHeight);
-					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth,bounds.Height-shapeHeight);
-					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth,shapeHeight);
-					points[5]=new PointF(bounds.Width,shapeHeight);
-					points[6]=new PointF(bounds.Width/2,bounds.Height);
-					points[7]=new PointF(float_3,shapeHeight);
-					points[8]=new PointF((bounds.Width-shapeWidth)/2,shapeHeight);
-					points[9]=new PointF((bounds.Width-shapeWidth)/2,bounds.Height-shapeHeight);
+					points[0]=new PointF(float_3,bounds.Height-shapeHeight+float_4);
+					points[1]=new PointF(bounds.Width/2+float_3,float_4);
+					points[2]=new PointF(bounds.Width+float_3,bounds.Height-shapeHeight+float_4);
+					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,bounds.Height-shapeHeight+float_4);
+					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,shapeHeight+float_4);
+					points[5]=new PointF(bounds.Width+float_3,shapeHeight+float_4);
+					points[6]=new PointF(bounds.Width/2+float_3,bounds.Height+float_4);
+					points[7]=new PointF(float_3,shapeHeight+float_4);
+					points[8]=new PointF((bounds.Width-shapeWidth)/2+float_3,shapeHeight+float_4);
+					points[9]=new PointF((bounds.Width-shapeWidth)/2+float_3,bounds.Height-shapeHeight+float_4);
 					break;
 				case 4:
 					//生成箭头的顶点坐标点的数组。
