@@ -85,11 +85,14 @@ namespace Shapes
 				array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
 				break;
 			}
-			// x and y are the midpoint of edge 2 to 0, and the right side is the midpoint of edge
-			// 0 to 1. For an upward 100x80 triangle at the origin the box is (25,40) and 50x40.
+			// x is the midpoint of edge 2 to 0. Pointing upward, y is that midpoint too and the right
+			// side is the midpoint of edge 0 to 1; pointing downward, y is the top edge and the right
+			// side is the midpoint of edge 1 to 2.
+			// For an upward 100x80 triangle at the origin the box is (25,40) and 50x40.
+			bool pointsDown = this.class1378_0.int_5 == 2 || this.class1378_0.int_5 == 3;
 			float x = (array[2].X + array[0].X) / 2f;
-			float y = (array[2].Y + array[0].Y) / 2f;
-			float width = (array[1].X + array[0].X) / 2f - x;
+			float y = pointsDown ? array[0].Y : (array[2].Y + array[0].Y) / 2f;
+			float width = (pointsDown ? (array[2].X + array[1].X) / 2f : (array[1].X + array[0].X) / 2f) - x;
 			// The height is always half the bounds, whichever way the triangle points.
 			float height = bounds.Height / 2f;
 			return new RectangleF(x, y, width, height);
