@@ -42,9 +42,9 @@ namespace Shapes
 			}
 			else if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327)
 			{
-				// With a single 327 handle, the head-base distance is measured from the opposite
-				// edge, i.e. the height minus the handle's share.
-				height = bounds.Height - Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f * bounds.Height;
+				// With a single 327 handle, the head-base distance is the handle's share of the
+				// height, as with two handles.
+				height = Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f * bounds.Height;
 				width = bounds.Width - 2f * (bounds.Width * 0.24842593f);
 			}
 			else
