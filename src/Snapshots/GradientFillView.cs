@@ -40,6 +40,10 @@ namespace Snapshots
                 {
                     this.uniformColor = true;
                 }
+                else
+                {
+                    this.serializedStops = GradientSerialization.GradientStopSerializer.SerializeStops(gradientStops);
+                }
             }
         }
 
