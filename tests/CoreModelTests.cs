@@ -118,6 +118,25 @@ namespace Cells.Tests
 			Assert.Equal(123, Convert.ToInt32(cells["A3"].Value));
 		}
 
+		[Theory]
+		[InlineData(MemorySetting.Normal)]
+		[InlineData(MemorySetting.MemoryPreference)]
+		public void InsertingThirtyTwoRowsMovesEveryLaterRow(MemorySetting memorySetting)
+		{
+			Aspose.Cells.Cells cells = MakeWorkbook(memorySetting).Worksheets["Data"].Cells;
+			for (int i = 1; i <= 33; i++)
+			{
+				cells["A" + i].PutValue(i);
+			}
+			cells.InsertRows(1, 32);
+			Assert.Equal(1, cells["A1"].IntValue);
+			Assert.Equal(CellValueType.IsNull, cells["A2"].Type);
+			Assert.Equal(CellValueType.IsNull, cells["A33"].Type);
+			Assert.Equal(2, cells["A34"].IntValue);
+			Assert.Equal(32, cells["A64"].IntValue);
+			Assert.Equal(33, cells["A65"].IntValue);
+		}
+
 		[Fact]
 		public void RowHeightsAndColumnWidthsInPixels()
 		{
