@@ -58,6 +58,12 @@ namespace Cells.Tests
 				options.MatchEntireCellContents = false;
 				Assert.Equal(1, workbook.Replace("FOO", "x", options));
 				Assert.Equal("a x and a x", cells["D1"].StringValue);
+
+				// Empty text to find changes no cell, with or without case.
+				workbook.Replace("", "y", options);
+				options.CaseSensitive = true;
+				workbook.Replace("", "y", options);
+				Assert.Equal("a x and a x", cells["D1"].StringValue);
 			}
 			finally
 			{
