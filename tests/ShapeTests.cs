@@ -76,6 +76,16 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void SpinnerPutsItsValueInTheLinkedCell()
+		{
+			Worksheet sheet = new Workbook().Worksheets[0];
+			Spinner spinner = sheet.Shapes.AddSpinner(0, 0, 0, 0, 40, 16);
+			spinner.LinkedCell = "B2";
+			spinner.CurrentValue = 5;
+			Assert.Equal(5, sheet.Cells["B2"].IntValue);
+		}
+
+		[Fact]
 		public void ShapeIsAnchoredByTheCellsItsCornersStandIn()
 		{
 			Worksheet sheet = new Workbook().Worksheets[0];
