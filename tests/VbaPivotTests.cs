@@ -45,6 +45,15 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void ProjectStreamIsInTheProjectCodePage()
+		{
+			Workbook workbook = new Workbook();
+			workbook.AddVbaModule("M\u00f3dulo1", "Sub Hello()\r\nEnd Sub\r\n");
+			byte[] text = Save(workbook).method_1("_VBA_PROJECT_CUR").method_0("PROJECT").ToArray();
+			Assert.True(IndexOf(text, Encoding.GetEncoding(1252).GetBytes("Module=M\u00f3dulo1\r\n")) >= 0);
+		}
+
+		[Fact]
 		public void LibreOfficeReadsTheVbaModule()
 		{
 			LibreOffice.InTempFolder(delegate(string folder)
