@@ -967,8 +967,9 @@ namespace ChartRendering
 									StackedChartRenderer.DrawSeriesSegments(graphics, series.method_10(), head, tension, startIndex, startIndex + splitIndex, skippedIndices);
 								}
 								StackedChartRenderer.DrawPolyline(graphics, pen, StackedChartRenderer.ToPointArrayRange(segment, splitIndex, segment.Count - 1), reducedTension, startIndex + splitIndex, endIndex, skippedIndices, series);
+								System.Drawing.PointF last = (System.Drawing.PointF)segment[segment.Count - 1];
 								segment.Clear();
-								segment.Add(current);
+								segment.Add(last);
 								startIndex = endIndex;
 								hasInside = false;
 								hasOutside = false;
@@ -977,8 +978,9 @@ namespace ChartRendering
 						else
 						{
 							StackedChartRenderer.DrawPolyline(graphics, pen, StackedChartRenderer.ToPointArray(segment), reducedTension, startIndex, endIndex, skippedIndices, series);
+							System.Drawing.PointF last = (System.Drawing.PointF)segment[segment.Count - 1];
 							segment.Clear();
-							segment.Add(current);
+							segment.Add(last);
 							startIndex = endIndex;
 							hasInside = false;
 							hasOutside = false;
