@@ -151,11 +151,10 @@ namespace ChartRendering
 						plusAmount = minusAmount;
 						break;
 					case ErrorBarType2.const_2:
-						// The percentage error amount is a share of the point's own value, with
-						// the plus side given as the negated minus amount. A 10% error on 250
-						// gives minus 25 and plus -25.
+						// The percentage error amount is a share of the point's own value, the
+						// same on both sides. A 10% error on 250 gives minus 25 and plus 25.
 						minusAmount = errorBars.Amount * yValue / 100.0;
-						plusAmount = -minusAmount;
+						plusAmount = minusAmount;
 						break;
 					}
 					// Error lengths use the same units-to-pixels scale as the bar, so the whiskers
@@ -601,7 +600,7 @@ namespace ChartRendering
 						break;
 					case ErrorBarType2.const_2:
 						minusAmount = errorBars.Amount * yValue / 100.0;
-						plusAmount = -minusAmount;
+						plusAmount = minusAmount;
 						break;
 					}
 					minusLength = (float)minusAmount / (float)(maxValue - minValue) * (float)plotArea.Width;
@@ -830,7 +829,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusAmount = errorBars.Amount * yValue / 100.0;
-							plusAmount = -minusAmount;
+							plusAmount = minusAmount;
 							break;
 						}
 						minusLength = (float)minusAmount / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width;
@@ -1127,7 +1126,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusAmount = errorBars.Amount * yValue / 100.0;
-							plusAmount = -minusAmount;
+							plusAmount = minusAmount;
 							break;
 						}
 						minusLength = (float)minusAmount / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width;
@@ -1393,7 +1392,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusAmount = errorBars.Amount * yValue / 100.0;
-							plusAmount = -minusAmount;
+							plusAmount = minusAmount;
 							break;
 						}
 						// Error amounts are rescaled by the same percentage factor so they match
@@ -1657,7 +1656,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusAmount = errorBars.Amount * yValue / 100.0;
-							plusAmount = -minusAmount;
+							plusAmount = minusAmount;
 							break;
 						}
 						plusAmount = plusAmount * 100.0 / categoryTotal;
