@@ -112,9 +112,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusError = xErrorBars.Amount * dataPoint.XValue / 100.0;
-							// Percent error bars get opposite signs for minus and plus, unlike the
-							// other two types.
-							plusError = 0.0 - minusError;
+							plusError = minusError;
 							break;
 						}
 						minusOffset = (float)(minusError / (categoryMax - categoryMin) * (double)plotArea.Width);
@@ -150,7 +148,7 @@ namespace ChartRendering
 							break;
 						case ErrorBarType2.const_2:
 							minusError = yErrorBars.Amount * dataPoint.YValue / 100.0;
-							plusError = 0.0 - minusError;
+							plusError = minusError;
 							break;
 						}
 						minusOffset = (float)minusError / (float)(valueMax - valueMin) * (float)plotArea.Height;
