@@ -155,11 +155,10 @@ namespace ChartRendering
 								plusAmount = minusAmount;
 								break;
 							case ErrorBarType2.const_2:
-								// Percentage error is taken of the value. The plus amount is set
-								// to the negative of the minus amount, the sign convention the
-								// error-bar drawing receives here.
+								// Percentage error is taken of the value, the same amount on
+								// both sides.
 								minusAmount = errorBars.Amount * yValue / 100.0;
-								plusAmount = -minusAmount;
+								plusAmount = minusAmount;
 								break;
 						}
 						// Error lengths use the same pixels-per-unit scale as the point offset.
@@ -308,7 +307,7 @@ namespace ChartRendering
 								break;
 							case ErrorBarType2.const_2:
 								minusAmount = errorBars.Amount * yValue / 100.0;
-								plusAmount = -minusAmount;
+								plusAmount = minusAmount;
 								break;
 						}
 						minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
@@ -500,7 +499,7 @@ namespace ChartRendering
 										// The percentage is of this series' own value, not the
 										// stacked total.
 										minusAmount = errorBars.Amount * yValue / 100.0;
-										plusAmount = -minusAmount;
+										plusAmount = minusAmount;
 										break;
 								}
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
@@ -691,7 +690,7 @@ namespace ChartRendering
 										break;
 									case ErrorBarType2.const_2:
 										minusAmount = errorBars.Amount * yValue / 100.0;
-										plusAmount = -minusAmount;
+										plusAmount = minusAmount;
 										break;
 								}
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
@@ -896,7 +895,7 @@ namespace ChartRendering
 										break;
 									case ErrorBarType2.const_2:
 										minusAmount = errorBars.Amount * yValue / 100.0;
-										plusAmount = -minusAmount;
+										plusAmount = minusAmount;
 										break;
 								}
 								// Error amounts are converted to percentages of the same total so
@@ -1101,7 +1100,7 @@ namespace ChartRendering
 										break;
 									case ErrorBarType2.const_2:
 										minusAmount = errorBars.Amount * yValue / 100.0;
-										plusAmount = -minusAmount;
+										plusAmount = minusAmount;
 										break;
 								}
 								plusAmount = plusAmount * 100.0 / totalValue;
