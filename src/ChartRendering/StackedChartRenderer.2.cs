@@ -174,11 +174,10 @@ namespace ChartRendering
 							plus = minus;
 							break;
 						case ErrorBarType2.const_2:
-							// For a percentage error bar, minus is Amount percent of the value and
-							// plus is its negation. With Amount 10 and value 50, minus is 5 and
-							// plus is -5.
+							// For a percentage error bar, minus and plus are Amount percent of the
+							// value. With Amount 10 and value 50, both are 5.
 							minus = errorBars.Amount * yValue / 100.0;
-							plus = 0.0 - minus;
+							plus = minus;
 							break;
 						}
 						minusLength = (float)minus / (float)(maxValue - minValue) * plotArea.Height;
@@ -483,7 +482,7 @@ namespace ChartRendering
 								break;
 							case ErrorBarType2.const_2:
 								minus = errorBars.Amount * yValue / 100.0;
-								plus = 0.0 - minus;
+								plus = minus;
 								break;
 							}
 							minusLength = (float)minus / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height;
@@ -742,7 +741,7 @@ namespace ChartRendering
 									break;
 								case ErrorBarType2.const_2:
 									minus = errorBars.Amount * yValue / 100.0;
-									plus = 0.0 - minus;
+									plus = minus;
 									break;
 								}
 								minusLength = (float)minus / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height;
