@@ -191,11 +191,10 @@ namespace ChartRendering
 											break;
 										case ErrorBarType2.const_2:
 											// The minus amount is a percentage of this point's own
-											// value, not of the stacked sum, and plus is its
-											// negation. For example, 10% of 50 gives minus 5 and
-											// plus -5.
+											// value, not of the stacked sum, and plus equals it.
+											// For example, 10% of 50 gives minus 5 and plus 5.
 											minusValue = errorBars.Amount * value / 100.0;
-											plusValue = -minusValue;
+											plusValue = minusValue;
 											break;
 										}
 										minusHeight = (float)minusValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
@@ -604,7 +603,7 @@ namespace ChartRendering
 								break;
 							case ErrorBarType2.const_2:
 								minusValue = errorBars.Amount * value / 100.0;
-								plusValue = -minusValue;
+								plusValue = minusValue;
 								break;
 							}
 							// Error amounts are put into the same percent-of-total scale as the
@@ -917,7 +916,7 @@ namespace ChartRendering
 								break;
 							case ErrorBarType2.const_2:
 								minusValue = errorBars.Amount * yValue / 100.0;
-								plusValue = -minusValue;
+								plusValue = minusValue;
 								break;
 							}
 							plusValue = plusValue * 100.0 / total;
