@@ -194,11 +194,11 @@ namespace ChartRendering
 										minusAmount = series.method_4().Amount;
 										plusAmount = minusAmount;
 										break;
-									// Percentage error is a share of the point's own value, so the
-									// plus side is the negation of the minus side.
+									// Percentage error is a share of the point's own value, the
+									// same on both sides.
 									case ErrorBarType2.const_2:
 										minusAmount = series.method_4().Amount * yValue / 100.0;
-										plusAmount = 0.0 - minusAmount;
+										plusAmount = minusAmount;
 										break;
 									}
 									// Error amounts are rescaled to percent of the category total,
@@ -556,7 +556,7 @@ namespace ChartRendering
 											break;
 										case ErrorBarType2.const_2:
 											minusAmount = series.method_4().Amount * yValue / 100.0;
-											plusAmount = 0.0 - minusAmount;
+											plusAmount = minusAmount;
 											break;
 										}
 										plusAmount = plusAmount * 100.0 / totalValue;
