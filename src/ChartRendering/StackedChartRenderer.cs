@@ -367,9 +367,9 @@ namespace ChartRendering
 											break;
 										case ErrorBarType2.const_2:
 											// For a percentage, minus is Amount% of the value and
-											// plus is its negation. The sign is left to method_0.
+											// plus equals it.
 											minus = errorBars.Amount * value / 100.0;
-											plus = -minus;
+											plus = minus;
 											break;
 										}
 										minusLength = (float)minus / (float)(maxValue - minValue) * (float)plotArea.Height;
@@ -800,7 +800,7 @@ namespace ChartRendering
 											break;
 										case ErrorBarType2.const_2:
 											minus = errorBars.Amount * (double)value / 100.0;
-											plus = -minus;
+											plus = minus;
 											break;
 										}
 										minusLength = (float)minus / (float)(maxValue - minValue) * (float)plotArea.Height;
