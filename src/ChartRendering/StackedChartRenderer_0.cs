@@ -144,11 +144,10 @@ namespace ChartRendering
 								plus = minus;
 								break;
 							case ErrorBarType2.const_2:
-								// The percentage amount is taken of the point's own value; plus is
-								// the negation of minus here, unlike the fixed-amount case where
-								// both share one sign.
+								// The percentage amount is taken of the point's own value; plus
+								// equals minus, as in the fixed-amount case.
 								minus = errorBars.Amount * yValue / 100.0;
-								plus = -minus;
+								plus = minus;
 								break;
 							}
 							minusLength = (float)minus / (float)(maxValue - minValue) * (float)plotArea.Height;
@@ -393,7 +392,7 @@ namespace ChartRendering
 								break;
 							case ErrorBarType2.const_2:
 								minus = errorBars.Amount * yValue / 100.0;
-								plus = -minus;
+								plus = minus;
 								break;
 							}
 							minusLength = (float)minus / (float)(maxValue - minValue) * (float)plotArea.Height;
