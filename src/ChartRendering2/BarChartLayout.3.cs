@@ -206,9 +206,9 @@ namespace ChartRendering2
                                     case ErrorBarType2.const_2:
                                         // The percentage type scales with the point value. For
                                         // example, Amount 10 on a value of 50 gives minus 5 and
-                                        // plus -5, so the signs follow the value.
+                                        // plus 5.
                                         minusValue = errorBar.Amount * value / 100.0;
-                                        plusValue = -minusValue;
+                                        plusValue = minusValue;
                                         break;
                                 }
                                 minusLength = (float)minusValue / (float)(axisY.MaxValue - axisY.MinValue) * (float)plotArea.Height;
@@ -521,7 +521,7 @@ namespace ChartRendering2
                                         break;
                                     case ErrorBarType2.const_2:
                                         minusValue = errorBar.Amount * value / 100.0;
-                                        plusValue = -minusValue;
+                                        plusValue = minusValue;
                                         break;
                                 }
                                 minusLength = (float)minusValue / (float)(axisY.MaxValue - axisY.MinValue) * plotArea.Height;
@@ -799,7 +799,7 @@ namespace ChartRendering2
                                                 break;
                                             case ErrorBarType2.const_2:
                                                 minusValue = errorBar.Amount * value / 100.0;
-                                                plusValue = -minusValue;
+                                                plusValue = minusValue;
                                                 break;
                                         }
                                         minusLength = (float)minusValue / (float)(axisY.MaxValue - axisY.MinValue) * plotArea.Height;
