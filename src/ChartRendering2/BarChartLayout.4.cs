@@ -212,11 +212,9 @@ namespace ChartRendering2
 
                                                 case ErrorBarType2.const_2:
                                                 {
-                                                    // The percentage case sets plus to the negative of
-                                                    // minus, so the two lengths have opposite signs for
-                                                    // method_0 to work with.
+                                                    // The percentage case sets plus equal to minus.
                                                     minusValue = (objTrendLine.Amount * value) / 100.0;
-                                                    plusValue = -minusValue;
+                                                    plusValue = minusValue;
                                                     break;
                                                 }
                                             }
@@ -628,7 +626,7 @@ namespace ChartRendering2
                                     case ErrorBarType2.const_2:
                                     {
                                         minusValue = (objTrendLine.Amount * value) / 100.0;
-                                        plusValue = -minusValue;
+                                        plusValue = minusValue;
                                         break;
                                     }
                                 }
@@ -1039,7 +1037,7 @@ namespace ChartRendering2
                                     case ErrorBarType2.const_2:
                                     {
                                         minusValue = (objTrendLine.Amount * value) / 100.0;
-                                        plusValue = -minusValue;
+                                        plusValue = minusValue;
                                         break;
                                     }
                                 }
