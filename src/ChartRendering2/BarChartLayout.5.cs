@@ -257,10 +257,9 @@ namespace ChartRendering2
                                                 case ErrorBarType2.const_2:
                                                     // Here the amount is a percentage of the point's own
                                                     // value. For example, Amount 10 on a value of 40
-                                                    // gives minus 4 and plus -4, so both sides carry the
-                                                    // same magnitude with opposite signs.
+                                                    // gives minus 4 and plus 4.
                                                     minusAmount = errorBar.Amount * value / 100.0;
-                                                    plusAmount = 0.0 - minusAmount;
+                                                    plusAmount = minusAmount;
                                                     break;
                                             }
 
@@ -700,7 +699,7 @@ namespace ChartRendering2
                                                 break;
                                             case ErrorBarType2.const_2:
                                                 minusAmount = errorBar.Amount * value / 100.0;
-                                                plusAmount = 0.0 - minusAmount;
+                                                plusAmount = minusAmount;
                                                 break;
                                         }
 
