@@ -200,10 +200,9 @@ namespace ChartRendering2
                                     break;
                                 case ErrorBarType2.Percentage:
                                     // In percentage mode the minus amount scales with the point's
-                                    // own value. The plus amount is its negation, so the two
-                                    // lengths have opposite signs.
+                                    // own value. The plus amount equals it.
                                     minusAmount = errorBar.Amount * yValue / 100.0;
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             minusLength = (float)minusAmount / (float)(maxValue - minValue) * plotArea.Height;
@@ -500,7 +499,7 @@ namespace ChartRendering2
                                     break;
                                 case ErrorBarType2.Percentage:
                                     minusAmount = errorBar.Amount * yValue / 100.0;
-                                    plusAmount = -minusAmount;
+                                    plusAmount = minusAmount;
                                     break;
                             }
                             minusLength = (float)minusAmount / (float)(maxValue - minValue) * plotArea.Height;
