@@ -172,13 +172,11 @@ namespace ChartRendering2
                                 minusAmount = errorBar.Amount;
                                 plusAmount = minusAmount;
                                 break;
-                            // A percentage error is relative to the point's own value. The plus
-                            // side is the negation of the minus side, so the two extend in
-                            // opposite directions from the bar end. Example: 10% of 50 gives minus
-                            // 5 and plus -5.
+                            // A percentage error is relative to the point's own value, the same on
+                            // both sides of the bar end. Example: 10% of 50 gives minus 5 and plus 5.
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         // Error amounts are turned into pixels with the transformed max - min, so
@@ -600,7 +598,7 @@ namespace ChartRendering2
                                 break;
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         minusLength = (float)minusAmount / (float)(maxValue - minValue) * plotRect.Width;
@@ -840,7 +838,7 @@ namespace ChartRendering2
                                 break;
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         minusLength = (float)minusAmount / (float)(valueAxis.MaxValue - valueAxis.MinValue) * plotRect.Width;
@@ -1171,7 +1169,7 @@ namespace ChartRendering2
                                 break;
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         minusLength = (float)minusAmount / (float)(valueAxis.MaxValue - valueAxis.MinValue) * plotRect.Width;
@@ -1438,7 +1436,7 @@ namespace ChartRendering2
                                 break;
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         // Error amounts are rescaled into the same percentage space as the bars
@@ -1706,7 +1704,7 @@ namespace ChartRendering2
                                 break;
                             case ErrorBarType2.Percentage:
                                 minusAmount = errorBar.Amount * value / 100.0;
-                                plusAmount = 0.0 - minusAmount;
+                                plusAmount = minusAmount;
                                 break;
                         }
                         plusAmount = plusAmount * 100.0 / total;
