@@ -99,7 +99,7 @@ namespace ChartRendering2
 							break;
 						case ErrorBarType2.const_2:
 							amount = xErrorBar.Amount * point.XValue / 100.0;
-							amount2 = -amount;
+							amount2 = amount;
 							break;
 						}
 						minusLength = (float)(amount / (maxX - minX) * (double)plotArea.Width);
@@ -144,7 +144,7 @@ namespace ChartRendering2
 							break;
 						case ErrorBarType2.const_2:
 							amount = yErrorBar.Amount * point.YValue / 100.0;
-							amount2 = -amount;
+							amount2 = amount;
 							break;
 						}
 						minusLength = (float)amount / (float)(maxY - minY) * (float)plotArea.Height;
