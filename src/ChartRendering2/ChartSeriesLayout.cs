@@ -142,8 +142,8 @@ namespace ChartRendering2
 					if (chartDropBar != null)
 					{
 						// Error bar extents by type: per-point custom values with missing entries
-						// taken as 0; a fixed amount both ways; or a percent of the value, with
-						// plus as the negation of minus.
+						// taken as 0; a fixed amount both ways; or a percent of the value both
+						// ways.
 						switch (chartDropBar.Type)
 						{
 							case ErrorBarType2.const_0:
@@ -156,7 +156,7 @@ namespace ChartRendering2
 								break;
 							case ErrorBarType2.const_2:
 								minusValue = chartDropBar.Amount * currentData / 100.0;
-								plusValue = 0.0 - minusValue;
+								plusValue = minusValue;
 								break;
 						}
                         // The minus extent goes to the up limit and the plus extent to the down
@@ -325,7 +325,7 @@ namespace ChartRendering2
 								break;
 							case ErrorBarType2.const_2:
 								minusValue = chartDropBar.Amount * currentData / 100.0;
-								plusValue = 0.0 - minusValue;
+								plusValue = minusValue;
 								break;
 						}
 						uplimit = (float)minusValue / (float)(Data.MaxValue - Data.MinValue) * (float)plotArea.Height;
@@ -525,7 +525,7 @@ namespace ChartRendering2
 									// Percent error bars here use the point's own value, not the
 									// stacked sum.
 									minusValue = chartDropBar.Amount * currentData / 100.0;
-									plusValue = 0.0 - minusValue;
+									plusValue = minusValue;
 									break;
 							}
 							uplimit = (float)minusValue / (float)(Data.MaxValue - Data.MinValue) * (float)plotArea.Height;
@@ -733,7 +733,7 @@ namespace ChartRendering2
 										break;
 									case ErrorBarType2.const_2:
 										minusValue = chartDropBar.Amount * yValue / 100.0;
-										plusValue = 0.0 - minusValue;
+										plusValue = minusValue;
 										break;
 								}
 								uplimit = (float)minusValue / (float)(Data.MaxValue - Data.MinValue) * (float)plotArea.Height;
@@ -938,7 +938,7 @@ namespace ChartRendering2
 										break;
 									case ErrorBarType2.const_2:
 										minusValue = chartDropBar.Amount * yValue / 100.0;
-										plusValue = 0.0 - minusValue;
+										plusValue = minusValue;
 										break;
 								}
 								// Error bar extents are rescaled by the same total so they are in
@@ -1182,7 +1182,7 @@ namespace ChartRendering2
 										break;
 									case ErrorBarType2.const_2:
 										minusValue = chartDropBar.Amount * yValue / 100.0;
-										plusValue = 0.0 - minusValue;
+										plusValue = minusValue;
 										break;
 								}
 								// Error bar extents are scaled by the column total so they match
