@@ -118,9 +118,8 @@ namespace ChartRendering2
 							break;
 						case ErrorBarType2.Percentage:
 							amount = xErrorBar.Amount * dataPoint.XValue / 100.0;
-							// The plus amount is the negated minus amount here, while FixedValue
-							// keeps both the same sign. Arrange receives them as they are.
-							amount2 = -amount;
+							// The plus amount equals the minus amount, as for FixedValue.
+							amount2 = amount;
 							break;
 						}
 						// X error lengths are scaled by the raw category span and ignore the
@@ -148,7 +147,7 @@ namespace ChartRendering2
 							break;
 						case ErrorBarType2.Percentage:
 							amount = yErrorBar.Amount * dataPoint.YValue / 100.0;
-							amount2 = -amount;
+							amount2 = amount;
 							break;
 						}
 						// Amounts are in value-axis units, turned into pixels with the same span
