@@ -94,6 +94,15 @@ namespace ChartRendering
 					pointHeight = (pointValue - baseValue) / (valueMax - valueMin) * (double)plotArea.Height;
 					ErrorBars xErrorBars = series.method_5();
 					PointF errorOrigin = new PointF((float)pointX, baseY);
+					// Both error bars are anchored at the point's height.
+					if (!valueAxis.IsPlotOrderReversed)
+					{
+						errorOrigin.Y -= (float)pointHeight;
+					}
+					else
+					{
+						errorOrigin.Y += (float)pointHeight;
+					}
 					minusError = 0.0;
 					plusError = 0.0;
 					minusOffset = 0f;
@@ -117,16 +126,6 @@ namespace ChartRendering
 						}
 						minusOffset = (float)(minusError / (categoryMax - categoryMin) * (double)plotArea.Width);
 						plusOffset = (float)(plusError / (categoryMax - categoryMin) * (double)plotArea.Width);
-						// Horizontal error bars are anchored at the point's height, and the
-						// vertical bars below then reuse the same origin.
-						if (!valueAxis.IsPlotOrderReversed)
-						{
-							errorOrigin.Y -= (float)pointHeight;
-						}
-						else
-						{
-							errorOrigin.Y += (float)pointHeight;
-						}
 						xErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
 					}
 					ErrorBars yErrorBars = series.method_4();
