@@ -579,8 +579,8 @@ namespace ChartRendering
 
         /// <summary>
         /// Returns 1 (walk down from the maximum), 2 (walk up from the minimum) or 3 (walk outward
-        /// from zero). With both bounds automatic, a zero maximum gives 2 and a zero minimum gives
-        /// 1; the minimum check wins when both are zero.
+        /// from zero). With both bounds automatic, a zero maximum gives 1 and a zero minimum gives
+        /// 2, so the walk starts at zero; the minimum check wins when both are zero.
         /// </summary>
         private static int GetTickMode(bool autoMax, bool autoMin, double maxValue, double minValue)
         {
@@ -590,11 +590,11 @@ namespace ChartRendering
                 mode = 3;
                 if (maxValue == 0.0)
                 {
-                    mode = 2;
+                    mode = 1;
                 }
                 if (minValue == 0.0)
                 {
-                    mode = 1;
+                    mode = 2;
                 }
                 return mode;
             }
