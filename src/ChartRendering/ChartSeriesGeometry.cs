@@ -516,7 +516,7 @@ namespace ChartRendering
 						PointF point = new PointF( (float)x, baseline );
 						for ( int k = i; k > 0; k-- )
 						{
-							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[j];
+							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[categoryAxis.IsPlotOrderReversed ? pointCount - 1 - j : j];
 							if ( lowerPoint != null )
 							{
 								point = (PointF)lowerPoint;
@@ -704,7 +704,7 @@ namespace ChartRendering
 						PointF point = new PointF( x, baseline );
 						for ( int k = i; k > 0; k-- )
 						{
-							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[j];
+							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[categoryAxis.IsPlotOrderReversed ? count - 1 - j : j];
 							if ( lowerPoint != null )
 							{
 								point = (PointF)lowerPoint;
@@ -914,7 +914,7 @@ namespace ChartRendering
 						PointF point = new PointF( (float)x, baseline );
 						for ( int k = i; k > 0; k-- )
 						{
-							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[j];
+							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[categoryAxis.IsPlotOrderReversed ? pointCount - 1 - j : j];
 							if ( lowerPoint != null )
 							{
 								point = (PointF)lowerPoint;
@@ -1116,7 +1116,7 @@ namespace ChartRendering
 						PointF point = new PointF( x, baseline );
 						for ( int k = i; k > 0; k-- )
 						{
-							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[j];
+							object lowerPoint = ( (ArrayList)pointLists[k - 1] )[categoryAxis.IsPlotOrderReversed ? count - 1 - j : j];
 							if ( lowerPoint != null )
 							{
 								point = (PointF)lowerPoint;
@@ -1378,7 +1378,7 @@ namespace ChartRendering
 				for ( int j = 0; j < seriesPoints.Count; j++ )
 				{
 					PointF point = (PointF)seriesPoints[j];
-					DataPoint2 dataPoint = currentSeries.method_10().method_1( j );
+					DataPoint2 dataPoint = currentSeries.method_10().method_1( categoryAxis.IsPlotOrderReversed ? seriesPoints.Count - 1 - j : j );
 					if ( dataPoint != null )
 					{
 						dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
@@ -1426,13 +1426,14 @@ namespace ChartRendering
 					{
 						for ( int j = 0; j < seriesPoints.Count; j++ )
 						{
-							if ( currentSeries.Points[j] != null )
+							int pointIndex = categoryAxis.IsPlotOrderReversed ? seriesPoints.Count - 1 - j : j;
+							if ( currentSeries.Points[pointIndex] != null )
 							{
 								PointF point = (PointF)seriesPoints[j];
 								labels.Add( new object[]
 								{
 									currentSeries.Index,
-									j,
+									pointIndex,
 									new PointF( point.X, ( point.Y + polygon[polygon.Length - 1 - j].Y ) / 2f ),
 									categoryAxis
 								} );
