@@ -1068,11 +1068,15 @@ namespace ChartRendering2
                     category = dateCount - 1 - i;
                 }
 
-                // The rotation-adjusted index picks the date, so the visiting order and the date
-                // stay paired.
-                int date = int.Parse(categoryDates[category].ToString());
+                // The date is read at the index of the drawn point; a reversed axis mirrors its
+                // slot.
+                int date = int.Parse(categoryDates[categoryAxis.IsPlotOrderReversed ? (dateCount - 1 - category) : category].ToString());
                 date = AxisScaleHelper2.smethod_33(baseUnitScale, date, chart.vmethod_0());
                 int slot = AxisScaleHelper2.smethod_30(baseUnitScale, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+                if (categoryAxis.IsPlotOrderReversed)
+                {
+                    slot = slotCount - 1 - slot;
+                }
                 // Dates that align to the same unit share a slot, so their bars draw over each
                 // other.
                 float categoryX = (float)(slotWidth * (float)slot);
