@@ -266,7 +266,7 @@ namespace Formulas
 		{
 			// Principal log: ln|z| plus i·arg z, with arg in (-π, π].
 			double complexReal = Math.Log(Math.Sqrt(this.real * this.real + this.imaginary * this.imaginary));
-			return new ComplexNumber(complexReal, Math.Atan2(this.imaginary, this.real), this.unit);
+			return new ComplexNumber(complexReal, Math.Atan2(this.imaginary, this.real), this.unit.Length == 0 ? "i" : this.unit);
 		}
 
 		public ComplexNumber Sqrt()
