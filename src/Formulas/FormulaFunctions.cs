@@ -483,7 +483,7 @@ internal class FormulaFunctions
 			}
 			// Rounds to the nearest multiple, with halves going away from zero. For example, 7 and
 			// 2 give 2*int(4.0) = 8. Mixed signs give #NUM.
-			return new NumberValue(array[1] * (int)(array[0] / array[1] + 0.5));
+			return new NumberValue(array[1] * Math.Floor(array[0] / array[1] + 0.5));
 		case FunctionId.const_417:
 			if (array[1] < 0.0)
 			{
