@@ -1810,11 +1810,11 @@ namespace Formulas
 				double scale = Math.Pow(10.0, (double)decimals);
 				if (value > 0.0)
 				{
-					value = (double)((int)(value * scale + 0.5)) / scale;
+					value = Math.Truncate(value * scale + 0.5) / scale;
 				}
 				else
 				{
-					value = (double)((int)(value * scale - 0.5)) / scale;
+					value = Math.Truncate(value * scale - 0.5) / scale;
 				}
 			}
 			return context.Format(formatCode, TypeCode.Double, value).StringValue;
