@@ -693,7 +693,7 @@ namespace App.Formulas
 				case TypeCode.Boolean:
 					if ((bool)operand)
 						return (double)-1;
-					return 0;
+					return (double)0;
 				default:
 					// An array coming from an operator is negated only when the subtree contains
 					// SUMPRODUCT. Other arrays become a value error.
@@ -749,7 +749,7 @@ namespace App.Formulas
 				case TypeCode.Boolean:
 					if ((bool)operand)
 						return (double)-1;
-					return 0;
+					return (double)0;
 				default:
 					return ErrorType.Value;
 				}
