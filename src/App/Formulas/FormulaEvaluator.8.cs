@@ -305,12 +305,12 @@ namespace App.Formulas
 								// through CalculateRange.
 								case "COUNT":
 								case "COUNTA":
-                                    return this.ResolveRangeValue(node, cell.cells_0.method_11(), cell, (ushort)startRow, (ushort)endRow, (byte)startColumn, (byte)endColumn);
+                                    return this.ResolveRangeValue(node, cell.cells_0.method_11(), cell, startRow, endRow, startColumn, endColumn);
 
 							}
 						}
  
-						return CalculateRange(node, cell.cells_0.method_11(), cell, (int)(ushort)startRow, (int)(ushort)endRow, (int)(byte)startColumn, (int)(byte)endColumn, true);
+						return CalculateRange(node, cell.cells_0.method_11(), cell, startRow, endRow, startColumn, endColumn, true);
 					}
 				}
 	
