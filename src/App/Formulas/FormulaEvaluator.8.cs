@@ -251,9 +251,9 @@ namespace App.Formulas
 							scope.cellArea_0.EndRow = r;
 							scope.cellArea_0.StartColumn = c;
 							scope.cellArea_0.EndColumn = c;
-							// A plain A1 reference without a sheet part always resolves on the
-							// calling cell's sheet, so a null cell would throw here.
-							scope.int_1 = cell.cells_0.method_11().Index;
+							// A plain A1 reference without a sheet part resolves on the calling
+							// cell's sheet, or on the active sheet when there is no cell.
+							scope.int_1 = (cell != null) ? cell.cells_0.method_11().Index : Workbook.Worksheets.ActiveSheetIndex;
 							return scope;
 						case "ROW":
 							return r + 1d;
@@ -262,7 +262,7 @@ namespace App.Formulas
 					}
 				}
 
-				return ResolveFunctionValue(null, cell.cells_0.method_11(), cell, r, c);
+				return ResolveFunctionValue(null, (cell != null) ? cell.cells_0.method_11() : Workbook.Worksheets[Workbook.Worksheets.ActiveSheetIndex], cell, r, c);
 			}
 
 			if (text.IndexOf(":") != -1)
