@@ -422,6 +422,11 @@ internal partial class FormulaEvaluator
 			// Length counts every element in the array, not only one dimension.
 			return (double)array.Length;
 		}
+		// A null value is not a number, so it gives #VALUE!.
+		if (value == null)
+		{
+			return ErrorType.Value;
+		}
 		if (Type.GetTypeCode(value.GetType()) == TypeCode.Double)
 		{
 			return value;
