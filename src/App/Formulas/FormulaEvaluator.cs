@@ -416,7 +416,7 @@ namespace App.Formulas {
             // With no current cell, the range is treated as an array context.
             bool isArrayContext = cell == null || cell.method_40();
             // Both sides are A1-style names. The bounds are swapped so start <= end, and the sheet
-            // is taken from the current cell, so a null cell throws here.
+            // is taken from the current cell; with no cell the result is #VALUE!.
             if (left is string && right is string && LegacyReferenceHelper.smethod_1((string)left) && LegacyReferenceHelper.smethod_1((string)right)) {
                 int startRow;
                 int startColumn;
@@ -433,6 +433,9 @@ namespace App.Formulas {
                     int tempColumn = endColumn;
                     endColumn = startColumn;
                     startColumn = tempColumn;
+                }
+                if (cell == null) {
+                    return ErrorType.Value;
                 }
                 return this.CalculateRange(node, cell.cells_0.method_11(), cell, startRow, endRow, startColumn, endColumn, isArrayContext);
             }
