@@ -259,13 +259,13 @@ namespace App.Formulas2
 				}
 				return ErrorType.Number;
 			case "LOG":
-				// The value and the optional base are checked for sign only. Any other domain
-				// handling is left to Math.Log.
-				if (array[0] < 0.0)
+				// The value and the optional base must be positive. Any other domain handling is
+				// left to Math.Log.
+				if (array[0] <= 0.0)
 				{
 					return ErrorType.Number;
 				}
-				if (array.Length >= 2 && array[1] < 0.0)
+				if (array.Length >= 2 && array[1] <= 0.0)
 				{
 					return ErrorType.Number;
 				}
