@@ -394,8 +394,8 @@ namespace App.Formulas2 {
 				if (value is Array)
 				{
 					ArrayList numbers = new ArrayList();
-					// Numbers taken from arrays are multiplied in without the zero check that
-					// single values get; a negative one gives #NUM!.
+					// Numbers taken from arrays get the same zero and sign checks as single
+					// values: zero or a negative one gives #NUM!.
 					value = ValueConverter.CollectNumbers(numbers, value, cell, false, false, false, false, this.workbook.Settings.Date1904, false);
 					if (value is ErrorType)
 					{
@@ -404,7 +404,7 @@ namespace App.Formulas2 {
 					int lastNumber = numbers.Count - 1;
 					for (int j = 0; j <= lastNumber; j++)
 					{
-						if ((double) numbers[j] < 0)
+						if ((double) numbers[j] <= 0)
 						{
 							return ErrorType.Number;
 						}
@@ -413,7 +413,7 @@ namespace App.Formulas2 {
 					count += numbers.Count;
 					continue;
 				}
-				// A missing single argument counts as 0, and that makes the whole result 0.
+				// A missing single argument counts as 0, and that makes the result #NUM!.
 				if (value == null)
 				{
 					value = 0d;
@@ -427,11 +427,11 @@ namespace App.Formulas2 {
 					return value;
 				}
 				double number = (double) value;
-				// A zero single value ends the work at once and returns 0, even if later arguments
+				// A zero single value ends the work at once with #NUM!, even if later arguments
 				// hold errors.
 				if (number == 0)
 				{
-					return 0d;
+					return ErrorType.Number;
 				}
 				if (number >= 0)
 				{
