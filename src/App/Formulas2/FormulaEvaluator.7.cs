@@ -315,15 +315,22 @@ namespace App.Formulas2 {
 			{
 				FormulaNode argument = (FormulaNode) node.GetChildren()[i];
 				object value = this.EvaluateNode(argument, cell);
-				// Returning an error here leaves array mode switched on, because the reset below
-				// is skipped.
+				// Returning an error here puts the earlier array mode back too.
 				if (value != null && value is ErrorType)
 				{
+					if (cell != null)
+					{
+						cell.GetCalculationState().SetArrayMode(previousArrayMode);
+					}
 					return value;
 				}
 				object error = ValueConverter.GetFirstError(value);
 				if (error != null)
 				{
+					if (cell != null)
+					{
+						cell.GetCalculationState().SetArrayMode(previousArrayMode);
+					}
 					return error;
 				}
 				double[][] matrix = ValueConverter.ToDoubleMatrix(value, this.workbook.Settings.Date1904);
