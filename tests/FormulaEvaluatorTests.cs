@@ -115,6 +115,20 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void RemaindersQuotientsPowersComplexTextAndIndex()
+		{
+			Assert.Equal(0.0, Calculate("=MOD(-6,3)"));
+			Assert.Equal("#DIV/0!", Calculate("=QUOTIENT(7,0)"));
+			Assert.Equal("#NUM!", Calculate("=(-8)^0.4"));
+			Assert.Equal(0.0, Calculate("=ABS(-(1>2))"));
+			Assert.Equal(-3.0, Calculate("=IMREAL(\"-3-4i\")"));
+			Assert.Equal("Xab", Calculate("=REPLACEB(\"abab\",1,2,\"X\")"));
+			Assert.Equal("#VALUE!", Calculate("=SEARCH(\"a?c\",\"xxac\")"));
+			Assert.Equal(5.0, Calculate("=SUM(SEARCH({\"b\",\"c\"},\"abc\"))"));
+			Assert.Equal(10.0, Calculate("=SUM(INDEX({1,2;3,4},0,0))"));
+		}
+
+		[Fact]
 		public void CorrelationOverCellRanges()
 		{
 			Assert.Equal(1.0, Calculate("=RSQ(A1:A2,A1:A2)"));
