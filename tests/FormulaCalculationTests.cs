@@ -101,6 +101,8 @@ namespace Cells.Tests
 		[InlineData("=FORECAST(4,C1:C3,C1:C3)", "4")]
 		[InlineData("=MDETERM({1,2;3,4})", "-2")]
 		[InlineData("=IMSUM(\"3+4i\",\"1-2i\")", "4+2i")]
+		[InlineData("=IMLN(\"-1\")", "3.14159265358979i")]
+		[InlineData("=MROUND(1E+300,3)", "1E+300")]
 		[InlineData("=ROUND(PRICEMAT(DATE(2008,2,15),DATE(2008,4,13),DATE(2007,11,11),0.061,0.061,0),4)", "99.9845")]
 		[InlineData("=AMORLINC(2400,DATE(2008,8,19),DATE(2008,12,31),300,1,0.15,1)", "360")]
 		[InlineData("=SUM(INDIRECT(\"C1:C3\"))", "6")]
