@@ -1028,8 +1028,7 @@ namespace App.Formatting.Tokens {
                 DateTime previousCoupon = (DateTime)PreviousCouponChecked(settlement, maturity, frequency, basis);
                 double accruedDays = DayCount(previousCoupon, settlement, 1, basis);
                 double periodDays = (double)CouponPeriodDays(settlement, maturity, frequency, basis);
-                // The plus one adds a day to the days until redemption.
-                double daysToRedemption = periodDays - accruedDays + 1;
+                double daysToRedemption = periodDays - accruedDays;
                 double pr = price;
                 double numerator = redemption / 100 + rate / frequency - (pr / 100 + accruedDays / periodDays * rate / frequency);
                 double denominator = pr / 100 + accruedDays / periodDays * rate / frequency;
