@@ -1473,16 +1473,16 @@ namespace App.Formatting.Tokens {
             if (negativeCount == 0 || negativeCount == values.Length)
                 return ErrorType.Div;
 
-            double[] positives = new double[values.Length - negativeCount];
-            double[] negatives = new double[negativeCount];
+            double[] positives = new double[values.Length];
+            double[] negatives = new double[values.Length];
             int positiveIndex = 0;
             int negativeIndex = 0;
 
             for (int index = 0; index < values.Length; ++index) {
                 if (values[index] < 0.0)
-                    negatives[negativeIndex++] = values[index];
+                    negatives[index] = values[index];
                 else
-                    positives[positiveIndex++] = values[index];
+                    positives[index] = values[index];
             }
             // Positive flows are moved forward to the end of the series at the reinvest rate.
             double futureValue = -NetPresentValue(reinvestRate, positives) * System.Math.Pow(1.0 + reinvestRate, (double)positives.Length);
