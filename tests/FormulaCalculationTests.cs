@@ -3,6 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.Threading;
 using Aspose.Cells;
+using App.Formatting.Tokens;
 using Xunit;
 
 namespace Cells.Tests
@@ -132,9 +133,33 @@ namespace Cells.Tests
 		[InlineData("=LARGE(B1:B4,2)", "5")]
 		[InlineData("=HLOOKUP(2,A1:A1,1,FALSE)", "2")]
 		[InlineData("=GCD(12,\"18\")", "6")]
+		[InlineData("=POWER(-2,3)", "-8")]
+		[InlineData("=ROUND(ERF(0.5,1),6)", "0.322201")]
+		[InlineData("=DELTA(0)", "1")]
+		[InlineData("=ROUND(MIRR({-100,50,-20,80},0.1,0.12),6)", "0.069918")]
+		[InlineData("=ROUND(YIELD(DATE(2008,2,15),DATE(2008,6,15),0.0575,99,100,2,0),6)", "0.087536")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));
+		}
+
+		[Fact]
+		public void AnAreaOfALinkedWorkbookWithOneStoredRowIsReadOnce()
+		{
+			Workbook workbook = new Workbook();
+			SheetData link = new SheetData();
+			link.Type = LinkEntryType.Item0;
+			link.SetReference("Book2.xlsx");
+			link.SetSheetNames(new string[] { "Sheet1" });
+			link.CreateRowList(0).SetValue(0, 0, 5.0);
+			link.GetSheetRows(0).SetValue(0, 1, 3.0);
+			workbook.Worksheets.GetExternalLinks().Add(link);
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["C1"].Formula = "=SUM([1]Sheet1!A1:B3)";
+			cells["C2"].Formula = "=SUM([1]Sheet1!A1:A3)";
+			cells["C3"].Formula = "=SUMPRODUCT([1]Sheet1!A1:B3*1)";
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 8.0, 5.0, 8.0 }, new object[] { cells["C1"].Value, cells["C2"].Value, cells["C3"].Value });
 		}
 
 		[Fact]

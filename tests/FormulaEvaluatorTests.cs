@@ -106,6 +106,8 @@ namespace Cells.Tests
 			Assert.Equal("1010", Calculate("=DEC2BIN(10)"));
 			Assert.Equal(2.0, Calculate("=WEEKDAY(DATE(2024,1,1))"));
 			Assert.Equal("#NUM!", Calculate("=EXP(710)"));
+			Assert.Equal(0.069918, Math.Round((double)Calculate("=MIRR({-100,50,-20,80},0.1,0.12)"), 6));
+			Assert.Equal(0.087536, Math.Round((double)Calculate("=YIELD(DATE(2008,2,15),DATE(2008,6,15),0.0575,99,100,2,0)"), 6));
 		}
 
 		[Fact]
