@@ -78,7 +78,7 @@ namespace App.Shapes
 			float cornerSize = 2f * Math.Min(bounds.Width, bounds.Height) * 0.15f;
 			if (Shape.class394_0 != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.class394_0.arrayList_0.Count > 1)
 				{
 					adjustX = Convert.ToSingle(Shape.class394_0.arrayList_0[0]);
 					adjustY = Convert.ToSingle(Shape.class394_0.arrayList_0[1]);
@@ -408,7 +408,7 @@ namespace App.Shapes
 			float calloutY = 0f;
 			float adjustX = 0f;
 			float adjustY = 0f;
-			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 0)
+			if (Shape.class394_0 != null && Shape.class394_0.arrayList_0.Count > 1)
 			{
 				adjustX = Convert.ToSingle(Shape.class394_0.arrayList_0[0]);
 				adjustY = Convert.ToSingle(Shape.class394_0.arrayList_0[1]);
