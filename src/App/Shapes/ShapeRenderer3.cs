@@ -1656,7 +1656,7 @@ namespace App.Shapes
 			float extentY = 0f;
 			float offsetX = 0f;
 			float offsetY = 0f;
-			if (shape.class394_0 != null)
+			if (shape.class394_0 != null && shape.class394_0.arrayList_0.Count > 1)
 			{
 				extentX = shape.Width / 2f + Math.Abs(shape.Width * (Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f));
 				extentY = shape.Height / 2f + Math.Abs(shape.Height * (Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f));
