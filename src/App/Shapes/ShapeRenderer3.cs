@@ -1877,7 +1877,7 @@ namespace App.Shapes
 			float x1 = 0f;
 			float y2 = 0f;
 			float x2 = 0f;
-			if (shape.class394_0 != null)
+			if (shape.class394_0 != null && shape.class394_0.arrayList_0.Count > 3)
 			{
 				y1 = Convert.ToSingle(shape.class394_0.arrayList_0[0]) / 100000f * (float)shape.Height;
 				x1 = Convert.ToSingle(shape.class394_0.arrayList_0[1]) / 100000f * (float)shape.Width;
