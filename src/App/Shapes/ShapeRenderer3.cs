@@ -1929,7 +1929,7 @@ namespace App.Shapes
 			float y1 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (shape.class394_0 != null)
+			if (shape.class394_0 != null && shape.class394_0.arrayList_0.Count > 5)
 			{
 				x3 = Convert.ToSingle(shape.class394_0.arrayList_0[5]) / 100000f * (float)shape.Width;
 				y3 = Convert.ToSingle(shape.class394_0.arrayList_0[4]) / 100000f * (float)shape.Height;
