@@ -588,6 +588,23 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void MultiplySignIsAsWideRightOfItsCentreAsLeft()
+		{
+			// Each row's leftmost and rightmost drawn pixels lie as far from the centre as at the
+			// crossing row 40, on the upper and the lower arms alike.
+			Bitmap bitmap = PresetImage(AutoShapeType.MathMultiply);
+			Func<int, int> span = y =>
+			{
+				int[] drawn = Enumerable.Range(0, 120).Where(x => bitmap.GetPixel(x, y).A > 0).ToArray();
+				return drawn.First() + drawn.Last();
+			};
+			foreach (int y in new int[] { 16, 28, 52, 64 })
+			{
+				Assert.Equal(span(40), span(y));
+			}
+		}
+
+		[Fact]
 		public void WedgeCalloutBoundsAndImageHoldItsTip()
 		{
 			// The tip stands 20.473% of the width left of the centre and 61.957% of the height
