@@ -6,7 +6,7 @@ using Aspose.Cells;
 using App.Records;
 using Markup;
 using Metadata;
-using ns20;
+using OpenDocument;
 
 namespace MetaXml
 {

@@ -1,6 +1,6 @@
 namespace Metadata;
 
-using ns20;
+using OpenDocument;
 
 internal class HeaderFooterSettings
 {

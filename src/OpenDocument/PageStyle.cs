@@ -1,6 +1,6 @@
 using Aspose.Cells;
 
-namespace ns20
+namespace OpenDocument
 {
 	/// <summary>
 	/// A page layout of an OpenDocument spreadsheet: the orientation and the paper it sets, each
