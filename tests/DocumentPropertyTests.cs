@@ -318,7 +318,7 @@ namespace Cells.Tests
 			workbook.BuiltInDocumentProperties.Title = "T";
 			workbook.CustomDocumentProperties.Add("Price", 3.5);
 			StringBuilder meta = new StringBuilder();
-			new MetaXml.MetaXmlWriter(new ns22.ExportContext(workbook)).Write(new Markup.XmlWriter(meta));
+			new MetaXml.MetaXmlWriter(new OpenDocument.ExportContext(workbook)).Write(new Markup.XmlWriter(meta));
 			XmlDocument document = new XmlDocument();
 			document.LoadXml(meta.ToString());
 			XmlNamespaceManager names = new XmlNamespaceManager(document.NameTable);

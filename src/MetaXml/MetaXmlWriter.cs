@@ -2,7 +2,7 @@ using Aspose.Cells.Properties;
 using App.Helpers;
 using Markup;
 using Metadata;
-using ns22;
+using OpenDocument;
 using System;
 
 namespace MetaXml

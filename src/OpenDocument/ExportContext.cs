@@ -1,4 +1,4 @@
-namespace ns22
+namespace OpenDocument
 {
 	/// <summary>
 	/// State shared by the writers of one OpenDocument save: the workbook being written.
