@@ -7,7 +7,7 @@ using Aspose.Cells.Drawing;
 using Aspose.Cells.Rendering;
 using App.Drawing.Placement;
 using App.ShapeImaging;
-using ns29;
+using ShapeGeometry;
 using Shapes;
 using Xunit;
 

@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 using App.Rendering2;
 using Shapes;
 
-namespace ns29
+namespace ShapeGeometry
 {
 	internal partial class AutoShape
 	{

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// A legacy drawing shape laid out in its box: turns a path definition's grid coordinates and

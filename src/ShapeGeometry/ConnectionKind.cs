@@ -1,4 +1,4 @@
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// The side of a shape a connection point stands on.

@@ -1,6 +1,6 @@
 using System;
 
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// One formula record of a legacy drawing shape. The low 13 bits of the flags name the

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// The geometry of a legacy drawing shape: vertices and segment commands on a coordinate grid,

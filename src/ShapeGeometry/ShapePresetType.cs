@@ -1,4 +1,4 @@
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// The preset a legacy drawing path definition draws. Members named by a number carry that

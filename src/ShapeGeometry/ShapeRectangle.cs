@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns29
+namespace ShapeGeometry
 {
 	/// <summary>
 	/// A rectangle of a shape's coordinate grid, such as its text area. Either corner value may

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using ns29;
+using ShapeGeometry;
 using App.Rendering2;
 
 namespace Shapes

@@ -1,7 +1,7 @@
 using App.Shapes;
 using App.Rendering2;
 
-using ns29;
+using ShapeGeometry;
 
 using System;
 using System.Collections;

@@ -49,21 +49,21 @@ namespace Shapes
 			new Point(-2147483648, -2147483647)
 		};
 
-		private static readonly ns29.ShapeGuide[] guides = new ns29.ShapeGuide[]
+		private static readonly ShapeGeometry.ShapeGuide[] guides = new ShapeGeometry.ShapeGuide[]
 		{
-			new ns29.ShapeGuide(8192, 327, 0, 0),
-			new ns29.ShapeGuide(8192, 328, 0, 0),
-			new ns29.ShapeGuide(8192, 329, 0, 0),
-			new ns29.ShapeGuide(8192, 330, 0, 0),
-			new ns29.ShapeGuide(8192, 331, 0, 0),
-			new ns29.ShapeGuide(8192, 332, 0, 0),
-			new ns29.ShapeGuide(8192, 333, 0, 0),
-			new ns29.ShapeGuide(8192, 334, 0, 0)
+			new ShapeGeometry.ShapeGuide(8192, 327, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 328, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 329, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 330, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 331, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 332, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 333, 0, 0),
+			new ShapeGeometry.ShapeGuide(8192, 334, 0, 0)
 		};
 
-		private static readonly ns29.ShapeRectangle[] textRectangles = new ns29.ShapeRectangle[]
+		private static readonly ShapeGeometry.ShapeRectangle[] textRectangles = new ShapeGeometry.ShapeRectangle[]
 		{
-			new ns29.ShapeRectangle(0, 0, 21600, 21600)
+			new ShapeGeometry.ShapeRectangle(0, 0, 21600, 21600)
 		};
 
 		/// <summary>
@@ -158,13 +158,13 @@ namespace Shapes
 				};
 			}
 			// All geometry is given in the 21600 by 21600 space and scaled to the bounds.
-			ns29.ShapePathDefinition path = new ns29.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
+			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
 			if (class1378_0.Fill.method_5())
 			{
 				// No fill means a white fill is set on the shape itself.
 				class1378_0.Fill.method_3(Color.White);
 			}
-			ns29.AutoShape shape = new ns29.AutoShape(ns29.ShapePresetType.const_114, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
 			shape.Rotation = class1378_0.Rotation;
 			shape.Draw(interface70_0, class1378_0, bounds);
 			// Runs while antialiasing is still active.

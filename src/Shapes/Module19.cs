@@ -8,7 +8,7 @@ using System.IO;
 using System.Web;
 using System.Windows.Forms;
 using App.Rendering2;
-using ns29;
+using ShapeGeometry;
 
 namespace Shapes {
     /// <summary>

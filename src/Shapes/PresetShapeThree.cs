@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Collections;
 using App.Rendering2;
-using ns29;
+using ShapeGeometry;
 using System.Drawing.Drawing2D;
 
 namespace Shapes

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 
-using ns29;
+using ShapeGeometry;
 using App.Rendering2;
 
 namespace Shapes

@@ -3,7 +3,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering2;
-using ns29;
+using ShapeGeometry;
 
 namespace Shapes
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using ns29;
+using ShapeGeometry;
 using App.Rendering2;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
