@@ -1,6 +1,6 @@
 using App.Formatting.Tokens;
 using App.Helpers;
-using ns38;
+using TableReferences;
 using Aspose.Cells;
 using System;
 using System.Text;

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using App.Formatting.Tokens;
 using App.Calculation;
-using ns38;
+using TableReferences;
 using RangeModels;
 using Aspose.Cells;
 

@@ -5,7 +5,7 @@ using Aspose.Cells.Tables;
 using App.Calculation;
 using App.Formatting.Tokens;
 using Lookup;
-using ns38;
+using TableReferences;
 
 namespace App.Formulas2
 {

@@ -1,6 +1,6 @@
 using Aspose.Cells;
 
-namespace ns38
+namespace TableReferences
 {
 	/// <summary>
 	/// Resolves the table references (structured references, token 0x18 0x19) of formulas to the
