@@ -13,9 +13,9 @@ namespace App.Nodes
         /// </summary>
         public Relationship(string id, string type, string target, bool isExternal)
         {
-            ns41.ArgumentChecks.EnsureNotNull(id, "id");
-            ns41.ArgumentChecks.EnsureNotNull(type, "type");
-            ns41.ArgumentChecks.EnsureNotNull(target, "target");
+            App.Helpers.ArgumentChecks.EnsureNotNull(id, "id");
+            App.Helpers.ArgumentChecks.EnsureNotNull(type, "type");
+            App.Helpers.ArgumentChecks.EnsureNotNull(target, "target");
             this.id = id;
             this.target = target;
             this.type = type;

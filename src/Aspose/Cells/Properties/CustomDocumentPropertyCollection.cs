@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using ns41;
+using App.Helpers;
 
 namespace Aspose.Cells.Properties
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using ns63;
-using ns41;
+using App.Helpers;
 
 namespace Aspose.Cells.Properties
 {

@@ -1,6 +1,6 @@
 using System;
 
-namespace ns41
+namespace App.Helpers
 {
 	/// <summary>
 	/// Argument tests shared by the public collections.
