@@ -5,7 +5,7 @@ using System.IO;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;

@@ -1,4 +1,4 @@
-using ns42;
+using ChartRendering.Model;
 using App.Rendering;
 using App.Rendering2;
 using App.Helpers;

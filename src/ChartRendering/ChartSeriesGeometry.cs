@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering

@@ -5,7 +5,7 @@ using Aspose.Cells.Render;
 using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering

@@ -3,7 +3,7 @@ namespace ChartRendering
     using App.Helpers;
     using App.Rendering;
     using App.Rendering2;
-    using ns42;
+    using ChartRendering.Model;
     using System.Drawing;
     using System.Drawing.Drawing2D;
 

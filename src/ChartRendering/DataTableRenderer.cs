@@ -6,7 +6,7 @@ using System.Drawing.Text;
 using App.Rendering;
 using App.Rendering2;
 using Aspose.Cells.Render;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering

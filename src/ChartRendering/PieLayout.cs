@@ -4,7 +4,7 @@ using System.Drawing;
 using App.Rendering;
 using App.Rendering2;
 using Aspose.Cells.Render;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering
@@ -146,7 +146,7 @@ namespace ChartRendering
 			DataPoint2 point = series.method_10().method_1(index);
 			ArrayList categoryPoints = chart.method_7().method_0();
 			ChartAxis axis = chart.method_1();
-			ns42.DataLabel label = point.method_6();
+			ChartRendering.Model.DataLabel label = point.method_6();
 			bool formatFlag = label.vmethod_1();
 			bool linkedSource = label.LinkedSource;
 			// When the percentage is shown, the label's own format goes to the percentage, and
@@ -255,7 +255,7 @@ namespace ChartRendering
 				{
 					DataPoint2 point = sliceLabel.method_12();
 					ChartSeries series = point.method_1().method_0();
-					ns42.DataLabel label = point.method_6();
+					ChartRendering.Model.DataLabel label = point.method_6();
 					double fraction;
 					if (total == 0.0)
 					{
@@ -370,7 +370,7 @@ namespace ChartRendering
 			for (int i = 0; i < series.method_10().Count; i++)
 			{
 				DataPoint2 point = series.method_10().method_1(i);
-				ns42.DataLabel label = point.method_6();
+				ChartRendering.Model.DataLabel label = point.method_6();
 				// Only Automatic, Custom and Bestfit labels count, since other positions are not
 				// moved to fit.
 				if (label.vmethod_0() == LabelPosition.Automatic || label.vmethod_0() == LabelPosition.Custom || label.vmethod_0() == LabelPosition.const_9)

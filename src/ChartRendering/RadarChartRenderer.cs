@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using Aspose.Cells.Render;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using App.Rendering;
 using ns46;
 

@@ -2,7 +2,7 @@ namespace ChartRendering
 {
 	using App.Rendering2;
 	using App.Rendering;
-	using ns42;
+	using ChartRendering.Model;
 	using ns46;
 	using System;
 	using System.Collections;

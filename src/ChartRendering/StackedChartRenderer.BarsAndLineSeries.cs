@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using App.Rendering;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering

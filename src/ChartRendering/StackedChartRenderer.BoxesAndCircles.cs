@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Helpers;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 
 namespace ChartRendering
 {

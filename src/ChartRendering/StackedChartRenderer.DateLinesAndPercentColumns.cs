@@ -10,21 +10,21 @@ namespace ChartRendering
 {
 	internal partial struct StackedChartRenderer
 	{
-		private static ArrayList DrawStackedLineChart(IGraphicsContext graphics, ns42.ChartSeries series, Rectangle plotArea, float dropLineBottom)
+		private static ArrayList DrawStackedLineChart(IGraphicsContext graphics, ChartRendering.Model.ChartSeries series, Rectangle plotArea, float dropLineBottom)
 		{
 			ArrayList labelInfos = new ArrayList();
-			ns42.Chart2 chart = series.Chart;
+			ChartRendering.Model.Chart2 chart = series.Chart;
 			ChartTypeChart[] chartTypes = new ChartTypeChart[]
 			{
 				ChartTypeChart.LineStacked,
 				ChartTypeChart.LineStackedWithDataMarkers
 			};
 			AxisGroup axisGroup = series.method_21();
-			ns42.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
-			ns42.ChartAxis categoryAxis;
-			ns42.ChartAxis valueAxis;
+			ChartRendering.Model.ChartAxis categoryAxis;
+			ChartRendering.Model.ChartAxis valueAxis;
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
@@ -52,10 +52,10 @@ namespace ChartRendering
 				zeroY = (float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
 			}
 			bool hasDropLines = series.HasDropLines;
-			ns42.ChartLineFormat dropLineFormat = series.method_13();
-			ns42.ChartLineFormat highLowLineFormat = series.method_14();
-			ns42.ChartBarFormat upBarFormat = series.method_16();
-			ns42.ChartBarFormat downBarFormat = series.method_17();
+			ChartRendering.Model.ChartLineFormat dropLineFormat = series.method_13();
+			ChartRendering.Model.ChartLineFormat highLowLineFormat = series.method_14();
+			ChartRendering.Model.ChartBarFormat upBarFormat = series.method_16();
+			ChartRendering.Model.ChartBarFormat downBarFormat = series.method_17();
 			int categoryCount = categories.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int minDate = (int)categoryAxis.MinValue;
@@ -84,7 +84,7 @@ namespace ChartRendering
 			IList stackedSeries = seriesCollection.method_19(axisGroup, chartTypes);
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
-				ns42.ChartSeries current = (ns42.ChartSeries)stackedSeries[i];
+				ChartRendering.Model.ChartSeries current = (ChartRendering.Model.ChartSeries)stackedSeries[i];
 				// Only the requested series is drawn. The other stacked series are still walked
 				// when up/down bars or high-low lines need their points.
 				if (!chart.method_34() || current.Equals(series))
@@ -97,7 +97,7 @@ namespace ChartRendering
 						ArrayList points = new ArrayList();
 						for (int j = 0; j < categoryCount; j++)
 						{
-							ns42.DataPoint2 point = current.method_10().method_1(j);
+							ChartRendering.Model.DataPoint2 point = current.method_10().method_1(j);
 							if (point != null)
 							{
 								if (pen != null)
@@ -136,7 +136,7 @@ namespace ChartRendering
 								{
 									for (int k = 0; k < stackIndex; k++)
 									{
-										ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[k]).method_10().method_1(j);
+										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(j);
 										if (below != null)
 										{
 											double yValue = below.YValue;
@@ -151,7 +151,7 @@ namespace ChartRendering
 								{
 									for (int l = 0; l < stackIndex; l++)
 									{
-										ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[l]).method_10().method_1(j);
+										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(j);
 										if (below != null)
 										{
 											double yValue = below.YValue;
@@ -166,7 +166,7 @@ namespace ChartRendering
 								// direction is applied further down, from the value's sign and the
 								// axis orientation.
 								float y = (float)System.Math.Abs(stackedValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
-								ns42.ErrorBars errorBars = series.method_4();
+								ChartRendering.Model.ErrorBars errorBars = series.method_4();
 								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF location = new PointF(x, zeroY);
@@ -418,14 +418,14 @@ namespace ChartRendering
 			return labelInfos;
 		}
 
-		internal static ArrayList DrawStackedColumnChart(IGraphicsContext graphics, ns42.ChartSeries series, Rectangle plotArea, int categoryCount)
+		internal static ArrayList DrawStackedColumnChart(IGraphicsContext graphics, ChartRendering.Model.ChartSeries series, Rectangle plotArea, int categoryCount)
 		{
-			ns42.Chart2 chart = series.Chart;
+			ChartRendering.Model.Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
-			ns42.SeriesCollection seriesCollection = chart.method_7();
-			ns42.ChartAxis categoryAxis;
-			ns42.ChartAxis valueAxis;
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.ChartAxis categoryAxis;
+			ChartRendering.Model.ChartAxis valueAxis;
 			int stackedCount;
 			if (axisGroup == AxisGroup.const_0)
 			{
@@ -491,11 +491,11 @@ namespace ChartRendering
 				return labelInfos;
 			}
 			int index = series.Index;
-			ns42.DataPointCollection points = series.method_10();
+			ChartRendering.Model.DataPointCollection points = series.method_10();
 			ArrayList seriesLines = new ArrayList();
 			for (int i = 0; i < points.Count; i++)
 			{
-				ns42.DataPoint2 point = points.method_1(i);
+				ChartRendering.Model.DataPoint2 point = points.method_1(i);
 				// A slot holds stackedCount bars, with overlaps shared between neighbours, plus
 				// one gap. For example, a slot of 100px with 1 bar, no overlap and GapWidth 150
 				// gives 100/2.5 = 40px bars. The bar is offset by gap/2 = 30px.
@@ -529,7 +529,7 @@ namespace ChartRendering
 				{
 					for (int j = 0; j < stackIndex; j++)
 					{
-						ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[j]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).method_10().method_1(i);
 						if (below != null)
 						{
 							double yValue = below.YValue;
@@ -544,7 +544,7 @@ namespace ChartRendering
 				{
 					for (int k = 0; k < stackIndex; k++)
 					{
-						ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[k]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(i);
 						if (below != null)
 						{
 							double yValue = below.YValue;
@@ -557,7 +557,7 @@ namespace ChartRendering
 				}
 				for (int l = 0; l < stackedSeries.Count; l++)
 				{
-					ns42.DataPoint2 other = ((ns42.ChartSeries)stackedSeries[l]).method_10().method_1(i);
+					ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(i);
 					if (other != null)
 					{
 						double yValue = other.YValue;
@@ -578,7 +578,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ns42.ErrorBars errorBars = series.method_4();
+					ChartRendering.Model.ErrorBars errorBars = series.method_4();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF location = new PointF(x + barWidth / 2f, zeroY);
@@ -729,16 +729,16 @@ namespace ChartRendering
 			return labelInfos;
 		}
 
-		private static ArrayList DrawStackedColumnsByDate(IGraphicsContext graphics, ns42.ChartSeries series, Rectangle plotArea)
+		private static ArrayList DrawStackedColumnsByDate(IGraphicsContext graphics, ChartRendering.Model.ChartSeries series, Rectangle plotArea)
 		{
-			ns42.Chart2 chart = series.Chart;
+			ChartRendering.Model.Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
-			ns42.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
 			float overlap = (float)series.Overlap / 100f;
 			float gapWidth = (float)series.GapWidth / 100f;
-			ns42.ChartAxis categoryAxis;
-			ns42.ChartAxis valueAxis;
+			ChartRendering.Model.ChartAxis categoryAxis;
+			ChartRendering.Model.ChartAxis valueAxis;
 			int stackedCount;
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
@@ -786,7 +786,7 @@ namespace ChartRendering
 			ArrayList seriesLines = new ArrayList();
 			for (int i = 0; i < categoryCount; i++)
 			{
-				ns42.DataPoint2 point = series.method_10().method_1(i);
+				ChartRendering.Model.DataPoint2 point = series.method_10().method_1(i);
 				float barWidth = (float)(slotWidth / (double)((float)stackedCount - overlap * (float)(stackedCount - 1) + gapWidth));
 				float overlapWidth = barWidth * overlap;
 				float gap = barWidth * gapWidth;
@@ -844,7 +844,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < stackIndex; j++)
 						{
-							ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).method_10().method_1(i);
 							if (below != null)
 							{
 								double yValue2 = below.YValue;
@@ -859,7 +859,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < stackIndex; k++)
 						{
-							ns42.DataPoint2 below = ((ns42.ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(i);
 							if (below != null)
 							{
 								double yValue2 = below.YValue;
@@ -872,7 +872,7 @@ namespace ChartRendering
 					}
 					for (int l = 0; l < stackedSeries.Count; l++)
 					{
-						ns42.DataPoint2 other = ((ns42.ChartSeries)stackedSeries[l]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(i);
 						if (other != null)
 						{
 							double yValue2 = other.YValue;
@@ -891,7 +891,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ns42.ErrorBars errorBars = series.method_4();
+					ChartRendering.Model.ErrorBars errorBars = series.method_4();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None && !point.imethod_0())
 					{
 						PointF location = new PointF(x + barWidth / 2f, zeroY);

@@ -1,7 +1,7 @@
 using System;
 using App.Rendering;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 
 namespace ChartRendering

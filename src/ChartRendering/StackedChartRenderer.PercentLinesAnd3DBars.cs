@@ -5,7 +5,7 @@ using Aspose.Cells.Render;
 using App.Rendering;
 using App.Rendering2;
 using ns46;
-using ns42;
+using ChartRendering.Model;
 
 namespace ChartRendering
 {

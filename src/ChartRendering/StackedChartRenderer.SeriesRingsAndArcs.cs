@@ -1,5 +1,5 @@
 using App.Helpers;
-using ns42;
+using ChartRendering.Model;
 using App.Rendering2;
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 using App.Rendering;
 using App.Rendering2;
-using ns42;
+using ChartRendering.Model;
 using ns46;
 using System;
 using System.Collections;

@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Collections;
 using Aspose.Cells.Render;
-using ns42;
+using ChartRendering.Model;
 using App.Rendering;
 using ns46;
 using App.Rendering2;

@@ -3,7 +3,7 @@ using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
 using ns46;
-using ns42;
+using ChartRendering.Model;
 
 namespace ChartRendering
 {

@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using App.Rendering2;
 using App.Rendering;
 using CellsHelper = Aspose.Cells.CellsHelper;
-using ns42;
+using ChartRendering.Model;
 
 namespace ns46
 {

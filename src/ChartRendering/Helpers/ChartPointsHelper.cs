@@ -1,5 +1,5 @@
 using System.Drawing;
-using ns42;
+using ChartRendering.Model;
 
 namespace ns46
 {

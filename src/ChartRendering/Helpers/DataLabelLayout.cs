@@ -3,7 +3,7 @@ using App.Formatting.Tokens;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering;
-using ns42;
+using ChartRendering.Model;
 using Aspose.Cells.Render;
 
 namespace ns46

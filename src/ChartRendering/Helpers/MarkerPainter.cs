@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering;
-using ns42;
+using ChartRendering.Model;
 
 namespace ns46
 {

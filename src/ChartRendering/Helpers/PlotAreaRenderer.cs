@@ -1,7 +1,7 @@
 using System.Drawing;
 using App.Rendering2;
 using ChartRendering;
-using ns42;
+using ChartRendering.Model;
 
 namespace ns46
 {

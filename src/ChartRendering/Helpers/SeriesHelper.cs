@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Aspose.Cells;
 using Aspose.Cells.Render;
-using ns42;
+using ChartRendering.Model;
 
 namespace ns46
 {

@@ -7,7 +7,7 @@ using Aspose.Cells.Render;
 using ChartRendering;
 using ns46;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A chart as the renderer lays it out and draws it: its type and 3-D view, its axes, series

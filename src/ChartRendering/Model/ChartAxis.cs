@@ -1,7 +1,7 @@
 using System.Collections;
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// An axis as the renderer lays it out: its scale (already resolved to numbers, dates as

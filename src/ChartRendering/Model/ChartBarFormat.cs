@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The frame of a chart element (chart area, plot area, a label or title, up and down bars):

@@ -1,7 +1,7 @@
 using System.Drawing;
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The area fill of a chart element as the renderer reads it: a solid foreground colour, a

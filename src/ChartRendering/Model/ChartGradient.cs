@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A two-colour gradient fill: linear at an angle, or from the centre of a path outwards.

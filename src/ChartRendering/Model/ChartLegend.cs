@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A legend-like block of a chart, as the data table under the plot: its entries, font,

@@ -1,6 +1,6 @@
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The weight in pixels and the dash of a chart line.

@@ -1,6 +1,6 @@
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The marker of a series or point: its style and size in points.

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The colours a chart gives points when their colours vary, taken in turn.

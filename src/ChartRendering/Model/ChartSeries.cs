@@ -2,7 +2,7 @@ using System.Drawing;
 using App.Rendering;
 using Aspose.Cells.Render;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A series as the renderer draws it: its type and axis group, its points, and the formats of

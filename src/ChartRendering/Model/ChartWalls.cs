@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The box a 3-D chart is drawn in, and the walls and floor on its sides: X and Y place the

@@ -1,7 +1,7 @@
 using System.Drawing;
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The data label of a point (or the default of a series): what it shows, where it sits and

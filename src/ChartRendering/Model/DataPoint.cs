@@ -1,4 +1,4 @@
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// One category value of a chart; on a multi-level category axis it spans the categories of

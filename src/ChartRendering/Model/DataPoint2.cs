@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Drawing;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// One point of a series as the renderer draws it: its values, its formats, what kind of

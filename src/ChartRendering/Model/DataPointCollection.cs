@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The points of one series by category index; a category without a value holds null.

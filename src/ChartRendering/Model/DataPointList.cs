@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// Category values (DataPoint) in category order, read through IDataPointList.

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// Where one error bar is drawn: its anchor point and its minus and plus lengths in pixels.

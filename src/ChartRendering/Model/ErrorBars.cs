@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using App.Rendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The error bars of a series: how their amount is found, which ends are drawn, and the

@@ -1,4 +1,4 @@
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A category value as a chart reads it from a cell: the value, its number format and

@@ -1,4 +1,4 @@
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The category values of a chart in category order.

@@ -1,7 +1,7 @@
 using App.Rendering;
 using TextDirectionType = Aspose.Cells.TextDirectionType;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A label a chart lays out and draws in its frame, such as a display unit label.

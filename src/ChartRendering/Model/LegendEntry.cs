@@ -1,4 +1,4 @@
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// One entry of a legend or data table: the series it stands for.

@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The entries of a legend or data table in series order.

@@ -6,7 +6,7 @@ using App.Rendering2;
 using Aspose.Cells.Render;
 using ChartRendering;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// Draws the slices of a pie in a box and places their labels. Slices run clockwise from

@@ -2,7 +2,7 @@ using System.Collections;
 using App.Rendering;
 using Aspose.Cells.Render;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// The series of a chart in plot order, with the category values they share and lookups by

@@ -1,7 +1,7 @@
 using App.Rendering;
 using TextDirectionType = Aspose.Cells.TextDirectionType;
 
-namespace ns42
+namespace ChartRendering.Model
 {
 	/// <summary>
 	/// A text of a chart drawn in its own frame: a title, an axis title or a text box.

@@ -8,7 +8,7 @@ using App.Rendering2;
 using Aspose.Cells.Drawing;
 using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;
-using ns42;
+using ChartRendering.Model;
 
 namespace Aspose.Cells.Charts
 {
