@@ -6,7 +6,7 @@ using App.Rendering;
 using App.Rendering2;
 using ChartRendering;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;
 using Xunit;

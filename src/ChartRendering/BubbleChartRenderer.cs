@@ -1,7 +1,7 @@
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 using System;
 using System.Collections;
 using System.Drawing;

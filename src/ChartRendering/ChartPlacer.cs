@@ -2,7 +2,7 @@ using ChartRendering.Model;
 using App.Rendering;
 using App.Rendering2;
 using App.Helpers;
-using ns46;
+using ChartRendering.Helpers;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -3,7 +3,7 @@ using System.Drawing;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering
 {

@@ -6,7 +6,7 @@ using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering
 {

@@ -7,7 +7,7 @@ using App.Rendering;
 using App.Rendering2;
 using Aspose.Cells.Render;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering
 {

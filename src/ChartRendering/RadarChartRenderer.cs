@@ -5,7 +5,7 @@ using Aspose.Cells.Render;
 using App.Rendering2;
 using ChartRendering.Model;
 using App.Rendering;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering
 {

@@ -3,7 +3,7 @@ namespace ChartRendering
 	using App.Rendering2;
 	using App.Rendering;
 	using ChartRendering.Model;
-	using ns46;
+	using ChartRendering.Helpers;
 	using System;
 	using System.Collections;
 	using System.Drawing;

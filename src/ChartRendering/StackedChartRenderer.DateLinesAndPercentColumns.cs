@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using Aspose.Cells.Render;
 using App.Rendering2;
-using ns46;
+using ChartRendering.Helpers;
 using App.Rendering;
 
 namespace ChartRendering

@@ -2,7 +2,7 @@ using System;
 using App.Rendering;
 using App.Rendering2;
 using ChartRendering.Model;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using Aspose.Cells.Render;
 using App.Rendering;
 using App.Rendering2;
-using ns46;
+using ChartRendering.Helpers;
 using ChartRendering.Model;
 
 namespace ChartRendering

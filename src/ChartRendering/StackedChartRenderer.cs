@@ -6,7 +6,7 @@ using System.Collections;
 using Aspose.Cells.Render;
 using ChartRendering.Model;
 using App.Rendering;
-using ns46;
+using ChartRendering.Helpers;
 using App.Rendering2;
 namespace ChartRendering
 {

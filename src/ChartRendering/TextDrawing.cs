@@ -2,7 +2,7 @@ using System.Drawing;
 using App.Helpers;
 using App.Rendering;
 using App.Rendering2;
-using ns46;
+using ChartRendering.Helpers;
 using ChartRendering.Model;
 
 namespace ChartRendering

@@ -6,7 +6,7 @@ using App.Rendering2;
 using ns24;
 using ns25;
 using ns44;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering2
 {

@@ -199,8 +199,8 @@ namespace ChartRendering2
             }
             // The larger of the two extent magnitudes drives the damping. Above 4 the tension
             // drops tenfold per extra step; for example, magnitude 6 with tension 0.3 gives 0.003.
-            int xMagnitude = ns46.MathHelper.smethod_26((float)(maxX - minX));
-            int yMagnitude = ns46.MathHelper.smethod_26((float)(maxY - minY));
+            int xMagnitude = ChartRendering.Helpers.MathHelper.smethod_26((float)(maxX - minX));
+            int yMagnitude = ChartRendering.Helpers.MathHelper.smethod_26((float)(maxY - minY));
             int magnitude = (xMagnitude > yMagnitude) ? xMagnitude : yMagnitude;
             if (magnitude > 4)
             {
@@ -623,7 +623,7 @@ namespace ChartRendering2
             }
             // The rectangle is set before method_11 runs; the drawing call after it uses
             // rectangle_0, not rectangle_1.
-            dataLabel.method_0().rectangle_1 = new System.Drawing.Rectangle(ns46.MathHelper.smethod_8(x), ns46.MathHelper.smethod_8(y), ns46.MathHelper.smethod_6(labelSize.Width), ns46.MathHelper.smethod_6(labelSize.Height));
+            dataLabel.method_0().rectangle_1 = new System.Drawing.Rectangle(ChartRendering.Helpers.MathHelper.smethod_8(x), ChartRendering.Helpers.MathHelper.smethod_8(y), ChartRendering.Helpers.MathHelper.smethod_6(labelSize.Width), ChartRendering.Helpers.MathHelper.smethod_6(labelSize.Height));
             dataLabel.method_0().method_11();
             LabelLayout.smethod_1(graphics, axis, series, seriesIndex, pointIndex, dataLabel.method_0().rectangle_0);
         }

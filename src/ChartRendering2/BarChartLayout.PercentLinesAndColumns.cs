@@ -4,7 +4,7 @@ namespace ChartRendering2
     using App.Rendering;
     using App.Rendering2;
     using ns44;
-    using ns46;
+    using ChartRendering.Helpers;
     using System.Collections;
     using System.Drawing;
 

@@ -752,7 +752,7 @@ namespace ChartRendering2
                     y += barBounds.Y - y;
                 }
             }
-            dataLabel.method_0().rectangle_1 = new Rectangle(ns46.MathHelper.smethod_8(x), ns46.MathHelper.smethod_8(y), ns46.MathHelper.smethod_6(labelSize.Width), ns46.MathHelper.smethod_6(labelSize.Height));
+            dataLabel.method_0().rectangle_1 = new Rectangle(ChartRendering.Helpers.MathHelper.smethod_8(x), ChartRendering.Helpers.MathHelper.smethod_8(y), ChartRendering.Helpers.MathHelper.smethod_6(labelSize.Width), ChartRendering.Helpers.MathHelper.smethod_6(labelSize.Height));
             dataLabel.method_0().method_11();
             bool outsideChart = false;
             PointF labelCorner = new PointF((float)(dataLabel.method_0().rectangle_0.X + dataLabel.method_0().rectangle_0.Width), (float)(dataLabel.method_0().rectangle_0.Y + dataLabel.method_0().rectangle_0.Height));

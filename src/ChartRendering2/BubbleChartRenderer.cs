@@ -6,7 +6,7 @@ using App.Rendering;
 using App.Rendering2;
 using Aspose.Cells.Render;
 using ns44;
-using ns46;
+using ChartRendering.Helpers;
 
 namespace ChartRendering2
 {

@@ -5,7 +5,7 @@ using Aspose.Cells.Render;
 using App.Rendering;
 using App.Rendering2;
 using ns44;
-using ns46;
+using ChartRendering.Helpers;
 namespace ChartRendering2
 {
 	internal struct Chart3DLayout

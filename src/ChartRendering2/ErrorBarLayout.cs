@@ -167,26 +167,26 @@ namespace ChartRendering2
 					PointF location = new PointF((float)x, (float)y);
 					locations.Add(location);
 					ns44.DataLabel dataLabel = dataPoint.GetDataLabel();
-					int xDigits = (categoryAxis.IsLogarithmic ? ns46.MathHelper.GetRoundingDigits((double)dataPoint.GetXValue()) : 0);
-					int yDigits = (valueAxis.IsLogarithmic ? ns46.MathHelper.GetRoundingDigits((double)dataPoint.GetYValue()) : 0);
+					int xDigits = (categoryAxis.IsLogarithmic ? ChartRendering.Helpers.MathHelper.GetRoundingDigits((double)dataPoint.GetXValue()) : 0);
+					int yDigits = (valueAxis.IsLogarithmic ? ChartRendering.Helpers.MathHelper.GetRoundingDigits((double)dataPoint.GetYValue()) : 0);
 					bool notInXRange = true;
 					bool notInYRange = true;
 					if (categoryAxis.IsCategoryAxis)
 					{
 						// On a category axis the point counts as in range within half a category
 						// beyond either end. On other axes the bounds are exact.
-						if ((categoryAxis.IsLogarithmic && ns46.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) <= ns46.MathHelper.Round(categoryAxis.GetLogValue(categoryMax + 0.5), xDigits) && ns46.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) >= ns46.MathHelper.Round(categoryAxis.GetLogValue(categoryMin - 0.5), xDigits)) || (!categoryAxis.IsLogarithmic && dataPoint.XValue <= categoryMax + 0.5 && dataPoint.XValue >= categoryMin - 0.5))
+						if ((categoryAxis.IsLogarithmic && ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) <= ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(categoryMax + 0.5), xDigits) && ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) >= ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(categoryMin - 0.5), xDigits)) || (!categoryAxis.IsLogarithmic && dataPoint.XValue <= categoryMax + 0.5 && dataPoint.XValue >= categoryMin - 0.5))
 						{
 							notInXRange = false;
 						}
 					}
-					else if ((categoryAxis.IsLogarithmic && ns46.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) <= ns46.MathHelper.Round(categoryAxis.GetLogValue(categoryMax), xDigits) && ns46.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) >= ns46.MathHelper.Round(categoryAxis.GetLogValue(categoryMin), xDigits)) || (!categoryAxis.IsLogarithmic && dataPoint.XValue <= categoryMax && dataPoint.XValue >= categoryMin))
+					else if ((categoryAxis.IsLogarithmic && ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) <= ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(categoryMax), xDigits) && ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(dataPoint.XValue), xDigits) >= ChartRendering.Helpers.MathHelper.Round(categoryAxis.GetLogValue(categoryMin), xDigits)) || (!categoryAxis.IsLogarithmic && dataPoint.XValue <= categoryMax && dataPoint.XValue >= categoryMin))
 					{
 						notInXRange = false;
 					}
 					// With a logarithmic axis, both sides are rounded to the same digits before
 					// comparing, so values lying right on a bound are not dropped by float error.
-					if ((valueAxis.IsLogarithmic && ns46.MathHelper.Round(valueAxis.GetLogValue(dataPoint.YValue), yDigits) <= ns46.MathHelper.Round(valueAxis.GetLogValue(valueMax), yDigits) && ns46.MathHelper.Round(valueAxis.GetLogValue(dataPoint.YValue), yDigits) >= ns46.MathHelper.Round(valueAxis.GetLogValue(valueMin), yDigits)) || (!valueAxis.IsLogarithmic && dataPoint.YValue <= valueMax && dataPoint.YValue >= valueMin))
+					if ((valueAxis.IsLogarithmic && ChartRendering.Helpers.MathHelper.Round(valueAxis.GetLogValue(dataPoint.YValue), yDigits) <= ChartRendering.Helpers.MathHelper.Round(valueAxis.GetLogValue(valueMax), yDigits) && ChartRendering.Helpers.MathHelper.Round(valueAxis.GetLogValue(dataPoint.YValue), yDigits) >= ChartRendering.Helpers.MathHelper.Round(valueAxis.GetLogValue(valueMin), yDigits)) || (!valueAxis.IsLogarithmic && dataPoint.YValue <= valueMax && dataPoint.YValue >= valueMin))
 					{
 						notInYRange = false;
 					}

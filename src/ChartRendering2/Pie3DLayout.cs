@@ -4,7 +4,7 @@ using System.Drawing;
 using App.Rendering;
 using App.Rendering2;
 using ns44;
-using ns46;
+using ChartRendering.Helpers;
 
 
 namespace ChartRendering2

@@ -1,6 +1,6 @@
 using Aspose.Cells.Drawing;
 using Shapes;
-using ns46;
+using ChartRendering.Helpers;
 using App.Rendering2;
 using System;
 using System.Drawing;

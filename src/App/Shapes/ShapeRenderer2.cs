@@ -5,7 +5,7 @@ using System.IO;
 using System.Net;
 using Shapes;
 using App.Helpers;
-using ns46;
+using ChartRendering.Helpers;
 using App.Rendering2;
 namespace App.Shapes
 {

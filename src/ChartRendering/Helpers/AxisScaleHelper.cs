@@ -6,7 +6,7 @@ using App.Rendering;
 using CellsHelper = Aspose.Cells.CellsHelper;
 using ChartRendering.Model;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Date arithmetic of date (time-scale) axes, whose values are serial day numbers, and the

@@ -1,7 +1,7 @@
 using System.Drawing;
 using ChartRendering.Model;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// The corner points of a chart's 3-D plot box.

@@ -6,7 +6,7 @@ using ChartRendering;
 using ChartRendering.Model;
 using Aspose.Cells.Render;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Placement rules of data labels.

@@ -5,7 +5,7 @@ using App.Rendering2;
 using ChartRendering;
 using ChartRendering.Model;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Draws series markers.

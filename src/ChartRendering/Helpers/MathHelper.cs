@@ -3,7 +3,7 @@ using System.Drawing;
 using App.Helpers;
 using App.Rendering2;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Rounding, logarithm and digit counting for chart and shape layout.

@@ -3,7 +3,7 @@ using App.Rendering2;
 using ChartRendering;
 using ChartRendering.Model;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Draws the plot area's background and border.

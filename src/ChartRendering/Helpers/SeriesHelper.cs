@@ -4,7 +4,7 @@ using Aspose.Cells;
 using Aspose.Cells.Render;
 using ChartRendering.Model;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Chart type tests and the reading of category values as numbers or dates.

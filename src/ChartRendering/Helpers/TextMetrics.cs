@@ -4,7 +4,7 @@ using App.Rendering;
 using App.Rendering2;
 using TextDirectionType = Aspose.Cells.TextDirectionType;
 
-namespace ns46
+namespace ChartRendering.Helpers
 {
 	/// <summary>
 	/// Sizes of chart text on a drawing surface, straight or turned.
