@@ -1,4 +1,4 @@
-using ns50;
+using PdfExport;
 
 namespace App.Nodes
 {

@@ -3,7 +3,7 @@ using System.Collections;
 
 using Aspose.Cells.Rendering;
 using Aspose.Cells.Rendering.PdfSecurity;
-using ns50;
+using PdfExport;
 
 namespace App.Nodes
 {

@@ -296,7 +296,7 @@ namespace Aspose.Cells
 			}
 			if (saveFormat == SaveFormat.Pdf)
 			{
-				new ns50.DocumentModel(this).Write(stream);
+				new PdfExport.DocumentModel(this).Write(stream);
 				return;
 			}
 			if (saveFormat != SaveFormat.Excel97To2003)

@@ -8,7 +8,7 @@ using Aspose.Cells.Rendering;
 using ArabicShaping;
 using App.Nodes;
 
-namespace ns50
+namespace PdfExport
 {
 	/// <summary>
 	/// A workbook as a PDF document: every worksheet's pages in order, each a node tree (the grid
