@@ -5,7 +5,7 @@ using System.Text;
 using App.Records;
 using Aspose.Cells;
 using Markup;
-using ns63;
+using CompoundFiles;
 using OpenMcdf;
 using Xunit;
 

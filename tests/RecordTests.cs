@@ -6,7 +6,7 @@ using System.Text;
 using Aspose.Cells;
 using Biff8Records;
 using Hashing;
-using ns63;
+using CompoundFiles;
 using ns64;
 using Xunit;
 

@@ -7,7 +7,7 @@ using System.Text;
 using Aspose.Cells;
 using Aspose.Cells.Pivot;
 using Office.Vba;
-using ns63;
+using CompoundFiles;
 using Xunit;
 
 namespace Cells.Tests

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Aspose.Cells;
-using ns63;
+using CompoundFiles;
 using Xunit;
 
 namespace Cells.Tests

@@ -7,7 +7,7 @@ using App.Formatting.Tokens;
 using Biff8Records;
 using Formulas;
 using Hashing;
-using ns63;
+using CompoundFiles;
 using ns64;
 
 namespace CellWriting

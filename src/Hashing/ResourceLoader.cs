@@ -1,4 +1,4 @@
-using ns63;
+using CompoundFiles;
 using System;
 using System.IO;
 using System.Text;

@@ -6,7 +6,7 @@ using Aspose.Cells;
 using Aspose.Cells.Pivot;
 using App.Formatting.Tokens;
 using RangeModels;
-using ns63;
+using CompoundFiles;
 using ns64;
 
 namespace PivotRecords

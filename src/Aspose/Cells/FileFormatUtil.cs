@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using App.Formatting.Tokens;
 using App.Records;
 using Markup;
-using ns63;
+using CompoundFiles;
 using ns64;
 
 namespace Aspose.Cells

@@ -397,7 +397,7 @@ namespace Aspose.Cells
 
 		private int oleObjectCount;
 
-		private ns63.CompoundFileReader linkStorage;
+		private CompoundFiles.CompoundFileReader linkStorage;
 
 		private PictureStore pictures;
 
@@ -418,12 +418,12 @@ namespace Aspose.Cells
 		/// The storages of the workbook's OLE links (one "LNK" stream per linked object); null
 		/// until a link is made.
 		/// </summary>
-		internal ns63.CompoundFileReader method_8()
+		internal CompoundFiles.CompoundFileReader method_8()
 		{
 			return this.linkStorage;
 		}
 
-		internal void method_9(ns63.CompoundFileReader value)
+		internal void method_9(CompoundFiles.CompoundFileReader value)
 		{
 			this.linkStorage = value;
 		}

@@ -9,18 +9,18 @@ namespace Office.Vba
 	/// </summary>
 	internal class VbaProjectWriter
 	{
-		private ns63.CompoundStorage vbaStorage;
+		private CompoundFiles.CompoundStorage vbaStorage;
 		private ProjectModel project;
-		private ns63.CompoundStorage rootStorage;
+		private CompoundFiles.CompoundStorage rootStorage;
 
-		internal VbaProjectWriter(ProjectModel projectModel, ns63.CompoundStorage storage)
+		internal VbaProjectWriter(ProjectModel projectModel, CompoundFiles.CompoundStorage storage)
 		{
 			this.project = projectModel;
 			this.rootStorage = storage;
 			this.vbaStorage = storage.method_1("VBA");
 			if (this.vbaStorage == null)
 			{
-				this.vbaStorage = new ns63.CompoundStorage(Guid.Empty);
+				this.vbaStorage = new CompoundFiles.CompoundStorage(Guid.Empty);
 				storage.Add("VBA", this.vbaStorage);
 			}
 		}

@@ -5,7 +5,7 @@ using App.Formatting.Tokens;
 using App.Drawing.Placement;
 using App.Helpers;
 using GradientSerialization;
-using ns63;
+using CompoundFiles;
 
 namespace Aspose.Cells.Drawing
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
-using ns63;
+using CompoundFiles;
 using App.Helpers;
 
 namespace Aspose.Cells.Properties

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using OpenMcdf;
 
-namespace ns63
+namespace CompoundFiles
 {
 	/// <summary>
 	/// A compound (OLE2) file read into memory, or a new one, as a tree of CompoundStorage under

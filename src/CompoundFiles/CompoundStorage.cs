@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using OpenMcdf;
 
-namespace ns63
+namespace CompoundFiles
 {
 	/// <summary>
 	/// One storage of a compound (OLE2) file, held in memory: its entries keyed by name, each a
