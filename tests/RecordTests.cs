@@ -7,7 +7,7 @@ using Aspose.Cells;
 using Biff8Records;
 using Hashing;
 using CompoundFiles;
-using ns64;
+using BiffStreams;
 using Xunit;
 
 namespace Cells.Tests

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Aspose.Cells;
 using App.Formatting.Tokens;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
 using App.Drawing.Placement;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

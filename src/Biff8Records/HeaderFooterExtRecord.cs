@@ -3,7 +3,7 @@ using System.Text;
 using Aspose.Cells;
 using App.Formatting.Tokens;
 using App.Helpers;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

@@ -1,5 +1,5 @@
 using System;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

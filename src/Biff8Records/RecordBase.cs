@@ -1,5 +1,5 @@
 using Aspose.Cells;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ns64;
+using BiffStreams;
 namespace Biff8Records
 {
 	internal class RowBlockIndexRecord : RecordBase

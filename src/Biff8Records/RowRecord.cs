@@ -3,7 +3,7 @@ using App.Layout;
 using System.Collections;
 using Aspose.Cells;
 using App.Formatting.Tokens;
-using ns64;
+using BiffStreams;
 namespace Biff8Records
 {
 	/// <summary>

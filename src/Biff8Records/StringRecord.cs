@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Aspose.Cells;
 using App.Helpers;
-using ns64;
+using BiffStreams;
 
 namespace Biff8Records
 {

@@ -8,7 +8,7 @@ using Biff8Records;
 using Formulas;
 using Hashing;
 using CompoundFiles;
-using ns64;
+using BiffStreams;
 
 namespace CellWriting
 {

@@ -4,7 +4,7 @@ using Aspose.Cells.Pivot;
 using App.Formatting.Tokens;
 using RangeModels;
 using Biff8Records;
-using ns64;
+using BiffStreams;
 
 namespace PivotRecords
 {

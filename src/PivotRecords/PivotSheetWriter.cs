@@ -7,7 +7,7 @@ using Aspose.Cells.Pivot;
 using App.Formatting.Tokens;
 using RangeModels;
 using CompoundFiles;
-using ns64;
+using BiffStreams;
 
 namespace PivotRecords
 {

@@ -5,7 +5,7 @@ using App.Formatting.Tokens;
 using App.Records;
 using Markup;
 using CompoundFiles;
-using ns64;
+using BiffStreams;
 
 namespace Aspose.Cells
 {

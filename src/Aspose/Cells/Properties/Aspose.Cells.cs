@@ -80,7 +80,7 @@ namespace Biff8Records
             System.Array.Copy(System.Text.Encoding.Unicode.GetBytes(value), 0, this.byte_0, 7 + name.Length, value.Length * 2);
         }
 
-        internal void WriteChunks(ns64.RecordWriter writer)
+        internal void WriteChunks(BiffStreams.RecordWriter writer)
         {
             // Records shorter than 0x2020 bytes go out as a single record with the length as its
             // size field.
@@ -193,7 +193,7 @@ namespace Biff8Records
             base.method_2(144);
         }
 
-        internal override void WriteTo(ns64.RecordWriter writer)
+        internal override void WriteTo(BiffStreams.RecordWriter writer)
         {
             base.WriteTo(writer);
             // The extra block is written only when data is set; its length is written as a short.

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace ns64
+namespace BiffStreams
 {
 	/// <summary>
 	/// Reads the record headers of a BIFF workbook stream: 16-bit little-endian ids and lengths.

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace ns64
+namespace BiffStreams
 {
 	/// <summary>
 	/// Writes record bytes to a stream, numbers little-endian.
