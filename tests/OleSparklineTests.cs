@@ -8,7 +8,7 @@ using Aspose.Cells;
 using Aspose.Cells.Charts;
 using Aspose.Cells.Drawing;
 using Aspose.Cells.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 using App.Sparklines;
 using Xunit;

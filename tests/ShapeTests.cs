@@ -7,7 +7,7 @@ using Aspose.Cells;
 using Aspose.Cells.Drawing;
 using App.Drawing.Placement;
 using App.Formatting.Tokens;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 using Snapshots;
 using GradientSerialization;

@@ -7,7 +7,7 @@ using System.IO;
 using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using Aspose.Cells.Charts;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Sparklines;
 
 namespace ArabicShaping

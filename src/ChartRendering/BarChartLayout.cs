@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Helpers;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Aspose.Cells.Render;
 using ChartRendering.Model;
 using ChartRendering.Helpers;

@@ -1,6 +1,6 @@
 using ChartRendering.Model;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Helpers;
 using ChartRendering.Helpers;
 using System;

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 using App.Helpers;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using ChartRendering.Helpers;
 

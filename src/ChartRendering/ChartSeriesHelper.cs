@@ -4,7 +4,7 @@ using System.Drawing;
 using Aspose.Cells.Render;
 using App.Helpers;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using ChartRendering.Helpers;
 

@@ -2,7 +2,7 @@ namespace ChartRendering
 {
     using App.Helpers;
     using App.Rendering;
-    using App.Rendering2;
+    using App.DrawingSurfaces;
     using ChartRendering.Model;
     using System.Drawing;
     using System.Drawing.Drawing2D;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Collections;
 using Aspose.Cells.Render;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using App.Rendering;
 using ChartRendering.Helpers;

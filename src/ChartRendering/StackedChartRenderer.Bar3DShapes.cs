@@ -1,6 +1,6 @@
 namespace ChartRendering
 {
-	using App.Rendering2;
+	using App.DrawingSurfaces;
 	using App.Rendering;
 	using ChartRendering.Model;
 	using ChartRendering.Helpers;

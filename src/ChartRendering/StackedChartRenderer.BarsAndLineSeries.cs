@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using ChartRendering.Helpers;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using Aspose.Cells.Render;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Helpers;
 using App.Rendering;
 

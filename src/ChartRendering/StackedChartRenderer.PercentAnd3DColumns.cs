@@ -1,6 +1,6 @@
 using System;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using ChartRendering.Helpers;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using Aspose.Cells.Render;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Helpers;
 using ChartRendering.Model;
 

@@ -1,6 +1,6 @@
 using App.Helpers;
 using ChartRendering.Model;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System;
 using System.Collections;
 using System.Drawing;

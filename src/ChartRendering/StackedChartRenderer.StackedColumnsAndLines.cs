@@ -1,5 +1,5 @@
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Model;
 using ChartRendering.Helpers;
 using System;

@@ -7,7 +7,7 @@ using Aspose.Cells.Render;
 using ChartRendering.Model;
 using App.Rendering;
 using ChartRendering.Helpers;
-using App.Rendering2;
+using App.DrawingSurfaces;
 namespace ChartRendering
 {
 	internal partial struct StackedChartRenderer

@@ -1,7 +1,7 @@
 using System.Drawing;
 using App.Helpers;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering.Helpers;
 using ChartRendering.Model;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ns24;
 using ns25;
 using ns44;

@@ -4,7 +4,7 @@ using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Collections;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ns44;
 
 namespace ChartRendering2

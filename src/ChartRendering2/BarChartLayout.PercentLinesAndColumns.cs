@@ -2,7 +2,7 @@ namespace ChartRendering2
 {
     using Aspose.Cells.Render;
     using App.Rendering;
-    using App.Rendering2;
+    using App.DrawingSurfaces;
     using ns44;
     using ChartRendering.Helpers;
     using System.Collections;

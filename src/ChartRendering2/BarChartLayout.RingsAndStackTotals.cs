@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ns44;
 namespace ChartRendering2 {
     internal partial struct BarChartLayout {

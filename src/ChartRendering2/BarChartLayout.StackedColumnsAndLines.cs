@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Rendering;
 using ns44;
 

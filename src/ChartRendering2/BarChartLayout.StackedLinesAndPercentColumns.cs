@@ -1,7 +1,7 @@
 namespace ChartRendering2
 {
     using App.Rendering;
-    using App.Rendering2;
+    using App.DrawingSurfaces;
     using Aspose.Cells.Render;
     using ns44;
     using System;

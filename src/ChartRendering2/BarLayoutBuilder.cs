@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Aspose.Cells.Render;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ns44;
 using ChartRendering.Helpers;
 

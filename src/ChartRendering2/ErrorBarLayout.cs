@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace ChartRendering2
 {

@@ -4,7 +4,7 @@ using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using App.Formatting.Tokens;
 using App.Records;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 using FontData;
 using Shapes;

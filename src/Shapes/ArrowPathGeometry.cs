@@ -11,7 +11,7 @@ namespace Shapes
 	/// </summary>
 	internal class ArrowPathGeometry : ShapeBase
 	{
-		internal ArrowPathGeometry(App.Rendering2.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
+		internal ArrowPathGeometry(App.DrawingSurfaces.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
 			: base(context, offsetX, offsetY, info)
 		{
 		}

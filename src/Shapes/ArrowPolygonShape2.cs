@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 namespace Shapes{
 	/// <summary>
 	/// Double-headed vertical arrow: a shaft of shapeWidth with a head at the top and at the

@@ -3,7 +3,7 @@ namespace Shapes
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
-	using App.Rendering2;
+	using App.DrawingSurfaces;
 
 	/// <summary>
 	/// Builds a block arrow outline from a shaft and a triangular head spanning the full height.

@@ -11,7 +11,7 @@ namespace Shapes
 	/// </summary>
 	internal class BevelBarRenderer : ShapeBase
 	{
-		internal BevelBarRenderer(App.Rendering2.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
+		internal BevelBarRenderer(App.DrawingSurfaces.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
 			: base(context, offsetX, offsetY, info)
 		{
 		}

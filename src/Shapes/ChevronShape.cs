@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using ShapeGeometry;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace Shapes
 {

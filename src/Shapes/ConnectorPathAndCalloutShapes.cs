@@ -1,5 +1,5 @@
 using App.Shapes;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 using ShapeGeometry;
 

@@ -3,7 +3,7 @@ namespace Shapes
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
-	using App.Rendering2;
+	using App.DrawingSurfaces;
 
 	/// <summary>
 	/// Builds a closed eleven-point outline made of a rectangular box with an arrow attached to one

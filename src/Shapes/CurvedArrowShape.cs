@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 namespace Shapes{
 	/// <summary>
 	/// U-turn arrow: two quarter arcs over the top, a right-hand leg ending in an arrowhead, and a

@@ -75,7 +75,7 @@ namespace Shapes
 			4050
 		};
 
-		internal EightAdjustShapeA(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		internal EightAdjustShapeA(App.DrawingSurfaces.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
 		{
 		}
 

@@ -82,7 +82,7 @@ namespace Shapes
 			4050
 		};
 
-		internal EightAdjustShapeB(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		internal EightAdjustShapeB(App.DrawingSurfaces.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
 		{
 		}
 

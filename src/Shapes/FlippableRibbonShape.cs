@@ -1,6 +1,6 @@
 namespace Shapes
 {
-	using App.Rendering2;
+	using App.DrawingSurfaces;
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;

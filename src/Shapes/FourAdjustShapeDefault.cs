@@ -68,7 +68,7 @@ namespace Shapes
 			4050
 		};
 
-		internal FourAdjustShapeDefault(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		internal FourAdjustShapeDefault(App.DrawingSurfaces.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
 		{
 		}
 

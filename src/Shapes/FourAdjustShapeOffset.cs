@@ -76,7 +76,7 @@ namespace Shapes
 			4050
 		};
 
-		internal FourAdjustShapeOffset(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		internal FourAdjustShapeOffset(App.DrawingSurfaces.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
 		{
 		}
 

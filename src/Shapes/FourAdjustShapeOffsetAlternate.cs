@@ -67,7 +67,7 @@ namespace Shapes
 			4050
 		};
 
-		internal FourAdjustShapeOffsetAlternate(App.Rendering2.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
+		internal FourAdjustShapeOffsetAlternate(App.DrawingSurfaces.IGraphicsContext graphics, float offsetX, float offsetY, ShapeInfo shapeInfo) : base(graphics, offsetX, offsetY, shapeInfo)
 		{
 		}
 

@@ -1,4 +1,4 @@
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

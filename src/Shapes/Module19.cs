@@ -7,7 +7,7 @@ using System.Drawing.Text;
 using System.IO;
 using System.Web;
 using System.Windows.Forms;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ShapeGeometry;
 
 namespace Shapes {

@@ -11,7 +11,7 @@ namespace Shapes
 	/// </summary>
 	internal class NotchedTabGeometry : ShapeBase
 	{
-		internal NotchedTabGeometry(App.Rendering2.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
+		internal NotchedTabGeometry(App.DrawingSurfaces.IGraphicsContext context, float offsetX, float offsetY, ShapeInfo info)
 			: base(context, offsetX, offsetY, info)
 		{
 		}

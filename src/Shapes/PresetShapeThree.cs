@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ShapeGeometry;
 using System.Drawing.Drawing2D;
 

@@ -1,7 +1,7 @@
 using App.Shapes;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ShapeGeometry;
 
 namespace Shapes

@@ -1,6 +1,6 @@
 using App.Shapes;
 using Aspose.Cells.Drawing;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace Shapes
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using Aspose.Cells.Charts;
 using Aspose.Cells.Drawing;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 
 using Font = System.Drawing.Font;

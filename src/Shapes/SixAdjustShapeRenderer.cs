@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 
 using ShapeGeometry;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace Shapes
 { 

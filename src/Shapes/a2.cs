@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using ShapeGeometry;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 

@@ -1,7 +1,7 @@
 using Aspose.Cells.Drawing;
 using App.Formatting.Tokens;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 using FontData;
 using System;

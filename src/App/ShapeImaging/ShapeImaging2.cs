@@ -12,7 +12,7 @@ using Aspose.Cells.Rendering;
 using App.Formatting.Tokens;
 using Snapshots;
 using FontData;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using GradientSerialization;
 using Shapes;
 using App.Shapes;

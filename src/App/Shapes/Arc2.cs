@@ -11,7 +11,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class Arc2 : ShapeRenderer
 	{
-		internal Arc2(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		internal Arc2(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
 		{
 		}
 

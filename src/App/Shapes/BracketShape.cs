@@ -1,6 +1,6 @@
 using System;
 using Shapes;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 namespace App.Shapes

@@ -11,7 +11,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class Can : ShapeRenderer
 	{
-		internal Can(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		internal Can(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
 		{
 		}
 

@@ -2,7 +2,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace App.Shapes
 {
@@ -12,7 +12,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class Cloud : ShapeRenderer
 	{
-		internal Cloud(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		internal Cloud(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
 		{
 		}
 

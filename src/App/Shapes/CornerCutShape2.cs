@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Runtime.CompilerServices;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace App.Shapes
 {

@@ -10,7 +10,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class Cross2 : ShapeRenderer
 	{
-		internal Cross2(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		internal Cross2(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
 		{
 		}
 

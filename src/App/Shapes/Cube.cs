@@ -11,7 +11,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class Cube : ShapeRenderer
 	{
-		internal Cube(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
+		internal Cube(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape)
 		{
 		}
 

@@ -3,7 +3,7 @@ using System.Web;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace App.Shapes
 {
@@ -18,7 +18,7 @@ namespace App.Shapes
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		internal CustomGeometryShape(App.Rendering2.IGraphicsContext graphics, float originX, float originY, App.Shapes.ShapeElement shape) : base(graphics, originX, originY, shape)
+		internal CustomGeometryShape(App.DrawingSurfaces.IGraphicsContext graphics, float originX, float originY, App.Shapes.ShapeElement shape) : base(graphics, originX, originY, shape)
 		{
 		
 		}

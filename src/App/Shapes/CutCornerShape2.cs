@@ -10,7 +10,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class CutCornerShape2 : ShapeRenderer
 	{
-		internal CutCornerShape2(App.Rendering2.IGraphicsContext graphicsContext, float x, float y, ShapeElement shape)
+		internal CutCornerShape2(App.DrawingSurfaces.IGraphicsContext graphicsContext, float x, float y, ShapeElement shape)
 			: base(graphicsContext, x, y, shape)
 		{
 		}

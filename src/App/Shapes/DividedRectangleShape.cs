@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace App.Shapes
 {

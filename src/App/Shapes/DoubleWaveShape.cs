@@ -10,7 +10,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class DoubleWaveShape : ShapeRenderer
 	{
-		internal DoubleWaveShape(App.Rendering2.IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
+		internal DoubleWaveShape(App.DrawingSurfaces.IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
 		{
 		}
 

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System.Drawing;
 
 namespace App.Shapes

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Shapes;
 
 namespace App.Shapes

@@ -1,5 +1,5 @@
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System.Drawing;
 using Snapshots;
 

@@ -3,7 +3,7 @@ using System.Web;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Snapshots;
 
 namespace App.Shapes
@@ -14,7 +14,7 @@ namespace App.Shapes
 	internal class PresetGeometryShape : App.Shapes.ShapeRenderer
 	{
 
-		internal PresetGeometryShape(App.Rendering2.IGraphicsContext graphics, float originX, float originY, App.Shapes.ShapeElement shape) : base(graphics, originX, originY, shape)
+		internal PresetGeometryShape(App.DrawingSurfaces.IGraphicsContext graphics, float originX, float originY, App.Shapes.ShapeElement shape) : base(graphics, originX, originY, shape)
 		{
 		}
 

@@ -6,7 +6,7 @@ namespace App.Shapes
 
     internal class RoundRectShape : ShapeRenderer 
     { 
-        internal RoundRectShape(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape) 
+        internal RoundRectShape(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape) 
         { 
         } 
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Shapes;
-using App.Rendering2;
+using App.DrawingSurfaces;
 namespace App.Shapes
 {
 	/// <summary>

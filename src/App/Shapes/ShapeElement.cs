@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 using Font = System.Drawing.Font;
 

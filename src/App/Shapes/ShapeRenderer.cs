@@ -1,7 +1,7 @@
 using Aspose.Cells.Drawing;
 using Shapes;
 using ChartRendering.Helpers;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -6,7 +6,7 @@ using System.Net;
 using Shapes;
 using App.Helpers;
 using ChartRendering.Helpers;
-using App.Rendering2;
+using App.DrawingSurfaces;
 namespace App.Shapes
 {
 	internal struct ShapeRenderer2

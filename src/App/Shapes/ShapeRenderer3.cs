@@ -5,10 +5,10 @@ using System.Drawing.Drawing2D;
 using System.Text.RegularExpressions;
 using Aspose.Cells.Drawing;
 using App.Helpers;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Shapes;
 using Snapshots;
-using AdjustValue = App.Rendering2.AdjustValue;
+using AdjustValue = App.DrawingSurfaces.AdjustValue;
 
 namespace App.Shapes
 {

@@ -6,7 +6,7 @@ namespace App.Shapes
 
     internal class SnipCornerRectShape : ShapeRenderer 
     { 
-        internal SnipCornerRectShape(App.Rendering2.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape) 
+        internal SnipCornerRectShape(App.DrawingSurfaces.IGraphicsContext context, float x, float y, ShapeElement shape) : base(context, x, y, shape) 
         { 
         } 
 

@@ -1,5 +1,5 @@
 using Shapes;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Aspose.Cells.Drawing;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 using Font = System.Drawing.Font;
 

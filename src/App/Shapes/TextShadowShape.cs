@@ -1,7 +1,7 @@
 namespace App.Shapes 
 { 
 	using global::Shapes; 
-    using App.Rendering2; 
+    using App.DrawingSurfaces; 
     using System.Drawing; 
     using System.Drawing.Drawing2D; 
 

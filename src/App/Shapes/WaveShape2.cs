@@ -10,7 +10,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class WaveShape2 : ShapeRenderer
 	{
-		internal WaveShape2(App.Rendering2.IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
+		internal WaveShape2(App.DrawingSurfaces.IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
 		{
 		}
 

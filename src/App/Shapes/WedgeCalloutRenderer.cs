@@ -1,4 +1,4 @@
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Shapes;
 using System;
 using System.Drawing;

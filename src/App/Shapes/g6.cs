@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using App.Shapes;
 using Snapshots;
 
@@ -341,7 +341,7 @@ namespace App.Shapes
     }
 }
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
     internal class GeometryPresetShape
     {
@@ -673,7 +673,7 @@ namespace App.Rendering2
     }
 }
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
     internal class AdjustValue
     {
@@ -705,7 +705,7 @@ namespace App.Rendering2
     }
 }
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
     internal class ConnectionSite
     {
@@ -721,7 +721,7 @@ namespace App.Rendering2
     }
 }
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
     internal class GeometryPathRange
     {

@@ -3,7 +3,7 @@ namespace App.Shapes
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
-	using App.Rendering2;
+	using App.DrawingSurfaces;
 	using global::Shapes;
 	/// <summary>
 	/// Decagon vertices are fixed fractions of the box, starting at the top edge and running

@@ -1,6 +1,6 @@
 using System;
 using Aspose.Cells.Charts;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace App.Sparklines
 {

@@ -1,7 +1,7 @@
 using System.Drawing;
 using App.Formatting.Tokens;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering;
 using ChartRendering.Model;
 using Aspose.Cells.Render;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering;
 using ChartRendering.Model;
 

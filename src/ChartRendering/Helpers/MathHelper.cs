@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using App.Helpers;
-using App.Rendering2;
+using App.DrawingSurfaces;
 
 namespace ChartRendering.Helpers
 {

@@ -1,5 +1,5 @@
 using System.Drawing;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ChartRendering;
 using ChartRendering.Model;
 

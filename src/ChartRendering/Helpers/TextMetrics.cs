@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using TextDirectionType = Aspose.Cells.TextDirectionType;
 
 namespace ChartRendering.Helpers

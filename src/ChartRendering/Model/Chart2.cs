@@ -2,7 +2,7 @@ using System.Collections;
 using System.Drawing;
 using App.Formatting.Tokens;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Aspose.Cells.Render;
 using ChartRendering;
 using ChartRendering.Helpers;

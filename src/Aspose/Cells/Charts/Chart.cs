@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 using App.Rendering;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using Aspose.Cells.Drawing;
 using Aspose.Cells.Render;
 using Aspose.Cells.Rendering;

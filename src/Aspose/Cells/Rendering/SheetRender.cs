@@ -1,6 +1,6 @@
 using System.IO;
 using System.Runtime.InteropServices;
-using App.Rendering2;
+using App.DrawingSurfaces;
 using ArabicShaping;
 
 namespace Aspose.Cells.Rendering

@@ -5,7 +5,7 @@ using System.Drawing.Text;
 using System.IO;
 using Aspose.Cells.Rendering;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// A drawing surface over a System.Drawing.Graphics. Created on its own it draws on a

@@ -3,7 +3,7 @@ using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using ArabicShaping;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// Prints pages from a PageRenderer through System.Drawing.Printing, one PrintPage event per

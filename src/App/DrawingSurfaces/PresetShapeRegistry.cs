@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// The shared preset geometry definitions, by kind. A shape that switches to a kind reads the

@@ -1,4 +1,4 @@
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// Where a GeometryPresetShape takes its paths and guides from. Custom (and the names the

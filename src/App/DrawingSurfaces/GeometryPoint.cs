@@ -1,4 +1,4 @@
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// A point of a geometry definition; each coordinate is a literal, a guide or an adjust value

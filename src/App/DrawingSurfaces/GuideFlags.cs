@@ -1,6 +1,6 @@
 using System;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// Marks of a guide slot: which edge guides its value came from, and whether it is evaluated.

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// Measures text and regions for a drawing surface.

@@ -1,4 +1,4 @@
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// One shape guide: a name, an operator and up to three operands in the encoding

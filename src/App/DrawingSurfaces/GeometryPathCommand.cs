@@ -1,4 +1,4 @@
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// The commands of a DrawingML geometry path. Each reads its operands in turn: move and line

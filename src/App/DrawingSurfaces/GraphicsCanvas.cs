@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// Measures text and regions with the Graphics a renderer draws on, so measures follow that

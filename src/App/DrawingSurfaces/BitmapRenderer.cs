@@ -3,7 +3,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Aspose.Cells.Rendering;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// A drawing surface over a bitmap: imethod_2 writes the bitmap to the stream in the given

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
     internal class TextMeasurer : ITextMeasurer
     {

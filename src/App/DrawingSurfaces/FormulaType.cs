@@ -1,4 +1,4 @@
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// The operators of a DrawingML shape guide, in the order of the schema's formula names

@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Aspose.Cells.Rendering;
 
-namespace App.Rendering2
+namespace App.DrawingSurfaces
 {
 	/// <summary>
 	/// A drawing surface that records an enhanced metafile into the stream. Under libgdiplus
