@@ -127,15 +127,15 @@ internal class WorksheetRecordWriter
 		{
 			return;
 		}
-		Class433 beginScenarios = new Class433(scenarios);
+		BeginScenariosRecord beginScenarios = new BeginScenariosRecord(scenarios);
 		beginScenarios.WriteTo(buffer);
 		foreach (Scenario item in scenarios)
 		{
-			Class434 scenarioRecord = new Class434(item);
+			BeginScenarioRecord scenarioRecord = new BeginScenarioRecord(item);
 			scenarioRecord.WriteTo(buffer);
 			foreach (ScenarioInputCell inputCell in item.InputCells)
 			{
-				Class436 inputCellRecord = new Class436(inputCell);
+				ScenarioInputCellRecord inputCellRecord = new ScenarioInputCellRecord(inputCell);
 				inputCellRecord.WriteTo(buffer);
 			}
 			// Each scenario is closed after its input cells, and the whole list after the last
@@ -156,7 +156,7 @@ internal class WorksheetRecordWriter
 		beginViews.WriteTo(buffer);
 		foreach (Class990 item in worksheet.class991_0)
 		{
-			Class435 viewRecord = new Class435(item);
+			BeginCustomViewRecord viewRecord = new BeginCustomViewRecord(item);
 			viewRecord.WriteTo(buffer);
 			if (item.paneCollection_0 != null)
 			{

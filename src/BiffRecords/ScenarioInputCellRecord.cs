@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A scenario input cell (504): its cell and the value the scenario gives it.
 	/// </summary>
-	internal class Class436 : BinaryRecord
+	internal class ScenarioInputCellRecord : BinaryRecord
 	{
-		internal Class436(ScenarioInputCell inputCell)
+		internal ScenarioInputCellRecord(ScenarioInputCell inputCell)
 		{
 			this.Code = 504;
 			string value = inputCell.Value ?? "";

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a custom view of the sheet (423): its id, zoom and flags.
 	/// </summary>
-	internal class Class435 : BinaryRecord
+	internal class BeginCustomViewRecord : BinaryRecord
 	{
-		internal Class435(Class990 view)
+		internal BeginCustomViewRecord(Class990 view)
 		{
 			this.Code = 423;
 			this.ExtraBytes = new byte[24];

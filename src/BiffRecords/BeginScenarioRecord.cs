@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a scenario (502): input cell count, flags, name, comment and user.
 	/// </summary>
-	internal class Class434 : BinaryRecord
+	internal class BeginScenarioRecord : BinaryRecord
 	{
-		internal Class434(Scenario scenario)
+		internal BeginScenarioRecord(Scenario scenario)
 		{
 			this.Code = 502;
 			string name = scenario.Name ?? "";

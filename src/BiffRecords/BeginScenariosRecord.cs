@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of the scenarios (500): their count, the current and the shown one.
 	/// </summary>
-	internal class Class433 : BinaryRecord
+	internal class BeginScenariosRecord : BinaryRecord
 	{
-		internal Class433(ScenarioCollection scenarios)
+		internal BeginScenariosRecord(ScenarioCollection scenarios)
 		{
 			this.Code = 500;
 			this.ExtraBytes = new byte[10];
