@@ -96,17 +96,17 @@ internal class WorksheetRecordWriter
 		}
 		if (sheetInfo.class765_1.string_0 != null)
 		{
-			Class542 legacyDrawingFooterRecord = new Class542(sheetInfo.class765_1.string_0);
+			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.class765_1.string_0);
 			legacyDrawingFooterRecord.WriteTo(buffer);
 		}
 		if (sheetInfo.class765_0.string_0 != null)
 		{
-			Class541 legacyDrawingRecord = new Class541(sheetInfo.class765_0.string_0);
+			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.class765_0.string_0);
 			legacyDrawingRecord.WriteTo(buffer);
 		}
 		if (sheetInfo.string_3 != null)
 		{
-			Class492 backgroundRecord = new Class492(sheetInfo.string_3);
+			BackgroundPictureRecord backgroundRecord = new BackgroundPictureRecord(sheetInfo.string_3);
 			backgroundRecord.WriteTo(buffer);
 		}
 		WriteOleObjects();
@@ -285,7 +285,7 @@ internal class WorksheetRecordWriter
 		for (int i = 0; i < oleObjects.Count; i++)
 		{
 			OleObjectInfo oleObject = (OleObjectInfo)oleObjects[i];
-			Class488 objectRecord = new Class488(oleObject);
+			OleObjectRecord objectRecord = new OleObjectRecord(oleObject);
 			objectRecord.WriteTo(buffer);
 		}
 		BinaryRecord endObjects = new BinaryRecord(640);
@@ -327,7 +327,7 @@ internal class WorksheetRecordWriter
 		while (enumerator.MoveNext())
 		{
 			string relationshipId = (string)enumerator.Current;
-			Class558 partRecord = new Class558(relationshipId);
+			TablePartRecord partRecord = new TablePartRecord(relationshipId);
 			partRecord.WriteTo(buffer);
 		}
 		BinaryRecord endParts = new BinaryRecord(662);

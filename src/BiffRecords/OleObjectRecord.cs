@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// An OLE object of the sheet (636): how it shows, how it updates, its shape, its program id
 	/// and its part by relationship id (Tag).
 	/// </summary>
-	internal class Class488 : BinaryRecord
+	internal class OleObjectRecord : BinaryRecord
 	{
-		internal Class488(OleObjectInfo info)
+		internal OleObjectRecord(OleObjectInfo info)
 		{
 			this.Code = 636;
 			OleObject ole = info.EmbeddedObject;

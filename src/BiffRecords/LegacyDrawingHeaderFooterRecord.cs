@@ -7,13 +7,13 @@ using PivotTableWriting;
 namespace BiffRecords
 {
 	/// <summary>
-	/// A table part of the sheet (661), by relationship id.
+	/// The legacy drawing part of the header and footer (552), by relationship id.
 	/// </summary>
-	internal class Class558 : BinaryRecord
+	internal class LegacyDrawingHeaderFooterRecord : BinaryRecord
 	{
-		internal Class558(string value)
+		internal LegacyDrawingHeaderFooterRecord(string value)
 		{
-			this.Code = 661;
+			this.Code = 552;
 			this.ExtraBytes = new byte[4 + value.Length * 2];
 			RecordHelpers.WriteString(this.ExtraBytes, 0, value);
 		}

@@ -7,13 +7,13 @@ using PivotTableWriting;
 namespace BiffRecords
 {
 	/// <summary>
-	/// The legacy drawing part of the sheet (551), by relationship id.
+	/// A table part of the sheet (661), by relationship id.
 	/// </summary>
-	internal class Class541 : BinaryRecord
+	internal class TablePartRecord : BinaryRecord
 	{
-		internal Class541(string value)
+		internal TablePartRecord(string value)
 		{
-			this.Code = 551;
+			this.Code = 661;
 			this.ExtraBytes = new byte[4 + value.Length * 2];
 			RecordHelpers.WriteString(this.ExtraBytes, 0, value);
 		}

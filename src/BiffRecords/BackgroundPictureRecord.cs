@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The background picture of the sheet (553), by relationship id.
 	/// </summary>
-	internal class Class492 : BinaryRecord
+	internal class BackgroundPictureRecord : BinaryRecord
 	{
-		internal Class492(string value)
+		internal BackgroundPictureRecord(string value)
 		{
 			this.Code = 553;
 			this.ExtraBytes = new byte[4 + value.Length * 2];

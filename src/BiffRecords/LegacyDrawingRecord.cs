@@ -7,13 +7,13 @@ using PivotTableWriting;
 namespace BiffRecords
 {
 	/// <summary>
-	/// The legacy drawing part of the header and footer (552), by relationship id.
+	/// The legacy drawing part of the sheet (551), by relationship id.
 	/// </summary>
-	internal class Class542 : BinaryRecord
+	internal class LegacyDrawingRecord : BinaryRecord
 	{
-		internal Class542(string value)
+		internal LegacyDrawingRecord(string value)
 		{
-			this.Code = 552;
+			this.Code = 551;
 			this.ExtraBytes = new byte[4 + value.Length * 2];
 			RecordHelpers.WriteString(this.ExtraBytes, 0, value);
 		}
