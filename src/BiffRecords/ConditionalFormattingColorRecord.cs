@@ -6,13 +6,13 @@ namespace BiffRecords
     /// <summary>
     /// Conditional Formatting
     /// </summary>
-    class Class519 : BinaryRecord
+    class ConditionalFormattingColorRecord : BinaryRecord
     {
         /// <summary>
         /// The 2007 format reserves 4 leading bytes before the 8-byte colour. That gives 12 bytes
         /// in total against 8 for the older format.
         /// </summary>
-        internal Class519(Aspose.Cells.InternalColor interalcolor, Workbook workbook, bool fileFormat2007)
+        internal ConditionalFormattingColorRecord(Aspose.Cells.InternalColor interalcolor, Workbook workbook, bool fileFormat2007)
         {
             this.Code = fileFormat2007 ? 0x041F : 0x234;
             int startIndex = fileFormat2007 ? 4 : 0;

@@ -548,7 +548,7 @@ internal class WorksheetRecordWriter
 			for (int j = 0; j < formatConditionCollection.Count; j++)
 			{
 				FormatCondition formatCondition = formatConditionCollection[j];
-				Class504 beginRule = new Class504();
+				BeginConditionalFormatRuleRecord beginRule = new BeginConditionalFormatRuleRecord();
 				beginRule.method_1(formatCondition);
 				beginRule.WriteTo(buffer);
 				if (formatCondition.Type == FormatConditionType.IconSet)
@@ -580,7 +580,7 @@ internal class WorksheetRecordWriter
 	private void WriteIconSet(FormatCondition formatCondition)
 	{
 		IconSet iconSet = formatCondition.IconSet;
-		Class502 beginIconSet = new Class502(false);
+		BeginIconSetRecord beginIconSet = new BeginIconSetRecord(false);
 		beginIconSet.method_1(iconSet);
 		beginIconSet.WriteTo(buffer);
 		for (int i = 0; i < iconSet.Cfvos.Count; i++)
@@ -595,7 +595,7 @@ internal class WorksheetRecordWriter
 	private void WriteExtendedIconSet(FormatCondition formatCondition)
 	{
 		IconSet iconSet = formatCondition.IconSet;
-		Class502 beginIconSet = new Class502(true);
+		BeginIconSetRecord beginIconSet = new BeginIconSetRecord(true);
 		beginIconSet.method_1(iconSet);
 		beginIconSet.WriteTo(buffer);
 		for (int i = 0; i < iconSet.Cfvos.Count; i++)
@@ -626,17 +626,17 @@ internal class WorksheetRecordWriter
 	private void WriteDataBar(FormatCondition formatCondition)
 	{
 		DataBar dataBar = formatCondition.DataBar;
-		new Class499(dataBar, false).WriteTo(buffer);
+		new BeginDataBarRecord(dataBar, false).WriteTo(buffer);
 		WriteValue(dataBar.conditionalFormattingValue_0, extended: false);
 		WriteValue(dataBar.conditionalFormattingValue_1, extended: false);
-		new Class519(dataBar.method_4(), workbook, false).WriteTo(buffer);
+		new ConditionalFormattingColorRecord(dataBar.method_4(), workbook, false).WriteTo(buffer);
 		new BinaryRecord(468).WriteTo(buffer);
 	}
 
 	private void WriteExtendedDataBar(FormatCondition formatCondition)
 	{
 		DataBar dataBar = formatCondition.DataBar;
-		new Class499(dataBar, true).WriteTo(buffer);
+		new BeginDataBarRecord(dataBar, true).WriteTo(buffer);
 		WriteValue(dataBar.conditionalFormattingValue_0, extended: true);
 		WriteValue(dataBar.conditionalFormattingValue_1, extended: true);
 		ArrayList colors = new ArrayList();
@@ -660,7 +660,7 @@ internal class WorksheetRecordWriter
 		}
 		foreach (InternalColor item in colors)
 		{
-			new Class519(item, workbook, true).WriteTo(buffer);
+			new ConditionalFormattingColorRecord(item, workbook, true).WriteTo(buffer);
 		}
 		BinaryRecord endDataBar = new BinaryRecord(1156);
 		endDataBar.WriteTo(buffer);
@@ -679,14 +679,14 @@ internal class WorksheetRecordWriter
 			WriteValue(colorScale.conditionalFormattingValue_1, extended: false);
 		}
 		WriteValue(colorScale.conditionalFormattingValue_2, extended: false);
-		Class519 colorRecord = new Class519(colorScale.method_1(), workbook, false);
+		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.method_1(), workbook, false);
 		colorRecord.WriteTo(buffer);
 		if (colorScale.conditionalFormattingValue_1 != null)
 		{
-			colorRecord = new Class519(colorScale.method_3(), workbook, false);
+			colorRecord = new ConditionalFormattingColorRecord(colorScale.method_3(), workbook, false);
 			colorRecord.WriteTo(buffer);
 		}
-		colorRecord = new Class519(colorScale.method_5(), workbook, false);
+		colorRecord = new ConditionalFormattingColorRecord(colorScale.method_5(), workbook, false);
 		colorRecord.WriteTo(buffer);
 		BinaryRecord endColorScale = new BinaryRecord(470);
 		endColorScale.WriteTo(buffer);
@@ -703,14 +703,14 @@ internal class WorksheetRecordWriter
 			WriteValue(colorScale.conditionalFormattingValue_1, extended: true);
 		}
 		WriteValue(colorScale.conditionalFormattingValue_2, extended: true);
-		Class519 colorRecord = new Class519(colorScale.method_1(), workbook, true);
+		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.method_1(), workbook, true);
 		colorRecord.WriteTo(buffer);
 		if (colorScale.conditionalFormattingValue_1 != null)
 		{
-			colorRecord = new Class519(colorScale.method_3(), workbook, true);
+			colorRecord = new ConditionalFormattingColorRecord(colorScale.method_3(), workbook, true);
 			colorRecord.WriteTo(buffer);
 		}
-		colorRecord = new Class519(colorScale.method_5(), workbook, true);
+		colorRecord = new ConditionalFormattingColorRecord(colorScale.method_5(), workbook, true);
 		colorRecord.WriteTo(buffer);
 		BinaryRecord endColorScale = new BinaryRecord(1158);
 		endColorScale.WriteTo(buffer);

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a data bar (467, or 1153 in the 2010 form): shortest and longest bar, and in the 2010 form the border, gradient, direction and negative bar settings.
 	/// </summary>
-	internal class Class499 : BinaryRecord
+	internal class BeginDataBarRecord : BinaryRecord
 	{
-		internal Class499(DataBar dataBar, bool extended)
+		internal BeginDataBarRecord(DataBar dataBar, bool extended)
 		{
 			if (!extended)
 			{

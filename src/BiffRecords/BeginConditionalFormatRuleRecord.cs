@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a conditional format rule (463): kind, template, format, priority, parameter, flags and formulas.
 	/// </summary>
-	internal class Class504 : BinaryRecord
+	internal class BeginConditionalFormatRuleRecord : BinaryRecord
 	{
-		internal Class504()
+		internal BeginConditionalFormatRuleRecord()
 		{
 			this.Code = 463;
 		}

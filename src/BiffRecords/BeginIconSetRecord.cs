@@ -9,11 +9,11 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of an icon set (465, or 1154 in the 2010 form): the set, and whether it is reversed or shows icons only.
 	/// </summary>
-	internal class Class502 : BinaryRecord
+	internal class BeginIconSetRecord : BinaryRecord
 	{
 		private bool extended;
 
-		internal Class502(bool extended)
+		internal BeginIconSetRecord(bool extended)
 		{
 			this.extended = extended;
 			this.Code = extended ? 1154 : 465;
