@@ -354,7 +354,7 @@ internal class WorksheetRecordWriter
 			{
 				continue;
 			}
-			new Class500(filterColumn).WriteTo(stream);
+			new BeginFilterColumnRecord(filterColumn).WriteTo(stream);
 			switch (filterColumn.FilterType)
 			{
 			case FilterType.ColorFilter:
@@ -397,7 +397,7 @@ internal class WorksheetRecordWriter
 			case FilterType.MultipleFilters:
 			{
 				MultipleFilterCollection multipleFilterCollection = (MultipleFilterCollection)filterColumn.Filter;
-				new Class501(multipleFilterCollection).WriteTo(stream);
+				new BeginFiltersRecord(multipleFilterCollection).WriteTo(stream);
 				for (int k = 0; k < multipleFilterCollection.Count; k++)
 				{
 					object obj = multipleFilterCollection[k];
@@ -411,7 +411,7 @@ internal class WorksheetRecordWriter
 					}
 					else
 					{
-						new Class537((string)obj).WriteTo(stream);
+						new FilterValueRecord((string)obj).WriteTo(stream);
 					}
 				}
 				new BinaryRecord(166).WriteTo(stream);
@@ -420,7 +420,7 @@ internal class WorksheetRecordWriter
 			case FilterType.IconFilter:
 			{
 				IconFilter iconFilter = (IconFilter)filterColumn.Filter;
-				Class540 iconRecord = new Class540();
+				IconFilterRecord iconRecord = new IconFilterRecord();
 				iconRecord.method_1(iconFilter);
 				iconRecord.WriteTo(stream);
 				break;
@@ -428,7 +428,7 @@ internal class WorksheetRecordWriter
 			case FilterType.Top10:
 			{
 				Top10Filter top10Filter = (Top10Filter)filterColumn.Filter;
-				Class562 top10Record = new Class562();
+				Top10FilterRecord top10Record = new Top10FilterRecord();
 				top10Record.method_1(top10Filter);
 				top10Record.WriteTo(stream);
 				break;

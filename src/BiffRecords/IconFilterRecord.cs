@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// An icon filter (1091): the icon set and the icon kept.
 	/// </summary>
-	internal class Class540 : BinaryRecord
+	internal class IconFilterRecord : BinaryRecord
 	{
-		internal Class540()
+		internal IconFilterRecord()
 		{
 			this.Code = 1091;
 		}

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a filter column (163): the column within the filter range and its button flags.
 	/// </summary>
-	internal class Class500 : BinaryRecord
+	internal class BeginFilterColumnRecord : BinaryRecord
 	{
-		internal Class500(FilterColumn filterColumn)
+		internal BeginFilterColumnRecord(FilterColumn filterColumn)
 		{
 			this.Code = 163;
 			this.ExtraBytes = new byte[6];

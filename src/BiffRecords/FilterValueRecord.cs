@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A value a filter column keeps (167).
 	/// </summary>
-	internal class Class537 : BinaryRecord
+	internal class FilterValueRecord : BinaryRecord
 	{
-		internal Class537(string value)
+		internal FilterValueRecord(string value)
 		{
 			this.Code = 167;
 			this.ExtraBytes = new byte[4 + value.Length * 2];

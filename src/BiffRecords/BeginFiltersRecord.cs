@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of the values a filter column keeps (165): whether blanks are kept.
 	/// </summary>
-	internal class Class501 : BinaryRecord
+	internal class BeginFiltersRecord : BinaryRecord
 	{
-		internal Class501(MultipleFilterCollection filters)
+		internal BeginFiltersRecord(MultipleFilterCollection filters)
 		{
 			this.Code = 165;
 			this.ExtraBytes = new byte[8];

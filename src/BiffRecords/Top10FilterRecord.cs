@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A top 10 filter (170): top or bottom, by count or percent, how many and the value it cuts at.
 	/// </summary>
-	internal class Class562 : BinaryRecord
+	internal class Top10FilterRecord : BinaryRecord
 	{
-		internal Class562()
+		internal Top10FilterRecord()
 		{
 			this.Code = 170;
 		}
