@@ -445,16 +445,16 @@ internal class WorksheetRecordWriter
 		// footer after them; this order is kept for the sheet and for every custom view.
 		if (pageSetup != null)
 		{
-			Class547 printOptions = new Class547(pageSetup);
+			PrintOptionsRecord printOptions = new PrintOptionsRecord(pageSetup);
 			printOptions.WriteTo(buffer);
-			Class543 margins = new Class543(pageSetup);
+			PageMarginsRecord margins = new PageMarginsRecord(pageSetup);
 			margins.WriteTo(buffer);
-			Class546 pageSetupRecord = new Class546(pageSetup, printerSettingsId);
+			PageSetupRecord pageSetupRecord = new PageSetupRecord(pageSetup, printerSettingsId);
 			pageSetupRecord.WriteTo(buffer);
 		}
 		if (horizontalPageBreaks != null && horizontalPageBreaks.Count > 0)
 		{
-			Class503 beginRowBreaks = new Class503(horizontalPageBreaks);
+			BeginRowBreaksRecord beginRowBreaks = new BeginRowBreaksRecord(horizontalPageBreaks);
 			beginRowBreaks.WriteTo(buffer);
 			for (int i = 0; i < horizontalPageBreaks.Count; i++)
 			{
@@ -486,7 +486,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteHeaderFooter(PageSetup pageSetup)
 	{
-		Class576 headerFooter = new Class576();
+		BeginHeaderFooterRecord headerFooter = new BeginHeaderFooterRecord();
 		headerFooter.method_1(pageSetup);
 		headerFooter.WriteTo(buffer);
 		BinaryRecord endHeaderFooter = new BinaryRecord(480);

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The page margins (477) in inches: left, right, top, bottom, header and footer.
 	/// </summary>
-	internal class Class543 : BinaryRecord
+	internal class PageMarginsRecord : BinaryRecord
 	{
-		internal Class543(PageSetup pageSetup)
+		internal PageMarginsRecord(PageSetup pageSetup)
 		{
 			this.Code = 477;
 			this.ExtraBytes = new byte[48];

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The print options (476): centring, headings and grid lines.
 	/// </summary>
-	internal class Class547 : BinaryRecord
+	internal class PrintOptionsRecord : BinaryRecord
 	{
-		internal Class547(PageSetup pageSetup)
+		internal PrintOptionsRecord(PageSetup pageSetup)
 		{
 			this.Code = 476;
 			this.ExtraBytes = new byte[2];

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of the row page breaks (392): their count and how many were set by hand.
 	/// </summary>
-	internal class Class503 : BinaryRecord
+	internal class BeginRowBreaksRecord : BinaryRecord
 	{
-		internal Class503(HorizontalPageBreakCollection pageBreaks)
+		internal BeginRowBreaksRecord(HorizontalPageBreakCollection pageBreaks)
 		{
 			this.Code = 392;
 			this.ExtraBytes = new byte[8];

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of the header and footer (479): flags and the odd, even and first page texts.
 	/// </summary>
-	internal class Class576 : BinaryRecord
+	internal class BeginHeaderFooterRecord : BinaryRecord
 	{
-		internal Class576()
+		internal BeginHeaderFooterRecord()
 		{
 			this.Code = 479;
 		}

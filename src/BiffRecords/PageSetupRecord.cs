@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The page setup (478): paper, scale, resolution, copies, first page, fit, orientation flags and the printer settings part.
 	/// </summary>
-	internal class Class546 : BinaryRecord
+	internal class PageSetupRecord : BinaryRecord
 	{
-		internal Class546(PageSetup pageSetup, string printerSettingsId)
+		internal PageSetupRecord(PageSetup pageSetup, string printerSettingsId)
 		{
 			this.Code = 478;
 			this.ExtraBytes = new byte[34 + 4 + ((printerSettingsId == null) ? 0 : printerSettingsId.Length * 2)];
