@@ -950,7 +950,7 @@ internal class WorksheetRecordWriter
 		// The pane and selections sit inside the sheet view, which in turn sits inside the views
 		// block; both are closed in reverse order.
 		new BinaryRecord(133).WriteTo(buffer);
-		Class511 viewRecord = new Class511();
+		BeginSheetWindowRecord viewRecord = new BeginSheetWindowRecord();
 		viewRecord.method_1(sheetInfo.worksheet_0);
 		viewRecord.WriteTo(buffer);
 		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.method_11());
@@ -964,7 +964,7 @@ internal class WorksheetRecordWriter
 		// A view without panes writes no pane record.
 		if (panes != null)
 		{
-			Class578 paneRecord = new Class578();
+			PaneRecord paneRecord = new PaneRecord();
 			paneRecord.method_1(panes, frozen);
 			paneRecord.WriteTo(buffer);
 		}
@@ -979,7 +979,7 @@ internal class WorksheetRecordWriter
 		for (int i = 0; i < selections.Count; i++)
 		{
 			Class2171 selection = (Class2171)selections[i];
-			Class548 selectionRecord = new Class548();
+			SelectionRecord selectionRecord = new SelectionRecord();
 			selectionRecord.method_1(selection);
 			selectionRecord.WriteTo(buffer);
 		}

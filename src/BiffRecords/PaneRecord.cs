@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A pane (151): the split, the top left cell of the lower right pane and the active pane.
 	/// </summary>
-	internal class Class578 : BinaryRecord
+	internal class PaneRecord : BinaryRecord
 	{
-		internal Class578()
+		internal PaneRecord()
 		{
 			this.Code = 151;
 		}

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A selection (152): its pane, active cell and selected areas.
 	/// </summary>
-	internal class Class548 : BinaryRecord
+	internal class SelectionRecord : BinaryRecord
 	{
-		internal Class548()
+		internal SelectionRecord()
 		{
 			this.Code = 152;
 		}

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of a sheet window (137): what it shows, its view, top left cell and zoom.
 	/// </summary>
-	internal class Class511 : BinaryRecord
+	internal class BeginSheetWindowRecord : BinaryRecord
 	{
-		internal Class511()
+		internal BeginSheetWindowRecord()
 		{
 			this.Code = 137;
 		}
