@@ -52,7 +52,7 @@ internal class WorksheetRecordWriter
 		Worksheet worksheet = sheetInfo.worksheet_0;
 		BinaryRecord beginSheet = new BinaryRecord(129);
 		beginSheet.WriteTo(buffer);
-		Class566 sheetProperties = new Class566();
+		SheetPropertiesRecord sheetProperties = new SheetPropertiesRecord();
 		sheetProperties.method_1(worksheet);
 		sheetProperties.WriteTo(buffer);
 		WriteSheetViews();
@@ -62,7 +62,7 @@ internal class WorksheetRecordWriter
 		// Protection is written only when the sheet reports protection data.
 		if (sheetInfo.worksheet_0.method_0() != null)
 		{
-			new Class549(worksheet.Protection).WriteTo(buffer);
+			new SheetProtectionRecord(worksheet.Protection).WriteTo(buffer);
 		}
 		WriteScenarios();
 		if (worksheet.HasAutofilter)
@@ -336,7 +336,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteSheetFormat(Worksheet worksheet, Workbook workbook)
 	{
-		Class565 formatRecord = new Class565(worksheet, workbook);
+		SheetFormatRecord formatRecord = new SheetFormatRecord(worksheet, workbook);
 		formatRecord.WriteTo(buffer);
 	}
 
@@ -498,7 +498,7 @@ internal class WorksheetRecordWriter
 		for (int i = 0; i < sheetInfo.arrayList_0.Count; i++)
 		{
 			Class1981 link = (Class1981)sheetInfo.arrayList_0[i];
-			Class577 linkRecord = new Class577();
+			HyperlinkRecord linkRecord = new HyperlinkRecord();
 			linkRecord.SetLink(link);
 			linkRecord.WriteTo(buffer);
 		}
@@ -510,13 +510,13 @@ internal class WorksheetRecordWriter
 		{
 			return;
 		}
-		Class567 beginValidations = new Class567();
+		BeginDataValidationsRecord beginValidations = new BeginDataValidationsRecord();
 		beginValidations.method_1(worksheet.Validations);
 		beginValidations.WriteTo(buffer);
 		for (int i = 0; i < worksheet.Validations.Count; i++)
 		{
 			Validation validation = worksheet.Validations[i];
-			Class575 validationRecord = new Class575();
+			DataValidationRecord validationRecord = new DataValidationRecord();
 			validationRecord.method_1(validation);
 			validationRecord.WriteTo(buffer);
 		}
@@ -726,7 +726,7 @@ internal class WorksheetRecordWriter
 		for (int i = 0; i < mergedAreas.Count; i++)
 		{
 			CellArea area = mergedAreas[i];
-			Class544 mergeRecord = new Class544(area);
+			MergedAreaRecord mergeRecord = new MergedAreaRecord(area);
 			mergeRecord.WriteTo(buffer);
 		}
 		BinaryRecord endMerges = new BinaryRecord(178);
@@ -775,7 +775,7 @@ internal class WorksheetRecordWriter
 				// The default column is shared by every gap record and the tail record, so its
 				// start index is reset each time before it is written.
 				defaultColumn.method_0(nextColumn);
-				Class574 gapRecord = new Class574();
+				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
 				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
 				gapRecord.WriteTo(buffer);
 			}
@@ -800,7 +800,7 @@ internal class WorksheetRecordWriter
 				span++;
 				i++;
 			}
-			Class574 columnRecord = new Class574();
+			ColumnInfoRecord columnRecord = new ColumnInfoRecord();
 			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
 			columnRecord.WriteTo(buffer);
 			// Records the first column not yet covered, so the next gap or the tail starts right
@@ -816,7 +816,7 @@ internal class WorksheetRecordWriter
 				nextColumn = defaultStart;
 			}
 			defaultColumn.method_0(nextColumn);
-			Class574 tailRecord = new Class574();
+			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
 			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
 			tailRecord.WriteTo(buffer);
 		}
@@ -853,7 +853,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteEmptyRow(RowData rowData)
 	{
-		Class579 rowRecord = new Class579();
+		RowHeaderRecord rowRecord = new RowHeaderRecord();
 		rowRecord.method_1(rowData, 0, 0, context.class1983_0.hashtable_0);
 		rowRecord.WriteTo(buffer);
 	}
@@ -861,7 +861,7 @@ internal class WorksheetRecordWriter
 	private void WriteRow(Cells cells, Row row)
 	{
 		RowData rowData = row.class6_0;
-		Class579 rowRecord = new Class579();
+		RowHeaderRecord rowRecord = new RowHeaderRecord();
 		Hashtable styles = context.class1983_0.hashtable_0;
 		// The row record carries the first and last column that hold data; an empty row is written
 		// with 0 and 0 instead.

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The sheet protection (535): password hash, locked flag and what stays forbidden.
 	/// </summary>
-	internal class Class549 : BinaryRecord
+	internal class SheetProtectionRecord : BinaryRecord
 	{
-		internal Class549(Protection protection)
+		internal SheetProtectionRecord(Protection protection)
 		{
 			this.Code = 535;
 			this.ExtraBytes = new byte[66];

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The sheet properties (147): flags, tab colour, sync cell and code name.
 	/// </summary>
-	internal class Class566 : BinaryRecord
+	internal class SheetPropertiesRecord : BinaryRecord
 	{
-		internal Class566()
+		internal SheetPropertiesRecord()
 		{
 			this.Code = 147;
 		}

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A merged area (176).
 	/// </summary>
-	internal class Class544 : BinaryRecord
+	internal class MergedAreaRecord : BinaryRecord
 	{
-		internal Class544(CellArea area)
+		internal MergedAreaRecord(CellArea area)
 		{
 			this.Code = 176;
 			this.ExtraBytes = new byte[16];

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A data validation (64): kind, error style, operator and flags, the areas, the four messages and the two formulas.
 	/// </summary>
-	internal class Class575 : BinaryRecord
+	internal class DataValidationRecord : BinaryRecord
 	{
-		internal Class575()
+		internal DataValidationRecord()
 		{
 			this.Code = 64;
 		}
@@ -27,7 +27,7 @@ namespace BiffRecords
 					size += text.Length * 2;
 				}
 			}
-			size += Class575.FormulaSize(validation.byte_0) + Class575.FormulaSize(validation.byte_1);
+			size += DataValidationRecord.FormulaSize(validation.byte_0) + DataValidationRecord.FormulaSize(validation.byte_1);
 			this.ExtraBytes = new byte[size];
 			int flags = (validation.int_0 & 0xF) | ((validation.int_1 & 7) << 4) | ((validation.int_2 & 0xF) << 20);
 			if (validation.bool_0)
@@ -53,8 +53,8 @@ namespace BiffRecords
 			{
 				offset = RecordHelpers.WriteString(this.ExtraBytes, offset, text);
 			}
-			offset = Class575.WriteFormula(validation.byte_0, this.ExtraBytes, offset);
-			Class575.WriteFormula(validation.byte_1, this.ExtraBytes, offset);
+			offset = DataValidationRecord.WriteFormula(validation.byte_0, this.ExtraBytes, offset);
+			DataValidationRecord.WriteFormula(validation.byte_1, this.ExtraBytes, offset);
 		}
 
 		private static int FormulaSize(byte[] tokens)

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The beginning of the data validations (573): their count.
 	/// </summary>
-	internal class Class567 : BinaryRecord
+	internal class BeginDataValidationsRecord : BinaryRecord
 	{
-		internal Class567()
+		internal BeginDataValidationsRecord()
 		{
 			this.Code = 573;
 		}

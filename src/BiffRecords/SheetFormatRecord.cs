@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// The sheet format (485): standard column width, base width and default row height.
 	/// </summary>
-	internal class Class565 : BinaryRecord
+	internal class SheetFormatRecord : BinaryRecord
 	{
-		internal Class565(Worksheet worksheet, Workbook workbook)
+		internal SheetFormatRecord(Worksheet worksheet, Workbook workbook)
 		{
 			this.Code = 485;
 			this.ExtraBytes = new byte[12];

@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A hyperlink (494): its area, relationship id, location, tooltip and display text.
 	/// </summary>
-	internal class Class577 : BinaryRecord
+	internal class HyperlinkRecord : BinaryRecord
 	{
-		internal Class577()
+		internal HyperlinkRecord()
 		{
 			this.Code = 494;
 		}

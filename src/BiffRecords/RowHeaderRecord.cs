@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A row header (0): row, format, height, flags and the one column span its cells take.
 	/// </summary>
-	internal class Class579 : BinaryRecord
+	internal class RowHeaderRecord : BinaryRecord
 	{
-		internal Class579()
+		internal RowHeaderRecord()
 		{
 			this.Code = 0;
 		}

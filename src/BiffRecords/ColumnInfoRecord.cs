@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// Column settings (60) over a run of columns: width in 1/256 characters, format and flags.
 	/// </summary>
-	internal class Class574 : BinaryRecord
+	internal class ColumnInfoRecord : BinaryRecord
 	{
-		internal Class574()
+		internal ColumnInfoRecord()
 		{
 			this.Code = 60;
 		}
