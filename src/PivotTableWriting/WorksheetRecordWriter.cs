@@ -884,35 +884,35 @@ internal class WorksheetRecordWriter
 			{
 			case CellValueType2.Blank:
 			{
-				Class568 blankRecord = new Class568();
+				CellBlankRecord blankRecord = new CellBlankRecord();
 				blankRecord.method_1(notAdjacent, cell, styles);
 				blankRecord.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_2:
 			{
-				Class569 record = new Class569();
+				CellBoolRecord record = new CellBoolRecord();
 				record.method_1(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_3:
 			{
-				Class570 record = new Class570();
+				CellErrorRecord record = new CellErrorRecord();
 				record.method_1(cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_4:
 			{
-				Class573 record = new Class573();
+				CellStringRecord record = new CellStringRecord();
 				record.method_1(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_5:
 			{
-				Class571 record = new Class571();
+				FormulaCellRecord record = new FormulaCellRecord();
 				record.method_1(cell, styles);
 				record.WriteTo(buffer);
 				break;
@@ -920,7 +920,7 @@ internal class WorksheetRecordWriter
 			case CellValueType2.const_1:
 			case CellValueType2.const_6:
 			{
-				Class572 record = new Class572();
+				CellNumberRecord record = new CellNumberRecord();
 				record.method_1(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
@@ -939,7 +939,7 @@ internal class WorksheetRecordWriter
 				}
 				else if (cell.method_39())
 				{
-					new Class550(cell.method_47()).WriteTo(buffer);
+					new SharedFormulaRecord(cell.method_47()).WriteTo(buffer);
 				}
 			}
 		}

@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A string cell (6, or 17 without its column): the text in place after the cell header.
 	/// </summary>
-	internal class Class573 : BinaryRecord
+	internal class CellStringRecord : BinaryRecord
 	{
-		internal Class573()
+		internal CellStringRecord()
 		{
 			this.Code = 6;
 		}
@@ -23,7 +23,7 @@ namespace BiffRecords
 			object value = cell.class972_0.Value;
 			string text = (value is TextValue) ? ((TextValue)value).Text : Convert.ToString(value);
 			this.ExtraBytes = new byte[(withColumn ? 8 : 4) + 4 + text.Length * 2];
-			int offset = Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
 			RecordHelpers.WriteString(this.ExtraBytes, offset, text);
 		}
 	}

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A boolean cell (4, or 15 without its column).
 	/// </summary>
-	internal class Class569 : BinaryRecord
+	internal class CellBoolRecord : BinaryRecord
 	{
-		internal Class569()
+		internal CellBoolRecord()
 		{
 			this.Code = 4;
 		}
@@ -20,7 +20,7 @@ namespace BiffRecords
 		{
 			this.Code = withColumn ? 4 : 15;
 			this.ExtraBytes = new byte[withColumn ? 9 : 5];
-			int offset = Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
 			if ((bool)cell.class972_0.Value)
 			{
 				this.ExtraBytes[offset] = 1;

@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A formula cell (8 text, 9 number, 10 boolean, 11 error result): the cached result, flags and the formula tokens in the binary form.
 	/// </summary>
-	internal class Class571 : BinaryRecord
+	internal class FormulaCellRecord : BinaryRecord
 	{
-		internal Class571()
+		internal FormulaCellRecord()
 		{
 			this.Code = 9;
 		}
@@ -67,11 +67,11 @@ namespace BiffRecords
 				// records (5, 6, 4, 3) hold the result as the formula records do, without formula.
 				this.Code = (this.Code == 9) ? 5 : ((this.Code == 8) ? 6 : ((this.Code == 10) ? 4 : 3));
 				this.ExtraBytes = new byte[8 + result.Length];
-				Array.Copy(result, 0, this.ExtraBytes, Class568.WriteHeader(this.ExtraBytes, true, cell, styles), result.Length);
+				Array.Copy(result, 0, this.ExtraBytes, CellBlankRecord.WriteHeader(this.ExtraBytes, true, cell, styles), result.Length);
 				return;
 			}
 			this.ExtraBytes = new byte[8 + result.Length + 2 + 8 + tokens.Length];
-			int offset = Class568.WriteHeader(this.ExtraBytes, true, cell, styles);
+			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, true, cell, styles);
 			Array.Copy(result, 0, this.ExtraBytes, offset, result.Length);
 			offset += result.Length + 2;
 			Array.Copy(BitConverter.GetBytes(tokens.Length), 0, this.ExtraBytes, offset, 4);

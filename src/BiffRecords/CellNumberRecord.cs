@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A number cell (5, or 16 without its column): the value as a double.
 	/// </summary>
-	internal class Class572 : BinaryRecord
+	internal class CellNumberRecord : BinaryRecord
 	{
-		internal Class572()
+		internal CellNumberRecord()
 		{
 			this.Code = 5;
 		}
@@ -21,7 +21,7 @@ namespace BiffRecords
 		{
 			this.Code = withColumn ? 5 : 16;
 			this.ExtraBytes = new byte[withColumn ? 16 : 12];
-			int offset = Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
 			object value = cell.class972_0.Value;
 			double number = (cell.class972_0.Type == CellValueType2.Integer) ? CompactNumber.ToDouble((int)value) : Convert.ToDouble(value);
 			Array.Copy(BitConverter.GetBytes(number), 0, this.ExtraBytes, offset, 8);

@@ -9,9 +9,9 @@ namespace BiffRecords
 	/// <summary>
 	/// An error cell (3): the error code after the cell header.
 	/// </summary>
-	internal class Class570 : BinaryRecord
+	internal class CellErrorRecord : BinaryRecord
 	{
-		internal Class570()
+		internal CellErrorRecord()
 		{
 			this.Code = 3;
 		}
@@ -19,7 +19,7 @@ namespace BiffRecords
 		internal void method_1(Cell cell, Hashtable styles)
 		{
 			this.ExtraBytes = new byte[9];
-			int offset = Class568.WriteHeader(this.ExtraBytes, true, cell, styles);
+			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, true, cell, styles);
 			this.ExtraBytes[offset] = (byte)cell.class972_0.Value;
 		}
 	}

@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A blank cell (1, or 12 without its column): the cell header every cell record starts with.
 	/// </summary>
-	internal class Class568 : BinaryRecord
+	internal class CellBlankRecord : BinaryRecord
 	{
-		internal Class568()
+		internal CellBlankRecord()
 		{
 			this.Code = 1;
 		}
@@ -21,7 +21,7 @@ namespace BiffRecords
 		{
 			this.Code = withColumn ? 1 : 12;
 			this.ExtraBytes = new byte[withColumn ? 8 : 4];
-			Class568.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
+			CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace BiffRecords
 				offset = 4;
 			}
 			Cell stored = cell.cells_0.CheckCell(cell.Row, cell.Column);
-			int format = Class568.GetFormatIndex((stored == null) ? cell.GetStyleIndex() : stored.GetStyleIndex(), styles);
+			int format = CellBlankRecord.GetFormatIndex((stored == null) ? cell.GetStyleIndex() : stored.GetStyleIndex(), styles);
 			data[offset] = (byte)format;
 			data[offset + 1] = (byte)(format >> 8);
 			data[offset + 2] = (byte)(format >> 16);

@@ -10,9 +10,9 @@ namespace BiffRecords
 	/// <summary>
 	/// A shared formula (427): the area it covers and its tokens.
 	/// </summary>
-	internal class Class550 : BinaryRecord
+	internal class SharedFormulaRecord : BinaryRecord
 	{
-		internal Class550(FormulaInfo formula)
+		internal SharedFormulaRecord(FormulaInfo formula)
 		{
 			this.Code = 427;
 			byte[] tokens = FormulaTokenConverter.ToBinaryForm(formula.Formula) ?? new byte[0];
