@@ -10,7 +10,7 @@ namespace PivotTableWriting;
 
 internal class WorksheetRecordWriter
 {
-	private Class1984 context;
+	private PackageWriteContext context;
 
 	private Workbook workbook;
 
@@ -20,7 +20,7 @@ internal class WorksheetRecordWriter
 
 	private Class1985 sheetInfo;
 
-	internal WorksheetRecordWriter(PivotSerializer serializer, Class1984 context)
+	internal WorksheetRecordWriter(PivotSerializer serializer, PackageWriteContext context)
 	{
 		this.context = context;
 		this.serializer = serializer;
@@ -776,7 +776,7 @@ internal class WorksheetRecordWriter
 				// start index is reset each time before it is written.
 				defaultColumn.method_0(nextColumn);
 				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
-				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
 				gapRecord.WriteTo(buffer);
 			}
 			// The loop variable is advanced inside the merge loop below, so the for statement's
@@ -801,7 +801,7 @@ internal class WorksheetRecordWriter
 				i++;
 			}
 			ColumnInfoRecord columnRecord = new ColumnInfoRecord();
-			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
 			columnRecord.WriteTo(buffer);
 			// Records the first column not yet covered, so the next gap or the tail starts right
 			// after this run.
@@ -817,7 +817,7 @@ internal class WorksheetRecordWriter
 			}
 			defaultColumn.method_0(nextColumn);
 			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
-			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.class1983_0.hashtable_0);
+			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
 			tailRecord.WriteTo(buffer);
 		}
 		new BinaryRecord(391).WriteTo(buffer);
@@ -854,7 +854,7 @@ internal class WorksheetRecordWriter
 	private void WriteEmptyRow(RowData rowData)
 	{
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
-		rowRecord.method_1(rowData, 0, 0, context.class1983_0.hashtable_0);
+		rowRecord.method_1(rowData, 0, 0, context.cellFormats.hashtable_0);
 		rowRecord.WriteTo(buffer);
 	}
 
@@ -862,7 +862,7 @@ internal class WorksheetRecordWriter
 	{
 		RowData rowData = row.class6_0;
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
-		Hashtable styles = context.class1983_0.hashtable_0;
+		Hashtable styles = context.cellFormats.hashtable_0;
 		// The row record carries the first and last column that hold data; an empty row is written
 		// with 0 and 0 instead.
 		int firstColumn = rowData.FindIndex(rowData.LastIndexBefore(0));

@@ -24,7 +24,7 @@ namespace App.Records
 
 		private Stream stream;
 
-		private Class1984 package;
+		private PackageWriteContext package;
 
 		private PivotSerializer serializer = new PivotSerializer();
 
@@ -47,7 +47,7 @@ namespace App.Records
 		{
 			this.workbook = workbook;
 			this.stream = stream;
-			this.package = new Class1984(workbook);
+			this.package = new PackageWriteContext(workbook);
 		}
 
 		internal void Write()
@@ -218,7 +218,7 @@ namespace App.Records
 			Class2030 styles = new Class2030(this.package);
 			for (int i = 16; i < styles.FormatIds.Length; i++)
 			{
-				this.package.class1983_0.hashtable_0[i] = i;
+				this.package.cellFormats.hashtable_0[i] = i;
 			}
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(278).WriteTo(part);

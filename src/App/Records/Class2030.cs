@@ -12,7 +12,7 @@ namespace App.Records
 	/// </summary>
 	internal class Class2030
 	{
-		private Class1984 package;
+		private PackageWriteContext package;
 
 		internal Class1980 class1980_0 = new Class1980();
 
@@ -35,7 +35,7 @@ namespace App.Records
 		/// </summary>
 		internal ArrayList Fills = new ArrayList();
 
-		internal Class2030(Class1984 package)
+		internal Class2030(PackageWriteContext package)
 		{
 			this.package = package;
 			StyleCollection styles = package.workbook_0.GetStyles();

@@ -35,7 +35,7 @@ namespace App.Records
 
 		private FileFormatType fileFormatType;
 
-		private Class1984 package;
+		private PackageWriteContext package;
 
 		private OoxmlSaveOptions saveOptions;
 
@@ -44,7 +44,7 @@ namespace App.Records
 			this.workbook = workbook;
 			this.stream = stream;
 			this.fileFormatType = fileFormatType;
-			this.package = new Class1984(workbook);
+			this.package = new PackageWriteContext(workbook);
 			this.saveOptions = saveOptions;
 		}
 

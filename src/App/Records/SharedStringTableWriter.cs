@@ -11,7 +11,7 @@ namespace App.Records
 	{
 		private Workbook workbook;
 
-		private Class1984 package;
+		private PackageWriteContext package;
 
 		private Class2030 stylesWriter;
 
@@ -29,7 +29,7 @@ namespace App.Records
 				writer.WriteAttributeString("xmlns", StringIdResolver.string_1);
 			}
 			SharedStringTable table = workbook.Worksheets.class1755_0;
-			Class1443 pending = package.class1443_0;
+			PendingSharedStrings pending = package.pendingStrings;
 			// The count attribute takes pending.uint_0 instead of the table's total length
 			// whenever pending entries exist.
 			writer.WriteAttributeString("count", StringIdResolver.smethod_73((pending == null) ? table.TotalLength() : pending.uint_0));
@@ -200,7 +200,7 @@ namespace App.Records
 			}
 		}
 
-		internal SharedStringTableWriter(Class1984 package, Class2030 stylesWriter)
+		internal SharedStringTableWriter(PackageWriteContext package, Class2030 stylesWriter)
 		{
 			workbook = package.workbook_0;
 			this.package = package;

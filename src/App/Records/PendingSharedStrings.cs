@@ -6,7 +6,7 @@ namespace App.Records
 	/// Strings to be added behind the shared-string table's first int_2 entries while a package
 	/// is written; uint_0 is the count of string cells then.
 	/// </summary>
-	internal class Class1443
+	internal class PendingSharedStrings
 	{
 		internal uint uint_0;
 

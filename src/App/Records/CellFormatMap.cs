@@ -6,7 +6,7 @@ namespace App.Records
 	/// The styles part of a package being written: for each style index of the workbook, the
 	/// index of the cell format written for it.
 	/// </summary>
-	internal class Class1983
+	internal class CellFormatMap
 	{
 		internal Hashtable hashtable_0 = new Hashtable();
 	}
