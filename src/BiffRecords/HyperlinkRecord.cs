@@ -17,7 +17,7 @@ namespace BiffRecords
 			this.Code = 494;
 		}
 
-		internal void SetLink(Class1981 link)
+		internal void SetLink(SheetHyperlink link)
 		{
 			string[] texts = new string[] { link.string_0, link.string_1, link.string_2, link.string_3 };
 			int size = 16;

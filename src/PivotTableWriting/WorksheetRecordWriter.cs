@@ -18,7 +18,7 @@ internal class WorksheetRecordWriter
 
 	private PivotSerializer serializer;
 
-	private Class1985 sheetInfo;
+	private SheetPartInfo sheetInfo;
 
 	internal WorksheetRecordWriter(PivotSerializer serializer, PackageWriteContext context)
 	{
@@ -32,7 +32,7 @@ internal class WorksheetRecordWriter
 	/// The buffer is closed and dropped after one sheet, so each instance writes one worksheet
 	/// only; a second call would fail on the null buffer.
 	/// </summary>
-	internal void Write(Class1985 sheetInfo, string partName, BiffStream output)
+	internal void Write(SheetPartInfo sheetInfo, string partName, BiffStream output)
 	{
 		this.sheetInfo = sheetInfo;
 		Write();
@@ -89,19 +89,19 @@ internal class WorksheetRecordWriter
 		WritePageSetup(worksheet.PageSetup, sheetInfo.string_4, worksheet.HorizontalPageBreaks, worksheet.VerticalPageBreaks);
 		// Drawing, legacy drawing and background references are written only when their
 		// relationship id was set.
-		if (sheetInfo.class1807_0.string_0 != null)
+		if (sheetInfo.drawing.string_0 != null)
 		{
-			StringRecord drawingRecord = new StringRecord(sheetInfo.class1807_0.string_0);
+			StringRecord drawingRecord = new StringRecord(sheetInfo.drawing.string_0);
 			drawingRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.class765_1.string_0 != null)
+		if (sheetInfo.headerFooterLegacyDrawing.string_0 != null)
 		{
-			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.class765_1.string_0);
+			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.headerFooterLegacyDrawing.string_0);
 			legacyDrawingFooterRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.class765_0.string_0 != null)
+		if (sheetInfo.legacyDrawing.string_0 != null)
 		{
-			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.class765_0.string_0);
+			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.legacyDrawing.string_0);
 			legacyDrawingRecord.WriteTo(buffer);
 		}
 		if (sheetInfo.string_3 != null)
@@ -240,7 +240,7 @@ internal class WorksheetRecordWriter
 		ArrayList slicers = new ArrayList();
 		for (int i = 0; i < count; i++)
 		{
-			Class2005 relationship = (Class2005)relationships[i];
+			PartRelationship relationship = (PartRelationship)relationships[i];
 			// Only relationships of the slicer type produce slicer records; all others are
 			// ignored.
 			if (relationship.string_2.Equals("http://schemas.microsoft.com/office/2007/relationships/slicer"))
@@ -259,7 +259,7 @@ internal class WorksheetRecordWriter
 		new BinaryRecord(1079).WriteTo(buffer);
 		for (int num = 0; num < slicerCount; num++)
 		{
-			Class2005 relationship = (Class2005)slicers[num];
+			PartRelationship relationship = (PartRelationship)slicers[num];
 			PivotDisplayNameRecord slicerRecord = new PivotDisplayNameRecord(relationship.string_1);
 			slicerRecord.WriteTo(buffer);
 			BinaryRecord endSlicer = new BinaryRecord(1082);
@@ -497,7 +497,7 @@ internal class WorksheetRecordWriter
 	{
 		for (int i = 0; i < sheetInfo.arrayList_0.Count; i++)
 		{
-			Class1981 link = (Class1981)sheetInfo.arrayList_0[i];
+			SheetHyperlink link = (SheetHyperlink)sheetInfo.arrayList_0[i];
 			HyperlinkRecord linkRecord = new HyperlinkRecord();
 			linkRecord.SetLink(link);
 			linkRecord.WriteTo(buffer);

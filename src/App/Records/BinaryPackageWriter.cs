@@ -76,7 +76,7 @@ namespace App.Records
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				string part = "worksheets/sheet" + (i + 1) + ".bin";
-				new WorksheetRecordWriter(this.serializer, this.package).Write(new Class1985(sheets[i]), "xl/" + part, output);
+				new WorksheetRecordWriter(this.serializer, this.package).Write(new SheetPartInfo(sheets[i]), "xl/" + part, output);
 				this.AddPart(part, "worksheet", "worksheet");
 				if (commentParts[i] != null)
 				{

@@ -3,7 +3,7 @@ namespace App.Records
 	/// <summary>
 	/// A relationship of a part: its target (string_0), id (string_1) and type (string_2).
 	/// </summary>
-	internal class Class2005
+	internal class PartRelationship
 	{
 		internal string string_0;
 
@@ -11,7 +11,7 @@ namespace App.Records
 
 		internal string string_2;
 
-		internal Class2005(string target, string id, string type)
+		internal PartRelationship(string target, string id, string type)
 		{
 			this.string_0 = target;
 			this.string_1 = id;

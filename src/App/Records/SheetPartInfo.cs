@@ -5,10 +5,10 @@ namespace App.Records
 {
 	/// <summary>
 	/// What the sheet part writer needs of one sheet besides the sheet: its hyperlinks
-	/// (Class1981), relationships (Class2005), OLE objects, controls (NameSource) and table parts,
+	/// (SheetHyperlink), relationships (PartRelationship), OLE objects, controls (NameSource) and table parts,
 	/// and the relationship ids of its drawing, legacy drawings, background and printer settings.
 	/// </summary>
-	internal class Class1985
+	internal class SheetPartInfo
 	{
 		internal Worksheet worksheet_0;
 
@@ -25,17 +25,17 @@ namespace App.Records
 		/// </summary>
 		internal Hashtable hashtable_2 = new Hashtable();
 
-		internal Class1807 class1807_0 = new Class1807();
+		internal DrawingPart drawing = new DrawingPart();
 
-		internal Class765 class765_0 = new Class765();
+		internal LegacyDrawingPart legacyDrawing = new LegacyDrawingPart();
 
-		internal Class765 class765_1 = new Class765();
+		internal LegacyDrawingPart headerFooterLegacyDrawing = new LegacyDrawingPart();
 
 		internal string string_3;
 
 		internal string string_4;
 
-		internal Class1985(Worksheet worksheet)
+		internal SheetPartInfo(Worksheet worksheet)
 		{
 			this.worksheet_0 = worksheet;
 		}

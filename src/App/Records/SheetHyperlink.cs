@@ -6,7 +6,7 @@ namespace App.Records
 	/// A hyperlink as a sheet part writes it: its area, the id of its target's relationship (null
 	/// for a place in the workbook), the place, the tooltip and the text shown.
 	/// </summary>
-	internal class Class1981
+	internal class SheetHyperlink
 	{
 		internal CellArea cellArea_0;
 

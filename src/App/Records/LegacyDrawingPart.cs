@@ -4,7 +4,7 @@ namespace App.Records
 	/// A legacy drawing part of a sheet (comments' shapes, or header and footer pictures): the id
 	/// of its relationship, null when the sheet has none.
 	/// </summary>
-	internal class Class765
+	internal class LegacyDrawingPart
 	{
 		internal string string_0;
 	}

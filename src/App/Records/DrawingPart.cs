@@ -3,7 +3,7 @@ namespace App.Records
 	/// <summary>
 	/// The drawing part of a sheet: the id of its relationship, null when the sheet has none.
 	/// </summary>
-	internal class Class1807
+	internal class DrawingPart
 	{
 		internal string string_0;
 	}
