@@ -55,8 +55,8 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook();
 			workbook.Worksheets.Add();
 			workbook.Worksheets.Add();
-			workbook.class1999_0 = new Class1999();
-			workbook.Worksheets[1].class1998_0 = new Class1998 { string_4 = "2" };
+			workbook.packageInfo = new WorkbookPackageInfo();
+			workbook.Worksheets[1].packageInfo = new WorksheetPackageInfo { string_4 = "2" };
 			Hashtable names = SlicerHelper.BuildSheetNameTable(workbook);
 			Assert.Equal("1", names[0]);
 			Assert.Equal("2", names[1]);

@@ -179,9 +179,9 @@ namespace PivotSlicers
 		{
 			// The stored string_4 is returned as is, even when the table has entries and string_4
 			// is null.
-			if (worksheet.class1998_0 != null && (worksheet.class1998_0.class1812_0.hashtable_0.Count > 0 || worksheet.class1998_0.string_4 != null))
+			if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null))
 			{
-				return worksheet.class1998_0.string_4;
+				return worksheet.packageInfo.string_4;
 			}
 			// lastId is updated through ref so the next sheet searches past it. Example: if one
 			// sheet already stores "2", the unnamed sheets get 1, then 3.
@@ -205,8 +205,8 @@ namespace PivotSlicers
 
 		private static bool IsIdInUse(int id, Workbook workbook)
 		{
-			// Without class1999_0 no id counts as taken, so ids are simply 1, 2, 3, …
-			if (workbook.class1999_0 == null)
+			// Without packageInfo no id counts as taken, so ids are simply 1, 2, 3, …
+			if (workbook.packageInfo == null)
 			{
 				return false;
 			}
@@ -214,7 +214,7 @@ namespace PivotSlicers
 			{
 				// Uses the same "has stored name" test as ResolveSheetName and compares against
 				// the formatted id string.
-				if (worksheet.class1998_0 != null && (worksheet.class1998_0.class1812_0.hashtable_0.Count > 0 || worksheet.class1998_0.string_4 != null) && worksheet.class1998_0.string_4 == StringIdResolver.smethod_75(id))
+				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null) && worksheet.packageInfo.string_4 == StringIdResolver.smethod_75(id))
 				{
 					return true;
 				}

@@ -31,7 +31,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// What the workbook kept from the package it was read from; null for a new workbook.
 		/// </summary>
-		internal Class1999 class1999_0;
+		internal WorkbookPackageInfo packageInfo;
 
 		private string fileName;
 

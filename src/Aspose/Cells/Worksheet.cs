@@ -34,7 +34,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// What the sheet kept from the package it was read from; null for a new sheet.
 		/// </summary>
-		internal App.Records.Class1998 class1998_0;
+		internal App.Records.WorksheetPackageInfo packageInfo;
 
 		private PageSetup pageSetup = new PageSetup();
 

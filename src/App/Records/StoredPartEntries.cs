@@ -6,7 +6,7 @@ namespace App.Records
 	/// The entries a worksheet's stored part holds (hashtable_0); a sheet with entries keeps its
 	/// stored id.
 	/// </summary>
-	internal class Class1812
+	internal class StoredPartEntries
 	{
 		internal Hashtable hashtable_0 = new Hashtable();
 	}

@@ -4,7 +4,7 @@ namespace App.Records
 	/// What a workbook kept from the package it was read from; while it is set, sheet ids stored
 	/// by the sheets are taken and new ids skip them.
 	/// </summary>
-	internal class Class1999
+	internal class WorkbookPackageInfo
 	{
 	}
 }

@@ -1,0 +1,13 @@
+namespace App.Records
+{
+	/// <summary>
+	/// What a worksheet kept from the package it was read from: its entries (entries) and its
+	/// stored sheet id (string_4), reused when the package is written again.
+	/// </summary>
+	internal class WorksheetPackageInfo
+	{
+		internal StoredPartEntries entries = new StoredPartEntries();
+
+		internal string string_4;
+	}
+}
