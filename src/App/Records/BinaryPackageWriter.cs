@@ -208,14 +208,14 @@ namespace App.Records
 		}
 
 		/// <summary>
-		/// The styles part, laid out as the xlsx writer's (Class2030): number formats, fonts,
+		/// The styles part, laid out as the xlsx writer's (StylesPartWriter): number formats, fonts,
 		/// fills, the border the format requires, one style format and one cell format per style
 		/// of the workbook, which the sheets' records give as their format from styles[16] on, and
 		/// the styles of the conditional formats' rules.
 		/// </summary>
 		private MemoryStream WriteStyles()
 		{
-			Class2030 styles = new Class2030(this.package);
+			StylesPartWriter styles = new StylesPartWriter(this.package);
 			for (int i = 16; i < styles.FormatIds.Length; i++)
 			{
 				this.package.cellFormats.hashtable_0[i] = i;

@@ -91,7 +91,7 @@ namespace App.Records
 				{
 					WriteRelationships(writer, (string[])relationships.ToArray(typeof(string)), false);
 				});
-				Class2030 styles = new Class2030(this.package);
+				StylesPartWriter styles = new StylesPartWriter(this.package);
 				WritePart(archive, "xl/styles.xml", styles.Write);
 				for (int i = 0; i < sheets.Count; i++)
 				{

@@ -13,7 +13,7 @@ namespace App.Records
 
 		private PackageWriteContext package;
 
-		private Class2030 stylesWriter;
+		private StylesPartWriter stylesWriter;
 
 		[Enabled(true)]
 		internal void Write(XmlWriter writer)
@@ -82,7 +82,7 @@ namespace App.Records
 			writer.Flush();
 		}
 
-		internal static void WritePhonetic(XmlWriter writer, Class967 phonetic, Class2030 styles)
+		internal static void WritePhonetic(XmlWriter writer, Class967 phonetic, StylesPartWriter styles)
 		{
 			for (int i = 0; i < phonetic.class966_0.Count; i++)
 			{
@@ -98,9 +98,9 @@ namespace App.Records
 			writer.StartElement("phoneticPr");
 			// fontId is written only when the phonetic font index has a mapped entry in the styles
 			// writer's table.
-			if (styles.class1980_0.hashtable_0.ContainsKey(phonetic.int_0))
+			if (styles.fontMap.hashtable_0.ContainsKey(phonetic.int_0))
 			{
-				int value = (int)styles.class1980_0.hashtable_0[phonetic.int_0];
+				int value = (int)styles.fontMap.hashtable_0[phonetic.int_0];
 				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.smethod_75(value));
 			}
 			Enum49 alignment = phonetic.method_0();
@@ -192,7 +192,7 @@ namespace App.Records
 				if (run.Font != null)
 				{
 					writer.StartElement("rPr");
-					Class2030.smethod_0(run.Font, writer, "rFont");
+					StylesPartWriter.smethod_0(run.Font, writer, "rFont");
 					writer.EndElementAuto();
 				}
 				SharedStringTableWriter.WriteText(writer, run.Text);
@@ -200,7 +200,7 @@ namespace App.Records
 			}
 		}
 
-		internal SharedStringTableWriter(PackageWriteContext package, Class2030 stylesWriter)
+		internal SharedStringTableWriter(PackageWriteContext package, StylesPartWriter stylesWriter)
 		{
 			workbook = package.workbook_0;
 			this.package = package;

@@ -10,11 +10,11 @@ namespace App.Records
 	/// and the border the format requires, and one cell format per style (with its alignment and
 	/// protection), so a cell's format is its style index.
 	/// </summary>
-	internal class Class2030
+	internal class StylesPartWriter
 	{
 		private PackageWriteContext package;
 
-		internal Class1980 class1980_0 = new Class1980();
+		internal FontIdMap fontMap = new FontIdMap();
 
 		/// <summary>
 		/// Per style: its number format, font and fill in the lists the part gives.
@@ -35,7 +35,7 @@ namespace App.Records
 		/// </summary>
 		internal ArrayList Fills = new ArrayList();
 
-		internal Class2030(PackageWriteContext package)
+		internal StylesPartWriter(PackageWriteContext package)
 		{
 			this.package = package;
 			StyleCollection styles = package.workbook_0.GetStyles();
@@ -68,7 +68,7 @@ namespace App.Records
 			ArrayList fonts = sheets.GetFonts();
 			for (int i = 0; i < fonts.Count; i++)
 			{
-				this.class1980_0.hashtable_0[i] = i;
+				this.fontMap.hashtable_0[i] = i;
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace App.Records
 			foreach (Font font in fonts)
 			{
 				writer.StartElement("font");
-				Class2030.smethod_0(font, writer, "name");
+				StylesPartWriter.smethod_0(font, writer, "name");
 				writer.EndElementAuto();
 			}
 			writer.EndElementAuto();

@@ -5,7 +5,7 @@ namespace App.Records
 	/// <summary>
 	/// The fonts of a styles part: hashtable_0 maps a workbook font index to its fontId.
 	/// </summary>
-	internal class Class1980
+	internal class FontIdMap
 	{
 		internal Hashtable hashtable_0 = new Hashtable();
 	}
