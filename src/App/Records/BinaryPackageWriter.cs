@@ -56,7 +56,7 @@ namespace App.Records
 			filter.BuildFlagMap();
 			if (filter.Renumbers)
 			{
-				Class2034.ReloadCells(this.workbook);
+				XlsxPackageWriter.ReloadCells(this.workbook);
 			}
 			WorksheetCollection sheets = this.workbook.Worksheets;
 			// The comments parts come before the styles part, which lists the fonts of their runs.
@@ -87,7 +87,7 @@ namespace App.Records
 					this.overrides.Add(BinaryContentType + "comments");
 					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
 					{
-						Class2034.WriteRelationships(writer, new string[] { "comments", "../" + target }, false);
+						XlsxPackageWriter.WriteRelationships(writer, new string[] { "comments", "../" + target }, false);
 					});
 				}
 			}
@@ -127,7 +127,7 @@ namespace App.Records
 				string file = links[i].GetFileName();
 				BinaryPackageWriter.WritePart(output, "xl/externalLinks/_rels/externalLink" + count + ".bin.rels", delegate(XmlWriter writer)
 				{
-					Class2034.WriteRelationships(writer, new string[] { "externalLinkPath", file }, true);
+					XlsxPackageWriter.WriteRelationships(writer, new string[] { "externalLinkPath", file }, true);
 				});
 				this.AddPart(part, "externalLink", "externalLink");
 				externalIds.Add("rId" + (this.relationships.Count / 2));
@@ -136,11 +136,11 @@ namespace App.Records
 			BinaryPackageWriter.WritePart(output, "[Content_Types].xml", this.WriteContentTypes);
 			BinaryPackageWriter.WritePart(output, "_rels/.rels", delegate(XmlWriter writer)
 			{
-				Class2034.WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.bin" }, false);
+				XlsxPackageWriter.WriteRelationships(writer, new string[] { "officeDocument", "xl/workbook.bin" }, false);
 			});
 			BinaryPackageWriter.WritePart(output, "xl/_rels/workbook.bin.rels", delegate(XmlWriter writer)
 			{
-				Class2034.WriteRelationships(writer, (string[])this.relationships.ToArray(typeof(string)), false);
+				XlsxPackageWriter.WriteRelationships(writer, (string[])this.relationships.ToArray(typeof(string)), false);
 			});
 			output.Close();
 			buffer.WriteTo(this.stream);
@@ -324,19 +324,19 @@ namespace App.Records
 			writer.WriteDeclaration(true);
 			writer.StartElement("Types");
 			writer.WriteAttributeString("xmlns", "http://schemas.openxmlformats.org/package/2006/content-types");
-			Class2034.WriteContentType(writer, "Default", "Extension", "bin", BinaryContentType + "sheet.binary.macroEnabled.main");
-			Class2034.WriteContentType(writer, "Default", "Extension", "rels", "application/vnd.openxmlformats-package.relationships+xml");
-			Class2034.WriteContentType(writer, "Default", "Extension", "xml", "application/xml");
+			XlsxPackageWriter.WriteContentType(writer, "Default", "Extension", "bin", BinaryContentType + "sheet.binary.macroEnabled.main");
+			XlsxPackageWriter.WriteContentType(writer, "Default", "Extension", "rels", "application/vnd.openxmlformats-package.relationships+xml");
+			XlsxPackageWriter.WriteContentType(writer, "Default", "Extension", "xml", "application/xml");
 			for (int i = 0; i < this.overrides.Count; i += 2)
 			{
-				Class2034.WriteContentType(writer, "Override", "PartName", (string)this.overrides[i], (string)this.overrides[i + 1]);
+				XlsxPackageWriter.WriteContentType(writer, "Override", "PartName", (string)this.overrides[i], (string)this.overrides[i + 1]);
 			}
 			writer.EndElementAuto();
 		}
 
-		private static void WritePart(BiffStream output, string name, Class2034.PartWriter write)
+		private static void WritePart(BiffStream output, string name, XlsxPackageWriter.PartWriter write)
 		{
-			Class2034.WritePart(output.archive, name, write);
+			XlsxPackageWriter.WritePart(output.archive, name, write);
 		}
 
 		private static void WritePart(BiffStream output, string name, MemoryStream part)

@@ -19,7 +19,7 @@ namespace App.Records
 					saveOptions = new OoxmlSaveOptions(saveOptions);
 				}
 			}
-			Class2034 writer = new Class2034(workbook, stream, fileFormatType, (OoxmlSaveOptions)saveOptions);
+			XlsxPackageWriter writer = new XlsxPackageWriter(workbook, stream, fileFormatType, (OoxmlSaveOptions)saveOptions);
 			writer.Write();
 		}
 	}

@@ -19,7 +19,7 @@ namespace App.Records
 	/// Formulas are written without values and the workbook asks to be calculated on load; the
 	/// save options change nothing in what is written.
 	/// </summary>
-	internal class Class2034
+	internal class XlsxPackageWriter
 	{
 		private const string RelationshipNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
 
@@ -39,7 +39,7 @@ namespace App.Records
 
 		private OoxmlSaveOptions saveOptions;
 
-		internal Class2034(Workbook workbook, Stream stream, FileFormatType fileFormatType, OoxmlSaveOptions saveOptions)
+		internal XlsxPackageWriter(Workbook workbook, Stream stream, FileFormatType fileFormatType, OoxmlSaveOptions saveOptions)
 		{
 			this.workbook = workbook;
 			this.stream = stream;
