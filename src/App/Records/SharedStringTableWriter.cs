@@ -59,8 +59,8 @@ namespace App.Records
 					}
 					if (entry.IsAnchored())
 					{
-						Class967 phonetic = ((Class970)entry).method_9();
-						if (phonetic != null && phonetic.class966_0.Count > 0)
+						PhoneticGuide phonetic = ((PhoneticTextValue)entry).method_9();
+						if (phonetic != null && phonetic.runs.Count > 0)
 						{
 							SharedStringTableWriter.WritePhonetic(writer, phonetic, stylesWriter);
 						}
@@ -82,11 +82,11 @@ namespace App.Records
 			writer.Flush();
 		}
 
-		internal static void WritePhonetic(XmlWriter writer, Class967 phonetic, StylesPartWriter styles)
+		internal static void WritePhonetic(XmlWriter writer, PhoneticGuide phonetic, StylesPartWriter styles)
 		{
-			for (int i = 0; i < phonetic.class966_0.Count; i++)
+			for (int i = 0; i < phonetic.runs.Count; i++)
 			{
-				Class965 run = phonetic.class966_0[i];
+				PhoneticRun run = phonetic.runs[i];
 				writer.StartElement("rPh");
 				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.smethod_75(run.int_0));
 				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
@@ -103,41 +103,41 @@ namespace App.Records
 				int value = (int)styles.fontMap.hashtable_0[phonetic.int_0];
 				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.smethod_75(value));
 			}
-			Enum49 alignment = phonetic.method_0();
+			PhoneticAlignment alignment = phonetic.method_0();
 			// const_2 writes no alignment attribute, and any value not listed in the switch falls
 			// back to "left".
-			if (alignment != Enum49.const_2)
+			if (alignment != PhoneticAlignment.const_2)
 			{
 				string value2 = "left";
 				switch (alignment)
 				{
-				case Enum49.const_0:
+				case PhoneticAlignment.const_0:
 					value2 = "center";
 					break;
-				case Enum49.const_1:
+				case PhoneticAlignment.const_1:
 					value2 = "Distributed";
 					break;
-				case Enum49.const_3:
+				case PhoneticAlignment.const_3:
 					value2 = "noControl";
 					break;
 				}
 				writer.WriteNamespacedAttributeString("alignment", null, value2);
 			}
-			Enum67 type = phonetic.method_2();
+			PhoneticCharacterType type = phonetic.method_2();
 			// const_0 writes no type attribute, and unlisted values fall back to
 			// "fullwidthKatakana".
-			if (type != Enum67.const_0)
+			if (type != PhoneticCharacterType.const_0)
 			{
 				string value3 = "fullwidthKatakana";
 				switch (type)
 				{
-				case Enum67.const_1:
+				case PhoneticCharacterType.const_1:
 					value3 = "halfwidthKatakana";
 					break;
-				case Enum67.const_2:
+				case PhoneticCharacterType.const_2:
 					value3 = "Hiragana";
 					break;
-				case Enum67.const_3:
+				case PhoneticCharacterType.const_3:
 					value3 = "noConversion";
 					break;
 				}

@@ -3,11 +3,11 @@ namespace App.Formatting.Tokens
 	/// <summary>
 	/// A shared string that carries a phonetic guide; it is never shared by text.
 	/// </summary>
-	internal class Class970 : TextValue
+	internal class PhoneticTextValue : TextValue
 	{
-		private Class967 phonetic;
+		private PhoneticGuide phonetic;
 
-		internal Class970(string text, Class967 phonetic) : base(text, 0)
+		internal PhoneticTextValue(string text, PhoneticGuide phonetic) : base(text, 0)
 		{
 			this.phonetic = phonetic;
 		}
@@ -22,7 +22,7 @@ namespace App.Formatting.Tokens
 			return true;
 		}
 
-		internal Class967 method_9()
+		internal PhoneticGuide method_9()
 		{
 			return this.phonetic;
 		}

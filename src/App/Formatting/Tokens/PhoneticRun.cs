@@ -3,7 +3,7 @@ namespace App.Formatting.Tokens
 	/// <summary>
 	/// One phonetic run: its text over the base characters from int_0, int_1 long.
 	/// </summary>
-	internal class Class965
+	internal class PhoneticRun
 	{
 		internal int int_0;
 

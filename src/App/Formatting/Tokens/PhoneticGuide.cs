@@ -6,22 +6,22 @@ namespace App.Formatting.Tokens
 	/// The phonetic guide of a shared string: its runs, the font index they are shown in, their
 	/// alignment and character kind.
 	/// </summary>
-	internal class Class967
+	internal class PhoneticGuide
 	{
-		internal List<Class965> class966_0 = new List<Class965>();
+		internal List<PhoneticRun> runs = new List<PhoneticRun>();
 
 		internal int int_0;
 
-		private Enum49 alignment = Enum49.const_2;
+		private PhoneticAlignment alignment = PhoneticAlignment.const_2;
 
-		private Enum67 type = Enum67.const_0;
+		private PhoneticCharacterType type = PhoneticCharacterType.const_0;
 
-		internal Enum49 method_0()
+		internal PhoneticAlignment method_0()
 		{
 			return this.alignment;
 		}
 
-		internal Enum67 method_2()
+		internal PhoneticCharacterType method_2()
 		{
 			return this.type;
 		}
