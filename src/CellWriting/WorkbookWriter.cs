@@ -324,7 +324,7 @@ namespace CellWriting
 		/// </summary>
 		private void WriteMergedCells(RecordWriter writer, Cells cells)
 		{
-			Class1593 merged = cells.method_29();
+			MergedAreaCollection merged = cells.method_29();
 			if (merged == null)
 			{
 				return;

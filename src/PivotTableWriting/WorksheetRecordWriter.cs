@@ -718,7 +718,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteMergedCells(Worksheet worksheet)
 	{
-		Class1593 mergedAreas = worksheet.Cells.method_29();
+		MergedAreaCollection mergedAreas = worksheet.Cells.method_29();
 		// The begin record carries the count of merged areas, which must match the records written
 		// below.
 		BinaryRecord beginMerges = new BinaryRecord(177, mergedAreas.Count);

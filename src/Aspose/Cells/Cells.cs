@@ -22,7 +22,7 @@ namespace Aspose.Cells
 
 		private bool defaultRowHeightMatched = true;
 
-		private Class1593 mergedAreas;
+		private MergedAreaCollection mergedAreas;
 
 		/// <summary>
 		/// The sheet's formulas, by the slot their cells hold.
@@ -190,7 +190,7 @@ namespace Aspose.Cells
 			}
 			if (this.mergedAreas == null)
 			{
-				this.mergedAreas = new Class1593();
+				this.mergedAreas = new MergedAreaCollection();
 			}
 			this.mergedAreas.Add(CellArea.CreateCellArea(firstRow, firstColumn, firstRow + totalRows - 1, firstColumn + totalColumns - 1));
 		}
@@ -198,7 +198,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The merged areas; null while none was merged.
 		/// </summary>
-		internal Class1593 method_29()
+		internal MergedAreaCollection method_29()
 		{
 			return this.mergedAreas;
 		}

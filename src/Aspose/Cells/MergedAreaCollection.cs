@@ -5,7 +5,7 @@ namespace Aspose.Cells
 	/// <summary>
 	/// The merged areas of a worksheet, in the order they were merged; no two overlap.
 	/// </summary>
-	internal class Class1593
+	internal class MergedAreaCollection
 	{
 		private List<CellArea> areas = new List<CellArea>();
 
