@@ -11,7 +11,7 @@ namespace BiffRecords
 	/// </summary>
 	internal class BeginCustomViewRecord : BinaryRecord
 	{
-		internal BeginCustomViewRecord(Class990 view)
+		internal BeginCustomViewRecord(CustomView view)
 		{
 			this.Code = 423;
 			this.ExtraBytes = new byte[24];

@@ -148,13 +148,13 @@ internal class WorksheetRecordWriter
 	private void WriteCustomViews()
 	{
 		Worksheet worksheet = sheetInfo.worksheet_0;
-		if (worksheet.class991_0 == null || worksheet.class991_0.Count == 0)
+		if (worksheet.customViews == null || worksheet.customViews.Count == 0)
 		{
 			return;
 		}
 		BinaryRecord beginViews = new BinaryRecord(422);
 		beginViews.WriteTo(buffer);
-		foreach (Class990 item in worksheet.class991_0)
+		foreach (CustomView item in worksheet.customViews)
 		{
 			BeginCustomViewRecord viewRecord = new BeginCustomViewRecord(item);
 			viewRecord.WriteTo(buffer);
@@ -164,9 +164,9 @@ internal class WorksheetRecordWriter
 				// layout used for the sheet.
 				WritePanes(item.paneCollection_0, item.method_29());
 			}
-			if (item.class2172_0 != null)
+			if (item.selections != null)
 			{
-				WriteSelections(item.class2172_0);
+				WriteSelections(item.selections);
 			}
 			WritePageSetup(item.pageSetup_0, item.string_0, item.horizontalPageBreakCollection_0, item.verticalPageBreakCollection_0);
 			BinaryRecord endView = new BinaryRecord(424);
@@ -970,7 +970,7 @@ internal class WorksheetRecordWriter
 		}
 	}
 
-	private void WriteSelections(Class2172 selections)
+	private void WriteSelections(PaneSelectionCollection selections)
 	{
 		if (selections == null)
 		{
@@ -978,7 +978,7 @@ internal class WorksheetRecordWriter
 		}
 		for (int i = 0; i < selections.Count; i++)
 		{
-			Class2171 selection = (Class2171)selections[i];
+			PaneSelection selection = (PaneSelection)selections[i];
 			SelectionRecord selectionRecord = new SelectionRecord();
 			selectionRecord.method_1(selection);
 			selectionRecord.WriteTo(buffer);

@@ -255,9 +255,9 @@ namespace Aspose.Cells
 		internal ScenarioCollection scenarioCollection_0;
 
 		/// <summary>
-		/// The sheet's custom views (Class990), null when it has none.
+		/// The sheet's custom views (CustomView), null when it has none.
 		/// </summary>
-		internal Class991 class991_0;
+		internal CustomViewCollection customViews;
 
 		private AutoFilter autoFilter;
 
@@ -271,7 +271,7 @@ namespace Aspose.Cells
 
 		private PaneCollection panes;
 
-		private Class2172 selections;
+		private PaneSelectionCollection selections;
 
 		/// <summary>
 		/// The sheet's autofilter.
@@ -372,9 +372,9 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The window's selections (Class2171), null for the default selection of A1.
+		/// The window's selections (PaneSelection), null for the default selection of A1.
 		/// </summary>
-		internal Class2172 method_29()
+		internal PaneSelectionCollection method_29()
 		{
 			return this.selections;
 		}

@@ -5,7 +5,7 @@ namespace Aspose.Cells
 	/// <summary>
 	/// A selection in one pane of a window: the active cell and the selected areas (CellArea).
 	/// </summary>
-	internal class Class2171
+	internal class PaneSelection
 	{
 		internal int int_0;
 

@@ -5,13 +5,13 @@ namespace Aspose.Cells
 	/// <summary>
 	/// A custom view of a worksheet: its window, selections and print settings.
 	/// </summary>
-	internal class Class990
+	internal class CustomView
 	{
 		internal Guid guid_0;
 
 		internal PaneCollection paneCollection_0;
 
-		internal Class2172 class2172_0;
+		internal PaneSelectionCollection selections;
 
 		internal PageSetup pageSetup_0;
 

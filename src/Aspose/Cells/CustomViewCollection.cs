@@ -1,0 +1,11 @@
+using System.Collections;
+
+namespace Aspose.Cells
+{
+	/// <summary>
+	/// The custom views of a worksheet (CustomView).
+	/// </summary>
+	internal class CustomViewCollection : ArrayList
+	{
+	}
+}
