@@ -22,7 +22,7 @@ namespace Biff8Records
 			}
 			// Names of this type take 2 bytes: a flag byte and a one-byte code at offset 15,
 			// instead of text.
-			if (name.Type == Enum80.const_0)
+			if (name.Type == DefinedNameKind.const_0)
 			{
 				method_0((short)(Length + 2));
 			}
@@ -51,7 +51,7 @@ namespace Biff8Records
 			byte_0 = new byte[(int)Length];
 			Array.Copy(BitConverter.GetBytes(name.method_0()), byte_0, 2);
 			byte_0[2] = name.method_12();
-			if (name.Type == Enum80.const_0)
+			if (name.Type == DefinedNameKind.const_0)
 			{
 				byte_0[3] = 1;
 			}
@@ -71,7 +71,7 @@ namespace Biff8Records
 			byte_0[12] = (byte)((name.method_8() != null) ? name.method_8().Length : 0);
 			byte_0[13] = (byte)((name.method_10() != null) ? name.method_10().Length : 0);
 			int offset = 14;
-			if (name.Type == Enum80.const_0)
+			if (name.Type == DefinedNameKind.const_0)
 			{
 				byte_0[15] = name.method_25();
 				offset = 16;

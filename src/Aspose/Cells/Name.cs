@@ -140,11 +140,11 @@ namespace Aspose.Cells
 		/// A built-in name (const_0) when the text, compared without case, is one of the built-in
 		/// names; else const_1.
 		/// </summary>
-		internal Enum80 Type
+		internal DefinedNameKind Type
 		{
 			get
 			{
-				return this.method_25() < 255 ? Enum80.const_0 : Enum80.const_1;
+				return this.method_25() < 255 ? DefinedNameKind.const_0 : DefinedNameKind.const_1;
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal short method_0()
 		{
-			return (short)(this.Type == Enum80.const_0 ? 0x20 : 0);
+			return (short)(this.Type == DefinedNameKind.const_0 ? 0x20 : 0);
 		}
 
 		/// <summary>

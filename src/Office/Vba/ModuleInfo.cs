@@ -40,7 +40,7 @@ namespace Office.Vba
 		/// </summary>
 		internal int int_2 = 0xffff;
 
-		internal Enum79 enum79_0 = Enum79.Procedural;
+		internal ModuleType moduleType = ModuleType.Procedural;
 
 		/// <summary>
 		/// Read-only.

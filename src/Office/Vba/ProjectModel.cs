@@ -11,7 +11,7 @@ namespace Office.Vba
 	/// </summary>
 	internal class ProjectModel
 	{
-		internal Enum80 enum80_0 = Enum80.Win32;
+		internal ProjectSysKind sysKind = ProjectSysKind.Win32;
 
 		internal Encoding encoding_0 = Encoding.GetEncoding(1252);
 

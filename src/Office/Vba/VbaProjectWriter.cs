@@ -43,7 +43,7 @@ namespace Office.Vba
 		private void WriteDirStream()
 		{
 			MemoryStream ms = new MemoryStream();
-			this.WriteIntRecord(ms, 1, (int)this.project.enum80_0);
+			this.WriteIntRecord(ms, 1, (int)this.project.sysKind);
 			this.WriteIntRecord(ms, 2, 1033);
 			this.WriteIntRecord(ms, 0x14, 1033);
 			this.WriteShortRecord(ms, 3, (short)this.project.encoding_0.CodePage);
@@ -89,7 +89,7 @@ namespace Office.Vba
 				this.WriteIntRecord(ms, 30, module.int_1);
 				this.WriteShortRecord(ms, 0x2c, (short)module.int_2);
 				// The module's enum value is written as a bare record id with a zero size field.
-				this.WriteRecordId(ms, (int)module.enum79_0);
+				this.WriteRecordId(ms, (int)module.moduleType);
 				if (module.bool_0)
 				{
 					this.WriteRecordId(ms, 0x25);

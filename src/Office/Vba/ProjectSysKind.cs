@@ -3,7 +3,7 @@ namespace Office.Vba
 	/// <summary>
 	/// The platform a project was made for (the dir stream's PROJECTSYSKIND).
 	/// </summary>
-	internal enum Enum80
+	internal enum ProjectSysKind
 	{
 		Win32 = 1
 	}

@@ -3,7 +3,7 @@ namespace Office.Vba
 	/// <summary>
 	/// The kind of a module, as the id of its dir-stream type record.
 	/// </summary>
-	internal enum Enum79
+	internal enum ModuleType
 	{
 		/// <summary>
 		/// A standard (procedural) module.
