@@ -17,7 +17,7 @@ namespace BiffRecords
 			{
 				this.ExtraBytes[0] = 1;
 			}
-			Array.Copy(BitConverter.GetBytes((data.class1599_0 == null) ? 0 : data.class1599_0.Length), 0, this.ExtraBytes, 1, 4);
+			Array.Copy(BitConverter.GetBytes((data.worksheetSources == null) ? 0 : data.worksheetSources.Length), 0, this.ExtraBytes, 1, 4);
 		}
 	}
 }

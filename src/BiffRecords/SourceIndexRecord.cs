@@ -9,7 +9,7 @@ namespace BiffRecords
 	/// </summary>
 	internal class SourceIndexRecord : BinaryRecord
 	{
-		internal SourceIndexRecord(int itemIndex, Class1599 source)
+		internal SourceIndexRecord(int itemIndex, WorksheetSource source)
 		{
 			this.Code = 217;
 			this.ExtraBytes = new byte[4 + 16 + 4 + ((source.string_0 == null) ? 0 : source.string_0.Length * 2)];

@@ -9,7 +9,7 @@ namespace BiffRecords
 	/// </summary>
 	internal class WorksheetSourceRecord : BinaryRecord
 	{
-		internal WorksheetSourceRecord(Class1599 source)
+		internal WorksheetSourceRecord(WorksheetSource source)
 		{
 			this.Code = 187;
 			this.ExtraBytes = new byte[17 + 4 + ((source.string_0 == null) ? 0 : source.string_0.Length * 2) + 4 + ((source.string_1 == null) ? 0 : source.string_1.Length * 2)];

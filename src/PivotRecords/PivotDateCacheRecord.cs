@@ -16,7 +16,7 @@ namespace PivotRecords
 			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false);
 			Array.Copy(BitConverter.GetBytes(doubleFromDateTime), 0, byte_0, 0, 8);
 			// A null collection writes a zero count.
-			int count = ((data.class1453_0 != null) ? data.class1453_0.Count : 0);
+			int count = ((data.sourceBlocks != null) ? data.sourceBlocks.Count : 0);
 			Array.Copy(BitConverter.GetBytes(count), 0, byte_0, 8, 4);
 		}
 	}

@@ -27,9 +27,9 @@ namespace PivotRecords
 			{
 				Array.Copy(BitConverter.GetBytes((ushort) block.byte_0.Length), 0, byte_0, 0, 2);
 			}
-			if (block.class1628_0 != null)
+			if (block.rangeReferences != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) block.class1628_0.Count), 0, byte_0, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) block.rangeReferences.Count), 0, byte_0, 2, 2);
 			}
 			if (block.byte_0 != null)
 			{

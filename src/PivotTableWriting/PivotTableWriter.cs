@@ -178,23 +178,23 @@ namespace PivotTableWriting
 			// Each source block is written as its record, the optional group items, the range
 			// selections, and a 246 end record; the 243 count and 244 end records enclose them
 			// all.
-			if (this.pivotTableData.class1453_0 != null && this.pivotTableData.class1453_0.Count != 0)
+			if (this.pivotTableData.sourceBlocks != null && this.pivotTableData.sourceBlocks.Count != 0)
 			{
-				new BinaryRecord(243, this.pivotTableData.class1453_0.Count).WriteTo(output);
+				new BinaryRecord(243, this.pivotTableData.sourceBlocks.Count).WriteTo(output);
 				PivotSourceBlock block = null;
-				for (int i = 0; i < this.pivotTableData.class1453_0.Count; i++)
+				for (int i = 0; i < this.pivotTableData.sourceBlocks.Count; i++)
 				{
-					block = this.pivotTableData.class1453_0[i];
+					block = this.pivotTableData.sourceBlocks[i];
 					new PivotSourceRecord(block).WriteTo(output);
-					if (block.class1630_0 != null)
+					if (block.groupSet != null)
 					{
-						this.WriteGroupItems(block.class1630_0, output);
+						this.WriteGroupItems(block.groupSet, output);
 					}
-					if (block.class1628_0 != null && block.class1628_0.Count != 0)
+					if (block.rangeReferences != null && block.rangeReferences.Count != 0)
 					{
-						for (int j = 0; j < block.class1628_0.Count; j++)
+						for (int j = 0; j < block.rangeReferences.Count; j++)
 						{
-							this.WritePivotItems(block.class1628_0[j], output);
+							this.WritePivotItems(block.rangeReferences[j], output);
 						}
 					}
 					new BinaryRecord(246).WriteTo(output);
@@ -259,9 +259,9 @@ namespace PivotTableWriting
 		{
 			// The first worksheet source takes precedence over the raw bytes in byte_1; when
 			// neither is present, no source record and no 188 end record are written.
-			if (this.pivotTableData.class1599_0 != null && this.pivotTableData.class1599_0.Length != 0)
+			if (this.pivotTableData.worksheetSources != null && this.pivotTableData.worksheetSources.Length != 0)
 			{
-				new WorksheetSourceRecord(this.pivotTableData.class1599_0[0]).WriteTo(output);
+				new WorksheetSourceRecord(this.pivotTableData.worksheetSources[0]).WriteTo(output);
 				new BinaryRecord(188).WriteTo(output);
 				return;
 			}
@@ -312,9 +312,9 @@ namespace PivotTableWriting
 				new BinaryRecord(215, this.pivotTableData.int_1.Length).WriteTo(output);
 				for (int i = 0; i < this.pivotTableData.int_1.Length; i++)
 				{
-					// Indexes into class1599_0 by the position in int_1, so class1599_0 must hold
+					// Indexes into worksheetSources by the position in int_1, so worksheetSources must hold
 					// at least as many entries as int_1 or this throws.
-					new SourceIndexRecord(this.pivotTableData.int_1[i], this.pivotTableData.class1599_0[i]).WriteTo(output);
+					new SourceIndexRecord(this.pivotTableData.int_1[i], this.pivotTableData.worksheetSources[i]).WriteTo(output);
 					new BinaryRecord(218).WriteTo(output);
 				}
 				new BinaryRecord(216).WriteTo(output);

@@ -7,9 +7,9 @@ namespace RangeModels
 	{
 		internal byte[] byte_0;
 
-		internal PivotGroupSet class1630_0;
+		internal PivotGroupSet groupSet;
 
-		internal Class1628 class1628_0;
+		internal RangeReferenceCollection rangeReferences;
 
 		/// <summary>
 		/// The index its formula record (PivotIndexRecord) writes.

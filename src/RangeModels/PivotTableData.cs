@@ -67,12 +67,12 @@ namespace RangeModels
 		/// </summary>
 		internal byte[] byte_1;
 
-		internal Class1453 class1453_0;
+		internal PivotSourceBlockCollection sourceBlocks;
 
 		/// <summary>
 		/// The worksheet ranges the cache reads: one for a list, several for a consolidation.
 		/// </summary>
-		internal Class1599[] class1599_0;
+		internal WorksheetSource[] worksheetSources;
 
 		/// <summary>
 		/// A consolidation's page field item names, by page field; and for each range its page item

@@ -229,10 +229,10 @@ namespace Aspose.Cells.Pivot
 			data.int_2 = this.baseFields.Count;
 			// The cache is refreshed as it is read from the sheet.
 			data.dateTime_0 = DateTime.Now;
-			Class1599 source = new Class1599();
+			WorksheetSource source = new WorksheetSource();
 			source.string_0 = this.worksheet_0.Name;
 			source.cellArea_0 = CellArea.CreateCellArea(this.int_0[0], this.int_0[1], this.int_0[2], this.int_0[3]);
-			data.class1599_0 = new Class1599[] { source };
+			data.worksheetSources = new WorksheetSource[] { source };
 			foreach (PivotField field in this.baseFields.arrayList_0)
 			{
 				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).arrayList_0;

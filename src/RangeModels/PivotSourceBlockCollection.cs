@@ -5,7 +5,7 @@ namespace RangeModels
 	/// <summary>
 	/// The source blocks (PivotSourceBlock) of a cache.
 	/// </summary>
-	internal class Class1453 : CollectionBase
+	internal class PivotSourceBlockCollection : CollectionBase
 	{
 		internal PivotSourceBlock this[int index]
 		{

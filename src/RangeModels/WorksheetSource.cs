@@ -5,7 +5,7 @@ namespace RangeModels
 	/// <summary>
 	/// A worksheet range a cache reads: the sheet's name and the area, or a defined name.
 	/// </summary>
-	internal class Class1599
+	internal class WorksheetSource
 	{
 		internal string string_0;
 

@@ -5,7 +5,7 @@ namespace RangeModels
 	/// <summary>
 	/// The range references (RangeReference) of a source block.
 	/// </summary>
-	internal class Class1628 : CollectionBase
+	internal class RangeReferenceCollection : CollectionBase
 	{
 		internal RangeReference this[int index]
 		{
