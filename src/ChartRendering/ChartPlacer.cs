@@ -895,7 +895,7 @@ namespace ChartRendering
             double minorUnit = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MinorUnit) : axis.MinorUnit);
             // On this category type with axis kind const_0, the span is counted in base units plus
             // one, so n units fill n+1 slots.
-            double span = ((axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.smethod_29(baseUnitScale, (int)max, (int)min, chart.vmethod_0()) + 1)) : (max - min));
+            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.smethod_29(baseUnitScale, (int)max, (int)min, chart.vmethod_0()) + 1)) : (max - min));
             // stepX and stepY are pixels per unit. Example: an axis 300 px long over values 0..60
             // gives 5 px per unit.
             double stepX = (points[1].X - points[0].X) / span;
@@ -906,13 +906,13 @@ namespace ChartRendering
             {
                 // The first major line is one unit above the minimum. The minimum itself lies on
                 // the wall edge.
-                double value = ((axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.vmethod_0()) : (min + majorUnit));
+                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.vmethod_0()) : (min + majorUnit));
                 PointF start = MathHelper.smethod_5(points[0]);
                 PointF middle = MathHelper.smethod_5(points[2]);
                 PointF end = MathHelper.smethod_5(points[4]);
                 while (value <= max)
                 {
-                    double offset = ((axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)value, (int)min, chart.vmethod_0()) : (value - min));
+                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)value, (int)min, chart.vmethod_0()) : (value - min));
                     start.X = points[0].X + (float)(stepX * offset);
                     start.Y = points[0].Y + (float)(stepY * offset);
                     middle.X = points[2].X + (float)(stepX * offset);
@@ -921,7 +921,7 @@ namespace ChartRendering
                     end.Y = points[4].Y + (float)(stepY * offset);
                     PenFactory.smethod_1(graphics, start, middle, axis.method_7());
                     PenFactory.smethod_1(graphics, middle, end, axis.method_7());
-                    if (axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                    if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                     {
                         value = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.vmethod_0());
                     }
@@ -939,13 +939,13 @@ namespace ChartRendering
                 return;
             }
 
-            double minorValue = ((axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.vmethod_0()) : (min + minorUnit));
+            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.vmethod_0()) : (min + minorUnit));
             PointF minorStart = MathHelper.smethod_5(points[0]);
             PointF minorMiddle = MathHelper.smethod_5(points[2]);
             PointF minorEnd = MathHelper.smethod_5(points[4]);
             while (minorValue <= max)
             {
-                double minorOffset = ((axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)minorValue, (int)min, chart.vmethod_0()) : (minorValue - min));
+                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)minorValue, (int)min, chart.vmethod_0()) : (minorValue - min));
                 minorStart.X = points[0].X + (float)(stepX * minorOffset);
                 minorStart.Y = points[0].Y + (float)(stepY * minorOffset);
                 minorMiddle.X = points[2].X + (float)(stepX * minorOffset);
@@ -954,7 +954,7 @@ namespace ChartRendering
                 minorEnd.Y = points[4].Y + (float)(stepY * minorOffset);
                 PenFactory.smethod_1(graphics, minorStart, minorMiddle, axis.method_8());
                 PenFactory.smethod_1(graphics, minorMiddle, minorEnd, axis.method_8());
-                if (axis.method_3() == Enum268.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                 {
                     minorValue = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.vmethod_0());
                 }

@@ -60,7 +60,7 @@ namespace ChartRendering.Model
 
 		internal ChartAxis crossAxis;
 
-		internal Enum268 kind;
+		internal ChartAxisKind kind;
 
 		/// <summary>
 		/// True when the maximum was set automatically from the data.
@@ -130,7 +130,7 @@ namespace ChartRendering.Model
 			return this.axisLine.LineStyle.Width;
 		}
 
-		internal Enum268 method_3()
+		internal ChartAxisKind method_3()
 		{
 			return this.kind;
 		}

@@ -3,7 +3,7 @@ namespace App.Rendering
 	/// <summary>
 	/// The kind of a chart axis; const_0 is a category axis.
 	/// </summary>
-	internal enum Enum268
+	internal enum ChartAxisKind
 	{
 		const_0
 	}
