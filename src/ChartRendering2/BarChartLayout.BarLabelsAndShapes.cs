@@ -578,18 +578,18 @@ namespace ChartRendering2
 					// Only the first series in the list is shifted by the axis origin. The later
 					// series stack on top of it.
 					ChartSeries firstSeries = (ChartSeries)seriesList[0];
-					Enum127 stackedType = SeriesValueHelper.smethod_40(seriesList);
+					StackOrigin stackedType = SeriesValueHelper.smethod_40(seriesList);
 					double valueBaseAtOrigin = 0.0;
 					// FromAxis stacks from the axis minimum and ToAxis from the maximum. Otherwise
 					// the origin is 0.
-					bool fromAxis = stackedType == Enum127.FromAxis;
+					bool fromAxis = stackedType == StackOrigin.FromAxis;
 					if (fromAxis)
 					{
 						valueBaseAtOrigin = chart.ValueAxis.MinValue;
 					}
 					else
 					{
-						bool toAxis = stackedType == Enum127.ToAxis;
+						bool toAxis = stackedType == StackOrigin.ToAxis;
 						if (toAxis)
 						{
 							valueBaseAtOrigin = chart.ValueAxis.MaxValue;

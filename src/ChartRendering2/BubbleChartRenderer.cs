@@ -228,7 +228,7 @@ namespace ChartRendering2
 			point.method_10(new RectangleF(center.X, center.Y, (float)radius, (float)radius));
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(bounds);
-			if (point.method_3().Formatting != Enum118.const_0)
+			if (point.method_3().Formatting != FormattingMode.None)
 			{
 				// Positive sizes use the point's own fill. Non-positive sizes, reachable only when
 				// negative bubbles are shown, are filled white instead.

@@ -601,11 +601,11 @@ namespace App.Formulas2
 				startColumn = endColumn;
 				endColumn = swap;
 			}
-			if (this.enum106_0 == CalculationMode.Automatic && this.createCalcChain && formulaCell != null)
+			if (this.calculationMode == CalculationMode.Automatic && this.createCalcChain && formulaCell != null)
 			{
 				// The whole range is registered as a dependency for the automatic calculation
 				// chain, after normalizing the bounds.
-				formulaCell.cells_0.class977_0.class52_0.method_1(((CellFormula)formulaCell.class972_0.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
+				formulaCell.cells_0.class977_0.Listener.method_1(((CellFormula)formulaCell.class972_0.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 			}
 			if (node.GetParent() == null)
 			{
@@ -980,9 +980,9 @@ namespace App.Formulas2
 		/// </summary>
 		internal void RegisterCellRef(Cell formulaCell, int sheetIndex, int row, int column)
 		{
-			if (this.enum106_0 == CalculationMode.Automatic && this.createCalcChain && formulaCell != null)
+			if (this.calculationMode == CalculationMode.Automatic && this.createCalcChain && formulaCell != null)
 			{
-				formulaCell.cells_0.class977_0.class52_0.method_0(((CellFormula)formulaCell.class972_0.object_0).Index, sheetIndex, row, column);
+				formulaCell.cells_0.class977_0.Listener.method_0(((CellFormula)formulaCell.class972_0.object_0).Index, sheetIndex, row, column);
 			}
 		}
 	}

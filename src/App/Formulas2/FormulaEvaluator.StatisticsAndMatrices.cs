@@ -1059,7 +1059,7 @@ namespace App.Formulas2
 				case 1:
 				case 2:
 				case 3:
-					return Class1793.smethod_9(first, second, tails, testType);
+					return HypothesisTests.TTest(first, second, tails, testType);
 				}
 			}
 			}
