@@ -29,8 +29,8 @@ namespace Cells.Tests
 			cells["A3"].PutValue(1.25);
 			cells["D4"].PutValue(1e300);
 			Cell errorCell = cells["E5"];
-			errorCell.class972_0.TrySetValue(ErrorType.Div, false);
-			errorCell.SetRawValue(errorCell.class972_0.Type, errorCell.class972_0.Value, false);
+			errorCell.cellValue.TrySetValue(ErrorType.Div, false);
+			errorCell.SetRawValue(errorCell.cellValue.Type, errorCell.cellValue.Value, false);
 
 			Assert.Equal(CellValueType.IsNumeric, cells["A1"].Type);
 			Assert.Equal(123, Convert.ToInt32(cells["A1"].Value));

@@ -21,7 +21,7 @@ namespace BiffRecords
 			this.Code = withColumn ? 4 : 15;
 			this.ExtraBytes = new byte[withColumn ? 9 : 5];
 			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
-			if ((bool)cell.class972_0.Value)
+			if ((bool)cell.cellValue.Value)
 			{
 				this.ExtraBytes[offset] = 1;
 			}

@@ -20,7 +20,7 @@ namespace BiffRecords
 		{
 			this.ExtraBytes = new byte[9];
 			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, true, cell, styles);
-			this.ExtraBytes[offset] = (byte)cell.class972_0.Value;
+			this.ExtraBytes[offset] = (byte)cell.cellValue.Value;
 		}
 	}
 }

@@ -22,8 +22,8 @@ namespace BiffRecords
 			this.Code = withColumn ? 5 : 16;
 			this.ExtraBytes = new byte[withColumn ? 16 : 12];
 			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);
-			object value = cell.class972_0.Value;
-			double number = (cell.class972_0.Type == CellValueType2.Integer) ? CompactNumber.ToDouble((int)value) : Convert.ToDouble(value);
+			object value = cell.cellValue.Value;
+			double number = (cell.cellValue.Type == CellValueType2.Integer) ? CompactNumber.ToDouble((int)value) : Convert.ToDouble(value);
 			Array.Copy(BitConverter.GetBytes(number), 0, this.ExtraBytes, offset, 8);
 		}
 	}

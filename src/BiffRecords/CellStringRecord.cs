@@ -20,7 +20,7 @@ namespace BiffRecords
 		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
 		{
 			this.Code = withColumn ? 6 : 17;
-			object value = cell.class972_0.Value;
+			object value = cell.cellValue.Value;
 			string text = (value is TextValue) ? ((TextValue)value).Text : Convert.ToString(value);
 			this.ExtraBytes = new byte[(withColumn ? 8 : 4) + 4 + text.Length * 2];
 			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, withColumn, cell, styles);

@@ -19,7 +19,7 @@ namespace BiffRecords
 
 		internal void method_1(Cell cell, Hashtable styles)
 		{
-			CellFormula formula = cell.class972_0.Value as CellFormula;
+			CellFormula formula = cell.cellValue.Value as CellFormula;
 			CellValueType2 type = (formula == null) ? CellValueType2.Number : formula.ValueType;
 			object value = (formula == null) ? null : formula.Value;
 			byte[] tokens = cell.GetFormulaTokens();

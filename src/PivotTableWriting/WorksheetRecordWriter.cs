@@ -880,7 +880,7 @@ internal class WorksheetRecordWriter
 			// Records that can omit their column rely on this flag; it is set for the first cell
 			// of a row and after any skipped column.
 			notAdjacent = previous == null || !(previous.Column + 1 == cell.Column);
-			switch (cell.class972_0.Type)
+			switch (cell.cellValue.Type)
 			{
 			case CellValueType2.Blank:
 			{

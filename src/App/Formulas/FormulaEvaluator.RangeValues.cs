@@ -170,7 +170,7 @@ internal partial class FormulaEvaluator
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
 				// A cell whose Type is const_0 is treated the same as a missing cell and gives
 				// null.
-				if (blankCell == null || blankCell.class972_0.Type == CellValueType2.const_0)
+				if (blankCell == null || blankCell.cellValue.Type == CellValueType2.const_0)
 				{
 					return null;
 				}
@@ -184,7 +184,7 @@ internal partial class FormulaEvaluator
 			}
 			Cell otherCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
 			ApplyRangeShift(callerCell, sheet.Index, row, column);
-			if (otherCell == null || otherCell.class972_0.Type == CellValueType2.const_0)
+			if (otherCell == null || otherCell.cellValue.Type == CellValueType2.const_0)
 			{
 				return null;
 			}
@@ -535,7 +535,7 @@ internal partial class FormulaEvaluator
 		// calculation chain in this mode.
 		if (calculationMode == CalculationMode.const_0 && createCalcChain && callerCell != null)
 		{
-			callerCell.cells_0.class977_0.Listener.RegisterRange(((CellFormula)callerCell.class972_0.Value).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
+			callerCell.cells_0.class977_0.Listener.RegisterRange(((CellFormula)callerCell.cellValue.Value).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 		}
 		if (node.GetParent() == null)
 		{

@@ -71,7 +71,7 @@ namespace App.Layout
 				return false;
 			}
 			cell.int_0 = index;
-			cell.class972_0 = row_0.rowData.ReadCell(index, cell.class972_0, 7);
+			cell.cellValue = row_0.rowData.ReadCell(index, cell.cellValue, 7);
 			return true;
 		}
 

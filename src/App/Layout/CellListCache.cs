@@ -56,7 +56,7 @@ namespace App.Layout
 			if (head.cell.Column == num)
 			{
 				head.cell.int_0 = index;
-				head.cell.class972_0 = row_0.class6_0.ReadCell(index, head.cell.class972_0, 7);
+				head.cell.cellValue = row_0.class6_0.ReadCell(index, head.cell.cellValue, 7);
 				return head.cell;
 			}
 			CellNode previous = head;
@@ -72,7 +72,7 @@ namespace App.Layout
 					node.next = head;
 					head = node;
 					head.cell.int_0 = index;
-					head.cell.class972_0 = row_0.class6_0.ReadCell(index, head.cell.class972_0, 7);
+					head.cell.cellValue = row_0.class6_0.ReadCell(index, head.cell.cellValue, 7);
 					return head.cell;
 				}
 				if (count >= capacity)

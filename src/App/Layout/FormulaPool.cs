@@ -904,7 +904,7 @@ namespace App.Layout {
                 Cells cells = this.sheets[CellFormula.GetKeyRow(key)].Cells;
                 CellFormula formula = cells.class977_0[CellFormula.GetKeyColumn(key)];
                 Cell item = cells.CheckCell(formula.Row, formula.Column);
-                if ((item != null) && (item.class972_0.Value == (object) formula)) {
+                if ((item != null) && (item.cellValue.Value == (object) formula)) {
                     this.collected.Add(item);
                     return;
                 }

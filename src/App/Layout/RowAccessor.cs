@@ -34,7 +34,7 @@ namespace App.Layout
             if (cell != null)
             {
                 cell.UpdateValue();
-                return cell.class972_0;
+                return cell.cellValue;
             }
 
             int index = row.cellCollection.IndexOfColumn(value.Column);

@@ -1000,7 +1000,7 @@ namespace App.Layout
 				if (cell != null)
 				{
 					cell.UpdateValue();
-					return cell.class972_0;
+					return cell.cellValue;
 				}
 				int num = row.cellCollection.IndexOfColumn(cellValue.Column);
 				if (num >= 0)

@@ -42,7 +42,7 @@ namespace App.Layout
 			// index.
 			if (cell != null && cell.Column == value.Column)
 			{
-				cell.class972_0 = value;
+				cell.cellValue = value;
 				cell.int_0 = index;
 			}
 			else

@@ -134,8 +134,8 @@ namespace App.Records
 			{
 				foreach (Cell cell in sheets[i].Cells.EnumerateCells())
 				{
-					RichTextString rich = cell.class972_0.Value as RichTextString;
-					if (cell.class972_0.Type != CellValueType2.String || rich == null || rich.GetCharacterList() == null || rich.GetCharacterList().Count == 0)
+					RichTextString rich = cell.cellValue.Value as RichTextString;
+					if (cell.cellValue.Type != CellValueType2.String || rich == null || rich.GetCharacterList() == null || rich.GetCharacterList().Count == 0)
 					{
 						continue;
 					}
@@ -310,7 +310,7 @@ namespace App.Records
 				writer.WriteAttributeString("s", StringIdResolver.smethod_75(cell.GetStyleIndex()));
 			}
 			string value = null;
-			object raw = formula == null ? cell.class972_0.Value : cell.Value;
+			object raw = formula == null ? cell.cellValue.Value : cell.Value;
 			switch (cell.Type)
 			{
 			case CellValueType.IsString:

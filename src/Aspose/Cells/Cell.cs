@@ -28,7 +28,7 @@ namespace Aspose.Cells
 		/// The stored value: its type (CellValueType2), data and style index. Dates are numbers
 		/// shown through a date format, as the file formats keep them.
 		/// </summary>
-		internal CellValue class972_0 = new CellValue();
+		internal CellValue cellValue = new CellValue();
 
 		internal Cell(Row row, int index)
 			: this(row, index, row.rowData.ReadCell(index, new CellValue(), 7), true)
@@ -44,7 +44,7 @@ namespace Aspose.Cells
 			this.cells_0 = row.cells;
 			this.row = row;
 			this.int_0 = index;
-			this.class972_0 = owned ? value : new CellValue(value);
+			this.cellValue = owned ? value : new CellValue(value);
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal CellFormula GetCellFormula()
 		{
-			return this.class972_0.Type == CellValueType2.Formula ? (CellFormula)this.class972_0.Value : null;
+			return this.cellValue.Type == CellValueType2.Formula ? (CellFormula)this.cellValue.Value : null;
 		}
 
 		/// <summary>
@@ -85,7 +85,7 @@ namespace Aspose.Cells
 			CellFormula formula = this.GetCellFormula();
 			if (formula == null)
 			{
-				return this.class972_0;
+				return this.cellValue;
 			}
 			CellValue result = new CellValue();
 			result.Type = formula.ValueType;
@@ -98,8 +98,8 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void UpdateValue()
 		{
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
-			this.class972_0 = this.row.rowData.ReadCell(this.int_0, this.class972_0, 7);
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.cellValue = this.row.rowData.ReadCell(this.int_0, this.cellValue, 7);
 		}
 
 		/// <summary>
@@ -108,9 +108,9 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void StoreValue()
 		{
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
-			this.class972_0.StyleIndex = this.row.rowData.ReadCell(this.int_0, new CellValue(), 2).StyleIndex;
-			this.row.rowData.WriteCell(this.int_0, this.class972_0, 7);
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.cellValue.StyleIndex = this.row.rowData.ReadCell(this.int_0, new CellValue(), 2).StyleIndex;
+			this.row.rowData.WriteCell(this.int_0, this.cellValue, 7);
 		}
 
 		/// <summary>
@@ -141,7 +141,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.class972_0.Column;
+				return this.cellValue.Column;
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace Aspose.Cells
 			{
 				this.SetStyleIndex(styles.IndexOf(new Style(this.cells_0.GetWorksheets())));
 			}
-			styles[this.class972_0.StyleIndex].Copy(style);
+			styles[this.cellValue.StyleIndex].Copy(style);
 		}
 
 		/// <summary>
@@ -334,9 +334,9 @@ namespace Aspose.Cells
 		/// </summary>
 		internal virtual void SetStyleIndex(int styleIndex)
 		{
-			this.class972_0.StyleIndex = styleIndex;
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.class972_0.Column);
-			this.row.rowData.WriteCell(this.int_0, this.class972_0, 2);
+			this.cellValue.StyleIndex = styleIndex;
+			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.row.rowData.WriteCell(this.int_0, this.cellValue, 2);
 		}
 
 		/// <summary>
@@ -405,8 +405,8 @@ namespace Aspose.Cells
 		{
 			this.ResetValue();
 			this.cells_0.class977_0.Add(formula);
-			this.class972_0.Type = CellValueType2.Formula;
-			this.class972_0.Value = formula;
+			this.cellValue.Type = CellValueType2.Formula;
+			this.cellValue.Value = formula;
 			this.ResetState();
 		}
 
@@ -560,7 +560,7 @@ namespace Aspose.Cells
 			else
 			{
 				this.ResetValue();
-				this.class972_0.TrySetValue(value, false);
+				this.cellValue.TrySetValue(value, false);
 				this.ResetState();
 				if (isDate)
 				{
@@ -578,7 +578,7 @@ namespace Aspose.Cells
 			if (!this.IsDateFormatted())
 			{
 				Style style = this.GetStyle();
-				style.Number = (double)this.class972_0.Value % 1 == 0 ? 14 : 22;
+				style.Number = (double)this.cellValue.Value % 1 == 0 ? 14 : 22;
 				this.SetStyle(style);
 			}
 		}
@@ -604,8 +604,8 @@ namespace Aspose.Cells
 		internal virtual void SetRawValue(CellValueType2 valueType, object value, bool flag)
 		{
 			this.ResetValue();
-			this.class972_0.Type = valueType;
-			this.class972_0.Value = value;
+			this.cellValue.Type = valueType;
+			this.cellValue.Value = value;
 			this.ResetState();
 			if (flag)
 			{
@@ -624,13 +624,13 @@ namespace Aspose.Cells
 		/// </summary>
 		internal virtual void ResetValue()
 		{
-			if (this.class972_0.Type == CellValueType2.Formula)
+			if (this.cellValue.Type == CellValueType2.Formula)
 			{
-				this.cells_0.class977_0.RemoveAt(((CellFormula)this.class972_0.Value).Index);
+				this.cells_0.class977_0.RemoveAt(((CellFormula)this.cellValue.Value).Index);
 			}
-			if (this.class972_0.Type == CellValueType2.String)
+			if (this.cellValue.Type == CellValueType2.String)
 			{
-				TextValue entry = (TextValue)this.class972_0.Value;
+				TextValue entry = (TextValue)this.cellValue.Value;
 				if (entry.Index >= 0 && this.cells_0.GetWorksheets().class1755_0.GetByIndex(entry.Index) == entry)
 				{
 					this.cells_0.GetWorksheets().class1755_0.ReleaseEntry(entry);
@@ -643,9 +643,9 @@ namespace Aspose.Cells
 		/// </summary>
 		internal string GetStringText()
 		{
-			if (this.class972_0.Type == CellValueType2.String)
+			if (this.cellValue.Type == CellValueType2.String)
 			{
-				return ((TextValue)this.class972_0.Value).Text;
+				return ((TextValue)this.cellValue.Value).Text;
 			}
 			return "";
 		}
@@ -688,7 +688,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal int GetStyleIndex()
 		{
-			return this.HasOwnStyle() ? this.class972_0.StyleIndex : 15;
+			return this.HasOwnStyle() ? this.cellValue.StyleIndex : 15;
 		}
 
 		/// <summary>
@@ -697,7 +697,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal bool HasOwnStyle()
 		{
-			return this.class972_0.StyleIndex > 15;
+			return this.cellValue.StyleIndex > 15;
 		}
 
 		/// <summary>
@@ -723,7 +723,7 @@ namespace Aspose.Cells
 		public FontSetting Characters(int startIndex, int length)
 		{
 			string text = this.GetStringText();
-			if (this.class972_0.Type != CellValueType2.String || startIndex < 0 || length < 1 || startIndex + length > text.Length)
+			if (this.cellValue.Type != CellValueType2.String || startIndex < 0 || length < 1 || startIndex + length > text.Length)
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid characters of cell " + this.Name + ": start " + startIndex + ", length " + length);
 			}
@@ -761,11 +761,11 @@ namespace Aspose.Cells
 		/// </summary>
 		public FontSetting[] GetCharacters()
 		{
-			if (this.class972_0.Type != CellValueType2.String || !((TextValue)this.class972_0.Value).IsRichText)
+			if (this.cellValue.Type != CellValueType2.String || !((TextValue)this.cellValue.Value).IsRichText)
 			{
 				return null;
 			}
-			ArrayList runs = ((RichTextString)this.class972_0.Value).GetCharacters(this.cells_0.GetWorksheets(), this);
+			ArrayList runs = ((RichTextString)this.cellValue.Value).GetCharacters(this.cells_0.GetWorksheets(), this);
 			if (runs == null)
 			{
 				return null;
@@ -778,7 +778,7 @@ namespace Aspose.Cells
 		/// </summary>
 		private RichTextString GetRichText()
 		{
-			TextValue entry = (TextValue)this.class972_0.Value;
+			TextValue entry = (TextValue)this.cellValue.Value;
 			if (entry.IsRichText)
 			{
 				return (RichTextString)entry;
@@ -942,8 +942,8 @@ namespace Aspose.Cells
 		internal object method_54()
 		{
 			CellFormula formula = this.method_12();
-			App.Layout.CellValueType2 type = formula == null ? this.class972_0.Type : formula.ValueType;
-			object value = formula == null ? this.class972_0.Value : formula.Value;
+			App.Layout.CellValueType2 type = formula == null ? this.cellValue.Type : formula.ValueType;
+			object value = formula == null ? this.cellValue.Value : formula.Value;
 			switch (type)
 			{
 				case App.Layout.CellValueType2.Number:

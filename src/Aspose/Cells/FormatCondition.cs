@@ -333,7 +333,7 @@ namespace Aspose.Cells
 					number = Convert.ToDouble(cell.Value, CultureInfo.InvariantCulture);
 					return true;
 				case CellValueType.IsDateTime:
-					number = (double)cell.class972_0.Value;
+					number = (double)cell.cellValue.Value;
 					return true;
 			}
 			return false;

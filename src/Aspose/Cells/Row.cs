@@ -126,7 +126,7 @@ namespace Aspose.Cells
 			{
 				return App.Layout.CellValueType2.Blank;
 			}
-			return cell.GetFormulaTokens() != null ? App.Layout.CellValueType2.Formula : cell.class972_0.Type;
+			return cell.GetFormulaTokens() != null ? App.Layout.CellValueType2.Formula : cell.cellValue.Type;
 		}
 
 		/// <summary>

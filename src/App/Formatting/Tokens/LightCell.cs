@@ -22,26 +22,26 @@ namespace App.Formatting.Tokens
 
 		internal override void SetStringValue(string value)
 		{
-			class972_0.Type = CellValueType2.Text2;
+			cellValue.Type = CellValueType2.Text2;
 			TextValue textValue = new TextValue(value, 1);
 			textValue.Index = -1;
-			class972_0.Value = textValue;
+			cellValue.Value = textValue;
 		}
 
 		internal override void SetRawValue(CellValueType2 valueType, object value, bool flag)
 		{
-			class972_0.Type = valueType;
-			class972_0.Value = value;
+			cellValue.Type = valueType;
+			cellValue.Value = value;
 		}
 
 		internal override void SetStyleIndex(int styleIndex)
 		{
-			class972_0.StyleIndex = styleIndex;
+			cellValue.StyleIndex = styleIndex;
 		}
 
 		internal void ApplyStyleIndex(int styleIndex)
 		{
-			class972_0.StyleIndex = styleIndex;
+			cellValue.StyleIndex = styleIndex;
 		}
 
 		/// <summary>
@@ -55,23 +55,23 @@ namespace App.Formatting.Tokens
 				SetStyleIndex(-1);
 				return;
 			}
-			class972_0.StyleIndex = lightCellsWriter.method_2(style);
+			cellValue.StyleIndex = lightCellsWriter.method_2(style);
 		}
 
 		/// <summary>
 		/// Lookup order is the cell's own index, then the row's; when the row yields 15, cells_0 is
-		/// consulted for class972_0.Column, and 15 is kept if that lookup is negative.
+		/// consulted for cellValue.Column, and 15 is kept if that lookup is negative.
 		/// </summary>
 		public override Style GetStyle()
 		{
 			Style style = new Style(lightCellsWriter.worksheetCollection_0);
-			int num = class972_0.StyleIndex;
+			int num = cellValue.StyleIndex;
 			if (num < 0)
 			{
 				num = Aspose.Cells.Row.GetStyleIndex(row_0.class6_0);
 				if (num == 15)
 				{
-					num = cells_0.GetColumnStyleIndex(class972_0.Column);
+					num = cells_0.GetColumnStyleIndex(cellValue.Column);
 					if (num < 0)
 					{
 						num = 15;
@@ -89,14 +89,14 @@ namespace App.Formatting.Tokens
 
 		internal override void ClearValue()
 		{
-			class972_0.Type = CellValueType2.Blank;
-			class972_0.Value = null;
+			cellValue.Type = CellValueType2.Blank;
+			cellValue.Value = null;
 		}
 
 		internal override void SetFormula(CellFormula formula)
 		{
-			class972_0.Type = CellValueType2.Formula;
-			class972_0.Value = formula;
+			cellValue.Type = CellValueType2.Formula;
+			cellValue.Value = formula;
 		}
 
 		/// <summary>

@@ -49,7 +49,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is boolean value
-						if (cell.class972_0.Type == CellValueType2.Boolean 
+						if (cell.cellValue.Type == CellValueType2.Boolean 
 							&& cell.BoolValue == toReplace)
 						{
 							cell.PutValue(newValue);
@@ -78,7 +78,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is numeric value
-						if (cell.class972_0.IsNumeric() && cell.IntValue == toReplace)
+						if (cell.cellValue.IsNumeric() && cell.IntValue == toReplace)
 						{
 							num_replaced++;
 							cell.PutValue(newValue);
@@ -112,7 +112,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							String str = cell.GetStringText();
 
@@ -202,7 +202,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							// The typed-value overloads always compare exactly and case
 							// sensitively, ignoring the options.
@@ -236,7 +236,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							if (cell.GetStringText() == toReplace)
 							{
@@ -272,7 +272,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							if (cell.GetStringText() == toReplace)
 							{
@@ -355,7 +355,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							if (cell.GetStringText() == toReplace)
 							{
@@ -430,7 +430,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							if (cell.GetStringText() == toReplace)
 							{
@@ -515,7 +515,7 @@ namespace App.Formatting.Tokens
 						Cell cell = row.GetCellByIndex(k);
 
 						//check if it is string value
-						if (cell.class972_0.Type == CellValueType2.String)
+						if (cell.cellValue.Type == CellValueType2.String)
 						{
 							if (cell.GetStringText() == toReplace)
 							{
