@@ -40,7 +40,7 @@ namespace Formulas
 
 		public CellRangeIterator(CalcContext2 context, Cells cells, int firstRow, int firstColumn, int lastRow, int lastColumn) : base(context, cells.method_11())
 		{
-			rowAccessor = cells.Rows.interface9_0;
+			rowAccessor = cells.Rows.Accessor;
 			this.firstRow = firstRow;
 			this.firstColumn = firstColumn;
 			this.lastRow = lastRow;

@@ -218,7 +218,7 @@ namespace Formulas
 		public static IExpression GetCellNode(Cells cells, int row, int column, bool asReference, CalcContext2 context)
 		{
 			// A missing cell returns null, and that means blank.
-			CellValue cell = cells.Rows.interface9_0.GetCellAt(row, new CellValue(column), 4);
+			CellValue cell = cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
 			if (cell == null)
 				return null;
 			return ResolveCellNode(cells.method_11(), cell, asReference, context);

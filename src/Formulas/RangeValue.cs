@@ -189,7 +189,7 @@ namespace Formulas
         {
             if (key == null)
             {
-                CellValue cell = context.worksheet_0.Cells.Rows.interface9_0.GetCellAt(row, new CellValue(column), 4);
+                CellValue cell = context.worksheet_0.Cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
                 if (cell == null)
                 {
                     return null;
@@ -205,7 +205,7 @@ namespace Formulas
                         return RefErrorValue.Instance;
                     }
                     Aspose.Cells.Worksheet worksheet = context.Worksheets[key.Minor];
-                    CellValue cell = worksheet.Cells.Rows.interface9_0.GetCellAt(row, new CellValue(column), 4);
+                    CellValue cell = worksheet.Cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
                     if (cell == null)
                     {
                         return null;
@@ -480,7 +480,7 @@ namespace Formulas
                 {
                     return new SingleValueReference(FormulaOperations.GetCellNode(cells, area.StartRow, area.StartColumn, true, context), CalcResultType.Standard);
                 }
-                RowData row = cells.Rows.interface9_0.GetRecord(area.StartRow);
+                RowData row = cells.Rows.Accessor.GetRecord(area.StartRow);
                 if (row != null)
                 {
                     return new RowCellsView(context, cells.method_11(), row, area.StartColumn, area.EndColumn);

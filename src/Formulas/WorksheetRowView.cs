@@ -11,7 +11,7 @@ namespace Formulas
 	{
 		public WorksheetRowView(CalcContext2 context, Worksheet worksheet, int column, int firstRow, int lastRow) : base(context, worksheet)
 		{
-			this.rows = worksheet.Cells.Rows.interface9_0;
+			this.rows = worksheet.Cells.Rows.Accessor;
 			this.cellKey.Column = (short)column;
 			this.firstRow = firstRow;
 			this.lastRow = lastRow;

@@ -838,9 +838,9 @@ internal class WorksheetRecordWriter
 				Row row = rows.GetRowByIndex(rowIndex);
 				// A row with no cells still gets a row record, so its height and style are
 				// written.
-				if (row.class6_0.Count == 0)
+				if (row.RowData.Count == 0)
 				{
-					WriteEmptyRow(row.class6_0);
+					WriteEmptyRow(row.RowData);
 				}
 				else
 				{
@@ -860,7 +860,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteRow(Cells cells, Row row)
 	{
-		RowData rowData = row.class6_0;
+		RowData rowData = row.RowData;
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
 		Hashtable styles = context.cellFormats.hashtable_0;
 		// The row record carries the first and last column that hold data; an empty row is written

@@ -816,7 +816,7 @@ namespace App.Formulas
 					App.Formatting.Tokens.SheetArea area = (App.Formatting.Tokens.SheetArea)source;
 					int row = area.cellArea_0.StartRow + rowOffset;
 					int column = area.cellArea_0.StartColumn + columnOffset;
-					Aspose.Cells.Cell cell = this.Workbook.Worksheets[area.int_1].Cells.Rows.interface9_0.GetCell(row, column);
+					Aspose.Cells.Cell cell = this.Workbook.Worksheets[area.int_1].Cells.Rows.Accessor.GetCell(row, column);
 					if (cell == null)
 					{
 						return null;

@@ -259,11 +259,11 @@ internal partial class FormulaEvaluator
 				{
 					endRow = worksheet.Cells.MaxRow;
 				}
-				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 				while (rowEnumerator.MoveNext())
 				{
 					Row row = rowEnumerator.imethod_1();
-					ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
+					ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
 					if (cellEnumerator == null)
 					{
 						continue;
@@ -779,7 +779,7 @@ internal partial class FormulaEvaluator
 									// up. For example, 8.43 gives 8 and 8.5 gives 9.
 									return (double)(int)(Workbook.Worksheets[sheetIndex].Cells.GetColumnWidth(array4[1]) + 0.5);
 								}
-								targetCell = Workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.GetCell(array4[0], array4[1]);
+								targetCell = Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.GetCell(array4[0], array4[1]);
 							}
 						}
 					}

@@ -74,7 +74,7 @@ internal partial class FormulaEvaluator
 				break;
 			case "CONCATENATE":
 			{
-				Cell textCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+				Cell textCell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 				// The shift is applied before the null check, so it happens even when the cell
 				// does not exist.
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
@@ -94,7 +94,7 @@ internal partial class FormulaEvaluator
 			case "COUNT":
 			case "COUNTA":
 			{
-				Cell countCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+				Cell countCell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
 				if (countCell == null)
 				{
@@ -118,7 +118,7 @@ internal partial class FormulaEvaluator
 			case "IF":
 			case "OR":
 			{
-				Cell conditionCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+				Cell conditionCell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
 				if (conditionCell == null)
 				{
@@ -166,7 +166,7 @@ internal partial class FormulaEvaluator
 			}
 			case "ISBLANK":
 			{
-				Cell blankCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+				Cell blankCell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 				ApplyRangeShift(callerCell, sheet.Index, row, column);
 				// A cell whose Type is const_0 is treated the same as a missing cell and gives
 				// null.
@@ -182,7 +182,7 @@ internal partial class FormulaEvaluator
 				return blankValue;
 			}
 			}
-			Cell otherCell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+			Cell otherCell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 			ApplyRangeShift(callerCell, sheet.Index, row, column);
 			if (otherCell == null || otherCell.cellValue.Type == CellValueType2.const_0)
 			{
@@ -190,7 +190,7 @@ internal partial class FormulaEvaluator
 			}
 			return CalculateCell(otherCell);
 		}
-		Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+		Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 		ApplyRangeShift(callerCell, sheet.Index, row, column);
 		if (cell == null)
 		{
@@ -217,12 +217,12 @@ internal partial class FormulaEvaluator
 		{
 			array[i] = new double[endColumn - startColumn + 1];
 		}
-		IRowEnumerator rowEnumerator = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
 			Row row = rowEnumerator.imethod_1();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
 			// A row with no cells in the column span is one big gap.
 			if (cellEnumerator == null)
 			{
@@ -318,12 +318,12 @@ internal partial class FormulaEvaluator
 		{
 			array[i] = new double[endColumn - startColumn + 1];
 		}
-		IRowEnumerator rowEnumerator = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
 			Row row = rowEnumerator.imethod_1();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
 			if (cellEnumerator != null)
 			{
 				int cellColumn;
@@ -370,12 +370,12 @@ internal partial class FormulaEvaluator
 		{
 			array[i] = new double[endColumn - startColumn + 1];
 		}
-		IRowEnumerator rowEnumerator = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
 			Row row = rowEnumerator.imethod_1();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
 			if (cellEnumerator != null)
 			{
 				int cellColumn;
@@ -548,11 +548,11 @@ internal partial class FormulaEvaluator
 		{
 			double total = 0.0;
 			int count = 0;
-			IRowEnumerator sumRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator sumRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (sumRows.MoveNext())
 			{
 				row = sumRows.imethod_1();
-				ICellEnumerator sumCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator sumCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (sumCells == null)
 				{
 					continue;
@@ -640,11 +640,11 @@ internal partial class FormulaEvaluator
 			{
 				endRow = sheet.Cells.MaxRow;
 			}
-			IRowEnumerator countRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator countRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (countRows.MoveNext())
 			{
 				row = countRows.imethod_1();
-				ICellEnumerator countCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator countCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (countCells == null)
 				{
 					continue;
@@ -711,11 +711,11 @@ internal partial class FormulaEvaluator
 		case "MAXA":
 		case "MINA":
 		{
-			IRowEnumerator extremeRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator extremeRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (extremeRows.MoveNext())
 			{
 				row = extremeRows.imethod_1();
-				ICellEnumerator extremeCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator extremeCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (extremeCells == null)
 				{
 					continue;
@@ -763,11 +763,11 @@ internal partial class FormulaEvaluator
 		case "MAX":
 		case "MIN":
 		{
-			IRowEnumerator extremeRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator extremeRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (extremeRows.MoveNext())
 			{
 				row = extremeRows.imethod_1();
-				ICellEnumerator extremeCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator extremeCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (extremeCells == null)
 				{
 					continue;
@@ -830,11 +830,11 @@ internal partial class FormulaEvaluator
 		}
 		case "AND":
 		{
-			IRowEnumerator logicRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator logicRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (logicRows.MoveNext())
 			{
 				row = logicRows.imethod_1();
-				ICellEnumerator logicCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator logicCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (logicCells == null)
 				{
 					continue;
@@ -881,11 +881,11 @@ internal partial class FormulaEvaluator
 		}
 		case "OR":
 		{
-			IRowEnumerator logicRows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator logicRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (logicRows.MoveNext())
 			{
 				row = logicRows.imethod_1();
-				ICellEnumerator logicCells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator logicCells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (logicCells == null)
 				{
 					continue;

@@ -306,17 +306,17 @@ namespace App.Formulas
 			{
 				return;
 			}
-			IRowEnumerator rowEnumerator = arrayCell.row_0.rowCollection_0.interface9_0.GetRowEnumerator(cellArea.StartRow, cellArea.EndRow, relative);
+			IRowEnumerator rowEnumerator = arrayCell.row_0.rowCollection_0.Accessor.GetRowEnumerator(cellArea.StartRow, cellArea.EndRow, relative);
 			while (rowEnumerator.MoveNext())
 			{
 				Aspose.Cells.Row row = rowEnumerator.imethod_1();
-				ICellEnumerator columnEnumerator = row.class6_0.vmethod_10(cellArea.StartColumn, cellArea.EndColumn, relative);
+				ICellEnumerator columnEnumerator = row.RowData.vmethod_10(cellArea.StartColumn, cellArea.EndColumn, relative);
 				if (columnEnumerator != null)
 				{
 					int column;
 					while ((column = columnEnumerator.MoveNext()) >= 0)
 					{
-						if (row.class6_0.vmethod_25(column) == CellValueType2.const_5)
+						if (row.RowData.vmethod_25(column) == CellValueType2.const_5)
 						{
 							Aspose.Cells.Cell cell = new Aspose.Cells.Cell(row, column);
 							if (ArrayFormulaHelper.Equals(cell.method_35(), arrayCell.method_35()))
@@ -416,7 +416,7 @@ namespace App.Formulas
 							int row;
 							int column;
 							cell.cells_0.GetWorksheets().Formula.GetReference(cell.method_35(), out row, out column);
-							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.interface9_0.GetCell(row, column);
+							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.Accessor.GetCell(row, column);
 							if (anchorCell != null && anchorCell.method_55() == 0 && anchorCell.method_47() != null && !anchorCell.method_47().method_1() && anchorCell.method_47().method_3() == 0)
 							{
 								this.RecalcDependents(anchorCell, cell);

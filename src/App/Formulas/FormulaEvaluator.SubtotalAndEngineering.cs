@@ -449,7 +449,7 @@ namespace App.Formulas
 						}
 						else
 						{
-							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 							while (rowEnumerator.MoveNext())
 							{
 								Aspose.Cells.Row row = rowEnumerator.imethod_1();
@@ -458,7 +458,7 @@ namespace App.Formulas
 								// blank cells add nothing.
 								if (!skipHidden || !row.IsHidden)
 								{
-									ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, false);
+									ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
 									if (cellEnumerator != null)
 									{
 										int column;

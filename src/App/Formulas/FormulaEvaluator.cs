@@ -91,7 +91,7 @@ namespace App.Formulas {
         /// </summary>
         internal int GetMaxDataRow(int sheetIndex) {
             if (this.columnBuffer[sheetIndex] < 0) {
-                this.columnBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.MaxDataRow, 0);
+                this.columnBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.MaxDataRow, 0);
             }
             return this.columnBuffer[sheetIndex];
         }
@@ -102,7 +102,7 @@ namespace App.Formulas {
         /// </summary>
         internal int GetMaxRow(int sheetIndex) {
             if (this.rowBuffer[sheetIndex] < 0) {
-                this.rowBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.imethod_1(), 0);
+                this.rowBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.imethod_1(), 0);
             }
             return this.rowBuffer[sheetIndex];
         }
@@ -179,7 +179,7 @@ namespace App.Formulas {
                 // Row 0 is always allocated. Other rows without a stored Row stay null, and
                 // consumers such as EvaluateComparison treat a null row as all-empty cells.
                 values[0] = new object[columnCount];
-                IRowEnumerator rowEnumerator = this.Workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+                IRowEnumerator rowEnumerator = this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
                 Cell cell = null;
                 while (rowEnumerator.MoveNext()) {
                     Row row = (Row)rowEnumerator.imethod_1();
@@ -230,7 +230,7 @@ namespace App.Formulas {
                 int masterColumn;
                 this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out masterRow, out masterColumn);
                 if (masterRow != (int)cell.Row || masterColumn != (int)cell.Column) {
-                    Cell masterCell = cell.row_0.rowCollection_0.interface9_0.GetCell((int)masterRow, (int)masterColumn);
+                    Cell masterCell = cell.row_0.rowCollection_0.Accessor.GetCell((int)masterRow, (int)masterColumn);
                     if (masterCell == null) {
                         // A missing master cell yields #REF!. Evaluation never falls through to
                         // this cell's own node in that case.

@@ -645,7 +645,7 @@ namespace App.Formulas2
 										}
 										// GetCell can return null for an empty cell, and the
 										// helpers below receive that value.
-										targetCell = this.workbook.Worksheets[sheetIndex].Cells.Rows.interface9_0.GetCell(reference[0], reference[1]);
+										targetCell = this.workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.GetCell(reference[0], reference[1]);
 									}
 								}
 							}

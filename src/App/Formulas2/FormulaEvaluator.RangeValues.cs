@@ -139,7 +139,7 @@ namespace App.Formulas2
 						return area;
 					}
 					{
-						Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+						Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 						this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 						if (cell == null)
 						{
@@ -161,7 +161,7 @@ namespace App.Formulas2
 					return 1.0;
 				case "CONCATENATE":
 				{
-					Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+					Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 					this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 					if (cell == null)
 					{
@@ -174,7 +174,7 @@ namespace App.Formulas2
 				case "COUNT":
 				case "COUNTA":
 				{
-					Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+					Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 					this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 					if (cell == null)
 					{
@@ -211,7 +211,7 @@ namespace App.Formulas2
 						return area;
 					}
 					{
-						Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+						Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 						this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 						if (cell == null)
 						{
@@ -223,7 +223,7 @@ namespace App.Formulas2
 					return (double)(row + 1);
 				case "ISBLANK":
 				{
-					Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+					Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 					this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 					if (cell == null)
 					{
@@ -280,7 +280,7 @@ namespace App.Formulas2
 						return area;
 					}
 					{
-						Cell cell = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+						Cell cell = sheet.Cells.Rows.Accessor.GetCell(row, column);
 						this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 						if (cell == null)
 						{
@@ -296,7 +296,7 @@ namespace App.Formulas2
 			}
 			// Default path: read the cell and register it as a dependency before the blank checks,
 			// so an empty cell still triggers a recalculation when filled.
-			Cell referenced = sheet.Cells.Rows.interface9_0.GetCell(row, column);
+			Cell referenced = sheet.Cells.Rows.Accessor.GetCell(row, column);
 			this.RegisterCellRef(formulaCell, sheet.Index, row, column);
 			if (referenced == null)
 			{
@@ -343,14 +343,14 @@ namespace App.Formulas2
 			{
 				array[i] = new double[endColumn - startColumn + 1];
 			}
-			IRowEnumerator rows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator rows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (rows.MoveNext())
 			{
 				Row row = rows.imethod_1();
 				// Rows missing from the enumerator leave their pre-sized row of zeros, while a
 				// present row needs every column filled.
 				double[] values = array[row.Index - startRow];
-				ICellEnumerator cells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator cells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (cells == null)
 				{
 					return ErrorType.Value;
@@ -417,12 +417,12 @@ namespace App.Formulas2
 			{
 				array[i] = new double[endColumn - startColumn + 1];
 			}
-			IRowEnumerator rows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+			IRowEnumerator rows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (rows.MoveNext())
 			{
 				Row row = rows.imethod_1();
 				double[] values = array[row.Index - startRow];
-				ICellEnumerator cells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+				ICellEnumerator cells = row.RowData.vmethod_10(startColumn, endColumn, false);
 				if (cells != null)
 				{
 					int column;
@@ -673,11 +673,11 @@ namespace App.Formulas2
 			}
 			case "AND":
 			{
-				IRowEnumerator rows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+				IRowEnumerator rows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 				while (rows.MoveNext())
 				{
 					Row row = rows.imethod_1();
-					ICellEnumerator cells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+					ICellEnumerator cells = row.RowData.vmethod_10(startColumn, endColumn, false);
 					if (cells != null)
 					{
 						int column;
@@ -724,11 +724,11 @@ namespace App.Formulas2
 			}
 			case "OR":
 			{
-				IRowEnumerator rows = sheet.Cells.Rows.interface9_0.GetRowEnumerator(startRow, endRow, false);
+				IRowEnumerator rows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 				while (rows.MoveNext())
 				{
 					Row row = rows.imethod_1();
-					ICellEnumerator cells = row.class6_0.vmethod_10(startColumn, endColumn, false);
+					ICellEnumerator cells = row.RowData.vmethod_10(startColumn, endColumn, false);
 					if (cells != null)
 					{
 						int column;

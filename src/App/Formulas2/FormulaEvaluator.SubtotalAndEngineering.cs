@@ -323,7 +323,7 @@ namespace App.Formulas2
 							continue;
 						}
 						RowCollection rowCollection = worksheet.Cells.Rows;
-						IRowEnumerator rowEnumerator = rowCollection.interface9_0.GetRowEnumerator(startRow, endRow, isFull: false);
+						IRowEnumerator rowEnumerator = rowCollection.Accessor.GetRowEnumerator(startRow, endRow, isFull: false);
 						while (rowEnumerator.MoveNext())
 						{
 							Row row = rowEnumerator.imethod_1();
@@ -333,7 +333,7 @@ namespace App.Formulas2
 							{
 								continue;
 							}
-							ICellEnumerator cellEnumerator = row.class6_0.vmethod_10(startColumn, endColumn, arrayEntries: false);
+							ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, arrayEntries: false);
 							if (cellEnumerator == null)
 							{
 								continue;

@@ -52,11 +52,11 @@ namespace App.Layout
 				head.cell = new Cell(row_0, index);
 				return head.cell;
 			}
-			int num = row_0.class6_0.FindIndex(index);
+			int num = row_0.RowData.FindIndex(index);
 			if (head.cell.Column == num)
 			{
 				head.cell.int_0 = index;
-				head.cell.cellValue = row_0.class6_0.ReadCell(index, head.cell.cellValue, 7);
+				head.cell.cellValue = row_0.RowData.ReadCell(index, head.cell.cellValue, 7);
 				return head.cell;
 			}
 			CellNode previous = head;
@@ -72,7 +72,7 @@ namespace App.Layout
 					node.next = head;
 					head = node;
 					head.cell.int_0 = index;
-					head.cell.cellValue = row_0.class6_0.ReadCell(index, head.cell.cellValue, 7);
+					head.cell.cellValue = row_0.RowData.ReadCell(index, head.cell.cellValue, 7);
 					return head.cell;
 				}
 				if (count >= capacity)

@@ -87,7 +87,7 @@ namespace App.Layout
 			int num = Rows.rowStore.FindIndex(index);
 			if (head.row.Index == num)
 			{
-				head.row.class6_0.TruncateAt(index);
+				head.row.RowData.TruncateAt(index);
 				return head.row;
 			}
 			RowNode previous = head;
@@ -97,7 +97,7 @@ namespace App.Layout
 			{
 				if (node.row.Index == num)
 				{
-					node.row.class6_0.TruncateAt(index);
+					node.row.RowData.TruncateAt(index);
 					previous.next = node.next;
 					node.next = head;
 					head = node;
@@ -136,8 +136,8 @@ namespace App.Layout
 				head.row = row;
 				return row;
 			}
-			// This overload matches on class6_0.Capacity() rather than Index.
-			if (head.row.class6_0.Capacity() == index)
+			// This overload matches on RowData.Capacity() rather than Index.
+			if (head.row.RowData.Capacity() == index)
 			{
 				if (AttachRow(head.row, flag, secondFlag))
 				{
@@ -152,7 +152,7 @@ namespace App.Layout
 			int count = 2;
 			while (node != null)
 			{
-				if (node.row.class6_0.Capacity() == index)
+				if (node.row.RowData.Capacity() == index)
 				{
 					if (AttachRow(node.row, flag, secondFlag))
 					{

@@ -37,7 +37,7 @@ namespace App.Layout
 		public override Cell GetCell(int index)
 		{
 			CellValue value = new CellValue();
-			value = row_0.class6_0.ReadCell(index, value, 7);
+			value = row_0.RowData.ReadCell(index, value, 7);
 			// Same column: the Cell object is reused and refreshed with the newly read value and
 			// index.
 			if (cell != null && cell.Column == value.Column)

@@ -34,7 +34,7 @@ namespace App.Layout
 
 		public override Row GetRowAt(int index)
 		{
-			if (row != null && row.class6_0.Capacity() == index)
+			if (row != null && row.RowData.Capacity() == index)
 			{
 				return row;
 			}
@@ -46,9 +46,9 @@ namespace App.Layout
 			currentIndex = index;
 			// The cached row is reused only when its stored position matches the one looked up for
 			// this index.
-			if (row != null && row.class6_0.Capacity() == Rows.rowStore.FindIndex(index))
+			if (row != null && row.RowData.Capacity() == Rows.rowStore.FindIndex(index))
 			{
-				row.class6_0.TruncateAt(index);
+				row.RowData.TruncateAt(index);
 				return row;
 			}
 			// Replaces the cached row; the previous one is no longer held here.
@@ -58,7 +58,7 @@ namespace App.Layout
 
 		public override Row GetRow(int index, bool flag, bool secondFlag, bool thirdFlag)
 		{
-			if (row != null && row.class6_0.Capacity() == index)
+			if (row != null && row.RowData.Capacity() == index)
 			{
 				if (AttachRow(row, flag, secondFlag))
 				{

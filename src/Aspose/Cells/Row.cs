@@ -90,7 +90,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The row as the formula evaluator reads its cells (its cell store).
 		/// </summary>
-		internal App.Layout.RowData class6_0
+		internal App.Layout.RowData RowData
 		{
 			get
 			{

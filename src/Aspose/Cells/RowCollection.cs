@@ -78,7 +78,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The rows as the formula evaluator reads them.
 		/// </summary>
-		internal IRowAccessor interface9_0
+		internal IRowAccessor Accessor
 		{
 			get
 			{

@@ -588,7 +588,7 @@ namespace App.Formatting.Tokens
 			{
 				return this;
 			}
-			RowData rowData = cells.Rows.interface9_0.GetRecord(row);
+			RowData rowData = cells.Rows.Accessor.GetRecord(row);
 			if (rowData == null)
 			{
 				return null;
@@ -626,7 +626,7 @@ namespace App.Formatting.Tokens
 			{
 				CellValue cellValue = new CellValue();
 				cellValue.Column = (short)token.StartColumn;
-				cellValue = context.Cells.Rows.interface9_0.GetCellAt(token.StartRow, cellValue, 4);
+				cellValue = context.Cells.Rows.Accessor.GetCellAt(token.StartRow, cellValue, 4);
 				if (cellValue == null || cellValue.Type != CellValueType2.Formula)
 				{
 					this.SetFormulaType(2);

@@ -68,7 +68,7 @@ namespace App.Formatting.Tokens
 			int num = cellValue.StyleIndex;
 			if (num < 0)
 			{
-				num = Aspose.Cells.Row.GetStyleIndex(row_0.class6_0);
+				num = Aspose.Cells.Row.GetStyleIndex(row_0.RowData);
 				if (num == 15)
 				{
 					num = cells_0.GetColumnStyleIndex(cellValue.Column);

@@ -67,7 +67,7 @@ namespace App.Formatting.Tokens
 				CellFormat format = new CellFormat();
 				format.LoadFromRow(rowIndex, cells);
 				LightRow row = new LightRow(cells, cells.Rows, this);
-				row.class6_0.SetFormat(format, 15);
+				row.RowData.SetFormat(format, 15);
 				this.dataProvider.StartRow(row);
 				yield return row;
 				int lastColumn = -1;
