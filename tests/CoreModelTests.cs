@@ -60,7 +60,7 @@ namespace Cells.Tests
 			{
 				cells[i, 0].PutValue("same text");
 			}
-			App.Formatting.Tokens.SharedStringTable table = workbook.Worksheets.class1755_0;
+			App.Formatting.Tokens.SharedStringTable table = workbook.Worksheets.sharedStrings;
 			Assert.Equal(1, table.Count());
 			Assert.Equal(1000, table.GetByIndex(0).Offset);
 			cells["A1"].PutValue(5.0);

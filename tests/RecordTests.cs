@@ -350,7 +350,7 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 3, 0, 0, 0, 3, 0, 0, 0, 2, 0, 0, (byte)'r', (byte)'0' }, Sub(FindRecord(stream, 0xFC), 0, 13));
 			// Row 2 is 600 twips high; the streamed strings are not kept in the workbook.
 			Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0x58, 2 }, Sub(FindRecord(stream, 0x208), 0, 8));
-			Assert.Equal(1, workbook.Worksheets.class1755_0.Count());
+			Assert.Equal(1, workbook.Worksheets.sharedStrings.Count());
 			Assert.Equal("stored", workbook.Worksheets[0].Cells["D9"].Value);
 		}
 

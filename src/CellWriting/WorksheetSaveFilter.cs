@@ -119,7 +119,7 @@ namespace CellWriting
 			this.columnCount = lastColumn + 1;
 			if (this.compactStrings)
 			{
-				this.sharedStrings = workbook.Worksheets.class1755_0;
+				this.sharedStrings = workbook.Worksheets.sharedStrings;
 				// Even when the table has nothing to compact, a sheet that preserves strings will
 				// add new shared text, so counting must still run.
 				if (!this.sharedStrings.NeedsCompaction())
@@ -573,7 +573,7 @@ namespace CellWriting
 						{
 							// A formula cell loses its formula entry, since the cell now holds
 							// plain text.
-							this.cells.class977_0.RemoveAt(((CellFormula)plainValue.Value).Index);
+							this.cells.formulas.RemoveAt(((CellFormula)plainValue.Value).Index);
 						}
 						plainValue.Type = CellValueType2.SharedString;
 						plainValue.Value = stringValue;

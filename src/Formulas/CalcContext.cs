@@ -113,7 +113,7 @@ internal class CalcContext2
 		for (int i = 0; i < CellStackTop; i++)
 		{
 			long key = CellStack[i];
-			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.class977_0[CellFormula.GetKeyColumn(key)];
+			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.formulas[CellFormula.GetKeyColumn(key)];
 			if (formula.GetFormulaType() != 2)
 			{
 				if (kept != i)
@@ -363,7 +363,7 @@ internal class CalcContext2
 		for (int i = top - 1; i >= 0; i--)
 		{
 			long key = CellStack[i];
-			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.class977_0[CellFormula.GetKeyColumn(key)];
+			CellFormula formula = Worksheets[CellFormula.GetKeyRow(key)].Cells.formulas[CellFormula.GetKeyColumn(key)];
 			builder.Append(Worksheets[CellFormula.GetKeyRow(key)].Name).Append('!').Append(CellsHelper.CellIndexToName(formula.Row, formula.Column));
 			if (i > 0)
 			{

@@ -21,7 +21,7 @@ namespace App.Formulas
 			{
 				if (cell != null)
 				{
-					cell.cells_0.class977_0.Listener.RegisterCell(((CellFormula) cell.cellValue.Value).Index, first, second, third);
+					cell.cells_0.formulas.Listener.RegisterCell(((CellFormula) cell.cellValue.Value).Index, first, second, third);
 				}
 			}
 		}

@@ -605,7 +605,7 @@ namespace App.Formulas2
 			{
 				// The whole range is registered as a dependency for the automatic calculation
 				// chain, after normalizing the bounds.
-				formulaCell.cells_0.class977_0.Listener.method_1(((CellFormula)formulaCell.cellValue.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
+				formulaCell.cells_0.formulas.Listener.method_1(((CellFormula)formulaCell.cellValue.object_0).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 			}
 			if (node.GetParent() == null)
 			{
@@ -982,7 +982,7 @@ namespace App.Formulas2
 		{
 			if (this.calculationMode == CalculationMode.Automatic && this.createCalcChain && formulaCell != null)
 			{
-				formulaCell.cells_0.class977_0.Listener.method_0(((CellFormula)formulaCell.cellValue.object_0).Index, sheetIndex, row, column);
+				formulaCell.cells_0.formulas.Listener.method_0(((CellFormula)formulaCell.cellValue.object_0).Index, sheetIndex, row, column);
 			}
 		}
 	}

@@ -11,8 +11,8 @@ namespace App.Layout {
 
 		public BinaryValueWriter(Aspose.Cells.Cells cells, byte[] formulaData)
 		{
-			formulas = cells.class977_0;
-			sharedStrings = cells.GetWorksheets().class1755_0;
+			formulas = cells.formulas;
+			sharedStrings = cells.GetWorksheets().sharedStrings;
 			this.formulaData = formulaData;
 		}
 

@@ -44,7 +44,7 @@ namespace App.Layout {
             else {
                 // A reference to another sheet is filed under that sheet's pool, but the key still
                 // names this sheet, so visitors resolve it back to this formula.
-                this.formulaList.worksheet.method_2()[sheetIndex].Cells.class977_0.Listener.rowMap.Add(row, column, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
+                this.formulaList.worksheet.method_2()[sheetIndex].Cells.formulas.Listener.rowMap.Add(row, column, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
             }
             this.slots[formulaIndex].AddCellRef(Cell.smethod_17(sheetIndex, row, column));
         }
@@ -65,7 +65,7 @@ namespace App.Layout {
                 range = this.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(sheetIndex, formulaIndex));
             }
             else {
-                range = this.formulaList.worksheet.method_2()[sheetIndex].Cells.class977_0.Listener.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
+                range = this.formulaList.worksheet.method_2()[sheetIndex].Cells.formulas.Listener.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
             }
             // The slot stores the sheet index and first row, which RemoveRange needs to locate the
             // entry again on release.
@@ -157,7 +157,7 @@ namespace App.Layout {
                             pool.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
                         }
                         else {
-                            sheets[sheetIndex].Cells.class977_0.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
                         }
                     }
                 }
@@ -169,7 +169,7 @@ namespace App.Layout {
                         if (dependency.range.RemoveFormula(key)) {
                             // The dependency's row field holds the sheet index and firstColumn
                             // holds the first row, matching the constructor arguments.
-                            sheets[dependency.row].Cells.class977_0.Listener.rangeMap.RemoveRange(dependency.firstColumn, dependency.range);
+                            sheets[dependency.row].Cells.formulas.Listener.rangeMap.RemoveRange(dependency.firstColumn, dependency.range);
                         }
                     }
                 }
@@ -211,7 +211,7 @@ namespace App.Layout {
                             pool.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
                         }
                         else {
-                            sheets[sheetIndex].Cells.class977_0.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
                         }
                     }
                 }
@@ -219,7 +219,7 @@ namespace App.Layout {
                     for (int j = this.rangeCount - 1; j > -1; j += -1) {
                         RangeDependency dependency = this.rangeRefs[j];
                         if (dependency.range.RemoveFormula(key)) {
-                            sheets[dependency.row].Cells.class977_0.Listener.rangeMap.RemoveRange(dependency.firstColumn, dependency.range);
+                            sheets[dependency.row].Cells.formulas.Listener.rangeMap.RemoveRange(dependency.firstColumn, dependency.range);
                         }
                     }
                 }
@@ -876,10 +876,10 @@ namespace App.Layout {
             /// </summary>
             public void Visit(long key) {
                 Cells cells = this.sheets[CellFormula.GetKeyRow(key)].Cells;
-                CellFormula formula = cells.class977_0[CellFormula.GetKeyColumn(key)];
+                CellFormula formula = cells.formulas[CellFormula.GetKeyColumn(key)];
                 if (formula.GetFormulaType() == 2) {
                     formula.SetFormulaType(0);
-                    cells.class977_0.Listener.MarkDirty(formula.Row, formula.Column);
+                    cells.formulas.Listener.MarkDirty(formula.Row, formula.Column);
                 }
             }
         }
@@ -902,13 +902,13 @@ namespace App.Layout {
             /// </summary>
             public void Visit(long key) {
                 Cells cells = this.sheets[CellFormula.GetKeyRow(key)].Cells;
-                CellFormula formula = cells.class977_0[CellFormula.GetKeyColumn(key)];
+                CellFormula formula = cells.formulas[CellFormula.GetKeyColumn(key)];
                 Cell item = cells.CheckCell(formula.Row, formula.Column);
                 if ((item != null) && (item.cellValue.Value == (object) formula)) {
                     this.collected.Add(item);
                     return;
                 }
-                cells.class977_0.RemoveAt(formula.Index);
+                cells.formulas.RemoveAt(formula.Index);
             }
         }
 

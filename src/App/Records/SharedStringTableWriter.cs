@@ -28,7 +28,7 @@ namespace App.Records
 			{
 				writer.WriteAttributeString("xmlns", StringIdResolver.string_1);
 			}
-			SharedStringTable table = workbook.Worksheets.class1755_0;
+			SharedStringTable table = workbook.Worksheets.sharedStrings;
 			PendingSharedStrings pending = package.pendingStrings;
 			// The count attribute takes pending.uint_0 instead of the table's total length
 			// whenever pending entries exist.

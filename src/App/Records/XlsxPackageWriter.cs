@@ -129,7 +129,7 @@ namespace App.Records
 		private void PackRichText()
 		{
 			WorksheetCollection sheets = this.workbook.Worksheets;
-			SharedStringTable table = sheets.class1755_0;
+			SharedStringTable table = sheets.sharedStrings;
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				foreach (Cell cell in sheets[i].Cells.EnumerateCells())

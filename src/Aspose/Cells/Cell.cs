@@ -404,7 +404,7 @@ namespace Aspose.Cells
 		internal virtual void SetFormula(CellFormula formula)
 		{
 			this.ResetValue();
-			this.cells_0.class977_0.Add(formula);
+			this.cells_0.formulas.Add(formula);
 			this.cellValue.Type = CellValueType2.Formula;
 			this.cellValue.Value = formula;
 			this.ResetState();
@@ -594,7 +594,7 @@ namespace Aspose.Cells
 				this.ClearValue();
 				return;
 			}
-			TextValue entry = this.cells_0.GetWorksheets().class1755_0.GetOrAdd(value);
+			TextValue entry = this.cells_0.GetWorksheets().sharedStrings.GetOrAdd(value);
 			this.SetRawValue(CellValueType2.String, entry, false);
 		}
 
@@ -626,14 +626,14 @@ namespace Aspose.Cells
 		{
 			if (this.cellValue.Type == CellValueType2.Formula)
 			{
-				this.cells_0.class977_0.RemoveAt(((CellFormula)this.cellValue.Value).Index);
+				this.cells_0.formulas.RemoveAt(((CellFormula)this.cellValue.Value).Index);
 			}
 			if (this.cellValue.Type == CellValueType2.String)
 			{
 				TextValue entry = (TextValue)this.cellValue.Value;
-				if (entry.Index >= 0 && this.cells_0.GetWorksheets().class1755_0.GetByIndex(entry.Index) == entry)
+				if (entry.Index >= 0 && this.cells_0.GetWorksheets().sharedStrings.GetByIndex(entry.Index) == entry)
 				{
-					this.cells_0.GetWorksheets().class1755_0.ReleaseEntry(entry);
+					this.cells_0.GetWorksheets().sharedStrings.ReleaseEntry(entry);
 				}
 			}
 		}
@@ -784,7 +784,7 @@ namespace Aspose.Cells
 				return (RichTextString)entry;
 			}
 			RichTextString rich = new RichTextString(entry.Text, null, 1);
-			this.cells_0.GetWorksheets().class1755_0.AppendRichText(rich);
+			this.cells_0.GetWorksheets().sharedStrings.AppendRichText(rich);
 			this.SetRawValue(CellValueType2.String, rich, false);
 			return rich;
 		}

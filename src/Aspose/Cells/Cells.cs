@@ -27,13 +27,13 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The sheet's formulas, by the slot their cells hold.
 		/// </summary>
-		internal App.Formatting.Tokens.CellFormulaList class977_0;
+		internal App.Formatting.Tokens.CellFormulaList formulas;
 
 		internal Cells(Worksheet worksheet)
 		{
 			this.worksheet = worksheet;
-			this.class977_0 = new App.Formatting.Tokens.CellFormulaList(worksheet);
-			this.rows = new RowCollection(this, this.class977_0);
+			this.formulas = new App.Formatting.Tokens.CellFormulaList(worksheet);
+			this.rows = new RowCollection(this, this.formulas);
 			this.columns = new ColumnCollection();
 		}
 

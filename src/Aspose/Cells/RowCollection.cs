@@ -25,7 +25,7 @@ namespace Aspose.Cells
 		internal RowCollection(Cells cells, App.Formatting.Tokens.CellFormulaList formulas)
 		{
 			this.cells = cells;
-			App.Formatting.Tokens.SharedStringTable strings = cells.GetWorksheets().class1755_0;
+			App.Formatting.Tokens.SharedStringTable strings = cells.GetWorksheets().sharedStrings;
 			if (cells.GetWorkbook().Settings.MemorySetting == MemorySetting.MemoryPreference)
 			{
 				this.rowStore = new PackedRowStore(16, 16, 16, 16, strings, formulas);

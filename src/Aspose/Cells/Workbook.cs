@@ -442,7 +442,7 @@ namespace Aspose.Cells
 			}
 			for (int i = 0; i < this.worksheets.Count; i++)
 			{
-				CellFormulaList formulas = this.worksheets[i].Cells.class977_0;
+				CellFormulaList formulas = this.worksheets[i].Cells.formulas;
 				if (formulas.Listener == null)
 				{
 					formulas.Listener = new App.Layout.FormulaPool(formulas);
@@ -517,7 +517,7 @@ namespace Aspose.Cells
 		{
 			for (int i = 0; i < this.worksheets.Count; i++)
 			{
-				foreach (CellFormula formula in this.worksheets[i].Cells.class977_0.Formulas)
+				foreach (CellFormula formula in this.worksheets[i].Cells.formulas.Formulas)
 				{
 					if (formula != null)
 					{

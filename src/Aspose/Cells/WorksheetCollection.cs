@@ -24,7 +24,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The texts of the workbook's string cells, each kept once with its reference count.
 		/// </summary>
-		internal SharedStringTable class1755_0 = new SharedStringTable();
+		internal SharedStringTable sharedStrings = new SharedStringTable();
 
 		/// <summary>
 		/// The workbooks formulas refer to, by book index; entry 0 is this workbook.

@@ -69,7 +69,7 @@ namespace App.Formatting.Tokens
 			Worksheet[] array = this.worksheet.GetAllSheets();
 			foreach (Worksheet sheet in array)
 			{
-				sheet.Cells.class977_0.Listener = null;
+				sheet.Cells.formulas.Listener = null;
 			}
 		}
 

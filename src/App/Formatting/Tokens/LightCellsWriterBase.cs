@@ -53,7 +53,7 @@ namespace App.Formatting.Tokens
 		internal IEnumerable ReadRows(Cells cells)
 		{
 			this.worksheetCollection_0 = cells.GetWorksheets();
-			this.rowTable = new ArrayRowTable(1, 0, this.worksheetCollection_0.class1755_0, cells.class977_0);
+			this.rowTable = new ArrayRowTable(1, 0, this.worksheetCollection_0.sharedStrings, cells.formulas);
 			int lastRow = -1;
 			for (int rowIndex = this.dataProvider.NextRow(); rowIndex > -1; rowIndex = this.dataProvider.NextRow())
 			{
