@@ -145,7 +145,7 @@ namespace App.Formatting
 						int digits = start - digitsStart;
 						if (digits > 0)
 						{
-							this.AddToken(parts, buffer, inDatePart, inLiteral, new FractionToken(this.class1171_0, null, null, digits));
+							this.AddToken(parts, buffer, inDatePart, inLiteral, new FractionToken(this.formatContext, null, null, digits));
 							inDatePart = false;
 							inLiteral = false;
 							// One fractional digit rounds at 50 ms and two at 5 ms; three or more
@@ -207,13 +207,13 @@ namespace App.Formatting
 						start++;
 						// The width passed is the count of characters from after the unit letter
 						// through the closing bracket, so "[hh]" gives 2.
-						this.AddToken(parts, buffer, inDatePart, inLiteral, new ElapsedToken(this.class1171_0, null, null, unit, start - unitStart));
+						this.AddToken(parts, buffer, inDatePart, inLiteral, new ElapsedToken(this.formatContext, null, null, unit, start - unitStart));
 						inDatePart = false;
 						inLiteral = false;
 					}
 					else
 					{
-						start = this.class1171_0.method_3(format, start, end, buffer, false);
+						start = this.formatContext.method_3(format, start, end, buffer, false);
 					}
 					break;
 				}
@@ -230,7 +230,7 @@ namespace App.Formatting
 					// date buffer as normal text.
 					if (start - monthStart == 5)
 					{
-						this.AddToken(parts, buffer, inDatePart, inLiteral, new MonthNarrowToken(this.class1171_0, null, null));
+						this.AddToken(parts, buffer, inDatePart, inLiteral, new MonthNarrowToken(this.formatContext, null, null));
 						inDatePart = false;
 						inLiteral = false;
 						break;
@@ -277,14 +277,14 @@ namespace App.Formatting
 							DesignatorToken designator = null;
 							// When a culture id is set, that culture's AM and PM designators
 							// replace the letters written in the format.
-							if (this.class1171_0.method_2() != 0)
+							if (this.formatContext.method_2() != 0)
 							{
-								DateTimeFormatInfo dateTimeFormat = CultureProvider.smethod_5(this.class1171_0.method_2()).DateTimeFormat;
-								designator = new DesignatorToken(this.class1171_0, null, null, dateTimeFormat.AMDesignator, dateTimeFormat.PMDesignator);
+								DateTimeFormatInfo dateTimeFormat = CultureProvider.smethod_5(this.formatContext.method_2()).DateTimeFormat;
+								designator = new DesignatorToken(this.formatContext, null, null, dateTimeFormat.AMDesignator, dateTimeFormat.PMDesignator);
 							}
 							else
 							{
-								designator = new DesignatorToken(this.class1171_0, null, null, new string(format, start, 1), new string(format, start + 2, 1));
+								designator = new DesignatorToken(this.formatContext, null, null, new string(format, start, 1), new string(format, start + 2, 1));
 							}
 							this.AddToken(parts, buffer, inDatePart, inLiteral, designator);
 							inDatePart = false;
@@ -298,14 +298,14 @@ namespace App.Formatting
 						if ((next == 'M' || next == 'm') && format[start + 2] == '/' && start + 4 < end && (format[start + 3] == 'p' || format[start + 3] == 'P') && (format[start + 4] == 'm' || format[start + 4] == 'M'))
 						{
 							DesignatorToken designator2 = null;
-							if (this.class1171_0.method_2() != 0)
+							if (this.formatContext.method_2() != 0)
 							{
-								DateTimeFormatInfo dateTimeFormat2 = CultureProvider.smethod_5(this.class1171_0.method_2()).DateTimeFormat;
-								designator2 = new DesignatorToken(this.class1171_0, null, null, dateTimeFormat2.AMDesignator, dateTimeFormat2.PMDesignator);
+								DateTimeFormatInfo dateTimeFormat2 = CultureProvider.smethod_5(this.formatContext.method_2()).DateTimeFormat;
+								designator2 = new DesignatorToken(this.formatContext, null, null, dateTimeFormat2.AMDesignator, dateTimeFormat2.PMDesignator);
 							}
 							else
 							{
-								designator2 = new DesignatorToken(this.class1171_0, null, null, new string(format, start, 2), new string(format, start + 3, 2));
+								designator2 = new DesignatorToken(this.formatContext, null, null, new string(format, start, 2), new string(format, start + 3, 2));
 							}
 							this.AddToken(parts, buffer, inDatePart, inLiteral, designator2);
 							inDatePart = false;
@@ -325,7 +325,7 @@ namespace App.Formatting
 							// one; "aa" falls through to the default handling.
 							if (dayEnd - start > 2)
 							{
-								this.AddToken(parts, buffer, inDatePart, inLiteral, new DayNameToken(this.class1171_0, null, null, dayEnd - start > 3));
+								this.AddToken(parts, buffer, inDatePart, inLiteral, new DayNameToken(this.formatContext, null, null, dayEnd - start > 3));
 								inDatePart = false;
 								inLiteral = false;
 								start = dayEnd;
@@ -341,7 +341,7 @@ namespace App.Formatting
 					// five-character form; a lone '上' is kept as a literal.
 					if (start + 4 < end && format[start + 1] == WorkbookDefaults.MorningMarker[1] && format[start + 2] == '/' && format[start + 3] == WorkbookDefaults.AfternoonMarker[0] && format[start + 4] == WorkbookDefaults.AfternoonMarker[1])
 					{
-						this.AddToken(parts, buffer, inDatePart, inLiteral, new DesignatorToken(this.class1171_0, null, null, new string(format, start, 2), new string(format, start + 3, 2)));
+						this.AddToken(parts, buffer, inDatePart, inLiteral, new DesignatorToken(this.formatContext, null, null, new string(format, start, 2), new string(format, start + 3, 2)));
 						inDatePart = false;
 						inLiteral = false;
 						this.method_7(128, true);
@@ -410,7 +410,7 @@ namespace App.Formatting
 								text = new string(array);
 							}
 						}
-						this.tokens[i] = new HourToken(this.class1171_0, text, false);
+						this.tokens[i] = new HourToken(this.formatContext, text, false);
 						this.hasTimeField = true;
 					}
 					else
@@ -461,7 +461,7 @@ namespace App.Formatting
 
 		private void AddLiteral(ArrayList parts, StringBuilder buffer)
 		{
-			LiteralToken literal = new LiteralToken(this.class1171_0, buffer.ToString());
+			LiteralToken literal = new LiteralToken(this.formatContext, buffer.ToString());
 			buffer.Length = 0;
 			parts.Add(literal);
 		}

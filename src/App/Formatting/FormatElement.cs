@@ -17,7 +17,7 @@ namespace App.Formatting
 		/// </summary>
 		private const double MaxSerial = 2958466.0;
 
-		protected FormatContext class1171_0;
+		protected FormatContext formatContext;
 
 		protected FormatResult formatResult = new FormatResult();
 
@@ -31,7 +31,7 @@ namespace App.Formatting
 
 		internal FormatElement(FormatContext context, string format)
 		{
-			this.class1171_0 = context;
+			this.formatContext = context;
 			this.info = new FormatInfo(format);
 			if (format != null && format.Length > 0)
 			{
@@ -91,7 +91,7 @@ namespace App.Formatting
 
 		public FormatResult Format(FormatArgs args, TypeCode typeCode, object value)
 		{
-			bool date1904 = this.class1171_0.GetSettings().Date1904;
+			bool date1904 = this.formatContext.GetSettings().Date1904;
 			switch (typeCode)
 			{
 				case TypeCode.DateTime:
@@ -128,11 +128,11 @@ namespace App.Formatting
 		/// </summary>
 		protected CultureInfo GetCulture()
 		{
-			if (this.class1171_0.method_2() != 0)
+			if (this.formatContext.method_2() != 0)
 			{
-				return CultureProvider.smethod_5(this.class1171_0.method_2());
+				return CultureProvider.smethod_5(this.formatContext.method_2());
 			}
-			return this.class1171_0.GetSettings().CultureInfo;
+			return this.formatContext.GetSettings().CultureInfo;
 		}
 
 		/// <summary>

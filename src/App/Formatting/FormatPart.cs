@@ -63,15 +63,15 @@ namespace App.Formatting
 				case '#':
 				case '?':
 					builder.Append(c);
-					if (this.class1173_0.method_4() >= 0)
+					if (this.numberOptions.method_4() >= 0)
 					{
-						this.class1173_0.Decimals++;
+						this.numberOptions.Decimals++;
 					}
 					return start + 1;
 				case '.':
-					if (this.class1173_0.method_4() < 0)
+					if (this.numberOptions.method_4() < 0)
 					{
-						this.class1173_0.method_5(builder.Length);
+						this.numberOptions.method_5(builder.Length);
 						builder.Append('.');
 						return start + 1;
 					}
@@ -89,18 +89,18 @@ namespace App.Formatting
 					{
 						if (next < end && IsPlaceholder(chars[next]))
 						{
-							this.class1173_0.ThousandsSeparator = true;
+							this.numberOptions.ThousandsSeparator = true;
 						}
 						else
 						{
-							this.class1173_0.Scale /= Math.Pow(1000.0, next - start);
+							this.numberOptions.Scale /= Math.Pow(1000.0, next - start);
 						}
 						return next;
 					}
 					break;
 				}
 				case '%':
-					this.class1173_0.Scale *= 100.0;
+					this.numberOptions.Scale *= 100.0;
 					break;
 				case '"':
 				{
@@ -158,8 +158,8 @@ namespace App.Formatting
 		protected override void FormatNumber(double value)
 		{
 			NumberFormatInfo info = this.formatContext.GetSettings().CultureInfo.NumberFormat;
-			double shown = this.Scale(Math.Abs(value) * this.class1173_0.GetScale());
-			char[] digits = shown.ToString("F" + this.class1173_0.GetDecimals(), CultureInfo.InvariantCulture).ToCharArray();
+			double shown = this.Scale(Math.Abs(value) * this.numberOptions.GetScale());
+			char[] digits = shown.ToString("F" + this.numberOptions.GetDecimals(), CultureInfo.InvariantCulture).ToCharArray();
 			int[] starts = new int[] { 0, digits.Length };
 			int[] lengths = new int[] { digits.Length, 0 };
 			digits = this.FindSeparator(digits, starts, lengths);
@@ -235,7 +235,7 @@ namespace App.Formatting
 					if (s != ' ')
 					{
 						remaining--;
-						if (this.class1173_0.HasThousandsSeparator() && remaining > 0 && remaining % 3 == 0)
+						if (this.numberOptions.HasThousandsSeparator() && remaining > 0 && remaining % 3 == 0)
 						{
 							text.Append(groupSeparator);
 						}

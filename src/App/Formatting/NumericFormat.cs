@@ -9,7 +9,7 @@ namespace App.Formatting
 	/// </summary>
 	internal abstract class NumericFormat : DateTokenFallback
 	{
-		protected NumberOptions class1173_0 = new NumberOptions();
+		protected NumberOptions numberOptions = new NumberOptions();
 
 		internal NumericFormat(FormatContext context, string format) : base(context, format)
 		{
@@ -17,7 +17,7 @@ namespace App.Formatting
 
 		internal NumberOptions GetOptions()
 		{
-			return this.class1173_0;
+			return this.numberOptions;
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace App.Formatting
 
 		internal override double ResolveValue(double value)
 		{
-			double scale = this.class1173_0.GetScale();
+			double scale = this.numberOptions.GetScale();
 			double shown = this.Scale(Math.Abs(value) * scale) / scale;
 			return value < 0.0 ? -shown : shown;
 		}

@@ -29,18 +29,18 @@ namespace App.Formatting
 
 		protected override void ReadDigits(char[] chars, int start, int end, ParseOutput output)
 		{
-			this.class1173_0.method_5(-1);
+			this.numberOptions.method_5(-1);
 			while (start < end && !IsExponent(chars, start, end))
 			{
 				start = this.method_7(chars, start, end, output);
 			}
-			if (this.class1173_0.method_4() < 0)
+			if (this.numberOptions.method_4() < 0)
 			{
 				output.method_1(true, output.method_4().Length);
 			}
 			else
 			{
-				output.method_1(false, this.class1173_0.method_4() + 1);
+				output.method_1(false, this.numberOptions.method_4() + 1);
 			}
 			StringBuilder exponent = new StringBuilder();
 			StringBuilder rest = new StringBuilder();

@@ -15,7 +15,7 @@ namespace App.Formatting
 		{
 			if (value == 0.0)
 				return 0.0;
-			return RoundingHelper.RoundAwayFromZero(value, System.Math.Min(class1173_0.GetDecimals(), 15));
+			return RoundingHelper.RoundAwayFromZero(value, System.Math.Min(numberOptions.GetDecimals(), 15));
 		}
 		protected override char[] FindSeparator(char[] chars, int[] starts, int[] lengths)
 		{
@@ -32,19 +32,19 @@ namespace App.Formatting
 		}
 		protected override void ReadDigits(char[] chars, int start, int end, ParseOutput output)
 		{
-			this.class1173_0.method_5(-1);
+			this.numberOptions.method_5(-1);
 			while (start < end)
 			{
 				start = this.method_7(chars, start, end, output);
 			}
 			// A negative position means no separator was read, so the whole output length is
 			// taken; otherwise the length runs through the separator.
-			if (this.class1173_0.method_4() < 0)
+			if (this.numberOptions.method_4() < 0)
 			{
 				output.method_1(true, output.method_4().Length);
 				return;
 			}
-			output.method_1(false, this.class1173_0.method_4() + 1);
+			output.method_1(false, this.numberOptions.method_4() + 1);
 		}
 	}
 }
