@@ -11,7 +11,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal Button(ShapeCollection collection) : base(collection, MsoDrawingType.Button, collection)
 		{
-			this.class2176_0 = new RichTextCell(this);
+			this.richText = new RichTextCell(this);
 		}
 
 		internal void Copy(Button source, CopyOptions copyOptions)

@@ -17,7 +17,7 @@ namespace Aspose.Cells.Drawing
             : base(shapes, MsoDrawingType.Comment, shapes)
         {
             comment = ownerComment;
-            class2176_0 = new RichTextCell(this);
+            richText = new RichTextCell(this);
         }
 
         internal Comment method_94()

@@ -9,23 +9,23 @@ namespace Aspose.Cells.Drawing
     public class Label : Shape
     {
         /// <summary>
-        /// Also creates a RichTextCell in class2176_0, so a new label always has somewhere to hold
+        /// Also creates a RichTextCell in richText, so a new label always has somewhere to hold
         /// text.
         /// </summary>
         internal Label(ShapeCollection shapes)
             : base(shapes, MsoDrawingType.Label, shapes)
         {
-            class2176_0 = new RichTextCell(this);
+            richText = new RichTextCell(this);
         }
 
         internal void Copy(Label source, CopyOptions options)
         {
             base.Copy(source, options);
-            // The text is copied only when the source has a class2176_0; otherwise this label
+            // The text is copied only when the source has a richText; otherwise this label
             // keeps its own text.
-            if (source.class2176_0 != null)
+            if (source.richText != null)
             {
-                method_73().Copy(source.class2176_0);
+                method_73().Copy(source.richText);
             }
         }
     }

@@ -121,7 +121,7 @@ namespace Aspose.Cells.Drawing
 
 		internal GroupBox(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.GroupBox, collection)
 		{
-			this.class2176_0 = new RichTextCell(this);
+			this.richText = new RichTextCell(this);
 		}
 	}
 }

@@ -411,11 +411,11 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal RichTextCell method_73()
 		{
-			if (this.class2176_0 == null)
+			if (this.richText == null)
 			{
-				this.class2176_0 = new RichTextCell(this);
+				this.richText = new RichTextCell(this);
 			}
-			return this.class2176_0;
+			return this.richText;
 		}
 
 		/// <summary>
@@ -772,16 +772,16 @@ namespace Aspose.Cells.Drawing
 			this.RotationAngle = source.rotationAngle;
 			this.lineFormat.Copy(source.lineFormat);
 			this.textFrame.Copy(source.textFrame);
-			if (source.class2176_0 != null)
+			if (source.richText != null)
 			{
-				this.method_73().Copy(source.class2176_0);
+				this.method_73().Copy(source.richText);
 			}
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
 			this.linkedCell = source.linkedCell;
 		}
 
-		internal RichTextCell class2176_0;
+		internal RichTextCell richText;
 
 		/// <summary>
 		/// The preset's adjust guides or the custom paths; null for a plain shape.

@@ -11,7 +11,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal TextBox(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, MsoDrawingType.TextBox, collection)
 		{
-			this.class2176_0 = new RichTextCell(this);
+			this.richText = new RichTextCell(this);
 		}
 
 		internal void Copy(TextBox source, CopyOptions copyOptions)
