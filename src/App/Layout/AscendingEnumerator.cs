@@ -40,7 +40,7 @@ namespace App.Layout
 				this.Reset();
 				return;
 			}
-			int index = this.interface0_0.FindIndexFrom(value, this.lowIndex, this.highIndex);
+			int index = this.owner.FindIndexFrom(value, this.lowIndex, this.highIndex);
 			this.current = (index < 0 ? -index - 1 : index) - this.step;
 		}
 

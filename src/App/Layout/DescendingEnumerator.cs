@@ -41,7 +41,7 @@ namespace App.Layout
 				this.Reset();
 				return;
 			}
-			int index = this.interface0_0.FindIndexFrom(value, this.lowIndex, this.highIndex);
+			int index = this.owner.FindIndexFrom(value, this.lowIndex, this.highIndex);
 			// On a miss the insertion point lies one above the nearest lower entry.
 			this.current = index < 0 ? -index - 1 : index + this.step;
 		}

@@ -50,7 +50,7 @@ namespace App.Layout
 					// At the last row of a block, the cursor steps to slot 0 of the next block.
 					// Blocks hold different row counts, so the limit is read from each block's
 					// byte 0.
-					if (slot >= ((PackedRowStore)interface0_0).blocks[block][0])
+					if (slot >= ((PackedRowStore)owner).blocks[block][0])
 					{
 						block++;
 						slot = 0;
@@ -90,7 +90,7 @@ namespace App.Layout
 				}
 				else
 				{
-					int position = interface0_0.FindIndexFrom(value, lowIndex, highIndex);
+					int position = owner.FindIndexFrom(value, lowIndex, highIndex);
 					// A miss from FindIndexFrom comes back as -insertPos - 1, and this turns it
 					// back into the insertion position.
 					position = ((position >= 0) ? position : (-position - 1));
@@ -154,7 +154,7 @@ namespace App.Layout
 						block--;
 						// After crossing into the previous block, the cursor lands on that block's
 						// last row, found from byte 0.
-						slot = ((PackedRowStore)interface0_0).blocks[block][0] - 1;
+						slot = ((PackedRowStore)owner).blocks[block][0] - 1;
 					}
 					return (block << 5) | slot;
 				}
@@ -187,7 +187,7 @@ namespace App.Layout
 						Reset();
 						return;
 					}
-					int position = interface0_0.FindIndexFrom(value, lowIndex, highIndex);
+					int position = owner.FindIndexFrom(value, lowIndex, highIndex);
 					if (position < 0)
 					{
 						position = -position - 1;

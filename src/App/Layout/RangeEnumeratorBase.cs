@@ -7,7 +7,7 @@ namespace App.Layout
 	/// </summary>
 	internal abstract class RangeEnumeratorBase : ICellEnumerator
 	{
-		protected IndexRangeBase interface0_0;
+		protected IndexRangeBase owner;
 
 		protected int lowIndex;
 
@@ -19,7 +19,7 @@ namespace App.Layout
 
 		internal RangeEnumeratorBase(IndexRangeBase owner, int startValue, int startIndex, int endValue, int endIndex)
 		{
-			this.interface0_0 = owner;
+			this.owner = owner;
 			this.StartValue = startValue;
 			this.lowIndex = startIndex;
 			this.EndValue = endValue;
@@ -58,21 +58,21 @@ namespace App.Layout
 			this.EndValue = last;
 			if (first < 0)
 			{
-				this.lowIndex = this.interface0_0.FindEdge(-1, false);
+				this.lowIndex = this.owner.FindEdge(-1, false);
 			}
 			else
 			{
-				int index = this.interface0_0.LowerBound(first);
+				int index = this.owner.LowerBound(first);
 				this.lowIndex = index < 0 ? -index - 1 : index;
 			}
 			if (last < 0)
 			{
-				this.highIndex = this.interface0_0.FindEdge(-1, true);
+				this.highIndex = this.owner.FindEdge(-1, true);
 			}
 			else
 			{
-				int index = this.interface0_0.LowerBound(last);
-				this.highIndex = index < 0 ? this.interface0_0.FindEdge(-index - 1, true) : index;
+				int index = this.owner.LowerBound(last);
+				this.highIndex = index < 0 ? this.owner.FindEdge(-index - 1, true) : index;
 			}
 		}
 	}
