@@ -365,7 +365,7 @@ namespace Biff8Records
 			FormatCondition formatCondition = entry.formatCondition_0;
 			int num = 18;
 			num = 26;
-			if (entry.class2127_0 != null)
+			if (entry.formatExtension != null)
 			{
 				num += entry.method_2();
 			}
@@ -394,11 +394,11 @@ namespace Biff8Records
 				byte_0[num2] |= 2;
 			}
 			num2++;
-			if (entry.class2127_0 != null)
+			if (entry.formatExtension != null)
 			{
 				byte_0[num2] = 1;
 				num2++;
-				num2 = FormatConditionWriter.smethod_0(entry.class811_0, entry.class2127_0, byte_0, num2);
+				num2 = FormatConditionWriter.smethod_0(entry.differentialFormat, entry.formatExtension, byte_0, num2);
 			}
 			else
 			{
@@ -427,9 +427,9 @@ namespace Biff8Records
 		internal void SetConditionData(FormatConditionEntry entry)
 		{
 			FormatCondition formatCondition = entry.formatCondition_0;
-			// 6 header bytes plus class811_0, or 6 zero bytes in its place. Formula arrays lose
-			// their 2-byte prefix, so a 10-byte formula with no class811_0 gives 12 + 8 = 20.
-			int num = ((entry.class811_0 != null) ? (entry.class811_0.Length + 6) : 12);
+			// 6 header bytes plus differentialFormat, or 6 zero bytes in its place. Formula arrays lose
+			// their 2-byte prefix, so a 10-byte formula with no differentialFormat gives 12 + 8 = 20.
+			int num = ((entry.differentialFormat != null) ? (entry.differentialFormat.Length + 6) : 12);
 			int num2 = 0;
 			int num3 = 0;
 			FormatConditionType formatConditionType = formatCondition.Type;
@@ -477,10 +477,10 @@ namespace Biff8Records
 			Array.Copy(BitConverter.GetBytes((short)num2), 0, byte_0, num4, 2);
 			Array.Copy(BitConverter.GetBytes((short)num3), 0, byte_0, num4 + 2, 2);
 			num4 += 4;
-			if (entry.class811_0 != null)
+			if (entry.differentialFormat != null)
 			{
-				Array.Copy(entry.class811_0.Data, 0, byte_0, num4, entry.class811_0.Length);
-				num4 += entry.class811_0.Length;
+				Array.Copy(entry.differentialFormat.Data, 0, byte_0, num4, entry.differentialFormat.Length);
+				num4 += entry.differentialFormat.Length;
 			}
 			else
 			{

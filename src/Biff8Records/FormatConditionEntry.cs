@@ -22,13 +22,13 @@ namespace Biff8Records
 		/// <summary>
 		/// The rule's formatting (DXFN); null writes none.
 		/// </summary>
-		internal DifferentialFormat class811_0;
+		internal DifferentialFormat differentialFormat;
 
 		/// <summary>
 		/// The formatting past what the DXFN holds (XFExtNoFRT), which CFEx then carries with the
 		/// DXFN; null for none.
 		/// </summary>
-		internal byte[] class2127_0;
+		internal byte[] formatExtension;
 
 		/// <summary>
 		/// Formula bytes (length, then tokens) to write as an expression rule in place of the
@@ -41,7 +41,7 @@ namespace Biff8Records
 			formatCondition_0 = condition;
 			int_0 = index;
 			int_1 = id;
-			class811_0 = format;
+			differentialFormat = format;
 		}
 
 		/// <summary>
@@ -49,7 +49,7 @@ namespace Biff8Records
 		/// </summary>
 		internal int method_2()
 		{
-			return class811_0.Length + class2127_0.Length;
+			return differentialFormat.Length + formatExtension.Length;
 		}
 	}
 }
