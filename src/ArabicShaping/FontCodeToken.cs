@@ -165,7 +165,7 @@ namespace ArabicShaping
 			}
 			}
 			text = text.Substring(index + 1);
-			this.State.class1543_6 = this.State.class1543_0;
+			this.State.currentToken = this.State.lineBreakToken;
 			return ParseResult.const_0;
 		}
 	}

@@ -3,7 +3,7 @@ using App.Helpers;
 namespace ArabicShaping
 {
 	/// <summary>
-	/// Parse consumes what it handles from text and sets State.class1543_6.
+	/// Parse consumes what it handles from text and sets State.currentToken.
 	/// </summary>
 	internal abstract class HeaderFooterCode
 	{

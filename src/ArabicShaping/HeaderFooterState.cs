@@ -4,7 +4,7 @@ using Aspose.Cells;
 namespace ArabicShaping
 {
 	/// <summary>
-	/// Expands one header or footer text for one page: the handlers in class1543_0 to class1543_8
+	/// Expands one header or footer text for one page: the handlers in lineBreakToken to fontCodeToken
 	/// consume the text, and the runs they end land in three sections (left, centre, right), each a
 	/// list of lines of PageTextItem runs.
 	/// </summary>
@@ -17,14 +17,14 @@ namespace ArabicShaping
 			this.int_1 = pageCount;
 			this.float_2 = maxWidth;
 			this.font_0 = new Font(worksheet.Workbook.Worksheets, null, false);
-			this.class1543_0 = new LineBreakToken(this);
-			this.class1543_1 = new TextWrapToken(this);
-			this.class1543_2 = new LineResetToken(this);
-			this.class1543_4 = new SectionCodeToken(this);
-			this.class1543_3 = this.class1543_4;
-			this.class1543_5 = new SpecialCodeToken(this);
-			this.class1543_7 = new SectionBreakToken(this);
-			this.class1543_8 = new FontCodeToken(this);
+			this.lineBreakToken = new LineBreakToken(this);
+			this.textWrapToken = new TextWrapToken(this);
+			this.lineResetToken = new LineResetToken(this);
+			this.sectionCodeToken = new SectionCodeToken(this);
+			this.pictureToken = this.sectionCodeToken;
+			this.specialCodeToken = new SpecialCodeToken(this);
+			this.sectionBreakToken = new SectionBreakToken(this);
+			this.fontCodeToken = new FontCodeToken(this);
 			for (int i = 0; i < 3; i++)
 			{
 				this.arrayList_0[i] = new ArrayList();
@@ -37,12 +37,12 @@ namespace ArabicShaping
 		/// </summary>
 		internal void method_6(string text)
 		{
-			this.class1543_6 = this.class1543_0;
-			while (this.class1543_6.Parse(ref text) == ParseResult.const_0)
+			this.currentToken = this.lineBreakToken;
+			while (this.currentToken.Parse(ref text) == ParseResult.const_0)
 			{
 				if (text.Length == 0)
 				{
-					this.class1543_6 = this.class1543_0;
+					this.currentToken = this.lineBreakToken;
 				}
 			}
 			this.method_5();
@@ -132,22 +132,22 @@ namespace ArabicShaping
 
 		public ArrayList[] arrayList_0 = new ArrayList[3];
 
-		public HeaderFooterCode class1543_0;
+		public HeaderFooterCode lineBreakToken;
 
-		public HeaderFooterCode class1543_1;
+		public HeaderFooterCode textWrapToken;
 
-		public HeaderFooterCode class1543_2;
+		public HeaderFooterCode lineResetToken;
 
-		public HeaderFooterCode class1543_3;
+		public HeaderFooterCode pictureToken;
 
-		public HeaderFooterCode class1543_4;
+		public HeaderFooterCode sectionCodeToken;
 
-		public HeaderFooterCode class1543_5;
+		public HeaderFooterCode specialCodeToken;
 
-		public HeaderFooterCode class1543_6;
+		public HeaderFooterCode currentToken;
 
-		public HeaderFooterCode class1543_7;
+		public HeaderFooterCode sectionBreakToken;
 
-		public HeaderFooterCode class1543_8;
+		public HeaderFooterCode fontCodeToken;
 	}
 }

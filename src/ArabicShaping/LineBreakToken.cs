@@ -19,15 +19,15 @@ namespace ArabicShaping
 			}
 			if (text[0] == '&')
 			{
-				this.State.class1543_6 = this.State.class1543_5;
+				this.State.currentToken = this.State.specialCodeToken;
 			}
 			else if (text[0] == '\r' || text[0] == '\n')
 			{
-				this.State.class1543_6 = this.State.class1543_2;
+				this.State.currentToken = this.State.lineResetToken;
 			}
 			else
 			{
-				this.State.class1543_6 = this.State.class1543_1;
+				this.State.currentToken = this.State.textWrapToken;
 			}
 			return ParseResult.const_0;
 		}

@@ -19,7 +19,7 @@ namespace ArabicShaping
 				this.State.string_0 = "";
 				this.State.method_5();
 			}
-			this.State.class1543_6 = this.State.class1543_0;
+			this.State.currentToken = this.State.lineBreakToken;
 			return ParseResult.const_0;
 		}
 	}

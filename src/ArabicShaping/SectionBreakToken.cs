@@ -14,7 +14,7 @@ namespace ArabicShaping
 		{
 			text = text.Substring(2);
 			this.State.method_4();
-			this.State.class1543_6 = this.State.class1543_0;
+			this.State.currentToken = this.State.lineBreakToken;
 			return ParseResult.const_0;
 		}
 	}

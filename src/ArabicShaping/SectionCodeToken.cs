@@ -22,22 +22,22 @@ namespace ArabicShaping
 			{
 			case 'L':
 				this.State.int_2 = 0;
-				this.State.class1543_6 = this.State.class1543_7;
+				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'C':
 				this.State.int_2 = 1;
-				this.State.class1543_6 = this.State.class1543_7;
+				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'R':
 				this.State.int_2 = 2;
-				this.State.class1543_6 = this.State.class1543_7;
+				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'G':
 				text = text.Substring(2);
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			default:
-				this.State.class1543_6 = this.State.class1543_8;
+				this.State.currentToken = this.State.fontCodeToken;
 				break;
 			}
 			return ParseResult.const_0;

@@ -25,22 +25,22 @@ namespace ArabicShaping
 			{
 			case '&':
 				this.State.string_0 += "&";
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case ' ':
 			case '=':
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'A':
 				this.State.string_0 += this.State.worksheet_0.Name;
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'D':
 			{
 				// Date and time are read at parse time, so each run can differ.
 				DateTime now = DateTime.Now;
 				this.State.string_0 += this.State.worksheet_0.Workbook.Settings.GetCulture().Format(14, now).StringValue;
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			}
 			case 'F':
@@ -52,15 +52,15 @@ namespace ArabicShaping
 				catch
 				{
 				}
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
-			// Text is left whole so the handler in class1543_3 sees the full code.
+			// Text is left whole so the handler in pictureToken sees the full code.
 			case 'G':
-				this.State.class1543_6 = this.State.class1543_3;
+				this.State.currentToken = this.State.pictureToken;
 				return ParseResult.const_0;
 			case 'N':
 				this.State.string_0 += this.State.int_1.ToString();
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'P':
 			{
@@ -73,7 +73,7 @@ namespace ArabicShaping
 				{
 					this.State.string_0 += (pageNumber + offset).ToString();
 					this.State.string_0 += text[index].ToString();
-					this.State.class1543_6 = this.State.class1543_0;
+					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(index + 2);
 					return ParseResult.const_0;
 				}
@@ -96,7 +96,7 @@ namespace ArabicShaping
 					}
 				}
 				this.State.string_0 += (pageNumber + offset).ToString();
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				text = text.Substring(index);
 				return ParseResult.const_0;
 			}
@@ -104,7 +104,7 @@ namespace ArabicShaping
 			{
 				DateTime now = DateTime.Now;
 				this.State.string_0 += now.ToShortTimeString();
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			}
 			case 'Z':
@@ -115,11 +115,11 @@ namespace ArabicShaping
 				catch
 				{
 				}
-				this.State.class1543_6 = this.State.class1543_0;
+				this.State.currentToken = this.State.lineBreakToken;
 				break;
-			// Unknown codes are left unconsumed for the handler in class1543_4.
+			// Unknown codes are left unconsumed for the handler in sectionCodeToken.
 			default:
-				this.State.class1543_6 = this.State.class1543_4;
+				this.State.currentToken = this.State.sectionCodeToken;
 				return ParseResult.const_0;
 			}
 			// Every case that breaks here consumes exactly the '&' and the code letter.

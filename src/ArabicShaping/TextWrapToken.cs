@@ -16,14 +16,14 @@ namespace ArabicShaping
 				if (text[i] == '\r' || text[i] == '\n')
 				{
 					this.State.method_5();
-					this.State.class1543_6 = this.State.class1543_0;
+					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
 					return ParseResult.const_0;
 				}
 				if (text[i] == '&')
 				{
 					this.State.method_5();
-					this.State.class1543_6 = this.State.class1543_0;
+					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
 					return ParseResult.const_0;
 				}
@@ -33,7 +33,7 @@ namespace ArabicShaping
 				if ((text[i] == '-' || text[i] == ' ') && !(TextMeasure.smethod_16(this.State.string_0, this.State.font_0, this.State.double_0).Width <= this.State.float_2))
 				{
 					this.State.method_5();
-					this.State.class1543_6 = this.State.class1543_0;
+					this.State.currentToken = this.State.lineBreakToken;
 					text = "\n" + text.Substring(i + 1);
 					return ParseResult.const_0;
 				}
