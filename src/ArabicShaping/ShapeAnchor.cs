@@ -158,10 +158,10 @@ namespace ArabicShaping
 			if (this.GetShape().method_29().Workbook.method_23())
 			{
 				Geometry geometry = this.shape.geometry_0;
-				if (geometry != null && geometry.class616_0 != null && geometry.class616_0.Count >= 2)
+				if (geometry != null && geometry.adjustGuides != null && geometry.adjustGuides.Count >= 2)
 				{
 					ArrayList adjustValues = new ArrayList();
-					foreach (GeometryItem item in geometry.class616_0)
+					foreach (GeometryItem item in geometry.adjustGuides)
 					{
 						string formula = item.string_1.ToLower();
 						if (formula.StartsWith("val"))

@@ -4,11 +4,11 @@ namespace Markup
 {
 	/// <summary>
 	/// Root of a tree built by MarkupReader: its children are the top-level nodes of the markup.
-	/// interface29_0, when set, picks the text mode per element while the tree is built.
+	/// resolver, when set, picks the text mode per element while the tree is built.
 	/// </summary>
 	internal class DefaultTreeNode : Node
 	{
-		public INodeResolver interface29_0;
+		public INodeResolver resolver;
 
 		public DefaultTreeNode() : base(null, XmlNodeKind.const_0)
 		{
@@ -35,7 +35,7 @@ namespace Markup
 			reader.Root = this;
 			reader.SetRawTextMode(rawText);
 			reader.SetResolveCharRefs(resolveCharRefs);
-			reader.BuildTree(interface29_0, true);
+			reader.BuildTree(resolver, true);
 		}
 
 		public override void WriteBody(XmlWriter writer)

@@ -12,7 +12,7 @@ namespace Markup
 		public static DefaultTreeNode ParseWith(string text, INodeResolver filter, bool preserveWhitespace)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
-			document.interface29_0 = filter;
+			document.resolver = filter;
 			document.method_9(text, preserveWhitespace);
 			return document;
 		}
@@ -22,7 +22,7 @@ namespace Markup
 			DefaultTreeNode document = new DefaultTreeNode();
 			// The filter is assigned before method_8 runs, so it is already in place while the
 			// stream is read.
-			document.interface29_0 = filter;
+			document.resolver = filter;
 			document.method_8(stream, preserveWhitespace, false);
 			return document;
 		}

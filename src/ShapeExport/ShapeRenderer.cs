@@ -354,7 +354,7 @@ namespace ShapeExport
 					// Each child points back to this element and sets bool_4. Because of that,
 					// ToImage leaves its X/Y alone and only resets the outermost element to the
 					// origin.
-					childElement.class409_0 = element;
+					childElement.parent = element;
 					childElement.bool_4 = true;
 					if (child.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 					{
@@ -625,9 +625,9 @@ namespace ShapeExport
 				return;
 			}
 			Aspose.Cells.Drawing.Geometry geometry = shape.geometry_0;
-			if (geometry.class616_0 != null)
+			if (geometry.adjustGuides != null)
 			{
-				foreach (GeometryItem item in geometry.class616_0)
+				foreach (GeometryItem item in geometry.adjustGuides)
 				{
 					// Names are lowercased, so "Val" and "VAL" also match.
 					string name = item.string_1.ToLower();

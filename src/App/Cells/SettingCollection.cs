@@ -15,7 +15,7 @@ namespace App.CellTools
 			{
 				foreach (SettingItem item in base.InnerList)
 				{
-					if (item.enum248_0 == key)
+					if (item.key == key)
 					{
 						item.object_0 = value;
 						return;
@@ -23,7 +23,7 @@ namespace App.CellTools
 				}
 			}
 			SettingItem newItem = new SettingItem();
-			newItem.enum248_0 = key;
+			newItem.key = key;
 			newItem.object_0 = value;
 			base.InnerList.Add(newItem);
 		}
@@ -38,7 +38,7 @@ namespace App.CellTools
 			{
 				foreach (SettingItem item in base.InnerList)
 				{
-					if (item.enum248_0 == key)
+					if (item.key == key)
 					{
 						return item.object_0;
 					}
@@ -53,7 +53,7 @@ namespace App.CellTools
 			{
 				foreach (SettingItem item in base.InnerList)
 				{
-					if (item.enum248_0 == key)
+					if (item.key == key)
 					{
 						return item;
 					}
@@ -69,7 +69,7 @@ namespace App.CellTools
 		{
 			foreach (SettingItem item in source)
 			{
-				Set(item.enum248_0, item.object_0);
+				Set(item.key, item.object_0);
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace App.CellTools
 			}
 			foreach (SettingItem item in base.InnerList)
 			{
-				SettingItem match = other.Find(item.enum248_0);
+				SettingItem match = other.Find(item.key);
 				if (match == null || item.object_0 != match.object_0)
 				{
 					return false;

@@ -6,14 +6,14 @@ namespace App.Formulas
 {
 	/// <summary>
 	/// A cell of a circular reference under iteration: the cell (cell_0), its formula tree
-	/// (class2103_0), its value of the last pass (object_0), its place in registration order
+	/// (formulaNode), its value of the last pass (object_0), its place in registration order
 	/// (int_1), and int_0/bool_0 as the evaluator sets them on registration.
 	/// </summary>
 	internal class DependencyEntry
 	{
 		internal Cell cell_0;
 
-		internal FormulaNode class2103_0;
+		internal FormulaNode formulaNode;
 
 		internal object object_0;
 

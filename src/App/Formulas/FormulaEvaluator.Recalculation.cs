@@ -375,7 +375,7 @@ namespace App.Formulas
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DependencyEntry current = entries[j];
-					object thisValue = this.EvaluateNode(current.class2103_0, current.cell_0);
+					object thisValue = this.EvaluateNode(current.formulaNode, current.cell_0);
 					object value = CriteriaComparer.Compare(thisValue, current.object_0, "=", this.Workbook.Settings.Date1904);
 					if (value == null || !(value is bool) || !(bool)value)
 					{
@@ -487,7 +487,7 @@ namespace App.Formulas
 						{
 							DependencyEntry entry = new DependencyEntry();
 							FormulaNode iterationNode = this.Workbook.Worksheets.Formula.method_11(cell);
-							entry.class2103_0 = iterationNode;
+							entry.formulaNode = iterationNode;
 							entry.int_0 = 1;
 							entry.object_0 = cell.Value;
 							entry.bool_0 = false;

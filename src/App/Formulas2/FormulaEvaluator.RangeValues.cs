@@ -317,7 +317,7 @@ namespace App.Formulas2
 				string key = formulaCell.cells_0.method_11().Name + "!" + formulaCell.method_15();
 				DependencyEntry entry = new DependencyEntry();
 				FormulaNode formulaNode = this.workbook.Worksheets.Formula.method_11(formulaCell);
-				entry.class2103_0 = formulaNode;
+				entry.formulaNode = formulaNode;
 				entry.int_0 = 1;
 				entry.object_0 = formulaCell.Value;
 				entry.bool_0 = false;

@@ -1569,7 +1569,7 @@ namespace App.ShapeImaging
 				PathInfo pathInfo = new PathInfo();
 				pathInfo.method_3(shapePath.bool_1);
 				// The fill flag is true for every fill mode except const_4.
-				pathInfo.method_5(shapePath.enum158_0 != PathFillMode.const_4);
+				pathInfo.method_5(shapePath.fillMode != PathFillMode.const_4);
 				PathSegmentInfo segmentInfo = null;
 				segments = shapePath.PathSegementList;
 				foreach (ShapeSegmentPath shapeSegmentPath in segments)

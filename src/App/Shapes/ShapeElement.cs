@@ -82,7 +82,7 @@ namespace App.Shapes
 		/// The group this element is drawn in, its grouped children (ShapeElement), whether it is
 		/// one of them, and whether it is a chart in a group (chart_0).
 		/// </summary>
-		internal ShapeElement class409_0;
+		internal ShapeElement parent;
 
 		internal ArrayList arrayList_1 = new ArrayList();
 

@@ -62,12 +62,12 @@ namespace Office.Vba
 		/// <summary>
 		/// The [Host Extender Info] lines.
 		/// </summary>
-		internal ProjectPropertyList class1166_1 = new ProjectPropertyList();
+		internal ProjectPropertyList hostExtenderInfo = new ProjectPropertyList();
 
 		/// <summary>
 		/// The [Workspace] lines.
 		/// </summary>
-		internal WorkspaceList class1169_0 = new WorkspaceList();
+		internal WorkspaceList workspace = new WorkspaceList();
 
 		private List<ModuleInfo> modules = new List<ModuleInfo>();
 
@@ -75,7 +75,7 @@ namespace Office.Vba
 
 		internal ProjectModel()
 		{
-			this.class1166_1.Add(new ProjectProperty("&H00000001", "{3832D640-CF90-11CF-8E43-00A0C911005A};VBE;&H00000000"));
+			this.hostExtenderInfo.Add(new ProjectProperty("&H00000001", "{3832D640-CF90-11CF-8E43-00A0C911005A};VBE;&H00000000"));
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace Office.Vba
 		internal void method_5(string name, string code)
 		{
 			this.modules.Add(new ModuleInfo(name, code, this.encoding_0));
-			this.class1169_0.Add(new WorkspaceEntry(name, "0, 0, 0, 0, C"));
+			this.workspace.Add(new WorkspaceEntry(name, "0, 0, 0, 0, C"));
 		}
 
 		/// <summary>

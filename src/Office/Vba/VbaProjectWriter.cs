@@ -217,7 +217,7 @@ namespace Office.Vba
 			}
 			// A blank line follows every section, including sections that were skipped.
 			writer.WriteLine();
-			sectionProperties = this.project.class1166_1;
+			sectionProperties = this.project.hostExtenderInfo;
 			if ((sectionProperties != null) && (sectionProperties.Count > 0))
 			{
 				writer.WriteLine("[Host Extender Info]");
@@ -230,7 +230,7 @@ namespace Office.Vba
 				}
 			}
 			writer.WriteLine();
-			WorkspaceList workspace = this.project.class1169_0;
+			WorkspaceList workspace = this.project.workspace;
 			if ((workspace != null) && (workspace.Count > 0))
 			{
 				writer.WriteLine("[Workspace]");

@@ -13,13 +13,13 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The adjust guides as GeometryItem, each a formula such as "val 50000"; null when none.
 		/// </summary>
-		internal ArrayList class616_0;
+		internal ArrayList adjustGuides;
 
 		internal abstract bool IsCustom { get; }
 
 		internal virtual void Copy(Geometry source)
 		{
-			this.class616_0 = source.class616_0 == null ? null : new ArrayList(source.class616_0);
+			this.adjustGuides = source.adjustGuides == null ? null : new ArrayList(source.adjustGuides);
 		}
 	}
 }

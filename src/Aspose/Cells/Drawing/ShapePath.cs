@@ -27,7 +27,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// How the path is filled; Normal until set.
 		/// </summary>
-		internal Snapshots.PathFillMode enum158_0 = Snapshots.PathFillMode.Normal;
+		internal Snapshots.PathFillMode fillMode = Snapshots.PathFillMode.Normal;
 
 		private ShapeSegmentPathCollection segments = new ShapeSegmentPathCollection();
 
