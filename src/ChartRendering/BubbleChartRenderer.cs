@@ -227,8 +227,8 @@ namespace ChartRendering
             {
                 // Area mode makes the area proportional to the value, so the largest bubble has
                 // radius baseSize. For example, a quarter of the maximum gives half that radius.
-                factor = (3.1415926535897931 * Math.Pow((double)baseSize, 2.0)) / maxBubbleValue;
-                radius = Math.Sqrt((bubbleValue * factor) / 3.1415926535897931);
+                factor = (Math.PI * Math.Pow((double)baseSize, 2.0)) / maxBubbleValue;
+                radius = Math.Sqrt((bubbleValue * factor) / Math.PI);
             }
             radius *= scale;
             RectangleF rect = new RectangleF(center.X - ((float)radius), center.Y - ((float)radius), 2f * (float)radius, 2f * (float)radius);

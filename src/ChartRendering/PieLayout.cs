@@ -48,7 +48,7 @@ namespace ChartRendering
 			// One seventh divided by cos 10°, about 0.1451, is the side-wall depth per unit of pie
 			// width at full HeightPercent.
 			double depthFactor = 0.14285714285714285 / Math.Cos(0.17453292519943295);
-			double elevation = (double)chart.Elevation * 3.141592653589793 / 180.0;
+			double elevation = (double)chart.Elevation * Math.PI / 180.0;
 			// This is the height a pie of this width projects to. At elevation 30° and
 			// HeightPercent 100 the factor is 0.5 + 0.1451 × 0.866 ≈ 0.626, so width 400 gives
 			// height 250.
@@ -343,7 +343,7 @@ namespace ChartRendering
 					case LabelPosition.OutsideEnd:
 					{
 						pointF = sliceLabel.vmethod_0(0.5f, out angle);
-						double radians = (double)angle * 3.141592653589793 / 180.0;
+						double radians = (double)angle * Math.PI / 180.0;
 						if (angle > 270f || angle < 90f)
 						{
 							pointF.X -= (float)((double)sizeF.Width * Math.Cos(radians));

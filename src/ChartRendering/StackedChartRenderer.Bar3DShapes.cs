@@ -715,8 +715,8 @@ namespace ChartRendering
 			}
 			// Example: a face depth of 40 at a folded angle of 30 degrees shifts depth 20
 			// horizontally.
-			float depthShiftX = faceDepth * (float)Math.Sin((double)angle * 3.141592653589793 / 180.0);
-			float depthShiftY = faceDepth * (float)Math.Sin((double)chart.Elevation * 3.141592653589793 / 180.0);
+			float depthShiftX = faceDepth * (float)Math.Sin((double)angle * Math.PI / 180.0);
+			float depthShiftY = faceDepth * (float)Math.Sin((double)chart.Elevation * Math.PI / 180.0);
 			PointF[] corners = new PointF[4];
 			switch (octant)
 			{

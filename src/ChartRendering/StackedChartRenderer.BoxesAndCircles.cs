@@ -489,7 +489,7 @@ namespace ChartRendering
 			{
 				// Degrees to radians, for example i = 90 gives pi/2, where the sine is 1 and the
 				// depth offset reaches the full radius.
-				double angle = (double)i * 3.1415926535897931 / 180.0;
+				double angle = (double)i * Math.PI / 180.0;
 				float depthOffset = (float)((double)radius * Math.Sin(angle));
 				// Horizontal position of the sample on the ellipse, scaled by topRatio; with
 				// topRatio 1 and width 40 it spans midpoint - 20 to midpoint + 20.

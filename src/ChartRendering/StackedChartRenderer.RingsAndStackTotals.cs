@@ -60,7 +60,7 @@ namespace ChartRendering
 			for (int i = 0; i <= 180; i++)
 			{
 				// Converts degrees to radians for the sin and cos below.
-				double angle = (double)i * 3.1415926535897931 / 180.0;
+				double angle = (double)i * Math.PI / 180.0;
 				float sweep = (float)((double)depth * Math.Sin(angle));
 				float position = (float)((double)center + (double)(length / 2f) * Math.Cos(angle));
 				// Points at or before the pivot use the near side, later ones the far side. The

@@ -99,7 +99,7 @@ namespace ChartRendering
 				double angle = StackedChartRenderer.GetAngleBetween(previous, current, next);
 				// Converts radians to degrees. An inner angle under 30 degrees means the path
 				// nearly doubles back on itself.
-				angle = angle * 180.0 / 3.1415926535897931;
+				angle = angle * 180.0 / Math.PI;
 				if (angle < 30.0)
 				{
 					// The run so far is flushed, then previous-to-current is drawn again as a

@@ -897,9 +897,9 @@ namespace ChartRendering2
 			}
 			// Example: at a view angle of 30 degrees and a side width of 20, the side shows 20 *
 			// 0.5 = 10 pixels across.
-			float sideOffset = sideWidth * (float)Math.Sin(viewAngle * 3.1415926535897931 / 180.0);
+			float sideOffset = sideWidth * (float)Math.Sin(viewAngle * Math.PI / 180.0);
 			// A negative elevation gives a negative offset, which flips which corners sit higher.
-			float elevationOffset = sideWidth * (float)Math.Sin((double)chart.Elevation * 3.1415926535897931 / 180.0);
+			float elevationOffset = sideWidth * (float)Math.Sin((double)chart.Elevation * Math.PI / 180.0);
 			PointF[] corners = new PointF[4];
 			// Each octant fills in the corners in a different order. The caller's index then keeps
 			// its meaning, with 0 and 1 on the front edge and 2 and 3 on the back edge, as the

@@ -2480,7 +2480,7 @@ namespace ChartRendering2
                 // The depth's vertical share grows with the sine of the elevation. Example: depth
                 // 20 at 30 degrees adds 10 px, so the anchor is (barHeight + 10) / 2 above the
                 // reference corner.
-                float depthOffset = depth * (float)Math.Sin(chart.Elevation * 3.1415926535897931 / 180.0);
+                float depthOffset = depth * (float)Math.Sin(chart.Elevation * Math.PI / 180.0);
                 return new PointF(endPoint.X, referencePoint.Y - (barHeight + depthOffset) / 2f);
             }
             int farCorner;
@@ -2495,7 +2495,7 @@ namespace ChartRendering2
             float farDistance = 2f * (end - center);
             PointF farPoint = BarChartLayout.GetCornerPoint(chart, top, farDistance, depth, farCorner);
             PointF baseReference = BarChartLayout.GetCornerPoint(chart, top, 1f, depth, 0);
-            float farDepthOffset = depth * (float)Math.Sin(chart.Elevation * 3.1415926535897931 / 180.0);
+            float farDepthOffset = depth * (float)Math.Sin(chart.Elevation * Math.PI / 180.0);
             return new PointF(farPoint.X, baseReference.Y - (barHeight + farDepthOffset) / 2f);
         }
 
@@ -2845,7 +2845,7 @@ namespace ChartRendering2
             // 360 - i, which covers every key from 0 to 360.
             for (int i = 0; i <= 90; i++)
             {
-                double radians = i * 3.1415926535897931 / 180.0;
+                double radians = i * Math.PI / 180.0;
                 // Depth follows cos and height follows sin, tracing an ellipse. At i = 0 the point
                 // sits at full depth on the centre line, and at i = 90 at full half-height with no
                 // depth.

@@ -209,8 +209,8 @@ namespace ChartRendering2
 				// In area mode the radius is sqrt(size * unit² / maxSize), so the largest bubble
 				// gets radius equal to the bubble unit. For example, with unit 37.5 and size =
 				// maxSize/4, the radius is 18.75.
-				factor = 3.1415926535897931 * Math.Pow((double)bubbleUnit, 2.0) / maxBubbleSize;
-				radius = Math.Sqrt(size * factor / 3.1415926535897931);
+				factor = Math.PI * Math.Pow((double)bubbleUnit, 2.0) / maxBubbleSize;
+				radius = Math.Sqrt(size * factor / Math.PI);
 			}
 			else
 			{

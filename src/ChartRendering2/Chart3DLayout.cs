@@ -91,7 +91,7 @@ namespace ChartRendering2
 			}
 			// The absolute value makes a negative elevation take the same vertical room as the
 			// matching positive one.
-			double elevationSin = Math.Abs(Math.Sin((double)chart.Elevation * 3.1415926535897931 / 180.0));
+			double elevationSin = Math.Abs(Math.Sin((double)chart.Elevation * Math.PI / 180.0));
 			// Fold the rotation into 0..45 so the sine measures how far the view is turned from
 			// the nearest face. For example, Rotation 100 gives 10, and Rotation 60 gives 60,
 			// which folds to 30.
@@ -100,7 +100,7 @@ namespace ChartRendering2
 			{
 				rotationAngle = 90 - rotationAngle;
 			}
-			double rotationSin = Math.Sin((double)rotationAngle * 3.1415926535897931 / 180.0);
+			double rotationSin = Math.Sin((double)rotationAngle * Math.PI / 180.0);
 			// The octant picks which face is in front. Rotation 360 gives 8, so every switch below
 			// treats 8 like 0.
 			int rotationOctant = chart.Rotation / 45;
@@ -327,8 +327,8 @@ namespace ChartRendering2
 			}
 			// This is the screen shift of the receding side. For example, a side of 100 at 30
 			// degrees moves 50 across, and at 20 degrees elevation it moves about 34 up.
-			float sideOffsetX = (float)((double)sideLength * Math.Sin((double)rotationAngle * 3.1415926535897931 / 180.0));
-			float sideOffsetY = (float)((double)sideLength * Math.Sin((double)chart.Elevation * 3.1415926535897931 / 180.0));
+			float sideOffsetX = (float)((double)sideLength * Math.Sin((double)rotationAngle * Math.PI / 180.0));
+			float sideOffsetY = (float)((double)sideLength * Math.Sin((double)chart.Elevation * Math.PI / 180.0));
 			// Corners 0-3 form the base quadrilateral. Corners 4-7 are the same points raised by
 			// the cube height.
 			PointF[] corners = new PointF[8];

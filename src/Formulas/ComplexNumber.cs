@@ -332,8 +332,8 @@ namespace Formulas
 				this.unit = "i";
 			}
 			// e^(a+bi) = e^a(cos b + i sin b).
-			double complexReal = Math.Pow(2.718281828459045, this.real) * Math.Cos(this.imaginary);
-			double complexImc = Math.Pow(2.718281828459045, this.real) * Math.Sin(this.imaginary);
+			double complexReal = Math.Pow(Math.E, this.real) * Math.Cos(this.imaginary);
+			double complexImc = Math.Pow(Math.E, this.real) * Math.Sin(this.imaginary);
 			return new ComplexNumber(complexReal, complexImc, this.unit);
 		}
 		public double Argument()

@@ -6,7 +6,7 @@ namespace Formulas
 	{
 		internal static double Density(double x, double degreesOfFreedom)
 		{
-			double coefficient = GammaHelper.Gamma((degreesOfFreedom + 1.0) / 2.0) / Math.Sqrt(degreesOfFreedom * 3.1415926535897931) / GammaHelper.Gamma(degreesOfFreedom / 2.0);
+			double coefficient = GammaHelper.Gamma((degreesOfFreedom + 1.0) / 2.0) / Math.Sqrt(degreesOfFreedom * Math.PI) / GammaHelper.Gamma(degreesOfFreedom / 2.0);
 			double kernel = Math.Pow(1.0 + x * x / degreesOfFreedom, -(degreesOfFreedom + 1.0) / 2.0);
 			return coefficient * kernel;
 		}

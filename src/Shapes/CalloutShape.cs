@@ -82,7 +82,7 @@ namespace Shapes
 			// This is the angle from the vertical to the box's corner diagonal, in degrees. The
 			// sector limits below are built from it so that each range maps to one side of the
 			// box. A zero height makes the division infinite, which gives 90.
-			float diagonalAngle = (float)(Math.Atan(bounds.Width / bounds.Height) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan(bounds.Width / bounds.Height) * 180.0 / Math.PI);
 			float tipAngle = 0f;
 			// Every branch here turns the tip position into an angle in degrees from 0 to 360,
 			// measured clockwise with y pointing down. The sector chosen from this angle decides
@@ -93,17 +93,17 @@ namespace Shapes
 				{
 					// The tip is below the box and left of its centre, so the angle falls just
 					// past 90.
-					tipAngle = 90f + (float)(Math.Atan((bounds.Width / 2f - tipX) / (tipY - bounds.Height / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 90f + (float)(Math.Atan((bounds.Width / 2f - tipX) / (tipY - bounds.Height / 2f)) * 180.0 / Math.PI);
 				}
 				else if (tipX > bounds.Width && tipY < bounds.Height / 2f)
 				{
 					// The tip is right of the box and above its middle, so the angle falls just
 					// under 360.
-					tipAngle = 360f - (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX - bounds.Width / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 360f - (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX - bounds.Width / 2f)) * 180.0 / Math.PI);
 				}
 				else
 				{
-					tipAngle = (float)(Math.Atan(tipY / tipX) * 180.0 / 3.1415926535897931);
+					tipAngle = (float)(Math.Atan(tipY / tipX) * 180.0 / Math.PI);
 				}
 			}
 			else
@@ -112,19 +112,19 @@ namespace Shapes
 				{
 					// With a negative X and a positive Y, the tip is to the left. Below the middle
 					// this gives just past 90, otherwise it lands in the 180 range.
-					tipAngle = ((!(tipY > bounds.Height / 2f)) ? (180f + (float)(Math.Atan((bounds.Height / 2f - tipY) / (tipX + bounds.Width / 2f)) * 180.0 / 3.1415926535897931)) : (90f + (float)(Math.Atan((bounds.Width / 2f + tipX) / (tipY - bounds.Height / 2f)) * 180.0 / 3.1415926535897931)));
+					tipAngle = ((!(tipY > bounds.Height / 2f)) ? (180f + (float)(Math.Atan((bounds.Height / 2f - tipY) / (tipX + bounds.Width / 2f)) * 180.0 / Math.PI)) : (90f + (float)(Math.Atan((bounds.Width / 2f + tipX) / (tipY - bounds.Height / 2f)) * 180.0 / Math.PI)));
 				}
 				else
 				{
 					if (adjustX < 0f && adjustY < 0f)
 					{
-						tipAngle = 180f + (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX + bounds.Width / 2f)) * 180.0 / 3.1415926535897931);
+						tipAngle = 180f + (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX + bounds.Width / 2f)) * 180.0 / Math.PI);
 					}
 					else
 					{
 						// With a positive X and a negative Y, the tip is above. Right of the
 						// centre this gives near 360, otherwise it gives past 180.
-						tipAngle = ((!(tipX > bounds.Width / 2f)) ? (180f + (float)(Math.Atan((bounds.Height / 2f + tipY) / (bounds.Width / 2f - tipX)) * 180.0 / 3.1415926535897931)) : (360f - (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX - bounds.Width / 2f)) * 180.0 / 3.1415926535897931)));
+						tipAngle = ((!(tipX > bounds.Width / 2f)) ? (180f + (float)(Math.Atan((bounds.Height / 2f + tipY) / (bounds.Width / 2f - tipX)) * 180.0 / Math.PI)) : (360f - (float)(Math.Atan((bounds.Height / 2f + tipY) / (tipX - bounds.Width / 2f)) * 180.0 / Math.PI)));
 					}
 				}
 			}
@@ -450,38 +450,38 @@ namespace Shapes
 				tipX = class1378_0.Width * Math.Abs(0.05143518518518519f);
 				tipY = class1378_0.Height * Math.Abs(1.2056018518518519f);
 			}
-			float diagonalAngle = (float)(Math.Atan(class1378_0.Width / class1378_0.Height) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan(class1378_0.Width / class1378_0.Height) * 180.0 / Math.PI);
 			float tipAngle = 0f;
 			if (adjustX > 0f && adjustY > 0f)
 			{
 				if (tipX < class1378_0.Width / 2f && tipY > class1378_0.Height)
 				{
-					tipAngle = 90f + (float)(Math.Atan((class1378_0.Width / 2f - tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 90f + (float)(Math.Atan((class1378_0.Width / 2f - tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / Math.PI);
 				}
 				else if (tipX > class1378_0.Width && tipY < class1378_0.Height / 2f)
 				{
-					tipAngle = 360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931);
+					tipAngle = 360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / Math.PI);
 				}
 				else
 				{
-					tipAngle = (float)(Math.Atan(tipY / tipX) * 180.0 / 3.1415926535897931);
+					tipAngle = (float)(Math.Atan(tipY / tipX) * 180.0 / Math.PI);
 				}
 			}
 			else
 			{
 				if (adjustX < 0f && adjustY > 0f)
 				{
-					tipAngle = ((!(tipY > class1378_0.Height / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f - tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931)) : (90f + (float)(Math.Atan((class1378_0.Width / 2f + tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / 3.1415926535897931)));
+					tipAngle = ((!(tipY > class1378_0.Height / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f - tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / Math.PI)) : (90f + (float)(Math.Atan((class1378_0.Width / 2f + tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / Math.PI)));
 				}
 				else
 				{
 					if (adjustX < 0f && adjustY < 0f)
 					{
-						tipAngle = 180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931);
+						tipAngle = 180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / Math.PI);
 					}
 					else
 					{
-						tipAngle = ((!(tipX > class1378_0.Width / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (class1378_0.Width / 2f - tipX)) * 180.0 / 3.1415926535897931)) : (360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / 3.1415926535897931)));
+						tipAngle = ((!(tipX > class1378_0.Width / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (class1378_0.Width / 2f - tipX)) * 180.0 / Math.PI)) : (360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / Math.PI)));
 					}
 				}
 			}

@@ -101,7 +101,7 @@ namespace Shapes
                 // 25°.
                 radius = ((16f * curveDepth) * curveDepth) + (mouthWidth * mouthWidth);
                 radius /= 16f * curveDepth;
-                halfAngle = Convert.ToSingle((double)((180.0 * Math.Asin((double)((mouthWidth / 2f) / radius))) / 3.1415926535897931));
+                halfAngle = Convert.ToSingle((double)((180.0 * Math.Asin((double)((mouthWidth / 2f) / radius))) / Math.PI));
             }
             // A frown's arc is centred on 270° and peaks curveDepth above the mouth's middle line.
             // A smile's arc is centred on 90° and dips curveDepth below it.

@@ -188,7 +188,7 @@ namespace App.Formulas
 				return StatisticsFunctions.CritBinom((int)args[0], args[1], args[2]);
 			case "DEGREES":
 				// For example, pi radians gives 180 degrees.
-				return args[0] * 180.0 / 3.141592653589793;
+				return args[0] * 180.0 / Math.PI;
 			case "DELTA":
 				if (args.Length > 1)
 				{
@@ -409,7 +409,7 @@ namespace App.Formulas
 				}
 				return (int)(args[0] / args[1]);
 			case "RADIANS":
-				return args[0] * 3.141592653589793 / 180.0;
+				return args[0] * Math.PI / 180.0;
 			case "RANDBETWEEN":
 			{
 				if (args[0] > args[1])
@@ -461,7 +461,7 @@ namespace App.Formulas
 					return ErrorType.Value;
 				}
 				// For example, SQRTPI(1) gives about 1.7725 and SQRTPI(4) gives about 3.5449.
-				return Math.Sqrt(args[0] * 3.141592653589793);
+				return Math.Sqrt(args[0] * Math.PI);
 			case "STANDARDIZE":
 				return StatisticsFunctions.Standardize(args[0], args[1], args[2]);
 			case "TBILLEQ":

@@ -173,7 +173,7 @@ namespace App.Formulas2
 				return DateFunctions.smethod_0(array[0], array[1]);
 			case "DEGREES":
 				// Radians to degrees: π gives 180 and 1 gives about 57.2958.
-				return array[0] * 180.0 / 3.1415926535897931;
+				return array[0] * 180.0 / Math.PI;
 			case "DELTA":
 				return (array.Length <= 1) ? EngineeringFunctions.smethod_25(array[0]) : EngineeringFunctions.smethod_24(array[0], array[1]);
 			case "DISC":
@@ -393,7 +393,7 @@ namespace App.Formulas2
 				return (int)(array[0] / array[1]);
 			case "RADIANS":
 				// Degrees to radians: 180 gives π and 90 gives about 1.5708.
-				return array[0] * 3.1415926535897931 / 180.0;
+				return array[0] * Math.PI / 180.0;
 			case "RANDBETWEEN":
 				if (array[0] > array[1])
 				{
@@ -443,7 +443,7 @@ namespace App.Formulas2
 				{
 					return ErrorType.Value;
 				}
-				return Math.Sqrt(array[0] * 3.1415926535897931);
+				return Math.Sqrt(array[0] * Math.PI);
 			case "STANDARDIZE":
 				return StatisticsFunctions.smethod_36(array[0], array[1], array[2]);
 			case "TBILLEQ":

@@ -461,7 +461,7 @@ namespace App.Formulas2
 			case "PERMUT":
 				return EvaluateFunction(node, cell);
 			case "PI":
-				return 3.1415926535897931;
+				return Math.PI;
 			case "POISSON":
 				return CumulativeDistribution(node, cell);
 			case "POWER":

@@ -124,28 +124,28 @@ namespace App.Shapes
 			// This is the angle of the box diagonal from the vertical. It splits each quadrant
 			// into the part where the pointer leaves through a vertical side and the part where it
 			// leaves through a horizontal side.
-			float diagonalAngle = (float)(Math.Atan((double)(bounds.Width / bounds.Height)) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan((double)(bounds.Width / bounds.Height)) * 180.0 / Math.PI);
 			// The adjustment signs map the pointer to a full 0 to 360 degree angle. Angles that
 			// fall exactly on a boundary match no branch below, so the path then stays empty apart
 			// from CloseFigure.
 			float calloutAngle = 0f;
 			if (adjustX >= 0f && adjustY > 0f)
 			{
-				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else if (adjustX < 0f && adjustY > 0f)
 			{
-				calloutAngle = 180f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 180f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else if (adjustX < 0f && adjustY < 0f)
 			{
-				calloutAngle = 180f + (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 180f + (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else
 			{
 				// Also reached when the vertical adjustment is zero, or the horizontal one is zero
 				// with a negative vertical one, which places the pointer in the fourth quadrant.
-				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			// Each branch inserts the two pointer lines between the arcs of the side they leave
 			// from. This keeps the outline a single figure traced in one direction. Moving the
@@ -422,23 +422,23 @@ namespace App.Shapes
 				calloutX = Shape.Width / 2f + Shape.Width * Math.Abs(-0.20473f);
 				calloutY = Shape.Height / 2f + Shape.Height * Math.Abs(0.61957f);
 			}
-			float diagonalAngle = (float)(Math.Atan((double)(Shape.Width / Shape.Height)) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan((double)(Shape.Width / Shape.Height)) * 180.0 / Math.PI);
 			float calloutAngle = 0f;
 			if (adjustX >= 0f && adjustY > 0f)
 			{
-				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else if (adjustX < 0f && adjustY > 0f)
 			{
-				calloutAngle = 180f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 180f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else if (adjustX < 0f && adjustY < 0f)
 			{
-				calloutAngle = 180f + (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 180f + (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			else
 			{
-				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / 3.1415926535897931);
+				calloutAngle = 360f - (float)(Math.Atan((double)(calloutY / calloutX)) * 180.0 / Math.PI);
 			}
 			RectangleF textArea = default(RectangleF);
 			if (calloutX <= Shape.Width && calloutY <= Shape.Height)

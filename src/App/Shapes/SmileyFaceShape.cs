@@ -76,7 +76,7 @@ namespace App.Shapes
                 // The half-angle of the arc in degrees, from asin(half the chord divided by the
                 // radius). The argument never exceeds 1 because the radius is always at least half
                 // the width.
-                halfSweep = Convert.ToSingle(180.0 * Math.Asin((double)(mouthWidth / 2f / radius)) / 3.1415926535897931);
+                halfSweep = Convert.ToSingle(180.0 * Math.Asin((double)(mouthWidth / 2f / radius)) / Math.PI);
             }
             // A negative value bends the mouth upward, using the top of the circle centred below
             // the mouth. A positive value uses the bottom of the circle centred above it, which

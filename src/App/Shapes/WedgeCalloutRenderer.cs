@@ -89,7 +89,7 @@ namespace App.Shapes
 			}
 			// This is the angle of the body diagonal in degrees, from atan(Width / Height). A
 			// square gives 45. The sector bounds below are 90 - this, 90 + this, and so on.
-			float diagonalAngle = (float)(Math.Atan((double)(bounds.Width / bounds.Height)) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan((double)(bounds.Width / bounds.Height)) * 180.0 / Math.PI);
 			float tipAngle;
 			// Both tip coordinates are positive, so atan(tipY / tipX) is in 0..90. The adjust
 			// signs map it into one of four quadrants. A zero horizontal adjust with a positive
@@ -97,19 +97,19 @@ namespace App.Shapes
 			// 360 - angle.
 			if ((double)adjustX >= 0.0 && (double)adjustY > 0.0)
 			{
-				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else if ((double)adjustX < 0.0 && (double)adjustY > 0.0)
 			{
-				tipAngle = 180f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 180f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else if ((double)adjustX < 0.0 && (double)adjustY < 0.0)
 			{
-				tipAngle = 180f + (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 180f + (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else
 			{
-				tipAngle = 360f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 360f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			PointF[] points = new PointF[7];
 			// Every comparison is strict. An angle exactly on a sector bound matches no branch,
@@ -306,23 +306,23 @@ namespace App.Shapes
 				tipX = this.Shape.Width / 2f + this.Shape.Width * Math.Abs(-0.20473f);
 				tipY = this.Shape.Height / 2f + this.Shape.Height * Math.Abs(0.61957f);
 			}
-			float diagonalAngle = (float)(Math.Atan((double)(this.Shape.Width / this.Shape.Height)) * 180.0 / 3.1415926535897931);
+			float diagonalAngle = (float)(Math.Atan((double)(this.Shape.Width / this.Shape.Height)) * 180.0 / Math.PI);
 			float tipAngle;
 			if ((double)adjustX >= 0.0 && (double)adjustY > 0.0)
 			{
-				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else if ((double)adjustX < 0.0 && (double)adjustY > 0.0)
 			{
-				tipAngle = 180f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 180f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else if ((double)adjustX < 0.0 && (double)adjustY < 0.0)
 			{
-				tipAngle = 180f + (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 180f + (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			else
 			{
-				tipAngle = 360f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / 3.1415926535897931);
+				tipAngle = 360f - (float)(Math.Atan((double)(tipY / tipX)) * 180.0 / Math.PI);
 			}
 			// If the angle lands exactly on a sector bound, no branch matches, and the text
 			// rectangle stays empty at (0,0).
