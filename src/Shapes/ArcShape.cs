@@ -35,14 +35,14 @@ namespace Shapes
 			int y = (int)class1378_0.Y;
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ShapePathDefinition definition = new ShapePathDefinition(ArcShape.Vertices, ArcShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, null);
 			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), definition);
 			autoShape.Rotation = class1378_0.Rotation;
-			autoShape.Draw(interface70_0, class1378_0, new RectangleF(x, y, width, height));
+			autoShape.Draw(graphics, class1378_0, new RectangleF(x, y, width, height));
 			base.vmethod_4();
-			interface70_0.imethod_43(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

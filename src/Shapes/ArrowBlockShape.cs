@@ -120,8 +120,8 @@ namespace Shapes
 			int width = (int)this.class1378_0.Width;
 			int height = (int)this.class1378_0.Height;
 			RectangleF rectangle = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState state = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
@@ -205,9 +205,9 @@ namespace Shapes
 			AutoShape autoShape = new AutoShape(ShapePresetType.const_44, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition);
 			// Rotation must be set before Draw for it to apply to this drawing.
 			autoShape.Rotation = this.class1378_0.Rotation;
-			autoShape.Draw(this.interface70_0, this.class1378_0, rectangle);
+			autoShape.Draw(this.graphics, this.class1378_0, rectangle);
 			base.vmethod_4();
-			this.interface70_0.imethod_43(state);
+			this.graphics.imethod_43(state);
 		}
 	}
 }

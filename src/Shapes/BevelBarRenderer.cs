@@ -81,15 +81,15 @@ namespace Shapes
 			// All fills are drawn before any outlines, so the edges are not painted over.
 			if (!this.class1378_0.Fill.method_0())
 			{
-				this.interface70_0.imethod_37(brush, firstBar);
-				this.interface70_0.imethod_37(brush, secondBar);
-				this.interface70_0.imethod_33(brush, arrowPath);
+				this.graphics.imethod_37(brush, firstBar);
+				this.graphics.imethod_37(brush, secondBar);
+				this.graphics.imethod_33(brush, arrowPath);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
-				this.interface70_0.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
-				this.interface70_0.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
-				this.interface70_0.imethod_18(pen, arrowPath);
+				this.graphics.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
+				this.graphics.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
+				this.graphics.imethod_18(pen, arrowPath);
 			}
 			base.vmethod_4();
 		}

@@ -26,23 +26,23 @@ namespace Shapes
 			Brush fill = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
 			// The state is saved before anti-aliasing is turned on and restored after the text, so
 			// the setting does not leak.
-			GraphicsState state = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
 			// runs either way.
 			if (!this.class1378_0.Fill.method_0())
 			{
-				this.interface70_0.imethod_37(fill, rectangleF);
+				this.graphics.imethod_37(fill, rectangleF);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
-				this.interface70_0.imethod_23(pen, left, top, width, height);
-				this.interface70_0.imethod_16(pen, left + width / 8f, top, left + width / 8f, top + height);
-				this.interface70_0.imethod_16(pen, left, top + height / 8f, left + width, top + height / 8f);
+				this.graphics.imethod_23(pen, left, top, width, height);
+				this.graphics.imethod_16(pen, left + width / 8f, top, left + width / 8f, top + height);
+				this.graphics.imethod_16(pen, left, top + height / 8f, left + width, top + height / 8f);
 			}
 			base.vmethod_4();
-			this.interface70_0.imethod_43(state);
+			this.graphics.imethod_43(state);
 		}
 
 		internal override void ApplyBounds(RectangleF bounds)

@@ -21,8 +21,8 @@ namespace Shapes
             float y = float_4;
             float width = class1378_0.GetBounds().Width;
             float height = class1378_0.GetBounds().Height;
-            GraphicsState state = interface70_0.Save();
-            interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState state = graphics.Save();
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
             RectangleF rect = new RectangleF(x, y, width, height);
             Brush brush = GeometryHelper.smethod_0(class1378_0.Fill, rect);
             Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
@@ -87,7 +87,7 @@ namespace Shapes
                     path.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path.AddArc((float)(x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
                     path.CloseFigure();
-                    interface70_0.imethod_33(brush, path);
+                    graphics.imethod_33(brush, path);
                 }
                 if (class1378_0.Line.method_0())
                 {
@@ -95,12 +95,12 @@ namespace Shapes
                 }
                 // The outline is stroked piece by piece rather than through the fill path, so the
                 // edge that CloseFigure adds across the open side is never drawn.
-                interface70_0.imethod_5(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
-                interface70_0.imethod_5(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                interface70_0.imethod_5(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
-                interface70_0.imethod_5(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                graphics.imethod_5(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
+                graphics.imethod_5(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                graphics.imethod_5(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
+                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
                 case 3:
                 case 4:
@@ -114,23 +114,23 @@ namespace Shapes
                     path2.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path2.AddArc((float)(x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
                     path2.CloseFigure();
-                    interface70_0.imethod_33(brush, path2);
+                    graphics.imethod_33(brush, path2);
                 }
                 if (class1378_0.Line.method_0())
                 {
                     break;
                 }
-                interface70_0.imethod_5(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
-                interface70_0.imethod_5(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                interface70_0.imethod_5(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
-                interface70_0.imethod_5(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                interface70_0.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                graphics.imethod_5(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
+                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                graphics.imethod_5(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
+                graphics.imethod_5(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
             }
             // Content is drawn before the restore, so it still uses anti-aliasing.
             base.vmethod_4();
-            interface70_0.imethod_43(state);
+            graphics.imethod_43(state);
         }
     }
 }

@@ -421,7 +421,7 @@ namespace Shapes
 		/// </summary>
 		internal override void vmethod_4()
 		{
-			interface70_0.ResetTransform();
+			graphics.ResetTransform();
 			float tipX = 0f;
 			float tipY = 0f;
 			float adjustX = 1111f;
@@ -580,7 +580,7 @@ namespace Shapes
 			// A text that is only a newline is treated as empty, and nothing is drawn for it.
 			if (!class1378_0.Text.Equals("\n"))
 			{
-				GeometryHelper.smethod_6(interface70_0, class1378_0, rect, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+				GeometryHelper.smethod_6(graphics, class1378_0, rect, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 			}
 		}
 	}

@@ -23,8 +23,8 @@ namespace Shapes
 			RectangleF bounds = new RectangleF(left, top, width, height);
 			// The graphics state is saved here and restored at the end, so the anti-aliasing
 			// setting does not carry over to later drawing.
-			GraphicsState state = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(bounds);
 			Brush fill = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
@@ -33,7 +33,7 @@ namespace Shapes
 			{
 				// The right end ellipse takes the last third of the width, and its centre sits at
 				// 5/6 of the width.
-				this.interface70_0.imethod_32(fill, left + 2f * width / 3f, top, width / 3f, height);
+				this.graphics.imethod_32(fill, left + 2f * width / 3f, top, width / 3f, height);
 				// The body runs from the centre of the left half-ellipse (1/6) to the centre of
 				// the right one (5/6); for width 120 that is 20 to 100.
 				GraphicsPath bodyPath = new GraphicsPath();
@@ -42,20 +42,20 @@ namespace Shapes
 				bodyPath.AddArc(left, top, width / 3f, height, 90f, 180f);
 				bodyPath.AddLine(left + width / 6f, top, left + 5f * width / 6f, top);
 				bodyPath.CloseFigure();
-				this.interface70_0.imethod_33(fill, bodyPath);
+				this.graphics.imethod_33(fill, bodyPath);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
 				// The outline draws the whole right ellipse so that the end face shows, but only
 				// the back half of the left end.
-				this.interface70_0.imethod_10(pen, left + 2f * width / 3f, top, width / 3f, height);
-				this.interface70_0.imethod_5(pen, left + 2f * width / 3f, top, width / 3f, height, 90f, 180f);
-				this.interface70_0.imethod_16(pen, left + 5f * width / 6f, top + height, left + width / 6f, top + height);
-				this.interface70_0.imethod_5(pen, left, top, width / 3f, height, 90f, 180f);
-				this.interface70_0.imethod_16(pen, left + width / 6f, top, left + 5f * width / 6f, top);
+				this.graphics.imethod_10(pen, left + 2f * width / 3f, top, width / 3f, height);
+				this.graphics.imethod_5(pen, left + 2f * width / 3f, top, width / 3f, height, 90f, 180f);
+				this.graphics.imethod_16(pen, left + 5f * width / 6f, top + height, left + width / 6f, top + height);
+				this.graphics.imethod_5(pen, left, top, width / 3f, height, 90f, 180f);
+				this.graphics.imethod_16(pen, left + width / 6f, top, left + 5f * width / 6f, top);
 			}
 			base.vmethod_4();
-			this.interface70_0.imethod_43(state);
+			this.graphics.imethod_43(state);
 		}
 
 		internal override void ApplyBounds(RectangleF bounds)

@@ -119,8 +119,8 @@ namespace Shapes
 			int width = (int)this.class1378_0.Width;
 			int height = (int)this.class1378_0.Height;
 			RectangleF rectangle = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState state = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
@@ -204,9 +204,9 @@ namespace Shapes
 			AutoShape autoShape = new AutoShape(ShapePresetType.const_43, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition);
 			// Set before Draw so this drawing uses the rotation.
 			autoShape.Rotation = this.class1378_0.Rotation;
-			autoShape.Draw(this.interface70_0, this.class1378_0, rectangle);
+			autoShape.Draw(this.graphics, this.class1378_0, rectangle);
 			base.vmethod_4();
-			this.interface70_0.imethod_43(state);
+			this.graphics.imethod_43(state);
 		}
 	}
 }

@@ -80,12 +80,12 @@ namespace Shapes
 					{
 						pointF.Y += (float)num;
 						pointF2.Y -= (float)num2;
-						this.interface70_0.imethod_15(pen, pointF, pointF2);
+						this.graphics.imethod_15(pen, pointF, pointF2);
 						return;
 					}
 					pointF2.Y -= (float)num;
 					pointF.Y += (float)num2;
-					this.interface70_0.imethod_15(pen, pointF2, pointF);
+					this.graphics.imethod_15(pen, pointF2, pointF);
 					return;
 				}
 				else if (this.class1378_0.Height == 0f)
@@ -98,12 +98,12 @@ namespace Shapes
 					{
 						pointF3.X += (float)num;
 						pointF4.X -= (float)num2;
-						this.interface70_0.imethod_15(pen, pointF3, pointF4);
+						this.graphics.imethod_15(pen, pointF3, pointF4);
 						return;
 					}
 					pointF4.X -= (float)num;
 					pointF3.X += (float)num2;
-					this.interface70_0.imethod_15(pen, pointF4, pointF3);
+					this.graphics.imethod_15(pen, pointF4, pointF3);
 					return;
 				}
 				else
@@ -130,7 +130,7 @@ namespace Shapes
 						pointF5.Y += (float)num5;
 						pointF7.X -= (float)num6;
 						pointF7.Y -= (float)num7;
-						this.interface70_0.imethod_15(pen, pointF5, pointF7);
+						this.graphics.imethod_15(pen, pointF5, pointF7);
 						// The trimmed endpoints are stored back only for diagonal lines. The
 						// vertical and horizontal branches leave pointF_1 and pointF_2 untouched.
 						this.class1378_0.pointF_1 = pointF5;
@@ -143,7 +143,7 @@ namespace Shapes
 						pointF6.Y -= (float)num5;
 						pointF8.X -= (float)num6;
 						pointF8.Y += (float)num7;
-						this.interface70_0.imethod_15(pen, pointF6, pointF8);
+						this.graphics.imethod_15(pen, pointF6, pointF8);
 						this.class1378_0.pointF_1 = pointF6;
 						this.class1378_0.pointF_2 = pointF8;
 						return;
@@ -154,7 +154,7 @@ namespace Shapes
 						pointF7.Y -= (float)num5;
 						pointF5.X += (float)num6;
 						pointF5.Y += (float)num7;
-						this.interface70_0.imethod_15(pen, pointF7, pointF5);
+						this.graphics.imethod_15(pen, pointF7, pointF5);
 						this.class1378_0.pointF_1 = pointF7;
 						this.class1378_0.pointF_2 = pointF5;
 						return;
@@ -163,7 +163,7 @@ namespace Shapes
 					pointF8.Y += (float)num5;
 					pointF6.X += (float)num6;
 					pointF6.Y -= (float)num7;
-					this.interface70_0.imethod_15(pen, pointF8, pointF6);
+					this.graphics.imethod_15(pen, pointF8, pointF6);
 					this.class1378_0.pointF_1 = pointF8;
 					this.class1378_0.pointF_2 = pointF6;
 				}
@@ -306,8 +306,8 @@ namespace Shapes
 			float width = this.class1378_0.GetBounds().Width;
 			float height = this.class1378_0.GetBounds().Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
-			System.Drawing.Drawing2D.GraphicsState gstate = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			System.Drawing.Drawing2D.GraphicsState gstate = this.graphics.Save();
+			this.graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
 			PathInfo2[] array = this.BuildPaths(bounds);
 			Brush brush = null;
@@ -326,19 +326,19 @@ namespace Shapes
 				if (!this.class1378_0.Fill.method_0() && array[i].IsFilled)
 				{
 					brush = GeometryHelper.smethod_0(this.class1378_0.Fill, array[i].Path);
-					this.interface70_0.imethod_33(brush, array[i].Path);
+					this.graphics.imethod_33(brush, array[i].Path);
 				}
 				// A path is outlined only when the shape has a line and the path is marked closed.
 				// Open paths are never stroked here.
 				if (!this.class1378_0.Line.method_0() && array[i].IsClosed)
 				{
-					this.interface70_0.imethod_18(pen, array[i].Path);
+					this.graphics.imethod_18(pen, array[i].Path);
 				}
 			}
 			// vmethod_4 runs before the saved state is restored, so it still draws with
 			// anti-aliasing on.
 			base.vmethod_4();
-			this.interface70_0.imethod_43(gstate);
+			this.graphics.imethod_43(gstate);
 		}
 
 		internal override void Draw()
@@ -404,7 +404,7 @@ namespace Shapes
 			@class5.Rotation = this.class1378_0.Rotation;
 			@class5.method_14(this.class1378_0.method_20());
 			@class5.method_13(this.class1378_0.method_18());
-			@class5.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			@class5.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -487,7 +487,7 @@ namespace Shapes
 			@class5.Rotation = this.class1378_0.Rotation;
 			@class5.method_14(this.class1378_0.method_20());
 			@class5.method_13(this.class1378_0.method_18());
-			@class5.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			@class5.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -535,7 +535,7 @@ namespace Shapes
 			class2.Rotation = this.class1378_0.Rotation;
 			class2.method_14(this.class1378_0.method_20());
 			class2.method_13(this.class1378_0.method_18());
-			class2.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			class2.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -575,7 +575,7 @@ namespace Shapes
 			class2.Rotation = this.class1378_0.Rotation;
 			class2.method_14(this.class1378_0.method_20());
 			class2.method_13(this.class1378_0.method_18());
-			class2.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			class2.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -644,7 +644,7 @@ namespace Shapes
 			class3.Rotation = this.class1378_0.Rotation;
 			class3.method_14(this.class1378_0.method_20());
 			class3.method_13(this.class1378_0.method_18());
-			class3.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			class3.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -740,7 +740,7 @@ namespace Shapes
 			class3.Rotation = this.class1378_0.Rotation;
 			class3.method_14(this.class1378_0.method_20());
 			class3.method_13(this.class1378_0.method_18());
-			class3.Draw(this.interface70_0, this.class1378_0, rectangleF);
+			class3.Draw(this.graphics, this.class1378_0, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]

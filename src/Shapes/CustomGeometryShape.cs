@@ -34,8 +34,8 @@ namespace Shapes
             int width = (int)class1378_0.Width;
             int height = (int)class1378_0.Height;
             RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
-            GraphicsState state = interface70_0.Save();
-            interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState state = graphics.Save();
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
             int adjust = 0;
             // Only the first adjustment is used. With none, 0x708 is set again, so a value from an
             // earlier draw is never reused.
@@ -57,9 +57,9 @@ namespace Shapes
             }
             AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
             shape.Rotation = class1378_0.Rotation;
-            shape.Draw(interface70_0, class1378_0, bounds);
+            shape.Draw(graphics, class1378_0, bounds);
             base.vmethod_4();
-            interface70_0.imethod_43(state);
+            graphics.imethod_43(state);
         }
     }
 }

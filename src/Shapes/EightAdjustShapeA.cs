@@ -86,8 +86,8 @@ namespace Shapes
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Stored values are matched by id, so order in the list does not matter; a repeated id
 			// keeps the last one seen.
 			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
@@ -164,13 +164,13 @@ namespace Shapes
 			}
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_118, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
 			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(interface70_0, class1378_0, bounds);
+			shape.Draw(graphics, class1378_0, bounds);
 			// Runs before the saved state is restored, so it still sees the antialias mode and any
 			// changes made while drawing.
 			base.vmethod_4();
 			// Restores the state saved above; every path through Draw should reach this to avoid
 			// leaking smoothing or transforms.
-			interface70_0.imethod_43(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

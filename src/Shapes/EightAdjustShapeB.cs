@@ -93,8 +93,8 @@ namespace Shapes
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
@@ -166,11 +166,11 @@ namespace Shapes
 			}
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
 			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(interface70_0, class1378_0, bounds);
+			shape.Draw(graphics, class1378_0, bounds);
 			// Runs while antialiasing is still active.
 			base.vmethod_4();
 			// Restores the state saved at the start.
-			interface70_0.imethod_43(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

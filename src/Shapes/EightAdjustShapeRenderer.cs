@@ -73,8 +73,8 @@ namespace Shapes
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
-			GraphicsState graphicsState = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState graphicsState = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
@@ -149,11 +149,11 @@ namespace Shapes
 			}
 			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), preset);
 			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(interface70_0, class1378_0, bounds);
+			shape.Draw(graphics, class1378_0, bounds);
 			base.vmethod_4();
 			// Restores the state saved before drawing, so anti-aliasing and drawing changes do not
 			// leak to later shapes.
-			interface70_0.imethod_43(graphicsState);
+			graphics.imethod_43(graphicsState);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace Shapes
 			case 1:
 			{
 				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.class1378_0.GetBounds().Height);
-				this.interface70_0.imethod_53(m);
+				this.graphics.imethod_53(m);
 				break;
 			}
 			case 2:
@@ -34,13 +34,13 @@ namespace Shapes
 			case 3:
 			{
 				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.class1378_0.GetBounds().Width, this.class1378_0.GetBounds().Height);
-				this.interface70_0.imethod_53(m);
+				this.graphics.imethod_53(m);
 				break;
 			}
 			case 4:
 			{
 				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.class1378_0.GetBounds().Width, 0f);
-				this.interface70_0.imethod_53(m);
+				this.graphics.imethod_53(m);
 				break;
 			}
 			default:
@@ -75,19 +75,19 @@ namespace Shapes
 			// neighbouring part. Each pass is skipped when the fill or line is none.
 			if (!this.class1378_0.Fill.method_0())
 			{
-				this.interface70_0.imethod_33(centerBrush, centerPath);
-				this.interface70_0.imethod_33(leftBrush, leftPath);
-				this.interface70_0.imethod_33(rightBrush, rightPath);
-				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
-				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
+				this.graphics.imethod_33(centerBrush, centerPath);
+				this.graphics.imethod_33(leftBrush, leftPath);
+				this.graphics.imethod_33(rightBrush, rightPath);
+				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
+				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
-				this.interface70_0.imethod_18(line, centerPath);
-				this.interface70_0.imethod_18(line, leftPath);
-				this.interface70_0.imethod_18(line, rightPath);
-				this.interface70_0.imethod_18(line, leftFoldPath);
-				this.interface70_0.imethod_18(line, rightFoldPath);
+				this.graphics.imethod_18(line, centerPath);
+				this.graphics.imethod_18(line, leftPath);
+				this.graphics.imethod_18(line, rightPath);
+				this.graphics.imethod_18(line, leftFoldPath);
+				this.graphics.imethod_18(line, rightFoldPath);
 			}
 			base.vmethod_4();
 		}

@@ -78,8 +78,8 @@ namespace Shapes
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
 			int adjust1 = -1800;
 			int adjust2 = 24300;
@@ -125,10 +125,10 @@ namespace Shapes
 			}
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_107, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
 			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(interface70_0, class1378_0, bounds);
+			shape.Draw(graphics, class1378_0, bounds);
 			base.vmethod_4();
 			// Restores smoothing and transforms saved before drawing.
-			interface70_0.imethod_43(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

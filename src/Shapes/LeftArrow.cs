@@ -20,19 +20,19 @@ namespace Shapes
 			case 2:
 			{
 				Matrix matrix = new Matrix(1f, 0f, 0f, -1f, 0f, this.class1378_0.Height);
-				this.interface70_0.imethod_53(matrix);
+				this.graphics.imethod_53(matrix);
 				break;
 			}
 			case 3:
 			{
 				Matrix matrix2 = new Matrix(-1f, 0f, 0f, -1f, this.class1378_0.Width, this.class1378_0.Height);
-				this.interface70_0.imethod_53(matrix2);
+				this.graphics.imethod_53(matrix2);
 				break;
 			}
 			case 4:
 			{
 				Matrix matrix3 = new Matrix(-1f, 0f, 0f, 1f, this.class1378_0.Width, 0f);
-				this.interface70_0.imethod_53(matrix3);
+				this.graphics.imethod_53(matrix3);
 				break;
 			}
 			}

@@ -32,8 +32,8 @@ namespace Shapes {
             RectangleF rect = new RectangleF((float) x, (float) y, (float) width, (float) height);
             // The state saved here is passed back at the end of Draw so the antialiasing change
             // stays local to this shape.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
             int num5 = 0;
             int num6 = 0;
             int num7 = 0;
@@ -127,9 +127,9 @@ namespace Shapes {
             AutoShape autoShape = new AutoShape(ShapePresetType.const_97, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), geometry) {
                 Rotation = this.class1378_0.Rotation
             };
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect);
+            autoShape.Draw(this.graphics, this.class1378_0, rect);
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
     /// <summary>
@@ -140,7 +140,7 @@ namespace Shapes {
         }
 
         internal override void Draw() {
-            IGraphicsContext graphics = this.interface70_0;
+            IGraphicsContext graphics = this.graphics;
             GraphicsState gstate = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             LineInfo lineInfo = this.class1378_0.method_2();
@@ -198,7 +198,7 @@ namespace Shapes {
             // The draw point is divided by the scale so it lands at the shape's position once
             // scaled. X = 50 with a factor of 2 is passed as 25 and ends up at 50.
             painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.class1378_0.GetBounds().X / num5), (int) (this.class1378_0.GetBounds().Y / num6)), format);
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
     /// <summary>

@@ -63,7 +63,7 @@ namespace Shapes
 
 		internal override void vmethod_4()
 		{
-			interface70_0.ResetTransform();
+			graphics.ResetTransform();
 			RectangleF textBounds = class1378_0.GetBounds();
 			// This uses the innerRadius left by the last CreatePath call, so CreatePath must run
 			// before this method.
@@ -98,7 +98,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(interface70_0, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 		}
 	}
 }

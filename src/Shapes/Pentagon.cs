@@ -65,7 +65,7 @@ namespace Shapes
 		internal override void vmethod_4()
 		{
 			// The transform is reset first so text is placed in untransformed coordinates.
-			this.interface70_0.ResetTransform();
+			this.graphics.ResetTransform();
 			RectangleF textBounds = this.class1378_0.GetBounds();
 			if (!this.class1378_0.Line.method_0())
 			{
@@ -95,7 +95,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.interface70_0, this.class1378_0, textBounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(this.graphics, this.class1378_0, textBounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
 		}
 	}
 }

@@ -68,8 +68,8 @@ namespace Shapes
 
             // The smoothing change and any state changes made while drawing are undone by the
             // Restore after the stroke.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -125,12 +125,12 @@ namespace Shapes
                 pathDefinition);
             // Rotation has to be set before Draw is called.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
 
 
 
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

@@ -74,8 +74,8 @@ namespace Shapes
 
             // Antialiasing applies to both the fill and the stroke. Restore puts back the caller's
             // graphics state.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -141,12 +141,12 @@ namespace Shapes
                 pathDefinition);
             // Set before Draw so that the stored rotation is applied.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
 
 
 
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

@@ -72,8 +72,8 @@ namespace Shapes
 
             // Restore at the end undoes the smoothing change and anything AutoShape.Draw leaves
             // set on the graphics. The stroke must be drawn before that restore.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -132,9 +132,9 @@ namespace Shapes
                 pathDefinition);
             // Rotation is set before Draw so that the shape is drawn rotated as stored.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
 		}
 	}
 }

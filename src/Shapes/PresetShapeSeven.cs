@@ -70,8 +70,8 @@ namespace Shapes
 
             // The save point covers the fill and the stroke. Restore must stay after
             // DrawStrokeNormal.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -135,9 +135,9 @@ namespace Shapes
                 pathDefinition);
             // Must precede Draw so that the stored rotation is applied.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

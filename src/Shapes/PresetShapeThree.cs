@@ -74,8 +74,8 @@ namespace Shapes
 
             // The saved state is restored only after DrawStrokeNormal, so the stroke is also
             // antialiased.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -142,12 +142,12 @@ namespace Shapes
                 pathDefinition);
             // Rotation must be assigned before Draw.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
 
 
 
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

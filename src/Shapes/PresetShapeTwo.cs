@@ -74,8 +74,8 @@ namespace Shapes
 
             // Everything up to Restore, including the stroke, is drawn with antialiasing. The
             // original graphics state comes back afterwards.
-            GraphicsState gstate = this.interface70_0.Save();
-            this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState gstate = this.graphics.Save();
+            this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             #region 增加自定调整值的支持
 
@@ -132,12 +132,12 @@ namespace Shapes
                 pathDefinition);
             // Rotation has to be assigned before Draw to take effect in this draw.
             autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.interface70_0, this.class1378_0, rect2);
+            autoShape.Draw(this.graphics, this.class1378_0, rect2);
 
 
 
             base.vmethod_4();
-            this.interface70_0.imethod_43(gstate);
+            this.graphics.imethod_43(gstate);
         }
     }
 }

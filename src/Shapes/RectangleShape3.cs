@@ -43,7 +43,7 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			RectangleShape3.FillAndOutline(interface70_0, class1378_0);
+			RectangleShape3.FillAndOutline(graphics, class1378_0);
 			vmethod_4();
 		}
 	}

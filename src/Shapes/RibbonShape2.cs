@@ -45,19 +45,19 @@ namespace Shapes
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
 			if (!this.class1378_0.Fill.method_0())
 			{
-				this.interface70_0.imethod_33(centerBrush, centerPath);
-				this.interface70_0.imethod_33(leftBrush, leftPath);
-				this.interface70_0.imethod_33(rightBrush, rightPath);
-				this.interface70_0.imethod_33(leftFoldBrush, leftFoldPath);
-				this.interface70_0.imethod_33(rightFoldBrush, rightFoldPath);
+				this.graphics.imethod_33(centerBrush, centerPath);
+				this.graphics.imethod_33(leftBrush, leftPath);
+				this.graphics.imethod_33(rightBrush, rightPath);
+				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
+				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
-				this.interface70_0.imethod_18(line, centerPath);
-				this.interface70_0.imethod_18(line, leftPath);
-				this.interface70_0.imethod_18(line, rightPath);
-				this.interface70_0.imethod_18(line, leftFoldPath);
-				this.interface70_0.imethod_18(line, rightFoldPath);
+				this.graphics.imethod_18(line, centerPath);
+				this.graphics.imethod_18(line, leftPath);
+				this.graphics.imethod_18(line, rightPath);
+				this.graphics.imethod_18(line, leftFoldPath);
+				this.graphics.imethod_18(line, rightFoldPath);
 			}
 			base.vmethod_4();
 		}

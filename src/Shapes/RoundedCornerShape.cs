@@ -39,20 +39,20 @@ namespace Shapes
 			{
 				// The fill order is 0, 1, 3, 2, 4, so the shaded curl pieces are painted last and
 				// stay on top of the other fills.
-				interface70_0.imethod_33(brush0, path0);
-				interface70_0.imethod_33(brush1, path1);
-				interface70_0.imethod_33(brush3, path3);
-				interface70_0.imethod_33(brush2, path2);
-				interface70_0.imethod_33(brush4, path4);
+				graphics.imethod_33(brush0, path0);
+				graphics.imethod_33(brush1, path1);
+				graphics.imethod_33(brush3, path3);
+				graphics.imethod_33(brush2, path2);
+				graphics.imethod_33(brush4, path4);
 			}
 			if (!class1378_0.Line.method_0())
 			{
 				// All outlines are stroked after all fills, so no fill covers an edge.
-				interface70_0.imethod_18(pen, path0);
-				interface70_0.imethod_18(pen, path1);
-				interface70_0.imethod_18(pen, path2);
-				interface70_0.imethod_18(pen, path3);
-				interface70_0.imethod_18(pen, path4);
+				graphics.imethod_18(pen, path0);
+				graphics.imethod_18(pen, path1);
+				graphics.imethod_18(pen, path2);
+				graphics.imethod_18(pen, path3);
+				graphics.imethod_18(pen, path4);
 			}
 			// Text is drawn after the shape so it stays on top of the fill and outline.
 			base.vmethod_4();

@@ -13,7 +13,7 @@ namespace Shapes
 	{
 		internal ShapeInfo class1378_0;
 
-		internal IGraphicsContext interface70_0;
+		internal IGraphicsContext graphics;
 
 		/// <summary>
 		/// The left and top the shape is drawn from.
@@ -24,7 +24,7 @@ namespace Shapes
 
 		internal ShapeBase(IGraphicsContext graphics, float x, float y, ShapeInfo info)
 		{
-			this.interface70_0 = graphics;
+			this.graphics = graphics;
 			this.float_3 = x;
 			this.float_4 = y;
 			this.class1378_0 = info;
@@ -37,15 +37,15 @@ namespace Shapes
 		internal virtual void Draw()
 		{
 			RectangleF bounds = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
-			GraphicsState state = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			if (this.class1378_0.Rotation != 0)
 			{
 				float centerX = bounds.X + bounds.Width / 2f;
 				float centerY = bounds.Y + bounds.Height / 2f;
-				this.interface70_0.imethod_47(centerX, centerY);
-				this.interface70_0.RotateTransform(this.class1378_0.Rotation);
-				this.interface70_0.imethod_47(-centerX, -centerY);
+				this.graphics.imethod_47(centerX, centerY);
+				this.graphics.RotateTransform(this.class1378_0.Rotation);
+				this.graphics.imethod_47(-centerX, -centerY);
 			}
 			GraphicsPath path = this.CreatePath(bounds);
 			if (path != null)
@@ -53,16 +53,16 @@ namespace Shapes
 				if (!this.class1378_0.Fill.method_0())
 				{
 					Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, path);
-					this.interface70_0.imethod_33(brush, path);
+					this.graphics.imethod_33(brush, path);
 				}
 				if (!this.class1378_0.Line.method_0())
 				{
 					Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-					this.interface70_0.imethod_18(pen, path);
+					this.graphics.imethod_18(pen, path);
 				}
 			}
 			this.vmethod_4();
-			this.interface70_0.imethod_43(state);
+			this.graphics.imethod_43(state);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.interface70_0, this.class1378_0, bounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(this.graphics, this.class1378_0, bounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
 		}
 	}
 }

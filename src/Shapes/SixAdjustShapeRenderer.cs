@@ -77,8 +77,8 @@ namespace Shapes
 			int width = (int)class1378_0.Width;
 			int height = (int)class1378_0.Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
-			GraphicsState graphicsState = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState graphicsState = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
 			int adjust1 = -10080;
 			int adjust2 = 24300;
@@ -143,11 +143,11 @@ namespace Shapes
 			shape.Rotation = class1378_0.Rotation;
 			// Position and size are truncated to whole units before drawing, so fractional bounds
 			// lose their fraction.
-			shape.Draw(interface70_0, class1378_0, bounds);
+			shape.Draw(graphics, class1378_0, bounds);
 			base.vmethod_4();
 			// Restores the surface state saved at the start, undoing the anti-alias setting and
 			// any transform applied during drawing.
-			interface70_0.imethod_43(graphicsState);
+			graphics.imethod_43(graphicsState);
 		}
 	}
 }

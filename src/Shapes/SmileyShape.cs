@@ -19,8 +19,8 @@ namespace Shapes
 
         internal override void Draw()
         {
-            GraphicsState state = interface70_0.Save();
-            interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+            GraphicsState state = graphics.Save();
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
             // The face is placed from drawLeft and drawTop, while the eyes and mouth are placed
             // from shapeInfo X and Y plus offset.
             RectangleF rect = new RectangleF(this.float_3, this.float_4, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
@@ -28,8 +28,8 @@ namespace Shapes
             path.AddEllipse(rect);
             Brush brush = GeometryHelper.smethod_0(class1378_0.Fill, path);
             Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
-            interface70_0.imethod_31(brush, rect);
-            interface70_0.imethod_9(GeometryHelper.smethod_4(class1378_0.Line), rect);
+            graphics.imethod_31(brush, rect);
+            graphics.imethod_9(GeometryHelper.smethod_4(class1378_0.Line), rect);
             class1378_0.Fill.method_2();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
@@ -46,8 +46,8 @@ namespace Shapes
             {
                 brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, rect, 0.8f, 0f);
             }
-            interface70_0.imethod_32(brush2, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
-            interface70_0.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush2, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
             GraphicsPath path3 = new GraphicsPath();
             path3.AddEllipse((class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
             Brush brush3 = null;
@@ -59,8 +59,8 @@ namespace Shapes
             {
                 brush3 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, rect, 0.8f, 0f);
             }
-            interface70_0.imethod_32(brush3, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
-            interface70_0.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush3, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
             // The mouth box, relative to the shape, runs 2/9 to 7/9 across and 7/10 to 8/10 down.
             float mouthLeft = 2f * class1378_0.GetBounds().Width / 9f;
             float mouthTop = 7f * class1378_0.GetBounds().Height / 10f;
@@ -107,20 +107,20 @@ namespace Shapes
             // A smile's arc is centred on 90° and dips curveDepth below it.
             if (curve < 0f)
             {
-                interface70_0.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
             }
             else if (curve > 0f)
             {
-                interface70_0.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
             }
             else
             {
                 // A zero curve, which includes a zero mouth height, draws a straight line through
                 // the middle.
-                interface70_0.imethod_16(pen, mouthLeft + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y, (mouthLeft + mouthWidth) + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y);
+                graphics.imethod_16(pen, mouthLeft + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y, (mouthLeft + mouthWidth) + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y);
             }
             base.vmethod_4();
-            interface70_0.imethod_43(state);
+            graphics.imethod_43(state);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Shapes
 		{
 			// The transform is cleared so text is placed in untransformed coordinates, whatever
 			// was set while drawing the outline.
-			interface70_0.ResetTransform();
+			graphics.ResetTransform();
 			RectangleF rectangleF = class1378_0.GetBounds();
 			if (!class1378_0.Line.method_0())
 			{
@@ -109,7 +109,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(interface70_0, class1378_0, rectangleF, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, class1378_0, rectangleF, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 		}
 	}
 }

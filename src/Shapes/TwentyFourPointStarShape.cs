@@ -55,7 +55,7 @@ namespace Shapes
 
 		internal override void vmethod_4()
 		{
-			interface70_0.ResetTransform();
+			graphics.ResetTransform();
 			RectangleF textBounds = class1378_0.GetBounds();
 			// This depends on CreatePath having set innerRadius first, otherwise the stale or zero
 			// value from before is used.
@@ -88,7 +88,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(interface70_0, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
 		}
 	}
 }

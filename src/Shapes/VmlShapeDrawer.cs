@@ -94,8 +94,8 @@ namespace Shapes
 			RectangleF textRect = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			// The graphics state is saved before anti-aliasing is switched on and restored last.
 			// The smoothing change then does not carry over to later drawing.
-			GraphicsState state = interface70_0.Save();
-			interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState state = graphics.Save();
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			if (class1378_0.class223_0.arrayList_0.Count > 0)
 			{
 				// Convert.ToInt32 rounds a floating value to the nearest integer. It throws if the
@@ -123,10 +123,10 @@ namespace Shapes
 			}
 			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
 			autoShape.Rotation = class1378_0.Rotation;
-			autoShape.Draw(interface70_0, class1378_0, textRect);
+			autoShape.Draw(graphics, class1378_0, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
 			base.vmethod_4();
-			interface70_0.imethod_43(state);
+			graphics.imethod_43(state);
 		}
 	}
 }

@@ -41,8 +41,8 @@ namespace Shapes
 			float foldSize = foldRatio * width;
 			// Saved before the smoothing mode is changed, so the caller's state comes back at the
 			// end.
-			System.Drawing.Drawing2D.GraphicsState graphicsState = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			System.Drawing.Drawing2D.GraphicsState graphicsState = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			PointF[] outline = new PointF[5];
 			PointF[] fold = new PointF[3];
 			// Direction picks the folded corner: 1 bottom-right, 2 top-right, 3 top-left, 4
@@ -131,21 +131,21 @@ namespace Shapes
 				graphicsPath.AddPolygon(outline);
 				Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
 				// The body is filled first so the shaded fold triangle paints over it.
-				this.interface70_0.imethod_35(brush, outline);
+				this.graphics.imethod_35(brush, outline);
 				GraphicsPath foldPath = new GraphicsPath();
 				foldPath.AddPolygon(fold);
 				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, foldPath, 0.8f, 0f);
-				this.interface70_0.imethod_35(foldBrush, fold);
+				this.graphics.imethod_35(foldBrush, fold);
 			}
 			if (!this.class1378_0.Line.method_0())
 			{
-				this.interface70_0.imethod_20(pen, outline);
+				this.graphics.imethod_20(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
-				this.interface70_0.imethod_20(pen, fold);
+				this.graphics.imethod_20(pen, fold);
 			}
 			// Text is drawn before Restore, so it is still anti-aliased.
 			base.vmethod_4();
-			this.interface70_0.imethod_43(graphicsState);
+			this.graphics.imethod_43(graphicsState);
 		}
 	}
 
@@ -202,8 +202,8 @@ namespace Shapes
 			float y = this.float_4;
 			float width = this.class1378_0.GetBounds().Width;
 			float height = this.class1378_0.GetBounds().Height;
-			GraphicsState graphicsState = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState graphicsState = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			System.Drawing.RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, width, height);
 			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, rectangleF);
 			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
@@ -250,7 +250,7 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
 						path.CloseFigure();
-						this.interface70_0.imethod_33(brush, path);
+						this.graphics.imethod_33(brush, path);
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
@@ -258,12 +258,12 @@ namespace Shapes
 					{
 						break;
 					}
-					this.interface70_0.imethod_5(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
-					this.interface70_0.imethod_5(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.interface70_0.imethod_5(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
-					this.interface70_0.imethod_5(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.interface70_0.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.interface70_0.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.graphics.imethod_5(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
+					this.graphics.imethod_5(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.graphics.imethod_5(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
+					this.graphics.imethod_5(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 				case 3:
@@ -279,23 +279,23 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
 						path.CloseFigure();
-						this.interface70_0.imethod_33(brush, path);
+						this.graphics.imethod_33(brush, path);
 					}
 					if (this.class1378_0.Line.method_0())
 					{
 						break;
 					}
-					this.interface70_0.imethod_5(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
-					this.interface70_0.imethod_5(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.interface70_0.imethod_5(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
-					this.interface70_0.imethod_5(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.interface70_0.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.interface70_0.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.graphics.imethod_5(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
+					this.graphics.imethod_5(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.graphics.imethod_5(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
+					this.graphics.imethod_5(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 			}
 			base.vmethod_4();
-			this.interface70_0.imethod_43(graphicsState);
+			this.graphics.imethod_43(graphicsState);
 		}
 	}
 
@@ -340,8 +340,8 @@ namespace Shapes
 			int width = (int)this.class1378_0.Width;
 			int height = (int)this.class1378_0.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)width, (float)height);
-			GraphicsState graphicsState = this.interface70_0.Save();
-			this.interface70_0.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsState graphicsState = this.graphics.Save();
+			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			if (this.class1378_0.class223_0.arrayList_0.Count <= 0)
 			{
 				this.adjustValues = new int[] { 1800 };
@@ -361,8 +361,8 @@ namespace Shapes
 			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition)
 			{
 				Rotation = this.class1378_0.Rotation
-			}).Draw(this.interface70_0, this.class1378_0, rectangleF);
-			this.interface70_0.imethod_43(graphicsState);
+			}).Draw(this.graphics, this.class1378_0, rectangleF);
+			this.graphics.imethod_43(graphicsState);
 		}
 	}
 }
