@@ -127,10 +127,10 @@ namespace Cells.Tests
 			element.Font = new System.Drawing.Font("Arial", 10f);
 			if (adjustValues.Length > 0)
 			{
-				element.class394_0 = new GeometryValues();
+				element.adjustValues = new GeometryValues();
 				foreach (int value in adjustValues)
 				{
-					element.class394_0.arrayList_0.Add(value);
+					element.adjustValues.arrayList_0.Add(value);
 				}
 			}
 			PaintSink sink = new PaintSink();

@@ -639,11 +639,11 @@ namespace ShapeExport
 						string value = name.Substring(4).Trim();
 						if (NumberParser.smethod_12(value))
 						{
-							if (element.class394_0 == null)
+							if (element.adjustValues == null)
 							{
-								element.class394_0 = new GeometryValues();
+								element.adjustValues = new GeometryValues();
 							}
-							element.class394_0.arrayList_0.Add(int.Parse(value));
+							element.adjustValues.arrayList_0.Add(int.Parse(value));
 						}
 					}
 				}

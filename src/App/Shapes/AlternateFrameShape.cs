@@ -63,11 +63,11 @@ namespace App.Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float size = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					size = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					size = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{

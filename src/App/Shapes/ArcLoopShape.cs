@@ -24,19 +24,19 @@ namespace App.Shapes
 			// The adjustment is read as a fraction of 100000. With no list, or an empty one, the
 			// default is 13542. The side is the shorter of width and height when wider than tall,
 			// otherwise the longer.
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					if (width > height)
 					{
 						float side = Math.Min(width, height);
-						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
 					}
 					else
 					{
 						float side = Math.Max(width, height);
-						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
 					}
 				}
 				else

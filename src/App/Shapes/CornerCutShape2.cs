@@ -29,15 +29,15 @@ namespace App.Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] ptf = new PointF[6];
 			PointF[] octagonPoints = new PointF[8];
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Adjustment values are in thousandths of a percent of the shorter side. For
 					// example, with 200x100 bounds and a value of 16667, the cut is 100 * 16667 /
 					// 100000 = 16.667. The first value sets cut1 and the second sets cut2.
-					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f;
+					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{
@@ -272,14 +272,14 @@ namespace App.Shapes
 		{
 			float cut1 = 0f;
 			float cut2 = 0f;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// This must stay the same formula as CreatePath so the text inset follows the
 					// drawn cuts.
-					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000f;
+					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

@@ -19,13 +19,13 @@ namespace App.Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] points = new PointF[12];
 			float inset = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// The inset is in thousandths of a percent of the shorter side, so 24000 on a
 					// 100 by 50 area gives 12.
-					inset = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					inset = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
 				}
 				else
 				{

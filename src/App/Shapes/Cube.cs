@@ -32,13 +32,13 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			PointF[] points = new PointF[7];
 			float depth = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Unlike the cylinder, depth here is a share of the height alone. A value of
 					// 24000 on a height of 100 gives 24.
-					depth = area.Height * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					depth = area.Height * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
 				}
 				else
 				{

@@ -23,14 +23,14 @@ namespace App.Shapes
 			float secondRadius = 0f;
 			PointF[] points = new PointF[6];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (base.Shape.class394_0 != null)
+			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.class394_0.arrayList_0.Count > 1)
+				if (base.Shape.adjustValues.arrayList_0.Count > 1)
 				{
 					// Adjust values are in 1/100000 of the shorter side. For example, a 300x120
 					// box with values 50000 and 10000 gives sizes of 60 and 12.
-					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[1]) / 100000f;
+					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{
@@ -291,12 +291,12 @@ namespace App.Shapes
 		{
 			float firstRadius = 0f;
 			float secondRadius = 0f;
-			if (base.Shape.class394_0 != null)
+			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.class394_0.arrayList_0.Count > 1)
+				if (base.Shape.adjustValues.arrayList_0.Count > 1)
 				{
-					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[1]) / 100000f;
+					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

@@ -31,13 +31,13 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			float amplitude = 0f;
 			float shift = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
 				// A non-empty list must contain two values, because index 1 is read.
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					amplitude = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * height / 100000f;
-					shift = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) * width / 100000f;
+					amplitude = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * height / 100000f;
+					shift = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) * width / 100000f;
 				}
 				else
 				{

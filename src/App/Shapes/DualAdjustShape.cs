@@ -21,12 +21,12 @@ namespace App.Shapes
             long adjust2 = 0L;
 			// A non-empty adjustment list must hold at least two values, or reading index 1
 			// throws. With no list, or an empty one, both values default to 50000.
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
-					adjust2 = Convert.ToInt64(Shape.class394_0.arrayList_0[1]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
+					adjust2 = Convert.ToInt64(Shape.adjustValues.arrayList_0[1]);
 				}
 				else
 				{

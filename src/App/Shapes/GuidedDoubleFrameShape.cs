@@ -20,11 +20,11 @@ namespace App.Shapes
 		{
 			// A non-empty list reads only index 0. A missing or empty list defaults to 50000.
 			long adjust = 0L;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					adjust = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
+					adjust = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
 				}
 				else
 				{

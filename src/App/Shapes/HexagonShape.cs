@@ -18,10 +18,10 @@ namespace App.Shapes
         internal override GraphicsPath CreatePath(RectangleF bounds)
         {
             GraphicsPath path1=new GraphicsPath();
-            if(this.Shape.class394_0!=null)
+            if(this.Shape.adjustValues!=null)
             {
-                if(this.Shape.class394_0.arrayList_0.Count>0)
-                    this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000;
+                if(this.Shape.adjustValues.arrayList_0.Count>0)
+                    this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000;
                 else
                     this.cornerInset=Math.Min(bounds.Width,bounds.Height)*0.24f;
             }
@@ -78,10 +78,10 @@ namespace App.Shapes
 		/// </summary>
 		private RectangleF GetTextBounds(RectangleF bounds)
 		{
-			if(this.Shape.class394_0!=null)
+			if(this.Shape.adjustValues!=null)
 			{
-				if(this.Shape.class394_0.arrayList_0.Count>0)
-					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.class394_0.arrayList_0[0])/100000;
+				if(this.Shape.adjustValues.arrayList_0.Count>0)
+					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000;
 				else
 					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*0.24f;
 			}

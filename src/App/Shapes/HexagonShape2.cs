@@ -24,13 +24,13 @@ namespace App.Shapes
 			float height = bounds.Height;
 			float adjust = 0f;
 			float minSide = Math.Min(width, height);
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// The value is thousandths of a percent of the shorter side and sets how deep
 					// the point and notch reach; the default is half the shorter side.
-					adjust = minSide * (Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f);
+					adjust = minSide * (Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
 				}
 				else
 				{

@@ -22,12 +22,12 @@ namespace App.Shapes
 			PointF[] pointFArray = new PointF[12];
             float single_adj_1 = 0;//偏移量
 			
-			if(base.Shape.class394_0!=null)
-            if (base.Shape.class394_0.arrayList_0.Count > 0)
+			if(base.Shape.adjustValues!=null)
+            if (base.Shape.adjustValues.arrayList_0.Count > 0)
             {
                 // The value is in 1/100000 of the shorter side; the default 0.24153 gives about 24
                 // units on a 100-unit box.
-                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0])) / 100000;
+                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
             }
             else
             {

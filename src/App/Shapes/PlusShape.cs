@@ -22,12 +22,12 @@ namespace App.Shapes
 			PointF[] pointFArray = new PointF[12];
             float single_adj1 = 0;
             #region
-            if (base.Shape.class394_0 != null)
-            if (base.Shape.class394_0.arrayList_0.Count > 0)
+            if (base.Shape.adjustValues != null)
+            if (base.Shape.adjustValues.arrayList_0.Count > 0)
             {
                 // Thickness is in 1/100000 of the shorter side, so both bars are equally thick on
                 // a non-square box.
-                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0])) / 100000;
+                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
             }
 				else
 				{

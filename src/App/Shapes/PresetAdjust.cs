@@ -27,9 +27,9 @@ namespace App.Shapes
 
 		private static float GetRaw(ShapeElement shape, int index, int defaultValue)
 		{
-			if (shape.class394_0 != null && index < shape.class394_0.arrayList_0.Count)
+			if (shape.adjustValues != null && index < shape.adjustValues.arrayList_0.Count)
 			{
-				return Convert.ToSingle(shape.class394_0.arrayList_0[index]);
+				return Convert.ToSingle(shape.adjustValues.arrayList_0[index]);
 			}
 			return defaultValue;
 		}

@@ -23,14 +23,14 @@ namespace App.Shapes
 			// Adjustments default to 50000 each when the list is missing or empty; a lone first
 			// value leaves the second at 50000.
 			long adjust1 = 0L, adjust2 = 0L;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Convert.ToInt64 throws if a stored value cannot be converted to a number.
-					adjust1 = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
-					adjust2 = this.Shape.class394_0.arrayList_0.Count > 1
-						? Convert.ToInt64(this.Shape.class394_0.arrayList_0[1])
+					adjust1 = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
+					adjust2 = this.Shape.adjustValues.arrayList_0.Count > 1
+						? Convert.ToInt64(this.Shape.adjustValues.arrayList_0[1])
 						: 50000L;
 				}
 				else

@@ -71,7 +71,7 @@ namespace App.Shapes
 			float startX = 0f;
 			float endY = 0f;
 			float endX = 0f;
-			if (this.Shape.class394_0 == null)
+			if (this.Shape.adjustValues == null)
 			{
 				// The default line runs from (-0.08333W, 0.1875H) to (-0.38333W, 1.125H). With 300
 				// x 100, that is (-25, 18.75) to (-115, 112.5), so the box shifts by 115 right and
@@ -81,7 +81,7 @@ namespace App.Shapes
 				endY = 1.125f * this.Shape.Height;
 				endX = -0.38333f * this.Shape.Width;
 			}
-			else if (this.Shape.class394_0.arrayList_0.Count <= 0)
+			else if (this.Shape.adjustValues.arrayList_0.Count <= 0)
 			{
 				startY = 0.1875f * this.Shape.Height;
 				startX = -0.08333f * this.Shape.Width;
@@ -92,10 +92,10 @@ namespace App.Shapes
 			{
 				// A non-empty list needs four items: start Y, start X, end Y, end X, in 1/100000
 				// of the size.
-				startY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
-				startX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
 			}
 			float lineStartX = startX;
 			float lineEndX = endX;
@@ -160,12 +160,12 @@ namespace App.Shapes
 			float startX = 0f;
 			float endY = 0f;
 			float endX = 0f;
-			if (this.Shape.class394_0 != null && this.Shape.class394_0.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
 			{
-				startY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f * this.Shape.Height;
-				startX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
 			}
 			else
 			{

@@ -25,11 +25,11 @@ namespace App.Shapes
             float double_ang1 = (float)AngleMath.ToRadians(AngleMath.RadiansToDegrees(Math.Atan(bounds.Height / bounds.Width)));
 			PointF[] pointFArray = new PointF[12];
             float single_adj1 = 0;
-			if (base.Shape.class394_0 != null)
-                if (base.Shape.class394_0.arrayList_0.Count > 0)
+			if (base.Shape.adjustValues != null)
+                if (base.Shape.adjustValues.arrayList_0.Count > 0)
             {
                 // The band thickness is in 1/100000 of the shorter side of the bounds.
-                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.class394_0.arrayList_0[0])) / 100000;
+                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
             }
 				else
 				{

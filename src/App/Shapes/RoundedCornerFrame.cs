@@ -29,12 +29,12 @@ namespace App.Shapes
 			// With no adjustments at all, both corners default to 16% of the shorter side. An
 			// adjustment list that is present but empty gives zero for both, which produces a
 			// plain rectangle.
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{
@@ -290,12 +290,12 @@ namespace App.Shapes
 		{
 			float radius = 0f;
 			float secondRadius = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

@@ -95,13 +95,13 @@ namespace App.Shapes
 			// This must stay identical to the curl computed in BuildFramePart, or the text margins
 			// will not line up with the drawn curls.
 			float curl = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// The curl setting is a fraction of the shorter side in units of 1/100000.
 					// With a setting of 13630 on a 200 x 100 shape, curl is 13.63.
-					curl = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					curl = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{
@@ -132,11 +132,11 @@ namespace App.Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float size = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					size = Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					size = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{

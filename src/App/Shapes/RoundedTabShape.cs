@@ -26,17 +26,17 @@ namespace App.Shapes
 			float adjust3 = 0f;
 			float adjust4 = 0f;
 			float minSide = Math.Min(width, height);
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Adjustment values are in thousandths of a percent of the shorter side, so
 					// 50000 gives half of minSide; a list that holds fewer than four entries
 					// throws here.
-					adjust1 = minSide * (Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f);
-					adjust2 = minSide * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
-					adjust3 = minSide * Convert.ToSingle(this.Shape.class394_0.arrayList_0[2]) / 100000f;
-					adjust4 = minSide * Convert.ToSingle(this.Shape.class394_0.arrayList_0[3]) / 100000f;
+					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
+					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f;
+					adjust4 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f;
 				}
 				else
 				{

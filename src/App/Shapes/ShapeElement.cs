@@ -38,7 +38,7 @@ namespace App.Shapes
 		/// <summary>
 		/// The adjust values of the preset geometry; null when the shape has none.
 		/// </summary>
-		internal GeometryValues class394_0;
+		internal GeometryValues adjustValues;
 
 		internal string Text = "";
 

@@ -18,13 +18,13 @@ namespace App.Shapes
 			// The adjust value comes from the first entry of the shape's list; 25000 is used when
 			// the list is absent or empty.
 			long num = 0L;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Convert.ToInt64 throws if the stored entry cannot be converted, so a bad
 					// value stops the draw instead of falling back to the default.
-					num = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
+					num = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
 				}
 				else
 				{

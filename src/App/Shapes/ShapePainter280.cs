@@ -43,11 +43,11 @@ namespace App.Shapes
 		{
 			// The default adjust value here is 100000 when the list is absent or empty.
 			long num = 0L;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					num = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
+					num = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
 				}
 				else
 				{

@@ -21,13 +21,13 @@ namespace App.Shapes
 			PointF[] points = new PointF[3];
 			float x;
 
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// The apex x is the adjust value as a fraction of 100000 of the width. The
 					// default is the middle; for example, width 200 gives 100.
-					x = bounds.Width*Convert.ToSingle(Shape.class394_0.arrayList_0[0])/100000.0f;
+					x = bounds.Width*Convert.ToSingle(Shape.adjustValues.arrayList_0[0])/100000.0f;
 				}
 				else
 				{
@@ -99,12 +99,12 @@ namespace App.Shapes
 		{
 			PointF[] pointArray = new PointF[3];
 			float num;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					num = bounds.Width *
-					      Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000.0f;
+					      Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000.0f;
 				}
 				else
 				{

@@ -20,11 +20,11 @@ namespace App.Shapes
 			// With no adjustment list, or an empty one, adj1 falls back to 50000, which is half of
 			// the 100000 scale the x1 formula divides by.
 			long adjust1 = 0L;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
 				}
 				else
 				{

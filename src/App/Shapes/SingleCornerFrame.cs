@@ -22,11 +22,11 @@ namespace App.Shapes
 			float radius = 0f;
 			float diameter = 0f;
 			GraphicsPath path = new GraphicsPath();
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
 				}
 				else
 				{
@@ -120,11 +120,11 @@ namespace App.Shapes
 		private RectangleF GetTextBounds(RectangleF bounds)
 		{
 			float radius = 0f;
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
 				}
 				else
 				{

@@ -49,13 +49,13 @@ namespace App.Shapes
             var smile = 0f;
             var radius = 0f;
             var halfSweep = 0f;
-            if (Shape.class394_0 != null)
+            if (Shape.adjustValues != null)
             {
-                if (Shape.class394_0.arrayList_0.Count > 0)
+                if (Shape.adjustValues.arrayList_0.Count > 0)
                 {
                     // The adjustment value is in ten-thousandths of the mouth height; for example,
                     // 5000 gives half of mouthHeight, the same as the default.
-                    smile = Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 10000f * mouthHeight;
+                    smile = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 10000f * mouthHeight;
                 }
                 else
                 {

@@ -23,15 +23,15 @@ namespace App.Shapes
 			float radius = 0;
 			// Multiplier on the gap; at 1 it leaves the gap unchanged.
 			float gainedNumber = 1;
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
 				// Adjust values are read as parts of 100000 of the smaller side and need at least
 				// three entries; a nonzero count below three throws when indexing.
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000;
-					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[1]) / 100000 * gainedNumber;
-					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.class394_0.arrayList_0[2]) / 100000;
+					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000;
+					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000 * gainedNumber;
+					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000;
 
 				}
 				else

@@ -23,19 +23,19 @@ namespace App.Shapes
 			float inset = 0f;
 			// The adjustment is a fraction of 100000 with a default of 20040. The side is chosen
 			// by the same rule as the arc loop.
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					if (width > height)
 					{
 						float side = Math.Min(width, height);
-						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
 					}
 					else
 					{
 						float side = Math.Max(width, height);
-						inset = side * Convert.ToSingle(Shape.class394_0.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
 					}
 				}
 				else

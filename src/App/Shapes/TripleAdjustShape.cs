@@ -22,13 +22,13 @@ namespace App.Shapes
 			// A non-empty adjustment list must hold three values, or the indexer throws. The
 			// defaults are -25532, -670584 and 75000, so the first two fall outside the 0 to
 			// 100000 span.
-			if (Shape.class394_0 != null)
+			if (Shape.adjustValues != null)
 			{
-				if (Shape.class394_0.arrayList_0.Count > 0)
+				if (Shape.adjustValues.arrayList_0.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.class394_0.arrayList_0[0]);
-					adjust2 = Convert.ToInt64(Shape.class394_0.arrayList_0[1]);
-					adjust3 = Convert.ToInt64(Shape.class394_0.arrayList_0[2]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
+					adjust2 = Convert.ToInt64(Shape.adjustValues.arrayList_0[1]);
+					adjust3 = Convert.ToInt64(Shape.adjustValues.arrayList_0[2]);
 				}
 				else
 				{

@@ -70,16 +70,16 @@ namespace App.Shapes
 		internal GraphicsPath BuildScrollPath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath path = new GraphicsPath();
-			if (this.Shape.class394_0 != null)
+			if (this.Shape.adjustValues != null)
 			{
 				// Any non-empty list reads both index 0 and index 1, so a list with a single value
 				// throws.
-				if (this.Shape.class394_0.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.arrayList_0.Count > 0)
 				{
 					// Adjustments are fractions of 100000. For example, 16667 on a height of 120
 					// gives a roll of about 20.
-					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.class394_0.arrayList_0[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.class394_0.arrayList_0[1]) / 100000f;
+					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
 				}
 				else
 				{

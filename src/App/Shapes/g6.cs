@@ -212,11 +212,11 @@ namespace App.Shapes
         {
             // With no adjustments, or an empty list, the single adjustment defaults to 8333.
             long val = 0L;
-            if (this.Shape.class394_0 != null)
+            if (this.Shape.adjustValues != null)
             {
-                if (this.Shape.class394_0.arrayList_0.Count > 0)
+                if (this.Shape.adjustValues.arrayList_0.Count > 0)
                 {
-                    val = Convert.ToInt64(this.Shape.class394_0.arrayList_0[0]);
+                    val = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
                 }
                 else
                 {
