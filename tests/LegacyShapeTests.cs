@@ -341,9 +341,9 @@ namespace Cells.Tests
 			shape.method_31().method_2().method_1(329, PropertyAccessMode.const_0, 500);
 			ShapeInfo info;
 			Drawer(shape, out info);
-			Assert.Equal(2, info.class223_0.arrayList_0.Count);
-			AdjustValue first = (AdjustValue)info.class223_0.arrayList_0[0];
-			AdjustValue second = (AdjustValue)info.class223_0.arrayList_0[1];
+			Assert.Equal(2, info.adjustValues.arrayList_0.Count);
+			AdjustValue first = (AdjustValue)info.adjustValues.arrayList_0[0];
+			AdjustValue second = (AdjustValue)info.adjustValues.arrayList_0[1];
 			Assert.Equal(327, first.method_0());
 			Assert.Equal(1000, first.Value);
 			Assert.Equal(329, second.method_0());

@@ -125,7 +125,7 @@ namespace Shapes
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			ArrayList adjustments = this.class1378_0.class223_0.arrayList_0;
+			ArrayList adjustments = this.class1378_0.adjustValues.arrayList_0;
 			if (adjustments.Count > 0)
 			{
 				switch (adjustments.Count)

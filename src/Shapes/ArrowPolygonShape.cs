@@ -26,97 +26,97 @@ namespace Shapes {
 			float adjust4 = 0f;
 			// Adjust values are matched by their method_0() id (327 to 330) and by list position,
 			// so their order matters. An id or order not listed leaves all four adjusts at 0.
-			switch (class1378_0.class223_0.arrayList_0.Count) {
+			switch (class1378_0.adjustValues.arrayList_0.Count) {
 			case 1:
-				if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327) {
+				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327) {
 					// Ids 327 and 329 are measured from the bottom edge, so the stored value is
 					// flipped: with height 216 and value 5400, adjust1 = 216 - 54 = 162.
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
 					// Adjusts that are not supplied fall back to fixed fractions of 21600 scaled
 					// to the box, the same defaults used in the default branch.
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 328) {
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 329) {
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 329) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 330) {
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				break;
 			case 2:
-				if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 328) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 329) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 330) {
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 329 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 330) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
 				break;
 			case 3:
-				if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.class223_0.arrayList_0[2]).method_0() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[2]).Value) / 21600f;
+				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.class223_0.arrayList_0[2]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.class223_0.arrayList_0[2]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.class223_0.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.class223_0.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.class223_0.arrayList_0[2]).method_0() == 330) {
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[2]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
 				break;
 			// With four values the ids are not checked; list positions 0 to 3 are taken as adjusts
 			// 1 to 4.
 			case 4:
-				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) / 21600f);
-				adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
-				adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[2]).Value) / 21600f;
-				adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[3]).Value) / 21600f;
+				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+				adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[3]).Value) / 21600f;
 				break;
 			default:
 				// Defaults for a 216 x 216 box: adjust1 142.94, adjust2 52.33, adjust3 181.06,

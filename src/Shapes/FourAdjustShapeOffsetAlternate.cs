@@ -80,14 +80,14 @@ namespace Shapes
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
+			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
 			int adjust1 = -8280;
 			int adjust2 = 24300;
 			int adjust3 = -1800;
 			int adjust4 = 4050;
 			// Stored values are matched by id; repeats keep the last, missing ones keep the
 			// locals.
-			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			if (class1378_0.adjustValues.arrayList_0.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

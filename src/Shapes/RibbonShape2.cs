@@ -69,29 +69,29 @@ namespace Shapes
 		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.class1378_0.class223_0.arrayList_0.Count == 2)
+			if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
 			{
 				// Adjustments are on a 21600 scale. With two values, the first sets the ribbon
 				// band height and the second sets the center half-width as a fraction of a third
 				// of the width.
-				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
-				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[1]).Value) / 21600f;
+				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.class1378_0.class223_0.arrayList_0.Count == 1)
+			else if (this.class1378_0.adjustValues.arrayList_0.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
-					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
 					this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).method_0() == 328)
+				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
 				{
-					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.class223_0.arrayList_0[0]).Value) / 21600f;
+					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{

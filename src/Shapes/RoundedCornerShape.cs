@@ -71,7 +71,7 @@ namespace Shapes
 			// The curl size is a fraction out of 21600 of the shorter side. With the default of
 			// 2761 and a shorter side of 216, curl is about 27.6. An adjust value replaces the
 			// 2761.
-			curlSize = ((class1378_0.class223_0.arrayList_0.Count <= 0) ? (2761f * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value) * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f));
+			curlSize = ((class1378_0.adjustValues.arrayList_0.Count <= 0) ? (2761f * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f));
 			float curl = curlSize;
 			switch (class1378_0.int_5)
 			{

@@ -40,7 +40,7 @@ namespace Shapes
 
 		internal LineFormat Line = new LineFormat(null);
 
-		internal ShapePropertyList class223_0 = new ShapePropertyList();
+		internal ShapePropertyList adjustValues = new ShapePropertyList();
 
 		internal string Text;
 

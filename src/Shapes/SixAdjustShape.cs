@@ -93,7 +93,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = class1378_0.class223_0.arrayList_0;
+			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
 			int adjust1 = -10080;
 			int adjust2 = 24300;
 			int adjust3 = -3600;
@@ -102,7 +102,7 @@ namespace Shapes
 			int adjust6 = 4050;
 			// Stored values replace the whole array; missing ids use the locals, which must match
 			// the field defaults.
-			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			if (class1378_0.adjustValues.arrayList_0.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

@@ -69,9 +69,9 @@ namespace Shapes
             float curve = 0f;
             float radius = 0f;
             float halfAngle = 0f;
-            if (class1378_0.class223_0.arrayList_0.Count > 0)
+            if (class1378_0.adjustValues.arrayList_0.Count > 0)
             {
-                float adjust = Convert.ToSingle(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value);
+                float adjust = Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value);
                 // A value of 16473 gives a flat mouth. Each 1888 units away moves the curve by one
                 // mouth height: lower values frown (negative curve), higher ones smile. With no
                 // adjustment, the mouth smiles by half the mouth height.

@@ -96,11 +96,11 @@ namespace Shapes
 			// The smoothing change then does not carry over to later drawing.
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (class1378_0.class223_0.arrayList_0.Count > 0)
+			if (class1378_0.adjustValues.arrayList_0.Count > 0)
 			{
 				// Convert.ToInt32 rounds a floating value to the nearest integer. It throws if the
 				// value is outside the int range.
-				int num = Convert.ToInt32(((AdjustValue)class1378_0.class223_0.arrayList_0[0]).Value);
+				int num = Convert.ToInt32(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value);
 				this.adjustValues = new int[]
 				{
 					num

@@ -1369,7 +1369,7 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void LoadAdjustValues(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.class223_0 = new ShapePropertyList();
+			shapeInfo.adjustValues = new ShapePropertyList();
 			ShapeProperties properties = shape.method_82();
 			for (int i = 327; i < 337; i++)
 			{
@@ -1379,7 +1379,7 @@ namespace App.ShapeImaging
 					AdjustValue adjustValue = new AdjustValue();
 					adjustValue.method_1(i);
 					adjustValue.Value = value;
-					shapeInfo.class223_0.arrayList_0.Add(adjustValue);
+					shapeInfo.adjustValues.arrayList_0.Add(adjustValue);
 				}
 			}
 		}
