@@ -68,7 +68,7 @@ namespace Shapes
 		/// The group this shape is drawn in, its grouped children (ShapeInfo), and whether it is
 		/// one of them.
 		/// </summary>
-		internal ShapeInfo class1378_0;
+		internal ShapeInfo parent;
 
 		internal ArrayList arrayList_1 = new ArrayList();
 

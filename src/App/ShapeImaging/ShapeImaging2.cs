@@ -334,7 +334,7 @@ namespace App.ShapeImaging
 					ShapeInfo childInfo = new ShapeInfo(MapShapeKind(child.MsoDrawingType));
 					// Each child links back to its group and is marked with bool_3. Chart children
 					// also carry their chart for drawing inside the group.
-					childInfo.class1378_0 = shapeInfo;
+					childInfo.parent = shapeInfo;
 					childInfo.bool_3 = true;
 					if (child.MsoDrawingType == MsoDrawingType.Chart)
 					{
