@@ -31,16 +31,16 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ShapePathDefinition definition = new ShapePathDefinition(ArcShape.Vertices, ArcShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, null);
-			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), definition);
-			autoShape.Rotation = class1378_0.Rotation;
-			autoShape.Draw(graphics, class1378_0, new RectangleF(x, y, width, height));
+			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), definition);
+			autoShape.Rotation = info.Rotation;
+			autoShape.Draw(graphics, info, new RectangleF(x, y, width, height));
 			base.vmethod_4();
 			graphics.imethod_43(state);
 		}

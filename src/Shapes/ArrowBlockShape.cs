@@ -115,71 +115,71 @@ namespace Shapes
 		{
 			// Truncating casts: Width = 99.6 gives 99. The rectangle and the AutoShape are built
 			// from the same truncated numbers.
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int width = (int)this.class1378_0.Width;
-			int height = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int width = (int)this.info.Width;
+			int height = (int)this.info.Height;
 			RectangleF rectangle = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.arrayList_0.Count > 0)
 			{
-				switch (this.class1378_0.adjustValues.arrayList_0.Count)
+				switch (this.info.adjustValues.arrayList_0.Count)
 				{
 				// One value fills the slot chosen by method_0(): 327 fills the first and 328 the
 				// second. Every other id, including unknown ones, fills the third.
 				case 1:
-					if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 					{
 						// For a double Value, Convert.ToInt32 rounds half to even, so 7200.5 gives
 						// 7200. A null Value gives 0.
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = 19400;
 						// The fallbacks here and below must stay equal to the field initializer,
 						// whose third value is 7200.
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue3 = 7200;
 					}
 					else
 					{
 						adjustValue = 13000;
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
 					break;
 				// Positional: entry 0, 1 and 2 fill slots one to three whatever their ids.
 				case 3:
-					adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-					adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
-					adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value);
+					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value);
 					break;
 				// More than three entries fall back to all defaults.
 				default:
@@ -198,14 +198,14 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowBlockShape.vertices, ArrowBlockShape.segmentInfo, ArrowBlockShape.guides, this.adjustValues, ArrowBlockShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowBlockShape.gluePoints);
 			// The fill is altered on the shape's own Fill object, so this must come before
 			// method_2() feeds the AutoShape. The object stays altered afterwards.
-			if (this.class1378_0.Fill.method_5())
+			if (this.info.Fill.method_5())
 			{
-				this.class1378_0.Fill.method_3(Color.White);
+				this.info.Fill.method_3(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_44, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_44, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
 			// Rotation must be set before Draw for it to apply to this drawing.
-			autoShape.Rotation = this.class1378_0.Rotation;
-			autoShape.Draw(this.graphics, this.class1378_0, rectangle);
+			autoShape.Rotation = this.info.Rotation;
+			autoShape.Draw(this.graphics, this.info, rectangle);
 			base.vmethod_4();
 			this.graphics.imethod_43(state);
 		}

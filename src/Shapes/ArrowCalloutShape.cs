@@ -115,17 +115,17 @@ namespace Shapes
 		{
 			// The casts truncate toward zero (X = 10.9 gives 10). The rectangle and the AutoShape
 			// both use the truncated values.
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int width = (int)this.class1378_0.Width;
-			int height = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int width = (int)this.info.Width;
+			int height = (int)this.info.Height;
 			RectangleF rectangle = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			ArrayList adjustments = this.class1378_0.adjustValues.arrayList_0;
+			ArrayList adjustments = this.info.adjustValues.arrayList_0;
 			if (adjustments.Count > 0)
 			{
 				switch (adjustments.Count)
@@ -200,13 +200,13 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowCalloutShape.vertices, ArrowCalloutShape.segmentInfo, ArrowCalloutShape.guides, this.adjustValues, ArrowCalloutShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowCalloutShape.gluePoints);
 			// This changes the shape's own Fill, so it must run before method_2() is read below.
 			// The change remains after Draw returns.
-			if (this.class1378_0.Fill.method_5())
+			if (this.info.Fill.method_5())
 			{
-				this.class1378_0.Fill.method_3(Color.White);
+				this.info.Fill.method_3(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_46, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition);
-			autoShape.Rotation = this.class1378_0.Rotation;
-			autoShape.Draw(this.graphics, this.class1378_0, rectangle);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_46, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
+			autoShape.Rotation = this.info.Rotation;
+			autoShape.Draw(this.graphics, this.info, rectangle);
 			base.vmethod_4();
 			this.graphics.imethod_43(state);
 		}

@@ -13,110 +13,110 @@ namespace Shapes {
 		}
 		/// <summary>
 		/// The bounds argument is not read; position comes from float_3/float_4 and size from
-		/// class1378_0.method_7().
+		/// info.method_7().
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds) {
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			float adjust1 = 0f;
 			float adjust2 = 0f;
 			float adjust3 = 0f;
 			float adjust4 = 0f;
 			// Adjust values are matched by their method_0() id (327 to 330) and by list position,
 			// so their order matters. An id or order not listed leaves all four adjusts at 0.
-			switch (class1378_0.adjustValues.arrayList_0.Count) {
+			switch (info.adjustValues.arrayList_0.Count) {
 			case 1:
-				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327) {
 					// Ids 327 and 329 are measured from the bottom edge, so the stored value is
 					// flipped: with height 216 and value 5400, adjust1 = 216 - 54 = 162.
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					// Adjusts that are not supplied fall back to fixed fractions of 21600 scaled
 					// to the box, the same defaults used in the default branch.
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 329) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				break;
 			case 2:
-				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 330) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
 				break;
 			case 3:
-				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).method_0() == 330) {
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
 				break;
 			// With four values the ids are not checked; list positions 0 to 3 are taken as adjusts
 			// 1 to 4.
 			case 4:
-				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3 = height - height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
-				adjust4 = width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[3]).Value) / 21600f;
+				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[3]).Value) / 21600f;
 				break;
 			default:
 				// Defaults for a 216 x 216 box: adjust1 142.94, adjust2 52.33, adjust3 181.06,
@@ -148,7 +148,7 @@ namespace Shapes {
 			GraphicsPath graphicsPath = new GraphicsPath();
 			// Directions 2 and 3 build the same figure, and so do 1 and 4. Any other value leaves
 			// every point at the origin.
-			switch (class1378_0.int_5) {
+			switch (info.int_5) {
 			case 2:
 			case 3:
 				// The arrow points down. It starts at the top-left, runs along the band and shaft,

@@ -20,8 +20,8 @@ namespace Shapes
 		{
 			float x = float_3;
 			float y = float_4;
-			float width = this.class1378_0.Width;
-			float height = this.class1378_0.Height;
+			float width = this.info.Width;
+			float height = this.info.Height;
 			float bodyHeight = 0f;
 			float headLength = 0f;
 			RectangleF bounds = new RectangleF(x, y, width, height);
@@ -29,25 +29,25 @@ namespace Shapes
 			boundsPath.AddRectangle(bounds);
 			// The brush is sized over the full bounds rectangle, so a gradient spans bars and
 			// arrow together.
-			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			// Two values are taken by position as head base, then body inset. With one value, id
 			// 327 selects head base. Any other count uses the defaults.
-			if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.arrayList_0.Count == 2)
 			{
-				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f);
+				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f);
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
 					bodyHeight = height - 2f * (height * 0.27027777f);
-					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 				}
 				else
 				{
-					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headLength = width - width * 0.7558333f;
 				}
 			}
@@ -79,13 +79,13 @@ namespace Shapes
 			points[6] = new PointF(x + 0.15777f * baseWidth, y + height - bodyTop);
 			arrowPath.AddPolygon(points);
 			// All fills are drawn before any outlines, so the edges are not painted over.
-			if (!this.class1378_0.Fill.method_0())
+			if (!this.info.Fill.method_0())
 			{
 				this.graphics.imethod_37(brush, firstBar);
 				this.graphics.imethod_37(brush, secondBar);
 				this.graphics.imethod_33(brush, arrowPath);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
 				this.graphics.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);

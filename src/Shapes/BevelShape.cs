@@ -18,24 +18,24 @@ namespace Shapes
 		{
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			RectangleF rectangleF = new RectangleF(left, top, width, height);
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(rectangleF);
-			Brush fill = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
+			Brush fill = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 			// The state is saved before anti-aliasing is turned on and restored after the text, so
 			// the setting does not leak.
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
 			// runs either way.
-			if (!this.class1378_0.Fill.method_0())
+			if (!this.info.Fill.method_0())
 			{
 				this.graphics.imethod_37(fill, rectangleF);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_23(pen, left, top, width, height);
 				this.graphics.imethod_16(pen, left + width / 8f, top, left + width / 8f, top + height);

@@ -19,37 +19,37 @@ namespace Shapes
         {
             float x = float_3;
             float y = float_4;
-            float width = class1378_0.GetBounds().Width;
-            float height = class1378_0.GetBounds().Height;
+            float width = info.GetBounds().Width;
+            float height = info.GetBounds().Height;
             GraphicsState state = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             RectangleF rect = new RectangleF(x, y, width, height);
-            Brush brush = GeometryHelper.smethod_0(class1378_0.Fill, rect);
-            Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
+            Brush brush = GeometryHelper.smethod_0(info.Fill, rect);
+            Pen pen = GeometryHelper.smethod_4(info.Line);
             float curve = 0f;
             float middle = 0f;
             // Adjustments are in 21600ths of the height. With two values, the first sets the
             // end-curve radius and the second the middle position. With one value, its id (0x147
             // or 0x148) says which of the two it sets, and the other keeps its default. E.g.
             // height 216, value 2160 → 21.6.
-            if (class1378_0.adjustValues.arrayList_0.Count == 2)
+            if (info.adjustValues.arrayList_0.Count == 2)
             {
-                curve = height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-                middle = height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+                curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+                middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
             }
-            else if (class1378_0.adjustValues.arrayList_0.Count == 1)
+            else if (info.adjustValues.arrayList_0.Count == 1)
             {
-                if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x147)
+                if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 0x147)
                 {
-                    curve = height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+                    curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
                 }
                 else
                 {
                     curve = height / 10f;
                 }
-                if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x148)
+                if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 0x148)
                 {
-                    middle = height * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+                    middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
                 }
                 else
                 {
@@ -70,11 +70,11 @@ namespace Shapes
             middle = Math.Abs(middle);
             // Flips 1 and 2 put the ends on the left edge and the point on the right; 3 and 4
             // mirror that. Any other flip draws no brace, only the content.
-            switch (class1378_0.int_5)
+            switch (info.int_5)
             {
                 case 1:
                 case 2:
-                if (!class1378_0.Fill.method_0())
+                if (!info.Fill.method_0())
                 {
                     GraphicsPath path = new GraphicsPath();
                     // Each arc box is a full width wide and centred on an edge, so a quarter arc
@@ -89,7 +89,7 @@ namespace Shapes
                     path.CloseFigure();
                     graphics.imethod_33(brush, path);
                 }
-                if (class1378_0.Line.method_0())
+                if (info.Line.method_0())
                 {
                     break;
                 }
@@ -104,7 +104,7 @@ namespace Shapes
                 break;
                 case 3:
                 case 4:
-                if (!class1378_0.Fill.method_0())
+                if (!info.Fill.method_0())
                 {
                     GraphicsPath path2 = new GraphicsPath();
                     path2.AddArc((x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
@@ -116,7 +116,7 @@ namespace Shapes
                     path2.CloseFigure();
                     graphics.imethod_33(brush, path2);
                 }
-                if (class1378_0.Line.method_0())
+                if (info.Line.method_0())
                 {
                     break;
                 }

@@ -33,7 +33,7 @@ namespace Shapes
 			float adjustY = 26041f;
 			// Adjustment values are in units where 21600 spans the full width or height. Id 327 is
 			// the horizontal tip offset and id 328 the vertical one, and either may be negative.
-			System.Collections.ArrayList adjustList = class1378_0.adjustValues.arrayList_0;
+			System.Collections.ArrayList adjustList = info.adjustValues.arrayList_0;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)
@@ -426,7 +426,7 @@ namespace Shapes
 			float tipY = 0f;
 			float adjustX = 1111f;
 			float adjustY = 26041f;
-			System.Collections.ArrayList adjustList = class1378_0.adjustValues.arrayList_0;
+			System.Collections.ArrayList adjustList = info.adjustValues.arrayList_0;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)
@@ -440,27 +440,27 @@ namespace Shapes
 						adjustY = Convert.ToSingle(item.Value);
 					}
 				}
-				tipX = Math.Abs(class1378_0.Width * (adjustX / 21600f));
-				tipY = Math.Abs(class1378_0.Height * (adjustY / 21600f));
+				tipX = Math.Abs(info.Width * (adjustX / 21600f));
+				tipY = Math.Abs(info.Height * (adjustY / 21600f));
 			}
 			else
 			{
 				adjustX = 1111f;
 				adjustY = 26041f;
-				tipX = class1378_0.Width * Math.Abs(0.05143518518518519f);
-				tipY = class1378_0.Height * Math.Abs(1.2056018518518519f);
+				tipX = info.Width * Math.Abs(0.05143518518518519f);
+				tipY = info.Height * Math.Abs(1.2056018518518519f);
 			}
-			float diagonalAngle = (float)(Math.Atan(class1378_0.Width / class1378_0.Height) * 180.0 / Math.PI);
+			float diagonalAngle = (float)(Math.Atan(info.Width / info.Height) * 180.0 / Math.PI);
 			float tipAngle = 0f;
 			if (adjustX > 0f && adjustY > 0f)
 			{
-				if (tipX < class1378_0.Width / 2f && tipY > class1378_0.Height)
+				if (tipX < info.Width / 2f && tipY > info.Height)
 				{
-					tipAngle = 90f + (float)(Math.Atan((class1378_0.Width / 2f - tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / Math.PI);
+					tipAngle = 90f + (float)(Math.Atan((info.Width / 2f - tipX) / (tipY - info.Height / 2f)) * 180.0 / Math.PI);
 				}
-				else if (tipX > class1378_0.Width && tipY < class1378_0.Height / 2f)
+				else if (tipX > info.Width && tipY < info.Height / 2f)
 				{
-					tipAngle = 360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / Math.PI);
+					tipAngle = 360f - (float)(Math.Atan((info.Height / 2f + tipY) / (tipX - info.Width / 2f)) * 180.0 / Math.PI);
 				}
 				else
 				{
@@ -471,17 +471,17 @@ namespace Shapes
 			{
 				if (adjustX < 0f && adjustY > 0f)
 				{
-					tipAngle = ((!(tipY > class1378_0.Height / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f - tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / Math.PI)) : (90f + (float)(Math.Atan((class1378_0.Width / 2f + tipX) / (tipY - class1378_0.Height / 2f)) * 180.0 / Math.PI)));
+					tipAngle = ((!(tipY > info.Height / 2f)) ? (180f + (float)(Math.Atan((info.Height / 2f - tipY) / (tipX + info.Width / 2f)) * 180.0 / Math.PI)) : (90f + (float)(Math.Atan((info.Width / 2f + tipX) / (tipY - info.Height / 2f)) * 180.0 / Math.PI)));
 				}
 				else
 				{
 					if (adjustX < 0f && adjustY < 0f)
 					{
-						tipAngle = 180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX + class1378_0.Width / 2f)) * 180.0 / Math.PI);
+						tipAngle = 180f + (float)(Math.Atan((info.Height / 2f + tipY) / (tipX + info.Width / 2f)) * 180.0 / Math.PI);
 					}
 					else
 					{
-						tipAngle = ((!(tipX > class1378_0.Width / 2f)) ? (180f + (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (class1378_0.Width / 2f - tipX)) * 180.0 / Math.PI)) : (360f - (float)(Math.Atan((class1378_0.Height / 2f + tipY) / (tipX - class1378_0.Width / 2f)) * 180.0 / Math.PI)));
+						tipAngle = ((!(tipX > info.Width / 2f)) ? (180f + (float)(Math.Atan((info.Height / 2f + tipY) / (info.Width / 2f - tipX)) * 180.0 / Math.PI)) : (360f - (float)(Math.Atan((info.Height / 2f + tipY) / (tipX - info.Width / 2f)) * 180.0 / Math.PI)));
 					}
 				}
 			}
@@ -491,28 +491,28 @@ namespace Shapes
 			RectangleF rect = default(RectangleF);
 			if (tipAngle > 0f && tipAngle < 90f - diagonalAngle)
 			{
-				rect = class1378_0.GetBounds();
+				rect = info.GetBounds();
 			}
 			else if (tipAngle > 90f - diagonalAngle && tipAngle < 90f)
 			{
-				rect = class1378_0.GetBounds();
+				rect = info.GetBounds();
 			}
 			else if (tipAngle > 90f && tipAngle < 90f + diagonalAngle)
 			{
 				if (adjustX < 0f)
 				{
 					float offsetX = tipX;
-					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X + offsetX, info.Y, info.GetBounds().Width, info.GetBounds().Height);
 				}
 				else
 				{
-					rect = class1378_0.GetBounds();
+					rect = info.GetBounds();
 				}
 			}
 			else if (tipAngle > 90f + diagonalAngle && tipAngle < 180f)
 			{
 				float offsetX = tipX;
-				rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+				rect = new RectangleF(info.X + offsetX, info.Y, info.GetBounds().Width, info.GetBounds().Height);
 			}
 			else if (tipAngle > 180f && tipAngle < 180f + (90f - diagonalAngle))
 			{
@@ -520,12 +520,12 @@ namespace Shapes
 				{
 					float offsetX = tipX;
 					float offsetY = tipY;
-					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X + offsetX, info.Y + offsetY, info.GetBounds().Width, info.GetBounds().Height);
 				}
 				else
 				{
 					float offsetX = tipX;
-					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X + offsetX, info.Y, info.GetBounds().Width, info.GetBounds().Height);
 				}
 			}
 			else if (tipAngle > 180f + (90f - diagonalAngle) && tipAngle < 270f)
@@ -534,39 +534,39 @@ namespace Shapes
 				{
 					float offsetX = tipX;
 					float offsetY = tipY;
-					rect = new RectangleF(class1378_0.X + offsetX, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X + offsetX, info.Y + offsetY, info.GetBounds().Width, info.GetBounds().Height);
 				}
 				else
 				{
 					float offsetY = tipY;
-					rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X, info.Y + offsetY, info.GetBounds().Width, info.GetBounds().Height);
 				}
 			}
 			else if (tipAngle > 270f && tipAngle < 270f + diagonalAngle)
 			{
 				float offsetY = tipY;
-				rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+				rect = new RectangleF(info.X, info.Y + offsetY, info.GetBounds().Width, info.GetBounds().Height);
 			}
 			else if (tipAngle > 270f + diagonalAngle && tipAngle < 360f)
 			{
 				if (adjustY < 0f)
 				{
 					float offsetY = tipY;
-					rect = new RectangleF(class1378_0.X, class1378_0.Y + offsetY, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+					rect = new RectangleF(info.X, info.Y + offsetY, info.GetBounds().Width, info.GetBounds().Height);
 				}
 				else
 				{
-					rect = class1378_0.GetBounds();
+					rect = info.GetBounds();
 				}
 			}
-			if (!class1378_0.Line.method_0())
+			if (!info.Line.method_0())
 			{
 				// The rectangle shrinks by half the line weight on each side so the text stays
 				// inside the stroked border. For example, a 4-pixel line takes 2 from each side.
-				rect.Inflate((0f - class1378_0.Line.Weight) / 2f, (0f - class1378_0.Line.Weight) / 2f);
+				rect.Inflate((0f - info.Line.Weight) / 2f, (0f - info.Line.Weight) / 2f);
 			}
-			float margin = GeometryHelper.smethod_15(class1378_0.Font);
-			switch (class1378_0.TextHorizontalAlignment)
+			float margin = GeometryHelper.smethod_15(info.Font);
+			switch (info.TextHorizontalAlignment)
 			{
 			case TextAlignment.General:
 			case TextAlignment.Right:
@@ -578,9 +578,9 @@ namespace Shapes
 				break;
 			}
 			// A text that is only a newline is treated as empty, and nothing is drawn for it.
-			if (!class1378_0.Text.Equals("\n"))
+			if (!info.Text.Equals("\n"))
 			{
-				GeometryHelper.smethod_6(graphics, class1378_0, rect, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+				GeometryHelper.smethod_6(graphics, info, rect, info.Text, info.method_8(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 			}
 		}
 	}

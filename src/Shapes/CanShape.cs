@@ -18,8 +18,8 @@ namespace Shapes
 		{
 			float left = this.float_3;
 			float top = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			RectangleF bounds = new RectangleF(left, top, width, height);
 			// The graphics state is saved here and restored at the end, so the anti-aliasing
 			// setting does not carry over to later drawing.
@@ -27,9 +27,9 @@ namespace Shapes
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(bounds);
-			Brush fill = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-			if (!this.class1378_0.Fill.method_0())
+			Brush fill = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			if (!this.info.Fill.method_0())
 			{
 				// The right end ellipse takes the last third of the width, and its centre sits at
 				// 5/6 of the width.
@@ -44,7 +44,7 @@ namespace Shapes
 				bodyPath.CloseFigure();
 				this.graphics.imethod_33(fill, bodyPath);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				// The outline draws the whole right ellipse so that the end face shows, but only
 				// the back half of the left end.

@@ -114,71 +114,71 @@ namespace Shapes
 		{
 			// These casts truncate, so Y = -0.8 gives 0. The rectangle and the AutoShape share the
 			// truncated values.
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int width = (int)this.class1378_0.Width;
-			int height = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int width = (int)this.info.Width;
+			int height = (int)this.info.Height;
 			RectangleF rectangle = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.arrayList_0.Count > 0)
 			{
-				switch (this.class1378_0.adjustValues.arrayList_0.Count)
+				switch (this.info.adjustValues.arrayList_0.Count)
 				{
 				// method_0() picks the slot: 327 is the first and 328 the second. Any other id
 				// goes to the third.
 				case 1:
-					if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 					{
 						// Convert.ToInt32 rounds a double Value half to even (14400.5 gives
 						// 14400), returns 0 for null, and throws OverflowException beyond the int
 						// range.
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						// Literal fallbacks must equal the field initializer's values.
 						adjustValue2 = 19400;
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue3 = 14400;
 					}
 					else
 					{
 						adjustValue = 13000;
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
-					else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
 					break;
 				// Read by position, without checking method_0().
 				case 3:
-					adjustValue = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value);
-					adjustValue2 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value);
-					adjustValue3 = Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value);
+					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value);
 					break;
 				// Four or more entries: defaults for all three slots.
 				default:
@@ -197,14 +197,14 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ChevronShape.vertices, ChevronShape.segmentInfo, ChevronShape.guides, this.adjustValues, ChevronShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ChevronShape.gluePoints);
 			// This mutates the shape's own Fill and has to precede the method_2() read in the
 			// AutoShape constructor. It is not undone after drawing.
-			if (this.class1378_0.Fill.method_5())
+			if (this.info.Fill.method_5())
 			{
-				this.class1378_0.Fill.method_3(Color.White);
+				this.info.Fill.method_3(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_43, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_43, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
 			// Set before Draw so this drawing uses the rotation.
-			autoShape.Rotation = this.class1378_0.Rotation;
-			autoShape.Draw(this.graphics, this.class1378_0, rectangle);
+			autoShape.Rotation = this.info.Rotation;
+			autoShape.Draw(this.graphics, this.info, rectangle);
 			base.vmethod_4();
 			this.graphics.imethod_43(state);
 		}

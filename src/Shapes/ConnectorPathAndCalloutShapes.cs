@@ -25,15 +25,15 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
-				Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-				double weight = (double)this.class1378_0.Line.Weight;
+				Pen pen = GeometryHelper.smethod_4(this.info.Line);
+				double weight = (double)this.info.Line.Weight;
 				double num = 0.0;
 				// Only const_5 pulls an end back from the shape edge, by 0.6 of the line weight.
 				// For example, weight 5 trims 3 units. Every other style leaves the end on the
 				// edge. The begin and end styles are read separately.
-				switch (this.class1378_0.Line.method_2())
+				switch (this.info.Line.method_2())
 				{
 					case ArrowheadStyle.const_1:
 					case ArrowheadStyle.const_2:
@@ -50,7 +50,7 @@ namespace Shapes
 						break;
 				}
 				double num2 = 0.0;
-				switch (this.class1378_0.Line.method_8())
+				switch (this.info.Line.method_8())
 				{
 					case ArrowheadStyle.const_1:
 					case ArrowheadStyle.const_2:
@@ -66,17 +66,17 @@ namespace Shapes
 						num2 = weight * 0.6000000238418579;
 						break;
 				}
-				if (this.class1378_0.Width == 0f)
+				if (this.info.Width == 0f)
 				{
 					// A zero-width shape is drawn as a vertical line through the horizontal middle
 					// of its bounds. This test runs first, so a shape with both width and height
 					// zero also takes this branch.
-					PointF pointF = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.GetBounds().Width / 2f, this.class1378_0.GetBounds().Y);
-					PointF pointF2 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.GetBounds().Width / 2f, this.class1378_0.GetBounds().Bottom);
+					PointF pointF = new PointF(this.info.GetBounds().X + this.info.GetBounds().Width / 2f, this.info.GetBounds().Y);
+					PointF pointF2 = new PointF(this.info.GetBounds().X + this.info.GetBounds().Width / 2f, this.info.GetBounds().Bottom);
 					// When int_5 is 1 or 4, the line runs from top to bottom. Otherwise it runs
 					// from bottom to top. num always trims the drawn start and num2 the drawn end,
 					// so each arrowhead gap stays with its own end.
-					if (this.class1378_0.int_5 == 1 || this.class1378_0.int_5 == 4)
+					if (this.info.int_5 == 1 || this.info.int_5 == 4)
 					{
 						pointF.Y += (float)num;
 						pointF2.Y -= (float)num2;
@@ -88,13 +88,13 @@ namespace Shapes
 					this.graphics.imethod_15(pen, pointF2, pointF);
 					return;
 				}
-				else if (this.class1378_0.Height == 0f)
+				else if (this.info.Height == 0f)
 				{
-					PointF pointF3 = new PointF(this.class1378_0.X, this.class1378_0.Y + this.class1378_0.GetBounds().Height / 2f);
-					PointF pointF4 = new PointF(this.class1378_0.X + this.class1378_0.Width, this.class1378_0.Y + this.class1378_0.GetBounds().Height / 2f);
+					PointF pointF3 = new PointF(this.info.X, this.info.Y + this.info.GetBounds().Height / 2f);
+					PointF pointF4 = new PointF(this.info.X + this.info.Width, this.info.Y + this.info.GetBounds().Height / 2f);
 					// When int_5 is 1 or 2, the line runs left to right. Otherwise it runs right
 					// to left, with the same start and end trims as the vertical case.
-					if (this.class1378_0.int_5 == 1 || this.class1378_0.int_5 == 2)
+					if (this.info.int_5 == 1 || this.info.int_5 == 2)
 					{
 						pointF3.X += (float)num;
 						pointF4.X -= (float)num2;
@@ -112,19 +112,19 @@ namespace Shapes
 					// is split along the diagonal's direction. For example, with width 30 and
 					// height 40 the length is 50, and a trim of 3 moves the end by 1.8
 					// horizontally and 2.4 vertically.
-					double num3 = Math.Sqrt(Math.Pow((double)this.class1378_0.Width, 2.0) + Math.Pow((double)this.class1378_0.Height, 2.0));
-					double num4 = (double)this.class1378_0.Width * num / num3;
-					double num5 = (double)this.class1378_0.Height * num / num3;
-					double num6 = (double)this.class1378_0.Width * num2 / num3;
-					double num7 = (double)this.class1378_0.Height * num2 / num3;
-					PointF pointF5 = new PointF(this.class1378_0.GetBounds().X, this.class1378_0.GetBounds().Y);
-					PointF pointF6 = new PointF(this.class1378_0.GetBounds().X, this.class1378_0.GetBounds().Y + this.class1378_0.Height);
-					PointF pointF7 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.Width, this.class1378_0.GetBounds().Y + this.class1378_0.Height);
-					PointF pointF8 = new PointF(this.class1378_0.GetBounds().X + this.class1378_0.Width, this.class1378_0.GetBounds().Y);
+					double num3 = Math.Sqrt(Math.Pow((double)this.info.Width, 2.0) + Math.Pow((double)this.info.Height, 2.0));
+					double num4 = (double)this.info.Width * num / num3;
+					double num5 = (double)this.info.Height * num / num3;
+					double num6 = (double)this.info.Width * num2 / num3;
+					double num7 = (double)this.info.Height * num2 / num3;
+					PointF pointF5 = new PointF(this.info.GetBounds().X, this.info.GetBounds().Y);
+					PointF pointF6 = new PointF(this.info.GetBounds().X, this.info.GetBounds().Y + this.info.Height);
+					PointF pointF7 = new PointF(this.info.GetBounds().X + this.info.Width, this.info.GetBounds().Y + this.info.Height);
+					PointF pointF8 = new PointF(this.info.GetBounds().X + this.info.Width, this.info.GetBounds().Y);
 					// int_5 picks the diagonal and its direction. 1 runs top-left to bottom-right,
 					// 2 bottom-left to top-right, 3 bottom-right to top-left, and any other value
 					// top-right to bottom-left.
-					if (this.class1378_0.int_5 == 1)
+					if (this.info.int_5 == 1)
 					{
 						pointF5.X += (float)num4;
 						pointF5.Y += (float)num5;
@@ -133,30 +133,30 @@ namespace Shapes
 						this.graphics.imethod_15(pen, pointF5, pointF7);
 						// The trimmed endpoints are stored back only for diagonal lines. The
 						// vertical and horizontal branches leave pointF_1 and pointF_2 untouched.
-						this.class1378_0.pointF_1 = pointF5;
-						this.class1378_0.pointF_2 = pointF7;
+						this.info.pointF_1 = pointF5;
+						this.info.pointF_2 = pointF7;
 						return;
 					}
-					if (this.class1378_0.int_5 == 2)
+					if (this.info.int_5 == 2)
 					{
 						pointF6.X += (float)num4;
 						pointF6.Y -= (float)num5;
 						pointF8.X -= (float)num6;
 						pointF8.Y += (float)num7;
 						this.graphics.imethod_15(pen, pointF6, pointF8);
-						this.class1378_0.pointF_1 = pointF6;
-						this.class1378_0.pointF_2 = pointF8;
+						this.info.pointF_1 = pointF6;
+						this.info.pointF_2 = pointF8;
 						return;
 					}
-					if (this.class1378_0.int_5 == 3)
+					if (this.info.int_5 == 3)
 					{
 						pointF7.X -= (float)num4;
 						pointF7.Y -= (float)num5;
 						pointF5.X += (float)num6;
 						pointF5.Y += (float)num7;
 						this.graphics.imethod_15(pen, pointF7, pointF5);
-						this.class1378_0.pointF_1 = pointF7;
-						this.class1378_0.pointF_2 = pointF5;
+						this.info.pointF_1 = pointF7;
+						this.info.pointF_2 = pointF5;
 						return;
 					}
 					pointF8.X -= (float)num4;
@@ -164,8 +164,8 @@ namespace Shapes
 					pointF6.X += (float)num6;
 					pointF6.Y -= (float)num7;
 					this.graphics.imethod_15(pen, pointF8, pointF6);
-					this.class1378_0.pointF_1 = pointF8;
-					this.class1378_0.pointF_2 = pointF6;
+					this.info.pointF_1 = pointF8;
+					this.info.pointF_2 = pointF6;
 				}
 			}
 		}
@@ -184,11 +184,11 @@ namespace Shapes
 		{
 			PathInfo2[] array = null;
 			GraphicsPath graphicsPath = null;
-			if (this.class1378_0.method_4() == null)
+			if (this.info.method_4() == null)
 			{
 				return null;
 			}
-			PathCollectionInfo class2 = this.class1378_0.method_4();
+			PathCollectionInfo class2 = this.info.method_4();
 			int count = class2.method_0().Count;
 			array = new PathInfo2[count];
 			for (int i = 0; i < count; i++)
@@ -301,14 +301,14 @@ namespace Shapes
 		/// </summary>
 		internal void DrawPath()
 		{
-			float x = this.class1378_0.GetBounds().X;
-			float y = this.class1378_0.GetBounds().Y;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float x = this.info.GetBounds().X;
+			float y = this.info.GetBounds().Y;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			System.Drawing.Drawing2D.GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			PathInfo2[] array = this.BuildPaths(bounds);
 			Brush brush = null;
 			if (array == null)
@@ -323,14 +323,14 @@ namespace Shapes
 			for (int i = 0; i < num; i++)
 			{
 				// A path is filled only when the shape has a fill and the path is marked filled.
-				if (!this.class1378_0.Fill.method_0() && array[i].IsFilled)
+				if (!this.info.Fill.method_0() && array[i].IsFilled)
 				{
-					brush = GeometryHelper.smethod_0(this.class1378_0.Fill, array[i].Path);
+					brush = GeometryHelper.smethod_0(this.info.Fill, array[i].Path);
 					this.graphics.imethod_33(brush, array[i].Path);
 				}
 				// A path is outlined only when the shape has a line and the path is marked closed.
 				// Open paths are never stroked here.
-				if (!this.class1378_0.Line.method_0() && array[i].IsClosed)
+				if (!this.info.Line.method_0() && array[i].IsClosed)
 				{
 					this.graphics.imethod_18(pen, array[i].Path);
 				}
@@ -369,12 +369,12 @@ namespace Shapes
 		{
 			int count = 1;
 			int num = 1;
-			int num2 = (int)this.class1378_0.Width;
-			int num3 = (int)this.class1378_0.Height;
+			int num2 = (int)this.info.Width;
+			int num3 = (int)this.info.Height;
 			// The outline is placed at (1,1) with the shape's truncated size, not at the shape's
 			// position.
 			RectangleF rectangleF = new RectangleF(1f, 1f, (float)num2, (float)num3);
-			ArrayList arrayList_ = this.class1378_0.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
 			int num4 = 10800;
 			int num5 = 10800;
 			// Adjust values are replaced only when the shape lists some. An id missing from the
@@ -400,11 +400,11 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustShape.Vertices, TwoAdjustShape.Segments, TwoAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustShape.Handles);
-			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), class2);
-			@class5.Rotation = this.class1378_0.Rotation;
-			@class5.method_14(this.class1378_0.method_20());
-			@class5.method_13(this.class1378_0.method_18());
-			@class5.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			@class5.Rotation = this.info.Rotation;
+			@class5.method_14(this.info.method_20());
+			@class5.method_13(this.info.method_18());
+			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -450,10 +450,10 @@ namespace Shapes
 		{
 			int count = 1;
 			int num = 1;
-			int num2 = (int)this.class1378_0.Width;
-			int num3 = (int)this.class1378_0.Height;
+			int num2 = (int)this.info.Width;
+			int num3 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF(1f, 1f, (float)num2, (float)num3);
-			ArrayList arrayList_ = this.class1378_0.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
 			int num4 = 10800;
 			int num5 = 10800;
 			int num6 = 10800;
@@ -483,11 +483,11 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustShape.Vertices, ThreeAdjustShape.Segments, ThreeAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustShape.Handles);
-			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), class2);
-			@class5.Rotation = this.class1378_0.Rotation;
-			@class5.method_14(this.class1378_0.method_20());
-			@class5.method_13(this.class1378_0.method_18());
-			@class5.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			@class5.Rotation = this.info.Rotation;
+			@class5.method_14(this.info.method_20());
+			@class5.method_13(this.info.method_18());
+			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -527,15 +527,15 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int num = (int)this.class1378_0.Width;
-			int num2 = (int)this.class1378_0.Height;
+			int num = (int)this.info.Width;
+			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF(0f, 0f, (float)num, (float)num2);
 			ShapePathDefinition definition = new ShapePathDefinition(TriangleShape4.Vertices, TriangleShape4.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, TriangleShape4.Handles);
-			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), definition);
-			class2.Rotation = this.class1378_0.Rotation;
-			class2.method_14(this.class1378_0.method_20());
-			class2.method_13(this.class1378_0.method_18());
-			class2.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
+			class2.Rotation = this.info.Rotation;
+			class2.method_14(this.info.method_20());
+			class2.method_13(this.info.method_18());
+			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -565,17 +565,17 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int num = (int)this.class1378_0.Width;
-			int num2 = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int num = (int)this.info.Width;
+			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
 			ShapePathDefinition definition = new ShapePathDefinition(StepShape.Vertices, StepShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, StepShape.Handles);
-			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), definition);
-			class2.Rotation = this.class1378_0.Rotation;
-			class2.method_14(this.class1378_0.method_20());
-			class2.method_13(this.class1378_0.method_18());
-			class2.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
+			class2.Rotation = this.info.Rotation;
+			class2.method_14(this.info.method_20());
+			class2.method_13(this.info.method_18());
+			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -610,12 +610,12 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int num = (int)this.class1378_0.Width;
-			int num2 = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int num = (int)this.info.Width;
+			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
-			ArrayList arrayList_ = this.class1378_0.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
 			int num3 = 0;
 			int num4 = 0;
 			// An id missing from a non-empty list becomes 0, and when an id repeats, the last
@@ -640,11 +640,11 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustCalloutShape.Vertices, TwoAdjustCalloutShape.Segments, TwoAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustCalloutShape.Handles);
-			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), class2);
-			class3.Rotation = this.class1378_0.Rotation;
-			class3.method_14(this.class1378_0.method_20());
-			class3.method_13(this.class1378_0.method_18());
-			class3.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			class3.Rotation = this.info.Rotation;
+			class3.method_14(this.info.method_20());
+			class3.method_13(this.info.method_18());
+			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]
@@ -702,12 +702,12 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int num = (int)this.class1378_0.Width;
-			int num2 = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int num = (int)this.info.Width;
+			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
-			ArrayList arrayList_ = this.class1378_0.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
 			int num3 = 0;
 			int num4 = 0;
 			int num5 = 0;
@@ -736,11 +736,11 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustCalloutShape.Vertices, ThreeAdjustCalloutShape.Segments, ThreeAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustCalloutShape.Handles);
-			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), class2);
-			class3.Rotation = this.class1378_0.Rotation;
-			class3.method_14(this.class1378_0.method_20());
-			class3.method_13(this.class1378_0.method_18());
-			class3.Draw(this.graphics, this.class1378_0, rectangleF);
+			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			class3.Rotation = this.info.Rotation;
+			class3.method_14(this.info.method_20());
+			class3.method_13(this.info.method_18());
+			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 
 		private static readonly Point[] Vertices = new Point[]

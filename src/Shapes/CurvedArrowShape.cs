@@ -13,14 +13,14 @@ namespace Shapes{
 			// Each matrix maps the bounding box onto itself. Case 2 flips vertically, y to
 			// Height-y. Case 3 flips both axes, a 180 degree turn. Case 4 flips horizontally, x to
 			// Width-x. Other values keep the identity.
-			switch(this.class1378_0.int_5){
+			switch(this.info.int_5){
 				case 2:
 					float vFlipM11=1;
 					float vFlipM12=0;
 					float vFlipM21=0;
 					float vFlipM22=-1;
 					float vFlipDx=0;
-					RectangleF vFlipBounds=this.class1378_0.GetBounds();
+					RectangleF vFlipBounds=this.info.GetBounds();
 					Matrix vFlipMatrix=new Matrix(vFlipM11,vFlipM12,vFlipM21,vFlipM22,vFlipDx,vFlipBounds.Height);
 					this.graphics.imethod_53(vFlipMatrix);
 					break;
@@ -29,8 +29,8 @@ namespace Shapes{
 					float rotM12=0;
 					float rotM21=0;
 					float rotM22=-1;
-					float rotDx=this.class1378_0.GetBounds().Width;
-					RectangleF rotBounds=this.class1378_0.GetBounds();
+					float rotDx=this.info.GetBounds().Width;
+					RectangleF rotBounds=this.info.GetBounds();
 					Matrix rotMatrix=new Matrix(rotM11,rotM12,rotM21,rotM22,rotDx,rotBounds.Height);
 					this.graphics.imethod_53(rotMatrix);
 					break;
@@ -39,7 +39,7 @@ namespace Shapes{
 					float hFlipM12=0;
 					float hFlipM21=0;
 					float hFlipM22=1;
-					RectangleF hFlipBounds=this.class1378_0.GetBounds();
+					RectangleF hFlipBounds=this.info.GetBounds();
 					float hFlipDx=hFlipBounds.Width;
 					float hFlipDy=0;
 					Matrix hFlipMatrix=new Matrix(hFlipM11,hFlipM12,hFlipM21,hFlipM22,hFlipDx,hFlipDy);
@@ -73,7 +73,7 @@ namespace Shapes{
 			// This only happens when the width is zero. The shaft then takes its width from the
 			// line weight and the head is dropped.
 			if(headHalfWidth==0){
-				shaftWidth=this.class1378_0.Line.Weight/4;
+				shaftWidth=this.info.Line.Weight/4;
 				headHeight=0;
 			}
 			//创建路径；

@@ -29,19 +29,19 @@ namespace Shapes
         {
             // The position comes from shapeInfo X and Y truncated to whole units, not from
             // drawLeft and drawTop.
-            int x = (int)class1378_0.X;
-            int y = (int)class1378_0.Y;
-            int width = (int)class1378_0.Width;
-            int height = (int)class1378_0.Height;
+            int x = (int)info.X;
+            int y = (int)info.Y;
+            int width = (int)info.Width;
+            int height = (int)info.Height;
             RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
             GraphicsState state = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             int adjust = 0;
             // Only the first adjustment is used. With none, 0x708 is set again, so a value from an
             // earlier draw is never reused.
-            if (class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.arrayList_0.Count > 0)
             {
-                adjust = Convert.ToInt32(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value);
+                adjust = Convert.ToInt32(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
                 this.adjustValues = new int[] { adjust };
             }
             else
@@ -51,13 +51,13 @@ namespace Shapes
             ShapePathDefinition pathDefinition = new ShapePathDefinition(vertices, segments, guides, this.adjustValues, textRectangles, 0x5460, 0x5460, -2147483648, -2147483648, connectionPoints);
             // Only one fill colour is passed to AutoShape, so a gradient is replaced by white.
             // This writes to the shape's own Fill and stays after the draw.
-            if (class1378_0.Fill.method_5())
+            if (info.Fill.method_5())
             {
-                class1378_0.Fill.method_3(Color.White);
+                info.Fill.method_3(Color.White);
             }
-            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
-            shape.Rotation = class1378_0.Rotation;
-            shape.Draw(graphics, class1378_0, bounds);
+            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), pathDefinition);
+            shape.Rotation = info.Rotation;
+            shape.Draw(graphics, info, bounds);
             base.vmethod_4();
             graphics.imethod_43(state);
         }

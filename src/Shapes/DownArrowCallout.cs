@@ -29,59 +29,59 @@ namespace Shapes
 			float adjustHead = 0f;
 			// The number of stored adjustments decides which ones were set; any slot not set falls
 			// back to its fixed default fraction.
-			switch (this.class1378_0.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.arrayList_0.Count)
 			{
 			case 1:
 				// With one adjustment, its identifier (327, 328 or anything else) picks which of
 				// the three it replaces.
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					// Defaults: for a width of 216, 8661/21600 gives about 86.6 and 6444/21600
 					// gives about 64.4.
 					adjustShaft = width * 8661f / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 				{
 					adjustBox = width * 6444f / 21600f;
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
 				else
 				{
 					adjustBox = width * 6444f / 21600f;
 					adjustShaft = width * 8661f / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				break;
 			case 2:
 				// Two adjustments are matched by identifier pair; an unmatched pair leaves all
 				// three at zero.
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjustShaft = width * 8661f / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 				{
 					adjustBox = width * 6444f / 21600f;
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
 				break;
 			// With three adjustments they are taken in stored order, without checking identifiers.
 			case 3:
-				adjustBox = width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjustShaft = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjustHead = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				break;
 			// Zero or more than three adjustments use all three defaults.
 			default:
@@ -105,7 +105,7 @@ namespace Shapes
 			PointF[] points = new PointF[17];
 			// Orientations 1 and 4 draw the point at the top, 2 and 3 at the bottom; any other
 			// value leaves all 17 points at the origin.
-			if (this.class1378_0.int_5 == 1 || this.class1378_0.int_5 == 4)
+			if (this.info.int_5 == 1 || this.info.int_5 == 4)
 			{
 				points[0] = new PointF(x + headInset, y + boxEdge);
 				points[1] = new PointF(x + width / 2f, y);
@@ -125,7 +125,7 @@ namespace Shapes
 				points[15] = new PointF(x + shaftInset, y + height - shaftOffset - halfShaft * 2f);
 				points[16] = new PointF(x + shaftInset, y + boxEdge);
 			}
-			else if (this.class1378_0.int_5 == 2 || this.class1378_0.int_5 == 3)
+			else if (this.info.int_5 == 2 || this.info.int_5 == 3)
 			{
 				// This list mirrors the one above vertically, so the points must stay in the same
 				// order for the polygon to keep its winding.

@@ -81,16 +81,16 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Stored values are matched by id, so order in the list does not matter; a repeated id
 			// keeps the last one seen.
-			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.arrayList_0;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -102,7 +102,7 @@ namespace Shapes
 			// With no stored values the field defaults stay in use; with some, ids not present
 			// fall back to the local defaults below, which must stay equal to the field
 			// initialiser.
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
@@ -158,13 +158,13 @@ namespace Shapes
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
 			// Shapes with no fill are painted white rather than left transparent; this writes back
 			// to the shape's own fill.
-			if (class1378_0.Fill.method_5())
+			if (info.Fill.method_5())
 			{
-				class1378_0.Fill.method_3(Color.White);
+				info.Fill.method_3(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_118, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
-			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(graphics, class1378_0, bounds);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_118, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			shape.Rotation = info.Rotation;
+			shape.Draw(graphics, info, bounds);
 			// Runs before the saved state is restored, so it still sees the antialias mode and any
 			// changes made while drawing.
 			base.vmethod_4();

@@ -88,14 +88,14 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.arrayList_0;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -106,7 +106,7 @@ namespace Shapes
 			int adjust8 = 4050;
 			// Only when stored values exist is the array rebuilt; ids not stored keep the local
 			// defaults, which must equal the field.
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
@@ -159,14 +159,14 @@ namespace Shapes
 			}
 			// All geometry is given in the 21600 by 21600 space and scaled to the bounds.
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
-			if (class1378_0.Fill.method_5())
+			if (info.Fill.method_5())
 			{
 				// No fill means a white fill is set on the shape itself.
-				class1378_0.Fill.method_3(Color.White);
+				info.Fill.method_3(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), path);
-			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(graphics, class1378_0, bounds);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			shape.Rotation = info.Rotation;
+			shape.Draw(graphics, info, bounds);
 			// Runs while antialiasing is still active.
 			base.vmethod_4();
 			// Restores the state saved at the start.

@@ -68,14 +68,14 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			GraphicsState graphicsState = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.arrayList_0;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -86,7 +86,7 @@ namespace Shapes
 			int adjust8 = 4050;
 			// With an empty list the defaults above stay in place; otherwise each of the eight ids
 			// falls back to its local default when absent.
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				// When an id repeats, the last stored value is used since each match overwrites
 				// the previous one.
@@ -143,13 +143,13 @@ namespace Shapes
 			ShapePathDefinition preset = new ShapePathDefinition(pathVertices, pathSegments, guides, adjustValues, textRectangles, 21600, 21600
 	, int.MinValue, int.MinValue, connectionPoints);
 			// A shape with no fill is forced to white so the AutoShape always receives a colour.
-			if (class1378_0.Fill.method_5())
+			if (info.Fill.method_5())
 			{
-				class1378_0.Fill.method_3(Color.White);
+				info.Fill.method_3(Color.White);
 			}
-			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), preset);
-			shape.Rotation = class1378_0.Rotation;
-			shape.Draw(graphics, class1378_0, bounds);
+			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), preset);
+			shape.Rotation = info.Rotation;
+			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Restores the state saved before drawing, so anti-aliasing and drawing changes do not
 			// leak to later shapes.

@@ -21,11 +21,11 @@ namespace Shapes
 			// draw is mirrored. Flip 1 mirrors vertically about the bounds height. Flip 3 mirrors
 			// both axes. Flip 4 mirrors horizontally. Flip 2 and unknown values leave the drawing
 			// unchanged.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 			{
-				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.class1378_0.GetBounds().Height);
+				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.info.GetBounds().Height);
 				this.graphics.imethod_53(m);
 				break;
 			}
@@ -33,13 +33,13 @@ namespace Shapes
 				break;
 			case 3:
 			{
-				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.class1378_0.GetBounds().Width, this.class1378_0.GetBounds().Height);
+				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.info.GetBounds().Width, this.info.GetBounds().Height);
 				this.graphics.imethod_53(m);
 				break;
 			}
 			case 4:
 			{
-				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.class1378_0.GetBounds().Width, 0f);
+				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.info.GetBounds().Width, 0f);
 				this.graphics.imethod_53(m);
 				break;
 			}
@@ -50,30 +50,30 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = this.class1378_0.X;
-			float y = this.class1378_0.Y;
-			float width = this.class1378_0.Width;
-			float height = this.class1378_0.Height;
+			float x = this.info.X;
+			float y = this.info.Y;
+			float width = this.info.Width;
+			float height = this.info.Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			// The brush built from this bounding rectangle is discarded; each part gets its own
 			// brush below.
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(rect);
-			GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
-			Pen line = GeometryHelper.smethod_4(this.class1378_0.Line);
+			GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
+			Pen line = GeometryHelper.smethod_4(this.info.Line);
 			GraphicsPath centerPath = this.CreatePath(x, y, width, height, 0);
-			Brush centerBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, centerPath);
+			Brush centerBrush = GeometryHelper.smethod_0(this.info.Fill, centerPath);
 			GraphicsPath leftPath = this.CreatePath(x, y, width, height, 1);
-			Brush leftBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, leftPath);
+			Brush leftBrush = GeometryHelper.smethod_0(this.info.Fill, leftPath);
 			GraphicsPath rightPath = this.CreatePath(x, y, width, height, 2);
-			Brush rightBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, rightPath);
+			Brush rightBrush = GeometryHelper.smethod_0(this.info.Fill, rightPath);
 			GraphicsPath leftFoldPath = this.CreatePath(x, y, width, height, 3);
-			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, leftFoldPath, 0.8f, 0f);
+			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, leftFoldPath, 0.8f, 0f);
 			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
-			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
+			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, rightFoldPath, 0.8f, 0f);
 			// Fills are all painted before any outline, so no fill covers an outline of a
 			// neighbouring part. Each pass is skipped when the fill or line is none.
-			if (!this.class1378_0.Fill.method_0())
+			if (!this.info.Fill.method_0())
 			{
 				this.graphics.imethod_33(centerBrush, centerPath);
 				this.graphics.imethod_33(leftBrush, leftPath);
@@ -81,7 +81,7 @@ namespace Shapes
 				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
 				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_18(line, centerPath);
 				this.graphics.imethod_18(line, leftPath);
@@ -99,41 +99,41 @@ namespace Shapes
 		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.arrayList_0.Count == 2)
 			{
-				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				// The half-width adjustment is inverted as 21600 - value, so larger values narrow
 				// the center. A value of 2847 gives width/3 * 18753/21600, the same as the
 				// default.
-				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
-					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
+					this.ribbonHeight = this.info.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 				{
-					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(21600f - ((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
+					this.centerHalfWidth = this.info.Width / 3f * 18753f / 21600f;
 				}
 			}
 			else
 			{
 				// Defaults match RibbonShape2: band about 0.25 of the height, half-width about
 				// 0.29 of the width.
-				this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
-				this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
+				this.ribbonHeight = this.info.Height * 5452f / 21600f;
+				this.centerHalfWidth = this.info.Width / 3f * 18753f / 21600f;
 			}
 			// inset is the horizontal run of each ribbon end outside the center panel; the
 			// geometry below mirrors RibbonShape2 part for part.

@@ -15,23 +15,23 @@ namespace Shapes
 		{
 			// Orientation 2 flips vertically about the shape height, 3 flips both axes, and 4
 			// flips horizontally about the width; 1 and other values add no transform.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 2:
 			{
-				Matrix matrix = new Matrix(1f, 0f, 0f, -1f, 0f, this.class1378_0.Height);
+				Matrix matrix = new Matrix(1f, 0f, 0f, -1f, 0f, this.info.Height);
 				this.graphics.imethod_53(matrix);
 				break;
 			}
 			case 3:
 			{
-				Matrix matrix2 = new Matrix(-1f, 0f, 0f, -1f, this.class1378_0.Width, this.class1378_0.Height);
+				Matrix matrix2 = new Matrix(-1f, 0f, 0f, -1f, this.info.Width, this.info.Height);
 				this.graphics.imethod_53(matrix2);
 				break;
 			}
 			case 4:
 			{
-				Matrix matrix3 = new Matrix(-1f, 0f, 0f, 1f, this.class1378_0.Width, 0f);
+				Matrix matrix3 = new Matrix(-1f, 0f, 0f, 1f, this.info.Width, 0f);
 				this.graphics.imethod_53(matrix3);
 				break;
 			}
@@ -52,33 +52,33 @@ namespace Shapes
 			float adjust3Y = 0f;
 			// Each adjustment is applied to both width and height, so the X and Y values share one
 			// fraction.
-			if (this.class1378_0.adjustValues.arrayList_0.Count == 3)
+			if (this.info.adjustValues.arrayList_0.Count == 3)
 			{
-				adjust1X = width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2X = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3X = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
-				adjust1Y = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjust1X = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjust1Y = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
+			else if (this.info.adjustValues.arrayList_0.Count == 2)
 			{
 				// With two values they fill the second and third slots, and the first takes the
 				// default 9146.
 				adjust1X = width * 9146f / 21600f;
-				adjust2X = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-				adjust3X = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				adjust1Y = height * 9146f / 21600f;
-				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
 				// With one value it fills the first slot, and the others take 18486 and 6314.
-				adjust1X = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust1X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				adjust2X = width * 18486f / 21600f;
 				adjust3X = width * 6314f / 21600f;
-				adjust1Y = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust1Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				adjust2Y = height * 18486f / 21600f;
 				adjust3Y = height * 6314f / 21600f;
 			}

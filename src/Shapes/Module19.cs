@@ -24,10 +24,10 @@ namespace Shapes {
         }
 
         internal override void Draw() {
-            int x = (int) this.class1378_0.X;
-            int y = (int) this.class1378_0.Y;
-            int width = (int) this.class1378_0.Width;
-            int height = (int) this.class1378_0.Height;
+            int x = (int) this.info.X;
+            int y = (int) this.info.Y;
+            int width = (int) this.info.Width;
+            int height = (int) this.info.Height;
             // The bounds are truncated to whole pixels before use, so X = 10.7 draws at 10.
             RectangleF rect = new RectangleF((float) x, (float) y, (float) width, (float) height);
             // The state saved here is passed back at the end of Draw so the antialiasing change
@@ -39,53 +39,53 @@ namespace Shapes {
             int num7 = 0;
             // With an empty list, adjustValues keeps whatever it last held. Because the field
             // lives on the instance, a value set by an earlier Draw carries over.
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0) {
-                switch (this.class1378_0.adjustValues.arrayList_0.Count) {
+            if (this.info.adjustValues.arrayList_0.Count > 0) {
+                switch (this.info.adjustValues.arrayList_0.Count) {
                     case 1:
                         // A single value is routed by its id. Any id other than the first two ids
                         // checked here goes to the third slot.
-                        if (((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x147) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
+                        if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num6 = 0x3f48;
                             num7 = 0xa8c;
-                        } else if (((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x148) {
+                        } else if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x148) {
                             num5 = 0x1518;
-                            num6 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num7 = 0xa8c;
                         } else {
                             num5 = 0x1518;
                             num6 = 0x3f48;
-                            num7 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                         }
                         break;
 
                     case 2:
                         // Two values are routed by the id pair. Only the three pairs tested below
                         // are handled, each with the lower id first.
-                        if ((((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 0x148)) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
-                            num6 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).Value);
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x148)) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
                             num7 = 0xa8c;
                             break;
                         }
-                        if ((((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num6 = 0x3f48;
-                            num7 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
                             break;
                         }
-                        if ((((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 0x148) && (((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x148) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
                             num5 = 0x1518;
-                            num6 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
-                            num7 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
                         }
                         break;
 
                     case 3:
                         // Three values are taken by position, and their ids are not checked.
-                        num5 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[0]).Value);
-                        num6 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[1]).Value);
-                        num7 = Convert.ToInt32(((AdjustValue) this.class1378_0.adjustValues.arrayList_0[2]).Value);
+                        num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                        num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
+                        num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[2]).Value);
                         break;
 
                     default:
@@ -121,13 +121,13 @@ namespace Shapes {
             ShapePathDefinition geometry = new ShapePathDefinition(shape, segments, formulas, this.adjustValues, new ShapeRectangle[]{new ShapeRectangle(-2147483643, -2147483619, -2147483632, -2147483641)}, 0x5460, 0x5460, 0x2a30, 0x2a30, new Point[]{new Point(10800, 0), new Point(2700, -2147483635), new Point(10800, -2147483612), new Point(18900, -2147483635)});
             // A shape with no fill is given a white fill here. This must happen before the
             // AutoShape below reads the fill colour.
-            if (this.class1378_0.Fill.method_5()) {
-                this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_5()) {
+                this.info.Fill.method_3(Color.White);
             }
-            AutoShape autoShape = new AutoShape(ShapePresetType.const_97, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), geometry) {
-                Rotation = this.class1378_0.Rotation
+            AutoShape autoShape = new AutoShape(ShapePresetType.const_97, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), geometry) {
+                Rotation = this.info.Rotation
             };
-            autoShape.Draw(this.graphics, this.class1378_0, rect);
+            autoShape.Draw(this.graphics, this.info, rect);
             base.vmethod_4();
             this.graphics.imethod_43(gstate);
         }
@@ -143,8 +143,8 @@ namespace Shapes {
             IGraphicsContext graphics = this.graphics;
             GraphicsState gstate = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            LineInfo lineInfo = this.class1378_0.method_2();
-            TextEffectInfo textEffect = this.class1378_0.method_0();
+            LineInfo lineInfo = this.info.method_2();
+            TextEffectInfo textEffect = this.info.method_0();
             // Only Regular or Italic is passed on as the style.
             FontStyle regular = FontStyle.Regular;
             if (textEffect.FontItalic) {
@@ -154,9 +154,9 @@ namespace Shapes {
             // result is outside 0 to 255.
             int alpha = (int) ((255.0 * lineInfo.method_2()));
             int dx = (int) (lineInfo.method_4() - lineInfo.method_16());
-            this.class1378_0.Fill.FillFormat.method_1();
+            this.info.Fill.FillFormat.method_1();
             TextPainter painter = new TextPainter();
-            painter.vmethod_0(this.class1378_0.Fill.method_2(), this.class1378_0.Line.ForeColor, (int) this.class1378_0.Line.Weight);
+            painter.vmethod_0(this.info.Fill.method_2(), this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The shadow colour and offset are set only when the line info enables them. Otherwise
             // the painter is told to draw without them.
             if (lineInfo.method_19()) {
@@ -176,8 +176,8 @@ namespace Shapes {
             painter.vmethod_5(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point(0, 0), format, ref pTextnWidth, ref pTextnHeight);
             // The scale factors are the shape size over the measured size. A width of 200 over a
             // measured 100 gives 2. A measured size of 0 gives an infinite factor.
-            float num5 = this.class1378_0.Width / pTextnWidth;
-            float num6 = this.class1378_0.Height / pTextnHeight;
+            float num5 = this.info.Width / pTextnWidth;
+            float num6 = this.info.Height / pTextnHeight;
             Matrix matrix = new Matrix();
             // The current transform is copied first so that the added scale composes with it
             // rather than replacing it.
@@ -192,12 +192,12 @@ namespace Shapes {
             RectangleF rect = new RectangleF(0f, 0f, pTextnWidth, pTextnHeight);
             GraphicsPath path = new GraphicsPath();
             path.AddRectangle(rect);
-            Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, path);
+            Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
             // This call repeats the setup with the fill brush in place of the plain fill colour.
-            painter.vmethod_1(brush, this.class1378_0.Line.ForeColor, (int) this.class1378_0.Line.Weight);
+            painter.vmethod_1(brush, this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The draw point is divided by the scale so it lands at the shape's position once
             // scaled. X = 50 with a factor of 2 is passed as 25 and ends up at 50.
-            painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.class1378_0.GetBounds().X / num5), (int) (this.class1378_0.GetBounds().Y / num6)), format);
+            painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.info.GetBounds().X / num5), (int) (this.info.GetBounds().Y / num6)), format);
             this.graphics.imethod_43(gstate);
         }
     }

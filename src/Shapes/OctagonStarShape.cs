@@ -24,11 +24,11 @@ namespace Shapes
 			float y = bounds.Y;
 			float width = bounds.Width;
 			float height = bounds.Height;
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				// The adjust value is a depth out of 10800, which is half of 21600. For example, a
 				// value of 2700 on a height of 100 gives 50 * (1 - 0.25) = 37.5.
-				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 10800f);
+				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 10800f);
 			}
 			else
 			{
@@ -64,41 +64,41 @@ namespace Shapes
 		internal override void vmethod_4()
 		{
 			graphics.ResetTransform();
-			RectangleF textBounds = class1378_0.GetBounds();
+			RectangleF textBounds = info.GetBounds();
 			// This uses the innerRadius left by the last CreatePath call, so CreatePath must run
 			// before this method.
 			textBounds.Width -= innerRadius;
 			textBounds.Height -= innerRadius;
-			if (!class1378_0.Line.method_0())
+			if (!info.Line.method_0())
 			{
 				// Half the stroke weight is removed on each side so text does not overlap a
 				// visible outline.
-				textBounds.Inflate(-(class1378_0.Line.Weight / 2f), -(class1378_0.Line.Weight / 2f));
+				textBounds.Inflate(-(info.Line.Weight / 2f), -(info.Line.Weight / 2f));
 			}
-			float fontWidth = GeometryHelper.smethod_15(class1378_0.Font);
-			if (class1378_0.TextHorizontalAlignment == TextAlignment.const_7 || class1378_0.TextHorizontalAlignment == TextAlignment.const_9)
+			float fontWidth = GeometryHelper.smethod_15(info.Font);
+			if (info.TextHorizontalAlignment == TextAlignment.const_7 || info.TextHorizontalAlignment == TextAlignment.const_9)
 			{
 				textBounds.X += fontWidth;
 			}
-			else if (class1378_0.TextHorizontalAlignment == TextAlignment.const_0 || class1378_0.TextHorizontalAlignment == TextAlignment.const_8)
+			else if (info.TextHorizontalAlignment == TextAlignment.const_0 || info.TextHorizontalAlignment == TextAlignment.const_8)
 			{
 				textBounds.Width -= fontWidth;
 			}
-			textBounds.X += (float)class1378_0.TextFrame.LeftMargin + innerRadius / 2f;
-			textBounds.Y += (float)class1378_0.TextFrame.TopMargin + innerRadius / 2f;
+			textBounds.X += (float)info.TextFrame.LeftMargin + innerRadius / 2f;
+			textBounds.Y += (float)info.TextFrame.TopMargin + innerRadius / 2f;
 			// When the area is shorter than one line of the font, it grows to the font height and
 			// is recentred on the same middle.
-			if (textBounds.Height < (float)class1378_0.Font.Height)
+			if (textBounds.Height < (float)info.Font.Height)
 			{
-				float shift = ((float)class1378_0.Font.Height - textBounds.Height) / 2f;
-				textBounds = new RectangleF(textBounds.X, textBounds.Y - shift, textBounds.Width, (float)class1378_0.Font.Height);
+				float shift = ((float)info.Font.Height - textBounds.Height) / 2f;
+				textBounds = new RectangleF(textBounds.X, textBounds.Y - shift, textBounds.Width, (float)info.Font.Height);
 			}
 			// Text that is only a newline is treated as empty, and nothing is drawn.
-			if (class1378_0.Text.Equals("\n"))
+			if (info.Text.Equals("\n"))
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(graphics, class1378_0, textBounds, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, info, textBounds, info.Text, info.method_8(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 		}
 	}
 }

@@ -17,25 +17,25 @@ namespace Shapes {
 			float height = 1f;
 			PointF[] points = new PointF[7];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			switch (class1378_0.adjustValues.arrayList_0.Count) {
+			switch (info.adjustValues.arrayList_0.Count) {
 			case 1:
-				if (((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).method_0() == 327) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327) {
 					// Id 327 sets the shaft length from the bottom: a value of 5400 with box
 					// height 200 gives 200 - 50 = 150.
-					height = bounds.Height - Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+					height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
 					width = bounds.Width - 2f * (bounds.Width * 0.24685185f);
 				} else {
 					// Any single id other than 327 is taken as the side inset, so the shaft width
 					// is the box width less twice that fraction.
-					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f) * bounds.Width;
+					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f) * bounds.Width;
 					height = bounds.Height - bounds.Height * 0.24615741f;
 				}
 				break;
 			case 2:
 				// With two values, position 1 gives the inset and position 0 gives the length. The
 				// ids are not checked.
-				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f) * bounds.Width;
-				height = bounds.Height - Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f) * bounds.Width;
+				height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
 				break;
 			default:
 				height = bounds.Height - bounds.Height * 0.24615741f;
@@ -68,7 +68,7 @@ namespace Shapes {
 			}
 			// Directions 1 and 4 point up, with the shaft rising from the bottom edge. Directions
 			// 2 and 3 point down. Any other value leaves all seven points at the origin.
-			switch (class1378_0.int_5) {
+			switch (info.int_5) {
 			case 1:
 				points[0] = new PointF(float_3, bounds.Height - height + float_4);
 				points[1] = new PointF(bounds.Width / 2f + float_3, float_4);

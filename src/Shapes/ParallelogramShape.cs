@@ -21,7 +21,7 @@ namespace Shapes
 			// The slant is 21% of the shorter side, so for 100x40 each slanted edge moves 8.4
 			// sideways.
 			float inset = 0.21f * Math.Min(bounds.Width, bounds.Height);
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 			case 3:

@@ -23,11 +23,11 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			float tipLength = 0f;
-			if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.arrayList_0.Count > 0)
 			{
 				// The adjustment marks where the tip starts, so the tip is the remaining width;
 				// 15894/21600 is about 0.7358, the default used below.
-				tipLength = width - width * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+				tipLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 			}
 			else
 			{
@@ -35,7 +35,7 @@ namespace Shapes
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] points = new PointF[5];
-			if (this.class1378_0.int_5 == 1 || this.class1378_0.int_5 == 2)
+			if (this.info.int_5 == 1 || this.info.int_5 == 2)
 			{
 				points[0] = new PointF(x, y);
 				points[1] = new PointF(x + width - tipLength, y);
@@ -44,7 +44,7 @@ namespace Shapes
 				points[4] = new PointF(x, y + height);
 				graphicsPath.AddPolygon(points);
 			}
-			else if (this.class1378_0.int_5 == 3 || this.class1378_0.int_5 == 4)
+			else if (this.info.int_5 == 3 || this.info.int_5 == 4)
 			{
 				points[0] = new PointF(x + width, y);
 				points[1] = new PointF(x + tipLength, y);
@@ -66,36 +66,36 @@ namespace Shapes
 		{
 			// The transform is reset first so text is placed in untransformed coordinates.
 			this.graphics.ResetTransform();
-			RectangleF textBounds = this.class1378_0.GetBounds();
-			if (!this.class1378_0.Line.method_0())
+			RectangleF textBounds = this.info.GetBounds();
+			if (!this.info.Line.method_0())
 			{
 				// When the line test fails, the text box is shrunk by half the line weight on
 				// every side so text stays inside the stroke.
-				textBounds.Inflate(-(this.class1378_0.Line.Weight / 2f), -(this.class1378_0.Line.Weight / 2f));
+				textBounds.Inflate(-(this.info.Line.Weight / 2f), -(this.info.Line.Weight / 2f));
 			}
 			float padding = 0f;
-			float indent = GeometryHelper.smethod_15(this.class1378_0.Font);
+			float indent = GeometryHelper.smethod_15(this.info.Font);
 			// The indent is taken from the start for the first pair of alignments and from the
 			// width for the second; other alignments keep the full box.
-			if (this.class1378_0.TextHorizontalAlignment == TextAlignment.const_7 || this.class1378_0.TextHorizontalAlignment == TextAlignment.const_9)
+			if (this.info.TextHorizontalAlignment == TextAlignment.const_7 || this.info.TextHorizontalAlignment == TextAlignment.const_9)
 			{
 				textBounds.X += indent + padding;
 			}
-			else if (this.class1378_0.TextHorizontalAlignment == TextAlignment.const_0 || this.class1378_0.TextHorizontalAlignment == TextAlignment.const_8)
+			else if (this.info.TextHorizontalAlignment == TextAlignment.const_0 || this.info.TextHorizontalAlignment == TextAlignment.const_8)
 			{
 				textBounds.Width -= indent + padding;
 			}
-			if (this.class1378_0.Rotation == 270)
+			if (this.info.Rotation == 270)
 			{
 				// At 270 degrees the text is shifted down by a fixed 11 units.
 				textBounds.Y += 11f;
 			}
 			// Text consisting of a single newline is treated as empty and not drawn.
-			if (this.class1378_0.Text.Equals("\n"))
+			if (this.info.Text.Equals("\n"))
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.graphics, this.class1378_0, textBounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(this.graphics, this.info, textBounds, this.info.Text, this.info.method_8(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Shapes
 			PointF[] array = new PointF[5];
 			// Cases 2 and 3 point down and cases 1 and 4 point up. Any other value leaves all five
 			// points at the origin.
-			switch (class1378_0.int_5)
+			switch (info.int_5)
 			{
 			case 2:
 			case 3:

@@ -27,7 +27,7 @@ namespace Shapes
 			PointF[] array = new PointF[11];
 			// Case 4 is case 1 mirrored left to right, case 2 is case 1 mirrored top to bottom,
 			// and case 3 is both. Any other value leaves all eleven points at (0,0).
-			switch (class1378_0.int_5)
+			switch (info.int_5)
 			{
 			case 1:
 				// With width 100, height 50 and offset (10,20), point 0 lands at (10, 29) and

@@ -59,10 +59,10 @@ namespace Shapes
         internal override void Draw()
         {
             // Casts truncate: X = -0.5 becomes 0, not -1.
-            int left = (int)this.class1378_0.X;
-            int top = (int)this.class1378_0.Y;
-            int width = (int)this.class1378_0.Width;
-            int height = (int)this.class1378_0.Height;
+            int left = (int)this.info.X;
+            int top = (int)this.info.Y;
+            int width = (int)this.info.Width;
+            int height = (int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -73,13 +73,13 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // These must match the field defaults so that missing ids fall back correctly.
             int ADJ_0 =-1800;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // Ids other than 327 to 330 are ignored, and a duplicate id keeps its last value.
@@ -111,7 +111,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates shapeInfo's fill, so the white color stays after this draw.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset115,
@@ -119,13 +119,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Rotation has to be set before Draw is called.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
 
 
 

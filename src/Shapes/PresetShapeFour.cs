@@ -65,10 +65,10 @@ namespace Shapes
         internal override void Draw()
         {
             // Truncating casts: a Y of 3.99 becomes 3.
-            int left = (int)this.class1378_0.X;
-            int top = (int)this.class1378_0.Y;
-            int width = (int)this.class1378_0.Width;
-            int height = (int)this.class1378_0.Height;
+            int left = (int)this.info.X;
+            int top = (int)this.info.Y;
+            int width = (int)this.info.Width;
+            int height = (int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -79,11 +79,11 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // A new array on every call, so a partial stored set fills the missing indices from
             // these defaults rather than from an earlier call's values.
             int[] value = new int[] { 23400,24400,25200,21600,25200,4050,23400,4050 };
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // Id minus 327 gives the index: 330 sets value[3] and 334 sets value[7]. Other ids
@@ -127,7 +127,7 @@ namespace Shapes
                 connectorPoints);
 
             // Changes the stored fill in shapeInfo itself, so later readers see white.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset122,
@@ -135,13 +135,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Set before Draw so that the stored rotation is applied.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
 
 
 

@@ -63,10 +63,10 @@ namespace Shapes
         internal override void Draw()
 		{
 			// The casts truncate toward zero, so X = 10.7 becomes 10 and Width = 99.9 becomes 99.
-			int left=(int)this.class1378_0.X;
-			int top=(int)this.class1378_0.Y;
-			int width=(int)this.class1378_0.Width;
-			int height=(int)this.class1378_0.Height;
+			int left=(int)this.info.X;
+			int top=(int)this.info.Y;
+			int width=(int)this.info.Width;
+			int height=(int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -77,14 +77,14 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // These must match the field defaults so that a stored set holding only some ids
             // leaves the rest at their default values.
             int ADJ_0 = -1800;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // Ids outside 327 to 330 are ignored. If an id appears twice, the last one wins.
@@ -118,7 +118,7 @@ namespace Shapes
 
             // This writes white into the shared shapeInfo, so the change outlives this call and is
             // seen by later readers of the fill.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset107,
@@ -126,13 +126,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Rotation is set before Draw so that the shape is drawn rotated as stored.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
             base.vmethod_4();
             this.graphics.imethod_43(gstate);
 		}

@@ -61,10 +61,10 @@ namespace Shapes
         internal override void Draw()
         {
             // Fractions are truncated: an X of 12.9 becomes 12.
-            int left = (int)this.class1378_0.X;
-            int top = (int)this.class1378_0.Y;
-            int width = (int)this.class1378_0.Width;
-            int height = (int)this.class1378_0.Height;
+            int left = (int)this.info.X;
+            int top = (int)this.info.Y;
+            int width = (int)this.info.Width;
+            int height = (int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -75,7 +75,7 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // Must track the field defaults so that a partial stored set keeps the correct values
             // per index.
             int ADJ_0 = -10080;// default adjustment values
@@ -84,7 +84,7 @@ namespace Shapes
             int ADJ_3 = 4050;
             int ADJ_4 = -1800;
             int ADJ_5 = 4050;
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // The id selects the index (331 sets ADJ_4). Other ids are ignored and duplicates
@@ -121,7 +121,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates the stored fill, not a copy, so later draws see white.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset117,
@@ -129,13 +129,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Must precede Draw so that the stored rotation is applied.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
             base.vmethod_4();
             this.graphics.imethod_43(gstate);
         }

@@ -60,10 +60,10 @@ namespace Shapes
         internal override void Draw()
         {
             // Truncating casts: a Height of 49.7 draws as 49.
-            int left = (int)this.class1378_0.X;
-            int top = (int)this.class1378_0.Y;
-            int width = (int)this.class1378_0.Width;
-            int height = (int)this.class1378_0.Height;
+            int left = (int)this.info.X;
+            int top = (int)this.info.Y;
+            int width = (int)this.info.Width;
+            int height = (int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -74,13 +74,13 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // Defaults must equal the field's, because any id that is not stored keeps this value.
             int ADJ_0 = -8280;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // Unmatched ids are skipped and the last duplicate wins. Non-numeric values make
@@ -112,7 +112,7 @@ namespace Shapes
                 connectorPoints);
 
             // Writes into the shared shapeInfo, so the white fill persists beyond this call.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset116,
@@ -120,13 +120,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Rotation is assigned before Draw so that the shape is drawn as stored.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
             base.vmethod_4();
             this.graphics.imethod_43(gstate);
         }

@@ -65,10 +65,10 @@ namespace Shapes
         internal override void Draw()
         {
             // Fractions are dropped: a Width of 99.9 draws at 99.
-            int left = (int)this.class1378_0.X;
-            int top = (int)this.class1378_0.Y;
-            int width = (int)this.class1378_0.Width;
-            int height = (int)this.class1378_0.Height;
+            int left = (int)this.info.X;
+            int top = (int)this.info.Y;
+            int width = (int)this.info.Width;
+            int height = (int)this.info.Height;
 
             RectangleF rect2 = new RectangleF(left, top, width, height);
 
@@ -79,7 +79,7 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.class1378_0.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
             // Must stay in step with the field defaults, because a partial stored set falls back
             // to these values per index.
             int ADJ_0 = -10080;// default adjustment values
@@ -88,7 +88,7 @@ namespace Shapes
             int ADJ_3 = 4050;
             int ADJ_4 = -1800;
             int ADJ_5 = 4050;
-            if (this.class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.arrayList_0.Count > 0)
             {
 
                 // Each id sets one index: 327 sets index 0 and 332 sets index 5. Other ids are
@@ -128,7 +128,7 @@ namespace Shapes
 
             // Writes white into the shared shapeInfo, so callers see the fill as white after this
             // call.
-            if (this.class1378_0.Fill.method_0()) this.class1378_0.Fill.method_3(Color.White);
+            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset121,
@@ -136,13 +136,13 @@ namespace Shapes
                 top,
                 width,
                 height,
-                this.class1378_0.Line.ForeColor,
-                this.class1378_0.Line.Weight,
-                this.class1378_0.Fill.method_2(),
+                this.info.Line.ForeColor,
+                this.info.Line.Weight,
+                this.info.Fill.method_2(),
                 pathDefinition);
             // Rotation must be assigned before Draw.
-            autoShape.Rotation = this.class1378_0.Rotation;
-            autoShape.Draw(this.graphics, this.class1378_0, rect2);
+            autoShape.Rotation = this.info.Rotation;
+            autoShape.Draw(this.graphics, this.info, rect2);
 
 
 

@@ -43,7 +43,7 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			RectangleShape3.FillAndOutline(graphics, class1378_0);
+			RectangleShape3.FillAndOutline(graphics, info);
 			vmethod_4();
 		}
 	}

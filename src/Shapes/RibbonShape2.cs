@@ -25,25 +25,25 @@ namespace Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			float x = this.class1378_0.X;
-			float y = this.class1378_0.Y;
-			float width = this.class1378_0.Width;
-			float height = this.class1378_0.Height;
+			float x = this.info.X;
+			float y = this.info.Y;
+			float width = this.info.Width;
+			float height = this.info.Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
-			Pen line = GeometryHelper.smethod_4(this.class1378_0.Line);
+			Pen line = GeometryHelper.smethod_4(this.info.Line);
 			GraphicsPath centerPath = this.CreatePath(x, y, width, height, 0);
-			Brush centerBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, centerPath);
+			Brush centerBrush = GeometryHelper.smethod_0(this.info.Fill, centerPath);
 			GraphicsPath leftPath = this.CreatePath(x, y, width, height, 1);
-			Brush leftBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, leftPath);
+			Brush leftBrush = GeometryHelper.smethod_0(this.info.Fill, leftPath);
 			GraphicsPath rightPath = this.CreatePath(x, y, width, height, 2);
-			Brush rightBrush = GeometryHelper.smethod_0(this.class1378_0.Fill, rightPath);
+			Brush rightBrush = GeometryHelper.smethod_0(this.info.Fill, rightPath);
 			GraphicsPath leftFoldPath = this.CreatePath(x, y, width, height, 3);
 			// Both folds use the shaded brush at 0.8 so they read as the back of the ribbon
 			// against the plain ends.
-			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, leftFoldPath, 0.8f, 0f);
+			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, leftFoldPath, 0.8f, 0f);
 			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
-			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, rightFoldPath, 0.8f, 0f);
-			if (!this.class1378_0.Fill.method_0())
+			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, rightFoldPath, 0.8f, 0f);
+			if (!this.info.Fill.method_0())
 			{
 				this.graphics.imethod_33(centerBrush, centerPath);
 				this.graphics.imethod_33(leftBrush, leftPath);
@@ -51,7 +51,7 @@ namespace Shapes
 				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
 				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_18(line, centerPath);
 				this.graphics.imethod_18(line, leftPath);
@@ -69,33 +69,33 @@ namespace Shapes
 		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.arrayList_0.Count == 2)
 			{
 				// Adjustments are on a 21600 scale. With two values, the first sets the ribbon
 				// band height and the second sets the center half-width as a fraction of a third
 				// of the width.
-				this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-				this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
-					this.ribbonHeight = this.class1378_0.Height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
+					this.ribbonHeight = this.info.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 				{
-					this.centerHalfWidth = this.class1378_0.Width / 3f * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 				else
 				{
-					this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
+					this.centerHalfWidth = this.info.Width / 3f * 18753f / 21600f;
 				}
 			}
 			else
@@ -103,8 +103,8 @@ namespace Shapes
 				// Defaults: band = height * 5452/21600 (about 0.25). Half-width = width/3 *
 				// 18753/21600 (about 0.29 of the width). For a 300-wide shape this gives about
 				// 86.8, so the inset is 150 - 86.8 = 63.2.
-				this.ribbonHeight = this.class1378_0.Height * 5452f / 21600f;
-				this.centerHalfWidth = this.class1378_0.Width / 3f * 18753f / 21600f;
+				this.ribbonHeight = this.info.Height * 5452f / 21600f;
+				this.centerHalfWidth = this.info.Width / 3f * 18753f / 21600f;
 			}
 			float inset = width / 2f - this.centerHalfWidth;
 			float bandTop = height - this.ribbonHeight;

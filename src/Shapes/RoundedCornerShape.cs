@@ -17,25 +17,25 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = class1378_0.X;
-			float y = class1378_0.Y;
-			float width = class1378_0.Width;
-			float height = class1378_0.Height;
-			Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
+			float x = info.X;
+			float y = info.Y;
+			float width = info.Width;
+			float height = info.Height;
+			Pen pen = GeometryHelper.smethod_4(info.Line);
 			// Each part gets its own brush, because brushes are built from each part's path.
 			GraphicsPath path0 = CreatePartPath(x, y, width, height, 0);
-			Brush brush0 = GeometryHelper.smethod_0(class1378_0.Fill, path0);
+			Brush brush0 = GeometryHelper.smethod_0(info.Fill, path0);
 			GraphicsPath path1 = CreatePartPath(x, y, width, height, 1);
-			Brush brush1 = GeometryHelper.smethod_0(class1378_0.Fill, path1);
+			Brush brush1 = GeometryHelper.smethod_0(info.Fill, path1);
 			GraphicsPath path2 = CreatePartPath(x, y, width, height, 2);
 			// Parts 2 and 4 use a shaded brush built with a 0.8 factor, so the curled undersides
 			// render in a different shade from the flat parts.
-			Brush brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path2, 0.8f, 0f);
+			Brush brush2 = GeometryHelper.CreateShadedBrush(info.Fill, path2, 0.8f, 0f);
 			GraphicsPath path3 = CreatePartPath(x, y, width, height, 3);
-			Brush brush3 = GeometryHelper.smethod_0(class1378_0.Fill, path3);
+			Brush brush3 = GeometryHelper.smethod_0(info.Fill, path3);
 			GraphicsPath path4 = CreatePartPath(x, y, width, height, 4);
-			Brush brush4 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path4, 0.8f, 0f);
-			if (!class1378_0.Fill.method_0())
+			Brush brush4 = GeometryHelper.CreateShadedBrush(info.Fill, path4, 0.8f, 0f);
+			if (!info.Fill.method_0())
 			{
 				// The fill order is 0, 1, 3, 2, 4, so the shaded curl pieces are painted last and
 				// stay on top of the other fills.
@@ -45,7 +45,7 @@ namespace Shapes
 				graphics.imethod_33(brush2, path2);
 				graphics.imethod_33(brush4, path4);
 			}
-			if (!class1378_0.Line.method_0())
+			if (!info.Line.method_0())
 			{
 				// All outlines are stroked after all fills, so no fill covers an edge.
 				graphics.imethod_18(pen, path0);
@@ -71,9 +71,9 @@ namespace Shapes
 			// The curl size is a fraction out of 21600 of the shorter side. With the default of
 			// 2761 and a shorter side of 216, curl is about 27.6. An adjust value replaces the
 			// 2761.
-			curlSize = ((class1378_0.adjustValues.arrayList_0.Count <= 0) ? (2761f * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) * (float)(class1378_0.Width > class1378_0.Height ? class1378_0.Height : class1378_0.Width) / 21600f));
+			curlSize = ((info.adjustValues.arrayList_0.Count <= 0) ? (2761f * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f));
 			float curl = curlSize;
-			switch (class1378_0.int_5)
+			switch (info.int_5)
 			{
 			case 1:
 				switch (part)

@@ -11,7 +11,7 @@ namespace Shapes
 	/// </summary>
 	internal abstract class ShapeBase
 	{
-		internal ShapeInfo class1378_0;
+		internal ShapeInfo info;
 
 		internal IGraphicsContext graphics;
 
@@ -27,7 +27,7 @@ namespace Shapes
 			this.graphics = graphics;
 			this.float_3 = x;
 			this.float_4 = y;
-			this.class1378_0 = info;
+			this.info = info;
 		}
 
 		/// <summary>
@@ -36,28 +36,28 @@ namespace Shapes
 		/// </summary>
 		internal virtual void Draw()
 		{
-			RectangleF bounds = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
+			RectangleF bounds = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (this.class1378_0.Rotation != 0)
+			if (this.info.Rotation != 0)
 			{
 				float centerX = bounds.X + bounds.Width / 2f;
 				float centerY = bounds.Y + bounds.Height / 2f;
 				this.graphics.imethod_47(centerX, centerY);
-				this.graphics.RotateTransform(this.class1378_0.Rotation);
+				this.graphics.RotateTransform(this.info.Rotation);
 				this.graphics.imethod_47(-centerX, -centerY);
 			}
 			GraphicsPath path = this.CreatePath(bounds);
 			if (path != null)
 			{
-				if (!this.class1378_0.Fill.method_0())
+				if (!this.info.Fill.method_0())
 				{
-					Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, path);
+					Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
 					this.graphics.imethod_33(brush, path);
 				}
-				if (!this.class1378_0.Line.method_0())
+				if (!this.info.Line.method_0())
 				{
-					Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+					Pen pen = GeometryHelper.smethod_4(this.info.Line);
 					this.graphics.imethod_18(pen, path);
 				}
 			}
@@ -80,10 +80,10 @@ namespace Shapes
 		/// </summary>
 		internal virtual void vmethod_4()
 		{
-			RectangleF box = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
-			if (this.class1378_0.TextFrame != null)
+			RectangleF box = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
+			if (this.info.TextFrame != null)
 			{
-				box = RectangleF.FromLTRB(box.Left + (float)this.class1378_0.TextFrame.LeftMargin, box.Top + (float)this.class1378_0.TextFrame.TopMargin, box.Right - (float)this.class1378_0.TextFrame.RightMargin, box.Bottom - (float)this.class1378_0.TextFrame.BottomMargin);
+				box = RectangleF.FromLTRB(box.Left + (float)this.info.TextFrame.LeftMargin, box.Top + (float)this.info.TextFrame.TopMargin, box.Right - (float)this.info.TextFrame.RightMargin, box.Bottom - (float)this.info.TextFrame.BottomMargin);
 			}
 			this.ApplyBounds(box);
 		}
@@ -94,11 +94,11 @@ namespace Shapes
 		/// </summary>
 		internal virtual void ApplyBounds(RectangleF bounds)
 		{
-			if (string.IsNullOrEmpty(this.class1378_0.Text) || bounds.Width <= 0f || bounds.Height <= 0f)
+			if (string.IsNullOrEmpty(this.info.Text) || bounds.Width <= 0f || bounds.Height <= 0f)
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.graphics, this.class1378_0, bounds, this.class1378_0.Text, this.class1378_0.method_8(), this.class1378_0.Font, this.class1378_0.FontColor, this.class1378_0.TextHorizontalAlignment, this.class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(this.graphics, this.info, bounds, this.info.Text, this.info.method_8(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
 		}
 	}
 }

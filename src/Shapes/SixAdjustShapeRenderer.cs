@@ -72,14 +72,14 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			GraphicsState graphicsState = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = class1378_0.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.arrayList_0;
 			int adjust1 = -10080;
 			int adjust2 = 24300;
 			int adjust3 = -3600;
@@ -88,7 +88,7 @@ namespace Shapes
 			int adjust6 = 4050;
 			// With an empty adjustment list the field keeps its defaults; otherwise any id not
 			// found keeps its local default below.
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				// If an id appears more than once, the last occurrence wins because later items
 				// overwrite earlier ones.
@@ -135,15 +135,15 @@ namespace Shapes
 	, int.MinValue, int.MinValue, connectionPoints);
 			// A shape with no fill is given white before the fill colour is read for the
 			// AutoShape.
-			if (class1378_0.Fill.method_5())
+			if (info.Fill.method_5())
 			{
-				class1378_0.Fill.method_3(Color.White);
+				info.Fill.method_3(Color.White);
 			}
-			AutoShape shape = new AutoShape(ShapePresetType.const_109, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), preset);
-			shape.Rotation = class1378_0.Rotation;
+			AutoShape shape = new AutoShape(ShapePresetType.const_109, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), preset);
+			shape.Rotation = info.Rotation;
 			// Position and size are truncated to whole units before drawing, so fractional bounds
 			// lose their fraction.
-			shape.Draw(graphics, class1378_0, bounds);
+			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Restores the surface state saved at the start, undoing the anti-alias setting and
 			// any transform applied during drawing.

@@ -23,55 +23,55 @@ namespace Shapes
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             // The face is placed from drawLeft and drawTop, while the eyes and mouth are placed
             // from shapeInfo X and Y plus offset.
-            RectangleF rect = new RectangleF(this.float_3, this.float_4, class1378_0.GetBounds().Width, class1378_0.GetBounds().Height);
+            RectangleF rect = new RectangleF(this.float_3, this.float_4, info.GetBounds().Width, info.GetBounds().Height);
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(rect);
-            Brush brush = GeometryHelper.smethod_0(class1378_0.Fill, path);
-            Pen pen = GeometryHelper.smethod_4(class1378_0.Line);
+            Brush brush = GeometryHelper.smethod_0(info.Fill, path);
+            Pen pen = GeometryHelper.smethod_4(info.Line);
             graphics.imethod_31(brush, rect);
-            graphics.imethod_9(GeometryHelper.smethod_4(class1378_0.Line), rect);
-            class1378_0.Fill.method_2();
+            graphics.imethod_9(GeometryHelper.smethod_4(info.Line), rect);
+            info.Fill.method_2();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
             // other eye) across and 30% down.
-            path2.AddEllipse((class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            path2.AddEllipse((info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             Brush brush2 = null;
             // A gradient fill is shaded over the eye's own path; a plain fill is shaded over the
             // whole face box.
-            if (class1378_0.Fill.method_5())
+            if (info.Fill.method_5())
             {
-                brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path2, 0.8f, 0f);
+                brush2 = GeometryHelper.CreateShadedBrush(info.Fill, path2, 0.8f, 0f);
             }
             else
             {
-                brush2 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, rect, 0.8f, 0f);
+                brush2 = GeometryHelper.CreateShadedBrush(info.Fill, rect, 0.8f, 0f);
             }
-            graphics.imethod_32(brush2, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
-            graphics.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.3f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush2, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             GraphicsPath path3 = new GraphicsPath();
-            path3.AddEllipse((class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            path3.AddEllipse((info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             Brush brush3 = null;
-            if (class1378_0.Fill.method_5())
+            if (info.Fill.method_5())
             {
-                brush3 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, path3, 0.8f, 0f);
+                brush3 = GeometryHelper.CreateShadedBrush(info.Fill, path3, 0.8f, 0f);
             }
             else
             {
-                brush3 = GeometryHelper.CreateShadedBrush(class1378_0.Fill, rect, 0.8f, 0f);
+                brush3 = GeometryHelper.CreateShadedBrush(info.Fill, rect, 0.8f, 0f);
             }
-            graphics.imethod_32(brush3, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
-            graphics.imethod_10(pen, (class1378_0.X + (class1378_0.GetBounds().Width * 0.6f)) + this.offset, (class1378_0.Y + (class1378_0.GetBounds().Height * 0.3f)) + this.offset, class1378_0.GetBounds().Width * 0.1f, class1378_0.GetBounds().Height * 0.1f);
+            graphics.imethod_32(brush3, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.imethod_10(pen, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             // The mouth box, relative to the shape, runs 2/9 to 7/9 across and 7/10 to 8/10 down.
-            float mouthLeft = 2f * class1378_0.GetBounds().Width / 9f;
-            float mouthTop = 7f * class1378_0.GetBounds().Height / 10f;
-            float mouthWidth = 5f * class1378_0.GetBounds().Width / 9f;
-            float mouthHeight = 1f * class1378_0.GetBounds().Height / 10f;
+            float mouthLeft = 2f * info.GetBounds().Width / 9f;
+            float mouthTop = 7f * info.GetBounds().Height / 10f;
+            float mouthWidth = 5f * info.GetBounds().Width / 9f;
+            float mouthHeight = 1f * info.GetBounds().Height / 10f;
             float curve = 0f;
             float radius = 0f;
             float halfAngle = 0f;
-            if (class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.arrayList_0.Count > 0)
             {
-                float adjust = Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value);
+                float adjust = Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
                 // A value of 16473 gives a flat mouth. Each 1888 units away moves the curve by one
                 // mouth height: lower values frown (negative curve), higher ones smile. With no
                 // adjustment, the mouth smiles by half the mouth height.
@@ -107,17 +107,17 @@ namespace Shapes
             // A smile's arc is centred on 90° and dips curveDepth below it.
             if (curve < 0f)
             {
-                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + info.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
             }
             else if (curve > 0f)
             {
-                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + class1378_0.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + class1378_0.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
+                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + info.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
             }
             else
             {
                 // A zero curve, which includes a zero mouth height, draws a straight line through
                 // the middle.
-                graphics.imethod_16(pen, mouthLeft + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y, (mouthLeft + mouthWidth) + this.offset + class1378_0.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + class1378_0.Y);
+                graphics.imethod_16(pen, mouthLeft + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y, (mouthLeft + mouthWidth) + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y);
             }
             base.vmethod_4();
             graphics.imethod_43(state);

@@ -17,11 +17,11 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float num;
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				// The inset is the width times adjust/21600. For width 200 and adjust 5400, the
 				// inset is 50.
-				num = bounds.Width * Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				num = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 			}
 			else
 			{
@@ -38,7 +38,7 @@ namespace Shapes
 			PointF[] array = new PointF[4];
 			// Cases 1 and 3 are the same, and cases 2 and 4 mirror them. Each edge spans the width
 			// minus the inset. Any other value leaves all four points at the origin.
-			switch (class1378_0.int_5)
+			switch (info.int_5)
 			{
 			case 1:
 				array[0] = new PointF(num + this.float_3, this.float_4);
@@ -82,34 +82,34 @@ namespace Shapes
 			// The transform is cleared so text is placed in untransformed coordinates, whatever
 			// was set while drawing the outline.
 			graphics.ResetTransform();
-			RectangleF rectangleF = class1378_0.GetBounds();
-			if (!class1378_0.Line.method_0())
+			RectangleF rectangleF = info.GetBounds();
+			if (!info.Line.method_0())
 			{
-				rectangleF.Inflate(-(class1378_0.Line.Weight / 2f), -(class1378_0.Line.Weight / 2f));
+				rectangleF.Inflate(-(info.Line.Weight / 2f), -(info.Line.Weight / 2f));
 			}
-			RectangleF rectangleF2 = class1378_0.GetBounds();
+			RectangleF rectangleF2 = info.GetBounds();
 			// This uses a quarter of the full bounds width, not the inset.
 			float num = rectangleF2.Width / 4f;
-			float num2 = GeometryHelper.smethod_15(class1378_0.Font);
+			float num2 = GeometryHelper.smethod_15(info.Font);
 			// Right and Justify move the box right without narrowing it. Left and Center narrow it
 			// and keep its left edge. For width 200 and line height 20, the amount is 70.
-			if (class1378_0.TextHorizontalAlignment == TextAlignment.Right || class1378_0.TextHorizontalAlignment == TextAlignment.Justify)
+			if (info.TextHorizontalAlignment == TextAlignment.Right || info.TextHorizontalAlignment == TextAlignment.Justify)
 			{
 				rectangleF.X += num2 + num;
 			}
-			else if (class1378_0.TextHorizontalAlignment == TextAlignment.Left || class1378_0.TextHorizontalAlignment == TextAlignment.Center)
+			else if (info.TextHorizontalAlignment == TextAlignment.Left || info.TextHorizontalAlignment == TextAlignment.Center)
 			{
 				rectangleF.Width -= num2 + num;
 			}
 			// Margins move the box but do not reduce its size.
-			rectangleF.X += (float)class1378_0.TextFrame.LeftMargin;
-			rectangleF.Y += (float)class1378_0.TextFrame.TopMargin;
+			rectangleF.X += (float)info.TextFrame.LeftMargin;
+			rectangleF.Y += (float)info.TextFrame.TopMargin;
 			// Text that is exactly one newline draws nothing.
-			if (class1378_0.Text.Equals("\n"))
+			if (info.Text.Equals("\n"))
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(graphics, class1378_0, rectangleF, class1378_0.Text, class1378_0.method_8(), class1378_0.Font, class1378_0.FontColor, class1378_0.TextHorizontalAlignment, class1378_0.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, info, rectangleF, info.Text, info.method_8(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 		}
 	}
 }

@@ -19,12 +19,12 @@ namespace Shapes
             float height = rect.Height;
             PointF[] points = new PointF[4];
             float inset = 0f;
-            if (class1378_0.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.arrayList_0.Count > 0)
             {
                 // The inset is in 21600ths of the width and defaults to about a quarter: width 200
                 // → inset ≈ 51, short side ≈ 98. Above half the width, the short side's ends
                 // cross.
-                inset = rect.Width * (Convert.ToSingle(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+                inset = rect.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
             }
             else
             {
@@ -32,7 +32,7 @@ namespace Shapes
             }
             // Flips 2 and 3 put the short side on top, and flips 1 and 4 put it at the bottom. Any
             // other flip leaves all four points at the origin.
-            switch (class1378_0.int_5)
+            switch (info.int_5)
             {
                 case 2:
                 case 3:

@@ -20,7 +20,7 @@ namespace Shapes
             PointF[] array = new PointF[3];
             // Corners are placed from pathLeft and pathTop, and only the size of bounds is used.
             // Any other flip leaves all three points at the origin, giving an empty figure.
-            switch (class1378_0.int_5)
+            switch (info.int_5)
             {
                 case 1:
                     array[0] = new PointF(this.float_3, this.float_4);

@@ -21,8 +21,8 @@ namespace Shapes
 		{
 			float num = this.float_3;
 			float num2 = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			float num3 = 0f;
 			float num4 = 0f;
 			float num5 = 0f;
@@ -38,122 +38,122 @@ namespace Shapes
 			// Handle ids must appear in ascending order (327, 328, 329, 330). Any handle that is
 			// not given uses its default. A combination not listed here leaves all four sizes at
 			// zero.
-			int count = this.class1378_0.adjustValues.arrayList_0.Count;
+			int count = this.info.adjustValues.arrayList_0.Count;
 			if (count == 1)
 			{
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 				{
 					// The handle value is a fraction of 21600. For example, 10800 on a height of
 					// 200 gives a box depth of 100.
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
 			}
 			else if (count == 2)
 			{
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
 			}
 			else if (count == 3)
 			{
-				if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).method_0() == 329)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 329)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
 			}
 			else if (count == 4)
 			{
-				single = height * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f);
-				single1 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
-				single2 = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[2]).Value) / 21600f;
-				single3 = width * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[3]).Value) / 21600f;
+				single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[3]).Value) / 21600f;
 			}
 			else
 			{
@@ -180,7 +180,7 @@ namespace Shapes
 			GraphicsPath graphicsPaths = new GraphicsPath();
 			// Only orientations 1 to 4 fill the points. For any other value, the polygon is built
 			// from eleven points at the origin.
-			int int5 = this.class1378_0.int_5;
+			int int5 = this.info.int_5;
 			// Box at the bottom, arrow pointing up. The points run clockwise from the box's
 			// top-left corner up to the tip at the top centre, then back down to the box's base.
 			if (int5 == 2 || int5 == 3)

@@ -21,15 +21,15 @@ namespace Shapes
 			float height = 1f;
 			PointF[] pointFArray = new PointF[7];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			int count = this.class1378_0.adjustValues.arrayList_0.Count;
+			int count = this.info.adjustValues.arrayList_0.Count;
 			if (count != 1)
 			{
 				// With two handles, the first gives the head-base distance and the second gives
 				// the shaft inset per side, both as fractions of 21600.
 				if (count == 2)
 				{
-					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f * bounds.Width);
-					height = Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f * bounds.Width);
+					height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
 				}
 				else
 				{
@@ -40,16 +40,16 @@ namespace Shapes
 					height = bounds.Height * 0.74819446f;
 				}
 			}
-			else if (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327)
+			else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
 			{
 				// With a single 327 handle, the head-base distance is the handle's share of the
 				// height, as with two handles.
-				height = Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+				height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
 				width = bounds.Width - 2f * (bounds.Width * 0.24842593f);
 			}
 			else
 			{
-				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width);
+				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width);
 				height = bounds.Height * 0.74819446f;
 			}
 			// A zero-width shaft spanning the full height leaves no area, so only a T of open
@@ -77,7 +77,7 @@ namespace Shapes
 				graphicsPath.AddLine(pointFArray[2], pointFArray[0]);
 				return graphicsPath;
 			}
-			int int5 = this.class1378_0.int_5;
+			int int5 = this.info.int_5;
 			// Orientations 1 and 4 put the shaft at the top and the tip at the bottom centre.
 			// Orientations 2 and 3 put the tip at the top and the shaft below.
 			if (int5 == 1)

@@ -87,20 +87,20 @@ namespace Shapes
 		internal override void Draw()
 		{
 			// The casts drop fractional position and size, so drawing and text use whole units.
-			int x = (int)class1378_0.X;
-			int y = (int)class1378_0.Y;
-			int width = (int)class1378_0.Width;
-			int height = (int)class1378_0.Height;
+			int x = (int)info.X;
+			int y = (int)info.Y;
+			int width = (int)info.Width;
+			int height = (int)info.Height;
 			RectangleF textRect = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			// The graphics state is saved before anti-aliasing is switched on and restored last.
 			// The smoothing change then does not carry over to later drawing.
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (class1378_0.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.arrayList_0.Count > 0)
 			{
 				// Convert.ToInt32 rounds a floating value to the nearest integer. It throws if the
 				// value is outside the int range.
-				int num = Convert.ToInt32(((AdjustValue)class1378_0.adjustValues.arrayList_0[0]).Value);
+				int num = Convert.ToInt32(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
 				this.adjustValues = new int[]
 				{
 					num
@@ -117,13 +117,13 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(VmlShapeDrawer.Vertices, VmlShapeDrawer.Segments, VmlShapeDrawer.Guides, this.adjustValues, VmlShapeDrawer.TextRectangles, 21600, 21600, -2147483648, -2147483648, VmlShapeDrawer.ConnectionPoints, VmlShapeDrawer.ConnectionKinds);
 			// This writes white into shape.Fill itself, so the change remains after Draw returns.
-			if (class1378_0.Fill.method_5())
+			if (info.Fill.method_5())
 			{
-				class1378_0.Fill.method_3(Color.White);
+				info.Fill.method_3(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, class1378_0.Line.ForeColor, class1378_0.Line.Weight, class1378_0.Fill.method_2(), pathDefinition);
-			autoShape.Rotation = class1378_0.Rotation;
-			autoShape.Draw(graphics, class1378_0, textRect);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), pathDefinition);
+			autoShape.Rotation = info.Rotation;
+			autoShape.Draw(graphics, info, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
 			base.vmethod_4();
 			graphics.imethod_43(state);

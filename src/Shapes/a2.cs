@@ -21,10 +21,10 @@ namespace Shapes
 		{
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			float foldRatio = 0f;
-			if (this.class1378_0.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.arrayList_0.Count <= 0)
 			{
 				foldRatio = 0.17f;
 			}
@@ -32,10 +32,10 @@ namespace Shapes
 			{
 				// The adjustment counts down from the full 21600 scale, so larger values give a
 				// smaller fold. Example: 18000 gives 1 - 18000/21600 ≈ 0.167.
-				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 			}
 			RectangleF rectangleF = new RectangleF(x, y, width, height);
-			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			// The fold size comes from the width alone but is used on both axes, so the cut is
 			// always a 45-degree diagonal.
 			float foldSize = foldRatio * width;
@@ -47,7 +47,7 @@ namespace Shapes
 			PointF[] fold = new PointF[3];
 			// Direction picks the folded corner: 1 bottom-right, 2 top-right, 3 top-left, 4
 			// bottom-left. Any other value leaves both arrays as points at the origin.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 				case 1:
 				{
@@ -125,19 +125,19 @@ namespace Shapes
 					break;
 				}
 			}
-			if (!this.class1378_0.Fill.method_0())
+			if (!this.info.Fill.method_0())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(outline);
-				Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
+				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 				// The body is filled first so the shaded fold triangle paints over it.
 				this.graphics.imethod_35(brush, outline);
 				GraphicsPath foldPath = new GraphicsPath();
 				foldPath.AddPolygon(fold);
-				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.class1378_0.Fill, foldPath, 0.8f, 0f);
+				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, foldPath, 0.8f, 0f);
 				this.graphics.imethod_35(foldBrush, fold);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_20(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
@@ -159,7 +159,7 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float inset = 0f;
-			if (this.class1378_0.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.arrayList_0.Count <= 0)
 			{
 				// The inset is a fraction of the shorter side. Example: 100x50 bounds with 5400
 				// gives 50 * 0.25 = 12.5.
@@ -167,7 +167,7 @@ namespace Shapes
 			}
 			else
 			{
-				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
+				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 			}
 			// A zero or negative inset has no slanted edges, so a plain rectangle is returned.
 			if (inset <= 0f)
@@ -200,23 +200,23 @@ namespace Shapes
 		{
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			GraphicsState graphicsState = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			System.Drawing.RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, width, height);
-			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, rectangleF);
-			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			Brush brush = GeometryHelper.smethod_0(this.info.Fill, rectangleF);
+			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			float curl = 0f;
 			float middle = 0f;
 			// Exactly two adjustments set the curl and the middle as fractions of the height.
 			// Example: height 200 and 2160 give a curl of 20.
-			if (this.class1378_0.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.arrayList_0.Count == 2)
 			{
-				curl = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f;
-				middle = height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[1]).Value) / 21600f;
+				curl = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				middle = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 			}
-			else if (this.class1378_0.adjustValues.arrayList_0.Count != 1)
+			else if (this.info.adjustValues.arrayList_0.Count != 1)
 			{
 				// With no adjustments, or more than two, the defaults are a tenth of the height
 				// and half of it.
@@ -227,17 +227,17 @@ namespace Shapes
 			{
 				// A single adjustment overrides only the value its id matches. The other value
 				// keeps its default.
-				curl = (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
-				middle = (((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
+				curl = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
+				middle = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
 			}
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 				// Directions 1 and 2 draw the same shape, and 3 and 4 draw its mirror. Any other
 				// value draws only the text.
 				case 1:
 				case 2:
 				{
-					if (!this.class1378_0.Fill.method_0())
+					if (!this.info.Fill.method_0())
 					{
 						GraphicsPath path = new GraphicsPath();
 						// Each arc box is 2*curl tall and is centred on a side edge, so each
@@ -254,7 +254,7 @@ namespace Shapes
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
-					if (this.class1378_0.Line.method_0())
+					if (this.info.Line.method_0())
 					{
 						break;
 					}
@@ -269,7 +269,7 @@ namespace Shapes
 				case 3:
 				case 4:
 				{
-					if (!this.class1378_0.Fill.method_0())
+					if (!this.info.Fill.method_0())
 					{
 						GraphicsPath path = new GraphicsPath();
 						path.AddArc(x - width / 2f, y, width, 2f * curl, 270f, 90f);
@@ -281,7 +281,7 @@ namespace Shapes
 						path.CloseFigure();
 						this.graphics.imethod_33(brush, path);
 					}
-					if (this.class1378_0.Line.method_0())
+					if (this.info.Line.method_0())
 					{
 						break;
 					}
@@ -335,33 +335,33 @@ namespace Shapes
 		internal override void Draw()
 		{
 			// Coordinates are truncated to whole units before drawing.
-			int x = (int)this.class1378_0.X;
-			int y = (int)this.class1378_0.Y;
-			int width = (int)this.class1378_0.Width;
-			int height = (int)this.class1378_0.Height;
+			int x = (int)this.info.X;
+			int y = (int)this.info.Y;
+			int width = (int)this.info.Width;
+			int height = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState graphicsState = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (this.class1378_0.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.arrayList_0.Count <= 0)
 			{
 				this.adjustValues = new int[] { 1800 };
 			}
 			else
 			{
 				// Only the first adjustment is used.
-				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.class1378_0.adjustValues.arrayList_0[0]).Value) };
+				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) };
 				this.adjustValues = values;
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(CustomGeometryShape2.PathVertices, CustomGeometryShape2.PathSegments, CustomGeometryShape2.Guides, this.adjustValues, CustomGeometryShape2.TextRectangles, 21600, 21600, -2147483648, -2147483648, CustomGeometryShape2.ConnectionPoints);
 			// This changes the shared shapeInfo, so the white fill stays after this call.
-			if (this.class1378_0.Fill.method_5())
+			if (this.info.Fill.method_5())
 			{
-				this.class1378_0.Fill.method_3(System.Drawing.Color.White);
+				this.info.Fill.method_3(System.Drawing.Color.White);
 			}
-			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.class1378_0.Line.ForeColor, this.class1378_0.Line.Weight, this.class1378_0.Fill.method_2(), pathDefinition)
+			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition)
 			{
-				Rotation = this.class1378_0.Rotation
-			}).Draw(this.graphics, this.class1378_0, rectangleF);
+				Rotation = this.info.Rotation
+			}).Draw(this.graphics, this.info, rectangleF);
 			this.graphics.imethod_43(graphicsState);
 		}
 	}

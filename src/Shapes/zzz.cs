@@ -17,8 +17,8 @@ namespace Shapes
 			// run from y+15 to y+75.
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -26,9 +26,9 @@ namespace Shapes
 			boundsPath.AddRectangle(rect);
 			// The brush is built against the whole bounding rectangle, not against the cylinder
 			// outline.
-			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-			if (!this.class1378_0.Fill.method_0())
+			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			if (!this.info.Fill.method_0())
 			{
 				// The top cap is filled as a full ellipse so its far half, which the body path
 				// leaves out, is also covered.
@@ -44,7 +44,7 @@ namespace Shapes
 				path.CloseFigure();
 				this.graphics.imethod_33(brush, path);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				// The top cap is outlined as a full ellipse, so its back edge stays visible. The
 				// bottom cap gets only its front half.
@@ -85,7 +85,7 @@ namespace Shapes
 			PointF[] array = new PointF[4];
 			// int_5 picks which corner is pulled in by 20% of the height. A value outside 1..4
 			// leaves all four points at (0,0).
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 				// Case 1 lowers the top-left corner.
@@ -132,7 +132,7 @@ namespace Shapes
 			// Only cases 1 and 4, whose top edge slopes, push the text down past the 20% band.
 			// Every case keeps 80% of the height. For height 50, cases 1 and 4 start at y+10; the
 			// others start at y. Both are 40 tall.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 				x = bounds.X;
@@ -161,7 +161,7 @@ namespace Shapes
 			// Cases 1 and 4 narrow toward the bottom, and cases 2 and 3 narrow toward the top.
 			// Either way the short side is inset 20% of the width at each end. Other values leave
 			// all points at (0,0).
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 			case 4:
@@ -244,18 +244,18 @@ namespace Shapes
 			// Curl sizes are fixed fractions of the box. For 200x100 they are 14.8 and 9.2.
 			// Arrange reads these fields through GetTextArea, so text placement depends on Draw
 			// having run first. Before that both values are zero.
-			this.curlWidth = 0.074f * this.class1378_0.GetBounds().Width;
-			this.curlHeight = 0.092f * this.class1378_0.GetBounds().Height;
+			this.curlWidth = 0.074f * this.info.GetBounds().Width;
+			this.curlHeight = 0.092f * this.info.GetBounds().Height;
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// The body starts two curl heights down and is two curl widths narrower than the box,
 			// which leaves room for the two rolled strips at the top right.
-			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.class1378_0.GetBounds().Width - 2f * this.curlWidth, this.class1378_0.GetBounds().Height - 2f * this.curlHeight);
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
+			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.info.GetBounds().Width - 2f * this.curlWidth, this.info.GetBounds().Height - 2f * this.curlHeight);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			GraphicsPath boundsPath = new GraphicsPath();
-			boundsPath.AddRectangle(this.class1378_0.GetBounds());
-			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
-			if (!this.class1378_0.Fill.method_0())
+			boundsPath.AddRectangle(this.info.GetBounds());
+			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
+			if (!this.info.Fill.method_0())
 			{
 				GraphicsPath path = new GraphicsPath();
 				PointF[] pts = new PointF[]
@@ -283,10 +283,10 @@ namespace Shapes
 				{
 					new PointF(this.float_3 + this.curlWidth, this.float_4 + 2f * this.curlHeight),
 					new PointF(this.float_3 + this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
 				};
 				path2.AddPolygon(points);
 				this.graphics.imethod_33(brush, path2);
@@ -297,15 +297,15 @@ namespace Shapes
 				{
 					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4 + this.curlHeight),
 					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4),
-					new PointF(this.float_3 + this.class1378_0.Width, this.float_4),
-					new PointF(this.float_3 + this.class1378_0.Width, this.float_4 + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight)
+					new PointF(this.float_3 + this.info.Width, this.float_4),
+					new PointF(this.float_3 + this.info.Width, this.float_4 + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
 				};
 				path3.AddPolygon(points2);
 				this.graphics.imethod_33(brush, path3);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				GraphicsPath path4 = new GraphicsPath();
 				// This geometry repeats the fill pass point for point, so a change to one pass has
@@ -330,10 +330,10 @@ namespace Shapes
 				{
 					new PointF(this.float_3 + this.curlWidth, this.float_4 + 2f * this.curlHeight),
 					new PointF(this.float_3 + this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
 				};
 				path5.AddPolygon(points3);
 				this.graphics.imethod_18(pen, path5);
@@ -342,10 +342,10 @@ namespace Shapes
 				{
 					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4 + this.curlHeight),
 					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4),
-					new PointF(this.float_3 + this.class1378_0.Width, this.float_4),
-					new PointF(this.float_3 + this.class1378_0.Width, this.float_4 + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + 0.66f * this.class1378_0.Height),
-					new PointF(this.float_3 + this.class1378_0.Width - this.curlWidth, this.float_4 + this.curlHeight)
+					new PointF(this.float_3 + this.info.Width, this.float_4),
+					new PointF(this.float_3 + this.info.Width, this.float_4 + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + 0.66f * this.info.Height),
+					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
 				};
 				path6.AddPolygon(points4);
 				this.graphics.imethod_18(pen, path6);
@@ -381,7 +381,7 @@ namespace Shapes
 			PointF[] array = new PointF[5];
 			// Cases 1 and 4 point down and cases 2 and 3 point up. The point takes the outer 20%
 			// of the height. Other values leave all five points at (0,0).
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 				array[0] = new PointF(x, y);
@@ -427,7 +427,7 @@ namespace Shapes
 			float y = bounds.Y;
 			// The text band skips the 20% occupied by the point: at the top for cases 2 and 3, and
 			// at the bottom otherwise. It is always 80% of the height.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 2:
 			case 3:
@@ -446,16 +446,16 @@ namespace Shapes
 		{
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.class1378_0.Width, this.class1378_0.Height);
-			if (!this.class1378_0.Fill.method_0())
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
+			if (!this.info.Fill.method_0())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddEllipse(rectangleF);
-				Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, graphicsPath);
+				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 				this.graphics.imethod_31(brush, rectangleF);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				// The cross runs through the centre, edge to edge, horizontally and vertically,
 				// and is drawn only with the outline.
@@ -492,20 +492,20 @@ namespace Shapes
 		{
 			float x = this.float_3;
 			float y = this.float_4;
-			float width = this.class1378_0.GetBounds().Width;
-			float height = this.class1378_0.GetBounds().Height;
+			float width = this.info.GetBounds().Width;
+			float height = this.info.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath boundsPath = new GraphicsPath();
 			boundsPath.AddRectangle(rect);
-			Brush brush = GeometryHelper.smethod_0(this.class1378_0.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.class1378_0.Line);
-			if (!this.class1378_0.Fill.method_0())
+			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			if (!this.info.Fill.method_0())
 			{
 				this.graphics.imethod_37(brush, rect);
 			}
-			if (!this.class1378_0.Line.method_0())
+			if (!this.info.Line.method_0())
 			{
 				this.graphics.imethod_23(pen, x, y, width, height);
 				// The stripes sit at one eighth and seven eighths of the width. For width 80 that
@@ -611,7 +611,7 @@ namespace Shapes
 			// directions make one half bulge up and the other down. Cases 1 and 3 and cases 2 and
 			// 4 use mirrored phases. The straight sides join at 10% and 90% of the height, the
 			// arcs' centre lines. Other values return an empty path.
-			switch (this.class1378_0.int_5)
+			switch (this.info.int_5)
 			{
 			case 1:
 			case 3:
