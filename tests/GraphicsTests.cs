@@ -250,7 +250,7 @@ namespace Cells.Tests
 				point.line.LineStyle.Width = 3;
 				series.Points.Add(point);
 			}
-			chart.method_7().Add(series);
+			chart.GetSeries().Add(series);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => StackedChartRenderer.LayoutLineSeries(g, series, new Rectangle(0, 0, 200, 100), 100f, 0.0, 2);
 			Bitmap bitmap = CreateRaster(200, 100, ImageFormat.Bmp, null, sink).imethod_3();
@@ -288,7 +288,7 @@ namespace Cells.Tests
 				point.fill.ForegroundColor = Color.Blue;
 				series.Points.Add(point);
 			}
-			chart.method_7().Add(series);
+			chart.GetSeries().Add(series);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => BubbleChartRenderer.DrawBubbleSeries(g, series, new Rectangle(0, 0, 200, 200), 200f, 0.0, 2);
 			Bitmap bitmap = CreateRaster(200, 200, ImageFormat.Bmp, null, sink).imethod_3();

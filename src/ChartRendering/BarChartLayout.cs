@@ -23,10 +23,10 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Bar;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.method_1() : chart.method_2());
-			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.method_9() : chart.method_10());
+			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
+			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
 			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar) : seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar));
 			// Date category axes place bars by date slot rather than by point index, so they use a
 			// separate layout.
@@ -230,7 +230,7 @@ namespace ChartRendering
 				}
 				if (!isEmpty)
 				{
-					DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+					DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 				}
 				// The label goes after the bar when the bar starts at or right of the base. A zero
 				// value on a reversed value axis is treated as before the bar.
@@ -335,7 +335,7 @@ namespace ChartRendering
 			{
 				return;
 			}
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			for (int i = 0; i < labels.Count; i++)
 			{
 				object[] entry = (object[])labels[i];
@@ -345,7 +345,7 @@ namespace ChartRendering
 				bool labelAfterBar = (bool)entry[3];
 				ChartSeries series = seriesCollection.method_9(seriesIndex);
 				AxisGroup axisGroup = series.method_21();
-				ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.method_1() : chart.method_2());
+				ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
 				PlaceBarLabel(graphics, categoryAxis, seriesCollection, seriesIndex, pointIndex, barBounds, labelAfterBar, plotArea.Width);
 			}
 		}
@@ -477,25 +477,25 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Bar;
-			_ = chart.method_7().Count;
-			SeriesCollection seriesCollection = chart.method_7();
+			_ = chart.GetSeries().Count;
+			SeriesCollection seriesCollection = chart.GetSeries();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int clusterCount;
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
 			}
 			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue);
 			double minValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue);
@@ -513,7 +513,7 @@ namespace ChartRendering
 			// 1 when it would be 0.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -521,7 +521,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			for (int i = 0; i < count; i++)
@@ -535,8 +535,8 @@ namespace ChartRendering
 				int category = int.Parse(categories[i].ToString());
 				// The category is normalised to its base unit before the slot distance is taken,
 				// so values within one unit share a slot.
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -666,7 +666,7 @@ namespace ChartRendering
 				}
 				if (!isEmpty)
 				{
-					DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+					DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 				}
 				bool labelAfterBar = barBounds.X >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 				object[] value = new object[4]
@@ -690,10 +690,10 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.BarStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.method_1() : chart.method_2());
-			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.method_9() : chart.method_10());
+			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
+			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
 			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.BarStacked) : seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.BarStacked));
 			float baseX = 0f;
 			// baseX is the pixel column of value 0. With an axis of -50..100 and a plot 300 px
@@ -905,7 +905,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							// Stacked bars choose the label side from the bar's midpoint, because
 							// a stacked bar may not start at the base.
@@ -984,7 +984,7 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.BarStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
@@ -992,17 +992,17 @@ namespace ChartRendering
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1016,7 +1016,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -1024,7 +1024,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			ArrayList previousBar = new ArrayList();
@@ -1035,8 +1035,8 @@ namespace ChartRendering
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -1197,7 +1197,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1232,21 +1232,21 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Bar100PercentStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int clusterCount;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
 			}
 			float baseX = 0f;
@@ -1467,7 +1467,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1501,7 +1501,7 @@ namespace ChartRendering
 		{
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Bar100PercentStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
@@ -1509,17 +1509,17 @@ namespace ChartRendering
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1533,7 +1533,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -1541,7 +1541,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			ArrayList previousBar = new ArrayList();
@@ -1552,8 +1552,8 @@ namespace ChartRendering
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -1729,7 +1729,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1762,10 +1762,10 @@ namespace ChartRendering
 		/// </summary>
 		internal static void PlaceLineMarkers(IGraphicsContext graphics, Chart2 chart, float baseX, double baseValue, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				PlaceDateLineMarkers(graphics, chart, baseX, baseValue);
@@ -1774,9 +1774,9 @@ namespace ChartRendering
 			ArrayList labels = new ArrayList();
 			// categoryHeight is a float division only because the frame height is float.
 			// categoryCount must be nonzero.
-			float categoryHeight = chart.method_13().Height / categoryCount;
-			float barThickness = chart.method_13().method_4(true, categoryCount, seriesCount);
-			float barDepth = chart.method_13().method_5();
+			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
+			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, seriesCount);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -1789,7 +1789,7 @@ namespace ChartRendering
 					float rowY = categoryHeight * (float)i + gap / 2f + seriesOffset;
 					// Rows are measured upward from the frame's Y, which serves as its bottom line
 					// in this 3D space.
-					rowY = chart.method_13().Y - rowY;
+					rowY = chart.GetPlotBox().Y - rowY;
 					DataPointCollection points = current.method_10();
 					int pointIndex = i;
 					// With a reversed category axis, the row keeps its position and the point
@@ -1808,7 +1808,7 @@ namespace ChartRendering
 					// method_17 maps the value onto the axis scale before the base value is
 					// subtracted, so logarithmic axes are handled here rather than by the caller.
 					double value = valueAxis.method_17(point.YValue);
-					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					if (valueAxis.IsPlotOrderReversed)
 					{
 						barLength = 0f - barLength;
@@ -1831,30 +1831,30 @@ namespace ChartRendering
 		/// </summary>
 		private static void PlaceDateLineMarkers(IGraphicsContext graphics, Chart2 chart, float baseX, double baseValue)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			var plotFrame = chart.method_13();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			var plotFrame = chart.GetPlotBox();
 			int seriesCount = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			ArrayList labels = new ArrayList();
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
+			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = plotFrame.Height / (float)slotCount;
-			float barThickness = chart.method_13().method_4(true, slotCount, seriesCount);
-			float barDepth = chart.method_13().method_5();
+			float barThickness = chart.GetPlotBox().method_4(true, slotCount, seriesCount);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
-				rowY = chart.method_13().Y - rowY + barThickness;
+				rowY = chart.GetPlotBox().Y - rowY + barThickness;
 				IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
@@ -1874,7 +1874,7 @@ namespace ChartRendering
 						continue;
 					}
 					double value = valueAxis.method_17(point.YValue);
-					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					if (valueAxis.IsPlotOrderReversed)
 					{
 						barLength = 0f - barLength;
@@ -1895,22 +1895,22 @@ namespace ChartRendering
 		/// </summary>
 		internal static void PlaceFloatingBars(IGraphicsContext graphics, Chart2 chart, double baseValue, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			float baseX = 0f;
 			// baseX is the frame column of zero. It is measured from the left by |min|/range on a
 			// normal axis, or by |max|/range on a reversed one.
-			baseX = ((!chart.method_9().IsPlotOrderReversed) ? (chart.method_13().X + (float)Math.Abs(valueAxis.MinValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Width) : (chart.method_13().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Width));
+			baseX = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MinValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width) : (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width));
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				PlaceDateFloatingBars(graphics, chart, baseX, baseValue);
 				return;
 			}
 			ArrayList labels = new ArrayList();
-			float categoryHeight = chart.method_13().Height / categoryCount;
-			float barThickness = chart.method_13().method_4(true, categoryCount, 1);
-			float barDepth = chart.method_13().method_5();
+			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
+			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -1921,7 +1921,7 @@ namespace ChartRendering
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
 					float rowY = categoryHeight * (float)i + gap / 2f;
-					rowY = chart.method_13().Y - rowY;
+					rowY = chart.GetPlotBox().Y - rowY;
 					DataPointCollection points = current.method_10();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
@@ -1942,8 +1942,8 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					float barLength = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
-					float endOffset = (float)stackEnd / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
+					float endOffset = (float)stackEnd / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					float barStart;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -1959,21 +1959,21 @@ namespace ChartRendering
 					float barEnd = barStart + barLength;
 					// Both ends are clamped into the frame, and the length is recomputed from
 					// them. A bar wholly outside collapses to zero length at the frame edge.
-					if (barStart < chart.method_13().X)
+					if (barStart < chart.GetPlotBox().X)
 					{
-						barStart = chart.method_13().X;
+						barStart = chart.GetPlotBox().X;
 					}
-					if (barStart > chart.method_13().X + chart.method_13().Width)
+					if (barStart > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barStart = chart.method_13().X + chart.method_13().Width;
+						barStart = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
-					if (barEnd < chart.method_13().X)
+					if (barEnd < chart.GetPlotBox().X)
 					{
-						barEnd = chart.method_13().X;
+						barEnd = chart.GetPlotBox().X;
 					}
-					if (barEnd > chart.method_13().X + chart.method_13().Width)
+					if (barEnd > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barEnd = chart.method_13().X + chart.method_13().Width;
+						barEnd = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
 					barLength = barEnd - barStart;
 					// The pending entry is {point, row Y, start, length, outer stack value}.
@@ -2002,30 +2002,30 @@ namespace ChartRendering
 		/// </summary>
 		private static void PlaceDateFloatingBars(IGraphicsContext graphics, Chart2 chart, float baseX, double baseValue)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			ArrayList labels = new ArrayList();
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
-			float categoryHeight = chart.method_13().Height / slotCount;
-			float barThickness = chart.method_13().method_4(true, slotCount, 1);
-			float barDepth = chart.method_13().method_5();
+			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+			float categoryHeight = chart.GetPlotBox().Height / slotCount;
+			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
 				ArrayList pending = new ArrayList();
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
-				rowY = chart.method_13().Y - rowY;
+				rowY = chart.GetPlotBox().Y - rowY;
 				IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
@@ -2049,8 +2049,8 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					float barLength = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
-					float endOffset = (float)stackEnd / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
+					float endOffset = (float)stackEnd / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					float barStart;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -2062,21 +2062,21 @@ namespace ChartRendering
 						barStart = baseX + (endOffset - barLength);
 					}
 					float barEnd = barStart + barLength;
-					if (barStart < chart.method_13().X)
+					if (barStart < chart.GetPlotBox().X)
 					{
-						barStart = chart.method_13().X;
+						barStart = chart.GetPlotBox().X;
 					}
-					if (barStart > chart.method_13().X + chart.method_13().Width)
+					if (barStart > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barStart = chart.method_13().X + chart.method_13().Width;
+						barStart = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
-					if (barEnd < chart.method_13().X)
+					if (barEnd < chart.GetPlotBox().X)
 					{
-						barEnd = chart.method_13().X;
+						barEnd = chart.GetPlotBox().X;
 					}
-					if (barEnd > chart.method_13().X + chart.method_13().Width)
+					if (barEnd > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barEnd = chart.method_13().X + chart.method_13().Width;
+						barEnd = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
 					barLength = barEnd - barStart;
 					object[] entry = new object[5] { point, rowY, barStart, barLength, stackEnd };
@@ -2102,22 +2102,22 @@ namespace ChartRendering
 		/// </summary>
 		internal static void PlacePercentFloatingBars(IGraphicsContext graphics, Chart2 chart, double baseValue, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			float baseX = 0f;
 			// baseX sits |max|/range of the frame width in from the right on a normal axis, and in
 			// from the left on a reversed one.
-			baseX = ((!chart.method_9().IsPlotOrderReversed) ? (chart.method_13().X + chart.method_13().Width - (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Width) : (chart.method_13().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Width));
+			baseX = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().X + chart.GetPlotBox().Width - (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width) : (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width));
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				PlacePercentDateFloatingBars(graphics, chart, baseX, baseValue);
 				return;
 			}
 			ArrayList labels = new ArrayList();
-			float categoryHeight = chart.method_13().Height / categoryCount;
-			float barThickness = chart.method_13().method_4(true, categoryCount, 1);
-			float barDepth = chart.method_13().method_5();
+			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
+			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -2128,7 +2128,7 @@ namespace ChartRendering
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
 					float rowY = categoryHeight * (float)i + gap / 2f;
-					rowY = chart.method_13().Y - rowY;
+					rowY = chart.GetPlotBox().Y - rowY;
 					DataPointCollection points = current.method_10();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
@@ -2156,8 +2156,8 @@ namespace ChartRendering
 					}
 					// The value is converted to a percentage, then to pixels. A value of 25 with a
 					// total of 50 on an axis of 0..100 over 400 px gives 50% = 200 px.
-					float barLength = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
-					float endOffset = (float)stackEnd * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
+					float endOffset = (float)stackEnd * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					float barStart;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -2169,21 +2169,21 @@ namespace ChartRendering
 						barStart = baseX + (endOffset - barLength);
 					}
 					float barEnd = barStart + barLength;
-					if (barStart < chart.method_13().X)
+					if (barStart < chart.GetPlotBox().X)
 					{
-						barStart = chart.method_13().X;
+						barStart = chart.GetPlotBox().X;
 					}
-					if (barStart > chart.method_13().X + chart.method_13().Width)
+					if (barStart > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barStart = chart.method_13().X + chart.method_13().Width;
+						barStart = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
-					if (barEnd < chart.method_13().X)
+					if (barEnd < chart.GetPlotBox().X)
 					{
-						barEnd = chart.method_13().X;
+						barEnd = chart.GetPlotBox().X;
 					}
-					if (barEnd > chart.method_13().X + chart.method_13().Width)
+					if (barEnd > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barEnd = chart.method_13().X + chart.method_13().Width;
+						barEnd = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
 					barLength = barEnd - barStart;
 					object[] entry = new object[5] { point, rowY, barStart, barLength, stackEnd };
@@ -2208,29 +2208,29 @@ namespace ChartRendering
 		/// </summary>
 		private static void PlacePercentDateFloatingBars(IGraphicsContext graphics, Chart2 chart, float baseX, double baseValue)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			ArrayList labels = new ArrayList();
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.vmethod_0()) + 1;
-			float categoryHeight = chart.method_13().Height / slotCount;
-			float barThickness = chart.method_13().method_4(true, slotCount, 1);
-			float barDepth = chart.method_13().method_5();
+			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+			float categoryHeight = chart.GetPlotBox().Height / slotCount;
+			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
 				ArrayList pending = new ArrayList();
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.vmethod_0());
+				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
-				rowY = chart.method_13().Y - rowY;
+				rowY = chart.GetPlotBox().Y - rowY;
 				IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
@@ -2259,8 +2259,8 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					float barLength = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
-					float endOffset = (float)stackEnd * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Width;
+					float barLength = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
+					float endOffset = (float)stackEnd * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					float barStart;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -2272,21 +2272,21 @@ namespace ChartRendering
 						barStart = baseX + (endOffset - barLength);
 					}
 					float barEnd = barStart + barLength;
-					if (barStart < chart.method_13().X)
+					if (barStart < chart.GetPlotBox().X)
 					{
-						barStart = chart.method_13().X;
+						barStart = chart.GetPlotBox().X;
 					}
-					if (barStart > chart.method_13().X + chart.method_13().Width)
+					if (barStart > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barStart = chart.method_13().X + chart.method_13().Width;
+						barStart = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
-					if (barEnd < chart.method_13().X)
+					if (barEnd < chart.GetPlotBox().X)
 					{
-						barEnd = chart.method_13().X;
+						barEnd = chart.GetPlotBox().X;
 					}
-					if (barEnd > chart.method_13().X + chart.method_13().Width)
+					if (barEnd > chart.GetPlotBox().X + chart.GetPlotBox().Width)
 					{
-						barEnd = chart.method_13().X + chart.method_13().Width;
+						barEnd = chart.GetPlotBox().X + chart.GetPlotBox().Width;
 					}
 					barLength = barEnd - barStart;
 					object[] entry = new object[5] { point, rowY, barStart, barLength, stackEnd };
@@ -2371,7 +2371,7 @@ namespace ChartRendering
 		private static PointF GetMarkerLabelPoint(Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength)
 		{
 			float barEnd = barStart + barLength;
-			float center = chart.method_13().method_3();
+			float center = chart.GetPlotBox().method_3();
 			float distance;
 			PointF endPoint;
 			// Rotated points are addressed by twice the distance from the frame centre plus a
@@ -2403,7 +2403,7 @@ namespace ChartRendering
 		private static PointF GetFloatingLabelPoint(Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength)
 		{
 			barStart += barLength / 2f;
-			float center = chart.method_13().method_3();
+			float center = chart.GetPlotBox().method_3();
 			float distance;
 			if (barStart <= center)
 			{
@@ -2420,7 +2420,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawPointLabels(IGraphicsContext graphics, Chart2 chart, ArrayList labels)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			for (int i = 0; i < labels.Count; i++)
 			{
 				object[] entry = (object[])labels[i];
@@ -2428,11 +2428,11 @@ namespace ChartRendering
 				int pointIndex = (int)entry[1];
 				PointF labelPoint = (PointF)entry[2];
 				DataLabel dataLabel = seriesCollection.method_9(seriesIndex).method_3();
-				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.method_1(), seriesCollection, seriesIndex, pointIndex, (int)chart.method_13().Width);
+				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
 				dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(labelBounds.X), MathHelper.smethod_8(labelBounds.Y), MathHelper.smethod_6(labelBounds.Width), MathHelper.smethod_6(labelBounds.Height));
 				dataLabel.method_0().method_11();
-				DataLabelLayout.smethod_2(graphics, chart.method_1(), seriesCollection, seriesIndex, pointIndex, labelBounds);
+				DataLabelLayout.smethod_2(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
 			}
 		}
 
@@ -2589,7 +2589,7 @@ namespace ChartRendering
 		{
 			ChartFillFormat fill = point.method_3();
 			PointF[] corners = new PointF[8];
-			float center = chart.method_13().method_3();
+			float center = chart.GetPlotBox().method_3();
 			float position = barStart;
 			int backOffset = 3;
 			float depth = barDepth * startScale;
@@ -2704,7 +2704,7 @@ namespace ChartRendering
 		{
 			ChartFillFormat fill = point.method_3();
 			float start = barStart;
-			float center = chart.method_13().method_3();
+			float center = chart.GetPlotBox().method_3();
 			Hashtable startPoints = new Hashtable();
 			Hashtable endPoints = new Hashtable();
 			float middle = rowY - barThickness / 2f;

@@ -30,9 +30,9 @@ namespace ChartRendering
             graphics.imethod_45(plotArea);
             Chart2 chart = series.Chart;
             AxisGroup axisGroup = series.method_21();
-            ChartAxis xAxis = (axisGroup == AxisGroup.const_0) ? chart.method_1() : chart.method_2();
-            ChartAxis yAxis = (axisGroup == AxisGroup.const_0) ? chart.method_9() : chart.method_10();
-            SeriesCollection allSeries = chart.method_7();
+            ChartAxis xAxis = (axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis();
+            ChartAxis yAxis = (axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis();
+            SeriesCollection allSeries = chart.GetSeries();
             int seriesCount = allSeries.Count;
             // On a logarithmic axis the bounds, the origin and the major unit pass through the
             // same MathHelper transform, so all later arithmetic works in one space.
@@ -322,8 +322,8 @@ namespace ChartRendering
         internal static void AutoScaleAxes(IGraphicsContext graphics, SeriesCollection seriesList, Rectangle plotArea, int pointCount, bool autoXMajor, bool autoXMinor, bool autoXMax, bool autoXMin, bool autoYMajor, bool autoYMinor, bool autoYMax, bool autoYMin)
         {
             Chart2 chart = seriesList.method_9(0).Chart;
-            ChartAxis xAxis = chart.method_1();
-            ChartAxis yAxis = chart.method_9();
+            ChartAxis xAxis = chart.GetCategoryAxis();
+            ChartAxis yAxis = chart.GetValueAxis();
             double yMin = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MinValue) : yAxis.MinValue;
             double yMax = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MaxValue) : yAxis.MaxValue;
             double yMajorUnit = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MajorUnit) : yAxis.MajorUnit;

@@ -24,8 +24,8 @@ namespace ChartRendering
             double gapDepth = chart.GapDepth / 100.0;
             double gapWidth = chart.GapWidth / 100.0;
             int categoryCount = 0;
-            int pointCount = chart.method_7().method_10();
-            int seriesCount = chart.method_7().Count;
+            int pointCount = chart.GetSeries().method_10();
+            int seriesCount = chart.GetSeries().Count;
             bool stacked;
             // A stacked chart puts all its series in one row, so it counts as a single series in
             // the depth ratio below. The assignment inside the condition also keeps the flag for
@@ -33,31 +33,31 @@ namespace ChartRendering
             if (stacked = IsStacked(chart.Type)) seriesCount = 1;
             // On this category type the count comes from the axis scale range in base units, not
             // from the number of points.
-            if (chart.method_1().CategoryType == AxisCategoryType.const_2)
+            if (chart.GetCategoryAxis().CategoryType == AxisCategoryType.const_2)
             {
                 if (IsAreaOrLine(chart.Type))
                 {
                     // When area or line values sit on the category lines and no data table is
                     // shown, n values span n-1 intervals. The count is raised to 1 so the depth
                     // ratio never becomes zero.
-                    if (!chart.method_1().AxisBetweenCategories && !chart.IsDataTableShown)
+                    if (!chart.GetCategoryAxis().AxisBetweenCategories && !chart.IsDataTableShown)
                     {
-                        categoryCount = AxisScaleHelper.smethod_29(chart.method_1().BaseUnitScale, (int)chart.method_1().MaxValue, (int)chart.method_1().MinValue, chart.vmethod_0());
+                        categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904());
                         if (categoryCount == 0) categoryCount = 1;
                     }
                     else
                     {
-                        categoryCount = AxisScaleHelper.smethod_29(chart.method_1().BaseUnitScale, (int)chart.method_1().MaxValue, (int)chart.method_1().MinValue, chart.vmethod_0()) + 1;
+                        categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
                     }
                 }
                 else
                 {
-                    categoryCount = AxisScaleHelper.smethod_29(chart.method_1().BaseUnitScale, (int)chart.method_1().MaxValue, (int)chart.method_1().MinValue, chart.vmethod_0()) + 1;
+                    categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
                 }
             }
             else if (IsAreaOrLine(chart.Type))
             {
-                if (!chart.method_1().AxisBetweenCategories && !chart.IsDataTableShown)
+                if (!chart.GetCategoryAxis().AxisBetweenCategories && !chart.IsDataTableShown)
                 {
                     // Same rule as the scaled branch: n points on the category lines give n-1
                     // intervals, and a lone point still counts as 1.
@@ -100,7 +100,7 @@ namespace ChartRendering
                 // A column chart with only one series is drawn at about two thirds of its height.
                 // This branch scales the ratio before fitting, while the auto-scaled branch scales
                 // the height after fitting.
-                if (chart.method_7().Count == 1 && (chart.Type == ChartTypeChart.Column3D || chart.Type == ChartTypeChart.ConicalColumn3D || chart.Type == ChartTypeChart.CylindricalColumn3D || chart.Type == ChartTypeChart.PyramidColumn3D))
+                if (chart.GetSeries().Count == 1 && (chart.Type == ChartTypeChart.Column3D || chart.Type == ChartTypeChart.ConicalColumn3D || chart.Type == ChartTypeChart.CylindricalColumn3D || chart.Type == ChartTypeChart.PyramidColumn3D))
                     heightRatio *= 0.67f;
                 double widthByWidth = 0.0;
                 double heightByWidth = 0.0;
@@ -155,26 +155,26 @@ namespace ChartRendering
                 // and the height limits. Taking the other one would overflow bounds.
                 if (heightByWidth < heightByHeight)
                 {
-                    chart.method_13().Width = (float)widthByWidth;
-                    chart.method_13().Height = (float)heightByWidth;
+                    chart.GetPlotBox().Width = (float)widthByWidth;
+                    chart.GetPlotBox().Height = (float)heightByWidth;
                 }
                 else
                 {
-                    chart.method_13().Width = (float)widthByHeight;
-                    chart.method_13().Height = (float)heightByHeight;
+                    chart.GetPlotBox().Width = (float)widthByHeight;
+                    chart.GetPlotBox().Height = (float)heightByHeight;
                 }
                 // Depth is derived from the front dimension: width for columns, height for bars.
-                chart.method_13().method_2(!isBar ? (float)(chart.method_13().Width / depthRatio) : (float)(chart.method_13().Height / depthRatio));
-                chart.method_13().X = bounds.X + ((float)bounds.Width - chart.method_13().Width) / 2f;
+                chart.GetPlotBox().method_2(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
+                chart.GetPlotBox().X = bounds.X + ((float)bounds.Width - chart.GetPlotBox().Width) / 2f;
                 // Y is the bottom edge of the box, not the top: the bottom of bounds raised by
                 // half the spare height. DrawBar3D builds the floor at this Y and subtracts Height
                 // to reach the top.
-                chart.method_13().Y = bounds.Y + (float)bounds.Height - ((float)bounds.Height - chart.method_13().Height) / 2f;
+                chart.GetPlotBox().Y = bounds.Y + (float)bounds.Height - ((float)bounds.Height - chart.GetPlotBox().Height) / 2f;
             }
             else
             {
                 float heightScale = 1f;
-                if (chart.method_7().Count == 1 && (chart.Type == ChartTypeChart.Column3D || chart.Type == ChartTypeChart.ConicalColumn3D || chart.Type == ChartTypeChart.CylindricalColumn3D || chart.Type == ChartTypeChart.PyramidColumn3D))
+                if (chart.GetSeries().Count == 1 && (chart.Type == ChartTypeChart.Column3D || chart.Type == ChartTypeChart.ConicalColumn3D || chart.Type == ChartTypeChart.CylindricalColumn3D || chart.Type == ChartTypeChart.PyramidColumn3D))
                     heightScale = 0.67f;
                 double widthByWidth = 0.0;
                 double heightByWidth = 0.0;
@@ -215,20 +215,20 @@ namespace ChartRendering
                 heightByHeight = widthByHeight * (double)bounds.Height / bounds.Width;
                 if (heightByWidth < heightByHeight)
                 {
-                    chart.method_13().Width = (float)widthByWidth;
-                    chart.method_13().Height = (float)heightByWidth;
+                    chart.GetPlotBox().Width = (float)widthByWidth;
+                    chart.GetPlotBox().Height = (float)heightByWidth;
                 }
                 else
                 {
-                    chart.method_13().Width = (float)widthByHeight;
-                    chart.method_13().Height = (float)heightByHeight;
+                    chart.GetPlotBox().Width = (float)widthByHeight;
+                    chart.GetPlotBox().Height = (float)heightByHeight;
                 }
                 // The single-series column reduction is applied after the fit here, so the box
                 // gets shorter rather than narrower.
-                chart.method_13().Height = chart.method_13().Height * heightScale;
-                chart.method_13().method_2(!isBar ? (float)(chart.method_13().Width / depthRatio) : (float)(chart.method_13().Height / depthRatio));
-                chart.method_13().X = bounds.X + ((float)bounds.Width - chart.method_13().Width) / 2f;
-                chart.method_13().Y = bounds.Y + (float)bounds.Height - ((float)bounds.Height - chart.method_13().Height) / 2f;
+                chart.GetPlotBox().Height = chart.GetPlotBox().Height * heightScale;
+                chart.GetPlotBox().method_2(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
+                chart.GetPlotBox().X = bounds.X + ((float)bounds.Width - chart.GetPlotBox().Width) / 2f;
+                chart.GetPlotBox().Y = bounds.Y + (float)bounds.Height - ((float)bounds.Height - chart.GetPlotBox().Height) / 2f;
             }
         }
 
@@ -286,20 +286,20 @@ namespace ChartRendering
         /// </summary>
         internal static void DrawBar3D(IGraphicsContext graphics, Chart2 chart, bool isBar)
         {
-            if (!IsPie3D(chart) && !chart.method_8().method_20())
+            if (!IsPie3D(chart) && !chart.GetPlotArea().method_20())
             {
                 // The horizontal centre comes from method_3 of the box. Y is its bottom edge, so
                 // corners 0-3 form the floor.
-                float centerX = chart.method_13().method_3();
-                float centerY = chart.method_13().Y;
+                float centerX = chart.GetPlotBox().method_3();
+                float centerY = chart.GetPlotBox().Y;
                 PointF center = new PointF(centerX, centerY);
                 int angle = chart.Rotation % 90;
                 if (angle >= 45) angle = 90 - angle;
                 int quadrant = chart.Rotation / 45;
                 // The front and side sizes swap with the quadrant, matching the quadrant grouping
                 // in PlaceChart.
-                float frontSize = ((quadrant == 0 || quadrant == 3 || quadrant == 4 || quadrant == 7 || quadrant == 8) ? chart.method_13().Width : chart.method_13().Depth);
-                float sideSize = ((quadrant == 0 || quadrant == 3 || quadrant == 4 || quadrant == 7 || quadrant == 8) ? chart.method_13().Depth : chart.method_13().Width);
+                float frontSize = ((quadrant == 0 || quadrant == 3 || quadrant == 4 || quadrant == 7 || quadrant == 8) ? chart.GetPlotBox().Width : chart.GetPlotBox().Depth);
+                float sideSize = ((quadrant == 0 || quadrant == 3 || quadrant == 4 || quadrant == 7 || quadrant == 8) ? chart.GetPlotBox().Depth : chart.GetPlotBox().Width);
                 // offsetX and offsetY are the on-screen slant of the receding side. Example: a
                 // side of 100, rotation 20 and elevation 15 give about 34.2 and 25.9.
                 float offsetX = sideSize * (float)Math.Sin((double)angle * Math.PI / 180.0);
@@ -399,20 +399,20 @@ namespace ChartRendering
                 corners[5].X = corners[1].X;
                 corners[6].X = corners[2].X;
                 corners[7].X = corners[3].X;
-                corners[4].Y = corners[0].Y - chart.method_13().Height;
-                corners[5].Y = corners[1].Y - chart.method_13().Height;
-                corners[6].Y = corners[2].Y - chart.method_13().Height;
-                corners[7].Y = corners[3].Y - chart.method_13().Height;
+                corners[4].Y = corners[0].Y - chart.GetPlotBox().Height;
+                corners[5].Y = corners[1].Y - chart.GetPlotBox().Height;
+                corners[6].Y = corners[2].Y - chart.GetPlotBox().Height;
+                corners[7].Y = corners[3].Y - chart.GetPlotBox().Height;
                 // All eight vertices are appended to arrayList_0 in index order. This method never
                 // clears the list, so calling it twice appends another eight.
-                chart.method_13().arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[4].X, corners[4].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[5].X, corners[5].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[6].X, corners[6].Y));
-                chart.method_13().arrayList_0.Add(new PointF(corners[7].X, corners[7].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[4].X, corners[4].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[5].X, corners[5].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[6].X, corners[6].Y));
+                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[7].X, corners[7].Y));
                 // gridPoints holds three pairs. The pair 0->1 gives the direction along the axis,
                 // and each gridline runs 0->2->4 shifted along that direction.
                 PointF[] gridPoints = new PointF[6];
@@ -422,22 +422,22 @@ namespace ChartRendering
                     // an elevation above 0.
                     if (chart.Elevation >= 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.method_5().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                         }
                     }
-                    using (System.Drawing.Brush backBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                    using (System.Drawing.Brush backBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                     {
                         graphics.imethod_35(backBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                     }
-                    using (System.Drawing.Brush sideBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                    using (System.Drawing.Brush sideBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                     {
                         graphics.imethod_35(sideBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                     }
                     // Swapping each pair's start and end reverses the direction in which the
                     // values grow, to match a reversed plot order.
-                    if (!chart.method_9().IsPlotOrderReversed)
+                    if (!chart.GetValueAxis().IsPlotOrderReversed)
                     {
                         gridPoints[0] = corners[0];
                         gridPoints[1] = corners[1];
@@ -457,8 +457,8 @@ namespace ChartRendering
                     }
                     // The value axis (method_9) and the category axis (method_1) each draw
                     // gridlines across the two visible walls.
-                    DrawGridLines(graphics, chart.method_9(), gridPoints);
-                    if (!chart.method_1().IsPlotOrderReversed)
+                    DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
+                    if (!chart.GetCategoryAxis().IsPlotOrderReversed)
                     {
                         gridPoints[0] = corners[0];
                         gridPoints[1] = corners[4];
@@ -476,11 +476,11 @@ namespace ChartRendering
                         gridPoints[4] = corners[6];
                         gridPoints[5] = corners[2];
                     }
-                    DrawGridLines(graphics, chart.method_1(), gridPoints);
+                    DrawGridLines(graphics, chart.GetCategoryAxis(), gridPoints);
                     // The floor border is drawn after the gridlines, so its outline lies on top of
                     // them.
                     DrawFloorBorder(graphics, chart, corners, isBar);
-                    using (Pen pen = PenFactory.smethod_5(chart.method_13().method_0()))
+                    using (Pen pen = PenFactory.smethod_5(chart.GetPlotBox().method_0()))
                     {
                         graphics.imethod_15(pen, corners[0], corners[1]);
                         graphics.imethod_15(pen, corners[1], corners[2]);
@@ -495,12 +495,12 @@ namespace ChartRendering
                 {
                     if (chart.Elevation > 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.method_5().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                         }
                     }
-                    using (Pen wallPen = PenFactory.smethod_5(chart.method_13().method_0()))
+                    using (Pen wallPen = PenFactory.smethod_5(chart.GetPlotBox().method_0()))
                     {
                         // The pair of visible back walls depends on the quadrant. Each case fills
                         // two walls, draws gridlines for method_9, method_1 and method_11, then
@@ -510,15 +510,15 @@ namespace ChartRendering
                             case 2:
                             case 3:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
-                                    if (!chart.method_9().IsPlotOrderReversed)
+                                    if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[1];
                                         gridPoints[1] = corners[5];
@@ -536,8 +536,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[7];
                                         gridPoints[5] = corners[3];
                                     }
-                                    DrawGridLines(graphics, chart.method_9(), gridPoints);
-                                    if (!chart.method_1().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
+                                    if (!chart.GetCategoryAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[3];
                                         gridPoints[1] = corners[2];
@@ -555,8 +555,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[5];
                                         gridPoints[5] = corners[4];
                                     }
-                                    DrawGridLines(graphics, chart.method_1(), gridPoints);
-                                    if (!chart.method_11().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetCategoryAxis(), gridPoints);
+                                    if (!chart.GetSeriesAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[1];
                                         gridPoints[1] = corners[2];
@@ -574,7 +574,7 @@ namespace ChartRendering
                                         gridPoints[4] = corners[7];
                                         gridPoints[5] = corners[4];
                                     }
-                                    DrawGridLines(graphics, chart.method_11(), gridPoints);
+                                    DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
                                     graphics.imethod_15(wallPen, corners[0], corners[4]);
                                     graphics.imethod_15(wallPen, corners[3], corners[7]);
@@ -588,15 +588,15 @@ namespace ChartRendering
                             case 4:
                             case 5:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
-                                    if (!chart.method_9().IsPlotOrderReversed)
+                                    if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[0];
                                         gridPoints[1] = corners[4];
@@ -614,8 +614,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[6];
                                         gridPoints[5] = corners[2];
                                     }
-                                    DrawGridLines(graphics, chart.method_9(), gridPoints);
-                                    if (!chart.method_1().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
+                                    if (!chart.GetCategoryAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[3];
                                         gridPoints[1] = corners[2];
@@ -633,8 +633,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[5];
                                         gridPoints[5] = corners[4];
                                     }
-                                    DrawGridLines(graphics, chart.method_1(), gridPoints);
-                                    if (!chart.method_11().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetCategoryAxis(), gridPoints);
+                                    if (!chart.GetSeriesAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[3];
                                         gridPoints[1] = corners[0];
@@ -652,7 +652,7 @@ namespace ChartRendering
                                         gridPoints[4] = corners[5];
                                         gridPoints[5] = corners[6];
                                     }
-                                    DrawGridLines(graphics, chart.method_11(), gridPoints);
+                                    DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
                                     graphics.imethod_15(wallPen, corners[0], corners[4]);
                                     graphics.imethod_15(wallPen, corners[1], corners[5]);
@@ -666,15 +666,15 @@ namespace ChartRendering
                             case 6:
                             case 7:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
-                                    if (!chart.method_9().IsPlotOrderReversed)
+                                    if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[3];
                                         gridPoints[1] = corners[7];
@@ -692,8 +692,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[5];
                                         gridPoints[5] = corners[1];
                                     }
-                                    DrawGridLines(graphics, chart.method_9(), gridPoints);
-                                    if (!chart.method_1().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
+                                    if (!chart.GetCategoryAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[0];
                                         gridPoints[1] = corners[1];
@@ -711,8 +711,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[6];
                                         gridPoints[5] = corners[7];
                                     }
-                                    DrawGridLines(graphics, chart.method_1(), gridPoints);
-                                    if (!chart.method_11().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetCategoryAxis(), gridPoints);
+                                    if (!chart.GetSeriesAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[3];
                                         gridPoints[1] = corners[0];
@@ -730,7 +730,7 @@ namespace ChartRendering
                                         gridPoints[4] = corners[5];
                                         gridPoints[5] = corners[6];
                                     }
-                                    DrawGridLines(graphics, chart.method_11(), gridPoints);
+                                    DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
                                     graphics.imethod_15(wallPen, corners[3], corners[7]);
                                     graphics.imethod_15(wallPen, corners[1], corners[5]);
@@ -749,17 +749,17 @@ namespace ChartRendering
                                     // bounds come from GraphicsPathHelper instead of GetBounds.
                                     GraphicsPath firstWallPath = new GraphicsPath();
                                     firstWallPath.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GraphicsPathHelper.smethod_1(firstWallPath)))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(firstWallPath)))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     GraphicsPath secondWallPath = new GraphicsPath();
                                     secondWallPath.AddPolygon(new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.method_13().method_1(), GraphicsPathHelper.smethod_1(secondWallPath)))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(secondWallPath)))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
-                                    if (!chart.method_9().IsPlotOrderReversed)
+                                    if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[0];
                                         gridPoints[1] = corners[4];
@@ -777,8 +777,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[6];
                                         gridPoints[5] = corners[2];
                                     }
-                                    DrawGridLines(graphics, chart.method_9(), gridPoints);
-                                    if (!chart.method_1().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
+                                    if (!chart.GetCategoryAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[0];
                                         gridPoints[1] = corners[1];
@@ -796,8 +796,8 @@ namespace ChartRendering
                                         gridPoints[4] = corners[6];
                                         gridPoints[5] = corners[7];
                                     }
-                                    DrawGridLines(graphics, chart.method_1(), gridPoints);
-                                    if (!chart.method_11().IsPlotOrderReversed)
+                                    DrawGridLines(graphics, chart.GetCategoryAxis(), gridPoints);
+                                    if (!chart.GetSeriesAxis().IsPlotOrderReversed)
                                     {
                                         gridPoints[0] = corners[1];
                                         gridPoints[1] = corners[2];
@@ -815,7 +815,7 @@ namespace ChartRendering
                                         gridPoints[4] = corners[7];
                                         gridPoints[5] = corners[4];
                                     }
-                                    DrawGridLines(graphics, chart.method_11(), gridPoints);
+                                    DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
                                     graphics.imethod_15(wallPen, corners[0], corners[4]);
                                     graphics.imethod_15(wallPen, corners[3], corners[7]);
@@ -831,7 +831,7 @@ namespace ChartRendering
                 }
                 // A crossing offset of 0 means the crossing point is at the axis origin, so no
                 // extra line is drawn.
-                int crossOffset = GetCrossOffset(chart.method_9(), isBar);
+                int crossOffset = GetCrossOffset(chart.GetValueAxis(), isBar);
                 if (crossOffset != 0)
                 {
                     // Only indices 2 and 3 of the returned points are used, so
@@ -841,11 +841,11 @@ namespace ChartRendering
                     {
                         // For bars the crossing line is vertical, at an x offset equal to the full
                         // box height. For columns it is horizontal, raised by the offset.
-                        PenFactory.smethod_0(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.method_13().Height, chart.method_1().method_6());
+                        PenFactory.smethod_0(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.GetPlotBox().Height, chart.GetCategoryAxis().method_6());
                     }
                     else
                     {
-                        PenFactory.smethod_0(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.method_1().method_6());
+                        PenFactory.smethod_0(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.GetCategoryAxis().method_6());
                     }
                 }
             }
@@ -857,7 +857,7 @@ namespace ChartRendering
         /// </summary>
         private static void DrawFloorBorder(IGraphicsContext graphics, Chart2 chart, PointF[] corners, bool isBar)
         {
-            using (Pen pen = PenFactory.smethod_5(chart.method_5().method_0()))
+            using (Pen pen = PenFactory.smethod_5(chart.GetFloor().method_0()))
             {
                 if (chart.Elevation > 0)
                 {
@@ -895,7 +895,7 @@ namespace ChartRendering
             double minorUnit = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MinorUnit) : axis.MinorUnit);
             // On this category type with axis kind const_0, the span is counted in base units plus
             // one, so n units fill n+1 slots.
-            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.smethod_29(baseUnitScale, (int)max, (int)min, chart.vmethod_0()) + 1)) : (max - min));
+            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.smethod_29(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
             // stepX and stepY are pixels per unit. Example: an axis 300 px long over values 0..60
             // gives 5 px per unit.
             double stepX = (points[1].X - points[0].X) / span;
@@ -906,13 +906,13 @@ namespace ChartRendering
             {
                 // The first major line is one unit above the minimum. The minimum itself lies on
                 // the wall edge.
-                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.vmethod_0()) : (min + majorUnit));
+                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
                 PointF start = MathHelper.smethod_5(points[0]);
                 PointF middle = MathHelper.smethod_5(points[2]);
                 PointF end = MathHelper.smethod_5(points[4]);
                 while (value <= max)
                 {
-                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)value, (int)min, chart.vmethod_0()) : (value - min));
+                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
                     start.X = points[0].X + (float)(stepX * offset);
                     start.Y = points[0].Y + (float)(stepY * offset);
                     middle.X = points[2].X + (float)(stepX * offset);
@@ -923,7 +923,7 @@ namespace ChartRendering
                     PenFactory.smethod_1(graphics, middle, end, axis.method_7());
                     if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                     {
-                        value = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.vmethod_0());
+                        value = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
                     }
                     else
                     {
@@ -939,13 +939,13 @@ namespace ChartRendering
                 return;
             }
 
-            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.vmethod_0()) : (min + minorUnit));
+            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
             PointF minorStart = MathHelper.smethod_5(points[0]);
             PointF minorMiddle = MathHelper.smethod_5(points[2]);
             PointF minorEnd = MathHelper.smethod_5(points[4]);
             while (minorValue <= max)
             {
-                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)minorValue, (int)min, chart.vmethod_0()) : (minorValue - min));
+                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
                 minorStart.X = points[0].X + (float)(stepX * minorOffset);
                 minorStart.Y = points[0].Y + (float)(stepY * minorOffset);
                 minorMiddle.X = points[2].X + (float)(stepX * minorOffset);
@@ -956,7 +956,7 @@ namespace ChartRendering
                 PenFactory.smethod_1(graphics, minorMiddle, minorEnd, axis.method_8());
                 if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                 {
-                    minorValue = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.vmethod_0());
+                    minorValue = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());
                 }
                 else
                 {
@@ -987,10 +987,10 @@ namespace ChartRendering
             {
                 crossAt -= min;
             }
-            float length = chart.method_13().Height;
+            float length = chart.GetPlotBox().Height;
             if (isBar)
             {
-                length = chart.method_13().Width;
+                length = chart.GetPlotBox().Width;
             }
             // The cast truncates toward zero, so a fraction below one pixel gives 0 and no line.
             return (int)(crossAt / (max - min) * (double)length);

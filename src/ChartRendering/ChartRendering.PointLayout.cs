@@ -27,13 +27,13 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.method_21();
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			double valueMin = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
 			double valueMax = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;

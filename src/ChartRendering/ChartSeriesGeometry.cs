@@ -36,13 +36,13 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
 			{
@@ -213,15 +213,15 @@ namespace ChartRendering
 			ArrayList categories;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_0(), chart.vmethod_0() );
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_2(), chart.vmethod_0() );
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
 			}
 			double minValue = valueAxis.MinValue;
 			double maxValue = valueAxis.MaxValue;
@@ -237,7 +237,7 @@ namespace ChartRendering
 				// The interval count is the number of base units between the axis minimum and
 				// maximum; between categories one more slot is added so every date gets a centred
 				// cell.
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() );
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -245,7 +245,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() ) + 1;
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList points = new ArrayList();
@@ -257,8 +257,8 @@ namespace ChartRendering
 				int date = int.Parse( categories[i].ToString() );
 				// The date is snapped to the base unit before measuring its offset, so several
 				// dates within one unit share the same X.
-				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.vmethod_0() );
+				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
 				float offsetX = (float)( categoryWidth * offsetUnits );
 				if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 				{
@@ -348,13 +348,13 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
 			{
@@ -372,7 +372,7 @@ namespace ChartRendering
 			{
 				zeroLine = plotArea.Bottom - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 			}
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			bool hasDropLines = series.HasDropLines;
 			ChartLineFormat dropLines = series.method_13();
 			int intervalCount = 0;
@@ -545,8 +545,8 @@ namespace ChartRendering
 		{
 			ArrayList labels = new ArrayList();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.AreaStacked;
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartSeries firstSeries = chart.method_7().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.AreaStacked );
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartSeries firstSeries = chart.GetSeries().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.AreaStacked );
 			if ( firstSeries == null )
 			{
 				return labels;
@@ -556,15 +556,15 @@ namespace ChartRendering
 			ArrayList categories;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_0(), chart.vmethod_0() );
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_2(), chart.vmethod_0() );
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -584,7 +584,7 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if ( !categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() );
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -592,7 +592,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() ) + 1;
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
@@ -619,8 +619,8 @@ namespace ChartRendering
 				{
 					DataPoint2 dataPoint = seriesCollection.method_9( seriesIndex ).method_10().method_1( j );
 					int date = int.Parse( categories[j].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.vmethod_0() );
+					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -741,13 +741,13 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
 			{
@@ -762,7 +762,7 @@ namespace ChartRendering
 			{
 				zeroLine = plotArea.Bottom - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 			}
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			bool hasDropLines = series.HasDropLines;
 			ChartLineFormat dropLines = series.method_13();
 			int intervalCount = 0;
@@ -942,8 +942,8 @@ namespace ChartRendering
 		{
 			ArrayList labels = new ArrayList();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked;
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartSeries firstSeries = chart.method_7().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked );
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartSeries firstSeries = chart.GetSeries().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked );
 			if ( firstSeries == null )
 			{
 				return labels;
@@ -953,15 +953,15 @@ namespace ChartRendering
 			ArrayList categories;
 			if ( axisGroup == AxisGroup.const_0 )
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_0(), chart.vmethod_0() );
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categories = SeriesHelper.smethod_76( chart.method_7().method_2(), chart.vmethod_0() );
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -981,7 +981,7 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if ( !categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() );
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -989,7 +989,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() ) + 1;
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
@@ -1016,8 +1016,8 @@ namespace ChartRendering
 				{
 					DataPoint2 dataPoint = seriesCollection.method_9( seriesIndex ).method_10().method_1( j );
 					int date = int.Parse( categories[j].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.vmethod_0() );
+					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -1523,9 +1523,9 @@ namespace ChartRendering
 			{
 				return;
 			}
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
 			{
 				ChartSeriesGeometry.Draw3DColumnsDateAxis( graphics, chart, baseline, baseValue );
@@ -1551,7 +1551,7 @@ namespace ChartRendering
 			// Category width comes from the chart's inner plot rectangle, not a passed area. Depth
 			// is the depth percentage of that width shared with the gap. Example: width 100, depth
 			// 100 percent, gap 150 percent gives 40.
-			float categoryWidth = chart.method_13().Width / intervalCount;
+			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList faces = new ArrayList();
 			IList seriesList = seriesCollection.method_16();
@@ -1565,7 +1565,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if ( chart.method_11().IsPlotOrderReversed )
+					if ( chart.GetSeriesAxis().IsPlotOrderReversed )
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -1583,7 +1583,7 @@ namespace ChartRendering
 							category = pointCount - 1 - category;
 						}
 						float x = categoryWidth * category;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						if ( betweenCategories )
 						{
 							x += categoryWidth / 2f;
@@ -1604,7 +1604,7 @@ namespace ChartRendering
 						// Measured as base minus value so a value above the base gives a negative
 						// height in this coordinate direction. Missing or flagged points use a
 						// value of zero, so the ribbon drops toward zero rather than breaking.
-						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 						if ( valueAxis.IsPlotOrderReversed )
 						{
 							height = -height;
@@ -1641,8 +1641,8 @@ namespace ChartRendering
 							}
 							else if ( pointIndex == 0 )
 							{
-								float centerX = chart.method_13().Width / 2f;
-								centerX = chart.method_13().X + centerX;
+								float centerX = chart.GetPlotBox().Width / 2f;
+								centerX = chart.GetPlotBox().X + centerX;
 								double centerValue = 0.0;
 								if ( pointCount % 2 == 0 )
 								{
@@ -1655,7 +1655,7 @@ namespace ChartRendering
 									DataPoint2 middlePoint = dataPoints.method_1( pointCount / 2 );
 									centerValue = middlePoint.YValue;
 								}
-								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 								if ( valueAxis.IsPlotOrderReversed )
 								{
 									centerHeight = -centerHeight;
@@ -1700,7 +1700,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if ( chart.method_11().IsPlotOrderReversed )
+					if ( chart.GetSeriesAxis().IsPlotOrderReversed )
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -1717,7 +1717,7 @@ namespace ChartRendering
 							category = pointCount - 1 - category;
 						}
 						float x = categoryWidth * category;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						if ( betweenCategories )
 						{
 							x += categoryWidth / 2f;
@@ -1735,7 +1735,7 @@ namespace ChartRendering
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
 						}
-						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 						if ( valueAxis.IsPlotOrderReversed )
 						{
 							height = -height;
@@ -1768,8 +1768,8 @@ namespace ChartRendering
 							}
 							else if ( pointIndex == 0 )
 							{
-								float centerX = chart.method_13().Width / 2f;
-								centerX = chart.method_13().X + centerX;
+								float centerX = chart.GetPlotBox().Width / 2f;
+								centerX = chart.GetPlotBox().X + centerX;
 								double centerValue = 0.0;
 								if ( pointCount % 2 == 0 )
 								{
@@ -1782,7 +1782,7 @@ namespace ChartRendering
 									DataPoint2 middlePoint = dataPoints.method_1( pointCount / 2 );
 									centerValue = middlePoint.YValue;
 								}
-								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 								if ( valueAxis.IsPlotOrderReversed )
 								{
 									centerHeight = -centerHeight;
@@ -1824,9 +1824,9 @@ namespace ChartRendering
 		/// </summary>
 		private static void Draw3DColumnsDateAxis( IGraphicsContext graphics, Chart2 chart, float baseline, double baseValue )
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			float depthRatio = chart.DepthPercent / 100f;
 			float gapDepthRatio = chart.GapDepth / 100f;
 			ArrayList labels = new ArrayList();
@@ -1837,21 +1837,21 @@ namespace ChartRendering
 			bool betweenCategories = categoryAxis.AxisBetweenCategories || chart.IsDataTableShown;
 			if ( betweenCategories )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() ) + 1;
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() );
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
 				}
 			}
-			float categoryWidth = chart.method_13().Width / intervalCount;
+			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList faces = new ArrayList();
 			IList seriesList = seriesCollection.method_16();
-			ArrayList categories = SeriesHelper.smethod_76( chart.method_7().method_0(), chart.vmethod_0() );
+			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
 			int count = categories.Count;
 			int rotation = chart.Rotation;
 			if ( ( rotation >= 0 && rotation < 90 ) || ( rotation >= 180 && rotation < 270 ) )
@@ -1863,7 +1863,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if ( chart.method_11().IsPlotOrderReversed )
+					if ( chart.GetSeriesAxis().IsPlotOrderReversed )
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -1880,10 +1880,10 @@ namespace ChartRendering
 							category = count - 1 - category;
 						}
 						int date = int.Parse( categories[category].ToString() );
-						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0() );
+						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 						float offsetX = (float)( categoryWidth * offsetUnits );
-						float x = chart.method_13().X + offsetX;
+						float x = chart.GetPlotBox().X + offsetX;
 						if ( betweenCategories )
 						{
 							x += categoryWidth / 2f;
@@ -1901,7 +1901,7 @@ namespace ChartRendering
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
 						}
-						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 						if ( valueAxis.IsPlotOrderReversed )
 						{
 							height = -height;
@@ -1934,8 +1934,8 @@ namespace ChartRendering
 							}
 							else if ( pointIndex == 0 )
 							{
-								float centerX = chart.method_13().Width / 2f;
-								centerX = chart.method_13().X + centerX;
+								float centerX = chart.GetPlotBox().Width / 2f;
+								centerX = chart.GetPlotBox().X + centerX;
 								double centerValue = 0.0;
 								if ( count % 2 == 0 )
 								{
@@ -1948,7 +1948,7 @@ namespace ChartRendering
 									DataPoint2 middlePoint = dataPoints.method_1( count / 2 );
 									centerValue = middlePoint.YValue;
 								}
-								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 								if ( valueAxis.IsPlotOrderReversed )
 								{
 									centerHeight = -centerHeight;
@@ -1992,7 +1992,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if ( chart.method_11().IsPlotOrderReversed )
+					if ( chart.GetSeriesAxis().IsPlotOrderReversed )
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -2009,10 +2009,10 @@ namespace ChartRendering
 							category = count - 1 - category;
 						}
 						int date = int.Parse( categories[category].ToString() );
-						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0() );
+						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 						float offsetX = (float)( categoryWidth * offsetUnits );
-						float x = chart.method_13().X + offsetX;
+						float x = chart.GetPlotBox().X + offsetX;
 						if ( betweenCategories )
 						{
 							x += categoryWidth / 2f;
@@ -2030,7 +2030,7 @@ namespace ChartRendering
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
 						}
-						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						float height = (float)( baseValue - yValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 						if ( valueAxis.IsPlotOrderReversed )
 						{
 							height = -height;
@@ -2063,8 +2063,8 @@ namespace ChartRendering
 							}
 							else if ( pointIndex == 0 )
 							{
-								float centerX = chart.method_13().Width / 2f;
-								centerX = chart.method_13().X + centerX;
+								float centerX = chart.GetPlotBox().Width / 2f;
+								centerX = chart.GetPlotBox().X + centerX;
 								double centerValue = 0.0;
 								if ( count % 2 == 0 )
 								{
@@ -2077,7 +2077,7 @@ namespace ChartRendering
 									DataPoint2 middlePoint = dataPoints.method_1( count / 2 );
 									centerValue = middlePoint.YValue;
 								}
-								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 								if ( valueAxis.IsPlotOrderReversed )
 								{
 									centerHeight = -centerHeight;
@@ -2124,9 +2124,9 @@ namespace ChartRendering
 			{
 				return;
 			}
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
 			{
 				ChartSeriesGeometry.Draw3DStackedColumnsDateAxis( graphics, chart, baseline, baseValue, percent );
@@ -2139,11 +2139,11 @@ namespace ChartRendering
 			{
 				// Zero line in the 3D plot's own coordinates, where Y is treated as the bottom
 				// edge.
-				zeroLine = (float)( chart.method_13().Y - chart.method_13().Height ) + (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+				zeroLine = (float)( chart.GetPlotBox().Y - chart.GetPlotBox().Height ) + (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 			}
 			else
 			{
-				zeroLine = (float)chart.method_13().Y - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+				zeroLine = (float)chart.GetPlotBox().Y - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 			}
 			ArrayList labels = new ArrayList();
 			int intervalCount = 0;
@@ -2160,13 +2160,13 @@ namespace ChartRendering
 					intervalCount = 1;
 				}
 			}
-			float categoryWidth = chart.method_13().Width / intervalCount;
+			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList layers = new ArrayList();
 			ArrayList baseLayer = new ArrayList();
 			for ( int i = 0; i < pointCount; i++ )
 			{
-				float x = chart.method_13().X + categoryWidth * i;
+				float x = chart.GetPlotBox().X + categoryWidth * i;
 				if ( betweenCategories )
 				{
 					x += categoryWidth / 2f;
@@ -2194,7 +2194,7 @@ namespace ChartRendering
 				for ( int k = 0; k < pointCount; k++ )
 				{
 					float x = categoryWidth * k;
-					x = chart.method_13().X + x;
+					x = chart.GetPlotBox().X + x;
 					if ( betweenCategories )
 					{
 						x += categoryWidth / 2f;
@@ -2235,7 +2235,7 @@ namespace ChartRendering
 					float height;
 					if ( !percent )
 					{
-						height = (float)stackedValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						height = (float)stackedValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 					}
 					else
 					{
@@ -2246,7 +2246,7 @@ namespace ChartRendering
 							layer.Add( previousLayer[k] );
 							continue;
 						}
-						height = (float)stackedValue * 100f / (float)totalValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						height = (float)stackedValue * 100f / (float)totalValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 					}
 					if ( valueAxis.IsPlotOrderReversed )
 					{
@@ -2322,19 +2322,19 @@ namespace ChartRendering
 
 		private static void Draw3DStackedColumnsDateAxis( IGraphicsContext graphics, Chart2 chart, float baseline, double baseValue, bool percent )
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			float depthRatio = chart.DepthPercent / 100f;
 			float gapDepthRatio = chart.GapDepth / 100f;
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
 			{
-				zeroLine = (float)( chart.method_13().Y - chart.method_13().Height ) + (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+				zeroLine = (float)( chart.GetPlotBox().Y - chart.GetPlotBox().Height ) + (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 			}
 			else
 			{
-				zeroLine = (float)chart.method_13().Y - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+				zeroLine = (float)chart.GetPlotBox().Y - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 			}
 			ArrayList labels = new ArrayList();
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
@@ -2344,29 +2344,29 @@ namespace ChartRendering
 			bool betweenCategories = categoryAxis.AxisBetweenCategories || chart.IsDataTableShown;
 			if ( betweenCategories )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() ) + 1;
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.vmethod_0() );
+				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
 				}
 			}
-			float categoryWidth = chart.method_13().Width / intervalCount;
+			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
-			ArrayList categories = SeriesHelper.smethod_76( chart.method_7().method_0(), chart.vmethod_0() );
+			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
 			int count = categories.Count;
 			ArrayList layers = new ArrayList();
 			ArrayList baseLayer = new ArrayList();
 			for ( int i = 0; i < count; i++ )
 			{
 				int date = int.Parse( categories[i].ToString() );
-				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0() );
+				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 				float offsetX = (float)( categoryWidth * offsetUnits );
-				float x = chart.method_13().X + offsetX;
+				float x = chart.GetPlotBox().X + offsetX;
 				if ( betweenCategories )
 				{
 					x += categoryWidth / 2f;
@@ -2394,10 +2394,10 @@ namespace ChartRendering
 				for ( int k = 0; k < count; k++ )
 				{
 					int date = int.Parse( categories[k].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.vmethod_0() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0() );
+					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
-					float x = chart.method_13().X + offsetX;
+					float x = chart.GetPlotBox().X + offsetX;
 					if ( betweenCategories )
 					{
 						x += categoryWidth / 2f;
@@ -2439,7 +2439,7 @@ namespace ChartRendering
 					float height;
 					if ( !percent )
 					{
-						height = (float)stackedValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						height = (float)stackedValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 					}
 					else
 					{
@@ -2448,7 +2448,7 @@ namespace ChartRendering
 							layer.Add( previousLayer[k] );
 							continue;
 						}
-						height = (float)stackedValue * 100f / (float)totalValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.method_13().Height;
+						height = (float)stackedValue * 100f / (float)totalValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
 					}
 					if ( valueAxis.IsPlotOrderReversed )
 					{
@@ -2785,7 +2785,7 @@ namespace ChartRendering
 		private static PointF[] GetDepthPoints( Chart2 chart, float x, float depth, float y, IGraphicsContext graphics )
 		{
 			PointF[] points = new PointF[2];
-			float center = chart.method_13().method_3();
+			float center = chart.GetPlotBox().method_3();
 			if ( x <= center )
 			{
 				float distance = 2f * ( center - x );
@@ -2848,7 +2848,7 @@ namespace ChartRendering
 						{
 							PointF[] crossPoints;
 							bool crosses = ChartSeriesGeometry.TryGetCrossPoints( topLayer, baseLayer, l, out crossPoints );
-							if ( !chart.method_9().IsPlotOrderReversed )
+							if ( !chart.GetValueAxis().IsPlotOrderReversed )
 							{
 								if ( ChartSeriesGeometry.IsBelow( topLayer, baseLayer, l ) )
 								{

@@ -205,7 +205,7 @@ namespace ChartRendering
 			}
 			for (int i = 0; i < points.Count; i++)
 			{
-				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).imethod_0(), axis.Chart.vmethod_0());
+				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).imethod_0(), axis.Chart.IsDate1904());
 				if (!axis.imethod_5() && value > axis.MaxValue)
 				{
 					RemovePointAt(seriesCollection, i);

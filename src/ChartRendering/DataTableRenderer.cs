@@ -15,25 +15,25 @@ namespace ChartRendering
 	{
 		internal static void DrawDataTable(IGraphicsContext graphics, ChartLegend legend, bool entryFlag)
 		{
-			if (!legend.Chart.IsDataTableShown || legend.Chart.method_8().method_20())
+			if (!legend.Chart.IsDataTableShown || legend.Chart.GetPlotArea().method_20())
 			{
 				return;
 			}
 			Chart2 chart = legend.Chart;
 			// Remember the current hint so it can be restored at the end, since the anti-alias
 			// switch below changes shared graphics state.
-			TextRenderingHint textRenderingHint = chart.vmethod_3().TextRenderingHint;
-			if (chart.method_3().method_1().method_3() && chart.vmethod_3().TextRenderingHint != TextRenderingHint.AntiAlias)
+			TextRenderingHint textRenderingHint = chart.GetGraphics().TextRenderingHint;
+			if (chart.GetChartArea().method_1().method_3() && chart.GetGraphics().TextRenderingHint != TextRenderingHint.AntiAlias)
 			{
-				chart.vmethod_3().TextRenderingHint = TextRenderingHint.AntiAlias;
+				chart.GetGraphics().TextRenderingHint = TextRenderingHint.AntiAlias;
 			}
-			bool isPlotOrderReversed = chart.method_1().IsPlotOrderReversed;
+			bool isPlotOrderReversed = chart.GetCategoryAxis().IsPlotOrderReversed;
 			int x = legend.rectangle_0.X;
 			int y = legend.rectangle_0.Y;
 			int width = legend.rectangle_0.Width;
 			Size headerSize = legend.method_7();
 			int tableHeight = headerSize.Height + legend.method_9();
-			MarkerPainter.smethod_2(graphics, legend.Chart.method_6());
+			MarkerPainter.smethod_2(graphics, legend.Chart.GetDataTable());
 			ArrayList entries = legend.LegendEntries.method_1(true, entryFlag);
 			Rectangle tableRect = new Rectangle(x, y, width, tableHeight);
 			// The series block starts left of the table by the header width, so the series name
@@ -61,10 +61,10 @@ namespace ChartRendering
 					PenFactory.smethod_0(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
 				}
 			}
-			int categoryCount = chart.method_7().method_10();
+			int categoryCount = chart.GetSeries().method_10();
 			Font font = legend.Font;
-			IDataPointList categories = chart.method_7().imethod_0();
-			ArrayList categoryPoints = chart.method_7().method_0();
+			IDataPointList categories = chart.GetSeries().imethod_0();
+			ArrayList categoryPoints = chart.GetSeries().method_0();
 			using (Brush brush = new SolidBrush(legend.FontColor))
 			{
 				// Every category gets an equal column. The value cells, the grid lines and the
@@ -91,15 +91,15 @@ namespace ChartRendering
 					// Plain category values are used only when there are no multi-level
 					// categories. Otherwise the label falls back to the category point list. An
 					// index beyond both lists leaves the cell empty.
-					if (index < categories.Count && chart.method_7().method_4() == null)
+					if (index < categories.Count && chart.GetSeries().method_4() == null)
 					{
 						IDataPoint category = categories[index];
-						text = DataLabelLayout.smethod_4(chart.vmethod_2(), category.imethod_0(), category.imethod_3(), category.imethod_1());
+						text = DataLabelLayout.smethod_4(chart.GetOptions(), category.imethod_0(), category.imethod_3(), category.imethod_1());
 					}
 					else if (index < categoryPoints.Count)
 					{
 						DataPoint point = (DataPoint)categoryPoints[index];
-						text = DataLabelLayout.smethod_4(chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+						text = DataLabelLayout.smethod_4(chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
 					}
 					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.method_1()), columnWidth, (float)(legend.method_11() - legend.method_1()));
 					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
@@ -107,16 +107,16 @@ namespace ChartRendering
 					stringFormat.Alignment = StringAlignment.Center;
 					graphics.imethod_27(text, font, brush, textRect, stringFormat);
 				}
-				ArrayList[] levels = chart.method_7().method_4();
-				if (levels != null && levels.Length > 0 && chart.method_7().method_0().Count > 0)
+				ArrayList[] levels = chart.GetSeries().method_4();
+				if (levels != null && levels.Length > 0 && chart.GetSeries().method_0().Count > 0)
 				{
-					ChartAxis axis = chart.method_1();
+					ChartAxis axis = chart.GetCategoryAxis();
 					float levelSpacing = (float)legend.method_1();
 					ArrayList firstLevel = levels[0];
 					DataPoint firstPoint = (DataPoint)firstLevel[0];
-					string strValue = DataLabelLayout.smethod_4(chart.vmethod_2(), firstPoint.imethod_0(), firstPoint.imethod_3(), firstPoint.imethod_1());
+					string strValue = DataLabelLayout.smethod_4(chart.GetOptions(), firstPoint.imethod_0(), firstPoint.imethod_3(), firstPoint.imethod_1());
 					// The measured size is not used here. Only the call itself takes place.
-					TextMetrics.smethod_12(axis.Chart.vmethod_3(), strValue, 0, font, new Size(width, legend.method_9()), TextPlacement.Center, TextPlacement.Center);
+					TextMetrics.smethod_12(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.method_9()), TextPlacement.Center, TextPlacement.Center);
 					float gridTop = (float)y;
 					bool downward = false;
 					float levelTop = (float)seriesRect.Top;
@@ -175,7 +175,7 @@ namespace ChartRendering
 						{
 							string format = point.vmethod_6();
 							bool sourceLinked = point.vmethod_7();
-							text = DataLabelLayout.smethod_4(chart.vmethod_2(), (object)point.YValue, format, sourceLinked);
+							text = DataLabelLayout.smethod_4(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
 							// The cell height removes the vertical padding on both top and bottom.
 							// Text starts one padding below the row top.
 							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.method_1(), columnWidth, (float)(series.size_0.Height - 2 * legend.method_1()));
@@ -192,9 +192,9 @@ namespace ChartRendering
 			}
 			// Restores the hint saved at entry. This only happens under the same condition that
 			// may have changed it, so other drawing on the same context is unaffected.
-			if (chart.method_3().method_1().method_3() && chart.vmethod_3().TextRenderingHint != textRenderingHint)
+			if (chart.GetChartArea().method_1().method_3() && chart.GetGraphics().TextRenderingHint != textRenderingHint)
 			{
-				chart.vmethod_3().TextRenderingHint = textRenderingHint;
+				chart.GetGraphics().TextRenderingHint = textRenderingHint;
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace ChartRendering
 						}
 						else
 						{
-							float ratio = scaledSize / series.Chart.method_3().Height;
+							float ratio = scaledSize / series.Chart.GetChartArea().Height;
 							if (ratio > 1f)
 							{
 								ratio = 1f;
@@ -288,7 +288,7 @@ namespace ChartRendering
 				for (int j = 0; j < level.Count; j++)
 				{
 					DataPoint point = (DataPoint)level[j];
-					string text = DataLabelLayout.smethod_4(chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					string text = DataLabelLayout.smethod_4(chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
 					int span = AxisScaleHelper.smethod_33(point);
 					float spanWidth = (float)((double)span * columnWidth);
 					float labelX;
@@ -359,7 +359,7 @@ namespace ChartRendering
 			for (int i = 0; i < points.Count; i++)
 			{
 				DataPoint point = (DataPoint)points[i];
-				string strValue = DataLabelLayout.smethod_4(legend.Chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+				string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
 				// Each label is measured against the same available box. The block size is the
 				// largest width and the largest height found, taken independently.
 				Size size = TextMetrics.smethod_0(graphics, strValue, pointIndex, legend.Font, availableSize, TextPlacement.Center, TextPlacement.Center);
@@ -391,7 +391,7 @@ namespace ChartRendering
 				{
 					currentX -= spanWidth;
 				}
-				PenFactory.smethod_0(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.method_4().method_0());
+				PenFactory.smethod_0(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.GetWalls().method_0());
 			}
 		}
 
@@ -444,8 +444,8 @@ namespace ChartRendering
 			int height = 0;
 			Font font = legend.Font;
 			Chart2 chart = legend.Chart;
-			ArrayList categoryPoints = chart.method_7().method_0();
-			ArrayList[] levels = chart.method_7().method_4();
+			ArrayList categoryPoints = chart.GetSeries().method_0();
+			ArrayList[] levels = chart.GetSeries().method_4();
 			float columnWidth = (float)bounds.Width / (float)categoryPoints.Count;
 			SizeF availableSize = new SizeF(columnWidth, (float)bounds.Height / 2f);
 			Size labelSize = new Size(0, 0);
@@ -454,7 +454,7 @@ namespace ChartRendering
 				for (int i = 0; i < categoryPoints.Count; i++)
 				{
 					DataPoint point = (DataPoint)categoryPoints[i];
-					string strValue = DataLabelLayout.smethod_4(legend.Chart.vmethod_2(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
 					Size size = TextMetrics.smethod_0(graphics, strValue, 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
 					if (size.Width > labelSize.Width)
 					{

@@ -31,7 +31,7 @@ namespace ChartRendering
 					int margin = 6 + MathHelper.smethod_6((float)(minSide - 70) * 14f / 230f);
 					// When this holds, the margin is taken off here, and FitPieToBounds may take
 					// it off once more.
-					if (chart.method_8().imethod_3())
+					if (chart.GetPlotArea().imethod_3())
 					{
 						bounds.X += margin;
 						bounds.Y += margin;
@@ -75,13 +75,13 @@ namespace ChartRendering
 			// height 250, about 0.20.
 			double depthHeight = (double)bounds.Width * depthFactor * (double)chart.HeightPercent / 100.0 * Math.Cos(elevation);
 			double depth = depthHeight / (double)bounds.Height;
-			chart.method_26((float)depth);
+			chart.SetPieDepth((float)depth);
 		}
 
 		internal static void RenderPie(IGraphicsContext graphics, Chart2 chart)
 		{
 			// Only the first series is drawn.
-			ChartSeries series = (ChartSeries)chart.method_7().method_16()[0];
+			ChartSeries series = (ChartSeries)chart.GetSeries().method_16()[0];
 			DataPointCollection points = series.method_10();
 			Color[] colors = new Color[points.Count];
 			for (int i = 0; i < points.Count; i++)
@@ -91,7 +91,7 @@ namespace ChartRendering
 				{
 					// The colour is written back to the point so later drawing of this point uses
 					// the same colour as the slice.
-					point.method_3().method_1(chart.method_14(series.vmethod_5()).GetColor(i));
+					point.method_3().method_1(chart.GetPalette(series.vmethod_5()).GetColor(i));
 				}
 				else
 				{
@@ -119,7 +119,7 @@ namespace ChartRendering
 				double fraction = (double)Math.Abs(yvalue) / total;
 				labels[l] = PieLayout.BuildLabelText(series, l, fraction);
 			}
-			Rectangle plotArea = chart.method_8().rectangle_1;
+			Rectangle plotArea = chart.GetPlotArea().rectangle_1;
 			// The exploded 3D pie loses 5 px at the top and at the bottom before the labels are
 			// fitted.
 			if (chart.Type == ChartTypeChart.Pie3DExploded)
@@ -130,11 +130,11 @@ namespace ChartRendering
 			plotArea = PieLayout.ResolvePieArea(graphics, series, plotArea, values, colors, labels);
 			// This must be stored before the plot area is drawn, so the plot area matches the
 			// shrunk pie.
-			chart.method_8().rectangle_1 = new Rectangle(plotArea.X, plotArea.Y, plotArea.Width, plotArea.Height);
-			PlotAreaRenderer.smethod_0(graphics, chart.method_8());
+			chart.GetPlotArea().rectangle_1 = new Rectangle(plotArea.X, plotArea.Y, plotArea.Width, plotArea.Height);
+			PlotAreaRenderer.smethod_0(graphics, chart.GetPlotArea());
 			// This renderer is separate from the one in ResolvePieArea, which only places labels
 			// at the unshrunk bounds.
-			PieRenderer pie = new PieRenderer((float)plotArea.X, (float)plotArea.Y, (float)plotArea.Width, (float)plotArea.Height, values, colors, chart.method_25(), labels, points);
+			PieRenderer pie = new PieRenderer((float)plotArea.X, (float)plotArea.Y, (float)plotArea.Width, (float)plotArea.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
 			pie.method_4(series);
 			pie.Draw(graphics);
 			pie.vmethod_0(graphics);
@@ -144,8 +144,8 @@ namespace ChartRendering
 		{
 			Chart2 chart = series.Chart;
 			DataPoint2 point = series.method_10().method_1(index);
-			ArrayList categoryPoints = chart.method_7().method_0();
-			ChartAxis axis = chart.method_1();
+			ArrayList categoryPoints = chart.GetSeries().method_0();
+			ChartAxis axis = chart.GetCategoryAxis();
 			ChartRendering.Model.DataLabel label = point.method_6();
 			bool formatFlag = label.vmethod_1();
 			bool linkedSource = label.LinkedSource;
@@ -155,20 +155,20 @@ namespace ChartRendering
 			// An empty format falls back to "0%", so a fraction of 0.256 reads "26%".
 			string percentFormat = (label.imethod_3() == "") ? "0%" : label.imethod_3();
 			string name = series.Name;
-			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.vmethod_2(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
+			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
 			// With a linked source, category and value take the source point's own format instead.
 			if (linkedSource)
 			{
 				string categoryFormat = (index >= 0 && index < categoryPoints.Count) ? ((DataPoint)categoryPoints[index]).imethod_3() : "";
 				bool categoryFlag = index >= 0 && index < categoryPoints.Count && ((DataPoint)categoryPoints[index]).imethod_1();
-				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.vmethod_2(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
+				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
 			}
-			string valueText = DataLabelLayout.smethod_4(chart.vmethod_2(), point.YValue, numberFormat, formatFlag);
+			string valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, numberFormat, formatFlag);
 			if (linkedSource)
 			{
-				valueText = DataLabelLayout.smethod_4(chart.vmethod_2(), point.YValue, point.vmethod_6(), point.vmethod_7());
+				valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, point.vmethod_6(), point.vmethod_7());
 			}
-			string percentText = DataLabelLayout.smethod_4(chart.vmethod_2(), fraction, percentFormat, formatFlag);
+			string percentText = DataLabelLayout.smethod_4(chart.GetOptions(), fraction, percentFormat, formatFlag);
 			string separatorValue = label.SeparatorValue;
 			// Parts go in the order series, category, value, percentage. A separator is added only
 			// once some text exists, so an empty series name gives no leading separator.
@@ -208,13 +208,13 @@ namespace ChartRendering
 		{
 			Chart2 chart = series.Chart;
 			DataPointCollection points = series.method_10();
-			PieRenderer pie = new PieRenderer((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height, values, colors, chart.method_25(), labels, points);
+			PieRenderer pie = new PieRenderer((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
 			pie.method_4(series);
 			Rectangle area = bounds;
 			// This stores each label's rectangle on its label, which MeasureLabelOverflowInBounds
 			// reads next, so the order matters.
 			PieLayout.LayoutLabels(graphics, pie);
-			if (series.Chart.method_8().imethod_0())
+			if (series.Chart.GetPlotArea().imethod_0())
 			{
 				SizeF size = PieLayout.MeasureLabelOverflowInBounds(bounds, series);
 				// Overflow is capped at 30% of each side, so the pie keeps at least 40% of the
@@ -269,7 +269,7 @@ namespace ChartRendering
 					float width;
 					// Text may wrap at 17.5% of the chart width when method_2() is visible,
 					// otherwise at 20%, whatever imethod_0 returns.
-					if (chart.method_8().imethod_0())
+					if (chart.GetPlotArea().imethod_0())
 					{
 						if (label.method_0().method_2().IsVisible)
 						{
@@ -289,7 +289,7 @@ namespace ChartRendering
 						width = chart.Width * 0.2f;
 					}
 					float height = chart.Height;
-					SizeF sizeF = DataLabelLayout.smethod_38(graphics, chart.method_7(), series.Index, point.Index, fraction, width, height, 0.0);
+					SizeF sizeF = DataLabelLayout.smethod_38(graphics, chart.GetSeries(), series.Index, point.Index, fraction, width, height, 0.0);
 					RectangleF labelRect = RectangleF.Empty;
 					float angle;
 					PointF pointF;

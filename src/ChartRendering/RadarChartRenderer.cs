@@ -19,19 +19,19 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			// On a logarithmic axis the bounds go through MathHelper.smethod_19 before they are
 			// used as the scale.
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			ArrayList labels = new ArrayList();
 			double centerX = (double)bounds.X + (double)bounds.Width / 2.0;
 			double centerY = (double)bounds.Y + (double)bounds.Height / 2.0;

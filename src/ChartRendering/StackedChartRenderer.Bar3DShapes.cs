@@ -17,11 +17,11 @@ namespace ChartRendering
 		/// </summary>
 		private static void LayoutSeriesBars(IGraphicsContext graphics, Chart2 chart, float baseY, double baseValue)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
-			ChartAxis seriesAxis = chart.method_11();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			float depthRatio = (float)chart.DepthPercent / 100f;
 			float gapRatio = (float)chart.GapDepth / 100f;
 			ArrayList labelEntries = new ArrayList();
@@ -38,23 +38,23 @@ namespace ChartRendering
 			// division below never divides by zero.
 			if (betweenCategories)
 			{
-				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.vmethod_0()) + 1;
+				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			else
 			{
-				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.vmethod_0());
+				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.IsDate1904());
 				if (categoryCount == 0)
 				{
 					categoryCount = 1;
 				}
 			}
 			// Example: a plot 600 wide with 5 categories gives a category width of 120.
-			float categoryWidth = chart.method_13().Width / (float)categoryCount;
+			float categoryWidth = chart.GetPlotBox().Width / (float)categoryCount;
 			// With that width, depth 100% and gap depth 150%, the bar depth is 120 * 1 / 2.5 = 48.
 			float barDepth = categoryWidth * depthRatio / (1f + gapRatio);
 			ArrayList barEntries = new ArrayList();
 			IList seriesList = seriesCollection.method_16();
-			ArrayList categoryValues = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			ArrayList categoryValues = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int categoryTotal = categoryValues.Count;
 			// Rotations 0-89 and 180-269 visit series in reverse list order. The 180-269 range
 			// flips that order again and also walks categories backwards, which keeps the painting
@@ -88,10 +88,10 @@ namespace ChartRendering
 						// Category values are stored as objects and go through their string form.
 						// A value that is not an integer throws here.
 						int categoryValue = int.Parse(categoryValues[categoryIndex].ToString());
-						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.vmethod_0());
-						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.vmethod_0());
+						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.IsDate1904());
+						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)((double)categoryWidth * (double)categoryOffset);
-						float barX = chart.method_13().X + offsetX;
+						float barX = chart.GetPlotBox().X + offsetX;
 						if (centerInCategory)
 						{
 							barX += categoryWidth / 2f;
@@ -114,7 +114,7 @@ namespace ChartRendering
 							// height. Example: base 0, scaled value 50, range 0-100, plot height
 							// 400 gives -200, which is negative and so points up in screen
 							// coordinates.
-							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								barHeight = -barHeight;
@@ -180,10 +180,10 @@ namespace ChartRendering
 							categoryIndex = categoryTotal - 1 - categoryIndex;
 						}
 						int categoryValue = int.Parse(categoryValues[categoryIndex].ToString());
-						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.vmethod_0());
-						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.vmethod_0());
+						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.IsDate1904());
+						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)((double)categoryWidth * (double)categoryOffset);
-						float barX = chart.method_13().X + offsetX;
+						float barX = chart.GetPlotBox().X + offsetX;
 						if (centerInCategory)
 						{
 							barX += categoryWidth / 2f;
@@ -197,7 +197,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double scaledValue = valueAxis.method_17(point.YValue);
-							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								barHeight = -barHeight;
@@ -370,7 +370,7 @@ namespace ChartRendering
 				offset = width / 2f;
 				break;
 			}
-			float centerX = chart.method_13().method_3();
+			float centerX = chart.GetPlotBox().method_3();
 			x += offset;
 			if (x <= centerX)
 			{
@@ -426,7 +426,7 @@ namespace ChartRendering
 				offset = width / 2f;
 				break;
 			}
-			float centerX = chart.method_13().method_3();
+			float centerX = chart.GetPlotBox().method_3();
 			x += offset;
 			if (x <= centerX)
 			{
@@ -461,7 +461,7 @@ namespace ChartRendering
 		/// </summary>
 		internal static void PositionDataLabels(IGraphicsContext graphics, Chart2 chart, ArrayList labelEntries)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			for (int i = 0; i < labelEntries.Count; i++)
 			{
 				object[] entry = (object[])labelEntries[i];
@@ -469,12 +469,12 @@ namespace ChartRendering
 				int pointIndex = (int)entry[1];
 				PointF anchor = (PointF)entry[2];
 				DataLabel label = seriesCollection.method_9(seriesIndex).method_10().method_1(pointIndex).method_6();
-				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.method_1(), seriesCollection, seriesIndex, pointIndex, (int)chart.method_13().Width);
+				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
 				label.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(x), MathHelper.smethod_8(y), MathHelper.smethod_6(labelSize.Width), MathHelper.smethod_6(labelSize.Height));
 				label.method_0().method_11();
-				DataLabelLayout.smethod_1(graphics, chart.method_1(), seriesCollection, seriesIndex, pointIndex, label.method_0().rectangle_0);
+				DataLabelLayout.smethod_1(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.method_0().rectangle_0);
 			}
 		}
 
@@ -685,7 +685,7 @@ namespace ChartRendering
 		/// </summary>
 		internal static PointF GetRotatedPoint(Chart2 chart, float y, float width, float depth, int corner)
 		{
-			PointF center = new PointF(chart.method_13().X + chart.method_13().Width / 2f, y);
+			PointF center = new PointF(chart.GetPlotBox().X + chart.GetPlotBox().Width / 2f, y);
 			// The angle is folded into 0-45. Example: rotation 60 gives 60 % 90 = 60 and then 90 -
 			// 60 = 30, in octant 1.
 			int angle = chart.Rotation % 90;
@@ -813,11 +813,11 @@ namespace ChartRendering
 		{
 			float gap = barDepth * (float)chart.GapDepth / 100f;
 			PointF[] endpoints = new PointF[2];
-			float centerX = chart.method_13().method_3();
-			ChartAxis seriesAxis = chart.method_11();
+			float centerX = chart.GetPlotBox().method_3();
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			// Example: depth 200 with 4 series gives slots of 50, and half count 2. Series 1 then
 			// sits (1*50 + gap/2 + barDepth)*2 forward of the centre.
-			float slotDepth = (float)(chart.method_13().Depth / seriesCount);
+			float slotDepth = (float)(chart.GetPlotBox().Depth / seriesCount);
 			float halfCount = (float)seriesCount / 2f;
 			if (seriesAxis.IsPlotOrderReversed)
 			{
@@ -902,12 +902,12 @@ namespace ChartRendering
 		{
 			float gap = depth * (float)chart.GapDepth / 100f;
 			PointF[] corners = new PointF[8];
-			float centerX = chart.method_13().method_3();
-			ChartAxis seriesAxis = chart.method_11();
+			float centerX = chart.GetPlotBox().method_3();
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			float bottomLeft = left;
 			// Example: width 30 with topScale 0 puts the top left at left + 15.
 			float topLeft = left + width * (1f - topScale) / 2f;
-			float slotDepth = (float)(chart.method_13().Depth / seriesCount);
+			float slotDepth = (float)(chart.GetPlotBox().Depth / seriesCount);
 			float halfCount = (float)seriesCount / 2f;
 			if (seriesAxis.IsPlotOrderReversed)
 			{

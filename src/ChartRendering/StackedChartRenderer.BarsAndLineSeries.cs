@@ -14,21 +14,21 @@ namespace ChartRendering
 		{
 			ArrayList layouts = new ArrayList();
 			Chart2 chart = series.Chart;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			AxisGroup axisGroup = series.method_21();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int barSeriesCount;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				barSeriesCount = seriesCollection.method_12(AxisGroup.const_0);
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				barSeriesCount = seriesCollection.method_12(AxisGroup.const_1);
 			}
 			// Date category axes space bars by date distance rather than by point index, so they
@@ -46,7 +46,7 @@ namespace ChartRendering
 			// Defaults of no overlap and a gap of 150% of bar width apply when the axis group has
 			// no first series to take settings from.
 			float gapWidth = 1.5f;
-			ChartSeries firstSeries = chart.method_7().method_11(axisGroup);
+			ChartSeries firstSeries = chart.GetSeries().method_11(axisGroup);
 			if (firstSeries != null)
 			{
 				overlap = (float)firstSeries.Overlap / 100f;
@@ -220,7 +220,7 @@ namespace ChartRendering
 						{
 							if (!isZero)
 							{
-								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(index), baseline, valueAxis);
+								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), baseline, valueAxis);
 							}
 							bool labelAbove;
 							// The midpoint of the rectangle, excluding the added pixel, decides
@@ -268,11 +268,11 @@ namespace ChartRendering
 		private static ArrayList GetDateAxisBarLayouts(IGraphicsContext graphics, ChartSeries series, Rectangle plotArea, float baseline, double crossValue)
 		{
 			Chart2 chart = series.Chart;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			AxisGroup axisGroup = series.method_21();
 			float overlap = 0f;
 			float gapWidth = 1.5f;
-			ChartSeries firstSeries = chart.method_7().method_11(axisGroup);
+			ChartSeries firstSeries = chart.GetSeries().method_11(axisGroup);
 			if (firstSeries != null)
 			{
 				overlap = (float)firstSeries.Overlap / 100f;
@@ -284,17 +284,17 @@ namespace ChartRendering
 			ArrayList categoryDates;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				barSeriesCount = seriesCollection.method_12(AxisGroup.const_0);
-				categoryDates = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				barSeriesCount = seriesCollection.method_12(AxisGroup.const_1);
-				categoryDates = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.smethod_19(valueAxis.MaxValue);
 			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.smethod_19(valueAxis.MinValue);
@@ -307,7 +307,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -317,7 +317,7 @@ namespace ChartRendering
 			{
 				// Slot count is the number of base units between axis minimum and maximum, plus
 				// one when bars sit between ticks.
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			for (int i = 0; i < dateCount; i++)
@@ -329,8 +329,8 @@ namespace ChartRendering
 				// Category dates are read as whole numbers, so a non-integer entry makes int.Parse
 				// throw.
 				int date = int.Parse(categoryDates[i].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.vmethod_0());
+				date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.IsDate1904());
 				float offset = (float)(slotWidth * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -451,7 +451,7 @@ namespace ChartRendering
 						{
 							if (!isZero)
 							{
-								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(index), baseline, valueAxis);
+								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), baseline, valueAxis);
 							}
 							bool labelAbove;
 							// Unlike the non-date path, only the top edge of the label rectangle
@@ -598,7 +598,7 @@ namespace ChartRendering
 
 		private static void PositionDataLabel(IGraphicsContext graphics, ChartAxis axis, int seriesIndex, int pointIndex, RectangleF barRect, bool labelAbove, int maxLabelWidth)
 		{
-			SeriesCollection seriesCollection = axis.Chart.method_7();
+			SeriesCollection seriesCollection = axis.Chart.GetSeries();
 			DataPoint2 point = seriesCollection.method_9(seriesIndex).method_10().method_1(pointIndex);
 			DataLabel dataLabel = point.method_6();
 			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, maxLabelWidth);

@@ -20,7 +20,7 @@ namespace ChartRendering
 				ChartTypeChart.LineStackedWithDataMarkers
 			};
 			AxisGroup axisGroup = series.method_21();
-			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
 			ChartRendering.Model.ChartAxis categoryAxis;
@@ -28,15 +28,15 @@ namespace ChartRendering
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)
@@ -67,7 +67,7 @@ namespace ChartRendering
 			// point is later shifted to its slot centre.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -75,7 +75,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			float majorWidth = 0f;
@@ -87,7 +87,7 @@ namespace ChartRendering
 				ChartRendering.Model.ChartSeries current = (ChartRendering.Model.ChartSeries)stackedSeries[i];
 				// Only the requested series is drawn. The other stacked series are still walked
 				// when up/down bars or high-low lines need their points.
-				if (!chart.method_34() || current.Equals(series))
+				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
 					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
 					{
@@ -108,10 +108,10 @@ namespace ChartRendering
 								// Categories must parse as integer date serials; any other text
 								// throws a FormatException here.
 								int date = int.Parse(categories[j].ToString());
-								date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.vmethod_0());
-								int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.vmethod_0());
+								date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
+								int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
 								float xOffset = (float)(slotWidth * (double)offset);
-								majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.vmethod_0()), date, series.Chart.vmethod_0()));
+								majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 								if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 								{
 									xOffset += (float)(slotWidth / 2.0);
@@ -423,20 +423,20 @@ namespace ChartRendering
 			ChartRendering.Model.Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
-			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			ChartRendering.Model.ChartAxis categoryAxis;
 			ChartRendering.Model.ChartAxis valueAxis;
 			int stackedCount;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
 			}
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
@@ -695,7 +695,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
 							}
 							// This tells whether the label sits above zero. It uses the bar's
 							// midpoint, and zero values count as above on a normal axis.
@@ -734,7 +734,7 @@ namespace ChartRendering
 			ChartRendering.Model.Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
-			ChartRendering.Model.SeriesCollection seriesCollection = chart.method_7();
+			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			float overlap = (float)series.Overlap / 100f;
 			float gapWidth = (float)series.GapWidth / 100f;
 			ChartRendering.Model.ChartAxis categoryAxis;
@@ -743,17 +743,17 @@ namespace ChartRendering
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)
@@ -772,7 +772,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -780,7 +780,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			ArrayList seriesLines = new ArrayList();
@@ -791,8 +791,8 @@ namespace ChartRendering
 				float overlapWidth = barWidth * overlap;
 				float gap = barWidth * gapWidth;
 				int date = int.Parse(categories[i].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.vmethod_0());
-				int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.vmethod_0());
+				date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
+				int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
 				float xOffset = (float)(slotWidth * (double)offset);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -994,7 +994,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty && !point.imethod_0())
 							{
-								DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
 							}
 							bool isAbove = fullRect.Y + fullRect.Height / 2f < zeroY || (yValue == 0.0 && !valueAxis.IsPlotOrderReversed);
 							object[] labelInfo = new object[]

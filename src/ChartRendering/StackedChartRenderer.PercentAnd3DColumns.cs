@@ -10,9 +10,9 @@ namespace ChartRendering
 	{
 		private static void DrawBarsOnValueAxis(IGraphicsContext graphics, Chart2 chart, float baseline, double crossesAt, int stackMode, double stackOffset)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
 			int maxValue = (int)categoryAxis.MaxValue;
 			int minValue = (int)categoryAxis.MinValue;
@@ -20,12 +20,12 @@ namespace ChartRendering
 			// On a date axis, the slot count is the number of base units between the axis minimum
 			// and maximum, inclusive. That is why 1 is added. For example, 1 to 10 in day units
 			// gives 10 slots.
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.vmethod_0()) + 1;
-			float unitWidth = chart.method_13().Width / (float)unitCount;
-			float barWidth = chart.method_13().method_4(false, unitCount, 1);
-			float barDepth = chart.method_13().method_5();
+			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
+			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -40,10 +40,10 @@ namespace ChartRendering
 				// unit, and its slot is then its unit distance from the axis minimum, so missing
 				// dates leave empty slots instead of closing the gap.
 				int date = int.Parse(dates[index].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.vmethod_0());
-				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
+				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float offsetX = (float)(unitWidth * (float)unitOffset);
-				float x = chart.method_13().X + gap / 2f + offsetX;
+				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
 				System.Collections.IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
@@ -79,8 +79,8 @@ namespace ChartRendering
 							{
 								value -= stackOffset;
 							}
-							float height = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
-							float stackHeight = (float)(stackedValue - stackOffset) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float height = (float)value / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
+							float stackHeight = (float)(stackedValue - stackOffset) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							float top;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -101,21 +101,21 @@ namespace ChartRendering
 							// stack that runs past the axis limits is cut at the plot edge rather
 							// than drawn outside it. The height is then recomputed from the
 							// clamped edges.
-							if (top > chart.method_13().Y)
+							if (top > chart.GetPlotBox().Y)
 							{
-								top = chart.method_13().Y;
+								top = chart.GetPlotBox().Y;
 							}
-							if (top < chart.method_13().Y - chart.method_13().Height)
+							if (top < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 							{
-								top = chart.method_13().Y - chart.method_13().Height;
+								top = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 							}
-							if (bottom > chart.method_13().Y)
+							if (bottom > chart.GetPlotBox().Y)
 							{
-								bottom = chart.method_13().Y;
+								bottom = chart.GetPlotBox().Y;
 							}
-							if (bottom < chart.method_13().Y - chart.method_13().Height)
+							if (bottom < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 							{
-								bottom = chart.method_13().Y - chart.method_13().Height;
+								bottom = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 							}
 							height = bottom - top;
 							object[] entry = new object[]
@@ -163,23 +163,23 @@ namespace ChartRendering
 		/// </summary>
 		internal static void DrawColumns(IGraphicsContext graphics, Chart2 chart, double crossesAt, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			float baseline;
-			if (chart.method_9().IsPlotOrderReversed)
+			if (chart.GetValueAxis().IsPlotOrderReversed)
 			{
 				// With the value axis reversed, the baseline is measured down from Y by MaxValue's
 				// share of the axis span, so zero sits where MaxValue/(Max-Min) of the plot height
 				// places it. For example, Max 100, Min -50 and Height 300 put the baseline 200
 				// below Y.
-				baseline = chart.method_13().Y - (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height;
+				baseline = chart.GetPlotBox().Y - (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height;
 			}
 			else
 			{
 				// Unreversed, the same share is measured up from the bottom edge (Y - Height).
 				// With Max 100, Min -50 and Height 300, that is 200 above the bottom.
-				baseline = chart.method_13().Y - chart.method_13().Height + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height;
+				baseline = chart.GetPlotBox().Y - chart.GetPlotBox().Height + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height;
 			}
 			// Date category axes take a separate path that places bars by date distance instead of
 			// by category index.
@@ -189,9 +189,9 @@ namespace ChartRendering
 				return;
 			}
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
-			float categoryWidth = chart.method_13().Width / (float)categoryCount;
-			float barWidth = chart.method_13().method_4(false, categoryCount, 1);
-			float barDepth = chart.method_13().method_5();
+			float categoryWidth = chart.GetPlotBox().Width / (float)categoryCount;
+			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -202,7 +202,7 @@ namespace ChartRendering
 				}
 				// Each bar starts half a gap into its category cell, so the gap is split evenly on
 				// both sides of the bar.
-				float x = chart.method_13().X + categoryWidth * (float)index + gap / 2f;
+				float x = chart.GetPlotBox().X + categoryWidth * (float)index + gap / 2f;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
 				System.Collections.IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
@@ -232,11 +232,11 @@ namespace ChartRendering
 								// before being mapped to pixels. For example, value 25 of total
 								// 200 gives 12.5. On an axis span of 100 and a plot Height of 400,
 								// that is 50 pixels.
-								float height = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+								float height = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 								// The running stack total is scaled the same way, so stackHeight -
 								// height is the distance from the baseline to the near edge of
 								// this segment.
-								float stackHeight = (float)stackedValue * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+								float stackHeight = (float)stackedValue * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 								float top;
 								if (valueAxis.IsPlotOrderReversed)
 								{
@@ -248,21 +248,21 @@ namespace ChartRendering
 									height = -height;
 								}
 								float bottom = top + height;
-								if (top > chart.method_13().Y)
+								if (top > chart.GetPlotBox().Y)
 								{
-									top = chart.method_13().Y;
+									top = chart.GetPlotBox().Y;
 								}
-								if (top < chart.method_13().Y - chart.method_13().Height)
+								if (top < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 								{
-									top = chart.method_13().Y - chart.method_13().Height;
+									top = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 								}
-								if (bottom > chart.method_13().Y)
+								if (bottom > chart.GetPlotBox().Y)
 								{
-									bottom = chart.method_13().Y;
+									bottom = chart.GetPlotBox().Y;
 								}
-								if (bottom < chart.method_13().Y - chart.method_13().Height)
+								if (bottom < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 								{
-									bottom = chart.method_13().Y - chart.method_13().Height;
+									bottom = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 								}
 								height = bottom - top;
 								object[] entry = new object[]
@@ -301,19 +301,19 @@ namespace ChartRendering
 
 		private static void DrawColumnsOnValueAxis(IGraphicsContext graphics, Chart2 chart, float baseline, double crossesAt)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
 			int maxValue = (int)categoryAxis.MaxValue;
 			int minValue = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.vmethod_0()) + 1;
-			float unitWidth = chart.method_13().Width / (float)unitCount;
-			float barWidth = chart.method_13().method_4(false, unitCount, 1);
-			float barDepth = chart.method_13().method_5();
+			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
+			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
+			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -323,10 +323,10 @@ namespace ChartRendering
 					index = count - 1 - i;
 				}
 				int date = int.Parse(dates[index].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.vmethod_0());
-				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
+				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float offsetX = (float)(unitWidth * (float)unitOffset);
-				float x = chart.method_13().X + gap / 2f + offsetX;
+				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
 				System.Collections.IList seriesList = seriesCollection.method_16();
 				for (int j = 0; j < seriesList.Count; j++)
@@ -350,8 +350,8 @@ namespace ChartRendering
 							double stackedValue;
 							if (ChartSeriesHelper.ClampStackedValuePercent(ref value, out stackedValue, seriesList, seriesPosition, pointIndex, valueAxis, total))
 							{
-								float height = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
-								float stackHeight = (float)stackedValue * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+								float height = (float)value * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
+								float stackHeight = (float)stackedValue * 100f / (float)total / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 								float top;
 								if (valueAxis.IsPlotOrderReversed)
 								{
@@ -363,21 +363,21 @@ namespace ChartRendering
 									height = -height;
 								}
 								float bottom = top + height;
-								if (top > chart.method_13().Y)
+								if (top > chart.GetPlotBox().Y)
 								{
-									top = chart.method_13().Y;
+									top = chart.GetPlotBox().Y;
 								}
-								if (top < chart.method_13().Y - chart.method_13().Height)
+								if (top < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 								{
-									top = chart.method_13().Y - chart.method_13().Height;
+									top = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 								}
-								if (bottom > chart.method_13().Y)
+								if (bottom > chart.GetPlotBox().Y)
 								{
-									bottom = chart.method_13().Y;
+									bottom = chart.GetPlotBox().Y;
 								}
-								if (bottom < chart.method_13().Y - chart.method_13().Height)
+								if (bottom < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 								{
-									bottom = chart.method_13().Y - chart.method_13().Height;
+									bottom = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 								}
 								height = bottom - top;
 								object[] entry = new object[]
@@ -420,10 +420,10 @@ namespace ChartRendering
 		/// </summary>
 		internal static void DrawColumns3D(IGraphicsContext graphics, Chart2 chart, float baseline, double crossesAt, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int count = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				StackedChartRenderer.DrawColumns3DOnValueAxis(graphics, chart, baseline, crossesAt);
@@ -433,7 +433,7 @@ namespace ChartRendering
 			float gapDepthRatio = (float)chart.GapDepth / 100f;
 			float gapWidthRatio = (float)chart.GapWidth / 100f;
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
-			float categoryWidth = chart.method_13().Width / (float)categoryCount;
+			float categoryWidth = chart.GetPlotBox().Width / (float)categoryCount;
 			// The category cell holds one bar plus its gap. With GapWidth 150, the bar takes 1/2.5
 			// = 40% of the cell and the gap takes the other 60%.
 			float barWidth = categoryWidth / (1f + gapWidthRatio);
@@ -458,7 +458,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if (chart.method_11().IsPlotOrderReversed)
+					if (chart.GetSeriesAxis().IsPlotOrderReversed)
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -473,7 +473,7 @@ namespace ChartRendering
 							categoryIndex = categoryCount - 1 - categoryIndex;
 						}
 						float x = categoryWidth * (float)categoryIndex + gap / 2f;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						int pointIndex = categoryIndex;
 						if (categoryAxis.IsPlotOrderReversed)
 						{
@@ -486,7 +486,7 @@ namespace ChartRendering
 							// The bar height runs from the axis crossing to the point's axis
 							// value, as a share of the axis span. A point below the crossing gives
 							// a negative height, and a reversed value axis flips the sign again.
-							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;
@@ -527,14 +527,14 @@ namespace ChartRendering
 						{
 							seriesPosition = seriesList.Count - 1 - seriesPosition;
 						}
-						if (chart.method_11().IsPlotOrderReversed)
+						if (chart.GetSeriesAxis().IsPlotOrderReversed)
 						{
 							seriesPosition = seriesList.Count - 1 - seriesPosition;
 						}
 						ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 						int seriesIndex = series.Index;
 						float x = categoryWidth * (float)categoryIndex + gap / 2f;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						DataPointCollection points = series.method_10();
 						int pointIndex = categoryIndex;
 						if (categoryAxis.IsPlotOrderReversed)
@@ -545,7 +545,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
-							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;
@@ -573,11 +573,11 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawColumns3DOnValueAxis(IGraphicsContext graphics, Chart2 chart, float baseline, double crossesAt)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int count = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
-			ChartAxis seriesAxis = chart.method_11();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			float depthRatio = chart.DepthPercent / 100f;
 			float gapDepthRatio = (float)chart.GapDepth / 100f;
 			float gapWidthRatio = (float)chart.GapWidth / 100f;
@@ -585,13 +585,13 @@ namespace ChartRendering
 			int maxValue = (int)categoryAxis.MaxValue;
 			int minValue = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.vmethod_0()) + 1;
-			float unitWidth = chart.method_13().Width / (float)unitCount;
+			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
 			float barWidth = unitWidth / (1f + gapWidthRatio);
 			float gap = barWidth * gapWidthRatio;
 			float depth = unitWidth * depthRatio / (1f + gapDepthRatio);
 			System.Collections.IList seriesList = seriesCollection.method_16();
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int dateCount = dates.Count;
 			if ((chart.Rotation >= 0 && chart.Rotation < 90) || (chart.Rotation >= 180 && chart.Rotation < 270))
 			{
@@ -617,10 +617,10 @@ namespace ChartRendering
 							dateIndex = dateCount - 1 - dateIndex;
 						}
 						int date = int.Parse(dates[dateIndex].ToString());
-						date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.vmethod_0());
-						int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+						date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
+						int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)(unitWidth * (float)unitOffset);
-						float x = chart.method_13().X + offsetX + gap / 2f;
+						float x = chart.GetPlotBox().X + offsetX + gap / 2f;
 						int pointIndex = dateIndex;
 						if (categoryAxis.IsPlotOrderReversed)
 						{
@@ -630,7 +630,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
-							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;
@@ -661,10 +661,10 @@ namespace ChartRendering
 						dateIndex = dateCount - 1 - dateIndex;
 					}
 					int date = int.Parse(dates[dateIndex].ToString());
-					date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.vmethod_0());
-					int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+					date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
+					int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 					float offsetX = (float)(unitWidth * (float)unitOffset);
-					float x = chart.method_13().X + offsetX + gap / 2f;
+					float x = chart.GetPlotBox().X + offsetX + gap / 2f;
 					for (int l = 0; l < seriesList.Count; l++)
 					{
 						int seriesPosition = l;
@@ -688,7 +688,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
-							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;
@@ -716,10 +716,10 @@ namespace ChartRendering
 		/// </summary>
 		internal static void DrawColumns3DLogarithmic(IGraphicsContext graphics, Chart2 chart, float baseline, double crossesAt, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				StackedChartRenderer.LayoutSeriesBars(graphics, chart, baseline, crossesAt);
@@ -753,7 +753,7 @@ namespace ChartRendering
 					slotCount = 1;
 				}
 			}
-			float slotWidth = chart.method_13().Width / (float)slotCount;
+			float slotWidth = chart.GetPlotBox().Width / (float)slotCount;
 			float depth = slotWidth * depthRatio / (1f + gapDepthRatio);
 			System.Collections.ArrayList segments = new System.Collections.ArrayList();
 			System.Collections.IList seriesList = seriesCollection.method_16();
@@ -766,7 +766,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if (chart.method_11().IsPlotOrderReversed)
+					if (chart.GetSeriesAxis().IsPlotOrderReversed)
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -781,7 +781,7 @@ namespace ChartRendering
 							categoryIndex = categoryCount - 1 - categoryIndex;
 						}
 						float x = slotWidth * (float)categoryIndex;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						if (betweenCategories)
 						{
 							x += slotWidth / 2f;
@@ -795,7 +795,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
-							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;
@@ -847,7 +847,7 @@ namespace ChartRendering
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
-					if (chart.method_11().IsPlotOrderReversed)
+					if (chart.GetSeriesAxis().IsPlotOrderReversed)
 					{
 						seriesPosition = seriesList.Count - 1 - seriesPosition;
 					}
@@ -862,7 +862,7 @@ namespace ChartRendering
 							categoryIndex = categoryCount - 1 - categoryIndex;
 						}
 						float x = slotWidth * (float)categoryIndex;
-						x = chart.method_13().X + x;
+						x = chart.GetPlotBox().X + x;
 						if (betweenCategories)
 						{
 							x += slotWidth / 2f;
@@ -876,7 +876,7 @@ namespace ChartRendering
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
-							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.method_13().Height;
+							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
 								height = -height;

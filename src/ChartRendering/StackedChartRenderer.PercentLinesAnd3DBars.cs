@@ -27,13 +27,13 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			// Date axes place points by their date rather than their index, so they go to the
 			// date-based variant.
@@ -46,7 +46,7 @@ namespace ChartRendering
 			// Bottom instead.
 			float baseY = 0.0f;
 			baseY = ((!valueAxis.IsPlotOrderReversed) ? (((float)plotArea.Y + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height)) : ((float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height));
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
 			double minValue = valueAxis.MinValue;
@@ -90,7 +90,7 @@ namespace ChartRendering
 				ChartSeries current = (ChartSeries)stackedSeries[i];
 				// When method_34 holds, only this series is walked. Otherwise the other series are
 				// walked only if up/down bars or vmethod_0 need their points.
-				if ((!chart.method_34() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
+				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
 				{
 					int stackIndex = seriesCollection.method_21(current, axisGroup, chartTypes);
 					int seriesIndex = current.Index;
@@ -401,7 +401,7 @@ namespace ChartRendering
 			chartTypes[0] = ChartTypeChart.Line100PercentStacked;
 			chartTypes[1] = ChartTypeChart.Line100PercentStackedWithDataMarkers;
 			AxisGroup axisGroup = series.method_21();
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			_ = (float)series.Overlap / 100f;
 			float gapRatio = (float)series.GapWidth / 100f;
@@ -410,15 +410,15 @@ namespace ChartRendering
 			ArrayList categoryDates;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categoryDates = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categoryDates = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			float baseY = 0f;
 			baseY = ((!valueAxis.IsPlotOrderReversed) ? (((float)plotArea.Y + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height)) : ((float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height));
@@ -438,7 +438,7 @@ namespace ChartRendering
 			// Between-categories layout adds one slot for the extra half slot at each end.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -446,7 +446,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			float majorWidth = 0f;
@@ -457,7 +457,7 @@ namespace ChartRendering
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)stackedSeries[i];
-				if ((!chart.method_34() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
+				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
 				{
 					int stackIndex = seriesCollection.method_21(current, axisGroup, chartTypes);
 					int seriesIndex = current.Index;
@@ -476,12 +476,12 @@ namespace ChartRendering
 							// Category values are parsed as integer date serials, then snapped to
 							// the base unit before their slot is found.
 							int date = int.Parse(categoryDates[j].ToString());
-							date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.vmethod_0());
-							int slot = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.vmethod_0());
+							date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
+							int slot = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
 							float offsetX = (float)(slotWidth * (double)slot);
 							// majorWidth is the pixel span of one major unit from this date. The
 							// up/down bars use it instead of slotWidth.
-							majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.vmethod_0()), date, series.Chart.vmethod_0()));
+							majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 							if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 							{
 								offsetX += (float)(slotWidth / 2.0);
@@ -754,10 +754,10 @@ namespace ChartRendering
 		/// </summary>
 		internal static void DrawCategoryLines(IGraphicsContext graphics, Chart2 chart, float originY, double crossValue, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				DrawDateLines(graphics, chart, originY, crossValue);
@@ -766,9 +766,9 @@ namespace ChartRendering
 			ArrayList labelInfos = new ArrayList();
 			// Each category holds every series side by side. method_4 gives the per-bar width for
 			// this count.
-			float categoryWidth = chart.method_13().Width / categoryCount;
-			float barWidth = chart.method_13().method_4(false, categoryCount, seriesCount);
-			float depth = chart.method_13().method_5();
+			float categoryWidth = chart.GetPlotBox().Width / categoryCount;
+			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, seriesCount);
+			float depth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			double scale = 1.0;
 			for (int i = 0; i < categoryCount; i++)
@@ -792,7 +792,7 @@ namespace ChartRendering
 					int seriesIndex = current.Index;
 					float seriesOffset = (float)seriesPosition * barWidth;
 					float x = categoryWidth * (float)category + gap / 2f + seriesOffset;
-					x = chart.method_13().X + x;
+					x = chart.GetPlotBox().X + x;
 					DataPointCollection points = current.method_10();
 					// On a reversed category axis the data index is mirrored, so category 0 on
 					// screen shows the last point.
@@ -810,7 +810,7 @@ namespace ChartRendering
 					double value = valueAxis.method_17(point.YValue);
 					// The height is measured from the cross value down to the point's value and
 					// scaled to the plot height. A reversed value axis flips its sign.
-					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 					if (valueAxis.IsPlotOrderReversed)
 					{
 						height = 0f - height;
@@ -835,20 +835,20 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawDateLines(IGraphicsContext graphics, Chart2 chart, float originY, double crossValue)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			ArrayList labelInfos = new ArrayList();
 			int maxDate = (int)categoryAxis.MaxValue;
 			int minDate = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, chart.vmethod_0()) + 1;
-			float slotWidth = chart.method_13().Width / slotCount;
-			float barWidth = chart.method_13().method_4(false, slotCount, seriesCount);
-			float depth = chart.method_13().method_5();
+			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, chart.IsDate1904()) + 1;
+			float slotWidth = chart.GetPlotBox().Width / slotCount;
+			float barWidth = chart.GetPlotBox().method_4(false, slotCount, seriesCount);
+			float depth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			ArrayList categoryDates = SeriesHelper.smethod_76(chart.method_7().method_0(), chart.vmethod_0());
+			ArrayList categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
 			int dateCount = categoryDates.Count;
 			for (int i = 0; i < dateCount; i++)
 			{
@@ -859,14 +859,14 @@ namespace ChartRendering
 				}
 				// The date is read at the index of the drawn point, then snapped to the base unit.
 				int date = int.Parse(categoryDates[categoryAxis.IsPlotOrderReversed ? (dateCount - 1 - category) : category].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnit, date, chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, date, (int)categoryAxis.MinValue, chart.vmethod_0());
+				date = AxisScaleHelper.smethod_32(baseUnit, date, chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				if (categoryAxis.IsPlotOrderReversed)
 				{
 					slot = slotCount - 1 - slot;
 				}
 				float slotX = (float)slotWidth * (float)slot;
-				slotX += chart.method_13().X + gap / 2f;
+				slotX += chart.GetPlotBox().X + gap / 2f;
 				IList seriesList = seriesCollection.method_16();
 				double scale = 1.0;
 				for (int j = 0; j < seriesList.Count; j++)
@@ -892,7 +892,7 @@ namespace ChartRendering
 						continue;
 					}
 					double value = valueAxis.method_17(point.YValue);
-					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 					if (valueAxis.IsPlotOrderReversed)
 					{
 						height = 0f - height;
@@ -917,9 +917,9 @@ namespace ChartRendering
 		/// </summary>
 		internal static void DrawClippedSeries(IGraphicsContext graphics, Chart2 chart, double crossValue, int categoryCount)
 		{
-			SeriesCollection seriesCollection = chart.method_7();
-			ChartAxis valueAxis = chart.method_9();
-			ChartAxis categoryAxis = chart.method_1();
+			SeriesCollection seriesCollection = chart.GetSeries();
+			ChartAxis valueAxis = chart.GetValueAxis();
+			ChartAxis categoryAxis = chart.GetCategoryAxis();
 			ArrayList seriesList = seriesCollection.method_16();
 			// clipMode 1 bases the stack at the axis minimum and 2 at the maximum. Any other mode
 			// keeps the base at zero.
@@ -936,16 +936,16 @@ namespace ChartRendering
 			float baseY = 0f;
 			// Here method_13().Y is the plot bottom. baseY is found by going up by the clip
 			// value's share of the axis range.
-			baseY = ((!chart.method_9().IsPlotOrderReversed) ? (chart.method_13().Y - (float)Math.Abs((valueAxis.MinValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height) : (chart.method_13().Y - (float)Math.Abs((valueAxis.MaxValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.method_13().Height));
+			baseY = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MinValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height) : (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MaxValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height));
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				DrawBarsOnValueAxis(graphics, chart, baseY, crossValue, clipMode, clipValue);
 				return;
 			}
 			ArrayList labelInfos = new ArrayList();
-			float categoryWidth = chart.method_13().Width / categoryCount;
-			float barWidth = chart.method_13().method_4(false, categoryCount, 1);
-			float depth = chart.method_13().method_5();
+			float categoryWidth = chart.GetPlotBox().Width / categoryCount;
+			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, 1);
+			float depth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -954,7 +954,7 @@ namespace ChartRendering
 				{
 					category = categoryCount - 1 - i;
 				}
-				float x = chart.method_13().X + categoryWidth * (float)category + gap / 2f;
+				float x = chart.GetPlotBox().X + categoryWidth * (float)category + gap / 2f;
 				ArrayList shapes = new ArrayList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
@@ -989,8 +989,8 @@ namespace ChartRendering
 					{
 						yValue -= clipValue;
 					}
-					float height = (float)yValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
-					float stackHeight = (float)(stackedValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.method_13().Height;
+					float height = (float)yValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
+					float stackHeight = (float)(stackedValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 					float top;
 					float bottom;
 					if (valueAxis.IsPlotOrderReversed)
@@ -1006,21 +1006,21 @@ namespace ChartRendering
 					// top and bottom are clamped to the band between Y - Height and Y, so a bar
 					// never leaves the plot area. The height is then recomputed from the clamped
 					// edges.
-					if (top > chart.method_13().Y)
+					if (top > chart.GetPlotBox().Y)
 					{
-						top = chart.method_13().Y;
+						top = chart.GetPlotBox().Y;
 					}
-					if (top < chart.method_13().Y - chart.method_13().Height)
+					if (top < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 					{
-						top = chart.method_13().Y - chart.method_13().Height;
+						top = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 					}
-					if (bottom > chart.method_13().Y)
+					if (bottom > chart.GetPlotBox().Y)
 					{
-						bottom = chart.method_13().Y;
+						bottom = chart.GetPlotBox().Y;
 					}
-					if (bottom < chart.method_13().Y - chart.method_13().Height)
+					if (bottom < chart.GetPlotBox().Y - chart.GetPlotBox().Height)
 					{
-						bottom = chart.method_13().Y - chart.method_13().Height;
+						bottom = chart.GetPlotBox().Y - chart.GetPlotBox().Height;
 					}
 					height = bottom - top;
 					object[] shape = new object[5]

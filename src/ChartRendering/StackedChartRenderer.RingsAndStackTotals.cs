@@ -17,13 +17,13 @@ namespace ChartRendering
 		/// </summary>
 		private static void BuildRingSegments(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float left, float offsetY, float start, float length, float depth, int seriesIndex, int seriesCount, float innerRatio)
 		{
-			float pivot = chart.method_13().method_3();
+			float pivot = chart.GetPlotBox().method_3();
 			Hashtable outerPoints = new Hashtable();
 			Hashtable innerPoints = new Hashtable();
 			float center = start + length / 2f;
 			float gap = depth * (float)chart.GapDepth / 100f;
-			ChartAxis seriesAxis = chart.method_11();
-			float seriesDepth = chart.method_13().Depth / (float)seriesCount;
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
+			float seriesDepth = chart.GetPlotBox().Depth / (float)seriesCount;
 			float halfCount = (float)seriesCount / 2f;
 			if (seriesAxis.IsPlotOrderReversed)
 			{
@@ -384,12 +384,12 @@ namespace ChartRendering
 			}
 			// Uses the same series-depth placement as BuildRingSegments but shifted by boxDepth
 			// and offsetDepth, and the horizontal position is taken at the box's half width.
-			float pivot = chart.method_13().method_3();
+			float pivot = chart.GetPlotBox().method_3();
 			top += offsetX;
 			width /= 2f;
-			ChartAxis seriesAxis = chart.method_11();
+			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			float gap = boxDepth * (float)chart.GapDepth / 100f;
-			float seriesDepth = chart.method_13().Depth / (float)seriesCount;
+			float seriesDepth = chart.GetPlotBox().Depth / (float)seriesCount;
 			float halfCount = (float)seriesCount / 2f;
 			if (seriesAxis.IsPlotOrderReversed)
 			{
@@ -428,9 +428,9 @@ namespace ChartRendering
 		{
 			double maxPositive = 0.0;
 			double maxNegative = 0.0;
-			ChartAxis valueAxis = dataPoint.Chart.method_9();
+			ChartAxis valueAxis = dataPoint.Chart.GetValueAxis();
 			double crossValue = valueAxis.method_14();
-			SeriesCollection seriesCollection = dataPoint.Chart.method_7();
+			SeriesCollection seriesCollection = dataPoint.Chart.GetSeries();
 			seriesCollection.method_10();
 			// Scans every series at each index up to this point's list count, so the maximum is
 			// taken over single values, not stacked sums.
@@ -527,7 +527,7 @@ namespace ChartRendering
 		private static void AddCapSurfacePoints(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float start, float length, float depth, float left, float offsetY, float lowerRatio, float upperRatio)
 		{
 			PointF[] corners = new PointF[8];
-			float pivot = chart.method_13().method_3();
+			float pivot = chart.GetPlotBox().method_3();
 			int backIndex = 3;
 			PointF point = PointF.Empty;
 			float lowerPosition = start + length * (1f - lowerRatio) / 2f;

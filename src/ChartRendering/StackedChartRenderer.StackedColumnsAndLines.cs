@@ -14,21 +14,21 @@ namespace ChartRendering
 		{
 			Chart2 chart = series.Chart;
 			Aspose.Cells.Render.ChartTypeChart type = Aspose.Cells.Render.ChartTypeChart.ColumnStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			AxisGroup axisGroup = series.method_21();
 			ChartAxis axis;
 			ChartAxis yaxis;
 			int count;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				axis = chart.method_1();
-				yaxis = chart.method_9();
+				axis = chart.GetCategoryAxis();
+				yaxis = chart.GetValueAxis();
 				count = seriesCollection.method_14(AxisGroup.const_0, type);
 			}
 			else
 			{
-				axis = chart.method_2();
-				yaxis = chart.method_10();
+				axis = chart.GetSecondCategoryAxis();
+				yaxis = chart.GetSecondValueAxis();
 				count = seriesCollection.method_14(AxisGroup.const_1, type);
 			}
 			if (axis.CategoryType == AxisCategoryType.const_2)
@@ -264,7 +264,7 @@ namespace ChartRendering
 					{
 						if (!isEmpty)
 						{
-							DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
+							DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
 						}
 						// A label entry holds the series index, the point index, the unclipped
 						// rectangle, the category axis and the above-baseline flag, in that order.
@@ -344,7 +344,7 @@ namespace ChartRendering
 			Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.method_21();
 			Aspose.Cells.Render.ChartTypeChart type = Aspose.Cells.Render.ChartTypeChart.ColumnStacked;
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			float overlap = series.Overlap / 100f;
 			float gapWidth = series.GapWidth / 100f;
 			ChartAxis axis;
@@ -353,17 +353,17 @@ namespace ChartRendering
 			ArrayList xlist;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				axis = chart.method_1();
-				yaxis = chart.method_9();
+				axis = chart.GetCategoryAxis();
+				yaxis = chart.GetValueAxis();
 				count = seriesCollection.method_14(AxisGroup.const_0, type);
-				xlist = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				xlist = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				axis = chart.method_2();
-				yaxis = chart.method_10();
+				axis = chart.GetSecondCategoryAxis();
+				yaxis = chart.GetSecondValueAxis();
 				count = seriesCollection.method_14(AxisGroup.const_1, type);
-				xlist = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				xlist = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			float baseLine = 0f;
 			baseLine = ((!yaxis.IsPlotOrderReversed) ? (plotArea.Y + (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height) : (plotArea.Bottom - (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height));
@@ -375,7 +375,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!axis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.vmethod_0());
+				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -385,7 +385,7 @@ namespace ChartRendering
 			{
 				// Between-categories placement needs one more slot than the unit distance from min
 				// to max, so the last date gets its own slot.
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.vmethod_0()) + 1;
+				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			ArrayList previousLineEnds = new ArrayList();
@@ -398,8 +398,8 @@ namespace ChartRendering
 				// X values are parsed as whole integers. A non-integer value makes int.Parse
 				// throw.
 				int days = int.Parse(xlist[i].ToString());
-				days = AxisScaleHelper.smethod_32(baseUnitScale, days, series.Chart.vmethod_0());
-				int slot = AxisScaleHelper.smethod_29(baseUnitScale, days, axisMin, series.Chart.vmethod_0());
+				days = AxisScaleHelper.smethod_32(baseUnitScale, days, series.Chart.IsDate1904());
+				int slot = AxisScaleHelper.smethod_29(baseUnitScale, days, axisMin, series.Chart.IsDate1904());
 				float position = (float)(slotWidth * slot);
 				if (!axis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -558,7 +558,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBarShape(graphics, point, barRect, chart.method_14(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
 							}
 							object[] value = new object[5]
 							{
@@ -606,13 +606,13 @@ namespace ChartRendering
 			ChartAxis yaxis;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				axis = chart.method_1();
-				yaxis = chart.method_9();
+				axis = chart.GetCategoryAxis();
+				yaxis = chart.GetValueAxis();
 			}
 			else
 			{
-				axis = chart.method_2();
-				yaxis = chart.method_10();
+				axis = chart.GetSecondCategoryAxis();
+				yaxis = chart.GetSecondValueAxis();
 			}
 			if (axis.CategoryType == AxisCategoryType.const_2)
 			{
@@ -620,7 +620,7 @@ namespace ChartRendering
 			}
 			float baseLine = 0f;
 			baseLine = ((!yaxis.IsPlotOrderReversed) ? (plotArea.Y + (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height) : (plotArea.Bottom - (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height));
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int count = seriesCollection.Count;
 			float gapWidth = series.GapWidth / 100f;
 			bool hasDropLines = series.HasDropLines;
@@ -655,7 +655,7 @@ namespace ChartRendering
 				ChartSeries stacked = (ChartSeries)stackedSeries[i];
 				// Other stacked series are walked only to gather points for hi-low lines or
 				// up/down bars. Only this series is drawn, gets drop lines, markers and labels.
-				if ((chart.method_34() && !stacked.Equals(series)) || (!series.HasUpDownBars && !series.vmethod_0() && !stacked.Equals(series)))
+				if ((chart.DrawsEachSeries() && !stacked.Equals(series)) || (!series.HasUpDownBars && !series.vmethod_0() && !stacked.Equals(series)))
 				{
 					continue;
 				}

@@ -253,19 +253,19 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
 			}
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
 				return StackedChartRenderer.LayoutDateLineSeries(graphics, series, plotArea, baseY, (float)originValue);
 			}
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
@@ -307,7 +307,7 @@ namespace ChartRendering
 				ChartSeries current = (ChartSeries)lineSeries[i];
 				// Other series are gathered only to feed the shared high-low lines and up/down
 				// bars. Only this series is drawn and gets labels.
-				if (!chart.method_34() || current.Equals(series))
+				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
 					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
 					{
@@ -608,7 +608,7 @@ namespace ChartRendering
 
 		internal static void PositionDataLabel(IGraphicsContext graphics, ChartAxis axis, int seriesIndex, int pointIndex, PointF location, int maxWidth)
 		{
-			SeriesCollection allSeries = axis.Chart.method_7();
+			SeriesCollection allSeries = axis.Chart.GetSeries();
 			ChartSeries series = allSeries.method_9(seriesIndex);
 			DataPoint2 dataPoint = series.method_10().method_1(pointIndex);
 			DataLabel dataLabel = dataPoint.method_6();
@@ -686,7 +686,7 @@ namespace ChartRendering
 				ChartTypeChart.LineWithDataMarkers
 			};
 			AxisGroup axisGroup = series.method_21();
-			SeriesCollection seriesCollection = chart.method_7();
+			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
 			ChartAxis categoryAxis;
@@ -694,15 +694,15 @@ namespace ChartRendering
 			ArrayList categories;
 			if (axisGroup == AxisGroup.const_0)
 			{
-				categoryAxis = chart.method_1();
-				valueAxis = chart.method_9();
-				categories = SeriesHelper.smethod_76(chart.method_7().method_0(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetCategoryAxis();
+				valueAxis = chart.GetValueAxis();
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
 			}
 			else
 			{
-				categoryAxis = chart.method_2();
-				valueAxis = chart.method_10();
-				categories = SeriesHelper.smethod_76(chart.method_7().method_2(), series.Chart.vmethod_0());
+				categoryAxis = chart.GetSecondCategoryAxis();
+				valueAxis = chart.GetSecondValueAxis();
+				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
 			}
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
@@ -719,11 +719,11 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 			{
-				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.vmethod_0()) + 1;
+				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.vmethod_0());
+				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
 				if (intervalCount == 0)
 				{
 					intervalCount = 1;
@@ -737,7 +737,7 @@ namespace ChartRendering
 			for (int i = 0; i < lineSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)lineSeries[i];
-				if (!chart.method_34() || current.Equals(series))
+				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
 					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
 					{
@@ -757,12 +757,12 @@ namespace ChartRendering
 								// The category values must parse as integers. Any other text
 								// throws FormatException.
 								int date = int.Parse(categories[j].ToString());
-								date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.vmethod_0());
-								int units = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.vmethod_0());
+								date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.IsDate1904());
+								int units = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.IsDate1904());
 								float offsetX = (float)(unitWidth * (double)units);
 								// The major-unit span in pixels at this date. The last computed
 								// value sizes every up/down bar.
-								majorUnitWidth = (float)(unitWidth * (double)AxisScaleHelper.smethod_29(baseUnitScale, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.vmethod_0()), date, series.Chart.vmethod_0()));
+								majorUnitWidth = (float)(unitWidth * (double)AxisScaleHelper.smethod_29(baseUnitScale, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 								if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 								{
 									offsetX += (float)(unitWidth / 2.0);

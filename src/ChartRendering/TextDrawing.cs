@@ -11,7 +11,7 @@ namespace ChartRendering
 	{
 		public static void DrawTextBoxItem(Chart2 chart, TextBoxItem textBox)
 		{
-			if (textBox.method_0().method_0() is ChartAxis && chart.method_8().method_20())
+			if (textBox.method_0().method_0() is ChartAxis && chart.GetPlotArea().method_20())
 			{
 				return;
 			}
@@ -20,7 +20,7 @@ namespace ChartRendering
 			{
 				return;
 			}
-			IGraphicsContext graphics = chart.vmethod_3();
+			IGraphicsContext graphics = chart.GetGraphics();
 			// method_11 runs before rectangle_0 is read, so the fill, border and text all use the
 			// bounds it leaves.
 			textBox.method_0().method_11();
@@ -35,15 +35,15 @@ namespace ChartRendering
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
-			System.Drawing.Text.TextRenderingHint previousHint = chart.vmethod_3().TextRenderingHint;
-			if (chart.method_3().method_1().method_3() && textBox.method_0().method_1().method_3() && chart.vmethod_3().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
+			System.Drawing.Text.TextRenderingHint previousHint = chart.GetGraphics().TextRenderingHint;
+			if (chart.GetChartArea().method_1().method_3() && textBox.method_0().method_1().method_3() && chart.GetGraphics().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
 			{
-				chart.vmethod_3().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+				chart.GetGraphics().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
-			TextDrawing.DrawRotatedText(chart.vmethod_3(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
-			if (chart.method_3().method_1().method_3() && format.method_1().method_3() && chart.vmethod_3().TextRenderingHint != previousHint)
+			TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
+			if (chart.GetChartArea().method_1().method_3() && format.method_1().method_3() && chart.GetGraphics().TextRenderingHint != previousHint)
 			{
-				chart.vmethod_3().TextRenderingHint = previousHint;
+				chart.GetGraphics().TextRenderingHint = previousHint;
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace ChartRendering
 		{
 			if (label.vmethod_0() != 0 && label.vmethod_2())
 			{
-				IGraphicsContext graphics = chart.vmethod_3();
+				IGraphicsContext graphics = chart.GetGraphics();
 				ChartBarFormat format = label.method_2();
 				format.method_11();
 				Rectangle bounds = format.rectangle_0;
@@ -63,7 +63,7 @@ namespace ChartRendering
 				{
 					graphics.imethod_21(PenFactory.smethod_5(format.method_2()), bounds);
 				}
-				TextDrawing.DrawRotatedText(chart.vmethod_3(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
+				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
 		}
 
@@ -73,7 +73,7 @@ namespace ChartRendering
 			Size size = new Size(0, 0);
 			if (label.vmethod_0() != 0 && label.vmethod_2())
 			{
-				size = TextMetrics.smethod_0(chart.vmethod_3(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
+				size = TextMetrics.smethod_0(chart.GetGraphics(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
 				format.method_12(area.Width);
 				format.method_13(area.Height);
 			}

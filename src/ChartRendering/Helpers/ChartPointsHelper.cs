@@ -18,7 +18,7 @@ namespace ChartRendering.Helpers
 		/// </summary>
 		internal static PointF[] smethod_2(Chart2 chart)
 		{
-			System.Collections.ArrayList recorded = chart.method_13().arrayList_0;
+			System.Collections.ArrayList recorded = chart.GetPlotBox().arrayList_0;
 			int count = System.Math.Min(8, recorded.Count);
 			PointF[] corners = new PointF[count];
 			for (int i = 0; i < count; i++)

@@ -130,7 +130,7 @@ namespace ChartRendering.Helpers
 		{
 			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
 			ChartSeries series = seriesCollection[seriesIndex];
-			string text = GetText(series.Chart.method_1(), seriesCollection, seriesIndex, pointIndex, fraction);
+			string text = GetText(series.Chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, fraction);
 			if (label == null || text.Length == 0)
 			{
 				return SizeF.Empty;
@@ -160,7 +160,7 @@ namespace ChartRendering.Helpers
 			{
 				return "";
 			}
-			CalculationOptions options = series.Chart.vmethod_2();
+			CalculationOptions options = series.Chart.GetOptions();
 			string format = label.LinkedSource ? point.vmethod_6() : label.imethod_3();
 			string text = "";
 			if (label.IsSeriesNameShown)

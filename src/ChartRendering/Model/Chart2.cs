@@ -100,42 +100,42 @@ namespace ChartRendering.Model
 			this.palettes.Add(new ChartPalette(new Color[] { Color.FromArgb(0x99, 0x99, 0xFF), Color.FromArgb(0x99, 0x33, 0x66), Color.FromArgb(0xFF, 0xFF, 0xCC), Color.FromArgb(0xCC, 0xFF, 0xFF), Color.FromArgb(0x66, 0x00, 0x66), Color.FromArgb(0xFF, 0x80, 0x80), Color.FromArgb(0x00, 0x66, 0xCC), Color.FromArgb(0xCC, 0xCC, 0xFF) }));
 		}
 
-		internal ChartAxis method_1()
+		internal ChartAxis GetCategoryAxis()
 		{
 			return this.categoryAxis;
 		}
 
-		internal ChartAxis method_2()
+		internal ChartAxis GetSecondCategoryAxis()
 		{
 			return this.secondCategoryAxis;
 		}
 
-		internal ChartAxis method_9()
+		internal ChartAxis GetValueAxis()
 		{
 			return this.valueAxis;
 		}
 
-		internal ChartAxis method_10()
+		internal ChartAxis GetSecondValueAxis()
 		{
 			return this.secondValueAxis;
 		}
 
-		internal ChartAxis method_11()
+		internal ChartAxis GetSeriesAxis()
 		{
 			return this.seriesAxis;
 		}
 
-		internal ChartBarFormat method_3()
+		internal ChartBarFormat GetChartArea()
 		{
 			return this.chartArea;
 		}
 
-		internal ChartWalls method_4()
+		internal ChartWalls GetWalls()
 		{
 			return this.walls;
 		}
 
-		internal ChartWalls method_5()
+		internal ChartWalls GetFloor()
 		{
 			return this.floor;
 		}
@@ -143,17 +143,17 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The data table under the plot area.
 		/// </summary>
-		internal ChartLegend method_6()
+		internal ChartLegend GetDataTable()
 		{
 			return this.ChartDataTable;
 		}
 
-		internal SeriesCollection method_7()
+		internal SeriesCollection GetSeries()
 		{
 			return this.series;
 		}
 
-		internal ChartBarFormat method_8()
+		internal ChartBarFormat GetPlotArea()
 		{
 			return this.plotArea;
 		}
@@ -161,7 +161,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The 3-D plot box.
 		/// </summary>
-		internal ChartWalls method_13()
+		internal ChartWalls GetPlotBox()
 		{
 			return this.plotBox;
 		}
@@ -169,7 +169,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The palette of a colour scheme; an unknown scheme takes the first.
 		/// </summary>
-		internal ChartPalette method_14(int scheme)
+		internal ChartPalette GetPalette(int scheme)
 		{
 			if (scheme < 0 || scheme >= this.palettes.Count)
 			{
@@ -178,12 +178,12 @@ namespace ChartRendering.Model
 			return (ChartPalette)this.palettes[scheme];
 		}
 
-		internal int method_25()
+		internal int GetFirstSliceAngle()
 		{
 			return this.FirstSliceAngle;
 		}
 
-		internal void method_26(float depth)
+		internal void SetPieDepth(float depth)
 		{
 			this.pieDepth = depth;
 		}
@@ -194,7 +194,7 @@ namespace ChartRendering.Model
 		/// stacked bars, 8 lines, 9 areas, 10 stacked and 11 100% stacked areas. Cylinders, cones
 		/// and pyramids take the family of their column or bar.
 		/// </summary>
-		private static int smethod_0(ChartTypeChart type)
+		private static int GetFamily3D(ChartTypeChart type)
 		{
 			string name = type.ToString();
 			if (name.StartsWith("Pie") || name.StartsWith("Bubble") || name.StartsWith("Surface"))
@@ -229,10 +229,10 @@ namespace ChartRendering.Model
 		/// Fills the series members the type's renderer reads: stacks overlap fully, each series
 		/// has a default label, and 3-D types get a series axis.
 		/// </summary>
-		private void method_36()
+		private void PrepareSeries()
 		{
 			string name = this.Type.ToString();
-			if (Chart2.smethod_0(this.Type) > 0 && this.seriesAxis == null)
+			if (Chart2.GetFamily3D(this.Type) > 0 && this.seriesAxis == null)
 			{
 				this.seriesAxis = new ChartAxis();
 				this.seriesAxis.Chart = this;
@@ -288,8 +288,8 @@ namespace ChartRendering.Model
 					each.highLowLines.Color = Color.Black;
 					each.highLowLines.LineStyle.Width = 1;
 					each.HasUpDownBars = this.Type == ChartTypeChart.StockOpenHighLowClose;
-					Chart2.smethod_1(each.upBars, Color.White);
-					Chart2.smethod_1(each.downBars, Color.Black);
+					Chart2.FormatUpDownBars(each.upBars, Color.White);
+					Chart2.FormatUpDownBars(each.downBars, Color.Black);
 					for (int i = 0; i < each.Points.Count; i++)
 					{
 						each.Points.method_1(i).line.Color = Color.Empty;
@@ -303,7 +303,7 @@ namespace ChartRendering.Model
 			}
 		}
 
-		private static void smethod_1(ChartBarFormat bar, Color color)
+		private static void FormatUpDownBars(ChartBarFormat bar, Color color)
 		{
 			bar.fill.Formatting = FormattingMode.Custom;
 			bar.fill.ForegroundColor = color;
@@ -316,7 +316,7 @@ namespace ChartRendering.Model
 		/// Widens a value range to what stacked series span: each category's sums of positive and
 		/// of negative values, or -100 to 100 per cent for 100% stacks.
 		/// </summary>
-		internal void method_35(ref double low, ref double high)
+		internal void WidenToStackTotals(ref double low, ref double high)
 		{
 			if (this.series.Count == 0 || !this.series[0].method_30() && !this.series[0].method_32())
 			{
@@ -333,7 +333,7 @@ namespace ChartRendering.Model
 			}
 		}
 
-		internal bool method_34()
+		internal bool DrawsEachSeries()
 		{
 			return this.drawsEachSeries;
 		}
@@ -341,7 +341,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when dates count from 1904 rather than 1900.
 		/// </summary>
-		internal bool vmethod_0()
+		internal bool IsDate1904()
 		{
 			return this.date1904;
 		}
@@ -349,12 +349,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The formatting options of the workbook, which label values are formatted with.
 		/// </summary>
-		internal CalculationOptions vmethod_2()
+		internal CalculationOptions GetOptions()
 		{
 			return this.options;
 		}
 
-		internal IGraphicsContext vmethod_3()
+		internal IGraphicsContext GetGraphics()
 		{
 			return this.graphics;
 		}
@@ -443,8 +443,8 @@ namespace ChartRendering.Model
 					}
 					return;
 			}
-			this.method_36();
-			int family3D = Chart2.smethod_0(this.Type);
+			this.PrepareSeries();
+			int family3D = Chart2.GetFamily3D(this.Type);
 			bool isColumn3D = family3D > 0;
 			bool isRadar = this.Type == ChartTypeChart.Radar || this.Type == ChartTypeChart.RadarWithDataMarkers || this.Type == ChartTypeChart.RadarFilled;
 			if (!isColumn3D && !isRadar)

@@ -104,7 +104,7 @@ namespace ChartRendering.Model
 		{
 			get
 			{
-				return this.Chart.method_7();
+				return this.Chart.GetSeries();
 			}
 		}
 

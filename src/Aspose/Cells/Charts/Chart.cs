@@ -263,7 +263,7 @@ namespace Aspose.Cells.Charts
 					series.BarShape = ChartEnumMapper.ToBar3DShapeKind(name.StartsWith("Cyl") ? Bar3DShapeType.Cylinder : (name.StartsWith("Con") ? Bar3DShapeType.ConeToPoint : Bar3DShapeType.PyramidToPoint));
 				}
 				// A series' own colours (areas and lines draw with them) are its palette colour.
-				Color seriesColor = chart.method_14(0).GetColor(i);
+				Color seriesColor = chart.GetPalette(0).GetColor(i);
 				series.fill.Formatting = FormattingMode.Custom;
 				series.fill.ForegroundColor = seriesColor;
 				series.line.Formatting = FormattingMode.Custom;
@@ -287,7 +287,7 @@ namespace Aspose.Cells.Charts
 						xHigh = Math.Max(xHigh, point.XValue);
 						// Automatic colours come from the palette: one per series, or one per
 						// point where colours vary by point (pies).
-						Color color = chart.method_14(0).GetColor(isVaried ? index : i);
+						Color color = chart.GetPalette(0).GetColor(isVaried ? index : i);
 						point.fill.Formatting = FormattingMode.Custom;
 						point.fill.ForegroundColor = color;
 						point.line.Formatting = FormattingMode.Custom;
@@ -318,10 +318,10 @@ namespace Aspose.Cells.Charts
 						index++;
 					}
 				}
-				chart.method_7().Add(series);
+				chart.GetSeries().Add(series);
 				chart.ChartDataTable.LegendEntries.Add(new LegendEntry(series));
 			}
-			chart.method_35(ref low, ref high);
+			chart.WidenToStackTotals(ref low, ref high);
 			double step = this.valueAxis.method_0(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
 			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
@@ -346,7 +346,7 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		internal void method_17(Chart2 chart)
 		{
-			ChartWalls box = chart.method_13();
+			ChartWalls box = chart.GetPlotBox();
 			if (box.arrayList_0.Count > 0)
 			{
 				this.walls.SetCubeGeometry(box.method_3(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
