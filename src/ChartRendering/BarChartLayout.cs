@@ -21,13 +21,13 @@ namespace ChartRendering
 		/// </summary>
 		internal static ArrayList LayoutClusteredBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, float baseX, double baseValue, int categoryCount)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Bar;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
 			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
 			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
-			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar) : seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar));
+			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar) : seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar));
 			// Date category axes place bars by date slot rather than by point index, so they use a
 			// separate layout.
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
@@ -66,12 +66,12 @@ namespace ChartRendering
 			// band is 100 px.
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			float seriesOffset = 0f;
-			int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[] { chartType });
+			int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[] { chartType });
 			int seriesIndex = series.Index;
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				// One bar's height is the band divided by the number of bar heights it must hold:
 				// clusterCount bars, less the shared overlaps, plus one gap. For a 100 px band
 				// with 2 series, 0% overlap and a 150% gap, that is 100 / (2 + 1.5) = 28.57 px.
@@ -127,7 +127,7 @@ namespace ChartRendering
 				{
 					isEmpty = true;
 				}
-				ErrorBars errorBars = series.method_4();
+				ErrorBars errorBars = series.GetYErrorBars();
 				PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 				double minusAmount = 0.0;
 				double plusAmount = 0.0;
@@ -230,7 +230,7 @@ namespace ChartRendering
 				}
 				if (!isEmpty)
 				{
-					DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+					DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 				}
 				// The label goes after the bar when the bar starts at or right of the base. A zero
 				// value on a reversed value axis is treated as before the bar.
@@ -260,7 +260,7 @@ namespace ChartRendering
 			}
 			// The series-level invert flag is the default. It is replaced by the point's own flag
 			// only when the point's fill is not marked as inherited by bool_1.
-			bool invertIfNegative = point.method_1().method_0().method_7()
+			bool invertIfNegative = point.method_1().GetSeries().GetFill()
 				.InvertIfNegative;
 			if (!point.method_3().bool_1)
 			{
@@ -343,8 +343,8 @@ namespace ChartRendering
 				int pointIndex = (int)entry[1];
 				RectangleF barBounds = (RectangleF)entry[2];
 				bool labelAfterBar = (bool)entry[3];
-				ChartSeries series = seriesCollection.method_9(seriesIndex);
-				AxisGroup axisGroup = series.method_21();
+				ChartSeries series = seriesCollection.GetSeries(seriesIndex);
+				AxisGroup axisGroup = series.GetAxisGroup();
 				ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
 				PlaceBarLabel(graphics, categoryAxis, seriesCollection, seriesIndex, pointIndex, barBounds, labelAfterBar, plotArea.Width);
 			}
@@ -357,7 +357,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void PlaceBarLabel(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, RectangleF barBounds, bool labelAfterBar, int plotWidth)
 		{
-			DataPoint2 point = seriesCollection.method_9(seriesIndex).method_10().method_1(pointIndex);
+			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = point.method_6();
 			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, plotWidth);
 			float labelX = 0f;
@@ -425,11 +425,11 @@ namespace ChartRendering
 				}
 				break;
 			}
-			ChartSeries series = seriesCollection.method_9(seriesIndex);
+			ChartSeries series = seriesCollection.GetSeries(seriesIndex);
 			ChartTypeChart[] barTypes = new ChartTypeChart[1] { ChartTypeChart.Bar };
 			// For plain clustered bars the label is pushed back so it never starts before, or ends
 			// past, the bar by more than the label margin int_0.
-			if (series.method_24(barTypes))
+			if (series.IsOneOfTypes(barTypes))
 			{
 				if (labelAfterBar)
 				{
@@ -475,7 +475,7 @@ namespace ChartRendering
 		/// </summary>
 		private static ArrayList LayoutClusteredDateBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, float baseX, double baseValue)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Bar;
 			_ = chart.GetSeries().Count;
 			SeriesCollection seriesCollection = chart.GetSeries();
@@ -487,15 +487,15 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue);
 			double minValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue);
@@ -526,7 +526,7 @@ namespace ChartRendering
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			for (int i = 0; i < count; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barHeight = (float)(categoryHeight / (double)((float)clusterCount - overlap * (float)(clusterCount - 1) + gapWidth));
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
@@ -547,7 +547,7 @@ namespace ChartRendering
 				// half gap and the series offset are applied directly to the final top coordinate
 				// rather than to an offset from the axis start.
 				barTop = ((!categoryAxis.IsPlotOrderReversed) ? ((float)plotArea.Y + (float)plotArea.Height - barHeight - slotOffset - gapHeight / 2f) : ((float)plotArea.Y + slotOffset + gapHeight / 2f));
-				int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[] { chartType });
+				int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[] { chartType });
 				int seriesIndex = series.Index;
 				if (categoryAxis.IsPlotOrderReversed)
 				{
@@ -577,7 +577,7 @@ namespace ChartRendering
 					isEmpty = true;
 				}
 				float barX = baseX;
-				ErrorBars errorBars = series.method_4();
+				ErrorBars errorBars = series.GetYErrorBars();
 				PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 				double minusAmount = 0.0;
 				double plusAmount = 0.0;
@@ -666,7 +666,7 @@ namespace ChartRendering
 				}
 				if (!isEmpty)
 				{
-					DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+					DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 				}
 				bool labelAfterBar = barBounds.X >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 				object[] value = new object[4]
@@ -688,13 +688,13 @@ namespace ChartRendering
 		/// </summary>
 		internal static ArrayList LayoutStackedBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, int categoryCount)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.BarStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
 			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
 			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
-			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.BarStacked) : seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.BarStacked));
+			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.BarStacked) : seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.BarStacked));
 			float baseX = 0f;
 			// baseX is the pixel column of value 0. With an axis of -50..100 and a plot 300 px
 			// wide, 100/150*300 = 200 px is taken from the right edge, putting zero 100 px from
@@ -724,8 +724,8 @@ namespace ChartRendering
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			float seriesOffset = 0f;
-			IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[1] { chartType });
-			int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[1] { chartType });
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[1] { chartType });
+			int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[1] { chartType });
 			// A series that is not among the stacked bar series on its axis group has no stacking
 			// position, so nothing is laid out.
 			if (seriesPosition == -1)
@@ -733,13 +733,13 @@ namespace ChartRendering
 				return labels;
 			}
 			int seriesIndex = series.Index;
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			// Holds the last drawn bar and its label side for the connector line. An empty list
 			// means no bar has been drawn yet.
 			ArrayList previousBar = new ArrayList();
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				float barHeight = (float)categoryHeight / ((float)clusterCount - overlap * (float)(clusterCount - 1) + gapWidth);
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
@@ -771,7 +771,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < seriesPosition; j++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -786,7 +786,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < seriesPosition; k++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -806,7 +806,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
@@ -905,7 +905,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							// Stacked bars choose the label side from the bar's midpoint, because
 							// a stacked bar may not start at the base.
@@ -968,7 +968,7 @@ namespace ChartRendering
 					from = ((!previousRight) ? new PointF(previous.Left, previous.Top) : new PointF(previous.Right, previous.Top));
 					to = ((!currentRight) ? new PointF(current.Left, current.Bottom) : new PointF(current.Right, current.Bottom));
 				}
-				PenFactory.smethod_1(graphics, from, to, series.method_18());
+				PenFactory.smethod_1(graphics, from, to, series.GetSeriesLines());
 			}
 			if (currentBar.Count > 0)
 			{
@@ -982,7 +982,7 @@ namespace ChartRendering
 		/// </summary>
 		private static ArrayList LayoutStackedDateBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, float baseX)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.BarStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
@@ -994,15 +994,15 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.BarStacked);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.BarStacked);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1030,7 +1030,7 @@ namespace ChartRendering
 			ArrayList previousBar = new ArrayList();
 			for (int i = 0; i < count; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barHeight = (float)(categoryHeight / (double)((float)clusterCount - overlap * (float)(clusterCount - 1) + gapWidth));
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
@@ -1046,8 +1046,8 @@ namespace ChartRendering
 				barTop = ((!categoryAxis.IsPlotOrderReversed) ? ((float)plotArea.Y + (float)plotArea.Height - barHeight - slotOffset - gapHeight / 2f) : ((float)plotArea.Y + slotOffset + gapHeight / 2f));
 				// The stack order is looked up per category, and a missing position ends the
 				// layout with whatever labels were gathered.
-				IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[1] { chartType });
-				int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[1] { chartType });
+				IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[1] { chartType });
+				int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[1] { chartType });
 				if (seriesPosition == -1)
 				{
 					return labels;
@@ -1070,7 +1070,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < seriesPosition; j++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1085,7 +1085,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < seriesPosition; k++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1103,7 +1103,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
@@ -1197,7 +1197,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1230,7 +1230,7 @@ namespace ChartRendering
 		/// </summary>
 		internal static ArrayList LayoutPercentStackedBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, int categoryCount)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Bar100PercentStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
@@ -1241,13 +1241,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
 			}
 			float baseX = 0f;
 			baseX = ((!valueAxis.IsPlotOrderReversed) ? ((float)plotArea.Right - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width) : ((float)plotArea.X + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width));
@@ -1275,18 +1275,18 @@ namespace ChartRendering
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			float seriesOffset = 0f;
-			IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[1] { chartType });
-			int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[1] { chartType });
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[1] { chartType });
+			int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[1] { chartType });
 			if (seriesPosition == -1)
 			{
 				return labels;
 			}
 			int seriesIndex = series.Index;
 			ArrayList previousBar = new ArrayList();
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				float barHeight = (float)categoryHeight / ((float)clusterCount - overlap * (float)(clusterCount - 1) + gapWidth);
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
@@ -1317,7 +1317,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < seriesPosition; j++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1332,7 +1332,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < seriesPosition; k++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1345,7 +1345,7 @@ namespace ChartRendering
 					}
 					for (int l = 0; l < stackedSeries.Count; l++)
 					{
-						DataPoint2 otherPoint = ((ChartSeries)stackedSeries[l]).method_10().method_1(i);
+						DataPoint2 otherPoint = ((ChartSeries)stackedSeries[l]).GetPoints().GetPoint(i);
 						if (otherPoint != null)
 						{
 							double otherValue = otherPoint.YValue;
@@ -1369,7 +1369,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
@@ -1467,7 +1467,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1499,7 +1499,7 @@ namespace ChartRendering
 		/// </summary>
 		private static ArrayList LayoutPercentStackedDateBars(IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, float baseX)
 		{
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Bar100PercentStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
@@ -1511,15 +1511,15 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_0, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar100PercentStacked);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.method_14(AxisGroup.const_1, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), chart.IsDate1904());
+				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar100PercentStacked);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1547,7 +1547,7 @@ namespace ChartRendering
 			ArrayList previousBar = new ArrayList();
 			for (int i = 0; i < count; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barHeight = (float)(categoryHeight / (double)((float)clusterCount - overlap * (float)(clusterCount - 1) + gapWidth));
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
@@ -1561,8 +1561,8 @@ namespace ChartRendering
 				}
 				float barTop = 0f;
 				barTop = ((!categoryAxis.IsPlotOrderReversed) ? ((float)plotArea.Y + (float)plotArea.Height - barHeight - slotOffset - gapHeight / 2f) : ((float)plotArea.Y + slotOffset + gapHeight / 2f));
-				IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[1] { chartType });
-				int seriesPosition = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[1] { chartType });
+				IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[1] { chartType });
+				int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[1] { chartType });
 				if (seriesPosition == -1)
 				{
 					return labels;
@@ -1586,7 +1586,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < seriesPosition; j++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1601,7 +1601,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < seriesPosition; k++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -1614,7 +1614,7 @@ namespace ChartRendering
 					}
 					for (int l = 0; l < stackedSeries.Count; l++)
 					{
-						DataPoint2 otherPoint = ((ChartSeries)stackedSeries[l]).method_10().method_1(i);
+						DataPoint2 otherPoint = ((ChartSeries)stackedSeries[l]).GetPoints().GetPoint(i);
 						if (otherPoint != null)
 						{
 							double otherValue = otherPoint.YValue;
@@ -1633,7 +1633,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					PointF errorOrigin = new PointF(baseX, barTop + barHeight / 2f);
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
@@ -1729,7 +1729,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBar(graphics, point, bar, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseX, valueAxis);
+								DrawBar(graphics, point, bar, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseX, valueAxis);
 							}
 							bool labelAfterBar = barBounds.X + barBounds.Width / 2f >= baseX && (yValue != 0.0 || !valueAxis.IsPlotOrderReversed);
 							object[] value = new object[4]
@@ -1780,7 +1780,7 @@ namespace ChartRendering
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
-				ArrayList seriesList = seriesCollection.method_16();
+				ArrayList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
@@ -1790,7 +1790,7 @@ namespace ChartRendering
 					// Rows are measured upward from the frame's Y, which serves as its bottom line
 					// in this 3D space.
 					rowY = chart.GetPlotBox().Y - rowY;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					// With a reversed category axis, the row keeps its position and the point
 					// index is mirrored instead. The label entry uses the mirrored index so it
@@ -1799,7 +1799,7 @@ namespace ChartRendering
 					{
 						pointIndex = categoryCount - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					// Null, excluded and method_10 points are skipped without a bar or a label.
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -1845,7 +1845,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, seriesCount);
 			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -1855,20 +1855,20 @@ namespace ChartRendering
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY + barThickness;
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
 					float step = barThickness;
 					rowY -= step;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = count - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					if (point == null || point.imethod_0() || point.method_10())
 					{
 						continue;
@@ -1915,20 +1915,20 @@ namespace ChartRendering
 			for (int i = 0; i < categoryCount; i++)
 			{
 				ArrayList pending = new ArrayList();
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
 					float rowY = categoryHeight * (float)i + gap / 2f;
 					rowY = chart.GetPlotBox().Y - rowY;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = categoryCount - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -2015,7 +2015,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2026,18 +2026,18 @@ namespace ChartRendering
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY;
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = count - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -2122,20 +2122,20 @@ namespace ChartRendering
 			for (int i = 0; i < categoryCount; i++)
 			{
 				ArrayList pending = new ArrayList();
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
 					float rowY = categoryHeight * (float)i + gap / 2f;
 					rowY = chart.GetPlotBox().Y - rowY;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = categoryCount - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -2220,7 +2220,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2231,18 +2231,18 @@ namespace ChartRendering
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY;
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = i;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = count - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -2427,7 +2427,7 @@ namespace ChartRendering
 				int seriesIndex = (int)entry[0];
 				int pointIndex = (int)entry[1];
 				PointF labelPoint = (PointF)entry[2];
-				DataLabel dataLabel = seriesCollection.method_9(seriesIndex).method_3();
+				DataLabel dataLabel = seriesCollection.GetSeries(seriesIndex).GetDataLabel();
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
 				dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(labelBounds.X), MathHelper.smethod_8(labelBounds.Y), MathHelper.smethod_6(labelBounds.Width), MathHelper.smethod_6(labelBounds.Height));
@@ -2444,7 +2444,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void Draw3DBar(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength, double stackValue)
 		{
-			ChartSeries series = point.method_1().method_0();
+			ChartSeries series = point.method_1().GetSeries();
 			double endScale = 1.0;
 			double startScale = 1.0;
 			switch (series.BarShape)
@@ -2453,7 +2453,7 @@ namespace ChartRendering
 				DrawBox(graphics, point, chart, rowY, barThickness, barDepth, barStart, barLength, (float)endScale, (float)startScale);
 				break;
 			case BarShape.Stacked:
-				if (series.method_30() || series.method_32())
+				if (series.IsStacked() || series.IsPercentStacked())
 				{
 					StackedChartRenderer.GetStackedTotalsAtIndex(series.NSeries, point.Index, out var positiveTotal, out var negativeTotal);
 					if (point.YValue > 0.0)
@@ -2478,7 +2478,7 @@ namespace ChartRendering
 				DrawBox(graphics, point, chart, rowY, barThickness, barDepth, barStart, barLength, (float)endScale, (float)startScale);
 				break;
 			case BarShape.StackedPercent:
-				if (series.method_30())
+				if (series.IsStacked())
 				{
 					// For the percent variants the totals come from the largest stack, so every
 					// category tapers against the same scale.
@@ -2494,7 +2494,7 @@ namespace ChartRendering
 						startScale = ((negativeTotal == 0.0) ? 1.0 : ((negativeTotal - (stackValue - point.YValue)) / negativeTotal));
 					}
 				}
-				else if (series.method_32())
+				else if (series.IsPercentStacked())
 				{
 					StackedChartRenderer.GetStackedTotalsAtIndex(series.NSeries, point.Index, out var positiveTotal, out var negativeTotal);
 					if (point.YValue > 0.0)
@@ -2521,7 +2521,7 @@ namespace ChartRendering
 				DrawCylinder(graphics, point, chart, rowY, barThickness, barDepth, barStart, barLength, (float)endScale, (float)startScale);
 				break;
 			case BarShape.Cone2:
-				if (series.method_30() || series.method_32())
+				if (series.IsStacked() || series.IsPercentStacked())
 				{
 					StackedChartRenderer.GetStackedTotalsAtIndex(series.NSeries, point.Index, out var positiveTotal, out var negativeTotal);
 					if (point.YValue > 0.0)
@@ -2542,7 +2542,7 @@ namespace ChartRendering
 				DrawCylinder(graphics, point, chart, rowY, barThickness, barDepth, barStart, barLength, (float)endScale, (float)startScale);
 				break;
 			case BarShape.ConePercent:
-				if (series.method_30())
+				if (series.IsStacked())
 				{
 					StackedChartRenderer.GetMaxStackedTotals(series.NSeries, point.Index, out var positiveTotal, out var negativeTotal);
 					if (point.YValue > 0.0)
@@ -2556,7 +2556,7 @@ namespace ChartRendering
 						startScale = ((negativeTotal == 0.0) ? 1.0 : ((negativeTotal - (stackValue - point.YValue)) / negativeTotal));
 					}
 				}
-				else if (series.method_32())
+				else if (series.IsPercentStacked())
 				{
 					StackedChartRenderer.GetStackedTotalsAtIndex(series.NSeries, point.Index, out var positiveTotal, out var negativeTotal);
 					if (point.YValue > 0.0)

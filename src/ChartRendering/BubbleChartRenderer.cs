@@ -29,7 +29,7 @@ namespace ChartRendering
             graphics.imethod_48();
             graphics.imethod_45(plotArea);
             Chart2 chart = series.Chart;
-            AxisGroup axisGroup = series.method_21();
+            AxisGroup axisGroup = series.GetAxisGroup();
             ChartAxis xAxis = (axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis();
             ChartAxis yAxis = (axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis();
             SeriesCollection allSeries = chart.GetSeries();
@@ -51,10 +51,10 @@ namespace ChartRendering
             double maxBubbleValue = GetMaxBubbleSize(allSeries);
             int seriesIndex = series.Index;
             ArrayList skippedPoints = new ArrayList();
-            DataPointCollection points = series.method_10();
+            DataPointCollection points = series.GetPoints();
             for (int i = 0; i < pointCount; i++)
             {
-                DataPoint2 dataPoint = points.method_1(i);
+                DataPoint2 dataPoint = points.GetPoint(i);
                 if ((dataPoint != null) && !dataPoint.imethod_0())
                 {
                     // XValue and YValue are already on the bounds' scale: on a logarithmic axis
@@ -72,7 +72,7 @@ namespace ChartRendering
                         // origin of 10 over a range of 0 to 100 and a height of 200 gives 40
                         // pixels.
                         double yOffset = (((yValue - originValue) / (yMax - yMin)) * plotArea.Height);
-                        ErrorBars xErrorBars = series.method_5();
+                        ErrorBars xErrorBars = series.GetXErrorBars();
                         // Both error bar sets start at the bubble centre. X starts at baseY, and Y
                         // is moved to the bubble centre below.
                         PointF errorBarOrigin = new PointF((float) xPos, baseY);
@@ -123,7 +123,7 @@ namespace ChartRendering
                         {
                             xErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
                         }
-                        ErrorBars yErrorBars = series.method_4();
+                        ErrorBars yErrorBars = series.GetYErrorBars();
                         // The amounts and lengths are reset so x error values do not carry over
                         // into the y error bars.
                         minusAmount = 0.0;
@@ -272,14 +272,14 @@ namespace ChartRendering
             double max = 0.0;
             for (int i = 0; i < seriesList.Count; i++)
             {
-                ChartSeries series = seriesList.method_9(i);
+                ChartSeries series = seriesList.GetSeries(i);
                 bool showNegativeBubbles = series.ShowNegativeBubbles;
                 if ((series.Type == Aspose.Cells.Render.ChartTypeChart.Bubble) || (series.Type == Aspose.Cells.Render.ChartTypeChart.Bubble3D))
                 {
-                    DataPointCollection points = series.method_10();
+                    DataPointCollection points = series.GetPoints();
                     for (int j = 0; j < points.Count; j++)
                     {
-                        DataPoint2 dataPoint = points.method_1(j);
+                        DataPoint2 dataPoint = points.GetPoint(j);
                         if ((dataPoint != null) && !dataPoint.imethod_0())
                         {
                             double size = dataPoint.vmethod_8();
@@ -321,7 +321,7 @@ namespace ChartRendering
         /// </summary>
         internal static void AutoScaleAxes(IGraphicsContext graphics, SeriesCollection seriesList, Rectangle plotArea, int pointCount, bool autoXMajor, bool autoXMinor, bool autoXMax, bool autoXMin, bool autoYMajor, bool autoYMinor, bool autoYMax, bool autoYMin)
         {
-            Chart2 chart = seriesList.method_9(0).Chart;
+            Chart2 chart = seriesList.GetSeries(0).Chart;
             ChartAxis xAxis = chart.GetCategoryAxis();
             ChartAxis yAxis = chart.GetValueAxis();
             double yMin = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MinValue) : yAxis.MinValue;
@@ -452,7 +452,7 @@ namespace ChartRendering
                             yAxis.MinorUnit = yMajorUnit / 5.0;
                         }
                     }
-                    AxisScaleHelper.smethod_19(graphics, yAxis, seriesList.method_9(0), false);
+                    AxisScaleHelper.smethod_19(graphics, yAxis, seriesList.GetSeries(0), false);
                 }
             }
             if (!xAxis.IsLogarithmic)
@@ -572,7 +572,7 @@ namespace ChartRendering
                             xAxis.MinorUnit = xMajorUnit / 5.0;
                         }
                     }
-                    AxisScaleHelper.smethod_20(graphics, xAxis, plotArea, pointCount, false, seriesList.method_9(0));
+                    AxisScaleHelper.smethod_20(graphics, xAxis, plotArea, pointCount, false, seriesList.GetSeries(0));
                 }
             }
         }
@@ -623,10 +623,10 @@ namespace ChartRendering
             bool hasY = false;
             for (int i = 0; i < seriesList.Count; i++)
             {
-                DataPointCollection points = seriesList.method_9(i).method_10();
+                DataPointCollection points = seriesList.GetSeries(i).GetPoints();
                 for (int j = 0; j < pointCount; j++)
                 {
-                    DataPoint2 dataPoint = points.method_1(j);
+                    DataPoint2 dataPoint = points.GetPoint(j);
                     if ((dataPoint != null) && !dataPoint.imethod_2())
                     {
                         if (!hasX)

@@ -24,7 +24,7 @@ namespace ChartRendering
             double gapDepth = chart.GapDepth / 100.0;
             double gapWidth = chart.GapWidth / 100.0;
             int categoryCount = 0;
-            int pointCount = chart.GetSeries().method_10();
+            int pointCount = chart.GetSeries().GetCategoryCount();
             int seriesCount = chart.GetSeries().Count;
             bool stacked;
             // A stacked chart puts all its series in one row, so it counts as a single series in

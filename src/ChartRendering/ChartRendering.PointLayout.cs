@@ -24,7 +24,7 @@ namespace ChartRendering
 			double pointValue;
 			double pointHeight;
 			Chart2 chart = series.Chart;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			if (axisGroup == AxisGroup.const_0)
 			{
 				categoryAxis = chart.GetCategoryAxis();
@@ -43,10 +43,10 @@ namespace ChartRendering
 			double categoryMin = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MinValue) : categoryAxis.MinValue;
 			double categoryMax = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MaxValue) : categoryAxis.MaxValue;
 			bool hasDropLines = series.HasDropLines;
-			series.method_13();
-			series.method_14();
-			series.method_16();
-			series.method_17();
+			series.GetDropLines();
+			series.GetHighLowLines();
+			series.GetUpBars();
+			series.GetDownBars();
 			ArrayList labels = new ArrayList();
 			// Pixels per category unit. A zero category range divides by zero here, giving
 			// infinite or NaN positions.
@@ -67,10 +67,10 @@ namespace ChartRendering
 			}
 			Pen pen = null;
 			ArrayList points = new ArrayList();
-			DataPointCollection dataPoints = series.method_10();
+			DataPointCollection dataPoints = series.GetPoints();
 			for (int i = 0; i < count; i++)
 			{
-				dataPoint = dataPoints.method_1(i);
+				dataPoint = dataPoints.GetPoint(i);
 				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.imethod_2() && !dataPoint.method_10())
 				{
 					if (pen != null)
@@ -92,7 +92,7 @@ namespace ChartRendering
 					// equal to baseValue sits on baseY. Example: values 0..100 on a 200 px plot
 					// with base 0 give 50 a height of 100 px.
 					pointHeight = (pointValue - baseValue) / (valueMax - valueMin) * (double)plotArea.Height;
-					ErrorBars xErrorBars = series.method_5();
+					ErrorBars xErrorBars = series.GetXErrorBars();
 					PointF errorOrigin = new PointF((float)pointX, baseY);
 					// Both error bars are anchored at the point's height.
 					if (!valueAxis.IsPlotOrderReversed)
@@ -128,7 +128,7 @@ namespace ChartRendering
 						plusOffset = (float)(plusError / (categoryMax - categoryMin) * (double)plotArea.Width);
 						xErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
 					}
-					ErrorBars yErrorBars = series.method_4();
+					ErrorBars yErrorBars = series.GetYErrorBars();
 					minusError = 0.0;
 					plusError = 0.0;
 					minusOffset = 0f;
@@ -192,7 +192,7 @@ namespace ChartRendering
 			{
 				// If no point was visible, the series' own pen is used so the drawing calls below
 				// always get a pen.
-				pen = PenFactory.smethod_5(series.method_6());
+				pen = PenFactory.smethod_5(series.GetLine());
 			}
 			StackedChartRenderer.DrawLineSeries(graphics, series, points, pen, plotArea);
 			StackedChartRenderer.DrawMarkers(graphics, series, points, plotArea);

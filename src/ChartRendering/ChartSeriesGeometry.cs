@@ -31,7 +31,7 @@ namespace ChartRendering
 			{
 				return labels;
 			}
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			if ( axisGroup == AxisGroup.const_0 )
@@ -55,7 +55,7 @@ namespace ChartRendering
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19( valueAxis.MinValue ) : valueAxis.MinValue;
 			baseValue = ( valueAxis.IsLogarithmic ? MathHelper.smethod_19( baseValue ) : baseValue );
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
+			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
 			if ( categoryAxis.bool_12 )
@@ -82,7 +82,7 @@ namespace ChartRendering
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList points = new ArrayList();
 			ArrayList missingIndexes = new ArrayList();
-			DataPointCollection dataPoints = series.method_10();
+			DataPointCollection dataPoints = series.GetPoints();
 			// These start at "not seen" (-1 for positive, +1 for negative) and flip once a
 			// positive or negative value is met. The pair then selects linePosition: 1 only
 			// positive, 2 only negative, 3 both, 0 none.
@@ -90,7 +90,7 @@ namespace ChartRendering
 			int negativeSign = 1;
 			for ( int i = 0; i < categoryCount; i++ )
 			{
-				DataPoint2 dataPoint = dataPoints.method_1( i );
+				DataPoint2 dataPoint = dataPoints.GetPoint( i );
 				// The width is cast to float before multiplying, so positions carry float
 				// precision even though x is a double.
 				double x = (float)categoryWidth * i;
@@ -132,12 +132,12 @@ namespace ChartRendering
 					PointF point = new PointF( (float)x, (float)y );
 					// With no visible border the last point lying within one pixel of the right
 					// edge is pushed one pixel right, so the fill reaches the edge.
-					if ( !series.method_6().IsVisible && i == categoryCount - 1 && plotArea.Right - point.X <= 1f )
+					if ( !series.GetLine().IsVisible && i == categoryCount - 1 && plotArea.Right - point.X <= 1f )
 					{
 						point.X += 1f;
 					}
 					ChartSeriesGeometry.InsertSortedByX( point, points );
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
 					float minusLength = 0f;
@@ -207,7 +207,7 @@ namespace ChartRendering
 		private static ArrayList BuildDateAxisSeriesPoints( IGraphicsContext graphics, Chart2 chart, ChartSeries series, Rectangle plotArea, float baseline, float baseValue )
 		{
 			ArrayList labels = new ArrayList();
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categories;
@@ -215,18 +215,18 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			double minValue = valueAxis.MinValue;
 			double maxValue = valueAxis.MaxValue;
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
+			ChartLineFormat dropLines = series.GetDropLines();
 			int count = categories.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int firstDate = (int)categoryAxis.MinValue;
@@ -252,7 +252,7 @@ namespace ChartRendering
 			ArrayList missingIndexes = new ArrayList();
 			for ( int i = 0; i < count; i++ )
 			{
-				DataPoint2 dataPoint = series.method_10().method_1( i );
+				DataPoint2 dataPoint = series.GetPoints().GetPoint( i );
 				// Categories must be integer date serials; a non-numeric entry makes Parse throw.
 				int date = int.Parse( categories[i].ToString() );
 				// The date is snapped to the base unit before measuring its offset, so several
@@ -288,7 +288,7 @@ namespace ChartRendering
 					}
 					PointF point = new PointF( x, y );
 					ChartSeriesGeometry.InsertSortedByX( point, points );
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					double minusAmount = 0.0;
 					double plusAmount = 0.0;
 					float minusLength = 0f;
@@ -342,7 +342,7 @@ namespace ChartRendering
 			{
 				return labels;
 			}
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.AreaStacked;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
@@ -374,7 +374,7 @@ namespace ChartRendering
 			}
 			SeriesCollection seriesCollection = chart.GetSeries();
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
+			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
 			// When set, the axis maximum overrides the count used for spacing, but points are
@@ -397,13 +397,13 @@ namespace ChartRendering
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ArrayList drawnSeries = new ArrayList();
-			int seriesPosition = seriesCollection.method_21( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			int seriesPosition = seriesCollection.IndexAmongTypes( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ChartSeries previousSeries = null;
 			if ( seriesPosition > 0 )
 			{
-				previousSeries = seriesCollection.method_20( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				previousSeries = seriesCollection.GetAtPosition( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			}
 			if ( previousSeries != null )
 			{
@@ -415,13 +415,13 @@ namespace ChartRendering
 				ChartSeries currentSeries = (ChartSeries)drawnSeries[i];
 				// Position within the stacked group, not the series index, decides how many lower
 				// series are summed.
-				int position = seriesCollection.method_21( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				int position = seriesCollection.IndexAmongTypes( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 				int seriesIndex = currentSeries.Index;
 				ArrayList seriesPoints = new ArrayList();
-				DataPointCollection dataPoints = seriesCollection.method_9( seriesIndex ).method_10();
+				DataPointCollection dataPoints = seriesCollection.GetSeries( seriesIndex ).GetPoints();
 				for ( int j = 0; j < pointCount; j++ )
 				{
-					DataPoint2 dataPoint = dataPoints.method_1( j );
+					DataPoint2 dataPoint = dataPoints.GetPoint( j );
 					double x = (float)categoryWidth * j;
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -444,7 +444,7 @@ namespace ChartRendering
 						// their value.
 						for ( int k = 0; k < position; k++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).method_10().method_1( j );
+							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).GetPoints().GetPoint( j );
 							if ( lowerPoint != null )
 							{
 								stackedValue += lowerPoint.YValue;
@@ -478,7 +478,7 @@ namespace ChartRendering
 						// beneath it.
 						if ( currentSeries.Equals( series ) )
 						{
-							ErrorBars errorBars = series.method_4();
+							ErrorBars errorBars = series.GetYErrorBars();
 							double minusAmount = 0.0;
 							double plusAmount = 0.0;
 							float minusLength = 0f;
@@ -546,7 +546,7 @@ namespace ChartRendering
 			ArrayList labels = new ArrayList();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.AreaStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
-			ChartSeries firstSeries = chart.GetSeries().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.AreaStacked );
+			ChartSeries firstSeries = chart.GetSeries().GetFirstOfType( axisGroup, Aspose.Cells.Render.ChartTypeChart.AreaStacked );
 			if ( firstSeries == null )
 			{
 				return labels;
@@ -558,13 +558,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -576,7 +576,7 @@ namespace ChartRendering
 				zeroLine = plotArea.Bottom - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 			}
 			bool hasDropLines = firstSeries.HasDropLines;
-			ChartLineFormat dropLines = firstSeries.method_13();
+			ChartLineFormat dropLines = firstSeries.GetDropLines();
 			int count = categories.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int firstDate = (int)categoryAxis.MinValue;
@@ -596,13 +596,13 @@ namespace ChartRendering
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ArrayList drawnSeries = new ArrayList();
-			int seriesPosition = seriesCollection.method_21( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			int seriesPosition = seriesCollection.IndexAmongTypes( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ChartSeries previousSeries = null;
 			if ( seriesPosition > 0 )
 			{
-				previousSeries = seriesCollection.method_20( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				previousSeries = seriesCollection.GetAtPosition( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			}
 			if ( previousSeries != null )
 			{
@@ -612,12 +612,12 @@ namespace ChartRendering
 			for ( int i = 0; i < drawnSeries.Count; i++ )
 			{
 				ChartSeries currentSeries = (ChartSeries)drawnSeries[i];
-				int position = seriesCollection.method_21( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				int position = seriesCollection.IndexAmongTypes( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 				int seriesIndex = currentSeries.Index;
 				ArrayList seriesPoints = new ArrayList();
 				for ( int j = 0; j < count; j++ )
 				{
-					DataPoint2 dataPoint = seriesCollection.method_9( seriesIndex ).method_10().method_1( j );
+					DataPoint2 dataPoint = seriesCollection.GetSeries( seriesIndex ).GetPoints().GetPoint( j );
 					int date = int.Parse( categories[j].ToString() );
 					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
 					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
@@ -641,7 +641,7 @@ namespace ChartRendering
 						double stackedValue = yValue;
 						for ( int k = 0; k < position; k++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).method_10().method_1( j );
+							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).GetPoints().GetPoint( j );
 							if ( lowerPoint != null )
 							{
 								stackedValue += lowerPoint.YValue;
@@ -671,7 +671,7 @@ namespace ChartRendering
 						ChartSeriesGeometry.InsertSortedByX( point, seriesPoints );
 						if ( currentSeries.Equals( series ) )
 						{
-							ErrorBars errorBars = series.method_4();
+							ErrorBars errorBars = series.GetYErrorBars();
 							double minusAmount = 0.0;
 							double plusAmount = 0.0;
 							float minusLength = 0f;
@@ -735,7 +735,7 @@ namespace ChartRendering
 			{
 				return labels;
 			}
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
@@ -764,7 +764,7 @@ namespace ChartRendering
 			}
 			SeriesCollection seriesCollection = chart.GetSeries();
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
+			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
 			if ( categoryAxis.bool_12 )
@@ -785,13 +785,13 @@ namespace ChartRendering
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ArrayList drawnSeries = new ArrayList();
-			int seriesPosition = seriesCollection.method_21( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			int seriesPosition = seriesCollection.IndexAmongTypes( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ChartSeries previousSeries = null;
 			if ( seriesPosition > 0 )
 			{
-				previousSeries = seriesCollection.method_20( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				previousSeries = seriesCollection.GetAtPosition( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			}
 			if ( previousSeries != null )
 			{
@@ -801,13 +801,13 @@ namespace ChartRendering
 			for ( int i = 0; i < drawnSeries.Count; i++ )
 			{
 				ChartSeries currentSeries = (ChartSeries)drawnSeries[i];
-				int position = seriesCollection.method_21( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				int position = seriesCollection.IndexAmongTypes( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 				int seriesIndex = currentSeries.Index;
 				ArrayList seriesPoints = new ArrayList();
-				DataPointCollection dataPoints = seriesCollection.method_9( seriesIndex ).method_10();
+				DataPointCollection dataPoints = seriesCollection.GetSeries( seriesIndex ).GetPoints();
 				for ( int j = 0; j < pointCount; j++ )
 				{
-					DataPoint2 dataPoint = dataPoints.method_1( j );
+					DataPoint2 dataPoint = dataPoints.GetPoint( j );
 					double x = (float)categoryWidth * j;
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -828,7 +828,7 @@ namespace ChartRendering
 						double totalValue = 0.0;
 						for ( int k = 0; k < position; k++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).method_10().method_1( j );
+							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).GetPoints().GetPoint( j );
 							if ( lowerPoint != null )
 							{
 								stackedValue += lowerPoint.YValue;
@@ -836,7 +836,7 @@ namespace ChartRendering
 						}
 						for ( int l = 0; l < stackedSeries.Count; l++ )
 						{
-							DataPoint2 otherPoint = ( (ChartSeries)stackedSeries[l] ).method_10().method_1( j );
+							DataPoint2 otherPoint = ( (ChartSeries)stackedSeries[l] ).GetPoints().GetPoint( j );
 							if ( otherPoint != null )
 							{
 								// The total sums absolute values, so negatives add to it; the
@@ -876,7 +876,7 @@ namespace ChartRendering
 						ChartSeriesGeometry.InsertSortedByX( point, seriesPoints );
 						if ( currentSeries.Equals( series ) )
 						{
-							ErrorBars errorBars = series.method_4();
+							ErrorBars errorBars = series.GetYErrorBars();
 							double minusAmount = 0.0;
 							double plusAmount = 0.0;
 							float minusLength = 0f;
@@ -943,7 +943,7 @@ namespace ChartRendering
 			ArrayList labels = new ArrayList();
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
-			ChartSeries firstSeries = chart.GetSeries().method_13( axisGroup, Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked );
+			ChartSeries firstSeries = chart.GetSeries().GetFirstOfType( axisGroup, Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked );
 			if ( firstSeries == null )
 			{
 				return labels;
@@ -955,13 +955,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().method_2(), chart.IsDate1904() );
+				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -973,7 +973,7 @@ namespace ChartRendering
 				zeroLine = plotArea.Bottom - (float)valueAxis.MaxValue / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 			}
 			bool hasDropLines = firstSeries.HasDropLines;
-			ChartLineFormat dropLines = firstSeries.method_13();
+			ChartLineFormat dropLines = firstSeries.GetDropLines();
 			int count = categories.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int firstDate = (int)categoryAxis.MinValue;
@@ -993,13 +993,13 @@ namespace ChartRendering
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes( axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ArrayList drawnSeries = new ArrayList();
-			int seriesPosition = seriesCollection.method_21( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+			int seriesPosition = seriesCollection.IndexAmongTypes( series, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			ChartSeries previousSeries = null;
 			if ( seriesPosition > 0 )
 			{
-				previousSeries = seriesCollection.method_20( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				previousSeries = seriesCollection.GetAtPosition( seriesPosition - 1, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 			}
 			if ( previousSeries != null )
 			{
@@ -1009,12 +1009,12 @@ namespace ChartRendering
 			for ( int i = 0; i < drawnSeries.Count; i++ )
 			{
 				ChartSeries currentSeries = (ChartSeries)drawnSeries[i];
-				int position = seriesCollection.method_21( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
+				int position = seriesCollection.IndexAmongTypes( currentSeries, axisGroup, new Aspose.Cells.Render.ChartTypeChart[] { chartType } );
 				int seriesIndex = currentSeries.Index;
 				ArrayList seriesPoints = new ArrayList();
 				for ( int j = 0; j < count; j++ )
 				{
-					DataPoint2 dataPoint = seriesCollection.method_9( seriesIndex ).method_10().method_1( j );
+					DataPoint2 dataPoint = seriesCollection.GetSeries( seriesIndex ).GetPoints().GetPoint( j );
 					int date = int.Parse( categories[j].ToString() );
 					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
 					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
@@ -1039,7 +1039,7 @@ namespace ChartRendering
 						double totalValue = 0.0;
 						for ( int k = 0; k < position; k++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).method_10().method_1( j );
+							DataPoint2 lowerPoint = ( (ChartSeries)stackedSeries[k] ).GetPoints().GetPoint( j );
 							if ( lowerPoint != null )
 							{
 								stackedValue += lowerPoint.YValue;
@@ -1047,7 +1047,7 @@ namespace ChartRendering
 						}
 						for ( int l = 0; l < stackedSeries.Count; l++ )
 						{
-							DataPoint2 otherPoint = ( (ChartSeries)stackedSeries[l] ).method_10().method_1( j );
+							DataPoint2 otherPoint = ( (ChartSeries)stackedSeries[l] ).GetPoints().GetPoint( j );
 							if ( otherPoint != null )
 							{
 								totalValue += Math.Abs( otherPoint.YValue );
@@ -1081,7 +1081,7 @@ namespace ChartRendering
 						ChartSeriesGeometry.InsertSortedByX( point, seriesPoints );
 						if ( currentSeries.Equals( series ) )
 						{
-							ErrorBars errorBars = series.method_4();
+							ErrorBars errorBars = series.GetYErrorBars();
 							double minusAmount = 0.0;
 							double plusAmount = 0.0;
 							float minusLength = 0f;
@@ -1224,7 +1224,7 @@ namespace ChartRendering
 				// Points are matched to data points by list position. With a reversed category
 				// axis the X values descend, so sorting reverses the list and the position is
 				// counted from the end.
-				DataPoint2 dataPoint = series.method_10().method_1( categoryAxis.IsPlotOrderReversed ? points.Count - 1 - i : i );
+				DataPoint2 dataPoint = series.GetPoints().GetPoint( categoryAxis.IsPlotOrderReversed ? points.Count - 1 - i : i );
 				if ( dataPoint != null )
 				{
 					dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
@@ -1244,7 +1244,7 @@ namespace ChartRendering
 			// does not leak into later drawing.
 			graphics.imethod_48();
 			graphics.imethod_45( clipArea );
-			if ( !series.method_39() )
+			if ( !series.ShowsSeriesNameOnly() )
 			{
 				for ( int j = 0; j < points.Count; j++ )
 				{
@@ -1320,16 +1320,16 @@ namespace ChartRendering
 						polygon[polygon.Length - 1 - l] = new PointF( segmentPoint.X, baseline );
 					}
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
-					using ( Brush brush = BrushFactory.smethod_1( series.method_7(), bounds ) )
+					using ( Brush brush = BrushFactory.smethod_1( series.GetFill(), bounds ) )
 					{
 						graphics.imethod_35( brush, polygon );
-						graphics.imethod_20( PenFactory.smethod_5( series.method_6() ), polygon );
+						graphics.imethod_20( PenFactory.smethod_5( series.GetLine() ), polygon );
 					}
 					PointF start = polygon[0];
 					// The outline polygon does not close at the left edge visibly enough, so a
 					// vertical edge from the first point down to the baseline is drawn with the
 					// series border.
-					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, series.method_6() );
+					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, series.GetLine() );
 				}
 				segment = new ArrayList();
 			}
@@ -1378,7 +1378,7 @@ namespace ChartRendering
 				for ( int j = 0; j < seriesPoints.Count; j++ )
 				{
 					PointF point = (PointF)seriesPoints[j];
-					DataPoint2 dataPoint = currentSeries.method_10().method_1( categoryAxis.IsPlotOrderReversed ? seriesPoints.Count - 1 - j : j );
+					DataPoint2 dataPoint = currentSeries.GetPoints().GetPoint( categoryAxis.IsPlotOrderReversed ? seriesPoints.Count - 1 - j : j );
 					if ( dataPoint != null )
 					{
 						dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
@@ -1405,7 +1405,7 @@ namespace ChartRendering
 				if ( seriesPoints.Count >= 2 )
 				{
 					PointF start = (PointF)seriesPoints[0];
-					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, currentSeries.method_6() );
+					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, currentSeries.GetLine() );
 					PointF[] polygon = new PointF[2 * seriesPoints.Count];
 					for ( int l = 0; l < seriesPoints.Count; l++ )
 					{
@@ -1422,7 +1422,7 @@ namespace ChartRendering
 							polygon[polygon.Length - 1 - l] = (PointF)lowerPoints[l];
 						}
 					}
-					if ( !currentSeries.method_39() )
+					if ( !currentSeries.ShowsSeriesNameOnly() )
 					{
 						for ( int j = 0; j < seriesPoints.Count; j++ )
 						{
@@ -1485,13 +1485,13 @@ namespace ChartRendering
 						}
 					}
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
-					using ( Brush brush = BrushFactory.smethod_1( currentSeries.method_7(), bounds ) )
+					using ( Brush brush = BrushFactory.smethod_1( currentSeries.GetFill(), bounds ) )
 					{
 						graphics.imethod_35( brush, polygon );
 					}
 					// The outline is drawn after the brush is disposed, and on the whole closed
 					// polygon including the lower edge.
-					graphics.imethod_20( PenFactory.smethod_5( currentSeries.method_6() ), polygon );
+					graphics.imethod_20( PenFactory.smethod_5( currentSeries.GetLine() ), polygon );
 				}
 			}
 			if ( hasDropLines )
@@ -1554,7 +1554,7 @@ namespace ChartRendering
 			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList faces = new ArrayList();
-			IList seriesList = seriesCollection.method_16();
+			IList seriesList = seriesCollection.GetList();
 			int rotation = chart.Rotation;
 			if ( ( rotation >= 0 && rotation < 90 ) || ( rotation >= 180 && rotation < 270 ) )
 			{
@@ -1571,7 +1571,7 @@ namespace ChartRendering
 					}
 					ChartSeries currentSeries = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = currentSeries.Index;
-					DataPointCollection dataPoints = currentSeries.method_10();
+					DataPointCollection dataPoints = currentSeries.GetPoints();
 					DataPoint2 lastPoint = null;
 					ArrayList seriesDataPoints = new ArrayList();
 					for ( int j = 0; j < pointCount; j++ )
@@ -1593,7 +1593,7 @@ namespace ChartRendering
 						{
 							pointIndex = pointCount - 1 - category;
 						}
-						DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
 						if ( dataPoint != null && !dataPoint.imethod_0() )
@@ -1617,7 +1617,7 @@ namespace ChartRendering
 						faces.Add( top );
 						if ( dataPoint != null && !dataPoint.imethod_0() )
 						{
-							if ( !currentSeries.method_39() )
+							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
 								PointF labelPoint = PointF.Empty;
 								// From 90 up to 270 degrees the far edge faces the viewer, so the
@@ -1646,13 +1646,13 @@ namespace ChartRendering
 								double centerValue = 0.0;
 								if ( pointCount % 2 == 0 )
 								{
-									DataPoint2 rightPoint = dataPoints.method_1( pointCount / 2 );
-									DataPoint2 leftPoint = dataPoints.method_1( pointCount / 2 - 1 );
+									DataPoint2 rightPoint = dataPoints.GetPoint( pointCount / 2 );
+									DataPoint2 leftPoint = dataPoints.GetPoint( pointCount / 2 - 1 );
 									centerValue = ( rightPoint.YValue + leftPoint.YValue ) / 2.0;
 								}
 								else
 								{
-									DataPoint2 middlePoint = dataPoints.method_1( pointCount / 2 );
+									DataPoint2 middlePoint = dataPoints.GetPoint( pointCount / 2 );
 									centerValue = middlePoint.YValue;
 								}
 								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
@@ -1706,7 +1706,7 @@ namespace ChartRendering
 					}
 					ChartSeries currentSeries = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = currentSeries.Index;
-					DataPointCollection dataPoints = currentSeries.method_10();
+					DataPointCollection dataPoints = currentSeries.GetPoints();
 					DataPoint2 lastPoint = null;
 					ArrayList seriesDataPoints = new ArrayList();
 					for ( int l = 0; l < pointCount; l++ )
@@ -1727,7 +1727,7 @@ namespace ChartRendering
 						{
 							pointIndex = pointCount - 1 - category;
 						}
-						DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
 						if ( dataPoint != null && !dataPoint.imethod_0() )
@@ -1746,7 +1746,7 @@ namespace ChartRendering
 						faces.Add( top );
 						if ( dataPoint != null && !dataPoint.imethod_0() )
 						{
-							if ( !currentSeries.method_39() )
+							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
 								PointF labelPoint = PointF.Empty;
 								if ( rotation >= 90 && rotation < 270 )
@@ -1773,13 +1773,13 @@ namespace ChartRendering
 								double centerValue = 0.0;
 								if ( pointCount % 2 == 0 )
 								{
-									DataPoint2 rightPoint = dataPoints.method_1( pointCount / 2 );
-									DataPoint2 leftPoint = dataPoints.method_1( pointCount / 2 - 1 );
+									DataPoint2 rightPoint = dataPoints.GetPoint( pointCount / 2 );
+									DataPoint2 leftPoint = dataPoints.GetPoint( pointCount / 2 - 1 );
 									centerValue = ( rightPoint.YValue + leftPoint.YValue ) / 2.0;
 								}
 								else
 								{
-									DataPoint2 middlePoint = dataPoints.method_1( pointCount / 2 );
+									DataPoint2 middlePoint = dataPoints.GetPoint( pointCount / 2 );
 									centerValue = middlePoint.YValue;
 								}
 								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
@@ -1850,8 +1850,8 @@ namespace ChartRendering
 			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList faces = new ArrayList();
-			IList seriesList = seriesCollection.method_16();
-			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
+			IList seriesList = seriesCollection.GetList();
+			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			int count = categories.Count;
 			int rotation = chart.Rotation;
 			if ( ( rotation >= 0 && rotation < 90 ) || ( rotation >= 180 && rotation < 270 ) )
@@ -1869,7 +1869,7 @@ namespace ChartRendering
 					}
 					ChartSeries currentSeries = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = currentSeries.Index;
-					DataPointCollection dataPoints = currentSeries.method_10();
+					DataPointCollection dataPoints = currentSeries.GetPoints();
 					DataPoint2 lastPoint = null;
 					ArrayList seriesDataPoints = new ArrayList();
 					for ( int j = 0; j < count; j++ )
@@ -1893,7 +1893,7 @@ namespace ChartRendering
 						{
 							pointIndex = count - 1 - category;
 						}
-						DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
 						if ( dataPoint != null && !dataPoint.imethod_0() )
@@ -1912,7 +1912,7 @@ namespace ChartRendering
 						faces.Add( top );
 						if ( dataPoint != null && !dataPoint.imethod_0() )
 						{
-							if ( !currentSeries.method_39() )
+							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
 								PointF labelPoint = PointF.Empty;
 								if ( rotation >= 90 && rotation < 270 )
@@ -1939,13 +1939,13 @@ namespace ChartRendering
 								double centerValue = 0.0;
 								if ( count % 2 == 0 )
 								{
-									DataPoint2 rightPoint = dataPoints.method_1( count / 2 );
-									DataPoint2 leftPoint = dataPoints.method_1( count / 2 - 1 );
+									DataPoint2 rightPoint = dataPoints.GetPoint( count / 2 );
+									DataPoint2 leftPoint = dataPoints.GetPoint( count / 2 - 1 );
 									centerValue = ( rightPoint.YValue + leftPoint.YValue ) / 2.0;
 								}
 								else
 								{
-									DataPoint2 middlePoint = dataPoints.method_1( count / 2 );
+									DataPoint2 middlePoint = dataPoints.GetPoint( count / 2 );
 									centerValue = middlePoint.YValue;
 								}
 								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
@@ -1998,7 +1998,7 @@ namespace ChartRendering
 					}
 					ChartSeries currentSeries = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = currentSeries.Index;
-					DataPointCollection dataPoints = currentSeries.method_10();
+					DataPointCollection dataPoints = currentSeries.GetPoints();
 					DataPoint2 lastPoint = null;
 					ArrayList seriesDataPoints = new ArrayList();
 					for ( int l = 0; l < count; l++ )
@@ -2022,7 +2022,7 @@ namespace ChartRendering
 						{
 							pointIndex = count - 1 - category;
 						}
-						DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
 						if ( dataPoint != null && !dataPoint.imethod_0() )
@@ -2041,7 +2041,7 @@ namespace ChartRendering
 						faces.Add( top );
 						if ( dataPoint != null && !dataPoint.imethod_0() )
 						{
-							if ( !currentSeries.method_39() )
+							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
 								PointF labelPoint = PointF.Empty;
 								if ( rotation >= 90 && rotation < 270 )
@@ -2068,13 +2068,13 @@ namespace ChartRendering
 								double centerValue = 0.0;
 								if ( count % 2 == 0 )
 								{
-									DataPoint2 rightPoint = dataPoints.method_1( count / 2 );
-									DataPoint2 leftPoint = dataPoints.method_1( count / 2 - 1 );
+									DataPoint2 rightPoint = dataPoints.GetPoint( count / 2 );
+									DataPoint2 leftPoint = dataPoints.GetPoint( count / 2 - 1 );
 									centerValue = ( rightPoint.YValue + leftPoint.YValue ) / 2.0;
 								}
 								else
 								{
-									DataPoint2 middlePoint = dataPoints.method_1( count / 2 );
+									DataPoint2 middlePoint = dataPoints.GetPoint( count / 2 );
 									centerValue = middlePoint.YValue;
 								}
 								float centerHeight = (float)( baseValue - centerValue ) / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * chart.GetPlotBox().Height;
@@ -2175,7 +2175,7 @@ namespace ChartRendering
 				baseLayer.Add( depthPoints );
 			}
 			layers.Add( baseLayer );
-			IList seriesList = seriesCollection.method_16();
+			IList seriesList = seriesCollection.GetList();
 			DataPoint2[] lastPoints = new DataPoint2[seriesList.Count];
 			ArrayList[] seriesDataPoints = new ArrayList[seriesList.Count];
 			ArrayList previousLayer = null;
@@ -2184,7 +2184,7 @@ namespace ChartRendering
 			{
 				ChartSeries currentSeries = (ChartSeries)seriesList[j];
 				int seriesIndex = currentSeries.Index;
-				DataPointCollection dataPoints = currentSeries.method_10();
+				DataPointCollection dataPoints = currentSeries.GetPoints();
 				ArrayList layer = new ArrayList();
 				if ( j == 0 )
 				{
@@ -2204,7 +2204,7 @@ namespace ChartRendering
 					{
 						pointIndex = pointCount - 1 - k;
 					}
-					DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+					DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 					layerDataPoints.Add( dataPoint );
 					double value = 0.0;
 					double stackedValue = 0.0;
@@ -2217,7 +2217,7 @@ namespace ChartRendering
 						stackedValue = value;
 						for ( int l = 0; l < j; l++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)seriesList[l] ).method_10().method_1( pointIndex );
+							DataPoint2 lowerPoint = ( (ChartSeries)seriesList[l] ).GetPoints().GetPoint( pointIndex );
 							if ( lowerPoint != null )
 							{
 								stackedValue += Math.Abs( lowerPoint.YValue );
@@ -2226,7 +2226,7 @@ namespace ChartRendering
 					}
 					for ( int m = 0; m < seriesList.Count; m++ )
 					{
-						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).method_10().method_1( pointIndex );
+						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).GetPoints().GetPoint( pointIndex );
 						if ( otherPoint != null )
 						{
 							totalValue += Math.Abs( otherPoint.YValue );
@@ -2256,7 +2256,7 @@ namespace ChartRendering
 					layer.Add( topPoints );
 					if ( dataPoint != null && !dataPoint.imethod_0() )
 					{
-						if ( !currentSeries.method_39() && previousLayer.Count > k )
+						if ( !currentSeries.ShowsSeriesNameOnly() && previousLayer.Count > k )
 						{
 							PointF labelPoint = PointF.Empty;
 							PointF[] lowerPoints = (PointF[])previousLayer[k];
@@ -2356,7 +2356,7 @@ namespace ChartRendering
 			}
 			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
-			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().method_0(), chart.IsDate1904() );
+			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			int count = categories.Count;
 			ArrayList layers = new ArrayList();
 			ArrayList baseLayer = new ArrayList();
@@ -2375,7 +2375,7 @@ namespace ChartRendering
 				baseLayer.Add( depthPoints );
 			}
 			layers.Add( baseLayer );
-			IList seriesList = seriesCollection.method_16();
+			IList seriesList = seriesCollection.GetList();
 			DataPoint2[] lastPoints = new DataPoint2[seriesList.Count];
 			ArrayList[] seriesDataPoints = new ArrayList[seriesList.Count];
 			ArrayList previousLayer = null;
@@ -2384,7 +2384,7 @@ namespace ChartRendering
 			{
 				ChartSeries currentSeries = (ChartSeries)seriesList[j];
 				int seriesIndex = currentSeries.Index;
-				DataPointCollection dataPoints = currentSeries.method_10();
+				DataPointCollection dataPoints = currentSeries.GetPoints();
 				ArrayList layer = new ArrayList();
 				if ( j == 0 )
 				{
@@ -2407,7 +2407,7 @@ namespace ChartRendering
 					{
 						pointIndex = count - 1 - k;
 					}
-					DataPoint2 dataPoint = dataPoints.method_1( pointIndex );
+					DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 					layerDataPoints.Add( dataPoint );
 					double value = 0.0;
 					double stackedValue = 0.0;
@@ -2419,7 +2419,7 @@ namespace ChartRendering
 						stackedValue = value;
 						for ( int l = 0; l < j; l++ )
 						{
-							DataPoint2 lowerPoint = ( (ChartSeries)seriesList[l] ).method_10().method_1( pointIndex );
+							DataPoint2 lowerPoint = ( (ChartSeries)seriesList[l] ).GetPoints().GetPoint( pointIndex );
 							if ( lowerPoint != null )
 							{
 								stackedValue += Math.Abs( lowerPoint.YValue );
@@ -2428,7 +2428,7 @@ namespace ChartRendering
 					}
 					for ( int m = 0; m < seriesList.Count; m++ )
 					{
-						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).method_10().method_1( pointIndex );
+						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).GetPoints().GetPoint( pointIndex );
 						// The flag is checked on the current series' point, not on each added
 						// point; a missing current point counts as unflagged.
 						if ( otherPoint != null && ( dataPoint == null || !dataPoint.imethod_0() ) )
@@ -2458,7 +2458,7 @@ namespace ChartRendering
 					layer.Add( topPoints );
 					if ( dataPoint != null && !dataPoint.imethod_0() )
 					{
-						if ( !currentSeries.method_39() && previousLayer.Count > k )
+						if ( !currentSeries.ShowsSeriesNameOnly() && previousLayer.Count > k )
 						{
 							PointF labelPoint = PointF.Empty;
 							PointF[] lowerPoints = (PointF[])previousLayer[k];

@@ -227,8 +227,8 @@ namespace ChartRendering
 		{
 			for (int i = 0; i < seriesCollection.Count; i++)
 			{
-				ChartSeries series = seriesCollection.method_9(i);
-				DataPointCollection seriesPoints = series.method_10();
+				ChartSeries series = seriesCollection.GetSeries(i);
+				DataPointCollection seriesPoints = series.GetPoints();
 				// A series with pointIndex + 1 or fewer points is left unchanged.
 				if (seriesPoints.Count - 1 > pointIndex)
 				{
@@ -243,18 +243,18 @@ namespace ChartRendering
 		/// </summary>
 		internal static void ApplyLogarithmicScale(ChartAxis categoryAxis, ChartAxis valueAxis, SeriesCollection seriesCollection, ChartSeries series)
 		{
-			if (series.method_32())
+			if (series.IsPercentStacked())
 			{
 				return;
 			}
 			int logBase = 10;
-			if (categoryAxis.IsLogarithmic && series.method_38())
+			if (categoryAxis.IsLogarithmic && series.HasNumericXValues())
 			{
 				for (int i = 0; i < seriesCollection.Count; i++)
 				{
 					for (int j = 0; j < seriesCollection[i].Points.Count; j++)
 					{
-						DataPoint2 point = seriesCollection.method_9(i).method_10().method_1(j);
+						DataPoint2 point = seriesCollection.GetSeries(i).GetPoints().GetPoint(j);
 						if (point != null)
 						{
 							if (point.XValue > 0.0)
@@ -278,7 +278,7 @@ namespace ChartRendering
 				{
 					for (int j = 0; j < seriesCollection[i].Points.Count; j++)
 					{
-						DataPoint2 point = seriesCollection.method_9(i).method_10().method_1(j);
+						DataPoint2 point = seriesCollection.GetSeries(i).GetPoints().GetPoint(j);
 						if (point != null)
 						{
 							if (point.YValue > 0.0)
@@ -316,7 +316,7 @@ namespace ChartRendering
 				// Only series drawn before this one count toward the stack.
 				for (int i = 0; i < displayOrder; i++)
 				{
-					DataPoint2 point = ((ChartSeries)displaySeries[i]).method_10().method_1(pointIndex);
+					DataPoint2 point = ((ChartSeries)displaySeries[i]).GetPoints().GetPoint(pointIndex);
 					if (point != null)
 					{
 						double yValue = point.YValue;
@@ -354,7 +354,7 @@ namespace ChartRendering
 				}
 				for (int j = 0; j < displayOrder; j++)
 				{
-					DataPoint2 point = ((ChartSeries)displaySeries[j]).method_10().method_1(pointIndex);
+					DataPoint2 point = ((ChartSeries)displaySeries[j]).GetPoints().GetPoint(pointIndex);
 					if (point != null)
 					{
 						double yValue = point.YValue;
@@ -388,7 +388,7 @@ namespace ChartRendering
 			double total = 0.0;
 			for (int i = 0; i < seriesList.Count; i++)
 			{
-				DataPoint2 point = ((ChartSeries)seriesList[i]).method_10().method_1(pointIndex);
+				DataPoint2 point = ((ChartSeries)seriesList[i]).GetPoints().GetPoint(pointIndex);
 				if (point != null)
 				{
 					double yValue = point.YValue;

@@ -61,10 +61,10 @@ namespace ChartRendering
 					PenFactory.smethod_0(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
 				}
 			}
-			int categoryCount = chart.GetSeries().method_10();
+			int categoryCount = chart.GetSeries().GetCategoryCount();
 			Font font = legend.Font;
-			IDataPointList categories = chart.GetSeries().imethod_0();
-			ArrayList categoryPoints = chart.GetSeries().method_0();
+			IDataPointList categories = chart.GetSeries().GetCategoryPoints();
+			ArrayList categoryPoints = chart.GetSeries().GetCategories();
 			using (Brush brush = new SolidBrush(legend.FontColor))
 			{
 				// Every category gets an equal column. The value cells, the grid lines and the
@@ -91,7 +91,7 @@ namespace ChartRendering
 					// Plain category values are used only when there are no multi-level
 					// categories. Otherwise the label falls back to the category point list. An
 					// index beyond both lists leaves the cell empty.
-					if (index < categories.Count && chart.GetSeries().method_4() == null)
+					if (index < categories.Count && chart.GetSeries().GetCategoryLevels() == null)
 					{
 						IDataPoint category = categories[index];
 						text = DataLabelLayout.smethod_4(chart.GetOptions(), category.imethod_0(), category.imethod_3(), category.imethod_1());
@@ -107,8 +107,8 @@ namespace ChartRendering
 					stringFormat.Alignment = StringAlignment.Center;
 					graphics.imethod_27(text, font, brush, textRect, stringFormat);
 				}
-				ArrayList[] levels = chart.GetSeries().method_4();
-				if (levels != null && levels.Length > 0 && chart.GetSeries().method_0().Count > 0)
+				ArrayList[] levels = chart.GetSeries().GetCategoryLevels();
+				if (levels != null && levels.Length > 0 && chart.GetSeries().GetCategories().Count > 0)
 				{
 					ChartAxis axis = chart.GetCategoryAxis();
 					float levelSpacing = (float)legend.method_1();
@@ -152,11 +152,11 @@ namespace ChartRendering
 					RectangleF nameRect = new RectangleF(location.X, location.Y, textWidth, textHeight);
 					StringFormat nameFormat = new StringFormat(StringFormat.GenericTypographic);
 					graphics.imethod_27(text, font, brush, nameRect, nameFormat);
-					for (int l = 0; l < series.method_10().Count; l++)
+					for (int l = 0; l < series.GetPoints().Count; l++)
 					{
 						// Vertical separators go between value cells only, so none is drawn after
 						// the last point. The table outline closes the right edge.
-						if (legend.imethod_1() && l < series.method_10().Count - 1)
+						if (legend.imethod_1() && l < series.GetPoints().Count - 1)
 						{
 							float lineX = (float)x + (float)(l + 1) * columnWidth;
 							float lineEndX = lineX;
@@ -166,9 +166,9 @@ namespace ChartRendering
 						int pointIndex = l;
 						if (isPlotOrderReversed)
 						{
-							pointIndex = series.method_10().Count - 1 - l;
+							pointIndex = series.GetPoints().Count - 1 - l;
 						}
-						DataPoint2 point = series.method_10().method_1(pointIndex);
+						DataPoint2 point = series.GetPoints().GetPoint(pointIndex);
 						// Points that fail this check get no text. Their cell stays blank but
 						// still takes up its column.
 						if (!point.imethod_0())
@@ -206,21 +206,21 @@ namespace ChartRendering
 			{
 				// Line-style series draw a horizontal stroke through the middle of the marker box.
 				// They return before the bar fill below is reached.
-				if (series.method_27())
+				if (series.IsLineType())
 				{
-					if (series.method_6().IsVisible)
+					if (series.GetLine().IsVisible)
 					{
-						PenFactory.smethod_0(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.method_6());
+						PenFactory.smethod_0(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.GetLine());
 					}
 					// With no marker style, only the stroke is drawn.
-					if (series.method_8().MarkerStyle == MarkerStyle.None)
+					if (series.GetMarker().MarkerStyle == MarkerStyle.None)
 					{
 						return;
 					}
 					float centerX = bounds.X + bounds.Width / 2f;
 					float centerY = bounds.Y + bounds.Height / 2f;
 					float markerSize;
-					if (series.method_8().MarkerSize == 0)
+					if (series.GetMarker().MarkerSize == 0)
 					{
 						// A marker size of zero means the marker takes the default fraction of the
 						// cell height.
@@ -234,7 +234,7 @@ namespace ChartRendering
 						int scaledSize = (int)((double)(series.Marker.MarkerSize * 72) / graphics.imethod_49());
 						if ((float)scaledSize <= bounds.Height * MarkerPainter.float_0)
 						{
-							markerSize = (float)series.method_8().MarkerSize;
+							markerSize = (float)series.GetMarker().MarkerSize;
 						}
 						else
 						{
@@ -252,22 +252,22 @@ namespace ChartRendering
 							markerSize = (float)((int)((double)markerSize * graphics.imethod_49() / 72.0 + 0.5));
 						}
 					}
-					MarkerPainter.smethod_8(graphics, (double)centerX, (double)centerY, series.method_8(), (double)markerSize, true);
+					MarkerPainter.smethod_8(graphics, (double)centerX, (double)centerY, series.GetMarker(), (double)markerSize, true);
 					return;
 				}
 				float barHeight = (float)legend.method_5();
 				RectangleF barRect = new RectangleF(bounds.X, bounds.Y + bounds.Height / 2f - barHeight / 2f, bounds.Width, barHeight);
-				BrushFactory.FillRectangle(graphics, barRect, series.method_7());
-				PenFactory.smethod_2(graphics, barRect, series.method_6());
+				BrushFactory.FillRectangle(graphics, barRect, series.GetFill());
+				PenFactory.smethod_2(graphics, barRect, series.GetLine());
 				return;
 			}
 			float symbolSize = (float)legend.method_5();
 			RectangleF symbolRect = new RectangleF(bounds.X, bounds.Y + (bounds.Height - symbolSize) / 2f, symbolSize, symbolSize);
-			using (Brush brush = BrushFactory.smethod_1(series.method_7(), symbolRect))
+			using (Brush brush = BrushFactory.smethod_1(series.GetFill(), symbolRect))
 			{
 				graphics.imethod_31(brush, symbolRect);
 			}
-			using (Pen pen = PenFactory.smethod_5(series.method_6()))
+			using (Pen pen = PenFactory.smethod_5(series.GetLine()))
 			{
 				graphics.imethod_9(pen, symbolRect);
 			}
@@ -444,8 +444,8 @@ namespace ChartRendering
 			int height = 0;
 			Font font = legend.Font;
 			Chart2 chart = legend.Chart;
-			ArrayList categoryPoints = chart.GetSeries().method_0();
-			ArrayList[] levels = chart.GetSeries().method_4();
+			ArrayList categoryPoints = chart.GetSeries().GetCategories();
+			ArrayList[] levels = chart.GetSeries().GetCategoryLevels();
 			float columnWidth = (float)bounds.Width / (float)categoryPoints.Count;
 			SizeF availableSize = new SizeF(columnWidth, (float)bounds.Height / 2f);
 			Size labelSize = new Size(0, 0);

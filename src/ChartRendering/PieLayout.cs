@@ -81,28 +81,28 @@ namespace ChartRendering
 		internal static void RenderPie(IGraphicsContext graphics, Chart2 chart)
 		{
 			// Only the first series is drawn.
-			ChartSeries series = (ChartSeries)chart.GetSeries().method_16()[0];
-			DataPointCollection points = series.method_10();
+			ChartSeries series = (ChartSeries)chart.GetSeries().GetList()[0];
+			DataPointCollection points = series.GetPoints();
 			Color[] colors = new Color[points.Count];
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				if (series.IsColorVaried)
 				{
 					// The colour is written back to the point so later drawing of this point uses
 					// the same colour as the slice.
-					point.method_3().method_1(chart.GetPalette(series.vmethod_5()).GetColor(i));
+					point.method_3().method_1(chart.GetPalette(series.GetColorScheme()).GetColor(i));
 				}
 				else
 				{
-					point.method_3().method_1(series.method_7().ForegroundColor);
+					point.method_3().method_1(series.GetFill().ForegroundColor);
 				}
 				colors[i] = point.method_3().ForegroundColor;
 			}
 			double[] values = new double[points.Count];
 			for (int j = 0; j < points.Count; j++)
 			{
-				DataPoint2 valuePoint = points.method_1(j);
+				DataPoint2 valuePoint = points.GetPoint(j);
 				// Absolute values are used, so a negative value draws as a positive slice.
 				values[j] = (double)Math.Abs(valuePoint.YValue);
 			}
@@ -114,7 +114,7 @@ namespace ChartRendering
 			}
 			for (int l = 0; l < points.Count; l++)
 			{
-				DataPoint2 labelPoint = points.method_1(l);
+				DataPoint2 labelPoint = points.GetPoint(l);
 				double yvalue = labelPoint.YValue;
 				double fraction = (double)Math.Abs(yvalue) / total;
 				labels[l] = PieLayout.BuildLabelText(series, l, fraction);
@@ -143,8 +143,8 @@ namespace ChartRendering
 		private static string BuildLabelText(ChartSeries series, int index, double fraction)
 		{
 			Chart2 chart = series.Chart;
-			DataPoint2 point = series.method_10().method_1(index);
-			ArrayList categoryPoints = chart.GetSeries().method_0();
+			DataPoint2 point = series.GetPoints().GetPoint(index);
+			ArrayList categoryPoints = chart.GetSeries().GetCategories();
 			ChartAxis axis = chart.GetCategoryAxis();
 			ChartRendering.Model.DataLabel label = point.method_6();
 			bool formatFlag = label.vmethod_1();
@@ -207,7 +207,7 @@ namespace ChartRendering
 		internal static Rectangle ResolvePieArea(IGraphicsContext graphics, ChartSeries series, Rectangle bounds, double[] values, Color[] colors, string[] labels)
 		{
 			Chart2 chart = series.Chart;
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			PieRenderer pie = new PieRenderer((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
 			pie.method_4(series);
 			Rectangle area = bounds;
@@ -254,7 +254,7 @@ namespace ChartRendering
 				if (sliceLabel != null && sliceLabel.Text.Length >= 1)
 				{
 					DataPoint2 point = sliceLabel.method_12();
-					ChartSeries series = point.method_1().method_0();
+					ChartSeries series = point.method_1().GetSeries();
 					ChartRendering.Model.DataLabel label = point.method_6();
 					double fraction;
 					if (total == 0.0)
@@ -367,9 +367,9 @@ namespace ChartRendering
 		private static SizeF MeasureLabelOverflow(RectangleF bounds, ChartSeries series)
 		{
 			SizeF result = new SizeF(0f, 0f);
-			for (int i = 0; i < series.method_10().Count; i++)
+			for (int i = 0; i < series.GetPoints().Count; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				ChartRendering.Model.DataLabel label = point.method_6();
 				// Only Automatic, Custom and Bestfit labels count, since other positions are not
 				// moved to fit.

@@ -14,7 +14,7 @@ namespace ChartRendering
 		internal static ArrayList DrawRadarSeries(IGraphicsContext graphics, ChartSeries series, Rectangle bounds, int pointCount)
 		{
 			Chart2 chart = series.Chart;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
@@ -42,13 +42,13 @@ namespace ChartRendering
 			Pen pen = null;
 			ArrayList linePoints = new ArrayList();
 			ArrayList areaPoints = new ArrayList();
-			DataPointCollection dataPoints = series.method_10();
+			DataPointCollection dataPoints = series.GetPoints();
 			// The first point sits straight up at pi/2, and later points step clockwise because
 			// angle decreases each pass.
 			double angle = 1.5707963267948966;
 			for (int i = 0; i < pointCount; i++)
 			{
-				DataPoint2 dataPoint = dataPoints.method_1(i);
+				DataPoint2 dataPoint = dataPoints.GetPoint(i);
 				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.method_10())
 				{
 					// Each drawn point makes a new pen and disposes the old one, so the line is
@@ -67,7 +67,7 @@ namespace ChartRendering
 					PointF point = new PointF((float)pointX, (float)pointY);
 					linePoints.Add(point);
 					areaPoints.Add(point);
-					MarkerPainter.smethod_8(graphics, (float)pointX, (float)pointY, series.method_8(), series.method_8().MarkerSize, false);
+					MarkerPainter.smethod_8(graphics, (float)pointX, (float)pointY, series.GetMarker(), series.GetMarker().MarkerSize, false);
 					dataPoint.method_6();
 					SizeF labelSize = DataLabelLayout.smethod_0(graphics, categoryAxis, seriesCollection, seriesIndex, i, (int)radius);
 					// The label is pushed outward past the point by half its width plus half its
@@ -98,7 +98,7 @@ namespace ChartRendering
 				// back at the top; this always uses the starting angle.
 				if (i == pointCount - 1)
 				{
-					dataPoint = dataPoints.method_1(0);
+					dataPoint = dataPoints.GetPoint(0);
 					if (dataPoint != null && !dataPoint.imethod_0())
 					{
 						double offset = Math.Abs(dataPoint.YValue - minValue);
@@ -115,11 +115,11 @@ namespace ChartRendering
 				}
 				angle -= angleStep;
 			}
-			if (series.method_22() != ChartTypeChart.RadarFilled)
+			if (series.GetChartType() != ChartTypeChart.RadarFilled)
 			{
 				if (pen == null)
 				{
-					pen = PenFactory.smethod_5(series.method_6());
+					pen = PenFactory.smethod_5(series.GetLine());
 				}
 				StackedChartRenderer.DrawLineSeries(graphics, series, linePoints, pen, bounds);
 			}
@@ -160,11 +160,11 @@ namespace ChartRendering
 				array[i] = point;
 			}
 			RectangleF area = ChartSeriesGeometry.GetPointsBounds(array);
-			using (Brush brush = BrushFactory.smethod_1(series.method_7(), area))
+			using (Brush brush = BrushFactory.smethod_1(series.GetFill(), area))
 			{
 				graphics.imethod_35(brush, array);
 			}
-			using (Pen pen = PenFactory.smethod_5(series.method_6()))
+			using (Pen pen = PenFactory.smethod_5(series.GetLine()))
 			{
 				graphics.imethod_20(pen, array);
 			}

@@ -53,8 +53,8 @@ namespace ChartRendering
 			// With that width, depth 100% and gap depth 150%, the bar depth is 120 * 1 / 2.5 = 48.
 			float barDepth = categoryWidth * depthRatio / (1f + gapRatio);
 			ArrayList barEntries = new ArrayList();
-			IList seriesList = seriesCollection.method_16();
-			ArrayList categoryValues = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			IList seriesList = seriesCollection.GetList();
+			ArrayList categoryValues = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int categoryTotal = categoryValues.Count;
 			// Rotations 0-89 and 180-269 visit series in reverse list order. The 180-269 range
 			// flips that order again and also walks categories backwards, which keeps the painting
@@ -77,7 +77,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesIndex];
 					int seriesNumber = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int j = 0; j < categoryTotal; j++)
 					{
 						int categoryIndex = j;
@@ -104,7 +104,7 @@ namespace ChartRendering
 						{
 							pointIndex = categoryTotal - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						// Points that are missing or excluded by imethod_0 still add a null to the
 						// bar list in this branch, so segment drawing sees a gap.
 						if (point != null && !point.imethod_0())
@@ -171,7 +171,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesIndex];
 					int seriesNumber = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int l = 0; l < categoryTotal; l++)
 					{
 						int categoryIndex = l;
@@ -193,7 +193,7 @@ namespace ChartRendering
 						{
 							pointIndex = categoryTotal - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double scaledValue = valueAxis.method_17(point.YValue);
@@ -468,7 +468,7 @@ namespace ChartRendering
 				int seriesIndex = (int)entry[0];
 				int pointIndex = (int)entry[1];
 				PointF anchor = (PointF)entry[2];
-				DataLabel label = seriesCollection.method_9(seriesIndex).method_10().method_1(pointIndex).method_6();
+				DataLabel label = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex).method_6();
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
@@ -485,7 +485,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBarShape(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float baseY, float barHeight, float left, float width, float depth, double stackedValue, ref double previousRatio)
 		{
-			ChartSeries series = point.method_1().method_0();
+			ChartSeries series = point.method_1().GetSeries();
 			double bottomRatio = 1.0;
 			double topRatio = 1.0;
 			switch (series.BarShape)
@@ -495,7 +495,7 @@ namespace ChartRendering
 				break;
 			case BarShape.Stacked:
 			{
-				if (series.method_30() || series.method_32())
+				if (series.IsStacked() || series.IsPercentStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -533,7 +533,7 @@ namespace ChartRendering
 			}
 			case BarShape.StackedPercent:
 			{
-				if (series.method_30())
+				if (series.IsStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -556,7 +556,7 @@ namespace ChartRendering
 						topRatio = ((negativeTotal == 0.0) ? 1.0 : ((negativeTotal - (stackedValue - point.YValue)) / negativeTotal));
 					}
 				}
-				else if (series.method_32())
+				else if (series.IsPercentStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -593,7 +593,7 @@ namespace ChartRendering
 				break;
 			case BarShape.Cone2:
 			{
-				if (series.method_30() || series.method_32())
+				if (series.IsStacked() || series.IsPercentStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -624,7 +624,7 @@ namespace ChartRendering
 			}
 			case BarShape.ConePercent:
 			{
-				if (series.method_30())
+				if (series.IsStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -645,7 +645,7 @@ namespace ChartRendering
 						topRatio = ((negativeTotal == 0.0) ? 1.0 : ((negativeTotal - (stackedValue - point.YValue)) / negativeTotal));
 					}
 				}
-				else if (series.method_32())
+				else if (series.IsPercentStacked())
 				{
 					double positiveTotal;
 					double negativeTotal;
@@ -872,7 +872,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void BuildShapeGeometry(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float baseY, float barHeight, float left, float width, float depth, int seriesNumber, int seriesCount)
 		{
-			switch (point.method_1().method_0().BarShape)
+			switch (point.method_1().GetSeries().BarShape)
 			{
 			case BarShape.Rectangle2:
 				StackedChartRenderer.BuildBarFaces(graphics, point, chart, baseY, barHeight, left, width, depth, seriesNumber, seriesCount, 1f);

@@ -15,7 +15,7 @@ namespace ChartRendering
 			ArrayList layouts = new ArrayList();
 			Chart2 chart = series.Chart;
 			SeriesCollection seriesCollection = chart.GetSeries();
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int barSeriesCount;
@@ -23,13 +23,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				barSeriesCount = seriesCollection.method_12(AxisGroup.const_0);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_0);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				barSeriesCount = seriesCollection.method_12(AxisGroup.const_1);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
 			}
 			// Date category axes space bars by date distance rather than by point index, so they
 			// take a separate path.
@@ -46,7 +46,7 @@ namespace ChartRendering
 			// Defaults of no overlap and a gap of 150% of bar width apply when the axis group has
 			// no first series to take settings from.
 			float gapWidth = 1.5f;
-			ChartSeries firstSeries = chart.GetSeries().method_11(axisGroup);
+			ChartSeries firstSeries = chart.GetSeries().GetFirstInGroup(axisGroup);
 			if (firstSeries != null)
 			{
 				overlap = (float)firstSeries.Overlap / 100f;
@@ -74,17 +74,17 @@ namespace ChartRendering
 				slotCount = categories;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
-			int seriesPosition = seriesCollection.method_21(series, axisGroup, Aspose.Cells.Render.ChartTypeChart.Column);
+			int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, Aspose.Cells.Render.ChartTypeChart.Column);
 			// A series not found among the column series of this group gets no layouts.
 			if (seriesPosition == -1)
 			{
 				return layouts;
 			}
 			int index = series.Index;
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				// Bar width comes from splitting the slot into n bars, less (n-1) overlaps, plus
 				// one gap, all in bar widths. Example: a 100 px slot with 2 series, overlap 0 and
 				// gap 1.5 gives 100 / (2 + 1.5) ≈ 28.6 px per bar.
@@ -123,7 +123,7 @@ namespace ChartRendering
 					{
 						isZero = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF errorPoint = new PointF(x + barWidth / 2f, baseline);
@@ -220,7 +220,7 @@ namespace ChartRendering
 						{
 							if (!isZero)
 							{
-								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), baseline, valueAxis);
+								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(index), baseline, valueAxis);
 							}
 							bool labelAbove;
 							// The midpoint of the rectangle, excluding the added pixel, decides
@@ -269,10 +269,10 @@ namespace ChartRendering
 		{
 			Chart2 chart = series.Chart;
 			SeriesCollection seriesCollection = chart.GetSeries();
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			float overlap = 0f;
 			float gapWidth = 1.5f;
-			ChartSeries firstSeries = chart.GetSeries().method_11(axisGroup);
+			ChartSeries firstSeries = chart.GetSeries().GetFirstInGroup(axisGroup);
 			if (firstSeries != null)
 			{
 				overlap = (float)firstSeries.Overlap / 100f;
@@ -286,15 +286,15 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				barSeriesCount = seriesCollection.method_12(AxisGroup.const_0);
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_0);
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				barSeriesCount = seriesCollection.method_12(AxisGroup.const_1);
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.smethod_19(valueAxis.MaxValue);
 			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.smethod_19(valueAxis.MinValue);
@@ -322,7 +322,7 @@ namespace ChartRendering
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			for (int i = 0; i < dateCount; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barWidth = (float)(slotWidth / ((float)barSeriesCount - overlap * (float)(barSeriesCount - 1) + gapWidth));
 				float overlapWidth = barWidth * overlap;
 				float gapSize = barWidth * gapWidth;
@@ -347,7 +347,7 @@ namespace ChartRendering
 					// symmetric.
 					x = (float)plotArea.X + offset + gapSize / 2f + 1f;
 				}
-				int seriesPosition = seriesCollection.method_21(series, axisGroup, Aspose.Cells.Render.ChartTypeChart.Column);
+				int seriesPosition = seriesCollection.IndexAmongTypes(series, axisGroup, Aspose.Cells.Render.ChartTypeChart.Column);
 				if (seriesPosition == -1)
 				{
 					return layouts;
@@ -370,7 +370,7 @@ namespace ChartRendering
 					{
 						isZero = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF errorPoint = new PointF(x + barWidth / 2f, baseline);
@@ -451,7 +451,7 @@ namespace ChartRendering
 						{
 							if (!isZero)
 							{
-								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), baseline, valueAxis);
+								StackedChartRenderer.DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(index), baseline, valueAxis);
 							}
 							bool labelAbove;
 							// Unlike the non-date path, only the top edge of the label rectangle
@@ -504,7 +504,7 @@ namespace ChartRendering
 			{
 				bounds.X = (float)((int)bounds.X);
 			}
-			bool invertIfNegative = point.method_1().method_0().method_7().InvertIfNegative;
+			bool invertIfNegative = point.method_1().GetSeries().GetFill().InvertIfNegative;
 			// A point-level InvertIfNegative setting overrides the series default only when the
 			// point's own fill flag allows it.
 			if (!point.method_3().bool_1)
@@ -599,7 +599,7 @@ namespace ChartRendering
 		private static void PositionDataLabel(IGraphicsContext graphics, ChartAxis axis, int seriesIndex, int pointIndex, RectangleF barRect, bool labelAbove, int maxLabelWidth)
 		{
 			SeriesCollection seriesCollection = axis.Chart.GetSeries();
-			DataPoint2 point = seriesCollection.method_9(seriesIndex).method_10().method_1(pointIndex);
+			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = point.method_6();
 			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, maxLabelWidth);
 			float x = barRect.X + barRect.Width / 2f - labelSize.Width / 2f;
@@ -653,14 +653,14 @@ namespace ChartRendering
 				}
 				break;
 			}
-			ChartSeries series = seriesCollection.method_9(seriesIndex);
+			ChartSeries series = seriesCollection.GetSeries(seriesIndex);
 			Aspose.Cells.Render.ChartTypeChart[] columnTypes = new Aspose.Cells.Render.ChartTypeChart[]
 			{
 				Aspose.Cells.Render.ChartTypeChart.Column
 			};
 			// Column labels are pulled back inside the bar rectangle so they do not extend beyond
 			// the bar's far edge.
-			if (series.method_24(columnTypes))
+			if (series.IsOneOfTypes(columnTypes))
 			{
 				if (labelAbove)
 				{
@@ -710,7 +710,7 @@ namespace ChartRendering
 				if (points[i] != null)
 				{
 					System.Drawing.PointF location = (System.Drawing.PointF)points[i];
-					DataPoint2 dataPoint = series.method_10().method_1(i);
+					DataPoint2 dataPoint = series.GetPoints().GetPoint(i);
 					if (dataPoint != null)
 					{
 						dataPoint.method_12(new System.Drawing.RectangleF(location.X, location.Y, 0f, 0f));
@@ -733,10 +733,10 @@ namespace ChartRendering
 					System.Collections.ArrayList skippedIndices = new System.Collections.ArrayList();
 					for (int j = 0; j < points.Count; j++)
 					{
-						DataPoint2 dataPoint = series.method_10().method_1(j);
+						DataPoint2 dataPoint = series.GetPoints().GetPoint(j);
 						if (j == points.Count - 1 && (series.Type == Aspose.Cells.Render.ChartTypeChart.Radar || series.Type == Aspose.Cells.Render.ChartTypeChart.RadarWithDataMarkers))
 						{
-							dataPoint = series.method_10().method_1(0);
+							dataPoint = series.GetPoints().GetPoint(0);
 						}
 						if (dataPoint == null)
 						{
@@ -796,7 +796,7 @@ namespace ChartRendering
 				DataPoint2 segmentPoint = null;
 				for (int j = 0; j < points.Count; j++)
 				{
-					DataPoint2 candidate = series.method_10().method_1(j);
+					DataPoint2 candidate = series.GetPoints().GetPoint(j);
 					if (candidate != null && !isStacked && (candidate.vmethod_1() || candidate.method_10() || candidate.vmethod_0()))
 					{
 						continue;
@@ -817,10 +817,10 @@ namespace ChartRendering
 				for (int j = 1; j < points.Count; j++)
 				{
 					object current = points[j];
-					DataPoint2 dataPoint = series.method_10().method_1(j);
+					DataPoint2 dataPoint = series.GetPoints().GetPoint(j);
 					if (j == points.Count - 1 && (series.Type == Aspose.Cells.Render.ChartTypeChart.Radar || series.Type == Aspose.Cells.Render.ChartTypeChart.RadarWithDataMarkers))
 					{
-						dataPoint = series.method_10().method_1(0);
+						dataPoint = series.GetPoints().GetPoint(0);
 					}
 					if (dataPoint != null && !isStacked && (dataPoint.vmethod_1() || dataPoint.method_10() || dataPoint.vmethod_0()))
 					{
@@ -892,7 +892,7 @@ namespace ChartRendering
 				}
 				else
 				{
-					StackedChartRenderer.DrawSeriesSegments(graphics, series.method_10(), shortLine, tension, startIndex, endIndex, skippedIndices);
+					StackedChartRenderer.DrawSeriesSegments(graphics, series.GetPoints(), shortLine, tension, startIndex, endIndex, skippedIndices);
 				}
 				return;
 			}
@@ -963,7 +963,7 @@ namespace ChartRendering
 								}
 								else
 								{
-									StackedChartRenderer.DrawSeriesSegments(graphics, series.method_10(), head, tension, startIndex, startIndex + splitIndex, skippedIndices);
+									StackedChartRenderer.DrawSeriesSegments(graphics, series.GetPoints(), head, tension, startIndex, startIndex + splitIndex, skippedIndices);
 								}
 								StackedChartRenderer.DrawPolyline(graphics, pen, StackedChartRenderer.ToPointArrayRange(segment, splitIndex, segment.Count - 1), reducedTension, startIndex + splitIndex, endIndex, skippedIndices, series);
 								System.Drawing.PointF last = (System.Drawing.PointF)segment[segment.Count - 1];
@@ -1020,7 +1020,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				StackedChartRenderer.DrawSeriesSegments(graphics, series.method_10(), line, tension, startIndex, endIndex, skippedIndices);
+				StackedChartRenderer.DrawSeriesSegments(graphics, series.GetPoints(), line, tension, startIndex, endIndex, skippedIndices);
 			}
 		}
 
@@ -1074,7 +1074,7 @@ namespace ChartRendering
 				graphics.imethod_7(pen, points, tension);
 				return;
 			}
-			StackedChartRenderer.DrawSeriesSegments(graphics, series.method_10(), points, tension, startIndex, endIndex, skippedIndices);
+			StackedChartRenderer.DrawSeriesSegments(graphics, series.GetPoints(), points, tension, startIndex, endIndex, skippedIndices);
 		}
 	}
 }

@@ -479,7 +479,7 @@ namespace ChartRendering
 		private static void BuildCircleOutline(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float offset, float width, float radius, float zOffset, float height, float bottomRatio, float topRatio)
 		{
 			float center = chart.GetPlotBox().method_3();
-			dataPoint.method_1().method_0();
+			dataPoint.method_1().GetSeries();
 			Hashtable firstRing = new Hashtable();
 			Hashtable secondRing = new Hashtable();
 			float midpoint = offset + width / 2f;

@@ -19,7 +19,7 @@ namespace ChartRendering
 				ChartTypeChart.LineStacked,
 				ChartTypeChart.LineStackedWithDataMarkers
 			};
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
@@ -30,13 +30,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)
@@ -52,10 +52,10 @@ namespace ChartRendering
 				zeroY = (float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
 			}
 			bool hasDropLines = series.HasDropLines;
-			ChartRendering.Model.ChartLineFormat dropLineFormat = series.method_13();
-			ChartRendering.Model.ChartLineFormat highLowLineFormat = series.method_14();
-			ChartRendering.Model.ChartBarFormat upBarFormat = series.method_16();
-			ChartRendering.Model.ChartBarFormat downBarFormat = series.method_17();
+			ChartRendering.Model.ChartLineFormat dropLineFormat = series.GetDropLines();
+			ChartRendering.Model.ChartLineFormat highLowLineFormat = series.GetHighLowLines();
+			ChartRendering.Model.ChartBarFormat upBarFormat = series.GetUpBars();
+			ChartRendering.Model.ChartBarFormat downBarFormat = series.GetDownBars();
 			int categoryCount = categories.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int minDate = (int)categoryAxis.MinValue;
@@ -81,7 +81,7 @@ namespace ChartRendering
 			float majorWidth = 0f;
 			ArrayList allPoints = new ArrayList();
 			ArrayList seriesPoints = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19(axisGroup, chartTypes);
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, chartTypes);
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartRendering.Model.ChartSeries current = (ChartRendering.Model.ChartSeries)stackedSeries[i];
@@ -89,15 +89,15 @@ namespace ChartRendering
 				// when up/down bars or high-low lines need their points.
 				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
-					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
+					if (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series))
 					{
-						int stackIndex = seriesCollection.method_21(current, axisGroup, chartTypes);
+						int stackIndex = seriesCollection.IndexAmongTypes(current, axisGroup, chartTypes);
 						int index = current.Index;
 						Pen pen = null;
 						ArrayList points = new ArrayList();
 						for (int j = 0; j < categoryCount; j++)
 						{
-							ChartRendering.Model.DataPoint2 point = current.method_10().method_1(j);
+							ChartRendering.Model.DataPoint2 point = current.GetPoints().GetPoint(j);
 							if (point != null)
 							{
 								if (pen != null)
@@ -136,7 +136,7 @@ namespace ChartRendering
 								{
 									for (int k = 0; k < stackIndex; k++)
 									{
-										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(j);
+										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).GetPoints().GetPoint(j);
 										if (below != null)
 										{
 											double yValue = below.YValue;
@@ -151,7 +151,7 @@ namespace ChartRendering
 								{
 									for (int l = 0; l < stackIndex; l++)
 									{
-										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(j);
+										ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).GetPoints().GetPoint(j);
 										if (below != null)
 										{
 											double yValue = below.YValue;
@@ -166,7 +166,7 @@ namespace ChartRendering
 								// direction is applied further down, from the value's sign and the
 								// axis orientation.
 								float y = (float)System.Math.Abs(stackedValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
-								ChartRendering.Model.ErrorBars errorBars = series.method_4();
+								ChartRendering.Model.ErrorBars errorBars = series.GetYErrorBars();
 								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF location = new PointF(x, zeroY);
@@ -302,7 +302,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.method_6());
+								pen = PenFactory.smethod_5(current.GetLine());
 							}
 							DrawLineSeries(graphics, current, points, pen, plotArea);
 						}
@@ -377,7 +377,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.vmethod_0())
+				if (series.HasHighLowLines())
 				{
 					if (hasHigh)
 					{
@@ -421,7 +421,7 @@ namespace ChartRendering
 		internal static ArrayList DrawStackedColumnChart(IGraphicsContext graphics, ChartRendering.Model.ChartSeries series, Rectangle plotArea, int categoryCount)
 		{
 			ChartRendering.Model.Chart2 chart = series.Chart;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
 			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			ChartRendering.Model.ChartAxis categoryAxis;
@@ -431,13 +431,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
 			}
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
 			{
@@ -478,11 +478,11 @@ namespace ChartRendering
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			float stackOffset = 0f;
-			IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[]
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[]
 			{
 				chartType
 			});
-			int stackIndex = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[]
+			int stackIndex = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[]
 			{
 				chartType
 			});
@@ -491,11 +491,11 @@ namespace ChartRendering
 				return labelInfos;
 			}
 			int index = series.Index;
-			ChartRendering.Model.DataPointCollection points = series.method_10();
+			ChartRendering.Model.DataPointCollection points = series.GetPoints();
 			ArrayList seriesLines = new ArrayList();
 			for (int i = 0; i < points.Count; i++)
 			{
-				ChartRendering.Model.DataPoint2 point = points.method_1(i);
+				ChartRendering.Model.DataPoint2 point = points.GetPoint(i);
 				// A slot holds stackedCount bars, with overlaps shared between neighbours, plus
 				// one gap. For example, a slot of 100px with 1 bar, no overlap and GapWidth 150
 				// gives 100/2.5 = 40px bars. The bar is offset by gap/2 = 30px.
@@ -529,7 +529,7 @@ namespace ChartRendering
 				{
 					for (int j = 0; j < stackIndex; j++)
 					{
-						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 						if (below != null)
 						{
 							double yValue = below.YValue;
@@ -544,7 +544,7 @@ namespace ChartRendering
 				{
 					for (int k = 0; k < stackIndex; k++)
 					{
-						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 						if (below != null)
 						{
 							double yValue = below.YValue;
@@ -557,7 +557,7 @@ namespace ChartRendering
 				}
 				for (int l = 0; l < stackedSeries.Count; l++)
 				{
-					ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(i);
+					ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).GetPoints().GetPoint(i);
 					if (other != null)
 					{
 						double yValue = other.YValue;
@@ -578,7 +578,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ChartRendering.Model.ErrorBars errorBars = series.method_4();
+					ChartRendering.Model.ErrorBars errorBars = series.GetYErrorBars();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF location = new PointF(x + barWidth / 2f, zeroY);
@@ -695,7 +695,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(index), zeroY, valueAxis);
 							}
 							// This tells whether the label sits above zero. It uses the bar's
 							// midpoint, and zero values count as above on a normal axis.
@@ -732,7 +732,7 @@ namespace ChartRendering
 		private static ArrayList DrawStackedColumnsByDate(IGraphicsContext graphics, ChartRendering.Model.ChartSeries series, Rectangle plotArea)
 		{
 			ChartRendering.Model.Chart2 chart = series.Chart;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartTypeChart chartType = ChartTypeChart.Column100PercentStacked;
 			ChartRendering.Model.SeriesCollection seriesCollection = chart.GetSeries();
 			float overlap = (float)series.Overlap / 100f;
@@ -745,15 +745,15 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				stackedCount = seriesCollection.method_14(AxisGroup.const_0, chartType);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				stackedCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				stackedCount = seriesCollection.method_14(AxisGroup.const_1, chartType);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				stackedCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)
@@ -786,7 +786,7 @@ namespace ChartRendering
 			ArrayList seriesLines = new ArrayList();
 			for (int i = 0; i < categoryCount; i++)
 			{
-				ChartRendering.Model.DataPoint2 point = series.method_10().method_1(i);
+				ChartRendering.Model.DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barWidth = (float)(slotWidth / (double)((float)stackedCount - overlap * (float)(stackedCount - 1) + gapWidth));
 				float overlapWidth = barWidth * overlap;
 				float gap = barWidth * gapWidth;
@@ -811,11 +811,11 @@ namespace ChartRendering
 				{
 					x = (float)plotArea.X + xOffset + gap / 2f + 1f;
 				}
-				IList stackedSeries = seriesCollection.method_19(axisGroup, new ChartTypeChart[]
+				IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, new ChartTypeChart[]
 				{
 					chartType
 				});
-				int stackIndex = seriesCollection.method_21(series, axisGroup, new ChartTypeChart[]
+				int stackIndex = seriesCollection.IndexAmongTypes(series, axisGroup, new ChartTypeChart[]
 				{
 					chartType
 				});
@@ -844,7 +844,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < stackIndex; j++)
 						{
-							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (below != null)
 							{
 								double yValue2 = below.YValue;
@@ -859,7 +859,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < stackIndex; k++)
 						{
-							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							ChartRendering.Model.DataPoint2 below = ((ChartRendering.Model.ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (below != null)
 							{
 								double yValue2 = below.YValue;
@@ -872,7 +872,7 @@ namespace ChartRendering
 					}
 					for (int l = 0; l < stackedSeries.Count; l++)
 					{
-						ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).method_10().method_1(i);
+						ChartRendering.Model.DataPoint2 other = ((ChartRendering.Model.ChartSeries)stackedSeries[l]).GetPoints().GetPoint(i);
 						if (other != null)
 						{
 							double yValue2 = other.YValue;
@@ -891,7 +891,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ChartRendering.Model.ErrorBars errorBars = series.method_4();
+					ChartRendering.Model.ErrorBars errorBars = series.GetYErrorBars();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None && !point.imethod_0())
 					{
 						PointF location = new PointF(x + barWidth / 2f, zeroY);
@@ -994,7 +994,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty && !point.imethod_0())
 							{
-								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(index), zeroY, valueAxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(index), zeroY, valueAxis);
 							}
 							bool isAbove = fullRect.Y + fullRect.Height / 2f < zeroY || (yValue == 0.0 && !valueAxis.IsPlotOrderReversed);
 							object[] labelInfo = new object[]

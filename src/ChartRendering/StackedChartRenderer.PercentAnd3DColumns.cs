@@ -25,7 +25,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -45,12 +45,12 @@ namespace ChartRendering
 				float offsetX = (float)(unitWidth * (float)unitOffset);
 				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
-				System.Collections.IList seriesList = seriesCollection.method_16();
+				System.Collections.IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries series = (ChartSeries)seriesList[j];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					int pointIndex = index;
 					// A reversed category axis maps the slot to the mirrored data point. The x
 					// position still follows the slot index, so the data is flipped while the
@@ -59,7 +59,7 @@ namespace ChartRendering
 					{
 						pointIndex = count - 1 - index;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
 					if (point != null && !point.imethod_0() && !point.method_10())
 					{
@@ -204,18 +204,18 @@ namespace ChartRendering
 				// both sides of the bar.
 				float x = chart.GetPlotBox().X + categoryWidth * (float)index + gap / 2f;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
-				System.Collections.IList seriesList = seriesCollection.method_16();
+				System.Collections.IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries series = (ChartSeries)seriesList[j];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					int pointIndex = index;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = categoryCount - 1 - index;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
 					if (point != null && !point.imethod_0() && !point.method_10())
 					{
@@ -313,7 +313,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -328,18 +328,18 @@ namespace ChartRendering
 				float offsetX = (float)(unitWidth * (float)unitOffset);
 				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
-				System.Collections.IList seriesList = seriesCollection.method_16();
+				System.Collections.IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					ChartSeries series = (ChartSeries)seriesList[j];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					int pointIndex = index;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = count - 1 - index;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
 					if (point != null && !point.imethod_0() && !point.method_10())
 					{
@@ -442,7 +442,7 @@ namespace ChartRendering
 			// factor. For example, a 100-pixel cell with DepthPercent 100 and GapDepth 150 gives a
 			// depth of 40.
 			float depth = categoryWidth * depthRatio / (1f + gapDepthRatio);
-			System.Collections.IList seriesList = seriesCollection.method_16();
+			System.Collections.IList seriesList = seriesCollection.GetList();
 			// The rotation quadrant decides the loop nesting. In 0–90 and 180–270 the outer loop
 			// runs over series, so whole series rows are painted back to front. In the other
 			// quadrants it runs over categories, so each category column is painted as a unit.
@@ -464,7 +464,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int j = 0; j < categoryCount; j++)
 					{
 						int categoryIndex = j;
@@ -479,7 +479,7 @@ namespace ChartRendering
 						{
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0() && !point.method_10())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
@@ -535,13 +535,13 @@ namespace ChartRendering
 						int seriesIndex = series.Index;
 						float x = categoryWidth * (float)categoryIndex + gap / 2f;
 						x = chart.GetPlotBox().X + x;
-						DataPointCollection points = series.method_10();
+						DataPointCollection points = series.GetPoints();
 						int pointIndex = categoryIndex;
 						if (categoryAxis.IsPlotOrderReversed)
 						{
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
@@ -590,8 +590,8 @@ namespace ChartRendering
 			float barWidth = unitWidth / (1f + gapWidthRatio);
 			float gap = barWidth * gapWidthRatio;
 			float depth = unitWidth * depthRatio / (1f + gapDepthRatio);
-			System.Collections.IList seriesList = seriesCollection.method_16();
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			System.Collections.IList seriesList = seriesCollection.GetList();
+			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int dateCount = dates.Count;
 			if ((chart.Rotation >= 0 && chart.Rotation < 90) || (chart.Rotation >= 180 && chart.Rotation < 270))
 			{
@@ -608,7 +608,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int j = 0; j < dateCount; j++)
 					{
 						int dateIndex = j;
@@ -626,7 +626,7 @@ namespace ChartRendering
 						{
 							pointIndex = dateCount - 1 - dateIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
@@ -678,13 +678,13 @@ namespace ChartRendering
 						}
 						ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 						int seriesIndex = series.Index;
-						DataPointCollection points = series.method_10();
+						DataPointCollection points = series.GetPoints();
 						int pointIndex = dateIndex;
 						if (categoryAxis.IsPlotOrderReversed)
 						{
 							pointIndex = dateCount - 1 - dateIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
@@ -756,7 +756,7 @@ namespace ChartRendering
 			float slotWidth = chart.GetPlotBox().Width / (float)slotCount;
 			float depth = slotWidth * depthRatio / (1f + gapDepthRatio);
 			System.Collections.ArrayList segments = new System.Collections.ArrayList();
-			System.Collections.IList seriesList = seriesCollection.method_16();
+			System.Collections.IList seriesList = seriesCollection.GetList();
 			if ((chart.Rotation >= 0 && chart.Rotation < 90) || (chart.Rotation >= 180 && chart.Rotation < 270))
 			{
 				for (int i = 0; i < seriesList.Count; i++)
@@ -772,7 +772,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int j = 0; j < categoryCount; j++)
 					{
 						int categoryIndex = j;
@@ -791,7 +791,7 @@ namespace ChartRendering
 						{
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
@@ -853,7 +853,7 @@ namespace ChartRendering
 					}
 					ChartSeries series = (ChartSeries)seriesList[seriesPosition];
 					int seriesIndex = series.Index;
-					DataPointCollection points = series.method_10();
+					DataPointCollection points = series.GetPoints();
 					for (int l = 0; l < categoryCount; l++)
 					{
 						int categoryIndex = l;
@@ -872,7 +872,7 @@ namespace ChartRendering
 						{
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
-						DataPoint2 point = points.method_1(pointIndex);
+						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.imethod_0())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);

@@ -22,7 +22,7 @@ namespace ChartRendering
 			ChartTypeChart[] chartTypes = new ChartTypeChart[2];
 			chartTypes[0] = ChartTypeChart.Line100PercentStacked;
 			chartTypes[1] = ChartTypeChart.Line100PercentStackedWithDataMarkers;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
@@ -52,10 +52,10 @@ namespace ChartRendering
 			double minValue = valueAxis.MinValue;
 			double maxValue = valueAxis.MaxValue;
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
-			ChartLineFormat hiLowLines = series.method_14();
-			ChartBarFormat upBars = series.method_16();
-			ChartBarFormat downBars = series.method_17();
+			ChartLineFormat dropLines = series.GetDropLines();
+			ChartLineFormat hiLowLines = series.GetHighLowLines();
+			ChartBarFormat upBars = series.GetUpBars();
+			ChartBarFormat downBars = series.GetDownBars();
 			ArrayList labelInfos = new ArrayList();
 			int slotCount = 0;
 			int categoryCount = pointCount;
@@ -84,22 +84,22 @@ namespace ChartRendering
 			ArrayList ownPoints = new ArrayList();
 			// stackedSeries lists only the series with a 100%-stacked line type on this axis
 			// group. Its order is the stacking order.
-			IList stackedSeries = seriesCollection.method_19(axisGroup, chartTypes);
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, chartTypes);
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)stackedSeries[i];
 				// When method_34 holds, only this series is walked. Otherwise the other series are
 				// walked only if up/down bars or vmethod_0 need their points.
-				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
+				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series)))
 				{
-					int stackIndex = seriesCollection.method_21(current, axisGroup, chartTypes);
+					int stackIndex = seriesCollection.IndexAmongTypes(current, axisGroup, chartTypes);
 					int seriesIndex = current.Index;
 					Pen pen = null;
 					ArrayList linePoints = new ArrayList();
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					for (int j = 0; j < pointCount; j++)
 					{
-						DataPoint2 point = points.method_1(j);
+						DataPoint2 point = points.GetPoint(j);
 						if (point != null)
 						{
 							if (pen != null)
@@ -129,7 +129,7 @@ namespace ChartRendering
 							{
 								for (int k = 0; k < stackIndex; k++)
 								{
-									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(j);
+									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(j);
 									if (lowerPoint != null)
 									{
 										double lowerValue = lowerPoint.YValue;
@@ -144,7 +144,7 @@ namespace ChartRendering
 							{
 								for (int l = 0; l < stackIndex; l++)
 								{
-									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).method_10().method_1(j);
+									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).GetPoints().GetPoint(j);
 									if (lowerPoint != null)
 									{
 										double lowerValue = lowerPoint.YValue;
@@ -159,7 +159,7 @@ namespace ChartRendering
 							// this category, so the shares always add up to 100%.
 							for (int m = 0; m < stackedSeries.Count; m++)
 							{
-								DataPoint2 otherPoint = ((ChartSeries)stackedSeries[m]).method_10().method_1(j);
+								DataPoint2 otherPoint = ((ChartSeries)stackedSeries[m]).GetPoints().GetPoint(j);
 								if (otherPoint != null)
 								{
 									double otherValue = otherPoint.YValue;
@@ -175,29 +175,29 @@ namespace ChartRendering
 							{
 								offset = (float)Math.Abs(stackedValue) * 100f / (float)totalValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
 							}
-							if (series.method_4() != null && series.method_4().DisplayType != ErrorBarDisplayType2.None)
+							if (series.GetYErrorBars() != null && series.GetYErrorBars().DisplayType != ErrorBarDisplayType2.None)
 							{
 								PointF errorOrigin = new PointF((float)x, baseY);
 								double minusAmount = 0.0;
 								double plusAmount = 0.0;
 								float minusLength = 0f;
 								float plusLength = 0f;
-								if (series.method_4() != null && !point.imethod_0())
+								if (series.GetYErrorBars() != null && !point.imethod_0())
 								{
-									switch (series.method_4().Type)
+									switch (series.GetYErrorBars().Type)
 									{
 									case ErrorBarType2.const_0:
-										minusAmount = ((series.method_4().MinusValue.Count > j) ? series.method_4().method_2(series.method_4().MinusValue[j]) : 0.0);
-										plusAmount = ((series.method_4().PlusValue.Count > j) ? series.method_4().method_2(series.method_4().PlusValue[j]) : 0.0);
+										minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().MinusValue[j]) : 0.0);
+										plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().PlusValue[j]) : 0.0);
 										break;
 									case ErrorBarType2.const_1:
-										minusAmount = series.method_4().Amount;
+										minusAmount = series.GetYErrorBars().Amount;
 										plusAmount = minusAmount;
 										break;
 									// Percentage error is a share of the point's own value, the
 									// same on both sides.
 									case ErrorBarType2.const_2:
-										minusAmount = series.method_4().Amount * yValue / 100.0;
+										minusAmount = series.GetYErrorBars().Amount * yValue / 100.0;
 										plusAmount = minusAmount;
 										break;
 									}
@@ -233,7 +233,7 @@ namespace ChartRendering
 								// series are walked.
 								if (current.Equals(series) && !point.imethod_0())
 								{
-									series.method_4().method_0(errorOrigin, minusLength, plusLength);
+									series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
 								}
 							}
 							// offset is reused here to hold the absolute screen Y of the point.
@@ -275,7 +275,7 @@ namespace ChartRendering
 					{
 						if (pen == null)
 						{
-							pen = PenFactory.smethod_5(current.method_6());
+							pen = PenFactory.smethod_5(current.GetLine());
 						}
 						// Only this series' line is drawn. Points of the other series are only
 						// collected.
@@ -353,7 +353,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.vmethod_0() && hasMax && hasMin)
+				if (series.HasHighLowLines() && hasMax && hasMin)
 				{
 					// The high-low line is drawn only if ClipToRectangle keeps some of it inside
 					// the plot area.
@@ -400,7 +400,7 @@ namespace ChartRendering
 			ChartTypeChart[] chartTypes = new ChartTypeChart[2];
 			chartTypes[0] = ChartTypeChart.Line100PercentStacked;
 			chartTypes[1] = ChartTypeChart.Line100PercentStackedWithDataMarkers;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			_ = (float)series.Overlap / 100f;
@@ -412,23 +412,23 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float baseY = 0f;
 			baseY = ((!valueAxis.IsPlotOrderReversed) ? (((float)plotArea.Y + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height)) : ((float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height));
 			double minValue = valueAxis.MinValue;
 			double maxValue = valueAxis.MaxValue;
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
-			ChartLineFormat hiLowLines = series.method_14();
-			ChartBarFormat upBars = series.method_16();
-			ChartBarFormat downBars = series.method_17();
+			ChartLineFormat dropLines = series.GetDropLines();
+			ChartLineFormat hiLowLines = series.GetHighLowLines();
+			ChartBarFormat upBars = series.GetUpBars();
+			ChartBarFormat downBars = series.GetDownBars();
 			int dateCount = categoryDates.Count;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int minDate = (int)categoryAxis.MinValue;
@@ -453,19 +453,19 @@ namespace ChartRendering
 			ArrayList labelInfos = new ArrayList();
 			ArrayList seriesPoints = new ArrayList();
 			ArrayList ownPoints = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19(axisGroup, chartTypes);
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, chartTypes);
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)stackedSeries[i];
-				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.vmethod_0() || current.Equals(series)))
+				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series)))
 				{
-					int stackIndex = seriesCollection.method_21(current, axisGroup, chartTypes);
+					int stackIndex = seriesCollection.IndexAmongTypes(current, axisGroup, chartTypes);
 					int seriesIndex = current.Index;
 					Pen pen = null;
 					ArrayList linePoints = new ArrayList();
 					for (int j = 0; j < dateCount; j++)
 					{
-						DataPoint2 point = current.method_10().method_1(j);
+						DataPoint2 point = current.GetPoints().GetPoint(j);
 						if (point != null)
 						{
 							if (pen != null)
@@ -495,7 +495,7 @@ namespace ChartRendering
 							{
 								for (int k = 0; k < stackIndex; k++)
 								{
-									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(j);
+									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(j);
 									if (lowerPoint != null)
 									{
 										double lowerValue = lowerPoint.YValue;
@@ -510,7 +510,7 @@ namespace ChartRendering
 							{
 								for (int l = 0; l < stackIndex; l++)
 								{
-									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).method_10().method_1(j);
+									DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).GetPoints().GetPoint(j);
 									if (lowerPoint != null)
 									{
 										double lowerValue = lowerPoint.YValue;
@@ -523,7 +523,7 @@ namespace ChartRendering
 							}
 							for (int m = 0; m < stackedSeries.Count; m++)
 							{
-								DataPoint2 otherPoint = ((ChartSeries)stackedSeries[m]).method_10().method_1(j);
+								DataPoint2 otherPoint = ((ChartSeries)stackedSeries[m]).GetPoints().GetPoint(j);
 								if (otherPoint != null)
 								{
 									double otherValue = otherPoint.YValue;
@@ -535,27 +535,27 @@ namespace ChartRendering
 							if (totalValue != 0.0)
 							{
 								float offset = (float)Math.Abs(stackedValue) * 100f / (float)totalValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height;
-								if (series.method_4() != null && series.method_4().DisplayType != ErrorBarDisplayType2.None && current.Equals(series))
+								if (series.GetYErrorBars() != null && series.GetYErrorBars().DisplayType != ErrorBarDisplayType2.None && current.Equals(series))
 								{
 									PointF errorOrigin = new PointF(x, baseY);
 									double minusAmount = 0.0;
 									double plusAmount = 0.0;
 									float minusLength = 0f;
 									float plusLength = 0f;
-									if (series.method_4() != null && !point.imethod_0())
+									if (series.GetYErrorBars() != null && !point.imethod_0())
 									{
-										switch (series.method_4().Type)
+										switch (series.GetYErrorBars().Type)
 										{
 										case ErrorBarType2.const_0:
-											minusAmount = ((series.method_4().MinusValue.Count > j) ? series.method_4().method_2(series.method_4().MinusValue[j]) : 0.0);
-											plusAmount = ((series.method_4().PlusValue.Count > j) ? series.method_4().method_2(series.method_4().PlusValue[j]) : 0.0);
+											minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().MinusValue[j]) : 0.0);
+											plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().PlusValue[j]) : 0.0);
 											break;
 										case ErrorBarType2.const_1:
-											minusAmount = series.method_4().Amount;
+											minusAmount = series.GetYErrorBars().Amount;
 											plusAmount = minusAmount;
 											break;
 										case ErrorBarType2.const_2:
-											minusAmount = series.method_4().Amount * yValue / 100.0;
+											minusAmount = series.GetYErrorBars().Amount * yValue / 100.0;
 											plusAmount = minusAmount;
 											break;
 										}
@@ -585,7 +585,7 @@ namespace ChartRendering
 									}
 									if (current.Equals(series) && !point.imethod_0())
 									{
-										series.method_4().method_0(errorOrigin, minusLength, plusLength);
+										series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
 									}
 								}
 								offset = ((!valueAxis.IsPlotOrderReversed) ? ((yValue < 0.0) ? (baseY + offset) : (baseY - offset)) : ((yValue < 0.0) ? (baseY - offset) : (baseY + offset)));
@@ -642,7 +642,7 @@ namespace ChartRendering
 					{
 						if (pen == null)
 						{
-							pen = PenFactory.smethod_5(current.method_6());
+							pen = PenFactory.smethod_5(current.GetLine());
 						}
 						DrawLineSeries(graphics, current, linePoints, pen, plotArea);
 					}
@@ -714,7 +714,7 @@ namespace ChartRendering
 						hasLast = true;
 					}
 				}
-				if (series.vmethod_0() && hasMax && hasMin)
+				if (series.HasHighLowLines() && hasMax && hasMin)
 				{
 					if (ClipToRectangle(valueAxis.method_18(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
 					{
@@ -780,7 +780,7 @@ namespace ChartRendering
 				{
 					category = categoryCount - 1 - i;
 				}
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				for (int j = 0; j < seriesList.Count; j++)
 				{
 					int seriesPosition = j;
@@ -793,7 +793,7 @@ namespace ChartRendering
 					float seriesOffset = (float)seriesPosition * barWidth;
 					float x = categoryWidth * (float)category + gap / 2f + seriesOffset;
 					x = chart.GetPlotBox().X + x;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					// On a reversed category axis the data index is mirrored, so category 0 on
 					// screen shows the last point.
 					int pointIndex = category;
@@ -801,7 +801,7 @@ namespace ChartRendering
 					{
 						pointIndex = categoryCount - 1 - category;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					// Missing points and points failing either check draw no bar and get no label.
 					if (point == null || point.imethod_0() || point.method_10())
 					{
@@ -848,7 +848,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().method_4(false, slotCount, seriesCount);
 			float depth = chart.GetPlotBox().method_5();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			ArrayList categoryDates = SeriesHelper.smethod_76(chart.GetSeries().method_0(), chart.IsDate1904());
+			ArrayList categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int dateCount = categoryDates.Count;
 			for (int i = 0; i < dateCount; i++)
 			{
@@ -867,7 +867,7 @@ namespace ChartRendering
 				}
 				float slotX = (float)slotWidth * (float)slot;
 				slotX += chart.GetPlotBox().X + gap / 2f;
-				IList seriesList = seriesCollection.method_16();
+				IList seriesList = seriesCollection.GetList();
 				double scale = 1.0;
 				for (int j = 0; j < seriesList.Count; j++)
 				{
@@ -880,13 +880,13 @@ namespace ChartRendering
 					int seriesIndex = current.Index;
 					float seriesOffset = (float)seriesPosition * barWidth;
 					float x = slotX + seriesOffset;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = category;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = dateCount - 1 - category;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					if (point == null || point.imethod_0() || point.method_10())
 					{
 						continue;
@@ -920,7 +920,7 @@ namespace ChartRendering
 			SeriesCollection seriesCollection = chart.GetSeries();
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			ArrayList seriesList = seriesCollection.method_16();
+			ArrayList seriesList = seriesCollection.GetList();
 			// clipMode 1 bases the stack at the axis minimum and 2 at the maximum. Any other mode
 			// keeps the base at zero.
 			int clipMode = SeriesHelper.smethod_38(seriesList, valueAxis);
@@ -960,13 +960,13 @@ namespace ChartRendering
 				{
 					ChartSeries current = (ChartSeries)seriesList[j];
 					int seriesIndex = current.Index;
-					DataPointCollection points = current.method_10();
+					DataPointCollection points = current.GetPoints();
 					int pointIndex = category;
 					if (categoryAxis.IsPlotOrderReversed)
 					{
 						pointIndex = categoryCount - 1 - pointIndex;
 					}
-					DataPoint2 point = points.method_1(pointIndex);
+					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
 					if (point == null || point.imethod_0() || point.method_10())
 					{

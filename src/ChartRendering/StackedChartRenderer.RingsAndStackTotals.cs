@@ -431,14 +431,14 @@ namespace ChartRendering
 			ChartAxis valueAxis = dataPoint.Chart.GetValueAxis();
 			double crossValue = valueAxis.method_14();
 			SeriesCollection seriesCollection = dataPoint.Chart.GetSeries();
-			seriesCollection.method_10();
+			seriesCollection.GetCategoryCount();
 			// Scans every series at each index up to this point's list count, so the maximum is
 			// taken over single values, not stacked sums.
 			for (int i = 0; i < dataPoint.method_1().Count; i++)
 			{
 				for (int j = 0; j < seriesCollection.Count; j++)
 				{
-					DataPoint2 otherPoint = seriesCollection.method_9(j).method_10().method_1(i);
+					DataPoint2 otherPoint = seriesCollection.GetSeries(j).GetPoints().GetPoint(i);
 					if (otherPoint != null)
 					{
 						double yValue = otherPoint.YValue;
@@ -482,8 +482,8 @@ namespace ChartRendering
 			totalMinusYValue = 0.0;
 			for (int i = 0; i < nSeries.Count; i++)
 			{
-				ChartSeries series = nSeries.method_9(i);
-				double yValue = series.method_10()[pointIndex].YValue;
+				ChartSeries series = nSeries.GetSeries(i);
+				double yValue = series.GetPoints()[pointIndex].YValue;
 				if (yValue > 0.0)
 				{
 					totalPositiveYValue += yValue;
@@ -503,7 +503,7 @@ namespace ChartRendering
 		{
 			totalPositiveYValue = 0.0;
 			totalMinusYValue = 0.0;
-			int pointCount = nSeries.method_10();
+			int pointCount = nSeries.GetCategoryCount();
 			for (int i = 0; i < pointCount; i++)
 			{
 				double positiveTotal;

@@ -12,7 +12,7 @@ namespace ChartRendering
 	{
 		private static void DrawSeriesRing(IGraphicsContext graphics, DataPoint2 point, Hashtable firstPoints, Hashtable secondPoints, float depth, int startAngle, int endAngle)
 		{
-			point.method_1().method_0();
+			point.method_1().GetSeries();
 			Chart2 chart = point.Chart;
 			ChartFillFormat fillFormat = point.method_3();
 			int rotation = chart.Rotation;

@@ -15,7 +15,7 @@ namespace ChartRendering
 			Chart2 chart = series.Chart;
 			Aspose.Cells.Render.ChartTypeChart type = Aspose.Cells.Render.ChartTypeChart.ColumnStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis axis;
 			ChartAxis yaxis;
 			int count;
@@ -23,13 +23,13 @@ namespace ChartRendering
 			{
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
-				count = seriesCollection.method_14(AxisGroup.const_0, type);
+				count = seriesCollection.CountOfType(AxisGroup.const_0, type);
 			}
 			else
 			{
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
-				count = seriesCollection.method_14(AxisGroup.const_1, type);
+				count = seriesCollection.CountOfType(AxisGroup.const_1, type);
 			}
 			if (axis.CategoryType == AxisCategoryType.const_2)
 			{
@@ -71,19 +71,19 @@ namespace ChartRendering
 			float offset = 0f;
 			Aspose.Cells.Render.ChartTypeChart[] types = new Aspose.Cells.Render.ChartTypeChart[1];
 			types[0] = type;
-			IList stackedSeries = seriesCollection.method_19(axisGroup, types);
-			int stackIndex = seriesCollection.method_21(series, axisGroup, types);
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, types);
+			int stackIndex = seriesCollection.IndexAmongTypes(series, axisGroup, types);
 			// A series not found among the stacked columns of its axis group yields no bars.
 			if (stackIndex == -1)
 			{
 				return new ArrayList();
 			}
 			int seriesIndex = series.Index;
-			DataPointCollection points = series.method_10();
+			DataPointCollection points = series.GetPoints();
 			ArrayList previousLineEnds = new ArrayList();
 			for (int i = 0; i < points.Count; i++)
 			{
-				DataPoint2 point = points.method_1(i);
+				DataPoint2 point = points.GetPoint(i);
 				// Each slot holds count bars, each overlap after the first shrinks the total, and
 				// the gap is measured in bar widths. With slot 90, count 3, overlap 0 and gap 1.5,
 				// 90/(3-0+1.5) gives a bar width of 20.
@@ -117,7 +117,7 @@ namespace ChartRendering
 					// adds nothing.
 					for (int j = 0; j < stackIndex; j++)
 					{
-						DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+						DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 						if (lowerPoint != null)
 						{
 							double lowerValue = lowerPoint.YValue;
@@ -132,7 +132,7 @@ namespace ChartRendering
 				{
 					for (int k = 0; k < stackIndex; k++)
 					{
-						DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+						DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 						if (lowerPoint != null)
 						{
 							double lowerValue = lowerPoint.YValue;
@@ -153,7 +153,7 @@ namespace ChartRendering
 				{
 					isEmpty = true;
 				}
-				ErrorBars errorBars = series.method_4();
+				ErrorBars errorBars = series.GetYErrorBars();
 				if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 				{
 					PointF location = new PointF(left + barWidth / 2f, baseLine);
@@ -264,7 +264,7 @@ namespace ChartRendering
 					{
 						if (!isEmpty)
 						{
-							DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
+							DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseLine, yaxis);
 						}
 						// A label entry holds the series index, the point index, the unclipped
 						// rectangle, the category axis and the above-baseline flag, in that order.
@@ -324,7 +324,7 @@ namespace ChartRendering
 					startPoint = ((!previousAbove) ? new PointF(previousRect.Left, previousRect.Bottom) : new PointF(previousRect.Left, previousRect.Top));
 					endPoint = ((!currentAbove) ? new PointF(currentRect.Right, currentRect.Bottom) : new PointF(currentRect.Right, currentRect.Top));
 				}
-				PenFactory.smethod_1(graphics, startPoint, endPoint, series.method_18());
+				PenFactory.smethod_1(graphics, startPoint, endPoint, series.GetSeriesLines());
 			}
 			// The previous ends are replaced only when the current category produced a bar. A
 			// skipped or clipped category therefore leaves the line running from the last drawn
@@ -342,7 +342,7 @@ namespace ChartRendering
 		private static ArrayList BuildColumnBarsWithValues(IGraphicsContext graphics, ChartSeries series, Rectangle plotArea)
 		{
 			Chart2 chart = series.Chart;
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			Aspose.Cells.Render.ChartTypeChart type = Aspose.Cells.Render.ChartTypeChart.ColumnStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			float overlap = series.Overlap / 100f;
@@ -355,15 +355,15 @@ namespace ChartRendering
 			{
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
-				count = seriesCollection.method_14(AxisGroup.const_0, type);
-				xlist = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				count = seriesCollection.CountOfType(AxisGroup.const_0, type);
+				xlist = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
-				count = seriesCollection.method_14(AxisGroup.const_1, type);
-				xlist = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				count = seriesCollection.CountOfType(AxisGroup.const_1, type);
+				xlist = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float baseLine = 0f;
 			baseLine = ((!yaxis.IsPlotOrderReversed) ? (plotArea.Y + (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height) : (plotArea.Bottom - (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height));
@@ -391,7 +391,7 @@ namespace ChartRendering
 			ArrayList previousLineEnds = new ArrayList();
 			for (int i = 0; i < pointCount; i++)
 			{
-				DataPoint2 point = series.method_10().method_1(i);
+				DataPoint2 point = series.GetPoints().GetPoint(i);
 				float barWidth = (float)(slotWidth / (count - overlap * (count - 1) + gapWidth));
 				float overlapWidth = barWidth * overlap;
 				float gap = barWidth * gapWidth;
@@ -410,8 +410,8 @@ namespace ChartRendering
 				left = ((!axis.IsPlotOrderReversed) ? (plotArea.X + position + gap / 2f + 1f) : (plotArea.X + plotArea.Width - position - gap / 2f - barWidth - 1f));
 				Aspose.Cells.Render.ChartTypeChart[] types = new Aspose.Cells.Render.ChartTypeChart[1];
 				types[0] = type;
-				IList stackedSeries = seriesCollection.method_19(axisGroup, types);
-				int stackIndex = seriesCollection.method_21(series, axisGroup, types);
+				IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, types);
+				int stackIndex = seriesCollection.IndexAmongTypes(series, axisGroup, types);
 				if (stackIndex == -1)
 				{
 					return bars;
@@ -427,7 +427,7 @@ namespace ChartRendering
 					{
 						for (int j = 0; j < stackIndex; j++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[j]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -442,7 +442,7 @@ namespace ChartRendering
 					{
 						for (int k = 0; k < stackIndex; k++)
 						{
-							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(i);
+							DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(i);
 							if (lowerPoint != null)
 							{
 								double lowerValue = lowerPoint.YValue;
@@ -460,7 +460,7 @@ namespace ChartRendering
 					{
 						isEmpty = true;
 					}
-					ErrorBars errorBars = series.method_4();
+					ErrorBars errorBars = series.GetYErrorBars();
 					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 					{
 						PointF location = new PointF(left + barWidth / 2f, baseLine);
@@ -558,7 +558,7 @@ namespace ChartRendering
 						{
 							if (!isEmpty)
 							{
-								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.vmethod_5()).GetColor(seriesIndex), baseLine, yaxis);
+								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(seriesIndex), baseLine, yaxis);
 							}
 							object[] value = new object[5]
 							{
@@ -601,7 +601,7 @@ namespace ChartRendering
 				Aspose.Cells.Render.ChartTypeChart.LineStacked,
 				Aspose.Cells.Render.ChartTypeChart.LineStackedWithDataMarkers
 			};
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis axis;
 			ChartAxis yaxis;
 			if (axisGroup == AxisGroup.const_0)
@@ -624,10 +624,10 @@ namespace ChartRendering
 			int count = seriesCollection.Count;
 			float gapWidth = series.GapWidth / 100f;
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLines = series.method_13();
-			ChartLineFormat hiLoLines = series.method_14();
-			ChartBarFormat upBars = series.method_16();
-			ChartBarFormat downBars = series.method_17();
+			ChartLineFormat dropLines = series.GetDropLines();
+			ChartLineFormat hiLoLines = series.GetHighLowLines();
+			ChartBarFormat upBars = series.GetUpBars();
+			ChartBarFormat downBars = series.GetDownBars();
 			int slotCount = 0;
 			int categories = categoryCount;
 			if (axis.bool_12)
@@ -649,26 +649,26 @@ namespace ChartRendering
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			ArrayList seriesPoints = new ArrayList();
 			ArrayList markerPoints = new ArrayList();
-			IList stackedSeries = seriesCollection.method_19(axisGroup, types);
+			IList stackedSeries = seriesCollection.GetSeriesOfTypes(axisGroup, types);
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartSeries stacked = (ChartSeries)stackedSeries[i];
 				// Other stacked series are walked only to gather points for hi-low lines or
 				// up/down bars. Only this series is drawn, gets drop lines, markers and labels.
-				if ((chart.DrawsEachSeries() && !stacked.Equals(series)) || (!series.HasUpDownBars && !series.vmethod_0() && !stacked.Equals(series)))
+				if ((chart.DrawsEachSeries() && !stacked.Equals(series)) || (!series.HasUpDownBars && !series.HasHighLowLines() && !stacked.Equals(series)))
 				{
 					continue;
 				}
 				// The stack offset uses each stacked series' own position in the group, so every
 				// line lands where it is drawn when it is rendered itself.
-				int stackIndex = seriesCollection.method_21(stacked, axisGroup, types);
+				int stackIndex = seriesCollection.IndexAmongTypes(stacked, axisGroup, types);
 				int index = stacked.Index;
 				Pen pen = null;
 				ArrayList linePoints = new ArrayList();
-				DataPointCollection points = stacked.method_10();
+				DataPointCollection points = stacked.GetPoints();
 				for (int j = 0; j < categoryCount; j++)
 				{
-					DataPoint2 point = points.method_1(j);
+					DataPoint2 point = points.GetPoint(j);
 					if (point != null)
 					{
 						if (pen != null)
@@ -690,7 +690,7 @@ namespace ChartRendering
 						{
 							for (int k = 0; k < stackIndex; k++)
 							{
-								DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).method_10().method_1(j);
+								DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[k]).GetPoints().GetPoint(j);
 								if (lowerPoint != null)
 								{
 									double lowerValue = lowerPoint.YValue;
@@ -705,7 +705,7 @@ namespace ChartRendering
 						{
 							for (int l = 0; l < stackIndex; l++)
 							{
-								DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).method_10().method_1(j);
+								DataPoint2 lowerPoint = ((ChartSeries)stackedSeries[l]).GetPoints().GetPoint(j);
 								if (lowerPoint != null)
 								{
 									double lowerValue = lowerPoint.YValue;
@@ -717,7 +717,7 @@ namespace ChartRendering
 							}
 						}
 						float y = (float)Math.Abs(stackedValue) / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height;
-						ErrorBars errorBars = series.method_4();
+						ErrorBars errorBars = series.GetYErrorBars();
 						if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 						{
 							PointF location = new PointF((float)position, baseLine);
@@ -828,7 +828,7 @@ namespace ChartRendering
 				{
 					if (pen == null)
 					{
-						pen = PenFactory.smethod_5(stacked.method_6());
+						pen = PenFactory.smethod_5(stacked.GetLine());
 					}
 					DrawLineSeries(graphics, stacked, linePoints, pen, plotArea);
 				}
@@ -904,7 +904,7 @@ namespace ChartRendering
 				}
 				// The hi-low line is drawn only when at least two points exist and the clipped
 				// segment still falls inside the plot area.
-				if (series.vmethod_0() && hasMax && hasMin && ClipToRectangle(yaxis.method_18(), plotArea, ref x, ref maxY, ref x, ref minY))
+				if (series.HasHighLowLines() && hasMax && hasMin && ClipToRectangle(yaxis.method_18(), plotArea, ref x, ref maxY, ref x, ref minY))
 				{
 					PenFactory.smethod_0(graphics, x, maxY, x, minY, hiLoLines);
 				}

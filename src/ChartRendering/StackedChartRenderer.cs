@@ -26,7 +26,7 @@ namespace ChartRendering
 				{
 					if (i < points.Count)
 					{
-						DataPoint2 point = points.method_1(i);
+						DataPoint2 point = points.GetPoint(i);
 						if (point != null)
 						{
 							using (Pen pen = PenFactory.smethod_5(point.method_4()))
@@ -222,7 +222,7 @@ namespace ChartRendering
 				object obj = points[i];
 				if (obj != null)
 				{
-					DataPoint2 dataPoint = series.method_10().method_1(i);
+					DataPoint2 dataPoint = series.GetPoints().GetPoint(i);
 					PointF point = (PointF)obj;
 					if (!(point.X < (float)plotArea.X) && !(point.Y < (float)plotArea.Y) && !(point.X > (float)plotArea.Right) && !(point.Y > (float)plotArea.Bottom) && dataPoint.method_5().IsVisible)
 					{
@@ -248,7 +248,7 @@ namespace ChartRendering
 				ChartTypeChart.Line,
 				ChartTypeChart.LineWithDataMarkers
 			};
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			if (axisGroup == AxisGroup.const_0)
@@ -272,10 +272,10 @@ namespace ChartRendering
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
 			originValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(originValue) : originValue);
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLineFormat = series.method_13();
-			ChartLineFormat highLowLineFormat = series.method_14();
-			ChartBarFormat upBarFormat = series.method_16();
-			ChartBarFormat downBarFormat = series.method_17();
+			ChartLineFormat dropLineFormat = series.GetDropLines();
+			ChartLineFormat highLowLineFormat = series.GetHighLowLines();
+			ChartBarFormat upBarFormat = series.GetUpBars();
+			ChartBarFormat downBarFormat = series.GetDownBars();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
 			if (categoryAxis.bool_12)
@@ -301,7 +301,7 @@ namespace ChartRendering
 			double categoryWidth = (double)plotArea.Width / (double)intervalCount;
 			ArrayList seriesLines = new ArrayList();
 			ArrayList ownPoints = new ArrayList();
-			IList lineSeries = seriesCollection.method_19(axisGroup, lineTypes);
+			IList lineSeries = seriesCollection.GetSeriesOfTypes(axisGroup, lineTypes);
 			for (int i = 0; i < lineSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)lineSeries[i];
@@ -309,15 +309,15 @@ namespace ChartRendering
 				// bars. Only this series is drawn and gets labels.
 				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
-					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
+					if (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series))
 					{
 						int seriesIndex = current.Index;
 						Pen pen = null;
 						ArrayList line = new ArrayList();
-						DataPointCollection dataPoints = current.method_10();
+						DataPointCollection dataPoints = current.GetPoints();
 						for (int j = 0; j < pointCount; j++)
 						{
-							DataPoint2 point = dataPoints.method_1(j);
+							DataPoint2 point = dataPoints.GetPoint(j);
 							if (point != null && !point.imethod_0() && !point.method_10())
 							{
 								if (pen != null)
@@ -346,7 +346,7 @@ namespace ChartRendering
 								// value 30, origin 0, range 0..100 and height 200 gives 60 px
 								// above baseY.
 								double offset = (value - originValue) / (maxValue - minValue) * (double)plotArea.Height;
-								ErrorBars errorBars = series.method_4();
+								ErrorBars errorBars = series.GetYErrorBars();
 								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF errorOrigin = new PointF((float)x, baseY);
@@ -430,7 +430,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.method_6());
+								pen = PenFactory.smethod_5(current.GetLine());
 							}
 							StackedChartRenderer.DrawLineSeries(graphics, series, line, pen, plotArea);
 						}
@@ -505,7 +505,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.vmethod_0() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
+				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
 					PenFactory.smethod_0(graphics, barX, high, barX, low, highLowLineFormat);
 				}
@@ -609,8 +609,8 @@ namespace ChartRendering
 		internal static void PositionDataLabel(IGraphicsContext graphics, ChartAxis axis, int seriesIndex, int pointIndex, PointF location, int maxWidth)
 		{
 			SeriesCollection allSeries = axis.Chart.GetSeries();
-			ChartSeries series = allSeries.method_9(seriesIndex);
-			DataPoint2 dataPoint = series.method_10().method_1(pointIndex);
+			ChartSeries series = allSeries.GetSeries(seriesIndex);
+			DataPoint2 dataPoint = series.GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = dataPoint.method_6();
 			SizeF size = DataLabelLayout.smethod_0(graphics, axis, allSeries, seriesIndex, pointIndex, maxWidth);
 			float left = 0f;
@@ -685,7 +685,7 @@ namespace ChartRendering
 				ChartTypeChart.Line,
 				ChartTypeChart.LineWithDataMarkers
 			};
-			AxisGroup axisGroup = series.method_21();
+			AxisGroup axisGroup = series.GetAxisGroup();
 			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
@@ -696,22 +696,22 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_0(), series.Chart.IsDate1904());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().method_2(), series.Chart.IsDate1904());
+				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
 			originValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(originValue) : originValue);
 			bool hasDropLines = series.HasDropLines;
-			ChartLineFormat dropLineFormat = series.method_13();
-			ChartLineFormat highLowLineFormat = series.method_14();
-			ChartBarFormat upBarFormat = series.method_16();
-			ChartBarFormat downBarFormat = series.method_17();
+			ChartLineFormat dropLineFormat = series.GetDropLines();
+			ChartLineFormat highLowLineFormat = series.GetHighLowLines();
+			ChartBarFormat upBarFormat = series.GetUpBars();
+			ChartBarFormat downBarFormat = series.GetDownBars();
 			int categoryCount = categories.Count;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
 			int minDate = (int)categoryAxis.MinValue;
@@ -733,20 +733,20 @@ namespace ChartRendering
 			float majorUnitWidth = 0f;
 			ArrayList seriesLines = new ArrayList();
 			ArrayList ownPoints = new ArrayList();
-			IList lineSeries = seriesCollection.method_19(axisGroup, lineTypes);
+			IList lineSeries = seriesCollection.GetSeriesOfTypes(axisGroup, lineTypes);
 			for (int i = 0; i < lineSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)lineSeries[i];
 				if (!chart.DrawsEachSeries() || current.Equals(series))
 				{
-					if (series.HasUpDownBars || series.vmethod_0() || current.Equals(series))
+					if (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series))
 					{
 						int seriesIndex = current.Index;
 						Pen pen = null;
 						ArrayList line = new ArrayList();
 						for (int j = 0; j < categoryCount; j++)
 						{
-							DataPoint2 point = current.method_10().method_1(j);
+							DataPoint2 point = current.GetPoints().GetPoint(j);
 							if (point != null && !point.imethod_0() && !point.method_10())
 							{
 								if (pen != null)
@@ -779,7 +779,7 @@ namespace ChartRendering
 								float y = baseY;
 								float value = (float)point.YValue;
 								float offset = (float)(((double)value - originValue) / (maxValue - minValue) * (double)plotArea.Height);
-								ErrorBars errorBars = series.method_4();
+								ErrorBars errorBars = series.GetYErrorBars();
 								if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None)
 								{
 									PointF errorOrigin = new PointF(x, baseY);
@@ -877,7 +877,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.method_6());
+								pen = PenFactory.smethod_5(current.GetLine());
 							}
 							StackedChartRenderer.DrawLineSeries(graphics, series, line, pen, plotArea);
 						}
@@ -949,7 +949,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.vmethod_0() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
+				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
 					PenFactory.smethod_0(graphics, barX, high, barX, low, highLowLineFormat);
 				}

@@ -142,9 +142,9 @@ namespace ChartRendering.Helpers
 		private static DataLabel GetLabel(SeriesCollection seriesCollection, int seriesIndex, int pointIndex)
 		{
 			ChartSeries series = seriesCollection[seriesIndex];
-			DataPoint2 point = series.method_10().method_1(pointIndex);
+			DataPoint2 point = series.GetPoints().GetPoint(pointIndex);
 			DataLabel label = point == null ? null : point.method_6();
-			return label ?? series.method_3();
+			return label ?? series.GetDataLabel();
 		}
 
 		/// <summary>
@@ -154,7 +154,7 @@ namespace ChartRendering.Helpers
 		private static string GetText(ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, double fraction)
 		{
 			ChartSeries series = seriesCollection[seriesIndex];
-			DataPoint2 point = series.method_10().method_1(pointIndex);
+			DataPoint2 point = series.GetPoints().GetPoint(pointIndex);
 			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
 			if (point == null || label == null)
 			{

@@ -237,9 +237,9 @@ namespace ChartRendering.Model
 				this.seriesAxis = new ChartAxis();
 				this.seriesAxis.Chart = this;
 			}
-			foreach (ChartSeries each in this.series.method_16())
+			foreach (ChartSeries each in this.series.GetList())
 			{
-				if (each.method_30() || each.method_32())
+				if (each.IsStacked() || each.IsPercentStacked())
 				{
 					each.Overlap = 100;
 				}
@@ -250,7 +250,7 @@ namespace ChartRendering.Model
 					this.categoryAxis.AxisBetweenCategories = false;
 					for (int i = 0; i < each.Points.Count; i++)
 					{
-						DataPoint2 point = each.Points.method_1(i);
+						DataPoint2 point = each.Points.GetPoint(i);
 						// A line of no colour draws nothing.
 						point.line.Color = name == "Scatter" ? Color.Empty : point.fill.ForegroundColor;
 						point.line.LineStyle.Width = 2;
@@ -266,7 +266,7 @@ namespace ChartRendering.Model
 					// the series' marker).
 					for (int i = 0; i < each.Points.Count; i++)
 					{
-						DataPoint2 point = each.Points.method_1(i);
+						DataPoint2 point = each.Points.GetPoint(i);
 						foreach (ChartMarker marker in new ChartMarker[] { point.marker, each.Marker })
 						{
 							marker.MarkerStyle = MarkerStyle.Automatic;
@@ -292,7 +292,7 @@ namespace ChartRendering.Model
 					Chart2.FormatUpDownBars(each.downBars, Color.Black);
 					for (int i = 0; i < each.Points.Count; i++)
 					{
-						each.Points.method_1(i).line.Color = Color.Empty;
+						each.Points.GetPoint(i).line.Color = Color.Empty;
 					}
 				}
 				// The 3-D bars measure their labels by the series' default label.
@@ -318,16 +318,16 @@ namespace ChartRendering.Model
 		/// </summary>
 		internal void WidenToStackTotals(ref double low, ref double high)
 		{
-			if (this.series.Count == 0 || !this.series[0].method_30() && !this.series[0].method_32())
+			if (this.series.Count == 0 || !this.series[0].IsStacked() && !this.series[0].IsPercentStacked())
 			{
 				return;
 			}
-			for (int i = 0; i < this.series.method_10(); i++)
+			for (int i = 0; i < this.series.GetCategoryCount(); i++)
 			{
 				double positive;
 				double negative;
 				StackedChartRenderer.GetStackedTotalsAtIndex(this.series, i, out positive, out negative);
-				bool percent = this.series[0].method_32();
+				bool percent = this.series[0].IsPercentStacked();
 				low = System.Math.Min(low, percent ? (negative < 0.0 ? -100.0 : 0.0) : negative);
 				high = System.Math.Max(high, percent ? (positive > 0.0 ? 100.0 : 0.0) : positive);
 			}
@@ -462,9 +462,9 @@ namespace ChartRendering.Model
 				int side = System.Math.Min(plotBounds.Width, plotBounds.Height);
 				Rectangle square = new Rectangle(plotBounds.X + (plotBounds.Width - side) / 2, plotBounds.Y + (plotBounds.Height - side) / 2, side, side);
 				ArrayList radarLabels = new ArrayList();
-				foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.RadarFilled }))
+				foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.RadarFilled }))
 				{
-					radarLabels.AddRange(RadarChartRenderer.DrawRadarSeries(context, each, square, this.series.method_10()));
+					radarLabels.AddRange(RadarChartRenderer.DrawRadarSeries(context, each, square, this.series.GetCategoryCount()));
 				}
 				RadarChartRenderer.DrawDataLabels(context, this, radarLabels);
 				return;
@@ -475,8 +475,8 @@ namespace ChartRendering.Model
 				// The automatic bounds widen so that the bubbles at the edges fit; AutoScaleAxes
 				// adds the new bounds at the ends of the axes' ticks, which are built first.
 				AxisScaleHelper.smethod_19(context, this.valueAxis, this.series[0], false);
-				AxisScaleHelper.smethod_20(context, this.categoryAxis, plot, this.series.method_10(), false, this.series[0]);
-				BubbleChartRenderer.AutoScaleAxes(context, this.series, plot, this.series.method_10(), true, true, this.categoryAxis.isAutoMax, this.categoryAxis.isAutoMin, true, true, this.valueAxis.isAutoMax, this.valueAxis.isAutoMin);
+				AxisScaleHelper.smethod_20(context, this.categoryAxis, plot, this.series.GetCategoryCount(), false, this.series[0]);
+				BubbleChartRenderer.AutoScaleAxes(context, this.series, plot, this.series.GetCategoryCount(), true, true, this.categoryAxis.isAutoMax, this.categoryAxis.isAutoMin, true, true, this.valueAxis.isAutoMax, this.valueAxis.isAutoMin);
 			}
 			double cross = this.valueAxis.method_14();
 			double min = this.valueAxis.method_17(this.valueAxis.MinValue);
@@ -491,7 +491,7 @@ namespace ChartRendering.Model
 				ChartPlacer.DrawBar3D(context, this, isBar);
 				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Height);
 				float left = (float)((double)this.plotBox.X + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Width);
-				int count = this.series.method_10();
+				int count = this.series.GetCategoryCount();
 				switch (family3D)
 				{
 					case 1:
@@ -528,17 +528,17 @@ namespace ChartRendering.Model
 				return;
 			}
 			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
-			int categoryCount = this.series.method_10();
+			int categoryCount = this.series.GetCategoryCount();
 			ArrayList layouts = new ArrayList();
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column }))
 			{
 				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
 			{
 				layouts.AddRange(StackedChartRenderer.BuildColumnBars(context, each, plot, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
 			{
 				layouts.AddRange(StackedChartRenderer.DrawStackedColumnChart(context, each, plot, categoryCount));
 			}
@@ -546,58 +546,58 @@ namespace ChartRendering.Model
 			// Bars run from the crossing value's column to the right.
 			float baseX = (float)((double)plot.Left + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Width);
 			ArrayList bars = new ArrayList();
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar }))
 			{
 				bars.AddRange(BarChartLayout.LayoutClusteredBars(context, this, each, plot, baseX, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
 			{
 				bars.AddRange(BarChartLayout.LayoutStackedBars(context, this, each, plot, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
 			{
 				bars.AddRange(BarChartLayout.LayoutPercentStackedBars(context, this, each, plot, categoryCount));
 			}
 			BarChartLayout.RenderLayoutBars(context, this, plot, bars);
 			ArrayList labels = new ArrayList();
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildSeriesPoints(context, this, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildPercentStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.BuildLinePoints(context, each, plot, plot.Bottom, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.DrawPercentStackedLineSeries(context, each, plot, plot.Bottom, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
 			{
 				each.Smooth = each.Type.ToString().Contains("Curves");
 				labels.AddRange(PointLayout.CollectPointLabels(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.method_19(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
 			{
 				labels.AddRange(BubbleChartRenderer.DrawBubbleSeries(context, each, plot, baseline, cross, categoryCount));
 			}
 			// The series' error bars, whose ends the layouts above collected.
-			foreach (ChartSeries each in this.series.method_16())
+			foreach (ChartSeries each in this.series.GetList())
 			{
-				ChartSeriesHelper.DrawDropLines(context, each.method_4(), each.Type, plot);
-				ChartSeriesHelper.DrawDropLines(context, each.method_5(), each.Type, plot);
+				ChartSeriesHelper.DrawDropLines(context, each.GetYErrorBars(), each.Type, plot);
+				ChartSeriesHelper.DrawDropLines(context, each.GetXErrorBars(), each.Type, plot);
 			}
 			StackedChartRenderer.DrawDataLabels(context, this, labels);
 		}

@@ -108,77 +108,77 @@ namespace ChartRendering.Model
 			}
 		}
 
-		internal DataPointCollection method_10()
+		internal DataPointCollection GetPoints()
 		{
 			return this.points;
 		}
 
-		internal DataLabel method_3()
+		internal DataLabel GetDataLabel()
 		{
 			return this.dataLabel;
 		}
 
-		internal ErrorBars method_4()
+		internal ErrorBars GetYErrorBars()
 		{
 			return this.yErrorBars;
 		}
 
-		internal ErrorBars method_5()
+		internal ErrorBars GetXErrorBars()
 		{
 			return this.xErrorBars;
 		}
 
-		internal ChartLineFormat method_6()
+		internal ChartLineFormat GetLine()
 		{
 			return this.line;
 		}
 
-		internal ChartFillFormat method_7()
+		internal ChartFillFormat GetFill()
 		{
 			return this.fill;
 		}
 
-		internal ChartMarker method_8()
+		internal ChartMarker GetMarker()
 		{
 			return this.Marker;
 		}
 
-		internal ChartLineFormat method_13()
+		internal ChartLineFormat GetDropLines()
 		{
 			return this.dropLines;
 		}
 
-		internal ChartLineFormat method_14()
+		internal ChartLineFormat GetHighLowLines()
 		{
 			return this.highLowLines;
 		}
 
-		internal ChartBarFormat method_16()
+		internal ChartBarFormat GetUpBars()
 		{
 			return this.upBars;
 		}
 
-		internal ChartBarFormat method_17()
+		internal ChartBarFormat GetDownBars()
 		{
 			return this.downBars;
 		}
 
-		internal ChartLineFormat method_18()
+		internal ChartLineFormat GetSeriesLines()
 		{
 			return this.seriesLines;
 		}
 
-		internal AxisGroup method_21()
+		internal AxisGroup GetAxisGroup()
 		{
 			return this.axisGroup;
 		}
 
-		internal ChartTypeChart method_22()
+		internal ChartTypeChart GetChartType()
 		{
 			return this.Type;
 		}
 
-		internal bool method_24(ChartTypeChart[] types)
+		internal bool IsOneOfTypes(ChartTypeChart[] types)
 		{
 			return System.Array.IndexOf(types, this.Type) >= 0;
 		}
@@ -186,50 +186,50 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True for the types drawn as lines with markers, whose legend key is a stroke.
 		/// </summary>
-		internal bool method_27()
+		internal bool IsLineType()
 		{
-			return this.method_24(new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineStacked, ChartTypeChart.Line100PercentStacked, ChartTypeChart.LineWithDataMarkers, ChartTypeChart.LineStackedWithDataMarkers, ChartTypeChart.Line100PercentStackedWithDataMarkers, ChartTypeChart.Line3D, ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker, ChartTypeChart.StockHighLowClose, ChartTypeChart.StockOpenHighLowClose, ChartTypeChart.StockVolumeHighLowClose, ChartTypeChart.StockVolumeOpenHighLowClose });
+			return this.IsOneOfTypes(new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineStacked, ChartTypeChart.Line100PercentStacked, ChartTypeChart.LineWithDataMarkers, ChartTypeChart.LineStackedWithDataMarkers, ChartTypeChart.Line100PercentStackedWithDataMarkers, ChartTypeChart.Line3D, ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker, ChartTypeChart.StockHighLowClose, ChartTypeChart.StockOpenHighLowClose, ChartTypeChart.StockVolumeHighLowClose, ChartTypeChart.StockVolumeOpenHighLowClose });
 		}
 
 		/// <summary>
 		/// True for the stacked types, whose values add up point by point.
 		/// </summary>
-		internal bool method_30()
+		internal bool IsStacked()
 		{
-			return this.method_24(new ChartTypeChart[] { ChartTypeChart.AreaStacked, ChartTypeChart.Area3DStacked, ChartTypeChart.BarStacked, ChartTypeChart.Bar3DStacked, ChartTypeChart.ColumnStacked, ChartTypeChart.Column3DStacked, ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers, ChartTypeChart.ConeStacked, ChartTypeChart.ConicalBarStacked, ChartTypeChart.CylinderStacked, ChartTypeChart.CylindricalBarStacked, ChartTypeChart.PyramidStacked, ChartTypeChart.PyramidBarStacked });
+			return this.IsOneOfTypes(new ChartTypeChart[] { ChartTypeChart.AreaStacked, ChartTypeChart.Area3DStacked, ChartTypeChart.BarStacked, ChartTypeChart.Bar3DStacked, ChartTypeChart.ColumnStacked, ChartTypeChart.Column3DStacked, ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers, ChartTypeChart.ConeStacked, ChartTypeChart.ConicalBarStacked, ChartTypeChart.CylinderStacked, ChartTypeChart.CylindricalBarStacked, ChartTypeChart.PyramidStacked, ChartTypeChart.PyramidBarStacked });
 		}
 
 		/// <summary>
 		/// True for the 100% stacked types, whose stacks are shares of the category total.
 		/// </summary>
-		internal bool method_32()
+		internal bool IsPercentStacked()
 		{
-			return this.method_24(new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked, ChartTypeChart.Area3D100PercentStacked, ChartTypeChart.Bar100PercentStacked, ChartTypeChart.Bar3D100PercentStacked, ChartTypeChart.Column100PercentStacked, ChartTypeChart.Column3D100PercentStacked, ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers, ChartTypeChart.Cone100PercentStacked, ChartTypeChart.ConicalBar100PercentStacked, ChartTypeChart.Cylinder100PercentStacked, ChartTypeChart.CylindricalBar100PercentStacked, ChartTypeChart.Pyramid100PercentStacked, ChartTypeChart.PyramidBar100PercentStacked });
+			return this.IsOneOfTypes(new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked, ChartTypeChart.Area3D100PercentStacked, ChartTypeChart.Bar100PercentStacked, ChartTypeChart.Bar3D100PercentStacked, ChartTypeChart.Column100PercentStacked, ChartTypeChart.Column3D100PercentStacked, ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers, ChartTypeChart.Cone100PercentStacked, ChartTypeChart.ConicalBar100PercentStacked, ChartTypeChart.Cylinder100PercentStacked, ChartTypeChart.CylindricalBar100PercentStacked, ChartTypeChart.Pyramid100PercentStacked, ChartTypeChart.PyramidBar100PercentStacked });
 		}
 
 		/// <summary>
 		/// True for the types whose X values are numbers, so a logarithmic category axis applies.
 		/// </summary>
-		internal bool method_38()
+		internal bool HasNumericXValues()
 		{
-			return this.method_24(new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker, ChartTypeChart.Bubble, ChartTypeChart.Bubble3D });
+			return this.IsOneOfTypes(new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker, ChartTypeChart.Bubble, ChartTypeChart.Bubble3D });
 		}
 
 		/// <summary>
 		/// True when the series' labels show only its name, so an area gets one label in its
 		/// middle rather than one per point.
 		/// </summary>
-		internal bool method_39()
+		internal bool ShowsSeriesNameOnly()
 		{
 			return this.dataLabel != null && this.dataLabel.IsSeriesNameShown && !this.dataLabel.IsValueShown && !this.dataLabel.IsCategoryNameShown && !this.dataLabel.IsPercentageShown;
 		}
 
-		internal bool vmethod_0()
+		internal bool HasHighLowLines()
 		{
 			return this.hasHighLowLines;
 		}
 
-		internal int vmethod_5()
+		internal int GetColorScheme()
 		{
 			return this.colorScheme;
 		}

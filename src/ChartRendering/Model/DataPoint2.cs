@@ -83,7 +83,7 @@ namespace ChartRendering.Model
 		{
 			get
 			{
-				return this.owner.method_0().Chart;
+				return this.owner.GetSeries().Chart;
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace ChartRendering.Model
 		/// The point at the index, or null past the end, so series of different lengths can be
 		/// walked by one category count.
 		/// </summary>
-		internal DataPoint2 method_1(int index)
+		internal DataPoint2 GetPoint(int index)
 		{
 			if (index < 0 || index >= this.list.Count)
 			{
@@ -55,7 +55,7 @@ namespace ChartRendering.Model
 			this.list.RemoveAt(index);
 		}
 
-		internal ChartSeries method_0()
+		internal ChartSeries GetSeries()
 		{
 			return this.series;
 		}

@@ -77,7 +77,7 @@ namespace ChartRendering.Model
 			for (int i = 0; i < this.values.Length; i++)
 			{
 				float sweep = total == 0.0 ? 0f : (float)(this.values[i] / total * 360.0);
-				DataPoint2 point = this.points.method_1(i);
+				DataPoint2 point = this.points.GetPoint(i);
 				DataLabel label = point == null ? null : point.method_6();
 				if (label != null)
 				{
@@ -159,7 +159,7 @@ namespace ChartRendering.Model
 				if (sweep > 0f)
 				{
 					Color color = i < this.colors.Length ? this.colors[i] : Color.Gray;
-					DataPoint2 point = this.points.method_1(i);
+					DataPoint2 point = this.points.GetPoint(i);
 					if (this.IsDoughnut())
 					{
 						// A doughnut's slice is the part of its ring between the rim and a hole

@@ -56,27 +56,27 @@ namespace ChartRendering.Model
 			this.list.Add(series);
 		}
 
-		internal ChartSeries method_9(int index)
+		internal ChartSeries GetSeries(int index)
 		{
 			return (ChartSeries)this.list[index];
 		}
 
-		internal ArrayList method_0()
+		internal ArrayList GetCategories()
 		{
 			return this.categories;
 		}
 
-		internal ArrayList method_2()
+		internal ArrayList GetSecondaryCategories()
 		{
 			return this.secondaryCategories;
 		}
 
-		internal ArrayList[] method_4()
+		internal ArrayList[] GetCategoryLevels()
 		{
 			return this.categoryLevels;
 		}
 
-		internal IDataPointList imethod_0()
+		internal IDataPointList GetCategoryPoints()
 		{
 			return this.categoryPoints;
 		}
@@ -84,24 +84,24 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The number of categories: the most points any series has.
 		/// </summary>
-		internal int method_10()
+		internal int GetCategoryCount()
 		{
 			int count = 0;
 			foreach (ChartSeries series in this.list)
 			{
-				if (series.method_10().Count > count)
+				if (series.GetPoints().Count > count)
 				{
-					count = series.method_10().Count;
+					count = series.GetPoints().Count;
 				}
 			}
 			return count;
 		}
 
-		internal ChartSeries method_11(AxisGroup axisGroup)
+		internal ChartSeries GetFirstInGroup(AxisGroup axisGroup)
 		{
 			foreach (ChartSeries series in this.list)
 			{
-				if (series.method_21() == axisGroup)
+				if (series.GetAxisGroup() == axisGroup)
 				{
 					return series;
 				}
@@ -113,23 +113,23 @@ namespace ChartRendering.Model
 		/// The number of clustered column series on the axis group, which share each category's
 		/// slot.
 		/// </summary>
-		internal int method_12(AxisGroup axisGroup)
+		internal int CountClusteredColumns(AxisGroup axisGroup)
 		{
-			return this.method_14(axisGroup, ChartTypeChart.Column);
+			return this.CountOfType(axisGroup, ChartTypeChart.Column);
 		}
 
-		internal ChartSeries method_13(AxisGroup axisGroup, ChartTypeChart type)
+		internal ChartSeries GetFirstOfType(AxisGroup axisGroup, ChartTypeChart type)
 		{
-			IList found = this.method_19(axisGroup, new ChartTypeChart[] { type });
+			IList found = this.GetSeriesOfTypes(axisGroup, new ChartTypeChart[] { type });
 			return found.Count == 0 ? null : (ChartSeries)found[0];
 		}
 
-		internal int method_14(AxisGroup axisGroup, ChartTypeChart type)
+		internal int CountOfType(AxisGroup axisGroup, ChartTypeChart type)
 		{
-			return this.method_19(axisGroup, new ChartTypeChart[] { type }).Count;
+			return this.GetSeriesOfTypes(axisGroup, new ChartTypeChart[] { type }).Count;
 		}
 
-		internal ArrayList method_16()
+		internal ArrayList GetList()
 		{
 			return this.list;
 		}
@@ -137,12 +137,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The series on the axis group whose type is one of the given types, in plot order.
 		/// </summary>
-		internal IList method_19(AxisGroup axisGroup, ChartTypeChart[] types)
+		internal IList GetSeriesOfTypes(AxisGroup axisGroup, ChartTypeChart[] types)
 		{
 			ArrayList found = new ArrayList();
 			foreach (ChartSeries series in this.list)
 			{
-				if (series.method_21() == axisGroup && series.method_24(types))
+				if (series.GetAxisGroup() == axisGroup && series.IsOneOfTypes(types))
 				{
 					found.Add(series);
 				}
@@ -150,9 +150,9 @@ namespace ChartRendering.Model
 			return found;
 		}
 
-		internal ChartSeries method_20(int position, AxisGroup axisGroup, ChartTypeChart[] types)
+		internal ChartSeries GetAtPosition(int position, AxisGroup axisGroup, ChartTypeChart[] types)
 		{
-			IList found = this.method_19(axisGroup, types);
+			IList found = this.GetSeriesOfTypes(axisGroup, types);
 			return position < 0 || position >= found.Count ? null : (ChartSeries)found[position];
 		}
 
@@ -160,14 +160,14 @@ namespace ChartRendering.Model
 		/// The position of the series among those method_19 finds, or -1 when it is not one of
 		/// them.
 		/// </summary>
-		internal int method_21(ChartSeries series, AxisGroup axisGroup, ChartTypeChart[] types)
+		internal int IndexAmongTypes(ChartSeries series, AxisGroup axisGroup, ChartTypeChart[] types)
 		{
-			return this.method_19(axisGroup, types).IndexOf(series);
+			return this.GetSeriesOfTypes(axisGroup, types).IndexOf(series);
 		}
 
-		internal int method_21(ChartSeries series, AxisGroup axisGroup, ChartTypeChart type)
+		internal int IndexAmongTypes(ChartSeries series, AxisGroup axisGroup, ChartTypeChart type)
 		{
-			return this.method_21(series, axisGroup, new ChartTypeChart[] { type });
+			return this.IndexAmongTypes(series, axisGroup, new ChartTypeChart[] { type });
 		}
 	}
 }
