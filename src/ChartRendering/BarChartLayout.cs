@@ -101,7 +101,7 @@ namespace ChartRendering
 				}
 				// Null or excluded points leave a hole in the cluster. The slot position has
 				// already been computed, so neighbouring bars keep their places.
-				if (point == null || point.imethod_0())
+				if (point == null || point.IsBlank())
 				{
 					continue;
 				}
@@ -248,9 +248,9 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBar(IGraphicsContext graphics, DataPoint2 point, RectangleF bar, Color barColor, float baseX, ChartAxis valueAxis)
 		{
-			if (point.method_3().Formatting != FormattingMode.None || point.method_4().IsVisible)
+			if (point.GetFill().Formatting != FormattingMode.None || point.GetLine().IsVisible)
 			{
-				point.method_12(new RectangleF(bar.X, bar.Y, bar.Width, bar.Height));
+				point.SetBounds(new RectangleF(bar.X, bar.Y, bar.Width, bar.Height));
 			}
 			// Thin bars have their top snapped to a whole pixel so adjacent rows do not blur into
 			// each other under anti-aliasing.
@@ -260,11 +260,11 @@ namespace ChartRendering
 			}
 			// The series-level invert flag is the default. It is replaced by the point's own flag
 			// only when the point's fill is not marked as inherited by bool_1.
-			bool invertIfNegative = point.method_1().GetSeries().GetFill()
+			bool invertIfNegative = point.GetCollection().GetSeries().GetFill()
 				.InvertIfNegative;
-			if (!point.method_3().bool_1)
+			if (!point.GetFill().bool_1)
 			{
-				invertIfNegative = point.method_3().InvertIfNegative;
+				invertIfNegative = point.GetFill().InvertIfNegative;
 			}
 			bool invert = false;
 			// The bar counts as negative only if it reaches more than 2 px past the base on the
@@ -273,9 +273,9 @@ namespace ChartRendering
 			{
 				invert = true;
 			}
-			if (point.method_3().Formatting != FormattingMode.None)
+			if (point.GetFill().Formatting != FormattingMode.None)
 			{
-				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bar, invert))
+				using (Brush brush = BrushFactory.CreateStyledBrush(point.GetFill(), bar, invert))
 				{
 					graphics.imethod_37(brush, bar);
 				}
@@ -283,18 +283,18 @@ namespace ChartRendering
 			// Borders wider than 2 units extend outside the rectangle, so the fill rectangle is
 			// shrunk by half the pen width on each axis. It is shrunk only while it stays larger
 			// than that half width, so it never becomes negative.
-			if (point.method_4().LineStyle.Width > 2.0)
+			if (point.GetLine().LineStyle.Width > 2.0)
 			{
-				if ((double)bar.Width > point.method_4().LineStyle.Width / 2.0)
+				if ((double)bar.Width > point.GetLine().LineStyle.Width / 2.0)
 				{
-					bar.Width -= (float)point.method_4().LineStyle.Width / 2f;
+					bar.Width -= (float)point.GetLine().LineStyle.Width / 2f;
 				}
-				if ((double)bar.Height > point.method_4().LineStyle.Width / 2.0)
+				if ((double)bar.Height > point.GetLine().LineStyle.Width / 2.0)
 				{
-					bar.Height -= (float)point.method_4().LineStyle.Width / 2f;
+					bar.Height -= (float)point.GetLine().LineStyle.Width / 2f;
 				}
 			}
-			PenFactory.smethod_2(graphics, bar, point.method_4());
+			PenFactory.smethod_2(graphics, bar, point.GetLine());
 			bool endsBeforeBase = false;
 			// When the bar ends left of the base, the right-hand shadow edge would lie on the base
 			// line, so only the bottom edge is drawn.
@@ -304,7 +304,7 @@ namespace ChartRendering
 			}
 			// The shadow is drawn only when the point asks for it and has either a fill or a
 			// border. A fully unformatted point gets none.
-			if (!point.vmethod_11() || (point.method_3().Formatting == FormattingMode.None && point.method_4().Formatting == FormattingMode.None))
+			if (!point.HasShadow() || (point.GetFill().Formatting == FormattingMode.None && point.GetLine().Formatting == FormattingMode.None))
 			{
 				return;
 			}
@@ -358,7 +358,7 @@ namespace ChartRendering
 		private static void PlaceBarLabel(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, RectangleF barBounds, bool labelAfterBar, int plotWidth)
 		{
 			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
-			DataLabel dataLabel = point.method_6();
+			DataLabel dataLabel = point.GetDataLabel();
 			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, plotWidth);
 			float labelX = 0f;
 			// Labels are always centred vertically on the bar.
@@ -557,7 +557,7 @@ namespace ChartRendering
 				{
 					barTop -= (float)seriesPosition * (barHeight - overlapHeight);
 				}
-				if (point == null || point.imethod_0())
+				if (point == null || point.IsBlank())
 				{
 					continue;
 				}
@@ -919,7 +919,7 @@ namespace ChartRendering
 							};
 							// Excluded points are still drawn and connected, but they get no
 							// label.
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labels.Add(value);
 							}
@@ -1207,7 +1207,7 @@ namespace ChartRendering
 								barBounds,
 								labelAfterBar
 							};
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labels.Add(value);
 							}
@@ -1477,7 +1477,7 @@ namespace ChartRendering
 								barBounds,
 								labelAfterBar
 							};
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labels.Add(value);
 							}
@@ -1739,7 +1739,7 @@ namespace ChartRendering
 								barBounds,
 								labelAfterBar
 							};
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labels.Add(value);
 							}
@@ -1801,7 +1801,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					// Null, excluded and method_10 points are skipped without a bar or a label.
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -1869,7 +1869,7 @@ namespace ChartRendering
 						pointIndex = count - 1 - pointIndex;
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -1930,7 +1930,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -2039,7 +2039,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -2137,7 +2137,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -2244,7 +2244,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int stackPosition = j;
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -2444,7 +2444,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void Draw3DBar(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength, double stackValue)
 		{
-			ChartSeries series = point.method_1().GetSeries();
+			ChartSeries series = point.GetCollection().GetSeries();
 			double endScale = 1.0;
 			double startScale = 1.0;
 			switch (series.BarShape)
@@ -2587,7 +2587,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBox(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength, float endScale, float startScale)
 		{
-			ChartFillFormat fill = point.method_3();
+			ChartFillFormat fill = point.GetFill();
 			PointF[] corners = new PointF[8];
 			float center = chart.GetPlotBox().method_3();
 			float position = barStart;
@@ -2639,7 +2639,7 @@ namespace ChartRendering
 			point.arrayList_1.Add(new PointF(corners[5].X, corners[5].Y));
 			point.arrayList_1.Add(new PointF(corners[6].X, corners[6].Y));
 			point.arrayList_1.Add(new PointF(corners[7].X, corners[7].Y));
-			using (Pen pen = PenFactory.smethod_5(point.method_4()))
+			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 			{
 				// A zero-length box has no front or top faces, only an end cap.
 				if (barLength != 0f)
@@ -2702,7 +2702,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawCylinder(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength, float endScale, float startScale)
 		{
-			ChartFillFormat fill = point.method_3();
+			ChartFillFormat fill = point.GetFill();
 			float start = barStart;
 			float center = chart.GetPlotBox().method_3();
 			Hashtable startPoints = new Hashtable();
@@ -2897,7 +2897,7 @@ namespace ChartRendering
 					angle += step;
 				}
 			}
-			using (Pen pen = PenFactory.smethod_5(point.method_4()))
+			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 			{
 				PointF[] startOutline = new PointF[startPoints.Count];
 				PointF[] endOutline = new PointF[endPoints.Count];

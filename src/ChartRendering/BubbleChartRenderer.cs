@@ -55,11 +55,11 @@ namespace ChartRendering
             for (int i = 0; i < pointCount; i++)
             {
                 DataPoint2 dataPoint = points.GetPoint(i);
-                if ((dataPoint != null) && !dataPoint.imethod_0())
+                if ((dataPoint != null) && !dataPoint.IsBlank())
                 {
                     // XValue and YValue are already on the bounds' scale: on a logarithmic axis
                     // ChartSeriesHelper.ApplyLogarithmicScale replaced them with their logarithms.
-                    if (!dataPoint.imethod_2() && ((dataPoint.YValue <= yMax) && ((dataPoint.YValue >= yMin) && ((dataPoint.XValue <= xMax) && (dataPoint.XValue >= xMin)))))
+                    if (!dataPoint.IsUnplottable() && ((dataPoint.YValue <= yMax) && ((dataPoint.YValue >= yMin) && ((dataPoint.XValue <= xMax) && (dataPoint.XValue >= xMin)))))
                     {
                         // The scale is truncated to float before multiplying, so positions carry
                         // float precision.
@@ -196,7 +196,7 @@ namespace ChartRendering
         /// </summary>
         private static bool DrawBubble(IGraphicsContext graphics, PointF center, ChartSeries series, DataPoint2 dataPoint, double maxBubbleValue, int baseSize, ref float bubbleWidth)
         {
-            double bubbleValue = dataPoint.vmethod_8();
+            double bubbleValue = dataPoint.GetBubbleSize();
             // BubbleScale is a percentage; for example, 100 keeps the computed radius.
             float scale = series.BubbleScale / 100f;
             BubbleSizeMode sizeMode = series.SizeRepresents;
@@ -233,14 +233,14 @@ namespace ChartRendering
             radius *= scale;
             RectangleF rect = new RectangleF(center.X - ((float)radius), center.Y - ((float)radius), 2f * (float)radius, 2f * (float)radius);
             // The stored rectangle holds the centre and the radius, not the drawn bounds.
-            dataPoint.method_12(new RectangleF(center.X, center.Y, (float)radius, (float)radius));
-            if (dataPoint.method_3().Formatting != FormattingMode.None)
+            dataPoint.SetBounds(new RectangleF(center.X, center.Y, (float)radius, (float)radius));
+            if (dataPoint.GetFill().Formatting != FormattingMode.None)
             {
                 // The sign is re-read from the raw value because bubbleValue may already be its
                 // absolute value. Negative bubbles shown this way are filled white.
-                if (dataPoint.vmethod_8() > 0.0)
+                if (dataPoint.GetBubbleSize() > 0.0)
                 {
-                    using (Brush brush = BrushFactory.smethod_1(dataPoint.method_3(), rect))
+                    using (Brush brush = BrushFactory.smethod_1(dataPoint.GetFill(), rect))
                     {
                         graphics.imethod_31(brush, rect);
                     }
@@ -254,7 +254,7 @@ namespace ChartRendering
                 }
             }
             // The outline is drawn even when the fill is skipped because the formatting is None.
-            using (Pen pen = PenFactory.smethod_5(dataPoint.method_4()))
+            using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
             {
                 graphics.imethod_9(pen, rect);
             }
@@ -280,9 +280,9 @@ namespace ChartRendering
                     for (int j = 0; j < points.Count; j++)
                     {
                         DataPoint2 dataPoint = points.GetPoint(j);
-                        if ((dataPoint != null) && !dataPoint.imethod_0())
+                        if ((dataPoint != null) && !dataPoint.IsBlank())
                         {
-                            double size = dataPoint.vmethod_8();
+                            double size = dataPoint.GetBubbleSize();
                             if (showNegativeBubbles)
                             {
                                 size = Math.Abs(size);
@@ -627,7 +627,7 @@ namespace ChartRendering
                 for (int j = 0; j < pointCount; j++)
                 {
                     DataPoint2 dataPoint = points.GetPoint(j);
-                    if ((dataPoint != null) && !dataPoint.imethod_2())
+                    if ((dataPoint != null) && !dataPoint.IsUnplottable())
                     {
                         if (!hasX)
                         {
@@ -647,7 +647,7 @@ namespace ChartRendering
                             }
                         }
                     }
-                    if ((dataPoint != null) && !dataPoint.imethod_0())
+                    if ((dataPoint != null) && !dataPoint.IsBlank())
                     {
                         if (!hasY)
                         {

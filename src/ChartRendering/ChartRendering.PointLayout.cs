@@ -71,7 +71,7 @@ namespace ChartRendering
 			for (int i = 0; i < count; i++)
 			{
 				dataPoint = dataPoints.GetPoint(i);
-				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.imethod_2() && !dataPoint.method_10())
+				if (dataPoint != null && !dataPoint.IsBlank() && !dataPoint.IsUnplottable() && !dataPoint.IsNotNumeric())
 				{
 					if (pen != null)
 					{
@@ -79,7 +79,7 @@ namespace ChartRendering
 					}
 					// The pen from the last visible point is the one used to draw the whole line.
 					// Earlier pens are disposed as they are replaced.
-					pen = PenFactory.smethod_5(dataPoint.method_4());
+					pen = PenFactory.smethod_5(dataPoint.GetLine());
 					pointX = (float)scale * (dataPoint.XValue - categoryMin);
 					if (categoryAxis.AxisBetweenCategories)
 					{
@@ -166,7 +166,7 @@ namespace ChartRendering
 					}
 					PointF point = new PointF((float)pointX, (float)pointY);
 					points.Add(point);
-					dataLabel = dataPoint.method_6();
+					dataLabel = dataPoint.GetDataLabel();
 					if (dataLabel.method_1())
 					{
 						// Each label entry carries the series index, point index, position and

@@ -106,7 +106,7 @@ namespace ChartRendering
 				{
 					x = plotArea.X + x;
 				}
-				if ( dataPoint != null && !dataPoint.imethod_0() )
+				if ( dataPoint != null && !dataPoint.IsBlank() )
 				{
 					if ( dataPoint.YValue > 0.0 && positiveSign != 1 )
 					{
@@ -273,7 +273,7 @@ namespace ChartRendering
 				{
 					x = plotArea.X + offsetX;
 				}
-				if ( dataPoint != null && !dataPoint.imethod_0() )
+				if ( dataPoint != null && !dataPoint.IsBlank() )
 				{
 					float y = baseline;
 					float yValue = (float)dataPoint.YValue;
@@ -435,7 +435,7 @@ namespace ChartRendering
 					{
 						x = plotArea.X + x;
 					}
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						double yValue = dataPoint.YValue;
 						double stackedValue = yValue;
@@ -635,7 +635,7 @@ namespace ChartRendering
 					{
 						x = plotArea.X + offsetX;
 					}
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						double yValue = dataPoint.YValue;
 						double stackedValue = yValue;
@@ -821,7 +821,7 @@ namespace ChartRendering
 					{
 						x = plotArea.X + x;
 					}
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						double yValue = dataPoint.YValue;
 						double stackedValue = yValue;
@@ -1032,7 +1032,7 @@ namespace ChartRendering
 					{
 						x = plotArea.X + offsetX;
 					}
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						double yValue = dataPoint.YValue;
 						double stackedValue = yValue;
@@ -1227,7 +1227,7 @@ namespace ChartRendering
 				DataPoint2 dataPoint = series.GetPoints().GetPoint( categoryAxis.IsPlotOrderReversed ? points.Count - 1 - i : i );
 				if ( dataPoint != null )
 				{
-					dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
+					dataPoint.SetBounds( new RectangleF( point.X, point.Y, 0f, 0f ) );
 					dataPoint.arrayList_0.Add( new PointF( point.X, point.Y ) );
 					dataPoint.arrayList_2.Add( new PointF( point.X, baseline ) );
 				}
@@ -1381,7 +1381,7 @@ namespace ChartRendering
 					DataPoint2 dataPoint = currentSeries.GetPoints().GetPoint( categoryAxis.IsPlotOrderReversed ? seriesPoints.Count - 1 - j : j );
 					if ( dataPoint != null )
 					{
-						dataPoint.method_12( new RectangleF( point.X, point.Y, 0f, 0f ) );
+						dataPoint.SetBounds( new RectangleF( point.X, point.Y, 0f, 0f ) );
 						dataPoint.arrayList_0.Add( new PointF( point.X, point.Y ) );
 						dataPoint.arrayList_2.Add( new PointF( point.X, baseline ) );
 					}
@@ -1596,7 +1596,7 @@ namespace ChartRendering
 						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
@@ -1615,7 +1615,7 @@ namespace ChartRendering
 						faces.Add( bottom );
 						PointF[] top = StackedChartRenderer.GetBarEndpoints( graphics, chart, baseline, height, x, depth, seriesIndex + 1, seriesList.Count );
 						faces.Add( top );
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
@@ -1730,7 +1730,7 @@ namespace ChartRendering
 						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
@@ -1744,7 +1744,7 @@ namespace ChartRendering
 						faces.Add( bottom );
 						PointF[] top = StackedChartRenderer.GetBarEndpoints( graphics, chart, baseline, height, x, depth, seriesIndex + 1, seriesList.Count );
 						faces.Add( top );
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
@@ -1896,7 +1896,7 @@ namespace ChartRendering
 						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
@@ -1910,7 +1910,7 @@ namespace ChartRendering
 						faces.Add( bottom );
 						PointF[] top = StackedChartRenderer.GetBarEndpoints( graphics, chart, baseline, height, x, depth, seriesIndex + 1, seriesList.Count );
 						faces.Add( top );
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
@@ -2025,7 +2025,7 @@ namespace ChartRendering
 						DataPoint2 dataPoint = dataPoints.GetPoint( pointIndex );
 						seriesDataPoints.Add( dataPoint );
 						double yValue = 0.0;
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							yValue = dataPoint.YValue;
 							lastPoint = dataPoint;
@@ -2039,7 +2039,7 @@ namespace ChartRendering
 						faces.Add( bottom );
 						PointF[] top = StackedChartRenderer.GetBarEndpoints( graphics, chart, baseline, height, x, depth, seriesIndex + 1, seriesList.Count );
 						faces.Add( top );
-						if ( dataPoint != null && !dataPoint.imethod_0() )
+						if ( dataPoint != null && !dataPoint.IsBlank() )
 						{
 							if ( !currentSeries.ShowsSeriesNameOnly() )
 							{
@@ -2254,7 +2254,7 @@ namespace ChartRendering
 					}
 					PointF[] topPoints = ChartSeriesGeometry.GetDepthPoints( chart, x, depth, zeroLine - height, graphics );
 					layer.Add( topPoints );
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						if ( !currentSeries.ShowsSeriesNameOnly() && previousLayer.Count > k )
 						{
@@ -2431,7 +2431,7 @@ namespace ChartRendering
 						DataPoint2 otherPoint = ( (ChartSeries)seriesList[m] ).GetPoints().GetPoint( pointIndex );
 						// The flag is checked on the current series' point, not on each added
 						// point; a missing current point counts as unflagged.
-						if ( otherPoint != null && ( dataPoint == null || !dataPoint.imethod_0() ) )
+						if ( otherPoint != null && ( dataPoint == null || !dataPoint.IsBlank() ) )
 						{
 							totalValue += Math.Abs( otherPoint.YValue );
 						}
@@ -2456,7 +2456,7 @@ namespace ChartRendering
 					}
 					PointF[] topPoints = ChartSeriesGeometry.GetDepthPoints( chart, x, depth, zeroLine - height, graphics );
 					layer.Add( topPoints );
-					if ( dataPoint != null && !dataPoint.imethod_0() )
+					if ( dataPoint != null && !dataPoint.IsBlank() )
 					{
 						if ( !currentSeries.ShowsSeriesNameOnly() && previousLayer.Count > k )
 						{
@@ -2643,8 +2643,8 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawRibbonSegment( IGraphicsContext graphics, Chart2 chart, DataPoint2 dataPoint, PointF[] corners )
 		{
-			ChartFillFormat fill = dataPoint.method_3();
-			using ( Pen pen = PenFactory.smethod_5( dataPoint.method_4() ) )
+			ChartFillFormat fill = dataPoint.GetFill();
+			using ( Pen pen = PenFactory.smethod_5( dataPoint.GetLine() ) )
 			{
 				bool baseBelow = corners[0].Y + corners[1].Y + corners[2].Y + corners[3].Y > corners[4].Y + corners[5].Y + corners[6].Y + corners[7].Y;
 				if ( chart.Elevation > 0 )
@@ -2739,8 +2739,8 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawRibbonSurface( IGraphicsContext graphics, Chart2 chart, DataPoint2 dataPoint, PointF[] baseNear, PointF[] baseFar, PointF[] valueNear, PointF[] valueFar )
 		{
-			ChartFillFormat fill = dataPoint.method_3();
-			using ( Pen pen = PenFactory.smethod_5( dataPoint.method_4() ) )
+			ChartFillFormat fill = dataPoint.GetFill();
+			using ( Pen pen = PenFactory.smethod_5( dataPoint.GetLine() ) )
 			{
 				int rotation = chart.Rotation;
 				if ( rotation <= 90 || rotation == 360 || ( rotation > 270 && rotation < 360 ) )
@@ -2843,8 +2843,8 @@ namespace ChartRendering
 					{
 						int lastLayerIndex = layers.Count - 1;
 						DataPoint2 topPoint = lastPoints[lastLayerIndex - 1];
-						ChartFillFormat fill = topPoint.method_3();
-						using ( Pen pen = PenFactory.smethod_5( topPoint.method_4() ) )
+						ChartFillFormat fill = topPoint.GetFill();
+						using ( Pen pen = PenFactory.smethod_5( topPoint.GetLine() ) )
 						{
 							PointF[] crossPoints;
 							bool crosses = ChartSeriesGeometry.TryGetCrossPoints( topLayer, baseLayer, l, out crossPoints );
@@ -2943,8 +2943,8 @@ namespace ChartRendering
 				for ( int m = 1; m < layers.Count; m++ )
 				{
 					DataPoint2 seriesPoint = lastPoints[m - 1];
-					ChartFillFormat fill = seriesPoint.method_3();
-					using ( Pen pen = PenFactory.smethod_5( seriesPoint.method_4() ) )
+					ChartFillFormat fill = seriesPoint.GetFill();
+					using ( Pen pen = PenFactory.smethod_5( seriesPoint.GetLine() ) )
 					{
 						IList lowerLayer = (IList)layers[m - 1];
 						IList upperLayer = (IList)layers[m];
@@ -2972,8 +2972,8 @@ namespace ChartRendering
 				for ( int n = 1; n < layers.Count; n++ )
 				{
 					DataPoint2 seriesPoint = lastPoints[n - 1];
-					ChartFillFormat fill = seriesPoint.method_3();
-					using ( Pen pen = PenFactory.smethod_5( seriesPoint.method_4() ) )
+					ChartFillFormat fill = seriesPoint.GetFill();
+					using ( Pen pen = PenFactory.smethod_5( seriesPoint.GetLine() ) )
 					{
 						IList lowerLayer = (IList)layers[n - 1];
 						IList upperLayer = (IList)layers[n];

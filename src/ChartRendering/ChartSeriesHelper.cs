@@ -205,7 +205,7 @@ namespace ChartRendering
 			}
 			for (int i = 0; i < points.Count; i++)
 			{
-				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).imethod_0(), axis.Chart.IsDate1904());
+				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).GetValue(), axis.Chart.IsDate1904());
 				if (!axis.imethod_5() && value > axis.MaxValue)
 				{
 					RemovePointAt(seriesCollection, i);
@@ -259,14 +259,14 @@ namespace ChartRendering
 						{
 							if (point.XValue > 0.0)
 							{
-								point.method_7(point.XValue);
+								point.SetOriginalX(point.XValue);
 								point.XValue = Math.Log(point.XValue, (double)logBase);
 							}
 							else
 							{
 								// Log is undefined for zero or negatives, so the point is flagged
 								// instead of converted.
-								point.imethod_1(true);
+								point.SetUnplottable(true);
 							}
 						}
 					}
@@ -283,12 +283,12 @@ namespace ChartRendering
 						{
 							if (point.YValue > 0.0)
 							{
-								point.method_9(point.YValue);
+								point.SetOriginalY(point.YValue);
 								point.YValue = Math.Log(point.YValue, (double)logBase);
 							}
 							else
 							{
-								point.imethod_1(true);
+								point.SetUnplottable(true);
 							}
 						}
 					}

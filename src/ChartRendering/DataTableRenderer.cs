@@ -94,12 +94,12 @@ namespace ChartRendering
 					if (index < categories.Count && chart.GetSeries().GetCategoryLevels() == null)
 					{
 						IDataPoint category = categories[index];
-						text = DataLabelLayout.smethod_4(chart.GetOptions(), category.imethod_0(), category.imethod_3(), category.imethod_1());
+						text = DataLabelLayout.smethod_4(chart.GetOptions(), category.GetValue(), category.GetNumberFormat(), category.IsFormatLinked());
 					}
 					else if (index < categoryPoints.Count)
 					{
 						DataPoint point = (DataPoint)categoryPoints[index];
-						text = DataLabelLayout.smethod_4(chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+						text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					}
 					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.method_1()), columnWidth, (float)(legend.method_11() - legend.method_1()));
 					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
@@ -114,7 +114,7 @@ namespace ChartRendering
 					float levelSpacing = (float)legend.method_1();
 					ArrayList firstLevel = levels[0];
 					DataPoint firstPoint = (DataPoint)firstLevel[0];
-					string strValue = DataLabelLayout.smethod_4(chart.GetOptions(), firstPoint.imethod_0(), firstPoint.imethod_3(), firstPoint.imethod_1());
+					string strValue = DataLabelLayout.smethod_4(chart.GetOptions(), firstPoint.GetValue(), firstPoint.GetNumberFormat(), firstPoint.IsFormatLinked());
 					// The measured size is not used here. Only the call itself takes place.
 					TextMetrics.smethod_12(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.method_9()), TextPlacement.Center, TextPlacement.Center);
 					float gridTop = (float)y;
@@ -171,10 +171,10 @@ namespace ChartRendering
 						DataPoint2 point = series.GetPoints().GetPoint(pointIndex);
 						// Points that fail this check get no text. Their cell stays blank but
 						// still takes up its column.
-						if (!point.imethod_0())
+						if (!point.IsBlank())
 						{
-							string format = point.vmethod_6();
-							bool sourceLinked = point.vmethod_7();
+							string format = point.GetNumberFormat();
+							bool sourceLinked = point.IsFormatLinked();
 							text = DataLabelLayout.smethod_4(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
 							// The cell height removes the vertical padding on both top and bottom.
 							// Text starts one padding below the row top.
@@ -288,7 +288,7 @@ namespace ChartRendering
 				for (int j = 0; j < level.Count; j++)
 				{
 					DataPoint point = (DataPoint)level[j];
-					string text = DataLabelLayout.smethod_4(chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					string text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					int span = AxisScaleHelper.smethod_33(point);
 					float spanWidth = (float)((double)span * columnWidth);
 					float labelX;
@@ -324,7 +324,7 @@ namespace ChartRendering
 						}
 						// Draws separators between the child points, from the grid top to one
 						// level beyond this label.
-						DataTableRenderer.DrawLevelGridLines(graphics, point.imethod_9(), currentX, gridTop, topPointY, downward, axis, columnWidth);
+						DataTableRenderer.DrawLevelGridLines(graphics, point.GetChildren(), currentX, gridTop, topPointY, downward, axis, columnWidth);
 					}
 					if (!axis.IsPlotOrderReversed)
 					{
@@ -359,7 +359,7 @@ namespace ChartRendering
 			for (int i = 0; i < points.Count; i++)
 			{
 				DataPoint point = (DataPoint)points[i];
-				string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+				string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 				// Each label is measured against the same available box. The block size is the
 				// largest width and the largest height found, taken independently.
 				Size size = TextMetrics.smethod_0(graphics, strValue, pointIndex, legend.Font, availableSize, TextPlacement.Center, TextPlacement.Center);
@@ -454,7 +454,7 @@ namespace ChartRendering
 				for (int i = 0; i < categoryPoints.Count; i++)
 				{
 					DataPoint point = (DataPoint)categoryPoints[i];
-					string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.imethod_0(), point.imethod_3(), point.imethod_1());
+					string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					Size size = TextMetrics.smethod_0(graphics, strValue, 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
 					if (size.Width > labelSize.Width)
 					{

@@ -91,13 +91,13 @@ namespace ChartRendering
 				{
 					// The colour is written back to the point so later drawing of this point uses
 					// the same colour as the slice.
-					point.method_3().method_1(chart.GetPalette(series.GetColorScheme()).GetColor(i));
+					point.GetFill().method_1(chart.GetPalette(series.GetColorScheme()).GetColor(i));
 				}
 				else
 				{
-					point.method_3().method_1(series.GetFill().ForegroundColor);
+					point.GetFill().method_1(series.GetFill().ForegroundColor);
 				}
-				colors[i] = point.method_3().ForegroundColor;
+				colors[i] = point.GetFill().ForegroundColor;
 			}
 			double[] values = new double[points.Count];
 			for (int j = 0; j < points.Count; j++)
@@ -146,7 +146,7 @@ namespace ChartRendering
 			DataPoint2 point = series.GetPoints().GetPoint(index);
 			ArrayList categoryPoints = chart.GetSeries().GetCategories();
 			ChartAxis axis = chart.GetCategoryAxis();
-			ChartRendering.Model.DataLabel label = point.method_6();
+			ChartRendering.Model.DataLabel label = point.GetDataLabel();
 			bool formatFlag = label.vmethod_1();
 			bool linkedSource = label.LinkedSource;
 			// When the percentage is shown, the label's own format goes to the percentage, and
@@ -159,14 +159,14 @@ namespace ChartRendering
 			// With a linked source, category and value take the source point's own format instead.
 			if (linkedSource)
 			{
-				string categoryFormat = (index >= 0 && index < categoryPoints.Count) ? ((DataPoint)categoryPoints[index]).imethod_3() : "";
-				bool categoryFlag = index >= 0 && index < categoryPoints.Count && ((DataPoint)categoryPoints[index]).imethod_1();
+				string categoryFormat = (index >= 0 && index < categoryPoints.Count) ? ((DataPoint)categoryPoints[index]).GetNumberFormat() : "";
+				bool categoryFlag = index >= 0 && index < categoryPoints.Count && ((DataPoint)categoryPoints[index]).IsFormatLinked();
 				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
 			}
 			string valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, numberFormat, formatFlag);
 			if (linkedSource)
 			{
-				valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, point.vmethod_6(), point.vmethod_7());
+				valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, point.GetNumberFormat(), point.IsFormatLinked());
 			}
 			string percentText = DataLabelLayout.smethod_4(chart.GetOptions(), fraction, percentFormat, formatFlag);
 			string separatorValue = label.SeparatorValue;
@@ -254,8 +254,8 @@ namespace ChartRendering
 				if (sliceLabel != null && sliceLabel.Text.Length >= 1)
 				{
 					DataPoint2 point = sliceLabel.method_12();
-					ChartSeries series = point.method_1().GetSeries();
-					ChartRendering.Model.DataLabel label = point.method_6();
+					ChartSeries series = point.GetCollection().GetSeries();
+					ChartRendering.Model.DataLabel label = point.GetDataLabel();
 					double fraction;
 					if (total == 0.0)
 					{
@@ -370,7 +370,7 @@ namespace ChartRendering
 			for (int i = 0; i < series.GetPoints().Count; i++)
 			{
 				DataPoint2 point = series.GetPoints().GetPoint(i);
-				ChartRendering.Model.DataLabel label = point.method_6();
+				ChartRendering.Model.DataLabel label = point.GetDataLabel();
 				// Only Automatic, Custom and Bestfit labels count, since other positions are not
 				// moved to fit.
 				if (label.vmethod_0() == LabelPosition.Automatic || label.vmethod_0() == LabelPosition.Custom || label.vmethod_0() == LabelPosition.const_9)

@@ -49,7 +49,7 @@ namespace ChartRendering
 			for (int i = 0; i < pointCount; i++)
 			{
 				DataPoint2 dataPoint = dataPoints.GetPoint(i);
-				if (dataPoint != null && !dataPoint.imethod_0() && !dataPoint.method_10())
+				if (dataPoint != null && !dataPoint.IsBlank() && !dataPoint.IsNotNumeric())
 				{
 					// Each drawn point makes a new pen and disposes the old one, so the line is
 					// drawn with the pen of the last point drawn.
@@ -57,7 +57,7 @@ namespace ChartRendering
 					{
 						pen.Dispose();
 					}
-					pen = PenFactory.smethod_5(dataPoint.method_4());
+					pen = PenFactory.smethod_5(dataPoint.GetLine());
 					double offset = Math.Abs(dataPoint.YValue - minValue);
 					// Distance is proportional to how far the value lies above the axis minimum;
 					// e.g. radius 100, min 0, max 50 and value 25 give 50.
@@ -68,7 +68,7 @@ namespace ChartRendering
 					linePoints.Add(point);
 					areaPoints.Add(point);
 					MarkerPainter.smethod_8(graphics, (float)pointX, (float)pointY, series.GetMarker(), series.GetMarker().MarkerSize, false);
-					dataPoint.method_6();
+					dataPoint.GetDataLabel();
 					SizeF labelSize = DataLabelLayout.smethod_0(graphics, categoryAxis, seriesCollection, seriesIndex, i, (int)radius);
 					// The label is pushed outward past the point by half its width plus half its
 					// height, so it clears the marker along the spoke.
@@ -99,7 +99,7 @@ namespace ChartRendering
 				if (i == pointCount - 1)
 				{
 					dataPoint = dataPoints.GetPoint(0);
-					if (dataPoint != null && !dataPoint.imethod_0())
+					if (dataPoint != null && !dataPoint.IsBlank())
 					{
 						double offset = Math.Abs(dataPoint.YValue - minValue);
 						double firstDistance = radius * offset / (maxValue - minValue);

@@ -107,7 +107,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						// Points that are missing or excluded by imethod_0 still add a null to the
 						// bar list in this branch, so segment drawing sees a gap.
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double scaledValue = valueAxis.method_17(point.YValue);
 							// The height is a fraction of the axis range scaled to the plot
@@ -194,7 +194,7 @@ namespace ChartRendering
 							pointIndex = categoryTotal - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double scaledValue = valueAxis.method_17(point.YValue);
 							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
@@ -468,7 +468,7 @@ namespace ChartRendering
 				int seriesIndex = (int)entry[0];
 				int pointIndex = (int)entry[1];
 				PointF anchor = (PointF)entry[2];
-				DataLabel label = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex).method_6();
+				DataLabel label = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex).GetDataLabel();
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
@@ -485,7 +485,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBarShape(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float baseY, float barHeight, float left, float width, float depth, double stackedValue, ref double previousRatio)
 		{
-			ChartSeries series = point.method_1().GetSeries();
+			ChartSeries series = point.GetCollection().GetSeries();
 			double bottomRatio = 1.0;
 			double topRatio = 1.0;
 			switch (series.BarShape)
@@ -872,7 +872,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void BuildShapeGeometry(IGraphicsContext graphics, DataPoint2 point, Chart2 chart, float baseY, float barHeight, float left, float width, float depth, int seriesNumber, int seriesCount)
 		{
-			switch (point.method_1().GetSeries().BarShape)
+			switch (point.GetCollection().GetSeries().BarShape)
 			{
 			case BarShape.Rectangle2:
 				StackedChartRenderer.BuildBarFaces(graphics, point, chart, baseY, barHeight, left, width, depth, seriesNumber, seriesCount, 1f);

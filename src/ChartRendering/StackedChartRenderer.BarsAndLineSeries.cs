@@ -109,7 +109,7 @@ namespace ChartRendering
 				{
 					x = (float)plotArea.X + x;
 				}
-				if (point != null && !point.imethod_0())
+				if (point != null && !point.IsBlank())
 				{
 					double yValue = point.YValue;
 					// Height is measured from the cross value in screen direction, so a value
@@ -361,7 +361,7 @@ namespace ChartRendering
 				{
 					x += (float)seriesPosition * (barWidth - overlapWidth);
 				}
-				if (point != null && !point.imethod_0())
+				if (point != null && !point.IsBlank())
 				{
 					double yValue = point.YValue;
 					float height = (float)(crossValue - yValue) / (float)(maxValue - minValue) * (float)plotArea.Height;
@@ -494,9 +494,9 @@ namespace ChartRendering
 		/// </summary>
 		private static void DrawBarShape(IGraphicsContext graphics, DataPoint2 point, System.Drawing.RectangleF bounds, Color color, float baseline, ChartAxis valueAxis)
 		{
-			if (point.method_3().Formatting != FormattingMode.None || point.method_4().IsVisible)
+			if (point.GetFill().Formatting != FormattingMode.None || point.GetLine().IsVisible)
 			{
-				point.method_12(new System.Drawing.RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height));
+				point.SetBounds(new System.Drawing.RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height));
 			}
 			// Narrow bars are snapped to a whole pixel on X so thin columns do not blur across two
 			// pixels.
@@ -504,12 +504,12 @@ namespace ChartRendering
 			{
 				bounds.X = (float)((int)bounds.X);
 			}
-			bool invertIfNegative = point.method_1().GetSeries().GetFill().InvertIfNegative;
+			bool invertIfNegative = point.GetCollection().GetSeries().GetFill().InvertIfNegative;
 			// A point-level InvertIfNegative setting overrides the series default only when the
 			// point's own fill flag allows it.
-			if (!point.method_3().bool_1)
+			if (!point.GetFill().bool_1)
 			{
-				invertIfNegative = point.method_3().InvertIfNegative;
+				invertIfNegative = point.GetFill().InvertIfNegative;
 			}
 			bool inverted = false;
 			// A bar counts as negative when it extends past the baseline on the value side away
@@ -518,9 +518,9 @@ namespace ChartRendering
 			{
 				inverted = true;
 			}
-			if (point.method_3().Formatting != FormattingMode.None)
+			if (point.GetFill().Formatting != FormattingMode.None)
 			{
-				using (Brush brush = BrushFactory.CreateStyledBrush(point.method_3(), bounds, inverted))
+				using (Brush brush = BrushFactory.CreateStyledBrush(point.GetFill(), bounds, inverted))
 				{
 					bounds.Y -= 0.5f;
 					graphics.imethod_37(brush, bounds);
@@ -528,11 +528,11 @@ namespace ChartRendering
 			}
 			// For a bar crossing the baseline, half the outline width is taken off so the border
 			// does not run over the axis.
-			if (bounds.Y + bounds.Height / 2f < baseline && bounds.Bottom > baseline && (double)bounds.Height > (double)point.method_4().LineStyle.Width / 2.0)
+			if (bounds.Y + bounds.Height / 2f < baseline && bounds.Bottom > baseline && (double)bounds.Height > (double)point.GetLine().LineStyle.Width / 2.0)
 			{
-				bounds.Height -= (float)point.method_4().LineStyle.Width / 2f;
+				bounds.Height -= (float)point.GetLine().LineStyle.Width / 2f;
 			}
-			PenFactory.smethod_2(graphics, bounds, point.method_4());
+			PenFactory.smethod_2(graphics, bounds, point.GetLine());
 			bool nearBaseline = false;
 			// Bars ending within two pixels of the baseline get no bottom shadow edge, which would
 			// otherwise draw over the axis.
@@ -540,7 +540,7 @@ namespace ChartRendering
 			{
 				nearBaseline = true;
 			}
-			if (point.vmethod_11() && (point.method_3().Formatting != FormattingMode.None || point.method_4().Formatting != FormattingMode.None))
+			if (point.HasShadow() && (point.GetFill().Formatting != FormattingMode.None || point.GetLine().Formatting != FormattingMode.None))
 			{
 				using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black, 2f))
 				{
@@ -600,7 +600,7 @@ namespace ChartRendering
 		{
 			SeriesCollection seriesCollection = axis.Chart.GetSeries();
 			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
-			DataLabel dataLabel = point.method_6();
+			DataLabel dataLabel = point.GetDataLabel();
 			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, maxLabelWidth);
 			float x = barRect.X + barRect.Width / 2f - labelSize.Width / 2f;
 			float y = 0f;
@@ -713,7 +713,7 @@ namespace ChartRendering
 					DataPoint2 dataPoint = series.GetPoints().GetPoint(i);
 					if (dataPoint != null)
 					{
-						dataPoint.method_12(new System.Drawing.RectangleF(location.X, location.Y, 0f, 0f));
+						dataPoint.SetBounds(new System.Drawing.RectangleF(location.X, location.Y, 0f, 0f));
 					}
 					// Points are scaled down by ten before being tested against the previous clip,
 					// so the test runs in that scaled space; matching points are dropped from the
@@ -747,7 +747,7 @@ namespace ChartRendering
 							segment.Clear();
 							skippedIndices.Clear();
 						}
-						else if (!isStacked && (dataPoint.vmethod_1() || dataPoint.method_10() || dataPoint.vmethod_0()))
+						else if (!isStacked && (dataPoint.IsHidden() || dataPoint.IsNotNumeric() || dataPoint.IsNotAvailable()))
 						{
 							skippedIndices.Add(j);
 						}
@@ -797,7 +797,7 @@ namespace ChartRendering
 				for (int j = 0; j < points.Count; j++)
 				{
 					DataPoint2 candidate = series.GetPoints().GetPoint(j);
-					if (candidate != null && !isStacked && (candidate.vmethod_1() || candidate.method_10() || candidate.vmethod_0()))
+					if (candidate != null && !isStacked && (candidate.IsHidden() || candidate.IsNotNumeric() || candidate.IsNotAvailable()))
 					{
 						continue;
 					}
@@ -822,7 +822,7 @@ namespace ChartRendering
 					{
 						dataPoint = series.GetPoints().GetPoint(0);
 					}
-					if (dataPoint != null && !isStacked && (dataPoint.vmethod_1() || dataPoint.method_10() || dataPoint.vmethod_0()))
+					if (dataPoint != null && !isStacked && (dataPoint.IsHidden() || dataPoint.IsNotNumeric() || dataPoint.IsNotAvailable()))
 					{
 						continue;
 					}
@@ -835,7 +835,7 @@ namespace ChartRendering
 						// A change of line format between consecutive points closes the current
 						// run; the next run starts from the shared point so the line stays
 						// connected.
-						if (!segmentPoint.method_4().method_2(dataPoint.method_4()) && segment.Count > 1)
+						if (!segmentPoint.GetLine().method_2(dataPoint.GetLine()) && segment.Count > 1)
 						{
 							System.Drawing.PointF[] line = StackedChartRenderer.ToPointArray(segment);
 							StackedChartRenderer.DrawCurveSegments(graphics, line, segmentPoint);

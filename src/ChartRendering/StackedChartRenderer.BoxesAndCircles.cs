@@ -19,8 +19,8 @@ namespace ChartRendering
 		{
 			// The pen is disposed at the end of the method, after every face that uses it has been
 			// drawn.
-			ChartFillFormat fill = dataPoint.method_3();
-			using (Pen pen = PenFactory.smethod_5(dataPoint.method_4()))
+			ChartFillFormat fill = dataPoint.GetFill();
+			using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
 			{
 				graphics.imethod_15(pen, points[0], points[1]);
 				graphics.imethod_15(pen, points[1], points[2]);
@@ -479,7 +479,7 @@ namespace ChartRendering
 		private static void BuildCircleOutline(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float offset, float width, float radius, float zOffset, float height, float bottomRatio, float topRatio)
 		{
 			float center = chart.GetPlotBox().method_3();
-			dataPoint.method_1().GetSeries();
+			dataPoint.GetCollection().GetSeries();
 			Hashtable firstRing = new Hashtable();
 			Hashtable secondRing = new Hashtable();
 			float midpoint = offset + width / 2f;

@@ -104,7 +104,7 @@ namespace ChartRendering
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.method_4());
+								pen = PenFactory.smethod_5(point.GetLine());
 								// Categories must parse as integer date serials; any other text
 								// throws a FormatException here.
 								int date = int.Parse(categories[j].ToString());
@@ -174,7 +174,7 @@ namespace ChartRendering
 									double plusValue = 0.0;
 									float minusHeight = 0f;
 									float plusHeight = 0f;
-									if (errorBars != null && !point.imethod_0())
+									if (errorBars != null && !point.IsBlank())
 									{
 										switch (errorBars.Type)
 										{
@@ -219,7 +219,7 @@ namespace ChartRendering
 											location.Y = location.Y + y;
 										}
 									}
-									if (current.Equals(series) && !point.imethod_0())
+									if (current.Equals(series) && !point.IsBlank())
 									{
 										errorBars.method_0(location, minusHeight, plusHeight);
 									}
@@ -264,7 +264,7 @@ namespace ChartRendering
 										PenFactory.smethod_0(graphics, x, y, x, dropLineBottom, dropLineFormat);
 									}
 									seriesPoints.Add(pointF);
-									if (!point.imethod_0())
+									if (!point.IsBlank())
 									{
 										// The label entry holds the series index, the category
 										// index, the point and the axis, and is added only for
@@ -656,7 +656,7 @@ namespace ChartRendering
 					{
 						barTop = zeroY + barTop - barHeight;
 					}
-					if (point.method_4().IsVisible)
+					if (point.GetLine().IsVisible)
 					{
 						// With a visible border, the drawn height equals barHeight. Without one,
 						// the +1 below makes the bar one pixel taller, closing hairline gaps
@@ -708,7 +708,7 @@ namespace ChartRendering
 								categoryAxis,
 								isAbove
 							};
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labelInfos.Add(labelInfo);
 							}
@@ -892,7 +892,7 @@ namespace ChartRendering
 						isEmpty = true;
 					}
 					ChartRendering.Model.ErrorBars errorBars = series.GetYErrorBars();
-					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None && !point.imethod_0())
+					if (errorBars != null && errorBars.DisplayType != ErrorBarDisplayType2.None && !point.IsBlank())
 					{
 						PointF location = new PointF(x + barWidth / 2f, zeroY);
 						double minusValue = 0.0;
@@ -964,7 +964,7 @@ namespace ChartRendering
 					{
 						barTop = zeroY + barTop - barHeight;
 					}
-					if (point.method_4().IsVisible)
+					if (point.GetLine().IsVisible)
 					{
 						barHeight -= 1f;
 					}
@@ -992,7 +992,7 @@ namespace ChartRendering
 						}
 						if (barRect.Width + 1f >= (barWidth - 1f) / 3f)
 						{
-							if (!isEmpty && !point.imethod_0())
+							if (!isEmpty && !point.IsBlank())
 							{
 								DrawBarShape(graphics, point, barRect, chart.GetPalette(series.GetColorScheme()).GetColor(index), zeroY, valueAxis);
 							}
@@ -1005,7 +1005,7 @@ namespace ChartRendering
 								categoryAxis,
 								isAbove
 							};
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								labelInfos.Add(labelInfo);
 							}

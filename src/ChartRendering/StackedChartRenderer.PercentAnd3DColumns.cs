@@ -61,7 +61,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
-					if (point != null && !point.imethod_0() && !point.method_10())
+					if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 					{
 						double value = (double)point.YValue;
 						double stackedValue;
@@ -217,7 +217,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
-					if (point != null && !point.imethod_0() && !point.method_10())
+					if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 					{
 						double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 						// A zero total would divide by zero in the percentage scaling below.
@@ -341,7 +341,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
-					if (point != null && !point.imethod_0() && !point.method_10())
+					if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 					{
 						double total = ChartSeriesHelper.SumAbsoluteValues(seriesList, pointIndex);
 						if (total != 0.0)
@@ -480,7 +480,7 @@ namespace ChartRendering
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0() && !point.method_10())
+						if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							// The bar height runs from the axis crossing to the point's axis
@@ -542,7 +542,7 @@ namespace ChartRendering
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
@@ -627,7 +627,7 @@ namespace ChartRendering
 							pointIndex = dateCount - 1 - dateIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
@@ -685,7 +685,7 @@ namespace ChartRendering
 							pointIndex = dateCount - 1 - dateIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
@@ -792,7 +792,7 @@ namespace ChartRendering
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;
@@ -873,7 +873,7 @@ namespace ChartRendering
 							pointIndex = categoryCount - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						if (point != null && !point.imethod_0())
+						if (point != null && !point.IsBlank())
 						{
 							double axisValue = valueAxis.method_17((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;

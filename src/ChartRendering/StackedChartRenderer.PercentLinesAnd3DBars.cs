@@ -109,7 +109,7 @@ namespace ChartRendering
 							// The pen follows the last non-null point. The one made for the
 							// previous point is disposed first so that only one pen is alive at a
 							// time.
-							pen = PenFactory.smethod_5(point.method_4());
+							pen = PenFactory.smethod_5(point.GetLine());
 							// The 1 px nudge shifts every point right of the slot edge.
 							// Between-categories layout adds a further half slot to centre the
 							// point.
@@ -182,7 +182,7 @@ namespace ChartRendering
 								double plusAmount = 0.0;
 								float minusLength = 0f;
 								float plusLength = 0f;
-								if (series.GetYErrorBars() != null && !point.imethod_0())
+								if (series.GetYErrorBars() != null && !point.IsBlank())
 								{
 									switch (series.GetYErrorBars().Type)
 									{
@@ -231,7 +231,7 @@ namespace ChartRendering
 								}
 								// Error bars are drawn only for this series, even when other
 								// series are walked.
-								if (current.Equals(series) && !point.imethod_0())
+								if (current.Equals(series) && !point.IsBlank())
 								{
 									series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
 								}
@@ -247,7 +247,7 @@ namespace ChartRendering
 									PenFactory.smethod_0(graphics, (float)x, offset, (float)x, dropLineY, dropLines);
 								}
 								ownPoints.Add(linePoint);
-								if (!point.imethod_0())
+								if (!point.IsBlank())
 								{
 									object[] labelInfo = new object[4]
 									{
@@ -472,7 +472,7 @@ namespace ChartRendering
 							{
 								pen.Dispose();
 							}
-							pen = PenFactory.smethod_5(point.method_4());
+							pen = PenFactory.smethod_5(point.GetLine());
 							// Category values are parsed as integer date serials, then snapped to
 							// the base unit before their slot is found.
 							int date = int.Parse(categoryDates[j].ToString());
@@ -542,7 +542,7 @@ namespace ChartRendering
 									double plusAmount = 0.0;
 									float minusLength = 0f;
 									float plusLength = 0f;
-									if (series.GetYErrorBars() != null && !point.imethod_0())
+									if (series.GetYErrorBars() != null && !point.IsBlank())
 									{
 										switch (series.GetYErrorBars().Type)
 										{
@@ -583,7 +583,7 @@ namespace ChartRendering
 											errorOrigin.Y += offset;
 										}
 									}
-									if (current.Equals(series) && !point.imethod_0())
+									if (current.Equals(series) && !point.IsBlank())
 									{
 										series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
 									}
@@ -607,7 +607,7 @@ namespace ChartRendering
 										PenFactory.smethod_0(graphics, x, offset, x, dropLineY, dropLines);
 									}
 									ownPoints.Add(linePoint);
-									if (!point.imethod_0())
+									if (!point.IsBlank())
 									{
 										object[] labelInfo = new object[4]
 										{
@@ -803,7 +803,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					// Missing points and points failing either check draw no bar and get no label.
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -887,7 +887,7 @@ namespace ChartRendering
 						pointIndex = dateCount - 1 - category;
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
@@ -968,7 +968,7 @@ namespace ChartRendering
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
 					int seriesPosition = j;
-					if (point == null || point.imethod_0() || point.method_10())
+					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}

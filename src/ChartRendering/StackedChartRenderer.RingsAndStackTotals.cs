@@ -241,7 +241,7 @@ namespace ChartRendering
 		{
 			if (startPoints != null && endPoints != null && dataPoint != null)
 			{
-				ChartFillFormat fill = dataPoint.method_3();
+				ChartFillFormat fill = dataPoint.GetFill();
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(new PointF[]
 				{
@@ -252,7 +252,7 @@ namespace ChartRendering
 				});
 				graphicsPath.CloseAllFigures();
 				Brush brush = null;
-				using (Pen pen = PenFactory.smethod_5(dataPoint.method_4()))
+				using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
 				{
 					// Exact rotations 0, 180 and 360 compare only the end points' Y, and 180 swaps
 					// which case gets the darker brush.
@@ -434,7 +434,7 @@ namespace ChartRendering
 			seriesCollection.GetCategoryCount();
 			// Scans every series at each index up to this point's list count, so the maximum is
 			// taken over single values, not stacked sums.
-			for (int i = 0; i < dataPoint.method_1().Count; i++)
+			for (int i = 0; i < dataPoint.GetCollection().Count; i++)
 			{
 				for (int j = 0; j < seriesCollection.Count; j++)
 				{

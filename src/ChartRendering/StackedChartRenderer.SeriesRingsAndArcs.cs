@@ -12,9 +12,9 @@ namespace ChartRendering
 	{
 		private static void DrawSeriesRing(IGraphicsContext graphics, DataPoint2 point, Hashtable firstPoints, Hashtable secondPoints, float depth, int startAngle, int endAngle)
 		{
-			point.method_1().GetSeries();
+			point.GetCollection().GetSeries();
 			Chart2 chart = point.Chart;
-			ChartFillFormat fillFormat = point.method_3();
+			ChartFillFormat fillFormat = point.GetFill();
 			int rotation = chart.Rotation;
 			PointF firstMax;
 			PointF firstMin;
@@ -188,7 +188,7 @@ namespace ChartRendering
 					angle += 7.5f;
 				}
 			}
-			using (Pen pen = PenFactory.smethod_5(point.method_4()))
+			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 			{
 				GraphicsPath firstPath = new GraphicsPath();
 				GraphicsPath secondPath = new GraphicsPath();

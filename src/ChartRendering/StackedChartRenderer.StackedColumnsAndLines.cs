@@ -227,7 +227,7 @@ namespace ChartRendering
 				{
 					barTop = baseLine + barTop - barHeight;
 				}
-				if (point.method_4().IsVisible)
+				if (point.GetLine().IsVisible)
 				{
 					// A visible border takes one pixel off the height. The +1 below then restores
 					// the full height for borderless bars.
@@ -283,7 +283,7 @@ namespace ChartRendering
 						value[4] = isAbove;
 						// Points for which imethod_0 is true are still drawn but get no label
 						// entry.
-						if (!point.imethod_0())
+						if (!point.IsBlank())
 						{
 							bars.Add(value);
 						}
@@ -528,7 +528,7 @@ namespace ChartRendering
 					{
 						barTop = baseLine + barTop - barHeight;
 					}
-					if (point.method_4().IsVisible)
+					if (point.GetLine().IsVisible)
 					{
 						barHeight -= 1f;
 					}
@@ -570,7 +570,7 @@ namespace ChartRendering
 							};
 							bool isAbove = fullRect.Y + fullRect.Height / 2f < baseLine || (yValue == 0.0 && !yaxis.IsPlotOrderReversed);
 							value[4] = isAbove;
-							if (!point.imethod_0())
+							if (!point.IsBlank())
 							{
 								bars.Add(value);
 							}
@@ -675,7 +675,7 @@ namespace ChartRendering
 						{
 							pen.Dispose();
 						}
-						pen = PenFactory.smethod_5(point.method_4());
+						pen = PenFactory.smethod_5(point.GetLine());
 						// The one-pixel shift and the half-slot centring mirror the column layout,
 						// so line points sit over column centres in combined charts.
 						double position = (float)slotWidth * (float)j + 1f;
@@ -727,7 +727,7 @@ namespace ChartRendering
 							float plusLength = 0f;
 							// Error values are worked out for every stacked series, but only this
 							// series' non-skipped points draw them.
-							if (errorBars != null && !point.imethod_0())
+							if (errorBars != null && !point.IsBlank())
 							{
 								switch (errorBars.Type)
 								{
@@ -766,7 +766,7 @@ namespace ChartRendering
 									location.Y -= y;
 								}
 							}
-							if (stacked.Equals(series) && !point.imethod_0())
+							if (stacked.Equals(series) && !point.IsBlank())
 							{
 								errorBars.method_0(location, minusLength, plusLength);
 							}
@@ -801,7 +801,7 @@ namespace ChartRendering
 							PenFactory.smethod_0(graphics, (float)position, y, (float)position, dropLineBottom, dropLines);
 						}
 						markerPoints.Add(linePoint);
-						if (!point.imethod_0())
+						if (!point.IsBlank())
 						{
 							object[] value = new object[4]
 							{

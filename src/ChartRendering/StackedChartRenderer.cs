@@ -29,7 +29,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(i);
 						if (point != null)
 						{
-							using (Pen pen = PenFactory.smethod_5(point.method_4()))
+							using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 							{
 								// The guard keeps segment+1 inside linePoints, so the curve call
 								// always has two points to join.
@@ -82,7 +82,7 @@ namespace ChartRendering
 			// Two points are drawn as one straight line. Fewer than two would fail on points[1].
 			if (points.Length < 3)
 			{
-				PenFactory.smethod_1(graphics, points[0], points[1], dataPoint.method_4());
+				PenFactory.smethod_1(graphics, points[0], points[1], dataPoint.GetLine());
 				return;
 			}
 			// Near-duplicate points are removed first. With zero-length legs the angle below would
@@ -105,7 +105,7 @@ namespace ChartRendering
 					// The run so far is flushed, then previous-to-current is drawn again as a
 					// plain line and the next run starts at current.
 					StackedChartRenderer.FlushPolyline(graphics, run, dataPoint);
-					PenFactory.smethod_1(graphics, current, next, dataPoint.method_4());
+					PenFactory.smethod_1(graphics, current, next, dataPoint.GetLine());
 					previous = current;
 					current = next;
 					run.Clear();
@@ -148,13 +148,13 @@ namespace ChartRendering
 		{
 			if (points.Count == 2)
 			{
-				PenFactory.smethod_1(graphics, (PointF)points[0], (PointF)points[1], dataPoint.method_4());
+				PenFactory.smethod_1(graphics, (PointF)points[0], (PointF)points[1], dataPoint.GetLine());
 				return;
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] pointArray = StackedChartRenderer.ToPointArray(points);
 			graphicsPath.AddLines(pointArray);
-			using (Pen pen = PenFactory.smethod_5(dataPoint.method_4()))
+			using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
 			{
 				graphics.imethod_18(pen, graphicsPath);
 				pen.Dispose();
@@ -224,9 +224,9 @@ namespace ChartRendering
 				{
 					DataPoint2 dataPoint = series.GetPoints().GetPoint(i);
 					PointF point = (PointF)obj;
-					if (!(point.X < (float)plotArea.X) && !(point.Y < (float)plotArea.Y) && !(point.X > (float)plotArea.Right) && !(point.Y > (float)plotArea.Bottom) && dataPoint.method_5().IsVisible)
+					if (!(point.X < (float)plotArea.X) && !(point.Y < (float)plotArea.Y) && !(point.X > (float)plotArea.Right) && !(point.Y > (float)plotArea.Bottom) && dataPoint.GetMarker().IsVisible)
 					{
-						MarkerPainter.smethod_8(graphics, point.X, point.Y, dataPoint.method_5(), dataPoint.method_5().MarkerSize, false);
+						MarkerPainter.smethod_8(graphics, point.X, point.Y, dataPoint.GetMarker(), dataPoint.GetMarker().MarkerSize, false);
 					}
 				}
 			}
@@ -318,13 +318,13 @@ namespace ChartRendering
 						for (int j = 0; j < pointCount; j++)
 						{
 							DataPoint2 point = dataPoints.GetPoint(j);
-							if (point != null && !point.imethod_0() && !point.method_10())
+							if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 							{
 								if (pen != null)
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.method_4());
+								pen = PenFactory.smethod_5(point.GetLine());
 								// The +1 px is added before reversing the axis, so a reversed axis
 								// shifts points 1 px left.
 								double x = (float)categoryWidth * (float)j + 1f;
@@ -611,7 +611,7 @@ namespace ChartRendering
 			SeriesCollection allSeries = axis.Chart.GetSeries();
 			ChartSeries series = allSeries.GetSeries(seriesIndex);
 			DataPoint2 dataPoint = series.GetPoints().GetPoint(pointIndex);
-			DataLabel dataLabel = dataPoint.method_6();
+			DataLabel dataLabel = dataPoint.GetDataLabel();
 			SizeF size = DataLabelLayout.smethod_0(graphics, axis, allSeries, seriesIndex, pointIndex, maxWidth);
 			float left = 0f;
 			float top = 0f;
@@ -622,9 +622,9 @@ namespace ChartRendering
 			{
 				offset += dataPoint.float_0 / 2f;
 			}
-			else if (dataPoint.method_5().MarkerStyle != MarkerStyle.None)
+			else if (dataPoint.GetMarker().MarkerStyle != MarkerStyle.None)
 			{
-				offset += (float)((int)(dataPoint.method_5().MarkerSize / 2f));
+				offset += (float)((int)(dataPoint.GetMarker().MarkerSize / 2f));
 			}
 			LabelPosition labelPosition = dataLabel.vmethod_0();
 			// const_9 stands for the series type's default position.
@@ -747,13 +747,13 @@ namespace ChartRendering
 						for (int j = 0; j < categoryCount; j++)
 						{
 							DataPoint2 point = current.GetPoints().GetPoint(j);
-							if (point != null && !point.imethod_0() && !point.method_10())
+							if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 							{
 								if (pen != null)
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.method_4());
+								pen = PenFactory.smethod_5(point.GetLine());
 								// The category values must parse as integers. Any other text
 								// throws FormatException.
 								int date = int.Parse(categories[j].ToString());

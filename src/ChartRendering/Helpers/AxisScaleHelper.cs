@@ -79,7 +79,7 @@ namespace ChartRendering.Helpers
 		/// </summary>
 		internal static int smethod_33(DataPoint point)
 		{
-			IDataPointList children = point.imethod_9();
+			IDataPointList children = point.GetChildren();
 			if (children == null || children.Count == 0)
 			{
 				return 1;

@@ -143,7 +143,7 @@ namespace ChartRendering.Helpers
 		{
 			ChartSeries series = seriesCollection[seriesIndex];
 			DataPoint2 point = series.GetPoints().GetPoint(pointIndex);
-			DataLabel label = point == null ? null : point.method_6();
+			DataLabel label = point == null ? null : point.GetDataLabel();
 			return label ?? series.GetDataLabel();
 		}
 
@@ -161,7 +161,7 @@ namespace ChartRendering.Helpers
 				return "";
 			}
 			CalculationOptions options = series.Chart.GetOptions();
-			string format = label.LinkedSource ? point.vmethod_6() : label.imethod_3();
+			string format = label.LinkedSource ? point.GetNumberFormat() : label.imethod_3();
 			string text = "";
 			if (label.IsSeriesNameShown)
 			{

@@ -92,7 +92,7 @@ namespace ChartRendering.Helpers
 			ArrayList dates = new ArrayList(categories.Count);
 			foreach (object category in categories)
 			{
-				object value = category is IDataPoint ? ((IDataPoint)category).imethod_0() : category;
+				object value = category is IDataPoint ? ((IDataPoint)category).GetValue() : category;
 				dates.Add((int)Math.Floor(smethod_74(value, date1904)));
 			}
 			return dates;

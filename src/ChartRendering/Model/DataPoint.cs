@@ -24,22 +24,22 @@ namespace ChartRendering.Model
 			this.isFormatLinked = isFormatLinked;
 		}
 
-		public object imethod_0()
+		public object GetValue()
 		{
 			return this.value;
 		}
 
-		public bool imethod_1()
+		public bool IsFormatLinked()
 		{
 			return this.isFormatLinked;
 		}
 
-		public string imethod_3()
+		public string GetNumberFormat()
 		{
 			return this.numberFormat;
 		}
 
-		internal IDataPointList imethod_9()
+		internal IDataPointList GetChildren()
 		{
 			return this.children;
 		}

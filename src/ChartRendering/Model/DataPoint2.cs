@@ -87,7 +87,7 @@ namespace ChartRendering.Model
 			}
 		}
 
-		internal DataPointCollection method_1()
+		internal DataPointCollection GetCollection()
 		{
 			return this.owner;
 		}
@@ -95,7 +95,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the cell behind the point is blank.
 		/// </summary>
-		internal bool imethod_0()
+		internal bool IsBlank()
 		{
 			return this.isBlank;
 		}
@@ -104,32 +104,32 @@ namespace ChartRendering.Model
 		/// Marks the point as one the scale cannot place, such as a value of 0 or less on a
 		/// logarithmic axis.
 		/// </summary>
-		internal void imethod_1(bool value)
+		internal void SetUnplottable(bool value)
 		{
 			this.isUnplottable = value;
 		}
 
-		internal bool imethod_2()
+		internal bool IsUnplottable()
 		{
 			return this.isUnplottable;
 		}
 
-		internal ChartFillFormat method_3()
+		internal ChartFillFormat GetFill()
 		{
 			return this.fill;
 		}
 
-		internal ChartLineFormat method_4()
+		internal ChartLineFormat GetLine()
 		{
 			return this.line;
 		}
 
-		internal ChartMarker method_5()
+		internal ChartMarker GetMarker()
 		{
 			return this.marker;
 		}
 
-		internal DataLabel method_6()
+		internal DataLabel GetDataLabel()
 		{
 			return this.dataLabel;
 		}
@@ -137,12 +137,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// Keeps the X value as read before a logarithmic axis replaced it.
 		/// </summary>
-		internal void method_7(double value)
+		internal void SetOriginalX(double value)
 		{
 			this.originalX = value;
 		}
 
-		internal void method_9(double value)
+		internal void SetOriginalY(double value)
 		{
 			this.originalY = value;
 		}
@@ -150,7 +150,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the cell holds a text or an error rather than a number.
 		/// </summary>
-		internal bool method_10()
+		internal bool IsNotNumeric()
 		{
 			return this.isNotNumeric;
 		}
@@ -158,7 +158,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// Records the rectangle the point was drawn in.
 		/// </summary>
-		internal void method_12(RectangleF rectangle)
+		internal void SetBounds(RectangleF rectangle)
 		{
 			this.bounds = rectangle;
 		}
@@ -166,7 +166,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the cell holds #N/A, which a line passes over.
 		/// </summary>
-		internal bool vmethod_0()
+		internal bool IsNotAvailable()
 		{
 			return this.isNotAvailable;
 		}
@@ -174,12 +174,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the point's row or column is hidden.
 		/// </summary>
-		internal bool vmethod_1()
+		internal bool IsHidden()
 		{
 			return this.isHidden;
 		}
 
-		internal string vmethod_6()
+		internal string GetNumberFormat()
 		{
 			return this.numberFormat;
 		}
@@ -187,17 +187,17 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the number format is the source cell's.
 		/// </summary>
-		internal bool vmethod_7()
+		internal bool IsFormatLinked()
 		{
 			return this.isFormatLinked;
 		}
 
-		internal double vmethod_8()
+		internal double GetBubbleSize()
 		{
 			return this.bubbleSize;
 		}
 
-		internal bool vmethod_11()
+		internal bool HasShadow()
 		{
 			return this.hasShadow;
 		}

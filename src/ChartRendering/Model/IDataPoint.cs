@@ -6,10 +6,10 @@ namespace ChartRendering.Model
 	/// </summary>
 	internal interface IDataPoint
 	{
-		object imethod_0();
+		object GetValue();
 
-		bool imethod_1();
+		bool IsFormatLinked();
 
-		string imethod_3();
+		string GetNumberFormat();
 	}
 }

@@ -78,7 +78,7 @@ namespace ChartRendering.Model
 			{
 				float sweep = total == 0.0 ? 0f : (float)(this.values[i] / total * 360.0);
 				DataPoint2 point = this.points.GetPoint(i);
-				DataLabel label = point == null ? null : point.method_6();
+				DataLabel label = point == null ? null : point.GetDataLabel();
 				if (label != null)
 				{
 					label.sliceCenter = new PointF(top.X + top.Width / 2f, top.Y + top.Height / 2f);
@@ -173,9 +173,9 @@ namespace ChartRendering.Model
 							{
 								graphics.imethod_33(brush, ring);
 							}
-							if (outline && point != null && point.method_4().IsVisible)
+							if (outline && point != null && point.GetLine().IsVisible)
 							{
-								using (Pen pen = PenFactory.smethod_5(point.method_4()))
+								using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 								{
 									graphics.imethod_18(pen, ring);
 								}
@@ -188,9 +188,9 @@ namespace ChartRendering.Model
 					{
 						graphics.imethod_34(brush, box.X, box.Y, box.Width, box.Height, start, sweep);
 					}
-					if (outline && point != null && point.method_4().IsVisible)
+					if (outline && point != null && point.GetLine().IsVisible)
 					{
-						using (Pen pen = PenFactory.smethod_5(point.method_4()))
+						using (Pen pen = PenFactory.smethod_5(point.GetLine()))
 						{
 							graphics.imethod_19(pen, box.X, box.Y, box.Width, box.Height, start, sweep);
 						}
