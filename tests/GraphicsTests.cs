@@ -149,14 +149,14 @@ namespace Cells.Tests
 		{
 			// Bubble axes add and remove major units and round each tick to the unit's decimals,
 			// so 0.1 + 0.2 must land on 0.3 and a unit of 0.25 rounds to two places.
-			Assert.Equal(0.3, MathHelper.smethod_25(0.1, 0.2));
-			Assert.Equal(0.2, MathHelper.smethod_23(0.3, 0.1));
-			Assert.Equal(2, MathHelper.smethod_21(0.25));
-			Assert.Equal(0, MathHelper.smethod_21(5.0));
-			Assert.Equal(0.7, MathHelper.smethod_24(0.1 * 7, MathHelper.smethod_21(0.1)));
+			Assert.Equal(0.3, MathHelper.Add(0.1, 0.2));
+			Assert.Equal(0.2, MathHelper.Subtract(0.3, 0.1));
+			Assert.Equal(2, MathHelper.CountDecimals(0.25));
+			Assert.Equal(0, MathHelper.CountDecimals(5.0));
+			Assert.Equal(0.7, MathHelper.RoundToDigits(0.1 * 7, MathHelper.CountDecimals(0.1)));
 			// A spline's tension is cut by the number of digits of its spread.
-			Assert.Equal(6, MathHelper.smethod_26(123456.7f));
-			Assert.Equal(1, MathHelper.smethod_26(3f));
+			Assert.Equal(6, MathHelper.CountIntegerDigits(123456.7f));
+			Assert.Equal(1, MathHelper.CountIntegerDigits(3f));
 		}
 
 		[Fact]
@@ -218,10 +218,10 @@ namespace Cells.Tests
 			int jan31 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 31), false);
 			int mar1 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 3, 1), false);
 			int jan15 = (int)Aspose.Cells.CellsHelper.GetDoubleFromDateTime(new System.DateTime(2020, 1, 15), false);
-			Assert.Equal(2, AxisScaleHelper.smethod_29(ScaleUnit.Months, mar1, jan31, false));
-			Assert.Equal(30, AxisScaleHelper.smethod_29(ScaleUnit.Days, mar1, jan31, false));
-			Assert.Equal(new System.DateTime(2020, 2, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_31(ScaleUnit.Months, ScaleUnit.Months, 1, jan15, false), false));
-			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.smethod_32(ScaleUnit.Years, mar1, false), false));
+			Assert.Equal(2, AxisScaleHelper.CountBaseUnits(ScaleUnit.Months, mar1, jan31, false));
+			Assert.Equal(30, AxisScaleHelper.CountBaseUnits(ScaleUnit.Days, mar1, jan31, false));
+			Assert.Equal(new System.DateTime(2020, 2, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.NextMajorDate(ScaleUnit.Months, ScaleUnit.Months, 1, jan15, false), false));
+			Assert.Equal(new System.DateTime(2020, 1, 1), Aspose.Cells.CellsHelper.GetDateTimeFromDouble(AxisScaleHelper.StartOfBaseUnit(ScaleUnit.Years, mar1, false), false));
 		}
 
 		[Fact]

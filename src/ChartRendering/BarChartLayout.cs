@@ -37,9 +37,9 @@ namespace ChartRendering
 			// On a logarithmic axis the limits and the base value are all mapped through the same
 			// helper, so the linear pixel arithmetic below works in the mapped space. All three
 			// must be mapped together or bar lengths stop lining up with the axis.
-			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue);
-			double minValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue);
-			baseValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(baseValue) : baseValue);
+			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
+			double minValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue);
+			baseValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(baseValue) : baseValue);
 			// Overlap and gap width are stored as percentages of one bar's height. For example, a
 			// gap width of 150 becomes 1.5 bar heights.
 			float overlap = (float)series.Overlap / 100f;
@@ -331,7 +331,7 @@ namespace ChartRendering
 		internal static void RenderLayoutBars(IGraphicsContext graphics, Chart2 chart, Rectangle plotArea, ArrayList labels)
 		{
 			// An empty or degenerate plot area gets no labels.
-			if (MathHelper.smethod_10(plotArea))
+			if (MathHelper.HasNoArea(plotArea))
 			{
 				return;
 			}
@@ -453,7 +453,7 @@ namespace ChartRendering
 					}
 				}
 			}
-			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(labelX), MathHelper.smethod_8(labelY), MathHelper.smethod_6(labelSize.Width), MathHelper.smethod_6(labelSize.Height));
+			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelX), MathHelper.RoundAwayFromZero(labelY), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 			dataLabel.method_0().method_11();
 			bool outsideChart = false;
 			// The bottom-right corner of the final rectangle decides whether the label falls
@@ -497,9 +497,9 @@ namespace ChartRendering
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar);
 				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
-			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue);
-			double minValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue);
-			baseValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(baseValue) : baseValue);
+			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
+			double minValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue);
+			baseValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(baseValue) : baseValue);
 			float overlap = (float)series.Overlap / 100f;
 			float gapWidth = (float)series.GapWidth / 100f;
 			ArrayList labels = new ArrayList();
@@ -513,7 +513,7 @@ namespace ChartRendering
 			// 1 when it would be 0.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -521,7 +521,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			for (int i = 0; i < count; i++)
@@ -535,8 +535,8 @@ namespace ChartRendering
 				int category = int.Parse(categories[i].ToString());
 				// The category is normalised to its base unit before the slot distance is taken,
 				// so values within one unit share a slot.
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -1016,7 +1016,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -1024,7 +1024,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			ArrayList previousBar = new ArrayList();
@@ -1035,8 +1035,8 @@ namespace ChartRendering
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -1533,7 +1533,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -1541,7 +1541,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			double categoryHeight = (double)plotArea.Height / (double)slotCount;
 			ArrayList previousBar = new ArrayList();
@@ -1552,8 +1552,8 @@ namespace ChartRendering
 				float overlapHeight = barHeight * overlap;
 				float gapHeight = barHeight * gapWidth;
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, minCategory, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, minCategory, chart.IsDate1904());
 				float slotOffset = (float)(categoryHeight * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -1840,7 +1840,7 @@ namespace ChartRendering
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = plotFrame.Height / (float)slotCount;
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, seriesCount);
 			float barDepth = chart.GetPlotBox().method_5();
@@ -1850,8 +1850,8 @@ namespace ChartRendering
 			for (int i = 0; i < count; i++)
 			{
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY + barThickness;
@@ -2010,7 +2010,7 @@ namespace ChartRendering
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = chart.GetPlotBox().Height / slotCount;
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
@@ -2021,8 +2021,8 @@ namespace ChartRendering
 			{
 				ArrayList pending = new ArrayList();
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY;
@@ -2215,7 +2215,7 @@ namespace ChartRendering
 			int maxCategory = (int)categoryAxis.MaxValue;
 			int minCategory = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
+			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = chart.GetPlotBox().Height / slotCount;
 			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
@@ -2226,8 +2226,8 @@ namespace ChartRendering
 			{
 				ArrayList pending = new ArrayList();
 				int category = int.Parse(categories[i].ToString());
-				category = AxisScaleHelper.smethod_32(baseUnit, category, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
+				category = AxisScaleHelper.StartOfBaseUnit(baseUnit, category, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, category, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float slotOffset = categoryHeight * (float)slot;
 				float rowY = slotOffset + gap / 2f;
 				rowY = chart.GetPlotBox().Y - rowY;
@@ -2430,7 +2430,7 @@ namespace ChartRendering
 				DataLabel dataLabel = seriesCollection.GetSeries(seriesIndex).GetDataLabel();
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
-				dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(labelBounds.X), MathHelper.smethod_8(labelBounds.Y), MathHelper.smethod_6(labelBounds.Width), MathHelper.smethod_6(labelBounds.Height));
+				dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
 				dataLabel.method_0().method_11();
 				DataLabelLayout.smethod_2(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
 			}

@@ -36,12 +36,12 @@ namespace ChartRendering
             int seriesCount = allSeries.Count;
             // On a logarithmic axis the bounds, the origin and the major unit pass through the
             // same MathHelper transform, so all later arithmetic works in one space.
-            double yMin = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MinValue) : yAxis.MinValue;
-            double yMax = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MaxValue) : yAxis.MaxValue;
-            originValue = yAxis.IsLogarithmic ? MathHelper.smethod_19(originValue) : originValue;
-            double xMin = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MinValue) : xAxis.MinValue;
-            double xMax = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MaxValue) : xAxis.MaxValue;
-            double xMajorUnit = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MajorUnit) : xAxis.MajorUnit;
+            double yMin = yAxis.IsLogarithmic ? MathHelper.Log10(yAxis.MinValue) : yAxis.MinValue;
+            double yMax = yAxis.IsLogarithmic ? MathHelper.Log10(yAxis.MaxValue) : yAxis.MaxValue;
+            originValue = yAxis.IsLogarithmic ? MathHelper.Log10(originValue) : originValue;
+            double xMin = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MinValue) : xAxis.MinValue;
+            double xMax = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MaxValue) : xAxis.MaxValue;
+            double xMajorUnit = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MajorUnit) : xAxis.MajorUnit;
             ArrayList result = new ArrayList();
             // Pixels per x unit. For example, a width of 400 over an x range of 0 to 20 gives 20
             // pixels per unit. An empty range (xMax == xMin) divides by zero.
@@ -324,12 +324,12 @@ namespace ChartRendering
             Chart2 chart = seriesList.GetSeries(0).Chart;
             ChartAxis xAxis = chart.GetCategoryAxis();
             ChartAxis yAxis = chart.GetValueAxis();
-            double yMin = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MinValue) : yAxis.MinValue;
-            double yMax = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MaxValue) : yAxis.MaxValue;
-            double yMajorUnit = yAxis.IsLogarithmic ? MathHelper.smethod_19(yAxis.MajorUnit) : yAxis.MajorUnit;
-            double xMin = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MinValue) : xAxis.MinValue;
-            double xMax = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MaxValue) : xAxis.MaxValue;
-            double xMajorUnit = xAxis.IsLogarithmic ? MathHelper.smethod_19(xAxis.MajorUnit) : xAxis.MajorUnit;
+            double yMin = yAxis.IsLogarithmic ? MathHelper.Log10(yAxis.MinValue) : yAxis.MinValue;
+            double yMax = yAxis.IsLogarithmic ? MathHelper.Log10(yAxis.MaxValue) : yAxis.MaxValue;
+            double yMajorUnit = yAxis.IsLogarithmic ? MathHelper.Log10(yAxis.MajorUnit) : yAxis.MajorUnit;
+            double xMin = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MinValue) : xAxis.MinValue;
+            double xMax = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MaxValue) : xAxis.MaxValue;
+            double xMajorUnit = xAxis.IsLogarithmic ? MathHelper.Log10(xAxis.MajorUnit) : xAxis.MajorUnit;
             // Midpoint-style seeds kept only when no point qualifies. GetDataRange overwrites them
             // otherwise.
             double dataXMax = (xMax - xMin) / 2.0;
@@ -350,7 +350,7 @@ namespace ChartRendering
                 bool yChanged = false;
                 if (autoYMin && ((dataYMin - yMargin) <= yMin))
                 {
-                    yMin = MathHelper.smethod_23(yMin, yMajorUnit);
+                    yMin = MathHelper.Subtract(yMin, yMajorUnit);
                     yTicks.Add(yMin);
                     // The margin is recomputed after each bound change because the axis range it
                     // scales by has changed.
@@ -359,7 +359,7 @@ namespace ChartRendering
                 }
                 if (autoYMax && ((dataYMax + yMargin) >= yMax))
                 {
-                    yMax = MathHelper.smethod_25(yMax, yMajorUnit);
+                    yMax = MathHelper.Add(yMax, yMajorUnit);
                     yTicks.Insert(0, yMax);
                     yMargin = (baseSize * (yMax - yMin)) / ((double) plotArea.Height);
                     yChanged = true;
@@ -376,7 +376,7 @@ namespace ChartRendering
                         double tickMax = (double) yTicks[0];
                         double tickMin = (double) yTicks[yTicks.Count - 1];
                         double step = yMajorUnit;
-                        int digits = MathHelper.smethod_21(step);
+                        int digits = MathHelper.CountDecimals(step);
                         yTicks.Clear();
                         // Mode 1 builds ticks downward from the maximum, mode 2 upward from the
                         // minimum and then reverses, and mode 3 builds outward from zero in both
@@ -387,9 +387,9 @@ namespace ChartRendering
                             double tick = tickMax;
                             // The second condition lets the loop emit one tick at or past the
                             // minimum, so the last tick still covers it.
-                            while ((tick > tickMin) || (MathHelper.smethod_23(tickMin, tick) < step))
+                            while ((tick > tickMin) || (MathHelper.Subtract(tickMin, tick) < step))
                             {
-                                tick = MathHelper.smethod_24(tick, digits);
+                                tick = MathHelper.RoundToDigits(tick, digits);
                                 yTicks.Add(tick);
                                 tick -= step;
                             }
@@ -397,9 +397,9 @@ namespace ChartRendering
                         else if (mode == 2)
                         {
                             double tick = tickMin;
-                            while ((tick <= tickMax) || (MathHelper.smethod_23(tick, tickMax) < step))
+                            while ((tick <= tickMax) || (MathHelper.Subtract(tick, tickMax) < step))
                             {
-                                tick = MathHelper.smethod_24(tick, digits);
+                                tick = MathHelper.RoundToDigits(tick, digits);
                                 yTicks.Add(tick);
                                 tick += step;
                             }
@@ -409,9 +409,9 @@ namespace ChartRendering
                         else
                         {
                             double tick = 0.0;
-                            while ((tick <= tickMax) || (MathHelper.smethod_23(tick, tickMax) < step))
+                            while ((tick <= tickMax) || (MathHelper.Subtract(tick, tickMax) < step))
                             {
-                                tick = MathHelper.smethod_24(tick, digits);
+                                tick = MathHelper.RoundToDigits(tick, digits);
                                 yTicks.Add(tick);
                                 tick += step;
                             }
@@ -419,9 +419,9 @@ namespace ChartRendering
                             // the list max-first. Zero is added twice in this mode.
                             yTicks.Reverse();
                             tick = 0.0;
-                            while ((tick > tickMin) || (MathHelper.smethod_23(tickMin, tick) < step))
+                            while ((tick > tickMin) || (MathHelper.Subtract(tickMin, tick) < step))
                             {
-                                tick = MathHelper.smethod_24(tick, digits);
+                                tick = MathHelper.RoundToDigits(tick, digits);
                                 yTicks.Add(tick);
                                 tick -= step;
                             }
@@ -452,7 +452,7 @@ namespace ChartRendering
                             yAxis.MinorUnit = yMajorUnit / 5.0;
                         }
                     }
-                    AxisScaleHelper.smethod_19(graphics, yAxis, seriesList.GetSeries(0), false);
+                    AxisScaleHelper.RefreshValueAxis(graphics, yAxis, seriesList.GetSeries(0), false);
                 }
             }
             if (!xAxis.IsLogarithmic)
@@ -461,26 +461,26 @@ namespace ChartRendering
                 bool xChanged = false;
                 if (autoXMin && ((dataXMin - xMargin) <= xMin))
                 {
-                    xMin = MathHelper.smethod_23(xMin, xMajorUnit);
+                    xMin = MathHelper.Subtract(xMin, xMajorUnit);
                     xTicks.Add(xMin);
                     xMargin = (baseSize * (xMax - xMin)) / ((double) plotArea.Width);
                     xChanged = true;
                 }
                 if (autoXMax && ((dataXMax + xMargin) >= xMax))
                 {
-                    xMax = MathHelper.smethod_25(xMax, xMajorUnit);
+                    xMax = MathHelper.Add(xMax, xMajorUnit);
                     xTicks.Insert(0, xMax);
                     xMargin = (baseSize * (xMax - xMin)) / ((double) plotArea.Width);
                     xChanged = true;
                 }
                 if (autoXMin)
                 {
-                    int minDigits = MathHelper.smethod_21(xMajorUnit);
+                    int minDigits = MathHelper.CountDecimals(xMajorUnit);
                     // Adds one more major unit below when the padded data span is more than 20/21
                     // of the distance from the axis minimum to the padded data maximum.
                     if (((dataXMin - xMargin) - (dataXMax + xMargin)) / (xMin - (dataXMax + xMargin)) > 0.95238095238095233)
                     {
-                        double newMin = MathHelper.smethod_24(xMin - xMajorUnit, minDigits);
+                        double newMin = MathHelper.RoundToDigits(xMin - xMajorUnit, minDigits);
                         xTicks.Add(newMin);
                         xMin = newMin;
                         xMargin = (baseSize * (xMax - xMin)) / ((double) plotArea.Width);
@@ -489,10 +489,10 @@ namespace ChartRendering
                 }
                 if (autoXMax)
                 {
-                    int maxDigits = MathHelper.smethod_21(xMajorUnit);
+                    int maxDigits = MathHelper.CountDecimals(xMajorUnit);
                     if (((dataXMax + xMargin) - (dataXMin - xMargin)) / (xMax - (dataXMin - xMargin)) > 0.95238095238095233)
                     {
-                        double newMax = MathHelper.smethod_24(xMax + xMajorUnit, maxDigits);
+                        double newMax = MathHelper.RoundToDigits(xMax + xMajorUnit, maxDigits);
                         xTicks.Insert(0, newMax);
                         xMax = newMax;
                         xMargin = (baseSize * (xMax - xMin)) / ((double) plotArea.Width);
@@ -508,15 +508,15 @@ namespace ChartRendering
                     double tickMax = (double) xTicks[0];
                     double tickMin = (double) xTicks[xTicks.Count - 1];
                     double step = xMajorUnit;
-                    int digits = MathHelper.smethod_21(step);
+                    int digits = MathHelper.CountDecimals(step);
                     xTicks.Clear();
                     int mode = GetTickMode(autoXMax, autoXMin, tickMax, tickMin);
                     if (mode == 1)
                     {
                         double tick = tickMax;
-                        while ((tick > tickMin) || (MathHelper.smethod_23(tickMin, tick) < step))
+                        while ((tick > tickMin) || (MathHelper.Subtract(tickMin, tick) < step))
                         {
-                            tick = MathHelper.smethod_24(tick, digits);
+                            tick = MathHelper.RoundToDigits(tick, digits);
                             xTicks.Add(tick);
                             tick -= step;
                         }
@@ -524,9 +524,9 @@ namespace ChartRendering
                     else if (mode == 2)
                     {
                         double tick = tickMin;
-                        while ((tick <= tickMax) || (MathHelper.smethod_23(tick, tickMax) < step))
+                        while ((tick <= tickMax) || (MathHelper.Subtract(tick, tickMax) < step))
                         {
-                            tick = MathHelper.smethod_24(tick, digits);
+                            tick = MathHelper.RoundToDigits(tick, digits);
                             xTicks.Add(tick);
                             tick += step;
                         }
@@ -535,17 +535,17 @@ namespace ChartRendering
                     else
                     {
                         double tick = 0.0;
-                        while ((tick <= tickMax) || (MathHelper.smethod_23(tick, tickMax) < step))
+                        while ((tick <= tickMax) || (MathHelper.Subtract(tick, tickMax) < step))
                         {
-                            tick = MathHelper.smethod_24(tick, digits);
+                            tick = MathHelper.RoundToDigits(tick, digits);
                             xTicks.Add(tick);
                             tick += step;
                         }
                         xTicks.Reverse();
                         tick = 0.0;
-                        while ((tick > tickMin) || (MathHelper.smethod_23(tickMin, tick) < step))
+                        while ((tick > tickMin) || (MathHelper.Subtract(tickMin, tick) < step))
                         {
-                            tick = MathHelper.smethod_24(tick, digits);
+                            tick = MathHelper.RoundToDigits(tick, digits);
                             xTicks.Add(tick);
                             tick -= step;
                         }
@@ -572,7 +572,7 @@ namespace ChartRendering
                             xAxis.MinorUnit = xMajorUnit / 5.0;
                         }
                     }
-                    AxisScaleHelper.smethod_20(graphics, xAxis, plotArea, pointCount, false, seriesList.GetSeries(0));
+                    AxisScaleHelper.RefreshXAxis(graphics, xAxis, plotArea, pointCount, false, seriesList.GetSeries(0));
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace ChartRendering
         /// </summary>
         internal static void PlaceChart(Chart2 chart, Rectangle bounds, bool isBar)
         {
-            if (IsPie3D(chart) || MathHelper.smethod_10(bounds)) return;
+            if (IsPie3D(chart) || MathHelper.HasNoArea(bounds)) return;
             double depth = chart.DepthPercent / 100.0;
             double gapDepth = chart.GapDepth / 100.0;
             double gapWidth = chart.GapWidth / 100.0;
@@ -42,17 +42,17 @@ namespace ChartRendering
                     // ratio never becomes zero.
                     if (!chart.GetCategoryAxis().AxisBetweenCategories && !chart.IsDataTableShown)
                     {
-                        categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904());
+                        categoryCount = AxisScaleHelper.CountBaseUnits(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904());
                         if (categoryCount == 0) categoryCount = 1;
                     }
                     else
                     {
-                        categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
+                        categoryCount = AxisScaleHelper.CountBaseUnits(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
                     }
                 }
                 else
                 {
-                    categoryCount = AxisScaleHelper.smethod_29(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
+                    categoryCount = AxisScaleHelper.CountBaseUnits(chart.GetCategoryAxis().BaseUnitScale, (int)chart.GetCategoryAxis().MaxValue, (int)chart.GetCategoryAxis().MinValue, chart.IsDate1904()) + 1;
                 }
             }
             else if (IsAreaOrLine(chart.Type))
@@ -889,13 +889,13 @@ namespace ChartRendering
             ScaleUnit baseUnitScale = axis.BaseUnitScale;
             // On a logarithmic axis every value goes through MathHelper.smethod_19 before any
             // spacing is computed, so the spacing is uniform in that transformed space.
-            double max = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MaxValue) : axis.MaxValue);
-            double min = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MinValue) : axis.MinValue);
-            double majorUnit = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MajorUnit) : axis.MajorUnit);
-            double minorUnit = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MinorUnit) : axis.MinorUnit);
+            double max = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MaxValue) : axis.MaxValue);
+            double min = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinValue) : axis.MinValue);
+            double majorUnit = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MajorUnit) : axis.MajorUnit);
+            double minorUnit = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinorUnit) : axis.MinorUnit);
             // On this category type with axis kind const_0, the span is counted in base units plus
             // one, so n units fill n+1 slots.
-            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.smethod_29(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
+            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
             // stepX and stepY are pixels per unit. Example: an axis 300 px long over values 0..60
             // gives 5 px per unit.
             double stepX = (points[1].X - points[0].X) / span;
@@ -906,13 +906,13 @@ namespace ChartRendering
             {
                 // The first major line is one unit above the minimum. The minimum itself lies on
                 // the wall edge.
-                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
-                PointF start = MathHelper.smethod_5(points[0]);
-                PointF middle = MathHelper.smethod_5(points[2]);
-                PointF end = MathHelper.smethod_5(points[4]);
+                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
+                PointF start = MathHelper.CopyPoint(points[0]);
+                PointF middle = MathHelper.CopyPoint(points[2]);
+                PointF end = MathHelper.CopyPoint(points[4]);
                 while (value <= max)
                 {
-                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
+                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
                     start.X = points[0].X + (float)(stepX * offset);
                     start.Y = points[0].Y + (float)(stepY * offset);
                     middle.X = points[2].X + (float)(stepX * offset);
@@ -923,7 +923,7 @@ namespace ChartRendering
                     PenFactory.smethod_1(graphics, middle, end, axis.method_7());
                     if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                     {
-                        value = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
+                        value = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
                     }
                     else
                     {
@@ -939,13 +939,13 @@ namespace ChartRendering
                 return;
             }
 
-            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
-            PointF minorStart = MathHelper.smethod_5(points[0]);
-            PointF minorMiddle = MathHelper.smethod_5(points[2]);
-            PointF minorEnd = MathHelper.smethod_5(points[4]);
+            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
+            PointF minorStart = MathHelper.CopyPoint(points[0]);
+            PointF minorMiddle = MathHelper.CopyPoint(points[2]);
+            PointF minorEnd = MathHelper.CopyPoint(points[4]);
             while (minorValue <= max)
             {
-                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.smethod_29(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
+                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
                 minorStart.X = points[0].X + (float)(stepX * minorOffset);
                 minorStart.Y = points[0].Y + (float)(stepY * minorOffset);
                 minorMiddle.X = points[2].X + (float)(stepX * minorOffset);
@@ -956,7 +956,7 @@ namespace ChartRendering
                 PenFactory.smethod_1(graphics, minorMiddle, minorEnd, axis.method_8());
                 if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                 {
-                    minorValue = AxisScaleHelper.smethod_31(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());
+                    minorValue = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());
                 }
                 else
                 {
@@ -975,9 +975,9 @@ namespace ChartRendering
         private static int GetCrossOffset(ChartAxis axis, bool isBar)
         {
             Chart2 chart = axis.Chart;
-            double crossAt = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.CrossAt) : axis.CrossAt);
-            double max = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MaxValue) : axis.MaxValue);
-            double min = ((axis.IsLogarithmic) ? MathHelper.smethod_19(axis.MinValue) : axis.MinValue);
+            double crossAt = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.CrossAt) : axis.CrossAt);
+            double max = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MaxValue) : axis.MaxValue);
+            double min = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinValue) : axis.MinValue);
             // On a reversed axis the distance is measured from the maximum.
             if (axis.IsPlotOrderReversed)
             {

@@ -35,13 +35,13 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			double valueMin = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
-			double valueMax = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
+			double valueMin = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;
+			double valueMax = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
 			// The base value goes through the same logarithmic mapping as the axis limits so the
 			// heights below compare like with like.
-			baseValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(baseValue) : baseValue;
-			double categoryMin = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MinValue) : categoryAxis.MinValue;
-			double categoryMax = categoryAxis.IsLogarithmic ? MathHelper.smethod_19(categoryAxis.MaxValue) : categoryAxis.MaxValue;
+			baseValue = valueAxis.IsLogarithmic ? MathHelper.Log10(baseValue) : baseValue;
+			double categoryMin = categoryAxis.IsLogarithmic ? MathHelper.Log10(categoryAxis.MinValue) : categoryAxis.MinValue;
+			double categoryMax = categoryAxis.IsLogarithmic ? MathHelper.Log10(categoryAxis.MaxValue) : categoryAxis.MaxValue;
 			bool hasDropLines = series.HasDropLines;
 			series.GetDropLines();
 			series.GetHighLowLines();

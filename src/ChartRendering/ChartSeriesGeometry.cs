@@ -51,9 +51,9 @@ namespace ChartRendering
 			// On a logarithmic axis the min, max and base values all go through the same transform
 			// so the offset formula below stays linear in that space. The data value is already
 			// there: ChartSeriesHelper.ApplyLogarithmicScale replaced it with its logarithm.
-			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19( valueAxis.MaxValue ) : valueAxis.MaxValue;
-			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19( valueAxis.MinValue ) : valueAxis.MinValue;
-			baseValue = ( valueAxis.IsLogarithmic ? MathHelper.smethod_19( baseValue ) : baseValue );
+			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10( valueAxis.MaxValue ) : valueAxis.MaxValue;
+			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10( valueAxis.MinValue ) : valueAxis.MinValue;
+			baseValue = ( valueAxis.IsLogarithmic ? MathHelper.Log10( baseValue ) : baseValue );
 			bool hasDropLines = series.HasDropLines;
 			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
@@ -237,7 +237,7 @@ namespace ChartRendering
 				// The interval count is the number of base units between the axis minimum and
 				// maximum; between categories one more slot is added so every date gets a centred
 				// cell.
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -245,7 +245,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList points = new ArrayList();
@@ -257,8 +257,8 @@ namespace ChartRendering
 				int date = int.Parse( categories[i].ToString() );
 				// The date is snapped to the base unit before measuring its offset, so several
 				// dates within one unit share the same X.
-				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
+				date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+				int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, firstDate, chart.IsDate1904() );
 				float offsetX = (float)( categoryWidth * offsetUnits );
 				if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 				{
@@ -584,7 +584,7 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if ( !categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -592,7 +592,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
@@ -619,8 +619,8 @@ namespace ChartRendering
 				{
 					DataPoint2 dataPoint = seriesCollection.GetSeries( seriesIndex ).GetPoints().GetPoint( j );
 					int date = int.Parse( categories[j].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
+					date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, firstDate, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -981,7 +981,7 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if ( !categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -989,7 +989,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			double categoryWidth = (double)plotArea.Width / intervalCount;
 			ArrayList pointLists = new ArrayList();
@@ -1016,8 +1016,8 @@ namespace ChartRendering
 				{
 					DataPoint2 dataPoint = seriesCollection.GetSeries( seriesIndex ).GetPoints().GetPoint( j );
 					int date = int.Parse( categories[j].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, firstDate, chart.IsDate1904() );
+					date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, firstDate, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
 					if ( categoryAxis.AxisBetweenCategories || chart.IsDataTableShown )
 					{
@@ -1837,11 +1837,11 @@ namespace ChartRendering
 			bool betweenCategories = categoryAxis.AxisBetweenCategories || chart.IsDataTableShown;
 			if ( betweenCategories )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -1880,8 +1880,8 @@ namespace ChartRendering
 							category = count - 1 - category;
 						}
 						int date = int.Parse( categories[category].ToString() );
-						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
+						date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+						int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 						float offsetX = (float)( categoryWidth * offsetUnits );
 						float x = chart.GetPlotBox().X + offsetX;
 						if ( betweenCategories )
@@ -2009,8 +2009,8 @@ namespace ChartRendering
 							category = count - 1 - category;
 						}
 						int date = int.Parse( categories[category].ToString() );
-						date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-						int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
+						date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+						int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 						float offsetX = (float)( categoryWidth * offsetUnits );
 						float x = chart.GetPlotBox().X + offsetX;
 						if ( betweenCategories )
@@ -2344,11 +2344,11 @@ namespace ChartRendering
 			bool betweenCategories = categoryAxis.AxisBetweenCategories || chart.IsDataTableShown;
 			if ( betweenCategories )
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() ) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29( baseUnit, lastDate, firstDate, chart.IsDate1904() );
+				intervalCount = AxisScaleHelper.CountBaseUnits( baseUnit, lastDate, firstDate, chart.IsDate1904() );
 				if ( intervalCount == 0 )
 				{
 					intervalCount = 1;
@@ -2363,8 +2363,8 @@ namespace ChartRendering
 			for ( int i = 0; i < count; i++ )
 			{
 				int date = int.Parse( categories[i].ToString() );
-				date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-				int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
+				date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+				int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 				float offsetX = (float)( categoryWidth * offsetUnits );
 				float x = chart.GetPlotBox().X + offsetX;
 				if ( betweenCategories )
@@ -2394,8 +2394,8 @@ namespace ChartRendering
 				for ( int k = 0; k < count; k++ )
 				{
 					int date = int.Parse( categories[k].ToString() );
-					date = AxisScaleHelper.smethod_32( baseUnit, date, chart.IsDate1904() );
-					int offsetUnits = AxisScaleHelper.smethod_29( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
+					date = AxisScaleHelper.StartOfBaseUnit( baseUnit, date, chart.IsDate1904() );
+					int offsetUnits = AxisScaleHelper.CountBaseUnits( baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904() );
 					float offsetX = (float)( categoryWidth * offsetUnits );
 					float x = chart.GetPlotBox().X + offsetX;
 					if ( betweenCategories )

@@ -19,7 +19,7 @@ namespace ChartRendering
 		internal static void DrawDropLines(IGraphicsContext graphics, ErrorBars errorBars, ChartTypeChart chartType, Rectangle plotArea)
 		{
 			// Nothing is drawn into an empty or degenerate plot area.
-			if (MathHelper.smethod_10(plotArea))
+			if (MathHelper.HasNoArea(plotArea))
 			{
 				return;
 			}

@@ -289,7 +289,7 @@ namespace ChartRendering
 				{
 					DataPoint point = (DataPoint)level[j];
 					string text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
-					int span = AxisScaleHelper.smethod_33(point);
+					int span = AxisScaleHelper.CountLowestCategories(point);
 					float spanWidth = (float)((double)span * columnWidth);
 					float labelX;
 					if (!axis.IsPlotOrderReversed)
@@ -306,7 +306,7 @@ namespace ChartRendering
 					// following level moves further up.
 					float labelY = downward ? top_Y : (top_Y - (float)size.Height);
 					RectangleF rect = new RectangleF(labelX, labelY, (float)size.Width, (float)size.Height);
-					AxisScaleHelper.smethod_37(graphics, Rectangle.Round(rect), text, pointIndex, legend.Font, legend.FontColor, TextPlacement.Center, verticalPlacement);
+					AxisScaleHelper.DrawCategoryLabel(graphics, Rectangle.Round(rect), text, pointIndex, legend.Font, legend.FontColor, TextPlacement.Center, verticalPlacement);
 					if (axis.Chart.ChartDataTable.imethod_1())
 					{
 						PenFactory.smethod_0(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
@@ -381,7 +381,7 @@ namespace ChartRendering
 			for (int i = 0; i < points.Count; i++)
 			{
 				DataPoint point = (DataPoint)(object)points[i];
-				int span = AxisScaleHelper.smethod_33(point);
+				int span = AxisScaleHelper.CountLowestCategories(point);
 				float spanWidth = (float)((double)span * columnWidth);
 				if (!axis.IsPlotOrderReversed)
 				{
@@ -416,7 +416,7 @@ namespace ChartRendering
 				LegendEntry entry = legendEntries.method_2(i);
 				ChartSeries series = entry.method_1();
 				string text = series.Name;
-				SizeF entrySize = MathHelper.smethod_31(graphics, text, legend.Font, availableSize);
+				SizeF entrySize = MathHelper.MeasureWrapped(graphics, text, legend.Font, availableSize);
 				entrySize.Width += 2f * (float)legend.method_2();
 				entrySize.Height += 2f * (float)legend.method_1();
 				if (legend.vmethod_0())
@@ -425,7 +425,7 @@ namespace ChartRendering
 				}
 				// Stores each series' rounded row size. DrawDataTable later uses it for row
 				// heights, separators and name boxes.
-				series.size_0 = new Size(MathHelper.smethod_6(entrySize.Width), MathHelper.smethod_6(entrySize.Height));
+				series.size_0 = new Size(MathHelper.CeilingToInt(entrySize.Width), MathHelper.CeilingToInt(entrySize.Height));
 				if (totalSize.Width < entrySize.Width)
 				{
 					totalSize.Width = entrySize.Width;
@@ -433,7 +433,7 @@ namespace ChartRendering
 				// Rows stack vertically, so the heights add up while the width is the widest row.
 				totalSize.Height += entrySize.Height;
 			}
-			return new Size(MathHelper.smethod_6(totalSize.Width), MathHelper.smethod_6(totalSize.Height));
+			return new Size(MathHelper.CeilingToInt(totalSize.Width), MathHelper.CeilingToInt(totalSize.Height));
 		}
 
 		internal static int MeasureTableHeight(IGraphicsContext graphics, ChartLegend legend, Rectangle bounds)

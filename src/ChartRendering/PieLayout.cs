@@ -28,7 +28,7 @@ namespace ChartRendering
 					}
 					// The scaled term is 0 when the shorter chart side is 70 and 14 when it is
 					// 300, so the margin starts at 6 and grows with chart size.
-					int margin = 6 + MathHelper.smethod_6((float)(minSide - 70) * 14f / 230f);
+					int margin = 6 + MathHelper.CeilingToInt((float)(minSide - 70) * 14f / 230f);
 					// When this holds, the margin is taken off here, and FitPieToBounds may take
 					// it off once more.
 					if (chart.GetPlotArea().imethod_3())
@@ -63,13 +63,13 @@ namespace ChartRendering
 				bounds.Width -= 2 * margin;
 				bounds.Height -= 2 * margin;
 				fittedHeight = (double)bounds.Width * (Math.Sin(elevation) + depthFactor * (double)chart.HeightPercent / 100.0 * Math.Cos(elevation));
-				bounds.Y = MathHelper.smethod_8((double)bounds.Y + (double)bounds.Height / 2.0 - fittedHeight / 2.0);
-				bounds.Height = MathHelper.smethod_8(fittedHeight);
+				bounds.Y = MathHelper.RoundAwayFromZero((double)bounds.Y + (double)bounds.Height / 2.0 - fittedHeight / 2.0);
+				bounds.Height = MathHelper.RoundAwayFromZero(fittedHeight);
 			}
 			else
 			{
-				bounds.X = MathHelper.smethod_8((double)bounds.X + (double)bounds.Width / 2.0 - fittedWidth / 2.0);
-				bounds.Width = MathHelper.smethod_8(fittedWidth);
+				bounds.X = MathHelper.RoundAwayFromZero((double)bounds.X + (double)bounds.Width / 2.0 - fittedWidth / 2.0);
+				bounds.Width = MathHelper.RoundAwayFromZero(fittedWidth);
 			}
 			// The wall depth as a share of the final height. Width 400 at 30° gives 50.3 over
 			// height 250, about 0.20.

@@ -29,8 +29,8 @@ namespace ChartRendering
 			}
 			// On a logarithmic axis the bounds go through MathHelper.smethod_19 before they are
 			// used as the scale.
-			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
-			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
+			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
+			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			ArrayList labels = new ArrayList();
 			double centerX = (double)bounds.X + (double)bounds.Width / 2.0;

@@ -38,11 +38,11 @@ namespace ChartRendering
 			// division below never divides by zero.
 			if (betweenCategories)
 			{
-				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.IsDate1904()) + 1;
+				categoryCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			}
 			else
 			{
-				categoryCount = AxisScaleHelper.smethod_29(baseUnitScale, maxCategory, minCategory, chart.IsDate1904());
+				categoryCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxCategory, minCategory, chart.IsDate1904());
 				if (categoryCount == 0)
 				{
 					categoryCount = 1;
@@ -88,8 +88,8 @@ namespace ChartRendering
 						// Category values are stored as objects and go through their string form.
 						// A value that is not an integer throws here.
 						int categoryValue = int.Parse(categoryValues[categoryIndex].ToString());
-						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.IsDate1904());
-						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
+						categoryValue = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, categoryValue, chart.IsDate1904());
+						int categoryOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)((double)categoryWidth * (double)categoryOffset);
 						float barX = chart.GetPlotBox().X + offsetX;
 						if (centerInCategory)
@@ -180,8 +180,8 @@ namespace ChartRendering
 							categoryIndex = categoryTotal - 1 - categoryIndex;
 						}
 						int categoryValue = int.Parse(categoryValues[categoryIndex].ToString());
-						categoryValue = AxisScaleHelper.smethod_32(baseUnitScale, categoryValue, chart.IsDate1904());
-						int categoryOffset = AxisScaleHelper.smethod_29(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
+						categoryValue = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, categoryValue, chart.IsDate1904());
+						int categoryOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, categoryValue, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)((double)categoryWidth * (double)categoryOffset);
 						float barX = chart.GetPlotBox().X + offsetX;
 						if (centerInCategory)
@@ -472,7 +472,7 @@ namespace ChartRendering
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
-				label.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(x), MathHelper.smethod_8(y), MathHelper.smethod_6(labelSize.Width), MathHelper.smethod_6(labelSize.Height));
+				label.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 				label.method_0().method_11();
 				DataLabelLayout.smethod_1(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.method_0().rectangle_0);
 			}

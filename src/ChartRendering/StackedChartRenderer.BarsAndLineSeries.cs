@@ -39,9 +39,9 @@ namespace ChartRendering
 			}
 			// On a logarithmic value axis the bounds and cross value are converted with the same
 			// helper so heights are computed in that converted space.
-			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.smethod_19(valueAxis.MaxValue);
-			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.smethod_19(valueAxis.MinValue);
-			crossValue = ((!valueAxis.IsLogarithmic) ? crossValue : MathHelper.smethod_19(crossValue));
+			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.Log10(valueAxis.MaxValue);
+			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.Log10(valueAxis.MinValue);
+			crossValue = ((!valueAxis.IsLogarithmic) ? crossValue : MathHelper.Log10(crossValue));
 			float overlap = 0f;
 			// Defaults of no overlap and a gap of 150% of bar width apply when the axis group has
 			// no first series to take settings from.
@@ -296,9 +296,9 @@ namespace ChartRendering
 				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
 				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
-			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.smethod_19(valueAxis.MaxValue);
-			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.smethod_19(valueAxis.MinValue);
-			crossValue = ((!valueAxis.IsLogarithmic) ? crossValue : MathHelper.smethod_19(crossValue));
+			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.Log10(valueAxis.MaxValue);
+			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.Log10(valueAxis.MinValue);
+			crossValue = ((!valueAxis.IsLogarithmic) ? crossValue : MathHelper.Log10(crossValue));
 			ArrayList layouts = new ArrayList();
 			int dateCount = categoryDates.Count;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
@@ -307,7 +307,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -317,7 +317,7 @@ namespace ChartRendering
 			{
 				// Slot count is the number of base units between axis minimum and maximum, plus
 				// one when bars sit between ticks.
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			for (int i = 0; i < dateCount; i++)
@@ -329,8 +329,8 @@ namespace ChartRendering
 				// Category dates are read as whole numbers, so a non-integer entry makes int.Parse
 				// throw.
 				int date = int.Parse(categoryDates[i].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.IsDate1904());
+				date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, series.Chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, minDate, series.Chart.IsDate1904());
 				float offset = (float)(slotWidth * (double)slot);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{
@@ -674,7 +674,7 @@ namespace ChartRendering
 					y += (float)barRect.Y - y;
 				}
 			}
-			dataLabel.method_0().rectangle_1 = new System.Drawing.Rectangle(MathHelper.smethod_8(x), MathHelper.smethod_8(y), MathHelper.smethod_6(labelSize.Width), MathHelper.smethod_6(labelSize.Height));
+			dataLabel.method_0().rectangle_1 = new System.Drawing.Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 			dataLabel.method_0().method_11();
 			bool outsideChart = false;
 			PointF corner = new PointF((float)(dataLabel.method_0().rectangle_0.X + dataLabel.method_0().rectangle_0.Width), (float)(dataLabel.method_0().rectangle_0.Y + dataLabel.method_0().rectangle_0.Height));
@@ -1062,8 +1062,8 @@ namespace ChartRendering
 			// Tension is cut tenfold for each digit of the spread beyond four, so huge off-screen
 			// coordinates do not produce wild spline swings. Example: a spread of six digits
 			// multiplies the tension by 0.01.
-			int widthDigits = MathHelper.smethod_26(maxX - minX);
-			int heightDigits = MathHelper.smethod_26(maxY - minY);
+			int widthDigits = MathHelper.CountIntegerDigits(maxX - minX);
+			int heightDigits = MathHelper.CountIntegerDigits(maxY - minY);
 			int digits = (widthDigits <= heightDigits) ? heightDigits : widthDigits;
 			if (digits > 4)
 			{

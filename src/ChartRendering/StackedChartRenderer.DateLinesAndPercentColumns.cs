@@ -67,7 +67,7 @@ namespace ChartRendering
 			// point is later shifted to its slot centre.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -75,7 +75,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			float majorWidth = 0f;
@@ -108,10 +108,10 @@ namespace ChartRendering
 								// Categories must parse as integer date serials; any other text
 								// throws a FormatException here.
 								int date = int.Parse(categories[j].ToString());
-								date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
-								int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
+								date = AxisScaleHelper.StartOfBaseUnit(baseUnit, date, series.Chart.IsDate1904());
+								int offset = AxisScaleHelper.CountBaseUnits(baseUnit, date, minDate, series.Chart.IsDate1904());
 								float xOffset = (float)(slotWidth * (double)offset);
-								majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
+								majorWidth = (float)(slotWidth * (double)AxisScaleHelper.CountBaseUnits(baseUnit, AxisScaleHelper.NextMajorDate(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 								if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 								{
 									xOffset += (float)(slotWidth / 2.0);
@@ -772,7 +772,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -780,7 +780,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			ArrayList seriesLines = new ArrayList();
@@ -791,8 +791,8 @@ namespace ChartRendering
 				float overlapWidth = barWidth * overlap;
 				float gap = barWidth * gapWidth;
 				int date = int.Parse(categories[i].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
-				int offset = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
+				date = AxisScaleHelper.StartOfBaseUnit(baseUnit, date, series.Chart.IsDate1904());
+				int offset = AxisScaleHelper.CountBaseUnits(baseUnit, date, minDate, series.Chart.IsDate1904());
 				float xOffset = (float)(slotWidth * (double)offset);
 				if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{

@@ -20,7 +20,7 @@ namespace ChartRendering
 			// On a date axis, the slot count is the number of base units between the axis minimum
 			// and maximum, inclusive. That is why 1 is added. For example, 1 to 10 in day units
 			// gives 10 slots.
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			int unitCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
 			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
 			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
@@ -40,8 +40,8 @@ namespace ChartRendering
 				// unit, and its slot is then its unit distance from the axis minimum, so missing
 				// dates leave empty slots instead of closing the gap.
 				int date = int.Parse(dates[index].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
-				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
+				date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, chart.IsDate1904());
+				int unitOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float offsetX = (float)(unitWidth * (float)unitOffset);
 				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
@@ -308,7 +308,7 @@ namespace ChartRendering
 			int maxValue = (int)categoryAxis.MaxValue;
 			int minValue = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			int unitCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
 			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
 			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().method_5();
@@ -323,8 +323,8 @@ namespace ChartRendering
 					index = count - 1 - i;
 				}
 				int date = int.Parse(dates[index].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
-				int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
+				date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, chart.IsDate1904());
+				int unitOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				float offsetX = (float)(unitWidth * (float)unitOffset);
 				float x = chart.GetPlotBox().X + gap / 2f + offsetX;
 				System.Collections.ArrayList shapes = new System.Collections.ArrayList();
@@ -585,7 +585,7 @@ namespace ChartRendering
 			int maxValue = (int)categoryAxis.MaxValue;
 			int minValue = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
-			int unitCount = AxisScaleHelper.smethod_29(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
+			int unitCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
 			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
 			float barWidth = unitWidth / (1f + gapWidthRatio);
 			float gap = barWidth * gapWidthRatio;
@@ -617,8 +617,8 @@ namespace ChartRendering
 							dateIndex = dateCount - 1 - dateIndex;
 						}
 						int date = int.Parse(dates[dateIndex].ToString());
-						date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
-						int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
+						date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, chart.IsDate1904());
+						int unitOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 						float offsetX = (float)(unitWidth * (float)unitOffset);
 						float x = chart.GetPlotBox().X + offsetX + gap / 2f;
 						int pointIndex = dateIndex;
@@ -661,8 +661,8 @@ namespace ChartRendering
 						dateIndex = dateCount - 1 - dateIndex;
 					}
 					int date = int.Parse(dates[dateIndex].ToString());
-					date = AxisScaleHelper.smethod_32(baseUnitScale, date, chart.IsDate1904());
-					int unitOffset = AxisScaleHelper.smethod_29(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
+					date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, chart.IsDate1904());
+					int unitOffset = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 					float offsetX = (float)(unitWidth * (float)unitOffset);
 					float x = chart.GetPlotBox().X + offsetX + gap / 2f;
 					for (int l = 0; l < seriesList.Count; l++)
@@ -731,9 +731,9 @@ namespace ChartRendering
 			// On a logarithmic axis, the limits and the crossing are converted with the same
 			// helper as the point values from method_17, so that all the height arithmetic happens
 			// in one space.
-			double axisMax = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue);
-			double axisMin = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue);
-			crossesAt = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(crossesAt) : crossesAt);
+			double axisMax = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
+			double axisMin = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue);
+			crossesAt = (valueAxis.IsLogarithmic ? MathHelper.Log10(crossesAt) : crossesAt);
 			int slotCount = 0;
 			// When the axis sits between categories, or a data table is shown, each category gets
 			// its own slot and its point is centred in it. Otherwise points sit on slot

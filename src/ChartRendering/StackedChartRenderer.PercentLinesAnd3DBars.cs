@@ -438,7 +438,7 @@ namespace ChartRendering
 			// Between-categories layout adds one slot for the extra half slot at each end.
 			if (!categoryAxis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -446,7 +446,7 @@ namespace ChartRendering
 			}
 			else
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			float majorWidth = 0f;
@@ -476,12 +476,12 @@ namespace ChartRendering
 							// Category values are parsed as integer date serials, then snapped to
 							// the base unit before their slot is found.
 							int date = int.Parse(categoryDates[j].ToString());
-							date = AxisScaleHelper.smethod_32(baseUnit, date, series.Chart.IsDate1904());
-							int slot = AxisScaleHelper.smethod_29(baseUnit, date, minDate, series.Chart.IsDate1904());
+							date = AxisScaleHelper.StartOfBaseUnit(baseUnit, date, series.Chart.IsDate1904());
+							int slot = AxisScaleHelper.CountBaseUnits(baseUnit, date, minDate, series.Chart.IsDate1904());
 							float offsetX = (float)(slotWidth * (double)slot);
 							// majorWidth is the pixel span of one major unit from this date. The
 							// up/down bars use it instead of slotWidth.
-							majorWidth = (float)(slotWidth * (double)AxisScaleHelper.smethod_29(baseUnit, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
+							majorWidth = (float)(slotWidth * (double)AxisScaleHelper.CountBaseUnits(baseUnit, AxisScaleHelper.NextMajorDate(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 							if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 							{
 								offsetX += (float)(slotWidth / 2.0);
@@ -843,7 +843,7 @@ namespace ChartRendering
 			int maxDate = (int)categoryAxis.MaxValue;
 			int minDate = (int)categoryAxis.MinValue;
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
-			int slotCount = AxisScaleHelper.smethod_29(baseUnit, maxDate, minDate, chart.IsDate1904()) + 1;
+			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, chart.IsDate1904()) + 1;
 			float slotWidth = chart.GetPlotBox().Width / slotCount;
 			float barWidth = chart.GetPlotBox().method_4(false, slotCount, seriesCount);
 			float depth = chart.GetPlotBox().method_5();
@@ -859,8 +859,8 @@ namespace ChartRendering
 				}
 				// The date is read at the index of the drawn point, then snapped to the base unit.
 				int date = int.Parse(categoryDates[categoryAxis.IsPlotOrderReversed ? (dateCount - 1 - category) : category].ToString());
-				date = AxisScaleHelper.smethod_32(baseUnit, date, chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904());
+				date = AxisScaleHelper.StartOfBaseUnit(baseUnit, date, chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnit, date, (int)categoryAxis.MinValue, chart.IsDate1904());
 				if (categoryAxis.IsPlotOrderReversed)
 				{
 					slot = slotCount - 1 - slot;

@@ -37,8 +37,8 @@ namespace ChartRendering
 			}
 			// On a logarithmic axis the limits pass through MathHelper first. Bar heights below
 			// still use the raw values.
-			double maxValue = ((!yaxis.IsLogarithmic) ? yaxis.MaxValue : MathHelper.smethod_19(yaxis.MaxValue));
-			double minValue = ((!yaxis.IsLogarithmic) ? yaxis.MinValue : MathHelper.smethod_19(yaxis.MinValue));
+			double maxValue = ((!yaxis.IsLogarithmic) ? yaxis.MaxValue : MathHelper.Log10(yaxis.MaxValue));
+			double minValue = ((!yaxis.IsLogarithmic) ? yaxis.MinValue : MathHelper.Log10(yaxis.MinValue));
 			float baseLine = 0f;
 			// The baseline is the pixel row where zero sits: it lies MaxValue/(MaxValue-MinValue)
 			// of the height below the top, or above the bottom when the value axis is reversed.
@@ -375,7 +375,7 @@ namespace ChartRendering
 			int slotCount = 0;
 			if (!axis.AxisBetweenCategories && !chart.IsDataTableShown)
 			{
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904());
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904());
 				if (slotCount == 0)
 				{
 					slotCount = 1;
@@ -385,7 +385,7 @@ namespace ChartRendering
 			{
 				// Between-categories placement needs one more slot than the unit distance from min
 				// to max, so the last date gets its own slot.
-				slotCount = AxisScaleHelper.smethod_29(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904()) + 1;
+				slotCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, axisMax, axisMin, series.Chart.IsDate1904()) + 1;
 			}
 			double slotWidth = (double)plotArea.Width / (double)slotCount;
 			ArrayList previousLineEnds = new ArrayList();
@@ -398,8 +398,8 @@ namespace ChartRendering
 				// X values are parsed as whole integers. A non-integer value makes int.Parse
 				// throw.
 				int days = int.Parse(xlist[i].ToString());
-				days = AxisScaleHelper.smethod_32(baseUnitScale, days, series.Chart.IsDate1904());
-				int slot = AxisScaleHelper.smethod_29(baseUnitScale, days, axisMin, series.Chart.IsDate1904());
+				days = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, days, series.Chart.IsDate1904());
+				int slot = AxisScaleHelper.CountBaseUnits(baseUnitScale, days, axisMin, series.Chart.IsDate1904());
 				float position = (float)(slotWidth * slot);
 				if (!axis.AxisBetweenCategories && !chart.IsDataTableShown)
 				{

@@ -268,9 +268,9 @@ namespace ChartRendering
 			SeriesCollection seriesCollection = chart.GetSeries();
 			int seriesCount = seriesCollection.Count;
 			float gapRatio = (float)series.GapWidth / 100f;
-			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
-			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
-			originValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(originValue) : originValue);
+			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
+			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;
+			originValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(originValue) : originValue);
 			bool hasDropLines = series.HasDropLines;
 			ChartLineFormat dropLineFormat = series.GetDropLines();
 			ChartLineFormat highLowLineFormat = series.GetHighLowLines();
@@ -667,7 +667,7 @@ namespace ChartRendering
 			}
 			// The rectangle is set before method_11, and smethod_1 then reads rectangle_0, so this
 			// order has to be kept.
-			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.smethod_8(left), MathHelper.smethod_8(top), MathHelper.smethod_6(size.Width), MathHelper.smethod_6(size.Height));
+			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
 			dataLabel.method_0().method_11();
 			DataLabelLayout.smethod_1(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.method_0().rectangle_0);
 		}
@@ -704,9 +704,9 @@ namespace ChartRendering
 				valueAxis = chart.GetSecondValueAxis();
 				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
-			double maxValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MaxValue) : valueAxis.MaxValue;
-			double minValue = valueAxis.IsLogarithmic ? MathHelper.smethod_19(valueAxis.MinValue) : valueAxis.MinValue;
-			originValue = (valueAxis.IsLogarithmic ? MathHelper.smethod_19(originValue) : originValue);
+			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
+			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;
+			originValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(originValue) : originValue);
 			bool hasDropLines = series.HasDropLines;
 			ChartLineFormat dropLineFormat = series.GetDropLines();
 			ChartLineFormat highLowLineFormat = series.GetHighLowLines();
@@ -719,11 +719,11 @@ namespace ChartRendering
 			int intervalCount = 0;
 			if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 			{
-				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
+				intervalCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904()) + 1;
 			}
 			else
 			{
-				intervalCount = AxisScaleHelper.smethod_29(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
+				intervalCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxDate, minDate, series.Chart.IsDate1904());
 				if (intervalCount == 0)
 				{
 					intervalCount = 1;
@@ -757,12 +757,12 @@ namespace ChartRendering
 								// The category values must parse as integers. Any other text
 								// throws FormatException.
 								int date = int.Parse(categories[j].ToString());
-								date = AxisScaleHelper.smethod_32(baseUnitScale, date, series.Chart.IsDate1904());
-								int units = AxisScaleHelper.smethod_29(baseUnitScale, date, minDate, series.Chart.IsDate1904());
+								date = AxisScaleHelper.StartOfBaseUnit(baseUnitScale, date, series.Chart.IsDate1904());
+								int units = AxisScaleHelper.CountBaseUnits(baseUnitScale, date, minDate, series.Chart.IsDate1904());
 								float offsetX = (float)(unitWidth * (double)units);
 								// The major-unit span in pixels at this date. The last computed
 								// value sizes every up/down bar.
-								majorUnitWidth = (float)(unitWidth * (double)AxisScaleHelper.smethod_29(baseUnitScale, AxisScaleHelper.smethod_31(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
+								majorUnitWidth = (float)(unitWidth * (double)AxisScaleHelper.CountBaseUnits(baseUnitScale, AxisScaleHelper.NextMajorDate(categoryAxis.BaseUnitScale, categoryAxis.MajorUnitScale, (int)categoryAxis.MajorUnit, date, series.Chart.IsDate1904()), date, series.Chart.IsDate1904()));
 								if (categoryAxis.AxisBetweenCategories || chart.IsDataTableShown)
 								{
 									offsetX += (float)(unitWidth / 2.0);

@@ -180,12 +180,12 @@ internal class ShapeRenderer : IDisposable
 			x = shape.X + shape.Width / 2f;
 			y = shape.Y + shape.Height / 2f;
 		}
-		matrix.RotateAt(rotation, new PointF(MathHelper.smethod_12(x), MathHelper.smethod_12(y)));
+		matrix.RotateAt(rotation, new PointF(MathHelper.RoundToPixel(x), MathHelper.RoundToPixel(y)));
 		if (((rotation >= 45 && rotation < 135) || (rotation >= 225 && rotation < 315)) && shape.imethod_2())
 		{
 			// Shifts the swapped box back by half the width/height difference; e.g. width 100,
 			// height 40 gives a shift of (-30, 30).
-			matrix.Translate(MathHelper.smethod_12(shape.Height / 2f - shape.Width / 2f), MathHelper.smethod_12(shape.Width / 2f - shape.Height / 2f));
+			matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.Width / 2f - shape.Height / 2f));
 		}
 		Rotated = true;
 		return matrix;
@@ -354,7 +354,7 @@ internal class ShapeRenderer : IDisposable
 		}
 		// Flipping scales by -1 on the flipped axis and translates by twice the pivot, mirroring
 		// the shape about its own centre instead of the origin.
-		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.smethod_12(x * 2f) : 0f, shape.method_38() ? MathHelper.smethod_12(y * 2f) : 0f);
+		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.method_38() ? MathHelper.RoundToPixel(y * 2f) : 0f);
 		// A single flip reverses rotation direction, so the angle is negated when exactly one axis
 		// is flipped.
 		matrix.RotateAt((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
@@ -362,11 +362,11 @@ internal class ShapeRenderer : IDisposable
 		{
 			if (!shape.bool_6 && !shape.bool_4)
 			{
-				matrix.Translate(MathHelper.smethod_12(shape.Height / 2f - shape.Width / 2f), MathHelper.smethod_12(shape.Width / 2f - shape.Height / 2f));
+				matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.Width / 2f - shape.Height / 2f));
 			}
 			else if (shape.Rotation == 270 && !shape.method_38() && !shape.method_40())
 			{
-				matrix.Translate(MathHelper.smethod_12(shape.Height / 2f - shape.Width / 2f), MathHelper.smethod_12(shape.X + shape.Width / 2f));
+				matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.X + shape.Width / 2f));
 			}
 		}
 		return matrix;
@@ -392,7 +392,7 @@ internal class ShapeRenderer : IDisposable
 			x = shape.X + shape.Width / 2f;
 			y = shape.Y + shape.Height / 2f;
 		}
-		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.smethod_12(x * 2f) : 0f, shape.method_38() ? MathHelper.smethod_12(y * 2f) : 0f);
+		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.method_38() ? MathHelper.RoundToPixel(y * 2f) : 0f);
 		matrix.RotateAt((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
 		return matrix;
 	}

@@ -1262,15 +1262,15 @@ namespace App.Shapes
 				centerX = bounds.X + bounds.Width / 2f;
 				centerY = bounds.Y + bounds.Height / 2f;
 			}
-			global::System.Drawing.Drawing2D.Matrix matrix = new global::System.Drawing.Drawing2D.Matrix(shape.method_40() ? -1f : 1f, 0f, 0f, shape.method_38() ? -1f : 1f, shape.method_40() ? ((float)MathHelper.smethod_12(centerX) * 2f) : 0f, shape.method_38() ? ((float)MathHelper.smethod_12(centerY) * 2f) : 0f);
-			matrix.RotateAt((float)((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation), new PointF((float)MathHelper.smethod_12(centerX), (float)MathHelper.smethod_12(centerY)));
+			global::System.Drawing.Drawing2D.Matrix matrix = new global::System.Drawing.Drawing2D.Matrix(shape.method_40() ? -1f : 1f, 0f, 0f, shape.method_38() ? -1f : 1f, shape.method_40() ? ((float)MathHelper.RoundToPixel(centerX) * 2f) : 0f, shape.method_38() ? ((float)MathHelper.RoundToPixel(centerY) * 2f) : 0f);
+			matrix.RotateAt((float)((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation), new PointF((float)MathHelper.RoundToPixel(centerX), (float)MathHelper.RoundToPixel(centerY)));
 			if (shape.Rotation >= 45 && shape.Rotation < 135 || shape.Rotation >= 225 && shape.Rotation < 315)
 			{
 				if (shape.bool_6 || shape.bool_4)
 				{
 					if (shape.Rotation == 270 && !shape.method_38() && !shape.method_40())
 					{
-						matrix.Translate((float)MathHelper.smethod_12(bounds.Height / 2f - bounds.Width / 2f), (float)MathHelper.smethod_12(bounds.X + bounds.Width / 2f));
+						matrix.Translate((float)MathHelper.RoundToPixel(bounds.Height / 2f - bounds.Width / 2f), (float)MathHelper.RoundToPixel(bounds.X + bounds.Width / 2f));
 					}
 				}
 			}

@@ -22,7 +22,7 @@ namespace ChartRendering.Helpers
 		/// The number of whole base units from minDate to maxDate: days, calendar months or
 		/// calendar years. 31 Jan to 1 Mar counts 2 months.
 		/// </summary>
-		internal static int smethod_29(ScaleUnit unit, int maxDate, int minDate, bool date1904)
+		internal static int CountBaseUnits(ScaleUnit unit, int maxDate, int minDate, bool date1904)
 		{
 			if (unit == ScaleUnit.Days)
 			{
@@ -41,7 +41,7 @@ namespace ChartRendering.Helpers
 		/// The date one step of the major unit after date, brought back to the start of its base
 		/// unit: 15 Jan plus 1 month on a month axis gives 1 Feb.
 		/// </summary>
-		internal static int smethod_31(ScaleUnit baseUnit, ScaleUnit majorUnitScale, int majorUnit, int date, bool date1904)
+		internal static int NextMajorDate(ScaleUnit baseUnit, ScaleUnit majorUnitScale, int majorUnit, int date, bool date1904)
 		{
 			DateTime value = CellsHelper.GetDateTimeFromDouble((double)date, date1904);
 			switch (majorUnitScale)
@@ -56,14 +56,14 @@ namespace ChartRendering.Helpers
 					value = value.AddDays((double)majorUnit);
 					break;
 			}
-			return smethod_32(baseUnit, (int)CellsHelper.GetDoubleFromDateTime(value, date1904), date1904);
+			return StartOfBaseUnit(baseUnit, (int)CellsHelper.GetDoubleFromDateTime(value, date1904), date1904);
 		}
 
 		/// <summary>
 		/// The first day of the base unit a date falls in: the day itself, the 1st of its month
 		/// or 1 January of its year.
 		/// </summary>
-		internal static int smethod_32(ScaleUnit baseUnit, int date, bool date1904)
+		internal static int StartOfBaseUnit(ScaleUnit baseUnit, int date, bool date1904)
 		{
 			if (baseUnit == ScaleUnit.Days)
 			{
@@ -77,7 +77,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// How many categories of the lowest level a multi-level label spans.
 		/// </summary>
-		internal static int smethod_33(DataPoint point)
+		internal static int CountLowestCategories(DataPoint point)
 		{
 			IDataPointList children = point.GetChildren();
 			if (children == null || children.Count == 0)
@@ -88,7 +88,7 @@ namespace ChartRendering.Helpers
 			for (int i = 0; i < children.Count; i++)
 			{
 				DataPoint child = children[i] as DataPoint;
-				span += child == null ? 1 : smethod_33(child);
+				span += child == null ? 1 : CountLowestCategories(child);
 			}
 			return span;
 		}
@@ -97,7 +97,7 @@ namespace ChartRendering.Helpers
 		/// Draws a category label of a data table in its box, turned by rotation degrees about
 		/// the box's centre; a quarter turn lays the text along the box's height.
 		/// </summary>
-		internal static void smethod_37(IGraphicsContext graphics, Rectangle bounds, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		internal static void DrawCategoryLabel(IGraphicsContext graphics, Rectangle bounds, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
 		{
 			using (StringFormat format = new StringFormat())
 			{
@@ -125,7 +125,7 @@ namespace ChartRendering.Helpers
 		/// maximum down to the minimum in major units, each rounded to the unit's decimals. The
 		/// series and flag the bubble layout passes do not change the ticks.
 		/// </summary>
-		internal static void smethod_19(IGraphicsContext graphics, ChartAxis axis, ChartSeries series, bool flag)
+		internal static void RefreshValueAxis(IGraphicsContext graphics, ChartAxis axis, ChartSeries series, bool flag)
 		{
 			RebuildTicks(axis);
 		}
@@ -134,7 +134,7 @@ namespace ChartRendering.Helpers
 		/// Refreshes the x axis of a bubble or scatter chart after its scale changed, as
 		/// smethod_19 does for the value axis.
 		/// </summary>
-		internal static void smethod_20(IGraphicsContext graphics, ChartAxis axis, Rectangle plotArea, int pointCount, bool flag, ChartSeries series)
+		internal static void RefreshXAxis(IGraphicsContext graphics, ChartAxis axis, Rectangle plotArea, int pointCount, bool flag, ChartSeries series)
 		{
 			RebuildTicks(axis);
 		}
@@ -145,11 +145,11 @@ namespace ChartRendering.Helpers
 			{
 				return;
 			}
-			int digits = MathHelper.smethod_21(axis.MajorUnit);
+			int digits = MathHelper.CountDecimals(axis.MajorUnit);
 			axis.arrayList_1.Clear();
-			for (double tick = axis.MaxValue; tick >= axis.MinValue - axis.MajorUnit * 1E-09; tick = MathHelper.smethod_23(tick, axis.MajorUnit))
+			for (double tick = axis.MaxValue; tick >= axis.MinValue - axis.MajorUnit * 1E-09; tick = MathHelper.Subtract(tick, axis.MajorUnit))
 			{
-				axis.arrayList_1.Add(MathHelper.smethod_24(tick, digits));
+				axis.arrayList_1.Add(MathHelper.RoundToDigits(tick, digits));
 			}
 		}
 	}

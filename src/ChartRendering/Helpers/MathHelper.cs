@@ -17,7 +17,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// A copy of the point.
 		/// </summary>
-		internal static PointF smethod_5(PointF point)
+		internal static PointF CopyPoint(PointF point)
 		{
 			return new PointF(point.X, point.Y);
 		}
@@ -26,7 +26,7 @@ namespace ChartRendering.Helpers
 		/// Rounds up to a whole pixel, so a measured size always holds what was measured: 10.2
 		/// gives 11.
 		/// </summary>
-		internal static int smethod_6(double value)
+		internal static int CeilingToInt(double value)
 		{
 			return (int)Math.Ceiling(value);
 		}
@@ -34,7 +34,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// Rounds to the nearest whole pixel, halves away from zero: 2.5 gives 3, -2.5 gives -3.
 		/// </summary>
-		internal static int smethod_8(double value)
+		internal static int RoundAwayFromZero(double value)
 		{
 			return (int)Math.Round(value, MidpointRounding.AwayFromZero);
 		}
@@ -42,7 +42,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// True for a rectangle with no area, where nothing can be laid out.
 		/// </summary>
-		internal static bool smethod_10(Rectangle rectangle)
+		internal static bool HasNoArea(Rectangle rectangle)
 		{
 			return rectangle.Width <= 0 || rectangle.Height <= 0;
 		}
@@ -50,15 +50,15 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// Snaps a coordinate to the nearest whole pixel.
 		/// </summary>
-		internal static int smethod_12(float value)
+		internal static int RoundToPixel(float value)
 		{
-			return smethod_8(value);
+			return RoundAwayFromZero(value);
 		}
 
 		/// <summary>
 		/// The base-10 logarithm a logarithmic axis plots a value at.
 		/// </summary>
-		internal static double smethod_19(double value)
+		internal static double Log10(double value)
 		{
 			return Math.Log10(value);
 		}
@@ -67,7 +67,7 @@ namespace ChartRendering.Helpers
 		/// The number of decimal places a step needs: 0.25 gives 2, 5 gives 0. Ticks built by
 		/// adding the step are rounded to this many places.
 		/// </summary>
-		internal static int smethod_21(double value)
+		internal static int CountDecimals(double value)
 		{
 			value = Math.Abs(value);
 			for (int digits = 0; digits < 15; digits++)
@@ -84,7 +84,7 @@ namespace ChartRendering.Helpers
 		/// a - b without the binary noise of doubles where decimal can hold both: 0.3 - 0.1 gives
 		/// 0.2.
 		/// </summary>
-		internal static double smethod_23(double a, double b)
+		internal static double Subtract(double a, double b)
 		{
 			if (FitsDecimal(a) && FitsDecimal(b))
 			{
@@ -93,7 +93,7 @@ namespace ChartRendering.Helpers
 			return a - b;
 		}
 
-		internal static double smethod_24(double value, int digits)
+		internal static double RoundToDigits(double value, int digits)
 		{
 			return RoundingHelper.RoundToDigits(value, digits);
 		}
@@ -102,7 +102,7 @@ namespace ChartRendering.Helpers
 		/// a + b without the binary noise of doubles where decimal can hold both: 0.1 + 0.2 gives
 		/// 0.3.
 		/// </summary>
-		internal static double smethod_25(double a, double b)
+		internal static double Add(double a, double b)
 		{
 			if (FitsDecimal(a) && FitsDecimal(b))
 			{
@@ -115,7 +115,7 @@ namespace ChartRendering.Helpers
 		/// The number of digits before the decimal point: 123456.7 gives 6, anything below 10
 		/// gives 1.
 		/// </summary>
-		internal static int smethod_26(float value)
+		internal static int CountIntegerDigits(float value)
 		{
 			double magnitude = Math.Abs((double)value);
 			if (magnitude < 10.0 || double.IsNaN(magnitude))
@@ -132,7 +132,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The size text takes on the context when it may wrap within the available size.
 		/// </summary>
-		internal static SizeF smethod_31(IGraphicsContext graphics, string text, Font font, SizeF availableSize)
+		internal static SizeF MeasureWrapped(IGraphicsContext graphics, string text, Font font, SizeF availableSize)
 		{
 			using (StringFormat format = new StringFormat())
 			{

@@ -474,8 +474,8 @@ namespace ChartRendering.Model
 			{
 				// The automatic bounds widen so that the bubbles at the edges fit; AutoScaleAxes
 				// adds the new bounds at the ends of the axes' ticks, which are built first.
-				AxisScaleHelper.smethod_19(context, this.valueAxis, this.series[0], false);
-				AxisScaleHelper.smethod_20(context, this.categoryAxis, plot, this.series.GetCategoryCount(), false, this.series[0]);
+				AxisScaleHelper.RefreshValueAxis(context, this.valueAxis, this.series[0], false);
+				AxisScaleHelper.RefreshXAxis(context, this.categoryAxis, plot, this.series.GetCategoryCount(), false, this.series[0]);
 				BubbleChartRenderer.AutoScaleAxes(context, this.series, plot, this.series.GetCategoryCount(), true, true, this.categoryAxis.isAutoMax, this.categoryAxis.isAutoMin, true, true, this.valueAxis.isAutoMax, this.valueAxis.isAutoMin);
 			}
 			double cross = this.valueAxis.method_14();
