@@ -176,7 +176,7 @@ namespace Cells.Tests
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g =>
 			{
-				PenFactory.smethod_0(g, 0f, 5.5f, 48f, 5.5f, dashed);
+				PenFactory.DrawLine(g, 0f, 5.5f, 48f, 5.5f, dashed);
 				BrushFactory.FillRectangle(g, new RectangleF(0f, 10f, 48f, 10f), none);
 				BrushFactory.FillRectangle(g, new RectangleF(0f, 20f, 48f, 10f), gradient);
 			};

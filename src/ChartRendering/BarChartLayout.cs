@@ -294,7 +294,7 @@ namespace ChartRendering
 					bar.Height -= (float)point.GetLine().LineStyle.Width / 2f;
 				}
 			}
-			PenFactory.smethod_2(graphics, bar, point.GetLine());
+			PenFactory.DrawOutline(graphics, bar, point.GetLine());
 			bool endsBeforeBase = false;
 			// When the bar ends left of the base, the right-hand shadow edge would lie on the base
 			// line, so only the bottom edge is drawn.
@@ -968,7 +968,7 @@ namespace ChartRendering
 					from = ((!previousRight) ? new PointF(previous.Left, previous.Top) : new PointF(previous.Right, previous.Top));
 					to = ((!currentRight) ? new PointF(current.Left, current.Bottom) : new PointF(current.Right, current.Bottom));
 				}
-				PenFactory.smethod_1(graphics, from, to, series.GetSeriesLines());
+				PenFactory.DrawLineBetween(graphics, from, to, series.GetSeriesLines());
 			}
 			if (currentBar.Count > 0)
 			{
@@ -2639,20 +2639,20 @@ namespace ChartRendering
 			point.arrayList_1.Add(new PointF(corners[5].X, corners[5].Y));
 			point.arrayList_1.Add(new PointF(corners[6].X, corners[6].Y));
 			point.arrayList_1.Add(new PointF(corners[7].X, corners[7].Y));
-			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 			{
 				// A zero-length box has no front or top faces, only an end cap.
 				if (barLength != 0f)
 				{
 					GraphicsPath frontFace = new GraphicsPath();
 					frontFace.AddPolygon(new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
-					using (Brush brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(frontFace)))
+					using (Brush brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(frontFace)))
 					{
 						graphics.imethod_33(brush, frontFace);
 					}
 					GraphicsPath topFace = new GraphicsPath();
 					topFace.AddPolygon(new PointF[4] { corners[4], corners[5], corners[6], corners[7] });
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(topFace), 2f / 3f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(topFace), 2f / 3f))
 					{
 						graphics.imethod_33(brush, topFace);
 					}
@@ -2666,7 +2666,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
 					{
 						graphics.imethod_33(brush, endFace);
 					}
@@ -2676,7 +2676,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endFace), 0f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0f))
 					{
 						graphics.imethod_33(brush, endFace);
 					}
@@ -2686,7 +2686,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
 					{
 						graphics.imethod_33(brush, endFace);
 					}
@@ -2887,7 +2887,7 @@ namespace ChartRendering
 					{
 						shade -= 0.011111111f;
 					}
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(side), shade))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(side), shade))
 					{
 						graphics.imethod_33(brush, side);
 					}
@@ -2897,7 +2897,7 @@ namespace ChartRendering
 					angle += step;
 				}
 			}
-			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 			{
 				PointF[] startOutline = new PointF[startPoints.Count];
 				PointF[] endOutline = new PointF[endPoints.Count];
@@ -2919,7 +2919,7 @@ namespace ChartRendering
 				}
 				else if (barLength > 0f)
 				{
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
 					{
 						graphics.imethod_33(brush, endCurve);
 					}
@@ -2928,7 +2928,7 @@ namespace ChartRendering
 				}
 				else if (barLength < 0f)
 				{
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endCurve), 0f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0f))
 					{
 						graphics.imethod_33(brush, startCurve);
 					}
@@ -2937,7 +2937,7 @@ namespace ChartRendering
 				}
 				else
 				{
-					using (Brush brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
 					{
 						graphics.imethod_33(brush, startCurve);
 					}

@@ -240,7 +240,7 @@ namespace ChartRendering
                 // absolute value. Negative bubbles shown this way are filled white.
                 if (dataPoint.GetBubbleSize() > 0.0)
                 {
-                    using (Brush brush = BrushFactory.smethod_1(dataPoint.GetFill(), rect))
+                    using (Brush brush = BrushFactory.CreateBrush(dataPoint.GetFill(), rect))
                     {
                         graphics.imethod_31(brush, rect);
                     }
@@ -254,7 +254,7 @@ namespace ChartRendering
                 }
             }
             // The outline is drawn even when the fill is skipped because the formatting is None.
-            using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
+            using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
             {
                 graphics.imethod_9(pen, rect);
             }

@@ -422,16 +422,16 @@ namespace ChartRendering
                     // an elevation above 0.
                     if (chart.Elevation >= 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                         }
                     }
-                    using (System.Drawing.Brush backBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                    using (System.Drawing.Brush backBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                     {
                         graphics.imethod_35(backBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                     }
-                    using (System.Drawing.Brush sideBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                    using (System.Drawing.Brush sideBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                     {
                         graphics.imethod_35(sideBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                     }
@@ -480,7 +480,7 @@ namespace ChartRendering
                     // The floor border is drawn after the gridlines, so its outline lies on top of
                     // them.
                     DrawFloorBorder(graphics, chart, corners, isBar);
-                    using (Pen pen = PenFactory.smethod_5(chart.GetPlotBox().method_0()))
+                    using (Pen pen = PenFactory.CreatePen(chart.GetPlotBox().method_0()))
                     {
                         graphics.imethod_15(pen, corners[0], corners[1]);
                         graphics.imethod_15(pen, corners[1], corners[2]);
@@ -495,12 +495,12 @@ namespace ChartRendering
                 {
                     if (chart.Elevation > 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.smethod_1(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                         }
                     }
-                    using (Pen wallPen = PenFactory.smethod_5(chart.GetPlotBox().method_0()))
+                    using (Pen wallPen = PenFactory.CreatePen(chart.GetPlotBox().method_0()))
                     {
                         // The pair of visible back walls depends on the quadrant. Each case fills
                         // two walls, draws gridlines for method_9, method_1 and method_11, then
@@ -510,11 +510,11 @@ namespace ChartRendering
                             case 2:
                             case 3:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
@@ -588,11 +588,11 @@ namespace ChartRendering
                             case 4:
                             case 5:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
@@ -666,11 +666,11 @@ namespace ChartRendering
                             case 6:
                             case 7:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
@@ -749,13 +749,13 @@ namespace ChartRendering
                                     // bounds come from GraphicsPathHelper instead of GetBounds.
                                     GraphicsPath firstWallPath = new GraphicsPath();
                                     firstWallPath.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(firstWallPath)))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(firstWallPath)))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     GraphicsPath secondWallPath = new GraphicsPath();
                                     secondWallPath.AddPolygon(new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.smethod_1(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(secondWallPath)))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(secondWallPath)))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
@@ -841,11 +841,11 @@ namespace ChartRendering
                     {
                         // For bars the crossing line is vertical, at an x offset equal to the full
                         // box height. For columns it is horizontal, raised by the offset.
-                        PenFactory.smethod_0(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.GetPlotBox().Height, chart.GetCategoryAxis().method_6());
+                        PenFactory.DrawLine(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.GetPlotBox().Height, chart.GetCategoryAxis().method_6());
                     }
                     else
                     {
-                        PenFactory.smethod_0(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.GetCategoryAxis().method_6());
+                        PenFactory.DrawLine(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.GetCategoryAxis().method_6());
                     }
                 }
             }
@@ -857,7 +857,7 @@ namespace ChartRendering
         /// </summary>
         private static void DrawFloorBorder(IGraphicsContext graphics, Chart2 chart, PointF[] corners, bool isBar)
         {
-            using (Pen pen = PenFactory.smethod_5(chart.GetFloor().method_0()))
+            using (Pen pen = PenFactory.CreatePen(chart.GetFloor().method_0()))
             {
                 if (chart.Elevation > 0)
                 {
@@ -919,8 +919,8 @@ namespace ChartRendering
                     middle.Y = points[2].Y + (float)(stepY * offset);
                     end.X = points[4].X + (float)(stepX * offset);
                     end.Y = points[4].Y + (float)(stepY * offset);
-                    PenFactory.smethod_1(graphics, start, middle, axis.method_7());
-                    PenFactory.smethod_1(graphics, middle, end, axis.method_7());
+                    PenFactory.DrawLineBetween(graphics, start, middle, axis.method_7());
+                    PenFactory.DrawLineBetween(graphics, middle, end, axis.method_7());
                     if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                     {
                         value = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
@@ -952,8 +952,8 @@ namespace ChartRendering
                 minorMiddle.Y = points[2].Y + (float)(stepY * minorOffset);
                 minorEnd.X = points[4].X + (float)(stepX * minorOffset);
                 minorEnd.Y = points[4].Y + (float)(stepY * minorOffset);
-                PenFactory.smethod_1(graphics, minorStart, minorMiddle, axis.method_8());
-                PenFactory.smethod_1(graphics, minorMiddle, minorEnd, axis.method_8());
+                PenFactory.DrawLineBetween(graphics, minorStart, minorMiddle, axis.method_8());
+                PenFactory.DrawLineBetween(graphics, minorMiddle, minorEnd, axis.method_8());
                 if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                 {
                     minorValue = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());

@@ -79,7 +79,7 @@ namespace ChartRendering
 					}
 					// The pen from the last visible point is the one used to draw the whole line.
 					// Earlier pens are disposed as they are replaced.
-					pen = PenFactory.smethod_5(dataPoint.GetLine());
+					pen = PenFactory.CreatePen(dataPoint.GetLine());
 					pointX = (float)scale * (dataPoint.XValue - categoryMin);
 					if (categoryAxis.AxisBetweenCategories)
 					{
@@ -192,7 +192,7 @@ namespace ChartRendering
 			{
 				// If no point was visible, the series' own pen is used so the drawing calls below
 				// always get a pen.
-				pen = PenFactory.smethod_5(series.GetLine());
+				pen = PenFactory.CreatePen(series.GetLine());
 			}
 			StackedChartRenderer.DrawLineSeries(graphics, series, points, pen, plotArea);
 			StackedChartRenderer.DrawMarkers(graphics, series, points, plotArea);

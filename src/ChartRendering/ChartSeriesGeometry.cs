@@ -1320,16 +1320,16 @@ namespace ChartRendering
 						polygon[polygon.Length - 1 - l] = new PointF( segmentPoint.X, baseline );
 					}
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
-					using ( Brush brush = BrushFactory.smethod_1( series.GetFill(), bounds ) )
+					using ( Brush brush = BrushFactory.CreateBrush( series.GetFill(), bounds ) )
 					{
 						graphics.imethod_35( brush, polygon );
-						graphics.imethod_20( PenFactory.smethod_5( series.GetLine() ), polygon );
+						graphics.imethod_20( PenFactory.CreatePen( series.GetLine() ), polygon );
 					}
 					PointF start = polygon[0];
 					// The outline polygon does not close at the left edge visibly enough, so a
 					// vertical edge from the first point down to the baseline is drawn with the
 					// series border.
-					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, series.GetLine() );
+					PenFactory.DrawLine( graphics, start.X, start.Y, start.X, baseline, series.GetLine() );
 				}
 				segment = new ArrayList();
 			}
@@ -1342,7 +1342,7 @@ namespace ChartRendering
 					PointF point = (PointF)points[k];
 					if ( !ChartSeriesGeometry.ContainsIndex( k, missingIndexes ) )
 					{
-						PenFactory.smethod_0( graphics, point.X, point.Y, point.X, baseline, dropLines );
+						PenFactory.DrawLine( graphics, point.X, point.Y, point.X, baseline, dropLines );
 					}
 				}
 			}
@@ -1405,7 +1405,7 @@ namespace ChartRendering
 				if ( seriesPoints.Count >= 2 )
 				{
 					PointF start = (PointF)seriesPoints[0];
-					PenFactory.smethod_0( graphics, start.X, start.Y, start.X, baseline, currentSeries.GetLine() );
+					PenFactory.DrawLine( graphics, start.X, start.Y, start.X, baseline, currentSeries.GetLine() );
 					PointF[] polygon = new PointF[2 * seriesPoints.Count];
 					for ( int l = 0; l < seriesPoints.Count; l++ )
 					{
@@ -1485,13 +1485,13 @@ namespace ChartRendering
 						}
 					}
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
-					using ( Brush brush = BrushFactory.smethod_1( currentSeries.GetFill(), bounds ) )
+					using ( Brush brush = BrushFactory.CreateBrush( currentSeries.GetFill(), bounds ) )
 					{
 						graphics.imethod_35( brush, polygon );
 					}
 					// The outline is drawn after the brush is disposed, and on the whole closed
 					// polygon including the lower edge.
-					graphics.imethod_20( PenFactory.smethod_5( currentSeries.GetLine() ), polygon );
+					graphics.imethod_20( PenFactory.CreatePen( currentSeries.GetLine() ), polygon );
 				}
 			}
 			if ( hasDropLines )
@@ -1504,7 +1504,7 @@ namespace ChartRendering
 					for ( int l = 1; l < seriesPoints.Count - 1; l++ )
 					{
 						PointF point = (PointF)seriesPoints[l];
-						PenFactory.smethod_0( graphics, point.X, point.Y, point.X, baseline, dropLines );
+						PenFactory.DrawLine( graphics, point.X, point.Y, point.X, baseline, dropLines );
 					}
 				}
 			}
@@ -2644,7 +2644,7 @@ namespace ChartRendering
 		private static void DrawRibbonSegment( IGraphicsContext graphics, Chart2 chart, DataPoint2 dataPoint, PointF[] corners )
 		{
 			ChartFillFormat fill = dataPoint.GetFill();
-			using ( Pen pen = PenFactory.smethod_5( dataPoint.GetLine() ) )
+			using ( Pen pen = PenFactory.CreatePen( dataPoint.GetLine() ) )
 			{
 				bool baseBelow = corners[0].Y + corners[1].Y + corners[2].Y + corners[3].Y > corners[4].Y + corners[5].Y + corners[6].Y + corners[7].Y;
 				if ( chart.Elevation > 0 )
@@ -2653,14 +2653,14 @@ namespace ChartRendering
 					{
 						GraphicsPath basePath = new GraphicsPath();
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-						using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 						{
 							graphics.imethod_33( brush, basePath );
 						}
 						graphics.imethod_18( pen, basePath );
 						GraphicsPath valuePath = new GraphicsPath();
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-						using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 						{
 							graphics.imethod_33( brush, valuePath );
 						}
@@ -2670,14 +2670,14 @@ namespace ChartRendering
 					{
 						GraphicsPath valuePath = new GraphicsPath();
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-						using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 						{
 							graphics.imethod_33( brush, valuePath );
 						}
 						graphics.imethod_18( pen, valuePath );
 						GraphicsPath basePath = new GraphicsPath();
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-						using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 						{
 							graphics.imethod_33( brush, basePath );
 						}
@@ -2688,14 +2688,14 @@ namespace ChartRendering
 				{
 					GraphicsPath basePath = new GraphicsPath();
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-					using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 					{
 						graphics.imethod_33( brush, basePath );
 					}
 					graphics.imethod_18( pen, basePath );
 					GraphicsPath valuePath = new GraphicsPath();
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-					using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 					{
 						graphics.imethod_33( brush, valuePath );
 					}
@@ -2705,14 +2705,14 @@ namespace ChartRendering
 				{
 					GraphicsPath valuePath = new GraphicsPath();
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-					using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 					{
 						graphics.imethod_33( brush, valuePath );
 					}
 					graphics.imethod_18( pen, valuePath );
 					GraphicsPath basePath = new GraphicsPath();
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-					using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 					{
 						graphics.imethod_33( brush, basePath );
 					}
@@ -2724,7 +2724,7 @@ namespace ChartRendering
 				{
 					GraphicsPath sidePath = new GraphicsPath();
 					sidePath.AddPolygon( new PointF[] { corners[1], corners[2], corners[6], corners[5] } );
-					using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
 					{
 						graphics.imethod_33( brush, sidePath );
 					}
@@ -2740,7 +2740,7 @@ namespace ChartRendering
 		private static void DrawRibbonSurface( IGraphicsContext graphics, Chart2 chart, DataPoint2 dataPoint, PointF[] baseNear, PointF[] baseFar, PointF[] valueNear, PointF[] valueFar )
 		{
 			ChartFillFormat fill = dataPoint.GetFill();
-			using ( Pen pen = PenFactory.smethod_5( dataPoint.GetLine() ) )
+			using ( Pen pen = PenFactory.CreatePen( dataPoint.GetLine() ) )
 			{
 				int rotation = chart.Rotation;
 				if ( rotation <= 90 || rotation == 360 || ( rotation > 270 && rotation < 360 ) )
@@ -2753,7 +2753,7 @@ namespace ChartRendering
 					}
 					GraphicsPath surfacePath = new GraphicsPath();
 					surfacePath.AddPolygon( surface );
-					using ( Brush brush = BrushFactory.smethod_1( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 					{
 						graphics.imethod_33( brush, surfacePath );
 					}
@@ -2769,7 +2769,7 @@ namespace ChartRendering
 					}
 					GraphicsPath surfacePath = new GraphicsPath();
 					surfacePath.AddPolygon( surface );
-					using ( Brush brush = BrushFactory.smethod_1( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 					{
 						graphics.imethod_33( brush, surfacePath );
 					}
@@ -2844,7 +2844,7 @@ namespace ChartRendering
 						int lastLayerIndex = layers.Count - 1;
 						DataPoint2 topPoint = lastPoints[lastLayerIndex - 1];
 						ChartFillFormat fill = topPoint.GetFill();
-						using ( Pen pen = PenFactory.smethod_5( topPoint.GetLine() ) )
+						using ( Pen pen = PenFactory.CreatePen( topPoint.GetLine() ) )
 						{
 							PointF[] crossPoints;
 							bool crosses = ChartSeriesGeometry.TryGetCrossPoints( topLayer, baseLayer, l, out crossPoints );
@@ -2864,7 +2864,7 @@ namespace ChartRendering
 										face[3] = upperPoints[0];
 										GraphicsPath facePath = new GraphicsPath();
 										facePath.AddPolygon( face );
-										using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+										using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 										{
 											graphics.imethod_33( brush, facePath );
 										}
@@ -2886,7 +2886,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
 										graphics.imethod_33( brush, facePath );
 									}
@@ -2900,7 +2900,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
 										graphics.imethod_33( brush, facePath );
 									}
@@ -2916,7 +2916,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
 										graphics.imethod_33( brush, facePath );
 									}
@@ -2930,7 +2930,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
 										graphics.imethod_33( brush, facePath );
 									}
@@ -2944,7 +2944,7 @@ namespace ChartRendering
 				{
 					DataPoint2 seriesPoint = lastPoints[m - 1];
 					ChartFillFormat fill = seriesPoint.GetFill();
-					using ( Pen pen = PenFactory.smethod_5( seriesPoint.GetLine() ) )
+					using ( Pen pen = PenFactory.CreatePen( seriesPoint.GetLine() ) )
 					{
 						IList lowerLayer = (IList)layers[m - 1];
 						IList upperLayer = (IList)layers[m];
@@ -2962,7 +2962,7 @@ namespace ChartRendering
 						}
 						GraphicsPath sidePath = new GraphicsPath();
 						sidePath.AddPolygon( new PointF[] { lowerEnd[0], lowerEnd[1], upperEnd[1], upperEnd[0] } );
-						using ( Brush brush = BrushFactory.smethod_3( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
 						{
 							graphics.imethod_33( brush, sidePath );
 						}
@@ -2973,7 +2973,7 @@ namespace ChartRendering
 				{
 					DataPoint2 seriesPoint = lastPoints[n - 1];
 					ChartFillFormat fill = seriesPoint.GetFill();
-					using ( Pen pen = PenFactory.smethod_5( seriesPoint.GetLine() ) )
+					using ( Pen pen = PenFactory.CreatePen( seriesPoint.GetLine() ) )
 					{
 						IList lowerLayer = (IList)layers[n - 1];
 						IList upperLayer = (IList)layers[n];
@@ -3002,7 +3002,7 @@ namespace ChartRendering
 						}
 						GraphicsPath surfacePath = new GraphicsPath();
 						surfacePath.AddPolygon( surface );
-						using ( Brush brush = BrushFactory.smethod_1( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+						using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 						{
 							graphics.imethod_33( brush, surfacePath );
 						}

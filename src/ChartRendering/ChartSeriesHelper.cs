@@ -79,13 +79,13 @@ namespace ChartRendering
 								// appear.
 								if (plusLength != 0f)
 								{
-									PenFactory.smethod_0(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
 								}
 								// The marker uses the unclamped end, so it is drawn only when the
 								// true end lies inside the plot.
 								if (errorBars.ShowMarkerTTop && point.Y - plusLength >= plotArea.Top && point.Y - plusLength <= plotArea.Bottom)
 								{
-									PenFactory.smethod_0(graphics, point.X - markerHalfWidth, point.Y - plusLength, point.X + markerHalfWidth, point.Y - plusLength, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y - plusLength, point.X + markerHalfWidth, point.Y - plusLength, errorBars.method_1());
 								}
 							}
 							if (errorBars.DisplayType == ErrorBarDisplayType2.Both || errorBars.DisplayType == ErrorBarDisplayType2.Minus)
@@ -102,11 +102,11 @@ namespace ChartRendering
 								}
 								if (minusLength != 0f)
 								{
-									PenFactory.smethod_0(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
 								}
 								if (errorBars.ShowMarkerTTop && point.Y + minusLength >= plotArea.Top && point.Y + minusLength <= plotArea.Bottom)
 								{
-									PenFactory.smethod_0(graphics, point.X - markerHalfWidth, point.Y + minusLength, point.X + markerHalfWidth, point.Y + minusLength, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y + minusLength, point.X + markerHalfWidth, point.Y + minusLength, errorBars.method_1());
 								}
 							}
 						}
@@ -139,11 +139,11 @@ namespace ChartRendering
 								}
 								if (plusLength != 0f)
 								{
-									PenFactory.smethod_0(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
 								}
 								if (errorBars.ShowMarkerTTop && point.X + plusLength >= plotArea.Left && point.X + plusLength <= plotArea.Right)
 								{
-									PenFactory.smethod_0(graphics, point.X + plusLength, point.Y - markerHalfWidth, point.X + plusLength, point.Y + markerHalfWidth, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X + plusLength, point.Y - markerHalfWidth, point.X + plusLength, point.Y + markerHalfWidth, errorBars.method_1());
 								}
 							}
 							if (errorBars.DisplayType == ErrorBarDisplayType2.Both || errorBars.DisplayType == ErrorBarDisplayType2.Minus)
@@ -160,13 +160,13 @@ namespace ChartRendering
 								}
 								if (minusLength != 0f)
 								{
-									PenFactory.smethod_0(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
 								}
 								// This end is tested against a half-pixel inset of the plot edges;
 								// the other ends test the edges exactly.
 								if (errorBars.ShowMarkerTTop && point.X - minusLength >= plotArea.Left + 0.5f && point.X - minusLength <= plotArea.Right - 0.5f)
 								{
-									PenFactory.smethod_0(graphics, point.X - minusLength, point.Y - markerHalfWidth, point.X - minusLength, point.Y + markerHalfWidth, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - minusLength, point.Y - markerHalfWidth, point.X - minusLength, point.Y + markerHalfWidth, errorBars.method_1());
 								}
 							}
 						}

@@ -14,14 +14,14 @@ namespace ChartRendering
             // A Formatting of zero skips the fill, so no brush is created.
             if (fillFormat.Formatting != 0)
             {
-                using (Brush brush = smethod_1(fillFormat, bounds))
+                using (Brush brush = CreateBrush(fillFormat, bounds))
                 {
                     context.imethod_37(brush, bounds);
                 }
             }
         }
 
-        public static Brush smethod_1(ChartFillFormat fillFormat, RectangleF bounds)
+        public static Brush CreateBrush(ChartFillFormat fillFormat, RectangleF bounds)
         {
             return CreateStyledBrush(fillFormat, bounds, false);
         }
@@ -45,7 +45,7 @@ namespace ChartRendering
             return new SolidBrush(fillFormat.ForegroundColor);
         }
 
-        public static Brush smethod_3(ChartFillFormat fillFormat, RectangleF bounds, float scale)
+        public static Brush CreateShadedBrush(ChartFillFormat fillFormat, RectangleF bounds, float scale)
         {
             if (fillFormat.HasGradient())
             {
@@ -68,24 +68,24 @@ namespace ChartRendering
 
     internal struct PenFactory
     {
-        public static void smethod_0(IGraphicsContext context, float x1, float y1, float x2, float y2, ChartLineFormat lineFormat)
+        public static void DrawLine(IGraphicsContext context, float x1, float y1, float x2, float y2, ChartLineFormat lineFormat)
         {
             // Lines are gated on IsVisible, while rectangle outlines are gated on HasLine().
             if (lineFormat.IsVisible)
             {
-                using (Pen pen = smethod_5(lineFormat))
+                using (Pen pen = CreatePen(lineFormat))
                 {
                     context.imethod_16(pen, x1, y1, x2, y2);
                 }
             }
         }
 
-        public static void smethod_1(IGraphicsContext context, PointF start, PointF end, ChartLineFormat lineFormat)
+        public static void DrawLineBetween(IGraphicsContext context, PointF start, PointF end, ChartLineFormat lineFormat)
         {
-            smethod_0(context, start.X, start.Y, end.X, end.Y, lineFormat);
+            DrawLine(context, start.X, start.Y, end.X, end.Y, lineFormat);
         }
 
-        public static void smethod_2(IGraphicsContext context, RectangleF bounds, ChartLineFormat lineFormat)
+        public static void DrawOutline(IGraphicsContext context, RectangleF bounds, ChartLineFormat lineFormat)
         {
             DrawRectangleOutline(context, bounds.X, bounds.Y, bounds.Width, bounds.Height, lineFormat);
         }
@@ -102,14 +102,14 @@ namespace ChartRendering
         {
             if (lineFormat.HasLine())
             {
-                using (Pen pen = smethod_5(lineFormat))
+                using (Pen pen = CreatePen(lineFormat))
                 {
                     context.imethod_23(pen, x, y, width, height);
                 }
             }
         }
 
-        public static Pen smethod_5(ChartLineFormat lineFormat)
+        public static Pen CreatePen(ChartLineFormat lineFormat)
         {
             float width = (float) lineFormat.LineStyle.Width;
             Pen pen = new Pen(lineFormat.Color, width);
@@ -226,14 +226,14 @@ namespace ChartRendering
             return pen;
         }
 
-        public static void smethod_6(IGraphicsContext context, Rectangle rectangle, ChartLineFormat lineFormat)
+        public static void DrawWholePixelOutline(IGraphicsContext context, Rectangle rectangle, ChartLineFormat lineFormat)
         {
             // The integer rectangle converts exactly to float, so the outline matches the input.
             RectangleF bounds = new RectangleF((float) rectangle.X, (float) rectangle.Y, (float) rectangle.Width, (float) rectangle.Height);
-            smethod_2(context, bounds, lineFormat);
+            DrawOutline(context, bounds, lineFormat);
         }
 
-        public static bool smethod_7(PointF point, Rectangle rectangle)
+        public static bool IsOutsideRectangle(PointF point, Rectangle rectangle)
         {
             RectangleF rectangleF = new RectangleF((float) rectangle.X, (float) rectangle.Y, (float) rectangle.Width, (float) rectangle.Height);
             return IsOutside(point, rectangleF);

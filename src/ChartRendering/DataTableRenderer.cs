@@ -41,8 +41,8 @@ namespace ChartRendering
 			Rectangle seriesRect = new Rectangle(x - headerSize.Width, y + legend.method_9(), width + headerSize.Width, headerSize.Height);
 			if (legend.IsOutlineShown)
 			{
-				PenFactory.smethod_6(graphics, tableRect, legend.method_0());
-				PenFactory.smethod_6(graphics, seriesRect, legend.method_0());
+				PenFactory.DrawWholePixelOutline(graphics, tableRect, legend.method_0());
+				PenFactory.DrawWholePixelOutline(graphics, seriesRect, legend.method_0());
 			}
 			if (legend.vmethod_1())
 			{
@@ -58,7 +58,7 @@ namespace ChartRendering
 					lineY += (float)series.size_0.Height;
 					float lineRight = (float)seriesRect.Right;
 					float lineEndY = lineY;
-					PenFactory.smethod_0(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
+					PenFactory.DrawLine(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
 				}
 			}
 			int categoryCount = chart.GetSeries().GetCategoryCount();
@@ -78,7 +78,7 @@ namespace ChartRendering
 						float lineTop = (float)tableRect.Top;
 						float lineEndX = lineX;
 						float lineBottom = (float)(tableRect.Top + legend.method_11());
-						PenFactory.smethod_0(graphics, lineX, lineTop, lineEndX, lineBottom, legend.method_0());
+						PenFactory.DrawLine(graphics, lineX, lineTop, lineEndX, lineBottom, legend.method_0());
 					}
 					int index = j;
 					// When the plot order is reversed, columns stay left to right but the data
@@ -161,7 +161,7 @@ namespace ChartRendering
 							float lineX = (float)x + (float)(l + 1) * columnWidth;
 							float lineEndX = lineX;
 							float lineBottom = rowTop + (float)series.size_0.Height;
-							PenFactory.smethod_0(graphics, lineX, rowTop, lineEndX, lineBottom, legend.method_0());
+							PenFactory.DrawLine(graphics, lineX, rowTop, lineEndX, lineBottom, legend.method_0());
 						}
 						int pointIndex = l;
 						if (isPlotOrderReversed)
@@ -210,7 +210,7 @@ namespace ChartRendering
 				{
 					if (series.GetLine().IsVisible)
 					{
-						PenFactory.smethod_0(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.GetLine());
+						PenFactory.DrawLine(graphics, bounds.X, bounds.Y + bounds.Height / 2f, bounds.X + bounds.Width, bounds.Y + bounds.Height / 2f, series.GetLine());
 					}
 					// With no marker style, only the stroke is drawn.
 					if (series.GetMarker().MarkerStyle == MarkerStyle.None)
@@ -258,16 +258,16 @@ namespace ChartRendering
 				float barHeight = (float)legend.method_5();
 				RectangleF barRect = new RectangleF(bounds.X, bounds.Y + bounds.Height / 2f - barHeight / 2f, bounds.Width, barHeight);
 				BrushFactory.FillRectangle(graphics, barRect, series.GetFill());
-				PenFactory.smethod_2(graphics, barRect, series.GetLine());
+				PenFactory.DrawOutline(graphics, barRect, series.GetLine());
 				return;
 			}
 			float symbolSize = (float)legend.method_5();
 			RectangleF symbolRect = new RectangleF(bounds.X, bounds.Y + (bounds.Height - symbolSize) / 2f, symbolSize, symbolSize);
-			using (Brush brush = BrushFactory.smethod_1(series.GetFill(), symbolRect))
+			using (Brush brush = BrushFactory.CreateBrush(series.GetFill(), symbolRect))
 			{
 				graphics.imethod_31(brush, symbolRect);
 			}
-			using (Pen pen = PenFactory.smethod_5(series.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(series.GetLine()))
 			{
 				graphics.imethod_9(pen, symbolRect);
 			}
@@ -309,7 +309,7 @@ namespace ChartRendering
 					AxisScaleHelper.DrawCategoryLabel(graphics, Rectangle.Round(rect), text, pointIndex, legend.Font, legend.FontColor, TextPlacement.Center, verticalPlacement);
 					if (axis.Chart.ChartDataTable.imethod_1())
 					{
-						PenFactory.smethod_0(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+						PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
 					}
 					if (axis.Chart.ChartDataTable.imethod_1())
 					{
@@ -338,7 +338,7 @@ namespace ChartRendering
 				// Closes the level with a line at the edge reached after its last span.
 				if (axis.Chart.ChartDataTable.imethod_1())
 				{
-					PenFactory.smethod_0(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+					PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
 				}
 				// Advances one level: the tallest label in the level plus the spacing.
 				if (downward)
@@ -391,7 +391,7 @@ namespace ChartRendering
 				{
 					currentX -= spanWidth;
 				}
-				PenFactory.smethod_0(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.GetWalls().method_0());
+				PenFactory.DrawLine(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.GetWalls().method_0());
 			}
 		}
 

@@ -57,7 +57,7 @@ namespace ChartRendering
 					{
 						pen.Dispose();
 					}
-					pen = PenFactory.smethod_5(dataPoint.GetLine());
+					pen = PenFactory.CreatePen(dataPoint.GetLine());
 					double offset = Math.Abs(dataPoint.YValue - minValue);
 					// Distance is proportional to how far the value lies above the axis minimum;
 					// e.g. radius 100, min 0, max 50 and value 25 give 50.
@@ -119,7 +119,7 @@ namespace ChartRendering
 			{
 				if (pen == null)
 				{
-					pen = PenFactory.smethod_5(series.GetLine());
+					pen = PenFactory.CreatePen(series.GetLine());
 				}
 				StackedChartRenderer.DrawLineSeries(graphics, series, linePoints, pen, bounds);
 			}
@@ -160,11 +160,11 @@ namespace ChartRendering
 				array[i] = point;
 			}
 			RectangleF area = ChartSeriesGeometry.GetPointsBounds(array);
-			using (Brush brush = BrushFactory.smethod_1(series.GetFill(), area))
+			using (Brush brush = BrushFactory.CreateBrush(series.GetFill(), area))
 			{
 				graphics.imethod_35(brush, array);
 			}
-			using (Pen pen = PenFactory.smethod_5(series.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(series.GetLine()))
 			{
 				graphics.imethod_20(pen, array);
 			}

@@ -532,7 +532,7 @@ namespace ChartRendering
 			{
 				bounds.Height -= (float)point.GetLine().LineStyle.Width / 2f;
 			}
-			PenFactory.smethod_2(graphics, bounds, point.GetLine());
+			PenFactory.DrawOutline(graphics, bounds, point.GetLine());
 			bool nearBaseline = false;
 			// Bars ending within two pixels of the baseline get no bottom shadow edge, which would
 			// otherwise draw over the axis.
@@ -561,7 +561,7 @@ namespace ChartRendering
 		{
 			if (barFormat.method_1().Formatting != FormattingMode.None)
 			{
-				using (Brush brush = BrushFactory.smethod_1(barFormat.method_1(), bounds))
+				using (Brush brush = BrushFactory.CreateBrush(barFormat.method_1(), bounds))
 				{
 					graphics.imethod_37(brush, bounds);
 				}
@@ -576,7 +576,7 @@ namespace ChartRendering
 				{
 					bounds.Height = 1f;
 				}
-				PenFactory.smethod_2(graphics, bounds, barFormat.method_2());
+				PenFactory.DrawOutline(graphics, bounds, barFormat.method_2());
 			}
 		}
 
@@ -932,7 +932,7 @@ namespace ChartRendering
 						continue;
 					}
 				}
-				bool isInside = PenFactory.smethod_7(current, plotArea);
+				bool isInside = PenFactory.IsOutsideRectangle(current, plotArea);
 				if (isInside)
 				{
 					if (hasOutside)
@@ -943,7 +943,7 @@ namespace ChartRendering
 						for (i++; i < points.Count; i++)
 						{
 							System.Drawing.PointF next = (System.Drawing.PointF)points[i];
-							if (!PenFactory.smethod_7(next, plotArea))
+							if (!PenFactory.IsOutsideRectangle(next, plotArea))
 							{
 								break;
 							}

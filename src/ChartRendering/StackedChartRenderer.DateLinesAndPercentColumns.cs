@@ -104,7 +104,7 @@ namespace ChartRendering
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.GetLine());
+								pen = PenFactory.CreatePen(point.GetLine());
 								// Categories must parse as integer date serials; any other text
 								// throws a FormatException here.
 								int date = int.Parse(categories[j].ToString());
@@ -261,7 +261,7 @@ namespace ChartRendering
 									{
 										// A drop line runs straight down from the stacked point to
 										// dropLineBottom.
-										PenFactory.smethod_0(graphics, x, y, x, dropLineBottom, dropLineFormat);
+										PenFactory.DrawLine(graphics, x, y, x, dropLineBottom, dropLineFormat);
 									}
 									seriesPoints.Add(pointF);
 									if (!point.IsBlank())
@@ -302,7 +302,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.GetLine());
+								pen = PenFactory.CreatePen(current.GetLine());
 							}
 							DrawLineSeries(graphics, current, points, pen, plotArea);
 						}
@@ -383,7 +383,7 @@ namespace ChartRendering
 					{
 						if (hasLow && ClipToRectangle(valueAxis.method_18(), plotArea, ref x, ref highY, ref x, ref lowY))
 						{
-							PenFactory.smethod_0(graphics, x, highY, x, lowY, highLowLineFormat);
+							PenFactory.DrawLine(graphics, x, highY, x, lowY, highLowLineFormat);
 						}
 					}
 				}

@@ -109,7 +109,7 @@ namespace ChartRendering
 							// The pen follows the last non-null point. The one made for the
 							// previous point is disposed first so that only one pen is alive at a
 							// time.
-							pen = PenFactory.smethod_5(point.GetLine());
+							pen = PenFactory.CreatePen(point.GetLine());
 							// The 1 px nudge shifts every point right of the slot edge.
 							// Between-categories layout adds a further half slot to centre the
 							// point.
@@ -244,7 +244,7 @@ namespace ChartRendering
 							{
 								if (hasDropLines)
 								{
-									PenFactory.smethod_0(graphics, (float)x, offset, (float)x, dropLineY, dropLines);
+									PenFactory.DrawLine(graphics, (float)x, offset, (float)x, dropLineY, dropLines);
 								}
 								ownPoints.Add(linePoint);
 								if (!point.IsBlank())
@@ -275,7 +275,7 @@ namespace ChartRendering
 					{
 						if (pen == null)
 						{
-							pen = PenFactory.smethod_5(current.GetLine());
+							pen = PenFactory.CreatePen(current.GetLine());
 						}
 						// Only this series' line is drawn. Points of the other series are only
 						// collected.
@@ -359,7 +359,7 @@ namespace ChartRendering
 					// the plot area.
 					if (ClipToRectangle(valueAxis.method_18(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
 					{
-						PenFactory.smethod_0(graphics, pointX, maxY, pointX, minY, hiLowLines);
+						PenFactory.DrawLine(graphics, pointX, maxY, pointX, minY, hiLowLines);
 					}
 				}
 				if (series.HasUpDownBars && hasFirst && hasLast)
@@ -472,7 +472,7 @@ namespace ChartRendering
 							{
 								pen.Dispose();
 							}
-							pen = PenFactory.smethod_5(point.GetLine());
+							pen = PenFactory.CreatePen(point.GetLine());
 							// Category values are parsed as integer date serials, then snapped to
 							// the base unit before their slot is found.
 							int date = int.Parse(categoryDates[j].ToString());
@@ -604,7 +604,7 @@ namespace ChartRendering
 								{
 									if (hasDropLines)
 									{
-										PenFactory.smethod_0(graphics, x, offset, x, dropLineY, dropLines);
+										PenFactory.DrawLine(graphics, x, offset, x, dropLineY, dropLines);
 									}
 									ownPoints.Add(linePoint);
 									if (!point.IsBlank())
@@ -642,7 +642,7 @@ namespace ChartRendering
 					{
 						if (pen == null)
 						{
-							pen = PenFactory.smethod_5(current.GetLine());
+							pen = PenFactory.CreatePen(current.GetLine());
 						}
 						DrawLineSeries(graphics, current, linePoints, pen, plotArea);
 					}
@@ -718,7 +718,7 @@ namespace ChartRendering
 				{
 					if (ClipToRectangle(valueAxis.method_18(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
 					{
-						PenFactory.smethod_0(graphics, pointX, maxY, pointX, minY, hiLowLines);
+						PenFactory.DrawLine(graphics, pointX, maxY, pointX, minY, hiLowLines);
 					}
 				}
 				if (!series.HasUpDownBars || !hasFirst || !hasLast)

@@ -252,7 +252,7 @@ namespace ChartRendering
 				});
 				graphicsPath.CloseAllFigures();
 				Brush brush = null;
-				using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
+				using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
 				{
 					// Exact rotations 0, 180 and 360 compare only the end points' Y, and 180 swaps
 					// which case gets the darker brush.
@@ -262,31 +262,31 @@ namespace ChartRendering
 						{
 							if (chart.Rotation == 0 || chart.Rotation == 360)
 							{
-								brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 							}
 						}
 						else if (chart.Rotation == 0 || chart.Rotation == 360)
 						{
-							brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 						}
 						else
 						{
-							brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
 						}
 					}
 					else if (chart.Rotation == 90 || chart.Rotation == 270)
 					{
 						if (endPoints[0].Y > startPoints[0].Y)
 						{
-							brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 						}
 						else
 						{
-							brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
 						}
 					}
 					else if (startPoints[1].X != endPoints[1].X && startPoints[1].Y != endPoints[1].Y)
@@ -305,28 +305,28 @@ namespace ChartRendering
 						{
 							if (pointY > lineY)
 							{
-								brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 							}
 						}
 						else if (chart.Rotation > 90 && chart.Rotation < 270)
 						{
 							if (pointY < lineY)
 							{
-								brush = BrushFactory.smethod_3(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 							}
 						}
 					}
 					if (brush == null)
 					{
-						brush = BrushFactory.smethod_1(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+						brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 					}
 					graphics.imethod_33(brush, graphicsPath);
 					graphics.imethod_15(pen, startPoints[0], endPoints[0]);

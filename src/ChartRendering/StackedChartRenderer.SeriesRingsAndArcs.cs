@@ -179,7 +179,7 @@ namespace ChartRendering
 					{
 						shade -= 0.011111111f;
 					}
-					using (Brush brush = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(path), shade))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(path), shade))
 					{
 						graphics.imethod_33(brush, path);
 					}
@@ -188,7 +188,7 @@ namespace ChartRendering
 					angle += 7.5f;
 				}
 			}
-			using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 			{
 				GraphicsPath firstPath = new GraphicsPath();
 				GraphicsPath secondPath = new GraphicsPath();
@@ -210,7 +210,7 @@ namespace ChartRendering
 				{
 					if (depth < 0f)
 					{
-						using (Brush brush2 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+						using (Brush brush2 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 						{
 							graphics.imethod_33(brush2, secondPath);
 						}
@@ -221,7 +221,7 @@ namespace ChartRendering
 					{
 						if (depth > 0f)
 						{
-							using (Brush brush3 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+							using (Brush brush3 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 							{
 								graphics.imethod_33(brush3, firstPath);
 							}
@@ -230,7 +230,7 @@ namespace ChartRendering
 						}
 						else
 						{
-							using (Brush brush4 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+							using (Brush brush4 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 							{
 								graphics.imethod_33(brush4, firstPath);
 							}
@@ -244,7 +244,7 @@ namespace ChartRendering
 					{
 						if (depth < 0f)
 						{
-							using (Brush brush5 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+							using (Brush brush5 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 							{
 								graphics.imethod_33(brush5, firstPath);
 							}
@@ -255,7 +255,7 @@ namespace ChartRendering
 						{
 							if (depth > 0f)
 							{
-								using (Brush brush6 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+								using (Brush brush6 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 								{
 									graphics.imethod_33(brush6, secondPath);
 								}
@@ -264,7 +264,7 @@ namespace ChartRendering
 							}
 							else
 							{
-								using (Brush brush7 = BrushFactory.smethod_3(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+								using (Brush brush7 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 								{
 									graphics.imethod_33(brush7, firstPath);
 								}

@@ -324,7 +324,7 @@ namespace ChartRendering
 					startPoint = ((!previousAbove) ? new PointF(previousRect.Left, previousRect.Bottom) : new PointF(previousRect.Left, previousRect.Top));
 					endPoint = ((!currentAbove) ? new PointF(currentRect.Right, currentRect.Bottom) : new PointF(currentRect.Right, currentRect.Top));
 				}
-				PenFactory.smethod_1(graphics, startPoint, endPoint, series.GetSeriesLines());
+				PenFactory.DrawLineBetween(graphics, startPoint, endPoint, series.GetSeriesLines());
 			}
 			// The previous ends are replaced only when the current category produced a bar. A
 			// skipped or clipped category therefore leaves the line running from the last drawn
@@ -675,7 +675,7 @@ namespace ChartRendering
 						{
 							pen.Dispose();
 						}
-						pen = PenFactory.smethod_5(point.GetLine());
+						pen = PenFactory.CreatePen(point.GetLine());
 						// The one-pixel shift and the half-slot centring mirror the column layout,
 						// so line points sit over column centres in combined charts.
 						double position = (float)slotWidth * (float)j + 1f;
@@ -798,7 +798,7 @@ namespace ChartRendering
 						}
 						if (hasDropLines)
 						{
-							PenFactory.smethod_0(graphics, (float)position, y, (float)position, dropLineBottom, dropLines);
+							PenFactory.DrawLine(graphics, (float)position, y, (float)position, dropLineBottom, dropLines);
 						}
 						markerPoints.Add(linePoint);
 						if (!point.IsBlank())
@@ -828,7 +828,7 @@ namespace ChartRendering
 				{
 					if (pen == null)
 					{
-						pen = PenFactory.smethod_5(stacked.GetLine());
+						pen = PenFactory.CreatePen(stacked.GetLine());
 					}
 					DrawLineSeries(graphics, stacked, linePoints, pen, plotArea);
 				}
@@ -906,7 +906,7 @@ namespace ChartRendering
 				// segment still falls inside the plot area.
 				if (series.HasHighLowLines() && hasMax && hasMin && ClipToRectangle(yaxis.method_18(), plotArea, ref x, ref maxY, ref x, ref minY))
 				{
-					PenFactory.smethod_0(graphics, x, maxY, x, minY, hiLoLines);
+					PenFactory.DrawLine(graphics, x, maxY, x, minY, hiLoLines);
 				}
 				if (!series.HasUpDownBars || !hasFirst || !hasLast)
 				{

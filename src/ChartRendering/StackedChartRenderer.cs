@@ -29,7 +29,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(i);
 						if (point != null)
 						{
-							using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+							using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 							{
 								// The guard keeps segment+1 inside linePoints, so the curve call
 								// always has two points to join.
@@ -82,7 +82,7 @@ namespace ChartRendering
 			// Two points are drawn as one straight line. Fewer than two would fail on points[1].
 			if (points.Length < 3)
 			{
-				PenFactory.smethod_1(graphics, points[0], points[1], dataPoint.GetLine());
+				PenFactory.DrawLineBetween(graphics, points[0], points[1], dataPoint.GetLine());
 				return;
 			}
 			// Near-duplicate points are removed first. With zero-length legs the angle below would
@@ -105,7 +105,7 @@ namespace ChartRendering
 					// The run so far is flushed, then previous-to-current is drawn again as a
 					// plain line and the next run starts at current.
 					StackedChartRenderer.FlushPolyline(graphics, run, dataPoint);
-					PenFactory.smethod_1(graphics, current, next, dataPoint.GetLine());
+					PenFactory.DrawLineBetween(graphics, current, next, dataPoint.GetLine());
 					previous = current;
 					current = next;
 					run.Clear();
@@ -148,13 +148,13 @@ namespace ChartRendering
 		{
 			if (points.Count == 2)
 			{
-				PenFactory.smethod_1(graphics, (PointF)points[0], (PointF)points[1], dataPoint.GetLine());
+				PenFactory.DrawLineBetween(graphics, (PointF)points[0], (PointF)points[1], dataPoint.GetLine());
 				return;
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] pointArray = StackedChartRenderer.ToPointArray(points);
 			graphicsPath.AddLines(pointArray);
-			using (Pen pen = PenFactory.smethod_5(dataPoint.GetLine()))
+			using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
 			{
 				graphics.imethod_18(pen, graphicsPath);
 				pen.Dispose();
@@ -324,7 +324,7 @@ namespace ChartRendering
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.GetLine());
+								pen = PenFactory.CreatePen(point.GetLine());
 								// The +1 px is added before reversing the axis, so a reversed axis
 								// shifts points 1 px left.
 								double x = (float)categoryWidth * (float)j + 1f;
@@ -402,7 +402,7 @@ namespace ChartRendering
 								{
 									if (hasDropLines)
 									{
-										PenFactory.smethod_0(graphics, (float)x, (float)y, (float)x, baseY, dropLineFormat);
+										PenFactory.DrawLine(graphics, (float)x, (float)y, (float)x, baseY, dropLineFormat);
 									}
 									ownPoints.Add(location);
 									object labelInfo = new object[]
@@ -430,7 +430,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.GetLine());
+								pen = PenFactory.CreatePen(current.GetLine());
 							}
 							StackedChartRenderer.DrawLineSeries(graphics, series, line, pen, plotArea);
 						}
@@ -507,7 +507,7 @@ namespace ChartRendering
 				}
 				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
-					PenFactory.smethod_0(graphics, barX, high, barX, low, highLowLineFormat);
+					PenFactory.DrawLine(graphics, barX, high, barX, low, highLowLineFormat);
 				}
 				if (series.HasUpDownBars && hasFirst && hasLast)
 				{
@@ -753,7 +753,7 @@ namespace ChartRendering
 								{
 									pen.Dispose();
 								}
-								pen = PenFactory.smethod_5(point.GetLine());
+								pen = PenFactory.CreatePen(point.GetLine());
 								// The category values must parse as integers. Any other text
 								// throws FormatException.
 								int date = int.Parse(categories[j].ToString());
@@ -842,7 +842,7 @@ namespace ChartRendering
 								{
 									if (hasDropLines)
 									{
-										PenFactory.smethod_0(graphics, x, y, x, baseY, dropLineFormat);
+										PenFactory.DrawLine(graphics, x, y, x, baseY, dropLineFormat);
 									}
 									ownPoints.Add(location);
 									object labelInfo = new object[]
@@ -877,7 +877,7 @@ namespace ChartRendering
 						{
 							if (pen == null)
 							{
-								pen = PenFactory.smethod_5(current.GetLine());
+								pen = PenFactory.CreatePen(current.GetLine());
 							}
 							StackedChartRenderer.DrawLineSeries(graphics, series, line, pen, plotArea);
 						}
@@ -951,7 +951,7 @@ namespace ChartRendering
 				}
 				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
-					PenFactory.smethod_0(graphics, barX, high, barX, low, highLowLineFormat);
+					PenFactory.DrawLine(graphics, barX, high, barX, low, highLowLineFormat);
 				}
 				if (series.HasUpDownBars && hasFirst && hasLast)
 				{

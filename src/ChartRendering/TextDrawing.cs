@@ -25,13 +25,13 @@ namespace ChartRendering
 			// bounds it leaves.
 			textBox.method_0().method_11();
 			Rectangle bounds = textBox.method_0().rectangle_0;
-			using (Brush brush = BrushFactory.smethod_1(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
 				graphics.imethod_36(brush, bounds);
 			}
 			if (textBox.method_0().method_2().IsVisible)
 			{
-				graphics.imethod_21(PenFactory.smethod_5(textBox.method_0().method_2()), bounds);
+				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().method_2()), bounds);
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
@@ -55,13 +55,13 @@ namespace ChartRendering
 				ChartBarFormat format = label.method_2();
 				format.method_11();
 				Rectangle bounds = format.rectangle_0;
-				using (Brush brush = BrushFactory.smethod_1(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+				using (Brush brush = BrushFactory.CreateBrush(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
 				{
 					graphics.imethod_36(brush, bounds);
 				}
 				if (format.method_2().IsVisible)
 				{
-					graphics.imethod_21(PenFactory.smethod_5(format.method_2()), bounds);
+					graphics.imethod_21(PenFactory.CreatePen(format.method_2()), bounds);
 				}
 				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}

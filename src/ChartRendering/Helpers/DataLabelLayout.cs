@@ -111,7 +111,7 @@ namespace ChartRendering.Helpers
 			}
 			ChartBarFormat frame = label.method_0();
 			BrushFactory.FillRectangle(graphics, bounds, frame.method_1());
-			PenFactory.smethod_2(graphics, bounds, frame.method_2());
+			PenFactory.DrawOutline(graphics, bounds, frame.method_2());
 			using (Brush brush = new SolidBrush(frame.FontColor))
 			{
 				using (StringFormat format = new StringFormat())

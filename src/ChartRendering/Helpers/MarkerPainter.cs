@@ -67,14 +67,14 @@ namespace ChartRendering.Helpers
 			}
 			if (marker.fill.Formatting != FormattingMode.None)
 			{
-				using (Brush brush = BrushFactory.smethod_1(marker.fill, box))
+				using (Brush brush = BrushFactory.CreateBrush(marker.fill, box))
 				{
 					graphics.imethod_33(brush, path);
 				}
 			}
 			if (marker.line.IsVisible)
 			{
-				using (Pen pen = PenFactory.smethod_5(marker.line))
+				using (Pen pen = PenFactory.CreatePen(marker.line))
 				{
 					graphics.imethod_18(pen, path);
 					// The cross strokes of the X, star and plus styles are drawn over the box.

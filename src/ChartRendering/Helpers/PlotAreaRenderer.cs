@@ -18,7 +18,7 @@ namespace ChartRendering.Helpers
 		{
 			Rectangle bounds = plotArea.rectangle_1;
 			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.method_1());
-			PenFactory.smethod_6(graphics, bounds, plotArea.method_2());
+			PenFactory.DrawWholePixelOutline(graphics, bounds, plotArea.method_2());
 		}
 	}
 }

@@ -175,7 +175,7 @@ namespace ChartRendering.Model
 							}
 							if (outline && point != null && point.GetLine().IsVisible)
 							{
-								using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+								using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 								{
 									graphics.imethod_18(pen, ring);
 								}
@@ -190,7 +190,7 @@ namespace ChartRendering.Model
 					}
 					if (outline && point != null && point.GetLine().IsVisible)
 					{
-						using (Pen pen = PenFactory.smethod_5(point.GetLine()))
+						using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 						{
 							graphics.imethod_19(pen, box.X, box.Y, box.Width, box.Height, start, sweep);
 						}
