@@ -198,7 +198,7 @@ namespace Cells.Tests
 			ErrorBars errorBars = new ErrorBars();
 			errorBars.lineFormat.Formatting = FormattingMode.Custom;
 			errorBars.lineFormat.Color = Color.Red;
-			errorBars.method_0(new PointF(20.5f, 30.5f), 40f, 10f);
+			errorBars.AddAnchor(new PointF(20.5f, 30.5f), 40f, 10f);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => ChartSeriesHelper.DrawDropLines(g, errorBars, ChartTypeChart.Column, new Rectangle(0, 0, 40, 40));
 			Bitmap bitmap = CreateRaster(40, 50, ImageFormat.Bmp, null, sink).imethod_3();

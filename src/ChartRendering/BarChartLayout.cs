@@ -141,9 +141,9 @@ namespace ChartRendering
 					case ErrorBarType2.const_0:
 						// Custom error amounts are read per point. A point beyond the end of the
 						// minus or plus list gets 0 on that side.
-						amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+						amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 						minusAmount = amount;
-						amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+						amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 						plusAmount = amount;
 						break;
 					case ErrorBarType2.const_1:
@@ -172,7 +172,7 @@ namespace ChartRendering
 						errorOrigin.X += barLength;
 					}
 				}
-				errorBars.method_0(errorOrigin, minusLength, plusLength);
+				errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 				// After this block the bar always has a non-negative width and barX is its left
 				// edge. On a normal axis, a negative length (a value beyond the base) grows right
 				// from baseX, and a positive length grows left. A reversed axis mirrors this.
@@ -377,7 +377,7 @@ namespace ChartRendering
 				// Only the default (outside end) placement checks whether the value lies within
 				// the axis range. In-range values are drawn even when their label ends outside the
 				// chart.
-				if (point.YValue <= axis.method_22().MaxValue && point.YValue > axis.method_22().MinValue)
+				if (point.YValue <= axis.GetCrossAxis().MaxValue && point.YValue > axis.GetCrossAxis().MinValue)
 				{
 					inRange = true;
 				}
@@ -589,9 +589,9 @@ namespace ChartRendering
 					switch (errorBars.Type)
 					{
 					case ErrorBarType2.const_0:
-						amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+						amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 						minusAmount = amount;
-						amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+						amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 						plusAmount = amount;
 						break;
 					case ErrorBarType2.const_1:
@@ -614,7 +614,7 @@ namespace ChartRendering
 						errorOrigin.X += barLength;
 					}
 				}
-				errorBars.method_0(errorOrigin, minusLength, plusLength);
+				errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 				// Same sign rules as the clustered layout: afterwards width is non-negative and
 				// barX is the left edge.
 				if (!valueAxis.IsPlotOrderReversed)
@@ -818,9 +818,9 @@ namespace ChartRendering
 						switch (errorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
-							amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
 						case ErrorBarType2.const_1:
@@ -855,7 +855,7 @@ namespace ChartRendering
 							errorOrigin.X -= barX;
 						}
 					}
-					errorBars.method_0(errorOrigin, minusLength, plusLength);
+					errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 					// On a normal axis a positive bar spans from (outer end - length) to the outer
 					// end, right of the base, and a negative bar spans leftward from the base.
 					// Continuing the example, 7 units out with 4 units of length puts the bar over
@@ -1115,9 +1115,9 @@ namespace ChartRendering
 						switch (errorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
-							amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
 						case ErrorBarType2.const_1:
@@ -1151,7 +1151,7 @@ namespace ChartRendering
 							errorOrigin.X -= barX;
 						}
 					}
-					errorBars.method_0(errorOrigin, minusLength, plusLength);
+					errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 					if (!valueAxis.IsPlotOrderReversed)
 					{
 						if (yValue >= 0.0)
@@ -1381,9 +1381,9 @@ namespace ChartRendering
 						switch (errorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
-							amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
 						case ErrorBarType2.const_1:
@@ -1421,7 +1421,7 @@ namespace ChartRendering
 							errorOrigin.X -= barX;
 						}
 					}
-					errorBars.method_0(errorOrigin, minusLength, plusLength);
+					errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 					if (!valueAxis.IsPlotOrderReversed)
 					{
 						if (yValue >= 0.0)
@@ -1645,9 +1645,9 @@ namespace ChartRendering
 						switch (errorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							amount = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
+							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
-							amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
 						case ErrorBarType2.const_1:
@@ -1683,7 +1683,7 @@ namespace ChartRendering
 							errorOrigin.X -= barX;
 						}
 					}
-					errorBars.method_0(errorOrigin, minusLength, plusLength);
+					errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 					if (!valueAxis.IsPlotOrderReversed)
 					{
 						if (yValue >= 0.0)
@@ -1775,8 +1775,8 @@ namespace ChartRendering
 			// categoryHeight is a float division only because the frame height is float.
 			// categoryCount must be nonzero.
 			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
-			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, seriesCount);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, categoryCount, seriesCount);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -1807,7 +1807,7 @@ namespace ChartRendering
 					}
 					// method_17 maps the value onto the axis scale before the base value is
 					// subtracted, so logarithmic axes are handled here rather than by the caller.
-					double value = valueAxis.method_17(point.YValue);
+					double value = valueAxis.ToScale(point.YValue);
 					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -1842,8 +1842,8 @@ namespace ChartRendering
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = plotFrame.Height / (float)slotCount;
-			float barThickness = chart.GetPlotBox().method_4(true, slotCount, seriesCount);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, seriesCount);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
@@ -1873,7 +1873,7 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					double value = valueAxis.method_17(point.YValue);
+					double value = valueAxis.ToScale(point.YValue);
 					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -1909,8 +1909,8 @@ namespace ChartRendering
 			}
 			ArrayList labels = new ArrayList();
 			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
-			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -2012,8 +2012,8 @@ namespace ChartRendering
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = chart.GetPlotBox().Height / slotCount;
-			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
@@ -2116,8 +2116,8 @@ namespace ChartRendering
 			}
 			ArrayList labels = new ArrayList();
 			float categoryHeight = chart.GetPlotBox().Height / categoryCount;
-			float barThickness = chart.GetPlotBox().method_4(true, categoryCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -2217,8 +2217,8 @@ namespace ChartRendering
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxCategory, minCategory, chart.IsDate1904()) + 1;
 			float categoryHeight = chart.GetPlotBox().Height / slotCount;
-			float barThickness = chart.GetPlotBox().method_4(true, slotCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
 			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
@@ -2371,7 +2371,7 @@ namespace ChartRendering
 		private static PointF GetMarkerLabelPoint(Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength)
 		{
 			float barEnd = barStart + barLength;
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			float distance;
 			PointF endPoint;
 			// Rotated points are addressed by twice the distance from the frame centre plus a
@@ -2403,7 +2403,7 @@ namespace ChartRendering
 		private static PointF GetFloatingLabelPoint(Chart2 chart, float rowY, float barThickness, float barDepth, float barStart, float barLength)
 		{
 			barStart += barLength / 2f;
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			float distance;
 			if (barStart <= center)
 			{
@@ -2589,7 +2589,7 @@ namespace ChartRendering
 		{
 			ChartFillFormat fill = point.GetFill();
 			PointF[] corners = new PointF[8];
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			float position = barStart;
 			int backOffset = 3;
 			float depth = barDepth * startScale;
@@ -2704,7 +2704,7 @@ namespace ChartRendering
 		{
 			ChartFillFormat fill = point.GetFill();
 			float start = barStart;
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			Hashtable startPoints = new Hashtable();
 			Hashtable endPoints = new Hashtable();
 			float middle = rowY - barThickness / 2f;

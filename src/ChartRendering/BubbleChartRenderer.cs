@@ -87,8 +87,8 @@ namespace ChartRendering
                                 case ErrorBarType2.const_0:
                                     // With custom values, an index beyond the supplied list yields
                                     // zero length on that side, not an exception.
-                                    minusAmount = (xErrorBars.MinusValue.Count > i) ? xErrorBars.method_2(xErrorBars.MinusValue[i]) : 0.0;
-                                    plusAmount = (xErrorBars.PlusValue.Count > i) ? xErrorBars.method_2(xErrorBars.PlusValue[i]) : 0.0;
+                                    minusAmount = (xErrorBars.MinusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.MinusValue[i]) : 0.0;
+                                    plusAmount = (xErrorBars.PlusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.PlusValue[i]) : 0.0;
                                     break;
 
                                 case ErrorBarType2.const_1:
@@ -121,7 +121,7 @@ namespace ChartRendering
                         // This call runs only when method_5 returned error bars.
                         if (xErrorBars != null)
                         {
-                            xErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                            xErrorBars.AddAnchor(errorBarOrigin, minusLength, plusLength);
                         }
                         ErrorBars yErrorBars = series.GetYErrorBars();
                         // The amounts and lengths are reset so x error values do not carry over
@@ -135,8 +135,8 @@ namespace ChartRendering
                             switch (yErrorBars.Type)
                             {
                                 case ErrorBarType2.const_0:
-                                    minusAmount = (yErrorBars.MinusValue.Count > i) ? yErrorBars.method_2(yErrorBars.MinusValue[i]) : 0.0;
-                                    plusAmount = (yErrorBars.PlusValue.Count > i) ? yErrorBars.method_2(yErrorBars.PlusValue[i]) : 0.0;
+                                    minusAmount = (yErrorBars.MinusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.MinusValue[i]) : 0.0;
+                                    plusAmount = (yErrorBars.PlusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.PlusValue[i]) : 0.0;
                                     break;
 
                                 case ErrorBarType2.const_1:
@@ -155,7 +155,7 @@ namespace ChartRendering
                         // Like the x call, this runs only when method_4 returned error bars.
                         if (yErrorBars != null)
                         {
-                            yErrorBars.method_0(errorBarOrigin, minusLength, plusLength);
+                            yErrorBars.AddAnchor(errorBarOrigin, minusLength, plusLength);
                         }
                         // Screen Y grows downward, so a normal axis subtracts the offset and a
                         // reversed axis adds it.

@@ -164,7 +164,7 @@ namespace ChartRendering
                     chart.GetPlotBox().Height = (float)heightByHeight;
                 }
                 // Depth is derived from the front dimension: width for columns, height for bars.
-                chart.GetPlotBox().method_2(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
+                chart.GetPlotBox().SetDepth(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
                 chart.GetPlotBox().X = bounds.X + ((float)bounds.Width - chart.GetPlotBox().Width) / 2f;
                 // Y is the bottom edge of the box, not the top: the bottom of bounds raised by
                 // half the spare height. DrawBar3D builds the floor at this Y and subtracts Height
@@ -226,7 +226,7 @@ namespace ChartRendering
                 // The single-series column reduction is applied after the fit here, so the box
                 // gets shorter rather than narrower.
                 chart.GetPlotBox().Height = chart.GetPlotBox().Height * heightScale;
-                chart.GetPlotBox().method_2(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
+                chart.GetPlotBox().SetDepth(!isBar ? (float)(chart.GetPlotBox().Width / depthRatio) : (float)(chart.GetPlotBox().Height / depthRatio));
                 chart.GetPlotBox().X = bounds.X + ((float)bounds.Width - chart.GetPlotBox().Width) / 2f;
                 chart.GetPlotBox().Y = bounds.Y + (float)bounds.Height - ((float)bounds.Height - chart.GetPlotBox().Height) / 2f;
             }
@@ -290,7 +290,7 @@ namespace ChartRendering
             {
                 // The horizontal centre comes from method_3 of the box. Y is its bottom edge, so
                 // corners 0-3 form the floor.
-                float centerX = chart.GetPlotBox().method_3();
+                float centerX = chart.GetPlotBox().GetCenterX();
                 float centerY = chart.GetPlotBox().Y;
                 PointF center = new PointF(centerX, centerY);
                 int angle = chart.Rotation % 90;
@@ -422,16 +422,16 @@ namespace ChartRendering
                     // an elevation above 0.
                     if (chart.Elevation >= 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().GetFill(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                         }
                     }
-                    using (System.Drawing.Brush backBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                    using (System.Drawing.Brush backBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                     {
                         graphics.imethod_35(backBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                     }
-                    using (System.Drawing.Brush sideBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                    using (System.Drawing.Brush sideBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                     {
                         graphics.imethod_35(sideBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                     }
@@ -480,7 +480,7 @@ namespace ChartRendering
                     // The floor border is drawn after the gridlines, so its outline lies on top of
                     // them.
                     DrawFloorBorder(graphics, chart, corners, isBar);
-                    using (Pen pen = PenFactory.CreatePen(chart.GetPlotBox().method_0()))
+                    using (Pen pen = PenFactory.CreatePen(chart.GetPlotBox().GetLine()))
                     {
                         graphics.imethod_15(pen, corners[0], corners[1]);
                         graphics.imethod_15(pen, corners[1], corners[2]);
@@ -495,12 +495,12 @@ namespace ChartRendering
                 {
                     if (chart.Elevation > 0)
                     {
-                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
+                        using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                         {
                             graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                         }
                     }
-                    using (Pen wallPen = PenFactory.CreatePen(chart.GetPlotBox().method_0()))
+                    using (Pen wallPen = PenFactory.CreatePen(chart.GetPlotBox().GetLine()))
                     {
                         // The pair of visible back walls depends on the quadrant. Each case fills
                         // two walls, draws gridlines for method_9, method_1 and method_11, then
@@ -510,11 +510,11 @@ namespace ChartRendering
                             case 2:
                             case 3:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
@@ -588,11 +588,11 @@ namespace ChartRendering
                             case 4:
                             case 5:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
@@ -666,11 +666,11 @@ namespace ChartRendering
                             case 6:
                             case 7:
                                 {
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
@@ -749,13 +749,13 @@ namespace ChartRendering
                                     // bounds come from GraphicsPathHelper instead of GetBounds.
                                     GraphicsPath firstWallPath = new GraphicsPath();
                                     firstWallPath.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(firstWallPath)))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(firstWallPath)))
                                     {
                                         graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     GraphicsPath secondWallPath = new GraphicsPath();
                                     secondWallPath.AddPolygon(new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().method_1(), GraphicsPathHelper.smethod_1(secondWallPath)))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(secondWallPath)))
                                     {
                                         graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
@@ -841,11 +841,11 @@ namespace ChartRendering
                     {
                         // For bars the crossing line is vertical, at an x offset equal to the full
                         // box height. For columns it is horizontal, raised by the offset.
-                        PenFactory.DrawLine(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.GetPlotBox().Height, chart.GetCategoryAxis().method_6());
+                        PenFactory.DrawLine(graphics, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y, plotPoints[2].X + (float)crossOffset, plotPoints[2].Y - chart.GetPlotBox().Height, chart.GetCategoryAxis().GetAxisLine());
                     }
                     else
                     {
-                        PenFactory.DrawLine(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.GetCategoryAxis().method_6());
+                        PenFactory.DrawLine(graphics, plotPoints[2].X, plotPoints[2].Y - (float)crossOffset, plotPoints[3].X, plotPoints[3].Y - (float)crossOffset, chart.GetCategoryAxis().GetAxisLine());
                     }
                 }
             }
@@ -857,7 +857,7 @@ namespace ChartRendering
         /// </summary>
         private static void DrawFloorBorder(IGraphicsContext graphics, Chart2 chart, PointF[] corners, bool isBar)
         {
-            using (Pen pen = PenFactory.CreatePen(chart.GetFloor().method_0()))
+            using (Pen pen = PenFactory.CreatePen(chart.GetFloor().GetLine()))
             {
                 if (chart.Elevation > 0)
                 {
@@ -895,33 +895,33 @@ namespace ChartRendering
             double minorUnit = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinorUnit) : axis.MinorUnit);
             // On this category type with axis kind const_0, the span is counted in base units plus
             // one, so n units fill n+1 slots.
-            double span = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
+            double span = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
             // stepX and stepY are pixels per unit. Example: an axis 300 px long over values 0..60
             // gives 5 px per unit.
             double stepX = (points[1].X - points[0].X) / span;
             double stepY = (points[1].Y - points[0].Y) / span;
             // A non-positive major unit skips the major lines, because the loop below would
             // otherwise never end.
-            if (axis.method_7().IsVisible && majorUnit > 0.0)
+            if (axis.GetMajorGridLines().IsVisible && majorUnit > 0.0)
             {
                 // The first major line is one unit above the minimum. The minimum itself lies on
                 // the wall edge.
-                double value = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
+                double value = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
                 PointF start = MathHelper.CopyPoint(points[0]);
                 PointF middle = MathHelper.CopyPoint(points[2]);
                 PointF end = MathHelper.CopyPoint(points[4]);
                 while (value <= max)
                 {
-                    double offset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
+                    double offset = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
                     start.X = points[0].X + (float)(stepX * offset);
                     start.Y = points[0].Y + (float)(stepY * offset);
                     middle.X = points[2].X + (float)(stepX * offset);
                     middle.Y = points[2].Y + (float)(stepY * offset);
                     end.X = points[4].X + (float)(stepX * offset);
                     end.Y = points[4].Y + (float)(stepY * offset);
-                    PenFactory.DrawLineBetween(graphics, start, middle, axis.method_7());
-                    PenFactory.DrawLineBetween(graphics, middle, end, axis.method_7());
-                    if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                    PenFactory.DrawLineBetween(graphics, start, middle, axis.GetMajorGridLines());
+                    PenFactory.DrawLineBetween(graphics, middle, end, axis.GetMajorGridLines());
+                    if (axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                     {
                         value = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
                     }
@@ -934,27 +934,27 @@ namespace ChartRendering
 
             // The same rule applies to minor lines: they need to be visible and to have a positive
             // unit.
-            if (!axis.method_8().IsVisible || !(minorUnit > 0.0))
+            if (!axis.GetMinorGridLines().IsVisible || !(minorUnit > 0.0))
             {
                 return;
             }
 
-            double minorValue = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
+            double minorValue = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
             PointF minorStart = MathHelper.CopyPoint(points[0]);
             PointF minorMiddle = MathHelper.CopyPoint(points[2]);
             PointF minorEnd = MathHelper.CopyPoint(points[4]);
             while (minorValue <= max)
             {
-                double minorOffset = ((axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
+                double minorOffset = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
                 minorStart.X = points[0].X + (float)(stepX * minorOffset);
                 minorStart.Y = points[0].Y + (float)(stepY * minorOffset);
                 minorMiddle.X = points[2].X + (float)(stepX * minorOffset);
                 minorMiddle.Y = points[2].Y + (float)(stepY * minorOffset);
                 minorEnd.X = points[4].X + (float)(stepX * minorOffset);
                 minorEnd.Y = points[4].Y + (float)(stepY * minorOffset);
-                PenFactory.DrawLineBetween(graphics, minorStart, minorMiddle, axis.method_8());
-                PenFactory.DrawLineBetween(graphics, minorMiddle, minorEnd, axis.method_8());
-                if (axis.method_3() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                PenFactory.DrawLineBetween(graphics, minorStart, minorMiddle, axis.GetMinorGridLines());
+                PenFactory.DrawLineBetween(graphics, minorMiddle, minorEnd, axis.GetMinorGridLines());
+                if (axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
                 {
                     minorValue = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());
                 }

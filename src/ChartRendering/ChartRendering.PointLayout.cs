@@ -112,8 +112,8 @@ namespace ChartRendering
 						switch (xErrorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							minusError = (xErrorBars.MinusValue.Count > i) ? xErrorBars.method_2(xErrorBars.MinusValue[i]) : 0.0;
-							plusError = (xErrorBars.PlusValue.Count > i) ? xErrorBars.method_2(xErrorBars.PlusValue[i]) : 0.0;
+							minusError = (xErrorBars.MinusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.MinusValue[i]) : 0.0;
+							plusError = (xErrorBars.PlusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.PlusValue[i]) : 0.0;
 							break;
 						case ErrorBarType2.const_1:
 							minusError = xErrorBars.Amount;
@@ -126,7 +126,7 @@ namespace ChartRendering
 						}
 						minusOffset = (float)(minusError / (categoryMax - categoryMin) * (double)plotArea.Width);
 						plusOffset = (float)(plusError / (categoryMax - categoryMin) * (double)plotArea.Width);
-						xErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
+						xErrorBars.AddAnchor(errorOrigin, minusOffset, plusOffset);
 					}
 					ErrorBars yErrorBars = series.GetYErrorBars();
 					minusError = 0.0;
@@ -138,8 +138,8 @@ namespace ChartRendering
 						switch (yErrorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							minusError = (yErrorBars.MinusValue.Count > i) ? yErrorBars.method_2(yErrorBars.MinusValue[i]) : 0.0;
-							plusError = (yErrorBars.PlusValue.Count > i) ? yErrorBars.method_2(yErrorBars.PlusValue[i]) : 0.0;
+							minusError = (yErrorBars.MinusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.MinusValue[i]) : 0.0;
+							plusError = (yErrorBars.PlusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.PlusValue[i]) : 0.0;
 							break;
 						case ErrorBarType2.const_1:
 							minusError = yErrorBars.Amount;
@@ -152,7 +152,7 @@ namespace ChartRendering
 						}
 						minusOffset = (float)minusError / (float)(valueMax - valueMin) * (float)plotArea.Height;
 						plusOffset = (float)plusError / (float)(valueMax - valueMin) * (float)plotArea.Height;
-						yErrorBars.method_0(errorOrigin, minusOffset, plusOffset);
+						yErrorBars.AddAnchor(errorOrigin, minusOffset, plusOffset);
 					}
 					// Screen Y grows downward, so a normal value axis subtracts the height and a
 					// reversed axis adds it.

@@ -147,8 +147,8 @@ namespace ChartRendering
 						switch ( errorBars.Type )
 						{
 							case ErrorBarType2.const_0:
-								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.method_2( errorBars.MinusValue[i] ) : 0.0 );
-								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.method_2( errorBars.PlusValue[i] ) : 0.0 );
+								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.ToAmount( errorBars.MinusValue[i] ) : 0.0 );
+								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.ToAmount( errorBars.PlusValue[i] ) : 0.0 );
 								break;
 							case ErrorBarType2.const_1:
 								minusAmount = errorBars.Amount;
@@ -164,7 +164,7 @@ namespace ChartRendering
 						// Error lengths use the same pixels-per-unit scale as the point offset.
 						minusLength = (float)minusAmount / (float)( maxValue - minValue ) * plotArea.Height;
 						plusLength = (float)plusAmount / (float)( maxValue - minValue ) * plotArea.Height;
-						errorBars.method_0( point, minusLength, plusLength );
+						errorBars.AddAnchor( point, minusLength, plusLength );
 					}
 				}
 				else if ( dataPoint == null )
@@ -298,8 +298,8 @@ namespace ChartRendering
 						switch ( errorBars.Type )
 						{
 							case ErrorBarType2.const_0:
-								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.method_2( errorBars.MinusValue[i] ) : 0.0 );
-								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.method_2( errorBars.PlusValue[i] ) : 0.0 );
+								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.ToAmount( errorBars.MinusValue[i] ) : 0.0 );
+								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.ToAmount( errorBars.PlusValue[i] ) : 0.0 );
 								break;
 							case ErrorBarType2.const_1:
 								minusAmount = errorBars.Amount;
@@ -312,7 +312,7 @@ namespace ChartRendering
 						}
 						minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 						plusLength = (float)plusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
-						errorBars.method_0( point, minusLength, plusLength );
+						errorBars.AddAnchor( point, minusLength, plusLength );
 					}
 				}
 				else if ( dataPoint == null )
@@ -488,8 +488,8 @@ namespace ChartRendering
 								switch ( errorBars.Type )
 								{
 									case ErrorBarType2.const_0:
-										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.method_2( errorBars.MinusValue[j] ) : 0.0 );
-										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.method_2( errorBars.PlusValue[j] ) : 0.0 );
+										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
+										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
 									case ErrorBarType2.const_1:
 										minusAmount = errorBars.Amount;
@@ -504,7 +504,7 @@ namespace ChartRendering
 								}
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 								plusLength = (float)plusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
-								errorBars.method_0( point, minusLength, plusLength );
+								errorBars.AddAnchor( point, minusLength, plusLength );
 							}
 						}
 					}
@@ -681,8 +681,8 @@ namespace ChartRendering
 								switch ( errorBars.Type )
 								{
 									case ErrorBarType2.const_0:
-										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.method_2( errorBars.MinusValue[j] ) : 0.0 );
-										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.method_2( errorBars.PlusValue[j] ) : 0.0 );
+										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
+										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
 									case ErrorBarType2.const_1:
 										minusAmount = errorBars.Amount;
@@ -695,7 +695,7 @@ namespace ChartRendering
 								}
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 								plusLength = (float)plusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
-								errorBars.method_0( point, minusLength, plusLength );
+								errorBars.AddAnchor( point, minusLength, plusLength );
 							}
 						}
 					}
@@ -886,8 +886,8 @@ namespace ChartRendering
 								switch ( errorBars.Type )
 								{
 									case ErrorBarType2.const_0:
-										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.method_2( errorBars.MinusValue[j] ) : 0.0 );
-										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.method_2( errorBars.PlusValue[j] ) : 0.0 );
+										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
+										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
 									case ErrorBarType2.const_1:
 										minusAmount = errorBars.Amount;
@@ -905,7 +905,7 @@ namespace ChartRendering
 								minusAmount = minusAmount * 100.0 / totalValue;
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 								plusLength = (float)plusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
-								errorBars.method_0( point, minusLength, plusLength );
+								errorBars.AddAnchor( point, minusLength, plusLength );
 							}
 						}
 					}
@@ -1091,8 +1091,8 @@ namespace ChartRendering
 								switch ( errorBars.Type )
 								{
 									case ErrorBarType2.const_0:
-										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.method_2( errorBars.MinusValue[j] ) : 0.0 );
-										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.method_2( errorBars.PlusValue[j] ) : 0.0 );
+										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
+										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
 									case ErrorBarType2.const_1:
 										minusAmount = errorBars.Amount;
@@ -1107,7 +1107,7 @@ namespace ChartRendering
 								minusAmount = minusAmount * 100.0 / totalValue;
 								minusLength = (float)minusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
 								plusLength = (float)plusAmount / (float)( valueAxis.MaxValue - valueAxis.MinValue ) * plotArea.Height;
-								errorBars.method_0( point, minusLength, plusLength );
+								errorBars.AddAnchor( point, minusLength, plusLength );
 							}
 						}
 					}
@@ -2785,7 +2785,7 @@ namespace ChartRendering
 		private static PointF[] GetDepthPoints( Chart2 chart, float x, float depth, float y, IGraphicsContext graphics )
 		{
 			PointF[] points = new PointF[2];
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			if ( x <= center )
 			{
 				float distance = 2f * ( center - x );

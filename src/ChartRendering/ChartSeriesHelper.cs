@@ -38,7 +38,7 @@ namespace ChartRendering
 					int markerHalfWidth = 3;
 					// When SeriesHelper.smethod_12 holds for the chart type, bars run horizontally
 					// whatever vmethod_0 says.
-					bool vertical = errorBars.vmethod_0();
+					bool vertical = errorBars.IsVertical();
 					if (SeriesHelper.smethod_12(chartType))
 					{
 						vertical = false;
@@ -79,13 +79,13 @@ namespace ChartRendering
 								// appear.
 								if (plusLength != 0f)
 								{
-									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.GetLineFormat());
 								}
 								// The marker uses the unclamped end, so it is drawn only when the
 								// true end lies inside the plot.
 								if (errorBars.ShowMarkerTTop && point.Y - plusLength >= plotArea.Top && point.Y - plusLength <= plotArea.Bottom)
 								{
-									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y - plusLength, point.X + markerHalfWidth, point.Y - plusLength, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y - plusLength, point.X + markerHalfWidth, point.Y - plusLength, errorBars.GetLineFormat());
 								}
 							}
 							if (errorBars.DisplayType == ErrorBarDisplayType2.Both || errorBars.DisplayType == ErrorBarDisplayType2.Minus)
@@ -102,11 +102,11 @@ namespace ChartRendering
 								}
 								if (minusLength != 0f)
 								{
-									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.GetLineFormat());
 								}
 								if (errorBars.ShowMarkerTTop && point.Y + minusLength >= plotArea.Top && point.Y + minusLength <= plotArea.Bottom)
 								{
-									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y + minusLength, point.X + markerHalfWidth, point.Y + minusLength, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - markerHalfWidth, point.Y + minusLength, point.X + markerHalfWidth, point.Y + minusLength, errorBars.GetLineFormat());
 								}
 							}
 						}
@@ -139,11 +139,11 @@ namespace ChartRendering
 								}
 								if (plusLength != 0f)
 								{
-									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.GetLineFormat());
 								}
 								if (errorBars.ShowMarkerTTop && point.X + plusLength >= plotArea.Left && point.X + plusLength <= plotArea.Right)
 								{
-									PenFactory.DrawLine(graphics, point.X + plusLength, point.Y - markerHalfWidth, point.X + plusLength, point.Y + markerHalfWidth, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X + plusLength, point.Y - markerHalfWidth, point.X + plusLength, point.Y + markerHalfWidth, errorBars.GetLineFormat());
 								}
 							}
 							if (errorBars.DisplayType == ErrorBarDisplayType2.Both || errorBars.DisplayType == ErrorBarDisplayType2.Minus)
@@ -160,13 +160,13 @@ namespace ChartRendering
 								}
 								if (minusLength != 0f)
 								{
-									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.method_1());
+									PenFactory.DrawLine(graphics, startX, startY, endX, endY, errorBars.GetLineFormat());
 								}
 								// This end is tested against a half-pixel inset of the plot edges;
 								// the other ends test the edges exactly.
 								if (errorBars.ShowMarkerTTop && point.X - minusLength >= plotArea.Left + 0.5f && point.X - minusLength <= plotArea.Right - 0.5f)
 								{
-									PenFactory.DrawLine(graphics, point.X - minusLength, point.Y - markerHalfWidth, point.X - minusLength, point.Y + markerHalfWidth, errorBars.method_1());
+									PenFactory.DrawLine(graphics, point.X - minusLength, point.Y - markerHalfWidth, point.X - minusLength, point.Y + markerHalfWidth, errorBars.GetLineFormat());
 								}
 							}
 						}
@@ -195,7 +195,7 @@ namespace ChartRendering
 			}
 			// Each bound check below is gated by one of these, so when both hold nothing can be
 			// removed.
-			if (axis.imethod_5() && axis.imethod_3())
+			if (axis.IsAutoMax() && axis.IsAutoMin())
 			{
 				return;
 			}
@@ -206,14 +206,14 @@ namespace ChartRendering
 			for (int i = 0; i < points.Count; i++)
 			{
 				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).GetValue(), axis.Chart.IsDate1904());
-				if (!axis.imethod_5() && value > axis.MaxValue)
+				if (!axis.IsAutoMax() && value > axis.MaxValue)
 				{
 					RemovePointAt(seriesCollection, i);
 					points.RemoveAt(i);
 					// Step back so the element shifted into slot i is examined next.
 					i--;
 				}
-				if (!axis.imethod_3() && value < axis.MinValue)
+				if (!axis.IsAutoMin() && value < axis.MinValue)
 				{
 					RemovePointAt(seriesCollection, i);
 					points.RemoveAt(i);

@@ -391,7 +391,7 @@ namespace ChartRendering
 				{
 					currentX -= spanWidth;
 				}
-				PenFactory.DrawLine(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.GetWalls().method_0());
+				PenFactory.DrawLine(graphics, currentX, top_Y, currentX, bottomY, axis.Chart.GetWalls().GetLine());
 			}
 		}
 

@@ -109,7 +109,7 @@ namespace ChartRendering
 						// bar list in this branch, so segment drawing sees a gap.
 						if (point != null && !point.IsBlank())
 						{
-							double scaledValue = valueAxis.method_17(point.YValue);
+							double scaledValue = valueAxis.ToScale(point.YValue);
 							// The height is a fraction of the axis range scaled to the plot
 							// height. Example: base 0, scaled value 50, range 0-100, plot height
 							// 400 gives -200, which is negative and so points up in screen
@@ -196,7 +196,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double scaledValue = valueAxis.method_17(point.YValue);
+							double scaledValue = valueAxis.ToScale(point.YValue);
 							float barHeight = (float)(baseValue - scaledValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -370,7 +370,7 @@ namespace ChartRendering
 				offset = width / 2f;
 				break;
 			}
-			float centerX = chart.GetPlotBox().method_3();
+			float centerX = chart.GetPlotBox().GetCenterX();
 			x += offset;
 			if (x <= centerX)
 			{
@@ -426,7 +426,7 @@ namespace ChartRendering
 				offset = width / 2f;
 				break;
 			}
-			float centerX = chart.GetPlotBox().method_3();
+			float centerX = chart.GetPlotBox().GetCenterX();
 			x += offset;
 			if (x <= centerX)
 			{
@@ -813,7 +813,7 @@ namespace ChartRendering
 		{
 			float gap = barDepth * (float)chart.GapDepth / 100f;
 			PointF[] endpoints = new PointF[2];
-			float centerX = chart.GetPlotBox().method_3();
+			float centerX = chart.GetPlotBox().GetCenterX();
 			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			// Example: depth 200 with 4 series gives slots of 50, and half count 2. Series 1 then
 			// sits (1*50 + gap/2 + barDepth)*2 forward of the centre.
@@ -902,7 +902,7 @@ namespace ChartRendering
 		{
 			float gap = depth * (float)chart.GapDepth / 100f;
 			PointF[] corners = new PointF[8];
-			float centerX = chart.GetPlotBox().method_3();
+			float centerX = chart.GetPlotBox().GetCenterX();
 			ChartAxis seriesAxis = chart.GetSeriesAxis();
 			float bottomLeft = left;
 			// Example: width 30 with topScale 0 puts the top left at left + 15.

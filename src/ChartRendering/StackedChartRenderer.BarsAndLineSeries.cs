@@ -136,8 +136,8 @@ namespace ChartRendering
 							switch (errorBars.Type)
 							{
 							case ErrorBarType2.const_0:
-								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.method_2(errorBars.MinusValue[i]));
-								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.method_2(errorBars.PlusValue[i]));
+								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.MinusValue[i]));
+								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.PlusValue[i]));
 								break;
 							case ErrorBarType2.const_1:
 								minus = errorBars.Amount;
@@ -164,7 +164,7 @@ namespace ChartRendering
 								errorPoint.Y -= height;
 							}
 						}
-						errorBars.method_0(errorPoint, minusLength, plusLength);
+						errorBars.AddAnchor(errorPoint, minusLength, plusLength);
 					}
 					float top = baseline;
 					if (!valueAxis.IsPlotOrderReversed)
@@ -383,8 +383,8 @@ namespace ChartRendering
 							switch (errorBars.Type)
 							{
 							case ErrorBarType2.const_0:
-								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.method_2(errorBars.MinusValue[i]));
-								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.method_2(errorBars.PlusValue[i]));
+								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.MinusValue[i]));
+								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.PlusValue[i]));
 								break;
 							case ErrorBarType2.const_1:
 								minus = errorBars.Amount;
@@ -406,7 +406,7 @@ namespace ChartRendering
 								errorPoint.Y -= height;
 							}
 						}
-						errorBars.method_0(errorPoint, minusLength, plusLength);
+						errorBars.AddAnchor(errorPoint, minusLength, plusLength);
 					}
 					float top = baseline;
 					if (!valueAxis.IsPlotOrderReversed)

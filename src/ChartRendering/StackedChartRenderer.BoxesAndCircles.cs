@@ -478,7 +478,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void BuildCircleOutline(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float offset, float width, float radius, float zOffset, float height, float bottomRatio, float topRatio)
 		{
-			float center = chart.GetPlotBox().method_3();
+			float center = chart.GetPlotBox().GetCenterX();
 			dataPoint.GetCollection().GetSeries();
 			Hashtable firstRing = new Hashtable();
 			Hashtable secondRing = new Hashtable();

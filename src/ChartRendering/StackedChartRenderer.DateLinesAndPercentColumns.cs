@@ -180,9 +180,9 @@ namespace ChartRendering
 										{
 										case ErrorBarType2.const_0:
 										{
-											double amount = (errorBars.MinusValue.Count > j) ? errorBars.method_2(errorBars.MinusValue[j]) : 0.0;
+											double amount = (errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0;
 											minusValue = amount;
-											amount = ((errorBars.PlusValue.Count > j) ? errorBars.method_2(errorBars.PlusValue[j]) : 0.0);
+											amount = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 											plusValue = amount;
 											break;
 										}
@@ -221,7 +221,7 @@ namespace ChartRendering
 									}
 									if (current.Equals(series) && !point.IsBlank())
 									{
-										errorBars.method_0(location, minusHeight, plusHeight);
+										errorBars.AddAnchor(location, minusHeight, plusHeight);
 									}
 								}
 								if (!valueAxis.IsPlotOrderReversed)
@@ -381,7 +381,7 @@ namespace ChartRendering
 				{
 					if (hasHigh)
 					{
-						if (hasLow && ClipToRectangle(valueAxis.method_18(), plotArea, ref x, ref highY, ref x, ref lowY))
+						if (hasLow && ClipToRectangle(valueAxis.GetAxisLineWidth(), plotArea, ref x, ref highY, ref x, ref lowY))
 						{
 							PenFactory.DrawLine(graphics, x, highY, x, lowY, highLowLineFormat);
 						}
@@ -592,9 +592,9 @@ namespace ChartRendering
 							{
 							case ErrorBarType2.const_0:
 							{
-								double amount = (errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0;
+								double amount = (errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
-								amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+								amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 								plusValue = amount;
 								break;
 							}
@@ -632,7 +632,7 @@ namespace ChartRendering
 								location.Y = location.Y + barTop;
 							}
 						}
-						errorBars.method_0(location, minusHeight, plusHeight);
+						errorBars.AddAnchor(location, minusHeight, plusHeight);
 					}
 					if (!valueAxis.IsPlotOrderReversed)
 					{
@@ -905,9 +905,9 @@ namespace ChartRendering
 							{
 							case ErrorBarType2.const_0:
 							{
-								double amount = (errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0;
+								double amount = (errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
-								amount = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+								amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 								plusValue = amount;
 								break;
 							}
@@ -943,7 +943,7 @@ namespace ChartRendering
 								location.Y = location.Y + barTop;
 							}
 						}
-						errorBars.method_0(location, minusHeight, plusHeight);
+						errorBars.AddAnchor(location, minusHeight, plusHeight);
 					}
 					if (!valueAxis.IsPlotOrderReversed)
 					{

@@ -22,8 +22,8 @@ namespace ChartRendering
 			// gives 10 slots.
 			int unitCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
 			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
-			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, unitCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
@@ -190,8 +190,8 @@ namespace ChartRendering
 			}
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
 			float categoryWidth = chart.GetPlotBox().Width / (float)categoryCount;
-			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, categoryCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{
@@ -310,8 +310,8 @@ namespace ChartRendering
 			ScaleUnit baseUnitScale = categoryAxis.BaseUnitScale;
 			int unitCount = AxisScaleHelper.CountBaseUnits(baseUnitScale, maxValue, minValue, chart.IsDate1904()) + 1;
 			float unitWidth = chart.GetPlotBox().Width / (float)unitCount;
-			float barWidth = chart.GetPlotBox().method_4(false, unitCount, 1);
-			float barDepth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, unitCount, 1);
+			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
@@ -482,7 +482,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank() && !point.IsNotNumeric())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							// The bar height runs from the axis crossing to the point's axis
 							// value, as a share of the axis span. A point below the crossing gives
 							// a negative height, and a reversed value axis flips the sign again.
@@ -544,7 +544,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -629,7 +629,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -687,7 +687,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -794,7 +794,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{
@@ -875,7 +875,7 @@ namespace ChartRendering
 						DataPoint2 point = points.GetPoint(pointIndex);
 						if (point != null && !point.IsBlank())
 						{
-							double axisValue = valueAxis.method_17((double)point.YValue);
+							double axisValue = valueAxis.ToScale((double)point.YValue);
 							float height = (float)(crossesAt - axisValue) / (float)(axisMax - axisMin) * chart.GetPlotBox().Height;
 							if (valueAxis.IsPlotOrderReversed)
 							{

@@ -187,8 +187,8 @@ namespace ChartRendering
 									switch (series.GetYErrorBars().Type)
 									{
 									case ErrorBarType2.const_0:
-										minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().MinusValue[j]) : 0.0);
-										plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().PlusValue[j]) : 0.0);
+										minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().MinusValue[j]) : 0.0);
+										plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().PlusValue[j]) : 0.0);
 										break;
 									case ErrorBarType2.const_1:
 										minusAmount = series.GetYErrorBars().Amount;
@@ -233,7 +233,7 @@ namespace ChartRendering
 								// series are walked.
 								if (current.Equals(series) && !point.IsBlank())
 								{
-									series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
+									series.GetYErrorBars().AddAnchor(errorOrigin, minusLength, plusLength);
 								}
 							}
 							// offset is reused here to hold the absolute screen Y of the point.
@@ -357,7 +357,7 @@ namespace ChartRendering
 				{
 					// The high-low line is drawn only if ClipToRectangle keeps some of it inside
 					// the plot area.
-					if (ClipToRectangle(valueAxis.method_18(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
+					if (ClipToRectangle(valueAxis.GetAxisLineWidth(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
 					{
 						PenFactory.DrawLine(graphics, pointX, maxY, pointX, minY, hiLowLines);
 					}
@@ -547,8 +547,8 @@ namespace ChartRendering
 										switch (series.GetYErrorBars().Type)
 										{
 										case ErrorBarType2.const_0:
-											minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().MinusValue[j]) : 0.0);
-											plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().method_2(series.GetYErrorBars().PlusValue[j]) : 0.0);
+											minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().MinusValue[j]) : 0.0);
+											plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().PlusValue[j]) : 0.0);
 											break;
 										case ErrorBarType2.const_1:
 											minusAmount = series.GetYErrorBars().Amount;
@@ -585,7 +585,7 @@ namespace ChartRendering
 									}
 									if (current.Equals(series) && !point.IsBlank())
 									{
-										series.GetYErrorBars().method_0(errorOrigin, minusLength, plusLength);
+										series.GetYErrorBars().AddAnchor(errorOrigin, minusLength, plusLength);
 									}
 								}
 								offset = ((!valueAxis.IsPlotOrderReversed) ? ((yValue < 0.0) ? (baseY + offset) : (baseY - offset)) : ((yValue < 0.0) ? (baseY - offset) : (baseY + offset)));
@@ -716,7 +716,7 @@ namespace ChartRendering
 				}
 				if (series.HasHighLowLines() && hasMax && hasMin)
 				{
-					if (ClipToRectangle(valueAxis.method_18(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
+					if (ClipToRectangle(valueAxis.GetAxisLineWidth(), plotArea, ref pointX, ref maxY, ref pointX, ref minY))
 					{
 						PenFactory.DrawLine(graphics, pointX, maxY, pointX, minY, hiLowLines);
 					}
@@ -767,8 +767,8 @@ namespace ChartRendering
 			// Each category holds every series side by side. method_4 gives the per-bar width for
 			// this count.
 			float categoryWidth = chart.GetPlotBox().Width / categoryCount;
-			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, seriesCount);
-			float depth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, categoryCount, seriesCount);
+			float depth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			double scale = 1.0;
 			for (int i = 0; i < categoryCount; i++)
@@ -807,7 +807,7 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					double value = valueAxis.method_17(point.YValue);
+					double value = valueAxis.ToScale(point.YValue);
 					// The height is measured from the cross value down to the point's value and
 					// scaled to the plot height. A reversed value axis flips its sign.
 					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
@@ -845,8 +845,8 @@ namespace ChartRendering
 			ScaleUnit baseUnit = categoryAxis.BaseUnitScale;
 			int slotCount = AxisScaleHelper.CountBaseUnits(baseUnit, maxDate, minDate, chart.IsDate1904()) + 1;
 			float slotWidth = chart.GetPlotBox().Width / slotCount;
-			float barWidth = chart.GetPlotBox().method_4(false, slotCount, seriesCount);
-			float depth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, slotCount, seriesCount);
+			float depth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			ArrayList categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int dateCount = categoryDates.Count;
@@ -891,7 +891,7 @@ namespace ChartRendering
 					{
 						continue;
 					}
-					double value = valueAxis.method_17(point.YValue);
+					double value = valueAxis.ToScale(point.YValue);
 					float height = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Height;
 					if (valueAxis.IsPlotOrderReversed)
 					{
@@ -944,8 +944,8 @@ namespace ChartRendering
 			}
 			ArrayList labelInfos = new ArrayList();
 			float categoryWidth = chart.GetPlotBox().Width / categoryCount;
-			float barWidth = chart.GetPlotBox().method_4(false, categoryCount, 1);
-			float depth = chart.GetPlotBox().method_5();
+			float barWidth = chart.GetPlotBox().GetBarThickness(false, categoryCount, 1);
+			float depth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
 			for (int i = 0; i < categoryCount; i++)
 			{

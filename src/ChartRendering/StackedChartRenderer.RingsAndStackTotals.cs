@@ -17,7 +17,7 @@ namespace ChartRendering
 		/// </summary>
 		private static void BuildRingSegments(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float left, float offsetY, float start, float length, float depth, int seriesIndex, int seriesCount, float innerRatio)
 		{
-			float pivot = chart.GetPlotBox().method_3();
+			float pivot = chart.GetPlotBox().GetCenterX();
 			Hashtable outerPoints = new Hashtable();
 			Hashtable innerPoints = new Hashtable();
 			float center = start + length / 2f;
@@ -384,7 +384,7 @@ namespace ChartRendering
 			}
 			// Uses the same series-depth placement as BuildRingSegments but shifted by boxDepth
 			// and offsetDepth, and the horizontal position is taken at the box's half width.
-			float pivot = chart.GetPlotBox().method_3();
+			float pivot = chart.GetPlotBox().GetCenterX();
 			top += offsetX;
 			width /= 2f;
 			ChartAxis seriesAxis = chart.GetSeriesAxis();
@@ -429,7 +429,7 @@ namespace ChartRendering
 			double maxPositive = 0.0;
 			double maxNegative = 0.0;
 			ChartAxis valueAxis = dataPoint.Chart.GetValueAxis();
-			double crossValue = valueAxis.method_14();
+			double crossValue = valueAxis.GetCrossValue();
 			SeriesCollection seriesCollection = dataPoint.Chart.GetSeries();
 			seriesCollection.GetCategoryCount();
 			// Scans every series at each index up to this point's list count, so the maximum is
@@ -453,7 +453,7 @@ namespace ChartRendering
 					}
 				}
 			}
-			double scaledValue = valueAxis.method_17(dataPoint.YValue);
+			double scaledValue = valueAxis.ToScale(dataPoint.YValue);
 			// The side is chosen from the raw YValue while the ratio uses the axis-scaled value.
 			if (dataPoint.YValue >= crossValue)
 			{
@@ -527,7 +527,7 @@ namespace ChartRendering
 		private static void AddCapSurfacePoints(IGraphicsContext graphics, DataPoint2 dataPoint, Chart2 chart, float start, float length, float depth, float left, float offsetY, float lowerRatio, float upperRatio)
 		{
 			PointF[] corners = new PointF[8];
-			float pivot = chart.GetPlotBox().method_3();
+			float pivot = chart.GetPlotBox().GetCenterX();
 			int backIndex = 3;
 			PointF point = PointF.Empty;
 			float lowerPosition = start + length * (1f - lowerRatio) / 2f;

@@ -166,8 +166,8 @@ namespace ChartRendering
 						switch (errorBars.Type)
 						{
 						case ErrorBarType2.const_0:
-							minus = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
-							plus = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+							minus = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
+							plus = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							break;
 						case ErrorBarType2.const_1:
 							minus = errorBars.Amount;
@@ -204,7 +204,7 @@ namespace ChartRendering
 							location.Y -= barTop;
 						}
 					}
-					errorBars.method_0(location, minusLength, plusLength);
+					errorBars.AddAnchor(location, minusLength, plusLength);
 				}
 				if (!yaxis.IsPlotOrderReversed)
 				{
@@ -473,8 +473,8 @@ namespace ChartRendering
 							switch (errorBars.Type)
 							{
 							case ErrorBarType2.const_0:
-								minus = ((errorBars.MinusValue.Count > i) ? errorBars.method_2(errorBars.MinusValue[i]) : 0.0);
-								plus = ((errorBars.PlusValue.Count > i) ? errorBars.method_2(errorBars.PlusValue[i]) : 0.0);
+								minus = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
+								plus = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 								break;
 							case ErrorBarType2.const_1:
 								minus = errorBars.Amount;
@@ -507,7 +507,7 @@ namespace ChartRendering
 								location.Y -= barTop;
 							}
 						}
-						errorBars.method_0(location, minusLength, plusLength);
+						errorBars.AddAnchor(location, minusLength, plusLength);
 					}
 					if (!yaxis.IsPlotOrderReversed)
 					{
@@ -732,8 +732,8 @@ namespace ChartRendering
 								switch (errorBars.Type)
 								{
 								case ErrorBarType2.const_0:
-									minus = ((errorBars.MinusValue.Count > j) ? errorBars.method_2(errorBars.MinusValue[j]) : 0.0);
-									plus = ((errorBars.PlusValue.Count > j) ? errorBars.method_2(errorBars.PlusValue[j]) : 0.0);
+									minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
+									plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 									break;
 								case ErrorBarType2.const_1:
 									minus = errorBars.Amount;
@@ -768,7 +768,7 @@ namespace ChartRendering
 							}
 							if (stacked.Equals(series) && !point.IsBlank())
 							{
-								errorBars.method_0(location, minusLength, plusLength);
+								errorBars.AddAnchor(location, minusLength, plusLength);
 							}
 						}
 						if (!yaxis.IsPlotOrderReversed)
@@ -904,7 +904,7 @@ namespace ChartRendering
 				}
 				// The hi-low line is drawn only when at least two points exist and the clipped
 				// segment still falls inside the plot area.
-				if (series.HasHighLowLines() && hasMax && hasMin && ClipToRectangle(yaxis.method_18(), plotArea, ref x, ref maxY, ref x, ref minY))
+				if (series.HasHighLowLines() && hasMax && hasMin && ClipToRectangle(yaxis.GetAxisLineWidth(), plotArea, ref x, ref maxY, ref x, ref minY))
 				{
 					PenFactory.DrawLine(graphics, x, maxY, x, minY, hiLoLines);
 				}

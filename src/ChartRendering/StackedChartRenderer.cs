@@ -359,8 +359,8 @@ namespace ChartRendering
 										switch (errorBars.Type)
 										{
 										case ErrorBarType2.const_0:
-											minus = ((errorBars.MinusValue.Count > j) ? errorBars.method_2(errorBars.MinusValue[j]) : 0.0);
-											plus = ((errorBars.PlusValue.Count > j) ? errorBars.method_2(errorBars.PlusValue[j]) : 0.0);
+											minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
+											plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 											break;
 										case ErrorBarType2.const_1:
 											plus = (minus = errorBars.Amount);
@@ -385,7 +385,7 @@ namespace ChartRendering
 									}
 									if (current.Equals(series))
 									{
-										errorBars.method_0(errorOrigin, minusLength, plusLength);
+										errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 									}
 								}
 								if (!valueAxis.IsPlotOrderReversed)
@@ -505,7 +505,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
+				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.GetAxisLineWidth(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
 					PenFactory.DrawLine(graphics, barX, high, barX, low, highLowLineFormat);
 				}
@@ -792,8 +792,8 @@ namespace ChartRendering
 										switch (errorBars.Type)
 										{
 										case ErrorBarType2.const_0:
-											minus = ((errorBars.MinusValue.Count > j) ? errorBars.method_2(errorBars.MinusValue[j]) : 0.0);
-											plus = ((errorBars.PlusValue.Count > j) ? errorBars.method_2(errorBars.PlusValue[j]) : 0.0);
+											minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
+											plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 											break;
 										case ErrorBarType2.const_1:
 											plus = (minus = errorBars.Amount);
@@ -816,7 +816,7 @@ namespace ChartRendering
 									}
 									if (current.Equals(series))
 									{
-										errorBars.method_0(errorOrigin, minusLength, plusLength);
+										errorBars.AddAnchor(errorOrigin, minusLength, plusLength);
 									}
 								}
 								if (!valueAxis.IsPlotOrderReversed)
@@ -949,7 +949,7 @@ namespace ChartRendering
 						}
 					}
 				}
-				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.method_18(), plotArea, ref barX, ref high, ref barX, ref low))
+				if (series.HasHighLowLines() && hasHigh && hasLow && StackedChartRenderer.ClipToRectangle(valueAxis.GetAxisLineWidth(), plotArea, ref barX, ref high, ref barX, ref low))
 				{
 					PenFactory.DrawLine(graphics, barX, high, barX, low, highLowLineFormat);
 				}

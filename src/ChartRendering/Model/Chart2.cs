@@ -478,9 +478,9 @@ namespace ChartRendering.Model
 				AxisScaleHelper.RefreshXAxis(context, this.categoryAxis, plot, this.series.GetCategoryCount(), false, this.series[0]);
 				BubbleChartRenderer.AutoScaleAxes(context, this.series, plot, this.series.GetCategoryCount(), true, true, this.categoryAxis.isAutoMax, this.categoryAxis.isAutoMin, true, true, this.valueAxis.isAutoMax, this.valueAxis.isAutoMin);
 			}
-			double cross = this.valueAxis.method_14();
-			double min = this.valueAxis.method_17(this.valueAxis.MinValue);
-			double max = this.valueAxis.method_17(this.valueAxis.MaxValue);
+			double cross = this.valueAxis.GetCrossValue();
+			double min = this.valueAxis.ToScale(this.valueAxis.MinValue);
+			double max = this.valueAxis.ToScale(this.valueAxis.MaxValue);
 			if (isColumn3D)
 			{
 				// The plot box is fitted into the plot area, its floor, walls and corners drawn,
@@ -489,8 +489,8 @@ namespace ChartRendering.Model
 				bool isBar = family3D >= 5 && family3D <= 7;
 				ChartPlacer.PlaceChart(this, plot, isBar);
 				ChartPlacer.DrawBar3D(context, this, isBar);
-				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Height);
-				float left = (float)((double)this.plotBox.X + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)this.plotBox.Width);
+				float floor = (float)((double)this.plotBox.Y - (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)this.plotBox.Height);
+				float left = (float)((double)this.plotBox.X + (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)this.plotBox.Width);
 				int count = this.series.GetCategoryCount();
 				switch (family3D)
 				{
@@ -527,7 +527,7 @@ namespace ChartRendering.Model
 				}
 				return;
 			}
-			float baseline = (float)((double)plot.Bottom - (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Height);
+			float baseline = (float)((double)plot.Bottom - (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)plot.Height);
 			int categoryCount = this.series.GetCategoryCount();
 			ArrayList layouts = new ArrayList();
 			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column }))
@@ -544,7 +544,7 @@ namespace ChartRendering.Model
 			}
 			StackedChartRenderer.DrawDataLabels2(context, this, layouts);
 			// Bars run from the crossing value's column to the right.
-			float baseX = (float)((double)plot.Left + (this.valueAxis.method_17(cross) - min) / (max - min) * (double)plot.Width);
+			float baseX = (float)((double)plot.Left + (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)plot.Width);
 			ArrayList bars = new ArrayList();
 			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar }))
 			{

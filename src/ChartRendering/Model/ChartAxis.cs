@@ -65,7 +65,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the maximum was set automatically from the data.
 		/// </summary>
-		internal bool imethod_5()
+		internal bool IsAutoMax()
 		{
 			return this.isAutoMax;
 		}
@@ -73,22 +73,22 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the minimum was set automatically from the data.
 		/// </summary>
-		internal bool imethod_3()
+		internal bool IsAutoMin()
 		{
 			return this.isAutoMin;
 		}
 
-		internal ChartLineFormat method_6()
+		internal ChartLineFormat GetAxisLine()
 		{
 			return this.axisLine;
 		}
 
-		internal ChartLineFormat method_7()
+		internal ChartLineFormat GetMajorGridLines()
 		{
 			return this.majorGridLines;
 		}
 
-		internal ChartLineFormat method_8()
+		internal ChartLineFormat GetMinorGridLines()
 		{
 			return this.minorGridLines;
 		}
@@ -96,7 +96,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The axis the other axes cross: the value axis for a category axis and back.
 		/// </summary>
-		internal ChartAxis method_22()
+		internal ChartAxis GetCrossAxis()
 		{
 			return this.crossAxis;
 		}
@@ -105,7 +105,7 @@ namespace ChartRendering.Model
 		/// The value where the other axis crosses, kept within the scale: CrossAt when it lies
 		/// inside, else the nearer end.
 		/// </summary>
-		internal double method_14()
+		internal double GetCrossValue()
 		{
 			if (this.CrossAt > this.MinValue && this.CrossAt < this.MaxValue)
 			{
@@ -117,7 +117,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// A value on the axis scale: its base-10 logarithm on a logarithmic axis.
 		/// </summary>
-		internal double method_17(double value)
+		internal double ToScale(double value)
 		{
 			return this.IsLogarithmic ? System.Math.Log10(value) : value;
 		}
@@ -125,12 +125,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The weight of the axis line in pixels; lines drawn along the axis are clipped by it.
 		/// </summary>
-		internal int method_18()
+		internal int GetAxisLineWidth()
 		{
 			return this.axisLine.LineStyle.Width;
 		}
 
-		internal ChartAxisKind method_3()
+		internal ChartAxisKind GetKind()
 		{
 			return this.kind;
 		}

@@ -34,17 +34,17 @@ namespace ChartRendering.Model
 			this.chart = chart;
 		}
 
-		internal ChartLineFormat method_0()
+		internal ChartLineFormat GetLine()
 		{
 			return this.line;
 		}
 
-		internal ChartFillFormat method_1()
+		internal ChartFillFormat GetFill()
 		{
 			return this.fill;
 		}
 
-		internal void method_2(float depth)
+		internal void SetDepth(float depth)
 		{
 			this.Depth = depth;
 		}
@@ -52,7 +52,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The horizontal centre of the box.
 		/// </summary>
-		internal float method_3()
+		internal float GetCenterX()
 		{
 			return this.X + this.Width / 2f;
 		}
@@ -62,7 +62,7 @@ namespace ChartRendering.Model
 		/// columns) split into slots, each holding the series bars and a gap of GapWidth percent
 		/// of a bar. A 300 wide box, 3 slots, 2 series and a 150% gap give 100 / 3.5 = 28.6.
 		/// </summary>
-		internal float method_4(bool isBar, int slotCount, int seriesCount)
+		internal float GetBarThickness(bool isBar, int slotCount, int seriesCount)
 		{
 			float front = isBar ? this.Height : this.Width;
 			float slot = front / (float)System.Math.Max(slotCount, 1);
@@ -72,7 +72,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The depth of one bar: the box depth less a gap of GapDepth percent of a bar.
 		/// </summary>
-		internal float method_5()
+		internal float GetBarDepth()
 		{
 			return this.Depth / (1f + (float)this.chart.GapDepth / 100f);
 		}

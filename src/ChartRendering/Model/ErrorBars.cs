@@ -37,12 +37,12 @@ namespace ChartRendering.Model
 		/// </summary>
 		internal IList ilist_2 = new ArrayList();
 
-		internal void method_0(System.Drawing.PointF point, float minusLength, float plusLength)
+		internal void AddAnchor(System.Drawing.PointF point, float minusLength, float plusLength)
 		{
 			this.ilist_2.Add(new DropLinePoint(point, minusLength, plusLength));
 		}
 
-		internal ChartLineFormat method_1()
+		internal ChartLineFormat GetLineFormat()
 		{
 			return this.lineFormat;
 		}
@@ -50,7 +50,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// A custom amount as a number; a blank or a text that is no number counts as 0.
 		/// </summary>
-		internal double method_2(object value)
+		internal double ToAmount(object value)
 		{
 			if (value == null)
 			{
@@ -71,7 +71,7 @@ namespace ChartRendering.Model
 			}
 		}
 
-		internal bool vmethod_0()
+		internal bool IsVertical()
 		{
 			return this.isVertical;
 		}

@@ -349,7 +349,7 @@ namespace Aspose.Cells.Charts
 			ChartWalls box = chart.GetPlotBox();
 			if (box.arrayList_0.Count > 0)
 			{
-				this.walls.SetCubeGeometry(box.method_3(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
+				this.walls.SetCubeGeometry(box.GetCenterX(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
 				this.walls.CopyCubePoints(box.arrayList_0);
 			}
 		}
