@@ -453,19 +453,19 @@ namespace ChartRendering
 					}
 				}
 			}
-			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelX), MathHelper.RoundAwayFromZero(labelY), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
-			dataLabel.method_0().method_11();
+			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelX), MathHelper.RoundAwayFromZero(labelY), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+			dataLabel.GetFrame().ApplyOffset();
 			bool outsideChart = false;
 			// The bottom-right corner of the final rectangle decides whether the label falls
 			// outside the chart. Only out-of-range values are suppressed for this.
-			PointF labelCorner = new PointF(dataLabel.method_0().rectangle_0.X + dataLabel.method_0().rectangle_0.Width, dataLabel.method_0().rectangle_0.Y + dataLabel.method_0().rectangle_0.Height);
+			PointF labelCorner = new PointF(dataLabel.GetFrame().rectangle_0.X + dataLabel.GetFrame().rectangle_0.Width, dataLabel.GetFrame().rectangle_0.Y + dataLabel.GetFrame().rectangle_0.Height);
 			if (!inRange && (labelCorner.X < 0f || labelCorner.X > (float)axis.Chart.Width || labelCorner.Y < 0f || labelCorner.Y > (float)axis.Chart.Height))
 			{
 				outsideChart = true;
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.method_0().rectangle_0);
+				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 			}
 		}
 
@@ -2430,8 +2430,8 @@ namespace ChartRendering
 				DataLabel dataLabel = seriesCollection.GetSeries(seriesIndex).GetDataLabel();
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
-				dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
-				dataLabel.method_0().method_11();
+				dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
+				dataLabel.GetFrame().ApplyOffset();
 				DataLabelLayout.smethod_2(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
 			}
 		}

@@ -286,7 +286,7 @@ namespace ChartRendering
         /// </summary>
         internal static void DrawBar3D(IGraphicsContext graphics, Chart2 chart, bool isBar)
         {
-            if (!IsPie3D(chart) && !chart.GetPlotArea().method_20())
+            if (!IsPie3D(chart) && !chart.GetPlotArea().IsHidden())
             {
                 // The horizontal centre comes from method_3 of the box. Y is its bottom edge, so
                 // corners 0-3 form the floor.

@@ -167,7 +167,7 @@ namespace ChartRendering
 					PointF point = new PointF((float)pointX, (float)pointY);
 					points.Add(point);
 					dataLabel = dataPoint.GetDataLabel();
-					if (dataLabel.method_1())
+					if (dataLabel.ShowsLeaderLine())
 					{
 						// Each label entry carries the series index, point index, position and
 						// category axis, in that order.

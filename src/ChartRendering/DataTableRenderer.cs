@@ -15,7 +15,7 @@ namespace ChartRendering
 	{
 		internal static void DrawDataTable(IGraphicsContext graphics, ChartLegend legend, bool entryFlag)
 		{
-			if (!legend.Chart.IsDataTableShown || legend.Chart.GetPlotArea().method_20())
+			if (!legend.Chart.IsDataTableShown || legend.Chart.GetPlotArea().IsHidden())
 			{
 				return;
 			}
@@ -23,7 +23,7 @@ namespace ChartRendering
 			// Remember the current hint so it can be restored at the end, since the anti-alias
 			// switch below changes shared graphics state.
 			TextRenderingHint textRenderingHint = chart.GetGraphics().TextRenderingHint;
-			if (chart.GetChartArea().method_1().method_3() && chart.GetGraphics().TextRenderingHint != TextRenderingHint.AntiAlias)
+			if (chart.GetChartArea().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != TextRenderingHint.AntiAlias)
 			{
 				chart.GetGraphics().TextRenderingHint = TextRenderingHint.AntiAlias;
 			}
@@ -31,20 +31,20 @@ namespace ChartRendering
 			int x = legend.rectangle_0.X;
 			int y = legend.rectangle_0.Y;
 			int width = legend.rectangle_0.Width;
-			Size headerSize = legend.method_7();
-			int tableHeight = headerSize.Height + legend.method_9();
+			Size headerSize = legend.GetSeriesBlockSize();
+			int tableHeight = headerSize.Height + legend.GetHeaderHeight();
 			MarkerPainter.smethod_2(graphics, legend.Chart.GetDataTable());
 			ArrayList entries = legend.LegendEntries.method_1(true, entryFlag);
 			Rectangle tableRect = new Rectangle(x, y, width, tableHeight);
 			// The series block starts left of the table by the header width, so the series name
 			// column sits outside the value grid. It begins below the category row height.
-			Rectangle seriesRect = new Rectangle(x - headerSize.Width, y + legend.method_9(), width + headerSize.Width, headerSize.Height);
+			Rectangle seriesRect = new Rectangle(x - headerSize.Width, y + legend.GetHeaderHeight(), width + headerSize.Width, headerSize.Height);
 			if (legend.IsOutlineShown)
 			{
-				PenFactory.DrawWholePixelOutline(graphics, tableRect, legend.method_0());
-				PenFactory.DrawWholePixelOutline(graphics, seriesRect, legend.method_0());
+				PenFactory.DrawWholePixelOutline(graphics, tableRect, legend.GetLine());
+				PenFactory.DrawWholePixelOutline(graphics, seriesRect, legend.GetLine());
 			}
-			if (legend.vmethod_1())
+			if (legend.HasHorizontalLines())
 			{
 				float lineY = (float)seriesRect.Top;
 				// Separators go only between rows, so there are Count - 1 of them. The Y value
@@ -58,7 +58,7 @@ namespace ChartRendering
 					lineY += (float)series.size_0.Height;
 					float lineRight = (float)seriesRect.Right;
 					float lineEndY = lineY;
-					PenFactory.DrawLine(graphics, lineLeft, lineY, lineRight, lineEndY, legend.method_0());
+					PenFactory.DrawLine(graphics, lineLeft, lineY, lineRight, lineEndY, legend.GetLine());
 				}
 			}
 			int categoryCount = chart.GetSeries().GetCategoryCount();
@@ -72,13 +72,13 @@ namespace ChartRendering
 				float columnWidth = (float)width / (float)categoryCount;
 				for (int j = 0; j < categoryCount; j++)
 				{
-					if (legend.imethod_1())
+					if (legend.HasVerticalLines())
 					{
 						float lineX = (float)x + columnWidth * (float)j;
 						float lineTop = (float)tableRect.Top;
 						float lineEndX = lineX;
-						float lineBottom = (float)(tableRect.Top + legend.method_11());
-						PenFactory.DrawLine(graphics, lineX, lineTop, lineEndX, lineBottom, legend.method_0());
+						float lineBottom = (float)(tableRect.Top + legend.GetCategoryRowHeight());
+						PenFactory.DrawLine(graphics, lineX, lineTop, lineEndX, lineBottom, legend.GetLine());
 					}
 					int index = j;
 					// When the plot order is reversed, columns stay left to right but the data
@@ -101,7 +101,7 @@ namespace ChartRendering
 						DataPoint point = (DataPoint)categoryPoints[index];
 						text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					}
-					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.method_1()), columnWidth, (float)(legend.method_11() - legend.method_1()));
+					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.GetVerticalPadding()), columnWidth, (float)(legend.GetCategoryRowHeight() - legend.GetVerticalPadding()));
 					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
 					stringFormat.LineAlignment = StringAlignment.Near;
 					stringFormat.Alignment = StringAlignment.Center;
@@ -111,12 +111,12 @@ namespace ChartRendering
 				if (levels != null && levels.Length > 0 && chart.GetSeries().GetCategories().Count > 0)
 				{
 					ChartAxis axis = chart.GetCategoryAxis();
-					float levelSpacing = (float)legend.method_1();
+					float levelSpacing = (float)legend.GetVerticalPadding();
 					ArrayList firstLevel = levels[0];
 					DataPoint firstPoint = (DataPoint)firstLevel[0];
 					string strValue = DataLabelLayout.smethod_4(chart.GetOptions(), firstPoint.GetValue(), firstPoint.GetNumberFormat(), firstPoint.IsFormatLinked());
 					// The measured size is not used here. Only the call itself takes place.
-					TextMetrics.smethod_12(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.method_9()), TextPlacement.Center, TextPlacement.Center);
+					TextMetrics.smethod_12(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.GetHeaderHeight()), TextPlacement.Center, TextPlacement.Center);
 					float gridTop = (float)y;
 					bool downward = false;
 					float levelTop = (float)seriesRect.Top;
@@ -138,15 +138,15 @@ namespace ChartRendering
 				{
 					LegendEntry entry = (LegendEntry)entries[k];
 					ChartSeries series = entry.method_1();
-					PointF location = new PointF((float)(seriesRect.Left + legend.method_2()), rowTop + (float)legend.method_1());
+					PointF location = new PointF((float)(seriesRect.Left + legend.GetHorizontalPadding()), rowTop + (float)legend.GetVerticalPadding());
 					float textWidth = (float)series.size_0.Width;
 					float textHeight = (float)series.size_0.Height;
-					if (legend.vmethod_0())
+					if (legend.ShowsLegendKeys())
 					{
-						RectangleF markerRect = new RectangleF((float)(seriesRect.Left + legend.method_3()), rowTop + (float)legend.method_1(), (float)legend.method_4(), legend.method_6());
+						RectangleF markerRect = new RectangleF((float)(seriesRect.Left + legend.GetKeyMargin()), rowTop + (float)legend.GetVerticalPadding(), (float)legend.GetKeyWidth(), legend.GetKeyHeight());
 						DataTableRenderer.DrawLegendMarker(graphics, legend, markerRect, series);
-						location.X += (float)(legend.method_3() + legend.method_4());
-						textWidth -= (float)(legend.method_3() + legend.method_4());
+						location.X += (float)(legend.GetKeyMargin() + legend.GetKeyWidth());
+						textWidth -= (float)(legend.GetKeyMargin() + legend.GetKeyWidth());
 					}
 					string text = series.Name;
 					RectangleF nameRect = new RectangleF(location.X, location.Y, textWidth, textHeight);
@@ -156,12 +156,12 @@ namespace ChartRendering
 					{
 						// Vertical separators go between value cells only, so none is drawn after
 						// the last point. The table outline closes the right edge.
-						if (legend.imethod_1() && l < series.GetPoints().Count - 1)
+						if (legend.HasVerticalLines() && l < series.GetPoints().Count - 1)
 						{
 							float lineX = (float)x + (float)(l + 1) * columnWidth;
 							float lineEndX = lineX;
 							float lineBottom = rowTop + (float)series.size_0.Height;
-							PenFactory.DrawLine(graphics, lineX, rowTop, lineEndX, lineBottom, legend.method_0());
+							PenFactory.DrawLine(graphics, lineX, rowTop, lineEndX, lineBottom, legend.GetLine());
 						}
 						int pointIndex = l;
 						if (isPlotOrderReversed)
@@ -178,7 +178,7 @@ namespace ChartRendering
 							text = DataLabelLayout.smethod_4(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
 							// The cell height removes the vertical padding on both top and bottom.
 							// Text starts one padding below the row top.
-							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.method_1(), columnWidth, (float)(series.size_0.Height - 2 * legend.method_1()));
+							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.GetVerticalPadding(), columnWidth, (float)(series.size_0.Height - 2 * legend.GetVerticalPadding()));
 							StringFormat valueFormat = new StringFormat(StringFormat.GenericTypographic);
 							valueFormat.Alignment = StringAlignment.Center;
 							valueFormat.LineAlignment = StringAlignment.Near;
@@ -192,7 +192,7 @@ namespace ChartRendering
 			}
 			// Restores the hint saved at entry. This only happens under the same condition that
 			// may have changed it, so other drawing on the same context is unaffected.
-			if (chart.GetChartArea().method_1().method_3() && chart.GetGraphics().TextRenderingHint != textRenderingHint)
+			if (chart.GetChartArea().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != textRenderingHint)
 			{
 				chart.GetGraphics().TextRenderingHint = textRenderingHint;
 			}
@@ -255,13 +255,13 @@ namespace ChartRendering
 					MarkerPainter.smethod_8(graphics, (double)centerX, (double)centerY, series.GetMarker(), (double)markerSize, true);
 					return;
 				}
-				float barHeight = (float)legend.method_5();
+				float barHeight = (float)legend.GetBarHeight();
 				RectangleF barRect = new RectangleF(bounds.X, bounds.Y + bounds.Height / 2f - barHeight / 2f, bounds.Width, barHeight);
 				BrushFactory.FillRectangle(graphics, barRect, series.GetFill());
 				PenFactory.DrawOutline(graphics, barRect, series.GetLine());
 				return;
 			}
-			float symbolSize = (float)legend.method_5();
+			float symbolSize = (float)legend.GetBarHeight();
 			RectangleF symbolRect = new RectangleF(bounds.X, bounds.Y + (bounds.Height - symbolSize) / 2f, symbolSize, symbolSize);
 			using (Brush brush = BrushFactory.CreateBrush(series.GetFill(), symbolRect))
 			{
@@ -307,11 +307,11 @@ namespace ChartRendering
 					float labelY = downward ? top_Y : (top_Y - (float)size.Height);
 					RectangleF rect = new RectangleF(labelX, labelY, (float)size.Width, (float)size.Height);
 					AxisScaleHelper.DrawCategoryLabel(graphics, Rectangle.Round(rect), text, pointIndex, legend.Font, legend.FontColor, TextPlacement.Center, verticalPlacement);
-					if (axis.Chart.ChartDataTable.imethod_1())
+					if (axis.Chart.ChartDataTable.HasVerticalLines())
 					{
-						PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+						PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.GetLine());
 					}
-					if (axis.Chart.ChartDataTable.imethod_1())
+					if (axis.Chart.ChartDataTable.HasVerticalLines())
 					{
 						float topPointY = top_Y;
 						if (downward)
@@ -336,9 +336,9 @@ namespace ChartRendering
 					}
 				}
 				// Closes the level with a line at the edge reached after its last span.
-				if (axis.Chart.ChartDataTable.imethod_1())
+				if (axis.Chart.ChartDataTable.HasVerticalLines())
 				{
-					PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.method_0());
+					PenFactory.DrawLine(graphics, currentX, gridTop, currentX, top_Y, legend.GetLine());
 				}
 				// Advances one level: the tallest label in the level plus the spacing.
 				if (downward)
@@ -404,10 +404,10 @@ namespace ChartRendering
 			// Series names may use a third of the bounds in each direction. The marker column is
 			// taken out of the width first so that names wrap in the space left over.
 			SizeF availableSize = new SizeF((float)((int)((double)bounds.Width / 3.0)), (float)((int)((double)bounds.Height / 3.0)));
-			int markerWidth = legend.method_4();
-			if (legend.vmethod_0())
+			int markerWidth = legend.GetKeyWidth();
+			if (legend.ShowsLegendKeys())
 			{
-				availableSize.Width -= (float)(legend.method_3() + markerWidth);
+				availableSize.Width -= (float)(legend.GetKeyMargin() + markerWidth);
 			}
 			SizeF totalSize = new SizeF(0f, 0f);
 			LegendEntryCollection legendEntries = legend.LegendEntries;
@@ -417,11 +417,11 @@ namespace ChartRendering
 				ChartSeries series = entry.method_1();
 				string text = series.Name;
 				SizeF entrySize = MathHelper.MeasureWrapped(graphics, text, legend.Font, availableSize);
-				entrySize.Width += 2f * (float)legend.method_2();
-				entrySize.Height += 2f * (float)legend.method_1();
-				if (legend.vmethod_0())
+				entrySize.Width += 2f * (float)legend.GetHorizontalPadding();
+				entrySize.Height += 2f * (float)legend.GetVerticalPadding();
+				if (legend.ShowsLegendKeys())
 				{
-					entrySize.Width += (float)(legend.method_3() + markerWidth);
+					entrySize.Width += (float)(legend.GetKeyMargin() + markerWidth);
 				}
 				// Stores each series' rounded row size. DrawDataTable later uses it for row
 				// heights, separators and name boxes.
@@ -478,13 +478,13 @@ namespace ChartRendering
 			}
 			// Sets the header row height: the label height plus top and bottom padding.
 			// DrawDataTable reads it back for the category cells and column lines.
-			legend.method_12(labelSize.Height + legend.method_1() * 2);
-			height += legend.method_11();
+			legend.SetCategoryRowHeight(labelSize.Height + legend.GetVerticalPadding() * 2);
+			height += legend.GetCategoryRowHeight();
 			int levelsHeight = 0;
 			if (levels != null && levels.Length > 0 && categoryPoints.Count > 0)
 			{
 				// Each level adds one padding plus its tallest label.
-				height += legend.method_1() * levels.Length;
+				height += legend.GetVerticalPadding() * levels.Length;
 				for (int j = 0; j < levels.Length; j++)
 				{
 					IList level = levels[j];

@@ -31,7 +31,7 @@ namespace ChartRendering
 					int margin = 6 + MathHelper.CeilingToInt((float)(minSide - 70) * 14f / 230f);
 					// When this holds, the margin is taken off here, and FitPieToBounds may take
 					// it off once more.
-					if (chart.GetPlotArea().imethod_3())
+					if (chart.GetPlotArea().IsAutoPosition())
 					{
 						bounds.X += margin;
 						bounds.Y += margin;
@@ -147,13 +147,13 @@ namespace ChartRendering
 			ArrayList categoryPoints = chart.GetSeries().GetCategories();
 			ChartAxis axis = chart.GetCategoryAxis();
 			ChartRendering.Model.DataLabel label = point.GetDataLabel();
-			bool formatFlag = label.vmethod_1();
+			bool formatFlag = label.IsFormatLinked();
 			bool linkedSource = label.LinkedSource;
 			// When the percentage is shown, the label's own format goes to the percentage, and
 			// category and value use an empty format.
-			string numberFormat = label.IsPercentageShown ? "" : label.imethod_3();
+			string numberFormat = label.IsPercentageShown ? "" : label.GetNumberFormat();
 			// An empty format falls back to "0%", so a fraction of 0.256 reads "26%".
-			string percentFormat = (label.imethod_3() == "") ? "0%" : label.imethod_3();
+			string percentFormat = (label.GetNumberFormat() == "") ? "0%" : label.GetNumberFormat();
 			string name = series.Name;
 			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
 			// With a linked source, category and value take the source point's own format instead.
@@ -214,7 +214,7 @@ namespace ChartRendering
 			// This stores each label's rectangle on its label, which MeasureLabelOverflowInBounds
 			// reads next, so the order matters.
 			PieLayout.LayoutLabels(graphics, pie);
-			if (series.Chart.GetPlotArea().imethod_0())
+			if (series.Chart.GetPlotArea().IsAutoSize())
 			{
 				SizeF size = PieLayout.MeasureLabelOverflowInBounds(bounds, series);
 				// Overflow is capped at 30% of each side, so the pie keeps at least 40% of the
@@ -253,7 +253,7 @@ namespace ChartRendering
 				// was.
 				if (sliceLabel != null && sliceLabel.Text.Length >= 1)
 				{
-					DataPoint2 point = sliceLabel.method_12();
+					DataPoint2 point = sliceLabel.GetPoint();
 					ChartSeries series = point.GetCollection().GetSeries();
 					ChartRendering.Model.DataLabel label = point.GetDataLabel();
 					double fraction;
@@ -269,9 +269,9 @@ namespace ChartRendering
 					float width;
 					// Text may wrap at 17.5% of the chart width when method_2() is visible,
 					// otherwise at 20%, whatever imethod_0 returns.
-					if (chart.GetPlotArea().imethod_0())
+					if (chart.GetPlotArea().IsAutoSize())
 					{
-						if (label.method_0().method_2().IsVisible)
+						if (label.GetFrame().GetLine().IsVisible)
 						{
 							width = chart.Width * 0.175f;
 						}
@@ -280,7 +280,7 @@ namespace ChartRendering
 							width = chart.Width * 0.2f;
 						}
 					}
-					else if (label.method_0().method_2().IsVisible)
+					else if (label.GetFrame().GetLine().IsVisible)
 					{
 						width = chart.Width * 0.175f;
 					}
@@ -322,7 +322,7 @@ namespace ChartRendering
 						}
 						if (angle >= 0f && angle <= 180f)
 						{
-							pointF.Y += sliceLabel.method_2();
+							pointF.Y += sliceLabel.GetSliceDepth();
 						}
 						else if (angle < 225f && angle > 180f)
 						{

@@ -472,9 +472,9 @@ namespace ChartRendering
 				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
-				label.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
-				label.method_0().method_11();
-				DataLabelLayout.smethod_1(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.method_0().rectangle_0);
+				label.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+				label.GetFrame().ApplyOffset();
+				DataLabelLayout.smethod_1(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.GetFrame().rectangle_0);
 			}
 		}
 

@@ -559,24 +559,24 @@ namespace ChartRendering
 
 		private static void DrawFilledRectangle(IGraphicsContext graphics, ChartBarFormat barFormat, System.Drawing.RectangleF bounds)
 		{
-			if (barFormat.method_1().Formatting != FormattingMode.None)
+			if (barFormat.GetFill().Formatting != FormattingMode.None)
 			{
-				using (Brush brush = BrushFactory.CreateBrush(barFormat.method_1(), bounds))
+				using (Brush brush = BrushFactory.CreateBrush(barFormat.GetFill(), bounds))
 				{
 					graphics.imethod_37(brush, bounds);
 				}
 			}
-			if (barFormat.method_2().IsVisible)
+			if (barFormat.GetLine().IsVisible)
 			{
-				if ((double)bounds.Width > (double)barFormat.method_2().LineStyle.Width / 2.0)
+				if ((double)bounds.Width > (double)barFormat.GetLine().LineStyle.Width / 2.0)
 				{
-					bounds.Width -= (float)barFormat.method_2().LineStyle.Width / 2f;
+					bounds.Width -= (float)barFormat.GetLine().LineStyle.Width / 2f;
 				}
 				if (bounds.Height < 1f)
 				{
 					bounds.Height = 1f;
 				}
-				PenFactory.DrawOutline(graphics, bounds, barFormat.method_2());
+				PenFactory.DrawOutline(graphics, bounds, barFormat.GetLine());
 			}
 		}
 
@@ -674,10 +674,10 @@ namespace ChartRendering
 					y += (float)barRect.Y - y;
 				}
 			}
-			dataLabel.method_0().rectangle_1 = new System.Drawing.Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
-			dataLabel.method_0().method_11();
+			dataLabel.GetFrame().rectangle_1 = new System.Drawing.Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+			dataLabel.GetFrame().ApplyOffset();
 			bool outsideChart = false;
-			PointF corner = new PointF((float)(dataLabel.method_0().rectangle_0.X + dataLabel.method_0().rectangle_0.Width), (float)(dataLabel.method_0().rectangle_0.Y + dataLabel.method_0().rectangle_0.Height));
+			PointF corner = new PointF((float)(dataLabel.GetFrame().rectangle_0.X + dataLabel.GetFrame().rectangle_0.Width), (float)(dataLabel.GetFrame().rectangle_0.Y + dataLabel.GetFrame().rectangle_0.Height));
 			// Only the label's bottom-right corner is tested, so a label is skipped when that
 			// corner falls outside the chart.
 			if (corner.X < 0f || corner.X > (float)axis.Chart.Width || corner.Y < 0f || corner.Y > (float)axis.Chart.Height)
@@ -686,7 +686,7 @@ namespace ChartRendering
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.method_0().rectangle_0);
+				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 			}
 		}
 

@@ -667,9 +667,9 @@ namespace ChartRendering
 			}
 			// The rectangle is set before method_11, and smethod_1 then reads rectangle_0, so this
 			// order has to be kept.
-			dataLabel.method_0().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
-			dataLabel.method_0().method_11();
-			DataLabelLayout.smethod_1(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.method_0().rectangle_0);
+			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
+			dataLabel.GetFrame().ApplyOffset();
+			DataLabelLayout.smethod_1(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace ChartRendering
 	{
 		public static void DrawTextBoxItem(Chart2 chart, TextBoxItem textBox)
 		{
-			if (textBox.method_0().method_0() is ChartAxis && chart.GetPlotArea().method_20())
+			if (textBox.method_0().GetOwner() is ChartAxis && chart.GetPlotArea().IsHidden())
 			{
 				return;
 			}
@@ -23,25 +23,25 @@ namespace ChartRendering
 			IGraphicsContext graphics = chart.GetGraphics();
 			// method_11 runs before rectangle_0 is read, so the fill, border and text all use the
 			// bounds it leaves.
-			textBox.method_0().method_11();
+			textBox.method_0().ApplyOffset();
 			Rectangle bounds = textBox.method_0().rectangle_0;
-			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
 				graphics.imethod_36(brush, bounds);
 			}
-			if (textBox.method_0().method_2().IsVisible)
+			if (textBox.method_0().GetLine().IsVisible)
 			{
-				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().method_2()), bounds);
+				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().GetLine()), bounds);
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
 			System.Drawing.Text.TextRenderingHint previousHint = chart.GetGraphics().TextRenderingHint;
-			if (chart.GetChartArea().method_1().method_3() && textBox.method_0().method_1().method_3() && chart.GetGraphics().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
+			if (chart.GetChartArea().GetFill().method_3() && textBox.method_0().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
 			{
 				chart.GetGraphics().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
 			TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
-			if (chart.GetChartArea().method_1().method_3() && format.method_1().method_3() && chart.GetGraphics().TextRenderingHint != previousHint)
+			if (chart.GetChartArea().GetFill().method_3() && format.GetFill().method_3() && chart.GetGraphics().TextRenderingHint != previousHint)
 			{
 				chart.GetGraphics().TextRenderingHint = previousHint;
 			}
@@ -53,15 +53,15 @@ namespace ChartRendering
 			{
 				IGraphicsContext graphics = chart.GetGraphics();
 				ChartBarFormat format = label.method_2();
-				format.method_11();
+				format.ApplyOffset();
 				Rectangle bounds = format.rectangle_0;
-				using (Brush brush = BrushFactory.CreateBrush(format.method_1(), GraphicsPathHelper.ToRectangleF(bounds)))
+				using (Brush brush = BrushFactory.CreateBrush(format.GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 				{
 					graphics.imethod_36(brush, bounds);
 				}
-				if (format.method_2().IsVisible)
+				if (format.GetLine().IsVisible)
 				{
-					graphics.imethod_21(PenFactory.CreatePen(format.method_2()), bounds);
+					graphics.imethod_21(PenFactory.CreatePen(format.GetLine()), bounds);
 				}
 				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
@@ -74,8 +74,8 @@ namespace ChartRendering
 			if (label.vmethod_0() != 0 && label.vmethod_2())
 			{
 				size = TextMetrics.smethod_0(chart.GetGraphics(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
-				format.method_12(area.Width);
-				format.method_13(area.Height);
+				format.SetAreaWidth(area.Width);
+				format.SetAreaHeight(area.Height);
 			}
 			// A hidden or empty label still writes its size, 0x0, into rectangle_1.
 			format.rectangle_1.Size = size;

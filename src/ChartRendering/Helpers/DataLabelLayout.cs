@@ -89,7 +89,7 @@ namespace ChartRendering.Helpers
 			{
 				return SizeF.Empty;
 			}
-			Size size = TextMetrics.smethod_0(graphics, text, 0, label.method_0().Font, new SizeF((float)maxWidth, (float)axis.Chart.Height), TextPlacement.Center, TextPlacement.Center);
+			Size size = TextMetrics.smethod_0(graphics, text, 0, label.GetFrame().Font, new SizeF((float)maxWidth, (float)axis.Chart.Height), TextPlacement.Center, TextPlacement.Center);
 			return new SizeF((float)size.Width, (float)size.Height);
 		}
 
@@ -109,9 +109,9 @@ namespace ChartRendering.Helpers
 			{
 				return;
 			}
-			ChartBarFormat frame = label.method_0();
-			BrushFactory.FillRectangle(graphics, bounds, frame.method_1());
-			PenFactory.DrawOutline(graphics, bounds, frame.method_2());
+			ChartBarFormat frame = label.GetFrame();
+			BrushFactory.FillRectangle(graphics, bounds, frame.GetFill());
+			PenFactory.DrawOutline(graphics, bounds, frame.GetLine());
 			using (Brush brush = new SolidBrush(frame.FontColor))
 			{
 				using (StringFormat format = new StringFormat())
@@ -135,7 +135,7 @@ namespace ChartRendering.Helpers
 			{
 				return SizeF.Empty;
 			}
-			Size size = TextMetrics.smethod_0(graphics, text, (int)angle, label.method_0().Font, new SizeF(width, height), TextPlacement.Center, TextPlacement.Center);
+			Size size = TextMetrics.smethod_0(graphics, text, (int)angle, label.GetFrame().Font, new SizeF(width, height), TextPlacement.Center, TextPlacement.Center);
 			return new SizeF((float)size.Width, (float)size.Height);
 		}
 
@@ -161,7 +161,7 @@ namespace ChartRendering.Helpers
 				return "";
 			}
 			CalculationOptions options = series.Chart.GetOptions();
-			string format = label.LinkedSource ? point.GetNumberFormat() : label.imethod_3();
+			string format = label.LinkedSource ? point.GetNumberFormat() : label.GetNumberFormat();
 			string text = "";
 			if (label.IsSeriesNameShown)
 			{
@@ -177,7 +177,7 @@ namespace ChartRendering.Helpers
 			}
 			if (label.IsPercentageShown)
 			{
-				text = Join(text, smethod_4(options, fraction, label.imethod_3() == "" ? "0%" : label.imethod_3(), false), label.SeparatorValue);
+				text = Join(text, smethod_4(options, fraction, label.GetNumberFormat() == "" ? "0%" : label.GetNumberFormat(), false), label.SeparatorValue);
 			}
 			return text;
 		}

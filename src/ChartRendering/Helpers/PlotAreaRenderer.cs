@@ -17,8 +17,8 @@ namespace ChartRendering.Helpers
 		internal static void smethod_0(IGraphicsContext graphics, ChartBarFormat plotArea)
 		{
 			Rectangle bounds = plotArea.rectangle_1;
-			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.method_1());
-			PenFactory.DrawWholePixelOutline(graphics, bounds, plotArea.method_2());
+			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.GetFill());
+			PenFactory.DrawWholePixelOutline(graphics, bounds, plotArea.GetLine());
 		}
 	}
 }

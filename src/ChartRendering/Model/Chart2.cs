@@ -401,9 +401,9 @@ namespace ChartRendering.Model
 		{
 			IGraphicsContext context = this.graphics;
 			RectangleF area = new RectangleF(0f, 0f, (float)this.Width, (float)this.Height);
-			BrushFactory.FillRectangle(context, area, this.chartArea.method_1());
+			BrushFactory.FillRectangle(context, area, this.chartArea.GetFill());
 			// The outline stands on the last pixel row and column, inside the image.
-			PenFactory.DrawOutline(context, new RectangleF(0f, 0f, this.Width - 1, this.Height - 1), this.chartArea.method_2());
+			PenFactory.DrawOutline(context, new RectangleF(0f, 0f, this.Width - 1, this.Height - 1), this.chartArea.GetLine());
 			if (this.plotArea.rectangle_1.IsEmpty)
 			{
 				this.plotArea.rectangle_1 = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);

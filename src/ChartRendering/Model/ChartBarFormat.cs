@@ -56,17 +56,17 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The element the frame belongs to (an axis for an axis title).
 		/// </summary>
-		internal object method_0()
+		internal object GetOwner()
 		{
 			return this.owner;
 		}
 
-		internal ChartFillFormat method_1()
+		internal ChartFillFormat GetFill()
 		{
 			return this.fill;
 		}
 
-		internal ChartLineFormat method_2()
+		internal ChartLineFormat GetLine()
 		{
 			return this.line;
 		}
@@ -74,34 +74,34 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// Fixes the drawing bounds: the laid-out rectangle moved by the manual offset.
 		/// </summary>
-		internal void method_11()
+		internal void ApplyOffset()
 		{
 			this.rectangle_0 = this.rectangle_1;
 			this.rectangle_0.X += this.offsetX * this.areaWidth / 4000;
 			this.rectangle_0.Y += this.offsetY * this.areaHeight / 4000;
 		}
 
-		internal void method_12(int width)
+		internal void SetAreaWidth(int width)
 		{
 			this.areaWidth = width;
 		}
 
-		internal void method_13(int height)
+		internal void SetAreaHeight(int height)
 		{
 			this.areaHeight = height;
 		}
 
-		internal bool method_20()
+		internal bool IsHidden()
 		{
 			return this.isHidden;
 		}
 
-		internal bool imethod_0()
+		internal bool IsAutoSize()
 		{
 			return this.isAutoSize;
 		}
 
-		internal bool imethod_3()
+		internal bool IsAutoPosition()
 		{
 			return this.isAutoPosition;
 		}

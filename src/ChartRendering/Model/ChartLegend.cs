@@ -58,27 +58,27 @@ namespace ChartRendering.Model
 			this.Chart = chart;
 		}
 
-		internal ChartLineFormat method_0()
+		internal ChartLineFormat GetLine()
 		{
 			return this.line;
 		}
 
-		internal int method_1()
+		internal int GetVerticalPadding()
 		{
 			return this.verticalPadding;
 		}
 
-		internal int method_2()
+		internal int GetHorizontalPadding()
 		{
 			return this.horizontalPadding;
 		}
 
-		internal int method_3()
+		internal int GetKeyMargin()
 		{
 			return this.keyMargin;
 		}
 
-		internal int method_4()
+		internal int GetKeyWidth()
 		{
 			return this.keyWidth;
 		}
@@ -86,47 +86,47 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The height of the bar a column-like series shows as its key.
 		/// </summary>
-		internal int method_5()
+		internal int GetBarHeight()
 		{
 			return this.barHeight;
 		}
 
-		internal float method_6()
+		internal float GetKeyHeight()
 		{
 			return this.keyHeight;
 		}
 
-		internal Size method_7()
+		internal Size GetSeriesBlockSize()
 		{
 			return this.seriesBlockSize;
 		}
 
-		internal int method_9()
+		internal int GetHeaderHeight()
 		{
 			return this.headerHeight;
 		}
 
-		internal int method_11()
+		internal int GetCategoryRowHeight()
 		{
 			return this.categoryRowHeight;
 		}
 
-		internal void method_12(int height)
+		internal void SetCategoryRowHeight(int height)
 		{
 			this.categoryRowHeight = height;
 		}
 
-		internal bool vmethod_0()
+		internal bool ShowsLegendKeys()
 		{
 			return this.showsLegendKeys;
 		}
 
-		internal bool vmethod_1()
+		internal bool HasHorizontalLines()
 		{
 			return this.hasHorizontalLines;
 		}
 
-		internal bool imethod_1()
+		internal bool HasVerticalLines()
 		{
 			return this.hasVerticalLines;
 		}

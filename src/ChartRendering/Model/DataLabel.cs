@@ -65,12 +65,12 @@ namespace ChartRendering.Model
 			this.frame = new ChartBarFormat(this);
 		}
 
-		internal ChartBarFormat method_0()
+		internal ChartBarFormat GetFrame()
 		{
 			return this.frame;
 		}
 
-		internal bool method_1()
+		internal bool ShowsLeaderLine()
 		{
 			return this.showLeaderLine;
 		}
@@ -79,7 +79,7 @@ namespace ChartRendering.Model
 		/// The thickness of the 3-D pie the label's slice belongs to; labels on the lower half
 		/// move down by it.
 		/// </summary>
-		internal float method_2()
+		internal float GetSliceDepth()
 		{
 			return this.sliceDepth;
 		}
@@ -97,12 +97,12 @@ namespace ChartRendering.Model
 			return new PointF((float)((double)this.sliceCenter.X + (double)this.sliceRadiusX * share * System.Math.Cos(radians)), (float)((double)this.sliceCenter.Y + (double)this.sliceRadiusY * share * System.Math.Sin(radians)));
 		}
 
-		internal DataPoint2 method_12()
+		internal DataPoint2 GetPoint()
 		{
 			return this.point;
 		}
 
-		internal string imethod_3()
+		internal string GetNumberFormat()
 		{
 			return this.numberFormat;
 		}
@@ -115,7 +115,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when the number format is the source cell's.
 		/// </summary>
-		internal bool vmethod_1()
+		internal bool IsFormatLinked()
 		{
 			return this.LinkedSource;
 		}

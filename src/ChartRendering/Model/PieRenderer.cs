@@ -129,7 +129,7 @@ namespace ChartRendering.Model
 				{
 					continue;
 				}
-				ChartBarFormat frame = label.method_0();
+				ChartBarFormat frame = label.GetFrame();
 				SizeF size = graphics.MeasureString(label.Text, frame.Font);
 				RectangleF box = label.rectangleF_1;
 				if (box.Width <= 0f || box.Height <= 0f)
