@@ -359,7 +359,7 @@ namespace ChartRendering
 		{
 			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = point.GetDataLabel();
-			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, plotWidth);
+			SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, plotWidth);
 			float labelX = 0f;
 			// Labels are always centred vertically on the bar.
 			float labelY = barBounds.Y + (barBounds.Height - labelSize.Height) / 2f;
@@ -368,7 +368,7 @@ namespace ChartRendering
 			// type before the switch.
 			if (position == LabelPosition.const_9)
 			{
-				position = DataLabelLayout.smethod_10(seriesCollection[seriesIndex].Type);
+				position = DataLabelLayout.GetDefaultPosition(seriesCollection[seriesIndex].Type);
 			}
 			bool inRange = false;
 			switch (position)
@@ -465,7 +465,7 @@ namespace ChartRendering
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 			}
 		}
 
@@ -488,14 +488,14 @@ namespace ChartRendering
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
 			double minValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue);
@@ -995,14 +995,14 @@ namespace ChartRendering
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.BarStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1512,14 +1512,14 @@ namespace ChartRendering
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar100PercentStacked);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
 			_ = valueAxis.MaxValue;
@@ -1845,7 +1845,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, seriesCount);
 			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2015,7 +2015,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2220,7 +2220,7 @@ namespace ChartRendering
 			float barThickness = chart.GetPlotBox().GetBarThickness(true, slotCount, 1);
 			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barThickness * (float)chart.GapWidth / 100f;
-			ArrayList categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			ArrayList categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = categories.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2428,11 +2428,11 @@ namespace ChartRendering
 				int pointIndex = (int)entry[1];
 				PointF labelPoint = (PointF)entry[2];
 				DataLabel dataLabel = seriesCollection.GetSeries(seriesIndex).GetDataLabel();
-				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
+				SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
 				dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
 				dataLabel.GetFrame().ApplyOffset();
-				DataLabelLayout.smethod_2(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
+				DataLabelLayout.DrawLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
 			}
 		}
 

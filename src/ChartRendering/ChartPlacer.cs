@@ -836,7 +836,7 @@ namespace ChartRendering
                 {
                     // Only indices 2 and 3 of the returned points are used, so
                     // ChartPointsHelper.smethod_2 must return at least four.
-                    PointF[] plotPoints = ChartPointsHelper.smethod_2(chart);
+                    PointF[] plotPoints = ChartPointsHelper.GetBoxCorners(chart);
                     if (isBar)
                     {
                         // For bars the crossing line is vertical, at an x offset equal to the full

@@ -215,13 +215,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			double minValue = valueAxis.MinValue;
 			double maxValue = valueAxis.MaxValue;
@@ -558,13 +558,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -955,13 +955,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
+				categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904() );
 			}
 			float zeroLine = 0f;
 			if ( !valueAxis.IsPlotOrderReversed )
@@ -1851,7 +1851,7 @@ namespace ChartRendering
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
 			ArrayList faces = new ArrayList();
 			IList seriesList = seriesCollection.GetList();
-			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
+			ArrayList categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			int count = categories.Count;
 			int rotation = chart.Rotation;
 			if ( ( rotation >= 0 && rotation < 90 ) || ( rotation >= 180 && rotation < 270 ) )
@@ -2356,7 +2356,7 @@ namespace ChartRendering
 			}
 			float categoryWidth = chart.GetPlotBox().Width / intervalCount;
 			float depth = categoryWidth * depthRatio / ( 1f + gapDepthRatio );
-			ArrayList categories = SeriesHelper.smethod_76( chart.GetSeries().GetCategories(), chart.IsDate1904() );
+			ArrayList categories = SeriesHelper.GetCategoryDates( chart.GetSeries().GetCategories(), chart.IsDate1904() );
 			int count = categories.Count;
 			ArrayList layers = new ArrayList();
 			ArrayList baseLayer = new ArrayList();

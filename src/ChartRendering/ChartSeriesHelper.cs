@@ -39,7 +39,7 @@ namespace ChartRendering
 					// When SeriesHelper.smethod_12 holds for the chart type, bars run horizontally
 					// whatever vmethod_0 says.
 					bool vertical = errorBars.IsVertical();
-					if (SeriesHelper.smethod_12(chartType))
+					if (SeriesHelper.IsBarType(chartType))
 					{
 						vertical = false;
 					}
@@ -199,13 +199,13 @@ namespace ChartRendering
 			{
 				return;
 			}
-			if (!SeriesHelper.smethod_69(axis))
+			if (!SeriesHelper.HasNumericCategories(axis))
 			{
 				return;
 			}
 			for (int i = 0; i < points.Count; i++)
 			{
-				double value = SeriesHelper.smethod_74(((DataPoint)points[i]).GetValue(), axis.Chart.IsDate1904());
+				double value = SeriesHelper.ToNumber(((DataPoint)points[i]).GetValue(), axis.Chart.IsDate1904());
 				if (!axis.IsAutoMax() && value > axis.MaxValue)
 				{
 					RemovePointAt(seriesCollection, i);

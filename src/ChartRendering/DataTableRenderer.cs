@@ -33,7 +33,7 @@ namespace ChartRendering
 			int width = legend.rectangle_0.Width;
 			Size headerSize = legend.GetSeriesBlockSize();
 			int tableHeight = headerSize.Height + legend.GetHeaderHeight();
-			MarkerPainter.smethod_2(graphics, legend.Chart.GetDataTable());
+			MarkerPainter.FitLegendKeys(graphics, legend.Chart.GetDataTable());
 			ArrayList entries = legend.LegendEntries.method_1(true, entryFlag);
 			Rectangle tableRect = new Rectangle(x, y, width, tableHeight);
 			// The series block starts left of the table by the header width, so the series name
@@ -94,12 +94,12 @@ namespace ChartRendering
 					if (index < categories.Count && chart.GetSeries().GetCategoryLevels() == null)
 					{
 						IDataPoint category = categories[index];
-						text = DataLabelLayout.smethod_4(chart.GetOptions(), category.GetValue(), category.GetNumberFormat(), category.IsFormatLinked());
+						text = DataLabelLayout.FormatValue(chart.GetOptions(), category.GetValue(), category.GetNumberFormat(), category.IsFormatLinked());
 					}
 					else if (index < categoryPoints.Count)
 					{
 						DataPoint point = (DataPoint)categoryPoints[index];
-						text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
+						text = DataLabelLayout.FormatValue(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					}
 					RectangleF textRect = new RectangleF((float)x + (float)j * columnWidth, (float)(y + legend.GetVerticalPadding()), columnWidth, (float)(legend.GetCategoryRowHeight() - legend.GetVerticalPadding()));
 					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
@@ -114,9 +114,9 @@ namespace ChartRendering
 					float levelSpacing = (float)legend.GetVerticalPadding();
 					ArrayList firstLevel = levels[0];
 					DataPoint firstPoint = (DataPoint)firstLevel[0];
-					string strValue = DataLabelLayout.smethod_4(chart.GetOptions(), firstPoint.GetValue(), firstPoint.GetNumberFormat(), firstPoint.IsFormatLinked());
+					string strValue = DataLabelLayout.FormatValue(chart.GetOptions(), firstPoint.GetValue(), firstPoint.GetNumberFormat(), firstPoint.IsFormatLinked());
 					// The measured size is not used here. Only the call itself takes place.
-					TextMetrics.smethod_12(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.GetHeaderHeight()), TextPlacement.Center, TextPlacement.Center);
+					TextMetrics.MeasureTextWithinSize(axis.Chart.GetGraphics(), strValue, 0, font, new Size(width, legend.GetHeaderHeight()), TextPlacement.Center, TextPlacement.Center);
 					float gridTop = (float)y;
 					bool downward = false;
 					float levelTop = (float)seriesRect.Top;
@@ -175,7 +175,7 @@ namespace ChartRendering
 						{
 							string format = point.GetNumberFormat();
 							bool sourceLinked = point.IsFormatLinked();
-							text = DataLabelLayout.smethod_4(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
+							text = DataLabelLayout.FormatValue(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
 							// The cell height removes the vertical padding on both top and bottom.
 							// Text starts one padding below the row top.
 							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.GetVerticalPadding(), columnWidth, (float)(series.size_0.Height - 2 * legend.GetVerticalPadding()));
@@ -252,7 +252,7 @@ namespace ChartRendering
 							markerSize = (float)((int)((double)markerSize * graphics.imethod_49() / 72.0 + 0.5));
 						}
 					}
-					MarkerPainter.smethod_8(graphics, (double)centerX, (double)centerY, series.GetMarker(), (double)markerSize, true);
+					MarkerPainter.DrawMarker(graphics, (double)centerX, (double)centerY, series.GetMarker(), (double)markerSize, true);
 					return;
 				}
 				float barHeight = (float)legend.GetBarHeight();
@@ -288,7 +288,7 @@ namespace ChartRendering
 				for (int j = 0; j < level.Count; j++)
 				{
 					DataPoint point = (DataPoint)level[j];
-					string text = DataLabelLayout.smethod_4(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
+					string text = DataLabelLayout.FormatValue(chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 					int span = AxisScaleHelper.CountLowestCategories(point);
 					float spanWidth = (float)((double)span * columnWidth);
 					float labelX;
@@ -359,10 +359,10 @@ namespace ChartRendering
 			for (int i = 0; i < points.Count; i++)
 			{
 				DataPoint point = (DataPoint)points[i];
-				string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
+				string strValue = DataLabelLayout.FormatValue(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
 				// Each label is measured against the same available box. The block size is the
 				// largest width and the largest height found, taken independently.
-				Size size = TextMetrics.smethod_0(graphics, strValue, pointIndex, legend.Font, availableSize, TextPlacement.Center, TextPlacement.Center);
+				Size size = TextMetrics.MeasureText(graphics, strValue, pointIndex, legend.Font, availableSize, TextPlacement.Center, TextPlacement.Center);
 				if (size.Width > maxWidth)
 				{
 					maxWidth = size.Width;
@@ -440,7 +440,7 @@ namespace ChartRendering
 		{
 			// The height of "a" gives a single text line height, which limits category labels to
 			// two lines.
-			Size charSize = TextMetrics.smethod_3(graphics, "a", legend.Font);
+			Size charSize = TextMetrics.MeasureLine(graphics, "a", legend.Font);
 			int height = 0;
 			Font font = legend.Font;
 			Chart2 chart = legend.Chart;
@@ -454,8 +454,8 @@ namespace ChartRendering
 				for (int i = 0; i < categoryPoints.Count; i++)
 				{
 					DataPoint point = (DataPoint)categoryPoints[i];
-					string strValue = DataLabelLayout.smethod_4(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
-					Size size = TextMetrics.smethod_0(graphics, strValue, 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
+					string strValue = DataLabelLayout.FormatValue(legend.Chart.GetOptions(), point.GetValue(), point.GetNumberFormat(), point.IsFormatLinked());
+					Size size = TextMetrics.MeasureText(graphics, strValue, 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
 					if (size.Width > labelSize.Width)
 					{
 						labelSize.Width = size.Width;
@@ -470,7 +470,7 @@ namespace ChartRendering
 			{
 				// With no categories, a sample numeric label is measured so that the header row
 				// still has a height.
-				labelSize = TextMetrics.smethod_0(graphics, "123", 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
+				labelSize = TextMetrics.MeasureText(graphics, "123", 0, font, availableSize, TextPlacement.Center, TextPlacement.Center);
 			}
 			if (labelSize.Height > charSize.Height * 2)
 			{

@@ -131,7 +131,7 @@ namespace ChartRendering
 			// This must be stored before the plot area is drawn, so the plot area matches the
 			// shrunk pie.
 			chart.GetPlotArea().rectangle_1 = new Rectangle(plotArea.X, plotArea.Y, plotArea.Width, plotArea.Height);
-			PlotAreaRenderer.smethod_0(graphics, chart.GetPlotArea());
+			PlotAreaRenderer.DrawPlotArea(graphics, chart.GetPlotArea());
 			// This renderer is separate from the one in ResolvePieArea, which only places labels
 			// at the unshrunk bounds.
 			PieRenderer pie = new PieRenderer((float)plotArea.X, (float)plotArea.Y, (float)plotArea.Width, (float)plotArea.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
@@ -155,20 +155,20 @@ namespace ChartRendering
 			// An empty format falls back to "0%", so a fraction of 0.256 reads "26%".
 			string percentFormat = (label.GetNumberFormat() == "") ? "0%" : label.GetNumberFormat();
 			string name = series.Name;
-			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
+			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
 			// With a linked source, category and value take the source point's own format instead.
 			if (linkedSource)
 			{
 				string categoryFormat = (index >= 0 && index < categoryPoints.Count) ? ((DataPoint)categoryPoints[index]).GetNumberFormat() : "";
 				bool categoryFlag = index >= 0 && index < categoryPoints.Count && ((DataPoint)categoryPoints[index]).IsFormatLinked();
-				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.smethod_4(chart.GetOptions(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
+				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
 			}
-			string valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, numberFormat, formatFlag);
+			string valueText = DataLabelLayout.FormatValue(chart.GetOptions(), point.YValue, numberFormat, formatFlag);
 			if (linkedSource)
 			{
-				valueText = DataLabelLayout.smethod_4(chart.GetOptions(), point.YValue, point.GetNumberFormat(), point.IsFormatLinked());
+				valueText = DataLabelLayout.FormatValue(chart.GetOptions(), point.YValue, point.GetNumberFormat(), point.IsFormatLinked());
 			}
-			string percentText = DataLabelLayout.smethod_4(chart.GetOptions(), fraction, percentFormat, formatFlag);
+			string percentText = DataLabelLayout.FormatValue(chart.GetOptions(), fraction, percentFormat, formatFlag);
 			string separatorValue = label.SeparatorValue;
 			// Parts go in the order series, category, value, percentage. A separator is added only
 			// once some text exists, so an empty series name gives no leading separator.
@@ -289,7 +289,7 @@ namespace ChartRendering
 						width = chart.Width * 0.2f;
 					}
 					float height = chart.Height;
-					SizeF sizeF = DataLabelLayout.smethod_38(graphics, chart.GetSeries(), series.Index, point.Index, fraction, width, height, 0.0);
+					SizeF sizeF = DataLabelLayout.MeasurePieLabel(graphics, chart.GetSeries(), series.Index, point.Index, fraction, width, height, 0.0);
 					RectangleF labelRect = RectangleF.Empty;
 					float angle;
 					PointF pointF;

@@ -67,9 +67,9 @@ namespace ChartRendering
 					PointF point = new PointF((float)pointX, (float)pointY);
 					linePoints.Add(point);
 					areaPoints.Add(point);
-					MarkerPainter.smethod_8(graphics, (float)pointX, (float)pointY, series.GetMarker(), series.GetMarker().MarkerSize, false);
+					MarkerPainter.DrawMarker(graphics, (float)pointX, (float)pointY, series.GetMarker(), series.GetMarker().MarkerSize, false);
 					dataPoint.GetDataLabel();
-					SizeF labelSize = DataLabelLayout.smethod_0(graphics, categoryAxis, seriesCollection, seriesIndex, i, (int)radius);
+					SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, categoryAxis, seriesCollection, seriesIndex, i, (int)radius);
 					// The label is pushed outward past the point by half its width plus half its
 					// height, so it clears the marker along the spoke.
 					double labelDistance = distance + (double)(labelSize.Width / 2f) + (double)(labelSize.Height / 2f);

@@ -54,7 +54,7 @@ namespace ChartRendering
 			float barDepth = categoryWidth * depthRatio / (1f + gapRatio);
 			ArrayList barEntries = new ArrayList();
 			IList seriesList = seriesCollection.GetList();
-			ArrayList categoryValues = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			ArrayList categoryValues = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int categoryTotal = categoryValues.Count;
 			// Rotations 0-89 and 180-269 visit series in reverse list order. The 180-269 range
 			// flips that order again and also walks categories backwards, which keeps the painting
@@ -469,12 +469,12 @@ namespace ChartRendering
 				int pointIndex = (int)entry[1];
 				PointF anchor = (PointF)entry[2];
 				DataLabel label = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex).GetDataLabel();
-				SizeF labelSize = DataLabelLayout.smethod_0(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
+				SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
 				label.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 				label.GetFrame().ApplyOffset();
-				DataLabelLayout.smethod_1(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.GetFrame().rectangle_0);
 			}
 		}
 

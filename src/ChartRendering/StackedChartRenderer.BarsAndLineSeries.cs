@@ -287,14 +287,14 @@ namespace ChartRendering
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
 				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_0);
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.Log10(valueAxis.MaxValue);
 			double minValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MinValue) : MathHelper.Log10(valueAxis.MinValue);
@@ -601,14 +601,14 @@ namespace ChartRendering
 			SeriesCollection seriesCollection = axis.Chart.GetSeries();
 			DataPoint2 point = seriesCollection.GetSeries(seriesIndex).GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = point.GetDataLabel();
-			SizeF labelSize = DataLabelLayout.smethod_0(graphics, axis, seriesCollection, seriesIndex, pointIndex, maxLabelWidth);
+			SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, maxLabelWidth);
 			float x = barRect.X + barRect.Width / 2f - labelSize.Width / 2f;
 			float y = 0f;
 			LabelPosition position = dataLabel.vmethod_0();
 			// An automatic position is resolved from the series chart type before placement.
 			if (position == LabelPosition.const_9)
 			{
-				position = DataLabelLayout.smethod_10(seriesCollection[seriesIndex].Type);
+				position = DataLabelLayout.GetDefaultPosition(seriesCollection[seriesIndex].Type);
 			}
 			switch (position)
 			{
@@ -686,7 +686,7 @@ namespace ChartRendering
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.smethod_1(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 			}
 		}
 

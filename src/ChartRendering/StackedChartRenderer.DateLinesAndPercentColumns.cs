@@ -30,13 +30,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)
@@ -746,14 +746,14 @@ namespace ChartRendering
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
 				stackedCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 				stackedCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
 			if (!valueAxis.IsPlotOrderReversed)

@@ -25,7 +25,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().GetBarThickness(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			System.Collections.ArrayList dates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -313,7 +313,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().GetBarThickness(false, unitCount, 1);
 			float barDepth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			System.Collections.ArrayList dates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int count = dates.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -591,7 +591,7 @@ namespace ChartRendering
 			float gap = barWidth * gapWidthRatio;
 			float depth = unitWidth * depthRatio / (1f + gapDepthRatio);
 			System.Collections.IList seriesList = seriesCollection.GetList();
-			System.Collections.ArrayList dates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			System.Collections.ArrayList dates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int dateCount = dates.Count;
 			if ((chart.Rotation >= 0 && chart.Rotation < 90) || (chart.Rotation >= 180 && chart.Rotation < 270))
 			{

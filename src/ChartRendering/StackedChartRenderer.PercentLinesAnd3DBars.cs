@@ -412,13 +412,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float baseY = 0f;
 			baseY = ((!valueAxis.IsPlotOrderReversed) ? (((float)plotArea.Y + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height)) : ((float)plotArea.Bottom - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Height));
@@ -848,7 +848,7 @@ namespace ChartRendering
 			float barWidth = chart.GetPlotBox().GetBarThickness(false, slotCount, seriesCount);
 			float depth = chart.GetPlotBox().GetBarDepth();
 			float gap = barWidth * (float)chart.GapWidth / 100f;
-			ArrayList categoryDates = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), chart.IsDate1904());
+			ArrayList categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			int dateCount = categoryDates.Count;
 			for (int i = 0; i < dateCount; i++)
 			{
@@ -923,7 +923,7 @@ namespace ChartRendering
 			ArrayList seriesList = seriesCollection.GetList();
 			// clipMode 1 bases the stack at the axis minimum and 2 at the maximum. Any other mode
 			// keeps the base at zero.
-			int clipMode = SeriesHelper.smethod_38(seriesList, valueAxis);
+			int clipMode = SeriesHelper.GetStackedBarBase(seriesList, valueAxis);
 			double clipValue = 0.0;
 			if (clipMode == 1)
 			{

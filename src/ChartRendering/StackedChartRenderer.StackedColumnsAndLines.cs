@@ -356,14 +356,14 @@ namespace ChartRendering
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
 				count = seriesCollection.CountOfType(AxisGroup.const_0, type);
-				xlist = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				xlist = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
 				count = seriesCollection.CountOfType(AxisGroup.const_1, type);
-				xlist = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				xlist = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float baseLine = 0f;
 			baseLine = ((!yaxis.IsPlotOrderReversed) ? (plotArea.Y + (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height) : (plotArea.Bottom - (float)yaxis.MaxValue / (float)(yaxis.MaxValue - yaxis.MinValue) * plotArea.Height));

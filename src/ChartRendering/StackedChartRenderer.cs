@@ -226,7 +226,7 @@ namespace ChartRendering
 					PointF point = (PointF)obj;
 					if (!(point.X < (float)plotArea.X) && !(point.Y < (float)plotArea.Y) && !(point.X > (float)plotArea.Right) && !(point.Y > (float)plotArea.Bottom) && dataPoint.GetMarker().IsVisible)
 					{
-						MarkerPainter.smethod_8(graphics, point.X, point.Y, dataPoint.GetMarker(), dataPoint.GetMarker().MarkerSize, false);
+						MarkerPainter.DrawMarker(graphics, point.X, point.Y, dataPoint.GetMarker(), dataPoint.GetMarker().MarkerSize, false);
 					}
 				}
 			}
@@ -612,7 +612,7 @@ namespace ChartRendering
 			ChartSeries series = allSeries.GetSeries(seriesIndex);
 			DataPoint2 dataPoint = series.GetPoints().GetPoint(pointIndex);
 			DataLabel dataLabel = dataPoint.GetDataLabel();
-			SizeF size = DataLabelLayout.smethod_0(graphics, axis, allSeries, seriesIndex, pointIndex, maxWidth);
+			SizeF size = DataLabelLayout.MeasureLabel(graphics, axis, allSeries, seriesIndex, pointIndex, maxWidth);
 			float left = 0f;
 			float top = 0f;
 			// The gap from the point is 4 px plus the marker or bubble radius, so labels don't
@@ -630,7 +630,7 @@ namespace ChartRendering
 			// const_9 stands for the series type's default position.
 			if (labelPosition == LabelPosition.const_9)
 			{
-				labelPosition = DataLabelLayout.smethod_10(allSeries[seriesIndex].Type);
+				labelPosition = DataLabelLayout.GetDefaultPosition(allSeries[seriesIndex].Type);
 			}
 			switch (labelPosition)
 			{
@@ -669,7 +669,7 @@ namespace ChartRendering
 			// order has to be kept.
 			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
 			dataLabel.GetFrame().ApplyOffset();
-			DataLabelLayout.smethod_1(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+			DataLabelLayout.DrawWholePixelLabel(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
 		}
 
 		/// <summary>
@@ -696,13 +696,13 @@ namespace ChartRendering
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				categories = SeriesHelper.smethod_76(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
+				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;

@@ -73,7 +73,7 @@ namespace ChartRendering
 			Size size = new Size(0, 0);
 			if (label.vmethod_0() != 0 && label.vmethod_2())
 			{
-				size = TextMetrics.smethod_0(chart.GetGraphics(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
+				size = TextMetrics.MeasureText(chart.GetGraphics(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
 				format.SetAreaWidth(area.Width);
 				format.SetAreaHeight(area.Height);
 			}
@@ -84,14 +84,14 @@ namespace ChartRendering
 
 		public static Size MeasureTextBoxItem(IGraphicsContext graphics, TextBoxItem textBox, SizeF maxSize)
 		{
-			return TextMetrics.smethod_0(graphics, textBox.Text, textBox.Rotation, textBox.method_0().Font, maxSize, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment);
+			return TextMetrics.MeasureText(graphics, textBox.Text, textBox.Rotation, textBox.method_0().Font, maxSize, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment);
 		}
 
 		public static void DrawRotatedText(IGraphicsContext graphics, Rectangle rectangle, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment, Aspose.Cells.TextDirectionType textDirection)
 		{
 			StringFormat stringFormat = new StringFormat();
-			stringFormat.Alignment = TextMetrics.smethod_9(horizontalAlignment);
-			stringFormat.LineAlignment = TextMetrics.smethod_9(verticalAlignment);
+			stringFormat.Alignment = TextMetrics.ToStringAlignment(horizontalAlignment);
+			stringFormat.LineAlignment = TextMetrics.ToStringAlignment(verticalAlignment);
 			// The sign is dropped here, so -90 also takes the 90 case. The turn itself still uses
 			// the signed rotation, and 255 selects stacked text drawn by TextMetrics.smethod_15.
 			switch ((int)System.Math.Abs(rotation))
@@ -109,7 +109,7 @@ namespace ChartRendering
 				graphics.ResetTransform();
 				return;
 			case 255:
-				TextMetrics.smethod_15(graphics, text, font, color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, textDirection);
+				TextMetrics.DrawStackedText(graphics, text, font, color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, textDirection);
 				return;
 			}
 			// The diagonal is the widest single line that fits in the box at any angle, and it

@@ -101,8 +101,8 @@ namespace ChartRendering.Helpers
 		{
 			using (StringFormat format = new StringFormat())
 			{
-				format.Alignment = TextMetrics.smethod_9(horizontalAlignment);
-				format.LineAlignment = TextMetrics.smethod_9(verticalAlignment);
+				format.Alignment = TextMetrics.ToStringAlignment(horizontalAlignment);
+				format.LineAlignment = TextMetrics.ToStringAlignment(verticalAlignment);
 				using (Brush brush = new SolidBrush(color))
 				{
 					if (rotation == 0)

@@ -16,7 +16,7 @@ namespace ChartRendering.Helpers
 		/// The eight box corners last recorded when the box was drawn: 0-3 the floor, 4-7 the
 		/// same corners at the top. Fewer come back when fewer were recorded.
 		/// </summary>
-		internal static PointF[] smethod_2(Chart2 chart)
+		internal static PointF[] GetBoxCorners(Chart2 chart)
 		{
 			System.Collections.ArrayList recorded = chart.GetPlotBox().arrayList_0;
 			int count = System.Math.Min(8, recorded.Count);

@@ -27,7 +27,7 @@ namespace ChartRendering.Helpers
 		/// stacked bars and areas, past the end of clustered bars, right of line, scatter,
 		/// radar and bubble points.
 		/// </summary>
-		internal static LabelPosition smethod_10(ChartTypeChart type)
+		internal static LabelPosition GetDefaultPosition(ChartTypeChart type)
 		{
 			switch (type)
 			{
@@ -73,7 +73,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// A value as a label shows it, in the given number format.
 		/// </summary>
-		internal static string smethod_4(CalculationOptions options, object value, string format, bool isFormatLinked)
+		internal static string FormatValue(CalculationOptions options, object value, string format, bool isFormatLinked)
 		{
 			return DisplayFormatter.FormatValue(options, value, format);
 		}
@@ -81,7 +81,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The size a point's label takes, wrapped to maxWidth.
 		/// </summary>
-		internal static SizeF smethod_0(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, int maxWidth)
+		internal static SizeF MeasureLabel(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, int maxWidth)
 		{
 			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
 			string text = GetText(axis, seriesCollection, seriesIndex, pointIndex, 0.0);
@@ -89,19 +89,19 @@ namespace ChartRendering.Helpers
 			{
 				return SizeF.Empty;
 			}
-			Size size = TextMetrics.smethod_0(graphics, text, 0, label.GetFrame().Font, new SizeF((float)maxWidth, (float)axis.Chart.Height), TextPlacement.Center, TextPlacement.Center);
+			Size size = TextMetrics.MeasureText(graphics, text, 0, label.GetFrame().Font, new SizeF((float)maxWidth, (float)axis.Chart.Height), TextPlacement.Center, TextPlacement.Center);
 			return new SizeF((float)size.Width, (float)size.Height);
 		}
 
-		internal static void smethod_1(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, Rectangle bounds)
+		internal static void DrawWholePixelLabel(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, Rectangle bounds)
 		{
-			smethod_2(graphics, axis, seriesCollection, seriesIndex, pointIndex, new RectangleF((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height));
+			DrawLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, new RectangleF((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height));
 		}
 
 		/// <summary>
 		/// Draws a point's label in the bounds: its frame's fill and border, then its text.
 		/// </summary>
-		internal static void smethod_2(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, RectangleF bounds)
+		internal static void DrawLabel(IGraphicsContext graphics, ChartAxis axis, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, RectangleF bounds)
 		{
 			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
 			string text = GetText(axis, seriesCollection, seriesIndex, pointIndex, 0.0);
@@ -126,7 +126,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The size of a pie slice's label, whose percentage is the slice's share.
 		/// </summary>
-		internal static SizeF smethod_38(IGraphicsContext graphics, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, double fraction, float width, float height, double angle)
+		internal static SizeF MeasurePieLabel(IGraphicsContext graphics, SeriesCollection seriesCollection, int seriesIndex, int pointIndex, double fraction, float width, float height, double angle)
 		{
 			DataLabel label = GetLabel(seriesCollection, seriesIndex, pointIndex);
 			ChartSeries series = seriesCollection[seriesIndex];
@@ -135,7 +135,7 @@ namespace ChartRendering.Helpers
 			{
 				return SizeF.Empty;
 			}
-			Size size = TextMetrics.smethod_0(graphics, text, (int)angle, label.GetFrame().Font, new SizeF(width, height), TextPlacement.Center, TextPlacement.Center);
+			Size size = TextMetrics.MeasureText(graphics, text, (int)angle, label.GetFrame().Font, new SizeF(width, height), TextPlacement.Center, TextPlacement.Center);
 			return new SizeF((float)size.Width, (float)size.Height);
 		}
 
@@ -169,15 +169,15 @@ namespace ChartRendering.Helpers
 			}
 			if (label.IsCategoryNameShown && pointIndex < axis.arrayList_1.Count)
 			{
-				text = Join(text, smethod_4(options, axis.arrayList_1[pointIndex], "", true), label.SeparatorValue);
+				text = Join(text, FormatValue(options, axis.arrayList_1[pointIndex], "", true), label.SeparatorValue);
 			}
 			if (label.IsValueShown)
 			{
-				text = Join(text, smethod_4(options, point.YValue, format, label.LinkedSource), label.SeparatorValue);
+				text = Join(text, FormatValue(options, point.YValue, format, label.LinkedSource), label.SeparatorValue);
 			}
 			if (label.IsPercentageShown)
 			{
-				text = Join(text, smethod_4(options, fraction, label.GetNumberFormat() == "" ? "0%" : label.GetNumberFormat(), false), label.SeparatorValue);
+				text = Join(text, FormatValue(options, fraction, label.GetNumberFormat() == "" ? "0%" : label.GetNumberFormat(), false), label.SeparatorValue);
 			}
 			return text;
 		}

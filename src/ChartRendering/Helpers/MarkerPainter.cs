@@ -25,16 +25,16 @@ namespace ChartRendering.Helpers
 		/// Fits a table's legend keys to its text: a key is as high as a line of the table's
 		/// font, so a marker of default size takes float_0 of the line.
 		/// </summary>
-		internal static void smethod_2(IGraphicsContext graphics, ChartLegend table)
+		internal static void FitLegendKeys(IGraphicsContext graphics, ChartLegend table)
 		{
-			table.keyHeight = TextMetrics.smethod_3(graphics, "a", table.Font).Height;
+			table.keyHeight = TextMetrics.MeasureLine(graphics, "a", table.Font).Height;
 		}
 
 		/// <summary>
 		/// Draws the marker centred on (x, y). size is in pixels when inPixels holds (legend keys
 		/// are sized so), else in points.
 		/// </summary>
-		internal static void smethod_8(IGraphicsContext graphics, double x, double y, ChartMarker marker, double size, bool inPixels)
+		internal static void DrawMarker(IGraphicsContext graphics, double x, double y, ChartMarker marker, double size, bool inPixels)
 		{
 			if (!marker.IsVisible || marker.MarkerStyle == MarkerStyle.Picture)
 			{

@@ -14,7 +14,7 @@ namespace ChartRendering.Helpers
 		{
 		}
 
-		internal static void smethod_0(IGraphicsContext graphics, ChartBarFormat plotArea)
+		internal static void DrawPlotArea(IGraphicsContext graphics, ChartBarFormat plotArea)
 		{
 			Rectangle bounds = plotArea.rectangle_1;
 			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.GetFill());

@@ -18,7 +18,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// True for the horizontal bar types, whose values run along the x axis.
 		/// </summary>
-		internal static bool smethod_12(ChartTypeChart type)
+		internal static bool IsBarType(ChartTypeChart type)
 		{
 			switch (type)
 			{
@@ -46,7 +46,7 @@ namespace ChartRendering.Helpers
 		/// True when every category value of the axis can be read as a number or a date, so
 		/// categories can be compared with the axis limits.
 		/// </summary>
-		internal static bool smethod_69(ChartAxis axis)
+		internal static bool HasNumericCategories(ChartAxis axis)
 		{
 			foreach (object value in axis.arrayList_1)
 			{
@@ -62,7 +62,7 @@ namespace ChartRendering.Helpers
 		/// A category value as a number: dates as serial days, TRUE as 1, a text that holds a
 		/// number as that number, anything else as 0.
 		/// </summary>
-		internal static double smethod_74(object value, bool date1904)
+		internal static double ToNumber(object value, bool date1904)
 		{
 			if (value is DateTime)
 			{
@@ -87,13 +87,13 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The categories of a date axis as whole serial days, in category order.
 		/// </summary>
-		internal static ArrayList smethod_76(ArrayList categories, bool date1904)
+		internal static ArrayList GetCategoryDates(ArrayList categories, bool date1904)
 		{
 			ArrayList dates = new ArrayList(categories.Count);
 			foreach (object category in categories)
 			{
 				object value = category is IDataPoint ? ((IDataPoint)category).GetValue() : category;
-				dates.Add((int)Math.Floor(smethod_74(value, date1904)));
+				dates.Add((int)Math.Floor(ToNumber(value, date1904)));
 			}
 			return dates;
 		}
@@ -102,7 +102,7 @@ namespace ChartRendering.Helpers
 		/// Where stacked 3-D bars stand: 1 on the axis minimum when the whole scale lies above
 		/// zero, 2 on the maximum when it lies below zero, 0 on zero otherwise.
 		/// </summary>
-		internal static int smethod_38(IList seriesList, ChartAxis valueAxis)
+		internal static int GetStackedBarBase(IList seriesList, ChartAxis valueAxis)
 		{
 			if (valueAxis.MinValue > 0.0)
 			{

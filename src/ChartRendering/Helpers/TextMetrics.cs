@@ -18,7 +18,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The size of a text on one line, rounded up to whole pixels.
 		/// </summary>
-		internal static Size smethod_3(IGraphicsContext graphics, string text, Font font)
+		internal static Size MeasureLine(IGraphicsContext graphics, string text, Font font)
 		{
 			SizeF size = graphics.MeasureString(text, font);
 			return new Size((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
@@ -28,7 +28,7 @@ namespace ChartRendering.Helpers
 		/// The box a text takes when wrapped to the available width and turned by rotation
 		/// degrees; 255 stacks the letters one above the other.
 		/// </summary>
-		internal static Size smethod_0(IGraphicsContext graphics, string text, int rotation, Font font, SizeF maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		internal static Size MeasureText(IGraphicsContext graphics, string text, int rotation, Font font, SizeF maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
 		{
 			if (string.IsNullOrEmpty(text))
 			{
@@ -36,8 +36,8 @@ namespace ChartRendering.Helpers
 			}
 			using (StringFormat format = new StringFormat())
 			{
-				format.Alignment = smethod_9(horizontalAlignment);
-				format.LineAlignment = smethod_9(verticalAlignment);
+				format.Alignment = ToStringAlignment(horizontalAlignment);
+				format.LineAlignment = ToStringAlignment(verticalAlignment);
 				if (rotation == 255)
 				{
 					float width = 0f;
@@ -67,16 +67,16 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// smethod_0 for a whole-pixel available size.
 		/// </summary>
-		internal static Size smethod_12(IGraphicsContext graphics, string text, int rotation, Font font, Size maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
+		internal static Size MeasureTextWithinSize(IGraphicsContext graphics, string text, int rotation, Font font, Size maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
 		{
-			return smethod_0(graphics, text, rotation, font, new SizeF((float)maxSize.Width, (float)maxSize.Height), horizontalAlignment, verticalAlignment);
+			return MeasureText(graphics, text, rotation, font, new SizeF((float)maxSize.Width, (float)maxSize.Height), horizontalAlignment, verticalAlignment);
 		}
 
 		/// <summary>
 		/// The string alignment of a chart text alignment: left and top are Near, right and
 		/// bottom Far, the centred kinds Center.
 		/// </summary>
-		internal static StringAlignment smethod_9(TextPlacement placement)
+		internal static StringAlignment ToStringAlignment(TextPlacement placement)
 		{
 			switch (placement)
 			{
@@ -95,7 +95,7 @@ namespace ChartRendering.Helpers
 		/// Draws a text stacked one letter per line, the stack centred in the box; right-to-left
 		/// text stacks from its last letter.
 		/// </summary>
-		internal static void smethod_15(IGraphicsContext graphics, string text, Font font, Color color, int x, int y, int width, int height, TextDirectionType direction)
+		internal static void DrawStackedText(IGraphicsContext graphics, string text, Font font, Color color, int x, int y, int width, int height, TextDirectionType direction)
 		{
 			if (string.IsNullOrEmpty(text))
 			{

@@ -449,7 +449,7 @@ namespace ChartRendering.Model
 			bool isRadar = this.Type == ChartTypeChart.Radar || this.Type == ChartTypeChart.RadarWithDataMarkers || this.Type == ChartTypeChart.RadarFilled;
 			if (!isColumn3D && !isRadar)
 			{
-				PlotAreaRenderer.smethod_0(context, this.plotArea);
+				PlotAreaRenderer.DrawPlotArea(context, this.plotArea);
 			}
 			if (this.valueAxis == null || this.categoryAxis == null || this.valueAxis.MaxValue <= this.valueAxis.MinValue)
 			{
