@@ -23,7 +23,7 @@ namespace ChartRendering
 			// Remember the current hint so it can be restored at the end, since the anti-alias
 			// switch below changes shared graphics state.
 			TextRenderingHint textRenderingHint = chart.GetGraphics().TextRenderingHint;
-			if (chart.GetChartArea().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != TextRenderingHint.AntiAlias)
+			if (chart.GetChartArea().GetFill().IsNoFill() && chart.GetGraphics().TextRenderingHint != TextRenderingHint.AntiAlias)
 			{
 				chart.GetGraphics().TextRenderingHint = TextRenderingHint.AntiAlias;
 			}
@@ -34,7 +34,7 @@ namespace ChartRendering
 			Size headerSize = legend.GetSeriesBlockSize();
 			int tableHeight = headerSize.Height + legend.GetHeaderHeight();
 			MarkerPainter.FitLegendKeys(graphics, legend.Chart.GetDataTable());
-			ArrayList entries = legend.LegendEntries.method_1(true, entryFlag);
+			ArrayList entries = legend.LegendEntries.GetEntries(true, entryFlag);
 			Rectangle tableRect = new Rectangle(x, y, width, tableHeight);
 			// The series block starts left of the table by the header width, so the series name
 			// column sits outside the value grid. It begins below the category row height.
@@ -53,7 +53,7 @@ namespace ChartRendering
 				for (int i = 0; i < entries.Count - 1; i++)
 				{
 					LegendEntry entry = (LegendEntry)entries[i];
-					ChartSeries series = entry.method_1();
+					ChartSeries series = entry.GetSeries();
 					float lineLeft = (float)seriesRect.Left;
 					lineY += (float)series.size_0.Height;
 					float lineRight = (float)seriesRect.Right;
@@ -137,7 +137,7 @@ namespace ChartRendering
 				for (int k = 0; k < entries.Count; k++)
 				{
 					LegendEntry entry = (LegendEntry)entries[k];
-					ChartSeries series = entry.method_1();
+					ChartSeries series = entry.GetSeries();
 					PointF location = new PointF((float)(seriesRect.Left + legend.GetHorizontalPadding()), rowTop + (float)legend.GetVerticalPadding());
 					float textWidth = (float)series.size_0.Width;
 					float textHeight = (float)series.size_0.Height;
@@ -192,7 +192,7 @@ namespace ChartRendering
 			}
 			// Restores the hint saved at entry. This only happens under the same condition that
 			// may have changed it, so other drawing on the same context is unaffected.
-			if (chart.GetChartArea().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != textRenderingHint)
+			if (chart.GetChartArea().GetFill().IsNoFill() && chart.GetGraphics().TextRenderingHint != textRenderingHint)
 			{
 				chart.GetGraphics().TextRenderingHint = textRenderingHint;
 			}
@@ -413,8 +413,8 @@ namespace ChartRendering
 			LegendEntryCollection legendEntries = legend.LegendEntries;
 			for (int i = 0; i < legendEntries.Count; i++)
 			{
-				LegendEntry entry = legendEntries.method_2(i);
-				ChartSeries series = entry.method_1();
+				LegendEntry entry = legendEntries.GetEntry(i);
+				ChartSeries series = entry.GetSeries();
 				string text = series.Name;
 				SizeF entrySize = MathHelper.MeasureWrapped(graphics, text, legend.Font, availableSize);
 				entrySize.Width += 2f * (float)legend.GetHorizontalPadding();

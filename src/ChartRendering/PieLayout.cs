@@ -91,11 +91,11 @@ namespace ChartRendering
 				{
 					// The colour is written back to the point so later drawing of this point uses
 					// the same colour as the slice.
-					point.GetFill().method_1(chart.GetPalette(series.GetColorScheme()).GetColor(i));
+					point.GetFill().SetForegroundColor(chart.GetPalette(series.GetColorScheme()).GetColor(i));
 				}
 				else
 				{
-					point.GetFill().method_1(series.GetFill().ForegroundColor);
+					point.GetFill().SetForegroundColor(series.GetFill().ForegroundColor);
 				}
 				colors[i] = point.GetFill().ForegroundColor;
 			}
@@ -135,9 +135,9 @@ namespace ChartRendering
 			// This renderer is separate from the one in ResolvePieArea, which only places labels
 			// at the unshrunk bounds.
 			PieRenderer pie = new PieRenderer((float)plotArea.X, (float)plotArea.Y, (float)plotArea.Width, (float)plotArea.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
-			pie.method_4(series);
+			pie.LayOutLabels(series);
 			pie.Draw(graphics);
-			pie.vmethod_0(graphics);
+			pie.DrawLabels(graphics);
 		}
 
 		private static string BuildLabelText(ChartSeries series, int index, double fraction)
@@ -209,7 +209,7 @@ namespace ChartRendering
 			Chart2 chart = series.Chart;
 			DataPointCollection points = series.GetPoints();
 			PieRenderer pie = new PieRenderer((float)bounds.X, (float)bounds.Y, (float)bounds.Width, (float)bounds.Height, values, colors, chart.GetFirstSliceAngle(), labels, points);
-			pie.method_4(series);
+			pie.LayOutLabels(series);
 			Rectangle area = bounds;
 			// This stores each label's rectangle on its label, which MeasureLabelOverflowInBounds
 			// reads next, so the order matters.
@@ -240,14 +240,14 @@ namespace ChartRendering
 
 		private static ArrayList LayoutLabels(IGraphicsContext graphics, PieRenderer pie)
 		{
-			Chart2 chart = pie.method_0().Chart;
+			Chart2 chart = pie.GetSeries().Chart;
 			double total = 0.0;
 			foreach (double value in pie.Values)
 			{
 				total += (double)value;
 			}
 			ArrayList labelRects = new ArrayList();
-			foreach (DataLabel sliceLabel in pie.method_3())
+			foreach (DataLabel sliceLabel in pie.GetSliceLabels())
 			{
 				// Null or empty labels get no rectangle, and their stored rectangle is left as it
 				// was.

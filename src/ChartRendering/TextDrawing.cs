@@ -11,11 +11,11 @@ namespace ChartRendering
 	{
 		public static void DrawTextBoxItem(Chart2 chart, TextBoxItem textBox)
 		{
-			if (textBox.method_0().GetOwner() is ChartAxis && chart.GetPlotArea().IsHidden())
+			if (textBox.GetFrame().GetOwner() is ChartAxis && chart.GetPlotArea().IsHidden())
 			{
 				return;
 			}
-			ChartBarFormat format = textBox.method_0();
+			ChartBarFormat format = textBox.GetFrame();
 			if (!textBox.IsVisible)
 			{
 				return;
@@ -23,25 +23,25 @@ namespace ChartRendering
 			IGraphicsContext graphics = chart.GetGraphics();
 			// method_11 runs before rectangle_0 is read, so the fill, border and text all use the
 			// bounds it leaves.
-			textBox.method_0().ApplyOffset();
-			Rectangle bounds = textBox.method_0().rectangle_0;
-			using (Brush brush = BrushFactory.CreateBrush(textBox.method_0().GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
+			textBox.GetFrame().ApplyOffset();
+			Rectangle bounds = textBox.GetFrame().rectangle_0;
+			using (Brush brush = BrushFactory.CreateBrush(textBox.GetFrame().GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
 				graphics.imethod_36(brush, bounds);
 			}
-			if (textBox.method_0().GetLine().IsVisible)
+			if (textBox.GetFrame().GetLine().IsVisible)
 			{
-				graphics.imethod_21(PenFactory.CreatePen(textBox.method_0().GetLine()), bounds);
+				graphics.imethod_21(PenFactory.CreatePen(textBox.GetFrame().GetLine()), bounds);
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
 			System.Drawing.Text.TextRenderingHint previousHint = chart.GetGraphics().TextRenderingHint;
-			if (chart.GetChartArea().GetFill().method_3() && textBox.method_0().GetFill().method_3() && chart.GetGraphics().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
+			if (chart.GetChartArea().GetFill().IsNoFill() && textBox.GetFrame().GetFill().IsNoFill() && chart.GetGraphics().TextRenderingHint != System.Drawing.Text.TextRenderingHint.AntiAlias)
 			{
 				chart.GetGraphics().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
 			TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
-			if (chart.GetChartArea().GetFill().method_3() && format.GetFill().method_3() && chart.GetGraphics().TextRenderingHint != previousHint)
+			if (chart.GetChartArea().GetFill().IsNoFill() && format.GetFill().IsNoFill() && chart.GetGraphics().TextRenderingHint != previousHint)
 			{
 				chart.GetGraphics().TextRenderingHint = previousHint;
 			}
@@ -49,10 +49,10 @@ namespace ChartRendering
 
 		public static void DrawLabelItem(Chart2 chart, LabelItem label)
 		{
-			if (label.vmethod_0() != 0 && label.vmethod_2())
+			if (label.GetTextLength() != 0 && label.IsVisible())
 			{
 				IGraphicsContext graphics = chart.GetGraphics();
-				ChartBarFormat format = label.method_2();
+				ChartBarFormat format = label.GetFrame();
 				format.ApplyOffset();
 				Rectangle bounds = format.rectangle_0;
 				using (Brush brush = BrushFactory.CreateBrush(format.GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
@@ -63,17 +63,17 @@ namespace ChartRendering
 				{
 					graphics.imethod_21(PenFactory.CreatePen(format.GetLine()), bounds);
 				}
-				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.vmethod_1(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
+				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.GetText(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
 		}
 
 		public static Size ArrangeLabelItem(Chart2 chart, LabelItem label, SizeF maxSize, Rectangle area)
 		{
-			ChartBarFormat format = label.method_2();
+			ChartBarFormat format = label.GetFrame();
 			Size size = new Size(0, 0);
-			if (label.vmethod_0() != 0 && label.vmethod_2())
+			if (label.GetTextLength() != 0 && label.IsVisible())
 			{
-				size = TextMetrics.MeasureText(chart.GetGraphics(), label.vmethod_1(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
+				size = TextMetrics.MeasureText(chart.GetGraphics(), label.GetText(), label.Rotation, format.Font, maxSize, label.TextHorizontalAlignment, label.TextVerticalAlignment);
 				format.SetAreaWidth(area.Width);
 				format.SetAreaHeight(area.Height);
 			}
@@ -84,7 +84,7 @@ namespace ChartRendering
 
 		public static Size MeasureTextBoxItem(IGraphicsContext graphics, TextBoxItem textBox, SizeF maxSize)
 		{
-			return TextMetrics.MeasureText(graphics, textBox.Text, textBox.Rotation, textBox.method_0().Font, maxSize, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment);
+			return TextMetrics.MeasureText(graphics, textBox.Text, textBox.Rotation, textBox.GetFrame().Font, maxSize, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment);
 		}
 
 		public static void DrawRotatedText(IGraphicsContext graphics, Rectangle rectangle, string text, int rotation, Font font, Color color, TextPlacement horizontalAlignment, TextPlacement verticalAlignment, Aspose.Cells.TextDirectionType textDirection)

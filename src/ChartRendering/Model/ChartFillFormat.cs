@@ -24,7 +24,7 @@ namespace ChartRendering.Model
 
 		internal ChartGradient gradient;
 
-		internal void method_1(Color color)
+		internal void SetForegroundColor(Color color)
 		{
 			this.ForegroundColor = color;
 		}
@@ -32,7 +32,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when nothing is painted, so text over the element lies on whatever is below.
 		/// </summary>
-		internal bool method_3()
+		internal bool IsNoFill()
 		{
 			return this.Formatting == FormattingMode.None;
 		}

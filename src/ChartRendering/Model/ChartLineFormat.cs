@@ -33,7 +33,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True when both lines draw the same, so a run of points can share one stroke.
 		/// </summary>
-		internal bool method_2(ChartLineFormat other)
+		internal bool DrawsSameAs(ChartLineFormat other)
 		{
 			return other != null && this.Formatting == other.Formatting && this.Color.ToArgb() == other.Color.ToArgb() && this.LineStyle.Width == other.LineStyle.Width && this.LineStyle.DashStyle == other.LineStyle.DashStyle;
 		}

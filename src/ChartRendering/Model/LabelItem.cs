@@ -30,22 +30,22 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The length of the text; a label without text is neither laid out nor drawn.
 		/// </summary>
-		internal int vmethod_0()
+		internal int GetTextLength()
 		{
 			return this.text == null ? 0 : this.text.Length;
 		}
 
-		internal string vmethod_1()
+		internal string GetText()
 		{
 			return this.text;
 		}
 
-		internal bool vmethod_2()
+		internal bool IsVisible()
 		{
 			return this.isVisible;
 		}
 
-		internal ChartBarFormat method_2()
+		internal ChartBarFormat GetFrame()
 		{
 			return this.frame;
 		}

@@ -14,7 +14,7 @@ namespace ChartRendering.Model
 			this.series = series;
 		}
 
-		internal ChartSeries method_1()
+		internal ChartSeries GetSeries()
 		{
 			return this.series;
 		}

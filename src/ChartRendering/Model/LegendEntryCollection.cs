@@ -22,7 +22,7 @@ namespace ChartRendering.Model
 			this.list.Add(entry);
 		}
 
-		internal LegendEntry method_2(int index)
+		internal LegendEntry GetEntry(int index)
 		{
 			return (LegendEntry)this.list[index];
 		}
@@ -31,7 +31,7 @@ namespace ChartRendering.Model
 		/// The entries to show: without the deleted ones when skipDeleted holds, last first when
 		/// reversed holds.
 		/// </summary>
-		internal ArrayList method_1(bool skipDeleted, bool reversed)
+		internal ArrayList GetEntries(bool skipDeleted, bool reversed)
 		{
 			ArrayList entries = new ArrayList();
 			foreach (LegendEntry entry in this.list)

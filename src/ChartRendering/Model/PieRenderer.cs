@@ -50,7 +50,7 @@ namespace ChartRendering.Model
 			}
 		}
 
-		internal ChartSeries method_0()
+		internal ChartSeries GetSeries()
 		{
 			return this.series;
 		}
@@ -58,7 +58,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The label of each slice, null where the point has none.
 		/// </summary>
-		internal IList method_3()
+		internal IList GetSliceLabels()
 		{
 			return this.sliceLabels;
 		}
@@ -66,7 +66,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// Takes the series the pie shows and puts each slice's geometry and text on its label.
 		/// </summary>
-		internal void method_4(ChartSeries series)
+		internal void LayOutLabels(ChartSeries series)
 		{
 			this.series = series;
 			this.sliceLabels.Clear();
@@ -121,7 +121,7 @@ namespace ChartRendering.Model
 		/// Draws the slice labels: in the rectangle the layout gave them, else centred on the
 		/// middle of their slice.
 		/// </summary>
-		internal void vmethod_0(IGraphicsContext graphics)
+		internal void DrawLabels(IGraphicsContext graphics)
 		{
 			foreach (DataLabel label in this.sliceLabels)
 			{

@@ -33,7 +33,7 @@ namespace ChartRendering.Model
 			this.frame = new ChartBarFormat(owner);
 		}
 
-		internal ChartBarFormat method_0()
+		internal ChartBarFormat GetFrame()
 		{
 			return this.frame;
 		}
