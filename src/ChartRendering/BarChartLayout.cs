@@ -1800,12 +1800,12 @@ namespace ChartRendering
 						pointIndex = categoryCount - 1 - pointIndex;
 					}
 					DataPoint2 point = points.GetPoint(pointIndex);
-					// Null, excluded and method_10 points are skipped without a bar or a label.
+					// Null, excluded and IsNotNumeric points are skipped without a bar or a label.
 					if (point == null || point.IsBlank() || point.IsNotNumeric())
 					{
 						continue;
 					}
-					// method_17 maps the value onto the axis scale before the base value is
+					// ToScale maps the value onto the axis scale before the base value is
 					// subtracted, so logarithmic axes are handled here rather than by the caller.
 					double value = valueAxis.ToScale(point.YValue);
 					float barLength = (float)(value - baseValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * chart.GetPlotBox().Width;

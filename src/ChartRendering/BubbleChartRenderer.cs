@@ -118,7 +118,7 @@ namespace ChartRendering
                         {
                             errorBarOrigin.Y = (float)(errorBarOrigin.Y + yOffset);
                         }
-                        // This call runs only when method_5 returned error bars.
+                        // This call runs only when GetXErrorBars returned error bars.
                         if (xErrorBars != null)
                         {
                             xErrorBars.AddAnchor(errorBarOrigin, minusLength, plusLength);
@@ -152,7 +152,7 @@ namespace ChartRendering
                             minusLength = (((float)minusAmount) / ((float)(yMax - yMin))) * plotArea.Height;
                             plusLength = (((float)plusAmount) / ((float)(yMax - yMin))) * plotArea.Height;
                         }
-                        // Like the x call, this runs only when method_4 returned error bars.
+                        // Like the x call, this runs only when GetYErrorBars returned error bars.
                         if (yErrorBars != null)
                         {
                             yErrorBars.AddAnchor(errorBarOrigin, minusLength, plusLength);

@@ -13,9 +13,9 @@ namespace ChartRendering
     internal struct ChartPlacer
     {
         /// <summary>
-        /// Sizes the 3-D plot box (chart.method_13()) so that its front face plus its projected
+        /// Sizes the 3-D plot box (chart.GetPlotBox()) so that its front face plus its projected
         /// depth fit inside bounds, then centres it. Pie 3-D charts and bounds that
-        /// MathHelper.smethod_10 rejects leave the box unchanged.
+        /// MathHelper.HasNoArea rejects leave the box unchanged.
         /// </summary>
         internal static void PlaceChart(Chart2 chart, Rectangle bounds, bool isBar)
         {
@@ -282,13 +282,13 @@ namespace ChartRendering
         /// Draws the floor, back walls, gridlines, outlines and axis crossing line of the box
         /// placed by PlaceChart. PlaceChart must have run first, because this method reads the
         /// box's X, Y, Width, Height and Depth. The method does nothing for pie 3-D charts or when
-        /// chart.method_8().method_20() is true.
+        /// chart.GetPlotArea().IsHidden() is true.
         /// </summary>
         internal static void DrawBar3D(IGraphicsContext graphics, Chart2 chart, bool isBar)
         {
             if (!IsPie3D(chart) && !chart.GetPlotArea().IsHidden())
             {
-                // The horizontal centre comes from method_3 of the box. Y is its bottom edge, so
+                // The horizontal centre comes from GetCenterX of the box. Y is its bottom edge, so
                 // corners 0-3 form the floor.
                 float centerX = chart.GetPlotBox().GetCenterX();
                 float centerY = chart.GetPlotBox().Y;
@@ -455,7 +455,7 @@ namespace ChartRendering
                         gridPoints[4] = corners[6];
                         gridPoints[5] = corners[7];
                     }
-                    // The value axis (method_9) and the category axis (method_1) each draw
+                    // The value axis (GetValueAxis) and the category axis (GetCategoryAxis) each draw
                     // gridlines across the two visible walls.
                     DrawGridLines(graphics, chart.GetValueAxis(), gridPoints);
                     if (!chart.GetCategoryAxis().IsPlotOrderReversed)
@@ -503,7 +503,7 @@ namespace ChartRendering
                     using (Pen wallPen = PenFactory.CreatePen(chart.GetPlotBox().GetLine()))
                     {
                         // The pair of visible back walls depends on the quadrant. Each case fills
-                        // two walls, draws gridlines for method_9, method_1 and method_11, then
+                        // two walls, draws gridlines for GetValueAxis, GetCategoryAxis and GetSeriesAxis, then
                         // outlines the visible back edges.
                         switch (quadrant)
                         {
@@ -835,7 +835,7 @@ namespace ChartRendering
                 if (crossOffset != 0)
                 {
                     // Only indices 2 and 3 of the returned points are used, so
-                    // ChartPointsHelper.smethod_2 must return at least four.
+                    // ChartPointsHelper.GetBoxCorners must return at least four.
                     PointF[] plotPoints = ChartPointsHelper.GetBoxCorners(chart);
                     if (isBar)
                     {
@@ -887,7 +887,7 @@ namespace ChartRendering
         {
             Chart2 chart = axis.Chart;
             ScaleUnit baseUnitScale = axis.BaseUnitScale;
-            // On a logarithmic axis every value goes through MathHelper.smethod_19 before any
+            // On a logarithmic axis every value goes through MathHelper.Log10 before any
             // spacing is computed, so the spacing is uniform in that transformed space.
             double max = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MaxValue) : axis.MaxValue);
             double min = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinValue) : axis.MinValue);

@@ -36,8 +36,8 @@ namespace ChartRendering
 				if (!point.IsEmpty && errorBars.DisplayType != ErrorBarDisplayType2.None)
 				{
 					int markerHalfWidth = 3;
-					// When SeriesHelper.smethod_12 holds for the chart type, bars run horizontally
-					// whatever vmethod_0 says.
+					// When SeriesHelper.IsBarType holds for the chart type, bars run horizontally
+					// whatever IsVertical says.
 					bool vertical = errorBars.IsVertical();
 					if (SeriesHelper.IsBarType(chartType))
 					{

@@ -267,8 +267,8 @@ namespace ChartRendering
 						fraction = (double)Math.Abs(point.YValue) / total;
 					}
 					float width;
-					// Text may wrap at 17.5% of the chart width when method_2() is visible,
-					// otherwise at 20%, whatever imethod_0 returns.
+					// Text may wrap at 17.5% of the chart width when GetLine() is visible,
+					// otherwise at 20%, whatever IsAutoSize returns.
 					if (chart.GetPlotArea().IsAutoSize())
 					{
 						if (label.GetFrame().GetLine().IsVisible)

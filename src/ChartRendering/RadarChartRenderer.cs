@@ -27,7 +27,7 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			// On a logarithmic axis the bounds go through MathHelper.smethod_19 before they are
+			// On a logarithmic axis the bounds go through MathHelper.Log10 before they are
 			// used as the scale.
 			double maxValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue;
 			double minValue = valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue;

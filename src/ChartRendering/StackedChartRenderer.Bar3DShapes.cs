@@ -105,7 +105,7 @@ namespace ChartRendering
 							pointIndex = categoryTotal - 1 - categoryIndex;
 						}
 						DataPoint2 point = points.GetPoint(pointIndex);
-						// Points that are missing or excluded by imethod_0 still add a null to the
+						// Points that are missing or excluded by IsBlank still add a null to the
 						// bar list in this branch, so segment drawing sees a gap.
 						if (point != null && !point.IsBlank())
 						{

@@ -268,7 +268,7 @@ namespace ChartRendering
 									{
 										// The label entry holds the series index, the category
 										// index, the point and the axis, and is added only for
-										// points that pass imethod_0.
+										// points that IsBlank does not mark.
 										labelInfos.Add(new object[]
 										{
 											index,

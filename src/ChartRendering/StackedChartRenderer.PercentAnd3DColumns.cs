@@ -729,7 +729,7 @@ namespace ChartRendering
 			float gapDepthRatio = (float)chart.GapDepth / 100f;
 			System.Collections.ArrayList labels = new System.Collections.ArrayList();
 			// On a logarithmic axis, the limits and the crossing are converted with the same
-			// helper as the point values from method_17, so that all the height arithmetic happens
+			// helper as the point values from ToScale, so that all the height arithmetic happens
 			// in one space.
 			double axisMax = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
 			double axisMin = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MinValue) : valueAxis.MinValue);

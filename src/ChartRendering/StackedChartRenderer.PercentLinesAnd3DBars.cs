@@ -88,8 +88,8 @@ namespace ChartRendering
 			for (int i = 0; i < stackedSeries.Count; i++)
 			{
 				ChartSeries current = (ChartSeries)stackedSeries[i];
-				// When method_34 holds, only this series is walked. Otherwise the other series are
-				// walked only if up/down bars or vmethod_0 need their points.
+				// When DrawsEachSeries holds, only this series is walked. Otherwise the other series are
+				// walked only if up/down bars or HasHighLowLines need their points.
 				if ((!chart.DrawsEachSeries() || current.Equals(series)) && (series.HasUpDownBars || series.HasHighLowLines() || current.Equals(series)))
 				{
 					int stackIndex = seriesCollection.IndexAmongTypes(current, axisGroup, chartTypes);
@@ -764,7 +764,7 @@ namespace ChartRendering
 				return;
 			}
 			ArrayList labelInfos = new ArrayList();
-			// Each category holds every series side by side. method_4 gives the per-bar width for
+			// Each category holds every series side by side. GetBarThickness gives the per-bar width for
 			// this count.
 			float categoryWidth = chart.GetPlotBox().Width / categoryCount;
 			float barWidth = chart.GetPlotBox().GetBarThickness(false, categoryCount, seriesCount);
@@ -934,7 +934,7 @@ namespace ChartRendering
 				clipValue = valueAxis.MaxValue;
 			}
 			float baseY = 0f;
-			// Here method_13().Y is the plot bottom. baseY is found by going up by the clip
+			// Here GetPlotBox().Y is the plot bottom. baseY is found by going up by the clip
 			// value's share of the axis range.
 			baseY = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MinValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height) : (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MaxValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height));
 			if (categoryAxis.CategoryType == AxisCategoryType.const_2)

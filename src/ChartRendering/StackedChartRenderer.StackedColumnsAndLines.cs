@@ -281,7 +281,7 @@ namespace ChartRendering
 						// height to judge by.
 						bool isAbove = fullRect.Y + fullRect.Height / 2f < baseLine || (yValue == 0.0 && !yaxis.IsPlotOrderReversed);
 						value[4] = isAbove;
-						// Points for which imethod_0 is true are still drawn but get no label
+						// Points for which IsBlank is true are still drawn but get no label
 						// entry.
 						if (!point.IsBlank())
 						{

@@ -665,7 +665,7 @@ namespace ChartRendering
 				}
 				break;
 			}
-			// The rectangle is set before method_11, and smethod_1 then reads rectangle_0, so this
+			// The rectangle is set before ApplyOffset, and DrawWholePixelLabel then reads rectangle_0, so this
 			// order has to be kept.
 			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
 			dataLabel.GetFrame().ApplyOffset();

@@ -21,7 +21,7 @@ namespace ChartRendering
 				return;
 			}
 			IGraphicsContext graphics = chart.GetGraphics();
-			// method_11 runs before rectangle_0 is read, so the fill, border and text all use the
+			// ApplyOffset runs before rectangle_0 is read, so the fill, border and text all use the
 			// bounds it leaves.
 			textBox.GetFrame().ApplyOffset();
 			Rectangle bounds = textBox.GetFrame().rectangle_0;
@@ -93,7 +93,7 @@ namespace ChartRendering
 			stringFormat.Alignment = TextMetrics.ToStringAlignment(horizontalAlignment);
 			stringFormat.LineAlignment = TextMetrics.ToStringAlignment(verticalAlignment);
 			// The sign is dropped here, so -90 also takes the 90 case. The turn itself still uses
-			// the signed rotation, and 255 selects stacked text drawn by TextMetrics.smethod_15.
+			// the signed rotation, and 255 selects stacked text drawn by TextMetrics.DrawStackedText.
 			switch ((int)System.Math.Abs(rotation))
 			{
 			case 0:

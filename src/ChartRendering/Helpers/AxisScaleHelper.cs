@@ -132,7 +132,7 @@ namespace ChartRendering.Helpers
 
 		/// <summary>
 		/// Refreshes the x axis of a bubble or scatter chart after its scale changed, as
-		/// smethod_19 does for the value axis.
+		/// RefreshValueAxis does for the value axis.
 		/// </summary>
 		internal static void RefreshXAxis(IGraphicsContext graphics, ChartAxis axis, Rectangle plotArea, int pointCount, bool flag, ChartSeries series)
 		{

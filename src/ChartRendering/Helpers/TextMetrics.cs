@@ -65,7 +65,7 @@ namespace ChartRendering.Helpers
 		}
 
 		/// <summary>
-		/// smethod_0 for a whole-pixel available size.
+		/// MeasureText for a whole-pixel available size.
 		/// </summary>
 		internal static Size MeasureTextWithinSize(IGraphicsContext graphics, string text, int rotation, Font font, Size maxSize, TextPlacement horizontalAlignment, TextPlacement verticalAlignment)
 		{

@@ -19,7 +19,7 @@ namespace ChartRendering.Model
 		internal Color FontColor = Color.Black;
 
 		/// <summary>
-		/// Where the element is drawn, set from rectangle_1 by method_11.
+		/// Where the element is drawn, set from rectangle_1 by ApplyOffset.
 		/// </summary>
 		internal Rectangle rectangle_0;
 

@@ -33,7 +33,7 @@ namespace ChartRendering.Model
 		internal bool isVertical = true;
 
 		/// <summary>
-		/// The DropLinePoint anchors recorded by method_0.
+		/// The DropLinePoint anchors recorded by AddAnchor.
 		/// </summary>
 		internal IList ilist_2 = new ArrayList();
 

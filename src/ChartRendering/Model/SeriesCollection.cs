@@ -157,7 +157,7 @@ namespace ChartRendering.Model
 		}
 
 		/// <summary>
-		/// The position of the series among those method_19 finds, or -1 when it is not one of
+		/// The position of the series among those GetSeriesOfTypes finds, or -1 when it is not one of
 		/// them.
 		/// </summary>
 		internal int IndexAmongTypes(ChartSeries series, AxisGroup axisGroup, ChartTypeChart[] types)
