@@ -48,13 +48,13 @@ namespace Cells.Tests
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g =>
 			{
-				g.imethod_37(Brushes.Red, new RectangleF(10f, 10f, 20f, 10f));
-				g.imethod_16(new Pen(Color.Blue, 1f), 0f, 25.5f, 40f, 25.5f);
+				g.FillRect(Brushes.Red, new RectangleF(10f, 10f, 20f, 10f));
+				g.DrawLine(new Pen(Color.Blue, 1f), 0f, 25.5f, 40f, 25.5f);
 			};
 			MemoryStream stream = new MemoryStream();
 			IGraphicsContext context = CreateRaster(40, 30, ImageFormat.Png, stream, sink);
 			Assert.Same(context, sink.Host);
-			context.imethod_2();
+			context.DrawToStream();
 			stream.Position = 0;
 			using (Bitmap png = new Bitmap(stream))
 			{
@@ -75,14 +75,14 @@ namespace Cells.Tests
 			sink.drawing = g =>
 			{
 				GraphicsState state = g.Save();
-				g.imethod_47(50f, 50f);
+				g.TranslateTransform(50f, 50f);
 				g.RotateTransform(90f);
-				g.imethod_47(-50f, -50f);
-				g.imethod_38(Brushes.Black, 30f, 45f, 40f, 10f);
-				g.imethod_43(state);
-				g.imethod_38(Brushes.Green, 30f, 85f, 40f, 10f);
+				g.TranslateTransform(-50f, -50f);
+				g.FillRectangle(Brushes.Black, 30f, 45f, 40f, 10f);
+				g.Restore(state);
+				g.FillRectangle(Brushes.Green, 30f, 85f, 40f, 10f);
 			};
-			Bitmap bitmap = CreateRaster(100, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(100, 100, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 33).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 67).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(35, 50).A);
@@ -98,11 +98,11 @@ namespace Cells.Tests
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g =>
 			{
-				g.imethod_45(new Rectangle(10, 10, 20, 20));
-				clip = g.imethod_48();
-				g.imethod_33(Brushes.Red, Rect(0, 0, 50, 50));
+				g.SetClipInt(new Rectangle(10, 10, 20, 20));
+				clip = g.GetClipBounds();
+				g.FillPath(Brushes.Red, Rect(0, 0, 50, 50));
 			};
-			Bitmap bitmap = CreateRaster(50, 50, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(50, 50, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(new RectangleF(10f, 10f, 20f, 20f), clip);
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 20).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(5, 20).A);
@@ -118,15 +118,15 @@ namespace Cells.Tests
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g =>
 			{
-				g.imethod_47(20f, 0f);
-				g.imethod_53(flip);
-				g.imethod_38(Brushes.Red, 0f, 0f, 5f, 5f);
+				g.TranslateTransform(20f, 0f);
+				g.SetTransform(flip);
+				g.FillRectangle(Brushes.Red, 0f, 0f, 5f, 5f);
 				g.ResetTransform();
-				g.imethod_47(20f, 10f);
+				g.TranslateTransform(20f, 10f);
 				g.MultiplyTransform(flip);
-				g.imethod_38(Brushes.Blue, 0f, 0f, 5f, 5f);
+				g.FillRectangle(Brushes.Blue, 0f, 0f, 5f, 5f);
 			};
-			Bitmap bitmap = CreateRaster(50, 20, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(50, 20, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(17, 2).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(22, 2).A);
 			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(37, 12).ToArgb());
@@ -180,7 +180,7 @@ namespace Cells.Tests
 				BrushFactory.FillRectangle(g, new RectangleF(0f, 10f, 48f, 10f), none);
 				BrushFactory.FillRectangle(g, new RectangleF(0f, 20f, 48f, 10f), gradient);
 			};
-			Bitmap bitmap = CreateRaster(48, 30, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(48, 30, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(10, 5).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(21, 5).A);
 			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(30, 5).ToArgb());
@@ -201,7 +201,7 @@ namespace Cells.Tests
 			errorBars.AddAnchor(new PointF(20.5f, 30.5f), 40f, 10f);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => ChartSeriesHelper.DrawDropLines(g, errorBars, ChartTypeChart.Column, new Rectangle(0, 0, 40, 40));
-			Bitmap bitmap = CreateRaster(40, 50, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(40, 50, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 25).ToArgb());
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(22, 20).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(20, 15).A);
@@ -253,7 +253,7 @@ namespace Cells.Tests
 			chart.GetSeries().Add(series);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => StackedChartRenderer.LayoutLineSeries(g, series, new Rectangle(0, 0, 200, 100), 100f, 0.0, 2);
-			Bitmap bitmap = CreateRaster(200, 100, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(200, 100, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(101, 50).ToArgb());
 			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(140, 30).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(101, 80).A);
@@ -291,7 +291,7 @@ namespace Cells.Tests
 			chart.GetSeries().Add(series);
 			RecordingSink sink = new RecordingSink();
 			sink.drawing = g => BubbleChartRenderer.DrawBubbleSeries(g, series, new Rectangle(0, 0, 200, 200), 200f, 0.0, 2);
-			Bitmap bitmap = CreateRaster(200, 200, ImageFormat.Bmp, null, sink).imethod_3();
+			Bitmap bitmap = CreateRaster(200, 200, ImageFormat.Bmp, null, sink).DrawToBitmap();
 			RectangleF small = series.Points[0].bounds;
 			RectangleF large = series.Points[1].bounds;
 			Assert.Equal(large.Width / 2f, small.Width, 2);

@@ -135,7 +135,7 @@ namespace Cells.Tests
 			}
 			PaintSink sink = new PaintSink();
 			sink.Paint = host => paint(host, element);
-			return ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, sink).imethod_3();
+			return ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 100, 100, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, sink).DrawToBitmap();
 		}
 
 		[Fact]
@@ -224,7 +224,7 @@ namespace Cells.Tests
 			sheet.Cells[0, 1].PutValue(-2);
 			SparklineGroup group = sheet.SparklineGroupCollection[sheet.SparklineGroupCollection.Add(SparklineType.Stacked, "A1:B1", false, CellArea.CreateCellArea("C1", "C1"))];
 			SparklineRenderer renderer = new SparklineRenderer(group, group[0], 40, 20);
-			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).imethod_3();
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).DrawToBitmap();
 			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(11, 5).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(11, 14).A);
 			Assert.Equal(Color.FromArgb(0xD0, 0, 0).ToArgb(), bitmap.GetPixel(29, 14).ToArgb());
@@ -240,7 +240,7 @@ namespace Cells.Tests
 			sheet.Cells[0, 1].PutValue(2);
 			SparklineGroup group = sheet.SparklineGroupCollection[sheet.SparklineGroupCollection.Add(SparklineType.Column, "A1:B1", false, CellArea.CreateCellArea("C1", "C1"))];
 			SparklineRenderer renderer = new SparklineRenderer(group, group[0], 40, 20);
-			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).imethod_3();
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 40, 20, ImageFormat.Png, new ImageOrPrintOptions(), null, renderer).DrawToBitmap();
 			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(11, 14).ToArgb());
 			Assert.Equal(0, bitmap.GetPixel(11, 4).A);
 			Assert.Equal(SeriesBlue.ToArgb(), bitmap.GetPixel(29, 4).ToArgb());

@@ -234,7 +234,7 @@ namespace ArabicShaping
 						continue;
 					}
 					SparklineRenderer renderer = new SparklineRenderer(group, sparkline, width, height);
-					images.Add(ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Png, this.options, null, renderer).imethod_3());
+					images.Add(ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, width, height, ImageFormat.Png, this.options, null, renderer).DrawToBitmap());
 					images.Add(new RectangleF(left, top, width, height));
 				}
 			}

@@ -277,7 +277,7 @@ namespace ChartRendering
 			{
 				using (Brush brush = BrushFactory.CreateStyledBrush(point.GetFill(), bar, invert))
 				{
-					graphics.imethod_37(brush, bar);
+					graphics.FillRect(brush, bar);
 				}
 			}
 			// Borders wider than 2 units extend outside the rectangle, so the fill rectangle is
@@ -320,7 +320,7 @@ namespace ChartRendering
 				{
 					shadow.AddLine(bar.Right + (float)shift, bar.Bottom + (float)shift, bar.Right + (float)shift, bar.Y + (float)topInset);
 				}
-				graphics.imethod_18(pen, shadow);
+				graphics.DrawPath(pen, shadow);
 			}
 		}
 
@@ -2648,16 +2648,16 @@ namespace ChartRendering
 					frontFace.AddPolygon(new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
 					using (Brush brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(frontFace)))
 					{
-						graphics.imethod_33(brush, frontFace);
+						graphics.FillPath(brush, frontFace);
 					}
 					GraphicsPath topFace = new GraphicsPath();
 					topFace.AddPolygon(new PointF[4] { corners[4], corners[5], corners[6], corners[7] });
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(topFace), 2f / 3f))
 					{
-						graphics.imethod_33(brush, topFace);
+						graphics.FillPath(brush, topFace);
 					}
-					graphics.imethod_18(pen, frontFace);
-					graphics.imethod_18(pen, topFace);
+					graphics.DrawPath(pen, frontFace);
+					graphics.DrawPath(pen, topFace);
 				}
 				// The visible end cap is the far end for positive lengths and the start face for
 				// negative ones, and it is drawn last so it covers the side faces. Its shade
@@ -2668,9 +2668,9 @@ namespace ChartRendering
 					endFace.AddPolygon(new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
 					{
-						graphics.imethod_33(brush, endFace);
+						graphics.FillPath(brush, endFace);
 					}
-					graphics.imethod_18(pen, endFace);
+					graphics.DrawPath(pen, endFace);
 				}
 				else if (barLength < 0f)
 				{
@@ -2678,9 +2678,9 @@ namespace ChartRendering
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0f))
 					{
-						graphics.imethod_33(brush, endFace);
+						graphics.FillPath(brush, endFace);
 					}
-					graphics.imethod_18(pen, endFace);
+					graphics.DrawPath(pen, endFace);
 				}
 				else
 				{
@@ -2688,9 +2688,9 @@ namespace ChartRendering
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
 					{
-						graphics.imethod_33(brush, endFace);
+						graphics.FillPath(brush, endFace);
 					}
-					graphics.imethod_18(pen, endFace);
+					graphics.DrawPath(pen, endFace);
 				}
 			}
 		}
@@ -2889,7 +2889,7 @@ namespace ChartRendering
 					}
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(side), shade))
 					{
-						graphics.imethod_33(brush, side);
+						graphics.FillPath(brush, side);
 					}
 					// Advances by the span actually drawn, which is one or two steps, or the
 					// shortened first step.
@@ -2914,40 +2914,40 @@ namespace ChartRendering
 				// between its silhouette points.
 				if (chart.Rotation == 0)
 				{
-					graphics.imethod_16(pen, startMin.X, startMin.Y, startMax.X, startMax.Y);
-					graphics.imethod_16(pen, endMin.X, endMin.Y, endMax.X, endMax.Y);
+					graphics.DrawLine(pen, startMin.X, startMin.Y, startMax.X, startMax.Y);
+					graphics.DrawLine(pen, endMin.X, endMin.Y, endMax.X, endMax.Y);
 				}
 				else if (barLength > 0f)
 				{
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
 					{
-						graphics.imethod_33(brush, endCurve);
+						graphics.FillPath(brush, endCurve);
 					}
-					graphics.imethod_18(pen, endCurve);
+					graphics.DrawPath(pen, endCurve);
 					StackedChartRenderer.DrawArc(graphics, startMaxAngle, startMinAngle, startPoints, pen);
 				}
 				else if (barLength < 0f)
 				{
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0f))
 					{
-						graphics.imethod_33(brush, startCurve);
+						graphics.FillPath(brush, startCurve);
 					}
-					graphics.imethod_18(pen, startCurve);
+					graphics.DrawPath(pen, startCurve);
 					StackedChartRenderer.DrawArc(graphics, startMaxAngle, startMinAngle, endPoints, pen);
 				}
 				else
 				{
 					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
 					{
-						graphics.imethod_33(brush, startCurve);
+						graphics.FillPath(brush, startCurve);
 					}
-					graphics.imethod_18(pen, startCurve);
+					graphics.DrawPath(pen, startCurve);
 				}
 				// The two silhouette lines are drawn only when the cylinder has length.
 				if (barLength != 0f)
 				{
-					graphics.imethod_16(pen, startMin.X, startMin.Y, endMin.X, endMin.Y);
-					graphics.imethod_16(pen, startMax.X, startMax.Y, endMax.X, endMax.Y);
+					graphics.DrawLine(pen, startMin.X, startMin.Y, endMin.X, endMin.Y);
+					graphics.DrawLine(pen, startMax.X, startMax.Y, endMax.X, endMax.Y);
 				}
 			}
 		}

@@ -26,8 +26,8 @@ namespace ChartRendering
             // The state is saved before clipping so the restore at the end undoes the clip for
             // later drawing.
             GraphicsState state = graphics.Save();
-            graphics.imethod_48();
-            graphics.imethod_45(plotArea);
+            graphics.GetClipBounds();
+            graphics.SetClipInt(plotArea);
             Chart2 chart = series.Chart;
             AxisGroup axisGroup = series.GetAxisGroup();
             ChartAxis xAxis = (axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis();
@@ -185,7 +185,7 @@ namespace ChartRendering
                     skippedPoints.Add(null);
                 }
             }
-            graphics.imethod_43(state);
+            graphics.Restore(state);
             return result;
         }
 
@@ -242,21 +242,21 @@ namespace ChartRendering
                 {
                     using (Brush brush = BrushFactory.CreateBrush(dataPoint.GetFill(), rect))
                     {
-                        graphics.imethod_31(brush, rect);
+                        graphics.FillEllipseInRect(brush, rect);
                     }
                 }
                 else
                 {
                     using (Brush whiteBrush = new SolidBrush(Color.White))
                     {
-                        graphics.imethod_31(whiteBrush, rect);
+                        graphics.FillEllipseInRect(whiteBrush, rect);
                     }
                 }
             }
             // The outline is drawn even when the fill is skipped because the formatting is None.
             using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
             {
-                graphics.imethod_9(pen, rect);
+                graphics.DrawEllipseInRect(pen, rect);
             }
             bubbleWidth = rect.Width;
             return true;

@@ -424,16 +424,16 @@ namespace ChartRendering
                     {
                         using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().GetFill(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                         {
-                            graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
+                            graphics.FillPolygon(floorBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                         }
                     }
                     using (System.Drawing.Brush backBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                     {
-                        graphics.imethod_35(backBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
+                        graphics.FillPolygon(backBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                     }
                     using (System.Drawing.Brush sideBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                     {
-                        graphics.imethod_35(sideBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
+                        graphics.FillPolygon(sideBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                     }
                     // Swapping each pair's start and end reverses the direction in which the
                     // values grow, to match a reversed plot order.
@@ -482,13 +482,13 @@ namespace ChartRendering
                     DrawFloorBorder(graphics, chart, corners, isBar);
                     using (Pen pen = PenFactory.CreatePen(chart.GetPlotBox().GetLine()))
                     {
-                        graphics.imethod_15(pen, corners[0], corners[1]);
-                        graphics.imethod_15(pen, corners[1], corners[2]);
-                        graphics.imethod_15(pen, corners[2], corners[3]);
-                        graphics.imethod_15(pen, corners[0], corners[3]);
-                        graphics.imethod_15(pen, corners[2], corners[6]);
-                        graphics.imethod_15(pen, corners[6], corners[7]);
-                        graphics.imethod_15(pen, corners[7], corners[3]);
+                        graphics.DrawLineBetween(pen, corners[0], corners[1]);
+                        graphics.DrawLineBetween(pen, corners[1], corners[2]);
+                        graphics.DrawLineBetween(pen, corners[2], corners[3]);
+                        graphics.DrawLineBetween(pen, corners[0], corners[3]);
+                        graphics.DrawLineBetween(pen, corners[2], corners[6]);
+                        graphics.DrawLineBetween(pen, corners[6], corners[7]);
+                        graphics.DrawLineBetween(pen, corners[7], corners[3]);
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace ChartRendering
                     {
                         using (System.Drawing.Brush floorBrush = BrushFactory.CreateBrush(chart.GetFloor().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[2], corners[3] })))
                         {
-                            graphics.imethod_35(floorBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
+                            graphics.FillPolygon(floorBrush, new PointF[4] { corners[0], corners[1], corners[2], corners[3] });
                         }
                     }
                     using (Pen wallPen = PenFactory.CreatePen(chart.GetPlotBox().GetLine()))
@@ -512,11 +512,11 @@ namespace ChartRendering
                                 {
                                     using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[3], corners[7], corners[4] })))
                                     {
-                                        graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
+                                        graphics.FillPolygon(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
-                                        graphics.imethod_35(secondWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
+                                        graphics.FillPolygon(secondWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
                                     if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
@@ -576,13 +576,13 @@ namespace ChartRendering
                                     }
                                     DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
-                                    graphics.imethod_15(wallPen, corners[0], corners[4]);
-                                    graphics.imethod_15(wallPen, corners[3], corners[7]);
-                                    graphics.imethod_15(wallPen, corners[1], corners[5]);
-                                    graphics.imethod_15(wallPen, corners[0], corners[3]);
-                                    graphics.imethod_15(wallPen, corners[0], corners[1]);
-                                    graphics.imethod_15(wallPen, corners[7], corners[4]);
-                                    graphics.imethod_15(wallPen, corners[4], corners[5]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[4]);
+                                    graphics.DrawLineBetween(wallPen, corners[3], corners[7]);
+                                    graphics.DrawLineBetween(wallPen, corners[1], corners[5]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[3]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[1]);
+                                    graphics.DrawLineBetween(wallPen, corners[7], corners[4]);
+                                    graphics.DrawLineBetween(wallPen, corners[4], corners[5]);
                                     break;
                                 }
                             case 4:
@@ -590,11 +590,11 @@ namespace ChartRendering
                                 {
                                     using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[0], corners[1], corners[5], corners[4] })))
                                     {
-                                        graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
+                                        graphics.FillPolygon(firstWallBrush, new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
                                     }
                                     using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
-                                        graphics.imethod_35(secondWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
+                                        graphics.FillPolygon(secondWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
                                     if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
@@ -654,13 +654,13 @@ namespace ChartRendering
                                     }
                                     DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
-                                    graphics.imethod_15(wallPen, corners[0], corners[4]);
-                                    graphics.imethod_15(wallPen, corners[1], corners[5]);
-                                    graphics.imethod_15(wallPen, corners[2], corners[6]);
-                                    graphics.imethod_15(wallPen, corners[0], corners[1]);
-                                    graphics.imethod_15(wallPen, corners[1], corners[2]);
-                                    graphics.imethod_15(wallPen, corners[4], corners[5]);
-                                    graphics.imethod_15(wallPen, corners[5], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[4]);
+                                    graphics.DrawLineBetween(wallPen, corners[1], corners[5]);
+                                    graphics.DrawLineBetween(wallPen, corners[2], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[1]);
+                                    graphics.DrawLineBetween(wallPen, corners[1], corners[2]);
+                                    graphics.DrawLineBetween(wallPen, corners[4], corners[5]);
+                                    graphics.DrawLineBetween(wallPen, corners[5], corners[6]);
                                     break;
                                 }
                             case 6:
@@ -668,11 +668,11 @@ namespace ChartRendering
                                 {
                                     using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[1], corners[2], corners[6], corners[5] })))
                                     {
-                                        graphics.imethod_35(firstWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
+                                        graphics.FillPolygon(firstWallBrush, new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
                                     }
                                     using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GetBounds(new PointF[4] { corners[2], corners[3], corners[7], corners[6] })))
                                     {
-                                        graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
+                                        graphics.FillPolygon(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
                                     if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
@@ -732,13 +732,13 @@ namespace ChartRendering
                                     }
                                     DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
-                                    graphics.imethod_15(wallPen, corners[3], corners[7]);
-                                    graphics.imethod_15(wallPen, corners[1], corners[5]);
-                                    graphics.imethod_15(wallPen, corners[2], corners[6]);
-                                    graphics.imethod_15(wallPen, corners[2], corners[3]);
-                                    graphics.imethod_15(wallPen, corners[1], corners[2]);
-                                    graphics.imethod_15(wallPen, corners[6], corners[7]);
-                                    graphics.imethod_15(wallPen, corners[5], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[3], corners[7]);
+                                    graphics.DrawLineBetween(wallPen, corners[1], corners[5]);
+                                    graphics.DrawLineBetween(wallPen, corners[2], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[2], corners[3]);
+                                    graphics.DrawLineBetween(wallPen, corners[1], corners[2]);
+                                    graphics.DrawLineBetween(wallPen, corners[6], corners[7]);
+                                    graphics.DrawLineBetween(wallPen, corners[5], corners[6]);
                                     break;
                                 }
                             case 0:
@@ -751,13 +751,13 @@ namespace ChartRendering
                                     firstWallPath.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(firstWallPath)))
                                     {
-                                        graphics.imethod_35(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
+                                        graphics.FillPolygon(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     GraphicsPath secondWallPath = new GraphicsPath();
                                     secondWallPath.AddPolygon(new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(secondWallPath)))
                                     {
-                                        graphics.imethod_35(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
+                                        graphics.FillPolygon(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }
                                     if (!chart.GetValueAxis().IsPlotOrderReversed)
                                     {
@@ -817,13 +817,13 @@ namespace ChartRendering
                                     }
                                     DrawGridLines(graphics, chart.GetSeriesAxis(), gridPoints);
                                     DrawFloorBorder(graphics, chart, corners, isBar);
-                                    graphics.imethod_15(wallPen, corners[0], corners[4]);
-                                    graphics.imethod_15(wallPen, corners[3], corners[7]);
-                                    graphics.imethod_15(wallPen, corners[2], corners[6]);
-                                    graphics.imethod_15(wallPen, corners[0], corners[3]);
-                                    graphics.imethod_15(wallPen, corners[3], corners[2]);
-                                    graphics.imethod_15(wallPen, corners[7], corners[4]);
-                                    graphics.imethod_15(wallPen, corners[7], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[4]);
+                                    graphics.DrawLineBetween(wallPen, corners[3], corners[7]);
+                                    graphics.DrawLineBetween(wallPen, corners[2], corners[6]);
+                                    graphics.DrawLineBetween(wallPen, corners[0], corners[3]);
+                                    graphics.DrawLineBetween(wallPen, corners[3], corners[2]);
+                                    graphics.DrawLineBetween(wallPen, corners[7], corners[4]);
+                                    graphics.DrawLineBetween(wallPen, corners[7], corners[6]);
                                     break;
                                 }
                         }
@@ -863,17 +863,17 @@ namespace ChartRendering
                 {
                     if (isBar)
                     {
-                        graphics.imethod_15(pen, corners[0], corners[3]);
-                        graphics.imethod_15(pen, corners[3], corners[7]);
-                        graphics.imethod_15(pen, corners[7], corners[4]);
-                        graphics.imethod_15(pen, corners[4], corners[0]);
+                        graphics.DrawLineBetween(pen, corners[0], corners[3]);
+                        graphics.DrawLineBetween(pen, corners[3], corners[7]);
+                        graphics.DrawLineBetween(pen, corners[7], corners[4]);
+                        graphics.DrawLineBetween(pen, corners[4], corners[0]);
                     }
                     else
                     {
-                        graphics.imethod_15(pen, corners[0], corners[1]);
-                        graphics.imethod_15(pen, corners[1], corners[2]);
-                        graphics.imethod_15(pen, corners[2], corners[3]);
-                        graphics.imethod_15(pen, corners[3], corners[0]);
+                        graphics.DrawLineBetween(pen, corners[0], corners[1]);
+                        graphics.DrawLineBetween(pen, corners[1], corners[2]);
+                        graphics.DrawLineBetween(pen, corners[2], corners[3]);
+                        graphics.DrawLineBetween(pen, corners[3], corners[0]);
                     }
                 }
             }

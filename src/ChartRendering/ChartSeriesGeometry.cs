@@ -1242,8 +1242,8 @@ namespace ChartRendering
 			GraphicsState state = graphics.Save();
 			// Called before the clip is set and undone by restoring state, so the series' clipping
 			// does not leak into later drawing.
-			graphics.imethod_48();
-			graphics.imethod_45( clipArea );
+			graphics.GetClipBounds();
+			graphics.SetClipInt( clipArea );
 			if ( !series.ShowsSeriesNameOnly() )
 			{
 				for ( int j = 0; j < points.Count; j++ )
@@ -1322,8 +1322,8 @@ namespace ChartRendering
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
 					using ( Brush brush = BrushFactory.CreateBrush( series.GetFill(), bounds ) )
 					{
-						graphics.imethod_35( brush, polygon );
-						graphics.imethod_20( PenFactory.CreatePen( series.GetLine() ), polygon );
+						graphics.FillPolygon( brush, polygon );
+						graphics.DrawPolygon( PenFactory.CreatePen( series.GetLine() ), polygon );
 					}
 					PointF start = polygon[0];
 					// The outline polygon does not close at the left edge visibly enough, so a
@@ -1346,7 +1346,7 @@ namespace ChartRendering
 					}
 				}
 			}
-			graphics.imethod_43( state );
+			graphics.Restore( state );
 		}
 
 		/// <summary>
@@ -1391,8 +1391,8 @@ namespace ChartRendering
 			// height, moved down by one.
 			Rectangle clipArea = new Rectangle( plotArea.X, plotArea.Y + 1, plotArea.Width, plotArea.Height + 1 );
 			GraphicsState state = graphics.Save();
-			graphics.imethod_48();
-			graphics.imethod_45( clipArea );
+			graphics.GetClipBounds();
+			graphics.SetClipInt( clipArea );
 			for ( int k = pointLists.Count - 1; k < pointLists.Count; k++ )
 			{
 				ArrayList seriesPoints = (ArrayList)pointLists[k];
@@ -1487,11 +1487,11 @@ namespace ChartRendering
 					RectangleF bounds = ChartSeriesGeometry.GetPointsBounds( polygon );
 					using ( Brush brush = BrushFactory.CreateBrush( currentSeries.GetFill(), bounds ) )
 					{
-						graphics.imethod_35( brush, polygon );
+						graphics.FillPolygon( brush, polygon );
 					}
 					// The outline is drawn after the brush is disposed, and on the whole closed
 					// polygon including the lower edge.
-					graphics.imethod_20( PenFactory.CreatePen( currentSeries.GetLine() ), polygon );
+					graphics.DrawPolygon( PenFactory.CreatePen( currentSeries.GetLine() ), polygon );
 				}
 			}
 			if ( hasDropLines )
@@ -1508,7 +1508,7 @@ namespace ChartRendering
 					}
 				}
 			}
-			graphics.imethod_43( state );
+			graphics.Restore( state );
 		}
 
 		/// <summary>
@@ -2655,16 +2655,16 @@ namespace ChartRendering
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
 						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 						{
-							graphics.imethod_33( brush, basePath );
+							graphics.FillPath( brush, basePath );
 						}
-						graphics.imethod_18( pen, basePath );
+						graphics.DrawPath( pen, basePath );
 						GraphicsPath valuePath = new GraphicsPath();
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
 						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 						{
-							graphics.imethod_33( brush, valuePath );
+							graphics.FillPath( brush, valuePath );
 						}
-						graphics.imethod_18( pen, valuePath );
+						graphics.DrawPath( pen, valuePath );
 					}
 					else
 					{
@@ -2672,16 +2672,16 @@ namespace ChartRendering
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
 						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 						{
-							graphics.imethod_33( brush, valuePath );
+							graphics.FillPath( brush, valuePath );
 						}
-						graphics.imethod_18( pen, valuePath );
+						graphics.DrawPath( pen, valuePath );
 						GraphicsPath basePath = new GraphicsPath();
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
 						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 						{
-							graphics.imethod_33( brush, basePath );
+							graphics.FillPath( brush, basePath );
 						}
-						graphics.imethod_18( pen, basePath );
+						graphics.DrawPath( pen, basePath );
 					}
 				}
 				else if ( !baseBelow )
@@ -2690,16 +2690,16 @@ namespace ChartRendering
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
 					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 					{
-						graphics.imethod_33( brush, basePath );
+						graphics.FillPath( brush, basePath );
 					}
-					graphics.imethod_18( pen, basePath );
+					graphics.DrawPath( pen, basePath );
 					GraphicsPath valuePath = new GraphicsPath();
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
 					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 					{
-						graphics.imethod_33( brush, valuePath );
+						graphics.FillPath( brush, valuePath );
 					}
-					graphics.imethod_18( pen, valuePath );
+					graphics.DrawPath( pen, valuePath );
 				}
 				else
 				{
@@ -2707,16 +2707,16 @@ namespace ChartRendering
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
 					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
 					{
-						graphics.imethod_33( brush, valuePath );
+						graphics.FillPath( brush, valuePath );
 					}
-					graphics.imethod_18( pen, valuePath );
+					graphics.DrawPath( pen, valuePath );
 					GraphicsPath basePath = new GraphicsPath();
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
 					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
 					{
-						graphics.imethod_33( brush, basePath );
+						graphics.FillPath( brush, basePath );
 					}
-					graphics.imethod_18( pen, basePath );
+					graphics.DrawPath( pen, basePath );
 				}
 				int rotation = chart.Rotation;
 				// The condition covers every rotation, so the side is always drawn.
@@ -2726,9 +2726,9 @@ namespace ChartRendering
 					sidePath.AddPolygon( new PointF[] { corners[1], corners[2], corners[6], corners[5] } );
 					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
 					{
-						graphics.imethod_33( brush, sidePath );
+						graphics.FillPath( brush, sidePath );
 					}
-					graphics.imethod_18( pen, sidePath );
+					graphics.DrawPath( pen, sidePath );
 				}
 			}
 		}
@@ -2755,9 +2755,9 @@ namespace ChartRendering
 					surfacePath.AddPolygon( surface );
 					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 					{
-						graphics.imethod_33( brush, surfacePath );
+						graphics.FillPath( brush, surfacePath );
 					}
-					graphics.imethod_18( pen, surfacePath );
+					graphics.DrawPath( pen, surfacePath );
 				}
 				else if ( rotation > 90 && rotation <= 270 )
 				{
@@ -2771,9 +2771,9 @@ namespace ChartRendering
 					surfacePath.AddPolygon( surface );
 					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 					{
-						graphics.imethod_33( brush, surfacePath );
+						graphics.FillPath( brush, surfacePath );
 					}
-					graphics.imethod_18( pen, surfacePath );
+					graphics.DrawPath( pen, surfacePath );
 				}
 			}
 		}
@@ -2866,9 +2866,9 @@ namespace ChartRendering
 										facePath.AddPolygon( face );
 										using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 										{
-											graphics.imethod_33( brush, facePath );
+											graphics.FillPath( brush, facePath );
 										}
-										graphics.imethod_18( pen, facePath );
+										graphics.DrawPath( pen, facePath );
 									}
 								}
 							}
@@ -2888,9 +2888,9 @@ namespace ChartRendering
 									facePath.AddPolygon( face );
 									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
-										graphics.imethod_33( brush, facePath );
+										graphics.FillPath( brush, facePath );
 									}
-									graphics.imethod_18( pen, facePath );
+									graphics.DrawPath( pen, facePath );
 								}
 								else
 								{
@@ -2902,9 +2902,9 @@ namespace ChartRendering
 									facePath.AddPolygon( face );
 									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
-										graphics.imethod_33( brush, facePath );
+										graphics.FillPath( brush, facePath );
 									}
-									graphics.imethod_18( pen, facePath );
+									graphics.DrawPath( pen, facePath );
 								}
 								upperPoints = (PointF[])lastLayer[l];
 								if ( crossPoints[0].Y >= upperPoints[0].Y )
@@ -2918,9 +2918,9 @@ namespace ChartRendering
 									facePath.AddPolygon( face );
 									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
-										graphics.imethod_33( brush, facePath );
+										graphics.FillPath( brush, facePath );
 									}
-									graphics.imethod_18( pen, facePath );
+									graphics.DrawPath( pen, facePath );
 								}
 								else
 								{
@@ -2932,9 +2932,9 @@ namespace ChartRendering
 									facePath.AddPolygon( face );
 									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
 									{
-										graphics.imethod_33( brush, facePath );
+										graphics.FillPath( brush, facePath );
 									}
-									graphics.imethod_18( pen, facePath );
+									graphics.DrawPath( pen, facePath );
 								}
 							}
 						}
@@ -2964,9 +2964,9 @@ namespace ChartRendering
 						sidePath.AddPolygon( new PointF[] { lowerEnd[0], lowerEnd[1], upperEnd[1], upperEnd[0] } );
 						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
 						{
-							graphics.imethod_33( brush, sidePath );
+							graphics.FillPath( brush, sidePath );
 						}
-						graphics.imethod_18( pen, sidePath );
+						graphics.DrawPath( pen, sidePath );
 					}
 				}
 				for ( int n = 1; n < layers.Count; n++ )
@@ -3004,9 +3004,9 @@ namespace ChartRendering
 						surfacePath.AddPolygon( surface );
 						using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
 						{
-							graphics.imethod_33( brush, surfacePath );
+							graphics.FillPath( brush, surfacePath );
 						}
-						graphics.imethod_18( pen, surfacePath );
+						graphics.DrawPath( pen, surfacePath );
 					}
 				}
 			}

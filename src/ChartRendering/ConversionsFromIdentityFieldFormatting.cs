@@ -16,7 +16,7 @@ namespace ChartRendering
             {
                 using (Brush brush = CreateBrush(fillFormat, bounds))
                 {
-                    context.imethod_37(brush, bounds);
+                    context.FillRect(brush, bounds);
                 }
             }
         }
@@ -75,7 +75,7 @@ namespace ChartRendering
             {
                 using (Pen pen = CreatePen(lineFormat))
                 {
-                    context.imethod_16(pen, x1, y1, x2, y2);
+                    context.DrawLine(pen, x1, y1, x2, y2);
                 }
             }
         }
@@ -104,7 +104,7 @@ namespace ChartRendering
             {
                 using (Pen pen = CreatePen(lineFormat))
                 {
-                    context.imethod_23(pen, x, y, width, height);
+                    context.DrawRectangle(pen, x, y, width, height);
                 }
             }
         }

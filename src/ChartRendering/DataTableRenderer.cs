@@ -105,7 +105,7 @@ namespace ChartRendering
 					StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
 					stringFormat.LineAlignment = StringAlignment.Near;
 					stringFormat.Alignment = StringAlignment.Center;
-					graphics.imethod_27(text, font, brush, textRect, stringFormat);
+					graphics.DrawFormattedString(text, font, brush, textRect, stringFormat);
 				}
 				ArrayList[] levels = chart.GetSeries().GetCategoryLevels();
 				if (levels != null && levels.Length > 0 && chart.GetSeries().GetCategories().Count > 0)
@@ -151,7 +151,7 @@ namespace ChartRendering
 					string text = series.Name;
 					RectangleF nameRect = new RectangleF(location.X, location.Y, textWidth, textHeight);
 					StringFormat nameFormat = new StringFormat(StringFormat.GenericTypographic);
-					graphics.imethod_27(text, font, brush, nameRect, nameFormat);
+					graphics.DrawFormattedString(text, font, brush, nameRect, nameFormat);
 					for (int l = 0; l < series.GetPoints().Count; l++)
 					{
 						// Vertical separators go between value cells only, so none is drawn after
@@ -182,7 +182,7 @@ namespace ChartRendering
 							StringFormat valueFormat = new StringFormat(StringFormat.GenericTypographic);
 							valueFormat.Alignment = StringAlignment.Center;
 							valueFormat.LineAlignment = StringAlignment.Near;
-							graphics.imethod_27(text, font, brush, valueRect, valueFormat);
+							graphics.DrawFormattedString(text, font, brush, valueRect, valueFormat);
 						}
 					}
 					// Rows are stacked using each series' own measured height, so rows can differ
@@ -231,7 +231,7 @@ namespace ChartRendering
 						// Converts the marker size from points to device units (size * 72 / the
 						// context's resolution value), so it can be compared with the legend cell
 						// height before deciding whether to scale.
-						int scaledSize = (int)((double)(series.Marker.MarkerSize * 72) / graphics.imethod_49());
+						int scaledSize = (int)((double)(series.Marker.MarkerSize * 72) / graphics.GetDpiX());
 						if ((float)scaledSize <= bounds.Height * MarkerPainter.float_0)
 						{
 							markerSize = (float)series.GetMarker().MarkerSize;
@@ -249,7 +249,7 @@ namespace ChartRendering
 							markerSize = bounds.Height * MarkerPainter.float_0 * (1f + ratio);
 							// Converts back with the inverse of the scaling above and rounds half
 							// up to a whole unit.
-							markerSize = (float)((int)((double)markerSize * graphics.imethod_49() / 72.0 + 0.5));
+							markerSize = (float)((int)((double)markerSize * graphics.GetDpiX() / 72.0 + 0.5));
 						}
 					}
 					MarkerPainter.DrawMarker(graphics, (double)centerX, (double)centerY, series.GetMarker(), (double)markerSize, true);
@@ -265,11 +265,11 @@ namespace ChartRendering
 			RectangleF symbolRect = new RectangleF(bounds.X, bounds.Y + (bounds.Height - symbolSize) / 2f, symbolSize, symbolSize);
 			using (Brush brush = BrushFactory.CreateBrush(series.GetFill(), symbolRect))
 			{
-				graphics.imethod_31(brush, symbolRect);
+				graphics.FillEllipseInRect(brush, symbolRect);
 			}
 			using (Pen pen = PenFactory.CreatePen(series.GetLine()))
 			{
-				graphics.imethod_9(pen, symbolRect);
+				graphics.DrawEllipseInRect(pen, symbolRect);
 			}
 		}
 

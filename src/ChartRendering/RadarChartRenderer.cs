@@ -162,11 +162,11 @@ namespace ChartRendering
 			RectangleF area = ChartSeriesGeometry.GetPointsBounds(array);
 			using (Brush brush = BrushFactory.CreateBrush(series.GetFill(), area))
 			{
-				graphics.imethod_35(brush, array);
+				graphics.FillPolygon(brush, array);
 			}
 			using (Pen pen = PenFactory.CreatePen(series.GetLine()))
 			{
-				graphics.imethod_20(pen, array);
+				graphics.DrawPolygon(pen, array);
 			}
 		}
 	}

@@ -523,7 +523,7 @@ namespace ChartRendering
 				using (Brush brush = BrushFactory.CreateStyledBrush(point.GetFill(), bounds, inverted))
 				{
 					bounds.Y -= 0.5f;
-					graphics.imethod_37(brush, bounds);
+					graphics.FillRect(brush, bounds);
 				}
 			}
 			// For a bar crossing the baseline, half the outline width is taken off so the border
@@ -552,7 +552,7 @@ namespace ChartRendering
 					{
 						shadowPath.AddLine((float)shadowOffset + bounds.X, bounds.Bottom + (float)shadowWidth, bounds.Right + (float)shadowWidth, bounds.Bottom + (float)shadowWidth);
 					}
-					graphics.imethod_18(pen, shadowPath);
+					graphics.DrawPath(pen, shadowPath);
 				}
 			}
 		}
@@ -563,7 +563,7 @@ namespace ChartRendering
 			{
 				using (Brush brush = BrushFactory.CreateBrush(barFormat.GetFill(), bounds))
 				{
-					graphics.imethod_37(brush, bounds);
+					graphics.FillRect(brush, bounds);
 				}
 			}
 			if (barFormat.GetLine().IsVisible)
@@ -698,8 +698,8 @@ namespace ChartRendering
 		internal static void DrawLineSeries(IGraphicsContext graphics, ChartSeries series, System.Collections.IList points, Pen pen, Rectangle plotArea)
 		{
 			System.Drawing.Drawing2D.GraphicsState state = graphics.Save();
-			System.Drawing.RectangleF oldClip = graphics.imethod_48();
-			graphics.imethod_45(plotArea);
+			System.Drawing.RectangleF oldClip = graphics.GetClipBounds();
+			graphics.SetClipInt(plotArea);
 			bool isStacked = false;
 			if (series.Type == Aspose.Cells.Render.ChartTypeChart.Line100PercentStacked || series.Type == Aspose.Cells.Render.ChartTypeChart.Line100PercentStackedWithDataMarkers || series.Type == Aspose.Cells.Render.ChartTypeChart.LineStacked || series.Type == Aspose.Cells.Render.ChartTypeChart.LineStackedWithDataMarkers)
 			{
@@ -872,7 +872,7 @@ namespace ChartRendering
 					StackedChartRenderer.DrawCurveSegments(graphics, line3, segmentPoint);
 				}
 			}
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		/// <summary>
@@ -888,7 +888,7 @@ namespace ChartRendering
 				System.Drawing.PointF[] shortLine = StackedChartRenderer.ToPointArray(points);
 				if (!series.IsColorVaried)
 				{
-					graphics.imethod_7(pen, shortLine, tension);
+					graphics.DrawCurve(pen, shortLine, tension);
 				}
 				else
 				{
@@ -959,7 +959,7 @@ namespace ChartRendering
 								System.Drawing.PointF[] head = StackedChartRenderer.ToPointArrayRange(segment, 0, splitIndex);
 								if (!series.IsColorVaried)
 								{
-									graphics.imethod_7(pen, head, tension);
+									graphics.DrawCurve(pen, head, tension);
 								}
 								else
 								{
@@ -1016,7 +1016,7 @@ namespace ChartRendering
 			System.Drawing.PointF[] line = StackedChartRenderer.ToPointArray(segment);
 			if (!series.IsColorVaried)
 			{
-				graphics.imethod_7(pen, line, tension);
+				graphics.DrawCurve(pen, line, tension);
 			}
 			else
 			{
@@ -1071,7 +1071,7 @@ namespace ChartRendering
 			}
 			if (!series.IsColorVaried)
 			{
-				graphics.imethod_7(pen, points, tension);
+				graphics.DrawCurve(pen, points, tension);
 				return;
 			}
 			StackedChartRenderer.DrawSeriesSegments(graphics, series.GetPoints(), points, tension, startIndex, endIndex, skippedIndices);

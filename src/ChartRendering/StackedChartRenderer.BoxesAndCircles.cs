@@ -22,22 +22,22 @@ namespace ChartRendering
 			ChartFillFormat fill = dataPoint.GetFill();
 			using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
 			{
-				graphics.imethod_15(pen, points[0], points[1]);
-				graphics.imethod_15(pen, points[1], points[2]);
-				graphics.imethod_15(pen, points[2], points[3]);
-				graphics.imethod_15(pen, points[0], points[3]);
+				graphics.DrawLineBetween(pen, points[0], points[1]);
+				graphics.DrawLineBetween(pen, points[1], points[2]);
+				graphics.DrawLineBetween(pen, points[2], points[3]);
+				graphics.DrawLineBetween(pen, points[0], points[3]);
 				// Edges are drawn before the faces, so filled faces paint over hidden back edges
 				// and only the outlines added later show on top.
 				if (depth != 0f)
 				{
-					graphics.imethod_15(pen, points[4], points[5]);
-					graphics.imethod_15(pen, points[5], points[6]);
-					graphics.imethod_15(pen, points[6], points[7]);
-					graphics.imethod_15(pen, points[4], points[7]);
-					graphics.imethod_15(pen, points[0], points[4]);
-					graphics.imethod_15(pen, points[1], points[5]);
-					graphics.imethod_15(pen, points[2], points[6]);
-					graphics.imethod_15(pen, points[3], points[7]);
+					graphics.DrawLineBetween(pen, points[4], points[5]);
+					graphics.DrawLineBetween(pen, points[5], points[6]);
+					graphics.DrawLineBetween(pen, points[6], points[7]);
+					graphics.DrawLineBetween(pen, points[4], points[7]);
+					graphics.DrawLineBetween(pen, points[0], points[4]);
+					graphics.DrawLineBetween(pen, points[1], points[5]);
+					graphics.DrawLineBetween(pen, points[2], points[6]);
+					graphics.DrawLineBetween(pen, points[3], points[7]);
 				}
 				if (depth != 0f)
 				{
@@ -65,10 +65,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[1].X, points[1].Y, points[5].X, points[5].Y);
+									graphics.DrawLine(edgePen, points[1].X, points[1].Y, points[5].X, points[5].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -80,14 +80,14 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						// Outlines are stroked only after both faces are filled, so neither fill
 						// covers the other face's border.
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 45 && chart.Rotation <= 90)
@@ -106,10 +106,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[1].X, points[1].Y, points[5].X, points[5].Y);
+									graphics.DrawLine(edgePen, points[1].X, points[1].Y, points[5].X, points[5].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -121,12 +121,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 90 && chart.Rotation <= 135)
@@ -147,10 +147,10 @@ namespace ChartRendering
 								{
 									// From 90 degrees onward the shared edge shifts to the next
 									// corner pair, following the faces that meet there.
-									graphics.imethod_16(edgePen, points[2].X, points[2].Y, points[6].X, points[6].Y);
+									graphics.DrawLine(edgePen, points[2].X, points[2].Y, points[6].X, points[6].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -162,12 +162,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 135 && chart.Rotation <= 180)
@@ -186,10 +186,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[2].X, points[2].Y, points[6].X, points[6].Y);
+									graphics.DrawLine(edgePen, points[2].X, points[2].Y, points[6].X, points[6].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -201,12 +201,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 180 && chart.Rotation <= 225)
@@ -225,10 +225,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[3].X, points[3].Y, points[7].X, points[7].Y);
+									graphics.DrawLine(edgePen, points[3].X, points[3].Y, points[7].X, points[7].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -240,12 +240,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 225 && chart.Rotation <= 270)
@@ -264,10 +264,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[3].X, points[3].Y, points[7].X, points[7].Y);
+									graphics.DrawLine(edgePen, points[3].X, points[3].Y, points[7].X, points[7].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -279,12 +279,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 270 && chart.Rotation <= 315)
@@ -303,10 +303,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[0].X, points[0].Y, points[4].X, points[4].Y);
+									graphics.DrawLine(edgePen, points[0].X, points[0].Y, points[4].X, points[4].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -318,12 +318,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					else if (chart.Rotation > 315 && chart.Rotation < 360)
@@ -342,10 +342,10 @@ namespace ChartRendering
 							{
 								using (Pen edgePen = new Pen(mainBrush))
 								{
-									graphics.imethod_16(edgePen, points[0].X, points[0].Y, points[4].X, points[4].Y);
+									graphics.DrawLine(edgePen, points[0].X, points[0].Y, points[4].X, points[4].Y);
 								}
 							}
-							graphics.imethod_33(mainBrush, mainFace);
+							graphics.FillPath(mainBrush, mainFace);
 						}
 						GraphicsPath shadedFace = new GraphicsPath();
 						shadedFace.AddPolygon(new PointF[]
@@ -357,12 +357,12 @@ namespace ChartRendering
 						});
 						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
 						{
-							graphics.imethod_33(shadedBrush, shadedFace);
+							graphics.FillPath(shadedBrush, shadedFace);
 						}
 						if (pen.Color.A != 0)
 						{
-							graphics.imethod_18(pen, mainFace);
-							graphics.imethod_18(pen, shadedFace);
+							graphics.DrawPath(pen, mainFace);
+							graphics.DrawPath(pen, shadedFace);
 						}
 					}
 					// Elevation decides between the top and bottom cap, and the sign of depth
@@ -383,9 +383,9 @@ namespace ChartRendering
 							});
 							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0.6666667f))
 							{
-								graphics.imethod_33(capBrush, capFace);
+								graphics.FillPath(capBrush, capFace);
 							}
-							graphics.imethod_18(pen, capFace);
+							graphics.DrawPath(pen, capFace);
 						}
 						else
 						{
@@ -399,9 +399,9 @@ namespace ChartRendering
 							});
 							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0f))
 							{
-								graphics.imethod_33(capBrush, capFace);
+								graphics.FillPath(capBrush, capFace);
 							}
-							graphics.imethod_18(pen, capFace);
+							graphics.DrawPath(pen, capFace);
 						}
 					}
 					else if (chart.Elevation < 0)
@@ -418,9 +418,9 @@ namespace ChartRendering
 							});
 							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0f))
 							{
-								graphics.imethod_33(capBrush, capFace);
+								graphics.FillPath(capBrush, capFace);
 							}
-							graphics.imethod_18(pen, capFace);
+							graphics.DrawPath(pen, capFace);
 						}
 						else
 						{
@@ -434,9 +434,9 @@ namespace ChartRendering
 							});
 							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0.6666667f))
 							{
-								graphics.imethod_33(capBrush, capFace);
+								graphics.FillPath(capBrush, capFace);
 							}
-							graphics.imethod_18(pen, capFace);
+							graphics.DrawPath(pen, capFace);
 						}
 					}
 				}
@@ -465,9 +465,9 @@ namespace ChartRendering
 					// fill.
 					using (baseBrush)
 					{
-						graphics.imethod_33(baseBrush, baseFace);
+						graphics.FillPath(baseBrush, baseFace);
 					}
-					graphics.imethod_18(pen, baseFace);
+					graphics.DrawPath(pen, baseFace);
 				}
 			}
 		}

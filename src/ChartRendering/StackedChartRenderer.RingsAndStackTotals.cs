@@ -328,11 +328,11 @@ namespace ChartRendering
 					{
 						brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
 					}
-					graphics.imethod_33(brush, graphicsPath);
-					graphics.imethod_15(pen, startPoints[0], endPoints[0]);
-					graphics.imethod_15(pen, endPoints[0], endPoints[1]);
-					graphics.imethod_15(pen, endPoints[1], startPoints[1]);
-					graphics.imethod_15(pen, startPoints[1], startPoints[0]);
+					graphics.FillPath(brush, graphicsPath);
+					graphics.DrawLineBetween(pen, startPoints[0], endPoints[0]);
+					graphics.DrawLineBetween(pen, endPoints[0], endPoints[1]);
+					graphics.DrawLineBetween(pen, endPoints[1], startPoints[1]);
+					graphics.DrawLineBetween(pen, startPoints[1], startPoints[0]);
 					if (brush != null)
 					{
 						brush.Dispose();

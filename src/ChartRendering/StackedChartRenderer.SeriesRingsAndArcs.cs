@@ -181,7 +181,7 @@ namespace ChartRendering
 					}
 					using (Brush brush = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(path), shade))
 					{
-						graphics.imethod_33(brush, path);
+						graphics.FillPath(brush, path);
 					}
 					// The two adjustments together advance the angle by exactly the slice sweep.
 					angle += sweep - 7.5f;
@@ -212,9 +212,9 @@ namespace ChartRendering
 					{
 						using (Brush brush2 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 						{
-							graphics.imethod_33(brush2, secondPath);
+							graphics.FillPath(brush2, secondPath);
 						}
-						graphics.imethod_18(pen, secondPath);
+						graphics.DrawPath(pen, secondPath);
 						StackedChartRenderer.DrawArc(graphics, firstMaxAngle, firstMinAngle, firstPoints, pen);
 					}
 					else
@@ -223,18 +223,18 @@ namespace ChartRendering
 						{
 							using (Brush brush3 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 							{
-								graphics.imethod_33(brush3, firstPath);
+								graphics.FillPath(brush3, firstPath);
 							}
-							graphics.imethod_18(pen, firstPath);
+							graphics.DrawPath(pen, firstPath);
 							StackedChartRenderer.DrawArc(graphics, firstMaxAngle, firstMinAngle, secondPoints, pen);
 						}
 						else
 						{
 							using (Brush brush4 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 							{
-								graphics.imethod_33(brush4, firstPath);
+								graphics.FillPath(brush4, firstPath);
 							}
-							graphics.imethod_18(pen, firstPath);
+							graphics.DrawPath(pen, firstPath);
 						}
 					}
 				}
@@ -246,9 +246,9 @@ namespace ChartRendering
 						{
 							using (Brush brush5 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 							{
-								graphics.imethod_33(brush5, firstPath);
+								graphics.FillPath(brush5, firstPath);
 							}
-							graphics.imethod_18(pen, firstPath);
+							graphics.DrawPath(pen, firstPath);
 							StackedChartRenderer.DrawArc(graphics, firstMaxAngle, firstMinAngle, secondPoints, pen);
 						}
 						else
@@ -257,18 +257,18 @@ namespace ChartRendering
 							{
 								using (Brush brush6 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
 								{
-									graphics.imethod_33(brush6, secondPath);
+									graphics.FillPath(brush6, secondPath);
 								}
-								graphics.imethod_18(pen, secondPath);
+								graphics.DrawPath(pen, secondPath);
 								StackedChartRenderer.DrawArc(graphics, firstMaxAngle, firstMinAngle, firstPoints, pen);
 							}
 							else
 							{
 								using (Brush brush7 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
 								{
-									graphics.imethod_33(brush7, firstPath);
+									graphics.FillPath(brush7, firstPath);
 								}
-								graphics.imethod_18(pen, firstPath);
+								graphics.DrawPath(pen, firstPath);
 							}
 						}
 					}
@@ -276,16 +276,16 @@ namespace ChartRendering
 					{
 						// With zero elevation each face is seen edge-on, so each one is drawn as a
 						// straight line between its extreme points.
-						graphics.imethod_16(pen, firstMin.X, firstMin.Y, firstMax.X, firstMax.Y);
-						graphics.imethod_16(pen, secondMin.X, secondMin.Y, secondMax.X, secondMax.Y);
+						graphics.DrawLine(pen, firstMin.X, firstMin.Y, firstMax.X, firstMax.Y);
+						graphics.DrawLine(pen, secondMin.X, secondMin.Y, secondMax.X, secondMax.Y);
 					}
 				}
 				// These are the two vertical edges that join the faces at their leftmost and
 				// rightmost points.
 				if (depth != 0f)
 				{
-					graphics.imethod_16(pen, firstMin.X, firstMin.Y, secondMin.X, secondMin.Y);
-					graphics.imethod_16(pen, firstMax.X, firstMax.Y, secondMax.X, secondMax.Y);
+					graphics.DrawLine(pen, firstMin.X, firstMin.Y, secondMin.X, secondMin.Y);
+					graphics.DrawLine(pen, firstMax.X, firstMax.Y, secondMax.X, secondMax.Y);
 				}
 			}
 		}
@@ -336,7 +336,7 @@ namespace ChartRendering
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddCurve(array);
-			graphics.imethod_18(pen, graphicsPath);
+			graphics.DrawPath(pen, graphicsPath);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace ChartRendering
 								// always has two points to join.
 								if (segment < linePoints.Length - 1)
 								{
-									graphics.imethod_8(pen, linePoints, segment, 1, tension);
+									graphics.DrawCurveSegments(pen, linePoints, segment, 1, tension);
 								}
 								segment++;
 							}
@@ -156,7 +156,7 @@ namespace ChartRendering
 			graphicsPath.AddLines(pointArray);
 			using (Pen pen = PenFactory.CreatePen(dataPoint.GetLine()))
 			{
-				graphics.imethod_18(pen, graphicsPath);
+				graphics.DrawPath(pen, graphicsPath);
 				pen.Dispose();
 			}
 		}

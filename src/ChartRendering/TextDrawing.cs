@@ -27,11 +27,11 @@ namespace ChartRendering
 			Rectangle bounds = textBox.GetFrame().rectangle_0;
 			using (Brush brush = BrushFactory.CreateBrush(textBox.GetFrame().GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
-				graphics.imethod_36(brush, bounds);
+				graphics.FillRectInt(brush, bounds);
 			}
 			if (textBox.GetFrame().GetLine().IsVisible)
 			{
-				graphics.imethod_21(PenFactory.CreatePen(textBox.GetFrame().GetLine()), bounds);
+				graphics.DrawRectInt(PenFactory.CreatePen(textBox.GetFrame().GetLine()), bounds);
 			}
 			// The hint is saved so it can be put back after drawing. The restore only runs under
 			// the same two flags that allowed the switch.
@@ -57,11 +57,11 @@ namespace ChartRendering
 				Rectangle bounds = format.rectangle_0;
 				using (Brush brush = BrushFactory.CreateBrush(format.GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 				{
-					graphics.imethod_36(brush, bounds);
+					graphics.FillRectInt(brush, bounds);
 				}
 				if (format.GetLine().IsVisible)
 				{
-					graphics.imethod_21(PenFactory.CreatePen(format.GetLine()), bounds);
+					graphics.DrawRectInt(PenFactory.CreatePen(format.GetLine()), bounds);
 				}
 				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.GetText(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
@@ -97,15 +97,15 @@ namespace ChartRendering
 			switch ((int)System.Math.Abs(rotation))
 			{
 			case 0:
-				graphics.imethod_28(text, font, new SolidBrush(color), rectangle, stringFormat);
+				graphics.DrawFormattedStringInt(text, font, new SolidBrush(color), rectangle, stringFormat);
 				return;
 			case 90:
-				graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
+				graphics.TranslateTransform(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
 				graphics.RotateTransform(-rotation);
 				// The box is swapped to height by width and centred on the origin so it fits the
 				// rotated frame. For a 100x40 box this gives (-20, -50, 40, 100).
 				rectangle = new Rectangle(-rectangle.Height / 2, -rectangle.Width / 2, rectangle.Height, rectangle.Width);
-				graphics.imethod_28(text, font, new SolidBrush(color), rectangle, stringFormat);
+				graphics.DrawFormattedStringInt(text, font, new SolidBrush(color), rectangle, stringFormat);
 				graphics.ResetTransform();
 				return;
 			case 255:
@@ -119,11 +119,11 @@ namespace ChartRendering
 			// rotated as a whole.
 			stringFormat.FormatFlags = StringFormatFlags.NoWrap;
 			SizeF textSize = graphics.MeasureString(text, font, (int)diagonal, stringFormat);
-			graphics.imethod_47(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
+			graphics.TranslateTransform(rectangle.Left + rectangle.Width / 2, rectangle.Top + rectangle.Height / 2);
 			graphics.RotateTransform(-rotation);
 			// The text rectangle is centred on the origin so it turns about the middle of the box.
 			RectangleF textRectangle = new RectangleF(-textSize.Width / 2f, -textSize.Height / 2f, textSize.Width, textSize.Height);
-			graphics.imethod_27(text, font, new SolidBrush(color), textRectangle, stringFormat);
+			graphics.DrawFormattedString(text, font, new SolidBrush(color), textRectangle, stringFormat);
 			graphics.ResetTransform();
 		}
 	}

@@ -69,7 +69,7 @@ namespace ShapeExport
 			IGraphicsContext context = CreateGraphicsContext(shape, element, stream, imageFormat, options);
 			if (context != null)
 			{
-				context.imethod_2();
+				context.DrawToStream();
 				// Returns where the element sits, so the caller can place the written image.
 				return new System.Drawing.PointF(element.X, element.Y);
 			}
@@ -111,7 +111,7 @@ namespace ShapeExport
 			IGraphicsContext context = CreateGraphicsContext(shape, element, stream, imageFormat, options);
 			if (context != null)
 			{
-				context.imethod_2();
+				context.DrawToStream();
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace ShapeExport
 			IGraphicsContext context = CreateGraphicsContext(shape, element, null, imageFormat, options);
 			if (context != null)
 			{
-				System.Drawing.Bitmap bitmap = context.imethod_3();
+				System.Drawing.Bitmap bitmap = context.DrawToBitmap();
 				return bitmap;
 			}
 			return null;

@@ -22,11 +22,11 @@ namespace ShapeGeometry
 			strokePath.Transform(matrix);
 			if (fillPath.PointCount > 0 && !info.Fill.method_0())
 			{
-				graphics.imethod_33(new SolidBrush(this.fillColor), fillPath);
+				graphics.FillPath(new SolidBrush(this.fillColor), fillPath);
 			}
 			if (strokePath.PointCount > 0 && !info.Line.method_0())
 			{
-				graphics.imethod_18(new Pen(this.lineColor, this.lineWeight), strokePath);
+				graphics.DrawPath(new Pen(this.lineColor, this.lineWeight), strokePath);
 			}
 		}
 	}

@@ -42,7 +42,7 @@ namespace Shapes
 			autoShape.Rotation = info.Rotation;
 			autoShape.Draw(graphics, info, new RectangleF(x, y, width, height));
 			base.vmethod_4();
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Shapes
 			{
 				// The top cap is filled as a full ellipse so its far half, which the body path
 				// leaves out, is also covered.
-				this.graphics.imethod_32(brush, x, y, width, height / 3f);
+				this.graphics.FillEllipse(brush, x, y, width, height / 3f);
 				GraphicsPath path = new GraphicsPath();
 				// The body runs clockwise: the lower half of the top cap, the left side down, the
 				// lower half of the bottom cap swept backwards from left to right, then the right
@@ -42,20 +42,20 @@ namespace Shapes
 				path.AddArc(x, y + 2f * height / 3f, width, height / 3f, 180f, -180f);
 				path.AddLine(x + width, y + 5f * height / 6f, x + width, y + height / 6f);
 				path.CloseFigure();
-				this.graphics.imethod_33(brush, path);
+				this.graphics.FillPath(brush, path);
 			}
 			if (!this.info.Line.method_0())
 			{
 				// The top cap is outlined as a full ellipse, so its back edge stays visible. The
 				// bottom cap gets only its front half.
-				this.graphics.imethod_10(pen, x, y, width, height / 3f);
-				this.graphics.imethod_5(pen, x, y, width, height / 3f, 0f, 180f);
-				this.graphics.imethod_16(pen, x, y + height / 6f, x, y + 5f * height / 6f);
-				this.graphics.imethod_5(pen, x, y + 2f * height / 3f, width, height / 3f, 180f, -180f);
-				this.graphics.imethod_16(pen, x + width, y + 5f * height / 6f, x + width, y + height / 6f);
+				this.graphics.DrawEllipse(pen, x, y, width, height / 3f);
+				this.graphics.DrawArc(pen, x, y, width, height / 3f, 0f, 180f);
+				this.graphics.DrawLine(pen, x, y + height / 6f, x, y + 5f * height / 6f);
+				this.graphics.DrawArc(pen, x, y + 2f * height / 3f, width, height / 3f, 180f, -180f);
+				this.graphics.DrawLine(pen, x + width, y + 5f * height / 6f, x + width, y + height / 6f);
 			}
 			this.vmethod_4();
-			this.graphics.imethod_43(gstate);
+			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
 		{
@@ -275,7 +275,7 @@ namespace Shapes
 				path.AddBezier(pts[2], p2, p, pts[3]);
 				path.AddLine(pts[3], pts[0]);
 				path.CloseFigure();
-				this.graphics.imethod_33(brush, path);
+				this.graphics.FillPath(brush, path);
 				GraphicsPath path2 = new GraphicsPath();
 				// The back strip is one curl width in from each side and ends at 66% of the shape
 				// height.
@@ -289,7 +289,7 @@ namespace Shapes
 					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
 				};
 				path2.AddPolygon(points);
-				this.graphics.imethod_33(brush, path2);
+				this.graphics.FillPath(brush, path2);
 				GraphicsPath path3 = new GraphicsPath();
 				// The front strip starts two curl widths in, reaches the right edge and the top,
 				// and is drawn after the back strip so it covers it.
@@ -303,7 +303,7 @@ namespace Shapes
 					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
 				};
 				path3.AddPolygon(points2);
-				this.graphics.imethod_33(brush, path3);
+				this.graphics.FillPath(brush, path3);
 			}
 			if (!this.info.Line.method_0())
 			{
@@ -324,7 +324,7 @@ namespace Shapes
 				path4.AddBezier(pts2[2], p3, point, pts2[3]);
 				path4.AddLine(pts2[3], pts2[0]);
 				path4.CloseFigure();
-				this.graphics.imethod_18(pen, path4);
+				this.graphics.DrawPath(pen, path4);
 				GraphicsPath path5 = new GraphicsPath();
 				PointF[] points3 = new PointF[]
 				{
@@ -336,7 +336,7 @@ namespace Shapes
 					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
 				};
 				path5.AddPolygon(points3);
-				this.graphics.imethod_18(pen, path5);
+				this.graphics.DrawPath(pen, path5);
 				GraphicsPath path6 = new GraphicsPath();
 				PointF[] points4 = new PointF[]
 				{
@@ -348,10 +348,10 @@ namespace Shapes
 					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
 				};
 				path6.AddPolygon(points4);
-				this.graphics.imethod_18(pen, path6);
+				this.graphics.DrawPath(pen, path6);
 			}
 			this.vmethod_4();
-			this.graphics.imethod_43(gstate);
+			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
 		{
@@ -453,7 +453,7 @@ namespace Shapes
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddEllipse(rectangleF);
 				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
-				this.graphics.imethod_31(brush, rectangleF);
+				this.graphics.FillEllipseInRect(brush, rectangleF);
 			}
 			if (!this.info.Line.method_0())
 			{
@@ -468,12 +468,12 @@ namespace Shapes
 					new PointF(rectangleF.Right, centerY),
 					new PointF(centerX, rectangleF.Bottom)
 				};
-				this.graphics.imethod_9(pen, rectangleF);
-				this.graphics.imethod_15(pen, crossPoints[0], crossPoints[2]);
-				this.graphics.imethod_15(pen, crossPoints[1], crossPoints[3]);
+				this.graphics.DrawEllipseInRect(pen, rectangleF);
+				this.graphics.DrawLineBetween(pen, crossPoints[0], crossPoints[2]);
+				this.graphics.DrawLineBetween(pen, crossPoints[1], crossPoints[3]);
 			}
 			this.vmethod_4();
-			this.graphics.imethod_43(gstate);
+			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
 		{
@@ -503,18 +503,18 @@ namespace Shapes
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			if (!this.info.Fill.method_0())
 			{
-				this.graphics.imethod_37(brush, rect);
+				this.graphics.FillRect(brush, rect);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_23(pen, x, y, width, height);
+				this.graphics.DrawRectangle(pen, x, y, width, height);
 				// The stripes sit at one eighth and seven eighths of the width. For width 80 that
 				// is x+10 and x+70.
-				this.graphics.imethod_16(pen, x + width / 8f, y, x + width / 8f, y + height);
-				this.graphics.imethod_16(pen, x + 7f * width / 8f, y, x + 7f * width / 8f, y + height);
+				this.graphics.DrawLine(pen, x + width / 8f, y, x + width / 8f, y + height);
+				this.graphics.DrawLine(pen, x + 7f * width / 8f, y, x + 7f * width / 8f, y + height);
 			}
 			this.vmethod_4();
-			this.graphics.imethod_43(gstate);
+			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
 		{

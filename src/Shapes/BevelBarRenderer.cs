@@ -81,15 +81,15 @@ namespace Shapes
 			// All fills are drawn before any outlines, so the edges are not painted over.
 			if (!this.info.Fill.method_0())
 			{
-				this.graphics.imethod_37(brush, firstBar);
-				this.graphics.imethod_37(brush, secondBar);
-				this.graphics.imethod_33(brush, arrowPath);
+				this.graphics.FillRect(brush, firstBar);
+				this.graphics.FillRect(brush, secondBar);
+				this.graphics.FillPath(brush, arrowPath);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_23(pen, x, y + bodyTop, firstBarWidth, barHeight);
-				this.graphics.imethod_23(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
-				this.graphics.imethod_18(pen, arrowPath);
+				this.graphics.DrawRectangle(pen, x, y + bodyTop, firstBarWidth, barHeight);
+				this.graphics.DrawRectangle(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
+				this.graphics.DrawPath(pen, arrowPath);
 			}
 			base.vmethod_4();
 		}

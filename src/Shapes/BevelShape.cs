@@ -33,16 +33,16 @@ namespace Shapes
 			// runs either way.
 			if (!this.info.Fill.method_0())
 			{
-				this.graphics.imethod_37(fill, rectangleF);
+				this.graphics.FillRect(fill, rectangleF);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_23(pen, left, top, width, height);
-				this.graphics.imethod_16(pen, left + width / 8f, top, left + width / 8f, top + height);
-				this.graphics.imethod_16(pen, left, top + height / 8f, left + width, top + height / 8f);
+				this.graphics.DrawRectangle(pen, left, top, width, height);
+				this.graphics.DrawLine(pen, left + width / 8f, top, left + width / 8f, top + height);
+				this.graphics.DrawLine(pen, left, top + height / 8f, left + width, top + height / 8f);
 			}
 			base.vmethod_4();
-			this.graphics.imethod_43(state);
+			this.graphics.Restore(state);
 		}
 
 		internal override void ApplyBounds(RectangleF bounds)

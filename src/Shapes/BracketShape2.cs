@@ -87,7 +87,7 @@ namespace Shapes
                     path.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path.AddArc((float)(x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
                     path.CloseFigure();
-                    graphics.imethod_33(brush, path);
+                    graphics.FillPath(brush, path);
                 }
                 if (info.Line.method_0())
                 {
@@ -95,12 +95,12 @@ namespace Shapes
                 }
                 // The outline is stroked piece by piece rather than through the fill path, so the
                 // edge that CloseFigure adds across the open side is never drawn.
-                graphics.imethod_5(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
-                graphics.imethod_5(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                graphics.imethod_5(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
-                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                graphics.DrawArc(pen, (x - (width / 2f)), y, width, 2f * curve, 270f, 90f);
+                graphics.DrawArc(pen, (float)(x + (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                graphics.DrawArc(pen, (float)(x + (width / 2f)), y + middle, width, 2f * curve, 270f, -90f);
+                graphics.DrawArc(pen, (x - (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                graphics.DrawLine(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                graphics.DrawLine(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
                 case 3:
                 case 4:
@@ -114,23 +114,23 @@ namespace Shapes
                     path2.AddLine((float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                     path2.AddArc((float)(x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
                     path2.CloseFigure();
-                    graphics.imethod_33(brush, path2);
+                    graphics.FillPath(brush, path2);
                 }
                 if (info.Line.method_0())
                 {
                     break;
                 }
-                graphics.imethod_5(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
-                graphics.imethod_5(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
-                graphics.imethod_5(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
-                graphics.imethod_5(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
-                graphics.imethod_16(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
+                graphics.DrawArc(pen, (x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
+                graphics.DrawArc(pen, (x - (width / 2f)), (float)((y + middle) - (2f * curve)), width, 2f * curve, 0f, 90f);
+                graphics.DrawArc(pen, (float)(x - (width / 2f)), y + middle, width, 2f * curve, 270f, 90f);
+                graphics.DrawArc(pen, (x + (width / 2f)), (float)((y + height) - (2f * curve)), width, 2f * curve, 180f, -90f);
+                graphics.DrawLine(pen, (float)(x + (width / 2f)), (float)(y + curve), (float)(x + (width / 2f)), (float)((y + middle) - curve));
+                graphics.DrawLine(pen, (float)(x + (width / 2f)), (float)((y + middle) + curve), (float)(x + (width / 2f)), (float)((y + height) - curve));
                 break;
             }
             // Content is drawn before the restore, so it still uses anti-aliasing.
             base.vmethod_4();
-            graphics.imethod_43(state);
+            graphics.Restore(state);
         }
     }
 }

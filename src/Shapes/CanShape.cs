@@ -33,7 +33,7 @@ namespace Shapes
 			{
 				// The right end ellipse takes the last third of the width, and its centre sits at
 				// 5/6 of the width.
-				this.graphics.imethod_32(fill, left + 2f * width / 3f, top, width / 3f, height);
+				this.graphics.FillEllipse(fill, left + 2f * width / 3f, top, width / 3f, height);
 				// The body runs from the centre of the left half-ellipse (1/6) to the centre of
 				// the right one (5/6); for width 120 that is 20 to 100.
 				GraphicsPath bodyPath = new GraphicsPath();
@@ -42,20 +42,20 @@ namespace Shapes
 				bodyPath.AddArc(left, top, width / 3f, height, 90f, 180f);
 				bodyPath.AddLine(left + width / 6f, top, left + 5f * width / 6f, top);
 				bodyPath.CloseFigure();
-				this.graphics.imethod_33(fill, bodyPath);
+				this.graphics.FillPath(fill, bodyPath);
 			}
 			if (!this.info.Line.method_0())
 			{
 				// The outline draws the whole right ellipse so that the end face shows, but only
 				// the back half of the left end.
-				this.graphics.imethod_10(pen, left + 2f * width / 3f, top, width / 3f, height);
-				this.graphics.imethod_5(pen, left + 2f * width / 3f, top, width / 3f, height, 90f, 180f);
-				this.graphics.imethod_16(pen, left + 5f * width / 6f, top + height, left + width / 6f, top + height);
-				this.graphics.imethod_5(pen, left, top, width / 3f, height, 90f, 180f);
-				this.graphics.imethod_16(pen, left + width / 6f, top, left + 5f * width / 6f, top);
+				this.graphics.DrawEllipse(pen, left + 2f * width / 3f, top, width / 3f, height);
+				this.graphics.DrawArc(pen, left + 2f * width / 3f, top, width / 3f, height, 90f, 180f);
+				this.graphics.DrawLine(pen, left + 5f * width / 6f, top + height, left + width / 6f, top + height);
+				this.graphics.DrawArc(pen, left, top, width / 3f, height, 90f, 180f);
+				this.graphics.DrawLine(pen, left + width / 6f, top, left + 5f * width / 6f, top);
 			}
 			base.vmethod_4();
-			this.graphics.imethod_43(state);
+			this.graphics.Restore(state);
 		}
 
 		internal override void ApplyBounds(RectangleF bounds)

@@ -206,7 +206,7 @@ namespace Shapes
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);
 			base.vmethod_4();
-			this.graphics.imethod_43(state);
+			this.graphics.Restore(state);
 		}
 	}
 }

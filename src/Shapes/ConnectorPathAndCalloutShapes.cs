@@ -80,12 +80,12 @@ namespace Shapes
 					{
 						pointF.Y += (float)num;
 						pointF2.Y -= (float)num2;
-						this.graphics.imethod_15(pen, pointF, pointF2);
+						this.graphics.DrawLineBetween(pen, pointF, pointF2);
 						return;
 					}
 					pointF2.Y -= (float)num;
 					pointF.Y += (float)num2;
-					this.graphics.imethod_15(pen, pointF2, pointF);
+					this.graphics.DrawLineBetween(pen, pointF2, pointF);
 					return;
 				}
 				else if (this.info.Height == 0f)
@@ -98,12 +98,12 @@ namespace Shapes
 					{
 						pointF3.X += (float)num;
 						pointF4.X -= (float)num2;
-						this.graphics.imethod_15(pen, pointF3, pointF4);
+						this.graphics.DrawLineBetween(pen, pointF3, pointF4);
 						return;
 					}
 					pointF4.X -= (float)num;
 					pointF3.X += (float)num2;
-					this.graphics.imethod_15(pen, pointF4, pointF3);
+					this.graphics.DrawLineBetween(pen, pointF4, pointF3);
 					return;
 				}
 				else
@@ -130,7 +130,7 @@ namespace Shapes
 						pointF5.Y += (float)num5;
 						pointF7.X -= (float)num6;
 						pointF7.Y -= (float)num7;
-						this.graphics.imethod_15(pen, pointF5, pointF7);
+						this.graphics.DrawLineBetween(pen, pointF5, pointF7);
 						// The trimmed endpoints are stored back only for diagonal lines. The
 						// vertical and horizontal branches leave pointF_1 and pointF_2 untouched.
 						this.info.pointF_1 = pointF5;
@@ -143,7 +143,7 @@ namespace Shapes
 						pointF6.Y -= (float)num5;
 						pointF8.X -= (float)num6;
 						pointF8.Y += (float)num7;
-						this.graphics.imethod_15(pen, pointF6, pointF8);
+						this.graphics.DrawLineBetween(pen, pointF6, pointF8);
 						this.info.pointF_1 = pointF6;
 						this.info.pointF_2 = pointF8;
 						return;
@@ -154,7 +154,7 @@ namespace Shapes
 						pointF7.Y -= (float)num5;
 						pointF5.X += (float)num6;
 						pointF5.Y += (float)num7;
-						this.graphics.imethod_15(pen, pointF7, pointF5);
+						this.graphics.DrawLineBetween(pen, pointF7, pointF5);
 						this.info.pointF_1 = pointF7;
 						this.info.pointF_2 = pointF5;
 						return;
@@ -163,7 +163,7 @@ namespace Shapes
 					pointF8.Y += (float)num5;
 					pointF6.X += (float)num6;
 					pointF6.Y -= (float)num7;
-					this.graphics.imethod_15(pen, pointF8, pointF6);
+					this.graphics.DrawLineBetween(pen, pointF8, pointF6);
 					this.info.pointF_1 = pointF8;
 					this.info.pointF_2 = pointF6;
 				}
@@ -326,19 +326,19 @@ namespace Shapes
 				if (!this.info.Fill.method_0() && array[i].IsFilled)
 				{
 					brush = GeometryHelper.smethod_0(this.info.Fill, array[i].Path);
-					this.graphics.imethod_33(brush, array[i].Path);
+					this.graphics.FillPath(brush, array[i].Path);
 				}
 				// A path is outlined only when the shape has a line and the path is marked closed.
 				// Open paths are never stroked here.
 				if (!this.info.Line.method_0() && array[i].IsClosed)
 				{
-					this.graphics.imethod_18(pen, array[i].Path);
+					this.graphics.DrawPath(pen, array[i].Path);
 				}
 			}
 			// vmethod_4 runs before the saved state is restored, so it still draws with
 			// anti-aliasing on.
 			base.vmethod_4();
-			this.graphics.imethod_43(gstate);
+			this.graphics.Restore(gstate);
 		}
 
 		internal override void Draw()

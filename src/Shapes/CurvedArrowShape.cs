@@ -22,7 +22,7 @@ namespace Shapes{
 					float vFlipDx=0;
 					RectangleF vFlipBounds=this.info.GetBounds();
 					Matrix vFlipMatrix=new Matrix(vFlipM11,vFlipM12,vFlipM21,vFlipM22,vFlipDx,vFlipBounds.Height);
-					this.graphics.imethod_53(vFlipMatrix);
+					this.graphics.SetTransform(vFlipMatrix);
 					break;
 				case 3:
 					float rotM11=-1;
@@ -32,7 +32,7 @@ namespace Shapes{
 					float rotDx=this.info.GetBounds().Width;
 					RectangleF rotBounds=this.info.GetBounds();
 					Matrix rotMatrix=new Matrix(rotM11,rotM12,rotM21,rotM22,rotDx,rotBounds.Height);
-					this.graphics.imethod_53(rotMatrix);
+					this.graphics.SetTransform(rotMatrix);
 					break;
 				case 4:
 					float hFlipM11=-1;
@@ -43,7 +43,7 @@ namespace Shapes{
 					float hFlipDx=hFlipBounds.Width;
 					float hFlipDy=0;
 					Matrix hFlipMatrix=new Matrix(hFlipM11,hFlipM12,hFlipM21,hFlipM22,hFlipDx,hFlipDy);
-					this.graphics.imethod_53(hFlipMatrix);
+					this.graphics.SetTransform(hFlipMatrix);
 					break;
 			}
 		}

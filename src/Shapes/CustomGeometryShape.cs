@@ -59,7 +59,7 @@ namespace Shapes
             shape.Rotation = info.Rotation;
             shape.Draw(graphics, info, bounds);
             base.vmethod_4();
-            graphics.imethod_43(state);
+            graphics.Restore(state);
         }
     }
 }

@@ -170,7 +170,7 @@ namespace Shapes
 			base.vmethod_4();
 			// Restores the state saved above; every path through Draw should reach this to avoid
 			// leaking smoothing or transforms.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

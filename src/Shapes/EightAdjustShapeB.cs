@@ -170,7 +170,7 @@ namespace Shapes
 			// Runs while antialiasing is still active.
 			base.vmethod_4();
 			// Restores the state saved at the start.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -153,7 +153,7 @@ namespace Shapes
 			base.vmethod_4();
 			// Restores the state saved before drawing, so anti-aliasing and drawing changes do not
 			// leak to later shapes.
-			graphics.imethod_43(graphicsState);
+			graphics.Restore(graphicsState);
 		}
 	}
 }

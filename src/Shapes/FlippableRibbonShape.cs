@@ -26,7 +26,7 @@ namespace Shapes
 			case 1:
 			{
 				Matrix m = new Matrix(1f, 0f, 0f, -1f, 0f, this.info.GetBounds().Height);
-				this.graphics.imethod_53(m);
+				this.graphics.SetTransform(m);
 				break;
 			}
 			case 2:
@@ -34,13 +34,13 @@ namespace Shapes
 			case 3:
 			{
 				Matrix m = new Matrix(-1f, 0f, 0f, -1f, this.info.GetBounds().Width, this.info.GetBounds().Height);
-				this.graphics.imethod_53(m);
+				this.graphics.SetTransform(m);
 				break;
 			}
 			case 4:
 			{
 				Matrix m = new Matrix(-1f, 0f, 0f, 1f, this.info.GetBounds().Width, 0f);
-				this.graphics.imethod_53(m);
+				this.graphics.SetTransform(m);
 				break;
 			}
 			default:
@@ -75,19 +75,19 @@ namespace Shapes
 			// neighbouring part. Each pass is skipped when the fill or line is none.
 			if (!this.info.Fill.method_0())
 			{
-				this.graphics.imethod_33(centerBrush, centerPath);
-				this.graphics.imethod_33(leftBrush, leftPath);
-				this.graphics.imethod_33(rightBrush, rightPath);
-				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
-				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
+				this.graphics.FillPath(centerBrush, centerPath);
+				this.graphics.FillPath(leftBrush, leftPath);
+				this.graphics.FillPath(rightBrush, rightPath);
+				this.graphics.FillPath(leftFoldBrush, leftFoldPath);
+				this.graphics.FillPath(rightFoldBrush, rightFoldPath);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_18(line, centerPath);
-				this.graphics.imethod_18(line, leftPath);
-				this.graphics.imethod_18(line, rightPath);
-				this.graphics.imethod_18(line, leftFoldPath);
-				this.graphics.imethod_18(line, rightFoldPath);
+				this.graphics.DrawPath(line, centerPath);
+				this.graphics.DrawPath(line, leftPath);
+				this.graphics.DrawPath(line, rightPath);
+				this.graphics.DrawPath(line, leftFoldPath);
+				this.graphics.DrawPath(line, rightFoldPath);
 			}
 			base.vmethod_4();
 		}

@@ -128,7 +128,7 @@ namespace Shapes
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Restores smoothing and transforms saved before drawing.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -131,7 +131,7 @@ namespace Shapes
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Restores the state saved before antialiasing was turned on.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -138,7 +138,7 @@ namespace Shapes
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Must follow drawing so the saved smoothing mode and transforms come back.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -73,13 +73,13 @@ namespace Shapes
 			{
 				float centerX = rect.X + rect.Width / 2f;
 				float centerY = rect.Y + rect.Height / 2f;
-				graphics.imethod_47(centerX, centerY);
+				graphics.TranslateTransform(centerX, centerY);
 				graphics.RotateTransform(angle);
-				graphics.imethod_47(-centerX, -centerY);
+				graphics.TranslateTransform(-centerX, -centerY);
 				rect = new RectangleF(centerX - rect.Height / 2f, centerY - rect.Width / 2f, rect.Height, rect.Width);
 			}
 			ShapeRenderer3.DrawWrappedText(graphics, text, font, color, rect.X, rect.Y, rect.Width, rect.Height, alignment, lineAlignment, TextDirection.LeftToRight);
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		/// <summary>

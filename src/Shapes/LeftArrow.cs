@@ -20,19 +20,19 @@ namespace Shapes
 			case 2:
 			{
 				Matrix matrix = new Matrix(1f, 0f, 0f, -1f, 0f, this.info.Height);
-				this.graphics.imethod_53(matrix);
+				this.graphics.SetTransform(matrix);
 				break;
 			}
 			case 3:
 			{
 				Matrix matrix2 = new Matrix(-1f, 0f, 0f, -1f, this.info.Width, this.info.Height);
-				this.graphics.imethod_53(matrix2);
+				this.graphics.SetTransform(matrix2);
 				break;
 			}
 			case 4:
 			{
 				Matrix matrix3 = new Matrix(-1f, 0f, 0f, 1f, this.info.Width, 0f);
-				this.graphics.imethod_53(matrix3);
+				this.graphics.SetTransform(matrix3);
 				break;
 			}
 			}

@@ -129,7 +129,7 @@ namespace Shapes {
             };
             autoShape.Draw(this.graphics, this.info, rect);
             base.vmethod_4();
-            this.graphics.imethod_43(gstate);
+            this.graphics.Restore(gstate);
         }
     }
     /// <summary>
@@ -181,12 +181,12 @@ namespace Shapes {
             Matrix matrix = new Matrix();
             // The current transform is copied first so that the added scale composes with it
             // rather than replacing it.
-            if (graphics.imethod_52() != null) {
-                matrix.Multiply(graphics.imethod_52());
+            if (graphics.GetTransform() != null) {
+                matrix.Multiply(graphics.GetTransform());
             }
             // Prepend makes the scale act in text space, before the existing transform.
             matrix.Scale(num5, num6, MatrixOrder.Prepend);
-            graphics.imethod_53(matrix);
+            graphics.SetTransform(matrix);
             // The brush is built over the unscaled text box because the transform scales the brush
             // together with the text.
             RectangleF rect = new RectangleF(0f, 0f, pTextnWidth, pTextnHeight);
@@ -198,7 +198,7 @@ namespace Shapes {
             // The draw point is divided by the scale so it lands at the shape's position once
             // scaled. X = 50 with a factor of 2 is passed as 25 and ends up at 50.
             painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.info.GetBounds().X / num5), (int) (this.info.GetBounds().Y / num6)), format);
-            this.graphics.imethod_43(gstate);
+            this.graphics.Restore(gstate);
         }
     }
     /// <summary>

@@ -137,7 +137,7 @@ namespace Shapes
             autoShape.Rotation = this.info.Rotation;
             autoShape.Draw(this.graphics, this.info, rect2);
             base.vmethod_4();
-            this.graphics.imethod_43(gstate);
+            this.graphics.Restore(gstate);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace Shapes
 
 
             base.vmethod_4();
-            this.graphics.imethod_43(gstate);
+            this.graphics.Restore(gstate);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Shapes
 				// The brush is built from a path of the same bounds, so brush geometry matches the
 				// filled rectangle.
 				Brush brush = GeometryHelper.smethod_0(shapeInfo.Fill, graphicsPath);
-				graphicsContext.imethod_37(brush, shapeInfo.GetBounds());
+				graphicsContext.FillRect(brush, shapeInfo.GetBounds());
 			}
 			if (!shapeInfo.Line.method_0())
 			{
@@ -35,7 +35,7 @@ namespace Shapes
 				shapeInfo.Line.method_3(ArrowheadStyle.None);
 				shapeInfo.Line.method_9(ArrowheadStyle.None);
 				Pen pen = GeometryHelper.smethod_4(shapeInfo.Line);
-				graphicsContext.imethod_23(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
+				graphicsContext.DrawRectangle(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
 				shapeInfo.Line.method_3(startArrowhead);
 				shapeInfo.Line.method_9(endArrowhead);
 			}

@@ -45,19 +45,19 @@ namespace Shapes
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, rightFoldPath, 0.8f, 0f);
 			if (!this.info.Fill.method_0())
 			{
-				this.graphics.imethod_33(centerBrush, centerPath);
-				this.graphics.imethod_33(leftBrush, leftPath);
-				this.graphics.imethod_33(rightBrush, rightPath);
-				this.graphics.imethod_33(leftFoldBrush, leftFoldPath);
-				this.graphics.imethod_33(rightFoldBrush, rightFoldPath);
+				this.graphics.FillPath(centerBrush, centerPath);
+				this.graphics.FillPath(leftBrush, leftPath);
+				this.graphics.FillPath(rightBrush, rightPath);
+				this.graphics.FillPath(leftFoldBrush, leftFoldPath);
+				this.graphics.FillPath(rightFoldBrush, rightFoldPath);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_18(line, centerPath);
-				this.graphics.imethod_18(line, leftPath);
-				this.graphics.imethod_18(line, rightPath);
-				this.graphics.imethod_18(line, leftFoldPath);
-				this.graphics.imethod_18(line, rightFoldPath);
+				this.graphics.DrawPath(line, centerPath);
+				this.graphics.DrawPath(line, leftPath);
+				this.graphics.DrawPath(line, rightPath);
+				this.graphics.DrawPath(line, leftFoldPath);
+				this.graphics.DrawPath(line, rightFoldPath);
 			}
 			base.vmethod_4();
 		}

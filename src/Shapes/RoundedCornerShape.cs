@@ -39,20 +39,20 @@ namespace Shapes
 			{
 				// The fill order is 0, 1, 3, 2, 4, so the shaded curl pieces are painted last and
 				// stay on top of the other fills.
-				graphics.imethod_33(brush0, path0);
-				graphics.imethod_33(brush1, path1);
-				graphics.imethod_33(brush3, path3);
-				graphics.imethod_33(brush2, path2);
-				graphics.imethod_33(brush4, path4);
+				graphics.FillPath(brush0, path0);
+				graphics.FillPath(brush1, path1);
+				graphics.FillPath(brush3, path3);
+				graphics.FillPath(brush2, path2);
+				graphics.FillPath(brush4, path4);
 			}
 			if (!info.Line.method_0())
 			{
 				// All outlines are stroked after all fills, so no fill covers an edge.
-				graphics.imethod_18(pen, path0);
-				graphics.imethod_18(pen, path1);
-				graphics.imethod_18(pen, path2);
-				graphics.imethod_18(pen, path3);
-				graphics.imethod_18(pen, path4);
+				graphics.DrawPath(pen, path0);
+				graphics.DrawPath(pen, path1);
+				graphics.DrawPath(pen, path2);
+				graphics.DrawPath(pen, path3);
+				graphics.DrawPath(pen, path4);
 			}
 			// Text is drawn after the shape so it stays on top of the fill and outline.
 			base.vmethod_4();

@@ -43,9 +43,9 @@ namespace Shapes
 			{
 				float centerX = bounds.X + bounds.Width / 2f;
 				float centerY = bounds.Y + bounds.Height / 2f;
-				this.graphics.imethod_47(centerX, centerY);
+				this.graphics.TranslateTransform(centerX, centerY);
 				this.graphics.RotateTransform(this.info.Rotation);
-				this.graphics.imethod_47(-centerX, -centerY);
+				this.graphics.TranslateTransform(-centerX, -centerY);
 			}
 			GraphicsPath path = this.CreatePath(bounds);
 			if (path != null)
@@ -53,16 +53,16 @@ namespace Shapes
 				if (!this.info.Fill.method_0())
 				{
 					Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
-					this.graphics.imethod_33(brush, path);
+					this.graphics.FillPath(brush, path);
 				}
 				if (!this.info.Line.method_0())
 				{
 					Pen pen = GeometryHelper.smethod_4(this.info.Line);
-					this.graphics.imethod_18(pen, path);
+					this.graphics.DrawPath(pen, path);
 				}
 			}
 			this.vmethod_4();
-			this.graphics.imethod_43(state);
+			this.graphics.Restore(state);
 		}
 
 		/// <summary>

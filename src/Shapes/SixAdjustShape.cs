@@ -155,7 +155,7 @@ namespace Shapes
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();
 			// Restores the graphics state saved at the start of Draw.
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

@@ -147,7 +147,7 @@ namespace Shapes
 			base.vmethod_4();
 			// Restores the surface state saved at the start, undoing the anti-alias setting and
 			// any transform applied during drawing.
-			graphics.imethod_43(graphicsState);
+			graphics.Restore(graphicsState);
 		}
 	}
 }

@@ -28,8 +28,8 @@ namespace Shapes
             path.AddEllipse(rect);
             Brush brush = GeometryHelper.smethod_0(info.Fill, path);
             Pen pen = GeometryHelper.smethod_4(info.Line);
-            graphics.imethod_31(brush, rect);
-            graphics.imethod_9(GeometryHelper.smethod_4(info.Line), rect);
+            graphics.FillEllipseInRect(brush, rect);
+            graphics.DrawEllipseInRect(GeometryHelper.smethod_4(info.Line), rect);
             info.Fill.method_2();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
@@ -46,8 +46,8 @@ namespace Shapes
             {
                 brush2 = GeometryHelper.CreateShadedBrush(info.Fill, rect, 0.8f, 0f);
             }
-            graphics.imethod_32(brush2, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
-            graphics.imethod_10(pen, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.FillEllipse(brush2, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.DrawEllipse(pen, (info.X + (info.GetBounds().Width * 0.3f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             GraphicsPath path3 = new GraphicsPath();
             path3.AddEllipse((info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             Brush brush3 = null;
@@ -59,8 +59,8 @@ namespace Shapes
             {
                 brush3 = GeometryHelper.CreateShadedBrush(info.Fill, rect, 0.8f, 0f);
             }
-            graphics.imethod_32(brush3, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
-            graphics.imethod_10(pen, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.FillEllipse(brush3, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
+            graphics.DrawEllipse(pen, (info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             // The mouth box, relative to the shape, runs 2/9 to 7/9 across and 7/10 to 8/10 down.
             float mouthLeft = 2f * info.GetBounds().Width / 9f;
             float mouthTop = 7f * info.GetBounds().Height / 10f;
@@ -107,20 +107,20 @@ namespace Shapes
             // A smile's arc is centred on 90° and dips curveDepth below it.
             if (curve < 0f)
             {
-                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + info.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
+                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, (((mouthTop + (mouthHeight / 2f)) - curveDepth) + this.offset) + info.Y, 2f * radius, 2f * radius, 270f - halfAngle, 2f * halfAngle);
             }
             else if (curve > 0f)
             {
-                graphics.imethod_5(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + info.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
+                graphics.DrawArc(pen, (((mouthLeft + (mouthWidth / 2f)) - radius) + this.offset) + info.X, ((((mouthTop + (mouthHeight / 2f)) + curveDepth) - (2f * radius)) + this.offset) + info.Y, 2f * radius, 2f * radius, 90f - halfAngle, 2f * halfAngle);
             }
             else
             {
                 // A zero curve, which includes a zero mouth height, draws a straight line through
                 // the middle.
-                graphics.imethod_16(pen, mouthLeft + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y, (mouthLeft + mouthWidth) + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y);
+                graphics.DrawLine(pen, mouthLeft + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y, (mouthLeft + mouthWidth) + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y);
             }
             base.vmethod_4();
-            graphics.imethod_43(state);
+            graphics.Restore(state);
         }
     }
 }

@@ -131,21 +131,21 @@ namespace Shapes
 				graphicsPath.AddPolygon(outline);
 				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 				// The body is filled first so the shaded fold triangle paints over it.
-				this.graphics.imethod_35(brush, outline);
+				this.graphics.FillPolygon(brush, outline);
 				GraphicsPath foldPath = new GraphicsPath();
 				foldPath.AddPolygon(fold);
 				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, foldPath, 0.8f, 0f);
-				this.graphics.imethod_35(foldBrush, fold);
+				this.graphics.FillPolygon(foldBrush, fold);
 			}
 			if (!this.info.Line.method_0())
 			{
-				this.graphics.imethod_20(pen, outline);
+				this.graphics.DrawPolygon(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
-				this.graphics.imethod_20(pen, fold);
+				this.graphics.DrawPolygon(pen, fold);
 			}
 			// Text is drawn before Restore, so it is still anti-aliased.
 			base.vmethod_4();
-			this.graphics.imethod_43(graphicsState);
+			this.graphics.Restore(graphicsState);
 		}
 	}
 
@@ -250,7 +250,7 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
 						path.CloseFigure();
-						this.graphics.imethod_33(brush, path);
+						this.graphics.FillPath(brush, path);
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
@@ -258,12 +258,12 @@ namespace Shapes
 					{
 						break;
 					}
-					this.graphics.imethod_5(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.graphics.DrawArc(pen, x + width / 2f, y, width, 2f * curl, 270f, -90f);
+					this.graphics.DrawArc(pen, x - width / 2f, y + middle - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.graphics.DrawArc(pen, x - width / 2f, y + middle, width, 2f * curl, 270f, 90f);
+					this.graphics.DrawArc(pen, x + width / 2f, y + height - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.graphics.DrawLine(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.graphics.DrawLine(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 				case 3:
@@ -279,23 +279,23 @@ namespace Shapes
 						path.AddLine(x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 						path.AddArc(x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
 						path.CloseFigure();
-						this.graphics.imethod_33(brush, path);
+						this.graphics.FillPath(brush, path);
 					}
 					if (this.info.Line.method_0())
 					{
 						break;
 					}
-					this.graphics.imethod_5(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
-					this.graphics.imethod_5(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
-					this.graphics.imethod_5(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
-					this.graphics.imethod_16(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
-					this.graphics.imethod_16(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
+					this.graphics.DrawArc(pen, x - width / 2f, y, width, 2f * curl, 270f, 90f);
+					this.graphics.DrawArc(pen, x + width / 2f, y + middle - 2f * curl, width, 2f * curl, 180f, -90f);
+					this.graphics.DrawArc(pen, x + width / 2f, y + middle, width, 2f * curl, 270f, -90f);
+					this.graphics.DrawArc(pen, x - width / 2f, y + height - 2f * curl, width, 2f * curl, 0f, 90f);
+					this.graphics.DrawLine(pen, x + width / 2f, y + curl, x + width / 2f, y + middle - curl);
+					this.graphics.DrawLine(pen, x + width / 2f, y + middle + curl, x + width / 2f, y + height - curl);
 					break;
 				}
 			}
 			base.vmethod_4();
-			this.graphics.imethod_43(graphicsState);
+			this.graphics.Restore(graphicsState);
 		}
 	}
 
@@ -362,7 +362,7 @@ namespace Shapes
 			{
 				Rotation = this.info.Rotation
 			}).Draw(this.graphics, this.info, rectangleF);
-			this.graphics.imethod_43(graphicsState);
+			this.graphics.Restore(graphicsState);
 		}
 	}
 }

@@ -126,7 +126,7 @@ namespace Shapes
 			autoShape.Draw(graphics, info, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
 			base.vmethod_4();
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 	}
 }

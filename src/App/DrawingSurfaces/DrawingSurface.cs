@@ -82,12 +82,12 @@ namespace App.DrawingSurfaces
 			}
 		}
 
-		public void imethod_1(ITextMeasurer measurer)
+		public void SetTextMeasurer(ITextMeasurer measurer)
 		{
 			this.measurer = measurer;
 		}
 
-		public virtual void imethod_2()
+		public virtual void DrawToStream()
 		{
 			this.DrawSink();
 			this.graphics.Flush();
@@ -97,94 +97,94 @@ namespace App.DrawingSurfaces
 			}
 		}
 
-		public virtual Bitmap imethod_3()
+		public virtual Bitmap DrawToBitmap()
 		{
 			this.DrawSink();
 			this.graphics.Flush();
 			return this.image as Bitmap;
 		}
 
-		public void imethod_4(Pen pen, RectangleF rect, float startAngle, float sweepAngle)
+		public void DrawArcInRect(Pen pen, RectangleF rect, float startAngle, float sweepAngle)
 		{
 			this.graphics.DrawArc(pen, rect, startAngle, sweepAngle);
 		}
 
-		public void imethod_5(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle)
+		public void DrawArc(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle)
 		{
 			this.graphics.DrawArc(pen, x, y, width, height, startAngle, sweepAngle);
 		}
 
-		public void imethod_7(Pen pen, PointF[] points, float tension)
+		public void DrawCurve(Pen pen, PointF[] points, float tension)
 		{
 			this.graphics.DrawCurve(pen, points, tension);
 		}
 
-		public void imethod_8(Pen pen, PointF[] points, int offset, int numberOfSegments, float tension)
+		public void DrawCurveSegments(Pen pen, PointF[] points, int offset, int numberOfSegments, float tension)
 		{
 			this.graphics.DrawCurve(pen, points, offset, numberOfSegments, tension);
 		}
 
-		public void imethod_9(Pen pen, RectangleF rect)
+		public void DrawEllipseInRect(Pen pen, RectangleF rect)
 		{
 			this.graphics.DrawEllipse(pen, rect);
 		}
 
-		public void imethod_10(Pen pen, float x, float y, float width, float height)
+		public void DrawEllipse(Pen pen, float x, float y, float width, float height)
 		{
 			this.graphics.DrawEllipse(pen, x, y, width, height);
 		}
 
-		public void imethod_12(Image image, float x, float y, float width, float height)
+		public void DrawImage(Image image, float x, float y, float width, float height)
 		{
 			this.graphics.DrawImage(image, x, y, width, height);
 		}
 
-		public void imethod_14(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit)
+		public void DrawImagePart(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit)
 		{
 			this.graphics.DrawImage(image, destRect, srcRect, srcUnit);
 		}
 
-		public void imethod_15(Pen pen, PointF pt1, PointF pt2)
+		public void DrawLineBetween(Pen pen, PointF pt1, PointF pt2)
 		{
 			this.graphics.DrawLine(pen, pt1, pt2);
 		}
 
-		public void imethod_16(Pen pen, float x1, float y1, float x2, float y2)
+		public void DrawLine(Pen pen, float x1, float y1, float x2, float y2)
 		{
 			this.graphics.DrawLine(pen, x1, y1, x2, y2);
 		}
 
-		public void imethod_18(Pen pen, GraphicsPath path)
+		public void DrawPath(Pen pen, GraphicsPath path)
 		{
 			this.graphics.DrawPath(pen, path);
 		}
 
-		public void imethod_19(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle)
+		public void DrawPie(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle)
 		{
 			this.graphics.DrawPie(pen, x, y, width, height, startAngle, sweepAngle);
 		}
 
-		public void imethod_20(Pen pen, PointF[] points)
+		public void DrawPolygon(Pen pen, PointF[] points)
 		{
 			this.graphics.DrawPolygon(pen, points);
 		}
 
-		public void imethod_21(Pen pen, Rectangle rect)
+		public void DrawRectInt(Pen pen, Rectangle rect)
 		{
 			this.graphics.DrawRectangle(pen, rect);
 		}
 
-		public void imethod_22(Pen pen, int x, int y, int width, int height)
+		public void DrawRectangleInt(Pen pen, int x, int y, int width, int height)
 		{
 			this.graphics.DrawRectangle(pen, x, y, width, height);
 		}
 
-		public void imethod_23(Pen pen, float x, float y, float width, float height)
+		public void DrawRectangle(Pen pen, float x, float y, float width, float height)
 		{
 			this.graphics.DrawRectangle(pen, x, y, width, height);
 		}
 
-		public void imethod_25(string s, Font font, Brush brush, RectangleF layoutRectangle)
+		public void DrawStringInRect(string s, Font font, Brush brush, RectangleF layoutRectangle)
 		{
 			this.graphics.DrawString(s, font, brush, layoutRectangle);
 		}
@@ -194,52 +194,52 @@ namespace App.DrawingSurfaces
 			this.graphics.DrawString(s, font, brush, x, y);
 		}
 
-		public void imethod_27(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format)
+		public void DrawFormattedString(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format)
 		{
 			this.graphics.DrawString(s, font, brush, layoutRectangle, format);
 		}
 
-		public void imethod_28(string s, Font font, Brush brush, Rectangle layoutRectangle, StringFormat format)
+		public void DrawFormattedStringInt(string s, Font font, Brush brush, Rectangle layoutRectangle, StringFormat format)
 		{
 			this.graphics.DrawString(s, font, brush, layoutRectangle, format);
 		}
 
-		public void imethod_31(Brush brush, RectangleF rect)
+		public void FillEllipseInRect(Brush brush, RectangleF rect)
 		{
 			this.graphics.FillEllipse(brush, rect);
 		}
 
-		public void imethod_32(Brush brush, float x, float y, float width, float height)
+		public void FillEllipse(Brush brush, float x, float y, float width, float height)
 		{
 			this.graphics.FillEllipse(brush, x, y, width, height);
 		}
 
-		public void imethod_33(Brush brush, GraphicsPath path)
+		public void FillPath(Brush brush, GraphicsPath path)
 		{
 			this.graphics.FillPath(brush, path);
 		}
 
-		public void imethod_34(Brush brush, float x, float y, float width, float height, float startAngle, float sweepAngle)
+		public void FillPie(Brush brush, float x, float y, float width, float height, float startAngle, float sweepAngle)
 		{
 			this.graphics.FillPie(brush, x, y, width, height, startAngle, sweepAngle);
 		}
 
-		public void imethod_35(Brush brush, PointF[] points)
+		public void FillPolygon(Brush brush, PointF[] points)
 		{
 			this.graphics.FillPolygon(brush, points);
 		}
 
-		public void imethod_36(Brush brush, Rectangle rect)
+		public void FillRectInt(Brush brush, Rectangle rect)
 		{
 			this.graphics.FillRectangle(brush, rect);
 		}
 
-		public void imethod_37(Brush brush, RectangleF rect)
+		public void FillRect(Brush brush, RectangleF rect)
 		{
 			this.graphics.FillRectangle(brush, rect);
 		}
 
-		public void imethod_38(Brush brush, float x, float y, float width, float height)
+		public void FillRectangle(Brush brush, float x, float y, float width, float height)
 		{
 			this.graphics.FillRectangle(brush, x, y, width, height);
 		}
@@ -256,7 +256,7 @@ namespace App.DrawingSurfaces
 			return this.graphics.MeasureString(text, font);
 		}
 
-		public SizeF imethod_41(string text, Font font, SizeF layoutArea, StringFormat format)
+		public SizeF MeasureStringInArea(string text, Font font, SizeF layoutArea, StringFormat format)
 		{
 			if (this.measurer != null)
 			{
@@ -274,7 +274,7 @@ namespace App.DrawingSurfaces
 			return this.graphics.MeasureString(text, font, width, format);
 		}
 
-		public void imethod_43(GraphicsState state)
+		public void Restore(GraphicsState state)
 		{
 			this.graphics.Restore(state);
 		}
@@ -284,47 +284,47 @@ namespace App.DrawingSurfaces
 			this.graphics.RotateTransform(angle);
 		}
 
-		public void imethod_45(Rectangle rect)
+		public void SetClipInt(Rectangle rect)
 		{
 			this.graphics.SetClip(rect);
 		}
 
-		public void imethod_46(RectangleF rect)
+		public void SetClip(RectangleF rect)
 		{
 			this.graphics.SetClip(rect);
 		}
 
-		public void imethod_47(float dx, float dy)
+		public void TranslateTransform(float dx, float dy)
 		{
 			this.graphics.TranslateTransform(dx, dy);
 		}
 
-		public RectangleF imethod_48()
+		public RectangleF GetClipBounds()
 		{
 			return this.graphics.ClipBounds;
 		}
 
-		public float imethod_49()
+		public float GetDpiX()
 		{
 			return this.graphics.DpiX;
 		}
 
-		public GraphicsUnit imethod_51()
+		public GraphicsUnit GetPageUnit()
 		{
 			return this.graphics.PageUnit;
 		}
 
-		public Matrix imethod_52()
+		public Matrix GetTransform()
 		{
 			return this.graphics.Transform;
 		}
 
-		public void imethod_53(Matrix matrix)
+		public void SetTransform(Matrix matrix)
 		{
 			this.graphics.Transform = matrix;
 		}
 
-		internal virtual float vmethod_8()
+		internal virtual float GetPageScale()
 		{
 			return this.graphics.PageScale;
 		}

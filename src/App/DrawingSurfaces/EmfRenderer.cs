@@ -39,7 +39,7 @@ namespace App.DrawingSurfaces
 		/// The recording ends when its Graphics is released; the metafile is then complete in the
 		/// stream.
 		/// </summary>
-		public override void imethod_2()
+		public override void DrawToStream()
 		{
 			this.DrawSink();
 			this.graphics.Dispose();

@@ -14,112 +14,112 @@ namespace App.DrawingSurfaces
 		/// <summary>
 		/// Sets the measurer that MeasureString and the text helpers use.
 		/// </summary>
-		void imethod_1(ITextMeasurer measurer);
+		void SetTextMeasurer(ITextMeasurer measurer);
 
 		/// <summary>
 		/// Has the sink draw on this context, then writes the image to the stream in the
 		/// context's format.
 		/// </summary>
-		void imethod_2();
+		void DrawToStream();
 
 		/// <summary>
 		/// Has the sink draw on this context and returns the drawn bitmap.
 		/// </summary>
-		Bitmap imethod_3();
+		Bitmap DrawToBitmap();
 
-		void imethod_4(Pen pen, RectangleF rect, float startAngle, float sweepAngle);
+		void DrawArcInRect(Pen pen, RectangleF rect, float startAngle, float sweepAngle);
 
-		void imethod_5(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle);
+		void DrawArc(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle);
 
-		void imethod_7(Pen pen, PointF[] points, float tension);
+		void DrawCurve(Pen pen, PointF[] points, float tension);
 
-		void imethod_8(Pen pen, PointF[] points, int offset, int numberOfSegments, float tension);
+		void DrawCurveSegments(Pen pen, PointF[] points, int offset, int numberOfSegments, float tension);
 
-		void imethod_9(Pen pen, RectangleF rect);
+		void DrawEllipseInRect(Pen pen, RectangleF rect);
 
-		void imethod_10(Pen pen, float x, float y, float width, float height);
+		void DrawEllipse(Pen pen, float x, float y, float width, float height);
 
-		void imethod_12(Image image, float x, float y, float width, float height);
+		void DrawImage(Image image, float x, float y, float width, float height);
 
-		void imethod_14(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit);
+		void DrawImagePart(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit);
 
-		void imethod_15(Pen pen, PointF pt1, PointF pt2);
+		void DrawLineBetween(Pen pen, PointF pt1, PointF pt2);
 
-		void imethod_16(Pen pen, float x1, float y1, float x2, float y2);
+		void DrawLine(Pen pen, float x1, float y1, float x2, float y2);
 
-		void imethod_18(Pen pen, GraphicsPath path);
+		void DrawPath(Pen pen, GraphicsPath path);
 
-		void imethod_19(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle);
+		void DrawPie(Pen pen, float x, float y, float width, float height, float startAngle, float sweepAngle);
 
-		void imethod_20(Pen pen, PointF[] points);
+		void DrawPolygon(Pen pen, PointF[] points);
 
-		void imethod_21(Pen pen, Rectangle rect);
+		void DrawRectInt(Pen pen, Rectangle rect);
 
-		void imethod_22(Pen pen, int x, int y, int width, int height);
+		void DrawRectangleInt(Pen pen, int x, int y, int width, int height);
 
-		void imethod_23(Pen pen, float x, float y, float width, float height);
+		void DrawRectangle(Pen pen, float x, float y, float width, float height);
 
-		void imethod_25(string s, Font font, Brush brush, RectangleF layoutRectangle);
+		void DrawStringInRect(string s, Font font, Brush brush, RectangleF layoutRectangle);
 
 		void DrawString(string s, Font font, Brush brush, float x, float y);
 
-		void imethod_27(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format);
+		void DrawFormattedString(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format);
 
-		void imethod_28(string s, Font font, Brush brush, Rectangle layoutRectangle, StringFormat format);
+		void DrawFormattedStringInt(string s, Font font, Brush brush, Rectangle layoutRectangle, StringFormat format);
 
-		void imethod_31(Brush brush, RectangleF rect);
+		void FillEllipseInRect(Brush brush, RectangleF rect);
 
-		void imethod_32(Brush brush, float x, float y, float width, float height);
+		void FillEllipse(Brush brush, float x, float y, float width, float height);
 
-		void imethod_33(Brush brush, GraphicsPath path);
+		void FillPath(Brush brush, GraphicsPath path);
 
-		void imethod_34(Brush brush, float x, float y, float width, float height, float startAngle, float sweepAngle);
+		void FillPie(Brush brush, float x, float y, float width, float height, float startAngle, float sweepAngle);
 
-		void imethod_35(Brush brush, PointF[] points);
+		void FillPolygon(Brush brush, PointF[] points);
 
-		void imethod_36(Brush brush, Rectangle rect);
+		void FillRectInt(Brush brush, Rectangle rect);
 
-		void imethod_37(Brush brush, RectangleF rect);
+		void FillRect(Brush brush, RectangleF rect);
 
-		void imethod_38(Brush brush, float x, float y, float width, float height);
+		void FillRectangle(Brush brush, float x, float y, float width, float height);
 
 		SizeF MeasureString(string text, Font font);
 
-		SizeF imethod_41(string text, Font font, SizeF layoutArea, StringFormat format);
+		SizeF MeasureStringInArea(string text, Font font, SizeF layoutArea, StringFormat format);
 
 		SizeF MeasureString(string text, Font font, int width, StringFormat format);
 
-		void imethod_43(GraphicsState state);
+		void Restore(GraphicsState state);
 
 		void RotateTransform(float angle);
 
-		void imethod_45(Rectangle rect);
+		void SetClipInt(Rectangle rect);
 
-		void imethod_46(RectangleF rect);
+		void SetClip(RectangleF rect);
 
-		void imethod_47(float dx, float dy);
+		void TranslateTransform(float dx, float dy);
 
 		/// <summary>
 		/// The bounds of the current clip.
 		/// </summary>
-		RectangleF imethod_48();
+		RectangleF GetClipBounds();
 
 		/// <summary>
 		/// The horizontal resolution in dots per inch.
 		/// </summary>
-		float imethod_49();
+		float GetDpiX();
 
-		GraphicsUnit imethod_51();
+		GraphicsUnit GetPageUnit();
 
 		/// <summary>
 		/// A copy of the current world transform.
 		/// </summary>
-		Matrix imethod_52();
+		Matrix GetTransform();
 
 		/// <summary>
 		/// Replaces the world transform.
 		/// </summary>
-		void imethod_53(Matrix matrix);
+		void SetTransform(Matrix matrix);
 
 		GraphicsState Save();
 

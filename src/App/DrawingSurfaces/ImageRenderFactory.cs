@@ -30,7 +30,7 @@ namespace App.DrawingSurfaces
 					Graphics graphics = Graphics.FromImage(bitmap);
 					graphics.FillRectangle(new SolidBrush(Color.Empty), 0, 0, width, height);
 					renderer = new BitmapRenderer(graphics, bitmap, imageFormat, options, stream, sink);
-					renderer.imethod_1(new GraphicsCanvas(graphics));
+					renderer.SetTextMeasurer(new GraphicsCanvas(graphics));
 				}
 				// Both raster renderers, EMF and bitmap, go to the sink before returning; the
 				// vector surface does not.
@@ -38,7 +38,7 @@ namespace App.DrawingSurfaces
 				return renderer;
 			}
 			DrawingSurface surface = new DrawingSurface(width, height, imageFormat, options, stream, sink);
-			surface.imethod_1(new TextMeasurer(surface));
+			surface.SetTextMeasurer(new TextMeasurer(surface));
 			return surface;
 		}
 	}

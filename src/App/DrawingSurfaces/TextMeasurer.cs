@@ -23,9 +23,9 @@ namespace App.DrawingSurfaces
         {
             // Region bounds depend on the surface's current transform, units and scale, so all
             // three are copied on every call.
-            graphics.Transform = surface.imethod_52();
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.Transform = surface.GetTransform();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return region.GetBounds(graphics);
         }
 
@@ -46,23 +46,23 @@ namespace App.DrawingSurfaces
         {
             // Only unit and scale are copied. The transform stays as the last GetBounds call set
             // it.
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return graphics.MeasureString(text, font);
         }
 
         public SizeF MeasureString(string text, Font font, SizeF layoutArea)
         {
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return graphics.MeasureString(text, font, layoutArea);
         }
 
         public SizeF MeasureString(string text, Font font,
             PointF origin, StringFormat format)
         {
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return graphics.MeasureString(text, font,
                 origin, format);
         }
@@ -70,8 +70,8 @@ namespace App.DrawingSurfaces
         public SizeF MeasureString(string text, Font font,
             SizeF layoutArea, StringFormat format)
         {
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return graphics.MeasureString(text, font,
                 layoutArea, format);
         }
@@ -79,8 +79,8 @@ namespace App.DrawingSurfaces
         public SizeF MeasureString(string text, Font font,
             int width, StringFormat format)
         {
-            graphics.PageUnit = surface.imethod_51();
-            graphics.PageScale = surface.vmethod_8();
+            graphics.PageUnit = surface.GetPageUnit();
+            graphics.PageScale = surface.GetPageScale();
             return graphics.MeasureString(text, font,
                 width, format);
         }

@@ -71,7 +71,7 @@ namespace App.ShapeImaging
 			IGraphicsContext context = CreateContext(shape, shapeInfo, stream, imageFormat, options);
 			if (context != null)
 			{
-				context.imethod_2();
+				context.DrawToStream();
 				return new PointF(shapeInfo.X, shapeInfo.Y);
 			}
 			return PointF.Empty;
@@ -101,7 +101,7 @@ namespace App.ShapeImaging
 			IGraphicsContext context = CreateContext(shape, shapeInfo, stream, imageFormat, options);
 			if (context != null)
 			{
-				context.imethod_2();
+				context.DrawToStream();
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace App.ShapeImaging
 			IGraphicsContext context = CreateContext(shape, shapeInfo, null, imageFormat, options);
 			if (context != null)
 			{
-				Bitmap result = context.imethod_3();
+				Bitmap result = context.DrawToBitmap();
 				return result;
 			}
 			return null;

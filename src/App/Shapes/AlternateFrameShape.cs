@@ -35,21 +35,21 @@ namespace App.Shapes
 			GraphicsPath gp5 = this.BuildFramePart(x, y, width, height, 4);
 			if (!this.Shape.Fill.method_0())
 			{
-				this.Context.imethod_33(brush, gp);
-				this.Context.imethod_33(brush, gp2);
+				this.Context.FillPath(brush, gp);
+				this.Context.FillPath(brush, gp2);
 				// This uses the same fill order as the other scroll shape, with piece 3 filled
 				// before piece 2. Piece 2 therefore ends up on top where they overlap.
-				this.Context.imethod_33(brush, gp4);
-				this.Context.imethod_33(brush, gp3);
-				this.Context.imethod_33(brush, gp5);
+				this.Context.FillPath(brush, gp4);
+				this.Context.FillPath(brush, gp3);
+				this.Context.FillPath(brush, gp5);
 			}
 			if (!this.Shape.Line.method_0())
 			{
-				this.Context.imethod_18(pen, gp);
-				this.Context.imethod_18(pen, gp2);
-				this.Context.imethod_18(pen, gp3);
-				this.Context.imethod_18(pen, gp4);
-				this.Context.imethod_18(pen, gp5);
+				this.Context.DrawPath(pen, gp);
+				this.Context.DrawPath(pen, gp2);
+				this.Context.DrawPath(pen, gp3);
+				this.Context.DrawPath(pen, gp4);
+				this.Context.DrawPath(pen, gp5);
 			}
 			// The base text layout is used, so the text can run underneath the curled edges.
 			base.DrawText();

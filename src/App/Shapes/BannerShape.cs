@@ -50,7 +50,7 @@ namespace App.Shapes
 				path2.AddBezier(pts[2], point2, point, pts[3]);
 				path2.AddLine(pts[3], pts[0]);
 				path2.CloseFigure();
-				Context.imethod_33(brush, path2);
+				Context.FillPath(brush, path2);
 				// Middle sheet, one margin in and one up from the front sheet, ending at 0.66 of
 				// the shape height plus one margin.
 				GraphicsPath path3 = new GraphicsPath();
@@ -62,7 +62,7 @@ namespace App.Shapes
 				pts2[4] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + marginY + 0.66f * Shape.Height);
 				pts2[5] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + 2 * marginY);
 				path3.AddPolygon(pts2);
-				Context.imethod_33(brush, path3);
+				Context.FillPath(brush, path3);
 				// Back sheet reaches the top right corner of the shape and ends at 0.66 of the
 				// height.
 				GraphicsPath path4 = new GraphicsPath();
@@ -74,7 +74,7 @@ namespace App.Shapes
 				pts3[4] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + 0.66f * Shape.Height);
 				pts3[5] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + marginY);
 				path4.AddPolygon(pts3);
-				Context.imethod_33(brush, path4);
+				Context.FillPath(brush, path4);
 			}
 			if (!Shape.Line.method_0())
 			{
@@ -93,7 +93,7 @@ namespace App.Shapes
 				path5.AddBezier(pts4[2], point4, point3, pts4[3]);
 				path5.AddLine(pts4[3], pts4[0]);
 				path5.CloseFigure();
-				Context.imethod_18(pen, path5);
+				Context.DrawPath(pen, path5);
 				GraphicsPath path6 = new GraphicsPath();
 				PointF[] pts5 = new PointF[6];
 				pts5[0] = new PointF((float)OriginX + marginX, (float)OriginY + 2 * marginY);
@@ -103,7 +103,7 @@ namespace App.Shapes
 				pts5[4] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + marginY + 0.66f * Shape.Height);
 				pts5[5] = new PointF((float)OriginX + Shape.Width - 2 * marginX, (float)OriginY + 2 * marginY);
 				path6.AddPolygon(pts5);
-				Context.imethod_18(pen, path6);
+				Context.DrawPath(pen, path6);
 				GraphicsPath path7 = new GraphicsPath();
 				PointF[] pts6 = new PointF[6];
 				pts6[0] = new PointF((float)OriginX + 2 * marginX, (float)OriginY + marginY);
@@ -113,12 +113,12 @@ namespace App.Shapes
 				pts6[4] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + 0.66f * Shape.Height);
 				pts6[5] = new PointF((float)OriginX + Shape.Width - marginX, (float)OriginY + marginY);
 				path7.AddPolygon(pts6);
-				Context.imethod_18(pen, path7);
+				Context.DrawPath(pen, path7);
 			}
 			this.DrawText();
 
 			// Restores the state saved at the start, which also undoes the anti-alias setting.
-			Context.imethod_43(state);
+			Context.Restore(state);
 		}
 
 		internal override void DrawTextInBounds(RectangleF bounds)

@@ -29,7 +29,7 @@ namespace App.Shapes
 				float dx = 0f;
 				RectangleF bounds = this.Shape.GetBounds();
 				Matrix matrix = new Matrix(m11, m12, m21, m22, dx, bounds.Height);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			case 3:
@@ -41,7 +41,7 @@ namespace App.Shapes
 				float dx = this.Shape.GetBounds().Width;
 				RectangleF bounds = this.Shape.GetBounds();
 				Matrix matrix = new Matrix(m11, m12, m21, m22, dx, bounds.Height);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			case 4:
@@ -52,7 +52,7 @@ namespace App.Shapes
 				float m22 = 1f;
 				RectangleF bounds = this.Shape.GetBounds();
 				Matrix matrix = new Matrix(m11, m12, m21, m22, bounds.Width, 0f);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			}
@@ -173,15 +173,15 @@ namespace App.Shapes
 			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
-				this.Context.imethod_33(brush, fillPath);
+				this.Context.FillPath(brush, fillPath);
 			}
 			// Three connected segments run x1,y1 → x2,y2 → x3,y3 → x4,y4. Their order must follow
 			// the point order to keep the path continuous.
-			this.Context.imethod_16(pen, x + x1 + offsetLeft, y + y1 + offsetTop, x + x2 + offsetLeft, y + y2 + offsetTop);
-			this.Context.imethod_16(pen, x + x2 + offsetLeft, y + y2 + offsetTop, x + x3 + offsetLeft, y + y3 + offsetTop);
-			this.Context.imethod_16(pen, x + x3 + offsetLeft, y + y3 + offsetTop, x + x4 + offsetLeft, y + y4 + offsetTop);
+			this.Context.DrawLine(pen, x + x1 + offsetLeft, y + y1 + offsetTop, x + x2 + offsetLeft, y + y2 + offsetTop);
+			this.Context.DrawLine(pen, x + x2 + offsetLeft, y + y2 + offsetTop, x + x3 + offsetLeft, y + y3 + offsetTop);
+			this.Context.DrawLine(pen, x + x3 + offsetLeft, y + y3 + offsetTop, x + x4 + offsetLeft, y + y4 + offsetTop);
 			// The bar sits at x1 and spans the full box height, ignoring y1.
-			this.Context.imethod_16(pen, x + x1 + offsetLeft, y + offsetTop, x + x1 + offsetLeft, y + height + offsetTop);
+			this.Context.DrawLine(pen, x + x1 + offsetLeft, y + offsetTop, x + x1 + offsetLeft, y + height + offsetTop);
 			this.DrawText();
 		}
 		/// <summary>

@@ -30,7 +30,7 @@ namespace App.Shapes
 				// Scaling y by -1 alone would put the shape above the origin; translating by the
 				// bounds height brings it back into the same band.
 				Matrix matrix = new Matrix(m11, m12, m21, m22, dx, bounds.Height);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			case 3:
@@ -42,7 +42,7 @@ namespace App.Shapes
 				float dx = this.Shape.GetBounds().Width;
 				RectangleF bounds = this.Shape.GetBounds();
 				Matrix matrix = new Matrix(m11, m12, m21, m22, dx, bounds.Height);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			case 4:
@@ -53,7 +53,7 @@ namespace App.Shapes
 				float m22 = 1f;
 				RectangleF bounds = this.Shape.GetBounds();
 				Matrix matrix = new Matrix(m11, m12, m21, m22, bounds.Width, 0f);
-				this.Context.imethod_53(matrix);
+				this.Context.SetTransform(matrix);
 				break;
 			}
 			}
@@ -163,12 +163,12 @@ namespace App.Shapes
 			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
-				this.Context.imethod_33(brush, fillPath);
+				this.Context.FillPath(brush, fillPath);
 			}
-			this.Context.imethod_16(pen, x + tipX + offsetLeft, y + tipY + offsetTop, x + bendX + offsetLeft, y + bendY + offsetTop);
-			this.Context.imethod_16(pen, x + bendX + offsetLeft, y + bendY + offsetTop, x + barX + offsetLeft, y + barY + offsetTop);
+			this.Context.DrawLine(pen, x + tipX + offsetLeft, y + tipY + offsetTop, x + bendX + offsetLeft, y + bendY + offsetTop);
+			this.Context.DrawLine(pen, x + bendX + offsetLeft, y + bendY + offsetTop, x + barX + offsetLeft, y + barY + offsetTop);
 			// The bar uses only barX; it always runs the full box height whatever barY is.
-			this.Context.imethod_16(pen, x + barX + offsetLeft, y + offsetTop, x + barX + offsetLeft, y + height + offsetTop);
+			this.Context.DrawLine(pen, x + barX + offsetLeft, y + offsetTop, x + barX + offsetLeft, y + height + offsetTop);
 			// Text is drawn last so it paints over the fill and the lines.
 			this.DrawText();
 		}

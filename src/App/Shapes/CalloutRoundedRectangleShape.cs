@@ -33,7 +33,7 @@ namespace App.Shapes
 				// Mirrors vertically: y becomes height minus y. The height translation pulls the
 				// mirrored shape back into its own bounds.
 				Matrix verticalFlip = new Matrix(verticalM11, verticalM12, verticalM21, verticalM22, verticalDx, verticalBounds.Height);
-				Context.imethod_53(verticalFlip);
+				Context.SetTransform(verticalFlip);
 				return;
 			}
 			case 3:
@@ -47,7 +47,7 @@ namespace App.Shapes
 				float rotateDx = Shape.method_42().Width;
 				RectangleF rotateBounds = Shape.method_42();
 				Matrix rotation = new Matrix(rotateM11, rotateM12, rotateM21, rotateM22, rotateDx, rotateBounds.Height);
-				Context.imethod_53(rotation);
+				Context.SetTransform(rotation);
 				return;
 			}
 			case 4:
@@ -62,7 +62,7 @@ namespace App.Shapes
 			float horizontalM22 = 1f;
 			RectangleF horizontalBounds = Shape.method_42();
 			Matrix horizontalFlip = new Matrix(horizontalM11, horizontalM12, horizontalM21, horizontalM22, horizontalBounds.Width, 0f);
-			Context.imethod_53(horizontalFlip);
+			Context.SetTransform(horizontalFlip);
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)

@@ -58,7 +58,7 @@ namespace App.Shapes
 				// instead.
 				if (depth == 0f)
 				{
-					this.Context.imethod_37(brush, area);
+					this.Context.FillRect(brush, area);
 				}
 				else
 				{
@@ -78,7 +78,7 @@ namespace App.Shapes
 						// ellipse.
 						points[2] = new PointF(area.Width + this.OriginX, depth + (area.Height - 2f * depth) + depth / 2f + this.OriginY);
 						points[3] = new PointF(this.OriginX, depth + (area.Height - 2f * depth) + depth / 2f + this.OriginY);
-						this.Context.imethod_31(brush, ellipseRect);
+						this.Context.FillEllipseInRect(brush, ellipseRect);
 						GraphicsPath body = new GraphicsPath();
 						body.AddArc(arcRect, 0f, 180f);
 						body.AddLine(points[0], points[3]);
@@ -90,7 +90,7 @@ namespace App.Shapes
 						body.AddArc(arcRect, 180f, -180f);
 						body.AddLine(points[2], points[1]);
 						body.CloseFigure();
-						this.Context.imethod_33(brush, body);
+						this.Context.FillPath(brush, body);
 						break;
 					}
 					case 2:
@@ -103,7 +103,7 @@ namespace App.Shapes
 						points[1] = new PointF(area.Width + this.OriginX, area.Height - depth / 2f + this.OriginY);
 						points[2] = new PointF(area.Width + this.OriginX, depth / 2f + this.OriginY);
 						points[3] = new PointF(this.OriginX, depth / 2f + this.OriginY);
-						this.Context.imethod_31(brush, ellipseRect);
+						this.Context.FillEllipseInRect(brush, ellipseRect);
 						GraphicsPath body = new GraphicsPath();
 						// The sweep of -180 traces the upper half of the bottom ellipse, so the
 						// cap covers the bottom edge of the body.
@@ -113,7 +113,7 @@ namespace App.Shapes
 						body.AddArc(arcRect, 180f, 180f);
 						body.AddLine(points[2], points[1]);
 						body.CloseFigure();
-						this.Context.imethod_33(brush, body);
+						this.Context.FillPath(brush, body);
 						break;
 					}
 					}
@@ -127,7 +127,7 @@ namespace App.Shapes
 				{
 					// The outline rectangle is cut to whole pixels, while the fill uses float
 					// bounds.
-					this.Context.imethod_22(pen, (int) left, (int) top, (int) width, (int) height);
+					this.Context.DrawRectangleInt(pen, (int) left, (int) top, (int) width, (int) height);
 				}
 				else
 				{
@@ -142,12 +142,12 @@ namespace App.Shapes
 						points[1] = new PointF(area.Width + this.OriginX, depth / 2f + this.OriginY);
 						points[2] = new PointF(area.Width + this.OriginX, depth + (area.Height - 2f * depth) + depth / 2f + this.OriginY);
 						points[3] = new PointF(this.OriginX, depth + (area.Height - 2f * depth) + depth / 2f + this.OriginY);
-						this.Context.imethod_9(pen, ellipseRect);
-						this.Context.imethod_4(pen, arcRect, 0f, 180f);
-						this.Context.imethod_15(pen, points[0], points[3]);
+						this.Context.DrawEllipseInRect(pen, ellipseRect);
+						this.Context.DrawArcInRect(pen, arcRect, 0f, 180f);
+						this.Context.DrawLineBetween(pen, points[0], points[3]);
 						arcRect.Y = depth + (area.Height - 2f * depth + this.OriginY);
-						this.Context.imethod_4(pen, arcRect, 180f, -180f);
-						this.Context.imethod_15(pen, points[2], points[1]);
+						this.Context.DrawArcInRect(pen, arcRect, 180f, -180f);
+						this.Context.DrawLineBetween(pen, points[2], points[1]);
 						break;
 					}
 					case 2:
@@ -159,12 +159,12 @@ namespace App.Shapes
 						points[1] = new PointF(area.Width + this.OriginX, area.Height - depth / 2f + this.OriginY);
 						points[2] = new PointF(area.Width + this.OriginX, depth / 2f + this.OriginY);
 						points[3] = new PointF(this.OriginX, depth / 2f + this.OriginY);
-						this.Context.imethod_9(pen, ellipseRect);
-						this.Context.imethod_4(pen, arcRect, 0f, -180f);
-						this.Context.imethod_15(pen, points[0], points[3]);
+						this.Context.DrawEllipseInRect(pen, ellipseRect);
+						this.Context.DrawArcInRect(pen, arcRect, 0f, -180f);
+						this.Context.DrawLineBetween(pen, points[0], points[3]);
 						arcRect.Y = this.OriginY;
-						this.Context.imethod_4(pen, arcRect, 180f, 180f);
-						this.Context.imethod_15(pen, points[2], points[1]);
+						this.Context.DrawArcInRect(pen, arcRect, 180f, 180f);
+						this.Context.DrawLineBetween(pen, points[2], points[1]);
 						break;
 					}
 					}
@@ -173,7 +173,7 @@ namespace App.Shapes
 			// Text is drawn before the saved graphics state comes back, so it still gets
 			// antialiasing.
 			base.DrawText();
-			this.Context.imethod_43(state);
+			this.Context.Restore(state);
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace App.Shapes
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
-						this.Context.imethod_53(flipVertical);
+						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
@@ -42,14 +42,14 @@ namespace App.Shapes
 						// the drawing 180 degrees in place. For example, with 200 x 100, the point
 						// (0, 0) goes to (200, 100).
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
-						this.Context.imethod_53(rotateHalf);
+						this.Context.SetTransform(rotateHalf);
 						break;
 					}
 				case 4:
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
-						this.Context.imethod_53(flipHorizontal);
+						this.Context.SetTransform(flipHorizontal);
 						break;
 					}
 				default:
@@ -162,10 +162,10 @@ namespace App.Shapes
 			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
-				this.Context.imethod_33(brush, fillPath);
+				this.Context.FillPath(brush, fillPath);
 			}
-			this.Context.imethod_16(pen, left + startX + offsetLeft, top + startY + offsetTop, left + bendX + offsetLeft, top + bendY + offsetTop);
-			this.Context.imethod_16(pen, left + bendX + offsetLeft, top + bendY + offsetTop, left + endX + offsetLeft, top + endY + offsetTop);
+			this.Context.DrawLine(pen, left + startX + offsetLeft, top + startY + offsetTop, left + bendX + offsetLeft, top + bendY + offsetTop);
+			this.Context.DrawLine(pen, left + bendX + offsetLeft, top + bendY + offsetTop, left + endX + offsetLeft, top + endY + offsetTop);
 			this.DrawText();
 		}
 

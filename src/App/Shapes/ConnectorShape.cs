@@ -1218,7 +1218,7 @@ namespace App.Shapes
 				// GetBounds is called twice, once per dimension.
 				this.DrawOutline(this.Context, this.Left, this.Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 			}
-			Context.imethod_43(graphicsState);
+			Context.Restore(graphicsState);
 		}
 	}
 }

@@ -29,22 +29,22 @@ namespace App.Shapes
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			if (!Shape.Fill.method_0())
-				Context.imethod_31(brush, rect);
+				Context.FillEllipseInRect(brush, rect);
 			if (!Shape.Line.method_0())
 			{
-				Context.imethod_10(pen, x, y, width, height);
+				Context.DrawEllipse(pen, x, y, width, height);
 				// Y subtracts the sine so angles run counterclockwise on a downward-growing axis;
 				// for a 100 by 100 box at the origin the 45 degree end is about (85.4, 14.6).
-				Context.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(45))), y + height / 2 -
+				Context.DrawLine(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(45))), y + height / 2 -
 					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(45))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(225))), y + height / 2 -
 					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(225))));
-				Context.imethod_16(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(135))), y + height / 2 -
+				Context.DrawLine(pen, x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(135))), y + height / 2 -
 					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(135))), x + width / 2 + (float)(width / 2 * Math.Cos(AngleMath.ToRadians(315))), y + height / 2 -
 					(float)(height / 2 * Math.Sin(AngleMath.ToRadians(315))));
 			}
 			this.DrawText();
 
-			Context.imethod_43(state);
+			Context.Restore(state);
 		}
 
 		/// <summary>

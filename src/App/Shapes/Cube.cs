@@ -54,7 +54,7 @@ namespace App.Shapes
 			{
 				if (depth == 0f)
 				{
-					this.Context.imethod_37(brush, area);
+					this.Context.FillRect(brush, area);
 				}
 				else
 				{
@@ -81,7 +81,7 @@ namespace App.Shapes
 						topFace.CloseFigure();
 						// The top or bottom face gets brush arguments (1, 20), and each side face
 						// gets (0.8, 0). This sets them apart from the front.
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, topRect, 1f, 20f), topFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, topRect, 1f, 20f), topFace);
 						GraphicsPath frontFace = new GraphicsPath();
 						frontFace.AddLine(points[0], points[3]);
 						frontFace.AddLine(points[3], points[5]);
@@ -90,7 +90,7 @@ namespace App.Shapes
 						frontFace.CloseFigure();
 						// The front is filled after the top face, so where they share an edge the
 						// front is painted over it.
-						this.Context.imethod_33(brush, frontFace);
+						this.Context.FillPath(brush, frontFace);
 						GraphicsPath sideFace = new GraphicsPath();
 						RectangleF sideRect = new RectangleF(left + width - depth, top, depth, height);
 						sideFace.AddLine(points[3], points[2]);
@@ -98,7 +98,7 @@ namespace App.Shapes
 						sideFace.AddLine(points[4], points[5]);
 						sideFace.AddLine(points[5], points[3]);
 						sideFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
 						break;
 					}
 					case 2:
@@ -116,7 +116,7 @@ namespace App.Shapes
 						frontFace.AddLine(points[2], points[3]);
 						frontFace.AddLine(points[3], points[0]);
 						frontFace.CloseFigure();
-						this.Context.imethod_33(brush, frontFace);
+						this.Context.FillPath(brush, frontFace);
 						GraphicsPath sideFace = new GraphicsPath();
 						RectangleF sideRect = new RectangleF(left, top + depth, width, height - depth);
 						sideFace.AddLine(points[3], points[2]);
@@ -124,7 +124,7 @@ namespace App.Shapes
 						sideFace.AddLine(points[4], points[5]);
 						sideFace.AddLine(points[5], points[3]);
 						sideFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
 						GraphicsPath bottomFace = new GraphicsPath();
 						RectangleF bottomRect = new RectangleF(left + width - depth, top, depth, height);
 						bottomFace.AddLine(points[0], points[3]);
@@ -132,7 +132,7 @@ namespace App.Shapes
 						bottomFace.AddLine(points[5], points[6]);
 						bottomFace.AddLine(points[6], points[0]);
 						bottomFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, bottomRect, 1f, 20f), bottomFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, bottomRect, 1f, 20f), bottomFace);
 						break;
 					}
 					case 3:
@@ -150,7 +150,7 @@ namespace App.Shapes
 						frontFace.AddLine(points[3], points[4]);
 						frontFace.AddLine(points[4], points[1]);
 						frontFace.CloseFigure();
-						this.Context.imethod_33(brush, frontFace);
+						this.Context.FillPath(brush, frontFace);
 						GraphicsPath sideFace = new GraphicsPath();
 						RectangleF sideRect = new RectangleF(left, top, width, depth);
 						sideFace.AddLine(points[1], points[4]);
@@ -158,7 +158,7 @@ namespace App.Shapes
 						sideFace.AddLine(points[5], points[0]);
 						sideFace.AddLine(points[0], points[1]);
 						sideFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
 						GraphicsPath bottomFace = new GraphicsPath();
 						RectangleF bottomRect = new RectangleF(left, top, width, depth);
 						bottomFace.AddLine(points[4], points[5]);
@@ -166,7 +166,7 @@ namespace App.Shapes
 						bottomFace.AddLine(points[6], points[3]);
 						bottomFace.AddLine(points[3], points[4]);
 						bottomFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, bottomRect, 1f, 20f), bottomFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, bottomRect, 1f, 20f), bottomFace);
 						break;
 					}
 					case 4:
@@ -185,7 +185,7 @@ namespace App.Shapes
 						topFace.AddLine(points[2], points[3]);
 						topFace.AddLine(points[3], points[0]);
 						topFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, topRect, 1f, 20f), topFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, topRect, 1f, 20f), topFace);
 						GraphicsPath sideFace = new GraphicsPath();
 						RectangleF sideRect = new RectangleF(left, top, width, depth);
 						sideFace.AddLine(points[3], points[0]);
@@ -193,14 +193,14 @@ namespace App.Shapes
 						sideFace.AddLine(points[6], points[5]);
 						sideFace.AddLine(points[5], points[3]);
 						sideFace.CloseFigure();
-						this.Context.imethod_33(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
+						this.Context.FillPath(ShapeRenderer3.CreateFillBrush(this.Shape.Fill, sideRect, 0.8f, 0f), sideFace);
 						GraphicsPath frontFace = new GraphicsPath();
 						frontFace.AddLine(points[3], points[2]);
 						frontFace.AddLine(points[2], points[4]);
 						frontFace.AddLine(points[4], points[5]);
 						frontFace.AddLine(points[5], points[3]);
 						frontFace.CloseFigure();
-						this.Context.imethod_33(brush, frontFace);
+						this.Context.FillPath(brush, frontFace);
 						break;
 					}
 					default:
@@ -213,7 +213,7 @@ namespace App.Shapes
 			{
 				if (depth == 0f)
 				{
-					this.Context.imethod_22(pen, (int) left, (int) top, (int) width, (int) height);
+					this.Context.DrawRectangleInt(pen, (int) left, (int) top, (int) width, (int) height);
 				}
 				else
 				{
@@ -246,7 +246,7 @@ namespace App.Shapes
 						// CloseFigure joins the last point back to the first, which adds one more
 						// segment to the path.
 						outline.CloseFigure();
-						this.Context.imethod_18(pen, outline);
+						this.Context.DrawPath(pen, outline);
 						break;
 					}
 					case 2:
@@ -272,7 +272,7 @@ namespace App.Shapes
 						outline.AddLine(points[5], points[6]);
 						outline.AddLine(points[6], points[0]);
 						outline.CloseFigure();
-						this.Context.imethod_18(pen, outline);
+						this.Context.DrawPath(pen, outline);
 						break;
 					}
 					case 3:
@@ -298,7 +298,7 @@ namespace App.Shapes
 						outline.AddLine(points[6], points[3]);
 						outline.AddLine(points[3], points[4]);
 						outline.CloseFigure();
-						this.Context.imethod_18(pen, outline);
+						this.Context.DrawPath(pen, outline);
 						break;
 					}
 					case 4:
@@ -324,7 +324,7 @@ namespace App.Shapes
 						outline.AddLine(points[4], points[5]);
 						outline.AddLine(points[5], points[3]);
 						outline.CloseFigure();
-						this.Context.imethod_18(pen, outline);
+						this.Context.DrawPath(pen, outline);
 						break;
 					}
 					default:
@@ -335,7 +335,7 @@ namespace App.Shapes
 			// Text is drawn while the antialiased state is still in force, and then the saved
 			// state is put back.
 			base.DrawText();
-			this.Context.imethod_43(state);
+			this.Context.Restore(state);
 		}
 	}
 }

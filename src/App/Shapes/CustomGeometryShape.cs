@@ -199,15 +199,15 @@ namespace App.Shapes
 			{
 				// Fill goes first so the outline is drawn on top of it.
 				if( !this.Shape.Fill.method_0() )
-					this.Context.imethod_33(brush_, gps[i]);
+					this.Context.FillPath(brush_, gps[i]);
 				
 
 				if( !this.Shape.Line.method_0() )
-					this.Context.imethod_18(pen_, gps[i]);
+					this.Context.DrawPath(pen_, gps[i]);
 				
 			}
 			base.DrawText();
-			this.Context.imethod_43(state);
+			this.Context.Restore(state);
 		}
 
 

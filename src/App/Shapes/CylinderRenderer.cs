@@ -74,18 +74,18 @@ namespace App.Shapes
 						path2.AddLine(fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 						path2.AddArc(fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
 						path2.CloseFigure();
-						this.Context.imethod_33(fillBrush,path2);
+						this.Context.FillPath(fillBrush,path2);
 					}
 					if(!this.Shape.Line.method_0())
 					{
 						// The outline is stroked as separate arcs and lines, so no closing edge is
 						// drawn where the fill path is closed.
-						this.Context.imethod_5(linePen,fX+fWidth/2,fY,fWidth,2*singleA,270,-90);
-						this.Context.imethod_5(linePen,fX-fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,0,90);
-						this.Context.imethod_5(linePen,fX-fWidth/2,fY+singleB,fWidth,2*singleA,270,90);
-						this.Context.imethod_5(linePen,fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
-						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
-						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
+						this.Context.DrawArc(linePen,fX+fWidth/2,fY,fWidth,2*singleA,270,-90);
+						this.Context.DrawArc(linePen,fX-fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,0,90);
+						this.Context.DrawArc(linePen,fX-fWidth/2,fY+singleB,fWidth,2*singleA,270,90);
+						this.Context.DrawArc(linePen,fX+fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,180,-90);
+						this.Context.DrawLine(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
+						this.Context.DrawLine(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 					}
 					break;
 				case 3:
@@ -100,21 +100,21 @@ namespace App.Shapes
 						path2.AddLine(fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 						path2.AddArc(fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
 						path2.CloseFigure();
-						this.Context.imethod_33(fillBrush,path2);
+						this.Context.FillPath(fillBrush,path2);
 					}
 					if(!this.Shape.Line.method_0())
 					{
-						this.Context.imethod_5(linePen,fX-fWidth/2,fY,fWidth,2*singleA,270,90);
-						this.Context.imethod_5(linePen,fX+fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,180,-90);
-						this.Context.imethod_5(linePen,fX+fWidth/2,fY+singleB,fWidth,2*singleA,270,-90);
-						this.Context.imethod_5(linePen,fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
-						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
-						this.Context.imethod_16(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
+						this.Context.DrawArc(linePen,fX-fWidth/2,fY,fWidth,2*singleA,270,90);
+						this.Context.DrawArc(linePen,fX+fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,180,-90);
+						this.Context.DrawArc(linePen,fX+fWidth/2,fY+singleB,fWidth,2*singleA,270,-90);
+						this.Context.DrawArc(linePen,fX-fWidth/2,fY+fHeight-2*singleA,fWidth,2*singleA,0,90);
+						this.Context.DrawLine(linePen,fX+fWidth/2,fY+singleA,fX+fWidth/2,fY+singleB-singleA);
+						this.Context.DrawLine(linePen,fX+fWidth/2,fY+singleB+singleA,fX+fWidth/2,fY+fHeight-singleA);
 					}
 					break;
 			}
             base.DrawText();
-			this.Context.imethod_43(gs);
+			this.Context.Restore(gs);
 		}
     }
 }

@@ -81,22 +81,22 @@ namespace App.Shapes
                             0f, 90f);
                         graphicsPath.CloseFigure();
                         var brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
-                        Context.imethod_33(brush, graphicsPath);
+                        Context.FillPath(brush, graphicsPath);
                     }
                     if (!Shape.Line.method_0())
                     {
                         // The outline is drawn as separate arcs and lines rather than by stroking
                         // the fill path, so the closing chord that CloseFigure adds to the fill is
                         // never stroked.
-                        Context.imethod_5(pen, x - width / 2f, y, width, 2f * arcHeight, 270f, 90f);
-                        Context.imethod_5(pen, x + width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.DrawArc(pen, x - width / 2f, y, width, 2f * arcHeight, 270f, 90f);
+                        Context.DrawArc(pen, x + width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
                             180f, -90f);
-                        Context.imethod_5(pen, x + width / 2f, y + middle, width, 2f * arcHeight, 270f, -90f);
-                        Context.imethod_5(pen, x - width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.DrawArc(pen, x + width / 2f, y + middle, width, 2f * arcHeight, 270f, -90f);
+                        Context.DrawArc(pen, x - width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
                             0f, 90f);
-                        Context.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
+                        Context.DrawLine(pen, x + width / 2f, y + arcHeight, x + width / 2f,
                             y + middle - arcHeight);
-                        Context.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
+                        Context.DrawLine(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
                             y + height - arcHeight);
                     }
                     break;
@@ -120,19 +120,19 @@ namespace App.Shapes
                             180f, -90f);
                         graphicsPath2.CloseFigure();
                         var brush2 = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath2);
-                        Context.imethod_33(brush2, graphicsPath2);
+                        Context.FillPath(brush2, graphicsPath2);
                     }
                     if (!Shape.Line.method_0())
                     {
-                        Context.imethod_5(pen, x + width / 2f, y, width, 2f * arcHeight, 270f, -90f);
-                        Context.imethod_5(pen, x - width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.DrawArc(pen, x + width / 2f, y, width, 2f * arcHeight, 270f, -90f);
+                        Context.DrawArc(pen, x - width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,
                             0f, 90f);
-                        Context.imethod_5(pen, x - width / 2f, y + middle, width, 2f * arcHeight, 270f, 90f);
-                        Context.imethod_5(pen, x + width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
+                        Context.DrawArc(pen, x - width / 2f, y + middle, width, 2f * arcHeight, 270f, 90f);
+                        Context.DrawArc(pen, x + width / 2f, y + height - 2f * arcHeight, width, 2f * arcHeight,
                             180f, -90f);
-                        Context.imethod_16(pen, x + width / 2f, y + arcHeight, x + width / 2f,
+                        Context.DrawLine(pen, x + width / 2f, y + arcHeight, x + width / 2f,
                             y + middle - arcHeight);
-                        Context.imethod_16(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
+                        Context.DrawLine(pen, x + width / 2f, y + middle + arcHeight, x + width / 2f,
                             y + height - arcHeight);
                     }
                     break;
@@ -140,7 +140,7 @@ namespace App.Shapes
             base.DrawText();
             // The saved state is restored last so that the antialias setting does not carry over
             // to later drawing.
-            Context.imethod_43(graphicsState);
+            Context.Restore(graphicsState);
         }
     }
 }

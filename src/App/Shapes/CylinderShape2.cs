@@ -35,7 +35,7 @@ namespace App.Shapes {
             if (!Shape.Fill.method_0()) {
                 // The end caps are ellipses one third of the width wide. Their centres sit at cx/6
                 // and 5cx/6; for example, cx = 120 puts them at 20 and 100.
-                graphics.imethod_32(brush, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
+                graphics.FillEllipse(brush, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
                 GraphicsPath graphicsPath2 = new GraphicsPath();
                 // The body uses the left halves of both caps. The right cap is drawn whole, so it
                 // reads as the visible face.
@@ -44,20 +44,20 @@ namespace App.Shapes {
                 graphicsPath2.AddArc(x1, y1, cx / 3.0f, cy, 90, 180);
                 graphicsPath2.AddLine(x1 + cx / 6.0f, y1, x1 + 5.0f * cx / 6.0f, y1);
                 graphicsPath2.CloseFigure();
-                graphics.imethod_33(brush, graphicsPath2);
+                graphics.FillPath(brush, graphicsPath2);
             }
 
             if (!Shape.Line.method_0()) {
-                graphics.imethod_10(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
-                graphics.imethod_5(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy, 90, 180);
-                graphics.imethod_16(pen, x1 + 5.0f * cx / 6.0f, y1 + cy, x1 + cx / 6.0f, y1 + cy);
-                graphics.imethod_5(pen, x1, y1, cx / 3.0f, cy, 90, 180);
-                graphics.imethod_16(pen, x1 + cx / 6.0f, y1, x1 + 5.0f * cx / 6.0f, y1);
+                graphics.DrawEllipse(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
+                graphics.DrawArc(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy, 90, 180);
+                graphics.DrawLine(pen, x1 + 5.0f * cx / 6.0f, y1 + cy, x1 + cx / 6.0f, y1 + cy);
+                graphics.DrawArc(pen, x1, y1, cx / 3.0f, cy, 90, 180);
+                graphics.DrawLine(pen, x1 + cx / 6.0f, y1, x1 + 5.0f * cx / 6.0f, y1);
             }
             // The text is drawn inside the saved graphics state, and the state is restored only
             // after the text.
             base.DrawText();
-            graphics.imethod_43(graphicsState);
+            graphics.Restore(graphicsState);
         }
 
         internal override void DrawTextInBounds(RectangleF bounds) {

@@ -28,16 +28,16 @@ namespace App.Shapes
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			if (!Shape.Fill.method_0())
-				Context.imethod_37(brush, rect);
+				Context.FillRect(brush, rect);
 			if (!Shape.Line.method_0())
 			{
-				Context.imethod_23(pen, x, y, width, height);
-				Context.imethod_16(pen, x + width / 8, y, x + width / 8, y + height);
-				Context.imethod_16(pen, x + 7 * width / 8, y, x + 7 * width / 8, y + height);
+				Context.DrawRectangle(pen, x, y, width, height);
+				Context.DrawLine(pen, x + width / 8, y, x + width / 8, y + height);
+				Context.DrawLine(pen, x + 7 * width / 8, y, x + 7 * width / 8, y + height);
 			}
 			base.DrawText();
 
-			Context.imethod_43(state);
+			Context.Restore(state);
 		}
 
 		internal override void DrawTextInBounds(RectangleF bounds)

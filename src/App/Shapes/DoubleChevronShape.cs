@@ -29,7 +29,7 @@ namespace App.Shapes
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
-						this.Context.imethod_53(flipVertical);
+						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
@@ -37,14 +37,14 @@ namespace App.Shapes
 						float width = this.Shape.method_42().Width;
 						RectangleF bounds = this.Shape.method_42();
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
-						this.Context.imethod_53(rotateHalf);
+						this.Context.SetTransform(rotateHalf);
 						break;
 					}
 				case 4:
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
-						this.Context.imethod_53(flipHorizontal);
+						this.Context.SetTransform(flipHorizontal);
 						break;
 					}
 				default:
@@ -171,12 +171,12 @@ namespace App.Shapes
 			if (!this.Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(bounds);
-				this.Context.imethod_33(brush, fillPath);
+				this.Context.FillPath(brush, fillPath);
 			}
 			// Each segment is drawn separately, so the pen draws no joins at the bends.
-			this.Context.imethod_16(pen, left + point1X + offsetLeft, top + point1Y + offsetTop, left + point2X + offsetLeft, top + point2Y + offsetTop);
-			this.Context.imethod_16(pen, left + point2X + offsetLeft, top + point2Y + offsetTop, left + point3X + offsetLeft, top + point3Y + offsetTop);
-			this.Context.imethod_16(pen, left + point3X + offsetLeft, top + point3Y + offsetTop, left + point4X + offsetLeft, top + point4Y + offsetTop);
+			this.Context.DrawLine(pen, left + point1X + offsetLeft, top + point1Y + offsetTop, left + point2X + offsetLeft, top + point2Y + offsetTop);
+			this.Context.DrawLine(pen, left + point2X + offsetLeft, top + point2Y + offsetTop, left + point3X + offsetLeft, top + point3Y + offsetTop);
+			this.Context.DrawLine(pen, left + point3X + offsetLeft, top + point3Y + offsetTop, left + point4X + offsetLeft, top + point4Y + offsetTop);
 			this.DrawText();
 		}
 

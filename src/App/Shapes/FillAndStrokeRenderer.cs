@@ -35,13 +35,13 @@ namespace App.Shapes
 				if(!this.Shape.Fill.method_0())
 				{
 					Brush fillBrush=ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill,paths[index]);
-					this.Context.imethod_33(fillBrush,paths[index]);
+					this.Context.FillPath(fillBrush,paths[index]);
 				}
 				if(!this.Shape.Line.method_0())
-					this.Context.imethod_18(linePen,paths[index]);
+					this.Context.DrawPath(linePen,paths[index]);
 			}
             base.DrawText();
-			this.Context.imethod_43(gs);
+			this.Context.Restore(gs);
 		}
     }
 }

@@ -21,19 +21,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				Context.imethod_53(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.imethod_53(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.imethod_53(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
 		}
 
 		internal override void Draw()
@@ -113,11 +113,11 @@ namespace App.Shapes
 			if (!Shape.Fill.method_0())
 			{
 				fillPath.AddRectangle(rect);
-				Context.imethod_33(brush, fillPath);
+				Context.FillPath(brush, fillPath);
 			}
-			Context.imethod_16(pen, x + x1 + padLeft, y + y1 + padTop, x + x2 + padLeft, y + y2 + padTop);
+			Context.DrawLine(pen, x + x1 + padLeft, y + y1 + padTop, x + x2 + padLeft, y + y2 + padTop);
 			// A vertical line through x1 spans the full box height, top edge to bottom edge.
-			Context.imethod_16(pen, x + x1 + padLeft, y + padTop, x + x1 + padLeft, y + height + padTop);
+			Context.DrawLine(pen, x + x1 + padLeft, y + padTop, x + x1 + padLeft, y + height + padTop);
 			// Text is drawn last so it sits above both the fill and the lines.
 			DrawText();
 		}

@@ -19,19 +19,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				Context.imethod_53(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.imethod_53(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.imethod_53(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)

@@ -33,17 +33,17 @@ namespace App.Shapes {
             Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 
             if (!Shape.Fill.method_0())
-                graphics.imethod_37(brush, rectangleF);
+                graphics.FillRect(brush, rectangleF);
 
             if (!Shape.Line.method_0()) {
                 // After the outer border, one vertical line at 1/8 of the width and one horizontal
                 // line at 1/8 of the height mark the frame band.
-                graphics.imethod_23(pen, x1, y1, cx, cy);
-                graphics.imethod_16(pen, x1 + cx / 8.0f, y1, x1 + cx / 8.0f, y1 + cy);
-                graphics.imethod_16(pen, x1, y1 + cy / 8.0f, x1 + cx, y1 + cy / 8.0f);
+                graphics.DrawRectangle(pen, x1, y1, cx, cy);
+                graphics.DrawLine(pen, x1 + cx / 8.0f, y1, x1 + cx / 8.0f, y1 + cy);
+                graphics.DrawLine(pen, x1, y1 + cy / 8.0f, x1 + cx, y1 + cy / 8.0f);
             }
             base.DrawText();
-            graphics.imethod_43(graphicsState);
+            graphics.Restore(graphicsState);
         }
 
         internal override void DrawTextInBounds(RectangleF bounds) {

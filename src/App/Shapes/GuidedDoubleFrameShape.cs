@@ -106,11 +106,11 @@ namespace App.Shapes
 			{
 				if (!this.Shape.Line.method_0())
 				{
-					this.Context.imethod_18(pen, outlines[i]);
+					this.Context.DrawPath(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			this.Context.imethod_43(state);
+			this.Context.Restore(state);
 		}
 	}
 }

@@ -137,11 +137,11 @@ namespace App.Shapes
 			for (int i = 0; i < length; i++)
 			{				
 				if (!this.Shape.Line.method_0())
-					this.Context.imethod_18(pen_, gps[i]);
+					this.Context.DrawPath(pen_, gps[i]);
 			}
 			// Text is drawn after the outline, still inside the saved state.
 			base.DrawText();
-			this.Context.imethod_43(state);
+			this.Context.Restore(state);
 		}
 	}
 }

@@ -329,14 +329,14 @@ namespace App.Shapes
             Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, geometryPaths[1]);
             if (!this.Shape.Fill.method_0())
             {
-                this.Context.imethod_33(brush, geometryPaths[1]);
+                this.Context.FillPath(brush, geometryPaths[1]);
             }
             if (!this.Shape.Line.method_0())
             {
-                this.Context.imethod_18(pen, geometryPaths[1]);
+                this.Context.DrawPath(pen, geometryPaths[1]);
             }
             base.DrawText();
-            this.Context.imethod_43(state);
+            this.Context.Restore(state);
         }
     }
 }

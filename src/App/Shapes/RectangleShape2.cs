@@ -20,7 +20,7 @@ namespace App.Shapes
                 var graphicsPath = new GraphicsPath();
                 graphicsPath.AddRectangle(shape.GetBounds());
                 var brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, graphicsPath);
-                context.imethod_37(brush, shape.GetBounds());
+                context.FillRect(brush, shape.GetBounds());
             }
             if (!shape.Line.method_0())
             {
@@ -37,11 +37,11 @@ namespace App.Shapes
                 if (shape.Line.Weight <= 1f)
                 {
                     var rectangle = new Rectangle((int)shape.X, (int)shape.Y, (int)shape.Width, (int)shape.Height);
-                    context.imethod_21(pen, rectangle);
+                    context.DrawRectInt(pen, rectangle);
                 }
                 else
                 {
-                    context.imethod_23(pen, shape.X, shape.Y, shape.Width, shape.Height);
+                    context.DrawRectangle(pen, shape.X, shape.Y, shape.Width, shape.Height);
                 }
                 shape.Line.method_3(savedStartStyle);
                 shape.Line.method_9(savedEndStyle);

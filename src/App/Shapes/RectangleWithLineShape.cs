@@ -30,7 +30,7 @@ namespace App.Shapes
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
-						this.Context.imethod_53(flipVertical);
+						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
@@ -38,14 +38,14 @@ namespace App.Shapes
 						float width = this.Shape.method_42().Width;
 						RectangleF bounds = this.Shape.method_42();
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
-						this.Context.imethod_53(rotateHalf);
+						this.Context.SetTransform(rotateHalf);
 						break;
 					}
 				case 4:
 					{
 						RectangleF bounds = this.Shape.method_42();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
-						this.Context.imethod_53(flipHorizontal);
+						this.Context.SetTransform(flipHorizontal);
 						break;
 					}
 				default:

@@ -26,7 +26,7 @@ namespace App.Shapes
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(frame);
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
-				Context.imethod_31(brush, frame);
+				Context.FillEllipseInRect(brush, frame);
 			}
 			if (!Shape.Line.method_0())
 			{
@@ -37,13 +37,13 @@ namespace App.Shapes
 				pts[1] = new PointF((frame.Left + frame.Right) / 2, frame.Y);
 				pts[2] = new PointF(frame.Right, (frame.Top + frame.Bottom) / 2);
 				pts[3] = new PointF((frame.Left + frame.Right) / 2, frame.Bottom);
-				Context.imethod_9(pen, frame);
-				Context.imethod_15(pen, pts[0], pts[2]);
-				Context.imethod_15(pen, pts[1], pts[3]);
+				Context.DrawEllipseInRect(pen, frame);
+				Context.DrawLineBetween(pen, pts[0], pts[2]);
+				Context.DrawLineBetween(pen, pts[1], pts[3]);
 			}
 			this.DrawText();
 
-			Context.imethod_43(state);
+			Context.Restore(state);
 		}
 
 		/// <summary>

@@ -37,20 +37,20 @@ namespace App.Shapes
 			// Reordering these calls changes which piece shows where they overlap.
 			if (!this.Shape.Fill.method_0())
 			{
-				this.Context.imethod_33(brush, gp);
-				this.Context.imethod_33(brush, gp2);
-				this.Context.imethod_33(brush, gp4);
-				this.Context.imethod_33(brush, gp3);
-				this.Context.imethod_33(brush, gp5);
+				this.Context.FillPath(brush, gp);
+				this.Context.FillPath(brush, gp2);
+				this.Context.FillPath(brush, gp4);
+				this.Context.FillPath(brush, gp3);
+				this.Context.FillPath(brush, gp5);
 			}
 			// Outlines are drawn after every fill so that no later fill covers an earlier edge.
 			if (!this.Shape.Line.method_0())
 			{
-				this.Context.imethod_18(pen, gp);
-				this.Context.imethod_18(pen, gp2);
-				this.Context.imethod_18(pen, gp3);
-				this.Context.imethod_18(pen, gp4);
-				this.Context.imethod_18(pen, gp5);
+				this.Context.DrawPath(pen, gp);
+				this.Context.DrawPath(pen, gp2);
+				this.Context.DrawPath(pen, gp3);
+				this.Context.DrawPath(pen, gp4);
+				this.Context.DrawPath(pen, gp5);
 			}
 			this.DrawText();
 		}

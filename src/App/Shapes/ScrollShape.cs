@@ -31,7 +31,7 @@ namespace App.Shapes {
             Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 
             if (!Shape.Fill.method_0()) {
-                graphics.imethod_32(brush, x1, y1, cx, cy / 3.0f);
+                graphics.FillEllipse(brush, x1, y1, cx, cy / 3.0f);
                 GraphicsPath graphicsPath2 = new GraphicsPath();
                 // Going 0→180 traces the lower half of the top ellipse from right to left, so the
                 // body starts from the curl's visible front edge.
@@ -44,17 +44,17 @@ namespace App.Shapes {
                 graphicsPath2.CloseFigure();
                 // The whole top ellipse is filled before the body. Both use the same brush, so
                 // they merge into one area.
-                graphics.imethod_33(brush, graphicsPath2);
+                graphics.FillPath(brush, graphicsPath2);
             }
             if (!Shape.Line.method_0()) {
-                graphics.imethod_10(pen, x1, y1, cx, cy / 3.0f);
-                graphics.imethod_5(pen, x1, y1, cx, cy / 3.0f, 0, 180);
-                graphics.imethod_16(pen, x1, y1 + cy / 6.0f, x1, y1 + 5.0f * cy / 6.0f);
-                graphics.imethod_5(pen, x1, y1 + 2.0f * cy / 3.0f, cx, cy / 3.0f, 180, -180);
-                graphics.imethod_16(pen, x1 + cx, y1 + 5.0f * cy / 6.0f, x1 + cx, y1 + cy / 6.0f);
+                graphics.DrawEllipse(pen, x1, y1, cx, cy / 3.0f);
+                graphics.DrawArc(pen, x1, y1, cx, cy / 3.0f, 0, 180);
+                graphics.DrawLine(pen, x1, y1 + cy / 6.0f, x1, y1 + 5.0f * cy / 6.0f);
+                graphics.DrawArc(pen, x1, y1 + 2.0f * cy / 3.0f, cx, cy / 3.0f, 180, -180);
+                graphics.DrawLine(pen, x1 + cx, y1 + 5.0f * cy / 6.0f, x1 + cx, y1 + cy / 6.0f);
             }
             base.DrawText();
-            graphics.imethod_43(graphicsState);
+            graphics.Restore(graphicsState);
         }
 
         internal override void DrawTextInBounds(RectangleF bounds) {

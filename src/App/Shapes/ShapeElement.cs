@@ -630,12 +630,12 @@ namespace App.Shapes
 				GraphicsState state = graphics.Save();
 				if (this.bool_6 && this.Rotation % 360 != 0)
 				{
-					graphics.imethod_47(this.X + this.Width / 2f, this.Y + this.Height / 2f);
+					graphics.TranslateTransform(this.X + this.Width / 2f, this.Y + this.Height / 2f);
 					graphics.RotateTransform(this.Rotation);
-					graphics.imethod_47(-this.X - this.Width / 2f, -this.Y - this.Height / 2f);
+					graphics.TranslateTransform(-this.X - this.Width / 2f, -this.Y - this.Height / 2f);
 				}
 				ShapeRenderer2.DrawFilledTextBox(graphics, this);
-				graphics.imethod_43(state);
+				graphics.Restore(state);
 				return;
 			case ShapeKind.const_8:
 				ShapeRenderer2.DrawButton(graphics, this);

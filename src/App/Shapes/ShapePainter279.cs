@@ -290,16 +290,16 @@ namespace App.Shapes
 				if (!Shape.Fill.method_0())
 				{
 					Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, paths[index1]);
-					Context.imethod_33(brush, paths[index1]);
+					Context.FillPath(brush, paths[index1]);
 				}
 				if (!Shape.Line.method_0())
 				{
-					Context.imethod_18(pen, paths[index1]);
+					Context.DrawPath(pen, paths[index1]);
 				}
 			}
 			// Text is drawn after all paths, so it is never covered by the fill.
 			base.DrawText();
-			Context.imethod_43(gs);
+			Context.Restore(gs);
 		}
 	}
 }

@@ -22,18 +22,18 @@ namespace App.Shapes
 				case 2:
 					// Maps y to Height - y. For example, with a height of 100, y = 0 lands at 100
 					// and y = 100 lands at 0.
-					Context.imethod_53(new Matrix(1, 0f, 0f, -1f, 0f, Shape.method_42().Height));
+					Context.SetTransform(new Matrix(1, 0f, 0f, -1f, 0f, Shape.method_42().Height));
 
 					break;
 				case 3:
 					// Maps (x, y) to (Width - x, Height - y), which equals a 180-degree turn about
 					// the centre.
-					Context.imethod_53(new Matrix(-1, 0f, 0f, -1f, Shape.method_42().Width,
+					Context.SetTransform(new Matrix(-1, 0f, 0f, -1f, Shape.method_42().Width,
 					                                    Shape.method_42().Height));
 
 					break;
 				case 4:
-					Context.imethod_53(new Matrix(-1, 0f, 0f, 1f, Shape.method_42().Width, 0f));
+					Context.SetTransform(new Matrix(-1, 0f, 0f, 1f, Shape.method_42().Width, 0f));
 
 					break;
 			}
@@ -170,15 +170,15 @@ namespace App.Shapes
 				if (!Shape.Fill.method_0())
 				{
 					Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, paths[index1]);
-					Context.imethod_33(brush, paths[index1]);
+					Context.FillPath(brush, paths[index1]);
 				}
 				if (!Shape.Line.method_0())
 				{
-					Context.imethod_18(pen, paths[index1]);
+					Context.DrawPath(pen, paths[index1]);
 				}
 			}
 			base.DrawText();
-			Context.imethod_43(gs);
+			Context.Restore(gs);
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace App.Shapes
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
 				// The fill uses the rectangle from method_24, while the outline below uses other
 				// coordinates.
-				graphics.imethod_37(brush, shape.GetBounds());
+				graphics.FillRect(brush, shape.GetBounds());
 			}
 			if (!shape.Line.method_0())
 			{
@@ -40,12 +40,12 @@ namespace App.Shapes
 				// shape.Y.
 				if (shape.Line.Weight <= 1)
 				{
-				    graphics.imethod_23(pen, shape.method_42().X, shape.method_42().Y,
+				    graphics.DrawRectangle(pen, shape.method_42().X, shape.method_42().Y,
 				                             shape.Width, shape.Height);
 				}
 				else
 				{
-				    graphics.imethod_23(pen, shape.X, shape.Y, shape.Width,
+				    graphics.DrawRectangle(pen, shape.X, shape.Y, shape.Width,
 				                             shape.Height);
 				}
 			    // The saved arrowheads are restored so the shape's line settings are left as they

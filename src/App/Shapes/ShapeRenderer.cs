@@ -66,7 +66,7 @@ internal class ShapeRenderer : IDisposable
 			{
 				return;
 			}
-			Context.imethod_53(BuildFlipTransform(Shape));
+			Context.SetTransform(BuildFlipTransform(Shape));
 			return;
 		case AutoShapeType.Rectangle:
 			// A rectangle rotated 180 degrees and flipped by method_38 already looks unrotated, so
@@ -77,7 +77,7 @@ internal class ShapeRenderer : IDisposable
 			}
 			if (!Shape.bool_4 && !Shape.bool_6)
 			{
-				Context.imethod_53(BuildRotationTransform(Shape));
+				Context.SetTransform(BuildRotationTransform(Shape));
 			}
 			else
 			{
@@ -118,7 +118,7 @@ internal class ShapeRenderer : IDisposable
 		case AutoShapeType.CurvedConnector:
 		case AutoShapeType.CurvedConnector4:
 		case AutoShapeType.CurvedConnector5:
-			Context.imethod_53(BuildConnectorTransform(Shape));
+			Context.SetTransform(BuildConnectorTransform(Shape));
 			return;
 		default:
 			if (Shape.Rotation <= 0)
@@ -127,7 +127,7 @@ internal class ShapeRenderer : IDisposable
 			}
 			if (!Shape.bool_4 && !Shape.bool_6)
 			{
-				Context.imethod_53(BuildRotationTransform(Shape));
+				Context.SetTransform(BuildRotationTransform(Shape));
 			}
 			else
 			{
@@ -147,9 +147,9 @@ internal class ShapeRenderer : IDisposable
 			PointF pointF = new PointF(rectangleF.X + rectangleF.Width / 2f, rectangleF.Y + rectangleF.Height / 2f);
 			// Translate to the centre, rotate, translate back: the rotation pivots on the shape's
 			// centre rather than the surface origin.
-			Context.imethod_47(pointF.X, pointF.Y);
+			Context.TranslateTransform(pointF.X, pointF.Y);
 			Context.RotateTransform(shape.Rotation);
-			Context.imethod_47(0f - pointF.X, 0f - pointF.Y);
+			Context.TranslateTransform(0f - pointF.X, 0f - pointF.Y);
 			Rotated = true;
 		}
 	}
@@ -209,8 +209,8 @@ internal class ShapeRenderer : IDisposable
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			graphics.SmoothingMode = SmoothingMode.HighQuality;
 		}
-		graphics.imethod_18(pen, graphicsPath);
-		graphics.imethod_43(gstate);
+		graphics.DrawPath(pen, graphicsPath);
+		graphics.Restore(gstate);
 	}
 
 	internal virtual void DrawFill(IGraphicsContext graphics, float x, float y, float width, float height)
@@ -234,8 +234,8 @@ internal class ShapeRenderer : IDisposable
 			Shape.Fill.FillFormat.method_0().Angle -= Shape.Rotation;
 		}
 		Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
-		graphics.imethod_33(brush, graphicsPath);
-		graphics.imethod_43(gstate);
+		graphics.FillPath(brush, graphicsPath);
+		graphics.Restore(gstate);
 		if (flag)
 		{
 			Shape.Fill.FillFormat.method_0().Angle = angle;
@@ -256,7 +256,7 @@ internal class ShapeRenderer : IDisposable
 			DrawOutline(Context, Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		}
 		DrawText();
-		Context.imethod_43(gstate);
+		Context.Restore(gstate);
 	}
 
 	internal virtual void DrawText()
@@ -332,9 +332,9 @@ internal class ShapeRenderer : IDisposable
 	{
 		RectangleF rectangleF = new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		PointF pointF = new PointF(rectangleF.X + rectangleF.Width / 2f, rectangleF.Y + rectangleF.Height / 2f);
-		Context.imethod_47(pointF.X, pointF.Y);
+		Context.TranslateTransform(pointF.X, pointF.Y);
 		Context.RotateTransform(angle);
-		Context.imethod_47(0f - pointF.X, 0f - pointF.Y);
+		Context.TranslateTransform(0f - pointF.X, 0f - pointF.Y);
 		Rotated = true;
 	}
 

@@ -63,13 +63,13 @@ namespace App.Shapes
 					{
 						start.Y += (float)startInset;
 						end.Y -= (float)endInset;
-						graphics.imethod_15(pen, start, end);
+						graphics.DrawLineBetween(pen, start, end);
 					}
 					else
 					{
 						end.Y -= (float)startInset;
 						start.Y += (float)endInset;
-						graphics.imethod_15(pen, end, start);
+						graphics.DrawLineBetween(pen, end, start);
 					}
 				}
 				else if ((double)shape.Height == 0.0)
@@ -80,13 +80,13 @@ namespace App.Shapes
 					{
 						start.X += (float)startInset;
 						end.X -= (float)endInset;
-						graphics.imethod_15(pen, start, end);
+						graphics.DrawLineBetween(pen, start, end);
 					}
 					else
 					{
 						end.X -= (float)startInset;
 						start.X += (float)endInset;
-						graphics.imethod_15(pen, end, start);
+						graphics.DrawLineBetween(pen, end, start);
 					}
 				}
 				else
@@ -106,7 +106,7 @@ namespace App.Shapes
 						topLeft.Y += (float)startDy;
 						bottomRight.X -= (float)endDx;
 						bottomRight.Y -= (float)endDy;
-						graphics.imethod_15(pen, topLeft, bottomRight);
+						graphics.DrawLineBetween(pen, topLeft, bottomRight);
 						shape.pointF_1 = topLeft;
 						shape.pointF_2 = bottomRight;
 					}
@@ -116,7 +116,7 @@ namespace App.Shapes
 						bottomLeft.Y -= (float)startDy;
 						topRight.X -= (float)endDx;
 						topRight.Y += (float)endDy;
-						graphics.imethod_15(pen, bottomLeft, topRight);
+						graphics.DrawLineBetween(pen, bottomLeft, topRight);
 						shape.pointF_1 = bottomLeft;
 						shape.pointF_2 = topRight;
 					}
@@ -126,7 +126,7 @@ namespace App.Shapes
 						bottomRight.Y -= (float)startDy;
 						topLeft.X += (float)endDx;
 						topLeft.Y += (float)endDy;
-						graphics.imethod_15(pen, bottomRight, topLeft);
+						graphics.DrawLineBetween(pen, bottomRight, topLeft);
 						shape.pointF_1 = bottomRight;
 						shape.pointF_2 = topLeft;
 					}
@@ -136,13 +136,13 @@ namespace App.Shapes
 						topRight.Y += (float)startDy;
 						bottomLeft.X += (float)endDx;
 						bottomLeft.Y -= (float)endDy;
-						graphics.imethod_15(pen, topRight, bottomLeft);
+						graphics.DrawLineBetween(pen, topRight, bottomLeft);
 						shape.pointF_1 = topRight;
 						shape.pointF_2 = bottomLeft;
 					}
 				}
 			}
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		internal static void DrawFilledTextBox(IGraphicsContext graphics, ShapeElement shape)
@@ -160,14 +160,14 @@ namespace App.Shapes
 				GraphicsPath path = new GraphicsPath();
 				path.AddPie(bounds.X, bounds.Y, bounds.Width, bounds.Height, 0f, 360f);
 				path.CloseFigure();
-				graphics.imethod_33(brush, path);
+				graphics.FillPath(brush, path);
 			}
 			if (!shape.Line.method_0())
 			{
 				shape.Line.method_3(ArrowheadStyle.const_0);
 				shape.Line.method_9(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
-				graphics.imethod_10(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
+				graphics.DrawEllipse(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			}
 			RectangleF textBounds = shape.GetBounds();
 			textBounds = ShapeRenderer2.GetEllipseInnerRect(textBounds);
@@ -201,7 +201,7 @@ namespace App.Shapes
 				textBounds.X += indent;
 			}
 			ShapeRenderer3.DrawShapeText(graphics, shape, textBounds, shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		internal static void DrawTextOnly(IGraphicsContext graphics, ShapeElement shape)
@@ -232,9 +232,9 @@ namespace App.Shapes
 			path.AddLine(rect.X, rect.Bottom - 1f, rect.Right, rect.Bottom - 1f);
 			path.AddLine(rect.Right, rect.Bottom - 1f, rect.Right, rect.Y);
 			path.AddLine(rect.Right, rect.Y, rect.Right - rightGap, rect.Y);
-			graphics.imethod_18(pen, path);
+			graphics.DrawPath(pen, path);
 			RectangleF layoutRectangle = new RectangleF(rect.X + leftGap, rect.Y - textSize.Height / 2f, textSize.Width, textSize.Height);
-			graphics.imethod_25(shape.Text, shape.Font, new SolidBrush(Color.Black), layoutRectangle);
+			graphics.DrawStringInRect(shape.Text, shape.Font, new SolidBrush(Color.Black), layoutRectangle);
 		}
 
 		internal static void DrawButton(IGraphicsContext graphics, ShapeElement shape)
@@ -244,23 +244,23 @@ namespace App.Shapes
 			Color white = Color.White;
 			Color black = Color.Black;
 			RectangleF bounds = shape.GetBounds();
-			graphics.imethod_38(new SolidBrush(btnFace), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.FillRectangle(new SolidBrush(btnFace), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			GraphicsPath shadowPath = new GraphicsPath();
 			shadowPath.AddLine(bounds.X + 1f, bounds.Bottom - 1f, bounds.Right - 1f, bounds.Bottom - 1f);
 			shadowPath.AddLine(bounds.Right - 1f, bounds.Y + 1f, bounds.Right - 1f, bounds.Bottom - 1f);
-			graphics.imethod_18(new Pen(controlDark), shadowPath);
+			graphics.DrawPath(new Pen(controlDark), shadowPath);
 			GraphicsPath highlightPath = new GraphicsPath();
 			highlightPath.AddLine(bounds.X, bounds.Y, bounds.Right, bounds.Y);
 			highlightPath.AddLine(bounds.X, bounds.Y, bounds.X, bounds.Bottom);
-			graphics.imethod_18(new Pen(white), highlightPath);
+			graphics.DrawPath(new Pen(white), highlightPath);
 			GraphicsPath outlinePath = new GraphicsPath();
 			outlinePath.AddLine(bounds.X, bounds.Bottom, bounds.Right, bounds.Bottom);
 			outlinePath.AddLine(bounds.Right, bounds.Y, bounds.Right, bounds.Bottom);
-			graphics.imethod_18(new Pen(black), outlinePath);
+			graphics.DrawPath(new Pen(black), outlinePath);
 			GraphicsState state = graphics.Save();
-			graphics.imethod_46(shape.GetBounds());
+			graphics.SetClip(shape.GetBounds());
 			ShapeRenderer3.DrawShapeText(graphics, shape, shape.GetBounds(), shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		internal static void DrawCheckBoxControl(IGraphicsContext graphics, ShapeElement shape)
@@ -269,7 +269,7 @@ namespace App.Shapes
 			if (!shape.Fill.method_0())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, bounds);
-				graphics.imethod_37(brush, bounds);
+				graphics.FillRect(brush, bounds);
 			}
 			if (!shape.Line.method_0())
 			{
@@ -280,7 +280,7 @@ namespace App.Shapes
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				RectangleF frame = new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height);
 				frame.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
-				graphics.imethod_23(pen, frame.X, frame.Y, frame.Width, frame.Height);
+				graphics.DrawRectangle(pen, frame.X, frame.Y, frame.Width, frame.Height);
 				shape.Line.method_3(startStyle);
 				shape.Line.method_9(endStyle);
 			}
@@ -314,9 +314,9 @@ namespace App.Shapes
 				layoutHeight = charSize.Height;
 			}
 			SizeF layoutArea = new SizeF(layoutWidth, layoutHeight);
-			SizeF textSize = graphics.imethod_41(shape.Text, shape.Font, layoutArea, stringFormat);
+			SizeF textSize = graphics.MeasureStringInArea(shape.Text, shape.Font, layoutArea, stringFormat);
 			RectangleF textBounds = new RectangleF(glyphBounds.Right + 1f, bounds.Y + (bounds.Height - textSize.Height) / 2f, textSize.Width, textSize.Height);
-			graphics.imethod_27(shape.Text, shape.Font, new SolidBrush(shape.FontColor), textBounds, stringFormat);
+			graphics.DrawFormattedString(shape.Text, shape.Font, new SolidBrush(shape.FontColor), textBounds, stringFormat);
 		}
 
 		private static void DrawCheckBoxGlyph(IGraphicsContext graphics, ShapeElement shape, RectangleF bounds)
@@ -331,7 +331,7 @@ namespace App.Shapes
 			{
 				clip.Height = 0.01f;
 			}
-			graphics.imethod_46(clip);
+			graphics.SetClip(clip);
 			float margin = 5f;
 			float glyphSize = 10f;
 			RectangleF box = new RectangleF(bounds.X + margin, bounds.Y + (bounds.Height - glyphSize) / 2f, glyphSize, glyphSize);
@@ -341,7 +341,7 @@ namespace App.Shapes
 				if (checkState == CheckState.const_2)
 				{
 					Brush brush = new HatchBrush(HatchStyle.Percent50, Color.Black, Color.White);
-					graphics.imethod_38(brush, box.X, box.Y, box.Width, box.Height);
+					graphics.FillRectangle(brush, box.X, box.Y, box.Width, box.Height);
 				}
 			}
 			else
@@ -349,10 +349,10 @@ namespace App.Shapes
 				GraphicsPath checkMark = new GraphicsPath();
 				checkMark.AddLine(box.X + 3f, box.Y + 6f, box.X + 5f, box.Y + 8f);
 				checkMark.AddLine(box.X + 5f, box.Y + 8f, box.X + 7f, box.Y + 4f);
-				graphics.imethod_18(new Pen(Color.Black), checkMark);
+				graphics.DrawPath(new Pen(Color.Black), checkMark);
 			}
-			graphics.imethod_23(new Pen(Color.Black), box.X, box.Y, box.Width, box.Height);
-			graphics.imethod_43(state);
+			graphics.DrawRectangle(new Pen(Color.Black), box.X, box.Y, box.Width, box.Height);
+			graphics.Restore(state);
 		}
 
 		private static void DrawOptionButtonGlyph(IGraphicsContext graphics, ShapeElement shape, RectangleF bounds)
@@ -367,18 +367,18 @@ namespace App.Shapes
 			{
 				clip.Height = 0.01f;
 			}
-			graphics.imethod_46(clip);
+			graphics.SetClip(clip);
 			float margin = 5f;
 			float glyphSize = 10f;
 			RectangleF circle = new RectangleF(bounds.X + margin, bounds.Y + (bounds.Height - glyphSize) / 2f, glyphSize, glyphSize);
-			graphics.imethod_19(new Pen(Color.Black), circle.X, circle.Y, circle.Width, circle.Height, 0f, 360f);
+			graphics.DrawPie(new Pen(Color.Black), circle.X, circle.Y, circle.Width, circle.Height, 0f, 360f);
 			Brush brush = new SolidBrush(Color.White);
-			graphics.imethod_34(brush, circle.X + 1f, circle.Y + 1f, circle.Width - 2f, circle.Height - 2f, -90f, 450f);
+			graphics.FillPie(brush, circle.X + 1f, circle.Y + 1f, circle.Width - 2f, circle.Height - 2f, -90f, 450f);
 			if (shape.method_31() == CheckState.const_1)
 			{
-				graphics.imethod_34(new SolidBrush(Color.Black), circle.X + 2.5f, circle.Y + 2.5f, glyphSize / 2f, glyphSize / 2f, 0f, 360f);
+				graphics.FillPie(new SolidBrush(Color.Black), circle.X + 2.5f, circle.Y + 2.5f, glyphSize / 2f, glyphSize / 2f, 0f, 360f);
 			}
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		internal static void DrawListBoxControl(IGraphicsContext graphics, ShapeElement shape)
@@ -386,12 +386,12 @@ namespace App.Shapes
 			RectangleF bounds = shape.GetBounds();
 			float scrollWidth = 14f;
 			RectangleF listBounds = new RectangleF(bounds.X, bounds.Y, bounds.Width - scrollWidth, bounds.Height);
-			graphics.imethod_38(new SolidBrush(Color.White), listBounds.X, listBounds.Y, listBounds.Width, listBounds.Height);
+			graphics.FillRectangle(new SolidBrush(Color.White), listBounds.X, listBounds.Y, listBounds.Width, listBounds.Height);
 			GraphicsPath borderPath = new GraphicsPath();
 			borderPath.AddLine(listBounds.X, listBounds.Y, listBounds.Right, listBounds.Y);
 			borderPath.AddLine(listBounds.X, listBounds.Y, listBounds.X, listBounds.Bottom);
 			borderPath.AddLine(listBounds.X, listBounds.Bottom, listBounds.Right, listBounds.Bottom);
-			graphics.imethod_18(new Pen(Color.Black), borderPath);
+			graphics.DrawPath(new Pen(Color.Black), borderPath);
 			SizeF charSize = graphics.MeasureString("a", shape.Font);
 			float itemHeight = charSize.Height;
 			float itemY = bounds.Y + 1f;
@@ -400,14 +400,14 @@ namespace App.Shapes
 			{
 				string item = Convert.ToString(shape.method_33()[index]);
 				RectangleF itemBounds = new RectangleF(bounds.X + 1f, itemY, listBounds.Width - 2f, itemHeight);
-				graphics.imethod_25(item, shape.Font, new SolidBrush(shape.FontColor), itemBounds);
+				graphics.DrawStringInRect(item, shape.Font, new SolidBrush(shape.FontColor), itemBounds);
 				if (shape.method_35() != null)
 				{
 					foreach (object value in shape.method_35())
 					{
 						if (Convert.ToInt16(value) == index)
 						{
-							graphics.imethod_23(new Pen(Color.Black), itemBounds.X, itemBounds.Y, itemBounds.Width, itemBounds.Height);
+							graphics.DrawRectangle(new Pen(Color.Black), itemBounds.X, itemBounds.Y, itemBounds.Width, itemBounds.Height);
 						}
 					}
 				}
@@ -416,20 +416,20 @@ namespace App.Shapes
 			}
 			int lastIndex = index - 1;
 			RectangleF scrollBounds = new RectangleF(listBounds.Right + 1f, listBounds.Y, scrollWidth, bounds.Height);
-			graphics.imethod_38(new SolidBrush(Color.FromArgb(212, 208, 200)), scrollBounds.X, scrollBounds.Y, scrollBounds.Width, scrollBounds.Height + 1f);
+			graphics.FillRectangle(new SolidBrush(Color.FromArgb(212, 208, 200)), scrollBounds.X, scrollBounds.Y, scrollBounds.Width, scrollBounds.Height + 1f);
 			RectangleF upButton = new RectangleF(scrollBounds.X, scrollBounds.Y, scrollWidth, 11f);
-			graphics.imethod_38(new SolidBrush(Color.FromKnownColor(KnownColor.Control)), upButton.X, upButton.Y, upButton.Width, upButton.Height);
-			graphics.imethod_16(new Pen(Color.White), upButton.X + 1f, upButton.Y + 1f, upButton.X + 1f, upButton.Bottom - 1f);
-			graphics.imethod_16(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), upButton.X + 1f, upButton.Bottom, upButton.Right - 2f, upButton.Bottom);
-			graphics.imethod_16(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), upButton.Right - 1f, upButton.Y + 1f, upButton.Right - 1f, upButton.Bottom - 1f);
+			graphics.FillRectangle(new SolidBrush(Color.FromKnownColor(KnownColor.Control)), upButton.X, upButton.Y, upButton.Width, upButton.Height);
+			graphics.DrawLine(new Pen(Color.White), upButton.X + 1f, upButton.Y + 1f, upButton.X + 1f, upButton.Bottom - 1f);
+			graphics.DrawLine(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), upButton.X + 1f, upButton.Bottom, upButton.Right - 2f, upButton.Bottom);
+			graphics.DrawLine(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), upButton.Right - 1f, upButton.Y + 1f, upButton.Right - 1f, upButton.Bottom - 1f);
 			GraphicsPath edgePath = new GraphicsPath();
 			edgePath.AddLine(upButton.Right, upButton.Y, upButton.Right, upButton.Bottom);
 			edgePath.AddLine(upButton.Right - 1f, upButton.Bottom, upButton.Right, upButton.Bottom);
-			graphics.imethod_18(new Pen(Color.Black), edgePath);
-			graphics.imethod_38(new SolidBrush(Color.Black), upButton.X + 5f, upButton.Y + 5f, 2f, 2f);
+			graphics.DrawPath(new Pen(Color.Black), edgePath);
+			graphics.FillRectangle(new SolidBrush(Color.Black), upButton.X + 5f, upButton.Y + 5f, 2f, 2f);
 			RectangleF downButton = new RectangleF(scrollBounds.X, scrollBounds.Bottom - 11f, scrollWidth, 11f);
 			ShapeRenderer2.DrawScrollButton(graphics, downButton);
-			graphics.imethod_38(new SolidBrush(Color.Black), downButton.X + 5f, downButton.Y + 5f, 2f, 2f);
+			graphics.FillRectangle(new SolidBrush(Color.Black), downButton.X + 5f, downButton.Y + 5f, 2f, 2f);
 			if (shape.method_33() != null && lastIndex - shape.method_34() < shape.method_33().Count - 1)
 			{
 				float thumbHeight = (float)(lastIndex + 1) / (float)shape.method_33().Count * (bounds.Height - upButton.Height - downButton.Height);
@@ -442,7 +442,7 @@ namespace App.Shapes
 		internal static void DrawComboBoxControl(IGraphicsContext graphics, ShapeElement shape)
 		{
 			RectangleF bounds = shape.GetBounds();
-			graphics.imethod_38(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.FillRectangle(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			float buttonWidth = 0f;
 			if (bounds.Width > bounds.Height)
 			{
@@ -463,7 +463,7 @@ namespace App.Shapes
 			PointF tip = new PointF(button.X + button.Width / 2f, button.Y + button.Height / 2f + arrowHeight * 0.4f);
 			PointF left = new PointF(tip.X - arrowWidth / 2f, tip.Y - arrowHeight);
 			PointF right = new PointF(tip.X + arrowWidth / 2f, left.Y);
-			graphics.imethod_35(new SolidBrush(Color.Black), new PointF[]
+			graphics.FillPolygon(new SolidBrush(Color.Black), new PointF[]
 			{
 				tip,
 				left,
@@ -475,26 +475,26 @@ namespace App.Shapes
 				rect.X += 5f;
 				ShapeRenderer3.DrawShapeText(graphics, shape, rect, shape.SelectedValue, shape.method_25(), shape.Font, shape.FontColor, TextAlignment.const_7, TextAlignment.const_1, shape.TextDirection);
 			}
-			graphics.imethod_23(new Pen(Color.FromArgb(130, 135, 144)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.DrawRectangle(new Pen(Color.FromArgb(130, 135, 144)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 		}
 
 		internal static void DrawCellArrowLine(IGraphicsContext graphics, ShapeElement shape)
 		{
 			if ((float)shape.GetUpperLeftRow() > (float)shape.Row && (float)shape.GetUpperLeftColumn() + 1f <= (float)shape.Column)
 			{
-				graphics.imethod_47(shape.method_13(), 0f);
+				graphics.TranslateTransform(shape.method_13(), 0f);
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() <= (float)shape.Row)
 			{
-				graphics.imethod_47(0f, shape.method_15());
+				graphics.TranslateTransform(0f, shape.method_15());
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() > (float)shape.Row)
 			{
-				graphics.imethod_47(0f, 0f);
+				graphics.TranslateTransform(0f, 0f);
 			}
 			else
 			{
-				graphics.imethod_47(shape.method_13(), shape.method_15());
+				graphics.TranslateTransform(shape.method_13(), shape.method_15());
 			}
 			ShapeRenderer2.DrawCellFrame(graphics, shape);
 			RectangleF textBounds = shape.GetBounds();
@@ -507,9 +507,9 @@ namespace App.Shapes
 			PointF shadowLeft = new PointF(bounds.X + 3f, bounds.Bottom + 1f);
 			Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 			pen.Width = 3f;
-			graphics.imethod_15(pen, shadowTop, shadowBottom);
+			graphics.DrawLineBetween(pen, shadowTop, shadowBottom);
 			shadowBottom = new PointF(bounds.Right + 3f, bounds.Bottom + 1f);
-			graphics.imethod_15(pen, shadowLeft, shadowBottom);
+			graphics.DrawLineBetween(pen, shadowLeft, shadowBottom);
 			graphics.ResetTransform();
 			pen.Width = 1f;
 			AdjustableArrowCap arrowCap = new AdjustableArrowCap(3f, 3f);
@@ -551,17 +551,17 @@ namespace App.Shapes
 					arrowEnd = new PointF(shape.method_42().Width - 5f, shape.GetBounds().Height);
 				}
 			}
-			graphics.imethod_15(pen, arrowStart, arrowEnd);
+			graphics.DrawLineBetween(pen, arrowStart, arrowEnd);
 		}
 
 		internal static void DrawPictureShape(IGraphicsContext graphics, ShapeElement shape)
 		{
-			graphics.imethod_53(ShapeRenderer2.CreateShapeTransform(shape));
+			graphics.SetTransform(ShapeRenderer2.CreateShapeTransform(shape));
 			RectangleF rectF = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
 			if (!shape.Fill.method_0())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, rectF);
-				graphics.imethod_37(brush, rectF);
+				graphics.FillRect(brush, rectF);
 			}
 			Aspose.Cells.Drawing.Picture picture = (Aspose.Cells.Drawing.Picture)shape.shape_0;
 			Image image = ShapeRenderer2.LoadPictureImage(picture);
@@ -580,7 +580,7 @@ namespace App.Shapes
 			RectangleF rect = new RectangleF(srcx - 0.5f, srcy - 0.5f, srcwidth + 1f, srcheight + 1f);
 			if (leftCrop + rightCrop + topCrop + bottomCrop != 0.0)
 			{
-				graphics.imethod_14(image, rectF, rect, GraphicsUnit.Pixel);
+				graphics.DrawImagePart(image, rectF, rect, GraphicsUnit.Pixel);
 			}
 			else
 			{
@@ -592,7 +592,7 @@ namespace App.Shapes
 				{
 					image = ShapeRenderer2.ApplyContrast(image, shape);
 				}
-				graphics.imethod_12(image, shape.X, shape.Y, shape.Width, shape.Height);
+				graphics.DrawImage(image, shape.X, shape.Y, shape.Width, shape.Height);
 			}
 			image.Dispose();
 			if (!shape.Line.method_0())
@@ -603,7 +603,7 @@ namespace App.Shapes
 				shape.Line.method_9(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				rectF.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
-				graphics.imethod_23(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height);
+				graphics.DrawRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height);
 				shape.Line.method_3(startStyle);
 				shape.Line.method_9(endStyle);
 			}
@@ -612,7 +612,7 @@ namespace App.Shapes
 		internal static void DrawScrollBarControl(IGraphicsContext graphics, ShapeElement shape)
 		{
 			RectangleF bounds = shape.GetBounds();
-			graphics.imethod_38(new SolidBrush(Color.FromArgb(240, 240, 240)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.FillRectangle(new SolidBrush(Color.FromArgb(240, 240, 240)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			float lineY = bounds.Bottom - 1f;
 			int[] bottomShades = new int[]
 			{
@@ -625,7 +625,7 @@ namespace App.Shapes
 			};
 			foreach (int shade in bottomShades)
 			{
-				graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), bounds.Left, lineY, bounds.Right, lineY);
+				graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), bounds.Left, lineY, bounds.Right, lineY);
 				lineY -= 1f;
 			}
 			float x = bounds.Left;
@@ -640,7 +640,7 @@ namespace App.Shapes
 			};
 			foreach (int shade in leftShades)
 			{
-				graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), x, bounds.Top, x, bounds.Bottom);
+				graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), x, bounds.Top, x, bounds.Bottom);
 				x += 1f;
 			}
 			x = bounds.Right - 1f;
@@ -652,7 +652,7 @@ namespace App.Shapes
 			};
 			foreach (int shade in rightShades)
 			{
-				graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), x, bounds.Top, x, bounds.Bottom);
+				graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), x, bounds.Top, x, bounds.Bottom);
 				x -= 1f;
 			}
 			int[,] upArrowPixels = new int[,]
@@ -839,7 +839,7 @@ namespace App.Shapes
 				for (int column = 0; column < columns; column++)
 				{
 					int shade = upArrowPixels[row, column];
-					graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
+					graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
 					x += 1f;
 				}
 				y += 1f;
@@ -1002,7 +1002,7 @@ namespace App.Shapes
 				for (int column = 0; column < columns; column++)
 				{
 					int shade = downArrowPixels[row, column];
-					graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
+					graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
 					x += 1f;
 				}
 				y += 1f;
@@ -1082,37 +1082,37 @@ namespace App.Shapes
 				for (int column = 0; column < columns; column++)
 				{
 					int shade = thumbGripPixels[row, column];
-					graphics.imethod_16(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
+					graphics.DrawLine(new Pen(Color.FromArgb(shade, shade, shade)), x, y, x + 1f, y);
 					x += 1f;
 				}
 				y += 1f;
 			}
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbCornerShades[0], thumbCornerShades[0], thumbCornerShades[0])), bounds.X + 1f, thumbCenter - 3f, bounds.X + 2f, thumbCenter - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbCornerShades[1], thumbCornerShades[1], thumbCornerShades[1])), bounds.Right - 3f, thumbCenter - 3f, bounds.Right - 2f, thumbCenter - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbCornerShades[2], thumbCornerShades[2], thumbCornerShades[2])), bounds.X + 1f, thumbCenter + 3f, bounds.X + 2f, thumbCenter + 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbCornerShades[3], thumbCornerShades[3], thumbCornerShades[3])), bounds.Right - 3f, thumbCenter + 3f, bounds.Right - 2f, thumbCenter + 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[0], thumbCornerShades[0], thumbCornerShades[0])), bounds.X + 1f, thumbCenter - 3f, bounds.X + 2f, thumbCenter - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[1], thumbCornerShades[1], thumbCornerShades[1])), bounds.Right - 3f, thumbCenter - 3f, bounds.Right - 2f, thumbCenter - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[2], thumbCornerShades[2], thumbCornerShades[2])), bounds.X + 1f, thumbCenter + 3f, bounds.X + 2f, thumbCenter + 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[3], thumbCornerShades[3], thumbCornerShades[3])), bounds.Right - 3f, thumbCenter + 3f, bounds.Right - 2f, thumbCenter + 3f);
 			x = bounds.X + 2f + (float)ArrayDimensionHelper.smethod_0(thumbGripPixels, 1);
 			y = thumbCenter - 2f;
 			for (int i = 1; i < thumbShades.Length - 1; i++)
 			{
-				graphics.imethod_16(new Pen(Color.FromArgb(thumbShades[i], thumbShades[i], thumbShades[i])), x, y, bounds.Right - 3f, y);
+				graphics.DrawLine(new Pen(Color.FromArgb(thumbShades[i], thumbShades[i], thumbShades[i])), x, y, bounds.Right - 3f, y);
 				y += 1f;
 			}
 			x = bounds.X + 2f;
 			y = thumbCenter - 3f;
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbShades[0], thumbShades[0], thumbShades[0])), x, y, bounds.Right - 3f, y);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbShades[0], thumbShades[0], thumbShades[0])), x, y, bounds.Right - 3f, y);
 			x = bounds.X + 2f;
 			y = thumbCenter + 3f;
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbShades[6], thumbShades[6], thumbShades[6])), x, y, bounds.Right - 3f, y);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbLeft, thumbLeft, thumbLeft)), bounds.X + 1f, thumbCenter - 2f, bounds.X + 1f, thumbCenter + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbOuterRight, thumbOuterRight, thumbOuterRight)), bounds.Right - 2f, thumbCenter - 2f, bounds.Right - 2f, thumbCenter + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(thumbInnerRight, thumbInnerRight, thumbInnerRight)), bounds.Right - 3f, thumbCenter - 2f, bounds.Right - 3f, thumbCenter + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbShades[6], thumbShades[6], thumbShades[6])), x, y, bounds.Right - 3f, y);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbLeft, thumbLeft, thumbLeft)), bounds.X + 1f, thumbCenter - 2f, bounds.X + 1f, thumbCenter + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbOuterRight, thumbOuterRight, thumbOuterRight)), bounds.Right - 2f, thumbCenter - 2f, bounds.Right - 2f, thumbCenter + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(thumbInnerRight, thumbInnerRight, thumbInnerRight)), bounds.Right - 3f, thumbCenter - 2f, bounds.Right - 3f, thumbCenter + 2f);
 		}
 
 		internal static void DrawSpinButtonControl(IGraphicsContext graphics, ShapeElement shape)
 		{
 			RectangleF bounds = shape.GetBounds();
-			graphics.imethod_38(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.FillRectangle(new SolidBrush(Color.White), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			RectangleF upButton = new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height / 2f);
 			ShapeRenderer2.DrawButtonFace(graphics, upButton);
 			float arrowWidth = upButton.Width / 2f;
@@ -1124,7 +1124,7 @@ namespace App.Shapes
 			PointF tip = new PointF(upButton.X + upButton.Width / 2f, upButton.Y + upButton.Height / 2f - arrowHeight * 0.4f);
 			PointF left = new PointF(tip.X - arrowWidth / 2f, tip.Y + arrowHeight);
 			PointF right = new PointF(tip.X + arrowWidth / 2f, left.Y);
-			graphics.imethod_35(new SolidBrush(Color.Black), new PointF[]
+			graphics.FillPolygon(new SolidBrush(Color.Black), new PointF[]
 			{
 				tip,
 				left,
@@ -1135,7 +1135,7 @@ namespace App.Shapes
 			tip = new PointF(downButton.X + downButton.Width / 2f, downButton.Y + downButton.Height / 2f + arrowHeight * 0.4f);
 			left = new PointF(tip.X - arrowWidth / 2f, tip.Y - arrowHeight);
 			right = new PointF(tip.X + arrowWidth / 2f, left.Y);
-			graphics.imethod_35(new SolidBrush(Color.Black), new PointF[]
+			graphics.FillPolygon(new SolidBrush(Color.Black), new PointF[]
 			{
 				tip,
 				left,
@@ -1175,7 +1175,7 @@ namespace App.Shapes
 				{
 					using (Pen pen = new Pen(Color.FromArgb(upperShades[i], upperShades[i], upperShades[i])))
 					{
-						graphics.imethod_16(pen, bounds.X + 2f, y, bounds.Right - 3f, y);
+						graphics.DrawLine(pen, bounds.X + 2f, y, bounds.Right - 3f, y);
 						y += 1f;
 					}
 				}
@@ -1188,7 +1188,7 @@ namespace App.Shapes
 				{
 					using (Pen pen2 = new Pen(Color.FromArgb(lowerShades[k], lowerShades[k], lowerShades[k])))
 					{
-						graphics.imethod_16(pen2, bounds.X + 2f, y, bounds.Right - 3f, y);
+						graphics.DrawLine(pen2, bounds.X + 2f, y, bounds.Right - 3f, y);
 						y += 1f;
 						if (y >= bounds.Bottom - 3f)
 						{
@@ -1201,42 +1201,42 @@ namespace App.Shapes
 					break;
 				}
 			}
-			graphics.imethod_16(new Pen(Color.FromArgb(138, 138, 138)), bounds.X, bounds.Y + 1f, bounds.X + 1f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(147, 147, 147)), bounds.X + 1f, bounds.Y, bounds.X + 1f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(143, 143, 143)), bounds.X + 1f, bounds.Y + 1f, bounds.X + 2f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(226, 226, 226)), bounds.X + 1f, bounds.Y + 2f, bounds.X + 2f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(228, 228, 228)), bounds.X + 2f, bounds.Y + 1f, bounds.X + 3f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 2f, bounds.Y + 2f, bounds.X + 3f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(226, 226, 226)), bounds.X + 1f, bounds.Bottom - 3f, bounds.X + 2f, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 2f, bounds.Bottom - 3f, bounds.X + 3f, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(138, 138, 138)), bounds.X, bounds.Bottom - 2f, bounds.X + 1f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(143, 143, 143)), bounds.X + 1f, bounds.Bottom - 2f, bounds.X + 2f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(228, 228, 228)), bounds.X + 2f, bounds.Bottom - 2f, bounds.X + 3f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(147, 147, 147)), bounds.X + 1f, bounds.Bottom - 1f, bounds.X + 2f, bounds.Bottom - 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(147, 147, 147)), bounds.Right - 3f, bounds.Y, bounds.Right - 2f, bounds.Y);
-			graphics.imethod_16(new Pen(Color.FromArgb(226, 226, 226)), bounds.Right - 3f, bounds.Y + 1f, bounds.Right - 2f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(143, 143, 143)), bounds.Right - 2f, bounds.Y + 1f, bounds.Right - 1f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(138, 138, 138)), bounds.Right - 1f, bounds.Y + 1f, bounds.Right - 1f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 3f, bounds.Y + 2f, bounds.Right - 2f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(228, 228, 228)), bounds.Right - 2f, bounds.Y + 2f, bounds.Right - 1f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 3f, bounds.Bottom - 3f, bounds.Right - 2f, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(226, 226, 226)), bounds.Right - 2f, bounds.Bottom - 3f, bounds.Right - 1f, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(228, 228, 228)), bounds.Right - 3f, bounds.Bottom - 2f, bounds.Right - 2f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(147, 147, 147)), bounds.Right - 2f, bounds.Bottom - 2f, bounds.Right - 2f, bounds.Bottom - 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(143, 143, 143)), bounds.Right - 2f, bounds.Bottom - 2f, bounds.Right - 1f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(138, 138, 138)), bounds.Right - 1f, bounds.Bottom - 3f, bounds.Right - 1f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(112, 112, 112)), bounds.X + 2f, bounds.Y, bounds.Right - 3f, bounds.Y);
-			graphics.imethod_16(new Pen(Color.FromArgb(252, 252, 252)), bounds.X + 3f, bounds.Y + 1f, bounds.Right - 4f, bounds.Y + 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(upperShades[0], upperShades[0], upperShades[0])), bounds.X + 3f, bounds.Y + 2f, bounds.Right - 4f, bounds.Y + 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(112, 112, 112)), bounds.Right - 1f, bounds.Y + 2f, bounds.Right - 1f, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 2f, bounds.Y + 3f, bounds.Right - 2f, bounds.Bottom - 4f - (bounds.Height - 4f) / 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(245, 245, 245)), bounds.Right - 2f, bounds.Y + 3f + (bounds.Height - 4f) / 2f, bounds.Right - 2f, bounds.Bottom - 4f);
-			graphics.imethod_16(new Pen(Color.FromArgb(112, 112, 112)), bounds.X, bounds.Y + 2f, bounds.X, bounds.Bottom - 3f);
-			graphics.imethod_16(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 1f, bounds.Y + 3f, bounds.X + 1f, bounds.Bottom - 4f - (bounds.Height - 4f) / 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(246, 246, 246)), bounds.X + 1f, bounds.Y + 3f + (bounds.Height - 4f) / 2f, bounds.X + 1f, bounds.Bottom - 4f);
-			graphics.imethod_16(new Pen(Color.FromArgb(112, 112, 112)), bounds.X + 2f, bounds.Bottom - 1f, bounds.Right - 3f, bounds.Bottom - 1f);
-			graphics.imethod_16(new Pen(Color.FromArgb(243, 243, 243)), bounds.X + 3f, bounds.Bottom - 2f, bounds.Right - 4f, bounds.Bottom - 2f);
-			graphics.imethod_16(new Pen(Color.FromArgb(lowerShades[lowerShades.Length - 1], lowerShades[lowerShades.Length - 1], lowerShades[lowerShades.Length - 1])), bounds.X + 3f, bounds.Bottom - 3f, bounds.Right - 4f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(138, 138, 138)), bounds.X, bounds.Y + 1f, bounds.X + 1f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(147, 147, 147)), bounds.X + 1f, bounds.Y, bounds.X + 1f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(143, 143, 143)), bounds.X + 1f, bounds.Y + 1f, bounds.X + 2f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(226, 226, 226)), bounds.X + 1f, bounds.Y + 2f, bounds.X + 2f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(228, 228, 228)), bounds.X + 2f, bounds.Y + 1f, bounds.X + 3f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 2f, bounds.Y + 2f, bounds.X + 3f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(226, 226, 226)), bounds.X + 1f, bounds.Bottom - 3f, bounds.X + 2f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 2f, bounds.Bottom - 3f, bounds.X + 3f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(138, 138, 138)), bounds.X, bounds.Bottom - 2f, bounds.X + 1f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(143, 143, 143)), bounds.X + 1f, bounds.Bottom - 2f, bounds.X + 2f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(228, 228, 228)), bounds.X + 2f, bounds.Bottom - 2f, bounds.X + 3f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(147, 147, 147)), bounds.X + 1f, bounds.Bottom - 1f, bounds.X + 2f, bounds.Bottom - 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(147, 147, 147)), bounds.Right - 3f, bounds.Y, bounds.Right - 2f, bounds.Y);
+			graphics.DrawLine(new Pen(Color.FromArgb(226, 226, 226)), bounds.Right - 3f, bounds.Y + 1f, bounds.Right - 2f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(143, 143, 143)), bounds.Right - 2f, bounds.Y + 1f, bounds.Right - 1f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(138, 138, 138)), bounds.Right - 1f, bounds.Y + 1f, bounds.Right - 1f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 3f, bounds.Y + 2f, bounds.Right - 2f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(228, 228, 228)), bounds.Right - 2f, bounds.Y + 2f, bounds.Right - 1f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 3f, bounds.Bottom - 3f, bounds.Right - 2f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(226, 226, 226)), bounds.Right - 2f, bounds.Bottom - 3f, bounds.Right - 1f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(228, 228, 228)), bounds.Right - 3f, bounds.Bottom - 2f, bounds.Right - 2f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(147, 147, 147)), bounds.Right - 2f, bounds.Bottom - 2f, bounds.Right - 2f, bounds.Bottom - 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(143, 143, 143)), bounds.Right - 2f, bounds.Bottom - 2f, bounds.Right - 1f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(138, 138, 138)), bounds.Right - 1f, bounds.Bottom - 3f, bounds.Right - 1f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(112, 112, 112)), bounds.X + 2f, bounds.Y, bounds.Right - 3f, bounds.Y);
+			graphics.DrawLine(new Pen(Color.FromArgb(252, 252, 252)), bounds.X + 3f, bounds.Y + 1f, bounds.Right - 4f, bounds.Y + 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(upperShades[0], upperShades[0], upperShades[0])), bounds.X + 3f, bounds.Y + 2f, bounds.Right - 4f, bounds.Y + 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(112, 112, 112)), bounds.Right - 1f, bounds.Y + 2f, bounds.Right - 1f, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.Right - 2f, bounds.Y + 3f, bounds.Right - 2f, bounds.Bottom - 4f - (bounds.Height - 4f) / 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(245, 245, 245)), bounds.Right - 2f, bounds.Y + 3f + (bounds.Height - 4f) / 2f, bounds.Right - 2f, bounds.Bottom - 4f);
+			graphics.DrawLine(new Pen(Color.FromArgb(112, 112, 112)), bounds.X, bounds.Y + 2f, bounds.X, bounds.Bottom - 3f);
+			graphics.DrawLine(new Pen(Color.FromArgb(250, 250, 250)), bounds.X + 1f, bounds.Y + 3f, bounds.X + 1f, bounds.Bottom - 4f - (bounds.Height - 4f) / 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(246, 246, 246)), bounds.X + 1f, bounds.Y + 3f + (bounds.Height - 4f) / 2f, bounds.X + 1f, bounds.Bottom - 4f);
+			graphics.DrawLine(new Pen(Color.FromArgb(112, 112, 112)), bounds.X + 2f, bounds.Bottom - 1f, bounds.Right - 3f, bounds.Bottom - 1f);
+			graphics.DrawLine(new Pen(Color.FromArgb(243, 243, 243)), bounds.X + 3f, bounds.Bottom - 2f, bounds.Right - 4f, bounds.Bottom - 2f);
+			graphics.DrawLine(new Pen(Color.FromArgb(lowerShades[lowerShades.Length - 1], lowerShades[lowerShades.Length - 1], lowerShades[lowerShades.Length - 1])), bounds.X + 3f, bounds.Bottom - 3f, bounds.Right - 4f, bounds.Bottom - 3f);
 		}
 
 		internal static global::System.Drawing.Drawing2D.Matrix CreateShapeTransform(ShapeElement shape)
@@ -1368,7 +1368,7 @@ namespace App.Shapes
 			if (!shape.Fill.method_0())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, bounds);
-				graphics.imethod_37(brush, bounds);
+				graphics.FillRect(brush, bounds);
 			}
 			byte[] imageData = ((Aspose.Cells.Drawing.OleObject)shape.shape_0).ImageData;
 			if (imageData != null)
@@ -1377,7 +1377,7 @@ namespace App.Shapes
 				if (stream != null && stream.Length != 0L)
 				{
 					Image image = Image.FromStream(stream);
-					graphics.imethod_12(image, shape.X, shape.Y, shape.Width, shape.Height);
+					graphics.DrawImage(image, shape.X, shape.Y, shape.Width, shape.Height);
 					if (image != null)
 					{
 						image.Dispose();
@@ -1396,7 +1396,7 @@ namespace App.Shapes
 				shape.Line.method_9(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				bounds.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
-				graphics.imethod_23(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
+				graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
 				shape.Line.method_3(startStyle);
 				shape.Line.method_9(endStyle);
 			}
@@ -1467,7 +1467,7 @@ namespace App.Shapes
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(shape.GetBounds());
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
-				graphics.imethod_37(brush, shape.GetBounds());
+				graphics.FillRect(brush, shape.GetBounds());
 			}
 			if (!shape.Line.method_0())
 			{
@@ -1478,11 +1478,11 @@ namespace App.Shapes
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				if (shape.Line.Weight <= 1f)
 				{
-					graphics.imethod_23(pen, shape.method_42().X, shape.method_42().Y, shape.Width, shape.Height);
+					graphics.DrawRectangle(pen, shape.method_42().X, shape.method_42().Y, shape.Width, shape.Height);
 				}
 				else
 				{
-					graphics.imethod_23(pen, shape.X, shape.Y, shape.Width, shape.Height);
+					graphics.DrawRectangle(pen, shape.X, shape.Y, shape.Width, shape.Height);
 				}
 				shape.Line.method_3(startStyle);
 				shape.Line.method_9(endStyle);
@@ -1491,16 +1491,16 @@ namespace App.Shapes
 
 		private static void DrawScrollButton(IGraphicsContext graphics, RectangleF bounds)
 		{
-			graphics.imethod_38(new SolidBrush(Color.FromKnownColor(KnownColor.Control)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
-			graphics.imethod_16(new Pen(Color.White), bounds.X + 1f, bounds.Y + 1f, bounds.X + 1f, bounds.Bottom - 1f);
-			graphics.imethod_16(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), bounds.X + 1f, bounds.Bottom, bounds.Right - 2f, bounds.Bottom);
-			graphics.imethod_16(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), bounds.Right - 1f, bounds.Y + 1f, bounds.Right - 1f, bounds.Bottom - 1f);
+			graphics.FillRectangle(new SolidBrush(Color.FromKnownColor(KnownColor.Control)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
+			graphics.DrawLine(new Pen(Color.White), bounds.X + 1f, bounds.Y + 1f, bounds.X + 1f, bounds.Bottom - 1f);
+			graphics.DrawLine(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), bounds.X + 1f, bounds.Bottom, bounds.Right - 2f, bounds.Bottom);
+			graphics.DrawLine(new Pen(Color.FromKnownColor(KnownColor.ControlDark)), bounds.Right - 1f, bounds.Y + 1f, bounds.Right - 1f, bounds.Bottom - 1f);
 			GraphicsPath path = new GraphicsPath();
 			path.AddLine(bounds.Right, bounds.Y, bounds.Right, bounds.Bottom);
 			path.AddLine(bounds.Right - 1f, bounds.Bottom, bounds.Right, bounds.Bottom);
 			path.AddLine(bounds.Right - 1f, bounds.Bottom, bounds.Right - 1f, bounds.Bottom + 1f);
 			path.AddLine(bounds.X, bounds.Bottom + 1f, bounds.Right - 1f, bounds.Bottom + 1f);
-			graphics.imethod_18(new Pen(Color.Black), path);
+			graphics.DrawPath(new Pen(Color.Black), path);
 		}
 
 		internal static void PaintShapeKind23(IGraphicsContext graphics, ShapeElement shape)

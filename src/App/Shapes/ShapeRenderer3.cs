@@ -433,7 +433,7 @@ namespace App.Shapes
 					ShapeRenderer3.DrawRotatedText(graphics, shape, rect, text, angle, font, color, alignment, lineAlignment);
 				}
 			}
-			graphics.imethod_43(gstate);
+			graphics.Restore(gstate);
 		}
 
 		/// <summary>
@@ -604,7 +604,7 @@ namespace App.Shapes
 								// face the right way in vertical text.
 								if (ShapeRenderer3.IsBracket(character))
 								{
-									graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+									graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 									graphics.RotateTransform(90f);
 									graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 									graphics.ResetTransform();
@@ -725,7 +725,7 @@ namespace App.Shapes
 								{
 									if (ShapeRenderer3.IsBracket(character))
 									{
-										graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+										graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 										graphics.RotateTransform(90f);
 										graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 										graphics.ResetTransform();
@@ -763,7 +763,7 @@ namespace App.Shapes
 						{
 							if (ShapeRenderer3.IsBracket(character))
 							{
-								graphics.imethod_47(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
+								graphics.TranslateTransform(column + cellSize.Width / 2f, row + cellSize.Height / 2f);
 								graphics.RotateTransform(90f);
 								graphics.DrawString(character, font, brush, -cellSize.Width / 2f, -cellSize.Height / 2f);
 								graphics.ResetTransform();
@@ -983,20 +983,20 @@ namespace App.Shapes
 			switch (Math.Abs(angle))
 			{
 			case 0:
-				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.DrawFormattedString(text, font, new SolidBrush(color), rect, stringFormat);
 				return;
 			case 90:
-				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				rect = new RectangleF(-rect.Height / 2f, -rect.Width / 2f, rect.Height, rect.Width);
-				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.DrawFormattedString(text, font, new SolidBrush(color), rect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			case 180:
-				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				rect = new RectangleF(-rect.Width / 2f, -rect.Height / 2f, rect.Width, rect.Height);
-				graphics.imethod_27(text, font, new SolidBrush(color), rect, stringFormat);
+				graphics.DrawFormattedString(text, font, new SolidBrush(color), rect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			default:
@@ -1007,10 +1007,10 @@ namespace App.Shapes
 				double diagonal = Math.Sqrt(Math.Pow((double)rect.Width, 2.0) + Math.Pow((double)rect.Height, 2.0));
 				stringFormat.FormatFlags = StringFormatFlags.NoWrap;
 				SizeF textSize = graphics.MeasureString(text, font, (int)diagonal, stringFormat);
-				graphics.imethod_47(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+				graphics.TranslateTransform(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
 				graphics.RotateTransform((float)(-(float)angle));
 				RectangleF textRect = new RectangleF(-textSize.Width / 2f, -textSize.Height / 2f, textSize.Width, textSize.Height);
-				graphics.imethod_27(text, font, new SolidBrush(color), textRect, stringFormat);
+				graphics.DrawFormattedString(text, font, new SolidBrush(color), textRect, stringFormat);
 				graphics.ResetTransform();
 				return;
 			}

@@ -104,11 +104,11 @@ namespace App.Shapes
 				// A shape with an empty line draws no outline but still gets its text.
 				if (!Shape.Line.method_0())
 				{
-					Context.imethod_18(pen, outlines[i]);
+					Context.DrawPath(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			Context.imethod_43(gstate);
+			Context.Restore(gstate);
 		}
 	}
 }

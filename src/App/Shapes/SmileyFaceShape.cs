@@ -24,20 +24,20 @@ namespace App.Shapes
             graphicsPath.AddRectangle(rectangleF);
             var brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
             var pen = ShapeRenderer3.CreateLinePen(Shape.Line);
-            Context.imethod_31(brush, rectangleF);
-            Context.imethod_9(pen, rectangleF);
+            Context.FillEllipseInRect(brush, rectangleF);
+            Context.DrawEllipseInRect(pen, rectangleF);
             // The return value is dropped, so the eyes are filled with the same brush as the face.
             Shape.Fill.method_2();
-            Context.imethod_32(brush, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
+            Context.FillEllipse(brush, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
                 Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
                 Shape.GetBounds().Height * 0.1f);
-            Context.imethod_10(pen, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
+            Context.DrawEllipse(pen, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
                 Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
                 Shape.GetBounds().Height * 0.1f);
-            Context.imethod_32(brush, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
+            Context.FillEllipse(brush, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
                 Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
                 Shape.GetBounds().Height * 0.1f);
-            Context.imethod_10(pen, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
+            Context.DrawEllipse(pen, Shape.X + (Shape.GetBounds().Width * 0.6f) + Offset,
                 Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
                 Shape.GetBounds().Height * 0.1f);
             // The mouth box spans 2/9 to 7/9 of the width and 7/10 to 8/10 of the height, relative
@@ -83,23 +83,23 @@ namespace App.Shapes
             // makes a smile. Zero draws a straight line.
             if (smile < 0f)
             {
-                Context.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
+                Context.DrawArc(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
                     (mouthTop + (mouthHeight / 2f)) - depth + Offset + Shape.Y, 2f * radius, 2f * radius, 270f - halfSweep,
                     2f * halfSweep);
             }
             else if (smile > 0f)
             {
-                Context.imethod_5(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
+                Context.DrawArc(pen, (mouthLeft + (mouthWidth / 2f)) - radius + Offset + Shape.X,
                     ((mouthTop + (mouthHeight / 2f)) + depth) - (2f * radius) + Offset + Shape.Y, 2f * radius, 2f * radius, 90f - halfSweep,
                     2f * halfSweep);
             }
             else
             {
-                Context.imethod_16(pen, mouthLeft + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y,
+                Context.DrawLine(pen, mouthLeft + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y,
                     mouthLeft + mouthWidth + Offset + Shape.X, (mouthTop + (mouthHeight / 2f)) + Offset + Shape.Y);
             }
             base.DrawText();
-            Context.imethod_43(graphicsState);
+            Context.Restore(graphicsState);
         }
     }
 }

@@ -63,19 +63,19 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// Unlike the other shapes, fill and outline are drawn whether or not Fill or Line
 			// report method_0.
-			Context.imethod_37(brush, rect);
-			Context.imethod_23(pen, OriginX + 0.135f * Shape.GetBounds().Width, OriginY + (Shape.GetBounds().Height - bar) / 2, 0.73f * Shape.GetBounds().Width, bar);
+			Context.FillRect(brush, rect);
+			Context.DrawRectangle(pen, OriginX + 0.135f * Shape.GetBounds().Width, OriginY + (Shape.GetBounds().Height - bar) / 2, 0.73f * Shape.GetBounds().Width, bar);
 			// The circle and bar stack, of height bar plus two diameters plus two gaps, is centred
 			// vertically; the top circle starts at the top of that stack.
-			Context.imethod_32(brush, OriginX + Shape.GetBounds().Width / 2  - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
-			Context.imethod_10(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.FillEllipse(brush, OriginX + Shape.GetBounds().Width / 2  - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.DrawEllipse(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
 			// The bottom circle is placed symmetrically, one diameter above the bottom of the
 			// stack.
-			Context.imethod_32(brush, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
-			Context.imethod_10(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.FillEllipse(brush, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
+			Context.DrawEllipse(pen, OriginX + Shape.GetBounds().Width / 2 - offset, OriginY + Shape.GetBounds().Height - diameter - (Shape.GetBounds().Height - (bar + diameter * 2 + spacing * 2)) / 2, diameter, diameter);
 			this.DrawText();
 
-			Context.imethod_43(state);
+			Context.Restore(state);
 		}
 	}
 }

@@ -51,9 +51,9 @@ namespace App.Shapes
 			if (angle != 0)
 			{
 				PointF center = new PointF(this.bounds.X + this.bounds.Width / 2f, this.bounds.Y + this.bounds.Height / 2f);
-				graphics.imethod_47(center.X, center.Y);
+				graphics.TranslateTransform(center.X, center.Y);
 				graphics.RotateTransform((float)angle);
-				graphics.imethod_47(-center.X, -center.Y);
+				graphics.TranslateTransform(-center.X, -center.Y);
 			}
 			StringFormat format = new StringFormat(StringFormat.GenericTypographic);
 			format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
@@ -81,12 +81,12 @@ namespace App.Shapes
 				}
 				foreach (Piece piece in line.Pieces)
 				{
-					graphics.imethod_27(piece.Text, piece.Font, new SolidBrush(piece.Color), new RectangleF(x, y + line.Ascent - piece.Ascent, piece.Width + 1f, line.Height), format);
+					graphics.DrawFormattedString(piece.Text, piece.Font, new SolidBrush(piece.Color), new RectangleF(x, y + line.Ascent - piece.Ascent, piece.Width + 1f, line.Height), format);
 					x += piece.Width + gap;
 				}
 				y += line.Height;
 			}
-			graphics.imethod_43(state);
+			graphics.Restore(state);
 		}
 
 		/// <summary>
@@ -140,7 +140,7 @@ namespace App.Shapes
 						end++;
 					}
 					string word = text.Substring(start, end - start);
-					SizeF size = graphics.imethod_41(word, runFont, new SizeF(100000f, 100000f), format);
+					SizeF size = graphics.MeasureStringInArea(word, runFont, new SizeF(100000f, 100000f), format);
 					if (current.Pieces.Count > 0 && current.Width + size.Width - TrailingSpace(word, runFont, graphics, format) > this.bounds.Width)
 					{
 						current.Finish(runFont);
@@ -169,7 +169,7 @@ namespace App.Shapes
 			{
 				return 0f;
 			}
-			return graphics.imethod_41(word, font, new SizeF(100000f, 100000f), format).Width - graphics.imethod_41(trimmed, font, new SizeF(100000f, 100000f), format).Width;
+			return graphics.MeasureStringInArea(word, font, new SizeF(100000f, 100000f), format).Width - graphics.MeasureStringInArea(trimmed, font, new SizeF(100000f, 100000f), format).Width;
 		}
 
 		private static float Ascent(Font font)

@@ -63,15 +63,15 @@ namespace App.Shapes
 				Matrix matrix = new Matrix();
 				matrix.Translate((float)(this.shadowOffset.X + this.shadowDistance), (float)(this.shadowOffset.Y + this.shadowDistance));
 				shadowPath.Transform(matrix);
-				graphics.imethod_33(new SolidBrush(this.shadowColor), shadowPath);
+				graphics.FillPath(new SolidBrush(this.shadowColor), shadowPath);
 			}
 			if (this.fillBrush != null)
 			{
-				graphics.imethod_33(this.fillBrush, path);
+				graphics.FillPath(this.fillBrush, path);
 			}
 			if (this.outlineWidth > 0)
 			{
-				graphics.imethod_18(new Pen(this.outlineColor, (float)this.outlineWidth), path);
+				graphics.DrawPath(new Pen(this.outlineColor, (float)this.outlineWidth), path);
 			}
 		}
 

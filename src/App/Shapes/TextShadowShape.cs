@@ -59,7 +59,7 @@ namespace App.Shapes
             // This second pass must use the same font size, offset and format as the measuring
             // pass, or the gradient will not line up with the glyphs.
             painter.vmethod_4(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format); 
-            this.Context.imethod_43(state); 
+            this.Context.Restore(state); 
         } 
     } 
 }

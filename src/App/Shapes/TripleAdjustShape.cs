@@ -127,11 +127,11 @@ namespace App.Shapes
 			{
 				if (!Shape.Line.method_0())
 				{
-					Context.imethod_18(pen, outlines[i]);
+					Context.DrawPath(pen, outlines[i]);
 				}
 			}
 			base.DrawText();
-			Context.imethod_43(gstate);
+			Context.Restore(gstate);
 		}
 	}
 }

@@ -44,19 +44,19 @@ namespace App.Shapes
 			// separately, so a shape with neither still draws its text.
 			if (!this.Shape.Fill.method_0())
 			{
-				this.Context.imethod_33(brush, bodyPath);
-				this.Context.imethod_33(brush, leftEndPath);
-				this.Context.imethod_33(brush, rightEndPath);
-				this.Context.imethod_33(brush, leftCurlPath);
-				this.Context.imethod_33(brush, rightCurlPath);
+				this.Context.FillPath(brush, bodyPath);
+				this.Context.FillPath(brush, leftEndPath);
+				this.Context.FillPath(brush, rightEndPath);
+				this.Context.FillPath(brush, leftCurlPath);
+				this.Context.FillPath(brush, rightCurlPath);
 			}
 			if (!this.Shape.Line.method_0())
 			{
-				this.Context.imethod_18(pen, bodyPath);
-				this.Context.imethod_18(pen, leftEndPath);
-				this.Context.imethod_18(pen, rightEndPath);
-				this.Context.imethod_18(pen, leftCurlPath);
-				this.Context.imethod_18(pen, rightCurlPath);
+				this.Context.DrawPath(pen, bodyPath);
+				this.Context.DrawPath(pen, leftEndPath);
+				this.Context.DrawPath(pen, rightEndPath);
+				this.Context.DrawPath(pen, leftCurlPath);
+				this.Context.DrawPath(pen, rightCurlPath);
 			}
 			base.DrawText();
 		}

@@ -20,15 +20,15 @@ namespace App.Shapes
 			{
 			case 2:
 				// Vertical flip: y' = Height - y.
-				this.Context.imethod_53(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.method_42().Height));
+				this.Context.SetTransform(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.method_42().Height));
 				return;
 			case 3:
 				// Flip on both axes: x' = Width - x and y' = Height - y.
-				this.Context.imethod_53(new Matrix(-1f, 0f, 0f, -1f, this.Shape.method_42().Width, this.Shape.method_42().Height));
+				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, -1f, this.Shape.method_42().Width, this.Shape.method_42().Height));
 				break;
 			case 4:
 				// Horizontal flip: x' = Width - x.
-				this.Context.imethod_53(new Matrix(-1f, 0f, 0f, 1f, this.Shape.method_42().Width, 0f));
+				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, 1f, this.Shape.method_42().Width, 0f));
 				return;
 			case 1:
 				break;

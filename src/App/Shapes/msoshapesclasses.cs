@@ -338,7 +338,7 @@ namespace App.Shapes
 				graphicsPath.AddArc(x + num2, y, 2f*num2, 2f*num2, 180f, 90f);
 				graphicsPath.CloseFigure();
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.Context.imethod_33(brush_, graphicsPath);
+				this.Context.FillPath(brush_, graphicsPath);
 			}
 			if (!this.Shape.Line.method_0())
 			{
@@ -357,7 +357,7 @@ namespace App.Shapes
 				graphicsPath2.AddArc(x - num2, y + height/2f - 2f*num2, 2f*num2, 2f*num2, 90f, -90f);
 				graphicsPath2.AddArc(x + num2, y, 2f*num2, 2f*num2, 180f, 90f);
 				graphicsPath2.StartFigure();
-				this.Context.imethod_18(pen, graphicsPath2);
+				this.Context.DrawPath(pen, graphicsPath2);
 			}
 			base.DrawText();
 		}
@@ -432,7 +432,7 @@ namespace App.Shapes
 					graphicsPath.CloseFigure();
 				}
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.Context.imethod_33(brush_, graphicsPath);
+				this.Context.FillPath(brush_, graphicsPath);
 			}
 			if (!this.Shape.Line.method_0())
 			{
@@ -476,10 +476,10 @@ namespace App.Shapes
 					graphicsPath2.AddArc(rect2, 180f, 90f);
 					graphicsPath2.StartFigure();
 				}
-				this.Context.imethod_18(pen, graphicsPath2);
+				this.Context.DrawPath(pen, graphicsPath2);
 			}
 			base.DrawText();
-			this.Context.imethod_43(graphicsState);
+			this.Context.Restore(graphicsState);
 		}
 	}
 	/// <summary>
@@ -614,20 +614,20 @@ namespace App.Shapes
 				// The brush is built from the full bounding rectangle, not the polygon, so
 				// gradients span the whole shape.
 				System.Drawing.Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
-				this.Context.imethod_35(brush, array);
+				this.Context.FillPolygon(brush, array);
 				// The triangle is filled after the body so it paints over it. Reversing the order
 				// would hide the fold edge.
-				this.Context.imethod_35(brush, array2);
+				this.Context.FillPolygon(brush, array2);
 			}
 			if (!this.Shape.Line.method_0())
 			{
-				this.Context.imethod_20(pen_, array);
+				this.Context.DrawPolygon(pen_, array);
 				// The triangle is stroked last, so its edges stay visible on top of the body
 				// outline.
-				this.Context.imethod_20(pen_, array2);
+				this.Context.DrawPolygon(pen_, array2);
 			}
 			base.DrawText();
-			this.Context.imethod_43(graphicsState);
+			this.Context.Restore(graphicsState);
 		}
 	}
 	internal class FrameShape : ShapeRenderer

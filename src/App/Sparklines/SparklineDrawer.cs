@@ -80,11 +80,11 @@ namespace App.Sparklines
 					float half = plotHeight / 2f;
 					if (value > 0)
 					{
-						this.host.imethod_38(brush, x, Margin, barWidth, half);
+						this.host.FillRectangle(brush, x, Margin, barWidth, half);
 					}
 					else if (value < 0)
 					{
-						this.host.imethod_38(negativeBrush, x, Margin + half, barWidth, half);
+						this.host.FillRectangle(negativeBrush, x, Margin + half, barWidth, half);
 					}
 					continue;
 				}
@@ -92,7 +92,7 @@ namespace App.Sparklines
 				double high = Math.Max(0, max);
 				float top = this.ToY(value, low, high, plotHeight);
 				float bottom = this.ToY(0, low, high, plotHeight);
-				this.host.imethod_38(brush, x, Math.Min(top, bottom), barWidth, Math.Max(1f, Math.Abs(bottom - top)));
+				this.host.FillRectangle(brush, x, Math.Min(top, bottom), barWidth, Math.Max(1f, Math.Abs(bottom - top)));
 			}
 		}
 
@@ -114,11 +114,11 @@ namespace App.Sparklines
 				PointF point = new PointF(x, this.ToY(this.values[i], min, max, plotHeight));
 				if (last.HasValue)
 				{
-					this.host.imethod_15(pen, last.Value, point);
+					this.host.DrawLineBetween(pen, last.Value, point);
 				}
 				last = point;
 			}
-			this.host.imethod_43(state);
+			this.host.Restore(state);
 		}
 
 		/// <summary>

@@ -107,15 +107,15 @@ namespace ChartRendering.Helpers
 				{
 					if (rotation == 0)
 					{
-						graphics.imethod_28(text, font, brush, bounds, format);
+						graphics.DrawFormattedStringInt(text, font, brush, bounds, format);
 						return;
 					}
 					GraphicsState state = graphics.Save();
-					graphics.imethod_47((float)bounds.X + (float)bounds.Width / 2f, (float)bounds.Y + (float)bounds.Height / 2f);
+					graphics.TranslateTransform((float)bounds.X + (float)bounds.Width / 2f, (float)bounds.Y + (float)bounds.Height / 2f);
 					graphics.RotateTransform((float)(-rotation));
 					RectangleF box = Math.Abs(rotation) == 90 ? new RectangleF((float)(-bounds.Height) / 2f, (float)(-bounds.Width) / 2f, (float)bounds.Height, (float)bounds.Width) : new RectangleF((float)(-bounds.Width) / 2f, (float)(-bounds.Height) / 2f, (float)bounds.Width, (float)bounds.Height);
-					graphics.imethod_27(text, font, brush, box, format);
-					graphics.imethod_43(state);
+					graphics.DrawFormattedString(text, font, brush, box, format);
+					graphics.Restore(state);
 				}
 			}
 		}

@@ -118,7 +118,7 @@ namespace ChartRendering.Helpers
 				{
 					format.Alignment = StringAlignment.Center;
 					format.LineAlignment = StringAlignment.Center;
-					graphics.imethod_27(text, frame.Font, brush, bounds, format);
+					graphics.DrawFormattedString(text, frame.Font, brush, bounds, format);
 				}
 			}
 		}

@@ -40,7 +40,7 @@ namespace ChartRendering.Helpers
 			{
 				return;
 			}
-			float side = (float)(inPixels ? size : size * (double)graphics.imethod_49() / 72.0);
+			float side = (float)(inPixels ? size : size * (double)graphics.GetDpiX() / 72.0);
 			float half = side / 2f;
 			RectangleF box = new RectangleF((float)x - half, (float)y - half, side, side);
 			GraphicsPath path = new GraphicsPath();
@@ -69,24 +69,24 @@ namespace ChartRendering.Helpers
 			{
 				using (Brush brush = BrushFactory.CreateBrush(marker.fill, box))
 				{
-					graphics.imethod_33(brush, path);
+					graphics.FillPath(brush, path);
 				}
 			}
 			if (marker.line.IsVisible)
 			{
 				using (Pen pen = PenFactory.CreatePen(marker.line))
 				{
-					graphics.imethod_18(pen, path);
+					graphics.DrawPath(pen, path);
 					// The cross strokes of the X, star and plus styles are drawn over the box.
 					if (marker.MarkerStyle == MarkerStyle.SquareX || marker.MarkerStyle == MarkerStyle.SquareStar)
 					{
-						graphics.imethod_16(pen, box.Left, box.Top, box.Right, box.Bottom);
-						graphics.imethod_16(pen, box.Left, box.Bottom, box.Right, box.Top);
+						graphics.DrawLine(pen, box.Left, box.Top, box.Right, box.Bottom);
+						graphics.DrawLine(pen, box.Left, box.Bottom, box.Right, box.Top);
 					}
 					if (marker.MarkerStyle == MarkerStyle.SquarePlus || marker.MarkerStyle == MarkerStyle.SquareStar)
 					{
-						graphics.imethod_16(pen, (float)x, box.Top, (float)x, box.Bottom);
-						graphics.imethod_16(pen, box.Left, (float)y, box.Right, (float)y);
+						graphics.DrawLine(pen, (float)x, box.Top, (float)x, box.Bottom);
+						graphics.DrawLine(pen, box.Left, (float)y, box.Right, (float)y);
 					}
 				}
 			}

@@ -136,7 +136,7 @@ namespace ChartRendering.Helpers
 		{
 			using (StringFormat format = new StringFormat())
 			{
-				return graphics.imethod_41(text, font, availableSize, format);
+				return graphics.MeasureStringInArea(text, font, availableSize, format);
 			}
 		}
 

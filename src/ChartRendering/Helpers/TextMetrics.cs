@@ -44,7 +44,7 @@ namespace ChartRendering.Helpers
 					float height = 0f;
 					foreach (char letter in text)
 					{
-						SizeF letterSize = graphics.imethod_41(letter.ToString(), font, maxSize, format);
+						SizeF letterSize = graphics.MeasureStringInArea(letter.ToString(), font, maxSize, format);
 						width = Math.Max(width, letterSize.Width);
 						height += letterSize.Height;
 					}

@@ -144,7 +144,7 @@ namespace ChartRendering.Model
 					{
 						format.Alignment = StringAlignment.Center;
 						format.LineAlignment = StringAlignment.Center;
-						graphics.imethod_27(label.Text, frame.Font, brush, box, format);
+						graphics.DrawFormattedString(label.Text, frame.Font, brush, box, format);
 					}
 				}
 			}
@@ -171,13 +171,13 @@ namespace ChartRendering.Model
 							ring.CloseFigure();
 							using (Brush brush = new SolidBrush(color))
 							{
-								graphics.imethod_33(brush, ring);
+								graphics.FillPath(brush, ring);
 							}
 							if (outline && point != null && point.GetLine().IsVisible)
 							{
 								using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 								{
-									graphics.imethod_18(pen, ring);
+									graphics.DrawPath(pen, ring);
 								}
 							}
 						}
@@ -186,13 +186,13 @@ namespace ChartRendering.Model
 					}
 					using (Brush brush = new SolidBrush(shade == 1f ? color : ColorShading.Shade(color, shade - 1f)))
 					{
-						graphics.imethod_34(brush, box.X, box.Y, box.Width, box.Height, start, sweep);
+						graphics.FillPie(brush, box.X, box.Y, box.Width, box.Height, start, sweep);
 					}
 					if (outline && point != null && point.GetLine().IsVisible)
 					{
 						using (Pen pen = PenFactory.CreatePen(point.GetLine()))
 						{
-							graphics.imethod_19(pen, box.X, box.Y, box.Width, box.Height, start, sweep);
+							graphics.DrawPie(pen, box.X, box.Y, box.Width, box.Height, start, sweep);
 						}
 					}
 				}

@@ -184,7 +184,7 @@ namespace Aspose.Cells.Charts
 		public void ToImage(Stream stream, ImageOrPrintOptions options)
 		{
 			Chart2 chart = this.method_16();
-			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, options.ImageFormat, options, stream, chart).imethod_2();
+			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, options.ImageFormat, options, stream, chart).DrawToStream();
 			this.method_17(chart);
 		}
 
@@ -194,7 +194,7 @@ namespace Aspose.Cells.Charts
 		public Bitmap ToImage(ImageOrPrintOptions options)
 		{
 			Chart2 chart = this.method_16();
-			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, ImageFormat.Bmp, options, null, chart).imethod_3();
+			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, ImageFormat.Bmp, options, null, chart).DrawToBitmap();
 			this.method_17(chart);
 			return bitmap;
 		}
