@@ -32,8 +32,8 @@ namespace ShapeExport
 			}
 			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
 			LoadShapeProperties(shape, element);
-			element.method_46();
-			return element.method_43();
+			element.ComputeBounds();
+			return element.GetComputedBounds();
 		}
 
 		internal static System.Drawing.PointF ExportShapeImage(System.IO.Stream stream, ImageOrPrintOptions options, Aspose.Cells.Drawing.Shape shape)
@@ -61,7 +61,7 @@ namespace ShapeExport
 			LoadShapeProperties(shape, element);
 			// If the element reports nothing to draw, no image is written and the caller gets
 			// PointF.Empty.
-			if (!element.method_48())
+			if (!element.IsDrawable())
 			{
 				return System.Drawing.PointF.Empty;
 			}
@@ -103,7 +103,7 @@ namespace ShapeExport
 				element.X = 0f;
 				element.Y = 0f;
 			}
-			if (!element.method_48())
+			if (!element.IsDrawable())
 			{
 				return;
 			}
@@ -139,7 +139,7 @@ namespace ShapeExport
 				element.X = 0f;
 				element.Y = 0f;
 			}
-			if (!element.method_48())
+			if (!element.IsDrawable())
 			{
 				return null;
 			}
@@ -158,7 +158,7 @@ namespace ShapeExport
 		private static IGraphicsContext CreateGraphicsContext(Aspose.Cells.Drawing.Shape shape, ShapeElement element, System.IO.Stream stream, System.Drawing.Imaging.ImageFormat imageFormat, ImageOrPrintOptions options)
 		{
 			int renderMode = ImageRenderFactory.RasterMode;
-			System.Drawing.RectangleF bounds = element.method_42();
+			System.Drawing.RectangleF bounds = element.GetImageBounds();
 			System.Drawing.SizeF size = bounds.Size;
 			// Each dimension is rounded up so the image never cuts off a partial pixel. For
 			// example, 10.2 x 4.0 gives an 11 x 4 image.
@@ -265,7 +265,7 @@ namespace ShapeExport
 			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
 			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
 			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
-			element.method_17(margins);
+			element.SetTextMargins(margins);
 			// Margins are already stored on the element before this return. Elements of this kind,
 			// hidden shapes and undrawable shapes keep only the margins and the shape reference.
 			if (element.Type == ShapeKind.const_0)
@@ -311,9 +311,9 @@ namespace ShapeExport
 			}
 			element.bool_6 = shape.method_34();
 			element.AutoShapeType = shape.AutoShapeType;
-			element.method_2(shape.method_29().Workbook);
-			element.method_3(shape.method_30());
-			element.method_0(shape.method_90());
+			element.SetWorkbook(shape.method_29().Workbook);
+			element.SetWorksheet(shape.method_30());
+			element.SetIgnoreRotation(shape.method_90());
 
 			switch (shape.MsoDrawingType)
 			{
@@ -409,18 +409,18 @@ namespace ShapeExport
 				Aspose.Cells.Drawing.CheckBox checkBox = (Aspose.Cells.Drawing.CheckBox)shape;
 				LoadText(checkBox.method_73(), element);
 				// Check box state comes from CheckedValue. Unlisted values count as unchecked.
-				element.method_32(ConvertCheckValue(checkBox.CheckedValue));
+				element.SetCheckState(ConvertCheckValue(checkBox.CheckedValue));
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.RadioButton:
 				Aspose.Cells.Drawing.RadioButton radioButton = (Aspose.Cells.Drawing.RadioButton)shape;
 				LoadText(radioButton.method_73(), element);
 				if (radioButton.IsChecked)
 				{
-					element.method_32(CheckState.const_1);
+					element.SetCheckState(CheckState.const_1);
 				}
 				else
 				{
-					element.method_32(CheckState.const_0);
+					element.SetCheckState(CheckState.const_0);
 				}
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Label:
@@ -454,17 +454,17 @@ namespace ShapeExport
 							Aspose.Cells.Cell cell = range.cells_0.CheckCell(k, range.Area.StartColumn);
 							if (cell == null)
 							{
-								element.method_33().Add("");
+								element.GetItems().Add("");
 							}
 							else
 							{
-								element.method_33().Add(cell.method_16());
+								element.GetItems().Add(cell.method_16());
 							}
 						}
 					}
 					if (listBox.GetSelectedList() != null)
 					{
-						element.method_36(listBox.GetSelectedList());
+						element.SetSelectedItems(listBox.GetSelectedList());
 					}
 				}
 				break;
@@ -484,17 +484,17 @@ namespace ShapeExport
 							Aspose.Cells.Cell cell = range.cells_0.CheckCell(l, range.Area.StartColumn);
 							if (cell == null)
 							{
-								element.method_33().Add("");
+								element.GetItems().Add("");
 							}
 							else
 							{
-								element.method_33().Add(cell.method_16());
+								element.GetItems().Add(cell.method_16());
 							}
 						}
 					}
 					if (comboBox.SelectedValue != null)
 					{
-						element.method_37(comboBox.SelectedValue);
+						element.SetSelectedValue(comboBox.SelectedValue);
 					}
 				}
 				break;
@@ -531,14 +531,14 @@ namespace ShapeExport
 			ApplyFlip(shape, element);
 			// The flag is passed to the element and then cleared on the shape. A later load of the
 			// same shape therefore sees false.
-			element.imethod_3(shape.bool_2);
+			element.SetChanged(shape.bool_2);
 			shape.bool_2 = false;
 		}
 
 		private static void ApplyFlip(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			element.method_41(shape.method_31().method_9().method_12());
-			element.method_39(shape.method_31().method_9().method_10());
+			element.SetFlippedHorizontally(shape.method_31().method_9().method_12());
+			element.SetFlippedVertically(shape.method_31().method_9().method_10());
 		}
 
 		private static System.Collections.ArrayList ConvertPathPoints(Aspose.Cells.Drawing.Shape shape, Aspose.Cells.Drawing.ShapePathPointCollection pathPoints)
@@ -594,7 +594,7 @@ namespace ShapeExport
 				}
 			}
 			geometryData.method_1(pathList);
-			element.method_5(geometryData);
+			element.SetCustomGeometry(geometryData);
 		}
 
 		private static PathSegmentKind ConvertPathSegmentType(Aspose.Cells.Drawing.ShapePathType pathType)
@@ -917,10 +917,10 @@ namespace ShapeExport
 				element.short_0 = textCell.short_0;
 				element.TextHorizontalAlignment = ConvertTextAlignment(textCell.TextHorizontalAlignment);
 				element.TextVerticalAlignment = ConvertTextAlignment(textCell.TextVerticalAlignment);
-				element.method_26(ConvertTextOrientation(textCell.TextOrientationType));
+				element.SetTextOrientation(ConvertTextOrientation(textCell.TextOrientationType));
 				element.TextDirection = ConvertTextDirection(textCell.textDirectionType_0);
-				element.method_28(textCell.method_4());
-				element.method_29(textCell.method_0());
+				element.SetJustifyLastLine(textCell.method_4());
+				element.SetTextLocked(textCell.method_0());
 				if (textCell.IsRichText)
 				{
 					ArrayList characters = textCell.GetCharacters();
@@ -987,7 +987,7 @@ namespace ShapeExport
 								System.Drawing.Color phoneticColor = System.Drawing.Color.FromArgb(255, font.Color);
 								if (!fontSetting.GetExtendedSettings().EnsureColor().IsAutomatic())
 								{
-									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.GetExtendedSettings().EnsureColor().ToDrawingColor(element.method_1()));
+									phoneticColor = System.Drawing.Color.FromArgb(255, fontSetting.GetExtendedSettings().EnsureColor().ToDrawingColor(element.GetWorkbook()));
 								}
 								TextRun phoneticRun = new TextRun(phoneticText, phoneticFont, phoneticColor, TextRunKind.const_2);
 								element.GetTextRuns().Add(phoneticRun);
@@ -1025,10 +1025,10 @@ namespace ShapeExport
 
 		private static void LoadCommentPosition(Aspose.Cells.Drawing.CommentShape commentShape, ShapeElement element)
 		{
-			element.method_9(commentShape.Comment.Column);
-			element.method_11(commentShape.Comment.Row);
-			element.method_6(commentShape.UpperLeftColumn);
-			element.method_7(commentShape.UpperLeftRow);
+			element.SetCommentColumn(commentShape.Comment.Column);
+			element.SetCommentRow(commentShape.Comment.Row);
+			element.SetUpperLeftColumn(commentShape.UpperLeftColumn);
+			element.SetUpperLeftRow(commentShape.UpperLeftRow);
 		}
 
 		private static void LoadFlipMode(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
@@ -1536,7 +1536,7 @@ namespace ShapeExport
 			textEffect.RotatedChars = textEffectFormat.RotatedChars;
 			textEffect.method_0(ConvertTextEffectAlignment(textEffectFormat.method_3()));
 			textEffect.PresetShape = ConvertTextEffectPreset(textEffectFormat.PresetShape);
-			element.method_23(textEffect);
+			element.SetTextEffect(textEffect);
 		}
 
 		private static TextEffectAlignment ConvertTextEffectAlignment(TextEffectKind textEffectKind)
@@ -1678,7 +1678,7 @@ namespace ShapeExport
 			lineInfo.method_8(lineData.method_6());
 			lineInfo.method_9(lineData.method_7());
 			lineInfo.WeightPt = lineData.WeightPt;
-			element.method_21(lineInfo);
+			element.SetLineInfo(lineInfo);
 		}
 
 		private static LineCapKind ConvertLineCap(LineCapSource lineCap)

@@ -580,7 +580,7 @@ namespace Shapes
 			// A text that is only a newline is treated as empty, and nothing is drawn for it.
 			if (!info.Text.Equals("\n"))
 			{
-				GeometryHelper.smethod_6(graphics, info, rect, info.Text, info.method_8(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
+				GeometryHelper.smethod_6(graphics, info, rect, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 			}
 		}
 	}

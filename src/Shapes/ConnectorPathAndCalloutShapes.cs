@@ -184,11 +184,11 @@ namespace Shapes
 		{
 			PathInfo2[] array = null;
 			GraphicsPath graphicsPath = null;
-			if (this.info.method_4() == null)
+			if (this.info.GetPaths() == null)
 			{
 				return null;
 			}
-			PathCollectionInfo class2 = this.info.method_4();
+			PathCollectionInfo class2 = this.info.GetPaths();
 			int count = class2.method_0().Count;
 			array = new PathInfo2[count];
 			for (int i = 0; i < count; i++)
@@ -402,8 +402,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustShape.Vertices, TwoAdjustShape.Segments, TwoAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustShape.Handles);
 			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
 			@class5.Rotation = this.info.Rotation;
-			@class5.method_14(this.info.method_20());
-			@class5.method_13(this.info.method_18());
+			@class5.method_14(this.info.IsFlippedHorizontally());
+			@class5.method_13(this.info.IsFlippedVertically());
 			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -485,8 +485,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustShape.Vertices, ThreeAdjustShape.Segments, ThreeAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustShape.Handles);
 			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
 			@class5.Rotation = this.info.Rotation;
-			@class5.method_14(this.info.method_20());
-			@class5.method_13(this.info.method_18());
+			@class5.method_14(this.info.IsFlippedHorizontally());
+			@class5.method_13(this.info.IsFlippedVertically());
 			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -533,8 +533,8 @@ namespace Shapes
 			ShapePathDefinition definition = new ShapePathDefinition(TriangleShape4.Vertices, TriangleShape4.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, TriangleShape4.Handles);
 			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
 			class2.Rotation = this.info.Rotation;
-			class2.method_14(this.info.method_20());
-			class2.method_13(this.info.method_18());
+			class2.method_14(this.info.IsFlippedHorizontally());
+			class2.method_13(this.info.IsFlippedVertically());
 			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -573,8 +573,8 @@ namespace Shapes
 			ShapePathDefinition definition = new ShapePathDefinition(StepShape.Vertices, StepShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, StepShape.Handles);
 			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
 			class2.Rotation = this.info.Rotation;
-			class2.method_14(this.info.method_20());
-			class2.method_13(this.info.method_18());
+			class2.method_14(this.info.IsFlippedHorizontally());
+			class2.method_13(this.info.IsFlippedVertically());
 			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -642,8 +642,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustCalloutShape.Vertices, TwoAdjustCalloutShape.Segments, TwoAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustCalloutShape.Handles);
 			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
 			class3.Rotation = this.info.Rotation;
-			class3.method_14(this.info.method_20());
-			class3.method_13(this.info.method_18());
+			class3.method_14(this.info.IsFlippedHorizontally());
+			class3.method_13(this.info.IsFlippedVertically());
 			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -738,8 +738,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustCalloutShape.Vertices, ThreeAdjustCalloutShape.Segments, ThreeAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustCalloutShape.Handles);
 			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
 			class3.Rotation = this.info.Rotation;
-			class3.method_14(this.info.method_20());
-			class3.method_13(this.info.method_18());
+			class3.method_14(this.info.IsFlippedHorizontally());
+			class3.method_13(this.info.IsFlippedVertically());
 			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 

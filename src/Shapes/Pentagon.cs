@@ -95,7 +95,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.graphics, this.info, textBounds, this.info.Text, this.info.method_8(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
+			GeometryHelper.smethod_6(this.graphics, this.info, textBounds, this.info.Text, this.info.GetTextOrientation(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
 		}
 	}
 }

@@ -143,8 +143,8 @@ namespace Shapes {
             IGraphicsContext graphics = this.graphics;
             GraphicsState gstate = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            LineInfo lineInfo = this.info.method_2();
-            TextEffectInfo textEffect = this.info.method_0();
+            LineInfo lineInfo = this.info.GetLineInfo();
+            TextEffectInfo textEffect = this.info.GetTextEffect();
             // Only Regular or Italic is passed on as the style.
             FontStyle regular = FontStyle.Regular;
             if (textEffect.FontItalic) {

@@ -145,47 +145,47 @@ namespace Shapes
 			return new RectangleF(this.X, this.Y, this.Width, this.Height);
 		}
 
-		internal TextEffectInfo method_0()
+		internal TextEffectInfo GetTextEffect()
 		{
 			return this.textEffect;
 		}
 
-		internal void method_1(TextEffectInfo value)
+		internal void SetTextEffect(TextEffectInfo value)
 		{
 			this.textEffect = value;
 		}
 
-		internal LineInfo method_2()
+		internal LineInfo GetLineInfo()
 		{
 			return this.lineInfo;
 		}
 
-		internal void method_3(LineInfo value)
+		internal void SetLineInfo(LineInfo value)
 		{
 			this.lineInfo = value;
 		}
 
-		internal PathCollectionInfo method_4()
+		internal PathCollectionInfo GetPaths()
 		{
 			return this.paths;
 		}
 
-		internal void method_5(PathCollectionInfo value)
+		internal void SetPaths(PathCollectionInfo value)
 		{
 			this.paths = value;
 		}
 
-		internal void method_6(TextMargins margins)
+		internal void SetTextMargins(TextMargins margins)
 		{
 			this.TextFrame = margins;
 		}
 
-		internal TextOrientation method_8()
+		internal TextOrientation GetTextOrientation()
 		{
 			return this.textOrientation;
 		}
 
-		internal void method_9(TextOrientation value)
+		internal void SetTextOrientation(TextOrientation value)
 		{
 			this.textOrientation = value;
 		}
@@ -193,12 +193,12 @@ namespace Shapes
 		/// <summary>
 		/// The text runs (TextRun) of rich text.
 		/// </summary>
-		internal ArrayList method_10()
+		internal ArrayList GetTextRuns()
 		{
 			return this.textRuns;
 		}
 
-		internal void method_12(CheckState value)
+		internal void SetCheckState(CheckState value)
 		{
 			this.checkState = value;
 		}
@@ -206,37 +206,37 @@ namespace Shapes
 		/// <summary>
 		/// The item texts of a list or combo box.
 		/// </summary>
-		internal ArrayList method_13()
+		internal ArrayList GetItems()
 		{
 			return this.items;
 		}
 
-		internal void method_16(object value)
+		internal void SetSelectedItems(object value)
 		{
 			this.selectedItems = value;
 		}
 
-		internal void method_17(string value)
+		internal void SetSelectedValue(string value)
 		{
 			this.selectedValue = value;
 		}
 
-		internal bool method_18()
+		internal bool IsFlippedVertically()
 		{
 			return this.flipVertical;
 		}
 
-		internal void method_19(bool value)
+		internal void SetFlippedVertically(bool value)
 		{
 			this.flipVertical = value;
 		}
 
-		internal bool method_20()
+		internal bool IsFlippedHorizontally()
 		{
 			return this.flipHorizontal;
 		}
 
-		internal void method_21(bool value)
+		internal void SetFlippedHorizontally(bool value)
 		{
 			this.flipHorizontal = value;
 		}
@@ -245,13 +245,13 @@ namespace Shapes
 		/// Works out the bounds: the shape's box, grown to hold its grouped children. Grouped
 		/// shapes stand relative to the outermost group, so only that group moves them.
 		/// </summary>
-		internal void method_25()
+		internal void ComputeBounds()
 		{
 			this.bounds = this.GetBounds();
 			foreach (ShapeInfo child in this.arrayList_1)
 			{
-				child.method_25();
-				RectangleF childBounds = child.method_38();
+				child.ComputeBounds();
+				RectangleF childBounds = child.GetComputedBounds();
 				if (!this.bool_3)
 				{
 					childBounds.Offset(this.X, this.Y);
@@ -260,22 +260,22 @@ namespace Shapes
 			}
 		}
 
-		internal void method_26(int column)
+		internal void SetUpperLeftColumn(int column)
 		{
 			this.upperLeftColumn = column;
 		}
 
-		internal void method_27(int row)
+		internal void SetUpperLeftRow(int row)
 		{
 			this.upperLeftRow = row;
 		}
 
-		internal void method_29(int column)
+		internal void SetCommentColumn(int column)
 		{
 			this.commentColumn = column;
 		}
 
-		internal void method_31(int row)
+		internal void SetCommentRow(int row)
 		{
 			this.commentRow = row;
 		}
@@ -284,7 +284,7 @@ namespace Shapes
 		/// Whether there is something to draw: a known kind with a box, flat in at most one
 		/// direction.
 		/// </summary>
-		internal bool method_37()
+		internal bool IsDrawable()
 		{
 			if (this.kind == ShapeKind.const_0)
 			{
@@ -293,12 +293,12 @@ namespace Shapes
 			return this.Width > 0f || this.Height > 0f;
 		}
 
-		internal RectangleF method_38()
+		internal RectangleF GetComputedBounds()
 		{
 			return this.bounds;
 		}
 
-		internal void imethod_3(bool value)
+		internal void SetChanged(bool value)
 		{
 			this.changed = value;
 		}

@@ -88,7 +88,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(graphics, info, textBounds, info.Text, info.method_8(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
+			GeometryHelper.smethod_6(graphics, info, textBounds, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 		}
 	}
 }

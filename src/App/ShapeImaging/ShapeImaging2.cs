@@ -37,8 +37,8 @@ namespace App.ShapeImaging
 			}
 			ShapeInfo shapeInfo = new ShapeInfo(MapShapeKind(shape.MsoDrawingType));
 			LoadShapeState(shape, shapeInfo);
-			shapeInfo.method_25();
-			return shapeInfo.method_38();
+			shapeInfo.ComputeBounds();
+			return shapeInfo.GetComputedBounds();
 		}
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace App.ShapeImaging
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
 			}
-			if (!shapeInfo.method_37())
+			if (!shapeInfo.IsDrawable())
 			{
 				return PointF.Empty;
 			}
@@ -93,7 +93,7 @@ namespace App.ShapeImaging
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
 			}
-			if (!shapeInfo.method_37())
+			if (!shapeInfo.IsDrawable())
 			{
 				return;
 			}
@@ -124,7 +124,7 @@ namespace App.ShapeImaging
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
 			}
-			if (!shapeInfo.method_37())
+			if (!shapeInfo.IsDrawable())
 			{
 				return null;
 			}
@@ -252,7 +252,7 @@ namespace App.ShapeImaging
 				margins.RightMargin = 0.0;
 				margins.BottomMargin = 0.0;
 			}
-			shapeInfo.method_6(margins);
+			shapeInfo.SetTextMargins(margins);
 			// Kinds that MapShapeKind does not recognise stop here with only margins set.
 			if (shapeInfo.Type == ShapeKind.const_0)
 			{
@@ -399,7 +399,7 @@ namespace App.ShapeImaging
 			{
 				CheckBox checkBox = (CheckBox) shape;
 				LoadText(checkBox.method_73(), shapeInfo);
-				shapeInfo.method_12(MapCheckState(checkBox.CheckedValue));
+				shapeInfo.SetCheckState(MapCheckState(checkBox.CheckedValue));
 				break;
 			}
 			case MsoDrawingType.RadioButton:
@@ -408,11 +408,11 @@ namespace App.ShapeImaging
 				LoadText(radioButton.method_73(), shapeInfo);
 				if (radioButton.IsChecked)
 				{
-					shapeInfo.method_12(CheckState.const_1);
+					shapeInfo.SetCheckState(CheckState.const_1);
 				}
 				else
 				{
-					shapeInfo.method_12(CheckState.const_0);
+					shapeInfo.SetCheckState(CheckState.const_0);
 				}
 				break;
 			}
@@ -454,17 +454,17 @@ namespace App.ShapeImaging
 							Cell cell = range.cells_0.CheckCell(row, range.Area.StartColumn);
 							if (cell == null)
 							{
-								shapeInfo.method_13().Add("");
+								shapeInfo.GetItems().Add("");
 							}
 							else
 							{
-								shapeInfo.method_13().Add(cell.method_16());
+								shapeInfo.GetItems().Add(cell.method_16());
 							}
 						}
 					}
 					if (listBox.GetSelectedList() != null)
 					{
-						shapeInfo.method_16(listBox.GetSelectedList());
+						shapeInfo.SetSelectedItems(listBox.GetSelectedList());
 					}
 				}
 				break;
@@ -488,17 +488,17 @@ namespace App.ShapeImaging
 							Cell cell = inputRange.cells_0.CheckCell(row, inputRange.Area.StartColumn);
 							if (cell == null)
 							{
-								shapeInfo.method_13().Add("");
+								shapeInfo.GetItems().Add("");
 							}
 							else
 							{
-								shapeInfo.method_13().Add(cell.method_16());
+								shapeInfo.GetItems().Add(cell.method_16());
 							}
 						}
 					}
 					if (comboBox.SelectedValue != null)
 					{
-						shapeInfo.method_17(comboBox.SelectedValue);
+						shapeInfo.SetSelectedValue(comboBox.SelectedValue);
 					}
 				}
 				break;
@@ -528,14 +528,14 @@ namespace App.ShapeImaging
 			CopyFlip(shape, shapeInfo);
 			// bool_2 is handed to shapeInfo once and then cleared on the shape, so a second load
 			// of the same shape sees false.
-			shapeInfo.imethod_3(shape.bool_2);
+			shapeInfo.SetChanged(shape.bool_2);
 			shape.bool_2 = false;
 		}
 
 		private static void CopyFlip(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.method_21(shape.method_31().method_9().method_12());
-			shapeInfo.method_19(shape.method_31().method_9().method_10());
+			shapeInfo.SetFlippedHorizontally(shape.method_31().method_9().method_12());
+			shapeInfo.SetFlippedVertically(shape.method_31().method_9().method_10());
 		}
 
 		/// <summary>
@@ -854,7 +854,7 @@ namespace App.ShapeImaging
 			}
 			shapeInfo.TextHorizontalAlignment = MapTextAlignment(textCell.TextHorizontalAlignment);
 			shapeInfo.TextVerticalAlignment = MapTextAlignment(textCell.TextVerticalAlignment);
-			shapeInfo.method_9(MapTextOrientation(textCell.TextOrientationType));
+			shapeInfo.SetTextOrientation(MapTextOrientation(textCell.TextOrientationType));
 			// Plain text stops here with the cell-level font.
 			if (!textCell.IsRichText)
 			{
@@ -891,7 +891,7 @@ namespace App.ShapeImaging
 					uniform = false;
 				}
 				TextRun run = new TextRun(text, runFont, Color.FromArgb(255, fontSetting.Font.Color), TextRunKind.const_2);
-				shapeInfo.method_10().Add(run);
+				shapeInfo.GetTextRuns().Add(run);
 			}
 			if (uniform && characters.Count > 1)
 			{
@@ -959,10 +959,10 @@ namespace App.ShapeImaging
 
 		private static void LoadCommentAnchor(CommentShape commentShape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.method_29(commentShape.Comment.Column);
-			shapeInfo.method_31(commentShape.Comment.Row);
-			shapeInfo.method_26(commentShape.UpperLeftColumn);
-			shapeInfo.method_27(commentShape.UpperLeftRow);
+			shapeInfo.SetCommentColumn(commentShape.Comment.Column);
+			shapeInfo.SetCommentRow(commentShape.Comment.Row);
+			shapeInfo.SetUpperLeftColumn(commentShape.UpperLeftColumn);
+			shapeInfo.SetUpperLeftRow(commentShape.UpperLeftRow);
 		}
 
 		/// <summary>
@@ -1410,7 +1410,7 @@ namespace App.ShapeImaging
 			effectInfo.RotatedChars = textEffect.RotatedChars;
 			effectInfo.method_0(MapTextEffectAlignment(textEffect.method_3()));
 			effectInfo.PresetShape = MapTextEffectPreset(textEffect.PresetShape);
-			shapeInfo.method_1(effectInfo);
+			shapeInfo.SetTextEffect(effectInfo);
 		}
 
 		private static TextEffectAlignment MapTextEffectAlignment(TextEffectKind textEffectKind)
@@ -1586,7 +1586,7 @@ namespace App.ShapeImaging
 				pathList.Add(pathInfo);
 			}
 			collectionInfo.method_1(pathList);
-			shapeInfo.method_5(collectionInfo);
+			shapeInfo.SetPaths(collectionInfo);
 		}
 
 		private static void LoadLineFormat(Shape shape, ShapeInfo shapeInfo)
@@ -1612,7 +1612,7 @@ namespace App.ShapeImaging
 			lineInfo.method_8(lineData.method_6());
 			lineInfo.method_9(lineData.method_7());
 			lineInfo.WeightPt = lineData.WeightPt;
-			shapeInfo.method_3(lineInfo);
+			shapeInfo.SetLineInfo(lineInfo);
 		}
 
 		private static PathSegmentKind MapPathSegmentKind(ShapePathType shapePathType)

@@ -147,7 +147,7 @@ namespace App.Shapes
 			}
 			// Reflects the points about the box width and height. After mirroring, the former
 			// right or bottom overhang becomes the shift. This must follow the offset calculation.
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				x1 = -x1 + width;
 				x2 = -x2 + width;
@@ -155,7 +155,7 @@ namespace App.Shapes
 				x4 = -x4 + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				y1 = -y1 + height;
 				y2 = -y2 + height;
@@ -253,7 +253,7 @@ namespace App.Shapes
 			{
 				offsetTop = -minY;
 			}
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				x1 = -x1 + width;
 				x2 = -x2 + width;
@@ -261,7 +261,7 @@ namespace App.Shapes
 				x4 = -x4 + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				y1 = -y1 + height;
 				y2 = -y2 + height;
@@ -290,7 +290,7 @@ namespace App.Shapes
 			// Text that is exactly a single newline counts as empty, and drawing is skipped.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

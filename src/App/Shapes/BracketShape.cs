@@ -139,14 +139,14 @@ namespace App.Shapes
 			// Mirroring reflects each point about the box width, so the overhang that was on the
 			// right becomes the left shift. This must run after the offsets are measured on the
 			// unmirrored points.
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				tipX = -tipX + width;
 				barX = -barX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				tipY = -tipY + height;
 				barY = -barY + height;
@@ -231,14 +231,14 @@ namespace App.Shapes
 			{
 				offsetBottom = maxY - height;
 			}
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				tipX = -tipX + width;
 				barX = -barX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				tipY = -tipY + height;
 				barY = -barY + height;
@@ -267,7 +267,7 @@ namespace App.Shapes
 			// drawn.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

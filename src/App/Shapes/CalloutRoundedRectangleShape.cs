@@ -29,7 +29,7 @@ namespace App.Shapes
 				float verticalM21 = 0f;
 				float verticalM22 = -1f;
 				float verticalDx = 0f;
-				RectangleF verticalBounds = Shape.method_42();
+				RectangleF verticalBounds = Shape.GetImageBounds();
 				// Mirrors vertically: y becomes height minus y. The height translation pulls the
 				// mirrored shape back into its own bounds.
 				Matrix verticalFlip = new Matrix(verticalM11, verticalM12, verticalM21, verticalM22, verticalDx, verticalBounds.Height);
@@ -44,8 +44,8 @@ namespace App.Shapes
 				float rotateM22 = -1f;
 				// Turns the shape by 180 degrees: both axes are negated and then shifted back by
 				// the full width and height.
-				float rotateDx = Shape.method_42().Width;
-				RectangleF rotateBounds = Shape.method_42();
+				float rotateDx = Shape.GetImageBounds().Width;
+				RectangleF rotateBounds = Shape.GetImageBounds();
 				Matrix rotation = new Matrix(rotateM11, rotateM12, rotateM21, rotateM22, rotateDx, rotateBounds.Height);
 				Context.SetTransform(rotation);
 				return;
@@ -60,7 +60,7 @@ namespace App.Shapes
 			float horizontalM12 = 0f;
 			float horizontalM21 = 0f;
 			float horizontalM22 = 1f;
-			RectangleF horizontalBounds = Shape.method_42();
+			RectangleF horizontalBounds = Shape.GetImageBounds();
 			Matrix horizontalFlip = new Matrix(horizontalM11, horizontalM12, horizontalM21, horizontalM22, horizontalBounds.Width, 0f);
 			Context.SetTransform(horizontalFlip);
 		}
@@ -538,7 +538,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 		}
 	}
 }

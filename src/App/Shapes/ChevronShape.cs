@@ -29,15 +29,15 @@ namespace App.Shapes
 					}
 				case 2:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
 						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
 					{
-						float width = this.Shape.method_42().Width;
-						RectangleF bounds = this.Shape.method_42();
+						float width = this.Shape.GetImageBounds().Width;
+						RectangleF bounds = this.Shape.GetImageBounds();
 						// Negating both axes and translating by the full width and height turns
 						// the drawing 180 degrees in place. For example, with 200 x 100, the point
 						// (0, 0) goes to (200, 100).
@@ -47,7 +47,7 @@ namespace App.Shapes
 					}
 				case 4:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
 						this.Context.SetTransform(flipHorizontal);
 						break;
@@ -138,14 +138,14 @@ namespace App.Shapes
 			}
 			// Overhangs are measured before mirroring. After the X mirror, the old right overhang
 			// is on the left, so it becomes the left shift.
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				startX = -startX + width;
 				endX = -endX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				startY = -startY + height;
 				endY = -endY + height;
@@ -227,14 +227,14 @@ namespace App.Shapes
 			{
 				offsetTop = -minY;
 			}
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				startX = -startX + width;
 				endX = -endX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				startY = -startY + height;
 				endY = -endY + height;
@@ -263,7 +263,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

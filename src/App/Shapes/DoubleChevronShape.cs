@@ -27,22 +27,22 @@ namespace App.Shapes
 					}
 				case 2:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
 						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
 					{
-						float width = this.Shape.method_42().Width;
-						RectangleF bounds = this.Shape.method_42();
+						float width = this.Shape.GetImageBounds().Width;
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
 						this.Context.SetTransform(rotateHalf);
 						break;
 					}
 				case 4:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
 						this.Context.SetTransform(flipHorizontal);
 						break;
@@ -145,7 +145,7 @@ namespace App.Shapes
 			}
 			// Mirroring swaps sides, so the shift must come from the opposite overhang that was
 			// measured before the flip.
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				point1X = -point1X + width;
 				point2X = -point2X + width;
@@ -153,7 +153,7 @@ namespace App.Shapes
 				point4X = -point4X + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				point1Y = -point1Y + height;
 				point2Y = -point2Y + height;
@@ -248,7 +248,7 @@ namespace App.Shapes
 			{
 				offsetTop = -minY;
 			}
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				point1X = -point1X + width;
 				point2X = -point2X + width;
@@ -256,7 +256,7 @@ namespace App.Shapes
 				point4X = -point4X + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				point1Y = -point1Y + height;
 				point2Y = -point2Y + height;
@@ -287,7 +287,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

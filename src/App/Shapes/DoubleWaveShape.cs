@@ -57,7 +57,7 @@ namespace App.Shapes
 			// When the flips agree, the top edge runs left to right. When exactly one flip is set,
 			// the branches below mirror the path: the top edge runs right to left and the bottom
 			// edge left to right.
-			if (this.Shape.method_40() == this.Shape.method_38())
+			if (this.Shape.IsFlippedHorizontally() == this.Shape.IsFlippedVertically())
 			{
 				// A positive shift moves the bottom edge right by twice the shift. A negative
 				// shift moves the top edge instead.

@@ -21,19 +21,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.GetImageBounds().Width, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.GetImageBounds().Width, 0));
 		}
 
 		internal override void Draw()
@@ -89,13 +89,13 @@ namespace App.Shapes
 			}
 			// Mirrors the connector inside the box, and the left pad takes the right overflow
 			// because the overhang now lies on the left.
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				x1 = (0f - x1 + width);
 				x2 = (0f - x2 + width);
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				y1 = (0f - y1 + height);
 				y2 = (0f - y2 + height);
@@ -172,11 +172,11 @@ namespace App.Shapes
 			{
 				padTop = (0f - minY);
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				padTop = padBottom;
 			}
@@ -198,7 +198,7 @@ namespace App.Shapes
 			// Text that is a single newline counts as empty.
 			if (!Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace App.Shapes
 		/// </summary>
 		internal FlippedVerticalScrollShape(IGraphicsContext context, float originX, float originY, ShapeElement shape) : base(context, originX, originY, shape)
 		{
-			if (!this.Shape.method_38())
+			if (!this.Shape.IsFlippedVertically())
 			{
 				this.Shape.Rotation = 180;
 				return;

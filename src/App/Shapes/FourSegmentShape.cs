@@ -19,19 +19,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.GetImageBounds().Width, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.GetImageBounds().Width, 0));
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -112,7 +112,7 @@ namespace App.Shapes
 			}
 			// Applies the horizontal mirror to the points only after the pads are measured,
 			// because the pads are computed from the unmirrored points.
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				x1 = (0f - x1 + width);
 				x2 = (0f - x2 + width);
@@ -120,7 +120,7 @@ namespace App.Shapes
 				x4 = (0f - x4 + width);
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				y1 = (0f - y1 + height);
 				y2 = (0f - y2 + height);
@@ -209,11 +209,11 @@ namespace App.Shapes
 			{
 				padTop = (0f - minY);
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				padTop = padBottom;
 			}
@@ -236,7 +236,7 @@ namespace App.Shapes
 			// Text that is a single newline is treated as empty.
 			if (!Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 			}
 		}
 	}

@@ -28,22 +28,22 @@ namespace App.Shapes
 					}
 				case 2:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipVertical = new Matrix(1f, 0f, 0f, -1f, 0f, bounds.Height);
 						this.Context.SetTransform(flipVertical);
 						break;
 					}
 				case 3:
 					{
-						float width = this.Shape.method_42().Width;
-						RectangleF bounds = this.Shape.method_42();
+						float width = this.Shape.GetImageBounds().Width;
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix rotateHalf = new Matrix(-1f, 0f, 0f, -1f, width, bounds.Height);
 						this.Context.SetTransform(rotateHalf);
 						break;
 					}
 				case 4:
 					{
-						RectangleF bounds = this.Shape.method_42();
+						RectangleF bounds = this.Shape.GetImageBounds();
 						Matrix flipHorizontal = new Matrix(-1f, 0f, 0f, 1f, bounds.Width, 0f);
 						this.Context.SetTransform(flipHorizontal);
 						break;
@@ -129,14 +129,14 @@ namespace App.Shapes
 			}
 			// The flip happens after the overhang is measured, so the left shift must take the
 			// right-side value, and the same holds for top and bottom.
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				startX = -startX + width;
 				endX = -endX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				startY = -startY + height;
 				endY = -endY + height;
@@ -210,14 +210,14 @@ namespace App.Shapes
 			{
 				offsetTop = -minY;
 			}
-			if (this.Shape.method_40())
+			if (this.Shape.IsFlippedHorizontally())
 			{
 				startX = -startX + width;
 				endX = -endX + width;
 				bendX = -bendX + width;
 				offsetLeft = offsetRight;
 			}
-			if (this.Shape.method_38())
+			if (this.Shape.IsFlippedVertically())
 			{
 				startY = -startY + height;
 				endY = -endY + height;
@@ -247,7 +247,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, bounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 }

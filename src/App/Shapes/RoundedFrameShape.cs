@@ -121,7 +121,7 @@ namespace App.Shapes
 			rectangleF.Width -= 2f * (curl + 5f);
 			rectangleF.Y += curl;
 			rectangleF.Height -= 2f * curl;
-			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rectangleF, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rectangleF, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 		/// <summary>
 		/// Builds one of five pieces (part 0 to 4) for the orientation in int_10, which can be 1 to

@@ -203,22 +203,22 @@ namespace App.Shapes
 		/// <summary>
 		/// Whether the line ends keep their places when the shape is turned.
 		/// </summary>
-		internal void method_0(bool value)
+		internal void SetIgnoreRotation(bool value)
 		{
 			this.IgnoreRotation = value;
 		}
 
-		internal Workbook method_1()
+		internal Workbook GetWorkbook()
 		{
 			return this.workbook;
 		}
 
-		internal void method_2(Workbook value)
+		internal void SetWorkbook(Workbook value)
 		{
 			this.workbook = value;
 		}
 
-		internal void method_3(Worksheet value)
+		internal void SetWorksheet(Worksheet value)
 		{
 			this.worksheet = value;
 		}
@@ -228,17 +228,17 @@ namespace App.Shapes
 			return this.customGeometry;
 		}
 
-		internal void method_5(CustomGeometryData value)
+		internal void SetCustomGeometry(CustomGeometryData value)
 		{
 			this.customGeometry = value;
 		}
 
-		internal void method_6(int column)
+		internal void SetUpperLeftColumn(int column)
 		{
 			this.upperLeftColumn = column;
 		}
 
-		internal void method_7(int row)
+		internal void SetUpperLeftRow(int row)
 		{
 			this.upperLeftRow = row;
 		}
@@ -248,7 +248,7 @@ namespace App.Shapes
 			return this.upperLeftColumn;
 		}
 
-		internal void method_9(int column)
+		internal void SetCommentColumn(int column)
 		{
 			this.Column = column;
 		}
@@ -258,12 +258,12 @@ namespace App.Shapes
 			return this.upperLeftRow;
 		}
 
-		internal void method_11(int row)
+		internal void SetCommentRow(int row)
 		{
 			this.Row = row;
 		}
 
-		internal float method_13()
+		internal float GetOffsetX()
 		{
 			return this.offsetX;
 		}
@@ -273,7 +273,7 @@ namespace App.Shapes
 			this.offsetX = value;
 		}
 
-		internal float method_15()
+		internal float GetOffsetY()
 		{
 			return this.offsetY;
 		}
@@ -288,7 +288,7 @@ namespace App.Shapes
 			return new PointF(this.offsetX, this.offsetY);
 		}
 
-		internal void method_17(TextMargins margins)
+		internal void SetTextMargins(TextMargins margins)
 		{
 			this.TextFrame = margins;
 		}
@@ -296,42 +296,42 @@ namespace App.Shapes
 		/// <summary>
 		/// Keeps the outline the painter drew, for what is laid over it afterwards.
 		/// </summary>
-		internal void method_19(GraphicsPath path)
+		internal void SetOutline(GraphicsPath path)
 		{
 			this.outline = path;
 		}
 
-		internal LineInfo method_20()
+		internal LineInfo GetLineInfo()
 		{
 			return this.lineInfo;
 		}
 
-		internal void method_21(LineInfo value)
+		internal void SetLineInfo(LineInfo value)
 		{
 			this.lineInfo = value;
 		}
 
-		internal TextEffectInfo method_22()
+		internal TextEffectInfo GetTextEffect()
 		{
 			return this.textEffect;
 		}
 
-		internal void method_23(TextEffectInfo value)
+		internal void SetTextEffect(TextEffectInfo value)
 		{
 			this.textEffect = value;
 		}
 
-		internal TextOrientation method_25()
+		internal TextOrientation GetTextOrientation()
 		{
 			return this.textOrientation;
 		}
 
-		internal void method_26(TextOrientation value)
+		internal void SetTextOrientation(TextOrientation value)
 		{
 			this.textOrientation = value;
 		}
 
-		internal float method_27()
+		internal float GetTextRotation()
 		{
 			return (float)this.short_0;
 		}
@@ -340,12 +340,12 @@ namespace App.Shapes
 		/// Whether the last line of justified or distributed text is spread as well, and whether
 		/// the text is locked, as the shape's text gives them.
 		/// </summary>
-		internal void method_28(bool value)
+		internal void SetJustifyLastLine(bool value)
 		{
 			this.justifyLastLine = value;
 		}
 
-		internal void method_29(bool value)
+		internal void SetTextLocked(bool value)
 		{
 			this.textLocked = value;
 		}
@@ -358,12 +358,12 @@ namespace App.Shapes
 			return this.textRuns;
 		}
 
-		internal CheckState method_31()
+		internal CheckState GetCheckState()
 		{
 			return this.checkState;
 		}
 
-		internal void method_32(CheckState value)
+		internal void SetCheckState(CheckState value)
 		{
 			this.checkState = value;
 		}
@@ -371,7 +371,7 @@ namespace App.Shapes
 		/// <summary>
 		/// The item texts of a list or combo box.
 		/// </summary>
-		internal ArrayList method_33()
+		internal ArrayList GetItems()
 		{
 			return this.items;
 		}
@@ -379,7 +379,7 @@ namespace App.Shapes
 		/// <summary>
 		/// The first item shown: the lowest selected index, or 0.
 		/// </summary>
-		internal int method_34()
+		internal int GetTopIndex()
 		{
 			if (this.selectedIndex >= 0)
 			{
@@ -391,12 +391,12 @@ namespace App.Shapes
 		/// <summary>
 		/// The selected indexes (int) of a list box, or null.
 		/// </summary>
-		internal ArrayList method_35()
+		internal ArrayList GetSelectedItems()
 		{
 			return this.selectedItems;
 		}
 
-		internal void method_36(object value)
+		internal void SetSelectedItems(object value)
 		{
 			this.selectedItems = null;
 			this.selectedIndex = -1;
@@ -422,27 +422,27 @@ namespace App.Shapes
 			}
 		}
 
-		internal void method_37(string value)
+		internal void SetSelectedValue(string value)
 		{
 			this.SelectedValue = value;
 		}
 
-		internal bool method_38()
+		internal bool IsFlippedVertically()
 		{
 			return this.flipVertical;
 		}
 
-		internal void method_39(bool value)
+		internal void SetFlippedVertically(bool value)
 		{
 			this.flipVertical = value;
 		}
 
-		internal bool method_40()
+		internal bool IsFlippedHorizontally()
 		{
 			return this.flipHorizontal;
 		}
 
-		internal void method_41(bool value)
+		internal void SetFlippedHorizontally(bool value)
 		{
 			this.flipHorizontal = value;
 		}
@@ -455,13 +455,13 @@ namespace App.Shapes
 		/// <summary>
 		/// The box the image is made for: the shape's box, grown to hold its grouped children.
 		/// </summary>
-		internal RectangleF method_42()
+		internal RectangleF GetImageBounds()
 		{
-			this.method_46();
+			this.ComputeBounds();
 			return this.bounds;
 		}
 
-		internal RectangleF method_43()
+		internal RectangleF GetComputedBounds()
 		{
 			return this.bounds;
 		}
@@ -470,13 +470,13 @@ namespace App.Shapes
 		/// Works out the bounds. Grouped shapes stand relative to the outermost group, so only
 		/// that group moves them.
 		/// </summary>
-		internal void method_46()
+		internal void ComputeBounds()
 		{
 			this.bounds = this.GetPresetBounds();
 			foreach (ShapeElement child in this.arrayList_1)
 			{
-				child.method_46();
-				RectangleF childBounds = child.method_43();
+				child.ComputeBounds();
+				RectangleF childBounds = child.GetComputedBounds();
 				if (!this.bool_4)
 				{
 					childBounds.Offset(this.X, this.Y);
@@ -540,7 +540,7 @@ namespace App.Shapes
 		/// Whether there is something to draw: a known kind with a box, flat in at most one
 		/// direction.
 		/// </summary>
-		internal bool method_48()
+		internal bool IsDrawable()
 		{
 			if (this.kind == ShapeKind.const_0)
 			{
@@ -564,12 +564,12 @@ namespace App.Shapes
 			return (float)(endOffset - startOffset + rows);
 		}
 
-		internal bool imethod_2()
+		internal bool IsChanged()
 		{
 			return this.changed;
 		}
 
-		internal void imethod_3(bool value)
+		internal void SetChanged(bool value)
 		{
 			this.changed = value;
 		}

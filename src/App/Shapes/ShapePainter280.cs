@@ -22,18 +22,18 @@ namespace App.Shapes
 				case 2:
 					// Maps y to Height - y. For example, with a height of 100, y = 0 lands at 100
 					// and y = 100 lands at 0.
-					Context.SetTransform(new Matrix(1, 0f, 0f, -1f, 0f, Shape.method_42().Height));
+					Context.SetTransform(new Matrix(1, 0f, 0f, -1f, 0f, Shape.GetImageBounds().Height));
 
 					break;
 				case 3:
 					// Maps (x, y) to (Width - x, Height - y), which equals a 180-degree turn about
 					// the centre.
-					Context.SetTransform(new Matrix(-1, 0f, 0f, -1f, Shape.method_42().Width,
-					                                    Shape.method_42().Height));
+					Context.SetTransform(new Matrix(-1, 0f, 0f, -1f, Shape.GetImageBounds().Width,
+					                                    Shape.GetImageBounds().Height));
 
 					break;
 				case 4:
-					Context.SetTransform(new Matrix(-1, 0f, 0f, 1f, Shape.method_42().Width, 0f));
+					Context.SetTransform(new Matrix(-1, 0f, 0f, 1f, Shape.GetImageBounds().Width, 0f));
 
 					break;
 			}

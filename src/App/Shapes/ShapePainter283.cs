@@ -40,7 +40,7 @@ namespace App.Shapes
 				// shape.Y.
 				if (shape.Line.Weight <= 1)
 				{
-				    graphics.DrawRectangle(pen, shape.method_42().X, shape.method_42().Y,
+				    graphics.DrawRectangle(pen, shape.GetImageBounds().X, shape.GetImageBounds().Y,
 				                             shape.Width, shape.Height);
 				}
 				else

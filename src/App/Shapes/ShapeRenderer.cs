@@ -62,7 +62,7 @@ internal class ShapeRenderer : IDisposable
 		case AutoShapeType.NotPrimitive:
 			// No flip on either axis and no rotation means the identity transform, so nothing is
 			// applied.
-			if (!Shape.method_40() && !Shape.method_38() && Shape.Rotation == 0)
+			if (!Shape.IsFlippedHorizontally() && !Shape.IsFlippedVertically() && Shape.Rotation == 0)
 			{
 				return;
 			}
@@ -71,7 +71,7 @@ internal class ShapeRenderer : IDisposable
 		case AutoShapeType.Rectangle:
 			// A rectangle rotated 180 degrees and flipped by method_38 already looks unrotated, so
 			// no transform is applied.
-			if (Shape.Rotation <= 0 || (Shape.Rotation == 180 && Shape.method_38()))
+			if (Shape.Rotation <= 0 || (Shape.Rotation == 180 && Shape.IsFlippedVertically()))
 			{
 				return;
 			}
@@ -85,7 +85,7 @@ internal class ShapeRenderer : IDisposable
 			}
 			return;
 		case AutoShapeType.DownRibbon:
-			if (!Shape.method_38())
+			if (!Shape.IsFlippedVertically())
 			{
 				// This mutates the shape itself, so the 180-degree turn persists on Shape after
 				// construction.
@@ -98,7 +98,7 @@ internal class ShapeRenderer : IDisposable
 			}
 			return;
 		case AutoShapeType.UpRibbon:
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				Shape.Rotation += 180;
 				RotateAroundCenter(Shape.Rotation);
@@ -142,7 +142,7 @@ internal class ShapeRenderer : IDisposable
 			// instead.
 			if (Shape.GetBounds().Height == 0f || Shape.GetBounds().Width == 0f)
 			{
-				rectangleF = new RectangleF(Shape.method_42().X, Shape.method_42().Y, Shape.method_42().Width, Shape.method_42().Height);
+				rectangleF = new RectangleF(Shape.GetImageBounds().X, Shape.GetImageBounds().Y, Shape.GetImageBounds().Width, Shape.GetImageBounds().Height);
 			}
 			PointF pointF = new PointF(rectangleF.X + rectangleF.Width / 2f, rectangleF.Y + rectangleF.Height / 2f);
 			// Translate to the centre, rotate, translate back: the rotation pivots on the shape's
@@ -164,7 +164,7 @@ internal class ShapeRenderer : IDisposable
 		// holds the centre is taken with X and Y swapped.
 		if ((rotation >= 45 && rotation < 135) || (rotation >= 225 && rotation < 315))
 		{
-			if (shape.imethod_2())
+			if (shape.IsChanged())
 			{
 				x = shape.Y + shape.Height / 2f;
 				y = shape.X + shape.Width / 2f;
@@ -181,7 +181,7 @@ internal class ShapeRenderer : IDisposable
 			y = shape.Y + shape.Height / 2f;
 		}
 		matrix.RotateAt(rotation, new PointF(MathHelper.RoundToPixel(x), MathHelper.RoundToPixel(y)));
-		if (((rotation >= 45 && rotation < 135) || (rotation >= 225 && rotation < 315)) && shape.imethod_2())
+		if (((rotation >= 45 && rotation < 135) || (rotation >= 225 && rotation < 315)) && shape.IsChanged())
 		{
 			// Shifts the swapped box back by half the width/height difference; e.g. width 100,
 			// height 40 gives a shift of (-30, 30).
@@ -200,7 +200,7 @@ internal class ShapeRenderer : IDisposable
 	{
 		RectangleF rectangleF = new RectangleF(x, y, width, height);
 		GraphicsPath graphicsPath = CreatePath(rectangleF);
-		Shape.method_19(graphicsPath);
+		Shape.SetOutline(graphicsPath);
 		GraphicsState gstate = graphics.Save();
 		Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 		// Lines of weight 2 or more are drawn antialiased.
@@ -301,25 +301,25 @@ internal class ShapeRenderer : IDisposable
 			// Each unit of short_0 shifts the text 48 units right.
 			bounds.X += (float)((int)Shape.short_0 * 48);
 		}
-		ShapeRenderer3.DrawShapeText(Context, Shape, bounds, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+		ShapeRenderer3.DrawShapeText(Context, Shape, bounds, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 	}
 
 	private bool IsTextPerpendicular()
 	{
-		if (Shape.method_25() == TextOrientation.Horizontal)
+		if (Shape.GetTextOrientation() == TextOrientation.Horizontal)
 		{
 			return false;
 		}
 		int num = 0;
 		// Upward is -90 and Downward is 90; method_27 is subtracted, and the text counts as
 		// perpendicular only when the result is 90 or 270 modulo 360.
-		num = Shape.method_25() switch
+		num = Shape.GetTextOrientation() switch
 		{
 			TextOrientation.Upward => -90, 
 			TextOrientation.Downward => 90, 
 			_ => 0, 
 		};
-		num -= (int)Shape.method_27();
+		num -= (int)Shape.GetTextRotation();
 		num = Math.Abs(num) % 360;
 		if (num != 90 && num != 270)
 		{
@@ -354,17 +354,17 @@ internal class ShapeRenderer : IDisposable
 		}
 		// Flipping scales by -1 on the flipped axis and translates by twice the pivot, mirroring
 		// the shape about its own centre instead of the origin.
-		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.method_38() ? MathHelper.RoundToPixel(y * 2f) : 0f);
+		Matrix matrix = new Matrix(shape.IsFlippedHorizontally() ? (-1) : 1, 0f, 0f, shape.IsFlippedVertically() ? (-1) : 1, shape.IsFlippedHorizontally() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.IsFlippedVertically() ? MathHelper.RoundToPixel(y * 2f) : 0f);
 		// A single flip reverses rotation direction, so the angle is negated when exactly one axis
 		// is flipped.
-		matrix.RotateAt((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
+		matrix.RotateAt((shape.IsFlippedHorizontally() ^ shape.IsFlippedVertically()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
 		if ((shape.Rotation >= 45 && shape.Rotation < 135) || (shape.Rotation >= 225 && shape.Rotation < 315))
 		{
 			if (!shape.bool_6 && !shape.bool_4)
 			{
 				matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.Width / 2f - shape.Height / 2f));
 			}
-			else if (shape.Rotation == 270 && !shape.method_38() && !shape.method_40())
+			else if (shape.Rotation == 270 && !shape.IsFlippedVertically() && !shape.IsFlippedHorizontally())
 			{
 				matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.X + shape.Width / 2f));
 			}
@@ -392,8 +392,8 @@ internal class ShapeRenderer : IDisposable
 			x = shape.X + shape.Width / 2f;
 			y = shape.Y + shape.Height / 2f;
 		}
-		Matrix matrix = new Matrix(shape.method_40() ? (-1) : 1, 0f, 0f, shape.method_38() ? (-1) : 1, shape.method_40() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.method_38() ? MathHelper.RoundToPixel(y * 2f) : 0f);
-		matrix.RotateAt((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
+		Matrix matrix = new Matrix(shape.IsFlippedHorizontally() ? (-1) : 1, 0f, 0f, shape.IsFlippedVertically() ? (-1) : 1, shape.IsFlippedHorizontally() ? MathHelper.RoundToPixel(x * 2f) : 0f, shape.IsFlippedVertically() ? MathHelper.RoundToPixel(y * 2f) : 0f);
+		matrix.RotateAt((shape.IsFlippedHorizontally() ^ shape.IsFlippedVertically()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
 		return matrix;
 	}
 

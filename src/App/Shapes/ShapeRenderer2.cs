@@ -200,7 +200,7 @@ namespace App.Shapes
 			{
 				textBounds.X += indent;
 			}
-			ShapeRenderer3.DrawShapeText(graphics, shape, textBounds, shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(graphics, shape, textBounds, shape.Text, shape.GetTextOrientation(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
 			graphics.Restore(state);
 		}
 
@@ -259,7 +259,7 @@ namespace App.Shapes
 			graphics.DrawPath(new Pen(black), outlinePath);
 			GraphicsState state = graphics.Save();
 			graphics.SetClip(shape.GetBounds());
-			ShapeRenderer3.DrawShapeText(graphics, shape, shape.GetBounds(), shape.Text, shape.method_25(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(graphics, shape, shape.GetBounds(), shape.Text, shape.GetTextOrientation(), shape.Font, shape.FontColor, shape.TextHorizontalAlignment, shape.TextVerticalAlignment, shape.TextDirection);
 			graphics.Restore(state);
 		}
 
@@ -335,7 +335,7 @@ namespace App.Shapes
 			float margin = 5f;
 			float glyphSize = 10f;
 			RectangleF box = new RectangleF(bounds.X + margin, bounds.Y + (bounds.Height - glyphSize) / 2f, glyphSize, glyphSize);
-			CheckState checkState = shape.method_31();
+			CheckState checkState = shape.GetCheckState();
 			if (checkState != CheckState.const_1)
 			{
 				if (checkState == CheckState.const_2)
@@ -374,7 +374,7 @@ namespace App.Shapes
 			graphics.DrawPie(new Pen(Color.Black), circle.X, circle.Y, circle.Width, circle.Height, 0f, 360f);
 			Brush brush = new SolidBrush(Color.White);
 			graphics.FillPie(brush, circle.X + 1f, circle.Y + 1f, circle.Width - 2f, circle.Height - 2f, -90f, 450f);
-			if (shape.method_31() == CheckState.const_1)
+			if (shape.GetCheckState() == CheckState.const_1)
 			{
 				graphics.FillPie(new SolidBrush(Color.Black), circle.X + 2.5f, circle.Y + 2.5f, glyphSize / 2f, glyphSize / 2f, 0f, 360f);
 			}
@@ -395,15 +395,15 @@ namespace App.Shapes
 			SizeF charSize = graphics.MeasureString("a", shape.Font);
 			float itemHeight = charSize.Height;
 			float itemY = bounds.Y + 1f;
-			int index = shape.method_34();
-			while (shape.method_33() != null && index < shape.method_33().Count && itemY < bounds.Bottom - 1f)
+			int index = shape.GetTopIndex();
+			while (shape.GetItems() != null && index < shape.GetItems().Count && itemY < bounds.Bottom - 1f)
 			{
-				string item = Convert.ToString(shape.method_33()[index]);
+				string item = Convert.ToString(shape.GetItems()[index]);
 				RectangleF itemBounds = new RectangleF(bounds.X + 1f, itemY, listBounds.Width - 2f, itemHeight);
 				graphics.DrawStringInRect(item, shape.Font, new SolidBrush(shape.FontColor), itemBounds);
-				if (shape.method_35() != null)
+				if (shape.GetSelectedItems() != null)
 				{
-					foreach (object value in shape.method_35())
+					foreach (object value in shape.GetSelectedItems())
 					{
 						if (Convert.ToInt16(value) == index)
 						{
@@ -430,10 +430,10 @@ namespace App.Shapes
 			RectangleF downButton = new RectangleF(scrollBounds.X, scrollBounds.Bottom - 11f, scrollWidth, 11f);
 			ShapeRenderer2.DrawScrollButton(graphics, downButton);
 			graphics.FillRectangle(new SolidBrush(Color.Black), downButton.X + 5f, downButton.Y + 5f, 2f, 2f);
-			if (shape.method_33() != null && lastIndex - shape.method_34() < shape.method_33().Count - 1)
+			if (shape.GetItems() != null && lastIndex - shape.GetTopIndex() < shape.GetItems().Count - 1)
 			{
-				float thumbHeight = (float)(lastIndex + 1) / (float)shape.method_33().Count * (bounds.Height - upButton.Height - downButton.Height);
-				float thumbOffset = (float)(shape.method_34() + 1) / (float)shape.method_33().Count * (bounds.Height - upButton.Height - downButton.Height);
+				float thumbHeight = (float)(lastIndex + 1) / (float)shape.GetItems().Count * (bounds.Height - upButton.Height - downButton.Height);
+				float thumbOffset = (float)(shape.GetTopIndex() + 1) / (float)shape.GetItems().Count * (bounds.Height - upButton.Height - downButton.Height);
 				RectangleF thumb = new RectangleF(scrollBounds.X, scrollBounds.Y + upButton.Height + thumbOffset, scrollWidth, thumbHeight);
 				ShapeRenderer2.DrawScrollButton(graphics, thumb);
 			}
@@ -473,7 +473,7 @@ namespace App.Shapes
 			{
 				RectangleF rect = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
 				rect.X += 5f;
-				ShapeRenderer3.DrawShapeText(graphics, shape, rect, shape.SelectedValue, shape.method_25(), shape.Font, shape.FontColor, TextAlignment.const_7, TextAlignment.const_1, shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(graphics, shape, rect, shape.SelectedValue, shape.GetTextOrientation(), shape.Font, shape.FontColor, TextAlignment.const_7, TextAlignment.const_1, shape.TextDirection);
 			}
 			graphics.DrawRectangle(new Pen(Color.FromArgb(130, 135, 144)), bounds.X, bounds.Y, bounds.Width, bounds.Height);
 		}
@@ -482,11 +482,11 @@ namespace App.Shapes
 		{
 			if ((float)shape.GetUpperLeftRow() > (float)shape.Row && (float)shape.GetUpperLeftColumn() + 1f <= (float)shape.Column)
 			{
-				graphics.TranslateTransform(shape.method_13(), 0f);
+				graphics.TranslateTransform(shape.GetOffsetX(), 0f);
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() <= (float)shape.Row)
 			{
-				graphics.TranslateTransform(0f, shape.method_15());
+				graphics.TranslateTransform(0f, shape.GetOffsetY());
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() > (float)shape.Row)
 			{
@@ -494,7 +494,7 @@ namespace App.Shapes
 			}
 			else
 			{
-				graphics.TranslateTransform(shape.method_13(), shape.method_15());
+				graphics.TranslateTransform(shape.GetOffsetX(), shape.GetOffsetY());
 			}
 			ShapeRenderer2.DrawCellFrame(graphics, shape);
 			RectangleF textBounds = shape.GetBounds();
@@ -514,41 +514,41 @@ namespace App.Shapes
 			pen.Width = 1f;
 			AdjustableArrowCap arrowCap = new AdjustableArrowCap(3f, 3f);
 			pen.CustomStartCap = arrowCap;
-			PointF arrowEnd = new PointF(shape.method_13(), shape.method_15());
+			PointF arrowEnd = new PointF(shape.GetOffsetX(), shape.GetOffsetY());
 			if ((float)shape.GetUpperLeftRow() > (float)shape.Row && (float)shape.GetUpperLeftColumn() + 1f <= (float)shape.Column)
 			{
-				arrowStart = new PointF(0f, shape.method_42().Height - 5f);
-				arrowEnd = new PointF(shape.method_13(), 0f);
-				if (shape.method_15() < shape.GetBounds().Height)
+				arrowStart = new PointF(0f, shape.GetImageBounds().Height - 5f);
+				arrowEnd = new PointF(shape.GetOffsetX(), 0f);
+				if (shape.GetOffsetY() < shape.GetBounds().Height)
 				{
-					arrowStart = new PointF(0f, shape.method_15());
+					arrowStart = new PointF(0f, shape.GetOffsetY());
 				}
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() <= (float)shape.Row)
 			{
-				arrowStart = new PointF(shape.method_42().Width - 5f, 0f);
-				arrowEnd = new PointF(shape.GetBounds().Width, shape.method_15());
-				if (shape.method_13() < shape.GetBounds().Width)
+				arrowStart = new PointF(shape.GetImageBounds().Width - 5f, 0f);
+				arrowEnd = new PointF(shape.GetBounds().Width, shape.GetOffsetY());
+				if (shape.GetOffsetX() < shape.GetBounds().Width)
 				{
-					arrowStart = new PointF(shape.method_13(), 0f);
+					arrowStart = new PointF(shape.GetOffsetX(), 0f);
 				}
 			}
 			else if ((float)shape.GetUpperLeftColumn() + 1f > (float)shape.Column && (float)shape.GetUpperLeftRow() > (float)shape.Row)
 			{
-				if (shape.method_15() > shape.GetBounds().Height && shape.method_13() > shape.GetBounds().Width)
+				if (shape.GetOffsetY() > shape.GetBounds().Height && shape.GetOffsetX() > shape.GetBounds().Width)
 				{
-					arrowStart = new PointF(shape.method_42().Width - 5f, shape.method_15());
+					arrowStart = new PointF(shape.GetImageBounds().Width - 5f, shape.GetOffsetY());
 					arrowEnd = new PointF(shape.GetBounds().Width, shape.GetBounds().Height);
 				}
-				else if (shape.method_15() <= shape.GetBounds().Height && shape.method_13() > shape.GetBounds().Width)
+				else if (shape.GetOffsetY() <= shape.GetBounds().Height && shape.GetOffsetX() > shape.GetBounds().Width)
 				{
-					arrowStart = new PointF(shape.method_42().Width - 5f, shape.method_15());
+					arrowStart = new PointF(shape.GetImageBounds().Width - 5f, shape.GetOffsetY());
 					arrowEnd = new PointF(shape.GetBounds().Width, 0f);
 				}
-				else if (shape.method_15() > shape.GetBounds().Height && shape.method_13() <= shape.GetBounds().Width)
+				else if (shape.GetOffsetY() > shape.GetBounds().Height && shape.GetOffsetX() <= shape.GetBounds().Width)
 				{
-					arrowStart = new PointF(shape.method_13(), shape.method_42().Height - 5f);
-					arrowEnd = new PointF(shape.method_42().Width - 5f, shape.GetBounds().Height);
+					arrowStart = new PointF(shape.GetOffsetX(), shape.GetImageBounds().Height - 5f);
+					arrowEnd = new PointF(shape.GetImageBounds().Width - 5f, shape.GetBounds().Height);
 				}
 			}
 			graphics.DrawLineBetween(pen, arrowStart, arrowEnd);
@@ -1246,7 +1246,7 @@ namespace App.Shapes
 			float centerY;
 			if (shape.Rotation >= 45 && shape.Rotation < 135 || shape.Rotation >= 225 && shape.Rotation < 315)
 			{
-				if (shape.imethod_2())
+				if (shape.IsChanged())
 				{
 					centerX = shape.Y + shape.Height / 2f;
 					centerY = shape.X + shape.Width / 2f;
@@ -1262,13 +1262,13 @@ namespace App.Shapes
 				centerX = bounds.X + bounds.Width / 2f;
 				centerY = bounds.Y + bounds.Height / 2f;
 			}
-			global::System.Drawing.Drawing2D.Matrix matrix = new global::System.Drawing.Drawing2D.Matrix(shape.method_40() ? -1f : 1f, 0f, 0f, shape.method_38() ? -1f : 1f, shape.method_40() ? ((float)MathHelper.RoundToPixel(centerX) * 2f) : 0f, shape.method_38() ? ((float)MathHelper.RoundToPixel(centerY) * 2f) : 0f);
-			matrix.RotateAt((float)((shape.method_40() ^ shape.method_38()) ? (-shape.Rotation) : shape.Rotation), new PointF((float)MathHelper.RoundToPixel(centerX), (float)MathHelper.RoundToPixel(centerY)));
+			global::System.Drawing.Drawing2D.Matrix matrix = new global::System.Drawing.Drawing2D.Matrix(shape.IsFlippedHorizontally() ? -1f : 1f, 0f, 0f, shape.IsFlippedVertically() ? -1f : 1f, shape.IsFlippedHorizontally() ? ((float)MathHelper.RoundToPixel(centerX) * 2f) : 0f, shape.IsFlippedVertically() ? ((float)MathHelper.RoundToPixel(centerY) * 2f) : 0f);
+			matrix.RotateAt((float)((shape.IsFlippedHorizontally() ^ shape.IsFlippedVertically()) ? (-shape.Rotation) : shape.Rotation), new PointF((float)MathHelper.RoundToPixel(centerX), (float)MathHelper.RoundToPixel(centerY)));
 			if (shape.Rotation >= 45 && shape.Rotation < 135 || shape.Rotation >= 225 && shape.Rotation < 315)
 			{
 				if (shape.bool_6 || shape.bool_4)
 				{
-					if (shape.Rotation == 270 && !shape.method_38() && !shape.method_40())
+					if (shape.Rotation == 270 && !shape.IsFlippedVertically() && !shape.IsFlippedHorizontally())
 					{
 						matrix.Translate((float)MathHelper.RoundToPixel(bounds.Height / 2f - bounds.Width / 2f), (float)MathHelper.RoundToPixel(bounds.X + bounds.Width / 2f));
 					}
@@ -1478,7 +1478,7 @@ namespace App.Shapes
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				if (shape.Line.Weight <= 1f)
 				{
-					graphics.DrawRectangle(pen, shape.method_42().X, shape.method_42().Y, shape.Width, shape.Height);
+					graphics.DrawRectangle(pen, shape.GetImageBounds().X, shape.GetImageBounds().Y, shape.Width, shape.Height);
 				}
 				else
 				{

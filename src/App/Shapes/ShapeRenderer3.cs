@@ -429,7 +429,7 @@ namespace App.Shapes
 					}
 					// The shape's own text rotation is taken away from the orientation angle.
 					// DrawRotatedText then turns the graphics by the negative of the result.
-					angle -= (int)shape.method_27();
+					angle -= (int)shape.GetTextRotation();
 					ShapeRenderer3.DrawRotatedText(graphics, shape, rect, text, angle, font, color, alignment, lineAlignment);
 				}
 			}
@@ -445,7 +445,7 @@ namespace App.Shapes
 			TextBodyProperties properties = new TextBodyProperties();
 			properties.TextDirection = shape.TextDirection;
 			properties.TextHorizontalAlignment = ShapeRenderer3.ToStringAlignment(shape.TextHorizontalAlignment);
-			properties.SetTextOrientation(shape.method_25());
+			properties.SetTextOrientation(shape.GetTextOrientation());
 			properties.TextVerticalAlignment = ShapeRenderer3.ToStringAlignment(shape.TextVerticalAlignment);
 			// For Distributed or Justify, the whole text becomes one temporary run. That run is
 			// cleared again at the end, so the shape's run list is left empty afterwards and not
@@ -459,7 +459,7 @@ namespace App.Shapes
 				shape.GetTextRuns().Add(item);
 			}
 			int angle;
-			switch (shape.method_25())
+			switch (shape.GetTextOrientation())
 			{
 			case TextOrientation.Upward:
 				angle = -90;
@@ -476,7 +476,7 @@ namespace App.Shapes
 			RectangleF layoutRect = GeometryHelper.RotateRectangle(rect, -angle);
 			TextLayout layout = new TextLayout(layoutRect, properties, shape.GetTextRuns(), shape.Font);
 			layout.TextVerticalOverflow = shape.shape_0.TextVerticalOverflow;
-			angle -= (int)shape.method_27();
+			angle -= (int)shape.GetTextRotation();
 			layout.Draw(graphics, -angle);
 			if (shape.TextHorizontalAlignment == TextAlignment.Distributed || shape.TextHorizontalAlignment == TextAlignment.Justify)
 			{
@@ -2570,13 +2570,13 @@ namespace App.Shapes
 				// shape's own cell.
 				if (shape.GetUpperLeftRow() > shape.Row && shape.GetUpperLeftColumn() + 1 <= shape.Column)
 				{
-					deltaX = -shape.method_13();
+					deltaX = -shape.GetOffsetX();
 					deltaY = 0f;
 				}
 				else if (shape.GetUpperLeftColumn() + 1 > shape.Column && shape.GetUpperLeftRow() <= shape.Row)
 				{
 					deltaX = 0f;
-					deltaY = -shape.method_15();
+					deltaY = -shape.GetOffsetY();
 				}
 				else if (shape.GetUpperLeftColumn() + 1 > shape.Column && shape.GetUpperLeftRow() > shape.Row)
 				{
@@ -2585,8 +2585,8 @@ namespace App.Shapes
 				}
 				else
 				{
-					deltaX = -shape.method_13();
-					deltaY = -shape.method_15();
+					deltaX = -shape.GetOffsetX();
+					deltaY = -shape.GetOffsetY();
 				}
 				result.X += deltaX;
 				result.Y += deltaY;

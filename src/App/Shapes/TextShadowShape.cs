@@ -18,8 +18,8 @@ namespace App.Shapes
             // end so later shapes keep their own smoothing mode.
             GraphicsState state = this.Context.Save(); 
             graphics.SmoothingMode = SmoothingMode.AntiAlias; 
-            LineInfo lineInfo = this.Shape.method_20(); 
-            TextEffectInfo textInfo = this.Shape.method_22(); 
+            LineInfo lineInfo = this.Shape.GetLineInfo(); 
+            TextEffectInfo textInfo = this.Shape.GetTextEffect(); 
             FontStyle fontStyle = FontStyle.Regular; 
             if (textInfo.FontItalic) 
             { 

@@ -21,19 +21,19 @@ namespace App.Shapes
 		{
 			if (Shape.int_10 == 2)
 			{
-				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.GetImageBounds().Width, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.GetImageBounds().Width, 0));
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -98,7 +98,7 @@ namespace App.Shapes
 			{
 				padBottom = maxY - height;
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				// Each point is mirrored in place, and the right overflow becomes the left pad
 				// because the overhang now lies on the opposite side.
@@ -107,7 +107,7 @@ namespace App.Shapes
 				x2 = (0f - x2 + width);
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				y1 = (0f - y1 + height);
 				y3 = (0f - y3 + height);
@@ -184,11 +184,11 @@ namespace App.Shapes
 			{
 				padBottom = maxY - height;
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				padTop = padBottom;
 			}
@@ -212,7 +212,7 @@ namespace App.Shapes
 			}
 			if (!Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 			}
 		}
 	}

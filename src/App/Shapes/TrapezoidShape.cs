@@ -109,7 +109,7 @@ namespace App.Shapes
             {
                 return;
             }
-            ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.method_25(), Shape.Font,
+            ShapeRenderer3.DrawShapeText(Context, Shape, textBounds, Shape.Text, Shape.GetTextOrientation(), Shape.Font,
                 Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment,
                 Shape.TextDirection);
         }

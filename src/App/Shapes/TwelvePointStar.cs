@@ -101,7 +101,7 @@ namespace App.Shapes
             // Text consisting only of a single newline is treated as empty and nothing is drawn.
             if (!this.Shape.Text.Equals("\n"))
             {
-                ShapeRenderer3.DrawShapeText(Context, this.Shape, rect, this.Shape.Text, this.Shape.method_25(),
+                ShapeRenderer3.DrawShapeText(Context, this.Shape, rect, this.Shape.Text, this.Shape.GetTextOrientation(),
                     this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment,
                     this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
             }

@@ -22,19 +22,19 @@ namespace App.Shapes
 			if (Shape.int_10 == 2)
 			{
 				// Maps y to Height - y so the flipped drawing stays inside the same box.
-				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 == 3)
 			{
-				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.method_42().Width, (Shape.method_42().Height)));
+				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.GetImageBounds().Width, (Shape.GetImageBounds().Height)));
 				return;
 			}
 			if (Shape.int_10 != 4)
 			{
 				return;
 			}
-			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.method_42().Width, 0));
+			Context.SetTransform(new Matrix(-1, 0, 0, 1, Shape.GetImageBounds().Width, 0));
 		}
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -94,7 +94,7 @@ namespace App.Shapes
 			{
 				padTop = (0f - minY);
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				// Mirrors the point inside the box (x becomes width - x). The space that was on
 				// the right is now on the left, so padRight takes the place of padLeft.
@@ -102,7 +102,7 @@ namespace App.Shapes
 				x2 = (0f - x2 + width);
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				y1 = (0f - y1 + height);
 				y2 = (0f - y2 + height);
@@ -169,11 +169,11 @@ namespace App.Shapes
 			{
 				padTop = (0f - minY);
 			}
-			if (Shape.method_40())
+			if (Shape.IsFlippedHorizontally())
 			{
 				padLeft = padRight;
 			}
-			if (Shape.method_38())
+			if (Shape.IsFlippedVertically())
 			{
 				padTop = padBottom;
 			}
@@ -196,7 +196,7 @@ namespace App.Shapes
 			// Text that is a single newline counts as empty and is not drawn.
 			if (!Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.method_25(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(Context, Shape, textRect, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 			}
 		}
 	}

@@ -57,7 +57,7 @@ namespace App.Shapes
 			float waveWidth = width - 2f * Math.Abs(shift);
 			// A path is built only when both flips agree. When only one flip is set, the returned
 			// path is empty and nothing is drawn.
-			if (this.Shape.method_40() == this.Shape.method_38())
+			if (this.Shape.IsFlippedHorizontally() == this.Shape.IsFlippedVertically())
 			{
 				if (shift >= 0f)
 				{

@@ -20,15 +20,15 @@ namespace App.Shapes
 			{
 			case 2:
 				// Vertical flip: y' = Height - y.
-				this.Context.SetTransform(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.method_42().Height));
+				this.Context.SetTransform(new Matrix(1f, 0f, 0f, -1f, 0f, this.Shape.GetImageBounds().Height));
 				return;
 			case 3:
 				// Flip on both axes: x' = Width - x and y' = Height - y.
-				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, -1f, this.Shape.method_42().Width, this.Shape.method_42().Height));
+				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, -1f, this.Shape.GetImageBounds().Width, this.Shape.GetImageBounds().Height));
 				break;
 			case 4:
 				// Horizontal flip: x' = Width - x.
-				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, 1f, this.Shape.method_42().Width, 0f));
+				this.Context.SetTransform(new Matrix(-1f, 0f, 0f, 1f, this.Shape.GetImageBounds().Width, 0f));
 				return;
 			case 1:
 				break;
@@ -426,7 +426,7 @@ namespace App.Shapes
 			// Text that is only a single newline is not drawn.
 			if (!this.Shape.Text.Equals("\n"))
 			{
-				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, textBounds, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+				ShapeRenderer3.DrawShapeText(this.Context, this.Shape, textBounds, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 			}
 		}
 	}

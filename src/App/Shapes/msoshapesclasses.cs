@@ -166,7 +166,7 @@ namespace App.Shapes
 		/// </summary>
 		internal override void DrawText()
 		{
-			var rect = new System.Drawing.RectangleF(this.Shape.method_42().X + this.Shape.method_42().Width*0.3f, this.Shape.method_42().Y + this.Shape.method_42().Height*0.3f, this.Shape.method_42().Width*0.4f, this.Shape.method_42().Height*0.4f);
+			var rect = new System.Drawing.RectangleF(this.Shape.GetImageBounds().X + this.Shape.GetImageBounds().Width*0.3f, this.Shape.GetImageBounds().Y + this.Shape.GetImageBounds().Height*0.3f, this.Shape.GetImageBounds().Width*0.4f, this.Shape.GetImageBounds().Height*0.4f);
 			// When a line is drawn, the text box shrinks by half the stroke weight so text does
 			// not overlap the outline.
 			if (!this.Shape.Line.method_0())
@@ -191,7 +191,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rect, this.Shape.Text, this.Shape.method_25(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
+			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rect, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 	}
 	/// <summary>
