@@ -121,7 +121,7 @@ namespace Cells.Tests
 			ShapeElement element = new ShapeElement(ShapeKind.const_22);
 			element.Width = 100f;
 			element.Height = 100f;
-			element.Fill.method_3(Color.Red);
+			element.Fill.SetColor(Color.Red);
 			element.Line.Weight = 1f;
 			element.Text = "";
 			element.Font = new System.Drawing.Font("Arial", 10f);

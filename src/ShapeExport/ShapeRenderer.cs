@@ -693,65 +693,65 @@ namespace ShapeExport
 			FillSettings fillSettings = element.Fill.FillFormat;
 			// The element's own fill settings are attached first. Solid, Automatic and Style-less
 			// fills detach them again by passing null.
-			element.Fill.method_4(fillSettings);
+			element.Fill.AttachFillSettings(fillSettings);
 			switch (fillFormat.Type)
 			{
 			case Aspose.Cells.Drawing.FillType.None:
-				element.Fill.method_1(true);
+				element.Fill.SetNoFill(true);
 				break;
 			case Aspose.Cells.Drawing.FillType.Solid:
-				element.Fill.method_1(false);
-				element.Fill.method_3(ApplyTransparency(fillFormat.SolidFill.Transparency, fillFormat.SolidFill.Color));
-				element.Fill.method_4(null);
+				element.Fill.SetNoFill(false);
+				element.Fill.SetColor(ApplyTransparency(fillFormat.SolidFill.Transparency, fillFormat.SolidFill.Color));
+				element.Fill.AttachFillSettings(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.Gradient:
-				element.Fill.method_1(false);
-				fillSettings.method_2(FillKind.const_0);
-				LoadGradient(shape, fillSettings.method_0());
+				element.Fill.SetNoFill(false);
+				fillSettings.SetFillKind(FillKind.const_0);
+				LoadGradient(shape, fillSettings.GetGradientFill());
 				break;
 			case Aspose.Cells.Drawing.FillType.Texture:
 				Aspose.Cells.Drawing.TextureFill textureFill = fillFormat.TextureFill;
 				if (textureFill.ImageData == null)
 				{
-					element.Fill.method_1(true);
+					element.Fill.SetNoFill(true);
 					break;
 				}
 				// Any failure while loading or decoding the texture image falls back to no fill
 				// instead of propagating.
 				try
 				{
-					element.Fill.method_1(false);
-					fillSettings.method_2(FillKind.const_1);
+					element.Fill.SetNoFill(false);
+					fillSettings.SetFillKind(FillKind.const_1);
 					LoadTexture(shape.Fill, fillSettings.TextureFill);
 					if (textureFill.ImageData != null)
 					{
 						byte[] imageData = textureFill.ImageData;
 						System.IO.MemoryStream imageStream = new System.IO.MemoryStream(imageData);
 						System.Drawing.Image image = System.Drawing.Image.FromStream(imageStream);
-						fillSettings.TextureFill.method_0(image);
+						fillSettings.TextureFill.SetImage(image);
 					}
 				}
 				catch
 				{
-					element.Fill.method_1(true);
+					element.Fill.SetNoFill(true);
 				}
 				break;
 			case Aspose.Cells.Drawing.FillType.Pattern:
-				element.Fill.method_1(false);
-				fillSettings.method_2(FillKind.const_2);
+				element.Fill.SetNoFill(false);
+				fillSettings.SetFillKind(FillKind.const_2);
 				// Pattern colours with zero alpha are made fully opaque, so the hatch stays
 				// visible.
-				fillSettings.method_3(EnsureOpaque(fillFormat.ForeColor), EnsureOpaque(fillFormat.BackColor), ConvertFillPattern(fillFormat.Pattern));
+				fillSettings.SetHatch(EnsureOpaque(fillFormat.ForeColor), EnsureOpaque(fillFormat.BackColor), ConvertFillPattern(fillFormat.Pattern));
 				break;
 			case Aspose.Cells.Drawing.FillType.Automatic:
-				element.Fill.method_1(false);
+				element.Fill.SetNoFill(false);
 				// Without a style there is nothing to derive an automatic fill from, so the shape
 				// is treated as unfilled.
 				LineStyleSet style = shape.Style;
 				if (style == null)
 				{
-					element.Fill.method_1(true);
-					element.Fill.method_4(null);
+					element.Fill.SetNoFill(true);
+					element.Fill.AttachFillSettings(null);
 					break;
 				}
 				if (style.Secondary != null)
@@ -761,10 +761,10 @@ namespace ShapeExport
 					if (Convert.ToInt32(style.Secondary.Name) != 0)
 					{
 						System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
-						element.Fill.method_3(ApplyTransparency(0.0, styleColor));
+						element.Fill.SetColor(ApplyTransparency(0.0, styleColor));
 					}
 				}
-				element.Fill.method_4(null);
+				element.Fill.AttachFillSettings(null);
 				break;
 			}
 		}
@@ -817,10 +817,10 @@ namespace ShapeExport
 			}
 			Aspose.Cells.Workbook workbook = shape.method_29().Workbook;
 			Aspose.Cells.Drawing.GradientFill gradientFill = shape.Fill.GradientFill;
-			gradientSettings.method_1(gradientFill.bool_0);
+			gradientSettings.SetFixedAngle(gradientFill.bool_0);
 			gradientSettings.Angle = gradientFill.Angle;
-			gradientSettings.method_2(ConvertGradientFillType(gradientFill.FillType));
-			gradientSettings.method_3(ConvertGradientDirection(gradientFill.DirectionType));
+			gradientSettings.SetGradientShape(ConvertGradientFillType(gradientFill.FillType));
+			gradientSettings.SetDirection(ConvertGradientDirection(gradientFill.DirectionType));
 			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
 			{
 				Aspose.Cells.Drawing.GradientStop gradientStop = gradientFill.GradientStops[i];
@@ -850,23 +850,23 @@ namespace ShapeExport
 			}
 			// Tiled textures take offset, scale, alignment and mirror. Other textures take the
 			// picture type, the four edges and the scale instead.
-			textureSettings.method_1(textureFill.method_4());
+			textureSettings.SetTile(textureFill.method_4());
 			if (textureFill.method_4())
 			{
 				textureSettings.OffsetX = textureFill.TilePicOption.OffsetX;
 				textureSettings.OffsetY = textureFill.TilePicOption.OffsetY;
 				textureSettings.ScaleX = textureFill.TilePicOption.ScaleX;
 				textureSettings.ScaleY = textureFill.TilePicOption.ScaleY;
-				textureSettings.method_2(ConvertRectangleAlignment(textureFill.TilePicOption.AlignmentType));
+				textureSettings.SetAlignment(ConvertRectangleAlignment(textureFill.TilePicOption.AlignmentType));
 				textureSettings.MirrorType = ConvertMirrorType(textureFill.TilePicOption.MirrorType);
 				return;
 			}
-			textureSettings.method_3(ConvertFillPictureType(textureFill.PicFormatOption.Type));
-			textureSettings.method_5(textureFill.PicFormatOption.Left);
-			textureSettings.method_7(textureFill.PicFormatOption.Right);
-			textureSettings.method_9(textureFill.PicFormatOption.Top);
-			textureSettings.method_11(textureFill.PicFormatOption.Bottom);
-			textureSettings.method_13(textureFill.PicFormatOption.Scale);
+			textureSettings.SetPictureFill(ConvertFillPictureType(textureFill.PicFormatOption.Type));
+			textureSettings.SetStretchLeft(textureFill.PicFormatOption.Left);
+			textureSettings.SetStretchRight(textureFill.PicFormatOption.Right);
+			textureSettings.SetStretchTop(textureFill.PicFormatOption.Top);
+			textureSettings.SetStretchBottom(textureFill.PicFormatOption.Bottom);
+			textureSettings.SetStackScale(textureFill.PicFormatOption.Scale);
 		}
 
 		private static void LoadLine(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
@@ -895,10 +895,10 @@ namespace ShapeExport
 		{
 			// Begin and end arrowheads each take style, length and width. Unlisted values fall
 			// back to const_0 in each converter.
-			element.Line.method_3(ConvertArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
+			element.Line.SetBeginArrowheadStyle(ConvertArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
 			element.Line.SetBeginArrowheadLength(ConvertArrowheadLength(shape.LineFormat.BeginArrowheadLength));
 			element.Line.SetBeginArrowheadWidth(ConvertArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
-			element.Line.method_9(ConvertArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
+			element.Line.SetEndArrowheadStyle(ConvertArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
 			element.Line.SetEndArrowheadLength(ConvertArrowheadLength(shape.LineFormat.EndArrowheadLength));
 			element.Line.SetEndArrowheadWidth(ConvertArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
 		}

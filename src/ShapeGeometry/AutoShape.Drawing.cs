@@ -20,11 +20,11 @@ namespace ShapeGeometry
 			Matrix matrix = this.GetTransform();
 			fillPath.Transform(matrix);
 			strokePath.Transform(matrix);
-			if (fillPath.PointCount > 0 && !info.Fill.method_0())
+			if (fillPath.PointCount > 0 && !info.Fill.IsNoFill())
 			{
 				graphics.FillPath(new SolidBrush(this.fillColor), fillPath);
 			}
-			if (strokePath.PointCount > 0 && !info.Line.method_0())
+			if (strokePath.PointCount > 0 && !info.Line.IsHidden())
 			{
 				graphics.DrawPath(new Pen(this.lineColor, this.lineWeight), strokePath);
 			}

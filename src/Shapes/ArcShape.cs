@@ -38,7 +38,7 @@ namespace Shapes
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			ShapePathDefinition definition = new ShapePathDefinition(ArcShape.Vertices, ArcShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, null);
-			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), definition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), definition);
 			autoShape.Rotation = info.Rotation;
 			autoShape.Draw(graphics, info, new RectangleF(x, y, width, height));
 			base.vmethod_4();

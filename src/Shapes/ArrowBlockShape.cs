@@ -198,11 +198,11 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowBlockShape.vertices, ArrowBlockShape.segmentInfo, ArrowBlockShape.guides, this.adjustValues, ArrowBlockShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowBlockShape.gluePoints);
 			// The fill is altered on the shape's own Fill object, so this must come before
 			// method_2() feeds the AutoShape. The object stays altered afterwards.
-			if (this.info.Fill.method_5())
+			if (this.info.Fill.IsNonSolid())
 			{
-				this.info.Fill.method_3(Color.White);
+				this.info.Fill.SetColor(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_44, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_44, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), pathDefinition);
 			// Rotation must be set before Draw for it to apply to this drawing.
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);

@@ -200,11 +200,11 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowCalloutShape.vertices, ArrowCalloutShape.segmentInfo, ArrowCalloutShape.guides, this.adjustValues, ArrowCalloutShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowCalloutShape.gluePoints);
 			// This changes the shape's own Fill, so it must run before method_2() is read below.
 			// The change remains after Draw returns.
-			if (this.info.Fill.method_5())
+			if (this.info.Fill.IsNonSolid())
 			{
-				this.info.Fill.method_3(Color.White);
+				this.info.Fill.SetColor(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_46, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_46, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), pathDefinition);
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);
 			base.vmethod_4();

@@ -28,7 +28,7 @@ namespace Shapes
 			// outline.
 			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				// The top cap is filled as a full ellipse so its far half, which the body path
 				// leaves out, is also covered.
@@ -44,7 +44,7 @@ namespace Shapes
 				path.CloseFigure();
 				this.graphics.FillPath(brush, path);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				// The top cap is outlined as a full ellipse, so its back edge stays visible. The
 				// bottom cap gets only its front half.
@@ -255,7 +255,7 @@ namespace Shapes
 			GraphicsPath boundsPath = new GraphicsPath();
 			boundsPath.AddRectangle(this.info.GetBounds());
 			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath path = new GraphicsPath();
 				PointF[] pts = new PointF[]
@@ -305,7 +305,7 @@ namespace Shapes
 				path3.AddPolygon(points2);
 				this.graphics.FillPath(brush, path3);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				GraphicsPath path4 = new GraphicsPath();
 				// This geometry repeats the fill pass point for point, so a change to one pass has
@@ -448,14 +448,14 @@ namespace Shapes
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddEllipse(rectangleF);
 				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 				this.graphics.FillEllipseInRect(brush, rectangleF);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				// The cross runs through the centre, edge to edge, horizontally and vertically,
 				// and is drawn only with the outline.
@@ -501,11 +501,11 @@ namespace Shapes
 			boundsPath.AddRectangle(rect);
 			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillRect(brush, rect);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawRectangle(pen, x, y, width, height);
 				// The stripes sit at one eighth and seven eighths of the width. For width 80 that

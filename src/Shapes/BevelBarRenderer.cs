@@ -79,13 +79,13 @@ namespace Shapes
 			points[6] = new PointF(x + 0.15777f * baseWidth, y + height - bodyTop);
 			arrowPath.AddPolygon(points);
 			// All fills are drawn before any outlines, so the edges are not painted over.
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillRect(brush, firstBar);
 				this.graphics.FillRect(brush, secondBar);
 				this.graphics.FillPath(brush, arrowPath);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawRectangle(pen, x, y + bodyTop, firstBarWidth, barHeight);
 				this.graphics.DrawRectangle(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);

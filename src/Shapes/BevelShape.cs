@@ -31,11 +31,11 @@ namespace Shapes
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
 			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
 			// runs either way.
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillRect(fill, rectangleF);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawRectangle(pen, left, top, width, height);
 				this.graphics.DrawLine(pen, left + width / 8f, top, left + width / 8f, top + height);

@@ -74,7 +74,7 @@ namespace Shapes
             {
                 case 1:
                 case 2:
-                if (!info.Fill.method_0())
+                if (!info.Fill.IsNoFill())
                 {
                     GraphicsPath path = new GraphicsPath();
                     // Each arc box is a full width wide and centred on an edge, so a quarter arc
@@ -89,7 +89,7 @@ namespace Shapes
                     path.CloseFigure();
                     graphics.FillPath(brush, path);
                 }
-                if (info.Line.method_0())
+                if (info.Line.IsHidden())
                 {
                     break;
                 }
@@ -104,7 +104,7 @@ namespace Shapes
                 break;
                 case 3:
                 case 4:
-                if (!info.Fill.method_0())
+                if (!info.Fill.IsNoFill())
                 {
                     GraphicsPath path2 = new GraphicsPath();
                     path2.AddArc((x + (width / 2f)), y, width, 2f * curve, 270f, -90f);
@@ -116,7 +116,7 @@ namespace Shapes
                     path2.CloseFigure();
                     graphics.FillPath(brush, path2);
                 }
-                if (info.Line.method_0())
+                if (info.Line.IsHidden())
                 {
                     break;
                 }

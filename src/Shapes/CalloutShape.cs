@@ -559,7 +559,7 @@ namespace Shapes
 					rect = info.GetBounds();
 				}
 			}
-			if (!info.Line.method_0())
+			if (!info.Line.IsHidden())
 			{
 				// The rectangle shrinks by half the line weight on each side so the text stays
 				// inside the stroked border. For example, a 4-pixel line takes 2 from each side.

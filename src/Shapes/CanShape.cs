@@ -29,7 +29,7 @@ namespace Shapes
 			graphicsPath.AddRectangle(bounds);
 			Brush fill = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
 			Pen pen = GeometryHelper.smethod_4(this.info.Line);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				// The right end ellipse takes the last third of the width, and its centre sits at
 				// 5/6 of the width.
@@ -44,7 +44,7 @@ namespace Shapes
 				bodyPath.CloseFigure();
 				this.graphics.FillPath(fill, bodyPath);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				// The outline draws the whole right ellipse so that the end face shows, but only
 				// the back half of the left end.

@@ -197,11 +197,11 @@ namespace Shapes
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ChevronShape.vertices, ChevronShape.segmentInfo, ChevronShape.guides, this.adjustValues, ChevronShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ChevronShape.gluePoints);
 			// This mutates the shape's own Fill and has to precede the method_2() read in the
 			// AutoShape constructor. It is not undone after drawing.
-			if (this.info.Fill.method_5())
+			if (this.info.Fill.IsNonSolid())
 			{
-				this.info.Fill.method_3(Color.White);
+				this.info.Fill.SetColor(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.const_43, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.const_43, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), pathDefinition);
 			// Set before Draw so this drawing uses the rotation.
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);

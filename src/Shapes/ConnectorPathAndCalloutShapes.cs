@@ -25,7 +25,7 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				Pen pen = GeometryHelper.smethod_4(this.info.Line);
 				double weight = (double)this.info.Line.Weight;
@@ -33,7 +33,7 @@ namespace Shapes
 				// Only const_5 pulls an end back from the shape edge, by 0.6 of the line weight.
 				// For example, weight 5 trims 3 units. Every other style leaves the end on the
 				// edge. The begin and end styles are read separately.
-				switch (this.info.Line.method_2())
+				switch (this.info.Line.GetBeginArrowheadStyle())
 				{
 					case ArrowheadStyle.const_1:
 					case ArrowheadStyle.const_2:
@@ -50,7 +50,7 @@ namespace Shapes
 						break;
 				}
 				double num2 = 0.0;
-				switch (this.info.Line.method_8())
+				switch (this.info.Line.GetEndArrowheadStyle())
 				{
 					case ArrowheadStyle.const_1:
 					case ArrowheadStyle.const_2:
@@ -323,14 +323,14 @@ namespace Shapes
 			for (int i = 0; i < num; i++)
 			{
 				// A path is filled only when the shape has a fill and the path is marked filled.
-				if (!this.info.Fill.method_0() && array[i].IsFilled)
+				if (!this.info.Fill.IsNoFill() && array[i].IsFilled)
 				{
 					brush = GeometryHelper.smethod_0(this.info.Fill, array[i].Path);
 					this.graphics.FillPath(brush, array[i].Path);
 				}
 				// A path is outlined only when the shape has a line and the path is marked closed.
 				// Open paths are never stroked here.
-				if (!this.info.Line.method_0() && array[i].IsClosed)
+				if (!this.info.Line.IsHidden() && array[i].IsClosed)
 				{
 					this.graphics.DrawPath(pen, array[i].Path);
 				}
@@ -400,7 +400,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustShape.Vertices, TwoAdjustShape.Segments, TwoAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustShape.Handles);
-			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			@class5.Rotation = this.info.Rotation;
 			@class5.method_14(this.info.IsFlippedHorizontally());
 			@class5.method_13(this.info.IsFlippedVertically());
@@ -483,7 +483,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustShape.Vertices, ThreeAdjustShape.Segments, ThreeAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustShape.Handles);
-			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			@class5.Rotation = this.info.Rotation;
 			@class5.method_14(this.info.IsFlippedHorizontally());
 			@class5.method_13(this.info.IsFlippedVertically());
@@ -531,7 +531,7 @@ namespace Shapes
 			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF(0f, 0f, (float)num, (float)num2);
 			ShapePathDefinition definition = new ShapePathDefinition(TriangleShape4.Vertices, TriangleShape4.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, TriangleShape4.Handles);
-			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
+			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), definition);
 			class2.Rotation = this.info.Rotation;
 			class2.method_14(this.info.IsFlippedHorizontally());
 			class2.method_13(this.info.IsFlippedVertically());
@@ -571,7 +571,7 @@ namespace Shapes
 			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
 			ShapePathDefinition definition = new ShapePathDefinition(StepShape.Vertices, StepShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, StepShape.Handles);
-			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), definition);
+			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), definition);
 			class2.Rotation = this.info.Rotation;
 			class2.method_14(this.info.IsFlippedHorizontally());
 			class2.method_13(this.info.IsFlippedVertically());
@@ -640,7 +640,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustCalloutShape.Vertices, TwoAdjustCalloutShape.Segments, TwoAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustCalloutShape.Handles);
-			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			class3.Rotation = this.info.Rotation;
 			class3.method_14(this.info.IsFlippedHorizontally());
 			class3.method_13(this.info.IsFlippedVertically());
@@ -736,7 +736,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustCalloutShape.Vertices, ThreeAdjustCalloutShape.Segments, ThreeAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustCalloutShape.Handles);
-			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), class2);
+			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			class3.Rotation = this.info.Rotation;
 			class3.method_14(this.info.IsFlippedHorizontally());
 			class3.method_13(this.info.IsFlippedVertically());

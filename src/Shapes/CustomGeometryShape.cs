@@ -51,11 +51,11 @@ namespace Shapes
             ShapePathDefinition pathDefinition = new ShapePathDefinition(vertices, segments, guides, this.adjustValues, textRectangles, 0x5460, 0x5460, -2147483648, -2147483648, connectionPoints);
             // Only one fill colour is passed to AutoShape, so a gradient is replaced by white.
             // This writes to the shape's own Fill and stays after the draw.
-            if (info.Fill.method_5())
+            if (info.Fill.IsNonSolid())
             {
-                info.Fill.method_3(Color.White);
+                info.Fill.SetColor(Color.White);
             }
-            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), pathDefinition);
+            AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), pathDefinition);
             shape.Rotation = info.Rotation;
             shape.Draw(graphics, info, bounds);
             base.vmethod_4();

@@ -158,11 +158,11 @@ namespace Shapes
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
 			// Shapes with no fill are painted white rather than left transparent; this writes back
 			// to the shape's own fill.
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_118, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_118, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			// Runs before the saved state is restored, so it still sees the antialias mode and any

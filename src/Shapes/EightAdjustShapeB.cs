@@ -159,12 +159,12 @@ namespace Shapes
 			}
 			// All geometry is given in the 21600 by 21600 space and scaled to the bounds.
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
 				// No fill means a white fill is set on the shape itself.
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_114, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			// Runs while antialiasing is still active.

@@ -143,11 +143,11 @@ namespace Shapes
 			ShapePathDefinition preset = new ShapePathDefinition(pathVertices, pathSegments, guides, adjustValues, textRectangles, 21600, 21600
 	, int.MinValue, int.MinValue, connectionPoints);
 			// A shape with no fill is forced to white so the AutoShape always receives a colour.
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), preset);
+			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), preset);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();

@@ -73,7 +73,7 @@ namespace Shapes
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, rightFoldPath, 0.8f, 0f);
 			// Fills are all painted before any outline, so no fill covers an outline of a
 			// neighbouring part. Each pass is skipped when the fill or line is none.
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillPath(centerBrush, centerPath);
 				this.graphics.FillPath(leftBrush, leftPath);
@@ -81,7 +81,7 @@ namespace Shapes
 				this.graphics.FillPath(leftFoldBrush, leftFoldPath);
 				this.graphics.FillPath(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawPath(line, centerPath);
 				this.graphics.DrawPath(line, leftPath);

@@ -118,12 +118,12 @@ namespace Shapes
 			}
 			// Path coordinates use the 21600 space scaled to the shape bounds.
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
 				// White is written to the shape's fill when none is set.
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_107, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_107, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();

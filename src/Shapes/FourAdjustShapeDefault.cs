@@ -121,12 +121,12 @@ namespace Shapes
 			}
 			// The path, text rectangle and handle values all share the 21600 coordinate space.
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
 				// An unfilled shape is given a white fill on its own data before drawing.
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_111, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_111, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();

@@ -128,12 +128,12 @@ namespace Shapes
 			}
 			// All coordinates here are in the 21600 by 21600 space scaled to the shape bounds.
 			ShapeGeometry.ShapePathDefinition path = new ShapeGeometry.ShapePathDefinition(pathPoints, pathCommands, guides, adjustValues, textRectangles, 21600, 21600, int.MinValue, int.MinValue, connectionPoints);
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
 				// Missing fill is replaced with white on the shape itself.
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_112, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), path);
+			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_112, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			base.vmethod_4();

@@ -69,7 +69,7 @@ namespace Shapes
 			// before this method.
 			textBounds.Width -= innerRadius;
 			textBounds.Height -= innerRadius;
-			if (!info.Line.method_0())
+			if (!info.Line.IsHidden())
 			{
 				// Half the stroke weight is removed on each side so text does not overlap a
 				// visible outline.

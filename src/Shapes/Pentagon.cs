@@ -67,7 +67,7 @@ namespace Shapes
 			// The transform is reset first so text is placed in untransformed coordinates.
 			this.graphics.ResetTransform();
 			RectangleF textBounds = this.info.GetBounds();
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				// When the line test fails, the text box is shrunk by half the line weight on
 				// every side so text stays inside the stroke.

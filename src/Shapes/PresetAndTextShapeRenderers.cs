@@ -121,10 +121,10 @@ namespace Shapes {
             ShapePathDefinition geometry = new ShapePathDefinition(shape, segments, formulas, this.adjustValues, new ShapeRectangle[]{new ShapeRectangle(-2147483643, -2147483619, -2147483632, -2147483641)}, 0x5460, 0x5460, 0x2a30, 0x2a30, new Point[]{new Point(10800, 0), new Point(2700, -2147483635), new Point(10800, -2147483612), new Point(18900, -2147483635)});
             // A shape with no fill is given a white fill here. This must happen before the
             // AutoShape below reads the fill colour.
-            if (this.info.Fill.method_5()) {
-                this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNonSolid()) {
+                this.info.Fill.SetColor(Color.White);
             }
-            AutoShape autoShape = new AutoShape(ShapePresetType.const_97, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), geometry) {
+            AutoShape autoShape = new AutoShape(ShapePresetType.const_97, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), geometry) {
                 Rotation = this.info.Rotation
             };
             autoShape.Draw(this.graphics, this.info, rect);
@@ -154,9 +154,9 @@ namespace Shapes {
             // result is outside 0 to 255.
             int alpha = (int) ((255.0 * lineInfo.method_2()));
             int dx = (int) (lineInfo.method_4() - lineInfo.method_16());
-            this.info.Fill.FillFormat.method_1();
+            this.info.Fill.FillFormat.GetFillKind();
             TextPainter painter = new TextPainter();
-            painter.vmethod_0(this.info.Fill.method_2(), this.info.Line.ForeColor, (int) this.info.Line.Weight);
+            painter.vmethod_0(this.info.Fill.GetColor(), this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The shadow colour and offset are set only when the line info enables them. Otherwise
             // the painter is told to draw without them.
             if (lineInfo.method_19()) {

@@ -111,7 +111,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates shapeInfo's fill, so the white color stays after this draw.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset115,
@@ -121,7 +121,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Rotation has to be set before Draw is called.
             autoShape.Rotation = this.info.Rotation;

@@ -127,7 +127,7 @@ namespace Shapes
                 connectorPoints);
 
             // Changes the stored fill in shapeInfo itself, so later readers see white.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset122,
@@ -137,7 +137,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Set before Draw so that the stored rotation is applied.
             autoShape.Rotation = this.info.Rotation;

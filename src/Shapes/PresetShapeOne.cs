@@ -118,7 +118,7 @@ namespace Shapes
 
             // This writes white into the shared shapeInfo, so the change outlives this call and is
             // seen by later readers of the fill.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset107,
@@ -128,7 +128,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Rotation is set before Draw so that the shape is drawn rotated as stored.
             autoShape.Rotation = this.info.Rotation;

@@ -121,7 +121,7 @@ namespace Shapes
                 connectorPoints);
 
             // Mutates the stored fill, not a copy, so later draws see white.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset117,
@@ -131,7 +131,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Must precede Draw so that the stored rotation is applied.
             autoShape.Rotation = this.info.Rotation;

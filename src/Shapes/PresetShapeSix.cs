@@ -112,7 +112,7 @@ namespace Shapes
                 connectorPoints);
 
             // Writes into the shared shapeInfo, so the white fill persists beyond this call.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset116,
@@ -122,7 +122,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Rotation is assigned before Draw so that the shape is drawn as stored.
             autoShape.Rotation = this.info.Rotation;

@@ -128,7 +128,7 @@ namespace Shapes
 
             // Writes white into the shared shapeInfo, so callers see the fill as white after this
             // call.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset121,
@@ -138,7 +138,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Rotation must be assigned before Draw.
             autoShape.Rotation = this.info.Rotation;

@@ -118,7 +118,7 @@ namespace Shapes
                 connectorPoints);
 
             // This mutates the stored fill in shapeInfo instead of a local copy.
-            if (this.info.Fill.method_0()) this.info.Fill.method_3(Color.White);
+            if (this.info.Fill.IsNoFill()) this.info.Fill.SetColor(Color.White);
 
             AutoShape autoShape = new AutoShape(
                 ShapePresetType.Preset120,
@@ -128,7 +128,7 @@ namespace Shapes
                 height,
                 this.info.Line.ForeColor,
                 this.info.Line.Weight,
-                this.info.Fill.method_2(),
+                this.info.Fill.GetColor(),
                 pathDefinition);
             // Rotation has to be assigned before Draw to take effect in this draw.
             autoShape.Rotation = this.info.Rotation;

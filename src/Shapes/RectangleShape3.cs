@@ -17,7 +17,7 @@ namespace Shapes
 		/// </summary>
 		private static void FillAndOutline(IGraphicsContext graphicsContext, ShapeInfo shapeInfo)
 		{
-			if (!shapeInfo.Fill.method_0())
+			if (!shapeInfo.Fill.IsNoFill())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddRectangle(shapeInfo.GetBounds());
@@ -26,18 +26,18 @@ namespace Shapes
 				Brush brush = GeometryHelper.smethod_0(shapeInfo.Fill, graphicsPath);
 				graphicsContext.FillRect(brush, shapeInfo.GetBounds());
 			}
-			if (!shapeInfo.Line.method_0())
+			if (!shapeInfo.Line.IsHidden())
 			{
-				ArrowheadStyle startArrowhead = shapeInfo.Line.method_2();
-				ArrowheadStyle endArrowhead = shapeInfo.Line.method_8();
+				ArrowheadStyle startArrowhead = shapeInfo.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endArrowhead = shapeInfo.Line.GetEndArrowheadStyle();
 				// Arrowheads are cleared on the shared line object only while the pen is made and
 				// used, then restored. If either call throws, they stay None.
-				shapeInfo.Line.method_3(ArrowheadStyle.None);
-				shapeInfo.Line.method_9(ArrowheadStyle.None);
+				shapeInfo.Line.SetBeginArrowheadStyle(ArrowheadStyle.None);
+				shapeInfo.Line.SetEndArrowheadStyle(ArrowheadStyle.None);
 				Pen pen = GeometryHelper.smethod_4(shapeInfo.Line);
 				graphicsContext.DrawRectangle(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
-				shapeInfo.Line.method_3(startArrowhead);
-				shapeInfo.Line.method_9(endArrowhead);
+				shapeInfo.Line.SetBeginArrowheadStyle(startArrowhead);
+				shapeInfo.Line.SetEndArrowheadStyle(endArrowhead);
 			}
 		}
 

@@ -43,7 +43,7 @@ namespace Shapes
 			Brush leftFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, leftFoldPath, 0.8f, 0f);
 			GraphicsPath rightFoldPath = this.CreatePath(x, y, width, height, 4);
 			Brush rightFoldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, rightFoldPath, 0.8f, 0f);
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillPath(centerBrush, centerPath);
 				this.graphics.FillPath(leftBrush, leftPath);
@@ -51,7 +51,7 @@ namespace Shapes
 				this.graphics.FillPath(leftFoldBrush, leftFoldPath);
 				this.graphics.FillPath(rightFoldBrush, rightFoldPath);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawPath(line, centerPath);
 				this.graphics.DrawPath(line, leftPath);

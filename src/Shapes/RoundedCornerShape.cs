@@ -35,7 +35,7 @@ namespace Shapes
 			Brush brush3 = GeometryHelper.smethod_0(info.Fill, path3);
 			GraphicsPath path4 = CreatePartPath(x, y, width, height, 4);
 			Brush brush4 = GeometryHelper.CreateShadedBrush(info.Fill, path4, 0.8f, 0f);
-			if (!info.Fill.method_0())
+			if (!info.Fill.IsNoFill())
 			{
 				// The fill order is 0, 1, 3, 2, 4, so the shaded curl pieces are painted last and
 				// stay on top of the other fills.
@@ -45,7 +45,7 @@ namespace Shapes
 				graphics.FillPath(brush2, path2);
 				graphics.FillPath(brush4, path4);
 			}
-			if (!info.Line.method_0())
+			if (!info.Line.IsHidden())
 			{
 				// All outlines are stroked after all fills, so no fill covers an edge.
 				graphics.DrawPath(pen, path0);

@@ -50,12 +50,12 @@ namespace Shapes
 			GraphicsPath path = this.CreatePath(bounds);
 			if (path != null)
 			{
-				if (!this.info.Fill.method_0())
+				if (!this.info.Fill.IsNoFill())
 				{
 					Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
 					this.graphics.FillPath(brush, path);
 				}
-				if (!this.info.Line.method_0())
+				if (!this.info.Line.IsHidden())
 				{
 					Pen pen = GeometryHelper.smethod_4(this.info.Line);
 					this.graphics.DrawPath(pen, path);

@@ -129,7 +129,7 @@ namespace Shapes
 		internal ShapeInfo(ShapeKind kind)
 		{
 			this.kind = kind;
-			this.Fill.method_1(true);
+			this.Fill.SetNoFill(true);
 		}
 
 		internal ShapeKind Type

@@ -135,11 +135,11 @@ namespace Shapes
 	, int.MinValue, int.MinValue, connectionPoints);
 			// A shape with no fill is given white before the fill colour is read for the
 			// AutoShape.
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			AutoShape shape = new AutoShape(ShapePresetType.const_109, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), preset);
+			AutoShape shape = new AutoShape(ShapePresetType.const_109, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), preset);
 			shape.Rotation = info.Rotation;
 			// Position and size are truncated to whole units before drawing, so fractional bounds
 			// lose their fraction.

@@ -30,7 +30,7 @@ namespace Shapes
             Pen pen = GeometryHelper.smethod_4(info.Line);
             graphics.FillEllipseInRect(brush, rect);
             graphics.DrawEllipseInRect(GeometryHelper.smethod_4(info.Line), rect);
-            info.Fill.method_2();
+            info.Fill.GetColor();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
             // other eye) across and 30% down.
@@ -38,7 +38,7 @@ namespace Shapes
             Brush brush2 = null;
             // A gradient fill is shaded over the eye's own path; a plain fill is shaded over the
             // whole face box.
-            if (info.Fill.method_5())
+            if (info.Fill.IsNonSolid())
             {
                 brush2 = GeometryHelper.CreateShadedBrush(info.Fill, path2, 0.8f, 0f);
             }
@@ -51,7 +51,7 @@ namespace Shapes
             GraphicsPath path3 = new GraphicsPath();
             path3.AddEllipse((info.X + (info.GetBounds().Width * 0.6f)) + this.offset, (info.Y + (info.GetBounds().Height * 0.3f)) + this.offset, info.GetBounds().Width * 0.1f, info.GetBounds().Height * 0.1f);
             Brush brush3 = null;
-            if (info.Fill.method_5())
+            if (info.Fill.IsNonSolid())
             {
                 brush3 = GeometryHelper.CreateShadedBrush(info.Fill, path3, 0.8f, 0f);
             }

@@ -125,7 +125,7 @@ namespace Shapes
 					break;
 				}
 			}
-			if (!this.info.Fill.method_0())
+			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(outline);
@@ -137,7 +137,7 @@ namespace Shapes
 				Brush foldBrush = GeometryHelper.CreateShadedBrush(this.info.Fill, foldPath, 0.8f, 0f);
 				this.graphics.FillPolygon(foldBrush, fold);
 			}
-			if (!this.info.Line.method_0())
+			if (!this.info.Line.IsHidden())
 			{
 				this.graphics.DrawPolygon(pen, outline);
 				// The fold edge is stroked after the body so it stays visible on the outline.
@@ -237,7 +237,7 @@ namespace Shapes
 				case 1:
 				case 2:
 				{
-					if (!this.info.Fill.method_0())
+					if (!this.info.Fill.IsNoFill())
 					{
 						GraphicsPath path = new GraphicsPath();
 						// Each arc box is 2*curl tall and is centred on a side edge, so each
@@ -254,7 +254,7 @@ namespace Shapes
 					}
 					// An empty line skips only the strokes. The text is still drawn after the
 					// switch.
-					if (this.info.Line.method_0())
+					if (this.info.Line.IsHidden())
 					{
 						break;
 					}
@@ -269,7 +269,7 @@ namespace Shapes
 				case 3:
 				case 4:
 				{
-					if (!this.info.Fill.method_0())
+					if (!this.info.Fill.IsNoFill())
 					{
 						GraphicsPath path = new GraphicsPath();
 						path.AddArc(x - width / 2f, y, width, 2f * curl, 270f, 90f);
@@ -281,7 +281,7 @@ namespace Shapes
 						path.CloseFigure();
 						this.graphics.FillPath(brush, path);
 					}
-					if (this.info.Line.method_0())
+					if (this.info.Line.IsHidden())
 					{
 						break;
 					}
@@ -354,11 +354,11 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(CustomGeometryShape2.PathVertices, CustomGeometryShape2.PathSegments, CustomGeometryShape2.Guides, this.adjustValues, CustomGeometryShape2.TextRectangles, 21600, 21600, -2147483648, -2147483648, CustomGeometryShape2.ConnectionPoints);
 			// This changes the shared shapeInfo, so the white fill stays after this call.
-			if (this.info.Fill.method_5())
+			if (this.info.Fill.IsNonSolid())
 			{
-				this.info.Fill.method_3(System.Drawing.Color.White);
+				this.info.Fill.SetColor(System.Drawing.Color.White);
 			}
-			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.method_2(), pathDefinition)
+			(new AutoShape(ShapePresetType.LeftBracket, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), pathDefinition)
 			{
 				Rotation = this.info.Rotation
 			}).Draw(this.graphics, this.info, rectangleF);

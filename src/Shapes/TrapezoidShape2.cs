@@ -83,7 +83,7 @@ namespace Shapes
 			// was set while drawing the outline.
 			graphics.ResetTransform();
 			RectangleF rectangleF = info.GetBounds();
-			if (!info.Line.method_0())
+			if (!info.Line.IsHidden())
 			{
 				rectangleF.Inflate(-(info.Line.Weight / 2f), -(info.Line.Weight / 2f));
 			}

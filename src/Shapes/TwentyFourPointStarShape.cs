@@ -61,7 +61,7 @@ namespace Shapes
 			// value from before is used.
 			textBounds.Width -= innerRadius;
 			textBounds.Height -= innerRadius;
-			if (!info.Line.method_0())
+			if (!info.Line.IsHidden())
 			{
 				textBounds.Inflate(-(info.Line.Weight / 2f), -(info.Line.Weight / 2f));
 			}

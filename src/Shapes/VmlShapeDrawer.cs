@@ -117,11 +117,11 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(VmlShapeDrawer.Vertices, VmlShapeDrawer.Segments, VmlShapeDrawer.Guides, this.adjustValues, VmlShapeDrawer.TextRectangles, 21600, 21600, -2147483648, -2147483648, VmlShapeDrawer.ConnectionPoints, VmlShapeDrawer.ConnectionKinds);
 			// This writes white into shape.Fill itself, so the change remains after Draw returns.
-			if (info.Fill.method_5())
+			if (info.Fill.IsNonSolid())
 			{
-				info.Fill.method_3(Color.White);
+				info.Fill.SetColor(Color.White);
 			}
-			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.method_2(), pathDefinition);
+			AutoShape autoShape = new AutoShape(ShapePresetType.Moon, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), pathDefinition);
 			autoShape.Rotation = info.Rotation;
 			autoShape.Draw(graphics, info, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.

@@ -591,7 +591,7 @@ namespace App.ShapeImaging
 			FillSettings fillState = shapeInfo.Fill.FillFormat;
 			// The fill state is attached first so that gradient, texture and pattern can fill it
 			// in. Automatic and solid fills detach it again.
-			shapeInfo.Fill.method_4(fillState);
+			shapeInfo.Fill.AttachFillSettings(fillState);
 			switch (fill.Type)
 			{
 			case Aspose.Cells.Drawing.FillType.Automatic:
@@ -599,36 +599,36 @@ namespace App.ShapeImaging
 				// braces) is left unfilled; others are filled in the reference's theme colour, as in the
 				// render model, and a shape with no theme style in opaque white.
 				Snapshots.LineStyleSet style = shape.Style;
-				shapeInfo.Fill.method_1(style != null && style.Secondary.Name == "0");
-				shapeInfo.Fill.method_3(ApplyTransparency(0.0, (style != null && style.Secondary.Name != "0") ? style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
-				shapeInfo.Fill.method_4(null);
+				shapeInfo.Fill.SetNoFill(style != null && style.Secondary.Name == "0");
+				shapeInfo.Fill.SetColor(ApplyTransparency(0.0, (style != null && style.Secondary.Name != "0") ? style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
+				shapeInfo.Fill.AttachFillSettings(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.Solid:
-				shapeInfo.Fill.method_1(false);
-				shapeInfo.Fill.method_3(ApplyTransparency(fill.SolidFill.Transparency, fill.SolidFill.Color));
-				shapeInfo.Fill.method_4(null);
+				shapeInfo.Fill.SetNoFill(false);
+				shapeInfo.Fill.SetColor(ApplyTransparency(fill.SolidFill.Transparency, fill.SolidFill.Color));
+				shapeInfo.Fill.AttachFillSettings(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.None:
-				shapeInfo.Fill.method_1(true);
+				shapeInfo.Fill.SetNoFill(true);
 				break;
 			case Aspose.Cells.Drawing.FillType.Gradient:
-				shapeInfo.Fill.method_1(false);
-				fillState.method_2(FillKind.const_0);
-				LoadGradient(shape, fillState.method_0());
+				shapeInfo.Fill.SetNoFill(false);
+				fillState.SetFillKind(FillKind.const_0);
+				LoadGradient(shape, fillState.GetGradientFill());
 				break;
 			case Aspose.Cells.Drawing.FillType.Texture:
 				// A texture with no image data, or one whose setup or decoding throws, is treated
 				// as no fill instead of failing the render.
 				if (fill.TextureFill.ImageData == null)
 				{
-					shapeInfo.Fill.method_1(true);
+					shapeInfo.Fill.SetNoFill(true);
 				}
 				else
 				{
 					try
 					{
-						shapeInfo.Fill.method_1(false);
-						fillState.method_2(FillKind.const_1);
+						shapeInfo.Fill.SetNoFill(false);
+						fillState.SetFillKind(FillKind.const_1);
 						LoadTextureFill(fill, fillState.TextureFill);
 						if (fill.TextureFill.ImageData != null)
 						{
@@ -638,21 +638,21 @@ namespace App.ShapeImaging
 							// used.
 							MemoryStream stream = new MemoryStream(buffer);
 							Image image = Image.FromStream(stream);
-							fillState.TextureFill.method_0(image);
+							fillState.TextureFill.SetImage(image);
 						}
 					}
 					catch (Exception)
 					{
-						shapeInfo.Fill.method_1(true);
+						shapeInfo.Fill.SetNoFill(true);
 					}
 				}
 				break;
 			case Aspose.Cells.Drawing.FillType.Pattern:
-				shapeInfo.Fill.method_1(false);
-				fillState.method_2(FillKind.const_2);
+				shapeInfo.Fill.SetNoFill(false);
+				fillState.SetFillKind(FillKind.const_2);
 				// Pattern colours with alpha 0 are forced opaque, so that an unset alpha does not
 				// make the hatch invisible.
-				fillState.method_3(EnsureOpaque(shape.Fill.ForeColor), EnsureOpaque(shape.Fill.BackColor), MapFillPattern(fill.Pattern));
+				fillState.SetHatch(EnsureOpaque(shape.Fill.ForeColor), EnsureOpaque(shape.Fill.BackColor), MapFillPattern(fill.Pattern));
 				break;
 			}
 		}
@@ -668,23 +668,23 @@ namespace App.ShapeImaging
 			{
 				return;
 			}
-			textureFillInfo.method_1(textureFill.method_4());
+			textureFillInfo.SetTile(textureFill.method_4());
 			if (textureFill.method_4())
 			{
 				textureFillInfo.OffsetX = textureFill.TilePicOption.OffsetX;
 				textureFillInfo.OffsetY = textureFill.TilePicOption.OffsetY;
 				textureFillInfo.ScaleX = textureFill.TilePicOption.ScaleX;
 				textureFillInfo.ScaleY = textureFill.TilePicOption.ScaleY;
-				textureFillInfo.method_2(MapRectangleAlignment(textureFill.TilePicOption.AlignmentType));
+				textureFillInfo.SetAlignment(MapRectangleAlignment(textureFill.TilePicOption.AlignmentType));
 				textureFillInfo.MirrorType = MapMirrorType(textureFill.TilePicOption.MirrorType);
 				return;
 			}
-			textureFillInfo.method_3(MapPictureFillType(textureFill.PicFormatOption.Type));
-			textureFillInfo.method_5(textureFill.PicFormatOption.Left);
-			textureFillInfo.method_7(textureFill.PicFormatOption.Right);
-			textureFillInfo.method_9(textureFill.PicFormatOption.Top);
-			textureFillInfo.method_11(textureFill.PicFormatOption.Bottom);
-			textureFillInfo.method_13(textureFill.PicFormatOption.Scale);
+			textureFillInfo.SetPictureFill(MapPictureFillType(textureFill.PicFormatOption.Type));
+			textureFillInfo.SetStretchLeft(textureFill.PicFormatOption.Left);
+			textureFillInfo.SetStretchRight(textureFill.PicFormatOption.Right);
+			textureFillInfo.SetStretchTop(textureFill.PicFormatOption.Top);
+			textureFillInfo.SetStretchBottom(textureFill.PicFormatOption.Bottom);
+			textureFillInfo.SetStackScale(textureFill.PicFormatOption.Scale);
 		}
 
 		private static PictureFillKind MapPictureFillType(Aspose.Cells.Drawing.FillPictureType fillPictureType)
@@ -752,8 +752,8 @@ namespace App.ShapeImaging
 			}
 			GradientFill gradientFill = shape.Fill.GradientFill;
 			gradientInfo.Angle = gradientFill.Angle;
-			gradientInfo.method_2(MapGradientFillType(gradientFill.FillType));
-			gradientInfo.method_3(MapGradientDirection(gradientFill.DirectionType));
+			gradientInfo.SetGradientShape(MapGradientFillType(gradientFill.FillType));
+			gradientInfo.SetDirection(MapGradientDirection(gradientFill.DirectionType));
 			// Stops are copied in their stored order with their positions unchanged.
 			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
 			{
@@ -828,10 +828,10 @@ namespace App.ShapeImaging
 
 		private static void LoadArrowheads(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.Line.method_3(MapArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
+			shapeInfo.Line.SetBeginArrowheadStyle(MapArrowheadStyle(shape.LineFormat.BeginArrowheadStyle));
 			shapeInfo.Line.SetBeginArrowheadLength(MapArrowheadLength(shape.LineFormat.BeginArrowheadLength));
 			shapeInfo.Line.SetBeginArrowheadWidth(MapArrowheadWidth(shape.LineFormat.BeginArrowheadWidth));
-			shapeInfo.Line.method_9(MapArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
+			shapeInfo.Line.SetEndArrowheadStyle(MapArrowheadStyle(shape.LineFormat.EndArrowheadStyle));
 			shapeInfo.Line.SetEndArrowheadLength(MapArrowheadLength(shape.LineFormat.EndArrowheadLength));
 			shapeInfo.Line.SetEndArrowheadWidth(MapArrowheadWidth(shape.LineFormat.EndArrowheadWidth));
 		}

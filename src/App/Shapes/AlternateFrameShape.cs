@@ -33,7 +33,7 @@ namespace App.Shapes
 			GraphicsPath gp3 = this.BuildFramePart(x, y, width, height, 2);
 			GraphicsPath gp4 = this.BuildFramePart(x, y, width, height, 3);
 			GraphicsPath gp5 = this.BuildFramePart(x, y, width, height, 4);
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				this.Context.FillPath(brush, gp);
 				this.Context.FillPath(brush, gp2);
@@ -43,7 +43,7 @@ namespace App.Shapes
 				this.Context.FillPath(brush, gp3);
 				this.Context.FillPath(brush, gp5);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				this.Context.DrawPath(pen, gp);
 				this.Context.DrawPath(pen, gp2);

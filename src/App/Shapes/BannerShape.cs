@@ -33,7 +33,7 @@ namespace App.Shapes
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			// All fills are drawn before any outlines, so no sheet's fill covers an outline drawn
 			// earlier.
-			if (!Shape.Fill.method_0())
+			if (!Shape.Fill.IsNoFill())
 			{
 				GraphicsPath path2 = new GraphicsPath();
 				PointF[] pts = new PointF[4];
@@ -76,7 +76,7 @@ namespace App.Shapes
 				path4.AddPolygon(pts3);
 				Context.FillPath(brush, path4);
 			}
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// The outline geometry must stay identical to the fill geometry above, or outlines
 				// and fills will not line up.

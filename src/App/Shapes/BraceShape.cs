@@ -170,7 +170,7 @@ namespace App.Shapes
 			// area.
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.FillPath(brush, fillPath);
@@ -270,7 +270,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(x + offsetLeft, y + offsetTop, width, height);
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				// Insets the box by half the line weight on each side so text stays inside the
 				// border stroke.

@@ -160,7 +160,7 @@ namespace App.Shapes
 			// with the area that is actually filled.
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.FillPath(brush, fillPath);
@@ -246,7 +246,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(x + offsetLeft, y + offsetTop, width, height);
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				// Shrinks the box by half the line weight on every side so text does not overlap
 				// the border stroke.

@@ -518,7 +518,7 @@ namespace App.Shapes
 			RectangleF textBounds = textArea;
 			// The line width is kept out of the text area; half the weight is taken from each
 			// side.
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				textBounds.Inflate(-(Shape.Line.Weight / 2f), -(Shape.Line.Weight / 2f));
 			}

@@ -52,7 +52,7 @@ namespace App.Shapes
 				depth = area.Height * 0.17f;
 			}
 			PointF[] points = new PointF[4];
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				// A zero cap height leaves no ellipse to draw, so the plain rectangle is filled
 				// instead.
@@ -119,7 +119,7 @@ namespace App.Shapes
 					}
 				}
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				// Both the fill test and this outline test use the same zero check, so a flat
 				// cylinder stays a rectangle in fill and in line.

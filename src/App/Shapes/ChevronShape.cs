@@ -159,7 +159,7 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			// The box is filled only when Fill.method_0() returns false. The pointer lines are
 			// drawn either way.
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.FillPath(brush, fillPath);
@@ -242,7 +242,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(left + offsetLeft, top + offsetTop, width, height);
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;
 				// Shrinking by half the line weight on each side keeps text off the border stroke.

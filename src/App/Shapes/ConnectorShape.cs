@@ -29,18 +29,18 @@ namespace App.Shapes
 			ArrowheadStyle arrowhead = ArrowheadStyle.None;
 			bool hasBeginArrow = false;
 			bool hasEndArrow = false;
-			if (Shape.Line.method_2() != ArrowheadStyle.None)
+			if (Shape.Line.GetBeginArrowheadStyle() != ArrowheadStyle.None)
 			{
-				arrowhead = Shape.Line.method_2();
+				arrowhead = Shape.Line.GetBeginArrowheadStyle();
 				hasBeginArrow = true;
 			}
-			if (Shape.Line.method_8() != ArrowheadStyle.None)
+			if (Shape.Line.GetEndArrowheadStyle() != ArrowheadStyle.None)
 			{
-				arrowhead = Shape.Line.method_8();
+				arrowhead = Shape.Line.GetEndArrowheadStyle();
 				hasEndArrow = true;
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				PointF start = default(PointF);
 				PointF end = default(PointF);
@@ -1212,7 +1212,7 @@ namespace App.Shapes
 			// settings.
 			GraphicsState graphicsState = Context.Save();
 			this.Context.SmoothingMode = SmoothingMode.AntiAlias;
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// The outline size comes from the shape's bounds, while Left and Top position it.
 				// GetBounds is called twice, once per dimension.

@@ -28,9 +28,9 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
-			if (!Shape.Fill.method_0())
+			if (!Shape.Fill.IsNoFill())
 				Context.FillEllipseInRect(brush, rect);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				Context.DrawEllipse(pen, x, y, width, height);
 				// Y subtracts the sine so angles run counterclockwise on a downward-growing axis;

@@ -50,7 +50,7 @@ namespace App.Shapes
 			{
 				depth = area.Height * 0.24f;
 			}
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				if (depth == 0f)
 				{
@@ -209,7 +209,7 @@ namespace App.Shapes
 				}
 			}
 			// A depth of 0 means the outline is the plain bounding rectangle, cut to whole pixels.
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				if (depth == 0f)
 				{

@@ -198,11 +198,11 @@ namespace App.Shapes
 
 			{
 				// Fill goes first so the outline is drawn on top of it.
-				if( !this.Shape.Fill.method_0() )
+				if( !this.Shape.Fill.IsNoFill() )
 					this.Context.FillPath(brush_, gps[i]);
 				
 
-				if( !this.Shape.Line.method_0() )
+				if( !this.Shape.Line.IsHidden() )
 					this.Context.DrawPath(pen_, gps[i]);
 				
 			}

@@ -62,7 +62,7 @@ namespace App.Shapes
 				// values draw no outline or fill.
 				case 1:
 				case 2:
-					if(!this.Shape.Fill.method_0())
+					if(!this.Shape.Fill.IsNoFill())
 					{
 						GraphicsPath path2=new GraphicsPath();
 						// The arc boxes are offset by half the width, so each quarter arc ends on
@@ -76,7 +76,7 @@ namespace App.Shapes
 						path2.CloseFigure();
 						this.Context.FillPath(fillBrush,path2);
 					}
-					if(!this.Shape.Line.method_0())
+					if(!this.Shape.Line.IsHidden())
 					{
 						// The outline is stroked as separate arcs and lines, so no closing edge is
 						// drawn where the fill path is closed.
@@ -90,7 +90,7 @@ namespace App.Shapes
 					break;
 				case 3:
 				case 4:
-					if(!this.Shape.Fill.method_0())
+					if(!this.Shape.Fill.IsNoFill())
 					{
 						GraphicsPath path2=new GraphicsPath();
 						path2.AddArc(fX-fWidth/2,fY,fWidth,2*singleA,270,90);
@@ -102,7 +102,7 @@ namespace App.Shapes
 						path2.CloseFigure();
 						this.Context.FillPath(fillBrush,path2);
 					}
-					if(!this.Shape.Line.method_0())
+					if(!this.Shape.Line.IsHidden())
 					{
 						this.Context.DrawArc(linePen,fX-fWidth/2,fY,fWidth,2*singleA,270,90);
 						this.Context.DrawArc(linePen,fX+fWidth/2,fY+singleB-2*singleA,fWidth,2*singleA,180,-90);

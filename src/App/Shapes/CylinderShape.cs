@@ -63,7 +63,7 @@ namespace App.Shapes
             {
                 case 1:
                 case 2:
-                    if (!Shape.Fill.method_0())
+                    if (!Shape.Fill.IsNoFill())
                     {
                         var graphicsPath = new GraphicsPath();
                         // The fill path runs top arc, straight edge, the two arcs that meet at the
@@ -83,7 +83,7 @@ namespace App.Shapes
                         var brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
                         Context.FillPath(brush, graphicsPath);
                     }
-                    if (!Shape.Line.method_0())
+                    if (!Shape.Line.IsHidden())
                     {
                         // The outline is drawn as separate arcs and lines rather than by stroking
                         // the fill path, so the closing chord that CloseFigure adds to the fill is
@@ -103,7 +103,7 @@ namespace App.Shapes
 
                 case 3:
                 case 4:
-                    if (!Shape.Fill.method_0())
+                    if (!Shape.Fill.IsNoFill())
                     {
                         var graphicsPath2 = new GraphicsPath();
                         // This mirrors cases 1 and 2: the arcs swap sides and sweep directions, so
@@ -122,7 +122,7 @@ namespace App.Shapes
                         var brush2 = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath2);
                         Context.FillPath(brush2, graphicsPath2);
                     }
-                    if (!Shape.Line.method_0())
+                    if (!Shape.Line.IsHidden())
                     {
                         Context.DrawArc(pen, x + width / 2f, y, width, 2f * arcHeight, 270f, -90f);
                         Context.DrawArc(pen, x - width / 2f, y + middle - 2f * arcHeight, width, 2f * arcHeight,

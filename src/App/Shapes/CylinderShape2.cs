@@ -32,7 +32,7 @@ namespace App.Shapes {
 
             Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 
-            if (!Shape.Fill.method_0()) {
+            if (!Shape.Fill.IsNoFill()) {
                 // The end caps are ellipses one third of the width wide. Their centres sit at cx/6
                 // and 5cx/6; for example, cx = 120 puts them at 20 and 100.
                 graphics.FillEllipse(brush, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
@@ -47,7 +47,7 @@ namespace App.Shapes {
                 graphics.FillPath(brush, graphicsPath2);
             }
 
-            if (!Shape.Line.method_0()) {
+            if (!Shape.Line.IsHidden()) {
                 graphics.DrawEllipse(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy);
                 graphics.DrawArc(pen, x1 + 2.0f * cx / 3.0f, y1, cx / 3.0f, cy, 90, 180);
                 graphics.DrawLine(pen, x1 + 5.0f * cx / 6.0f, y1 + cy, x1 + cx / 6.0f, y1 + cy);

@@ -27,9 +27,9 @@ namespace App.Shapes
 			path.AddRectangle(rect);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
-			if (!Shape.Fill.method_0())
+			if (!Shape.Fill.IsNoFill())
 				Context.FillRect(brush, rect);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				Context.DrawRectangle(pen, x, y, width, height);
 				Context.DrawLine(pen, x + width / 8, y, x + width / 8, y + height);

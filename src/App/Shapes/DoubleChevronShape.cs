@@ -168,7 +168,7 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			// The fill is skipped when Fill.method_0() is true. The three segments are always
 			// stroked.
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				fillPath.AddRectangle(bounds);
 				this.Context.FillPath(brush, fillPath);
@@ -266,7 +266,7 @@ namespace App.Shapes
 			}
 			RectangleF bounds = new RectangleF(left + offsetLeft, top + offsetTop, width, height);
 			// Text is inset by half the pen weight, and only when Line.method_0() is false.
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;
 				bounds.Inflate(-halfWeight, -halfWeight);

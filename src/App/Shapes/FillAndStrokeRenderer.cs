@@ -32,12 +32,12 @@ namespace App.Shapes
 			{
 				// Fill and outline are each skipped when method_0 reports them unset; every path
 				// gets its own brush.
-				if(!this.Shape.Fill.method_0())
+				if(!this.Shape.Fill.IsNoFill())
 				{
 					Brush fillBrush=ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill,paths[index]);
 					this.Context.FillPath(fillBrush,paths[index]);
 				}
-				if(!this.Shape.Line.method_0())
+				if(!this.Shape.Line.IsHidden())
 					this.Context.DrawPath(linePen,paths[index]);
 			}
             base.DrawText();

@@ -110,7 +110,7 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// The box is filled before any lines are drawn so the fill cannot paint over the
 			// connector.
-			if (!Shape.Fill.method_0())
+			if (!Shape.Fill.IsNoFill())
 			{
 				fillPath.AddRectangle(rect);
 				Context.FillPath(brush, fillPath);
@@ -181,7 +181,7 @@ namespace App.Shapes
 				padTop = padBottom;
 			}
 			var textRect = new RectangleF(x + padLeft, y + padTop, width, height);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// Half the stroke weight is removed from each side while the outline is visible.
 				textRect.Inflate(0f - Shape.Line.Weight / 2f, 0f - Shape.Line.Weight / 2f);

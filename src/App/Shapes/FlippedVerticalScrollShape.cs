@@ -51,7 +51,7 @@ namespace App.Shapes
 			GraphicsPath rightCurlPath = this.BuildFlippedScrollPath(x, y, width, height, 4);
 			// Fill and line are checked independently, and the text is drawn even when neither is
 			// present.
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				this.Context.FillPath(brush, bodyPath);
 				this.Context.FillPath(brush, leftEndPath);
@@ -59,7 +59,7 @@ namespace App.Shapes
 				this.Context.FillPath(brush, leftCurlPath);
 				this.Context.FillPath(brush, rightCurlPath);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				this.Context.DrawPath(pen, bodyPath);
 				this.Context.DrawPath(pen, leftEndPath);

@@ -218,7 +218,7 @@ namespace App.Shapes
 				padTop = padBottom;
 			}
 			var textRect = new RectangleF(x + padLeft, y + padTop, width, height);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				textRect.Inflate(0f - Shape.Line.Weight / 2f, 0f - Shape.Line.Weight / 2f);
 			}

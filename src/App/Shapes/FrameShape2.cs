@@ -32,10 +32,10 @@ namespace App.Shapes {
 
             Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 
-            if (!Shape.Fill.method_0())
+            if (!Shape.Fill.IsNoFill())
                 graphics.FillRect(brush, rectangleF);
 
-            if (!Shape.Line.method_0()) {
+            if (!Shape.Line.IsHidden()) {
                 // After the outer border, one vertical line at 1/8 of the width and one horizontal
                 // line at 1/8 of the height mark the frame band.
                 graphics.DrawRectangle(pen, x1, y1, cx, cy);

@@ -13,22 +13,22 @@ namespace App.Shapes
 		/// <summary>
 		/// Whether the gradient keeps its angle when the shape turns.
 		/// </summary>
-		internal bool method_0()
+		internal bool IsFixedAngle()
 		{
 			return this.fixedAngle;
 		}
 
-		internal void method_1(bool value)
+		internal void SetFixedAngle(bool value)
 		{
 			this.fixedAngle = value;
 		}
 
-		internal void method_2(GradientShape value)
+		internal void SetGradientShape(GradientShape value)
 		{
 			this.shape = value;
 		}
 
-		internal void method_3(GradientDirection value)
+		internal void SetDirection(GradientDirection value)
 		{
 			this.direction = value;
 		}

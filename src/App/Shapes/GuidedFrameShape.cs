@@ -68,7 +68,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!this.Shape.Line.method_0())
+				if (!this.Shape.Line.IsHidden())
 				{
 					this.Context.DrawPath(pen, outlines[i]);
 				}

@@ -81,7 +81,7 @@ namespace App.Shapes
 			// Text starts from the shape's box, shrunk by half the line weight when a line is
 			// drawn so it stays inside the stroke.
 			RectangleF textBounds = this.Shape.GetBounds();
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				textBounds.Inflate(-(this.Shape.Line.Weight / 2f), -(this.Shape.Line.Weight / 2f));
 			}

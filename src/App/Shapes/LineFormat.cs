@@ -59,7 +59,7 @@ namespace App.Shapes
         /// <summary>
         /// Whether no line is drawn.
         /// </summary>
-        internal bool method_0()
+        internal bool IsHidden()
         {
             return !IsVisible();
         }
@@ -125,7 +125,7 @@ namespace App.Shapes
         /// Gets the begin arrowhead style
         /// </summary>
         /// <returns>The <see cref="ArrowheadStyle"/></returns>
-        public ArrowheadStyle method_2()
+        public ArrowheadStyle GetBeginArrowheadStyle()
         {
             // Nothing is set in the constructor, so until a setter runs this returns the default
             // value of ArrowheadStyle.
@@ -136,7 +136,7 @@ namespace App.Shapes
         /// Sets the begin arrowhead style
         /// </summary>
         /// <param name="value">The value<see cref="ArrowheadStyle"/></param>
-        public void method_3(ArrowheadStyle value)
+        public void SetBeginArrowheadStyle(ArrowheadStyle value)
         {
             beginArrowheadStyle = value;
         }
@@ -186,7 +186,7 @@ namespace App.Shapes
         /// Gets the end arrowhead style
         /// </summary>
         /// <returns>The <see cref="ArrowheadStyle"/></returns>
-        public ArrowheadStyle method_8()
+        public ArrowheadStyle GetEndArrowheadStyle()
         {
             // Begin and end arrowheads are stored apart, so changing one end never changes the
             // other.
@@ -197,7 +197,7 @@ namespace App.Shapes
         /// Sets the end arrowhead style
         /// </summary>
         /// <param name="value">The value<see cref="ArrowheadStyle"/></param>
-        public void method_9(ArrowheadStyle value)
+        public void SetEndArrowheadStyle(ArrowheadStyle value)
         {
             endArrowheadStyle = value;
         }

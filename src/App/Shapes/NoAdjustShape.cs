@@ -71,7 +71,7 @@ namespace App.Shapes
 			{
 				// Outlines are stroked only when the line is not empty, and the text is drawn in
 				// either case.
-				if (!Shape.Line.method_0())
+				if (!Shape.Line.IsHidden())
 				{
 					Context.DrawPath(pen, outlines[i]);
 				}

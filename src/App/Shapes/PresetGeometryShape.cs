@@ -136,7 +136,7 @@ namespace App.Shapes
 		
 			for (int i = 0; i < length; i++)
 			{				
-				if (!this.Shape.Line.method_0())
+				if (!this.Shape.Line.IsHidden())
 					this.Context.DrawPath(pen_, gps[i]);
 			}
 			// Text is drawn after the outline, still inside the saved state.

@@ -44,7 +44,7 @@ namespace App.Shapes
             }
         }
 
-        internal GradientSettings method_0()
+        internal GradientSettings GetGradientFill()
         {
             if (this.gradientSettings == null)
             {
@@ -53,17 +53,17 @@ namespace App.Shapes
             return this.gradientSettings;
         }
 
-        internal FillKind method_1()
+        internal FillKind GetFillKind()
         {
             return this.fillKind;
         }
 
-        internal void method_2(FillKind value)
+        internal void SetFillKind(FillKind value)
         {
             this.fillKind = value;
         }
 
-        internal void method_3(Color foreColor, Color backColor, HatchStyle hatchStyle)
+        internal void SetHatch(Color foreColor, Color backColor, HatchStyle hatchStyle)
         {
             // The kind and the brush are set together so the hatch case in CreateBrush has a brush
             // to read.
@@ -86,7 +86,7 @@ namespace App.Shapes
             switch (this.fillKind)
             {
                 case FillKind.Gradient:
-                    result = this.method_0().CreateBrush(path, pen, flag, brightness);
+                    result = this.GetGradientFill().CreateBrush(path, pen, flag, brightness);
                     break;
                 case FillKind.Texture:
                     result = this.TextureFill.CreateBrush(path, brightness);
@@ -327,11 +327,11 @@ namespace App.Shapes
             }
             // The fill is painted before the outline so the outline ends up on top.
             Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, geometryPaths[1]);
-            if (!this.Shape.Fill.method_0())
+            if (!this.Shape.Fill.IsNoFill())
             {
                 this.Context.FillPath(brush, geometryPaths[1]);
             }
-            if (!this.Shape.Line.method_0())
+            if (!this.Shape.Line.IsHidden())
             {
                 this.Context.DrawPath(pen, geometryPaths[1]);
             }

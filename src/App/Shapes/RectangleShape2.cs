@@ -15,22 +15,22 @@ namespace App.Shapes
 
         private void DrawRectangle(IGraphicsContext context, ShapeElement shape)
         {
-            if (!shape.Fill.method_0())
+            if (!shape.Fill.IsNoFill())
             {
                 var graphicsPath = new GraphicsPath();
                 graphicsPath.AddRectangle(shape.GetBounds());
                 var brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, graphicsPath);
                 context.FillRect(brush, shape.GetBounds());
             }
-            if (!shape.Line.method_0())
+            if (!shape.Line.IsHidden())
             {
                 // Arrowheads are cleared while the pen is built, so the rectangle corners get no
                 // line-end caps. The original styles are put back afterwards because the Line
                 // object belongs to the shape.
-                var savedStartStyle = shape.Line.method_2();
-                var savedEndStyle = shape.Line.method_8();
-                shape.Line.method_3(ArrowheadStyle.const_0);
-                shape.Line.method_9(ArrowheadStyle.const_0);
+                var savedStartStyle = shape.Line.GetBeginArrowheadStyle();
+                var savedEndStyle = shape.Line.GetEndArrowheadStyle();
+                shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+                shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
                 var pen = ShapeRenderer3.CreateLinePen(shape.Line);
                 // Thin lines use integer coordinates, which keeps one-pixel edges sharp. Thicker
                 // lines keep float coordinates.
@@ -43,8 +43,8 @@ namespace App.Shapes
                 {
                     context.DrawRectangle(pen, shape.X, shape.Y, shape.Width, shape.Height);
                 }
-                shape.Line.method_3(savedStartStyle);
-                shape.Line.method_9(savedEndStyle);
+                shape.Line.SetBeginArrowheadStyle(savedStartStyle);
+                shape.Line.SetEndArrowheadStyle(savedEndStyle);
             }
         }
 

@@ -215,7 +215,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(left + offsetLeft, top + offsetTop, width, height);
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;
 				// Keeps text off the stroke: a weight of 2 shrinks each side by 1.

@@ -225,7 +225,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(left + offsetLeft, top + offsetTop, width, height);
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;
 				// The text area is inset by half the line weight on each side, and only when

@@ -21,14 +21,14 @@ namespace App.Shapes
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// Uses Left and Top, unlike the shapes that use OriginX and OriginY.
 			RectangleF frame = new RectangleF(Left, Top, Shape.Width, Shape.Height);
-			if (!Shape.Fill.method_0())
+			if (!Shape.Fill.IsNoFill())
 			{
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(frame);
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);
 				Context.FillEllipseInRect(brush, frame);
 			}
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				PointF[] pts = new PointF[4];
 				// Points are the left, top, right and bottom midpoints; the lines join left to

@@ -35,7 +35,7 @@ namespace App.Shapes
 			GraphicsPath gp5 = this.BuildFramePart(x, y, width, height, 4);
 			// Pieces are filled in the order 0, 1, 3, 2, 4, so piece 2 is painted over piece 3.
 			// Reordering these calls changes which piece shows where they overlap.
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				this.Context.FillPath(brush, gp);
 				this.Context.FillPath(brush, gp2);
@@ -44,7 +44,7 @@ namespace App.Shapes
 				this.Context.FillPath(brush, gp5);
 			}
 			// Outlines are drawn after every fill so that no later fill covers an earlier edge.
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				this.Context.DrawPath(pen, gp);
 				this.Context.DrawPath(pen, gp2);
@@ -61,7 +61,7 @@ namespace App.Shapes
 		internal override void DrawText()
 		{
 			RectangleF rectangleF = this.Shape.GetBounds();
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				// Only half the weight is removed per side, because a pen stroke is centred on the
 				// path and half of it falls inside the box.

@@ -30,7 +30,7 @@ namespace App.Shapes {
 
             Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 
-            if (!Shape.Fill.method_0()) {
+            if (!Shape.Fill.IsNoFill()) {
                 graphics.FillEllipse(brush, x1, y1, cx, cy / 3.0f);
                 GraphicsPath graphicsPath2 = new GraphicsPath();
                 // Going 0→180 traces the lower half of the top ellipse from right to left, so the
@@ -46,7 +46,7 @@ namespace App.Shapes {
                 // they merge into one area.
                 graphics.FillPath(brush, graphicsPath2);
             }
-            if (!Shape.Line.method_0()) {
+            if (!Shape.Line.IsHidden()) {
                 graphics.DrawEllipse(pen, x1, y1, cx, cy / 3.0f);
                 graphics.DrawArc(pen, x1, y1, cx, cy / 3.0f, 0, 180);
                 graphics.DrawLine(pen, x1, y1 + cy / 6.0f, x1, y1 + 5.0f * cy / 6.0f);

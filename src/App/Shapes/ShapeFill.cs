@@ -11,22 +11,22 @@ namespace App.Shapes
 		/// <summary>
 		/// Whether the shape is left unfilled.
 		/// </summary>
-		internal bool method_0()
+		internal bool IsNoFill()
 		{
 			return this.noFill;
 		}
 
-		internal void method_1(bool value)
+		internal void SetNoFill(bool value)
 		{
 			this.noFill = value;
 		}
 
-		internal Color method_2()
+		internal Color GetColor()
 		{
 			return this.color;
 		}
 
-		internal void method_3(Color value)
+		internal void SetColor(Color value)
 		{
 			this.color = value;
 		}
@@ -34,7 +34,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Attaches the gradient, texture or hatch settings; null means a solid colour.
 		/// </summary>
-		internal void method_4(FillSettings value)
+		internal void AttachFillSettings(FillSettings value)
 		{
 			this.attached = value;
 		}
@@ -42,7 +42,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Whether the fill is a gradient, texture or hatch rather than one colour.
 		/// </summary>
-		internal bool method_5()
+		internal bool IsNonSolid()
 		{
 			return this.attached != null;
 		}

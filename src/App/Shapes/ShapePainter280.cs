@@ -167,12 +167,12 @@ namespace App.Shapes
 			// on top.
 			for (int index1 = 0; index1 < length; ++index1)
 			{
-				if (!Shape.Fill.method_0())
+				if (!Shape.Fill.IsNoFill())
 				{
 					Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, paths[index1]);
 					Context.FillPath(brush, paths[index1]);
 				}
-				if (!Shape.Line.method_0())
+				if (!Shape.Line.IsHidden())
 				{
 					Context.DrawPath(pen, paths[index1]);
 				}

@@ -17,7 +17,7 @@ namespace App.Shapes
 		/// </summary>
 		private static void DrawRectangle(IGraphicsContext graphics, ShapeElement shape)
 		{
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(shape.GetBounds());
@@ -26,14 +26,14 @@ namespace App.Shapes
 				// coordinates.
 				graphics.FillRect(brush, shape.GetBounds());
 			}
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				ArrowheadStyle startArrowhead = shape.Line.method_2();
-				ArrowheadStyle endArrowhead = shape.Line.method_8();
+				ArrowheadStyle startArrowhead = shape.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endArrowhead = shape.Line.GetEndArrowheadStyle();
 				// Arrowheads are switched off before CreateLinePen, so the pen is built without
 				// them.
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 
 				// Thin lines take their position from method_42; thicker ones use shape.X and
@@ -50,8 +50,8 @@ namespace App.Shapes
 				}
 			    // The saved arrowheads are restored so the shape's line settings are left as they
 			    // were.
-			    shape.Line.method_3(startArrowhead);
-				shape.Line.method_9(endArrowhead);
+			    shape.Line.SetBeginArrowheadStyle(startArrowhead);
+				shape.Line.SetEndArrowheadStyle(endArrowhead);
 			}
 		}
 

@@ -222,23 +222,23 @@ internal class ShapeRenderer : IDisposable
 		bool flag = false;
 		// Only an unflagged gradient fill has its angle adjusted below; other fill types keep
 		// their angle.
-		if (!Shape.Fill.method_0() && Shape.Fill.FillFormat.method_1() == FillKind.Gradient && !Shape.Fill.FillFormat.method_0().method_0())
+		if (!Shape.Fill.IsNoFill() && Shape.Fill.FillFormat.GetFillKind() == FillKind.Gradient && !Shape.Fill.FillFormat.GetGradientFill().IsFixedAngle())
 		{
 			flag = true;
 		}
-		float angle = Shape.Fill.FillFormat.method_0().Angle;
+		float angle = Shape.Fill.FillFormat.GetGradientFill().Angle;
 		if (Rotated && flag)
 		{
 			// The context is already rotated, so subtracting the shape's rotation keeps the
 			// gradient direction as seen on the page; the angle is restored after filling.
-			Shape.Fill.FillFormat.method_0().Angle -= Shape.Rotation;
+			Shape.Fill.FillFormat.GetGradientFill().Angle -= Shape.Rotation;
 		}
 		Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, graphicsPath);
 		graphics.FillPath(brush, graphicsPath);
 		graphics.Restore(gstate);
 		if (flag)
 		{
-			Shape.Fill.FillFormat.method_0().Angle = angle;
+			Shape.Fill.FillFormat.GetGradientFill().Angle = angle;
 		}
 	}
 
@@ -247,11 +247,11 @@ internal class ShapeRenderer : IDisposable
 		new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		GraphicsState gstate = Context.Save();
 		Context.SmoothingMode = SmoothingMode.AntiAlias;
-		if (!Shape.Fill.method_0())
+		if (!Shape.Fill.IsNoFill())
 		{
 			DrawFill(Context, Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		}
-		if (!Shape.Line.method_0())
+		if (!Shape.Line.IsHidden())
 		{
 			DrawOutline(Context, Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
 		}

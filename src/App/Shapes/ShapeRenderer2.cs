@@ -15,12 +15,12 @@ namespace App.Shapes
 		{
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				float weight = shape.Line.Weight;
 				double startInset = 0.0;
-				ArrowheadStyle startStyle = shape.Line.method_2();
+				ArrowheadStyle startStyle = shape.Line.GetBeginArrowheadStyle();
 				switch (startStyle)
 				{
 				case ArrowheadStyle.const_1:
@@ -38,7 +38,7 @@ namespace App.Shapes
 					break;
 				}
 				double endInset = 0.0;
-				ArrowheadStyle endStyle = shape.Line.method_8();
+				ArrowheadStyle endStyle = shape.Line.GetEndArrowheadStyle();
 				switch (endStyle)
 				{
 				case ArrowheadStyle.const_1:
@@ -154,7 +154,7 @@ namespace App.Shapes
 			{
 				return;
 			}
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, shape.GetBounds());
 				GraphicsPath path = new GraphicsPath();
@@ -162,16 +162,16 @@ namespace App.Shapes
 				path.CloseFigure();
 				graphics.FillPath(brush, path);
 			}
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				graphics.DrawEllipse(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
 			}
 			RectangleF textBounds = shape.GetBounds();
 			textBounds = ShapeRenderer2.GetEllipseInnerRect(textBounds);
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
 				textBounds.Inflate(-(shape.Line.Weight / 2f), -(shape.Line.Weight / 2f));
 			}
@@ -266,23 +266,23 @@ namespace App.Shapes
 		internal static void DrawCheckBoxControl(IGraphicsContext graphics, ShapeElement shape)
 		{
 			RectangleF bounds = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, bounds);
 				graphics.FillRect(brush, bounds);
 			}
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				ArrowheadStyle startStyle = shape.Line.method_2();
-				ArrowheadStyle endStyle = shape.Line.method_8();
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				ArrowheadStyle startStyle = shape.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endStyle = shape.Line.GetEndArrowheadStyle();
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				RectangleF frame = new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height);
 				frame.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
 				graphics.DrawRectangle(pen, frame.X, frame.Y, frame.Width, frame.Height);
-				shape.Line.method_3(startStyle);
-				shape.Line.method_9(endStyle);
+				shape.Line.SetBeginArrowheadStyle(startStyle);
+				shape.Line.SetEndArrowheadStyle(endStyle);
 			}
 			if (shape.Type == ShapeKind.const_11)
 			{
@@ -558,7 +558,7 @@ namespace App.Shapes
 		{
 			graphics.SetTransform(ShapeRenderer2.CreateShapeTransform(shape));
 			RectangleF rectF = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, rectF);
 				graphics.FillRect(brush, rectF);
@@ -595,17 +595,17 @@ namespace App.Shapes
 				graphics.DrawImage(image, shape.X, shape.Y, shape.Width, shape.Height);
 			}
 			image.Dispose();
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				ArrowheadStyle startStyle = shape.Line.method_2();
-				ArrowheadStyle endStyle = shape.Line.method_8();
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				ArrowheadStyle startStyle = shape.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endStyle = shape.Line.GetEndArrowheadStyle();
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				rectF.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
 				graphics.DrawRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height);
-				shape.Line.method_3(startStyle);
-				shape.Line.method_9(endStyle);
+				shape.Line.SetBeginArrowheadStyle(startStyle);
+				shape.Line.SetEndArrowheadStyle(endStyle);
 			}
 		}
 
@@ -1365,7 +1365,7 @@ namespace App.Shapes
 		internal static void DrawOleObjectImage(IGraphicsContext graphics, ShapeElement shape)
 		{
 			RectangleF bounds = new RectangleF(shape.X, shape.Y, shape.Width, shape.Height);
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, bounds);
 				graphics.FillRect(brush, bounds);
@@ -1388,17 +1388,17 @@ namespace App.Shapes
 					stream.Close();
 				}
 			}
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				ArrowheadStyle startStyle = shape.Line.method_2();
-				ArrowheadStyle endStyle = shape.Line.method_8();
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				ArrowheadStyle startStyle = shape.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endStyle = shape.Line.GetEndArrowheadStyle();
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				bounds.Inflate(shape.Line.Weight / 2f, shape.Line.Weight / 2f);
 				graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height);
-				shape.Line.method_3(startStyle);
-				shape.Line.method_9(endStyle);
+				shape.Line.SetBeginArrowheadStyle(startStyle);
+				shape.Line.SetEndArrowheadStyle(endStyle);
 			}
 		}
 
@@ -1462,19 +1462,19 @@ namespace App.Shapes
 
 		private static void DrawCellFrame(IGraphicsContext graphics, ShapeElement shape)
 		{
-			if (!shape.Fill.method_0())
+			if (!shape.Fill.IsNoFill())
 			{
 				GraphicsPath path = new GraphicsPath();
 				path.AddRectangle(shape.GetBounds());
 				Brush brush = ShapeRenderer3.CreatePathFillBrush(shape.Fill, path);
 				graphics.FillRect(brush, shape.GetBounds());
 			}
-			if (!shape.Line.method_0())
+			if (!shape.Line.IsHidden())
 			{
-				ArrowheadStyle startStyle = shape.Line.method_2();
-				ArrowheadStyle endStyle = shape.Line.method_8();
-				shape.Line.method_3(ArrowheadStyle.const_0);
-				shape.Line.method_9(ArrowheadStyle.const_0);
+				ArrowheadStyle startStyle = shape.Line.GetBeginArrowheadStyle();
+				ArrowheadStyle endStyle = shape.Line.GetEndArrowheadStyle();
+				shape.Line.SetBeginArrowheadStyle(ArrowheadStyle.const_0);
+				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 				if (shape.Line.Weight <= 1f)
 				{
@@ -1484,8 +1484,8 @@ namespace App.Shapes
 				{
 					graphics.DrawRectangle(pen, shape.X, shape.Y, shape.Width, shape.Height);
 				}
-				shape.Line.method_3(startStyle);
-				shape.Line.method_9(endStyle);
+				shape.Line.SetBeginArrowheadStyle(startStyle);
+				shape.Line.SetEndArrowheadStyle(endStyle);
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace App.Shapes
 		/// </summary>
 		internal static Pen CreateLinePen(LineFormat lineFormat)
 		{
-			if (lineFormat.method_0())
+			if (lineFormat.IsHidden())
 			{
 				return new Pen(Color.Empty);
 			}
@@ -128,13 +128,13 @@ namespace App.Shapes
 
 		private static void ApplyArrowheads(Pen pen, LineFormat lineFormat)
 		{
-			if (lineFormat.method_2() != ArrowheadStyle.None)
+			if (lineFormat.GetBeginArrowheadStyle() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.method_2(), lineFormat.GetBeginArrowheadLength(), lineFormat.GetBeginArrowheadWidth(), true, lineFormat);
+				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.GetBeginArrowheadStyle(), lineFormat.GetBeginArrowheadLength(), lineFormat.GetBeginArrowheadWidth(), true, lineFormat);
 			}
-			if (lineFormat.method_8() != ArrowheadStyle.None)
+			if (lineFormat.GetEndArrowheadStyle() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.method_8(), lineFormat.GetEndArrowheadLength(), lineFormat.GetEndArrowheadWidth(), false, lineFormat);
+				ShapeRenderer3.ApplyArrowhead(pen, lineFormat.GetEndArrowheadStyle(), lineFormat.GetEndArrowheadLength(), lineFormat.GetEndArrowheadWidth(), false, lineFormat);
 			}
 		}
 
@@ -1068,7 +1068,7 @@ namespace App.Shapes
 				points.Add(new PointF(shape.X, shape.GetBounds().Bottom));
 				points.Add(new PointF(shape.GetBounds().Right, shape.Y));
 			}
-			if (!lineFormat.method_0())
+			if (!lineFormat.IsHidden())
 			{
 				// Arrowhead sizes scale with the line weight. For example, a weight of 2 with a
 				// Wide begin width gives beginWidth 12.
@@ -1101,7 +1101,7 @@ namespace App.Shapes
 				}
 				// Open arrowheads are drawn as strokes with round caps, so they get 2 × weight of
 				// extra room in both length and width.
-				if (lineFormat.method_2() == ArrowheadStyle.Open)
+				if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Open)
 				{
 					beginLength += 2f * weight;
 					beginWidth += 2f * weight;
@@ -1115,7 +1115,7 @@ namespace App.Shapes
 				// Only the pointed styles pull the arrow base back from the endpoint by beginWidth
 				// along the line. Diamond and Oval stay centred on the endpoint. Their outer point
 				// is added further down.
-				switch (lineFormat.method_2())
+				switch (lineFormat.GetBeginArrowheadStyle())
 				{
 				case ArrowheadStyle.Triangle:
 				case ArrowheadStyle.Stealth:
@@ -1157,7 +1157,7 @@ namespace App.Shapes
 					double arrowLength = (double)beginLength;
 					// With no arrowhead, the begin end only needs the stroke's own width across
 					// the line, so weight is used as the size and the endpoint as the tip.
-					if (lineFormat.method_2() == ArrowheadStyle.None)
+					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1174,7 +1174,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().Right;
 					double startY = (double)shape.GetBounds().Bottom;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.method_2() == ArrowheadStyle.None)
+					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1191,7 +1191,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().X;
 					double endY = (double)shape.GetBounds().Y;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.method_2() == ArrowheadStyle.None)
+					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1208,7 +1208,7 @@ namespace App.Shapes
 					double endX = (double)shape.GetBounds().X;
 					double endY = (double)shape.GetBounds().Bottom;
 					double arrowLength = (double)beginLength;
-					if (lineFormat.method_2() == ArrowheadStyle.None)
+					if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.None)
 					{
 						beginPoints = ShapeRenderer3.GetPerpendicularPoints(startX, startY, startX, startY, (double)weight, endX, endY);
 					}
@@ -1222,7 +1222,7 @@ namespace App.Shapes
 				points.AddRange(beginPoints);
 				// A diamond or oval head sticks out past the endpoint by half its width. The point
 				// is pushed outward along the line so the bounds include that overhang.
-				if (lineFormat.method_2() == ArrowheadStyle.Diamond)
+				if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Diamond)
 				{
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
@@ -1245,7 +1245,7 @@ namespace App.Shapes
 					}
 					points.Add(new PointF((float)tipX, (float)tipY));
 				}
-				else if (lineFormat.method_2() == ArrowheadStyle.Oval)
+				else if (lineFormat.GetBeginArrowheadStyle() == ArrowheadStyle.Oval)
 				{
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
@@ -1296,7 +1296,7 @@ namespace App.Shapes
 					endLength = 6f * weight;
 					break;
 				}
-				if (lineFormat.method_8() == ArrowheadStyle.Open)
+				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Open)
 				{
 					endLength += 2f * weight;
 					endWidth += 2f * weight;
@@ -1304,7 +1304,7 @@ namespace App.Shapes
 				double endLineLength = Math.Sqrt(Math.Pow((double)shape.Width, 2.0) + Math.Pow((double)shape.Height, 2.0));
 				double endOffsetX = 0.0;
 				double endOffsetY = 0.0;
-				switch (lineFormat.method_8())
+				switch (lineFormat.GetEndArrowheadStyle())
 				{
 				case ArrowheadStyle.Triangle:
 				case ArrowheadStyle.Stealth:
@@ -1375,7 +1375,7 @@ namespace App.Shapes
 				}
 				double endArrowLength = (double)endLength;
 				PointF[] endPoints;
-				if (lineFormat.method_8() == ArrowheadStyle.None)
+				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.None)
 				{
 					endPoints = ShapeRenderer3.GetPerpendicularPoints(originX, originY, originX, originY, (double)weight, targetX, targetY);
 				}
@@ -1384,7 +1384,7 @@ namespace App.Shapes
 					endPoints = ShapeRenderer3.GetPerpendicularPoints(originX, originY, endTipX, endTipY, endArrowLength, targetX, targetY);
 				}
 				points.AddRange(endPoints);
-				if (lineFormat.method_8() == ArrowheadStyle.Diamond)
+				if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Diamond)
 				{
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
@@ -1407,7 +1407,7 @@ namespace App.Shapes
 					}
 					points.Add(new PointF((float)endTipX, (float)endTipY));
 				}
-				else if (lineFormat.method_8() == ArrowheadStyle.Oval)
+				else if (lineFormat.GetEndArrowheadStyle() == ArrowheadStyle.Oval)
 				{
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
@@ -1476,13 +1476,13 @@ namespace App.Shapes
 				// position of 50000.
 				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * 50000f / 100000f;
 			}
-			if (shape.Line.method_2() != ArrowheadStyle.None)
+			if (shape.Line.GetBeginArrowheadStyle() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.GetArrowheadSize(shape.Line.method_2(), shape.Line.GetBeginArrowheadLength(), shape.Line.GetBeginArrowheadWidth(), shape.Line, ref arrowLength, ref beginSize);
+				ShapeRenderer3.GetArrowheadSize(shape.Line.GetBeginArrowheadStyle(), shape.Line.GetBeginArrowheadLength(), shape.Line.GetBeginArrowheadWidth(), shape.Line, ref arrowLength, ref beginSize);
 			}
-			if (shape.Line.method_8() != ArrowheadStyle.None)
+			if (shape.Line.GetEndArrowheadStyle() != ArrowheadStyle.None)
 			{
-				ShapeRenderer3.GetArrowheadSize(shape.Line.method_8(), shape.Line.GetEndArrowheadLength(), shape.Line.GetEndArrowheadWidth(), shape.Line, ref arrowLength, ref endSize);
+				ShapeRenderer3.GetArrowheadSize(shape.Line.GetEndArrowheadStyle(), shape.Line.GetEndArrowheadLength(), shape.Line.GetEndArrowheadWidth(), shape.Line, ref arrowLength, ref endSize);
 			}
 			if (shape.Width > shape.Height)
 			{
@@ -1756,7 +1756,7 @@ namespace App.Shapes
 			result.Inflate(shape.Line.Weight, shape.Line.Weight);
 			// With arrowheads present, 4 units are added across the shorter side to leave room for
 			// the heads.
-			if (shape.Line.method_2() != ArrowheadStyle.None || shape.Line.method_8() != ArrowheadStyle.None)
+			if (shape.Line.GetBeginArrowheadStyle() != ArrowheadStyle.None || shape.Line.GetEndArrowheadStyle() != ArrowheadStyle.None)
 			{
 				if (result.Width < result.Height)
 				{
@@ -1798,7 +1798,7 @@ namespace App.Shapes
 		/// </summary>
 		private static Color GetAdjustedFillColor(ShapeFill fill, float factor, float offset)
 		{
-			Color color = fill.method_2();
+			Color color = fill.GetColor();
 			float alpha = (float)color.A;
 			float red = (float)color.R + (float)((int)offset);
 			red = (float)(Math.Max(0f, Math.Min(red, 255f)) * (double)factor);
@@ -1815,7 +1815,7 @@ namespace App.Shapes
 		/// </summary>
 		internal static Brush CreateFillBrush(ShapeFill fill, RectangleF bounds, float factor, float offset)
 		{
-			if (fill.method_0())
+			if (fill.IsNoFill())
 			{
 				return new SolidBrush(Color.Empty);
 			}
@@ -1833,7 +1833,7 @@ namespace App.Shapes
 
 		internal static Brush CreateSolidOrFillBrush(ShapeFill fill, RectangleF bounds)
 		{
-			if (fill.method_0())
+			if (fill.IsNoFill())
 			{
 				return new SolidBrush(Color.Empty);
 			}
@@ -1844,14 +1844,14 @@ namespace App.Shapes
 			}
 			else
 			{
-				result = new SolidBrush(fill.method_2());
+				result = new SolidBrush(fill.GetColor());
 			}
 			return result;
 		}
 
 		internal static Brush CreatePathFillBrush(ShapeFill fill, GraphicsPath path)
 		{
-			if (fill.method_0())
+			if (fill.IsNoFill())
 			{
 				return new SolidBrush(Color.Empty);
 			}
@@ -1862,7 +1862,7 @@ namespace App.Shapes
 			}
 			else
 			{
-				result = new SolidBrush(fill.method_2());
+				result = new SolidBrush(fill.GetColor());
 			}
 			return result;
 		}

@@ -102,7 +102,7 @@ namespace App.Shapes
 			for (int i = 0; i < count; i++)
 			{
 				// A shape with an empty line draws no outline but still gets its text.
-				if (!Shape.Line.method_0())
+				if (!Shape.Line.IsHidden())
 				{
 					Context.DrawPath(pen, outlines[i]);
 				}

@@ -27,7 +27,7 @@ namespace App.Shapes
             Context.FillEllipseInRect(brush, rectangleF);
             Context.DrawEllipseInRect(pen, rectangleF);
             // The return value is dropped, so the eyes are filled with the same brush as the face.
-            Shape.Fill.method_2();
+            Shape.Fill.GetColor();
             Context.FillEllipse(brush, Shape.X + (Shape.GetBounds().Width * 0.3f) + Offset,
                 Shape.Y + (Shape.GetBounds().Height * 0.3f) + Offset, Shape.GetBounds().Width * 0.1f,
                 Shape.GetBounds().Height * 0.1f);

@@ -30,7 +30,7 @@ namespace App.Shapes
             int shadowAlpha = (int) (255.0 * lineInfo.method_2()); 
             int shadowDistance = (int) (lineInfo.method_4() - lineInfo.method_16()); 
             TextPainter painter = new TextPainter(); 
-            painter.vmethod_0(this.Shape.Fill.method_2(), this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
+            painter.vmethod_0(this.Shape.Fill.GetColor(), this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
             if (lineInfo.method_19()) 
             { 
                 painter.vmethod_3(true); 

@@ -10,7 +10,7 @@ namespace App.Shapes
 	/// </summary>
 	internal class TextureSettings
 	{
-		internal void method_0(Image value)
+		internal void SetImage(Image value)
 		{
 			this.image = value;
 		}
@@ -18,7 +18,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Whether the image is tiled rather than stretched.
 		/// </summary>
-		internal void method_1(bool value)
+		internal void SetTile(bool value)
 		{
 			this.tile = value;
 		}
@@ -26,7 +26,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Where a tiled image is aligned in the shape.
 		/// </summary>
-		internal void method_2(RectAlignment value)
+		internal void SetAlignment(RectAlignment value)
 		{
 			this.alignment = value;
 		}
@@ -34,7 +34,7 @@ namespace App.Shapes
 		/// <summary>
 		/// How a stretched picture fills the shape (stretch, stack, stack and scale).
 		/// </summary>
-		internal void method_3(PictureFillKind value)
+		internal void SetPictureFill(PictureFillKind value)
 		{
 			this.pictureFill = value;
 		}
@@ -42,22 +42,22 @@ namespace App.Shapes
 		/// <summary>
 		/// The left, right, top and bottom edges of a stretched picture, as fractions of the shape.
 		/// </summary>
-		internal void method_5(double value)
+		internal void SetStretchLeft(double value)
 		{
 			this.left = value;
 		}
 
-		internal void method_7(double value)
+		internal void SetStretchRight(double value)
 		{
 			this.right = value;
 		}
 
-		internal void method_9(double value)
+		internal void SetStretchTop(double value)
 		{
 			this.top = value;
 		}
 
-		internal void method_11(double value)
+		internal void SetStretchBottom(double value)
 		{
 			this.bottom = value;
 		}
@@ -65,7 +65,7 @@ namespace App.Shapes
 		/// <summary>
 		/// The scale of a stacked picture.
 		/// </summary>
-		internal void method_13(double value)
+		internal void SetStackScale(double value)
 		{
 			this.scale = value;
 		}

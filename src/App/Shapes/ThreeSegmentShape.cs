@@ -193,7 +193,7 @@ namespace App.Shapes
 				padTop = padBottom;
 			}
 			var textRect = new RectangleF(x + padLeft, y + padTop, width, height);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// Insets the text by half the stroke width on each side while the outline is
 				// drawn.

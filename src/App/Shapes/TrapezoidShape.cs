@@ -86,7 +86,7 @@ namespace App.Shapes
         internal override void DrawText()
         {
             var textBounds = Shape.GetBounds();
-            if (!Shape.Line.method_0())
+            if (!Shape.Line.IsHidden())
             {
                 textBounds.Inflate(-(Shape.Line.Weight / 2f), -(Shape.Line.Weight / 2f));
             }

@@ -125,7 +125,7 @@ namespace App.Shapes
 			}
 			for (int i = 0; i < count; i++)
 			{
-				if (!Shape.Line.method_0())
+				if (!Shape.Line.IsHidden())
 				{
 					Context.DrawPath(pen, outlines[i]);
 				}

@@ -74,7 +74,7 @@ namespace App.Shapes
             RectangleF rect = new RectangleF((Shape.GetBounds().X + (Shape.GetBounds().Width * 0.26f)), (Shape.GetBounds().Y + (Shape.GetBounds().Height * 0.27f)), (Shape.GetBounds().Width * 0.48f), (this.Shape.GetBounds().Height * 0.48f));
             // Shrinks by half the line weight on each side so text does not overlap the drawn
             // outline.
-            if (!Shape.Line.method_0())
+            if (!Shape.Line.IsHidden())
             {
                 rect.Inflate(-(this.Shape.Line.Weight / 2f), -(this.Shape.Line.Weight / 2f));
             }

@@ -62,7 +62,7 @@ namespace App.Shapes
 			// The text box is a sub-rectangle of the text bounds. It starts at 28% across and 36%
 			// down and spans 37% by 40%. For a 200x100 box that is x+56, y+36, size 74x40.
 			RectangleF textRect = new RectangleF(Shape.GetTextBounds().X + Shape.GetTextBounds().Width * 0.28f, Shape.GetTextBounds().Y + Shape.GetTextBounds().Height * 0.36f, Shape.GetTextBounds().Width * 0.37f, Shape.GetTextBounds().Height * 0.4f);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// Shrinking by half the line weight on each side keeps text off the stroke. A 4pt
 				// line takes 2pt from each edge.

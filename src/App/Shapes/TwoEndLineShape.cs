@@ -178,7 +178,7 @@ namespace App.Shapes
 				padTop = padBottom;
 			}
 			var textRect = new RectangleF(x + padLeft, y + padTop, width, height);
-			if (!Shape.Line.method_0())
+			if (!Shape.Line.IsHidden())
 			{
 				// Shrinks the box by half the line weight on each side so the text stays clear of
 				// the stroke.

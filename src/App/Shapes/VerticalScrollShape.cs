@@ -42,7 +42,7 @@ namespace App.Shapes
 			GraphicsPath rightCurlPath = this.BuildScrollPath(x, y, width, height, 4);
 			// An empty fill skips filling and an empty line skips stroking. Both are checked
 			// separately, so a shape with neither still draws its text.
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				this.Context.FillPath(brush, bodyPath);
 				this.Context.FillPath(brush, leftEndPath);
@@ -50,7 +50,7 @@ namespace App.Shapes
 				this.Context.FillPath(brush, leftCurlPath);
 				this.Context.FillPath(brush, rightCurlPath);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				this.Context.DrawPath(pen, bodyPath);
 				this.Context.DrawPath(pen, leftEndPath);

@@ -404,7 +404,7 @@ namespace App.Shapes
 			}
 			// When method_0 is false, the rectangle shrinks by half the line weight on each side,
 			// so the text does not overlap the stroke. Example: weight 2 removes 1 from each edge.
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				textBounds.Inflate(-(this.Shape.Line.Weight / 2f), -(this.Shape.Line.Weight / 2f));
 			}

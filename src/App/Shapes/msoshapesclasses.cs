@@ -169,7 +169,7 @@ namespace App.Shapes
 			var rect = new System.Drawing.RectangleF(this.Shape.GetImageBounds().X + this.Shape.GetImageBounds().Width*0.3f, this.Shape.GetImageBounds().Y + this.Shape.GetImageBounds().Height*0.3f, this.Shape.GetImageBounds().Width*0.4f, this.Shape.GetImageBounds().Height*0.4f);
 			// When a line is drawn, the text box shrinks by half the stroke weight so text does
 			// not overlap the outline.
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				rect.Inflate(-(this.Shape.Line.Weight/2f), -(this.Shape.Line.Weight/2f));
 			}
@@ -320,7 +320,7 @@ namespace App.Shapes
 			// The adjustment is in 1/100000 of the shorter side. With the default 8333 on a 120 x
 			// 60 shape, the radius is 60 * 8333 / 100000, about 5.0.
 			float num2 = num*((width > height) ? height : width)/100000f;
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				var graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
 				// The eight arcs run clockwise from the top-right corner, so consecutive arcs join
@@ -340,7 +340,7 @@ namespace App.Shapes
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
 				this.Context.FillPath(brush_, graphicsPath);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				var graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
 				// StartFigure splits the outline into a right half and a left half that are never
@@ -379,7 +379,7 @@ namespace App.Shapes
 			var graphicsState = this.Context.Save();
 			this.Context.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			System.Drawing.Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				var graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
 				var array = new System.Drawing.PointF[4];
@@ -434,7 +434,7 @@ namespace App.Shapes
 				System.Drawing.Brush brush_ = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, graphicsPath);
 				this.Context.FillPath(brush_, graphicsPath);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				var graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
 				var array2 = new System.Drawing.PointF[4];
@@ -607,7 +607,7 @@ namespace App.Shapes
 				break;
 			}
 			}
-			if (!this.Shape.Fill.method_0())
+			if (!this.Shape.Fill.IsNoFill())
 			{
 				var graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
 				graphicsPath.AddRectangle(rect);
@@ -619,7 +619,7 @@ namespace App.Shapes
 				// would hide the fold edge.
 				this.Context.FillPolygon(brush, array2);
 			}
-			if (!this.Shape.Line.method_0())
+			if (!this.Shape.Line.IsHidden())
 			{
 				this.Context.DrawPolygon(pen_, array);
 				// The triangle is stroked last, so its edges stay visible on top of the body
