@@ -344,9 +344,9 @@ namespace Cells.Tests
 			Assert.Equal(2, info.adjustValues.arrayList_0.Count);
 			AdjustValue first = (AdjustValue)info.adjustValues.arrayList_0[0];
 			AdjustValue second = (AdjustValue)info.adjustValues.arrayList_0[1];
-			Assert.Equal(327, first.method_0());
+			Assert.Equal(327, first.GetPropertyId());
 			Assert.Equal(1000, first.Value);
-			Assert.Equal(329, second.method_0());
+			Assert.Equal(329, second.GetPropertyId());
 			Assert.Equal(500, second.Value);
 		}
 

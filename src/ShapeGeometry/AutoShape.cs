@@ -50,12 +50,12 @@ namespace ShapeGeometry
 			this.definition = definition;
 		}
 
-		internal void method_13(bool value)
+		internal void SetFlipVertical(bool value)
 		{
 			this.flipVertical = value;
 		}
 
-		internal void method_14(bool value)
+		internal void SetFlipHorizontal(bool value)
 		{
 			this.flipHorizontal = value;
 		}

@@ -20,12 +20,12 @@ namespace Shapes
 			this.Value = value;
 		}
 
-		internal int method_0()
+		internal int GetPropertyId()
 		{
 			return this.id;
 		}
 
-		internal void method_1(int id)
+		internal void SetPropertyId(int id)
 		{
 			this.id = id;
 		}

@@ -41,7 +41,7 @@ namespace Shapes
 			AutoShape autoShape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), definition);
 			autoShape.Rotation = info.Rotation;
 			autoShape.Draw(graphics, info, new RectangleF(x, y, width, height));
-			base.vmethod_4();
+			base.DrawText();
 			graphics.Restore(state);
 		}
 	}

@@ -132,7 +132,7 @@ namespace Shapes
 				// One value fills the slot chosen by method_0(): 327 fills the first and 328 the
 				// second. Every other id, including unknown ones, fills the third.
 				case 1:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 					{
 						// For a double Value, Convert.ToInt32 rounds half to even, so 7200.5 gives
 						// 7200. A null Value gives 0.
@@ -142,7 +142,7 @@ namespace Shapes
 						// whose third value is 7200.
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
@@ -156,19 +156,19 @@ namespace Shapes
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = 19400;
 						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
@@ -206,7 +206,7 @@ namespace Shapes
 			// Rotation must be set before Draw for it to apply to this drawing.
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(state);
 		}
 	}

@@ -133,7 +133,7 @@ namespace Shapes
 				// A single value is routed by its method_0() id: 327 goes to the first slot, 328
 				// to the second, and any other id to the third.
 				case 1:
-					if (((AdjustValue)adjustments[0]).method_0() == 327)
+					if (((AdjustValue)adjustments[0]).GetPropertyId() == 327)
 					{
 						// If Value is a double, Convert.ToInt32 rounds half to even, so 12999.5
 						// gives 13000. A null Value gives 0, and a value outside the int range
@@ -144,7 +144,7 @@ namespace Shapes
 						adjustValue2 = 19400;
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)adjustments[0]).method_0() == 328)
+					else if (((AdjustValue)adjustments[0]).GetPropertyId() == 328)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)adjustments[0]).Value);
@@ -158,19 +158,19 @@ namespace Shapes
 					}
 					break;
 				case 2:
-					if (((AdjustValue)adjustments[0]).method_0() == 327 && ((AdjustValue)adjustments[1]).method_0() == 328)
+					if (((AdjustValue)adjustments[0]).GetPropertyId() == 327 && ((AdjustValue)adjustments[1]).GetPropertyId() == 328)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)adjustments[0]).Value);
 						adjustValue2 = Convert.ToInt32(((AdjustValue)adjustments[1]).Value);
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)adjustments[0]).method_0() == 327 && ((AdjustValue)adjustments[1]).method_0() == 329)
+					else if (((AdjustValue)adjustments[0]).GetPropertyId() == 327 && ((AdjustValue)adjustments[1]).GetPropertyId() == 329)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)adjustments[0]).Value);
 						adjustValue2 = 19400;
 						adjustValue3 = Convert.ToInt32(((AdjustValue)adjustments[1]).Value);
 					}
-					else if (((AdjustValue)adjustments[0]).method_0() == 328 && ((AdjustValue)adjustments[1]).method_0() == 329)
+					else if (((AdjustValue)adjustments[0]).GetPropertyId() == 328 && ((AdjustValue)adjustments[1]).GetPropertyId() == 329)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)adjustments[0]).Value);
@@ -207,7 +207,7 @@ namespace Shapes
 			AutoShape autoShape = new AutoShape(ShapePresetType.const_46, x, y, width, height, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), pathDefinition);
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(state);
 		}
 	}

@@ -53,28 +53,28 @@ namespace Shapes
 				case 1:
 					// With one value, property id 327 sets the box, 328 the head, 329 the head
 					// base and 330 the body. Any other id leaves all four at zero.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
@@ -85,42 +85,42 @@ namespace Shapes
 				case 2:
 					// Two or three values are matched only in ascending id order. An unlisted
 					// pairing or order leaves all four values at zero, so the outline collapses.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
@@ -129,28 +129,28 @@ namespace Shapes
 					}
 					break;
 				case 3:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 329)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;

@@ -28,7 +28,7 @@ namespace Shapes {
 			// so their order matters. An id or order not listed leaves all four adjusts at 0.
 			switch (info.adjustValues.arrayList_0.Count) {
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327) {
 					// Ids 327 and 329 are measured from the bottom edge, so the stored value is
 					// flipped: with height 216 and value 5400, adjust1 = 216 - 54 = 162.
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
@@ -37,17 +37,17 @@ namespace Shapes {
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
@@ -55,32 +55,32 @@ namespace Shapes {
 				}
 				break;
 			case 2:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
@@ -88,22 +88,22 @@ namespace Shapes {
 				}
 				break;
 			case 3:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 329) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 329) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
 					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330) {
+				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;

@@ -44,7 +44,7 @@ namespace Shapes{
 				case 1:
 					// With a single value, only code 327 is read as the x handle; any other code
 					// is taken as the y handle.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327){
+					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327){
 						//读取用户调整控点x坐标所设置的值并将所设置的值作为自选图形宽度
 						shapeWidth=bounds.Width-2*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)*bounds.Width;
 						//自选图形高度

@@ -34,7 +34,7 @@ namespace Shapes
 			case 1:
 				// With one value, id 327 means the head-base adjustment. Any other id is taken to
 				// be the shaft adjustment.
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327)
 				{
 					// The stored value is measured from the right edge. For example, 5400 on a
 					// width of 200 places the head base at 200 - 50 = 150.

@@ -37,7 +37,7 @@ namespace Shapes
 			case 1:
 				// Tag 327 sets headOffset as the width minus the value's fraction of the width.
 				// Any other tag is taken as the shaft's edge inset.
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					headOffset = bounds.Width - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
 					shaftHeight = bounds.Height - 2f * (bounds.Height * (5047f / 21600f));

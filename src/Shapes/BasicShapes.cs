@@ -26,8 +26,8 @@ namespace Shapes
 			boundsPath.AddRectangle(rect);
 			// The brush is built against the whole bounding rectangle, not against the cylinder
 			// outline.
-			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			if (!this.info.Fill.IsNoFill())
 			{
 				// The top cap is filled as a full ellipse so its far half, which the body path
@@ -54,7 +54,7 @@ namespace Shapes
 				this.graphics.DrawArc(pen, x, y + 2f * height / 3f, width, height / 3f, 180f, -180f);
 				this.graphics.DrawLine(pen, x + width, y + 5f * height / 6f, x + width, y + height / 6f);
 			}
-			this.vmethod_4();
+			this.DrawText();
 			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
@@ -251,10 +251,10 @@ namespace Shapes
 			// The body starts two curl heights down and is two curl widths narrower than the box,
 			// which leaves room for the two rolled strips at the top right.
 			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.info.GetBounds().Width - 2f * this.curlWidth, this.info.GetBounds().Height - 2f * this.curlHeight);
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			GraphicsPath boundsPath = new GraphicsPath();
 			boundsPath.AddRectangle(this.info.GetBounds());
-			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
+			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, boundsPath);
 			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath path = new GraphicsPath();
@@ -350,7 +350,7 @@ namespace Shapes
 				path6.AddPolygon(points4);
 				this.graphics.DrawPath(pen, path6);
 			}
-			this.vmethod_4();
+			this.DrawText();
 			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
@@ -446,13 +446,13 @@ namespace Shapes
 		{
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
 			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddEllipse(rectangleF);
-				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
+				Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, graphicsPath);
 				this.graphics.FillEllipseInRect(brush, rectangleF);
 			}
 			if (!this.info.Line.IsHidden())
@@ -472,14 +472,14 @@ namespace Shapes
 				this.graphics.DrawLineBetween(pen, crossPoints[0], crossPoints[2]);
 				this.graphics.DrawLineBetween(pen, crossPoints[1], crossPoints[3]);
 			}
-			this.vmethod_4();
+			this.DrawText();
 			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)
 		{
 			// The text area is whatever RectangleHelper.smethod_21 derives from the circle's
 			// bounds.
-			bounds = RectangleHelper.smethod_21(bounds);
+			bounds = RectangleHelper.GetRectangleInEllipse(bounds);
 			base.ApplyBounds(bounds);
 		}
 	}
@@ -499,8 +499,8 @@ namespace Shapes
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath boundsPath = new GraphicsPath();
 			boundsPath.AddRectangle(rect);
-			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			if (!this.info.Fill.IsNoFill())
 			{
 				this.graphics.FillRect(brush, rect);
@@ -513,7 +513,7 @@ namespace Shapes
 				this.graphics.DrawLine(pen, x + width / 8f, y, x + width / 8f, y + height);
 				this.graphics.DrawLine(pen, x + 7f * width / 8f, y, x + 7f * width / 8f, y + height);
 			}
-			this.vmethod_4();
+			this.DrawText();
 			this.graphics.Restore(gstate);
 		}
 		internal override void ApplyBounds(RectangleF bounds)

@@ -29,8 +29,8 @@ namespace Shapes
 			boundsPath.AddRectangle(bounds);
 			// The brush is sized over the full bounds rectangle, so a gradient spans bars and
 			// arrow together.
-			Brush brush = GeometryHelper.smethod_0(this.info.Fill, boundsPath);
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, boundsPath);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			// Two values are taken by position as head base, then body inset. With one value, id
 			// 327 selects head base. Any other count uses the defaults.
 			if (this.info.adjustValues.arrayList_0.Count == 2)
@@ -40,7 +40,7 @@ namespace Shapes
 			}
 			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					bodyHeight = height - 2f * (height * 0.27027777f);
 					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
@@ -91,7 +91,7 @@ namespace Shapes
 				this.graphics.DrawRectangle(pen, x + 0.06444f * baseWidth, y + bodyTop, secondBarWidth, barHeight);
 				this.graphics.DrawPath(pen, arrowPath);
 			}
-			base.vmethod_4();
+			base.DrawText();
 		}
 	}
 }

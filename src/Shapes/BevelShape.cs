@@ -23,12 +23,12 @@ namespace Shapes
 			RectangleF rectangleF = new RectangleF(left, top, width, height);
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(rectangleF);
-			Brush fill = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
+			Brush fill = GeometryHelper.CreateFillBrush(this.info.Fill, graphicsPath);
 			// The state is saved before anti-aliasing is turned on and restored after the text, so
 			// the setting does not leak.
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
 			// runs either way.
 			if (!this.info.Fill.IsNoFill())
@@ -41,7 +41,7 @@ namespace Shapes
 				this.graphics.DrawLine(pen, left + width / 8f, top, left + width / 8f, top + height);
 				this.graphics.DrawLine(pen, left, top + height / 8f, left + width, top + height / 8f);
 			}
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(state);
 		}
 

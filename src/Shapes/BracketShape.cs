@@ -51,7 +51,7 @@ namespace Shapes
 		{
 			// The inset of the inscribed rectangle is removed from the right side and from the top
 			// and bottom, and the left side is kept.
-			RectangleF inscribed = RectangleHelper.smethod_21(bounds);
+			RectangleF inscribed = RectangleHelper.GetRectangleInEllipse(bounds);
 			float insetX = inscribed.X - bounds.X;
 			float insetY = inscribed.Y - bounds.Y;
 			float x = bounds.X;

@@ -24,8 +24,8 @@ namespace Shapes
             GraphicsState state = graphics.Save();
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             RectangleF rect = new RectangleF(x, y, width, height);
-            Brush brush = GeometryHelper.smethod_0(info.Fill, rect);
-            Pen pen = GeometryHelper.smethod_4(info.Line);
+            Brush brush = GeometryHelper.CreateFillBrush(info.Fill, rect);
+            Pen pen = GeometryHelper.CreateLinePen(info.Line);
             float curve = 0f;
             float middle = 0f;
             // Adjustments are in 21600ths of the height. With two values, the first sets the
@@ -39,7 +39,7 @@ namespace Shapes
             }
             else if (info.adjustValues.arrayList_0.Count == 1)
             {
-                if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 0x147)
+                if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147)
                 {
                     curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
                 }
@@ -47,7 +47,7 @@ namespace Shapes
                 {
                     curve = height / 10f;
                 }
-                if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 0x148)
+                if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148)
                 {
                     middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
                 }
@@ -129,7 +129,7 @@ namespace Shapes
                 break;
             }
             // Content is drawn before the restore, so it still uses anti-aliasing.
-            base.vmethod_4();
+            base.DrawText();
             graphics.Restore(state);
         }
     }

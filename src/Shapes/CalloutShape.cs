@@ -38,11 +38,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue item in adjustList)
 				{
-					if (item.method_0() == 327)
+					if (item.GetPropertyId() == 327)
 					{
 						adjustX = Convert.ToSingle(item.Value);
 					}
-					if (item.method_0() == 328)
+					if (item.GetPropertyId() == 328)
 					{
 						adjustY = Convert.ToSingle(item.Value);
 					}
@@ -419,7 +419,7 @@ namespace Shapes
 		/// It must stay in step with BuildOutline, so that the text moves with the box whenever the
 		/// outline is shifted.
 		/// </summary>
-		internal override void vmethod_4()
+		internal override void DrawText()
 		{
 			graphics.ResetTransform();
 			float tipX = 0f;
@@ -431,11 +431,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue item in adjustList)
 				{
-					if (item.method_0() == 327)
+					if (item.GetPropertyId() == 327)
 					{
 						adjustX = Convert.ToSingle(item.Value);
 					}
-					if (item.method_0() == 328)
+					if (item.GetPropertyId() == 328)
 					{
 						adjustY = Convert.ToSingle(item.Value);
 					}
@@ -565,7 +565,7 @@ namespace Shapes
 				// inside the stroked border. For example, a 4-pixel line takes 2 from each side.
 				rect.Inflate((0f - info.Line.Weight) / 2f, (0f - info.Line.Weight) / 2f);
 			}
-			float margin = GeometryHelper.smethod_15(info.Font);
+			float margin = GeometryHelper.GetTextIndent(info.Font);
 			switch (info.TextHorizontalAlignment)
 			{
 			case TextAlignment.General:
@@ -580,7 +580,7 @@ namespace Shapes
 			// A text that is only a newline is treated as empty, and nothing is drawn for it.
 			if (!info.Text.Equals("\n"))
 			{
-				GeometryHelper.smethod_6(graphics, info, rect, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
+				GeometryHelper.DrawText(graphics, info, rect, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 			}
 		}
 	}

@@ -27,8 +27,8 @@ namespace Shapes
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(bounds);
-			Brush fill = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Brush fill = GeometryHelper.CreateFillBrush(this.info.Fill, graphicsPath);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			if (!this.info.Fill.IsNoFill())
 			{
 				// The right end ellipse takes the last third of the width, and its centre sits at
@@ -54,7 +54,7 @@ namespace Shapes
 				this.graphics.DrawArc(pen, left, top, width / 3f, height, 90f, 180f);
 				this.graphics.DrawLine(pen, left + width / 6f, top, left + 5f * width / 6f, top);
 			}
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(state);
 		}
 

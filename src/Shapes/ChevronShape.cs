@@ -131,7 +131,7 @@ namespace Shapes
 				// method_0() picks the slot: 327 is the first and 328 the second. Any other id
 				// goes to the third.
 				case 1:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 					{
 						// Convert.ToInt32 rounds a double Value half to even (14400.5 gives
 						// 14400), returns 0 for null, and throws OverflowException beyond the int
@@ -141,7 +141,7 @@ namespace Shapes
 						adjustValue2 = 19400;
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
@@ -155,19 +155,19 @@ namespace Shapes
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 						adjustValue2 = 19400;
 						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 					{
 						adjustValue = 13000;
 						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
@@ -205,7 +205,7 @@ namespace Shapes
 			// Set before Draw so this drawing uses the rotation.
 			autoShape.Rotation = this.info.Rotation;
 			autoShape.Draw(this.graphics, this.info, rectangle);
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(state);
 		}
 	}

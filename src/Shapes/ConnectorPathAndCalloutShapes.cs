@@ -27,7 +27,7 @@ namespace Shapes
 		{
 			if (!this.info.Line.IsHidden())
 			{
-				Pen pen = GeometryHelper.smethod_4(this.info.Line);
+				Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 				double weight = (double)this.info.Line.Weight;
 				double num = 0.0;
 				// Only const_5 pulls an end back from the shape edge, by 0.6 of the line weight.
@@ -308,7 +308,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			System.Drawing.Drawing2D.GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			PathInfo2[] array = this.BuildPaths(bounds);
 			Brush brush = null;
 			if (array == null)
@@ -325,7 +325,7 @@ namespace Shapes
 				// A path is filled only when the shape has a fill and the path is marked filled.
 				if (!this.info.Fill.IsNoFill() && array[i].IsFilled)
 				{
-					brush = GeometryHelper.smethod_0(this.info.Fill, array[i].Path);
+					brush = GeometryHelper.CreateFillBrush(this.info.Fill, array[i].Path);
 					this.graphics.FillPath(brush, array[i].Path);
 				}
 				// A path is outlined only when the shape has a line and the path is marked closed.
@@ -337,7 +337,7 @@ namespace Shapes
 			}
 			// vmethod_4 runs before the saved state is restored, so it still draws with
 			// anti-aliasing on.
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(gstate);
 		}
 
@@ -384,11 +384,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue @class in arrayList_)
 				{
-					if (@class.method_0() == 327)
+					if (@class.GetPropertyId() == 327)
 					{
 						num4 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 328)
+					if (@class.GetPropertyId() == 328)
 					{
 						num5 = Convert.ToInt32(@class.Value);
 					}
@@ -402,8 +402,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustShape.Vertices, TwoAdjustShape.Segments, TwoAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustShape.Handles);
 			AutoShape @class5 = new AutoShape(ShapePresetType.const_140, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			@class5.Rotation = this.info.Rotation;
-			@class5.method_14(this.info.IsFlippedHorizontally());
-			@class5.method_13(this.info.IsFlippedVertically());
+			@class5.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			@class5.SetFlipVertical(this.info.IsFlippedVertically());
 			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -462,15 +462,15 @@ namespace Shapes
 			{
 				foreach (AdjustValue @class in arrayList_)
 				{
-					if (@class.method_0() == 327)
+					if (@class.GetPropertyId() == 327)
 					{
 						num4 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 328)
+					if (@class.GetPropertyId() == 328)
 					{
 						num5 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 329)
+					if (@class.GetPropertyId() == 329)
 					{
 						num6 = Convert.ToInt32(@class.Value);
 					}
@@ -485,8 +485,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustShape.Vertices, ThreeAdjustShape.Segments, ThreeAdjustShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustShape.Handles);
 			AutoShape @class5 = new AutoShape(ShapePresetType.const_141, count, num, num2, num3, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			@class5.Rotation = this.info.Rotation;
-			@class5.method_14(this.info.IsFlippedHorizontally());
-			@class5.method_13(this.info.IsFlippedVertically());
+			@class5.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			@class5.SetFlipVertical(this.info.IsFlippedVertically());
 			@class5.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -533,8 +533,8 @@ namespace Shapes
 			ShapePathDefinition definition = new ShapePathDefinition(TriangleShape4.Vertices, TriangleShape4.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, TriangleShape4.Handles);
 			AutoShape class2 = new AutoShape(ShapePresetType.const_138, 0, 0, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), definition);
 			class2.Rotation = this.info.Rotation;
-			class2.method_14(this.info.IsFlippedHorizontally());
-			class2.method_13(this.info.IsFlippedVertically());
+			class2.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			class2.SetFlipVertical(this.info.IsFlippedVertically());
 			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -573,8 +573,8 @@ namespace Shapes
 			ShapePathDefinition definition = new ShapePathDefinition(StepShape.Vertices, StepShape.Segments, null, null, null, 21600, 21600, int.MinValue, int.MinValue, StepShape.Handles);
 			AutoShape class2 = new AutoShape(ShapePresetType.const_142, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), definition);
 			class2.Rotation = this.info.Rotation;
-			class2.method_14(this.info.IsFlippedHorizontally());
-			class2.method_13(this.info.IsFlippedVertically());
+			class2.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			class2.SetFlipVertical(this.info.IsFlippedVertically());
 			class2.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -624,11 +624,11 @@ namespace Shapes
 			{
 				foreach (AdjustValue @class in arrayList_)
 				{
-					if (@class.method_0() == 327)
+					if (@class.GetPropertyId() == 327)
 					{
 						num3 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 328)
+					if (@class.GetPropertyId() == 328)
 					{
 						num4 = Convert.ToInt32(@class.Value);
 					}
@@ -642,8 +642,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(TwoAdjustCalloutShape.Vertices, TwoAdjustCalloutShape.Segments, TwoAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, TwoAdjustCalloutShape.Handles);
 			AutoShape class3 = new AutoShape(ShapePresetType.const_144, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			class3.Rotation = this.info.Rotation;
-			class3.method_14(this.info.IsFlippedHorizontally());
-			class3.method_13(this.info.IsFlippedVertically());
+			class3.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			class3.SetFlipVertical(this.info.IsFlippedVertically());
 			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 
@@ -715,15 +715,15 @@ namespace Shapes
 			{
 				foreach (AdjustValue @class in arrayList_)
 				{
-					if (@class.method_0() == 327)
+					if (@class.GetPropertyId() == 327)
 					{
 						num3 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 328)
+					if (@class.GetPropertyId() == 328)
 					{
 						num4 = Convert.ToInt32(@class.Value);
 					}
-					if (@class.method_0() == 329)
+					if (@class.GetPropertyId() == 329)
 					{
 						num5 = Convert.ToInt32(@class.Value);
 					}
@@ -738,8 +738,8 @@ namespace Shapes
 			ShapePathDefinition class2 = new ShapePathDefinition(ThreeAdjustCalloutShape.Vertices, ThreeAdjustCalloutShape.Segments, ThreeAdjustCalloutShape.Guides, this.adjustValues, null, 21600, 21600, int.MinValue, int.MinValue, ThreeAdjustCalloutShape.Handles);
 			AutoShape class3 = new AutoShape(ShapePresetType.const_145, x, y, num, num2, this.info.Line.ForeColor, this.info.Line.Weight, this.info.Fill.GetColor(), class2);
 			class3.Rotation = this.info.Rotation;
-			class3.method_14(this.info.IsFlippedHorizontally());
-			class3.method_13(this.info.IsFlippedVertically());
+			class3.SetFlipHorizontal(this.info.IsFlippedHorizontally());
+			class3.SetFlipVertical(this.info.IsFlippedVertically());
 			class3.Draw(this.graphics, this.info, rectangleF);
 		}
 

@@ -53,7 +53,7 @@ namespace Shapes
 				// Ids 327 to 330 select, in that order, the box width, the head top, the head base
 				// and the shaft top. Stored values are expected in ascending id order. An
 				// unmatched combination leaves all four adjustments at zero.
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327)
 				{
 					// Ids 327 and 329 are measured from the right edge, so a larger stored value
 					// gives a smaller result. For example, a value of 5400 on a width of 216 gives
@@ -65,7 +65,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 328)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
@@ -74,7 +74,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 329)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -83,7 +83,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -92,7 +92,7 @@ namespace Shapes
 				}
 				break;
 			case 2:
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 328)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
@@ -101,7 +101,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 329)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -110,7 +110,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -119,7 +119,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 329)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
@@ -128,7 +128,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
@@ -137,7 +137,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -146,7 +146,7 @@ namespace Shapes
 				}
 				break;
 			case 3:
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).method_0() == 329)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
@@ -155,7 +155,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
@@ -164,7 +164,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
@@ -173,7 +173,7 @@ namespace Shapes
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).method_0() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).method_0() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).method_0() == 330)
+				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;

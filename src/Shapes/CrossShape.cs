@@ -44,13 +44,13 @@ namespace Shapes
                     {
                         // A single value overrides tw for id 327, th for id 328, and h2 for any
                         // other id.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327)
+                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327)
                         {
                             tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             th = Width * 0.40097222f;
                             h2 = Height * 0.20166667f;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328)
                         {
                             tw = Width * 0.29833335f;
                             th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
@@ -70,19 +70,19 @@ namespace Shapes
                     {
                         // Two values must appear in ascending id order, with item 0 in the lower
                         // slot.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 328)
+                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328)
                         {
                             tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                             h2 = Height * 0.20166667f;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             th = Width * 0.40097222f;
                             h2 = Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             tw = Width * 0.29833335f;
                             th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;

@@ -58,7 +58,7 @@ namespace Shapes
             AutoShape shape = new AutoShape(ShapePresetType.Custom, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), pathDefinition);
             shape.Rotation = info.Rotation;
             shape.Draw(graphics, info, bounds);
-            base.vmethod_4();
+            base.DrawText();
             graphics.Restore(state);
         }
     }

@@ -34,7 +34,7 @@ namespace Shapes
 			case 1:
 				// With one adjustment, its identifier (327, 328 or anything else) picks which of
 				// the three it replaces.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					// Defaults: for a width of 216, 8661/21600 gives about 86.6 and 6444/21600
@@ -42,7 +42,7 @@ namespace Shapes
 					adjustShaft = width * 8661f / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 				{
 					adjustBox = width * 6444f / 21600f;
 					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
@@ -58,19 +58,19 @@ namespace Shapes
 			case 2:
 				// Two adjustments are matched by identifier pair; an unmatched pair leaves all
 				// three at zero.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 				{
 					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					adjustShaft = width * 8661f / 21600f;
 					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					adjustBox = width * 6444f / 21600f;
 					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;

@@ -106,37 +106,37 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// Convert.ToInt32 throws if the stored value cannot be converted, which
 						// aborts the draw before the graphics state is restored.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 331)
+					if (adjustment.GetPropertyId() == 331)
 					{
 						adjust5 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 332)
+					if (adjustment.GetPropertyId() == 332)
 					{
 						adjust6 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 333)
+					if (adjustment.GetPropertyId() == 333)
 					{
 						adjust7 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 334)
+					if (adjustment.GetPropertyId() == 334)
 					{
 						adjust8 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -167,7 +167,7 @@ namespace Shapes
 			shape.Draw(graphics, info, bounds);
 			// Runs before the saved state is restored, so it still sees the antialias mode and any
 			// changes made while drawing.
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the state saved above; every path through Draw should reach this to avoid
 			// leaking smoothing or transforms.
 			graphics.Restore(state);

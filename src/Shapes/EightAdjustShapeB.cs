@@ -110,37 +110,37 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// A value that cannot be converted throws here and leaves the state
 						// unrestored.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 331)
+					if (adjustment.GetPropertyId() == 331)
 					{
 						adjust5 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 332)
+					if (adjustment.GetPropertyId() == 332)
 					{
 						adjust6 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 333)
+					if (adjustment.GetPropertyId() == 333)
 					{
 						adjust7 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 334)
+					if (adjustment.GetPropertyId() == 334)
 					{
 						adjust8 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -168,7 +168,7 @@ namespace Shapes
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
 			// Runs while antialiasing is still active.
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the state saved at the start.
 			graphics.Restore(state);
 		}

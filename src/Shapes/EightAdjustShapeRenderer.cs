@@ -92,37 +92,37 @@ namespace Shapes
 				// the previous one.
 				foreach (AdjustValue item in adjustments)
 				{
-					if (item.method_0() == 327)
+					if (item.GetPropertyId() == 327)
 					{
 						// Convert.ToInt32 throws on values that are not convertible or do not fit
 						// in Int32.
 						adjust1 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 328)
+					if (item.GetPropertyId() == 328)
 					{
 						adjust2 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 329)
+					if (item.GetPropertyId() == 329)
 					{
 						adjust3 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 330)
+					if (item.GetPropertyId() == 330)
 					{
 						adjust4 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 331)
+					if (item.GetPropertyId() == 331)
 					{
 						adjust5 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 332)
+					if (item.GetPropertyId() == 332)
 					{
 						adjust6 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 333)
+					if (item.GetPropertyId() == 333)
 					{
 						adjust7 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 334)
+					if (item.GetPropertyId() == 334)
 					{
 						adjust8 = Convert.ToInt32(item.Value);
 					}
@@ -150,7 +150,7 @@ namespace Shapes
 			AutoShape shape = new AutoShape(ShapePresetType.const_110, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), preset);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the state saved before drawing, so anti-aliasing and drawing changes do not
 			// leak to later shapes.
 			graphics.Restore(graphicsState);

@@ -24,7 +24,7 @@ namespace Shapes
 		{
 			// The text is placed in the rectangle that RectangleHelper.smethod_21 derives from the
 			// bounds.
-			bounds = RectangleHelper.smethod_21(bounds);
+			bounds = RectangleHelper.GetRectangleInEllipse(bounds);
 			base.ApplyBounds(bounds);
 		}
 	}

@@ -90,20 +90,20 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// Conversion failure throws before the graphics state is restored.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -126,7 +126,7 @@ namespace Shapes
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_107, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Restores smoothing and transforms saved before drawing.
 			graphics.Restore(state);
 		}

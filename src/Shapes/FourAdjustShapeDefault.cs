@@ -92,21 +92,21 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// Throws if the stored value cannot be converted to an int, leaving the
 						// saved graphics state unrestored.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -129,7 +129,7 @@ namespace Shapes
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_111, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the state saved before antialiasing was turned on.
 			graphics.Restore(state);
 		}

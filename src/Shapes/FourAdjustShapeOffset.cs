@@ -100,20 +100,20 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// Conversion failure throws and skips the state restore below.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -136,7 +136,7 @@ namespace Shapes
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_112, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Must follow drawing so the saved smoothing mode and transforms come back.
 			graphics.Restore(state);
 		}

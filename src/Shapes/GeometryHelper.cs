@@ -12,12 +12,12 @@ namespace Shapes
 	/// </summary>
 	internal class GeometryHelper
 	{
-		internal static Brush smethod_0(ShapeFill fill, GraphicsPath path)
+		internal static Brush CreateFillBrush(ShapeFill fill, GraphicsPath path)
 		{
 			return ShapeRenderer3.CreatePathFillBrush(fill, path);
 		}
 
-		internal static Brush smethod_0(ShapeFill fill, RectangleF bounds)
+		internal static Brush CreateFillBrush(ShapeFill fill, RectangleF bounds)
 		{
 			return ShapeRenderer3.CreateSolidOrFillBrush(fill, bounds);
 		}
@@ -35,7 +35,7 @@ namespace Shapes
 			return ShapeRenderer3.CreateFillBrush(fill, bounds, factor, offset);
 		}
 
-		internal static Pen smethod_4(LineFormat line)
+		internal static Pen CreateLinePen(LineFormat line)
 		{
 			return ShapeRenderer3.CreateLinePen(line);
 		}
@@ -43,7 +43,7 @@ namespace Shapes
 		/// <summary>
 		/// The text indent for a font: a quarter of its size.
 		/// </summary>
-		internal static float smethod_15(Font font)
+		internal static float GetTextIndent(Font font)
 		{
 			return ShapeRenderer3.GetFontScaleFactor(font);
 		}
@@ -52,7 +52,7 @@ namespace Shapes
 		/// Draws text wrapped in rect. Upward and downward text is turned a quarter about the
 		/// centre of rect and laid out in the turned box.
 		/// </summary>
-		internal static void smethod_6(IGraphicsContext graphics, ShapeInfo shape, RectangleF rect, string text, TextOrientation orientation, Font font, Color color, TextAlignment alignment, TextAlignment lineAlignment)
+		internal static void DrawText(IGraphicsContext graphics, ShapeInfo shape, RectangleF rect, string text, TextOrientation orientation, Font font, Color color, TextAlignment alignment, TextAlignment lineAlignment)
 		{
 			if (string.IsNullOrEmpty(text) || text.Equals("\n") || font == null)
 			{

@@ -43,21 +43,21 @@ namespace Shapes
 			// When one value is present, its tag picks the inset it replaces. Any tag other than
 			// 327, 328 or 329 is treated as the bar's vertical inset.
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
@@ -75,42 +75,42 @@ namespace Shapes
 			// Only these six ascending tag pairs are matched. Any other pair leaves all four
 			// insets at zero, so the polygon collapses.
 			case 2:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328)
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
@@ -120,28 +120,28 @@ namespace Shapes
 				break;
 			// Unmatched triples also leave every inset at zero.
 			case 3:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 329)
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;

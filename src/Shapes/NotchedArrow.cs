@@ -33,7 +33,7 @@ namespace Shapes
 			}
 			else if (this.info.adjustValues.arrayList_0.Count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					headLength = width * (Convert.ToSingle(21600 - ((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					// 0.46666667 and 0.23333333 are those same defaults, 5040/10800 and

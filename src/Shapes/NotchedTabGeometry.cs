@@ -34,7 +34,7 @@ namespace Shapes
 				case 1:
 					// With one value, id 327 sets the head base. Any other id is read as the body
 					// inset.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 					{
 						headBase = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
 						bodyHeight = bounds.Height - 2f * (bounds.Height * 0.2336574f);

@@ -19,7 +19,7 @@ namespace Shapes {
 			GraphicsPath graphicsPath = new GraphicsPath();
 			switch (info.adjustValues.arrayList_0.Count) {
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).method_0() == 327) {
+				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327) {
 					// Id 327 sets the shaft length from the bottom: a value of 5400 with box
 					// height 200 gives 200 - 50 = 150.
 					height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;

@@ -62,7 +62,7 @@ namespace Shapes
 			return graphicsPath;
 		}
 
-		internal override void vmethod_4()
+		internal override void DrawText()
 		{
 			// The transform is reset first so text is placed in untransformed coordinates.
 			this.graphics.ResetTransform();
@@ -74,7 +74,7 @@ namespace Shapes
 				textBounds.Inflate(-(this.info.Line.Weight / 2f), -(this.info.Line.Weight / 2f));
 			}
 			float padding = 0f;
-			float indent = GeometryHelper.smethod_15(this.info.Font);
+			float indent = GeometryHelper.GetTextIndent(this.info.Font);
 			// The indent is taken from the start for the first pair of alignments and from the
 			// width for the second; other alignments keep the full box.
 			if (this.info.TextHorizontalAlignment == TextAlignment.const_7 || this.info.TextHorizontalAlignment == TextAlignment.const_9)
@@ -95,7 +95,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.graphics, this.info, textBounds, this.info.Text, this.info.GetTextOrientation(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
+			GeometryHelper.DrawText(this.graphics, this.info, textBounds, this.info.Text, this.info.GetTextOrientation(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
 		}
 	}
 }

@@ -44,11 +44,11 @@ namespace Shapes {
                     case 1:
                         // A single value is routed by its id. Any id other than the first two ids
                         // checked here goes to the third slot.
-                        if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) {
+                        if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) {
                             num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num6 = 0x3f48;
                             num7 = 0xa8c;
-                        } else if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x148) {
+                        } else if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148) {
                             num5 = 0x1518;
                             num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num7 = 0xa8c;
@@ -62,19 +62,19 @@ namespace Shapes {
                     case 2:
                         // Two values are routed by the id pair. Only the three pairs tested below
                         // are handled, each with the lower id first.
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x148)) {
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x148)) {
                             num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
                             num7 = 0xa8c;
                             break;
                         }
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x149)) {
                             num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num6 = 0x3f48;
                             num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
                             break;
                         }
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).method_0() == 0x148) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).method_0() == 0x149)) {
+                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x149)) {
                             num5 = 0x1518;
                             num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
                             num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
@@ -128,7 +128,7 @@ namespace Shapes {
                 Rotation = this.info.Rotation
             };
             autoShape.Draw(this.graphics, this.info, rect);
-            base.vmethod_4();
+            base.DrawText();
             this.graphics.Restore(gstate);
         }
     }
@@ -192,7 +192,7 @@ namespace Shapes {
             RectangleF rect = new RectangleF(0f, 0f, pTextnWidth, pTextnHeight);
             GraphicsPath path = new GraphicsPath();
             path.AddRectangle(rect);
-            Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
+            Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, path);
             // This call repeats the setup with the fill brush in place of the plain fill colour.
             painter.vmethod_1(brush, this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The draw point is divided by the scale so it lands at the shape's position once

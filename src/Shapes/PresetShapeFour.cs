@@ -91,21 +91,21 @@ namespace Shapes
                 // throws on values it cannot convert.
                 foreach (AdjustValue webPrstGeom in hashtable)
                 {
-                    if (webPrstGeom.method_0() == 327)
+                    if (webPrstGeom.GetPropertyId() == 327)
                         value[0] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 328)
+                    if (webPrstGeom.GetPropertyId() == 328)
                         value[1] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 329)
+                    if (webPrstGeom.GetPropertyId() == 329)
                         value[2] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 330)
+                    if (webPrstGeom.GetPropertyId() == 330)
                         value[3] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 331)
+                    if (webPrstGeom.GetPropertyId() == 331)
                         value[4] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 332)
+                    if (webPrstGeom.GetPropertyId() == 332)
                         value[5] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 333)
+                    if (webPrstGeom.GetPropertyId() == 333)
                         value[6] = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 334)
+                    if (webPrstGeom.GetPropertyId() == 334)
                         value[7] = Convert.ToInt32(webPrstGeom.Value);
 
                 }
@@ -145,7 +145,7 @@ namespace Shapes
 
 
 
-            base.vmethod_4();
+            base.DrawText();
             this.graphics.Restore(gstate);
         }
     }

@@ -92,13 +92,13 @@ namespace Shapes
                 // becomes 2, and it throws if the value cannot be converted.
                 foreach (AdjustValue webPrstGeom in hashtable)
                 {
-                    if (webPrstGeom.method_0() == 327)
+                    if (webPrstGeom.GetPropertyId() == 327)
                         ADJ_0 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 328)
+                    if (webPrstGeom.GetPropertyId() == 328)
                         ADJ_1 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 329)
+                    if (webPrstGeom.GetPropertyId() == 329)
                         ADJ_2 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 330)
+                    if (webPrstGeom.GetPropertyId() == 330)
                         ADJ_3 = Convert.ToInt32(webPrstGeom.Value);
                 }
                 this.adjustValues = new int[] { ADJ_0, ADJ_1, ADJ_2, ADJ_3 };
@@ -133,7 +133,7 @@ namespace Shapes
             // Rotation is set before Draw so that the shape is drawn rotated as stored.
             autoShape.Rotation = this.info.Rotation;
             autoShape.Draw(this.graphics, this.info, rect2);
-            base.vmethod_4();
+            base.DrawText();
             this.graphics.Restore(gstate);
 		}
 	}

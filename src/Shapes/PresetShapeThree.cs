@@ -96,17 +96,17 @@ namespace Shapes
                 // to even and throws on values it cannot convert.
                 foreach (AdjustValue webPrstGeom in hashtable)
                 {
-                    if (webPrstGeom.method_0() == 327)
+                    if (webPrstGeom.GetPropertyId() == 327)
                         ADJ_0 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 328)
+                    if (webPrstGeom.GetPropertyId() == 328)
                         ADJ_1 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 329)
+                    if (webPrstGeom.GetPropertyId() == 329)
                         ADJ_2 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 330)
+                    if (webPrstGeom.GetPropertyId() == 330)
                         ADJ_3 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 331)
+                    if (webPrstGeom.GetPropertyId() == 331)
                         ADJ_4 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 332)
+                    if (webPrstGeom.GetPropertyId() == 332)
                         ADJ_5 = Convert.ToInt32(webPrstGeom.Value);
                 }
                 // Replaces the field with a fresh array, so the six values always stay in the
@@ -146,7 +146,7 @@ namespace Shapes
 
 
 
-            base.vmethod_4();
+            base.DrawText();
             this.graphics.Restore(gstate);
         }
     }

@@ -93,13 +93,13 @@ namespace Shapes
                 // painted.
                 foreach (AdjustValue webPrstGeom in hashtable)
                 {
-                    if (webPrstGeom.method_0() == 327)
+                    if (webPrstGeom.GetPropertyId() == 327)
                         ADJ_0 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 328)
+                    if (webPrstGeom.GetPropertyId() == 328)
                         ADJ_1 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 329)
+                    if (webPrstGeom.GetPropertyId() == 329)
                         ADJ_2 = Convert.ToInt32(webPrstGeom.Value);
-                    if (webPrstGeom.method_0() == 330)
+                    if (webPrstGeom.GetPropertyId() == 330)
                         ADJ_3 = Convert.ToInt32(webPrstGeom.Value);
                 }
                 this.adjustValues = new int[] { ADJ_0, ADJ_1, ADJ_2, ADJ_3 };
@@ -136,7 +136,7 @@ namespace Shapes
 
 
 
-            base.vmethod_4();
+            base.DrawText();
             this.graphics.Restore(gstate);
         }
     }

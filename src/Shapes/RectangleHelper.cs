@@ -12,7 +12,7 @@ namespace Shapes
 		/// The largest rectangle inside the ellipse that fills bounds: the same centre, each side
 		/// divided by the square root of 2.
 		/// </summary>
-		internal static RectangleF smethod_21(RectangleF bounds)
+		internal static RectangleF GetRectangleInEllipse(RectangleF bounds)
 		{
 			float width = (float)(bounds.Width / Math.Sqrt(2.0));
 			float height = (float)(bounds.Height / Math.Sqrt(2.0));

@@ -23,7 +23,7 @@ namespace Shapes
 				graphicsPath.AddRectangle(shapeInfo.GetBounds());
 				// The brush is built from a path of the same bounds, so brush geometry matches the
 				// filled rectangle.
-				Brush brush = GeometryHelper.smethod_0(shapeInfo.Fill, graphicsPath);
+				Brush brush = GeometryHelper.CreateFillBrush(shapeInfo.Fill, graphicsPath);
 				graphicsContext.FillRect(brush, shapeInfo.GetBounds());
 			}
 			if (!shapeInfo.Line.IsHidden())
@@ -34,7 +34,7 @@ namespace Shapes
 				// used, then restored. If either call throws, they stay None.
 				shapeInfo.Line.SetBeginArrowheadStyle(ArrowheadStyle.None);
 				shapeInfo.Line.SetEndArrowheadStyle(ArrowheadStyle.None);
-				Pen pen = GeometryHelper.smethod_4(shapeInfo.Line);
+				Pen pen = GeometryHelper.CreateLinePen(shapeInfo.Line);
 				graphicsContext.DrawRectangle(pen, shapeInfo.X, shapeInfo.Y, shapeInfo.Width, shapeInfo.Height);
 				shapeInfo.Line.SetBeginArrowheadStyle(startArrowhead);
 				shapeInfo.Line.SetEndArrowheadStyle(endArrowhead);
@@ -44,7 +44,7 @@ namespace Shapes
 		internal override void Draw()
 		{
 			RectangleShape3.FillAndOutline(graphics, info);
-			vmethod_4();
+			DrawText();
 		}
 	}
 }

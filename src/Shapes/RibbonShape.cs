@@ -48,19 +48,19 @@ namespace Shapes{
 				case 1:
 					// With one value, any code other than 327, 328 or 329 lands in the last branch
 					// and is taken as the center inset.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327){
+					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==328){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==329){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==329){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width*5200/21600;
 						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600;
@@ -77,37 +77,37 @@ namespace Shapes{
 					// With two values, only the code pairs listed here, in ascending order, are
 					// matched. Any other pair leaves all four parameters at zero, which collapses
 					// the outline.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==328){
+					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==329){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600;
 						centerInset=bounds.Width*8193/21600;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==329){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
 						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width*5200/21600;
 						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600;
@@ -117,25 +117,25 @@ namespace Shapes{
 				case 3:
 					// With three values the same rule holds: an unmatched code triple leaves every
 					// parameter at zero.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0()==329){
+					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==329){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600;
 						centerInset=bounds.Width*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
 						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0()==330){
+					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
 						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
 						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;

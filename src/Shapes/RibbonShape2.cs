@@ -30,13 +30,13 @@ namespace Shapes
 			float width = this.info.Width;
 			float height = this.info.Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
-			Pen line = GeometryHelper.smethod_4(this.info.Line);
+			Pen line = GeometryHelper.CreateLinePen(this.info.Line);
 			GraphicsPath centerPath = this.CreatePath(x, y, width, height, 0);
-			Brush centerBrush = GeometryHelper.smethod_0(this.info.Fill, centerPath);
+			Brush centerBrush = GeometryHelper.CreateFillBrush(this.info.Fill, centerPath);
 			GraphicsPath leftPath = this.CreatePath(x, y, width, height, 1);
-			Brush leftBrush = GeometryHelper.smethod_0(this.info.Fill, leftPath);
+			Brush leftBrush = GeometryHelper.CreateFillBrush(this.info.Fill, leftPath);
 			GraphicsPath rightPath = this.CreatePath(x, y, width, height, 2);
-			Brush rightBrush = GeometryHelper.smethod_0(this.info.Fill, rightPath);
+			Brush rightBrush = GeometryHelper.CreateFillBrush(this.info.Fill, rightPath);
 			GraphicsPath leftFoldPath = this.CreatePath(x, y, width, height, 3);
 			// Both folds use the shaded brush at 0.8 so they read as the back of the ribbon
 			// against the plain ends.
@@ -59,7 +59,7 @@ namespace Shapes
 				this.graphics.DrawPath(line, leftFoldPath);
 				this.graphics.DrawPath(line, rightFoldPath);
 			}
-			base.vmethod_4();
+			base.DrawText();
 		}
 
 		/// <summary>
@@ -81,7 +81,7 @@ namespace Shapes
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}
@@ -89,7 +89,7 @@ namespace Shapes
 				{
 					this.ribbonHeight = this.info.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 				{
 					this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 				}

@@ -21,18 +21,18 @@ namespace Shapes
 			float y = info.Y;
 			float width = info.Width;
 			float height = info.Height;
-			Pen pen = GeometryHelper.smethod_4(info.Line);
+			Pen pen = GeometryHelper.CreateLinePen(info.Line);
 			// Each part gets its own brush, because brushes are built from each part's path.
 			GraphicsPath path0 = CreatePartPath(x, y, width, height, 0);
-			Brush brush0 = GeometryHelper.smethod_0(info.Fill, path0);
+			Brush brush0 = GeometryHelper.CreateFillBrush(info.Fill, path0);
 			GraphicsPath path1 = CreatePartPath(x, y, width, height, 1);
-			Brush brush1 = GeometryHelper.smethod_0(info.Fill, path1);
+			Brush brush1 = GeometryHelper.CreateFillBrush(info.Fill, path1);
 			GraphicsPath path2 = CreatePartPath(x, y, width, height, 2);
 			// Parts 2 and 4 use a shaded brush built with a 0.8 factor, so the curled undersides
 			// render in a different shade from the flat parts.
 			Brush brush2 = GeometryHelper.CreateShadedBrush(info.Fill, path2, 0.8f, 0f);
 			GraphicsPath path3 = CreatePartPath(x, y, width, height, 3);
-			Brush brush3 = GeometryHelper.smethod_0(info.Fill, path3);
+			Brush brush3 = GeometryHelper.CreateFillBrush(info.Fill, path3);
 			GraphicsPath path4 = CreatePartPath(x, y, width, height, 4);
 			Brush brush4 = GeometryHelper.CreateShadedBrush(info.Fill, path4, 0.8f, 0f);
 			if (!info.Fill.IsNoFill())
@@ -55,7 +55,7 @@ namespace Shapes
 				graphics.DrawPath(pen, path4);
 			}
 			// Text is drawn after the shape so it stays on top of the fill and outline.
-			base.vmethod_4();
+			base.DrawText();
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace Shapes
 			}
 			float diameter = radius * 2f;
 			RectangleF corner = new RectangleF(bounds.X, bounds.Y, diameter, diameter);
-			RectangleF inner = RectangleHelper.smethod_21(corner);
+			RectangleF inner = RectangleHelper.GetRectangleInEllipse(corner);
 			// The inset is the offset of the inner rectangle within one corner square, applied
 			// equally on both sides. For a 100 by 50 box, the corner square is 20 by 20.
 			float insetX = inner.X - bounds.X;

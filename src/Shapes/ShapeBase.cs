@@ -52,16 +52,16 @@ namespace Shapes
 			{
 				if (!this.info.Fill.IsNoFill())
 				{
-					Brush brush = GeometryHelper.smethod_0(this.info.Fill, path);
+					Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, path);
 					this.graphics.FillPath(brush, path);
 				}
 				if (!this.info.Line.IsHidden())
 				{
-					Pen pen = GeometryHelper.smethod_4(this.info.Line);
+					Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 					this.graphics.DrawPath(pen, path);
 				}
 			}
-			this.vmethod_4();
+			this.DrawText();
 			this.graphics.Restore(state);
 		}
 
@@ -78,7 +78,7 @@ namespace Shapes
 		/// <summary>
 		/// Draws the text in the shape's box less the text margins.
 		/// </summary>
-		internal virtual void vmethod_4()
+		internal virtual void DrawText()
 		{
 			RectangleF box = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
 			if (this.info.TextFrame != null)
@@ -98,7 +98,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(this.graphics, this.info, bounds, this.info.Text, this.info.GetTextOrientation(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
+			GeometryHelper.DrawText(this.graphics, this.info, bounds, this.info.Text, this.info.GetTextOrientation(), this.info.Font, this.info.FontColor, this.info.TextHorizontalAlignment, this.info.TextVerticalAlignment);
 		}
 	}
 }

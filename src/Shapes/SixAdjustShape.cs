@@ -106,29 +106,29 @@ namespace Shapes
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{
-					if (adjustment.method_0() == 327)
+					if (adjustment.GetPropertyId() == 327)
 					{
 						// Throws on a value that cannot be converted, before the state is
 						// restored.
 						adjust1 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 328)
+					if (adjustment.GetPropertyId() == 328)
 					{
 						adjust2 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 329)
+					if (adjustment.GetPropertyId() == 329)
 					{
 						adjust3 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 330)
+					if (adjustment.GetPropertyId() == 330)
 					{
 						adjust4 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 331)
+					if (adjustment.GetPropertyId() == 331)
 					{
 						adjust5 = System.Convert.ToInt32(adjustment.Value);
 					}
-					if (adjustment.method_0() == 332)
+					if (adjustment.GetPropertyId() == 332)
 					{
 						adjust6 = System.Convert.ToInt32(adjustment.Value);
 					}
@@ -153,7 +153,7 @@ namespace Shapes
 			ShapeGeometry.AutoShape shape = new ShapeGeometry.AutoShape(ShapeGeometry.ShapePresetType.const_113, x, y, width, height, info.Line.ForeColor, info.Line.Weight, info.Fill.GetColor(), path);
 			shape.Rotation = info.Rotation;
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the graphics state saved at the start of Draw.
 			graphics.Restore(state);
 		}

@@ -94,29 +94,29 @@ namespace Shapes
 				// overwrite earlier ones.
 				foreach (AdjustValue item in adjustments)
 				{
-					if (item.method_0() == 327)
+					if (item.GetPropertyId() == 327)
 					{
 						// Convert.ToInt32 throws when the stored value cannot be converted or
 						// falls outside the Int32 range.
 						adjust1 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 328)
+					if (item.GetPropertyId() == 328)
 					{
 						adjust2 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 329)
+					if (item.GetPropertyId() == 329)
 					{
 						adjust3 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 330)
+					if (item.GetPropertyId() == 330)
 					{
 						adjust4 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 331)
+					if (item.GetPropertyId() == 331)
 					{
 						adjust5 = Convert.ToInt32(item.Value);
 					}
-					if (item.method_0() == 332)
+					if (item.GetPropertyId() == 332)
 					{
 						adjust6 = Convert.ToInt32(item.Value);
 					}
@@ -144,7 +144,7 @@ namespace Shapes
 			// Position and size are truncated to whole units before drawing, so fractional bounds
 			// lose their fraction.
 			shape.Draw(graphics, info, bounds);
-			base.vmethod_4();
+			base.DrawText();
 			// Restores the surface state saved at the start, undoing the anti-alias setting and
 			// any transform applied during drawing.
 			graphics.Restore(graphicsState);

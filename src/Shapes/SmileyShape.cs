@@ -26,10 +26,10 @@ namespace Shapes
             RectangleF rect = new RectangleF(this.float_3, this.float_4, info.GetBounds().Width, info.GetBounds().Height);
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(rect);
-            Brush brush = GeometryHelper.smethod_0(info.Fill, path);
-            Pen pen = GeometryHelper.smethod_4(info.Line);
+            Brush brush = GeometryHelper.CreateFillBrush(info.Fill, path);
+            Pen pen = GeometryHelper.CreateLinePen(info.Line);
             graphics.FillEllipseInRect(brush, rect);
-            graphics.DrawEllipseInRect(GeometryHelper.smethod_4(info.Line), rect);
+            graphics.DrawEllipseInRect(GeometryHelper.CreateLinePen(info.Line), rect);
             info.Fill.GetColor();
             GraphicsPath path2 = new GraphicsPath();
             // Each eye is an ellipse a tenth of the width and height, at 30% (and 60% for the
@@ -119,7 +119,7 @@ namespace Shapes
                 // the middle.
                 graphics.DrawLine(pen, mouthLeft + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y, (mouthLeft + mouthWidth) + this.offset + info.X, ((mouthTop + (mouthHeight / 2f)) + this.offset) + info.Y);
             }
-            base.vmethod_4();
+            base.DrawText();
             graphics.Restore(state);
         }
     }

@@ -35,7 +35,7 @@ namespace Shapes
 				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 			}
 			RectangleF rectangleF = new RectangleF(x, y, width, height);
-			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			System.Drawing.Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			// The fold size comes from the width alone but is used on both axes, so the cut is
 			// always a 45-degree diagonal.
 			float foldSize = foldRatio * width;
@@ -129,7 +129,7 @@ namespace Shapes
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
 				graphicsPath.AddPolygon(outline);
-				Brush brush = GeometryHelper.smethod_0(this.info.Fill, graphicsPath);
+				Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, graphicsPath);
 				// The body is filled first so the shaded fold triangle paints over it.
 				this.graphics.FillPolygon(brush, outline);
 				GraphicsPath foldPath = new GraphicsPath();
@@ -144,7 +144,7 @@ namespace Shapes
 				this.graphics.DrawPolygon(pen, fold);
 			}
 			// Text is drawn before Restore, so it is still anti-aliased.
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(graphicsState);
 		}
 	}
@@ -205,8 +205,8 @@ namespace Shapes
 			GraphicsState graphicsState = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			System.Drawing.RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, width, height);
-			Brush brush = GeometryHelper.smethod_0(this.info.Fill, rectangleF);
-			System.Drawing.Pen pen = GeometryHelper.smethod_4(this.info.Line);
+			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, rectangleF);
+			System.Drawing.Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			float curl = 0f;
 			float middle = 0f;
 			// Exactly two adjustments set the curl and the middle as fractions of the height.
@@ -227,8 +227,8 @@ namespace Shapes
 			{
 				// A single adjustment overrides only the value its id matches. The other value
 				// keeps its default.
-				curl = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
-				middle = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
+				curl = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
+				middle = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
 			}
 			switch (this.info.int_5)
 			{
@@ -294,7 +294,7 @@ namespace Shapes
 					break;
 				}
 			}
-			base.vmethod_4();
+			base.DrawText();
 			this.graphics.Restore(graphicsState);
 		}
 	}

@@ -55,7 +55,7 @@ namespace Shapes
                     {
                         // Ids 327 to 330 select which slot a single value overrides: 327 sets w/h,
                         // 328 sets w2/h2, 329 sets w3/h3, and any other id sets w4/h4.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327)
+                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327)
                         {
                             // The same adjustment value scales both axes, so each arm keeps the
                             // same proportion of the box in a non-square rectangle.
@@ -68,7 +68,7 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -79,7 +79,7 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 329)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -110,8 +110,8 @@ namespace Shapes
                         // With two values, the ids are expected in ascending order. Item 0 fills
                         // the lower-id slot and item 1 the higher; the reversed order matches no
                         // branch.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 328)
+                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
@@ -122,8 +122,8 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
@@ -134,8 +134,8 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                         && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                         && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
@@ -146,8 +146,8 @@ namespace Shapes
                             h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                             w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -158,8 +158,8 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328
-                       && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
+                       && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -170,8 +170,8 @@ namespace Shapes
                             h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                             w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 329
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -195,9 +195,9 @@ namespace Shapes
                     {
                         // With three values, each ascending id triple fills its three slots, and
                         // the one missing slot keeps its default.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 328
-                            && (this.info.adjustValues.arrayList_0[2] as AdjustValue).method_0() == 329)
+                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328
+                            && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
@@ -208,9 +208,9 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
@@ -221,9 +221,9 @@ namespace Shapes
                             h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
                             w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 328
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 329
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
@@ -234,9 +234,9 @@ namespace Shapes
                             h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
                             w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).method_0() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).method_0() == 328
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).method_0() == 330)
+                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
                             w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);

@@ -77,7 +77,7 @@ namespace Shapes
 		/// Draws the text in the shape bounds, shrunk by half the line weight and shifted or
 		/// narrowed on one side.
 		/// </summary>
-		internal override void vmethod_4()
+		internal override void DrawText()
 		{
 			// The transform is cleared so text is placed in untransformed coordinates, whatever
 			// was set while drawing the outline.
@@ -90,7 +90,7 @@ namespace Shapes
 			RectangleF rectangleF2 = info.GetBounds();
 			// This uses a quarter of the full bounds width, not the inset.
 			float num = rectangleF2.Width / 4f;
-			float num2 = GeometryHelper.smethod_15(info.Font);
+			float num2 = GeometryHelper.GetTextIndent(info.Font);
 			// Right and Justify move the box right without narrowing it. Left and Center narrow it
 			// and keep its left edge. For width 200 and line height 20, the amount is 70.
 			if (info.TextHorizontalAlignment == TextAlignment.Right || info.TextHorizontalAlignment == TextAlignment.Justify)
@@ -109,7 +109,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(graphics, info, rectangleF, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
+			GeometryHelper.DrawText(graphics, info, rectangleF, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Shapes
 			return path;
 		}
 
-		internal override void vmethod_4()
+		internal override void DrawText()
 		{
 			graphics.ResetTransform();
 			RectangleF textBounds = info.GetBounds();
@@ -65,7 +65,7 @@ namespace Shapes
 			{
 				textBounds.Inflate(-(info.Line.Weight / 2f), -(info.Line.Weight / 2f));
 			}
-			float fontWidth = GeometryHelper.smethod_15(info.Font);
+			float fontWidth = GeometryHelper.GetTextIndent(info.Font);
 			if (info.TextHorizontalAlignment == TextAlignment.const_7 || info.TextHorizontalAlignment == TextAlignment.const_9)
 			{
 				textBounds.X += fontWidth;
@@ -88,7 +88,7 @@ namespace Shapes
 			{
 				return;
 			}
-			GeometryHelper.smethod_6(graphics, info, textBounds, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
+			GeometryHelper.DrawText(graphics, info, textBounds, info.Text, info.GetTextOrientation(), info.Font, info.FontColor, info.TextHorizontalAlignment, info.TextVerticalAlignment);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Shapes
 			int count = this.info.adjustValues.arrayList_0.Count;
 			if (count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 				{
 					// The handle value is a fraction of 21600. For example, 10800 on a height of
 					// 200 gives a box depth of 100.
@@ -50,21 +50,21 @@ namespace Shapes
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
 					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
@@ -74,42 +74,42 @@ namespace Shapes
 			}
 			else if (count == 2)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
@@ -119,28 +119,28 @@ namespace Shapes
 			}
 			else if (count == 3)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 329)
+				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
 					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).method_0() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).method_0() == 330)
+				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;

@@ -40,7 +40,7 @@ namespace Shapes
 					height = bounds.Height * 0.74819446f;
 				}
 			}
-			else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).method_0() == 327)
+			else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
 			{
 				// With a single 327 handle, the head-base distance is the handle's share of the
 				// height, as with two handles.

@@ -125,7 +125,7 @@ namespace Shapes
 			autoShape.Rotation = info.Rotation;
 			autoShape.Draw(graphics, info, textRect);
 			// Text is drawn before Restore, under the same anti-aliased state.
-			base.vmethod_4();
+			base.DrawText();
 			graphics.Restore(state);
 		}
 	}

@@ -1377,7 +1377,7 @@ namespace App.ShapeImaging
 				{
 					int value = properties.GetPropertyValue((ShapePropertyId) i);
 					AdjustValue adjustValue = new AdjustValue();
-					adjustValue.method_1(i);
+					adjustValue.SetPropertyId(i);
 					adjustValue.Value = value;
 					shapeInfo.adjustValues.arrayList_0.Add(adjustValue);
 				}
