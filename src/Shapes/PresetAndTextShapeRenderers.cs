@@ -152,19 +152,19 @@ namespace Shapes {
             }
             // The cast truncates, so a value of 0.5 gives alpha 127. Color.FromArgb throws if the
             // result is outside 0 to 255.
-            int alpha = (int) ((255.0 * lineInfo.method_2()));
-            int dx = (int) (lineInfo.method_4() - lineInfo.method_16());
+            int alpha = (int) ((255.0 * lineInfo.GetShadowTransparency()));
+            int dx = (int) (lineInfo.GetShadowOffsetX() - lineInfo.GetShadowBlur());
             this.info.Fill.FillFormat.GetFillKind();
             TextPainter painter = new TextPainter();
-            painter.vmethod_0(this.info.Fill.GetColor(), this.info.Line.ForeColor, (int) this.info.Line.Weight);
+            painter.SetColorAndOutline(this.info.Fill.GetColor(), this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The shadow colour and offset are set only when the line info enables them. Otherwise
             // the painter is told to draw without them.
-            if (lineInfo.method_19()) {
-                painter.vmethod_3(true);
-                painter.vmethod_2();
-                painter.method_0(Color.FromArgb(alpha, lineInfo.ForeColor.R, lineInfo.ForeColor.G, lineInfo.ForeColor.B), dx, new Point((int) lineInfo.method_4(), (int) lineInfo.method_6()));
+            if (lineInfo.IsShadowVisible()) {
+                painter.SetShadowEnabled(true);
+                painter.ClearShadow();
+                painter.SetShadow(Color.FromArgb(alpha, lineInfo.ForeColor.R, lineInfo.ForeColor.G, lineInfo.ForeColor.B), dx, new Point((int) lineInfo.GetShadowOffsetX(), (int) lineInfo.GetShadowOffsetY()));
             } else {
-                painter.vmethod_3(false);
+                painter.SetShadowEnabled(false);
             }
             Font font = new Font(textEffect.FontName, (float) textEffect.FontSize);
             FontFamily family = new FontFamily(font.Name);
@@ -173,7 +173,7 @@ namespace Shapes {
             float pTextnHeight = 0f;
             // Measuring uses the same family, style, size (FontSize + 12), text and format as the
             // final draw, so the scale factors below match what is drawn.
-            painter.vmethod_5(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point(0, 0), format, ref pTextnWidth, ref pTextnHeight);
+            painter.MeasureText(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point(0, 0), format, ref pTextnWidth, ref pTextnHeight);
             // The scale factors are the shape size over the measured size. A width of 200 over a
             // measured 100 gives 2. A measured size of 0 gives an infinite factor.
             float num5 = this.info.Width / pTextnWidth;
@@ -194,10 +194,10 @@ namespace Shapes {
             path.AddRectangle(rect);
             Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, path);
             // This call repeats the setup with the fill brush in place of the plain fill colour.
-            painter.vmethod_1(brush, this.info.Line.ForeColor, (int) this.info.Line.Weight);
+            painter.SetBrushAndOutline(brush, this.info.Line.ForeColor, (int) this.info.Line.Weight);
             // The draw point is divided by the scale so it lands at the shape's position once
             // scaled. X = 50 with a factor of 2 is passed as 25 and ends up at 50.
-            painter.vmethod_4(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.info.GetBounds().X / num5), (int) (this.info.GetBounds().Y / num6)), format);
+            painter.DrawText(graphics, family, regular, textEffect.FontSize + 12, textEffect.Text, new Point((int) (this.info.GetBounds().X / num5), (int) (this.info.GetBounds().Y / num6)), format);
             this.graphics.Restore(gstate);
         }
     }

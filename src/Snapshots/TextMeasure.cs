@@ -48,7 +48,7 @@ internal struct TextMeasure
 		{
 			ArrayList textItems = new ArrayList();
 			TextLayoutEngine layoutEngine = new TextLayoutEngine(richTextCell.Font);
-			layoutEngine.method_31(richTextCell.GetCharacters(), richTextCell.Text, textItems);
+			layoutEngine.AddTextRuns(richTextCell.GetCharacters(), richTextCell.Text, textItems);
 			TextBodyProperties textFormat = new TextBodyProperties();
 			textFormat.TextHorizontalAlignment = StringAlignment.Near;
 			textFormat.TextVerticalAlignment = StringAlignment.Near;

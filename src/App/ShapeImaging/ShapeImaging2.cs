@@ -1408,7 +1408,7 @@ namespace App.ShapeImaging
 			effectInfo.FontItalic = textEffect.FontItalic;
 			effectInfo.FontBold = textEffect.FontBold;
 			effectInfo.RotatedChars = textEffect.RotatedChars;
-			effectInfo.method_0(MapTextEffectAlignment(textEffect.method_3()));
+			effectInfo.SetAlignment(MapTextEffectAlignment(textEffect.method_3()));
 			effectInfo.PresetShape = MapTextEffectPreset(textEffect.PresetShape);
 			shapeInfo.SetTextEffect(effectInfo);
 		}
@@ -1593,16 +1593,16 @@ namespace App.ShapeImaging
 		{
 			LineFormatData lineData = shape.method_39();
 			LineInfo lineInfo = new LineInfo();
-			lineInfo.method_0(MapLineCap(lineData.method_1()));
+			lineInfo.SetLineCap(MapLineCap(lineData.method_1()));
 			lineInfo.method_1(lineData.method_2());
 			lineInfo.ForeColor = lineData.ForeColor;
-			lineInfo.method_20(lineData.method_16());
+			lineInfo.SetShadowVisible(lineData.method_16());
 			lineInfo.method_21(lineData.method_17());
-			lineInfo.method_5(lineData.method_4());
-			lineInfo.method_7(lineData.method_5());
-			lineInfo.method_17(lineData.method_14());
+			lineInfo.SetShadowOffsetX(lineData.method_4());
+			lineInfo.SetShadowOffsetY(lineData.method_5());
+			lineInfo.SetShadowBlur(lineData.method_14());
 			lineInfo.method_18(lineData.method_15());
-			lineInfo.method_3(lineData.method_3());
+			lineInfo.SetShadowTransparency(lineData.method_3());
 			lineInfo.method_14(lineData.method_12());
 			lineInfo.method_15(lineData.method_13());
 			lineInfo.method_10(lineData.method_8());

@@ -10,52 +10,52 @@ namespace App.Shapes
 	{
 		internal Color ForeColor = Color.Black;
 
-		internal double method_2()
+		internal double GetShadowTransparency()
 		{
 			return this.transparency;
 		}
 
-		internal void method_3(double value)
+		internal void SetShadowTransparency(double value)
 		{
 			this.transparency = value;
 		}
 
-		internal double method_4()
+		internal double GetShadowOffsetX()
 		{
 			return this.offsetX;
 		}
 
-		internal void method_5(double value)
+		internal void SetShadowOffsetX(double value)
 		{
 			this.offsetX = value;
 		}
 
-		internal double method_6()
+		internal double GetShadowOffsetY()
 		{
 			return this.offsetY;
 		}
 
-		internal void method_7(double value)
+		internal void SetShadowOffsetY(double value)
 		{
 			this.offsetY = value;
 		}
 
-		internal double method_16()
+		internal double GetShadowBlur()
 		{
 			return this.blur;
 		}
 
-		internal void method_17(double value)
+		internal void SetShadowBlur(double value)
 		{
 			this.blur = value;
 		}
 
-		internal bool method_19()
+		internal bool IsShadowVisible()
 		{
 			return this.visible;
 		}
 
-		internal void method_20(bool value)
+		internal void SetShadowVisible(bool value)
 		{
 			this.visible = value;
 		}
@@ -65,7 +65,7 @@ namespace App.Shapes
 		/// </summary>
 		internal double WeightPt;
 
-		internal void method_0(LineCapKind value)
+		internal void SetLineCap(LineCapKind value)
 		{
 			this.cap = value;
 		}

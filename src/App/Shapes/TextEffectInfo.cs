@@ -19,7 +19,7 @@ namespace App.Shapes
 
 		internal TextEffectPreset PresetShape;
 
-		internal void method_0(TextEffectAlignment value)
+		internal void SetAlignment(TextEffectAlignment value)
 		{
 			this.alignment = value;
 		}

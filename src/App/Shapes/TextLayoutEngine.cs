@@ -18,7 +18,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Adds one text run to items for each run of characters, cut from text.
 		/// </summary>
-		internal void method_31(ArrayList characters, string text, ArrayList items)
+		internal void AddTextRuns(ArrayList characters, string text, ArrayList items)
 		{
 			foreach (FontSetting setting in characters)
 			{

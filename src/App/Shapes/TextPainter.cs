@@ -13,12 +13,12 @@ namespace App.Shapes
 		/// <summary>
 		/// Sets a solid fill colour with the outline.
 		/// </summary>
-		internal virtual void vmethod_0(Color fillColor, Color outlineColor, int outlineWidth)
+		internal virtual void SetColorAndOutline(Color fillColor, Color outlineColor, int outlineWidth)
 		{
-			this.vmethod_1(new SolidBrush(fillColor), outlineColor, outlineWidth);
+			this.SetBrushAndOutline(new SolidBrush(fillColor), outlineColor, outlineWidth);
 		}
 
-		internal virtual void vmethod_1(Brush fillBrush, Color outlineColor, int outlineWidth)
+		internal virtual void SetBrushAndOutline(Brush fillBrush, Color outlineColor, int outlineWidth)
 		{
 			this.fillBrush = fillBrush;
 			this.outlineColor = outlineColor;
@@ -28,19 +28,19 @@ namespace App.Shapes
 		/// <summary>
 		/// Clears the shadow settings before new ones are given.
 		/// </summary>
-		internal virtual void vmethod_2()
+		internal virtual void ClearShadow()
 		{
 			this.shadowColor = Color.Empty;
 			this.shadowDistance = 0;
 			this.shadowOffset = Point.Empty;
 		}
 
-		internal virtual void vmethod_3(bool value)
+		internal virtual void SetShadowEnabled(bool value)
 		{
 			this.shadow = value;
 		}
 
-		internal void method_0(Color color, int distance, Point offset)
+		internal void SetShadow(Color color, int distance, Point offset)
 		{
 			this.shadowColor = color;
 			this.shadowDistance = distance;
@@ -50,7 +50,7 @@ namespace App.Shapes
 		/// <summary>
 		/// Draws the text at origin: the shadow, then the fill, then the outline.
 		/// </summary>
-		internal virtual void vmethod_4(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format)
+		internal virtual void DrawText(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format)
 		{
 			if (text == null || text == "")
 			{
@@ -79,7 +79,7 @@ namespace App.Shapes
 		/// Measures the text as vmethod_4 would draw it: width and height of its glyph outline,
 		/// from the origin.
 		/// </summary>
-		internal virtual void vmethod_5(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format, ref float width, ref float height)
+		internal virtual void MeasureText(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format, ref float width, ref float height)
 		{
 			if (text == null || text == "")
 			{

@@ -27,19 +27,19 @@ namespace App.Shapes
             } 
             // Shadow opacity comes from a 0..1 fraction scaled to 0..255; a value of 0.5 gives an
             // alpha of 127 after truncation.
-            int shadowAlpha = (int) (255.0 * lineInfo.method_2()); 
-            int shadowDistance = (int) (lineInfo.method_4() - lineInfo.method_16()); 
+            int shadowAlpha = (int) (255.0 * lineInfo.GetShadowTransparency()); 
+            int shadowDistance = (int) (lineInfo.GetShadowOffsetX() - lineInfo.GetShadowBlur()); 
             TextPainter painter = new TextPainter(); 
-            painter.vmethod_0(this.Shape.Fill.GetColor(), this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
-            if (lineInfo.method_19()) 
+            painter.SetColorAndOutline(this.Shape.Fill.GetColor(), this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
+            if (lineInfo.IsShadowVisible()) 
             { 
-                painter.vmethod_3(true); 
-                painter.vmethod_2(); 
-                painter.method_0(Color.FromArgb(shadowAlpha, (int) lineInfo.ForeColor.R, (int) lineInfo.ForeColor.G, (int) lineInfo.ForeColor.B), shadowDistance, new Point((int) lineInfo.method_4(), (int) lineInfo.method_6())); 
+                painter.SetShadowEnabled(true); 
+                painter.ClearShadow(); 
+                painter.SetShadow(Color.FromArgb(shadowAlpha, (int) lineInfo.ForeColor.R, (int) lineInfo.ForeColor.G, (int) lineInfo.ForeColor.B), shadowDistance, new Point((int) lineInfo.GetShadowOffsetX(), (int) lineInfo.GetShadowOffsetY())); 
             } 
             else 
             { 
-                painter.vmethod_3(false); 
+                painter.SetShadowEnabled(false); 
             } 
             Font font = new Font(textInfo.FontName, (float) textInfo.FontSize); 
             FontFamily fontFamily = new FontFamily(font.Name); 
@@ -48,17 +48,17 @@ namespace App.Shapes
             float textHeight = 0f; 
             // The first pass only measures, returning the text's width and height through the ref
             // arguments. The fill brush needs that size before the text can be painted.
-            painter.vmethod_5(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format, ref textWidth, ref textHeight); 
+            painter.MeasureText(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format, ref textWidth, ref textHeight); 
             RectangleF rectangleF = new RectangleF(0f, 0f, textWidth, textHeight); 
             GraphicsPath path = new GraphicsPath(); 
             path.AddRectangle(rectangleF); 
             // The gradient is built over the measured text box, so the fill stretches across the
             // text rather than across the whole shape.
             Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, path); 
-            painter.vmethod_1(brush, this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
+            painter.SetBrushAndOutline(brush, this.Shape.Line.ForeColor, (int) this.Shape.Line.Weight); 
             // This second pass must use the same font size, offset and format as the measuring
             // pass, or the gradient will not line up with the glyphs.
-            painter.vmethod_4(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format); 
+            painter.DrawText(graphics, fontFamily, fontStyle, textInfo.FontSize + 12, textInfo.Text, new Point(-10, 0), format); 
             this.Context.Restore(state); 
         } 
     } 
