@@ -12,7 +12,7 @@ namespace ShapeExport
 		/// The other shape on the shape's sheet, or failing that on another sheet of its workbook,
 		/// whose name is the shape's link name; null when there is none.
 		/// </summary>
-		internal static Shape smethod_0(Shape shape)
+		internal static Shape FindLinkedShape(Shape shape)
 		{
 			Worksheet own = shape.method_30();
 			Shape found = Find(own, shape);

@@ -51,7 +51,7 @@ namespace ShapeExport
 			// returns null, the original shape is rendered.
 			if (shape.string_1 != null && shape.string_1 != "")
 			{
-				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
 				{
 					shape = linkedShape;
@@ -88,7 +88,7 @@ namespace ShapeExport
 			Aspose.Cells.Drawing.Shape linkedShape;
 			if (shape.string_1 != null && shape.string_1 != "")
 			{
-				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
 				{
 					shape = linkedShape;
@@ -126,7 +126,7 @@ namespace ShapeExport
 			Aspose.Cells.Drawing.Shape linkedShape;
 			if (shape.string_1 != null && shape.string_1 != "")
 			{
-				linkedShape = ShapeLinkResolver.smethod_0(shape);
+				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
 				{
 					shape = linkedShape;
@@ -583,17 +583,17 @@ namespace ShapeExport
 					{
 						segment = new GeometrySegment();
 						segment.Type = ConvertPathSegmentType(segmentPath.Type);
-						segment.method_1(ConvertPathPoints(shape, segmentPath.Points));
+						segment.SetPoints(ConvertPathPoints(shape, segmentPath.Points));
 						segmentList.Add(segment);
 					}
-					geometryPath.method_1(segmentList);
+					geometryPath.SetSegments(segmentList);
 					// Width is taken from long_1 and height from long_0.
 					geometryPath.Width = path.long_1;
 					geometryPath.Height = path.long_0;
 					pathList.Add(geometryPath);
 				}
 			}
-			geometryData.method_1(pathList);
+			geometryData.SetPaths(pathList);
 			element.SetCustomGeometry(geometryData);
 		}
 

@@ -189,7 +189,7 @@ namespace Shapes
 				return null;
 			}
 			PathCollectionInfo class2 = this.info.GetPaths();
-			int count = class2.method_0().Count;
+			int count = class2.GetPaths().Count;
 			array = new PathInfo2[count];
 			for (int i = 0; i < count; i++)
 			{
@@ -216,7 +216,7 @@ namespace Shapes
 			int x4 = (int)bounds.Height;
 			for (int j = 0; j < count; j++)
 			{
-				PathInfo class3 = (PathInfo)class2.method_0()[j];
+				PathInfo class3 = (PathInfo)class2.GetPaths()[j];
 				num = (int)class3.Width;
 				num2 = (int)class3.Height;
 				// A zero path extent is raised to 1 so that the divisions below never divide by
@@ -230,7 +230,7 @@ namespace Shapes
 					num2 = 1;
 				}
 				graphicsPath = new GraphicsPath();
-				foreach (PathSegmentInfo class4 in ((PathInfo)class2.method_0()[j]).method_0())
+				foreach (PathSegmentInfo class4 in ((PathInfo)class2.GetPaths()[j]).GetSegments())
 				{
 					Point[] array2 = new Point[4];
 					// Only segments with 1, 2 or 4 points are copied. Any other count leaves every
@@ -289,8 +289,8 @@ namespace Shapes
 					}
 				}
 				array[j].Path = graphicsPath;
-				array[j].IsFilled = class3.method_4();
-				array[j].IsClosed = class3.method_2();
+				array[j].IsFilled = class3.IsFilled();
+				array[j].IsClosed = class3.IsClosed();
 			}
 			return array;
 		}

@@ -9,12 +9,12 @@ namespace Shapes
 	{
 		private ArrayList paths;
 
-		internal ArrayList method_0()
+		internal ArrayList GetPaths()
 		{
 			return this.paths;
 		}
 
-		internal void method_1(ArrayList value)
+		internal void SetPaths(ArrayList value)
 		{
 			this.paths = value;
 		}

@@ -18,32 +18,32 @@ namespace Shapes
 
 		internal long Height;
 
-		internal ArrayList method_0()
+		internal ArrayList GetSegments()
 		{
 			return this.segments;
 		}
 
-		internal void method_1(ArrayList value)
+		internal void SetSegments(ArrayList value)
 		{
 			this.segments = value;
 		}
 
-		internal bool method_2()
+		internal bool IsClosed()
 		{
 			return this.closed;
 		}
 
-		internal void method_3(bool value)
+		internal void SetClosed(bool value)
 		{
 			this.closed = value;
 		}
 
-		internal bool method_4()
+		internal bool IsFilled()
 		{
 			return this.filled;
 		}
 
-		internal void method_5(bool value)
+		internal void SetFilled(bool value)
 		{
 			this.filled = value;
 		}

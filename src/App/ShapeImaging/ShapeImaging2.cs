@@ -1567,9 +1567,9 @@ namespace App.ShapeImaging
 			{
 				ArrayList segmentList = new ArrayList();
 				PathInfo pathInfo = new PathInfo();
-				pathInfo.method_3(shapePath.bool_1);
+				pathInfo.SetClosed(shapePath.bool_1);
 				// The fill flag is true for every fill mode except const_4.
-				pathInfo.method_5(shapePath.fillMode != PathFillMode.const_4);
+				pathInfo.SetFilled(shapePath.fillMode != PathFillMode.const_4);
 				PathSegmentInfo segmentInfo = null;
 				segments = shapePath.PathSegementList;
 				foreach (ShapeSegmentPath shapeSegmentPath in segments)
@@ -1579,13 +1579,13 @@ namespace App.ShapeImaging
 					segmentInfo.SetItems(ToPointList(shape, shapeSegmentPath.Points));
 					segmentList.Add(segmentInfo);
 				}
-				pathInfo.method_1(segmentList);
+				pathInfo.SetSegments(segmentList);
 				// Width takes long_1 and Height takes long_0.
 				pathInfo.Width = shapePath.long_1;
 				pathInfo.Height = shapePath.long_0;
 				pathList.Add(pathInfo);
 			}
-			collectionInfo.method_1(pathList);
+			collectionInfo.SetPaths(pathList);
 			shapeInfo.SetPaths(collectionInfo);
 		}
 

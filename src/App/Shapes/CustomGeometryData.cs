@@ -12,7 +12,7 @@ namespace App.Shapes
 			return this.paths;
 		}
 
-		internal void method_1(ArrayList value)
+		internal void SetPaths(ArrayList value)
 		{
 			this.paths = value;
 		}

@@ -16,7 +16,7 @@ namespace App.Shapes
 			return this.segments;
 		}
 
-		internal void method_1(ArrayList value)
+		internal void SetSegments(ArrayList value)
 		{
 			this.segments = value;
 		}

@@ -15,7 +15,7 @@ namespace App.Shapes
 			return this.points;
 		}
 
-		internal void method_1(ArrayList value)
+		internal void SetPoints(ArrayList value)
 		{
 			this.points = value;
 		}
