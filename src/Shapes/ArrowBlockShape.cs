@@ -108,8 +108,8 @@ namespace Shapes
 		{
 		}
 		/// <summary>
-		/// Everything between Save and the final imethod_43(state) call runs with anti-aliasing
-		/// set. vmethod_4 runs after the shape is drawn.
+		/// Everything between Save and the final Restore(state) call runs with anti-aliasing
+		/// set. DrawText runs after the shape is drawn.
 		/// </summary>
 		internal override void Draw()
 		{
@@ -129,7 +129,7 @@ namespace Shapes
 			{
 				switch (this.info.adjustValues.arrayList_0.Count)
 				{
-				// One value fills the slot chosen by method_0(): 327 fills the first and 328 the
+				// One value fills the slot chosen by GetPropertyId(): 327 fills the first and 328 the
 				// second. Every other id, including unknown ones, fills the third.
 				case 1:
 					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
@@ -197,7 +197,7 @@ namespace Shapes
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowBlockShape.vertices, ArrowBlockShape.segmentInfo, ArrowBlockShape.guides, this.adjustValues, ArrowBlockShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowBlockShape.gluePoints);
 			// The fill is altered on the shape's own Fill object, so this must come before
-			// method_2() feeds the AutoShape. The object stays altered afterwards.
+			// GetColor() feeds the AutoShape. The object stays altered afterwards.
 			if (this.info.Fill.IsNonSolid())
 			{
 				this.info.Fill.SetColor(Color.White);

@@ -108,8 +108,8 @@ namespace Shapes
 		{
 		}
 		/// <summary>
-		/// Smoothing is changed only after Save. The saved state goes to imethod_43 after drawing
-		/// and vmethod_4 have run.
+		/// Smoothing is changed only after Save. The saved state goes to Restore after drawing
+		/// and DrawText have run.
 		/// </summary>
 		internal override void Draw()
 		{
@@ -130,7 +130,7 @@ namespace Shapes
 			{
 				switch (adjustments.Count)
 				{
-				// A single value is routed by its method_0() id: 327 goes to the first slot, 328
+				// A single value is routed by its GetPropertyId() id: 327 goes to the first slot, 328
 				// to the second, and any other id to the third.
 				case 1:
 					if (((AdjustValue)adjustments[0]).GetPropertyId() == 327)
@@ -177,7 +177,7 @@ namespace Shapes
 						adjustValue3 = Convert.ToInt32(((AdjustValue)adjustments[1]).Value);
 					}
 					break;
-				// Three values are taken by position, and method_0() is not checked.
+				// Three values are taken by position, and GetPropertyId() is not checked.
 				case 3:
 					adjustValue = Convert.ToInt32(((AdjustValue)adjustments[0]).Value);
 					adjustValue2 = Convert.ToInt32(((AdjustValue)adjustments[1]).Value);
@@ -198,7 +198,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ArrowCalloutShape.vertices, ArrowCalloutShape.segmentInfo, ArrowCalloutShape.guides, this.adjustValues, ArrowCalloutShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ArrowCalloutShape.gluePoints);
-			// This changes the shape's own Fill, so it must run before method_2() is read below.
+			// This changes the shape's own Fill, so it must run before GetColor() is read below.
 			// The change remains after Draw returns.
 			if (this.info.Fill.IsNonSolid())
 			{

@@ -24,7 +24,7 @@ namespace Shapes {
 			float adjust2 = 0f;
 			float adjust3 = 0f;
 			float adjust4 = 0f;
-			// Adjust values are matched by their method_0() id (327 to 330) and by list position,
+			// Adjust values are matched by their GetPropertyId() id (327 to 330) and by list position,
 			// so their order matters. An id or order not listed leaves all four adjusts at 0.
 			switch (info.adjustValues.arrayList_0.Count) {
 			case 1:

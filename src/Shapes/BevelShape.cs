@@ -29,7 +29,7 @@ namespace Shapes
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
-			// The fill and the outline can each be turned off on their own; base.vmethod_4 still
+			// The fill and the outline can each be turned off on their own; base.DrawText still
 			// runs either way.
 			if (!this.info.Fill.IsNoFill())
 			{

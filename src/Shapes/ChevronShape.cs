@@ -108,7 +108,7 @@ namespace Shapes
 		}
 		/// <summary>
 		/// The graphics state is saved before smoothing changes. The same state object is passed to
-		/// imethod_43 after drawing and vmethod_4.
+		/// Restore after drawing and DrawText.
 		/// </summary>
 		internal override void Draw()
 		{
@@ -128,7 +128,7 @@ namespace Shapes
 			{
 				switch (this.info.adjustValues.arrayList_0.Count)
 				{
-				// method_0() picks the slot: 327 is the first and 328 the second. Any other id
+				// GetPropertyId() picks the slot: 327 is the first and 328 the second. Any other id
 				// goes to the third.
 				case 1:
 					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
@@ -174,7 +174,7 @@ namespace Shapes
 						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
 					}
 					break;
-				// Read by position, without checking method_0().
+				// Read by position, without checking GetPropertyId().
 				case 3:
 					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
 					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
@@ -195,7 +195,7 @@ namespace Shapes
 				};
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(ChevronShape.vertices, ChevronShape.segmentInfo, ChevronShape.guides, this.adjustValues, ChevronShape.textRectangles, 21600, 21600, int.MinValue, int.MinValue, ChevronShape.gluePoints);
-			// This mutates the shape's own Fill and has to precede the method_2() read in the
+			// This mutates the shape's own Fill and has to precede the GetColor() read in the
 			// AutoShape constructor. It is not undone after drawing.
 			if (this.info.Fill.IsNonSolid())
 			{

@@ -15,7 +15,7 @@ namespace Shapes
 {
 	/// <summary>
 	/// Draws a straight connector across the shape's bounds and shortens it at ends that carry an
-	/// arrowhead. Nothing is drawn when the line's method_0 reports true.
+	/// arrowhead. Nothing is drawn when the line's IsHidden reports true.
 	/// </summary>
 	internal class LineConnectorShape : ShapeBase
 	{
@@ -335,7 +335,7 @@ namespace Shapes
 					this.graphics.DrawPath(pen, array[i].Path);
 				}
 			}
-			// vmethod_4 runs before the saved state is restored, so it still draws with
+			// DrawText runs before the saved state is restored, so it still draws with
 			// anti-aliasing on.
 			base.DrawText();
 			this.graphics.Restore(gstate);

@@ -22,7 +22,7 @@ namespace Shapes
 
 		internal override void ApplyBounds(RectangleF bounds)
 		{
-			// The text is placed in the rectangle that RectangleHelper.smethod_21 derives from the
+			// The text is placed in the rectangle that RectangleHelper.GetRectangleInEllipse derives from the
 			// bounds.
 			bounds = RectangleHelper.GetRectangleInEllipse(bounds);
 			base.ApplyBounds(bounds);

@@ -27,7 +27,7 @@ namespace Shapes
 			float headAdjust = 0f;
 			float barInsetY = 0f;
 			PointF[] points = new PointF[18];
-			// The number of stored adjust values picks the branch. Each value's method_0 tag (327
+			// The number of stored adjust values picks the branch. Each value's GetPropertyId tag (327
 			// to 330) decides which of the four insets it replaces, and any inset without a value
 			// keeps its default.
 			switch (info.adjustValues.arrayList_0.Count)

@@ -33,7 +33,7 @@ namespace Shapes{
 			float centerInset=0;
 			PointF[] points=new PointF[18];
 
-			// The number of adjust values chooses the branch, and method_0 of each one tells which
+			// The number of adjust values chooses the branch, and GetPropertyId of each one tells which
 			// parameter it replaces: 327 band top, 328 tip inset, 329 tip depth, 330 center inset.
 			// Any parameter not supplied keeps its default.
 			switch(this.info.adjustValues.arrayList_0.Count){

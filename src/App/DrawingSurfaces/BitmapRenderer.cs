@@ -6,8 +6,8 @@ using Aspose.Cells.Rendering;
 namespace App.DrawingSurfaces
 {
 	/// <summary>
-	/// A drawing surface over a bitmap: imethod_2 writes the bitmap to the stream in the given
-	/// format, imethod_3 hands the bitmap back.
+	/// A drawing surface over a bitmap: DrawToStream writes the bitmap to the stream in the given
+	/// format, DrawToBitmap hands the bitmap back.
 	/// </summary>
 	internal class BitmapRenderer : DrawingSurface
 	{

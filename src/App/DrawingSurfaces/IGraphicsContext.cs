@@ -7,7 +7,7 @@ namespace App.DrawingSurfaces
 	/// <summary>
 	/// The drawing surface charts, shapes and pages draw on. Its members follow
 	/// System.Drawing.Graphics; an implementer decides where the drawing goes (a bitmap, a
-	/// metafile) and imethod_2/imethod_3 have the sink draw and hand the result over.
+	/// metafile) and DrawToStream/DrawToBitmap have the sink draw and hand the result over.
 	/// </summary>
 	internal interface IGraphicsContext
 	{

@@ -43,7 +43,7 @@ namespace App.ShapeImaging
 
 		/// <summary>
 		/// Returns the position the shape was drawn from. A chart returns the origin. PointF.Empty
-		/// comes back when method_37 rejects the shape or no context can be made.
+		/// comes back when IsDrawable rejects the shape or no context can be made.
 		/// </summary>
 		internal static PointF SaveShapeToStream(Stream stream, ImageOrPrintOptions options, Shape shape)
 		{
@@ -151,7 +151,7 @@ namespace App.ShapeImaging
 		}
 
 		/// <summary>
-		/// Adds up the offset of a grouped shape through every enclosing group until method_37 is
+		/// Adds up the offset of a grouped shape through every enclosing group until IsDrawable is
 		/// false. LeftInShape and TopInShape are on a 0–4000 scale of the parent's size. For
 		/// example, LeftInShape 1000 in a parent 200 wide adds 50. The outermost group's own Left
 		/// and Top are never added here.

@@ -16,7 +16,7 @@ namespace App.Shapes
 	{
 		/// <summary>
 		/// Sets an extra transform on the context according to Shape.int_10. Values 2, 3 and 4 are
-		/// the only ones that change it. The flip uses the height of method_42(), so it maps y to
+		/// the only ones that change it. The flip uses the height of GetImageBounds(), so it maps y to
 		/// height - y inside that rectangle.
 		/// </summary>
 		internal ChevronShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
@@ -157,7 +157,7 @@ namespace App.Shapes
 			brushPath.AddRectangle(bounds);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			// The box is filled only when Fill.method_0() returns false. The pointer lines are
+			// The box is filled only when Fill.IsNoFill() returns false. The pointer lines are
 			// drawn either way.
 			if (!this.Shape.Fill.IsNoFill())
 			{

@@ -166,7 +166,7 @@ namespace App.Shapes
 			brushPath.AddRectangle(bounds);
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(this.Shape.Fill, brushPath);
 			Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
-			// The fill is skipped when Fill.method_0() is true. The three segments are always
+			// The fill is skipped when Fill.IsNoFill() is true. The three segments are always
 			// stroked.
 			if (!this.Shape.Fill.IsNoFill())
 			{
@@ -265,7 +265,7 @@ namespace App.Shapes
 				offsetTop = offsetBottom;
 			}
 			RectangleF bounds = new RectangleF(left + offsetLeft, top + offsetTop, width, height);
-			// Text is inset by half the pen weight, and only when Line.method_0() is false.
+			// Text is inset by half the pen weight, and only when Line.IsHidden() is false.
 			if (!this.Shape.Line.IsHidden())
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;

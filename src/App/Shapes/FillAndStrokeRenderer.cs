@@ -30,7 +30,7 @@ namespace App.Shapes
 				return;
 			for(int index=0;index<pathCount;index++)
 			{
-				// Fill and outline are each skipped when method_0 reports them unset; every path
+				// Fill and outline are each skipped when IsNoFill and IsHidden report them unset; every path
 				// gets its own brush.
 				if(!this.Shape.Fill.IsNoFill())
 				{

@@ -15,7 +15,7 @@ namespace App.Shapes
 	internal class RectangleWithPolylineShape : ShapeRenderer
 	{
 		/// <summary>
-		/// Value 3 negates both axes, so (0, 0) maps to (width, height) of method_42(). Values 1
+		/// Value 3 negates both axes, so (0, 0) maps to (width, height) of GetImageBounds(). Values 1
 		/// and unknown values add no transform.
 		/// </summary>
 		internal RectangleWithPolylineShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
@@ -229,7 +229,7 @@ namespace App.Shapes
 			{
 				float halfWeight = this.Shape.Line.Weight / 2f;
 				// The text area is inset by half the line weight on each side, and only when
-				// Line.method_0() is false.
+				// Line.IsHidden() is false.
 				bounds.Inflate(-halfWeight, -halfWeight);
 			}
 			float fontScale = ShapeRenderer3.GetFontScaleFactor(this.Shape.Font);

@@ -271,7 +271,7 @@ namespace App.Shapes
 			rectf = Shape.GetBounds();
 			float height = rectf.Height;
 			RectangleF bounds = new RectangleF(m, n, width, height);
-			// The state is saved so the anti-alias setting can be undone by imethod_43 after
+			// The state is saved so the anti-alias setting can be undone by Restore after
 			// drawing.
 			GraphicsState gs = Context.Save();
 			Context.SmoothingMode = SmoothingMode.AntiAlias;
@@ -284,7 +284,7 @@ namespace App.Shapes
 				return;
 			}
 			// Each path is filled before it is outlined, so the line sits on top of the fill.
-			// method_0 returning true skips that part.
+			// IsNoFill or IsHidden returning true skips that part.
 			for (int index1 = 0; index1 < length; ++index1)
 			{
 				if (!Shape.Fill.IsNoFill())

@@ -36,7 +36,7 @@ namespace App.Shapes
 				shape.Line.SetEndArrowheadStyle(ArrowheadStyle.const_0);
 				Pen pen = ShapeRenderer3.CreateLinePen(shape.Line);
 
-				// Thin lines take their position from method_42; thicker ones use shape.X and
+				// Thin lines take their position from GetImageBounds; thicker ones use shape.X and
 				// shape.Y.
 				if (shape.Line.Weight <= 1)
 				{

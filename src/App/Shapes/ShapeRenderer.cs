@@ -69,7 +69,7 @@ internal class ShapeRenderer : IDisposable
 			Context.SetTransform(BuildFlipTransform(Shape));
 			return;
 		case AutoShapeType.Rectangle:
-			// A rectangle rotated 180 degrees and flipped by method_38 already looks unrotated, so
+			// A rectangle rotated 180 degrees and flipped by IsFlippedVertically already looks unrotated, so
 			// no transform is applied.
 			if (Shape.Rotation <= 0 || (Shape.Rotation == 180 && Shape.IsFlippedVertically()))
 			{
@@ -138,7 +138,7 @@ internal class ShapeRenderer : IDisposable
 		if (shape.Rotation != 0)
 		{
 			RectangleF rectangleF = new RectangleF(Left, Top, Shape.GetBounds().Width, Shape.GetBounds().Height);
-			// A zero width or height cannot give a usable centre, so method_42's rectangle is used
+			// A zero width or height cannot give a usable centre, so GetImageBounds's rectangle is used
 			// instead.
 			if (Shape.GetBounds().Height == 0f || Shape.GetBounds().Width == 0f)
 			{
@@ -160,7 +160,7 @@ internal class ShapeRenderer : IDisposable
 		int rotation = shape.Rotation;
 		float x;
 		float y;
-		// Between 45 and 135 or 225 and 315 degrees the shape lies on its side, so when imethod_2
+		// Between 45 and 135 or 225 and 315 degrees the shape lies on its side, so when IsChanged
 		// holds the centre is taken with X and Y swapped.
 		if ((rotation >= 45 && rotation < 135) || (rotation >= 225 && rotation < 315))
 		{
@@ -311,7 +311,7 @@ internal class ShapeRenderer : IDisposable
 			return false;
 		}
 		int num = 0;
-		// Upward is -90 and Downward is 90; method_27 is subtracted, and the text counts as
+		// Upward is -90 and Downward is 90; GetTextRotation is subtracted, and the text counts as
 		// perpendicular only when the result is 90 or 270 modulo 360.
 		num = Shape.GetTextOrientation() switch
 		{

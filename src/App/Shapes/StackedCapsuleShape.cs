@@ -62,7 +62,7 @@ namespace App.Shapes
 			Brush brush = ShapeRenderer3.CreatePathFillBrush(Shape.Fill, path);	
 			Pen pen = ShapeRenderer3.CreateLinePen(Shape.Line);
 			// Unlike the other shapes, fill and outline are drawn whether or not Fill or Line
-			// report method_0.
+			// report IsNoFill or IsHidden.
 			Context.FillRect(brush, rect);
 			Context.DrawRectangle(pen, OriginX + 0.135f * Shape.GetBounds().Width, OriginY + (Shape.GetBounds().Height - bar) / 2, 0.73f * Shape.GetBounds().Width, bar);
 			// The circle and bar stack, of height bar plus two diameters plus two gaps, is centred

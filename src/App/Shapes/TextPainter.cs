@@ -76,7 +76,7 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// Measures the text as vmethod_4 would draw it: width and height of its glyph outline,
+		/// Measures the text as DrawText would draw it: width and height of its glyph outline,
 		/// from the origin.
 		/// </summary>
 		internal virtual void MeasureText(IGraphicsContext graphics, FontFamily family, FontStyle style, double size, string text, Point origin, StringFormat format, ref float width, ref float height)

@@ -402,7 +402,7 @@ namespace App.Shapes
 					textBounds = this.Shape.GetBounds();
 				}
 			}
-			// When method_0 is false, the rectangle shrinks by half the line weight on each side,
+			// When IsHidden is false, the rectangle shrinks by half the line weight on each side,
 			// so the text does not overlap the stroke. Example: weight 2 removes 1 from each edge.
 			if (!this.Shape.Line.IsHidden())
 			{
