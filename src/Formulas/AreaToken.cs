@@ -65,7 +65,7 @@ namespace Formulas
 			return this.sheetKey;
 		}
 
-		internal CompositeKey method_0()
+		internal CompositeKey GetSheets()
 		{
 			return this.sheetKey;
 		}
@@ -115,22 +115,22 @@ namespace Formulas
 			return this.columnAbsolute;
 		}
 
-		internal void method_2(int row)
+		internal void SetStartRow(int row)
 		{
 			this.StartRow = row;
 		}
 
-		internal void method_8(int row)
+		internal void SetEndRow(int row)
 		{
 			this.EndRow = row;
 		}
 
-		internal void method_5(int column)
+		internal void SetStartColumn(int column)
 		{
 			this.StartColumn = column;
 		}
 
-		internal void method_11(int column)
+		internal void SetEndColumn(int column)
 		{
 			this.EndColumn = column;
 		}

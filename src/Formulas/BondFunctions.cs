@@ -862,7 +862,7 @@ namespace Formulas {
                 }
                 else
                 {
-                    result = ErrorResult.smethod_0(ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value));
+                    result = ErrorResult.FromCode(ErrorConverter.ToErrorCode(Aspose.Cells.ErrorType.Value));
                 }
             }
             return result;

@@ -36,7 +36,7 @@ namespace Formulas
 			}
 		}
 
-		internal void method_1(IExpression[] arguments)
+		internal void SetArguments(IExpression[] arguments)
 		{
 			this.arguments = arguments;
 		}
@@ -962,7 +962,7 @@ namespace Formulas
 		{
 			if (value is Aspose.Cells.ErrorType)
 			{
-				return ErrorResult.smethod_0(App.Formatting.Tokens.ErrorConverter.ToErrorCode((Aspose.Cells.ErrorType)value));
+				return ErrorResult.FromCode(App.Formatting.Tokens.ErrorConverter.ToErrorCode((Aspose.Cells.ErrorType)value));
 			}
 			object[][] rows = value as object[][];
 			if (rows == null)

@@ -12,7 +12,7 @@ namespace Formulas
 		/// Each code maps to a shared error instance. Codes not listed here, such as 1, give
 		/// ValueError, the same as code 15.
 		/// </summary>
-		internal static ErrorResult smethod_0(byte code)
+		internal static ErrorResult FromCode(byte code)
 		{
 			ErrorResult result;
 			switch (code)

@@ -301,7 +301,7 @@ namespace Formulas
 					return FalseValue.Instance;
 				return TrueValue.Instance;
 			case CellValueType2.const_3:
-				return ErrorResult.smethod_0((byte)cell.Value);
+				return ErrorResult.FromCode((byte)cell.Value);
 			case CellValueType2.const_4:
 				return new ResultKind((string)cell.Value);
 			case CellValueType2.const_5:
@@ -336,7 +336,7 @@ namespace Formulas
 					return FalseValue.Instance;
 				return TrueValue.Instance;
 			case CellValueType2.const_3:
-				return ErrorResult.smethod_0((byte)value);
+				return ErrorResult.FromCode((byte)value);
 			case CellValueType2.const_4:
 				// Here a string is held as a TextValue token, while ToValueNode expects a plain
 				// string.
@@ -1115,7 +1115,7 @@ namespace Formulas
 								if (stopOnError)
 								{
 									if (!returnOriginalError)
-										return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+										return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 									return item;
 								}
 								skipped++;
@@ -1130,7 +1130,7 @@ namespace Formulas
 								else
 								{
 									if (failOnInvalid)
-										return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+										return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 									skipped++;
 								}
 							}
@@ -1159,7 +1159,7 @@ namespace Formulas
 								if (stopOnError)
 								{
 									if (!returnOriginalError)
-										return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+										return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 									return item;
 								}
 							}
@@ -1172,7 +1172,7 @@ namespace Formulas
 								}
 								else if (failOnInvalid)
 								{
-									return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+									return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 								}
 							}
 						}
@@ -1199,7 +1199,7 @@ namespace Formulas
 								if (stopOnError)
 								{
 									if (!returnOriginalError)
-										return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+										return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 									return item;
 								}
 								skipped++;
@@ -1214,7 +1214,7 @@ namespace Formulas
 								else
 								{
 									if (failOnInvalid)
-										return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+										return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 									skipped++;
 								}
 							}
@@ -1232,7 +1232,7 @@ namespace Formulas
 							if (stopOnError)
 							{
 								if (!returnOriginalError)
-									return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+									return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 								return item;
 							}
 						}
@@ -1245,7 +1245,7 @@ namespace Formulas
 							}
 							else if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 						}
 					}
@@ -1266,7 +1266,7 @@ namespace Formulas
 					{
 						if (failOnInvalid)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						// Every cell the iterator jumped over counts as skipped, so the later
 						// values stay packed.
@@ -1278,7 +1278,7 @@ namespace Formulas
 					{
 						if (failOnInvalid)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						skipped++;
 					}
@@ -1287,7 +1287,7 @@ namespace Formulas
 						if (stopOnError)
 						{
 							if (!returnOriginalError)
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							return item;
 						}
 						skipped++;
@@ -1303,7 +1303,7 @@ namespace Formulas
 						{
 							if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 							skipped++;
 						}
@@ -1316,7 +1316,7 @@ namespace Formulas
 					index = (((flags & 131072) != 0) ? iterator.CellCount() : values.Length);
 					if (index > nextIndex)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 				}
 				else
@@ -1339,7 +1339,7 @@ namespace Formulas
 				{
 					if (failOnInvalid)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					if (fillGaps)
 					{
@@ -1352,7 +1352,7 @@ namespace Formulas
 				{
 					if (failOnInvalid)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					if (fillGaps)
 					{
@@ -1364,7 +1364,7 @@ namespace Formulas
 					if (stopOnError)
 					{
 						if (!returnOriginalError)
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						return item;
 					}
 					if (fillGaps)
@@ -1383,7 +1383,7 @@ namespace Formulas
 					{
 						if (failOnInvalid)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						if (fillGaps)
 						{
@@ -1398,7 +1398,7 @@ namespace Formulas
 			{
 				if (failOnInvalid)
 				{
-					return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+					return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 				}
 				if (fillGaps)
 				{
@@ -1466,7 +1466,7 @@ namespace Formulas
 								continue;
 							}
 							if (!returnOriginalError)
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							return (ErrorResult)item;
 						}
 						else
@@ -1478,7 +1478,7 @@ namespace Formulas
 							}
 							else if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 						}
 					}
@@ -1507,7 +1507,7 @@ namespace Formulas
 							if (stopOnError)
 							{
 								if (!returnOriginalError)
-									return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+									return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 								return (ErrorResult)item;
 							}
 						}
@@ -1520,7 +1520,7 @@ namespace Formulas
 							}
 							else if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 						}
 					}
@@ -1543,25 +1543,25 @@ namespace Formulas
 					{
 						if (columnIndex < currentRow.Length)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						rowIndex++;
 						if (row > rowIndex)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						currentRow = rows[row];
 						columnIndex = 0;
 					}
 					if (column > columnIndex)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					columnIndex = column + 1;
 					IExpression item = iterator.Current.Dereference(context);
 					if (item == null)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					if (item.GetValueCategory() == CalcResultType.const_0)
 					{
@@ -1570,13 +1570,13 @@ namespace Formulas
 							continue;
 						}
 						if (!returnOriginalError)
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						return (ErrorResult)item;
 					}
 					NumberValue number = item.GetNumberValue(context, mode);
 					if (number == null)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					rows[row][column] = number.DoubleValue;
 				}
@@ -1592,7 +1592,7 @@ namespace Formulas
 						if (stopOnError)
 						{
 							if (!returnOriginalError)
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							return (ErrorResult)item;
 						}
 					}
@@ -1663,7 +1663,7 @@ namespace Formulas
 								continue;
 							}
 							if (!returnOriginalError)
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							return (ErrorResult)item;
 						}
 						else
@@ -1675,7 +1675,7 @@ namespace Formulas
 							}
 							else if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 						}
 					}
@@ -1704,7 +1704,7 @@ namespace Formulas
 							if (stopOnError)
 							{
 								if (!returnOriginalError)
-									return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+									return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 								return (ErrorResult)item;
 							}
 						}
@@ -1717,7 +1717,7 @@ namespace Formulas
 							}
 							else if (failOnInvalid)
 							{
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							}
 						}
 					}
@@ -1737,25 +1737,25 @@ namespace Formulas
 					{
 						if (columnIndex < currentRow.Length)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						rowIndex++;
 						if (row > rowIndex)
 						{
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						}
 						currentRow = rows[row];
 						columnIndex = 0;
 					}
 					if (column > columnIndex)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					columnIndex = column + 1;
 					IExpression item = iterator.Current.Dereference(context);
 					if (item == null)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					if (item.GetValueCategory() == CalcResultType.const_0)
 					{
@@ -1764,13 +1764,13 @@ namespace Formulas
 							continue;
 						}
 						if (!returnOriginalError)
-							return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+							return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 						return (ErrorResult)item;
 					}
 					NumberValue number = item.GetNumberValue(context, mode);
 					if (number == null)
 					{
-						return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+						return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 					}
 					rows[row][column] = number;
 				}
@@ -1786,7 +1786,7 @@ namespace Formulas
 						if (stopOnError)
 						{
 							if (!returnOriginalError)
-								return ErrorResult.smethod_0((byte)(flags >> 4 & 255));
+								return ErrorResult.FromCode((byte)(flags >> 4 & 255));
 							return (ErrorResult)item;
 						}
 					}

@@ -169,7 +169,7 @@ namespace Formulas
 						CompositeExpression functionCall = new CompositeExpression(App.Calculation.ArgumentKind.const_1, FunctionInfo.GetByIndex(4));
 						IExpression[] arguments = new IExpression[1];
 						arguments[0] = (IExpression)stack.Pop();
-						functionCall.method_1(arguments);
+						functionCall.SetArguments(arguments);
 						stack.Push(functionCall.Calculate(context));
 						tokenReader.method_1(position + 4);
 						break;
@@ -182,7 +182,7 @@ namespace Formulas
 				}
 				case 28:
 				{
-					ErrorResult errorValue = ErrorResult.smethod_0(data[position + 1]);
+					ErrorResult errorValue = ErrorResult.FromCode(data[position + 1]);
 					stack.Push(errorValue);
 					tokenReader.method_1(position + 2);
 					break;
@@ -440,7 +440,7 @@ namespace Formulas
 				case CalcResultType.const_8:
 				{
 					NameReference nameReference = (NameReference)addInFunction;
-					string name = (nameReference.method_0() ? nameReference.ToString(context) : ((Name)nameReference.GetRawValue()).Text);
+					string name = (nameReference.IsExternal() ? nameReference.ToString(context) : ((Name)nameReference.GetRawValue()).Text);
 					FunctionInfo function = FunctionInfo.FindByName(name);
 					if (function == null)
 					{
@@ -452,7 +452,7 @@ namespace Formulas
 				}
 				if (argumentCount > 1)
 				{
-					functionCall.method_1(arguments);
+					functionCall.SetArguments(arguments);
 				}
 			}
 			else
@@ -486,7 +486,7 @@ namespace Formulas
 					{
 						arguments[i] = (IExpression)stack.Pop();
 					}
-					functionCall.method_1(arguments);
+					functionCall.SetArguments(arguments);
 				}
 			}
 			if (functionCall.GetValueMode() == App.Calculation.ArgumentKind.const_1 && !functionCall.IsVolatile(context))

@@ -121,7 +121,7 @@ namespace Formulas
 						position += 8;
 						break;
 					case 16:
-						values[r][c] = ErrorResult.smethod_0(data[position]);
+						values[r][c] = ErrorResult.FromCode(data[position]);
 						position += 8;
 						break;
 					default:
@@ -149,7 +149,7 @@ namespace Formulas
 		public override ErrorResult vmethod_4(CalcContext2 context)
 		{
 			this.Position += FormulaManager.GetTokenLength(this.Tokens, this.Position);
-			return ErrorResult.smethod_0(23);
+			return ErrorResult.FromCode(23);
 		}
 
 		/// <summary>

@@ -126,7 +126,7 @@ namespace Formulas
 						CompositeExpression functionCall = new CompositeExpression(App.Calculation.ArgumentKind.const_1, FunctionInfo.GetByIndex(4));
 						IExpression[] arguments = new IExpression[1];
 						arguments[0] = (IExpression)stack.Pop();
-						functionCall.method_1(arguments);
+						functionCall.SetArguments(arguments);
 						if (shareValues && stack.Count > 0)
 						{
 							ShareValueHolder(stack, functionCall);
@@ -142,7 +142,7 @@ namespace Formulas
 				}
 				case 28:
 				{
-					ErrorResult errorValue = ErrorResult.smethod_0(data[position + 1]);
+					ErrorResult errorValue = ErrorResult.FromCode(data[position + 1]);
 					stack.Push(errorValue);
 					tokenReader.method_1(position + 2);
 					break;
@@ -196,7 +196,7 @@ namespace Formulas
 					{
 						arguments[i] = (IExpression)stack.Pop();
 					}
-					functionCall.method_1(arguments);
+					functionCall.SetArguments(arguments);
 					if (shareValues && stack.Count > 0)
 					{
 						ShareValueHolder(stack, functionCall);
@@ -246,7 +246,7 @@ namespace Formulas
 						case CalcResultType.const_8:
 						{
 							NameReference nameReference = (NameReference)addInFunction;
-							string name = (nameReference.method_0() ? nameReference.ToString(context) : ((Aspose.Cells.Name)nameReference.GetRawValue()).Text);
+							string name = (nameReference.IsExternal() ? nameReference.ToString(context) : ((Aspose.Cells.Name)nameReference.GetRawValue()).Text);
 							FunctionInfo function = FunctionInfo.FindByName(name);
 							if (function == null)
 							{
@@ -256,7 +256,7 @@ namespace Formulas
 							break;
 						}
 						}
-						functionCall.method_1(arguments);
+						functionCall.SetArguments(arguments);
 					}
 					else
 					{
@@ -273,7 +273,7 @@ namespace Formulas
 							{
 								arguments[i] = (IExpression)stack.Pop();
 							}
-							functionCall.method_1(arguments);
+							functionCall.SetArguments(arguments);
 						}
 					}
 					if (shareValues && stack.Count > 0)

@@ -143,12 +143,12 @@ namespace Formulas {
 					return range;
 				}
 				AreaToken columnArea = new AreaToken(area);
-				columnArea.method_11(area.StartColumn);
+				columnArea.SetEndColumn(area.StartColumn);
 				RangeValue result = new RangeValue(range.GetValueMode(), columnArea);
 				if (split != null && offset > 0 && offset < area.Width) {
 					columnArea = new AreaToken(area);
-					columnArea.method_5(area.StartColumn + offset);
-					columnArea.method_11(columnArea.StartColumn);
+					columnArea.SetStartColumn(area.StartColumn + offset);
+					columnArea.SetEndColumn(columnArea.StartColumn);
 					split[0] = new RangeValue(range.GetValueMode(), columnArea);
 				}
 				return result;
@@ -157,12 +157,12 @@ namespace Formulas {
 				return range;
 			}
 			AreaToken rowArea = new AreaToken(area);
-			rowArea.method_8(area.StartRow);
+			rowArea.SetEndRow(area.StartRow);
 			RangeValue rowResult = new RangeValue(range.GetValueMode(), rowArea);
 			if (split != null && offset > 0 && offset < area.Height) {
 				rowArea = new AreaToken(area);
-				rowArea.method_2(area.StartRow + offset);
-				rowArea.method_8(rowArea.StartRow);
+				rowArea.SetStartRow(area.StartRow + offset);
+				rowArea.SetEndRow(rowArea.StartRow);
 				split[0] = new RangeValue(range.GetValueMode(), rowArea);
 			}
 			return rowResult;
@@ -226,14 +226,14 @@ namespace Formulas {
 						// searched line. For example, searching 5 rows against a result range of 3
 						// rows reads the first 5 rows from its start.
 						if (area.Height != ((!searchRows) ? columnCount : rowCount)) {
-							area = new AreaToken(area.method_0(), area.StartRow, area.StartColumn, area.StartRow + ((!searchRows) ? columnCount : rowCount) - 1, area.EndColumn);
+							area = new AreaToken(area.GetSheets(), area.StartRow, area.StartColumn, area.StartRow + ((!searchRows) ? columnCount : rowCount) - 1, area.EndColumn);
 							resultVector = new RangeValue(resultVector.GetValueMode(), area);
 						}
-						area.method_8(area.StartRow + ((!searchRows) ? columnCount : rowCount) - 1);
+						area.SetEndRow(area.StartRow + ((!searchRows) ? columnCount : rowCount) - 1);
 					} else {
 						resultInColumn = false;
 						if (area.Width != ((!searchRows) ? columnCount : rowCount)) {
-							area = new AreaToken(area.method_0(), area.StartRow, area.StartColumn, area.EndRow, area.StartColumn + ((!searchRows) ? columnCount : rowCount) - 1);
+							area = new AreaToken(area.GetSheets(), area.StartRow, area.StartColumn, area.EndRow, area.StartColumn + ((!searchRows) ? columnCount : rowCount) - 1);
 							resultVector = new RangeValue(resultVector.GetValueMode(), area);
 						}
 					}
@@ -321,11 +321,11 @@ namespace Formulas {
 					return range;
 				}
 				AreaToken columnArea = new AreaToken(area);
-				columnArea.method_11(area.StartColumn);
+				columnArea.SetEndColumn(area.StartColumn);
 				RangeValue result = new RangeValue(range.GetValueMode(), columnArea);
 				if (split != null) {
 					columnArea = new AreaToken(area);
-					columnArea.method_5(area.EndColumn);
+					columnArea.SetStartColumn(area.EndColumn);
 					split[0] = new RangeValue(range.GetValueMode(), columnArea);
 				}
 				return result;
@@ -334,11 +334,11 @@ namespace Formulas {
 				return range;
 			}
 			AreaToken rowArea = new AreaToken(area);
-			rowArea.method_8(area.StartRow);
+			rowArea.SetEndRow(area.StartRow);
 			RangeValue rowResult = new RangeValue(range.GetValueMode(), rowArea);
 			if (split != null) {
 				rowArea = new AreaToken(area);
-				rowArea.method_2(area.EndRow);
+				rowArea.SetStartRow(area.EndRow);
 				split[0] = new RangeValue(range.GetValueMode(), rowArea);
 			}
 			return rowResult;

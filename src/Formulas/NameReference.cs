@@ -25,7 +25,7 @@ namespace Formulas
 		/// <summary>
 		/// True when the name comes from another workbook (reached through an extern sheet).
 		/// </summary>
-		internal bool method_0()
+		internal bool IsExternal()
 		{
 			return this.externSheetIndex >= 0 && !(this.name is string);
 		}
