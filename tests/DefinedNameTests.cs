@@ -116,12 +116,12 @@ namespace Cells.Tests
 			Assert.Equal("=0.05", constant.RefersTo);
 			Assert.False(constant.method_31());
 			Assert.Null(workbook.Worksheets.GetRangeByName("Tax"));
-			Assert.NotNull(workbook.Worksheets.Formula.method_9(constant, null));
+			Assert.NotNull(workbook.Worksheets.Formula.GetNameTree(constant, null));
 			Name sum = workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Both")];
 			sum.RefersTo = "=Sheet1!$A$1+Sheet2!$A$1";
 			Assert.Null(sum.GetCellArea(0, 0, false));
 			constant.RefersTo = null;
-			Assert.Null(workbook.Worksheets.Formula.method_9(constant, null));
+			Assert.Null(workbook.Worksheets.Formula.GetNameTree(constant, null));
 		}
 
 		[Fact]

@@ -226,7 +226,7 @@ internal class CalcContext2
 		return CalcOptions;
 	}
 
-	internal CalculationOptions method_3()
+	internal CalculationOptions GetOptions()
 	{
 		return CalcOptions;
 	}
@@ -241,7 +241,7 @@ internal class CalcContext2
 		return CalcOptions.Format(code, value, false);
 	}
 
-	internal bool method_5()
+	internal bool IsLogEnabled()
 	{
 		return ExceptionHelper.IsLogEnabled();
 	}
@@ -269,12 +269,12 @@ internal class CalcContext2
 		return 16383;
 	}
 
-	internal TokenReader method_14()
+	internal TokenReader CreateTokenReader()
 	{
 		return new FormulaTokenReader();
 	}
 
-	internal NumberValue method_15(DateTime date)
+	internal NumberValue ToDateSerial(DateTime date)
 	{
 		return new NumberValue(CellsHelper.GetDoubleFromDateTime(date, CalcOptions.Date1904));
 	}
@@ -287,7 +287,7 @@ internal class CalcContext2
 	/// <summary>
 	/// Serials from 0 to 2958465 (31 December 9999) are dates.
 	/// </summary>
-	internal bool method_16(double serial)
+	internal bool IsDateSerial(double serial)
 	{
 		return serial >= 0.0 && serial < 2958466.0;
 	}
@@ -323,7 +323,7 @@ internal class CalcContext2
 		}
 	}
 
-	internal void method_28()
+	internal void RemoveCompletedCells()
 	{
 		RemoveCompleted();
 	}
@@ -344,7 +344,7 @@ internal class CalcContext2
 		return builder.Append(CellsHelper.CellIndexToName(Row, Column));
 	}
 
-	internal StringBuilder method_33(StringBuilder builder)
+	internal StringBuilder AppendCurrentCellName(StringBuilder builder)
 	{
 		return AppendCellName(builder);
 	}

@@ -63,7 +63,7 @@ namespace Formulas
 		/// The FormulaNode tree of a defined name's formula; null when it has none. The name's
 		/// references are read as written, so the cell is kept for the callers' form.
 		/// </summary>
-		internal FormulaNode method_9(Name name, Cell cell)
+		internal FormulaNode GetNameTree(Name name, Cell cell)
 		{
 			byte[] tokens = name.GetTokens();
 			if (tokens == null)
@@ -201,7 +201,7 @@ namespace Formulas
 		/// <summary>
 		/// The book of sheet reference index: 0 is this workbook; -1 for no such reference.
 		/// </summary>
-		internal int method_12(int index)
+		internal int GetExternSheetBook(int index)
 		{
 			CompositeKey key = this.GetExternSheet(index);
 			return key == null ? -1 : key.Major;
@@ -210,7 +210,7 @@ namespace Formulas
 		/// <summary>
 		/// The first sheet of sheet reference index; -1 for no such reference.
 		/// </summary>
-		internal int method_13(int index)
+		internal int GetExternSheetFirstSheet(int index)
 		{
 			CompositeKey key = this.GetExternSheet(index);
 			return key == null ? -1 : key.Minor;

@@ -66,7 +66,7 @@ namespace Formulas
 
 		public static NumberValue ParseNumberNode(string text, CalcContext2 context)
 		{
-			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.method_3());
+			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.GetOptions());
 			if (parsed == null)
 				return null;
 			switch (parsed.vmethod_0())
@@ -74,14 +74,14 @@ namespace Formulas
 			case CellValueType.IsNumeric:
 				return new NumberValue((double)parsed.Value);
 			case CellValueType.IsDateTime:
-				return context.method_15((DateTime)parsed.Value);
+				return context.ToDateSerial((DateTime)parsed.Value);
 			}
 			return null;
 		}
 
 		public static NumberValue ParseDateNode(string text, CalcContext2 context)
 		{
-			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.method_3());
+			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.GetOptions());
 			if (parsed == null)
 				return null;
 			switch (parsed.vmethod_0())
@@ -89,7 +89,7 @@ namespace Formulas
 			case CellValueType.IsNumeric:
 				return null;
 			case CellValueType.IsDateTime:
-				return context.method_15((DateTime)parsed.Value);
+				return context.ToDateSerial((DateTime)parsed.Value);
 			}
 			return null;
 		}
@@ -236,7 +236,7 @@ namespace Formulas
 				{
 					if (formula.ValueType == CellValueType2.Blank)
 					{
-						if (context.method_5())
+						if (context.IsLogEnabled())
 						{
 							ExceptionHelper.smethod_3(new StringBuilder(64).Append("Null value of cell formula was used without recursive calculation, take it as 0: ").Append(worksheet.Name).Append("!")
 								.Append(CellsHelper.CellIndexToName(formula.Row, formula.Column))
@@ -357,7 +357,7 @@ namespace Formulas
 
 		public static IExpression FromDateTime(DateTime date, CalcContext2 context)
 		{
-			return context.method_15(date);
+			return context.ToDateSerial(date);
 		}
 
 		public static IExpression FromObject(object value, CalcContext2 context)
@@ -431,7 +431,7 @@ namespace Formulas
 			switch (right.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type: " + right.GetValueCategory());
 				}
@@ -442,7 +442,7 @@ namespace Formulas
 				switch (left.GetValueCategory())
 				{
 				default:
-					if (context.method_5())
+					if (context.IsLogEnabled())
 					{
 						ExceptionHelper.smethod_3("Unsupported compared node type with String: " + left.GetValueCategory());
 					}
@@ -485,7 +485,7 @@ namespace Formulas
 			switch (right.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type: " + right.GetValueCategory());
 				}
@@ -496,7 +496,7 @@ namespace Formulas
 				switch (left.GetValueCategory())
 				{
 				default:
-					if (context.method_5())
+					if (context.IsLogEnabled())
 					{
 						ExceptionHelper.smethod_3("Unsupported compared node type with String: " + left.GetValueCategory());
 					}
@@ -532,7 +532,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with Number: " + node.GetValueCategory());
 				}
@@ -559,7 +559,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with Number: " + node.GetValueCategory());
 				}
@@ -598,7 +598,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with Boolean: " + node.GetValueCategory());
 				}
@@ -625,7 +625,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with Boolean: " + node.GetValueCategory());
 				}
@@ -661,7 +661,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with NULL: " + node.GetValueCategory());
 				}
@@ -686,7 +686,7 @@ namespace Formulas
 			switch (node.GetValueCategory())
 			{
 			default:
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3("Unsupported compared node type with NULL: " + node.GetValueCategory());
 				}
@@ -946,7 +946,7 @@ namespace Formulas
 					if (number == null)
 						return ValueError.Instance;
 					// A number outside method_16's accepted range gives #NUM!.
-					if (!context.method_16(number.DoubleValue))
+					if (!context.IsDateSerial(number.DoubleValue))
 						return NumErrorNode.Instance;
 					values[i] = context.ToDateTime(number.DoubleValue);
 				}

@@ -23,8 +23,8 @@ namespace Formulas
 			data = formulaData;
 			position = offset;
 			context = calcContext;
-			tokenReader = calcContext.method_14();
-			tokenReader.vmethod_0(data, position, length);
+			tokenReader = calcContext.CreateTokenReader();
+			tokenReader.SetTokens(data, position, length);
 		}
 
 		public IExpression Calculate()
@@ -46,9 +46,9 @@ namespace Formulas
 
 		private bool ParseTokens()
 		{
-			while (tokenReader.method_4())
+			while (tokenReader.HasMoreTokens())
 			{
-				position = tokenReader.method_0();
+				position = tokenReader.GetPosition();
 				switch (data[position])
 				{
 				case 1:
@@ -109,33 +109,33 @@ namespace Formulas
 					AddUnaryOperator(new PercentOperator());
 					break;
 				case 21:
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				case 22:
 					stack.Push(null);
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				case 23:
-					stack.Push(new ResultKind(tokenReader.vmethod_3()));
+					stack.Push(new ResultKind(tokenReader.ReadString()));
 					break;
 				case 24:
 					switch (data[position + 1])
 					{
 					case 29:
 						stack.Push(NameErrorNode.Instance);
-						tokenReader.method_1(position + 6);
+						tokenReader.SetPosition(position + 6);
 						break;
 					case 25:
 						stack.Push(new ArrayExtensionToken(data, position));
-						tokenReader.method_1(position + 14);
+						tokenReader.SetPosition(position + 14);
 						break;
 					case 7:
 						stack.Push(new ExtensionToken(data, position, 6));
-						tokenReader.method_1(position + 6);
+						tokenReader.SetPosition(position + 6);
 						break;
 					default:
 						stack.Push(null);
-						tokenReader.method_1(position + 6);
+						tokenReader.SetPosition(position + 6);
 						break;
 					}
 					break;
@@ -147,7 +147,7 @@ namespace Formulas
 					case 2:
 						if (((IExpression)stack.Peek()).GetValueMode() == App.Calculation.ArgumentKind.const_2)
 						{
-							tokenReader.method_1(position + 4);
+							tokenReader.SetPosition(position + 4);
 						}
 						else
 						{
@@ -157,7 +157,7 @@ namespace Formulas
 					case 4:
 						if (((IExpression)stack.Peek()).GetValueMode() == App.Calculation.ArgumentKind.const_2)
 						{
-							tokenReader.method_1(position + 4);
+							tokenReader.SetPosition(position + 4);
 						}
 						else
 						{
@@ -171,11 +171,11 @@ namespace Formulas
 						arguments[0] = (IExpression)stack.Pop();
 						functionCall.SetArguments(arguments);
 						stack.Push(functionCall.Calculate(context));
-						tokenReader.method_1(position + 4);
+						tokenReader.SetPosition(position + 4);
 						break;
 					}
 					default:
-						tokenReader.vmethod_5();
+						tokenReader.SkipToken();
 						break;
 					}
 					break;
@@ -184,35 +184,35 @@ namespace Formulas
 				{
 					ErrorResult errorValue = ErrorResult.FromCode(data[position + 1]);
 					stack.Push(errorValue);
-					tokenReader.method_1(position + 2);
+					tokenReader.SetPosition(position + 2);
 					break;
 				}
 				case 29:
 				{
 					BooleanValue booleanValue = ((data[position + 1] != 0) ? TrueValue.Instance : FalseValue.Instance);
 					stack.Push(booleanValue);
-					tokenReader.method_1(position + 2);
+					tokenReader.SetPosition(position + 2);
 					break;
 				}
 				case 30:
 				{
 					NumberValue numberValue = new NumberValue(BitConverter.ToUInt16(data, position + 1));
 					stack.Push(numberValue);
-					tokenReader.method_1(position + 3);
+					tokenReader.SetPosition(position + 3);
 					break;
 				}
 				case 31:
 				{
 					NumberValue numberValue = new NumberValue(BitConverter.ToDouble(data, position + 1));
 					stack.Push(numberValue);
-					tokenReader.method_1(position + 9);
+					tokenReader.SetPosition(position + 9);
 					break;
 				}
 				case 32:
 				case 64:
 				case 96:
 				{
-					ArrayValue arrayValue = new ArrayValue(tokenReader.vmethod_2());
+					ArrayValue arrayValue = new ArrayValue(tokenReader.ReadArrayConstant());
 					stack.Push(arrayValue);
 					break;
 				}
@@ -220,7 +220,7 @@ namespace Formulas
 				case 65:
 				case 97:
 					AddFunction(BitConverter.ToUInt16(data, position + 1), -1);
-					tokenReader.method_1(position + 3);
+					tokenReader.SetPosition(position + 3);
 					break;
 				case 34:
 				case 66:
@@ -228,11 +228,11 @@ namespace Formulas
 				{
 					int argumentCount = data[position + 1] & 0x7F;
 					AddFunction(BitConverter.ToUInt16(data, position + 2) & 0x7FFF, argumentCount);
-					tokenReader.method_1(position + 4);
+					tokenReader.SetPosition(position + 4);
 					break;
 				}
 				default:
-					if (!tokenReader.vmethod_5())
+					if (!tokenReader.SkipToken())
 					{
 						return false;
 					}
@@ -244,7 +244,7 @@ namespace Formulas
 				case 99:
 				case 121:
 				{
-					NameReference nameReference = tokenReader.method_5(context.Workbook);
+					NameReference nameReference = tokenReader.ReadName(context.Workbook);
 					stack.Push(nameReference);
 					break;
 				}
@@ -267,7 +267,7 @@ namespace Formulas
 				case 122:
 				case 123:
 				{
-					RangeValue rangeValue = new RangeValue(FormulaOperations.GetReferenceKind(data[position]), tokenReader.vmethod_1(context));
+					RangeValue rangeValue = new RangeValue(FormulaOperations.GetReferenceKind(data[position]), tokenReader.ReadArea(context));
 					stack.Push(rangeValue);
 					break;
 				}
@@ -284,7 +284,7 @@ namespace Formulas
 				case 124:
 				case 125:
 				{
-					IExpression expression = tokenReader.vmethod_4(context);
+					IExpression expression = tokenReader.ReadReferenceError(context);
 					stack.Push(expression);
 					break;
 				}
@@ -325,21 +325,21 @@ namespace Formulas
 					{
 						position += 4;
 						choice <<= 1;
-						int savedEnd = tokenReader.method_2();
-						tokenReader.method_1(position + BitConverter.ToUInt16(data, position + choice - 2));
-						tokenReader.method_3(position + BitConverter.ToUInt16(data, position + choice) - 4);
+						int savedEnd = tokenReader.GetEnd();
+						tokenReader.SetPosition(position + BitConverter.ToUInt16(data, position + choice - 2));
+						tokenReader.SetEnd(position + BitConverter.ToUInt16(data, position + choice) - 4);
 						if (!ParseTokens())
 						{
 							ThrowInvalidFormula("Absent parameter for CHOOSE function");
 						}
-						tokenReader.method_1(tokenReader.method_2() + BitConverter.ToUInt16(data, tokenReader.method_2() + 2) + 5);
-						tokenReader.method_3(savedEnd);
+						tokenReader.SetPosition(tokenReader.GetEnd() + BitConverter.ToUInt16(data, tokenReader.GetEnd() + 2) + 5);
+						tokenReader.SetEnd(savedEnd);
 						return;
 					}
 					stack.Push(ValueError.Instance);
 				}
 			}
-			tokenReader.method_1(position + 8 + BitConverter.ToUInt16(data, position + 4 + (choiceCount << 1)));
+			tokenReader.SetPosition(position + 8 + BitConverter.ToUInt16(data, position + 4 + (choiceCount << 1)));
 		}
 
 		private void EvaluateIf()
@@ -374,41 +374,41 @@ namespace Formulas
 				}
 				if (skipBranches)
 				{
-					tokenReader.method_1(skipPosition + BitConverter.ToUInt16(data, skipPosition + 2) + 5);
+					tokenReader.SetPosition(skipPosition + BitConverter.ToUInt16(data, skipPosition + 2) + 5);
 					return;
 				}
 			}
 			if (conditionResult)
 			{
-				int savedEnd = tokenReader.method_2();
-				tokenReader.method_1(position + 4);
-				tokenReader.method_3(skipPosition);
+				int savedEnd = tokenReader.GetEnd();
+				tokenReader.SetPosition(position + 4);
+				tokenReader.SetEnd(skipPosition);
 				if (!ParseTokens())
 				{
 					ThrowInvalidFormula("Absent parameter for TRUE of IF function");
 				}
-				tokenReader.method_1(skipPosition + BitConverter.ToUInt16(data, skipPosition + 2) + 5);
-				tokenReader.method_3(savedEnd);
+				tokenReader.SetPosition(skipPosition + BitConverter.ToUInt16(data, skipPosition + 2) + 5);
+				tokenReader.SetEnd(savedEnd);
 				return;
 			}
 			int falseEnd = BitConverter.ToUInt16(data, skipPosition + 2) + 1;
 			if (falseEnd == 4)
 			{
 				stack.Push(FalseValue.Instance);
-				tokenReader.method_1(skipPosition + 8);
+				tokenReader.SetPosition(skipPosition + 8);
 				return;
 			}
 			skipPosition += 4;
 			falseEnd += skipPosition;
-			tokenReader.method_1(skipPosition);
-			int previousEnd = tokenReader.method_2();
-			tokenReader.method_3(falseEnd - 8);
+			tokenReader.SetPosition(skipPosition);
+			int previousEnd = tokenReader.GetEnd();
+			tokenReader.SetEnd(falseEnd - 8);
 			if (!ParseTokens())
 			{
 				ThrowInvalidFormula("Absent parameter for FALSE of IF function");
 			}
-			tokenReader.method_1(falseEnd);
-			tokenReader.method_3(previousEnd);
+			tokenReader.SetPosition(falseEnd);
+			tokenReader.SetEnd(previousEnd);
 		}
 
 		private void AddFunction(int functionId, int argumentCount)
@@ -501,7 +501,7 @@ namespace Formulas
 
 		private void ThrowParameterCountError(int functionId, int expectedCount)
 		{
-			throw new CellsException(ExceptionType.Formula, context.method_33(null).Append("-Invalid formula: expected ").Append(expectedCount).Append(" but was ")
+			throw new CellsException(ExceptionType.Formula, context.AppendCurrentCellName(null).Append("-Invalid formula: expected ").Append(expectedCount).Append(" but was ")
 				.Append(stack.Count)
 				.Append(" parameters for function[")
 				.Append(functionId)
@@ -511,7 +511,7 @@ namespace Formulas
 
 		private void ThrowInvalidFormula(string message)
 		{
-			throw new CellsException(ExceptionType.Formula, context.method_33(null).Append("-Invalid formula: ").Append(message)
+			throw new CellsException(ExceptionType.Formula, context.AppendCurrentCellName(null).Append("-Invalid formula: ").Append(message)
 				.ToString());
 		}
 
@@ -527,7 +527,7 @@ namespace Formulas
 			{
 				stack.Push(operatorNode.Calculate(context));
 			}
-			tokenReader.method_1(position + 1);
+			tokenReader.SetPosition(position + 1);
 		}
 
 		private void AddUnaryOperator(OperatorBase operatorNode)
@@ -541,7 +541,7 @@ namespace Formulas
 			{
 				stack.Push(operatorNode.Calculate(context));
 			}
-			tokenReader.method_1(position + 1);
+			tokenReader.SetPosition(position + 1);
 		}
 
 		private void AddReferenceOperator(OperatorBase operatorNode)
@@ -549,7 +549,7 @@ namespace Formulas
 			operatorNode.SetRightOperand((IExpression)stack.Pop());
 			operatorNode.SetLeftOperand((IExpression)stack.Pop());
 			stack.Push(operatorNode.Calculate(context));
-			tokenReader.method_1(position + 1);
+			tokenReader.SetPosition(position + 1);
 		}
 	}
 }

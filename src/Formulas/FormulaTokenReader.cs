@@ -15,7 +15,7 @@ namespace Formulas
 		/// <summary>
 		/// A negative end reads to the end of the data.
 		/// </summary>
-		public override void vmethod_0(byte[] data, int start, int end)
+		public override void SetTokens(byte[] data, int start, int end)
 		{
 			this.Tokens = data;
 			this.StartIndex = start;
@@ -27,7 +27,7 @@ namespace Formulas
 		/// tExp and tTbl give the cell they point at; tRefN and tAreaN count their relative parts
 		/// from the context's cell; tRef3d and tArea3d take the sheets of their sheet reference.
 		/// </summary>
-		public override AreaToken vmethod_1(CalcContext2 context)
+		public override AreaToken ReadArea(CalcContext2 context)
 		{
 			byte[] data = this.Tokens;
 			int position = this.Position;
@@ -89,7 +89,7 @@ namespace Formulas
 		/// <summary>
 		/// The values after a tArray token, row by row: numbers, text, TRUE/FALSE and errors.
 		/// </summary>
-		public override IExpression[][] vmethod_2()
+		public override IExpression[][] ReadArrayConstant()
 		{
 			byte[] data = this.Tokens;
 			int position = this.Position + 8;
@@ -135,7 +135,7 @@ namespace Formulas
 			return values;
 		}
 
-		public override string vmethod_3()
+		public override string ReadString()
 		{
 			int length = this.Tokens[this.Position + 1];
 			string text = FormulaTokenReader.ReadText(this.Tokens, this.Position + 2, length);
@@ -146,7 +146,7 @@ namespace Formulas
 		/// <summary>
 		/// tRefErr, tAreaErr and their 3-D forms stand for a reference that was deleted.
 		/// </summary>
-		public override ErrorResult vmethod_4(CalcContext2 context)
+		public override ErrorResult ReadReferenceError(CalcContext2 context)
 		{
 			this.Position += FormulaManager.GetTokenLength(this.Tokens, this.Position);
 			return ErrorResult.FromCode(23);
@@ -156,7 +156,7 @@ namespace Formulas
 		/// Skips the tokens whose length the base does not know: tExp, tTbl, tStr, tArray and the
 		/// references.
 		/// </summary>
-		public override bool vmethod_5()
+		public override bool SkipToken()
 		{
 			switch (this.Tokens[this.Position])
 			{
@@ -185,7 +185,7 @@ namespace Formulas
 					return true;
 				}
 			}
-			return base.vmethod_5();
+			return base.SkipToken();
 		}
 
 		/// <summary>

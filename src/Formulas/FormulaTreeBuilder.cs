@@ -15,7 +15,7 @@ namespace Formulas
 		public FormulaTreeBuilder(CalcContext2 calcContext)
 		{
 			context = calcContext;
-			tokenReader = calcContext.method_14();
+			tokenReader = calcContext.CreateTokenReader();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -30,11 +30,11 @@ namespace Formulas
 			{
 				return null;
 			}
-			tokenReader.vmethod_0(data, position, length);
+			tokenReader.SetTokens(data, position, length);
 			Stack stack = new Stack();
-			while (tokenReader.method_4())
+			while (tokenReader.HasMoreTokens())
 			{
-				position = tokenReader.method_0();
+				position = tokenReader.GetPosition();
 				switch (data[position])
 				{
 				case 1:
@@ -64,7 +64,7 @@ namespace Formulas
 						ShareValueHolder(stack, binaryOperator);
 					}
 					stack.Push(binaryOperator);
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				}
 				case 20:
@@ -76,7 +76,7 @@ namespace Formulas
 						ShareValueHolder(stack, percentOperator);
 					}
 					stack.Push(percentOperator);
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				}
 				case 18:
@@ -90,15 +90,15 @@ namespace Formulas
 						ShareValueHolder(stack, unaryOperator);
 					}
 					stack.Push(unaryOperator);
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				}
 				case 22:
 					stack.Push(null);
-					tokenReader.method_1(position + 1);
+					tokenReader.SetPosition(position + 1);
 					break;
 				case 23:
-					stack.Push(new ResultKind(tokenReader.vmethod_3()));
+					stack.Push(new ResultKind(tokenReader.ReadString()));
 					break;
 				case 24:
 					switch (data[position + 1])
@@ -106,15 +106,15 @@ namespace Formulas
 					case 7:
 					case 29:
 						stack.Push(new ExtensionToken(data, position, 6));
-						tokenReader.method_1(position + 6);
+						tokenReader.SetPosition(position + 6);
 						break;
 					case 25:
 						stack.Push(new ArrayExtensionToken(data, position));
-						tokenReader.method_1(position + 14);
+						tokenReader.SetPosition(position + 14);
 						break;
 					default:
 						stack.Push(null);
-						tokenReader.method_1(position + 6);
+						tokenReader.SetPosition(position + 6);
 						break;
 					}
 					break;
@@ -132,11 +132,11 @@ namespace Formulas
 							ShareValueHolder(stack, functionCall);
 						}
 						stack.Push(functionCall);
-						tokenReader.method_1(position + 4);
+						tokenReader.SetPosition(position + 4);
 					}
 					else
 					{
-						tokenReader.vmethod_5();
+						tokenReader.SkipToken();
 					}
 					break;
 				}
@@ -144,32 +144,32 @@ namespace Formulas
 				{
 					ErrorResult errorValue = ErrorResult.FromCode(data[position + 1]);
 					stack.Push(errorValue);
-					tokenReader.method_1(position + 2);
+					tokenReader.SetPosition(position + 2);
 					break;
 				}
 				case 29:
 				{
 					BooleanValue booleanValue = ((data[position + 1] != 0) ? TrueValue.Instance : FalseValue.Instance);
 					stack.Push(booleanValue);
-					tokenReader.method_1(position + 2);
+					tokenReader.SetPosition(position + 2);
 					break;
 				}
 				case 30:
 					stack.Push(new NumberValue(BitConverter.ToUInt16(data, position + 1)));
-					tokenReader.method_1(position + 3);
+					tokenReader.SetPosition(position + 3);
 					break;
 				case 31:
 				{
 					NumberValue numberValue = new NumberValue(BitConverter.ToDouble(data, position + 1));
 					stack.Push(numberValue);
-					tokenReader.method_1(position + 9);
+					tokenReader.SetPosition(position + 9);
 					break;
 				}
 				case 32:
 				case 64:
 				case 96:
 				{
-					ArrayValue arrayValue = new ArrayValue(tokenReader.vmethod_2());
+					ArrayValue arrayValue = new ArrayValue(tokenReader.ReadArrayConstant());
 					stack.Push(arrayValue);
 					break;
 				}
@@ -202,7 +202,7 @@ namespace Formulas
 						ShareValueHolder(stack, functionCall);
 					}
 					stack.Push(functionCall);
-					tokenReader.method_1(position + 3);
+					tokenReader.SetPosition(position + 3);
 					break;
 				}
 				case 34:
@@ -281,11 +281,11 @@ namespace Formulas
 						ShareValueHolder(stack, functionCall);
 					}
 					stack.Push(functionCall);
-					tokenReader.method_1(position + 4);
+					tokenReader.SetPosition(position + 4);
 					break;
 				}
 				default:
-					if (!tokenReader.vmethod_5())
+					if (!tokenReader.SkipToken())
 					{
 						return null;
 					}
@@ -297,7 +297,7 @@ namespace Formulas
 				case 99:
 				case 121:
 				{
-					NameReference nameReference = tokenReader.method_5(context.Workbook);
+					NameReference nameReference = tokenReader.ReadName(context.Workbook);
 					if (shareValues && stack.Count > 0)
 					{
 						ShareValueHolder(stack, nameReference);
@@ -324,7 +324,7 @@ namespace Formulas
 				case 122:
 				case 123:
 				{
-					RangeValue rangeValue = new RangeValue(FormulaOperations.GetReferenceKind(data[position]), tokenReader.vmethod_1(context));
+					RangeValue rangeValue = new RangeValue(FormulaOperations.GetReferenceKind(data[position]), tokenReader.ReadArea(context));
 					stack.Push(rangeValue);
 					break;
 				}
@@ -341,7 +341,7 @@ namespace Formulas
 				case 124:
 				case 125:
 				{
-					IExpression expression = tokenReader.vmethod_4(context);
+					IExpression expression = tokenReader.ReadReferenceError(context);
 					stack.Push(expression);
 					break;
 				}

@@ -15,42 +15,42 @@ namespace Formulas
 
 		protected byte[] Tokens;
 
-		public int method_0()
+		public int GetPosition()
 		{
 			return this.Position;
 		}
 
-		public void method_1(int position)
+		public void SetPosition(int position)
 		{
 			this.Position = position;
 		}
 
-		public int method_2()
+		public int GetEnd()
 		{
 			return this.End;
 		}
 
-		public void method_3(int end)
+		public void SetEnd(int end)
 		{
 			this.End = end;
 		}
 
-		public bool method_4()
+		public bool HasMoreTokens()
 		{
 			return this.Position < this.End;
 		}
 
-		public abstract void vmethod_0(byte[] data, int start, int end);
+		public abstract void SetTokens(byte[] data, int start, int end);
 
-		public abstract AreaToken vmethod_1(CalcContext2 context);
+		public abstract AreaToken ReadArea(CalcContext2 context);
 
-		public abstract IExpression[][] vmethod_2();
+		public abstract IExpression[][] ReadArrayConstant();
 
-		public abstract string vmethod_3();
+		public abstract string ReadString();
 
-		public abstract ErrorResult vmethod_4(CalcContext2 context);
+		public abstract ErrorResult ReadReferenceError(CalcContext2 context);
 
-		public virtual bool vmethod_5()
+		public virtual bool SkipToken()
 		{
 			switch (this.Tokens[this.Position])
 			{
@@ -165,7 +165,7 @@ namespace Formulas
 			return true;
 		}
 
-		public NameReference method_5(Workbook workbook)
+		public NameReference ReadName(Workbook workbook)
 		{
 			byte token = this.Tokens[this.Position];
 			if (token <= 67)

@@ -552,8 +552,8 @@ internal partial class FormulaEvaluator
 		case 122:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.method_27().method_12(externIndex);
-			sheetIndex = Workbook.Worksheets.method_27().method_13(externIndex);
+			bookIndex = Workbook.Worksheets.method_27().GetExternSheetBook(externIndex);
+			sheetIndex = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[5];
 			array[2] = bookIndex;
@@ -564,8 +564,8 @@ internal partial class FormulaEvaluator
 		case 123:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.method_27().method_12(externIndex);
-			sheetIndex = Workbook.Worksheets.method_27().method_13(externIndex);
+			bookIndex = Workbook.Worksheets.method_27().GetExternSheetBook(externIndex);
+			sheetIndex = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[7];
 			array[2] = bookIndex;

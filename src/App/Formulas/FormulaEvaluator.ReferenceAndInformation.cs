@@ -170,8 +170,8 @@ namespace App.Formulas
 								r1 = cellArea[2];
 								r0 = cellArea[3];
 								num8 = cellArea[4];
-								int sheetIndex2 = Workbook.Worksheets.method_27().method_12(c0);
-								int num10 = Workbook.Worksheets.method_27().method_13(c0);
+								int sheetIndex2 = Workbook.Worksheets.method_27().GetExternSheetBook(c0);
+								int num10 = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(c0);
 
 								if (node.GetParent() != null)
 								{

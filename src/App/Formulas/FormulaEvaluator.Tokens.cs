@@ -43,8 +43,8 @@ namespace App.Formulas
 				int column;
 				if (ValueConverter.CellNameToIndex(text, out row, out column))
 				{
-					this.Workbook.Worksheets.method_27().method_12(externSheetIndex);
-					int sheetIndex = this.Workbook.Worksheets.method_27().method_13(externSheetIndex);
+					this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
+					int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
 					if (sheetIndex < this.Workbook.Worksheets.Count && sheetIndex >= 0)
 					{
 						if (cell.method_41())
@@ -129,7 +129,7 @@ namespace App.Formulas
 						int startRow = range[1];
 						int columnIndex = range[2];
 						int endRow = range[3];
-						int sheetIndex = this.Workbook.Worksheets.method_27().method_13(externSheetIndex);
+						int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
 						// Flag 8 in the token's option byte makes the range be calculated with the
 						// final flag set, in place of the implicit-intersection path below.
 						if ((array[offset + 5] & 8) != 0)
@@ -258,8 +258,8 @@ namespace App.Formulas
 					startColumn = cellArea[2];
 					endRow = cellArea[3];
 					endColumn = cellArea[4];
-					int bookIndex = this.Workbook.Worksheets.method_27().method_12(externSheetIndex);
-					int sheetIndex = this.Workbook.Worksheets.method_27().method_13(externSheetIndex);
+					int bookIndex = this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
+					int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
 					// A sheet index of 65535 or more, or a negative one, marks a deleted or
 					// unresolvable sheet, so the result is #REF!.
 					if (sheetIndex < 0 || sheetIndex >= 65535)
@@ -305,7 +305,7 @@ namespace App.Formulas
 				{
 					try
 					{
-						FormulaNode formulaNode = this.Workbook.Worksheets.Formula.method_9(name, cell);
+						FormulaNode formulaNode = this.Workbook.Worksheets.Formula.GetNameTree(name, cell);
 						// The name's own formula is evaluated with no cell. A SheetArea result is
 						// then expanded below with the same single-cell and intersection rules as
 						// a direct area.
@@ -436,8 +436,8 @@ namespace App.Formulas
 			{
 				int externSheetIndex = (int) BitConverter.ToUInt16(node.GetTokens(), 1);
 				ushort nameIndex = BitConverter.ToUInt16(node.GetTokens(), 3);
-				int bookIndex = this.Workbook.Worksheets.method_27().method_12(externSheetIndex);
-				int sheetIndex = this.Workbook.Worksheets.method_27().method_13(externSheetIndex);
+				int bookIndex = this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
+				int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
 				// A name in another workbook is resolved through the external-link cache before
 				// the local sheet index is checked.
 				if (bookIndex != this.Workbook.Worksheets.method_32())
@@ -452,13 +452,13 @@ namespace App.Formulas
 				int[] cellArea = name.GetCellArea(0, 0, false);
 				// The name's area is used directly only when it points into this workbook;
 				// otherwise its RefersTo formula is evaluated, this time with the cell.
-				if (cellArea != null && this.Workbook.Worksheets.method_27().method_12(cellArea[0]) == this.Workbook.Worksheets.method_32())
+				if (cellArea != null && this.Workbook.Worksheets.method_27().GetExternSheetBook(cellArea[0]) == this.Workbook.Worksheets.method_32())
 				{
 					int startRow = cellArea[1];
 					int startColumn = cellArea[2];
 					int endRow = cellArea[3];
 					int endColumn = cellArea[4];
-					sheetIndex = this.Workbook.Worksheets.method_27().method_13(cellArea[0]);
+					sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(cellArea[0]);
 					if (startRow == endRow && startColumn == endColumn)
 					{
 						return this.ResolveFunctionValue(node, this.Workbook.Worksheets[sheetIndex], cell, startRow, startColumn);
@@ -469,7 +469,7 @@ namespace App.Formulas
 				{
 					try
 					{
-						FormulaNode formulaNode = this.Workbook.Worksheets.Formula.method_9(name, cell);
+						FormulaNode formulaNode = this.Workbook.Worksheets.Formula.GetNameTree(name, cell);
 						return this.EvaluateNode(formulaNode, cell);
 					}
 					catch (Exception ex)

@@ -39,7 +39,7 @@ namespace App.Layout
 			}
 			catch (CircularReferenceException)
 			{
-				context.method_28();
+				context.RemoveCompletedCells();
 			}
 			// True means a formula was found, whether or not it needed to be calculated.
 			return true;

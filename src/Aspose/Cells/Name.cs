@@ -114,11 +114,11 @@ namespace Aspose.Cells
 		internal Range GetRange()
 		{
 			int[] area = this.GetCellArea(0, 0, false);
-			if (area == null || this.worksheets.Formula.method_12(area[0]) != this.worksheets.method_32())
+			if (area == null || this.worksheets.Formula.GetExternSheetBook(area[0]) != this.worksheets.method_32())
 			{
 				return null;
 			}
-			int sheetIndex = this.worksheets.Formula.method_13(area[0]);
+			int sheetIndex = this.worksheets.Formula.GetExternSheetFirstSheet(area[0]);
 			if (sheetIndex < 0 || sheetIndex >= this.worksheets.Count)
 			{
 				return null;

@@ -231,13 +231,13 @@ namespace App.Formatting.Tokens
 			this.PrepareContext(context);
 			FormulaParser parser = new FormulaParser(context, this.Formula, 0, -1);
 			TokenReader reader = parser.GetTokenStream();
-			if (!reader.method_4())
+			if (!reader.HasMoreTokens())
 			{
 				this.SetFormulaType(2);
 			}
-			else if (this.Formula[reader.method_0()] == 1)
+			else if (this.Formula[reader.GetPosition()] == 1)
 			{
-				AreaToken token = reader.vmethod_1(context);
+				AreaToken token = reader.ReadArea(context);
 				CellFormula header = this.GetHeader(context.Cells, token.StartRow, token.StartColumn);
 				if (header != null && header.GetFormulaObject() != null)
 				{
@@ -248,7 +248,7 @@ namespace App.Formatting.Tokens
 				}
 				else
 				{
-					if (context.method_5())
+					if (context.IsLogEnabled())
 					{
 						ExceptionHelper.smethod_3(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
 					}
@@ -294,7 +294,7 @@ namespace App.Formatting.Tokens
 				{
 					throw new CellsException(ExceptionType.Formula, context.DescribeCircularReference(null).ToString());
 				}
-				if (context.method_5())
+				if (context.IsLogEnabled())
 				{
 					ExceptionHelper.smethod_3(context.DescribeCircularReference(null).ToString());
 				}
@@ -517,24 +517,24 @@ namespace App.Formatting.Tokens
 			{
 				array = this.Formula;
 			}
-			TokenReader reader = context.method_14();
-			reader.vmethod_0(array, 0, -1);
-			while (reader.method_4())
+			TokenReader reader = context.CreateTokenReader();
+			reader.SetTokens(array, 0, -1);
+			while (reader.HasMoreTokens())
 			{
-				int position = reader.method_0();
+				int position = reader.GetPosition();
 				switch (array[position])
 				{
 				case 1:
 				case 2:
 				{
-					AreaToken area = reader.vmethod_1(context);
+					AreaToken area = reader.ReadArea(context);
 					CellFormula header = this.GetHeader(context.Cells, area.StartRow, area.StartColumn);
 					if (header == null || header.GetFormulaObject() == null)
 					{
 						return;
 					}
 					array = header.GetFormulaObject().Formula;
-					reader.vmethod_0(array, 0, -1);
+					reader.SetTokens(array, 0, -1);
 					break;
 				}
 				case 33:
@@ -543,7 +543,7 @@ namespace App.Formatting.Tokens
 					// Function tokens of this group carry a 16-bit id right after the opcode, for
 					// 3 bytes in total.
 					this.MarkFunction((FunctionId)BitConverter.ToUInt16(array, position + 1));
-					reader.method_1(position + 3);
+					reader.SetPosition(position + 3);
 					break;
 				case 34:
 				case 66:
@@ -551,10 +551,10 @@ namespace App.Formatting.Tokens
 					// These tokens have one extra byte before the id, and the top bit of the id is
 					// masked off, for 4 bytes in total.
 					this.MarkFunction((FunctionId)(BitConverter.ToUInt16(array, position + 2) & 32767));
-					reader.method_1(position + 4);
+					reader.SetPosition(position + 4);
 					break;
 				default:
-					reader.vmethod_5();
+					reader.SkipToken();
 					break;
 				}
 			}
@@ -615,8 +615,8 @@ namespace App.Formatting.Tokens
 			this.PrepareContext(context);
 			FormulaTreeBuilder builder = new FormulaTreeBuilder(context);
 			TokenReader reader = builder.GetTokenStream();
-			reader.vmethod_0(this.Formula, 0, -1);
-			AreaToken token = reader.vmethod_1(context);
+			reader.SetTokens(this.Formula, 0, -1);
+			AreaToken token = reader.ReadArea(context);
 			CellFormula header;
 			if (token.StartRow == this.Row && token.StartColumn == (int)this.Column)
 			{
@@ -660,7 +660,7 @@ namespace App.Formatting.Tokens
 				{
 					if (headerType == 2)
 					{
-						if (context.method_5())
+						if (context.IsLogEnabled())
 						{
 							StringBuilder stringBuilder = new StringBuilder();
 							stringBuilder.Append("Calculated header without cached result, finish all cells in array formula. Maybe ");
@@ -676,7 +676,7 @@ namespace App.Formatting.Tokens
 				}
 				else
 				{
-					if (!context.IgnoreErrors || context.method_5())
+					if (!context.IgnoreErrors || context.IsLogEnabled())
 					{
 						StringBuilder stringBuilder = context.DescribeCircularReference(null);
 						if (header != this)
@@ -796,7 +796,7 @@ namespace App.Formatting.Tokens
 
 		private void HandleCellsException(CellsException exception, CalcContext2 context)
 		{
-			if (context.method_5())
+			if (context.IsLogEnabled())
 			{
 				if (exception.Code == ExceptionType.Formula)
 				{
@@ -813,7 +813,7 @@ namespace App.Formatting.Tokens
 
 		private void HandleException(Exception exception, CalcContext2 context)
 		{
-			if (context.method_5())
+			if (context.IsLogEnabled())
 			{
 				ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
 			}

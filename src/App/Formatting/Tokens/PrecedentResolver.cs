@@ -28,7 +28,7 @@ namespace App.Formatting.Tokens
 				string name = sheetName;
 				if (kind == 26 || kind == 27)
 				{
-					int sheetIndex = sheets.Formula.method_13(BitConverter.ToUInt16(tokens, offset));
+					int sheetIndex = sheets.Formula.GetExternSheetFirstSheet(BitConverter.ToUInt16(tokens, offset));
 					name = sheetIndex >= 0 && sheetIndex < sheets.Count ? sheets[sheetIndex].Name : null;
 					offset += 2;
 				}
@@ -67,7 +67,7 @@ namespace App.Formatting.Tokens
 				bool deleted = false;
 				if (kind == 26 || kind == 27)
 				{
-					int sheetIndex = sheets.Formula.method_13(BitConverter.ToUInt16(tokens, offset));
+					int sheetIndex = sheets.Formula.GetExternSheetFirstSheet(BitConverter.ToUInt16(tokens, offset));
 					deleted = sheetIndex < 0 || sheetIndex >= sheets.Count;
 					offset += 2;
 				}

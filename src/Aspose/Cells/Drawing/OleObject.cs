@@ -666,7 +666,7 @@ namespace Aspose.Cells.Drawing
 
         internal int FindEntryIndex()
         {
-            int sheetIndex = this.method_29().method_27().method_12(this.linkIndex);
+            int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int i;
             for (i = 0; i < sheetData.method_0().Count; i++)
@@ -686,7 +686,7 @@ namespace Aspose.Cells.Drawing
 
         internal void SelectLinkEntry(int entryIndex)
         {
-            int sheetIndex = this.method_29().method_27().method_12(this.linkIndex);
+            int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             FormulaExpression expression = (FormulaExpression)sheetData.method_0()[entryIndex];
             this.oleIndex = expression.method_3();
@@ -841,7 +841,7 @@ namespace Aspose.Cells.Drawing
             {
                 return -1;
             }
-            return this.method_29().method_27().method_12(num);
+            return this.method_29().method_27().GetExternSheetBook(num);
         }
 
         internal string GetLinkReference()
@@ -929,7 +929,7 @@ namespace Aspose.Cells.Drawing
             byte[] array = record;
             int num = (int)BitConverter.ToUInt16(array, 5);
             this.linkIndex = num;
-            int sheetIndex = this.method_29().method_27().method_12(num);
+            int sheetIndex = this.method_29().method_27().GetExternSheetBook(num);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int num2 = (int)BitConverter.ToUInt16(array, 7);
             FormulaExpression expression = (FormulaExpression)sheetData.method_0()[num2 - 1];
