@@ -37,7 +37,7 @@ namespace Biff8Records
 			for (int i = 0; i < cells.Count; i++)
 			{
 				CellData cell = (CellData)cells[i];
-				if (cell.method_0() == CellValueType2.String)
+				if (cell.GetStoreType() == CellValueType2.String)
 				{
 					size -= 9;
 					string text = cell.object_0.ToString();
@@ -108,7 +108,7 @@ namespace Biff8Records
 						offset += 9;
 					}
 					splitLastColumn = cell.int_0;
-					if (cell.method_0() == CellValueType2.String)
+					if (cell.GetStoreType() == CellValueType2.String)
 					{
 						string text = cell.object_0.ToString();
 						byte[] array = NumberParser.smethod_10(text);
@@ -183,7 +183,7 @@ namespace Biff8Records
 					}
 					if (cell.object_0 != null)
 					{
-						switch (cell.method_0())
+						switch (cell.GetStoreType())
 						{
 						case CellValueType2.Blank:
 							offset += 9;
@@ -203,7 +203,7 @@ namespace Biff8Records
 							break;
 						case CellValueType2.Error:
 							buffer[offset] = 16;
-							WriteErrorCode(cell.method_1(), buffer, offset);
+							WriteErrorCode(cell.GetErrorValue(), buffer, offset);
 							offset += 9;
 							break;
 						case CellValueType2.Boolean:
@@ -244,7 +244,7 @@ namespace Biff8Records
 				lastColumn = cell.int_0;
 				if (cell.object_0 != null)
 				{
-					switch (cell.method_0())
+					switch (cell.GetStoreType())
 					{
 					case CellValueType2.Blank:
 						position += 9;
@@ -297,7 +297,7 @@ namespace Biff8Records
 					}
 					case CellValueType2.Error:
 						byte_0[position] = 16;
-						WriteErrorCode(cell.method_1(), byte_0, position);
+						WriteErrorCode(cell.GetErrorValue(), byte_0, position);
 						position += 9;
 						break;
 					case CellValueType2.Boolean:

@@ -15,7 +15,7 @@ namespace BiffRecords
 			if (sheetData.Type == LinkEntryType.Item0)
 			{
 				Array.Copy(BitConverter.GetBytes((short)expression.GetFlags()), 0, this.ExtraBytes, 0, 2);
-				Array.Copy(BitConverter.GetBytes((ushort)expression.method_3()), 0, this.ExtraBytes, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)expression.GetSheetIndex()), 0, this.ExtraBytes, 2, 2);
 				return;
 			}
 			if (sheetData.Type == LinkEntryType.Item4)

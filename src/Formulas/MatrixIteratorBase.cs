@@ -114,7 +114,7 @@ namespace Formulas
 			// The cast to short truncates indices above short.MaxValue, so such indices can never
 			// match the check below.
 			buffer.Column = (short)index;
-			int position = store.method_6(buffer, -1, -1, true, true);
+			int position = store.FindCellEntry(buffer, -1, -1, true, true);
 			// A found element is detected by method_6 leaving Column equal to the index. Column
 			// is then stepped back by one before SeekCell, which reads the element into the buffer.
 			if (buffer.Column == index)

@@ -205,10 +205,10 @@ namespace Formulas
 				cellEnumerator.MoveTo(column);
 				// A zero kind means the enumerator stopped on an empty slot, so the search
 				// continues forward.
-				if (cellEnumerator.method_0().Type != 0)
+				if (cellEnumerator.GetCurrent().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().Column - firstColumn;
-					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 					return true;
 				}
 				if (AdvanceInRow())
@@ -254,18 +254,18 @@ namespace Formulas
 		/// </summary>
 		private bool AdvanceInRow()
 		{
-			if (cellEnumerator.MoveNext() && cellEnumerator.method_0().Type != 0)
+			if (cellEnumerator.MoveNext() && cellEnumerator.GetCurrent().Type != 0)
 			{
-				currentColumn = cellEnumerator.method_0().Column - firstColumn;
-				current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+				currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+				current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().Type != 0)
+				if (cellEnumerator.GetCurrent().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().Column - firstColumn;
-					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 					return true;
 				}
 			}
@@ -413,7 +413,7 @@ namespace Formulas
 				if (minColumn > firstColumn)
 				{
 					buffer.Column = firstColumn;
-					num = store.method_6(buffer, -1, -1, true, false);
+					num = store.FindCellEntry(buffer, -1, -1, true, false);
 					if (num <= -1)
 					{
 						continue;
@@ -435,7 +435,7 @@ namespace Formulas
 						buffer.Column = lastColumn;
 						// Searches right from the cell just found, so the right-edge search does
 						// not rescan the left part of the row.
-						num = store.method_6(buffer, num, foundColumn, true, true);
+						num = store.FindCellEntry(buffer, num, foundColumn, true, true);
 						if (maxColumn < buffer.Column)
 						{
 							maxColumn = buffer.Column;
@@ -445,7 +445,7 @@ namespace Formulas
 				else
 				{
 					buffer.Column = lastColumn;
-					num = store.method_6(buffer, -1, -1, true, true);
+					num = store.FindCellEntry(buffer, -1, -1, true, true);
 					if (num <= -1)
 					{
 						continue;

@@ -153,17 +153,17 @@ namespace Formulas
 			{
 				return false;
 			}
-			if (cellEnumerator.method_0().Type != 0)
+			if (cellEnumerator.GetCurrent().Type != 0)
 			{
-				currentColumn = cellEnumerator.method_0().Column - firstColumn;
+				currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().Type != 0)
+				if (cellEnumerator.GetCurrent().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().Column - firstColumn;
-					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 					return true;
 				}
 			}
@@ -192,18 +192,18 @@ namespace Formulas
 			}
 			if (cellEnumerator.MoveNext())
 			{
-				if (cellEnumerator.method_0().Type != 0)
+				if (cellEnumerator.GetCurrent().Type != 0)
 				{
-					currentColumn = cellEnumerator.method_0().Column - firstColumn;
-					current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+					currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+					current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 					return true;
 				}
 				while (cellEnumerator.MoveNext())
 				{
-					if (cellEnumerator.method_0().Type != 0)
+					if (cellEnumerator.GetCurrent().Type != 0)
 					{
-						currentColumn = cellEnumerator.method_0().Column - firstColumn;
-						current = FormulaOperations.ToValueNode(cellEnumerator.method_0(), context);
+						currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+						current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 						return true;
 					}
 				}
@@ -287,7 +287,7 @@ namespace Formulas
 			buffer.Column = firstColumn;
 			// Searches for the first occupied cell from firstColumn; a negative result means the
 			// row has nothing in range.
-			int num = store.method_6(buffer, -1, -1, true, false);
+			int num = store.FindCellEntry(buffer, -1, -1, true, false);
 			if (num < 0)
 			{
 				minColumn = -1;
@@ -297,7 +297,7 @@ namespace Formulas
 			minColumn = buffer.Column;
 			buffer.Column = lastColumn;
 			// Searches from the left edge just found to lastColumn for the right edge.
-			num = store.method_6(buffer, num, (short)minColumn, true, true);
+			num = store.FindCellEntry(buffer, num, (short)minColumn, true, true);
 			maxColumn = buffer.Column - firstColumn;
 			minColumn -= firstColumn;
 		}

@@ -203,7 +203,7 @@ namespace Formulas
 				}
 				else
 				{
-					FormulaExpression externalName = (FormulaExpression)externSheet.method_0()[nameIndex];
+					FormulaExpression externalName = (FormulaExpression)externSheet.GetNames()[nameIndex];
 					result = new NameReference(FormulaOperations.GetReferenceKind(this.Tokens[this.Position]), externalName, externSheetIndex);
 				}
 				this.Position += 7;

@@ -63,7 +63,7 @@ namespace PivotTableWriting
 			{
 				Name = RecordHelpers.ReadLongString(this.data, 0)
 			};
-			this.sheetData.method_0().Add(expression);
+			this.sheetData.GetNames().Add(expression);
 			while (true)
 			{
 				this.recordType = this.reader.ReadRecordType();
@@ -71,8 +71,8 @@ namespace PivotTableWriting
 				{
 				case 586:
 					this.data = this.dataReader.ReadData(this.reader);
-					expression.method_11(BitConverter.ToUInt16(this.data, 0));
-					expression.method_4(BitConverter.ToInt32(this.data, 2));
+					expression.SetFlags(BitConverter.ToUInt16(this.data, 0));
+					expression.SetSheetIndex(BitConverter.ToInt32(this.data, 2));
 					break;
 				case 585:
 					this.data = this.dataReader.ReadData(this.reader);

@@ -47,7 +47,7 @@ namespace PivotTableWriting
 
 		private void WriteNames()
 		{
-			ArrayList arrayList = this.sheetData.method_0();
+			ArrayList arrayList = this.sheetData.GetNames();
 			if (arrayList.Count <= 0)
 			{
 				return;

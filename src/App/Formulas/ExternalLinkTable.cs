@@ -22,7 +22,7 @@ namespace App.Formulas
 		/// but no cell of it, so there is no cached value to give: #REF!, as for an index beyond
 		/// the table. (References to a linked workbook's cells are read by ExternalRangeResolver.)
 		/// </summary>
-		internal object method_50(int index)
+		internal object GetLinkValue(int index)
 		{
 			return ErrorType.Ref;
 		}

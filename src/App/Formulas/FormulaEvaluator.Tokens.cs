@@ -162,7 +162,7 @@ namespace App.Formulas
 					int linkIndex = BitConverter.ToInt32(node.GetTokens(), 2);
 					if (this.Workbook.Worksheets.method_2() != null)
 					{
-						return ((ExternalLinkTable) this.Workbook.Worksheets.method_2()).method_50(linkIndex);
+						return ((ExternalLinkTable) this.Workbook.Worksheets.method_2()).GetLinkValue(linkIndex);
 					}
 					return ErrorType.Ref;
 				}

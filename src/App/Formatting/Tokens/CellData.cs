@@ -45,7 +45,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The value's kind as the row stores name it.
 		/// </summary>
-		internal App.Layout.CellValueType2 method_0()
+		internal App.Layout.CellValueType2 GetStoreType()
 		{
 			switch (Type)
 			{
@@ -62,7 +62,7 @@ namespace App.Formatting.Tokens
 			}
 		}
 
-		internal ErrorType method_1()
+		internal ErrorType GetErrorValue()
 		{
 			return (ErrorType)object_0;
 		}

@@ -68,7 +68,7 @@ namespace App.Formatting.Tokens
 			return false;
 		}
 
-		internal CellValue method_0()
+		internal CellValue GetCurrent()
 		{
 			return this.cell;
 		}

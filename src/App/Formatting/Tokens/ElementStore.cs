@@ -154,7 +154,7 @@ namespace App.Formatting.Tokens
 			return new CellData(column, value);
 		}
 
-		internal int method_6(App.Layout.CellValue cell, int offset, short column, bool skipBlanks, bool findPrevious)
+		internal int FindCellEntry(App.Layout.CellValue cell, int offset, short column, bool skipBlanks, bool findPrevious)
 		{
 			if (offset < 0)
 			{

@@ -24,12 +24,12 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The sheet the name is scoped to; for an OLE link, the number of its storage.
 		/// </summary>
-		internal int method_3()
+		internal int GetSheetIndex()
 		{
 			return this.sheetIndex;
 		}
 
-		internal void method_4(int index)
+		internal void SetSheetIndex(int index)
 		{
 			this.sheetIndex = index;
 		}
@@ -39,7 +39,7 @@ namespace App.Formatting.Tokens
 			return this.flags;
 		}
 
-		internal void method_11(ushort flags)
+		internal void SetFlags(ushort flags)
 		{
 			this.flags = flags;
 		}

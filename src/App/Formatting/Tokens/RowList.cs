@@ -170,7 +170,7 @@ namespace App.Formatting.Tokens
 			if (row != null)
 			{
 				CellValue cell = new CellValue(columnIndex);
-				int num = row.method_6(cell, -1, -1, false, true);
+				int num = row.FindCellEntry(cell, -1, -1, false, true);
 				if (cell.Column == columnIndex)
 				{
 					// The column is moved back by one before SeekCell is called with the found

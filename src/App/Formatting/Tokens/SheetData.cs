@@ -45,7 +45,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The defined names (FormulaExpression), never null.
 		/// </summary>
-		internal ArrayList method_0()
+		internal ArrayList GetNames()
 		{
 			return this.names;
 		}

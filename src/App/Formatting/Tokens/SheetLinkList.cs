@@ -12,7 +12,7 @@ namespace App.Formatting.Tokens
 		/// The index of the OLE link to the file at path, added with progId when there is none
 		/// and add is true; -1 when there is none and add is false.
 		/// </summary>
-		internal int method_2(string progId, string path, bool add)
+		internal int GetOleLinkIndex(string progId, string path, bool add)
 		{
 			for (int i = 0; i < this.Count; i++)
 			{

@@ -637,7 +637,7 @@ namespace Aspose.Cells.Drawing
                     SheetData sheetData = sheetLinks[i];
                     if (sheetData.Type == LinkEntryType.const_4)
                     {
-                        System.Collections.ArrayList arrayList = sheetData.method_0();
+                        System.Collections.ArrayList arrayList = sheetData.GetNames();
                         if (arrayList != null)
                         {
                             if (arrayList.Count >= 1)
@@ -645,7 +645,7 @@ namespace Aspose.Cells.Drawing
                                 for (int j = 0; j < arrayList.Count; j++)
                                 {
                                     FormulaExpression expression = (FormulaExpression)arrayList[j];
-                                    int entryIndex = expression.method_3();
+                                    int entryIndex = expression.GetSheetIndex();
                                     if (entryIndex == this.oleIndex)
                                     {
                                         this.linkIndex = this.method_29().method_27().method_11(i, 65534, 65534, true);
@@ -669,15 +669,15 @@ namespace Aspose.Cells.Drawing
             int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int i;
-            for (i = 0; i < sheetData.method_0().Count; i++)
+            for (i = 0; i < sheetData.GetNames().Count; i++)
             {
-                FormulaExpression expression = (FormulaExpression)sheetData.method_0()[i];
-                if (expression.method_3() == this.oleIndex)
+                FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[i];
+                if (expression.GetSheetIndex() == this.oleIndex)
                 {
                     break;
                 }
             }
-            if (i >= sheetData.method_0().Count)
+            if (i >= sheetData.GetNames().Count)
             {
                 return -1;
             }
@@ -688,8 +688,8 @@ namespace Aspose.Cells.Drawing
         {
             int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
-            FormulaExpression expression = (FormulaExpression)sheetData.method_0()[entryIndex];
-            this.oleIndex = expression.method_3();
+            FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[entryIndex];
+            this.oleIndex = expression.GetSheetIndex();
             string progID = null;
             string sourceFullName = null;
             sheetData.GetLinkParts(out progID, out sourceFullName);
@@ -700,7 +700,7 @@ namespace Aspose.Cells.Drawing
         internal void LinkToWorksheetSource(string sourcePath)
         {
             WorksheetCollection worksheetCollection = this.Shapes.method_33();
-            int sheetIndex = worksheetCollection.GetExternalLinks().method_2(this.progId, sourcePath, true);
+            int sheetIndex = worksheetCollection.GetExternalLinks().GetOleLinkIndex(this.progId, sourcePath, true);
             SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
             int num = worksheetCollection.method_27().method_11(sheetIndex, 65534, 65534, true);
             this.linkIndex = num;
@@ -711,21 +711,21 @@ namespace Aspose.Cells.Drawing
                 {
                     worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
-                if (sheetData.method_0().Count == 0)
+                if (sheetData.GetNames().Count == 0)
                 {
                     FormulaExpression expression = new FormulaExpression(sheetData);
                     expression.Name = "'";
-                    sheetData.method_0().Add(expression);
-                    expression.method_4(this.oleIndex);
-                    expression.method_11(86);
+                    sheetData.GetNames().Add(expression);
+                    expression.SetSheetIndex(this.oleIndex);
+                    expression.SetFlags(86);
                     string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                     MemoryStream memoryStream = new MemoryStream();
                     worksheetCollection.method_8().method_9().Add(text, memoryStream);
                     return;
                 }
-                FormulaExpression firstExpression = (FormulaExpression)sheetData.method_0()[0];
-                this.oleIndex = firstExpression.method_3();
-                firstExpression.method_11((ushort)(firstExpression.GetFlags() | 16));
+                FormulaExpression firstExpression = (FormulaExpression)sheetData.GetNames()[0];
+                this.oleIndex = firstExpression.GetSheetIndex();
+                firstExpression.SetFlags((ushort)(firstExpression.GetFlags() | 16));
             }
         }
 
@@ -896,18 +896,18 @@ namespace Aspose.Cells.Drawing
                 MemoryStream memoryStream = new MemoryStream();
                 string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                 worksheetCollection.method_8().method_9().Add(text2, memoryStream);
-                if (sheetData.method_0().Count == 0)
+                if (sheetData.GetNames().Count == 0)
                 {
                     FormulaExpression expression = new FormulaExpression(sheetData);
                     expression.Name = "'";
-                    sheetData.method_0().Add(expression);
-                    expression.method_4(this.oleIndex);
-                    expression.method_11(86);
+                    sheetData.GetNames().Add(expression);
+                    expression.SetSheetIndex(this.oleIndex);
+                    expression.SetFlags(86);
                     return;
                 }
-                FormulaExpression firstExpression = (FormulaExpression)sheetData.method_0()[0];
-                firstExpression.method_4(this.oleIndex);
-                firstExpression.method_11((ushort)(firstExpression.GetFlags() | 16));
+                FormulaExpression firstExpression = (FormulaExpression)sheetData.GetNames()[0];
+                firstExpression.SetSheetIndex(this.oleIndex);
+                firstExpression.SetFlags((ushort)(firstExpression.GetFlags() | 16));
             }
         }
 
@@ -932,7 +932,7 @@ namespace Aspose.Cells.Drawing
             int sheetIndex = this.method_29().method_27().GetExternSheetBook(num);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int num2 = (int)BitConverter.ToUInt16(array, 7);
-            FormulaExpression expression = (FormulaExpression)sheetData.method_0()[num2 - 1];
+            FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[num2 - 1];
             if (sheetData.Type == LinkEntryType.const_4)
             {
                 if (worksheetCollection.method_8() == null)
@@ -942,8 +942,8 @@ namespace Aspose.Cells.Drawing
                 MemoryStream memoryStream = new MemoryStream();
                 string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                 worksheetCollection.method_8().method_9().Add(text, memoryStream);
-                expression.method_4(this.oleIndex);
-                expression.method_11((ushort)(expression.GetFlags() | 16));
+                expression.SetSheetIndex(this.oleIndex);
+                expression.SetFlags((ushort)(expression.GetFlags() | 16));
             }
         }
 
