@@ -141,8 +141,8 @@ namespace Cells.Tests
 		{
 			Assert.Equal("#DIV/0!", ErrorConverter.ToErrorString(ErrorType.Div));
 			Assert.Equal("#VALUE!", ErrorConverter.ToErrorString(ErrorType.Recursive));
-			Assert.True(ErrorConverter.smethod_10("#n/a"));
-			Assert.False(ErrorConverter.smethod_10("#N/A "));
+			Assert.True(ErrorConverter.IsErrorText("#n/a"));
+			Assert.False(ErrorConverter.IsErrorText("#N/A "));
 			foreach (ErrorType error in new ErrorType[] { ErrorType.Null, ErrorType.Div, ErrorType.Value, ErrorType.Ref, ErrorType.Name, ErrorType.Number, ErrorType.NA })
 			{
 				bool isError;

@@ -228,7 +228,7 @@ namespace Cells.Tests
 			MemoryStream saved = new MemoryStream();
 			file.Save(saved);
 
-			Assert.True(App.Formatting.Tokens.NumberParser.smethod_7(saved.ToArray()));
+			Assert.True(App.Formatting.Tokens.NumberParser.IsCompoundFile(saved.ToArray()));
 			saved.Position = 0;
 			CompoundStorage root = new CompoundFileReader(saved).method_9();
 			Assert.Equal(rootId, root.method_2());

@@ -170,7 +170,7 @@ namespace ArabicShaping
 							// fail the integer check are dropped, so later values move up in the
 							// list.
 							string valueText = formula.Substring(4).Trim();
-							if (NumberParser.smethod_12(valueText))
+							if (NumberParser.IsWholeNumber(valueText))
 							{
 								adjustValues.Add(int.Parse(valueText));
 							}

@@ -22,7 +22,7 @@ namespace Biff8Records
 	
 		internal void WriteCodeName(string codeName)
 		{
-			byte[] bytes = App.Formatting.Tokens.NumberParser.smethod_10(codeName);
+			byte[] bytes = App.Formatting.Tokens.NumberParser.GetStoredBytes(codeName);
 			// When the encoder returns null, the body is 3 zero bytes.
 			method_0((short)((bytes != null ? bytes.Length : 0) + 3));
 			byte_0 = new byte[Length];

@@ -30,23 +30,23 @@ namespace Biff8Records
 			{
 				// Each text field costs one flag byte plus its characters, one or two bytes each;
 				// e.g. "Total" in single bytes adds 6.
-				method_0((short)(Length + (NumberParser.smethod_24(name.Text) ? (1 + name.Text.Length) : (1 + name.Text.Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.Text) ? (1 + name.Text.Length) : (1 + name.Text.Length * 2))));
 			}
 			if (name.method_4() != null)
 			{
-				method_0((short)(Length + (NumberParser.smethod_24(name.method_4()) ? (1 + name.method_4().Length) : (1 + name.method_4().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.method_4()) ? (1 + name.method_4().Length) : (1 + name.method_4().Length * 2))));
 			}
 			if (name.method_6() != null)
 			{
-				method_0((short)(Length + (NumberParser.smethod_24(name.method_6()) ? (1 + name.method_6().Length) : (1 + name.method_6().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.method_6()) ? (1 + name.method_6().Length) : (1 + name.method_6().Length * 2))));
 			}
 			if (name.method_8() != null)
 			{
-				method_0((short)(Length + (NumberParser.smethod_24(name.method_8()) ? (1 + name.method_8().Length) : (1 + name.method_8().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.method_8()) ? (1 + name.method_8().Length) : (1 + name.method_8().Length * 2))));
 			}
 			if (name.method_10() != null)
 			{
-				method_0((short)(Length + (NumberParser.smethod_24(name.method_10()) ? (1 + name.method_10().Length) : (1 + name.method_10().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.method_10()) ? (1 + name.method_10().Length) : (1 + name.method_10().Length * 2))));
 			}
 			byte_0 = new byte[(int)Length];
 			Array.Copy(BitConverter.GetBytes(name.method_0()), byte_0, 2);
@@ -83,7 +83,7 @@ namespace Biff8Records
 				// for it in the size calculation.
 				if (text != "")
 				{
-					byte[] array = NumberParser.smethod_10(text);
+					byte[] array = NumberParser.GetStoredBytes(text);
 					byte_0[offset++] = (byte)((array.Length == text.Length) ? 0u : 1u);
 					Array.Copy(array, 0, byte_0, offset, array.Length);
 					offset += array.Length;
@@ -103,7 +103,7 @@ namespace Biff8Records
 			if (name.method_4() != null)
 			{
 				text = name.method_4();
-				byte[] array2 = NumberParser.smethod_10(text);
+				byte[] array2 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array2.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array2, 0, byte_0, offset, array2.Length);
 				offset += array2.Length;
@@ -111,7 +111,7 @@ namespace Biff8Records
 			if (name.method_6() != null)
 			{
 				text = name.method_6();
-				byte[] array3 = NumberParser.smethod_10(text);
+				byte[] array3 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array3.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array3, 0, byte_0, offset, array3.Length);
 				offset += array3.Length;
@@ -119,7 +119,7 @@ namespace Biff8Records
 			if (name.method_8() != null)
 			{
 				text = name.method_8();
-				byte[] array4 = NumberParser.smethod_10(text);
+				byte[] array4 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array4.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array4, 0, byte_0, offset, array4.Length);
 				offset += array4.Length;
@@ -127,7 +127,7 @@ namespace Biff8Records
 			if (name.method_10() != null)
 			{
 				text = name.method_10();
-				byte[] array5 = NumberParser.smethod_10(text);
+				byte[] array5 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array5.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array5, 0, byte_0, offset, array5.Length);
 				offset += array5.Length;

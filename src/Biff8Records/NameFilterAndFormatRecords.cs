@@ -18,8 +18,8 @@ namespace Biff8Records
 			string text = name.Text;
 			string comment = name.Comment;
 			method_0(16);
-			byte[] bytes = NumberParser.smethod_10(text);
-			byte[] bytes2 = NumberParser.smethod_10(comment);
+			byte[] bytes = NumberParser.GetStoredBytes(text);
+			byte[] bytes2 = NumberParser.GetStoredBytes(comment);
 			// The added 2 covers the two flag bytes. Length must already be 16 from the call
 			// above.
 			method_0((short)(Length + (short)(2 + bytes.Length + bytes2.Length)));

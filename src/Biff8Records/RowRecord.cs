@@ -43,7 +43,7 @@ namespace Biff8Records
 					string text = cell.object_0.ToString();
 					// Single-byte strings take 4 + length bytes, others 4 + 2*length; e.g. "abc"
 					// gives 7 bytes.
-					if (NumberParser.smethod_24(text))
+					if (NumberParser.IsCompressible(text))
 					{
 						size += 4 + text.Length;
 					}
@@ -111,7 +111,7 @@ namespace Biff8Records
 					if (cell.GetStoreType() == CellValueType2.String)
 					{
 						string text = cell.object_0.ToString();
-						byte[] array = NumberParser.smethod_10(text);
+						byte[] array = NumberParser.GetStoredBytes(text);
 						if (offset + 4 + array.Length > buffer.Length)
 						{
 							current = AddContinueRecord(current, ref offset);
@@ -270,7 +270,7 @@ namespace Biff8Records
 						else
 						{
 							byte_0[position] = 2;
-							byte[] array2 = NumberParser.smethod_10(s);
+							byte[] array2 = NumberParser.GetStoredBytes(s);
 							if (array2 != null)
 							{
 								if (array2.Length == s.Length)

@@ -69,7 +69,7 @@ namespace Formulas
 			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.GetOptions());
 			if (parsed == null)
 				return null;
-			switch (parsed.vmethod_0())
+			switch (parsed.GetValueType())
 			{
 			case CellValueType.IsNumeric:
 				return new NumberValue((double)parsed.Value);
@@ -84,7 +84,7 @@ namespace Formulas
 			ParsedNumber parsed = NameResolver.TryParseCellValue(text, context.GetOptions());
 			if (parsed == null)
 				return null;
-			switch (parsed.vmethod_0())
+			switch (parsed.GetValueType())
 			{
 			case CellValueType.IsNumeric:
 				return null;

@@ -19,7 +19,7 @@ namespace PivotRecords
 			{
 				// The encoded name size is added in 16-bit arithmetic, so a very long name can
 				// overflow the record length.
-				method_0((short)(this.Length + (short)NumberParser.smethod_23(text)));
+				method_0((short)(this.Length + (short)NumberParser.GetStoredLength(text)));
 			}
 			this.byte_0 = new byte[(int)this.Length];
 			this.byte_0[0] = 16;
@@ -34,7 +34,7 @@ namespace PivotRecords
 				// Only the low two bytes of the four-byte length are copied, so lengths above
 				// 65535 are truncated.
 				Array.Copy(BitConverter.GetBytes(text.Length), 0, this.byte_0, 14, 2);
-				CompressedStringReader.smethod_6(this.byte_0, 16, text);
+				CompressedStringReader.WriteString(this.byte_0, 16, text);
 			}
 		}
 

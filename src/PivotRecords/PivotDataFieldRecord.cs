@@ -16,7 +16,7 @@ namespace PivotRecords
 		{
 			// The name bytes are counted only when string_1 is set, although the written text
 			// comes from Name.
-			method_0((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.smethod_23(dataField.Name))));
+			method_0((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
 			this.byte_0 = new byte[(int)this.Length];
 			int offset = 0;
 			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.byte_0, 0, 2);
@@ -36,7 +36,7 @@ namespace PivotRecords
 			string name = dataField.Name;
 			Array.Copy(BitConverter.GetBytes((short)name.Length), 0, this.byte_0, offset, 2);
 			offset += 2;
-			offset += CompressedStringReader.smethod_6(this.byte_0, offset, name);
+			offset += CompressedStringReader.WriteString(this.byte_0, offset, name);
 		}
 	}
 }

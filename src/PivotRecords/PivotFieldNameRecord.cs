@@ -16,7 +16,7 @@ namespace PivotRecords
 			string text = nameData.string_0;
 			// The payload is 20 bytes plus the encoded name; the name length prefix sits at offset
 			// 16.
-			method_0((short)(20 + NumberParser.smethod_23(text)));
+			method_0((short)(20 + NumberParser.GetStoredLength(text)));
 			this.byte_0 = new byte[(int)this.Length];
 			this.byte_0[0] = 2;
 			this.byte_0[1] = 8;
@@ -29,7 +29,7 @@ namespace PivotRecords
 			// 18.
 			if (text.Length > 0)
 			{
-				offset += CompressedStringReader.smethod_6(this.byte_0, offset, text);
+				offset += CompressedStringReader.WriteString(this.byte_0, offset, text);
 			}
 			Array.Copy(BitConverter.GetBytes(nameData.ushort_0), 0, this.byte_0, offset, 2);
 		}

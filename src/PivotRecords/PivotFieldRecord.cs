@@ -18,7 +18,7 @@ namespace PivotRecords
 			PivotField pivotField = fieldData.pivotField_0;
 			// Ten fixed bytes are reserved, eight for counts and flags plus a two-byte name
 			// length.
-			method_0((short)(10 + NumberParser.smethod_23(fieldData.string_0)));
+			method_0((short)(10 + NumberParser.GetStoredLength(fieldData.string_0)));
 			this.byte_0 = new byte[(int)this.Length];
 			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
 			int offset = 0;
@@ -45,7 +45,7 @@ namespace PivotRecords
 			}
 			Array.Copy(BitConverter.GetBytes((short)fieldData.string_0.Length), 0, this.byte_0, offset, 2);
 			offset += 2;
-			offset += CompressedStringReader.smethod_6(this.byte_0, offset, fieldData.string_0);
+			offset += CompressedStringReader.WriteString(this.byte_0, offset, fieldData.string_0);
 		}
 	}
 }

@@ -139,7 +139,7 @@ namespace PivotRecords
 						offset += 6;
 						Array.Copy(BitConverter.GetBytes((short) s2.Length), 0, buffer, offset, 2);
 						offset += 2;
-						offset += CompressedStringReader.smethod_6(buffer, offset, s2);
+						offset += CompressedStringReader.WriteString(buffer, offset, s2);
 					}
 					break;
 				}
@@ -214,7 +214,7 @@ namespace PivotRecords
 				case 0:
 					// This is correct only while smethod_23 returns the number of bytes that
 					// smethod_6 writes for the same string.
-					size += 8 + NumberParser.smethod_23((string) value);
+					size += 8 + NumberParser.GetStoredLength((string) value);
 					break;
 				case 2:
 				case 25:

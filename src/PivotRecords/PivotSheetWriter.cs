@@ -36,13 +36,13 @@ namespace PivotRecords
 					WriteRecord(writer, 227, BitConverter.GetBytes((ushort)PivotTableSourceType.ListDatabase));
 					// DCONREF: the source range, then the sheet as a path into this workbook (2).
 					string path = "\u0002" + table.worksheet_0.Name;
-					byte[] data = new byte[8 + NumberParser.smethod_23(path)];
+					byte[] data = new byte[8 + NumberParser.GetStoredLength(path)];
 					Array.Copy(BitConverter.GetBytes((ushort)table.int_0[0]), 0, data, 0, 2);
 					Array.Copy(BitConverter.GetBytes((ushort)table.int_0[2]), 0, data, 2, 2);
 					data[4] = (byte)table.int_0[1];
 					data[5] = (byte)table.int_0[3];
 					Array.Copy(BitConverter.GetBytes((ushort)path.Length), 0, data, 6, 2);
-					CompressedStringReader.smethod_6(data, 8, path);
+					CompressedStringReader.WriteString(data, 8, path);
 					WriteRecord(writer, 81, data);
 					PivotTableData cache = new PivotTableData();
 					cache.int_7 = id;
@@ -146,7 +146,7 @@ namespace PivotRecords
 			int firstDataColumn = table.int_2 + table.RowFields.Count;
 			string name = table.Name ?? "";
 			string dataName = "Data";
-			byte[] data = new byte[44 + NumberParser.smethod_23(name) + NumberParser.smethod_23(dataName)];
+			byte[] data = new byte[44 + NumberParser.GetStoredLength(name) + NumberParser.GetStoredLength(dataName)];
 			short[] values = new short[]
 			{
 				(short)table.int_1, (short)(firstDataRow + rowLines - 1), (short)table.int_2, (short)(firstDataColumn + columnLines - 1),
@@ -162,8 +162,8 @@ namespace PivotRecords
 			{
 				Array.Copy(BitConverter.GetBytes(values[i]), 0, data, i * 2, 2);
 			}
-			int offset = 44 + CompressedStringReader.smethod_6(data, 44, name);
-			CompressedStringReader.smethod_6(data, offset, dataName);
+			int offset = 44 + CompressedStringReader.WriteString(data, 44, name);
+			CompressedStringReader.WriteString(data, offset, dataName);
 			WriteRecord(writer, 176, data);
 		}
 
@@ -249,12 +249,12 @@ namespace PivotRecords
 				shortIndexes[f] = field.arrayList_0.Count < 256;
 				int flags = GetFieldFlags(field) | (shortIndexes[f] ? 0 : 0x200);
 				string name = field.string_0;
-				byte[] data = new byte[16 + NumberParser.smethod_23(name)];
+				byte[] data = new byte[16 + NumberParser.GetStoredLength(name)];
 				Array.Copy(BitConverter.GetBytes((ushort)flags), 0, data, 0, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)field.arrayList_0.Count), 0, data, 6, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)field.arrayList_0.Count), 0, data, 12, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)name.Length), 0, data, 14, 2);
-				CompressedStringReader.smethod_6(data, 16, name);
+				CompressedStringReader.WriteString(data, 16, name);
 				WriteRecord(writer, 199, data);
 				WriteRecord(writer, 443, new byte[2]);
 				foreach (CacheItem item in field.arrayList_0)
@@ -348,9 +348,9 @@ namespace PivotRecords
 			else if (value is string)
 			{
 				string text = (string)value;
-				byte[] data = new byte[2 + NumberParser.smethod_23(text)];
+				byte[] data = new byte[2 + NumberParser.GetStoredLength(text)];
 				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, data, 0, 2);
-				CompressedStringReader.smethod_6(data, 2, text);
+				CompressedStringReader.WriteString(data, 2, text);
 				WriteRecord(writer, 205, data);
 			}
 			else

@@ -12,7 +12,7 @@ namespace PivotRecords
 		{
 			method_2(198);
 			int num = 0;
-			bool compressed = NumberParser.smethod_24(data.string_1);
+			bool compressed = NumberParser.IsCompressible(data.string_1);
 			// 21 covers the 20 fixed bytes plus one more. The name then takes one byte per char
 			// when compressed, else two, so a 10-char compressed name gives 31.
 			method_0((short) (21 + (compressed ? data.string_1.Length : (data.string_1.Length*2))));
@@ -43,7 +43,7 @@ namespace PivotRecords
 			string sourceName = data.string_1;
 			Array.Copy(BitConverter.GetBytes((short) sourceName.Length), 0, byte_0, num, 2);
 			num += 2;
-			num += CompressedStringReader.smethod_6(byte_0, num, sourceName);
+			num += CompressedStringReader.WriteString(byte_0, num, sourceName);
 		}
 	}
 }

@@ -637,7 +637,7 @@ namespace ShapeExport
 						// four-character prefix. For example, "val 50000" gives "50000". Values
 						// that fail the numeric test are skipped without error.
 						string value = name.Substring(4).Trim();
-						if (NumberParser.smethod_12(value))
+						if (NumberParser.IsWholeNumber(value))
 						{
 							if (element.adjustValues == null)
 							{

@@ -105,7 +105,7 @@ namespace App.Formulas
 				// read from byte 3 to the end of the token.
 				if ((node.GetTokens()[2] & 1) == 0)
 				{
-					return CompressedStringReader.smethod_4(node.GetTokens(), 3, node.GetTokens().Length - 3);
+					return CompressedStringReader.ReadCompressed(node.GetTokens(), 3, node.GetTokens().Length - 3);
 				}
 				return Encoding.Unicode.GetString(node.GetTokens(), 3, node.GetTokens().Length - 3);
 

@@ -480,7 +480,7 @@ namespace Aspose.Cells
 				style.Number = parsed.FormatIndex;
 				this.SetStyle(style);
 			}
-			if (parsed.vmethod_0() == CellValueType.IsDateTime)
+			if (parsed.GetValueType() == CellValueType.IsDateTime)
 			{
 				this.PutValue((DateTime)parsed.Value);
 			}

@@ -262,7 +262,7 @@ namespace Aspose.Cells
 				MemoryStream memoryStream2 = new MemoryStream();
 				// The stream is copied into memory before the package is read. Because the code
 				// seeked back 8 bytes, the copy starts at the package signature.
-				NumberParser.smethod_3(stream, memoryStream2);
+				NumberParser.CopyStream(stream, memoryStream2);
 				ZipPackage package = ZipPackage.Read(memoryStream2);
 				// Outside the helper, ODS is checked only when no "[Content_Types].xml" part
 				// exists. A package that has that part but no known content type stays Unknown.
@@ -280,7 +280,7 @@ namespace Aspose.Cells
 			{
 				// A result of 1 or 2 from the parser picks a format. Any other value leaves the
 				// format Unknown.
-				switch (NumberParser.smethod_6(stream, binaryReader, signature))
+				switch (NumberParser.GetMarkupKind(stream, binaryReader, signature))
 				{
 				case 1:
 					fileFormatInfo.detectedFormat = FileFormatType.Excel2003XML;

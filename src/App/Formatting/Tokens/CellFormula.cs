@@ -72,7 +72,7 @@ namespace App.Formatting.Tokens
 				// byte 0 is the encoding marker and is not part of the text.
 				if (this.Formula[0] == 0)
 				{
-					result = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
+					result = CompressedStringReader.ReadCompressed(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -101,7 +101,7 @@ namespace App.Formatting.Tokens
 			{
 				if (this.Formula[0] == 0)
 				{
-					text = CompressedStringReader.smethod_4(this.Formula, 1, this.Formula.Length - 1);
+					text = CompressedStringReader.ReadCompressed(this.Formula, 1, this.Formula.Length - 1);
 				}
 				else
 				{
@@ -424,7 +424,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal CellFormula(int row, int column, string text) : this(row, column)
 		{
-			byte[] array = NumberParser.smethod_10(text);
+			byte[] array = NumberParser.GetStoredBytes(text);
 			if (array.Length == text.Length)
 			{
 				this.Formula = new byte[array.Length + 1];

@@ -52,7 +52,7 @@ namespace App.Formatting.Tokens
 		/// The format runs of text, each run's font added to the workbook's fonts; null when no
 		/// run's font differs from the sheet's default font.
 		/// </summary>
-		internal static byte[] smethod_0(int sheetIndex, string text, FontSetting[] runs, WorksheetCollection worksheets)
+		internal static byte[] GetFormatRuns(int sheetIndex, string text, FontSetting[] runs, WorksheetCollection worksheets)
 		{
 			Font defaultFont = worksheets.method_48(sheetIndex);
 			bool distinct = false;

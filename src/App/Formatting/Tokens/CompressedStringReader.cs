@@ -12,9 +12,9 @@ namespace App.Formatting.Tokens
 		/// Writes text at offset behind its option byte, compressed (0) when every character fits
 		/// one byte, else as UTF-16 (1); gives the bytes written.
 		/// </summary>
-		internal static int smethod_6(byte[] buffer, int offset, string text)
+		internal static int WriteString(byte[] buffer, int offset, string text)
 		{
-			if (NumberParser.smethod_24(text))
+			if (NumberParser.IsCompressible(text))
 			{
 				buffer[offset] = 0;
 				for (int i = 0; i < text.Length; i++)
@@ -32,7 +32,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The characters of count compressed bytes from offset.
 		/// </summary>
-		internal static string smethod_4(byte[] data, int offset, int count)
+		internal static string ReadCompressed(byte[] data, int offset, int count)
 		{
 			StringBuilder builder = new StringBuilder(count);
 			for (int i = 0; i < count; i++)
@@ -55,7 +55,7 @@ namespace App.Formatting.Tokens
 			}
 			if (data[offset + 2] == 0)
 			{
-				return smethod_4(data, offset + 3, length);
+				return ReadCompressed(data, offset + 3, length);
 			}
 			return Encoding.Unicode.GetString(data, offset + 3, length * 2);
 		}

@@ -541,7 +541,7 @@ namespace App.Formatting.Tokens
 				string text = (string)value;
 				Array.Copy(BitConverter.GetBytes(text.Length), 0, this.Data, offset + position, 2);
 				position += 2;
-				byte[] array = NumberParser.smethod_10(text);
+				byte[] array = NumberParser.GetStoredBytes(text);
 				if (array != null)
 				{
 					if (array.Length != text.Length)
@@ -647,7 +647,7 @@ namespace App.Formatting.Tokens
 				break;
 			case CellValueType2.Item2:
 			{
-				byte[] bytes = NumberParser.smethod_10((string)value);
+				byte[] bytes = NumberParser.GetStoredBytes((string)value);
 				size += 3;
 				if (bytes != null)
 				{

@@ -75,7 +75,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// True when text is an error's text.
 		/// </summary>
-		internal static bool smethod_10(string text)
+		internal static bool IsErrorText(string text)
 		{
 			bool isError;
 			ErrorConverter.ParseError(text, out isError);

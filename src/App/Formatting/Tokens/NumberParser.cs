@@ -112,7 +112,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// Whether every character of text fits one byte, so the text can be stored compressed.
 		/// </summary>
-		internal static bool smethod_24(string text)
+		internal static bool IsCompressible(string text)
 		{
 			foreach (char c in text)
 			{
@@ -128,9 +128,9 @@ namespace App.Formatting.Tokens
 		/// The text one byte a character when every character fits one byte, else its UTF-16
 		/// bytes.
 		/// </summary>
-		internal static byte[] smethod_10(string text)
+		internal static byte[] GetStoredBytes(string text)
 		{
-			if (!smethod_24(text))
+			if (!IsCompressible(text))
 			{
 				return Encoding.Unicode.GetBytes(text);
 			}
@@ -146,13 +146,13 @@ namespace App.Formatting.Tokens
 		/// The bytes text takes stored with its option byte: one a character when it can be
 		/// compressed, else two; none for null.
 		/// </summary>
-		internal static int smethod_23(string text)
+		internal static int GetStoredLength(string text)
 		{
 			if (text == null)
 			{
 				return 0;
 			}
-			return 1 + (smethod_24(text) ? text.Length : text.Length * 2);
+			return 1 + (IsCompressible(text) ? text.Length : text.Length * 2);
 		}
 
 		/// <summary>
@@ -177,7 +177,7 @@ namespace App.Formatting.Tokens
 		/// Whether text is a whole number that int.Parse reads: an optional minus sign and up to
 		/// ten digits within the range of an int.
 		/// </summary>
-		internal static bool smethod_12(string text)
+		internal static bool IsWholeNumber(string text)
 		{
 			int value;
 			return text != null && text.Length > 0 && (char.IsDigit(text[0]) || text[0] == '-') && int.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out value);
@@ -258,7 +258,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// Copies the rest of source, from its position, into destination.
 		/// </summary>
-		internal static void smethod_3(Stream source, Stream destination)
+		internal static void CopyStream(Stream source, Stream destination)
 		{
 			byte[] buffer = new byte[4096];
 			int count;
@@ -275,7 +275,7 @@ namespace App.Formatting.Tokens
 		/// UTF-16; without one, UTF-16 is taken when the second byte is zero. signature holds the
 		/// first 8 bytes, reader is the reader they were read with.
 		/// </summary>
-		internal static int smethod_6(Stream stream, BinaryReader reader, long signature)
+		internal static int GetMarkupKind(Stream stream, BinaryReader reader, long signature)
 		{
 			byte[] head = new byte[4096];
 			int length = 0;
@@ -323,7 +323,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// True when the data starts with the compound file signature D0 CF 11 E0 A1 B1 1A E1.
 		/// </summary>
-		internal static bool smethod_7(byte[] data)
+		internal static bool IsCompoundFile(byte[] data)
 		{
 			byte[] signature = new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 };
 			if (data == null || data.Length < signature.Length)

@@ -22,7 +22,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// IsNumeric for a number, IsDateTime for a date or time.
 		/// </summary>
-		internal Aspose.Cells.CellValueType vmethod_0()
+		internal Aspose.Cells.CellValueType GetValueType()
 		{
 			return this.type;
 		}

@@ -326,7 +326,7 @@ namespace App.Formatting.Tokens {
 			}
 			string text = richText.Text;
 			int index = richText.Index;
-			byte[] formatRuns = CharacterSettingsHelper.smethod_0(sheetIndex, text, array, worksheets);
+			byte[] formatRuns = CharacterSettingsHelper.GetFormatRuns(sheetIndex, text, array, worksheets);
 			// No runs means the text has no distinct formatting, so the slot is freed and the text
 			// is shared as a plain entry.
 			if (formatRuns == null) {

@@ -220,7 +220,7 @@ namespace Aspose.Cells.Drawing
             {
                 return this.objectData;
             }
-            if (NumberParser.smethod_7(this.objectData))
+            if (NumberParser.IsCompoundFile(this.objectData))
             {
                 return this.objectData;
             }
@@ -235,7 +235,7 @@ namespace Aspose.Cells.Drawing
         internal void ParseStorageBytes(byte[] data)
         {
             this.objectData = data;
-            if (!NumberParser.smethod_7(data))
+            if (!NumberParser.IsCompoundFile(data))
             {
                 return;
             }
@@ -876,7 +876,7 @@ namespace Aspose.Cells.Drawing
                 return;
             }
             string text = reference.Substring(1, num - 1);
-            if (!NumberParser.smethod_12(text))
+            if (!NumberParser.IsWholeNumber(text))
             {
                 this.sourceFullName = reference;
                 return;
