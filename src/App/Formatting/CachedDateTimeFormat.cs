@@ -49,16 +49,16 @@ namespace App.Formatting
 				if (value.CompareTo(this.roundingLimit) > 0)
 				{
 					FormatResult unrounded = base.Format(args, value, number, round);
-					if (unrounded.method_5() == TokenKind.Pending)
+					if (unrounded.GetKind() == TokenKind.Pending)
 					{
-						unrounded.method_3(args.method_2());
+						unrounded.ReplaceText(args.GetOverflowText());
 					}
 					return unrounded;
 				}
 				value = value.AddMilliseconds((double)this.roundingMilliseconds);
 			}
 			FormatResult result = base.Format(args, value, number, false);
-			if (result.method_5() != TokenKind.Pending)
+			if (result.GetKind() != TokenKind.Pending)
 			{
 				return result;
 			}
@@ -71,7 +71,7 @@ namespace App.Formatting
 				if (kind == TokenKind.Literal)
 				{
 					FormatResult literal = ((LiteralToken)this.tokens[i]).Format(args, TypeCode.Double, 0.0);
-					base.method_1(result, literal, sb.Length);
+					base.CopyFill(result, literal, sb.Length);
 					if (literal.Value != null)
 					{
 						sb.Append(literal.Value);
@@ -101,7 +101,7 @@ namespace App.Formatting
 			bool inLiteral = false;
 			ArrayList parts = new ArrayList(3);
 			StringBuilder buffer = new StringBuilder(end - start);
-			this.method_5(format, start, end, buffer);
+			this.RewriteDateCode(format, start, end, buffer);
 			format = buffer.ToString().ToCharArray();
 			buffer.Length = 0;
 			start = 0;
@@ -213,7 +213,7 @@ namespace App.Formatting
 					}
 					else
 					{
-						start = this.formatContext.method_3(format, start, end, buffer, false);
+						start = this.formatContext.ReadBracket(format, start, end, buffer, false);
 					}
 					break;
 				}
@@ -277,9 +277,9 @@ namespace App.Formatting
 							DesignatorToken designator = null;
 							// When a culture id is set, that culture's AM and PM designators
 							// replace the letters written in the format.
-							if (this.formatContext.method_2() != 0)
+							if (this.formatContext.GetCultureId() != 0)
 							{
-								DateTimeFormatInfo dateTimeFormat = CultureProvider.smethod_5(this.formatContext.method_2()).DateTimeFormat;
+								DateTimeFormatInfo dateTimeFormat = CultureProvider.GetCulture(this.formatContext.GetCultureId()).DateTimeFormat;
 								designator = new DesignatorToken(this.formatContext, null, null, dateTimeFormat.AMDesignator, dateTimeFormat.PMDesignator);
 							}
 							else
@@ -292,15 +292,15 @@ namespace App.Formatting
 							start += 3;
 							// Flag 128 records that a 12-hour designator is present, which later
 							// decides whether hour letters become 'h' or 'H'.
-							this.method_7(128, true);
+							this.SetPart(128, true);
 							break;
 						}
 						if ((next == 'M' || next == 'm') && format[start + 2] == '/' && start + 4 < end && (format[start + 3] == 'p' || format[start + 3] == 'P') && (format[start + 4] == 'm' || format[start + 4] == 'M'))
 						{
 							DesignatorToken designator2 = null;
-							if (this.formatContext.method_2() != 0)
+							if (this.formatContext.GetCultureId() != 0)
 							{
-								DateTimeFormatInfo dateTimeFormat2 = CultureProvider.smethod_5(this.formatContext.method_2()).DateTimeFormat;
+								DateTimeFormatInfo dateTimeFormat2 = CultureProvider.GetCulture(this.formatContext.GetCultureId()).DateTimeFormat;
 								designator2 = new DesignatorToken(this.formatContext, null, null, dateTimeFormat2.AMDesignator, dateTimeFormat2.PMDesignator);
 							}
 							else
@@ -310,7 +310,7 @@ namespace App.Formatting
 							this.AddToken(parts, buffer, inDatePart, inLiteral, designator2);
 							inDatePart = false;
 							inLiteral = false;
-							this.method_7(128, true);
+							this.SetPart(128, true);
 							start += 5;
 							break;
 						}
@@ -333,7 +333,7 @@ namespace App.Formatting
 							}
 						}
 					}
-					start = this.vmethod_3(format, start, end, buffer);
+					start = this.CopyLiteralText(format, start, end, buffer);
 					break;
 
 				case '上':
@@ -344,7 +344,7 @@ namespace App.Formatting
 						this.AddToken(parts, buffer, inDatePart, inLiteral, new DesignatorToken(this.formatContext, null, null, new string(format, start, 2), new string(format, start + 3, 2)));
 						inDatePart = false;
 						inLiteral = false;
-						this.method_7(128, true);
+						this.SetPart(128, true);
 						start += 5;
 						break;
 					}
@@ -353,7 +353,7 @@ namespace App.Formatting
 					break;
 
 				default:
-					start = this.vmethod_3(format, start, end, buffer);
+					start = this.CopyLiteralText(format, start, end, buffer);
 					break;
 				}
 			}
@@ -376,7 +376,7 @@ namespace App.Formatting
 					{
 						if (parts.Count > 0)
 						{
-							((FormatPiece)parts[parts.Count - 1]).method_9(this.Unquote(buffer));
+							((FormatPiece)parts[parts.Count - 1]).SetSuffix(this.Unquote(buffer));
 						}
 						else
 						{
@@ -398,14 +398,14 @@ namespace App.Formatting
 						// without one they are turned into 'H' (24-hour).
 						if (this.HasPart(128))
 						{
-							if (DateTokenFallback.smethod_2(array, 0, array.Length, 'H', 'h'))
+							if (DateTokenFallback.ReplaceOutsideLiterals(array, 0, array.Length, 'H', 'h'))
 							{
 								text = new string(array);
 							}
 						}
 						else
 						{
-							if (DateTokenFallback.smethod_2(array, 0, array.Length, 'h', 'H'))
+							if (DateTokenFallback.ReplaceOutsideLiterals(array, 0, array.Length, 'h', 'H'))
 							{
 								text = new string(array);
 							}
@@ -452,7 +452,7 @@ namespace App.Formatting
 				{
 					if (buffer.Length > 0)
 					{
-						token.method_8(this.Unquote(buffer));
+						token.SetPrefix(this.Unquote(buffer));
 					}
 				}
 			}

@@ -67,7 +67,7 @@ namespace App.Formatting
 						i += 2;
 						continue;
 					case '[':
-						i = this.formatContext.method_3(chars, i, length, builder, false);
+						i = this.formatContext.ReadBracket(chars, i, length, builder, false);
 						continue;
 					case 'G':
 					case 'g':

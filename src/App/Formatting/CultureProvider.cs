@@ -11,7 +11,7 @@ namespace App.Formatting
 		/// <summary>
 		/// An id the system does not know gives the invariant culture.
 		/// </summary>
-		internal static CultureInfo smethod_5(int id)
+		internal static CultureInfo GetCulture(int id)
 		{
 			try
 			{

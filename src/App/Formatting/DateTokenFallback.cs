@@ -76,7 +76,7 @@ namespace App.Formatting
 		/// Replaces from with to wherever it stands outside quotes, escapes and brackets, and tells
 		/// whether anything was replaced.
 		/// </summary>
-		internal static bool smethod_2(char[] chars, int start, int end, char from, char to)
+		internal static bool ReplaceOutsideLiterals(char[] chars, int start, int end, char from, char to)
 		{
 			bool changed = false;
 			while (start < end)

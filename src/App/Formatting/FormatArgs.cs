@@ -15,7 +15,7 @@ namespace App.Formatting
 		/// <summary>
 		/// The text shown for a value a date section cannot show, such as a negative serial.
 		/// </summary>
-		internal string method_2()
+		internal string GetOverflowText()
 		{
 			return this.overflowText;
 		}

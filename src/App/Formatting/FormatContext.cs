@@ -28,7 +28,7 @@ namespace App.Formatting
 		/// <summary>
 		/// The locale id given by a "[$-xxx]" bracket, or 0 when the section names none.
 		/// </summary>
-		internal int method_2()
+		internal int GetCultureId()
 		{
 			return this.cultureId;
 		}
@@ -39,7 +39,7 @@ namespace App.Formatting
 		/// when quoted is set and else one backslash escape per character, and records lcid.
 		/// Any other bracket, such as a color, is skipped.
 		/// </summary>
-		internal int method_3(char[] format, int start, int end, StringBuilder buffer, bool quoted)
+		internal int ReadBracket(char[] format, int start, int end, StringBuilder buffer, bool quoted)
 		{
 			int close = start + 1;
 			while (close < end && format[close] != ']')

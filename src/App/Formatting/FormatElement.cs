@@ -80,7 +80,7 @@ namespace App.Formatting
 			this.formatResult.Reset();
 			if (number < 0.0 || number >= MaxSerial)
 			{
-				this.formatResult.SetError(TokenKind.Date, args.method_2());
+				this.formatResult.SetError(TokenKind.Date, args.GetOverflowText());
 			}
 			else
 			{
@@ -112,7 +112,7 @@ namespace App.Formatting
 			if (number < 0.0 || number >= MaxSerial)
 			{
 				this.formatResult.Reset();
-				this.formatResult.SetError(TokenKind.Date, args.method_2());
+				this.formatResult.SetError(TokenKind.Date, args.GetOverflowText());
 				return this.formatResult;
 			}
 			return this.Format(args, Aspose.Cells.CellsHelper.GetDateTimeFromDouble(number, date1904), number, true);
@@ -128,9 +128,9 @@ namespace App.Formatting
 		/// </summary>
 		protected CultureInfo GetCulture()
 		{
-			if (this.formatContext.method_2() != 0)
+			if (this.formatContext.GetCultureId() != 0)
 			{
-				return CultureProvider.smethod_5(this.formatContext.method_2());
+				return CultureProvider.GetCulture(this.formatContext.GetCultureId());
 			}
 			return this.formatContext.GetSettings().CultureInfo;
 		}
@@ -138,7 +138,7 @@ namespace App.Formatting
 		/// <summary>
 		/// Records in result the fill character of a literal placed at position in its text.
 		/// </summary>
-		protected void method_1(FormatResult result, FormatResult literal, int position)
+		protected void CopyFill(FormatResult result, FormatResult literal, int position)
 		{
 			if (literal.HasFill)
 			{
@@ -151,7 +151,7 @@ namespace App.Formatting
 			return (this.parts & part) != 0;
 		}
 
-		protected void method_7(int part, bool value)
+		protected void SetPart(int part, bool value)
 		{
 			if (value)
 			{
@@ -169,7 +169,7 @@ namespace App.Formatting
 		/// before a seconds code, else months. Quoted text, escapes, brackets and AM/PM markers are
 		/// copied unchanged.
 		/// </summary>
-		protected void method_5(char[] format, int start, int end, StringBuilder buffer)
+		protected void RewriteDateCode(char[] format, int start, int end, StringBuilder buffer)
 		{
 			char lastCode = '\0';
 			int i = start;
@@ -245,25 +245,25 @@ namespace App.Formatting
 					case 'Y':
 					case 'y':
 						buffer.Append(count <= 2 ? "yy" : "yyyy");
-						this.method_7(1, true);
+						this.SetPart(1, true);
 						lastCode = 'y';
 						break;
 					case 'D':
 					case 'd':
 						buffer.Append('d', Math.Min(count, 4));
-						this.method_7(4, true);
+						this.SetPart(4, true);
 						lastCode = 'd';
 						break;
 					case 'H':
 					case 'h':
 						buffer.Append('h', Math.Min(count, 2));
-						this.method_7(8, true);
+						this.SetPart(8, true);
 						lastCode = 'h';
 						break;
 					case 'S':
 					case 's':
 						buffer.Append('s', Math.Min(count, 2));
-						this.method_7(32, true);
+						this.SetPart(32, true);
 						lastCode = 's';
 						break;
 					case 'M':
@@ -271,13 +271,13 @@ namespace App.Formatting
 						if (count <= 2 && (lastCode == 'h' || NextCodeIsSecond(format, run, end)))
 						{
 							buffer.Append('m', count);
-							this.method_7(16, true);
+							this.SetPart(16, true);
 							lastCode = 'n';
 						}
 						else
 						{
 							buffer.Append('M', Math.Min(count, 5));
-							this.method_7(count >= 3 ? 66 : 2, true);
+							this.SetPart(count >= 3 ? 66 : 2, true);
 							lastCode = 'M';
 						}
 						break;
@@ -325,7 +325,7 @@ namespace App.Formatting
 		/// Copies one character or quoted run that is no date code, escaping every letter and the
 		/// characters DateTime formatting would read, so it prints as itself.
 		/// </summary>
-		protected virtual int vmethod_3(char[] format, int start, int end, StringBuilder buffer)
+		protected virtual int CopyLiteralText(char[] format, int start, int end, StringBuilder buffer)
 		{
 			char c = format[start];
 			if (c == '"')

@@ -128,7 +128,7 @@ namespace App.Formatting
 					}
 					return start + 2;
 				case '[':
-					return this.formatContext.method_3(chars, start, end, builder, false);
+					return this.formatContext.ReadBracket(chars, start, end, builder, false);
 			}
 			builder.Append('\\').Append(c);
 			return start + 1;

@@ -17,12 +17,12 @@ namespace App.Formatting
 			this.suffix = suffix;
 		}
 
-		internal void method_8(string prefix)
+		internal void SetPrefix(string prefix)
 		{
 			this.prefix = prefix;
 		}
 
-		internal void method_9(string suffix)
+		internal void SetSuffix(string suffix)
 		{
 			this.suffix = suffix;
 		}

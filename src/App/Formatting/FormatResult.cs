@@ -46,7 +46,7 @@ namespace App.Formatting
 			return this.isError;
 		}
 
-		internal TokenKind method_5()
+		internal TokenKind GetKind()
 		{
 			return this.kind;
 		}
@@ -54,7 +54,7 @@ namespace App.Formatting
 		/// <summary>
 		/// Replaces the text and keeps the kind.
 		/// </summary>
-		internal void method_3(string text)
+		internal void ReplaceText(string text)
 		{
 			this.text = text;
 		}
@@ -109,7 +109,7 @@ namespace App.Formatting
 		/// The text, with the fill character repeated at its place until the text is width
 		/// characters long when fill is set. A width of 0 adds nothing.
 		/// </summary>
-		internal string method_6(int width, bool fill)
+		internal string GetFilledText(int width, bool fill)
 		{
 			string value = this.StringValue;
 			if (!fill || this.fillPosition < 0 || value.Length >= width)

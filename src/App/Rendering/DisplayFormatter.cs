@@ -20,7 +20,7 @@ namespace App.Rendering
 				format = null;
 			}
 			FormatResult result = options.Format(format, value, false);
-			return result.method_6(0, true);
+			return result.GetFilledText(0, true);
 		}
 	}
 }
