@@ -26,7 +26,7 @@ namespace App.Formatting
 		{
 			ParseOutput output = new ParseOutput();
 			this.ReadDigits(chars, start, length, output);
-			this.pattern = output.method_4().ToString();
+			this.pattern = output.GetPattern().ToString();
 			this.noSeparator = output.NoSeparator;
 			this.integerLength = output.IntegerLength;
 		}
@@ -45,7 +45,7 @@ namespace App.Formatting
 		/// <summary>
 		/// The decimal separator of the invariant digit text that values are written in first.
 		/// </summary>
-		protected char method_5()
+		protected char GetInvariantSeparator()
 		{
 			return '.';
 		}
@@ -53,9 +53,9 @@ namespace App.Formatting
 		/// <summary>
 		/// Reads one unit of the code at start into output and returns the index after it.
 		/// </summary>
-		protected int method_7(char[] chars, int start, int end, ParseOutput output)
+		protected int ReadUnit(char[] chars, int start, int end, ParseOutput output)
 		{
-			StringBuilder builder = output.method_4();
+			StringBuilder builder = output.GetPattern();
 			char c = chars[start];
 			switch (c)
 			{
@@ -63,15 +63,15 @@ namespace App.Formatting
 				case '#':
 				case '?':
 					builder.Append(c);
-					if (this.numberOptions.method_4() >= 0)
+					if (this.numberOptions.GetSeparatorPosition() >= 0)
 					{
 						this.numberOptions.Decimals++;
 					}
 					return start + 1;
 				case '.':
-					if (this.numberOptions.method_4() < 0)
+					if (this.numberOptions.GetSeparatorPosition() < 0)
 					{
-						this.numberOptions.method_5(builder.Length);
+						this.numberOptions.SetSeparatorPosition(builder.Length);
 						builder.Append('.');
 						return start + 1;
 					}

@@ -32,9 +32,9 @@ namespace App.Formatting
 		{
 			while (start < end)
 			{
-				start = this.method_7(chars, start, end, output);
+				start = this.ReadUnit(chars, start, end, output);
 			}
-			output.method_1(true, output.method_4().Length);
+			output.SetIntegerPart(true, output.GetPattern().Length);
 		}
 
 		protected override char[] FindSeparator(char[] chars, int[] starts, int[] lengths)

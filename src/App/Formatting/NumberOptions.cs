@@ -32,12 +32,12 @@ namespace App.Formatting
 		/// <summary>
 		/// The pattern index of the decimal point, or -1 before one is read.
 		/// </summary>
-		internal int method_4()
+		internal int GetSeparatorPosition()
 		{
 			return this.separatorPosition;
 		}
 
-		internal void method_5(int position)
+		internal void SetSeparatorPosition(int position)
 		{
 			this.separatorPosition = position;
 		}

@@ -14,7 +14,7 @@ namespace App.Formatting
 
 		private int integerLength;
 
-		internal StringBuilder method_4()
+		internal StringBuilder GetPattern()
 		{
 			return this.pattern;
 		}
@@ -23,7 +23,7 @@ namespace App.Formatting
 		/// Records where the integer part ends: the whole pattern without a decimal point, else up
 		/// to and with it.
 		/// </summary>
-		internal void method_1(bool noSeparator, int integerLength)
+		internal void SetIntegerPart(bool noSeparator, int integerLength)
 		{
 			this.noSeparator = noSeparator;
 			this.integerLength = integerLength;

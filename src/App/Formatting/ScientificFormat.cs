@@ -29,18 +29,18 @@ namespace App.Formatting
 
 		protected override void ReadDigits(char[] chars, int start, int end, ParseOutput output)
 		{
-			this.numberOptions.method_5(-1);
+			this.numberOptions.SetSeparatorPosition(-1);
 			while (start < end && !IsExponent(chars, start, end))
 			{
-				start = this.method_7(chars, start, end, output);
+				start = this.ReadUnit(chars, start, end, output);
 			}
-			if (this.numberOptions.method_4() < 0)
+			if (this.numberOptions.GetSeparatorPosition() < 0)
 			{
-				output.method_1(true, output.method_4().Length);
+				output.SetIntegerPart(true, output.GetPattern().Length);
 			}
 			else
 			{
-				output.method_1(false, this.numberOptions.method_4() + 1);
+				output.SetIntegerPart(false, this.numberOptions.GetSeparatorPosition() + 1);
 			}
 			StringBuilder exponent = new StringBuilder();
 			StringBuilder rest = new StringBuilder();

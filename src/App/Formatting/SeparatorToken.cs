@@ -21,7 +21,7 @@ namespace App.Formatting
 		{
 			for (int i = 0; i < chars.Length; i++)
 			{
-				if (chars[i] == this.method_5())
+				if (chars[i] == this.GetInvariantSeparator())
 				{
 					starts[1] = i;
 					lengths[1] = 1;
@@ -32,19 +32,19 @@ namespace App.Formatting
 		}
 		protected override void ReadDigits(char[] chars, int start, int end, ParseOutput output)
 		{
-			this.numberOptions.method_5(-1);
+			this.numberOptions.SetSeparatorPosition(-1);
 			while (start < end)
 			{
-				start = this.method_7(chars, start, end, output);
+				start = this.ReadUnit(chars, start, end, output);
 			}
 			// A negative position means no separator was read, so the whole output length is
 			// taken; otherwise the length runs through the separator.
-			if (this.numberOptions.method_4() < 0)
+			if (this.numberOptions.GetSeparatorPosition() < 0)
 			{
-				output.method_1(true, output.method_4().Length);
+				output.SetIntegerPart(true, output.GetPattern().Length);
 				return;
 			}
-			output.method_1(false, this.numberOptions.method_4() + 1);
+			output.SetIntegerPart(false, this.numberOptions.GetSeparatorPosition() + 1);
 		}
 	}
 }
