@@ -909,7 +909,7 @@ namespace ShapeExport
 			if (textCell.Text != null && !(textCell.Text == ""))
 			{
 				element.Text = textCell.Text;
-				if (textCell.method_7() != null)
+				if (textCell.GetFontIfSet() != null)
 				{
 					element.Font = ConvertToGdiFont(textCell.Font);
 					element.FontColor = System.Drawing.Color.FromArgb(255, textCell.Font.Color);
@@ -919,8 +919,8 @@ namespace ShapeExport
 				element.TextVerticalAlignment = ConvertTextAlignment(textCell.TextVerticalAlignment);
 				element.SetTextOrientation(ConvertTextOrientation(textCell.TextOrientationType));
 				element.TextDirection = ConvertTextDirection(textCell.textDirectionType_0);
-				element.SetJustifyLastLine(textCell.method_4());
-				element.SetTextLocked(textCell.method_0());
+				element.SetJustifyLastLine(textCell.IsJustifyLastLine());
+				element.SetTextLocked(textCell.IsLocked());
 				if (textCell.IsRichText)
 				{
 					ArrayList characters = textCell.GetCharacters();

@@ -299,7 +299,7 @@ namespace App.Formulas
 		internal void RecalcDependents(Aspose.Cells.Cell arrayCell, Aspose.Cells.Cell targetCell)
 		{
 			Aspose.Cells.CellArea cellArea = arrayCell.method_47().CellArea;
-			arrayCell.method_47().method_4(1);
+			arrayCell.method_47().SetRecalcState(1);
 			bool found = false;
 			bool relative = ReferenceHelper.smethod_22(arrayCell.method_47().Formula, -1, -1, arrayCell.Row, arrayCell.Column, cellArea, out found);
 			if (!found)
@@ -341,7 +341,7 @@ namespace App.Formulas
 								}
 								if (cell.Column == targetCell.Column && cell.Row == targetCell.Row)
 								{
-									arrayCell.method_47().method_4(0);
+									arrayCell.method_47().SetRecalcState(0);
 									return;
 								}
 							}
@@ -417,7 +417,7 @@ namespace App.Formulas
 							int column;
 							cell.cells_0.GetWorksheets().Formula.GetReference(cell.method_35(), out row, out column);
 							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.Accessor.GetCell(row, column);
-							if (anchorCell != null && anchorCell.method_55() == 0 && anchorCell.method_47() != null && !anchorCell.method_47().method_1() && anchorCell.method_47().method_3() == 0)
+							if (anchorCell != null && anchorCell.method_55() == 0 && anchorCell.method_47() != null && !anchorCell.method_47().IsShared() && anchorCell.method_47().GetRecalcState() == 0)
 							{
 								this.RecalcDependents(anchorCell, cell);
 							}

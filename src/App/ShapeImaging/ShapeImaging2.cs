@@ -846,7 +846,7 @@ namespace App.ShapeImaging
 				return;
 			}
 			shapeInfo.Text = textCell.Text;
-			if (textCell.method_7() != null)
+			if (textCell.GetFontIfSet() != null)
 			{
 				shapeInfo.Font = ToDrawingFont(textCell.Font);
 				// Alpha is forced to 255, so font colours are always opaque.

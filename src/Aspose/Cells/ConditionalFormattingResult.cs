@@ -60,7 +60,7 @@ namespace Aspose.Cells
                     {
                         IconSet iconSet = iconSetStyle.iconSet_0;
                         int count = iconSet.Cfvos.Count;
-                        int num = iconSetStyle.method_3();
+                        int num = iconSetStyle.GetLevel();
                         if (num == -1)
                         {
                             result = null;
@@ -73,7 +73,7 @@ namespace Aspose.Cells
                         }
                         else if (!iconSet.Reverse)
                             num = count - 1 - num;
-                        IconSetType iconSetType = iconSetStyle.method_2(num);
+                        IconSetType iconSetType = iconSetStyle.GetIconSetType(num);
                         result = new ConditionalFormattingIcon();
                         if (iconSet.Type == IconSetType.CustomSet)
                             result.Index = count - 1 - iconSet.CfIcons[num].Index;
@@ -159,11 +159,11 @@ namespace Aspose.Cells
                         ColorScale colorScale = colorScaleStyle.colorScale_0;
                         if (!colorScale.method_0())
                         {
-                            result = colorScaleStyle.method_1();
+                            result = colorScaleStyle.GetTwoColorScaleColor();
                         }
                         else
                         {
-                            result = colorScaleStyle.method_2();
+                            result = colorScaleStyle.GetThreeColorScaleColor();
                         }
                     }
                     else

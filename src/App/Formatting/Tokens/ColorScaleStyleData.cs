@@ -30,7 +30,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The colour of a 2-colour scale, from MinColor to MaxColor.
 		/// </summary>
-		internal Color method_1()
+		internal Color GetTwoColorScaleColor()
 		{
 			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
 			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers, this.cell);
@@ -40,7 +40,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The colour of a 3-colour scale, from MinColor through MidColor to MaxColor.
 		/// </summary>
-		internal Color method_2()
+		internal Color GetThreeColorScaleColor()
 		{
 			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
 			double mid = this.colorScale_0.MidCfvo.Resolve(this.numbers, this.cell);

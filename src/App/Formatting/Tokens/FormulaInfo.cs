@@ -35,7 +35,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// True for a shared formula: its cells are calculated one by one, not as one array.
 		/// </summary>
-		internal bool method_1()
+		internal bool IsShared()
 		{
 			return !this.isArray;
 		}
@@ -44,12 +44,12 @@ namespace App.Formatting.Tokens
 		/// The recalculation state of the area: 1 while the evaluator calculates its cells in
 		/// order up to the one asked for (set through method_4), 0 otherwise.
 		/// </summary>
-		internal int method_3()
+		internal int GetRecalcState()
 		{
 			return this.recalcState;
 		}
 
-		internal void method_4(int state)
+		internal void SetRecalcState(int state)
 		{
 			this.recalcState = state;
 		}

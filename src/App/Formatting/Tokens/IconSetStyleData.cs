@@ -35,7 +35,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The icon's set: its own set for a custom icon set, else the rule's set.
 		/// </summary>
-		internal IconSetType method_2(int level)
+		internal IconSetType GetIconSetType(int level)
 		{
 			if (this.iconSet_0.Type == IconSetType.CustomSet)
 			{
@@ -47,7 +47,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The level, or -1 when a threshold gives no number.
 		/// </summary>
-		internal int method_3()
+		internal int GetLevel()
 		{
 			return this.level;
 		}

@@ -55,7 +55,7 @@ namespace App.Formatting.Tokens
 				SetStyleIndex(-1);
 				return;
 			}
-			cellValue.StyleIndex = lightCellsWriter.method_2(style);
+			cellValue.StyleIndex = lightCellsWriter.StoreStyle(style);
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace App.Formatting.Tokens
 					}
 				}
 			}
-			style.Copy(lightCellsWriter.method_1(num));
+			style.Copy(lightCellsWriter.GetStyle(num));
 			return style;
 		}
 

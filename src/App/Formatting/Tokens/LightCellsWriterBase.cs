@@ -98,7 +98,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The entry at index of the style table.
 		/// </summary>
-		internal Style method_1(int index)
+		internal Style GetStyle(int index)
 		{
 			return this.worksheetCollection_0.Workbook.GetStyles()[index];
 		}
@@ -108,7 +108,7 @@ namespace App.Formatting.Tokens
 		/// before the next row comes, so the entries the light cells take serve again from each
 		/// row on: the table grows by the most styles one row sets, not by one for each cell.
 		/// </summary>
-		internal int method_2(Style style)
+		internal int StoreStyle(Style style)
 		{
 			StyleCollection styles = this.worksheetCollection_0.Workbook.GetStyles();
 			if (this.usedStyles == this.styleEntries.Count)

@@ -20,7 +20,7 @@ namespace App.Formatting.Tokens
 				throw new CellsException(ExceptionType.Limitation, "You cannot apply only part of style to a row in light mode. StyleFlag.All should be true");
 			}
 			method_12(true);
-			vmethod_1(lightCellsWriter.method_2(style));
+			vmethod_1(lightCellsWriter.StoreStyle(style));
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The font if it was ever set or read, else null; unlike Font, this never makes one.
 		/// </summary>
-		internal Font method_7()
+		internal Font GetFontIfSet()
 		{
 			return this.font;
 		}
@@ -171,7 +171,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// Whether the text is locked when the sheet is protected. Nothing in the build sets it yet.
 		/// </summary>
-		internal bool method_0()
+		internal bool IsLocked()
 		{
 			return this.locked;
 		}
@@ -180,7 +180,7 @@ namespace App.Formatting.Tokens
 		/// Whether the last line of justified or distributed text is spread as well. Nothing in
 		/// the build sets it yet.
 		/// </summary>
-		internal bool method_4()
+		internal bool IsJustifyLastLine()
 		{
 			return this.justifyLastLine;
 		}
