@@ -591,7 +591,7 @@ namespace Formulas
 				return value == null ? NumberValue.Zero : value;
 			}
 			case FunctionId.IsNonText:
-				return FormulaOperations.FromObject(ValueInspector.smethod_7(CompositeExpression.ToObject(args[0] == null ? null : args[0].Dereference(context))), context);
+				return FormulaOperations.FromObject(ValueInspector.IsNonText(CompositeExpression.ToObject(args[0] == null ? null : args[0].Dereference(context))), context);
 			case FunctionId.Day:
 			case FunctionId.Month:
 			case FunctionId.Year:

@@ -889,7 +889,7 @@ namespace App.Calculation
 						matrix[i] = new object[numbers[i].Length];
 						for (int j = 0; j < numbers[i].Length; j++)
 						{
-							matrix[i][j] = ValueConverter.smethod_22(numbers[i][j], convertFlag);
+							matrix[i][j] = ValueConverter.ToWholeDateSerial(numbers[i][j], convertFlag);
 						}
 					}
 				}
@@ -910,7 +910,7 @@ namespace App.Calculation
 							matrix[k] = new object[cells[k].Length];
 							for (int l = 0; l < cells[k].Length; l++)
 							{
-								matrix[k][l] = ValueConverter.smethod_22(cells[k][l], convertFlag);
+								matrix[k][l] = ValueConverter.ToWholeDateSerial(cells[k][l], convertFlag);
 							}
 						}
 					}

@@ -12,7 +12,7 @@ namespace App.Calculation
 		/// <summary>
 		/// ISERROR of an error value: always true.
 		/// </summary>
-		internal static object smethod_1(ErrorType error)
+		internal static object IsErrorOfError(ErrorType error)
 		{
 			return true;
 		}
@@ -20,7 +20,7 @@ namespace App.Calculation
 		/// <summary>
 		/// ISERROR over an array, entry by entry.
 		/// </summary>
-		internal static object smethod_0(object[][] values)
+		internal static object IsErrorOfArray(object[][] values)
 		{
 			object[][] result = new object[values.Length][];
 			for (int i = 0; i < values.Length; i++)

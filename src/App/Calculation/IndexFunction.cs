@@ -51,12 +51,12 @@ internal class IndexFunction
 	/// </summary>
 	internal static object EvaluateIndex(FormulaEvaluator evaluator, FormulaNode node, object reference, object rowValue, object columnValue, Workbook workbook, Cell currentCell)
 	{
-		rowValue = ValueConverter.smethod_27(rowValue, workbook.Settings);
+		rowValue = ValueConverter.ToIndexNumber(rowValue, workbook.Settings);
 		if (rowValue != null && rowValue is ErrorType)
 		{
 			return rowValue;
 		}
-		columnValue = ValueConverter.smethod_27(columnValue, workbook.Settings);
+		columnValue = ValueConverter.ToIndexNumber(columnValue, workbook.Settings);
 		if (columnValue != null && columnValue is ErrorType)
 		{
 			return columnValue;

@@ -60,7 +60,7 @@ namespace App.Calculation
 		/// As NormalizeValue, but text counts as 0, as the A-suffixed functions (MAXA, MINA,
 		/// AVERAGEA) count text in a cell or range.
 		/// </summary>
-		internal static object smethod_29(object value, bool date1904)
+		internal static object NormalizeValueTextAsZero(object value, bool date1904)
 		{
 			if (value is string)
 			{
@@ -176,7 +176,7 @@ namespace App.Calculation
 		/// <summary>
 		/// An INDEX row or column: empty stays null, errors pass, anything else as a number.
 		/// </summary>
-		internal static object smethod_27(object value, WorkbookSettings settings)
+		internal static object ToIndexNumber(object value, WorkbookSettings settings)
 		{
 			return ToNumber(value, settings);
 		}
@@ -185,7 +185,7 @@ namespace App.Calculation
 		/// A whole number read from a position or count argument: a position (one-based) comes back
 		/// zero-based; a negative result means the argument is invalid.
 		/// </summary>
-		internal static int smethod_30(Workbook workbook, object value, bool isPosition)
+		internal static int ToPositionOrCount(Workbook workbook, object value, bool isPosition)
 		{
 			object number = ToNumber(value, workbook.Settings);
 			if (!(number is double))
@@ -240,7 +240,7 @@ namespace App.Calculation
 		/// <summary>
 		/// A concatenation operand as text (see GetStringValue).
 		/// </summary>
-		internal static object smethod_26(object value)
+		internal static object ToConcatenationText(object value)
 		{
 			return GetStringValue(value);
 		}
@@ -257,7 +257,7 @@ namespace App.Calculation
 		/// A condition as a boolean: numbers are true unless 0, TRUE/FALSE text reads as such, empty
 		/// is false; other text gives #VALUE! and errors pass through.
 		/// </summary>
-		internal static object smethod_20(object value, bool date1904)
+		internal static object ConditionToBoolean(object value, bool date1904)
 		{
 			if (value == null)
 			{
@@ -269,7 +269,7 @@ namespace App.Calculation
 			}
 			if (value is object[][])
 			{
-				return smethod_20(FirstElement((object[][])value), date1904);
+				return ConditionToBoolean(FirstElement((object[][])value), date1904);
 			}
 			if (value is string)
 			{
@@ -297,14 +297,14 @@ namespace App.Calculation
 		/// </summary>
 		internal static object ToBoolean(object value, bool date1904)
 		{
-			return smethod_20(value, date1904);
+			return ConditionToBoolean(value, date1904);
 		}
 
 		/// <summary>
 		/// A value as a whole date serial (INT): numbers are rounded down, a boolean is 1 or 0, text
 		/// must read as a date or number; anything else gives #VALUE!.
 		/// </summary>
-		internal static object smethod_22(object value, bool date1904)
+		internal static object ToWholeDateSerial(object value, bool date1904)
 		{
 			if (value is object[][])
 			{
@@ -375,7 +375,7 @@ namespace App.Calculation
 				{
 					continue;
 				}
-				object serial = smethod_22(item, date1904);
+				object serial = ToWholeDateSerial(item, date1904);
 				if (serial is ErrorType)
 				{
 					return serial;
@@ -483,7 +483,7 @@ namespace App.Calculation
 		/// <summary>
 		/// Adds numbers (see CollectNumbers).
 		/// </summary>
-		internal static object smethod_17(ArrayList numbers, object value, Cell cell, bool skipText, bool skipLogical, bool countOthers, bool reserved, bool date1904, bool reservedB)
+		internal static object CollectNumbersInto(ArrayList numbers, object value, Cell cell, bool skipText, bool skipLogical, bool countOthers, bool reserved, bool date1904, bool reservedB)
 		{
 			return CollectNumbers(numbers, value, cell, skipText, skipLogical, countOthers, reserved, date1904, reservedB);
 		}
@@ -505,7 +505,7 @@ namespace App.Calculation
 		/// <summary>
 		/// Appends the entries of a value (an array row by row) to the list.
 		/// </summary>
-		internal static void smethod_32(ArrayList items, object value)
+		internal static void AddEntries(ArrayList items, object value)
 		{
 			foreach (object item in Flatten(value))
 			{
@@ -539,7 +539,7 @@ namespace App.Calculation
 		/// <summary>
 		/// A matrix of numbers (see ToDoubleMatrix).
 		/// </summary>
-		internal static double[][] smethod_12(object value, bool date1904)
+		internal static double[][] ToNumberMatrix(object value, bool date1904)
 		{
 			return ToDoubleMatrix(value, date1904);
 		}
@@ -589,7 +589,7 @@ namespace App.Calculation
 		/// <summary>
 		/// A list of numbers (FREQUENCY's counts) as a one-column array.
 		/// </summary>
-		internal static object smethod_9(double[] result)
+		internal static object ToColumnArray(double[] result)
 		{
 			object[][] column = new object[result.Length][];
 			for (int i = 0; i < result.Length; i++)
@@ -603,7 +603,7 @@ namespace App.Calculation
 		/// The paired numbers of two values (PROB's values and probabilities) as object[] {x, p};
 		/// #N/A when the counts differ, the first error as it is.
 		/// </summary>
-		internal static object smethod_14(object values, object probabilities, WorkbookSettings settings)
+		internal static object ToProbabilityPairs(object values, object probabilities, WorkbookSettings settings)
 		{
 			ArrayList x = new ArrayList();
 			ArrayList p = new ArrayList();
@@ -654,7 +654,7 @@ namespace App.Calculation
 		/// <summary>
 		/// Whether a reference node is reduced to one cell by implicit intersection.
 		/// </summary>
-		internal static bool smethod_8(FormulaNode node)
+		internal static bool IsImplicitIntersection(FormulaNode node)
 		{
 			return App.Web.ArgumentChecker.IsReferenceInConditional(node, false);
 		}

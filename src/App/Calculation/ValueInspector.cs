@@ -12,7 +12,7 @@ namespace App.Calculation
 		/// <summary>
 		/// ISERR: any error but #N/A.
 		/// </summary>
-		internal static object smethod_0(object value)
+		internal static object IsErr(object value)
 		{
 			return value is ErrorType && (ErrorType)value != ErrorType.NA;
 		}
@@ -20,7 +20,7 @@ namespace App.Calculation
 		/// <summary>
 		/// TYPE: 1 number (or empty), 2 text, 4 logical, 16 error, 64 array.
 		/// </summary>
-		internal static object smethod_1(object value)
+		internal static object GetTypeNumber(object value)
 		{
 			if (value is string)
 			{
@@ -44,7 +44,7 @@ namespace App.Calculation
 		/// <summary>
 		/// N: a number as it is, a date as its serial, TRUE as 1, anything else 0; errors pass.
 		/// </summary>
-		internal static object smethod_2(object value, bool date1904)
+		internal static object ToNumberOrZero(object value, bool date1904)
 		{
 			if (value is object[][])
 			{
@@ -70,7 +70,7 @@ namespace App.Calculation
 		/// ERROR.TYPE: 1 #NULL!, 2 #DIV/0!, 3 #VALUE!, 4 #REF!, 5 #NAME?, 6 #NUM!, 7 #N/A; #N/A for
 		/// anything that is no error.
 		/// </summary>
-		internal static object smethod_4(object value)
+		internal static object GetErrorTypeNumber(object value)
 		{
 			if (!(value is ErrorType))
 			{
@@ -99,16 +99,16 @@ namespace App.Calculation
 		/// <summary>
 		/// ISODD of the truncated number.
 		/// </summary>
-		internal static object smethod_5(object value, bool date1904)
+		internal static object IsOdd(object value, bool date1904)
 		{
-			object even = smethod_6(value, date1904);
+			object even = IsEven(value, date1904);
 			return even is bool ? (object)!(bool)even : even;
 		}
 
 		/// <summary>
 		/// ISEVEN of the truncated number; empty counts 0, text that is no number gives #VALUE!.
 		/// </summary>
-		internal static object smethod_6(object value, bool date1904)
+		internal static object IsEven(object value, bool date1904)
 		{
 			if (value is bool)
 			{
@@ -125,7 +125,7 @@ namespace App.Calculation
 		/// <summary>
 		/// ISNONTEXT.
 		/// </summary>
-		internal static object smethod_7(object value)
+		internal static object IsNonText(object value)
 		{
 			return !(value is string);
 		}
@@ -133,7 +133,7 @@ namespace App.Calculation
 		/// <summary>
 		/// ISTEXT.
 		/// </summary>
-		internal static object smethod_8(object value)
+		internal static object IsText(object value)
 		{
 			return value is string;
 		}

@@ -28,7 +28,7 @@ namespace App.Formulas
 							double num;
 							if (!(obj is Array))
 							{
-								obj = App.Calculation.ValueConverter.smethod_29(App.Calculation.ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
+								obj = App.Calculation.ValueConverter.NormalizeValueTextAsZero(App.Calculation.ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
 								if (obj is Aspose.Cells.ErrorType)
 								{
 									result = (Aspose.Cells.ErrorType)obj;
@@ -63,7 +63,7 @@ namespace App.Formulas
 										for (int k = 0; k < array2.Length; k++)
 										{
 											object obj2 = array2.GetValue(k);
-											obj2 = App.Calculation.ValueConverter.smethod_29(obj2, this.Workbook.Settings.Date1904);
+											obj2 = App.Calculation.ValueConverter.NormalizeValueTextAsZero(obj2, this.Workbook.Settings.Date1904);
 											if (obj2 is Aspose.Cells.ErrorType)
 											{
 												result = (Aspose.Cells.ErrorType)obj2;
@@ -473,7 +473,7 @@ namespace App.Formulas
 						// The start is passed as a zero-based index with a negative result
 						// signalling an invalid start, and bytes mode adds one to restore the
 						// one-based position.
-						int num2 = App.Calculation.ValueConverter.smethod_30(this.Workbook, obj3, true);
+						int num2 = App.Calculation.ValueConverter.ToPositionOrCount(this.Workbook, obj3, true);
 						if (num2 < 0)
 						{
 							return Aspose.Cells.ErrorType.Value;
@@ -597,7 +597,7 @@ namespace App.Formulas
 					{
 						return Aspose.Cells.ErrorType.Value;
 					}
-					int num = App.Calculation.ValueConverter.smethod_30(this.Workbook, obj2, true);
+					int num = App.Calculation.ValueConverter.ToPositionOrCount(this.Workbook, obj2, true);
 					if (num < 0)
 					{
 						return Aspose.Cells.ErrorType.Value;
@@ -608,7 +608,7 @@ namespace App.Formulas
 					{
 						return Aspose.Cells.ErrorType.Value;
 					}
-					int num2 = App.Calculation.ValueConverter.smethod_30(this.Workbook, obj3, false);
+					int num2 = App.Calculation.ValueConverter.ToPositionOrCount(this.Workbook, obj3, false);
 					if (num2 < 0)
 					{
 						return Aspose.Cells.ErrorType.Value;
@@ -905,7 +905,7 @@ namespace App.Formulas
 								{
 									// Any element that cannot be read as a boolean stops the whole
 									// array and returns that value, usually an error.
-									object obj2 = App.Calculation.ValueConverter.smethod_20(array6[j], this.Workbook.Settings.Date1904);
+									object obj2 = App.Calculation.ValueConverter.ConditionToBoolean(array6[j], this.Workbook.Settings.Date1904);
 									if (obj2 is bool)
 									{
 										if ((bool)obj2)
@@ -937,7 +937,7 @@ namespace App.Formulas
 						}
 						return array5;
 					}
-					object obj3 = App.Calculation.ValueConverter.smethod_20(obj, this.Workbook.Settings.Date1904);
+					object obj3 = App.Calculation.ValueConverter.ConditionToBoolean(obj, this.Workbook.Settings.Date1904);
 					if (obj3 is bool)
 					{
 						if ((bool)obj3)

@@ -33,7 +33,7 @@ namespace App.Formulas
 			}
 			// The known y block is flattened row by row into one vector. Every row is taken to be
 			// as wide as the first, so a ragged row would throw.
-			double[][] knownRows = ValueConverter.smethod_12(value, Workbook.Settings.Date1904);
+			double[][] knownRows = ValueConverter.ToNumberMatrix(value, Workbook.Settings.Date1904);
 			double[] row = knownRows[0];
 			int rowCount = knownRows.Length;
 			int columnCount = row.Length;
@@ -65,7 +65,7 @@ namespace App.Formulas
 				{
 					return newXValue;
 				}
-				newX = ValueConverter.smethod_12(newXValue, Workbook.Settings.Date1904);
+				newX = ValueConverter.ToNumberMatrix(newXValue, Workbook.Settings.Date1904);
 			}
 			bool useConstant = true;
 			if (node.GetChildren().Count > 3)
@@ -80,7 +80,7 @@ namespace App.Formulas
 			double[][] knownXRows = null;
 			if (knownXValue != null)
 			{
-				knownXRows = ValueConverter.smethod_12(knownXValue, Workbook.Settings.Date1904);
+				knownXRows = ValueConverter.ToNumberMatrix(knownXValue, Workbook.Settings.Date1904);
 			}
 			double[] knownX = null;
 			if (knownXRows != null && knownXRows.Length != 0)
@@ -369,7 +369,7 @@ namespace App.Formulas
 				return null;
 			}
 			bool flag = false;
-			return ValueConverter.smethod_9(StatisticsFunctions.smethod_21(knownY, knownX, out flag));
+			return ValueConverter.ToColumnArray(StatisticsFunctions.smethod_21(knownY, knownX, out flag));
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace App.Formulas
 				else
 				{
 					ArrayList numbers = new ArrayList();
-					value = ValueConverter.smethod_17(numbers, value, cell, false, false, false, false, Workbook.Settings.Date1904, false);
+					value = ValueConverter.CollectNumbersInto(numbers, value, cell, false, false, false, false, Workbook.Settings.Date1904, false);
 					if (value is ErrorType)
 					{
 						return value;
@@ -467,7 +467,7 @@ namespace App.Formulas
 			}
 			object values = EvaluateNode((FormulaNode)node.GetChildren()[1], cell);
 			object probabilities = EvaluateNode((FormulaNode)node.GetChildren()[2], cell);
-			object pairs = ValueConverter.smethod_14(values, probabilities, Workbook.Settings);
+			object pairs = ValueConverter.ToProbabilityPairs(values, probabilities, Workbook.Settings);
 			if (pairs is ErrorType)
 			{
 				return pairs;

@@ -908,7 +908,7 @@ internal partial class FormulaEvaluator{
 								while (k < array2.Length)
 								{
 									object obj2 = array2.GetValue(k);
-									obj2 = ValueConverter.smethod_29(obj2, this.Workbook.Settings.Date1904);
+									obj2 = ValueConverter.NormalizeValueTextAsZero(obj2, this.Workbook.Settings.Date1904);
 									if (obj2 is ErrorType)
 									{
 										return obj2;
@@ -930,7 +930,7 @@ internal partial class FormulaEvaluator{
 					}
 					else
 					{
-					    obj = ValueConverter.smethod_29(ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
+					    obj = ValueConverter.NormalizeValueTextAsZero(ValueConverter.ToTypedNumber(obj, child, this.Workbook.Settings.Date1904), this.Workbook.Settings.Date1904);
 						if (obj is ErrorType)
 						{
 							return obj;

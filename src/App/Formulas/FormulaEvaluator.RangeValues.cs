@@ -731,7 +731,7 @@ internal partial class FormulaEvaluator
 					}
 					// MAXA and MINA convert every value, including text and booleans, before
 					// comparing. A converted error stops the scan.
-					obj = ValueConverter.smethod_29(obj, Workbook.Settings.Date1904);
+					obj = ValueConverter.NormalizeValueTextAsZero(obj, Workbook.Settings.Date1904);
 					if (obj is ErrorType)
 					{
 						return obj;

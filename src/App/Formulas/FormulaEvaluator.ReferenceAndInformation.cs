@@ -391,7 +391,7 @@ namespace App.Formulas
 		{
 			FormulaNode child = (FormulaNode) node.GetChildren()[0];
 			object obj2 = this.EvaluateNode(child, cell);
-  			return ValueConverter.smethod_22(obj2, Workbook.Settings.Date1904);
+  			return ValueConverter.ToWholeDateSerial(obj2, Workbook.Settings.Date1904);
 		}
 
 		private object EvaluateFinancialSeries(FormulaNode node, Cell cell)
@@ -592,11 +592,11 @@ namespace App.Formulas
 			object obj2 = this.EvaluateNode(child, cell);
 			if (obj2 is ErrorType)
 			{
-				return CellInfoFunctions.smethod_1((ErrorType) obj2);
+				return CellInfoFunctions.IsErrorOfError((ErrorType) obj2);
 			}
 			if (obj2 is object[][])
 			{
-				return CellInfoFunctions.smethod_0((object[][]) obj2);
+				return CellInfoFunctions.IsErrorOfArray((object[][]) obj2);
 			}
 			return false;
 		}
@@ -652,13 +652,13 @@ namespace App.Formulas
 					{
 						for (int j = 0; j < num1; j++)
 						{
-							_array[i][j] = ValueInspector.smethod_0(ary1[i][j]);
+							_array[i][j] = ValueInspector.IsErr(ary1[i][j]);
 						}
 					}
 				}
 				return _array;
 			}
-			return ValueInspector.smethod_0(obj2);
+			return ValueInspector.IsErr(obj2);
 		}
 
 		private object IsNa(FormulaNode node, Cell cell)
@@ -728,25 +728,25 @@ namespace App.Formulas
 					break;
 
 				case "ISTEXT":
-					return ValueInspector.smethod_8(obj2);
+					return ValueInspector.IsText(obj2);
 
 				case "ISNONTEXT":
-					return ValueInspector.smethod_7(obj2);
+					return ValueInspector.IsNonText(obj2);
 
 				case "ISEVEN":
-					return ValueInspector.smethod_6(obj2, Workbook.Settings.Date1904);
+					return ValueInspector.IsEven(obj2, Workbook.Settings.Date1904);
 
 				case "ISODD":
-					return ValueInspector.smethod_5(obj2, Workbook.Settings.Date1904);
+					return ValueInspector.IsOdd(obj2, Workbook.Settings.Date1904);
 
 				case "ERROR.TYPE":
-					return ValueInspector.smethod_4(obj2);
+					return ValueInspector.GetErrorTypeNumber(obj2);
 
 				case "N":
-					return ValueInspector.smethod_2(obj2, Workbook.Settings.Date1904);
+					return ValueInspector.ToNumberOrZero(obj2, Workbook.Settings.Date1904);
 
 				case "TYPE":
-					return ValueInspector.smethod_1(obj2);
+					return ValueInspector.GetTypeNumber(obj2);
 
 				default:
 					return null;

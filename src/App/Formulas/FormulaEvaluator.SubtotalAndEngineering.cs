@@ -39,7 +39,7 @@ namespace App.Formulas
 							{
 								for (int k = 0; k < row.Length; k++)
 								{
-									object item = node.GetLabel() == "AVERAGEA" && row.GetValue(k) != null ? ValueConverter.smethod_29(row.GetValue(k), this.Workbook.Settings.Date1904) : row.GetValue(k);
+									object item = node.GetLabel() == "AVERAGEA" && row.GetValue(k) != null ? ValueConverter.NormalizeValueTextAsZero(row.GetValue(k), this.Workbook.Settings.Date1904) : row.GetValue(k);
 									if (item != null)
 									{
 										if (item is ErrorType)
@@ -86,7 +86,7 @@ namespace App.Formulas
 							{
 								continue;
 							}
-							value = ValueConverter.smethod_29(value, this.Workbook.Settings.Date1904);
+							value = ValueConverter.NormalizeValueTextAsZero(value, this.Workbook.Settings.Date1904);
 						}
 						value = ValueConverter.ToNumber(this.Workbook, value, convertText, this.Workbook.Settings);
 						if (value is ErrorType)

@@ -136,7 +136,7 @@ namespace App.Formulas
 						{
 							return this.CalculateRange(node, this.Workbook.Worksheets[sheetIndex], cell, (int) ((ushort) startRow), (int) ((ushort) endRow), (int) ((byte) columnIndex), (int) ((byte) columnIndex), true);
 						}
-						if (ValueConverter.smethod_8(node))
+						if (ValueConverter.IsImplicitIntersection(node))
 						{
 							// Implicit intersection uses the formula cell's row. If that row lies
 							// outside the range, it is replaced only when the range is a single

@@ -388,8 +388,8 @@ namespace App.Formulas {
             // The result is always a 1-row array. Its width is the number of items that smethod_32
             // appended from both sides.
             ArrayList items = new ArrayList();
-            App.Calculation.ValueConverter.smethod_32(items, left);
-            App.Calculation.ValueConverter.smethod_32(items, right);
+            App.Calculation.ValueConverter.AddEntries(items, left);
+            App.Calculation.ValueConverter.AddEntries(items, right);
             object[][] array = new object[1][];
             array[0] = new object[items.Count];
             for (int i = 0; i < items.Count; i++) {
@@ -989,7 +989,7 @@ namespace App.Formulas {
             if (obj == null) {
                 obj = "";
             } else {
-                obj = App.Calculation.ValueConverter.smethod_26(obj);
+                obj = App.Calculation.ValueConverter.ToConcatenationText(obj);
                 if (obj is ErrorType) {
                     return obj;
                 }
@@ -997,7 +997,7 @@ namespace App.Formulas {
             if (obj2 == null) {
                 obj2 = "";
             } else {
-                obj2 = App.Calculation.ValueConverter.smethod_26(obj2);
+                obj2 = App.Calculation.ValueConverter.ToConcatenationText(obj2);
                 if (obj2 is ErrorType) {
                     return obj2;
                 }

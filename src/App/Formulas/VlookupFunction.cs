@@ -74,7 +74,7 @@ namespace App.Formulas
 			bool approximate = true;
 			if (node.GetChildren().Count > 3)
 			{
-				object flag = ValueConverter.smethod_20(evaluator.EvaluateNode((FormulaNode)node.GetChildren()[3], cell), workbook.Settings.Date1904);
+				object flag = ValueConverter.ConditionToBoolean(evaluator.EvaluateNode((FormulaNode)node.GetChildren()[3], cell), workbook.Settings.Date1904);
 				if (flag is ErrorType)
 				{
 					return flag;
