@@ -1133,7 +1133,7 @@ namespace Formulas
 			case FunctionId.Frequency:
 			{
 				bool sorted;
-				double[] counts = StatisticsFunctions.smethod_21(values, lists[1], out sorted);
+				double[] counts = StatisticsFunctions.Frequency(values, lists[1], out sorted);
 				double[][] column = new double[counts.Length][];
 				for (int i = 0; i < counts.Length; i++)
 				{

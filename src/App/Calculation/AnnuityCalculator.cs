@@ -84,7 +84,7 @@ namespace App.Calculation
 		/// <summary>
 		/// POISSON: the probability of x events, or of at most x, at the mean.
 		/// </summary>
-		internal static object smethod_4(int x, double mean, bool cumulative)
+		internal static object PoissonDistribution(int x, double mean, bool cumulative)
 		{
 			if (x < 0 || mean < 0.0)
 			{
@@ -112,7 +112,7 @@ namespace App.Calculation
 		/// <summary>
 		/// BETAINV: the x in lower..upper whose beta distribution is the probability.
 		/// </summary>
-		internal static object smethod_6(double probability, double alpha, double beta, double lower, double upper)
+		internal static object BetaInverse(double probability, double alpha, double beta, double lower, double upper)
 		{
 			if (probability <= 0.0 || probability > 1.0 || alpha <= 0.0 || beta <= 0.0 || lower >= upper)
 			{
@@ -124,7 +124,7 @@ namespace App.Calculation
 		/// <summary>
 		/// TDIST: the one- or two-tailed probability of Student's t beyond x.
 		/// </summary>
-		internal static object smethod_9(double x, double freedom, int tails)
+		internal static object StudentTDistribution(double x, double freedom, int tails)
 		{
 			freedom = Math.Floor(freedom);
 			if (x < 0.0 || freedom < 1.0 || (tails != 1 && tails != 2))
@@ -137,7 +137,7 @@ namespace App.Calculation
 		/// <summary>
 		/// TINV: the t whose two-tailed probability is the given one.
 		/// </summary>
-		internal static object smethod_10(double probability, double freedom)
+		internal static object StudentTInverse(double probability, double freedom)
 		{
 			freedom = Math.Floor(freedom);
 			if (probability <= 0.0 || probability > 1.0 || freedom < 1.0)
@@ -153,7 +153,7 @@ namespace App.Calculation
 		/// <summary>
 		/// CHIDIST: the probability of chi-square beyond x.
 		/// </summary>
-		internal static object smethod_11(double x, double freedom)
+		internal static object ChiSquareDistribution(double x, double freedom)
 		{
 			freedom = Math.Floor(freedom);
 			if (x < 0.0 || freedom < 1.0 || freedom > 1e10)
@@ -166,7 +166,7 @@ namespace App.Calculation
 		/// <summary>
 		/// CHIINV: the x whose chi-square tail probability is the given one.
 		/// </summary>
-		internal static object smethod_12(double probability, double freedom)
+		internal static object ChiSquareInverse(double probability, double freedom)
 		{
 			freedom = Math.Floor(freedom);
 			if (probability <= 0.0 || probability > 1.0 || freedom < 1.0 || freedom > 1e10)
@@ -182,7 +182,7 @@ namespace App.Calculation
 		/// <summary>
 		/// FDIST: the probability of F beyond x.
 		/// </summary>
-		internal static object smethod_13(double x, double first, double second)
+		internal static object FDistribution(double x, double first, double second)
 		{
 			first = Math.Floor(first);
 			second = Math.Floor(second);
@@ -196,7 +196,7 @@ namespace App.Calculation
 		/// <summary>
 		/// FINV: the x whose F tail probability is the given one.
 		/// </summary>
-		internal static object smethod_14(double probability, double first, double second)
+		internal static object FInverse(double probability, double first, double second)
 		{
 			first = Math.Floor(first);
 			second = Math.Floor(second);

@@ -234,7 +234,7 @@ namespace App.Calculation
 		/// </summary>
 		internal static object CombineArraysWithFlag(Workbook workbook, object left, object right, bool operationFlag)
 		{
-			ArrayHelper.smethod_3(ref left, ref right);
+			ArrayHelper.ExpandToSameShape(ref left, ref right);
 			object[] leftRows = (object[])left;
 			object[] rightRows = (object[])right;
 			object[][] result = new object[leftRows.Length][];
@@ -265,7 +265,7 @@ namespace App.Calculation
 		/// </summary>
 		internal static object CombineArraysSkipNulls(Workbook workbook, object left, object right)
 		{
-			ArrayHelper.smethod_3(ref left, ref right);
+			ArrayHelper.ExpandToSameShape(ref left, ref right);
 			object[] leftRows = (object[])left;
 			object[] rightRows = (object[])right;
 			object[][] result = new object[leftRows.Length][];
@@ -299,7 +299,7 @@ namespace App.Calculation
 		/// </summary>
 		internal static object UpdateArraysInPlace(Workbook workbook, object left, object right)
 		{
-			ArrayHelper.smethod_3(ref left, ref right);
+			ArrayHelper.ExpandToSameShape(ref left, ref right);
 			object[] leftRows = (object[])left;
 			object[] rightRows = (object[])right;
 			for (int i = 0; i < leftRows.Length; i++)
@@ -325,7 +325,7 @@ namespace App.Calculation
 		/// </summary>
 		internal static object CombineArraysPairwise(Workbook workbook, object left, object right)
 		{
-			ArrayHelper.smethod_3(ref left, ref right);
+			ArrayHelper.ExpandToSameShape(ref left, ref right);
 			object[] leftRows = (object[])left;
 			object[] rightRows = (object[])right;
 			object[][] result = new object[leftRows.Length][];
@@ -489,7 +489,7 @@ namespace App.Calculation
 						object[][] rightMatrix = (object[][])right;
 						// Works on a copy from ArrayHelper.smethod_0 and writes the results into
 						// it.
-						object[][] copy = ArrayHelper.smethod_0((object[][])left);
+						object[][] copy = ArrayHelper.CopyRows((object[][])left);
 						for (int i = 0; i < copy.Length; i++)
 						{
 							object[] row = copy[i];
@@ -512,7 +512,7 @@ namespace App.Calculation
 					left = right;
 					right = swap;
 				}
-				object[][] matrix = ArrayHelper.smethod_0((object[][])right);
+				object[][] matrix = ArrayHelper.CopyRows((object[][])right);
 				for (int k = 0; k < matrix.Length; k++)
 				{
 					object[] row = matrix[k];

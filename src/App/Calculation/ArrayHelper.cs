@@ -36,7 +36,7 @@ namespace App.Calculation
 		/// <summary>
 		/// A copy of the rows (a missing row stays null).
 		/// </summary>
-		internal static object[][] smethod_0(object[][] rows)
+		internal static object[][] CopyRows(object[][] rows)
 		{
 			object[][] copy = new object[rows.Length][];
 			for (int i = 0; i < rows.Length; i++)
@@ -54,7 +54,7 @@ namespace App.Calculation
 		/// is repeated along the other operand; otherwise both take the larger size and the
 		/// entries one side lacks are #N/A.
 		/// </summary>
-		internal static void smethod_3(ref object left, ref object right)
+		internal static void ExpandToSameShape(ref object left, ref object right)
 		{
 			object[][] first = Normalize(ToRows(left));
 			object[][] second = Normalize(ToRows(right));

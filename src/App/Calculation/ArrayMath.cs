@@ -26,7 +26,7 @@ namespace App.Calculation
 			return result;
 		}
 
-		internal static double[][] smethod_4(double[][] matrix)
+		internal static double[][] TransposeMatrix(double[][] matrix)
 		{
 			return Transpose(matrix);
 		}
@@ -194,7 +194,7 @@ namespace App.Calculation
 		/// SUMPRODUCT: the sum of the products of the entries at each position; #VALUE! when the
 		/// arrays differ in shape.
 		/// </summary>
-		internal static object smethod_7(double[][][] matrices)
+		internal static object SumProduct(double[][][] matrices)
 		{
 			double[][] first = matrices[0];
 			foreach (double[][] matrix in matrices)
@@ -276,7 +276,7 @@ namespace App.Calculation
 			return new double[] { slope, StatisticsFunctions.Mean(y) - slope * StatisticsFunctions.Mean(x) };
 		}
 
-		internal static double[] smethod_1(double[] y, double[] x, bool useConstant)
+		internal static double[] FitLineCoefficients(double[] y, double[] x, bool useConstant)
 		{
 			return FitLine(y, x, useConstant);
 		}

@@ -36,7 +36,7 @@ namespace App.Calculation
 		/// <summary>
 		/// NORMSINV: the standard normal quantile of the probability.
 		/// </summary>
-		internal static object smethod_0(double probability)
+		internal static object StandardNormalInverse(double probability)
 		{
 			if (probability <= 0.0 || probability >= 1.0)
 			{
@@ -48,7 +48,7 @@ namespace App.Calculation
 		/// <summary>
 		/// NORMINV: the normal quantile of the probability at the mean and deviation.
 		/// </summary>
-		internal static object smethod_1(double probability, double mean, double deviation)
+		internal static object NormalInverse(double probability, double mean, double deviation)
 		{
 			if (probability <= 0.0 || probability >= 1.0 || deviation <= 0.0)
 			{
@@ -60,7 +60,7 @@ namespace App.Calculation
 		/// <summary>
 		/// NORMDIST: the normal density or distribution at x.
 		/// </summary>
-		internal static object smethod_2(double x, double mean, double deviation, bool cumulative)
+		internal static object NormalDistribution(double x, double mean, double deviation, bool cumulative)
 		{
 			if (deviation <= 0.0)
 			{
@@ -72,7 +72,7 @@ namespace App.Calculation
 		/// <summary>
 		/// NORMSDIST: the standard normal distribution at z.
 		/// </summary>
-		internal static object smethod_3(double z)
+		internal static object StandardNormalDistribution(double z)
 		{
 			return global::Formulas.FinancialMath.StandardNormalDistribution(z);
 		}

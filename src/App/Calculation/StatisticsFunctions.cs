@@ -270,7 +270,7 @@ namespace App.Calculation
 		/// <summary>
 		/// FORECAST: the least-squares line through (knownX, knownY) at x.
 		/// </summary>
-		internal static object smethod_22(double x, double[] knownY, double[] knownX)
+		internal static object Forecast(double x, double[] knownY, double[] knownX)
 		{
 			object slope = Slope(knownY, knownX);
 			if (!(slope is double))
@@ -308,7 +308,7 @@ namespace App.Calculation
 		/// FREQUENCY: how many data values fall at or below each bin and above the next lower bin,
 		/// in the bins' order, plus the count above the highest bin.
 		/// </summary>
-		internal static double[] smethod_21(double[] data, double[] bins, out bool flag)
+		internal static double[] Frequency(double[] data, double[] bins, out bool flag)
 		{
 			flag = false;
 			double[] counts = new double[bins.Length + 1];

@@ -90,7 +90,7 @@ namespace App.Formulas
 				// row.
 				if (knownXRows.Length == knownY.Length && knownXRows[0].Length == 1)
 				{
-					knownXRows = ArrayMath.smethod_4(knownXRows);
+					knownXRows = ArrayMath.TransposeMatrix(knownXRows);
 				}
 				knownX = knownXRows[0];
 				// An empty first row falls back to the same default x sequence 1, 2, 3, ... as an
@@ -130,7 +130,7 @@ namespace App.Formulas
 			// Coefficient 0 is read as the slope and coefficient 1 as the intercept of the
 			// log-linear fit. Each projected value is exp(slope * x + intercept). For example,
 			// slope ln 2 and intercept 0 give 2, 4, 8 for x = 1, 2, 3.
-			double[] coefficients = ArrayMath.smethod_1(knownY, knownX, useConstant);
+			double[] coefficients = ArrayMath.FitLineCoefficients(knownY, knownX, useConstant);
 			if (newX == null)
 			{
 				// With no new x values, the known x rows are projected again. If those were also
@@ -347,7 +347,7 @@ namespace App.Formulas
 					return ErrorType.Value;
 				}
 			}
-			return ArrayMath.smethod_7(matrices);
+			return ArrayMath.SumProduct(matrices);
 		}
 
 		/// <summary>
@@ -369,7 +369,7 @@ namespace App.Formulas
 				return null;
 			}
 			bool flag = false;
-			return ValueConverter.ToColumnArray(StatisticsFunctions.smethod_21(knownY, knownX, out flag));
+			return ValueConverter.ToColumnArray(StatisticsFunctions.Frequency(knownY, knownX, out flag));
 		}
 
 		/// <summary>
@@ -473,7 +473,7 @@ namespace App.Formulas
 				return pairs;
 			}
 			object[] arrays = (object[])pairs;
-			return StatisticsFunctions.smethod_22((double)x, (double[])arrays[0], (double[])arrays[1]);
+			return StatisticsFunctions.Forecast((double)x, (double[])arrays[0], (double[])arrays[1]);
 		}
 
 		private object SampleStandardDeviation(FormulaNode node, Cell cell)
@@ -992,7 +992,7 @@ namespace App.Formulas
 			{
 				return ErrorType.Number;
 			}
-			return FinancialMath.smethod_1(probability, secondValue, thirdValue);
+			return FinancialMath.NormalInverse(probability, secondValue, thirdValue);
 		}
 
 		private object NegativeBinomialDistribution(FormulaNode node, Cell cell)
@@ -1025,7 +1025,7 @@ namespace App.Formulas
 			// Any nonzero flag selects the cumulative form. The first argument is truncated toward
 			// zero by the int cast.
 			bool cumulative = (double)third == 0 ? false : true;
-			return AnnuityCalculator.smethod_4((int)firstValue, secondValue, cumulative);
+			return AnnuityCalculator.PoissonDistribution((int)firstValue, secondValue, cumulative);
 		}
 
 		private object BetaDistribution(FormulaNode node, Cell cell)
@@ -1059,7 +1059,7 @@ namespace App.Formulas
 			{
 				return fourth;
 			}
-			return FinancialMath.smethod_2(firstValue, secondValue, thirdValue, (double)fourth == 0 ? false : true);
+			return FinancialMath.NormalDistribution(firstValue, secondValue, thirdValue, (double)fourth == 0 ? false : true);
 		}
 
 		private object ErrorFunction(FormulaNode node, Cell cell)
@@ -1070,7 +1070,7 @@ namespace App.Formulas
 				return value;
 			}
 			double number = (double)value;
-			return FinancialMath.smethod_3(number);
+			return FinancialMath.StandardNormalDistribution(number);
 		}
 
 		private object ErrorFunctionComplement(FormulaNode node, Cell cell)
@@ -1081,7 +1081,7 @@ namespace App.Formulas
 				return value;
 			}
 			double number = (double)value;
-			return FinancialMath.smethod_0(number);
+			return FinancialMath.StandardNormalInverse(number);
 		}
 
 		private object NetPresentValue(FormulaNode node, Cell cell)

@@ -57,7 +57,7 @@ internal partial class FormulaEvaluator{
 				}
 				p = (double)value5;
 			}
-			return AnnuityCalculator.smethod_6(startValue, endValue, n, type, p);
+			return AnnuityCalculator.BetaInverse(startValue, endValue, n, type, p);
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
 	}
@@ -91,7 +91,7 @@ internal partial class FormulaEvaluator{
 				n = (double)value3;
 				// The third argument is truncated toward zero by the int cast, so 2.9 becomes 2
 				// and -2.9 becomes -2.
-				return AnnuityCalculator.smethod_9(num2, num3, (int)n);
+				return AnnuityCalculator.StudentTDistribution(num2, num3, (int)n);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
@@ -117,7 +117,7 @@ internal partial class FormulaEvaluator{
 					return value2;
 				}
 				num3 = (double)value2;
-				return AnnuityCalculator.smethod_10(num2, num3);
+				return AnnuityCalculator.StudentTInverse(num2, num3);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
@@ -142,7 +142,7 @@ internal partial class FormulaEvaluator{
 					return value2;
 				}
 				num = (double)value2;
-				return AnnuityCalculator.smethod_11(operand, num);
+				return AnnuityCalculator.ChiSquareDistribution(operand, num);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
@@ -167,7 +167,7 @@ internal partial class FormulaEvaluator{
 					return value2;
 				}
 				num = (double)value2;
-				return AnnuityCalculator.smethod_12(operand, num);
+				return AnnuityCalculator.ChiSquareInverse(operand, num);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
@@ -199,7 +199,7 @@ internal partial class FormulaEvaluator{
 					return value3;
 				}
 				n = (double)value3;
-				return AnnuityCalculator.smethod_13(num, num2, n);
+				return AnnuityCalculator.FDistribution(num, num2, n);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
@@ -231,7 +231,7 @@ internal partial class FormulaEvaluator{
 					return value3;
 				}
 				n = (double)value3;
-				return AnnuityCalculator.smethod_14(num, num2, n);
+				return AnnuityCalculator.FInverse(num, num2, n);
 			}
 		}
 		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
