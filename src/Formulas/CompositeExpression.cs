@@ -622,7 +622,7 @@ namespace Formulas
 				{
 					error = FormulaOperations.CollectStrings(args, context, 2, unit);
 				}
-				return error != null ? error : CompositeExpression.FromResult(DateFunctions.smethod_1(serials[0], serials[1], unit[0], context.GetSettings().Date1904), context);
+				return error != null ? error : CompositeExpression.FromResult(DateFunctions.DateDif(serials[0], serials[1], unit[0], context.GetSettings().Date1904), context);
 			}
 			case FunctionId.Large:
 			case FunctionId.Small:

@@ -107,7 +107,7 @@ namespace App.Calculation
 		/// Array criteria (an array formula, or SUMIF inside SUMPRODUCT): one result for each
 		/// criterion, in the criteria's rows and columns; a row left null stays null.
 		/// </summary>
-		internal static object smethod_4(FormulaEvaluator evaluator, WorksheetCollection sheets, Cell cell, object resultRange, object[] ranges, string[][] operatorRows, object[][] criteriaRows, int mode)
+		internal static object CalculateArrayCriteria(FormulaEvaluator evaluator, WorksheetCollection sheets, Cell cell, object resultRange, object[] ranges, string[][] operatorRows, object[][] criteriaRows, int mode)
 		{
 			object[][] results = new object[operatorRows.Length][];
 			for (int i = 0; i < operatorRows.Length; i++)

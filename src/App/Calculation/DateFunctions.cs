@@ -14,7 +14,7 @@ namespace App.Calculation
 		/// DATE of year, month and day as a serial: years below 1900 count from 1900, months and
 		/// days beyond their range roll over; #NUM! outside the date system.
 		/// </summary>
-		internal static object smethod_16(object[] arguments, Workbook workbook)
+		internal static object Date(object[] arguments, Workbook workbook)
 		{
 			double[] parts = new double[3];
 			for (int i = 0; i < 3; i++)
@@ -57,7 +57,7 @@ namespace App.Calculation
 		/// DATE over arrays of years, months and days, entry by entry in the shape of the years;
 		/// an entry the other arrays lack is #N/A.
 		/// </summary>
-		internal static object smethod_15(object[] arguments, Workbook workbook)
+		internal static object DateOfArrays(object[] arguments, Workbook workbook)
 		{
 			object[][] years = (object[][])arguments[0];
 			object[][] months = (object[][])arguments[1];
@@ -73,7 +73,7 @@ namespace App.Calculation
 						result[i][j] = ErrorType.NA;
 						continue;
 					}
-					object value = smethod_16(new object[] { years[i][j], months[i][j], days[i][j] }, workbook);
+					object value = Date(new object[] { years[i][j], months[i][j], days[i][j] }, workbook);
 					result[i][j] = value;
 				}
 			}
@@ -85,7 +85,7 @@ namespace App.Calculation
 		/// ignoring months and years ("MD"), months ignoring years ("YM"), days ignoring years
 		/// ("YD"); #NUM! for a start after the end or an unknown unit.
 		/// </summary>
-		internal static object smethod_1(double startSerial, double endSerial, string unit, bool date1904)
+		internal static object DateDif(double startSerial, double endSerial, string unit, bool date1904)
 		{
 			if (startSerial > endSerial || startSerial < 0.0)
 			{

@@ -16,7 +16,7 @@ namespace App.Calculation
 		/// The value of a name of another book. The links keep no values for their names, so it
 		/// gives #REF!.
 		/// </summary>
-		internal static object smethod_1(FormulaNode node, WorksheetCollection sheets, int bookIndex, int sheetIndex, int nameIndex, bool flag, Hashtable cache)
+		internal static object GetNameValue(FormulaNode node, WorksheetCollection sheets, int bookIndex, int sheetIndex, int nameIndex, bool flag, Hashtable cache)
 		{
 			return ErrorType.Ref;
 		}
@@ -25,7 +25,7 @@ namespace App.Calculation
 		/// The values of an area of another book, a row of values per row of the area; under SUM
 		/// their total.
 		/// </summary>
-		internal static object smethod_2(FormulaNode node, int bookIndex, WorksheetCollection sheets, int sheetIndex, int startRow, int startColumn, int endRow, int endColumn, Hashtable cache, object data)
+		internal static object GetAreaValues(FormulaNode node, int bookIndex, WorksheetCollection sheets, int sheetIndex, int startRow, int startColumn, int endRow, int endColumn, Hashtable cache, object data)
 		{
 			RowList rows = ExternalRangeResolver.GetRows(sheets, bookIndex, sheetIndex);
 			if (rows == null)
@@ -56,7 +56,7 @@ namespace App.Calculation
 		/// <summary>
 		/// The value of a cell of another book.
 		/// </summary>
-		internal static object smethod_3(WorksheetCollection sheets, int bookIndex, int sheetIndex, int row, int column)
+		internal static object GetCellValue(WorksheetCollection sheets, int bookIndex, int sheetIndex, int row, int column)
 		{
 			RowList rows = ExternalRangeResolver.GetRows(sheets, bookIndex, sheetIndex);
 			if (rows == null)

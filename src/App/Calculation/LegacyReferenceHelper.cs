@@ -10,7 +10,7 @@ namespace App.Calculation
 		/// <summary>
 		/// Whether the text is one A1 cell name, $ signs allowed ("B3", "$B$3").
 		/// </summary>
-		internal static bool smethod_1(string text)
+		internal static bool IsCellName(string text)
 		{
 			int row;
 			int column;

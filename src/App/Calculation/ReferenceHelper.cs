@@ -13,7 +13,7 @@ namespace App.Calculation
 		/// The row stored at offset, moved from baseRow when the flag byte (the column word's
 		/// high byte) marks it relative.
 		/// </summary>
-		internal static int smethod_0(byte[] tokens, int offset, int baseRow, byte flags)
+		internal static int ReadRow(byte[] tokens, int offset, int baseRow, byte flags)
 		{
 			int row = BitConverter.ToUInt16(tokens, offset);
 			if ((flags & 0x80) != 0)
@@ -27,7 +27,7 @@ namespace App.Calculation
 		/// The column stored at offset, moved from baseColumn when the flag byte marks it
 		/// relative.
 		/// </summary>
-		internal static int smethod_1(byte[] tokens, int offset, int baseColumn, byte flags)
+		internal static int ReadColumn(byte[] tokens, int offset, int baseColumn, byte flags)
 		{
 			int column = tokens[offset];
 			if ((flags & 0x40) != 0)
@@ -43,7 +43,7 @@ namespace App.Calculation
 		/// is true when such a reference starts after the cell at row and column, so the area is
 		/// best walked from its end.
 		/// </summary>
-		internal static bool smethod_22(byte[] tokens, int start, int end, int row, int column, Aspose.Cells.CellArea area, out bool found)
+		internal static bool FindReferenceToArea(byte[] tokens, int start, int end, int row, int column, Aspose.Cells.CellArea area, out bool found)
 		{
 			found = false;
 			bool after = false;
@@ -63,8 +63,8 @@ namespace App.Calculation
 						firstColumn = lastColumn = tokens[position + 3];
 						break;
 					case 0x2C:
-						firstRow = lastRow = smethod_0(tokens, position + 1, row, tokens[position + 4]);
-						firstColumn = lastColumn = smethod_1(tokens, position + 3, column, tokens[position + 4]);
+						firstRow = lastRow = ReadRow(tokens, position + 1, row, tokens[position + 4]);
+						firstColumn = lastColumn = ReadColumn(tokens, position + 3, column, tokens[position + 4]);
 						break;
 					case 0x25:
 						firstRow = BitConverter.ToUInt16(tokens, position + 1);
@@ -73,10 +73,10 @@ namespace App.Calculation
 						lastColumn = tokens[position + 7];
 						break;
 					case 0x2D:
-						firstRow = smethod_0(tokens, position + 1, row, tokens[position + 6]);
-						lastRow = smethod_0(tokens, position + 3, row, tokens[position + 8]);
-						firstColumn = smethod_1(tokens, position + 5, column, tokens[position + 6]);
-						lastColumn = smethod_1(tokens, position + 7, column, tokens[position + 8]);
+						firstRow = ReadRow(tokens, position + 1, row, tokens[position + 6]);
+						lastRow = ReadRow(tokens, position + 3, row, tokens[position + 8]);
+						firstColumn = ReadColumn(tokens, position + 5, column, tokens[position + 6]);
+						lastColumn = ReadColumn(tokens, position + 7, column, tokens[position + 8]);
 						break;
 				}
 				if (firstRow >= 0 && firstRow <= area.EndRow && lastRow >= area.StartRow && firstColumn <= area.EndColumn && lastColumn >= area.StartColumn)

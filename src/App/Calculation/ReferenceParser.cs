@@ -14,7 +14,7 @@ namespace App.Calculation
 		/// cell at row and column; absolute parts get $ signs. Text that is no R1C1 reference
 		/// comes back as it is.
 		/// </summary>
-		internal static string smethod_9(string text, int row, int column)
+		internal static string R1C1ToA1(string text, int row, int column)
 		{
 			string prefix = "";
 			string body = text;

@@ -803,7 +803,7 @@ namespace App.Formulas
 						}
 					}
 				}
-				return CriteriaEvaluator.smethod_4(this, Workbook.Worksheets, cell, resultRange, ranges, operatorRows, criteriaRows, mode);
+				return CriteriaEvaluator.CalculateArrayCriteria(this, Workbook.Worksheets, cell, resultRange, ranges, operatorRows, criteriaRows, mode);
 			}
 			else if (criterion == null || !(criterion is double))
 			{

@@ -575,8 +575,8 @@ internal partial class FormulaEvaluator
 		case 76:
 		case 108:
 			array = new int[4];
-			array[0] = ReferenceHelper.smethod_0(node.GetTokens(), 1, baseRow, node.GetTokens()[4]);
-			array[1] = ReferenceHelper.smethod_1(node.GetTokens(), 3, baseColumn, node.GetTokens()[4]);
+			array[0] = ReferenceHelper.ReadRow(node.GetTokens(), 1, baseRow, node.GetTokens()[4]);
+			array[1] = ReferenceHelper.ReadColumn(node.GetTokens(), 3, baseColumn, node.GetTokens()[4]);
 			array[2] = bookIndex;
 			array[3] = sheetIndex;
 			break;
@@ -584,8 +584,8 @@ internal partial class FormulaEvaluator
 		case 77:
 		case 109:
 			array = new int[4];
-			array[0] = ReferenceHelper.smethod_0(node.GetTokens(), 1, baseRow, node.GetTokens()[6]);
-			array[1] = ReferenceHelper.smethod_1(node.GetTokens(), 5, baseColumn, node.GetTokens()[6]);
+			array[0] = ReferenceHelper.ReadRow(node.GetTokens(), 1, baseRow, node.GetTokens()[6]);
+			array[1] = ReferenceHelper.ReadColumn(node.GetTokens(), 5, baseColumn, node.GetTokens()[6]);
 			array[2] = bookIndex;
 			array[3] = sheetIndex;
 			break;

@@ -301,7 +301,7 @@ namespace App.Formulas
 			Aspose.Cells.CellArea cellArea = arrayCell.method_47().CellArea;
 			arrayCell.method_47().SetRecalcState(1);
 			bool found = false;
-			bool relative = ReferenceHelper.smethod_22(arrayCell.method_47().Formula, -1, -1, arrayCell.Row, arrayCell.Column, cellArea, out found);
+			bool relative = ReferenceHelper.FindReferenceToArea(arrayCell.method_47().Formula, -1, -1, arrayCell.Row, arrayCell.Column, cellArea, out found);
 			if (!found)
 			{
 				return;

@@ -33,7 +33,7 @@ namespace App.Formulas
 				{
 					return ErrorType.Ref;
 				}
-				text = ReferenceParser.smethod_9(text, cell.Row, cell.Column);
+				text = ReferenceParser.R1C1ToA1(text, cell.Row, cell.Column);
 			}
 
 			if (text.IndexOf("!") != -1)
@@ -115,7 +115,7 @@ namespace App.Formulas
 						}
 						return ErrorType.Ref;
 					} // sheetname!A1
-					else if (LegacyReferenceHelper.smethod_1(array[1]))
+					else if (LegacyReferenceHelper.IsCellName(array[1]))
 					{						
 						int r, c;
 						CellsHelper.CellNameToIndex(array[1].Replace("$", ""), out r, out c);
@@ -212,7 +212,7 @@ namespace App.Formulas
 									if (sheetIndex2 == Workbook.Worksheets.method_32())
 										return ResolveFunctionValue(node, Workbook.Worksheets[num10], cell, c1, r1);
 									else
-										return ExternalRangeResolver.smethod_3(Workbook.Worksheets, sheetIndex2, num10, c1, r1);
+										return ExternalRangeResolver.GetCellValue(Workbook.Worksheets, sheetIndex2, num10, c1, r1);
 								}
 								else if (sheetIndex2 == Workbook.Worksheets.method_32())
 								{
@@ -220,7 +220,7 @@ namespace App.Formulas
 										(int)(ushort)c1, (int)(ushort)r0, (int)(byte)r1, (int)(byte)num8, flag, true);
 								}
 								else
-									return ExternalRangeResolver.smethod_2(node, sheetIndex2, Workbook.Worksheets, num10, c1, r1, r0, num8, this.cacheTable, null);
+									return ExternalRangeResolver.GetAreaValues(node, sheetIndex2, Workbook.Worksheets, num10, c1, r1, r0, num8, this.cacheTable, null);
 							}
 						}
 						return ErrorType.Ref;
@@ -233,7 +233,7 @@ namespace App.Formulas
 			}
 
 			// Convert the Range name from A1 with $ symbol
-			if (LegacyReferenceHelper.smethod_1(text))
+			if (LegacyReferenceHelper.IsCellName(text))
 			{
 				int r, c;
 				CellsHelper.CellNameToIndex(text.Replace("$", ""), out r, out c);
@@ -982,7 +982,7 @@ namespace App.Formulas
 					}
 					if (ooo2 is string)
 					{
-						return DateFunctions.smethod_1(fyear, num2, (string) ooo2, Workbook.Settings.Date1904);
+						return DateFunctions.DateDif(fyear, num2, (string) ooo2, Workbook.Settings.Date1904);
 					}
 					return ErrorType.Number;
 				}
@@ -1013,9 +1013,9 @@ namespace App.Formulas
 			// arrays.
 			if (cell.method_40() && (oooArray3[0] is object[][]) && (oooArray3[1] is object[][]) && (oooArray3[2] is object[][]))
 			{
-				return DateFunctions.smethod_15(oooArray3, Workbook);
+				return DateFunctions.DateOfArrays(oooArray3, Workbook);
 			}
-			return DateFunctions.smethod_16(oooArray3, Workbook);
+			return DateFunctions.Date(oooArray3, Workbook);
 		}
 
 		private object EvaluateBinaryFunction(FormulaNode node, Cell cell)

@@ -270,9 +270,9 @@ namespace App.Formulas
 					{
 						if (startRow == endRow && startColumn == endColumn)
 						{
-							return ExternalRangeResolver.smethod_3(this.Workbook.Worksheets, bookIndex, sheetIndex, startRow, startColumn);
+							return ExternalRangeResolver.GetCellValue(this.Workbook.Worksheets, bookIndex, sheetIndex, startRow, startColumn);
 						}
-						return ExternalRangeResolver.smethod_2(node, bookIndex, this.Workbook.Worksheets, sheetIndex, startRow, startColumn, endRow, endColumn, this.cacheTable, null);
+						return ExternalRangeResolver.GetAreaValues(node, bookIndex, this.Workbook.Worksheets, sheetIndex, startRow, startColumn, endRow, endColumn, this.cacheTable, null);
 					}
 					else
 					{
@@ -416,18 +416,18 @@ namespace App.Formulas
 				// Relative references are resolved against the formula cell's row and column. The
 				// flag bytes at 4, or at 6 and 8 for areas, tell the helper which parts are
 				// relative.
-				int row2 = ReferenceHelper.smethod_0(node.GetTokens(), 1, cell.Row, node.GetTokens()[4]);
-				int col2 = ReferenceHelper.smethod_1(node.GetTokens(), 3, cell.Column, node.GetTokens()[4]);
+				int row2 = ReferenceHelper.ReadRow(node.GetTokens(), 1, cell.Row, node.GetTokens()[4]);
+				int col2 = ReferenceHelper.ReadColumn(node.GetTokens(), 3, cell.Column, node.GetTokens()[4]);
 				return this.ResolveFunctionValue(node, cell.cells_0.method_11(), cell, row2, col2);
 			}
 			case 45:
 			case 77:
 			case 109:
 			{
-				int startRow2 = ReferenceHelper.smethod_0(node.GetTokens(), 1, cell.Row, node.GetTokens()[6]);
-				int endRow2 = ReferenceHelper.smethod_0(node.GetTokens(), 3, cell.Row, node.GetTokens()[8]);
-				int startColumn2 = ReferenceHelper.smethod_1(node.GetTokens(), 5, cell.Column, node.GetTokens()[6]);
-				int endColumn2 = ReferenceHelper.smethod_1(node.GetTokens(), 7, cell.Column, node.GetTokens()[8]);
+				int startRow2 = ReferenceHelper.ReadRow(node.GetTokens(), 1, cell.Row, node.GetTokens()[6]);
+				int endRow2 = ReferenceHelper.ReadRow(node.GetTokens(), 3, cell.Row, node.GetTokens()[8]);
+				int startColumn2 = ReferenceHelper.ReadColumn(node.GetTokens(), 5, cell.Column, node.GetTokens()[6]);
+				int endColumn2 = ReferenceHelper.ReadColumn(node.GetTokens(), 7, cell.Column, node.GetTokens()[8]);
 				return this.CalculateRange(node, cell.cells_0.method_11(), cell, startRow2, endRow2, startColumn2, endColumn2, false);
 			}
 			case 57:
@@ -442,7 +442,7 @@ namespace App.Formulas
 				// the local sheet index is checked.
 				if (bookIndex != this.Workbook.Worksheets.method_32())
 				{
-					return ExternalRangeResolver.smethod_1(node, this.Workbook.Worksheets, bookIndex, sheetIndex, nameIndex - 1, false, this.cacheTable);
+					return ExternalRangeResolver.GetNameValue(node, this.Workbook.Worksheets, bookIndex, sheetIndex, nameIndex - 1, false, this.cacheTable);
 				}
 				if (sheetIndex == -1)
 				{
@@ -500,7 +500,7 @@ namespace App.Formulas
 				int column = (int) node.GetTokens()[5];
 				if (bookIndex != this.Workbook.Worksheets.method_32())
 				{
-					return ExternalRangeResolver.smethod_3(this.Workbook.Worksheets, bookIndex, sheetIndex, row, column);
+					return ExternalRangeResolver.GetCellValue(this.Workbook.Worksheets, bookIndex, sheetIndex, row, column);
 				}
 				if (sheetIndex != -1 && sheetIndex < this.Workbook.Worksheets.Count)
 				{
@@ -539,7 +539,7 @@ namespace App.Formulas
 				int endColumn = (int) node.GetTokens()[9];
 				if (bookIndex != this.Workbook.Worksheets.method_32())
 				{
-					return ExternalRangeResolver.smethod_2(node, bookIndex, this.Workbook.Worksheets, sheetIndex, startRow, startColumn, endRow, endColumn, this.cacheTable, null);
+					return ExternalRangeResolver.GetAreaValues(node, bookIndex, this.Workbook.Worksheets, sheetIndex, startRow, startColumn, endRow, endColumn, this.cacheTable, null);
 				}
 				// Unlike the single-cell case, which only excludes -1, this requires a
 				// non-negative sheet index.

@@ -417,7 +417,7 @@ namespace App.Formulas {
             bool isArrayContext = cell == null || cell.method_40();
             // Both sides are A1-style names. The bounds are swapped so start <= end, and the sheet
             // is taken from the current cell; with no cell the result is #VALUE!.
-            if (left is string && right is string && LegacyReferenceHelper.smethod_1((string)left) && LegacyReferenceHelper.smethod_1((string)right)) {
+            if (left is string && right is string && LegacyReferenceHelper.IsCellName((string)left) && LegacyReferenceHelper.IsCellName((string)right)) {
                 int startRow;
                 int startColumn;
                 int endRow;
