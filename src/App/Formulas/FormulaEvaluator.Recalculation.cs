@@ -450,7 +450,7 @@ namespace App.Formulas
 							}
 							if (cell.IsArrayHeader)
 							{
-								FormulaResultWriter.smethod_0(obj, cell);
+								FormulaResultWriter.SpreadArrayResult(obj, cell);
 							}
 							else
 							{

@@ -242,7 +242,7 @@ namespace App.Formulas {
                                 FormulaNode masterNode = this.Workbook.Worksheets.Formula.method_11(masterCell);
                                 if (masterNode != null) {
                                     result = this.EvaluateNode(masterNode, masterCell);
-                                    FormulaResultWriter.smethod_0(result, masterCell);
+                                    FormulaResultWriter.SpreadArrayResult(result, masterCell);
                                     return cell.method_54();
                                 }
                                 // If the master has no parsed formula, control falls through and

@@ -13,7 +13,7 @@ namespace App.Formulas
 		/// from the area's first cell, as calculated (state 2). A single value fills every cell;
 		/// a single row or column is repeated down or across; a cell beyond the result gets #N/A.
 		/// </summary>
-		internal static void smethod_0(object result, Cell master)
+		internal static void SpreadArrayResult(object result, Cell master)
 		{
 			CellArea area = master.method_47().CellArea;
 			object[][] rows = result as object[][];

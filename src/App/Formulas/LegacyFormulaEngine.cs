@@ -29,7 +29,7 @@ namespace App.Formulas
 		/// <summary>
 		/// Calculates every formula cell of the workbook.
 		/// </summary>
-		internal void method_0()
+		internal void CalculateAll()
 		{
 			this.worksheets.Workbook.CalculateWithEngine(null, null, null);
 		}
@@ -37,29 +37,29 @@ namespace App.Formulas
 		/// <summary>
 		/// Calculates the formula cells again, as method_0.
 		/// </summary>
-		internal void method_1()
+		internal void Recalculate()
 		{
-			this.method_0();
+			this.CalculateAll();
 		}
 
 		/// <summary>
 		/// The formula text of a cell, or null for a cell without one.
 		/// </summary>
-		internal string method_3(Cell cell)
+		internal string GetFormulaText(Cell cell)
 		{
 			return cell.Formula;
 		}
 
-		internal void method_4(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
+		internal void WriteFormula(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
 		{
-			this.method_6(builder, node, row, column, flag);
+			this.AppendNodeText(builder, node, row, column, flag);
 		}
 
 		/// <summary>
 		/// The text of the length bytes of tokens from offset, as the cell at row 0, column 0
 		/// of the sheet reads them.
 		/// </summary>
-		internal string method_5(int sheetIndex, int rangeIndex, byte[] data, int offset, int length, bool flag)
+		internal string GetTokenText(int sheetIndex, int rangeIndex, byte[] data, int offset, int length, bool flag)
 		{
 			byte[] tokens = new byte[length];
 			Array.Copy(data, offset, tokens, 0, length);
@@ -70,7 +70,7 @@ namespace App.Formulas
 		/// Appends the text of the tree at node, as the cell at row and column reads it. An
 		/// operation under another operation is written in parentheses.
 		/// </summary>
-		internal void method_6(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
+		internal void AppendNodeText(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
 		{
 			MemoryStream stream = new MemoryStream();
 			this.WriteTokens(stream, node);

@@ -34,20 +34,20 @@ namespace App.Formatting.Tokens
 		{
 			if (this.workbook.method_23())
 			{
-				this.modernEngine.method_0();
+				this.modernEngine.CalculateAll();
 				return;
 			}
-			this.legacyEngine.method_0();
+			this.legacyEngine.CalculateAll();
 		}
 
 		internal void Refresh()
 		{
 			if (this.workbook.method_23())
 			{
-				this.modernEngine.method_1();
+				this.modernEngine.Recalculate();
 				return;
 			}
-			this.legacyEngine.method_1();
+			this.legacyEngine.Recalculate();
 		}
 
 		internal EngineAdapter(WorksheetCollection sheets)
@@ -63,9 +63,9 @@ namespace App.Formatting.Tokens
 		{
 			if (this.workbook.method_23())
 			{
-				return this.modernEngine.method_3(cell);
+				return this.modernEngine.GetFormulaText(cell);
 			}
-			return this.legacyEngine.method_3(cell);
+			return this.legacyEngine.GetFormulaText(cell);
 		}
 
 		internal string ReadText(int sheetIndex, byte[] data, int offset, int length, bool flag)
@@ -78,21 +78,21 @@ namespace App.Formatting.Tokens
 		{
 			if (this.workbook.method_23())
 			{
-				return this.modernEngine.method_5(sheetIndex, rangeIndex, data, offset, length, flag);
+				return this.modernEngine.GetTokenText(sheetIndex, rangeIndex, data, offset, length, flag);
 			}
-			return this.legacyEngine.method_5(sheetIndex, rangeIndex, data, offset, length, flag);
+			return this.legacyEngine.GetTokenText(sheetIndex, rangeIndex, data, offset, length, flag);
 		}
 
 		internal void WriteFormula(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
 		{
 			if (this.workbook.method_23())
 			{
-				this.modernEngine.method_4(builder, node, row, column, flag);
+				this.modernEngine.WriteFormula(builder, node, row, column, flag);
 				return;
 			}
 			// The legacy engine uses method_6 rather than method_4 for this operation, unlike the
 			// modern one.
-			this.legacyEngine.method_6(builder, node, row, column, flag);
+			this.legacyEngine.AppendNodeText(builder, node, row, column, flag);
 		}
 
 		internal string FormatExpression(FormulaExpression expression)
