@@ -79,7 +79,7 @@ namespace Formulas
 
 		public override bool IsEqualTo(IExpression other)
 		{
-			// Equality is by reference. This works because smethod_0 hands out one shared instance
+			// Equality is by reference. This works because FromCode hands out one shared instance
 			// per error kind.
 			return other == this;
 		}

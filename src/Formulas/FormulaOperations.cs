@@ -228,7 +228,7 @@ namespace Formulas
 		{
 			// Formula cells are resolved according to the context. Without recursive calculation,
 			// a formula whose value is still blank gives 0, and a log entry is written when
-			// method_5 allows it.
+			// IsLogEnabled allows it.
 			if (cell.Type == CellValueType2.const_5)
 			{
 				CellFormula formula = (CellFormula)cell.Value;
@@ -945,7 +945,7 @@ namespace Formulas
 					NumberValue number = argument.GetNumberValue(context, CalculationMode.const_5);
 					if (number == null)
 						return ValueError.Instance;
-					// A number outside method_16's accepted range gives #NUM!.
+					// A number outside IsDateSerial's accepted range gives #NUM!.
 					if (!context.IsDateSerial(number.DoubleValue))
 						return NumErrorNode.Instance;
 					values[i] = context.ToDateTime(number.DoubleValue);

@@ -115,7 +115,7 @@ namespace Formulas
 			// match the check below.
 			buffer.Column = (short)index;
 			int position = store.FindCellEntry(buffer, -1, -1, true, true);
-			// A found element is detected by method_6 leaving Column equal to the index. Column
+			// A found element is detected by FindCellEntry leaving Column equal to the index. Column
 			// is then stepped back by one before SeekCell, which reads the element into the buffer.
 			if (buffer.Column == index)
 			{

@@ -134,7 +134,7 @@ namespace PivotRecords
 						string s2 = (string) value;
 						Array.Copy(BitConverter.GetBytes((short) s2.Length), 0, buffer, offset, 2);
 						// The char count appears twice with four zero bytes between. The string
-						// bytes come from smethod_6.
+						// bytes come from CompressedStringReader.WriteString.
 						Array.Copy(BitConverter.GetBytes(0), 0, buffer, offset + 2, 4);
 						offset += 6;
 						Array.Copy(BitConverter.GetBytes((short) s2.Length), 0, buffer, offset, 2);
@@ -212,8 +212,8 @@ namespace PivotRecords
 					break;
 				}
 				case 0:
-					// This is correct only while smethod_23 returns the number of bytes that
-					// smethod_6 writes for the same string.
+					// This is correct only while GetStoredLength returns the number of bytes that
+					// WriteString writes for the same string.
 					size += 8 + NumberParser.GetStoredLength((string) value);
 					break;
 				case 2:

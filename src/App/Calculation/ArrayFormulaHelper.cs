@@ -487,7 +487,7 @@ namespace App.Calculation
 					if (rightIsMatrix)
 					{
 						object[][] rightMatrix = (object[][])right;
-						// Works on a copy from ArrayHelper.smethod_0 and writes the results into
+						// Works on a copy from ArrayHelper.CopyRows and writes the results into
 						// it.
 						object[][] copy = ArrayHelper.CopyRows((object[][])left);
 						for (int i = 0; i < copy.Length; i++)
@@ -869,7 +869,7 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// Converts every cell through ValueConverter.smethod_22. Input that is not a double or
+		/// Converts every cell through ValueConverter.ToWholeDateSerial. Input that is not a double or
 		/// object matrix returns ErrorType.Value.
 		/// </summary>
 		internal static object ToValueMatrix(object values, bool convertFlag)

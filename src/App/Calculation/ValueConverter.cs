@@ -293,7 +293,7 @@ namespace App.Calculation
 		}
 
 		/// <summary>
-		/// A condition as a boolean (see smethod_20).
+		/// A condition as a boolean (see ConditionToBoolean).
 		/// </summary>
 		internal static object ToBoolean(object value, bool date1904)
 		{

@@ -877,7 +877,7 @@ internal partial class FormulaEvaluator{
 	}
 
 	/// <summary>
-	/// Unlike EvaluateMaximum, every value, including array elements, goes through smethod_29. The
+	/// Unlike EvaluateMaximum, every value, including array elements, goes through NormalizeValueTextAsZero. The
 	/// first error it yields ends the evaluation, and each result is then cast to double.
 	/// </summary>
 	private object EvaluateMaximumWithText(FormulaNode node, Cell cell)

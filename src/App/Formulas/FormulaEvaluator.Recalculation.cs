@@ -293,7 +293,7 @@ namespace App.Formulas
 
 		/// <summary>
 		/// Evaluates the not-yet-calculated cells of the array formula in arrayCell, in row order,
-		/// until targetCell has a value. The flag set through method_4 is cleared only when the
+		/// until targetCell has a value. The flag set through SetRecalcState is cleared only when the
 		/// target is reached.
 		/// </summary>
 		internal void RecalcDependents(Aspose.Cells.Cell arrayCell, Aspose.Cells.Cell targetCell)

@@ -385,7 +385,7 @@ namespace App.Formulas {
             if (right is ErrorType) {
                 return right;
             }
-            // The result is always a 1-row array. Its width is the number of items that smethod_32
+            // The result is always a 1-row array. Its width is the number of items that AddEntries
             // appended from both sides.
             ArrayList items = new ArrayList();
             App.Calculation.ValueConverter.AddEntries(items, left);

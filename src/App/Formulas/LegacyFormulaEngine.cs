@@ -35,7 +35,7 @@ namespace App.Formulas
 		}
 
 		/// <summary>
-		/// Calculates the formula cells again, as method_0.
+		/// Calculates the formula cells again, as CalculateAll.
 		/// </summary>
 		internal void Recalculate()
 		{

@@ -3,7 +3,7 @@ using App.Layout;
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// Walks the cells an ElementStore row keeps between two columns, in column order; method_0
+	/// Walks the cells an ElementStore row keeps between two columns, in column order; GetCurrent
 	/// gives the cell reached.
 	/// </summary>
 	internal class CellEnumerator

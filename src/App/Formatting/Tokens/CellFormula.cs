@@ -418,7 +418,7 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
-		/// NumberParser.smethod_10 returning one byte per character is taken to mean the
+		/// NumberParser.GetStoredBytes returning one byte per character is taken to mean the
 		/// compact encoding was enough (marker 0). Otherwise the text is stored as UTF-16 (marker
 		/// 1). Either way bit 7 is set to mark the content as raw text.
 		/// </summary>

@@ -90,7 +90,7 @@ namespace App.Formatting.Tokens
 				this.modernEngine.WriteFormula(builder, node, row, column, flag);
 				return;
 			}
-			// The legacy engine uses method_6 rather than method_4 for this operation, unlike the
+			// The legacy engine uses AppendNodeText rather than WriteFormula for this operation, unlike the
 			// modern one.
 			this.legacyEngine.AppendNodeText(builder, node, row, column, flag);
 		}

@@ -42,7 +42,7 @@ namespace App.Formatting.Tokens
 
 		/// <summary>
 		/// The recalculation state of the area: 1 while the evaluator calculates its cells in
-		/// order up to the one asked for (set through method_4), 0 otherwise.
+		/// order up to the one asked for (set through SetRecalcState), 0 otherwise.
 		/// </summary>
 		internal int GetRecalcState()
 		{
