@@ -931,15 +931,15 @@ internal class WorksheetRecordWriter
 			previous = cell;
 			// Array and shared formula records follow directly after the cell record that heads
 			// them.
-			if (cell.method_10())
+			if (cell.HasFormula())
 			{
 				if (cell.IsArrayHeader)
 				{
-					new FormulaRecord(FormulaTokenConverter.ToArrayFormula(cell.method_47())).WriteTo(buffer);
+					new FormulaRecord(FormulaTokenConverter.ToArrayFormula(cell.GetAreaFormula())).WriteTo(buffer);
 				}
-				else if (cell.method_39())
+				else if (cell.IsSharedFormulaHeader())
 				{
-					new SharedFormulaRecord(cell.method_47()).WriteTo(buffer);
+					new SharedFormulaRecord(cell.GetAreaFormula()).WriteTo(buffer);
 				}
 			}
 		}

@@ -458,7 +458,7 @@ namespace ShapeExport
 							}
 							else
 							{
-								element.GetItems().Add(cell.method_16());
+								element.GetItems().Add(cell.GetDisplayString());
 							}
 						}
 					}
@@ -488,7 +488,7 @@ namespace ShapeExport
 							}
 							else
 							{
-								element.GetItems().Add(cell.method_16());
+								element.GetItems().Add(cell.GetDisplayString());
 							}
 						}
 					}

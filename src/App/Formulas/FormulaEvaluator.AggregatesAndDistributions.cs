@@ -166,8 +166,8 @@ namespace App.Formulas
 			// The array-formula flag is saved before it is forced on, so the arguments evaluate as
 			// whole arrays. It is put back on every return path, error returns included. The null
 			// check here does not cover the next line, which dereferences the cell.
-			bool previousState = (cell == null ? false : cell.method_40());
-			cell.method_12().SetInArray(true);
+			bool previousState = (cell == null ? false : cell.IsCalculatedAsArray());
+			cell.GetFormulaData().SetInArray(true);
 			double[][][] matrices = new double[node.GetChildren().Count][][];
 			for (int i = 0; i < node.GetChildren().Count; i++)
 			{
@@ -176,7 +176,7 @@ namespace App.Formulas
 				// serial numbers, TRUE counts as 1, and text and other types are ignored.
 				if (node.GetChildren().Count == 1)
 				{
-					cell.method_12().SetInArray(previousState);
+					cell.GetFormulaData().SetInArray(previousState);
 					if (value is object[][])
 					{
 						object[][] rows = (object[][])value;
@@ -273,7 +273,7 @@ namespace App.Formulas
 								{
 									if (element is ErrorType)
 									{
-										cell.method_12().SetInArray(previousState);
+										cell.GetFormulaData().SetInArray(previousState);
 										return element;
 									}
 									switch (Type.GetTypeCode(element.GetType()))
@@ -316,12 +316,12 @@ namespace App.Formulas
 				{
 					if (value is ErrorType)
 					{
-						cell.method_12().SetInArray(previousState);
+						cell.GetFormulaData().SetInArray(previousState);
 						return value;
 					}
 					if (!(value is double))
 					{
-						cell.method_12().SetInArray(previousState);
+						cell.GetFormulaData().SetInArray(previousState);
 						return ErrorType.Value;
 					}
 					matrices[i] = new double[1][];
@@ -331,7 +331,7 @@ namespace App.Formulas
 					matrix[0] = single;
 				}
 			}
-			cell.method_12().SetInArray(previousState);
+			cell.GetFormulaData().SetInArray(previousState);
 			// All arguments must have the same number of rows, otherwise the result is a value
 			// error. Column counts are not compared here.
 			int expectedRows = -1;
@@ -715,7 +715,7 @@ namespace App.Formulas
 					break;
 				}
 			}
-			bool isArrayFormula = (cell == null ? false : cell.method_40());
+			bool isArrayFormula = (cell == null ? false : cell.IsCalculatedAsArray());
 			// Array criteria are applied whenever the formula is an array formula. Otherwise the
 			// shape of the parent node decides.
 			bool useArrayCriteria = isArrayFormula;
@@ -918,7 +918,7 @@ namespace App.Formulas
 			// names the sheet and the cell, so the cell must not be null.
 			if (node.GetChildren() == null || node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, string.Concat("Invalid formula in ", cell.cells_0.method_11().Name, ":", cell.method_15()));
+				throw new CellsException(ExceptionType.Formula, string.Concat("Invalid formula in ", cell.cells_0.method_11().Name, ":", cell.GetCellName()));
 			}
 			object value = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
 			// An empty value reads as 0, so NOT of it is TRUE. Dates are negated by their serial

@@ -331,7 +331,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, cellColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						rowEnumerator.imethod_3();
 					}
@@ -383,7 +383,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, cellColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						rowEnumerator.imethod_3();
 					}
@@ -409,7 +409,7 @@ internal partial class FormulaEvaluator
 	/// </summary>
 	internal object ResolveRangeValue(FormulaNode node, Worksheet sheet, Cell callerCell, int startRow, int endRow, int startColumn, int endColumn)
 	{
-		if (node.GetParent() != null && callerCell != null && !callerCell.method_40())
+		if (node.GetParent() != null && callerCell != null && !callerCell.IsCalculatedAsArray())
 		{
 			switch (node.GetParent().GetLabel())
 			{
@@ -489,7 +489,7 @@ internal partial class FormulaEvaluator
 		// for it.
 		if (!arrayMode)
 		{
-			arrayMode = callerCell != null && callerCell.method_40();
+			arrayMode = callerCell != null && callerCell.IsCalculatedAsArray();
 		}
 		if (!arrayMode)
 		{
@@ -562,7 +562,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, sumColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						sumRows.imethod_3();
 					}
@@ -654,7 +654,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, countColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						countRows.imethod_3();
 					}
@@ -683,7 +683,7 @@ internal partial class FormulaEvaluator
 		{
 			// Array evaluation, or a first token other than 66, uses the plain range value. Only
 			// the remaining case reaches the SUMIF handling below.
-			if (arrayMode || (callerCell != null && callerCell.method_40()) || node.GetParent().GetTokens()[0] != 66)
+			if (arrayMode || (callerCell != null && callerCell.IsCalculatedAsArray()) || node.GetParent().GetTokens()[0] != 66)
 			{
 				return ResolveRangeValue(node, sheet, callerCell, startRow, endRow, startColumn, endColumn);
 			}
@@ -725,7 +725,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, extremeColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						extremeRows.imethod_3();
 					}
@@ -777,7 +777,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, extremeColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						extremeRows.imethod_3();
 					}
@@ -844,7 +844,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, logicColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						logicRows.imethod_3();
 					}
@@ -895,7 +895,7 @@ internal partial class FormulaEvaluator
 				{
 					Cell cell = new Cell(row, logicColumn);
 					object obj = CalculateCell(cell);
-					if (cell.method_10())
+					if (cell.HasFormula())
 					{
 						logicRows.imethod_3();
 					}
@@ -1024,7 +1024,7 @@ internal partial class FormulaEvaluator
 		{
 			// Outside array mode ROW gives the first row number, 1-based. In array mode it gives a
 			// column vector. For rows 3 to 5 (0-based) that vector is {4},{5},{6}.
-			if (callerCell == null || !callerCell.method_40())
+			if (callerCell == null || !callerCell.IsCalculatedAsArray())
 			{
 				return (double)(startRow + 1);
 			}

@@ -33,7 +33,7 @@ namespace App.Formulas
 				}
 				return result;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLn(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -56,7 +56,7 @@ namespace App.Formulas
 				}
 				return Math.Log(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLog10(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -77,7 +77,7 @@ namespace App.Formulas
 				}
 				return Math.Log10(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateSign(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -102,7 +102,7 @@ namespace App.Formulas
 				}
 				return 0.0;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.method_15());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
 		}
 
 		/// <summary>
@@ -298,10 +298,10 @@ namespace App.Formulas
 		/// </summary>
 		internal void RecalcDependents(Aspose.Cells.Cell arrayCell, Aspose.Cells.Cell targetCell)
 		{
-			Aspose.Cells.CellArea cellArea = arrayCell.method_47().CellArea;
-			arrayCell.method_47().SetRecalcState(1);
+			Aspose.Cells.CellArea cellArea = arrayCell.GetAreaFormula().CellArea;
+			arrayCell.GetAreaFormula().SetRecalcState(1);
 			bool found = false;
-			bool relative = ReferenceHelper.FindReferenceToArea(arrayCell.method_47().Formula, -1, -1, arrayCell.Row, arrayCell.Column, cellArea, out found);
+			bool relative = ReferenceHelper.FindReferenceToArea(arrayCell.GetAreaFormula().Formula, -1, -1, arrayCell.Row, arrayCell.Column, cellArea, out found);
 			if (!found)
 			{
 				return;
@@ -319,29 +319,29 @@ namespace App.Formulas
 						if (row.RowData.vmethod_25(column) == CellValueType2.const_5)
 						{
 							Aspose.Cells.Cell cell = new Aspose.Cells.Cell(row, column);
-							if (ArrayFormulaHelper.Equals(cell.method_35(), arrayCell.method_35()))
+							if (ArrayFormulaHelper.Equals(cell.GetStoredTokens(), arrayCell.GetStoredTokens()))
 							{
-								if (cell.method_55() != 0)
+								if (cell.GetCalculationState() != 0)
 								{
 									// A member that is already calculated or being calculated ends
 									// the scan of this row.
 									break;
 								}
-								cell.method_56(1);
+								cell.SetCalculationState(1);
 								FormulaNode node = this.Workbook.Worksheets.Formula.method_11(cell);
 								if (node != null)
 								{
 									object thisValue = this.EvaluateCellValue(node, cell);
 									rowEnumerator.imethod_3();
-									cell.method_60(thisValue, 2);
+									cell.SetFormulaResult(thisValue, 2);
 								}
 								else
 								{
-									cell.method_56(2);
+									cell.SetCalculationState(2);
 								}
 								if (cell.Column == targetCell.Column && cell.Row == targetCell.Row)
 								{
-									arrayCell.method_47().SetRecalcState(0);
+									arrayCell.GetAreaFormula().SetRecalcState(0);
 									return;
 								}
 							}
@@ -367,7 +367,7 @@ namespace App.Formulas
 				// int_1 is the count at registration time, so the slots run from 0 up to Count - 1
 				// with no gaps.
 				entries[entry.int_1] = entry;
-				entry.cell_0.method_56(2);
+				entry.cell_0.SetCalculationState(2);
 			}
 			for (int i = 0; i < this.Workbook.Settings.MaxIteration; i++)
 			{
@@ -382,7 +382,7 @@ namespace App.Formulas
 						converged = false;
 					}
 					current.object_0 = thisValue;
-					current.cell_0.method_60(thisValue, 2);
+					current.cell_0.SetFormulaResult(thisValue, 2);
 				}
 				if (converged)
 				{
@@ -391,7 +391,7 @@ namespace App.Formulas
 			}
 			for (int k = 0; k < entries.Length; k++)
 			{
-				entries[k].cell_0.method_58(true);
+				entries[k].cell_0.SetCalculated(true);
 			}
 			this.iterationCells.Clear();
 			this.isCanceled = false;
@@ -403,31 +403,31 @@ namespace App.Formulas
 		/// </summary>
 		internal object CalculateCell(Aspose.Cells.Cell cell)
 		{
-			if (!cell.method_10())
+			if (!cell.HasFormula())
 			{
-				return cell.method_54();
+				return cell.GetEvaluatorValue();
 			}
-			switch (cell.method_55())
+			switch (cell.GetCalculationState())
 			{
 				case 0:
 					{
-						if (cell.method_35() != null && this.Workbook.Worksheets.Formula.HasToken(1, cell.method_35()))
+						if (cell.GetStoredTokens() != null && this.Workbook.Worksheets.Formula.HasToken(1, cell.GetStoredTokens()))
 						{
 							int row;
 							int column;
-							cell.cells_0.GetWorksheets().Formula.GetReference(cell.method_35(), out row, out column);
+							cell.cells_0.GetWorksheets().Formula.GetReference(cell.GetStoredTokens(), out row, out column);
 							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.Accessor.GetCell(row, column);
-							if (anchorCell != null && anchorCell.method_55() == 0 && anchorCell.method_47() != null && !anchorCell.method_47().IsShared() && anchorCell.method_47().GetRecalcState() == 0)
+							if (anchorCell != null && anchorCell.GetCalculationState() == 0 && anchorCell.GetAreaFormula() != null && !anchorCell.GetAreaFormula().IsShared() && anchorCell.GetAreaFormula().GetRecalcState() == 0)
 							{
 								this.RecalcDependents(anchorCell, cell);
 							}
 						}
 						// The array recalculation above may already have given this cell a value.
-						if (cell.method_55() != 0)
+						if (cell.GetCalculationState() != 0)
 						{
-							return cell.method_54();
+							return cell.GetEvaluatorValue();
 						}
-						cell.method_56(1);
+						cell.SetCalculationState(1);
 						FormulaNode node = this.Workbook.Worksheets.Formula.method_11(cell);
 						if (node != null)
 						{
@@ -442,11 +442,11 @@ namespace App.Formulas
 							this.evaluationStack.RemoveAt(this.evaluationStack.Count - 1);
 							// Set when the circular iteration has already written this cell's
 							// final value, so the freshly evaluated result is dropped.
-							if (cell.method_57())
+							if (cell.IsCalculated())
 							{
-								cell.method_58(false);
-								cell.method_56(2);
-								return cell.method_54();
+								cell.SetCalculated(false);
+								cell.SetCalculationState(2);
+								return cell.GetEvaluatorValue();
 							}
 							if (cell.IsArrayHeader)
 							{
@@ -454,17 +454,17 @@ namespace App.Formulas
 							}
 							else
 							{
-								cell.method_60(obj, 2);
+								cell.SetFormulaResult(obj, 2);
 							}
 							if (obj == null || obj is Array)
 							{
-								return cell.method_54();
+								return cell.GetEvaluatorValue();
 							}
 							return obj;
 						}
 						else
 						{
-							cell.method_56(2);
+							cell.SetCalculationState(2);
 							return cell.Value;
 						}
 					}
@@ -473,7 +473,7 @@ namespace App.Formulas
 					{
 						// The key uses the sheet name plus the cell name, so cells with the same
 						// address on different sheets stay apart.
-						string key = cell.cells_0.method_11().Name + "!" + cell.method_15();
+						string key = cell.cells_0.method_11().Name + "!" + cell.GetCellName();
 						if (this.GetIterationCells()[key] != null)
 						{
 							DependencyEntry existing = (DependencyEntry)this.GetIterationCells()[key];
@@ -495,18 +495,18 @@ namespace App.Formulas
 							entry.cell_0 = cell;
 							this.GetIterationCells()[key] = entry;
 							this.EvaluateCellValue(iterationNode, cell);
-							return cell.method_54();
+							return cell.GetEvaluatorValue();
 						}
 					}
 					else
 					{
 						// With iteration turned off, a circular reference ends as zero and the
 						// cell is marked done.
-						cell.method_56(2);
+						cell.SetCalculationState(2);
 						return WorkbookDefaults.ZeroDoubleValue;
 					}
 				default:
-					return cell.method_54();
+					return cell.GetEvaluatorValue();
 			}
 		}
 
@@ -537,7 +537,7 @@ namespace App.Formulas
 					for (int i = 0; i < this.evaluationStack.Count; i++)
 					{
 						Aspose.Cells.Cell cell = (Aspose.Cells.Cell)this.evaluationStack[i];
-						if (cell.method_55() == 2)
+						if (cell.GetCalculationState() == 2)
 						{
 							// Decrementing i makes up for the removal, so the element that shifts
 							// into slot i is still checked.
@@ -545,7 +545,7 @@ namespace App.Formulas
 						}
 						else
 						{
-							cell.method_56(0);
+							cell.SetCalculationState(0);
 						}
 					}
 					resetStates = false;

@@ -12,7 +12,7 @@ namespace App.Formulas
 	{
 		private object EvaluateReference(FormulaNode node, Cell cell, bool isA1Style)
 		{
-			bool flag = (cell != null) && cell.method_40();
+			bool flag = (cell != null) && cell.IsCalculatedAsArray();
 			FormulaNode child = (FormulaNode) node.GetChildren()[0];
 			object ooo = EvaluateNode(child, cell);
 			if (ooo is ErrorType)
@@ -1011,7 +1011,7 @@ namespace App.Formulas
 			}
 			// The element-wise path is used only in array context with all three arguments as
 			// arrays.
-			if (cell.method_40() && (oooArray3[0] is object[][]) && (oooArray3[1] is object[][]) && (oooArray3[2] is object[][]))
+			if (cell.IsCalculatedAsArray() && (oooArray3[0] is object[][]) && (oooArray3[1] is object[][]) && (oooArray3[2] is object[][]))
 			{
 				return DateFunctions.DateOfArrays(oooArray3, Workbook);
 			}

@@ -47,11 +47,11 @@ namespace App.Formulas
 					int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
 					if (sheetIndex < this.Workbook.Worksheets.Count && sheetIndex >= 0)
 					{
-						if (cell.method_41())
+						if (cell.PointsToFormulaHeader())
 						{
 							int baseRow;
 							int baseColumn;
-							this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out baseRow, out baseColumn);
+							this.Workbook.Worksheets.Formula.GetReference(cell.GetStoredTokens(), out baseRow, out baseColumn);
 							// A leading '$' marks the column as absolute. Without one, the column
 							// moves by the distance from the base column.
 							if (name.Text.IndexOf('$') != 0)
@@ -284,7 +284,7 @@ namespace App.Formulas
 						// intersection. A one-row area is cut by the cell's column and a
 						// one-column area by its row; if the cell falls outside, the whole range
 						// is calculated.
-						if (cell != null && !cell.method_40() && node.GetTokens()[0] == 67)
+						if (cell != null && !cell.IsCalculatedAsArray() && node.GetTokens()[0] == 67)
 						{
 							if (startRow == endRow)
 							{
@@ -322,7 +322,7 @@ namespace App.Formulas
 							{
 								return this.ResolveFunctionValue(node, this.Workbook.Worksheets[areaSheetIndex], cell, startRow, startColumn);
 							}
-							if (node.GetTokens()[0] == 67 && cell != null && !cell.method_40())
+							if (node.GetTokens()[0] == 67 && cell != null && !cell.IsCalculatedAsArray())
 							{
 								if (startRow == endRow)
 								{

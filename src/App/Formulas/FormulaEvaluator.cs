@@ -196,19 +196,19 @@ namespace App.Formulas {
                             // computation.
                             if (calculate) {
                                 values[rowOffset][i] = this.CalculateCell(cell);
-                                if (cell.method_10()) {
+                                if (cell.HasFormula()) {
                                     rowEnumerator.imethod_3();
-                                    if (cell.method_57()) {
+                                    if (cell.IsCalculated()) {
                                         entry.bool_1 = true;
                                     }
                                 }
-                            } else if (cell.method_10() && cell.method_55() != 2) {
+                            } else if (cell.HasFormula() && cell.GetCalculationState() != 2) {
                                 // Formula cells are stored as the Cell object, not as a value,
                                 // unless method_55 returns 2. The value is then resolved later,
                                 // when it is used.
                                 values[rowOffset][i] = cell;
                             } else {
-                                values[rowOffset][i] = cell.method_54();
+                                values[rowOffset][i] = cell.GetEvaluatorValue();
                             }
                         }
                     }
@@ -224,11 +224,11 @@ namespace App.Formulas {
         /// </summary>
         internal object EvaluateCellValue(FormulaNode node, Cell cell) {
             object result = null;
-            if (cell != null && cell.method_40()) {
+            if (cell != null && cell.IsCalculatedAsArray()) {
                 // The master position is the one the cell's tExp token points at.
                 int masterRow;
                 int masterColumn;
-                this.Workbook.Worksheets.Formula.GetReference(cell.method_35(), out masterRow, out masterColumn);
+                this.Workbook.Worksheets.Formula.GetReference(cell.GetStoredTokens(), out masterRow, out masterColumn);
                 if (masterRow != (int)cell.Row || masterColumn != (int)cell.Column) {
                     Cell masterCell = cell.row_0.rowCollection_0.Accessor.GetCell((int)masterRow, (int)masterColumn);
                     if (masterCell == null) {
@@ -236,14 +236,14 @@ namespace App.Formulas {
                         // this cell's own node in that case.
                         return ErrorType.Ref;
                     }
-                    switch (masterCell.method_55()) {
+                    switch (masterCell.GetCalculationState()) {
                         case 0:
                             {
                                 FormulaNode masterNode = this.Workbook.Worksheets.Formula.method_11(masterCell);
                                 if (masterNode != null) {
                                     result = this.EvaluateNode(masterNode, masterCell);
                                     FormulaResultWriter.SpreadArrayResult(result, masterCell);
-                                    return cell.method_54();
+                                    return cell.GetEvaluatorValue();
                                 }
                                 // If the master has no parsed formula, control falls through and
                                 // this cell's own node is evaluated normally.
@@ -252,7 +252,7 @@ namespace App.Formulas {
                         case 1:
                             return WorkbookDefaults.ZeroDoubleValue;
                         case 2:
-                            return cell.method_54();
+                            return cell.GetEvaluatorValue();
                     }
                 }
             }
@@ -414,7 +414,7 @@ namespace App.Formulas {
                 return right;
             }
             // With no current cell, the range is treated as an array context.
-            bool isArrayContext = cell == null || cell.method_40();
+            bool isArrayContext = cell == null || cell.IsCalculatedAsArray();
             // Both sides are A1-style names. The bounds are swapped so start <= end, and the sheet
             // is taken from the current cell; with no cell the result is #VALUE!.
             if (left is string && right is string && LegacyReferenceHelper.IsCellName((string)left) && LegacyReferenceHelper.IsCellName((string)right)) {
@@ -929,7 +929,7 @@ namespace App.Formulas {
                 } else {
                     // When both sides are non-null, cell is dereferenced without a check, so a
                     // null current cell throws here.
-                    if (cell.method_40()) {
+                    if (cell.IsCalculatedAsArray()) {
                         return ArrayFormulaHelper.ApplyBinaryOperation(this.Workbook, obj, obj2);
                     }
                     // Token 97 also takes the element-wise path, as in array formulas.

@@ -15,7 +15,7 @@ namespace App.Formulas
 		/// </summary>
 		internal static void SpreadArrayResult(object result, Cell master)
 		{
-			CellArea area = master.method_47().CellArea;
+			CellArea area = master.GetAreaFormula().CellArea;
 			object[][] rows = result as object[][];
 			for (int r = area.StartRow; r <= area.EndRow; r++)
 			{
@@ -29,7 +29,7 @@ namespace App.Formulas
 						int j = row != null && row.Length == 1 ? 0 : c - area.StartColumn;
 						value = row != null && j < row.Length ? row[j] : ErrorType.NA;
 					}
-					master.cells_0[r, c].method_60(value, 2);
+					master.cells_0[r, c].SetFormulaResult(value, 2);
 				}
 			}
 		}

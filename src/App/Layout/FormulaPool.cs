@@ -46,7 +46,7 @@ namespace App.Layout {
                 // names this sheet, so visitors resolve it back to this formula.
                 this.formulaList.worksheet.method_2()[sheetIndex].Cells.formulas.Listener.rowMap.Add(row, column, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
             }
-            this.slots[formulaIndex].AddCellRef(Cell.smethod_17(sheetIndex, row, column));
+            this.slots[formulaIndex].AddCellRef(Cell.ToCellKey(sheetIndex, row, column));
         }
 
         /// <summary>
@@ -152,12 +152,12 @@ namespace App.Layout {
                 if (this.cellRefs != null) {
                     for (int i = this.cellRefs.Length - 1; i > -1; i += -1) {
                         long cellIndex = this.cellRefs[i];
-                        int sheetIndex = Cell.smethod_18(cellIndex);
+                        int sheetIndex = Cell.SheetIndexOfKey(cellIndex);
                         if (index == sheetIndex) {
-                            pool.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            pool.rowMap.Remove(Cell.RowOfKey(cellIndex), Cell.ColumnOfKey(cellIndex), key);
                         }
                         else {
-                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.RowOfKey(cellIndex), Cell.ColumnOfKey(cellIndex), key);
                         }
                     }
                 }
@@ -206,12 +206,12 @@ namespace App.Layout {
                 if (this.cellCount > 0) {
                     for (int i = this.cellCount - 1; i > -1; i += -1) {
                         long cellIndex = this.cellRefs[i];
-                        int sheetIndex = Cell.smethod_18(cellIndex);
+                        int sheetIndex = Cell.SheetIndexOfKey(cellIndex);
                         if (index == sheetIndex) {
-                            pool.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            pool.rowMap.Remove(Cell.RowOfKey(cellIndex), Cell.ColumnOfKey(cellIndex), key);
                         }
                         else {
-                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.smethod_19(cellIndex), Cell.smethod_20(cellIndex), key);
+                            sheets[sheetIndex].Cells.formulas.Listener.rowMap.Remove(Cell.RowOfKey(cellIndex), Cell.ColumnOfKey(cellIndex), key);
                         }
                     }
                 }

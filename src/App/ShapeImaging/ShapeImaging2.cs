@@ -458,7 +458,7 @@ namespace App.ShapeImaging
 							}
 							else
 							{
-								shapeInfo.GetItems().Add(cell.method_16());
+								shapeInfo.GetItems().Add(cell.GetDisplayString());
 							}
 						}
 					}
@@ -492,7 +492,7 @@ namespace App.ShapeImaging
 							}
 							else
 							{
-								shapeInfo.GetItems().Add(cell.method_16());
+								shapeInfo.GetItems().Add(cell.GetDisplayString());
 							}
 						}
 					}

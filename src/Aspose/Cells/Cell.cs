@@ -189,7 +189,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The text the cell shows: its value as its number format gives it.
 		/// </summary>
-		internal string method_16()
+		internal string GetDisplayString()
 		{
 			return this.StringValue;
 		}
@@ -197,7 +197,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The cell's reference text, such as "B3".
 		/// </summary>
-		internal string method_15()
+		internal string GetCellName()
 		{
 			return this.Name;
 		}
@@ -214,7 +214,7 @@ namespace Aspose.Cells
 		/// A key for the cell at row and column of the sheet at sheetIndex, one for each place:
 		/// the column in the low 14 bits, the row in the next 20, the sheet above.
 		/// </summary>
-		internal static long smethod_17(int sheetIndex, int row, int column)
+		internal static long ToCellKey(int sheetIndex, int row, int column)
 		{
 			return (long)sheetIndex << 34 | (long)row << 14 | (long)column;
 		}
@@ -222,7 +222,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The sheet index of a key made by smethod_17.
 		/// </summary>
-		internal static int smethod_18(long key)
+		internal static int SheetIndexOfKey(long key)
 		{
 			return (int)(key >> 34);
 		}
@@ -230,7 +230,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The row of a key made by smethod_17.
 		/// </summary>
-		internal static int smethod_19(long key)
+		internal static int RowOfKey(long key)
 		{
 			return (int)(key >> 14) & 0xFFFFF;
 		}
@@ -238,7 +238,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The column of a key made by smethod_17.
 		/// </summary>
-		internal static int smethod_20(long key)
+		internal static int ColumnOfKey(long key)
 		{
 			return (int)key & 0x3FFF;
 		}
@@ -812,19 +812,19 @@ namespace Aspose.Cells
 		/// The cell's formula as App.Formulas.FormulaEvaluator reads it (its tokens, calculation
 		/// state and result); null for a cell without one.
 		/// </summary>
-		internal CellFormula method_12()
+		internal CellFormula GetFormulaData()
 		{
 			return this.GetCellFormula();
 		}
 
-		internal bool method_10()
+		internal bool HasFormula()
 		{
-			return this.method_12() != null;
+			return this.GetFormulaData() != null;
 		}
 
 		internal bool IsFormula()
 		{
-			return this.method_10();
+			return this.HasFormula();
 		}
 
 		/// <summary>
@@ -832,33 +832,33 @@ namespace Aspose.Cells
 		/// </summary>
 		internal bool HasChangedRows()
 		{
-			return this.method_10();
+			return this.HasFormula();
 		}
 
 		/// <summary>
 		/// The formula tokens the cell keeps: a tExp token for a cell of an array formula.
 		/// </summary>
-		internal byte[] method_35()
+		internal byte[] GetStoredTokens()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula == null ? null : formula.Formula;
 		}
 
 		/// <summary>
 		/// The formula of the whole area, kept by the header of an array formula; else null.
 		/// </summary>
-		internal FormulaInfo method_47()
+		internal FormulaInfo GetAreaFormula()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula == null ? null : formula.GetFormulaObject();
 		}
 
 		/// <summary>
 		/// True while the cell is calculated as an array: a cell of an array formula.
 		/// </summary>
-		internal bool method_40()
+		internal bool IsCalculatedAsArray()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula != null && formula.IsInArray;
 		}
 
@@ -866,25 +866,25 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.method_40();
+				return this.IsCalculatedAsArray();
 			}
 		}
 
 		internal bool IsInArrayFormula()
 		{
-			return this.method_40();
+			return this.IsCalculatedAsArray();
 		}
 
 		internal bool IsArrayFormula()
 		{
-			return this.method_40();
+			return this.IsCalculatedAsArray();
 		}
 
 		internal bool IsArrayHeader
 		{
 			get
 			{
-				CellFormula formula = this.method_12();
+				CellFormula formula = this.GetFormulaData();
 				return formula != null && formula.IsArrayHeader;
 			}
 		}
@@ -892,9 +892,9 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True for a cell whose tokens point at the header of an array or shared formula.
 		/// </summary>
-		internal bool method_41()
+		internal bool PointsToFormulaHeader()
 		{
-			byte[] tokens = this.method_35();
+			byte[] tokens = this.GetStoredTokens();
 			return tokens != null && tokens.Length >= 5 && (tokens[0] == 1 || tokens[0] == 2);
 		}
 
@@ -902,15 +902,15 @@ namespace Aspose.Cells
 		/// The calculation state: 0 not calculated, 1 being calculated, 2 done (also for a cell
 		/// without a formula).
 		/// </summary>
-		internal int method_55()
+		internal int GetCalculationState()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula == null ? 2 : formula.GetFormulaType();
 		}
 
-		internal void method_56(int state)
+		internal void SetCalculationState(int state)
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			if (formula != null)
 			{
 				formula.SetFormulaType((byte)state);
@@ -920,15 +920,15 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when a pass over a circular reference has already given the cell its value.
 		/// </summary>
-		internal bool method_57()
+		internal bool IsCalculated()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula != null && formula.IsCalculated();
 		}
 
-		internal void method_58(bool value)
+		internal void SetCalculated(bool value)
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			if (formula != null)
 			{
 				formula.SetCalculated(value);
@@ -939,9 +939,9 @@ namespace Aspose.Cells
 		/// The value as the evaluator takes it: null, a double, a bool, a string or an ErrorType;
 		/// for a formula cell its last result.
 		/// </summary>
-		internal object method_54()
+		internal object GetEvaluatorValue()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			App.Layout.CellValueType2 type = formula == null ? this.cellValue.Type : formula.ValueType;
 			object value = formula == null ? this.cellValue.Value : formula.Value;
 			switch (type)
@@ -964,16 +964,16 @@ namespace Aspose.Cells
 		/// Keeps a result of the evaluator as the formula's value, with the calculation state; an
 		/// array gives its first element and no result gives 0.
 		/// </summary>
-		internal void method_60(object value, int state)
+		internal void SetFormulaResult(object value, int state)
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			if (formula == null)
 			{
 				return;
 			}
 			if (value is Cell)
 			{
-				value = ((Cell)value).method_54();
+				value = ((Cell)value).GetEvaluatorValue();
 			}
 			while (value is object[][])
 			{
@@ -1036,9 +1036,9 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when the cell heads a shared formula.
 		/// </summary>
-		internal bool method_39()
+		internal bool IsSharedFormulaHeader()
 		{
-			CellFormula formula = this.method_12();
+			CellFormula formula = this.GetFormulaData();
 			return formula != null && formula.IsSharedHeader();
 		}
 	}

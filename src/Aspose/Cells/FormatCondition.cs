@@ -247,7 +247,7 @@ namespace Aspose.Cells
 			object value = engine.EvaluateCellInContext(new FormulaNodeBuilder(sheets.Formula, sheets).Build(tokens), cell);
 			if (value is Cell)
 			{
-				value = ((Cell)value).method_54();
+				value = ((Cell)value).GetEvaluatorValue();
 			}
 			while (value is object[][])
 			{

@@ -468,7 +468,7 @@ namespace Aspose.Cells
 				{
 					foreach (Cell cell in this.worksheets[i].Cells.EnumerateCells())
 					{
-						if (!cell.method_10())
+						if (!cell.HasFormula())
 						{
 							continue;
 						}
@@ -540,7 +540,7 @@ namespace Aspose.Cells
 			}
 			if (value is Cell)
 			{
-				return ToPublicValue(((Cell)value).method_54());
+				return ToPublicValue(((Cell)value).GetEvaluatorValue());
 			}
 			object[][] rows = value as object[][];
 			if (rows != null)

@@ -649,7 +649,7 @@ namespace App.Formatting.Tokens
 			context.ArrayArea = cellArea;
 			// The cache key uses the header's position, which was just set on the context, so
 			// every member of the same array shares one entry.
-			long key = Cell.smethod_17(context.SheetIndex, context.Row, context.Column);
+			long key = Cell.ToCellKey(context.SheetIndex, context.Row, context.Column);
 			CellAreaInfo cached = context.GetCachedArea(key);
 			ICellIterator values = null;
 			if (cached == null)
