@@ -25,7 +25,7 @@ namespace BiffRecords
 			this.ExtraBytes = new byte[18];
 			Array.Copy(BitConverter.GetBytes(column.Index), 0, this.ExtraBytes, 0, 4);
 			Array.Copy(BitConverter.GetBytes(lastColumn), 0, this.ExtraBytes, 4, 4);
-			Array.Copy(BitConverter.GetBytes(column.method_5() + padding), 0, this.ExtraBytes, 8, 4);
+			Array.Copy(BitConverter.GetBytes(column.GetWidthIn256ths() + padding), 0, this.ExtraBytes, 8, 4);
 			Array.Copy(BitConverter.GetBytes(CellBlankRecord.GetFormatIndex(15, styles)), 0, this.ExtraBytes, 12, 4);
 			int flags = 0;
 			if (column.IsHidden)

@@ -451,7 +451,7 @@ namespace CellWriting
 			byte[] data = new byte[4];
 			Array.Copy(BitConverter.GetBytes((ushort)cells.GetDefaultRowHeight()), 0, data, 2, 2);
 			WriteRecord(writer, 549, data);
-			WriteHeaderFooter(writer, cells.method_11().PageSetup);
+			WriteHeaderFooter(writer, cells.GetWorksheet().PageSetup);
 			WriteRecord(writer, 85, BitConverter.GetBytes((ushort)cells.Columns.Width));
 			foreach (Column column in cells.Columns)
 			{

@@ -38,7 +38,7 @@ namespace Formulas
 
 		private int maxColumn = -1;
 
-		public CellRangeIterator(CalcContext2 context, Cells cells, int firstRow, int firstColumn, int lastRow, int lastColumn) : base(context, cells.method_11())
+		public CellRangeIterator(CalcContext2 context, Cells cells, int firstRow, int firstColumn, int lastRow, int lastColumn) : base(context, cells.GetWorksheet())
 		{
 			rowAccessor = cells.Rows.Accessor;
 			this.firstRow = firstRow;

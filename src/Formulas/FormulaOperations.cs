@@ -221,7 +221,7 @@ namespace Formulas
 			CellValue cell = cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
 			if (cell == null)
 				return null;
-			return ResolveCellNode(cells.method_11(), cell, asReference, context);
+			return ResolveCellNode(cells.GetWorksheet(), cell, asReference, context);
 		}
 
 		public static IExpression ResolveCellNode(Worksheet worksheet, CellValue cell, bool asReference, CalcContext2 context)

@@ -942,7 +942,7 @@ namespace Formulas
 								AreaToken area = range.Area();
 								// The visitor receives the row collection so it can consult row
 								// state while visiting, which the generic iterator path does not.
-								WorksheetFunctionAdapter visitor = new WorksheetFunctionAdapter(context, cells.method_11(), aggregator);
+								WorksheetFunctionAdapter visitor = new WorksheetFunctionAdapter(context, cells.GetWorksheet(), aggregator);
 								cells.ProcessArea(area.GetCellArea(), area.StartRow, area.StartColumn, visitor, false, true);
 								if (visitor.HasResult() && visitor.GetResult().GetValueCategory() == CalcResultType.Error)
 								{

@@ -483,7 +483,7 @@ namespace Formulas
                 RowData row = cells.Rows.Accessor.GetRecord(area.StartRow);
                 if (row != null)
                 {
-                    return new RowCellsView(context, cells.method_11(), row, area.StartColumn, area.EndColumn);
+                    return new RowCellsView(context, cells.GetWorksheet(), row, area.StartColumn, area.EndColumn);
                 }
                 // A missing row still gives an iterator of Width empty cells in a single row, so
                 // callers see the dimensions of the range.
@@ -493,7 +493,7 @@ namespace Formulas
             {
                 if (area.Width == 1)
                 {
-                    return new WorksheetRowView(context, cells.method_11(), area.StartColumn, area.StartRow, area.EndRow);
+                    return new WorksheetRowView(context, cells.GetWorksheet(), area.StartColumn, area.StartRow, area.EndRow);
                 }
                 return new CellRangeIterator(context, cells, area.StartRow, area.StartColumn, area.EndRow, area.EndColumn);
             }

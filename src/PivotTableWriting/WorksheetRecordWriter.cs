@@ -738,7 +738,7 @@ internal class WorksheetRecordWriter
 		ColumnCollection columns = sheetInfo.worksheet_0.Cells.Columns;
 		// Nothing is written when there are no columns and no default column that needs writing,
 		// so no empty begin/end pair appears.
-		if (columns.Count == 0 && (columns.column_0 == null || !columns.column_0.method_20()))
+		if (columns.Count == 0 && (columns.column_0 == null || !columns.column_0.HasCustomWidthOrHidden()))
 		{
 			return;
 		}
@@ -747,7 +747,7 @@ internal class WorksheetRecordWriter
 		// tail run then covers from the first unwritten column up to 16383.
 		int defaultStart = 16383;
 		Column defaultColumn = columns.column_0;
-		if (defaultColumn != null && defaultColumn.method_20())
+		if (defaultColumn != null && defaultColumn.HasCustomWidthOrHidden())
 		{
 			// A copy is written so that resetting its start index for each gap leaves the
 			// worksheet's own default column unchanged.
@@ -774,14 +774,14 @@ internal class WorksheetRecordWriter
 				}
 				// The default column is shared by every gap record and the tail record, so its
 				// start index is reset each time before it is written.
-				defaultColumn.method_0(nextColumn);
+				defaultColumn.SetIndex(nextColumn);
 				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
 				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
 				gapRecord.WriteTo(buffer);
 			}
 			// The loop variable is advanced inside the merge loop below, so the for statement's
 			// own increment must stay in step with it.
-			current.method_5();
+			current.GetWidthIn256ths();
 			int span = 0;
 			// Following columns are folded into the current record while their indexes run on
 			// without a gap and they compare equal to the current one. For example, columns 3, 4
@@ -790,7 +790,7 @@ internal class WorksheetRecordWriter
 			while (i < columns.Count)
 			{
 				Column following = columns.GetColumnByIndex(i);
-				if (following.Index != current.Index + span + 1 || !current.method_9(following))
+				if (following.Index != current.Index + span + 1 || !current.HasSameWidthAndVisibility(following))
 				{
 					// Steps back so that the for statement's increment lands on the column that
 					// broke the run, keeping it from being skipped.
@@ -815,7 +815,7 @@ internal class WorksheetRecordWriter
 			{
 				nextColumn = defaultStart;
 			}
-			defaultColumn.method_0(nextColumn);
+			defaultColumn.SetIndex(nextColumn);
 			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
 			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
 			tailRecord.WriteTo(buffer);

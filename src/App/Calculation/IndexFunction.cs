@@ -177,7 +177,7 @@ internal class IndexFunction
 						area.cellArea_0 = cellArea;
 						return area;
 					}
-					return evaluator.CalculateRange(node, cells.method_11(), currentCell, cellArea.StartRow, cellArea.EndRow, startColumn, endColumn, false, true);
+					return evaluator.CalculateRange(node, cells.GetWorksheet(), currentCell, cellArea.StartRow, cellArea.EndRow, startColumn, endColumn, false, true);
 				}
 				if (columnIndex == 0)
 				{
@@ -203,7 +203,7 @@ internal class IndexFunction
 						area.cellArea_0 = cellArea;
 						return area;
 					}
-					return evaluator.CalculateRange(node, cells.method_11(), currentCell, row, row, cellArea.StartColumn, cellArea.EndColumn, false);
+					return evaluator.CalculateRange(node, cells.GetWorksheet(), currentCell, row, row, cellArea.StartColumn, cellArea.EndColumn, false);
 				}
 				rowIndex--;
 				columnIndex--;

@@ -33,7 +33,7 @@ namespace App.Formulas
 				}
 				return result;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLn(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -56,7 +56,7 @@ namespace App.Formulas
 				}
 				return Math.Log(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLog10(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -77,7 +77,7 @@ namespace App.Formulas
 				}
 				return Math.Log10(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateSign(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -102,7 +102,7 @@ namespace App.Formulas
 				}
 				return 0.0;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.method_11().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		/// <summary>
@@ -473,7 +473,7 @@ namespace App.Formulas
 					{
 						// The key uses the sheet name plus the cell name, so cells with the same
 						// address on different sheets stay apart.
-						string key = cell.cells_0.method_11().Name + "!" + cell.GetCellName();
+						string key = cell.cells_0.GetWorksheet().Name + "!" + cell.GetCellName();
 						if (this.GetIterationCells()[key] != null)
 						{
 							DependencyEntry existing = (DependencyEntry)this.GetIterationCells()[key];

@@ -173,7 +173,7 @@ namespace Aspose.Cells
 						double number = result.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)value) : (double)value;
 						if (this.IsDateFormatted())
 						{
-							return CellsHelper.GetDateTimeFromDouble(number, this.cells_0.method_11().Workbook.Settings.Date1904);
+							return CellsHelper.GetDateTimeFromDouble(number, this.cells_0.GetWorksheet().Workbook.Settings.Date1904);
 						}
 						return number;
 					case CellValueType2.Error:
@@ -206,7 +206,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.cells_0.method_11();
+				return this.cells_0.GetWorksheet();
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace Aspose.Cells
 				{
 					return (string)v;
 				}
-				CalculationOptions options = this.cells_0.method_11().Workbook.Settings.GetCulture();
+				CalculationOptions options = this.cells_0.GetWorksheet().Workbook.Settings.GetCulture();
 				return options.Format(this.GetFormatCode(options), v, false).StringValue;
 			}
 		}
@@ -302,7 +302,7 @@ namespace Aspose.Cells
 		/// </summary>
 		private bool IsDateFormatted()
 		{
-			return DateFormatPattern.IsDateFormatCode(this.GetFormatCode(this.cells_0.method_11().Workbook.Settings.GetCulture()));
+			return DateFormatPattern.IsDateFormatCode(this.GetFormatCode(this.cells_0.GetWorksheet().Workbook.Settings.GetCulture()));
 		}
 
 		/// <summary>
@@ -394,7 +394,7 @@ namespace Aspose.Cells
 					}
 					return;
 				}
-				this.SetFormula(new CellFormula(this.row.Index, this.Column, this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, value, 0)));
+				this.SetFormula(new CellFormula(this.row.Index, this.Column, this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.GetWorksheet().Index, this.row.Index, this.Column, value, 0)));
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
 			}
-			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.method_11().Index, this.row.Index, this.Column, arrayFormula, 0);
+			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.GetWorksheet().Index, this.row.Index, this.Column, arrayFormula, 0);
 			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.Column);
 			CellArea area = CellArea.CreateCellArea(this.row.Index, this.Column, this.row.Index + rowNumber - 1, this.Column + columnNumber - 1);
 			for (int r = 0; r < rowNumber; r++)
@@ -467,7 +467,7 @@ namespace Aspose.Cells
 			ParsedNumber parsed = null;
 			if (isConverted && stringValue != null)
 			{
-				parsed = NameResolver.TryParseCellValue(stringValue, this.cells_0.method_11().Workbook.Settings.GetCulture());
+				parsed = NameResolver.TryParseCellValue(stringValue, this.cells_0.GetWorksheet().Workbook.Settings.GetCulture());
 			}
 			if (parsed == null)
 			{
@@ -548,7 +548,7 @@ namespace Aspose.Cells
 
 		public void PutValue(DateTime dateTime)
 		{
-			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells_0.method_11().Workbook.Settings.Date1904), true);
+			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells_0.GetWorksheet().Workbook.Settings.Date1904), true);
 		}
 
 		private void SetValue(object value, bool isDate)
@@ -705,7 +705,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public ConditionalFormattingResult GetConditionalFormattingResult()
 		{
-			return this.cells_0.method_11().ConditionalFormattings.GetResult(this);
+			return this.cells_0.GetWorksheet().ConditionalFormattings.GetResult(this);
 		}
 
 		/// <summary>

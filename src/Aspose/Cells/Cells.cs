@@ -339,7 +339,7 @@ namespace Aspose.Cells
 			return this.worksheet.method_2();
 		}
 
-		internal Worksheet method_11()
+		internal Worksheet GetWorksheet()
 		{
 			return this.worksheet;
 		}

@@ -81,7 +81,7 @@ namespace Aspose.Cells
 			this.isHidden = source.isHidden;
 		}
 
-		internal void method_0(int index)
+		internal void SetIndex(int index)
 		{
 			this.index = index;
 		}
@@ -89,7 +89,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The width in 1/256 of a character, as the file writes it.
 		/// </summary>
-		internal int method_5()
+		internal int GetWidthIn256ths()
 		{
 			return (int)(this.Width * 256 + 0.5);
 		}
@@ -97,7 +97,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when other has the same settings, so both are written as one run.
 		/// </summary>
-		internal bool method_9(Column other)
+		internal bool HasSameWidthAndVisibility(Column other)
 		{
 			return this.Width == other.Width && this.isHidden == other.isHidden && this.HasCustomWidth() == other.HasCustomWidth();
 		}
@@ -105,7 +105,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when the column differs from a plain one and so must be written.
 		/// </summary>
-		internal bool method_20()
+		internal bool HasCustomWidthOrHidden()
 		{
 			return this.HasCustomWidth() || this.isHidden;
 		}

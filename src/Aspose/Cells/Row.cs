@@ -110,7 +110,7 @@ namespace Aspose.Cells
 		/// Walks the columns of the row's cells from first to last; with onlyValues cells
 		/// without a value are passed over.
 		/// </summary>
-		internal App.Layout.ICellEnumerator vmethod_10(int first, int last, bool onlyValues)
+		internal App.Layout.ICellEnumerator CreateRangeCursor(int first, int last, bool onlyValues)
 		{
 			return this.rowData.CreateRangeCursor(first, last, false);
 		}
@@ -119,7 +119,7 @@ namespace Aspose.Cells
 		/// What the cell at column holds: Formula for a formula cell, else its value's type;
 		/// Blank when there is no cell.
 		/// </summary>
-		internal App.Layout.CellValueType2 vmethod_25(int column)
+		internal App.Layout.CellValueType2 GetCellType(int column)
 		{
 			Cell cell = this.GetCellOrNull(column);
 			if (cell == null)
@@ -197,8 +197,8 @@ namespace Aspose.Cells
 			}
 			Style entry = new Style(this.cells.GetWorksheets());
 			entry.Copy(style);
-			this.method_12(true);
-			this.vmethod_1(this.cells.GetWorkbook().GetStyles().IndexOf(entry));
+			this.SetFormatted(true);
+			this.SetStyleIndex(this.cells.GetWorkbook().GetStyles().IndexOf(entry));
 			for (int i = 0; i < this.GetEverCreatedCellCount(); i++)
 			{
 				this.GetCellByIndex(i).SetStyle(style, flag);
@@ -208,7 +208,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Sets whether the row has a style of its own, the style index it keeps.
 		/// </summary>
-		internal void method_12(bool value)
+		internal void SetFormatted(bool value)
 		{
 			App.Layout.CellFormat format = new App.Layout.CellFormat(this.rowData.GetFormat(new App.Layout.CellFormat(), 15));
 			format.SetEmphasized(value);
@@ -218,7 +218,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Keeps styleIndex, an index of the workbook's style table, as the row's style index.
 		/// </summary>
-		internal void vmethod_1(int styleIndex)
+		internal void SetStyleIndex(int styleIndex)
 		{
 			this.rowData.SetCount(styleIndex);
 		}

@@ -19,8 +19,8 @@ namespace App.Formatting.Tokens
 			{
 				throw new CellsException(ExceptionType.Limitation, "You cannot apply only part of style to a row in light mode. StyleFlag.All should be true");
 			}
-			method_12(true);
-			vmethod_1(lightCellsWriter.StoreStyle(style));
+			SetFormatted(true);
+			SetStyleIndex(lightCellsWriter.StoreStyle(style));
 		}
 	}
 }
