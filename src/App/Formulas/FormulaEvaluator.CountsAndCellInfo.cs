@@ -262,8 +262,8 @@ internal partial class FormulaEvaluator
 				IRowEnumerator rowEnumerator = worksheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 				while (rowEnumerator.MoveNext())
 				{
-					Row row = rowEnumerator.imethod_1();
-					ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
+					Row row = rowEnumerator.CurrentRow();
+					ICellEnumerator cellEnumerator = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 					if (cellEnumerator == null)
 					{
 						continue;
@@ -279,7 +279,7 @@ internal partial class FormulaEvaluator
 						// resynced before it is advanced again.
 						if (rangeCell.HasChangedRows())
 						{
-							rowEnumerator.imethod_3();
+							rowEnumerator.Resync();
 						}
 						if (cellValue != null)
 						{

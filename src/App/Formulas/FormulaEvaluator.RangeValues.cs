@@ -220,9 +220,9 @@ internal partial class FormulaEvaluator
 		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
-			Row row = rowEnumerator.imethod_1();
+			Row row = rowEnumerator.CurrentRow();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 			// A row with no cells in the column span is one big gap.
 			if (cellEnumerator == null)
 			{
@@ -321,9 +321,9 @@ internal partial class FormulaEvaluator
 		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
-			Row row = rowEnumerator.imethod_1();
+			Row row = rowEnumerator.CurrentRow();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 			if (cellEnumerator != null)
 			{
 				int cellColumn;
@@ -333,7 +333,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						rowEnumerator.imethod_3();
+						rowEnumerator.Resync();
 					}
 					if (obj == null)
 					{
@@ -373,9 +373,9 @@ internal partial class FormulaEvaluator
 		IRowEnumerator rowEnumerator = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 		while (rowEnumerator.MoveNext())
 		{
-			Row row = rowEnumerator.imethod_1();
+			Row row = rowEnumerator.CurrentRow();
 			double[] rowValues = array[row.Index - startRow];
-			ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
+			ICellEnumerator cellEnumerator = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 			if (cellEnumerator != null)
 			{
 				int cellColumn;
@@ -385,7 +385,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						rowEnumerator.imethod_3();
+						rowEnumerator.Resync();
 					}
 					if (array != null && obj is double)
 					{
@@ -551,8 +551,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator sumRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (sumRows.MoveNext())
 			{
-				row = sumRows.imethod_1();
-				ICellEnumerator sumCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = sumRows.CurrentRow();
+				ICellEnumerator sumCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (sumCells == null)
 				{
 					continue;
@@ -564,7 +564,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						sumRows.imethod_3();
+						sumRows.Resync();
 					}
 					if (obj == null)
 					{
@@ -643,8 +643,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator countRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (countRows.MoveNext())
 			{
-				row = countRows.imethod_1();
-				ICellEnumerator countCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = countRows.CurrentRow();
+				ICellEnumerator countCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (countCells == null)
 				{
 					continue;
@@ -656,7 +656,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						countRows.imethod_3();
+						countRows.Resync();
 					}
 					if (obj == null)
 					{
@@ -714,8 +714,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator extremeRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (extremeRows.MoveNext())
 			{
-				row = extremeRows.imethod_1();
-				ICellEnumerator extremeCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = extremeRows.CurrentRow();
+				ICellEnumerator extremeCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (extremeCells == null)
 				{
 					continue;
@@ -727,7 +727,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						extremeRows.imethod_3();
+						extremeRows.Resync();
 					}
 					// MAXA and MINA convert every value, including text and booleans, before
 					// comparing. A converted error stops the scan.
@@ -766,8 +766,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator extremeRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (extremeRows.MoveNext())
 			{
-				row = extremeRows.imethod_1();
-				ICellEnumerator extremeCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = extremeRows.CurrentRow();
+				ICellEnumerator extremeCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (extremeCells == null)
 				{
 					continue;
@@ -779,7 +779,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						extremeRows.imethod_3();
+						extremeRows.Resync();
 					}
 					if (obj != null)
 					{
@@ -833,8 +833,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator logicRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (logicRows.MoveNext())
 			{
-				row = logicRows.imethod_1();
-				ICellEnumerator logicCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = logicRows.CurrentRow();
+				ICellEnumerator logicCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (logicCells == null)
 				{
 					continue;
@@ -846,7 +846,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						logicRows.imethod_3();
+						logicRows.Resync();
 					}
 					if (obj == null)
 					{
@@ -884,8 +884,8 @@ internal partial class FormulaEvaluator
 			IRowEnumerator logicRows = sheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 			while (logicRows.MoveNext())
 			{
-				row = logicRows.imethod_1();
-				ICellEnumerator logicCells = row.RowData.vmethod_10(startColumn, endColumn, false);
+				row = logicRows.CurrentRow();
+				ICellEnumerator logicCells = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 				if (logicCells == null)
 				{
 					continue;
@@ -897,7 +897,7 @@ internal partial class FormulaEvaluator
 					object obj = CalculateCell(cell);
 					if (cell.HasFormula())
 					{
-						logicRows.imethod_3();
+						logicRows.Resync();
 					}
 					if (obj == null)
 					{

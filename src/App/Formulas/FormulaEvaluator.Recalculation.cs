@@ -309,14 +309,14 @@ namespace App.Formulas
 			IRowEnumerator rowEnumerator = arrayCell.row_0.rowCollection_0.Accessor.GetRowEnumerator(cellArea.StartRow, cellArea.EndRow, relative);
 			while (rowEnumerator.MoveNext())
 			{
-				Aspose.Cells.Row row = rowEnumerator.imethod_1();
-				ICellEnumerator columnEnumerator = row.RowData.vmethod_10(cellArea.StartColumn, cellArea.EndColumn, relative);
+				Aspose.Cells.Row row = rowEnumerator.CurrentRow();
+				ICellEnumerator columnEnumerator = row.RowData.CreateColumnRangeCursor(cellArea.StartColumn, cellArea.EndColumn, relative);
 				if (columnEnumerator != null)
 				{
 					int column;
 					while ((column = columnEnumerator.MoveNext()) >= 0)
 					{
-						if (row.RowData.vmethod_25(column) == CellValueType2.const_5)
+						if (row.RowData.GetCellTypeAt(column) == CellValueType2.const_5)
 						{
 							Aspose.Cells.Cell cell = new Aspose.Cells.Cell(row, column);
 							if (ArrayFormulaHelper.Equals(cell.GetStoredTokens(), arrayCell.GetStoredTokens()))
@@ -332,7 +332,7 @@ namespace App.Formulas
 								if (node != null)
 								{
 									object thisValue = this.EvaluateCellValue(node, cell);
-									rowEnumerator.imethod_3();
+									rowEnumerator.Resync();
 									cell.SetFormulaResult(thisValue, 2);
 								}
 								else

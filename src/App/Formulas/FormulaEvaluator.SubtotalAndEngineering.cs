@@ -452,13 +452,13 @@ namespace App.Formulas
 							IRowEnumerator rowEnumerator = worksheet.Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
 							while (rowEnumerator.MoveNext())
 							{
-								Aspose.Cells.Row row = rowEnumerator.imethod_1();
+								Aspose.Cells.Row row = rowEnumerator.CurrentRow();
 								// Hidden rows are skipped only when the function code was
 								// 101..111. The enumerator visits only stored rows and cells, so
 								// blank cells add nothing.
 								if (!skipHidden || !row.IsHidden)
 								{
-									ICellEnumerator cellEnumerator = row.RowData.vmethod_10(startColumn, endColumn, false);
+									ICellEnumerator cellEnumerator = row.RowData.CreateColumnRangeCursor(startColumn, endColumn, false);
 									if (cellEnumerator != null)
 									{
 										int column;
@@ -476,7 +476,7 @@ namespace App.Formulas
 												// moves on.
 												if (current.IsFormula())
 												{
-													rowEnumerator.imethod_3();
+													rowEnumerator.Resync();
 												}
 												if (result != null)
 												{

@@ -102,7 +102,7 @@ namespace App.Formulas {
         /// </summary>
         internal int GetMaxRow(int sheetIndex) {
             if (this.rowBuffer[sheetIndex] < 0) {
-                this.rowBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.imethod_1(), 0);
+                this.rowBuffer[sheetIndex] = Math.Max(this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.MaxDataColumn(), 0);
             }
             return this.rowBuffer[sheetIndex];
         }
@@ -182,7 +182,7 @@ namespace App.Formulas {
                 IRowEnumerator rowEnumerator = this.Workbook.Worksheets[sheetIndex].Cells.Rows.Accessor.GetRowEnumerator(startRow, endRow, false);
                 Cell cell = null;
                 while (rowEnumerator.MoveNext()) {
-                    Row row = (Row)rowEnumerator.imethod_1();
+                    Row row = (Row)rowEnumerator.CurrentRow();
                     int index = row.Index;
                     int rowOffset = index - startRow;
                     // A row index outside startRow..endRow would overflow this array. This relies
@@ -197,7 +197,7 @@ namespace App.Formulas {
                             if (calculate) {
                                 values[rowOffset][i] = this.CalculateCell(cell);
                                 if (cell.HasFormula()) {
-                                    rowEnumerator.imethod_3();
+                                    rowEnumerator.Resync();
                                     if (cell.IsCalculated()) {
                                         entry.bool_1 = true;
                                     }

@@ -36,10 +36,10 @@ namespace App.Layout {
         [System.Runtime.CompilerServices.SpecialName]
         int CurrentRowNumber();
         [System.Runtime.CompilerServices.SpecialName]
-        Aspose.Cells.Row imethod_1();
+        Aspose.Cells.Row CurrentRow();
         [System.Runtime.CompilerServices.SpecialName]
         RowData CurrentRecord();
-        void imethod_3();
+        void Resync();
         [System.Runtime.CompilerServices.SpecialName]
         bool HasCurrent();
         void SetBounds(int first, int last);
@@ -136,7 +136,7 @@ namespace App.Layout {
     internal interface IRowAccessor {
         // Methods
         [System.Runtime.CompilerServices.SpecialName]
-        int imethod_1();
+        int MaxDataColumn();
         // Properties
         int MaxDataRow {
             get;

@@ -63,7 +63,7 @@ namespace App.Layout
 		/// Points cell at column's position and reloads its value; false when the column holds no
 		/// cell and none is made.
 		/// </summary>
-		protected bool method_1(Cell cell, int column, bool create, bool secondFlag)
+		protected bool BindCell(Cell cell, int column, bool create, bool secondFlag)
 		{
 			int index = PositionOf(column, create);
 			if (index < 0)
@@ -78,7 +78,7 @@ namespace App.Layout
 		/// <summary>
 		/// A new Cell for column, or null when the column holds no cell and none is made.
 		/// </summary>
-		protected Cell method_2(int column, bool create, bool secondFlag)
+		protected Cell CreateCell(int column, bool create, bool secondFlag)
 		{
 			int index = PositionOf(column, create);
 			if (index < 0)

@@ -125,7 +125,7 @@ namespace App.Layout
 		{
 			if (head == null)
 			{
-				Cell cell = method_2(column, flag, secondFlag);
+				Cell cell = CreateCell(column, flag, secondFlag);
 				if (cell == null)
 				{
 					return null;
@@ -137,7 +137,7 @@ namespace App.Layout
 			if (head.cell.Column == column)
 			{
 				// On a failed refresh the node is dropped from the list and null is returned.
-				if (method_1(head.cell, column, flag, secondFlag))
+				if (BindCell(head.cell, column, flag, secondFlag))
 				{
 					return head.cell;
 				}
@@ -151,7 +151,7 @@ namespace App.Layout
 			{
 				if (node.cell.Column == column)
 				{
-					if (method_1(node.cell, column, flag, secondFlag))
+					if (BindCell(node.cell, column, flag, secondFlag))
 					{
 						previous.next = node.next;
 						node.next = head;
@@ -165,7 +165,7 @@ namespace App.Layout
 				{
 					// The new cell is made before the tail is unlinked, so a null result leaves
 					// the list unchanged.
-					Cell evictedSlotCell = method_2(column, flag, secondFlag);
+					Cell evictedSlotCell = CreateCell(column, flag, secondFlag);
 					if (evictedSlotCell == null)
 					{
 						return null;
@@ -180,7 +180,7 @@ namespace App.Layout
 				node = node.next;
 				count++;
 			}
-			Cell newCell = method_2(column, flag, secondFlag);
+			Cell newCell = CreateCell(column, flag, secondFlag);
 			if (newCell == null)
 			{
 				return null;

@@ -43,7 +43,7 @@ namespace App.Layout
             return row.rowData.ReadCell(index, value, options);
         }
 
-        public int imethod_1()
+        public int MaxDataColumn()
         {
             RowStore store = this.rows.rowStore;
             if (store.Count > 0)
@@ -156,7 +156,7 @@ namespace App.Layout
                 return this.index > -1;
             }
 
-            public object Current => imethod_1();
+            public object Current => CurrentRow();
 
             public RowData CurrentRecord()
             {
@@ -164,13 +164,13 @@ namespace App.Layout
                 return this.rowData;
             }
 
-            public Row imethod_1()
+            public Row CurrentRow()
             {
                 if (this.row == null) this.row = new Row(this.cells, this.rows, CurrentRecord(), false);
                 return this.row;
             }
 
-            public void imethod_3()
+            public void Resync()
             {
 
             }

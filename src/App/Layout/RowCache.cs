@@ -45,7 +45,7 @@ namespace App.Layout
 			{
 				get
 				{
-					return imethod_1();
+					return CurrentRow();
 				}
 			}
 
@@ -234,7 +234,7 @@ namespace App.Layout
 				return this.currentRowData;
 			}
 
-			public Aspose.Cells.Row imethod_1()
+			public Aspose.Cells.Row CurrentRow()
 			{
 				if (this.currentRowObject == null)
 				{
@@ -253,7 +253,7 @@ namespace App.Layout
 			/// Entries inserted since construction shift the indices. A partial range is searched
 			/// again, and a full one is shifted by how far startRow moved.
 			/// </summary>
-			public void imethod_3()
+			public void Resync()
 			{
 				if (this.endIndex - this.startIndex < this.expectedCount)
 				{
@@ -714,7 +714,7 @@ namespace App.Layout
 			return result;
 		}
 
-		public int imethod_1()
+		public int MaxDataColumn()
 		{
 			return this.maxRow;
 		}

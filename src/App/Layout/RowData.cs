@@ -84,7 +84,7 @@ namespace App.Layout
 		/// A cursor over the indexes of the cells in columns first..last; null when none lies
 		/// there. The flag is kept for the callers' form.
 		/// </summary>
-		internal ICellEnumerator vmethod_10(int first, int last, bool flag)
+		internal ICellEnumerator CreateColumnRangeCursor(int first, int last, bool flag)
 		{
 			int start = this.LowerBound(first);
 			int end = this.LowerBound(last);
@@ -97,7 +97,7 @@ namespace App.Layout
 			return this.CreateRangeCursor(start, end, false);
 		}
 
-		internal CellValueType2 vmethod_25(int index)
+		internal CellValueType2 GetCellTypeAt(int index)
 		{
 			return this.GetCellType(index);
 		}

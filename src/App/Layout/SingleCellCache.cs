@@ -65,11 +65,11 @@ namespace App.Layout
 		{
 			if (cell != null && cell.Column == column)
 			{
-				method_1(cell, column, flag, secondFlag);
+				BindCell(cell, column, flag, secondFlag);
 			}
 			else
 			{
-				cell = method_2(column, flag, secondFlag);
+				cell = CreateCell(column, flag, secondFlag);
 			}
 			return cell;
 		}
