@@ -155,7 +155,7 @@ namespace ArabicShaping
 		{
 			float pointerX = 0f;
 			float pointerY = 0f;
-			if (this.GetShape().method_29().Workbook.method_23())
+			if (this.GetShape().method_29().Workbook.UsesLargeGrid())
 			{
 				Geometry geometry = this.shape.geometry_0;
 				if (geometry != null && geometry.adjustGuides != null && geometry.adjustGuides.Count >= 2)

@@ -15,10 +15,10 @@ namespace Biff8Records
 			WorkbookSettings settings = worksheets.Workbook.Settings;
 			// The first four values are each cut to 16 bits, so values outside the ushort range
 			// wrap around.
-			Array.Copy(BitConverter.GetBytes((ushort)settings.method_18()), 0, byte_0, 0, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)settings.method_20()), 0, byte_0, 2, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)settings.method_22()), 0, byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)settings.method_24()), 0, byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.GetWindowLeft()), 0, byte_0, 0, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.GetWindowTop()), 0, byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.GetWindowWidth()), 0, byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)settings.GetWindowHeight()), 0, byte_0, 6, 2);
 			// Offsets 14 and 16 get fixed defaults first; offset 16 is then overwritten by the tab
 			// bar width below.
 			byte_0[14] = 1;

@@ -46,7 +46,7 @@ namespace BiffRecords
 			{
 				num2 |= 1;
 			}
-			if (!settings.method_3())
+			if (!settings.IsR1C1ReferenceStyle())
 			{
 				num2 |= 2;
 			}

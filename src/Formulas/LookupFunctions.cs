@@ -57,7 +57,7 @@ namespace Formulas {
 			int matchMode = 1;
 			// Text lookups switch to exact matching when the worksheet setting from method_20 is
 			// on.
-			if (lookupValue.GetValueCategory() == CalcResultType.Text && context.worksheet_0.method_20()) {
+			if (lookupValue.GetValueCategory() == CalcResultType.Text && context.worksheet_0.IsTransitionEvaluation()) {
 				matchMode = 0;
 			}
 			if (args.Length > 3) {

@@ -60,7 +60,7 @@ internal class WorksheetRecordWriter
 		WriteColumns();
 		WriteSheetData();
 		// Protection is written only when the sheet reports protection data.
-		if (sheetInfo.worksheet_0.method_0() != null)
+		if (sheetInfo.worksheet_0.GetWrittenProtection() != null)
 		{
 			new SheetProtectionRecord(worksheet.Protection).WriteTo(buffer);
 		}
@@ -953,8 +953,8 @@ internal class WorksheetRecordWriter
 		BeginSheetWindowRecord viewRecord = new BeginSheetWindowRecord();
 		viewRecord.method_1(sheetInfo.worksheet_0);
 		viewRecord.WriteTo(buffer);
-		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.method_11());
-		WriteSelections(sheetInfo.worksheet_0.method_29());
+		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.ArePanesFrozen());
+		WriteSelections(sheetInfo.worksheet_0.GetSelections());
 		new BinaryRecord(138).WriteTo(buffer);
 		new BinaryRecord(134).WriteTo(buffer);
 	}

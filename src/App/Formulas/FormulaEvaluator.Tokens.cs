@@ -32,7 +32,7 @@ namespace App.Formulas
 		/// </summary>
 		private object EvaluateNamedReference(Name name, FormulaNode node, Cell cell, int externSheetIndex)
 		{
-			if (this.Workbook.method_22())
+			if (this.Workbook.ReadsNamesAsCells())
 			{
 				string text = name.Text;
 				// '$' is stripped before parsing, so absolute and relative forms resolve to the

@@ -615,7 +615,7 @@ namespace App.Formulas {
             }
             // Under a workbook-level setting, a blank or whitespace-only string operand is
             // compared as 0.
-            if (cell != null && cell.cells_0.GetWorksheet().method_20()) {
+            if (cell != null && cell.cells_0.GetWorksheet().IsTransitionEvaluation()) {
                 if (left != null && left is string && ((string)left).Trim() == "") {
                     left = 0.0;
                 }

@@ -180,7 +180,7 @@ namespace App.Layout
 
         internal RowHeightProvider(Cells cells, RowCollection rows)
         {
-            worksheets = cells.GetWorksheet().method_2();
+            worksheets = cells.GetWorksheet().GetWorksheets();
             this.cells = cells;
             this.rows = rows;
             this.pixelUnits = new ScaledRowHeightUnits(1);

@@ -44,7 +44,7 @@ namespace App.Layout {
             else {
                 // A reference to another sheet is filed under that sheet's pool, but the key still
                 // names this sheet, so visitors resolve it back to this formula.
-                this.formulaList.worksheet.method_2()[sheetIndex].Cells.formulas.Listener.rowMap.Add(row, column, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
+                this.formulaList.worksheet.GetWorksheets()[sheetIndex].Cells.formulas.Listener.rowMap.Add(row, column, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
             }
             this.slots[formulaIndex].AddCellRef(Cell.ToCellKey(sheetIndex, row, column));
         }
@@ -65,7 +65,7 @@ namespace App.Layout {
                 range = this.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(sheetIndex, formulaIndex));
             }
             else {
-                range = this.formulaList.worksheet.method_2()[sheetIndex].Cells.formulas.Listener.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
+                range = this.formulaList.worksheet.GetWorksheets()[sheetIndex].Cells.formulas.Listener.rangeMap.GetOrAdd(firstRow, (short) firstColumn, lastRow, (short) lastColumn, CellFormula.MakeKey(this.formulaList.worksheet.Index, formulaIndex));
             }
             // The slot stores the sheet index and first row, which RemoveRange needs to locate the
             // entry again on release.
@@ -88,7 +88,7 @@ namespace App.Layout {
         /// Direct links are found by exact row and column; range links are scanned.
         /// </summary>
         internal ArrayList CollectDependents(int row, int column) {
-            DependentCollector collector = new DependentCollector(this.formulaList.worksheet.method_2());
+            DependentCollector collector = new DependentCollector(this.formulaList.worksheet.GetWorksheets());
             ColumnMap columns = this.rowMap.Find(row);
             if (columns != null) {
                 columns.Visit(column, collector);
@@ -105,7 +105,7 @@ namespace App.Layout {
         /// each dependent's own position so the change spreads down the chain.
         /// </summary>
         internal void MarkDirty(int row, int column) {
-            IFormulaVisitor marker = new DirtyMarker(this.formulaList.worksheet.method_2());
+            IFormulaVisitor marker = new DirtyMarker(this.formulaList.worksheet.GetWorksheets());
             ColumnMap columns = this.rowMap.Find(row);
             if (columns != null) {
                 columns.Visit(column, marker);
@@ -147,7 +147,7 @@ namespace App.Layout {
 
             public virtual void Release(FormulaPool pool, CellFormula formula) {
                 int index = pool.formulaList.worksheet.Index;
-                WorksheetCollection sheets = pool.formulaList.worksheet.method_2();
+                WorksheetCollection sheets = pool.formulaList.worksheet.GetWorksheets();
                 long key = CellFormula.MakeKey(index, formula.Index);
                 if (this.cellRefs != null) {
                     for (int i = this.cellRefs.Length - 1; i > -1; i += -1) {
@@ -201,7 +201,7 @@ namespace App.Layout {
                 // key from the row map that holds it, which belongs to the referenced sheet's
                 // listener, not necessarily this pool.
                 int index = pool.formulaList.worksheet.Index;
-                WorksheetCollection sheets = pool.formulaList.worksheet.method_2();
+                WorksheetCollection sheets = pool.formulaList.worksheet.GetWorksheets();
                 long key = CellFormula.MakeKey(index, formula.Index);
                 if (this.cellCount > 0) {
                     for (int i = this.cellCount - 1; i > -1; i += -1) {

@@ -336,7 +336,7 @@ namespace Aspose.Cells
 
 		internal WorksheetCollection GetWorksheets()
 		{
-			return this.worksheet.method_2();
+			return this.worksheet.GetWorksheets();
 		}
 
 		internal Worksheet GetWorksheet()

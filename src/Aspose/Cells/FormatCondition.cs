@@ -103,7 +103,7 @@ namespace Aspose.Cells
 			{
 				if (this.style == null)
 				{
-					this.style = new Style(this.GetWorksheet().method_2());
+					this.style = new Style(this.GetWorksheet().GetWorksheets());
 				}
 				return this.style;
 			}

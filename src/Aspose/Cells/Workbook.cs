@@ -408,7 +408,7 @@ namespace Aspose.Cells
 		/// False: formulas are held as BIFF8 tokens over the 256-column grid, not in the form of
 		/// the larger grid.
 		/// </summary>
-		internal bool method_23()
+		internal bool UsesLargeGrid()
 		{
 			return false;
 		}
@@ -417,9 +417,9 @@ namespace Aspose.Cells
 		/// A defined name may read as a cell address beyond the BIFF8 grid (such as "AAA1"); the
 		/// evaluator then takes the name's text for that cell.
 		/// </summary>
-		internal bool method_22()
+		internal bool ReadsNamesAsCells()
 		{
-			return !this.method_23();
+			return !this.UsesLargeGrid();
 		}
 
 		/// <summary>
@@ -427,7 +427,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal bool IsNewEngineEnabled()
 		{
-			return this.method_23();
+			return this.UsesLargeGrid();
 		}
 
 		/// <summary>

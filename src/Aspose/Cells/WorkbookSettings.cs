@@ -233,7 +233,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Whether formulas are shown in the R1C1 reference style: only A1 is read and written.
 		/// </summary>
-		internal bool method_3()
+		internal bool IsR1C1ReferenceStyle()
 		{
 			return false;
 		}
@@ -256,7 +256,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbook window's left edge in twips: 0, for the workbook keeps no window of its own.
 		/// </summary>
-		internal int method_18()
+		internal int GetWindowLeft()
 		{
 			return 0;
 		}
@@ -264,7 +264,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbook window's top edge in twips: 0, for the workbook keeps no window of its own.
 		/// </summary>
-		internal int method_20()
+		internal int GetWindowTop()
 		{
 			return 0;
 		}
@@ -272,7 +272,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbook window's width in twips: 16384, for the workbook keeps no window of its own.
 		/// </summary>
-		internal int method_22()
+		internal int GetWindowWidth()
 		{
 			return 16384;
 		}
@@ -280,7 +280,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbook window's height in twips: 8192, for the workbook keeps no window of its own.
 		/// </summary>
-		internal int method_24()
+		internal int GetWindowHeight()
 		{
 			return 8192;
 		}

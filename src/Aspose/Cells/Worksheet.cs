@@ -187,12 +187,12 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The sheet's zoom factors; entry 0 is the page layout view's (1.0 for 100%).
 		/// </summary>
-		internal double[] method_43()
+		internal double[] GetZoomFactors()
 		{
 			return new double[] { this.pageLayoutZoom / 100.0 };
 		}
 
-		internal WorksheetCollection method_2()
+		internal WorksheetCollection GetWorksheets()
 		{
 			return this.worksheets;
 		}
@@ -214,7 +214,7 @@ namespace Aspose.Cells
 		/// Transition formula evaluation (the sheet's Lotus setting): text in arithmetic and
 		/// comparisons counts as 0. Off for a new sheet.
 		/// </summary>
-		internal bool method_20()
+		internal bool IsTransitionEvaluation()
 		{
 			return this.transitionEvaluation;
 		}
@@ -350,7 +350,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The protection the file writes: null while the sheet is not protected.
 		/// </summary>
-		internal Protection method_0()
+		internal Protection GetWrittenProtection()
 		{
 			return (this.protection != null && this.protection.bool_0) ? this.protection : null;
 		}
@@ -366,7 +366,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when the panes are frozen rather than split.
 		/// </summary>
-		internal bool method_11()
+		internal bool ArePanesFrozen()
 		{
 			return this.panes != null && this.panes.bool_0;
 		}
@@ -374,7 +374,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The window's selections (PaneSelection), null for the default selection of A1.
 		/// </summary>
-		internal PaneSelectionCollection method_29()
+		internal PaneSelectionCollection GetSelections()
 		{
 			return this.selections;
 		}

@@ -32,7 +32,7 @@ namespace App.Formatting.Tokens
 
 		internal void Calculate()
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				this.modernEngine.CalculateAll();
 				return;
@@ -42,7 +42,7 @@ namespace App.Formatting.Tokens
 
 		internal void Refresh()
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				this.modernEngine.Recalculate();
 				return;
@@ -61,7 +61,7 @@ namespace App.Formatting.Tokens
 
 		internal string GetCellText(Cell cell)
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				return this.modernEngine.GetFormulaText(cell);
 			}
@@ -76,7 +76,7 @@ namespace App.Formatting.Tokens
 
 		internal string ReadTextFromRange(int sheetIndex, int rangeIndex, byte[] data, int offset, int length, bool flag)
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				return this.modernEngine.GetTokenText(sheetIndex, rangeIndex, data, offset, length, flag);
 			}
@@ -85,7 +85,7 @@ namespace App.Formatting.Tokens
 
 		internal void WriteFormula(StringBuilder builder, FormulaNode node, int row, int column, bool flag)
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				this.modernEngine.WriteFormula(builder, node, row, column, flag);
 				return;
@@ -97,7 +97,7 @@ namespace App.Formatting.Tokens
 
 		internal string FormatExpression(FormulaExpression expression)
 		{
-			if (this.workbook.method_23())
+			if (this.workbook.UsesLargeGrid())
 			{
 				// Both branches use the same stringifier class; only the flag differs, false for
 				// the modern format and true for the legacy one.

@@ -10,7 +10,7 @@ namespace App.Formatting.Tokens
 			ViewType viewType = worksheet.ViewType;
 			if (viewType == ViewType.PageLayoutView)
 			{
-				double zoom = worksheet.method_43()[0];
+				double zoom = worksheet.GetZoomFactors()[0];
 				// Undo the page-layout zoom first and round to whole pixels, so 150 pixels at zoom
 				// 1.5 give 100.
 				pixels = (int)(pixels / zoom + 0.5);
@@ -39,8 +39,8 @@ namespace App.Formatting.Tokens
 
 		internal static int WidthToViewPixels(double width, Worksheet worksheet)
 		{
-			double zoom = (worksheet.ViewType == ViewType.PageLayoutView) ? worksheet.method_43()[0] : 1.0;
-			int pixels = WidthToPixels(width, worksheet.method_2());
+			double zoom = (worksheet.ViewType == ViewType.PageLayoutView) ? worksheet.GetZoomFactors()[0] : 1.0;
+			int pixels = WidthToPixels(width, worksheet.GetWorksheets());
 			return (int)(pixels * zoom + 0.5);
 		}
 

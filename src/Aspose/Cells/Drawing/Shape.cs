@@ -515,7 +515,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal WorksheetCollection method_29()
 		{
-			return this.shapes.Worksheet.method_2();
+			return this.shapes.Worksheet.GetWorksheets();
 		}
 
 		/// <summary>

@@ -255,7 +255,7 @@ namespace Aspose.Cells.Drawing
 
 		internal WorksheetCollection method_33()
 		{
-			return this.worksheet.method_2();
+			return this.worksheet.GetWorksheets();
 		}
 
 		private OleObjectCollection oleObjects;
