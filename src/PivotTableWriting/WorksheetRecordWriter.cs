@@ -776,7 +776,7 @@ internal class WorksheetRecordWriter
 				// start index is reset each time before it is written.
 				defaultColumn.SetIndex(nextColumn);
 				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
-				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
+				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 				gapRecord.WriteTo(buffer);
 			}
 			// The loop variable is advanced inside the merge loop below, so the for statement's
@@ -801,7 +801,7 @@ internal class WorksheetRecordWriter
 				i++;
 			}
 			ColumnInfoRecord columnRecord = new ColumnInfoRecord();
-			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
+			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 			columnRecord.WriteTo(buffer);
 			// Records the first column not yet covered, so the next gap or the tail starts right
 			// after this run.
@@ -817,7 +817,7 @@ internal class WorksheetRecordWriter
 			}
 			defaultColumn.SetIndex(nextColumn);
 			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
-			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.method_63(), context.cellFormats.hashtable_0);
+			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 			tailRecord.WriteTo(buffer);
 		}
 		new BinaryRecord(391).WriteTo(buffer);

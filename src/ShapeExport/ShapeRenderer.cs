@@ -261,7 +261,7 @@ namespace ShapeExport
 			element.shape_0 = shape;
 			// Text margins arrive in points and are scaled by the resolution at 72 points per
 			// inch, then truncated. For example, 7.2pt at 96 gives 9.6, stored as 9.
-			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.method_29().method_67() / 72.0);
+			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.method_29().GetDpi() / 72.0);
 			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
 			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
 			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);

@@ -536,7 +536,7 @@ internal partial class FormulaEvaluator
 			sheetIndex = cell.cells_0.GetWorksheet().Index;
 		}
 		int externIndex = 0;
-		int bookIndex = Workbook.Worksheets.method_32();
+		int bookIndex = Workbook.Worksheets.GetSelfBookIndex();
 		int baseRow = 0;
 		int baseColumn = 0;
 		if (cell != null)
@@ -552,8 +552,8 @@ internal partial class FormulaEvaluator
 		case 122:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.method_27().GetExternSheetBook(externIndex);
-			sheetIndex = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externIndex);
+			bookIndex = Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(externIndex);
+			sheetIndex = Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[5];
 			array[2] = bookIndex;
@@ -564,8 +564,8 @@ internal partial class FormulaEvaluator
 		case 123:
 			array = new int[4];
 			externIndex = BitConverter.ToUInt16(node.GetTokens(), 1);
-			bookIndex = Workbook.Worksheets.method_27().GetExternSheetBook(externIndex);
-			sheetIndex = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externIndex);
+			bookIndex = Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(externIndex);
+			sheetIndex = Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externIndex);
 			array[0] = BitConverter.ToUInt16(node.GetTokens(), 3);
 			array[1] = node.GetTokens()[7];
 			array[2] = bookIndex;
@@ -728,7 +728,7 @@ internal partial class FormulaEvaluator
 						// A sheet prefix is written only for another sheet of this same workbook.
 						// The name is quoted when FormulaTextWriter.NeedsQuotes says so, as in 'My
 						// Sheet'!$B$3.
-						if (bookIndex == Workbook.Worksheets.method_32() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.GetWorksheet().Index != sheetIndex))
+						if (bookIndex == Workbook.Worksheets.GetSelfBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.GetWorksheet().Index != sheetIndex))
 						{
 							string sheetName = Workbook.Worksheets[sheetIndex].Name;
 							bool quoted = global::Formulas.FormulaTextWriter.NeedsQuotes(sheetName);
@@ -771,7 +771,7 @@ internal partial class FormulaEvaluator
 						{
 							int bookIndex = array4[2];
 							int sheetIndex = array4[3];
-							if (bookIndex == Workbook.Worksheets.method_32() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count)
+							if (bookIndex == Workbook.Worksheets.GetSelfBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count)
 							{
 								if (text.ToUpper() == "WIDTH")
 								{

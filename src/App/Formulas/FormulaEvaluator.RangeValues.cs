@@ -53,7 +53,7 @@ internal partial class FormulaEvaluator
 				result.cellArea_0.EndColumn = column;
 				// Unlike the CELL case, this descriptor also carries int_0 and the worksheet,
 				// which later code may read.
-				result.int_0 = Workbook.Worksheets.method_32();
+				result.int_0 = Workbook.Worksheets.GetSelfBookIndex();
 				result.int_1 = sheet.Index;
 				result.worksheet_0 = sheet;
 				return result;
@@ -67,7 +67,7 @@ internal partial class FormulaEvaluator
 					pivotResult.cellArea_0.StartColumn = column;
 					pivotResult.cellArea_0.EndColumn = column;
 					pivotResult.int_1 = sheet.Index;
-					pivotResult.int_0 = Workbook.Worksheets.method_32();
+					pivotResult.int_0 = Workbook.Worksheets.GetSelfBookIndex();
 					pivotResult.worksheet_0 = sheet;
 					return pivotResult;
 				}
@@ -982,7 +982,7 @@ internal partial class FormulaEvaluator
 			offsetArea.cellArea_0.StartColumn = startColumn;
 			offsetArea.cellArea_0.EndColumn = endColumn;
 			offsetArea.int_1 = sheet.Index;
-			offsetArea.int_0 = Workbook.Worksheets.method_32();
+			offsetArea.int_0 = Workbook.Worksheets.GetSelfBookIndex();
 			return offsetArea;
 		}
 		case "SUMIF":

@@ -170,8 +170,8 @@ namespace App.Formulas
 								r1 = cellArea[2];
 								r0 = cellArea[3];
 								num8 = cellArea[4];
-								int sheetIndex2 = Workbook.Worksheets.method_27().GetExternSheetBook(c0);
-								int num10 = Workbook.Worksheets.method_27().GetExternSheetFirstSheet(c0);
+								int sheetIndex2 = Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(c0);
+								int num10 = Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(c0);
 
 								if (node.GetParent() != null)
 								{
@@ -209,12 +209,12 @@ namespace App.Formulas
 								// external resolver.
 								if (c1 == r0 && r1 == num8)
 								{
-									if (sheetIndex2 == Workbook.Worksheets.method_32())
+									if (sheetIndex2 == Workbook.Worksheets.GetSelfBookIndex())
 										return ResolveFunctionValue(node, Workbook.Worksheets[num10], cell, c1, r1);
 									else
 										return ExternalRangeResolver.GetCellValue(Workbook.Worksheets, sheetIndex2, num10, c1, r1);
 								}
-								else if (sheetIndex2 == Workbook.Worksheets.method_32())
+								else if (sheetIndex2 == Workbook.Worksheets.GetSelfBookIndex())
 								{
 									return CalculateRange(node, Workbook.Worksheets[num10], cell, 
 										(int)(ushort)c1, (int)(ushort)r0, (int)(byte)r1, (int)(byte)num8, flag, true);

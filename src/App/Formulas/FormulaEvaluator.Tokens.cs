@@ -43,8 +43,8 @@ namespace App.Formulas
 				int column;
 				if (ValueConverter.CellNameToIndex(text, out row, out column))
 				{
-					this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
-					int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
+					this.Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(externSheetIndex);
+					int sheetIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externSheetIndex);
 					if (sheetIndex < this.Workbook.Worksheets.Count && sheetIndex >= 0)
 					{
 						if (cell.PointsToFormulaHeader())
@@ -129,7 +129,7 @@ namespace App.Formulas
 						int startRow = range[1];
 						int columnIndex = range[2];
 						int endRow = range[3];
-						int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
+						int sheetIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externSheetIndex);
 						// Flag 8 in the token's option byte makes the range be calculated with the
 						// final flag set, in place of the implicit-intersection path below.
 						if ((array[offset + 5] & 8) != 0)
@@ -160,9 +160,9 @@ namespace App.Formulas
 				if (node.GetTokens()[1] == 29)
 				{
 					int linkIndex = BitConverter.ToInt32(node.GetTokens(), 2);
-					if (this.Workbook.Worksheets.method_2() != null)
+					if (this.Workbook.Worksheets.GetExternalLinkTable() != null)
 					{
-						return ((ExternalLinkTable) this.Workbook.Worksheets.method_2()).GetLinkValue(linkIndex);
+						return ((ExternalLinkTable) this.Workbook.Worksheets.GetExternalLinkTable()).GetLinkValue(linkIndex);
 					}
 					return ErrorType.Ref;
 				}
@@ -258,15 +258,15 @@ namespace App.Formulas
 					startColumn = cellArea[2];
 					endRow = cellArea[3];
 					endColumn = cellArea[4];
-					int bookIndex = this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
-					int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
+					int bookIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(externSheetIndex);
+					int sheetIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externSheetIndex);
 					// A sheet index of 65535 or more, or a negative one, marks a deleted or
 					// unresolvable sheet, so the result is #REF!.
 					if (sheetIndex < 0 || sheetIndex >= 65535)
 					{
 						return ErrorType.Ref;
 					}
-					if (bookIndex != this.Workbook.Worksheets.method_32())
+					if (bookIndex != this.Workbook.Worksheets.GetSelfBookIndex())
 					{
 						if (startRow == endRow && startColumn == endColumn)
 						{
@@ -436,11 +436,11 @@ namespace App.Formulas
 			{
 				int externSheetIndex = (int) BitConverter.ToUInt16(node.GetTokens(), 1);
 				ushort nameIndex = BitConverter.ToUInt16(node.GetTokens(), 3);
-				int bookIndex = this.Workbook.Worksheets.method_27().GetExternSheetBook(externSheetIndex);
-				int sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(externSheetIndex);
+				int bookIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(externSheetIndex);
+				int sheetIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(externSheetIndex);
 				// A name in another workbook is resolved through the external-link cache before
 				// the local sheet index is checked.
-				if (bookIndex != this.Workbook.Worksheets.method_32())
+				if (bookIndex != this.Workbook.Worksheets.GetSelfBookIndex())
 				{
 					return ExternalRangeResolver.GetNameValue(node, this.Workbook.Worksheets, bookIndex, sheetIndex, nameIndex - 1, false, this.cacheTable);
 				}
@@ -452,13 +452,13 @@ namespace App.Formulas
 				int[] cellArea = name.GetCellArea(0, 0, false);
 				// The name's area is used directly only when it points into this workbook;
 				// otherwise its RefersTo formula is evaluated, this time with the cell.
-				if (cellArea != null && this.Workbook.Worksheets.method_27().GetExternSheetBook(cellArea[0]) == this.Workbook.Worksheets.method_32())
+				if (cellArea != null && this.Workbook.Worksheets.GetFormulaManager().GetExternSheetBook(cellArea[0]) == this.Workbook.Worksheets.GetSelfBookIndex())
 				{
 					int startRow = cellArea[1];
 					int startColumn = cellArea[2];
 					int endRow = cellArea[3];
 					int endColumn = cellArea[4];
-					sheetIndex = this.Workbook.Worksheets.method_27().GetExternSheetFirstSheet(cellArea[0]);
+					sheetIndex = this.Workbook.Worksheets.GetFormulaManager().GetExternSheetFirstSheet(cellArea[0]);
 					if (startRow == endRow && startColumn == endColumn)
 					{
 						return this.ResolveFunctionValue(node, this.Workbook.Worksheets[sheetIndex], cell, startRow, startColumn);
@@ -489,16 +489,16 @@ namespace App.Formulas
 			{
 				int externSheetIndex = (int) BitConverter.ToUInt16(node.GetTokens(), 1);
 				// An out-of-range external-sheet index gives #REF! before the entry is read.
-				if (externSheetIndex >= this.Workbook.Worksheets.method_27().Count)
+				if (externSheetIndex >= this.Workbook.Worksheets.GetFormulaManager().Count)
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
+				CompositeKey sheetKey = this.Workbook.Worksheets.GetFormulaManager().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int row = (int) BitConverter.ToUInt16(node.GetTokens(), 3);
 				int column = (int) node.GetTokens()[5];
-				if (bookIndex != this.Workbook.Worksheets.method_32())
+				if (bookIndex != this.Workbook.Worksheets.GetSelfBookIndex())
 				{
 					return ExternalRangeResolver.GetCellValue(this.Workbook.Worksheets, bookIndex, sheetIndex, row, column);
 				}
@@ -526,18 +526,18 @@ namespace App.Formulas
 			case 123:
 			{
 				int externSheetIndex = (int) BitConverter.ToUInt16(node.GetTokens(), 1);
-				if (externSheetIndex >= this.Workbook.Worksheets.method_27().Count)
+				if (externSheetIndex >= this.Workbook.Worksheets.GetFormulaManager().Count)
 				{
 					return ErrorType.Ref;
 				}
-				CompositeKey sheetKey = this.Workbook.Worksheets.method_27().GetExternSheet(externSheetIndex);
+				CompositeKey sheetKey = this.Workbook.Worksheets.GetFormulaManager().GetExternSheet(externSheetIndex);
 				int bookIndex = sheetKey.Major;
 				int sheetIndex = sheetKey.Minor;
 				int startRow = (int) BitConverter.ToUInt16(node.GetTokens(), 3);
 				int endRow = (int) BitConverter.ToUInt16(node.GetTokens(), 5);
 				int startColumn = (int) node.GetTokens()[7];
 				int endColumn = (int) node.GetTokens()[9];
-				if (bookIndex != this.Workbook.Worksheets.method_32())
+				if (bookIndex != this.Workbook.Worksheets.GetSelfBookIndex())
 				{
 					return ExternalRangeResolver.GetAreaValues(node, bookIndex, this.Workbook.Worksheets, sheetIndex, startRow, startColumn, endRow, endColumn, this.cacheTable, null);
 				}

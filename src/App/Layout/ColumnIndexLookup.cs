@@ -125,7 +125,7 @@ namespace App.Layout
         /// </summary>
         /// <param name="colIndex">列的索引。</param>
         /// <returns>列的宽度(英寸)。</returns>
-        public double GetColumnWidthInch(int colIndex) => (double)App.Formatting.Tokens.UnitConverter.WidthToPixels(this.columns.GetColumnWidth(colIndex), this.worksheets) / this.worksheets.method_67();
+        public double GetColumnWidthInch(int colIndex) => (double)App.Formatting.Tokens.UnitConverter.WidthToPixels(this.columns.GetColumnWidth(colIndex), this.worksheets) / this.worksheets.GetDpi();
 
         /// <summary>
         /// Widths are summed in hundredths and divided back, keeping two decimal places.
@@ -145,7 +145,7 @@ namespace App.Layout
         internal CachedColumnWidthProvider(Cells cells, int maxColumn)
         {
             this.worksheets = cells.GetWorksheets();
-            this.dpi = this.worksheets.method_67();
+            this.dpi = this.worksheets.GetDpi();
             this.calculator = new ColumnWidthCalculator2(cells, maxColumn, new WorksheetUnitConverter(this.worksheets));
         }
 

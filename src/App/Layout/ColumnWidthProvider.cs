@@ -20,7 +20,7 @@ namespace App.Layout
 		internal ColumnWidthProvider(Cells cells, int maxColumn)
 		{
 			worksheets = cells.GetWorksheets();
-			pixelsPerInch = worksheets.method_67();
+			pixelsPerInch = worksheets.GetDpi();
 			pixelWidths = new ColumnWidthCalculator2(cells, maxColumn, new WorksheetUnitConverter(worksheets));
 			hundredthWidths = new ColumnWidthCalculator2(cells, maxColumn, new HundredthsUnitConverter(100.0));
 		}

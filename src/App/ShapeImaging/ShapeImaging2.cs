@@ -240,7 +240,7 @@ namespace App.ShapeImaging
 			{
 				// Margins arrive in points and are scaled by a per-inch factor with 72 points per
 				// inch. At a factor of 96, 7.2pt becomes 9. The cast to int truncates.
-				margins.LeftMargin = (int) (textFrame.LeftMarginPt * (double) shape.method_29().method_67() / 72.0);
+				margins.LeftMargin = (int) (textFrame.LeftMarginPt * (double) shape.method_29().GetDpi() / 72.0);
 				margins.TopMargin = (int) (textFrame.TopMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
 				margins.RightMargin = (int) (textFrame.RightMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
 				margins.BottomMargin = (int) (textFrame.BottomMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);

@@ -114,7 +114,7 @@ namespace Aspose.Cells
 		internal Range GetRange()
 		{
 			int[] area = this.GetCellArea(0, 0, false);
-			if (area == null || this.worksheets.Formula.GetExternSheetBook(area[0]) != this.worksheets.method_32())
+			if (area == null || this.worksheets.Formula.GetExternSheetBook(area[0]) != this.worksheets.GetSelfBookIndex())
 			{
 				return null;
 			}

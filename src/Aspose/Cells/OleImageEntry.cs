@@ -80,7 +80,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// One drawing object no longer shows the picture; the bytes go with the last one.
 		/// </summary>
-		internal void method_8()
+		internal void Release()
 		{
 			this.references--;
 			if (this.references <= 0)

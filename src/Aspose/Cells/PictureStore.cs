@@ -7,7 +7,7 @@ namespace Aspose.Cells
 	{
 		private ImageCollection images = new ImageCollection();
 
-		internal ImageCollection method_0()
+		internal ImageCollection GetImages()
 		{
 			return this.images;
 		}

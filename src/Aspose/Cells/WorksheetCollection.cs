@@ -88,7 +88,7 @@ namespace Aspose.Cells
 		/// </summary>
 		private int digitWidth = -1;
 
-		internal int method_67()
+		internal int GetDpi()
 		{
 			return this.dpi;
 		}
@@ -99,11 +99,11 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The widest of the digits 0 to 9 in the default font, in whole pixels at method_67()
+		/// The widest of the digits 0 to 9 in the default font, in whole pixels at GetDpi()
 		/// dpi, as the font installed for that name measures it: 7 for an 11-point Calibri or a
 		/// 10-point Arial at 96 dpi. Column widths count in this unit.
 		/// </summary>
-		internal int method_64()
+		internal int GetMaxDigitWidth()
 		{
 			if (this.digitWidth < 0)
 			{
@@ -136,17 +136,17 @@ namespace Aspose.Cells
 		/// Pixels a column adds to its characters: two of margin on each side, each a quarter of a
 		/// digit rounded up, and one of gridline; 5 for a 7-pixel digit.
 		/// </summary>
-		internal int method_65()
+		internal int GetCellPadding()
 		{
-			return 2 * ((this.method_64() + 3) / 4) + 1;
+			return 2 * ((this.GetMaxDigitWidth() + 3) / 4) + 1;
 		}
 
 		/// <summary>
-		/// The padding of method_65 in 256ths of a digit width.
+		/// The padding of GetCellPadding in 256ths of a digit width.
 		/// </summary>
-		internal int method_63()
+		internal int GetCellPaddingIn256ths()
 		{
-			return this.method_65() * 256 / this.method_64();
+			return this.GetCellPadding() * 256 / this.GetMaxDigitWidth();
 		}
 
 		internal ArrayList GetFonts()
@@ -204,7 +204,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The default font that text of the sheet at sheetIndex takes.
 		/// </summary>
-		internal Font method_48(int sheetIndex)
+		internal Font GetDefaultFont(int sheetIndex)
 		{
 			return (Font)this.GetFonts()[0];
 		}
@@ -285,7 +285,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The table of sheet references formula tokens number (see FormulaManager).
 		/// </summary>
-		internal FormulaManager method_27()
+		internal FormulaManager GetFormulaManager()
 		{
 			return this.Formula;
 		}
@@ -293,7 +293,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The book number sheet references give this workbook.
 		/// </summary>
-		internal int method_32()
+		internal int GetSelfBookIndex()
 		{
 			return 0;
 		}
@@ -390,7 +390,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The workbooks formulas link to, for the evaluator; null while there is none.
 		/// </summary>
-		internal App.Formulas.ExternalLinkTable method_2()
+		internal App.Formulas.ExternalLinkTable GetExternalLinkTable()
 		{
 			return this.GetExternalLinks().Count > 1 ? new App.Formulas.ExternalLinkTable(this.GetExternalLinks()) : null;
 		}
@@ -404,12 +404,12 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The number of OLE objects numbered so far; each new one takes the next number.
 		/// </summary>
-		internal int method_0()
+		internal int GetOleObjectCount()
 		{
 			return this.oleObjectCount;
 		}
 
-		internal void method_1(int value)
+		internal void SetOleObjectCount(int value)
 		{
 			this.oleObjectCount = value;
 		}
@@ -423,7 +423,7 @@ namespace Aspose.Cells
 			return this.linkStorage;
 		}
 
-		internal void method_9(CompoundFiles.CompoundFileReader value)
+		internal void SetLinkStorage(CompoundFiles.CompoundFileReader value)
 		{
 			this.linkStorage = value;
 		}
@@ -431,7 +431,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The pictures the drawing objects of the workbook show.
 		/// </summary>
-		internal PictureStore method_76()
+		internal PictureStore GetPictureStore()
 		{
 			if (this.pictures == null)
 			{

@@ -54,7 +54,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal static byte[] GetFormatRuns(int sheetIndex, string text, FontSetting[] runs, WorksheetCollection worksheets)
 		{
-			Font defaultFont = worksheets.method_48(sheetIndex);
+			Font defaultFont = worksheets.GetDefaultFont(sheetIndex);
 			bool distinct = false;
 			for (int i = 0; i < runs.Length; i++)
 			{

@@ -319,7 +319,7 @@ namespace App.Formatting.Tokens {
 		/// deduplicates it.
 		/// </summary>
 		internal TextValue ReplaceRichText(RichTextString richText, int sheetIndex, WorksheetCollection worksheets) {
-			CharacterSettingsHelper.Normalize(richText.GetCharacterList(), richText.Text.Length, worksheets.method_48(sheetIndex), false);
+			CharacterSettingsHelper.Normalize(richText.GetCharacterList(), richText.Text.Length, worksheets.GetDefaultFont(sheetIndex), false);
 			FontSetting[] array = new FontSetting[richText.GetCharacterList().Count];
 			for (int i = 0; i < array.Length; i++) {
 				array[i] = (FontSetting)richText.GetCharacterList()[i];

@@ -20,9 +20,9 @@ namespace App.Formatting.Tokens
 
 		internal static double PixelsToWidth(double pixels, WorksheetCollection worksheets)
 		{
-			int digitWidth = worksheets.method_64();
-			int extra = worksheets.method_63();
-			int padding = worksheets.method_65();
+			int digitWidth = worksheets.GetMaxDigitWidth();
+			int extra = worksheets.GetCellPaddingIn256ths();
+			int padding = worksheets.GetCellPadding();
 			if (pixels < digitWidth + padding)
 			{
 				return 1.0 * pixels / (digitWidth + padding);
@@ -51,11 +51,11 @@ namespace App.Formatting.Tokens
 			{
 				// This is the inverse of PixelsToWidth above one unit: width 10 gives 70 plus 4
 				// extra pixels.
-				pixels = (int)(width * worksheets.method_64() + 0.5);
-				int extraPixels = (int)(worksheets.method_64() * worksheets.method_63() / 256.0 + 0.5);
+				pixels = (int)(width * worksheets.GetMaxDigitWidth() + 0.5);
+				int extraPixels = (int)(worksheets.GetMaxDigitWidth() * worksheets.GetCellPaddingIn256ths() / 256.0 + 0.5);
 				return pixels + extraPixels;
 			}
-			pixels = (int)(width * (worksheets.method_64() + (int)(worksheets.method_64() * worksheets.method_63() / 256.0 + 0.5)) + 0.5);
+			pixels = (int)(width * (worksheets.GetMaxDigitWidth() + (int)(worksheets.GetMaxDigitWidth() * worksheets.GetCellPaddingIn256ths() / 256.0 + 0.5)) + 0.5);
 			return pixels;
 		}
 	}

@@ -127,7 +127,7 @@ namespace Aspose.Cells.Drawing
             int imageIndex = this.GetImageIndex();
             if (imageIndex > 0)
             {
-                return this.method_29().method_76().method_0()[imageIndex - 1];
+                return this.method_29().GetPictureStore().GetImages()[imageIndex - 1];
             }
             return null;
         }
@@ -183,7 +183,7 @@ namespace Aspose.Cells.Drawing
                 this.SetSourceFlags(14);
                 if (this.method_31().method_2()[16644] != null)
                 {
-                    this.GetImageEntry().method_8();
+                    this.GetImageEntry().Release();
                     this.method_31().method_2().Remove(16644);
                 }
             }
@@ -648,7 +648,7 @@ namespace Aspose.Cells.Drawing
                                     int entryIndex = expression.GetSheetIndex();
                                     if (entryIndex == this.oleIndex)
                                     {
-                                        this.linkIndex = this.method_29().method_27().method_11(i, 65534, 65534, true);
+                                        this.linkIndex = this.method_29().GetFormulaManager().method_11(i, 65534, 65534, true);
                                     }
                                 }
                             }
@@ -666,7 +666,7 @@ namespace Aspose.Cells.Drawing
 
         internal int FindEntryIndex()
         {
-            int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
+            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int i;
             for (i = 0; i < sheetData.GetNames().Count; i++)
@@ -686,7 +686,7 @@ namespace Aspose.Cells.Drawing
 
         internal void SelectLinkEntry(int entryIndex)
         {
-            int sheetIndex = this.method_29().method_27().GetExternSheetBook(this.linkIndex);
+            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(this.linkIndex);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[entryIndex];
             this.oleIndex = expression.GetSheetIndex();
@@ -702,14 +702,14 @@ namespace Aspose.Cells.Drawing
             WorksheetCollection worksheetCollection = this.Shapes.method_33();
             int sheetIndex = worksheetCollection.GetExternalLinks().GetOleLinkIndex(this.progId, sourcePath, true);
             SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
-            int num = worksheetCollection.method_27().method_11(sheetIndex, 65534, 65534, true);
+            int num = worksheetCollection.GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
             this.linkIndex = num;
             this.sourceFullName = sheetData.GetFileName();
             if (sheetData.Type == LinkEntryType.const_4)
             {
                 if (worksheetCollection.method_8() == null)
                 {
-                    worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 if (sheetData.GetNames().Count == 0)
                 {
@@ -841,7 +841,7 @@ namespace Aspose.Cells.Drawing
             {
                 return -1;
             }
-            return this.method_29().method_27().GetExternSheetBook(num);
+            return this.method_29().GetFormulaManager().GetExternSheetBook(num);
         }
 
         internal string GetLinkReference()
@@ -857,7 +857,7 @@ namespace Aspose.Cells.Drawing
             }
             WorksheetCollection worksheetCollection = this.Shapes.method_33();
             SheetLinkList sheetLinks = worksheetCollection.GetExternalLinks();
-            num += ((worksheetCollection.method_32() > num) ? 1 : 0);
+            num += ((worksheetCollection.GetSelfBookIndex() > num) ? 1 : 0);
             return string.Concat(new object[]
             {
                 "[",
@@ -886,12 +886,12 @@ namespace Aspose.Cells.Drawing
             WorksheetCollection worksheetCollection = this.Shapes.method_33();
             SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
             this.sourceFullName = sheetData.GetFileName();
-            this.linkIndex = this.method_29().method_27().method_11(sheetIndex, 65534, 65534, true);
+            this.linkIndex = this.method_29().GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
             if (sheetData.Type == LinkEntryType.const_4)
             {
                 if (worksheetCollection.method_8() == null)
                 {
-                    worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
@@ -929,7 +929,7 @@ namespace Aspose.Cells.Drawing
             byte[] array = record;
             int num = (int)BitConverter.ToUInt16(array, 5);
             this.linkIndex = num;
-            int sheetIndex = this.method_29().method_27().GetExternSheetBook(num);
+            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(num);
             SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
             int num2 = (int)BitConverter.ToUInt16(array, 7);
             FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[num2 - 1];
@@ -937,7 +937,7 @@ namespace Aspose.Cells.Drawing
             {
                 if (worksheetCollection.method_8() == null)
                 {
-                    worksheetCollection.method_9(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
@@ -1060,8 +1060,8 @@ namespace Aspose.Cells.Drawing
             this.progId = source.progId;
             this.resolvedFlags = source.resolvedFlags;
             WorksheetCollection worksheetCollection = this.method_29();
-            worksheetCollection.method_1(worksheetCollection.method_0() + 1);
-            this.oleIndex = this.method_29().method_0();
+            worksheetCollection.SetOleObjectCount(worksheetCollection.GetOleObjectCount() + 1);
+            this.oleIndex = this.method_29().GetOleObjectCount();
             this.linkPreserved = source.linkPreserved;
             if (options.bool_0 || source.IsLink || source.objectData == null || source.IsNativeStorage())
             {
@@ -1069,7 +1069,7 @@ namespace Aspose.Cells.Drawing
             }
             this.nativeStorage = source.nativeStorage;
             this.fileFormatType = source.fileFormatType;
-            this.SetImageIndex(this.method_29().method_76().method_0().Copy(source.GetImageEntry(), source.GetImageIndex(), sameWorkbook));
+            this.SetImageIndex(this.method_29().GetPictureStore().GetImages().Copy(source.GetImageEntry(), source.GetImageIndex(), sameWorkbook));
             if (source.objectData != null)
             {
                 this.objectData = new byte[source.objectData.Length];

@@ -234,11 +234,11 @@ namespace Aspose.Cells.Drawing
 		{
 			OleObject oleObject = new OleObject(this);
 			WorksheetCollection worksheets = this.method_33();
-			worksheets.method_1(worksheets.method_0() + 1);
-			oleObject.SetOleIndex(worksheets.method_0());
+			worksheets.SetOleObjectCount(worksheets.GetOleObjectCount() + 1);
+			oleObject.SetOleIndex(worksheets.GetOleObjectCount());
 			if (imageData != null)
 			{
-				oleObject.SetImageIndex(worksheets.method_76().method_0().Add(new OleImageEntry(imageData)));
+				oleObject.SetImageIndex(worksheets.GetPictureStore().GetImages().Add(new OleImageEntry(imageData)));
 			}
 			this.Place(oleObject, upperLeftRow, top, upperLeftColumn, left, height, width);
 			this.OleObjects.Add(oleObject);
