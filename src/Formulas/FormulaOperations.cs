@@ -448,7 +448,7 @@ namespace Formulas
 					}
 					return -1;
 				case CalcResultType.const_1:
-					// A boolean against text: when worksheet method_20 holds, the text counts as
+					// A boolean against text: when worksheet IsTransitionEvaluation holds, the text counts as
 					// FALSE, and otherwise the boolean sorts above the text.
 					if (context.worksheet_0.IsTransitionEvaluation())
 					{
@@ -459,7 +459,7 @@ namespace Formulas
 					// The text comparison ignores letter case.
 					return string.Compare((string)left.GetRawValue(), (string)right.GetRawValue(), true);
 				case CalcResultType.const_3:
-					// A number against text: when method_20 holds, the text counts as 0, and
+					// A number against text: when IsTransitionEvaluation holds, the text counts as 0, and
 					// otherwise the number sorts below the text.
 					if (context.worksheet_0.IsTransitionEvaluation())
 					{
@@ -671,7 +671,7 @@ namespace Formulas
 					return 0;
 				return 1;
 			case CalcResultType.const_2:
-				// Empty text equals a blank. Non-empty text also equals a blank when method_20
+				// Empty text equals a blank. Non-empty text also equals a blank when IsTransitionEvaluation
 				// holds, and otherwise it sorts above it.
 				if (!((ResultKind)node).StringValue.Equals("") && !context.worksheet_0.IsTransitionEvaluation())
 					return 1;

@@ -55,7 +55,7 @@ namespace Formulas {
 				}
 			}
 			int matchMode = 1;
-			// Text lookups switch to exact matching when the worksheet setting from method_20 is
+			// Text lookups switch to exact matching when the worksheet setting from IsTransitionEvaluation is
 			// on.
 			if (lookupValue.GetValueCategory() == CalcResultType.Text && context.worksheet_0.IsTransitionEvaluation()) {
 				matchMode = 0;

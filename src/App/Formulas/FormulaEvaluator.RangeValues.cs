@@ -485,7 +485,7 @@ internal partial class FormulaEvaluator
 	internal object CalculateRange(FormulaNode node, Worksheet sheet, Cell callerCell, int startRow, int endRow, int startColumn, int endColumn, bool arrayMode, bool extendedMode)
 	{
 		bool useSingleCell = false;
-		// A caller for which method_40 holds forces array mode even when the caller did not ask
+		// A caller for which IsCalculatedAsArray holds forces array mode even when the caller did not ask
 		// for it.
 		if (!arrayMode)
 		{

@@ -204,7 +204,7 @@ namespace App.Formulas {
                                 }
                             } else if (cell.HasFormula() && cell.GetCalculationState() != 2) {
                                 // Formula cells are stored as the Cell object, not as a value,
-                                // unless method_55 returns 2. The value is then resolved later,
+                                // unless GetCalculationState returns 2. The value is then resolved later,
                                 // when it is used.
                                 values[rowOffset][i] = cell;
                             } else {

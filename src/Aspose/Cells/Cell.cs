@@ -220,7 +220,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The sheet index of a key made by smethod_17.
+		/// The sheet index of a key made by ToCellKey.
 		/// </summary>
 		internal static int SheetIndexOfKey(long key)
 		{
@@ -228,7 +228,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The row of a key made by smethod_17.
+		/// The row of a key made by ToCellKey.
 		/// </summary>
 		internal static int RowOfKey(long key)
 		{
@@ -236,7 +236,7 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The column of a key made by smethod_17.
+		/// The column of a key made by ToCellKey.
 		/// </summary>
 		internal static int ColumnOfKey(long key)
 		{

@@ -53,7 +53,7 @@ namespace App.Formatting.Tokens
 		internal EngineAdapter(WorksheetCollection sheets)
 		{
 			this.workbook = sheets.Workbook;
-			// Both engines are built up front; each call picks one by checking method_23 on the
+			// Both engines are built up front; each call picks one by checking UsesLargeGrid on the
 			// stored workbook.
 			this.legacyEngine = new LegacyFormulaEngine(sheets);
 			this.modernEngine = new ModernFormulaEngine(sheets);
