@@ -21,10 +21,10 @@ namespace ArabicShaping
 			{
 				this.children = new ArrayList();
 			}
-			// When method_37 returns true, positions stay zero and cellArea stays default.
-			if (!this.shape.method_37())
+			// When IsInGroup returns true, positions stay zero and cellArea stays default.
+			if (!this.shape.IsInGroup())
 			{
-				double[] position = shape.method_23();
+				double[] position = shape.GetPlacementValues();
 				// The position array is read by fixed index: 0 and 2 are start column and row, 4
 				// and 6 are end column and row, 8 and 9 are width and height.
 				this.startRow = (int)position[2];
@@ -155,7 +155,7 @@ namespace ArabicShaping
 		{
 			float pointerX = 0f;
 			float pointerY = 0f;
-			if (this.GetShape().method_29().Workbook.UsesLargeGrid())
+			if (this.GetShape().GetWorksheets().Workbook.UsesLargeGrid())
 			{
 				Geometry geometry = this.shape.geometry_0;
 				if (geometry != null && geometry.adjustGuides != null && geometry.adjustGuides.Count >= 2)
@@ -199,7 +199,7 @@ namespace ArabicShaping
 			}
 			else
 			{
-				Snapshots.ShapeProperties properties = this.GetShape().method_82();
+				Snapshots.ShapeProperties properties = this.GetShape().GetShapeProperties();
 				if (properties.HasProperty(ShapePropertyId.const_7) && properties.HasProperty(ShapePropertyId.const_8))
 				{
 					float adjustX = properties.GetPropertyValue(ShapePropertyId.const_7);
@@ -217,7 +217,7 @@ namespace ArabicShaping
 					pointerY = (float)this.shape.Height * 1.2056018f;
 				}
 			}
-			Cells cells = this.GetShape().method_30().Cells;
+			Cells cells = this.GetShape().GetWorksheet().Cells;
 			int column = this.cellArea.StartColumn;
 			// Walks right from the start column until the accumulated pixel width reaches the
 			// pointer. A pointer of zero keeps the start column.

@@ -14,13 +14,13 @@ namespace ShapeExport
 		/// </summary>
 		internal static Shape FindLinkedShape(Shape shape)
 		{
-			Worksheet own = shape.method_30();
+			Worksheet own = shape.GetWorksheet();
 			Shape found = Find(own, shape);
 			if (found != null)
 			{
 				return found;
 			}
-			WorksheetCollection sheets = shape.method_29();
+			WorksheetCollection sheets = shape.GetWorksheets();
 			for (int i = 0; i < sheets.Count; i++)
 			{
 				if (sheets[i] != own)

@@ -25,7 +25,7 @@ namespace ShapeExport
 			Aspose.Cells.Charts.Chart chart;
 			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 			{
-				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).GetChart();
 				// Charts report their bounds straight from the chart object, without building a
 				// ShapeElement.
 				return new System.Drawing.RectangleF((float)chart.ChartObject.Left, (float)chart.ChartObject.Top, (float)chart.ChartObject.Width, (float)chart.ChartObject.Height);
@@ -41,7 +41,7 @@ namespace ShapeExport
 			Aspose.Cells.Charts.Chart chart;
 			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 			{
-				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).GetChart();
 				chart.ToImage(stream, options);
 				// Chart images are written at the origin, so no offset is reported.
 				return new System.Drawing.PointF(0f, 0f);
@@ -81,7 +81,7 @@ namespace ShapeExport
 			Aspose.Cells.Charts.Chart chart;
 			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 			{
-				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).GetChart();
 				chart.ToImage(stream, options);
 				return;
 			}
@@ -120,7 +120,7 @@ namespace ShapeExport
 			Aspose.Cells.Charts.Chart chart;
 			if (shape.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 			{
-				chart = ((Aspose.Cells.Drawing.ChartShape)shape).method_94();
+				chart = ((Aspose.Cells.Drawing.ChartShape)shape).GetChart();
 				return chart.ToImage(options);
 			}
 			Aspose.Cells.Drawing.Shape linkedShape;
@@ -179,9 +179,9 @@ namespace ShapeExport
 			float offsetX = 0f;
 			float offsetY = 0f;
 			Aspose.Cells.Drawing.Shape current = shape;
-			while (current.method_37())
+			while (current.IsInGroup())
 			{
-				Aspose.Cells.Drawing.Shape parent = (Aspose.Cells.Drawing.Shape)current.method_13();
+				Aspose.Cells.Drawing.Shape parent = (Aspose.Cells.Drawing.Shape)current.GetGroup();
 				// Child offsets are stored in units of 1/4000 of the parent's size. For example,
 				// LeftInShape 1000 inside a parent 200 wide gives 1000 * 200 / 4000 = 50. The loop
 				// adds each level's offset while climbing toward the outermost group.
@@ -201,7 +201,7 @@ namespace ShapeExport
 			Aspose.Cells.Drawing.AutoShapeType type;
 			// Only top-level shapes get the rotated-bounds shift. Grouped children are placed
 			// through GetGroupOffset instead.
-			if (!shape.method_37())
+			if (!shape.IsInGroup())
 			{
 				type = shape.AutoShapeType;
 				if (type == Aspose.Cells.Drawing.AutoShapeType.Line || type == Aspose.Cells.Drawing.AutoShapeType.StraightConnector ||
@@ -211,7 +211,7 @@ namespace ShapeExport
 				{
 					adjust = true;
 				}
-				if (shape.method_34())
+				if (shape.IsRotatedAnchor())
 				{
 					type = shape.AutoShapeType;
 					if (type == Aspose.Cells.Drawing.AutoShapeType.Rectangle)
@@ -261,10 +261,10 @@ namespace ShapeExport
 			element.shape_0 = shape;
 			// Text margins arrive in points and are scaled by the resolution at 72 points per
 			// inch, then truncated. For example, 7.2pt at 96 gives 9.6, stored as 9.
-			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.method_29().GetDpi() / 72.0);
-			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
-			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
-			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.method_29().GetVerticalDpi() / 72.0);
+			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.GetWorksheets().GetDpi() / 72.0);
+			margins.TopMargin = (int)(textFrame.TopMarginPt * (double)shape.GetWorksheets().GetVerticalDpi() / 72.0);
+			margins.RightMargin = (int)(textFrame.RightMarginPt * (double)shape.GetWorksheets().GetVerticalDpi() / 72.0);
+			margins.BottomMargin = (int)(textFrame.BottomMarginPt * (double)shape.GetWorksheets().GetVerticalDpi() / 72.0);
 			element.SetTextMargins(margins);
 			// Margins are already stored on the element before this return. Elements of this kind,
 			// hidden shapes and undrawable shapes keep only the margins and the shape reference.
@@ -278,14 +278,14 @@ namespace ShapeExport
 			}
 			// Bounds are taken for the current rotation before the size check. Only its entries
 			// [2] and [3] are used, as width and height for top-level shapes.
-			int[] bounds = shape.method_83((double)shape.RotationAngle);
+			int[] bounds = shape.GetRotatedBounds((double)shape.RotationAngle);
 			if (!HasDrawableSize(shape))
 			{
 				return;
 			}
 			// Grouped children take their position from the accumulated group offset rather than
 			// Left/Top. This keeps them relative to the outermost group.
-			if (!shape.method_37())
+			if (!shape.IsInGroup())
 			{
 				element.X = (float)shape.Left;
 				element.Y = (float)shape.Top;
@@ -299,7 +299,7 @@ namespace ShapeExport
 			// This must run after X/Y are set, because it shifts them in place. It must run before
 			// Width/Height are assigned from the rotated bounds.
 			AdjustRotatedBounds(shape, element);
-			if (!shape.method_37() && !shape.method_34())
+			if (!shape.IsInGroup() && !shape.IsRotatedAnchor())
 			{
 				element.Width = (float)bounds[2];
 				element.Height = (float)bounds[3];
@@ -309,11 +309,11 @@ namespace ShapeExport
 				element.Width = (float)shape.Width;
 				element.Height = (float)shape.Height;
 			}
-			element.bool_6 = shape.method_34();
+			element.bool_6 = shape.IsRotatedAnchor();
 			element.AutoShapeType = shape.AutoShapeType;
-			element.SetWorkbook(shape.method_29().Workbook);
-			element.SetWorksheet(shape.method_30());
-			element.SetIgnoreRotation(shape.method_90());
+			element.SetWorkbook(shape.GetWorksheets().Workbook);
+			element.SetWorksheet(shape.GetWorksheet());
+			element.SetIgnoreRotation(shape.IgnoresRotation());
 
 			switch (shape.MsoDrawingType)
 			{
@@ -359,7 +359,7 @@ namespace ShapeExport
 					if (child.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 					{
 						childElement.bool_5 = true;
-						childElement.chart_0 = ((Aspose.Cells.Drawing.ChartShape)sortedShapes[j]).method_94();
+						childElement.chart_0 = ((Aspose.Cells.Drawing.ChartShape)sortedShapes[j]).GetChart();
 					}
 					// Recurses, so nested groups build a tree of elements. Each level applies its
 					// own group offset.
@@ -443,7 +443,7 @@ namespace ShapeExport
 				Aspose.Cells.Drawing.ListBox listBox = (Aspose.Cells.Drawing.ListBox)shape;
 				if (listBox.InputRange != null && listBox.InputRange != "")
 				{
-					Aspose.Cells.Range range = listBox.method_69();
+					Aspose.Cells.Range range = listBox.GetInputRange();
 					if (range != null)
 					{
 						// Only the first column of the input range is read, one entry per row. A
@@ -476,7 +476,7 @@ namespace ShapeExport
 				Aspose.Cells.Drawing.ComboBox comboBox = (Aspose.Cells.Drawing.ComboBox)shape;
 				if (comboBox.InputRange != null && comboBox.InputRange != "")
 				{
-					Aspose.Cells.Range range = comboBox.method_69();
+					Aspose.Cells.Range range = comboBox.GetInputRange();
 					if (range != null)
 					{
 						for (int l = range.Area.StartRow; l <= range.Area.EndRow; l++)
@@ -505,7 +505,7 @@ namespace ShapeExport
 			case Aspose.Cells.Drawing.MsoDrawingType.Comment:
 				Aspose.Cells.Drawing.CommentShape commentShape = (Aspose.Cells.Drawing.CommentShape)shape;
 				LoadCommentPosition(commentShape, element);
-				LoadText(commentShape.method_94().method_2(), element);
+				LoadText(commentShape.GetComment().method_2(), element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Unknown:
 				LoadFlipMode(shape, element);
@@ -555,11 +555,11 @@ namespace ShapeExport
 
 		private static void LoadCustomGeometry(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			if (!shape.method_80())
+			if (!shape.HasCustomGeometry())
 			{
 				return;
 			}
-			Aspose.Cells.Drawing.CustomGeometry customGeometry = (Aspose.Cells.Drawing.CustomGeometry)shape.method_81();
+			Aspose.Cells.Drawing.CustomGeometry customGeometry = (Aspose.Cells.Drawing.CustomGeometry)shape.GetGeometry();
 			Aspose.Cells.Drawing.ShapePathCollection paths = customGeometry.Paths;
 			CustomGeometryData geometryData = new CustomGeometryData();
 			Aspose.Cells.Drawing.ShapeSegmentPathCollection segmentPaths = null;
@@ -760,7 +760,7 @@ namespace ShapeExport
 					// integer. Otherwise the fill keeps its existing colour.
 					if (Convert.ToInt32(style.Secondary.Name) != 0)
 					{
-						System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook);
+						System.Drawing.Color styleColor = style.Secondary.Color.ToDrawingColor(shape.GetWorksheets().Workbook);
 						element.Fill.SetColor(ApplyTransparency(0.0, styleColor));
 					}
 				}
@@ -815,7 +815,7 @@ namespace ShapeExport
 			{
 				return;
 			}
-			Aspose.Cells.Workbook workbook = shape.method_29().Workbook;
+			Aspose.Cells.Workbook workbook = shape.GetWorksheets().Workbook;
 			Aspose.Cells.Drawing.GradientFill gradientFill = shape.Fill.GradientFill;
 			gradientSettings.SetFixedAngle(gradientFill.bool_0);
 			gradientSettings.Angle = gradientFill.Angle;
@@ -882,7 +882,7 @@ namespace ShapeExport
 				// Points are converted to pixels and rounded by adding 0.5 before truncation. For
 				// example, 1pt at 96 gives 1.33 + 0.5 = 1.83, stored as 1. The weight never drops
 				// below 1.
-				element.Line.Weight = (int)((double)lineFormat.Weight * (double)shape.method_29().GetVerticalDpi() / 72.0 + 0.5);
+				element.Line.Weight = (int)((double)lineFormat.Weight * (double)shape.GetWorksheets().GetVerticalDpi() / 72.0 + 0.5);
 				if (element.Line.Weight < 1f)
 				{
 					element.Line.Weight = 1f;
@@ -1657,7 +1657,7 @@ namespace ShapeExport
 
 		private static void LoadLineFormat(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			LineFormatData lineData = shape.method_39();
+			LineFormatData lineData = shape.GetLineFormatData();
 			LineInfo lineInfo = new LineInfo();
 			lineInfo.SetLineCap(ConvertLineCap(lineData.method_1()));
 			lineInfo.method_1(lineData.method_2());

@@ -21,7 +21,7 @@ namespace Snapshots
             {
                 return 0;
             }
-            App.Records.DrawingCollection drawings = shape.method_29().Workbook.Drawings;
+            App.Records.DrawingCollection drawings = shape.GetWorksheets().Workbook.Drawings;
             // The index is 1-based, hence a - 1 below. An index past the list, or a line with no
             // width set, uses the fixed widths.
             if ((drawings != null) && (drawings.Lines != null) && (a <= drawings.GetLines().Count))

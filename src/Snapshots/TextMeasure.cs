@@ -122,7 +122,7 @@ internal struct TextMeasure
 
 	private static double ToPixels(Shape shape, double points)
 	{
-		return points * (shape.method_29().GetDpi() / 72.0);
+		return points * (shape.GetWorksheets().GetDpi() / 72.0);
 	}
 
 	/// <summary>

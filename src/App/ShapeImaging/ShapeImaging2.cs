@@ -31,7 +31,7 @@ namespace App.ShapeImaging
 			Chart chart;
 			if (shape.MsoDrawingType == MsoDrawingType.Chart)
 			{
-				chart = ((ChartShape) shape).method_94();
+				chart = ((ChartShape) shape).GetChart();
 				RectangleF bounds = new RectangleF((float) chart.ChartObject.Left, (float) chart.ChartObject.Top, (float) chart.ChartObject.Width, (float) chart.ChartObject.Height);
 				return bounds;
 			}
@@ -50,7 +50,7 @@ namespace App.ShapeImaging
 			Chart chart;
 			if (shape.MsoDrawingType == MsoDrawingType.Chart)
 			{
-				chart = ((ChartShape) shape).method_94();
+				chart = ((ChartShape) shape).GetChart();
 				chart.ToImage(stream, options);
 				return new PointF(0f, 0f);
 			}
@@ -82,7 +82,7 @@ namespace App.ShapeImaging
 			Chart chart;
 			if (shape.MsoDrawingType == MsoDrawingType.Chart)
 			{
-				chart = ((ChartShape) shape).method_94();
+				chart = ((ChartShape) shape).GetChart();
 				chart.ToImage(stream, options);
 				return;
 			}
@@ -114,7 +114,7 @@ namespace App.ShapeImaging
 			Chart chart;
 			if (shape.MsoDrawingType == MsoDrawingType.Chart)
 			{
-				chart = ((ChartShape) shape).method_94();
+				chart = ((ChartShape) shape).GetChart();
 				return chart.ToImage(options);
 			}
 			ShapeInfo shapeInfo = new ShapeInfo(MapShapeKind(shape.MsoDrawingType));
@@ -161,9 +161,9 @@ namespace App.ShapeImaging
 			float left = 0f;
 			float top = 0f;
 			// Each pass steps one level up, so nested groups add their offsets together.
-			for (Shape current = shape; current.method_37(); current = (Shape) current.method_13())
+			for (Shape current = shape; current.IsInGroup(); current = (Shape) current.GetGroup())
 			{
-				Shape parent = (Shape) current.method_13();
+				Shape parent = (Shape) current.GetGroup();
 				left += current.LeftInShape * parent.Width / 4000f;
 				top += current.TopInShape * parent.Height / 4000f;
 			}
@@ -183,7 +183,7 @@ namespace App.ShapeImaging
 		private static void AdjustForRotation(Shape shape, ShapeInfo shapeInfo)
 		{
 			bool adjust = false;
-			if (shape.method_37())
+			if (shape.IsInGroup())
 			{
 				adjust = true;
 			}
@@ -240,10 +240,10 @@ namespace App.ShapeImaging
 			{
 				// Margins arrive in points and are scaled by a per-inch factor with 72 points per
 				// inch. At a factor of 96, 7.2pt becomes 9. The cast to int truncates.
-				margins.LeftMargin = (int) (textFrame.LeftMarginPt * (double) shape.method_29().GetDpi() / 72.0);
-				margins.TopMargin = (int) (textFrame.TopMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
-				margins.RightMargin = (int) (textFrame.RightMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
-				margins.BottomMargin = (int) (textFrame.BottomMarginPt * (double) shape.method_29().GetVerticalDpi() / 72.0);
+				margins.LeftMargin = (int) (textFrame.LeftMarginPt * (double) shape.GetWorksheets().GetDpi() / 72.0);
+				margins.TopMargin = (int) (textFrame.TopMarginPt * (double) shape.GetWorksheets().GetVerticalDpi() / 72.0);
+				margins.RightMargin = (int) (textFrame.RightMarginPt * (double) shape.GetWorksheets().GetVerticalDpi() / 72.0);
+				margins.BottomMargin = (int) (textFrame.BottomMarginPt * (double) shape.GetWorksheets().GetVerticalDpi() / 72.0);
 			}
 			else
 			{
@@ -269,10 +269,10 @@ namespace App.ShapeImaging
 			}
 			// These bounds are taken with the rotation angle, so the width and height below are
 			// those of the rotated box.
-			int[] bounds = shape.method_83(shape.RotationAngle);
+			int[] bounds = shape.GetRotatedBounds(shape.RotationAngle);
 			// A top-level shape uses its sheet position. A grouped shape uses its accumulated
 			// offset inside its groups.
-			if (!shape.method_37())
+			if (!shape.IsInGroup())
 			{
 				shapeInfo.X = shape.Left;
 				shapeInfo.Y = shape.Top;
@@ -287,7 +287,7 @@ namespace App.ShapeImaging
 			AdjustForRotation(shape, shapeInfo);
 			shapeInfo.Width = bounds[2];
 			shapeInfo.Height = bounds[3];
-			shapeInfo.bool_5 = shape.method_34();
+			shapeInfo.bool_5 = shape.IsRotatedAnchor();
 			shapeInfo.AutoShapeType = shape.AutoShapeType;
 			switch (shape.MsoDrawingType)
 			{
@@ -339,7 +339,7 @@ namespace App.ShapeImaging
 					if (child.MsoDrawingType == MsoDrawingType.Chart)
 					{
 						childInfo.bool_4 = true;
-						childInfo.chart_0 = ((ChartShape) sorted[j]).method_94();
+						childInfo.chart_0 = ((ChartShape) sorted[j]).GetChart();
 					}
 					LoadShapeState(child, childInfo);
 					shapeInfo.arrayList_1.Add(childInfo);
@@ -444,7 +444,7 @@ namespace App.ShapeImaging
 				// A null or empty InputRange leaves the item list empty.
 				if (listBox.InputRange != null && listBox.InputRange != "")
 				{
-					Range range = listBox.method_69();
+					Range range = listBox.GetInputRange();
 					if (range != null)
 					{
 						// One entry is added per row from the first column of the range. A missing
@@ -480,7 +480,7 @@ namespace App.ShapeImaging
 				ComboBox comboBox = (ComboBox) shape;
 				if (comboBox.InputRange != null && comboBox.InputRange != "")
 				{
-					Range inputRange = comboBox.method_69();
+					Range inputRange = comboBox.GetInputRange();
 					if (inputRange != null)
 					{
 						for (int row = inputRange.Area.StartRow; row <= inputRange.Area.EndRow; row++)
@@ -507,7 +507,7 @@ namespace App.ShapeImaging
 			{
 				CommentShape commentShape = (CommentShape) shape;
 				LoadCommentAnchor(commentShape, shapeInfo);
-				LoadText(commentShape.method_94().method_2(), shapeInfo);
+				LoadText(commentShape.GetComment().method_2(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.CellsDrawing:
@@ -600,7 +600,7 @@ namespace App.ShapeImaging
 				// render model, and a shape with no theme style in opaque white.
 				Snapshots.LineStyleSet style = shape.Style;
 				shapeInfo.Fill.SetNoFill(style != null && style.Secondary.Name == "0");
-				shapeInfo.Fill.SetColor(ApplyTransparency(0.0, (style != null && style.Secondary.Name != "0") ? style.Secondary.Color.ToDrawingColor(shape.method_29().Workbook) : Color.White));
+				shapeInfo.Fill.SetColor(ApplyTransparency(0.0, (style != null && style.Secondary.Name != "0") ? style.Secondary.Color.ToDrawingColor(shape.GetWorksheets().Workbook) : Color.White));
 				shapeInfo.Fill.AttachFillSettings(null);
 				break;
 			case Aspose.Cells.Drawing.FillType.Solid:
@@ -817,7 +817,7 @@ namespace App.ShapeImaging
 				// Points are converted to pixels with the same per-inch factor as the margins and
 				// rounded half up. A 0.25pt line at a factor of 96 gives 0.83, which truncates to
 				// 0 and is then raised to the 1 pixel minimum.
-				shapeInfo.Line.Weight = (int) (lineFormat.Weight * (double) shape.method_29().GetVerticalDpi() / 72.0 + 0.5);
+				shapeInfo.Line.Weight = (int) (lineFormat.Weight * (double) shape.GetWorksheets().GetVerticalDpi() / 72.0 + 0.5);
 				if (shapeInfo.Line.Weight < 1f)
 				{
 					shapeInfo.Line.Weight = 1f;
@@ -1370,7 +1370,7 @@ namespace App.ShapeImaging
 		private static void LoadAdjustValues(Shape shape, ShapeInfo shapeInfo)
 		{
 			shapeInfo.adjustValues = new ShapePropertyList();
-			ShapeProperties properties = shape.method_82();
+			ShapeProperties properties = shape.GetShapeProperties();
 			for (int i = 327; i < 337; i++)
 			{
 				if (properties.HasProperty((ShapePropertyId) i))
@@ -1551,11 +1551,11 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void LoadPaths(Shape shape, ShapeInfo shapeInfo)
 		{
-			if (!shape.method_80())
+			if (!shape.HasCustomGeometry())
 			{
 				return;
 			}
-			ShapePathCollection paths = ((CustomGeometry) shape.method_81()).Paths;
+			ShapePathCollection paths = ((CustomGeometry) shape.GetGeometry()).Paths;
 			PathCollectionInfo collectionInfo = new PathCollectionInfo();
 			ShapeSegmentPathCollection segments = null;
 			ArrayList pathList = new ArrayList();
@@ -1591,7 +1591,7 @@ namespace App.ShapeImaging
 
 		private static void LoadLineFormat(Shape shape, ShapeInfo shapeInfo)
 		{
-			LineFormatData lineData = shape.method_39();
+			LineFormatData lineData = shape.GetLineFormatData();
 			LineInfo lineInfo = new LineInfo();
 			lineInfo.SetLineCap(MapLineCap(lineData.method_1()));
 			lineInfo.method_1(lineData.method_2());

@@ -1419,7 +1419,7 @@ namespace App.Shapes
 			}
 			else
 			{
-				if (picture.method_97())
+				if (picture.HasSourceFullName())
 				{
 					string sourceFullName = picture.SourceFullName;
 					if (sourceFullName.IndexOf("http:") >= 0)

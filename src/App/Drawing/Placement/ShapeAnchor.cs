@@ -146,7 +146,7 @@ namespace App.Drawing.Placement
 
 		public bool HasInsetMargin()
 		{
-			return container.method_0().method_37();
+			return container.method_0().IsInGroup();
 		}
 
 		public PlacementType GetPlacementType()

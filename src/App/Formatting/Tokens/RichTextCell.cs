@@ -44,7 +44,7 @@ namespace App.Formatting.Tokens
 			{
 				if (this.font == null)
 				{
-					this.font = new Font(this.owner.method_29(), null, false);
+					this.font = new Font(this.owner.GetWorksheets(), null, false);
 				}
 				return this.font;
 			}
@@ -94,7 +94,7 @@ namespace App.Formatting.Tokens
 			ArrayList runs = this.GetCharacters();
 			if (runs.Count == 0)
 			{
-				FontSetting whole = new FontSetting(0, this.text == null ? 0 : this.text.Length, this.owner.method_29(), false);
+				FontSetting whole = new FontSetting(0, this.text == null ? 0 : this.text.Length, this.owner.GetWorksheets(), false);
 				whole.Font.Copy(this.Font);
 				runs.Add(whole);
 			}
@@ -110,7 +110,7 @@ namespace App.Formatting.Tokens
 			}
 			if (first == runs.Count || ((FontSetting)runs[first]).StartIndex != startIndex)
 			{
-				FontSetting run = new FontSetting(startIndex, length, this.owner.method_29(), false);
+				FontSetting run = new FontSetting(startIndex, length, this.owner.GetWorksheets(), false);
 				run.Font.Copy(this.Font);
 				runs.Insert(first, run);
 			}
@@ -161,7 +161,7 @@ namespace App.Formatting.Tokens
 			{
 				foreach (FontSetting run in source.characters)
 				{
-					FontSetting copy = new FontSetting(run.StartIndex, run.Length, this.owner.method_29(), false);
+					FontSetting copy = new FontSetting(run.StartIndex, run.Length, this.owner.GetWorksheets(), false);
 					copy.Copy(run);
 					this.GetCharacters().Add(copy);
 				}

@@ -20,7 +20,7 @@ namespace Aspose.Cells.Drawing
             richText = new RichTextCell(this);
         }
 
-        internal Comment method_94()
+        internal Comment GetComment()
         {
             return comment;
         }

@@ -56,8 +56,8 @@ namespace Aspose.Cells.Drawing
                     ScrollValue = (ushort)value;
                 }
 
-                // The cell from method_67 is updated only when it is not null.
-                Cell cell = method_67();
+                // The cell from GetLinkedCell is updated only when it is not null.
+                Cell cell = GetLinkedCell();
                 if (cell != null)
                 {
                     if (value >= 0)

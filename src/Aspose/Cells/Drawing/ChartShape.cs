@@ -14,7 +14,7 @@ namespace Aspose.Cells.Drawing
 			this.chart = chart;
 		}
 
-		internal Aspose.Cells.Charts.Chart method_94()
+		internal Aspose.Cells.Charts.Chart GetChart()
 		{
 			return chart;
 		}

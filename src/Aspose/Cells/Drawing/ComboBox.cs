@@ -21,8 +21,8 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				Cell cell = this.method_67();
-				Range range = this.method_69();
+				Cell cell = this.GetLinkedCell();
+				Range range = this.GetInputRange();
 				if (cell == null || range == null || cell.Type != CellValueType.IsNumeric)
 				{
 					return null;

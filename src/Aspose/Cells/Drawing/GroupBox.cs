@@ -49,7 +49,7 @@ namespace Aspose.Cells.Drawing
 			int groupBottom = -1;
 			foreach (Shape shape in base.Shapes)
 			{
-				if (shape != this && !shape.method_37())
+				if (shape != this && !shape.IsInGroup())
 				{
 					bool enclosed = false;
 					PlacementType placement2 = shape.Placement;

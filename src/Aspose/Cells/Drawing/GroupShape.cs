@@ -111,7 +111,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal void Add(Shape shape)
 		{
-			shape.method_14(this);
+			shape.SetGroup(this);
 			this.shapes.Add(shape);
 		}
 

@@ -34,7 +34,7 @@ namespace Aspose.Cells.Drawing
 				{
 					return 0;
 				}
-				Range range = this.method_69();
+				Range range = this.GetInputRange();
 				if (range == null)
 				{
 					return 0;
@@ -60,7 +60,7 @@ namespace Aspose.Cells.Drawing
 				// cell is clamped to ItemCount, and any other cell is reset to 0. In single mode
 				// the cell gets a 1-based position, clamped, so value 4 with 3 items stores 3. A
 				// negative value clears the cell.
-				Cell cell = this.method_67();
+				Cell cell = this.GetLinkedCell();
 				if (cell != null)
 				{
 					if (this.SelectionType == SelectionType.Multi)
@@ -200,9 +200,9 @@ namespace Aspose.Cells.Drawing
 				if (this.byte_0 != null && this.selectedIndexes != null && this.selectedIndexes.Count > 0)
 				{
 					ArrayList arrayList = new ArrayList();
-					WorksheetCollection worksheets = this.method_29();
-					Worksheet worksheet = this.method_30();
-					Range range = this.method_69();
+					WorksheetCollection worksheets = this.GetWorksheets();
+					Worksheet worksheet = this.GetWorksheet();
+					Range range = this.GetInputRange();
 					if (range != null)
 					{
 						foreach (ushort index in this.selectedIndexes)
@@ -317,7 +317,7 @@ namespace Aspose.Cells.Drawing
 			base.Copy(source, copyOptions);
 			this.selectionType = source.selectionType;
 			this.shadow = source.shadow;
-			this.byte_0 = this.method_29().Formula.CopyTokens(source.method_29().Formula, source.byte_0);
+			this.byte_0 = this.GetWorksheets().Formula.CopyTokens(source.GetWorksheets().Formula, source.byte_0);
 			if (source.selectedIndexes != null)
 			{
 				// Indices are copied one by one so the two list boxes never share a list.

@@ -127,7 +127,7 @@ namespace Aspose.Cells.Drawing
             int imageIndex = this.GetImageIndex();
             if (imageIndex > 0)
             {
-                return this.method_29().GetPictureStore().GetImages()[imageIndex - 1];
+                return this.GetWorksheets().GetPictureStore().GetImages()[imageIndex - 1];
             }
             return null;
         }
@@ -630,7 +630,7 @@ namespace Aspose.Cells.Drawing
         {
             if (this.IsLink && this.linkIndex == -1)
             {
-                WorksheetCollection worksheetCollection = this.Shapes.method_33();
+                WorksheetCollection worksheetCollection = this.Shapes.GetWorksheets();
                 SheetLinkList sheetLinks = worksheetCollection.GetExternalLinks();
                 for (int i = 0; i < sheetLinks.Count; i++)
                 {
@@ -648,7 +648,7 @@ namespace Aspose.Cells.Drawing
                                     int entryIndex = expression.GetSheetIndex();
                                     if (entryIndex == this.oleIndex)
                                     {
-                                        this.linkIndex = this.method_29().GetFormulaManager().method_11(i, 65534, 65534, true);
+                                        this.linkIndex = this.GetWorksheets().GetFormulaManager().method_11(i, 65534, 65534, true);
                                     }
                                 }
                             }
@@ -666,8 +666,8 @@ namespace Aspose.Cells.Drawing
 
         internal int FindEntryIndex()
         {
-            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(this.linkIndex);
-            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
+            int sheetIndex = this.GetWorksheets().GetFormulaManager().GetExternSheetBook(this.linkIndex);
+            SheetData sheetData = this.GetWorksheets().GetExternalLinks()[sheetIndex];
             int i;
             for (i = 0; i < sheetData.GetNames().Count; i++)
             {
@@ -686,8 +686,8 @@ namespace Aspose.Cells.Drawing
 
         internal void SelectLinkEntry(int entryIndex)
         {
-            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(this.linkIndex);
-            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
+            int sheetIndex = this.GetWorksheets().GetFormulaManager().GetExternSheetBook(this.linkIndex);
+            SheetData sheetData = this.GetWorksheets().GetExternalLinks()[sheetIndex];
             FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[entryIndex];
             this.oleIndex = expression.GetSheetIndex();
             string progID = null;
@@ -699,7 +699,7 @@ namespace Aspose.Cells.Drawing
 
         internal void LinkToWorksheetSource(string sourcePath)
         {
-            WorksheetCollection worksheetCollection = this.Shapes.method_33();
+            WorksheetCollection worksheetCollection = this.Shapes.GetWorksheets();
             int sheetIndex = worksheetCollection.GetExternalLinks().GetOleLinkIndex(this.progId, sourcePath, true);
             SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
             int num = worksheetCollection.GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
@@ -772,7 +772,7 @@ namespace Aspose.Cells.Drawing
                             {
                                 if (this.linkRefreshPending)
                                 {
-                                    this.method_32().arrayList_0 = null;
+                                    this.GetAdjustValues().arrayList_0 = null;
                                 }
                                 this.LinkToWorksheetSource(value);
                             }
@@ -785,7 +785,7 @@ namespace Aspose.Cells.Drawing
                             {
                                 if (this.linkRefreshPending)
                                 {
-                                    this.method_32().arrayList_0 = null;
+                                    this.GetAdjustValues().arrayList_0 = null;
                                 }
                                 this.LinkToWorksheetSource(value);
                                 this.linkRefreshPending = false;
@@ -841,7 +841,7 @@ namespace Aspose.Cells.Drawing
             {
                 return -1;
             }
-            return this.method_29().GetFormulaManager().GetExternSheetBook(num);
+            return this.GetWorksheets().GetFormulaManager().GetExternSheetBook(num);
         }
 
         internal string GetLinkReference()
@@ -855,7 +855,7 @@ namespace Aspose.Cells.Drawing
             {
                 return null;
             }
-            WorksheetCollection worksheetCollection = this.Shapes.method_33();
+            WorksheetCollection worksheetCollection = this.Shapes.GetWorksheets();
             SheetLinkList sheetLinks = worksheetCollection.GetExternalLinks();
             num += ((worksheetCollection.GetSelfBookIndex() > num) ? 1 : 0);
             return string.Concat(new object[]
@@ -883,10 +883,10 @@ namespace Aspose.Cells.Drawing
             }
             this.optionFlags = 3;
             int sheetIndex = int.Parse(text);
-            WorksheetCollection worksheetCollection = this.Shapes.method_33();
+            WorksheetCollection worksheetCollection = this.Shapes.GetWorksheets();
             SheetData sheetData = worksheetCollection.GetExternalLinks()[sheetIndex];
             this.sourceFullName = sheetData.GetFileName();
-            this.linkIndex = this.method_29().GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
+            this.linkIndex = this.GetWorksheets().GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
             if (sheetData.Type == LinkEntryType.const_4)
             {
                 if (worksheetCollection.method_8() == null)
@@ -925,12 +925,12 @@ namespace Aspose.Cells.Drawing
 
         internal void ReadLinkRecord(byte[] record)
         {
-            WorksheetCollection worksheetCollection = this.method_29();
+            WorksheetCollection worksheetCollection = this.GetWorksheets();
             byte[] array = record;
             int num = (int)BitConverter.ToUInt16(array, 5);
             this.linkIndex = num;
-            int sheetIndex = this.method_29().GetFormulaManager().GetExternSheetBook(num);
-            SheetData sheetData = this.method_29().GetExternalLinks()[sheetIndex];
+            int sheetIndex = this.GetWorksheets().GetFormulaManager().GetExternSheetBook(num);
+            SheetData sheetData = this.GetWorksheets().GetExternalLinks()[sheetIndex];
             int num2 = (int)BitConverter.ToUInt16(array, 7);
             FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[num2 - 1];
             if (sheetData.Type == LinkEntryType.const_4)
@@ -1053,15 +1053,15 @@ namespace Aspose.Cells.Drawing
         internal void Copy(OleObject source, CopyOptions options)
         {
             base.Copy(source, options);
-            bool sameWorkbook = source.method_29() == this.method_29();
+            bool sameWorkbook = source.GetWorksheets() == this.GetWorksheets();
             this.optionFlags = source.optionFlags;
             this.classId = source.classId;
             this.linkRefreshPending = source.linkRefreshPending;
             this.progId = source.progId;
             this.resolvedFlags = source.resolvedFlags;
-            WorksheetCollection worksheetCollection = this.method_29();
+            WorksheetCollection worksheetCollection = this.GetWorksheets();
             worksheetCollection.SetOleObjectCount(worksheetCollection.GetOleObjectCount() + 1);
-            this.oleIndex = this.method_29().GetOleObjectCount();
+            this.oleIndex = this.GetWorksheets().GetOleObjectCount();
             this.linkPreserved = source.linkPreserved;
             if (options.bool_0 || source.IsLink || source.objectData == null || source.IsNativeStorage())
             {
@@ -1069,7 +1069,7 @@ namespace Aspose.Cells.Drawing
             }
             this.nativeStorage = source.nativeStorage;
             this.fileFormatType = source.fileFormatType;
-            this.SetImageIndex(this.method_29().GetPictureStore().GetImages().Copy(source.GetImageEntry(), source.GetImageIndex(), sameWorkbook));
+            this.SetImageIndex(this.GetWorksheets().GetPictureStore().GetImages().Copy(source.GetImageEntry(), source.GetImageIndex(), sameWorkbook));
             if (source.objectData != null)
             {
                 this.objectData = new byte[source.objectData.Length];

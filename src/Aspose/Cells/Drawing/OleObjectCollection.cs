@@ -17,11 +17,11 @@ namespace Aspose.Cells.Drawing
         public int Add(int upperLeftRow, int upperLeftColumn, int height, int width, byte[] imageData, string linkedFile) { OleObject oleObject = shapes.AddOleObject(upperLeftRow, 0, upperLeftColumn, 0, height, width, imageData); oleObject.IsLink = true; oleObject.ObjectSourceFullName = linkedFile; oleObject.SetLinkPreserved(true); return Count - 1; }
         public OleObject this[int  index] { get => (OleObject)InnerList[index]; }
         /// <summary>
-        /// Each object is first passed to shapes.method_15 by index, and only then is the inner
+        /// Each object is first passed to shapes.RemoveShape by index, and only then is the inner
         /// list emptied, so the loop sees a stable Count.
         /// </summary>
-        public void Clear() { for (var i = 0; i < Count; i++) shapes.method_15(this[i]);  InnerList.Clear(); }
-        public void RemoveAt(int  index) { shapes.method_15(this[index]); InnerList.RemoveAt(index); }
+        public void Clear() { for (var i = 0; i < Count; i++) shapes.RemoveShape(this[i]);  InnerList.Clear(); }
+        public void RemoveAt(int  index) { shapes.RemoveShape(this[index]); InnerList.RemoveAt(index); }
         internal void Add(OleObject oleObject) => InnerList.Add(oleObject);
         internal void Remove(OleObject oleObject) => InnerList.Remove(oleObject);
         private ShapeCollection shapes;

@@ -39,7 +39,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Whether the picture is linked rather than embedded.
 		/// </summary>
-		internal bool method_97()
+		internal bool HasSourceFullName()
 		{
 			return this.sourceFullName != null && this.sourceFullName != "";
 		}

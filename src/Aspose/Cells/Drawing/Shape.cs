@@ -303,7 +303,7 @@ namespace Aspose.Cells.Drawing
 			{
 				if (this.fill == null)
 				{
-					this.fill = new FillFormat(this.method_29().Workbook);
+					this.fill = new FillFormat(this.GetWorksheets().Workbook);
 				}
 				return this.fill;
 			}
@@ -421,12 +421,12 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Whether the shape's geometry is a custom one, drawn from its own paths.
 		/// </summary>
-		internal bool method_80()
+		internal bool HasCustomGeometry()
 		{
 			return this.geometry_0 != null && this.geometry_0.IsCustom;
 		}
 
-		internal Geometry method_81()
+		internal Geometry GetGeometry()
 		{
 			return this.geometry_0;
 		}
@@ -434,7 +434,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The linked cell on the shape's sheet, or null.
 		/// </summary>
-		internal Cell method_67()
+		internal Cell GetLinkedCell()
 		{
 			if (this.linkedCell == null || this.linkedCell == "" || this.shapes == null || this.shapes.Worksheet == null)
 			{
@@ -446,7 +446,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Whether the shape is drawn inside a group.
 		/// </summary>
-		internal bool method_37()
+		internal bool IsInGroup()
 		{
 			return this.group != null;
 		}
@@ -455,17 +455,17 @@ namespace Aspose.Cells.Drawing
 		/// The anchor: UpperLeftColumn, Left, UpperLeftRow, Top, LowerRightColumn, Right,
 		/// LowerRightRow, Bottom, Width, Height.
 		/// </summary>
-		internal double[] method_23()
+		internal double[] GetPlacementValues()
 		{
 			return new double[] { this.UpperLeftColumn, this.Left, this.UpperLeftRow, this.Top, this.LowerRightColumn, this.Right, this.LowerRightRow, this.Bottom, this.Width, this.Height };
 		}
 
-		internal Shape method_13()
+		internal Shape GetGroup()
 		{
 			return this.group;
 		}
 
-		internal void method_14(Shape value)
+		internal void SetGroup(Shape value)
 		{
 			this.group = value;
 		}
@@ -493,9 +493,9 @@ namespace Aspose.Cells.Drawing
 		private void SetLowerRight(int x, int y)
 		{
 			int[] position = new int[] { 0, 0, x };
-			new App.Layout.CachedColumnWidthProvider(this.method_30().Cells, 16384).SetColumnWidths(position);
+			new App.Layout.CachedColumnWidthProvider(this.GetWorksheet().Cells, 16384).SetColumnWidths(position);
 			int[] rowPosition = new int[] { 0, 0, y };
-			new App.Layout.RowHeightProvider(this.method_30().Cells, this.method_30().Cells.Rows).ApplyRowHeights(rowPosition);
+			new App.Layout.RowHeightProvider(this.GetWorksheet().Cells, this.GetWorksheet().Cells.Rows).ApplyRowHeights(rowPosition);
 			this.lowerRightColumn = position[0];
 			this.lowerRightRow = rowPosition[0];
 			this.anchor.SetRightExact(position[1]);
@@ -505,7 +505,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The worksheet the shape is on.
 		/// </summary>
-		internal Worksheet method_30()
+		internal Worksheet GetWorksheet()
 		{
 			return this.shapes.Worksheet;
 		}
@@ -513,7 +513,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The worksheets of the shape's workbook.
 		/// </summary>
-		internal WorksheetCollection method_29()
+		internal WorksheetCollection GetWorksheets()
 		{
 			return this.shapes.Worksheet.GetWorksheets();
 		}
@@ -534,7 +534,7 @@ namespace Aspose.Cells.Drawing
 		/// The shape's box turned by the angle: left, top, width and height in pixels. Near a
 		/// quarter turn (45..135 or 225..315 degrees) width and height swap; the left and top stay.
 		/// </summary>
-		internal int[] method_83(double angle)
+		internal int[] GetRotatedBounds(double angle)
 		{
 			angle %= 360.0;
 			if (angle < 0.0)
@@ -551,7 +551,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The drawing properties of the shape's legacy drawing record, read by property id.
 		/// </summary>
-		internal Snapshots.ShapeProperties method_82()
+		internal Snapshots.ShapeProperties GetShapeProperties()
 		{
 			return new Snapshots.ShapeProperties(this, this.record.method_2());
 		}
@@ -601,7 +601,7 @@ namespace Aspose.Cells.Drawing
 		/// its own centre, and its image covers the box turned by its rotation. Set with
 		/// RotationAngle.
 		/// </summary>
-		internal bool method_34()
+		internal bool IsRotatedAnchor()
 		{
 			return this.rotatedAnchor;
 		}
@@ -610,7 +610,7 @@ namespace Aspose.Cells.Drawing
 		/// Whether the line ends keep their places when the shape is turned (the render model's
 		/// IgnoreRotation). Nothing in the build sets it yet.
 		/// </summary>
-		internal bool method_90()
+		internal bool IgnoresRotation()
 		{
 			return this.ignoreRotation;
 		}
@@ -618,7 +618,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The DrawingML outline of a shape drawn from its own geometry, made on first use.
 		/// </summary>
-		internal Snapshots.LineFormatData method_39()
+		internal Snapshots.LineFormatData GetLineFormatData()
 		{
 			if (this.lineFormatData == null)
 			{
@@ -639,11 +639,11 @@ namespace Aspose.Cells.Drawing
 				{
 					return null;
 				}
-				return this.method_29().Formula.GetFormula(this.byte_0, 0, 0).Substring(1);
+				return this.GetWorksheets().Formula.GetFormula(this.byte_0, 0, 0).Substring(1);
 			}
 			set
 			{
-				this.byte_0 = value == null || value.Trim() == "" ? null : this.method_29().Formula.Parse(this.method_30().Index, 0, 0, value, 0);
+				this.byte_0 = value == null || value.Trim() == "" ? null : this.GetWorksheets().Formula.Parse(this.GetWorksheet().Index, 0, 0, value, 0);
 			}
 		}
 
@@ -656,18 +656,18 @@ namespace Aspose.Cells.Drawing
 		/// The block of cells InputRange names, on the shape's sheet unless it names another;
 		/// null when it names none.
 		/// </summary>
-		internal Range method_69()
+		internal Range GetInputRange()
 		{
 			string text = this.InputRange;
 			if (text == null)
 			{
 				return null;
 			}
-			Worksheet sheet = this.method_30();
+			Worksheet sheet = this.GetWorksheet();
 			int bang = text.LastIndexOf('!');
 			if (bang >= 0)
 			{
-				sheet = this.method_29()[text.Substring(0, bang).Trim('\'')];
+				sheet = this.GetWorksheets()[text.Substring(0, bang).Trim('\'')];
 				text = text.Substring(bang + 1);
 			}
 			object area = CellArea.TryParseRange(text, false);
@@ -734,7 +734,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal bool IsLegacyDrawing()
 		{
-			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.method_82().CountProperties() > 0
+			return this.drawingType == MsoDrawingType.Polygon || this.drawingType == MsoDrawingType.Arc || this.GetShapeProperties().CountProperties() > 0
 				|| this.autoShapeType == AutoShapeType.RightArrow || this.autoShapeType == AutoShapeType.LeftBracket
 				|| this.autoShapeType == AutoShapeType.CurvedConnector5;
 		}
@@ -747,12 +747,12 @@ namespace Aspose.Cells.Drawing
 
 		private int ColumnStart(int column)
 		{
-			return (column > 0) ? new App.Layout.CachedColumnWidthProvider(this.method_30().Cells, column).GetColumnWidthPixel(0, column - 1) : 0;
+			return (column > 0) ? new App.Layout.CachedColumnWidthProvider(this.GetWorksheet().Cells, column).GetColumnWidthPixel(0, column - 1) : 0;
 		}
 
 		private int RowStart(int row)
 		{
-			return (row > 0) ? new App.Layout.RowHeightProvider(this.method_30().Cells, this.method_30().Cells.Rows).GetRowHeightPixel(0, row - 1) : 0;
+			return (row > 0) ? new App.Layout.RowHeightProvider(this.GetWorksheet().Cells, this.GetWorksheet().Cells.Rows).GetRowHeightPixel(0, row - 1) : 0;
 		}
 
 		/// <summary>
@@ -840,7 +840,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The adjust values of the shape's preset geometry, in the order the preset reads them.
 		/// </summary>
-		internal App.Shapes.GeometryValues method_32()
+		internal App.Shapes.GeometryValues GetAdjustValues()
 		{
 			if (this.adjustValues == null)
 			{

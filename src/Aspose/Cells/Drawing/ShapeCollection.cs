@@ -233,7 +233,7 @@ namespace Aspose.Cells.Drawing
 		internal OleObject AddOleObject(int upperLeftRow, int top, int upperLeftColumn, int left, int height, int width, byte[] imageData)
 		{
 			OleObject oleObject = new OleObject(this);
-			WorksheetCollection worksheets = this.method_33();
+			WorksheetCollection worksheets = this.GetWorksheets();
 			worksheets.SetOleObjectCount(worksheets.GetOleObjectCount() + 1);
 			oleObject.SetOleIndex(worksheets.GetOleObjectCount());
 			if (imageData != null)
@@ -248,12 +248,12 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Takes a shape out of the collection.
 		/// </summary>
-		internal void method_15(Shape shape)
+		internal void RemoveShape(Shape shape)
 		{
 			this.InnerList.Remove(shape);
 		}
 
-		internal WorksheetCollection method_33()
+		internal WorksheetCollection GetWorksheets()
 		{
 			return this.worksheet.GetWorksheets();
 		}
