@@ -830,13 +830,13 @@ namespace ShapeExport
 				int red = rgb & 255;
 				int green = (rgb & 65280) >> 8;
 				int blue = (rgb & 16711680) >> 16;
-				System.Drawing.Color.FromArgb(gradientStop.method_2() * 255 / 100, red, green, blue);
+				System.Drawing.Color.FromArgb(gradientStop.GetAlpha() * 255 / 100, red, green, blue);
 				red = (int)gradientStop.CellsColor.Color.R;
 				green = (int)gradientStop.CellsColor.Color.G;
 				blue = (int)gradientStop.CellsColor.Color.B;
 				// The stop's value on a 0..100 scale becomes alpha on 0..255. For example, 50
 				// gives 50 * 255 / 100 = 127 with integer division. The RGB comes from CellsColor.
-				System.Drawing.Color color = System.Drawing.Color.FromArgb(gradientStop.method_2() * 255 / 100, red, green, blue);
+				System.Drawing.Color color = System.Drawing.Color.FromArgb(gradientStop.GetAlpha() * 255 / 100, red, green, blue);
 				gradientSettings.GradientStops.Add(color, (float)gradientStop.Position);
 			}
 		}
@@ -850,8 +850,8 @@ namespace ShapeExport
 			}
 			// Tiled textures take offset, scale, alignment and mirror. Other textures take the
 			// picture type, the four edges and the scale instead.
-			textureSettings.SetTile(textureFill.method_4());
-			if (textureFill.method_4())
+			textureSettings.SetTile(textureFill.GetTiling());
+			if (textureFill.GetTiling())
 			{
 				textureSettings.OffsetX = textureFill.TilePicOption.OffsetX;
 				textureSettings.OffsetY = textureFill.TilePicOption.OffsetY;
@@ -1534,7 +1534,7 @@ namespace ShapeExport
 			textEffect.FontItalic = textEffectFormat.FontItalic;
 			textEffect.FontBold = textEffectFormat.FontBold;
 			textEffect.RotatedChars = textEffectFormat.RotatedChars;
-			textEffect.SetAlignment(ConvertTextEffectAlignment(textEffectFormat.method_3()));
+			textEffect.SetAlignment(ConvertTextEffectAlignment(textEffectFormat.GetAlignment()));
 			textEffect.PresetShape = ConvertTextEffectPreset(textEffectFormat.PresetShape);
 			element.SetTextEffect(textEffect);
 		}

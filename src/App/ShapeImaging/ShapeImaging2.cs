@@ -668,8 +668,8 @@ namespace App.ShapeImaging
 			{
 				return;
 			}
-			textureFillInfo.SetTile(textureFill.method_4());
-			if (textureFill.method_4())
+			textureFillInfo.SetTile(textureFill.GetTiling());
+			if (textureFill.GetTiling())
 			{
 				textureFillInfo.OffsetX = textureFill.TilePicOption.OffsetX;
 				textureFillInfo.OffsetY = textureFill.TilePicOption.OffsetY;
@@ -763,7 +763,7 @@ namespace App.ShapeImaging
 				int blue = gradientStop.CellsColor.Color.B;
 				// method_2 is a percentage from 0 to 100 that is scaled to an alpha. For example,
 				// 50 gives 127 with integer division.
-				Color color = Color.FromArgb(gradientStop.method_2() * 255 / 100, red, green, blue);
+				Color color = Color.FromArgb(gradientStop.GetAlpha() * 255 / 100, red, green, blue);
 				gradientInfo.GradientStops.Add(color, (float) gradientStop.Position);
 			}
 		}
@@ -1408,7 +1408,7 @@ namespace App.ShapeImaging
 			effectInfo.FontItalic = textEffect.FontItalic;
 			effectInfo.FontBold = textEffect.FontBold;
 			effectInfo.RotatedChars = textEffect.RotatedChars;
-			effectInfo.SetAlignment(MapTextEffectAlignment(textEffect.method_3()));
+			effectInfo.SetAlignment(MapTextEffectAlignment(textEffect.GetAlignment()));
 			effectInfo.PresetShape = MapTextEffectPreset(textEffect.PresetShape);
 			shapeInfo.SetTextEffect(effectInfo);
 		}

@@ -27,7 +27,7 @@ namespace Aspose.Cells.Charts
 				base.Area.Formatting = FormattingType.None;
 				return;
 			}
-			Border.method_22(System.Drawing.Color.FromArgb(128, 128, 128));
+			Border.ShowWithColor(System.Drawing.Color.FromArgb(128, 128, 128));
 			Border.Weight = WeightType.SingleLine;
 			base.Area.ForegroundColor = System.Drawing.Color.FromArgb(192, 192, 192);
 		}

@@ -44,12 +44,12 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
-		internal int method_2()
+		internal int GetAlpha()
 		{
 			return this.alpha;
 		}
 
-		internal void method_3(int value)
+		internal void SetAlpha(int value)
 		{
 			this.alpha = value;
 		}
@@ -57,7 +57,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Whether another stop has the same place, colour and alpha.
 		/// </summary>
-		internal bool method_4(GradientStop other)
+		internal bool IsSameStop(GradientStop other)
 		{
 			return this.position == other.position && this.alpha == other.alpha && this.internalColor_0.IsEqualTo(other.internalColor_0);
 		}

@@ -40,7 +40,7 @@ namespace Aspose.Cells.Drawing
             c.Position = position;
             // The colour's internal value is taken directly; a null color throws here.
             c.internalColor_0 = color.internalColor_0;
-			c.method_3(alpha);
+			c.SetAlpha(alpha);
 			Add(c);
 		}
 
@@ -56,7 +56,7 @@ namespace Aspose.Cells.Drawing
 			// with it.
 			c.internalColor_0 = new InternalColor(true);
 			c.internalColor_0.SetColor(ColorType.RGB, color.ToArgb());
-			c.method_3(alpha);
+			c.SetAlpha(alpha);
 			Add(c);
 		}
 		/// <summary>
@@ -112,7 +112,7 @@ namespace Aspose.Cells.Drawing
                 return false;
             for (int i = 0; i < other.Count; ++i)
             {
-                if (!this[i].method_4(other[i]))
+                if (!this[i].IsSameStop(other[i]))
                     return false;
             }
             return true;

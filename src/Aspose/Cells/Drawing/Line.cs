@@ -23,7 +23,7 @@ namespace Aspose.Cells.Drawing
 			}
 			set
 			{
-				this.method_22(value);
+				this.ShowWithColor(value);
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Sets the colour, and shows the line.
 		/// </summary>
-		internal void method_22(Color value)
+		internal void ShowWithColor(Color value)
 		{
 			this.color = value;
 			this.isVisible = true;

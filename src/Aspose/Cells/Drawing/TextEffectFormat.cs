@@ -113,7 +113,7 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
-		internal TextEffectKind method_3()
+		internal TextEffectKind GetAlignment()
 		{
 			return this.alignment;
 		}

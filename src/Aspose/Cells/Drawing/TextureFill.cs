@@ -43,7 +43,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// Whether the picture is tiled rather than stretched.
 		/// </summary>
-		internal bool method_4()
+		internal bool GetTiling()
 		{
 			return this.isTiling;
 		}
