@@ -43,19 +43,19 @@ namespace App.Sparklines
 		{
 			if (this.sparklineGroup.Type == SparklineType.Line)
 			{
-				SparklineDrawer drawer = new SparklineDrawer(this.sparklineGroup, this.sparkline.method_1(), this.width, this.height, this.Host);
+				SparklineDrawer drawer = new SparklineDrawer(this.sparklineGroup, this.sparkline.GetValues(), this.width, this.height, this.Host);
 				drawer.Draw();
 				return;
 			}
 			if (this.sparklineGroup.Type == SparklineType.Column)
 			{
-				SparklineDrawer drawer2 = new SparklineDrawer(this.sparklineGroup, this.sparkline.method_1(), this.width, this.height, this.Host);
+				SparklineDrawer drawer2 = new SparklineDrawer(this.sparklineGroup, this.sparkline.GetValues(), this.width, this.height, this.Host);
 				drawer2.Draw();
 				return;
 			}
 			if (this.sparklineGroup.Type == SparklineType.Stacked)
 			{
-				SparklineDrawer drawer3 = new SparklineDrawer(this.sparklineGroup, this.sparkline.method_1(), this.width, this.height, this.Host);
+				SparklineDrawer drawer3 = new SparklineDrawer(this.sparklineGroup, this.sparkline.GetValues(), this.width, this.height, this.Host);
 				drawer3.Draw();
 			}
 		}

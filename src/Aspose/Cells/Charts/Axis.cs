@@ -72,7 +72,7 @@ namespace Aspose.Cells.Charts
 		/// zero unless all values are below it, and its ends are whole steps of about a fifth of
 		/// the range, each step 1, 2 or 5 times a power of ten. Returns the step.
 		/// </summary>
-		internal double method_0(double low, double high)
+		internal double AutoScale(double low, double high)
 		{
 			if (low > 0.0)
 			{

@@ -163,17 +163,17 @@ namespace Aspose.Cells.Charts
 			}
 		}
 
-		internal byte method_13()
+		internal byte GetFlags()
 		{
 			return this.flags;
 		}
 
-		internal void method_14(byte value)
+		internal void SetFlags(byte value)
 		{
 			this.flags = value;
 		}
 
-		internal bool method_15()
+		internal bool IsDefaultStyle()
 		{
 			return this.isDefaultStyle;
 		}
@@ -183,9 +183,9 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		public void ToImage(Stream stream, ImageOrPrintOptions options)
 		{
-			Chart2 chart = this.method_16();
+			Chart2 chart = this.BuildRenderChart();
 			ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, options.ImageFormat, options, stream, chart).DrawToStream();
-			this.method_17(chart);
+			this.CopyWallGeometry(chart);
 		}
 
 		/// <summary>
@@ -193,9 +193,9 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		public Bitmap ToImage(ImageOrPrintOptions options)
 		{
-			Chart2 chart = this.method_16();
+			Chart2 chart = this.BuildRenderChart();
 			Bitmap bitmap = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, chart.Width, chart.Height, ImageFormat.Bmp, options, null, chart).DrawToBitmap();
-			this.method_17(chart);
+			this.CopyWallGeometry(chart);
 			return bitmap;
 		}
 
@@ -203,7 +203,7 @@ namespace Aspose.Cells.Charts
 		/// The renderer's model of the chart: its size, the workbook's formatting options, the
 		/// plot area, the axis scales and each series' points read from its cells.
 		/// </summary>
-		internal Chart2 method_16()
+		internal Chart2 BuildRenderChart()
 		{
 			Workbook workbook = this.worksheet.Workbook;
 			Rectangle bounds = this.ChartObject;
@@ -226,8 +226,8 @@ namespace Aspose.Cells.Charts
 			{
 				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
 			}
-			Chart.smethod_0(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
-			Chart.smethod_1(this.walls, chart.plotBox.fill);
+			Chart.CopyAreaAndBorder(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
+			Chart.CopyArea(this.walls, chart.plotBox.fill);
 			chart.categoryAxis = new ChartAxis();
 			chart.categoryAxis.Chart = chart;
 			chart.valueAxis = new ChartAxis();
@@ -241,7 +241,7 @@ namespace Aspose.Cells.Charts
 				chart.seriesAxis.Chart = chart;
 			}
 			// Pies and doughnuts vary their colours by point.
-			bool isVaried = ChartCollection.smethod_3(this.type) && !this.type.ToString().StartsWith("Radar");
+			bool isVaried = ChartCollection.IsPieDoughnutOrRadar(this.type) && !this.type.ToString().StartsWith("Radar");
 			bool isLine = this.type.ToString().StartsWith("Line") || this.type == ChartType.Radar || this.type == ChartType.RadarWithDataMarkers;
 			double low = 0.0;
 			double high = 0.0;
@@ -273,7 +273,7 @@ namespace Aspose.Cells.Charts
 				int firstColumn;
 				int lastRow;
 				int lastColumn;
-				Chart.smethod_3(each.Values, out firstRow, out firstColumn, out lastRow, out lastColumn);
+				Chart.ParseRange(each.Values, out firstRow, out firstColumn, out lastRow, out lastColumn);
 				int index = 0;
 				for (int row = firstRow; row <= lastRow; row++)
 				{
@@ -281,8 +281,8 @@ namespace Aspose.Cells.Charts
 					{
 						DataPoint2 point = new DataPoint2(series.Points, index);
 						// Without X values the points stand at 1 to n; without sizes no bubble shows.
-						point.XValue = Chart.smethod_2(cells, each.XValues, index, chart.date1904, index + 1);
-						point.bubbleSize = Chart.smethod_2(cells, each.BubbleSizes, index, chart.date1904, 0.0);
+						point.XValue = Chart.ReadRangeValue(cells, each.XValues, index, chart.date1904, index + 1);
+						point.bubbleSize = Chart.ReadRangeValue(cells, each.BubbleSizes, index, chart.date1904, 0.0);
 						xLow = Math.Min(xLow, point.XValue);
 						xHigh = Math.Max(xHigh, point.XValue);
 						// Automatic colours come from the palette: one per series, or one per
@@ -322,14 +322,14 @@ namespace Aspose.Cells.Charts
 				chart.ChartDataTable.LegendEntries.Add(new LegendEntry(series));
 			}
 			chart.WidenToStackTotals(ref low, ref high);
-			double step = this.valueAxis.method_0(low, high);
+			double step = this.valueAxis.AutoScale(low, high);
 			chart.valueAxis.MinValue = this.valueAxis.MinValue;
 			chart.valueAxis.MaxValue = this.valueAxis.MaxValue;
 			if (this.type.ToString().StartsWith("Scatter") || this.type.ToString().StartsWith("Bubble"))
 			{
 				// Scatter points and bubbles stand at their X values. The bubbles widen the
 				// bounds left automatic by whole steps (BubbleChartRenderer.AutoScaleAxes).
-				chart.categoryAxis.MajorUnit = this.categoryAxis.method_0(xLow, xHigh);
+				chart.categoryAxis.MajorUnit = this.categoryAxis.AutoScale(xLow, xHigh);
 				chart.categoryAxis.MinValue = this.categoryAxis.MinValue;
 				chart.categoryAxis.MaxValue = this.categoryAxis.MaxValue;
 				chart.valueAxis.MajorUnit = step;
@@ -344,7 +344,7 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// Keeps what the drawing found out: the corners and size of a 3-D chart's plot box.
 		/// </summary>
-		internal void method_17(Chart2 chart)
+		internal void CopyWallGeometry(Chart2 chart)
 		{
 			ChartWalls box = chart.GetPlotBox();
 			if (box.arrayList_0.Count > 0)
@@ -358,7 +358,7 @@ namespace Aspose.Cells.Charts
 		/// The number in the index-th cell (row by row) of a range such as "B1:B4", or the given
 		/// value where there is no range or the cell holds no number.
 		/// </summary>
-		private static double smethod_2(Cells cells, string range, int index, bool date1904, double otherwise)
+		private static double ReadRangeValue(Cells cells, string range, int index, bool date1904, double otherwise)
 		{
 			if (range == null)
 			{
@@ -368,7 +368,7 @@ namespace Aspose.Cells.Charts
 			int firstColumn;
 			int lastRow;
 			int lastColumn;
-			Chart.smethod_3(range, out firstRow, out firstColumn, out lastRow, out lastColumn);
+			Chart.ParseRange(range, out firstRow, out firstColumn, out lastRow, out lastColumn);
 			int width = lastColumn - firstColumn + 1;
 			Cell cell = (firstRow + index / width <= lastRow) ? cells.CheckCell(firstRow + index / width, firstColumn + index % width) : null;
 			switch (cell == null ? CellValueType.IsNull : cell.Type)
@@ -385,7 +385,7 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// The first and last row and column of a range such as "B1:B4" (or one cell, "B1").
 		/// </summary>
-		internal static void smethod_3(string range, out int firstRow, out int firstColumn, out int lastRow, out int lastColumn)
+		internal static void ParseRange(string range, out int firstRow, out int firstColumn, out int lastRow, out int lastColumn)
 		{
 			int colon = range.IndexOf(':');
 			CellsHelper.CellNameToIndex(colon < 0 ? range : range.Substring(0, colon), out firstRow, out firstColumn);
@@ -400,9 +400,9 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// Copies a frame's area and border to the renderer's frame format.
 		/// </summary>
-		private static void smethod_0(Area area, Line border, ChartBarFormat format)
+		private static void CopyAreaAndBorder(Area area, Line border, ChartBarFormat format)
 		{
-			Chart.smethod_1(area, format.fill);
+			Chart.CopyArea(area, format.fill);
 			if (border.IsVisible)
 			{
 				format.line.Formatting = FormattingMode.Custom;
@@ -418,7 +418,7 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// Copies an area's fill to the renderer's fill format.
 		/// </summary>
-		private static void smethod_1(Area area, ChartFillFormat fill)
+		private static void CopyArea(Area area, ChartFillFormat fill)
 		{
 			fill.Formatting = ChartEnumMapper.ToLineFormatKind(area.Formatting);
 			if (fill.Formatting == FormattingMode.Custom)

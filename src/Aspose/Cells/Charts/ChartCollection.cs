@@ -52,7 +52,7 @@ namespace Aspose.Cells.Charts
 		/// True for the chart types that have no plot area box of their own (pie, doughnut and
 		/// radar charts): their plot area and walls take neither the grey fill nor the border.
 		/// </summary>
-		internal static bool smethod_3(ChartType type)
+		internal static bool IsPieDoughnutOrRadar(ChartType type)
 		{
 			switch (type)
 			{

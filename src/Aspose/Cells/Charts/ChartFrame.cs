@@ -83,12 +83,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return this.method_22();
+				return this.GetX();
 			}
 			set
 			{
-				this.method_21(value);
-				this.method_30(false);
+				this.SetX(value);
+				this.SetAutomatic(false);
 				this.m_IsAutoXPos = false;
 			}
 		}
@@ -97,12 +97,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return this.method_24();
+				return this.GetY();
 			}
 			set
 			{
-				this.method_23(value);
-				this.method_30(false);
+				this.SetY(value);
+				this.SetAutomatic(false);
 				this.m_IsAutoYPos = false;
 			}
 		}
@@ -111,12 +111,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return this.method_25();
+				return this.GetHeight();
 			}
 			set
 			{
-				this.method_26(value);
-				this.method_30(false);
+				this.SetHeight(value);
+				this.SetAutomatic(false);
 				this.m_isAutoSize = false;
 			}
 		}
@@ -125,12 +125,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return this.method_28();
+				return this.GetWidth();
 			}
 			set
 			{
-				this.method_27(value);
-				this.method_30(false);
+				this.SetWidth(value);
+				this.SetAutomatic(false);
 				this.m_isAutoSize = false;
 			}
 		}
@@ -140,58 +140,58 @@ namespace Aspose.Cells.Charts
 		/// </summary>
 		public virtual void SetPositionAuto()
 		{
-			this.method_30(true);
+			this.SetAutomatic(true);
 			this.m_IsAutoXPos = true;
 			this.m_IsAutoYPos = true;
 			this.m_isAutoSize = true;
 		}
 
-		internal void method_8(ChartFrameKind kind)
+		internal void SetKind(ChartFrameKind kind)
 		{
 			this.kind = kind;
 		}
 
-		internal void method_21(int value)
+		internal void SetX(int value)
 		{
 			this.x = value;
 		}
 
-		internal int method_22()
+		internal int GetX()
 		{
 			return this.x;
 		}
 
-		internal void method_23(int value)
+		internal void SetY(int value)
 		{
 			this.y = value;
 		}
 
-		internal int method_24()
+		internal int GetY()
 		{
 			return this.y;
 		}
 
-		internal int method_25()
+		internal int GetHeight()
 		{
 			return this.height;
 		}
 
-		internal void method_26(int value)
+		internal void SetHeight(int value)
 		{
 			this.height = value;
 		}
 
-		internal void method_27(int value)
+		internal void SetWidth(int value)
 		{
 			this.width = value;
 		}
 
-		internal int method_28()
+		internal int GetWidth()
 		{
 			return this.width;
 		}
 
-		internal void method_30(bool isAutomatic)
+		internal void SetAutomatic(bool isAutomatic)
 		{
 			this.isAutomatic = isAutomatic;
 		}

@@ -21,7 +21,7 @@ namespace Aspose.Cells.Charts
 		internal void ApplyDefaultStyle()
 		{
 			// For these chart types the early return skips the grey border and fill below.
-			if (ChartCollection.smethod_3(Chart.Type))
+			if (ChartCollection.IsPieDoughnutOrRadar(Chart.Type))
 			{
 				Border.IsVisible = false;
 				base.Area.Formatting = FormattingType.None;
@@ -34,19 +34,19 @@ namespace Aspose.Cells.Charts
 
 		internal PlotArea(Chart chart_1) : base(chart_1)
 		{
-			method_8(ChartFrameKind.const_1);
+			SetKind(ChartFrameKind.const_1);
 		}
 
 		public override int X
 		{
 			get
 			{
-				return method_22();
+				return GetX();
 			}
 			set
 			{
-				method_21(value);
-				method_30(false);
+				SetX(value);
+				SetAutomatic(false);
 				// Each setter clears only its own auto flag: X and Y clear their position flags,
 				// and Width and Height clear the size flag.
 				m_IsAutoXPos = false;
@@ -60,12 +60,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return method_24();
+				return GetY();
 			}
 			set
 			{
-				method_23(value);
-				method_30(false);
+				SetY(value);
+				SetAutomatic(false);
 				m_IsAutoYPos = false;
 				IsInnerMode = false;
 			}
@@ -75,12 +75,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return method_25();
+				return GetHeight();
 			}
 			set
 			{
-				method_26(value);
-				method_30(false);
+				SetHeight(value);
+				SetAutomatic(false);
 				m_isAutoSize = false;
 				IsInnerMode = false;
 			}
@@ -90,12 +90,12 @@ namespace Aspose.Cells.Charts
 		{
 			get
 			{
-				return method_28();
+				return GetWidth();
 			}
 			set
 			{
-				method_27(value);
-				method_30(false);
+				SetWidth(value);
+				SetAutomatic(false);
 				m_isAutoSize = false;
 				IsInnerMode = false;
 			}
@@ -110,7 +110,7 @@ namespace Aspose.Cells.Charts
 			set
 			{
 				InnerLeftPos = value;
-				method_30(false);
+				SetAutomatic(false);
 				m_IsAutoXPos = false;
 				IsInnerMode = true;
 			}
@@ -125,7 +125,7 @@ namespace Aspose.Cells.Charts
 			set
 			{
 				InnerTopPos = value;
-				method_30(false);
+				SetAutomatic(false);
 				m_IsAutoYPos = false;
 				IsInnerMode = true;
 			}
@@ -140,7 +140,7 @@ namespace Aspose.Cells.Charts
 			set
 			{
 				InnerHeightSize = value;
-				method_30(false);
+				SetAutomatic(false);
 				m_isAutoSize = false;
 				IsInnerMode = true;
 			}
@@ -155,7 +155,7 @@ namespace Aspose.Cells.Charts
 			set
 			{
 				InnerWidthSize = value;
-				method_30(false);
+				SetAutomatic(false);
 				m_isAutoSize = false;
 				IsInnerMode = true;
 			}
@@ -166,7 +166,7 @@ namespace Aspose.Cells.Charts
 			base.SetPositionAuto();
 			// -25 is ~24, so this mask clears only the bits worth 8 and 16 in the chart's flag
 			// byte and keeps the rest; for example, 0x1F becomes 0x07.
-			Chart.method_14((byte)(Chart.method_13() & -25));
+			Chart.SetFlags((byte)(Chart.GetFlags() & -25));
 		}
 
 		internal void SetInnerBounds(int innerX, int innerY, int innerWidth, int innerHeight)

@@ -44,7 +44,7 @@ namespace Aspose.Cells.Charts
 			int firstColumn;
 			int lastRow;
 			int lastColumn;
-			Chart.smethod_3(area, out firstRow, out firstColumn, out lastRow, out lastColumn);
+			Chart.ParseRange(area, out firstRow, out firstColumn, out lastRow, out lastColumn);
 			int first = this.series.Count;
 			int count = isVertical ? lastColumn - firstColumn + 1 : lastRow - firstRow + 1;
 			for (int i = 0; i < count; i++)

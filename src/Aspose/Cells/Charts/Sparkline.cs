@@ -46,7 +46,7 @@ namespace Aspose.Cells.Charts
 		/// <summary>
 		/// The values of the data cells in order; a cell without a number gives NaN.
 		/// </summary>
-		internal double[] method_1()
+		internal double[] GetValues()
 		{
 			Cells cells = this.group.Worksheet.Cells;
 			int rows = this.data.EndRow - this.data.StartRow + 1;

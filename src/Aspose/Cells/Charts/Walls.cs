@@ -25,11 +25,11 @@ namespace Aspose.Cells.Charts
 		internal Walls(Chart chart) : base(chart)
 		{
 			this.parentChart = chart;
-			// In this branch, types matched by smethod_3 return early and keep the base defaults.
+			// In this branch, types matched by IsPieDoughnutOrRadar return early and keep the base defaults.
 			// Other types get a light gray foreground.
-			if (chart.method_15())
+			if (chart.IsDefaultStyle())
 			{
-				if (ChartCollection.smethod_3(chart.Type))
+				if (ChartCollection.IsPieDoughnutOrRadar(chart.Type))
 				{
 					return;
 				}
