@@ -444,8 +444,8 @@ namespace Biff8Records
 			}
 			else
 			{
-				formatCondition.method_11();
-				array = formatCondition.method_0();
+				formatCondition.ParseFormulas();
+				array = formatCondition.GetParsedFormula1();
 			}
 			if (formatConditionType == FormatConditionType.Expression)
 			{
@@ -453,12 +453,12 @@ namespace Biff8Records
 			}
 			num += array.Length - 2;
 			num2 = array.Length - 2;
-			// A second formula is sized only for CellValue Between or NotBetween with method_4
+			// A second formula is sized only for CellValue Between or NotBetween with GetParsedFormula2
 			// present.
-			if (formatConditionType == FormatConditionType.CellValue && formatCondition.method_4() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
+			if (formatConditionType == FormatConditionType.CellValue && formatCondition.GetParsedFormula2() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
 			{
-				num += formatCondition.method_4().Length - 2;
-				num3 = formatCondition.method_4().Length - 2;
+				num += formatCondition.GetParsedFormula2().Length - 2;
+				num3 = formatCondition.GetParsedFormula2().Length - 2;
 			}
 			method_0((short)num);
 			byte_0 = new byte[(int)Length];
@@ -488,9 +488,9 @@ namespace Biff8Records
 			}
 			Array.Copy(array, 2, byte_0, num4, array.Length - 2);
 			num4 += array.Length - 2;
-			if (formatConditionType == FormatConditionType.CellValue && formatCondition.method_4() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
+			if (formatConditionType == FormatConditionType.CellValue && formatCondition.GetParsedFormula2() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
 			{
-				byte[] array2 = formatCondition.method_4();
+				byte[] array2 = formatCondition.GetParsedFormula2();
 				Array.Copy(array2, 2, byte_0, num4, array2.Length - 2);
 				num4 += array2.Length - 2;
 			}

@@ -181,7 +181,7 @@ internal class WorksheetRecordWriter
 		Worksheet worksheet = sheetInfo.worksheet_0;
 		// The extension block is written only when the collection reports extended content;
 		// otherwise no header is emitted.
-		if (!worksheet.ConditionalFormattings.method_8())
+		if (!worksheet.ConditionalFormattings.HasExtensionConditions())
 		{
 			return;
 		}
@@ -192,7 +192,7 @@ internal class WorksheetRecordWriter
 			FormatConditionCollection formatConditionCollection = worksheet.ConditionalFormattings[i];
 			// Groups not needing the extended form are skipped here, as they were written in the
 			// plain block already.
-			if (!formatConditionCollection.method_4(bool_0: true))
+			if (!formatConditionCollection.HasExtensionConditions(bool_0: true))
 			{
 				continue;
 			}
@@ -532,13 +532,13 @@ internal class WorksheetRecordWriter
 		}
 		// Prepares the conditional formatting collection before it is read; the loop below depends
 		// on this call having run.
-		worksheet.ConditionalFormattings.method_7();
+		worksheet.ConditionalFormattings.RenumberSharedPriorities();
 		for (int i = 0; i < worksheet.ConditionalFormattings.Count; i++)
 		{
 			FormatConditionCollection formatConditionCollection = worksheet.ConditionalFormattings[i];
 			// A formatting group is written here only when this count is zero; the rest are left
 			// for the extension block written later.
-			if (formatConditionCollection.method_5(bool_0: false) != 0)
+			if (formatConditionCollection.CountExtensionConditions(bool_0: false) != 0)
 			{
 				continue;
 			}
@@ -561,7 +561,7 @@ internal class WorksheetRecordWriter
 					// Each data bar rule carries a nested extension holding its identifier as raw
 					// bytes, closed by its own end record.
 					new PivotHeaderRecord().WriteTo(buffer);
-					Guid guid = formatCondition.method_2();
+					Guid guid = formatCondition.GetConditionGuid();
 					new GuidDataRecord(guid.ToByteArray()).WriteTo(buffer);
 					new BinaryRecord(36).WriteTo(buffer);
 				}
@@ -629,7 +629,7 @@ internal class WorksheetRecordWriter
 		new BeginDataBarRecord(dataBar, false).WriteTo(buffer);
 		WriteValue(dataBar.conditionalFormattingValue_0, extended: false);
 		WriteValue(dataBar.conditionalFormattingValue_1, extended: false);
-		new ConditionalFormattingColorRecord(dataBar.method_4(), workbook, false).WriteTo(buffer);
+		new ConditionalFormattingColorRecord(dataBar.GetInternalColor(), workbook, false).WriteTo(buffer);
 		new BinaryRecord(468).WriteTo(buffer);
 	}
 
@@ -644,19 +644,19 @@ internal class WorksheetRecordWriter
 		// negative fill, negative border, axis. A reader must match them in that order.
 		if (dataBar.BarBorder.Type == DataBarBorderType.DataBarBorderSolid)
 		{
-			colors.Add(dataBar.BarBorder.method_0());
+			colors.Add(dataBar.BarBorder.GetInternalColor());
 		}
 		if (dataBar.NegativeBarFormat.ColorType == NegativeBarColorType.Color)
 		{
-			colors.Add(dataBar.NegativeBarFormat.method_2());
+			colors.Add(dataBar.NegativeBarFormat.GetInternalColor());
 		}
 		if (dataBar.NegativeBarFormat.BorderColorType == NegativeBarColorType.Color)
 		{
-			colors.Add(dataBar.NegativeBarFormat.method_0());
+			colors.Add(dataBar.NegativeBarFormat.GetBorderInternalColor());
 		}
 		if (dataBar.AxisPosition != DataBarAxisPosition.DataBarAxisNone)
 		{
-			colors.Add(dataBar.method_0());
+			colors.Add(dataBar.GetAxisInternalColor());
 		}
 		foreach (InternalColor item in colors)
 		{
@@ -679,14 +679,14 @@ internal class WorksheetRecordWriter
 			WriteValue(colorScale.conditionalFormattingValue_1, extended: false);
 		}
 		WriteValue(colorScale.conditionalFormattingValue_2, extended: false);
-		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.method_1(), workbook, false);
+		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMinInternalColor(), workbook, false);
 		colorRecord.WriteTo(buffer);
 		if (colorScale.conditionalFormattingValue_1 != null)
 		{
-			colorRecord = new ConditionalFormattingColorRecord(colorScale.method_3(), workbook, false);
+			colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMidInternalColor(), workbook, false);
 			colorRecord.WriteTo(buffer);
 		}
-		colorRecord = new ConditionalFormattingColorRecord(colorScale.method_5(), workbook, false);
+		colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMaxInternalColor(), workbook, false);
 		colorRecord.WriteTo(buffer);
 		BinaryRecord endColorScale = new BinaryRecord(470);
 		endColorScale.WriteTo(buffer);
@@ -703,14 +703,14 @@ internal class WorksheetRecordWriter
 			WriteValue(colorScale.conditionalFormattingValue_1, extended: true);
 		}
 		WriteValue(colorScale.conditionalFormattingValue_2, extended: true);
-		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.method_1(), workbook, true);
+		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMinInternalColor(), workbook, true);
 		colorRecord.WriteTo(buffer);
 		if (colorScale.conditionalFormattingValue_1 != null)
 		{
-			colorRecord = new ConditionalFormattingColorRecord(colorScale.method_3(), workbook, true);
+			colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMidInternalColor(), workbook, true);
 			colorRecord.WriteTo(buffer);
 		}
-		colorRecord = new ConditionalFormattingColorRecord(colorScale.method_5(), workbook, true);
+		colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMaxInternalColor(), workbook, true);
 		colorRecord.WriteTo(buffer);
 		BinaryRecord endColorScale = new BinaryRecord(1158);
 		endColorScale.WriteTo(buffer);

@@ -113,23 +113,23 @@ namespace Aspose.Cells
 			}
 		}
 
-		internal bool method_0()
+		internal bool IsThreeColorScale()
 		{
 			return this.is3ColorScale;
 		}
 	
 
-		internal InternalColor method_1()
+		internal InternalColor GetMinInternalColor()
 		{
 			return DataBar.ToInternalColor(this.minColor);
 		}
 
-		internal InternalColor method_3()
+		internal InternalColor GetMidInternalColor()
 		{
 			return DataBar.ToInternalColor(this.midColor);
 		}
 
-		internal InternalColor method_5()
+		internal InternalColor GetMaxInternalColor()
 		{
 			return DataBar.ToInternalColor(this.maxColor);
 		}

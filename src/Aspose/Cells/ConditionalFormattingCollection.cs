@@ -116,7 +116,7 @@ namespace Aspose.Cells
 		/// Gives the rules distinct priorities in the order they stand when two share one, as the file
 		/// requires.
 		/// </summary>
-		internal void method_7()
+		internal void RenumberSharedPriorities()
 		{
 			Hashtable seen = new Hashtable();
 			bool shared = false;
@@ -148,11 +148,11 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when some rule needs the extended (2010) form.
 		/// </summary>
-		internal bool method_8()
+		internal bool HasExtensionConditions()
 		{
 			foreach (FormatConditionCollection conditions in this.InnerList)
 			{
-				if (conditions.method_4(true))
+				if (conditions.HasExtensionConditions(true))
 				{
 					return true;
 				}

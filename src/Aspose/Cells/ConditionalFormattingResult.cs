@@ -157,7 +157,7 @@ namespace Aspose.Cells
                     if (colorScaleStyle != null)
                     {
                         ColorScale colorScale = colorScaleStyle.colorScale_0;
-                        if (!colorScale.method_0())
+                        if (!colorScale.IsThreeColorScale())
                         {
                             result = colorScaleStyle.GetTwoColorScaleColor();
                         }

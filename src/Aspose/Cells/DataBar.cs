@@ -205,7 +205,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The axis colour as the file writes it.
 		/// </summary>
-		internal InternalColor method_0()
+		internal InternalColor GetAxisInternalColor()
 		{
 			return DataBar.ToInternalColor(this.axisColor);
 		}
@@ -213,7 +213,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The bar colour as the file writes it.
 		/// </summary>
-		internal InternalColor method_4()
+		internal InternalColor GetInternalColor()
 		{
 			return DataBar.ToInternalColor(this.color);
 		}

@@ -41,7 +41,7 @@ namespace Aspose.Cells
 			}
 		}
 
-		internal InternalColor method_0()
+		internal InternalColor GetInternalColor()
 		{
 			return DataBar.ToInternalColor(this.color);
 		}

@@ -345,7 +345,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The identifier that ties a data bar rule to its extension in the file.
 		/// </summary>
-		internal Guid method_2()
+		internal Guid GetConditionGuid()
 		{
 			return this.guid;
 		}
@@ -530,7 +530,7 @@ namespace Aspose.Cells
 		/// whose relative parts are offsets from the top-left cell of the rule's first area; an
 		/// empty formula for none.
 		/// </summary>
-		internal void method_11()
+		internal void ParseFormulas()
 		{
 			this.formula1Data = this.GetParsedFormula(this.formula1);
 			this.formula2Data = this.GetParsedFormula(this.formula2);
@@ -561,17 +561,17 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The first formula as method_11 parsed it.
+		/// The first formula as ParseFormulas parsed it.
 		/// </summary>
-		internal byte[] method_0()
+		internal byte[] GetParsedFormula1()
 		{
 			return this.formula1Data;
 		}
 
 		/// <summary>
-		/// The second formula as method_11 parsed it.
+		/// The second formula as ParseFormulas parsed it.
 		/// </summary>
-		internal byte[] method_4()
+		internal byte[] GetParsedFormula2()
 		{
 			return this.formula2Data;
 		}

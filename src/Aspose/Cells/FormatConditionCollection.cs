@@ -118,16 +118,16 @@ namespace Aspose.Cells
 		/// True when some rule needs the extended (2010) form; data bars count too when bool_0, for
 		/// their 2010 settings are written in that form (bool_0).
 		/// </summary>
-		internal bool method_4(bool bool_0)
+		internal bool HasExtensionConditions(bool bool_0)
 		{
-			return this.method_5(bool_0) > 0;
+			return this.CountExtensionConditions(bool_0) > 0;
 		}
 
 		/// <summary>
 		/// How many rules only the extended form holds: icon sets of the 2010 kinds or of icons chosen
 		/// one by one, and with bool_0 the data bars.
 		/// </summary>
-		internal int method_5(bool bool_0)
+		internal int CountExtensionConditions(bool bool_0)
 		{
 			int count = 0;
 			for (int i = 0; i < this.Count; i++)

@@ -72,7 +72,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The border colour as the file writes it.
 		/// </summary>
-		internal InternalColor method_0()
+		internal InternalColor GetBorderInternalColor()
 		{
 			return DataBar.ToInternalColor(this.borderColor);
 		}
@@ -80,7 +80,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The fill colour as the file writes it.
 		/// </summary>
-		internal InternalColor method_2()
+		internal InternalColor GetInternalColor()
 		{
 			return DataBar.ToInternalColor(this.color);
 		}
