@@ -14,11 +14,11 @@ namespace Biff8Records
 			method_2(24);
 			string text = name.Text;
 			method_0(14);
-			if (name.method_2() != null)
+			if (name.GetParsedTokens() != null)
 			{
 				// The first two bytes of the formula array go into the header at offset 4, so only
 				// Length - 2 bytes are added to the body.
-				method_0((short)(Length + (name.method_2().Length - 2)));
+				method_0((short)(Length + (name.GetParsedTokens().Length - 2)));
 			}
 			// Names of this type take 2 bytes: a flag byte and a one-byte code at offset 15,
 			// instead of text.
@@ -32,25 +32,25 @@ namespace Biff8Records
 				// e.g. "Total" in single bytes adds 6.
 				method_0((short)(Length + (NumberParser.IsCompressible(name.Text) ? (1 + name.Text.Length) : (1 + name.Text.Length * 2))));
 			}
-			if (name.method_4() != null)
+			if (name.GetCustomMenuText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.method_4()) ? (1 + name.method_4().Length) : (1 + name.method_4().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.GetCustomMenuText()) ? (1 + name.GetCustomMenuText().Length) : (1 + name.GetCustomMenuText().Length * 2))));
 			}
-			if (name.method_6() != null)
+			if (name.GetDescriptionText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.method_6()) ? (1 + name.method_6().Length) : (1 + name.method_6().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.GetDescriptionText()) ? (1 + name.GetDescriptionText().Length) : (1 + name.GetDescriptionText().Length * 2))));
 			}
-			if (name.method_8() != null)
+			if (name.GetHelpTopic() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.method_8()) ? (1 + name.method_8().Length) : (1 + name.method_8().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.GetHelpTopic()) ? (1 + name.GetHelpTopic().Length) : (1 + name.GetHelpTopic().Length * 2))));
 			}
-			if (name.method_10() != null)
+			if (name.GetStatusBarText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.method_10()) ? (1 + name.method_10().Length) : (1 + name.method_10().Length * 2))));
+				method_0((short)(Length + (NumberParser.IsCompressible(name.GetStatusBarText()) ? (1 + name.GetStatusBarText().Length) : (1 + name.GetStatusBarText().Length * 2))));
 			}
 			byte_0 = new byte[(int)Length];
-			Array.Copy(BitConverter.GetBytes(name.method_0()), byte_0, 2);
-			byte_0[2] = name.method_12();
+			Array.Copy(BitConverter.GetBytes(name.GetOptionFlags()), byte_0, 2);
+			byte_0[2] = name.GetKeyboardShortcut();
 			if (name.Type == DefinedNameKind.const_0)
 			{
 				byte_0[3] = 1;
@@ -59,21 +59,21 @@ namespace Biff8Records
 			{
 				byte_0[3] = (byte)name.Text.Length;
 			}
-			if (name.method_2() != null)
+			if (name.GetParsedTokens() != null)
 			{
-				Array.Copy(name.method_2(), 0, byte_0, 4, 2);
+				Array.Copy(name.GetParsedTokens(), 0, byte_0, 4, 2);
 			}
 			Array.Copy(BitConverter.GetBytes(name.SheetIndex), 0, byte_0, 8, 2);
 			// The four optional string lengths are one byte each, so longer strings would record a
 			// truncated count.
-			byte_0[10] = (byte)((name.method_4() != null) ? name.method_4().Length : 0);
-			byte_0[11] = (byte)((name.method_6() != null) ? name.method_6().Length : 0);
-			byte_0[12] = (byte)((name.method_8() != null) ? name.method_8().Length : 0);
-			byte_0[13] = (byte)((name.method_10() != null) ? name.method_10().Length : 0);
+			byte_0[10] = (byte)((name.GetCustomMenuText() != null) ? name.GetCustomMenuText().Length : 0);
+			byte_0[11] = (byte)((name.GetDescriptionText() != null) ? name.GetDescriptionText().Length : 0);
+			byte_0[12] = (byte)((name.GetHelpTopic() != null) ? name.GetHelpTopic().Length : 0);
+			byte_0[13] = (byte)((name.GetStatusBarText() != null) ? name.GetStatusBarText().Length : 0);
 			int offset = 14;
 			if (name.Type == DefinedNameKind.const_0)
 			{
-				byte_0[15] = name.method_25();
+				byte_0[15] = name.GetBuiltInIndex();
 				offset = 16;
 			}
 			else
@@ -95,38 +95,38 @@ namespace Biff8Records
 			}
 			// Formula bytes must come after the name and before the optional strings, matching the
 			// header's length fields.
-			if (name.method_2() != null)
+			if (name.GetParsedTokens() != null)
 			{
-				Array.Copy(name.method_2(), 2, byte_0, offset, name.method_2().Length - 2);
-				offset += name.method_2().Length - 2;
+				Array.Copy(name.GetParsedTokens(), 2, byte_0, offset, name.GetParsedTokens().Length - 2);
+				offset += name.GetParsedTokens().Length - 2;
 			}
-			if (name.method_4() != null)
+			if (name.GetCustomMenuText() != null)
 			{
-				text = name.method_4();
+				text = name.GetCustomMenuText();
 				byte[] array2 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array2.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array2, 0, byte_0, offset, array2.Length);
 				offset += array2.Length;
 			}
-			if (name.method_6() != null)
+			if (name.GetDescriptionText() != null)
 			{
-				text = name.method_6();
+				text = name.GetDescriptionText();
 				byte[] array3 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array3.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array3, 0, byte_0, offset, array3.Length);
 				offset += array3.Length;
 			}
-			if (name.method_8() != null)
+			if (name.GetHelpTopic() != null)
 			{
-				text = name.method_8();
+				text = name.GetHelpTopic();
 				byte[] array4 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array4.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array4, 0, byte_0, offset, array4.Length);
 				offset += array4.Length;
 			}
-			if (name.method_10() != null)
+			if (name.GetStatusBarText() != null)
 			{
-				text = name.method_10();
+				text = name.GetStatusBarText();
 				byte[] array5 = NumberParser.GetStoredBytes(text);
 				byte_0[offset++] = (byte)((array5.Length == text.Length) ? 0u : 1u);
 				Array.Copy(array5, 0, byte_0, offset, array5.Length);

@@ -50,7 +50,7 @@ namespace Biff8Records
 			// Copy an array to another array.
 			System.Array.Copy( bytes, 0, byte_0, 16, 2 * nameLength);
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes((short)font.method_16()), 0, byte_0, 0, 2);
+			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetSizeInTwips()), 0, byte_0, 0, 2);
 			// Bold sets 1, italic 2 and strikeout 8; bit 4 is never set here.
 			ushort flags = 0;
 			if (font.IsBold)
@@ -94,7 +94,7 @@ namespace Biff8Records
 			// Copy an array to another array.
 			System.Array.Copy( System.BitConverter.GetBytes((short)font.Weight), 0, byte_0, 6, 2);
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes((short)font.method_6()), 0, byte_0, 8, 2);
+			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetScriptKind()), 0, byte_0, 8, 2);
 			// Any other underline type leaves byte 10 at 0.
 			switch (font.Underline)
 			{
@@ -119,7 +119,7 @@ namespace Biff8Records
 					break;
 				}
 			}
-			byte_0[11] = font.method_9();
+			byte_0[11] = font.GetFamily();
 			// Store the charset.
 			byte_0[12] = (byte)font.Charset;
 			byte_0[13] = 0;

@@ -70,7 +70,7 @@ namespace Biff8Records
 				Array.Copy(viewGuid, 0, this.byte_0, 12, 16);
 			}
 			int offset = 28;
-			this.byte_0[28] = pageSetup.method_21();
+			this.byte_0[28] = pageSetup.GetHeaderFooterFlags();
 			offset = 30;
 			// The four length slots always sit at offsets 30 to 37 in a fixed order, zero for a
 			// missing text; the texts follow in the same order.

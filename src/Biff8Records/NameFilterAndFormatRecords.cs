@@ -158,7 +158,7 @@ namespace Biff8Records
 			int num = WriteHeader(filterColumn);
 			byte_0[num] = (byte)filterColumn.FieldIndex;
 			num += 2;
-			if (filterColumn.method_0())
+			if (filterColumn.IsButtonHidden())
 			{
 				byte_0[num] = 1;
 			}
@@ -244,7 +244,7 @@ namespace Biff8Records
 			byte_0[0] = 126;
 			byte_0[1] = 8;
 			byte_0[2] = 1;
-			CellArea cellArea = filterColumn.FilterColumns.AutoFilter.method_7();
+			CellArea cellArea = filterColumn.FilterColumns.AutoFilter.GetCellArea();
 			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 4, 2);
 			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 6, 2);
 			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, byte_0, 8, 2);
@@ -270,7 +270,7 @@ namespace Biff8Records
 			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(text);
 			method_0((short)(Length + (short)(11 + bytes.Length)));
 			byte_0 = new byte[(int)Length];
-			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			byte_0[num] = 6;
 			byte_0[num + 1] = 2;
 			// The character count is cast to a single byte.
@@ -293,7 +293,7 @@ namespace Biff8Records
 		{
 			method_0((short)(Length + 24));
 			byte_0 = new byte[(int)Length];
-			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Year), 0, byte_0, num, 2);
 			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Month), 0, byte_0, num + 2, 2);
 			Array.Copy(BitConverter.GetBytes(dateTimeGroupItem.Day), 0, byte_0, num + 4, 4);
@@ -329,7 +329,7 @@ namespace Biff8Records
 		{
 			method_0((short)(Length + 10));
 			byte_0 = new byte[(int)Length];
-			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.method_7());
+			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			byte_0[num] = 12;
 			byte_0[num + 1] = 2;
 		}

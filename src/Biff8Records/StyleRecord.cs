@@ -51,7 +51,7 @@ namespace Biff8Records
 				isModified = style.IsModified(StyleModifyFlag.FontScript);
 				if (isModified)
 				{
-					properties.Add(CreateUShortProperty(27, font.method_6()));
+					properties.Add(CreateUShortProperty(27, font.GetScriptKind()));
 				}
 				// Unlike its neighbours, this charset property is written whenever the value is
 				// non-null, regardless of any modify flag.
@@ -72,12 +72,12 @@ namespace Biff8Records
 				isModified = style.IsModified(StyleModifyFlag.FontFamily);
 				if (isModified)
 				{
-					properties.Add(CreateByteProperty(35, font.method_9()));
+					properties.Add(CreateByteProperty(35, font.GetFamily()));
 				}
 				isModified = style.IsModified(StyleModifyFlag.FontSize);
 				if (isModified)
 				{
-					properties.Add(CreateIntProperty(36, font.method_16()));
+					properties.Add(CreateIntProperty(36, font.GetSizeInTwips()));
 				}
 			}
 			isModified = style.IsModified(StyleModifyFlag.NumberFormat);

@@ -45,7 +45,7 @@ namespace BiffRecords
                     arList.Add(WriteUShort(0x001A,(ushort)EnumConverter.GetUnderlineCode(ft.Underline)));
 
                 if(style.IsModified(StyleModifyFlag.FontScript))
-                    arList.Add(WriteUShort(0x001B,ft.method_6()));
+                    arList.Add(WriteUShort(0x001B,ft.GetScriptKind()));
                 // Unlike the other font properties, the scheme entry does not check a modify flag.
                 // It is emitted whenever a scheme type is set.
                 if(style.Font.GetSchemeType()!=null)
@@ -58,10 +58,10 @@ namespace BiffRecords
                     arList.Add(WriteBoolean(0x1D,ft.IsStrikeout ));
                 
                 if(style.IsModified(StyleModifyFlag.FontFamily))
-                    arList.Add(WriteByte(0x0023,ft.method_9()));
+                    arList.Add(WriteByte(0x0023,ft.GetFamily()));
 
                 if(style.IsModified(StyleModifyFlag.FontSize))
-                    arList.Add(WriteInt(0x0024,ft.method_16()));
+                    arList.Add(WriteInt(0x0024,ft.GetSizeInTwips()));
 
             }
             if(style.IsModified(StyleModifyFlag.NumberFormat))// NumberFormat

@@ -345,7 +345,7 @@ internal class WorksheetRecordWriter
 	/// </summary>
 	internal static void WriteAutoFilter(AutoFilter autoFilter, MemoryStream stream)
 	{
-		new MergedCellsRecord(autoFilter.method_7()).WriteTo(stream);
+		new MergedCellsRecord(autoFilter.GetCellArea()).WriteTo(stream);
 		for (int i = 0; i < autoFilter.filterColumnCollection_0.Count; i++)
 		{
 			FilterColumn filterColumn = autoFilter.filterColumnCollection_0[i];

@@ -27,7 +27,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The range the filter covers, header row included.
 		/// </summary>
-		internal CellArea method_7()
+		internal CellArea GetCellArea()
 		{
 			return this.cellArea_0;
 		}

@@ -273,7 +273,7 @@ namespace Aspose.Cells
                 int colonIndex = reference.IndexOf(':');
                 if (colonIndex == -1)
                 {
-                    int[] indexes = CellsHelper.smethod_0(chars, 0, chars.Length - 1, false, 1048575, 16383);
+                    int[] indexes = CellsHelper.ParseCellReference(chars, 0, chars.Length - 1, false, 1048575, 16383);
                     if (indexes == null) return failure;
                     // A single reference yields a one-cell area with start equal to end.
                     result.StartColumn = (result.EndColumn = indexes[1]);
@@ -281,11 +281,11 @@ namespace Aspose.Cells
                 }
                 else
                 {
-                    int[] bounds = CellsHelper.smethod_0(chars, 0, colonIndex - 1, true, 1048575, 16383);
+                    int[] bounds = CellsHelper.ParseCellReference(chars, 0, colonIndex - 1, true, 1048575, 16383);
                     if (bounds == null) return failure;
                     result.StartColumn = bounds[1];
                     result.StartRow = bounds[0];
-                    bounds = CellsHelper.smethod_0(chars, colonIndex + 1, chars.Length - 1, true, 1048575, 16383);
+                    bounds = CellsHelper.ParseCellReference(chars, colonIndex + 1, chars.Length - 1, true, 1048575, 16383);
                     if (bounds == null) return failure;
                     result.EndColumn = bounds[1];
                     result.EndRow = bounds[0];

@@ -52,7 +52,7 @@ namespace Aspose.Cells
 			if (cellName != null)
 			{
 				char[] chars = cellName.ToCharArray();
-				indexes = smethod_0(chars, 0, chars.Length - 1, false, 1048575, 16383);
+				indexes = ParseCellReference(chars, 0, chars.Length - 1, false, 1048575, 16383);
 			}
 			if (indexes == null)
 			{
@@ -68,7 +68,7 @@ namespace Aspose.Cells
 		/// "3" or "B") and is given as -1. Returns null when the text is no reference or exceeds
 		/// maxRow/maxColumn.
 		/// </summary>
-		internal static int[] smethod_0(char[] chars, int start, int end, bool partial, int maxRow, int maxColumn)
+		internal static int[] ParseCellReference(char[] chars, int start, int end, bool partial, int maxRow, int maxColumn)
 		{
 			int i = start;
 			if (i <= end && chars[i] == '$')

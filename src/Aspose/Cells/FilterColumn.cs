@@ -60,7 +60,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Whether the column's drop-down button is hidden.
 		/// </summary>
-		internal bool method_0()
+		internal bool IsButtonHidden()
 		{
 			return this.buttonHidden;
 		}

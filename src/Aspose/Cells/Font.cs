@@ -54,7 +54,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.name = value;
-				this.method_29(StyleModifyFlag.FontName);
+				this.MarkModified(StyleModifyFlag.FontName);
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.size = value;
-				this.method_29(StyleModifyFlag.FontSize);
+				this.MarkModified(StyleModifyFlag.FontSize);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.size = value;
-				this.method_29(StyleModifyFlag.FontSize);
+				this.MarkModified(StyleModifyFlag.FontSize);
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isBold = value;
-				this.method_29(StyleModifyFlag.FontWeight);
+				this.MarkModified(StyleModifyFlag.FontWeight);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isItalic = value;
-				this.method_29(StyleModifyFlag.FontItalic);
+				this.MarkModified(StyleModifyFlag.FontItalic);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isStrikeout = value;
-				this.method_29(StyleModifyFlag.FontStrike);
+				this.MarkModified(StyleModifyFlag.FontStrike);
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isSuperscript = value;
-				this.method_29(StyleModifyFlag.FontScript);
+				this.MarkModified(StyleModifyFlag.FontScript);
 				if (value)
 				{
 					this.isSubscript = false;
@@ -200,7 +200,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.isSubscript = value;
-				this.method_29(StyleModifyFlag.FontScript);
+				this.MarkModified(StyleModifyFlag.FontScript);
 				if (value)
 				{
 					this.isSuperscript = false;
@@ -221,7 +221,7 @@ namespace Aspose.Cells
 			set
 			{
 				Style.SetColor(this.color, value);
-				this.method_29(StyleModifyFlag.FontColor);
+				this.MarkModified(StyleModifyFlag.FontColor);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace Aspose.Cells
 			set
 			{
 				this.underline = value;
-				this.method_29(StyleModifyFlag.FontUnderline);
+				this.MarkModified(StyleModifyFlag.FontUnderline);
 			}
 		}
 
@@ -289,7 +289,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Marks the setting, and the font, as set.
 		/// </summary>
-		internal void method_29(StyleModifyFlag flag)
+		internal void MarkModified(StyleModifyFlag flag)
 		{
 			this.modified |= 1 << (int)flag | 1 << (int)StyleModifyFlag.Font;
 		}
@@ -336,7 +336,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Size in twips (1/20 point).
 		/// </summary>
-		internal int method_16()
+		internal int GetSizeInTwips()
 		{
 			return (int)System.Math.Round(this.size * 20);
 		}
@@ -355,7 +355,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// 1 for superscript, 2 for subscript, 0 for neither.
 		/// </summary>
-		internal ushort method_6()
+		internal ushort GetScriptKind()
 		{
 			return (ushort)(this.isSuperscript ? 1 : (this.isSubscript ? 2 : 0));
 		}
@@ -363,7 +363,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The font family: 0, not given, for fonts keep none.
 		/// </summary>
-		internal byte method_9()
+		internal byte GetFamily()
 		{
 			return 0;
 		}

@@ -144,14 +144,14 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.method_25() < 255 ? DefinedNameKind.const_0 : DefinedNameKind.const_1;
+				return this.GetBuiltInIndex() < 255 ? DefinedNameKind.const_0 : DefinedNameKind.const_1;
 			}
 		}
 
 		/// <summary>
 		/// The code of a built-in name; 255 for another.
 		/// </summary>
-		internal byte method_25()
+		internal byte GetBuiltInIndex()
 		{
 			for (int i = 0; i < Name.BuiltInNames.Length; i++)
 			{
@@ -177,7 +177,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The NAME record's option flags: 0x20 for a built-in name.
 		/// </summary>
-		internal short method_0()
+		internal short GetOptionFlags()
 		{
 			return (short)(this.Type == DefinedNameKind.const_0 ? 0x20 : 0);
 		}
@@ -186,7 +186,7 @@ namespace Aspose.Cells
 		/// The formula as the file keeps it: the length of its tokens, the tokens, then the values
 		/// of array constants; null for none.
 		/// </summary>
-		internal byte[] method_2()
+		internal byte[] GetParsedTokens()
 		{
 			return this.tokens == null ? null : CellWriting.WorkbookWriter.GetParsedFormula(this.tokens);
 		}
@@ -194,7 +194,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's keyboard shortcut: 0, for names keep none.
 		/// </summary>
-		internal byte method_12()
+		internal byte GetKeyboardShortcut()
 		{
 			return 0;
 		}
@@ -202,7 +202,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's custom menu text; null, for names keep none.
 		/// </summary>
-		internal string method_4()
+		internal string GetCustomMenuText()
 		{
 			return null;
 		}
@@ -210,7 +210,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's description; null, for names keep none.
 		/// </summary>
-		internal string method_6()
+		internal string GetDescriptionText()
 		{
 			return null;
 		}
@@ -218,7 +218,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's help topic; null, for names keep none.
 		/// </summary>
-		internal string method_8()
+		internal string GetHelpTopic()
 		{
 			return null;
 		}
@@ -226,7 +226,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The name's status bar text; null, for names keep none.
 		/// </summary>
-		internal string method_10()
+		internal string GetStatusBarText()
 		{
 			return null;
 		}

@@ -121,7 +121,7 @@ namespace Aspose.Cells
 		/// The flags of the HEADERFOOTER record: different odd and even pages (1), then scaled
 		/// with the document (4) and aligned with the margins (8), which are always on here.
 		/// </summary>
-		internal byte method_21()
+		internal byte GetHeaderFooterFlags()
 		{
 			return (byte)((this.isHFDiffOddEven ? 1 : 0) | 12);
 		}
