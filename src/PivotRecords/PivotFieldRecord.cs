@@ -25,7 +25,7 @@ namespace PivotRecords
 			short extraItemCount = fieldData.method_0();
 			ushort flags = (ushort)pivotField.pivotFieldType_0;
 			// Bit 8 is added on top of the field type flags when this condition holds.
-			if (pivotField.method_6())
+			if (pivotField.IsDataField())
 			{
 				flags |= 8;
 			}

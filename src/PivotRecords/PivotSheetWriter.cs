@@ -65,7 +65,7 @@ namespace PivotRecords
 			for (int t = 0; t < sheet.PivotTables.Count; t++)
 			{
 				PivotTable table = sheet.PivotTables[t];
-				PivotTableData cache = table.method_0();
+				PivotTableData cache = table.BuildCacheData();
 				WriteView(writer, table, cache, firstCache + t);
 				PivotFieldCollection columns = new PivotFieldCollection();
 				columns.arrayList_0.AddRange(table.ColumnFields.arrayList_0);
@@ -224,7 +224,7 @@ namespace PivotRecords
 						root.Add("_SX_DB_CUR", storage);
 					}
 					id++;
-					PivotTableData cache = table.method_0();
+					PivotTableData cache = table.BuildCacheData();
 					cache.int_7 = id;
 					storage.Add(id.ToString("X4"), WriteCacheStream(cache));
 				}

@@ -471,7 +471,7 @@ internal partial class FormulaEvaluator
 			array[i - 2] = item;
 		}
 		SheetArea pivotArea = (SheetArea)pivotReference;
-		return pivotArea.worksheet_0.PivotTables.method_2(pivotArea.cellArea_0.StartRow, pivotArea.cellArea_0.StartColumn, dataField.ToString(), array);
+		return pivotArea.worksheet_0.PivotTables.GetPivotDataValue(pivotArea.cellArea_0.StartRow, pivotArea.cellArea_0.StartColumn, dataField.ToString(), array);
 	}
 
 	/// <summary>

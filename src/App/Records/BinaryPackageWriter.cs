@@ -99,7 +99,7 @@ namespace App.Records
 				{
 					caches++;
 					string part = "pivotCache/pivotCacheDefinition" + caches + ".bin";
-					RangeModels.PivotTableData cache = tables[j].method_0();
+					RangeModels.PivotTableData cache = tables[j].BuildCacheData();
 					// No records part is written, so the cache does not say its records are saved.
 					cache.ushort_0 &= 0xFFFE;
 					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);

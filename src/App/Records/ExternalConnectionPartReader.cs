@@ -107,14 +107,14 @@ namespace App.Records
 					{
 						this.ReadConnectionAttributes(connection, connectionNode);
 						connection.string_6 = connectionNode.vmethod_3();
-						connections.method_0(connection);
+						connections.AddConnection(connection);
 					}
 					else
 					{
 						connection = new GenericConnection();
 						this.ReadConnectionAttributes(connection, connectionNode);
 						connection.string_6 = connectionNode.vmethod_3();
-						connections.method_0(connection);
+						connections.AddConnection(connection);
 					}
 				}
 			}
@@ -158,7 +158,7 @@ namespace App.Records
 				{
 					parameterNode = (ContainerNode)item;
 					ConnectionParameter parameter = new ConnectionParameter();
-					parameters.method_0(parameter);
+					parameters.AddParameter(parameter);
 					value = parameterNode.method_9("boolean");
 					if (value != null)
 					{

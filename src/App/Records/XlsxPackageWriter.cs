@@ -413,10 +413,10 @@ namespace App.Records
 			{
 				writer.WriteAttributeString("reconnectionMethod", StringIdResolver.smethod_75((int)connection.ReConnectionMethod));
 			}
-			writer.WriteAttributeString("refreshedVersion", StringIdResolver.smethod_75(connection.method_0()));
-			if (connection.method_1() != 0)
+			writer.WriteAttributeString("refreshedVersion", StringIdResolver.smethod_75(connection.GetRefreshedVersion()));
+			if (connection.GetMinRefreshableVersion() != 0)
 			{
-				writer.WriteAttributeString("minRefreshableVersion", StringIdResolver.smethod_75(connection.method_1()));
+				writer.WriteAttributeString("minRefreshableVersion", StringIdResolver.smethod_75(connection.GetMinRefreshableVersion()));
 			}
 			WriteFlag(writer, "savePassword", connection.SavePassword);
 			WriteFlag(writer, "new", connection.IsNew);

@@ -1191,14 +1191,14 @@ namespace Aspose.Cells
 			case FileFormatType.TabDelimited:
 				return new TxtSaveOptions(SaveFormat.TabDelimited, saveOptions);
 			case FileFormatType.XPS:
-				return XpsSaveOptions.smethod_0(saveOptions);
+				return XpsSaveOptions.FromSaveOptions(saveOptions);
 			case FileFormatType.TIFF:
 				// The save format is changed to TIFF on the incoming options object before it is
 				// converted, so the caller's object is changed too.
-				saveOptions.method_0(SaveFormat.TIFF);
-				return ImageSaveOptions.smethod_0(saveOptions);
+				saveOptions.SetSaveFormat(SaveFormat.TIFF);
+				return ImageSaveOptions.FromSaveOptions(saveOptions);
 			case FileFormatType.SVG:
-				return SvgSaveOptions.smethod_1(saveOptions);
+				return SvgSaveOptions.FromSaveOptions(saveOptions);
 			case FileFormatType.Dif:
 				return new DifSaveOptions(saveOptions);
 			case FileFormatType.Pdf:

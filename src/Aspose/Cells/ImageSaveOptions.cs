@@ -20,7 +20,7 @@ namespace Aspose.Cells
 		/// The options themselves when they are already image options, else new image options in
 		/// the same format with their shared settings.
 		/// </summary>
-		internal static ImageSaveOptions smethod_0(SaveOptions saveOptions)
+		internal static ImageSaveOptions FromSaveOptions(SaveOptions saveOptions)
 		{
 			ImageSaveOptions result = saveOptions as ImageSaveOptions;
 			if (result == null)

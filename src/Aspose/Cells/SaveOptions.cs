@@ -29,7 +29,7 @@ namespace Aspose.Cells
 			set{this.cachedFileFolder = value;}
 		}
 
-		internal void method_0(SaveFormat saveFormat)
+		internal void SetSaveFormat(SaveFormat saveFormat)
 		{
 			this.m_SaveFormat = saveFormat;
 		}

@@ -20,7 +20,7 @@ namespace Aspose.Cells
 		/// The options themselves when they are already SVG options, else new SVG options with
 		/// their shared settings.
 		/// </summary>
-		internal static SvgSaveOptions smethod_1(SaveOptions saveOptions)
+		internal static SvgSaveOptions FromSaveOptions(SaveOptions saveOptions)
 		{
 			SvgSaveOptions result = saveOptions as SvgSaveOptions;
 			if (result == null)

@@ -20,7 +20,7 @@ namespace Aspose.Cells
 		/// The options themselves when they are already XPS options, else new XPS options with
 		/// their shared settings.
 		/// </summary>
-		internal static XpsSaveOptions smethod_0(SaveOptions saveOptions)
+		internal static XpsSaveOptions FromSaveOptions(SaveOptions saveOptions)
 		{
 			XpsSaveOptions result = saveOptions as XpsSaveOptions;
 			if (result == null)

@@ -19,7 +19,7 @@ namespace Aspose.Cells.ExternalConnections
 
 		public int Count => list.Count;
 
-		internal void method_0(ConnectionParameter parameter)
+		internal void AddParameter(ConnectionParameter parameter)
 		{
 			list.Add(parameter);
 		}

@@ -40,7 +40,7 @@ namespace Aspose.Cells.ExternalConnections
 		{
 			// Parameters are copied through the collection rather than by assigning the reference.
 			Parameters.Copy(source.Parameters);
-			string_0 = source.method_2();
+			string_0 = source.GetExtensionListXml();
 			bool_0 = source.BackgroundRefresh;
 			credentialsMethodType_0 = source.Credentials;
 			bool_1 = source.IsDeleted;
@@ -48,13 +48,13 @@ namespace Aspose.Cells.ExternalConnections
 			int_0 = source.ConnectionId;
 			int_1 = source.RefreshInternal;
 			bool_2 = source.KeepAlive;
-			byte_0 = source.method_1();
+			byte_0 = source.GetMinRefreshableVersion();
 			string_2 = source.Name;
 			bool_3 = source.IsNew;
 			string_3 = source.OdcFile;
 			bool_4 = source.OnlyUseConnectionFile;
 			reConnectionMethodType_0 = source.ReConnectionMethod;
-			byte_1 = source.method_0();
+			byte_1 = source.GetRefreshedVersion();
 			bool_5 = source.RefreshOnLoad;
 			bool_6 = source.SaveData;
 			bool_7 = source.SavePassword;

@@ -109,7 +109,7 @@ namespace Aspose.Cells.ExternalConnections
 		/// <summary>
 		/// The version of the program that last refreshed the connection.
 		/// </summary>
-		internal byte method_0()
+		internal byte GetRefreshedVersion()
 		{
 			return byte_1;
 		}
@@ -117,12 +117,12 @@ namespace Aspose.Cells.ExternalConnections
 		/// <summary>
 		/// The oldest program version that can refresh the connection.
 		/// </summary>
-		internal byte method_1()
+		internal byte GetMinRefreshableVersion()
 		{
 			return byte_0;
 		}
 
-		internal string method_2()
+		internal string GetExtensionListXml()
 		{
 			return string_0;
 		}

@@ -24,7 +24,7 @@ namespace Aspose.Cells.ExternalConnections
 
 		public int Count => list.Count;
 
-		internal void method_0(ExternalConnection connection)
+		internal void AddConnection(ExternalConnection connection)
 		{
 			list.Add(connection);
 		}

@@ -109,7 +109,7 @@ namespace Aspose.Cells.Pivot
 		/// <summary>
 		/// Whether the field is in the data area.
 		/// </summary>
-		internal bool method_6()
+		internal bool IsDataField()
 		{
 			return this.bool_0;
 		}

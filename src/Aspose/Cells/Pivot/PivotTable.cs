@@ -190,7 +190,7 @@ namespace Aspose.Cells.Pivot
 		/// source range of its sheet. The fields of the row and column areas take the cache items as
 		/// their items.
 		/// </summary>
-		internal PivotTableData method_0()
+		internal PivotTableData BuildCacheData()
 		{
 			PivotTableData data = new PivotTableData();
 			data.arrayList_0 = new ArrayList();

@@ -93,7 +93,7 @@ namespace Aspose.Cells.Pivot
 			{
 				return error;
 			}
-			object sum = this.method_2(row, column, dataField, pairs);
+			object sum = this.GetPivotDataValue(row, column, dataField, pairs);
 			return sum is double ? (IExpression)new NumberValue((double)sum) : RefErrorValue.Instance;
 		}
 
@@ -101,7 +101,7 @@ namespace Aspose.Cells.Pivot
 		/// GETPIVOTDATA for App.Formulas.FormulaEvaluator: pairs holds the field and item pairs
 		/// (their text); the sum as a double, else ErrorType.Ref.
 		/// </summary>
-		internal object method_2(int row, int column, string dataField, object[] pairs)
+		internal object GetPivotDataValue(int row, int column, string dataField, object[] pairs)
 		{
 			PivotTable table = null;
 			foreach (PivotTable candidate in this.arrayList_0)
@@ -126,7 +126,7 @@ namespace Aspose.Cells.Pivot
 			{
 				return ErrorType.Ref;
 			}
-			PivotTableData cache = table.method_0();
+			PivotTableData cache = table.BuildCacheData();
 			int[] fields = new int[pairs.Length / 2];
 			int[] items = new int[fields.Length];
 			for (int i = 0; i < fields.Length; i++)
