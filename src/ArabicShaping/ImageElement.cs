@@ -20,7 +20,7 @@ namespace ArabicShaping
 			// location is the bottom edge: with Y 100 and height 20, the image top is at 80. The
 			// stream is passed on as is, not copied.
 			PointF pointF = new PointF(location.X, location.Y - this.size.Height);
-			PictureDrawing item = PictureDrawing.smethod_0(pointF, this.size, this.imageStream);
+			PictureDrawing item = PictureDrawing.Create(pointF, this.size, this.imageStream);
 			elements.Add(item);
 		}
 

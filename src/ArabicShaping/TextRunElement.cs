@@ -48,7 +48,7 @@ namespace ArabicShaping
 			TextElement textElement = new TextElement(drawingFont, Color.Black, new PointF(0f, 0f), run.Text, run.Font.IsSuperscript, run.Font.IsSubscript);
 			// Height is always the fallback height of "|" times 0.75, whatever the run's text.
 			// Only the width depends on the visitor type.
-			SizeF size = (!(this.visitor is DocumentContext)) ? new SizeF(textElement.Size.Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f) : new SizeF(textElement.vmethod_2().Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f);
+			SizeF size = (!(this.visitor is DocumentContext)) ? new SizeF(textElement.Size.Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f) : new SizeF(textElement.MeasureText().Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f);
 			return size;
 		}
 
@@ -73,7 +73,7 @@ namespace ArabicShaping
 			float single = (float)Math.Max(1.0, (double)run.Font.DoubleSize);
 			// Any nonzero Underline value also adds the Underline style bit.
 			FontStyle fontStyle = (run.Font.IsBold ? FontStyle.Bold : FontStyle.Regular) | (run.Font.IsItalic ? FontStyle.Italic : FontStyle.Regular) | (run.Font.IsStrikeout ? FontStyle.Strikeout : FontStyle.Regular) | (run.Font.Underline != 0 ? FontStyle.Underline : FontStyle.Regular);
-			return DrawingFont.smethod_2(run.Font.Name, single, fontStyle);
+			return DrawingFont.Create(run.Font.Name, single, fontStyle);
 		}
 	}
 }

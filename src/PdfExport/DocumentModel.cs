@@ -88,37 +88,37 @@ namespace PdfExport
 			DocumentContext visitor = new DocumentContext(new PageContext(this), writer);
 			this.method_0(visitor);
 			writer.Write("%PDF-1.4\n%\u00e2\u00e3\u00cf\u00d3\n");
-			int catalog = writer.method_0();
-			int pagesObject = writer.method_0();
-			int info = writer.method_0();
+			int catalog = writer.NewObjectNumber();
+			int pagesObject = writer.NewObjectNumber();
+			int info = writer.NewObjectNumber();
 			int[] fonts = new int[DrawingFont.StandardNames.Length];
 			for (int i = 0; i < fonts.Length; i++)
 			{
-				fonts[i] = writer.method_0();
+				fonts[i] = writer.NewObjectNumber();
 			}
 			ArrayList pageList = this.pages.GetChildren();
 			int[] pageObjects = new int[pageList.Count];
 			StringBuilder kids = new StringBuilder();
 			for (int i = 0; i < pageObjects.Length; i++)
 			{
-				pageObjects[i] = writer.method_0();
+				pageObjects[i] = writer.NewObjectNumber();
 				kids.Append(pageObjects[i]).Append(" 0 R ");
 			}
-			writer.method_1(catalog);
+			writer.BeginObject(catalog);
 			writer.Write("<< /Type /Catalog /Pages " + pagesObject + " 0 R >>");
-			writer.method_2();
-			writer.method_1(pagesObject);
+			writer.EndObject();
+			writer.BeginObject(pagesObject);
 			writer.Write("<< /Type /Pages /Kids [" + kids.ToString() + "] /Count " + pageObjects.Length + " >>");
-			writer.method_2();
-			writer.method_1(info);
+			writer.EndObject();
+			writer.BeginObject(info);
 			writer.Write(this.method_1());
-			writer.method_2();
+			writer.EndObject();
 			StringBuilder fontResources = new StringBuilder("/Font << ");
 			for (int i = 0; i < fonts.Length; i++)
 			{
-				writer.method_1(fonts[i]);
+				writer.BeginObject(fonts[i]);
 				writer.Write("<< /Type /Font /Subtype /Type1 /BaseFont /" + DrawingFont.StandardNames[i] + " /Encoding /WinAnsiEncoding >>");
-				writer.method_2();
+				writer.EndObject();
 				fontResources.Append("/F").Append(i).Append(' ').Append(fonts[i]).Append(" 0 R ");
 			}
 			fontResources.Append(">>");
@@ -126,14 +126,14 @@ namespace PdfExport
 			for (int i = 0; i < pageObjects.Length; i++)
 			{
 				PdfPage page = (PdfPage)pageList[i];
-				byte[] content = PdfWriter.smethod_0(visitor.method_0(page));
-				int contents = writer.method_0();
-				writer.method_5(contents, "", content, flate);
-				writer.method_1(pageObjects[i]);
-				writer.Write("<< /Type /Page /Parent " + pagesObject + " 0 R /MediaBox [0 0 " + PdfWriter.smethod_1(page.Size.Width) + " " + PdfWriter.smethod_1(page.Size.Height) + "] /Resources << " + fontResources.ToString() + " /XObject << " + visitor.method_1() + ">> >> /Contents " + contents + " 0 R >>");
-				writer.method_2();
+				byte[] content = PdfWriter.ToSingleByteText(visitor.RenderPage(page));
+				int contents = writer.NewObjectNumber();
+				writer.WriteStreamObject(contents, "", content, flate);
+				writer.BeginObject(pageObjects[i]);
+				writer.Write("<< /Type /Page /Parent " + pagesObject + " 0 R /MediaBox [0 0 " + PdfWriter.FormatNumber(page.Size.Width) + " " + PdfWriter.FormatNumber(page.Size.Height) + "] /Resources << " + fontResources.ToString() + " /XObject << " + visitor.GetImageResources() + ">> >> /Contents " + contents + " 0 R >>");
+				writer.EndObject();
 			}
-			writer.method_4(catalog, info);
+			writer.WriteXrefAndTrailer(catalog, info);
 		}
 
 		/// <summary>
@@ -208,7 +208,7 @@ namespace PdfExport
 				if (!string.IsNullOrEmpty(values[i]))
 				{
 					builder.Append('/').Append(keys[i]).Append(' ');
-					PdfWriter.smethod_4(values[i], builder);
+					PdfWriter.AppendLiteralString(values[i], builder);
 					builder.Append(' ');
 				}
 			}

@@ -29,7 +29,7 @@ namespace App.Nodes
 				throw new ArgumentNullException("node");
 			}
 			// The child is told its container before it is stored; a null child is rejected first.
-			node.method_1(this);
+			node.SetParent(this);
 			return children.Add(node);
 		}
 

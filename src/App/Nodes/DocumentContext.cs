@@ -28,9 +28,9 @@ namespace App.Nodes
 		}
 
 		/// <summary>
-		/// The content of page; its images are written and listed by method_1.
+		/// The content of page; its images are written and listed by GetImageResources.
 		/// </summary>
-		internal string method_0(PdfPage page)
+		internal string RenderPage(PdfPage page)
 		{
 			this.content = new StringBuilder();
 			this.images = new StringBuilder();
@@ -42,7 +42,7 @@ namespace App.Nodes
 		/// <summary>
 		/// The XObject entries of the images of the page last written.
 		/// </summary>
-		internal string method_1()
+		internal string GetImageResources()
 		{
 			return this.images.ToString();
 		}
@@ -51,7 +51,7 @@ namespace App.Nodes
 		{
 			for (int i = 0; i < polyline.Points.Count; i++)
 			{
-				this.method_2((PointF)polyline.Points[i]);
+				this.AppendPoint((PointF)polyline.Points[i]);
 				this.content.Append((i == 0) ? " m " : " l ");
 			}
 			this.content.Append("S\n");
@@ -61,7 +61,7 @@ namespace App.Nodes
 		{
 			foreach (ShapeItem item in shapes.GetItems())
 			{
-				this.method_3(item.Color).Append(" RG ").Append(PdfWriter.smethod_1(item.Width)).Append(" w\n");
+				this.AppendColor(item.Color).Append(" RG ").Append(PdfWriter.FormatNumber(item.Width)).Append(" w\n");
 				item.Shape.Accept(this);
 			}
 		}
@@ -69,35 +69,35 @@ namespace App.Nodes
 		internal override void VisitText(TextElement text)
 		{
 			float size = text.Font.Size;
-			this.content.Append("BT /F").Append(text.Font.method_0()).Append(' ').Append(PdfWriter.smethod_1(size)).Append(" Tf ");
-			this.method_3(text.Color).Append(" rg ");
+			this.content.Append("BT /F").Append(text.Font.GetFontNumber()).Append(' ').Append(PdfWriter.FormatNumber(size)).Append(" Tf ");
+			this.AppendColor(text.Color).Append(" rg ");
 			// The location is the top of the text; the baseline sits an ascent (about 0.8 of the
 			// size) below it.
-			this.method_2(new PointF(text.Location.X, text.Location.Y + size * 0.8f));
+			this.AppendPoint(new PointF(text.Location.X, text.Location.Y + size * 0.8f));
 			this.content.Append(" Td ");
-			PdfWriter.smethod_4(text.Text, this.content);
+			PdfWriter.AppendLiteralString(text.Text, this.content);
 			this.content.Append(" Tj ET\n");
 			// An underline runs the text's width a tenth of the size below the baseline, a
 			// strikeout 0.3 of the size above it.
 			if (text.fontUnderlineType_0 != Aspose.Cells.FontUnderlineType.None)
 			{
-				this.method_4(text, size * 0.9f);
+				this.StrokeTextLine(text, size * 0.9f);
 			}
 			if ((text.Font.Style & FontStyle.Strikeout) != 0)
 			{
-				this.method_4(text, size * 0.5f);
+				this.StrokeTextLine(text, size * 0.5f);
 			}
 		}
 
 		/// <summary>
 		/// Strokes a line of the text's width and colour at y below its top.
 		/// </summary>
-		private void method_4(TextElement text, float y)
+		private void StrokeTextLine(TextElement text, float y)
 		{
-			this.method_3(text.Color).Append(" RG ").Append(PdfWriter.smethod_1(text.Font.Size / 20f)).Append(" w ");
-			this.method_2(new PointF(text.Location.X, text.Location.Y + y));
+			this.AppendColor(text.Color).Append(" RG ").Append(PdfWriter.FormatNumber(text.Font.Size / 20f)).Append(" w ");
+			this.AppendPoint(new PointF(text.Location.X, text.Location.Y + y));
 			this.content.Append(" m ");
-			this.method_2(new PointF(text.Location.X + text.vmethod_2().Width, text.Location.Y + y));
+			this.AppendPoint(new PointF(text.Location.X + text.MeasureText().Width, text.Location.Y + y));
 			this.content.Append(" l S\n");
 		}
 
@@ -136,26 +136,26 @@ namespace App.Nodes
 			}
 			PdfSaveOptions options = this.context.GetLayout();
 			bool flate = options.GetCompressImages() && options.GetFilterForMode() == CompressionFilterKind.Flate;
-			int number = this.writer.method_0();
-			this.writer.method_5(number, "/Type /XObject /Subtype /Image /Width " + width + " /Height " + height + " /ColorSpace /DeviceRGB /BitsPerComponent 8", rgb, flate);
+			int number = this.writer.NewObjectNumber();
+			this.writer.WriteStreamObject(number, "/Type /XObject /Subtype /Image /Width " + width + " /Height " + height + " /ColorSpace /DeviceRGB /BitsPerComponent 8", rgb, flate);
 			string name = "/Im" + this.context.NextSequence();
 			this.images.Append(name).Append(' ').Append(number).Append(" 0 R ");
-			this.content.Append("q ").Append(PdfWriter.smethod_1(picture.Size.Width)).Append(" 0 0 ").Append(PdfWriter.smethod_1(picture.Size.Height)).Append(' ');
-			this.method_2(new PointF(picture.Location.X, picture.Location.Y + picture.Size.Height));
+			this.content.Append("q ").Append(PdfWriter.FormatNumber(picture.Size.Width)).Append(" 0 0 ").Append(PdfWriter.FormatNumber(picture.Size.Height)).Append(' ');
+			this.AppendPoint(new PointF(picture.Location.X, picture.Location.Y + picture.Size.Height));
 			this.content.Append(" cm ").Append(name).Append(" Do Q\n");
 		}
 
 		/// <summary>
 		/// Appends a point of the page, counted up from the bottom edge.
 		/// </summary>
-		private void method_2(PointF point)
+		private void AppendPoint(PointF point)
 		{
-			PdfWriter.smethod_2(new PointF(point.X, this.height - point.Y), this.content);
+			PdfWriter.AppendPoint(new PointF(point.X, this.height - point.Y), this.content);
 		}
 
-		private StringBuilder method_3(Color color)
+		private StringBuilder AppendColor(Color color)
 		{
-			return this.content.Append(PdfWriter.smethod_1(color.R / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.G / 255f)).Append(' ').Append(PdfWriter.smethod_1(color.B / 255f));
+			return this.content.Append(PdfWriter.FormatNumber(color.R / 255f)).Append(' ').Append(PdfWriter.FormatNumber(color.G / 255f)).Append(' ').Append(PdfWriter.FormatNumber(color.B / 255f));
 		}
 	}
 }

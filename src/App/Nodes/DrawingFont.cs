@@ -9,7 +9,7 @@ namespace App.Nodes
 	internal class DrawingFont
 	{
 		/// <summary>
-		/// Regular, bold, oblique and bold oblique, indexed by method_0.
+		/// Regular, bold, oblique and bold oblique, indexed by GetFontNumber.
 		/// </summary>
 		internal static readonly string[] StandardNames = new string[] { "Helvetica", "Helvetica-Bold", "Helvetica-Oblique", "Helvetica-BoldOblique" };
 
@@ -19,7 +19,7 @@ namespace App.Nodes
 
 		internal FontStyle Style;
 
-		internal static DrawingFont smethod_2(string name, float size, FontStyle style)
+		internal static DrawingFont Create(string name, float size, FontStyle style)
 		{
 			DrawingFont font = new DrawingFont();
 			font.Name = name;
@@ -31,7 +31,7 @@ namespace App.Nodes
 		/// <summary>
 		/// The index of the standard font the text is written in.
 		/// </summary>
-		internal int method_0()
+		internal int GetFontNumber()
 		{
 			return (((this.Style & FontStyle.Bold) != 0) ? 1 : 0) + (((this.Style & FontStyle.Italic) != 0) ? 2 : 0);
 		}

@@ -18,12 +18,12 @@ namespace App.Nodes
 		/// <summary>
 		/// Whether the link goes to a named destination.
 		/// </summary>
-		internal bool method_5()
+		internal bool HasName()
 		{
 			return this.name != null;
 		}
 
-		internal string method_3()
+		internal string GetName()
 		{
 			return this.name;
 		}
@@ -31,7 +31,7 @@ namespace App.Nodes
 		/// <summary>
 		/// Writes the link's destination entry; a name that found no destination writes none.
 		/// </summary>
-		internal virtual void vmethod_1(ResolveContext context)
+		internal virtual void WriteDestination(ResolveContext context)
 		{
 			if (this.Destination != null)
 			{

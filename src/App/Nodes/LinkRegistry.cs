@@ -45,13 +45,13 @@ namespace App.Nodes
 			for (int i = 0; i < links.Count; i++)
 			{
 				LinkAnnotation link = (LinkAnnotation)links[i];
-				if (link.method_5())
+				if (link.HasName())
 				{
 					// A name with no registered destination reads back as null from the Hashtable,
 					// so Destination becomes null.
-					link.Destination = (XyzDestination)destinationsByName[link.method_3()];
+					link.Destination = (XyzDestination)destinationsByName[link.GetName()];
 				}
-				link.vmethod_1(context);
+				link.WriteDestination(context);
 			}
 		}
 	}

@@ -11,7 +11,7 @@ namespace App.Nodes
 		/// <summary>
 		/// Called by the container the node is added to.
 		/// </summary>
-		internal void method_1(ContainerNode container)
+		internal void SetParent(ContainerNode container)
 		{
 			this.parent = container;
 		}

@@ -26,7 +26,7 @@ namespace App.Nodes
 
 		internal void Write(string text)
 		{
-			byte[] bytes = PdfWriter.smethod_0(text);
+			byte[] bytes = PdfWriter.ToSingleByteText(text);
 			this.stream.Write(bytes, 0, bytes.Length);
 			this.position += bytes.Length;
 		}
@@ -34,22 +34,22 @@ namespace App.Nodes
 		/// <summary>
 		/// Reserves the next object number, so objects can name ones written later.
 		/// </summary>
-		internal int method_0()
+		internal int NewObjectNumber()
 		{
 			this.offsets.Add(-1L);
 			return this.offsets.Count;
 		}
 
 		/// <summary>
-		/// Starts object number (from method_0) here.
+		/// Starts object number (from NewObjectNumber) here.
 		/// </summary>
-		internal void method_1(int number)
+		internal void BeginObject(int number)
 		{
 			this.offsets[number - 1] = this.position;
 			this.Write(number + " 0 obj\n");
 		}
 
-		internal void method_2()
+		internal void EndObject()
 		{
 			this.Write("\nendobj\n");
 		}
@@ -58,22 +58,22 @@ namespace App.Nodes
 		/// Writes object number as a stream of data whose dictionary holds entries besides its
 		/// length and filter.
 		/// </summary>
-		internal void method_5(int number, string entries, byte[] data, bool flate)
+		internal void WriteStreamObject(int number, string entries, byte[] data, bool flate)
 		{
-			byte[] bytes = flate ? PdfWriter.smethod_3(data) : data;
-			this.method_1(number);
+			byte[] bytes = flate ? PdfWriter.ZlibCompress(data) : data;
+			this.BeginObject(number);
 			this.Write("<< " + entries + " /Length " + bytes.Length + (flate ? " /Filter /FlateDecode" : "") + " >>\nstream\n");
 			this.stream.Write(bytes, 0, bytes.Length);
 			this.position += bytes.Length;
 			this.Write("\nendstream");
-			this.method_2();
+			this.EndObject();
 		}
 
 		/// <summary>
 		/// The data in the zlib format Flate streams hold: a two-byte header, the deflated data and
 		/// the Adler-32 checksum of the data, high byte first.
 		/// </summary>
-		internal static byte[] smethod_3(byte[] data)
+		internal static byte[] ZlibCompress(byte[] data)
 		{
 			MemoryStream output = new MemoryStream();
 			output.WriteByte(0x78);
@@ -108,7 +108,7 @@ namespace App.Nodes
 		/// Writes the cross-reference table and the trailer naming the catalog object root and the
 		/// document information object info.
 		/// </summary>
-		internal void method_4(int root, int info)
+		internal void WriteXrefAndTrailer(int root, int info)
 		{
 			long start = this.position;
 			StringBuilder builder = new StringBuilder();
@@ -124,15 +124,15 @@ namespace App.Nodes
 		/// <summary>
 		/// Appends "x y" with at most two decimals.
 		/// </summary>
-		internal static void smethod_2(PointF point, StringBuilder builder)
+		internal static void AppendPoint(PointF point, StringBuilder builder)
 		{
-			builder.Append(PdfWriter.smethod_1(point.X)).Append(' ').Append(PdfWriter.smethod_1(point.Y));
+			builder.Append(PdfWriter.FormatNumber(point.X)).Append(' ').Append(PdfWriter.FormatNumber(point.Y));
 		}
 
 		/// <summary>
 		/// Appends text as a string: in parentheses, with parentheses and backslashes escaped.
 		/// </summary>
-		internal static void smethod_4(string text, StringBuilder builder)
+		internal static void AppendLiteralString(string text, StringBuilder builder)
 		{
 			builder.Append('(');
 			foreach (char c in text)
@@ -146,7 +146,7 @@ namespace App.Nodes
 			builder.Append(')');
 		}
 
-		internal static string smethod_1(float value)
+		internal static string FormatNumber(float value)
 		{
 			return value.ToString("0.##", CultureInfo.InvariantCulture);
 		}
@@ -154,7 +154,7 @@ namespace App.Nodes
 		/// <summary>
 		/// Latin-1 bytes; characters beyond it become '?'.
 		/// </summary>
-		internal static byte[] smethod_0(string text)
+		internal static byte[] ToSingleByteText(string text)
 		{
 			byte[] bytes = new byte[text.Length];
 			for (int i = 0; i < text.Length; i++)

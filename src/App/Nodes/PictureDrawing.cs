@@ -15,7 +15,7 @@ namespace App.Nodes
 
 		internal MemoryStream Stream;
 
-		internal static PictureDrawing smethod_0(PointF location, SizeF size, MemoryStream stream)
+		internal static PictureDrawing Create(PointF location, SizeF size, MemoryStream stream)
 		{
 			PictureDrawing picture = new PictureDrawing();
 			picture.Location = location;

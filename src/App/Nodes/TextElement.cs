@@ -49,7 +49,7 @@ namespace App.Nodes
 		/// The text in the standard font it is written in: its width in points from the fallback
 		/// metrics (Helvetica's widths are Arial's), and the font size as its height.
 		/// </summary>
-		internal virtual SizeF vmethod_2()
+		internal virtual SizeF MeasureText()
 		{
 			FallbackFontInfo metrics = SimFontLoader.GetInstance();
 			float units = 0f;

@@ -25,7 +25,7 @@ namespace App.Nodes
 			stringBuilder.Append('[');
 			stringBuilder.Append(pageIndex);
 			stringBuilder.Append(" /XYZ ");
-			PdfWriter.smethod_2(position, stringBuilder);
+			PdfWriter.AppendPoint(position, stringBuilder);
 			stringBuilder.Append(" 0]");
 			writer.Write(stringBuilder.ToString());
 		}
