@@ -18,7 +18,7 @@ namespace BiffRecords
 			this.ExtraBytes = new byte[12 + length * 2 + length2 * 2];
 			// The resolved value of string_1 goes in the first 4 bytes, so the first string starts
 			// at offset 4.
-			Array.Copy(BitConverter.GetBytes(StringIdResolver.smethod_81(source.string_1)), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(StringIdResolver.ParseInt(source.string_1)), 0, this.ExtraBytes, 0, 4);
 			int offset = 4;
 			offset = RecordHelpers.WriteString(this.ExtraBytes, 4, source.string_6);
 			offset = RecordHelpers.WriteString(this.ExtraBytes, offset, source.string_0);

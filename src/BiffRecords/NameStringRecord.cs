@@ -15,7 +15,7 @@ namespace BiffRecords
 			// for the string header; e.g. "abc" gives 4 + (6 + 4) = 14 bytes.
 			num = 4 + (value.Length * 2 + 4);
 			this.ExtraBytes = new byte[num];
-			Array.Copy(BitConverter.GetBytes(StringIdResolver.smethod_82(name)), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(StringIdResolver.ParseUInt(name)), 0, this.ExtraBytes, 0, 4);
 			RecordHelpers.WriteString(this.ExtraBytes, 4, value);
 		}
 	}

@@ -19,27 +19,27 @@ namespace PivotSlicers
 		{
 			if (value is byte)
 			{
-				return StringIdResolver.smethod_78((byte)value);
+				return StringIdResolver.ByteToString((byte)value);
 			}
 			if (value is double)
 			{
-				return StringIdResolver.smethod_74((double)value);
+				return StringIdResolver.DoubleToString((double)value);
 			}
 			if (value is float)
 			{
-				return StringIdResolver.smethod_76((float)value);
+				return StringIdResolver.FloatToString((float)value);
 			}
 			if (value is int)
 			{
-				return StringIdResolver.smethod_75((int)value);
+				return StringIdResolver.IntToString((int)value);
 			}
 			if (value is short)
 			{
-				return StringIdResolver.smethod_77((short)value);
+				return StringIdResolver.ShortToString((short)value);
 			}
 			if (value is uint)
 			{
-				return StringIdResolver.smethod_73((uint)value);
+				return StringIdResolver.UIntToString((uint)value);
 			}
 			return (string)value;
 		}
@@ -186,7 +186,7 @@ namespace PivotSlicers
 			// lastId is updated through ref so the next sheet searches past it. Example: if one
 			// sheet already stores "2", the unnamed sheets get 1, then 3.
 			lastId = NextFreeId(lastId, workbook);
-			return StringIdResolver.smethod_75(lastId);
+			return StringIdResolver.IntToString(lastId);
 		}
 
 		/// <summary>
@@ -214,7 +214,7 @@ namespace PivotSlicers
 			{
 				// Uses the same "has stored name" test as ResolveSheetName and compares against
 				// the formatted id string.
-				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null) && worksheet.packageInfo.string_4 == StringIdResolver.smethod_75(id))
+				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null) && worksheet.packageInfo.string_4 == StringIdResolver.IntToString(id))
 				{
 					return true;
 				}

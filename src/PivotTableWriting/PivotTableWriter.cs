@@ -29,7 +29,7 @@ namespace PivotTableWriting
 		internal void Write(string name, BiffStream stream)
 		{
 			this.Write();
-			PivotSerializer.smethod_1(name, this.buffer, stream);
+			PivotSerializer.WritePart(name, this.buffer, stream);
 			this.buffer.Close();
 			this.buffer = null;
 		}

@@ -24,7 +24,7 @@ namespace PivotTableWriting
 		internal void Write(string partName, BiffStream output)
 		{
 			this.Write();
-			PivotSerializer.smethod_1(partName, this.stream, output);
+			PivotSerializer.WritePart(partName, this.stream, output);
 			this.stream.Close();
 			this.stream = null;
 		}

@@ -38,7 +38,7 @@ internal class WorksheetRecordWriter
 		Write();
 		// The whole sheet must be in the buffer before it is handed on, because the part is
 		// written from the finished buffer.
-		PivotSerializer.smethod_1(partName, buffer, output);
+		PivotSerializer.WritePart(partName, buffer, output);
 		buffer.Close();
 		buffer = null;
 	}

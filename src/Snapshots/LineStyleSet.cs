@@ -16,7 +16,7 @@ namespace Snapshots
         /// </summary>
         internal int GetLineWidth(Aspose.Cells.Drawing.Shape shape)
         {
-            int a = App.Records.StringIdResolver.smethod_81(this.Primary.Name);
+            int a = App.Records.StringIdResolver.ParseInt(this.Primary.Name);
             if (a == 0)
             {
                 return 0;

@@ -18,16 +18,16 @@ namespace App.Records
 
 		internal void Close()
 		{
-			this.method_24();
+			this.CloseEntry();
 			this.archive.Dispose();
 		}
 
 		/// <summary>
 		/// Begins the entry name, ending the one before; its time can be set until the first Write.
 		/// </summary>
-		internal IconArchiveEntry method_19(string name)
+		internal IconArchiveEntry StartEntry(string name)
 		{
-			this.method_24();
+			this.CloseEntry();
 			this.current = new IconArchiveEntry(this.archive.CreateEntry(name));
 			return this.current;
 		}
@@ -35,7 +35,7 @@ namespace App.Records
 		/// <summary>
 		/// Ends the entry begun last.
 		/// </summary>
-		internal void method_24()
+		internal void CloseEntry()
 		{
 			if (this.currentStream != null)
 			{

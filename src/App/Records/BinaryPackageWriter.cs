@@ -82,7 +82,7 @@ namespace App.Records
 				{
 					comments++;
 					string target = "comments" + comments + ".bin";
-					PivotSerializer.smethod_1("xl/" + target, commentParts[i], output);
+					PivotSerializer.WritePart("xl/" + target, commentParts[i], output);
 					this.overrides.Add("/xl/" + target);
 					this.overrides.Add(BinaryContentType + "comments");
 					BinaryPackageWriter.WritePart(output, "xl/worksheets/_rels/sheet" + (i + 1) + ".bin.rels", delegate(XmlWriter writer)
@@ -104,11 +104,11 @@ namespace App.Records
 					cache.ushort_0 &= 0xFFFE;
 					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
-					this.cacheIds.Add(StringIdResolver.smethod_75(caches));
+					this.cacheIds.Add(StringIdResolver.IntToString(caches));
 					this.cacheIds.Add("rId" + (this.relationships.Count / 2));
 				}
 			}
-			PivotSerializer.smethod_1("xl/styles.bin", stylesPart, output);
+			PivotSerializer.WritePart("xl/styles.bin", stylesPart, output);
 			this.AddPart("styles.bin", "styles", "styles");
 			ArrayList externalIds = new ArrayList();
 			List<SheetData> links = sheets.GetExternalLinks();
@@ -341,7 +341,7 @@ namespace App.Records
 
 		private static void WritePart(BiffStream output, string name, MemoryStream part)
 		{
-			PivotSerializer.smethod_1(name, part, output);
+			PivotSerializer.WritePart(name, part, output);
 		}
 	}
 }

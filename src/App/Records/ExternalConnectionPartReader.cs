@@ -28,7 +28,7 @@ namespace App.Records
 
 		private void ReadConnections()
 		{
-			ContainerNode root = this.part.method_10();
+			ContainerNode root = this.part.GetRootElement();
 			if (root == null)
 			{
 				return;
@@ -125,7 +125,7 @@ namespace App.Records
 			string value = node.method_9("commandType");
 			if (value != null)
 			{
-				dbConnection.CommandTypeValue = ConnectionValueParser.ParseOleDbCommandType(StringIdResolver.smethod_81(value));
+				dbConnection.CommandTypeValue = ConnectionValueParser.ParseOleDbCommandType(StringIdResolver.ParseInt(value));
 			}
 			dbConnection.CommandText = node.method_9("command");
 			dbConnection.ConnectionInfoText = node.method_9("connection");
@@ -175,12 +175,12 @@ namespace App.Records
 					value = parameterNode.method_9("double");
 					if (value != null)
 					{
-						parameter.ParameterValue = StringIdResolver.smethod_79(value);
+						parameter.ParameterValue = StringIdResolver.ToDouble(value);
 					}
 					value = parameterNode.method_9("integer");
 					if (value != null)
 					{
-						parameter.ParameterValue = StringIdResolver.smethod_81(value);
+						parameter.ParameterValue = StringIdResolver.ParseInt(value);
 					}
 					parameter.NameText = parameterNode.method_9("name");
 					value = parameterNode.method_9("parameterType");
@@ -197,7 +197,7 @@ namespace App.Records
 					value = parameterNode.method_9("sqlType");
 					if (value != null)
 					{
-						parameter.SqlDataKind = ConnectionValueParser.ParseSqlDataType(StringIdResolver.smethod_81(value));
+						parameter.SqlDataKind = ConnectionValueParser.ParseSqlDataType(StringIdResolver.ParseInt(value));
 					}
 					value = parameterNode.method_9("string");
 					if (value != null)
@@ -229,12 +229,12 @@ namespace App.Records
 			value = node.method_9("id");
 			if (value != null)
 			{
-				connection.int_0 = StringIdResolver.smethod_81(value);
+				connection.int_0 = StringIdResolver.ParseInt(value);
 			}
 			value = node.method_9("interval");
 			if (value != null)
 			{
-				connection.int_1 = StringIdResolver.smethod_81(value);
+				connection.int_1 = StringIdResolver.ParseInt(value);
 			}
 			value = node.method_9("keepAlive");
 			if (value != null && value == "1")
@@ -244,7 +244,7 @@ namespace App.Records
 			value = node.method_9("minRefreshableVersion");
 			if (value != null)
 			{
-				connection.byte_0 = (byte)StringIdResolver.smethod_81(value);
+				connection.byte_0 = (byte)StringIdResolver.ParseInt(value);
 			}
 			connection.string_2 = node.method_9("name");
 			value = node.method_9("new");
@@ -261,12 +261,12 @@ namespace App.Records
 			value = node.method_9("reconnectionMethod");
 			if (value != null)
 			{
-				connection.reConnectionMethodType_0 = ConnectionValueParser.ParseReConnectionMethod(StringIdResolver.smethod_81(value));
+				connection.reConnectionMethodType_0 = ConnectionValueParser.ParseReConnectionMethod(StringIdResolver.ParseInt(value));
 			}
 			value = node.method_9("refreshedVersion");
 			if (value != null)
 			{
-				connection.byte_1 = (byte)StringIdResolver.smethod_81(value);
+				connection.byte_1 = (byte)StringIdResolver.ParseInt(value);
 			}
 			value = node.method_9("refreshOnLoad");
 			if (value != null && "1" == value)
@@ -288,7 +288,7 @@ namespace App.Records
 			value = node.method_9("type");
 			if (value != null)
 			{
-				connection.connectionDataSourceType_0 = ConnectionValueParser.ParseDataSourceType(StringIdResolver.smethod_81(value));
+				connection.connectionDataSourceType_0 = ConnectionValueParser.ParseDataSourceType(StringIdResolver.ParseInt(value));
 			}
 		}
 

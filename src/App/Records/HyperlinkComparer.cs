@@ -2,7 +2,7 @@ using System.Collections;
 namespace App.Records
 {
 	/// <summary>
-	/// Orders entries by the integer smethod_137 gives for Reference.
+	/// Orders entries by the integer TrailingNumber gives for Reference.
 	/// </summary>
 	internal class HyperlinkComparer : IComparer
 	{
@@ -10,8 +10,8 @@ namespace App.Records
 		{
 			HyperlinkEntry first = (HyperlinkEntry)x;
 			HyperlinkEntry second = (HyperlinkEntry)y;
-			int num = StringIdResolver.smethod_137(first.Reference);
-			int num2 = StringIdResolver.smethod_137(second.Reference);
+			int num = StringIdResolver.TrailingNumber(first.Reference);
+			int num2 = StringIdResolver.TrailingNumber(second.Reference);
 			int result;
 			if (num > num2)
 			{

@@ -29,7 +29,7 @@ namespace App.Records
 		/// <summary>
 		/// Sets the time the entry was last changed.
 		/// </summary>
-		internal void method_5(DateTime time)
+		internal void SetLastWriteTime(DateTime time)
 		{
 			this.entry.LastWriteTime = time;
 		}

@@ -10,7 +10,7 @@ namespace App.Records
 		/// <summary>
 		/// Writes the whole buffer, whatever its position, as the part partName of the package.
 		/// </summary>
-		internal static void smethod_1(string partName, MemoryStream buffer, BiffStream output)
+		internal static void WritePart(string partName, MemoryStream buffer, BiffStream output)
 		{
 			using (Stream entry = output.archive.CreateEntry(partName).Open())
 			{

@@ -32,8 +32,8 @@ namespace App.Records
 			PendingSharedStrings pending = package.pendingStrings;
 			// The count attribute takes pending.uint_0 instead of the table's total length
 			// whenever pending entries exist.
-			writer.WriteAttributeString("count", StringIdResolver.smethod_73((pending == null) ? table.TotalLength() : pending.uint_0));
-			writer.WriteAttributeString("uniqueCount", StringIdResolver.smethod_75((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
+			writer.WriteAttributeString("count", StringIdResolver.UIntToString((pending == null) ? table.TotalLength() : pending.uint_0));
+			writer.WriteAttributeString("uniqueCount", StringIdResolver.IntToString((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
 			// When extra entries are pending, only the first int_2 table entries are written here
 			// and the pending strings follow, so uniqueCount is int_2 plus the pending count.
 			int num = (pending == null) ? table.Count() : pending.int_2;
@@ -88,10 +88,10 @@ namespace App.Records
 			{
 				PhoneticRun run = phonetic.runs[i];
 				writer.StartElement("rPh");
-				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.smethod_75(run.int_0));
+				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.IntToString(run.int_0));
 				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
 				// 4.
-				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.smethod_75(run.int_0 + run.int_1 - 1));
+				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.IntToString(run.int_0 + run.int_1 - 1));
 				SharedStringTableWriter.WriteText(writer, run.string_0);
 				writer.EndElementAuto();
 			}
@@ -101,7 +101,7 @@ namespace App.Records
 			if (styles.fontMap.hashtable_0.ContainsKey(phonetic.int_0))
 			{
 				int value = (int)styles.fontMap.hashtable_0[phonetic.int_0];
-				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.smethod_75(value));
+				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.IntToString(value));
 			}
 			PhoneticAlignment alignment = phonetic.method_0();
 			// const_2 writes no alignment attribute, and any value not listed in the switch falls
@@ -164,7 +164,7 @@ namespace App.Records
 			// Null and empty text both yield an empty t element with no xml:space attribute.
 			if (text != null && text != "")
 			{
-				if (StringIdResolver.smethod_169(text))
+				if (StringIdResolver.HasEdgeWhiteSpace(text))
 				{
 					writer.WriteNamespacedAttributeString("xml:space", null, "preserve");
 				}

@@ -22,42 +22,42 @@ namespace App.Records
 
 		internal const string string_1 = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
 
-		internal static string smethod_73(uint value)
+		internal static string UIntToString(uint value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static string smethod_75(int value)
+		internal static string IntToString(int value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static string smethod_74(double value)
+		internal static string DoubleToString(double value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static string smethod_76(float value)
+		internal static string FloatToString(float value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static string smethod_77(short value)
+		internal static string ShortToString(short value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static string smethod_78(byte value)
+		internal static string ByteToString(byte value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal static int smethod_81(string text)
+		internal static int ParseInt(string text)
 		{
 			return int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 		}
 
-		internal static uint smethod_82(string text)
+		internal static uint ParseUInt(string text)
 		{
 			return uint.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 		}
@@ -66,17 +66,17 @@ namespace App.Records
 		/// The number a relationship id such as "rId12" ends in (12), so that rId2 orders before
 		/// rId10; 0 when it ends in no digit.
 		/// </summary>
-		internal static int smethod_137(string id)
+		internal static int TrailingNumber(string id)
 		{
 			int start = id.Length;
 			while (start > 0 && char.IsDigit(id[start - 1]))
 			{
 				start--;
 			}
-			return (start < id.Length) ? smethod_81(id.Substring(start)) : 0;
+			return (start < id.Length) ? ParseInt(id.Substring(start)) : 0;
 		}
 
-		internal static double smethod_79(string text)
+		internal static double ToDouble(string text)
 		{
 			return ParseDouble(text);
 		}
@@ -85,7 +85,7 @@ namespace App.Records
 		/// True when the text starts or ends with white space, which a reader keeps only under
 		/// xml:space="preserve".
 		/// </summary>
-		internal static bool smethod_169(string text)
+		internal static bool HasEdgeWhiteSpace(string text)
 		{
 			return text.Length > 0 && (char.IsWhiteSpace(text[0]) || char.IsWhiteSpace(text[text.Length - 1]));
 		}

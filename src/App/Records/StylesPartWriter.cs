@@ -80,11 +80,11 @@ namespace App.Records
 			if (this.Formats.Count > 0)
 			{
 				writer.StartElement("numFmts");
-				writer.WriteAttributeString("count", StringIdResolver.smethod_75(this.Formats.Count));
+				writer.WriteAttributeString("count", StringIdResolver.IntToString(this.Formats.Count));
 				for (int i = 0; i < this.Formats.Count; i++)
 				{
 					writer.StartElement("numFmt");
-					writer.WriteAttributeString("numFmtId", StringIdResolver.smethod_75(164 + i));
+					writer.WriteAttributeString("numFmtId", StringIdResolver.IntToString(164 + i));
 					writer.WriteAttributeString("formatCode", (string)this.Formats[i]);
 					writer.EndElementAuto();
 				}
@@ -92,7 +92,7 @@ namespace App.Records
 			}
 			ArrayList fonts = this.package.workbook_0.Worksheets.GetFonts();
 			writer.StartElement("fonts");
-			writer.WriteAttributeString("count", StringIdResolver.smethod_75(fonts.Count));
+			writer.WriteAttributeString("count", StringIdResolver.IntToString(fonts.Count));
 			foreach (Font font in fonts)
 			{
 				writer.StartElement("font");
@@ -101,7 +101,7 @@ namespace App.Records
 			}
 			writer.EndElementAuto();
 			writer.StartElement("fills");
-			writer.WriteAttributeString("count", StringIdResolver.smethod_75(2 + this.Fills.Count));
+			writer.WriteAttributeString("count", StringIdResolver.IntToString(2 + this.Fills.Count));
 			ArrayList fills = new ArrayList(new object[] { "none", "gray125" });
 			fills.AddRange(this.Fills);
 			foreach (object fill in fills)
@@ -134,7 +134,7 @@ namespace App.Records
 			WriteXf(writer, 0, 0, 0, null);
 			writer.EndElementAuto();
 			writer.StartElement("cellXfs");
-			writer.WriteAttributeString("count", StringIdResolver.smethod_75(this.FormatIds.Length));
+			writer.WriteAttributeString("count", StringIdResolver.IntToString(this.FormatIds.Length));
 			for (int i = 0; i < this.FormatIds.Length; i++)
 			{
 				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], this.package.workbook_0.GetStyles()[i]);
@@ -158,9 +158,9 @@ namespace App.Records
 		private static void WriteXf(XmlWriter writer, int numberFormat, int font, int fill, Style style)
 		{
 			writer.StartElement("xf");
-			writer.WriteAttributeString("numFmtId", StringIdResolver.smethod_75(numberFormat));
-			writer.WriteAttributeString("fontId", StringIdResolver.smethod_75(font));
-			writer.WriteAttributeString("fillId", StringIdResolver.smethod_75(fill));
+			writer.WriteAttributeString("numFmtId", StringIdResolver.IntToString(numberFormat));
+			writer.WriteAttributeString("fontId", StringIdResolver.IntToString(font));
+			writer.WriteAttributeString("fillId", StringIdResolver.IntToString(fill));
 			writer.WriteAttributeString("borderId", "0");
 			if (style != null)
 			{
@@ -186,12 +186,12 @@ namespace App.Records
 					if (style.RotationAngle != 0)
 					{
 						// Angles below zero count on from 90: -45 is 135.
-						writer.WriteAttributeString("textRotation", StringIdResolver.smethod_75(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle));
+						writer.WriteAttributeString("textRotation", StringIdResolver.IntToString(style.RotationAngle < 0 ? 90 - style.RotationAngle : style.RotationAngle));
 					}
 					WriteFlag(writer, "wrapText", style.IsTextWrapped);
 					if (style.IndentLevel != 0)
 					{
-						writer.WriteAttributeString("indent", StringIdResolver.smethod_75(style.IndentLevel));
+						writer.WriteAttributeString("indent", StringIdResolver.IntToString(style.IndentLevel));
 					}
 					WriteFlag(writer, "shrinkToFit", style.ShrinkToFit);
 					writer.EndElementAuto();

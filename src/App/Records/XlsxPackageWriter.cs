@@ -251,7 +251,7 @@ namespace App.Records
 			{
 				writer.StartElement("sheet");
 				writer.WriteAttributeString("name", this.workbook.Worksheets[i].Name);
-				writer.WriteAttributeString("sheetId", StringIdResolver.smethod_75(i + 1));
+				writer.WriteAttributeString("sheetId", StringIdResolver.IntToString(i + 1));
 				writer.WriteAttributeString("r:id", "rId" + (i + 1));
 				writer.EndElementAuto();
 			}
@@ -285,7 +285,7 @@ namespace App.Records
 					}
 					row = cell.Row;
 					writer.StartElement("row");
-					writer.WriteAttributeString("r", StringIdResolver.smethod_75(row + 1));
+					writer.WriteAttributeString("r", StringIdResolver.IntToString(row + 1));
 				}
 				WriteCell(writer, cell, formula);
 			}
@@ -307,7 +307,7 @@ namespace App.Records
 			writer.WriteAttributeString("r", cell.Name);
 			if (cell.GetStyleIndex() != 15)
 			{
-				writer.WriteAttributeString("s", StringIdResolver.smethod_75(cell.GetStyleIndex()));
+				writer.WriteAttributeString("s", StringIdResolver.IntToString(cell.GetStyleIndex()));
 			}
 			string value = null;
 			object raw = formula == null ? cell.cellValue.Value : cell.Value;
@@ -317,7 +317,7 @@ namespace App.Records
 				if (formula == null)
 				{
 					writer.WriteAttributeString("t", "s");
-					value = StringIdResolver.smethod_75(((TextValue)raw).Index);
+					value = StringIdResolver.IntToString(((TextValue)raw).Index);
 				}
 				else
 				{
@@ -384,7 +384,7 @@ namespace App.Records
 				WriteOptional(writer, "connection", db.ConnectionInfo);
 				WriteOptional(writer, "command", db.Command);
 				WriteOptional(writer, "serverCommand", db.GetCommandSource());
-				writer.WriteAttributeString("commandType", StringIdResolver.smethod_75((int)db.CommandType));
+				writer.WriteAttributeString("commandType", StringIdResolver.IntToString((int)db.CommandType));
 				writer.EndElementAuto();
 				WriteParameters(writer, connection.Parameters);
 				if (connection.string_0 != null)
@@ -398,25 +398,25 @@ namespace App.Records
 
 		private static void WriteConnectionAttributes(XmlWriter writer, ExternalConnection connection)
 		{
-			writer.WriteAttributeString("id", StringIdResolver.smethod_75(connection.ConnectionId));
+			writer.WriteAttributeString("id", StringIdResolver.IntToString(connection.ConnectionId));
 			WriteOptional(writer, "sourceFile", connection.SourceFile);
 			WriteOptional(writer, "odcFile", connection.OdcFile);
 			WriteFlag(writer, "keepAlive", connection.KeepAlive);
 			if (connection.RefreshInternal != 0)
 			{
-				writer.WriteAttributeString("interval", StringIdResolver.smethod_75(connection.RefreshInternal));
+				writer.WriteAttributeString("interval", StringIdResolver.IntToString(connection.RefreshInternal));
 			}
 			WriteOptional(writer, "name", connection.Name);
 			WriteOptional(writer, "description", connection.ConnectionDescription);
-			writer.WriteAttributeString("type", StringIdResolver.smethod_75((int)connection.Type));
+			writer.WriteAttributeString("type", StringIdResolver.IntToString((int)connection.Type));
 			if (connection.ReConnectionMethod != ReConnectionMethodType.Required)
 			{
-				writer.WriteAttributeString("reconnectionMethod", StringIdResolver.smethod_75((int)connection.ReConnectionMethod));
+				writer.WriteAttributeString("reconnectionMethod", StringIdResolver.IntToString((int)connection.ReConnectionMethod));
 			}
-			writer.WriteAttributeString("refreshedVersion", StringIdResolver.smethod_75(connection.GetRefreshedVersion()));
+			writer.WriteAttributeString("refreshedVersion", StringIdResolver.IntToString(connection.GetRefreshedVersion()));
 			if (connection.GetMinRefreshableVersion() != 0)
 			{
-				writer.WriteAttributeString("minRefreshableVersion", StringIdResolver.smethod_75(connection.GetMinRefreshableVersion()));
+				writer.WriteAttributeString("minRefreshableVersion", StringIdResolver.IntToString(connection.GetMinRefreshableVersion()));
 			}
 			WriteFlag(writer, "savePassword", connection.SavePassword);
 			WriteFlag(writer, "new", connection.IsNew);
@@ -439,7 +439,7 @@ namespace App.Records
 				return;
 			}
 			writer.StartElement("parameters");
-			writer.WriteAttributeString("count", StringIdResolver.smethod_75(parameters.Count));
+			writer.WriteAttributeString("count", StringIdResolver.IntToString(parameters.Count));
 			for (int i = 0; i < parameters.Count; i++)
 			{
 				ConnectionParameter parameter = parameters[i];
@@ -447,7 +447,7 @@ namespace App.Records
 				WriteOptional(writer, "name", parameter.Name);
 				if (parameter.SqlType != SqlDataType.SqlUnknownType)
 				{
-					writer.WriteAttributeString("sqlType", StringIdResolver.smethod_75((int)parameter.SqlType));
+					writer.WriteAttributeString("sqlType", StringIdResolver.IntToString((int)parameter.SqlType));
 				}
 				if (parameter.Type != ConnectionParameterType.Prompt)
 				{
@@ -466,7 +466,7 @@ namespace App.Records
 				}
 				else if (value is int)
 				{
-					writer.WriteAttributeString("integer", StringIdResolver.smethod_75((int)value));
+					writer.WriteAttributeString("integer", StringIdResolver.IntToString((int)value));
 				}
 				else if (value is string)
 				{

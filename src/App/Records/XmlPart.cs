@@ -18,7 +18,7 @@ namespace App.Records
 		/// <summary>
 		/// The root element of the part, or null when it has none.
 		/// </summary>
-		internal ContainerNode method_10()
+		internal ContainerNode GetRootElement()
 		{
 			for (Node child = this.document.GetFirstChild(); child != null; child = child.GetNextSibling())
 			{

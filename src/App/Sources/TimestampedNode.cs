@@ -21,9 +21,9 @@ namespace App.Sources
 		internal override void Write(XmlOutputWriter writer)
 		{
 			// The entry is created and given the current time before any child writes.
-			IconArchiveEntry comment = writer.Output.method_19(this.Name);
-			comment.method_5(System.DateTime.Now);
-			writer.Output.method_24();
+			IconArchiveEntry comment = writer.Output.StartEntry(this.Name);
+			comment.SetLastWriteTime(System.DateTime.Now);
+			writer.Output.CloseEntry();
 
 			foreach(XmlNodeBase elm in this.Children)
 				elm.Write(writer);

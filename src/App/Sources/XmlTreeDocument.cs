@@ -20,8 +20,8 @@ namespace App.Sources
 
 		internal override void Write(XmlOutputWriter writer)
 		{
-			IconArchiveEntry comment = writer.Output.method_19(this.Name);
-			comment.method_5(System.DateTime.Now);
+			IconArchiveEntry comment = writer.Output.StartEntry(this.Name);
+			comment.SetLastWriteTime(System.DateTime.Now);
 			// The buffer is cleared after stamping, filled by every child, then sent as a single
 			// write.
 			writer.Buffer = "";
