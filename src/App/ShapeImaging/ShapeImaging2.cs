@@ -761,7 +761,7 @@ namespace App.ShapeImaging
 				int red = gradientStop.CellsColor.Color.R;
 				int green = gradientStop.CellsColor.Color.G;
 				int blue = gradientStop.CellsColor.Color.B;
-				// method_2 is a percentage from 0 to 100 that is scaled to an alpha. For example,
+				// GetAlpha is a percentage from 0 to 100 that is scaled to an alpha. For example,
 				// 50 gives 127 with integer division.
 				Color color = Color.FromArgb(gradientStop.GetAlpha() * 255 / 100, red, green, blue);
 				gradientInfo.GradientStops.Add(color, (float) gradientStop.Position);
