@@ -15,7 +15,7 @@ namespace App.Calculation
 		/// <summary>
 		/// GAMMADIST: the gamma density or distribution at x.
 		/// </summary>
-		internal static object ComputeAnnuity(double x, double alpha, double beta, bool cumulative)
+		internal static object GammaDistribution(double x, double alpha, double beta, bool cumulative)
 		{
 			if (x < 0.0 || alpha <= 0.0 || beta <= 0.0)
 			{
@@ -35,7 +35,7 @@ namespace App.Calculation
 		/// <summary>
 		/// GAMMAINV: the x whose gamma distribution is the probability.
 		/// </summary>
-		internal static object StraightLine(double probability, double alpha, double beta)
+		internal static object GammaInverse(double probability, double alpha, double beta)
 		{
 			if (probability < 0.0 || probability > 1.0 || alpha <= 0.0 || beta <= 0.0)
 			{
@@ -51,7 +51,7 @@ namespace App.Calculation
 		/// <summary>
 		/// BINOMDIST: the probability of successes out of trials, or of at most that many.
 		/// </summary>
-		internal static object InterestPaymentForPeriod(int successes, int trials, double probability, bool cumulative)
+		internal static object BinomialDistribution(int successes, int trials, double probability, bool cumulative)
 		{
 			if (successes < 0 || trials < 0 || successes > trials || probability < 0.0 || probability > 1.0)
 			{
@@ -72,7 +72,7 @@ namespace App.Calculation
 		/// <summary>
 		/// EXPONDIST: the exponential density or distribution at x.
 		/// </summary>
-		internal static object RateOfInvestment(double x, double lambda, bool cumulative)
+		internal static object ExponentialDistribution(double x, double lambda, bool cumulative)
 		{
 			if (x < 0.0 || lambda <= 0.0)
 			{
@@ -100,7 +100,7 @@ namespace App.Calculation
 		/// <summary>
 		/// BETADIST: the beta distribution at x over the interval lower..upper.
 		/// </summary>
-		internal static object ComputeTypedAnnuity(double x, double alpha, double beta, double lower, double upper)
+		internal static object BetaDistribution(double x, double alpha, double beta, double lower, double upper)
 		{
 			if (alpha <= 0.0 || beta <= 0.0 || lower >= upper || x < lower || x > upper)
 			{

@@ -1232,7 +1232,7 @@ namespace App.Formulas
 							}
 							option = ((double)value != 0.0);
 						}
-						result = AnnuityCalculator.ComputeAnnuity(first, second, third, option);
+						result = AnnuityCalculator.GammaDistribution(first, second, third, option);
 					}
 				}
 			}
@@ -1279,7 +1279,7 @@ namespace App.Formulas
 					else
 					{
 						life = (double)value;
-						result = AnnuityCalculator.StraightLine(cost, salvage, life);
+						result = AnnuityCalculator.GammaInverse(cost, salvage, life);
 					}
 				}
 			}
@@ -1317,7 +1317,7 @@ namespace App.Formulas
 				}
 				arguments[i] = (double)value;
 			}
-			result = AnnuityCalculator.InterestPaymentForPeriod((int)arguments[0], (int)arguments[1], arguments[2], arguments[3] != 0.0);
+			result = AnnuityCalculator.BinomialDistribution((int)arguments[0], (int)arguments[1], arguments[2], arguments[3] != 0.0);
 			return result;
 		}
 
@@ -1351,7 +1351,7 @@ namespace App.Formulas
 				}
 				arguments[i] = (double)value;
 			}
-			result = AnnuityCalculator.RateOfInvestment(arguments[0], arguments[1], arguments[2] != 0.0);
+			result = AnnuityCalculator.ExponentialDistribution(arguments[0], arguments[1], arguments[2] != 0.0);
 			return result;
 		}
 
@@ -1423,7 +1423,7 @@ namespace App.Formulas
 							}
 							type = (double)value;
 						}
-						result = AnnuityCalculator.ComputeTypedAnnuity(first, second, third, fourth, type);
+						result = AnnuityCalculator.BetaDistribution(first, second, third, fourth, type);
 					}
 				}
 			}
