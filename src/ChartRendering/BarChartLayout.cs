@@ -25,12 +25,12 @@ namespace ChartRendering
 			ChartTypeChart chartType = ChartTypeChart.Bar;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
-			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
-			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar) : seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar));
+			ChartAxis categoryAxis = ((axisGroup == AxisGroup.Primary) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
+			ChartAxis valueAxis = ((axisGroup == AxisGroup.Primary) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
+			int clusterCount = ((axisGroup == AxisGroup.Primary) ? seriesCollection.CountOfType(AxisGroup.Primary, ChartTypeChart.Bar) : seriesCollection.CountOfType(AxisGroup.Secondary, ChartTypeChart.Bar));
 			// Date category axes place bars by date slot rather than by point index, so they use a
 			// separate layout.
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return LayoutClusteredDateBars(graphics, chart, series, plotArea, baseX, baseValue);
 			}
@@ -138,7 +138,7 @@ namespace ChartRendering
 				{
 					switch (errorBars.Type)
 					{
-					case ErrorBarType2.const_0:
+					case ErrorBarType2.Custom:
 						// Custom error amounts are read per point. A point beyond the end of the
 						// minus or plus list gets 0 on that side.
 						amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
@@ -146,11 +146,11 @@ namespace ChartRendering
 						amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 						plusAmount = amount;
 						break;
-					case ErrorBarType2.const_1:
+					case ErrorBarType2.FixedValue:
 						minusAmount = errorBars.Amount;
 						plusAmount = minusAmount;
 						break;
-					case ErrorBarType2.const_2:
+					case ErrorBarType2.Percentage:
 						// The percentage error amount is a share of the point's own value, the
 						// same on both sides. A 10% error on 250 gives minus 25 and plus 25.
 						minusAmount = errorBars.Amount * yValue / 100.0;
@@ -345,7 +345,7 @@ namespace ChartRendering
 				bool labelAfterBar = (bool)entry[3];
 				ChartSeries series = seriesCollection.GetSeries(seriesIndex);
 				AxisGroup axisGroup = series.GetAxisGroup();
-				ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
+				ChartAxis categoryAxis = ((axisGroup == AxisGroup.Primary) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
 				PlaceBarLabel(graphics, categoryAxis, seriesCollection, seriesIndex, pointIndex, barBounds, labelAfterBar, plotArea.Width);
 			}
 		}
@@ -364,9 +364,9 @@ namespace ChartRendering
 			// Labels are always centred vertically on the bar.
 			float labelY = barBounds.Y + (barBounds.Height - labelSize.Height) / 2f;
 			LabelPosition position = dataLabel.vmethod_0();
-			// const_9 means the position is automatic, and it is resolved from the series' chart
+			// BestFit means the position is automatic, and it is resolved from the series' chart
 			// type before the switch.
-			if (position == LabelPosition.const_9)
+			if (position == LabelPosition.BestFit)
 			{
 				position = DataLabelLayout.GetDefaultPosition(seriesCollection[seriesIndex].Type);
 			}
@@ -393,11 +393,11 @@ namespace ChartRendering
 					labelX = barBounds.X - labelSize.Width;
 				}
 				break;
-			case LabelPosition.const_1:
+			case LabelPosition.Center:
 				// Centred placement ignores the bar direction.
 				labelX = barBounds.X + barBounds.Width / 2f - labelSize.Width / 2f;
 				break;
-			case LabelPosition.const_2:
+			case LabelPosition.InsideBase:
 				// Inside base places the label at the base end of the bar, 5 px in for right-going
 				// bars.
 				if (labelAfterBar)
@@ -410,7 +410,7 @@ namespace ChartRendering
 					labelX = barBounds.X + barBounds.Width - labelSize.Width;
 				}
 				break;
-			case LabelPosition.const_3:
+			case LabelPosition.InsideEnd:
 				// Inside end places the label against the far end, 1 px in for right-going bars
 				// and 6 px in for left-going ones.
 				if (labelAfterBar)
@@ -447,7 +447,7 @@ namespace ChartRendering
 					// For very thin bars (3 px or less) drawn to the left with an automatic
 					// position, the label is put just right of the bar rather than squeezed over
 					// it.
-					if (dataLabel.vmethod_0() == LabelPosition.const_9 && barBounds.Width <= 3f)
+					if (dataLabel.vmethod_0() == LabelPosition.BestFit && barBounds.Width <= 3f)
 					{
 						labelX = barBounds.Right;
 					}
@@ -483,18 +483,18 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			int clusterCount;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Primary, ChartTypeChart.Bar);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Secondary, ChartTypeChart.Bar);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			double maxValue = (valueAxis.IsLogarithmic ? MathHelper.Log10(valueAxis.MaxValue) : valueAxis.MaxValue);
@@ -588,17 +588,17 @@ namespace ChartRendering
 				{
 					switch (errorBars.Type)
 					{
-					case ErrorBarType2.const_0:
+					case ErrorBarType2.Custom:
 						amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 						minusAmount = amount;
 						amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 						plusAmount = amount;
 						break;
-					case ErrorBarType2.const_1:
+					case ErrorBarType2.FixedValue:
 						minusAmount = errorBars.Amount;
 						plusAmount = minusAmount;
 						break;
-					case ErrorBarType2.const_2:
+					case ErrorBarType2.Percentage:
 						minusAmount = errorBars.Amount * yValue / 100.0;
 						plusAmount = minusAmount;
 						break;
@@ -692,15 +692,15 @@ namespace ChartRendering
 			ChartTypeChart chartType = ChartTypeChart.BarStacked;
 			SeriesCollection seriesCollection = chart.GetSeries();
 			_ = seriesCollection.Count;
-			ChartAxis categoryAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
-			ChartAxis valueAxis = ((axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
-			int clusterCount = ((axisGroup == AxisGroup.const_0) ? seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.BarStacked) : seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.BarStacked));
+			ChartAxis categoryAxis = ((axisGroup == AxisGroup.Primary) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis());
+			ChartAxis valueAxis = ((axisGroup == AxisGroup.Primary) ? chart.GetValueAxis() : chart.GetSecondValueAxis());
+			int clusterCount = ((axisGroup == AxisGroup.Primary) ? seriesCollection.CountOfType(AxisGroup.Primary, ChartTypeChart.BarStacked) : seriesCollection.CountOfType(AxisGroup.Secondary, ChartTypeChart.BarStacked));
 			float baseX = 0f;
 			// baseX is the pixel column of value 0. With an axis of -50..100 and a plot 300 px
 			// wide, 100/150*300 = 200 px is taken from the right edge, putting zero 100 px from
 			// the left.
 			baseX = ((!valueAxis.IsPlotOrderReversed) ? ((float)plotArea.Right - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width) : ((float)plotArea.X + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width));
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return LayoutStackedDateBars(graphics, chart, series, plotArea, baseX);
 			}
@@ -817,17 +817,17 @@ namespace ChartRendering
 					{
 						switch (errorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
 							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusAmount = errorBars.Amount;
 							plusAmount = minusAmount;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusAmount = errorBars.Amount * yValue / 100.0;
 							plusAmount = minusAmount;
 							break;
@@ -990,18 +990,18 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			int clusterCount;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.BarStacked);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Primary, ChartTypeChart.BarStacked);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.BarStacked);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Secondary, ChartTypeChart.BarStacked);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
@@ -1114,17 +1114,17 @@ namespace ChartRendering
 					{
 						switch (errorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
 							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusAmount = errorBars.Amount;
 							plusAmount = minusAmount;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusAmount = errorBars.Amount * yValue / 100.0;
 							plusAmount = minusAmount;
 							break;
@@ -1237,21 +1237,21 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int clusterCount;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Primary, chartType);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Secondary, chartType);
 			}
 			float baseX = 0f;
 			baseX = ((!valueAxis.IsPlotOrderReversed) ? ((float)plotArea.Right - (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width) : ((float)plotArea.X + (float)valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue) * (float)plotArea.Width));
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return LayoutPercentStackedDateBars(graphics, chart, series, plotArea, baseX);
 			}
@@ -1380,17 +1380,17 @@ namespace ChartRendering
 					{
 						switch (errorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
 							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusAmount = errorBars.Amount;
 							plusAmount = minusAmount;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusAmount = errorBars.Amount * yValue / 100.0;
 							plusAmount = minusAmount;
 							break;
@@ -1507,18 +1507,18 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			int clusterCount;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_0, ChartTypeChart.Bar100PercentStacked);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Primary, ChartTypeChart.Bar100PercentStacked);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				clusterCount = seriesCollection.CountOfType(AxisGroup.const_1, ChartTypeChart.Bar100PercentStacked);
+				clusterCount = seriesCollection.CountOfType(AxisGroup.Secondary, ChartTypeChart.Bar100PercentStacked);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), chart.IsDate1904());
 			}
 			_ = valueAxis.MinValue;
@@ -1644,17 +1644,17 @@ namespace ChartRendering
 					{
 						switch (errorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							amount = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							minusAmount = amount;
 							amount = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							plusAmount = amount;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusAmount = errorBars.Amount;
 							plusAmount = minusAmount;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusAmount = errorBars.Amount * yValue / 100.0;
 							plusAmount = minusAmount;
 							break;
@@ -1766,7 +1766,7 @@ namespace ChartRendering
 			int seriesCount = seriesCollection.Count;
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				PlaceDateLineMarkers(graphics, chart, baseX, baseValue);
 				return;
@@ -1902,7 +1902,7 @@ namespace ChartRendering
 			// baseX is the frame column of zero. It is measured from the left by |min|/range on a
 			// normal axis, or by |max|/range on a reversed one.
 			baseX = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MinValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width) : (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width));
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				PlaceDateFloatingBars(graphics, chart, baseX, baseValue);
 				return;
@@ -2109,7 +2109,7 @@ namespace ChartRendering
 			// baseX sits |max|/range of the frame width in from the right on a normal axis, and in
 			// from the left on a reversed one.
 			baseX = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().X + chart.GetPlotBox().Width - (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width) : (chart.GetPlotBox().X + (float)Math.Abs(valueAxis.MaxValue / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Width));
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				PlacePercentDateFloatingBars(graphics, chart, baseX, baseValue);
 				return;

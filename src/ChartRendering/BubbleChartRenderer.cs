@@ -30,8 +30,8 @@ namespace ChartRendering
             graphics.SetClipInt(plotArea);
             Chart2 chart = series.Chart;
             AxisGroup axisGroup = series.GetAxisGroup();
-            ChartAxis xAxis = (axisGroup == AxisGroup.const_0) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis();
-            ChartAxis yAxis = (axisGroup == AxisGroup.const_0) ? chart.GetValueAxis() : chart.GetSecondValueAxis();
+            ChartAxis xAxis = (axisGroup == AxisGroup.Primary) ? chart.GetCategoryAxis() : chart.GetSecondCategoryAxis();
+            ChartAxis yAxis = (axisGroup == AxisGroup.Primary) ? chart.GetValueAxis() : chart.GetSecondValueAxis();
             SeriesCollection allSeries = chart.GetSeries();
             int seriesCount = allSeries.Count;
             // On a logarithmic axis the bounds, the origin and the major unit pass through the
@@ -84,19 +84,19 @@ namespace ChartRendering
                         {
                             switch (xErrorBars.Type)
                             {
-                                case ErrorBarType2.const_0:
+                                case ErrorBarType2.Custom:
                                     // With custom values, an index beyond the supplied list yields
                                     // zero length on that side, not an exception.
                                     minusAmount = (xErrorBars.MinusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.MinusValue[i]) : 0.0;
                                     plusAmount = (xErrorBars.PlusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.PlusValue[i]) : 0.0;
                                     break;
 
-                                case ErrorBarType2.const_1:
+                                case ErrorBarType2.FixedValue:
                                     minusAmount = xErrorBars.Amount;
                                     plusAmount = minusAmount;
                                     break;
 
-                                case ErrorBarType2.const_2:
+                                case ErrorBarType2.Percentage:
                                     // For a percentage type, plus equals the minus amount. For
                                     // example, 10 percent of x = 50 gives minus 5 and plus 5.
                                     minusAmount = ((xErrorBars.Amount * dataPoint.XValue) / 100.0);
@@ -134,17 +134,17 @@ namespace ChartRendering
                         {
                             switch (yErrorBars.Type)
                             {
-                                case ErrorBarType2.const_0:
+                                case ErrorBarType2.Custom:
                                     minusAmount = (yErrorBars.MinusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.MinusValue[i]) : 0.0;
                                     plusAmount = (yErrorBars.PlusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.PlusValue[i]) : 0.0;
                                     break;
 
-                                case ErrorBarType2.const_1:
+                                case ErrorBarType2.FixedValue:
                                     minusAmount = yErrorBars.Amount;
                                     plusAmount = minusAmount;
                                     break;
 
-                                case ErrorBarType2.const_2:
+                                case ErrorBarType2.Percentage:
                                     minusAmount = ((yErrorBars.Amount * dataPoint.YValue) / 100.0);
                                     plusAmount = minusAmount;
                                     break;

@@ -33,7 +33,7 @@ namespace ChartRendering
             if (stacked = IsStacked(chart.Type)) seriesCount = 1;
             // On this category type the count comes from the axis scale range in base units, not
             // from the number of points.
-            if (chart.GetCategoryAxis().CategoryType == AxisCategoryType.const_2)
+            if (chart.GetCategoryAxis().CategoryType == AxisCategoryType.TimeScale)
             {
                 if (IsAreaOrLine(chart.Type))
                 {
@@ -893,9 +893,9 @@ namespace ChartRendering
             double min = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinValue) : axis.MinValue);
             double majorUnit = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MajorUnit) : axis.MajorUnit);
             double minorUnit = ((axis.IsLogarithmic) ? MathHelper.Log10(axis.MinorUnit) : axis.MinorUnit);
-            // On this category type with axis kind const_0, the span is counted in base units plus
+            // On this category type with axis kind Category, the span is counted in base units plus
             // one, so n units fill n+1 slots.
-            double span = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? ((double)(AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
+            double span = ((axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale) ? ((double)(AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)max, (int)min, chart.IsDate1904()) + 1)) : (max - min));
             // stepX and stepY are pixels per unit. Example: an axis 300 px long over values 0..60
             // gives 5 px per unit.
             double stepX = (points[1].X - points[0].X) / span;
@@ -906,13 +906,13 @@ namespace ChartRendering
             {
                 // The first major line is one unit above the minimum. The minimum itself lies on
                 // the wall edge.
-                double value = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
+                double value = ((axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)min, chart.IsDate1904()) : (min + majorUnit));
                 PointF start = MathHelper.CopyPoint(points[0]);
                 PointF middle = MathHelper.CopyPoint(points[2]);
                 PointF end = MathHelper.CopyPoint(points[4]);
                 while (value <= max)
                 {
-                    double offset = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
+                    double offset = ((axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)value, (int)min, chart.IsDate1904()) : (value - min));
                     start.X = points[0].X + (float)(stepX * offset);
                     start.Y = points[0].Y + (float)(stepY * offset);
                     middle.X = points[2].X + (float)(stepX * offset);
@@ -921,7 +921,7 @@ namespace ChartRendering
                     end.Y = points[4].Y + (float)(stepY * offset);
                     PenFactory.DrawLineBetween(graphics, start, middle, axis.GetMajorGridLines());
                     PenFactory.DrawLineBetween(graphics, middle, end, axis.GetMajorGridLines());
-                    if (axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                    if (axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale)
                     {
                         value = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MajorUnitScale, (int)majorUnit, (int)value, chart.IsDate1904());
                     }
@@ -939,13 +939,13 @@ namespace ChartRendering
                 return;
             }
 
-            double minorValue = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
+            double minorValue = ((axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale) ? AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)min, chart.IsDate1904()) : (min + minorUnit));
             PointF minorStart = MathHelper.CopyPoint(points[0]);
             PointF minorMiddle = MathHelper.CopyPoint(points[2]);
             PointF minorEnd = MathHelper.CopyPoint(points[4]);
             while (minorValue <= max)
             {
-                double minorOffset = ((axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
+                double minorOffset = ((axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale) ? AxisScaleHelper.CountBaseUnits(baseUnitScale, (int)minorValue, (int)min, chart.IsDate1904()) : (minorValue - min));
                 minorStart.X = points[0].X + (float)(stepX * minorOffset);
                 minorStart.Y = points[0].Y + (float)(stepY * minorOffset);
                 minorMiddle.X = points[2].X + (float)(stepX * minorOffset);
@@ -954,7 +954,7 @@ namespace ChartRendering
                 minorEnd.Y = points[4].Y + (float)(stepY * minorOffset);
                 PenFactory.DrawLineBetween(graphics, minorStart, minorMiddle, axis.GetMinorGridLines());
                 PenFactory.DrawLineBetween(graphics, minorMiddle, minorEnd, axis.GetMinorGridLines());
-                if (axis.GetKind() == ChartAxisKind.const_0 && axis.CategoryType == AxisCategoryType.const_2)
+                if (axis.GetKind() == ChartAxisKind.Category && axis.CategoryType == AxisCategoryType.TimeScale)
                 {
                     minorValue = AxisScaleHelper.NextMajorDate(axis.BaseUnitScale, axis.MinorUnitScale, (int)axis.MinorUnit, (int)minorValue, axis.Chart.IsDate1904());
                 }

@@ -25,7 +25,7 @@ namespace ChartRendering
 			double pointHeight;
 			Chart2 chart = series.Chart;
 			AxisGroup axisGroup = series.GetAxisGroup();
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -111,15 +111,15 @@ namespace ChartRendering
 					{
 						switch (xErrorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							minusError = (xErrorBars.MinusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.MinusValue[i]) : 0.0;
 							plusError = (xErrorBars.PlusValue.Count > i) ? xErrorBars.ToAmount(xErrorBars.PlusValue[i]) : 0.0;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusError = xErrorBars.Amount;
 							plusError = minusError;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusError = xErrorBars.Amount * dataPoint.XValue / 100.0;
 							plusError = minusError;
 							break;
@@ -137,15 +137,15 @@ namespace ChartRendering
 					{
 						switch (yErrorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							minusError = (yErrorBars.MinusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.MinusValue[i]) : 0.0;
 							plusError = (yErrorBars.PlusValue.Count > i) ? yErrorBars.ToAmount(yErrorBars.PlusValue[i]) : 0.0;
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minusError = yErrorBars.Amount;
 							plusError = minusError;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							minusError = yErrorBars.Amount * dataPoint.YValue / 100.0;
 							plusError = minusError;
 							break;

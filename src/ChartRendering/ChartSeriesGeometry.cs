@@ -34,7 +34,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -44,7 +44,7 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
+			if ( categoryAxis.CategoryType == AxisCategoryType.TimeScale )
 			{
 				return ChartSeriesGeometry.BuildDateAxisSeriesPoints( graphics, chart, series, plotArea, baseline, (float)baseValue );
 			}
@@ -146,15 +146,15 @@ namespace ChartRendering
 					{
 						switch ( errorBars.Type )
 						{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.ToAmount( errorBars.MinusValue[i] ) : 0.0 );
 								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.ToAmount( errorBars.PlusValue[i] ) : 0.0 );
 								break;
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minusAmount = errorBars.Amount;
 								plusAmount = minusAmount;
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								// Percentage error is taken of the value, the same amount on
 								// both sides.
 								minusAmount = errorBars.Amount * yValue / 100.0;
@@ -211,7 +211,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categories;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -297,15 +297,15 @@ namespace ChartRendering
 					{
 						switch ( errorBars.Type )
 						{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 								minusAmount = ( ( errorBars.MinusValue.Count > i ) ? errorBars.ToAmount( errorBars.MinusValue[i] ) : 0.0 );
 								plusAmount = ( ( errorBars.PlusValue.Count > i ) ? errorBars.ToAmount( errorBars.PlusValue[i] ) : 0.0 );
 								break;
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minusAmount = errorBars.Amount;
 								plusAmount = minusAmount;
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								minusAmount = errorBars.Amount * yValue / 100.0;
 								plusAmount = minusAmount;
 								break;
@@ -346,7 +346,7 @@ namespace ChartRendering
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.AreaStacked;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -356,7 +356,7 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
+			if ( categoryAxis.CategoryType == AxisCategoryType.TimeScale )
 			{
 				return ChartSeriesGeometry.BuildDateAxisStackedAreaPoints( graphics, chart, series, plotArea, baseline, axisGroup );
 			}
@@ -487,15 +487,15 @@ namespace ChartRendering
 							{
 								switch ( errorBars.Type )
 								{
-									case ErrorBarType2.const_0:
+									case ErrorBarType2.Custom:
 										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
 										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
-									case ErrorBarType2.const_1:
+									case ErrorBarType2.FixedValue:
 										minusAmount = errorBars.Amount;
 										plusAmount = minusAmount;
 										break;
-									case ErrorBarType2.const_2:
+									case ErrorBarType2.Percentage:
 										// The percentage is of this series' own value, not the
 										// stacked total.
 										minusAmount = errorBars.Amount * yValue / 100.0;
@@ -554,7 +554,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categories;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -680,15 +680,15 @@ namespace ChartRendering
 							{
 								switch ( errorBars.Type )
 								{
-									case ErrorBarType2.const_0:
+									case ErrorBarType2.Custom:
 										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
 										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
-									case ErrorBarType2.const_1:
+									case ErrorBarType2.FixedValue:
 										minusAmount = errorBars.Amount;
 										plusAmount = minusAmount;
 										break;
-									case ErrorBarType2.const_2:
+									case ErrorBarType2.Percentage:
 										minusAmount = errorBars.Amount * yValue / 100.0;
 										plusAmount = minusAmount;
 										break;
@@ -739,7 +739,7 @@ namespace ChartRendering
 			Aspose.Cells.Render.ChartTypeChart chartType = Aspose.Cells.Render.ChartTypeChart.Area100PercentStacked;
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -749,7 +749,7 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
+			if ( categoryAxis.CategoryType == AxisCategoryType.TimeScale )
 			{
 				return ChartSeriesGeometry.BuildDateAxisPercentStackedAreaPoints( graphics, chart, series, plotArea, baseline, axisGroup );
 			}
@@ -885,15 +885,15 @@ namespace ChartRendering
 							{
 								switch ( errorBars.Type )
 								{
-									case ErrorBarType2.const_0:
+									case ErrorBarType2.Custom:
 										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
 										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
-									case ErrorBarType2.const_1:
+									case ErrorBarType2.FixedValue:
 										minusAmount = errorBars.Amount;
 										plusAmount = minusAmount;
 										break;
-									case ErrorBarType2.const_2:
+									case ErrorBarType2.Percentage:
 										minusAmount = errorBars.Amount * yValue / 100.0;
 										plusAmount = minusAmount;
 										break;
@@ -951,7 +951,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categories;
-			if ( axisGroup == AxisGroup.const_0 )
+			if ( axisGroup == AxisGroup.Primary )
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -1090,15 +1090,15 @@ namespace ChartRendering
 							{
 								switch ( errorBars.Type )
 								{
-									case ErrorBarType2.const_0:
+									case ErrorBarType2.Custom:
 										minusAmount = ( ( errorBars.MinusValue.Count > j ) ? errorBars.ToAmount( errorBars.MinusValue[j] ) : 0.0 );
 										plusAmount = ( ( errorBars.PlusValue.Count > j ) ? errorBars.ToAmount( errorBars.PlusValue[j] ) : 0.0 );
 										break;
-									case ErrorBarType2.const_1:
+									case ErrorBarType2.FixedValue:
 										minusAmount = errorBars.Amount;
 										plusAmount = minusAmount;
 										break;
-									case ErrorBarType2.const_2:
+									case ErrorBarType2.Percentage:
 										minusAmount = errorBars.Amount * yValue / 100.0;
 										plusAmount = minusAmount;
 										break;
@@ -1526,7 +1526,7 @@ namespace ChartRendering
 			SeriesCollection seriesCollection = chart.GetSeries();
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
+			if ( categoryAxis.CategoryType == AxisCategoryType.TimeScale )
 			{
 				ChartSeriesGeometry.Draw3DColumnsDateAxis( graphics, chart, baseline, baseValue );
 				return;
@@ -2127,7 +2127,7 @@ namespace ChartRendering
 			SeriesCollection seriesCollection = chart.GetSeries();
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if ( categoryAxis.CategoryType == AxisCategoryType.const_2 )
+			if ( categoryAxis.CategoryType == AxisCategoryType.TimeScale )
 			{
 				ChartSeriesGeometry.Draw3DStackedColumnsDateAxis( graphics, chart, baseline, baseValue, percent );
 				return;

@@ -181,7 +181,7 @@ namespace ChartRendering
 		/// </summary>
 		internal static void FilterPointsByAxis(ChartAxis axis, ArrayList points, SeriesCollection seriesCollection)
 		{
-			if (axis.CategoryType != AxisCategoryType.const_2)
+			if (axis.CategoryType != AxisCategoryType.TimeScale)
 			{
 				return;
 			}

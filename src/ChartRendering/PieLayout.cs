@@ -295,7 +295,7 @@ namespace ChartRendering
 					PointF pointF;
 					switch (label.vmethod_0())
 					{
-					case LabelPosition.const_1:
+					case LabelPosition.Center:
 					{
 						pointF = sliceLabel.vmethod_0(0.25f, out angle);
 						pointF.X -= sizeF.Width / 2f;
@@ -373,7 +373,7 @@ namespace ChartRendering
 				ChartRendering.Model.DataLabel label = point.GetDataLabel();
 				// Only Automatic, Custom and Bestfit labels count, since other positions are not
 				// moved to fit.
-				if (label.vmethod_0() == LabelPosition.Automatic || label.vmethod_0() == LabelPosition.Custom || label.vmethod_0() == LabelPosition.const_9)
+				if (label.vmethod_0() == LabelPosition.Automatic || label.vmethod_0() == LabelPosition.Custom || label.vmethod_0() == LabelPosition.BestFit)
 				{
 					PieLayout.ExtendOverflow(bounds, label.rectangleF_1, ref result);
 				}

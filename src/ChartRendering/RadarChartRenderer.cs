@@ -17,7 +17,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();

@@ -19,21 +19,21 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			int barSeriesCount;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_0);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.Primary);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.Secondary);
 			}
 			// Date category axes space bars by date distance rather than by point index, so they
 			// take a separate path.
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return StackedChartRenderer.GetDateAxisBarLayouts(graphics, series, plotArea, baseline, crossValue);
 			}
@@ -135,15 +135,15 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.MinusValue[i]));
 								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.PlusValue[i]));
 								break;
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minus = errorBars.Amount;
 								plus = minus;
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								// The percentage amount is taken of the point's own value; plus
 								// equals minus, as in the fixed-amount case.
 								minus = errorBars.Amount * yValue / 100.0;
@@ -282,18 +282,18 @@ namespace ChartRendering
 			ChartAxis valueAxis;
 			int barSeriesCount;
 			ArrayList categoryDates;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_0);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.Primary);
 				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.const_1);
+				barSeriesCount = seriesCollection.CountClusteredColumns(AxisGroup.Secondary);
 				categoryDates = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			double maxValue = (!valueAxis.IsLogarithmic) ? ((double)valueAxis.MaxValue) : MathHelper.Log10(valueAxis.MaxValue);
@@ -382,15 +382,15 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 								minus = ((errorBars.MinusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.MinusValue[i]));
 								plus = ((errorBars.PlusValue.Count <= i) ? 0.0 : errorBars.ToAmount(errorBars.PlusValue[i]));
 								break;
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minus = errorBars.Amount;
 								plus = minus;
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								minus = errorBars.Amount * yValue / 100.0;
 								plus = minus;
 								break;
@@ -606,7 +606,7 @@ namespace ChartRendering
 			float y = 0f;
 			LabelPosition position = dataLabel.vmethod_0();
 			// An automatic position is resolved from the series chart type before placement.
-			if (position == LabelPosition.const_9)
+			if (position == LabelPosition.BestFit)
 			{
 				position = DataLabelLayout.GetDefaultPosition(seriesCollection[seriesIndex].Type);
 			}
@@ -625,10 +625,10 @@ namespace ChartRendering
 					y += 5f;
 				}
 				break;
-			case LabelPosition.const_1:
+			case LabelPosition.Center:
 				y = barRect.Y + barRect.Height / 2f - labelSize.Height / 2f;
 				break;
-			case LabelPosition.const_2:
+			case LabelPosition.InsideBase:
 				if (labelAbove)
 				{
 					y = barRect.Y + barRect.Height - labelSize.Height;
@@ -640,7 +640,7 @@ namespace ChartRendering
 					y += 5f;
 				}
 				break;
-			case LabelPosition.const_3:
+			case LabelPosition.InsideEnd:
 				if (labelAbove)
 				{
 					y = barRect.Y;

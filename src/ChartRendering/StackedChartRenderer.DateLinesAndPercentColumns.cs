@@ -26,7 +26,7 @@ namespace ChartRendering
 			ChartRendering.Model.ChartAxis categoryAxis;
 			ChartRendering.Model.ChartAxis valueAxis;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -178,7 +178,7 @@ namespace ChartRendering
 									{
 										switch (errorBars.Type)
 										{
-										case ErrorBarType2.const_0:
+										case ErrorBarType2.Custom:
 										{
 											double amount = (errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0;
 											minusValue = amount;
@@ -186,10 +186,10 @@ namespace ChartRendering
 											plusValue = amount;
 											break;
 										}
-										case ErrorBarType2.const_1:
+										case ErrorBarType2.FixedValue:
 											minusValue = (plusValue = errorBars.Amount);
 											break;
-										case ErrorBarType2.const_2:
+										case ErrorBarType2.Percentage:
 											// The minus amount is a percentage of this point's own
 											// value, not of the stacked sum, and plus equals it.
 											// For example, 10% of 50 gives minus 5 and plus 5.
@@ -427,19 +427,19 @@ namespace ChartRendering
 			ChartRendering.Model.ChartAxis categoryAxis;
 			ChartRendering.Model.ChartAxis valueAxis;
 			int stackedCount;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				stackedCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.Primary, chartType);
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				stackedCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.Secondary, chartType);
 			}
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				// Time-scale category axes place columns by date difference instead of index.
 				return DrawStackedColumnsByDate(graphics, series, plotArea);
@@ -590,7 +590,7 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 							{
 								double amount = (errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
@@ -598,10 +598,10 @@ namespace ChartRendering
 								plusValue = amount;
 								break;
 							}
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minusValue = (plusValue = errorBars.Amount);
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								minusValue = errorBars.Amount * value / 100.0;
 								plusValue = minusValue;
 								break;
@@ -741,18 +741,18 @@ namespace ChartRendering
 			ChartRendering.Model.ChartAxis valueAxis;
 			int stackedCount;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
-				stackedCount = seriesCollection.CountOfType(AxisGroup.const_0, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.Primary, chartType);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
-				stackedCount = seriesCollection.CountOfType(AxisGroup.const_1, chartType);
+				stackedCount = seriesCollection.CountOfType(AxisGroup.Secondary, chartType);
 				categories = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float zeroY = 0f;
@@ -903,7 +903,7 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 							{
 								double amount = (errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0;
 								minusValue = amount;
@@ -911,10 +911,10 @@ namespace ChartRendering
 								plusValue = amount;
 								break;
 							}
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minusValue = (plusValue = errorBars.Amount);
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								minusValue = errorBars.Amount * yValue / 100.0;
 								plusValue = minusValue;
 								break;

@@ -183,7 +183,7 @@ namespace ChartRendering
 			}
 			// Date category axes take a separate path that places bars by date distance instead of
 			// by category index.
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				StackedChartRenderer.DrawColumnsOnValueAxis(graphics, chart, baseline, crossesAt);
 				return;
@@ -424,7 +424,7 @@ namespace ChartRendering
 			int count = seriesCollection.Count;
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				StackedChartRenderer.DrawColumns3DOnValueAxis(graphics, chart, baseline, crossesAt);
 				return;
@@ -720,7 +720,7 @@ namespace ChartRendering
 			_ = seriesCollection.Count;
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				StackedChartRenderer.LayoutSeriesBars(graphics, chart, baseline, crossesAt);
 				return;

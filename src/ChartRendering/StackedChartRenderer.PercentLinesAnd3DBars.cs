@@ -25,7 +25,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -37,7 +37,7 @@ namespace ChartRendering
 			}
 			// Date axes place points by their date rather than their index, so they go to the
 			// date-based variant.
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return DrawPercentStackedLineSeriesByDate(graphics, series, plotArea, dropLineY);
 			}
@@ -186,17 +186,17 @@ namespace ChartRendering
 								{
 									switch (series.GetYErrorBars().Type)
 									{
-									case ErrorBarType2.const_0:
+									case ErrorBarType2.Custom:
 										minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().MinusValue[j]) : 0.0);
 										plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().PlusValue[j]) : 0.0);
 										break;
-									case ErrorBarType2.const_1:
+									case ErrorBarType2.FixedValue:
 										minusAmount = series.GetYErrorBars().Amount;
 										plusAmount = minusAmount;
 										break;
 									// Percentage error is a share of the point's own value, the
 									// same on both sides.
-									case ErrorBarType2.const_2:
+									case ErrorBarType2.Percentage:
 										minusAmount = series.GetYErrorBars().Amount * yValue / 100.0;
 										plusAmount = minusAmount;
 										break;
@@ -408,7 +408,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categoryDates;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -546,15 +546,15 @@ namespace ChartRendering
 									{
 										switch (series.GetYErrorBars().Type)
 										{
-										case ErrorBarType2.const_0:
+										case ErrorBarType2.Custom:
 											minusAmount = ((series.GetYErrorBars().MinusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().MinusValue[j]) : 0.0);
 											plusAmount = ((series.GetYErrorBars().PlusValue.Count > j) ? series.GetYErrorBars().ToAmount(series.GetYErrorBars().PlusValue[j]) : 0.0);
 											break;
-										case ErrorBarType2.const_1:
+										case ErrorBarType2.FixedValue:
 											minusAmount = series.GetYErrorBars().Amount;
 											plusAmount = minusAmount;
 											break;
-										case ErrorBarType2.const_2:
+										case ErrorBarType2.Percentage:
 											minusAmount = series.GetYErrorBars().Amount * yValue / 100.0;
 											plusAmount = minusAmount;
 											break;
@@ -758,7 +758,7 @@ namespace ChartRendering
 			int seriesCount = seriesCollection.Count;
 			ChartAxis valueAxis = chart.GetValueAxis();
 			ChartAxis categoryAxis = chart.GetCategoryAxis();
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				DrawDateLines(graphics, chart, originY, crossValue);
 				return;
@@ -937,7 +937,7 @@ namespace ChartRendering
 			// Here GetPlotBox().Y is the plot bottom. baseY is found by going up by the clip
 			// value's share of the axis range.
 			baseY = ((!chart.GetValueAxis().IsPlotOrderReversed) ? (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MinValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height) : (chart.GetPlotBox().Y - (float)Math.Abs((valueAxis.MaxValue - clipValue) / (float)(valueAxis.MaxValue - valueAxis.MinValue)) * chart.GetPlotBox().Height));
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				DrawBarsOnValueAxis(graphics, chart, baseY, crossValue, clipMode, clipValue);
 				return;

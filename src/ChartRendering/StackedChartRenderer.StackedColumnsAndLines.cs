@@ -19,19 +19,19 @@ namespace ChartRendering
 			ChartAxis axis;
 			ChartAxis yaxis;
 			int count;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
-				count = seriesCollection.CountOfType(AxisGroup.const_0, type);
+				count = seriesCollection.CountOfType(AxisGroup.Primary, type);
 			}
 			else
 			{
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
-				count = seriesCollection.CountOfType(AxisGroup.const_1, type);
+				count = seriesCollection.CountOfType(AxisGroup.Secondary, type);
 			}
-			if (axis.CategoryType == AxisCategoryType.const_2)
+			if (axis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return BuildColumnBarsWithValues(graphics, series, plotArea);
 			}
@@ -165,15 +165,15 @@ namespace ChartRendering
 					{
 						switch (errorBars.Type)
 						{
-						case ErrorBarType2.const_0:
+						case ErrorBarType2.Custom:
 							minus = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 							plus = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 							break;
-						case ErrorBarType2.const_1:
+						case ErrorBarType2.FixedValue:
 							minus = errorBars.Amount;
 							plus = minus;
 							break;
-						case ErrorBarType2.const_2:
+						case ErrorBarType2.Percentage:
 							// For a percentage error bar, minus and plus are Amount percent of the
 							// value. With Amount 10 and value 50, both are 5.
 							minus = errorBars.Amount * yValue / 100.0;
@@ -351,18 +351,18 @@ namespace ChartRendering
 			ChartAxis yaxis;
 			int count;
 			ArrayList xlist;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
-				count = seriesCollection.CountOfType(AxisGroup.const_0, type);
+				count = seriesCollection.CountOfType(AxisGroup.Primary, type);
 				xlist = SeriesHelper.GetCategoryDates(chart.GetSeries().GetCategories(), series.Chart.IsDate1904());
 			}
 			else
 			{
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
-				count = seriesCollection.CountOfType(AxisGroup.const_1, type);
+				count = seriesCollection.CountOfType(AxisGroup.Secondary, type);
 				xlist = SeriesHelper.GetCategoryDates(chart.GetSeries().GetSecondaryCategories(), series.Chart.IsDate1904());
 			}
 			float baseLine = 0f;
@@ -472,15 +472,15 @@ namespace ChartRendering
 						{
 							switch (errorBars.Type)
 							{
-							case ErrorBarType2.const_0:
+							case ErrorBarType2.Custom:
 								minus = ((errorBars.MinusValue.Count > i) ? errorBars.ToAmount(errorBars.MinusValue[i]) : 0.0);
 								plus = ((errorBars.PlusValue.Count > i) ? errorBars.ToAmount(errorBars.PlusValue[i]) : 0.0);
 								break;
-							case ErrorBarType2.const_1:
+							case ErrorBarType2.FixedValue:
 								minus = errorBars.Amount;
 								plus = minus;
 								break;
-							case ErrorBarType2.const_2:
+							case ErrorBarType2.Percentage:
 								minus = errorBars.Amount * yValue / 100.0;
 								plus = minus;
 								break;
@@ -604,7 +604,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis axis;
 			ChartAxis yaxis;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				axis = chart.GetCategoryAxis();
 				yaxis = chart.GetValueAxis();
@@ -614,7 +614,7 @@ namespace ChartRendering
 				axis = chart.GetSecondCategoryAxis();
 				yaxis = chart.GetSecondValueAxis();
 			}
-			if (axis.CategoryType == AxisCategoryType.const_2)
+			if (axis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return DrawStackedLineChart(graphics, series, plotArea, dropLineBottom);
 			}
@@ -731,15 +731,15 @@ namespace ChartRendering
 							{
 								switch (errorBars.Type)
 								{
-								case ErrorBarType2.const_0:
+								case ErrorBarType2.Custom:
 									minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
 									plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 									break;
-								case ErrorBarType2.const_1:
+								case ErrorBarType2.FixedValue:
 									minus = errorBars.Amount;
 									plus = minus;
 									break;
-								case ErrorBarType2.const_2:
+								case ErrorBarType2.Percentage:
 									minus = errorBars.Amount * yValue / 100.0;
 									plus = minus;
 									break;

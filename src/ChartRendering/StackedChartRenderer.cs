@@ -251,7 +251,7 @@ namespace ChartRendering
 			AxisGroup axisGroup = series.GetAxisGroup();
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -261,7 +261,7 @@ namespace ChartRendering
 				categoryAxis = chart.GetSecondCategoryAxis();
 				valueAxis = chart.GetSecondValueAxis();
 			}
-			if (categoryAxis.CategoryType == AxisCategoryType.const_2)
+			if (categoryAxis.CategoryType == AxisCategoryType.TimeScale)
 			{
 				return StackedChartRenderer.LayoutDateLineSeries(graphics, series, plotArea, baseY, (float)originValue);
 			}
@@ -358,14 +358,14 @@ namespace ChartRendering
 									{
 										switch (errorBars.Type)
 										{
-										case ErrorBarType2.const_0:
+										case ErrorBarType2.Custom:
 											minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
 											plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 											break;
-										case ErrorBarType2.const_1:
+										case ErrorBarType2.FixedValue:
 											plus = (minus = errorBars.Amount);
 											break;
-										case ErrorBarType2.const_2:
+										case ErrorBarType2.Percentage:
 											// For a percentage, minus is Amount% of the value and
 											// plus equals it.
 											minus = errorBars.Amount * value / 100.0;
@@ -627,14 +627,14 @@ namespace ChartRendering
 				offset += (float)((int)(dataPoint.GetMarker().MarkerSize / 2f));
 			}
 			LabelPosition labelPosition = dataLabel.vmethod_0();
-			// const_9 stands for the series type's default position.
-			if (labelPosition == LabelPosition.const_9)
+			// BestFit stands for the series type's default position.
+			if (labelPosition == LabelPosition.BestFit)
 			{
 				labelPosition = DataLabelLayout.GetDefaultPosition(allSeries[seriesIndex].Type);
 			}
 			switch (labelPosition)
 			{
-			case LabelPosition.const_1:
+			case LabelPosition.Center:
 				left = location.X - size.Width / 2f;
 				top = location.Y - size.Height / 2f;
 				break;
@@ -692,7 +692,7 @@ namespace ChartRendering
 			ChartAxis categoryAxis;
 			ChartAxis valueAxis;
 			ArrayList categories;
-			if (axisGroup == AxisGroup.const_0)
+			if (axisGroup == AxisGroup.Primary)
 			{
 				categoryAxis = chart.GetCategoryAxis();
 				valueAxis = chart.GetValueAxis();
@@ -791,14 +791,14 @@ namespace ChartRendering
 									{
 										switch (errorBars.Type)
 										{
-										case ErrorBarType2.const_0:
+										case ErrorBarType2.Custom:
 											minus = ((errorBars.MinusValue.Count > j) ? errorBars.ToAmount(errorBars.MinusValue[j]) : 0.0);
 											plus = ((errorBars.PlusValue.Count > j) ? errorBars.ToAmount(errorBars.PlusValue[j]) : 0.0);
 											break;
-										case ErrorBarType2.const_1:
+										case ErrorBarType2.FixedValue:
 											plus = (minus = errorBars.Amount);
 											break;
-										case ErrorBarType2.const_2:
+										case ErrorBarType2.Percentage:
 											minus = errorBars.Amount * (double)value / 100.0;
 											plus = minus;
 											break;

@@ -1,10 +1,10 @@
 namespace App.Rendering
 {
 	/// <summary>
-	/// The kind of a chart axis; const_0 is a category axis.
+	/// The kind of a chart axis; Category is a category axis.
 	/// </summary>
 	internal enum ChartAxisKind
 	{
-		const_0
+		Category
 	}
 }

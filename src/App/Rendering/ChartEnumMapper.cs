@@ -412,7 +412,7 @@ namespace App.Rendering
                     return AxisCategoryType.CategoryScale;
 
                 case CategoryType.TimeScale:
-                    return AxisCategoryType.const_2;
+                    return AxisCategoryType.TimeScale;
 
             }
         }
@@ -685,12 +685,12 @@ namespace App.Rendering
             switch (errorBarType)
             {
                 case ErrorBarType.Custom:
-                    return ErrorBarType2.const_0;
+                    return ErrorBarType2.Custom;
                 // Unmatched error bar types, including a fixed-value type, resolve to FixedValue.
                 default:
-                    return ErrorBarType2.const_1;
+                    return ErrorBarType2.FixedValue;
                 case ErrorBarType.Percent:
-                    return ErrorBarType2.const_2;
+                    return ErrorBarType2.Percentage;
                 case ErrorBarType.StDev:
                     return ErrorBarType2.StDev;
                 case ErrorBarType.StError:
@@ -728,13 +728,13 @@ namespace App.Rendering
             {
                 // Unlisted label positions let the renderer choose with BestFit.
                 default:
-                    return LabelPosition.const_9;
+                    return LabelPosition.BestFit;
                 case LabelPositionType.Center:
-                    return LabelPosition.const_1;
+                    return LabelPosition.Center;
                 case LabelPositionType.InsideBase:
-                    return LabelPosition.const_2;
+                    return LabelPosition.InsideBase;
                 case LabelPositionType.InsideEnd:
-                    return LabelPosition.const_3;
+                    return LabelPosition.InsideEnd;
                 case LabelPositionType.OutsideEnd:
                     return LabelPosition.OutsideEnd;
                 case LabelPositionType.Above:

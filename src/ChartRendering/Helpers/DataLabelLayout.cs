@@ -47,7 +47,7 @@ namespace ChartRendering.Helpers
 				case ChartTypeChart.Pie3DExploded:
 				case ChartTypeChart.Doughnut:
 				case ChartTypeChart.DoughnutExploded:
-					return LabelPosition.const_1;
+					return LabelPosition.Center;
 				case ChartTypeChart.Line:
 				case ChartTypeChart.LineStacked:
 				case ChartTypeChart.Line100PercentStacked:

@@ -462,7 +462,7 @@ namespace ChartRendering.Model
 				int side = System.Math.Min(plotBounds.Width, plotBounds.Height);
 				Rectangle square = new Rectangle(plotBounds.X + (plotBounds.Width - side) / 2, plotBounds.Y + (plotBounds.Height - side) / 2, side, side);
 				ArrayList radarLabels = new ArrayList();
-				foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.RadarFilled }))
+				foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Radar, ChartTypeChart.RadarWithDataMarkers, ChartTypeChart.RadarFilled }))
 				{
 					radarLabels.AddRange(RadarChartRenderer.DrawRadarSeries(context, each, square, this.series.GetCategoryCount()));
 				}
@@ -530,15 +530,15 @@ namespace ChartRendering.Model
 			float baseline = (float)((double)plot.Bottom - (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)plot.Height);
 			int categoryCount = this.series.GetCategoryCount();
 			ArrayList layouts = new ArrayList();
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Column }))
 			{
 				layouts.AddRange(StackedChartRenderer.GetBarLayouts(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.ColumnStacked }))
 			{
 				layouts.AddRange(StackedChartRenderer.BuildColumnBars(context, each, plot, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Column100PercentStacked }))
 			{
 				layouts.AddRange(StackedChartRenderer.DrawStackedColumnChart(context, each, plot, categoryCount));
 			}
@@ -546,50 +546,50 @@ namespace ChartRendering.Model
 			// Bars run from the crossing value's column to the right.
 			float baseX = (float)((double)plot.Left + (this.valueAxis.ToScale(cross) - min) / (max - min) * (double)plot.Width);
 			ArrayList bars = new ArrayList();
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Bar }))
 			{
 				bars.AddRange(BarChartLayout.LayoutClusteredBars(context, this, each, plot, baseX, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.BarStacked }))
 			{
 				bars.AddRange(BarChartLayout.LayoutStackedBars(context, this, each, plot, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Bar100PercentStacked }))
 			{
 				bars.AddRange(BarChartLayout.LayoutPercentStackedBars(context, this, each, plot, categoryCount));
 			}
 			BarChartLayout.RenderLayoutBars(context, this, plot, bars);
 			ArrayList labels = new ArrayList();
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Area }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildSeriesPoints(context, this, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.AreaStacked }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Area100PercentStacked }))
 			{
 				labels.AddRange(ChartSeriesGeometry.BuildPercentStackedAreaPoints(context, this, each, plot, baseline, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Line, ChartTypeChart.LineWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.LayoutLineSeries(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.LineStacked, ChartTypeChart.LineStackedWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.BuildLinePoints(context, each, plot, plot.Bottom, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Line100PercentStacked, ChartTypeChart.Line100PercentStackedWithDataMarkers }))
 			{
 				labels.AddRange(StackedChartRenderer.DrawPercentStackedLineSeries(context, each, plot, plot.Bottom, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Scatter, ChartTypeChart.ScatterConnectedByLinesWithDataMarker, ChartTypeChart.ScatterConnectedByLinesWithoutDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithDataMarker, ChartTypeChart.ScatterConnectedByCurvesWithoutDataMarker }))
 			{
 				each.Smooth = each.Type.ToString().Contains("Curves");
 				labels.AddRange(PointLayout.CollectPointLabels(context, each, plot, baseline, cross, categoryCount));
 			}
-			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.const_0, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
+			foreach (ChartSeries each in this.series.GetSeriesOfTypes(AxisGroup.Primary, new ChartTypeChart[] { ChartTypeChart.Bubble, ChartTypeChart.Bubble3D }))
 			{
 				labels.AddRange(BubbleChartRenderer.DrawBubbleSeries(context, each, plot, baseline, cross, categoryCount));
 			}

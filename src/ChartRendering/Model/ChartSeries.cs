@@ -18,7 +18,7 @@ namespace ChartRendering.Model
 
 		internal ChartTypeChart Type;
 
-		internal AxisGroup axisGroup = AxisGroup.const_0;
+		internal AxisGroup axisGroup = AxisGroup.Primary;
 
 		internal int GapWidth = 150;
 

@@ -13,7 +13,7 @@ namespace ChartRendering.Model
 
 		private DataPoint2 point;
 
-		internal LabelPosition position = LabelPosition.const_9;
+		internal LabelPosition position = LabelPosition.BestFit;
 
 		internal bool IsValueShown;
 

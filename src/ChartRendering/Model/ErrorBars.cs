@@ -10,7 +10,7 @@ namespace ChartRendering.Model
 	/// </summary>
 	internal class ErrorBars
 	{
-		internal ErrorBarType2 Type = ErrorBarType2.const_1;
+		internal ErrorBarType2 Type = ErrorBarType2.FixedValue;
 
 		internal ErrorBarDisplayType2 DisplayType = ErrorBarDisplayType2.Both;
 
