@@ -118,7 +118,7 @@ namespace Cells.Tests
 		/// </summary>
 		private static Bitmap Paint(Action<IGraphicsContext, ShapeElement> paint, params int[] adjustValues)
 		{
-			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			ShapeElement element = new ShapeElement(ShapeKind.CellsDrawing);
 			element.Width = 100f;
 			element.Height = 100f;
 			element.Fill.SetColor(Color.Red);

@@ -123,7 +123,7 @@ namespace Cells.Tests
 		[Fact]
 		public void FivePointStarOutlineHasTenVertices()
 		{
-			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			ShapeElement element = new ShapeElement(ShapeKind.CellsDrawing);
 			element.AutoShapeType = AutoShapeType.Star5;
 			element.Width = 100f;
 			element.Height = 100f;
@@ -567,7 +567,7 @@ namespace Cells.Tests
 		public void EightPointStarOutlineHasSixteenVertices()
 		{
 			Shape star = Preset(AutoShapeType.Star8);
-			ShapeElement element = new ShapeElement(ShapeKind.const_22);
+			ShapeElement element = new ShapeElement(ShapeKind.CellsDrawing);
 			ShapeExport.ShapeRenderer.LoadShapeProperties(star, element);
 			IGraphicsContext context = ImageRenderFactory.CreateRenderer(ImageRenderFactory.RasterMode, 120, 80, ImageFormat.Bmp, new Aspose.Cells.Rendering.ImageOrPrintOptions(), null, element);
 			GraphicsPath path = new EightPointStar(context, 0f, 0f, element).CreatePath(new RectangleF(0f, 0f, 120f, 80f));

@@ -268,7 +268,7 @@ namespace ShapeExport
 			element.SetTextMargins(margins);
 			// Margins are already stored on the element before this return. Elements of this kind,
 			// hidden shapes and undrawable shapes keep only the margins and the shape reference.
-			if (element.Type == ShapeKind.const_0)
+			if (element.Type == ShapeKind.None)
 			{
 				return;
 			}
@@ -615,7 +615,7 @@ namespace ShapeExport
 				return PathSegmentKind.const_5;
 			}
 			// Path types not listed map to const_6.
-			return PathSegmentKind.const_6;
+			return PathSegmentKind.Unknown;
 		}
 
 		private static void LoadAdjustValues(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
@@ -1126,49 +1126,49 @@ namespace ShapeExport
 			switch (drawingType)
 			{
 			case Aspose.Cells.Drawing.MsoDrawingType.Group:
-				return ShapeKind.const_1;
+				return ShapeKind.Group;
 			case Aspose.Cells.Drawing.MsoDrawingType.Line:
-				return ShapeKind.const_2;
+				return ShapeKind.Line;
 			case Aspose.Cells.Drawing.MsoDrawingType.Rectangle:
-				return ShapeKind.const_3;
+				return ShapeKind.Rectangle;
 			case Aspose.Cells.Drawing.MsoDrawingType.Oval:
-				return ShapeKind.const_4;
+				return ShapeKind.Oval;
 			case Aspose.Cells.Drawing.MsoDrawingType.Chart:
-				return ShapeKind.const_6;
+				return ShapeKind.Chart;
 			case Aspose.Cells.Drawing.MsoDrawingType.TextBox:
-				return ShapeKind.const_7;
+				return ShapeKind.TextBox;
 			case Aspose.Cells.Drawing.MsoDrawingType.Button:
-				return ShapeKind.const_8;
+				return ShapeKind.Button;
 			case Aspose.Cells.Drawing.MsoDrawingType.Picture:
-				return ShapeKind.const_9;
+				return ShapeKind.Picture;
 			case Aspose.Cells.Drawing.MsoDrawingType.CheckBox:
-				return ShapeKind.const_11;
+				return ShapeKind.CheckBox;
 			case Aspose.Cells.Drawing.MsoDrawingType.RadioButton:
-				return ShapeKind.const_12;
+				return ShapeKind.RadioButton;
 			case Aspose.Cells.Drawing.MsoDrawingType.Label:
-				return ShapeKind.const_13;
+				return ShapeKind.Label;
 			case Aspose.Cells.Drawing.MsoDrawingType.Spinner:
-				return ShapeKind.const_15;
+				return ShapeKind.Spinner;
 			case Aspose.Cells.Drawing.MsoDrawingType.ScrollBar:
-				return ShapeKind.const_16;
+				return ShapeKind.ScrollBar;
 			case Aspose.Cells.Drawing.MsoDrawingType.ListBox:
-				return ShapeKind.const_17;
+				return ShapeKind.ListBox;
 			case Aspose.Cells.Drawing.MsoDrawingType.GroupBox:
-				return ShapeKind.const_18;
+				return ShapeKind.GroupBox;
 			case Aspose.Cells.Drawing.MsoDrawingType.ComboBox:
-				return ShapeKind.const_19;
+				return ShapeKind.ComboBox;
 			case Aspose.Cells.Drawing.MsoDrawingType.Comment:
-				return ShapeKind.const_20;
+				return ShapeKind.Comment;
 			case Aspose.Cells.Drawing.MsoDrawingType.OleObject:
-				return ShapeKind.const_21;
-			// Unlisted drawing types, including CellsDrawing below, map to const_22. Unknown is
-			// distinct and maps to const_23.
+				return ShapeKind.OleObject;
+			// Unlisted drawing types, including CellsDrawing below, map to CellsDrawing. Unknown is
+			// distinct and maps to Unknown.
 			default:
-				return ShapeKind.const_22;
+				return ShapeKind.CellsDrawing;
 			case Aspose.Cells.Drawing.MsoDrawingType.Unknown:
-				return ShapeKind.const_23;
+				return ShapeKind.Unknown;
 			case Aspose.Cells.Drawing.MsoDrawingType.CellsDrawing:
-				return ShapeKind.const_22;
+				return ShapeKind.CellsDrawing;
 			}
 		}
 
@@ -1568,90 +1568,90 @@ namespace ShapeExport
 			switch (presetShape)
 			{
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Mixed:
-				return TextEffectPreset.const_40;
+				return TextEffectPreset.Mixed;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.PlainText:
-				return TextEffectPreset.const_0;
+				return TextEffectPreset.PlainText;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Stop:
-				return TextEffectPreset.const_1;
+				return TextEffectPreset.Stop;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.TriangleUp:
-				return TextEffectPreset.const_2;
+				return TextEffectPreset.TriangleUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.TriangleDown:
-				return TextEffectPreset.const_3;
+				return TextEffectPreset.TriangleDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ChevronUp:
-				return TextEffectPreset.const_4;
+				return TextEffectPreset.ChevronUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ChevronDown:
-				return TextEffectPreset.const_5;
+				return TextEffectPreset.ChevronDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.RingInside:
-				return TextEffectPreset.const_6;
+				return TextEffectPreset.RingInside;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.RingOutside:
-				return TextEffectPreset.const_7;
+				return TextEffectPreset.RingOutside;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchUpCurve:
-				return TextEffectPreset.const_8;
+				return TextEffectPreset.ArchUpCurve;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchDownCurve:
-				return TextEffectPreset.const_9;
+				return TextEffectPreset.ArchDownCurve;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CircleCurve:
-				return TextEffectPreset.const_10;
+				return TextEffectPreset.CircleCurve;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ButtonCurve:
-				return TextEffectPreset.const_11;
+				return TextEffectPreset.ButtonCurve;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchUpPour:
-				return TextEffectPreset.const_12;
+				return TextEffectPreset.ArchUpPour;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ArchDownPour:
-				return TextEffectPreset.const_13;
+				return TextEffectPreset.ArchDownPour;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CirclePour:
-				return TextEffectPreset.const_14;
+				return TextEffectPreset.CirclePour;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.ButtonPour:
-				return TextEffectPreset.const_15;
+				return TextEffectPreset.ButtonPour;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CurveUp:
-				return TextEffectPreset.const_16;
+				return TextEffectPreset.CurveUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CurveDown:
-				return TextEffectPreset.const_17;
+				return TextEffectPreset.CurveDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CascadeUp:
-				return TextEffectPreset.const_38;
+				return TextEffectPreset.CascadeUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CascadeDown:
-				return TextEffectPreset.const_39;
+				return TextEffectPreset.CascadeDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Wave1:
-				return TextEffectPreset.const_20;
+				return TextEffectPreset.Wave1;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Wave2:
-				return TextEffectPreset.const_21;
+				return TextEffectPreset.Wave2;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DoubleWave1:
-				return TextEffectPreset.const_22;
+				return TextEffectPreset.DoubleWave1;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DoubleWave2:
-				return TextEffectPreset.const_23;
+				return TextEffectPreset.DoubleWave2;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Inflate:
-				return TextEffectPreset.const_24;
+				return TextEffectPreset.Inflate;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.Deflate:
-				return TextEffectPreset.const_25;
+				return TextEffectPreset.Deflate;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.InflateBottom:
-				return TextEffectPreset.const_26;
+				return TextEffectPreset.InflateBottom;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateBottom:
-				return TextEffectPreset.const_27;
+				return TextEffectPreset.DeflateBottom;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.InflateTop:
-				return TextEffectPreset.const_28;
+				return TextEffectPreset.InflateTop;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateTop:
-				return TextEffectPreset.const_29;
+				return TextEffectPreset.DeflateTop;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateInflate:
-				return TextEffectPreset.const_30;
+				return TextEffectPreset.DeflateInflate;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.DeflateInflateDeflate:
-				return TextEffectPreset.const_31;
+				return TextEffectPreset.DeflateInflateDeflate;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeRight:
-				return TextEffectPreset.const_32;
+				return TextEffectPreset.FadeRight;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeLeft:
-				return TextEffectPreset.const_33;
+				return TextEffectPreset.FadeLeft;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeUp:
-				return TextEffectPreset.const_34;
+				return TextEffectPreset.FadeUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.FadeDown:
-				return TextEffectPreset.const_35;
+				return TextEffectPreset.FadeDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.SlantUp:
-				return TextEffectPreset.const_36;
+				return TextEffectPreset.SlantUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.SlantDown:
-				return TextEffectPreset.const_37;
+				return TextEffectPreset.SlantDown;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CanUp:
-				return TextEffectPreset.const_18;
+				return TextEffectPreset.CanUp;
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CanDown:
-				return TextEffectPreset.const_19;
+				return TextEffectPreset.CanDown;
 			default:
 				// Unlisted preset shapes map to const_9, the same value as ArchDownCurve.
-				return TextEffectPreset.const_9;
+				return TextEffectPreset.ArchDownCurve;
 			}
 		}
 
@@ -1685,17 +1685,17 @@ namespace ShapeExport
 		{
 			switch (lineCap)
 			{
-			case LineCapSource.const_0:
+			case LineCapSource.Flat:
 				return LineCapKind.const_0;
-			case LineCapSource.const_1:
+			case LineCapSource.Square:
 				return LineCapKind.const_1;
-			case LineCapSource.const_2:
+			case LineCapSource.Round:
 				return LineCapKind.const_2;
-			case LineCapSource.const_3:
+			case LineCapSource.Triangle:
 				return LineCapKind.const_3;
-			case LineCapSource.const_4:
+			case LineCapSource.Anchor:
 				return LineCapKind.const_4;
-			case LineCapSource.const_5:
+			case LineCapSource.Custom:
 				return LineCapKind.const_5;
 			default:
 				// Unlisted cap kinds map to const_1.

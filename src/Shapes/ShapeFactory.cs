@@ -17,17 +17,17 @@ namespace Shapes
 		{
 			switch (info.Type)
 			{
-			case ShapeKind.const_2:
+			case ShapeKind.Line:
 				return new LineConnectorShape(graphics, info.X, info.Y, info);
-			case ShapeKind.const_3:
-			case ShapeKind.const_7:
-			case ShapeKind.const_20:
+			case ShapeKind.Rectangle:
+			case ShapeKind.TextBox:
+			case ShapeKind.Comment:
 				return new RectangleShape3(graphics, info.X, info.Y, info);
-			case ShapeKind.const_4:
+			case ShapeKind.Oval:
 				return new EllipseShape(graphics, info.X, info.Y, info);
-			case ShapeKind.const_10:
+			case ShapeKind.Polygon:
 				return new PathShape(graphics, info.X, info.Y, info);
-			case ShapeKind.const_22:
+			case ShapeKind.CellsDrawing:
 				return CreatePreset(graphics, info);
 			default:
 				return null;

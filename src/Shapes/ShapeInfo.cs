@@ -286,7 +286,7 @@ namespace Shapes
 		/// </summary>
 		internal bool IsDrawable()
 		{
-			if (this.kind == ShapeKind.const_0)
+			if (this.kind == ShapeKind.None)
 			{
 				return false;
 			}

@@ -4,7 +4,7 @@ namespace Snapshots
         Item0, Item1, Item2
     }
     internal enum LineCapSource {
-        const_0, const_1, const_2, const_3, const_4, const_5
+        Flat, Square, Round, Triangle, Anchor, Custom
     }
     internal enum PathFillMode {
         None, Normal, Lighten, LightenLess, Darken, DarkenLess, const_1 = Normal, const_4 = Darken

@@ -56,7 +56,7 @@ internal struct TextMeasure
 			RectangleF rect = new RectangleF(0f, 0f, num, 2.14748365E+09f);
 			TextLayout calculator = new TextLayout(rect, textFormat, textItems, font);
 			int rasterMode = ImageRenderFactory.RasterMode;
-			ShapeElement shapeElement = new ShapeElement(ShapeKind.const_7);
+			ShapeElement shapeElement = new ShapeElement(ShapeKind.TextBox);
 			using MemoryStream stream = new MemoryStream();
 			// The 1x1 renderer writes to a throwaway stream and serves only as the layout context.
 			IGraphicsContext graphicsContext = ImageRenderFactory.CreateRenderer(rasterMode, 1, 1, ImageFormat.Bmp, null, stream, shapeElement);

@@ -254,7 +254,7 @@ namespace App.ShapeImaging
 			}
 			shapeInfo.SetTextMargins(margins);
 			// Kinds that MapShapeKind does not recognise stop here with only margins set.
-			if (shapeInfo.Type == ShapeKind.const_0)
+			if (shapeInfo.Type == ShapeKind.None)
 			{
 				return;
 			}
@@ -1048,50 +1048,50 @@ namespace App.ShapeImaging
 			switch (msoDrawingType)
 			{
 			case MsoDrawingType.Group:
-				return ShapeKind.const_1;
+				return ShapeKind.Group;
 			case MsoDrawingType.Line:
-				return ShapeKind.const_2;
+				return ShapeKind.Line;
 			case MsoDrawingType.Rectangle:
-				return ShapeKind.const_3;
+				return ShapeKind.Rectangle;
 			case MsoDrawingType.Oval:
-				return ShapeKind.const_4;
+				return ShapeKind.Oval;
 			case MsoDrawingType.Chart:
-				return ShapeKind.const_6;
+				return ShapeKind.Chart;
 			case MsoDrawingType.TextBox:
-				return ShapeKind.const_7;
+				return ShapeKind.TextBox;
 			case MsoDrawingType.Button:
-				return ShapeKind.const_8;
+				return ShapeKind.Button;
 			case MsoDrawingType.Picture:
-				return ShapeKind.const_9;
+				return ShapeKind.Picture;
 			case MsoDrawingType.Polygon:
-				return ShapeKind.const_10;
+				return ShapeKind.Polygon;
 			case MsoDrawingType.CheckBox:
-				return ShapeKind.const_11;
+				return ShapeKind.CheckBox;
 			case MsoDrawingType.RadioButton:
-				return ShapeKind.const_12;
+				return ShapeKind.RadioButton;
 			case MsoDrawingType.Label:
-				return ShapeKind.const_13;
+				return ShapeKind.Label;
 			case MsoDrawingType.Comment:
-				return ShapeKind.const_20;
+				return ShapeKind.Comment;
 			case MsoDrawingType.Spinner:
-				return ShapeKind.const_15;
+				return ShapeKind.Spinner;
 			case MsoDrawingType.ScrollBar:
-				return ShapeKind.const_16;
+				return ShapeKind.ScrollBar;
 			case MsoDrawingType.ListBox:
-				return ShapeKind.const_17;
+				return ShapeKind.ListBox;
 			case MsoDrawingType.GroupBox:
-				return ShapeKind.const_18;
+				return ShapeKind.GroupBox;
 			case MsoDrawingType.ComboBox:
-				return ShapeKind.const_19;
+				return ShapeKind.ComboBox;
 			case MsoDrawingType.OleObject:
-				return ShapeKind.const_21;
+				return ShapeKind.OleObject;
 			case MsoDrawingType.CellsDrawing:
 			case MsoDrawingType.Arc:
-				return ShapeKind.const_22;
+				return ShapeKind.CellsDrawing;
 			case MsoDrawingType.Unknown:
-				return ShapeKind.const_23;
+				return ShapeKind.Unknown;
 			default:
-				return ShapeKind.const_0;
+				return ShapeKind.None;
 			}
 		}
 
@@ -1444,89 +1444,89 @@ namespace App.ShapeImaging
 			switch (msoPresetTextEffectShape)
 			{
 			case MsoPresetTextEffectShape.PlainText:
-				return TextEffectPreset.const_0;
+				return TextEffectPreset.PlainText;
 			case MsoPresetTextEffectShape.Stop:
-				return TextEffectPreset.const_1;
+				return TextEffectPreset.Stop;
 			case MsoPresetTextEffectShape.TriangleUp:
-				return TextEffectPreset.const_2;
+				return TextEffectPreset.TriangleUp;
 			case MsoPresetTextEffectShape.TriangleDown:
-				return TextEffectPreset.const_3;
+				return TextEffectPreset.TriangleDown;
 			case MsoPresetTextEffectShape.ChevronUp:
-				return TextEffectPreset.const_4;
+				return TextEffectPreset.ChevronUp;
 			case MsoPresetTextEffectShape.ChevronDown:
-				return TextEffectPreset.const_5;
+				return TextEffectPreset.ChevronDown;
 			case MsoPresetTextEffectShape.RingInside:
-				return TextEffectPreset.const_6;
+				return TextEffectPreset.RingInside;
 			case MsoPresetTextEffectShape.RingOutside:
-				return TextEffectPreset.const_7;
+				return TextEffectPreset.RingOutside;
 			case MsoPresetTextEffectShape.ArchUpCurve:
-				return TextEffectPreset.const_8;
+				return TextEffectPreset.ArchUpCurve;
 			case MsoPresetTextEffectShape.ArchDownCurve:
-				return TextEffectPreset.const_9;
+				return TextEffectPreset.ArchDownCurve;
 			case MsoPresetTextEffectShape.CircleCurve:
-				return TextEffectPreset.const_10;
+				return TextEffectPreset.CircleCurve;
 			case MsoPresetTextEffectShape.ButtonCurve:
-				return TextEffectPreset.const_11;
+				return TextEffectPreset.ButtonCurve;
 			case MsoPresetTextEffectShape.ArchUpPour:
-				return TextEffectPreset.const_12;
+				return TextEffectPreset.ArchUpPour;
 			case MsoPresetTextEffectShape.ArchDownPour:
-				return TextEffectPreset.const_13;
+				return TextEffectPreset.ArchDownPour;
 			case MsoPresetTextEffectShape.CirclePour:
-				return TextEffectPreset.const_14;
+				return TextEffectPreset.CirclePour;
 			case MsoPresetTextEffectShape.ButtonPour:
-				return TextEffectPreset.const_15;
+				return TextEffectPreset.ButtonPour;
 			case MsoPresetTextEffectShape.CurveUp:
-				return TextEffectPreset.const_16;
+				return TextEffectPreset.CurveUp;
 			case MsoPresetTextEffectShape.CurveDown:
-				return TextEffectPreset.const_17;
+				return TextEffectPreset.CurveDown;
 			case MsoPresetTextEffectShape.CanUp:
-				return TextEffectPreset.const_18;
+				return TextEffectPreset.CanUp;
 			case MsoPresetTextEffectShape.CanDown:
-				return TextEffectPreset.const_19;
+				return TextEffectPreset.CanDown;
 			case MsoPresetTextEffectShape.Wave1:
-				return TextEffectPreset.const_20;
+				return TextEffectPreset.Wave1;
 			case MsoPresetTextEffectShape.Wave2:
-				return TextEffectPreset.const_21;
+				return TextEffectPreset.Wave2;
 			case MsoPresetTextEffectShape.DoubleWave1:
-				return TextEffectPreset.const_22;
+				return TextEffectPreset.DoubleWave1;
 			case MsoPresetTextEffectShape.DoubleWave2:
-				return TextEffectPreset.const_23;
+				return TextEffectPreset.DoubleWave2;
 			case MsoPresetTextEffectShape.Inflate:
-				return TextEffectPreset.const_24;
+				return TextEffectPreset.Inflate;
 			case MsoPresetTextEffectShape.Deflate:
-				return TextEffectPreset.const_25;
+				return TextEffectPreset.Deflate;
 			case MsoPresetTextEffectShape.InflateBottom:
-				return TextEffectPreset.const_26;
+				return TextEffectPreset.InflateBottom;
 			case MsoPresetTextEffectShape.DeflateBottom:
-				return TextEffectPreset.const_27;
+				return TextEffectPreset.DeflateBottom;
 			case MsoPresetTextEffectShape.InflateTop:
-				return TextEffectPreset.const_28;
+				return TextEffectPreset.InflateTop;
 			case MsoPresetTextEffectShape.DeflateTop:
-				return TextEffectPreset.const_29;
+				return TextEffectPreset.DeflateTop;
 			case MsoPresetTextEffectShape.DeflateInflate:
-				return TextEffectPreset.const_30;
+				return TextEffectPreset.DeflateInflate;
 			case MsoPresetTextEffectShape.DeflateInflateDeflate:
-				return TextEffectPreset.const_31;
+				return TextEffectPreset.DeflateInflateDeflate;
 			case MsoPresetTextEffectShape.FadeRight:
-				return TextEffectPreset.const_32;
+				return TextEffectPreset.FadeRight;
 			case MsoPresetTextEffectShape.FadeLeft:
-				return TextEffectPreset.const_33;
+				return TextEffectPreset.FadeLeft;
 			case MsoPresetTextEffectShape.FadeUp:
-				return TextEffectPreset.const_34;
+				return TextEffectPreset.FadeUp;
 			case MsoPresetTextEffectShape.FadeDown:
-				return TextEffectPreset.const_35;
+				return TextEffectPreset.FadeDown;
 			case MsoPresetTextEffectShape.SlantUp:
-				return TextEffectPreset.const_36;
+				return TextEffectPreset.SlantUp;
 			case MsoPresetTextEffectShape.SlantDown:
-				return TextEffectPreset.const_37;
+				return TextEffectPreset.SlantDown;
 			case MsoPresetTextEffectShape.CascadeUp:
-				return TextEffectPreset.const_38;
+				return TextEffectPreset.CascadeUp;
 			case MsoPresetTextEffectShape.CascadeDown:
-				return TextEffectPreset.const_39;
+				return TextEffectPreset.CascadeDown;
 			default:
-				return TextEffectPreset.const_9;
+				return TextEffectPreset.ArchDownCurve;
 			case MsoPresetTextEffectShape.Mixed:
-				return TextEffectPreset.const_40;
+				return TextEffectPreset.Mixed;
 			}
 		}
 
@@ -1638,19 +1638,19 @@ namespace App.ShapeImaging
 		{
 			switch (lineCapSource)
 			{
-			case LineCapSource.const_0:
+			case LineCapSource.Flat:
 				return LineCapKind.const_0;
-			case LineCapSource.const_1:
+			case LineCapSource.Square:
 				return LineCapKind.const_1;
-			case LineCapSource.const_2:
+			case LineCapSource.Round:
 				return LineCapKind.const_2;
-			case LineCapSource.const_3:
+			case LineCapSource.Triangle:
 				return LineCapKind.const_3;
-			case LineCapSource.const_4:
+			case LineCapSource.Anchor:
 				return LineCapKind.const_4;
 			default:
 				return LineCapKind.const_1;
-			case LineCapSource.const_5:
+			case LineCapSource.Custom:
 				return LineCapKind.const_5;
 			}
 		}

@@ -17,6 +17,6 @@ namespace App.Shapes
 		const_4 = End,
 		ArcTo = 5,
 		const_5 = ArcTo,
-		const_6 = 6
+		Unknown = 6
 	}
 }

@@ -500,7 +500,7 @@ namespace App.Shapes
 				turned.Inflate(-this.Line.Weight, -this.Line.Weight);
 				return turned;
 			}
-			if (this.kind != ShapeKind.const_22 && this.kind != ShapeKind.const_23)
+			if (this.kind != ShapeKind.CellsDrawing && this.kind != ShapeKind.Unknown)
 			{
 				return this.GetBounds();
 			}
@@ -542,7 +542,7 @@ namespace App.Shapes
 		/// </summary>
 		internal bool IsDrawable()
 		{
-			if (this.kind == ShapeKind.const_0)
+			if (this.kind == ShapeKind.None)
 			{
 				return false;
 			}
@@ -616,15 +616,15 @@ namespace App.Shapes
 			IGraphicsContext graphics = this.host;
 			switch (this.kind)
 			{
-			case ShapeKind.const_2:
+			case ShapeKind.Line:
 				ShapeRenderer2.RenderConnectorShape(graphics, this);
 				return;
-			case ShapeKind.const_3:
-			case ShapeKind.const_7:
-			case ShapeKind.const_20:
+			case ShapeKind.Rectangle:
+			case ShapeKind.TextBox:
+			case ShapeKind.Comment:
 				ShapeRenderer2.PaintShapeKind24(graphics, this);
 				return;
-			case ShapeKind.const_4:
+			case ShapeKind.Oval:
 				// The oval's painter draws its box unturned: a turned oval is turned about its
 				// centre here, as the other painters turn theirs.
 				GraphicsState state = graphics.Save();
@@ -637,39 +637,39 @@ namespace App.Shapes
 				ShapeRenderer2.DrawFilledTextBox(graphics, this);
 				graphics.Restore(state);
 				return;
-			case ShapeKind.const_8:
+			case ShapeKind.Button:
 				ShapeRenderer2.DrawButton(graphics, this);
 				return;
-			case ShapeKind.const_9:
+			case ShapeKind.Picture:
 				ShapeRenderer2.DrawPictureShape(graphics, this);
 				return;
-			case ShapeKind.const_11:
-			case ShapeKind.const_12:
+			case ShapeKind.CheckBox:
+			case ShapeKind.RadioButton:
 				ShapeRenderer2.DrawCheckBoxControl(graphics, this);
 				return;
-			case ShapeKind.const_13:
+			case ShapeKind.Label:
 				ShapeRenderer2.DrawTextOnly(graphics, this);
 				return;
-			case ShapeKind.const_15:
+			case ShapeKind.Spinner:
 				ShapeRenderer2.DrawSpinButtonControl(graphics, this);
 				return;
-			case ShapeKind.const_16:
+			case ShapeKind.ScrollBar:
 				ShapeRenderer2.DrawScrollBarControl(graphics, this);
 				return;
-			case ShapeKind.const_17:
+			case ShapeKind.ListBox:
 				ShapeRenderer2.DrawListBoxControl(graphics, this);
 				return;
-			case ShapeKind.const_18:
+			case ShapeKind.GroupBox:
 				ShapeRenderer2.DrawCalloutBox(graphics, this);
 				return;
-			case ShapeKind.const_19:
+			case ShapeKind.ComboBox:
 				ShapeRenderer2.DrawComboBoxControl(graphics, this);
 				return;
-			case ShapeKind.const_21:
+			case ShapeKind.OleObject:
 				ShapeRenderer2.DrawOleObjectImage(graphics, this);
 				return;
-			case ShapeKind.const_22:
-			case ShapeKind.const_23:
+			case ShapeKind.CellsDrawing:
+			case ShapeKind.Unknown:
 				break;
 			default:
 				return;

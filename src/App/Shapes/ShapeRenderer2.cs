@@ -284,11 +284,11 @@ namespace App.Shapes
 				shape.Line.SetBeginArrowheadStyle(startStyle);
 				shape.Line.SetEndArrowheadStyle(endStyle);
 			}
-			if (shape.Type == ShapeKind.const_11)
+			if (shape.Type == ShapeKind.CheckBox)
 			{
 				ShapeRenderer2.DrawCheckBoxGlyph(graphics, shape, bounds);
 			}
-			else if (shape.Type == ShapeKind.const_12)
+			else if (shape.Type == ShapeKind.RadioButton)
 			{
 				ShapeRenderer2.DrawOptionButtonGlyph(graphics, shape, bounds);
 			}
