@@ -256,14 +256,14 @@ namespace Cells.Tests
 		public void MarkupReaderReadsElementsAttributesAndEntities()
 		{
 			MarkupReader reader = new MarkupReader("<a x='1'><b>t&amp;u</b></a>", false);
-			Assert.Equal(XmlNodeKind.const_1, reader.MoveToContent());
+			Assert.Equal(XmlNodeKind.Element, reader.MoveToContent());
 			Assert.Equal("a", reader.LocalName());
 			Assert.Equal("1", reader.GetAttributeByName("x"));
 			Assert.Null(reader.GetAttributeByName("y"));
 			reader.Read();
 			Assert.Equal("b", reader.LocalName());
 			Assert.Equal("t&u", reader.ReadElementText());
-			Assert.Equal(XmlNodeKind.const_4, reader.NodeType());
+			Assert.Equal(XmlNodeKind.EndElement, reader.NodeType());
 		}
 
 		[Fact]

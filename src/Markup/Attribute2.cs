@@ -5,7 +5,7 @@ namespace Markup
 	/// </summary>
 	internal class Attribute2 : Node
 	{
-		public Attribute2(Node owner) : base(owner, XmlNodeKind.const_2)
+		public Attribute2(Node owner) : base(owner, XmlNodeKind.Attribute)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace Markup
 	{
 		public NodeContext Context;
 
-		public ContainerNode(Node parent) : base(parent, XmlNodeKind.const_1)
+		public ContainerNode(Node parent) : base(parent, XmlNodeKind.Element)
 		{
 		}
 

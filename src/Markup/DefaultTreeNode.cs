@@ -10,7 +10,7 @@ namespace Markup
 	{
 		public INodeResolver resolver;
 
-		public DefaultTreeNode() : base(null, XmlNodeKind.const_0)
+		public DefaultTreeNode() : base(null, XmlNodeKind.None)
 		{
 		}
 

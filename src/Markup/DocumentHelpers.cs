@@ -99,9 +99,9 @@ namespace Markup
 		}
 
 		/// <summary>
-		/// Loops until the reader reports const_0, const_1 or const_4. const_2, const_3 and every
-		/// other node kind are skipped with SkipElement and the loop checks again. Only const_4
-		/// consumes its node before returning false. const_0 and const_1 return with the reader
+		/// Loops until the reader reports None, Element or EndElement. Attribute, Text and every
+		/// other node kind are skipped with SkipElement and the loop checks again. Only EndElement
+		/// consumes its node before returning false. None and Element return with the reader
 		/// left where it is.
 		/// </summary>
 		public static bool TryReadValue(MarkupReader reader)
@@ -110,14 +110,14 @@ namespace Markup
 			{
 				switch (reader.NodeType())
 				{
-				case XmlNodeKind.const_0:
+				case XmlNodeKind.None:
 					return false;
-				case XmlNodeKind.const_1:
+				case XmlNodeKind.Element:
 					return true;
-				case XmlNodeKind.const_2:
-				case XmlNodeKind.const_3:
+				case XmlNodeKind.Attribute:
+				case XmlNodeKind.Text:
 					break;
-				case XmlNodeKind.const_4:
+				case XmlNodeKind.EndElement:
 					reader.Advance();
 					return false;
 				}

@@ -148,7 +148,7 @@ namespace Markup
 
 		/// <summary>
 		/// Advances to the next node. Returns false only at end of input, leaving slot 0 with kind
-		/// const_0; charIndex is then stepped back so later calls hit the same end again.
+		/// TrimLeadingWhitespace; charIndex is then stepped back so later calls hit the same end again.
 		/// </summary>
 		public bool Read()
 		{
@@ -160,7 +160,7 @@ namespace Markup
 				if (this.charIndex >= this.BufferLength && !this.TryRefill())
 				{
 					this.CurrentNode = this.Nodes[0];
-					this.CurrentNode.Kind = XmlNodeKind.const_0;
+					this.CurrentNode.Kind = XmlNodeKind.None;
 					this.charIndex--;
 					return false;
 				}
@@ -189,7 +189,7 @@ namespace Markup
 							if (!this.TryRefill())
 							{
 								this.CurrentNode = this.Nodes[0];
-								this.CurrentNode.Kind = XmlNodeKind.const_0;
+								this.CurrentNode.Kind = XmlNodeKind.None;
 								this.charIndex--;
 								return false;
 							}
@@ -217,7 +217,7 @@ namespace Markup
 			this.attrIndex = -1;
 			this.AttributeCount = 0;
 			this.CurrentNode.Value = text;
-			this.CurrentNode.Kind = XmlNodeKind.const_3;
+			this.CurrentNode.Kind = XmlNodeKind.Text;
 			// ReadText stops on '<'; stepping back makes the next Read see that '<' again.
 			this.charIndex--;
 			return true;
@@ -248,12 +248,12 @@ namespace Markup
 				this.ReadBangConstruct();
 				return;
 			case '?':
-				this.CurrentNode.Kind = XmlNodeKind.const_6;
+				this.CurrentNode.Kind = XmlNodeKind.ProcessingInstruction;
 				this.SkipProcessingInstruction();
 				return;
 			case '/':
 			{
-				this.CurrentNode.Kind = XmlNodeKind.const_4;
+				this.CurrentNode.Kind = XmlNodeKind.EndElement;
 				// Outside strict mode an end tag's name is not recorded; the reader only skips to
 				// '>'.
 				if (!this.StrictNames)
@@ -321,7 +321,7 @@ namespace Markup
 				this.DecodeEscapedChar();
 				break;
 			}
-			this.CurrentNode.Kind = XmlNodeKind.const_1;
+			this.CurrentNode.Kind = XmlNodeKind.Element;
 			bool inName = true;
 			bool tagClosed = false;
 			this.tokenStart = this.charIndex;
@@ -416,7 +416,7 @@ namespace Markup
 					if (this.Nodes[this.AttributeCount] == null)
 					{
 						attribute = new NodeInfo();
-						attribute.Kind = XmlNodeKind.const_2;
+						attribute.Kind = XmlNodeKind.Attribute;
 						this.Nodes[this.AttributeCount] = attribute;
 					}
 					else
@@ -443,7 +443,7 @@ namespace Markup
 						if (this.Nodes[this.AttributeCount] == null)
 						{
 							attribute = new NodeInfo();
-							attribute.Kind = XmlNodeKind.const_2;
+							attribute.Kind = XmlNodeKind.Attribute;
 							this.Nodes[this.AttributeCount] = attribute;
 						}
 						else
@@ -617,11 +617,11 @@ namespace Markup
 
 		/// <summary>
 		/// Skips a "&lt;!" construct nested in other content and reports its kind without storing
-		/// any text: const_8 for "[...]]&gt;", const_7 for a comment, const_5 otherwise.
+		/// any text: CData for "[...]]&gt;", Comment for a comment, Declaration otherwise.
 		/// </summary>
 		public XmlNodeKind ReadDeclaration()
 		{
-			XmlNodeKind result = XmlNodeKind.const_7;
+			XmlNodeKind result = XmlNodeKind.Comment;
 			this.charIndex++;
 			if (this.charIndex >= this.BufferLength)
 			{
@@ -630,7 +630,7 @@ namespace Markup
 			char c = this.CharBuffer[this.charIndex];
 			if (c == '[')
 			{
-				result = XmlNodeKind.const_8;
+				result = XmlNodeKind.CData;
 				bool inSection = true;
 				while (inSection)
 				{
@@ -665,7 +665,7 @@ namespace Markup
 			if (c == '-')
 			{
 				bool inComment = true;
-				result = XmlNodeKind.const_7;
+				result = XmlNodeKind.Comment;
 				this.charIndex++;
 				if (this.charIndex >= this.BufferLength)
 				{
@@ -706,7 +706,7 @@ namespace Markup
 				}
 				return result;
 			}
-			result = XmlNodeKind.const_5;
+			result = XmlNodeKind.Declaration;
 			bool inDeclaration = true;
 			while (inDeclaration)
 			{
@@ -820,7 +820,7 @@ namespace Markup
 			char c = this.CharBuffer[this.charIndex];
 			if (c == '[')
 			{
-				this.CurrentNode.Kind = XmlNodeKind.const_8;
+				this.CurrentNode.Kind = XmlNodeKind.CData;
 				do
 				{
 					this.charIndex++;
@@ -874,7 +874,7 @@ namespace Markup
 			}
 			if (c == '-')
 			{
-				this.CurrentNode.Kind = XmlNodeKind.const_7;
+				this.CurrentNode.Kind = XmlNodeKind.Comment;
 				bool inComment = true;
 				this.charIndex++;
 				if (this.charIndex >= this.BufferLength)
@@ -913,7 +913,7 @@ namespace Markup
 				}
 				return;
 			}
-			this.CurrentNode.Kind = XmlNodeKind.const_5;
+			this.CurrentNode.Kind = XmlNodeKind.Declaration;
 			bool inDeclaration = true;
 			while (inDeclaration)
 			{
@@ -1014,7 +1014,7 @@ namespace Markup
 		/// </summary>
 		public virtual void SkipElement()
 		{
-			if (this.Nodes[0].Kind == XmlNodeKind.const_1 && !this.Nodes[0].PreserveSpace)
+			if (this.Nodes[0].Kind == XmlNodeKind.Element && !this.Nodes[0].PreserveSpace)
 			{
 				int depth = 1;
 				while (depth > 0)
@@ -1173,7 +1173,7 @@ namespace Markup
 		/// <summary>
 		/// Returns the text content of the current start tag and moves past its end tag. An empty
 		/// element gives "". Child elements throw; comments and declarations between text parts are
-		/// skipped, and const_8 sections are appended.
+		/// skipped, and CData sections are appended.
 		/// </summary>
 		public string ReadElementText()
 		{
@@ -1185,14 +1185,14 @@ namespace Markup
 			this.tokenStart = this.charIndex + 1;
 			string text = this.ReadText();
 			this.ReadTag();
-			while (this.CurrentNode.Kind != XmlNodeKind.const_4)
+			while (this.CurrentNode.Kind != XmlNodeKind.EndElement)
 			{
 				XmlNodeKind kind = this.CurrentNode.Kind;
-				if (kind == XmlNodeKind.const_1)
+				if (kind == XmlNodeKind.Element)
 				{
 					throw new ParseException("ReadElementString only could be called when the content is simple or empty.");
 				}
-				if (kind == XmlNodeKind.const_3 || kind == XmlNodeKind.const_8)
+				if (kind == XmlNodeKind.Text || kind == XmlNodeKind.CData)
 				{
 					text += this.CurrentNode.Value;
 				}
@@ -1203,7 +1203,7 @@ namespace Markup
 		}
 
 		/// <summary>
-		/// Skips nodes of kinds const_0 and const_5..const_8 until another kind is current; at end
+		/// Skips nodes of kinds TrimLeadingWhitespace and Declaration..CData until another kind is current; at end
 		/// of input it returns the current kind.
 		/// </summary>
 		public XmlNodeKind MoveToContent()
@@ -1213,11 +1213,11 @@ namespace Markup
 			{
 				switch (this.Nodes[0].Kind)
 				{
-				case XmlNodeKind.const_0:
-				case XmlNodeKind.const_5:
-				case XmlNodeKind.const_6:
-				case XmlNodeKind.const_7:
-				case XmlNodeKind.const_8:
+				case XmlNodeKind.None:
+				case XmlNodeKind.Declaration:
+				case XmlNodeKind.ProcessingInstruction:
+				case XmlNodeKind.Comment:
+				case XmlNodeKind.CData:
 					if (!this.Read())
 					{
 						return this.Nodes[0].Kind;
@@ -1368,12 +1368,12 @@ namespace Markup
 		{
 			switch (this.CurrentNode.Kind)
 			{
-			case XmlNodeKind.const_3:
-			case XmlNodeKind.const_4:
-			case XmlNodeKind.const_5:
-			case XmlNodeKind.const_6:
-			case XmlNodeKind.const_7:
-			case XmlNodeKind.const_8:
+			case XmlNodeKind.Text:
+			case XmlNodeKind.EndElement:
+			case XmlNodeKind.Declaration:
+			case XmlNodeKind.ProcessingInstruction:
+			case XmlNodeKind.Comment:
+			case XmlNodeKind.CData:
 				this.Read();
 				return "";
 			}
@@ -1385,7 +1385,7 @@ namespace Markup
 			this.CurrentNode = this.Nodes[0];
 			// The node is marked as end kind before scanning, since the scan consumes the matching
 			// end tag.
-			this.CurrentNode.Kind = XmlNodeKind.const_4;
+			this.CurrentNode.Kind = XmlNodeKind.EndElement;
 			this.tokenStart = this.charIndex + 1;
 			int depth = 1;
 			string result = null;
@@ -1546,7 +1546,7 @@ namespace Markup
 			{
 				switch (this.CurrentNode.Kind)
 				{
-				case XmlNodeKind.const_1:
+				case XmlNodeKind.Element:
 				{
 					ContainerNode element = new ContainerNode(parent);
 					element.Copy(this.Nodes[0]);
@@ -1593,7 +1593,7 @@ namespace Markup
 					}
 					break;
 				}
-				case XmlNodeKind.const_3:
+				case XmlNodeKind.Text:
 				{
 					Node text = new ValueNode(parent);
 					text.Value = this.Nodes[0].Value;
@@ -1611,7 +1611,7 @@ namespace Markup
 					}
 					break;
 				}
-				case XmlNodeKind.const_4:
+				case XmlNodeKind.EndElement:
 					parent = parent.Parent;
 					depth--;
 					// Takes back the mode saved for the element being closed, the one at the new
@@ -1810,7 +1810,7 @@ namespace Markup
 
 		public void SetReadState(ReaderState state)
 		{
-			this.RawTextMode = (state != ReaderState.const_0);
+			this.RawTextMode = (state != ReaderState.TrimLeadingWhitespace);
 		}
 
 		public void SetRawTextMode(bool value)

@@ -44,7 +44,7 @@ namespace Markup
 				return string.Empty;
 			}
 			// A lone text child is returned directly, without a StringBuilder.
-			if (first.GetNextSibling() == null && first.Kind == XmlNodeKind.const_3)
+			if (first.GetNextSibling() == null && first.Kind == XmlNodeKind.Text)
 			{
 				return first.Value;
 			}
@@ -56,7 +56,7 @@ namespace Markup
 		public virtual void SetInnerText(string text)
 		{
 			Node first = GetFirstChild();
-			if (first != null && first.GetNextSibling() == null && first.Kind == XmlNodeKind.const_3)
+			if (first != null && first.GetNextSibling() == null && first.Kind == XmlNodeKind.Text)
 			{
 				first.Value = text;
 				return;
@@ -84,7 +84,7 @@ namespace Markup
 			LastChild = null;
 			// Element nodes are cast to ContainerNode, so Element kind must only be used by that
 			// type.
-			if (Kind == XmlNodeKind.const_1)
+			if (Kind == XmlNodeKind.Element)
 			{
 				((ContainerNode)this).Context = null;
 			}
@@ -98,7 +98,7 @@ namespace Markup
 				// nothing.
 				if (child.GetFirstChild() == null)
 				{
-					if (child.Kind == XmlNodeKind.const_3)
+					if (child.Kind == XmlNodeKind.Text)
 					{
 						builder.Append(child.GetInnerText());
 					}

@@ -42,7 +42,7 @@ namespace Markup
 
 		public NodeInfo()
 		{
-			Kind = XmlNodeKind.const_0;
+			Kind = XmlNodeKind.None;
 		}
 	}
 }

@@ -1,12 +1,12 @@
 namespace Markup
 {
 	/// <summary>
-	/// Text mode of a MarkupReader: const_0 drops leading whitespace of text, any other value
+	/// Text mode of a MarkupReader: TrimLeadingWhitespace drops leading whitespace of text, any other value
 	/// keeps it (raw text mode).
 	/// </summary>
 	internal enum ReaderState
 	{
-		const_0,
-		const_1
+		TrimLeadingWhitespace,
+		RawText
 	}
 }

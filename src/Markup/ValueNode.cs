@@ -5,7 +5,7 @@ namespace Markup
 	/// </summary>
 	internal class ValueNode : Node
 	{
-		public ValueNode(Node parent) : base(parent, XmlNodeKind.const_3)
+		public ValueNode(Node parent) : base(parent, XmlNodeKind.Text)
 		{
 		}
 

@@ -8,38 +8,38 @@ namespace Markup
 		/// <summary>
 		/// No node: before the first read and at end of input; also the document root.
 		/// </summary>
-		const_0,
+		None,
 		/// <summary>
 		/// A start tag (an element).
 		/// </summary>
-		const_1,
+		Element,
 		/// <summary>
 		/// An attribute.
 		/// </summary>
-		const_2,
+		Attribute,
 		/// <summary>
 		/// Text.
 		/// </summary>
-		const_3,
+		Text,
 		/// <summary>
 		/// An end tag.
 		/// </summary>
-		const_4,
+		EndElement,
 		/// <summary>
 		/// A "&lt;!" declaration such as DOCTYPE.
 		/// </summary>
-		const_5,
+		Declaration,
 		/// <summary>
 		/// A processing instruction or XML declaration.
 		/// </summary>
-		const_6,
+		ProcessingInstruction,
 		/// <summary>
 		/// A comment.
 		/// </summary>
-		const_7,
+		Comment,
 		/// <summary>
 		/// A CDATA section.
 		/// </summary>
-		const_8
+		CData
 	}
 }

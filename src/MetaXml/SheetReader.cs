@@ -380,15 +380,15 @@ namespace MetaXml
 			{
 				switch (reader.NodeType())
 				{
-				case XmlNodeKind.const_0:
+				case XmlNodeKind.None:
 					return;
-				case XmlNodeKind.const_1:
+				case XmlNodeKind.Element:
 					ReadInline(reader, text, codes);
 					break;
-				case XmlNodeKind.const_4:
+				case XmlNodeKind.EndElement:
 					reader.Read();
 					return;
-				case XmlNodeKind.const_3:
+				case XmlNodeKind.Text:
 					text.Append(codes ? reader.Value.Replace("&", "&&") : reader.Value);
 					reader.Read();
 					break;

@@ -338,12 +338,12 @@ namespace Aspose.Cells
 				return true;
 			}
 			reader.Read();
-			while (reader.NodeType() != XmlNodeKind.const_4)
+			while (reader.NodeType() != XmlNodeKind.EndElement)
 			{
 				reader.MoveToContent();
 				// Nodes that are not elements are skipped. Each element is tested by its
 				// ContentType attribute, and the first match ends the scan.
-				if (reader.NodeType() != XmlNodeKind.const_1)
+				if (reader.NodeType() != XmlNodeKind.Element)
 				{
 					reader.SkipElement();
 				}
