@@ -18,16 +18,16 @@ namespace Cells.Tests
 		[Fact]
 		public void SlicerStyleNameRoundTrips()
 		{
-			Assert.Equal(SlicerStylePreset.const_0, SlicerHelper.ParseSlicerStylePreset("SlicerStyleLight1"));
-			Assert.Equal("SlicerStyleLight1", SlicerHelper.SlicerStylePresetName(SlicerStylePreset.const_0));
+			Assert.Equal(SlicerStylePreset.Light1, SlicerHelper.ParseSlicerStylePreset("SlicerStyleLight1"));
+			Assert.Equal("SlicerStyleLight1", SlicerHelper.SlicerStylePresetName(SlicerStylePreset.Light1));
 			Assert.Equal("SlicerStyleDark6", SlicerHelper.SlicerStylePresetName(SlicerHelper.ParseSlicerStylePreset("SlicerStyleDark6")));
 		}
 
 		[Fact]
 		public void UnknownSlicerStyleIsCustom()
 		{
-			Assert.Equal(SlicerStylePreset.const_14, SlicerHelper.ParseSlicerStylePreset("MyStyle"));
-			Assert.Equal("Custom", SlicerHelper.SlicerStylePresetName(SlicerStylePreset.const_14));
+			Assert.Equal(SlicerStylePreset.Custom, SlicerHelper.ParseSlicerStylePreset("MyStyle"));
+			Assert.Equal("Custom", SlicerHelper.SlicerStylePresetName(SlicerStylePreset.Custom));
 		}
 
 		[Fact]
@@ -43,9 +43,9 @@ namespace Cells.Tests
 		[Fact]
 		public void SortNamesFallBackToDefaults()
 		{
-			Assert.Equal("descending", SlicerHelper.SortOrderName(SortOrder.const_1));
+			Assert.Equal("descending", SlicerHelper.SortOrderName(SortOrder.Descending));
 			Assert.Equal("ascending", SlicerHelper.SortOrderName((SortOrder)7));
-			Assert.Equal("none", SlicerHelper.ItemSortModeName(ItemSortMode.const_0));
+			Assert.Equal("none", SlicerHelper.ItemSortModeName(ItemSortMode.None));
 			Assert.Equal("showItemsWithDataAtTop", SlicerHelper.ItemSortModeName((ItemSortMode)9));
 		}
 

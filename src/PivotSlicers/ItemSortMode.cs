@@ -5,8 +5,8 @@ namespace PivotSlicers
 	/// </summary>
 	internal enum ItemSortMode
 	{
-		const_0,
-		const_1,
-		const_2
+		None,
+		ShowItemsWithDataAtTop,
+		ShowItemsWithNoData
 	}
 }

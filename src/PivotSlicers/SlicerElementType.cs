@@ -6,13 +6,13 @@ namespace PivotSlicers
 	/// </summary>
 	internal enum SlicerElementType
 	{
-		const_0,
-		const_1,
-		const_2,
-		const_3,
-		const_4,
-		const_5,
-		const_6,
-		const_7
+		UnselectedItemWithData,
+		SelectedItemWithData,
+		UnselectedItemWithNoData,
+		SelectedItemWithNoData,
+		HoveredUnselectedItemWithData,
+		HoveredSelectedItemWithData,
+		HoveredUnselectedItemWithNoData,
+		HoveredSelectedItemWithNoData
 	}
 }

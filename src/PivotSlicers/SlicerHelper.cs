@@ -45,24 +45,24 @@ namespace PivotSlicers
 		}
 
 		/// <summary>
-		/// Unknown values fall back to "showItemsWithDataAtTop", the same as const_1.
+		/// Unknown values fall back to "showItemsWithDataAtTop", the same as Descending.
 		/// </summary>
 		internal static string ItemSortModeName(ItemSortMode mode)
 		{
 			return mode switch
 			{
-				ItemSortMode.const_0 => "none", 
-				ItemSortMode.const_1 => "showItemsWithDataAtTop", 
-				ItemSortMode.const_2 => "showItemsWithNoData", 
+				ItemSortMode.None => "none", 
+				ItemSortMode.ShowItemsWithDataAtTop => "showItemsWithDataAtTop", 
+				ItemSortMode.ShowItemsWithNoData => "showItemsWithNoData", 
 				_ => "showItemsWithDataAtTop", 
 			};
 		}
 
 		internal static string SortOrderName(SortOrder order)
 		{
-			// Only const_1 yields "descending"; every other value, including unknown ones, yields
+			// Only Descending yields "descending"; every other value, including unknown ones, yields
 			// "ascending".
-			if (SortOrder.const_0 != order && SortOrder.const_1 == order)
+			if (SortOrder.Ascending != order && SortOrder.Descending == order)
 			{
 				return "descending";
 			}
@@ -77,14 +77,14 @@ namespace PivotSlicers
 		{
 			return elementType switch
 			{
-				SlicerElementType.const_0 => "unselectedItemWithData", 
-				SlicerElementType.const_1 => "selectedItemWithData", 
-				SlicerElementType.const_2 => "unselectedItemWithNoData", 
-				SlicerElementType.const_3 => "selectedItemWithNoData", 
-				SlicerElementType.const_4 => "hoveredUnselectedItemWithData", 
-				SlicerElementType.const_5 => "hoveredSelectedItemWithData", 
-				SlicerElementType.const_6 => "hoveredUnselectedItemWithNoData", 
-				SlicerElementType.const_7 => "hoveredSelectedItemWithNoData", 
+				SlicerElementType.UnselectedItemWithData => "unselectedItemWithData", 
+				SlicerElementType.SelectedItemWithData => "selectedItemWithData", 
+				SlicerElementType.UnselectedItemWithNoData => "unselectedItemWithNoData", 
+				SlicerElementType.SelectedItemWithNoData => "selectedItemWithNoData", 
+				SlicerElementType.HoveredUnselectedItemWithData => "hoveredUnselectedItemWithData", 
+				SlicerElementType.HoveredSelectedItemWithData => "hoveredSelectedItemWithData", 
+				SlicerElementType.HoveredUnselectedItemWithNoData => "hoveredUnselectedItemWithNoData", 
+				SlicerElementType.HoveredSelectedItemWithNoData => "hoveredSelectedItemWithNoData", 
 				_ => throw new CellsException(ExceptionType.InvalidData, "Error SlicerStyleElementType value"), 
 			};
 		}
@@ -96,66 +96,66 @@ namespace PivotSlicers
 		{
 			return name switch
 			{
-				"unselectedItemWithData" => SlicerElementType.const_0, 
-				"selectedItemWithData" => SlicerElementType.const_1, 
-				"unselectedItemWithNoData" => SlicerElementType.const_2, 
-				"selectedItemWithNoData" => SlicerElementType.const_3, 
-				"hoveredUnselectedItemWithData" => SlicerElementType.const_4, 
-				"hoveredSelectedItemWithData" => SlicerElementType.const_5, 
-				"hoveredUnselectedItemWithNoData" => SlicerElementType.const_6, 
-				"hoveredSelectedItemWithNoData" => SlicerElementType.const_7, 
+				"unselectedItemWithData" => SlicerElementType.UnselectedItemWithData, 
+				"selectedItemWithData" => SlicerElementType.SelectedItemWithData, 
+				"unselectedItemWithNoData" => SlicerElementType.UnselectedItemWithNoData, 
+				"selectedItemWithNoData" => SlicerElementType.SelectedItemWithNoData, 
+				"hoveredUnselectedItemWithData" => SlicerElementType.HoveredUnselectedItemWithData, 
+				"hoveredSelectedItemWithData" => SlicerElementType.HoveredSelectedItemWithData, 
+				"hoveredUnselectedItemWithNoData" => SlicerElementType.HoveredUnselectedItemWithNoData, 
+				"hoveredSelectedItemWithNoData" => SlicerElementType.HoveredSelectedItemWithNoData, 
 				_ => throw new CellsException(ExceptionType.InvalidData, "Error SlicerStyleElementType value"), 
 			};
 		}
 
 		/// <summary>
-		/// const_14 and any unknown value both give "Custom".
+		/// Custom and any unknown value both give "Custom".
 		/// </summary>
 		internal static string SlicerStylePresetName(SlicerStylePreset preset)
 		{
 			return preset switch
 			{
-				SlicerStylePreset.const_14 => "Custom", 
-				SlicerStylePreset.const_0 => "SlicerStyleLight1", 
-				SlicerStylePreset.const_1 => "SlicerStyleLight2", 
-				SlicerStylePreset.const_2 => "SlicerStyleLight3", 
-				SlicerStylePreset.const_3 => "SlicerStyleLight4", 
-				SlicerStylePreset.const_4 => "SlicerStyleLight5", 
-				SlicerStylePreset.const_5 => "SlicerStyleLight6", 
-				SlicerStylePreset.const_6 => "SlicerStyleOther1", 
-				SlicerStylePreset.const_7 => "SlicerStyleOther2", 
-				SlicerStylePreset.const_8 => "SlicerStyleDark1", 
-				SlicerStylePreset.const_9 => "SlicerStyleDark2", 
-				SlicerStylePreset.const_10 => "SlicerStyleDark3", 
-				SlicerStylePreset.const_11 => "SlicerStyleDark4", 
-				SlicerStylePreset.const_12 => "SlicerStyleDark5", 
-				SlicerStylePreset.const_13 => "SlicerStyleDark6", 
+				SlicerStylePreset.Custom => "Custom", 
+				SlicerStylePreset.Light1 => "SlicerStyleLight1", 
+				SlicerStylePreset.Light2 => "SlicerStyleLight2", 
+				SlicerStylePreset.Light3 => "SlicerStyleLight3", 
+				SlicerStylePreset.Light4 => "SlicerStyleLight4", 
+				SlicerStylePreset.Light5 => "SlicerStyleLight5", 
+				SlicerStylePreset.Light6 => "SlicerStyleLight6", 
+				SlicerStylePreset.Other1 => "SlicerStyleOther1", 
+				SlicerStylePreset.Other2 => "SlicerStyleOther2", 
+				SlicerStylePreset.Dark1 => "SlicerStyleDark1", 
+				SlicerStylePreset.Dark2 => "SlicerStyleDark2", 
+				SlicerStylePreset.Dark3 => "SlicerStyleDark3", 
+				SlicerStylePreset.Dark4 => "SlicerStyleDark4", 
+				SlicerStylePreset.Dark5 => "SlicerStyleDark5", 
+				SlicerStylePreset.Dark6 => "SlicerStyleDark6", 
 				_ => "Custom", 
 			};
 		}
 
 		/// <summary>
-		/// Any unlisted name, including "Custom" and null, gives const_14, so "Custom" round-trips.
+		/// Any unlisted name, including "Custom" and null, gives Custom, so "Custom" round-trips.
 		/// </summary>
 		internal static SlicerStylePreset ParseSlicerStylePreset(string name)
 		{
 			return name switch
 			{
-				"SlicerStyleLight1" => SlicerStylePreset.const_0, 
-				"SlicerStyleLight2" => SlicerStylePreset.const_1, 
-				"SlicerStyleLight3" => SlicerStylePreset.const_2, 
-				"SlicerStyleLight4" => SlicerStylePreset.const_3, 
-				"SlicerStyleLight5" => SlicerStylePreset.const_4, 
-				"SlicerStyleLight6" => SlicerStylePreset.const_5, 
-				"SlicerStyleOther1" => SlicerStylePreset.const_6, 
-				"SlicerStyleOther2" => SlicerStylePreset.const_7, 
-				"SlicerStyleDark1" => SlicerStylePreset.const_8, 
-				"SlicerStyleDark2" => SlicerStylePreset.const_9, 
-				"SlicerStyleDark3" => SlicerStylePreset.const_10, 
-				"SlicerStyleDark4" => SlicerStylePreset.const_11, 
-				"SlicerStyleDark5" => SlicerStylePreset.const_12, 
-				"SlicerStyleDark6" => SlicerStylePreset.const_13, 
-				_ => SlicerStylePreset.const_14, 
+				"SlicerStyleLight1" => SlicerStylePreset.Light1, 
+				"SlicerStyleLight2" => SlicerStylePreset.Light2, 
+				"SlicerStyleLight3" => SlicerStylePreset.Light3, 
+				"SlicerStyleLight4" => SlicerStylePreset.Light4, 
+				"SlicerStyleLight5" => SlicerStylePreset.Light5, 
+				"SlicerStyleLight6" => SlicerStylePreset.Light6, 
+				"SlicerStyleOther1" => SlicerStylePreset.Other1, 
+				"SlicerStyleOther2" => SlicerStylePreset.Other2, 
+				"SlicerStyleDark1" => SlicerStylePreset.Dark1, 
+				"SlicerStyleDark2" => SlicerStylePreset.Dark2, 
+				"SlicerStyleDark3" => SlicerStylePreset.Dark3, 
+				"SlicerStyleDark4" => SlicerStylePreset.Dark4, 
+				"SlicerStyleDark5" => SlicerStylePreset.Dark5, 
+				"SlicerStyleDark6" => SlicerStylePreset.Dark6, 
+				_ => SlicerStylePreset.Custom, 
 			};
 		}
 

@@ -1,25 +1,25 @@
 namespace PivotSlicers
 {
 	/// <summary>
-	/// The built-in slicer styles: Light1-6 (const_0-5), Other1-2 (const_6-7), Dark1-6
-	/// (const_8-13), and Custom (const_14).
+	/// The built-in slicer styles: Light1-6 (Light1-5), Other1-2 (Other1-7), Dark1-6
+	/// (Dark1-13), and Custom (Custom).
 	/// </summary>
 	internal enum SlicerStylePreset
 	{
-		const_0,
-		const_1,
-		const_2,
-		const_3,
-		const_4,
-		const_5,
-		const_6,
-		const_7,
-		const_8,
-		const_9,
-		const_10,
-		const_11,
-		const_12,
-		const_13,
-		const_14
+		Light1,
+		Light2,
+		Light3,
+		Light4,
+		Light5,
+		Light6,
+		Other1,
+		Other2,
+		Dark1,
+		Dark2,
+		Dark3,
+		Dark4,
+		Dark5,
+		Dark6,
+		Custom
 	}
 }

@@ -1,11 +1,11 @@
 namespace PivotSlicers
 {
 	/// <summary>
-	/// A slicer's item order: ascending (const_0) or descending (const_1).
+	/// A slicer's item order: ascending (Ascending) or descending (Descending).
 	/// </summary>
 	internal enum SortOrder
 	{
-		const_0,
-		const_1
+		Ascending,
+		Descending
 	}
 }
