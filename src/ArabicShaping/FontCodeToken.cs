@@ -166,7 +166,7 @@ namespace ArabicShaping
 			}
 			text = text.Substring(index + 1);
 			this.State.currentToken = this.State.lineBreakToken;
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

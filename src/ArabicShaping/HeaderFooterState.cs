@@ -38,7 +38,7 @@ namespace ArabicShaping
 		internal void method_6(string text)
 		{
 			this.currentToken = this.lineBreakToken;
-			while (this.currentToken.Parse(ref text) == ParseResult.const_0)
+			while (this.currentToken.Parse(ref text) == ParseResult.Continue)
 			{
 				if (text.Length == 0)
 				{

@@ -8,14 +8,14 @@ namespace ArabicShaping
 		}
 
 		/// <summary>
-		/// Empty text yields const_1. Otherwise nothing is consumed; the first character only picks
+		/// Empty text yields Done. Otherwise nothing is consumed; the first character only picks
 		/// the next handler.
 		/// </summary>
 		public override ParseResult Parse(ref string text)
 		{
 			if (text.Length == 0)
 			{
-				return ParseResult.const_1;
+				return ParseResult.Done;
 			}
 			if (text[0] == '&')
 			{
@@ -29,7 +29,7 @@ namespace ArabicShaping
 			{
 				this.State.currentToken = this.State.textWrapToken;
 			}
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace ArabicShaping
 				this.State.method_5();
 			}
 			this.State.currentToken = this.State.lineBreakToken;
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

@@ -1,11 +1,11 @@
 namespace ArabicShaping
 {
 	/// <summary>
-	/// What a header/footer code handler tells the parse loop: const_0 go on, const_1 the text is done.
+	/// What a header/footer code handler tells the parse loop: Continue go on, Done the text is done.
 	/// </summary>
 	internal enum ParseResult
 	{
-		const_0,
-		const_1
+		Continue,
+		Done
 	}
 }

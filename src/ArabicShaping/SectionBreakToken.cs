@@ -15,7 +15,7 @@ namespace ArabicShaping
 			text = text.Substring(2);
 			this.State.method_4();
 			this.State.currentToken = this.State.lineBreakToken;
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace ArabicShaping
 				this.State.currentToken = this.State.fontCodeToken;
 				break;
 			}
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

@@ -200,10 +200,10 @@ namespace ArabicShaping
 			else
 			{
 				Snapshots.ShapeProperties properties = this.GetShape().GetShapeProperties();
-				if (properties.HasProperty(ShapePropertyId.const_7) && properties.HasProperty(ShapePropertyId.const_8))
+				if (properties.HasProperty(ShapePropertyId.AdjustValue1) && properties.HasProperty(ShapePropertyId.AdjustValue2))
 				{
-					float adjustX = properties.GetPropertyValue(ShapePropertyId.const_7);
-					float adjustY = properties.GetPropertyValue(ShapePropertyId.const_8);
+					float adjustX = properties.GetPropertyValue(ShapePropertyId.AdjustValue1);
+					float adjustY = properties.GetPropertyValue(ShapePropertyId.AdjustValue2);
 					// In this branch the values are measured from the shape's top-left corner, not
 					// its centre. For example, width 200 and adjustX 10800 give pointerX = 100.
 					pointerX = (float)this.shape.Width * (adjustX / 21600f);

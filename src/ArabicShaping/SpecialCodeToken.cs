@@ -18,7 +18,7 @@ namespace ArabicShaping
 			if (text.Length < 2)
 			{
 				text = "";
-				return ParseResult.const_0;
+				return ParseResult.Continue;
 			}
 			// text[0] is the '&'; text[1] picks the code.
 			switch (text[1])
@@ -57,7 +57,7 @@ namespace ArabicShaping
 			// Text is left whole so the handler in pictureToken sees the full code.
 			case 'G':
 				this.State.currentToken = this.State.pictureToken;
-				return ParseResult.const_0;
+				return ParseResult.Continue;
 			case 'N':
 				this.State.string_0 += this.State.int_1.ToString();
 				this.State.currentToken = this.State.lineBreakToken;
@@ -75,7 +75,7 @@ namespace ArabicShaping
 					this.State.string_0 += text[index].ToString();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(index + 2);
-					return ParseResult.const_0;
+					return ParseResult.Continue;
 				}
 				// E.g. int_0 = 3 and "&P+2x" appends "5" and leaves "x". A sign with no digits is
 				// consumed and ignored. A digit run too large for int makes int.Parse throw.
@@ -98,7 +98,7 @@ namespace ArabicShaping
 				this.State.string_0 += (pageNumber + offset).ToString();
 				this.State.currentToken = this.State.lineBreakToken;
 				text = text.Substring(index);
-				return ParseResult.const_0;
+				return ParseResult.Continue;
 			}
 			case 'T':
 			{
@@ -120,11 +120,11 @@ namespace ArabicShaping
 			// Unknown codes are left unconsumed for the handler in sectionCodeToken.
 			default:
 				this.State.currentToken = this.State.sectionCodeToken;
-				return ParseResult.const_0;
+				return ParseResult.Continue;
 			}
 			// Every case that breaks here consumes exactly the '&' and the code letter.
 			text = text.Substring(2);
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

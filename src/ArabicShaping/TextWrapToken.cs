@@ -18,14 +18,14 @@ namespace ArabicShaping
 					this.State.method_5();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
-					return ParseResult.const_0;
+					return ParseResult.Continue;
 				}
 				if (text[i] == '&')
 				{
 					this.State.method_5();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
-					return ParseResult.const_0;
+					return ParseResult.Continue;
 				}
 				this.State.string_0 += text[i].ToString();
 				// Width is checked only after '-' or ' '. When it exceeds float_2, that character
@@ -35,12 +35,12 @@ namespace ArabicShaping
 					this.State.method_5();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = "\n" + text.Substring(i + 1);
-					return ParseResult.const_0;
+					return ParseResult.Continue;
 				}
 			}
 			this.State.method_5();
 			text = "";
-			return ParseResult.const_0;
+			return ParseResult.Continue;
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Biff8Records
 			}
 			// Names of this type take 2 bytes: a flag byte and a one-byte code at offset 15,
 			// instead of text.
-			if (name.Type == DefinedNameKind.const_0)
+			if (name.Type == DefinedNameKind.BuiltIn)
 			{
 				method_0((short)(Length + 2));
 			}
@@ -51,7 +51,7 @@ namespace Biff8Records
 			byte_0 = new byte[(int)Length];
 			Array.Copy(BitConverter.GetBytes(name.GetOptionFlags()), byte_0, 2);
 			byte_0[2] = name.GetKeyboardShortcut();
-			if (name.Type == DefinedNameKind.const_0)
+			if (name.Type == DefinedNameKind.BuiltIn)
 			{
 				byte_0[3] = 1;
 			}
@@ -71,7 +71,7 @@ namespace Biff8Records
 			byte_0[12] = (byte)((name.GetHelpTopic() != null) ? name.GetHelpTopic().Length : 0);
 			byte_0[13] = (byte)((name.GetStatusBarText() != null) ? name.GetStatusBarText().Length : 0);
 			int offset = 14;
-			if (name.Type == DefinedNameKind.const_0)
+			if (name.Type == DefinedNameKind.BuiltIn)
 			{
 				byte_0[15] = name.GetBuiltInIndex();
 				offset = 16;

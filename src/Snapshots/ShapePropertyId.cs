@@ -9,10 +9,10 @@ namespace Snapshots
 		/// <summary>
 		/// The first adjust value (a callout's pointer x on the 21600 grid).
 		/// </summary>
-		const_7 = 327,
+		AdjustValue1 = 327,
 		/// <summary>
 		/// The second adjust value (a callout's pointer y).
 		/// </summary>
-		const_8 = 328
+		AdjustValue2 = 328
 	}
 }

@@ -63,7 +63,7 @@ namespace App.Formulas {
         /// to workbook.Settings do not reach this instance.
         /// </summary>
         internal FormulaEvaluator(Workbook workbook) {
-            this.calculationMode = CalculationMode.const_1;
+            this.calculationMode = CalculationMode.SingleFormula;
             this.evaluationStack = new ArrayList();
             this.Workbook = workbook;
             this.rangeCache = new ArrayList();

@@ -4,7 +4,7 @@ namespace App.Layout {
     /// and SkipEmpty (3).
     /// </summary>
     internal enum EnumerationMode {
-        None, LoadAll = 1, SkipEmpty = 2, const_1 = 16, const_2 = 17, const_3 = 19
+        None, LoadAll = 1, SkipEmpty = 2, Cached = 16, CachedLoadAll = 17, CachedLoadAllSkipEmpty = 19
     }
     internal enum GridDirection {
         Item0, Item1, Item2

@@ -2736,9 +2736,9 @@ namespace App.Layout
 			{
 			default:
 				return new RowAccessor(cells, rows);
-			case EnumerationMode.const_1:
-			case EnumerationMode.const_2:
-			case EnumerationMode.const_3:
+			case EnumerationMode.Cached:
+			case EnumerationMode.CachedLoadAll:
+			case EnumerationMode.CachedLoadAllSkipEmpty:
 				return new RowCache(cells, rows, mode);
 			}
 		}

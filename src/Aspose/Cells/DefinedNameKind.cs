@@ -1,12 +1,12 @@
 namespace Aspose.Cells
 {
 	/// <summary>
-	/// The kind of a defined name: const_0 for a built-in name (Print_Area, Print_Titles ...),
-	/// kept in the file as its one-byte code; const_1 for a name kept as its text.
+	/// The kind of a defined name: BuiltIn for a built-in name (Print_Area, Print_Titles ...),
+	/// kept in the file as its one-byte code; UserDefined for a name kept as its text.
 	/// </summary>
 	internal enum DefinedNameKind
 	{
-		const_0,
-		const_1
+		BuiltIn,
+		UserDefined
 	}
 }

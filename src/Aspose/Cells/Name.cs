@@ -137,14 +137,14 @@ namespace Aspose.Cells
 		private static readonly string[] BuiltInNames = new string[] { "Consolidate_Area", "Auto_Open", "Auto_Close", "Extract", "Database", "Criteria", "Print_Area", "Print_Titles", "Recorder", "Data_Form", "Auto_Activate", "Auto_Deactivate", "Sheet_Title", "_FilterDatabase" };
 
 		/// <summary>
-		/// A built-in name (const_0) when the text, compared without case, is one of the built-in
-		/// names; else const_1.
+		/// A built-in name (BuiltIn) when the text, compared without case, is one of the built-in
+		/// names; else UserDefined.
 		/// </summary>
 		internal DefinedNameKind Type
 		{
 			get
 			{
-				return this.GetBuiltInIndex() < 255 ? DefinedNameKind.const_0 : DefinedNameKind.const_1;
+				return this.GetBuiltInIndex() < 255 ? DefinedNameKind.BuiltIn : DefinedNameKind.UserDefined;
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal short GetOptionFlags()
 		{
-			return (short)(this.Type == DefinedNameKind.const_0 ? 0x20 : 0);
+			return (short)(this.Type == DefinedNameKind.BuiltIn ? 0x20 : 0);
 		}
 
 		/// <summary>

@@ -6,6 +6,6 @@ namespace Aspose.Cells.Charts
 	internal enum ChartFrameKind
 	{
 		const_0,
-		const_1
+		PlotArea
 	}
 }

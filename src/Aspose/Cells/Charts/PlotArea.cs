@@ -34,7 +34,7 @@ namespace Aspose.Cells.Charts
 
 		internal PlotArea(Chart chart_1) : base(chart_1)
 		{
-			SetKind(ChartFrameKind.const_1);
+			SetKind(ChartFrameKind.PlotArea);
 		}
 
 		public override int X

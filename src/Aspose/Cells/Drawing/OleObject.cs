@@ -139,7 +139,7 @@ namespace Aspose.Cells.Drawing
 
         internal void SetImageIndex(int value)
         {
-            this.method_31().method_2().method_1(16644, PropertyAccessMode.const_0, value);
+            this.method_31().method_2().method_1(16644, PropertyAccessMode.Simple, value);
         }
 
         public byte[] ImageData
@@ -179,7 +179,7 @@ namespace Aspose.Cells.Drawing
             }
             set
             {
-                this.method_31().method_2().method_1(49413, PropertyAccessMode.const_2, value);
+                this.method_31().method_2().method_1(49413, PropertyAccessMode.Complex, value);
                 this.SetSourceFlags(14);
                 if (this.method_31().method_2()[16644] != null)
                 {
@@ -196,7 +196,7 @@ namespace Aspose.Cells.Drawing
 
         internal void SetSourceFlags(int value)
         {
-            this.method_31().method_2().method_1(262, PropertyAccessMode.const_0, value);
+            this.method_31().method_2().method_1(262, PropertyAccessMode.Simple, value);
         }
 
         internal bool HasStandardFileFormat()
@@ -1047,7 +1047,7 @@ namespace Aspose.Cells.Drawing
         {
             this.linkRefreshPending = false;
             this.classId = Guid.Empty;
-            this.method_31().method_2().method_1(267, PropertyAccessMode.const_0, 1);
+            this.method_31().method_2().method_1(267, PropertyAccessMode.Simple, 1);
         }
 
         internal void Copy(OleObject source, CopyOptions options)
