@@ -104,40 +104,40 @@ namespace App.Records
 				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.IntToString(value));
 			}
 			PhoneticAlignment alignment = phonetic.method_0();
-			// const_2 writes no alignment attribute, and any value not listed in the switch falls
+			// Hiragana writes no alignment attribute, and any value not listed in the switch falls
 			// back to "left".
-			if (alignment != PhoneticAlignment.const_2)
+			if (alignment != PhoneticAlignment.Left)
 			{
 				string value2 = "left";
 				switch (alignment)
 				{
-				case PhoneticAlignment.const_0:
+				case PhoneticAlignment.Center:
 					value2 = "center";
 					break;
-				case PhoneticAlignment.const_1:
+				case PhoneticAlignment.Distributed:
 					value2 = "Distributed";
 					break;
-				case PhoneticAlignment.const_3:
+				case PhoneticAlignment.NoControl:
 					value2 = "noControl";
 					break;
 				}
 				writer.WriteNamespacedAttributeString("alignment", null, value2);
 			}
 			PhoneticCharacterType type = phonetic.method_2();
-			// const_0 writes no type attribute, and unlisted values fall back to
+			// FullwidthKatakana writes no type attribute, and unlisted values fall back to
 			// "fullwidthKatakana".
-			if (type != PhoneticCharacterType.const_0)
+			if (type != PhoneticCharacterType.FullwidthKatakana)
 			{
 				string value3 = "fullwidthKatakana";
 				switch (type)
 				{
-				case PhoneticCharacterType.const_1:
+				case PhoneticCharacterType.HalfwidthKatakana:
 					value3 = "halfwidthKatakana";
 					break;
-				case PhoneticCharacterType.const_2:
+				case PhoneticCharacterType.Hiragana:
 					value3 = "Hiragana";
 					break;
-				case PhoneticCharacterType.const_3:
+				case PhoneticCharacterType.NoConversion:
 					value3 = "noConversion";
 					break;
 				}

@@ -12,9 +12,9 @@ namespace App.Formatting.Tokens
 
 		internal int int_0;
 
-		private PhoneticAlignment alignment = PhoneticAlignment.const_2;
+		private PhoneticAlignment alignment = PhoneticAlignment.Left;
 
-		private PhoneticCharacterType type = PhoneticCharacterType.const_0;
+		private PhoneticCharacterType type = PhoneticCharacterType.FullwidthKatakana;
 
 		internal PhoneticAlignment method_0()
 		{
