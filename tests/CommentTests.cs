@@ -83,9 +83,9 @@ namespace Cells.Tests
 			data.Write(Encoding.Unicode.GetBytes("note"), 0, 8);
 			data.Write(BitConverter.GetBytes(2), 0, 4);
 			data.Write(new byte[] { 0, 0, 0, 0, 1, 0, 1, 0 }, 0, 8);
-			RecordHelpers.ApplyRichTextRuns(workbook.Worksheets, fontMap, comment.method_2(), data.ToArray(), 0);
+			RecordHelpers.ApplyRichTextRuns(workbook.Worksheets, fontMap, comment.GetRichText(), data.ToArray(), 0);
 			Assert.Equal("note", comment.Note);
-			ArrayList runs = comment.method_2().GetCharacters();
+			ArrayList runs = comment.GetRichText().GetCharacters();
 			Assert.Equal(2, runs.Count);
 			FontSetting first = (FontSetting)runs[0];
 			FontSetting second = (FontSetting)runs[1];

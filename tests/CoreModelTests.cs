@@ -335,19 +335,19 @@ namespace Cells.Tests
 			cells.Merge(0, 1, 2, 2);
 			cells.Merge(5, 0, 1, 3);
 			cells.Merge(9, 9, 1, 1);
-			Assert.Equal(2, cells.method_29().Count);
-			Assert.Equal(CellArea.CreateCellArea("B1", "C2"), cells.method_29()[0]);
+			Assert.Equal(2, cells.GetMergedAreas().Count);
+			Assert.Equal(CellArea.CreateCellArea("B1", "C2"), cells.GetMergedAreas()[0]);
 			Assert.Throws<CellsException>(() => cells.Merge(1, 2, 3, 1));
 			Assert.Throws<CellsException>(() => cells.Merge(0, 0, 0, 2));
 			Assert.Throws<CellsException>(() => cells.Merge(1048575, 0, 2, 2));
 			// Row 2 goes in within B1:C2, which stretches to B1:C3; A6:C6 moves to A7:C7.
 			cells.InsertRows(1, 1);
-			Assert.Equal(CellArea.CreateCellArea("B1", "C3"), cells.method_29()[0]);
-			Assert.Equal(CellArea.CreateCellArea("A7", "C7"), cells.method_29()[1]);
+			Assert.Equal(CellArea.CreateCellArea("B1", "C3"), cells.GetMergedAreas()[0]);
+			Assert.Equal(CellArea.CreateCellArea("A7", "C7"), cells.GetMergedAreas()[1]);
 			// Pushed past the last row, A7:C7 goes; B1:C3 is cut at the last row.
 			cells.InsertRows(2, 1048570);
-			Assert.Equal(1, cells.method_29().Count);
-			Assert.Equal(CellArea.CreateCellArea("B1", "C1048576"), cells.method_29()[0]);
+			Assert.Equal(1, cells.GetMergedAreas().Count);
+			Assert.Equal(CellArea.CreateCellArea("B1", "C1048576"), cells.GetMergedAreas()[0]);
 		}
 	}
 }

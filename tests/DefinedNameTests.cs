@@ -75,8 +75,8 @@ namespace Cells.Tests
 			Assert.Equal("Sheet1", workbook.Worksheets.GetRangeByName("Rate").Worksheet.Name);
 			Range range = workbook.Worksheets.GetRangeByName("'Sheet2'!Rate");
 			Assert.Equal(new int[] { 1, 1, 3, 2 }, new int[] { range.FirstRow, range.FirstColumn, range.RowCount, range.ColumnCount });
-			Assert.Equal(new int[] { 0, local }, names.method_11(1, "RATE", false, false));
-			Assert.Equal(new int[] { 0, -1 }, names.method_11(0, "RATE", false, false));
+			Assert.Equal(new int[] { 0, local }, names.FindNameIndexes(1, "RATE", false, false));
+			Assert.Equal(new int[] { 0, -1 }, names.FindNameIndexes(0, "RATE", false, false));
 		}
 
 		[Fact]
@@ -114,7 +114,7 @@ namespace Cells.Tests
 			Name constant = workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Tax")];
 			constant.RefersTo = "=0.05";
 			Assert.Equal("=0.05", constant.RefersTo);
-			Assert.False(constant.method_31());
+			Assert.False(constant.RefersToCells());
 			Assert.Null(workbook.Worksheets.GetRangeByName("Tax"));
 			Assert.NotNull(workbook.Worksheets.Formula.GetNameTree(constant, null));
 			Name sum = workbook.Worksheets.Names[workbook.Worksheets.Names.Add("Both")];

@@ -169,8 +169,8 @@ namespace Cells.Tests
 			PageSetup report = workbook.Worksheets["E"].PageSetup;
 			Assert.True(report.IsHFDiffOddEven);
 			Assert.Equal("Odd", report.GetHeader(2));
-			Assert.Equal("&CEven", report.method_25(true, App.Formatting.Tokens.HeaderFooterSection.Even));
-			Assert.Equal("&L&N", report.method_25(false, App.Formatting.Tokens.HeaderFooterSection.Even));
+			Assert.Equal("&CEven", report.GetHeaderFooterText(true, App.Formatting.Tokens.HeaderFooterSection.Even));
+			Assert.Equal("&L&N", report.GetHeaderFooterText(false, App.Formatting.Tokens.HeaderFooterSection.Even));
 			Assert.Equal("R&&D &A\n&D", report.GetFooter(0));
 			Assert.Equal(PageOrientationType.Portrait, report.Orientation);
 			Assert.Null(workbook.Worksheets["N"].PageSetup.GetHeader(1));
@@ -260,7 +260,7 @@ namespace Cells.Tests
 			Assert.Equal(true, cells["D2"].Value);
 			Assert.Null(cells["A3"].Value);
 			Assert.Equal("ab  c\nd\ne", cells["B3"].Value);
-			Assert.Equal(CellArea.CreateCellArea("B3", "C4"), cells.method_29()[0]);
+			Assert.Equal(CellArea.CreateCellArea("B3", "C4"), cells.GetMergedAreas()[0]);
 		}
 
 		[Fact]

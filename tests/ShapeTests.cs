@@ -251,15 +251,15 @@ namespace Cells.Tests
 			ShapeCollection shapes = new Workbook().Worksheets[0].Shapes;
 			Label box = shapes.AddLabel(0, 0, 0, 0, 20, 80);
 			box.Text = "Total";
-			box.method_73().Font.Name = "Arial";
-			box.method_73().GetCharacters().Add(new FontSetting(0, 3, shapes.Worksheet.Workbook.Worksheets, false));
+			box.GetRichText().Font.Name = "Arial";
+			box.GetRichText().GetCharacters().Add(new FontSetting(0, 3, shapes.Worksheet.Workbook.Worksheets, false));
 			Label copy = (Label)shapes.AddCopy(box, 1, 0, 0, 0);
-			Assert.True(copy.method_73().IsRichText);
-			Assert.Equal("Arial", copy.method_73().Font.Name);
-			((FontSetting)copy.method_73().GetCharacters()[0]).SetLength(5);
-			Assert.Equal(3, ((FontSetting)box.method_73().GetCharacters()[0]).Length);
-			copy.method_73().Font.Name = "Courier New";
-			Assert.Equal("Arial", box.method_73().Font.Name);
+			Assert.True(copy.GetRichText().IsRichText);
+			Assert.Equal("Arial", copy.GetRichText().Font.Name);
+			((FontSetting)copy.GetRichText().GetCharacters()[0]).SetLength(5);
+			Assert.Equal(3, ((FontSetting)box.GetRichText().GetCharacters()[0]).Length);
+			copy.GetRichText().Font.Name = "Courier New";
+			Assert.Equal("Arial", box.GetRichText().Font.Name);
 		}
 
 		[Fact]

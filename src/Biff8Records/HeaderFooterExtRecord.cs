@@ -22,22 +22,22 @@ namespace Biff8Records
 		internal void FillFromPageSetup(PageSetup pageSetup, byte[] viewGuid)
 		{
 			// Empty strings become null so they take no space and their length slots stay zero.
-			string headerEven = pageSetup.method_25(true, HeaderFooterSection.Even);
+			string headerEven = pageSetup.GetHeaderFooterText(true, HeaderFooterSection.Even);
 			if (headerEven == "")
 			{
 				headerEven = null;
 			}
-			string footerEven = pageSetup.method_25(false, HeaderFooterSection.Even);
+			string footerEven = pageSetup.GetHeaderFooterText(false, HeaderFooterSection.Even);
 			if (footerEven == "")
 			{
 				footerEven = null;
 			}
-			string headerFirst = pageSetup.method_25(true, HeaderFooterSection.First);
+			string headerFirst = pageSetup.GetHeaderFooterText(true, HeaderFooterSection.First);
 			if (headerFirst == "")
 			{
 				headerFirst = null;
 			}
-			string footerFirst = pageSetup.method_25(false, HeaderFooterSection.First);
+			string footerFirst = pageSetup.GetHeaderFooterText(false, HeaderFooterSection.First);
 			if (footerFirst == "")
 			{
 				footerFirst = null;

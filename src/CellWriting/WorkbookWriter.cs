@@ -324,7 +324,7 @@ namespace CellWriting
 		/// </summary>
 		private void WriteMergedCells(RecordWriter writer, Cells cells)
 		{
-			MergedAreaCollection merged = cells.method_29();
+			MergedAreaCollection merged = cells.GetMergedAreas();
 			if (merged == null)
 			{
 				return;
@@ -490,7 +490,7 @@ namespace CellWriting
 				}
 			}
 			// HEADERFOOTER ends the page settings block, only when even or first pages have texts.
-			if (pageSetup.method_25(true, HeaderFooterSection.Even) + pageSetup.method_25(false, HeaderFooterSection.Even) + pageSetup.method_25(true, HeaderFooterSection.First) + pageSetup.method_25(false, HeaderFooterSection.First) != "")
+			if (pageSetup.GetHeaderFooterText(true, HeaderFooterSection.Even) + pageSetup.GetHeaderFooterText(false, HeaderFooterSection.Even) + pageSetup.GetHeaderFooterText(true, HeaderFooterSection.First) + pageSetup.GetHeaderFooterText(false, HeaderFooterSection.First) != "")
 			{
 				HeaderFooterExtRecord record = new HeaderFooterExtRecord();
 				record.FillFromPageSetup(pageSetup, null);

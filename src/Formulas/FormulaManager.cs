@@ -232,7 +232,7 @@ namespace Formulas
 		/// </summary>
 		internal int GetNameIndex(int sheetIndex, string name)
 		{
-			int[] found = this.worksheets.Names.method_11(sheetIndex, name, false, false);
+			int[] found = this.worksheets.Names.FindNameIndexes(sheetIndex, name, false, false);
 			if (found[1] >= 0)
 			{
 				return found[1];

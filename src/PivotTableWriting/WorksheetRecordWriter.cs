@@ -70,7 +70,7 @@ internal class WorksheetRecordWriter
 			WriteAutoFilter(worksheet.AutoFilter, buffer);
 		}
 		WriteCustomViews();
-		if (worksheet.Cells.method_29() != null && worksheet.Cells.method_29().Count != 0)
+		if (worksheet.Cells.GetMergedAreas() != null && worksheet.Cells.GetMergedAreas().Count != 0)
 		{
 			WriteMergedCells(worksheet);
 		}
@@ -162,7 +162,7 @@ internal class WorksheetRecordWriter
 			{
 				// Each custom view repeats the pane, selection and page setup sections in the same
 				// layout used for the sheet.
-				WritePanes(item.paneCollection_0, item.method_29());
+				WritePanes(item.paneCollection_0, item.ArePanesFrozen());
 			}
 			if (item.selections != null)
 			{
@@ -718,7 +718,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteMergedCells(Worksheet worksheet)
 	{
-		MergedAreaCollection mergedAreas = worksheet.Cells.method_29();
+		MergedAreaCollection mergedAreas = worksheet.Cells.GetMergedAreas();
 		// The begin record carries the count of merged areas, which must match the records written
 		// below.
 		BinaryRecord beginMerges = new BinaryRecord(177, mergedAreas.Count);

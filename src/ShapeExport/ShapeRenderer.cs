@@ -375,24 +375,24 @@ namespace ShapeExport
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Rectangle:
 				Aspose.Cells.Drawing.RectangleShape rectangleShape = (Aspose.Cells.Drawing.RectangleShape)shape;
-				LoadText(rectangleShape.method_73(), element);
+				LoadText(rectangleShape.GetRichText(), element);
 				LoadRotation(shape, element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Oval:
 				Aspose.Cells.Drawing.Oval oval = (Aspose.Cells.Drawing.Oval)shape;
-				LoadText(oval.method_73(), element);
+				LoadText(oval.GetRichText(), element);
 				LoadRotation(shape, element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Arc:
 				LoadFlipMode(shape, element);
 				LoadArrowheads(shape, element);
-				LoadText(shape.method_73(), element);
+				LoadText(shape.GetRichText(), element);
 				LoadAdjustValues(shape, element);
 				LoadRotation(shape, element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.TextBox:
 				Aspose.Cells.Drawing.TextBox textBox = (Aspose.Cells.Drawing.TextBox)shape;
-				LoadText(textBox.method_73(), element);
+				LoadText(textBox.GetRichText(), element);
 				if (textBox.TextFrame.AutoSize)
 				{
 					int[] size = TextMeasure.ComputeTextSize(textBox);
@@ -403,17 +403,17 @@ namespace ShapeExport
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Button:
 				Aspose.Cells.Drawing.Button button = (Aspose.Cells.Drawing.Button)shape;
-				LoadText(button.method_73(), element);
+				LoadText(button.GetRichText(), element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.CheckBox:
 				Aspose.Cells.Drawing.CheckBox checkBox = (Aspose.Cells.Drawing.CheckBox)shape;
-				LoadText(checkBox.method_73(), element);
+				LoadText(checkBox.GetRichText(), element);
 				// Check box state comes from CheckedValue. Unlisted values count as unchecked.
 				element.SetCheckState(ConvertCheckValue(checkBox.CheckedValue));
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.RadioButton:
 				Aspose.Cells.Drawing.RadioButton radioButton = (Aspose.Cells.Drawing.RadioButton)shape;
-				LoadText(radioButton.method_73(), element);
+				LoadText(radioButton.GetRichText(), element);
 				if (radioButton.IsChecked)
 				{
 					element.SetCheckState(CheckState.const_1);
@@ -425,7 +425,7 @@ namespace ShapeExport
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Label:
 				Aspose.Cells.Drawing.Label label = (Aspose.Cells.Drawing.Label)shape;
-				LoadText(label.method_73(), element);
+				LoadText(label.GetRichText(), element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Spinner:
 				Aspose.Cells.Drawing.Spinner spinner = (Aspose.Cells.Drawing.Spinner)shape;
@@ -470,7 +470,7 @@ namespace ShapeExport
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.GroupBox:
 				Aspose.Cells.Drawing.GroupBox groupBox = (Aspose.Cells.Drawing.GroupBox)shape;
-				LoadText(groupBox.method_73(), element);
+				LoadText(groupBox.GetRichText(), element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.ComboBox:
 				Aspose.Cells.Drawing.ComboBox comboBox = (Aspose.Cells.Drawing.ComboBox)shape;
@@ -505,11 +505,11 @@ namespace ShapeExport
 			case Aspose.Cells.Drawing.MsoDrawingType.Comment:
 				Aspose.Cells.Drawing.CommentShape commentShape = (Aspose.Cells.Drawing.CommentShape)shape;
 				LoadCommentPosition(commentShape, element);
-				LoadText(commentShape.GetComment().method_2(), element);
+				LoadText(commentShape.GetComment().GetRichText(), element);
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Unknown:
 				LoadFlipMode(shape, element);
-				LoadText(shape.method_73(), element);
+				LoadText(shape.GetRichText(), element);
 				LoadAdjustValues(shape, element);
 				LoadRotation(shape, element);
 				break;
@@ -517,7 +517,7 @@ namespace ShapeExport
 				LoadFlipMode(shape, element);
 				LoadArrowheads((Aspose.Cells.Drawing.CellsDrawing)shape, element);
 				LoadAdjustValues(shape, element);
-				LoadText(shape.method_73(), element);
+				LoadText(shape.GetRichText(), element);
 				LoadRotation(shape, element);
 				LoadCustomGeometry(shape, element);
 				LoadTextEffect(shape, element);
@@ -537,8 +537,8 @@ namespace ShapeExport
 
 		private static void ApplyFlip(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			element.SetFlippedHorizontally(shape.method_31().method_9().method_12());
-			element.SetFlippedVertically(shape.method_31().method_9().method_10());
+			element.SetFlippedHorizontally(shape.GetRecord().method_9().method_12());
+			element.SetFlippedVertically(shape.GetRecord().method_9().method_10());
 		}
 
 		private static System.Collections.ArrayList ConvertPathPoints(Aspose.Cells.Drawing.Shape shape, Aspose.Cells.Drawing.ShapePathPointCollection pathPoints)
@@ -1038,17 +1038,17 @@ namespace ShapeExport
 			{
 				// Flip codes: 1 means neither flag is set, 3 means both, 2 means only method_10 is
 				// set, and 4 means only method_12 is set. Lines and connectors use the same codes.
-				if (!shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 1;
 					return;
 				}
-				if (shape.method_31().method_9().method_10() && shape.method_31().method_9().method_12())
+				if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 3;
 					return;
 				}
-				if (shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 2;
 					return;
@@ -1058,17 +1058,17 @@ namespace ShapeExport
 			}
 			else
 			{
-				if (!shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 1;
 					return;
 				}
-				if (shape.method_31().method_9().method_10() && shape.method_31().method_9().method_12())
+				if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 3;
 					return;
 				}
-				if (shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+				if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 				{
 					element.int_10 = 2;
 					return;

@@ -27,12 +27,12 @@ internal struct TextMeasure
 		int bottomMargin = RoundUp(ToPixels(shape, msoTextFrame.BottomMarginPt));
 		int num = shape.Width - leftMargin - rightMargin;
 		// With bool_1 false the text is measured without wrapping to the shape's width.
-		if (!shape.method_73().bool_1)
+		if (!shape.GetRichText().bool_1)
 		{
 			num = 2147483647;
 		}
 		SizeF empty = new SizeF(0f, 0f);
-		RichTextCell richTextCell = shape.method_73();
+		RichTextCell richTextCell = shape.GetRichText();
 		Font font = ToDrawingFont(richTextCell.Font);
 		SizeF sizeF;
 		if (!richTextCell.IsRichText)
@@ -63,7 +63,7 @@ internal struct TextMeasure
 			sizeF = (empty = calculator.Calculate(graphicsContext).Size);
 		}
 		int num2 = shape.Width;
-		if (!shape.method_73().bool_1)
+		if (!shape.GetRichText().bool_1)
 		{
 			num2 = RoundUp(leftMargin + rightMargin + sizeF.Width);
 			// 3 pixels are added only when margins are non-zero. With margins of 4 and 4 and text

@@ -151,13 +151,13 @@ namespace App.Formulas
 					{
 						// Only the second entry of the result is used as the index into Names; -1
 						// means no name matched on that sheet, which gives #REF!.
-						int[] nameIndex = Workbook.Worksheets.Names.method_11(sheetIndex, array[1], false, false);
+						int[] nameIndex = Workbook.Worksheets.Names.FindNameIndexes(sheetIndex, array[1], false, false);
 						int index = nameIndex[1];
 						if (index != -1)
 						{
 							Name worksheetName = Workbook.Worksheets.Names[index];
 
-							if (worksheetName.method_31())
+							if (worksheetName.RefersToCells())
 							{
 								int c0 = 0;
 								int c1 = 0;

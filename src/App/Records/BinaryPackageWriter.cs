@@ -310,7 +310,7 @@ namespace App.Records
 					comments[i].Note = "";
 				}
 				DataLabExtFRTInfoFormatRecord text = new DataLabExtFRTInfoFormatRecord();
-				text.SetDataLabExtFRTInfoFormat(comments[i].method_2(), workbook);
+				text.SetDataLabExtFRTInfoFormat(comments[i].GetRichText(), workbook);
 				text.WriteTo(part);
 				new BinaryRecord(636).WriteTo(part);
 			}

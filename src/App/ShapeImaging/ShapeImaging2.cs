@@ -358,39 +358,39 @@ namespace App.ShapeImaging
 			case MsoDrawingType.Rectangle:
 			{
 				RectangleShape rectangleShape = (RectangleShape) shape;
-				LoadText(rectangleShape.method_73(), shapeInfo);
+				LoadText(rectangleShape.GetRichText(), shapeInfo);
 				LoadRotation(shape, shapeInfo);
 				break;
 			}
 			case MsoDrawingType.Oval:
 			{
 				Oval oval = (Oval) shape;
-				LoadText(oval.method_73(), shapeInfo);
+				LoadText(oval.GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.Arc:
 				SetFlipMode(shape, shapeInfo);
-				LoadText(shape.method_73(), shapeInfo);
+				LoadText(shape.GetRichText(), shapeInfo);
 				LoadAdjustValues(shape, shapeInfo);
 				LoadRotation(shape, shapeInfo);
 				break;
 			case MsoDrawingType.TextBox:
 			{
 				TextBox textBox = (TextBox) shape;
-				LoadText(textBox.method_73(), shapeInfo);
+				LoadText(textBox.GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.Button:
 			{
 				Button button = (Button) shape;
-				LoadText(button.method_73(), shapeInfo);
+				LoadText(button.GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.Polygon:
 				SetFlipMode(shape, shapeInfo);
 				LoadArrowheads(shape, shapeInfo);
 				LoadAdjustValues(shape, shapeInfo);
-				LoadText(shape.method_73(), shapeInfo);
+				LoadText(shape.GetRichText(), shapeInfo);
 				LoadRotation(shape, shapeInfo);
 				LoadTextEffect(shape, shapeInfo);
 				LoadPaths(shape, shapeInfo);
@@ -398,14 +398,14 @@ namespace App.ShapeImaging
 			case MsoDrawingType.CheckBox:
 			{
 				CheckBox checkBox = (CheckBox) shape;
-				LoadText(checkBox.method_73(), shapeInfo);
+				LoadText(checkBox.GetRichText(), shapeInfo);
 				shapeInfo.SetCheckState(MapCheckState(checkBox.CheckedValue));
 				break;
 			}
 			case MsoDrawingType.RadioButton:
 			{
 				RadioButton radioButton = (RadioButton) shape;
-				LoadText(radioButton.method_73(), shapeInfo);
+				LoadText(radioButton.GetRichText(), shapeInfo);
 				if (radioButton.IsChecked)
 				{
 					shapeInfo.SetCheckState(CheckState.const_1);
@@ -419,7 +419,7 @@ namespace App.ShapeImaging
 			case MsoDrawingType.Label:
 			{
 				Label label = (Label) shape;
-				LoadText(label.method_73(), shapeInfo);
+				LoadText(label.GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.Spinner:
@@ -472,7 +472,7 @@ namespace App.ShapeImaging
 			case MsoDrawingType.GroupBox:
 			{
 				GroupBox groupBox = (GroupBox) shape;
-				LoadText(groupBox.method_73(), shapeInfo);
+				LoadText(groupBox.GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.ComboBox:
@@ -507,14 +507,14 @@ namespace App.ShapeImaging
 			{
 				CommentShape commentShape = (CommentShape) shape;
 				LoadCommentAnchor(commentShape, shapeInfo);
-				LoadText(commentShape.GetComment().method_2(), shapeInfo);
+				LoadText(commentShape.GetComment().GetRichText(), shapeInfo);
 				break;
 			}
 			case MsoDrawingType.CellsDrawing:
 				SetFlipMode(shape, shapeInfo);
 				LoadArrowheads((CellsDrawing) shape, shapeInfo);
 				LoadAdjustValues(shape, shapeInfo);
-				LoadText(shape.method_73(), shapeInfo);
+				LoadText(shape.GetRichText(), shapeInfo);
 				LoadRotation(shape, shapeInfo);
 				LoadTextEffect(shape, shapeInfo);
 				LoadLineFormat(shape, shapeInfo);
@@ -534,8 +534,8 @@ namespace App.ShapeImaging
 
 		private static void CopyFlip(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.SetFlippedHorizontally(shape.method_31().method_9().method_12());
-			shapeInfo.SetFlippedVertically(shape.method_31().method_9().method_10());
+			shapeInfo.SetFlippedHorizontally(shape.GetRecord().method_9().method_12());
+			shapeInfo.SetFlippedVertically(shape.GetRecord().method_9().method_10());
 		}
 
 		/// <summary>
@@ -971,17 +971,17 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void SetFlipMode(Shape shape, ShapeInfo shapeInfo)
 		{
-			if (!shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+			if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 			{
 				shapeInfo.int_5 = 1;
 				return;
 			}
-			if (shape.method_31().method_9().method_10() && shape.method_31().method_9().method_12())
+			if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
 			{
 				shapeInfo.int_5 = 3;
 				return;
 			}
-			if (shape.method_31().method_9().method_10() && !shape.method_31().method_9().method_12())
+			if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
 			{
 				shapeInfo.int_5 = 2;
 				return;

@@ -198,7 +198,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The merged areas; null while none was merged.
 		/// </summary>
-		internal MergedAreaCollection method_29()
+		internal MergedAreaCollection GetMergedAreas()
 		{
 			return this.mergedAreas;
 		}

@@ -52,11 +52,11 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.method_2().Text;
+				return this.GetRichText().Text;
 			}
 			set
 			{
-				this.method_2().Text = value;
+				this.GetRichText().Text = value;
 			}
 		}
 
@@ -77,15 +77,15 @@ namespace Aspose.Cells
 		/// </summary>
 		public FontSetting Characters(int startIndex, int length)
 		{
-			return this.method_2().Characters(startIndex, length);
+			return this.GetRichText().Characters(startIndex, length);
 		}
 
 		/// <summary>
 		/// The text of the comment with its font and runs, held by the comment shape.
 		/// </summary>
-		internal RichTextCell method_2()
+		internal RichTextCell GetRichText()
 		{
-			return this.commentShape.method_73();
+			return this.commentShape.GetRichText();
 		}
 
 		/// <summary>
@@ -93,7 +93,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void Copy(Comment source)
 		{
-			this.method_2().Copy(source.method_2());
+			this.GetRichText().Copy(source.GetRichText());
 		}
 
 		private int row;

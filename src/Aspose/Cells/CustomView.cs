@@ -31,7 +31,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when the view's panes are frozen.
 		/// </summary>
-		internal bool method_29()
+		internal bool ArePanesFrozen()
 		{
 			return this.paneCollection_0 != null && this.paneCollection_0.bool_0;
 		}

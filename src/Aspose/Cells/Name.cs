@@ -102,7 +102,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// True when the name refers to a block of cells (see GetCellArea).
 		/// </summary>
-		internal bool method_31()
+		internal bool RefersToCells()
 		{
 			return this.GetCellArea(0, 0, false) != null;
 		}

@@ -52,7 +52,7 @@ namespace Aspose.Cells
 			{
 				int sheetIndex;
 				string name = this.Split(text, out sheetIndex);
-				int index = name == null ? -1 : this.method_11(sheetIndex, name, false, false)[sheetIndex < 0 ? 0 : 1];
+				int index = name == null ? -1 : this.FindNameIndexes(sheetIndex, name, false, false)[sheetIndex < 0 ? 0 : 1];
 				return index < 0 ? null : (Name)this.list[index];
 			}
 		}
@@ -69,7 +69,7 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid name: " + text);
 			}
-			int index = this.method_11(sheetIndex, name, false, false)[sheetIndex < 0 ? 0 : 1];
+			int index = this.FindNameIndexes(sheetIndex, name, false, false)[sheetIndex < 0 ? 0 : 1];
 			if (index >= 0)
 			{
 				return index;
@@ -81,7 +81,7 @@ namespace Aspose.Cells
 		/// The indexes of the names of that text: the workbook name and the name local to the
 		/// sheet at sheetIndex, -1 where there is none. The flags are kept for the callers' form.
 		/// </summary>
-		internal int[] method_11(int sheetIndex, string text, bool flag1, bool flag2)
+		internal int[] FindNameIndexes(int sheetIndex, string text, bool flag1, bool flag2)
 		{
 			int[] result = new int[] { -1, -1 };
 			for (int i = 0; i < this.list.Count; i++)

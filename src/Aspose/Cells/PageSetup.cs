@@ -104,7 +104,7 @@ namespace Aspose.Cells
 		/// The whole header or footer text of odd (Item0), even or first pages; no first-page
 		/// texts are kept, so theirs is empty.
 		/// </summary>
-		internal string method_25(bool isHeader, HeaderFooterSection section)
+		internal string GetHeaderFooterText(bool isHeader, HeaderFooterSection section)
 		{
 			if (section == HeaderFooterSection.First)
 			{

@@ -418,7 +418,7 @@ namespace Aspose.Cells
 		/// The storages of the workbook's OLE links (one "LNK" stream per linked object); null
 		/// until a link is made.
 		/// </summary>
-		internal CompoundFiles.CompoundFileReader method_8()
+		internal CompoundFiles.CompoundFileReader GetLinkStorage()
 		{
 			return this.linkStorage;
 		}

@@ -25,7 +25,7 @@ namespace Aspose.Cells.Drawing
             // keeps its own text.
             if (source.richText != null)
             {
-                method_73().Copy(source.richText);
+                GetRichText().Copy(source.richText);
             }
         }
     }

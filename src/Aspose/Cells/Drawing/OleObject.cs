@@ -134,12 +134,12 @@ namespace Aspose.Cells.Drawing
 
         internal int GetImageIndex()
         {
-            return this.method_31().method_2().method_5(16644, 0);
+            return this.GetRecord().method_2().method_5(16644, 0);
         }
 
         internal void SetImageIndex(int value)
         {
-            this.method_31().method_2().method_1(16644, PropertyAccessMode.Simple, value);
+            this.GetRecord().method_2().method_1(16644, PropertyAccessMode.Simple, value);
         }
 
         public byte[] ImageData
@@ -173,30 +173,30 @@ namespace Aspose.Cells.Drawing
             {
                 if ((this.GetSourceFlags() & 10) != 0)
                 {
-                    return this.method_31().method_2().GetStringValue(49413);
+                    return this.GetRecord().method_2().GetStringValue(49413);
                 }
                 return null;
             }
             set
             {
-                this.method_31().method_2().method_1(49413, PropertyAccessMode.Complex, value);
+                this.GetRecord().method_2().method_1(49413, PropertyAccessMode.Complex, value);
                 this.SetSourceFlags(14);
-                if (this.method_31().method_2()[16644] != null)
+                if (this.GetRecord().method_2()[16644] != null)
                 {
                     this.GetImageEntry().Release();
-                    this.method_31().method_2().Remove(16644);
+                    this.GetRecord().method_2().Remove(16644);
                 }
             }
         }
 
         internal int GetSourceFlags()
         {
-            return this.method_31().method_2().method_5(262, 0);
+            return this.GetRecord().method_2().method_5(262, 0);
         }
 
         internal void SetSourceFlags(int value)
         {
-            this.method_31().method_2().method_1(262, PropertyAccessMode.Simple, value);
+            this.GetRecord().method_2().method_1(262, PropertyAccessMode.Simple, value);
         }
 
         internal bool HasStandardFileFormat()
@@ -707,7 +707,7 @@ namespace Aspose.Cells.Drawing
             this.sourceFullName = sheetData.GetFileName();
             if (sheetData.Type == LinkEntryType.const_4)
             {
-                if (worksheetCollection.method_8() == null)
+                if (worksheetCollection.GetLinkStorage() == null)
                 {
                     worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
@@ -720,7 +720,7 @@ namespace Aspose.Cells.Drawing
                     expression.SetFlags(86);
                     string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                     MemoryStream memoryStream = new MemoryStream();
-                    worksheetCollection.method_8().method_9().Add(text, memoryStream);
+                    worksheetCollection.GetLinkStorage().method_9().Add(text, memoryStream);
                     return;
                 }
                 FormulaExpression firstExpression = (FormulaExpression)sheetData.GetNames()[0];
@@ -889,13 +889,13 @@ namespace Aspose.Cells.Drawing
             this.linkIndex = this.GetWorksheets().GetFormulaManager().method_11(sheetIndex, 65534, 65534, true);
             if (sheetData.Type == LinkEntryType.const_4)
             {
-                if (worksheetCollection.method_8() == null)
+                if (worksheetCollection.GetLinkStorage() == null)
                 {
                     worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
-                worksheetCollection.method_8().method_9().Add(text2, memoryStream);
+                worksheetCollection.GetLinkStorage().method_9().Add(text2, memoryStream);
                 if (sheetData.GetNames().Count == 0)
                 {
                     FormulaExpression expression = new FormulaExpression(sheetData);
@@ -935,13 +935,13 @@ namespace Aspose.Cells.Drawing
             FormulaExpression expression = (FormulaExpression)sheetData.GetNames()[num2 - 1];
             if (sheetData.Type == LinkEntryType.const_4)
             {
-                if (worksheetCollection.method_8() == null)
+                if (worksheetCollection.GetLinkStorage() == null)
                 {
                     worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
-                worksheetCollection.method_8().method_9().Add(text, memoryStream);
+                worksheetCollection.GetLinkStorage().method_9().Add(text, memoryStream);
                 expression.SetSheetIndex(this.oleIndex);
                 expression.SetFlags((ushort)(expression.GetFlags() | 16));
             }
@@ -1047,7 +1047,7 @@ namespace Aspose.Cells.Drawing
         {
             this.linkRefreshPending = false;
             this.classId = Guid.Empty;
-            this.method_31().method_2().method_1(267, PropertyAccessMode.Simple, 1);
+            this.GetRecord().method_2().method_1(267, PropertyAccessMode.Simple, 1);
         }
 
         internal void Copy(OleObject source, CopyOptions options)

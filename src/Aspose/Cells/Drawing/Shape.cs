@@ -358,11 +358,11 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				return this.method_73().Text;
+				return this.GetRichText().Text;
 			}
 			set
 			{
-				this.method_73().Text = value;
+				this.GetRichText().Text = value;
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The shape's stored record: drawing properties and record flags.
 		/// </summary>
-		internal ShapeRecord method_31()
+		internal ShapeRecord GetRecord()
 		{
 			return this.record;
 		}
@@ -409,7 +409,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The shape's text, made on first use.
 		/// </summary>
-		internal RichTextCell method_73()
+		internal RichTextCell GetRichText()
 		{
 			if (this.richText == null)
 			{
@@ -774,7 +774,7 @@ namespace Aspose.Cells.Drawing
 			this.textFrame.Copy(source.textFrame);
 			if (source.richText != null)
 			{
-				this.method_73().Copy(source.richText);
+				this.GetRichText().Copy(source.richText);
 			}
 			this.textVerticalOverflow = source.textVerticalOverflow;
 			this.textHorizontalOverflow = source.textHorizontalOverflow;
