@@ -223,19 +223,19 @@ namespace Cells.Tests
 			CompoundFileReader file = new CompoundFileReader(rootId);
 			CompoundStorage child = new CompoundStorage(childId);
 			child.Add("Inner", new MemoryStream(new byte[] { 7, 8, 9 }));
-			file.method_9().Add("Sub", child);
-			file.method_9().Add("Workbook", new MemoryStream(Bof));
+			file.GetRootStorage().Add("Sub", child);
+			file.GetRootStorage().Add("Workbook", new MemoryStream(Bof));
 			MemoryStream saved = new MemoryStream();
 			file.Save(saved);
 
 			Assert.True(App.Formatting.Tokens.NumberParser.IsCompoundFile(saved.ToArray()));
 			saved.Position = 0;
-			CompoundStorage root = new CompoundFileReader(saved).method_9();
-			Assert.Equal(rootId, root.method_2());
-			Assert.Equal(Bof, root.method_0("WORKBOOK").ToArray());
-			Assert.Null(root.method_1("Workbook"));
-			Assert.Equal(childId, root.method_1("Sub").method_2());
-			Assert.Equal(new byte[] { 7, 8, 9 }, root.method_1("Sub").method_0("Inner").ToArray());
+			CompoundStorage root = new CompoundFileReader(saved).GetRootStorage();
+			Assert.Equal(rootId, root.GetClassId());
+			Assert.Equal(Bof, root.GetStream("WORKBOOK").ToArray());
+			Assert.Null(root.GetStorage("Workbook"));
+			Assert.Equal(childId, root.GetStorage("Sub").GetClassId());
+			Assert.Equal(new byte[] { 7, 8, 9 }, root.GetStorage("Sub").GetStream("Inner").ToArray());
 		}
 
 		[Fact]

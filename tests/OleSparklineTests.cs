@@ -88,7 +88,7 @@ namespace Cells.Tests
 			Assert.Equal("Excel.Sheet.8", ole.ProgID);
 			Assert.Equal("[1]!''''", ole.GetLinkReference());
 			Assert.Equal("C:\\books\\linked.xls", workbook.Worksheets.GetExternalLinks()[1].GetFileName());
-			Assert.NotNull(workbook.Worksheets.GetLinkStorage().method_9().method_0("LNK" + ole.GetOleIndex().ToString("X8")));
+			Assert.NotNull(workbook.Worksheets.GetLinkStorage().GetRootStorage().GetStream("LNK" + ole.GetOleIndex().ToString("X8")));
 		}
 
 		/// <summary>

@@ -371,7 +371,7 @@ namespace Cells.Tests
 
 		private static byte[] ReadWorkbookStream(byte[] file)
 		{
-			return new CompoundFileReader(new MemoryStream(file)).method_9().method_0("Workbook").ToArray();
+			return new CompoundFileReader(new MemoryStream(file)).GetRootStorage().GetStream("Workbook").ToArray();
 		}
 
 		/// <summary>

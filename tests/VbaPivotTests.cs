@@ -22,17 +22,17 @@ namespace Cells.Tests
 			string code = "Sub Hello()\r\n    MsgBox \"Hello\"\r\nEnd Sub\r\n";
 			workbook.AddVbaModule("Module1", code);
 			CompoundStorage root = Save(workbook);
-			CompoundStorage project = root.method_1("_VBA_PROJECT_CUR");
+			CompoundStorage project = root.GetStorage("_VBA_PROJECT_CUR");
 			Assert.NotNull(project);
-			CompoundStorage vba = project.method_1("VBA");
-			Assert.NotNull(vba.method_0("_VBA_PROJECT"));
-			string projectText = Encoding.ASCII.GetString(project.method_0("PROJECT").ToArray());
+			CompoundStorage vba = project.GetStorage("VBA");
+			Assert.NotNull(vba.GetStream("_VBA_PROJECT"));
+			string projectText = Encoding.ASCII.GetString(project.GetStream("PROJECT").ToArray());
 			Assert.Contains("Module=Module1\r\n", projectText);
 			Assert.Contains("Name=\"VBAProject\"\r\n", projectText);
 			Assert.Contains("[Workspace]\r\nModule1=0, 0, 0, 0, C\r\n", projectText);
-			byte[] source = Decompress(vba.method_0("Module1").ToArray());
+			byte[] source = Decompress(vba.GetStream("Module1").ToArray());
 			Assert.Equal("Attribute VB_Name = \"Module1\"\r\n" + code, Encoding.GetEncoding(1252).GetString(source));
-			byte[] dir = Decompress(vba.method_0("dir").ToArray());
+			byte[] dir = Decompress(vba.GetStream("dir").ToArray());
 			// PROJECTSYSKIND first: id 1, size 4, Win32.
 			Assert.Equal(new byte[] { 1, 0, 4, 0, 0, 0, 1, 0, 0, 0 }, Sub(dir, 0, 10));
 			// PROJECTMODULES gives one module, then the module's NAME record.
@@ -41,7 +41,7 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 0x19, 0, 7, 0, 0, 0 }, Sub(dir, modules + 16, 6));
 			// The list ends with the terminator record.
 			Assert.Equal(new byte[] { 0x10, 0, 0, 0, 0, 0 }, Sub(dir, dir.Length - 6, 6));
-			Assert.True(IndexOf(root.method_0("Workbook").ToArray(), new byte[] { 211, 0, 0, 0 }) > 0);
+			Assert.True(IndexOf(root.GetStream("Workbook").ToArray(), new byte[] { 211, 0, 0, 0 }) > 0);
 		}
 
 		[Fact]
@@ -49,7 +49,7 @@ namespace Cells.Tests
 		{
 			Workbook workbook = new Workbook();
 			workbook.AddVbaModule("M\u00f3dulo1", "Sub Hello()\r\nEnd Sub\r\n");
-			byte[] text = Save(workbook).method_1("_VBA_PROJECT_CUR").method_0("PROJECT").ToArray();
+			byte[] text = Save(workbook).GetStorage("_VBA_PROJECT_CUR").GetStream("PROJECT").ToArray();
 			Assert.True(IndexOf(text, Encoding.GetEncoding(1252).GetBytes("Module=M\u00f3dulo1\r\n")) >= 0);
 		}
 
@@ -81,8 +81,8 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook();
 			workbook.Worksheets[0].Cells["A1"].PutValue(1);
 			CompoundStorage root = Save(workbook);
-			Assert.Null(root.method_1("_VBA_PROJECT_CUR"));
-			Assert.Equal(-1, IndexOf(root.method_0("Workbook").ToArray(), new byte[] { 211, 0, 0, 0 }));
+			Assert.Null(root.GetStorage("_VBA_PROJECT_CUR"));
+			Assert.Equal(-1, IndexOf(root.GetStream("Workbook").ToArray(), new byte[] { 211, 0, 0, 0 }));
 		}
 
 		[Fact]
@@ -142,7 +142,7 @@ namespace Cells.Tests
 			Assert.Equal(0, pivot.AddFieldToArea(PivotFieldType.Row, "Name"));
 			Assert.Equal(0, pivot.AddFieldToArea(PivotFieldType.Data, "Amount"));
 			CompoundStorage root = Save(workbook);
-			ArrayList records = ReadRecords(root.method_0("Workbook").ToArray());
+			ArrayList records = ReadRecords(root.GetStream("Workbook").ToArray());
 			// Globals: the cache's stream id, a sheet source, A1:B4 of Sheet1 in this workbook.
 			Assert.Equal(new byte[] { 1, 0 }, Find(records, 213, 0));
 			Assert.Equal(new byte[] { 1, 0 }, Find(records, 227, 0));
@@ -178,7 +178,7 @@ namespace Cells.Tests
 			Assert.Equal(new byte[] { 0, 255 }, Sub(Find(records, 2148, 7), 4, 2));
 			// The cache stream: SXDB with 3 records, stream 1, refreshed on opening, 2 fields; the
 			// fields and items; each record as its item indexes.
-			ArrayList cache = ReadRecords(root.method_1("_SX_DB_CUR").method_0("0001").ToArray());
+			ArrayList cache = ReadRecords(root.GetStorage("_SX_DB_CUR").GetStream("0001").ToArray());
 			byte[] source = Find(cache, 198, 0);
 			Assert.Equal(3, BitConverter.ToInt32(source, 0));
 			Assert.Equal(new short[] { 1, 0x25, 3, 2, 2 }, Shorts(source, 4, 5));
@@ -222,7 +222,7 @@ namespace Cells.Tests
 			PivotTable pivot = workbook.Worksheets[0].PivotTables[workbook.Worksheets[0].PivotTables.Add("A1:B4", "D1", "Styled")];
 			pivot.EnableFieldList = false;
 			pivot.PivotTableStyleName = "PivotStyleLight16";
-			ArrayList records = ReadRecords(Save(workbook).method_0("Workbook").ToArray());
+			ArrayList records = ReadRecords(Save(workbook).GetStream("Workbook").ToArray());
 			// The field list hidden: bit 2 of the version 10 flags.
 			Assert.Equal(69, Find(records, 2148, 4)[7]);
 			byte[] style = Find(records, 2148, 6);
@@ -243,7 +243,7 @@ namespace Cells.Tests
 			pivot.AddFieldToArea(PivotFieldType.Row, "Year");
 			pivot.AddFieldToArea(PivotFieldType.Row, "Name");
 			pivot.AddFieldToArea(PivotFieldType.Data, "Amount");
-			ArrayList records = ReadRecords(Save(workbook).method_0("Workbook").ToArray());
+			ArrayList records = ReadRecords(Save(workbook).GetStream("Workbook").ToArray());
 			byte[] view = Find(records, 176, 0);
 			// 3 (year, name) pairs, a subtotal for each of 2 years, the grand total: 6 row lines,
 			// data from column G.
@@ -260,7 +260,7 @@ namespace Cells.Tests
 			pivot.AddFieldToArea(PivotFieldType.Row, "Name");
 			pivot.AddFieldToArea(PivotFieldType.Data, "Amount");
 			pivot.AddFieldToArea(PivotFieldType.Data, "Name");
-			ArrayList records = ReadRecords(Save(workbook).method_0("Workbook").ToArray());
+			ArrayList records = ReadRecords(Save(workbook).GetStream("Workbook").ToArray());
 			byte[] view = Find(records, 176, 0);
 			// The data field sits at position 0 of the column area, which holds it alone.
 			Assert.Equal(new short[] { 2, 0, 2, 1, 1, 0, 2 }, Shorts(view, 18, 7));
@@ -281,7 +281,7 @@ namespace Cells.Tests
 			cells["D2"].PutValue(1);
 			cells["D3"].PutValue("x");
 			workbook.Worksheets[0].PivotTables.Add("A1:D4", "F1", "Kinds");
-			ArrayList cache = ReadRecords(Save(workbook).method_1("_SX_DB_CUR").method_0("0001").ToArray());
+			ArrayList cache = ReadRecords(Save(workbook).GetStorage("_SX_DB_CUR").GetStream("0001").ToArray());
 			Assert.Equal(0x481, BitConverter.ToUInt16(Find(cache, 199, 0), 0));
 			Assert.Equal(0x521, BitConverter.ToUInt16(Find(cache, 199, 1), 0));
 			// Price and Mixed have a blank in row 4, which counts as text.
@@ -299,8 +299,8 @@ namespace Cells.Tests
 			PivotTableCollection tables = workbook.Worksheets[1].PivotTables;
 			tables[tables.Add("Sheet1!A1:B4", "A1", "Second")].AddFieldToArea(PivotFieldType.Row, "Name");
 			CompoundStorage root = Save(workbook);
-			Assert.NotNull(root.method_1("_SX_DB_CUR").method_0("0002"));
-			ArrayList records = ReadRecords(root.method_0("Workbook").ToArray());
+			Assert.NotNull(root.GetStorage("_SX_DB_CUR").GetStream("0002"));
+			ArrayList records = ReadRecords(root.GetStream("Workbook").ToArray());
 			Assert.Equal(new byte[] { 2, 0 }, Find(records, 213, 1));
 			Assert.Equal(1, BitConverter.ToInt16(Find(records, 176, 1), 14));
 		}
@@ -402,7 +402,7 @@ namespace Cells.Tests
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
 			output.Position = 0L;
-			return new CompoundFileReader(output).method_9();
+			return new CompoundFileReader(output).GetRootStorage();
 		}
 
 		private static byte[] Compress(byte[] data, int start)

@@ -185,7 +185,7 @@ namespace Cells.Tests
 		{
 			MemoryStream output = new MemoryStream();
 			workbook.Save(output, SaveFormat.Excel97To2003);
-			return new CompoundFileReader(new MemoryStream(output.ToArray())).method_9().method_0("Workbook").ToArray();
+			return new CompoundFileReader(new MemoryStream(output.ToArray())).GetRootStorage().GetStream("Workbook").ToArray();
 		}
 
 		private static List<byte[]> FindRecords(byte[] stream, int code)

@@ -11,8 +11,8 @@ namespace Biff8Records
 	{
 		internal AnchorRecord()
 		{
-			base.method_2(128);
-			base.method_0(8);
+			base.SetCode(128);
+			base.SetLength(8);
 			this.byte_0 = new byte[8];
 		}
 

@@ -16,7 +16,7 @@ namespace Biff8Records
 
 		internal BitmapRecord()
 		{
-			base.method_2(233);
+			base.SetCode(233);
 		}
 
 		internal static byte[] BuildBitmapHeader(int dataSize, ushort width, ushort height)
@@ -57,7 +57,7 @@ namespace Biff8Records
 			{
 				// 8 more bytes make room for the 8 header bytes ahead of the core header.
 				this.byte_0 = new byte[dataSize + 8];
-				base.method_0((short)this.byte_0.Length);
+				base.SetLength((short)this.byte_0.Length);
 				Array.Copy(BitmapRecord.BuildBitmapHeader(dataSize, width, height), 0, this.byte_0, 0, 20);
 				// Rows are written bottom-up, each pixel as blue, green, red.
 				for (int i = (int)(height - 1); i >= 0; i--)
@@ -86,7 +86,7 @@ namespace Biff8Records
 				return;
 			}
 			this.byte_0 = BitmapRecord.BuildBitmapHeader(dataSize, width, height);
-			base.method_0(20);
+			base.SetLength(20);
 			this.chunks = new ArrayList();
 			// The first chunk shares a block with the 20-byte header, so it is 12 bytes shorter
 			// than later ones.
@@ -159,24 +159,24 @@ namespace Biff8Records
 
 		internal override void WriteTo(RecordWriter writer)
 		{
-			writer.method_7(this.method_1());
+			writer.WriteInt16(this.GetCode());
 			if (this.chunks == null)
 			{
-				writer.method_7(this.Length);
-				writer.method_3(this.byte_0);
+				writer.WriteInt16(this.Length);
+				writer.WriteBytes(this.byte_0);
 				return;
 			}
 			byte[] chunk = (byte[])this.chunks[0];
 			// The first block's length covers the header and the first chunk.
-			writer.method_7((short)((int)this.Length + chunk.Length));
-			writer.method_3(this.byte_0);
-			writer.method_3(chunk);
+			writer.WriteInt16((short)((int)this.Length + chunk.Length));
+			writer.WriteBytes(this.byte_0);
+			writer.WriteBytes(chunk);
 			for (int i = 1; i < this.chunks.Count; i++)
 			{
-				writer.method_7(60);
+				writer.WriteInt16(60);
 				chunk = (byte[])this.chunks[i];
-				writer.method_7((short)chunk.Length);
-				writer.method_3(chunk);
+				writer.WriteInt16((short)chunk.Length);
+				writer.WriteBytes(chunk);
 			}
 		}
 	}

@@ -29,8 +29,8 @@ namespace Biff8Records
 	
 		private void InitializeRecord(Aspose.Cells.FileFormatType fileFormat)
 		{
-			method_2(2057);
-			method_0(16);
+			SetCode(2057);
+			SetLength(16);
 			byte_0 = new byte[16];
 			byte_0[1] = 6;
 			Aspose.Cells.FileFormatType fileFormatType = fileFormat;

@@ -7,8 +7,8 @@ namespace Biff8Records
         /// </summary>
         internal ByteFlagRecord(byte value) : base()
         {
-            base.method_2(4129);
-            this.method_0(2);
+            base.SetCode(4129);
+            this.SetLength(2);
             byte_0 = new byte[2];
             byte_0[0] = value;
         }

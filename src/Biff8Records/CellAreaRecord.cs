@@ -19,8 +19,8 @@ namespace Biff8Records
 	{
 		public CellAreaRecord(Aspose.Cells.CellArea cellArea)
 		{
-			method_2(222);
-			method_0(8);
+			SetCode(222);
+			SetLength(8);
 			byte_0 = new byte[8];
 			byte_0[0] = 12;
 			// Copy the first array to the second array.

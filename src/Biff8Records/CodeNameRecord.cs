@@ -18,13 +18,13 @@ namespace Biff8Records
 {
 	internal class CodeNameRecord : RecordBase
 	{
-		internal CodeNameRecord() => method_2(442);
+		internal CodeNameRecord() => SetCode(442);
 	
 		internal void WriteCodeName(string codeName)
 		{
 			byte[] bytes = App.Formatting.Tokens.NumberParser.GetStoredBytes(codeName);
 			// When the encoder returns null, the body is 3 zero bytes.
-			method_0((short)((bytes != null ? bytes.Length : 0) + 3));
+			SetLength((short)((bytes != null ? bytes.Length : 0) + 3));
 			byte_0 = new byte[Length];
 			if (bytes != null)
 			{

@@ -7,7 +7,7 @@ namespace Biff8Records
 	{
 		internal ContinueRecord()
 		{
-			method_2(60);
+			SetCode(60);
 		}
 	}
 }

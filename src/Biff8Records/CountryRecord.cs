@@ -8,8 +8,8 @@ namespace Biff8Records
     {
         public CountryRecord(CountryCode uiCountry, CountryCode regionalCountry)
         {
-            this.method_2(140);
-            this.method_0(4);
+            this.SetCode(140);
+            this.SetLength(4);
             this.byte_0 = new byte[4];
             // Kept so the current culture is read only once when both arguments are zero.
             System.Globalization.CultureInfo cultureInfo = null;

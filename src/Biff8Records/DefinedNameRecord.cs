@@ -11,42 +11,42 @@ namespace Biff8Records
 	{
 		internal DefinedNameRecord(Name name)
 		{
-			method_2(24);
+			SetCode(24);
 			string text = name.Text;
-			method_0(14);
+			SetLength(14);
 			if (name.GetParsedTokens() != null)
 			{
 				// The first two bytes of the formula array go into the header at offset 4, so only
 				// Length - 2 bytes are added to the body.
-				method_0((short)(Length + (name.GetParsedTokens().Length - 2)));
+				SetLength((short)(Length + (name.GetParsedTokens().Length - 2)));
 			}
 			// Names of this type take 2 bytes: a flag byte and a one-byte code at offset 15,
 			// instead of text.
 			if (name.Type == DefinedNameKind.BuiltIn)
 			{
-				method_0((short)(Length + 2));
+				SetLength((short)(Length + 2));
 			}
 			else
 			{
 				// Each text field costs one flag byte plus its characters, one or two bytes each;
 				// e.g. "Total" in single bytes adds 6.
-				method_0((short)(Length + (NumberParser.IsCompressible(name.Text) ? (1 + name.Text.Length) : (1 + name.Text.Length * 2))));
+				SetLength((short)(Length + (NumberParser.IsCompressible(name.Text) ? (1 + name.Text.Length) : (1 + name.Text.Length * 2))));
 			}
 			if (name.GetCustomMenuText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.GetCustomMenuText()) ? (1 + name.GetCustomMenuText().Length) : (1 + name.GetCustomMenuText().Length * 2))));
+				SetLength((short)(Length + (NumberParser.IsCompressible(name.GetCustomMenuText()) ? (1 + name.GetCustomMenuText().Length) : (1 + name.GetCustomMenuText().Length * 2))));
 			}
 			if (name.GetDescriptionText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.GetDescriptionText()) ? (1 + name.GetDescriptionText().Length) : (1 + name.GetDescriptionText().Length * 2))));
+				SetLength((short)(Length + (NumberParser.IsCompressible(name.GetDescriptionText()) ? (1 + name.GetDescriptionText().Length) : (1 + name.GetDescriptionText().Length * 2))));
 			}
 			if (name.GetHelpTopic() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.GetHelpTopic()) ? (1 + name.GetHelpTopic().Length) : (1 + name.GetHelpTopic().Length * 2))));
+				SetLength((short)(Length + (NumberParser.IsCompressible(name.GetHelpTopic()) ? (1 + name.GetHelpTopic().Length) : (1 + name.GetHelpTopic().Length * 2))));
 			}
 			if (name.GetStatusBarText() != null)
 			{
-				method_0((short)(Length + (NumberParser.IsCompressible(name.GetStatusBarText()) ? (1 + name.GetStatusBarText().Length) : (1 + name.GetStatusBarText().Length * 2))));
+				SetLength((short)(Length + (NumberParser.IsCompressible(name.GetStatusBarText()) ? (1 + name.GetStatusBarText().Length) : (1 + name.GetStatusBarText().Length * 2))));
 			}
 			byte_0 = new byte[(int)Length];
 			Array.Copy(BitConverter.GetBytes(name.GetOptionFlags()), byte_0, 2);

@@ -4,8 +4,8 @@ namespace Biff8Records
 	{
 		internal EmptyRecord()
 		{
-			this.method_2(10);
-			this.method_0(0);
+			this.SetCode(10);
+			this.SetLength(0);
 		}
 	}
 }

@@ -20,13 +20,13 @@ namespace Biff8Records
 	/// </summary>
 	internal class FilePassRecord : RecordBase
 	{
-		public FilePassRecord() => method_2(47);
+		public FilePassRecord() => SetCode(47);
 	
 		internal void WriteEncryptionKey(Hashing.EncryptionKey key)
 		{
 			// 54 bytes are a 6-byte header plus three 16-byte blocks at offsets 6, 22 and 38. Each
 			// source array needs at least 16 bytes, or Array.Copy throws.
-			method_0(54);
+			SetLength(54);
 			byte_0 = new byte[54];
 			byte_0[0] = 1;
 			byte_0[2] = 1;
@@ -43,7 +43,7 @@ namespace Biff8Records
 		{
 			// Two values at offsets 2 and 4; only the first two bytes of each converted value are
 			// kept.
-			method_0(6);
+			SetLength(6);
 			byte_0 = new byte[Length];
 			// Copy the first array to second array.
 			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.smethod_2(password)), 0, byte_0, 2, 2);
@@ -56,9 +56,9 @@ namespace Biff8Records
 		{
 			// Example: byte_2 of 16, byte_4 of 20 and a 10-char string_0 give 18+32+20=70, plus a
 			// headerSize of 36+20+2=58, for 128 bytes in total.
-			method_0((short)(18 + info.byte_2.Length * 2 + info.byte_4.Length));
+			SetLength((short)(18 + info.byte_2.Length * 2 + info.byte_4.Length));
 			int headerSize = 36 + info.string_0.Length * 2 + 2;
-			method_0((short)(Length + headerSize));
+			SetLength((short)(Length + headerSize));
 			byte_0 = new byte[Length];
 			byte_0[0] = 1;
 			byte_0[2] = 2;

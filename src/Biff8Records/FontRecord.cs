@@ -19,7 +19,7 @@ namespace Biff8Records
 {
 	internal class FontRecord : RecordBase
 	{
-		internal FontRecord() => method_2(49);
+		internal FontRecord() => SetCode(49);
 	
 		private int GetColorIndex(Aspose.Cells.Font font, out bool found)
 		{
@@ -41,7 +41,7 @@ namespace Biff8Records
 			int nameLength = font.Name.Length;
 			// The body has 16 fixed bytes plus 2 bytes per name character, so "Arial" needs
 			// 16+10=26.
-			method_0((short)(16 + 2 * nameLength));
+			SetLength((short)(16 + 2 * nameLength));
 			byte_0 = new byte[Length];
 			// The character count is stored in one byte, and byte 15 is set to 1 alongside the
 			// UTF-16 name.

@@ -47,7 +47,7 @@ namespace Biff8Records
 		/// <summary>
 		/// The size of the formatting CFEx carries: the DXFN and the extension.
 		/// </summary>
-		internal int method_2()
+		internal int GetFormattingSize()
 		{
 			return differentialFormat.Length + formatExtension.Length;
 		}

@@ -12,7 +12,7 @@ namespace Biff8Records
 		/// <summary>
 		/// Writes the DXFN, then the extension, at offset; returns the offset past them.
 		/// </summary>
-		internal static int smethod_0(DifferentialFormat format, byte[] extension, byte[] data, int offset)
+		internal static int WriteFormatting(DifferentialFormat format, byte[] extension, byte[] data, int offset)
 		{
 			Array.Copy(format.Data, 0, data, offset, format.Length);
 			offset += format.Length;
@@ -24,7 +24,7 @@ namespace Biff8Records
 		/// The template of a rule a CF record holds: 0 for a cell value comparison, 1 (formula)
 		/// for the rest, which CF writes as expressions.
 		/// </summary>
-		internal static int smethod_1(FormatCondition condition)
+		internal static int GetTemplate(FormatCondition condition)
 		{
 			return (condition.Type == FormatConditionType.CellValue) ? 0 : 1;
 		}
@@ -33,7 +33,7 @@ namespace Biff8Records
 		/// The size of the template parameters (16), then the parameters, which are unused for
 		/// the cell value and formula templates; returns the offset past them.
 		/// </summary>
-		internal static int smethod_2(FormatCondition condition, byte[] data, int offset)
+		internal static int WriteTemplateParameters(FormatCondition condition, byte[] data, int offset)
 		{
 			data[offset] = 16;
 			return offset + 17;

@@ -9,7 +9,7 @@ namespace Biff8Records
 	{
 		internal FormattedRunsRecord() : base()
 		{
-			method_2(4176);
+			SetCode(4176);
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace Biff8Records
 				return ((TextRunSpan)runs[0]).int_1;
 			}
 			// The size is 2 bytes for the count plus 4 per run, so 3 runs give 14 bytes.
-			method_0((short)(2 + 4 * count));
+			SetLength((short)(2 + 4 * count));
 			byte_0 = new byte[(int)Length];
 			Array.Copy(BitConverter.GetBytes((short)count), 0, byte_0, 0, 2);
 			int offset = 2;

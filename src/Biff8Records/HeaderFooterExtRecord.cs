@@ -11,7 +11,7 @@ namespace Biff8Records
 	{
 		internal HeaderFooterExtRecord()
 		{
-			base.method_2(2204);
+			base.SetCode(2204);
 		}
 
 		/// <summary>
@@ -42,23 +42,23 @@ namespace Biff8Records
 			{
 				footerFirst = null;
 			}
-			base.method_0(38);
+			base.SetLength(38);
 			if (headerEven != null)
 			{
 				// 3 bytes of length and flag plus 2 bytes per character; "Page" adds 11.
-				base.method_0((short)((int)this.Length + 3 + headerEven.Length * 2));
+				base.SetLength((short)((int)this.Length + 3 + headerEven.Length * 2));
 			}
 			if (footerEven != null)
 			{
-				base.method_0((short)((int)this.Length + 3 + footerEven.Length * 2));
+				base.SetLength((short)((int)this.Length + 3 + footerEven.Length * 2));
 			}
 			if (headerFirst != null)
 			{
-				base.method_0((short)((int)this.Length + 3 + headerFirst.Length * 2));
+				base.SetLength((short)((int)this.Length + 3 + headerFirst.Length * 2));
 			}
 			if (footerFirst != null)
 			{
-				base.method_0((short)((int)this.Length + 3 + footerFirst.Length * 2));
+				base.SetLength((short)((int)this.Length + 3 + footerFirst.Length * 2));
 			}
 			this.byte_0 = new byte[(int)this.Length];
 			// The first two bytes hold the record type 2204 (0x089C) in little-endian order.

@@ -10,10 +10,10 @@ namespace Biff8Records
 		{
 			if (isHeader)
 			{
-				base.method_2(20);
+				base.SetCode(20);
 				return;
 			}
-			base.method_2(21);
+			base.SetCode(21);
 		}
 
 		/// <summary>
@@ -23,7 +23,7 @@ namespace Biff8Records
 		internal void SetSections(string[] sections)
 		{
 			byte[][] encoded = new byte[3][];
-			base.method_0(3);
+			base.SetLength(3);
 			int totalChars = 0;
 			if (sections != null)
 			{
@@ -57,7 +57,7 @@ namespace Biff8Records
 						encoded[i] = Encoding.Unicode.GetBytes(text);
 						// Length starts at 3 for the character count and flag byte, then grows by
 						// each section's UTF-16 byte count.
-						base.method_0((short)((int)this.Length + encoded[i].Length));
+						base.SetLength((short)((int)this.Length + encoded[i].Length));
 						totalChars += text.Length;
 					}
 				}
@@ -84,8 +84,8 @@ namespace Biff8Records
 			// With no sections set, only the record type and a zero length are written.
 			if (this.byte_0 == null)
 			{
-				writer.method_7(this.method_1());
-				writer.method_8(0);
+				writer.WriteInt16(this.GetCode());
+				writer.WriteLowWord(0);
 				return;
 			}
 			base.WriteTo(writer);

@@ -8,8 +8,8 @@ namespace Biff8Records
     {
         internal IdentifierRecord(int value)
         {
-            method_2(449);
-            method_0(8);
+            SetCode(449);
+            SetLength(8);
             byte_0 = new byte[8];
             byte_0[0] = 193;
             byte_0[1] = 1;

@@ -7,7 +7,7 @@ namespace Biff8Records
 	{
 		internal LargeDataRecord()
 		{
-			base.method_2(77);
+			base.SetCode(77);
 		}
 
 		internal void SetPayload(byte[] payload)
@@ -28,13 +28,13 @@ namespace Biff8Records
 			if (this.byte_0.Length + 2 <= 8224)
 			{
 				Array.Copy(BitConverter.GetBytes(this.byte_0.Length + 2), 0, header, 2, 2);
-				writer.method_3(header);
-				writer.method_3(this.byte_0);
+				writer.WriteBytes(header);
+				writer.WriteBytes(this.byte_0);
 				return;
 			}
 			Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
-			writer.method_3(header);
-			writer.method_1(this.byte_0, 8222);
+			writer.WriteBytes(header);
+			writer.WriteFirstBytes(this.byte_0, 8222);
 			int offset = 8222;
 			header = new byte[4];
 			// Type 60 is the continuation record; each one carries up to 8224 payload bytes.
@@ -45,15 +45,15 @@ namespace Biff8Records
 				if (remaining <= 8224)
 				{
 					Array.Copy(BitConverter.GetBytes(remaining), 0, header, 2, 2);
-					writer.method_3(header);
-					writer.method_2(this.byte_0, offset, remaining);
+					writer.WriteBytes(header);
+					writer.WriteByteRange(this.byte_0, offset, remaining);
 					offset += remaining;
 				}
 				else
 				{
 					Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
-					writer.method_3(header);
-					writer.method_2(this.byte_0, offset, 8224);
+					writer.WriteBytes(header);
+					writer.WriteByteRange(this.byte_0, offset, 8224);
 					offset += 8224;
 				}
 			}

@@ -10,19 +10,19 @@ namespace Biff8Records
 	{
 		internal NameRecord2()
 		{
-			method_2(2196);
+			SetCode(2196);
 		}
 
 		internal void WriteName(Name name)
 		{
 			string text = name.Text;
 			string comment = name.Comment;
-			method_0(16);
+			SetLength(16);
 			byte[] bytes = NumberParser.GetStoredBytes(text);
 			byte[] bytes2 = NumberParser.GetStoredBytes(comment);
 			// The added 2 covers the two flag bytes. Length must already be 16 from the call
 			// above.
-			method_0((short)(Length + (short)(2 + bytes.Length + bytes2.Length)));
+			SetLength((short)(Length + (short)(2 + bytes.Length + bytes2.Length)));
 			byte_0 = new byte[(int)Length];
 			byte_0[0] = 148;
 			byte_0[1] = 8;
@@ -61,59 +61,59 @@ namespace Biff8Records
 		internal MergedCellsRecord(FileFormatType fileFormatType)
 		{
 			fileFormatType_0 = fileFormatType;
-			method_2(23);
-			method_0(2);
+			SetCode(23);
+			SetLength(2);
 			CellIndices = new System.Collections.ArrayList();
 		}
 
 		internal override void WriteTo(RecordWriter writer)
 		{
-			method_0((short)(2 + CellIndices.Count * 2));
+			SetLength((short)(2 + CellIndices.Count * 2));
 			// One record holds at most 4106 entries (2 + 4106*2 = 8214 body bytes). From 4107
 			// entries on, they are split across continuation blocks.
 			if (CellIndices.Count < 4107)
 			{
-				writer.method_7(method_1());
-				writer.method_7(Length);
+				writer.WriteInt16(GetCode());
+				writer.WriteInt16(Length);
 				// The count field is CellIndices.Count / 3, so entries are expected in whole
 				// groups of three.
-				writer.method_6((ushort)(CellIndices.Count / 3));
+				writer.WriteUInt16((ushort)(CellIndices.Count / 3));
 				for (int i = 0; i < CellIndices.Count; i++)
 				{
-					writer.method_6((ushort)CellIndices[i]);
+					writer.WriteUInt16((ushort)CellIndices[i]);
 				}
 				return;
 			}
-			writer.method_7(method_1());
+			writer.WriteInt16(GetCode());
 			// The first block has a fixed length of 8210: the 2-byte count plus 4104 entries of 2
 			// bytes.
-			writer.method_7(8210);
-			writer.method_6((ushort)(CellIndices.Count / 3));
+			writer.WriteInt16(8210);
+			writer.WriteUInt16((ushort)(CellIndices.Count / 3));
 			for (int i = 0; i < 4104; i++)
 			{
-				writer.method_6((ushort)CellIndices[i]);
+				writer.WriteUInt16((ushort)CellIndices[i]);
 			}
 			int num11 = 4104;
 			int num12 = CellIndices.Count - 4104;
-			writer.method_8(60);
+			writer.WriteLowWord(60);
 			// Full continuation blocks carry 4110 entries (8220 bytes). A remainder of exactly
 			// 4110 falls through to the final block. For 9000 entries: 4104, then 4110, then a
 			// last block of 786 entries (1572 bytes).
 			while (num12 > 4110)
 			{
-				writer.method_7(8220);
+				writer.WriteInt16(8220);
 				for (int i = 0; i < 4110; i++)
 				{
-					writer.method_6((ushort)CellIndices[num11 + i]);
+					writer.WriteUInt16((ushort)CellIndices[num11 + i]);
 				}
 				num11 += 4110;
 				num12 = CellIndices.Count - num11;
-				writer.method_8(60);
+				writer.WriteLowWord(60);
 			}
-			writer.method_7((short)(num12 * 2));
+			writer.WriteInt16((short)(num12 * 2));
 			for (int i = 0; i < num12; i++)
 			{
-				writer.method_6((ushort)CellIndices[num11 + i]);
+				writer.WriteUInt16((ushort)CellIndices[num11 + i]);
 			}
 		}
 	}
@@ -123,7 +123,7 @@ namespace Biff8Records
 
 		internal AutoFilterRecord()
 		{
-			method_2(2174);
+			SetCode(2174);
 		}
 
 		internal override void WriteTo(RecordWriter writer)
@@ -153,7 +153,7 @@ namespace Biff8Records
 			childRecords = null;
 			// Filter must be a MultipleFilterCollection, otherwise the cast throws.
 			MultipleFilterCollection multipleFilterCollection = (MultipleFilterCollection)filterColumn.Filter;
-			method_0(60);
+			SetLength(60);
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn);
 			byte_0[num] = (byte)filterColumn.FieldIndex;
@@ -256,8 +256,8 @@ namespace Biff8Records
 	{
 		internal FilterCriterionRecord()
 		{
-			method_2(2175);
-			method_0(12);
+			SetCode(2175);
+			SetLength(12);
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace Biff8Records
 		{
 			string text = value.ToString();
 			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(text);
-			method_0((short)(Length + (short)(11 + bytes.Length)));
+			SetLength((short)(Length + (short)(11 + bytes.Length)));
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			byte_0[num] = 6;
@@ -291,7 +291,7 @@ namespace Biff8Records
 		/// </summary>
 		internal void SetDateCriterion(FilterColumn filterColumn, DateTimeGroupItem dateTimeGroupItem)
 		{
-			method_0((short)(Length + 24));
+			SetLength((short)(Length + 24));
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Year), 0, byte_0, num, 2);
@@ -327,7 +327,7 @@ namespace Biff8Records
 
 		internal void SetBlankCriterion(FilterColumn filterColumn)
 		{
-			method_0((short)(Length + 10));
+			SetLength((short)(Length + 10));
 			byte_0 = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
 			byte_0[num] = 12;
@@ -353,12 +353,12 @@ namespace Biff8Records
 	{
 		internal ConditionalFormatRecord()
 		{
-			method_2(2171);
+			SetCode(2171);
 		}
 
 		/// <summary>
-		/// byte_0 is sized from 26 + method_2() + 17, so that sum must cover everything smethod_0
-		/// and smethod_2 write.
+		/// byte_0 is sized from 26 + GetFormattingSize() + 17, so that sum must cover everything WriteFormatting
+		/// and WriteTemplateParameters write.
 		/// </summary>
 		internal void SetFormatCondition(FormatConditionEntry entry)
 		{
@@ -367,10 +367,10 @@ namespace Biff8Records
 			num = 26;
 			if (entry.formatExtension != null)
 			{
-				num += entry.method_2();
+				num += entry.GetFormattingSize();
 			}
 			num += 17;
-			method_0((short)num);
+			SetLength((short)num);
 			byte_0 = new byte[num];
 			byte_0[0] = 123;
 			byte_0[1] = 8;
@@ -383,7 +383,7 @@ namespace Biff8Records
 			// Only CellValue rules store an operator; other types store 0.
 			byte_0[20] = FormatConditionRecord.ToOperatorCode((formatCondition.Type == FormatConditionType.CellValue) ? formatCondition.Operator : OperatorType.None);
 			num2++;
-			byte_0[num2] = (byte)FormatConditionWriter.smethod_1(formatCondition);
+			byte_0[num2] = (byte)FormatConditionWriter.GetTemplate(formatCondition);
 			num2++;
 			Array.Copy(BitConverter.GetBytes((ushort)formatCondition.Priority), 0, byte_0, num2, 2);
 			num2 += 2;
@@ -398,18 +398,18 @@ namespace Biff8Records
 			{
 				byte_0[num2] = 1;
 				num2++;
-				num2 = FormatConditionWriter.smethod_0(entry.differentialFormat, entry.formatExtension, byte_0, num2);
+				num2 = FormatConditionWriter.WriteFormatting(entry.differentialFormat, entry.formatExtension, byte_0, num2);
 			}
 			else
 			{
 				num2++;
 			}
-			num2 = FormatConditionWriter.smethod_2(formatCondition, byte_0, num2);
+			num2 = FormatConditionWriter.WriteTemplateParameters(formatCondition, byte_0, num2);
 		}
 
 		internal void SetPriorityIndex(int priority)
 		{
-			method_0(18);
+			SetLength(18);
 			byte_0 = new byte[(int)Length];
 			byte_0[0] = 123;
 			byte_0[1] = 8;
@@ -421,7 +421,7 @@ namespace Biff8Records
 	{
 		internal FormatConditionRecord()
 		{
-			method_2(433);
+			SetCode(433);
 		}
 
 		internal void SetConditionData(FormatConditionEntry entry)
@@ -460,7 +460,7 @@ namespace Biff8Records
 				num += formatCondition.GetParsedFormula2().Length - 2;
 				num3 = formatCondition.GetParsedFormula2().Length - 2;
 			}
-			method_0((short)num);
+			SetLength((short)num);
 			byte_0 = new byte[(int)Length];
 			int num4 = 0;
 			switch (formatConditionType)

@@ -14,7 +14,7 @@ namespace Biff8Records
 
 		internal PageBreakWriter()
 		{
-			method_2(255);
+			SetCode(255);
 			this.entrySize = 8;
 		}
 
@@ -38,9 +38,9 @@ namespace Biff8Records
 					Array.Copy(BitConverter.GetBytes(entry.ushort_0), 0, this.byte_0, offset + 4, 2);
 					offset += 8;
 				}
-				writer.method_7(this.method_1());
-				writer.method_6((ushort)size);
-				writer.method_1(this.byte_0, this.byte_0.Length);
+				writer.WriteInt16(this.GetCode());
+				writer.WriteUInt16((ushort)size);
+				writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
 				return;
 			}
 			int entriesPerRecord = 8222 / (int)this.entrySize;
@@ -55,9 +55,9 @@ namespace Biff8Records
 				}
 				else if (j % entriesPerRecord == 0)
 				{
-					writer.method_7(this.method_1());
-					writer.method_6((ushort)this.byte_0.Length);
-					writer.method_1(this.byte_0, this.byte_0.Length);
+					writer.WriteInt16(this.GetCode());
+					writer.WriteUInt16((ushort)this.byte_0.Length);
+					writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
 					// When the entries left after j fit in one record, the last buffer is sized
 					// exactly for them.
 					int remainingSize = 2 + (int)this.entrySize*(entries.Count - j);
@@ -80,9 +80,9 @@ namespace Biff8Records
 			// An offset of 2 means only the header has been written since the last flush.
 			if (offset != 2)
 			{
-				writer.method_7(this.method_1());
-				writer.method_6((ushort)this.byte_0.Length);
-				writer.method_1(this.byte_0, this.byte_0.Length);
+				writer.WriteInt16(this.GetCode());
+				writer.WriteUInt16((ushort)this.byte_0.Length);
+				writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
 			}
 		}
 	}

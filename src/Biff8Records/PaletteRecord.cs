@@ -10,8 +10,8 @@ namespace Biff8Records
         internal PaletteRecord()
         {
             // Bytes 0 and 1 hold the colour count.
-            base.method_2(146);
-            base.method_0(226);
+            base.SetCode(146);
+            base.SetLength(226);
         }
 
         internal void WriteColors(Palette palette)

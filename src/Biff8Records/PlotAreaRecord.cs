@@ -9,7 +9,7 @@ namespace Biff8Records
 	{
         internal PlotAreaRecord() : base()
         {
-            base.method_2(2131);
+            base.SetCode(2131);
         }
 
         /// <summary>
@@ -18,7 +18,7 @@ namespace Biff8Records
         /// </summary>
         internal void WriteRect(int x, int y, int width, int height)
         {
-            this.method_0(12);
+            this.SetLength(12);
             this.byte_0 = new byte[(int)this.Length];
             this.byte_0[0] = 83;
             this.byte_0[1] = 8;

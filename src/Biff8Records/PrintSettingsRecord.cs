@@ -7,7 +7,7 @@ namespace Biff8Records
 		/// </summary>
 		internal PrintSettingsRecord()
 		{
-			base.method_2(161);
+			base.SetCode(161);
 		}
 	}
 }

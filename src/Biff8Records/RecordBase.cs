@@ -33,17 +33,17 @@ namespace Biff8Records
 			}
 		}
 
-		internal void method_0(short value)
+		internal void SetLength(short value)
 		{
 			length = value;
 		}
 
-		internal short method_1()
+		internal short GetCode()
 		{
 			return code;
 		}
 
-		internal void method_2(short value)
+		internal void SetCode(short value)
 		{
 			code = value;
 		}
@@ -51,7 +51,7 @@ namespace Biff8Records
 		/// <summary>
 		/// Sets the data; the length becomes the data's size.
 		/// </summary>
-		internal void method_3(byte[] data)
+		internal void SetData(byte[] data)
 		{
 			byte_0 = data;
 			length = (short)data.Length;
@@ -62,11 +62,11 @@ namespace Biff8Records
 		/// </summary>
 		internal virtual void WriteTo(RecordWriter writer)
 		{
-			writer.method_7(code);
-			writer.method_7(length);
+			writer.WriteInt16(code);
+			writer.WriteInt16(length);
 			if (length > 0)
 			{
-				writer.method_1(byte_0, length);
+				writer.WriteFirstBytes(byte_0, length);
 			}
 		}
 	}

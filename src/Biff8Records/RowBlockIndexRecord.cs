@@ -9,7 +9,7 @@ namespace Biff8Records
 		private long recordPosition;
 		internal RowBlockIndexRecord() : base()
 		{
-			method_2(215);
+			SetCode(215);
 		}
 		internal void SetCellOffsets(ArrayList offsets)
 		{
@@ -21,31 +21,31 @@ namespace Biff8Records
 		/// </summary>
 		internal override void WriteTo(RecordWriter writer)
 		{
-			recordPosition = writer.method_10();
+			recordPosition = writer.GetPosition();
 			if (cellOffsets.Count > 0)
 			{
-				method_0((short)(2 * cellOffsets.Count));
-				writer.method_7(method_1());
-				writer.method_7(base.Length);
+				SetLength((short)(2 * cellOffsets.Count));
+				writer.WriteInt16(GetCode());
+				writer.WriteInt16(base.Length);
 				int num = cellOffsets.Count;
 				for (int i = 0; i < num; i++)
 				{
 					uint num2 = (uint)cellOffsets[i];
 					if (i == 0)
 					{
-						writer.method_4((uint)((int)recordPosition - (int)num2));
+						writer.WriteUInt32((uint)((int)recordPosition - (int)num2));
 					}
 					else if (i > 1)
 					{
-						writer.method_6((ushort)((int)num2 - (int)(uint)cellOffsets[i - 1]));
+						writer.WriteUInt16((ushort)((int)num2 - (int)(uint)cellOffsets[i - 1]));
 					}
 				}
 			}
 			else
 			{
-				writer.method_7(method_1());
-				writer.method_8(4);
-				writer.method_5(0);
+				writer.WriteInt16(GetCode());
+				writer.WriteLowWord(4);
+				writer.WriteInt32(0);
 			}
 		}
 	}

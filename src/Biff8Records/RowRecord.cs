@@ -16,7 +16,7 @@ namespace Biff8Records
 		private int remainingSize;
 		internal RowRecord()
 		{
-			method_2(90);
+			SetCode(90);
 		}
 		/// <summary>
 		/// Estimates the row size as 9 bytes per column from first to last cell, gaps included,
@@ -61,7 +61,7 @@ namespace Biff8Records
 		/// </summary>
 		private RecordBase AddContinueRecord(RecordBase record, ref int offset)
 		{
-			record.method_0((short)offset);
+			record.SetLength((short)offset);
 			remainingSize -= offset;
 			offset = 0;
 			ContinueRecord continueRecord = new ContinueRecord();
@@ -74,7 +74,7 @@ namespace Biff8Records
 			{
 				data = new byte[8224];
 			}
-			continueRecord.method_3(data);
+			continueRecord.SetData(data);
 			continueRecords.Add(continueRecord);
 			return continueRecord;
 		}
@@ -223,7 +223,7 @@ namespace Biff8Records
 				}
 				return;
 			}
-			method_0((short)remainingSize);
+			SetLength((short)remainingSize);
 			byte_0 = new byte[remainingSize];
 			int position = 4;
 			byte_0[0] = (byte)row.EndColumn;
@@ -353,9 +353,9 @@ namespace Biff8Records
 		/// </summary>
 		internal override void WriteTo(RecordWriter writer)
 		{
-			writer.method_7(method_1());
-			writer.method_7(Length);
-			writer.method_2(byte_0, 0, (int)Length);
+			writer.WriteInt16(GetCode());
+			writer.WriteInt16(Length);
+			writer.WriteByteRange(byte_0, 0, (int)Length);
 			if (continueRecords != null)
 			{
 				for (int i = 0; i < continueRecords.Count; i++)

@@ -6,8 +6,8 @@ namespace Biff8Records
 	{
 		internal SeriesIndexRecord()
 		{
-			this.method_2(4170); // type
-			this.method_0(2); //Length
+			this.SetCode(4170); // type
+			this.SetLength(2); //Length
 			byte_0 = new byte[2];
 		}
 		internal void SetIndex(UInt16 index)

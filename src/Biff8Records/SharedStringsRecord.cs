@@ -33,7 +33,7 @@ namespace Biff8Records
 		/// </summary>
 		internal SharedStringsRecord(ArrayList strings, ArrayList runs, int totalCount)
 		{
-			method_2(252);
+			SetCode(252);
 			this.strings = strings;
 			this.runs = runs;
 			this.totalCount = totalCount;
@@ -43,11 +43,11 @@ namespace Biff8Records
 		{
 			// EXTSST indexes every 8th string.
 			ArrayList index = new ArrayList();
-			blockStart = writer.method_10();
+			blockStart = writer.GetPosition();
 			Array.Copy(BitConverter.GetBytes(totalCount), 0, block, 0, 4);
 			Array.Copy(BitConverter.GetBytes(strings.Count), 0, block, 4, 4);
 			used = 8;
-			short code = method_1();
+			short code = GetCode();
 			for (int i = 0; i < strings.Count; i++)
 			{
 				string text = (string)strings[i];
@@ -125,10 +125,10 @@ namespace Biff8Records
 
 		private void Flush(RecordWriter writer, short code)
 		{
-			writer.method_7(code);
-			writer.method_8(used);
-			writer.method_1(block, used);
-			blockStart = writer.method_10();
+			writer.WriteInt16(code);
+			writer.WriteLowWord(used);
+			writer.WriteFirstBytes(block, used);
+			blockStart = writer.GetPosition();
 			used = 0;
 		}
 	}

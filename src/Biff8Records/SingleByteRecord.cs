@@ -7,8 +7,8 @@ namespace Biff8Records
         /// </summary>
         internal SingleByteRecord(byte value) : base()
         {
-            base.method_2(4125);
-            this.method_0(18);
+            base.SetCode(4125);
+            this.SetLength(18);
             byte_0 = new byte[18];
             byte_0[0] = value;
         }

@@ -15,7 +15,7 @@ namespace Biff8Records
         [Enabled(true)]
         internal StringRecord(short index, string text, FileFormatType fileFormatType)
         {
-            this.method_2(133);
+            this.SetCode(133);
             this.reserved = 0;
             this.recordIndex = index;
             this.fileFormatType_0 = fileFormatType;
@@ -47,7 +47,7 @@ namespace Biff8Records
                 this.byte_0[0] = (byte)text.Length;
                 this.byte_0[1] = 1;
                 System.Array.Copy((System.Array)bytes, 0, (System.Array)this.byte_0, 2, bytes.Length);
-                this.method_0((short)(8 + 2 * text.Length));
+                this.SetLength((short)(8 + 2 * text.Length));
                 return;
             }
             // Compressed form keeps only each low byte. For example, "abc" gives a 5-byte payload
@@ -61,16 +61,16 @@ namespace Biff8Records
                 array[i] = bytes[2 * i];
             }
             System.Array.Copy((System.Array)array, 0, (System.Array)this.byte_0, 2, array.Length);
-            this.method_0((short)(8 + text.Length));
+            this.SetLength((short)(8 + text.Length));
         }
 
         internal override void WriteTo(RecordWriter writer)
         {
-            writer.method_7(method_1());
-            writer.method_7(Length);
-            writer.method_5(reserved);
-            writer.method_7(recordIndex);
-            writer.method_3(byte_0);
+            writer.WriteInt16(GetCode());
+            writer.WriteInt16(Length);
+            writer.WriteInt32(reserved);
+            writer.WriteInt16(recordIndex);
+            writer.WriteBytes(byte_0);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Biff8Records
 		private ArrayList properties;
 		internal StyleRecord()
 		{
-			method_2(2189);
+			SetCode(2189);
 		}
 		internal void SetStyle(Style style, bool isExtended, Workbook workbook)
 		{
@@ -194,7 +194,7 @@ namespace Biff8Records
 				length += item.Length;
 			}
 			byte_0 = new byte[length];
-			method_0((short)length);
+			SetLength((short)length);
 			byte_0[0] = 141;
 			byte_0[1] = 8;
 			if (isExtended)

@@ -10,8 +10,8 @@ namespace Biff8Records
         /// </summary>
         internal UInt16Record(int value) : base()
 		{
-			base.method_2(4134);
-			this.method_0(2);
+			base.SetCode(4134);
+			this.SetLength(2);
 			this.byte_0 = new byte[2];
 			Array.Copy(BitConverter.GetBytes((ushort)value), this.byte_0, 2);
 		}

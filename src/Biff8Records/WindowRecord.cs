@@ -7,8 +7,8 @@ namespace Biff8Records
 	{
 		internal WindowRecord(ushort index, bool enabled)
 		{
-			this.method_2(2188);
-			this.method_0(16);
+			this.SetCode(2188);
+			this.SetLength(16);
 			this.byte_0 = new byte[(int)this.Length];
 			this.byte_0[0] = 140;
 			this.byte_0[1] = 8;

@@ -9,8 +9,8 @@ namespace Biff8Records
 	{
 		internal WorkbookViewRecord(WorksheetCollection worksheets)
 		{
-			method_2(61);
-			method_0(18);
+			SetCode(61);
+			SetLength(18);
 			byte_0 = new byte[18];
 			WorkbookSettings settings = worksheets.Workbook.Settings;
 			// The first four values are each cut to 16 bits, so values outside the ushort range

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 463;
 		}
 
-		internal void method_1(FormatCondition condition)
+		internal void SetData(FormatCondition condition)
 		{
 			byte[][] formulas = new byte[3][];
 			formulas[0] = condition.GetFormula1Data();

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 573;
 		}
 
-		internal void method_1(ValidationCollection validations)
+		internal void SetData(ValidationCollection validations)
 		{
 			this.ExtraBytes = new byte[18];
 			Array.Copy(BitConverter.GetBytes(validations.Count), 0, this.ExtraBytes, 14, 4);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 479;
 		}
 
-		internal void method_1(PageSetup pageSetup)
+		internal void SetData(PageSetup pageSetup)
 		{
 			string[] texts = new string[] { pageSetup.GetText(true), pageSetup.GetText(false), null, null, null, null };
 			int size = 2;

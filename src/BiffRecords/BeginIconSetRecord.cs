@@ -19,7 +19,7 @@ namespace BiffRecords
 			this.Code = extended ? 1154 : 465;
 		}
 
-		internal void method_1(IconSet iconSet)
+		internal void SetData(IconSet iconSet)
 		{
 			this.ExtraBytes = new byte[8];
 			Array.Copy(BitConverter.GetBytes(EnumConverter.ToIconSetCode(iconSet.Type)), 0, this.ExtraBytes, 0, 4);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 137;
 		}
 
-		internal void method_1(Worksheet worksheet)
+		internal void SetData(Worksheet worksheet)
 		{
 			this.ExtraBytes = new byte[30];
 			// Grid lines, headers, zeros, ruler, outline symbols and the default header colour are

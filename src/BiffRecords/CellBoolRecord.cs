@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 4;
 		}
 
-		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
+		internal void SetData(bool withColumn, Cell cell, Hashtable styles)
 		{
 			this.Code = withColumn ? 4 : 15;
 			this.ExtraBytes = new byte[withColumn ? 9 : 5];

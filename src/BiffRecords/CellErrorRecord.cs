@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 3;
 		}
 
-		internal void method_1(Cell cell, Hashtable styles)
+		internal void SetData(Cell cell, Hashtable styles)
 		{
 			this.ExtraBytes = new byte[9];
 			int offset = CellBlankRecord.WriteHeader(this.ExtraBytes, true, cell, styles);

@@ -17,7 +17,7 @@ namespace BiffRecords
 			this.Code = 5;
 		}
 
-		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
+		internal void SetData(bool withColumn, Cell cell, Hashtable styles)
 		{
 			this.Code = withColumn ? 5 : 16;
 			this.ExtraBytes = new byte[withColumn ? 16 : 12];

@@ -17,7 +17,7 @@ namespace BiffRecords
 			this.Code = 6;
 		}
 
-		internal void method_1(bool withColumn, Cell cell, Hashtable styles)
+		internal void SetData(bool withColumn, Cell cell, Hashtable styles)
 		{
 			this.Code = withColumn ? 6 : 17;
 			object value = cell.cellValue.Value;

@@ -20,7 +20,7 @@ namespace BiffRecords
 		/// The width is written with the padding (in 256ths of a character) the sheet adds to each
 		/// column, as the file's widths include it.
 		/// </summary>
-		internal void method_1(Column column, int lastColumn, int padding, Hashtable styles)
+		internal void SetData(Column column, int lastColumn, int padding, Hashtable styles)
 		{
 			this.ExtraBytes = new byte[18];
 			Array.Copy(BitConverter.GetBytes(column.Index), 0, this.ExtraBytes, 0, 4);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 64;
 		}
 
-		internal void method_1(Validation validation)
+		internal void SetData(Validation validation)
 		{
 			string[] texts = new string[] { validation.string_2, validation.string_3, validation.string_0, validation.string_1 };
 			int size = 4 + 4 + validation.arrayList_0.Count * 16 + 16;

@@ -17,7 +17,7 @@ namespace BiffRecords
 			this.Code = 9;
 		}
 
-		internal void method_1(Cell cell, Hashtable styles)
+		internal void SetData(Cell cell, Hashtable styles)
 		{
 			CellFormula formula = cell.cellValue.Value as CellFormula;
 			CellValueType2 type = (formula == null) ? CellValueType2.Number : formula.ValueType;

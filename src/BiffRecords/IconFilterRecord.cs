@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 1091;
 		}
 
-		internal void method_1(IconFilter filter)
+		internal void SetData(IconFilter filter)
 		{
 			this.ExtraBytes = new byte[8];
 			Array.Copy(BitConverter.GetBytes(EnumConverter.ToIconSetCode(filter.IconSetType)), 0, this.ExtraBytes, 0, 4);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 151;
 		}
 
-		internal void method_1(PaneCollection panes, bool frozen)
+		internal void SetData(PaneCollection panes, bool frozen)
 		{
 			this.ExtraBytes = new byte[29];
 			Array.Copy(BitConverter.GetBytes(panes.double_0), 0, this.ExtraBytes, 0, 8);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 0;
 		}
 
-		internal void method_1(RowData rowData, int firstColumn, int lastColumn, Hashtable styles)
+		internal void SetData(RowData rowData, int firstColumn, int lastColumn, Hashtable styles)
 		{
 			this.ExtraBytes = new byte[25];
 			CellFormat format = rowData.GetFormat(new CellFormat(), 15);

@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 152;
 		}
 
-		internal void method_1(PaneSelection selection)
+		internal void SetData(PaneSelection selection)
 		{
 			this.ExtraBytes = new byte[20 + selection.arrayList_0.Count * 16];
 			Array.Copy(BitConverter.GetBytes(selection.int_3), 0, this.ExtraBytes, 0, 4);

@@ -20,7 +20,7 @@ namespace BiffRecords
 		/// Flags: automatic page breaks shown, summary rows below and columns right of the detail,
 		/// outline symbols shown and conditional formats calculated.
 		/// </summary>
-		internal void method_1(Worksheet worksheet)
+		internal void SetData(Worksheet worksheet)
 		{
 			this.ExtraBytes = new byte[23];
 			int flags = 0x1 | 0x40 | 0x80 | 0x400 | 0x20000;

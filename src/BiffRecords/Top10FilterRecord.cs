@@ -16,7 +16,7 @@ namespace BiffRecords
 			this.Code = 170;
 		}
 
-		internal void method_1(Top10Filter filter)
+		internal void SetData(Top10Filter filter)
 		{
 			this.ExtraBytes = new byte[14];
 			int flags = (filter.IsTop ? 1 : 0) | (filter.IsPercent ? 2 : 0);

@@ -18,7 +18,7 @@ namespace BiffStreams
 		/// Reads the next two bytes into buffer and returns them as an unsigned 16-bit value; -1
 		/// when fewer than two bytes are left.
 		/// </summary>
-		internal int method_2(byte[] buffer)
+		internal int ReadUInt16(byte[] buffer)
 		{
 			if (stream.Read(buffer, 0, 2) < 2)
 			{
@@ -30,7 +30,7 @@ namespace BiffStreams
 		/// <summary>
 		/// Skips count bytes.
 		/// </summary>
-		internal void method_3(int count)
+		internal void Skip(int count)
 		{
 			stream.Seek(count, SeekOrigin.Current);
 		}

@@ -20,22 +20,22 @@ namespace BiffStreams
 		/// <summary>
 		/// Writes the first count bytes of data.
 		/// </summary>
-		internal void method_1(byte[] data, int count)
+		internal void WriteFirstBytes(byte[] data, int count)
 		{
 			stream.Write(data, 0, count);
 		}
 
-		internal void method_2(byte[] data, int offset, int count)
+		internal void WriteByteRange(byte[] data, int offset, int count)
 		{
 			stream.Write(data, offset, count);
 		}
 
-		internal void method_3(byte[] data)
+		internal void WriteBytes(byte[] data)
 		{
 			stream.Write(data, 0, data.Length);
 		}
 
-		internal void method_4(uint value)
+		internal void WriteUInt32(uint value)
 		{
 			buffer[0] = (byte)value;
 			buffer[1] = (byte)(value >> 8);
@@ -44,35 +44,35 @@ namespace BiffStreams
 			stream.Write(buffer, 0, 4);
 		}
 
-		internal void method_5(int value)
+		internal void WriteInt32(int value)
 		{
-			method_4((uint)value);
+			WriteUInt32((uint)value);
 		}
 
-		internal void method_6(ushort value)
+		internal void WriteUInt16(ushort value)
 		{
 			buffer[0] = (byte)value;
 			buffer[1] = (byte)(value >> 8);
 			stream.Write(buffer, 0, 2);
 		}
 
-		internal void method_7(short value)
+		internal void WriteInt16(short value)
 		{
-			method_6((ushort)value);
+			WriteUInt16((ushort)value);
 		}
 
 		/// <summary>
 		/// Writes the low two bytes of value.
 		/// </summary>
-		internal void method_8(int value)
+		internal void WriteLowWord(int value)
 		{
-			method_6((ushort)value);
+			WriteUInt16((ushort)value);
 		}
 
 		/// <summary>
 		/// The position in the stream.
 		/// </summary>
-		internal long method_10()
+		internal long GetPosition()
 		{
 			return stream.Position;
 		}

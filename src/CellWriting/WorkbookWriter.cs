@@ -94,12 +94,12 @@ namespace CellWriting
 		internal void Write(Stream stream)
 		{
 			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.guid_0);
-			file.method_9().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
-			PivotRecords.PivotSheetWriter.AddCacheStreams(file.method_9(), workbook);
+			file.GetRootStorage().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
+			PivotRecords.PivotSheetWriter.AddCacheStreams(file.GetRootStorage(), workbook);
 			if (workbook.projectModel_0 != null)
 			{
 				CompoundStorage projectStorage = new CompoundStorage(Guid.Empty);
-				file.method_9().Add("_VBA_PROJECT_CUR", projectStorage);
+				file.GetRootStorage().Add("_VBA_PROJECT_CUR", projectStorage);
 				new Office.Vba.VbaProjectWriter(workbook.projectModel_0, projectStorage).Write();
 			}
 			// The compound file is made in memory, for its writer reads back what it writes.
@@ -146,7 +146,7 @@ namespace CellWriting
 			long[] positions = new long[sheets.Count];
 			for (int i = 0; i < sheets.Count; i++)
 			{
-				positions[i] = writer.method_10() + 4;
+				positions[i] = writer.GetPosition() + 4;
 				// The state byte: 0 visible, 1 hidden, 2 very hidden.
 				Worksheet sheet = workbook.Worksheets[i];
 				new StringRecord((short)(sheet.IsVisible ? 0 : sheet.IsVeryHidden() ? 2 : 1), sheet.Name, FileFormatType.Default).WriteTo(writer);
@@ -159,7 +159,7 @@ namespace CellWriting
 			{
 				long start = stream.Position;
 				stream.Position = positions[i];
-				writer.method_5((int)start);
+				writer.WriteInt32((int)start);
 				stream.Position = start;
 				((MemoryStream)sheets[i]).WriteTo(stream);
 			}
@@ -203,7 +203,7 @@ namespace CellWriting
 			WriteSizes(writer, sheet.Cells);
 			// DIMENSIONS: first row, last row + 1, first column, last column + 1 of the cells
 			// written; all 0 for none. Filled in once the cells are written.
-			long dimensionsPosition = writer.method_10() + 4;
+			long dimensionsPosition = writer.GetPosition() + 4;
 			WriteRecord(writer, 512, new byte[14]);
 			int[] bounds = new int[] { MaxRows, -1, MaxColumns, -1 };
 			if (lightCells != null && lightCells.StartSheet(sheet.Index))
@@ -218,10 +218,10 @@ namespace CellWriting
 			{
 				long end = stream.Position;
 				stream.Position = dimensionsPosition;
-				writer.method_5(bounds[0]);
-				writer.method_5(bounds[1] + 1);
-				writer.method_6((ushort)bounds[2]);
-				writer.method_6((ushort)(bounds[3] + 1));
+				writer.WriteInt32(bounds[0]);
+				writer.WriteInt32(bounds[1] + 1);
+				writer.WriteUInt16((ushort)bounds[2]);
+				writer.WriteUInt16((ushort)(bounds[3] + 1));
 				stream.Position = end;
 			}
 			PivotRecords.PivotSheetWriter.WriteViews(writer, sheet);
@@ -903,9 +903,9 @@ namespace CellWriting
 
 		private static void WriteRecord(RecordWriter writer, short code, byte[] data)
 		{
-			writer.method_7(code);
-			writer.method_8(data.Length);
-			writer.method_3(data);
+			writer.WriteInt16(code);
+			writer.WriteLowWord(data.Length);
+			writer.WriteBytes(data);
 		}
 	}
 }

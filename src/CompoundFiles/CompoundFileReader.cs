@@ -6,7 +6,7 @@ namespace CompoundFiles
 {
 	/// <summary>
 	/// A compound (OLE2) file read into memory, or a new one, as a tree of CompoundStorage under
-	/// the root storage (method_9). The byte layout is read and written by OpenMcdf.
+	/// the root storage (GetRootStorage). The byte layout is read and written by OpenMcdf.
 	/// </summary>
 	internal class CompoundFileReader
 	{
@@ -39,7 +39,7 @@ namespace CompoundFiles
 		/// <summary>
 		/// The root storage.
 		/// </summary>
-		internal CompoundStorage method_9()
+		internal CompoundStorage GetRootStorage()
 		{
 			return root;
 		}

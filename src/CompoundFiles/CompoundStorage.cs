@@ -22,7 +22,7 @@ namespace CompoundFiles
 		/// <summary>
 		/// The stream entry of that name, or null.
 		/// </summary>
-		internal MemoryStream method_0(string name)
+		internal MemoryStream GetStream(string name)
 		{
 			return this[name] as MemoryStream;
 		}
@@ -30,7 +30,7 @@ namespace CompoundFiles
 		/// <summary>
 		/// The sub-storage of that name, or null.
 		/// </summary>
-		internal CompoundStorage method_1(string name)
+		internal CompoundStorage GetStorage(string name)
 		{
 			return this[name] as CompoundStorage;
 		}
@@ -38,7 +38,7 @@ namespace CompoundFiles
 		/// <summary>
 		/// The class id of the storage.
 		/// </summary>
-		internal Guid method_2()
+		internal Guid GetClassId()
 		{
 			return classId;
 		}

@@ -72,7 +72,7 @@ internal class ResourceLoader
 			array = cipher.method_5(array, (uint)current.seed);
 			if (current.isRaw)
 			{
-				reader.method_9().Add(current.name, new MemoryStream(array));
+				reader.GetRootStorage().Add(current.name, new MemoryStream(array));
 				continue;
 			}
 			CompoundFileReader nested = null;
@@ -83,10 +83,10 @@ internal class ResourceLoader
 			}
 			catch
 			{
-				reader.method_9().Add(current.name, new MemoryStream(array));
+				reader.GetRootStorage().Add(current.name, new MemoryStream(array));
 				continue;
 			}
-			reader.method_9().Add(current.name, nested.method_9());
+			reader.GetRootStorage().Add(current.name, nested.GetRootStorage());
 		}
 	}
 

@@ -11,8 +11,8 @@ namespace PivotRecords
 		/// </summary>
 		internal PivotAreaRecord(RangeReference reference)
 		{
-			method_2(246);
-			method_0(8);
+			SetCode(246);
+			SetLength(8);
 			byte_0 = new byte[Length];
 			Array.Copy(BitConverter.GetBytes(reference.Flags), 0, byte_0, 0, 2);
 			Array.Copy(BitConverter.GetBytes(reference.FirstIndex), 0, byte_0, 2, 2);

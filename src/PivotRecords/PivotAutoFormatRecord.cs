@@ -10,16 +10,16 @@ namespace PivotRecords
 	{
 		internal PivotAutoFormatRecord(PivotAutoFormatData autoFormatData)
 		{
-			method_2(2064);
+			SetCode(2064);
 			// The fixed part is 16 bytes; a name, when present, is appended after it and grows the
 			// length.
-			method_0(16);
+			SetLength(16);
 			string text = autoFormatData.string_0;
 			if (text != null)
 			{
 				// The encoded name size is added in 16-bit arithmetic, so a very long name can
 				// overflow the record length.
-				method_0((short)(this.Length + (short)NumberParser.GetStoredLength(text)));
+				SetLength((short)(this.Length + (short)NumberParser.GetStoredLength(text)));
 			}
 			this.byte_0 = new byte[(int)this.Length];
 			this.byte_0[0] = 16;

@@ -9,14 +9,14 @@ namespace PivotRecords
 	{
 		internal PivotDataFieldRecord()
 		{
-			method_2(197);
+			SetCode(197);
 		}
 
 		internal void Populate(PivotDataFieldData dataField)
 		{
 			// The name bytes are counted only when string_1 is set, although the written text
 			// comes from Name.
-			method_0((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
+			SetLength((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
 			this.byte_0 = new byte[(int)this.Length];
 			int offset = 0;
 			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.byte_0, 0, 2);

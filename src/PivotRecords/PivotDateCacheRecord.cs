@@ -9,8 +9,8 @@ namespace PivotRecords
 	{
 		internal PivotDateCacheRecord(PivotTableData data)
 		{
-			method_2(290);
-			method_0(12);
+			SetCode(290);
+			SetLength(12);
 			byte_0 = new byte[12];
 			// false selects the 1900 date system for the 8-byte serial.
 			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false);

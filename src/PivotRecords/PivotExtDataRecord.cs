@@ -13,14 +13,14 @@ namespace PivotRecords
 		/// </summary>
 		internal PivotExtDataRecord(PivotSourceBlock block)
 		{
-			method_2(249);
+			SetCode(249);
 			if (block.byte_0 != null)
 			{
-				method_0((short) ((int) block.byte_0.Length + 4));
+				SetLength((short) ((int) block.byte_0.Length + 4));
 			}
 			else
 			{
-				method_0(4);
+				SetLength(4);
 			}
 			byte_0 = new byte[Length];
 			if (block.byte_0 != null)
@@ -42,14 +42,14 @@ namespace PivotRecords
 		/// </summary>
 		internal PivotExtDataRecord(FilterField filterField)
 		{
-			method_2(249);
+			SetCode(249);
 			if (filterField.byte_0 != null)
 			{
-				method_0((short) (filterField.byte_0.Length + 4));
+				SetLength((short) (filterField.byte_0.Length + 4));
 			}
 			else
 			{
-				method_0(4);
+				SetLength(4);
 			}
 			byte_0 = new byte[Length];
 			if (filterField.byte_0 != null)

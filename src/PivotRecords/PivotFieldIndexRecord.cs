@@ -9,13 +9,13 @@ namespace PivotRecords
 	{
 		internal PivotFieldIndexRecord()
 		{
-			method_2(180);
+			SetCode(180);
 		}
 
 		internal void Populate(PivotFieldCollection fields)
 		{
 			// Two bytes for each field, written in collection order as each field's base index.
-			method_0((short)(fields.Count * 2));
+			SetLength((short)(fields.Count * 2));
 			this.byte_0 = new byte[(int)this.Length];
 			int offset = 0;
 			foreach (PivotField pivotField in fields.arrayList_0)

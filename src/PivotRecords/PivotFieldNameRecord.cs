@@ -8,7 +8,7 @@ namespace PivotRecords
 	{
 		internal PivotFieldNameRecord()
 		{
-			method_2(2050);
+			SetCode(2050);
 		}
 
 		internal void Populate(PivotNameData nameData)
@@ -16,7 +16,7 @@ namespace PivotRecords
 			string text = nameData.string_0;
 			// The payload is 20 bytes plus the encoded name; the name length prefix sits at offset
 			// 16.
-			method_0((short)(20 + NumberParser.GetStoredLength(text)));
+			SetLength((short)(20 + NumberParser.GetStoredLength(text)));
 			this.byte_0 = new byte[(int)this.Length];
 			this.byte_0[0] = 2;
 			this.byte_0[1] = 8;

@@ -10,7 +10,7 @@ namespace PivotRecords
 	{
 		internal PivotFieldRecord()
 		{
-			method_2(177);
+			SetCode(177);
 		}
 
 		internal void Populate(PivotFieldData fieldData)
@@ -18,7 +18,7 @@ namespace PivotRecords
 			PivotField pivotField = fieldData.pivotField_0;
 			// Ten fixed bytes are reserved, eight for counts and flags plus a two-byte name
 			// length.
-			method_0((short)(10 + NumberParser.GetStoredLength(fieldData.string_0)));
+			SetLength((short)(10 + NumberParser.GetStoredLength(fieldData.string_0)));
 			this.byte_0 = new byte[(int)this.Length];
 			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
 			int offset = 0;

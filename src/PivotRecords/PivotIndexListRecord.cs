@@ -8,11 +8,11 @@ namespace PivotRecords
 	{
 		internal PivotIndexListRecord(ArrayList indexes)
 		{
-			method_2(245);
+			SetCode(245);
 			// Each index takes two bytes, so three indexes give a six-byte payload; values are
 			// narrowed to 16 bits before copying.
 			int size = 2 * indexes.Count;
-			method_0((short)size);
+			SetLength((short)size);
 			this.byte_0 = new byte[(int)this.Length];
 			int offset = 0;
 			for (int i = 0; i < indexes.Count; i++)

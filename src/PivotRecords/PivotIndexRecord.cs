@@ -8,8 +8,8 @@ namespace PivotRecords
 	{
 		internal PivotIndexRecord(PivotSourceBlock block)
 		{
-			method_2(259);
-			method_0(4);
+			SetCode(259);
+			SetLength(4);
 			byte_0 = new byte[Length];
 			// Bytes 0–1 stay zero, and int_1 is cut to its low 16 bits.
 			Array.Copy(BitConverter.GetBytes((short) block.int_1), 0, byte_0, 2, 2);

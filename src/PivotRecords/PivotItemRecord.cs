@@ -9,10 +9,10 @@ namespace PivotRecords
 	{
 		internal PivotItemRecord()
 		{
-			method_2(256);
+			SetCode(256);
 			// The record always has a fixed 20-byte payload, allocated once so Populate can be
 			// called repeatedly.
-			method_0(20);
+			SetLength(20);
 			this.byte_0 = new byte[(int)this.Length];
 		}
 

@@ -25,7 +25,7 @@ namespace PivotRecords
 			array[1] = 8;
 			Array.Copy(BitConverter.GetBytes((ushort)(data.Length + 4)), 0, array, 2, 2);
 			Array.Copy(data, 0, array, 8, data.Length);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		/// <summary>
@@ -301,14 +301,14 @@ namespace PivotRecords
 		{
 			byte[] array = new byte[GetRecordSize(23, 25, null)];
 			EncodeRecord(array, 0, 23, 25, pivotField, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteTableName(RecordWriter writer, string name)
 		{
 			byte[] array = new byte[GetRecordSize(0, 0, name)];
 			EncodeRecord(array, 0, 0, 0, name, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteSourceIndex(RecordWriter writer, int index)
@@ -316,49 +316,49 @@ namespace PivotRecords
 			// The index is boxed here and unboxed as an int inside EncodeRecord.
 			byte[] array = new byte[GetRecordSize(3, 0, index)];
 			EncodeRecord(array, 0, 3, 0, index, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteCacheFlag(RecordWriter writer)
 		{
 			byte[] array = new byte[GetRecordSize(3, 52, null)];
 			EncodeRecord(array, 0, 3, 52, null, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteStyleName(RecordWriter writer, string styleName)
 		{
 			byte[] array = new byte[GetRecordSize(0, 30, styleName)];
 			EncodeRecord(array, 0, 0, 30, styleName, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteTableOptions(RecordWriter writer, PivotTable pivotTable)
 		{
 			byte[] array = new byte[GetRecordSize(0, 2, null)];
 			EncodeRecord(array, 0, 0, 2, pivotTable, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteStartMarker(RecordWriter writer)
 		{
 			byte[] array = new byte[GetRecordSize(0, 25, null)];
 			EncodeRecord(array, 0, 0, 25, null, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteTerminator(RecordWriter writer)
 		{
 			byte[] array = new byte[GetRecordSize(0, byte.MaxValue, null)];
 			EncodeRecord(array, 0, 0, byte.MaxValue, null, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 
 		internal static void WriteSourceTerminator(RecordWriter writer)
 		{
 			byte[] array = new byte[GetRecordSize(3, byte.MaxValue, null)];
 			EncodeRecord(array, 0, 3, byte.MaxValue, null, 0.0);
-			writer.method_3(array);
+			writer.WriteBytes(array);
 		}
 	}
 }

@@ -361,9 +361,9 @@ namespace PivotRecords
 
 		private static void WriteRecord(RecordWriter writer, short code, byte[] data)
 		{
-			writer.method_7(code);
-			writer.method_8(data.Length);
-			writer.method_3(data);
+			writer.WriteInt16(code);
+			writer.WriteLowWord(data.Length);
+			writer.WriteBytes(data);
 		}
 	}
 }

@@ -10,12 +10,12 @@ namespace PivotRecords
 	{
 		internal PivotSourceRecord(PivotTableData data)
 		{
-			method_2(198);
+			SetCode(198);
 			int num = 0;
 			bool compressed = NumberParser.IsCompressible(data.string_1);
 			// 21 covers the 20 fixed bytes plus one more. The name then takes one byte per char
 			// when compressed, else two, so a 10-char compressed name gives 31.
-			method_0((short) (21 + (compressed ? data.string_1.Length : (data.string_1.Length*2))));
+			SetLength((short) (21 + (compressed ? data.string_1.Length : (data.string_1.Length*2))));
 			byte_0 = new byte[Length];
 			Array.Copy(BitConverter.GetBytes(data.int_4), 0, byte_0, num, 4);
 			// A zero int_7 is stored as 1.

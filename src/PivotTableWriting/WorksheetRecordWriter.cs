@@ -53,7 +53,7 @@ internal class WorksheetRecordWriter
 		BinaryRecord beginSheet = new BinaryRecord(129);
 		beginSheet.WriteTo(buffer);
 		SheetPropertiesRecord sheetProperties = new SheetPropertiesRecord();
-		sheetProperties.method_1(worksheet);
+		sheetProperties.SetData(worksheet);
 		sheetProperties.WriteTo(buffer);
 		WriteSheetViews();
 		WriteSheetFormat(worksheet, workbook);
@@ -421,7 +421,7 @@ internal class WorksheetRecordWriter
 			{
 				IconFilter iconFilter = (IconFilter)filterColumn.Filter;
 				IconFilterRecord iconRecord = new IconFilterRecord();
-				iconRecord.method_1(iconFilter);
+				iconRecord.SetData(iconFilter);
 				iconRecord.WriteTo(stream);
 				break;
 			}
@@ -429,7 +429,7 @@ internal class WorksheetRecordWriter
 			{
 				Top10Filter top10Filter = (Top10Filter)filterColumn.Filter;
 				Top10FilterRecord top10Record = new Top10FilterRecord();
-				top10Record.method_1(top10Filter);
+				top10Record.SetData(top10Filter);
 				top10Record.WriteTo(stream);
 				break;
 			}
@@ -487,7 +487,7 @@ internal class WorksheetRecordWriter
 	private void WriteHeaderFooter(PageSetup pageSetup)
 	{
 		BeginHeaderFooterRecord headerFooter = new BeginHeaderFooterRecord();
-		headerFooter.method_1(pageSetup);
+		headerFooter.SetData(pageSetup);
 		headerFooter.WriteTo(buffer);
 		BinaryRecord endHeaderFooter = new BinaryRecord(480);
 		endHeaderFooter.WriteTo(buffer);
@@ -511,13 +511,13 @@ internal class WorksheetRecordWriter
 			return;
 		}
 		BeginDataValidationsRecord beginValidations = new BeginDataValidationsRecord();
-		beginValidations.method_1(worksheet.Validations);
+		beginValidations.SetData(worksheet.Validations);
 		beginValidations.WriteTo(buffer);
 		for (int i = 0; i < worksheet.Validations.Count; i++)
 		{
 			Validation validation = worksheet.Validations[i];
 			DataValidationRecord validationRecord = new DataValidationRecord();
-			validationRecord.method_1(validation);
+			validationRecord.SetData(validation);
 			validationRecord.WriteTo(buffer);
 		}
 		BinaryRecord endValidations = new BinaryRecord(574);
@@ -549,7 +549,7 @@ internal class WorksheetRecordWriter
 			{
 				FormatCondition formatCondition = formatConditionCollection[j];
 				BeginConditionalFormatRuleRecord beginRule = new BeginConditionalFormatRuleRecord();
-				beginRule.method_1(formatCondition);
+				beginRule.SetData(formatCondition);
 				beginRule.WriteTo(buffer);
 				if (formatCondition.Type == FormatConditionType.IconSet)
 				{
@@ -581,7 +581,7 @@ internal class WorksheetRecordWriter
 	{
 		IconSet iconSet = formatCondition.IconSet;
 		BeginIconSetRecord beginIconSet = new BeginIconSetRecord(false);
-		beginIconSet.method_1(iconSet);
+		beginIconSet.SetData(iconSet);
 		beginIconSet.WriteTo(buffer);
 		for (int i = 0; i < iconSet.Cfvos.Count; i++)
 		{
@@ -596,7 +596,7 @@ internal class WorksheetRecordWriter
 	{
 		IconSet iconSet = formatCondition.IconSet;
 		BeginIconSetRecord beginIconSet = new BeginIconSetRecord(true);
-		beginIconSet.method_1(iconSet);
+		beginIconSet.SetData(iconSet);
 		beginIconSet.WriteTo(buffer);
 		for (int i = 0; i < iconSet.Cfvos.Count; i++)
 		{
@@ -776,7 +776,7 @@ internal class WorksheetRecordWriter
 				// start index is reset each time before it is written.
 				defaultColumn.SetIndex(nextColumn);
 				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
-				gapRecord.method_1(defaultColumn, current.Index - 1, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+				gapRecord.SetData(defaultColumn, current.Index - 1, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 				gapRecord.WriteTo(buffer);
 			}
 			// The loop variable is advanced inside the merge loop below, so the for statement's
@@ -801,7 +801,7 @@ internal class WorksheetRecordWriter
 				i++;
 			}
 			ColumnInfoRecord columnRecord = new ColumnInfoRecord();
-			columnRecord.method_1(current, current.Index + span, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+			columnRecord.SetData(current, current.Index + span, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 			columnRecord.WriteTo(buffer);
 			// Records the first column not yet covered, so the next gap or the tail starts right
 			// after this run.
@@ -817,7 +817,7 @@ internal class WorksheetRecordWriter
 			}
 			defaultColumn.SetIndex(nextColumn);
 			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
-			tailRecord.method_1(defaultColumn, 16383, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+			tailRecord.SetData(defaultColumn, 16383, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
 			tailRecord.WriteTo(buffer);
 		}
 		new BinaryRecord(391).WriteTo(buffer);
@@ -854,7 +854,7 @@ internal class WorksheetRecordWriter
 	private void WriteEmptyRow(RowData rowData)
 	{
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
-		rowRecord.method_1(rowData, 0, 0, context.cellFormats.hashtable_0);
+		rowRecord.SetData(rowData, 0, 0, context.cellFormats.hashtable_0);
 		rowRecord.WriteTo(buffer);
 	}
 
@@ -867,7 +867,7 @@ internal class WorksheetRecordWriter
 		// with 0 and 0 instead.
 		int firstColumn = rowData.FindIndex(rowData.LastIndexBefore(0));
 		int lastColumn = rowData.FindIndex(rowData.LastIndexBefore(rowData.Count - 1));
-		rowRecord.method_1(rowData, firstColumn, lastColumn, styles);
+		rowRecord.SetData(rowData, firstColumn, lastColumn, styles);
 		rowRecord.WriteTo(buffer);
 		_ = cells.Rows;
 		Cell previous = null;
@@ -885,35 +885,35 @@ internal class WorksheetRecordWriter
 			case CellValueType2.Blank:
 			{
 				CellBlankRecord blankRecord = new CellBlankRecord();
-				blankRecord.method_1(notAdjacent, cell, styles);
+				blankRecord.SetData(notAdjacent, cell, styles);
 				blankRecord.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_2:
 			{
 				CellBoolRecord record = new CellBoolRecord();
-				record.method_1(notAdjacent, cell, styles);
+				record.SetData(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_3:
 			{
 				CellErrorRecord record = new CellErrorRecord();
-				record.method_1(cell, styles);
+				record.SetData(cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_4:
 			{
 				CellStringRecord record = new CellStringRecord();
-				record.method_1(notAdjacent, cell, styles);
+				record.SetData(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
 			case CellValueType2.const_5:
 			{
 				FormulaCellRecord record = new FormulaCellRecord();
-				record.method_1(cell, styles);
+				record.SetData(cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
@@ -921,7 +921,7 @@ internal class WorksheetRecordWriter
 			case CellValueType2.const_6:
 			{
 				CellNumberRecord record = new CellNumberRecord();
-				record.method_1(notAdjacent, cell, styles);
+				record.SetData(notAdjacent, cell, styles);
 				record.WriteTo(buffer);
 				break;
 			}
@@ -951,7 +951,7 @@ internal class WorksheetRecordWriter
 		// block; both are closed in reverse order.
 		new BinaryRecord(133).WriteTo(buffer);
 		BeginSheetWindowRecord viewRecord = new BeginSheetWindowRecord();
-		viewRecord.method_1(sheetInfo.worksheet_0);
+		viewRecord.SetData(sheetInfo.worksheet_0);
 		viewRecord.WriteTo(buffer);
 		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.ArePanesFrozen());
 		WriteSelections(sheetInfo.worksheet_0.GetSelections());
@@ -965,7 +965,7 @@ internal class WorksheetRecordWriter
 		if (panes != null)
 		{
 			PaneRecord paneRecord = new PaneRecord();
-			paneRecord.method_1(panes, frozen);
+			paneRecord.SetData(panes, frozen);
 			paneRecord.WriteTo(buffer);
 		}
 	}
@@ -980,7 +980,7 @@ internal class WorksheetRecordWriter
 		{
 			PaneSelection selection = (PaneSelection)selections[i];
 			SelectionRecord selectionRecord = new SelectionRecord();
-			selectionRecord.method_1(selection);
+			selectionRecord.SetData(selection);
 			selectionRecord.WriteTo(buffer);
 		}
 	}

@@ -45,7 +45,7 @@ namespace Aspose.Cells
 		/// <returns>如果文件受RMS保护则返回true, 否则返回false.</returns>
 		internal static bool IsProtectedByRMS(CompoundStorage storage)
 		{
-			CompoundStorage result = storage.method_1("\u0006DataSpaces");
+			CompoundStorage result = storage.GetStorage("\u0006DataSpaces");
 			bool result2;
 			if (result == null)
 			{
@@ -53,7 +53,7 @@ namespace Aspose.Cells
 			}
 			else
 			{
-				CompoundStorage entry = result.method_1("DataSpaceInfo");
+				CompoundStorage entry = result.GetStorage("DataSpaceInfo");
 				if (entry == null)
 				{
 					result2 = false;
@@ -87,7 +87,7 @@ namespace Aspose.Cells
 			byte[] buffer = new byte[2];
 			for (;;)
 			{
-				current = reader.method_2(buffer);
+				current = reader.ReadUInt16(buffer);
 				if (current == 47)
 				{
 					return true;
@@ -96,9 +96,9 @@ namespace Aspose.Cells
 				{
 					return false;
 				}
-				length = reader.method_2(buffer);
+				length = reader.ReadUInt16(buffer);
 				// This skips the body of the record, so the next read lands on the next record id.
-				reader.method_3(length);
+				reader.Skip(length);
 			}
 		}
 
@@ -144,39 +144,39 @@ namespace Aspose.Cells
 					{
 						// Any parse failure is reported as one IO CellsException, and the inner
 						// exception is dropped.
-						storage = new CompoundFileReader(stream).method_9();
+						storage = new CompoundFileReader(stream).GetRootStorage();
 					}
 				}
 				catch
 				{
 					throw new CellsException(ExceptionType.IO, "This file is corrupted.");
 				}
-				fileFormatInfo.formatGuid = storage.method_2();
+				fileFormatInfo.formatGuid = storage.GetClassId();
 				// The RMS flag and the format GUID are set for every compound file, even when no
 				// known entry is found and the format stays Unknown.
 				fileFormatInfo.rmsProtectedFlag = FileFormatUtil.IsProtectedByRMS(storage);
-				if (storage.method_0("Workbook") != null)
+				if (storage.GetStream("Workbook") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.Default;
-					MemoryStream memoryStream = storage.method_0("Workbook");
+					MemoryStream memoryStream = storage.GetStream("Workbook");
 					fileFormatInfo.encryptedFlag = FileFormatUtil.IsBiffStream(new BiffStreamReader(memoryStream));
 					// The entry stream is rewound after the scan so whoever reads it next starts
 					// at its first byte.
 					memoryStream.Seek(0L, SeekOrigin.Begin);
 				}
-				else if (storage.method_0("WisoDocument") != null)
+				else if (storage.GetStream("WisoDocument") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.VSD;
 				}
-				else if (storage.method_0("WordDocument") != null)
+				else if (storage.GetStream("WordDocument") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.Doc;
 				}
-				else if (storage.method_0("PowerPoint Document") != null)
+				else if (storage.GetStream("PowerPoint Document") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.Ppt;
 				}
-				else if (storage.method_0("EncryptedPackage") != null)
+				else if (storage.GetStream("EncryptedPackage") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.Ooxml;
 					// An "EncryptedPackage" entry means an encrypted package wrapped in compound
@@ -184,9 +184,9 @@ namespace Aspose.Cells
 					// checks.
 					fileFormatInfo.encryptedFlag = true;
 				}
-				else if (storage.method_0("Book") != null)
+				else if (storage.GetStream("Book") != null)
 				{
-					MemoryStream memoryStream = storage.method_0("Book");
+					MemoryStream memoryStream = storage.GetStream("Book");
 					byte[] array = new byte[6];
 					memoryStream.Read(array, 0, array.Length);
 					// A "Book" entry is reported as Default only when its first six bytes match
@@ -203,19 +203,19 @@ namespace Aspose.Cells
 						fileFormatInfo.detectedFormat = FileFormatType.Excel95;
 					}
 				}
-				else if (storage.method_0("\u0001Ole10Native") != null)
+				else if (storage.GetStream("\u0001Ole10Native") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.Ole10Native;
 				}
-				else if (storage.method_0("Equation Native") != null)
+				else if (storage.GetStream("Equation Native") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.MSEquation;
 				}
-				else if (storage.method_1("MAPIMessage") != null)
+				else if (storage.GetStorage("MAPIMessage") != null)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.MapiMessage;
 				}
-				else if (storage.method_2().CompareTo(new Guid("00020D09-0000-0000-C000-000000000046")) == 0)
+				else if (storage.GetClassId().CompareTo(new Guid("00020D09-0000-0000-C000-000000000046")) == 0)
 				{
 					fileFormatInfo.detectedFormat = FileFormatType.MapiMessage;
 				}

@@ -17,7 +17,7 @@ namespace Office.Vba
 		{
 			this.project = projectModel;
 			this.rootStorage = storage;
-			this.vbaStorage = storage.method_1("VBA");
+			this.vbaStorage = storage.GetStorage("VBA");
 			if (this.vbaStorage == null)
 			{
 				this.vbaStorage = new CompoundFiles.CompoundStorage(Guid.Empty);

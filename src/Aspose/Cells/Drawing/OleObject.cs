@@ -211,7 +211,7 @@ namespace Aspose.Cells.Drawing
             {
                 CompoundFileReader nativeReader = new CompoundFileReader(this.classId);
                 MemoryStream nativeStream = new MemoryStream(this.BuildNativeHeaderBytes());
-                nativeReader.method_9().Add("\x0001Ole10Native", nativeStream);
+                nativeReader.GetRootStorage().Add("\x0001Ole10Native", nativeStream);
                 MemoryStream nativeOutput = new MemoryStream();
                 nativeReader.Save(nativeOutput);
                 return nativeOutput.ToArray();
@@ -226,7 +226,7 @@ namespace Aspose.Cells.Drawing
             }
             CompoundFileReader contentsReader = new CompoundFileReader(this.classId);
             MemoryStream memoryStream = new MemoryStream(this.objectData);
-            contentsReader.method_9().Add("CONTENTS", memoryStream);
+            contentsReader.GetRootStorage().Add("CONTENTS", memoryStream);
             MemoryStream contentsOutput = new MemoryStream();
             contentsReader.Save(contentsOutput);
             return contentsOutput.ToArray();
@@ -241,15 +241,15 @@ namespace Aspose.Cells.Drawing
             }
             MemoryStream memoryStream = new MemoryStream(data);
             CompoundFileReader reader = new CompoundFileReader(memoryStream);
-            FileFormatInfo fileFormatInfo = FileFormatUtil.DetectFormatCore(null, null, reader.method_9());
-            CompoundStorage storage = reader.method_9();
-            this.SetClassId(storage.method_2());
+            FileFormatInfo fileFormatInfo = FileFormatUtil.DetectFormatCore(null, null, reader.GetRootStorage());
+            CompoundStorage storage = reader.GetRootStorage();
+            this.SetClassId(storage.GetClassId());
             this.FileFormatType = fileFormatInfo.FileFormatType;
             this.linkRefreshPending = false;
             FileFormatType detectedType = fileFormatInfo.FileFormatType;
             if (detectedType == FileFormatType.Unknown)
             {
-                memoryStream = storage.method_0("CONTENTS");
+                memoryStream = storage.GetStream("CONTENTS");
                 if (memoryStream == null)
                 {
                     return;
@@ -261,7 +261,7 @@ namespace Aspose.Cells.Drawing
             {
                 if (detectedType == FileFormatType.Ole10Native)
                 {
-                    memoryStream = storage.method_0("\x0001Ole10Native");
+                    memoryStream = storage.GetStream("\x0001Ole10Native");
                     this.nativeStorage = true;
                     this.ReadNativeStream(memoryStream);
                     return;
@@ -720,7 +720,7 @@ namespace Aspose.Cells.Drawing
                     expression.SetFlags(86);
                     string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
                     MemoryStream memoryStream = new MemoryStream();
-                    worksheetCollection.GetLinkStorage().method_9().Add(text, memoryStream);
+                    worksheetCollection.GetLinkStorage().GetRootStorage().Add(text, memoryStream);
                     return;
                 }
                 FormulaExpression firstExpression = (FormulaExpression)sheetData.GetNames()[0];
@@ -895,7 +895,7 @@ namespace Aspose.Cells.Drawing
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
-                worksheetCollection.GetLinkStorage().method_9().Add(text2, memoryStream);
+                worksheetCollection.GetLinkStorage().GetRootStorage().Add(text2, memoryStream);
                 if (sheetData.GetNames().Count == 0)
                 {
                     FormulaExpression expression = new FormulaExpression(sheetData);
@@ -941,7 +941,7 @@ namespace Aspose.Cells.Drawing
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
-                worksheetCollection.GetLinkStorage().method_9().Add(text, memoryStream);
+                worksheetCollection.GetLinkStorage().GetRootStorage().Add(text, memoryStream);
                 expression.SetSheetIndex(this.oleIndex);
                 expression.SetFlags((ushort)(expression.GetFlags() | 16));
             }

@@ -62,7 +62,7 @@ namespace Biff8Records
         [App.Helpers.EnabledAttribute(true)]
         internal CustomPropertyRecord(Aspose.Cells.Properties.CustomProperty property)
         {
-            base.method_2(1048);
+            base.SetCode(1048);
             string name = property.Name;
             string value = property.Value ?? string.Empty;
             // Name is stored as one byte per character and value as two bytes per character, after
@@ -86,7 +86,7 @@ namespace Biff8Records
             // size field.
             if (this.length < 0x2020)
             {
-                this.method_0((short) this.length);
+                this.SetLength((short) this.length);
                 base.WriteTo(writer);
             }
             else
@@ -94,10 +94,10 @@ namespace Biff8Records
                 byte[] header = new byte[4];
                 // The first chunk keeps this record's own type and carries the first 0x2020 bytes
                 // of the payload.
-                System.Array.Copy(BitConverter.GetBytes(this.method_1()), 0, header, 0, 2);
+                System.Array.Copy(BitConverter.GetBytes(this.GetCode()), 0, header, 0, 2);
                 System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
-                writer.method_3(header);
-                writer.method_2(this.byte_0, 0, 0x2020);
+                writer.WriteBytes(header);
+                writer.WriteByteRange(this.byte_0, 0, 0x2020);
                 int offset;
                 // The loop only writes full 0x2020-byte chunks while more than that remains, so
                 // the tail below is always between 1 and 0x2020 bytes.
@@ -107,15 +107,15 @@ namespace Biff8Records
                     // record type.
                     System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
                     System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
-                    writer.method_3(header);
-                    writer.method_2(this.byte_0, offset, 0x2020);
+                    writer.WriteBytes(header);
+                    writer.WriteByteRange(this.byte_0, offset, 0x2020);
                 }
                 System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
                 // The last chunk's size field is the remaining byte count, taken from the low two
                 // bytes of the int.
                 System.Array.Copy(BitConverter.GetBytes(this.byte_0.Length - offset), 0, header, 2, 2);
-                writer.method_3(header);
-                writer.method_2(this.byte_0, offset, this.byte_0.Length - offset);
+                writer.WriteBytes(header);
+                writer.WriteByteRange(this.byte_0, offset, this.byte_0.Length - offset);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Biff8Records
     {
         internal ByteDataRecord()
         {
-            base.method_2(144);
+            base.SetCode(144);
         }
 
         internal override void WriteTo(BiffStreams.RecordWriter writer)
@@ -199,9 +199,9 @@ namespace Biff8Records
             // The extra block is written only when data is set; its length is written as a short.
             if (this.data != null)
             {
-                writer.method_8(512);
-                writer.method_7((short) this.data.Length);
-                writer.method_3(this.data);
+                writer.WriteLowWord(512);
+                writer.WriteInt16((short) this.data.Length);
+                writer.WriteBytes(this.data);
             }
         }
 
