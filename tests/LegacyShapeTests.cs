@@ -301,7 +301,7 @@ namespace Cells.Tests
 			if (adjust >= 0)
 			{
 				// The corner radius, stored as the legacy drawing record's first adjust value.
-				shape.GetRecord().method_2().method_1(327, PropertyAccessMode.Simple, adjust);
+				shape.GetRecord().GetProperties().SetProperty(327, PropertyAccessMode.Simple, adjust);
 			}
 			return shape;
 		}
@@ -326,7 +326,7 @@ namespace Cells.Tests
 			arrow.Fill.Type = FillType.Solid;
 			arrow.Fill.SolidFill.Color = Color.Red;
 			// The head starts at three quarters of the width.
-			arrow.GetRecord().method_2().method_1(327, PropertyAccessMode.Simple, 16200);
+			arrow.GetRecord().GetProperties().SetProperty(327, PropertyAccessMode.Simple, 16200);
 			Bitmap image = arrow.ToImage(new ImageOrPrintOptions());
 			Assert.Equal(Color.Red.ToArgb(), image.GetPixel(10, 40).ToArgb());
 			Assert.Equal(Color.Red.ToArgb(), image.GetPixel(100, 20).ToArgb());
@@ -338,7 +338,7 @@ namespace Cells.Tests
 		public void AdjustValuesAreReadByIdInAscendingOrder()
 		{
 			CellsDrawing shape = RoundedRectangle(NewShapes(), 1000);
-			shape.GetRecord().method_2().method_1(329, PropertyAccessMode.Simple, 500);
+			shape.GetRecord().GetProperties().SetProperty(329, PropertyAccessMode.Simple, 500);
 			ShapeInfo info;
 			Drawer(shape, out info);
 			Assert.Equal(2, info.adjustValues.arrayList_0.Count);

@@ -2646,13 +2646,13 @@ namespace ChartRendering
 				{
 					GraphicsPath frontFace = new GraphicsPath();
 					frontFace.AddPolygon(new PointF[4] { corners[0], corners[1], corners[5], corners[4] });
-					using (Brush brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(frontFace)))
+					using (Brush brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(frontFace)))
 					{
 						graphics.FillPath(brush, frontFace);
 					}
 					GraphicsPath topFace = new GraphicsPath();
 					topFace.AddPolygon(new PointF[4] { corners[4], corners[5], corners[6], corners[7] });
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(topFace), 2f / 3f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(topFace), 2f / 3f))
 					{
 						graphics.FillPath(brush, topFace);
 					}
@@ -2666,7 +2666,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[1], corners[2], corners[6], corners[5] });
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endFace), 0.5f))
 					{
 						graphics.FillPath(brush, endFace);
 					}
@@ -2676,7 +2676,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endFace), 0f))
 					{
 						graphics.FillPath(brush, endFace);
 					}
@@ -2686,7 +2686,7 @@ namespace ChartRendering
 				{
 					GraphicsPath endFace = new GraphicsPath();
 					endFace.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endFace), 0.5f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endFace), 0.5f))
 					{
 						graphics.FillPath(brush, endFace);
 					}
@@ -2887,7 +2887,7 @@ namespace ChartRendering
 					{
 						shade -= 0.011111111f;
 					}
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(side), shade))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(side), shade))
 					{
 						graphics.FillPath(brush, side);
 					}
@@ -2919,7 +2919,7 @@ namespace ChartRendering
 				}
 				else if (barLength > 0f)
 				{
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endCurve), 0.7f))
 					{
 						graphics.FillPath(brush, endCurve);
 					}
@@ -2928,7 +2928,7 @@ namespace ChartRendering
 				}
 				else if (barLength < 0f)
 				{
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endCurve), 0f))
 					{
 						graphics.FillPath(brush, startCurve);
 					}
@@ -2937,7 +2937,7 @@ namespace ChartRendering
 				}
 				else
 				{
-					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(endCurve), 0.7f))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(endCurve), 0.7f))
 					{
 						graphics.FillPath(brush, startCurve);
 					}

@@ -749,13 +749,13 @@ namespace ChartRendering
                                     // bounds come from GraphicsPathHelper instead of GetBounds.
                                     GraphicsPath firstWallPath = new GraphicsPath();
                                     firstWallPath.AddPolygon(new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
-                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(firstWallPath)))
+                                    using (System.Drawing.Brush firstWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.GetBounds(firstWallPath)))
                                     {
                                         graphics.FillPolygon(firstWallBrush, new PointF[4] { corners[0], corners[3], corners[7], corners[4] });
                                     }
                                     GraphicsPath secondWallPath = new GraphicsPath();
                                     secondWallPath.AddPolygon(new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
-                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.smethod_1(secondWallPath)))
+                                    using (System.Drawing.Brush secondWallBrush = BrushFactory.CreateBrush(chart.GetPlotBox().GetFill(), GraphicsPathHelper.GetBounds(secondWallPath)))
                                     {
                                         graphics.FillPolygon(secondWallBrush, new PointF[4] { corners[2], corners[3], corners[7], corners[6] });
                                     }

@@ -2653,14 +2653,14 @@ namespace ChartRendering
 					{
 						GraphicsPath basePath = new GraphicsPath();
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( basePath ), 0.6666667f ) )
 						{
 							graphics.FillPath( brush, basePath );
 						}
 						graphics.DrawPath( pen, basePath );
 						GraphicsPath valuePath = new GraphicsPath();
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( valuePath ), 0.6666667f ) )
 						{
 							graphics.FillPath( brush, valuePath );
 						}
@@ -2670,14 +2670,14 @@ namespace ChartRendering
 					{
 						GraphicsPath valuePath = new GraphicsPath();
 						valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( valuePath ), 0.6666667f ) )
 						{
 							graphics.FillPath( brush, valuePath );
 						}
 						graphics.DrawPath( pen, valuePath );
 						GraphicsPath basePath = new GraphicsPath();
 						basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( basePath ), 0.6666667f ) )
 						{
 							graphics.FillPath( brush, basePath );
 						}
@@ -2688,14 +2688,14 @@ namespace ChartRendering
 				{
 					GraphicsPath basePath = new GraphicsPath();
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( basePath ), 0.6666667f ) )
 					{
 						graphics.FillPath( brush, basePath );
 					}
 					graphics.DrawPath( pen, basePath );
 					GraphicsPath valuePath = new GraphicsPath();
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( valuePath ), 0.6666667f ) )
 					{
 						graphics.FillPath( brush, valuePath );
 					}
@@ -2705,14 +2705,14 @@ namespace ChartRendering
 				{
 					GraphicsPath valuePath = new GraphicsPath();
 					valuePath.AddPolygon( new PointF[] { corners[4], corners[5], corners[6], corners[7] } );
-					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( valuePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( valuePath ), 0.6666667f ) )
 					{
 						graphics.FillPath( brush, valuePath );
 					}
 					graphics.DrawPath( pen, valuePath );
 					GraphicsPath basePath = new GraphicsPath();
 					basePath.AddPolygon( new PointF[] { corners[0], corners[1], corners[2], corners[3] } );
-					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( basePath ), 0.6666667f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( basePath ), 0.6666667f ) )
 					{
 						graphics.FillPath( brush, basePath );
 					}
@@ -2724,7 +2724,7 @@ namespace ChartRendering
 				{
 					GraphicsPath sidePath = new GraphicsPath();
 					sidePath.AddPolygon( new PointF[] { corners[1], corners[2], corners[6], corners[5] } );
-					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
+					using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( sidePath ), 0.5f ) )
 					{
 						graphics.FillPath( brush, sidePath );
 					}
@@ -2753,7 +2753,7 @@ namespace ChartRendering
 					}
 					GraphicsPath surfacePath = new GraphicsPath();
 					surfacePath.AddPolygon( surface );
-					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.GetBounds( surfacePath ) ) )
 					{
 						graphics.FillPath( brush, surfacePath );
 					}
@@ -2769,7 +2769,7 @@ namespace ChartRendering
 					}
 					GraphicsPath surfacePath = new GraphicsPath();
 					surfacePath.AddPolygon( surface );
-					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+					using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.GetBounds( surfacePath ) ) )
 					{
 						graphics.FillPath( brush, surfacePath );
 					}
@@ -2864,7 +2864,7 @@ namespace ChartRendering
 										face[3] = upperPoints[0];
 										GraphicsPath facePath = new GraphicsPath();
 										facePath.AddPolygon( face );
-										using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+										using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( facePath ), 0.6666667f ) )
 										{
 											graphics.FillPath( brush, facePath );
 										}
@@ -2886,7 +2886,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( facePath ), 0.6666667f ) )
 									{
 										graphics.FillPath( brush, facePath );
 									}
@@ -2900,7 +2900,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( facePath ), 0.6666667f ) )
 									{
 										graphics.FillPath( brush, facePath );
 									}
@@ -2916,7 +2916,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( facePath ), 0.6666667f ) )
 									{
 										graphics.FillPath( brush, facePath );
 									}
@@ -2930,7 +2930,7 @@ namespace ChartRendering
 									face[3] = crossPoints[0];
 									GraphicsPath facePath = new GraphicsPath();
 									facePath.AddPolygon( face );
-									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( facePath ), 0.6666667f ) )
+									using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( facePath ), 0.6666667f ) )
 									{
 										graphics.FillPath( brush, facePath );
 									}
@@ -2962,7 +2962,7 @@ namespace ChartRendering
 						}
 						GraphicsPath sidePath = new GraphicsPath();
 						sidePath.AddPolygon( new PointF[] { lowerEnd[0], lowerEnd[1], upperEnd[1], upperEnd[0] } );
-						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.smethod_1( sidePath ), 0.5f ) )
+						using ( Brush brush = BrushFactory.CreateShadedBrush( fill, GraphicsPathHelper.GetBounds( sidePath ), 0.5f ) )
 						{
 							graphics.FillPath( brush, sidePath );
 						}
@@ -3002,7 +3002,7 @@ namespace ChartRendering
 						}
 						GraphicsPath surfacePath = new GraphicsPath();
 						surfacePath.AddPolygon( surface );
-						using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.smethod_1( surfacePath ) ) )
+						using ( Brush brush = BrushFactory.CreateBrush( fill, GraphicsPathHelper.GetBounds( surfacePath ) ) )
 						{
 							graphics.FillPath( brush, surfacePath );
 						}

@@ -56,7 +56,7 @@ namespace ChartRendering
 						});
 						// The main face uses the full fill, while the shaded face uses a factor of
 						// 0.5, so the two visible sides keep different shading.
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							// With a fully transparent outline pen, the shared vertical edge is
 							// drawn with the face brush instead, to hide the seam between adjacent
@@ -78,7 +78,7 @@ namespace ChartRendering
 							points[6],
 							points[5]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -100,7 +100,7 @@ namespace ChartRendering
 							points[6],
 							points[5]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -119,7 +119,7 @@ namespace ChartRendering
 							points[5],
 							points[4]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -139,7 +139,7 @@ namespace ChartRendering
 							points[6],
 							points[5]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -160,7 +160,7 @@ namespace ChartRendering
 							points[7],
 							points[6]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -180,7 +180,7 @@ namespace ChartRendering
 							points[7],
 							points[6]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -199,7 +199,7 @@ namespace ChartRendering
 							points[6],
 							points[5]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -219,7 +219,7 @@ namespace ChartRendering
 							points[7],
 							points[6]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -238,7 +238,7 @@ namespace ChartRendering
 							points[4],
 							points[7]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -258,7 +258,7 @@ namespace ChartRendering
 							points[4],
 							points[7]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -277,7 +277,7 @@ namespace ChartRendering
 							points[7],
 							points[6]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -297,7 +297,7 @@ namespace ChartRendering
 							points[4],
 							points[7]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -316,7 +316,7 @@ namespace ChartRendering
 							points[5],
 							points[4]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -336,7 +336,7 @@ namespace ChartRendering
 							points[5],
 							points[4]
 						});
-						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(mainFace)))
+						using (Brush mainBrush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(mainFace)))
 						{
 							if (pen.Color.A == 0)
 							{
@@ -355,7 +355,7 @@ namespace ChartRendering
 							points[4],
 							points[7]
 						});
-						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(shadedFace), 0.5f))
+						using (Brush shadedBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(shadedFace), 0.5f))
 						{
 							graphics.FillPath(shadedBrush, shadedFace);
 						}
@@ -381,7 +381,7 @@ namespace ChartRendering
 								points[6],
 								points[7]
 							});
-							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0.6666667f))
+							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(capFace), 0.6666667f))
 							{
 								graphics.FillPath(capBrush, capFace);
 							}
@@ -397,7 +397,7 @@ namespace ChartRendering
 								points[2],
 								points[3]
 							});
-							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0f))
+							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(capFace), 0f))
 							{
 								graphics.FillPath(capBrush, capFace);
 							}
@@ -416,7 +416,7 @@ namespace ChartRendering
 								points[2],
 								points[3]
 							});
-							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0f))
+							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(capFace), 0f))
 							{
 								graphics.FillPath(capBrush, capFace);
 							}
@@ -432,7 +432,7 @@ namespace ChartRendering
 								points[6],
 								points[7]
 							});
-							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(capFace), 0.6666667f))
+							using (Brush capBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(capFace), 0.6666667f))
 							{
 								graphics.FillPath(capBrush, capFace);
 							}
@@ -455,11 +455,11 @@ namespace ChartRendering
 					Brush baseBrush;
 					if (chart.Elevation > 0)
 					{
-						baseBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(baseFace), 0.6666667f);
+						baseBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(baseFace), 0.6666667f);
 					}
 					else
 					{
-						baseBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(baseFace), 0f);
+						baseBrush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(baseFace), 0f);
 					}
 					// The brush is chosen in either branch, then disposed once here after the
 					// fill.

@@ -262,31 +262,31 @@ namespace ChartRendering
 						{
 							if (chart.Rotation == 0 || chart.Rotation == 360)
 							{
-								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 							}
 						}
 						else if (chart.Rotation == 0 || chart.Rotation == 360)
 						{
-							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 						}
 						else
 						{
-							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath), 0.6666667f);
 						}
 					}
 					else if (chart.Rotation == 90 || chart.Rotation == 270)
 					{
 						if (endPoints[0].Y > startPoints[0].Y)
 						{
-							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+							brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 						}
 						else
 						{
-							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+							brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath), 0.6666667f);
 						}
 					}
 					else if (startPoints[1].X != endPoints[1].X && startPoints[1].Y != endPoints[1].Y)
@@ -305,28 +305,28 @@ namespace ChartRendering
 						{
 							if (pointY > lineY)
 							{
-								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 							}
 						}
 						else if (chart.Rotation > 90 && chart.Rotation < 270)
 						{
 							if (pointY < lineY)
 							{
-								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath), 0.6666667f);
+								brush = BrushFactory.CreateShadedBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath), 0.6666667f);
 							}
 							else
 							{
-								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+								brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 							}
 						}
 					}
 					if (brush == null)
 					{
-						brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.smethod_1(graphicsPath));
+						brush = BrushFactory.CreateBrush(fill, GraphicsPathHelper.GetBounds(graphicsPath));
 					}
 					graphics.FillPath(brush, graphicsPath);
 					graphics.DrawLineBetween(pen, startPoints[0], endPoints[0]);

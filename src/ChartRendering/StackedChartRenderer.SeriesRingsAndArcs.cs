@@ -179,7 +179,7 @@ namespace ChartRendering
 					{
 						shade -= 0.011111111f;
 					}
-					using (Brush brush = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(path), shade))
+					using (Brush brush = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(path), shade))
 					{
 						graphics.FillPath(brush, path);
 					}
@@ -210,7 +210,7 @@ namespace ChartRendering
 				{
 					if (depth < 0f)
 					{
-						using (Brush brush2 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+						using (Brush brush2 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0.7f))
 						{
 							graphics.FillPath(brush2, secondPath);
 						}
@@ -221,7 +221,7 @@ namespace ChartRendering
 					{
 						if (depth > 0f)
 						{
-							using (Brush brush3 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+							using (Brush brush3 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0f))
 							{
 								graphics.FillPath(brush3, firstPath);
 							}
@@ -230,7 +230,7 @@ namespace ChartRendering
 						}
 						else
 						{
-							using (Brush brush4 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+							using (Brush brush4 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0.7f))
 							{
 								graphics.FillPath(brush4, firstPath);
 							}
@@ -244,7 +244,7 @@ namespace ChartRendering
 					{
 						if (depth < 0f)
 						{
-							using (Brush brush5 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+							using (Brush brush5 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0f))
 							{
 								graphics.FillPath(brush5, firstPath);
 							}
@@ -255,7 +255,7 @@ namespace ChartRendering
 						{
 							if (depth > 0f)
 							{
-								using (Brush brush6 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0.7f))
+								using (Brush brush6 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0.7f))
 								{
 									graphics.FillPath(brush6, secondPath);
 								}
@@ -264,7 +264,7 @@ namespace ChartRendering
 							}
 							else
 							{
-								using (Brush brush7 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.smethod_1(secondPath), 0f))
+								using (Brush brush7 = BrushFactory.CreateShadedBrush(fillFormat, GraphicsPathHelper.GetBounds(secondPath), 0f))
 								{
 									graphics.FillPath(brush7, firstPath);
 								}

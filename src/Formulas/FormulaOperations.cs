@@ -238,7 +238,7 @@ namespace Formulas
 					{
 						if (context.IsLogEnabled())
 						{
-							ExceptionHelper.smethod_3(new StringBuilder(64).Append("Null value of cell formula was used without recursive calculation, take it as 0: ").Append(worksheet.Name).Append("!")
+							ExceptionHelper.Log(new StringBuilder(64).Append("Null value of cell formula was used without recursive calculation, take it as 0: ").Append(worksheet.Name).Append("!")
 								.Append(CellsHelper.CellIndexToName(formula.Row, formula.Column))
 								.ToString());
 						}
@@ -433,7 +433,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type: " + right.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type: " + right.GetValueCategory());
 				}
 				return -1;
 			case CalcResultType.const_1:
@@ -444,7 +444,7 @@ namespace Formulas
 				default:
 					if (context.IsLogEnabled())
 					{
-						ExceptionHelper.smethod_3("Unsupported compared node type with String: " + left.GetValueCategory());
+						ExceptionHelper.Log("Unsupported compared node type with String: " + left.GetValueCategory());
 					}
 					return -1;
 				case CalcResultType.const_1:
@@ -487,7 +487,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type: " + right.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type: " + right.GetValueCategory());
 				}
 				return false;
 			case CalcResultType.const_1:
@@ -498,7 +498,7 @@ namespace Formulas
 				default:
 					if (context.IsLogEnabled())
 					{
-						ExceptionHelper.smethod_3("Unsupported compared node type with String: " + left.GetValueCategory());
+						ExceptionHelper.Log("Unsupported compared node type with String: " + left.GetValueCategory());
 					}
 					return false;
 				case CalcResultType.const_1:
@@ -534,7 +534,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with Number: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with Number: " + node.GetValueCategory());
 				}
 				return -1;
 			case CalcResultType.const_1:
@@ -561,7 +561,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with Number: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with Number: " + node.GetValueCategory());
 				}
 				return false;
 			case CalcResultType.const_1:
@@ -600,7 +600,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with Boolean: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with Boolean: " + node.GetValueCategory());
 				}
 				return -1;
 			case CalcResultType.const_1:
@@ -627,7 +627,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with Boolean: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with Boolean: " + node.GetValueCategory());
 				}
 				return false;
 			case CalcResultType.const_1:
@@ -663,7 +663,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with NULL: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with NULL: " + node.GetValueCategory());
 				}
 				return 1;
 			case CalcResultType.const_1:
@@ -688,7 +688,7 @@ namespace Formulas
 			default:
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported compared node type with NULL: " + node.GetValueCategory());
+					ExceptionHelper.Log("Unsupported compared node type with NULL: " + node.GetValueCategory());
 				}
 				return false;
 			case CalcResultType.const_1:

@@ -903,7 +903,7 @@ namespace Formulas
 						{
 							if (App.Helpers.ExceptionHelper.IsLogEnabled())
 							{
-								App.Helpers.ExceptionHelper.smethod_3("Unexpected parameter for SUBTOTAL: expected Reference but was " + argument);
+								App.Helpers.ExceptionHelper.Log("Unexpected parameter for SUBTOTAL: expected Reference but was " + argument);
 							}
 						}
 						else

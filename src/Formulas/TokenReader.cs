@@ -158,7 +158,7 @@ namespace Formulas
 				this.Position += 7;
 				break;
 			default:
-				ExceptionHelper.smethod_3("Unknown token type encounted: " + this.Tokens[this.Position]);
+				ExceptionHelper.Log("Unknown token type encounted: " + this.Tokens[this.Position]);
 				this.Position = this.End;
 				return false;
 			}

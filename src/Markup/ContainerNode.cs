@@ -14,7 +14,7 @@ namespace Markup
 		/// <summary>
 		/// True when the element has no child nodes.
 		/// </summary>
-		public bool method_8()
+		public bool HasNoChildren()
 		{
 			return LastChild == null;
 		}
@@ -22,7 +22,7 @@ namespace Markup
 		/// <summary>
 		/// The children of the element.
 		/// </summary>
-		public NodeReference method_5()
+		public NodeReference GetChildren()
 		{
 			return GetSelfReference();
 		}
@@ -30,7 +30,7 @@ namespace Markup
 		/// <summary>
 		/// The value of the attribute with the local name, or null when the element has none.
 		/// </summary>
-		public string method_9(string name)
+		public string GetAttribute(string name)
 		{
 			Attribute2 attribute = (Context == null) ? null : Context[name, null];
 			return (attribute == null) ? null : attribute.Value;
@@ -39,7 +39,7 @@ namespace Markup
 		/// <summary>
 		/// The element with its attributes and children as markup, unindented.
 		/// </summary>
-		public virtual string vmethod_3()
+		public virtual string ToMarkup()
 		{
 			System.Text.StringBuilder output = new System.Text.StringBuilder();
 			XmlWriter writer = new XmlWriter(output);
@@ -57,7 +57,7 @@ namespace Markup
 		/// <summary>
 		/// Adds a text node with the given text after the last child.
 		/// </summary>
-		public void method_13(string text)
+		public void AppendText(string text)
 		{
 			ValueNode textNode = new ValueNode(this);
 			textNode.Value = text;

@@ -17,7 +17,7 @@ namespace Markup
 		/// <summary>
 		/// Builds the tree from markup text; rawText keeps leading whitespace of text.
 		/// </summary>
-		public void method_9(string text, bool rawText)
+		public void LoadText(string text, bool rawText)
 		{
 			Load(new MarkupReader(text, false), rawText, false);
 		}
@@ -25,7 +25,7 @@ namespace Markup
 		/// <summary>
 		/// Builds the tree from a UTF-8 stream; resolveCharRefs decodes "_xHHHH_" escapes.
 		/// </summary>
-		public void method_8(Stream stream, bool rawText, bool resolveCharRefs)
+		public void LoadStream(Stream stream, bool rawText, bool resolveCharRefs)
 		{
 			Load(new MarkupReader(stream), rawText, resolveCharRefs);
 		}

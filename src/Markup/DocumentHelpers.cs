@@ -13,30 +13,30 @@ namespace Markup
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
 			document.resolver = filter;
-			document.method_9(text, preserveWhitespace);
+			document.LoadText(text, preserveWhitespace);
 			return document;
 		}
 
 		public static DefaultTreeNode ParseStream(Stream stream, INodeResolver filter, bool preserveWhitespace)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
-			// The filter is assigned before method_8 runs, so it is already in place while the
+			// The filter is assigned before LoadStream runs, so it is already in place while the
 			// stream is read.
 			document.resolver = filter;
-			document.method_8(stream, preserveWhitespace, false);
+			document.LoadStream(stream, preserveWhitespace, false);
 			return document;
 		}
 
 		public static DefaultTreeNode ParseStreamDefault(Stream stream)
 		{
 			DefaultTreeNode document = new DefaultTreeNode();
-			document.method_8(stream, false, false);
+			document.LoadStream(stream, false, false);
 			return document;
 		}
 
 		public static bool IsEmpty(ContainerNode node)
 		{
-			return node.method_8();
+			return node.HasNoChildren();
 		}
 
 		public static NodeReference FindItem(ContainerNode node, string name, string namespaceUri)
@@ -95,7 +95,7 @@ namespace Markup
 
 		public static void AppendText(ContainerNode node, string text)
 		{
-			node.method_13(text);
+			node.AppendText(text);
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace Markup
 		/// <summary>
 		/// 0 to 15 for '0'-'9', 'a'-'f' and 'A'-'F'; -1 for any other char.
 		/// </summary>
-		public static int smethod_1(char c)
+		public static int GetDigitValue(char c)
 		{
 			if (c >= '0' && c <= '9')
 			{

@@ -1652,7 +1652,7 @@ namespace Markup
 				code = 0;
 				for (int i = 2; i < 6; i++)
 				{
-					int digit = HexDigits.smethod_1(this.CharBuffer[start + i]);
+					int digit = HexDigits.GetDigitValue(this.CharBuffer[start + i]);
 					if (digit < 0)
 					{
 						return;
@@ -1733,7 +1733,7 @@ namespace Markup
 				{
 					for (int i = 3; i < length - 1; i++)
 					{
-						int digit = HexDigits.smethod_1(this.CharBuffer[start + i]);
+						int digit = HexDigits.GetDigitValue(this.CharBuffer[start + i]);
 						if (digit < 0)
 						{
 							return;

@@ -7,7 +7,7 @@ namespace Markup
 	{
 		public static bool IsHexDigit(char c)
 		{
-			return HexDigits.smethod_1(c) >= 0;
+			return HexDigits.GetDigitValue(c) >= 0;
 		}
 	}
 }

@@ -537,8 +537,8 @@ namespace ShapeExport
 
 		private static void ApplyFlip(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			element.SetFlippedHorizontally(shape.GetRecord().method_9().method_12());
-			element.SetFlippedVertically(shape.GetRecord().method_9().method_10());
+			element.SetFlippedHorizontally(shape.GetRecord().GetFlags().IsFlippedHorizontally());
+			element.SetFlippedVertically(shape.GetRecord().GetFlags().IsFlippedVertically());
 		}
 
 		private static System.Collections.ArrayList ConvertPathPoints(Aspose.Cells.Drawing.Shape shape, Aspose.Cells.Drawing.ShapePathPointCollection pathPoints)
@@ -1038,17 +1038,17 @@ namespace ShapeExport
 			{
 				// Flip codes: 1 means neither flag is set, 3 means both, 2 means only method_10 is
 				// set, and 4 means only method_12 is set. Lines and connectors use the same codes.
-				if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+				if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 1;
 					return;
 				}
-				if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
+				if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 3;
 					return;
 				}
-				if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+				if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 2;
 					return;
@@ -1058,17 +1058,17 @@ namespace ShapeExport
 			}
 			else
 			{
-				if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+				if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 1;
 					return;
 				}
-				if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
+				if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 3;
 					return;
 				}
-				if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+				if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
 					element.int_10 = 2;
 					return;
@@ -1659,16 +1659,16 @@ namespace ShapeExport
 		{
 			LineFormatData lineData = shape.GetLineFormatData();
 			LineInfo lineInfo = new LineInfo();
-			lineInfo.SetLineCap(ConvertLineCap(lineData.method_1()));
+			lineInfo.SetLineCap(ConvertLineCap(lineData.GetLineCap()));
 			lineInfo.method_1(lineData.method_2());
 			lineInfo.ForeColor = lineData.ForeColor;
-			lineInfo.SetShadowVisible(lineData.method_16());
+			lineInfo.SetShadowVisible(lineData.IsShadowVisible());
 			lineInfo.method_21(lineData.method_17());
-			lineInfo.SetShadowOffsetX(lineData.method_4());
-			lineInfo.SetShadowOffsetY(lineData.method_5());
-			lineInfo.SetShadowBlur(lineData.method_14());
+			lineInfo.SetShadowOffsetX(lineData.GetShadowOffsetX());
+			lineInfo.SetShadowOffsetY(lineData.GetShadowOffsetY());
+			lineInfo.SetShadowBlur(lineData.GetShadowBlur());
 			lineInfo.method_18(lineData.method_15());
-			lineInfo.SetShadowTransparency(lineData.method_3());
+			lineInfo.SetShadowTransparency(lineData.GetShadowTransparency());
 			lineInfo.method_14(lineData.method_12());
 			lineInfo.method_15(lineData.method_13());
 			lineInfo.method_10(lineData.method_8());

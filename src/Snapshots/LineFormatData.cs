@@ -14,7 +14,7 @@ namespace Snapshots
 
 		internal double WeightPt = 0.75;
 
-		internal LineCapSource method_1()
+		internal LineCapSource GetLineCap()
 		{
 			return this.cap;
 		}
@@ -27,7 +27,7 @@ namespace Snapshots
 		/// <summary>
 		/// Transparency of the shadow, 0 to 1.
 		/// </summary>
-		internal double method_3()
+		internal double GetShadowTransparency()
 		{
 			return this.values[1];
 		}
@@ -35,7 +35,7 @@ namespace Snapshots
 		/// <summary>
 		/// Horizontal shadow offset.
 		/// </summary>
-		internal double method_4()
+		internal double GetShadowOffsetX()
 		{
 			return this.values[2];
 		}
@@ -43,7 +43,7 @@ namespace Snapshots
 		/// <summary>
 		/// Vertical shadow offset.
 		/// </summary>
-		internal double method_5()
+		internal double GetShadowOffsetY()
 		{
 			return this.values[3];
 		}
@@ -91,7 +91,7 @@ namespace Snapshots
 		/// <summary>
 		/// Shadow blur.
 		/// </summary>
-		internal double method_14()
+		internal double GetShadowBlur()
 		{
 			return this.values[12];
 		}
@@ -104,7 +104,7 @@ namespace Snapshots
 		/// <summary>
 		/// Whether the shadow shows.
 		/// </summary>
-		internal bool method_16()
+		internal bool IsShadowVisible()
 		{
 			return this.shadowVisible;
 		}

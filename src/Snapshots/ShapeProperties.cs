@@ -25,12 +25,12 @@ internal class ShapeProperties
 	/// </summary>
 	internal int GetPropertyValue(int id)
 	{
-		return Properties().method_5((ushort)id, 0);
+		return Properties().GetIntValue((ushort)id, 0);
 	}
 
 	internal int GetPropertyValue(ShapePropertyId id)
 	{
-		return Properties().method_5((ushort)id, 0);
+		return Properties().GetIntValue((ushort)id, 0);
 	}
 
 	internal bool HasProperty(ShapePropertyId id)

@@ -7,7 +7,7 @@ namespace App.Helpers
 	/// </summary>
 	internal class ArrayDimensionHelper
 	{
-		internal static int smethod_0(Array array, int dimension)
+		internal static int GetLength(Array array, int dimension)
 		{
 			return array.GetLength(dimension);
 		}

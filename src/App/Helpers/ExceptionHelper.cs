@@ -14,7 +14,7 @@ namespace App.Helpers
 			return Trace.Listeners.Count > 0;
 		}
 
-		internal static void smethod_3(string message)
+		internal static void Log(string message)
 		{
 			if (IsLogEnabled())
 			{

@@ -53,7 +53,7 @@ namespace App.Helpers
 			return size;
 		}
 
-		internal static RectangleF smethod_1(GraphicsPath path)
+		internal static RectangleF GetBounds(GraphicsPath path)
 		{
 			return path.GetBounds();
 		}

@@ -295,7 +295,7 @@ namespace App.Layout
 
 			public void SetBounds(int fromRow, int toRow)
 			{
-				ExceptionHelper.smethod_3("Check the logic of using CellsAccessorImmutableCache.RowEnumerator, it should not be synchronized.");
+				ExceptionHelper.Log("Check the logic of using CellsAccessorImmutableCache.RowEnumerator, it should not be synchronized.");
 			}
 
 			public int CurrentRowNumber()

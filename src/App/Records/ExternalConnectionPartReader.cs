@@ -34,14 +34,14 @@ namespace App.Records
 				return;
 			}
 			ExternalConnectionCollection connections = this.workbook.DataConnections;
-			connections.string_0 = root.method_9("");
-			foreach (object item in root.method_5())
+			connections.string_0 = root.GetAttribute("");
+			foreach (object item in root.GetChildren())
 			{
 				if (item is ContainerNode)
 				{
 					ContainerNode connectionNode = (ContainerNode)item;
 					ExternalConnection connection = null;
-					NodeReference children = connectionNode.method_5();
+					NodeReference children = connectionNode.GetChildren();
 					ContainerNode child = null;
 					foreach (object childItem in children)
 					{
@@ -94,7 +94,7 @@ namespace App.Records
 											{
 												if (child.LocalName == "extLst" && connection != null)
 												{
-													connection.string_0 = child.vmethod_3();
+													connection.string_0 = child.ToMarkup();
 												}
 											}
 										}
@@ -106,14 +106,14 @@ namespace App.Records
 					if (connection != null)
 					{
 						this.ReadConnectionAttributes(connection, connectionNode);
-						connection.string_6 = connectionNode.vmethod_3();
+						connection.string_6 = connectionNode.ToMarkup();
 						connections.AddConnection(connection);
 					}
 					else
 					{
 						connection = new GenericConnection();
 						this.ReadConnectionAttributes(connection, connectionNode);
-						connection.string_6 = connectionNode.vmethod_3();
+						connection.string_6 = connectionNode.ToMarkup();
 						connections.AddConnection(connection);
 					}
 				}
@@ -122,14 +122,14 @@ namespace App.Records
 
 		private void ReadDbProperties(DBConnection dbConnection, ContainerNode node)
 		{
-			string value = node.method_9("commandType");
+			string value = node.GetAttribute("commandType");
 			if (value != null)
 			{
 				dbConnection.CommandTypeValue = ConnectionValueParser.ParseOleDbCommandType(StringIdResolver.ParseInt(value));
 			}
-			dbConnection.CommandText = node.method_9("command");
-			dbConnection.ConnectionInfoText = node.method_9("connection");
-			dbConnection.CommandSource = node.method_9("serverCommand");
+			dbConnection.CommandText = node.GetAttribute("command");
+			dbConnection.ConnectionInfoText = node.GetAttribute("connection");
+			dbConnection.CommandSource = node.GetAttribute("serverCommand");
 		}
 
 		private void ReadOlapProperties(DatabaseConnectionVariant connection, ContainerNode node)
@@ -152,14 +152,14 @@ namespace App.Records
 			}
 			ContainerNode parameterNode = null;
 			string value;
-			foreach (object item in node.method_5())
+			foreach (object item in node.GetChildren())
 			{
 				if (item is ContainerNode)
 				{
 					parameterNode = (ContainerNode)item;
 					ConnectionParameter parameter = new ConnectionParameter();
 					parameters.AddParameter(parameter);
-					value = parameterNode.method_9("boolean");
+					value = parameterNode.GetAttribute("boolean");
 					if (value != null)
 					{
 						if (value == "1")
@@ -171,35 +171,35 @@ namespace App.Records
 							parameter.ParameterValue = false;
 						}
 					}
-					parameter.CellReferenceText = parameterNode.method_9("cell");
-					value = parameterNode.method_9("double");
+					parameter.CellReferenceText = parameterNode.GetAttribute("cell");
+					value = parameterNode.GetAttribute("double");
 					if (value != null)
 					{
 						parameter.ParameterValue = StringIdResolver.ToDouble(value);
 					}
-					value = parameterNode.method_9("integer");
+					value = parameterNode.GetAttribute("integer");
 					if (value != null)
 					{
 						parameter.ParameterValue = StringIdResolver.ParseInt(value);
 					}
-					parameter.NameText = parameterNode.method_9("name");
-					value = parameterNode.method_9("parameterType");
+					parameter.NameText = parameterNode.GetAttribute("name");
+					value = parameterNode.GetAttribute("parameterType");
 					if (value != null)
 					{
 						parameter.ParameterKind = ConnectionValueParser.ParseParameterType(value);
 					}
-					parameter.PromptText = parameterNode.method_9("prompt");
-					value = parameterNode.method_9("refreshOnChange");
+					parameter.PromptText = parameterNode.GetAttribute("prompt");
+					value = parameterNode.GetAttribute("refreshOnChange");
 					if (value != null && value == "1")
 					{
 						parameter.RefreshOnChangeFlag = true;
 					}
-					value = parameterNode.method_9("sqlType");
+					value = parameterNode.GetAttribute("sqlType");
 					if (value != null)
 					{
 						parameter.SqlDataKind = ConnectionValueParser.ParseSqlDataType(StringIdResolver.ParseInt(value));
 					}
-					value = parameterNode.method_9("string");
+					value = parameterNode.GetAttribute("string");
 					if (value != null)
 					{
 						parameter.ParameterValue = value;
@@ -210,82 +210,82 @@ namespace App.Records
 
 		private void ReadConnectionAttributes(ExternalConnection connection, ContainerNode node)
 		{
-			string value = node.method_9("background");
+			string value = node.GetAttribute("background");
 			if (value != null && value == "1")
 			{
 				connection.bool_0 = true;
 			}
-			value = node.method_9("credentials");
+			value = node.GetAttribute("credentials");
 			if (value != null)
 			{
 				connection.credentialsMethodType_0 = ConnectionValueParser.ParseCredentialsMethod(value);
 			}
-			value = node.method_9("deleted");
+			value = node.GetAttribute("deleted");
 			if (value != null && value == "1")
 			{
 				connection.bool_1 = true;
 			}
-			connection.string_1 = node.method_9("description");
-			value = node.method_9("id");
+			connection.string_1 = node.GetAttribute("description");
+			value = node.GetAttribute("id");
 			if (value != null)
 			{
 				connection.int_0 = StringIdResolver.ParseInt(value);
 			}
-			value = node.method_9("interval");
+			value = node.GetAttribute("interval");
 			if (value != null)
 			{
 				connection.int_1 = StringIdResolver.ParseInt(value);
 			}
-			value = node.method_9("keepAlive");
+			value = node.GetAttribute("keepAlive");
 			if (value != null && value == "1")
 			{
 				connection.bool_2 = true;
 			}
-			value = node.method_9("minRefreshableVersion");
+			value = node.GetAttribute("minRefreshableVersion");
 			if (value != null)
 			{
 				connection.byte_0 = (byte)StringIdResolver.ParseInt(value);
 			}
-			connection.string_2 = node.method_9("name");
-			value = node.method_9("new");
+			connection.string_2 = node.GetAttribute("name");
+			value = node.GetAttribute("new");
 			if (value != null && value == "1")
 			{
 				connection.bool_3 = true;
 			}
-			connection.string_3 = node.method_9("odcFile");
-			value = node.method_9("onlyUseConnectionFile");
+			connection.string_3 = node.GetAttribute("odcFile");
+			value = node.GetAttribute("onlyUseConnectionFile");
 			if (value != null && value == "1")
 			{
 				connection.bool_4 = true;
 			}
-			value = node.method_9("reconnectionMethod");
+			value = node.GetAttribute("reconnectionMethod");
 			if (value != null)
 			{
 				connection.reConnectionMethodType_0 = ConnectionValueParser.ParseReConnectionMethod(StringIdResolver.ParseInt(value));
 			}
-			value = node.method_9("refreshedVersion");
+			value = node.GetAttribute("refreshedVersion");
 			if (value != null)
 			{
 				connection.byte_1 = (byte)StringIdResolver.ParseInt(value);
 			}
-			value = node.method_9("refreshOnLoad");
+			value = node.GetAttribute("refreshOnLoad");
 			if (value != null && "1" == value)
 			{
 				connection.bool_5 = true;
 			}
-			value = node.method_9("saveData");
+			value = node.GetAttribute("saveData");
 			if (value != null && "1" == value)
 			{
 				connection.bool_6 = true;
 			}
-			value = node.method_9("savePassword");
+			value = node.GetAttribute("savePassword");
 			if (value != null && "1" == value)
 			{
 				connection.bool_7 = true;
 			}
-			connection.string_4 = node.method_9("singleSignOnId");
-			connection.string_5 = node.method_9("sourceFile");
-			value = node.method_9("type");
+			connection.string_4 = node.GetAttribute("singleSignOnId");
+			connection.string_5 = node.GetAttribute("sourceFile");
+			value = node.GetAttribute("type");
 			if (value != null)
 			{
 				connection.connectionDataSourceType_0 = ConnectionValueParser.ParseDataSourceType(StringIdResolver.ParseInt(value));

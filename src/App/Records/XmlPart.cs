@@ -12,7 +12,7 @@ namespace App.Records
 
 		internal XmlPart(Stream stream)
 		{
-			this.document.method_8(stream, false, false);
+			this.document.LoadStream(stream, false, false);
 		}
 
 		/// <summary>

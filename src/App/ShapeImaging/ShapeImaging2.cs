@@ -534,8 +534,8 @@ namespace App.ShapeImaging
 
 		private static void CopyFlip(Shape shape, ShapeInfo shapeInfo)
 		{
-			shapeInfo.SetFlippedHorizontally(shape.GetRecord().method_9().method_12());
-			shapeInfo.SetFlippedVertically(shape.GetRecord().method_9().method_10());
+			shapeInfo.SetFlippedHorizontally(shape.GetRecord().GetFlags().IsFlippedHorizontally());
+			shapeInfo.SetFlippedVertically(shape.GetRecord().GetFlags().IsFlippedVertically());
 		}
 
 		/// <summary>
@@ -971,17 +971,17 @@ namespace App.ShapeImaging
 		/// </summary>
 		private static void SetFlipMode(Shape shape, ShapeInfo shapeInfo)
 		{
-			if (!shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+			if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
 				shapeInfo.int_5 = 1;
 				return;
 			}
-			if (shape.GetRecord().method_9().method_10() && shape.GetRecord().method_9().method_12())
+			if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
 				shapeInfo.int_5 = 3;
 				return;
 			}
-			if (shape.GetRecord().method_9().method_10() && !shape.GetRecord().method_9().method_12())
+			if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
 				shapeInfo.int_5 = 2;
 				return;
@@ -1593,16 +1593,16 @@ namespace App.ShapeImaging
 		{
 			LineFormatData lineData = shape.GetLineFormatData();
 			LineInfo lineInfo = new LineInfo();
-			lineInfo.SetLineCap(MapLineCap(lineData.method_1()));
+			lineInfo.SetLineCap(MapLineCap(lineData.GetLineCap()));
 			lineInfo.method_1(lineData.method_2());
 			lineInfo.ForeColor = lineData.ForeColor;
-			lineInfo.SetShadowVisible(lineData.method_16());
+			lineInfo.SetShadowVisible(lineData.IsShadowVisible());
 			lineInfo.method_21(lineData.method_17());
-			lineInfo.SetShadowOffsetX(lineData.method_4());
-			lineInfo.SetShadowOffsetY(lineData.method_5());
-			lineInfo.SetShadowBlur(lineData.method_14());
+			lineInfo.SetShadowOffsetX(lineData.GetShadowOffsetX());
+			lineInfo.SetShadowOffsetY(lineData.GetShadowOffsetY());
+			lineInfo.SetShadowBlur(lineData.GetShadowBlur());
 			lineInfo.method_18(lineData.method_15());
-			lineInfo.SetShadowTransparency(lineData.method_3());
+			lineInfo.SetShadowTransparency(lineData.GetShadowTransparency());
 			lineInfo.method_14(lineData.method_12());
 			lineInfo.method_15(lineData.method_13());
 			lineInfo.method_10(lineData.method_8());

@@ -828,8 +828,8 @@ namespace App.Shapes
 					234
 				}
 			};
-			int rows = ArrayDimensionHelper.smethod_0(upArrowPixels, 0);
-			int columns = ArrayDimensionHelper.smethod_0(upArrowPixels, 1);
+			int rows = ArrayDimensionHelper.GetLength(upArrowPixels, 0);
+			int columns = ArrayDimensionHelper.GetLength(upArrowPixels, 1);
 			float originX = bounds.X + bounds.Width / 2f - (float)(columns / 2);
 			float originY = bounds.Y + bounds.Width / 2f - (float)(rows / 2);
 			float y = originY;
@@ -991,8 +991,8 @@ namespace App.Shapes
 					240
 				}
 			};
-			rows = ArrayDimensionHelper.smethod_0(downArrowPixels, 0);
-			columns = ArrayDimensionHelper.smethod_0(downArrowPixels, 1);
+			rows = ArrayDimensionHelper.GetLength(downArrowPixels, 0);
+			columns = ArrayDimensionHelper.GetLength(downArrowPixels, 1);
 			originX = bounds.X + bounds.Width / 2f - (float)(columns / 2);
 			originY = bounds.Bottom - bounds.Width / 2f - (float)(rows / 2);
 			y = originY;
@@ -1071,8 +1071,8 @@ namespace App.Shapes
 				}
 			};
 			float thumbCenter = bounds.Y + bounds.Width + (bounds.Height - 2f * bounds.Width) * shape.CurrentValue / (shape.Max - shape.Min);
-			rows = ArrayDimensionHelper.smethod_0(thumbGripPixels, 0);
-			columns = ArrayDimensionHelper.smethod_0(thumbGripPixels, 1);
+			rows = ArrayDimensionHelper.GetLength(thumbGripPixels, 0);
+			columns = ArrayDimensionHelper.GetLength(thumbGripPixels, 1);
 			originX = bounds.X + 2f;
 			originY = thumbCenter - 2f;
 			y = originY;
@@ -1091,7 +1091,7 @@ namespace App.Shapes
 			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[1], thumbCornerShades[1], thumbCornerShades[1])), bounds.Right - 3f, thumbCenter - 3f, bounds.Right - 2f, thumbCenter - 3f);
 			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[2], thumbCornerShades[2], thumbCornerShades[2])), bounds.X + 1f, thumbCenter + 3f, bounds.X + 2f, thumbCenter + 3f);
 			graphics.DrawLine(new Pen(Color.FromArgb(thumbCornerShades[3], thumbCornerShades[3], thumbCornerShades[3])), bounds.Right - 3f, thumbCenter + 3f, bounds.Right - 2f, thumbCenter + 3f);
-			x = bounds.X + 2f + (float)ArrayDimensionHelper.smethod_0(thumbGripPixels, 1);
+			x = bounds.X + 2f + (float)ArrayDimensionHelper.GetLength(thumbGripPixels, 1);
 			y = thumbCenter - 2f;
 			for (int i = 1; i < thumbShades.Length - 1; i++)
 			{

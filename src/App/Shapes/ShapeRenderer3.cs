@@ -2441,7 +2441,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Stroke);
 			RectangleF bounds = new RectangleF(shape.X, shape.Y, shape.GetBounds().Width, shape.GetBounds().Height);
 			GraphicsPath[] paths = presetShape.CreatePaths(bounds.X, bounds.Y, bounds.Width, bounds.Height);
-			return GraphicsPathHelper.smethod_1(paths[0]);
+			return GraphicsPathHelper.GetBounds(paths[0]);
 		}
 
 		/// <summary>
@@ -2506,7 +2506,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Stroke);
 			RectangleF bounds = new RectangleF(shape.X, shape.Y, shape.GetBounds().Width, shape.GetBounds().Height);
 			GraphicsPath[] paths = presetShape.CreatePaths(bounds.X, bounds.Y, bounds.Width, bounds.Height);
-			RectangleF result = GraphicsPathHelper.smethod_1(paths[0]);
+			RectangleF result = GraphicsPathHelper.GetBounds(paths[0]);
 			result.Inflate(shape.Line.Weight, shape.Line.Weight);
 			return new RectangleF(result.X, result.Y, result.Width, result.Height);
 		}

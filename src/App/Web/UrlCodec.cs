@@ -41,7 +41,7 @@ namespace App.Web
       {
         if ((chars[index] == '%') && ((index + 2) < chars.Length))
         {
-          int code = (Markup.HexDigits.smethod_1(chars[index + 1]) << 4) + Markup.HexDigits.smethod_1(chars[index + 2]);
+          int code = (Markup.HexDigits.GetDigitValue(chars[index + 1]) << 4) + Markup.HexDigits.GetDigitValue(chars[index + 2]);
           builder.Append((char)code);
           // Together with the increment below, this skips the percent sign and both digits.
           index += 2;

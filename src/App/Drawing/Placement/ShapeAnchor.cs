@@ -146,7 +146,7 @@ namespace App.Drawing.Placement
 
 		public bool HasInsetMargin()
 		{
-			return container.method_0().IsInGroup();
+			return container.GetShape().IsInGroup();
 		}
 
 		public PlacementType GetPlacementType()

@@ -12,7 +12,7 @@ namespace App.Drawing.Placement
 			this.shape = shape;
 		}
 
-		internal Shape method_0()
+		internal Shape GetShape()
 		{
 			return this.shape;
 		}

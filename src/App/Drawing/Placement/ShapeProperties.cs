@@ -27,7 +27,7 @@ namespace App.Drawing.Placement
 		/// <summary>
 		/// Sets the property's kind and value, adding it in its place when it is missing.
 		/// </summary>
-		internal void method_1(ushort id, PropertyAccessMode kind, object value)
+		internal void SetProperty(ushort id, PropertyAccessMode kind, object value)
 		{
 			int index = this.IndexOf(id);
 			if (index >= 0)
@@ -43,7 +43,7 @@ namespace App.Drawing.Placement
 		/// <summary>
 		/// The property's value as a number, or defaultValue when it is missing.
 		/// </summary>
-		internal int method_5(ushort id, int defaultValue)
+		internal int GetIntValue(ushort id, int defaultValue)
 		{
 			TaggedValue property = this[id];
 			if (property == null || property.GetValue() == null)

@@ -6,12 +6,12 @@ namespace App.Drawing.Placement
 	/// </summary>
 	internal class ShapeRecord
 	{
-		internal ShapeProperties method_2()
+		internal ShapeProperties GetProperties()
 		{
 			return this.properties;
 		}
 
-		internal ShapeRecordFlags method_9()
+		internal ShapeRecordFlags GetFlags()
 		{
 			return this.flags;
 		}

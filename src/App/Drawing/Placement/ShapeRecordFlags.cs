@@ -6,7 +6,7 @@ namespace App.Drawing.Placement
 	/// </summary>
 	internal class ShapeRecordFlags
 	{
-		internal void method_5(int value)
+		internal void SetFlags(int value)
 		{
 			this.flags = value;
 		}
@@ -14,7 +14,7 @@ namespace App.Drawing.Placement
 		/// <summary>
 		/// Whether the shape is flipped vertically.
 		/// </summary>
-		internal bool method_10()
+		internal bool IsFlippedVertically()
 		{
 			return (this.flags & 0x80) != 0;
 		}
@@ -22,7 +22,7 @@ namespace App.Drawing.Placement
 		/// <summary>
 		/// Whether the shape is flipped horizontally.
 		/// </summary>
-		internal bool method_12()
+		internal bool IsFlippedHorizontally()
 		{
 			return (this.flags & 0x40) != 0;
 		}

@@ -250,7 +250,7 @@ namespace App.Formatting.Tokens
 				{
 					if (context.IsLogEnabled())
 					{
-						ExceptionHelper.smethod_3(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
+						ExceptionHelper.Log(context.AppendCellName(null).Append(": Formula with token[01] without header formula").ToString());
 					}
 					this.SetFormulaType(2);
 				}
@@ -296,7 +296,7 @@ namespace App.Formatting.Tokens
 				}
 				if (context.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3(context.DescribeCircularReference(null).ToString());
+					ExceptionHelper.Log(context.DescribeCircularReference(null).ToString());
 				}
 				this.SetFormulaType(2);
 				this.ValueType = CellValueType2.Numeric;
@@ -670,7 +670,7 @@ namespace App.Formatting.Tokens
 								stringBuilder.Append("<-");
 								stringBuilder.Append(CellsHelper.CellIndexToName(this.Row, this.Column));
 							}
-							ExceptionHelper.smethod_3(stringBuilder.ToString());
+							ExceptionHelper.Log(stringBuilder.ToString());
 						}
 					}
 				}
@@ -688,7 +688,7 @@ namespace App.Formatting.Tokens
 						{
 							throw new CellsException(ExceptionType.Formula, stringBuilder.ToString());
 						}
-						ExceptionHelper.smethod_3(stringBuilder.ToString());
+						ExceptionHelper.Log(stringBuilder.ToString());
 					}
 					// After a circular reference is logged, the header counts as finished and the
 					// whole area is filled by EmptyLayout(2) rather than evaluated.
@@ -800,11 +800,11 @@ namespace App.Formatting.Tokens
 			{
 				if (exception.Code == ExceptionType.Formula)
 				{
-					ExceptionHelper.smethod_3(exception.Message);
+					ExceptionHelper.Log(exception.Message);
 				}
 				else
 				{
-					ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
+					ExceptionHelper.Log(context.AppendCellName(new StringBuilder("CellsException[Code:").Append(exception.Code).Append(",Message:").Append(exception.Message).Append("] for Cell[")).Append("]").ToString());
 				}
 			}
 			this.SetFormulaType(2);
@@ -815,7 +815,7 @@ namespace App.Formatting.Tokens
 		{
 			if (context.IsLogEnabled())
 			{
-				ExceptionHelper.smethod_3(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
+				ExceptionHelper.Log(context.AppendCellName(new StringBuilder("Error in calculating Cell[")).Append("]: ").Append(ExceptionHelper.Describe(exception)).ToString());
 			}
 			this.SetFormulaType(2);
 			context.PopCell();
@@ -843,7 +843,7 @@ namespace App.Formatting.Tokens
 			default:
 				if (ExceptionHelper.IsLogEnabled())
 				{
-					ExceptionHelper.smethod_3("Unsupported calculated result[type=" + result.GetValueCategory() + ", value=" + result.GetRawValue() + "]");
+					ExceptionHelper.Log("Unsupported calculated result[type=" + result.GetValueCategory() + ", value=" + result.GetRawValue() + "]");
 				}
 				this.ValueType = CellValueType2.Numeric;
 				this.Value = WorkbookDefaults.ZeroDoubleValue;

@@ -74,7 +74,7 @@ namespace Aspose.Cells.Drawing
 		internal GroupShape(Aspose.Cells.Drawing.ShapeCollection collection) : base(collection, Aspose.Cells.Drawing.MsoDrawingType.Group, collection)
 		{
 			this.shapes = new ArrayList();
-            GetRecord().method_9().method_5(513);
+            GetRecord().GetFlags().SetFlags(513);
 			this.groupState = new Snapshots.StateSnapshot();
 		}
 

@@ -134,12 +134,12 @@ namespace Aspose.Cells.Drawing
 
         internal int GetImageIndex()
         {
-            return this.GetRecord().method_2().method_5(16644, 0);
+            return this.GetRecord().GetProperties().GetIntValue(16644, 0);
         }
 
         internal void SetImageIndex(int value)
         {
-            this.GetRecord().method_2().method_1(16644, PropertyAccessMode.Simple, value);
+            this.GetRecord().GetProperties().SetProperty(16644, PropertyAccessMode.Simple, value);
         }
 
         public byte[] ImageData
@@ -173,30 +173,30 @@ namespace Aspose.Cells.Drawing
             {
                 if ((this.GetSourceFlags() & 10) != 0)
                 {
-                    return this.GetRecord().method_2().GetStringValue(49413);
+                    return this.GetRecord().GetProperties().GetStringValue(49413);
                 }
                 return null;
             }
             set
             {
-                this.GetRecord().method_2().method_1(49413, PropertyAccessMode.Complex, value);
+                this.GetRecord().GetProperties().SetProperty(49413, PropertyAccessMode.Complex, value);
                 this.SetSourceFlags(14);
-                if (this.GetRecord().method_2()[16644] != null)
+                if (this.GetRecord().GetProperties()[16644] != null)
                 {
                     this.GetImageEntry().Release();
-                    this.GetRecord().method_2().Remove(16644);
+                    this.GetRecord().GetProperties().Remove(16644);
                 }
             }
         }
 
         internal int GetSourceFlags()
         {
-            return this.GetRecord().method_2().method_5(262, 0);
+            return this.GetRecord().GetProperties().GetIntValue(262, 0);
         }
 
         internal void SetSourceFlags(int value)
         {
-            this.GetRecord().method_2().method_1(262, PropertyAccessMode.Simple, value);
+            this.GetRecord().GetProperties().SetProperty(262, PropertyAccessMode.Simple, value);
         }
 
         internal bool HasStandardFileFormat()
@@ -1047,7 +1047,7 @@ namespace Aspose.Cells.Drawing
         {
             this.linkRefreshPending = false;
             this.classId = Guid.Empty;
-            this.GetRecord().method_2().method_1(267, PropertyAccessMode.Simple, 1);
+            this.GetRecord().GetProperties().SetProperty(267, PropertyAccessMode.Simple, 1);
         }
 
         internal void Copy(OleObject source, CopyOptions options)

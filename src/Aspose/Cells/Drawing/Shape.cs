@@ -553,7 +553,7 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal Snapshots.ShapeProperties GetShapeProperties()
 		{
-			return new Snapshots.ShapeProperties(this, this.record.method_2());
+			return new Snapshots.ShapeProperties(this, this.record.GetProperties());
 		}
 
 		/// <summary>
