@@ -152,7 +152,7 @@ namespace Cells.Tests
 			Assert.Equal(PaperSizeType.PaperA4, page.PaperSize);
 			Assert.False(page.IsHFDiffOddEven);
 			ArrayList texts = new ArrayList();
-			new ArabicShaping.PageRenderer(workbook.Worksheets["S"], new ImageOrPrintOptions()).method_6(0, texts, new ArrayList());
+			new ArabicShaping.PageRenderer(workbook.Worksheets["S"], new ImageOrPrintOptions()).LayoutPage(0, texts, new ArrayList());
 			Assert.Contains(texts.ToArray(), item => ((ArabicShaping.PageTextItem)item).Text == "Budget" && ((ArabicShaping.PageTextItem)item).Y < 50f);
 			Assert.Contains(texts.ToArray(), item => ((ArabicShaping.PageTextItem)item).Text == "Page 1" && ((ArabicShaping.PageTextItem)item).Y > 700f);
 			MemoryStream image = new MemoryStream();

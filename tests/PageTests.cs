@@ -79,7 +79,7 @@ namespace Cells.Tests
 				Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(67, 100).ToArgb());
 			}
 			ArrayList texts = new ArrayList();
-			new PageRenderer(sheet, new ImageOrPrintOptions()).method_6(1, texts, new ArrayList());
+			new PageRenderer(sheet, new ImageOrPrintOptions()).LayoutPage(1, texts, new ArrayList());
 			StringBuilder header = new StringBuilder();
 			string footer = null;
 			foreach (PageTextItem item in texts)
@@ -122,7 +122,7 @@ namespace Cells.Tests
 		public void BoldCodeTogglesBoldOfTheTextAfterIt()
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);
-			state.method_6("a&Bb&Bc");
+			state.Parse("a&Bb&Bc");
 			ArrayList line = (ArrayList)state.arrayList_0[1][0];
 			Assert.Equal(3, line.Count);
 			Assert.False(((PageTextItem)line[0]).Font.IsBold);
@@ -135,7 +135,7 @@ namespace Cells.Tests
 		public void CodesExpandIntoSectionsLinesAndFonts()
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 4, 9, 600f);
-			state.method_6("&L&\"Arial,Bold Italic\"&14&P+2/&N&C&&x\nnext&R&A &I&U");
+			state.Parse("&L&\"Arial,Bold Italic\"&14&P+2/&N&C&&x\nnext&R&A &I&U");
 			ArrayList left = (ArrayList)state.arrayList_0[0][0];
 			Assert.Equal("6/9", LineText(left));
 			PageTextItem run = (PageTextItem)left[0];
@@ -154,7 +154,7 @@ namespace Cells.Tests
 		public void UnknownCodeLetterIsNoFontSize()
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);
-			Assert.Throws<FormatException>(() => state.method_6("&Qx"));
+			Assert.Throws<FormatException>(() => state.Parse("&Qx"));
 		}
 
 		[Fact]

@@ -32,7 +32,7 @@ namespace ArabicShaping
 				if (index - start >= 0)
 				{
 					string fontName = text.Substring(start, index - start);
-					this.State.method_0(fontName);
+					this.State.SetFont(fontName);
 				}
 				if (index == text.Length)
 				{

@@ -35,7 +35,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// Runs the handlers over text; the lines end in arrayList_0.
 		/// </summary>
-		internal void method_6(string text)
+		internal void Parse(string text)
 		{
 			this.currentToken = this.lineBreakToken;
 			while (this.currentToken.Parse(ref text) == ParseResult.Continue)
@@ -45,13 +45,13 @@ namespace ArabicShaping
 					this.currentToken = this.lineBreakToken;
 				}
 			}
-			this.method_5();
+			this.EndRun();
 		}
 
 		/// <summary>
 		/// Sets the font from a code's "Name,Style" text, e.g. "Arial,Bold Italic"; "-" keeps the name.
 		/// </summary>
-		internal void method_0(string fontName)
+		internal void SetFont(string fontName)
 		{
 			int comma = fontName.IndexOf(',');
 			string name = (comma < 0) ? fontName : fontName.Substring(0, comma);
@@ -70,7 +70,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// Starts a new line in the current section.
 		/// </summary>
-		internal void method_3()
+		internal void StartLine()
 		{
 			this.arrayList_0[this.int_2].Add(new ArrayList());
 		}
@@ -78,7 +78,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// Switches to the section int_2 names, and back to the default font.
 		/// </summary>
-		internal void method_4()
+		internal void ResetFont()
 		{
 			this.font_0 = new Font(this.worksheet_0.Workbook.Worksheets, null, false);
 		}
@@ -88,7 +88,7 @@ namespace ArabicShaping
 		/// last run when that has the same font. An empty run is kept only to give an empty line
 		/// its height.
 		/// </summary>
-		internal void method_5()
+		internal void EndRun()
 		{
 			ArrayList lines = this.arrayList_0[this.int_2];
 			ArrayList line = (ArrayList)lines[lines.Count - 1];
@@ -96,13 +96,13 @@ namespace ArabicShaping
 			if (last != null && this.string_0.Length != 0 && last.Font.IsSameAs(this.font_0) && last.Font.Underline == this.font_0.Underline)
 			{
 				last.Text += this.string_0;
-				last.Width = TextMeasure.smethod_16(last.Text, last.Font, this.double_0).Width;
+				last.Width = TextMeasure.MeasureText(last.Text, last.Font, this.double_0).Width;
 			}
 			else if (this.string_0.Length != 0 || line.Count == 0)
 			{
 				Font font = new Font(this.worksheet_0.Workbook.Worksheets, null, false);
 				font.Copy(this.font_0);
-				System.Drawing.SizeF size = TextMeasure.smethod_16(this.string_0.Length == 0 ? "I" : this.string_0, font, this.double_0);
+				System.Drawing.SizeF size = TextMeasure.MeasureText(this.string_0.Length == 0 ? "I" : this.string_0, font, this.double_0);
 				line.Add(new PageTextItem(this.string_0, font, 0f, 0f, this.string_0.Length == 0 ? 0f : size.Width, size.Height));
 			}
 			this.string_0 = "";

@@ -10,14 +10,14 @@ namespace ArabicShaping
 		public override ParseResult Parse(ref string text)
 		{
 			// Removes one line-break character. If that ends the text, string_0 is cleared and
-			// method_5 runs again.
+			// EndRun runs again.
 			text = text.Substring(1);
-			this.State.method_5();
-			this.State.method_3();
+			this.State.EndRun();
+			this.State.StartLine();
 			if (text.Length < 1)
 			{
 				this.State.string_0 = "";
-				this.State.method_5();
+				this.State.EndRun();
 			}
 			this.State.currentToken = this.State.lineBreakToken;
 			return ParseResult.Continue;

@@ -53,9 +53,9 @@ namespace ArabicShaping
 			{
 				return;
 			}
-			SizeF page = PageRenderer.smethod_0(worksheet);
-			ArrayList columnStarts = PageRenderer.smethod_1(page.Width - 2f * MarginLeft, maxColumn, cells, false);
-			ArrayList rowStarts = PageRenderer.smethod_1(page.Height - 2f * MarginTop, maxRow, cells, true);
+			SizeF page = PageRenderer.GetPaperSize(worksheet);
+			ArrayList columnStarts = PageRenderer.GetPageStarts(page.Width - 2f * MarginLeft, maxColumn, cells, false);
+			ArrayList rowStarts = PageRenderer.GetPageStarts(page.Height - 2f * MarginTop, maxRow, cells, true);
 			for (int c = 0; c < columnStarts.Count; c++)
 			{
 				int lastColumn = (c + 1 < columnStarts.Count) ? ((int)columnStarts[c + 1] - 1) : maxColumn;
@@ -78,7 +78,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// The paper of the sheet in pixels, turned for landscape.
 		/// </summary>
-		internal static SizeF smethod_0(Worksheet worksheet)
+		internal static SizeF GetPaperSize(Worksheet worksheet)
 		{
 			SizeF size = (worksheet.PageSetup.PaperSize == PaperSizeType.PaperA4) ? new SizeF(793.7f, 1122.5f) : new SizeF(816f, 1056f);
 			if (worksheet.PageSetup.Orientation == PageOrientationType.Landscape)
@@ -92,7 +92,7 @@ namespace ArabicShaping
 		/// The first row (or column) of each page: a page takes rows while they fit in room; a row
 		/// taller than room gets a page of its own.
 		/// </summary>
-		private static ArrayList smethod_1(float room, int last, Cells cells, bool rows)
+		private static ArrayList GetPageStarts(float room, int last, Cells cells, bool rows)
 		{
 			ArrayList starts = new ArrayList();
 			starts.Add(0);
@@ -116,7 +116,7 @@ namespace ArabicShaping
 		/// Prints page pageIndex on e.Graphics; true while another page follows it, so the print job
 		/// ends on the last page.
 		/// </summary>
-		internal bool method_5(int pageIndex, ImageOrPrintOptions options, PrintPageEventArgs e)
+		internal bool PrintPage(int pageIndex, ImageOrPrintOptions options, PrintPageEventArgs e)
 		{
 			if (pageIndex < 0 || pageIndex >= this.arrayList_1.Count)
 			{
@@ -124,8 +124,8 @@ namespace ArabicShaping
 			}
 			// The page goes to the printer as an image at twice the pixels; a printer's graphics
 			// count in hundredths of an inch.
-			SizeF size = PageRenderer.smethod_0(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
-			using (Bitmap bitmap = this.method_11(pageIndex, 2f))
+			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			using (Bitmap bitmap = this.RenderBitmap(pageIndex, 2f))
 			{
 				e.Graphics.DrawImage(bitmap, 0f, 0f, size.Width * 100f / 96f, size.Height * 100f / 96f);
 			}
@@ -135,15 +135,15 @@ namespace ArabicShaping
 		/// <summary>
 		/// Page pageIndex drawn on a white bitmap of scale times its pixels.
 		/// </summary>
-		private Bitmap method_11(int pageIndex, float scale)
+		private Bitmap RenderBitmap(int pageIndex, float scale)
 		{
-			SizeF size = PageRenderer.smethod_0(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
 			Bitmap bitmap = new Bitmap((int)Math.Ceiling(size.Width * scale), (int)Math.Ceiling(size.Height * scale));
 			bitmap.SetResolution(96f * scale, 96f * scale);
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
 				graphics.Clear(Color.White);
-				this.method_7(pageIndex, graphics, scale);
+				this.DrawPage(pageIndex, graphics, scale);
 			}
 			return bitmap;
 		}
@@ -151,9 +151,9 @@ namespace ArabicShaping
 		/// <summary>
 		/// Writes page pageIndex to stream as an image in the options' format.
 		/// </summary>
-		internal void method_8(int pageIndex, Stream stream)
+		internal void SaveImage(int pageIndex, Stream stream)
 		{
-			using (Bitmap bitmap = this.method_11(pageIndex, 1f))
+			using (Bitmap bitmap = this.RenderBitmap(pageIndex, 1f))
 			{
 				bitmap.Save(stream, this.options.ImageFormat);
 			}
@@ -163,11 +163,11 @@ namespace ArabicShaping
 		/// Draws page pageIndex with its top-left corner at the origin of graphics, whose units are
 		/// scale times a pixel at 96 dpi.
 		/// </summary>
-		internal void method_7(int pageIndex, Graphics graphics, float scale)
+		internal void DrawPage(int pageIndex, Graphics graphics, float scale)
 		{
 			ArrayList texts = new ArrayList();
 			ArrayList lines = new ArrayList();
-			this.method_6(pageIndex, texts, lines);
+			this.LayoutPage(pageIndex, texts, lines);
 			graphics.ScaleTransform(scale, scale);
 			using (Pen pen = new Pen(Color.LightGray, 1f))
 			{
@@ -180,7 +180,7 @@ namespace ArabicShaping
 			foreach (PageTextItem item in texts)
 			{
 				Color color = item.Font.Color;
-				using (System.Drawing.Font font = TextMeasure.smethod_0(item.Font, 1.0))
+				using (System.Drawing.Font font = TextMeasure.CreateFont(item.Font, 1.0))
 				using (Brush brush = new SolidBrush(color.IsEmpty ? Color.Black : color))
 				{
 					graphics.DrawString(item.Text, font, brush, item.X, item.Y, TextMeasure.Format);
@@ -194,7 +194,7 @@ namespace ArabicShaping
 		private void DrawSparklines(int pageIndex, Graphics graphics)
 		{
 			ArrayList images = new ArrayList();
-			this.method_12(pageIndex, images);
+			this.GetSparklineImages(pageIndex, images);
 			for (int i = 0; i < images.Count; i += 2)
 			{
 				using (Bitmap image = (Bitmap)images[i])
@@ -208,7 +208,7 @@ namespace ArabicShaping
 		/// The sparklines whose cells are on page pageIndex: images gets for each the image a
 		/// SparklineRenderer draws it on, the size of its cell, and the cell's rectangle in pixels.
 		/// </summary>
-		internal void method_12(int pageIndex, ArrayList images)
+		internal void GetSparklineImages(int pageIndex, ArrayList images)
 		{
 			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
 			Cells cells = holder.worksheet_0.Cells;
@@ -244,12 +244,12 @@ namespace ArabicShaping
 		/// What page pageIndex shows: texts gets PageTextItem runs placed on the page, lines the grid
 		/// as pairs of end points.
 		/// </summary>
-		internal void method_6(int pageIndex, ArrayList texts, ArrayList lines)
+		internal void LayoutPage(int pageIndex, ArrayList texts, ArrayList lines)
 		{
 			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
 			Worksheet worksheet = holder.worksheet_0;
 			Cells cells = worksheet.Cells;
-			SizeF page = PageRenderer.smethod_0(worksheet);
+			SizeF page = PageRenderer.GetPaperSize(worksheet);
 			int columnCount = holder.int_3 - holder.int_2 + 1;
 			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
 			float[] lefts = new float[columnCount + 1];
@@ -274,7 +274,7 @@ namespace ArabicShaping
 						continue;
 					}
 					Aspose.Cells.Font font = cell.GetStyle().Font;
-					SizeF size = TextMeasure.smethod_16(text, font, 1.0);
+					SizeF size = TextMeasure.MeasureText(text, font, 1.0);
 					// Numbers (dates too) stand at the right of their cell, other values at the left.
 					float x = (cell.Type == CellValueType.IsNumeric || cell.Type == CellValueType.IsDateTime) ? (lefts[c + 1] - 2f - size.Width) : (lefts[c] + 2f);
 					texts.Add(new PageTextItem(text, font, x, bottom - 1f - size.Height, size.Width, size.Height));
@@ -289,8 +289,8 @@ namespace ArabicShaping
 				lines.Add(new PointF(lefts[c], top));
 			}
 			int number = pageIndex + 1;
-			this.method_9(worksheet.PageSetup.GetText(true), worksheet, number, page, true, texts);
-			this.method_9(worksheet.PageSetup.GetText(false), worksheet, number, page, false, texts);
+			this.PlaceHeaderFooter(worksheet.PageSetup.GetText(true), worksheet, number, page, true, texts);
+			this.PlaceHeaderFooter(worksheet.PageSetup.GetText(false), worksheet, number, page, false, texts);
 		}
 
 		/// <summary>
@@ -298,26 +298,26 @@ namespace ArabicShaping
 		/// centred or right between the side margins, the header's first line HeaderMargin from the
 		/// top edge, the footer's last line HeaderMargin from the bottom edge.
 		/// </summary>
-		private void method_9(string text, Worksheet worksheet, int number, SizeF page, bool isHeader, ArrayList texts)
+		private void PlaceHeaderFooter(string text, Worksheet worksheet, int number, SizeF page, bool isHeader, ArrayList texts)
 		{
 			if (text.Length == 0)
 			{
 				return;
 			}
-			HeaderFooterState state = this.method_10(text, worksheet, number, page);
+			HeaderFooterState state = this.ExpandHeaderFooter(text, worksheet, number, page);
 			for (int section = 0; section < 3; section++)
 			{
 				ArrayList sectionLines = state.arrayList_0[section];
 				float height = 0f;
 				foreach (ArrayList line in sectionLines)
 				{
-					height += PageRenderer.smethod_2(line, false);
+					height += PageRenderer.MeasureLine(line, false);
 				}
 				float y = isHeader ? HeaderMargin : (page.Height - HeaderMargin - height);
 				foreach (ArrayList line in sectionLines)
 				{
-					float lineHeight = PageRenderer.smethod_2(line, false);
-					float width = PageRenderer.smethod_2(line, true);
+					float lineHeight = PageRenderer.MeasureLine(line, false);
+					float width = PageRenderer.MeasureLine(line, true);
 					float x = (section == 0) ? MarginLeft : ((section == 1) ? ((page.Width - width) / 2f) : (page.Width - MarginLeft - width));
 					foreach (PageTextItem run in line)
 					{
@@ -335,17 +335,17 @@ namespace ArabicShaping
 		/// <summary>
 		/// The header or footer text expanded for page number of this sheet's pages.
 		/// </summary>
-		internal HeaderFooterState method_10(string text, Worksheet worksheet, int number, SizeF page)
+		internal HeaderFooterState ExpandHeaderFooter(string text, Worksheet worksheet, int number, SizeF page)
 		{
 			HeaderFooterState state = new HeaderFooterState(worksheet, number, this.arrayList_1.Count, page.Width - 2f * MarginLeft);
-			state.method_6(text);
+			state.Parse(text);
 			return state;
 		}
 
 		/// <summary>
 		/// A line's width (the sum of its runs') or height (its tallest run's).
 		/// </summary>
-		private static float smethod_2(ArrayList line, bool width)
+		private static float MeasureLine(ArrayList line, bool width)
 		{
 			float result = 0f;
 			foreach (PageTextItem run in line)

@@ -13,7 +13,7 @@ namespace ArabicShaping
 		public override ParseResult Parse(ref string text)
 		{
 			text = text.Substring(2);
-			this.State.method_4();
+			this.State.ResetFont();
 			this.State.currentToken = this.State.lineBreakToken;
 			return ParseResult.Continue;
 		}

@@ -16,7 +16,7 @@ namespace ArabicShaping
 			// The text so far keeps the font it was written in.
 			if (this.State.string_0.Length != 0)
 			{
-				this.State.method_5();
+				this.State.EndRun();
 			}
 			switch (text[1])
 			{

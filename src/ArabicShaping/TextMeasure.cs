@@ -13,14 +13,14 @@ namespace ArabicShaping
 		/// Typographic layout that counts trailing spaces, so runs placed one after another keep
 		/// the spaces between them.
 		/// </summary>
-		internal static readonly StringFormat Format = TextMeasure.smethod_1();
+		internal static readonly StringFormat Format = TextMeasure.CreateFormat();
 
 		/// <summary>
 		/// The size of text in font, scaled by scale (1 for 100%).
 		/// </summary>
-		internal static SizeF smethod_16(string text, Aspose.Cells.Font font, double scale)
+		internal static SizeF MeasureText(string text, Aspose.Cells.Font font, double scale)
 		{
-			using (Font drawingFont = smethod_0(font, scale))
+			using (Font drawingFont = CreateFont(font, scale))
 			{
 				lock (graphics)
 				{
@@ -29,7 +29,7 @@ namespace ArabicShaping
 			}
 		}
 
-		private static StringFormat smethod_1()
+		private static StringFormat CreateFormat()
 		{
 			StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
 			format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
@@ -39,7 +39,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// A System.Drawing font (sized in points) for a cell or header font.
 		/// </summary>
-		internal static Font smethod_0(Aspose.Cells.Font font, double scale)
+		internal static Font CreateFont(Aspose.Cells.Font font, double scale)
 		{
 			FontStyle style = (font.IsBold ? FontStyle.Bold : FontStyle.Regular) | (font.IsItalic ? FontStyle.Italic : FontStyle.Regular) | (font.IsStrikeout ? FontStyle.Strikeout : FontStyle.Regular) | (font.Underline != Aspose.Cells.FontUnderlineType.None ? FontStyle.Underline : FontStyle.Regular);
 			float size = (float)(System.Math.Max(1.0, font.DoubleSize) * scale);

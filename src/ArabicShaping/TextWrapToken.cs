@@ -15,14 +15,14 @@ namespace ArabicShaping
 			{
 				if (text[i] == '\r' || text[i] == '\n')
 				{
-					this.State.method_5();
+					this.State.EndRun();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
 					return ParseResult.Continue;
 				}
 				if (text[i] == '&')
 				{
-					this.State.method_5();
+					this.State.EndRun();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(i);
 					return ParseResult.Continue;
@@ -30,15 +30,15 @@ namespace ArabicShaping
 				this.State.string_0 += text[i].ToString();
 				// Width is checked only after '-' or ' '. When it exceeds float_2, that character
 				// ends the line and a "\n" is prepended so the rest starts a new line.
-				if ((text[i] == '-' || text[i] == ' ') && !(TextMeasure.smethod_16(this.State.string_0, this.State.font_0, this.State.double_0).Width <= this.State.float_2))
+				if ((text[i] == '-' || text[i] == ' ') && !(TextMeasure.MeasureText(this.State.string_0, this.State.font_0, this.State.double_0).Width <= this.State.float_2))
 				{
-					this.State.method_5();
+					this.State.EndRun();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = "\n" + text.Substring(i + 1);
 					return ParseResult.Continue;
 				}
 			}
-			this.State.method_5();
+			this.State.EndRun();
 			text = "";
 			return ParseResult.Continue;
 		}

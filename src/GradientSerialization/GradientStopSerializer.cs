@@ -82,7 +82,7 @@ namespace GradientSerialization
         /// </summary>
         internal static GradientStopCollection CreatePresetStops(GradientFill gradientFill, GradientPresetType presetType, bool reverse, bool mirror)
         {
-            byte[] data = MsoFillFormatHelper.smethod_49(presetType);
+            byte[] data = MsoFillFormatHelper.GetPresetStops(presetType);
             return CreateStopsFromBytes(gradientFill, data, reverse, mirror);
         }
 
@@ -146,30 +146,30 @@ namespace GradientSerialization
         internal static byte[] GetTextureBytes(TextureType textureType) => 
             textureType switch
             {
-                TextureType.BlueTissuePaper => MsoFillFormatHelper.smethod_58(),
-                TextureType.Bouquet => MsoFillFormatHelper.smethod_61(),
-                TextureType.BrownMarble => MsoFillFormatHelper.smethod_56(),
-                TextureType.Canvas => MsoFillFormatHelper.smethod_63(),
-                TextureType.Cork => MsoFillFormatHelper.smethod_70(),
-                TextureType.Denim => MsoFillFormatHelper.smethod_64(),
-                TextureType.FishFossil => MsoFillFormatHelper.smethod_68(),
-                TextureType.Granite => MsoFillFormatHelper.smethod_57(),
-                TextureType.GreenMarble => MsoFillFormatHelper.smethod_54(),
-                TextureType.MediumWood => MsoFillFormatHelper.smethod_73(),
-                TextureType.Newsprint => MsoFillFormatHelper.smethod_50(),
-                TextureType.Oak => MsoFillFormatHelper.smethod_72(),
-                TextureType.PaperBag => MsoFillFormatHelper.smethod_67(),
-                TextureType.Papyrus => MsoFillFormatHelper.smethod_62(),
-                TextureType.Parchment => MsoFillFormatHelper.smethod_52(),
-                TextureType.PinkTissuePaper => MsoFillFormatHelper.smethod_59(),
-                TextureType.PurpleMesh => MsoFillFormatHelper.smethod_60(),
-                TextureType.RecycledPaper => MsoFillFormatHelper.smethod_51(),
-                TextureType.Sand => MsoFillFormatHelper.smethod_69(),
-                TextureType.Stationery => MsoFillFormatHelper.smethod_53(),
-                TextureType.Walnut => MsoFillFormatHelper.smethod_71(),
-                TextureType.WaterDroplets => MsoFillFormatHelper.smethod_66(),
-                TextureType.WhiteMarble => MsoFillFormatHelper.smethod_55(),
-                TextureType.WovenMat => MsoFillFormatHelper.smethod_65(),
+                TextureType.BlueTissuePaper => MsoFillFormatHelper.GetBlueTissuePaperTexture(),
+                TextureType.Bouquet => MsoFillFormatHelper.GetBouquetTexture(),
+                TextureType.BrownMarble => MsoFillFormatHelper.GetBrownMarbleTexture(),
+                TextureType.Canvas => MsoFillFormatHelper.GetCanvasTexture(),
+                TextureType.Cork => MsoFillFormatHelper.GetCorkTexture(),
+                TextureType.Denim => MsoFillFormatHelper.GetDenimTexture(),
+                TextureType.FishFossil => MsoFillFormatHelper.GetFishFossilTexture(),
+                TextureType.Granite => MsoFillFormatHelper.GetGraniteTexture(),
+                TextureType.GreenMarble => MsoFillFormatHelper.GetGreenMarbleTexture(),
+                TextureType.MediumWood => MsoFillFormatHelper.GetMediumWoodTexture(),
+                TextureType.Newsprint => MsoFillFormatHelper.GetNewsprintTexture(),
+                TextureType.Oak => MsoFillFormatHelper.GetOakTexture(),
+                TextureType.PaperBag => MsoFillFormatHelper.GetPaperBagTexture(),
+                TextureType.Papyrus => MsoFillFormatHelper.GetPapyrusTexture(),
+                TextureType.Parchment => MsoFillFormatHelper.GetParchmentTexture(),
+                TextureType.PinkTissuePaper => MsoFillFormatHelper.GetPinkTissuePaperTexture(),
+                TextureType.PurpleMesh => MsoFillFormatHelper.GetPurpleMeshTexture(),
+                TextureType.RecycledPaper => MsoFillFormatHelper.GetRecycledPaperTexture(),
+                TextureType.Sand => MsoFillFormatHelper.GetSandTexture(),
+                TextureType.Stationery => MsoFillFormatHelper.GetStationeryTexture(),
+                TextureType.Walnut => MsoFillFormatHelper.GetWalnutTexture(),
+                TextureType.WaterDroplets => MsoFillFormatHelper.GetWaterDropletsTexture(),
+                TextureType.WhiteMarble => MsoFillFormatHelper.GetWhiteMarbleTexture(),
+                TextureType.WovenMat => MsoFillFormatHelper.GetWovenMatTexture(),
                 _ => null,
             };
     }

@@ -51,7 +51,7 @@ namespace GradientSerialization
 		/// and 2, 8 at 4, then per stop R, G, B, a zero byte, the fraction of place/100 in 1/65536
 		/// and its whole part.
 		/// </summary>
-		internal static byte[] smethod_49(GradientPresetType presetType)
+		internal static byte[] GetPresetStops(GradientPresetType presetType)
 		{
 			string[] stops = PresetStops[(int)presetType].Split(';');
 			byte[] data = new byte[6 + stops.Length * 8];
@@ -88,52 +88,52 @@ namespace GradientSerialization
 			return bytes.ToArray();
 		}
 
-		internal static byte[] smethod_50() => GetTexture(TextureType.Newsprint);
+		internal static byte[] GetNewsprintTexture() => GetTexture(TextureType.Newsprint);
 
-		internal static byte[] smethod_51() => GetTexture(TextureType.RecycledPaper);
+		internal static byte[] GetRecycledPaperTexture() => GetTexture(TextureType.RecycledPaper);
 
-		internal static byte[] smethod_52() => GetTexture(TextureType.Parchment);
+		internal static byte[] GetParchmentTexture() => GetTexture(TextureType.Parchment);
 
-		internal static byte[] smethod_53() => GetTexture(TextureType.Stationery);
+		internal static byte[] GetStationeryTexture() => GetTexture(TextureType.Stationery);
 
-		internal static byte[] smethod_54() => GetTexture(TextureType.GreenMarble);
+		internal static byte[] GetGreenMarbleTexture() => GetTexture(TextureType.GreenMarble);
 
-		internal static byte[] smethod_55() => GetTexture(TextureType.WhiteMarble);
+		internal static byte[] GetWhiteMarbleTexture() => GetTexture(TextureType.WhiteMarble);
 
-		internal static byte[] smethod_56() => GetTexture(TextureType.BrownMarble);
+		internal static byte[] GetBrownMarbleTexture() => GetTexture(TextureType.BrownMarble);
 
-		internal static byte[] smethod_57() => GetTexture(TextureType.Granite);
+		internal static byte[] GetGraniteTexture() => GetTexture(TextureType.Granite);
 
-		internal static byte[] smethod_58() => GetTexture(TextureType.BlueTissuePaper);
+		internal static byte[] GetBlueTissuePaperTexture() => GetTexture(TextureType.BlueTissuePaper);
 
-		internal static byte[] smethod_59() => GetTexture(TextureType.PinkTissuePaper);
+		internal static byte[] GetPinkTissuePaperTexture() => GetTexture(TextureType.PinkTissuePaper);
 
-		internal static byte[] smethod_60() => GetTexture(TextureType.PurpleMesh);
+		internal static byte[] GetPurpleMeshTexture() => GetTexture(TextureType.PurpleMesh);
 
-		internal static byte[] smethod_61() => GetTexture(TextureType.Bouquet);
+		internal static byte[] GetBouquetTexture() => GetTexture(TextureType.Bouquet);
 
-		internal static byte[] smethod_62() => GetTexture(TextureType.Papyrus);
+		internal static byte[] GetPapyrusTexture() => GetTexture(TextureType.Papyrus);
 
-		internal static byte[] smethod_63() => GetTexture(TextureType.Canvas);
+		internal static byte[] GetCanvasTexture() => GetTexture(TextureType.Canvas);
 
-		internal static byte[] smethod_64() => GetTexture(TextureType.Denim);
+		internal static byte[] GetDenimTexture() => GetTexture(TextureType.Denim);
 
-		internal static byte[] smethod_65() => GetTexture(TextureType.WovenMat);
+		internal static byte[] GetWovenMatTexture() => GetTexture(TextureType.WovenMat);
 
-		internal static byte[] smethod_66() => GetTexture(TextureType.WaterDroplets);
+		internal static byte[] GetWaterDropletsTexture() => GetTexture(TextureType.WaterDroplets);
 
-		internal static byte[] smethod_67() => GetTexture(TextureType.PaperBag);
+		internal static byte[] GetPaperBagTexture() => GetTexture(TextureType.PaperBag);
 
-		internal static byte[] smethod_68() => GetTexture(TextureType.FishFossil);
+		internal static byte[] GetFishFossilTexture() => GetTexture(TextureType.FishFossil);
 
-		internal static byte[] smethod_69() => GetTexture(TextureType.Sand);
+		internal static byte[] GetSandTexture() => GetTexture(TextureType.Sand);
 
-		internal static byte[] smethod_70() => GetTexture(TextureType.Cork);
+		internal static byte[] GetCorkTexture() => GetTexture(TextureType.Cork);
 
-		internal static byte[] smethod_71() => GetTexture(TextureType.Walnut);
+		internal static byte[] GetWalnutTexture() => GetTexture(TextureType.Walnut);
 
-		internal static byte[] smethod_72() => GetTexture(TextureType.Oak);
+		internal static byte[] GetOakTexture() => GetTexture(TextureType.Oak);
 
-		internal static byte[] smethod_73() => GetTexture(TextureType.MediumWood);
+		internal static byte[] GetMediumWoodTexture() => GetTexture(TextureType.MediumWood);
 	}
 }

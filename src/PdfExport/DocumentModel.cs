@@ -148,15 +148,15 @@ namespace PdfExport
 				PageRenderer renderer = new PageRenderer(this.workbook.Worksheets[sheet], imageOptions);
 				for (int index = 0; index < renderer.PageCount; index++)
 				{
-					SizeF size = PageRenderer.smethod_0(((WorksheetHolder)renderer.arrayList_1[index]).worksheet_0);
+					SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)renderer.arrayList_1[index]).worksheet_0);
 					PdfPage page = new PdfPage(new SizeF(size.Width * 0.75f, size.Height * 0.75f));
 					ArrayList texts = new ArrayList();
 					ArrayList lines = new ArrayList();
-					renderer.method_6(index, texts, lines);
+					renderer.LayoutPage(index, texts, lines);
 					// The sparklines' images go under the grid, as on page images.
 					ElementList pictures = new ElementList();
 					ArrayList images = new ArrayList();
-					renderer.method_12(index, images);
+					renderer.GetSparklineImages(index, images);
 					for (int i = 0; i < images.Count; i += 2)
 					{
 						MemoryStream imageStream = new MemoryStream();

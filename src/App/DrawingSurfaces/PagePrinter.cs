@@ -106,8 +106,8 @@ namespace App.DrawingSurfaces
 
 		private void OnPrintPage(object sender, PrintPageEventArgs e)
 		{
-			// When method_5 returns false, HasMorePages stays false and the job ends.
-			if (this.renderer.method_5(this.pageIndex, this.options, e))
+			// When PrintPage returns false, HasMorePages stays false and the job ends.
+			if (this.renderer.PrintPage(this.pageIndex, this.options, e))
 			{
 				this.pageIndex++;
 				// Example: startPage 2, pageCount 3 prints pages 2, 3 and 4; after page 4, 5 - 2 =

@@ -38,14 +38,14 @@ namespace Aspose.Cells.Rendering
 		/// </summary>
 		public void ToImage(int pageIndex, Stream stream)
 		{
-			this.renderer.method_8(pageIndex, stream);
+			this.renderer.SaveImage(pageIndex, stream);
 		}
 
 		public void ToImage(int pageIndex, string fileName)
 		{
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
-				this.renderer.method_8(pageIndex, stream);
+				this.renderer.SaveImage(pageIndex, stream);
 			}
 		}
 
