@@ -696,7 +696,7 @@ namespace Cells.Tests
 			// pixels per em a width is its advance; at 11, "A0" is 2505 * 11 / 2048 = 13.45 pixels.
 			Assert.Equal(1139f, App.Helpers.GraphicsPathHelper.MeasureMaxDigitWidth("Arial", 2048, FontStyle.Regular));
 			Assert.Equal(13, App.Helpers.GraphicsPathHelper.MeasureTextWidth("A0", "Arial", 11f, FontStyle.Regular));
-			Assert.Equal(FontStyle.Regular, FontData.FontFallbackResolver.smethod_3("No Such Font", FontStyle.Bold, false).Style);
+			Assert.Equal(FontStyle.Regular, FontData.FontFallbackResolver.GetFallbackFont("No Such Font", FontStyle.Bold, false).Style);
 		}
 	}
 }

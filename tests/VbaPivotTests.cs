@@ -407,7 +407,7 @@ namespace Cells.Tests
 
 		private static byte[] Compress(byte[] data, int start)
 		{
-			return ((MemoryStream)VbaCompressor.smethod_1(new MemoryStream(data), start)).ToArray();
+			return ((MemoryStream)VbaCompressor.Compress(new MemoryStream(data), start)).ToArray();
 		}
 
 		/// <summary>

@@ -48,7 +48,7 @@ namespace ArabicShaping
 			TextElement textElement = new TextElement(drawingFont, Color.Black, new PointF(0f, 0f), run.Text, run.Font.IsSuperscript, run.Font.IsSubscript);
 			// Height is always the fallback height of "|" times 0.75, whatever the run's text.
 			// Only the width depends on the visitor type.
-			SizeF size = (!(this.visitor is DocumentContext)) ? new SizeF(textElement.Size.Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f) : new SizeF(textElement.MeasureText().Width, FallbackFontInfo.smethod_2(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f);
+			SizeF size = (!(this.visitor is DocumentContext)) ? new SizeF(textElement.Size.Width, FallbackFontInfo.MeasureString(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f) : new SizeF(textElement.MeasureText().Width, FallbackFontInfo.MeasureString(drawingFont.Name, drawingFont.Size, "|", drawingFont.Style).Height * 0.75f);
 			return size;
 		}
 

@@ -4,7 +4,7 @@ namespace ArrayCollections
 {
 	/// <summary>
 	/// A growable list of ints over one buffer; used as a list of offsets and as a stack of free
-	/// slot indexes (Add pushes, method_0 pops the last).
+	/// slot indexes (Add pushes, Pop pops the last).
 	/// </summary>
 	internal class FreeIndexStack
 	{
@@ -122,7 +122,7 @@ namespace ArrayCollections
 		/// <summary>
 		/// Removes and returns the last entry.
 		/// </summary>
-		internal int method_0()
+		internal int Pop()
 		{
 			return this.items[--this.count];
 		}

@@ -32,7 +32,7 @@ namespace Biff8Records
 			byte_0[2] = 1;
 			byte_0[4] = 1;
 			// Copy the first array to second array.
-			System.Array.Copy( key.method_6(), 0, byte_0, 6, 16);
+			System.Array.Copy( key.GetSalt(), 0, byte_0, 6, 16);
 			// Copy the first array to second array.
 			System.Array.Copy( key.byte_1, 0, byte_0, 22, 16);
 			// Copy the first array to second array.
@@ -46,9 +46,9 @@ namespace Biff8Records
 			SetLength(6);
 			byte_0 = new byte[Length];
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.smethod_2(password)), 0, byte_0, 2, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetXorKey(password)), 0, byte_0, 2, 2);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.smethod_1(password)), 0, byte_0, 4, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetPasswordVerifier(password)), 0, byte_0, 4, 2);
 		}
 	
 		[App.Helpers.EnabledAttribute(true)]

@@ -12,9 +12,9 @@ namespace BiffRecords
 		{
 			this.Code = 189;
 			this.ExtraBytes = new byte[6];
-			// Exactly one of 4 or 2 is always set, depending on method_14.
+			// Exactly one of 4 or 2 is always set, depending on HasNoValues.
 			short num = 0;
-			if (field.method_14())
+			if (field.HasNoValues())
 			{
 				num = (short)(num | 4);
 			}
@@ -22,7 +22,7 @@ namespace BiffRecords
 			{
 				num = (short)(num | 2);
 			}
-			if (field.method_12())
+			if (field.HasOnlyWholeNumbers())
 			{
 				num = (short)(num | 8);
 			}
@@ -31,7 +31,7 @@ namespace BiffRecords
 			{
 				num = (short)(num | 1);
 			}
-			if (field.method_29())
+			if (field.HasBlank())
 			{
 				num = (short)(num | 16);
 			}
@@ -41,11 +41,11 @@ namespace BiffRecords
 				num = (short)(num | 32);
 			}
 			// Bits 64 and 128 are suppressed whenever bit 4 is set.
-			if (field.method_6() && !field.method_14())
+			if (field.HasNumber() && !field.HasNoValues())
 			{
 				num = (short)(num | 64);
 			}
-			if (field.method_8() && !field.method_14())
+			if (field.HasDate() && !field.HasNoValues())
 			{
 				num = (short)(num | 128);
 			}
@@ -93,7 +93,7 @@ namespace BiffRecords
 					{
 						hasBool = true;
 					}
-					else if (EnumConverter.smethod_52(item.Value))
+					else if (EnumConverter.IsError(item.Value))
 					{
 						hasEnumValue = true;
 					}
@@ -128,7 +128,7 @@ namespace BiffRecords
 				{
 					item = (CacheItem)items[i];
 					// Null items count as non-numeric, so one blank item sets the flag.
-					if (item.Value is string || item.Value == null || item.Value is bool || EnumConverter.smethod_52(item.Value))
+					if (item.Value is string || item.Value == null || item.Value is bool || EnumConverter.IsError(item.Value))
 					{
 						return true;
 					}

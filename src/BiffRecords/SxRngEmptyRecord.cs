@@ -12,7 +12,7 @@ namespace BiffRecords
 			this.Code = 223;
 			// 26 bytes: the type, the option bits, then three doubles at offsets 2, 10 and 18.
 			this.ExtraBytes = new byte[26];
-			this.ExtraBytes[0] = (byte)EnumConverter.smethod_47(range.pivotGroupByType_0);
+			this.ExtraBytes[0] = (byte)EnumConverter.ToGroupByCode(range.pivotGroupByType_0);
 			byte bits = 0;
 			if (range.bool_0)
 			{

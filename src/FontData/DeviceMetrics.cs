@@ -16,7 +16,7 @@ namespace FontData
 		/// <summary>
 		/// The record for a pixel size, or null when the font has none for it.
 		/// </summary>
-		internal byte[] method_0(int pixelSize)
+		internal byte[] GetRecord(int pixelSize)
 		{
 			for (int i = 0; i < this.Records.Length; i++)
 			{

@@ -22,7 +22,7 @@ namespace FontData
 			this.defaultGlyph = glyph;
 		}
 
-		internal GlyphEntry method_1(char character)
+		internal GlyphEntry GetGlyph(char character)
 		{
 			GlyphEntry glyph = (GlyphEntry)this.glyphs[character];
 			return glyph == null ? this.defaultGlyph : glyph;

@@ -96,9 +96,9 @@ namespace FontData
 		/// The advance width of a character's glyph in font units; a character without a glyph
 		/// takes the default advance width.
 		/// </summary>
-		internal int method_41(char character)
+		internal int GetAdvanceWidth(char character)
 		{
-			GlyphEntry glyph = this.encodingTable == null ? null : this.encodingTable.method_1(character);
+			GlyphEntry glyph = this.encodingTable == null ? null : this.encodingTable.GetGlyph(character);
 			if (glyph == null || this.horizontalMetrics == null)
 			{
 				return this.DefaultAdvanceWidth;
@@ -110,29 +110,29 @@ namespace FontData
 		/// The width of a character at a size in pixels per em: the font's own pixel width where its
 		/// device metrics have that size, else the advance width scaled to the size.
 		/// </summary>
-		internal float method_42(char character, int fontSize)
+		internal float GetCharWidth(char character, int fontSize)
 		{
 			if (this.deviceMetrics != null && this.encodingTable != null)
 			{
-				byte[] widths = this.deviceMetrics.method_0(fontSize);
-				GlyphEntry glyph = this.encodingTable.method_1(character);
+				byte[] widths = this.deviceMetrics.GetRecord(fontSize);
+				GlyphEntry glyph = this.encodingTable.GetGlyph(character);
 				if (widths != null && glyph != null && glyph.Kind() < widths.Length)
 				{
 					return widths[glyph.Kind()];
 				}
 			}
-			return (float)this.method_41(character) * (float)fontSize / (float)this.UnitsPerEm;
+			return (float)this.GetAdvanceWidth(character) * (float)fontSize / (float)this.UnitsPerEm;
 		}
 
 		/// <summary>
 		/// The width of a text at a size in pixels per em, rounded to whole pixels.
 		/// </summary>
-		internal int method_44(string text, float fontSize)
+		internal int GetTextWidth(string text, float fontSize)
 		{
 			long units = 0L;
 			for (int i = 0; i < text.Length; i++)
 			{
-				units += this.method_41(text[i]);
+				units += this.GetAdvanceWidth(text[i]);
 			}
 			return (int)Math.Round((double)units * (double)fontSize / (double)this.UnitsPerEm);
 		}
@@ -141,7 +141,7 @@ namespace FontData
 		/// The size of a string in the named font at the size, in points: the advance widths of
 		/// its characters and the font's line height, measured through System.Drawing.
 		/// </summary>
-		internal static SizeF smethod_2(string familyName, float size, string text, FontStyle style)
+		internal static SizeF MeasureString(string familyName, float size, string text, FontStyle style)
 		{
 			using (Font font = new Font(familyName, size, style, GraphicsUnit.Point))
 			using (Bitmap bitmap = new Bitmap(1, 1))

@@ -12,7 +12,7 @@ namespace FontData
 		/// The fallback metrics for a font name and style. Every name and style falls back to the
 		/// one built-in face, whose Style tells the style measured.
 		/// </summary>
-		internal static FallbackFontInfo smethod_3(string fontName, FontStyle style, bool flag)
+		internal static FallbackFontInfo GetFallbackFont(string fontName, FontStyle style, bool flag)
 		{
 			return SimFontLoader.GetInstance();
 		}

@@ -59,7 +59,7 @@ internal class EncryptionKey
 	/// <summary>
 	/// The salt.
 	/// </summary>
-	internal byte[] method_6()
+	internal byte[] GetSalt()
 	{
 		return byte_0;
 	}

@@ -49,7 +49,7 @@ internal class PasswordHasher
 	/// The password verifier: the characters from last to first, then the count, each rotated
 	/// into a 15-bit value, XOR 0xCE4B. "test" gives 0xCBEB.
 	/// </summary>
-	internal static ushort smethod_1(string password)
+	internal static ushort GetPasswordVerifier(string password)
 	{
 		byte[] bytes = GetBytes(password);
 		int verifier = 0;
@@ -66,7 +66,7 @@ internal class PasswordHasher
 	/// The XOR obfuscation key: the initial code of the password's length, XOR the matrix entry of
 	/// every set bit among the low seven bits of each character.
 	/// </summary>
-	internal static ushort smethod_2(string password)
+	internal static ushort GetXorKey(string password)
 	{
 		byte[] bytes = GetBytes(password);
 		int key = InitialCodes[bytes.Length - 1];

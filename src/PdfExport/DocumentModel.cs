@@ -44,12 +44,12 @@ namespace PdfExport
 			this.options.SetKeywords(properties.Keywords);
 		}
 
-		internal App.Nodes.PdfSaveOptions method_7()
+		internal App.Nodes.PdfSaveOptions GetOptions()
 		{
 			return this.options;
 		}
 
-		internal OptionSet method_9()
+		internal OptionSet GetOptionSet()
 		{
 			return this.optionSet;
 		}
@@ -62,22 +62,22 @@ namespace PdfExport
 			}
 		}
 
-		internal LinkRegistry method_10()
+		internal LinkRegistry GetLinks()
 		{
 			return this.links;
 		}
 
-		internal MetricSet method_11()
+		internal MetricSet GetMetrics()
 		{
 			return this.metrics;
 		}
 
-		internal LayoutInfo method_12()
+		internal LayoutInfo GetLayoutInfo()
 		{
 			return this.layoutInfo;
 		}
 
-		internal PdfEncryptionHandler method_16()
+		internal PdfEncryptionHandler GetEncryption()
 		{
 			return this.encryption;
 		}
@@ -86,7 +86,7 @@ namespace PdfExport
 		{
 			PdfWriter writer = new PdfWriter(stream);
 			DocumentContext visitor = new DocumentContext(new PageContext(this), writer);
-			this.method_0(visitor);
+			this.BuildPages(visitor);
 			writer.Write("%PDF-1.4\n%\u00e2\u00e3\u00cf\u00d3\n");
 			int catalog = writer.NewObjectNumber();
 			int pagesObject = writer.NewObjectNumber();
@@ -111,7 +111,7 @@ namespace PdfExport
 			writer.Write("<< /Type /Pages /Kids [" + kids.ToString() + "] /Count " + pageObjects.Length + " >>");
 			writer.EndObject();
 			writer.BeginObject(info);
-			writer.Write(this.method_1());
+			writer.Write(this.GetInfoDictionary());
 			writer.EndObject();
 			StringBuilder fontResources = new StringBuilder("/Font << ");
 			for (int i = 0; i < fonts.Length; i++)
@@ -140,7 +140,7 @@ namespace PdfExport
 		/// Builds the pages: a sheet page's pixels become points (0.75); its grid lines go in a
 		/// shape collection between an element list of its sparklines and one of its texts.
 		/// </summary>
-		private void method_0(DocumentContext visitor)
+		private void BuildPages(DocumentContext visitor)
 		{
 			ImageOrPrintOptions imageOptions = new ImageOrPrintOptions();
 			for (int sheet = 0; sheet < this.workbook.Worksheets.Count; sheet++)
@@ -198,7 +198,7 @@ namespace PdfExport
 		/// The document information dictionary: the options' title, author, subject and keywords
 		/// that are set.
 		/// </summary>
-		private string method_1()
+		private string GetInfoDictionary()
 		{
 			string[] keys = new string[] { "Title", "Author", "Subject", "Keywords" };
 			string[] values = new string[] { this.options.GetTitle(), this.options.GetAuthor(), this.options.GetSubject(), this.options.GetKeywords() };

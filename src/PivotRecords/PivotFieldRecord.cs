@@ -22,7 +22,7 @@ namespace PivotRecords
 			this.byte_0 = new byte[(int)this.Length];
 			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
 			int offset = 0;
-			short extraItemCount = fieldData.method_0();
+			short extraItemCount = fieldData.GetSubtotalCount();
 			ushort flags = (ushort)pivotField.pivotFieldType_0;
 			// Bit 8 is added on top of the field type flags when this condition holds.
 			if (pivotField.IsDataField())

@@ -21,8 +21,8 @@ namespace PivotRecords
 			Array.Copy(BitConverter.GetBytes(itemData.ushort_0), 0, this.byte_0, 0, 2);
 			this.byte_0[2] = itemData.byte_0;
 			this.byte_0[3] = itemData.byte_1;
-			Array.Copy(BitConverter.GetBytes(itemData.method_3()), 0, this.byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes(itemData.method_2()), 0, this.byte_0, 6, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.GetSortDataField()), 0, this.byte_0, 4, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.GetTopListDataField()), 0, this.byte_0, 6, 2);
 			Array.Copy(BitConverter.GetBytes(itemData.short_0), 0, this.byte_0, 8, 2);
 			// Bytes 10 and 11 are always 0xFFFF; bytes 12 to 19 stay zero.
 			this.byte_0[10] = byte.MaxValue;

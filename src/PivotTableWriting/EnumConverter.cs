@@ -216,7 +216,7 @@ namespace PivotTableWriting
 		/// <summary>
 		/// What a range group gathers by: 0 numbers, 1 seconds .. 7 years.
 		/// </summary>
-		internal static int smethod_47(PivotGroupByType type)
+		internal static int ToGroupByCode(PivotGroupByType type)
 		{
 			return (int)type;
 		}
@@ -224,7 +224,7 @@ namespace PivotTableWriting
 		/// <summary>
 		/// True for an error value.
 		/// </summary>
-		internal static bool smethod_52(object value)
+		internal static bool IsError(object value)
 		{
 			return value is ErrorType;
 		}

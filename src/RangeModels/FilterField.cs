@@ -37,7 +37,7 @@ namespace RangeModels
 		/// <summary>
 		/// True when no item has a value, so the field's type is unknown.
 		/// </summary>
-		internal bool method_14()
+		internal bool HasNoValues()
 		{
 			if (this.arrayList_0 == null)
 			{
@@ -56,7 +56,7 @@ namespace RangeModels
 		/// <summary>
 		/// True when the field has numbers and all are whole.
 		/// </summary>
-		internal bool method_12()
+		internal bool HasOnlyWholeNumbers()
 		{
 			bool found = false;
 			if (this.arrayList_0 != null)
@@ -80,7 +80,7 @@ namespace RangeModels
 		/// <summary>
 		/// True when some item is blank.
 		/// </summary>
-		internal bool method_29()
+		internal bool HasBlank()
 		{
 			if (this.arrayList_0 != null)
 			{
@@ -98,7 +98,7 @@ namespace RangeModels
 		/// <summary>
 		/// True when some item is a number.
 		/// </summary>
-		internal bool method_6()
+		internal bool HasNumber()
 		{
 			if (this.arrayList_0 != null)
 			{
@@ -116,7 +116,7 @@ namespace RangeModels
 		/// <summary>
 		/// True when some item is a date.
 		/// </summary>
-		internal bool method_8()
+		internal bool HasDate()
 		{
 			if (this.arrayList_0 != null)
 			{

@@ -27,7 +27,7 @@ namespace RangeModels
 		/// <summary>
 		/// The number of subtotals shown.
 		/// </summary>
-		internal short method_0()
+		internal short GetSubtotalCount()
 		{
 			short count = 0;
 			for (int bits = this.ushort_0; bits != 0; bits >>= 1)

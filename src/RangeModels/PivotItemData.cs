@@ -29,12 +29,12 @@ namespace RangeModels
 		/// </summary>
 		internal short short_0;
 
-		internal short method_3()
+		internal short GetSortDataField()
 		{
 			return this.sortField;
 		}
 
-		internal short method_2()
+		internal short GetTopListDataField()
 		{
 			return this.showField;
 		}

@@ -1107,7 +1107,7 @@ namespace ShapeExport
 			catch
 			{
 			}
-			FallbackFontInfo fontInfo = FontFallbackResolver.smethod_3(font.Name, fontStyle, false);
+			FallbackFontInfo fontInfo = FontFallbackResolver.GetFallbackFont(font.Name, fontStyle, false);
 			return new System.Drawing.Font(font.Name, (float)size, fontInfo.Style);
 		}
 

@@ -114,7 +114,7 @@ internal struct TextMeasure
 		{
 			// If the family rejects the requested style, the style comes from the resolver, while
 			// the name and size are kept.
-			FallbackFontInfo fallback = FontFallbackResolver.smethod_3(sourceFont.Name, fontStyle, false);
+			FallbackFontInfo fallback = FontFallbackResolver.GetFallbackFont(sourceFont.Name, fontStyle, false);
 			result = new Font(sourceFont.Name, (float)doubleSize, fallback.Style);
 		}
 		return result;

@@ -80,40 +80,40 @@ namespace App.Helpers
 
 		internal static FallbackFontInfo CreateFontMetrics(string fontName, FontStyle style)
 		{
-			return FontFallbackResolver.smethod_3(fontName, style, false);
+			return FontFallbackResolver.GetFallbackFont(fontName, style, false);
 		}
 
 		internal static int MeasureTextWidth(string text, FallbackFontInfo fontInfo, float fontSize)
 		{
-			return fontInfo.method_44(text, fontSize);
+			return fontInfo.GetTextWidth(text, fontSize);
 		}
 
 		internal static int MeasureTextWidth(string text, string fontName, float fontSize, FontStyle style)
 		{
-			FallbackFontInfo fontInfo = FontFallbackResolver.smethod_3(fontName, style, false);
-			return fontInfo.method_44(text, fontSize);
+			FallbackFontInfo fontInfo = FontFallbackResolver.GetFallbackFont(fontName, style, false);
+			return fontInfo.GetTextWidth(text, fontSize);
 		}
 
 		internal static float MeasureCharWidth(char character, FallbackFontInfo fontInfo, int fontSize)
 		{
-			return fontInfo.method_42(character, fontSize);
+			return fontInfo.GetCharWidth(character, fontSize);
 		}
 
 		internal static float MeasureCharWidth(char character, string fontName, int fontSize, FontStyle style)
 		{
-			FallbackFontInfo fontInfo = FontFallbackResolver.smethod_3(fontName, style, false);
-			return fontInfo.method_42(character, fontSize);
+			FallbackFontInfo fontInfo = FontFallbackResolver.GetFallbackFont(fontName, style, false);
+			return fontInfo.GetCharWidth(character, fontSize);
 		}
 
 		internal static float MeasureMaxDigitWidth(string fontName, int fontSize, FontStyle style)
 		{
 			// Starts below any non-negative width, so the first digit sets it.
 			float maxWidth = -1f;
-			FallbackFontInfo fontInfo = FontFallbackResolver.smethod_3(fontName, style, false);
+			FallbackFontInfo fontInfo = FontFallbackResolver.GetFallbackFont(fontName, style, false);
 			for (int i = 0; i < 10; i++)
 			{
 				// Codes 48 to 57 are the digits '0' to '9'.
-				float width = fontInfo.method_42((char)(48 + i), fontSize);
+				float width = fontInfo.GetCharWidth((char)(48 + i), fontSize);
 				if (width > maxWidth)
 				{
 					maxWidth = width;

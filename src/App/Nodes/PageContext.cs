@@ -22,12 +22,12 @@ namespace App.Nodes
 
 		internal PdfSaveOptions GetLayout()
 		{
-			return document.method_7();
+			return document.GetOptions();
 		}
 
 		internal OptionSet GetOptions()
 		{
-			return document.method_9();
+			return document.GetOptionSet();
 		}
 
 		internal PageCollection Pages
@@ -40,17 +40,17 @@ namespace App.Nodes
 
 		internal LinkRegistry GetRenderer()
 		{
-			return document.method_10();
+			return document.GetLinks();
 		}
 
 		internal MetricSet GetMetrics()
 		{
-			return document.method_11();
+			return document.GetMetrics();
 		}
 
 		internal LayoutInfo GetLayoutInfo()
 		{
-			return document.method_12();
+			return document.GetLayoutInfo();
 		}
 
 		internal Navigator GetNavigator()
@@ -60,7 +60,7 @@ namespace App.Nodes
 
 		internal PdfEncryptionHandler GetSettings()
 		{
-			return document.method_16();
+			return document.GetEncryption();
 		}
 
 		public PageContext(DocumentModel document)

@@ -41,7 +41,7 @@ namespace App.Nodes
 		{
 			get
 			{
-				return FallbackFontInfo.smethod_2(this.Font.Name, this.Font.Size, this.Text, this.Font.Style);
+				return FallbackFontInfo.MeasureString(this.Font.Name, this.Font.Size, this.Text, this.Font.Style);
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace App.Nodes
 			float units = 0f;
 			foreach (char c in this.Text)
 			{
-				units += metrics.method_41(c);
+				units += metrics.GetAdvanceWidth(c);
 			}
 			return new SizeF(units * this.Font.Size / metrics.UnitsPerEm, this.Font.Size);
 		}

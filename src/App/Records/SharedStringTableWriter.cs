@@ -59,7 +59,7 @@ namespace App.Records
 					}
 					if (entry.IsAnchored())
 					{
-						PhoneticGuide phonetic = ((PhoneticTextValue)entry).method_9();
+						PhoneticGuide phonetic = ((PhoneticTextValue)entry).GetPhoneticGuide();
 						if (phonetic != null && phonetic.runs.Count > 0)
 						{
 							SharedStringTableWriter.WritePhonetic(writer, phonetic, stylesWriter);
@@ -103,7 +103,7 @@ namespace App.Records
 				int value = (int)styles.fontMap.hashtable_0[phonetic.int_0];
 				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.IntToString(value));
 			}
-			PhoneticAlignment alignment = phonetic.method_0();
+			PhoneticAlignment alignment = phonetic.GetAlignment();
 			// Hiragana writes no alignment attribute, and any value not listed in the switch falls
 			// back to "left".
 			if (alignment != PhoneticAlignment.Left)
@@ -123,7 +123,7 @@ namespace App.Records
 				}
 				writer.WriteNamespacedAttributeString("alignment", null, value2);
 			}
-			PhoneticCharacterType type = phonetic.method_2();
+			PhoneticCharacterType type = phonetic.GetCharacterType();
 			// FullwidthKatakana writes no type attribute, and unlisted values fall back to
 			// "fullwidthKatakana".
 			if (type != PhoneticCharacterType.FullwidthKatakana)
@@ -192,7 +192,7 @@ namespace App.Records
 				if (run.Font != null)
 				{
 					writer.StartElement("rPr");
-					StylesPartWriter.smethod_0(run.Font, writer, "rFont");
+					StylesPartWriter.WriteFont(run.Font, writer, "rFont");
 					writer.EndElementAuto();
 				}
 				SharedStringTableWriter.WriteText(writer, run.Text);

@@ -96,7 +96,7 @@ namespace App.Records
 			foreach (Font font in fonts)
 			{
 				writer.StartElement("font");
-				StylesPartWriter.smethod_0(font, writer, "name");
+				StylesPartWriter.WriteFont(font, writer, "name");
 				writer.EndElementAuto();
 			}
 			writer.EndElementAuto();
@@ -229,7 +229,7 @@ namespace App.Records
 		/// Writes the font's settings as children of the element open; the font name goes in an
 		/// element named nameElement ("name" in a styles part, "rFont" in a text run).
 		/// </summary>
-		internal static void smethod_0(Font font, XmlWriter writer, string nameElement)
+		internal static void WriteFont(Font font, XmlWriter writer, string nameElement)
 		{
 			if (font.IsBold)
 			{

@@ -1021,7 +1021,7 @@ namespace App.ShapeImaging
 			}
 			catch
 			{
-				FallbackFontInfo fallback = FontFallbackResolver.smethod_3(font.Name, fontStyle, false);
+				FallbackFontInfo fallback = FontFallbackResolver.GetFallbackFont(font.Name, fontStyle, false);
 				result = new Font(font.Name, (float) doubleSize, fallback.Style);
 			}
 			return result;

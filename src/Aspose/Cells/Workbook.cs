@@ -367,7 +367,7 @@ namespace Aspose.Cells
 			{
 				this.projectModel_0 = new Office.Vba.ProjectModel();
 			}
-			this.projectModel_0.method_5(name, code);
+			this.projectModel_0.AddModule(name, code);
 		}
 
 		/// <summary>

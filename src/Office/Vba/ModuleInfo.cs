@@ -69,13 +69,13 @@ namespace Office.Vba
 			this.string_1 = name;
 			this.code = "Attribute VB_Name = \"" + name + "\"\r\n" + code;
 			MemoryStream source = new MemoryStream(encoding.GetBytes(this.code));
-			this.byte_0 = ((MemoryStream)VbaCompressor.smethod_1(source, 0)).ToArray();
+			this.byte_0 = ((MemoryStream)VbaCompressor.Compress(source, 0)).ToArray();
 		}
 
 		/// <summary>
 		/// The source text.
 		/// </summary>
-		internal string method_0()
+		internal string GetCode()
 		{
 			return this.code;
 		}

@@ -81,7 +81,7 @@ namespace Office.Vba
 		/// <summary>
 		/// The modules.
 		/// </summary>
-		internal List<ModuleInfo> method_4()
+		internal List<ModuleInfo> GetModules()
 		{
 			return this.modules;
 		}
@@ -89,7 +89,7 @@ namespace Office.Vba
 		/// <summary>
 		/// Adds a standard module with the code given; it opens in the editor's first window place.
 		/// </summary>
-		internal void method_5(string name, string code)
+		internal void AddModule(string name, string code)
 		{
 			this.modules.Add(new ModuleInfo(name, code, this.encoding_0));
 			this.workspace.Add(new WorkspaceEntry(name, "0, 0, 0, 0, C"));

@@ -16,7 +16,7 @@ namespace Office.Vba
 		/// <summary>
 		/// Compresses what the stream holds from the position given to its end.
 		/// </summary>
-		internal static Stream smethod_1(Stream input, int start)
+		internal static Stream Compress(Stream input, int start)
 		{
 			input.Seek(start, SeekOrigin.Begin);
 			MemoryStream source = new MemoryStream();

@@ -73,11 +73,11 @@ namespace Office.Vba
 					ms.Write(bytes, 0, bytes.Length);
 				}
 			}
-			// The count written here and the module loop below both come from method_4, so they
+			// The count written here and the module loop below both come from GetModules, so they
 			// match as long as it returns the same list.
-			this.WriteShortRecord(ms, 15, (short)this.project.method_4().Count);
+			this.WriteShortRecord(ms, 15, (short)this.project.GetModules().Count);
 			this.WriteShortRecord(ms, 0x13, -1);
-			foreach (ModuleInfo module in this.project.method_4())
+			foreach (ModuleInfo module in this.project.GetModules())
 			{
 				this.WriteStringRecord(ms, 0x19, module.string_0, true);
 				this.WriteStringRecord(ms, 0x47, module.string_0, false);
@@ -104,7 +104,7 @@ namespace Office.Vba
 			this.WriteRecordId(ms, 0x10);
 			ms.Flush();
 			ms.Seek(0L, SeekOrigin.Begin);
-			Stream stream = VbaCompressor.smethod_1(ms, 0);
+			Stream stream = VbaCompressor.Compress(ms, 0);
 			this.vbaStorage.Add("dir", stream);
 		}
 
@@ -174,11 +174,11 @@ namespace Office.Vba
 
 		private void WriteModuleStreams()
 		{
-			foreach (ModuleInfo module in this.project.method_4())
+			foreach (ModuleInfo module in this.project.GetModules())
 			{
 				Stream stream = null;
 				// Stored bytes take precedence and are written unchanged; otherwise the text from
-				// method_0 is encoded with the project encoding.
+				// GetCode is encoded with the project encoding.
 				if (module.byte_0 != null)
 				{
 					stream = new MemoryStream(module.byte_0);
@@ -187,10 +187,10 @@ namespace Office.Vba
 				{
 					stream = new MemoryStream();
 					StreamWriter writer = new StreamWriter(stream, this.project.encoding_0);
-					writer.Write(module.method_0());
+					writer.Write(module.GetCode());
 					writer.Flush();
 					stream.Seek(0L, SeekOrigin.Begin);
-					stream = VbaCompressor.smethod_1(stream, 0);
+					stream = VbaCompressor.Compress(stream, 0);
 				}
 				// Each module stream is named after string_1, so two modules with the same
 				// string_1 collide in the storage.
@@ -253,9 +253,9 @@ namespace Office.Vba
 			byte[] buffer = new byte[2];
 			// Each entry is the name in the project encoding with a 1-byte terminator, then in
 			// UTF-16 with a 2-byte terminator; a final two zero bytes end the table.
-			for (int i = 0; i < this.project.method_4().Count; i++)
+			for (int i = 0; i < this.project.GetModules().Count; i++)
 			{
-				ModuleInfo module = this.project.method_4()[i];
+				ModuleInfo module = this.project.GetModules()[i];
 				byte[] bytes = this.project.encoding_0.GetBytes(module.string_0);
 				stream.Write(bytes, 0, bytes.Length);
 				stream.Write(buffer, 0, 1);

@@ -85,7 +85,7 @@ namespace App.Formatting.Tokens
 			}
 			else
 			{
-				int index = this.FreeIndices.method_0();
+				int index = this.FreeIndices.Pop();
 				this.Formulas[index] = formula;
 				formula.Index = index;
 			}

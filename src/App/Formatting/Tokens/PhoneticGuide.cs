@@ -16,12 +16,12 @@ namespace App.Formatting.Tokens
 
 		private PhoneticCharacterType type = PhoneticCharacterType.FullwidthKatakana;
 
-		internal PhoneticAlignment method_0()
+		internal PhoneticAlignment GetAlignment()
 		{
 			return this.alignment;
 		}
 
-		internal PhoneticCharacterType method_2()
+		internal PhoneticCharacterType GetCharacterType()
 		{
 			return this.type;
 		}

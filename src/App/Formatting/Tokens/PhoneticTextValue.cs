@@ -22,7 +22,7 @@ namespace App.Formatting.Tokens
 			return true;
 		}
 
-		internal PhoneticGuide method_9()
+		internal PhoneticGuide GetPhoneticGuide()
 		{
 			return this.phonetic;
 		}

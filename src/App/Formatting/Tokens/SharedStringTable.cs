@@ -225,7 +225,7 @@ namespace App.Formatting.Tokens {
 				entry = new TextValue(text, 1);
 				this.keyMap[text] = entry;
 				if (this.freeIndices.Count != 0) {
-					int num = this.freeIndices.method_0();
+					int num = this.freeIndices.Pop();
 					this.entries[num] = entry;
 					entry.Index = num;
 				}
@@ -280,7 +280,7 @@ namespace App.Formatting.Tokens {
 				this.count++;
 			}
 			else {
-				int num2 = this.freeIndices.method_0();
+				int num2 = this.freeIndices.Pop();
 				this.entries[num2] = richText;
 				richText.Index = num2;
 				this.count++;
@@ -307,7 +307,7 @@ namespace App.Formatting.Tokens {
 				this.count++;
 			}
 			else {
-				int num2 = this.freeIndices.method_0();
+				int num2 = this.freeIndices.Pop();
 				this.entries[num2] = result;
 				result.Index = num2;
 				this.count++;
