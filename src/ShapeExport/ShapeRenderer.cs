@@ -1040,40 +1040,40 @@ namespace ShapeExport
 				// set, and 4 means only method_12 is set. Lines and connectors use the same codes.
 				if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 1;
+					element.FlipMode = 1;
 					return;
 				}
 				if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 3;
+					element.FlipMode = 3;
 					return;
 				}
 				if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 2;
+					element.FlipMode = 2;
 					return;
 				}
-				element.int_10 = 4;
+				element.FlipMode = 4;
 				return;
 			}
 			else
 			{
 				if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 1;
+					element.FlipMode = 1;
 					return;
 				}
 				if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 3;
+					element.FlipMode = 3;
 					return;
 				}
 				if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 				{
-					element.int_10 = 2;
+					element.FlipMode = 2;
 					return;
 				}
-				element.int_10 = 4;
+				element.FlipMode = 4;
 				return;
 			}
 		}

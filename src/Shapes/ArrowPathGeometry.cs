@@ -22,8 +22,8 @@ namespace Shapes
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
-			float x = float_3;
-			float y = float_4;
+			float x = Left;
+			float y = Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float bodyTop = 0f;
@@ -185,7 +185,7 @@ namespace Shapes
 			PointF[] points = new PointF[11];
 			// Orientations 1 and 2 point right and 3 and 4 point left. Any other value returns an
 			// empty path.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 				case 1:
 				case 2:

@@ -12,12 +12,12 @@ namespace Shapes {
 		internal ArrowPolygonShape(IGraphicsContext graphicsContext, float x, float y, ShapeInfo shapeInfo) : base(graphicsContext, x, y, shapeInfo) {
 		}
 		/// <summary>
-		/// The bounds argument is not read; position comes from float_3/float_4 and size from
+		/// The bounds argument is not read; position comes from Left/Top and size from
 		/// info.method_7().
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds) {
-			float left = this.float_3;
-			float top = this.float_4;
+			float left = this.Left;
+			float top = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float adjust1 = 0f;
@@ -148,7 +148,7 @@ namespace Shapes {
 			GraphicsPath graphicsPath = new GraphicsPath();
 			// Directions 2 and 3 build the same figure, and so do 1 and 4. Any other value leaves
 			// every point at the origin.
-			switch (info.int_5) {
+			switch (info.FlipMode) {
 			case 2:
 			case 3:
 				// The arrow points down. It starts at the top-left, runs along the band and shaft,

@@ -66,10 +66,10 @@ namespace Shapes{
 			}
 			//如果自选图形的宽度小于等于0，高度为图形包围框的宽度则生成若干条直线
 			if(shapeWidth<=0&&shapeHeight==bounds.Width){
-				points[0]=new PointF(float_3,bounds.Height/2+float_4);
-				points[1]=new PointF(bounds.Width+float_3,float_4);
-				points[2]=new PointF(bounds.Width+float_3,bounds.Height/2+float_4);
-				points[3]=new PointF(bounds.Width+float_3,bounds.Height+float_4);
+				points[0]=new PointF(Left,bounds.Height/2+Top);
+				points[1]=new PointF(bounds.Width+Left,Top);
+				points[2]=new PointF(bounds.Width+Left,bounds.Height/2+Top);
+				points[3]=new PointF(bounds.Width+Left,bounds.Height+Top);
 				path.AddLine(points[0],points[2]);
 				path.AddLine(points[1],points[2]);
 				path.AddLine(points[2],points[3]);
@@ -77,69 +77,69 @@ namespace Shapes{
 			}
 			//如果自选图形的宽度和高度均小于等于0则生成三角形
 			else if(shapeWidth<=0&&shapeHeight<=0){
-				points[0]=new PointF(float_3,float_4);
-				points[1]=new PointF(bounds.Width+float_3,bounds.Height/2+float_4);
-				points[2]=new PointF(float_3,bounds.Height+float_4);
+				points[0]=new PointF(Left,Top);
+				points[1]=new PointF(bounds.Width+Left,bounds.Height/2+Top);
+				points[2]=new PointF(Left,bounds.Height+Top);
 				path.AddLine(points[0],points[1]);
 				path.AddLine(points[1],points[2]);
 				path.AddLine(points[2],points[0]);		
 				return path;
 			}
-			// int_5 selects the flip variant. Cases 1 to 4 build the same points with
-			// float_3/float_4 offsets. Any other value leaves every point at the
+			// FlipMode selects the flip variant. Cases 1 to 4 build the same points with
+			// Left/Top offsets. Any other value leaves every point at the
 			// origin.
-			switch(this.info.int_5){
+			switch(this.info.FlipMode){
 				case 1:
 					//生成箭头的顶点坐标点的数组。
-					points[0]=new PointF(float_3,bounds.Height-shapeHeight+float_4);
-					points[1]=new PointF(bounds.Width/2+float_3,float_4);
-					points[2]=new PointF(bounds.Width+float_3,bounds.Height-shapeHeight+float_4);
-					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,bounds.Height-shapeHeight+float_4);
-					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,shapeHeight+float_4);
-					points[5]=new PointF(bounds.Width+float_3,shapeHeight+float_4);
-					points[6]=new PointF(bounds.Width/2+float_3,bounds.Height+float_4);
-					points[7]=new PointF(float_3,shapeHeight+float_4);
-					points[8]=new PointF((bounds.Width-shapeWidth)/2+float_3,shapeHeight+float_4);
-					points[9]=new PointF((bounds.Width-shapeWidth)/2+float_3,bounds.Height-shapeHeight+float_4);
+					points[0]=new PointF(Left,bounds.Height-shapeHeight+Top);
+					points[1]=new PointF(bounds.Width/2+Left,Top);
+					points[2]=new PointF(bounds.Width+Left,bounds.Height-shapeHeight+Top);
+					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,bounds.Height-shapeHeight+Top);
+					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,shapeHeight+Top);
+					points[5]=new PointF(bounds.Width+Left,shapeHeight+Top);
+					points[6]=new PointF(bounds.Width/2+Left,bounds.Height+Top);
+					points[7]=new PointF(Left,shapeHeight+Top);
+					points[8]=new PointF((bounds.Width-shapeWidth)/2+Left,shapeHeight+Top);
+					points[9]=new PointF((bounds.Width-shapeWidth)/2+Left,bounds.Height-shapeHeight+Top);
 					break;
 				case 2:
 					//生成箭头的顶点坐标点的数组。
-					points[0]=new PointF(float_3,bounds.Height-shapeHeight+float_4);
-					points[1]=new PointF(bounds.Width/2+float_3,float_4);
-					points[2]=new PointF(bounds.Width+float_3,bounds.Height-shapeHeight+float_4);
-					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,bounds.Height-shapeHeight+float_4);
-					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,shapeHeight+float_4);
-					points[5]=new PointF(bounds.Width+float_3,shapeHeight+float_4);
-					points[6]=new PointF(bounds.Width/2+float_3,bounds.Height+float_4);
-					points[7]=new PointF(float_3,shapeHeight+float_4);
-					points[8]=new PointF((bounds.Width-shapeWidth)/2+float_3,shapeHeight+float_4);
-					points[9]=new PointF((bounds.Width-shapeWidth)/2+float_3,bounds.Height-shapeHeight+float_4);
+					points[0]=new PointF(Left,bounds.Height-shapeHeight+Top);
+					points[1]=new PointF(bounds.Width/2+Left,Top);
+					points[2]=new PointF(bounds.Width+Left,bounds.Height-shapeHeight+Top);
+					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,bounds.Height-shapeHeight+Top);
+					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,shapeHeight+Top);
+					points[5]=new PointF(bounds.Width+Left,shapeHeight+Top);
+					points[6]=new PointF(bounds.Width/2+Left,bounds.Height+Top);
+					points[7]=new PointF(Left,shapeHeight+Top);
+					points[8]=new PointF((bounds.Width-shapeWidth)/2+Left,shapeHeight+Top);
+					points[9]=new PointF((bounds.Width-shapeWidth)/2+Left,bounds.Height-shapeHeight+Top);
 					break;
 				case 3:
 					//生成箭头的顶点坐标点的数组。
-					points[0]=new PointF(float_3,bounds.Height-shapeHeight+float_4);
-					points[1]=new PointF(bounds.Width/2+float_3,float_4);
-					points[2]=new PointF(bounds.Width+float_3,bounds.Height-shapeHeight+float_4);
-					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,bounds.Height-shapeHeight+float_4);
-					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,shapeHeight+float_4);
-					points[5]=new PointF(bounds.Width+float_3,shapeHeight+float_4);
-					points[6]=new PointF(bounds.Width/2+float_3,bounds.Height+float_4);
-					points[7]=new PointF(float_3,shapeHeight+float_4);
-					points[8]=new PointF((bounds.Width-shapeWidth)/2+float_3,shapeHeight+float_4);
-					points[9]=new PointF((bounds.Width-shapeWidth)/2+float_3,bounds.Height-shapeHeight+float_4);
+					points[0]=new PointF(Left,bounds.Height-shapeHeight+Top);
+					points[1]=new PointF(bounds.Width/2+Left,Top);
+					points[2]=new PointF(bounds.Width+Left,bounds.Height-shapeHeight+Top);
+					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,bounds.Height-shapeHeight+Top);
+					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,shapeHeight+Top);
+					points[5]=new PointF(bounds.Width+Left,shapeHeight+Top);
+					points[6]=new PointF(bounds.Width/2+Left,bounds.Height+Top);
+					points[7]=new PointF(Left,shapeHeight+Top);
+					points[8]=new PointF((bounds.Width-shapeWidth)/2+Left,shapeHeight+Top);
+					points[9]=new PointF((bounds.Width-shapeWidth)/2+Left,bounds.Height-shapeHeight+Top);
 					break;
 				case 4:
 					//生成箭头的顶点坐标点的数组。
-					points[0]=new PointF(float_3,bounds.Height-shapeHeight+float_4);
-					points[1]=new PointF(bounds.Width/2+float_3,float_4);
-					points[2]=new PointF(bounds.Width+float_3,bounds.Height-shapeHeight+float_4);
-					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,bounds.Height-shapeHeight+float_4);
-					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+float_3,shapeHeight+float_4);
-					points[5]=new PointF(bounds.Width+float_3,shapeHeight+float_4);
-					points[6]=new PointF(bounds.Width/2+float_3,bounds.Height+float_4);
-					points[7]=new PointF(float_3,shapeHeight+float_4);
-					points[8]=new PointF((bounds.Width-shapeWidth)/2+float_3,shapeHeight+float_4);
-					points[9]=new PointF((bounds.Width-shapeWidth)/2+float_3,bounds.Height-shapeHeight+float_4);
+					points[0]=new PointF(Left,bounds.Height-shapeHeight+Top);
+					points[1]=new PointF(bounds.Width/2+Left,Top);
+					points[2]=new PointF(bounds.Width+Left,bounds.Height-shapeHeight+Top);
+					points[3]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,bounds.Height-shapeHeight+Top);
+					points[4]=new PointF((bounds.Width-shapeWidth)/2+shapeWidth+Left,shapeHeight+Top);
+					points[5]=new PointF(bounds.Width+Left,shapeHeight+Top);
+					points[6]=new PointF(bounds.Width/2+Left,bounds.Height+Top);
+					points[7]=new PointF(Left,shapeHeight+Top);
+					points[8]=new PointF((bounds.Width-shapeWidth)/2+Left,shapeHeight+Top);
+					points[9]=new PointF((bounds.Width-shapeWidth)/2+Left,bounds.Height-shapeHeight+Top);
 					break;
 			}
 			//添加每个顶点之间的直线。

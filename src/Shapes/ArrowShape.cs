@@ -60,10 +60,10 @@ namespace Shapes
 			// instead of a filled figure. This test uses exact float equality.
 			if ((shaftHeight <= 0f) && (headBaseX == bounds.Width))
 			{
-				points[0] = new PointF(this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-				points[2] = new PointF(bounds.Width + this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[3] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+				points[0] = new PointF(this.Left, (bounds.Height / 2f) + this.Top);
+				points[1] = new PointF(bounds.Width + this.Left, this.Top);
+				points[2] = new PointF(bounds.Width + this.Left, (bounds.Height / 2f) + this.Top);
+				points[3] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
 				path.AddLine(points[0], points[2]);
 				path.AddLine(points[1], points[2]);
 				path.AddLine(points[2], points[3]);
@@ -74,54 +74,54 @@ namespace Shapes
 			// single right-pointing triangle. This happens whatever the orientation.
 			if ((shaftHeight <= 0f) && (headBaseX <= 0f))
 			{
-				points[0] = new PointF(this.float_3, this.float_4);
-				points[1] = new PointF(bounds.Width + this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+				points[0] = new PointF(this.Left, this.Top);
+				points[1] = new PointF(bounds.Width + this.Left, (bounds.Height / 2f) + this.Top);
+				points[2] = new PointF(this.Left, bounds.Height + this.Top);
 				path.AddLine(points[0], points[1]);
 				path.AddLine(points[1], points[2]);
 				path.AddLine(points[2], points[0]);
 				return path;
 			}
 
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 				// In the left-pointing layout the head spans from the tip to bounds.Width -
 				// headBaseX, which mirrors the right-pointing layout.
-				points[0] = new PointF(this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[1] = new PointF((bounds.Width - headBaseX) + this.float_3, this.float_4);
-				points[2] = new PointF((bounds.Width - headBaseX) + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[3] = new PointF(bounds.Width + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[4] = new PointF(bounds.Width + this.float_3, (((bounds.Height - shaftHeight) / 2f) + shaftHeight) + this.float_4);
-				points[5] = new PointF((bounds.Width - headBaseX) + this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[6] = new PointF((bounds.Width - headBaseX) + this.float_3, bounds.Height + this.float_4);
+				points[0] = new PointF(this.Left, (bounds.Height / 2f) + this.Top);
+				points[1] = new PointF((bounds.Width - headBaseX) + this.Left, this.Top);
+				points[2] = new PointF((bounds.Width - headBaseX) + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[3] = new PointF(bounds.Width + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[4] = new PointF(bounds.Width + this.Left, (((bounds.Height - shaftHeight) / 2f) + shaftHeight) + this.Top);
+				points[5] = new PointF((bounds.Width - headBaseX) + this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[6] = new PointF((bounds.Width - headBaseX) + this.Left, bounds.Height + this.Top);
 				break;
 			case 2:
-				points[0] = new PointF(this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[1] = new PointF((bounds.Width - headBaseX) + this.float_3, this.float_4);
-				points[2] = new PointF((bounds.Width - headBaseX) + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[3] = new PointF(bounds.Width + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[4] = new PointF(bounds.Width + this.float_3, (((bounds.Height - shaftHeight) / 2f) + shaftHeight) + this.float_4);
-				points[5] = new PointF((bounds.Width - headBaseX) + this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[6] = new PointF((bounds.Width - headBaseX) + this.float_3, bounds.Height + this.float_4);
+				points[0] = new PointF(this.Left, (bounds.Height / 2f) + this.Top);
+				points[1] = new PointF((bounds.Width - headBaseX) + this.Left, this.Top);
+				points[2] = new PointF((bounds.Width - headBaseX) + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[3] = new PointF(bounds.Width + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[4] = new PointF(bounds.Width + this.Left, (((bounds.Height - shaftHeight) / 2f) + shaftHeight) + this.Top);
+				points[5] = new PointF((bounds.Width - headBaseX) + this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[6] = new PointF((bounds.Width - headBaseX) + this.Left, bounds.Height + this.Top);
 				break;
 			case 3:
-				points[0] = new PointF(this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[1] = new PointF(headBaseX + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[2] = new PointF(headBaseX + this.float_3, this.float_4);
-				points[3] = new PointF(bounds.Width + this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[4] = new PointF(headBaseX + this.float_3, bounds.Height + this.float_4);
-				points[5] = new PointF(headBaseX + this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[6] = new PointF(this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
+				points[0] = new PointF(this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[1] = new PointF(headBaseX + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[2] = new PointF(headBaseX + this.Left, this.Top);
+				points[3] = new PointF(bounds.Width + this.Left, (bounds.Height / 2f) + this.Top);
+				points[4] = new PointF(headBaseX + this.Left, bounds.Height + this.Top);
+				points[5] = new PointF(headBaseX + this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[6] = new PointF(this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
 				break;
 			case 4:
-				points[0] = new PointF(this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[1] = new PointF(headBaseX + this.float_3, ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[2] = new PointF(headBaseX + this.float_3, this.float_4);
-				points[3] = new PointF(bounds.Width + this.float_3, (bounds.Height / 2f) + this.float_4);
-				points[4] = new PointF(headBaseX + this.float_3, bounds.Height + this.float_4);
-				points[5] = new PointF(headBaseX + this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
-				points[6] = new PointF(this.float_3, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.float_4);
+				points[0] = new PointF(this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[1] = new PointF(headBaseX + this.Left, ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[2] = new PointF(headBaseX + this.Left, this.Top);
+				points[3] = new PointF(bounds.Width + this.Left, (bounds.Height / 2f) + this.Top);
+				points[4] = new PointF(headBaseX + this.Left, bounds.Height + this.Top);
+				points[5] = new PointF(headBaseX + this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
+				points[6] = new PointF(this.Left, bounds.Height - ((bounds.Height - shaftHeight) / 2f) + this.Top);
 				break;
 			}
 

@@ -16,8 +16,8 @@ namespace Shapes
 		}
 
 		/// <summary>
-		/// The point coordinates come from bounds.Width and bounds.Height offset by float_3 and
-		/// float_4. bounds.X and bounds.Y are never used.
+		/// The point coordinates come from bounds.Width and bounds.Height offset by Left and
+		/// Top. bounds.X and bounds.Y are never used.
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
@@ -60,79 +60,79 @@ namespace Shapes
 			// only when the stored value was zero.
 			if (shaftHeight <= 0f && headOffset == bounds.Width)
 			{
-				points[0] = new PointF(float_3, bounds.Height / 2f + float_4);
-				points[1] = new PointF(bounds.Width + float_3, float_4);
-				points[2] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-				points[3] = new PointF(bounds.Width + float_3, bounds.Height + float_4);
+				points[0] = new PointF(Left, bounds.Height / 2f + Top);
+				points[1] = new PointF(bounds.Width + Left, Top);
+				points[2] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+				points[3] = new PointF(bounds.Width + Left, bounds.Height + Top);
 				graphicsPath.AddLine(points[0], points[2]);
 				graphicsPath.AddLine(points[1], points[2]);
 				graphicsPath.AddLine(points[2], points[3]);
 			}
 			else if (shaftHeight <= 0f && headOffset <= 0f)
 			{
-				points[0] = new PointF(float_3, float_4);
-				points[1] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-				points[2] = new PointF(float_3, bounds.Height + float_4);
+				points[0] = new PointF(Left, Top);
+				points[1] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+				points[2] = new PointF(Left, bounds.Height + Top);
 				graphicsPath.AddLine(points[0], points[1]);
 				graphicsPath.AddLine(points[1], points[2]);
 				graphicsPath.AddLine(points[2], points[0]);
 			}
 			else
 			{
-				// All four cases build identical points. If int_5 is outside 1 to 4, every point
+				// All four cases build identical points. If FlipMode is outside 1 to 4, every point
 				// stays at (0,0) and the path degenerates to a point.
-				switch (info.int_5)
+				switch (info.FlipMode)
 				{
 				case 1:
-					points[0] = new PointF(float_3, bounds.Height / 2f + float_4);
-					points[1] = new PointF(bounds.Width - headOffset + float_3, float_4);
+					points[0] = new PointF(Left, bounds.Height / 2f + Top);
+					points[1] = new PointF(bounds.Width - headOffset + Left, Top);
 					// Points 2 and 3 are the top edge of the shaft. Points 1 and 4 lie at the top
 					// of the box, where the heads meet their barbs at Width - headOffset and at
 					// headOffset.
-					points[2] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[3] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[4] = new PointF(headOffset + float_3, float_4);
-					points[5] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-					points[6] = new PointF(headOffset + float_3, bounds.Height + float_4);
-					points[7] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[8] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[9] = new PointF(bounds.Width - headOffset + float_3, bounds.Height + float_4);
+					points[2] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[3] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[4] = new PointF(headOffset + Left, Top);
+					points[5] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+					points[6] = new PointF(headOffset + Left, bounds.Height + Top);
+					points[7] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[8] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[9] = new PointF(bounds.Width - headOffset + Left, bounds.Height + Top);
 					break;
 				case 2:
-					points[0] = new PointF(float_3, bounds.Height / 2f + float_4);
-					points[1] = new PointF(bounds.Width - headOffset + float_3, float_4);
-					points[2] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[3] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[4] = new PointF(headOffset + float_3, float_4);
-					points[5] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-					points[6] = new PointF(headOffset + float_3, bounds.Height + float_4);
-					points[7] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[8] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[9] = new PointF(bounds.Width - headOffset + float_3, bounds.Height + float_4);
+					points[0] = new PointF(Left, bounds.Height / 2f + Top);
+					points[1] = new PointF(bounds.Width - headOffset + Left, Top);
+					points[2] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[3] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[4] = new PointF(headOffset + Left, Top);
+					points[5] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+					points[6] = new PointF(headOffset + Left, bounds.Height + Top);
+					points[7] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[8] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[9] = new PointF(bounds.Width - headOffset + Left, bounds.Height + Top);
 					break;
 				case 3:
-					points[0] = new PointF(float_3, bounds.Height / 2f + float_4);
-					points[1] = new PointF(bounds.Width - headOffset + float_3, float_4);
-					points[2] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[3] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[4] = new PointF(headOffset + float_3, float_4);
-					points[5] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-					points[6] = new PointF(headOffset + float_3, bounds.Height + float_4);
-					points[7] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[8] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[9] = new PointF(bounds.Width - headOffset + float_3, bounds.Height + float_4);
+					points[0] = new PointF(Left, bounds.Height / 2f + Top);
+					points[1] = new PointF(bounds.Width - headOffset + Left, Top);
+					points[2] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[3] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[4] = new PointF(headOffset + Left, Top);
+					points[5] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+					points[6] = new PointF(headOffset + Left, bounds.Height + Top);
+					points[7] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[8] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[9] = new PointF(bounds.Width - headOffset + Left, bounds.Height + Top);
 					break;
 				case 4:
-					points[0] = new PointF(float_3, bounds.Height / 2f + float_4);
-					points[1] = new PointF(bounds.Width - headOffset + float_3, float_4);
-					points[2] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[3] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + float_4);
-					points[4] = new PointF(headOffset + float_3, float_4);
-					points[5] = new PointF(bounds.Width + float_3, bounds.Height / 2f + float_4);
-					points[6] = new PointF(headOffset + float_3, bounds.Height + float_4);
-					points[7] = new PointF(headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[8] = new PointF(bounds.Width - headOffset + float_3, (bounds.Height - shaftHeight) / 2f + shaftHeight + float_4);
-					points[9] = new PointF(bounds.Width - headOffset + float_3, bounds.Height + float_4);
+					points[0] = new PointF(Left, bounds.Height / 2f + Top);
+					points[1] = new PointF(bounds.Width - headOffset + Left, Top);
+					points[2] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[3] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + Top);
+					points[4] = new PointF(headOffset + Left, Top);
+					points[5] = new PointF(bounds.Width + Left, bounds.Height / 2f + Top);
+					points[6] = new PointF(headOffset + Left, bounds.Height + Top);
+					points[7] = new PointF(headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[8] = new PointF(bounds.Width - headOffset + Left, (bounds.Height - shaftHeight) / 2f + shaftHeight + Top);
+					points[9] = new PointF(bounds.Width - headOffset + Left, bounds.Height + Top);
 					break;
 				}
 				graphicsPath.AddLine(points[0], points[1]);

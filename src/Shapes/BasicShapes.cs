@@ -15,8 +15,8 @@ namespace Shapes
 			// straight sides from height/6 to 5*height/6 (the centre lines of the two caps), and a
 			// bottom cap starting at 2*height/3. For height 90 the cap is 30 tall and the sides
 			// run from y+15 to y+75.
-			float x = this.float_3;
-			float y = this.float_4;
+			float x = this.Left;
+			float y = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
@@ -83,9 +83,9 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			PointF[] array = new PointF[4];
-			// int_5 picks which corner is pulled in by 20% of the height. A value outside 1..4
+			// FlipMode picks which corner is pulled in by 20% of the height. A value outside 1..4
 			// leaves all four points at (0,0).
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 				// Case 1 lowers the top-left corner.
@@ -132,7 +132,7 @@ namespace Shapes
 			// Only cases 1 and 4, whose top edge slopes, push the text down past the 20% band.
 			// Every case keeps 80% of the height. For height 50, cases 1 and 4 start at y+10; the
 			// others start at y. Both are 40 tall.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 				x = bounds.X;
@@ -161,7 +161,7 @@ namespace Shapes
 			// Cases 1 and 4 narrow toward the bottom, and cases 2 and 3 narrow toward the top.
 			// Either way the short side is inset 20% of the width at each end. Other values leave
 			// all points at (0,0).
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 4:
@@ -250,7 +250,7 @@ namespace Shapes
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// The body starts two curl heights down and is two curl widths narrower than the box,
 			// which leaves room for the two rolled strips at the top right.
-			RectangleF body = new RectangleF(this.float_3, this.float_4 + 2f * this.curlHeight, this.info.GetBounds().Width - 2f * this.curlWidth, this.info.GetBounds().Height - 2f * this.curlHeight);
+			RectangleF body = new RectangleF(this.Left, this.Top + 2f * this.curlHeight, this.info.GetBounds().Width - 2f * this.curlWidth, this.info.GetBounds().Height - 2f * this.curlHeight);
 			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			GraphicsPath boundsPath = new GraphicsPath();
 			boundsPath.AddRectangle(this.info.GetBounds());
@@ -281,12 +281,12 @@ namespace Shapes
 				// height.
 				PointF[] points = new PointF[]
 				{
-					new PointF(this.float_3 + this.curlWidth, this.float_4 + 2f * this.curlHeight),
-					new PointF(this.float_3 + this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
+					new PointF(this.Left + this.curlWidth, this.Top + 2f * this.curlHeight),
+					new PointF(this.Left + this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - 2f * this.curlWidth, this.Top + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - 2f * this.curlWidth, this.Top + 2f * this.curlHeight)
 				};
 				path2.AddPolygon(points);
 				this.graphics.FillPath(brush, path2);
@@ -295,12 +295,12 @@ namespace Shapes
 				// and is drawn after the back strip so it covers it.
 				PointF[] points2 = new PointF[]
 				{
-					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4),
-					new PointF(this.float_3 + this.info.Width, this.float_4),
-					new PointF(this.float_3 + this.info.Width, this.float_4 + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
+					new PointF(this.Left + 2f * this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + 2f * this.curlWidth, this.Top),
+					new PointF(this.Left + this.info.Width, this.Top),
+					new PointF(this.Left + this.info.Width, this.Top + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight)
 				};
 				path3.AddPolygon(points2);
 				this.graphics.FillPath(brush, path3);
@@ -328,24 +328,24 @@ namespace Shapes
 				GraphicsPath path5 = new GraphicsPath();
 				PointF[] points3 = new PointF[]
 				{
-					new PointF(this.float_3 + this.curlWidth, this.float_4 + 2f * this.curlHeight),
-					new PointF(this.float_3 + this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + this.curlHeight + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - 2f * this.curlWidth, this.float_4 + 2f * this.curlHeight)
+					new PointF(this.Left + this.curlWidth, this.Top + 2f * this.curlHeight),
+					new PointF(this.Left + this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - 2f * this.curlWidth, this.Top + this.curlHeight + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - 2f * this.curlWidth, this.Top + 2f * this.curlHeight)
 				};
 				path5.AddPolygon(points3);
 				this.graphics.DrawPath(pen, path5);
 				GraphicsPath path6 = new GraphicsPath();
 				PointF[] points4 = new PointF[]
 				{
-					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4 + this.curlHeight),
-					new PointF(this.float_3 + 2f * this.curlWidth, this.float_4),
-					new PointF(this.float_3 + this.info.Width, this.float_4),
-					new PointF(this.float_3 + this.info.Width, this.float_4 + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + 0.66f * this.info.Height),
-					new PointF(this.float_3 + this.info.Width - this.curlWidth, this.float_4 + this.curlHeight)
+					new PointF(this.Left + 2f * this.curlWidth, this.Top + this.curlHeight),
+					new PointF(this.Left + 2f * this.curlWidth, this.Top),
+					new PointF(this.Left + this.info.Width, this.Top),
+					new PointF(this.Left + this.info.Width, this.Top + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + 0.66f * this.info.Height),
+					new PointF(this.Left + this.info.Width - this.curlWidth, this.Top + this.curlHeight)
 				};
 				path6.AddPolygon(points4);
 				this.graphics.DrawPath(pen, path6);
@@ -381,7 +381,7 @@ namespace Shapes
 			PointF[] array = new PointF[5];
 			// Cases 1 and 4 point down and cases 2 and 3 point up. The point takes the outer 20%
 			// of the height. Other values leave all five points at (0,0).
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 				array[0] = new PointF(x, y);
@@ -427,7 +427,7 @@ namespace Shapes
 			float y = bounds.Y;
 			// The text band skips the 20% occupied by the point: at the top for cases 2 and 3, and
 			// at the bottom otherwise. It is always 80% of the height.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 2:
 			case 3:
@@ -447,7 +447,7 @@ namespace Shapes
 			GraphicsState gstate = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
-			RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
+			RectangleF rectangleF = new RectangleF(this.Left, this.Top, this.info.Width, this.info.Height);
 			if (!this.info.Fill.IsNoFill())
 			{
 				GraphicsPath graphicsPath = new GraphicsPath();
@@ -490,8 +490,8 @@ namespace Shapes
 		}
 		internal override void Draw()
 		{
-			float x = this.float_3;
-			float y = this.float_4;
+			float x = this.Left;
+			float y = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			RectangleF rect = new RectangleF(x, y, width, height);
@@ -549,16 +549,16 @@ namespace Shapes
 				graphicsPath.CloseFigure();
 				return graphicsPath;
 			}
-			// Points are placed from float_3 and float_4, not from bounds.X and bounds.Y. Only the
+			// Points are placed from Left and Top, not from bounds.X and bounds.Y. Only the
 			// bounds size is used here.
 			PointF[] pts = new PointF[]
 			{
-				new PointF(this.cornerInset + this.float_3, this.float_4),
-				new PointF(bounds.Width - this.cornerInset + this.float_3, this.float_4),
-				new PointF(bounds.Width + this.float_3, bounds.Height / 2f + this.float_4),
-				new PointF(bounds.Width - this.cornerInset + this.float_3, bounds.Height + this.float_4),
-				new PointF(this.cornerInset + this.float_3, bounds.Height + this.float_4),
-				new PointF(this.float_3, bounds.Height / 2f + this.float_4)
+				new PointF(this.cornerInset + this.Left, this.Top),
+				new PointF(bounds.Width - this.cornerInset + this.Left, this.Top),
+				new PointF(bounds.Width + this.Left, bounds.Height / 2f + this.Top),
+				new PointF(bounds.Width - this.cornerInset + this.Left, bounds.Height + this.Top),
+				new PointF(this.cornerInset + this.Left, bounds.Height + this.Top),
+				new PointF(this.Left, bounds.Height / 2f + this.Top)
 			};
 			graphicsPath.AddLine(pts[0], pts[1]);
 			graphicsPath.AddLine(pts[1], pts[2]);
@@ -611,7 +611,7 @@ namespace Shapes
 			// directions make one half bulge up and the other down. Cases 1 and 3 and cases 2 and
 			// 4 use mirrored phases. The straight sides join at 10% and 90% of the height, the
 			// arcs' centre lines. Other values return an empty path.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 3:

@@ -18,8 +18,8 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = float_3;
-			float y = float_4;
+			float x = Left;
+			float y = Top;
 			float width = this.info.Width;
 			float height = this.info.Height;
 			float bodyHeight = 0f;

@@ -16,8 +16,8 @@ namespace Shapes
 		/// </summary>
 		internal override void Draw()
 		{
-			float left = this.float_3;
-			float top = this.float_4;
+			float left = this.Left;
+			float top = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			RectangleF rectangleF = new RectangleF(left, top, width, height);

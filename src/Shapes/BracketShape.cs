@@ -17,7 +17,7 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			GraphicsPath graphicsPath = new GraphicsPath();
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 2:

@@ -17,8 +17,8 @@ namespace Shapes
 
         internal override void Draw()
         {
-            float x = float_3;
-            float y = float_4;
+            float x = Left;
+            float y = Top;
             float width = info.GetBounds().Width;
             float height = info.GetBounds().Height;
             GraphicsState state = graphics.Save();
@@ -70,7 +70,7 @@ namespace Shapes
             middle = Math.Abs(middle);
             // Flips 1 and 2 put the ends on the left edge and the point on the right; 3 and 4
             // mirror that. Any other flip draws no brace, only the content.
-            switch (info.int_5)
+            switch (info.FlipMode)
             {
                 case 1:
                 case 2:

@@ -23,7 +23,7 @@ namespace Shapes
 			PointF[] array = new PointF[5];
 			// Any orientation outside 1 to 4 leaves every point at the origin, so the path
 			// collapses to a single point.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			// The cut runs from 20% along the top edge to 20% down the left edge; for a 100x50 box
 			// that is (20,0) to (0,10).

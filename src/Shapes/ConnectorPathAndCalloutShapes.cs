@@ -73,10 +73,10 @@ namespace Shapes
 					// zero also takes this branch.
 					PointF pointF = new PointF(this.info.GetBounds().X + this.info.GetBounds().Width / 2f, this.info.GetBounds().Y);
 					PointF pointF2 = new PointF(this.info.GetBounds().X + this.info.GetBounds().Width / 2f, this.info.GetBounds().Bottom);
-					// When int_5 is 1 or 4, the line runs from top to bottom. Otherwise it runs
+					// When FlipMode is 1 or 4, the line runs from top to bottom. Otherwise it runs
 					// from bottom to top. num always trims the drawn start and num2 the drawn end,
 					// so each arrowhead gap stays with its own end.
-					if (this.info.int_5 == 1 || this.info.int_5 == 4)
+					if (this.info.FlipMode == 1 || this.info.FlipMode == 4)
 					{
 						pointF.Y += (float)num;
 						pointF2.Y -= (float)num2;
@@ -92,9 +92,9 @@ namespace Shapes
 				{
 					PointF pointF3 = new PointF(this.info.X, this.info.Y + this.info.GetBounds().Height / 2f);
 					PointF pointF4 = new PointF(this.info.X + this.info.Width, this.info.Y + this.info.GetBounds().Height / 2f);
-					// When int_5 is 1 or 2, the line runs left to right. Otherwise it runs right
+					// When FlipMode is 1 or 2, the line runs left to right. Otherwise it runs right
 					// to left, with the same start and end trims as the vertical case.
-					if (this.info.int_5 == 1 || this.info.int_5 == 2)
+					if (this.info.FlipMode == 1 || this.info.FlipMode == 2)
 					{
 						pointF3.X += (float)num;
 						pointF4.X -= (float)num2;
@@ -121,10 +121,10 @@ namespace Shapes
 					PointF pointF6 = new PointF(this.info.GetBounds().X, this.info.GetBounds().Y + this.info.Height);
 					PointF pointF7 = new PointF(this.info.GetBounds().X + this.info.Width, this.info.GetBounds().Y + this.info.Height);
 					PointF pointF8 = new PointF(this.info.GetBounds().X + this.info.Width, this.info.GetBounds().Y);
-					// int_5 picks the diagonal and its direction. 1 runs top-left to bottom-right,
+					// FlipMode picks the diagonal and its direction. 1 runs top-left to bottom-right,
 					// 2 bottom-left to top-right, 3 bottom-right to top-left, and any other value
 					// top-right to bottom-left.
-					if (this.info.int_5 == 1)
+					if (this.info.FlipMode == 1)
 					{
 						pointF5.X += (float)num4;
 						pointF5.Y += (float)num5;
@@ -137,7 +137,7 @@ namespace Shapes
 						this.info.pointF_2 = pointF7;
 						return;
 					}
-					if (this.info.int_5 == 2)
+					if (this.info.FlipMode == 2)
 					{
 						pointF6.X += (float)num4;
 						pointF6.Y -= (float)num5;
@@ -148,7 +148,7 @@ namespace Shapes
 						this.info.pointF_2 = pointF8;
 						return;
 					}
-					if (this.info.int_5 == 3)
+					if (this.info.FlipMode == 3)
 					{
 						pointF7.X -= (float)num4;
 						pointF7.Y -= (float)num5;

@@ -18,8 +18,8 @@ namespace Shapes
 
 		internal override GraphicsPath CreatePath(RectangleF bounds)
 		{
-			float left = this.float_3;
-			float top = this.float_4;
+			float left = this.Left;
+			float top = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float shaftHeight = 0f;
@@ -210,7 +210,7 @@ namespace Shapes
 
 			PointF[] points = new PointF[11];
 			// Orientation values other than 1 to 4 produce an empty path.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 2:

@@ -13,7 +13,7 @@ namespace Shapes{
 			// Each matrix maps the bounding box onto itself. Case 2 flips vertically, y to
 			// Height-y. Case 3 flips both axes, a 180 degree turn. Case 4 flips horizontally, x to
 			// Width-x. Other values keep the identity.
-			switch(this.info.int_5){
+			switch(this.info.FlipMode){
 				case 2:
 					float vFlipM11=1;
 					float vFlipM12=0;

@@ -39,14 +39,14 @@ namespace Shapes
 				return graphicsPath;
 			}
 			PointF[] array = new PointF[8];
-			array[0] = new PointF(num + this.float_3, this.float_4);
-			array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
-			array[2] = new PointF(bounds.Width + this.float_3, num + this.float_4);
-			array[3] = new PointF(bounds.Width + this.float_3, bounds.Height - num + this.float_4);
-			array[4] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
-			array[5] = new PointF(num + this.float_3, bounds.Height + this.float_4);
-			array[6] = new PointF(this.float_3, bounds.Height - num + this.float_4);
-			array[7] = new PointF(this.float_3, num + this.float_4);
+			array[0] = new PointF(num + this.Left, this.Top);
+			array[1] = new PointF(bounds.Width - num + this.Left, this.Top);
+			array[2] = new PointF(bounds.Width + this.Left, num + this.Top);
+			array[3] = new PointF(bounds.Width + this.Left, bounds.Height - num + this.Top);
+			array[4] = new PointF(bounds.Width - num + this.Left, bounds.Height + this.Top);
+			array[5] = new PointF(num + this.Left, bounds.Height + this.Top);
+			array[6] = new PointF(this.Left, bounds.Height - num + this.Top);
+			array[7] = new PointF(this.Left, num + this.Top);
 			graphicsPath.AddLine(array[0], array[1]);
 			graphicsPath.AddLine(array[1], array[2]);
 			graphicsPath.AddLine(array[2], array[3]);

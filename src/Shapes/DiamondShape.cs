@@ -14,12 +14,12 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[4];
-			// Vertices sit at the edge midpoints; the origin comes from float_3 and float_4, not
+			// Vertices sit at the edge midpoints; the origin comes from Left and Top, not
 			// from the bounds.
-			array[0] = new PointF(bounds.Width / 2f + this.float_3, this.float_4);
-			array[1] = new PointF(bounds.Width + this.float_3, bounds.Height / 2f + this.float_4);
-			array[2] = new PointF(bounds.Width / 2f + this.float_3, bounds.Height + this.float_4);
-			array[3] = new PointF(this.float_3, bounds.Height / 2f + this.float_4);
+			array[0] = new PointF(bounds.Width / 2f + this.Left, this.Top);
+			array[1] = new PointF(bounds.Width + this.Left, bounds.Height / 2f + this.Top);
+			array[2] = new PointF(bounds.Width / 2f + this.Left, bounds.Height + this.Top);
+			array[3] = new PointF(this.Left, bounds.Height / 2f + this.Top);
 			graphicsPath.AddLine(array[0], array[1]);
 			graphicsPath.AddLine(array[1], array[2]);
 			graphicsPath.AddLine(array[2], array[3]);

@@ -18,7 +18,7 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[4];
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 				array[0] = new PointF(bounds.X, bounds.Y);
@@ -93,7 +93,7 @@ namespace Shapes
 		{
 			float x = bounds.X;
 			float y = bounds.Y;
-			int orientation = this.info.int_5;
+			int orientation = this.info.FlipMode;
 			if (orientation != 2)
 			{
 				if (orientation == 3)

@@ -105,7 +105,7 @@ namespace Shapes
 			PointF[] points = new PointF[17];
 			// Orientations 1 and 4 draw the point at the top, 2 and 3 at the bottom; any other
 			// value leaves all 17 points at the origin.
-			if (this.info.int_5 == 1 || this.info.int_5 == 4)
+			if (this.info.FlipMode == 1 || this.info.FlipMode == 4)
 			{
 				points[0] = new PointF(x + headInset, y + boxEdge);
 				points[1] = new PointF(x + width / 2f, y);
@@ -125,7 +125,7 @@ namespace Shapes
 				points[15] = new PointF(x + shaftInset, y + height - shaftOffset - halfShaft * 2f);
 				points[16] = new PointF(x + shaftInset, y + boxEdge);
 			}
-			else if (this.info.int_5 == 2 || this.info.int_5 == 3)
+			else if (this.info.FlipMode == 2 || this.info.FlipMode == 3)
 			{
 				// This list mirrors the one above vertically, so the points must stay in the same
 				// order for the polygon to keep its winding.

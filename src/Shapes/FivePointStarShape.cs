@@ -38,7 +38,7 @@ namespace Shapes
 			int index;
 			// Flips 1 and 4 draw point-up; flips 2 and 3 mirror y within the enlarged height,
 			// giving point-down. Any other flip value yields an empty path.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 4:

@@ -21,7 +21,7 @@ namespace Shapes
 			// draw is mirrored. Flip 1 mirrors vertically about the bounds height. Flip 3 mirrors
 			// both axes. Flip 4 mirrors horizontally. Flip 2 and unknown values leave the drawing
 			// unchanged.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			{

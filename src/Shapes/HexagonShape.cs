@@ -19,7 +19,7 @@ namespace Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			// One side is rounded by a half-ellipse a third of the width wide; the other side
 			// comes to a point at mid-height, set in by 1/6 of the width.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 2:

@@ -15,7 +15,7 @@ namespace Shapes
 		{
 			// Orientation 2 flips vertically about the shape height, 3 flips both axes, and 4
 			// flips horizontally about the width; 1 and other values add no transform.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 2:
 			{

@@ -59,7 +59,7 @@ namespace Shapes
 			PointF[] points = new PointF[8];
 			// Orientations 1 and 2 point right, 3 and 4 point left; other values leave every point
 			// at the origin.
-			if (this.info.int_5 == 1 || this.info.int_5 == 2)
+			if (this.info.FlipMode == 1 || this.info.FlipMode == 2)
 			{
 				points[0] = new PointF(x, y + shaftTop);
 				points[1] = new PointF(x + width - headLength, y + shaftTop);
@@ -70,7 +70,7 @@ namespace Shapes
 				points[6] = new PointF(x, y + height - shaftTop);
 				points[7] = new PointF(x + notchDepth, y + shaftTop + shaftHeight / 2f);
 			}
-			else if (this.info.int_5 == 3 || this.info.int_5 == 4)
+			else if (this.info.FlipMode == 3 || this.info.FlipMode == 4)
 			{
 				points[0] = new PointF(x + width, y + shaftTop);
 				points[1] = new PointF(x + headLength, y + shaftTop);

@@ -77,7 +77,7 @@ namespace Shapes
 				graphicsPath.AddLine(points[2], points[0]);
 				return graphicsPath;
 			}
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 				case 1:
 					points[0] = new PointF(bounds.X, (bounds.Height - bodyHeight) / 2f + bounds.Y);

@@ -47,10 +47,10 @@ namespace Shapes {
 			// When the shaft has no width and spans the full height, the shape is drawn as open
 			// lines: a top bar plus a vertical stem.
 			if (width <= 0f && height == bounds.Height) {
-				points[0] = new PointF(float_3, float_4);
-				points[1] = new PointF(float_3 + bounds.Width / 2f, float_4);
-				points[2] = new PointF(float_3 + bounds.Width, float_4);
-				points[3] = new PointF(float_3 + bounds.Width / 2f, bounds.Height + float_4);
+				points[0] = new PointF(Left, Top);
+				points[1] = new PointF(Left + bounds.Width / 2f, Top);
+				points[2] = new PointF(Left + bounds.Width, Top);
+				points[3] = new PointF(Left + bounds.Width / 2f, bounds.Height + Top);
 				graphicsPath.AddLine(points[0], points[1]);
 				graphicsPath.AddLine(points[1], points[2]);
 				graphicsPath.AddLine(points[1], points[3]);
@@ -58,9 +58,9 @@ namespace Shapes {
 			}
 			// When both shaft measures reach zero or below, only the head triangle is drawn.
 			if (width <= 0f && height <= 0f) {
-				points[0] = new PointF(float_3 + bounds.Width / 2f, float_4);
-				points[1] = new PointF(float_3 + bounds.Width, bounds.Height + float_4);
-				points[2] = new PointF(float_3, bounds.Height + float_4);
+				points[0] = new PointF(Left + bounds.Width / 2f, Top);
+				points[1] = new PointF(Left + bounds.Width, bounds.Height + Top);
+				points[2] = new PointF(Left, bounds.Height + Top);
 				graphicsPath.AddLine(points[0], points[1]);
 				graphicsPath.AddLine(points[1], points[2]);
 				graphicsPath.AddLine(points[2], points[0]);
@@ -68,42 +68,42 @@ namespace Shapes {
 			}
 			// Directions 1 and 4 point up, with the shaft rising from the bottom edge. Directions
 			// 2 and 3 point down. Any other value leaves all seven points at the origin.
-			switch (info.int_5) {
+			switch (info.FlipMode) {
 			case 1:
-				points[0] = new PointF(float_3, bounds.Height - height + float_4);
-				points[1] = new PointF(bounds.Width / 2f + float_3, float_4);
-				points[2] = new PointF(bounds.Width + float_3, bounds.Height - height + float_4);
-				points[3] = new PointF((bounds.Width - width) / 2f + width + float_3, bounds.Height - height + float_4);
-				points[4] = new PointF((bounds.Width - width) / 2f + width + float_3, bounds.Height + float_4);
-				points[5] = new PointF((bounds.Width - width) / 2f + float_3, bounds.Height + float_4);
-				points[6] = new PointF((bounds.Width - width) / 2f + float_3, bounds.Height - height + float_4);
+				points[0] = new PointF(Left, bounds.Height - height + Top);
+				points[1] = new PointF(bounds.Width / 2f + Left, Top);
+				points[2] = new PointF(bounds.Width + Left, bounds.Height - height + Top);
+				points[3] = new PointF((bounds.Width - width) / 2f + width + Left, bounds.Height - height + Top);
+				points[4] = new PointF((bounds.Width - width) / 2f + width + Left, bounds.Height + Top);
+				points[5] = new PointF((bounds.Width - width) / 2f + Left, bounds.Height + Top);
+				points[6] = new PointF((bounds.Width - width) / 2f + Left, bounds.Height - height + Top);
 				break;
 			case 2:
-				points[0] = new PointF(float_3 + (bounds.Width - width) / 2f, float_4);
-				points[1] = new PointF(float_3 + (bounds.Width - width) / 2f + width, float_4);
-				points[2] = new PointF(float_3 + (bounds.Width - width) / 2f + width, height + float_4);
-				points[3] = new PointF(float_3 + bounds.Width, height + float_4);
-				points[4] = new PointF(float_3 + bounds.Width / 2f, bounds.Height + float_4);
-				points[5] = new PointF(float_3, height + float_4);
-				points[6] = new PointF(float_3 + (bounds.Width - width) / 2f, height + float_4);
+				points[0] = new PointF(Left + (bounds.Width - width) / 2f, Top);
+				points[1] = new PointF(Left + (bounds.Width - width) / 2f + width, Top);
+				points[2] = new PointF(Left + (bounds.Width - width) / 2f + width, height + Top);
+				points[3] = new PointF(Left + bounds.Width, height + Top);
+				points[4] = new PointF(Left + bounds.Width / 2f, bounds.Height + Top);
+				points[5] = new PointF(Left, height + Top);
+				points[6] = new PointF(Left + (bounds.Width - width) / 2f, height + Top);
 				break;
 			case 3:
-				points[0] = new PointF(float_3 + (bounds.Width - width) / 2f, float_4);
-				points[1] = new PointF(float_3 + (bounds.Width - width) / 2f + width, float_4);
-				points[2] = new PointF(float_3 + (bounds.Width - width) / 2f + width, height + float_4);
-				points[3] = new PointF(float_3 + bounds.Width, height + float_4);
-				points[4] = new PointF(float_3 + bounds.Width / 2f, bounds.Height + float_4);
-				points[5] = new PointF(float_3, height + float_4);
-				points[6] = new PointF(float_3 + (bounds.Width - width) / 2f, height + float_4);
+				points[0] = new PointF(Left + (bounds.Width - width) / 2f, Top);
+				points[1] = new PointF(Left + (bounds.Width - width) / 2f + width, Top);
+				points[2] = new PointF(Left + (bounds.Width - width) / 2f + width, height + Top);
+				points[3] = new PointF(Left + bounds.Width, height + Top);
+				points[4] = new PointF(Left + bounds.Width / 2f, bounds.Height + Top);
+				points[5] = new PointF(Left, height + Top);
+				points[6] = new PointF(Left + (bounds.Width - width) / 2f, height + Top);
 				break;
 			case 4:
-				points[0] = new PointF(float_3, bounds.Height - height + float_4);
-				points[1] = new PointF(float_3 + bounds.Width / 2f, float_4);
-				points[2] = new PointF(float_3 + bounds.Width, bounds.Height - height + float_4);
-				points[3] = new PointF(float_3 + (bounds.Width - width) / 2f + width, bounds.Height - height + float_4);
-				points[4] = new PointF(float_3 + (bounds.Width - width) / 2f + width, bounds.Height + float_4);
-				points[5] = new PointF(float_3 + (bounds.Width - width) / 2f, bounds.Height + float_4);
-				points[6] = new PointF(float_3 + (bounds.Width - width) / 2f, bounds.Height - height + float_4);
+				points[0] = new PointF(Left, bounds.Height - height + Top);
+				points[1] = new PointF(Left + bounds.Width / 2f, Top);
+				points[2] = new PointF(Left + bounds.Width, bounds.Height - height + Top);
+				points[3] = new PointF(Left + (bounds.Width - width) / 2f + width, bounds.Height - height + Top);
+				points[4] = new PointF(Left + (bounds.Width - width) / 2f + width, bounds.Height + Top);
+				points[5] = new PointF(Left + (bounds.Width - width) / 2f, bounds.Height + Top);
+				points[6] = new PointF(Left + (bounds.Width - width) / 2f, bounds.Height - height + Top);
 				break;
 			}
 			// Segments are added in point order, and the last one returns to point 0 so the

@@ -21,23 +21,23 @@ namespace Shapes
 			// The slant is 21% of the shorter side, so for 100x40 each slanted edge moves 8.4
 			// sideways.
 			float inset = 0.21f * Math.Min(bounds.Width, bounds.Height);
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 			case 1:
 			case 3:
-				// These points are placed from float_3 and float_4 rather than from bounds.X and
+				// These points are placed from Left and Top rather than from bounds.X and
 				// bounds.Y; only the width and height of the bounds are used.
-				array[0] = new PointF(inset + this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width - inset + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(inset + this.Left, this.Top);
+				array[1] = new PointF(bounds.Width + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width - inset + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(this.Left, bounds.Height + this.Top);
 				break;
 			case 2:
 			case 4:
-				array[0] = new PointF(this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width - inset + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(inset + this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(this.Left, this.Top);
+				array[1] = new PointF(bounds.Width - inset + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(inset + this.Left, bounds.Height + this.Top);
 				break;
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();

@@ -35,7 +35,7 @@ namespace Shapes
 			}
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] points = new PointF[5];
-			if (this.info.int_5 == 1 || this.info.int_5 == 2)
+			if (this.info.FlipMode == 1 || this.info.FlipMode == 2)
 			{
 				points[0] = new PointF(x, y);
 				points[1] = new PointF(x + width - tipLength, y);
@@ -44,7 +44,7 @@ namespace Shapes
 				points[4] = new PointF(x, y + height);
 				graphicsPath.AddPolygon(points);
 			}
-			else if (this.info.int_5 == 3 || this.info.int_5 == 4)
+			else if (this.info.FlipMode == 3 || this.info.FlipMode == 4)
 			{
 				points[0] = new PointF(x + width, y);
 				points[1] = new PointF(x + tipLength, y);

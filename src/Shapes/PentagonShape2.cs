@@ -17,25 +17,25 @@ namespace Shapes
 			PointF[] array = new PointF[5];
 			// Cases 2 and 3 point down and cases 1 and 4 point up. Any other value leaves all five
 			// points at the origin.
-			switch (info.int_5)
+			switch (info.FlipMode)
 			{
 			case 2:
 			case 3:
 				// For width 100 and height 100, the top edge runs from 19 to 81, and the side
 				// points sit at 62, or at 38 when pointing up.
-				array[0] = new PointF(float_3 + bounds.Width / 2f * 0.38f, float_4);
-				array[1] = new PointF(bounds.Width / 2f + bounds.Width / 2f * 0.62f + float_3, float_4);
-				array[2] = new PointF(bounds.Width + float_3, bounds.Height / 2f + bounds.Height / 2f * 0.24f + float_4);
-				array[3] = new PointF(bounds.Width / 2f + float_3, float_4 + bounds.Height);
-				array[4] = new PointF(float_3, bounds.Height / 2f + bounds.Height / 2f * 0.24f + float_4);
+				array[0] = new PointF(Left + bounds.Width / 2f * 0.38f, Top);
+				array[1] = new PointF(bounds.Width / 2f + bounds.Width / 2f * 0.62f + Left, Top);
+				array[2] = new PointF(bounds.Width + Left, bounds.Height / 2f + bounds.Height / 2f * 0.24f + Top);
+				array[3] = new PointF(bounds.Width / 2f + Left, Top + bounds.Height);
+				array[4] = new PointF(Left, bounds.Height / 2f + bounds.Height / 2f * 0.24f + Top);
 				break;
 			case 1:
 			case 4:
-				array[0] = new PointF(bounds.Width / 2f + float_3, float_4);
-				array[1] = new PointF(bounds.Width + float_3, bounds.Height / 2f - bounds.Height / 2f * 0.24f + float_4);
-				array[2] = new PointF(bounds.Width / 2f + bounds.Width / 2f * 0.62f + float_3, bounds.Height + float_4);
-				array[3] = new PointF(bounds.Width / 2f - bounds.Width / 2f * 0.62f + float_3, bounds.Height + float_4);
-				array[4] = new PointF(float_3, bounds.Height / 2f - bounds.Height / 2f * 0.24f + float_4);
+				array[0] = new PointF(bounds.Width / 2f + Left, Top);
+				array[1] = new PointF(bounds.Width + Left, bounds.Height / 2f - bounds.Height / 2f * 0.24f + Top);
+				array[2] = new PointF(bounds.Width / 2f + bounds.Width / 2f * 0.62f + Left, bounds.Height + Top);
+				array[3] = new PointF(bounds.Width / 2f - bounds.Width / 2f * 0.62f + Left, bounds.Height + Top);
+				array[4] = new PointF(Left, bounds.Height / 2f - bounds.Height / 2f * 0.24f + Top);
 				break;
 			}
 			graphicsPath.AddLine(array[0], array[1]);

@@ -20,14 +20,14 @@ namespace Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			// Points are placed from offsetX/offsetY, not bounds.X/Y. Bounds supply only the width
 			// and height.
-			float num = float_3;
-			float num2 = float_4;
+			float num = Left;
+			float num2 = Top;
 			float num3 = bounds.Width;
 			float num4 = bounds.Height;
 			PointF[] array = new PointF[11];
 			// Case 4 is case 1 mirrored left to right, case 2 is case 1 mirrored top to bottom,
 			// and case 3 is both. Any other value leaves all eleven points at (0,0).
-			switch (info.int_5)
+			switch (info.FlipMode)
 			{
 			case 1:
 				// With width 100, height 50 and offset (10,20), point 0 lands at (10, 29) and

@@ -6,7 +6,7 @@ using App.DrawingSurfaces;
 namespace Shapes
 {
 	/// <summary>
-	/// Scroll shape with rolled ends. The orientation comes from int_5 (1 to 4), and each
+	/// Scroll shape with rolled ends. The orientation comes from FlipMode (1 to 4), and each
 	/// orientation is built from five part paths that are filled and stroked separately.
 	/// </summary>
 	internal class RoundedCornerShape : ShapeBase
@@ -61,7 +61,7 @@ namespace Shapes
 		/// <summary>
 		/// Builds one of the five pieces of the scroll for the current orientation. Part 0 is the
 		/// main body, 1 is the opposite rolled edge, 2 is the shaded curl, and 3 and any higher
-		/// value fall to the default branch as end-cap pieces. When int_5 is outside 1 to 4, an
+		/// value fall to the default branch as end-cap pieces. When FlipMode is outside 1 to 4, an
 		/// empty path is returned.
 		/// </summary>
 		private GraphicsPath CreatePartPath(float left, float top, float width, float height, int part)
@@ -73,7 +73,7 @@ namespace Shapes
 			// 2761.
 			curlSize = ((info.adjustValues.arrayList_0.Count <= 0) ? (2761f * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f));
 			float curl = curlSize;
-			switch (info.int_5)
+			switch (info.FlipMode)
 			{
 			case 1:
 				switch (part)

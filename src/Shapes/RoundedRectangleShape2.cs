@@ -41,17 +41,17 @@ namespace Shapes
 			// bounds is a local struct copy. Shifting it by -r puts the first square's center on
 			// the top-left corner, and Right/Bottom then put the other squares' centers on the
 			// other corners.
-			bounds.X = -num + float_3;
-			bounds.Y = -num + float_4;
+			bounds.X = -num + Left;
+			bounds.Y = -num + Top;
 			RectangleF rectangle = new RectangleF(bounds.Location, size);
-			array[0] = new PointF(num + this.float_3, this.float_4);
-			array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
-			array[2] = new PointF(bounds.Width + this.float_3, num + this.float_4);
-			array[3] = new PointF(bounds.Width + this.float_3, bounds.Height - num + this.float_4);
-			array[4] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
-			array[5] = new PointF(num + this.float_3, bounds.Height + this.float_4);
-			array[6] = new PointF(this.float_3, bounds.Height - num + this.float_4);
-			array[7] = new PointF(this.float_3, num + this.float_4);
+			array[0] = new PointF(num + this.Left, this.Top);
+			array[1] = new PointF(bounds.Width - num + this.Left, this.Top);
+			array[2] = new PointF(bounds.Width + this.Left, num + this.Top);
+			array[3] = new PointF(bounds.Width + this.Left, bounds.Height - num + this.Top);
+			array[4] = new PointF(bounds.Width - num + this.Left, bounds.Height + this.Top);
+			array[5] = new PointF(num + this.Left, bounds.Height + this.Top);
+			array[6] = new PointF(this.Left, bounds.Height - num + this.Top);
+			array[7] = new PointF(this.Left, num + this.Top);
 			graphicsPath.AddLine(array[6], array[7]);
 			// Each arc is centered on a corner, so corners curve inward. This one runs from
 			// (offsetX, offsetY + r) to (offsetX + r, offsetY).

@@ -18,15 +18,15 @@ namespace Shapes
 		/// <summary>
 		/// The left and top the shape is drawn from.
 		/// </summary>
-		internal float float_3;
+		internal float Left;
 
-		internal float float_4;
+		internal float Top;
 
 		internal ShapeBase(IGraphicsContext graphics, float x, float y, ShapeInfo info)
 		{
 			this.graphics = graphics;
-			this.float_3 = x;
-			this.float_4 = y;
+			this.Left = x;
+			this.Top = y;
 			this.info = info;
 		}
 
@@ -36,7 +36,7 @@ namespace Shapes
 		/// </summary>
 		internal virtual void Draw()
 		{
-			RectangleF bounds = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
+			RectangleF bounds = new RectangleF(this.Left, this.Top, this.info.Width, this.info.Height);
 			GraphicsState state = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			if (this.info.Rotation != 0)
@@ -80,7 +80,7 @@ namespace Shapes
 		/// </summary>
 		internal virtual void DrawText()
 		{
-			RectangleF box = new RectangleF(this.float_3, this.float_4, this.info.Width, this.info.Height);
+			RectangleF box = new RectangleF(this.Left, this.Top, this.info.Width, this.info.Height);
 			if (this.info.TextFrame != null)
 			{
 				box = RectangleF.FromLTRB(box.Left + (float)this.info.TextFrame.LeftMargin, box.Top + (float)this.info.TextFrame.TopMargin, box.Right - (float)this.info.TextFrame.RightMargin, box.Bottom - (float)this.info.TextFrame.BottomMargin);

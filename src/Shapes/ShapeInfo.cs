@@ -32,7 +32,7 @@ namespace Shapes
 		/// <summary>
 		/// 1 no flip, 2 flipped vertically, 3 both, 4 flipped horizontally.
 		/// </summary>
-		internal int int_5 = 1;
+		internal int FlipMode = 1;
 
 		internal AutoShapeType AutoShapeType;
 

@@ -23,7 +23,7 @@ namespace Shapes
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             // The face is placed from drawLeft and drawTop, while the eyes and mouth are placed
             // from shapeInfo X and Y plus offset.
-            RectangleF rect = new RectangleF(this.float_3, this.float_4, info.GetBounds().Width, info.GetBounds().Height);
+            RectangleF rect = new RectangleF(this.Left, this.Top, info.GetBounds().Width, info.GetBounds().Height);
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(rect);
             Brush brush = GeometryHelper.CreateFillBrush(info.Fill, path);

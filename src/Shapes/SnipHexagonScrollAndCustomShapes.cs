@@ -19,8 +19,8 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = this.float_3;
-			float y = this.float_4;
+			float x = this.Left;
+			float y = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float foldRatio = 0f;
@@ -47,7 +47,7 @@ namespace Shapes
 			PointF[] fold = new PointF[3];
 			// Direction picks the folded corner: 1 bottom-right, 2 top-right, 3 top-left, 4
 			// bottom-left. Any other value leaves both arrays as points at the origin.
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 				case 1:
 				{
@@ -178,7 +178,7 @@ namespace Shapes
 			}
 			// Only the size comes from the bounds. The position always comes from positionX and
 			// positionY, starting at the top edge and going clockwise.
-			PointF[] pointFArray = new PointF[] { new PointF(inset + this.float_3, this.float_4), new PointF(bounds.Width - inset + this.float_3, this.float_4), new PointF(bounds.Width + this.float_3, bounds.Height / 2f + this.float_4), new PointF(bounds.Width - inset + this.float_3, bounds.Height + this.float_4), new PointF(inset + this.float_3, bounds.Height + this.float_4), new PointF(this.float_3, bounds.Height / 2f + this.float_4) };
+			PointF[] pointFArray = new PointF[] { new PointF(inset + this.Left, this.Top), new PointF(bounds.Width - inset + this.Left, this.Top), new PointF(bounds.Width + this.Left, bounds.Height / 2f + this.Top), new PointF(bounds.Width - inset + this.Left, bounds.Height + this.Top), new PointF(inset + this.Left, bounds.Height + this.Top), new PointF(this.Left, bounds.Height / 2f + this.Top) };
 			graphicsPath.AddLine(pointFArray[0], pointFArray[1]);
 			graphicsPath.AddLine(pointFArray[1], pointFArray[2]);
 			graphicsPath.AddLine(pointFArray[2], pointFArray[3]);
@@ -198,13 +198,13 @@ namespace Shapes
 
 		internal override void Draw()
 		{
-			float x = this.float_3;
-			float y = this.float_4;
+			float x = this.Left;
+			float y = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			GraphicsState graphicsState = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			System.Drawing.RectangleF rectangleF = new RectangleF(this.float_3, this.float_4, width, height);
+			System.Drawing.RectangleF rectangleF = new RectangleF(this.Left, this.Top, width, height);
 			Brush brush = GeometryHelper.CreateFillBrush(this.info.Fill, rectangleF);
 			System.Drawing.Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			float curl = 0f;
@@ -230,7 +230,7 @@ namespace Shapes
 				curl = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
 				middle = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
 			}
-			switch (this.info.int_5)
+			switch (this.info.FlipMode)
 			{
 				// Directions 1 and 2 draw the same shape, and 3 and 4 draw its mirror. Any other
 				// value draws only the text.

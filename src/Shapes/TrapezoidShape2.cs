@@ -38,31 +38,31 @@ namespace Shapes
 			PointF[] array = new PointF[4];
 			// Cases 1 and 3 are the same, and cases 2 and 4 mirror them. Each edge spans the width
 			// minus the inset. Any other value leaves all four points at the origin.
-			switch (info.int_5)
+			switch (info.FlipMode)
 			{
 			case 1:
-				array[0] = new PointF(num + this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(num + this.Left, this.Top);
+				array[1] = new PointF(bounds.Width + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width - num + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(this.Left, bounds.Height + this.Top);
 				break;
 			case 2:
-				array[0] = new PointF(this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(num + this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(this.Left, this.Top);
+				array[1] = new PointF(bounds.Width - num + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(num + this.Left, bounds.Height + this.Top);
 				break;
 			case 3:
-				array[0] = new PointF(num + this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width - num + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(num + this.Left, this.Top);
+				array[1] = new PointF(bounds.Width + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width - num + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(this.Left, bounds.Height + this.Top);
 				break;
 			case 4:
-				array[0] = new PointF(this.float_3, this.float_4);
-				array[1] = new PointF(bounds.Width - num + this.float_3, this.float_4);
-				array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
-				array[3] = new PointF(num + this.float_3, bounds.Height + this.float_4);
+				array[0] = new PointF(this.Left, this.Top);
+				array[1] = new PointF(bounds.Width - num + this.Left, this.Top);
+				array[2] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
+				array[3] = new PointF(num + this.Left, bounds.Height + this.Top);
 				break;
 			}
 			graphicsPath.AddLine(array[0], array[1]);

@@ -32,7 +32,7 @@ namespace Shapes
             }
             // Flips 2 and 3 put the short side on top, and flips 1 and 4 put it at the bottom. Any
             // other flip leaves all four points at the origin.
-            switch (info.int_5)
+            switch (info.FlipMode)
             {
                 case 2:
                 case 3:

@@ -20,30 +20,30 @@ namespace Shapes
             PointF[] array = new PointF[3];
             // Corners are placed from pathLeft and pathTop, and only the size of bounds is used.
             // Any other flip leaves all three points at the origin, giving an empty figure.
-            switch (info.int_5)
+            switch (info.FlipMode)
             {
                 case 1:
-                    array[0] = new PointF(this.float_3, this.float_4);
-                    array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
-                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+                    array[0] = new PointF(this.Left, this.Top);
+                    array[1] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
+                    array[2] = new PointF(this.Left, bounds.Height + this.Top);
                     break;
 
                 case 2:
-                    array[0] = new PointF(this.float_3, this.float_4);
-                    array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+                    array[0] = new PointF(this.Left, this.Top);
+                    array[1] = new PointF(bounds.Width + this.Left, this.Top);
+                    array[2] = new PointF(this.Left, bounds.Height + this.Top);
                     break;
 
                 case 3:
-                    array[0] = new PointF(this.float_3, this.float_4);
-                    array[1] = new PointF(bounds.Width + this.float_3, this.float_4);
-                    array[2] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
+                    array[0] = new PointF(this.Left, this.Top);
+                    array[1] = new PointF(bounds.Width + this.Left, this.Top);
+                    array[2] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
                     break;
 
                 case 4:
-                    array[0] = new PointF(bounds.Width + this.float_3, this.float_4);
-                    array[1] = new PointF(bounds.Width + this.float_3, bounds.Height + this.float_4);
-                    array[2] = new PointF(this.float_3, bounds.Height + this.float_4);
+                    array[0] = new PointF(bounds.Width + this.Left, this.Top);
+                    array[1] = new PointF(bounds.Width + this.Left, bounds.Height + this.Top);
+                    array[2] = new PointF(this.Left, bounds.Height + this.Top);
                     break;
             }
             path.AddLine(array[0], array[1]);

@@ -14,13 +14,13 @@ namespace Shapes
 		{
 		}
 		/// <summary>
-		/// The outline is placed from float_3/float_4 and the method_7 size, not from the bounds
+		/// The outline is placed from Left/Top and the method_7 size, not from the bounds
 		/// argument.
 		/// </summary>
 		internal override GraphicsPath CreatePath(System.Drawing.RectangleF bounds)
 		{
-			float num = this.float_3;
-			float num2 = this.float_4;
+			float num = this.Left;
+			float num2 = this.Top;
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float num3 = 0f;
@@ -180,7 +180,7 @@ namespace Shapes
 			GraphicsPath graphicsPaths = new GraphicsPath();
 			// Only orientations 1 to 4 fill the points. For any other value, the polygon is built
 			// from eleven points at the origin.
-			int int5 = this.info.int_5;
+			int int5 = this.info.FlipMode;
 			// Box at the bottom, arrow pointing up. The points run clockwise from the box's
 			// top-left corner up to the tip at the top centre, then back down to the box's base.
 			if (int5 == 2 || int5 == 3)

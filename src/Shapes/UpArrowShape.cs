@@ -77,7 +77,7 @@ namespace Shapes
 				graphicsPath.AddLine(pointFArray[2], pointFArray[0]);
 				return graphicsPath;
 			}
-			int int5 = this.info.int_5;
+			int int5 = this.info.FlipMode;
 			// Orientations 1 and 4 put the shaft at the top and the tip at the bottom centre.
 			// Orientations 2 and 3 put the tip at the top and the shaft below.
 			if (int5 == 1)

@@ -966,27 +966,27 @@ namespace App.ShapeImaging
 		}
 
 		/// <summary>
-		/// int_5 encodes the flip: 1 for neither method_10 nor method_12, 2 for method_10 only, 3
+		/// FlipMode encodes the flip: 1 for neither method_10 nor method_12, 2 for method_10 only, 3
 		/// for both, and 4 for method_12 only.
 		/// </summary>
 		private static void SetFlipMode(Shape shape, ShapeInfo shapeInfo)
 		{
 			if (!shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
-				shapeInfo.int_5 = 1;
+				shapeInfo.FlipMode = 1;
 				return;
 			}
 			if (shape.GetRecord().GetFlags().IsFlippedVertically() && shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
-				shapeInfo.int_5 = 3;
+				shapeInfo.FlipMode = 3;
 				return;
 			}
 			if (shape.GetRecord().GetFlags().IsFlippedVertically() && !shape.GetRecord().GetFlags().IsFlippedHorizontally())
 			{
-				shapeInfo.int_5 = 2;
+				shapeInfo.FlipMode = 2;
 				return;
 			}
-			shapeInfo.int_5 = 4;
+			shapeInfo.FlipMode = 4;
 		}
 
 		/// <summary>

@@ -55,8 +55,8 @@ namespace App.Shapes
 			base.DrawText();
 		}
 		/// <summary>
-		/// The part and orientation rules match RoundedFrameShape: int_10 from 1 to 4 picks a
-		/// corner layout, part 4 or higher takes the last branch, and any other int_10 gives an
+		/// The part and orientation rules match RoundedFrameShape: FlipMode from 1 to 4 picks a
+		/// corner layout, part 4 or higher takes the last branch, and any other FlipMode gives an
 		/// empty path.
 		/// </summary>
 		private GraphicsPath BuildFramePart(float x, float y, float width, float height, int part)
@@ -82,7 +82,7 @@ namespace App.Shapes
 			// default. It must match the value used for layout anywhere else that depends on the
 			// curl.
 			float curl = size;
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 				if (part == 0)

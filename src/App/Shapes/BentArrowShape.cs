@@ -16,7 +16,7 @@ namespace App.Shapes
 			// Flip modes 0 and 1 leave the context untouched. The matrices below mirror about the
 			// shape's own bounds, translating by its height or width so the mirrored image stays
 			// in place.
-			switch (base.Shape.int_10)
+			switch (base.Shape.FlipMode)
 			{
 			case 0:
 				break;

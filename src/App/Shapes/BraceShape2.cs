@@ -16,7 +16,7 @@ namespace App.Shapes {
             GraphicsPath graphicsPath = new GraphicsPath();
             // Cases 1 and 2 put the flat edge on the left and the rounded half on the right. Cases
             // 3 and 4 mirror this.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 1:
                 case 2:
                     graphicsPath.AddLine(x1, y1, x1 + 0.5f * cx, y1);
@@ -55,7 +55,7 @@ namespace App.Shapes {
             float dx = rectEllipse.X - bounds.X;
             float dy = rectEllipse.Y - bounds.Y;
 
-            float x = (Shape.int_10 == 3 || Shape.int_10 == 4) ? bounds.X + dx : bounds.X;
+            float x = (Shape.FlipMode == 3 || Shape.FlipMode == 4) ? bounds.X + dx : bounds.X;
             float y = bounds.Y + dy;
             // The text box is inset by dy at the top and bottom, but it is trimmed by dx on one
             // side only, because only one side is rounded.

@@ -17,7 +17,7 @@ namespace App.Shapes
 		/// </summary>
 		internal BracketShape(IGraphicsContext graphics, float left, float top, ShapeElement shape) : base(graphics, left, top, shape)
 		{
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 2:
 			{

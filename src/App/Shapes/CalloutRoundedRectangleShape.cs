@@ -18,7 +18,7 @@ namespace App.Shapes
 			// Orientation is applied once, as a transform on the graphics context, so CreatePath
 			// and DrawText can always work in unflipped coordinates. Case 1 and unknown values
 			// leave the drawing as it is.
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 			case 1:
 				return;

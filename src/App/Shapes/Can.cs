@@ -64,7 +64,7 @@ namespace App.Shapes
 				{
 					// Orientations 1 and 4 put the separate cap at the top, and 2 and 3 put it at
 					// the bottom. Any other value draws nothing here.
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 					case 4:
@@ -131,7 +131,7 @@ namespace App.Shapes
 				}
 				else
 				{
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 					case 4:

@@ -15,13 +15,13 @@ namespace App.Shapes
 	internal class ChevronShape : ShapeRenderer
 	{
 		/// <summary>
-		/// Sets an extra transform on the context according to Shape.int_10. Values 2, 3 and 4 are
+		/// Sets an extra transform on the context according to Shape.FlipMode. Values 2, 3 and 4 are
 		/// the only ones that change it. The flip uses the height of GetImageBounds(), so it maps y to
 		/// height - y inside that rectangle.
 		/// </summary>
 		internal ChevronShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
 		{
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					{

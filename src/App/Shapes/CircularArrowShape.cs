@@ -12,7 +12,7 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// Each int_10 value draws a 300 degree arc and closes it with a square corner whose edges
+		/// Each FlipMode value draws a 300 degree arc and closes it with a square corner whose edges
 		/// end at the 315 degree point on the ellipse; other values give an empty path.
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -22,7 +22,7 @@ namespace App.Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			GraphicsPath path = new GraphicsPath();
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 1:
 					// The 315 degree point: for a 100 by 100 box at the origin, about (85.4, 85.4)

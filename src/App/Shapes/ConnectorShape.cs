@@ -158,7 +158,7 @@ namespace App.Shapes
 					// run it from bottom to top. The path direction therefore tells the pen which
 					// end is the begin end, so the begin and end arrowheads land on the right
 					// ends.
-					if (Shape.int_10 == 1 || Shape.int_10 == 4)
+					if (Shape.FlipMode == 1 || Shape.FlipMode == 4)
 					{
 						graphicsPath.AddLine(start, end);
 					}
@@ -280,7 +280,7 @@ namespace App.Shapes
 					// For a horizontal line, orientation 1 and 2 run left to right, and 3 and 4
 					// run right to left. This pairing differs from the vertical branch, so the two
 					// checks cannot be merged.
-					if (Shape.int_10 == 1 || Shape.int_10 == 2)
+					if (Shape.FlipMode == 1 || Shape.FlipMode == 2)
 					{
 						graphicsPath.AddLine(start, end);
 					}
@@ -310,7 +310,7 @@ namespace App.Shapes
 					default:
 						// An Orientation outside 1 to 4 matches no case here, so no segment is
 						// added and the path comes back empty.
-						switch (Shape.int_10)
+						switch (Shape.FlipMode)
 						{
 						case 1:
 							// Heavy lines use only small half-weight or full-weight trims. Thin
@@ -532,7 +532,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Triangle:
-						switch (Shape.int_10)
+						switch (Shape.FlipMode)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -733,7 +733,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Stealth:
-						switch (Shape.int_10)
+						switch (Shape.FlipMode)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -848,7 +848,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Diamond:
-						switch (Shape.int_10)
+						switch (Shape.FlipMode)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -966,7 +966,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Oval:
-						switch (Shape.int_10)
+						switch (Shape.FlipMode)
 						{
 						case 1:
 							if (Shape.Line.Weight > 1f)
@@ -1081,7 +1081,7 @@ namespace App.Shapes
 						}
 						break;
 					case ArrowheadStyle.Open:
-						if (Shape.int_10 == 1)
+						if (Shape.FlipMode == 1)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1108,7 +1108,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[0], openPoints[3]);
 						}
-						else if (Shape.int_10 == 2)
+						else if (Shape.FlipMode == 2)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1135,7 +1135,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[1], openPoints[2]);
 						}
-						else if (Shape.int_10 == 3)
+						else if (Shape.FlipMode == 3)
 						{
 							if (Shape.Line.Weight > 1f)
 							{
@@ -1162,7 +1162,7 @@ namespace App.Shapes
 							}
 							graphicsPath.AddLine(openPoints[3], openPoints[0]);
 						}
-						else if (Shape.int_10 == 4)
+						else if (Shape.FlipMode == 4)
 						{
 							if (Shape.Line.Weight > 1f)
 							{

@@ -5,7 +5,7 @@ using App.DrawingSurfaces;
 namespace App.Shapes
 {
     /// <summary>
-    /// Outline with one corner cut by an inner notch; int_10 (1 to 4) picks which corner, and two
+    /// Outline with one corner cut by an inner notch; FlipMode (1 to 4) picks which corner, and two
     /// adjust values size the cut.
     /// </summary>
     internal class CornerCutShape:ShapeRenderer
@@ -74,9 +74,9 @@ namespace App.Shapes
                 // box with singleC 20, singleN is (100-20)*2 = 160.
                 float singleN=(bounds.Height-singleC)*bounds.Width/bounds.Height;
                 float singleO=(bounds.Width-singleJ)*bounds.Height/bounds.Width;
-                // An int_10 outside 1 to 4 leaves every point at (0,0), so the path collapses to a
+                // An FlipMode outside 1 to 4 leaves every point at (0,0), so the path collapses to a
                 // single point.
-                switch(this.Shape.int_10)
+                switch(this.Shape.FlipMode)
                 {
                     case 1:
                         points[0].X=this.OriginX;

@@ -48,10 +48,10 @@ namespace App.Shapes
 				// the top edge so consecutive AddLine calls join without gaps.
 				if (cut1 != 0f && cut2 == 0f)
 				{
-					// int_10 selects which diagonal pair is cut. Values 1 and 3 produce the same
+					// FlipMode selects which diagonal pair is cut. Values 1 and 3 produce the same
 					// hexagon, and so do 2 and 4. Any other value leaves ptf all zeros, so the
 					// path collapses to a point.
-					switch (Shape.int_10)
+					switch (Shape.FlipMode)
 					{
 					case 1:
 						ptf[0] = new PointF(cut1 + bounds.X, bounds.Y);
@@ -95,7 +95,7 @@ namespace App.Shapes
 				}
 				else if (cut1 == 0f && cut2 != 0f)
 				{
-					switch (Shape.int_10)
+					switch (Shape.FlipMode)
 					{
 					case 1:
 						ptf[0] = new PointF(bounds.X, bounds.Y);
@@ -142,7 +142,7 @@ namespace App.Shapes
 					// With both cuts non-zero, all four corners are cut. cut1 applies to one
 					// diagonal pair and cut2 to the other, and orientation decides which pair gets
 					// which.
-					switch (Shape.int_10)
+					switch (Shape.FlipMode)
 					{
 					case 1:
 						octagonPoints[0] = new PointF(cut1 + bounds.X, bounds.Y);
@@ -206,7 +206,7 @@ namespace App.Shapes
 				// shorter side. For example, 200x100 bounds give a cut of 16. GetTextBounds uses
 				// the same default so the text inset matches.
 				cut2 = Math.Min(bounds.Width, bounds.Height) * 0.16f;
-				switch (Shape.int_10)
+				switch (Shape.FlipMode)
 				{
 				case 1:
 					ptf[0] = new PointF(bounds.X, bounds.Y);

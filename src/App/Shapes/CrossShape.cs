@@ -55,7 +55,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[9];
 			// Orientations outside 1 to 4 leave all nine points at the origin, yielding a
 			// degenerate polygon.
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					points[0] = new PointF(x + (width - 2f * adjust2), y + adjust3);

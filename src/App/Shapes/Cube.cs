@@ -61,7 +61,7 @@ namespace App.Shapes
 					// Orientation 1 has the top face and the right side, 2 the right side and the
 					// bottom, 3 the left side and the bottom, and 4 the top and the left side. Any
 					// other value draws nothing.
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 					{
@@ -217,7 +217,7 @@ namespace App.Shapes
 				}
 				else
 				{
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 					{

@@ -61,7 +61,7 @@ namespace App.Shapes
 				// Orientations 1 and 3 build the same outline, as do 2 and 4. In 1 and 3, the
 				// first size is used at the top-left and bottom-right, and the second size at the
 				// top-right and bottom-left.
-				switch (base.Shape.int_10)
+				switch (base.Shape.FlipMode)
 				{
 				case 1:
 					graphicsPath.AddArc(rc, 180f, 90f);
@@ -118,7 +118,7 @@ namespace App.Shapes
 				// below.
 				if (firstRadius != 0f && secondRadius == 0f)
 				{
-					switch (base.Shape.int_10)
+					switch (base.Shape.FlipMode)
 					{
 					case 1:
 						// Points mark where each straight edge meets a shaped corner, measured one
@@ -201,7 +201,7 @@ namespace App.Shapes
 					// first-size case for the same orientation.
 					if (firstRadius == 0f && secondRadius != 0f)
 					{
-						switch (base.Shape.int_10)
+						switch (base.Shape.FlipMode)
 						{
 						case 1:
 							points[0] = new PointF(bounds.X, bounds.Y);

@@ -6,7 +6,7 @@ namespace App.Shapes
 {
 	/// <summary>
 	/// Renders a rectangle with one or both pairs of corners snipped. The adjustment values set the
-	/// cut sizes, and int_10 chooses which end gets which cut.
+	/// cut sizes, and FlipMode chooses which end gets which cut.
 	/// </summary>
 	internal class CutCornerShape2 : ShapeRenderer
 	{
@@ -42,9 +42,9 @@ namespace App.Shapes
 				// end, eight for both ends, and a plain rectangle for neither.
 				if (firstCut != 0f && secondCut == 0f)
 				{
-					// An int_10 value outside 1..4 matches no case and leaves every point at
+					// An FlipMode value outside 1..4 matches no case and leaves every point at
 					// (0,0). That adds a degenerate figure instead of throwing.
-					switch (base.Shape.int_10)
+					switch (base.Shape.FlipMode)
 					{
 					// Orientations 1 and 4 cut the top corners by firstCut. Orientations 2 and 3
 					// cut the bottom corners by it.
@@ -90,7 +90,7 @@ namespace App.Shapes
 				}
 				else if (firstCut == 0f && secondCut != 0f)
 				{
-					switch (base.Shape.int_10)
+					switch (base.Shape.FlipMode)
 					{
 					// When only the second cut is set, the mapping is the reverse of the
 					// firstCut-only branch. Orientations 1 and 4 cut the bottom corners, and 2 and
@@ -137,7 +137,7 @@ namespace App.Shapes
 				}
 				else if (firstCut != 0f && secondCut != 0f)
 				{
-					switch (base.Shape.int_10)
+					switch (base.Shape.FlipMode)
 					{
 					// Points run clockwise from the top edge: the top cut is firstCut for
 					// orientations 1 and 4, and secondCut for 2 and 3, with the bottom getting the
@@ -202,7 +202,7 @@ namespace App.Shapes
 				// With no adjustment object, a default cut of 16% of the shorter side is used. For
 				// a 200x100 box, that is 16.
 				firstCut = Math.Min(bounds.Width, bounds.Height) * 0.16f;
-				switch (base.Shape.int_10)
+				switch (base.Shape.FlipMode)
 				{
 				case 1:
 					sixPoints[0] = new PointF(firstCut + bounds.X, bounds.Y);
@@ -301,7 +301,7 @@ namespace App.Shapes
 			float bottom = 0f;
 			// Orientations 1 and 4 put firstCut on the top corners and secondCut on the bottom
 			// ones. Orientations 2 and 3 swap them, so top and bottom swap here too.
-			if (base.Shape.int_10 == 1 || base.Shape.int_10 == 4)
+			if (base.Shape.FlipMode == 1 || base.Shape.FlipMode == 4)
 			{
 				// Both side insets use the larger half-cut, so text clears whichever corner cuts
 				// deeper. For example, cuts of 16 and 8 give side insets of 8 on both left and

@@ -56,7 +56,7 @@ namespace App.Shapes
 				singleA=fHeight/35;
 				singleB=3*fHeight/6;
 			}
-			switch(Shape.int_10)
+			switch(Shape.FlipMode)
 			{
 				// Orientations 1 and 2 point the middle to the left, 3 and 4 to the right; other
 				// values draw no outline or fill.

@@ -6,7 +6,7 @@ namespace App.Shapes
 {
     /// <summary>
     /// Draws a shape made of two stacked curved halves, each bulging toward one side, split at a
-    /// middle point down the height; int_10 picks which side the halves bulge toward.
+    /// middle point down the height; FlipMode picks which side the halves bulge toward.
     /// </summary>
     internal class CylinderShape : ShapeRenderer
     {
@@ -59,7 +59,7 @@ namespace App.Shapes
             arcHeight = Math.Abs(arcHeight);
             middle = Math.Abs(middle);
             // Only orientations 1 to 4 draw anything; any other value leaves only the text.
-            switch (Shape.int_10)
+            switch (Shape.FlipMode)
             {
                 case 1:
                 case 2:

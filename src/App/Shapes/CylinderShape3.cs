@@ -11,7 +11,7 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// The top and bottom ellipses are each split into two half-width arcs; int_10 values 1 and
+		/// The top and bottom ellipses are each split into two half-width arcs; FlipMode values 1 and
 		/// 3 and values 2 and 4 differ only in sweep direction, and other values return an empty
 		/// path.
 		/// </summary>
@@ -22,7 +22,7 @@ namespace App.Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			GraphicsPath path = new GraphicsPath();
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 1:
 				case 3:

@@ -19,7 +19,7 @@ namespace App.Shapes
 		/// </summary>
 		internal DoubleChevronShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
 		{
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					{

@@ -16,7 +16,7 @@ namespace App.Shapes {
 
             // Cases 2 and 3 narrow the top edge; cases 1 and 4 narrow the bottom edge. The narrow
             // edge is inset by 20% on each side.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 2:
                 case 3:
                     rombus[0] = new PointF(x1 + bounds.Width * 0.2f,

@@ -21,7 +21,7 @@ namespace App.Shapes
             float width=bounds.Width;
             float height=bounds.Height;
             PointF[] points=new PointF[7];
-            switch(this.Shape.int_10)
+            switch(this.Shape.FlipMode)
             {
                 case 2:
                 case 3:
@@ -70,7 +70,7 @@ namespace App.Shapes
 
                     points[6].X=x+0.1f*width;
                     points[6].Y=y+0.2f*height;
-                    // Any other int_10 leaves all seven points at the origin, and a degenerate
+                    // Any other FlipMode leaves all seven points at the origin, and a degenerate
                     // path is returned.
                     break;
             }

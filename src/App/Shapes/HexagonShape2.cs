@@ -45,7 +45,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[6];
 			// Orientations 1 and 2 point right, 3 and 4 point left; other values give an empty
 			// path.
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 				case 2:

@@ -16,7 +16,7 @@ namespace App.Shapes {
             GraphicsPath graphicsPath = new GraphicsPath();
             // Cases 1 and 2 round the right side and bring the left side to a point at mid-height.
             // Cases 3 and 4 mirror this.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 1:
                 case 2:
                     // The rounded end is half of an ellipse one third of the width wide. Its

@@ -19,8 +19,8 @@ namespace App.Shapes
         {
             var graphicsPath = new GraphicsPath();
             var points = new PointF[5];
-            // For int_10 outside 1 to 4, all five points stay at (0,0).
-            switch (Shape.int_10)
+            // For FlipMode outside 1 to 4, all five points stay at (0,0).
+            switch (Shape.FlipMode)
             {
                 case 2:
                 case 3:

@@ -6,7 +6,7 @@ using App.DrawingSurfaces;
 namespace App.Shapes
 {
 	/// <summary>
-	/// A box with one corner cut off. int_10 selects which corner is cut, using 20% of the width
+	/// A box with one corner cut off. FlipMode selects which corner is cut, using 20% of the width
 	/// and of the height.
 	/// </summary>
 	internal class PentagonShape2 : ShapeRenderer
@@ -24,7 +24,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[5];
 			// Values other than 1 to 4 leave all five points at the origin, which gives a
 			// degenerate polygon.
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 			case 1:
 				points[0] = new PointF(x + 0.2f * width, y);

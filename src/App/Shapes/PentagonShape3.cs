@@ -11,7 +11,7 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// Values 2 and 3 of int_10 put the point at the top, 1 and 4 at the bottom; any other
+		/// Values 2 and 3 of FlipMode put the point at the top, 1 and 4 at the bottom; any other
 		/// value leaves all five points at the origin.
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF bounds)
@@ -21,7 +21,7 @@ namespace App.Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			PointF[] pts = new PointF[5];
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 2:
 				case 3:
@@ -58,7 +58,7 @@ namespace App.Shapes
 		{
 			float x = bounds.X;
 			float y = bounds.Y;
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 2:
 				case 3:

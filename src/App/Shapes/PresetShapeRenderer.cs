@@ -193,7 +193,7 @@ namespace App.Shapes
         {
             // Only flip type 4 mirrors the shape; 1 and every other value leave the transform
             // unchanged.
-            switch (this.Shape.int_10)
+            switch (this.Shape.FlipMode)
             {
                 case 1:
                     return;

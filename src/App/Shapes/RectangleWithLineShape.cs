@@ -15,12 +15,12 @@ namespace App.Shapes
 	internal class RectangleWithLineShape : ShapeRenderer
 	{
 		/// <summary>
-		/// The transform follows the same int_10 rule as the other shapes here. Only values 2 to 4
+		/// The transform follows the same FlipMode rule as the other shapes here. Only values 2 to 4
 		/// set a matrix.
 		/// </summary>
 		internal RectangleWithLineShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
 		{
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					{

@@ -20,7 +20,7 @@ namespace App.Shapes
 		/// </summary>
 		internal RectangleWithPolylineShape(IGraphicsContext context, float offsetX, float offsetY, ShapeElement shape) : base(context, offsetX, offsetY, shape)
 		{
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					{

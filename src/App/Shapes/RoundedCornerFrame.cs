@@ -50,7 +50,7 @@ namespace App.Shapes
 				// uses secondRadius.
 				if (radius != 0f && secondRadius != 0f)
 				{
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 						points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -111,7 +111,7 @@ namespace App.Shapes
 				}
 				else if (radius == 0f && secondRadius != 0f)
 				{
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 						points[0] = new PointF(bounds.X, bounds.Y);
@@ -150,7 +150,7 @@ namespace App.Shapes
 				}
 				else if (radius != 0f && secondRadius == 0f)
 				{
-					switch (this.Shape.int_10)
+					switch (this.Shape.FlipMode)
 					{
 					case 1:
 						points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -212,7 +212,7 @@ namespace App.Shapes
 				diameter = radius * 2f;
 				SizeF arcSize = new SizeF(diameter, diameter);
 				RectangleF arcBounds = new RectangleF(bounds.Location, arcSize);
-				switch (this.Shape.int_10)
+				switch (this.Shape.FlipMode)
 				{
 				case 1:
 					points[0] = new PointF(radius + bounds.X, bounds.Y);
@@ -320,7 +320,7 @@ namespace App.Shapes
 			float topInset = 0f;
 			float rightInset = 0f;
 			float bottomInset = 0f;
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 				// Both corners share this edge, so it takes the larger of the two insets. Each

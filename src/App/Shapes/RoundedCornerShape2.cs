@@ -57,7 +57,7 @@ namespace App.Shapes
 			{
 				// For orientations 1 and 4, the first size rounds both top corners and the second
 				// rounds both bottom corners.
-				if (base.Shape.int_10 == 1 || base.Shape.int_10 == 4)
+				if (base.Shape.FlipMode == 1 || base.Shape.FlipMode == 4)
 				{
 					// An arc of radius r needs a 2r square. Each square starts at the top-left and
 					// is moved to the corner it rounds.
@@ -76,7 +76,7 @@ namespace App.Shapes
 					graphicsPath.AddArc(rc2, 90f, 90f);
 					graphicsPath.CloseFigure();
 				}
-				else if (base.Shape.int_10 == 2 || base.Shape.int_10 == 3)
+				else if (base.Shape.FlipMode == 2 || base.Shape.FlipMode == 3)
 				{
 					RectangleF rc = new RectangleF(bounds.Location, new SizeF(firstRadius * 2f, firstRadius * 2f));
 					RectangleF rc2 = new RectangleF(bounds.Location, new SizeF(secondRadius * 2f, secondRadius * 2f));
@@ -95,7 +95,7 @@ namespace App.Shapes
 			{
 				// Only the top corners are rounded here. The figure closes back to the first arc
 				// from the bottom-left point.
-				if (base.Shape.int_10 == 1 || base.Shape.int_10 == 4)
+				if (base.Shape.FlipMode == 1 || base.Shape.FlipMode == 4)
 				{
 					RectangleF arcBounds = new RectangleF(bounds.Location, new SizeF(firstRadius * 2f, firstRadius * 2f));
 					graphicsPath.AddArc(arcBounds, 180f, 90f);
@@ -106,7 +106,7 @@ namespace App.Shapes
 					graphicsPath.AddLine(points[0], points[1]);
 					graphicsPath.CloseFigure();
 				}
-				else if (base.Shape.int_10 == 2 || base.Shape.int_10 == 3)
+				else if (base.Shape.FlipMode == 2 || base.Shape.FlipMode == 3)
 				{
 					RectangleF arcBounds = new RectangleF(bounds.Location, new SizeF(firstRadius * 2f, firstRadius * 2f));
 					arcBounds.X = bounds.Right - firstRadius * 2f;
@@ -122,7 +122,7 @@ namespace App.Shapes
 			}
 			else if (firstRadius == 0f && secondRadius != 0f)
 			{
-				if (base.Shape.int_10 == 1 || base.Shape.int_10 == 4)
+				if (base.Shape.FlipMode == 1 || base.Shape.FlipMode == 4)
 				{
 					RectangleF arcBounds = new RectangleF(bounds.Location, new SizeF(secondRadius * 2f, secondRadius * 2f));
 					arcBounds.X = bounds.Right - secondRadius * 2f;
@@ -135,7 +135,7 @@ namespace App.Shapes
 					graphicsPath.AddLine(points[0], points[1]);
 					graphicsPath.CloseFigure();
 				}
-				else if (base.Shape.int_10 == 2 || base.Shape.int_10 == 3)
+				else if (base.Shape.FlipMode == 2 || base.Shape.FlipMode == 3)
 				{
 					RectangleF arcBounds = new RectangleF(bounds.Location, new SizeF(secondRadius * 2f, secondRadius * 2f));
 					graphicsPath.AddArc(arcBounds, 180f, 90f);
@@ -197,7 +197,7 @@ namespace App.Shapes
 			float rightInset = 0f;
 			float topInset = 0f;
 			float bottomInset = 0f;
-			if (base.Shape.int_10 != 1 && base.Shape.int_10 != 4)
+			if (base.Shape.FlipMode != 1 && base.Shape.FlipMode != 4)
 			{
 				// Left and right use the larger inset, because both sides touch a top corner and a
 				// bottom corner.

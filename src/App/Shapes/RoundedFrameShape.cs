@@ -7,7 +7,7 @@ namespace App.Shapes
 {
 	/// <summary>
 	/// Renders a scroll-style frame as five separate path pieces whose layout depends on the
-	/// shape's int_10 orientation value, then places the text inside margins that leave room for
+	/// shape's FlipMode orientation value, then places the text inside margins that leave room for
 	/// the curls.
 	/// </summary>
 	internal class RoundedFrameShape : ShapeRenderer
@@ -124,8 +124,8 @@ namespace App.Shapes
 			ShapeRenderer3.DrawShapeText(this.Context, this.Shape, rectangleF, this.Shape.Text, this.Shape.GetTextOrientation(), this.Shape.Font, this.Shape.FontColor, this.Shape.TextHorizontalAlignment, this.Shape.TextVerticalAlignment, this.Shape.TextDirection);
 		}
 		/// <summary>
-		/// Builds one of five pieces (part 0 to 4) for the orientation in int_10, which can be 1 to
-		/// 4. Any part above 3 falls to the last branch. For any other int_10 value, the returned
+		/// Builds one of five pieces (part 0 to 4) for the orientation in FlipMode, which can be 1 to
+		/// 4. Any part above 3 falls to the last branch. For any other FlipMode value, the returned
 		/// path is empty and nothing is drawn.
 		/// </summary>
 		private GraphicsPath BuildFramePart(float x, float y, float width, float height, int part)
@@ -151,7 +151,7 @@ namespace App.Shapes
 			// side. When the shape has zero width or height, curl is 0 and the arcs collapse to
 			// points.
 			float curl = size;
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 				if (part == 0)

@@ -69,7 +69,7 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			// Orientations 1 to 4 mirror the same outline vertically and horizontally; any other
 			// value leaves the path empty.
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 				case 1:
 					// Arcs and lines are added in drawing order so GraphicsPath joins each segment

@@ -21,7 +21,7 @@ namespace App.Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			GraphicsPath path = new GraphicsPath();
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 1:
 				case 2:

@@ -71,7 +71,7 @@ namespace App.Shapes
 		/// 1 no flip, 2 flipped vertically, 3 both, 4 flipped horizontally; lines and connectors
 		/// read it as the direction they run in.
 		/// </summary>
-		internal int int_10 = 1;
+		internal int FlipMode = 1;
 
 		/// <summary>
 		/// The rotation of the text in degrees.

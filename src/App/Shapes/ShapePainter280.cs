@@ -17,7 +17,7 @@ namespace App.Shapes
 		{
 			// Value 2 flips vertically, 3 flips both ways and 4 flips horizontally. Any other
 			// value leaves the surface unchanged.
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 2:
 					// Maps y to Height - y. For example, with a height of 100, y = 0 lands at 100

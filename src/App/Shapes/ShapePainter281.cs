@@ -47,7 +47,7 @@ namespace App.Shapes
 			PointF[] pointArray = new PointF[4];
 			// Orientations 1 and 4 narrow the top edge; 2 and 3 narrow the bottom edge. Only these
 			// four values add lines to the path.
-			if (Shape.int_10 == 1 || Shape.int_10 == 4)
+			if (Shape.FlipMode == 1 || Shape.FlipMode == 4)
 			{
 				ref PointF local1 = ref pointArray[0];
 				local1 = new PointF(num + OriginX, OriginY);
@@ -62,7 +62,7 @@ namespace App.Shapes
 				path.AddLine(pointArray[2], pointArray[3]);
 				path.AddLine(pointArray[3], pointArray[0]);
 			}
-			if (Shape.int_10 == 2 || Shape.int_10 == 3)
+			if (Shape.FlipMode == 2 || Shape.FlipMode == 3)
 			{
 				ref PointF local1 = ref pointArray[0];
 				local1 = new PointF(OriginX, OriginY);

@@ -40,7 +40,7 @@ namespace App.Shapes
 			}
 			// Orientations 1 and 4 put the apex on the top edge; 2 and 3 put it on the bottom
 			// edge.
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 1:
 					ref PointF local1 = ref points[0];
@@ -115,7 +115,7 @@ namespace App.Shapes
 			{
 				num = bounds.Width / 2f;
 			}
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 				case 1:
 					ref PointF local1 = ref pointArray[0];

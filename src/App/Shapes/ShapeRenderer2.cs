@@ -59,7 +59,7 @@ namespace App.Shapes
 				{
 					PointF start = new PointF(shape.X, shape.Y);
 					PointF end = new PointF(shape.X, shape.GetBounds().Bottom);
-					if (shape.int_10 == 1 || shape.int_10 == 4)
+					if (shape.FlipMode == 1 || shape.FlipMode == 4)
 					{
 						start.Y += (float)startInset;
 						end.Y -= (float)endInset;
@@ -76,7 +76,7 @@ namespace App.Shapes
 				{
 					PointF start = new PointF(shape.X, shape.Y);
 					PointF end = new PointF(shape.X + shape.Width, shape.Y);
-					if (shape.int_10 == 1 || shape.int_10 == 2)
+					if (shape.FlipMode == 1 || shape.FlipMode == 2)
 					{
 						start.X += (float)startInset;
 						end.X -= (float)endInset;
@@ -100,7 +100,7 @@ namespace App.Shapes
 					PointF bottomLeft = new PointF(shape.X, shape.Y + shape.Height);
 					PointF bottomRight = new PointF(shape.X + shape.Width, shape.Y + shape.Height);
 					PointF topRight = new PointF(shape.X + shape.Width, shape.Y);
-					if (shape.int_10 == 1)
+					if (shape.FlipMode == 1)
 					{
 						topLeft.X += (float)startDx;
 						topLeft.Y += (float)startDy;
@@ -110,7 +110,7 @@ namespace App.Shapes
 						shape.pointF_1 = topLeft;
 						shape.pointF_2 = bottomRight;
 					}
-					else if (shape.int_10 == 2)
+					else if (shape.FlipMode == 2)
 					{
 						bottomLeft.X += (float)startDx;
 						bottomLeft.Y -= (float)startDy;
@@ -120,7 +120,7 @@ namespace App.Shapes
 						shape.pointF_1 = bottomLeft;
 						shape.pointF_2 = topRight;
 					}
-					else if (shape.int_10 == 3)
+					else if (shape.FlipMode == 3)
 					{
 						bottomRight.X -= (float)startDx;
 						bottomRight.Y -= (float)startDy;

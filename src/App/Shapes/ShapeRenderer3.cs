@@ -1058,7 +1058,7 @@ namespace App.Shapes
 			ArrayList points = new ArrayList();
 			// Directions 1 and 4 run along the top-left to bottom-right diagonal. Directions 2 and
 			// 3 run along the bottom-left to top-right diagonal.
-			if (shape.int_10 == 1 || shape.int_10 == 4)
+			if (shape.FlipMode == 1 || shape.FlipMode == 4)
 			{
 				points.Add(new PointF(shape.X, shape.Y));
 				points.Add(new PointF(shape.GetBounds().Right, shape.GetBounds().Bottom));
@@ -1127,7 +1127,7 @@ namespace App.Shapes
 				// The begin tip is moved inward from whichever corner the begin point sits on for
 				// this direction.
 				double tipX;
-				if (shape.int_10 == 1 || shape.int_10 == 2)
+				if (shape.FlipMode == 1 || shape.FlipMode == 2)
 				{
 					tipX = (double)shape.X + offsetX;
 				}
@@ -1136,7 +1136,7 @@ namespace App.Shapes
 					tipX = (double)shape.GetBounds().Right - offsetX;
 				}
 				double tipY;
-				if (shape.int_10 == 1 || shape.int_10 == 4)
+				if (shape.FlipMode == 1 || shape.FlipMode == 4)
 				{
 					tipY = (double)shape.Y + offsetY;
 				}
@@ -1145,7 +1145,7 @@ namespace App.Shapes
 					tipY = (double)shape.GetBounds().Bottom - offsetY;
 				}
 				PointF[] beginPoints;
-				switch (shape.int_10)
+				switch (shape.FlipMode)
 				{
 				case 1:
 				default:
@@ -1227,7 +1227,7 @@ namespace App.Shapes
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
 					offsetY = (double)shape.Height * halfWidth / lineLength;
-					if (shape.int_10 == 1 || shape.int_10 == 2)
+					if (shape.FlipMode == 1 || shape.FlipMode == 2)
 					{
 						tipX = (double)shape.X - offsetX;
 					}
@@ -1235,7 +1235,7 @@ namespace App.Shapes
 					{
 						tipX = (double)shape.GetBounds().Right + offsetX;
 					}
-					if (shape.int_10 == 1 || shape.int_10 == 4)
+					if (shape.FlipMode == 1 || shape.FlipMode == 4)
 					{
 						tipY = (double)shape.Y - offsetY;
 					}
@@ -1250,7 +1250,7 @@ namespace App.Shapes
 					double halfWidth = (double)beginWidth / 2.0;
 					offsetX = (double)shape.Width * halfWidth / lineLength;
 					offsetY = (double)shape.Height * halfWidth / lineLength;
-					if (shape.int_10 == 1 || shape.int_10 == 2)
+					if (shape.FlipMode == 1 || shape.FlipMode == 2)
 					{
 						tipX = (double)shape.X - offsetX;
 					}
@@ -1258,7 +1258,7 @@ namespace App.Shapes
 					{
 						tipX = (double)shape.GetBounds().Right + offsetX;
 					}
-					if (shape.int_10 == 1 || shape.int_10 == 4)
+					if (shape.FlipMode == 1 || shape.FlipMode == 4)
 					{
 						tipY = (double)shape.Y - offsetY;
 					}
@@ -1316,7 +1316,7 @@ namespace App.Shapes
 				// The end point lies at the opposite corner from the begin point, so the sides of
 				// this test are the reverse of the begin-tip test.
 				double endTipX;
-				if (shape.int_10 == 3 || shape.int_10 == 4)
+				if (shape.FlipMode == 3 || shape.FlipMode == 4)
 				{
 					endTipX = (double)shape.X + endOffsetX;
 				}
@@ -1325,7 +1325,7 @@ namespace App.Shapes
 					endTipX = (double)shape.GetBounds().Right - endOffsetX;
 				}
 				double endTipY;
-				if (shape.int_10 == 3 || shape.int_10 == 2)
+				if (shape.FlipMode == 3 || shape.FlipMode == 2)
 				{
 					endTipY = (double)shape.Y + endOffsetY;
 				}
@@ -1340,7 +1340,7 @@ namespace App.Shapes
 				// (originX, originY) is the end point and (targetX, targetY) the begin point.
 				// Together they set the line's slope for the perpendicular points. Unknown
 				// directions fall back to the layout used for direction 3.
-				switch (shape.int_10)
+				switch (shape.FlipMode)
 				{
 				case 1:
 					originX = (double)shape.GetBounds().Right;
@@ -1389,7 +1389,7 @@ namespace App.Shapes
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
 					endOffsetY = (double)shape.Height * halfWidth / endLineLength;
-					if (shape.int_10 == 3 || shape.int_10 == 4)
+					if (shape.FlipMode == 3 || shape.FlipMode == 4)
 					{
 						endTipX = (double)shape.X - endOffsetX;
 					}
@@ -1397,7 +1397,7 @@ namespace App.Shapes
 					{
 						endTipX = (double)shape.GetBounds().Right + endOffsetX;
 					}
-					if (shape.int_10 == 3 || shape.int_10 == 2)
+					if (shape.FlipMode == 3 || shape.FlipMode == 2)
 					{
 						endTipY = (double)shape.Y - endOffsetY;
 					}
@@ -1412,7 +1412,7 @@ namespace App.Shapes
 					double halfWidth = (double)endWidth / 2.0;
 					endOffsetX = (double)shape.Width * halfWidth / endLineLength;
 					endOffsetY = (double)shape.Height * halfWidth / endLineLength;
-					if (shape.int_10 == 3 || shape.int_10 == 4)
+					if (shape.FlipMode == 3 || shape.FlipMode == 4)
 					{
 						endTipX = (double)shape.X - endOffsetX;
 					}
@@ -1420,7 +1420,7 @@ namespace App.Shapes
 					{
 						endTipX = (double)shape.GetBounds().Right + endOffsetX;
 					}
-					if (shape.int_10 == 3 || shape.int_10 == 2)
+					if (shape.FlipMode == 3 || shape.FlipMode == 2)
 					{
 						endTipY = (double)shape.Y - endOffsetY;
 					}

@@ -51,7 +51,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[5];
 			if (radius != 0f)
 			{
-				switch (this.Shape.int_10)
+				switch (this.Shape.FlipMode)
 				{
 				case 1:
 					points[0] = new PointF(bounds.X, bounds.Y);
@@ -145,7 +145,7 @@ namespace App.Shapes
 			float topInset = 0f;
 			float rightInset = 0f;
 			float bottomInset = 0f;
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 				topInset = inset;

@@ -16,7 +16,7 @@ namespace App.Shapes {
 
             // Each case lowers one corner by 20% of the height. Cases 1 and 4 lower a top corner;
             // cases 2 and 3 lower a bottom corner.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 1:
                     trapez[0] = new PointF(x1,
                     y1 + 0.2f * cy);
@@ -78,7 +78,7 @@ namespace App.Shapes {
             float y = bounds.Y;
             // In cases 2 and 3 the text stays at the top, so the band ends where the lowered
             // bottom corner begins.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 1:
                     x = bounds.X;
                     y = bounds.Y + 0.2f * bounds.Height;

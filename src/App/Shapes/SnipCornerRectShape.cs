@@ -24,7 +24,7 @@ namespace App.Shapes
             { 
                 snip = Math.Min(bounds.Width, bounds.Height) * 0.16f; 
             } 
-            // With no snip, a plain rectangle is drawn and int_10 is ignored.
+            // With no snip, a plain rectangle is drawn and FlipMode is ignored.
             if (snip <= 0f) 
             { 
                 path.AddRectangle(bounds); 
@@ -32,10 +32,10 @@ namespace App.Shapes
                 return path; 
             } 
             PointF[] points = new PointF[5]; 
-            // int_10 picks which single corner is cut, going clockwise from the top-right (1) to
+            // FlipMode picks which single corner is cut, going clockwise from the top-right (1) to
             // the top-left (4). Any other value leaves every point at (0,0), so the path collapses
             // to a point.
-            switch (this.Shape.int_10) 
+            switch (this.Shape.FlipMode) 
             { 
                 case 1: 
                     points[0] = new PointF(bounds.X, bounds.Y); 
@@ -113,7 +113,7 @@ namespace App.Shapes
             float top = 0f; 
             float right = 0f; 
             float bottom = 0f; 
-            switch (this.Shape.int_10) 
+            switch (this.Shape.FlipMode) 
             { 
                 case 1: 
                     top = inset; 

@@ -4,7 +4,7 @@ using App.DrawingSurfaces;
 namespace App.Shapes
 {
     /// <summary>
-    /// Lightning-bolt outline of eleven points at fixed fractions of the box; int_10 mirrors it
+    /// Lightning-bolt outline of eleven points at fixed fractions of the box; FlipMode mirrors it
     /// horizontally or vertically.
     /// </summary>
     internal class SparkShape:ShapeRenderer
@@ -22,7 +22,7 @@ namespace App.Shapes
             float width=bounds.Width;
             float height=bounds.Height;
             PointF[] points=new PointF[11];
-            switch(this.Shape.int_10)
+            switch(this.Shape.FlipMode)
             {
                 // Case 1 runs from top-left down to the bottom-right tip.
                 case 1:
@@ -167,7 +167,7 @@ namespace App.Shapes
                     points[10].Y=y+0.4f*height;
                     break;
             }
-            // AddPolygon closes the figure itself. For an int_10 outside 1 to 4 all points stay at
+            // AddPolygon closes the figure itself. For an FlipMode outside 1 to 4 all points stay at
             // (0,0).
             path1.AddPolygon(points);
             path1.CloseFigure();

@@ -80,7 +80,7 @@ namespace App.Shapes
 			PointF[] points = new PointF[3];
 			// Flip modes 1 and 4 draw upright and 2 and 3 mirror y within the enlarged height. Any
 			// other value yields an empty path.
-			switch (Shape.int_10)
+			switch (Shape.FlipMode)
 			{
 			case 1:
 			case 4:

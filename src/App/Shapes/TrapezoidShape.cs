@@ -7,7 +7,7 @@ using Shapes;
 namespace App.Shapes
 {
     /// <summary>
-    /// A trapezoid whose slanted sides are inset from the corners. int_10 1 and 3 give one lean,
+    /// A trapezoid whose slanted sides are inset from the corners. FlipMode 1 and 3 give one lean,
     /// and 2 and 4 give the other.
     /// </summary>
     internal class TrapezoidShape : ShapeRenderer
@@ -41,7 +41,7 @@ namespace App.Shapes
                 return graphicsPath;
             }
             var points = new PointF[4];
-            switch (Shape.int_10)
+            switch (Shape.FlipMode)
             {
                 case 1:
                     points[0] = new PointF(inset + OriginX, OriginY);

@@ -22,7 +22,7 @@ namespace App.Shapes {
             // proportion on wide or tall boxes. For example, 100x50 gives a slant of 15.
             float abweichung = 0.3f * Math.Min(bounds.Width, bounds.Height);
 
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 // Cases 1 and 3 slope the left edge: the top is inset on the left and the bottom
                 // is inset on the right.
                 case 1:

@@ -5,7 +5,7 @@ using App.DrawingSurfaces;
 namespace App.Shapes
 {
     /// <summary>
-    /// Right triangle whose right-angle corner is set by int_10: bottom-left for 1, top-left for 2,
+    /// Right triangle whose right-angle corner is set by FlipMode: bottom-left for 1, top-left for 2,
     /// top-right for 3 and bottom-right for 4.
     /// </summary>
     internal class TriangleShape : ShapeRenderer
@@ -18,8 +18,8 @@ namespace App.Shapes
         {
             var graphicsPath = new GraphicsPath();
             var points = new PointF[3];
-            // For any other int_10 the three points stay at (0,0), which gives a degenerate path.
-            switch (Shape.int_10)
+            // For any other FlipMode the three points stay at (0,0), which gives a degenerate path.
+            switch (Shape.FlipMode)
             {
                 case 1:
                     points[0] = new PointF(OriginX, OriginY);

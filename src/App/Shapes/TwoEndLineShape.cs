@@ -19,18 +19,18 @@ namespace App.Shapes
 		/// </summary>
 		internal TwoEndLineShape(IGraphicsContext graphics, float offsetX, float offsetY, ShapeElement shape) : base(graphics, offsetX, offsetY, shape)
 		{
-			if (Shape.int_10 == 2)
+			if (Shape.FlipMode == 2)
 			{
 				// Maps y to Height - y so the flipped drawing stays inside the same box.
 				Context.SetTransform(new Matrix(1, 0, 0, -1, 0, (Shape.GetImageBounds().Height)));
 				return;
 			}
-			if (Shape.int_10 == 3)
+			if (Shape.FlipMode == 3)
 			{
 				Context.SetTransform(new Matrix(-1, 0, 0, -1, Shape.GetImageBounds().Width, (Shape.GetImageBounds().Height)));
 				return;
 			}
-			if (Shape.int_10 != 4)
+			if (Shape.FlipMode != 4)
 			{
 				return;
 			}

@@ -16,7 +16,7 @@ namespace App.Shapes {
             GraphicsPath graphicsPath = new GraphicsPath();
             PointF[] points = new PointF[4];
             // Cases 1 and 4 put the wave on the bottom edge. Cases 2 and 3 put it on the top edge.
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 1:
                     points[0] = new PointF(bounds.X,
                     bounds.Y);
@@ -117,7 +117,7 @@ namespace App.Shapes {
         private RectangleF GetTextBounds(RectangleF bounds) {
             float x = bounds.X;
             float y = bounds.Y;
-            switch (Shape.int_10) {
+            switch (Shape.FlipMode) {
                 case 2:
                     y = bounds.Y + bounds.Height * 0.2f;
                     break;

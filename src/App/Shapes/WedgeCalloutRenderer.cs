@@ -16,7 +16,7 @@ namespace App.Shapes
 			// In cases 2, 3 and 4 the matrix flips the shape and then translates it back by its
 			// own width or height, so it stays in the same box. Case 1 and any other value add no
 			// transform.
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 2:
 				// Vertical flip: y' = Height - y.

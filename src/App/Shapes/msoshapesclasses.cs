@@ -52,7 +52,7 @@ namespace App.Shapes
 		{
 		}
 		/// <summary>
-		/// Cuts one corner of the box, selected by int_10 (1 to 4), by num vertically and num2
+		/// Cuts one corner of the box, selected by FlipMode (1 to 4), by num vertically and num2
 		/// horizontally. Both come from the same adjustment applied to height and width; for
 		/// example, 50000 on 200 x 100 gives num2 = 100 and num = 50.
 		/// </summary>
@@ -82,7 +82,7 @@ namespace App.Shapes
 				num2 = bounds.Width*0.5f;
 			}
 			// A zero or negative cut returns a right triangle from the top-left, top-right and
-			// bottom-left corners, without consulting int_10.
+			// bottom-left corners, without consulting FlipMode.
 			if (num <= 0f)
 			{
 				array[0] = new System.Drawing.PointF(this.OriginX, this.OriginY);
@@ -94,7 +94,7 @@ namespace App.Shapes
 				graphicsPath.CloseFigure();
 				return graphicsPath;
 			}
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 			{
@@ -484,7 +484,7 @@ namespace App.Shapes
 	}
 	/// <summary>
 	/// Draws the page body as a five-point polygon with one corner cut by num2, then a fold
-	/// triangle over that corner. The corner is chosen by int_10 (1 to 4).
+	/// triangle over that corner. The corner is chosen by FlipMode (1 to 4).
 	/// </summary>
 	internal class FoldedCornerShape : ShapeRenderer
 	{
@@ -530,7 +530,7 @@ namespace App.Shapes
 			System.Drawing.PointF pointF4;
 			System.Drawing.PointF pointF5;
 			System.Drawing.PointF pointF6;
-			switch (this.Shape.int_10)
+			switch (this.Shape.FlipMode)
 			{
 			case 1:
 			{
