@@ -341,9 +341,9 @@ namespace Cells.Tests
 			shape.GetRecord().GetProperties().SetProperty(329, PropertyAccessMode.Simple, 500);
 			ShapeInfo info;
 			Drawer(shape, out info);
-			Assert.Equal(2, info.adjustValues.arrayList_0.Count);
-			AdjustValue first = (AdjustValue)info.adjustValues.arrayList_0[0];
-			AdjustValue second = (AdjustValue)info.adjustValues.arrayList_0[1];
+			Assert.Equal(2, info.adjustValues.Values.Count);
+			AdjustValue first = (AdjustValue)info.adjustValues.Values[0];
+			AdjustValue second = (AdjustValue)info.adjustValues.Values[1];
 			Assert.Equal(327, first.GetPropertyId());
 			Assert.Equal(1000, first.Value);
 			Assert.Equal(329, second.GetPropertyId());

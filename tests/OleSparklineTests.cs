@@ -130,7 +130,7 @@ namespace Cells.Tests
 				element.adjustValues = new GeometryValues();
 				foreach (int value in adjustValues)
 				{
-					element.adjustValues.arrayList_0.Add(value);
+					element.adjustValues.Values.Add(value);
 				}
 			}
 			PaintSink sink = new PaintSink();

@@ -643,7 +643,7 @@ namespace ShapeExport
 							{
 								element.adjustValues = new GeometryValues();
 							}
-							element.adjustValues.arrayList_0.Add(int.Parse(value));
+							element.adjustValues.Values.Add(int.Parse(value));
 						}
 					}
 				}

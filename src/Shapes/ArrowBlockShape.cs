@@ -125,61 +125,61 @@ namespace Shapes
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			if (this.info.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.Values.Count > 0)
 			{
-				switch (this.info.adjustValues.arrayList_0.Count)
+				switch (this.info.adjustValues.Values.Count)
 				{
 				// One value fills the slot chosen by GetPropertyId(): 327 fills the first and 328 the
 				// second. Every other id, including unknown ones, fills the third.
 				case 1:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 					{
 						// For a double Value, Convert.ToInt32 rounds half to even, so 7200.5 gives
 						// 7200. A null Value gives 0.
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						adjustValue2 = 19400;
 						// The fallbacks here and below must stay equal to the field initializer,
 						// whose third value is 7200.
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						adjustValue3 = 7200;
 					}
 					else
 					{
 						adjustValue = 13000;
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 						adjustValue3 = 7200;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 					}
 					break;
 				// Positional: entry 0, 1 and 2 fill slots one to three whatever their ids.
 				case 3:
-					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
-					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value);
+					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
+					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[2]).Value);
 					break;
 				// More than three entries fall back to all defaults.
 				default:

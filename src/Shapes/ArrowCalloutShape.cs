@@ -125,7 +125,7 @@ namespace Shapes
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			ArrayList adjustments = this.info.adjustValues.arrayList_0;
+			ArrayList adjustments = this.info.adjustValues.Values;
 			if (adjustments.Count > 0)
 			{
 				switch (adjustments.Count)

@@ -40,7 +40,7 @@ namespace Shapes
 			float bodyAdjust = 0f;
 			// Adjustment values are on a 0..21600 scale of the shape's width or height. Any count
 			// other than 1 to 4, including zero, keeps every default.
-			switch (this.info.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.Values.Count)
 			{
 				default:
 					// The defaults scale the same way: at width 216, boxAdjust = 216 * 14294 /
@@ -53,118 +53,118 @@ namespace Shapes
 				case 1:
 					// With one value, property id 327 sets the box, 328 the head, 329 the head
 					// base and 330 the body. Any other id leaves all four at zero.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 					{
 						boxAdjust = width * 14294f / 21600f;
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 					}
 					break;
 				case 2:
 					// Two or three values are matched only in ascending id order. An unlisted
 					// pairing or order leaves all four values at zero, so the outline collapses.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
 						boxAdjust = width * 14294f / 21600f;
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
 						headAdjust = height * 5233f / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					}
 					break;
 				case 3:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 329)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 						bodyAdjust = height * 7905f / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 						headBaseAdjust = width * 18106f / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 					{
-						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+						boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 						headAdjust = height * 5233f / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 					{
 						boxAdjust = width * 14294f / 21600f;
-						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+						headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+						headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+						bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 					}
 					break;
 				// Four values are read by position, without checking ids, in the order box, head,
 				// head base, body.
 				case 4:
-					boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
-					bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[3]).Value) / 21600f;
+					boxAdjust = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+					headAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+					headBaseAdjust = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
+					bodyAdjust = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[3]).Value) / 21600f;
 					break;
 			}
 			// bodyAdjust is the inset from top and bottom: at height 100 with the default 7905,

@@ -26,97 +26,97 @@ namespace Shapes {
 			float adjust4 = 0f;
 			// Adjust values are matched by their GetPropertyId() id (327 to 330) and by list position,
 			// so their order matters. An id or order not listed leaves all four adjusts at 0.
-			switch (info.adjustValues.arrayList_0.Count) {
+			switch (info.adjustValues.Values.Count) {
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327) {
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327) {
 					// Ids 327 and 329 are measured from the bottom edge, so the stored value is
 					// flipped: with height 216 and value 5400, adjust1 = 216 - 54 = 162.
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					// Adjusts that are not supplied fall back to fixed fractions of 21600 scaled
 					// to the box, the same defaults used in the default branch.
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328) {
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329) {
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 329) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 330) {
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 				}
 				break;
 			case 2:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330) {
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 				}
 				break;
 			case 3:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 329) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 329) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 					adjust4 = width * 7905f / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					adjust3 = height * 18106f / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
-					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330) {
+					adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					adjust2 = width * 5233f / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				} else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330) {
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
+				} else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330) {
 					adjust1 = height * 14294f / 21600f;
-					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 				}
 				break;
 			// With four values the ids are not checked; list positions 0 to 3 are taken as adjusts
 			// 1 to 4.
 			case 4:
-				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[3]).Value) / 21600f;
+				adjust1 = height - height * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+				adjust2 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+				adjust3 = height - height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
+				adjust4 = width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[3]).Value) / 21600f;
 				break;
 			default:
 				// Defaults for a 216 x 216 box: adjust1 142.94, adjust2 52.33, adjust3 181.06,

@@ -31,7 +31,7 @@ namespace Shapes{
 			//生成路径
 			GraphicsPath path=new GraphicsPath();
 
-			switch(this.info.adjustValues.arrayList_0.Count){
+			switch(this.info.adjustValues.Values.Count){
 				// Without adjust values the defaults are a head depth of about 0.201 of the height
 				// and a side inset of about 0.237 of the width on each side. For a box 100 by 100
 				// the shaft is about 52.6 wide.
@@ -44,9 +44,9 @@ namespace Shapes{
 				case 1:
 					// With a single value, only code 327 is read as the x handle; any other code
 					// is taken as the y handle.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327){
+					if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327){
 						//读取用户调整控点x坐标所设置的值并将所设置的值作为自选图形宽度
-						shapeWidth=bounds.Width-2*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)*bounds.Width;
+						shapeWidth=bounds.Width-2*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)*bounds.Width;
 						//自选图形高度
 						shapeHeight=bounds.Height-bounds.Height*0.20101851f;
 					}
@@ -54,14 +54,14 @@ namespace Shapes{
 						//自选图形宽度
 						shapeWidth=bounds.Width-2*(bounds.Width*0.23685186f);
 						//读取用户调整控点y坐标所设置的值并将所设置的值作为自选图形高度
-						shapeHeight=bounds.Height-Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600*bounds.Height;
+						shapeHeight=bounds.Height-Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600*bounds.Height;
 					}
 					break;
 				case 2:
 					//读取用户调整控点x坐标所设置的值并将所设置的值作为自选图形宽度
-					shapeWidth=bounds.Width-2*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)*bounds.Width;
+					shapeWidth=bounds.Width-2*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)*bounds.Width;
 					//读取用户调整控点y坐标所设置的值并将所设置的值作为自选图形高度
-					shapeHeight=bounds.Height-Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600*bounds.Height;
+					shapeHeight=bounds.Height-Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600*bounds.Height;
 					break;
 			}
 			//如果自选图形的宽度小于等于0，高度为图形包围框的宽度则生成若干条直线

@@ -22,7 +22,7 @@ namespace Shapes
 
 			PointF[] points = new PointF[7];
 			GraphicsPath path = new GraphicsPath();
-			switch (this.info.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.Values.Count)
 			{
 			default:
 				// 0.2336574 is 5047/21600. The default shaft keeps the middle 1 - 2 * 0.2336574
@@ -34,24 +34,24 @@ namespace Shapes
 			case 1:
 				// With one value, id 327 means the head-base adjustment. Any other id is taken to
 				// be the shaft adjustment.
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327)
 				{
 					// The stored value is measured from the right edge. For example, 5400 on a
 					// width of 200 places the head base at 200 - 50 = 150.
-					headBaseX = bounds.Width - ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f) * bounds.Width);
+					headBaseX = bounds.Width - ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f) * bounds.Width);
 					shaftHeight = bounds.Height - (2f * (bounds.Height * 233.6574E-3f));
 				}
 				else
 				{
 					headBaseX = bounds.Width * 747.03705E-3f;
-					shaftHeight = bounds.Height - (2f * ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f) * bounds.Height));
+					shaftHeight = bounds.Height - (2f * ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f) * bounds.Height));
 				}
 				break;
 			case 2:
 				// With two values, the first is taken as the head base and the second as the
 				// shaft, and their ids are not checked.
-				headBaseX = bounds.Width - ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f) * bounds.Width);
-				shaftHeight = bounds.Height - (2f * ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value) / 21600f) * bounds.Height));
+				headBaseX = bounds.Width - ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f) * bounds.Width);
+				shaftHeight = bounds.Height - (2f * ((Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value) / 21600f) * bounds.Height));
 				break;
 			}
 

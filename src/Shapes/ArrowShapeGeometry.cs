@@ -25,7 +25,7 @@ namespace Shapes
 			float headOffset = 1f;
 			PointF[] points = new PointF[10];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			switch (info.adjustValues.arrayList_0.Count)
+			switch (info.adjustValues.Values.Count)
 			{
 			// Defaults: each shaft edge sits 5047/21600 of the height in from the box edge. For a
 			// 108-high box, that gives a shaft of 108 - 2*25.235 = 57.53. headOffset defaults to
@@ -37,22 +37,22 @@ namespace Shapes
 			case 1:
 				// Tag 327 sets headOffset as the width minus the value's fraction of the width.
 				// Any other tag is taken as the shaft's edge inset.
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
-					headOffset = bounds.Width - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
+					headOffset = bounds.Width - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f * bounds.Width;
 					shaftHeight = bounds.Height - 2f * (bounds.Height * (5047f / 21600f));
 				}
 				else
 				{
 					headOffset = bounds.Width * (16136f / 21600f);
-					shaftHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height);
+					shaftHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f * bounds.Height);
 				}
 				break;
 			// With two values the tags are not checked. The first value sets the head and the
 			// second sets the shaft inset.
 			case 2:
-				headOffset = bounds.Width - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
-				shaftHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f * bounds.Height);
+				headOffset = bounds.Width - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f * bounds.Width;
+				shaftHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f * bounds.Height);
 				break;
 			}
 			// When the shaft has no thickness and headOffset equals the full width, only three

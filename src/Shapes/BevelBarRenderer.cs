@@ -33,21 +33,21 @@ namespace Shapes
 			Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
 			// Two values are taken by position as head base, then body inset. With one value, id
 			// 327 selects head base. Any other count uses the defaults.
-			if (this.info.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.Values.Count == 2)
 			{
-				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f);
+				headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+				bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f);
 			}
-			else if (this.info.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.Values.Count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
 					bodyHeight = height - 2f * (height * 0.27027777f);
-					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					headLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 				}
 				else
 				{
-					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					bodyHeight = height - 2f * (height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					headLength = width - width * 0.7558333f;
 				}
 			}

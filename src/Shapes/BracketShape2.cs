@@ -32,24 +32,24 @@ namespace Shapes
             // end-curve radius and the second the middle position. With one value, its id (0x147
             // or 0x148) says which of the two it sets, and the other keeps its default. E.g.
             // height 216, value 2160 → 21.6.
-            if (info.adjustValues.arrayList_0.Count == 2)
+            if (info.adjustValues.Values.Count == 2)
             {
-                curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-                middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+                curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+                middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
             }
-            else if (info.adjustValues.arrayList_0.Count == 1)
+            else if (info.adjustValues.Values.Count == 1)
             {
-                if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147)
+                if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 0x147)
                 {
-                    curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+                    curve = height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
                 }
                 else
                 {
                     curve = height / 10f;
                 }
-                if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148)
+                if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 0x148)
                 {
-                    middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+                    middle = height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
                 }
                 else
                 {

@@ -33,7 +33,7 @@ namespace Shapes
 			float adjustY = 26041f;
 			// Adjustment values are in units where 21600 spans the full width or height. Id 327 is
 			// the horizontal tip offset and id 328 the vertical one, and either may be negative.
-			System.Collections.ArrayList adjustList = info.adjustValues.arrayList_0;
+			System.Collections.ArrayList adjustList = info.adjustValues.Values;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)
@@ -426,7 +426,7 @@ namespace Shapes
 			float tipY = 0f;
 			float adjustX = 1111f;
 			float adjustY = 26041f;
-			System.Collections.ArrayList adjustList = info.adjustValues.arrayList_0;
+			System.Collections.ArrayList adjustList = info.adjustValues.Values;
 			if (adjustList.Count > 0)
 			{
 				foreach (AdjustValue item in adjustList)

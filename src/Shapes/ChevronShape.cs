@@ -124,61 +124,61 @@ namespace Shapes
 			int adjustValue = 0;
 			int adjustValue2 = 0;
 			int adjustValue3 = 0;
-			if (this.info.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.Values.Count > 0)
 			{
-				switch (this.info.adjustValues.arrayList_0.Count)
+				switch (this.info.adjustValues.Values.Count)
 				{
 				// GetPropertyId() picks the slot: 327 is the first and 328 the second. Any other id
 				// goes to the third.
 				case 1:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 					{
 						// Convert.ToInt32 rounds a double Value half to even (14400.5 gives
 						// 14400), returns 0 for null, and throws OverflowException beyond the int
 						// range.
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						// Literal fallbacks must equal the field initializer's values.
 						adjustValue2 = 19400;
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						adjustValue3 = 14400;
 					}
 					else
 					{
 						adjustValue = 13000;
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 					}
 					break;
 				case 2:
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 						adjustValue3 = 14400;
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
-						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
+						adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
 						adjustValue2 = 19400;
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 					}
-					else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+					else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 					{
 						adjustValue = 13000;
-						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
+						adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+						adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
 					}
 					break;
 				// Read by position, without checking GetPropertyId().
 				case 3:
-					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value);
-					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value);
-					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value);
+					adjustValue = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value);
+					adjustValue2 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[1]).Value);
+					adjustValue3 = Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[2]).Value);
 					break;
 				// Four or more entries: defaults for all three slots.
 				default:

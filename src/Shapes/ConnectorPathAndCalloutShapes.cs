@@ -374,7 +374,7 @@ namespace Shapes
 			// The outline is placed at (1,1) with the shape's truncated size, not at the shape's
 			// position.
 			RectangleF rectangleF = new RectangleF(1f, 1f, (float)num2, (float)num3);
-			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.Values;
 			int num4 = 10800;
 			int num5 = 10800;
 			// Adjust values are replaced only when the shape lists some. An id missing from the
@@ -453,7 +453,7 @@ namespace Shapes
 			int num2 = (int)this.info.Width;
 			int num3 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF(1f, 1f, (float)num2, (float)num3);
-			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.Values;
 			int num4 = 10800;
 			int num5 = 10800;
 			int num6 = 10800;
@@ -615,7 +615,7 @@ namespace Shapes
 			int num = (int)this.info.Width;
 			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
-			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.Values;
 			int num3 = 0;
 			int num4 = 0;
 			// An id missing from a non-empty list becomes 0, and when an id repeats, the last
@@ -707,7 +707,7 @@ namespace Shapes
 			int num = (int)this.info.Width;
 			int num2 = (int)this.info.Height;
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)num, (float)num2);
-			ArrayList arrayList_ = this.info.adjustValues.arrayList_0;
+			ArrayList arrayList_ = this.info.adjustValues.Values;
 			int num3 = 0;
 			int num4 = 0;
 			int num5 = 0;

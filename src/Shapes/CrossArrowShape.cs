@@ -39,7 +39,7 @@ namespace Shapes
 			// the shape's width or height. When an adjustment is absent, its default fraction is
 			// used. For example, a width of 216 gives a default box width of 216 * 14294 / 21600 =
 			// 142.94.
-			switch (this.info.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.Values.Count)
 			{
 			// Any count not handled below uses all four defaults, including zero or more than four
 			// stored values.
@@ -53,140 +53,140 @@ namespace Shapes
 				// Ids 327 to 330 select, in that order, the box width, the head top, the head base
 				// and the shaft top. Stored values are expected in ascending id order. An
 				// unmatched combination leaves all four adjustments at zero.
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327)
 				{
 					// Ids 327 and 329 are measured from the right edge, so a larger stored value
 					// gives a smaller result. For example, a value of 5400 on a width of 216 gives
 					// 216 - 54 = 162.
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 328)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
-					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
+					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 329)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value)) / 21600f);
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value)) / 21600f);
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value)) / 21600f;
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value)) / 21600f;
 				}
 				break;
 			case 2:
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 328)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
-					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
+					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 329)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f);
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f);
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 330)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 329)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
-					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f);
+					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f;
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f);
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
-					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
+					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
 					adjustHeadTop = (height * 5233f) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value)) / 21600f);
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value)) / 21600f);
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
 				}
 				break;
 			case 3:
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 329)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.Values[2])).GetPropertyId() == 329)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
-					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[2])).Value)) / 21600f);
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
+					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[2])).Value)) / 21600f);
 					adjustShaftTop = (height * 7905f) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.Values[2])).GetPropertyId() == 330)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
-					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
+					adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
 					adjustHeadBase = (width * 18106f) / 21600f;
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[2])).Value)) / 21600f;
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[2])).Value)) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 327 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.Values[2])).GetPropertyId() == 330)
 				{
-					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
+					adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
 					adjustHeadTop = (height * 5233f) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f);
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[2])).Value)) / 21600f;
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f);
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[2])).Value)) / 21600f;
 					break;
 				}
 
-				if (((AdjustValue)(this.info.adjustValues.arrayList_0[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.arrayList_0[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.arrayList_0[2])).GetPropertyId() == 330)
+				if (((AdjustValue)(this.info.adjustValues.Values[0])).GetPropertyId() == 328 && ((AdjustValue)(this.info.adjustValues.Values[1])).GetPropertyId() == 329 && ((AdjustValue)(this.info.adjustValues.Values[2])).GetPropertyId() == 330)
 				{
 					adjustBoxWidth = (width * 14294f) / 21600f;
-					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f;
-					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f);
-					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[2])).Value)) / 21600f;
+					adjustHeadTop = height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f;
+					adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f);
+					adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[2])).Value)) / 21600f;
 				}
 				break;
 			// With four values, position alone decides the meaning and the ids are not checked.
 			case 4:
-				adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[0])).Value) / 21600f));
-				adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[1])).Value)) / 21600f;
-				adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[2])).Value)) / 21600f);
-				adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.arrayList_0[3])).Value)) / 21600f;
+				adjustBoxWidth = width - (width * (System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[0])).Value) / 21600f));
+				adjustHeadTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[1])).Value)) / 21600f;
+				adjustHeadBase = width - ((width * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[2])).Value)) / 21600f);
+				adjustShaftTop = (height * System.Convert.ToSingle(((AdjustValue)(this.info.adjustValues.Values[3])).Value)) / 21600f;
 				break;
 			}
 

@@ -25,7 +25,7 @@ namespace Shapes
             float tw = 0;
             float h2 = 0;
             // Any count other than 1 to 3, including zero, uses the default branch.
-            switch (this.info.adjustValues.arrayList_0.Count)
+            switch (this.info.adjustValues.Values.Count)
             {
                 #region 0
                 default:
@@ -44,23 +44,23 @@ namespace Shapes
                     {
                         // A single value overrides tw for id 327, th for id 328, and h2 for any
                         // other id.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327)
+                        if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327)
                         {
-                            tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            tw = Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             th = Width * 0.40097222f;
                             h2 = Height * 0.20166667f;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328)
                         {
                             tw = Width * 0.29833335f;
-                            th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            th = Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                             h2 = Height * 0.20166667f;
                         }
                         else
                         {
                             tw = Width * 0.29833335f;
                             th = Width * 0.40097222f;
-                            h2 = Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            h2 = Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                         }
                     }
                     break;
@@ -70,23 +70,23 @@ namespace Shapes
                     {
                         // Two values must appear in ascending id order, with item 0 in the lower
                         // slot.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328)
+                        if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 328)
                         {
-                            tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            tw = Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            th = Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                             h2 = Height * 0.20166667f;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327 && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329)
                         {
-                            tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            tw = Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             th = Width * 0.40097222f;
-                            h2 = Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h2 = Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328 && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328 && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             tw = Width * 0.29833335f;
-                            th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            h2 = Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            th = Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            h2 = Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                         }
                         else
                         {
@@ -100,9 +100,9 @@ namespace Shapes
                     {
                         // With three values, the positions are taken as ids 327, 328 and 329 in
                         // order, and the ids are not checked.
-                        tw = Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                        th = Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                        h2 = Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
+                        tw = Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                        th = Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                        h2 = Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
                     }
                     break;
                 #endregion

@@ -39,9 +39,9 @@ namespace Shapes
             int adjust = 0;
             // Only the first adjustment is used. With none, 0x708 is set again, so a value from an
             // earlier draw is never reused.
-            if (info.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.Values.Count > 0)
             {
-                adjust = Convert.ToInt32(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
+                adjust = Convert.ToInt32(((AdjustValue)info.adjustValues.Values[0]).Value);
                 this.adjustValues = new int[] { adjust };
             }
             else

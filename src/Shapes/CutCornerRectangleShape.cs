@@ -19,11 +19,11 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float num;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// The cut is the shorter side times adjust/21600. For bounds 60 by 40 and adjust
 				// 5400, the cut is 40 × 0.25 = 10.
-				num = Math.Min(bounds.Width, bounds.Height) * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				num = Math.Min(bounds.Width, bounds.Height) * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 			}
 			else
 			{

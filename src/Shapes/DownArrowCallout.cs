@@ -29,59 +29,59 @@ namespace Shapes
 			float adjustHead = 0f;
 			// The number of stored adjustments decides which ones were set; any slot not set falls
 			// back to its fixed default fraction.
-			switch (this.info.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.Values.Count)
 			{
 			case 1:
 				// With one adjustment, its identifier (327, 328 or anything else) picks which of
 				// the three it replaces.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					// Defaults: for a width of 216, 8661/21600 gives about 86.6 and 6444/21600
 					// gives about 64.4.
 					adjustShaft = width * 8661f / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 				{
 					adjustBox = width * 6444f / 21600f;
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
 				else
 				{
 					adjustBox = width * 6444f / 21600f;
 					adjustShaft = width * 8661f / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				}
 				break;
 			case 2:
 				// Two adjustments are matched by identifier pair; an unmatched pair leaves all
 				// three at zero.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					adjustHead = height * 6221f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
-					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					adjustShaft = width * 8661f / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
 					adjustBox = width * 6444f / 21600f;
-					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+					adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				}
 				break;
 			// With three adjustments they are taken in stored order, without checking identifiers.
 			case 3:
-				adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjustBox = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+				adjustShaft = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+				adjustHead = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 				break;
 			// Zero or more than three adjustments use all three defaults.
 			default:

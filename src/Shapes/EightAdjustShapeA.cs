@@ -90,7 +90,7 @@ namespace Shapes
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Stored values are matched by id, so order in the list does not matter; a repeated id
 			// keeps the last one seen.
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -102,7 +102,7 @@ namespace Shapes
 			// With no stored values the field defaults stay in use; with some, ids not present
 			// fall back to the local defaults below, which must stay equal to the field
 			// initialiser.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

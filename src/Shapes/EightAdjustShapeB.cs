@@ -95,7 +95,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -106,7 +106,7 @@ namespace Shapes
 			int adjust8 = 4050;
 			// Only when stored values exist is the array rebuilt; ids not stored keep the local
 			// defaults, which must equal the field.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

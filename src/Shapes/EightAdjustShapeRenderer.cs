@@ -75,7 +75,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			GraphicsState graphicsState = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = 23400;
 			int adjust2 = 24400;
 			int adjust3 = 25200;
@@ -86,7 +86,7 @@ namespace Shapes
 			int adjust8 = 4050;
 			// With an empty list the defaults above stay in place; otherwise each of the eight ids
 			// falls back to its local default when absent.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// When an id repeats, the last stored value is used since each match overwrites
 				// the previous one.

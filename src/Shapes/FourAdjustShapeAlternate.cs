@@ -80,13 +80,13 @@ namespace Shapes
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = -1800;
 			int adjust2 = 24300;
 			int adjust3 = -1800;
 			int adjust4 = 4050;
 			// Missing ids fall back to locals that must stay equal to the field initialiser.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

@@ -22,12 +22,12 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			float innerHalfHeight = 0f;
-			if (this.info.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.Values.Count > 0)
 			{
 				// Adjustment on a 10800 (half of 21600) scale: 0 gives the full inner half-height
 				// and 10800 collapses the waist to zero. The default 0.249 of the half-height
 				// gives a slender star.
-				innerHalfHeight = height / 2f * (1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 10800f);
+				innerHalfHeight = height / 2f * (1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 10800f);
 			}
 			else
 			{

@@ -52,33 +52,33 @@ namespace Shapes
 			float adjust3Y = 0f;
 			// Each adjustment is applied to both width and height, so the X and Y values share one
 			// fraction.
-			if (this.info.adjustValues.arrayList_0.Count == 3)
+			if (this.info.adjustValues.Values.Count == 3)
 			{
-				adjust1X = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				adjust1Y = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+				adjust1X = width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
+				adjust1Y = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 			}
-			else if (this.info.adjustValues.arrayList_0.Count == 2)
+			else if (this.info.adjustValues.Values.Count == 2)
 			{
 				// With two values they fill the second and third slots, and the first takes the
 				// default 9146.
 				adjust1X = width * 9146f / 21600f;
-				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust2X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+				adjust3X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				adjust1Y = height * 9146f / 21600f;
-				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				adjust2Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+				adjust3Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 			}
-			else if (this.info.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.Values.Count == 1)
 			{
 				// With one value it fills the first slot, and the others take 18486 and 6314.
-				adjust1X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust1X = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				adjust2X = width * 18486f / 21600f;
 				adjust3X = width * 6314f / 21600f;
-				adjust1Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				adjust1Y = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				adjust2Y = height * 18486f / 21600f;
 				adjust3Y = height * 6314f / 21600f;
 			}

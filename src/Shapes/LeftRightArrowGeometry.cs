@@ -30,7 +30,7 @@ namespace Shapes
 			// The number of stored adjust values picks the branch. Each value's GetPropertyId tag (327
 			// to 330) decides which of the four insets it replaces, and any inset without a value
 			// keeps its default.
-			switch (info.adjustValues.arrayList_0.Count)
+			switch (info.adjustValues.Values.Count)
 			{
 			// Defaults in 21600ths of the box. For a 216 by 108 box: barInsetX 55, headInsetY 26,
 			// headAdjust 26.3, barInsetY 40.97.
@@ -43,25 +43,25 @@ namespace Shapes
 			// When one value is present, its tag picks the inset it replaces. Any tag other than
 			// 327, 328 or 329 is treated as the bar's vertical inset.
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
 				else
@@ -69,93 +69,93 @@ namespace Shapes
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 				}
 				break;
 			// Only these six ascending tag pairs are matched. Any other pair leaves all four
 			// insets at zero, so the polygon collapses.
 			case 2:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 				}
 				break;
 			// Unmatched triples also leave every inset at zero.
 			case 3:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 329)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 					barInsetY = bounds.Height * 8193f / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
 					headInsetY = bounds.Height * 5200f / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
 					barInsetX = bounds.Width * (5500f / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
+					headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
-					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+					headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
 					headAdjust = bounds.Width * 2630f / 21600f;
-					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
 				}
 				break;
 			// With four values, the tags are not checked. Values are taken positionally in the
 			// order horizontal bar inset, head vertical inset, head length, bar vertical inset.
 			case 4:
-				barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[3]).Value) / 21600f;
+				barInsetX = bounds.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
+				headInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f;
+				headAdjust = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[2]).Value) / 21600f;
+				barInsetY = bounds.Height * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[3]).Value) / 21600f;
 				break;
 			}
 			// The shaft is centred vertically. For the default 108-high box, 108 - 2*40.97 =

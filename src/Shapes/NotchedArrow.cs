@@ -22,20 +22,20 @@ namespace Shapes
 			float height = bounds.Height;
 			float shaftHeight = 0f;
 			float headLength = 0f;
-			if (this.info.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.Values.Count == 2)
 			{
 				// Stored values give the shaft end position, so the head length is the rest: a
 				// value of 16560 gives 5040/21600, about 23% of the width.
-				headLength = width * (Convert.ToSingle(21600 - ((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				headLength = width * (Convert.ToSingle(21600 - ((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 				// The shaft height is relative to half the height, so a value of 5760 gives
 				// 5040/10800, about 0.467 of the height.
-				shaftHeight = height * Convert.ToSingle(10800 - ((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 10800f;
+				shaftHeight = height * Convert.ToSingle(10800 - ((AdjustValue)this.info.adjustValues.Values[1]).Value) / 10800f;
 			}
-			else if (this.info.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.Values.Count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
-					headLength = width * (Convert.ToSingle(21600 - ((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					headLength = width * (Convert.ToSingle(21600 - ((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					// 0.46666667 and 0.23333333 are those same defaults, 5040/10800 and
 					// 5040/21600.
 					shaftHeight = height * 0.46666667f;
@@ -43,7 +43,7 @@ namespace Shapes
 				else
 				{
 					headLength = width * 0.23333333f;
-					shaftHeight = height * Convert.ToSingle(10800 - ((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 10800f;
+					shaftHeight = height * Convert.ToSingle(10800 - ((AdjustValue)this.info.adjustValues.Values[0]).Value) / 10800f;
 				}
 			}
 			else

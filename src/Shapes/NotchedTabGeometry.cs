@@ -23,7 +23,7 @@ namespace Shapes
 			float headBase = 1f;
 			PointF[] points = new PointF[7];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			switch (this.info.adjustValues.arrayList_0.Count)
+			switch (this.info.adjustValues.Values.Count)
 			{
 				default:
 					// The default constants are fractions of size, not 21600 units: 0.2336574 of
@@ -34,22 +34,22 @@ namespace Shapes
 				case 1:
 					// With one value, id 327 sets the head base. Any other id is read as the body
 					// inset.
-					if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+					if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 					{
-						headBase = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
+						headBase = Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Width;
 						bodyHeight = bounds.Height - 2f * (bounds.Height * 0.2336574f);
 					}
 					else
 					{
 						headBase = bounds.Width * 0.74703705f;
-						bodyHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height);
+						bodyHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Height);
 					}
 					break;
 				case 2:
 					// Two values are taken by position, without checking ids: head base first,
 					// then body inset.
-					headBase = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width;
-					bodyHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f * bounds.Height);
+					headBase = Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Width;
+					bodyHeight = bounds.Height - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f * bounds.Height);
 					break;
 			}
 			// A zero-thickness body with the head base at the far edge becomes open strokes, a

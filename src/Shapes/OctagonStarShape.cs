@@ -24,11 +24,11 @@ namespace Shapes
 			float y = bounds.Y;
 			float width = bounds.Width;
 			float height = bounds.Height;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// The adjust value is a depth out of 10800, which is half of 21600. For example, a
 				// value of 2700 on a height of 100 gives 50 * (1 - 0.25) = 37.5.
-				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 10800f);
+				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 10800f);
 			}
 			else
 			{

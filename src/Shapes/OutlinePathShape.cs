@@ -17,25 +17,25 @@ namespace Shapes {
 			float height = 1f;
 			PointF[] points = new PointF[7];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			switch (info.adjustValues.arrayList_0.Count) {
+			switch (info.adjustValues.Values.Count) {
 			case 1:
-				if (((AdjustValue)info.adjustValues.arrayList_0[0]).GetPropertyId() == 327) {
+				if (((AdjustValue)info.adjustValues.Values[0]).GetPropertyId() == 327) {
 					// Id 327 sets the shaft length from the bottom: a value of 5400 with box
 					// height 200 gives 200 - 50 = 150.
-					height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+					height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f * bounds.Height;
 					width = bounds.Width - 2f * (bounds.Width * 0.24685185f);
 				} else {
 					// Any single id other than 327 is taken as the side inset, so the shaft width
 					// is the box width less twice that fraction.
-					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f) * bounds.Width;
+					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f) * bounds.Width;
 					height = bounds.Height - bounds.Height * 0.24615741f;
 				}
 				break;
 			case 2:
 				// With two values, position 1 gives the inset and position 0 gives the length. The
 				// ids are not checked.
-				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[1]).Value) / 21600f) * bounds.Width;
-				height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[1]).Value) / 21600f) * bounds.Width;
+				height = bounds.Height - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f * bounds.Height;
 				break;
 			default:
 				height = bounds.Height - bounds.Height * 0.24615741f;

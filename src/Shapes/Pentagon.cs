@@ -23,11 +23,11 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			float tipLength = 0f;
-			if (this.info.adjustValues.arrayList_0.Count > 0)
+			if (this.info.adjustValues.Values.Count > 0)
 			{
 				// The adjustment marks where the tip starts, so the tip is the remaining width;
 				// 15894/21600 is about 0.7358, the default used below.
-				tipLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+				tipLength = width - width * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 			}
 			else
 			{

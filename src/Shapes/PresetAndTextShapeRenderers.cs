@@ -39,53 +39,53 @@ namespace Shapes {
             int num7 = 0;
             // With an empty list, adjustValues keeps whatever it last held. Because the field
             // lives on the instance, a value set by an earlier Draw carries over.
-            if (this.info.adjustValues.arrayList_0.Count > 0) {
-                switch (this.info.adjustValues.arrayList_0.Count) {
+            if (this.info.adjustValues.Values.Count > 0) {
+                switch (this.info.adjustValues.Values.Count) {
                     case 1:
                         // A single value is routed by its id. Any id other than the first two ids
                         // checked here goes to the third slot.
-                        if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                        if (((AdjustValue) this.info.adjustValues.Values[0]).GetPropertyId() == 0x147) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
                             num6 = 0x3f48;
                             num7 = 0xa8c;
-                        } else if (((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148) {
+                        } else if (((AdjustValue) this.info.adjustValues.Values[0]).GetPropertyId() == 0x148) {
                             num5 = 0x1518;
-                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
                             num7 = 0xa8c;
                         } else {
                             num5 = 0x1518;
                             num6 = 0x3f48;
-                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
                         }
                         break;
 
                     case 2:
                         // Two values are routed by the id pair. Only the three pairs tested below
                         // are handled, each with the lower id first.
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x148)) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
-                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
+                        if ((((AdjustValue) this.info.adjustValues.Values[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.Values[1]).GetPropertyId() == 0x148)) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[1]).Value);
                             num7 = 0xa8c;
                             break;
                         }
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x149)) {
-                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
+                        if ((((AdjustValue) this.info.adjustValues.Values[0]).GetPropertyId() == 0x147) && (((AdjustValue) this.info.adjustValues.Values[1]).GetPropertyId() == 0x149)) {
+                            num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
                             num6 = 0x3f48;
-                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[1]).Value);
                             break;
                         }
-                        if ((((AdjustValue) this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 0x148) && (((AdjustValue) this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 0x149)) {
+                        if ((((AdjustValue) this.info.adjustValues.Values[0]).GetPropertyId() == 0x148) && (((AdjustValue) this.info.adjustValues.Values[1]).GetPropertyId() == 0x149)) {
                             num5 = 0x1518;
-                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
-                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
+                            num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
+                            num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[1]).Value);
                         }
                         break;
 
                     case 3:
                         // Three values are taken by position, and their ids are not checked.
-                        num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[0]).Value);
-                        num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[1]).Value);
-                        num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.arrayList_0[2]).Value);
+                        num5 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[0]).Value);
+                        num6 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[1]).Value);
+                        num7 = Convert.ToInt32(((AdjustValue) this.info.adjustValues.Values[2]).Value);
                         break;
 
                     default:

@@ -73,13 +73,13 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // These must match the field defaults so that missing ids fall back correctly.
             int ADJ_0 =-1800;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // Ids other than 327 to 330 are ignored, and a duplicate id keeps its last value.

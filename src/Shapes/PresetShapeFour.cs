@@ -79,11 +79,11 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // A new array on every call, so a partial stored set fills the missing indices from
             // these defaults rather than from an earlier call's values.
             int[] value = new int[] { 23400,24400,25200,21600,25200,4050,23400,4050 };
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // Id minus 327 gives the index: 330 sets value[3] and 334 sets value[7]. Other ids

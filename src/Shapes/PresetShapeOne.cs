@@ -77,14 +77,14 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // These must match the field defaults so that a stored set holding only some ids
             // leaves the rest at their default values.
             int ADJ_0 = -1800;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // Ids outside 327 to 330 are ignored. If an id appears twice, the last one wins.

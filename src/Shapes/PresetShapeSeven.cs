@@ -75,7 +75,7 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // Must track the field defaults so that a partial stored set keeps the correct values
             // per index.
             int ADJ_0 = -10080;// default adjustment values
@@ -84,7 +84,7 @@ namespace Shapes
             int ADJ_3 = 4050;
             int ADJ_4 = -1800;
             int ADJ_5 = 4050;
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // The id selects the index (331 sets ADJ_4). Other ids are ignored and duplicates

@@ -74,13 +74,13 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // Defaults must equal the field's, because any id that is not stored keeps this value.
             int ADJ_0 = -8280;// default adjustment values
             int ADJ_1 = 24300;
             int ADJ_2 = -1800;
             int ADJ_3 = 4050;
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // Unmatched ids are skipped and the last duplicate wins. Non-numeric values make

@@ -79,7 +79,7 @@ namespace Shapes
 
             #region 增加自定调整值的支持
 
-            ArrayList hashtable = this.info.adjustValues.arrayList_0 as ArrayList;
+            ArrayList hashtable = this.info.adjustValues.Values as ArrayList;
             // Must stay in step with the field defaults, because a partial stored set falls back
             // to these values per index.
             int ADJ_0 = -10080;// default adjustment values
@@ -88,7 +88,7 @@ namespace Shapes
             int ADJ_3 = 4050;
             int ADJ_4 = -1800;
             int ADJ_5 = 4050;
-            if (this.info.adjustValues.arrayList_0.Count > 0)
+            if (this.info.adjustValues.Values.Count > 0)
             {
 
                 // Each id sets one index: 327 sets index 0 and 332 sets index 5. Other ids are

@@ -36,7 +36,7 @@ namespace Shapes{
 			// The number of adjust values chooses the branch, and GetPropertyId of each one tells which
 			// parameter it replaces: 327 band top, 328 tip inset, 329 tip depth, 330 center inset.
 			// Any parameter not supplied keeps its default.
-			switch(this.info.adjustValues.arrayList_0.Count){
+			switch(this.info.adjustValues.Values.Count){
 				default:
 					// Defaults scale with the box: for a box 216 wide and 216 high, bandTop is
 					// about 55, tipInset 52, tipDepth 26.3 and centerInset about 81.9.
@@ -48,107 +48,107 @@ namespace Shapes{
 				case 1:
 					// With one value, any code other than 327, 328 or 329 lands in the last branch
 					// and is taken as the center inset.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
+					if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==328){
 						bandTop=bounds.Height*0.25462964f;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==329){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==329){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width*5200/21600;
-						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600;
+						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600;
 						centerInset=bounds.Width*8193/21600;
 					}
 					else{
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600	;
 					}
 					break;
 				case 2:
 					// With two values, only the code pairs listed here, in ascending order, are
 					// matched. Any other pair leaves all four parameters at zero, which collapses
 					// the outline.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+					if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==328){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==329){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
-						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600;
+						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600;
 						centerInset=bounds.Width*8193/21600;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==330){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==329){
 						bandTop=bounds.Height*0.25462964f;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
-						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600	;
+						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==330){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
 						tipInset=bounds.Width*5200/21600;
-						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 					}
 					break;
 				case 3:
 					// With three values the same rule holds: an unmatched code triple leaves every
 					// parameter at zero.
-					if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==329){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
-						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
+					if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId()==329){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
+						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value)/21600	;
 						centerInset=bounds.Width	*8193/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId()==330){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
 						tipInset=bounds.Width	*5200/21600	;
-						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600;
-						centerInset=bounds.Width*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600;
+						tipDepth=bounds.Height*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600;
+						centerInset=bounds.Width*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value)/21600;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==329&&((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId()==330){
 						bandTop=bounds.Height*0.25462964f;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600	;
-						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600	;
+						tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value)/21600	;
 					}
-					else if(((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId()==330){
-						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
-						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
+					else if(((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId()==327&&((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId()==328&&((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId()==330){
+						bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
+						tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
 						tipDepth=bounds.Height	*2630/21600	;
-						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
+						centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value)/21600	;
 					}
 					break;
 				case 4:
 					// With four values the codes are not checked. Position alone decides which
 					// parameter each value sets.
-					bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value)/21600)	;
-					tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value)/21600	;
-					tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value)/21600	;
-					centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[3]).Value)/21600	;
+					bandTop=bounds.Height	*(Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value)/21600)	;
+					tipInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value)/21600	;
+					tipDepth=bounds.Height	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value)/21600	;
+					centerInset=bounds.Width	*Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[3]).Value)/21600	;
 					break;
 			}
 			// Derived sizes: centerWidth is the middle section between the two center insets, and

@@ -69,29 +69,29 @@ namespace Shapes
 		internal GraphicsPath CreatePath(float x, float y, float width, float height, int part)
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
-			if (this.info.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.Values.Count == 2)
 			{
 				// Adjustments are on a 21600 scale. With two values, the first sets the ribbon
 				// band height and the second sets the center half-width as a fraction of a third
 				// of the width.
-				this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-				this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+				this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 			}
-			else if (this.info.adjustValues.arrayList_0.Count == 1)
+			else if (this.info.adjustValues.Values.Count == 1)
 			{
 				// A single value is matched by property id: 327 sets the band height and 328 sets
 				// the half-width. The other field keeps its default.
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
-					this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.ribbonHeight = this.info.Height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				}
 				else
 				{
 					this.ribbonHeight = this.info.Height * 5452f / 21600f;
 				}
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 				{
-					this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					this.centerHalfWidth = this.info.Width / 3f * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				}
 				else
 				{

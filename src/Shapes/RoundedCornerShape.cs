@@ -71,7 +71,7 @@ namespace Shapes
 			// The curl size is a fraction out of 21600 of the shorter side. With the default of
 			// 2761 and a shorter side of 216, curl is about 27.6. An adjust value replaces the
 			// 2761.
-			curlSize = ((info.adjustValues.arrayList_0.Count <= 0) ? (2761f * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f));
+			curlSize = ((info.adjustValues.Values.Count <= 0) ? (2761f * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f) : (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) * (float)(info.Width > info.Height ? info.Height : info.Width) / 21600f));
 			float curl = curlSize;
 			switch (info.FlipMode)
 			{

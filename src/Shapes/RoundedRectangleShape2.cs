@@ -17,11 +17,11 @@ namespace Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[8];
 			float num = 0f;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// The radius is the shorter side times adjust/21600. The default below uses 13% of
 				// the height, not of the shorter side.
-				num = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				num = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 			}
 			else
 			{

@@ -15,12 +15,12 @@ namespace Shapes
         {
             GraphicsPath path = new GraphicsPath();
             float radius;
-            if (info.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.Values.Count > 0)
             {
                 // The radius is in 21600ths of the shorter side. By default it is a fifth of that
                 // side, e.g. 100×50 → radius 10. Nothing caps it, so above 10800 the corner arcs
                 // overlap.
-                radius = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+                radius = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
             }
             else
             {

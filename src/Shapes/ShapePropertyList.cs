@@ -7,6 +7,6 @@ namespace Shapes
 	/// </summary>
 	internal class ShapePropertyList
 	{
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList Values = new ArrayList();
 	}
 }

@@ -93,7 +93,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = -10080;
 			int adjust2 = 24300;
 			int adjust3 = -3600;
@@ -102,7 +102,7 @@ namespace Shapes
 			int adjust6 = 4050;
 			// Stored values replace the whole array; missing ids use the locals, which must match
 			// the field defaults.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				foreach (AdjustValue adjustment in adjustments)
 				{

@@ -79,7 +79,7 @@ namespace Shapes
 			RectangleF bounds = new RectangleF(x, y, width, height);
 			GraphicsState graphicsState = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			ArrayList adjustments = info.adjustValues.arrayList_0;
+			ArrayList adjustments = info.adjustValues.Values;
 			int adjust1 = -10080;
 			int adjust2 = 24300;
 			int adjust3 = -3600;
@@ -88,7 +88,7 @@ namespace Shapes
 			int adjust6 = 4050;
 			// With an empty adjustment list the field keeps its defaults; otherwise any id not
 			// found keeps its local default below.
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// If an id appears more than once, the last occurrence wins because later items
 				// overwrite earlier ones.

@@ -69,9 +69,9 @@ namespace Shapes
             float curve = 0f;
             float radius = 0f;
             float halfAngle = 0f;
-            if (info.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.Values.Count > 0)
             {
-                float adjust = Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
+                float adjust = Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value);
                 // A value of 16473 gives a flat mouth. Each 1888 units away moves the curve by one
                 // mouth height: lower values frown (negative curve), higher ones smile. With no
                 // adjustment, the mouth smiles by half the mouth height.

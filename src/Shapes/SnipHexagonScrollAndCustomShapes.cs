@@ -24,7 +24,7 @@ namespace Shapes
 			float width = this.info.GetBounds().Width;
 			float height = this.info.GetBounds().Height;
 			float foldRatio = 0f;
-			if (this.info.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.Values.Count <= 0)
 			{
 				foldRatio = 0.17f;
 			}
@@ -32,7 +32,7 @@ namespace Shapes
 			{
 				// The adjustment counts down from the full 21600 scale, so larger values give a
 				// smaller fold. Example: 18000 gives 1 - 18000/21600 ≈ 0.167.
-				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				foldRatio = 1f - Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 			}
 			RectangleF rectangleF = new RectangleF(x, y, width, height);
 			System.Drawing.Pen pen = GeometryHelper.CreateLinePen(this.info.Line);
@@ -159,7 +159,7 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float inset = 0f;
-			if (this.info.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.Values.Count <= 0)
 			{
 				// The inset is a fraction of the shorter side. Example: 100x50 bounds with 5400
 				// gives 50 * 0.25 = 12.5.
@@ -167,7 +167,7 @@ namespace Shapes
 			}
 			else
 			{
-				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				inset = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 			}
 			// A zero or negative inset has no slanted edges, so a plain rectangle is returned.
 			if (inset <= 0f)
@@ -211,12 +211,12 @@ namespace Shapes
 			float middle = 0f;
 			// Exactly two adjustments set the curl and the middle as fractions of the height.
 			// Example: height 200 and 2160 give a curl of 20.
-			if (this.info.adjustValues.arrayList_0.Count == 2)
+			if (this.info.adjustValues.Values.Count == 2)
 			{
-				curl = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-				middle = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+				curl = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+				middle = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 			}
-			else if (this.info.adjustValues.arrayList_0.Count != 1)
+			else if (this.info.adjustValues.Values.Count != 1)
 			{
 				// With no adjustments, or more than two, the defaults are a tenth of the height
 				// and half of it.
@@ -227,8 +227,8 @@ namespace Shapes
 			{
 				// A single adjustment overrides only the value its id matches. The other value
 				// keeps its default.
-				curl = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : height / 10f);
-				middle = (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f : 3f * height / 6f);
+				curl = (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f : height / 10f);
+				middle = (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 ? height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f : 3f * height / 6f);
 			}
 			switch (this.info.FlipMode)
 			{
@@ -342,14 +342,14 @@ namespace Shapes
 			RectangleF rectangleF = new RectangleF((float)x, (float)y, (float)width, (float)height);
 			GraphicsState graphicsState = this.graphics.Save();
 			this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (this.info.adjustValues.arrayList_0.Count <= 0)
+			if (this.info.adjustValues.Values.Count <= 0)
 			{
 				this.adjustValues = new int[] { 1800 };
 			}
 			else
 			{
 				// Only the first adjustment is used.
-				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) };
+				int[] values = new int[] { Convert.ToInt32(((AdjustValue)this.info.adjustValues.Values[0]).Value) };
 				this.adjustValues = values;
 			}
 			ShapePathDefinition pathDefinition = new ShapePathDefinition(CustomGeometryShape2.PathVertices, CustomGeometryShape2.PathSegments, CustomGeometryShape2.Guides, this.adjustValues, CustomGeometryShape2.TextRectangles, 21600, 21600, -2147483648, -2147483648, CustomGeometryShape2.ConnectionPoints);

@@ -32,7 +32,7 @@ namespace Shapes
             PointF[] points = new PointF[32];
             // The branch depends on how many adjustment values are present. Any count other than 1
             // to 4, including zero, falls to the all-default branch.
-            switch (this.info.adjustValues.arrayList_0.Count)
+            switch (this.info.adjustValues.Values.Count)
             {
                 #region 0
                 default:
@@ -55,12 +55,12 @@ namespace Shapes
                     {
                         // Ids 327 to 330 select which slot a single value overrides: 327 sets w/h,
                         // 328 sets w2/h2, 329 sets w3/h3, and any other id sets w4/h4.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327)
+                        if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327)
                         {
                             // The same adjustment value scales both axes, so each arm keeps the
                             // same proportion of the box in a non-square rectangle.
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
@@ -68,25 +68,25 @@ namespace Shapes
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 329)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
@@ -98,8 +98,8 @@ namespace Shapes
                             w2 = rectangle.Width * 8048 / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                         }
                     }
                     break;
@@ -110,78 +110,78 @@ namespace Shapes
                         // With two values, the ids are expected in ascending order. Item 0 fills
                         // the lower-id slot and item 1 the higher; the reversed order matches no
                         // branch.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328)
+                        if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                            && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 328)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                         && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                         && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 330)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
-                       && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328
+                       && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 329
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
 
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                         }
                         else
                         {
@@ -195,57 +195,57 @@ namespace Shapes
                     {
                         // With three values, each ascending id triple fills its three slots, and
                         // the one missing slot keeps its default.
-                        if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                            && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328
-                            && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 329)
+                        if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                            && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 328
+                            && (this.info.adjustValues.Values[2] as AdjustValue).GetPropertyId() == 329)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
                             h4 = rectangle.Height * 9468 / 21600;
                             w4 = rectangle.Width * 9468 / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.Values[2] as AdjustValue).GetPropertyId() == 330)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
                             h2 = rectangle.Height * 8048 / 21600;
                             w2 = rectangle.Width * 8048 / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 328
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 329
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 329
+                        && (this.info.adjustValues.Values[2] as AdjustValue).GetPropertyId() == 330)
                         {
                             h = rectangle.Height * 0.24851851f;
                             w = rectangle.Width * 5368 / 21600;
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600;
-                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600;
+                            h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
                         }
-                        else if ((this.info.adjustValues.arrayList_0[0] as AdjustValue).GetPropertyId() == 327
-                        && (this.info.adjustValues.arrayList_0[1] as AdjustValue).GetPropertyId() == 328
-                        && (this.info.adjustValues.arrayList_0[2] as AdjustValue).GetPropertyId() == 330)
+                        else if ((this.info.adjustValues.Values[0] as AdjustValue).GetPropertyId() == 327
+                        && (this.info.adjustValues.Values[1] as AdjustValue).GetPropertyId() == 328
+                        && (this.info.adjustValues.Values[2] as AdjustValue).GetPropertyId() == 330)
                         {
-                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
+                            h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                            h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                            w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
                             h3 = rectangle.Height * 2716 / 21600;
                             w3 = rectangle.Width * 2716 / 21600;
-                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
+                            h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                            w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
                         }
                         else
                         {
@@ -259,14 +259,14 @@ namespace Shapes
                     {
                         // With four values, the positions are taken as slots 327 to 330 in order,
                         // and the ids are not checked.
-                        h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                        w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.arrayList_0[0] as AdjustValue).Value) / 21600);
-                        h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                        w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[1] as AdjustValue).Value) / 21600;
-                        h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                        w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[2] as AdjustValue).Value) / 21600;
-                        h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.arrayList_0[3] as AdjustValue).Value) / 21600;
-                        w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.arrayList_0[3] as AdjustValue).Value) / 21600;
+                        h = rectangle.Height * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                        w = rectangle.Width * (Convert.ToSingle((this.info.adjustValues.Values[0] as AdjustValue).Value) / 21600);
+                        h2 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                        w2 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[1] as AdjustValue).Value) / 21600;
+                        h3 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                        w3 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[2] as AdjustValue).Value) / 21600;
+                        h4 = rectangle.Height * Convert.ToSingle((this.info.adjustValues.Values[3] as AdjustValue).Value) / 21600;
+                        w4 = rectangle.Width * Convert.ToSingle((this.info.adjustValues.Values[3] as AdjustValue).Value) / 21600;
                     }
                     break;
                 #endregion

@@ -23,11 +23,11 @@ namespace Shapes
 			float width = bounds.Width;
 			float height = bounds.Height;
 			float innerRadius = 0f;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// The adjust value is a depth out of 10800. A value of 0 makes the inner radius
 				// equal the outer one, which gives a flat ellipse.
-				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 10800f);
+				innerRadius = height / 2f * (1f - Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 10800f);
 			}
 			else
 			{

@@ -17,11 +17,11 @@ namespace Shapes
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			float num;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// The inset is the width times adjust/21600. For width 200 and adjust 5400, the
 				// inset is 50.
-				num = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f;
+				num = bounds.Width * Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f;
 			}
 			else
 			{

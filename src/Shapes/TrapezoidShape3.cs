@@ -19,12 +19,12 @@ namespace Shapes
             float height = rect.Height;
             PointF[] points = new PointF[4];
             float inset = 0f;
-            if (info.adjustValues.arrayList_0.Count > 0)
+            if (info.adjustValues.Values.Count > 0)
             {
                 // The inset is in 21600ths of the width and defaults to about a quarter: width 200
                 // → inset ≈ 51, short side ≈ 98. Above half the width, the short side's ends
                 // cross.
-                inset = rect.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.arrayList_0[0]).Value) / 21600f);
+                inset = rect.Width * (Convert.ToSingle(((AdjustValue)info.adjustValues.Values[0]).Value) / 21600f);
             }
             else
             {

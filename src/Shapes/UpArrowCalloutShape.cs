@@ -38,122 +38,122 @@ namespace Shapes
 			// Handle ids must appear in ascending order (327, 328, 329, 330). Any handle that is
 			// not given uses its default. A combination not listed here leaves all four sizes at
 			// zero.
-			int count = this.info.adjustValues.arrayList_0.Count;
+			int count = this.info.adjustValues.Values.Count;
 			if (count == 1)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 				{
 					// The handle value is a fraction of 21600. For example, 10800 on a height of
 					// 200 gives a box depth of 100.
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 329)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 				}
 			}
 			else if (count == 2)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 				}
 			}
 			else if (count == 3)
 			{
-				if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 329)
+				if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 329)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 					single3 = width * 7905f / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
 					single2 = height * 18106f / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
-					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
+					single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
 					single1 = width * 5233f / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 				}
-				else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.arrayList_0[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.arrayList_0[2]).GetPropertyId() == 330)
+				else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 328 && ((AdjustValue)this.info.adjustValues.Values[1]).GetPropertyId() == 329 && ((AdjustValue)this.info.adjustValues.Values[2]).GetPropertyId() == 330)
 				{
 					single = height * 14294f / 21600f;
-					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f;
-					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
+					single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f;
+					single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+					single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
 				}
 			}
 			else if (count == 4)
 			{
-				single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f);
-				single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f;
-				single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[2]).Value) / 21600f;
-				single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[3]).Value) / 21600f;
+				single = height * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f);
+				single1 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f;
+				single2 = height * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[2]).Value) / 21600f;
+				single3 = width * Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[3]).Value) / 21600f;
 			}
 			else
 			{

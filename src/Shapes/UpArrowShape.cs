@@ -21,15 +21,15 @@ namespace Shapes
 			float height = 1f;
 			PointF[] pointFArray = new PointF[7];
 			GraphicsPath graphicsPath = new GraphicsPath();
-			int count = this.info.adjustValues.arrayList_0.Count;
+			int count = this.info.adjustValues.Values.Count;
 			if (count != 1)
 			{
 				// With two handles, the first gives the head-base distance and the second gives
 				// the shaft inset per side, both as fractions of 21600.
 				if (count == 2)
 				{
-					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[1]).Value) / 21600f * bounds.Width);
-					height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+					width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[1]).Value) / 21600f * bounds.Width);
+					height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Height;
 				}
 				else
 				{
@@ -40,16 +40,16 @@ namespace Shapes
 					height = bounds.Height * 0.74819446f;
 				}
 			}
-			else if (((AdjustValue)this.info.adjustValues.arrayList_0[0]).GetPropertyId() == 327)
+			else if (((AdjustValue)this.info.adjustValues.Values[0]).GetPropertyId() == 327)
 			{
 				// With a single 327 handle, the head-base distance is the handle's share of the
 				// height, as with two handles.
-				height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Height;
+				height = Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Height;
 				width = bounds.Width - 2f * (bounds.Width * 0.24842593f);
 			}
 			else
 			{
-				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.arrayList_0[0]).Value) / 21600f * bounds.Width);
+				width = bounds.Width - 2f * (Convert.ToSingle(((AdjustValue)this.info.adjustValues.Values[0]).Value) / 21600f * bounds.Width);
 				height = bounds.Height * 0.74819446f;
 			}
 			// A zero-width shaft spanning the full height leaves no area, so only a T of open

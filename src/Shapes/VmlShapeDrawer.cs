@@ -96,11 +96,11 @@ namespace Shapes
 			// The smoothing change then does not carry over to later drawing.
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			if (info.adjustValues.arrayList_0.Count > 0)
+			if (info.adjustValues.Values.Count > 0)
 			{
 				// Convert.ToInt32 rounds a floating value to the nearest integer. It throws if the
 				// value is outside the int range.
-				int num = Convert.ToInt32(((AdjustValue)info.adjustValues.arrayList_0[0]).Value);
+				int num = Convert.ToInt32(((AdjustValue)info.adjustValues.Values[0]).Value);
 				this.adjustValues = new int[]
 				{
 					num

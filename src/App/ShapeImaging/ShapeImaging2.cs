@@ -1379,7 +1379,7 @@ namespace App.ShapeImaging
 					AdjustValue adjustValue = new AdjustValue();
 					adjustValue.SetPropertyId(i);
 					adjustValue.Value = value;
-					shapeInfo.adjustValues.arrayList_0.Add(adjustValue);
+					shapeInfo.adjustValues.Values.Add(adjustValue);
 				}
 			}
 		}

@@ -65,9 +65,9 @@ namespace App.Shapes
 			float size = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					size = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					size = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{

@@ -26,12 +26,12 @@ namespace App.Shapes
 			float endAngle = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					startAngle = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 60000f;
+					startAngle = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 60000f;
 					// The second value is read only when the list holds one; otherwise the default
 					// end angle is kept.
-					endAngle = this.Shape.adjustValues.arrayList_0.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 60000f : 270f;
+					endAngle = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 60000f : 270f;
 				}
 				else
 				{

@@ -26,17 +26,17 @@ namespace App.Shapes
 			// otherwise the longer.
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					if (width > height)
 					{
 						float side = Math.Min(width, height);
-						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
 					}
 					else
 					{
 						float side = Math.Max(width, height);
-						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
 					}
 				}
 				else

@@ -71,15 +71,15 @@ namespace App.Shapes
 			float single_ang_deg = 0f;
 			float single_height = 0f;
 			if (base.Shape.adjustValues!=null)
-			if (base.Shape.adjustValues.arrayList_0.Count > 0)
+			if (base.Shape.adjustValues.Values.Count > 0)
 			{
 				// Bar and gap sizes scale with the shape's own Height, not the bounds passed in,
 				// so the two must agree for the shape to fit. Indices 1 and 2 are read whenever
 				// the list is non-empty.
-				single_bar = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) /100000f;
+				single_bar = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.Values[0]) /100000f;
                 // The angle is stored in 1/60000 of a degree; 6600000 gives 110 degrees.
-                single_ang_deg = Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 60000f;
-                single_height = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[2]) / 100000f;
+                single_ang_deg = Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 60000f;
+                single_height = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.Values[2]) / 100000f;
 			}
 			else
 			{

@@ -74,18 +74,18 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Eight adjustment values are read by index up to 7. Values are fractions in
 					// units of 1/100000 of the shape size, and the pairs are stored as y then x.
-					x1 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-					y1 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-					x2 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-					y2 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-					x3 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-					y3 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-					x4 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[7]) / 100000f * this.Shape.Width;
-					y4 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[6]) / 100000f * this.Shape.Height;
+					x1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+					y1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+					x2 = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+					y2 = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+					x3 = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+					y3 = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+					x4 = System.Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width;
+					y4 = System.Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height;
 				}
 				else
 				{
@@ -203,16 +203,16 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				y1 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				x2 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				y2 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-				x3 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				y3 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				x4 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[7]) / 100000f * this.Shape.Width;
-				y4 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[6]) / 100000f * this.Shape.Height;
+				x1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				y1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				x2 = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				y2 = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				x3 = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				y3 = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				x4 = System.Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width;
+				y4 = System.Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height;
 			}
 			else
 			{

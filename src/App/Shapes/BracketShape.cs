@@ -73,17 +73,17 @@ namespace App.Shapes
 			float bendY = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are fractions in units of 1/100000 of the shape size, so
 					// 50000 on a 200-wide shape gives 100. The list is read by index up to 5, so a
 					// non-empty list is assumed to hold at least six entries.
-					tipX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-					tipY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-					barX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-					barY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-					bendX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-					bendY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+					tipX = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+					tipY = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+					barX = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+					barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+					bendX = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+					bendY = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 				}
 				else
 				{
@@ -189,14 +189,14 @@ namespace App.Shapes
 			float barY = 0f;
 			float bendX = 0f;
 			float bendY = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				tipX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				tipY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				barX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				barY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				bendX = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				bendY = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				tipX = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				tipY = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				barX = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				bendX = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				bendY = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 			}
 			else
 			{

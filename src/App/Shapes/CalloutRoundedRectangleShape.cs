@@ -78,15 +78,15 @@ namespace App.Shapes
 			float cornerSize = 2f * Math.Min(bounds.Width, bounds.Height) * 0.15f;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 1)
+				if (Shape.adjustValues.Values.Count > 1)
 				{
-					adjustX = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]);
-					adjustY = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]);
+					adjustX = Convert.ToSingle(Shape.adjustValues.Values[0]);
+					adjustY = Convert.ToSingle(Shape.adjustValues.Values[1]);
 					// The sign is dropped here and kept in adjustX/adjustY, which pick the
 					// quadrant below. For example, a value of 61957 on a height of 100 gives
 					// calloutY = 50 + 61.957 = 111.957.
-					calloutX = bounds.Width / 2f + bounds.Width * Math.Abs(Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f);
-					calloutY = bounds.Height / 2f + bounds.Height * Math.Abs(Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f);
+					calloutX = bounds.Width / 2f + bounds.Width * Math.Abs(Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f);
+					calloutY = bounds.Height / 2f + bounds.Height * Math.Abs(Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f);
 				}
 				else
 				{
@@ -408,12 +408,12 @@ namespace App.Shapes
 			float calloutY = 0f;
 			float adjustX = 0f;
 			float adjustY = 0f;
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 1)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 1)
 			{
-				adjustX = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]);
-				adjustY = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]);
-				calloutX = Shape.Width / 2f + Shape.Width * Math.Abs(Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f);
-				calloutY = Shape.Height / 2f + Shape.Height * Math.Abs(Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f);
+				adjustX = Convert.ToSingle(Shape.adjustValues.Values[0]);
+				adjustY = Convert.ToSingle(Shape.adjustValues.Values[1]);
+				calloutX = Shape.Width / 2f + Shape.Width * Math.Abs(Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f);
+				calloutY = Shape.Height / 2f + Shape.Height * Math.Abs(Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f);
 			}
 			else
 			{

@@ -34,11 +34,11 @@ namespace App.Shapes
 			float depth = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// The first adjust value is in thousandths of a percent of the shorter side,
 					// so a value of 25000 on a 200 by 100 area gives a cap height of 25.
-					depth = Math.Min(area.Width, area.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					depth = Math.Min(area.Width, area.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
 				}
 				else
 				{

@@ -87,7 +87,7 @@ namespace App.Shapes
 				bendX = -0.16667f * this.Shape.Width;
 				bendY = 0.1875f * this.Shape.Height;
 			}
-			else if (this.Shape.adjustValues.arrayList_0.Count <= 0)
+			else if (this.Shape.adjustValues.Values.Count <= 0)
 			{
 				startX = -0.46667f * this.Shape.Width;
 				startY = 1.125f * this.Shape.Height;
@@ -101,12 +101,12 @@ namespace App.Shapes
 				// Adjustment values are read as pairs, Y before X, in 1/100000 of the size. A
 				// value of 50000 on width 200 gives 100. A non-empty list needs at least six
 				// items, or the indexer throws.
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 			}
 			// The min and max over the three points give how far the pointer sticks out on each
 			// side of the 0..width and 0..height box.
@@ -185,14 +185,14 @@ namespace App.Shapes
 			float endY = 0f;
 			float bendX = 0f;
 			float bendY = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 			}
 			else
 			{

@@ -22,17 +22,17 @@ namespace App.Shapes
             float singleM=0.0f;
             if(this.Shape.adjustValues!=null)
             {
-                if(this.Shape.adjustValues.arrayList_0.Count>0)
+                if(this.Shape.adjustValues.Values.Count>0)
                 {
                     // Adjust values are in 1/100000 of the shorter side, so 50000 on a 200 by 100
                     // box gives a cut of 50.
-                    singleC=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000;
+                    singleC=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000;
                     // Index 1 is read whenever the list is non-empty, so a list holding a single
                     // value throws here.
-                    singleJ=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1])/100000;
+                    singleJ=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[1])/100000;
                     // The raw sum, before scaling, is kept to spot the case where both values
                     // together reach the full 100000.
-                    singleM=Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])+Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]);
+                    singleM=Convert.ToSingle(this.Shape.adjustValues.Values[0])+Convert.ToSingle(this.Shape.adjustValues.Values[1]);
                 }
                 else
                 {

@@ -31,13 +31,13 @@ namespace App.Shapes
 			PointF[] octagonPoints = new PointF[8];
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are in thousandths of a percent of the shorter side. For
 					// example, with 200x100 bounds and a value of 16667, the cut is 100 * 16667 /
 					// 100000 = 16.667. The first value sets cut1 and the second sets cut2.
-					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f;
+					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
+					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{
@@ -274,12 +274,12 @@ namespace App.Shapes
 			float cut2 = 0f;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					// This must stay the same formula as CreatePath so the text inset follows the
 					// drawn cuts.
-					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f;
+					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
+					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

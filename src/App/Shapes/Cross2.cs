@@ -21,11 +21,11 @@ namespace App.Shapes
 			float inset = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// The inset is in thousandths of a percent of the shorter side, so 24000 on a
 					// 100 by 50 area gives 12.
-					inset = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					inset = Math.Min(rect.Width, rect.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
 				}
 				else
 				{

@@ -27,13 +27,13 @@ namespace App.Shapes
 			float minSide = Math.Min(width, height);
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Values are thousandths of a percent of the shorter side; at least three
 					// entries must be present once the list is non-empty.
-					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
-					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
-					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f;
+					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
+					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f;
 				}
 				else
 				{

@@ -34,11 +34,11 @@ namespace App.Shapes
 			float depth = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Unlike the cylinder, depth here is a share of the height alone. A value of
 					// 24000 on a height of 100 gives 24.
-					depth = area.Height * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					depth = area.Height * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
 				}
 				else
 				{

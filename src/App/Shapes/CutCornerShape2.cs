@@ -24,14 +24,14 @@ namespace App.Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.adjustValues.arrayList_0.Count > 0)
+				if (base.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are scaled by 1/100000 of the shorter side. For example, a
 					// 200x100 box with value 16000 gives 100 * 16000 / 100000 = 16.
-					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
+					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
 					// Reading index 1 assumes that a non-empty adjustment list holds at least two
 					// entries. A list with one entry throws ArgumentOutOfRangeException here.
-					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{
@@ -264,12 +264,12 @@ namespace App.Shapes
 			float secondCut = 0f;
 			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.adjustValues.arrayList_0.Count > 0)
+				if (base.Shape.adjustValues.Values.Count > 0)
 				{
 					// This must match CreatePath's scaling so that the text inset follows the
 					// drawn cuts. A change to one formula has to be made in the other as well.
-					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
+					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

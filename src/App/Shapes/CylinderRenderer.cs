@@ -33,17 +33,17 @@ namespace App.Shapes
 			float singleB=0;
 			if(this.Shape.adjustValues!=null)
 			{
-				if(this.Shape.adjustValues.arrayList_0.Count>0)
+				if(this.Shape.adjustValues.Values.Count>0)
 				{
 					// singleA is half the arc height; dividing by about 210000 makes an adjust of
 					// 21000 on height 100 give 10.
-					singleA=fHeight*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/209999.98f;
+					singleA=fHeight*Convert.ToSingle(this.Shape.adjustValues.Values[0])/209999.98f;
 					// A zero curve is bumped to 0.1 so the arcs keep a non-zero height for AddArc.
 					if(singleA==0)
 						singleA=0.1F;
 					// singleB is where the centre point sits down the height; the default 3/6 puts
 					// it halfway.
-					singleB=this.Shape.adjustValues.arrayList_0.Count>1?fHeight*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1])/100000:3*fHeight/6;
+					singleB=this.Shape.adjustValues.Values.Count>1?fHeight*Convert.ToSingle(this.Shape.adjustValues.Values[1])/100000:3*fHeight/6;
 				}
 				else
 				{

@@ -27,20 +27,20 @@ namespace App.Shapes
             float middle = 0f;
             if (Shape.adjustValues != null)
             {
-                if (Shape.adjustValues.arrayList_0.Count > 0)
+                if (Shape.adjustValues.Values.Count > 0)
                 {
                     // The first adjustment value scales arcHeight against the height; for example,
                     // with height 210 and a value of 21000, arcHeight is about 21. A zero result
                     // becomes 0.1 so the arc rectangles never have zero height.
-                    arcHeight = height * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 209999.98f;
+                    arcHeight = height * Convert.ToSingle(Shape.adjustValues.Values[0]) / 209999.98f;
                     if (arcHeight == 0f)
                     {
                         arcHeight = 0.1f;
                     }
                     // The second value sets the middle point; a list with one entry keeps the
                     // default middle.
-                    middle = Shape.adjustValues.arrayList_0.Count > 1
-                        ? height * Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f
+                    middle = Shape.adjustValues.Values.Count > 1
+                        ? height * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f
                         : 3f * height / 6f;
                 }
                 else

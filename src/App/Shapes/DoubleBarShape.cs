@@ -22,13 +22,13 @@ namespace App.Shapes
             float single_adj_1 = 0;//垂直偏差
             float single_hgt_1 = 0;//高度
 			if (base.Shape.adjustValues != null)
-            if (base.Shape.adjustValues.arrayList_0.Count > 0)
+            if (base.Shape.adjustValues.Values.Count > 0)
             {
                 // Adjustment values are in 1/100000 of the shorter side; a value of 23520 on a
                 // 100-by-200 box gives 100 * 23520 / 100000 = 23.52 units. Index 1 is read
                 // whenever the list is non-empty, so a list holding one value throws here.
-                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
-                single_hgt_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1])) / 100000;
+                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0])) / 100000;
+                single_hgt_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1])) / 100000;
             }
             else
             {

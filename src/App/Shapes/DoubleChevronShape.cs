@@ -87,7 +87,7 @@ namespace App.Shapes
 				point4X = -0.08333f * this.Shape.Width;
 				point4Y = 1.12963f * this.Shape.Height;
 			}
-			else if (this.Shape.adjustValues.arrayList_0.Count <= 0)
+			else if (this.Shape.adjustValues.Values.Count <= 0)
 			{
 				point1X = -0.08333f * this.Shape.Width;
 				point1Y = 0.1875f * this.Shape.Height;
@@ -102,14 +102,14 @@ namespace App.Shapes
 			{
 				// Items are paired Y then X: [0],[1] is point1 up to [6],[7] is point4, each in
 				// 1/100000 of the size. A non-empty list needs at least eight items.
-				point1X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				point1Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				point2X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				point2Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-				point3X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				point3Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				point4X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[7]) / 100000f * this.Shape.Width;
-				point4Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[6]) / 100000f * this.Shape.Height;
+				point1X = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				point1Y = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				point2X = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				point2Y = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				point3X = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				point3Y = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				point4X = Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width;
+				point4Y = Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height;
 			}
 			// The min is taken over three points, then folded with point4. Leaving out the second
 			// step would ignore point4 when sizing the overhang.
@@ -198,16 +198,16 @@ namespace App.Shapes
 			float point3Y = 0f;
 			float point4X = 0f;
 			float point4Y = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				point1X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				point1Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				point2X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				point2Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-				point3X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				point3Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				point4X = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[7]) / 100000f * this.Shape.Width;
-				point4Y = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[6]) / 100000f * this.Shape.Height;
+				point1X = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				point1Y = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				point2X = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				point2Y = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				point3X = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				point3Y = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				point4X = Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width;
+				point4Y = Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height;
 			}
 			else
 			{

@@ -23,10 +23,10 @@ namespace App.Shapes
 			// throws. With no list, or an empty one, both values default to 50000.
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
-					adjust2 = Convert.ToInt64(Shape.adjustValues.arrayList_0[1]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.Values[0]);
+					adjust2 = Convert.ToInt64(Shape.adjustValues.Values[1]);
 				}
 				else
 				{

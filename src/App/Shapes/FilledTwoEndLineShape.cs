@@ -49,12 +49,12 @@ namespace App.Shapes
 			float y2 = 0f;
 			// The list must hold at least four entries, y1, x1, y2, x2 in that order, each a
 			// fraction of 100000 of the shape size.
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 3)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 3)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{
@@ -134,12 +134,12 @@ namespace App.Shapes
 			float x2 = 0f;
 			float y1 = 0f;
 			float y2 = 0f;
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 3)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 3)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{

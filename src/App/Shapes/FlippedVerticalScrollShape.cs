@@ -82,12 +82,12 @@ namespace App.Shapes
 			{
 				// A non-empty list must hold at least two values, because index 1 is read
 				// unconditionally.
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Values are out of 100000. For example, 25000 on a height of 80 gives a roll
 					// height of 20.
-					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
+					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

@@ -52,16 +52,16 @@ namespace App.Shapes
 			// Needs eight entries: y and x pairs for points 1 to 4 at 0 and 1, 2 and 3, 4 and 5,
 			// and 6 and 7. Each is a fraction of 100000 of the size, so 100000 means a full width
 			// or height.
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 0)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[5]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[4]) / 100000f * Shape.Height;
-				x4 = Convert.ToSingle(Shape.adjustValues.arrayList_0[7]) / 100000f * Shape.Width;
-				y4 = Convert.ToSingle(Shape.adjustValues.arrayList_0[6]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
+				x3 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
+				y3 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
+				x4 = Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width;
+				y4 = Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height;
 			}
 			else
 			{
@@ -159,16 +159,16 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 0)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[5]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[4]) / 100000f * Shape.Height;
-				x4 = Convert.ToSingle(Shape.adjustValues.arrayList_0[7]) / 100000f * Shape.Width;
-				y4 = Convert.ToSingle(Shape.adjustValues.arrayList_0[6]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
+				x3 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
+				y3 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
+				x4 = Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width;
+				y4 = Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height;
 			}
 			else
 			{

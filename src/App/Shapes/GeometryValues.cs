@@ -7,6 +7,6 @@ namespace App.Shapes
 	/// </summary>
 	internal class GeometryValues
 	{
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList Values = new ArrayList();
 	}
 }

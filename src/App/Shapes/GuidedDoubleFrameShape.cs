@@ -22,9 +22,9 @@ namespace App.Shapes
 			long adjust = 0L;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					adjust = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
+					adjust = Convert.ToInt64(this.Shape.adjustValues.Values[0]);
 				}
 				else
 				{

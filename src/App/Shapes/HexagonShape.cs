@@ -20,8 +20,8 @@ namespace App.Shapes
             GraphicsPath path1=new GraphicsPath();
             if(this.Shape.adjustValues!=null)
             {
-                if(this.Shape.adjustValues.arrayList_0.Count>0)
-                    this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000;
+                if(this.Shape.adjustValues.Values.Count>0)
+                    this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000;
                 else
                     this.cornerInset=Math.Min(bounds.Width,bounds.Height)*0.24f;
             }
@@ -80,8 +80,8 @@ namespace App.Shapes
 		{
 			if(this.Shape.adjustValues!=null)
 			{
-				if(this.Shape.adjustValues.arrayList_0.Count>0)
-					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000;
+				if(this.Shape.adjustValues.Values.Count>0)
+					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000;
 				else
 					this.cornerInset=Math.Min(bounds.Width,bounds.Height)*0.24f;
 			}

@@ -26,11 +26,11 @@ namespace App.Shapes
 			float minSide = Math.Min(width, height);
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// The value is thousandths of a percent of the shorter side and sets how deep
 					// the point and notch reach; the default is half the shorter side.
-					adjust = minSide * (Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
+					adjust = minSide * (Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
 				}
 				else
 				{

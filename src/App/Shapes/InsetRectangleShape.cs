@@ -23,11 +23,11 @@ namespace App.Shapes
             float single_adj_1 = 0;//偏移量
 			
 			if(base.Shape.adjustValues!=null)
-            if (base.Shape.adjustValues.arrayList_0.Count > 0)
+            if (base.Shape.adjustValues.Values.Count > 0)
             {
                 // The value is in 1/100000 of the shorter side; the default 0.24153 gives about 24
                 // units on a 100-unit box.
-                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
+                single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0])) / 100000;
             }
             else
             {

@@ -24,10 +24,10 @@ namespace App.Shapes
             var graphicsPath = new GraphicsPath();
             float startAngle;
             float endAngle;
-            if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 1)
+            if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 1)
             {
-                startAngle = Convert.ToSingle(Shape.adjustValues.arrayList_0[0])/60000f;
-                endAngle = Convert.ToSingle(Shape.adjustValues.arrayList_0[1])/60000f;
+                startAngle = Convert.ToSingle(Shape.adjustValues.Values[0])/60000f;
+                endAngle = Convert.ToSingle(Shape.adjustValues.Values[1])/60000f;
             }
             else
             {

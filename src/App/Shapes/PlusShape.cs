@@ -23,11 +23,11 @@ namespace App.Shapes
             float single_adj1 = 0;
             #region
             if (base.Shape.adjustValues != null)
-            if (base.Shape.adjustValues.arrayList_0.Count > 0)
+            if (base.Shape.adjustValues.Values.Count > 0)
             {
                 // Thickness is in 1/100000 of the shorter side, so both bars are equally thick on
                 // a non-square box.
-                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
+                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0])) / 100000;
             }
 				else
 				{

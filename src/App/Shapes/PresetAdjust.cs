@@ -27,9 +27,9 @@ namespace App.Shapes
 
 		private static float GetRaw(ShapeElement shape, int index, int defaultValue)
 		{
-			if (shape.adjustValues != null && index < shape.adjustValues.arrayList_0.Count)
+			if (shape.adjustValues != null && index < shape.adjustValues.Values.Count)
 			{
-				return Convert.ToSingle(shape.adjustValues.arrayList_0[index]);
+				return Convert.ToSingle(shape.adjustValues.Values[index]);
 			}
 			return defaultValue;
 		}

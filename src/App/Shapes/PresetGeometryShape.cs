@@ -25,12 +25,12 @@ namespace App.Shapes
 			long adjust1 = 0L, adjust2 = 0L;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Convert.ToInt64 throws if a stored value cannot be converted to a number.
-					adjust1 = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
-					adjust2 = this.Shape.adjustValues.arrayList_0.Count > 1
-						? Convert.ToInt64(this.Shape.adjustValues.arrayList_0[1])
+					adjust1 = Convert.ToInt64(this.Shape.adjustValues.Values[0]);
+					adjust2 = this.Shape.adjustValues.Values.Count > 1
+						? Convert.ToInt64(this.Shape.adjustValues.Values[1])
 						: 50000L;
 				}
 				else

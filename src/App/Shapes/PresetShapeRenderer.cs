@@ -214,9 +214,9 @@ namespace App.Shapes
             long val = 0L;
             if (this.Shape.adjustValues != null)
             {
-                if (this.Shape.adjustValues.arrayList_0.Count > 0)
+                if (this.Shape.adjustValues.Values.Count > 0)
                 {
-                    val = Convert.ToInt64(this.Shape.adjustValues.arrayList_0[0]);
+                    val = Convert.ToInt64(this.Shape.adjustValues.Values[0]);
                 }
                 else
                 {

@@ -81,7 +81,7 @@ namespace App.Shapes
 				endY = 1.125f * this.Shape.Height;
 				endX = -0.38333f * this.Shape.Width;
 			}
-			else if (this.Shape.adjustValues.arrayList_0.Count <= 0)
+			else if (this.Shape.adjustValues.Values.Count <= 0)
 			{
 				startY = 0.1875f * this.Shape.Height;
 				startX = -0.08333f * this.Shape.Width;
@@ -92,10 +92,10 @@ namespace App.Shapes
 			{
 				// A non-empty list needs four items: start Y, start X, end Y, end X, in 1/100000
 				// of the size.
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
 			}
 			float lineStartX = startX;
 			float lineEndX = endX;
@@ -160,12 +160,12 @@ namespace App.Shapes
 			float startX = 0f;
 			float endY = 0f;
 			float endX = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
 			}
 			else
 			{

@@ -83,7 +83,7 @@ namespace App.Shapes
 				bendX = -0.16667f * this.Shape.Width;
 				bendY = 0.1875f * this.Shape.Height;
 			}
-			else if (this.Shape.adjustValues.arrayList_0.Count <= 0)
+			else if (this.Shape.adjustValues.Values.Count <= 0)
 			{
 				startX = -0.46667f * this.Shape.Width;
 				startY = 1.125f * this.Shape.Height;
@@ -94,12 +94,12 @@ namespace App.Shapes
 			}
 			else
 			{
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 			}
 			// The nested ternaries are the min and max of start, bend and end per axis. They
 			// decide the left, right, top and bottom overhang.
@@ -168,14 +168,14 @@ namespace App.Shapes
 			float endY = 0f;
 			float bendX = 0f;
 			float bendY = 0f;
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				startX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f * this.Shape.Width;
-				endY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f * this.Shape.Height;
+				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
+				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
+				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
+				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
+				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
 			}
 			else
 			{

@@ -26,10 +26,10 @@ namespace App.Shapes
 			PointF[] pointFArray = new PointF[12];
             float single_adj1 = 0;
 			if (base.Shape.adjustValues != null)
-                if (base.Shape.adjustValues.arrayList_0.Count > 0)
+                if (base.Shape.adjustValues.Values.Count > 0)
             {
                 // The band thickness is in 1/100000 of the shorter side of the bounds.
-                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0])) / 100000;
+                single_adj1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0])) / 100000;
             }
 				else
 				{

@@ -14,11 +14,11 @@ namespace App.Shapes
         { 
             float radius; 
             GraphicsPath path = new GraphicsPath(); 
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0)) 
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0)) 
             { 
                 // The adjust value is in 1/100000 of the shorter side. For example, 16667 on a 120
                 // by 60 box gives a radius of 60 * 16667 / 100000 ≈ 10.
-                radius = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f; 
+                radius = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f; 
             } 
             else 
             { 
@@ -62,9 +62,9 @@ namespace App.Shapes
         private RectangleF GetTextRectangle(RectangleF bounds) 
         { 
             float radius; 
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0)) 
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0)) 
             { 
-                radius = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f; 
+                radius = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f; 
             } 
             else 
             { 

@@ -31,10 +31,10 @@ namespace App.Shapes
 			// plain rectangle.
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{
@@ -292,10 +292,10 @@ namespace App.Shapes
 			float secondRadius = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

@@ -20,9 +20,9 @@ namespace App.Shapes
             var graphicsPath = new GraphicsPath();
             var points = new PointF[8];
             float radius;
-            if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 0)
+            if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
             {
-                radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+                radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
             }
             else
             {

@@ -25,12 +25,12 @@ namespace App.Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.adjustValues.arrayList_0.Count > 1)
+				if (base.Shape.adjustValues.Values.Count > 1)
 				{
 					// Adjust values are in 1/100000 of the shorter side. For example, bounds of
 					// 200x100 with a value of 25000 give 100 * 25000 / 100000 = 25.
-					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{
@@ -168,10 +168,10 @@ namespace App.Shapes
 			float secondRadius = 0f;
 			if (base.Shape.adjustValues != null)
 			{
-				if (base.Shape.adjustValues.arrayList_0.Count > 1)
+				if (base.Shape.adjustValues.Values.Count > 1)
 				{
-					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					firstRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
+					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

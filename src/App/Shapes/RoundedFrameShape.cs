@@ -97,11 +97,11 @@ namespace App.Shapes
 			float curl = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// The curl setting is a fraction of the shorter side in units of 1/100000.
 					// With a setting of 13630 on a 200 x 100 shape, curl is 13.63.
-					curl = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					curl = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{
@@ -134,9 +134,9 @@ namespace App.Shapes
 			float size = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					size = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
+					size = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * ((this.Shape.Width <= this.Shape.Height) ? this.Shape.Width : this.Shape.Height) / 100000f;
 				}
 				else
 				{

@@ -28,15 +28,15 @@ namespace App.Shapes
 			float minSide = Math.Min(width, height);
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are in thousandths of a percent of the shorter side, so
 					// 50000 gives half of minSide; a list that holds fewer than four entries
 					// throws here.
-					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
-					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
-					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[2]) / 100000f;
-					adjust4 = minSide * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[3]) / 100000f;
+					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
+					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f;
+					adjust4 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f;
 				}
 				else
 				{

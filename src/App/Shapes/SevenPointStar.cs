@@ -25,17 +25,17 @@ namespace App.Shapes
             float adjustment = 0f;
             // Adjustments.Values[0] is read as 1/100000 of the height, since both branches resolve
             // to the height.
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0))
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0))
             {
                 if (width > height)
                 {
                     adjustment = Math.Min(width, height);
-                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f);
+                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f);
                 }
                 else
                 {
                     adjustment = Math.Max(width, height);
-                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f);
+                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f);
                 }
             }
             else if (width > height)

@@ -20,11 +20,11 @@ namespace App.Shapes
 			long num = 0L;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					// Convert.ToInt64 throws if the stored entry cannot be converted, so a bad
 					// value stops the draw instead of falling back to the default.
-					num = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
+					num = Convert.ToInt64(Shape.adjustValues.Values[0]);
 				}
 				else
 				{

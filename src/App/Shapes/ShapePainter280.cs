@@ -45,9 +45,9 @@ namespace App.Shapes
 			long num = 0L;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
-					num = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
+					num = Convert.ToInt64(Shape.adjustValues.Values[0]);
 				}
 				else
 				{

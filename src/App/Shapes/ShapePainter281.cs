@@ -21,12 +21,12 @@ namespace App.Shapes
 			float num;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					// The inset is the adjust value as a fraction of 100000, times the shorter
 					// side. For example, 200 x 100 bounds with adj 25000 give 100 * 0.25 = 25.
 					num = Math.Min(bounds.Width, bounds.Height) *
-					      (Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000.0f);
+					      (Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000.0f);
 				}
 				else
 				{

@@ -23,11 +23,11 @@ namespace App.Shapes
 
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					// The apex x is the adjust value as a fraction of 100000 of the width. The
 					// default is the middle; for example, width 200 gives 100.
-					x = bounds.Width*Convert.ToSingle(Shape.adjustValues.arrayList_0[0])/100000.0f;
+					x = bounds.Width*Convert.ToSingle(Shape.adjustValues.Values[0])/100000.0f;
 				}
 				else
 				{
@@ -101,10 +101,10 @@ namespace App.Shapes
 			float num;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					num = bounds.Width *
-					      Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000.0f;
+					      Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000.0f;
 				}
 				else
 				{

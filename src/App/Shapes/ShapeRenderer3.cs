@@ -1468,7 +1468,7 @@ namespace App.Shapes
 			{
 				// Adjustment values are in 1/100000 of the larger side, centred on 50000. For
 				// example, 80000 on a 200-wide shape gives an offset of 60.
-				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * (Convert.ToSingle(shape.adjustValues.arrayList_0[0]) - 50000f) / 100000f;
+				adjustOffset = (float)((shape.Width > shape.Height) ? shape.Width : shape.Height) * (Convert.ToSingle(shape.adjustValues.Values[0]) - 50000f) / 100000f;
 			}
 			else
 			{
@@ -1656,12 +1656,12 @@ namespace App.Shapes
 			float extentY = 0f;
 			float offsetX = 0f;
 			float offsetY = 0f;
-			if (shape.adjustValues != null && shape.adjustValues.arrayList_0.Count > 1)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 1)
 			{
-				extentX = shape.Width / 2f + Math.Abs(shape.Width * (Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f));
-				extentY = shape.Height / 2f + Math.Abs(shape.Height * (Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f));
-				offsetX = shape.Width / 2f + shape.Width * (Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f);
-				offsetY = shape.Height / 2f + shape.Height * (Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f);
+				extentX = shape.Width / 2f + Math.Abs(shape.Width * (Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f));
+				extentY = shape.Height / 2f + Math.Abs(shape.Height * (Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f));
+				offsetX = shape.Width / 2f + shape.Width * (Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f);
+				offsetY = shape.Height / 2f + shape.Height * (Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f);
 			}
 			else
 			{
@@ -1877,12 +1877,12 @@ namespace App.Shapes
 			float x1 = 0f;
 			float y2 = 0f;
 			float x2 = 0f;
-			if (shape.adjustValues != null && shape.adjustValues.arrayList_0.Count > 3)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 3)
 			{
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.adjustValues.arrayList_0[2]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
 			}
 			else
 			{
@@ -1929,14 +1929,14 @@ namespace App.Shapes
 			float y1 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (shape.adjustValues != null && shape.adjustValues.arrayList_0.Count > 5)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 5)
 			{
-				x3 = Convert.ToSingle(shape.adjustValues.arrayList_0[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.adjustValues.arrayList_0[4]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.adjustValues.arrayList_0[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.adjustValues.Values[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.adjustValues.Values[4]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -1993,14 +1993,14 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (shape.adjustValues != null)
 			{
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.adjustValues.arrayList_0[2]) / 100000f * (float)shape.Height;
-				x3 = Convert.ToSingle(shape.adjustValues.arrayList_0[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.adjustValues.arrayList_0[4]) / 100000f * (float)shape.Height;
-				x4 = Convert.ToSingle(shape.adjustValues.arrayList_0[7]) / 100000f * (float)shape.Width;
-				y4 = Convert.ToSingle(shape.adjustValues.arrayList_0[6]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.adjustValues.Values[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.adjustValues.Values[4]) / 100000f * (float)shape.Height;
+				x4 = Convert.ToSingle(shape.adjustValues.Values[7]) / 100000f * (float)shape.Width;
+				y4 = Convert.ToSingle(shape.adjustValues.Values[6]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2051,9 +2051,9 @@ namespace App.Shapes
 			float y1 = 0f;
 			if (shape.adjustValues != null)
 			{
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2098,12 +2098,12 @@ namespace App.Shapes
 			float y2 = 0f;
 			if (shape.adjustValues != null)
 			{
-				x3 = Convert.ToSingle(shape.adjustValues.arrayList_0[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.adjustValues.arrayList_0[4]) / 100000f * (float)shape.Height;
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.adjustValues.arrayList_0[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.adjustValues.Values[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.adjustValues.Values[4]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2157,14 +2157,14 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (shape.adjustValues != null)
 			{
-				x1 = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * (float)shape.Width;
-				y1 = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * (float)shape.Height;
-				x2 = Convert.ToSingle(shape.adjustValues.arrayList_0[3]) / 100000f * (float)shape.Width;
-				y2 = Convert.ToSingle(shape.adjustValues.arrayList_0[2]) / 100000f * (float)shape.Height;
-				x3 = Convert.ToSingle(shape.adjustValues.arrayList_0[5]) / 100000f * (float)shape.Width;
-				y3 = Convert.ToSingle(shape.adjustValues.arrayList_0[4]) / 100000f * (float)shape.Height;
-				x4 = Convert.ToSingle(shape.adjustValues.arrayList_0[7]) / 100000f * (float)shape.Width;
-				y4 = Convert.ToSingle(shape.adjustValues.arrayList_0[6]) / 100000f * (float)shape.Height;
+				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
+				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
+				x3 = Convert.ToSingle(shape.adjustValues.Values[5]) / 100000f * (float)shape.Width;
+				y3 = Convert.ToSingle(shape.adjustValues.Values[4]) / 100000f * (float)shape.Height;
+				x4 = Convert.ToSingle(shape.adjustValues.Values[7]) / 100000f * (float)shape.Width;
+				y4 = Convert.ToSingle(shape.adjustValues.Values[6]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
@@ -2222,8 +2222,8 @@ namespace App.Shapes
 			float extraHeight = 0f;
 			if (shape.adjustValues != null)
 			{
-				adjustX = Convert.ToSingle(shape.adjustValues.arrayList_0[0]) / 100000f * width;
-				adjustY = Convert.ToSingle(shape.adjustValues.arrayList_0[1]) / 100000f * height;
+				adjustX = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * width;
+				adjustY = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * height;
 			}
 			else
 			{
@@ -2393,9 +2393,9 @@ namespace App.Shapes
 		internal static RectangleF GetArcPresetBounds(ShapeElement shape)
 		{
 			long adjust = 0L;
-			if (shape.adjustValues != null && shape.adjustValues.arrayList_0.Count > 0)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 0)
 			{
-				adjust = Convert.ToInt64(shape.adjustValues.arrayList_0[0]);
+				adjust = Convert.ToInt64(shape.adjustValues.Values[0]);
 				if (shape.IsFlipped() && shape.Rotation != 180)
 				{
 					adjust = Math.Abs(adjust);
@@ -2454,8 +2454,8 @@ namespace App.Shapes
 			long adjust2 = 0L;
 			if (shape.adjustValues != null)
 			{
-				adjust1 = Convert.ToInt64(shape.adjustValues.arrayList_0[0]);
-				adjust2 = Convert.ToInt64(shape.adjustValues.arrayList_0[1]);
+				adjust1 = Convert.ToInt64(shape.adjustValues.Values[0]);
+				adjust2 = Convert.ToInt64(shape.adjustValues.Values[1]);
 			}
 			else
 			{
@@ -2608,9 +2608,9 @@ namespace App.Shapes
 			float ratio = rect.Width / rect.Height;
 			if (adjustments != null)
 			{
-				if (adjustments.arrayList_0.Count > 0)
+				if (adjustments.Values.Count > 0)
 				{
-					shaftHeight = rect.Height * Convert.ToSingle(adjustments.arrayList_0[0]) / scale;
+					shaftHeight = rect.Height * Convert.ToSingle(adjustments.Values[0]) / scale;
 					// Tall arrows keep a ratio of 1, so the head length is measured against the
 					// width alone.
 					if (rect.Width < rect.Height)
@@ -2619,7 +2619,7 @@ namespace App.Shapes
 					}
 					// For example, on a 200 x 100 box an adjustment of 50000 gives ratio 2 and a
 					// shaft of 200 × (1 − 0.25) = 150.
-					shaftLength = rect.Width * (1f - Convert.ToSingle(adjustments.arrayList_0[1]) / (scale * ratio));
+					shaftLength = rect.Width * (1f - Convert.ToSingle(adjustments.Values[1]) / (scale * ratio));
 				}
 				else
 				{

@@ -22,9 +22,9 @@ namespace App.Shapes
 			long adjust1 = 0L;
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.Values[0]);
 				}
 				else
 				{

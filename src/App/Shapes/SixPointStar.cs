@@ -25,19 +25,19 @@ namespace App.Shapes
             float adjustment = 0f;
             // Adjustments.Values[0] is in units of 1/100000 of the reference side, so 50000 gives
             // half of it.
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0))
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0))
             {
                 // A wide shape scales by the shorter side (the height) and a tall or square one by
                 // the longer side, so the reference side is always the height.
                 if (width > height)
                 {
                     adjustment = Math.Min(width, height);
-                    adjustment = (adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f;
+                    adjustment = (adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f;
                 }
                 else
                 {
                     adjustment = Math.Max(width, height);
-                    adjustment = (adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f;
+                    adjustment = (adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f;
                 }
             }
             else if (width > height)

@@ -51,11 +51,11 @@ namespace App.Shapes
             var halfSweep = 0f;
             if (Shape.adjustValues != null)
             {
-                if (Shape.adjustValues.arrayList_0.Count > 0)
+                if (Shape.adjustValues.Values.Count > 0)
                 {
                     // The adjustment value is in ten-thousandths of the mouth height; for example,
                     // 5000 gives half of mouthHeight, the same as the default.
-                    smile = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 10000f * mouthHeight;
+                    smile = Convert.ToSingle(Shape.adjustValues.Values[0]) / 10000f * mouthHeight;
                 }
                 else
                 {

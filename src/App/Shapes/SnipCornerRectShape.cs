@@ -14,11 +14,11 @@ namespace App.Shapes
         { 
             float snip; 
             GraphicsPath path = new GraphicsPath(); 
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0)) 
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0)) 
             { 
                 // The snip length uses the same 1/100000-of-shorter-side scale. The default is
                 // 16%, so a 100 by 50 box is snipped by 8.
-                snip = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f; 
+                snip = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f; 
             } 
             else 
             { 
@@ -93,9 +93,9 @@ namespace App.Shapes
         private RectangleF GetTextRectangle(RectangleF bounds) 
         { 
             float snip; 
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0)) 
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0)) 
             { 
-                snip = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f; 
+                snip = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f; 
             } 
             else 
             { 

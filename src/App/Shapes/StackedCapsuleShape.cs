@@ -27,11 +27,11 @@ namespace App.Shapes
 			{
 				// Adjust values are read as parts of 100000 of the smaller side and need at least
 				// three entries; a nonzero count below three throws when indexing.
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
-					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000;
-					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000 * gainedNumber;
-					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000;
+					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000;
+					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000 * gainedNumber;
+					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000;
 
 				}
 				else

@@ -25,17 +25,17 @@ namespace App.Shapes
 			// by the same rule as the arc loop.
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
 					if (width > height)
 					{
 						float side = Math.Min(width, height);
-						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
 					}
 					else
 					{
 						float side = Math.Max(width, height);
-						inset = side * Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+						inset = side * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
 					}
 				}
 				else

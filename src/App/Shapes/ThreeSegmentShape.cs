@@ -52,14 +52,14 @@ namespace App.Shapes
 			// Needs at least six entries. The list is read in pairs of y then x, with the pair at
 			// 4 and 5 as the free end, the pair at 2 and 3 as the bend, and the pair at 0 and 1 as
 			// the end touching the box.
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 5)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 5)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[5]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[4]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
+				x3 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				y3 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{
@@ -142,14 +142,14 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 5)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 5)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[5]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[4]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
+				x3 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				y3 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{

@@ -21,12 +21,12 @@ namespace App.Shapes
         {
             var graphicsPath = new GraphicsPath();
             float inset;
-            if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 0)
+            if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
             {
                 // The adjustment is in hundred-thousandths of the shorter side; for example, 25000
                 // on a 100 by 200 box gives an inset of 25.
                 inset = Math.Min(bounds.Width, bounds.Height) *
-                        Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f;
+                        Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
             }
             else
             {

@@ -24,11 +24,11 @@ namespace App.Shapes
 			// 100000 span.
 			if (Shape.adjustValues != null)
 			{
-				if (Shape.adjustValues.arrayList_0.Count > 0)
+				if (Shape.adjustValues.Values.Count > 0)
 				{
-					adjust1 = Convert.ToInt64(Shape.adjustValues.arrayList_0[0]);
-					adjust2 = Convert.ToInt64(Shape.adjustValues.arrayList_0[1]);
-					adjust3 = Convert.ToInt64(Shape.adjustValues.arrayList_0[2]);
+					adjust1 = Convert.ToInt64(Shape.adjustValues.Values[0]);
+					adjust2 = Convert.ToInt64(Shape.adjustValues.Values[1]);
+					adjust3 = Convert.ToInt64(Shape.adjustValues.Values[2]);
 				}
 				else
 				{

@@ -23,17 +23,17 @@ namespace App.Shapes
             float height = bounds.Height;
             float adjustment = 0f;
             // The stored value is 1/100000 of the height.
-            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.arrayList_0.Count > 0))
+            if ((this.Shape.adjustValues != null) && (this.Shape.adjustValues.Values.Count > 0))
             {
                 if (width > height)
                 {
                     adjustment = Math.Min(width, height);
-                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f);
+                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f);
                 }
                 else
                 {
                     adjustment = Math.Max(width, height);
-                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])) / 100000f);
+                    adjustment = ((adjustment * Convert.ToSingle(this.Shape.adjustValues.Values[0])) / 100000f);
                 }
             }
             else if (width > height)

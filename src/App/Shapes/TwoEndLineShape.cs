@@ -50,13 +50,13 @@ namespace App.Shapes
 			float y2 = 0f;
 			// Reads the points as fractions of 100000 of the shape size, y at even indexes and x
 			// at odd ones. A list of fewer than four entries takes the defaults below.
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 3)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 3)
 			{
 				// Example: 50000 with Width 200 gives x1 = 0.5 * 200 = 100.
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{
@@ -131,12 +131,12 @@ namespace App.Shapes
 			float x2 = 0f;
 			float y1 = 0f;
 			float y2 = 0f;
-			if (Shape.adjustValues != null && Shape.adjustValues.arrayList_0.Count > 3)
+			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 3)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[1]) / 100000f * Shape.Width;
-				x2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[3]) / 100000f * Shape.Width;
-				y1 = Convert.ToSingle(Shape.adjustValues.arrayList_0[0]) / 100000f * Shape.Height;
-				y2 = Convert.ToSingle(Shape.adjustValues.arrayList_0[2]) / 100000f * Shape.Height;
+				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
+				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
+				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
 			}
 			else
 			{

@@ -74,12 +74,12 @@ namespace App.Shapes
 			{
 				// Any non-empty list reads both index 0 and index 1, so a list with a single value
 				// throws.
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustments are fractions of 100000. For example, 16667 on a height of 120
 					// gives a roll of about 20.
-					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f;
+					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
+					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
 				}
 				else
 				{

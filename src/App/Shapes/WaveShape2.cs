@@ -35,10 +35,10 @@ namespace App.Shapes
 			if (this.Shape.adjustValues != null)
 			{
 				// A non-empty list must hold two values, because index 1 is read.
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					amplitude = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) * height / 100000f;
-					shift = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) * width / 100000f;
+					amplitude = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * height / 100000f;
+					shift = Convert.ToSingle(this.Shape.adjustValues.Values[1]) * width / 100000f;
 				}
 				else
 				{

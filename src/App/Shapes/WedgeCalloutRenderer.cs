@@ -51,16 +51,16 @@ namespace App.Shapes
 			float adjustY = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 1)
+				if (this.Shape.adjustValues.Values.Count > 1)
 				{
 					// Adjust values are in 1/100000 of the shape size, and their signs pick the
 					// quadrant. Index 1 is read whenever the list holds at least two values.
-					adjustX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]);
-					adjustY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]);
+					adjustX = Convert.ToSingle(this.Shape.adjustValues.Values[0]);
+					adjustY = Convert.ToSingle(this.Shape.adjustValues.Values[1]);
 					// Worked example: Width 100 and adjust -20473 give 50 + 100 * 0.20473 =
 					// 70.473. Because of Abs, tipX and tipY are never less than half the size.
-					tipX = bounds.Width / 2f + bounds.Width * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
-					tipY = bounds.Height / 2f + bounds.Height * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f);
+					tipX = bounds.Width / 2f + bounds.Width * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
+					tipY = bounds.Height / 2f + bounds.Height * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f);
 					// A tip within the bounds on both axes draws no pointer, and the path is just
 					// the rectangle.
 					if (tipX <= bounds.Width && tipY <= bounds.Height)
@@ -292,12 +292,12 @@ namespace App.Shapes
 			float adjustY = 0f;
 			// As in CreatePath, a tip inside the body on both axes leaves the text rectangle
 			// unmoved; otherwise the sector logic places it.
-			if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 1)
+			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 1)
 			{
-				adjustX = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]);
-				adjustY = Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]);
-				tipX = this.Shape.Width / 2f + this.Shape.Width * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]) / 100000f);
-				tipY = this.Shape.Height / 2f + this.Shape.Height * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.arrayList_0[1]) / 100000f);
+				adjustX = Convert.ToSingle(this.Shape.adjustValues.Values[0]);
+				adjustY = Convert.ToSingle(this.Shape.adjustValues.Values[1]);
+				tipX = this.Shape.Width / 2f + this.Shape.Width * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
+				tipY = this.Shape.Height / 2f + this.Shape.Height * Math.Abs(Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f);
 			}
 			else
 			{

@@ -65,10 +65,10 @@ namespace App.Shapes
 			// Both the null adjustment list and the empty list use half of each side.
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					num = bounds.Height*System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
-					num2 = bounds.Width*System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+					num = bounds.Height*System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
+					num2 = bounds.Width*System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 				}
 				else
 				{
@@ -257,11 +257,11 @@ namespace App.Shapes
 			float num3 = 0.25f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are in 1/100000 units, so 25000 becomes 0.25, which is the
 					// same as the default.
-					num3 = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+					num3 = System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 				}
 				else
 				{
@@ -304,9 +304,9 @@ namespace App.Shapes
 			System.Drawing.Pen pen = ShapeRenderer3.CreateLinePen(this.Shape.Line);
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					num = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0]);
+					num = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]);
 				}
 				else
 				{
@@ -386,11 +386,11 @@ namespace App.Shapes
 				float num = 0f;
 				if (this.Shape.adjustValues != null)
 				{
-					if (this.Shape.adjustValues.arrayList_0.Count > 0)
+					if (this.Shape.adjustValues.Values.Count > 0)
 					{
 						// The radius is the adjustment in 1/100000 of the height. For example,
 						// 16667 on a height of 60 gives 10, and the default of 0.24 gives 14.4.
-						num = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+						num = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 					}
 					else
 					{
@@ -439,9 +439,9 @@ namespace App.Shapes
 				var graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
 				var array2 = new System.Drawing.PointF[4];
 				float num3 = 0f;
-				if (this.Shape.adjustValues != null && this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 				{
-					num3 = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+					num3 = this.Shape.GetBounds().Height*System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 				}
 				else
 				{
@@ -500,9 +500,9 @@ namespace App.Shapes
 			float num = 0.17f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					num = System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+					num = System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 				}
 				else
 				{
@@ -646,11 +646,11 @@ namespace App.Shapes
 			float num = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				if (this.Shape.adjustValues.arrayList_0.Count > 0)
+				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// A set adjustment scales the shorter side, but the default below scales only
 					// the height. The two results differ on wide or tall shapes.
-					num = System.Math.Min(bounds.Width, bounds.Height)*System.Convert.ToSingle(this.Shape.adjustValues.arrayList_0[0])/100000f;
+					num = System.Math.Min(bounds.Width, bounds.Height)*System.Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000f;
 				}
 				else
 				{

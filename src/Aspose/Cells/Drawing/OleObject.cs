@@ -772,7 +772,7 @@ namespace Aspose.Cells.Drawing
                             {
                                 if (this.linkRefreshPending)
                                 {
-                                    this.GetAdjustValues().arrayList_0 = null;
+                                    this.GetAdjustValues().Values = null;
                                 }
                                 this.LinkToWorksheetSource(value);
                             }
@@ -785,7 +785,7 @@ namespace Aspose.Cells.Drawing
                             {
                                 if (this.linkRefreshPending)
                                 {
-                                    this.GetAdjustValues().arrayList_0 = null;
+                                    this.GetAdjustValues().Values = null;
                                 }
                                 this.LinkToWorksheetSource(value);
                                 this.linkRefreshPending = false;
