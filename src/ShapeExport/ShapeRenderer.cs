@@ -98,7 +98,7 @@ namespace ShapeExport
 			LoadShapeProperties(shape, element);
 			// For a top-level element, the image is drawn from the origin rather than the sheet
 			// position.
-			if (!element.bool_4)
+			if (!element.IsInGroup)
 			{
 				element.X = 0f;
 				element.Y = 0f;
@@ -134,7 +134,7 @@ namespace ShapeExport
 			}
 			ShapeElement element = new ShapeElement(ConvertShapeType(shape.MsoDrawingType));
 			LoadShapeProperties(shape, element);
-			if (!element.bool_4)
+			if (!element.IsInGroup)
 			{
 				element.X = 0f;
 				element.Y = 0f;
@@ -164,7 +164,7 @@ namespace ShapeExport
 			// example, 10.2 x 4.0 gives an 11 x 4 image.
 			float width = (float)Math.Ceiling((double)size.Width);
 			float height = (float)Math.Ceiling((double)size.Height);
-			if (element.bool_6 && element.Rotation % 360 != 0)
+			if (element.IsRotatedAnchor && element.Rotation % 360 != 0)
 			{
 				// A turned shape keeps its unturned size and is drawn turned about its centre, so
 				// its box is centred in the image of the turned box.
@@ -258,7 +258,7 @@ namespace ShapeExport
 		{
 			Aspose.Cells.Drawing.MsoTextFrame textFrame = shape.TextFrame;
 			TextMargins margins = new TextMargins();
-			element.shape_0 = shape;
+			element.SourceShape = shape;
 			// Text margins arrive in points and are scaled by the resolution at 72 points per
 			// inch, then truncated. For example, 7.2pt at 96 gives 9.6, stored as 9.
 			margins.LeftMargin = (int)(textFrame.LeftMarginPt * (double)shape.GetWorksheets().GetDpi() / 72.0);
@@ -309,7 +309,7 @@ namespace ShapeExport
 				element.Width = (float)shape.Width;
 				element.Height = (float)shape.Height;
 			}
-			element.bool_6 = shape.IsRotatedAnchor();
+			element.IsRotatedAnchor = shape.IsRotatedAnchor();
 			element.AutoShapeType = shape.AutoShapeType;
 			element.SetWorkbook(shape.GetWorksheets().Workbook);
 			element.SetWorksheet(shape.GetWorksheet());
@@ -351,20 +351,20 @@ namespace ShapeExport
 				{
 					Aspose.Cells.Drawing.Shape child = (Aspose.Cells.Drawing.Shape)sortedShapes[j];
 					ShapeElement childElement = new ShapeElement(ConvertShapeType(child.MsoDrawingType));
-					// Each child points back to this element and sets bool_4. Because of that,
+					// Each child points back to this element and sets IsInGroup. Because of that,
 					// ToImage leaves its X/Y alone and only resets the outermost element to the
 					// origin.
 					childElement.parent = element;
-					childElement.bool_4 = true;
+					childElement.IsInGroup = true;
 					if (child.MsoDrawingType == Aspose.Cells.Drawing.MsoDrawingType.Chart)
 					{
-						childElement.bool_5 = true;
-						childElement.chart_0 = ((Aspose.Cells.Drawing.ChartShape)sortedShapes[j]).GetChart();
+						childElement.IsGroupedChart = true;
+						childElement.Chart = ((Aspose.Cells.Drawing.ChartShape)sortedShapes[j]).GetChart();
 					}
 					// Recurses, so nested groups build a tree of elements. Each level applies its
 					// own group offset.
 					LoadShapeProperties(child, childElement);
-					element.arrayList_1.Add(childElement);
+					element.Children.Add(childElement);
 				}
 				break;
 			case Aspose.Cells.Drawing.MsoDrawingType.Line:
@@ -914,7 +914,7 @@ namespace ShapeExport
 					element.Font = ConvertToGdiFont(textCell.Font);
 					element.FontColor = System.Drawing.Color.FromArgb(255, textCell.Font.Color);
 				}
-				element.short_0 = textCell.short_0;
+				element.TextRotation = textCell.short_0;
 				element.TextHorizontalAlignment = ConvertTextAlignment(textCell.TextHorizontalAlignment);
 				element.TextVerticalAlignment = ConvertTextAlignment(textCell.TextVerticalAlignment);
 				element.SetTextOrientation(ConvertTextOrientation(textCell.TextOrientationType));

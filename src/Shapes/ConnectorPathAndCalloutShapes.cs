@@ -132,9 +132,9 @@ namespace Shapes
 						pointF7.Y -= (float)num7;
 						this.graphics.DrawLineBetween(pen, pointF5, pointF7);
 						// The trimmed endpoints are stored back only for diagonal lines. The
-						// vertical and horizontal branches leave pointF_1 and pointF_2 untouched.
-						this.info.pointF_1 = pointF5;
-						this.info.pointF_2 = pointF7;
+						// vertical and horizontal branches leave StartPoint and EndPoint untouched.
+						this.info.StartPoint = pointF5;
+						this.info.EndPoint = pointF7;
 						return;
 					}
 					if (this.info.FlipMode == 2)
@@ -144,8 +144,8 @@ namespace Shapes
 						pointF8.X -= (float)num6;
 						pointF8.Y += (float)num7;
 						this.graphics.DrawLineBetween(pen, pointF6, pointF8);
-						this.info.pointF_1 = pointF6;
-						this.info.pointF_2 = pointF8;
+						this.info.StartPoint = pointF6;
+						this.info.EndPoint = pointF8;
 						return;
 					}
 					if (this.info.FlipMode == 3)
@@ -155,8 +155,8 @@ namespace Shapes
 						pointF5.X += (float)num6;
 						pointF5.Y += (float)num7;
 						this.graphics.DrawLineBetween(pen, pointF7, pointF5);
-						this.info.pointF_1 = pointF7;
-						this.info.pointF_2 = pointF5;
+						this.info.StartPoint = pointF7;
+						this.info.EndPoint = pointF5;
 						return;
 					}
 					pointF8.X -= (float)num4;
@@ -164,8 +164,8 @@ namespace Shapes
 					pointF6.X += (float)num6;
 					pointF6.Y -= (float)num7;
 					this.graphics.DrawLineBetween(pen, pointF8, pointF6);
-					this.info.pointF_1 = pointF8;
-					this.info.pointF_2 = pointF6;
+					this.info.StartPoint = pointF8;
+					this.info.EndPoint = pointF6;
 				}
 			}
 		}

@@ -54,9 +54,9 @@ namespace Shapes
 
 		internal TextMargins TextFrame;
 
-		internal PointF pointF_1;
+		internal PointF StartPoint;
 
-		internal PointF pointF_2;
+		internal PointF EndPoint;
 
 		internal int CurrentValue;
 
@@ -70,20 +70,20 @@ namespace Shapes
 		/// </summary>
 		internal ShapeInfo parent;
 
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList Children = new ArrayList();
 
-		internal bool bool_3;
+		internal bool IsInGroup;
 
 		/// <summary>
-		/// Set for a chart in a group; chart_0 is the chart.
+		/// Set for a chart in a group; Chart is the chart.
 		/// </summary>
-		internal bool bool_4;
+		internal bool IsGroupedChart;
 
-		internal Chart chart_0;
+		internal Chart Chart;
 
-		internal bool bool_5;
+		internal bool IsRotatedAnchor;
 
-		internal Shape shape_0;
+		internal Shape SourceShape;
 
 		private TextEffectInfo textEffect;
 
@@ -248,11 +248,11 @@ namespace Shapes
 		internal void ComputeBounds()
 		{
 			this.bounds = this.GetBounds();
-			foreach (ShapeInfo child in this.arrayList_1)
+			foreach (ShapeInfo child in this.Children)
 			{
 				child.ComputeBounds();
 				RectangleF childBounds = child.GetComputedBounds();
-				if (!this.bool_3)
+				if (!this.IsInGroup)
 				{
 					childBounds.Offset(this.X, this.Y);
 				}
@@ -345,7 +345,7 @@ namespace Shapes
 			{
 				shape.Draw();
 			}
-			foreach (ShapeInfo child in this.arrayList_1)
+			foreach (ShapeInfo child in this.Children)
 			{
 				child.Host = this.host;
 				child.Draw();

@@ -56,9 +56,9 @@ namespace App.ShapeImaging
 			}
 			ShapeInfo shapeInfo = new ShapeInfo(MapShapeKind(shape.MsoDrawingType));
 			LoadShapeState(shape, shapeInfo);
-			// When bool_3 is false the drawing is placed at the image origin instead of its sheet
+			// When IsInGroup is false the drawing is placed at the image origin instead of its sheet
 			// position.
-			if (!shapeInfo.bool_3)
+			if (!shapeInfo.IsInGroup)
 			{
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
@@ -88,7 +88,7 @@ namespace App.ShapeImaging
 			}
 			ShapeInfo shapeInfo = new ShapeInfo(MapShapeKind(shape.MsoDrawingType));
 			LoadShapeState(shape, shapeInfo);
-			if (!shapeInfo.bool_3)
+			if (!shapeInfo.IsInGroup)
 			{
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
@@ -119,7 +119,7 @@ namespace App.ShapeImaging
 			}
 			ShapeInfo shapeInfo = new ShapeInfo(MapShapeKind(shape.MsoDrawingType));
 			LoadShapeState(shape, shapeInfo);
-			if (!shapeInfo.bool_3)
+			if (!shapeInfo.IsInGroup)
 			{
 				shapeInfo.X = 0f;
 				shapeInfo.Y = 0f;
@@ -235,7 +235,7 @@ namespace App.ShapeImaging
 			MsoTextFrame textFrame = shape.TextFrame;
 			// Margins are stored before any early return, so even a skipped shape carries them.
 			TextMargins margins = new TextMargins();
-			shapeInfo.shape_0 = shape;
+			shapeInfo.SourceShape = shape;
 			if (!shape.TextFrame.IsAutoMargin)
 			{
 				// Margins arrive in points and are scaled by a per-inch factor with 72 points per
@@ -287,7 +287,7 @@ namespace App.ShapeImaging
 			AdjustForRotation(shape, shapeInfo);
 			shapeInfo.Width = bounds[2];
 			shapeInfo.Height = bounds[3];
-			shapeInfo.bool_5 = shape.IsRotatedAnchor();
+			shapeInfo.IsRotatedAnchor = shape.IsRotatedAnchor();
 			shapeInfo.AutoShapeType = shape.AutoShapeType;
 			switch (shape.MsoDrawingType)
 			{
@@ -332,17 +332,17 @@ namespace App.ShapeImaging
 				{
 					Shape child = (Shape) sorted[j];
 					ShapeInfo childInfo = new ShapeInfo(MapShapeKind(child.MsoDrawingType));
-					// Each child links back to its group and is marked with bool_3. Chart children
+					// Each child links back to its group and is marked with IsInGroup. Chart children
 					// also carry their chart for drawing inside the group.
 					childInfo.parent = shapeInfo;
-					childInfo.bool_3 = true;
+					childInfo.IsInGroup = true;
 					if (child.MsoDrawingType == MsoDrawingType.Chart)
 					{
-						childInfo.bool_4 = true;
-						childInfo.chart_0 = ((ChartShape) sorted[j]).GetChart();
+						childInfo.IsGroupedChart = true;
+						childInfo.Chart = ((ChartShape) sorted[j]).GetChart();
 					}
 					LoadShapeState(child, childInfo);
-					shapeInfo.arrayList_1.Add(childInfo);
+					shapeInfo.Children.Add(childInfo);
 					j++;
 				}
 				break;

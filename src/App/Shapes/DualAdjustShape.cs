@@ -51,7 +51,7 @@ namespace App.Shapes
 			presetShape.SetFillMode(GeometryFillMode.Filled);
 			float left;
 			float top;
-			if (!Shape.bool_4 && !Shape.bool_6)
+			if (!Shape.IsInGroup && !Shape.IsRotatedAnchor)
 			{
 				left = -Shape.GetOffset().X;
 				top = -Shape.GetOffset().Y;

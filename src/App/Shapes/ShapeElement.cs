@@ -57,9 +57,9 @@ namespace App.Shapes
 		/// <summary>
 		/// The ends of a line or connector, set by the painters.
 		/// </summary>
-		internal PointF pointF_1;
+		internal PointF StartPoint;
 
-		internal PointF pointF_2;
+		internal PointF EndPoint;
 
 		internal int CurrentValue;
 
@@ -76,26 +76,26 @@ namespace App.Shapes
 		/// <summary>
 		/// The rotation of the text in degrees.
 		/// </summary>
-		internal short short_0;
+		internal short TextRotation;
 
 		/// <summary>
 		/// The group this element is drawn in, its grouped children (ShapeElement), whether it is
-		/// one of them, and whether it is a chart in a group (chart_0).
+		/// one of them, and whether it is a chart in a group (Chart).
 		/// </summary>
 		internal ShapeElement parent;
 
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList Children = new ArrayList();
 
-		internal bool bool_4;
+		internal bool IsInGroup;
 
-		internal bool bool_5;
+		internal bool IsGroupedChart;
 
-		internal Aspose.Cells.Charts.Chart chart_0;
+		internal Aspose.Cells.Charts.Chart Chart;
 
 		/// <summary>
 		/// Set for a shape on a drawing canvas: placed, like a grouped shape, by its parent.
 		/// </summary>
-		internal bool bool_6;
+		internal bool IsRotatedAnchor;
 
 		/// <summary>
 		/// Lines keep their ends unturned when set.
@@ -104,7 +104,7 @@ namespace App.Shapes
 
 		internal string SelectedValue;
 
-		internal Aspose.Cells.Drawing.Shape shape_0;
+		internal Aspose.Cells.Drawing.Shape SourceShape;
 
 		private Workbook workbook;
 
@@ -333,7 +333,7 @@ namespace App.Shapes
 
 		internal float GetTextRotation()
 		{
-			return (float)this.short_0;
+			return (float)this.TextRotation;
 		}
 
 		/// <summary>
@@ -473,11 +473,11 @@ namespace App.Shapes
 		internal void ComputeBounds()
 		{
 			this.bounds = this.GetPresetBounds();
-			foreach (ShapeElement child in this.arrayList_1)
+			foreach (ShapeElement child in this.Children)
 			{
 				child.ComputeBounds();
 				RectangleF childBounds = child.GetComputedBounds();
-				if (!this.bool_4)
+				if (!this.IsInGroup)
 				{
 					childBounds.Offset(this.X, this.Y);
 				}
@@ -492,7 +492,7 @@ namespace App.Shapes
 		/// </summary>
 		private RectangleF GetPresetBounds()
 		{
-			if (this.bool_6 && !this.bool_4 && this.Rotation % 360 != 0)
+			if (this.IsRotatedAnchor && !this.IsInGroup && this.Rotation % 360 != 0)
 			{
 				// A turned top-level shape's image covers its turned box, at its place. The helper
 				// adds the line weight on every side; the box alone is kept.
@@ -628,7 +628,7 @@ namespace App.Shapes
 				// The oval's painter draws its box unturned: a turned oval is turned about its
 				// centre here, as the other painters turn theirs.
 				GraphicsState state = graphics.Save();
-				if (this.bool_6 && this.Rotation % 360 != 0)
+				if (this.IsRotatedAnchor && this.Rotation % 360 != 0)
 				{
 					graphics.TranslateTransform(this.X + this.Width / 2f, this.Y + this.Height / 2f);
 					graphics.RotateTransform(this.Rotation);
@@ -1088,7 +1088,7 @@ namespace App.Shapes
 		public void Draw()
 		{
 			this.DrawShape();
-			foreach (ShapeElement child in this.arrayList_1)
+			foreach (ShapeElement child in this.Children)
 			{
 				child.Host = this.host;
 				child.Draw();

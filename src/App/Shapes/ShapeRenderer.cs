@@ -75,7 +75,7 @@ internal class ShapeRenderer : IDisposable
 			{
 				return;
 			}
-			if (!Shape.bool_4 && !Shape.bool_6)
+			if (!Shape.IsInGroup && !Shape.IsRotatedAnchor)
 			{
 				Context.SetTransform(BuildRotationTransform(Shape));
 			}
@@ -125,7 +125,7 @@ internal class ShapeRenderer : IDisposable
 			{
 				return;
 			}
-			if (!Shape.bool_4 && !Shape.bool_6)
+			if (!Shape.IsInGroup && !Shape.IsRotatedAnchor)
 			{
 				Context.SetTransform(BuildRotationTransform(Shape));
 			}
@@ -277,7 +277,7 @@ internal class ShapeRenderer : IDisposable
 		bounds.Height -= (float)Shape.TextFrame.TopMargin + (float)Shape.TextFrame.BottomMargin;
 		// Unless vertical overflow is allowed, a box shorter than one font line grows to one line
 		// height, centred on the old box.
-		if (bounds.Height < (float)Shape.Font.Height && Shape.shape_0.TextVerticalOverflow != TextOverflowType.Overflow)
+		if (bounds.Height < (float)Shape.Font.Height && Shape.SourceShape.TextVerticalOverflow != TextOverflowType.Overflow)
 		{
 			float num = ((float)Shape.Font.Height - bounds.Height) / 2f;
 			bounds = new RectangleF(bounds.X, bounds.Y - num, bounds.Width, Shape.Font.Height);
@@ -296,10 +296,10 @@ internal class ShapeRenderer : IDisposable
 			float num3 = ((float)Shape.Font.Height - bounds.Width) / 2f;
 			bounds = new RectangleF(bounds.X - num3, bounds.Y, Shape.Font.Height, bounds.Height);
 		}
-		if (Shape.short_0 != 0)
+		if (Shape.TextRotation != 0)
 		{
-			// Each unit of short_0 shifts the text 48 units right.
-			bounds.X += (float)((int)Shape.short_0 * 48);
+			// Each unit of TextRotation shifts the text 48 units right.
+			bounds.X += (float)((int)Shape.TextRotation * 48);
 		}
 		ShapeRenderer3.DrawShapeText(Context, Shape, bounds, Shape.Text, Shape.GetTextOrientation(), Shape.Font, Shape.FontColor, Shape.TextHorizontalAlignment, Shape.TextVerticalAlignment, Shape.TextDirection);
 	}
@@ -360,7 +360,7 @@ internal class ShapeRenderer : IDisposable
 		matrix.RotateAt((shape.IsFlippedHorizontally() ^ shape.IsFlippedVertically()) ? (-shape.Rotation) : shape.Rotation, new PointF(x, y));
 		if ((shape.Rotation >= 45 && shape.Rotation < 135) || (shape.Rotation >= 225 && shape.Rotation < 315))
 		{
-			if (!shape.bool_6 && !shape.bool_4)
+			if (!shape.IsRotatedAnchor && !shape.IsInGroup)
 			{
 				matrix.Translate(MathHelper.RoundToPixel(shape.Height / 2f - shape.Width / 2f), MathHelper.RoundToPixel(shape.Width / 2f - shape.Height / 2f));
 			}
@@ -376,8 +376,8 @@ internal class ShapeRenderer : IDisposable
 	{
 		float x;
 		float y;
-		// When bool_4 is set the unswapped centre is always used, whatever the rotation.
-		if (shape.bool_4)
+		// When IsInGroup is set the unswapped centre is always used, whatever the rotation.
+		if (shape.IsInGroup)
 		{
 			x = shape.X + shape.Width / 2f;
 			y = shape.Y + shape.Height / 2f;

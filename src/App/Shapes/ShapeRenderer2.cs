@@ -107,8 +107,8 @@ namespace App.Shapes
 						bottomRight.X -= (float)endDx;
 						bottomRight.Y -= (float)endDy;
 						graphics.DrawLineBetween(pen, topLeft, bottomRight);
-						shape.pointF_1 = topLeft;
-						shape.pointF_2 = bottomRight;
+						shape.StartPoint = topLeft;
+						shape.EndPoint = bottomRight;
 					}
 					else if (shape.FlipMode == 2)
 					{
@@ -117,8 +117,8 @@ namespace App.Shapes
 						topRight.X -= (float)endDx;
 						topRight.Y += (float)endDy;
 						graphics.DrawLineBetween(pen, bottomLeft, topRight);
-						shape.pointF_1 = bottomLeft;
-						shape.pointF_2 = topRight;
+						shape.StartPoint = bottomLeft;
+						shape.EndPoint = topRight;
 					}
 					else if (shape.FlipMode == 3)
 					{
@@ -127,8 +127,8 @@ namespace App.Shapes
 						topLeft.X += (float)endDx;
 						topLeft.Y += (float)endDy;
 						graphics.DrawLineBetween(pen, bottomRight, topLeft);
-						shape.pointF_1 = bottomRight;
-						shape.pointF_2 = topLeft;
+						shape.StartPoint = bottomRight;
+						shape.EndPoint = topLeft;
 					}
 					else
 					{
@@ -137,8 +137,8 @@ namespace App.Shapes
 						bottomLeft.X += (float)endDx;
 						bottomLeft.Y -= (float)endDy;
 						graphics.DrawLineBetween(pen, topRight, bottomLeft);
-						shape.pointF_1 = topRight;
-						shape.pointF_2 = bottomLeft;
+						shape.StartPoint = topRight;
+						shape.EndPoint = bottomLeft;
 					}
 				}
 			}
@@ -150,7 +150,7 @@ namespace App.Shapes
 			GraphicsState state = graphics.Save();
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			RectangleF bounds = shape.GetBounds();
-			if (shape.shape_0.IsHidden || bounds.Width == 0f || bounds.Height == 0f)
+			if (shape.SourceShape.IsHidden || bounds.Width == 0f || bounds.Height == 0f)
 			{
 				return;
 			}
@@ -563,16 +563,16 @@ namespace App.Shapes
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, rectF);
 				graphics.FillRect(brush, rectF);
 			}
-			Aspose.Cells.Drawing.Picture picture = (Aspose.Cells.Drawing.Picture)shape.shape_0;
+			Aspose.Cells.Drawing.Picture picture = (Aspose.Cells.Drawing.Picture)shape.SourceShape;
 			Image image = ShapeRenderer2.LoadPictureImage(picture);
 			if (image == null)
 			{
 				return;
 			}
-			double leftCrop = shape.shape_0.FormatPicture.LeftCrop;
-			double rightCrop = shape.shape_0.FormatPicture.RightCrop;
-			double topCrop = shape.shape_0.FormatPicture.TopCrop;
-			double bottomCrop = shape.shape_0.FormatPicture.BottomCrop;
+			double leftCrop = shape.SourceShape.FormatPicture.LeftCrop;
+			double rightCrop = shape.SourceShape.FormatPicture.RightCrop;
+			double topCrop = shape.SourceShape.FormatPicture.TopCrop;
+			double bottomCrop = shape.SourceShape.FormatPicture.BottomCrop;
 			float srcx = (float)((double)image.Size.Width * leftCrop);
 			float srcy = (float)((double)image.Size.Height * topCrop);
 			float srcwidth = (float)((double)image.Size.Width * (1.0 - leftCrop - rightCrop));
@@ -584,11 +584,11 @@ namespace App.Shapes
 			}
 			else
 			{
-				if (shape.shape_0.FormatPicture.Brightness != 0.0 && (int)shape.Width != 0 && (int)shape.Height != 0)
+				if (shape.SourceShape.FormatPicture.Brightness != 0.0 && (int)shape.Width != 0 && (int)shape.Height != 0)
 				{
 					image = ShapeRenderer2.ApplyBrightness(image, shape);
 				}
-				if (shape.shape_0.FormatPicture.Contrast != 0.0)
+				if (shape.SourceShape.FormatPicture.Contrast != 0.0)
 				{
 					image = ShapeRenderer2.ApplyContrast(image, shape);
 				}
@@ -1266,7 +1266,7 @@ namespace App.Shapes
 			matrix.RotateAt((float)((shape.IsFlippedHorizontally() ^ shape.IsFlippedVertically()) ? (-shape.Rotation) : shape.Rotation), new PointF((float)MathHelper.RoundToPixel(centerX), (float)MathHelper.RoundToPixel(centerY)));
 			if (shape.Rotation >= 45 && shape.Rotation < 135 || shape.Rotation >= 225 && shape.Rotation < 315)
 			{
-				if (shape.bool_6 || shape.bool_4)
+				if (shape.IsRotatedAnchor || shape.IsInGroup)
 				{
 					if (shape.Rotation == 270 && !shape.IsFlippedVertically() && !shape.IsFlippedHorizontally())
 					{
@@ -1280,7 +1280,7 @@ namespace App.Shapes
 		private static Bitmap ApplyContrast(Image image, ShapeElement shape)
 		{
 			Bitmap bitmap = new Bitmap(image, (int)shape.Width, (int)shape.Height);
-			Aspose.Cells.Drawing.MsoFormatPicture formatPicture = shape.shape_0.FormatPicture;
+			Aspose.Cells.Drawing.MsoFormatPicture formatPicture = shape.SourceShape.FormatPicture;
 			double contrast = formatPicture.Contrast;
 			contrast = (100.0 + contrast) / 100.0;
 			for (int i = 0; i < bitmap.Height; i++)
@@ -1337,7 +1337,7 @@ namespace App.Shapes
 		private static Bitmap ApplyBrightness(Image image, ShapeElement shape)
 		{
 			Bitmap bitmap = new Bitmap(image, (int)shape.Width, (int)shape.Height);
-			Aspose.Cells.Drawing.MsoFormatPicture formatPicture = shape.shape_0.FormatPicture;
+			Aspose.Cells.Drawing.MsoFormatPicture formatPicture = shape.SourceShape.FormatPicture;
 			float brightness = (float)formatPicture.Brightness;
 			for (int i = bitmap.Width - 1; i >= 0; i--)
 			{
@@ -1370,7 +1370,7 @@ namespace App.Shapes
 				Brush brush = ShapeRenderer3.CreateSolidOrFillBrush(shape.Fill, bounds);
 				graphics.FillRect(brush, bounds);
 			}
-			byte[] imageData = ((Aspose.Cells.Drawing.OleObject)shape.shape_0).ImageData;
+			byte[] imageData = ((Aspose.Cells.Drawing.OleObject)shape.SourceShape).ImageData;
 			if (imageData != null)
 			{
 				Stream stream = new MemoryStream(imageData);

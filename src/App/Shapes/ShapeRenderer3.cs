@@ -475,7 +475,7 @@ namespace App.Shapes
 			// height swap, so the lines run along the long side.
 			RectangleF layoutRect = GeometryHelper.RotateRectangle(rect, -angle);
 			TextLayout layout = new TextLayout(layoutRect, properties, shape.GetTextRuns(), shape.Font);
-			layout.TextVerticalOverflow = shape.shape_0.TextVerticalOverflow;
+			layout.TextVerticalOverflow = shape.SourceShape.TextVerticalOverflow;
 			angle -= (int)shape.GetTextRotation();
 			layout.Draw(graphics, -angle);
 			if (shape.TextHorizontalAlignment == TextAlignment.Distributed || shape.TextHorizontalAlignment == TextAlignment.Justify)
@@ -971,7 +971,7 @@ namespace App.Shapes
 		private static void DrawRotatedText(IGraphicsContext graphics, ShapeElement shape, RectangleF rect, string text, int angle, Font font, Color color, TextAlignment alignment, TextAlignment lineAlignment)
 		{
 			StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
-			if (shape.shape_0.TextHorizontalOverflow == TextOverflowType.Overflow && shape.shape_0.TextVerticalOverflow == TextOverflowType.Overflow)
+			if (shape.SourceShape.TextHorizontalOverflow == TextOverflowType.Overflow && shape.SourceShape.TextVerticalOverflow == TextOverflowType.Overflow)
 			{
 				// When text may overflow in both directions, lines are no longer limited to whole
 				// lines and glyphs may go past the layout box.
