@@ -259,10 +259,10 @@ namespace ChartRendering
 				bar.Y = (int)bar.Y;
 			}
 			// The series-level invert flag is the default. It is replaced by the point's own flag
-			// only when the point's fill is not marked as inherited by bool_1.
+			// only when the point's fill is not marked as inherited by InheritsInvertIfNegative.
 			bool invertIfNegative = point.GetCollection().GetSeries().GetFill()
 				.InvertIfNegative;
-			if (!point.GetFill().bool_1)
+			if (!point.GetFill().InheritsInvertIfNegative)
 			{
 				invertIfNegative = point.GetFill().InvertIfNegative;
 			}
@@ -428,21 +428,21 @@ namespace ChartRendering
 			ChartSeries series = seriesCollection.GetSeries(seriesIndex);
 			ChartTypeChart[] barTypes = new ChartTypeChart[1] { ChartTypeChart.Bar };
 			// For plain clustered bars the label is pushed back so it never starts before, or ends
-			// past, the bar by more than the label margin int_0.
+			// past, the bar by more than the label margin LabelGap.
 			if (series.IsOneOfTypes(barTypes))
 			{
 				if (labelAfterBar)
 				{
-					if (labelX - (float)DataLabelLayout.int_0 < barBounds.X)
+					if (labelX - (float)DataLabelLayout.LabelGap < barBounds.X)
 					{
-						labelX += barBounds.X - (labelX - (float)DataLabelLayout.int_0);
+						labelX += barBounds.X - (labelX - (float)DataLabelLayout.LabelGap);
 					}
 				}
 				else
 				{
-					if (labelX + (float)DataLabelLayout.int_0 + labelSize.Width > barBounds.Right)
+					if (labelX + (float)DataLabelLayout.LabelGap + labelSize.Width > barBounds.Right)
 					{
-						labelX -= labelX + (float)DataLabelLayout.int_0 + labelSize.Width - barBounds.Right;
+						labelX -= labelX + (float)DataLabelLayout.LabelGap + labelSize.Width - barBounds.Right;
 					}
 					// For very thin bars (3 px or less) drawn to the left with an automatic
 					// position, the label is put just right of the bar rather than squeezed over
@@ -453,19 +453,19 @@ namespace ChartRendering
 					}
 				}
 			}
-			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelX), MathHelper.RoundAwayFromZero(labelY), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+			dataLabel.GetFrame().layoutBounds = new Rectangle(MathHelper.RoundAwayFromZero(labelX), MathHelper.RoundAwayFromZero(labelY), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 			dataLabel.GetFrame().ApplyOffset();
 			bool outsideChart = false;
 			// The bottom-right corner of the final rectangle decides whether the label falls
 			// outside the chart. Only out-of-range values are suppressed for this.
-			PointF labelCorner = new PointF(dataLabel.GetFrame().rectangle_0.X + dataLabel.GetFrame().rectangle_0.Width, dataLabel.GetFrame().rectangle_0.Y + dataLabel.GetFrame().rectangle_0.Height);
+			PointF labelCorner = new PointF(dataLabel.GetFrame().drawBounds.X + dataLabel.GetFrame().drawBounds.Width, dataLabel.GetFrame().drawBounds.Y + dataLabel.GetFrame().drawBounds.Height);
 			if (!inRange && (labelCorner.X < 0f || labelCorner.X > (float)axis.Chart.Width || labelCorner.Y < 0f || labelCorner.Y > (float)axis.Chart.Height))
 			{
 				outsideChart = true;
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().drawBounds);
 			}
 		}
 
@@ -2430,7 +2430,7 @@ namespace ChartRendering
 				DataLabel dataLabel = seriesCollection.GetSeries(seriesIndex).GetDataLabel();
 				SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				RectangleF labelBounds = new RectangleF(labelPoint.X - labelSize.Width / 2f, labelPoint.Y - labelSize.Height / 2f, labelSize.Width, labelSize.Height);
-				dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
+				dataLabel.GetFrame().layoutBounds = new Rectangle(MathHelper.RoundAwayFromZero(labelBounds.X), MathHelper.RoundAwayFromZero(labelBounds.Y), MathHelper.CeilingToInt(labelBounds.Width), MathHelper.CeilingToInt(labelBounds.Height));
 				dataLabel.GetFrame().ApplyOffset();
 				DataLabelLayout.DrawLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, labelBounds);
 			}
@@ -2631,10 +2631,10 @@ namespace ChartRendering
 			}
 			// The bottom and top outlines are stored on the point, so later hit testing or label
 			// code can use the projected shape.
-			point.arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
-			point.arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
-			point.arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
-			point.arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
+			point.OutlinePoints.Add(new PointF(corners[0].X, corners[0].Y));
+			point.OutlinePoints.Add(new PointF(corners[1].X, corners[1].Y));
+			point.OutlinePoints.Add(new PointF(corners[2].X, corners[2].Y));
+			point.OutlinePoints.Add(new PointF(corners[3].X, corners[3].Y));
 			point.arrayList_1.Add(new PointF(corners[4].X, corners[4].Y));
 			point.arrayList_1.Add(new PointF(corners[5].X, corners[5].Y));
 			point.arrayList_1.Add(new PointF(corners[6].X, corners[6].Y));
@@ -2809,7 +2809,7 @@ namespace ChartRendering
 			for (int j = 0; j < 360; j++)
 			{
 				point.arrayList_1.Add(startPoints[j]);
-				point.arrayList_0.Add(endPoints[j]);
+				point.OutlinePoints.Add(endPoints[j]);
 			}
 			// The rim points lowest and highest on screen become the silhouette edges joining the
 			// two ends.

@@ -175,7 +175,7 @@ namespace ChartRendering
                         {
                             object[] entry = new object[] { seriesIndex, i, center, xAxis };
                             // The drawn width is stored on the point for later use by other code.
-                            dataPoint.float_0 = bubbleWidth;
+                            dataPoint.BubbleDiameter = bubbleWidth;
                             result.Add(entry);
                         }
                     }
@@ -346,7 +346,7 @@ namespace ChartRendering
             {
                 // The tick list is expected ordered from maximum at index 0 to minimum at the end;
                 // new bounds are added at those ends.
-                ArrayList yTicks = yAxis.arrayList_1;
+                ArrayList yTicks = yAxis.LabelValues;
                 bool yChanged = false;
                 if (autoYMin && ((dataYMin - yMargin) <= yMin))
                 {
@@ -366,7 +366,7 @@ namespace ChartRendering
                 }
                 // More than 11 ticks is treated as too dense. Doubling happens only when data plus
                 // margin sits within 35 percent of a major unit of the outer ticks.
-                if (autoYMajor && (yAxis.arrayList_1.Count > 11))
+                if (autoYMajor && (yAxis.LabelValues.Count > 11))
                 {
                     double threshold = yMajorUnit * 0.35;
                     if ((((dataYMin - yMargin) - ((double) yTicks[yTicks.Count - 1])) < threshold) || ((((double) yTicks[0]) - (dataYMax + yMargin)) < threshold))
@@ -457,7 +457,7 @@ namespace ChartRendering
             }
             if (!xAxis.IsLogarithmic)
             {
-                ArrayList xTicks = xAxis.arrayList_1;
+                ArrayList xTicks = xAxis.LabelValues;
                 bool xChanged = false;
                 if (autoXMin && ((dataXMin - xMargin) <= xMin))
                 {
@@ -501,7 +501,7 @@ namespace ChartRendering
                 }
                 // Unlike the y axis, x doubling needs only more than 11 ticks, without the
                 // nearness test.
-                if (autoXMajor && (xAxis.arrayList_1.Count > 11))
+                if (autoXMajor && (xAxis.LabelValues.Count > 11))
                 {
                     xChanged = true;
                     xMajorUnit *= 2.0;

@@ -403,16 +403,16 @@ namespace ChartRendering
                 corners[5].Y = corners[1].Y - chart.GetPlotBox().Height;
                 corners[6].Y = corners[2].Y - chart.GetPlotBox().Height;
                 corners[7].Y = corners[3].Y - chart.GetPlotBox().Height;
-                // All eight vertices are appended to arrayList_0 in index order. This method never
+                // All eight vertices are appended to Corners in index order. This method never
                 // clears the list, so calling it twice appends another eight.
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[4].X, corners[4].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[5].X, corners[5].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[6].X, corners[6].Y));
-                chart.GetPlotBox().arrayList_0.Add(new PointF(corners[7].X, corners[7].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[0].X, corners[0].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[1].X, corners[1].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[2].X, corners[2].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[3].X, corners[3].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[4].X, corners[4].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[5].X, corners[5].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[6].X, corners[6].Y));
+                chart.GetPlotBox().Corners.Add(new PointF(corners[7].X, corners[7].Y));
                 // gridPoints holds three pairs. The pair 0->1 gives the direction along the axis,
                 // and each gridline runs 0->2->4 shifted along that direction.
                 PointF[] gridPoints = new PointF[6];

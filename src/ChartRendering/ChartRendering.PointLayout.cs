@@ -52,9 +52,9 @@ namespace ChartRendering
 			// infinite or NaN positions.
 			double scale = (double)plotArea.Width / (categoryMax - categoryMin);
 			int count = pointCount;
-			if (categoryAxis.bool_12)
+			if (categoryAxis.CategoryCountFromMaxValue)
 			{
-				// When the category axis sets bool_12, its MaxValue decides how many points are
+				// When the category axis sets CategoryCountFromMaxValue, its MaxValue decides how many points are
 				// visited instead of pointCount.
 				count = (int)categoryAxis.MaxValue;
 				if (categoryAxis.AxisBetweenCategories)

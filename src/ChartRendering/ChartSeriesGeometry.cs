@@ -58,7 +58,7 @@ namespace ChartRendering
 			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
-			if ( categoryAxis.bool_12 )
+			if ( categoryAxis.CategoryCountFromMaxValue )
 			{
 				categoryCount = (int)categoryAxis.MaxValue;
 			}
@@ -379,7 +379,7 @@ namespace ChartRendering
 			int categoryCount = pointCount;
 			// When set, the axis maximum overrides the count used for spacing, but points are
 			// still only read up to pointCount.
-			if ( categoryAxis.bool_12 )
+			if ( categoryAxis.CategoryCountFromMaxValue )
 			{
 				categoryCount = (int)categoryAxis.MaxValue;
 			}
@@ -767,7 +767,7 @@ namespace ChartRendering
 			ChartLineFormat dropLines = series.GetDropLines();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
-			if ( categoryAxis.bool_12 )
+			if ( categoryAxis.CategoryCountFromMaxValue )
 			{
 				categoryCount = (int)categoryAxis.MaxValue;
 			}
@@ -1228,8 +1228,8 @@ namespace ChartRendering
 				if ( dataPoint != null )
 				{
 					dataPoint.SetBounds( new RectangleF( point.X, point.Y, 0f, 0f ) );
-					dataPoint.arrayList_0.Add( new PointF( point.X, point.Y ) );
-					dataPoint.arrayList_2.Add( new PointF( point.X, baseline ) );
+					dataPoint.OutlinePoints.Add( new PointF( point.X, point.Y ) );
+					dataPoint.BaselinePoints.Add( new PointF( point.X, baseline ) );
 				}
 			}
 			if ( points.Count < 2 )
@@ -1382,8 +1382,8 @@ namespace ChartRendering
 					if ( dataPoint != null )
 					{
 						dataPoint.SetBounds( new RectangleF( point.X, point.Y, 0f, 0f ) );
-						dataPoint.arrayList_0.Add( new PointF( point.X, point.Y ) );
-						dataPoint.arrayList_2.Add( new PointF( point.X, baseline ) );
+						dataPoint.OutlinePoints.Add( new PointF( point.X, point.Y ) );
+						dataPoint.BaselinePoints.Add( new PointF( point.X, baseline ) );
 					}
 				}
 			}
@@ -2534,8 +2534,8 @@ namespace ChartRendering
 					PointF[] bottom = (PointF[])faces[i * 2];
 					for ( int j = 0; j < top.Length; j++ )
 					{
-						dataPoint.arrayList_0.Add( top[j] );
-						dataPoint.arrayList_2.Add( bottom[j] );
+						dataPoint.OutlinePoints.Add( top[j] );
+						dataPoint.BaselinePoints.Add( bottom[j] );
 					}
 				}
 			}
@@ -2824,8 +2824,8 @@ namespace ChartRendering
 					PointF[] bottom = (PointF[])floorLayer[j];
 					for ( int k = 0; k < top.Length; k++ )
 					{
-						dataPoint.arrayList_0.Add( top[k] );
-						dataPoint.arrayList_2.Add( bottom[k] );
+						dataPoint.OutlinePoints.Add( top[k] );
+						dataPoint.BaselinePoints.Add( bottom[k] );
 					}
 				}
 			}

@@ -27,12 +27,12 @@ namespace ChartRendering
 			{
 				return;
 			}
-			for (int i = 0; i < errorBars.ilist_2.Count; i++)
+			for (int i = 0; i < errorBars.anchors.Count; i++)
 			{
-				DropLinePoint dropLine = (DropLinePoint)errorBars.ilist_2[i];
-				PointF point = dropLine.pointF_0;
-				float minusLength = dropLine.float_0;
-				float plusLength = dropLine.float_1;
+				DropLinePoint dropLine = (DropLinePoint)errorBars.anchors[i];
+				PointF point = dropLine.point;
+				float minusLength = dropLine.minusLength;
+				float plusLength = dropLine.plusLength;
 				if (!point.IsEmpty && errorBars.DisplayType != ErrorBarDisplayType2.None)
 				{
 					int markerHalfWidth = 3;

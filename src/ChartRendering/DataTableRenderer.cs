@@ -28,9 +28,9 @@ namespace ChartRendering
 				chart.GetGraphics().TextRenderingHint = TextRenderingHint.AntiAlias;
 			}
 			bool isPlotOrderReversed = chart.GetCategoryAxis().IsPlotOrderReversed;
-			int x = legend.rectangle_0.X;
-			int y = legend.rectangle_0.Y;
-			int width = legend.rectangle_0.Width;
+			int x = legend.drawBounds.X;
+			int y = legend.drawBounds.Y;
+			int width = legend.drawBounds.Width;
 			Size headerSize = legend.GetSeriesBlockSize();
 			int tableHeight = headerSize.Height + legend.GetHeaderHeight();
 			MarkerPainter.FitLegendKeys(graphics, legend.Chart.GetDataTable());
@@ -55,7 +55,7 @@ namespace ChartRendering
 					LegendEntry entry = (LegendEntry)entries[i];
 					ChartSeries series = entry.GetSeries();
 					float lineLeft = (float)seriesRect.Left;
-					lineY += (float)series.size_0.Height;
+					lineY += (float)series.entrySize.Height;
 					float lineRight = (float)seriesRect.Right;
 					float lineEndY = lineY;
 					PenFactory.DrawLine(graphics, lineLeft, lineY, lineRight, lineEndY, legend.GetLine());
@@ -139,8 +139,8 @@ namespace ChartRendering
 					LegendEntry entry = (LegendEntry)entries[k];
 					ChartSeries series = entry.GetSeries();
 					PointF location = new PointF((float)(seriesRect.Left + legend.GetHorizontalPadding()), rowTop + (float)legend.GetVerticalPadding());
-					float textWidth = (float)series.size_0.Width;
-					float textHeight = (float)series.size_0.Height;
+					float textWidth = (float)series.entrySize.Width;
+					float textHeight = (float)series.entrySize.Height;
 					if (legend.ShowsLegendKeys())
 					{
 						RectangleF markerRect = new RectangleF((float)(seriesRect.Left + legend.GetKeyMargin()), rowTop + (float)legend.GetVerticalPadding(), (float)legend.GetKeyWidth(), legend.GetKeyHeight());
@@ -160,7 +160,7 @@ namespace ChartRendering
 						{
 							float lineX = (float)x + (float)(l + 1) * columnWidth;
 							float lineEndX = lineX;
-							float lineBottom = rowTop + (float)series.size_0.Height;
+							float lineBottom = rowTop + (float)series.entrySize.Height;
 							PenFactory.DrawLine(graphics, lineX, rowTop, lineEndX, lineBottom, legend.GetLine());
 						}
 						int pointIndex = l;
@@ -178,7 +178,7 @@ namespace ChartRendering
 							text = DataLabelLayout.FormatValue(chart.GetOptions(), (object)point.YValue, format, sourceLinked);
 							// The cell height removes the vertical padding on both top and bottom.
 							// Text starts one padding below the row top.
-							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.GetVerticalPadding(), columnWidth, (float)(series.size_0.Height - 2 * legend.GetVerticalPadding()));
+							RectangleF valueRect = new RectangleF((float)x + (float)l * columnWidth, rowTop + (float)legend.GetVerticalPadding(), columnWidth, (float)(series.entrySize.Height - 2 * legend.GetVerticalPadding()));
 							StringFormat valueFormat = new StringFormat(StringFormat.GenericTypographic);
 							valueFormat.Alignment = StringAlignment.Center;
 							valueFormat.LineAlignment = StringAlignment.Near;
@@ -187,7 +187,7 @@ namespace ChartRendering
 					}
 					// Rows are stacked using each series' own measured height, so rows can differ
 					// in height.
-					rowTop += (float)series.size_0.Height;
+					rowTop += (float)series.entrySize.Height;
 				}
 			}
 			// Restores the hint saved at entry. This only happens under the same condition that
@@ -224,7 +224,7 @@ namespace ChartRendering
 					{
 						// A marker size of zero means the marker takes the default fraction of the
 						// cell height.
-						markerSize = bounds.Height * MarkerPainter.float_0;
+						markerSize = bounds.Height * MarkerPainter.DefaultMarkerHeightRatio;
 					}
 					else
 					{
@@ -232,7 +232,7 @@ namespace ChartRendering
 						// context's resolution value), so it can be compared with the legend cell
 						// height before deciding whether to scale.
 						int scaledSize = (int)((double)(series.Marker.MarkerSize * 72) / graphics.GetDpiX());
-						if ((float)scaledSize <= bounds.Height * MarkerPainter.float_0)
+						if ((float)scaledSize <= bounds.Height * MarkerPainter.DefaultMarkerHeightRatio)
 						{
 							markerSize = (float)series.GetMarker().MarkerSize;
 						}
@@ -246,7 +246,7 @@ namespace ChartRendering
 							// Grows the default marker by up to double as the ratio rises, since
 							// the ratio is clamped to 1. For example, a cell 20 high with a factor
 							// of 0.5 and a ratio of 0.4 gives 20 * 0.5 * 1.4 = 14.
-							markerSize = bounds.Height * MarkerPainter.float_0 * (1f + ratio);
+							markerSize = bounds.Height * MarkerPainter.DefaultMarkerHeightRatio * (1f + ratio);
 							// Converts back with the inverse of the scaling above and rounds half
 							// up to a whole unit.
 							markerSize = (float)((int)((double)markerSize * graphics.GetDpiX() / 72.0 + 0.5));
@@ -425,7 +425,7 @@ namespace ChartRendering
 				}
 				// Stores each series' rounded row size. DrawDataTable later uses it for row
 				// heights, separators and name boxes.
-				series.size_0 = new Size(MathHelper.CeilingToInt(entrySize.Width), MathHelper.CeilingToInt(entrySize.Height));
+				series.entrySize = new Size(MathHelper.CeilingToInt(entrySize.Width), MathHelper.CeilingToInt(entrySize.Height));
 				if (totalSize.Width < entrySize.Width)
 				{
 					totalSize.Width = entrySize.Width;

@@ -119,7 +119,7 @@ namespace ChartRendering
 				double fraction = (double)Math.Abs(yvalue) / total;
 				labels[l] = PieLayout.BuildLabelText(series, l, fraction);
 			}
-			Rectangle plotArea = chart.GetPlotArea().rectangle_1;
+			Rectangle plotArea = chart.GetPlotArea().layoutBounds;
 			// The exploded 3D pie loses 5 px at the top and at the bottom before the labels are
 			// fitted.
 			if (chart.Type == ChartTypeChart.Pie3DExploded)
@@ -130,7 +130,7 @@ namespace ChartRendering
 			plotArea = PieLayout.ResolvePieArea(graphics, series, plotArea, values, colors, labels);
 			// This must be stored before the plot area is drawn, so the plot area matches the
 			// shrunk pie.
-			chart.GetPlotArea().rectangle_1 = new Rectangle(plotArea.X, plotArea.Y, plotArea.Width, plotArea.Height);
+			chart.GetPlotArea().layoutBounds = new Rectangle(plotArea.X, plotArea.Y, plotArea.Width, plotArea.Height);
 			PlotAreaRenderer.DrawPlotArea(graphics, chart.GetPlotArea());
 			// This renderer is separate from the one in ResolvePieArea, which only places labels
 			// at the unshrunk bounds.
@@ -155,13 +155,13 @@ namespace ChartRendering
 			// An empty format falls back to "0%", so a fraction of 0.256 reads "26%".
 			string percentFormat = (label.GetNumberFormat() == "") ? "0%" : label.GetNumberFormat();
 			string name = series.Name;
-			string categoryText = (index < axis.arrayList_1.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.arrayList_1[index], numberFormat, formatFlag) : "";
+			string categoryText = (index < axis.LabelValues.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.LabelValues[index], numberFormat, formatFlag) : "";
 			// With a linked source, category and value take the source point's own format instead.
 			if (linkedSource)
 			{
 				string categoryFormat = (index >= 0 && index < categoryPoints.Count) ? ((DataPoint)categoryPoints[index]).GetNumberFormat() : "";
 				bool categoryFlag = index >= 0 && index < categoryPoints.Count && ((DataPoint)categoryPoints[index]).IsFormatLinked();
-				categoryText = ((index >= 0 && index < axis.arrayList_1.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.arrayList_1[index], categoryFormat, categoryFlag) : "");
+				categoryText = ((index >= 0 && index < axis.LabelValues.Count) ? DataLabelLayout.FormatValue(chart.GetOptions(), axis.LabelValues[index], categoryFormat, categoryFlag) : "");
 			}
 			string valueText = DataLabelLayout.FormatValue(chart.GetOptions(), point.YValue, numberFormat, formatFlag);
 			if (linkedSource)
@@ -357,7 +357,7 @@ namespace ChartRendering
 					}
 					labelRect = new RectangleF(pointF, sizeF);
 					// This is stored on the label for the overflow measurement in ResolvePieArea.
-					label.rectangleF_1 = new RectangleF(labelRect.X, labelRect.Y, labelRect.Width, labelRect.Height);
+					label.pieLabelBounds = new RectangleF(labelRect.X, labelRect.Y, labelRect.Width, labelRect.Height);
 					labelRects.Add(labelRect);
 				}
 			}
@@ -375,7 +375,7 @@ namespace ChartRendering
 				// moved to fit.
 				if (label.vmethod_0() == LabelPosition.Automatic || label.vmethod_0() == LabelPosition.Custom || label.vmethod_0() == LabelPosition.BestFit)
 				{
-					PieLayout.ExtendOverflow(bounds, label.rectangleF_1, ref result);
+					PieLayout.ExtendOverflow(bounds, label.pieLabelBounds, ref result);
 				}
 			}
 			return result;

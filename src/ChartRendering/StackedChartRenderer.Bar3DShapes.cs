@@ -472,9 +472,9 @@ namespace ChartRendering
 				SizeF labelSize = DataLabelLayout.MeasureLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, (int)chart.GetPlotBox().Width);
 				float x = anchor.X - labelSize.Width / 2f;
 				float y = anchor.Y - labelSize.Height / 2f;
-				label.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+				label.GetFrame().layoutBounds = new Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 				label.GetFrame().ApplyOffset();
-				DataLabelLayout.DrawWholePixelLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, chart.GetCategoryAxis(), seriesCollection, seriesIndex, pointIndex, label.GetFrame().drawBounds);
 			}
 		}
 
@@ -1025,12 +1025,12 @@ namespace ChartRendering
 					depthOffset = -depthOffset;
 				}
 			}
-			// Base corners go to arrayList_0 and top corners to arrayList_1 before the faces are
+			// Base corners go to OutlinePoints and top corners to arrayList_1 before the faces are
 			// drawn.
-			point.arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
-			point.arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
-			point.arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
-			point.arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
+			point.OutlinePoints.Add(new PointF(corners[0].X, corners[0].Y));
+			point.OutlinePoints.Add(new PointF(corners[1].X, corners[1].Y));
+			point.OutlinePoints.Add(new PointF(corners[2].X, corners[2].Y));
+			point.OutlinePoints.Add(new PointF(corners[3].X, corners[3].Y));
 			point.arrayList_1.Add(new PointF(corners[4].X, corners[4].Y));
 			point.arrayList_1.Add(new PointF(corners[5].X, corners[5].Y));
 			point.arrayList_1.Add(new PointF(corners[6].X, corners[6].Y));

@@ -54,7 +54,7 @@ namespace ChartRendering
 			}
 			int slotCount = 0;
 			int categories = categoryCount;
-			if (categoryAxis.bool_12)
+			if (categoryAxis.CategoryCountFromMaxValue)
 			{
 				categories = (int)categoryAxis.MaxValue;
 			}
@@ -507,7 +507,7 @@ namespace ChartRendering
 			bool invertIfNegative = point.GetCollection().GetSeries().GetFill().InvertIfNegative;
 			// A point-level InvertIfNegative setting overrides the series default only when the
 			// point's own fill flag allows it.
-			if (!point.GetFill().bool_1)
+			if (!point.GetFill().InheritsInvertIfNegative)
 			{
 				invertIfNegative = point.GetFill().InvertIfNegative;
 			}
@@ -664,9 +664,9 @@ namespace ChartRendering
 			{
 				if (labelAbove)
 				{
-					if (y + DataLabelLayout.int_0 + labelSize.Height > (float)barRect.Bottom)
+					if (y + DataLabelLayout.LabelGap + labelSize.Height > (float)barRect.Bottom)
 					{
-						y -= y + DataLabelLayout.int_0 + labelSize.Height - (float)barRect.Bottom;
+						y -= y + DataLabelLayout.LabelGap + labelSize.Height - (float)barRect.Bottom;
 					}
 				}
 				else if (y < (float)barRect.Y)
@@ -674,10 +674,10 @@ namespace ChartRendering
 					y += (float)barRect.Y - y;
 				}
 			}
-			dataLabel.GetFrame().rectangle_1 = new System.Drawing.Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
+			dataLabel.GetFrame().layoutBounds = new System.Drawing.Rectangle(MathHelper.RoundAwayFromZero(x), MathHelper.RoundAwayFromZero(y), MathHelper.CeilingToInt(labelSize.Width), MathHelper.CeilingToInt(labelSize.Height));
 			dataLabel.GetFrame().ApplyOffset();
 			bool outsideChart = false;
-			PointF corner = new PointF((float)(dataLabel.GetFrame().rectangle_0.X + dataLabel.GetFrame().rectangle_0.Width), (float)(dataLabel.GetFrame().rectangle_0.Y + dataLabel.GetFrame().rectangle_0.Height));
+			PointF corner = new PointF((float)(dataLabel.GetFrame().drawBounds.X + dataLabel.GetFrame().drawBounds.Width), (float)(dataLabel.GetFrame().drawBounds.Y + dataLabel.GetFrame().drawBounds.Height));
 			// Only the label's bottom-right corner is tested, so a label is skipped when that
 			// corner falls outside the chart.
 			if (corner.X < 0f || corner.X > (float)axis.Chart.Width || corner.Y < 0f || corner.Y > (float)axis.Chart.Height)
@@ -686,7 +686,7 @@ namespace ChartRendering
 			}
 			if (!outsideChart)
 			{
-				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+				DataLabelLayout.DrawWholePixelLabel(graphics, axis, seriesCollection, seriesIndex, pointIndex, dataLabel.GetFrame().drawBounds);
 			}
 		}
 

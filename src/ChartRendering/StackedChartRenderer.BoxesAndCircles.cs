@@ -566,10 +566,10 @@ namespace ChartRendering
 			// i and 180..360 from 360 - i.
 			for (int i = 0; i < 360; i++)
 			{
-				// The first ring goes to arrayList_1 and the second to arrayList_0, in ascending
+				// The first ring goes to arrayList_1 and the second to OutlinePoints, in ascending
 				// degree order.
 				dataPoint.arrayList_1.Add(firstRing[i]);
-				dataPoint.arrayList_0.Add(secondRing[i]);
+				dataPoint.OutlinePoints.Add(secondRing[i]);
 			}
 			// The ring is drawn in six overlapping passes whose start and end keys shift by one
 			// degree each time; the end keys above 359 rely on DrawSeriesRing handling indices

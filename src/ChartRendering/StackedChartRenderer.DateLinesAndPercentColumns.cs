@@ -458,9 +458,9 @@ namespace ChartRendering
 			ArrayList labelInfos = new ArrayList();
 			int slotCount = 0;
 			int categoryTotal = categoryCount;
-			// When bool_12 is set, the slot count comes from the axis maximum instead of the
+			// When CategoryCountFromMaxValue is set, the slot count comes from the axis maximum instead of the
 			// number of points.
-			if (categoryAxis.bool_12)
+			if (categoryAxis.CategoryCountFromMaxValue)
 			{
 				categoryTotal = (int)categoryAxis.MaxValue;
 			}

@@ -61,7 +61,7 @@ namespace ChartRendering
 			int categoryCount = pointCount;
 			// When this flag is set, the axis maximum overrides the point count as the number of
 			// categories.
-			if (categoryAxis.bool_12)
+			if (categoryAxis.CategoryCountFromMaxValue)
 			{
 				categoryCount = (int)categoryAxis.MaxValue;
 			}

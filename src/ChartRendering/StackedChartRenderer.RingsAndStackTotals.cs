@@ -134,7 +134,7 @@ namespace ChartRendering
 			for (int j = 0; j < 360; j++)
 			{
 				dataPoint.arrayList_1.Add(outerPoints[j]);
-				dataPoint.arrayList_0.Add(innerPoints[j]);
+				dataPoint.OutlinePoints.Add(innerPoints[j]);
 			}
 			// These six calls differ only in the angle range passed, and they run in this order,
 			// so each later range is drawn over the earlier ones.
@@ -576,10 +576,10 @@ namespace ChartRendering
 			}
 			// Upper-face corners go to the first list and lower-face corners to the second, in
 			// corner order, before the faces are drawn.
-			dataPoint.arrayList_0.Add(new PointF(corners[0].X, corners[0].Y));
-			dataPoint.arrayList_0.Add(new PointF(corners[1].X, corners[1].Y));
-			dataPoint.arrayList_0.Add(new PointF(corners[2].X, corners[2].Y));
-			dataPoint.arrayList_0.Add(new PointF(corners[3].X, corners[3].Y));
+			dataPoint.OutlinePoints.Add(new PointF(corners[0].X, corners[0].Y));
+			dataPoint.OutlinePoints.Add(new PointF(corners[1].X, corners[1].Y));
+			dataPoint.OutlinePoints.Add(new PointF(corners[2].X, corners[2].Y));
+			dataPoint.OutlinePoints.Add(new PointF(corners[3].X, corners[3].Y));
 			dataPoint.arrayList_1.Add(new PointF(corners[4].X, corners[4].Y));
 			dataPoint.arrayList_1.Add(new PointF(corners[5].X, corners[5].Y));
 			dataPoint.arrayList_1.Add(new PointF(corners[6].X, corners[6].Y));

@@ -49,7 +49,7 @@ namespace ChartRendering
 			ArrayList bars = new ArrayList();
 			int slotCount = 0;
 			int categories = categoryCount;
-			if (axis.bool_12)
+			if (axis.CategoryCountFromMaxValue)
 			{
 				categories = (int)axis.MaxValue;
 			}
@@ -630,7 +630,7 @@ namespace ChartRendering
 			ChartBarFormat downBars = series.GetDownBars();
 			int slotCount = 0;
 			int categories = categoryCount;
-			if (axis.bool_12)
+			if (axis.CategoryCountFromMaxValue)
 			{
 				categories = (int)axis.MaxValue;
 			}

@@ -278,7 +278,7 @@ namespace ChartRendering
 			ChartBarFormat downBarFormat = series.GetDownBars();
 			int intervalCount = 0;
 			int categoryCount = pointCount;
-			if (categoryAxis.bool_12)
+			if (categoryAxis.CategoryCountFromMaxValue)
 			{
 				categoryCount = (int)categoryAxis.MaxValue;
 			}
@@ -620,7 +620,7 @@ namespace ChartRendering
 			float offset = 4f;
 			if (series.Type == ChartTypeChart.Bubble || series.Type == ChartTypeChart.Bubble3D)
 			{
-				offset += dataPoint.float_0 / 2f;
+				offset += dataPoint.BubbleDiameter / 2f;
 			}
 			else if (dataPoint.GetMarker().MarkerStyle != MarkerStyle.None)
 			{
@@ -641,19 +641,19 @@ namespace ChartRendering
 			case LabelPosition.Above:
 				left = location.X - size.Width / 2f;
 				top = location.Y - size.Height - offset;
-				top -= (float)DataLabelLayout.int_0;
+				top -= (float)DataLabelLayout.LabelGap;
 				break;
 			case LabelPosition.Below:
 				left = location.X - size.Width / 2f;
 				top = location.Y + offset;
-				top += (float)DataLabelLayout.int_0;
+				top += (float)DataLabelLayout.LabelGap;
 				break;
 			case LabelPosition.Left:
 				left = location.X - size.Width - offset;
 				top = location.Y - size.Height / 2f;
 				if (dataLabel.IsLegendKeyShown)
 				{
-					left -= (float)DataLabelLayout.int_0;
+					left -= (float)DataLabelLayout.LabelGap;
 				}
 				break;
 			default:
@@ -661,15 +661,15 @@ namespace ChartRendering
 				top = location.Y - size.Height / 2f;
 				if (dataLabel.IsLegendKeyShown)
 				{
-					left += (float)DataLabelLayout.int_0;
+					left += (float)DataLabelLayout.LabelGap;
 				}
 				break;
 			}
-			// The rectangle is set before ApplyOffset, and DrawWholePixelLabel then reads rectangle_0, so this
+			// The rectangle is set before ApplyOffset, and DrawWholePixelLabel then reads drawBounds, so this
 			// order has to be kept.
-			dataLabel.GetFrame().rectangle_1 = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
+			dataLabel.GetFrame().layoutBounds = new Rectangle(MathHelper.RoundAwayFromZero(left), MathHelper.RoundAwayFromZero(top), MathHelper.CeilingToInt(size.Width), MathHelper.CeilingToInt(size.Height));
 			dataLabel.GetFrame().ApplyOffset();
-			DataLabelLayout.DrawWholePixelLabel(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.GetFrame().rectangle_0);
+			DataLabelLayout.DrawWholePixelLabel(graphics, axis, allSeries, seriesIndex, pointIndex, dataLabel.GetFrame().drawBounds);
 		}
 
 		/// <summary>

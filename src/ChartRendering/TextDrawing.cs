@@ -21,10 +21,10 @@ namespace ChartRendering
 				return;
 			}
 			IGraphicsContext graphics = chart.GetGraphics();
-			// ApplyOffset runs before rectangle_0 is read, so the fill, border and text all use the
+			// ApplyOffset runs before drawBounds is read, so the fill, border and text all use the
 			// bounds it leaves.
 			textBox.GetFrame().ApplyOffset();
-			Rectangle bounds = textBox.GetFrame().rectangle_0;
+			Rectangle bounds = textBox.GetFrame().drawBounds;
 			using (Brush brush = BrushFactory.CreateBrush(textBox.GetFrame().GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 			{
 				graphics.FillRectInt(brush, bounds);
@@ -40,7 +40,7 @@ namespace ChartRendering
 			{
 				chart.GetGraphics().TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
-			TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
+			TextDrawing.DrawRotatedText(chart.GetGraphics(), format.drawBounds, textBox.Text, textBox.Rotation, format.Font, format.FontColor, textBox.TextHorizontalAlignment, textBox.TextVerticalAlignment, textBox.TextDirection);
 			if (chart.GetChartArea().GetFill().IsNoFill() && format.GetFill().IsNoFill() && chart.GetGraphics().TextRenderingHint != previousHint)
 			{
 				chart.GetGraphics().TextRenderingHint = previousHint;
@@ -54,7 +54,7 @@ namespace ChartRendering
 				IGraphicsContext graphics = chart.GetGraphics();
 				ChartBarFormat format = label.GetFrame();
 				format.ApplyOffset();
-				Rectangle bounds = format.rectangle_0;
+				Rectangle bounds = format.drawBounds;
 				using (Brush brush = BrushFactory.CreateBrush(format.GetFill(), GraphicsPathHelper.ToRectangleF(bounds)))
 				{
 					graphics.FillRectInt(brush, bounds);
@@ -63,7 +63,7 @@ namespace ChartRendering
 				{
 					graphics.DrawRectInt(PenFactory.CreatePen(format.GetLine()), bounds);
 				}
-				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.rectangle_0, label.GetText(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
+				TextDrawing.DrawRotatedText(chart.GetGraphics(), format.drawBounds, label.GetText(), label.Rotation, format.Font, format.FontColor, label.TextHorizontalAlignment, label.TextVerticalAlignment, label.TextDirection);
 			}
 		}
 
@@ -77,8 +77,8 @@ namespace ChartRendering
 				format.SetAreaWidth(area.Width);
 				format.SetAreaHeight(area.Height);
 			}
-			// A hidden or empty label still writes its size, 0x0, into rectangle_1.
-			format.rectangle_1.Size = size;
+			// A hidden or empty label still writes its size, 0x0, into layoutBounds.
+			format.layoutBounds.Size = size;
 			return size;
 		}
 

@@ -146,10 +146,10 @@ namespace ChartRendering.Helpers
 				return;
 			}
 			int digits = MathHelper.CountDecimals(axis.MajorUnit);
-			axis.arrayList_1.Clear();
+			axis.LabelValues.Clear();
 			for (double tick = axis.MaxValue; tick >= axis.MinValue - axis.MajorUnit * 1E-09; tick = MathHelper.Subtract(tick, axis.MajorUnit))
 			{
-				axis.arrayList_1.Add(MathHelper.RoundToDigits(tick, digits));
+				axis.LabelValues.Add(MathHelper.RoundToDigits(tick, digits));
 			}
 		}
 	}

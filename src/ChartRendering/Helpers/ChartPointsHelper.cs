@@ -18,7 +18,7 @@ namespace ChartRendering.Helpers
 		/// </summary>
 		internal static PointF[] GetBoxCorners(Chart2 chart)
 		{
-			System.Collections.ArrayList recorded = chart.GetPlotBox().arrayList_0;
+			System.Collections.ArrayList recorded = chart.GetPlotBox().Corners;
 			int count = System.Math.Min(8, recorded.Count);
 			PointF[] corners = new PointF[count];
 			for (int i = 0; i < count; i++)

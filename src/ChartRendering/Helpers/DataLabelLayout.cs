@@ -16,7 +16,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The gap in pixels between a label and the point or marker it belongs to.
 		/// </summary>
-		internal static int int_0 = 2;
+		internal static int LabelGap = 2;
 
 		private DataLabelLayout()
 		{
@@ -167,9 +167,9 @@ namespace ChartRendering.Helpers
 			{
 				text = series.Name;
 			}
-			if (label.IsCategoryNameShown && pointIndex < axis.arrayList_1.Count)
+			if (label.IsCategoryNameShown && pointIndex < axis.LabelValues.Count)
 			{
-				text = Join(text, FormatValue(options, axis.arrayList_1[pointIndex], "", true), label.SeparatorValue);
+				text = Join(text, FormatValue(options, axis.LabelValues[pointIndex], "", true), label.SeparatorValue);
 			}
 			if (label.IsValueShown)
 			{

@@ -15,7 +15,7 @@ namespace ChartRendering.Helpers
 		/// <summary>
 		/// The share of a legend row's height a marker of default size takes.
 		/// </summary>
-		internal static float float_0 = 0.5f;
+		internal static float DefaultMarkerHeightRatio = 0.5f;
 
 		private MarkerPainter()
 		{
@@ -23,7 +23,7 @@ namespace ChartRendering.Helpers
 
 		/// <summary>
 		/// Fits a table's legend keys to its text: a key is as high as a line of the table's
-		/// font, so a marker of default size takes float_0 of the line.
+		/// font, so a marker of default size takes DefaultMarkerHeightRatio of the line.
 		/// </summary>
 		internal static void FitLegendKeys(IGraphicsContext graphics, ChartLegend table)
 		{

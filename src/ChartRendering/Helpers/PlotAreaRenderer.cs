@@ -16,7 +16,7 @@ namespace ChartRendering.Helpers
 
 		internal static void DrawPlotArea(IGraphicsContext graphics, ChartBarFormat plotArea)
 		{
-			Rectangle bounds = plotArea.rectangle_1;
+			Rectangle bounds = plotArea.layoutBounds;
 			BrushFactory.FillRectangle(graphics, new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height), plotArea.GetFill());
 			PenFactory.DrawWholePixelOutline(graphics, bounds, plotArea.GetLine());
 		}

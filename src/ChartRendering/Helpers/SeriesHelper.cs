@@ -48,7 +48,7 @@ namespace ChartRendering.Helpers
 		/// </summary>
 		internal static bool HasNumericCategories(ChartAxis axis)
 		{
-			foreach (object value in axis.arrayList_1)
+			foreach (object value in axis.LabelValues)
 			{
 				if (!IsNumeric(value))
 				{

@@ -404,21 +404,21 @@ namespace ChartRendering.Model
 			BrushFactory.FillRectangle(context, area, this.chartArea.GetFill());
 			// The outline stands on the last pixel row and column, inside the image.
 			PenFactory.DrawOutline(context, new RectangleF(0f, 0f, this.Width - 1, this.Height - 1), this.chartArea.GetLine());
-			if (this.plotArea.rectangle_1.IsEmpty)
+			if (this.plotArea.layoutBounds.IsEmpty)
 			{
-				this.plotArea.rectangle_1 = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);
+				this.plotArea.layoutBounds = new Rectangle(this.Width / 10, this.Height / 10, this.Width * 8 / 10, this.Height * 8 / 10);
 			}
 			if (this.IsDataTableShown)
 			{
 				// The data table takes the bottom of the plot area, its series names to the left
 				// of the value columns, which line up with the plot's categories.
 				ChartLegend table = this.ChartDataTable;
-				Rectangle bounds = this.plotArea.rectangle_1;
+				Rectangle bounds = this.plotArea.layoutBounds;
 				table.seriesBlockSize = DataTableRenderer.MeasureLegendSize(context, table, bounds);
 				table.headerHeight = DataTableRenderer.MeasureTableHeight(context, table, bounds);
 				int tableHeight = table.seriesBlockSize.Height + table.headerHeight;
-				this.plotArea.rectangle_1 = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Y, bounds.Width - table.seriesBlockSize.Width, bounds.Height - tableHeight);
-				table.rectangle_0 = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Bottom - tableHeight, bounds.Width - table.seriesBlockSize.Width, tableHeight);
+				this.plotArea.layoutBounds = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Y, bounds.Width - table.seriesBlockSize.Width, bounds.Height - tableHeight);
+				table.drawBounds = new Rectangle(bounds.X + table.seriesBlockSize.Width, bounds.Bottom - tableHeight, bounds.Width - table.seriesBlockSize.Width, tableHeight);
 				DataTableRenderer.DrawDataTable(context, table, false);
 			}
 			switch (this.Type)
@@ -431,14 +431,14 @@ namespace ChartRendering.Model
 				case ChartTypeChart.DoughnutExploded:
 					if (this.series.Count > 0)
 					{
-						Rectangle pie = this.plotArea.rectangle_1;
+						Rectangle pie = this.plotArea.layoutBounds;
 						if (this.Type != ChartTypeChart.Pie3D && this.Type != ChartTypeChart.Pie3DExploded)
 						{
 							// A flat pie is seen from straight above, so ResolvePieArea fits it round.
 							this.Elevation = 90;
 						}
 						PieLayout.InsetForPie3D(this, ref pie);
-						this.plotArea.rectangle_1 = pie;
+						this.plotArea.layoutBounds = pie;
 						PieLayout.RenderPie(context, this);
 					}
 					return;
@@ -458,7 +458,7 @@ namespace ChartRendering.Model
 			if (isRadar)
 			{
 				// The radar's circle takes the largest square in the middle of the plot area.
-				Rectangle plotBounds = this.plotArea.rectangle_1;
+				Rectangle plotBounds = this.plotArea.layoutBounds;
 				int side = System.Math.Min(plotBounds.Width, plotBounds.Height);
 				Rectangle square = new Rectangle(plotBounds.X + (plotBounds.Width - side) / 2, plotBounds.Y + (plotBounds.Height - side) / 2, side, side);
 				ArrayList radarLabels = new ArrayList();
@@ -469,7 +469,7 @@ namespace ChartRendering.Model
 				RadarChartRenderer.DrawDataLabels(context, this, radarLabels);
 				return;
 			}
-			Rectangle plot = this.plotArea.rectangle_1;
+			Rectangle plot = this.plotArea.layoutBounds;
 			if ((this.Type == ChartTypeChart.Bubble || this.Type == ChartTypeChart.Bubble3D) && this.series.Count > 0)
 			{
 				// The automatic bounds widen so that the bubbles at the edges fit; AutoScaleAxes

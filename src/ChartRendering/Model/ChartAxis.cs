@@ -41,12 +41,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The category values (or tick values) of the axis, in axis order.
 		/// </summary>
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList LabelValues = new ArrayList();
 
 		/// <summary>
 		/// True when the category count is taken from the axis maximum rather than the data.
 		/// </summary>
-		internal bool bool_12;
+		internal bool CategoryCountFromMaxValue;
 
 		internal bool isAutoMax = true;
 

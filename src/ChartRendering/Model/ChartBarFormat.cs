@@ -19,14 +19,14 @@ namespace ChartRendering.Model
 		internal Color FontColor = Color.Black;
 
 		/// <summary>
-		/// Where the element is drawn, set from rectangle_1 by ApplyOffset.
+		/// Where the element is drawn, set from layoutBounds by ApplyOffset.
 		/// </summary>
-		internal Rectangle rectangle_0;
+		internal Rectangle drawBounds;
 
 		/// <summary>
 		/// Where the layout put the element.
 		/// </summary>
-		internal Rectangle rectangle_1;
+		internal Rectangle layoutBounds;
 
 		/// <summary>
 		/// A manual offset of the element in 1/4000 of the chart area's width and height.
@@ -76,9 +76,9 @@ namespace ChartRendering.Model
 		/// </summary>
 		internal void ApplyOffset()
 		{
-			this.rectangle_0 = this.rectangle_1;
-			this.rectangle_0.X += this.offsetX * this.areaWidth / 4000;
-			this.rectangle_0.Y += this.offsetY * this.areaHeight / 4000;
+			this.drawBounds = this.layoutBounds;
+			this.drawBounds.X += this.offsetX * this.areaWidth / 4000;
+			this.drawBounds.Y += this.offsetY * this.areaHeight / 4000;
 		}
 
 		internal void SetAreaWidth(int width)
@@ -110,7 +110,7 @@ namespace ChartRendering.Model
 		{
 			get
 			{
-				return this.rectangle_1.Height;
+				return this.layoutBounds.Height;
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// True while a point takes InvertIfNegative from its series rather than from here.
 		/// </summary>
-		internal bool bool_1 = true;
+		internal bool InheritsInvertIfNegative = true;
 
 		internal ChartGradient gradient;
 

@@ -29,7 +29,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// Where the block is drawn.
 		/// </summary>
-		internal Rectangle rectangle_0;
+		internal Rectangle drawBounds;
 
 		/// <summary>
 		/// The size of the series block (names and keys) and the height of the table's header,

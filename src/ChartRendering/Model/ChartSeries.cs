@@ -47,7 +47,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The size of the series' entry in a legend or data table, set when that is laid out.
 		/// </summary>
-		internal Size size_0;
+		internal Size entrySize;
 
 		/// <summary>
 		/// Which colour scheme of the chart varied colours come from.

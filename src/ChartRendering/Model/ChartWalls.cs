@@ -23,7 +23,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The corners of the box as drawn, for the public walls to report.
 		/// </summary>
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList Corners = new ArrayList();
 
 		internal ChartLineFormat line = new ChartLineFormat();
 

@@ -44,7 +44,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The rectangle a pie label was placed in.
 		/// </summary>
-		internal RectangleF rectangleF_1;
+		internal RectangleF pieLabelBounds;
 
 		/// <summary>
 		/// The slice of a pie the label belongs to, set when the pie is laid out.

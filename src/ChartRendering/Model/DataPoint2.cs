@@ -20,7 +20,7 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The outline of what was drawn for the point (bar corners, area edge points).
 		/// </summary>
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList OutlinePoints = new ArrayList();
 
 		/// <summary>
 		/// The corners of the 3-D shape drawn for the point.
@@ -30,12 +30,12 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The baseline points under an area point.
 		/// </summary>
-		internal ArrayList arrayList_2 = new ArrayList();
+		internal ArrayList BaselinePoints = new ArrayList();
 
 		/// <summary>
 		/// The diameter of the bubble drawn for the point.
 		/// </summary>
-		internal float float_0;
+		internal float BubbleDiameter;
 
 		internal bool isBlank;
 

@@ -7,17 +7,17 @@ namespace ChartRendering.Model
 	/// </summary>
 	internal class DropLinePoint
 	{
-		internal PointF pointF_0;
+		internal PointF point;
 
-		internal float float_0;
+		internal float minusLength;
 
-		internal float float_1;
+		internal float plusLength;
 
 		internal DropLinePoint(PointF point, float minusLength, float plusLength)
 		{
-			this.pointF_0 = point;
-			this.float_0 = minusLength;
-			this.float_1 = plusLength;
+			this.point = point;
+			this.minusLength = minusLength;
+			this.plusLength = plusLength;
 		}
 	}
 }

@@ -35,11 +35,11 @@ namespace ChartRendering.Model
 		/// <summary>
 		/// The DropLinePoint anchors recorded by AddAnchor.
 		/// </summary>
-		internal IList ilist_2 = new ArrayList();
+		internal IList anchors = new ArrayList();
 
 		internal void AddAnchor(System.Drawing.PointF point, float minusLength, float plusLength)
 		{
-			this.ilist_2.Add(new DropLinePoint(point, minusLength, plusLength));
+			this.anchors.Add(new DropLinePoint(point, minusLength, plusLength));
 		}
 
 		internal ChartLineFormat GetLineFormat()

@@ -131,7 +131,7 @@ namespace ChartRendering.Model
 				}
 				ChartBarFormat frame = label.GetFrame();
 				SizeF size = graphics.MeasureString(label.Text, frame.Font);
-				RectangleF box = label.rectangleF_1;
+				RectangleF box = label.pieLabelBounds;
 				if (box.Width <= 0f || box.Height <= 0f)
 				{
 					float angle;

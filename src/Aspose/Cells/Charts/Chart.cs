@@ -224,7 +224,7 @@ namespace Aspose.Cells.Charts
 			chart.ChartDataTable.line.LineStyle.Width = 1;
 			if (!this.plotArea.IsAutomaticSize)
 			{
-				chart.plotArea.rectangle_1 = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
+				chart.plotArea.layoutBounds = new Rectangle(this.plotArea.X * bounds.Width / 4000, this.plotArea.Y * bounds.Height / 4000, this.plotArea.Width * bounds.Width / 4000, this.plotArea.Height * bounds.Height / 4000);
 			}
 			Chart.CopyAreaAndBorder(this.plotArea.Area, this.plotArea.Border, chart.plotArea);
 			Chart.CopyArea(this.walls, chart.plotBox.fill);
@@ -347,10 +347,10 @@ namespace Aspose.Cells.Charts
 		internal void CopyWallGeometry(Chart2 chart)
 		{
 			ChartWalls box = chart.GetPlotBox();
-			if (box.arrayList_0.Count > 0)
+			if (box.Corners.Count > 0)
 			{
 				this.walls.SetCubeGeometry(box.GetCenterX(), box.Y - box.Height / 2f, box.Width, box.Height, box.Depth);
-				this.walls.CopyCubePoints(box.arrayList_0);
+				this.walls.CopyCubePoints(box.Corners);
 			}
 		}
 
