@@ -163,7 +163,7 @@ namespace ArabicShaping
 					ArrayList adjustValues = new ArrayList();
 					foreach (GeometryItem item in geometry.adjustGuides)
 					{
-						string formula = item.string_1.ToLower();
+						string formula = item.Formula.ToLower();
 						if (formula.StartsWith("val"))
 						{
 							// Substring(4) skips "val" and the character after it. Entries that

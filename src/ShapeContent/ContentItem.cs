@@ -65,7 +65,7 @@ namespace ShapeContent
         {
             if (this.textBody != null)
             {
-                return this.textBody.string_0;
+                return this.textBody.Text;
             }
             return null;
         }

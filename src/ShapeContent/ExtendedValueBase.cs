@@ -5,10 +5,10 @@ namespace ShapeContent;
 /// </summary>
 internal abstract class ExtendedValueBase
 {
-	internal string string_0;
+	internal string Text;
 
 	internal void Copy(ExtendedValueBase source)
 	{
-		string_0 = source.string_0;
+		Text = source.Text;
 	}
 }

@@ -630,7 +630,7 @@ namespace ShapeExport
 				foreach (GeometryItem item in geometry.adjustGuides)
 				{
 					// Names are lowercased, so "Val" and "VAL" also match.
-					string name = item.string_1.ToLower();
+					string name = item.Formula.ToLower();
 					if (name.StartsWith("val"))
 					{
 						// The number is taken from the fifth character on, skipping a
