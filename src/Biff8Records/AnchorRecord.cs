@@ -13,27 +13,27 @@ namespace Biff8Records
 		{
 			base.SetCode(128);
 			base.SetLength(8);
-			this.byte_0 = new byte[8];
+			this.recordData = new byte[8];
 		}
 
 		internal void SetSecondWord(ushort value)
 		{
-			Array.Copy(BitConverter.GetBytes(value), 0, this.byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes(value), 0, this.recordData, 2, 2);
 		}
 
 		internal void SetSecondFlag(byte value)
 		{
-			this.byte_0[6] = value;
+			this.recordData[6] = value;
 		}
 
 		internal void SetFirstWord(ushort value)
 		{
-			Array.Copy(BitConverter.GetBytes(value), 0, this.byte_0, 0, 2);
+			Array.Copy(BitConverter.GetBytes(value), 0, this.recordData, 0, 2);
 		}
 
 		internal void SetFirstFlag(byte value)
 		{
-			this.byte_0[4] = value;
+			this.recordData[4] = value;
 		}
 	}
 }

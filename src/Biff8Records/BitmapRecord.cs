@@ -56,9 +56,9 @@ namespace Biff8Records
 			if (dataSize < maxChunk)
 			{
 				// 8 more bytes make room for the 8 header bytes ahead of the core header.
-				this.byte_0 = new byte[dataSize + 8];
-				base.SetLength((short)this.byte_0.Length);
-				Array.Copy(BitmapRecord.BuildBitmapHeader(dataSize, width, height), 0, this.byte_0, 0, 20);
+				this.recordData = new byte[dataSize + 8];
+				base.SetLength((short)this.recordData.Length);
+				Array.Copy(BitmapRecord.BuildBitmapHeader(dataSize, width, height), 0, this.recordData, 0, 20);
 				// Rows are written bottom-up, each pixel as blue, green, red.
 				for (int i = (int)(height - 1); i >= 0; i--)
 				{
@@ -71,21 +71,21 @@ namespace Biff8Records
 						{
 							pixel = Color.White;
 						}
-						this.byte_0[pos++] = pixel.B;
-						this.byte_0[pos++] = pixel.G;
-						this.byte_0[pos++] = pixel.R;
+						this.recordData[pos++] = pixel.B;
+						this.recordData[pos++] = pixel.G;
+						this.recordData[pos++] = pixel.R;
 					}
 					if (padding != 0)
 					{
 						for (int k = 0; k < padding; k++)
 						{
-							this.byte_0[pos++] = 0;
+							this.recordData[pos++] = 0;
 						}
 					}
 				}
 				return;
 			}
-			this.byte_0 = BitmapRecord.BuildBitmapHeader(dataSize, width, height);
+			this.recordData = BitmapRecord.BuildBitmapHeader(dataSize, width, height);
 			base.SetLength(20);
 			this.chunks = new ArrayList();
 			// The first chunk shares a block with the 20-byte header, so it is 12 bytes shorter
@@ -163,13 +163,13 @@ namespace Biff8Records
 			if (this.chunks == null)
 			{
 				writer.WriteInt16(this.Length);
-				writer.WriteBytes(this.byte_0);
+				writer.WriteBytes(this.recordData);
 				return;
 			}
 			byte[] chunk = (byte[])this.chunks[0];
 			// The first block's length covers the header and the first chunk.
 			writer.WriteInt16((short)((int)this.Length + chunk.Length));
-			writer.WriteBytes(this.byte_0);
+			writer.WriteBytes(this.recordData);
 			writer.WriteBytes(chunk);
 			for (int i = 1; i < this.chunks.Count; i++)
 			{

@@ -18,39 +18,39 @@ namespace Biff8Records
 		// Represents the sheet by specifying type and file format.
 		internal BofRecord(Aspose.Cells.SheetType sheetType, Aspose.Cells.FileFormatType fileFormat)
 		{
-			// InitializeRecord allocates byte_0, so it must run before SetSheetType and the byte
+			// InitializeRecord allocates recordData, so it must run before SetSheetType and the byte
 			// 13 write, which would otherwise land in an unallocated buffer.
 			InitializeRecord(fileFormat);
 			SetSheetType(sheetType);
 			// Sheet substreams overwrite the 4 set by InitializeRecord; the globals constructor
 			// keeps 4.
-			byte_0[13] = 3;
+			recordData[13] = 3;
 		}
 	
 		private void InitializeRecord(Aspose.Cells.FileFormatType fileFormat)
 		{
 			SetCode(2057);
 			SetLength(16);
-			byte_0 = new byte[16];
-			byte_0[1] = 6;
+			recordData = new byte[16];
+			recordData[1] = 6;
 			Aspose.Cells.FileFormatType fileFormatType = fileFormat;
 			// Only Default gets the first byte pair; every other format gets the second.
 			if (fileFormatType == Aspose.Cells.FileFormatType.Default)
 			{
-				byte_0[4] = 124;
-				byte_0[5] = 32;
+				recordData[4] = 124;
+				recordData[5] = 32;
 			}
 			else
 			{
-				byte_0[4] = 23;
-				byte_0[5] = 25;
+				recordData[4] = 23;
+				recordData[5] = 25;
 			}
-			byte_0[6] = 205;
-			byte_0[7] = 7;
-			byte_0[8] = 201;
-			byte_0[9] = 192;
-			byte_0[12] = 6;
-			byte_0[13] = 4;
+			recordData[6] = 205;
+			recordData[7] = 7;
+			recordData[8] = 201;
+			recordData[9] = 192;
+			recordData[12] = 6;
+			recordData[13] = 4;
 		}
 	
 		// Used for the workbook globals stream.
@@ -58,8 +58,8 @@ namespace Biff8Records
 		{
 			InitializeRecord(fileFormat);
 			// Type bytes 2–3 get 5 here, where sheet records get 16, 32 or 64.
-			byte_0[2] = 5;
-			byte_0[3] = 0;
+			recordData[2] = 5;
+			recordData[3] = 0;
 		}
 	
 		private void SetSheetType(Aspose.Cells.SheetType sheetType)
@@ -69,26 +69,26 @@ namespace Biff8Records
 				// Unknown sheet types fall back to the worksheet value 16.
 				default:
 				{
-					byte_0[2] = 16;
-					byte_0[3] = 0;
+					recordData[2] = 16;
+					recordData[3] = 0;
 					break;
 				}
 				case Aspose.Cells.SheetType.Worksheet:
 				{
-					byte_0[2] = 16;
-					byte_0[3] = 0;
+					recordData[2] = 16;
+					recordData[3] = 0;
 					break;
 				}
 				case Aspose.Cells.SheetType.Chart:
 				{
-					byte_0[2] = 32;
-					byte_0[3] = 0;
+					recordData[2] = 32;
+					recordData[3] = 0;
 					break;
 				}
 				case Aspose.Cells.SheetType.BIFF4Macro:
 				{
-					byte_0[2] = 64;
-					byte_0[3] = 0;
+					recordData[2] = 64;
+					recordData[3] = 0;
 					break;
 				}
 			}

@@ -9,8 +9,8 @@ namespace Biff8Records
         {
             base.SetCode(4129);
             this.SetLength(2);
-            byte_0 = new byte[2];
-            byte_0[0] = value;
+            recordData = new byte[2];
+            recordData[0] = value;
         }
 	}
 }

@@ -21,16 +21,16 @@ namespace Biff8Records
 		{
 			SetCode(222);
 			SetLength(8);
-			byte_0 = new byte[8];
-			byte_0[0] = 12;
+			recordData = new byte[8];
+			recordData[0] = 12;
 			// Copy the first array to the second array.
-			System.Array.Copy( System.BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 2, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(cellArea.StartRow), 0, recordData, 2, 2);
 			// Copy the first array to the second array.
-			System.Array.Copy( System.BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 4, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(cellArea.EndRow), 0, recordData, 4, 2);
 			// Columns are cut to one byte and rows to two, so columns must stay within 0–255 and
 			// rows within two bytes to survive the cast.
-			byte_0[6] = (byte)cellArea.StartColumn;
-			byte_0[7] = (byte)cellArea.EndColumn;
+			recordData[6] = (byte)cellArea.StartColumn;
+			recordData[7] = (byte)cellArea.EndColumn;
 		}
 	}
 }

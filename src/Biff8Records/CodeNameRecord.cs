@@ -25,19 +25,19 @@ namespace Biff8Records
 			byte[] bytes = App.Formatting.Tokens.NumberParser.GetStoredBytes(codeName);
 			// When the encoder returns null, the body is 3 zero bytes.
 			SetLength((short)((bytes != null ? bytes.Length : 0) + 3));
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			if (bytes != null)
 			{
 				// Copy the first array to second array.
-				System.Array.Copy( System.BitConverter.GetBytes(codeName.Length), byte_0, 2);
+				System.Array.Copy( System.BitConverter.GetBytes(codeName.Length), recordData, 2);
 				// Offsets 0–1 hold the character count. Byte 2 becomes 1 when the encoded byte
 				// count differs from that count, and the data starts at offset 3.
 				if (bytes.Length != codeName.Length)
 				{
-					byte_0[2] = 1;
+					recordData[2] = 1;
 				}
 				// Copy the first array to second array.
-				System.Array.Copy( bytes, 0, byte_0, 3, Length - 3);
+				System.Array.Copy( bytes, 0, recordData, 3, Length - 3);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace Biff8Records
         {
             this.SetCode(140);
             this.SetLength(4);
-            this.byte_0 = new byte[4];
+            this.recordData = new byte[4];
             // Kept so the current culture is read only once when both arguments are zero.
             System.Globalization.CultureInfo cultureInfo = null;
             ushort num;
@@ -25,7 +25,7 @@ namespace Biff8Records
                 num = (ushort)uiCountry;
             }
             // Bytes 0 and 1 hold the interface code; bytes 2 and 3 hold the regional code.
-            System.Array.Copy((System.Array)System.BitConverter.GetBytes(num), (System.Array)this.byte_0, 2);
+            System.Array.Copy((System.Array)System.BitConverter.GetBytes(num), (System.Array)this.recordData, 2);
             if ((int)regionalCountry == 0)
             {
                 if (cultureInfo == null)
@@ -38,7 +38,7 @@ namespace Biff8Records
             {
                 num = (ushort)regionalCountry;
             }
-            System.Array.Copy((System.Array)System.BitConverter.GetBytes(num), 0, (System.Array)this.byte_0, 2, 2);
+            System.Array.Copy((System.Array)System.BitConverter.GetBytes(num), 0, (System.Array)this.recordData, 2, 2);
         }
 
         private ushort GetRegionCountryCode(System.Globalization.RegionInfo region, System.Globalization.CultureInfo culture)

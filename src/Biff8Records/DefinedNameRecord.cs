@@ -48,32 +48,32 @@ namespace Biff8Records
 			{
 				SetLength((short)(Length + (NumberParser.IsCompressible(name.GetStatusBarText()) ? (1 + name.GetStatusBarText().Length) : (1 + name.GetStatusBarText().Length * 2))));
 			}
-			byte_0 = new byte[(int)Length];
-			Array.Copy(BitConverter.GetBytes(name.GetOptionFlags()), byte_0, 2);
-			byte_0[2] = name.GetKeyboardShortcut();
+			recordData = new byte[(int)Length];
+			Array.Copy(BitConverter.GetBytes(name.GetOptionFlags()), recordData, 2);
+			recordData[2] = name.GetKeyboardShortcut();
 			if (name.Type == DefinedNameKind.BuiltIn)
 			{
-				byte_0[3] = 1;
+				recordData[3] = 1;
 			}
 			else
 			{
-				byte_0[3] = (byte)name.Text.Length;
+				recordData[3] = (byte)name.Text.Length;
 			}
 			if (name.GetParsedTokens() != null)
 			{
-				Array.Copy(name.GetParsedTokens(), 0, byte_0, 4, 2);
+				Array.Copy(name.GetParsedTokens(), 0, recordData, 4, 2);
 			}
-			Array.Copy(BitConverter.GetBytes(name.SheetIndex), 0, byte_0, 8, 2);
+			Array.Copy(BitConverter.GetBytes(name.SheetIndex), 0, recordData, 8, 2);
 			// The four optional string lengths are one byte each, so longer strings would record a
 			// truncated count.
-			byte_0[10] = (byte)((name.GetCustomMenuText() != null) ? name.GetCustomMenuText().Length : 0);
-			byte_0[11] = (byte)((name.GetDescriptionText() != null) ? name.GetDescriptionText().Length : 0);
-			byte_0[12] = (byte)((name.GetHelpTopic() != null) ? name.GetHelpTopic().Length : 0);
-			byte_0[13] = (byte)((name.GetStatusBarText() != null) ? name.GetStatusBarText().Length : 0);
+			recordData[10] = (byte)((name.GetCustomMenuText() != null) ? name.GetCustomMenuText().Length : 0);
+			recordData[11] = (byte)((name.GetDescriptionText() != null) ? name.GetDescriptionText().Length : 0);
+			recordData[12] = (byte)((name.GetHelpTopic() != null) ? name.GetHelpTopic().Length : 0);
+			recordData[13] = (byte)((name.GetStatusBarText() != null) ? name.GetStatusBarText().Length : 0);
 			int offset = 14;
 			if (name.Type == DefinedNameKind.BuiltIn)
 			{
-				byte_0[15] = name.GetBuiltInIndex();
+				recordData[15] = name.GetBuiltInIndex();
 				offset = 16;
 			}
 			else
@@ -84,52 +84,52 @@ namespace Biff8Records
 				if (text != "")
 				{
 					byte[] array = NumberParser.GetStoredBytes(text);
-					byte_0[offset++] = (byte)((array.Length == text.Length) ? 0u : 1u);
-					Array.Copy(array, 0, byte_0, offset, array.Length);
+					recordData[offset++] = (byte)((array.Length == text.Length) ? 0u : 1u);
+					Array.Copy(array, 0, recordData, offset, array.Length);
 					offset += array.Length;
 				}
 				else
 				{
-					byte_0[offset++] = 0;
+					recordData[offset++] = 0;
 				}
 			}
 			// Formula bytes must come after the name and before the optional strings, matching the
 			// header's length fields.
 			if (name.GetParsedTokens() != null)
 			{
-				Array.Copy(name.GetParsedTokens(), 2, byte_0, offset, name.GetParsedTokens().Length - 2);
+				Array.Copy(name.GetParsedTokens(), 2, recordData, offset, name.GetParsedTokens().Length - 2);
 				offset += name.GetParsedTokens().Length - 2;
 			}
 			if (name.GetCustomMenuText() != null)
 			{
 				text = name.GetCustomMenuText();
 				byte[] array2 = NumberParser.GetStoredBytes(text);
-				byte_0[offset++] = (byte)((array2.Length == text.Length) ? 0u : 1u);
-				Array.Copy(array2, 0, byte_0, offset, array2.Length);
+				recordData[offset++] = (byte)((array2.Length == text.Length) ? 0u : 1u);
+				Array.Copy(array2, 0, recordData, offset, array2.Length);
 				offset += array2.Length;
 			}
 			if (name.GetDescriptionText() != null)
 			{
 				text = name.GetDescriptionText();
 				byte[] array3 = NumberParser.GetStoredBytes(text);
-				byte_0[offset++] = (byte)((array3.Length == text.Length) ? 0u : 1u);
-				Array.Copy(array3, 0, byte_0, offset, array3.Length);
+				recordData[offset++] = (byte)((array3.Length == text.Length) ? 0u : 1u);
+				Array.Copy(array3, 0, recordData, offset, array3.Length);
 				offset += array3.Length;
 			}
 			if (name.GetHelpTopic() != null)
 			{
 				text = name.GetHelpTopic();
 				byte[] array4 = NumberParser.GetStoredBytes(text);
-				byte_0[offset++] = (byte)((array4.Length == text.Length) ? 0u : 1u);
-				Array.Copy(array4, 0, byte_0, offset, array4.Length);
+				recordData[offset++] = (byte)((array4.Length == text.Length) ? 0u : 1u);
+				Array.Copy(array4, 0, recordData, offset, array4.Length);
 				offset += array4.Length;
 			}
 			if (name.GetStatusBarText() != null)
 			{
 				text = name.GetStatusBarText();
 				byte[] array5 = NumberParser.GetStoredBytes(text);
-				byte_0[offset++] = (byte)((array5.Length == text.Length) ? 0u : 1u);
-				Array.Copy(array5, 0, byte_0, offset, array5.Length);
+				recordData[offset++] = (byte)((array5.Length == text.Length) ? 0u : 1u);
+				Array.Copy(array5, 0, recordData, offset, array5.Length);
 				offset += array5.Length;
 			}
 		}

@@ -16,7 +16,7 @@ using Microsoft.VisualBasic;
 namespace Biff8Records
 {
 	/// <summary>
-	/// Each Write method reallocates byte_0, so only the last one called shapes the record.
+	/// Each Write method reallocates recordData, so only the last one called shapes the record.
 	/// </summary>
 	internal class FilePassRecord : RecordBase
 	{
@@ -27,16 +27,16 @@ namespace Biff8Records
 			// 54 bytes are a 6-byte header plus three 16-byte blocks at offsets 6, 22 and 38. Each
 			// source array needs at least 16 bytes, or Array.Copy throws.
 			SetLength(54);
-			byte_0 = new byte[54];
-			byte_0[0] = 1;
-			byte_0[2] = 1;
-			byte_0[4] = 1;
+			recordData = new byte[54];
+			recordData[0] = 1;
+			recordData[2] = 1;
+			recordData[4] = 1;
 			// Copy the first array to second array.
-			System.Array.Copy( key.GetSalt(), 0, byte_0, 6, 16);
+			System.Array.Copy( key.GetSalt(), 0, recordData, 6, 16);
 			// Copy the first array to second array.
-			System.Array.Copy( key.byte_1, 0, byte_0, 22, 16);
+			System.Array.Copy( key.byte_1, 0, recordData, 22, 16);
 			// Copy the first array to second array.
-			System.Array.Copy( key.byte_2, 0, byte_0, 38, 16);
+			System.Array.Copy( key.byte_2, 0, recordData, 38, 16);
 		}
 	
 		internal void WritePasswordHash(string password)
@@ -44,11 +44,11 @@ namespace Biff8Records
 			// Two values at offsets 2 and 4; only the first two bytes of each converted value are
 			// kept.
 			SetLength(6);
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetXorKey(password)), 0, byte_0, 2, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetXorKey(password)), 0, recordData, 2, 2);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetPasswordVerifier(password)), 0, byte_0, 4, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(Hashing.PasswordHasher.GetPasswordVerifier(password)), 0, recordData, 4, 2);
 		}
 	
 		[App.Helpers.EnabledAttribute(true)]
@@ -59,43 +59,43 @@ namespace Biff8Records
 			SetLength((short)(18 + info.byte_2.Length * 2 + info.byte_4.Length));
 			int headerSize = 36 + info.string_0.Length * 2 + 2;
 			SetLength((short)(Length + headerSize));
-			byte_0 = new byte[Length];
-			byte_0[0] = 1;
-			byte_0[2] = 2;
-			byte_0[4] = 2;
-			byte_0[6] = 4;
+			recordData = new byte[Length];
+			recordData[0] = 1;
+			recordData[2] = 2;
+			recordData[4] = 2;
+			recordData[6] = 4;
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(headerSize - 4), 0, byte_0, 10, 4);
-			byte_0[14] = 4;
+			System.Array.Copy( System.BitConverter.GetBytes(headerSize - 4), 0, recordData, 10, 4);
+			recordData[14] = 4;
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(26625), 0, byte_0, 22, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(26625), 0, recordData, 22, 4);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(32772), 0, byte_0, 26, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(32772), 0, recordData, 26, 4);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.uint_4), 0, byte_0, 30, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.uint_4), 0, recordData, 30, 4);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.uint_0), 0, byte_0, 34, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.uint_0), 0, recordData, 34, 4);
 			// Convert the string to array of byte.
 			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(info.string_0);
 			// Copy the first array to second array.
-			System.Array.Copy( bytes, 0, byte_0, 46, bytes.Length);
+			System.Array.Copy( bytes, 0, recordData, 46, bytes.Length);
 			// The extra 2 bytes leave a zero terminator after the name, because a new array is
 			// zero-filled.
 			int offset = 46 + (bytes.Length + 2);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.byte_2.Length), 0, byte_0, offset, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.byte_2.Length), 0, recordData, offset, 4);
 			offset += 4;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_2, 0, byte_0, offset, info.byte_2.Length);
+			System.Array.Copy( info.byte_2, 0, recordData, offset, info.byte_2.Length);
 			offset += info.byte_2.Length;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_3, 0, byte_0, offset, info.byte_2.Length);
+			System.Array.Copy( info.byte_3, 0, recordData, offset, info.byte_2.Length);
 			offset += info.byte_2.Length;
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.byte_4.Length), 0, byte_0, offset, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.byte_4.Length), 0, recordData, offset, 4);
 			offset += 4;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_4, 0, byte_0, offset, info.byte_4.Length);
+			System.Array.Copy( info.byte_4, 0, recordData, offset, info.byte_4.Length);
 		}
 	}
 }

@@ -42,15 +42,15 @@ namespace Biff8Records
 			// The body has 16 fixed bytes plus 2 bytes per name character, so "Arial" needs
 			// 16+10=26.
 			SetLength((short)(16 + 2 * nameLength));
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			// The character count is stored in one byte, and byte 15 is set to 1 alongside the
 			// UTF-16 name.
-			byte_0[14] = (byte)nameLength;
-			byte_0[15] = 1;
+			recordData[14] = (byte)nameLength;
+			recordData[15] = 1;
 			// Copy an array to another array.
-			System.Array.Copy( bytes, 0, byte_0, 16, 2 * nameLength);
+			System.Array.Copy( bytes, 0, recordData, 16, 2 * nameLength);
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetSizeInTwips()), 0, byte_0, 0, 2);
+			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetSizeInTwips()), 0, recordData, 0, 2);
 			// Bold sets 1, italic 2 and strikeout 8; bit 4 is never set here.
 			ushort flags = 0;
 			if (font.IsBold)
@@ -66,20 +66,20 @@ namespace Biff8Records
 				flags |= 8;
 			}
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes(flags), 0, byte_0, 2, 2);
+			System.Array.Copy( System.BitConverter.GetBytes(flags), 0, recordData, 2, 2);
 			bool colorFound = true;
 			int colorIndex = GetColorIndex(font, out colorFound);
 			if (colorIndex == -1)
 			{
 				// Bytes 255 and 127 read as 255+127*256=32767, the same value GetColorIndex uses
 				// as its fallback.
-				byte_0[4] = 255;
-				byte_0[5] = 127;
+				recordData[4] = 255;
+				recordData[5] = 127;
 			}
 			else
 			{
 				// Copy an array to another array.
-				System.Array.Copy( System.BitConverter.GetBytes((ushort)colorIndex), 0, byte_0, 4, 2);
+				System.Array.Copy( System.BitConverter.GetBytes((ushort)colorIndex), 0, recordData, 4, 2);
 			}
 			// An unresolved color is handed back in the bag; the method returns null when every
 			// color resolved.
@@ -92,37 +92,37 @@ namespace Biff8Records
 				properties.Add(App.Formatting.Tokens.FontPropertyKey.FontColor, font.InternalColor);
 			}
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes((short)font.Weight), 0, byte_0, 6, 2);
+			System.Array.Copy( System.BitConverter.GetBytes((short)font.Weight), 0, recordData, 6, 2);
 			// Copy an array to another array.
-			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetScriptKind()), 0, byte_0, 8, 2);
+			System.Array.Copy( System.BitConverter.GetBytes((short)font.GetScriptKind()), 0, recordData, 8, 2);
 			// Any other underline type leaves byte 10 at 0.
 			switch (font.Underline)
 			{
 				case Aspose.Cells.FontUnderlineType.Single:
 				{
-					byte_0[10] = 1;
+					recordData[10] = 1;
 					break;
 				}
 				case Aspose.Cells.FontUnderlineType.Double:
 				{
-					byte_0[10] = 2;
+					recordData[10] = 2;
 					break;
 				}
 				case Aspose.Cells.FontUnderlineType.Accounting:
 				{
-					byte_0[10] = 33;
+					recordData[10] = 33;
 					break;
 				}
 				case Aspose.Cells.FontUnderlineType.DoubleAccounting:
 				{
-					byte_0[10] = 34;
+					recordData[10] = 34;
 					break;
 				}
 			}
-			byte_0[11] = font.GetFamily();
+			recordData[11] = font.GetFamily();
 			// Store the charset.
-			byte_0[12] = (byte)font.Charset;
-			byte_0[13] = 0;
+			recordData[12] = (byte)font.Charset;
+			recordData[13] = 0;
 			return properties;
 		}
 	}

@@ -80,13 +80,13 @@ namespace Biff8Records
 			}
 			// The size is 2 bytes for the count plus 4 per run, so 3 runs give 14 bytes.
 			SetLength((short)(2 + 4 * count));
-			byte_0 = new byte[(int)Length];
-			Array.Copy(BitConverter.GetBytes((short)count), 0, byte_0, 0, 2);
+			recordData = new byte[(int)Length];
+			Array.Copy(BitConverter.GetBytes((short)count), 0, recordData, 0, 2);
 			int offset = 2;
 			foreach (TextRunSpan span in runs)
 			{
-				Array.Copy(BitConverter.GetBytes((short)span.int_0), 0, byte_0, offset, 2);
-				Array.Copy(BitConverter.GetBytes((short)span.int_1), 0, byte_0, offset + 2, 2);
+				Array.Copy(BitConverter.GetBytes((short)span.int_0), 0, recordData, offset, 2);
+				Array.Copy(BitConverter.GetBytes((short)span.int_1), 0, recordData, offset + 2, 2);
 				offset += 4;
 			}
 			return -1;

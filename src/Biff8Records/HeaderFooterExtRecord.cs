@@ -60,38 +60,38 @@ namespace Biff8Records
 			{
 				base.SetLength((short)((int)this.Length + 3 + footerFirst.Length * 2));
 			}
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 			// The first two bytes hold the record type 2204 (0x089C) in little-endian order.
-			this.byte_0[0] = 156;
-			this.byte_0[1] = 8;
+			this.recordData[0] = 156;
+			this.recordData[1] = 8;
 			if (viewGuid != null)
 			{
 				// The GUID, when given, must be at least 16 bytes; it fills offsets 12 to 27.
-				Array.Copy(viewGuid, 0, this.byte_0, 12, 16);
+				Array.Copy(viewGuid, 0, this.recordData, 12, 16);
 			}
 			int offset = 28;
-			this.byte_0[28] = pageSetup.GetHeaderFooterFlags();
+			this.recordData[28] = pageSetup.GetHeaderFooterFlags();
 			offset = 30;
 			// The four length slots always sit at offsets 30 to 37 in a fixed order, zero for a
 			// missing text; the texts follow in the same order.
 			if (headerEven != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort)headerEven.Length), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)headerEven.Length), 0, this.recordData, offset, 2);
 			}
 			offset += 2;
 			if (footerEven != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort)footerEven.Length), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)footerEven.Length), 0, this.recordData, offset, 2);
 			}
 			offset += 2;
 			if (headerFirst != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort)headerFirst.Length), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)headerFirst.Length), 0, this.recordData, offset, 2);
 			}
 			offset += 2;
 			if (footerFirst != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort)footerFirst.Length), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)footerFirst.Length), 0, this.recordData, offset, 2);
 			}
 			offset += 2;
 			if (headerEven != null)
@@ -118,13 +118,13 @@ namespace Biff8Records
 		[Enabled(true)]
 		internal void WriteHeaderText(ref int offset, string text)
 		{
-			Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, this.byte_0, offset, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, this.recordData, offset, 2);
 			offset += 2;
-			byte[] array = this.byte_0;
+			byte[] array = this.recordData;
 			int flagOffset;
 			offset = (flagOffset = offset) + 1;
 			array[flagOffset] = 1;
-			Array.Copy(Encoding.Unicode.GetBytes(text), 0, this.byte_0, offset, text.Length * 2);
+			Array.Copy(Encoding.Unicode.GetBytes(text), 0, this.recordData, offset, text.Length * 2);
 			offset += text.Length * 2;
 		}
 	}

@@ -61,18 +61,18 @@ namespace Biff8Records
 						totalChars += text.Length;
 					}
 				}
-				this.byte_0 = new byte[(int)this.Length];
+				this.recordData = new byte[(int)this.Length];
 				// The count is in characters, not bytes; prefixes add 2 each, so "abc" in the
 				// centre counts 5.
-				Array.Copy(BitConverter.GetBytes((short)totalChars), 0, this.byte_0, 0, 2);
+				Array.Copy(BitConverter.GetBytes((short)totalChars), 0, this.recordData, 0, 2);
 				// Flag 1 marks the text as two-byte characters.
-				this.byte_0[2] = 1;
+				this.recordData[2] = 1;
 				int offset = 3;
 				for (int j = 0; j < 3; j++)
 				{
 					if (encoded[j] != null)
 					{
-						Array.Copy(encoded[j], 0, this.byte_0, offset, encoded[j].Length);
+						Array.Copy(encoded[j], 0, this.recordData, offset, encoded[j].Length);
 						offset += encoded[j].Length;
 					}
 				}
@@ -82,7 +82,7 @@ namespace Biff8Records
 		internal override void WriteTo(RecordWriter writer)
 		{
 			// With no sections set, only the record type and a zero length are written.
-			if (this.byte_0 == null)
+			if (this.recordData == null)
 			{
 				writer.WriteInt16(this.GetCode());
 				writer.WriteLowWord(0);

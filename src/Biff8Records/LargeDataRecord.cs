@@ -12,7 +12,7 @@ namespace Biff8Records
 
 		internal void SetPayload(byte[] payload)
 		{
-			this.byte_0 = payload;
+			this.recordData = payload;
 		}
 
 		/// <summary>
@@ -25,35 +25,35 @@ namespace Biff8Records
 			header[0] = 77;
 			// The 2 extra bytes count toward the first block's size, so at most 8222 payload bytes
 			// fit there.
-			if (this.byte_0.Length + 2 <= 8224)
+			if (this.recordData.Length + 2 <= 8224)
 			{
-				Array.Copy(BitConverter.GetBytes(this.byte_0.Length + 2), 0, header, 2, 2);
+				Array.Copy(BitConverter.GetBytes(this.recordData.Length + 2), 0, header, 2, 2);
 				writer.WriteBytes(header);
-				writer.WriteBytes(this.byte_0);
+				writer.WriteBytes(this.recordData);
 				return;
 			}
 			Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
 			writer.WriteBytes(header);
-			writer.WriteFirstBytes(this.byte_0, 8222);
+			writer.WriteFirstBytes(this.recordData, 8222);
 			int offset = 8222;
 			header = new byte[4];
 			// Type 60 is the continuation record; each one carries up to 8224 payload bytes.
 			header[0] = 60;
-			while (offset < this.byte_0.Length)
+			while (offset < this.recordData.Length)
 			{
-				int remaining = this.byte_0.Length - offset;
+				int remaining = this.recordData.Length - offset;
 				if (remaining <= 8224)
 				{
 					Array.Copy(BitConverter.GetBytes(remaining), 0, header, 2, 2);
 					writer.WriteBytes(header);
-					writer.WriteByteRange(this.byte_0, offset, remaining);
+					writer.WriteByteRange(this.recordData, offset, remaining);
 					offset += remaining;
 				}
 				else
 				{
 					Array.Copy(BitConverter.GetBytes(8224), 0, header, 2, 2);
 					writer.WriteBytes(header);
-					writer.WriteByteRange(this.byte_0, offset, 8224);
+					writer.WriteByteRange(this.recordData, offset, 8224);
 					offset += 8224;
 				}
 			}

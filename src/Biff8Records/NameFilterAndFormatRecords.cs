@@ -23,34 +23,34 @@ namespace Biff8Records
 			// The added 2 covers the two flag bytes. Length must already be 16 from the call
 			// above.
 			SetLength((short)(Length + (short)(2 + bytes.Length + bytes2.Length)));
-			byte_0 = new byte[(int)Length];
-			byte_0[0] = 148;
-			byte_0[1] = 8;
+			recordData = new byte[(int)Length];
+			recordData[0] = 148;
+			recordData[1] = 8;
 			int num = 12;
-			Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, byte_0, 12, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)comment.Length), 0, byte_0, 14, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, recordData, 12, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)comment.Length), 0, recordData, 14, 2);
 			num = 16;
 			// Flag 0 when the encoding used one byte per character, 1 otherwise. The stored
 			// lengths stay character counts either way.
 			if (bytes.Length == text.Length)
 			{
-				byte_0[num++] = 0;
+				recordData[num++] = 0;
 			}
 			else
 			{
-				byte_0[num++] = 1;
+				recordData[num++] = 1;
 			}
-			Array.Copy(bytes, 0, byte_0, num, bytes.Length);
+			Array.Copy(bytes, 0, recordData, num, bytes.Length);
 			num += bytes.Length;
 			if (bytes2.Length == comment.Length)
 			{
-				byte_0[num++] = 0;
+				recordData[num++] = 0;
 			}
 			else
 			{
-				byte_0[num++] = 1;
+				recordData[num++] = 1;
 			}
-			Array.Copy(bytes2, 0, byte_0, num, bytes2.Length);
+			Array.Copy(bytes2, 0, recordData, num, bytes2.Length);
 			num += bytes2.Length;
 		}
 	}
@@ -60,7 +60,7 @@ namespace Biff8Records
 
 		internal MergedCellsRecord(FileFormatType fileFormatType)
 		{
-			fileFormatType_0 = fileFormatType;
+			fileFormat = fileFormatType;
 			SetCode(23);
 			SetLength(2);
 			CellIndices = new System.Collections.ArrayList();
@@ -154,13 +154,13 @@ namespace Biff8Records
 			// Filter must be a MultipleFilterCollection, otherwise the cast throws.
 			MultipleFilterCollection multipleFilterCollection = (MultipleFilterCollection)filterColumn.Filter;
 			SetLength(60);
-			byte_0 = new byte[(int)Length];
+			recordData = new byte[(int)Length];
 			int num = WriteHeader(filterColumn);
-			byte_0[num] = (byte)filterColumn.FieldIndex;
+			recordData[num] = (byte)filterColumn.FieldIndex;
 			num += 2;
 			if (filterColumn.IsButtonHidden())
 			{
-				byte_0[num] = 1;
+				recordData[num] = 1;
 			}
 			num += 4;
 			num += 8;
@@ -183,14 +183,14 @@ namespace Biff8Records
 			{
 				num2++;
 			}
-			Array.Copy(BitConverter.GetBytes(num2), 0, byte_0, num, 4);
+			Array.Copy(BitConverter.GetBytes(num2), 0, recordData, num, 4);
 			num += 4;
-			Array.Copy(BitConverter.GetBytes(num3), 0, byte_0, num, 4);
+			Array.Copy(BitConverter.GetBytes(num3), 0, recordData, num, 4);
 			num += 4;
 			AutoFilter autoFilter = filterColumn.FilterColumns.AutoFilter;
 			if (autoFilter.object_0 == null || autoFilter.object_0 is Worksheet)
 			{
-				byte_0[num] = 8;
+				recordData[num] = 8;
 			}
 			num++;
 			num += 5;
@@ -199,7 +199,7 @@ namespace Biff8Records
 			{
 				num4 = ((Aspose.Cells.Tables.ListObject)autoFilter.object_0).Id;
 			}
-			Array.Copy(BitConverter.GetBytes(num4), 0, byte_0, num, 4);
+			Array.Copy(BitConverter.GetBytes(num4), 0, recordData, num, 4);
 			// Children go values, then blank, then dates. The array size is num2 + num3, so this
 			// order and the counts above must stay in step. The collection is enumerated three
 			// times and must yield the same items each time.
@@ -241,14 +241,14 @@ namespace Biff8Records
 
 		private int WriteHeader(FilterColumn filterColumn)
 		{
-			byte_0[0] = 126;
-			byte_0[1] = 8;
-			byte_0[2] = 1;
+			recordData[0] = 126;
+			recordData[1] = 8;
+			recordData[2] = 1;
 			CellArea cellArea = filterColumn.FilterColumns.AutoFilter.GetCellArea();
-			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 6, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, byte_0, 8, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, byte_0, 10, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, recordData, 4, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, recordData, 6, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, recordData, 8, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, recordData, 10, 2);
 			return 12;
 		}
 	}
@@ -269,20 +269,20 @@ namespace Biff8Records
 			string text = value.ToString();
 			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(text);
 			SetLength((short)(Length + (short)(11 + bytes.Length)));
-			byte_0 = new byte[(int)Length];
+			recordData = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
-			byte_0[num] = 6;
-			byte_0[num + 1] = 2;
+			recordData[num] = 6;
+			recordData[num + 1] = 2;
 			// The character count is cast to a single byte.
-			byte_0[num + 2] = (byte)(bytes.Length / 2);
+			recordData[num + 2] = (byte)(bytes.Length / 2);
 			// Set only when the text holds no ? or * wildcard.
 			if (text.IndexOf('?') < 0 && text.IndexOf('*') < 0)
 			{
-				byte_0[num + 3] = 1;
+				recordData[num + 3] = 1;
 			}
 			num += 10;
-			byte_0[num++] = 1;
-			Array.Copy(bytes, 0, byte_0, num, bytes.Length);
+			recordData[num++] = 1;
+			Array.Copy(bytes, 0, recordData, num, bytes.Length);
 		}
 
 		/// <summary>
@@ -292,14 +292,14 @@ namespace Biff8Records
 		internal void SetDateCriterion(FilterColumn filterColumn, DateTimeGroupItem dateTimeGroupItem)
 		{
 			SetLength((short)(Length + 24));
-			byte_0 = new byte[(int)Length];
+			recordData = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
-			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Year), 0, byte_0, num, 2);
-			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Month), 0, byte_0, num + 2, 2);
-			Array.Copy(BitConverter.GetBytes(dateTimeGroupItem.Day), 0, byte_0, num + 4, 4);
-			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Hour), 0, byte_0, num + 8, 2);
-			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Minute), 0, byte_0, num + 10, 2);
-			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Second), 0, byte_0, num + 12, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Year), 0, recordData, num, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Month), 0, recordData, num + 2, 2);
+			Array.Copy(BitConverter.GetBytes(dateTimeGroupItem.Day), 0, recordData, num + 4, 4);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Hour), 0, recordData, num + 8, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Minute), 0, recordData, num + 10, 2);
+			Array.Copy(BitConverter.GetBytes((short)dateTimeGroupItem.Second), 0, recordData, num + 12, 2);
 			num += 20;
 			int num2 = 0;
 			switch (dateTimeGroupItem.DateTimeGroupingType)
@@ -322,16 +322,16 @@ namespace Biff8Records
 			}
 			// Groupings not listed leave the code at 0, which the zeroed buffer already holds.
 			if (num2 != 0)
-				Array.Copy(BitConverter.GetBytes(num2), 0, byte_0, num, 4);
+				Array.Copy(BitConverter.GetBytes(num2), 0, recordData, num, 4);
 		}
 
 		internal void SetBlankCriterion(FilterColumn filterColumn)
 		{
 			SetLength((short)(Length + 10));
-			byte_0 = new byte[(int)Length];
+			recordData = new byte[(int)Length];
 			int num = WriteHeader(filterColumn.FilterColumns.AutoFilter.GetCellArea());
-			byte_0[num] = 12;
-			byte_0[num + 1] = 2;
+			recordData[num] = 12;
+			recordData[num + 1] = 2;
 		}
 
 		/// <summary>
@@ -339,13 +339,13 @@ namespace Biff8Records
 		/// </summary>
 		private int WriteHeader(CellArea cellArea)
 		{
-			byte_0[0] = 127;
-			byte_0[1] = 8;
-			byte_0[2] = 1;
-			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, byte_0, 6, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, byte_0, 8, 2);
-			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, byte_0, 10, 2);
+			recordData[0] = 127;
+			recordData[1] = 8;
+			recordData[2] = 1;
+			Array.Copy(BitConverter.GetBytes(cellArea.StartRow), 0, recordData, 4, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndRow), 0, recordData, 6, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.StartColumn), 0, recordData, 8, 2);
+			Array.Copy(BitConverter.GetBytes(cellArea.EndColumn), 0, recordData, 10, 2);
 			return 12;
 		}
 	}
@@ -371,50 +371,50 @@ namespace Biff8Records
 			}
 			num += 17;
 			SetLength((short)num);
-			byte_0 = new byte[num];
-			byte_0[0] = 123;
-			byte_0[1] = 8;
+			recordData = new byte[num];
+			recordData[0] = 123;
+			recordData[1] = 8;
 			int num2 = 12;
 			num2 = 16;
-			Array.Copy(BitConverter.GetBytes((short)entry.int_1), 0, byte_0, 16, 2);
+			Array.Copy(BitConverter.GetBytes((short)entry.int_1), 0, recordData, 16, 2);
 			num2 = 18;
-			Array.Copy(BitConverter.GetBytes((short)entry.int_0), 0, byte_0, 18, 2);
+			Array.Copy(BitConverter.GetBytes((short)entry.int_0), 0, recordData, 18, 2);
 			num2 = 20;
 			// Only CellValue rules store an operator; other types store 0.
-			byte_0[20] = FormatConditionRecord.ToOperatorCode((formatCondition.Type == FormatConditionType.CellValue) ? formatCondition.Operator : OperatorType.None);
+			recordData[20] = FormatConditionRecord.ToOperatorCode((formatCondition.Type == FormatConditionType.CellValue) ? formatCondition.Operator : OperatorType.None);
 			num2++;
-			byte_0[num2] = (byte)FormatConditionWriter.GetTemplate(formatCondition);
+			recordData[num2] = (byte)FormatConditionWriter.GetTemplate(formatCondition);
 			num2++;
-			Array.Copy(BitConverter.GetBytes((ushort)formatCondition.Priority), 0, byte_0, num2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)formatCondition.Priority), 0, recordData, num2, 2);
 			num2 += 2;
 			// Bit 0 is always set; bit 1 marks StopIfTrue.
-			byte_0[num2] = 1;
+			recordData[num2] = 1;
 			if (formatCondition.StopIfTrue)
 			{
-				byte_0[num2] |= 2;
+				recordData[num2] |= 2;
 			}
 			num2++;
 			if (entry.formatExtension != null)
 			{
-				byte_0[num2] = 1;
+				recordData[num2] = 1;
 				num2++;
-				num2 = FormatConditionWriter.WriteFormatting(entry.differentialFormat, entry.formatExtension, byte_0, num2);
+				num2 = FormatConditionWriter.WriteFormatting(entry.differentialFormat, entry.formatExtension, recordData, num2);
 			}
 			else
 			{
 				num2++;
 			}
-			num2 = FormatConditionWriter.WriteTemplateParameters(formatCondition, byte_0, num2);
+			num2 = FormatConditionWriter.WriteTemplateParameters(formatCondition, recordData, num2);
 		}
 
 		internal void SetPriorityIndex(int priority)
 		{
 			SetLength(18);
-			byte_0 = new byte[(int)Length];
-			byte_0[0] = 123;
-			byte_0[1] = 8;
-			byte_0[12] = 1;
-			Array.Copy(BitConverter.GetBytes((ushort)priority), 0, byte_0, 16, 2);
+			recordData = new byte[(int)Length];
+			recordData[0] = 123;
+			recordData[1] = 8;
+			recordData[12] = 1;
+			Array.Copy(BitConverter.GetBytes((ushort)priority), 0, recordData, 16, 2);
 		}
 	}
 	internal class FormatConditionRecord : RecordBase
@@ -461,37 +461,37 @@ namespace Biff8Records
 				num3 = formatCondition.GetParsedFormula2().Length - 2;
 			}
 			SetLength((short)num);
-			byte_0 = new byte[(int)Length];
+			recordData = new byte[(int)Length];
 			int num4 = 0;
 			switch (formatConditionType)
 			{
 			case FormatConditionType.CellValue:
-				byte_0[num4] = 1;
+				recordData[num4] = 1;
 				break;
 			case FormatConditionType.Expression:
-				byte_0[num4] = 2;
+				recordData[num4] = 2;
 				break;
 			}
-			byte_0[num4 + 1] = ToOperatorCode(operatorType);
+			recordData[num4 + 1] = ToOperatorCode(operatorType);
 			num4 += 2;
-			Array.Copy(BitConverter.GetBytes((short)num2), 0, byte_0, num4, 2);
-			Array.Copy(BitConverter.GetBytes((short)num3), 0, byte_0, num4 + 2, 2);
+			Array.Copy(BitConverter.GetBytes((short)num2), 0, recordData, num4, 2);
+			Array.Copy(BitConverter.GetBytes((short)num3), 0, recordData, num4 + 2, 2);
 			num4 += 4;
 			if (entry.differentialFormat != null)
 			{
-				Array.Copy(entry.differentialFormat.Data, 0, byte_0, num4, entry.differentialFormat.Length);
+				Array.Copy(entry.differentialFormat.Data, 0, recordData, num4, entry.differentialFormat.Length);
 				num4 += entry.differentialFormat.Length;
 			}
 			else
 			{
 				num4 += 6;
 			}
-			Array.Copy(array, 2, byte_0, num4, array.Length - 2);
+			Array.Copy(array, 2, recordData, num4, array.Length - 2);
 			num4 += array.Length - 2;
 			if (formatConditionType == FormatConditionType.CellValue && formatCondition.GetParsedFormula2() != null && (operatorType == OperatorType.Between || operatorType == OperatorType.NotBetween))
 			{
 				byte[] array2 = formatCondition.GetParsedFormula2();
-				Array.Copy(array2, 2, byte_0, num4, array2.Length - 2);
+				Array.Copy(array2, 2, recordData, num4, array2.Length - 2);
 				num4 += array2.Length - 2;
 			}
 		}

@@ -26,21 +26,21 @@ namespace Biff8Records
 			// 8224 bytes is the BIFF8 limit on one record's data.
 			if ((int)size <= 8224)
 			{
-				this.byte_0 = new byte[size];
-				this.byte_0[0] = (byte)this.entrySize;
+				this.recordData = new byte[size];
+				this.recordData[0] = (byte)this.entrySize;
 				offset = 2;
 				for (int i = 0; (int)i < entries.Count; i++)
 				{
 					PageBreakEntry entry = (PageBreakEntry)entries[i];
 					// Each entry has a four-byte value, then a two-byte value at offset + 4. The
 					// other two bytes stay zero.
-					Array.Copy(BitConverter.GetBytes(entry.uint_0), 0, this.byte_0, offset, 4);
-					Array.Copy(BitConverter.GetBytes(entry.ushort_0), 0, this.byte_0, offset + 4, 2);
+					Array.Copy(BitConverter.GetBytes(entry.uint_0), 0, this.recordData, offset, 4);
+					Array.Copy(BitConverter.GetBytes(entry.ushort_0), 0, this.recordData, offset + 4, 2);
 					offset += 8;
 				}
 				writer.WriteInt16(this.GetCode());
 				writer.WriteUInt16((ushort)size);
-				writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
+				writer.WriteFirstBytes(this.recordData, this.recordData.Length);
 				return;
 			}
 			int entriesPerRecord = 8222 / (int)this.entrySize;
@@ -49,40 +49,40 @@ namespace Biff8Records
 			{
 				if (j == 0)
 				{
-					this.byte_0 = new byte[size];
-					this.byte_0[0] = (byte)this.entrySize;
+					this.recordData = new byte[size];
+					this.recordData[0] = (byte)this.entrySize;
 					offset = 2;
 				}
 				else if (j % entriesPerRecord == 0)
 				{
 					writer.WriteInt16(this.GetCode());
-					writer.WriteUInt16((ushort)this.byte_0.Length);
-					writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
+					writer.WriteUInt16((ushort)this.recordData.Length);
+					writer.WriteFirstBytes(this.recordData, this.recordData.Length);
 					// When the entries left after j fit in one record, the last buffer is sized
 					// exactly for them.
 					int remainingSize = 2 + (int)this.entrySize*(entries.Count - j);
 					if ((int)remainingSize <= 8224)
 					{
-						this.byte_0 = new byte[remainingSize];
+						this.recordData = new byte[remainingSize];
 					}
 					else
 					{
-						this.byte_0 = new byte[size];
+						this.recordData = new byte[size];
 					}
-					this.byte_0[0] = (byte)this.entrySize;
+					this.recordData[0] = (byte)this.entrySize;
 					offset = 2;
 				}
 				PageBreakEntry entry2 = (PageBreakEntry)entries[j];
-				Array.Copy(BitConverter.GetBytes(entry2.uint_0), 0, this.byte_0, offset, 4);
-				Array.Copy(BitConverter.GetBytes(entry2.ushort_0), 0, this.byte_0, offset + 4, 2);
+				Array.Copy(BitConverter.GetBytes(entry2.uint_0), 0, this.recordData, offset, 4);
+				Array.Copy(BitConverter.GetBytes(entry2.ushort_0), 0, this.recordData, offset + 4, 2);
 				offset += 8;
 			}
 			// An offset of 2 means only the header has been written since the last flush.
 			if (offset != 2)
 			{
 				writer.WriteInt16(this.GetCode());
-				writer.WriteUInt16((ushort)this.byte_0.Length);
-				writer.WriteFirstBytes(this.byte_0, this.byte_0.Length);
+				writer.WriteUInt16((ushort)this.recordData.Length);
+				writer.WriteFirstBytes(this.recordData, this.recordData.Length);
 			}
 		}
 	}

@@ -19,13 +19,13 @@ namespace Biff8Records
         internal void WriteRect(int x, int y, int width, int height)
         {
             this.SetLength(12);
-            this.byte_0 = new byte[(int)this.Length];
-            this.byte_0[0] = 83;
-            this.byte_0[1] = 8;
-            Array.Copy(BitConverter.GetBytes((HalfType)x), 0, this.byte_0, 4, 2);
-            Array.Copy(BitConverter.GetBytes((HalfType)y), 0, this.byte_0, 6, 2);
-            Array.Copy(BitConverter.GetBytes((HalfType)width), 0, this.byte_0, 8, 2);
-            Array.Copy(BitConverter.GetBytes((HalfType)height), 0, this.byte_0, 10, 2);
+            this.recordData = new byte[(int)this.Length];
+            this.recordData[0] = 83;
+            this.recordData[1] = 8;
+            Array.Copy(BitConverter.GetBytes((HalfType)x), 0, this.recordData, 4, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)y), 0, this.recordData, 6, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)width), 0, this.recordData, 8, 2);
+            Array.Copy(BitConverter.GetBytes((HalfType)height), 0, this.recordData, 10, 2);
         }
 	}
 }

@@ -9,9 +9,9 @@ namespace Biff8Records
 	/// </summary>
 	internal class RecordBase
 	{
-		internal byte[] byte_0;
+		internal byte[] recordData;
 
-		internal FileFormatType fileFormatType_0;
+		internal FileFormatType fileFormat;
 
 		private short code;
 
@@ -29,7 +29,7 @@ namespace Biff8Records
 		{
 			get
 			{
-				return byte_0;
+				return recordData;
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Biff8Records
 		/// </summary>
 		internal void SetData(byte[] data)
 		{
-			byte_0 = data;
+			recordData = data;
 			length = (short)data.Length;
 		}
 
@@ -66,7 +66,7 @@ namespace Biff8Records
 			writer.WriteInt16(length);
 			if (length > 0)
 			{
-				writer.WriteFirstBytes(byte_0, length);
+				writer.WriteFirstBytes(recordData, length);
 			}
 		}
 	}

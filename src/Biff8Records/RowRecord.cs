@@ -86,15 +86,15 @@ namespace Biff8Records
 			// after this one in WriteTo.
 			if (remainingSize > 8224)
 			{
-				byte_0 = new byte[8224];
-				byte[] buffer = byte_0;
+				recordData = new byte[8224];
+				byte[] buffer = recordData;
 				RecordBase current = this;
 				continueRecords = new ArrayList();
 				int offset = 4;
-				byte_0[0] = (byte)row.EndColumn;
-				byte_0[1] = (byte)row.StartColumn;
-				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, byte_0, 2, 2);
-				int splitLastColumn = byte_0[1] - 1;
+				recordData[0] = (byte)row.EndColumn;
+				recordData[1] = (byte)row.StartColumn;
+				Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, recordData, 2, 2);
+				int splitLastColumn = recordData[1] - 1;
 				for (int i = 0; i < cells.Count; i++)
 				{
 					CellData cell = (CellData)cells[i];
@@ -224,14 +224,14 @@ namespace Biff8Records
 				return;
 			}
 			SetLength((short)remainingSize);
-			byte_0 = new byte[remainingSize];
+			recordData = new byte[remainingSize];
 			int position = 4;
-			byte_0[0] = (byte)row.EndColumn;
-			byte_0[1] = (byte)row.StartColumn;
+			recordData[0] = (byte)row.EndColumn;
+			recordData[1] = (byte)row.StartColumn;
 			// Column tracking starts one before the start column, so a gap before the first cell
 			// is also skipped.
-			int lastColumn = byte_0[1] - 1;
-			Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, byte_0, 2, 2);
+			int lastColumn = recordData[1] - 1;
+			Array.Copy(BitConverter.GetBytes((ushort)row.Index), 0, recordData, 2, 2);
 			for (int j = 0; j < cells.Count; j++)
 			{
 				CellData cell = (CellData)cells[j];
@@ -250,8 +250,8 @@ namespace Biff8Records
 						position += 9;
 						break;
 					case CellValueType2.Number:
-						byte_0[position] = 1;
-						Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, byte_0, position + 1, 8);
+						recordData[position] = 1;
+						Array.Copy(BitConverter.GetBytes(cell.DoubleValue), 0, recordData, position + 1, 8);
 						position += 9;
 						break;
 					default:
@@ -263,48 +263,48 @@ namespace Biff8Records
 						ErrorType errorType = ErrorConverter.ParseError(s, out result);
 						if (result && errorType != ErrorType.Recursive)
 						{
-							byte_0[position] = 16;
-							WriteErrorCode(errorType, byte_0, position);
+							recordData[position] = 16;
+							WriteErrorCode(errorType, recordData, position);
 							position += 9;
 						}
 						else
 						{
-							byte_0[position] = 2;
+							recordData[position] = 2;
 							byte[] array2 = NumberParser.GetStoredBytes(s);
 							if (array2 != null)
 							{
 								if (array2.Length == s.Length)
 								{
-									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, byte_0, position + 1, 2);
-									byte_0[position + 3] = 0;
-									Array.Copy(array2, 0, byte_0, position + 4, array2.Length);
+									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, recordData, position + 1, 2);
+									recordData[position + 3] = 0;
+									Array.Copy(array2, 0, recordData, position + 4, array2.Length);
 								}
 								else
 								{
-									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, byte_0, position + 1, 2);
-									byte_0[position + 3] = 1;
-									Array.Copy(array2, 0, byte_0, position + 4, array2.Length);
+									Array.Copy(BitConverter.GetBytes((ushort)s.Length), 0, recordData, position + 1, 2);
+									recordData[position + 3] = 1;
+									Array.Copy(array2, 0, recordData, position + 4, array2.Length);
 								}
 								position += 4 + array2.Length;
 							}
 							else
 							{
-								byte_0[position + 3] = 0;
+								recordData[position + 3] = 0;
 								position += 4;
 							}
 						}
 						break;
 					}
 					case CellValueType2.Error:
-						byte_0[position] = 16;
-						WriteErrorCode(cell.GetErrorValue(), byte_0, position);
+						recordData[position] = 16;
+						WriteErrorCode(cell.GetErrorValue(), recordData, position);
 						position += 9;
 						break;
 					case CellValueType2.Boolean:
-						byte_0[position] = 4;
+						recordData[position] = 4;
 						if (cell.BoolValue)
 						{
-							byte_0[position + 1] = 1;
+							recordData[position + 1] = 1;
 						}
 						position += 9;
 						break;
@@ -355,7 +355,7 @@ namespace Biff8Records
 		{
 			writer.WriteInt16(GetCode());
 			writer.WriteInt16(Length);
-			writer.WriteByteRange(byte_0, 0, (int)Length);
+			writer.WriteByteRange(recordData, 0, (int)Length);
 			if (continueRecords != null)
 			{
 				for (int i = 0; i < continueRecords.Count; i++)

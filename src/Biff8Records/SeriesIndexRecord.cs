@@ -8,12 +8,12 @@ namespace Biff8Records
 		{
 			this.SetCode(4170); // type
 			this.SetLength(2); //Length
-			byte_0 = new byte[2];
+			recordData = new byte[2];
 		}
 		internal void SetIndex(UInt16 index)
 		{
 			// Writes the index little-endian into the whole two-byte body.
-			Array.Copy(BitConverter.GetBytes(index), this.byte_0, 2);
+			Array.Copy(BitConverter.GetBytes(index), this.recordData, 2);
 		}
 	}
 }

@@ -9,8 +9,8 @@ namespace Biff8Records
         {
             base.SetCode(4125);
             this.SetLength(18);
-            byte_0 = new byte[18];
-            byte_0[0] = value;
+            recordData = new byte[18];
+            recordData[0] = value;
         }
 	}
 }

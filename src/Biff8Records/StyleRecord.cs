@@ -193,23 +193,23 @@ namespace Biff8Records
 			{
 				length += item.Length;
 			}
-			byte_0 = new byte[length];
+			recordData = new byte[length];
 			SetLength((short)length);
-			byte_0[0] = 141;
-			byte_0[1] = 8;
+			recordData[0] = 141;
+			recordData[1] = 8;
 			if (isExtended)
 			{
-				byte_0[12] |= 2;
+				recordData[12] |= 2;
 			}
-			byte_0[12] = 3;
+			recordData[12] = 3;
 			// Only the low two bytes of the property count are stored, at offset 16.
-			Array.Copy(BitConverter.GetBytes(properties.Count), 0, byte_0, 16, 2);
+			Array.Copy(BitConverter.GetBytes(properties.Count), 0, recordData, 16, 2);
 			// Properties are packed back to back right after the header, in the order they were
 			// added.
 			int offset = 18;
 			foreach (byte[] item2 in properties)
 			{
-				Array.Copy(item2, 0, byte_0, offset, item2.Length);
+				Array.Copy(item2, 0, recordData, offset, item2.Length);
 				offset += item2.Length;
 			}
 		}
@@ -250,18 +250,18 @@ namespace Biff8Records
 		}
 		private byte[] CreateColorProperty(int type, InternalColor color, int colorIndex, bool convert, Workbook workbook)
 		{
-			// This writes into the record's own byte_0 field and returns it, so byte_0 holds the
+			// This writes into the record's own recordData field and returns it, so recordData holds the
 			// last property built until SetStyle replaces it.
-			byte_0 = new byte[12];
-			Array.Copy(BitConverter.GetBytes((ushort)type), 0, byte_0, 0, 2);
-			byte_0[2] = 12;
+			recordData = new byte[12];
+			Array.Copy(BitConverter.GetBytes((ushort)type), 0, recordData, 0, 2);
+			recordData[2] = 12;
 			if (convert)
 			{
-				byte_0[4] = 4;
-				return byte_0;
+				recordData[4] = 4;
+				return recordData;
 			}
-			WriteColor(byte_0, 4, color, 64, workbook);
-			return byte_0;
+			WriteColor(recordData, 4, color, 64, workbook);
+			return recordData;
 		}
 		private byte[] CreateStringProperty(int type, string value)
 		{
@@ -281,24 +281,24 @@ namespace Biff8Records
 		/// </summary>
 		private byte[] CreateBorderProperty(int type, BorderType borderType, App.Conditional.BorderSide border, Style style, bool convert, Workbook workbook)
 		{
-			byte_0 = new byte[14];
-			Array.Copy(BitConverter.GetBytes((ushort)type), 0, byte_0, 0, 2);
-			byte_0[2] = 14;
+			recordData = new byte[14];
+			Array.Copy(BitConverter.GetBytes((ushort)type), 0, recordData, 0, 2);
+			recordData[2] = 14;
 			if (convert)
 			{
-				byte_0[4] = 4;
+				recordData[4] = 4;
 			}
 			else
 			{
-				WriteColor(byte_0, 4, border.Color, 64, workbook);
+				WriteColor(recordData, 4, border.Color, 64, workbook);
 			}
 			int value = EnumConverter.GetBorderLineCode(border.LineType);
-			Array.Copy(BitConverter.GetBytes((ushort)value), 0, byte_0, 12, 2);
-			return byte_0;
+			Array.Copy(BitConverter.GetBytes((ushort)value), 0, recordData, 12, 2);
+			return recordData;
 		}
 		/// <summary>
-		/// The colour writes go to byte_0 rather than the buffer argument, so callers rely on
-		/// byte_0 being the target array.
+		/// The colour writes go to recordData rather than the buffer argument, so callers rely on
+		/// recordData being the target array.
 		/// </summary>
 		internal void WriteColor(byte[] buffer, int offset, InternalColor color, int autoIndex, Workbook workbook)
 		{
@@ -306,28 +306,28 @@ namespace Biff8Records
 			// bytes.
 			if (color.IsAutomatic())
 			{
-				byte_0[offset] = 1;
-				Array.Copy(BitConverter.GetBytes((ushort)autoIndex), 0, byte_0, offset + 1, 2);
+				recordData[offset] = 1;
+				Array.Copy(BitConverter.GetBytes((ushort)autoIndex), 0, recordData, offset + 1, 2);
 				return;
 			}
 			if (color.ColorType == ColorType.RGB)
 			{
 				// The low bit of the first byte is set for every colour type except RGB.
-				byte_0[offset] = (byte)(GetColorTypeCode(color.ColorType) << 1);
+				recordData[offset] = (byte)(GetColorTypeCode(color.ColorType) << 1);
 			}
 			else
 			{
-				byte_0[offset] = (byte)((GetColorTypeCode(color.ColorType) << 1) + 1);
+				recordData[offset] = (byte)((GetColorTypeCode(color.ColorType) << 1) + 1);
 			}
-			byte_0[offset + 1] = (byte)color.GetColorValue();
+			recordData[offset + 1] = (byte)color.GetColorValue();
 			// Tint is scaled to a signed 16-bit value; e.g. tint 0.5 gives 16383.
-			Array.Copy(BitConverter.GetBytes((short)(color.Tint * 32767.0)), 0, byte_0, offset + 2, 2);
+			Array.Copy(BitConverter.GetBytes((short)(color.Tint * 32767.0)), 0, recordData, offset + 2, 2);
 			int rgb = color.GetRgbValue(workbook);
 			// RGB is stored as red, green, blue bytes, followed by a fixed 255 in the last byte.
-			byte_0[offset + 4] = (byte)((rgb & 16711680) >> 16);
-			byte_0[offset + 5] = (byte)((rgb & 65280) >> 8);
-			byte_0[offset + 6] = (byte)(rgb & 255);
-			byte_0[offset + 7] = byte.MaxValue;
+			recordData[offset + 4] = (byte)((rgb & 16711680) >> 16);
+			recordData[offset + 5] = (byte)((rgb & 65280) >> 8);
+			recordData[offset + 6] = (byte)(rgb & 255);
+			recordData[offset + 7] = byte.MaxValue;
 		}
 		internal byte GetColorTypeCode(ColorType colorType)
 		{

@@ -12,8 +12,8 @@ namespace Biff8Records
 		{
 			base.SetCode(4134);
 			this.SetLength(2);
-			this.byte_0 = new byte[2];
-			Array.Copy(BitConverter.GetBytes((ushort)value), this.byte_0, 2);
+			this.recordData = new byte[2];
+			Array.Copy(BitConverter.GetBytes((ushort)value), this.recordData, 2);
 		}
 	}
 }

@@ -9,13 +9,13 @@ namespace Biff8Records
 		{
 			this.SetCode(2188);
 			this.SetLength(16);
-			this.byte_0 = new byte[(int)this.Length];
-			this.byte_0[0] = 140;
-			this.byte_0[1] = 8;
-			Array.Copy(BitConverter.GetBytes(index), 0, this.byte_0, 2, 2);
+			this.recordData = new byte[(int)this.Length];
+			this.recordData[0] = 140;
+			this.recordData[1] = 8;
+			Array.Copy(BitConverter.GetBytes(index), 0, this.recordData, 2, 2);
 			if (!enabled)
 			{
-				this.byte_0[12] = 1;
+				this.recordData[12] = 1;
 			}
 		}
 	}

@@ -13,14 +13,14 @@ namespace PivotRecords
 		{
 			SetCode(246);
 			SetLength(8);
-			byte_0 = new byte[Length];
-			Array.Copy(BitConverter.GetBytes(reference.Flags), 0, byte_0, 0, 2);
-			Array.Copy(BitConverter.GetBytes(reference.FirstIndex), 0, byte_0, 2, 2);
-			Array.Copy(BitConverter.GetBytes(reference.SecondIndex), 0, byte_0, 4, 2);
+			recordData = new byte[Length];
+			Array.Copy(BitConverter.GetBytes(reference.Flags), 0, recordData, 0, 2);
+			Array.Copy(BitConverter.GetBytes(reference.FirstIndex), 0, recordData, 2, 2);
+			Array.Copy(BitConverter.GetBytes(reference.SecondIndex), 0, recordData, 4, 2);
 			// The count stays zero when GetAreas returns null.
 			if (reference.GetAreas() != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) reference.GetOrCreateAreas().Count), 0, byte_0, 6, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) reference.GetOrCreateAreas().Count), 0, recordData, 6, 2);
 			}
 		}
 	}

@@ -21,20 +21,20 @@ namespace PivotRecords
 				// overflow the record length.
 				SetLength((short)(this.Length + (short)NumberParser.GetStoredLength(text)));
 			}
-			this.byte_0 = new byte[(int)this.Length];
-			this.byte_0[0] = 16;
-			this.byte_0[1] = 8;
+			this.recordData = new byte[(int)this.Length];
+			this.recordData[0] = 16;
+			this.recordData[1] = 8;
 			int value = autoFormatData.int_0;
 			// Bytes 2 to 7 stay zero; only the four-byte value at 8 and the format code at 12
 			// follow the header.
-			Array.Copy(BitConverter.GetBytes(value), 0, this.byte_0, 8, 4);
-			Array.Copy(BitConverter.GetBytes(PivotAutoFormatRecord.GetAutoFormatCode(autoFormatData.AutoFormatType)), 0, this.byte_0, 12, 2);
+			Array.Copy(BitConverter.GetBytes(value), 0, this.recordData, 8, 4);
+			Array.Copy(BitConverter.GetBytes(PivotAutoFormatRecord.GetAutoFormatCode(autoFormatData.AutoFormatType)), 0, this.recordData, 12, 2);
 			if (text != null)
 			{
 				// Only the low two bytes of the four-byte length are copied, so lengths above
 				// 65535 are truncated.
-				Array.Copy(BitConverter.GetBytes(text.Length), 0, this.byte_0, 14, 2);
-				CompressedStringReader.WriteString(this.byte_0, 16, text);
+				Array.Copy(BitConverter.GetBytes(text.Length), 0, this.recordData, 14, 2);
+				CompressedStringReader.WriteString(this.recordData, 16, text);
 			}
 		}
 

@@ -17,26 +17,26 @@ namespace PivotRecords
 			// The name bytes are counted only when string_1 is set, although the written text
 			// comes from Name.
 			SetLength((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 			int offset = 0;
-			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.byte_0, 0, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.consolidationFunction_0), 0, this.byte_0, 2, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)dataField.pivotFieldDataDisplayFormat_0), 0, this.byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.int_0), 0, this.byte_0, 6, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.int_1), 0, this.byte_0, 8, 2);
-			Array.Copy(BitConverter.GetBytes(dataField.short_0), 0, this.byte_0, 10, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.recordData, 0, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.consolidationFunction_0), 0, this.recordData, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)dataField.pivotFieldDataDisplayFormat_0), 0, this.recordData, 4, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.int_0), 0, this.recordData, 6, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.int_1), 0, this.recordData, 8, 2);
+			Array.Copy(BitConverter.GetBytes(dataField.short_0), 0, this.recordData, 10, 2);
 			offset = 12;
 			// With no name, the length slot holds 0xFFFF and the record ends at 14 bytes.
 			if (dataField.string_1 == null)
 			{
-				this.byte_0[offset++] = byte.MaxValue;
-				this.byte_0[offset++] = byte.MaxValue;
+				this.recordData[offset++] = byte.MaxValue;
+				this.recordData[offset++] = byte.MaxValue;
 				return;
 			}
 			string name = dataField.Name;
-			Array.Copy(BitConverter.GetBytes((short)name.Length), 0, this.byte_0, offset, 2);
+			Array.Copy(BitConverter.GetBytes((short)name.Length), 0, this.recordData, offset, 2);
 			offset += 2;
-			offset += CompressedStringReader.WriteString(this.byte_0, offset, name);
+			offset += CompressedStringReader.WriteString(this.recordData, offset, name);
 		}
 	}
 }

@@ -11,13 +11,13 @@ namespace PivotRecords
 		{
 			SetCode(290);
 			SetLength(12);
-			byte_0 = new byte[12];
+			recordData = new byte[12];
 			// false selects the 1900 date system for the 8-byte serial.
 			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false);
-			Array.Copy(BitConverter.GetBytes(doubleFromDateTime), 0, byte_0, 0, 8);
+			Array.Copy(BitConverter.GetBytes(doubleFromDateTime), 0, recordData, 0, 8);
 			// A null collection writes a zero count.
 			int count = ((data.sourceBlocks != null) ? data.sourceBlocks.Count : 0);
-			Array.Copy(BitConverter.GetBytes(count), 0, byte_0, 8, 4);
+			Array.Copy(BitConverter.GetBytes(count), 0, recordData, 8, 4);
 		}
 	}
 }

@@ -22,18 +22,18 @@ namespace PivotRecords
 			{
 				SetLength(4);
 			}
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			if (block.byte_0 != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) block.byte_0.Length), 0, byte_0, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) block.byte_0.Length), 0, recordData, 0, 2);
 			}
 			if (block.rangeReferences != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) block.rangeReferences.Count), 0, byte_0, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) block.rangeReferences.Count), 0, recordData, 2, 2);
 			}
 			if (block.byte_0 != null)
 			{
-				Array.Copy(block.byte_0, 0, byte_0, 4, block.byte_0.Length);
+				Array.Copy(block.byte_0, 0, recordData, 4, block.byte_0.Length);
 			}
 		}
 
@@ -51,18 +51,18 @@ namespace PivotRecords
 			{
 				SetLength(4);
 			}
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			if (filterField.byte_0 != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) filterField.byte_0.Length), 0, byte_0, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.byte_0.Length), 0, recordData, 0, 2);
 			}
 			if (filterField.arrayList_1 != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) filterField.arrayList_1.Count), 0, byte_0, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.arrayList_1.Count), 0, recordData, 2, 2);
 			}
 			if (filterField.byte_0 != null)
 			{
-				Array.Copy(filterField.byte_0, 0, byte_0, 4, filterField.byte_0.Length);
+				Array.Copy(filterField.byte_0, 0, recordData, 4, filterField.byte_0.Length);
 			}
 		}
 	}

@@ -16,11 +16,11 @@ namespace PivotRecords
 		{
 			// Two bytes for each field, written in collection order as each field's base index.
 			SetLength((short)(fields.Count * 2));
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 			int offset = 0;
 			foreach (PivotField pivotField in fields.arrayList_0)
 			{
-				Array.Copy(BitConverter.GetBytes((short)pivotField.BaseIndex), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes((short)pivotField.BaseIndex), 0, this.recordData, offset, 2);
 				offset += 2;
 			}
 		}

@@ -17,21 +17,21 @@ namespace PivotRecords
 			// The payload is 20 bytes plus the encoded name; the name length prefix sits at offset
 			// 16.
 			SetLength((short)(20 + NumberParser.GetStoredLength(text)));
-			this.byte_0 = new byte[(int)this.Length];
-			this.byte_0[0] = 2;
-			this.byte_0[1] = 8;
+			this.recordData = new byte[(int)this.Length];
+			this.recordData[0] = 2;
+			this.recordData[1] = 8;
 			// The copied block must fit between offset 2 and the length prefix at 16, so it can
 			// hold at most 14 bytes.
-			Array.Copy(nameData.byte_0, 0, this.byte_0, 2, nameData.byte_0.Length);
-			Array.Copy(BitConverter.GetBytes((short)text.Length), 0, this.byte_0, 16, 2);
+			Array.Copy(nameData.byte_0, 0, this.recordData, 2, nameData.byte_0.Length);
+			Array.Copy(BitConverter.GetBytes((short)text.Length), 0, this.recordData, 16, 2);
 			int offset = 18;
 			// An empty name writes no characters, so the trailing value lands directly at offset
 			// 18.
 			if (text.Length > 0)
 			{
-				offset += CompressedStringReader.WriteString(this.byte_0, offset, text);
+				offset += CompressedStringReader.WriteString(this.recordData, offset, text);
 			}
-			Array.Copy(BitConverter.GetBytes(nameData.ushort_0), 0, this.byte_0, offset, 2);
+			Array.Copy(BitConverter.GetBytes(nameData.ushort_0), 0, this.recordData, offset, 2);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace PivotRecords
 			// Ten fixed bytes are reserved, eight for counts and flags plus a two-byte name
 			// length.
 			SetLength((short)(10 + NumberParser.GetStoredLength(fieldData.string_0)));
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
 			int offset = 0;
 			short extraItemCount = fieldData.GetSubtotalCount();
@@ -29,23 +29,23 @@ namespace PivotRecords
 			{
 				flags |= 8;
 			}
-			Array.Copy(BitConverter.GetBytes(flags), 0, this.byte_0, offset, 2);
-			Array.Copy(BitConverter.GetBytes(extraItemCount), 0, this.byte_0, offset + 2, 2);
-			Array.Copy(BitConverter.GetBytes(fieldData.ushort_0), 0, this.byte_0, offset + 4, 2);
+			Array.Copy(BitConverter.GetBytes(flags), 0, this.recordData, offset, 2);
+			Array.Copy(BitConverter.GetBytes(extraItemCount), 0, this.recordData, offset + 2, 2);
+			Array.Copy(BitConverter.GetBytes(fieldData.ushort_0), 0, this.recordData, offset + 4, 2);
 			// The total item count includes the extra items only when the field has real items;
 			// with none it stays zero.
-			Array.Copy(BitConverter.GetBytes((itemCount == 0) ? 0 : (itemCount + (int)extraItemCount)), 0, this.byte_0, offset + 6, 2);
+			Array.Copy(BitConverter.GetBytes((itemCount == 0) ? 0 : (itemCount + (int)extraItemCount)), 0, this.recordData, offset + 6, 2);
 			offset += 8;
 			// A missing name is written as a 0xFFFF length, leaving no name bytes after it.
 			if (fieldData.string_0 == null)
 			{
-				this.byte_0[offset++] = byte.MaxValue;
-				this.byte_0[offset++] = byte.MaxValue;
+				this.recordData[offset++] = byte.MaxValue;
+				this.recordData[offset++] = byte.MaxValue;
 				return;
 			}
-			Array.Copy(BitConverter.GetBytes((short)fieldData.string_0.Length), 0, this.byte_0, offset, 2);
+			Array.Copy(BitConverter.GetBytes((short)fieldData.string_0.Length), 0, this.recordData, offset, 2);
 			offset += 2;
-			offset += CompressedStringReader.WriteString(this.byte_0, offset, fieldData.string_0);
+			offset += CompressedStringReader.WriteString(this.recordData, offset, fieldData.string_0);
 		}
 	}
 }

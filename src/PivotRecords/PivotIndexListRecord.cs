@@ -13,11 +13,11 @@ namespace PivotRecords
 			// narrowed to 16 bits before copying.
 			int size = 2 * indexes.Count;
 			SetLength((short)size);
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 			int offset = 0;
 			for (int i = 0; i < indexes.Count; i++)
 			{
-				Array.Copy(BitConverter.GetBytes(App.Helpers.ValueConverter.IntToShort((int)indexes[i])), 0, this.byte_0, offset, 2);
+				Array.Copy(BitConverter.GetBytes(App.Helpers.ValueConverter.IntToShort((int)indexes[i])), 0, this.recordData, offset, 2);
 				offset += 2;
 			}
 		}

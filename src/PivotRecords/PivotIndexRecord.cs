@@ -10,9 +10,9 @@ namespace PivotRecords
 		{
 			SetCode(259);
 			SetLength(4);
-			byte_0 = new byte[Length];
+			recordData = new byte[Length];
 			// Bytes 0–1 stay zero, and int_1 is cut to its low 16 bits.
-			Array.Copy(BitConverter.GetBytes((short) block.int_1), 0, byte_0, 2, 2);
+			Array.Copy(BitConverter.GetBytes((short) block.int_1), 0, recordData, 2, 2);
 		}
 	}
 }

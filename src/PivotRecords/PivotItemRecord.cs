@@ -13,20 +13,20 @@ namespace PivotRecords
 			// The record always has a fixed 20-byte payload, allocated once so Populate can be
 			// called repeatedly.
 			SetLength(20);
-			this.byte_0 = new byte[(int)this.Length];
+			this.recordData = new byte[(int)this.Length];
 		}
 
 		internal void Populate(PivotItemData itemData)
 		{
-			Array.Copy(BitConverter.GetBytes(itemData.ushort_0), 0, this.byte_0, 0, 2);
-			this.byte_0[2] = itemData.byte_0;
-			this.byte_0[3] = itemData.byte_1;
-			Array.Copy(BitConverter.GetBytes(itemData.GetSortDataField()), 0, this.byte_0, 4, 2);
-			Array.Copy(BitConverter.GetBytes(itemData.GetTopListDataField()), 0, this.byte_0, 6, 2);
-			Array.Copy(BitConverter.GetBytes(itemData.short_0), 0, this.byte_0, 8, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.ushort_0), 0, this.recordData, 0, 2);
+			this.recordData[2] = itemData.byte_0;
+			this.recordData[3] = itemData.byte_1;
+			Array.Copy(BitConverter.GetBytes(itemData.GetSortDataField()), 0, this.recordData, 4, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.GetTopListDataField()), 0, this.recordData, 6, 2);
+			Array.Copy(BitConverter.GetBytes(itemData.short_0), 0, this.recordData, 8, 2);
 			// Bytes 10 and 11 are always 0xFFFF; bytes 12 to 19 stay zero.
-			this.byte_0[10] = byte.MaxValue;
-			this.byte_0[11] = byte.MaxValue;
+			this.recordData[10] = byte.MaxValue;
+			this.recordData[11] = byte.MaxValue;
 		}
 	}
 }

@@ -68,16 +68,16 @@ namespace Biff8Records
             // Name is stored as one byte per character and value as two bytes per character, after
             // a 7-byte header; e.g. name "Auth" and value "Bob" give 7 + 4 + 6 = 17 bytes.
             this.length = (7 + name.Length) + (value.Length * 2);
-            this.byte_0 = new byte[this.length];
-            this.byte_0[1] = 0x10;
-            System.Array.Copy(BitConverter.GetBytes((int) (value.Length * 2)), 0, this.byte_0, 2, 4);
+            this.recordData = new byte[this.length];
+            this.recordData[1] = 0x10;
+            System.Array.Copy(BitConverter.GetBytes((int) (value.Length * 2)), 0, this.recordData, 2, 4);
             // The name length must fit in one byte, so names over 255 characters cannot be
             // recorded correctly here.
-            this.byte_0[6] = (byte) name.Length;
+            this.recordData[6] = (byte) name.Length;
             // ASCII encoding writes exactly one byte per character, which keeps the copy length
             // equal to name.Length.
-            System.Array.Copy(System.Text.Encoding.ASCII.GetBytes(name), 0, this.byte_0, 7, name.Length);
-            System.Array.Copy(System.Text.Encoding.Unicode.GetBytes(value), 0, this.byte_0, 7 + name.Length, value.Length * 2);
+            System.Array.Copy(System.Text.Encoding.ASCII.GetBytes(name), 0, this.recordData, 7, name.Length);
+            System.Array.Copy(System.Text.Encoding.Unicode.GetBytes(value), 0, this.recordData, 7 + name.Length, value.Length * 2);
         }
 
         internal void WriteChunks(BiffStreams.RecordWriter writer)
@@ -97,25 +97,25 @@ namespace Biff8Records
                 System.Array.Copy(BitConverter.GetBytes(this.GetCode()), 0, header, 0, 2);
                 System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
                 writer.WriteBytes(header);
-                writer.WriteByteRange(this.byte_0, 0, 0x2020);
+                writer.WriteByteRange(this.recordData, 0, 0x2020);
                 int offset;
                 // The loop only writes full 0x2020-byte chunks while more than that remains, so
                 // the tail below is always between 1 and 0x2020 bytes.
-                for (offset = 0x2020; (this.byte_0.Length - offset) > 0x2020; offset += 0x2020)
+                for (offset = 0x2020; (this.recordData.Length - offset) > 0x2020; offset += 0x2020)
                 {
                     // Chunks after the first are written with type 1084 rather than the original
                     // record type.
                     System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
                     System.Array.Copy(BitConverter.GetBytes((short) 0x2020), 0, header, 2, 2);
                     writer.WriteBytes(header);
-                    writer.WriteByteRange(this.byte_0, offset, 0x2020);
+                    writer.WriteByteRange(this.recordData, offset, 0x2020);
                 }
                 System.Array.Copy(BitConverter.GetBytes(1084), 0, header, 0, 2);
                 // The last chunk's size field is the remaining byte count, taken from the low two
                 // bytes of the int.
-                System.Array.Copy(BitConverter.GetBytes(this.byte_0.Length - offset), 0, header, 2, 2);
+                System.Array.Copy(BitConverter.GetBytes(this.recordData.Length - offset), 0, header, 2, 2);
                 writer.WriteBytes(header);
-                writer.WriteByteRange(this.byte_0, offset, this.byte_0.Length - offset);
+                writer.WriteByteRange(this.recordData, offset, this.recordData.Length - offset);
             }
         }
 
