@@ -36,7 +36,7 @@ namespace BiffRecords
 				Array.Copy(BitConverter.GetBytes(cell.Column), 0, data, 0, 4);
 				offset = 4;
 			}
-			Cell stored = cell.cells_0.CheckCell(cell.Row, cell.Column);
+			Cell stored = cell.cells.CheckCell(cell.Row, cell.Column);
 			int format = CellBlankRecord.GetFormatIndex((stored == null) ? cell.GetStyleIndex() : stored.GetStyleIndex(), styles);
 			data[offset] = (byte)format;
 			data[offset + 1] = (byte)(format >> 8);

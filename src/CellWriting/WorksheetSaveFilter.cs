@@ -238,15 +238,15 @@ namespace CellWriting
 				if (this.remapStyles || this.trackRowFlags)
 				{
 					Aspose.Cells.ColumnCollection columns = this.cells.Columns;
-					if (columns.column_0 != null)
+					if (columns.defaultColumn != null)
 					{
-						int columnStyle = columns.column_0.GetStyleIndex();
+						int columnStyle = columns.defaultColumn.GetStyleIndex();
 						// The default column's style is remapped first so the flag lookup below
 						// uses the index that will be saved.
 						if (this.remapStyles && columnStyle > this.styleMapThreshold)
 						{
 							columnStyle = this.styleMap[columnStyle];
-							columns.column_0.SetStyleIndex(columnStyle);
+							columns.defaultColumn.SetStyleIndex(columnStyle);
 						}
 						if (this.checkStyleFlags && columnStyle > -1)
 						{

@@ -738,7 +738,7 @@ internal class WorksheetRecordWriter
 		ColumnCollection columns = sheetInfo.worksheet_0.Cells.Columns;
 		// Nothing is written when there are no columns and no default column that needs writing,
 		// so no empty begin/end pair appears.
-		if (columns.Count == 0 && (columns.column_0 == null || !columns.column_0.HasCustomWidthOrHidden()))
+		if (columns.Count == 0 && (columns.defaultColumn == null || !columns.defaultColumn.HasCustomWidthOrHidden()))
 		{
 			return;
 		}
@@ -746,7 +746,7 @@ internal class WorksheetRecordWriter
 		// The default-column run starts here unless a copy of a default column is made below; the
 		// tail run then covers from the first unwritten column up to 16383.
 		int defaultStart = 16383;
-		Column defaultColumn = columns.column_0;
+		Column defaultColumn = columns.defaultColumn;
 		if (defaultColumn != null && defaultColumn.HasCustomWidthOrHidden())
 		{
 			// A copy is written so that resetting its start index for each gap leaves the

@@ -46,7 +46,7 @@ namespace App.Calculation
 			{
 				return "G";
 			}
-			return global::Formulas.CellFormatHelper.GetFormat(cell.cells_0, cell.Row, cell.Column, Context(cell));
+			return global::Formulas.CellFormatHelper.GetFormat(cell.cells, cell.Row, cell.Column, Context(cell));
 		}
 
 		/// <summary>
@@ -54,7 +54,7 @@ namespace App.Calculation
 		/// </summary>
 		private static global::Formulas.CalcContext2 Context(Cell cell)
 		{
-			Workbook workbook = cell.cells_0.GetWorkbook();
+			Workbook workbook = cell.cells.GetWorkbook();
 			return new global::Formulas.CalcContext2(workbook, workbook.Settings.GetCulture(), null);
 		}
 
@@ -77,7 +77,7 @@ namespace App.Calculation
 			{
 				return "";
 			}
-			return global::Formulas.CellFormatHelper.GetAlignmentMark(cell.cells_0, cell.Row, cell.Column, null);
+			return global::Formulas.CellFormatHelper.GetAlignmentMark(cell.cells, cell.Row, cell.Column, null);
 		}
 
 		internal static object Protect(Cell cell)
@@ -86,7 +86,7 @@ namespace App.Calculation
 			{
 				return 1.0;
 			}
-			return global::Formulas.CellFormatHelper.GetLockedFlag(cell.cells_0, cell.Row, cell.Column, null);
+			return global::Formulas.CellFormatHelper.GetLockedFlag(cell.cells, cell.Row, cell.Column, null);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace App.Calculation
 			{
 				return "b";
 			}
-			return global::Formulas.CellFormatHelper.GetCellTypeMark(cell.cells_0, cell.Row, cell.Column, null);
+			return global::Formulas.CellFormatHelper.GetCellTypeMark(cell.cells, cell.Row, cell.Column, null);
 		}
 
 		/// <summary>
@@ -110,7 +110,7 @@ namespace App.Calculation
 			{
 				return 8.0;
 			}
-			return (double)(int)(cell.cells_0.GetColumnWidth(cell.Column) + 0.5);
+			return (double)(int)(cell.cells.GetColumnWidth(cell.Column) + 0.5);
 		}
 
 		/// <summary>
@@ -122,7 +122,7 @@ namespace App.Calculation
 			{
 				return 0.0;
 			}
-			return global::Formulas.CellFormatHelper.GetColor(cell.cells_0, cell.Row, cell.Column, Context(cell));
+			return global::Formulas.CellFormatHelper.GetColor(cell.cells, cell.Row, cell.Column, Context(cell));
 		}
 
 		/// <summary>
@@ -134,7 +134,7 @@ namespace App.Calculation
 			{
 				return 0.0;
 			}
-			return global::Formulas.CellFormatHelper.GetParenthesesFlag(cell.cells_0, cell.Row, cell.Column, Context(cell));
+			return global::Formulas.CellFormatHelper.GetParenthesesFlag(cell.cells, cell.Row, cell.Column, Context(cell));
 		}
 	}
 }

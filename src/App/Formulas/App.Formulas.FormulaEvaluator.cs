@@ -95,7 +95,7 @@ namespace App.Formulas
 				// instead of the 0.0 seed, never a stale value.
 				return (!flag) ? min : 0.0;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateBinaryOperator(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -123,7 +123,7 @@ namespace App.Formulas
 					}
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateMround(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -170,7 +170,7 @@ namespace App.Formulas
 					return 0.0;
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateWithHelper(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -241,7 +241,7 @@ namespace App.Formulas
 					return (double)App.Calculation.TextFunctions.CountBytes(text);
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateLeft(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool fromRight, bool byBytes)
 		{
@@ -282,7 +282,7 @@ namespace App.Formulas
 					return App.Calculation.TextFunctions.TruncateLeft((string)obj, num, byBytes);
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateMid(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool byBytes)
 		{
@@ -389,7 +389,7 @@ namespace App.Formulas
 					return Aspose.Cells.ErrorType.Value;
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateFind(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool byBytes)
 		{
@@ -498,7 +498,7 @@ namespace App.Formulas
 					}
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateSearch(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool byBytes)
 		{
@@ -574,7 +574,7 @@ namespace App.Formulas
 					return App.Calculation.TextFunctions.FindPosition(text, text2, startValue, byBytes, this.Workbook.Settings);
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateReplace(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell, bool byBytes)
 		{
@@ -647,7 +647,7 @@ namespace App.Formulas
 					return text.Substring(0, num) + text2;
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateTextOrDefault(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -771,7 +771,7 @@ namespace App.Formulas
 				}
 				return Aspose.Cells.ErrorType.NA;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		/// <summary>
 		/// Returns null for offsets outside the source; a sheet area reads the cell at the offset
@@ -958,7 +958,7 @@ namespace App.Formulas
 					}
 				}
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateStatistic(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -993,7 +993,7 @@ namespace App.Formulas
 				}
 				return App.Calculation.IndexFunction.EvaluateIndexArray(this, node, source, rowValue, columnValue, this.Workbook, cell);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		private object EvaluateConditional(App.Formatting.Tokens.FormulaNode node, Aspose.Cells.Cell cell)
 		{
@@ -1025,7 +1025,7 @@ namespace App.Formulas
 				}
 				return Aspose.Cells.ErrorType.Ref;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 	}
 }

@@ -918,7 +918,7 @@ namespace App.Formulas
 			// names the sheet and the cell, so the cell must not be null.
 			if (node.GetChildren() == null || node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, string.Concat("Invalid formula in ", cell.cells_0.GetWorksheet().Name, ":", cell.GetCellName()));
+				throw new CellsException(ExceptionType.Formula, string.Concat("Invalid formula in ", cell.cells.GetWorksheet().Name, ":", cell.GetCellName()));
 			}
 			object value = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
 			// An empty value reads as 0, so NOT of it is TRUE. Dates are negated by their serial

@@ -519,7 +519,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			// Normalization uses the workbook's date system, so date-like inputs become serial
@@ -536,7 +536,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -551,7 +551,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -569,7 +569,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -591,7 +591,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -615,7 +615,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);
@@ -658,7 +658,7 @@ namespace App.Formulas
 				// ATAN2(1, 0) gives 0 and ATAN2(0, 1) gives pi/2.
 				return Math.Atan2((double)y, (double)x);
 			}
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateSqrt(FormulaNode node, Cell cell)
@@ -667,7 +667,7 @@ namespace App.Formulas
 			{
 				// Any argument count other than one throws. The message names the sheet and cell
 				// so the failing formula can be located.
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(argument, cell), this.Workbook.Settings.Date1904);

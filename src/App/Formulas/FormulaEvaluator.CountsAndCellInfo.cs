@@ -83,12 +83,12 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		// At most 30 arguments are accepted, and so is at least one.
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		double count = 0.0;
 		for (int i = 0; i < node.GetChildren().Count; i++)
@@ -172,11 +172,11 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		double count = 0.0;
 		for (int i = 0; i < node.GetChildren().Count; i++)
@@ -396,7 +396,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count != 1)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		FormulaNode child = (FormulaNode)node.GetChildren()[0];
 		byte[] tokens = child.GetTokens();
@@ -452,7 +452,7 @@ internal partial class FormulaEvaluator
 		}
 		if (node.GetChildren().Count > 1)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		FormulaNode child = (FormulaNode)node.GetChildren()[0];
 		byte[] tokens = child.GetTokens();
@@ -465,7 +465,7 @@ internal partial class FormulaEvaluator
 			case 29:
 			case 30:
 			case 31:
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 		}
 		object value;
@@ -533,7 +533,7 @@ internal partial class FormulaEvaluator
 		int sheetIndex = 0;
 		if (cell != null)
 		{
-			sheetIndex = cell.cells_0.GetWorksheet().Index;
+			sheetIndex = cell.cells.GetWorksheet().Index;
 		}
 		int externIndex = 0;
 		int bookIndex = Workbook.Worksheets.GetSelfBookIndex();
@@ -636,7 +636,7 @@ internal partial class FormulaEvaluator
 		switch (argumentCount)
 		{
 		default:
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		case 1:
 		case 2:
 		{
@@ -693,7 +693,7 @@ internal partial class FormulaEvaluator
 					stringBuilder.Append(']');
 					if (node.GetChildren().Count == 1)
 					{
-						stringBuilder.Append(cell.cells_0.GetWorksheet().Name);
+						stringBuilder.Append(cell.cells.GetWorksheet().Name);
 					}
 					else
 					{
@@ -706,7 +706,7 @@ internal partial class FormulaEvaluator
 						}
 						else
 						{
-							stringBuilder.Append(cell.cells_0.GetWorksheet().Name);
+							stringBuilder.Append(cell.cells.GetWorksheet().Name);
 						}
 					}
 					return stringBuilder.ToString();
@@ -728,7 +728,7 @@ internal partial class FormulaEvaluator
 						// A sheet prefix is written only for another sheet of this same workbook.
 						// The name is quoted when FormulaTextWriter.NeedsQuotes says so, as in 'My
 						// Sheet'!$B$3.
-						if (bookIndex == Workbook.Worksheets.GetSelfBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells_0.GetWorksheet().Index != sheetIndex))
+						if (bookIndex == Workbook.Worksheets.GetSelfBookIndex() && sheetIndex >= 0 && sheetIndex < Workbook.Worksheets.Count && (cell == null || cell.cells.GetWorksheet().Index != sheetIndex))
 						{
 							string sheetName = Workbook.Worksheets[sheetIndex].Name;
 							bool quoted = global::Formulas.FormulaTextWriter.NeedsQuotes(sheetName);
@@ -887,7 +887,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count < 2 || node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		// Child 0 is the selector, and the choices start at child 1.
 		object value = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
@@ -922,7 +922,7 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren().Count != 2)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		// A null number or significance yields 0 instead of an error.
 		object numberValue = EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
@@ -971,11 +971,11 @@ internal partial class FormulaEvaluator
 	{
 		if (node.GetChildren() == null || node.GetChildren().Count == 0)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		if (node.GetChildren().Count > 30)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		int count = 0;
 		object value = null;

@@ -532,7 +532,7 @@ namespace App.Formulas
 				}
 				// Under this worksheet setting, text operands count as zero before the addition is
 				// done.
-				if (cell != null && cell.cells_0.GetWorksheet().IsTransitionEvaluation())
+				if (cell != null && cell.cells.GetWorksheet().IsTransitionEvaluation())
 				{
 					if (left != null && left is string)
 						left = (double)0;
@@ -599,7 +599,7 @@ namespace App.Formulas
 					right = null;
 					break;
 				}
-				if (cell != null && cell.cells_0.GetWorksheet().IsTransitionEvaluation())
+				if (cell != null && cell.cells.GetWorksheet().IsTransitionEvaluation())
 				{
 					if (left != null && left is string)
 						left = (double)0;

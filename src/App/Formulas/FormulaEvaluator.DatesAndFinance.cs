@@ -326,7 +326,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || node.GetChildren().Count < 2 || node.GetChildren().Count > 3;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.ToDateSerial(this.EvaluateNode(argument, cell), this.Workbook.Settings);
@@ -449,7 +449,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || node.GetChildren().Count < 1 || node.GetChildren().Count > 2;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			int returnType = 1;
 			bool hasReturnType = node.GetChildren().Count > 1;
@@ -816,7 +816,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || node.GetChildren().Count < 1 || node.GetChildren().Count > 2;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			object value = this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell);
 			value = ValueConverter.ToNumber(this.Workbook, value, false, this.Workbook.Settings);
@@ -852,7 +852,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || node.GetChildren().Count != 1;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = this.EvaluateNode(argument, cell);
@@ -913,7 +913,7 @@ namespace App.Formulas
 			object result;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object value = this.EvaluateNode(argument, cell);
@@ -1020,7 +1020,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren().Count != 2;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode argument = (FormulaNode)node.GetChildren()[0];
 			object numberValue = this.EvaluateNode(argument, cell);
@@ -1109,7 +1109,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || count < 2 || count > 5;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell), this.Workbook.Settings.Date1904);
 			bool firstNotNumber = !(value is double);
@@ -1189,7 +1189,7 @@ namespace App.Formulas
 			object result;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell), this.Workbook.Settings.Date1904);
 			bool firstNotNumber = !(value is double);
@@ -1248,7 +1248,7 @@ namespace App.Formulas
 			bool invalid = node.GetChildren() == null || node.GetChildren().Count != 3;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell), this.Workbook.Settings.Date1904);
 			bool costNotNumber = !(value is double);
@@ -1296,13 +1296,13 @@ namespace App.Formulas
 			bool missing = node.GetChildren() == null;
 			if (missing)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			int count = node.GetChildren().Count;
 			bool wrongCount = count != 4;
 			if (wrongCount)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			double[] arguments = new double[count];
 			object result;
@@ -1330,13 +1330,13 @@ namespace App.Formulas
 			bool missing = node.GetChildren() == null;
 			if (missing)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			int count = node.GetChildren().Count;
 			bool wrongCount = count != 3;
 			if (wrongCount)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			double[] arguments = new double[count];
 			object result;
@@ -1367,7 +1367,7 @@ namespace App.Formulas
 			object result;
 			if (invalid)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode((FormulaNode)node.GetChildren()[0], cell), this.Workbook.Settings.Date1904);
 			bool firstNotNumber = !(value is double);

@@ -959,7 +959,7 @@ internal partial class FormulaEvaluator
                 ArrayList arguments = new ArrayList();
                 ArrayList data = new ArrayList();
                 data.Add(this.Workbook);
-                data.Add(cell.cells_0.GetWorksheet());
+                data.Add(cell.cells.GetWorksheet());
                 data.Add(cell);
                 ArrayList argumentTexts = new ArrayList();
                 ReferredAreaCollection referredAreas = new ReferredAreaCollection();
@@ -1085,7 +1085,7 @@ internal partial class FormulaEvaluator
                 if (child.GetTokens() != null)
                 {
                     ReferredAreaCollection referredAreaCollection = new ReferredAreaCollection();
-                    PrecedentResolver.GetPrecedents(child.GetTokens(), 0, child.GetTokens().Length - 1, cell.Row, cell.Column, this.Workbook.Worksheets, cell.cells_0, referredAreaCollection, false, null, cell.cells_0.GetWorksheet().Name);
+                    PrecedentResolver.GetPrecedents(child.GetTokens(), 0, child.GetTokens().Length - 1, cell.Row, cell.Column, this.Workbook.Worksheets, cell.cells, referredAreaCollection, false, null, cell.cells.GetWorksheet().Name);
                     // Only an argument that resolves to exactly one area contributes that area.
                     // Zero areas, as for a constant, or several areas, as for a union, both record
                     // null, so the handler cannot tell those two cases apart here.
@@ -1116,7 +1116,7 @@ internal partial class FormulaEvaluator
     {
         if ((node.GetChildren() == null) || (node.GetChildren().Count != 2))
         {
-            throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetReference());
+            throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetReference());
         }
         FormulaNode child = (FormulaNode) node.GetChildren()[0];
         object value = this.EvaluateNode(child, cell);

@@ -59,7 +59,7 @@ internal partial class FormulaEvaluator{
 			}
 			return AnnuityCalculator.BetaInverse(startValue, endValue, n, type, p);
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateThreeArgNumeric(FormulaNode node, Cell cell)
@@ -94,7 +94,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.StudentTDistribution(num2, num3, (int)n);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateTwoArgNumeric(FormulaNode node, Cell cell)
@@ -120,7 +120,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.StudentTInverse(num2, num3);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateDualNumericPair(FormulaNode node, Cell cell)
@@ -145,7 +145,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.ChiSquareDistribution(operand, num);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateDualNumericRatio(FormulaNode node, Cell cell)
@@ -170,7 +170,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.ChiSquareInverse(operand, num);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateThreeArgRounding(FormulaNode node, Cell cell)
@@ -202,7 +202,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.FDistribution(num, num2, n);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateThreeArgScaling(FormulaNode node, Cell cell)
@@ -234,7 +234,7 @@ internal partial class FormulaEvaluator{
 				return AnnuityCalculator.FInverse(num, num2, n);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	/// <summary>
@@ -269,7 +269,7 @@ internal partial class FormulaEvaluator{
 				}
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateTextFromArgument(FormulaNode node, Cell cell)
@@ -288,7 +288,7 @@ internal partial class FormulaEvaluator{
 				return TextFunctions.ToProperCase((string)value);
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateRepeatText(FormulaNode node, Cell cell)
@@ -342,7 +342,7 @@ internal partial class FormulaEvaluator{
 				return null;
 			}
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateOffsetReference(FormulaNode node, Cell cell)
@@ -600,7 +600,7 @@ internal partial class FormulaEvaluator{
 			node.SetLabel("OFFSET");
 			return null;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	/// <summary>
@@ -683,7 +683,7 @@ internal partial class FormulaEvaluator{
 			}
 			return ErrorType.Value;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	/// <summary>
@@ -782,7 +782,7 @@ internal partial class FormulaEvaluator{
 			}
 			return num;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	private object EvaluateMinimum(FormulaNode node, Cell cell)
@@ -873,7 +873,7 @@ internal partial class FormulaEvaluator{
 			}
 			return num;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	/// <summary>
@@ -954,7 +954,7 @@ internal partial class FormulaEvaluator{
 			}
 			return num;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 }
 }

@@ -535,7 +535,7 @@ internal partial class FormulaEvaluator
 		// calculation chain in this mode.
 		if (calculationMode == CalculationMode.const_0 && createCalcChain && callerCell != null)
 		{
-			callerCell.cells_0.formulas.Listener.RegisterRange(((CellFormula)callerCell.cellValue.Value).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
+			callerCell.cells.formulas.Listener.RegisterRange(((CellFormula)callerCell.cellValue.Value).Index, sheet.Index, startRow, startColumn, endRow, endColumn);
 		}
 		if (node.GetParent() == null)
 		{

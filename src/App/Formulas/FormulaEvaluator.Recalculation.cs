@@ -33,7 +33,7 @@ namespace App.Formulas
 				}
 				return result;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLn(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -56,7 +56,7 @@ namespace App.Formulas
 				}
 				return Math.Log(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateLog10(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -77,7 +77,7 @@ namespace App.Formulas
 				}
 				return Math.Log10(number);
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateSign(FormulaNode functionNode, Aspose.Cells.Cell cell)
@@ -102,7 +102,7 @@ namespace App.Formulas
 				}
 				return 0.0;
 			}
-			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new Aspose.Cells.CellsException(Aspose.Cells.ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		/// <summary>
@@ -415,7 +415,7 @@ namespace App.Formulas
 						{
 							int row;
 							int column;
-							cell.cells_0.GetWorksheets().Formula.GetReference(cell.GetStoredTokens(), out row, out column);
+							cell.cells.GetWorksheets().Formula.GetReference(cell.GetStoredTokens(), out row, out column);
 							Aspose.Cells.Cell anchorCell = cell.row_0.rowCollection_0.Accessor.GetCell(row, column);
 							if (anchorCell != null && anchorCell.GetCalculationState() == 0 && anchorCell.GetAreaFormula() != null && !anchorCell.GetAreaFormula().IsShared() && anchorCell.GetAreaFormula().GetRecalcState() == 0)
 							{
@@ -473,7 +473,7 @@ namespace App.Formulas
 					{
 						// The key uses the sheet name plus the cell name, so cells with the same
 						// address on different sheets stay apart.
-						string key = cell.cells_0.GetWorksheet().Name + "!" + cell.GetCellName();
+						string key = cell.cells.GetWorksheet().Name + "!" + cell.GetCellName();
 						if (this.GetIterationCells()[key] != null)
 						{
 							DependencyEntry existing = (DependencyEntry)this.GetIterationCells()[key];

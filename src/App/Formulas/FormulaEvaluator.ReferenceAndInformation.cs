@@ -253,7 +253,7 @@ namespace App.Formulas
 							scope.cellArea_0.EndColumn = c;
 							// A plain A1 reference without a sheet part resolves on the calling
 							// cell's sheet, or on the active sheet when there is no cell.
-							scope.int_1 = (cell != null) ? cell.cells_0.GetWorksheet().Index : Workbook.Worksheets.ActiveSheetIndex;
+							scope.int_1 = (cell != null) ? cell.cells.GetWorksheet().Index : Workbook.Worksheets.ActiveSheetIndex;
 							return scope;
 						case "ROW":
 							return r + 1d;
@@ -262,7 +262,7 @@ namespace App.Formulas
 					}
 				}
 
-				return ResolveFunctionValue(null, (cell != null) ? cell.cells_0.GetWorksheet() : Workbook.Worksheets[Workbook.Worksheets.ActiveSheetIndex], cell, r, c);
+				return ResolveFunctionValue(null, (cell != null) ? cell.cells.GetWorksheet() : Workbook.Worksheets[Workbook.Worksheets.ActiveSheetIndex], cell, r, c);
 			}
 
 			if (text.IndexOf(":") != -1)
@@ -299,18 +299,18 @@ namespace App.Formulas
 									 scope.cellArea_0.EndRow = endRow;
 									 scope.cellArea_0.StartColumn = startColumn;
 									 scope.cellArea_0.EndColumn = endColumn;
-									  scope.int_1 = cell.cells_0.GetWorksheet().Index;
+									  scope.int_1 = cell.cells.GetWorksheet().Index;
 									return scope;
 								// COUNT and COUNTA get the range values directly instead of going
 								// through CalculateRange.
 								case "COUNT":
 								case "COUNTA":
-                                    return this.ResolveRangeValue(node, cell.cells_0.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn);
+                                    return this.ResolveRangeValue(node, cell.cells.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn);
 
 							}
 						}
  
-						return CalculateRange(node, cell.cells_0.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, true);
+						return CalculateRange(node, cell.cells.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, true);
 					}
 				}
 	
@@ -380,7 +380,7 @@ namespace App.Formulas
 				{
 					// The first value is taken from the top-left cell of the named range.
 					Cell firstCell = nameRange[0, 0];
-					return ResolveFunctionValue(null, firstCell.cells_0.GetWorksheet(), cell, firstCell.Row, firstCell.Column);
+					return ResolveFunctionValue(null, firstCell.cells.GetWorksheet(), cell, firstCell.Row, firstCell.Column);
 				}
                 return this.ResolveRangeValue(node, nameRange.Worksheet, cell, nameRange.FirstRow, nameRange.FirstRow + nameRange.RowCount - 1, nameRange.FirstColumn, nameRange.FirstColumn + nameRange.ColumnCount - 1);
 			}

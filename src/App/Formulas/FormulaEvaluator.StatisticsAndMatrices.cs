@@ -592,7 +592,7 @@ internal partial class FormulaEvaluator
 			}
 			return ErrorType.Number;
 		}
-		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+		throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 	}
 
 	/// <summary>
@@ -604,7 +604,7 @@ internal partial class FormulaEvaluator
 		int count = node.GetChildren().Count;
 		if (node.GetChildren() == null || count < 3 || count > 6)
 		{
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 		object value = ValueConverter.NormalizeValue(EvaluateNode((FormulaNode)node.GetChildren()[0], cell), Workbook.Settings.Date1904);
 		if (!(value is double first))

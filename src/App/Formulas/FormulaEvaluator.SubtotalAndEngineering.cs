@@ -15,7 +15,7 @@ namespace App.Formulas
 			// spreadsheet error.
 			if (node.GetChildren().Count == 0)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			double total = 0.0;
 			int count = 0;
@@ -122,7 +122,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			// NormalizeValue turns the argument into a double where it can, using the workbook's
@@ -140,7 +140,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -155,7 +155,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -180,7 +180,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -204,7 +204,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -219,7 +219,7 @@ namespace App.Formulas
 		{
 			if (node.GetChildren().Count != 1)
 			{
-				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+				throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 			}
 			FormulaNode child = (FormulaNode)node.GetChildren()[0];
 			object value = ValueConverter.NormalizeValue(this.EvaluateNode(child, cell), this.Workbook.Settings.Date1904);
@@ -283,7 +283,7 @@ namespace App.Formulas
 				}
 				return ErrorType.Number;
 			}
-			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells_0.GetWorksheet().Name + ":" + cell.GetCellName());
+			throw new CellsException(ExceptionType.Formula, "Invalid formula in " + cell.cells.GetWorksheet().Name + ":" + cell.GetCellName());
 		}
 
 		private object EvaluateSubtotal(FormulaNode node, Cell cell)

@@ -21,7 +21,7 @@ namespace App.Formulas
 			{
 				if (cell != null)
 				{
-					cell.cells_0.formulas.Listener.RegisterCell(((CellFormula) cell.cellValue.Value).Index, first, second, third);
+					cell.cells.formulas.Listener.RegisterCell(((CellFormula) cell.cellValue.Value).Index, first, second, third);
 				}
 			}
 		}
@@ -173,7 +173,7 @@ namespace App.Formulas
 					// there down to the sheet's MaxRow in a single column.
 					int startRow = (int) (BitConverter.ToUInt16(array2, 2)) + 1;
 					int columnIndex = (int) (array2[4] & 255);
-					return this.CalculateRange(node, cell.cells_0.GetWorksheet(), cell, startRow, cell.cells_0.MaxRow, columnIndex, columnIndex, false);
+					return this.CalculateRange(node, cell.cells.GetWorksheet(), cell, startRow, cell.cells.MaxRow, columnIndex, columnIndex, false);
 				}
 				return ErrorType.Ref;
 			}
@@ -374,7 +374,7 @@ namespace App.Formulas
 							area.cellArea_0.EndRow = row;
 							area.cellArea_0.StartColumn = col;
 							area.cellArea_0.EndColumn = col;
-							area.int_1 = cell.cells_0.GetWorksheet().Index;
+							area.int_1 = cell.cells.GetWorksheet().Index;
 							return area;
 						}
 						if (label == "ROWS" || label == "COLUMNS")
@@ -383,7 +383,7 @@ namespace App.Formulas
 						}
 					}
 				}
-				return this.ResolveFunctionValue(node, cell.cells_0.GetWorksheet(), cell, row, col);
+				return this.ResolveFunctionValue(node, cell.cells.GetWorksheet(), cell, row, col);
 			}
 			case 37:
 			case 69:
@@ -393,7 +393,7 @@ namespace App.Formulas
 				int endRow = (int) BitConverter.ToUInt16(node.GetTokens(), 3);
 				int startColumn = (int) node.GetTokens()[5];
 				int endColumn = (int) node.GetTokens()[7];
-				return this.CalculateRange(node, cell.cells_0.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, node.GetTokens()[0] == 101);
+				return this.CalculateRange(node, cell.cells.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, node.GetTokens()[0] == 101);
 			}
 			case 42:
 			case 43:
@@ -418,7 +418,7 @@ namespace App.Formulas
 				// relative.
 				int row2 = ReferenceHelper.ReadRow(node.GetTokens(), 1, cell.Row, node.GetTokens()[4]);
 				int col2 = ReferenceHelper.ReadColumn(node.GetTokens(), 3, cell.Column, node.GetTokens()[4]);
-				return this.ResolveFunctionValue(node, cell.cells_0.GetWorksheet(), cell, row2, col2);
+				return this.ResolveFunctionValue(node, cell.cells.GetWorksheet(), cell, row2, col2);
 			}
 			case 45:
 			case 77:
@@ -428,7 +428,7 @@ namespace App.Formulas
 				int endRow2 = ReferenceHelper.ReadRow(node.GetTokens(), 3, cell.Row, node.GetTokens()[8]);
 				int startColumn2 = ReferenceHelper.ReadColumn(node.GetTokens(), 5, cell.Column, node.GetTokens()[6]);
 				int endColumn2 = ReferenceHelper.ReadColumn(node.GetTokens(), 7, cell.Column, node.GetTokens()[8]);
-				return this.CalculateRange(node, cell.cells_0.GetWorksheet(), cell, startRow2, endRow2, startColumn2, endColumn2, false);
+				return this.CalculateRange(node, cell.cells.GetWorksheet(), cell, startRow2, endRow2, startColumn2, endColumn2, false);
 			}
 			case 57:
 			case 89:

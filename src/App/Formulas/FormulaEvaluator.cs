@@ -437,7 +437,7 @@ namespace App.Formulas {
                 if (cell == null) {
                     return ErrorType.Value;
                 }
-                return this.CalculateRange(node, cell.cells_0.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, isArrayContext);
+                return this.CalculateRange(node, cell.cells.GetWorksheet(), cell, startRow, endRow, startColumn, endColumn, isArrayContext);
             }
             if (left is SheetArea && right is SheetArea) {
                 SheetArea leftArea = (SheetArea)left;
@@ -615,7 +615,7 @@ namespace App.Formulas {
             }
             // Under a workbook-level setting, a blank or whitespace-only string operand is
             // compared as 0.
-            if (cell != null && cell.cells_0.GetWorksheet().IsTransitionEvaluation()) {
+            if (cell != null && cell.cells.GetWorksheet().IsTransitionEvaluation()) {
                 if (left != null && left is string && ((string)left).Trim() == "") {
                     left = 0.0;
                 }

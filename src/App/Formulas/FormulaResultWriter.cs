@@ -29,7 +29,7 @@ namespace App.Formulas
 						int j = row != null && row.Length == 1 ? 0 : c - area.StartColumn;
 						value = row != null && j < row.Length ? row[j] : ErrorType.NA;
 					}
-					master.cells_0[r, c].SetFormulaResult(value, 2);
+					master.cells[r, c].SetFormulaResult(value, 2);
 				}
 			}
 		}

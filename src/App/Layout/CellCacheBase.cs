@@ -7,13 +7,13 @@ namespace App.Layout
 	/// </summary>
 	internal abstract class CellCacheBase
 	{
-		protected Row row_0;
+		protected Row ownerRow;
 
 		private int hint = -1;
 
 		protected CellCacheBase(Row row)
 		{
-			row_0 = row;
+			ownerRow = row;
 		}
 
 		public abstract int CurrentIndex { get; set; }
@@ -51,7 +51,7 @@ namespace App.Layout
 		/// </summary>
 		internal int IndexOfColumn(int column)
 		{
-			int index = row_0.rowData.FindIndexInRange(column, hint);
+			int index = ownerRow.rowData.FindIndexInRange(column, hint);
 			if (index >= 0)
 			{
 				hint = index;
@@ -70,8 +70,8 @@ namespace App.Layout
 			{
 				return false;
 			}
-			cell.int_0 = index;
-			cell.cellValue = row_0.rowData.ReadCell(index, cell.cellValue, 7);
+			cell.dataIndex = index;
+			cell.cellValue = ownerRow.rowData.ReadCell(index, cell.cellValue, 7);
 			return true;
 		}
 
@@ -85,7 +85,7 @@ namespace App.Layout
 			{
 				return null;
 			}
-			return new Cell(row_0, index);
+			return new Cell(ownerRow, index);
 		}
 
 		private int PositionOf(int column, bool create)
@@ -93,7 +93,7 @@ namespace App.Layout
 			int index = IndexOfColumn(column);
 			if (index < 0 && create)
 			{
-				index = row_0.rowData.InsertCell(-index - 1, new CellValue(column));
+				index = ownerRow.rowData.InsertCell(-index - 1, new CellValue(column));
 				hint = index;
 			}
 			return index;

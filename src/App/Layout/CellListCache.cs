@@ -49,14 +49,14 @@ namespace App.Layout
 			if (head == null)
 			{
 				head = new CellNode();
-				head.cell = new Cell(row_0, index);
+				head.cell = new Cell(ownerRow, index);
 				return head.cell;
 			}
-			int num = row_0.RowData.FindIndex(index);
+			int num = ownerRow.RowData.FindIndex(index);
 			if (head.cell.Column == num)
 			{
-				head.cell.int_0 = index;
-				head.cell.cellValue = row_0.RowData.ReadCell(index, head.cell.cellValue, 7);
+				head.cell.dataIndex = index;
+				head.cell.cellValue = ownerRow.RowData.ReadCell(index, head.cell.cellValue, 7);
 				return head.cell;
 			}
 			CellNode previous = head;
@@ -71,14 +71,14 @@ namespace App.Layout
 					previous.next = node.next;
 					node.next = head;
 					head = node;
-					head.cell.int_0 = index;
-					head.cell.cellValue = row_0.RowData.ReadCell(index, head.cell.cellValue, 7);
+					head.cell.dataIndex = index;
+					head.cell.cellValue = ownerRow.RowData.ReadCell(index, head.cell.cellValue, 7);
 					return head.cell;
 				}
 				if (count >= capacity)
 				{
 					previous.next = null;
-					node.cell = new Cell(row_0, index);
+					node.cell = new Cell(ownerRow, index);
 					node.next = head;
 					head = node;
 					return head.cell;
@@ -88,7 +88,7 @@ namespace App.Layout
 				count++;
 			}
 			node = new CellNode();
-			node.cell = new Cell(row_0, index);
+			node.cell = new Cell(ownerRow, index);
 			node.next = head;
 			head = node;
 			return head.cell;

@@ -37,7 +37,7 @@ namespace App.Layout
         {
             trailingWidth = -1;
             ColumnCollection columns = cells.Columns;
-            Column trailing = cells.Columns.column_0;
+            Column trailing = cells.Columns.defaultColumn;
             if (trailing != null && trailing.HasCustomWidth())
             {
                 firstTrailingColumn = trailing.Index;

@@ -23,7 +23,7 @@ namespace App.Layout
 		internal ColumnWidthCalculator2(Cells cells, int maxColumn, IUnitConverter converter)
 		{
 			ColumnCollection columnCollection = cells.Columns;
-			Column boundaryColumn = columnCollection.column_0;
+			Column boundaryColumn = columnCollection.defaultColumn;
 			defaultWidth = converter.ToRowIndex(columnCollection.Width);
 			int end;
 			if (boundaryColumn != null)

@@ -37,17 +37,17 @@ namespace App.Layout
 		public override Cell GetCell(int index)
 		{
 			CellValue value = new CellValue();
-			value = row_0.RowData.ReadCell(index, value, 7);
+			value = ownerRow.RowData.ReadCell(index, value, 7);
 			// Same column: the Cell object is reused and refreshed with the newly read value and
 			// index.
 			if (cell != null && cell.Column == value.Column)
 			{
 				cell.cellValue = value;
-				cell.int_0 = index;
+				cell.dataIndex = index;
 			}
 			else
 			{
-				cell = new Cell(row_0, index);
+				cell = new Cell(ownerRow, index);
 			}
 			return cell;
 		}

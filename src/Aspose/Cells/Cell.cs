@@ -15,14 +15,14 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class Cell
 	{
-		internal Cells cells_0;
+		internal Cells cells;
 
 		private Row row;
 
 		/// <summary>
 		/// The cell's position in its row's data.
 		/// </summary>
-		internal int int_0;
+		internal int dataIndex;
 
 		/// <summary>
 		/// The stored value: its type (CellValueType2), data and style index. Dates are numbers
@@ -41,9 +41,9 @@ namespace Aspose.Cells
 		/// </summary>
 		internal Cell(Row row, int index, CellValue value, bool owned)
 		{
-			this.cells_0 = row.cells;
+			this.cells = row.cells;
 			this.row = row;
-			this.int_0 = index;
+			this.dataIndex = index;
 			this.cellValue = owned ? value : new CellValue(value);
 		}
 
@@ -98,8 +98,8 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void UpdateValue()
 		{
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
-			this.cellValue = this.row.rowData.ReadCell(this.int_0, this.cellValue, 7);
+			this.dataIndex = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.cellValue = this.row.rowData.ReadCell(this.dataIndex, this.cellValue, 7);
 		}
 
 		/// <summary>
@@ -108,9 +108,9 @@ namespace Aspose.Cells
 		/// </summary>
 		internal void StoreValue()
 		{
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
-			this.cellValue.StyleIndex = this.row.rowData.ReadCell(this.int_0, new CellValue(), 2).StyleIndex;
-			this.row.rowData.WriteCell(this.int_0, this.cellValue, 7);
+			this.dataIndex = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.cellValue.StyleIndex = this.row.rowData.ReadCell(this.dataIndex, new CellValue(), 2).StyleIndex;
+			this.row.rowData.WriteCell(this.dataIndex, this.cellValue, 7);
 		}
 
 		/// <summary>
@@ -173,7 +173,7 @@ namespace Aspose.Cells
 						double number = result.Type == CellValueType2.Integer ? CompactNumber.ToDouble((int)value) : (double)value;
 						if (this.IsDateFormatted())
 						{
-							return CellsHelper.GetDateTimeFromDouble(number, this.cells_0.GetWorksheet().Workbook.Settings.Date1904);
+							return CellsHelper.GetDateTimeFromDouble(number, this.cells.GetWorksheet().Workbook.Settings.Date1904);
 						}
 						return number;
 					case CellValueType2.Error:
@@ -206,7 +206,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.cells_0.GetWorksheet();
+				return this.cells.GetWorksheet();
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace Aspose.Cells
 				{
 					return (string)v;
 				}
-				CalculationOptions options = this.cells_0.GetWorksheet().Workbook.Settings.GetCulture();
+				CalculationOptions options = this.cells.GetWorksheet().Workbook.Settings.GetCulture();
 				return options.Format(this.GetFormatCode(options), v, false).StringValue;
 			}
 		}
@@ -302,7 +302,7 @@ namespace Aspose.Cells
 		/// </summary>
 		private bool IsDateFormatted()
 		{
-			return DateFormatPattern.IsDateFormatCode(this.GetFormatCode(this.cells_0.GetWorksheet().Workbook.Settings.GetCulture()));
+			return DateFormatPattern.IsDateFormatCode(this.GetFormatCode(this.cells.GetWorksheet().Workbook.Settings.GetCulture()));
 		}
 
 		/// <summary>
@@ -310,7 +310,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public virtual Style GetStyle()
 		{
-			Style copy = new Style(this.cells_0.GetWorksheets());
+			Style copy = new Style(this.cells.GetWorksheets());
 			copy.Copy(this.GetDisplayStyle());
 			return copy;
 		}
@@ -321,10 +321,10 @@ namespace Aspose.Cells
 		/// </summary>
 		public virtual void SetStyle(Style style)
 		{
-			StyleCollection styles = this.cells_0.GetWorkbook().GetStyles();
+			StyleCollection styles = this.cells.GetWorkbook().GetStyles();
 			if (!this.HasOwnStyle())
 			{
-				this.SetStyleIndex(styles.IndexOf(new Style(this.cells_0.GetWorksheets())));
+				this.SetStyleIndex(styles.IndexOf(new Style(this.cells.GetWorksheets())));
 			}
 			styles[this.cellValue.StyleIndex].Copy(style);
 		}
@@ -335,8 +335,8 @@ namespace Aspose.Cells
 		internal virtual void SetStyleIndex(int styleIndex)
 		{
 			this.cellValue.StyleIndex = styleIndex;
-			this.int_0 = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
-			this.row.rowData.WriteCell(this.int_0, this.cellValue, 2);
+			this.dataIndex = this.row.cellCollection.IndexOfColumn(this.cellValue.Column);
+			this.row.rowData.WriteCell(this.dataIndex, this.cellValue, 2);
 		}
 
 		/// <summary>
@@ -374,12 +374,12 @@ namespace Aspose.Cells
 				{
 					return null;
 				}
-				FormulaManager manager = this.cells_0.GetWorksheets().Formula;
+				FormulaManager manager = this.cells.GetWorksheets().Formula;
 				if (formula.IsInArray)
 				{
 					int row, column;
 					manager.GetReference(formula.Formula, out row, out column);
-					FormulaInfo body = this.cells_0[row, column].GetFormulaBody();
+					FormulaInfo body = this.cells[row, column].GetFormulaBody();
 					return body == null || !body.IsArray() ? null : manager.GetFormula(body.Formula, row, column);
 				}
 				return manager.GetFormula(formula.Formula, this.row.Index, this.Column);
@@ -394,7 +394,7 @@ namespace Aspose.Cells
 					}
 					return;
 				}
-				this.SetFormula(new CellFormula(this.row.Index, this.Column, this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.GetWorksheet().Index, this.row.Index, this.Column, value, 0)));
+				this.SetFormula(new CellFormula(this.row.Index, this.Column, this.cells.GetWorksheets().Formula.Parse(this.cells.GetWorksheet().Index, this.row.Index, this.Column, value, 0)));
 			}
 		}
 
@@ -404,7 +404,7 @@ namespace Aspose.Cells
 		internal virtual void SetFormula(CellFormula formula)
 		{
 			this.ResetValue();
-			this.cells_0.formulas.Add(formula);
+			this.cells.formulas.Add(formula);
 			this.cellValue.Type = CellValueType2.Formula;
 			this.cellValue.Value = formula;
 			this.ResetState();
@@ -421,7 +421,7 @@ namespace Aspose.Cells
 			{
 				throw new CellsException(ExceptionType.InvalidData, "Invalid array formula area: " + rowNumber + " rows, " + columnNumber + " columns");
 			}
-			byte[] tokens = this.cells_0.GetWorksheets().Formula.Parse(this.cells_0.GetWorksheet().Index, this.row.Index, this.Column, arrayFormula, 0);
+			byte[] tokens = this.cells.GetWorksheets().Formula.Parse(this.cells.GetWorksheet().Index, this.row.Index, this.Column, arrayFormula, 0);
 			byte[] reference = FormulaManager.CreateReference(this.row.Index, this.Column);
 			CellArea area = CellArea.CreateCellArea(this.row.Index, this.Column, this.row.Index + rowNumber - 1, this.Column + columnNumber - 1);
 			for (int r = 0; r < rowNumber; r++)
@@ -432,7 +432,7 @@ namespace Aspose.Cells
 					CellFormula formula = r + c == 0 ? new FormulaHeaderCell(row, column, new FormulaInfo(tokens, area, true)) : new CellFormula(row, column);
 					formula.Formula = reference;
 					formula.SetInArray(true);
-					this.cells_0[row, column].SetFormula(formula);
+					this.cells[row, column].SetFormula(formula);
 				}
 			}
 		}
@@ -446,7 +446,7 @@ namespace Aspose.Cells
 			CellFormula formula = this.GetCellFormula();
 			if (formula != null && formula.IsInArray)
 			{
-				FormulaInfo body = this.cells_0[BitConverter.ToUInt16(formula.Formula, 1), BitConverter.ToUInt16(formula.Formula, 3)].GetFormulaBody();
+				FormulaInfo body = this.cells[BitConverter.ToUInt16(formula.Formula, 1), BitConverter.ToUInt16(formula.Formula, 3)].GetFormulaBody();
 				return body == null || !body.IsArray() ? null : body.Formula;
 			}
 			return formula == null ? null : formula.Formula;
@@ -467,7 +467,7 @@ namespace Aspose.Cells
 			ParsedNumber parsed = null;
 			if (isConverted && stringValue != null)
 			{
-				parsed = NameResolver.TryParseCellValue(stringValue, this.cells_0.GetWorksheet().Workbook.Settings.GetCulture());
+				parsed = NameResolver.TryParseCellValue(stringValue, this.cells.GetWorksheet().Workbook.Settings.GetCulture());
 			}
 			if (parsed == null)
 			{
@@ -548,7 +548,7 @@ namespace Aspose.Cells
 
 		public void PutValue(DateTime dateTime)
 		{
-			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells_0.GetWorksheet().Workbook.Settings.Date1904), true);
+			this.SetValue(CellsHelper.GetDoubleFromDateTime(dateTime, this.cells.GetWorksheet().Workbook.Settings.Date1904), true);
 		}
 
 		private void SetValue(object value, bool isDate)
@@ -594,7 +594,7 @@ namespace Aspose.Cells
 				this.ClearValue();
 				return;
 			}
-			TextValue entry = this.cells_0.GetWorksheets().sharedStrings.GetOrAdd(value);
+			TextValue entry = this.cells.GetWorksheets().sharedStrings.GetOrAdd(value);
 			this.SetRawValue(CellValueType2.String, entry, false);
 		}
 
@@ -626,14 +626,14 @@ namespace Aspose.Cells
 		{
 			if (this.cellValue.Type == CellValueType2.Formula)
 			{
-				this.cells_0.formulas.RemoveAt(((CellFormula)this.cellValue.Value).Index);
+				this.cells.formulas.RemoveAt(((CellFormula)this.cellValue.Value).Index);
 			}
 			if (this.cellValue.Type == CellValueType2.String)
 			{
 				TextValue entry = (TextValue)this.cellValue.Value;
-				if (entry.Index >= 0 && this.cells_0.GetWorksheets().sharedStrings.GetByIndex(entry.Index) == entry)
+				if (entry.Index >= 0 && this.cells.GetWorksheets().sharedStrings.GetByIndex(entry.Index) == entry)
 				{
-					this.cells_0.GetWorksheets().sharedStrings.ReleaseEntry(entry);
+					this.cells.GetWorksheets().sharedStrings.ReleaseEntry(entry);
 				}
 			}
 		}
@@ -705,7 +705,7 @@ namespace Aspose.Cells
 		/// </summary>
 		public ConditionalFormattingResult GetConditionalFormattingResult()
 		{
-			return this.cells_0.GetWorksheet().ConditionalFormattings.GetResult(this);
+			return this.cells.GetWorksheet().ConditionalFormattings.GetResult(this);
 		}
 
 		/// <summary>
@@ -713,7 +713,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal Style GetDisplayStyle()
 		{
-			return this.cells_0.GetWorkbook().GetStyles()[this.GetStyleIndex()];
+			return this.cells.GetWorkbook().GetStyles()[this.GetStyleIndex()];
 		}
 
 		/// <summary>
@@ -728,11 +728,11 @@ namespace Aspose.Cells
 				throw new CellsException(ExceptionType.InvalidData, "Invalid characters of cell " + this.Name + ": start " + startIndex + ", length " + length);
 			}
 			RichTextString rich = this.GetRichText();
-			ArrayList runs = rich.GetCharacters(this.cells_0.GetWorksheets(), this);
+			ArrayList runs = rich.GetCharacters(this.cells.GetWorksheets(), this);
 			if (runs == null || runs.Count == 0)
 			{
 				runs = new ArrayList();
-				FontSetting whole = new FontSetting(0, text.Length, this.cells_0.GetWorksheets(), false);
+				FontSetting whole = new FontSetting(0, text.Length, this.cells.GetWorksheets(), false);
 				whole.Font.Copy(this.GetStyle().Font);
 				runs.Add(whole);
 			}
@@ -765,7 +765,7 @@ namespace Aspose.Cells
 			{
 				return null;
 			}
-			ArrayList runs = ((RichTextString)this.cellValue.Value).GetCharacters(this.cells_0.GetWorksheets(), this);
+			ArrayList runs = ((RichTextString)this.cellValue.Value).GetCharacters(this.cells.GetWorksheets(), this);
 			if (runs == null)
 			{
 				return null;
@@ -784,7 +784,7 @@ namespace Aspose.Cells
 				return (RichTextString)entry;
 			}
 			RichTextString rich = new RichTextString(entry.Text, null, 1);
-			this.cells_0.GetWorksheets().sharedStrings.AppendRichText(rich);
+			this.cells.GetWorksheets().sharedStrings.AppendRichText(rich);
 			this.SetRawValue(CellValueType2.String, rich, false);
 			return rich;
 		}
@@ -988,7 +988,7 @@ namespace Aspose.Cells
 			else if (value is DateTime)
 			{
 				formula.ValueType = App.Layout.CellValueType2.Number;
-				formula.Value = CellsHelper.GetDoubleFromDateTime((DateTime)value, this.cells_0.GetWorkbook().Settings.Date1904);
+				formula.Value = CellsHelper.GetDoubleFromDateTime((DateTime)value, this.cells.GetWorkbook().Settings.Date1904);
 			}
 			else if (value is bool || value is string)
 			{

@@ -364,7 +364,7 @@ namespace Aspose.Cells
 			{
 				return this.columnLookup.GetWidth(column);
 			}
-			Column stored = this.Columns.GetColumnOrNull(column) ?? this.Columns.column_0;
+			Column stored = this.Columns.GetColumnOrNull(column) ?? this.Columns.defaultColumn;
 			return stored == null ? -1 : stored.GetStyleIndex();
 		}
 

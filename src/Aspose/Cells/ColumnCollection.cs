@@ -103,7 +103,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The settings columns without their own take, null when they are the plain ones.
 		/// </summary>
-		internal Column column_0;
+		internal Column defaultColumn;
 
 		/// <summary>
 		/// The position of the column with columnIndex among the stored ones; -1 when it is not
@@ -115,12 +115,12 @@ namespace Aspose.Cells
 		}
 
 		/// <summary>
-		/// The style index a column without its own entry takes: column_0's from its index on,
+		/// The style index a column without its own entry takes: defaultColumn's from its index on,
 		/// else 15, the default style's.
 		/// </summary>
 		internal int GetDefaultWidth(int columnIndex)
 		{
-			return (this.column_0 != null && columnIndex >= this.column_0.Index) ? this.column_0.GetStyleIndex() : 15;
+			return (this.defaultColumn != null && columnIndex >= this.defaultColumn.Index) ? this.defaultColumn.GetStyleIndex() : 15;
 		}
 
 		/// <summary>

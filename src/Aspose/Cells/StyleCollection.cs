@@ -117,7 +117,7 @@ namespace Aspose.Cells
 				Cells cells = sheets[i].Cells;
 				for (int j = -1; j < cells.Columns.Count; j++)
 				{
-					Column column = j < 0 ? cells.Columns.column_0 : cells.Columns.GetColumnByIndex(j);
+					Column column = j < 0 ? cells.Columns.defaultColumn : cells.Columns.GetColumnByIndex(j);
 					if (column != null && column.GetStyleIndex() > -1)
 					{
 						used[column.GetStyleIndex()] = true;

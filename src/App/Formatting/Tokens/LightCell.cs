@@ -59,7 +59,7 @@ namespace App.Formatting.Tokens
 		}
 
 		/// <summary>
-		/// Lookup order is the cell's own index, then the row's; when the row yields 15, cells_0 is
+		/// Lookup order is the cell's own index, then the row's; when the row yields 15, cells is
 		/// consulted for cellValue.Column, and 15 is kept if that lookup is negative.
 		/// </summary>
 		public override Style GetStyle()
@@ -71,7 +71,7 @@ namespace App.Formatting.Tokens
 				num = Aspose.Cells.Row.GetStyleIndex(row_0.RowData);
 				if (num == 15)
 				{
-					num = cells_0.GetColumnStyleIndex(cellValue.Column);
+					num = cells.GetColumnStyleIndex(cellValue.Column);
 					if (num < 0)
 					{
 						num = 15;

@@ -136,7 +136,7 @@ namespace App.Formatting.Tokens
 					// covers from character 0.
 					if (i == 0 && start != 0)
 					{
-						FontSetting fontSetting = new FontSetting(0, start, cell.cells_0.GetWorksheets(), false);
+						FontSetting fontSetting = new FontSetting(0, start, cell.cells.GetWorksheets(), false);
 						fontSetting.Font.Copy(cell.GetDisplayStyle().Font);
 						arrayList.Add(fontSetting);
 					}
@@ -153,8 +153,8 @@ namespace App.Formatting.Tokens
 					{
 						length = (int)BitConverter.ToUInt16(formatRuns, i + 4) - start;
 					}
-					FontSetting fontSetting2 = new FontSetting(start, length, cell.cells_0.GetWorksheets(), false);
-					fontSetting2.Font.Copy(cell.cells_0.GetWorksheets().GetFont(fontIndex));
+					FontSetting fontSetting2 = new FontSetting(start, length, cell.cells.GetWorksheets(), false);
+					fontSetting2.Font.Copy(cell.cells.GetWorksheets().GetFont(fontIndex));
 					arrayList.Add(fontSetting2);
 				}
 				this.CharacterList = arrayList;
@@ -178,11 +178,11 @@ namespace App.Formatting.Tokens
 			this.Text = source.Text;
 			this.CharacterList = new ArrayList();
 			this.FormatRuns = null;
-			ArrayList characters = source.GetCharacters(sourceCell.cells_0.GetWorksheets(), sourceCell);
+			ArrayList characters = source.GetCharacters(sourceCell.cells.GetWorksheets(), sourceCell);
 			for (int i = 0; i < characters.Count; i++)
 			{
 				FontSetting fontSetting = (FontSetting)characters[i];
-				FontSetting fontSetting2 = new FontSetting(fontSetting.StartIndex, fontSetting.Length, targetCell.cells_0.GetWorksheets(), false);
+				FontSetting fontSetting2 = new FontSetting(fontSetting.StartIndex, fontSetting.Length, targetCell.cells.GetWorksheets(), false);
 				fontSetting2.Font.Copy(fontSetting.Font);
 				this.CharacterList.Add(fontSetting2);
 			}

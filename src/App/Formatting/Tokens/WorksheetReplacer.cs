@@ -551,7 +551,7 @@ namespace App.Formatting.Tokens
 			else 
 				col_num = 255 - s_col;
 
-			Cells cells = cell.cells_0;
+			Cells cells = cell.cells;
 			for (int r=0; r<row_num; r++)
 			{
 				DataRow row = newValue.Rows[r];
