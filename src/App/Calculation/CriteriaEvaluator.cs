@@ -46,8 +46,8 @@ namespace App.Calculation
 				if (ranges.Length == 1 && resultRange is SheetArea)
 				{
 					SheetArea sized = (SheetArea)resultRange;
-					sized.cellArea_0.EndRow = sized.cellArea_0.StartRow + rows - 1;
-					sized.cellArea_0.EndColumn = sized.cellArea_0.StartColumn + columns - 1;
+					sized.cellArea.EndRow = sized.cellArea.StartRow + rows - 1;
+					sized.cellArea.EndColumn = sized.cellArea.StartColumn + columns - 1;
 					resultRange = sized;
 				}
 				results = CriteriaEvaluator.GetValues(evaluator, resultRange, rows, columns);
@@ -148,8 +148,8 @@ namespace App.Calculation
 		{
 			if (range is SheetArea)
 			{
-				CellArea area = ((SheetArea)range).cellArea_0;
-				int sheetIndex = ((SheetArea)range).int_1;
+				CellArea area = ((SheetArea)range).cellArea;
+				int sheetIndex = ((SheetArea)range).sheetIndex;
 				int rowCount = area.EndRow - area.StartRow + 1;
 				int columnCount = area.EndColumn - area.StartColumn + 1;
 				if (rowCount < 1)

@@ -137,8 +137,8 @@ internal class IndexFunction
 			if (reference is SheetArea)
 			{
 				SheetArea area = (SheetArea)reference;
-				Cells cells = workbook.Worksheets[area.int_1].Cells;
-				CellArea cellArea = area.cellArea_0;
+				Cells cells = workbook.Worksheets[area.sheetIndex].Cells;
+				CellArea cellArea = area.cellArea;
 				int rowIndex = (int)App.Helpers.ValueConverter.ToDouble(rowValue);
 				int columnIndex = (int)App.Helpers.ValueConverter.ToDouble(columnValue);
 				if (rowIndex == 0)
@@ -174,7 +174,7 @@ internal class IndexFunction
 					{
 						cellArea.StartColumn = startColumn;
 						cellArea.EndColumn = endColumn;
-						area.cellArea_0 = cellArea;
+						area.cellArea = cellArea;
 						return area;
 					}
 					return evaluator.CalculateRange(node, cells.GetWorksheet(), currentCell, cellArea.StartRow, cellArea.EndRow, startColumn, endColumn, false, true);
@@ -200,7 +200,7 @@ internal class IndexFunction
 					{
 						cellArea.StartRow = row;
 						cellArea.EndRow = row;
-						area.cellArea_0 = cellArea;
+						area.cellArea = cellArea;
 						return area;
 					}
 					return evaluator.CalculateRange(node, cells.GetWorksheet(), currentCell, row, row, cellArea.StartColumn, cellArea.EndColumn, false);
@@ -231,7 +231,7 @@ internal class IndexFunction
 						{
 							cellArea.StartRow = (cellArea.EndRow = row);
 							cellArea.StartColumn = (cellArea.EndColumn = column);
-							area.cellArea_0 = cellArea;
+							area.cellArea = cellArea;
 							return area;
 						}
 					}

@@ -704,7 +704,7 @@ namespace App.Formulas
 					App.Formatting.Tokens.SheetArea area = (App.Formatting.Tokens.SheetArea)obj3;
 					// A result range that is both more than one row and more than one column
 					// cannot be indexed in one direction, so it gives #N/A.
-					if (area.cellArea_0.StartRow != area.cellArea_0.EndRow && area.cellArea_0.StartColumn != area.cellArea_0.EndColumn)
+					if (area.cellArea.StartRow != area.cellArea.EndRow && area.cellArea.StartColumn != area.cellArea.EndColumn)
 					{
 						return Aspose.Cells.ErrorType.NA;
 					}
@@ -814,9 +814,9 @@ namespace App.Formulas
 				if (source is App.Formatting.Tokens.SheetArea)
 				{
 					App.Formatting.Tokens.SheetArea area = (App.Formatting.Tokens.SheetArea)source;
-					int row = area.cellArea_0.StartRow + rowOffset;
-					int column = area.cellArea_0.StartColumn + columnOffset;
-					Aspose.Cells.Cell cell = this.Workbook.Worksheets[area.int_1].Cells.Rows.Accessor.GetCell(row, column);
+					int row = area.cellArea.StartRow + rowOffset;
+					int column = area.cellArea.StartColumn + columnOffset;
+					Aspose.Cells.Cell cell = this.Workbook.Worksheets[area.sheetIndex].Cells.Rows.Accessor.GetCell(row, column);
 					if (cell == null)
 					{
 						return null;

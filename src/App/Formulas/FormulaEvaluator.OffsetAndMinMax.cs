@@ -371,7 +371,7 @@ internal partial class FormulaEvaluator{
 			if (obj is SheetArea)
 			{
 				SheetArea sheetArea = (SheetArea)obj;
-				CellArea cellArea = sheetArea.cellArea_0;
+				CellArea cellArea = sheetArea.cellArea;
 				int num;
 				if (obj2 == null)
 				{
@@ -557,7 +557,7 @@ internal partial class FormulaEvaluator{
 						string text = node.GetParent().GetLabel();
 						if (text != null && (text == "ROW" || text == "ROWS" || text == "COLUMN" || text == "COLUMNS"))
 						{
-							sheetArea.cellArea_0 = cellArea;
+							sheetArea.cellArea = cellArea;
 							return sheetArea;
 						}
 					}
@@ -566,14 +566,14 @@ internal partial class FormulaEvaluator{
 						byte b = node.GetParent().GetTokens()[0];
 						if (b == 17)
 						{
-							sheetArea.cellArea_0 = cellArea;
+							sheetArea.cellArea = cellArea;
 							return sheetArea;
 						}
 					}
 				}
 				else if (cell == null)
 				{
-					sheetArea.cellArea_0 = cellArea;
+					sheetArea.cellArea = cellArea;
 					return sheetArea;
 				}
 				// A single-cell result is resolved to that cell's value. A larger area is resolved
@@ -583,16 +583,16 @@ internal partial class FormulaEvaluator{
 					if (node.GetParent() != null && node.GetParent().GetTokens() != null && node.GetTokens().Length > 0 && node.GetParent().GetTokens()[0] == 17)
 					{
 						node.SetLabel("OFFSET");
-						sheetArea.cellArea_0 = cellArea;
+						sheetArea.cellArea = cellArea;
 						return sheetArea;
 					}
-					object result = this.ResolveFunctionValue(node, this.Workbook.Worksheets[sheetArea.int_1], cell, cellArea.StartRow, cellArea.StartColumn);
+					object result = this.ResolveFunctionValue(node, this.Workbook.Worksheets[sheetArea.sheetIndex], cell, cellArea.StartRow, cellArea.StartColumn);
 					node.SetLabel("OFFSET");
 					return result;
 				}
 				else
 				{
-					object result = this.ResolveRangeValue(node, this.Workbook.Worksheets[sheetArea.int_1], cell, cellArea.StartRow, cellArea.EndRow, cellArea.StartColumn, cellArea.EndColumn);
+					object result = this.ResolveRangeValue(node, this.Workbook.Worksheets[sheetArea.sheetIndex], cell, cellArea.StartRow, cellArea.EndRow, cellArea.StartColumn, cellArea.EndColumn);
 					node.SetLabel("OFFSET");
 					return result;
 				}

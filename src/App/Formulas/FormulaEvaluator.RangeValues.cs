@@ -28,11 +28,11 @@ internal partial class FormulaEvaluator
 					// argument position falls through to the plain value lookup at the end of the
 					// switch.
 					SheetArea cellResult = default(SheetArea);
-					cellResult.cellArea_0.StartRow = row;
-					cellResult.cellArea_0.EndRow = row;
-					cellResult.cellArea_0.StartColumn = column;
-					cellResult.cellArea_0.EndColumn = column;
-					cellResult.int_1 = sheet.Index;
+					cellResult.cellArea.StartRow = row;
+					cellResult.cellArea.EndRow = row;
+					cellResult.cellArea.StartColumn = column;
+					cellResult.cellArea.EndColumn = column;
+					cellResult.sheetIndex = sheet.Index;
 					return cellResult;
 				}
 				break;
@@ -47,28 +47,28 @@ internal partial class FormulaEvaluator
 			case ":":
 			{
 				SheetArea result = default(SheetArea);
-				result.cellArea_0.StartRow = row;
-				result.cellArea_0.EndRow = row;
-				result.cellArea_0.StartColumn = column;
-				result.cellArea_0.EndColumn = column;
-				// Unlike the CELL case, this descriptor also carries int_0 and the worksheet,
+				result.cellArea.StartRow = row;
+				result.cellArea.EndRow = row;
+				result.cellArea.StartColumn = column;
+				result.cellArea.EndColumn = column;
+				// Unlike the CELL case, this descriptor also carries bookIndex and the worksheet,
 				// which later code may read.
-				result.int_0 = Workbook.Worksheets.GetSelfBookIndex();
-				result.int_1 = sheet.Index;
-				result.worksheet_0 = sheet;
+				result.bookIndex = Workbook.Worksheets.GetSelfBookIndex();
+				result.sheetIndex = sheet.Index;
+				result.worksheet = sheet;
 				return result;
 			}
 			case "GETPIVOTDATA":
 				if (node.GetParent().GetChildren()[1] == node)
 				{
 					SheetArea pivotResult = default(SheetArea);
-					pivotResult.cellArea_0.StartRow = row;
-					pivotResult.cellArea_0.EndRow = row;
-					pivotResult.cellArea_0.StartColumn = column;
-					pivotResult.cellArea_0.EndColumn = column;
-					pivotResult.int_1 = sheet.Index;
-					pivotResult.int_0 = Workbook.Worksheets.GetSelfBookIndex();
-					pivotResult.worksheet_0 = sheet;
+					pivotResult.cellArea.StartRow = row;
+					pivotResult.cellArea.EndRow = row;
+					pivotResult.cellArea.StartColumn = column;
+					pivotResult.cellArea.EndColumn = column;
+					pivotResult.sheetIndex = sheet.Index;
+					pivotResult.bookIndex = Workbook.Worksheets.GetSelfBookIndex();
+					pivotResult.worksheet = sheet;
 					return pivotResult;
 				}
 				break;
@@ -471,7 +471,7 @@ internal partial class FormulaEvaluator
 			array[i - 2] = item;
 		}
 		SheetArea pivotArea = (SheetArea)pivotReference;
-		return pivotArea.worksheet_0.PivotTables.GetPivotDataValue(pivotArea.cellArea_0.StartRow, pivotArea.cellArea_0.StartColumn, dataField.ToString(), array);
+		return pivotArea.worksheet.PivotTables.GetPivotDataValue(pivotArea.cellArea.StartRow, pivotArea.cellArea.StartColumn, dataField.ToString(), array);
 	}
 
 	/// <summary>
@@ -696,11 +696,11 @@ internal partial class FormulaEvaluator
 					{
 						endRow = Math.Min(GetMaxRow(sheet.Index), endRow);
 						SheetArea conditionArea = default(SheetArea);
-						conditionArea.cellArea_0.StartRow = startRow;
-						conditionArea.cellArea_0.EndRow = endRow;
-						conditionArea.cellArea_0.StartColumn = startColumn;
-						conditionArea.cellArea_0.EndColumn = endColumn;
-						conditionArea.int_1 = sheet.Index;
+						conditionArea.cellArea.StartRow = startRow;
+						conditionArea.cellArea.EndRow = endRow;
+						conditionArea.cellArea.StartColumn = startColumn;
+						conditionArea.cellArea.EndColumn = endColumn;
+						conditionArea.sheetIndex = sheet.Index;
 						return conditionArea;
 					}
 					return ResolveRangeValue(node, sheet, callerCell, startRow, endRow, startColumn, endColumn);
@@ -939,11 +939,11 @@ internal partial class FormulaEvaluator
 				break;
 			}
 			SheetArea indexArea = default(SheetArea);
-			indexArea.cellArea_0.StartRow = startRow;
-			indexArea.cellArea_0.EndRow = endRow;
-			indexArea.cellArea_0.StartColumn = startColumn;
-			indexArea.cellArea_0.EndColumn = endColumn;
-			indexArea.int_1 = sheet.Index;
+			indexArea.cellArea.StartRow = startRow;
+			indexArea.cellArea.EndRow = endRow;
+			indexArea.cellArea.StartColumn = startColumn;
+			indexArea.cellArea.EndColumn = endColumn;
+			indexArea.sheetIndex = sheet.Index;
 			return indexArea;
 		}
 		case "VLOOKUP":
@@ -952,11 +952,11 @@ internal partial class FormulaEvaluator
 			if (node.GetParent().GetChildren()[1] == node)
 			{
 				SheetArea lookupArea = default(SheetArea);
-				lookupArea.cellArea_0.StartRow = startRow;
-				lookupArea.cellArea_0.EndRow = endRow;
-				lookupArea.cellArea_0.StartColumn = startColumn;
-				lookupArea.cellArea_0.EndColumn = endColumn;
-				lookupArea.int_1 = sheet.Index;
+				lookupArea.cellArea.StartRow = startRow;
+				lookupArea.cellArea.EndRow = endRow;
+				lookupArea.cellArea.StartColumn = startColumn;
+				lookupArea.cellArea.EndColumn = endColumn;
+				lookupArea.sheetIndex = sheet.Index;
 				return lookupArea;
 			}
 			break;
@@ -964,25 +964,25 @@ internal partial class FormulaEvaluator
 			if (node.GetParent().GetChildren().Count > 2 && node.GetParent().GetChildren()[2] == node)
 			{
 				SheetArea resultArea = default(SheetArea);
-				resultArea.cellArea_0.StartRow = startRow;
+				resultArea.cellArea.StartRow = startRow;
 				// LOOKUP's result range keeps its end bounds as written, so its shape follows the
 				// reference rather than the normalized lookup range.
-				resultArea.cellArea_0.EndRow = originalEndRow;
-				resultArea.cellArea_0.StartColumn = startColumn;
-				resultArea.cellArea_0.EndColumn = originalEndColumn;
-				resultArea.int_1 = sheet.Index;
+				resultArea.cellArea.EndRow = originalEndRow;
+				resultArea.cellArea.StartColumn = startColumn;
+				resultArea.cellArea.EndColumn = originalEndColumn;
+				resultArea.sheetIndex = sheet.Index;
 				return resultArea;
 			}
 			break;
 		case "OFFSET":
 		{
 			SheetArea offsetArea = default(SheetArea);
-			offsetArea.cellArea_0.StartRow = startRow;
-			offsetArea.cellArea_0.EndRow = endRow;
-			offsetArea.cellArea_0.StartColumn = startColumn;
-			offsetArea.cellArea_0.EndColumn = endColumn;
-			offsetArea.int_1 = sheet.Index;
-			offsetArea.int_0 = Workbook.Worksheets.GetSelfBookIndex();
+			offsetArea.cellArea.StartRow = startRow;
+			offsetArea.cellArea.EndRow = endRow;
+			offsetArea.cellArea.StartColumn = startColumn;
+			offsetArea.cellArea.EndColumn = endColumn;
+			offsetArea.sheetIndex = sheet.Index;
+			offsetArea.bookIndex = Workbook.Worksheets.GetSelfBookIndex();
 			return offsetArea;
 		}
 		case "SUMIF":
@@ -997,11 +997,11 @@ internal partial class FormulaEvaluator
 			endRow = Math.Min(GetMaxRow(sheet.Index), endRow);
 			{
 				SheetArea criteriaArea = default(SheetArea);
-				criteriaArea.cellArea_0.StartRow = startRow;
-				criteriaArea.cellArea_0.EndRow = endRow;
-				criteriaArea.cellArea_0.StartColumn = startColumn;
-				criteriaArea.cellArea_0.EndColumn = endColumn;
-				criteriaArea.int_1 = sheet.Index;
+				criteriaArea.cellArea.StartRow = startRow;
+				criteriaArea.cellArea.EndRow = endRow;
+				criteriaArea.cellArea.StartColumn = startColumn;
+				criteriaArea.cellArea.EndColumn = endColumn;
+				criteriaArea.sheetIndex = sheet.Index;
 				return criteriaArea;
 			}
 		case "SUMIFS":
@@ -1013,11 +1013,11 @@ internal partial class FormulaEvaluator
 			endRow = Math.Min(GetMaxRow(sheet.Index), endRow);
 			{
 				SheetArea criteriaArea = default(SheetArea);
-				criteriaArea.cellArea_0.StartRow = startRow;
-				criteriaArea.cellArea_0.EndRow = endRow;
-				criteriaArea.cellArea_0.StartColumn = startColumn;
-				criteriaArea.cellArea_0.EndColumn = endColumn;
-				criteriaArea.int_1 = sheet.Index;
+				criteriaArea.cellArea.StartRow = startRow;
+				criteriaArea.cellArea.EndRow = endRow;
+				criteriaArea.cellArea.StartColumn = startColumn;
+				criteriaArea.cellArea.EndColumn = endColumn;
+				criteriaArea.sheetIndex = sheet.Index;
 				return criteriaArea;
 			}
 		case "ROW":
@@ -1046,11 +1046,11 @@ internal partial class FormulaEvaluator
 			}
 			{
 				SheetArea subtotalArea = default(SheetArea);
-				subtotalArea.cellArea_0.StartRow = startRow;
-				subtotalArea.cellArea_0.StartColumn = startColumn;
-				subtotalArea.cellArea_0.EndRow = endRow;
-				subtotalArea.cellArea_0.EndColumn = endColumn;
-				subtotalArea.int_1 = sheet.Index;
+				subtotalArea.cellArea.StartRow = startRow;
+				subtotalArea.cellArea.StartColumn = startColumn;
+				subtotalArea.cellArea.EndRow = endRow;
+				subtotalArea.cellArea.EndColumn = endColumn;
+				subtotalArea.sheetIndex = sheet.Index;
 				return subtotalArea;
 			}
 		case "MCORRELS":
@@ -1074,23 +1074,23 @@ internal partial class FormulaEvaluator
 		case ":":
 		{
 			SheetArea operatorArea = default(SheetArea);
-			operatorArea.cellArea_0.StartRow = startRow;
-			operatorArea.cellArea_0.EndRow = endRow;
-			operatorArea.cellArea_0.StartColumn = startColumn;
-			operatorArea.cellArea_0.EndColumn = endColumn;
-			operatorArea.int_1 = sheet.Index;
+			operatorArea.cellArea.StartRow = startRow;
+			operatorArea.cellArea.EndRow = endRow;
+			operatorArea.cellArea.StartColumn = startColumn;
+			operatorArea.cellArea.EndColumn = endColumn;
+			operatorArea.sheetIndex = sheet.Index;
 			return operatorArea;
 		}
 		case "GETPIVOTDATA":
 			if (node.GetParent().GetChildren()[1] == node)
 			{
 				SheetArea pivotArea = default(SheetArea);
-				pivotArea.cellArea_0.StartRow = startRow;
-				pivotArea.cellArea_0.EndRow = endRow;
-				pivotArea.cellArea_0.StartColumn = startColumn;
-				pivotArea.cellArea_0.EndColumn = endColumn;
-				pivotArea.int_1 = sheet.Index;
-				pivotArea.worksheet_0 = sheet;
+				pivotArea.cellArea.StartRow = startRow;
+				pivotArea.cellArea.EndRow = endRow;
+				pivotArea.cellArea.StartColumn = startColumn;
+				pivotArea.cellArea.EndColumn = endColumn;
+				pivotArea.sheetIndex = sheet.Index;
+				pivotArea.worksheet = sheet;
 				return pivotArea;
 			}
 			break;

@@ -98,12 +98,12 @@ namespace App.Formulas
 										case "OFFSET":
 										case ":":
 											SheetArea scope = new SheetArea();
-											scope.cellArea_0 = new CellArea();
-											 scope.cellArea_0.StartRow = startRow;
-											 scope.cellArea_0.EndRow = endRow;
-											 scope.cellArea_0.StartColumn = startColumn;
-											 scope.cellArea_0.EndColumn = endColumn;
-											scope.int_1 = worksheet.Index;
+											scope.cellArea = new CellArea();
+											 scope.cellArea.StartRow = startRow;
+											 scope.cellArea.EndRow = endRow;
+											 scope.cellArea.StartColumn = startColumn;
+											 scope.cellArea.EndColumn = endColumn;
+											scope.sheetIndex = worksheet.Index;
 											return scope;
 									}
 								}
@@ -128,12 +128,12 @@ namespace App.Formulas
 								case "OFFSET": 
 								case ":":
 									SheetArea scope = new SheetArea();
-									scope.cellArea_0 = new CellArea();
-									scope.cellArea_0.StartRow = r;
-									scope.cellArea_0.EndRow = r;
-									scope.cellArea_0.StartColumn = c;
-									scope.cellArea_0.EndColumn = c;
-									scope.int_1 = worksheet.Index;
+									scope.cellArea = new CellArea();
+									scope.cellArea.StartRow = r;
+									scope.cellArea.EndRow = r;
+									scope.cellArea.StartColumn = c;
+									scope.cellArea.EndColumn = c;
+									scope.sheetIndex = worksheet.Index;
 									return scope;
 								case "ROW":
 									return r + 1d;
@@ -181,17 +181,17 @@ namespace App.Formulas
 										case "OFFSET": 
 										case ":":
 											SheetArea scope = new SheetArea();
-											scope.cellArea_0 = new CellArea();
+											scope.cellArea = new CellArea();
 											// The cell area array is read in the order start row,
 											// start column, end row, end column; the variable
 											// names do not follow that order, so ROWS is r0 - c1 +
 											// 1 and COLUMNS is num8 - r1 + 1. For a name on B2:D5
 											// ROWS gives 4 - 1 + 1 = 4.
-											scope.cellArea_0.StartRow = c1;
-											scope.cellArea_0.EndRow = r0; 
-											scope.cellArea_0.StartColumn = r1;
-											scope.cellArea_0.EndColumn = num8;
-											scope.int_1 = num10;
+											scope.cellArea.StartRow = c1;
+											scope.cellArea.EndRow = r0; 
+											scope.cellArea.StartColumn = r1;
+											scope.cellArea.EndColumn = num8;
+											scope.sheetIndex = num10;
 											return scope;
 										case "ROW":
 											return c1 + 1d;
@@ -246,14 +246,14 @@ namespace App.Formulas
 						case ":":
 						case "OFFSET":
 							SheetArea scope = new SheetArea();
-							scope.cellArea_0 = new CellArea();
-							scope.cellArea_0.StartRow = r;
-							scope.cellArea_0.EndRow = r;
-							scope.cellArea_0.StartColumn = c;
-							scope.cellArea_0.EndColumn = c;
+							scope.cellArea = new CellArea();
+							scope.cellArea.StartRow = r;
+							scope.cellArea.EndRow = r;
+							scope.cellArea.StartColumn = c;
+							scope.cellArea.EndColumn = c;
 							// A plain A1 reference without a sheet part resolves on the calling
 							// cell's sheet, or on the active sheet when there is no cell.
-							scope.int_1 = (cell != null) ? cell.cells.GetWorksheet().Index : Workbook.Worksheets.ActiveSheetIndex;
+							scope.sheetIndex = (cell != null) ? cell.cells.GetWorksheet().Index : Workbook.Worksheets.ActiveSheetIndex;
 							return scope;
 						case "ROW":
 							return r + 1d;
@@ -294,12 +294,12 @@ namespace App.Formulas
 								case "OFFSET":
 								case ":":
 									SheetArea scope = new SheetArea();
-									scope.cellArea_0 = new CellArea();
-									 scope.cellArea_0.StartRow = startRow;
-									 scope.cellArea_0.EndRow = endRow;
-									 scope.cellArea_0.StartColumn = startColumn;
-									 scope.cellArea_0.EndColumn = endColumn;
-									  scope.int_1 = cell.cells.GetWorksheet().Index;
+									scope.cellArea = new CellArea();
+									 scope.cellArea.StartRow = startRow;
+									 scope.cellArea.EndRow = endRow;
+									 scope.cellArea.StartColumn = startColumn;
+									 scope.cellArea.EndColumn = endColumn;
+									  scope.sheetIndex = cell.cells.GetWorksheet().Index;
 									return scope;
 								// COUNT and COUNTA get the range values directly instead of going
 								// through CalculateRange.
@@ -328,7 +328,7 @@ namespace App.Formulas
 					// With no calling cell there is no context to take a first value from, so the
 					// area itself is returned.
 					if (cell == null)
-						return new SheetArea() { int_1 = nameRange.Worksheet.Index, cellArea_0 = nameRange.Area };
+						return new SheetArea() { sheetIndex = nameRange.Worksheet.Index, cellArea = nameRange.Area };
 
 					if ((node.GetParent() != null) && (node.GetParent().GetLabel() != null))
 					{
@@ -344,10 +344,10 @@ namespace App.Formulas
 									break;
 								case "OFFSET":
 								case ":":
-							return new SheetArea() {int_1 = nameRange.Worksheet.Index, cellArea_0 = nameRange.Area};
+							return new SheetArea() {sheetIndex = nameRange.Worksheet.Index, cellArea = nameRange.Area};
 								case "COUNTIF":
 									//Only if the name range is the first argument of COUNTIF function should the referenced range be returned
-						            if (node.GetParent().GetChildren()[0] == node) return new SheetArea() {int_1 = nameRange.Worksheet.Index, cellArea_0 = nameRange.Area};
+						            if (node.GetParent().GetChildren()[0] == node) return new SheetArea() {sheetIndex = nameRange.Worksheet.Index, cellArea = nameRange.Area};
 									else
 										useFirstValue = true;
 									break;

@@ -313,11 +313,11 @@ namespace App.Formulas
 						if (result is SheetArea)
 						{
 							SheetArea area = (SheetArea) result;
-							int areaSheetIndex = area.int_1;
-							startRow = area.cellArea_0.StartRow;
-							startColumn = area.cellArea_0.StartColumn;
-							endRow = area.cellArea_0.EndRow;
-							endColumn = area.cellArea_0.EndColumn;
+							int areaSheetIndex = area.sheetIndex;
+							startRow = area.cellArea.StartRow;
+							startColumn = area.cellArea.StartColumn;
+							endRow = area.cellArea.EndRow;
+							endColumn = area.cellArea.EndColumn;
 							if (startRow == endRow && startColumn == endColumn)
 							{
 								return this.ResolveFunctionValue(node, this.Workbook.Worksheets[areaSheetIndex], cell, startRow, startColumn);
@@ -370,11 +370,11 @@ namespace App.Formulas
 						if (label == "OFFSET" || label == ":")
 						{
 							SheetArea area = default(SheetArea);
-							area.cellArea_0.StartRow = row;
-							area.cellArea_0.EndRow = row;
-							area.cellArea_0.StartColumn = col;
-							area.cellArea_0.EndColumn = col;
-							area.int_1 = cell.cells.GetWorksheet().Index;
+							area.cellArea.StartRow = row;
+							area.cellArea.EndRow = row;
+							area.cellArea.StartColumn = col;
+							area.cellArea.EndColumn = col;
+							area.sheetIndex = cell.cells.GetWorksheet().Index;
 							return area;
 						}
 						if (label == "ROWS" || label == "COLUMNS")

@@ -112,11 +112,11 @@ namespace App.Formulas {
         /// whole-column references do not allocate huge value grids.
         /// </summary>
         internal RangeCacheEntry ResolveRange(SheetArea area, bool createIfMissing, bool loadValues, bool useDataRow) {
-            int sheetIndex = area.int_1;
-            int startRow = area.cellArea_0.StartRow;
-            int startColumn = area.cellArea_0.StartColumn;
-            int endRow = area.cellArea_0.EndRow;
-            int endColumn = area.cellArea_0.EndColumn;
+            int sheetIndex = area.sheetIndex;
+            int startRow = area.cellArea.StartRow;
+            int startColumn = area.cellArea.StartColumn;
+            int endRow = area.cellArea.EndRow;
+            int endColumn = area.cellArea.EndColumn;
             // Only rows are swapped here. Columns are passed through unchanged, so the caller must
             // supply StartColumn <= EndColumn.
             if (startRow > endRow) {
@@ -443,15 +443,15 @@ namespace App.Formulas {
                 SheetArea leftArea = (SheetArea)left;
                 SheetArea rightArea = (SheetArea)right;
                 // The two references must be on the same sheet. Otherwise the result is #VALUE!.
-                if (leftArea.int_1 != rightArea.int_1) {
+                if (leftArea.sheetIndex != rightArea.sheetIndex) {
                     return ErrorType.Value;
                 }
                 // This takes the smallest start and largest end of the two areas. Example: A1:B2
                 // with C3:D4 gives A1:D4.
-                int startRow = (leftArea.cellArea_0.StartRow >= rightArea.cellArea_0.StartRow) ? rightArea.cellArea_0.StartRow : leftArea.cellArea_0.StartRow;
-                int startColumn = (leftArea.cellArea_0.StartColumn >= rightArea.cellArea_0.StartColumn) ? rightArea.cellArea_0.StartColumn : leftArea.cellArea_0.StartColumn;
-                int endRow = (leftArea.cellArea_0.EndRow >= rightArea.cellArea_0.EndRow) ? leftArea.cellArea_0.EndRow : rightArea.cellArea_0.EndRow;
-                int endColumn = (leftArea.cellArea_0.EndColumn >= rightArea.cellArea_0.EndColumn) ? leftArea.cellArea_0.EndColumn : rightArea.cellArea_0.EndColumn;
+                int startRow = (leftArea.cellArea.StartRow >= rightArea.cellArea.StartRow) ? rightArea.cellArea.StartRow : leftArea.cellArea.StartRow;
+                int startColumn = (leftArea.cellArea.StartColumn >= rightArea.cellArea.StartColumn) ? rightArea.cellArea.StartColumn : leftArea.cellArea.StartColumn;
+                int endRow = (leftArea.cellArea.EndRow >= rightArea.cellArea.EndRow) ? leftArea.cellArea.EndRow : rightArea.cellArea.EndRow;
+                int endColumn = (leftArea.cellArea.EndColumn >= rightArea.cellArea.EndColumn) ? leftArea.cellArea.EndColumn : rightArea.cellArea.EndColumn;
                 // Under the AREAS function the range is only counted, giving 1, or #NULL! if it is
                 // inverted. No values are loaded.
                 if (node.GetParent() != null && node.GetLabel() == "AREAS") {
@@ -464,14 +464,14 @@ namespace App.Formulas {
                     // not calculated.
                     if (cell == null) {
                         SheetArea result = default(SheetArea);
-                        result.int_1 = leftArea.int_1;
-                        result.cellArea_0.StartRow = startRow;
-                        result.cellArea_0.StartColumn = startColumn;
-                        result.cellArea_0.EndRow = endRow;
-                        result.cellArea_0.EndColumn = endColumn;
+                        result.sheetIndex = leftArea.sheetIndex;
+                        result.cellArea.StartRow = startRow;
+                        result.cellArea.StartColumn = startColumn;
+                        result.cellArea.EndRow = endRow;
+                        result.cellArea.EndColumn = endColumn;
                         return result;
                     }
-                    return this.CalculateRange(node, this.Workbook.Worksheets[leftArea.int_1], cell, startRow, endRow, startColumn, endColumn, isArrayContext);
+                    return this.CalculateRange(node, this.Workbook.Worksheets[leftArea.sheetIndex], cell, startRow, endRow, startColumn, endColumn, isArrayContext);
                 }
             }
             // Any other operand pair gives null, not an error.
@@ -496,10 +496,10 @@ namespace App.Formulas {
             if (left is SheetArea && right is SheetArea) {
                 SheetArea leftArea = (SheetArea)left;
                 SheetArea rightArea = (SheetArea)right;
-                if (leftArea.int_1 != rightArea.int_1) {
+                if (leftArea.sheetIndex != rightArea.sheetIndex) {
                     return ErrorType.Value;
                 }
-                object intersection = AreaIntersector.Intersect(leftArea.cellArea_0, rightArea.cellArea_0);
+                object intersection = AreaIntersector.Intersect(leftArea.cellArea, rightArea.cellArea);
                 if (intersection == null) {
                     return ErrorType.Null;
                 }
@@ -509,7 +509,7 @@ namespace App.Formulas {
                 }
                 CellArea cellArea = (CellArea)intersection;
                 // Unlike EvaluateRange, this always passes false for the array context flag.
-                return this.CalculateRange(node, this.Workbook.Worksheets[leftArea.int_1], cell, cellArea.StartRow, cellArea.EndRow, cellArea.StartColumn, cellArea.EndColumn, false);
+                return this.CalculateRange(node, this.Workbook.Worksheets[leftArea.sheetIndex], cell, cellArea.StartRow, cellArea.EndRow, cellArea.StartColumn, cellArea.EndColumn, false);
             }
             return null;
         }

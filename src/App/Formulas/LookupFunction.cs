@@ -68,7 +68,7 @@ namespace App.Formulas
 			if (lookupRange is SheetArea)
 			{
 				SheetArea area = (SheetArea)lookupRange;
-				worksheet = workbook.Worksheets[area.int_1];
+				worksheet = workbook.Worksheets[area.sheetIndex];
 				startRow = area.Area.StartRow;
 				startColumn = area.Area.StartColumn;
 				endRow = area.Area.EndRow;

@@ -317,11 +317,11 @@ namespace App.Formatting.Tokens {
     /// </summary>
     internal struct SheetArea {
         // Fields
-        public int int_0;
-        public int int_1;
-        public Aspose.Cells.Worksheet worksheet_0;
-        public Aspose.Cells.CellArea cellArea_0;
-        internal int SheetIndex { get { return int_1; } }
-        internal Aspose.Cells.CellArea Area { get { return cellArea_0; } }
+        public int bookIndex;
+        public int sheetIndex;
+        public Aspose.Cells.Worksheet worksheet;
+        public Aspose.Cells.CellArea cellArea;
+        internal int SheetIndex { get { return sheetIndex; } }
+        internal Aspose.Cells.CellArea Area { get { return cellArea; } }
     }
 }
