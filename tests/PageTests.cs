@@ -123,7 +123,7 @@ namespace Cells.Tests
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 1, 1, 600f);
 			state.Parse("a&Bb&Bc");
-			ArrayList line = (ArrayList)state.arrayList_0[1][0];
+			ArrayList line = (ArrayList)state.sections[1][0];
 			Assert.Equal(3, line.Count);
 			Assert.False(((PageTextItem)line[0]).Font.IsBold);
 			Assert.Equal("b", ((PageTextItem)line[1]).Text);
@@ -136,18 +136,18 @@ namespace Cells.Tests
 		{
 			HeaderFooterState state = new HeaderFooterState(MakeSheet(1), 4, 9, 600f);
 			state.Parse("&L&\"Arial,Bold Italic\"&14&P+2/&N&C&&x\nnext&R&A &I&U");
-			ArrayList left = (ArrayList)state.arrayList_0[0][0];
+			ArrayList left = (ArrayList)state.sections[0][0];
 			Assert.Equal("6/9", LineText(left));
 			PageTextItem run = (PageTextItem)left[0];
 			Assert.Equal("Arial", run.Font.Name);
 			Assert.True(run.Font.IsBold && run.Font.IsItalic);
 			Assert.Equal(14, run.Font.Size);
 			// Each section starts again from the default font.
-			Assert.Equal(2, state.arrayList_0[1].Count);
-			Assert.Equal("&x", LineText((ArrayList)state.arrayList_0[1][0]));
-			Assert.Equal("next", LineText((ArrayList)state.arrayList_0[1][1]));
-			Assert.False(((PageTextItem)((ArrayList)state.arrayList_0[1][1])[0]).Font.IsBold);
-			Assert.Equal("Data ", LineText((ArrayList)state.arrayList_0[2][0]));
+			Assert.Equal(2, state.sections[1].Count);
+			Assert.Equal("&x", LineText((ArrayList)state.sections[1][0]));
+			Assert.Equal("next", LineText((ArrayList)state.sections[1][1]));
+			Assert.False(((PageTextItem)((ArrayList)state.sections[1][1])[0]).Font.IsBold);
+			Assert.Equal("Data ", LineText((ArrayList)state.sections[2][0]));
 		}
 
 		[Fact]

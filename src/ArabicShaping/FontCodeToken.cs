@@ -41,35 +41,35 @@ namespace ArabicShaping
 				break;
 			}
 			case 'B':
-				if (this.State.font_0.IsBold)
+				if (this.State.currentFont.IsBold)
 				{
-					this.State.font_0.IsBold = false;
+					this.State.currentFont.IsBold = false;
 				}
 				else
 				{
-					this.State.font_0.IsBold = true;
+					this.State.currentFont.IsBold = true;
 				}
 				break;
 			// E and U switch between their own underline type and None, so U after E gives single
 			// underline.
 			case 'E':
-				if (this.State.font_0.Underline == FontUnderlineType.Double)
+				if (this.State.currentFont.Underline == FontUnderlineType.Double)
 				{
-					this.State.font_0.Underline = FontUnderlineType.None;
+					this.State.currentFont.Underline = FontUnderlineType.None;
 				}
 				else
 				{
-					this.State.font_0.Underline = FontUnderlineType.Double;
+					this.State.currentFont.Underline = FontUnderlineType.Double;
 				}
 				break;
 			case 'I':
-				if (this.State.font_0.IsItalic)
+				if (this.State.currentFont.IsItalic)
 				{
-					this.State.font_0.IsItalic = false;
+					this.State.currentFont.IsItalic = false;
 				}
 				else
 				{
-					this.State.font_0.IsItalic = true;
+					this.State.currentFont.IsItalic = true;
 				}
 				break;
 			case 'K':
@@ -93,60 +93,60 @@ namespace ArabicShaping
 						InternalColor internalColor = new InternalColor(false);
 						internalColor.SetColor(ColorType.Theme, themeIndex);
 						internalColor.Tint = tint;
-						this.State.font_0.InternalColor = internalColor;
+						this.State.currentFont.InternalColor = internalColor;
 					}
 					else
 					{
 						red = int.Parse(text.Substring(index + 1, 2), NumberStyles.HexNumber);
 						green = int.Parse(text.Substring(index + 3, 2), NumberStyles.HexNumber);
 						blue = int.Parse(text.Substring(index + 5, 2), NumberStyles.HexNumber);
-						this.State.font_0.Color = Color.FromArgb(red, green, blue);
+						this.State.currentFont.Color = Color.FromArgb(red, green, blue);
 					}
 				}
 				catch
 				{
-					this.State.font_0.Color = Color.FromArgb(0, 0, 0);
+					this.State.currentFont.Color = Color.FromArgb(0, 0, 0);
 				}
 				index += 6;
 				break;
 			case 'S':
-				if (this.State.font_0.IsStrikeout)
+				if (this.State.currentFont.IsStrikeout)
 				{
-					this.State.font_0.IsStrikeout = false;
+					this.State.currentFont.IsStrikeout = false;
 				}
 				else
 				{
-					this.State.font_0.IsStrikeout = true;
+					this.State.currentFont.IsStrikeout = true;
 				}
 				break;
 			case 'U':
-				if (this.State.font_0.Underline == FontUnderlineType.Single)
+				if (this.State.currentFont.Underline == FontUnderlineType.Single)
 				{
-					this.State.font_0.Underline = FontUnderlineType.None;
+					this.State.currentFont.Underline = FontUnderlineType.None;
 				}
 				else
 				{
-					this.State.font_0.Underline = FontUnderlineType.Single;
+					this.State.currentFont.Underline = FontUnderlineType.Single;
 				}
 				break;
 			case 'X':
-				if (this.State.font_0.IsSuperscript)
+				if (this.State.currentFont.IsSuperscript)
 				{
-					this.State.font_0.IsSuperscript = false;
+					this.State.currentFont.IsSuperscript = false;
 				}
 				else
 				{
-					this.State.font_0.IsSuperscript = true;
+					this.State.currentFont.IsSuperscript = true;
 				}
 				break;
 			case 'Y':
-				if (this.State.font_0.IsSubscript)
+				if (this.State.currentFont.IsSubscript)
 				{
-					this.State.font_0.IsSubscript = false;
+					this.State.currentFont.IsSubscript = false;
 				}
 				else
 				{
-					this.State.font_0.IsSubscript = true;
+					this.State.currentFont.IsSubscript = true;
 				}
 				break;
 			default:
@@ -159,7 +159,7 @@ namespace ArabicShaping
 				{
 					index++;
 				}
-				this.State.font_0.Size = int.Parse(text.Substring(start, index - start));
+				this.State.currentFont.Size = int.Parse(text.Substring(start, index - start));
 				index--;
 				break;
 			}

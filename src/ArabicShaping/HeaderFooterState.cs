@@ -12,11 +12,11 @@ namespace ArabicShaping
 	{
 		internal HeaderFooterState(Worksheet worksheet, int pageNumber, int pageCount, float maxWidth)
 		{
-			this.worksheet_0 = worksheet;
-			this.int_0 = pageNumber;
-			this.int_1 = pageCount;
-			this.float_2 = maxWidth;
-			this.font_0 = new Font(worksheet.Workbook.Worksheets, null, false);
+			this.worksheet = worksheet;
+			this.pageNumber = pageNumber;
+			this.pageCount = pageCount;
+			this.maxWidth = maxWidth;
+			this.currentFont = new Font(worksheet.Workbook.Worksheets, null, false);
 			this.lineBreakToken = new LineBreakToken(this);
 			this.textWrapToken = new TextWrapToken(this);
 			this.lineResetToken = new LineResetToken(this);
@@ -27,13 +27,13 @@ namespace ArabicShaping
 			this.fontCodeToken = new FontCodeToken(this);
 			for (int i = 0; i < 3; i++)
 			{
-				this.arrayList_0[i] = new ArrayList();
-				this.arrayList_0[i].Add(new ArrayList());
+				this.sections[i] = new ArrayList();
+				this.sections[i].Add(new ArrayList());
 			}
 		}
 
 		/// <summary>
-		/// Runs the handlers over text; the lines end in arrayList_0.
+		/// Runs the handlers over text; the lines end in sections.
 		/// </summary>
 		internal void Parse(string text)
 		{
@@ -57,13 +57,13 @@ namespace ArabicShaping
 			string name = (comma < 0) ? fontName : fontName.Substring(0, comma);
 			if (name.Length != 0 && name != "-")
 			{
-				this.font_0.Name = name;
+				this.currentFont.Name = name;
 			}
 			if (comma >= 0)
 			{
 				string style = fontName.Substring(comma + 1).ToLowerInvariant();
-				this.font_0.IsBold = style.Contains("bold");
-				this.font_0.IsItalic = style.Contains("italic");
+				this.currentFont.IsBold = style.Contains("bold");
+				this.currentFont.IsItalic = style.Contains("italic");
 			}
 		}
 
@@ -72,65 +72,65 @@ namespace ArabicShaping
 		/// </summary>
 		internal void StartLine()
 		{
-			this.arrayList_0[this.int_2].Add(new ArrayList());
+			this.sections[this.section].Add(new ArrayList());
 		}
 
 		/// <summary>
-		/// Switches to the section int_2 names, and back to the default font.
+		/// Switches to the section section names, and back to the default font.
 		/// </summary>
 		internal void ResetFont()
 		{
-			this.font_0 = new Font(this.worksheet_0.Workbook.Worksheets, null, false);
+			this.currentFont = new Font(this.worksheet.Workbook.Worksheets, null, false);
 		}
 
 		/// <summary>
-		/// Ends the pending text string_0 as a run in the current font, or adds it to the line's
+		/// Ends the pending text pendingText as a run in the current font, or adds it to the line's
 		/// last run when that has the same font. An empty run is kept only to give an empty line
 		/// its height.
 		/// </summary>
 		internal void EndRun()
 		{
-			ArrayList lines = this.arrayList_0[this.int_2];
+			ArrayList lines = this.sections[this.section];
 			ArrayList line = (ArrayList)lines[lines.Count - 1];
 			PageTextItem last = (line.Count == 0) ? null : ((PageTextItem)line[line.Count - 1]);
-			if (last != null && this.string_0.Length != 0 && last.Font.IsSameAs(this.font_0) && last.Font.Underline == this.font_0.Underline)
+			if (last != null && this.pendingText.Length != 0 && last.Font.IsSameAs(this.currentFont) && last.Font.Underline == this.currentFont.Underline)
 			{
-				last.Text += this.string_0;
-				last.Width = TextMeasure.MeasureText(last.Text, last.Font, this.double_0).Width;
+				last.Text += this.pendingText;
+				last.Width = TextMeasure.MeasureText(last.Text, last.Font, this.scale).Width;
 			}
-			else if (this.string_0.Length != 0 || line.Count == 0)
+			else if (this.pendingText.Length != 0 || line.Count == 0)
 			{
-				Font font = new Font(this.worksheet_0.Workbook.Worksheets, null, false);
-				font.Copy(this.font_0);
-				System.Drawing.SizeF size = TextMeasure.MeasureText(this.string_0.Length == 0 ? "I" : this.string_0, font, this.double_0);
-				line.Add(new PageTextItem(this.string_0, font, 0f, 0f, this.string_0.Length == 0 ? 0f : size.Width, size.Height));
+				Font font = new Font(this.worksheet.Workbook.Worksheets, null, false);
+				font.Copy(this.currentFont);
+				System.Drawing.SizeF size = TextMeasure.MeasureText(this.pendingText.Length == 0 ? "I" : this.pendingText, font, this.scale);
+				line.Add(new PageTextItem(this.pendingText, font, 0f, 0f, this.pendingText.Length == 0 ? 0f : size.Width, size.Height));
 			}
-			this.string_0 = "";
+			this.pendingText = "";
 		}
 
-		public Worksheet worksheet_0;
+		public Worksheet worksheet;
 
 		/// <summary>
 		/// The page number (&P) and the page count (&N).
 		/// </summary>
-		public int int_0;
+		public int pageNumber;
 
-		public int int_1;
+		public int pageCount;
 
 		/// <summary>
 		/// The section: 0 left, 1 centre (where text without a section code goes), 2 right.
 		/// </summary>
-		public int int_2 = 1;
+		public int section = 1;
 
-		public float float_2;
+		public float maxWidth;
 
-		public double double_0 = 1.0;
+		public double scale = 1.0;
 
-		public Font font_0;
+		public Font currentFont;
 
-		public string string_0 = "";
+		public string pendingText = "";
 
-		public ArrayList[] arrayList_0 = new ArrayList[3];
+		public ArrayList[] sections = new ArrayList[3];
 
 		public HeaderFooterCode lineBreakToken;
 

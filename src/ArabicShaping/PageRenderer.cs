@@ -31,7 +31,7 @@ namespace ArabicShaping
 		/// <summary>
 		/// One WorksheetHolder per page.
 		/// </summary>
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList pages = new ArrayList();
 
 		internal PageRenderer(Worksheet worksheet, ImageOrPrintOptions options)
 		{
@@ -62,7 +62,7 @@ namespace ArabicShaping
 				for (int r = 0; r < rowStarts.Count; r++)
 				{
 					int lastRow = (r + 1 < rowStarts.Count) ? ((int)rowStarts[r + 1] - 1) : maxRow;
-					this.arrayList_1.Add(new WorksheetHolder(worksheet, (int)rowStarts[r], lastRow, (int)columnStarts[c], lastColumn));
+					this.pages.Add(new WorksheetHolder(worksheet, (int)rowStarts[r], lastRow, (int)columnStarts[c], lastColumn));
 				}
 			}
 		}
@@ -71,7 +71,7 @@ namespace ArabicShaping
 		{
 			get
 			{
-				return this.arrayList_1.Count;
+				return this.pages.Count;
 			}
 		}
 
@@ -118,18 +118,18 @@ namespace ArabicShaping
 		/// </summary>
 		internal bool PrintPage(int pageIndex, ImageOrPrintOptions options, PrintPageEventArgs e)
 		{
-			if (pageIndex < 0 || pageIndex >= this.arrayList_1.Count)
+			if (pageIndex < 0 || pageIndex >= this.pages.Count)
 			{
 				return false;
 			}
 			// The page goes to the printer as an image at twice the pixels; a printer's graphics
 			// count in hundredths of an inch.
-			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.pages[pageIndex]).worksheet);
 			using (Bitmap bitmap = this.RenderBitmap(pageIndex, 2f))
 			{
 				e.Graphics.DrawImage(bitmap, 0f, 0f, size.Width * 100f / 96f, size.Height * 100f / 96f);
 			}
-			return pageIndex + 1 < this.arrayList_1.Count;
+			return pageIndex + 1 < this.pages.Count;
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace ArabicShaping
 		/// </summary>
 		private Bitmap RenderBitmap(int pageIndex, float scale)
 		{
-			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.arrayList_1[pageIndex]).worksheet_0);
+			SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)this.pages[pageIndex]).worksheet);
 			Bitmap bitmap = new Bitmap((int)Math.Ceiling(size.Width * scale), (int)Math.Ceiling(size.Height * scale));
 			bitmap.SetResolution(96f * scale, 96f * scale);
 			using (Graphics graphics = Graphics.FromImage(bitmap))
@@ -210,23 +210,23 @@ namespace ArabicShaping
 		/// </summary>
 		internal void GetSparklineImages(int pageIndex, ArrayList images)
 		{
-			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
-			Cells cells = holder.worksheet_0.Cells;
-			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
+			WorksheetHolder holder = (WorksheetHolder)this.pages[pageIndex];
+			Cells cells = holder.worksheet.Cells;
+			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.lastColumn + 1);
 			App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
-			SparklineGroupCollection sparklineGroups = holder.worksheet_0.SparklineGroupCollection;
+			SparklineGroupCollection sparklineGroups = holder.worksheet.SparklineGroupCollection;
 			for (int g = 0; g < sparklineGroups.Count; g++)
 			{
 				SparklineGroup group = sparklineGroups[g];
 				for (int i = 0; i < group.Count; i++)
 				{
 					Sparkline sparkline = group[i];
-					if (sparkline.Row < holder.int_0 || sparkline.Row > holder.int_1 || sparkline.Column < holder.int_2 || sparkline.Column > holder.int_3)
+					if (sparkline.Row < holder.firstRow || sparkline.Row > holder.lastRow || sparkline.Column < holder.firstColumn || sparkline.Column > holder.lastColumn)
 					{
 						continue;
 					}
-					float left = MarginLeft + ((sparkline.Column > holder.int_2) ? columns.GetColumnWidthPixel(holder.int_2, sparkline.Column - 1) : 0);
-					float top = MarginTop + ((sparkline.Row > holder.int_0) ? rows.GetRowHeightPixel(holder.int_0, sparkline.Row - 1) : 0);
+					float left = MarginLeft + ((sparkline.Column > holder.firstColumn) ? columns.GetColumnWidthPixel(holder.firstColumn, sparkline.Column - 1) : 0);
+					float top = MarginTop + ((sparkline.Row > holder.firstRow) ? rows.GetRowHeightPixel(holder.firstRow, sparkline.Row - 1) : 0);
 					int width = columns.GetColumnWidthPixel(sparkline.Column);
 					int height = rows.GetRowHeightPixel(sparkline.Row);
 					if (width <= 0 || height <= 0)
@@ -246,28 +246,28 @@ namespace ArabicShaping
 		/// </summary>
 		internal void LayoutPage(int pageIndex, ArrayList texts, ArrayList lines)
 		{
-			WorksheetHolder holder = (WorksheetHolder)this.arrayList_1[pageIndex];
-			Worksheet worksheet = holder.worksheet_0;
+			WorksheetHolder holder = (WorksheetHolder)this.pages[pageIndex];
+			Worksheet worksheet = holder.worksheet;
 			Cells cells = worksheet.Cells;
 			SizeF page = PageRenderer.GetPaperSize(worksheet);
-			int columnCount = holder.int_3 - holder.int_2 + 1;
-			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.int_3 + 1);
+			int columnCount = holder.lastColumn - holder.firstColumn + 1;
+			App.Layout.IColumnWidthProvider columns = new App.Layout.ColumnWidthProvider(cells, holder.lastColumn + 1);
 			float[] lefts = new float[columnCount + 1];
 			lefts[0] = MarginLeft;
 			for (int c = 0; c < columnCount; c++)
 			{
-				lefts[c + 1] = lefts[c] + columns.GetColumnWidthPixel(holder.int_2 + c);
+				lefts[c + 1] = lefts[c] + columns.GetColumnWidthPixel(holder.firstColumn + c);
 			}
 			App.Layout.IRowHeightProvider rows = new App.Layout.RowHeightProvider(cells, cells.Rows);
 			float top = MarginTop;
-			for (int row = holder.int_0; row <= holder.int_1; row++)
+			for (int row = holder.firstRow; row <= holder.lastRow; row++)
 			{
 				float bottom = top + rows.GetRowHeightPixel(row);
 				lines.Add(new PointF(lefts[0], top));
 				lines.Add(new PointF(lefts[columnCount], top));
 				for (int c = 0; c < columnCount; c++)
 				{
-					Cell cell = cells.CheckCell(row, holder.int_2 + c);
+					Cell cell = cells.CheckCell(row, holder.firstColumn + c);
 					string text = (cell == null) ? "" : cell.StringValue;
 					if (text.Length == 0 || bottom <= top)
 					{
@@ -307,7 +307,7 @@ namespace ArabicShaping
 			HeaderFooterState state = this.ExpandHeaderFooter(text, worksheet, number, page);
 			for (int section = 0; section < 3; section++)
 			{
-				ArrayList sectionLines = state.arrayList_0[section];
+				ArrayList sectionLines = state.sections[section];
 				float height = 0f;
 				foreach (ArrayList line in sectionLines)
 				{
@@ -337,7 +337,7 @@ namespace ArabicShaping
 		/// </summary>
 		internal HeaderFooterState ExpandHeaderFooter(string text, Worksheet worksheet, int number, SizeF page)
 		{
-			HeaderFooterState state = new HeaderFooterState(worksheet, number, this.arrayList_1.Count, page.Width - 2f * MarginLeft);
+			HeaderFooterState state = new HeaderFooterState(worksheet, number, this.pages.Count, page.Width - 2f * MarginLeft);
 			state.Parse(text);
 			return state;
 		}

@@ -14,22 +14,22 @@ namespace ArabicShaping
 		public override ParseResult Parse(ref string text)
 		{
 			// The text so far keeps the font it was written in.
-			if (this.State.string_0.Length != 0)
+			if (this.State.pendingText.Length != 0)
 			{
 				this.State.EndRun();
 			}
 			switch (text[1])
 			{
 			case 'L':
-				this.State.int_2 = 0;
+				this.State.section = 0;
 				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'C':
-				this.State.int_2 = 1;
+				this.State.section = 1;
 				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'R':
-				this.State.int_2 = 2;
+				this.State.section = 2;
 				this.State.currentToken = this.State.sectionBreakToken;
 				break;
 			case 'G':

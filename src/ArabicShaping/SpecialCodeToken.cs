@@ -24,7 +24,7 @@ namespace ArabicShaping
 			switch (text[1])
 			{
 			case '&':
-				this.State.string_0 += "&";
+				this.State.pendingText += "&";
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case ' ':
@@ -32,14 +32,14 @@ namespace ArabicShaping
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'A':
-				this.State.string_0 += this.State.worksheet_0.Name;
+				this.State.pendingText += this.State.worksheet.Name;
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'D':
 			{
 				// Date and time are read at parse time, so each run can differ.
 				DateTime now = DateTime.Now;
-				this.State.string_0 += this.State.worksheet_0.Workbook.Settings.GetCulture().Format(14, now).StringValue;
+				this.State.pendingText += this.State.worksheet.Workbook.Settings.GetCulture().Format(14, now).StringValue;
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			}
@@ -47,7 +47,7 @@ namespace ArabicShaping
 				// Any exception from the path call is swallowed, so nothing is appended.
 				try
 				{
-					this.State.string_0 += Path.GetFileName(this.State.worksheet_0.Workbook.FileName);
+					this.State.pendingText += Path.GetFileName(this.State.worksheet.Workbook.FileName);
 				}
 				catch
 				{
@@ -59,25 +59,25 @@ namespace ArabicShaping
 				this.State.currentToken = this.State.pictureToken;
 				return ParseResult.Continue;
 			case 'N':
-				this.State.string_0 += this.State.int_1.ToString();
+				this.State.pendingText += this.State.pageCount.ToString();
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			case 'P':
 			{
 				int offset = 0;
-				int pageNumber = this.State.int_0;
+				int pageNumber = this.State.pageNumber;
 				int index = 2;
 				// "&P++" or "&P--" appends the page number and the sign, and consumes four
 				// characters.
 				if (text.Length > 3 && ((text[index] == '+' && text[index + 1] == '+') || (text[index] == '-' && text[index + 1] == '-')))
 				{
-					this.State.string_0 += (pageNumber + offset).ToString();
-					this.State.string_0 += text[index].ToString();
+					this.State.pendingText += (pageNumber + offset).ToString();
+					this.State.pendingText += text[index].ToString();
 					this.State.currentToken = this.State.lineBreakToken;
 					text = text.Substring(index + 2);
 					return ParseResult.Continue;
 				}
-				// E.g. int_0 = 3 and "&P+2x" appends "5" and leaves "x". A sign with no digits is
+				// E.g. pageNumber = 3 and "&P+2x" appends "5" and leaves "x". A sign with no digits is
 				// consumed and ignored. A digit run too large for int makes int.Parse throw.
 				if (text.Length > 2 && (text[index] == '+' || text[index] == '-'))
 				{
@@ -95,7 +95,7 @@ namespace ArabicShaping
 						}
 					}
 				}
-				this.State.string_0 += (pageNumber + offset).ToString();
+				this.State.pendingText += (pageNumber + offset).ToString();
 				this.State.currentToken = this.State.lineBreakToken;
 				text = text.Substring(index);
 				return ParseResult.Continue;
@@ -103,14 +103,14 @@ namespace ArabicShaping
 			case 'T':
 			{
 				DateTime now = DateTime.Now;
-				this.State.string_0 += now.ToShortTimeString();
+				this.State.pendingText += now.ToShortTimeString();
 				this.State.currentToken = this.State.lineBreakToken;
 				break;
 			}
 			case 'Z':
 				try
 				{
-					this.State.string_0 += Path.GetDirectoryName(this.State.worksheet_0.Workbook.FileName);
+					this.State.pendingText += Path.GetDirectoryName(this.State.worksheet.Workbook.FileName);
 				}
 				catch
 				{

@@ -27,10 +27,10 @@ namespace ArabicShaping
 					text = text.Substring(i);
 					return ParseResult.Continue;
 				}
-				this.State.string_0 += text[i].ToString();
-				// Width is checked only after '-' or ' '. When it exceeds float_2, that character
+				this.State.pendingText += text[i].ToString();
+				// Width is checked only after '-' or ' '. When it exceeds maxWidth, that character
 				// ends the line and a "\n" is prepended so the rest starts a new line.
-				if ((text[i] == '-' || text[i] == ' ') && !(TextMeasure.MeasureText(this.State.string_0, this.State.font_0, this.State.double_0).Width <= this.State.float_2))
+				if ((text[i] == '-' || text[i] == ' ') && !(TextMeasure.MeasureText(this.State.pendingText, this.State.currentFont, this.State.scale).Width <= this.State.maxWidth))
 				{
 					this.State.EndRun();
 					this.State.currentToken = this.State.lineBreakToken;

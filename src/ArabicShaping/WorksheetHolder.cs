@@ -9,21 +9,21 @@ namespace ArabicShaping
 	{
 		internal WorksheetHolder(Worksheet worksheet, int firstRow, int lastRow, int firstColumn, int lastColumn)
 		{
-			this.worksheet_0 = worksheet;
-			this.int_0 = firstRow;
-			this.int_1 = lastRow;
-			this.int_2 = firstColumn;
-			this.int_3 = lastColumn;
+			this.worksheet = worksheet;
+			this.firstRow = firstRow;
+			this.lastRow = lastRow;
+			this.firstColumn = firstColumn;
+			this.lastColumn = lastColumn;
 		}
 
-		internal Worksheet worksheet_0;
+		internal Worksheet worksheet;
 
-		internal int int_0;
+		internal int firstRow;
 
-		internal int int_1;
+		internal int lastRow;
 
-		internal int int_2;
+		internal int firstColumn;
 
-		internal int int_3;
+		internal int lastColumn;
 	}
 }

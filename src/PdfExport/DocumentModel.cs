@@ -148,7 +148,7 @@ namespace PdfExport
 				PageRenderer renderer = new PageRenderer(this.workbook.Worksheets[sheet], imageOptions);
 				for (int index = 0; index < renderer.PageCount; index++)
 				{
-					SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)renderer.arrayList_1[index]).worksheet_0);
+					SizeF size = PageRenderer.GetPaperSize(((WorksheetHolder)renderer.pages[index]).worksheet);
 					PdfPage page = new PdfPage(new SizeF(size.Width * 0.75f, size.Height * 0.75f));
 					ArrayList texts = new ArrayList();
 					ArrayList lines = new ArrayList();

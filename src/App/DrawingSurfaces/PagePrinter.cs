@@ -82,7 +82,7 @@ namespace App.DrawingSurfaces
 			// Orientation and paper size come from the worksheet of the first page printed only;
 			// later pages keep these defaults unless a custom QueryPageSettings handler changes
 			// them.
-			Worksheet worksheet = ((WorksheetHolder)this.renderer.arrayList_1[this.pageIndex]).worksheet_0;
+			Worksheet worksheet = ((WorksheetHolder)this.renderer.pages[this.pageIndex]).worksheet;
 			if (worksheet.PageSetup.Orientation == PageOrientationType.Landscape)
 			{
 				printDocument.DefaultPageSettings.Landscape = true;
