@@ -35,8 +35,8 @@ namespace BiffRecords
 			{
 				num = (short)(num | 16);
 			}
-			// bool_0 forces the mixed-types bit even when the items are uniform.
-			if (field.bool_0 || this.HasMixedTypes(field))
+			// forceMixedTypes forces the mixed-types bit even when the items are uniform.
+			if (field.forceMixedTypes || this.HasMixedTypes(field))
 			{
 				num = (short)(num | 32);
 			}
@@ -49,15 +49,15 @@ namespace BiffRecords
 			{
 				num = (short)(num | 128);
 			}
-			if (field.bool_2)
+			if (field.hasLongText)
 			{
 				num = (short)(num | 512);
 			}
 			Array.Copy(BitConverter.GetBytes(num), 0, this.ExtraBytes, 0, 2);
 			// With no item list, the count bytes 2-5 stay zero.
-			if (field.arrayList_0 != null)
+			if (field.items != null)
 			{
-				Array.Copy(BitConverter.GetBytes(field.arrayList_0.Count), 0, this.ExtraBytes, 2, 4);
+				Array.Copy(BitConverter.GetBytes(field.items.Count), 0, this.ExtraBytes, 2, 4);
 			}
 		}
 
@@ -68,15 +68,15 @@ namespace BiffRecords
 			bool hasString = false;
 			bool hasEnumValue = false;
 			bool hasBool = false;
-			if (field != null && field.arrayList_0 != null)
+			if (field != null && field.items != null)
 			{
 				// An empty list is not mixed, unlike HasNonNumericItems, which treats empty as
 				// true.
-				if (field.arrayList_0.Count == 0)
+				if (field.items.Count == 0)
 				{
 					return false;
 				}
-				ArrayList items = field.arrayList_0;
+				ArrayList items = field.items;
 				CacheItem item = null;
 				for (int i = 0; i < items.Count; i++)
 				{
@@ -116,13 +116,13 @@ namespace BiffRecords
 
 		private bool HasNonNumericItems(FilterField field)
 		{
-			if (field != null && field.arrayList_0 != null)
+			if (field != null && field.items != null)
 			{
-				if (field.arrayList_0.Count == 0)
+				if (field.items.Count == 0)
 				{
 					return true;
 				}
-				ArrayList items = field.arrayList_0;
+				ArrayList items = field.items;
 				CacheItem item = null;
 				for (int i = 0; i < items.Count; i++)
 				{

@@ -12,10 +12,10 @@ namespace BiffRecords
 		internal PivotFieldRecord(FilterField field)
 		{
 			this.Code = 183;
-			string name = field.string_0 ?? "";
+			string name = field.name ?? "";
 			this.ExtraBytes = new byte[12 + 4 + name.Length * 2];
 			// A field read from the source (4) rather than made by grouping another.
-			if (!field.bool_1)
+			if (!field.isGroupField)
 			{
 				this.ExtraBytes[0] = 4;
 			}

@@ -38,31 +38,31 @@ namespace PivotRecords
 		}
 
 		/// <summary>
-		/// This uses the same layout as the block overload, taking its count from arrayList_1.
+		/// This uses the same layout as the block overload, taking its count from discreteGroups.
 		/// </summary>
 		internal PivotExtDataRecord(FilterField filterField)
 		{
 			SetCode(249);
-			if (filterField.byte_0 != null)
+			if (filterField.formulaTokens != null)
 			{
-				SetLength((short) (filterField.byte_0.Length + 4));
+				SetLength((short) (filterField.formulaTokens.Length + 4));
 			}
 			else
 			{
 				SetLength(4);
 			}
 			recordData = new byte[Length];
-			if (filterField.byte_0 != null)
+			if (filterField.formulaTokens != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) filterField.byte_0.Length), 0, recordData, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.formulaTokens.Length), 0, recordData, 0, 2);
 			}
-			if (filterField.arrayList_1 != null)
+			if (filterField.discreteGroups != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) filterField.arrayList_1.Count), 0, recordData, 2, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) filterField.discreteGroups.Count), 0, recordData, 2, 2);
 			}
-			if (filterField.byte_0 != null)
+			if (filterField.formulaTokens != null)
 			{
-				Array.Copy(filterField.byte_0, 0, recordData, 4, filterField.byte_0.Length);
+				Array.Copy(filterField.formulaTokens, 0, recordData, 4, filterField.formulaTokens.Length);
 			}
 		}
 	}

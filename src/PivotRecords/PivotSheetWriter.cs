@@ -246,18 +246,18 @@ namespace PivotRecords
 			for (int f = 0; f < cache.arrayList_0.Count; f++)
 			{
 				FilterField field = (FilterField)cache.arrayList_0[f];
-				shortIndexes[f] = field.arrayList_0.Count < 256;
+				shortIndexes[f] = field.items.Count < 256;
 				int flags = GetFieldFlags(field) | (shortIndexes[f] ? 0 : 0x200);
-				string name = field.string_0;
+				string name = field.name;
 				byte[] data = new byte[16 + NumberParser.GetStoredLength(name)];
 				Array.Copy(BitConverter.GetBytes((ushort)flags), 0, data, 0, 2);
-				Array.Copy(BitConverter.GetBytes((ushort)field.arrayList_0.Count), 0, data, 6, 2);
-				Array.Copy(BitConverter.GetBytes((ushort)field.arrayList_0.Count), 0, data, 12, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)field.items.Count), 0, data, 6, 2);
+				Array.Copy(BitConverter.GetBytes((ushort)field.items.Count), 0, data, 12, 2);
 				Array.Copy(BitConverter.GetBytes((ushort)name.Length), 0, data, 14, 2);
 				CompressedStringReader.WriteString(data, 16, name);
 				WriteRecord(writer, 199, data);
 				WriteRecord(writer, 443, new byte[2]);
-				foreach (CacheItem item in field.arrayList_0)
+				foreach (CacheItem item in field.items)
 				{
 					WriteCacheItem(writer, item.Value);
 				}
@@ -292,7 +292,7 @@ namespace PivotRecords
 			bool numbers = false;
 			bool fractions = false;
 			bool dates = false;
-			foreach (CacheItem item in field.arrayList_0)
+			foreach (CacheItem item in field.items)
 			{
 				if (item.Value is DateTime)
 				{

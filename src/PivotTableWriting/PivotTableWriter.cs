@@ -73,24 +73,24 @@ namespace PivotTableWriting
 				{
 					field = (FilterField)this.pivotTableData.arrayList_0[i];
 					new PivotFieldRecord(field).WriteTo(output);
-					// Fields with bool_1 set skip the filter flags, the item indexes and the 190
+					// Fields with isGroupField set skip the filter flags, the item indexes and the 190
 					// end record, but they still get the range block and the final 184 record.
-					if (!field.bool_1)
+					if (!field.isGroupField)
 					{
 						new FilterFlagsRecord(field).WriteTo(output);
 						this.WriteItemIndexes(field, output);
 						new BinaryRecord(190).WriteTo(output);
 					}
-					if (field.sxRng_0 != null)
+					if (field.rangeGrouping != null)
 					{
 						this.WriteSxRange(field, output);
 					}
-					if (field.arrayList_1 != null && field.arrayList_1.Count != 0)
+					if (field.discreteGroups != null && field.discreteGroups.Count != 0)
 					{
-						new BinaryRecord(253, field.arrayList_1.Count).WriteTo(output);
-						for (int j = 0; j < field.arrayList_1.Count; j++)
+						new BinaryRecord(253, field.discreteGroups.Count).WriteTo(output);
+						for (int j = 0; j < field.discreteGroups.Count; j++)
 						{
-							this.WritePivotItems((RangeReference)field.arrayList_1[j], output);
+							this.WritePivotItems((RangeReference)field.discreteGroups[j], output);
 						}
 						new BinaryRecord(254).WriteTo(output);
 					}
@@ -102,19 +102,19 @@ namespace PivotTableWriting
 
 		internal void WriteSxRange(FilterField field, MemoryStream output)
 		{
-			SxRng sxRng = field.sxRng_0;
+			SxRng sxRng = field.rangeGrouping;
 			new SxRangeRecord(sxRng).WriteTo(output);
-			if (field.bool_1)
+			if (field.isGroupField)
 			{
-				// For a field with bool_1 set, the ranges are written as a 225 count record, one
+				// For a field with isGroupField set, the ranges are written as a 225 count record, one
 				// 26 record per entry, and a 226 end record; without entries, an empty range
 				// record closed by 224 takes their place.
-				if (sxRng.arrayList_1 != null && sxRng.arrayList_1.Count != 0)
+				if (sxRng.sourceItemGroups != null && sxRng.sourceItemGroups.Count != 0)
 				{
-					new BinaryRecord(225, sxRng.arrayList_1.Count).WriteTo(output);
-					for (int i = 0; i < sxRng.arrayList_1.Count; i++)
+					new BinaryRecord(225, sxRng.sourceItemGroups.Count).WriteTo(output);
+					for (int i = 0; i < sxRng.sourceItemGroups.Count; i++)
 					{
-						new BinaryRecord(26, (int)sxRng.arrayList_1[i]).WriteTo(output);
+						new BinaryRecord(26, (int)sxRng.sourceItemGroups[i]).WriteTo(output);
 					}
 					new BinaryRecord(226).WriteTo(output);
 				}
@@ -130,12 +130,12 @@ namespace PivotTableWriting
 
 		internal void WriteSxRangeItems(SxRng sxRng, MemoryStream output)
 		{
-			if (sxRng.arrayList_0 != null && sxRng.arrayList_0.Count != 0)
+			if (sxRng.groupItems != null && sxRng.groupItems.Count != 0)
 			{
-				new BinaryRecord(221, sxRng.arrayList_0.Count).WriteTo(output);
-				for (int i = 0; i < sxRng.arrayList_0.Count; i++)
+				new BinaryRecord(221, sxRng.groupItems.Count).WriteTo(output);
+				for (int i = 0; i < sxRng.groupItems.Count; i++)
 				{
-					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)sxRng.arrayList_0[i]).WriteTo(output);
+					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)sxRng.groupItems[i]).WriteTo(output);
 				}
 				new BinaryRecord(222).WriteTo(output);
 			}
@@ -143,11 +143,11 @@ namespace PivotTableWriting
 
 		internal void WriteItemIndexes(FilterField field, MemoryStream output)
 		{
-			if (field.arrayList_0 != null && field.arrayList_0.Count != 0)
+			if (field.items != null && field.items.Count != 0)
 			{
-				for (int i = 0; i < field.arrayList_0.Count; i++)
+				for (int i = 0; i < field.items.Count; i++)
 				{
-					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)field.arrayList_0[i]).WriteTo(output);
+					ValueRecordFactory.GetInstance().CreateRecord((CacheItem)field.items[i]).WriteTo(output);
 				}
 			}
 		}

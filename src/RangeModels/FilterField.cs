@@ -7,43 +7,43 @@ namespace RangeModels
 	/// </summary>
 	internal class FilterField
 	{
-		internal string string_0;
+		internal string name;
 
-		internal ArrayList arrayList_0;
+		internal ArrayList items;
 	
 
 		/// <summary>
 		/// The field's items were given mixed types on purpose; the field is made by grouping another
 		/// (it has no items of its own); the field holds text longer than 255 characters.
 		/// </summary>
-		internal bool bool_0;
+		internal bool forceMixedTypes;
 
-		internal bool bool_1;
+		internal bool isGroupField;
 
-		internal bool bool_2;
+		internal bool hasLongText;
 
-		internal Aspose.Cells.Pivot.SxRng sxRng_0;
+		internal Aspose.Cells.Pivot.SxRng rangeGrouping;
 
 		/// <summary>
 		/// The field's discrete groupings as range references (RangeReference).
 		/// </summary>
-		internal ArrayList arrayList_1;
+		internal ArrayList discreteGroups;
 
 		/// <summary>
 		/// The formula tokens of a calculated field; null for a field read from the source.
 		/// </summary>
-		internal byte[] byte_0;
+		internal byte[] formulaTokens;
 
 		/// <summary>
 		/// True when no item has a value, so the field's type is unknown.
 		/// </summary>
 		internal bool HasNoValues()
 		{
-			if (this.arrayList_0 == null)
+			if (this.items == null)
 			{
 				return true;
 			}
-			foreach (CacheItem item in this.arrayList_0)
+			foreach (CacheItem item in this.items)
 			{
 				if (item.Value != null)
 				{
@@ -59,9 +59,9 @@ namespace RangeModels
 		internal bool HasOnlyWholeNumbers()
 		{
 			bool found = false;
-			if (this.arrayList_0 != null)
+			if (this.items != null)
 			{
-				foreach (CacheItem item in this.arrayList_0)
+				foreach (CacheItem item in this.items)
 				{
 					if (item.Value is double || item.Value is int || item.Value is long)
 					{
@@ -82,9 +82,9 @@ namespace RangeModels
 		/// </summary>
 		internal bool HasBlank()
 		{
-			if (this.arrayList_0 != null)
+			if (this.items != null)
 			{
-				foreach (CacheItem item in this.arrayList_0)
+				foreach (CacheItem item in this.items)
 				{
 					if (item.Value == null)
 					{
@@ -100,9 +100,9 @@ namespace RangeModels
 		/// </summary>
 		internal bool HasNumber()
 		{
-			if (this.arrayList_0 != null)
+			if (this.items != null)
 			{
-				foreach (CacheItem item in this.arrayList_0)
+				foreach (CacheItem item in this.items)
 				{
 					if (item.Value is double || item.Value is int || item.Value is long)
 					{
@@ -118,9 +118,9 @@ namespace RangeModels
 		/// </summary>
 		internal bool HasDate()
 		{
-			if (this.arrayList_0 != null)
+			if (this.items != null)
 			{
-				foreach (CacheItem item in this.arrayList_0)
+				foreach (CacheItem item in this.items)
 				{
 					if (item.Value is System.DateTime)
 					{

@@ -198,8 +198,8 @@ namespace Aspose.Cells.Pivot
 			for (int i = 0; i < this.baseFields.Count; i++)
 			{
 				FilterField cacheField = new FilterField();
-				cacheField.string_0 = this.baseFields[i].Name;
-				cacheField.arrayList_0 = new ArrayList();
+				cacheField.name = this.baseFields[i].Name;
+				cacheField.items = new ArrayList();
 				data.arrayList_0.Add(cacheField);
 				indexes.Add(new Hashtable());
 			}
@@ -217,8 +217,8 @@ namespace Aspose.Cells.Pivot
 					{
 						CacheItem item = new CacheItem();
 						item.Value = value;
-						itemIndexes[key] = cacheField.arrayList_0.Count;
-						cacheField.arrayList_0.Add(item);
+						itemIndexes[key] = cacheField.items.Count;
+						cacheField.items.Add(item);
 					}
 					record[i] = (int)itemIndexes[key];
 				}
@@ -235,7 +235,7 @@ namespace Aspose.Cells.Pivot
 			data.worksheetSources = new WorksheetSource[] { source };
 			foreach (PivotField field in this.baseFields.arrayList_0)
 			{
-				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).arrayList_0;
+				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).items;
 			}
 			return data;
 		}

@@ -144,7 +144,7 @@ namespace Aspose.Cells.Pivot
 				{
 					return ErrorType.Ref;
 				}
-				ArrayList cacheItems = ((FilterField)cache.arrayList_0[fields[i]]).arrayList_0;
+				ArrayList cacheItems = ((FilterField)cache.arrayList_0[fields[i]]).items;
 				for (int j = 0; j < cacheItems.Count; j++)
 				{
 					object value = ((CacheItem)cacheItems[j]).Value;
@@ -160,7 +160,7 @@ namespace Aspose.Cells.Pivot
 			}
 			double sum = 0.0;
 			bool found = false;
-			ArrayList dataItems = ((FilterField)cache.arrayList_0[data.BaseIndex]).arrayList_0;
+			ArrayList dataItems = ((FilterField)cache.arrayList_0[data.BaseIndex]).items;
 			foreach (int[] record in cache.arrayList_1)
 			{
 				bool match = true;

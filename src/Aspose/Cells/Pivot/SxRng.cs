@@ -9,27 +9,27 @@ namespace Aspose.Cells.Pivot
 		/// The grouping: by what, whether the start and end are automatic, the numeric start, end
 		/// and interval, or the date start and end.
 		/// </summary>
-		internal PivotGroupByType pivotGroupByType_0;
+		internal PivotGroupByType groupBy;
 
-		internal bool bool_0;
+		internal bool isAutoStart;
 
-		internal bool bool_1;
+		internal bool isAutoEnd;
 
-		internal double double_0;
+		internal double start;
 
-		internal double double_1;
+		internal double end;
 
-		internal double double_2 = 1;
+		internal double interval = 1;
 
-		internal System.DateTime dateTime_0;
+		internal System.DateTime startDate;
 
-		internal System.DateTime dateTime_1;
+		internal System.DateTime endDate;
 
 		/// <summary>
 		/// The group items (RangeModels.CacheItem) and, for each source item, the group it falls in.
 		/// </summary>
-		internal System.Collections.ArrayList arrayList_0;
+		internal System.Collections.ArrayList groupItems;
 
-		internal System.Collections.ArrayList arrayList_1;
+		internal System.Collections.ArrayList sourceItemGroups;
     }
 }
