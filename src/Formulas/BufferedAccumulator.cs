@@ -3,23 +3,23 @@ using System;
 namespace Formulas
 {
 	/// <summary>
-	/// Keeps every number it is given in double_0 (int_0 of them used), for statistics that need
+	/// Keeps every number it is given in values (valueCount of them used), for statistics that need
 	/// all values: median, deviations, skewness, kurtosis. An empty cell counts as 0.
 	/// </summary>
 	internal abstract class BufferedAccumulator : StatisticAggregator
 	{
-		protected double[] double_0;
+		protected double[] values;
 
-		protected int int_0;
+		protected int valueCount;
 
 		public BufferedAccumulator(int capacity, bool treatTextAsZero, bool acceptsDirectValues) : base(treatTextAsZero, acceptsDirectValues)
 		{
-			this.double_0 = new double[Math.Max(capacity, 4)];
+			this.values = new double[Math.Max(capacity, 4)];
 		}
 
 		public override void Reset()
 		{
-			this.int_0 = 0;
+			this.valueCount = 0;
 		}
 
 		protected override bool BooleanArgumentResult()
@@ -34,14 +34,14 @@ namespace Formulas
 
 		protected override IExpression AddNumber(double value)
 		{
-			if (this.int_0 == this.double_0.Length)
+			if (this.valueCount == this.values.Length)
 			{
-				double[] grown = new double[this.double_0.Length * 2];
-				Array.Copy(this.double_0, grown, this.int_0);
-				this.double_0 = grown;
+				double[] grown = new double[this.values.Length * 2];
+				Array.Copy(this.values, grown, this.valueCount);
+				this.values = grown;
 			}
-			this.double_0[this.int_0] = value;
-			this.int_0++;
+			this.values[this.valueCount] = value;
+			this.valueCount++;
 			return null;
 		}
 

@@ -129,7 +129,7 @@ internal class CalcContext2
 	/// <summary>
 	/// The sheet being calculated, and the cell whose formula is calculated.
 	/// </summary>
-	internal Worksheet worksheet_0;
+	internal Worksheet Sheet;
 
 	internal int Row;
 
@@ -195,7 +195,7 @@ internal class CalcContext2
 		A1Style = source.A1Style;
 		SaveFormat = source.SaveFormat;
 		shared = source;
-		Reset(source.worksheet_0);
+		Reset(source.Sheet);
 	}
 
 	/// <summary>
@@ -207,7 +207,7 @@ internal class CalcContext2
 	{
 		get
 		{
-			return worksheet_0.Cells;
+			return Sheet.Cells;
 		}
 	}
 
@@ -216,7 +216,7 @@ internal class CalcContext2
 	/// </summary>
 	internal void Reset(Worksheet worksheet)
 	{
-		worksheet_0 = worksheet;
+		Sheet = worksheet;
 		SheetIndex = worksheet.Index;
 		sheetKey = new CompositeKey(0, (ushort)SheetIndex, (ushort)SheetIndex);
 	}
@@ -337,9 +337,9 @@ internal class CalcContext2
 		{
 			builder = new StringBuilder();
 		}
-		if (worksheet_0 != null)
+		if (Sheet != null)
 		{
-			builder.Append(worksheet_0.Name).Append('!');
+			builder.Append(Sheet.Name).Append('!');
 		}
 		return builder.Append(CellsHelper.CellIndexToName(Row, Column));
 	}

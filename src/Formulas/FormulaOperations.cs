@@ -264,7 +264,7 @@ namespace Formulas
 							// formula's own worksheet when that differs, so that the caller's
 							// context is left unchanged.
 							CalcContext2 formulaContext = new CalcContext2(context);
-							if (formulaContext.worksheet_0 != worksheet)
+							if (formulaContext.Sheet != worksheet)
 							{
 								formulaContext.Reset(worksheet);
 							}
@@ -450,7 +450,7 @@ namespace Formulas
 				case CalcResultType.const_1:
 					// A boolean against text: when worksheet IsTransitionEvaluation holds, the text counts as
 					// FALSE, and otherwise the boolean sorts above the text.
-					if (context.worksheet_0.IsTransitionEvaluation())
+					if (context.Sheet.IsTransitionEvaluation())
 					{
 						return CompareBooleans(((BooleanValue)left).GetBoolean(), false);
 					}
@@ -461,7 +461,7 @@ namespace Formulas
 				case CalcResultType.const_3:
 					// A number against text: when IsTransitionEvaluation holds, the text counts as 0, and
 					// otherwise the number sorts below the text.
-					if (context.worksheet_0.IsTransitionEvaluation())
+					if (context.Sheet.IsTransitionEvaluation())
 					{
 						return CompareDoubles(((NumberValue)left).DoubleValue, 0.0);
 					}
@@ -502,7 +502,7 @@ namespace Formulas
 					}
 					return false;
 				case CalcResultType.const_1:
-					if (context.worksheet_0.IsTransitionEvaluation())
+					if (context.Sheet.IsTransitionEvaluation())
 					{
 						return !((BooleanValue)left).GetBoolean();
 					}
@@ -510,7 +510,7 @@ namespace Formulas
 				case CalcResultType.const_2:
 					return ((ResultKind)left).MatchesPattern((ResultKind)right);
 				case CalcResultType.const_3:
-					if (context.worksheet_0.IsTransitionEvaluation())
+					if (context.Sheet.IsTransitionEvaluation())
 					{
 						// The shared zero node is checked by reference first, as a shortcut before
 						// the double comparison.
@@ -538,13 +538,13 @@ namespace Formulas
 				}
 				return -1;
 			case CalcResultType.const_1:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return CompareDoubles(((BooleanValue)node).GetBoolean() ? 1.0 : 0.0, number);
 				}
 				return 1;
 			case CalcResultType.const_2:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return CompareDoubles(0.0, number);
 				}
@@ -565,13 +565,13 @@ namespace Formulas
 				}
 				return false;
 			case CalcResultType.const_1:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return (((BooleanValue)node).GetBoolean() ? 1.0 : 0.0) == number;
 				}
 				return false;
 			case CalcResultType.const_2:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return number == 0.0;
 				}
@@ -606,13 +606,13 @@ namespace Formulas
 			case CalcResultType.const_1:
 				return CompareBooleans(((BooleanValue)node).GetBoolean(), value);
 			case CalcResultType.const_2:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return CompareBooleans(false, value);
 				}
 				return -1;
 			case CalcResultType.const_3:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return CompareDoubles(((NumberValue)node).DoubleValue, value ? 1.0 : 0.0);
 				}
@@ -633,13 +633,13 @@ namespace Formulas
 			case CalcResultType.const_1:
 				return ((BooleanValue)node).GetBoolean() == value;
 			case CalcResultType.const_2:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return !value;
 				}
 				return false;
 			case CalcResultType.const_3:
-				if (context.worksheet_0.IsTransitionEvaluation())
+				if (context.Sheet.IsTransitionEvaluation())
 				{
 					return ((NumberValue)node).DoubleValue == (value ? 1.0 : 0.0);
 				}
@@ -673,7 +673,7 @@ namespace Formulas
 			case CalcResultType.const_2:
 				// Empty text equals a blank. Non-empty text also equals a blank when IsTransitionEvaluation
 				// holds, and otherwise it sorts above it.
-				if (!((ResultKind)node).StringValue.Equals("") && !context.worksheet_0.IsTransitionEvaluation())
+				if (!((ResultKind)node).StringValue.Equals("") && !context.Sheet.IsTransitionEvaluation())
 					return 1;
 				return 0;
 			case CalcResultType.const_3:
@@ -695,7 +695,7 @@ namespace Formulas
 				return !((BooleanValue)node).GetBoolean();
 			case CalcResultType.const_2:
 				if (!((ResultKind)node).StringValue.Equals(""))
-					return context.worksheet_0.IsTransitionEvaluation();
+					return context.Sheet.IsTransitionEvaluation();
 				return true;
 			case CalcResultType.const_3:
 				if (node != NumberValue.Zero)

@@ -1538,7 +1538,7 @@ namespace Formulas
 			}
 			case "FILENAME":
 			{
-				string sheetName = context.worksheet_0.Name;
+				string sheetName = context.Sheet.Name;
 				StringBuilder stringBuilder = new StringBuilder();
 				if (args.Length > 1)
 				{
@@ -1617,7 +1617,7 @@ namespace Formulas
 				}
 				if (cells == null)
 				{
-					cells = context.worksheet_0.Cells;
+					cells = context.Sheet.Cells;
 				}
 				switch (infoType)
 				{

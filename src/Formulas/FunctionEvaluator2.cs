@@ -1035,7 +1035,7 @@ namespace Formulas
 			case CalcResultType.Standard:
 			{
 				AreaToken area = ((RangeValue)value).Area();
-				Aspose.Cells.Worksheet worksheet = context.worksheet_0;
+				Aspose.Cells.Worksheet worksheet = context.Sheet;
 				if (area.GetSheetKey() != null)
 				{
 					App.Formatting.Tokens.CompositeKey key = area.GetSheetKey();

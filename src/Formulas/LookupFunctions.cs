@@ -57,7 +57,7 @@ namespace Formulas {
 			int matchMode = 1;
 			// Text lookups switch to exact matching when the worksheet setting from IsTransitionEvaluation is
 			// on.
-			if (lookupValue.GetValueCategory() == CalcResultType.Text && context.worksheet_0.IsTransitionEvaluation()) {
+			if (lookupValue.GetValueCategory() == CalcResultType.Text && context.Sheet.IsTransitionEvaluation()) {
 				matchMode = 0;
 			}
 			if (args.Length > 3) {

@@ -3,7 +3,7 @@ using System;
 namespace Formulas
 {
 	/// <summary>
-	/// Buffers values in double_0 (int_0 used) and applies the statistic chosen by functionId.
+	/// Buffers values in values (valueCount used) and applies the statistic chosen by functionId.
 	/// </summary>
 	internal class OrderStatisticAccumulator : BufferedAccumulator
 	{
@@ -33,36 +33,36 @@ namespace Formulas
 			case FunctionId.const_45:
 			case FunctionId.const_358:
 				// The sample deviation divides by n−1, so it needs at least two values.
-				if (this.int_0 > 1)
+				if (this.valueCount > 1)
 				{
-					return new NumberValue(StatisticsMath.SampleStandardDeviation(this.double_0, 0, this.int_0));
+					return new NumberValue(StatisticsMath.SampleStandardDeviation(this.values, 0, this.valueCount));
 				}
 				return DivisionByZeroError.Instance;
 			case FunctionId.const_192:
 			case FunctionId.const_194:
 			case FunctionId.const_356:
-				if (this.int_0 > 0)
+				if (this.valueCount > 0)
 				{
-					return new NumberValue(StatisticsMath.PopulationStandardDeviation(this.double_0, 0, this.int_0));
+					return new NumberValue(StatisticsMath.PopulationStandardDeviation(this.values, 0, this.valueCount));
 				}
 				return DivisionByZeroError.Instance;
 			case FunctionId.const_222:
 				return this.Median();
 			case FunctionId.const_262:
-				if (this.int_0 > 0)
+				if (this.valueCount > 0)
 				{
-					return new NumberValue(StatisticsMath.MeanAbsoluteDeviation(this.double_0, 0, this.int_0));
+					return new NumberValue(StatisticsMath.MeanAbsoluteDeviation(this.values, 0, this.valueCount));
 				}
 				return NumErrorNode.Instance;
 			case FunctionId.const_311:
 				// With no values this sum is taken over an empty range and no error is returned.
-				return new NumberValue(StatisticsMath.SumOfSquaredDeviations(this.double_0, 0, this.int_0));
+				return new NumberValue(StatisticsMath.SumOfSquaredDeviations(this.values, 0, this.valueCount));
 			case FunctionId.const_315:
 				// Kurtosis and Skewness return their own result or error, including for too few
 				// values.
-				return StatisticsMath.Kurtosis(this.double_0, 0, this.int_0);
+				return StatisticsMath.Kurtosis(this.values, 0, this.valueCount);
 			case FunctionId.const_316:
-				return StatisticsMath.Skewness(this.double_0, 0, this.int_0);
+				return StatisticsMath.Skewness(this.values, 0, this.valueCount);
 			default:
 				return null;
 			}
@@ -70,20 +70,20 @@ namespace Formulas
 
 		private IExpression Median()
 		{
-			if (this.int_0 <= 0)
+			if (this.valueCount <= 0)
 			{
 				return NumErrorNode.Instance;
 			}
 			// Sorts the buffer in place, so the order in which values arrived is lost.
-			Array.Sort<double>(this.double_0, 0, this.int_0);
-			int num = this.int_0 / 2;
-			if (this.int_0 % 2 == 0)
+			Array.Sort<double>(this.values, 0, this.valueCount);
+			int num = this.valueCount / 2;
+			if (this.valueCount % 2 == 0)
 			{
 				// Even count takes the mean of the two middle values: 1, 3, 5, 7 gives (3+5)/2 =
 				// 4.
-				return new NumberValue((this.double_0[num - 1] + this.double_0[num]) / 2.0);
+				return new NumberValue((this.values[num - 1] + this.values[num]) / 2.0);
 			}
-			return new NumberValue(this.double_0[num]);
+			return new NumberValue(this.values[num]);
 		}
 	}
 }

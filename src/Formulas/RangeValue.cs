@@ -189,12 +189,12 @@ namespace Formulas
         {
             if (key == null)
             {
-                CellValue cell = context.worksheet_0.Cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
+                CellValue cell = context.Sheet.Cells.Rows.Accessor.GetCellAt(row, new CellValue(column), 4);
                 if (cell == null)
                 {
                     return null;
                 }
-                return FormulaOperations.ResolveCellNode(context.worksheet_0, cell, resolve, context);
+                return FormulaOperations.ResolveCellNode(context.Sheet, cell, resolve, context);
             }
             else
             {
@@ -410,7 +410,7 @@ namespace Formulas
                 }
                 else
                 {
-                    cell = FormulaOperations.GetCellNode(context.worksheet_0.Cells, area.StartRow, area.StartColumn, true, context);
+                    cell = FormulaOperations.GetCellNode(context.Sheet.Cells, area.StartRow, area.StartColumn, true, context);
                 }
                 return new SingleValueReference(cell, CalcResultType.Standard);
             }
@@ -427,7 +427,7 @@ namespace Formulas
             }
             if (ReferenceEquals(key, context.sheetKey))
             {
-                Aspose.Cells.Cells cells = context.worksheet_0.Cells;
+                Aspose.Cells.Cells cells = context.Sheet.Cells;
                 iterator = CreateWorksheetIterator(context, cells);
                 context.CacheIterator(area, key, iterator);
             }

@@ -64,7 +64,7 @@ namespace Formulas
 		{
 			// A worksheet that treats text as zero makes every text 0. Otherwise the text is
 			// parsed only when option bit 1 is set in the mode, and null means no number.
-			return (!context.worksheet_0.IsTransitionEvaluation()) ? (FormulaOperations.HasOptionBit1(mode) ? FormulaOperations.ParseNumberNode(this.value, context) : null) : NumberValue.Zero;
+			return (!context.Sheet.IsTransitionEvaluation()) ? (FormulaOperations.HasOptionBit1(mode) ? FormulaOperations.ParseNumberNode(this.value, context) : null) : NumberValue.Zero;
 		}
 
 		public override ResultKind GetResultKind(CalcContext2 context)

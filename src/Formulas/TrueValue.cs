@@ -31,7 +31,7 @@ namespace Formulas
 		{
 			// Counts as 1 only if the mode has the bit HasOptionBit2 tests or the worksheet treats
 			// booleans as numbers; otherwise null.
-			if (!FormulaOperations.HasOptionBit2(mode) && !context.worksheet_0.TreatsBooleansAsNumbers())
+			if (!FormulaOperations.HasOptionBit2(mode) && !context.Sheet.TreatsBooleansAsNumbers())
 			{
 				return null;
 			}

@@ -161,7 +161,7 @@ namespace App.Calculation
 				{
 					return null;
 				}
-				return evaluator.LoadRangeCache(sheetIndex, area.StartRow, area.StartColumn, area.EndRow, area.EndColumn, true, true, true).object_0;
+				return evaluator.LoadRangeCache(sheetIndex, area.StartRow, area.StartColumn, area.EndRow, area.EndColumn, true, true, true).values;
 			}
 			if (range is object[][])
 			{

@@ -434,7 +434,7 @@ internal partial class FormulaEvaluator
 		RangeCacheEntry cacheEntry = LoadRangeCache(sheet.Index, startRow, startColumn, endRow, endColumn, true, true, true);
 		if (cacheEntry != null)
 		{
-			return cacheEntry.object_0;
+			return cacheEntry.values;
 		}
 		return null;
 	}

@@ -364,10 +364,10 @@ namespace App.Formulas
 			while (enumerator.MoveNext())
 			{
 				DependencyEntry entry = (DependencyEntry)enumerator.Current;
-				// int_1 is the count at registration time, so the slots run from 0 up to Count - 1
+				// registrationIndex is the count at registration time, so the slots run from 0 up to Count - 1
 				// with no gaps.
-				entries[entry.int_1] = entry;
-				entry.cell_0.SetCalculationState(2);
+				entries[entry.registrationIndex] = entry;
+				entry.cell.SetCalculationState(2);
 			}
 			for (int i = 0; i < this.Workbook.Settings.MaxIteration; i++)
 			{
@@ -375,14 +375,14 @@ namespace App.Formulas
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DependencyEntry current = entries[j];
-					object thisValue = this.EvaluateNode(current.formulaNode, current.cell_0);
-					object value = CriteriaComparer.Compare(thisValue, current.object_0, "=", this.Workbook.Settings.Date1904);
+					object thisValue = this.EvaluateNode(current.formulaNode, current.cell);
+					object value = CriteriaComparer.Compare(thisValue, current.lastValue, "=", this.Workbook.Settings.Date1904);
 					if (value == null || !(value is bool) || !(bool)value)
 					{
 						converged = false;
 					}
-					current.object_0 = thisValue;
-					current.cell_0.SetFormulaResult(thisValue, 2);
+					current.lastValue = thisValue;
+					current.cell.SetFormulaResult(thisValue, 2);
 				}
 				if (converged)
 				{
@@ -391,7 +391,7 @@ namespace App.Formulas
 			}
 			for (int k = 0; k < entries.Length; k++)
 			{
-				entries[k].cell_0.SetCalculated(true);
+				entries[k].cell.SetCalculated(true);
 			}
 			this.iterationCells.Clear();
 			this.isCanceled = false;
@@ -481,7 +481,7 @@ namespace App.Formulas
 							{
 								this.CalculateIterations();
 							}
-							return existing.object_0;
+							return existing.lastValue;
 						}
 						else
 						{
@@ -489,10 +489,10 @@ namespace App.Formulas
 							FormulaNode iterationNode = this.Workbook.Worksheets.Formula.method_11(cell);
 							entry.formulaNode = iterationNode;
 							entry.int_0 = 1;
-							entry.object_0 = cell.Value;
+							entry.lastValue = cell.Value;
 							entry.bool_0 = false;
-							entry.int_1 = this.iterationCells.Count;
-							entry.cell_0 = cell;
+							entry.registrationIndex = this.iterationCells.Count;
+							entry.cell = cell;
 							this.GetIterationCells()[key] = entry;
 							this.EvaluateCellValue(iterationNode, cell);
 							return cell.GetEvaluatorValue();

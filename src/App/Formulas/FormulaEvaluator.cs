@@ -143,7 +143,7 @@ namespace App.Formulas {
             bool found = false;
             foreach (RangeCacheEntry cached in this.rangeCache) {
                 entry = cached;
-                if (entry.int_0 == sheetIndex && entry.int_2 == startColumn && entry.int_1 == startRow && entry.int_3 == endRow && entry.int_4 == endColumn) {
+                if (entry.sheetIndex == sheetIndex && entry.firstColumn == startColumn && entry.firstRow == startRow && entry.lastRow == endRow && entry.lastColumn == endColumn) {
                     found = true;
                     // A cached hit always loads its values, even when the caller asked for none,
                     // so a found entry ends up holding its value grid.
@@ -153,15 +153,15 @@ namespace App.Formulas {
             }
             if (!found) {
                 // On a miss with createIfMissing false, entry stays null. Passing loadValues true
-                // in that case throws at the object_0 check below.
+                // in that case throws at the values check below.
                 entry = null;
                 if (createIfMissing) {
                     entry = new RangeCacheEntry();
-                    entry.int_0 = sheetIndex;
-                    entry.int_1 = startRow;
-                    entry.int_2 = startColumn;
-                    entry.int_3 = endRow;
-                    entry.int_4 = endColumn;
+                    entry.sheetIndex = sheetIndex;
+                    entry.firstRow = startRow;
+                    entry.firstColumn = startColumn;
+                    entry.lastRow = endRow;
+                    entry.lastColumn = endColumn;
                     // The cache is capped at 10 entries. The oldest is evicted first (FIFO, not
                     // LRU), because hits do not reorder the list.
                     if (this.rangeCache.Count >= 10) {
@@ -172,10 +172,10 @@ namespace App.Formulas {
             }
             // Values are filled only once per entry. A later call with calculate true does not
             // recompute a grid that is already loaded.
-            if (loadValues && entry.object_0 == null) {
+            if (loadValues && entry.values == null) {
                 int rowCount = endRow - startRow + 1;
                 int columnCount = endColumn - startColumn + 1;
-                object[][] values = entry.object_0 = new object[rowCount][];
+                object[][] values = entry.values = new object[rowCount][];
                 // Row 0 is always allocated. Other rows without a stored Row stay null, and
                 // consumers such as EvaluateComparison treat a null row as all-empty cells.
                 values[0] = new object[columnCount];
@@ -199,7 +199,7 @@ namespace App.Formulas {
                                 if (cell.HasFormula()) {
                                     rowEnumerator.Resync();
                                     if (cell.IsCalculated()) {
-                                        entry.bool_1 = true;
+                                        entry.inCircularReference = true;
                                     }
                                 }
                             } else if (cell.HasFormula() && cell.GetCalculationState() != 2) {

@@ -19,7 +19,7 @@ namespace App.Formulas
 		/// <summary>
 		/// The level EngineAdapter sets.
 		/// </summary>
-		internal int int_0;
+		internal int level;
 
 		internal LegacyFormulaEngine(WorksheetCollection worksheets)
 		{

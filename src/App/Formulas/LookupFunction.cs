@@ -80,7 +80,7 @@ namespace App.Formulas
 				}
 				endColumn = area.Area.EndColumn;
 				int index = worksheet.Index;
-				data = (object[][])evaluator.LoadRangeCache(index, startRow, startColumn, endRow, endColumn, true, true, false).object_0;
+				data = (object[][])evaluator.LoadRangeCache(index, startRow, startColumn, endRow, endColumn, true, true, false).values;
 			}
 			else
 			{

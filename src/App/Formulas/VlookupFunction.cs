@@ -51,7 +51,7 @@ namespace App.Formulas
 			if (table is SheetArea)
 			{
 				SheetArea area = (SheetArea)table;
-				data = evaluator.LoadRangeCache(area.sheetIndex, area.Area.StartRow, area.Area.StartColumn, area.Area.EndRow, area.Area.EndColumn, true, true, false).object_0;
+				data = evaluator.LoadRangeCache(area.sheetIndex, area.Area.StartRow, area.Area.StartColumn, area.Area.EndRow, area.Area.EndColumn, true, true, false).values;
 			}
 			else if (table is object[][])
 			{

@@ -22,11 +22,11 @@ namespace App.Formatting.Tokens
 		{
 			if (this.legacyEngine != null)
 			{
-				this.legacyEngine.int_0 = level;
+				this.legacyEngine.level = level;
 			}
 			if (this.modernEngine != null)
 			{
-				this.modernEngine.int_0 = level;
+				this.modernEngine.level = level;
 			}
 		}
 
