@@ -30,8 +30,8 @@ namespace Biff8Records
 			{
 				return 0;
 			}
-			int firstColumn = ((CellData)cells[0]).int_0;
-			int lastColumn = ((CellData)cells[cells.Count - 1]).int_0;
+			int firstColumn = ((CellData)cells[0]).columnIndex;
+			int lastColumn = ((CellData)cells[cells.Count - 1]).columnIndex;
 			int size = lastColumn - firstColumn + 1;
 			size *= 9;
 			for (int i = 0; i < cells.Count; i++)
@@ -40,7 +40,7 @@ namespace Biff8Records
 				if (cell.GetStoreType() == CellValueType2.String)
 				{
 					size -= 9;
-					string text = cell.object_0.ToString();
+					string text = cell.storedValue.ToString();
 					// Single-byte strings take 4 + length bytes, others 4 + 2*length; e.g. "abc"
 					// gives 7 bytes.
 					if (NumberParser.IsCompressible(text))
@@ -98,7 +98,7 @@ namespace Biff8Records
 				for (int i = 0; i < cells.Count; i++)
 				{
 					CellData cell = (CellData)cells[i];
-					for (; splitLastColumn + 1 < cell.int_0; splitLastColumn++)
+					for (; splitLastColumn + 1 < cell.columnIndex; splitLastColumn++)
 					{
 						if (offset + 9 > buffer.Length)
 						{
@@ -107,10 +107,10 @@ namespace Biff8Records
 						}
 						offset += 9;
 					}
-					splitLastColumn = cell.int_0;
+					splitLastColumn = cell.columnIndex;
 					if (cell.GetStoreType() == CellValueType2.String)
 					{
-						string text = cell.object_0.ToString();
+						string text = cell.storedValue.ToString();
 						byte[] array = NumberParser.GetStoredBytes(text);
 						if (offset + 4 + array.Length > buffer.Length)
 						{
@@ -181,7 +181,7 @@ namespace Biff8Records
 						current = AddContinueRecord(current, ref offset);
 						buffer = current.Data;
 					}
-					if (cell.object_0 != null)
+					if (cell.storedValue != null)
 					{
 						switch (cell.GetStoreType())
 						{
@@ -194,10 +194,10 @@ namespace Biff8Records
 							offset += 9;
 							break;
 						default:
-							if (cell.object_0 is ErrorType)
+							if (cell.storedValue is ErrorType)
 							{
 								buffer[offset] = 16;
-								WriteErrorCode((ErrorType)cell.object_0, buffer, offset);
+								WriteErrorCode((ErrorType)cell.storedValue, buffer, offset);
 								offset += 9;
 							}
 							break;
@@ -235,14 +235,14 @@ namespace Biff8Records
 			for (int j = 0; j < cells.Count; j++)
 			{
 				CellData cell = (CellData)cells[j];
-				if (lastColumn + 1 != cell.int_0)
+				if (lastColumn + 1 != cell.columnIndex)
 				{
 					// Missing columns keep 9 zero bytes each, matching the 9-per-column estimate
 					// in ComputeRowSize.
-					position += (cell.int_0 - lastColumn - 1) * 9;
+					position += (cell.columnIndex - lastColumn - 1) * 9;
 				}
-				lastColumn = cell.int_0;
-				if (cell.object_0 != null)
+				lastColumn = cell.columnIndex;
+				if (cell.storedValue != null)
 				{
 					switch (cell.GetStoreType())
 					{
@@ -256,7 +256,7 @@ namespace Biff8Records
 						break;
 					default:
 					{
-						string s = cell.object_0.ToString();
+						string s = cell.storedValue.ToString();
 						bool result = false;
 						// Strings that parse as an error value, other than Recursive, are stored
 						// as error cells, not text.

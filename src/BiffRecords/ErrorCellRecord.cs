@@ -17,8 +17,8 @@ namespace BiffRecords
 		internal void WriteValue(CellData cell)
 		{
 			this.ExtraBytes = new byte[5];
-			Array.Copy(BitConverter.GetBytes(cell.int_0), 0, this.ExtraBytes, 0, 4);
-			byte b = ErrorCellRecord.ToErrorCode((ErrorType)cell.object_0);
+			Array.Copy(BitConverter.GetBytes(cell.columnIndex), 0, this.ExtraBytes, 0, 4);
+			byte b = ErrorCellRecord.ToErrorCode((ErrorType)cell.storedValue);
 			this.ExtraBytes[4] = b;
 		}
 

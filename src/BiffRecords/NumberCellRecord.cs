@@ -15,8 +15,8 @@ namespace BiffRecords
 		internal void WriteValue(CellData cell)
 		{
 			this.ExtraBytes = new byte[12];
-			Array.Copy(BitConverter.GetBytes(cell.int_0), 0, this.ExtraBytes, 0, 4);
-			Array.Copy(BitConverter.GetBytes((double)cell.object_0), 0, this.ExtraBytes, 4, 8);
+			Array.Copy(BitConverter.GetBytes(cell.columnIndex), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes((double)cell.storedValue), 0, this.ExtraBytes, 4, 8);
 		}
 	}
 }

@@ -15,9 +15,9 @@ namespace BiffRecords
 
 		internal void WriteValue(CellData cell)
 		{
-			string text = (string)cell.object_0;
+			string text = (string)cell.storedValue;
 			this.ExtraBytes = new byte[8 + text.Length * 2];
-			Array.Copy(BitConverter.GetBytes(cell.int_0), 0, this.ExtraBytes, 0, 4);
+			Array.Copy(BitConverter.GetBytes(cell.columnIndex), 0, this.ExtraBytes, 0, 4);
 			RecordHelpers.WriteString(this.ExtraBytes, 4, text);
 		}
 	}

@@ -74,7 +74,7 @@ internal class WorksheetRecordWriter
 		{
 			WriteMergedCells(worksheet);
 		}
-		if (worksheet.conditionalFormattingCollection_0 != null && worksheet.ConditionalFormattings.Count != 0)
+		if (worksheet.conditionalFormattings != null && worksheet.ConditionalFormattings.Count != 0)
 		{
 			WriteConditionalFormattings(worksheet);
 		}
@@ -627,8 +627,8 @@ internal class WorksheetRecordWriter
 	{
 		DataBar dataBar = formatCondition.DataBar;
 		new BeginDataBarRecord(dataBar, false).WriteTo(buffer);
-		WriteValue(dataBar.conditionalFormattingValue_0, extended: false);
-		WriteValue(dataBar.conditionalFormattingValue_1, extended: false);
+		WriteValue(dataBar.minCfvo, extended: false);
+		WriteValue(dataBar.maxCfvo, extended: false);
 		new ConditionalFormattingColorRecord(dataBar.GetInternalColor(), workbook, false).WriteTo(buffer);
 		new BinaryRecord(468).WriteTo(buffer);
 	}
@@ -637,8 +637,8 @@ internal class WorksheetRecordWriter
 	{
 		DataBar dataBar = formatCondition.DataBar;
 		new BeginDataBarRecord(dataBar, true).WriteTo(buffer);
-		WriteValue(dataBar.conditionalFormattingValue_0, extended: true);
-		WriteValue(dataBar.conditionalFormattingValue_1, extended: true);
+		WriteValue(dataBar.minCfvo, extended: true);
+		WriteValue(dataBar.maxCfvo, extended: true);
 		ArrayList colors = new ArrayList();
 		// Colours are written only for parts that use an explicit colour, in the order border,
 		// negative fill, negative border, axis. A reader must match them in that order.
@@ -671,17 +671,17 @@ internal class WorksheetRecordWriter
 		ColorScale colorScale = formatCondition.ColorScale;
 		BinaryRecord beginColorScale = new BinaryRecord(469);
 		beginColorScale.WriteTo(buffer);
-		WriteValue(colorScale.conditionalFormattingValue_0, extended: false);
+		WriteValue(colorScale.minCfvo, extended: false);
 		// The middle value and colour are optional. A two-colour scale writes two values and two
 		// colours, a three-colour scale three of each, always in the same order.
-		if (colorScale.conditionalFormattingValue_1 != null)
+		if (colorScale.midCfvo != null)
 		{
-			WriteValue(colorScale.conditionalFormattingValue_1, extended: false);
+			WriteValue(colorScale.midCfvo, extended: false);
 		}
-		WriteValue(colorScale.conditionalFormattingValue_2, extended: false);
+		WriteValue(colorScale.maxCfvo, extended: false);
 		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMinInternalColor(), workbook, false);
 		colorRecord.WriteTo(buffer);
-		if (colorScale.conditionalFormattingValue_1 != null)
+		if (colorScale.midCfvo != null)
 		{
 			colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMidInternalColor(), workbook, false);
 			colorRecord.WriteTo(buffer);
@@ -697,15 +697,15 @@ internal class WorksheetRecordWriter
 		BinaryRecord beginColorScale = new BinaryRecord(1157);
 		beginColorScale.WriteTo(buffer);
 		ColorScale colorScale = formatCondition.ColorScale;
-		WriteValue(colorScale.conditionalFormattingValue_0, extended: true);
-		if (colorScale.conditionalFormattingValue_1 != null)
+		WriteValue(colorScale.minCfvo, extended: true);
+		if (colorScale.midCfvo != null)
 		{
-			WriteValue(colorScale.conditionalFormattingValue_1, extended: true);
+			WriteValue(colorScale.midCfvo, extended: true);
 		}
-		WriteValue(colorScale.conditionalFormattingValue_2, extended: true);
+		WriteValue(colorScale.maxCfvo, extended: true);
 		ConditionalFormattingColorRecord colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMinInternalColor(), workbook, true);
 		colorRecord.WriteTo(buffer);
-		if (colorScale.conditionalFormattingValue_1 != null)
+		if (colorScale.midCfvo != null)
 		{
 			colorRecord = new ConditionalFormattingColorRecord(colorScale.GetMidInternalColor(), workbook, true);
 			colorRecord.WriteTo(buffer);

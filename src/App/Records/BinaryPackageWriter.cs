@@ -263,7 +263,7 @@ namespace App.Records
 			for (int i = 0; i < this.workbook.Worksheets.Count; i++)
 			{
 				Worksheet sheet = this.workbook.Worksheets[i];
-				for (int j = 0; sheet.conditionalFormattingCollection_0 != null && j < sheet.ConditionalFormattings.Count; j++)
+				for (int j = 0; sheet.conditionalFormattings != null && j < sheet.ConditionalFormattings.Count; j++)
 				{
 					FormatConditionCollection conditions = sheet.ConditionalFormattings[j];
 					for (int k = 0; k < conditions.Count; k++)

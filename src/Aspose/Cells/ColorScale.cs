@@ -13,11 +13,11 @@ namespace Aspose.Cells
 	{
 		private FormatCondition condition;
 
-		internal ConditionalFormattingValue conditionalFormattingValue_0;
+		internal ConditionalFormattingValue minCfvo;
 
-		internal ConditionalFormattingValue conditionalFormattingValue_1;
+		internal ConditionalFormattingValue midCfvo;
 
-		internal ConditionalFormattingValue conditionalFormattingValue_2;
+		internal ConditionalFormattingValue maxCfvo;
 
 		private Color minColor = Color.FromArgb(248, 105, 107);
 
@@ -30,16 +30,16 @@ namespace Aspose.Cells
 		internal ColorScale(FormatCondition condition)
 		{
 			this.condition = condition;
-			this.conditionalFormattingValue_0 = new ConditionalFormattingValue(condition, FormatConditionValueType.Min, null);
-			this.conditionalFormattingValue_1 = new ConditionalFormattingValue(condition, FormatConditionValueType.Percentile, "50");
-			this.conditionalFormattingValue_2 = new ConditionalFormattingValue(condition, FormatConditionValueType.Max, null);
+			this.minCfvo = new ConditionalFormattingValue(condition, FormatConditionValueType.Min, null);
+			this.midCfvo = new ConditionalFormattingValue(condition, FormatConditionValueType.Percentile, "50");
+			this.maxCfvo = new ConditionalFormattingValue(condition, FormatConditionValueType.Max, null);
 		}
 
 		public ConditionalFormattingValue MinCfvo
 		{
 			get
 			{
-				return this.conditionalFormattingValue_0;
+				return this.minCfvo;
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.conditionalFormattingValue_1;
+				return this.midCfvo;
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.conditionalFormattingValue_2;
+				return this.maxCfvo;
 			}
 		}
 

@@ -10,11 +10,11 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class ConditionalFormattingCollection : CollectionBase
 	{
-		internal Worksheet worksheet_0;
+		internal Worksheet worksheet;
 
 		internal ConditionalFormattingCollection(Worksheet worksheet)
 		{
-			this.worksheet_0 = worksheet;
+			this.worksheet = worksheet;
 		}
 
 		public FormatConditionCollection this[int index]
@@ -58,9 +58,9 @@ namespace Aspose.Cells
 					{
 						case FormatConditionType.CellValue:
 						case FormatConditionType.Expression:
-							if (data.style_0 == null && condition.Matches(cell))
+							if (data.ruleStyle == null && condition.Matches(cell))
 							{
-								data.style_0 = condition.Style;
+								data.ruleStyle = condition.Style;
 							}
 							continue;
 						case FormatConditionType.ColorScale:
@@ -75,38 +75,38 @@ namespace Aspose.Cells
 						default:
 							continue;
 					}
-					if (!isNumber || (data.hashtable_0 != null && data.hashtable_0.ContainsKey(key)))
+					if (!isNumber || (data.formatResults != null && data.formatResults.ContainsKey(key)))
 					{
 						continue;
 					}
-					if (data.hashtable_0 == null)
+					if (data.formatResults == null)
 					{
-						data.hashtable_0 = new Hashtable();
+						data.formatResults = new Hashtable();
 					}
 					switch (condition.Type)
 					{
 						case FormatConditionType.ColorScale:
-							data.hashtable_0[key] = new ColorScaleStyleData(condition.ColorScale, cell, value, conditions.GetNumbers());
+							data.formatResults[key] = new ColorScaleStyleData(condition.ColorScale, cell, value, conditions.GetNumbers());
 							break;
 						case FormatConditionType.DataBar:
-							data.hashtable_0[key] = new DataBarStyleData(condition.DataBar);
+							data.formatResults[key] = new DataBarStyleData(condition.DataBar);
 							break;
 						default:
-							data.hashtable_0[key] = new IconSetStyleData(condition.IconSet, cell, value, conditions.GetNumbers());
+							data.formatResults[key] = new IconSetStyleData(condition.IconSet, cell, value, conditions.GetNumbers());
 							break;
 					}
 				}
 			}
-			if (data.style_0 == null && data.hashtable_0 == null)
+			if (data.ruleStyle == null && data.formatResults == null)
 			{
 				return null;
 			}
-			data.style_1 = cell.GetStyle();
-			if (data.style_0 != null && data.style_0.Pattern != BackgroundType.None)
+			data.cellStyle = cell.GetStyle();
+			if (data.ruleStyle != null && data.ruleStyle.Pattern != BackgroundType.None)
 			{
-				data.style_1.Pattern = data.style_0.Pattern;
-				data.style_1.ForegroundColor = data.style_0.ForegroundColor;
-				data.style_1.BackgroundColor = data.style_0.BackgroundColor;
+				data.cellStyle.Pattern = data.ruleStyle.Pattern;
+				data.cellStyle.ForegroundColor = data.ruleStyle.ForegroundColor;
+				data.cellStyle.BackgroundColor = data.ruleStyle.BackgroundColor;
 			}
 			return new ConditionalFormattingResult(data);
 		}

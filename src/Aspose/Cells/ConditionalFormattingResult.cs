@@ -18,13 +18,13 @@ namespace Aspose.Cells
             get
             {
 
-                return this.styleData.style_0;
+                return this.styleData.ruleStyle;
             }
         }
         [System.Runtime.CompilerServices.SpecialName]
         internal Style GetEffectiveStyle()
         {
-            Style style = this.styleData.style_1;
+            Style style = this.styleData.cellStyle;
             if (this.ConditionalFormattingColorScale != null)
             {
                 if (style.Pattern == BackgroundType.None)
@@ -49,16 +49,16 @@ namespace Aspose.Cells
             get
             {
                 ConditionalFormattingIcon result;
-                if (this.styleData.hashtable_0 == null)
+                if (this.styleData.formatResults == null)
                 {
                     result = null;
                 }
                 else
                 {
-                    IconSetStyleData iconSetStyle = (IconSetStyleData)this.styleData.hashtable_0["IconSetStyle"];
+                    IconSetStyleData iconSetStyle = (IconSetStyleData)this.styleData.formatResults["IconSetStyle"];
                     if (iconSetStyle != null)
                     {
-                        IconSet iconSet = iconSetStyle.iconSet_0;
+                        IconSet iconSet = iconSetStyle.iconSet;
                         int count = iconSet.Cfvos.Count;
                         int num = iconSetStyle.GetLevel();
                         if (num == -1)
@@ -95,16 +95,16 @@ namespace Aspose.Cells
             get
             {
                 DataBar result;
-                if (this.styleData.hashtable_0 == null)
+                if (this.styleData.formatResults == null)
                 {
                     result = null;
                 }
                 else
                 {
-                    DataBarStyleData dataBarStyle = (DataBarStyleData)this.styleData.hashtable_0["DataBarStyle"];
+                    DataBarStyleData dataBarStyle = (DataBarStyleData)this.styleData.formatResults["DataBarStyle"];
                     if (dataBarStyle != null)
                     {
-                        DataBar dataBar = dataBarStyle.dataBar_0;
+                        DataBar dataBar = dataBarStyle.dataBar;
                         result = dataBar;
                     }
                     else
@@ -121,16 +121,16 @@ namespace Aspose.Cells
             get
             {
                 ColorScale result;
-                if (this.styleData.hashtable_0 == null)
+                if (this.styleData.formatResults == null)
                 {
                     result = null;
                 }
                 else
                 {
-                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.hashtable_0["ColorScaledStyle"];
+                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.formatResults["ColorScaledStyle"];
                     if (colorScaleStyle != null)
                     {
-                        ColorScale colorScale = colorScaleStyle.colorScale_0;
+                        ColorScale colorScale = colorScaleStyle.colorScale;
                         result = colorScale;
                     }
                     else
@@ -147,16 +147,16 @@ namespace Aspose.Cells
             get
             {
                 Color result = default(Color);
-                if (this.styleData.hashtable_0 == null)
+                if (this.styleData.formatResults == null)
                 {
                     result = default(Color);
                 }
                 else
                 {
-                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.hashtable_0["ColorScaledStyle"];
+                    ColorScaleStyleData colorScaleStyle = (ColorScaleStyleData)this.styleData.formatResults["ColorScaledStyle"];
                     if (colorScaleStyle != null)
                     {
-                        ColorScale colorScale = colorScaleStyle.colorScale_0;
+                        ColorScale colorScale = colorScaleStyle.colorScale;
                         if (!colorScale.IsThreeColorScale())
                         {
                             result = colorScaleStyle.GetTwoColorScaleColor();

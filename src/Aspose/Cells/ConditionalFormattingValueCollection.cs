@@ -16,8 +16,8 @@ namespace Aspose.Cells
 
         internal void Copy(ConditionalFormattingValueCollection source, CopyOptions copyOptions, int rowOffset ,int columnOffset )
         {
-            WorksheetCollection Sheets = source.ParentCondition.formatConditionCollection_0.conditionalFormattingCollection_0.worksheet_0.GetWorksheets();
-            WorksheetCollection Sheets1 = this.ParentCondition.formatConditionCollection_0.conditionalFormattingCollection_0.worksheet_0.GetWorksheets();
+            WorksheetCollection Sheets = source.ParentCondition.formatConditions.conditionalFormattings.worksheet.GetWorksheets();
+            WorksheetCollection Sheets1 = this.ParentCondition.formatConditions.conditionalFormattings.worksheet.GetWorksheets();
             this.IsIconSet = source.IsIconSet;
             for (int i = 0; i < source.Count; i++)
             {

@@ -16,9 +16,9 @@ namespace Aspose.Cells
 	{
 		private FormatCondition condition;
 
-		internal ConditionalFormattingValue conditionalFormattingValue_0;
+		internal ConditionalFormattingValue minCfvo;
 
-		internal ConditionalFormattingValue conditionalFormattingValue_1;
+		internal ConditionalFormattingValue maxCfvo;
 
 		private Color color = Color.FromArgb(99, 142, 198);
 
@@ -29,8 +29,8 @@ namespace Aspose.Cells
 		internal DataBar(FormatCondition condition)
 		{
 			this.condition = condition;
-			this.conditionalFormattingValue_0 = new ConditionalFormattingValue(condition, FormatConditionValueType.AutomaticMin, null);
-			this.conditionalFormattingValue_1 = new ConditionalFormattingValue(condition, FormatConditionValueType.AutomaticMax, null);
+			this.minCfvo = new ConditionalFormattingValue(condition, FormatConditionValueType.AutomaticMin, null);
+			this.maxCfvo = new ConditionalFormattingValue(condition, FormatConditionValueType.AutomaticMax, null);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.conditionalFormattingValue_0;
+				return this.minCfvo;
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.conditionalFormattingValue_1;
+				return this.maxCfvo;
 			}
 		}
 
@@ -141,9 +141,9 @@ namespace Aspose.Cells
 			{
 				return double.NaN;
 			}
-			double[] numbers = this.condition.formatConditionCollection_0.GetNumbers();
-			double low = this.conditionalFormattingValue_0.Resolve(numbers, cell);
-			double high = this.conditionalFormattingValue_1.Resolve(numbers, cell);
+			double[] numbers = this.condition.formatConditions.GetNumbers();
+			double low = this.minCfvo.Resolve(numbers, cell);
+			double high = this.maxCfvo.Resolve(numbers, cell);
 			if (double.IsNaN(low) || double.IsNaN(high))
 			{
 				return double.NaN;

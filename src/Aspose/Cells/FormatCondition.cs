@@ -14,7 +14,7 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class FormatCondition
 	{
-		internal FormatConditionCollection formatConditionCollection_0;
+		internal FormatConditionCollection formatConditions;
 
 		private FormatConditionType type;
 
@@ -34,7 +34,7 @@ namespace Aspose.Cells
 
 		internal FormatCondition(FormatConditionCollection collection, FormatConditionType type)
 		{
-			this.formatConditionCollection_0 = collection;
+			this.formatConditions = collection;
 			this.type = type;
 			switch (type)
 			{
@@ -148,7 +148,7 @@ namespace Aspose.Cells
 
 		internal Worksheet GetWorksheet()
 		{
-			return this.formatConditionCollection_0.conditionalFormattingCollection_0.worksheet_0;
+			return this.formatConditions.conditionalFormattings.worksheet;
 		}
 
 		/// <summary>
@@ -468,11 +468,11 @@ namespace Aspose.Cells
 			WorksheetCollection sheets = this.GetWorksheet().Workbook.Worksheets;
 			for (int s = 0; s < sheets.Count; s++)
 			{
-				if (sheets[s].conditionalFormattingCollection_0 == null)
+				if (sheets[s].conditionalFormattings == null)
 				{
 					continue;
 				}
-				foreach (FormatConditionCollection conditions in sheets[s].conditionalFormattingCollection_0)
+				foreach (FormatConditionCollection conditions in sheets[s].conditionalFormattings)
 				{
 					for (int i = 0; i < conditions.Count; i++)
 					{
@@ -552,9 +552,9 @@ namespace Aspose.Cells
 		private byte[] ParseRelative(string formula)
 		{
 			byte[] tokens = this.GetWorksheet().Workbook.Worksheets.Formula.Parse(this.GetWorksheet().Index, 0, 0, formula, 0);
-			if (this.formatConditionCollection_0.AreaList.Count > 0)
+			if (this.formatConditions.AreaList.Count > 0)
 			{
-				CellArea origin = (CellArea)this.formatConditionCollection_0.AreaList[0];
+				CellArea origin = (CellArea)this.formatConditions.AreaList[0];
 				MakeRelative(tokens, origin.StartRow, origin.StartColumn);
 			}
 			return tokens;

@@ -11,7 +11,7 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class FormatConditionCollection
 	{
-		internal ConditionalFormattingCollection conditionalFormattingCollection_0;
+		internal ConditionalFormattingCollection conditionalFormattings;
 
 		/// <summary>
 		/// The CellArea items the rules apply to.
@@ -22,7 +22,7 @@ namespace Aspose.Cells
 
 		internal FormatConditionCollection(ConditionalFormattingCollection collection)
 		{
-			this.conditionalFormattingCollection_0 = collection;
+			this.conditionalFormattings = collection;
 		}
 
 		public int Count
@@ -86,7 +86,7 @@ namespace Aspose.Cells
 		internal double[] GetNumbers()
 		{
 			List<double> numbers = new List<double>();
-			Worksheet sheet = this.conditionalFormattingCollection_0.worksheet_0;
+			Worksheet sheet = this.conditionalFormattings.worksheet;
 			foreach (Cell cell in sheet.Cells.EnumerateCells())
 			{
 				double number;

@@ -20,7 +20,7 @@ namespace Aspose.Cells
 
 		private CommentCollection comments;
 
-		internal ConditionalFormattingCollection conditionalFormattingCollection_0;
+		internal ConditionalFormattingCollection conditionalFormattings;
 
 		private ViewType viewType = ViewType.NormalView;
 
@@ -104,11 +104,11 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				if (this.conditionalFormattingCollection_0 == null)
+				if (this.conditionalFormattings == null)
 				{
-					this.conditionalFormattingCollection_0 = new ConditionalFormattingCollection(this);
+					this.conditionalFormattings = new ConditionalFormattingCollection(this);
 				}
-				return this.conditionalFormattingCollection_0;
+				return this.conditionalFormattings;
 			}
 		}
 

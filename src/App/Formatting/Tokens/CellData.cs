@@ -8,33 +8,33 @@ namespace App.Formatting.Tokens
 	/// </summary>
 	internal class CellData
 	{
-		internal int int_0;
+		internal int columnIndex;
 
-		internal object object_0;
+		internal object storedValue;
 
 		internal CellData(int column, object value)
 		{
-			int_0 = column;
-			object_0 = value;
+			columnIndex = column;
+			storedValue = value;
 		}
 
 		internal CellValueType Type
 		{
 			get
 			{
-				if (object_0 == null)
+				if (storedValue == null)
 				{
 					return CellValueType.IsNull;
 				}
-				if (object_0 is string)
+				if (storedValue is string)
 				{
 					return CellValueType.IsString;
 				}
-				if (object_0 is bool)
+				if (storedValue is bool)
 				{
 					return CellValueType.IsBool;
 				}
-				if (object_0 is ErrorType)
+				if (storedValue is ErrorType)
 				{
 					return CellValueType.IsError;
 				}
@@ -64,14 +64,14 @@ namespace App.Formatting.Tokens
 
 		internal ErrorType GetErrorValue()
 		{
-			return (ErrorType)object_0;
+			return (ErrorType)storedValue;
 		}
 
 		internal double DoubleValue
 		{
 			get
 			{
-				return (double)object_0;
+				return (double)storedValue;
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace App.Formatting.Tokens
 		{
 			get
 			{
-				return (bool)object_0;
+				return (bool)storedValue;
 			}
 		}
 	}

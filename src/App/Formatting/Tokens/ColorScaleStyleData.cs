@@ -11,7 +11,7 @@ namespace App.Formatting.Tokens
 	/// </summary>
 	internal class ColorScaleStyleData
 	{
-		internal ColorScale colorScale_0;
+		internal ColorScale colorScale;
 
 		private double value;
 
@@ -21,7 +21,7 @@ namespace App.Formatting.Tokens
 
 		internal ColorScaleStyleData(ColorScale colorScale, Cell cell, double value, double[] numbers)
 		{
-			this.colorScale_0 = colorScale;
+			this.colorScale = colorScale;
 			this.cell = cell;
 			this.value = value;
 			this.numbers = numbers;
@@ -32,9 +32,9 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal Color GetTwoColorScaleColor()
 		{
-			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
-			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers, this.cell);
-			return Blend(this.colorScale_0.MinColor, this.colorScale_0.MaxColor, low, high);
+			double low = this.colorScale.MinCfvo.Resolve(this.numbers, this.cell);
+			double high = this.colorScale.MaxCfvo.Resolve(this.numbers, this.cell);
+			return Blend(this.colorScale.MinColor, this.colorScale.MaxColor, low, high);
 		}
 
 		/// <summary>
@@ -42,14 +42,14 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal Color GetThreeColorScaleColor()
 		{
-			double low = this.colorScale_0.MinCfvo.Resolve(this.numbers, this.cell);
-			double mid = this.colorScale_0.MidCfvo.Resolve(this.numbers, this.cell);
-			double high = this.colorScale_0.MaxCfvo.Resolve(this.numbers, this.cell);
+			double low = this.colorScale.MinCfvo.Resolve(this.numbers, this.cell);
+			double mid = this.colorScale.MidCfvo.Resolve(this.numbers, this.cell);
+			double high = this.colorScale.MaxCfvo.Resolve(this.numbers, this.cell);
 			if (this.value <= mid)
 			{
-				return Blend(this.colorScale_0.MinColor, this.colorScale_0.MidColor, low, mid);
+				return Blend(this.colorScale.MinColor, this.colorScale.MidColor, low, mid);
 			}
-			return Blend(this.colorScale_0.MidColor, this.colorScale_0.MaxColor, mid, high);
+			return Blend(this.colorScale.MidColor, this.colorScale.MaxColor, mid, high);
 		}
 
 		private Color Blend(Color from, Color to, double low, double high)

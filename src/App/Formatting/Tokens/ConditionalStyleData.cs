@@ -13,16 +13,16 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The matching rule's style; null when no cell-value rule holds.
 		/// </summary>
-		internal Style style_0;
+		internal Style ruleStyle;
 
 		/// <summary>
 		/// The style the cell shows with.
 		/// </summary>
-		internal Style style_1;
+		internal Style cellStyle;
 
 		/// <summary>
 		/// Null when no colour scale, data bar or icon set applies.
 		/// </summary>
-		internal Hashtable hashtable_0;
+		internal Hashtable formatResults;
 	}
 }

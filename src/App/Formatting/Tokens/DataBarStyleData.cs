@@ -7,11 +7,11 @@ namespace App.Formatting.Tokens
 	/// </summary>
 	internal class DataBarStyleData
 	{
-		internal DataBar dataBar_0;
+		internal DataBar dataBar;
 
 		internal DataBarStyleData(DataBar dataBar)
 		{
-			this.dataBar_0 = dataBar;
+			this.dataBar = dataBar;
 		}
 	}
 }

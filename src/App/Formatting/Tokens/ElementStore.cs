@@ -457,7 +457,7 @@ namespace App.Formatting.Tokens
 			bool isContinue;
 			if (this.TryFindColumn(column, out offset, out isContinue))
 			{
-				return this.ReadCell(column, offset).object_0;
+				return this.ReadCell(column, offset).storedValue;
 			}
 			return null;
 		}

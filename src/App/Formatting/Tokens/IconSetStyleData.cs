@@ -8,13 +8,13 @@ namespace App.Formatting.Tokens
 	/// </summary>
 	internal class IconSetStyleData
 	{
-		internal IconSet iconSet_0;
+		internal IconSet iconSet;
 
 		private int level;
 
 		internal IconSetStyleData(IconSet iconSet, Cell cell, double value, double[] numbers)
 		{
-			this.iconSet_0 = iconSet;
+			this.iconSet = iconSet;
 			this.level = 0;
 			ConditionalFormattingValueCollection cfvos = iconSet.Cfvos;
 			for (int i = 1; i < cfvos.Count; i++)
@@ -37,11 +37,11 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal IconSetType GetIconSetType(int level)
 		{
-			if (this.iconSet_0.Type == IconSetType.CustomSet)
+			if (this.iconSet.Type == IconSetType.CustomSet)
 			{
-				return this.iconSet_0.CfIcons[level].Type;
+				return this.iconSet.CfIcons[level].Type;
 			}
-			return this.iconSet_0.Type;
+			return this.iconSet.Type;
 		}
 
 		/// <summary>

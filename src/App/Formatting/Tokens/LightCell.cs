@@ -64,7 +64,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		public override Style GetStyle()
 		{
-			Style style = new Style(lightCellsWriter.worksheetCollection_0);
+			Style style = new Style(lightCellsWriter.worksheets);
 			int num = cellValue.StyleIndex;
 			if (num < 0)
 			{

@@ -17,7 +17,7 @@ namespace App.Formatting.Tokens
 		/// The worksheets of the sheet being written, whose style table the light cells' styles
 		/// go into.
 		/// </summary>
-		internal WorksheetCollection worksheetCollection_0;
+		internal WorksheetCollection worksheets;
 
 		/// <summary>
 		/// The style-table entries the light cells have taken; the first usedStyles of them belong
@@ -52,8 +52,8 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal IEnumerable ReadRows(Cells cells)
 		{
-			this.worksheetCollection_0 = cells.GetWorksheets();
-			this.rowTable = new ArrayRowTable(1, 0, this.worksheetCollection_0.sharedStrings, cells.formulas);
+			this.worksheets = cells.GetWorksheets();
+			this.rowTable = new ArrayRowTable(1, 0, this.worksheets.sharedStrings, cells.formulas);
 			int lastRow = -1;
 			for (int rowIndex = this.dataProvider.NextRow(); rowIndex > -1; rowIndex = this.dataProvider.NextRow())
 			{
@@ -100,7 +100,7 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal Style GetStyle(int index)
 		{
-			return this.worksheetCollection_0.Workbook.GetStyles()[index];
+			return this.worksheets.Workbook.GetStyles()[index];
 		}
 
 		/// <summary>
@@ -110,10 +110,10 @@ namespace App.Formatting.Tokens
 		/// </summary>
 		internal int StoreStyle(Style style)
 		{
-			StyleCollection styles = this.worksheetCollection_0.Workbook.GetStyles();
+			StyleCollection styles = this.worksheets.Workbook.GetStyles();
 			if (this.usedStyles == this.styleEntries.Count)
 			{
-				this.styleEntries.Add(styles.IndexOf(new Style(this.worksheetCollection_0)));
+				this.styleEntries.Add(styles.IndexOf(new Style(this.worksheets)));
 			}
 			int index = (int)this.styleEntries[this.usedStyles++];
 			styles[index].Copy(style);
