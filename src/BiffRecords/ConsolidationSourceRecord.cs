@@ -13,7 +13,7 @@ namespace BiffRecords
 		{
 			this.Code = 207;
 			this.ExtraBytes = new byte[5];
-			if (data.string_0 == null || data.string_0.Length == 0)
+			if (data.pageItemNames == null || data.pageItemNames.Length == 0)
 			{
 				this.ExtraBytes[0] = 1;
 			}

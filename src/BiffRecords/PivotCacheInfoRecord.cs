@@ -8,11 +8,11 @@ namespace BiffRecords
 		internal PivotCacheInfoRecord(PivotTableData tableData)
 		{
 			this.Code = 1066;
-			// Zero-filled when byte_0 is null. Otherwise byte_0 must hold at least 9 bytes.
+			// Zero-filled when extensionData is null. Otherwise extensionData must hold at least 9 bytes.
 			this.ExtraBytes = new byte[9];
-			if (tableData.byte_0 != null)
+			if (tableData.extensionData != null)
 			{
-				Array.Copy(tableData.byte_0, 0, this.ExtraBytes, 0, 9);
+				Array.Copy(tableData.extensionData, 0, this.ExtraBytes, 0, 9);
 			}
 		}
 	}

@@ -13,7 +13,7 @@ namespace BiffRecords
 		{
 			this.Code = 185;
 			this.ExtraBytes = new byte[4];
-			int type = (data.pivotTableSourceType_0 == Aspose.Cells.Pivot.PivotTableSourceType.Consilidation) ? 2 : 0;
+			int type = (data.sourceType == Aspose.Cells.Pivot.PivotTableSourceType.Consilidation) ? 2 : 0;
 			Array.Copy(BitConverter.GetBytes(type), 0, this.ExtraBytes, 0, 4);
 		}
 	}

@@ -13,29 +13,29 @@ namespace BiffRecords
 		internal PivotTableInfoRecord(PivotTableData data)
 		{
 			this.Code = 179;
-			string user = data.string_1;
+			string user = data.refreshedBy;
 			this.ExtraBytes = new byte[20 + 4 + ((user == null) ? 0 : user.Length * 2)];
 			this.ExtraBytes[0] = 3;
 			this.ExtraBytes[1] = 3;
-			Array.Copy(BitConverter.GetBytes(CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false)), 0, this.ExtraBytes, 2, 8);
+			Array.Copy(BitConverter.GetBytes(CellsHelper.GetDoubleFromDateTime(data.refreshDate, false)), 0, this.ExtraBytes, 2, 8);
 			// Saved records (1), refresh on load (4) and refresh enabled (0x20) move to the file's
 			// saveData (bit 0), refreshOnLoad (bit 2) and enableRefresh (bit 4).
 			int flags = 0;
-			if ((data.ushort_0 & 1) != 0)
+			if ((data.flags & 1) != 0)
 			{
 				flags |= 1;
 			}
-			if ((data.ushort_0 & 4) != 0)
+			if ((data.flags & 4) != 0)
 			{
 				flags |= 4;
 			}
-			if ((data.ushort_0 & 0x20) != 0)
+			if ((data.flags & 0x20) != 0)
 			{
 				flags |= 0x10;
 			}
 			this.ExtraBytes[10] = (byte)flags;
-			Array.Copy(BitConverter.GetBytes(data.int_4), 0, this.ExtraBytes, 12, 4);
-			Array.Copy(BitConverter.GetBytes(data.int_7), 0, this.ExtraBytes, 16, 4);
+			Array.Copy(BitConverter.GetBytes(data.recordCount), 0, this.ExtraBytes, 12, 4);
+			Array.Copy(BitConverter.GetBytes(data.streamId), 0, this.ExtraBytes, 16, 4);
 			RecordHelpers.WriteString(this.ExtraBytes, 20, user);
 		}
 	}

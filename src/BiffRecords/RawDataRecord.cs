@@ -7,8 +7,8 @@ namespace BiffRecords
 		internal RawDataRecord(PivotTableData pivotTableData)
 		{
 			Code=187;
-			base.ExtraBytes=new byte[pivotTableData.byte_1.Length];
-			Array.Copy(pivotTableData.byte_1,0,base.ExtraBytes,0,pivotTableData.byte_1.Length);
+			base.ExtraBytes=new byte[pivotTableData.rawSourceRecord.Length];
+			Array.Copy(pivotTableData.rawSourceRecord,0,base.ExtraBytes,0,pivotTableData.rawSourceRecord.Length);
 		}
 	}
 }

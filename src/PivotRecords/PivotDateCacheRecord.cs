@@ -13,7 +13,7 @@ namespace PivotRecords
 			SetLength(12);
 			recordData = new byte[12];
 			// false selects the 1900 date system for the 8-byte serial.
-			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.dateTime_0, false);
+			double doubleFromDateTime = CellsHelper.GetDoubleFromDateTime(data.refreshDate, false);
 			Array.Copy(BitConverter.GetBytes(doubleFromDateTime), 0, recordData, 0, 8);
 			// A null collection writes a zero count.
 			int count = ((data.sourceBlocks != null) ? data.sourceBlocks.Count : 0);

@@ -18,7 +18,7 @@ namespace PivotRecords
 			SetLength((short)(fields.Count * 2));
 			this.recordData = new byte[(int)this.Length];
 			int offset = 0;
-			foreach (PivotField pivotField in fields.arrayList_0)
+			foreach (PivotField pivotField in fields.fields)
 			{
 				Array.Copy(BitConverter.GetBytes((short)pivotField.BaseIndex), 0, this.recordData, offset, 2);
 				offset += 2;

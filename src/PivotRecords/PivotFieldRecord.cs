@@ -20,10 +20,10 @@ namespace PivotRecords
 			// length.
 			SetLength((short)(10 + NumberParser.GetStoredLength(fieldData.string_0)));
 			this.recordData = new byte[(int)this.Length];
-			int itemCount = (pivotField.pivotItemCollection_0 == null) ? 0 : pivotField.pivotItemCollection_0.Count;
+			int itemCount = (pivotField.items == null) ? 0 : pivotField.items.Count;
 			int offset = 0;
 			short extraItemCount = fieldData.GetSubtotalCount();
-			ushort flags = (ushort)pivotField.pivotFieldType_0;
+			ushort flags = (ushort)pivotField.area;
 			// Bit 8 is added on top of the field type flags when this condition holds.
 			if (pivotField.IsDataField())
 			{

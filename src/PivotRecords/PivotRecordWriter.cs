@@ -258,7 +258,7 @@ namespace PivotRecords
 				switch (subType)
 				{
 				case 0:
-					WriteSourceIndex(writer, cacheData.int_7);
+					WriteSourceIndex(writer, cacheData.streamId);
 					break;
 				case 52:
 					WriteCacheFlag(writer);

@@ -29,23 +29,23 @@ namespace PivotRecords
 			int id = 0;
 			for (int i = 0; i < workbook.Worksheets.Count; i++)
 			{
-				foreach (PivotTable table in workbook.Worksheets[i].PivotTables.arrayList_0)
+				foreach (PivotTable table in workbook.Worksheets[i].PivotTables.pivotTables)
 				{
 					id++;
 					WriteRecord(writer, 213, BitConverter.GetBytes((ushort)id));
 					WriteRecord(writer, 227, BitConverter.GetBytes((ushort)PivotTableSourceType.ListDatabase));
 					// DCONREF: the source range, then the sheet as a path into this workbook (2).
-					string path = "\u0002" + table.worksheet_0.Name;
+					string path = "\u0002" + table.sourceSheet.Name;
 					byte[] data = new byte[8 + NumberParser.GetStoredLength(path)];
-					Array.Copy(BitConverter.GetBytes((ushort)table.int_0[0]), 0, data, 0, 2);
-					Array.Copy(BitConverter.GetBytes((ushort)table.int_0[2]), 0, data, 2, 2);
-					data[4] = (byte)table.int_0[1];
-					data[5] = (byte)table.int_0[3];
+					Array.Copy(BitConverter.GetBytes((ushort)table.sourceRange[0]), 0, data, 0, 2);
+					Array.Copy(BitConverter.GetBytes((ushort)table.sourceRange[2]), 0, data, 2, 2);
+					data[4] = (byte)table.sourceRange[1];
+					data[5] = (byte)table.sourceRange[3];
 					Array.Copy(BitConverter.GetBytes((ushort)path.Length), 0, data, 6, 2);
 					CompressedStringReader.WriteString(data, 8, path);
 					WriteRecord(writer, 81, data);
 					PivotTableData cache = new PivotTableData();
-					cache.int_7 = id;
+					cache.streamId = id;
 					PivotRecordWriter.WriteCacheSource(writer, cache);
 				}
 			}
@@ -68,21 +68,21 @@ namespace PivotRecords
 				PivotTableData cache = table.BuildCacheData();
 				WriteView(writer, table, cache, firstCache + t);
 				PivotFieldCollection columns = new PivotFieldCollection();
-				columns.arrayList_0.AddRange(table.ColumnFields.arrayList_0);
+				columns.fields.AddRange(table.ColumnFields.fields);
 				if (table.DataFields.Count > 1)
 				{
 					// Several data fields stand as one more column field, index -2.
-					columns.arrayList_0.Add(new PivotField("Data", -2));
+					columns.fields.Add(new PivotField("Data", -2));
 				}
-				foreach (PivotField field in table.BaseFields.arrayList_0)
+				foreach (PivotField field in table.BaseFields.fields)
 				{
 					PivotFieldRecord fieldRecord = new PivotFieldRecord();
 					fieldRecord.Populate(new PivotFieldData(field));
 					fieldRecord.WriteTo(writer);
-					if (field.pivotItemCollection_0 != null && field.pivotItemCollection_0.Count > 0)
+					if (field.items != null && field.items.Count > 0)
 					{
 						// SXVI: each item points at its cache item; the default subtotal follows.
-						for (int i = 0; i < field.pivotItemCollection_0.Count; i++)
+						for (int i = 0; i < field.items.Count; i++)
 						{
 							WriteItem(writer, 0, i);
 						}
@@ -104,7 +104,7 @@ namespace PivotRecords
 					columnRecord.Populate(columns);
 					columnRecord.WriteTo(writer);
 				}
-				foreach (PivotField field in table.DataFields.arrayList_0)
+				foreach (PivotField field in table.DataFields.fields)
 				{
 					PivotDataFieldRecord dataRecord = new PivotDataFieldRecord();
 					dataRecord.Populate(new PivotDataFieldData(field));
@@ -142,14 +142,14 @@ namespace PivotRecords
 			int columnAxis = table.ColumnFields.Count + ((dataCount > 1) ? 1 : 0);
 			int rowLines = (table.RowFields.Count > 0) ? CountLines(table.RowFields, cache) : 1;
 			int columnLines = ((table.ColumnFields.Count > 0) ? CountLines(table.ColumnFields, cache) : 1) * Math.Max(1, dataCount);
-			int firstDataRow = table.int_1 + 1 + Math.Max(1, columnAxis);
-			int firstDataColumn = table.int_2 + table.RowFields.Count;
+			int firstDataRow = table.reportRow + 1 + Math.Max(1, columnAxis);
+			int firstDataColumn = table.reportColumn + table.RowFields.Count;
 			string name = table.Name ?? "";
 			string dataName = "Data";
 			byte[] data = new byte[44 + NumberParser.GetStoredLength(name) + NumberParser.GetStoredLength(dataName)];
 			short[] values = new short[]
 			{
-				(short)table.int_1, (short)(firstDataRow + rowLines - 1), (short)table.int_2, (short)(firstDataColumn + columnLines - 1),
+				(short)table.reportRow, (short)(firstDataRow + rowLines - 1), (short)table.reportColumn, (short)(firstDataColumn + columnLines - 1),
 				(short)(firstDataRow - 1), (short)firstDataRow, (short)firstDataColumn, (short)cacheIndex, 0,
 				2, (short)((dataCount > 1) ? table.ColumnFields.Count : -1),
 				(short)table.BaseFields.Count, (short)table.RowFields.Count, (short)columnAxis, 0, (short)dataCount,
@@ -178,7 +178,7 @@ namespace PivotRecords
 			for (int depth = 1; depth <= fields.Count; depth++)
 			{
 				Hashtable prefixes = new Hashtable();
-				foreach (int[] record in cache.arrayList_1)
+				foreach (int[] record in cache.records)
 				{
 					StringBuilder key = new StringBuilder();
 					for (int i = 0; i < depth; i++)
@@ -216,7 +216,7 @@ namespace PivotRecords
 			int id = 0;
 			for (int i = 0; i < workbook.Worksheets.Count; i++)
 			{
-				foreach (PivotTable table in workbook.Worksheets[i].PivotTables.arrayList_0)
+				foreach (PivotTable table in workbook.Worksheets[i].PivotTables.pivotTables)
 				{
 					if (storage == null)
 					{
@@ -225,7 +225,7 @@ namespace PivotRecords
 					}
 					id++;
 					PivotTableData cache = table.BuildCacheData();
-					cache.int_7 = id;
+					cache.streamId = id;
 					storage.Add(id.ToString("X4"), WriteCacheStream(cache));
 				}
 			}
@@ -242,10 +242,10 @@ namespace PivotRecords
 			RecordWriter writer = new RecordWriter(stream);
 			new PivotSourceRecord(cache).WriteTo(writer);
 			new PivotDateCacheRecord(cache).WriteTo(writer);
-			bool[] shortIndexes = new bool[cache.arrayList_0.Count];
-			for (int f = 0; f < cache.arrayList_0.Count; f++)
+			bool[] shortIndexes = new bool[cache.fields.Count];
+			for (int f = 0; f < cache.fields.Count; f++)
 			{
-				FilterField field = (FilterField)cache.arrayList_0[f];
+				FilterField field = (FilterField)cache.fields[f];
 				shortIndexes[f] = field.items.Count < 256;
 				int flags = GetFieldFlags(field) | (shortIndexes[f] ? 0 : 0x200);
 				string name = field.name;
@@ -262,7 +262,7 @@ namespace PivotRecords
 					WriteCacheItem(writer, item.Value);
 				}
 			}
-			foreach (int[] record in cache.arrayList_1)
+			foreach (int[] record in cache.records)
 			{
 				MemoryStream indexes = new MemoryStream();
 				for (int f = 0; f < record.Length; f++)

@@ -65,13 +65,13 @@ namespace PivotTableWriting
 		{
 			// The field block, with its 181 count record and 182 end record, is written only when
 			// there is at least one field; each field ends with a 184 record.
-			if (this.pivotTableData.arrayList_0 != null && this.pivotTableData.arrayList_0.Count != 0)
+			if (this.pivotTableData.fields != null && this.pivotTableData.fields.Count != 0)
 			{
-				new BinaryRecord(181, this.pivotTableData.arrayList_0.Count).WriteTo(output);
+				new BinaryRecord(181, this.pivotTableData.fields.Count).WriteTo(output);
 				FilterField field = null;
-				for (int i = 0; i < this.pivotTableData.arrayList_0.Count; i++)
+				for (int i = 0; i < this.pivotTableData.fields.Count; i++)
 				{
-					field = (FilterField)this.pivotTableData.arrayList_0[i];
+					field = (FilterField)this.pivotTableData.fields[i];
 					new PivotFieldRecord(field).WriteTo(output);
 					// Fields with isGroupField set skip the filter flags, the item indexes and the 190
 					// end record, but they still get the range block and the final 184 record.
@@ -243,7 +243,7 @@ namespace PivotTableWriting
 			sourceInfoRecord.WriteTo(output);
 			// Source types other than consolidation and list database add nothing between the
 			// source info record and the 186 end record.
-			switch (this.pivotTableData.pivotTableSourceType_0)
+			switch (this.pivotTableData.sourceType)
 			{
 			case Aspose.Cells.Pivot.PivotTableSourceType.Consilidation:
 				this.WriteConsolidationSource(output);
@@ -257,7 +257,7 @@ namespace PivotTableWriting
 
 		internal void WriteWorksheetSource(MemoryStream output)
 		{
-			// The first worksheet source takes precedence over the raw bytes in byte_1; when
+			// The first worksheet source takes precedence over the raw bytes in rawSourceRecord; when
 			// neither is present, no source record and no 188 end record are written.
 			if (this.pivotTableData.worksheetSources != null && this.pivotTableData.worksheetSources.Length != 0)
 			{
@@ -265,7 +265,7 @@ namespace PivotTableWriting
 				new BinaryRecord(188).WriteTo(output);
 				return;
 			}
-			if (this.pivotTableData.byte_1 != null)
+			if (this.pivotTableData.rawSourceRecord != null)
 			{
 				new RawDataRecord(this.pivotTableData).WriteTo(output);
 				new BinaryRecord(188).WriteTo(output);
@@ -282,12 +282,12 @@ namespace PivotTableWriting
 
 		internal void WriteSourceNames(MemoryStream output)
 		{
-			if (this.pivotTableData.string_0 != null && this.pivotTableData.string_0.Length != 0)
+			if (this.pivotTableData.pageItemNames != null && this.pivotTableData.pageItemNames.Length != 0)
 			{
-				new BinaryRecord(209, this.pivotTableData.string_0.Length).WriteTo(output);
-				for (int i = 0; i < this.pivotTableData.string_0.Length; i++)
+				new BinaryRecord(209, this.pivotTableData.pageItemNames.Length).WriteTo(output);
+				for (int i = 0; i < this.pivotTableData.pageItemNames.Length; i++)
 				{
-					string[] array = this.pivotTableData.string_0[i];
+					string[] array = this.pivotTableData.pageItemNames[i];
 					// An empty inner name array writes no 211 block, yet the 209 count still
 					// includes it, so that count can exceed the number of 211 blocks that follow.
 					if (array.Length != 0)
@@ -307,14 +307,14 @@ namespace PivotTableWriting
 
 		internal void WriteSourceIndexes(MemoryStream output)
 		{
-			if (this.pivotTableData.int_1 != null && this.pivotTableData.int_1.Length != 0)
+			if (this.pivotTableData.pageItemIndexes != null && this.pivotTableData.pageItemIndexes.Length != 0)
 			{
-				new BinaryRecord(215, this.pivotTableData.int_1.Length).WriteTo(output);
-				for (int i = 0; i < this.pivotTableData.int_1.Length; i++)
+				new BinaryRecord(215, this.pivotTableData.pageItemIndexes.Length).WriteTo(output);
+				for (int i = 0; i < this.pivotTableData.pageItemIndexes.Length; i++)
 				{
-					// Indexes into worksheetSources by the position in int_1, so worksheetSources must hold
-					// at least as many entries as int_1 or this throws.
-					new SourceIndexRecord(this.pivotTableData.int_1[i], this.pivotTableData.worksheetSources[i]).WriteTo(output);
+					// Indexes into worksheetSources by the position in pageItemIndexes, so worksheetSources must hold
+					// at least as many entries as pageItemIndexes or this throws.
+					new SourceIndexRecord(this.pivotTableData.pageItemIndexes[i], this.pivotTableData.worksheetSources[i]).WriteTo(output);
 					new BinaryRecord(218).WriteTo(output);
 				}
 				new BinaryRecord(216).WriteTo(output);

@@ -11,61 +11,61 @@ namespace RangeModels
 		/// <summary>
 		/// The number of source rows (cache records).
 		/// </summary>
-		internal int int_4;
+		internal int recordCount;
 
 		/// <summary>
 		/// The id of the stream that holds the cache.
 		/// </summary>
-		internal int int_7;
+		internal int streamId;
 
 		/// <summary>
 		/// Flags: the records are saved (1), the cache is refreshed when the file opens (4), for
 		/// the report's cells are not written; refresh is enabled (0x20).
 		/// </summary>
-		internal ushort ushort_0 = 0x25;
+		internal ushort flags = 0x25;
 
 		/// <summary>
 		/// When the cache was last refreshed.
 		/// </summary>
-		internal System.DateTime dateTime_0;
+		internal System.DateTime refreshDate;
 
 		/// <summary>
 		/// The number of records used.
 		/// </summary>
-		internal int int_9;
+		internal int usedRecordCount;
 
 		/// <summary>
 		/// The number of source fields.
 		/// </summary>
-		internal int int_2;
+		internal int sourceFieldCount;
 
 		/// <summary>
 		/// The cache fields (FilterField).
 		/// </summary>
-		internal ArrayList arrayList_0;
+		internal ArrayList fields;
 
 		/// <summary>
 		/// The records: for each source row, the item index of its value in each field.
 		/// </summary>
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList records = new ArrayList();
 
-		internal PivotTableSourceType pivotTableSourceType_0 = PivotTableSourceType.ListDatabase;
+		internal PivotTableSourceType sourceType = PivotTableSourceType.ListDatabase;
 
 		/// <summary>
 		/// The name of the user who last refreshed the cache.
 		/// </summary>
-		internal string string_1 = "";
+		internal string refreshedBy = "";
 	
 
 		/// <summary>
 		/// The extension data (9 bytes) written after the cache's records, null for none.
 		/// </summary>
-		internal byte[] byte_0;
+		internal byte[] extensionData;
 
 		/// <summary>
 		/// A source range's record as read, kept when it was not understood.
 		/// </summary>
-		internal byte[] byte_1;
+		internal byte[] rawSourceRecord;
 
 		internal PivotSourceBlockCollection sourceBlocks;
 
@@ -78,8 +78,8 @@ namespace RangeModels
 		/// A consolidation's page field item names, by page field; and for each range its page item
 		/// indexes.
 		/// </summary>
-		internal string[][] string_0;
+		internal string[][] pageItemNames;
 
-		internal int[] int_1;
+		internal int[] pageItemIndexes;
 	}
 }

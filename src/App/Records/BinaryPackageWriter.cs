@@ -101,7 +101,7 @@ namespace App.Records
 					string part = "pivotCache/pivotCacheDefinition" + caches + ".bin";
 					RangeModels.PivotTableData cache = tables[j].BuildCacheData();
 					// No records part is written, so the cache does not say its records are saved.
-					cache.ushort_0 &= 0xFFFE;
+					cache.flags &= 0xFFFE;
 					new PivotTableWriter(this.serializer, cache).Write("xl/" + part, output);
 					this.AddPart(part, "pivotCacheDefinition", "pivotCacheDefinition");
 					this.cacheIds.Add(StringIdResolver.IntToString(caches));

@@ -14,18 +14,18 @@ namespace Aspose.Cells.Pivot
 		/// <summary>
 		/// The row or column area the field is in, or Undefined.
 		/// </summary>
-		internal PivotFieldType pivotFieldType_0;
+		internal PivotFieldType area;
 
 		/// <summary>
 		/// Whether the field is in the data area too.
 		/// </summary>
-		internal bool bool_0;
+		internal bool isDataField;
 
 		/// <summary>
 		/// The field's items (the CacheItem of each distinct value) when it is in the row or
 		/// column area; null else.
 		/// </summary>
-		internal ArrayList pivotItemCollection_0;
+		internal ArrayList items;
 
 		private bool isIncludeNewItemsInFilter;
 
@@ -111,7 +111,7 @@ namespace Aspose.Cells.Pivot
 		/// </summary>
 		internal bool IsDataField()
 		{
-			return this.bool_0;
+			return this.isDataField;
 		}
 	}
 }

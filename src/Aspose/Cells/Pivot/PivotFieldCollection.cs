@@ -7,7 +7,7 @@ namespace Aspose.Cells.Pivot
 	/// </summary>
 	public class PivotFieldCollection
 	{
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList fields = new ArrayList();
 
 		internal PivotFieldCollection()
 		{
@@ -17,7 +17,7 @@ namespace Aspose.Cells.Pivot
 		{
 			get
 			{
-				return this.arrayList_0.Count;
+				return this.fields.Count;
 			}
 		}
 
@@ -25,7 +25,7 @@ namespace Aspose.Cells.Pivot
 		{
 			get
 			{
-				return (PivotField)this.arrayList_0[index];
+				return (PivotField)this.fields[index];
 			}
 		}
 	}

@@ -27,29 +27,29 @@ namespace Aspose.Cells.Pivot
 		/// <summary>
 		/// The source sheet and range: first row, first column, last row, last column.
 		/// </summary>
-		internal Worksheet worksheet_0;
+		internal Worksheet sourceSheet;
 
-		internal int[] int_0;
+		internal int[] sourceRange;
 
 		/// <summary>
 		/// The report's top-left cell.
 		/// </summary>
-		internal int int_1;
+		internal int reportRow;
 
-		internal int int_2;
+		internal int reportColumn;
 
 		internal PivotTable(string name, Worksheet source, int[] area, int row, int column)
 		{
 			this.name = name;
-			this.worksheet_0 = source;
-			this.int_0 = area;
-			this.int_1 = row;
-			this.int_2 = column;
+			this.sourceSheet = source;
+			this.sourceRange = area;
+			this.reportRow = row;
+			this.reportColumn = column;
 			for (int i = area[1]; i <= area[3]; i++)
 			{
 				Cell cell = source.Cells.CheckCell(area[0], i);
 				object value = (cell == null) ? null : cell.Value;
-				this.baseFields.arrayList_0.Add(new PivotField((value == null) ? "" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), i - area[1]));
+				this.baseFields.fields.Add(new PivotField((value == null) ? "" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), i - area[1]));
 			}
 		}
 
@@ -138,7 +138,7 @@ namespace Aspose.Cells.Pivot
 		public int AddFieldToArea(PivotFieldType fieldType, string fieldName)
 		{
 			PivotField field = null;
-			foreach (PivotField baseField in this.baseFields.arrayList_0)
+			foreach (PivotField baseField in this.baseFields.fields)
 			{
 				if (string.Equals(baseField.Name, fieldName, StringComparison.OrdinalIgnoreCase))
 				{
@@ -165,23 +165,23 @@ namespace Aspose.Cells.Pivot
 			default:
 				throw new CellsException(ExceptionType.InvalidData, "A field goes in the row, column or data area.");
 			}
-			if (area.arrayList_0.Contains(field))
+			if (area.fields.Contains(field))
 			{
-				return area.arrayList_0.IndexOf(field);
+				return area.fields.IndexOf(field);
 			}
 			if (fieldType == PivotFieldType.Data)
 			{
-				field.bool_0 = true;
+				field.isDataField = true;
 			}
 			else
 			{
-				if (field.pivotFieldType_0 != PivotFieldType.Undefined)
+				if (field.area != PivotFieldType.Undefined)
 				{
-					throw new CellsException(ExceptionType.InvalidData, "The field " + fieldName + " is in the " + field.pivotFieldType_0 + " area already.");
+					throw new CellsException(ExceptionType.InvalidData, "The field " + fieldName + " is in the " + field.area + " area already.");
 				}
-				field.pivotFieldType_0 = fieldType;
+				field.area = fieldType;
 			}
-			return area.arrayList_0.Add(field);
+			return area.fields.Add(field);
 		}
 
 		/// <summary>
@@ -193,26 +193,26 @@ namespace Aspose.Cells.Pivot
 		internal PivotTableData BuildCacheData()
 		{
 			PivotTableData data = new PivotTableData();
-			data.arrayList_0 = new ArrayList();
+			data.fields = new ArrayList();
 			ArrayList indexes = new ArrayList();
 			for (int i = 0; i < this.baseFields.Count; i++)
 			{
 				FilterField cacheField = new FilterField();
 				cacheField.name = this.baseFields[i].Name;
 				cacheField.items = new ArrayList();
-				data.arrayList_0.Add(cacheField);
+				data.fields.Add(cacheField);
 				indexes.Add(new Hashtable());
 			}
-			for (int row = this.int_0[0] + 1; row <= this.int_0[2]; row++)
+			for (int row = this.sourceRange[0] + 1; row <= this.sourceRange[2]; row++)
 			{
 				int[] record = new int[this.baseFields.Count];
 				for (int i = 0; i < record.Length; i++)
 				{
-					Cell cell = this.worksheet_0.Cells.CheckCell(row, this.int_0[1] + i);
+					Cell cell = this.sourceSheet.Cells.CheckCell(row, this.sourceRange[1] + i);
 					object value = (cell == null) ? null : cell.Value;
 					object key = (value == null) ? DBNull.Value : value;
 					Hashtable itemIndexes = (Hashtable)indexes[i];
-					FilterField cacheField = (FilterField)data.arrayList_0[i];
+					FilterField cacheField = (FilterField)data.fields[i];
 					if (!itemIndexes.ContainsKey(key))
 					{
 						CacheItem item = new CacheItem();
@@ -222,20 +222,20 @@ namespace Aspose.Cells.Pivot
 					}
 					record[i] = (int)itemIndexes[key];
 				}
-				data.arrayList_1.Add(record);
+				data.records.Add(record);
 			}
-			data.int_4 = data.arrayList_1.Count;
-			data.int_9 = data.arrayList_1.Count;
-			data.int_2 = this.baseFields.Count;
+			data.recordCount = data.records.Count;
+			data.usedRecordCount = data.records.Count;
+			data.sourceFieldCount = this.baseFields.Count;
 			// The cache is refreshed as it is read from the sheet.
-			data.dateTime_0 = DateTime.Now;
+			data.refreshDate = DateTime.Now;
 			WorksheetSource source = new WorksheetSource();
-			source.string_0 = this.worksheet_0.Name;
-			source.cellArea_0 = CellArea.CreateCellArea(this.int_0[0], this.int_0[1], this.int_0[2], this.int_0[3]);
+			source.string_0 = this.sourceSheet.Name;
+			source.cellArea_0 = CellArea.CreateCellArea(this.sourceRange[0], this.sourceRange[1], this.sourceRange[2], this.sourceRange[3]);
 			data.worksheetSources = new WorksheetSource[] { source };
-			foreach (PivotField field in this.baseFields.arrayList_0)
+			foreach (PivotField field in this.baseFields.fields)
 			{
-				field.pivotItemCollection_0 = (field.pivotFieldType_0 == PivotFieldType.Undefined) ? null : ((FilterField)data.arrayList_0[field.BaseIndex]).items;
+				field.items = (field.area == PivotFieldType.Undefined) ? null : ((FilterField)data.fields[field.BaseIndex]).items;
 			}
 			return data;
 		}

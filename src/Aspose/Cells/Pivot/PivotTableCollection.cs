@@ -12,7 +12,7 @@ namespace Aspose.Cells.Pivot
 	{
 		private Worksheet worksheet;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList pivotTables = new ArrayList();
 
 		internal PivotTableCollection(Worksheet worksheet)
 		{
@@ -23,7 +23,7 @@ namespace Aspose.Cells.Pivot
 		{
 			get
 			{
-				return this.arrayList_0.Count;
+				return this.pivotTables.Count;
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Aspose.Cells.Pivot
 		{
 			get
 			{
-				return (PivotTable)this.arrayList_0[index];
+				return (PivotTable)this.pivotTables[index];
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace Aspose.Cells.Pivot
 			int column;
 			CellsHelper.CellNameToIndex(destCellName, out row, out column);
 			int[] area = new int[] { firstRow, firstColumn, lastRow, lastColumn };
-			return this.arrayList_0.Add(new PivotTable(tableName, source, area, row, column));
+			return this.pivotTables.Add(new PivotTable(tableName, source, area, row, column));
 		}
 
 		/// <summary>
@@ -104,9 +104,9 @@ namespace Aspose.Cells.Pivot
 		internal object GetPivotDataValue(int row, int column, string dataField, object[] pairs)
 		{
 			PivotTable table = null;
-			foreach (PivotTable candidate in this.arrayList_0)
+			foreach (PivotTable candidate in this.pivotTables)
 			{
-				if (candidate.int_1 <= row && candidate.int_2 <= column && (table == null || candidate.int_1 > table.int_1 || (candidate.int_1 == table.int_1 && candidate.int_2 > table.int_2)))
+				if (candidate.reportRow <= row && candidate.reportColumn <= column && (table == null || candidate.reportRow > table.reportRow || (candidate.reportRow == table.reportRow && candidate.reportColumn > table.reportColumn)))
 				{
 					table = candidate;
 				}
@@ -114,7 +114,7 @@ namespace Aspose.Cells.Pivot
 			PivotField data = null;
 			if (table != null)
 			{
-				foreach (PivotField field in table.DataFields.arrayList_0)
+				foreach (PivotField field in table.DataFields.fields)
 				{
 					if (string.Equals(field.Name, dataField, StringComparison.OrdinalIgnoreCase) || string.Equals(field.Function + " of " + field.Name, dataField, StringComparison.OrdinalIgnoreCase))
 					{
@@ -133,9 +133,9 @@ namespace Aspose.Cells.Pivot
 			{
 				fields[i] = -1;
 				items[i] = -1;
-				foreach (PivotField field in table.BaseFields.arrayList_0)
+				foreach (PivotField field in table.BaseFields.fields)
 				{
-					if (field.pivotFieldType_0 != PivotFieldType.Undefined && string.Equals(field.Name, Convert.ToString(pairs[2 * i], System.Globalization.CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase))
+					if (field.area != PivotFieldType.Undefined && string.Equals(field.Name, Convert.ToString(pairs[2 * i], System.Globalization.CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase))
 					{
 						fields[i] = field.BaseIndex;
 					}
@@ -144,7 +144,7 @@ namespace Aspose.Cells.Pivot
 				{
 					return ErrorType.Ref;
 				}
-				ArrayList cacheItems = ((FilterField)cache.arrayList_0[fields[i]]).items;
+				ArrayList cacheItems = ((FilterField)cache.fields[fields[i]]).items;
 				for (int j = 0; j < cacheItems.Count; j++)
 				{
 					object value = ((CacheItem)cacheItems[j]).Value;
@@ -160,8 +160,8 @@ namespace Aspose.Cells.Pivot
 			}
 			double sum = 0.0;
 			bool found = false;
-			ArrayList dataItems = ((FilterField)cache.arrayList_0[data.BaseIndex]).items;
-			foreach (int[] record in cache.arrayList_1)
+			ArrayList dataItems = ((FilterField)cache.fields[data.BaseIndex]).items;
+			foreach (int[] record in cache.records)
 			{
 				bool match = true;
 				for (int i = 0; i < fields.Length && match; i++)
