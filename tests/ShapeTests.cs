@@ -346,12 +346,12 @@ namespace Cells.Tests
 			Shape star = shapes.AddAutoShape(AutoShapeType.Star5, 0, 0, 0, 0, 100, 100);
 			star.Name = "Star";
 			RectangleShape rectangle = (RectangleShape)shapes.AddAutoShape(AutoShapeType.Rectangle, 0, 0, 0, 0, 100, 100);
-			rectangle.string_1 = "Star";
+			rectangle.drawnAsShapeName = "Star";
 			star.Fill.Type = FillType.Solid;
 			star.Fill.SolidFill.Color = Color.Red;
 			Bitmap bitmap = RedShapeImage(rectangle);
 			Assert.Equal(0, bitmap.GetPixel(2, 2).A);
-			rectangle.string_1 = "None";
+			rectangle.drawnAsShapeName = "None";
 			Assert.Equal(Color.Red.ToArgb(), RedShapeImage(rectangle).GetPixel(2, 2).ToArgb());
 		}
 

@@ -157,7 +157,7 @@ namespace ArabicShaping
 			float pointerY = 0f;
 			if (this.GetShape().GetWorksheets().Workbook.UsesLargeGrid())
 			{
-				Geometry geometry = this.shape.geometry_0;
+				Geometry geometry = this.shape.geometry;
 				if (geometry != null && geometry.adjustGuides != null && geometry.adjustGuides.Count >= 2)
 				{
 					ArrayList adjustValues = new ArrayList();

@@ -14,7 +14,7 @@ namespace GradientSerialization
         /// </summary>
         internal static byte[] SerializeStops(GradientStopCollection stops)
         {
-            Workbook workbook = stops.GradientFill.workbook_0;
+            Workbook workbook = stops.GradientFill.workbook;
             byte[] dest = new byte[(stops.Count * 8) + 6];
             Array.Copy(BitConverter.GetBytes((ushort) stops.Count), 0, dest, 0, 2);
             Array.Copy(BitConverter.GetBytes((ushort) stops.Count), 0, dest, 2, 2);
@@ -23,7 +23,7 @@ namespace GradientSerialization
             for (int i = 0; i < stops.Count; i++)
             {
                 GradientStop stop = stops[i];
-                Color color = stop.internalColor_0.ToDrawingColor(workbook);
+                Color color = stop.internalColor.ToDrawingColor(workbook);
                 dest[destinationIndex] = color.R;
                 dest[destinationIndex + 1] = color.G;
                 dest[destinationIndex + 2] = color.B;
@@ -55,7 +55,7 @@ namespace GradientSerialization
             {
                 GradientStop item = new GradientStop(stops);
                 // The three color bytes are combined as 0xRRGGBB.
-                item.internalColor_0.SetColor(ColorType.RGB, (((data[index] << 0x10) + (data[index + 1] << 8)) + data[index + 2]));
+                item.internalColor.SetColor(ColorType.RGB, (((data[index] << 0x10) + (data[index + 1] << 8)) + data[index + 2]));
                 index += 4;
                 // Only the low byte of the whole part is read. Fraction plus whole is scaled back
                 // to a percent, so 32768 with 0 gives 50.
@@ -103,7 +103,7 @@ namespace GradientSerialization
             for (int i = 0; i < num; i++)
             {
                 GradientStop item = new GradientStop(gradientStopCollection);
-                item.internalColor_0.SetColor(ColorType.RGB, (((data[index] << 0x10) + (data[index + 1] << 8)) + data[index + 2]));
+                item.internalColor.SetColor(ColorType.RGB, (((data[index] << 0x10) + (data[index + 1] << 8)) + data[index + 2]));
                 index += 4;
                 item.Position = ((((float) BitConverter.ToUInt16(data, index)) / 65536f) + data[index + 2]) * 100f;
                 index += 4;
@@ -132,7 +132,7 @@ namespace GradientSerialization
                         GradientStop mirrored = new GradientStop(gradientStopCollection) {
                             Position = 100.0 - stop.Position
                         };
-                        mirrored.internalColor_0.CopyFrom(stop.internalColor_0);
+                        mirrored.internalColor.CopyFrom(stop.internalColor);
                         gradientStopCollection.Insert(num, mirrored);
                     }
                 }

@@ -4,7 +4,7 @@ using Aspose.Cells.Drawing;
 namespace ShapeExport
 {
 	/// <summary>
-	/// Finds the shape a shape is drawn as (Shape.string_1 names it).
+	/// Finds the shape a shape is drawn as (Shape.drawnAsShapeName names it).
 	/// </summary>
 	internal class ShapeLinkResolver
 	{
@@ -40,7 +40,7 @@ namespace ShapeExport
 			ShapeCollection shapes = sheet.Shapes;
 			for (int i = 0; i < shapes.Count; i++)
 			{
-				if (shapes[i] != shape && shapes[i].Name == shape.string_1)
+				if (shapes[i] != shape && shapes[i].Name == shape.drawnAsShapeName)
 				{
 					return shapes[i];
 				}

@@ -49,7 +49,7 @@ namespace ShapeExport
 			Aspose.Cells.Drawing.Shape linkedShape;
 			// A shape with a link name is swapped for the shape it resolves to. If resolution
 			// returns null, the original shape is rendered.
-			if (shape.string_1 != null && shape.string_1 != "")
+			if (shape.drawnAsShapeName != null && shape.drawnAsShapeName != "")
 			{
 				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
@@ -86,7 +86,7 @@ namespace ShapeExport
 				return;
 			}
 			Aspose.Cells.Drawing.Shape linkedShape;
-			if (shape.string_1 != null && shape.string_1 != "")
+			if (shape.drawnAsShapeName != null && shape.drawnAsShapeName != "")
 			{
 				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
@@ -124,7 +124,7 @@ namespace ShapeExport
 				return chart.ToImage(options);
 			}
 			Aspose.Cells.Drawing.Shape linkedShape;
-			if (shape.string_1 != null && shape.string_1 != "")
+			if (shape.drawnAsShapeName != null && shape.drawnAsShapeName != "")
 			{
 				linkedShape = ShapeLinkResolver.FindLinkedShape(shape);
 				if (linkedShape != null)
@@ -531,8 +531,8 @@ namespace ShapeExport
 			ApplyFlip(shape, element);
 			// The flag is passed to the element and then cleared on the shape. A later load of the
 			// same shape therefore sees false.
-			element.SetChanged(shape.bool_2);
-			shape.bool_2 = false;
+			element.SetChanged(shape.isChanged);
+			shape.isChanged = false;
 		}
 
 		private static void ApplyFlip(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
@@ -620,11 +620,11 @@ namespace ShapeExport
 
 		private static void LoadAdjustValues(Aspose.Cells.Drawing.Shape shape, ShapeElement element)
 		{
-			if (shape.geometry_0 == null)
+			if (shape.geometry == null)
 			{
 				return;
 			}
-			Aspose.Cells.Drawing.Geometry geometry = shape.geometry_0;
+			Aspose.Cells.Drawing.Geometry geometry = shape.geometry;
 			if (geometry.adjustGuides != null)
 			{
 				foreach (GeometryItem item in geometry.adjustGuides)
@@ -824,7 +824,7 @@ namespace ShapeExport
 			for (int i = 0; i < gradientFill.GradientStops.Count; i++)
 			{
 				Aspose.Cells.Drawing.GradientStop gradientStop = gradientFill.GradientStops[i];
-				int rgb = gradientStop.internalColor_0.GetBgrValue(workbook);
+				int rgb = gradientStop.internalColor.GetBgrValue(workbook);
 				// The packed value holds red in the low byte, green in the next and blue in the
 				// third. For example, 0x00336699 gives red 0x99, green 0x66 and blue 0x33.
 				int red = rgb & 255;

@@ -526,10 +526,10 @@ namespace App.ShapeImaging
 			LoadFill(shape, shapeInfo);
 			LoadLine(shape, shapeInfo);
 			CopyFlip(shape, shapeInfo);
-			// bool_2 is handed to shapeInfo once and then cleared on the shape, so a second load
+			// isChanged is handed to shapeInfo once and then cleared on the shape, so a second load
 			// of the same shape sees false.
-			shapeInfo.SetChanged(shape.bool_2);
-			shape.bool_2 = false;
+			shapeInfo.SetChanged(shape.isChanged);
+			shape.isChanged = false;
 		}
 
 		private static void CopyFlip(Shape shape, ShapeInfo shapeInfo)

@@ -12,7 +12,7 @@ namespace Aspose.Cells.Drawing
 		internal CellsColor(Workbook workbook)
 		{
 			this.workbook = workbook;
-			this.internalColor_0 = new InternalColor(true);
+			this.internalColor = new InternalColor(true);
 		}
 
 		/// <summary>
@@ -22,15 +22,15 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				return this.internalColor_0.ToDrawingColor(this.workbook);
+				return this.internalColor.ToDrawingColor(this.workbook);
 			}
 			set
 			{
-				this.internalColor_0.SetColor(ColorType.RGB, value.ToArgb());
+				this.internalColor.SetColor(ColorType.RGB, value.ToArgb());
 			}
 		}
 
-		internal InternalColor internalColor_0;
+		internal InternalColor internalColor;
 
 		private Workbook workbook;
 	}

@@ -10,7 +10,7 @@ namespace Aspose.Cells.Drawing
 	{
 		internal GradientFill(Workbook workbook)
 		{
-			this.workbook_0 = workbook;
+			this.workbook = workbook;
 			this.stops = new GradientStopCollection(this);
 		}
 
@@ -61,7 +61,7 @@ namespace Aspose.Cells.Drawing
 			}
 		}
 
-		internal Workbook workbook_0;
+		internal Workbook workbook;
 
 		/// <summary>
 		/// Set when the gradient keeps its angle as the shape turns.

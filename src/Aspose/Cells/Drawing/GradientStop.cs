@@ -12,7 +12,7 @@ namespace Aspose.Cells.Drawing
 		internal GradientStop(GradientStopCollection stops)
 		{
 			this.stops = stops;
-			this.internalColor_0 = new InternalColor(true);
+			this.internalColor = new InternalColor(true);
 		}
 
 		public double Position
@@ -34,13 +34,13 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				CellsColor color = new CellsColor(this.stops.GradientFill.workbook_0);
-				color.internalColor_0 = this.internalColor_0;
+				CellsColor color = new CellsColor(this.stops.GradientFill.workbook);
+				color.internalColor = this.internalColor;
 				return color;
 			}
 			set
 			{
-				this.internalColor_0 = value.internalColor_0;
+				this.internalColor = value.internalColor;
 			}
 		}
 
@@ -59,18 +59,18 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal bool IsSameStop(GradientStop other)
 		{
-			return this.position == other.position && this.alpha == other.alpha && this.internalColor_0.IsEqualTo(other.internalColor_0);
+			return this.position == other.position && this.alpha == other.alpha && this.internalColor.IsEqualTo(other.internalColor);
 		}
 
 		internal void Copy(GradientStop source)
 		{
 			this.position = source.position;
 			this.alpha = source.alpha;
-			this.internalColor_0 = new InternalColor(true);
-			this.internalColor_0.CopyFrom(source.internalColor_0);
+			this.internalColor = new InternalColor(true);
+			this.internalColor.CopyFrom(source.internalColor);
 		}
 
-		internal InternalColor internalColor_0;
+		internal InternalColor internalColor;
 
 		private GradientStopCollection stops;
 

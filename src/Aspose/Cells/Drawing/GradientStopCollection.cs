@@ -39,7 +39,7 @@ namespace Aspose.Cells.Drawing
             GradientStop c = new GradientStop(this);
             c.Position = position;
             // The colour's internal value is taken directly; a null color throws here.
-            c.internalColor_0 = color.internalColor_0;
+            c.internalColor = color.internalColor;
 			c.SetAlpha(alpha);
 			Add(c);
 		}
@@ -54,8 +54,8 @@ namespace Aspose.Cells.Drawing
 			c.Position = position;
 			// A new RGB colour is built from the ARGB value, so the alpha byte in color goes in
 			// with it.
-			c.internalColor_0 = new InternalColor(true);
-			c.internalColor_0.SetColor(ColorType.RGB, color.ToArgb());
+			c.internalColor = new InternalColor(true);
+			c.internalColor.SetColor(ColorType.RGB, color.ToArgb());
 			c.SetAlpha(alpha);
 			Add(c);
 		}

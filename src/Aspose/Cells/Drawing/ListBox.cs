@@ -30,7 +30,7 @@ namespace Aspose.Cells.Drawing
 		{
 			get
 			{
-				if (this.byte_0 == null)
+				if (this.inputRangeTokens == null)
 				{
 					return 0;
 				}
@@ -197,7 +197,7 @@ namespace Aspose.Cells.Drawing
 			{
 				// Null when there is no link or nothing is selected. An empty array when the link
 				// doesn't parse. Each index is a row offset in the range's first column.
-				if (this.byte_0 != null && this.selectedIndexes != null && this.selectedIndexes.Count > 0)
+				if (this.inputRangeTokens != null && this.selectedIndexes != null && this.selectedIndexes.Count > 0)
 				{
 					ArrayList arrayList = new ArrayList();
 					WorksheetCollection worksheets = this.GetWorksheets();
@@ -317,7 +317,7 @@ namespace Aspose.Cells.Drawing
 			base.Copy(source, copyOptions);
 			this.selectionType = source.selectionType;
 			this.shadow = source.shadow;
-			this.byte_0 = this.GetWorksheets().Formula.CopyTokens(source.GetWorksheets().Formula, source.byte_0);
+			this.inputRangeTokens = this.GetWorksheets().Formula.CopyTokens(source.GetWorksheets().Formula, source.inputRangeTokens);
 			if (source.selectedIndexes != null)
 			{
 				// Indices are copied one by one so the two list boxes never share a list.

@@ -423,12 +423,12 @@ namespace Aspose.Cells.Drawing
 		/// </summary>
 		internal bool HasCustomGeometry()
 		{
-			return this.geometry_0 != null && this.geometry_0.IsCustom;
+			return this.geometry != null && this.geometry.IsCustom;
 		}
 
 		internal Geometry GetGeometry()
 		{
-			return this.geometry_0;
+			return this.geometry;
 		}
 
 		/// <summary>
@@ -582,7 +582,7 @@ namespace Aspose.Cells.Drawing
 		/// Whether the shape changed since it was last drawn; the exporter hands it to the drawn
 		/// element and clears it. Nothing sets it yet.
 		/// </summary>
-		internal bool bool_2;
+		internal bool isChanged;
 
 		/// <summary>
 		/// The byte length of the shape's drawing records. The group sums it over its children;
@@ -594,7 +594,7 @@ namespace Aspose.Cells.Drawing
 		/// The name of the shape this one is drawn as: when set, the image exporter draws the shape
 		/// of that name (see ShapeLinkResolver) in its place. Nothing in the build sets it yet.
 		/// </summary>
-		internal string string_1;
+		internal string drawnAsShapeName;
 
 		/// <summary>
 		/// Whether the shape is placed as a grouped shape is: it keeps its unturned size, turns about
@@ -629,28 +629,28 @@ namespace Aspose.Cells.Drawing
 
 		/// <summary>
 		/// The cells a list or combo box takes its items from (as "A1:A3" or "Sheet2!$A$1:$A$3"),
-		/// kept as formula tokens in byte_0; null for none.
+		/// kept as formula tokens in inputRangeTokens; null for none.
 		/// </summary>
 		public string InputRange
 		{
 			get
 			{
-				if (this.byte_0 == null)
+				if (this.inputRangeTokens == null)
 				{
 					return null;
 				}
-				return this.GetWorksheets().Formula.GetFormula(this.byte_0, 0, 0).Substring(1);
+				return this.GetWorksheets().Formula.GetFormula(this.inputRangeTokens, 0, 0).Substring(1);
 			}
 			set
 			{
-				this.byte_0 = value == null || value.Trim() == "" ? null : this.GetWorksheets().Formula.Parse(this.GetWorksheet().Index, 0, 0, value, 0);
+				this.inputRangeTokens = value == null || value.Trim() == "" ? null : this.GetWorksheets().Formula.Parse(this.GetWorksheet().Index, 0, 0, value, 0);
 			}
 		}
 
 		/// <summary>
 		/// The tokens of InputRange.
 		/// </summary>
-		internal byte[] byte_0;
+		internal byte[] inputRangeTokens;
 
 		/// <summary>
 		/// The block of cells InputRange names, on the shape's sheet unless it names another;
@@ -786,7 +786,7 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The preset's adjust guides or the custom paths; null for a plain shape.
 		/// </summary>
-		internal Geometry geometry_0;
+		internal Geometry geometry;
 
 		private ShapeCollection shapes;
 
