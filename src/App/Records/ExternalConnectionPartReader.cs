@@ -94,7 +94,7 @@ namespace App.Records
 											{
 												if (child.LocalName == "extLst" && connection != null)
 												{
-													connection.string_0 = child.ToMarkup();
+													connection.extensionListXml = child.ToMarkup();
 												}
 											}
 										}
@@ -106,14 +106,14 @@ namespace App.Records
 					if (connection != null)
 					{
 						this.ReadConnectionAttributes(connection, connectionNode);
-						connection.string_6 = connectionNode.ToMarkup();
+						connection.connectionXml = connectionNode.ToMarkup();
 						connections.AddConnection(connection);
 					}
 					else
 					{
 						connection = new GenericConnection();
 						this.ReadConnectionAttributes(connection, connectionNode);
-						connection.string_6 = connectionNode.ToMarkup();
+						connection.connectionXml = connectionNode.ToMarkup();
 						connections.AddConnection(connection);
 					}
 				}
@@ -213,82 +213,82 @@ namespace App.Records
 			string value = node.GetAttribute("background");
 			if (value != null && value == "1")
 			{
-				connection.bool_0 = true;
+				connection.backgroundRefresh = true;
 			}
 			value = node.GetAttribute("credentials");
 			if (value != null)
 			{
-				connection.credentialsMethodType_0 = ConnectionValueParser.ParseCredentialsMethod(value);
+				connection.credentials = ConnectionValueParser.ParseCredentialsMethod(value);
 			}
 			value = node.GetAttribute("deleted");
 			if (value != null && value == "1")
 			{
-				connection.bool_1 = true;
+				connection.isDeleted = true;
 			}
-			connection.string_1 = node.GetAttribute("description");
+			connection.connectionDescription = node.GetAttribute("description");
 			value = node.GetAttribute("id");
 			if (value != null)
 			{
-				connection.int_0 = StringIdResolver.ParseInt(value);
+				connection.connectionId = StringIdResolver.ParseInt(value);
 			}
 			value = node.GetAttribute("interval");
 			if (value != null)
 			{
-				connection.int_1 = StringIdResolver.ParseInt(value);
+				connection.refreshInterval = StringIdResolver.ParseInt(value);
 			}
 			value = node.GetAttribute("keepAlive");
 			if (value != null && value == "1")
 			{
-				connection.bool_2 = true;
+				connection.keepAlive = true;
 			}
 			value = node.GetAttribute("minRefreshableVersion");
 			if (value != null)
 			{
-				connection.byte_0 = (byte)StringIdResolver.ParseInt(value);
+				connection.minRefreshableVersion = (byte)StringIdResolver.ParseInt(value);
 			}
-			connection.string_2 = node.GetAttribute("name");
+			connection.name = node.GetAttribute("name");
 			value = node.GetAttribute("new");
 			if (value != null && value == "1")
 			{
-				connection.bool_3 = true;
+				connection.isNew = true;
 			}
-			connection.string_3 = node.GetAttribute("odcFile");
+			connection.odcFile = node.GetAttribute("odcFile");
 			value = node.GetAttribute("onlyUseConnectionFile");
 			if (value != null && value == "1")
 			{
-				connection.bool_4 = true;
+				connection.onlyUseConnectionFile = true;
 			}
 			value = node.GetAttribute("reconnectionMethod");
 			if (value != null)
 			{
-				connection.reConnectionMethodType_0 = ConnectionValueParser.ParseReConnectionMethod(StringIdResolver.ParseInt(value));
+				connection.reConnectionMethod = ConnectionValueParser.ParseReConnectionMethod(StringIdResolver.ParseInt(value));
 			}
 			value = node.GetAttribute("refreshedVersion");
 			if (value != null)
 			{
-				connection.byte_1 = (byte)StringIdResolver.ParseInt(value);
+				connection.refreshedVersion = (byte)StringIdResolver.ParseInt(value);
 			}
 			value = node.GetAttribute("refreshOnLoad");
 			if (value != null && "1" == value)
 			{
-				connection.bool_5 = true;
+				connection.refreshOnLoad = true;
 			}
 			value = node.GetAttribute("saveData");
 			if (value != null && "1" == value)
 			{
-				connection.bool_6 = true;
+				connection.saveData = true;
 			}
 			value = node.GetAttribute("savePassword");
 			if (value != null && "1" == value)
 			{
-				connection.bool_7 = true;
+				connection.savePassword = true;
 			}
-			connection.string_4 = node.GetAttribute("singleSignOnId");
-			connection.string_5 = node.GetAttribute("sourceFile");
+			connection.ssoId = node.GetAttribute("singleSignOnId");
+			connection.sourceFile = node.GetAttribute("sourceFile");
 			value = node.GetAttribute("type");
 			if (value != null)
 			{
-				connection.connectionDataSourceType_0 = ConnectionValueParser.ParseDataSourceType(StringIdResolver.ParseInt(value));
+				connection.dataSourceType = ConnectionValueParser.ParseDataSourceType(StringIdResolver.ParseInt(value));
 			}
 		}
 

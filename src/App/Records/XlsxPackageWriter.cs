@@ -371,9 +371,9 @@ namespace App.Records
 				ExternalConnection connection = connections[i];
 				if (connection.GetType() != typeof(DBConnection))
 				{
-					if (connection.string_6 != null)
+					if (connection.connectionXml != null)
 					{
-						writer.WriteRawMarkup(connection.string_6);
+						writer.WriteRawMarkup(connection.connectionXml);
 					}
 					continue;
 				}
@@ -387,9 +387,9 @@ namespace App.Records
 				writer.WriteAttributeString("commandType", StringIdResolver.IntToString((int)db.CommandType));
 				writer.EndElementAuto();
 				WriteParameters(writer, connection.Parameters);
-				if (connection.string_0 != null)
+				if (connection.extensionListXml != null)
 				{
-					writer.WriteRawMarkup(connection.string_0);
+					writer.WriteRawMarkup(connection.extensionListXml);
 				}
 				writer.EndElementAuto();
 			}

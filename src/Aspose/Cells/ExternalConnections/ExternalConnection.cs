@@ -12,52 +12,52 @@ namespace Aspose.Cells.ExternalConnections
 		/// <summary>
 		/// The connection's extLst markup, kept as read.
 		/// </summary>
-		internal string string_0;
+		internal string extensionListXml;
 
-		internal bool bool_0;
+		internal bool backgroundRefresh;
 
-		internal CredentialsMethodType credentialsMethodType_0 = CredentialsMethodType.Integrated;
+		internal CredentialsMethodType credentials = CredentialsMethodType.Integrated;
 
-		internal bool bool_1;
+		internal bool isDeleted;
 
-		internal string string_1;
+		internal string connectionDescription;
 
-		internal int int_0;
+		internal int connectionId;
 
-		internal int int_1;
+		internal int refreshInterval;
 
-		internal bool bool_2;
+		internal bool keepAlive;
 
-		internal byte byte_0;
+		internal byte minRefreshableVersion;
 
-		internal string string_2;
+		internal string name;
 
-		internal bool bool_3;
+		internal bool isNew;
 
-		internal string string_3;
+		internal string odcFile;
 
-		internal bool bool_4;
+		internal bool onlyUseConnectionFile;
 
-		internal ReConnectionMethodType reConnectionMethodType_0 = ReConnectionMethodType.Required;
+		internal ReConnectionMethodType reConnectionMethod = ReConnectionMethodType.Required;
 
-		internal byte byte_1;
+		internal byte refreshedVersion;
 
-		internal bool bool_5;
+		internal bool refreshOnLoad;
 
-		internal bool bool_6;
+		internal bool saveData;
 
-		internal bool bool_7;
+		internal bool savePassword;
 
-		internal string string_4;
+		internal string ssoId;
 
-		internal string string_5;
+		internal string sourceFile;
 
-		internal ConnectionDataSourceType connectionDataSourceType_0;
+		internal ConnectionDataSourceType dataSourceType;
 
 		/// <summary>
 		/// The whole connection element as read.
 		/// </summary>
-		internal string string_6;
+		internal string connectionXml;
 
 		private ConnectionParameterCollection parameters = new ConnectionParameterCollection();
 
@@ -67,51 +67,51 @@ namespace Aspose.Cells.ExternalConnections
 
 		public ConnectionParameterCollection Parameters => parameters;
 
-		public bool BackgroundRefresh => bool_0;
+		public bool BackgroundRefresh => backgroundRefresh;
 
-		public CredentialsMethodType Credentials => credentialsMethodType_0;
+		public CredentialsMethodType Credentials => credentials;
 
-		public bool IsDeleted => bool_1;
+		public bool IsDeleted => isDeleted;
 
-		public string ConnectionDescription => string_1;
+		public string ConnectionDescription => connectionDescription;
 
-		public int ConnectionId => int_0;
+		public int ConnectionId => connectionId;
 
 		/// <summary>
 		/// Minutes between automatic refreshes.
 		/// </summary>
-		public int RefreshInternal => int_1;
+		public int RefreshInternal => refreshInterval;
 
-		public bool KeepAlive => bool_2;
+		public bool KeepAlive => keepAlive;
 
-		public string Name => string_2;
+		public string Name => name;
 
-		public bool IsNew => bool_3;
+		public bool IsNew => isNew;
 
-		public string OdcFile => string_3;
+		public string OdcFile => odcFile;
 
-		public bool OnlyUseConnectionFile => bool_4;
+		public bool OnlyUseConnectionFile => onlyUseConnectionFile;
 
-		public ReConnectionMethodType ReConnectionMethod => reConnectionMethodType_0;
+		public ReConnectionMethodType ReConnectionMethod => reConnectionMethod;
 
-		public bool RefreshOnLoad => bool_5;
+		public bool RefreshOnLoad => refreshOnLoad;
 
-		public bool SaveData => bool_6;
+		public bool SaveData => saveData;
 
-		public bool SavePassword => bool_7;
+		public bool SavePassword => savePassword;
 
-		public string SSOId => string_4;
+		public string SSOId => ssoId;
 
-		public string SourceFile => string_5;
+		public string SourceFile => sourceFile;
 
-		public ConnectionDataSourceType Type => connectionDataSourceType_0;
+		public ConnectionDataSourceType Type => dataSourceType;
 
 		/// <summary>
 		/// The version of the program that last refreshed the connection.
 		/// </summary>
 		internal byte GetRefreshedVersion()
 		{
-			return byte_1;
+			return refreshedVersion;
 		}
 
 		/// <summary>
@@ -119,12 +119,12 @@ namespace Aspose.Cells.ExternalConnections
 		/// </summary>
 		internal byte GetMinRefreshableVersion()
 		{
-			return byte_0;
+			return minRefreshableVersion;
 		}
 
 		internal string GetExtensionListXml()
 		{
-			return string_0;
+			return extensionListXml;
 		}
 
 		/// <summary>
@@ -133,28 +133,28 @@ namespace Aspose.Cells.ExternalConnections
 		internal virtual void Copy(ExternalConnection source)
 		{
 			parameters.Copy(source.Parameters);
-			string_0 = source.string_0;
-			bool_0 = source.bool_0;
-			credentialsMethodType_0 = source.credentialsMethodType_0;
-			bool_1 = source.bool_1;
-			string_1 = source.string_1;
-			int_0 = source.int_0;
-			int_1 = source.int_1;
-			bool_2 = source.bool_2;
-			byte_0 = source.byte_0;
-			string_2 = source.string_2;
-			bool_3 = source.bool_3;
-			string_3 = source.string_3;
-			bool_4 = source.bool_4;
-			reConnectionMethodType_0 = source.reConnectionMethodType_0;
-			byte_1 = source.byte_1;
-			bool_5 = source.bool_5;
-			bool_6 = source.bool_6;
-			bool_7 = source.bool_7;
-			string_4 = source.string_4;
-			string_5 = source.string_5;
-			connectionDataSourceType_0 = source.connectionDataSourceType_0;
-			string_6 = source.string_6;
+			extensionListXml = source.extensionListXml;
+			backgroundRefresh = source.backgroundRefresh;
+			credentials = source.credentials;
+			isDeleted = source.isDeleted;
+			connectionDescription = source.connectionDescription;
+			connectionId = source.connectionId;
+			refreshInterval = source.refreshInterval;
+			keepAlive = source.keepAlive;
+			minRefreshableVersion = source.minRefreshableVersion;
+			name = source.name;
+			isNew = source.isNew;
+			odcFile = source.odcFile;
+			onlyUseConnectionFile = source.onlyUseConnectionFile;
+			reConnectionMethod = source.reConnectionMethod;
+			refreshedVersion = source.refreshedVersion;
+			refreshOnLoad = source.refreshOnLoad;
+			saveData = source.saveData;
+			savePassword = source.savePassword;
+			ssoId = source.ssoId;
+			sourceFile = source.sourceFile;
+			dataSourceType = source.dataSourceType;
+			connectionXml = source.connectionXml;
 		}
 	}
 }
