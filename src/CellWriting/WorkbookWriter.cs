@@ -96,11 +96,11 @@ namespace CellWriting
 			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.guid_0);
 			file.GetRootStorage().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
 			PivotRecords.PivotSheetWriter.AddCacheStreams(file.GetRootStorage(), workbook);
-			if (workbook.projectModel_0 != null)
+			if (workbook.vbaProject != null)
 			{
 				CompoundStorage projectStorage = new CompoundStorage(Guid.Empty);
 				file.GetRootStorage().Add("_VBA_PROJECT_CUR", projectStorage);
-				new Office.Vba.VbaProjectWriter(workbook.projectModel_0, projectStorage).Write();
+				new Office.Vba.VbaProjectWriter(workbook.vbaProject, projectStorage).Write();
 			}
 			// The compound file is made in memory, for its writer reads back what it writes.
 			MemoryStream buffer = new MemoryStream();
@@ -128,7 +128,7 @@ namespace CellWriting
 			}
 			// CODEPAGE: UTF-16.
 			WriteRecord(writer, 66, BitConverter.GetBytes((ushort)1200));
-			if (workbook.projectModel_0 != null)
+			if (workbook.vbaProject != null)
 			{
 				// OBPROJ: the file holds a VBA project.
 				WriteRecord(writer, 211, new byte[0]);

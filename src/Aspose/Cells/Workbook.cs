@@ -38,7 +38,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The VBA project; null when the workbook holds none.
 		/// </summary>
-		internal Office.Vba.ProjectModel projectModel_0;
+		internal Office.Vba.ProjectModel vbaProject;
 
 		public Workbook()
 		{
@@ -363,11 +363,11 @@ namespace Aspose.Cells
 		/// </summary>
 		public void AddVbaModule(string name, string code)
 		{
-			if (this.projectModel_0 == null)
+			if (this.vbaProject == null)
 			{
-				this.projectModel_0 = new Office.Vba.ProjectModel();
+				this.vbaProject = new Office.Vba.ProjectModel();
 			}
-			this.projectModel_0.AddModule(name, code);
+			this.vbaProject.AddModule(name, code);
 		}
 
 		/// <summary>

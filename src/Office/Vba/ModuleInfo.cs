@@ -13,49 +13,49 @@ namespace Office.Vba
 		/// <summary>
 		/// The module name.
 		/// </summary>
-		internal string string_0;
+		internal string name;
 
 		/// <summary>
 		/// The name of the module's stream in the VBA storage.
 		/// </summary>
-		internal string string_1;
+		internal string streamName;
 
 		/// <summary>
 		/// The description.
 		/// </summary>
-		internal string string_2 = "";
+		internal string description = "";
 
 		/// <summary>
 		/// The offset of the compressed source in the module stream.
 		/// </summary>
-		internal int int_0;
+		internal int sourceOffset;
 
 		/// <summary>
 		/// The help topic.
 		/// </summary>
-		internal int int_1;
+		internal int helpTopic;
 
 		/// <summary>
 		/// The cookie, 0xFFFF.
 		/// </summary>
-		internal int int_2 = 0xffff;
+		internal int cookie = 0xffff;
 
 		internal ModuleType moduleType = ModuleType.Procedural;
 
 		/// <summary>
 		/// Read-only.
 		/// </summary>
-		internal bool bool_0;
+		internal bool isReadOnly;
 
 		/// <summary>
 		/// Private.
 		/// </summary>
-		internal bool bool_1;
+		internal bool isPrivate;
 
 		/// <summary>
 		/// The module stream as stored.
 		/// </summary>
-		internal byte[] byte_0;
+		internal byte[] streamData;
 
 		private string code;
 
@@ -65,11 +65,11 @@ namespace Office.Vba
 		/// </summary>
 		internal ModuleInfo(string name, string code, Encoding encoding)
 		{
-			this.string_0 = name;
-			this.string_1 = name;
+			this.name = name;
+			this.streamName = name;
 			this.code = "Attribute VB_Name = \"" + name + "\"\r\n" + code;
 			MemoryStream source = new MemoryStream(encoding.GetBytes(this.code));
-			this.byte_0 = ((MemoryStream)VbaCompressor.Compress(source, 0)).ToArray();
+			this.streamData = ((MemoryStream)VbaCompressor.Compress(source, 0)).ToArray();
 		}
 
 		/// <summary>

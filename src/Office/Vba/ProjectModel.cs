@@ -13,51 +13,51 @@ namespace Office.Vba
 	{
 		internal ProjectSysKind sysKind = ProjectSysKind.Win32;
 
-		internal Encoding encoding_0 = Encoding.GetEncoding(1252);
+		internal Encoding encoding = Encoding.GetEncoding(1252);
 
 		/// <summary>
 		/// The project name.
 		/// </summary>
-		internal string string_0 = "VBAProject";
+		internal string name = "VBAProject";
 
 		/// <summary>
 		/// The description.
 		/// </summary>
-		internal string string_1 = "";
+		internal string description = "";
 
 		/// <summary>
 		/// The help file path and its second copy.
 		/// </summary>
-		internal string string_2 = "";
+		internal string helpFile = "";
 
-		internal string string_3 = "";
+		internal string helpFile2 = "";
 
 		/// <summary>
 		/// The help topic.
 		/// </summary>
-		internal int int_0;
+		internal int helpTopic;
 
 		/// <summary>
 		/// The library flags.
 		/// </summary>
-		internal int int_1;
+		internal int libFlags;
 
 		/// <summary>
 		/// The major and minor version.
 		/// </summary>
-		internal int int_2 = 1;
+		internal int majorVersion = 1;
 
-		internal short short_0;
+		internal short minorVersion;
 
 		/// <summary>
 		/// The conditional compilation constants.
 		/// </summary>
-		internal string string_4 = "";
+		internal string constants = "";
 
 		/// <summary>
 		/// The reference records, each as its encoded bytes; null for none.
 		/// </summary>
-		internal ArrayList arrayList_0;
+		internal ArrayList references;
 
 		/// <summary>
 		/// The [Host Extender Info] lines.
@@ -91,7 +91,7 @@ namespace Office.Vba
 		/// </summary>
 		internal void AddModule(string name, string code)
 		{
-			this.modules.Add(new ModuleInfo(name, code, this.encoding_0));
+			this.modules.Add(new ModuleInfo(name, code, this.encoding));
 			this.workspace.Add(new WorkspaceEntry(name, "0, 0, 0, 0, C"));
 		}
 
@@ -107,10 +107,10 @@ namespace Office.Vba
 				list.Add(new ProjectProperty("ID", "\"" + this.id.ToString("B").ToUpperInvariant() + "\""));
 				foreach (ModuleInfo module in this.modules)
 				{
-					list.Add(new ProjectProperty("Module", module.string_0));
+					list.Add(new ProjectProperty("Module", module.name));
 				}
-				list.Add(new ProjectProperty("Name", "\"" + this.string_0 + "\""));
-				list.Add(new ProjectProperty("HelpContextID", "\"" + this.int_0 + "\""));
+				list.Add(new ProjectProperty("Name", "\"" + this.name + "\""));
+				list.Add(new ProjectProperty("HelpContextID", "\"" + this.helpTopic + "\""));
 				list.Add(new ProjectProperty("VersionCompatible32", "\"393222000\""));
 				return list;
 			}

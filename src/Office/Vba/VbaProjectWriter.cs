@@ -46,29 +46,29 @@ namespace Office.Vba
 			this.WriteIntRecord(ms, 1, (int)this.project.sysKind);
 			this.WriteIntRecord(ms, 2, 1033);
 			this.WriteIntRecord(ms, 0x14, 1033);
-			this.WriteShortRecord(ms, 3, (short)this.project.encoding_0.CodePage);
-			this.WriteStringRecord(ms, 4, this.project.string_0, true);
-			this.WriteStringRecord(ms, 5, this.project.string_1, true);
-			this.WriteStringRecord(ms, 0x40, this.project.string_1, false);
-			this.WriteStringRecord(ms, 6, this.project.string_2, true);
-			this.WriteStringRecord(ms, 0x3d, this.project.string_3, true);
-			this.WriteIntRecord(ms, 7, this.project.int_0);
-			this.WriteIntRecord(ms, 8, this.project.int_1);
+			this.WriteShortRecord(ms, 3, (short)this.project.encoding.CodePage);
+			this.WriteStringRecord(ms, 4, this.project.name, true);
+			this.WriteStringRecord(ms, 5, this.project.description, true);
+			this.WriteStringRecord(ms, 0x40, this.project.description, false);
+			this.WriteStringRecord(ms, 6, this.project.helpFile, true);
+			this.WriteStringRecord(ms, 0x3d, this.project.helpFile2, true);
+			this.WriteIntRecord(ms, 7, this.project.helpTopic);
+			this.WriteIntRecord(ms, 8, this.project.libFlags);
 			// Hand-built 12-byte record: id 9 in bytes 0-1, size field 4 in bytes 2-5, the int at
 			// 6 and a trailing short at 10, so its total exceeds the stated size by 2.
 			byte[] buffer = new byte[12];
 			buffer[0] = 9;
 			buffer[2] = 4;
-			Array.Copy(BitConverter.GetBytes(this.project.int_2), 0, buffer, 6, 4);
-			Array.Copy(BitConverter.GetBytes(this.project.short_0), 0, buffer, 10, 2);
+			Array.Copy(BitConverter.GetBytes(this.project.majorVersion), 0, buffer, 6, 4);
+			Array.Copy(BitConverter.GetBytes(this.project.minorVersion), 0, buffer, 10, 2);
 			ms.Write(buffer, 0, buffer.Length);
-			this.WriteStringRecord(ms, 12, this.project.string_4, true);
-			this.WriteStringRecord(ms, 60, this.project.string_4, false);
+			this.WriteStringRecord(ms, 12, this.project.constants, true);
+			this.WriteStringRecord(ms, 60, this.project.constants, false);
 			// Each entry is written verbatim as already-encoded record bytes, with no framing
 			// added here.
-			if (this.project.arrayList_0 != null)
+			if (this.project.references != null)
 			{
-				foreach (byte[] bytes in this.project.arrayList_0)
+				foreach (byte[] bytes in this.project.references)
 				{
 					ms.Write(bytes, 0, bytes.Length);
 				}
@@ -79,22 +79,22 @@ namespace Office.Vba
 			this.WriteShortRecord(ms, 0x13, -1);
 			foreach (ModuleInfo module in this.project.GetModules())
 			{
-				this.WriteStringRecord(ms, 0x19, module.string_0, true);
-				this.WriteStringRecord(ms, 0x47, module.string_0, false);
-				this.WriteStringRecord(ms, 0x1a, module.string_1, true);
-				this.WriteStringRecord(ms, 50, module.string_1, false);
-				this.WriteStringRecord(ms, 0x1c, module.string_2, true);
-				this.WriteStringRecord(ms, 0x48, module.string_2, false);
-				this.WriteIntRecord(ms, 0x31, module.int_0);
-				this.WriteIntRecord(ms, 30, module.int_1);
-				this.WriteShortRecord(ms, 0x2c, (short)module.int_2);
+				this.WriteStringRecord(ms, 0x19, module.name, true);
+				this.WriteStringRecord(ms, 0x47, module.name, false);
+				this.WriteStringRecord(ms, 0x1a, module.streamName, true);
+				this.WriteStringRecord(ms, 50, module.streamName, false);
+				this.WriteStringRecord(ms, 0x1c, module.description, true);
+				this.WriteStringRecord(ms, 0x48, module.description, false);
+				this.WriteIntRecord(ms, 0x31, module.sourceOffset);
+				this.WriteIntRecord(ms, 30, module.helpTopic);
+				this.WriteShortRecord(ms, 0x2c, (short)module.cookie);
 				// The module's enum value is written as a bare record id with a zero size field.
 				this.WriteRecordId(ms, (int)module.moduleType);
-				if (module.bool_0)
+				if (module.isReadOnly)
 				{
 					this.WriteRecordId(ms, 0x25);
 				}
-				if (module.bool_1)
+				if (module.isPrivate)
 				{
 					this.WriteRecordId(ms, 40);
 				}
@@ -155,7 +155,7 @@ namespace Office.Vba
 			{
 				if (useProjectEncoding)
 				{
-					buffer2 = this.project.encoding_0.GetBytes(value);
+					buffer2 = this.project.encoding.GetBytes(value);
 				}
 				else
 				{
@@ -179,22 +179,22 @@ namespace Office.Vba
 				Stream stream = null;
 				// Stored bytes take precedence and are written unchanged; otherwise the text from
 				// GetCode is encoded with the project encoding.
-				if (module.byte_0 != null)
+				if (module.streamData != null)
 				{
-					stream = new MemoryStream(module.byte_0);
+					stream = new MemoryStream(module.streamData);
 				}
 				else
 				{
 					stream = new MemoryStream();
-					StreamWriter writer = new StreamWriter(stream, this.project.encoding_0);
+					StreamWriter writer = new StreamWriter(stream, this.project.encoding);
 					writer.Write(module.GetCode());
 					writer.Flush();
 					stream.Seek(0L, SeekOrigin.Begin);
 					stream = VbaCompressor.Compress(stream, 0);
 				}
-				// Each module stream is named after string_1, so two modules with the same
-				// string_1 collide in the storage.
-				this.vbaStorage.Add(module.string_1, stream);
+				// Each module stream is named after streamName, so two modules with the same
+				// streamName collide in the storage.
+				this.vbaStorage.Add(module.streamName, stream);
 			}
 		}
 
@@ -202,7 +202,7 @@ namespace Office.Vba
 		{
 			Stream stream = new MemoryStream();
 			// StreamWriter here uses the project encoding.
-			StreamWriter writer = new StreamWriter(stream, this.project.encoding_0);
+			StreamWriter writer = new StreamWriter(stream, this.project.encoding);
 			writer.NewLine = "\r\n";
 			// The stream is added before it is filled, and Flush at the end pushes the text into
 			// it.
@@ -256,10 +256,10 @@ namespace Office.Vba
 			for (int i = 0; i < this.project.GetModules().Count; i++)
 			{
 				ModuleInfo module = this.project.GetModules()[i];
-				byte[] bytes = this.project.encoding_0.GetBytes(module.string_0);
+				byte[] bytes = this.project.encoding.GetBytes(module.name);
 				stream.Write(bytes, 0, bytes.Length);
 				stream.Write(buffer, 0, 1);
-				byte[] buffer3 = Encoding.Unicode.GetBytes(module.string_0);
+				byte[] buffer3 = Encoding.Unicode.GetBytes(module.name);
 				stream.Write(buffer3, 0, buffer3.Length);
 				stream.Write(buffer, 0, 2);
 			}
