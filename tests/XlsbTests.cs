@@ -56,7 +56,7 @@ namespace Cells.Tests
 			workbook.Worksheets.Add();
 			workbook.Worksheets.Add();
 			workbook.packageInfo = new WorkbookPackageInfo();
-			workbook.Worksheets[1].packageInfo = new WorksheetPackageInfo { string_4 = "2" };
+			workbook.Worksheets[1].packageInfo = new WorksheetPackageInfo { sheetId = "2" };
 			Hashtable names = SlicerHelper.BuildSheetNameTable(workbook);
 			Assert.Equal("1", names[0]);
 			Assert.Equal("2", names[1]);

@@ -177,11 +177,11 @@ namespace PivotSlicers
 
 		private static string ResolveSheetName(ref int lastId, Worksheet worksheet, Workbook workbook)
 		{
-			// The stored string_4 is returned as is, even when the table has entries and string_4
+			// The stored sheetId is returned as is, even when the table has entries and sheetId
 			// is null.
-			if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null))
+			if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.sheetId != null))
 			{
-				return worksheet.packageInfo.string_4;
+				return worksheet.packageInfo.sheetId;
 			}
 			// lastId is updated through ref so the next sheet searches past it. Example: if one
 			// sheet already stores "2", the unnamed sheets get 1, then 3.
@@ -214,7 +214,7 @@ namespace PivotSlicers
 			{
 				// Uses the same "has stored name" test as ResolveSheetName and compares against
 				// the formatted id string.
-				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.string_4 != null) && worksheet.packageInfo.string_4 == StringIdResolver.IntToString(id))
+				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.sheetId != null) && worksheet.packageInfo.sheetId == StringIdResolver.IntToString(id))
 				{
 					return true;
 				}

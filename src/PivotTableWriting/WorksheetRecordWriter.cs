@@ -24,7 +24,7 @@ internal class WorksheetRecordWriter
 	{
 		this.context = context;
 		this.serializer = serializer;
-		workbook = context.workbook_0;
+		workbook = context.workbook;
 		buffer = new MemoryStream();
 	}
 
@@ -49,7 +49,7 @@ internal class WorksheetRecordWriter
 	/// </summary>
 	private void Write()
 	{
-		Worksheet worksheet = sheetInfo.worksheet_0;
+		Worksheet worksheet = sheetInfo.worksheet;
 		BinaryRecord beginSheet = new BinaryRecord(129);
 		beginSheet.WriteTo(buffer);
 		SheetPropertiesRecord sheetProperties = new SheetPropertiesRecord();
@@ -60,7 +60,7 @@ internal class WorksheetRecordWriter
 		WriteColumns();
 		WriteSheetData();
 		// Protection is written only when the sheet reports protection data.
-		if (sheetInfo.worksheet_0.GetWrittenProtection() != null)
+		if (sheetInfo.worksheet.GetWrittenProtection() != null)
 		{
 			new SheetProtectionRecord(worksheet.Protection).WriteTo(buffer);
 		}
@@ -82,31 +82,31 @@ internal class WorksheetRecordWriter
 		{
 			WriteValidations(worksheet);
 		}
-		if (sheetInfo.arrayList_0 != null && sheetInfo.arrayList_0.Count > 0)
+		if (sheetInfo.hyperlinks != null && sheetInfo.hyperlinks.Count > 0)
 		{
 			WriteHyperlinks();
 		}
-		WritePageSetup(worksheet.PageSetup, sheetInfo.string_4, worksheet.HorizontalPageBreaks, worksheet.VerticalPageBreaks);
+		WritePageSetup(worksheet.PageSetup, sheetInfo.printerSettingsId, worksheet.HorizontalPageBreaks, worksheet.VerticalPageBreaks);
 		// Drawing, legacy drawing and background references are written only when their
 		// relationship id was set.
-		if (sheetInfo.drawing.string_0 != null)
+		if (sheetInfo.drawing.relationshipId != null)
 		{
-			StringRecord drawingRecord = new StringRecord(sheetInfo.drawing.string_0);
+			StringRecord drawingRecord = new StringRecord(sheetInfo.drawing.relationshipId);
 			drawingRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.headerFooterLegacyDrawing.string_0 != null)
+		if (sheetInfo.headerFooterLegacyDrawing.relationshipId != null)
 		{
-			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.headerFooterLegacyDrawing.string_0);
+			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.headerFooterLegacyDrawing.relationshipId);
 			legacyDrawingFooterRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.legacyDrawing.string_0 != null)
+		if (sheetInfo.legacyDrawing.relationshipId != null)
 		{
-			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.legacyDrawing.string_0);
+			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.legacyDrawing.relationshipId);
 			legacyDrawingRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.string_3 != null)
+		if (sheetInfo.backgroundId != null)
 		{
-			BackgroundPictureRecord backgroundRecord = new BackgroundPictureRecord(sheetInfo.string_3);
+			BackgroundPictureRecord backgroundRecord = new BackgroundPictureRecord(sheetInfo.backgroundId);
 			backgroundRecord.WriteTo(buffer);
 		}
 		WriteOleObjects();
@@ -120,7 +120,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteScenarios()
 	{
-		Worksheet worksheet = sheetInfo.worksheet_0;
+		Worksheet worksheet = sheetInfo.worksheet;
 		ScenarioCollection scenarios = worksheet.scenarioCollection_0;
 		// Both a missing collection and an empty one skip the section entirely.
 		if (scenarios == null || scenarios.Count == 0)
@@ -147,7 +147,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteCustomViews()
 	{
-		Worksheet worksheet = sheetInfo.worksheet_0;
+		Worksheet worksheet = sheetInfo.worksheet;
 		if (worksheet.customViews == null || worksheet.customViews.Count == 0)
 		{
 			return;
@@ -178,7 +178,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteExtendedConditionalFormattings()
 	{
-		Worksheet worksheet = sheetInfo.worksheet_0;
+		Worksheet worksheet = sheetInfo.worksheet;
 		// The extension block is written only when the collection reports extended content;
 		// otherwise no header is emitted.
 		if (!worksheet.ConditionalFormattings.HasExtensionConditions())
@@ -231,7 +231,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteSlicers()
 	{
-		ArrayList relationships = sheetInfo.arrayList_1;
+		ArrayList relationships = sheetInfo.relationships;
 		if (relationships == null)
 		{
 			return;
@@ -273,7 +273,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteOleObjects()
 	{
-		ArrayList oleObjects = sheetInfo.arrayList_3;
+		ArrayList oleObjects = sheetInfo.oleObjects;
 		// Assumes the object list is never null; an empty list writes nothing.
 		int count = oleObjects.Count;
 		if (count == 0)
@@ -295,13 +295,13 @@ internal class WorksheetRecordWriter
 	private void WriteControls()
 	{
 		// Unlike WriteSlicers, this assumes the control list is never null.
-		if (sheetInfo.arrayList_4.Count == 0)
+		if (sheetInfo.controls.Count == 0)
 		{
 			return;
 		}
 		BinaryRecord beginControls = new BinaryRecord(643);
 		beginControls.WriteTo(buffer);
-		ArrayList controls = sheetInfo.arrayList_4;
+		ArrayList controls = sheetInfo.controls;
 		for (int i = 0; i < controls.Count; i++)
 		{
 			NameSource image = (NameSource)controls[i];
@@ -314,7 +314,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteTableParts()
 	{
-		int count = sheetInfo.hashtable_2.Count;
+		int count = sheetInfo.tablePartIds.Count;
 		if (count == 0)
 		{
 			return;
@@ -323,7 +323,7 @@ internal class WorksheetRecordWriter
 		// that follow.
 		BinaryRecord beginParts = new BinaryRecord(660, count);
 		beginParts.WriteTo(buffer);
-		IEnumerator enumerator = sheetInfo.hashtable_2.Values.GetEnumerator();
+		IEnumerator enumerator = sheetInfo.tablePartIds.Values.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			string relationshipId = (string)enumerator.Current;
@@ -495,9 +495,9 @@ internal class WorksheetRecordWriter
 
 	private void WriteHyperlinks()
 	{
-		for (int i = 0; i < sheetInfo.arrayList_0.Count; i++)
+		for (int i = 0; i < sheetInfo.hyperlinks.Count; i++)
 		{
-			SheetHyperlink link = (SheetHyperlink)sheetInfo.arrayList_0[i];
+			SheetHyperlink link = (SheetHyperlink)sheetInfo.hyperlinks[i];
 			HyperlinkRecord linkRecord = new HyperlinkRecord();
 			linkRecord.SetLink(link);
 			linkRecord.WriteTo(buffer);
@@ -735,7 +735,7 @@ internal class WorksheetRecordWriter
 
 	private void WriteColumns()
 	{
-		ColumnCollection columns = sheetInfo.worksheet_0.Cells.Columns;
+		ColumnCollection columns = sheetInfo.worksheet.Cells.Columns;
 		// Nothing is written when there are no columns and no default column that needs writing,
 		// so no empty begin/end pair appears.
 		if (columns.Count == 0 && (columns.defaultColumn == null || !columns.defaultColumn.HasCustomWidthOrHidden()))
@@ -751,7 +751,7 @@ internal class WorksheetRecordWriter
 		{
 			// A copy is written so that resetting its start index for each gap leaves the
 			// worksheet's own default column unchanged.
-			Column copy = new Column(defaultColumn.Index, sheetInfo.worksheet_0, columns.Width, defaultColumn);
+			Column copy = new Column(defaultColumn.Index, sheetInfo.worksheet, columns.Width, defaultColumn);
 			defaultColumn = copy;
 			defaultStart = copy.Index;
 		}
@@ -776,7 +776,7 @@ internal class WorksheetRecordWriter
 				// start index is reset each time before it is written.
 				defaultColumn.SetIndex(nextColumn);
 				ColumnInfoRecord gapRecord = new ColumnInfoRecord();
-				gapRecord.SetData(defaultColumn, current.Index - 1, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+				gapRecord.SetData(defaultColumn, current.Index - 1, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.cellFormatIndexes);
 				gapRecord.WriteTo(buffer);
 			}
 			// The loop variable is advanced inside the merge loop below, so the for statement's
@@ -801,7 +801,7 @@ internal class WorksheetRecordWriter
 				i++;
 			}
 			ColumnInfoRecord columnRecord = new ColumnInfoRecord();
-			columnRecord.SetData(current, current.Index + span, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+			columnRecord.SetData(current, current.Index + span, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.cellFormatIndexes);
 			columnRecord.WriteTo(buffer);
 			// Records the first column not yet covered, so the next gap or the tail starts right
 			// after this run.
@@ -817,7 +817,7 @@ internal class WorksheetRecordWriter
 			}
 			defaultColumn.SetIndex(nextColumn);
 			ColumnInfoRecord tailRecord = new ColumnInfoRecord();
-			tailRecord.SetData(defaultColumn, 16383, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.hashtable_0);
+			tailRecord.SetData(defaultColumn, 16383, workbook.Worksheets.GetCellPaddingIn256ths(), context.cellFormats.cellFormatIndexes);
 			tailRecord.WriteTo(buffer);
 		}
 		new BinaryRecord(391).WriteTo(buffer);
@@ -826,7 +826,7 @@ internal class WorksheetRecordWriter
 	private void WriteSheetData()
 	{
 		new BinaryRecord(145).WriteTo(buffer);
-		Cells cells = sheetInfo.worksheet_0.Cells;
+		Cells cells = sheetInfo.worksheet.Cells;
 		RowStore rowStore = cells.GetRowStore();
 		if (rowStore.Count > 0)
 		{
@@ -854,7 +854,7 @@ internal class WorksheetRecordWriter
 	private void WriteEmptyRow(RowData rowData)
 	{
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
-		rowRecord.SetData(rowData, 0, 0, context.cellFormats.hashtable_0);
+		rowRecord.SetData(rowData, 0, 0, context.cellFormats.cellFormatIndexes);
 		rowRecord.WriteTo(buffer);
 	}
 
@@ -862,7 +862,7 @@ internal class WorksheetRecordWriter
 	{
 		RowData rowData = row.RowData;
 		RowHeaderRecord rowRecord = new RowHeaderRecord();
-		Hashtable styles = context.cellFormats.hashtable_0;
+		Hashtable styles = context.cellFormats.cellFormatIndexes;
 		// The row record carries the first and last column that hold data; an empty row is written
 		// with 0 and 0 instead.
 		int firstColumn = rowData.FindIndex(rowData.LastIndexBefore(0));
@@ -951,10 +951,10 @@ internal class WorksheetRecordWriter
 		// block; both are closed in reverse order.
 		new BinaryRecord(133).WriteTo(buffer);
 		BeginSheetWindowRecord viewRecord = new BeginSheetWindowRecord();
-		viewRecord.SetData(sheetInfo.worksheet_0);
+		viewRecord.SetData(sheetInfo.worksheet);
 		viewRecord.WriteTo(buffer);
-		WritePanes(sheetInfo.worksheet_0.GetPanes(), sheetInfo.worksheet_0.ArePanesFrozen());
-		WriteSelections(sheetInfo.worksheet_0.GetSelections());
+		WritePanes(sheetInfo.worksheet.GetPanes(), sheetInfo.worksheet.ArePanesFrozen());
+		WriteSelections(sheetInfo.worksheet.GetSelections());
 		new BinaryRecord(138).WriteTo(buffer);
 		new BinaryRecord(134).WriteTo(buffer);
 	}

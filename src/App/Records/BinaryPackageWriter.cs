@@ -218,7 +218,7 @@ namespace App.Records
 			StylesPartWriter styles = new StylesPartWriter(this.package);
 			for (int i = 16; i < styles.FormatIds.Length; i++)
 			{
-				this.package.cellFormats.hashtable_0[i] = i;
+				this.package.cellFormats.cellFormatIndexes[i] = i;
 			}
 			MemoryStream part = new MemoryStream();
 			new BinaryRecord(278).WriteTo(part);

@@ -8,6 +8,6 @@ namespace App.Records
 	/// </summary>
 	internal class CellFormatMap
 	{
-		internal Hashtable hashtable_0 = new Hashtable();
+		internal Hashtable cellFormatIndexes = new Hashtable();
 	}
 }

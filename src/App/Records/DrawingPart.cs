@@ -5,6 +5,6 @@ namespace App.Records
 	/// </summary>
 	internal class DrawingPart
 	{
-		internal string string_0;
+		internal string relationshipId;
 	}
 }

@@ -16,7 +16,7 @@ namespace App.Records
 		internal ExternalConnectionPartReader(LoadContext context, string name)
 		{
 			this.loadContext = context;
-			this.workbook = context.workbook_0;
+			this.workbook = context.workbook;
 			this.partName = name;
 		}
 

@@ -3,10 +3,10 @@ using System.Collections;
 namespace App.Records
 {
 	/// <summary>
-	/// The fonts of a styles part: hashtable_0 maps a workbook font index to its fontId.
+	/// The fonts of a styles part: fontIds maps a workbook font index to its fontId.
 	/// </summary>
 	internal class FontIdMap
 	{
-		internal Hashtable hashtable_0 = new Hashtable();
+		internal Hashtable fontIds = new Hashtable();
 	}
 }

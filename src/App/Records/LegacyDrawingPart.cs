@@ -6,6 +6,6 @@ namespace App.Records
 	/// </summary>
 	internal class LegacyDrawingPart
 	{
-		internal string string_0;
+		internal string relationshipId;
 	}
 }

@@ -7,13 +7,13 @@ namespace App.Records
 	/// </summary>
 	internal class LoadContext
 	{
-		internal Workbook workbook_0;
+		internal Workbook workbook;
 
 		internal ZipPackage package;
 
 		internal LoadContext(Workbook workbook, ZipPackage package)
 		{
-			this.workbook_0 = workbook;
+			this.workbook = workbook;
 			this.package = package;
 		}
 	}

@@ -8,7 +8,7 @@ namespace App.Records
 	/// </summary>
 	internal class PackageWriteContext
 	{
-		internal Workbook workbook_0;
+		internal Workbook workbook;
 
 		internal PendingSharedStrings pendingStrings;
 
@@ -16,7 +16,7 @@ namespace App.Records
 
 		internal PackageWriteContext(Workbook workbook)
 		{
-			this.workbook_0 = workbook;
+			this.workbook = workbook;
 		}
 	}
 }

@@ -98,9 +98,9 @@ namespace App.Records
 			writer.StartElement("phoneticPr");
 			// fontId is written only when the phonetic font index has a mapped entry in the styles
 			// writer's table.
-			if (styles.fontMap.hashtable_0.ContainsKey(phonetic.int_0))
+			if (styles.fontMap.fontIds.ContainsKey(phonetic.int_0))
 			{
-				int value = (int)styles.fontMap.hashtable_0[phonetic.int_0];
+				int value = (int)styles.fontMap.fontIds[phonetic.int_0];
 				writer.WriteNamespacedAttributeString("fontId", null, StringIdResolver.IntToString(value));
 			}
 			PhoneticAlignment alignment = phonetic.GetAlignment();
@@ -202,7 +202,7 @@ namespace App.Records
 
 		internal SharedStringTableWriter(PackageWriteContext package, StylesPartWriter stylesWriter)
 		{
-			workbook = package.workbook_0;
+			workbook = package.workbook;
 			this.package = package;
 			this.stylesWriter = stylesWriter;
 		}

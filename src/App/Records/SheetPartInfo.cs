@@ -10,20 +10,20 @@ namespace App.Records
 	/// </summary>
 	internal class SheetPartInfo
 	{
-		internal Worksheet worksheet_0;
+		internal Worksheet worksheet;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList hyperlinks = new ArrayList();
 
-		internal ArrayList arrayList_1 = new ArrayList();
+		internal ArrayList relationships = new ArrayList();
 
-		internal ArrayList arrayList_3 = new ArrayList();
+		internal ArrayList oleObjects = new ArrayList();
 
-		internal ArrayList arrayList_4 = new ArrayList();
+		internal ArrayList controls = new ArrayList();
 
 		/// <summary>
 		/// The relationship ids of the table parts, by table.
 		/// </summary>
-		internal Hashtable hashtable_2 = new Hashtable();
+		internal Hashtable tablePartIds = new Hashtable();
 
 		internal DrawingPart drawing = new DrawingPart();
 
@@ -31,13 +31,13 @@ namespace App.Records
 
 		internal LegacyDrawingPart headerFooterLegacyDrawing = new LegacyDrawingPart();
 
-		internal string string_3;
+		internal string backgroundId;
 
-		internal string string_4;
+		internal string printerSettingsId;
 
 		internal SheetPartInfo(Worksheet worksheet)
 		{
-			this.worksheet_0 = worksheet;
+			this.worksheet = worksheet;
 		}
 	}
 }

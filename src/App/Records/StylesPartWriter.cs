@@ -38,8 +38,8 @@ namespace App.Records
 		internal StylesPartWriter(PackageWriteContext package)
 		{
 			this.package = package;
-			StyleCollection styles = package.workbook_0.GetStyles();
-			WorksheetCollection sheets = package.workbook_0.Worksheets;
+			StyleCollection styles = package.workbook.GetStyles();
+			WorksheetCollection sheets = package.workbook.Worksheets;
 			this.FormatIds = new int[styles.Count];
 			this.FontIds = new int[styles.Count];
 			this.FillIds = new int[styles.Count];
@@ -68,7 +68,7 @@ namespace App.Records
 			ArrayList fonts = sheets.GetFonts();
 			for (int i = 0; i < fonts.Count; i++)
 			{
-				this.fontMap.hashtable_0[i] = i;
+				this.fontMap.fontIds[i] = i;
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace App.Records
 				}
 				writer.EndElementAuto();
 			}
-			ArrayList fonts = this.package.workbook_0.Worksheets.GetFonts();
+			ArrayList fonts = this.package.workbook.Worksheets.GetFonts();
 			writer.StartElement("fonts");
 			writer.WriteAttributeString("count", StringIdResolver.IntToString(fonts.Count));
 			foreach (Font font in fonts)
@@ -137,7 +137,7 @@ namespace App.Records
 			writer.WriteAttributeString("count", StringIdResolver.IntToString(this.FormatIds.Length));
 			for (int i = 0; i < this.FormatIds.Length; i++)
 			{
-				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], this.package.workbook_0.GetStyles()[i]);
+				WriteXf(writer, this.FormatIds[i], this.FontIds[i], this.FillIds[i], this.package.workbook.GetStyles()[i]);
 			}
 			writer.EndElementAuto();
 			writer.StartElement("cellStyles");

@@ -2,12 +2,12 @@ namespace App.Records
 {
 	/// <summary>
 	/// What a worksheet kept from the package it was read from: its entries (entries) and its
-	/// stored sheet id (string_4), reused when the package is written again.
+	/// stored sheet id (sheetId), reused when the package is written again.
 	/// </summary>
 	internal class WorksheetPackageInfo
 	{
 		internal StoredPartEntries entries = new StoredPartEntries();
 
-		internal string string_4;
+		internal string sheetId;
 	}
 }
