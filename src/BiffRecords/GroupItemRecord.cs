@@ -12,9 +12,9 @@ namespace BiffRecords
 		internal GroupItemRecord(PivotGroup group)
 		{
 			this.Code = 251;
-			this.ExtraBytes = new byte[4 + 4 + ((group.string_0 == null) ? 0 : group.string_0.Length * 2)];
-			Array.Copy(BitConverter.GetBytes(group.arrayList_0.Count), 0, this.ExtraBytes, 0, 4);
-			RecordHelpers.WriteString(this.ExtraBytes, 4, group.string_0);
+			this.ExtraBytes = new byte[4 + 4 + ((group.name == null) ? 0 : group.name.Length * 2)];
+			Array.Copy(BitConverter.GetBytes(group.itemIndexes.Count), 0, this.ExtraBytes, 0, 4);
+			RecordHelpers.WriteString(this.ExtraBytes, 4, group.name);
 		}
 	}
 }

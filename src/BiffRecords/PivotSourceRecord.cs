@@ -11,9 +11,9 @@ namespace BiffRecords
 			// Layout: four bytes of -1, a length prefix, the payload, then four zero bytes. A
 			// 10-byte payload gives 22; null gives 12.
 			int size = 4;
-			if (sourceBlock.byte_0 != null)
+			if (sourceBlock.formulaData != null)
 			{
-				size += 4 + sourceBlock.byte_0.Length + 4;
+				size += 4 + sourceBlock.formulaData.Length + 4;
 			}
 
 			else
@@ -22,10 +22,10 @@ namespace BiffRecords
 			}
 			this.ExtraBytes = new byte[size];
 			Array.Copy(BitConverter.GetBytes(-1), 0, this.ExtraBytes, 0, 4);
-			if (sourceBlock.byte_0 != null)
+			if (sourceBlock.formulaData != null)
 			{
-				Array.Copy(BitConverter.GetBytes(sourceBlock.byte_0.Length), 0, this.ExtraBytes, 4, 4);
-				Array.Copy(sourceBlock.byte_0, 0, this.ExtraBytes, 8, sourceBlock.byte_0.Length);
+				Array.Copy(BitConverter.GetBytes(sourceBlock.formulaData.Length), 0, this.ExtraBytes, 4, 4);
+				Array.Copy(sourceBlock.formulaData, 0, this.ExtraBytes, 8, sourceBlock.formulaData.Length);
 			}
 		}
 	}

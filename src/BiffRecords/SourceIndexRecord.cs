@@ -12,10 +12,10 @@ namespace BiffRecords
 		internal SourceIndexRecord(int itemIndex, WorksheetSource source)
 		{
 			this.Code = 217;
-			this.ExtraBytes = new byte[4 + 16 + 4 + ((source.string_0 == null) ? 0 : source.string_0.Length * 2)];
+			this.ExtraBytes = new byte[4 + 16 + 4 + ((source.sheetName == null) ? 0 : source.sheetName.Length * 2)];
 			Array.Copy(BitConverter.GetBytes(itemIndex), 0, this.ExtraBytes, 0, 4);
-			RecordHelpers.WriteCellArea(source.cellArea_0, this.ExtraBytes, 4);
-			RecordHelpers.WriteString(this.ExtraBytes, 20, source.string_0);
+			RecordHelpers.WriteCellArea(source.area, this.ExtraBytes, 4);
+			RecordHelpers.WriteString(this.ExtraBytes, 20, source.sheetName);
 		}
 	}
 }

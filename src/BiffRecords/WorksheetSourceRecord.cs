@@ -12,14 +12,14 @@ namespace BiffRecords
 		internal WorksheetSourceRecord(WorksheetSource source)
 		{
 			this.Code = 187;
-			this.ExtraBytes = new byte[17 + 4 + ((source.string_0 == null) ? 0 : source.string_0.Length * 2) + 4 + ((source.string_1 == null) ? 0 : source.string_1.Length * 2)];
-			RecordHelpers.WriteCellArea(source.cellArea_0, this.ExtraBytes, 0);
-			if (source.string_1 != null)
+			this.ExtraBytes = new byte[17 + 4 + ((source.sheetName == null) ? 0 : source.sheetName.Length * 2) + 4 + ((source.definedName == null) ? 0 : source.definedName.Length * 2)];
+			RecordHelpers.WriteCellArea(source.area, this.ExtraBytes, 0);
+			if (source.definedName != null)
 			{
 				this.ExtraBytes[16] = 1;
 			}
-			int offset = RecordHelpers.WriteString(this.ExtraBytes, 17, source.string_0);
-			RecordHelpers.WriteString(this.ExtraBytes, offset, source.string_1);
+			int offset = RecordHelpers.WriteString(this.ExtraBytes, 17, source.sheetName);
+			RecordHelpers.WriteString(this.ExtraBytes, offset, source.definedName);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace PivotRecords
 			// The fixed part is 16 bytes; a name, when present, is appended after it and grows the
 			// length.
 			SetLength(16);
-			string text = autoFormatData.string_0;
+			string text = autoFormatData.grandTotalCaption;
 			if (text != null)
 			{
 				// The encoded name size is added in 16-bit arithmetic, so a very long name can

@@ -14,20 +14,20 @@ namespace PivotRecords
 
 		internal void Populate(PivotDataFieldData dataField)
 		{
-			// The name bytes are counted only when string_1 is set, although the written text
+			// The name bytes are counted only when caption is set, although the written text
 			// comes from Name.
-			SetLength((short)(14 + ((dataField.string_1 == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
+			SetLength((short)(14 + ((dataField.caption == null) ? 0 : NumberParser.GetStoredLength(dataField.Name))));
 			this.recordData = new byte[(int)this.Length];
 			int offset = 0;
-			Array.Copy(BitConverter.GetBytes((short)dataField.pivotField_0.BaseIndex), 0, this.recordData, 0, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.consolidationFunction_0), 0, this.recordData, 2, 2);
-			Array.Copy(BitConverter.GetBytes((ushort)dataField.pivotFieldDataDisplayFormat_0), 0, this.recordData, 4, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.int_0), 0, this.recordData, 6, 2);
-			Array.Copy(BitConverter.GetBytes((short)dataField.int_1), 0, this.recordData, 8, 2);
-			Array.Copy(BitConverter.GetBytes(dataField.short_0), 0, this.recordData, 10, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.field.BaseIndex), 0, this.recordData, 0, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.function), 0, this.recordData, 2, 2);
+			Array.Copy(BitConverter.GetBytes((ushort)dataField.displayFormat), 0, this.recordData, 4, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.baseField), 0, this.recordData, 6, 2);
+			Array.Copy(BitConverter.GetBytes((short)dataField.baseItem), 0, this.recordData, 8, 2);
+			Array.Copy(BitConverter.GetBytes(dataField.numberFormatIndex), 0, this.recordData, 10, 2);
 			offset = 12;
 			// With no name, the length slot holds 0xFFFF and the record ends at 14 bytes.
-			if (dataField.string_1 == null)
+			if (dataField.caption == null)
 			{
 				this.recordData[offset++] = byte.MaxValue;
 				this.recordData[offset++] = byte.MaxValue;

@@ -14,26 +14,26 @@ namespace PivotRecords
 		internal PivotExtDataRecord(PivotSourceBlock block)
 		{
 			SetCode(249);
-			if (block.byte_0 != null)
+			if (block.formulaData != null)
 			{
-				SetLength((short) ((int) block.byte_0.Length + 4));
+				SetLength((short) ((int) block.formulaData.Length + 4));
 			}
 			else
 			{
 				SetLength(4);
 			}
 			recordData = new byte[Length];
-			if (block.byte_0 != null)
+			if (block.formulaData != null)
 			{
-				Array.Copy(BitConverter.GetBytes((ushort) block.byte_0.Length), 0, recordData, 0, 2);
+				Array.Copy(BitConverter.GetBytes((ushort) block.formulaData.Length), 0, recordData, 0, 2);
 			}
 			if (block.rangeReferences != null)
 			{
 				Array.Copy(BitConverter.GetBytes((ushort) block.rangeReferences.Count), 0, recordData, 2, 2);
 			}
-			if (block.byte_0 != null)
+			if (block.formulaData != null)
 			{
-				Array.Copy(block.byte_0, 0, recordData, 4, block.byte_0.Length);
+				Array.Copy(block.formulaData, 0, recordData, 4, block.formulaData.Length);
 			}
 		}
 

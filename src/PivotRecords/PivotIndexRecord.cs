@@ -11,8 +11,8 @@ namespace PivotRecords
 			SetCode(259);
 			SetLength(4);
 			recordData = new byte[Length];
-			// Bytes 0–1 stay zero, and int_1 is cut to its low 16 bits.
-			Array.Copy(BitConverter.GetBytes((short) block.int_1), 0, recordData, 2, 2);
+			// Bytes 0–1 stay zero, and formulaIndex is cut to its low 16 bits.
+			Array.Copy(BitConverter.GetBytes((short) block.formulaIndex), 0, recordData, 2, 2);
 		}
 	}
 }

@@ -220,7 +220,7 @@ namespace PivotTableWriting
 				group = (PivotGroup)groupSet.arrayList_0[i];
 				groupItemRecord = new GroupItemRecord(group);
 				groupItemRecord.WriteTo(output);
-				indexes = group.arrayList_0;
+				indexes = group.itemIndexes;
 				// A group whose index list is empty still writes its item record and its 252 end
 				// record.
 				for (int j = 0; j < indexes.Count; j++)

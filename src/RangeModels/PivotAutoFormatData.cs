@@ -11,7 +11,7 @@ namespace RangeModels
 		/// <summary>
 		/// The caption of the grand totals; null for the default.
 		/// </summary>
-		internal string string_0;
+		internal string grandTotalCaption;
 
 		internal int int_0;
 

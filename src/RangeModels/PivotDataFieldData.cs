@@ -7,40 +7,40 @@ namespace RangeModels
 	/// </summary>
 	internal class PivotDataFieldData
 	{
-		internal PivotField pivotField_0;
+		internal PivotField field;
 
-		internal ConsolidationFunction consolidationFunction_0;
+		internal ConsolidationFunction function;
 
-		internal PivotFieldDataDisplayFormat pivotFieldDataDisplayFormat_0;
+		internal PivotFieldDataDisplayFormat displayFormat;
 
 		/// <summary>
 		/// The base field and item of a display format that compares values; unused for Normal.
 		/// </summary>
-		internal int int_0;
+		internal int baseField;
 
-		internal int int_1;
+		internal int baseItem;
 
 		/// <summary>
 		/// The number format index.
 		/// </summary>
-		internal short short_0;
+		internal short numberFormatIndex;
 
 		/// <summary>
 		/// The caption; null for the default ("Sum of ...").
 		/// </summary>
-		internal string string_1;
+		internal string caption;
 
 		internal PivotDataFieldData(PivotField field)
 		{
-			this.pivotField_0 = field;
-			this.consolidationFunction_0 = field.Function;
+			this.field = field;
+			this.function = field.Function;
 		}
 
 		internal string Name
 		{
 			get
 			{
-				return this.string_1;
+				return this.caption;
 			}
 		}
 	}

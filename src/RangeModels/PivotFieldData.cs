@@ -7,21 +7,21 @@ namespace RangeModels
 	/// </summary>
 	internal class PivotFieldData
 	{
-		internal PivotField pivotField_0;
+		internal PivotField field;
 
 		/// <summary>
 		/// The caption; null to show the field name.
 		/// </summary>
-		internal string string_0;
+		internal string caption;
 
 		/// <summary>
 		/// The subtotal functions, one bit each; 1 is the default (automatic) subtotal.
 		/// </summary>
-		internal ushort ushort_0 = 1;
+		internal ushort subtotals = 1;
 
 		internal PivotFieldData(PivotField field)
 		{
-			this.pivotField_0 = field;
+			this.field = field;
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace RangeModels
 		internal short GetSubtotalCount()
 		{
 			short count = 0;
-			for (int bits = this.ushort_0; bits != 0; bits >>= 1)
+			for (int bits = this.subtotals; bits != 0; bits >>= 1)
 			{
 				count += (short)(bits & 1);
 			}

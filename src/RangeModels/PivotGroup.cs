@@ -7,8 +7,8 @@ namespace RangeModels
 	/// </summary>
 	internal class PivotGroup
 	{
-		internal string string_0;
+		internal string name;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList itemIndexes = new ArrayList();
 	}
 }

@@ -11,7 +11,7 @@ namespace RangeModels
 		/// the table (0x1E), sorting is ascending (0x400) and a top list takes the top items
 		/// (0x1000); then the high word, whose last byte is the count of items a top list shows.
 		/// </summary>
-		internal ushort ushort_0 = 0x141e;
+		internal ushort flags = 0x141e;
 
 		internal byte byte_0;
 
@@ -27,7 +27,7 @@ namespace RangeModels
 		/// <summary>
 		/// The number format index.
 		/// </summary>
-		internal short short_0;
+		internal short numberFormatIndex;
 
 		internal short GetSortDataField()
 		{

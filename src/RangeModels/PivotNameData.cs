@@ -7,20 +7,20 @@ namespace RangeModels
 	/// </summary>
 	internal class PivotNameData
 	{
-		internal string string_0;
+		internal string name;
 
-		internal byte[] byte_0 = new byte[14];
+		internal byte[] headerBytes = new byte[14];
 
-		internal ushort ushort_0;
+		internal ushort closingWord;
 
 		/// <summary>
 		/// The tag of a pivot table (kind 1) last updated by version 3.
 		/// </summary>
 		internal PivotNameData(string name)
 		{
-			this.string_0 = name;
-			this.byte_0[2] = 1;
-			this.byte_0[10] = 3;
+			this.name = name;
+			this.headerBytes[2] = 1;
+			this.headerBytes[10] = 3;
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace RangeModels
 	/// </summary>
 	internal class PivotSourceBlock
 	{
-		internal byte[] byte_0;
+		internal byte[] formulaData;
 
 		internal PivotGroupSet groupSet;
 
@@ -14,6 +14,6 @@ namespace RangeModels
 		/// <summary>
 		/// The index its formula record (PivotIndexRecord) writes.
 		/// </summary>
-		internal int int_1;
+		internal int formulaIndex;
 	}
 }

@@ -7,10 +7,10 @@ namespace RangeModels
 	/// </summary>
 	internal class WorksheetSource
 	{
-		internal string string_0;
+		internal string sheetName;
 
-		internal CellArea cellArea_0;
+		internal CellArea area;
 
-		internal string string_1;
+		internal string definedName;
 	}
 }

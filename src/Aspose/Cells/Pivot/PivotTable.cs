@@ -230,8 +230,8 @@ namespace Aspose.Cells.Pivot
 			// The cache is refreshed as it is read from the sheet.
 			data.refreshDate = DateTime.Now;
 			WorksheetSource source = new WorksheetSource();
-			source.string_0 = this.sourceSheet.Name;
-			source.cellArea_0 = CellArea.CreateCellArea(this.sourceRange[0], this.sourceRange[1], this.sourceRange[2], this.sourceRange[3]);
+			source.sheetName = this.sourceSheet.Name;
+			source.area = CellArea.CreateCellArea(this.sourceRange[0], this.sourceRange[1], this.sourceRange[2], this.sourceRange[3]);
 			data.worksheetSources = new WorksheetSource[] { source };
 			foreach (PivotField field in this.baseFields.fields)
 			{
