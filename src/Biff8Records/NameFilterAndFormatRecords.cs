@@ -188,16 +188,16 @@ namespace Biff8Records
 			Array.Copy(BitConverter.GetBytes(num3), 0, recordData, num, 4);
 			num += 4;
 			AutoFilter autoFilter = filterColumn.FilterColumns.AutoFilter;
-			if (autoFilter.object_0 == null || autoFilter.object_0 is Worksheet)
+			if (autoFilter.table == null || autoFilter.table is Worksheet)
 			{
 				recordData[num] = 8;
 			}
 			num++;
 			num += 5;
 			int num4 = -1;
-			if (autoFilter.object_0 != null && autoFilter.object_0 is Aspose.Cells.Tables.ListObject)
+			if (autoFilter.table != null && autoFilter.table is Aspose.Cells.Tables.ListObject)
 			{
-				num4 = ((Aspose.Cells.Tables.ListObject)autoFilter.object_0).Id;
+				num4 = ((Aspose.Cells.Tables.ListObject)autoFilter.table).Id;
 			}
 			Array.Copy(BitConverter.GetBytes(num4), 0, recordData, num, 4);
 			// Children go values, then blank, then dates. The array size is num2 + num3, so this

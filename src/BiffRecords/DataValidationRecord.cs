@@ -29,7 +29,7 @@ namespace BiffRecords
 			}
 			size += DataValidationRecord.FormulaSize(validation.byte_0) + DataValidationRecord.FormulaSize(validation.byte_1);
 			this.ExtraBytes = new byte[size];
-			int flags = (validation.int_0 & 0xF) | ((validation.int_1 & 7) << 4) | ((validation.int_2 & 0xF) << 20);
+			int flags = (validation.validationType & 0xF) | ((validation.errorStyle & 7) << 4) | ((validation.operatorType & 0xF) << 20);
 			if (validation.bool_0)
 			{
 				flags |= 0x100;

@@ -23,7 +23,7 @@ namespace BiffRecords
 			Array.Copy(BitConverter.GetBytes(panes.double_1), 0, this.ExtraBytes, 8, 8);
 			Array.Copy(BitConverter.GetBytes(panes.int_0), 0, this.ExtraBytes, 16, 4);
 			Array.Copy(BitConverter.GetBytes(panes.int_1), 0, this.ExtraBytes, 20, 4);
-			Array.Copy(BitConverter.GetBytes(panes.int_2), 0, this.ExtraBytes, 24, 4);
+			Array.Copy(BitConverter.GetBytes(panes.activePane), 0, this.ExtraBytes, 24, 4);
 			if (frozen)
 			{
 				this.ExtraBytes[28] = 1;

@@ -19,7 +19,7 @@ namespace BiffRecords
 			this.ExtraBytes[2] = 1;
 			for (int i = 0; i < 15; i++)
 			{
-				if (!protection.bool_1[i])
+				if (!protection.allowedActions[i])
 				{
 					this.ExtraBytes[6 + i * 4] = 1;
 				}

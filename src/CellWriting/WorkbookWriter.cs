@@ -93,7 +93,7 @@ namespace CellWriting
 		/// </summary>
 		internal void Write(Stream stream)
 		{
-			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.guid_0);
+			CompoundFileReader file = new CompoundFileReader(WorksheetCollection.rootStorageClassId);
 			file.GetRootStorage().Add("Workbook", WriteWorkbookStream(workbook.Settings.Password));
 			PivotRecords.PivotSheetWriter.AddCacheStreams(file.GetRootStorage(), workbook);
 			if (workbook.vbaProject != null)

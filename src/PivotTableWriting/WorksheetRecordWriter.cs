@@ -158,17 +158,17 @@ internal class WorksheetRecordWriter
 		{
 			BeginCustomViewRecord viewRecord = new BeginCustomViewRecord(item);
 			viewRecord.WriteTo(buffer);
-			if (item.paneCollection_0 != null)
+			if (item.panes != null)
 			{
 				// Each custom view repeats the pane, selection and page setup sections in the same
 				// layout used for the sheet.
-				WritePanes(item.paneCollection_0, item.ArePanesFrozen());
+				WritePanes(item.panes, item.ArePanesFrozen());
 			}
 			if (item.selections != null)
 			{
 				WriteSelections(item.selections);
 			}
-			WritePageSetup(item.pageSetup_0, item.string_0, item.horizontalPageBreakCollection_0, item.verticalPageBreakCollection_0);
+			WritePageSetup(item.pageSetup, item.printerSettingsId, item.horizontalPageBreaks, item.verticalPageBreaks);
 			BinaryRecord endView = new BinaryRecord(424);
 			endView.WriteTo(buffer);
 		}
@@ -346,9 +346,9 @@ internal class WorksheetRecordWriter
 	internal static void WriteAutoFilter(AutoFilter autoFilter, MemoryStream stream)
 	{
 		new MergedCellsRecord(autoFilter.GetCellArea()).WriteTo(stream);
-		for (int i = 0; i < autoFilter.filterColumnCollection_0.Count; i++)
+		for (int i = 0; i < autoFilter.filterColumns.Count; i++)
 		{
-			FilterColumn filterColumn = autoFilter.filterColumnCollection_0[i];
+			FilterColumn filterColumn = autoFilter.filterColumns[i];
 			// Columns without a filter get no records at all, not even the column end record.
 			if (filterColumn.FilterType == FilterType.None)
 			{

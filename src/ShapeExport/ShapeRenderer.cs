@@ -571,9 +571,9 @@ namespace ShapeExport
 			}
 			foreach (Aspose.Cells.Drawing.ShapePath path in paths)
 			{
-				// Only paths with bool_1 set are carried over. The others are dropped along with
+				// Only paths with isDrawn set are carried over. The others are dropped along with
 				// their segments.
-				if (path.bool_1)
+				if (path.isDrawn)
 				{
 					ArrayList segmentList = new ArrayList();
 					GeometryPath geometryPath = new GeometryPath();
@@ -587,9 +587,9 @@ namespace ShapeExport
 						segmentList.Add(segment);
 					}
 					geometryPath.SetSegments(segmentList);
-					// Width is taken from long_1 and height from long_0.
-					geometryPath.Width = path.long_1;
-					geometryPath.Height = path.long_0;
+					// Width is taken from width and height from height.
+					geometryPath.Width = path.width;
+					geometryPath.Height = path.height;
 					pathList.Add(geometryPath);
 				}
 			}

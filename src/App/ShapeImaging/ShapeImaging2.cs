@@ -1567,7 +1567,7 @@ namespace App.ShapeImaging
 			{
 				ArrayList segmentList = new ArrayList();
 				PathInfo pathInfo = new PathInfo();
-				pathInfo.SetClosed(shapePath.bool_1);
+				pathInfo.SetClosed(shapePath.isDrawn);
 				// The fill flag is true for every fill mode except const_4.
 				pathInfo.SetFilled(shapePath.fillMode != PathFillMode.const_4);
 				PathSegmentInfo segmentInfo = null;
@@ -1580,9 +1580,9 @@ namespace App.ShapeImaging
 					segmentList.Add(segmentInfo);
 				}
 				pathInfo.SetSegments(segmentList);
-				// Width takes long_1 and Height takes long_0.
-				pathInfo.Width = shapePath.long_1;
-				pathInfo.Height = shapePath.long_0;
+				// Width takes width and Height takes height.
+				pathInfo.Width = shapePath.width;
+				pathInfo.Height = shapePath.height;
 				pathList.Add(pathInfo);
 			}
 			collectionInfo.SetPaths(pathList);

@@ -8,20 +8,20 @@ namespace Aspose.Cells
 	[ComVisible(true)]
 	public class AutoFilter
 	{
-		internal CellArea cellArea_0;
+		internal CellArea cellArea;
 
 		internal bool bool_0;
 
-		internal FilterColumnCollection filterColumnCollection_0;
+		internal FilterColumnCollection filterColumns;
 
 		/// <summary>
 		/// The table the filter belongs to; null for the sheet's own.
 		/// </summary>
-		internal object object_0;
+		internal object table;
 
 		internal AutoFilter()
 		{
-			this.filterColumnCollection_0 = new FilterColumnCollection(this);
+			this.filterColumns = new FilterColumnCollection(this);
 		}
 
 		/// <summary>
@@ -29,7 +29,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal CellArea GetCellArea()
 		{
-			return this.cellArea_0;
+			return this.cellArea;
 		}
 	}
 }

@@ -9,20 +9,20 @@ namespace Aspose.Cells
 	{
 		internal Guid guid_0;
 
-		internal PaneCollection paneCollection_0;
+		internal PaneCollection panes;
 
 		internal PaneSelectionCollection selections;
 
-		internal PageSetup pageSetup_0;
+		internal PageSetup pageSetup;
 
 		/// <summary>
 		/// The relationship id of the view's printer settings.
 		/// </summary>
-		internal string string_0;
+		internal string printerSettingsId;
 
-		internal HorizontalPageBreakCollection horizontalPageBreakCollection_0;
+		internal HorizontalPageBreakCollection horizontalPageBreaks;
 
-		internal VerticalPageBreakCollection verticalPageBreakCollection_0;
+		internal VerticalPageBreakCollection verticalPageBreaks;
 
 		internal int int_0 = 100;
 
@@ -33,7 +33,7 @@ namespace Aspose.Cells
 		/// </summary>
 		internal bool ArePanesFrozen()
 		{
-			return this.paneCollection_0 != null && this.paneCollection_0.bool_0;
+			return this.panes != null && this.panes.bool_0;
 		}
 	}
 }

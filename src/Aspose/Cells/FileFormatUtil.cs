@@ -493,7 +493,7 @@ namespace Aspose.Cells
 			case FileFormatType.Excel4:
 			case FileFormatType.Excel3:
 			case FileFormatType.Excel2:
-				return WorksheetCollection.guid_0;
+				return WorksheetCollection.rootStorageClassId;
 			case FileFormatType.Pdf:
 				return new Guid("b801ca65-a1fc-11d0-85ad-444553540000");
 			case FileFormatType.Doc:

@@ -24,7 +24,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// The active pane: 0 bottom right, 1 top right, 2 bottom left, 3 top left.
 		/// </summary>
-		internal int int_2 = 3;
+		internal int activePane = 3;
 
 		internal PaneCollection()
 		{

@@ -18,7 +18,7 @@ namespace Aspose.Cells
 		/// hyperlinks, delete columns, delete rows, select locked cells, sort, filter, use pivot
 		/// tables, select unlocked cells.
 		/// </summary>
-		internal bool[] bool_1 = new bool[] { false, false, false, false, false, false, false, false, false, false, true, false, false, false, true };
+		internal bool[] allowedActions = new bool[] { false, false, false, false, false, false, false, false, false, false, true, false, false, false, true };
 
 		internal Protection()
 		{
@@ -47,7 +47,7 @@ namespace Aspose.Cells
 		{
 			get
 			{
-				return this.bool_1[0];
+				return this.allowedActions[0];
 			}
 		}
 	}

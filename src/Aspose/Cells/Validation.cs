@@ -14,11 +14,11 @@ namespace Aspose.Cells
 		/// Kind (0 any value .. 7 custom), error style (0 stop, 1 warning, 2 information) and
 		/// operator (0 between .. 7 less or equal), as the file numbers them.
 		/// </summary>
-		internal int int_0;
+		internal int validationType;
 
-		internal int int_1;
+		internal int errorStyle;
 
-		internal int int_2;
+		internal int operatorType;
 
 		internal bool bool_0 = true;
 

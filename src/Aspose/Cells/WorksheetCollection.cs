@@ -15,7 +15,7 @@ namespace Aspose.Cells
 		/// <summary>
 		/// Class id of the root storage of an Excel 97-2003 workbook file.
 		/// </summary>
-		internal static readonly Guid guid_0 = new Guid("00020820-0000-0000-C000-000000000046");
+		internal static readonly Guid rootStorageClassId = new Guid("00020820-0000-0000-C000-000000000046");
 
 		private Workbook workbook;
 

@@ -709,7 +709,7 @@ namespace Aspose.Cells.Drawing
             {
                 if (worksheetCollection.GetLinkStorage() == null)
                 {
-                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.rootStorageClassId));
                 }
                 if (sheetData.GetNames().Count == 0)
                 {
@@ -891,7 +891,7 @@ namespace Aspose.Cells.Drawing
             {
                 if (worksheetCollection.GetLinkStorage() == null)
                 {
-                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.rootStorageClassId));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text2 = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);
@@ -937,7 +937,7 @@ namespace Aspose.Cells.Drawing
             {
                 if (worksheetCollection.GetLinkStorage() == null)
                 {
-                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.guid_0));
+                    worksheetCollection.SetLinkStorage(new CompoundFileReader(WorksheetCollection.rootStorageClassId));
                 }
                 MemoryStream memoryStream = new MemoryStream();
                 string text = "LNK" + NumberFormatter.IntToHex8Digits(this.oleIndex);

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace Aspose.Cells.Drawing
 {
 	/// <summary>
-	/// One path of a custom geometry: its segments in a coordinate space long_1 wide and long_0
+	/// One path of a custom geometry: its segments in a coordinate space width wide and height
 	/// high.
 	/// </summary>
 	[ComVisible(true)]
@@ -12,17 +12,17 @@ namespace Aspose.Cells.Drawing
 		/// <summary>
 		/// The height of the path's coordinate space.
 		/// </summary>
-		internal long long_0;
+		internal long height;
 
 		/// <summary>
 		/// The width of the path's coordinate space.
 		/// </summary>
-		internal long long_1;
+		internal long width;
 
 		/// <summary>
 		/// Whether the path is drawn; the exporter carries over only these.
 		/// </summary>
-		internal bool bool_1;
+		internal bool isDrawn;
 
 		/// <summary>
 		/// How the path is filled; Normal until set.
