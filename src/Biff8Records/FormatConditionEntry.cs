@@ -7,17 +7,17 @@ namespace Biff8Records
 	/// </summary>
 	internal class FormatConditionEntry
 	{
-		internal FormatCondition formatCondition_0;
+		internal FormatCondition rule;
 
 		/// <summary>
 		/// The rule's place among the CF records after its CONDFMT.
 		/// </summary>
-		internal int int_0;
+		internal int ruleIndex;
 
 		/// <summary>
 		/// The identifier of the rule's CONDFMT.
 		/// </summary>
-		internal int int_1;
+		internal int conditionalFormatId;
 
 		/// <summary>
 		/// The rule's formatting (DXFN); null writes none.
@@ -34,13 +34,13 @@ namespace Biff8Records
 		/// Formula bytes (length, then tokens) to write as an expression rule in place of the
 		/// rule's own formulas; null for its own.
 		/// </summary>
-		internal byte[] byte_0;
+		internal byte[] expressionFormula;
 
 		internal FormatConditionEntry(FormatCondition condition, int index, int id, DifferentialFormat format)
 		{
-			formatCondition_0 = condition;
-			int_0 = index;
-			int_1 = id;
+			rule = condition;
+			ruleIndex = index;
+			conditionalFormatId = id;
 			differentialFormat = format;
 		}
 

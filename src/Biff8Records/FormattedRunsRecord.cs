@@ -33,8 +33,8 @@ namespace Biff8Records
 						continue;
 					}
 					TextRunSpan overlapSpan = default(TextRunSpan);
-					overlapSpan.int_0 = position;
-					overlapSpan.int_1 = defaultFontIndex;
+					overlapSpan.firstChar = position;
+					overlapSpan.fontIndex = defaultFontIndex;
 					runs.Add(overlapSpan);
 				}
 				else
@@ -42,19 +42,19 @@ namespace Biff8Records
 					if (fontSetting.StartIndex > position)
 					{
 						TextRunSpan gapSpan = default(TextRunSpan);
-						gapSpan.int_0 = position;
-						gapSpan.int_1 = defaultFontIndex;
+						gapSpan.firstChar = position;
+						gapSpan.fontIndex = defaultFontIndex;
 						runs.Add(gapSpan);
 					}
 					TextRunSpan fontSpan = default(TextRunSpan);
-					fontSpan.int_0 = fontSetting.StartIndex;
+					fontSpan.firstChar = fontSetting.StartIndex;
 					if (fontSetting.GetCachedFont() == null)
 					{
-						fontSpan.int_1 = defaultFontIndex;
+						fontSpan.fontIndex = defaultFontIndex;
 					}
 					else
 					{
-						fontSpan.int_1 = fontSetting.Font.GetFontIndex();
+						fontSpan.fontIndex = fontSetting.Font.GetFontIndex();
 					}
 					runs.Add(fontSpan);
 				}
@@ -63,20 +63,20 @@ namespace Biff8Records
 			if (position < textLength)
 			{
 				TextRunSpan tailSpan = default(TextRunSpan);
-				tailSpan.int_0 = position;
-				tailSpan.int_1 = defaultFontIndex;
+				tailSpan.firstChar = position;
+				tailSpan.fontIndex = defaultFontIndex;
 				runs.Add(tailSpan);
 			}
 			TextRunSpan endSpan = default(TextRunSpan);
-			endSpan.int_0 = textLength;
-			endSpan.int_1 = defaultFontIndex;
+			endSpan.firstChar = textLength;
+			endSpan.fontIndex = defaultFontIndex;
 			runs.Add(endSpan);
 			int count = runs.Count;
 			// Two runs means one run plus the closing run. In that case no body is built and that
 			// run's font index is returned; otherwise the method returns -1.
 			if (count == 2)
 			{
-				return ((TextRunSpan)runs[0]).int_1;
+				return ((TextRunSpan)runs[0]).fontIndex;
 			}
 			// The size is 2 bytes for the count plus 4 per run, so 3 runs give 14 bytes.
 			SetLength((short)(2 + 4 * count));
@@ -85,8 +85,8 @@ namespace Biff8Records
 			int offset = 2;
 			foreach (TextRunSpan span in runs)
 			{
-				Array.Copy(BitConverter.GetBytes((short)span.int_0), 0, recordData, offset, 2);
-				Array.Copy(BitConverter.GetBytes((short)span.int_1), 0, recordData, offset + 2, 2);
+				Array.Copy(BitConverter.GetBytes((short)span.firstChar), 0, recordData, offset, 2);
+				Array.Copy(BitConverter.GetBytes((short)span.fontIndex), 0, recordData, offset + 2, 2);
 				offset += 4;
 			}
 			return -1;

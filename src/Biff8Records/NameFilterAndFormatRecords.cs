@@ -362,7 +362,7 @@ namespace Biff8Records
 		/// </summary>
 		internal void SetFormatCondition(FormatConditionEntry entry)
 		{
-			FormatCondition formatCondition = entry.formatCondition_0;
+			FormatCondition formatCondition = entry.rule;
 			int num = 18;
 			num = 26;
 			if (entry.formatExtension != null)
@@ -376,9 +376,9 @@ namespace Biff8Records
 			recordData[1] = 8;
 			int num2 = 12;
 			num2 = 16;
-			Array.Copy(BitConverter.GetBytes((short)entry.int_1), 0, recordData, 16, 2);
+			Array.Copy(BitConverter.GetBytes((short)entry.conditionalFormatId), 0, recordData, 16, 2);
 			num2 = 18;
-			Array.Copy(BitConverter.GetBytes((short)entry.int_0), 0, recordData, 18, 2);
+			Array.Copy(BitConverter.GetBytes((short)entry.ruleIndex), 0, recordData, 18, 2);
 			num2 = 20;
 			// Only CellValue rules store an operator; other types store 0.
 			recordData[20] = FormatConditionRecord.ToOperatorCode((formatCondition.Type == FormatConditionType.CellValue) ? formatCondition.Operator : OperatorType.None);
@@ -426,7 +426,7 @@ namespace Biff8Records
 
 		internal void SetConditionData(FormatConditionEntry entry)
 		{
-			FormatCondition formatCondition = entry.formatCondition_0;
+			FormatCondition formatCondition = entry.rule;
 			// 6 header bytes plus differentialFormat, or 6 zero bytes in its place. Formula arrays lose
 			// their 2-byte prefix, so a 10-byte formula with no differentialFormat gives 12 + 8 = 20.
 			int num = ((entry.differentialFormat != null) ? (entry.differentialFormat.Length + 6) : 12);
@@ -437,10 +437,10 @@ namespace Biff8Records
 			byte[] array;
 			// Pre-built formula bytes are always written as an Expression, which in turn forces
 			// the operator to None.
-			if (entry.byte_0 != null)
+			if (entry.expressionFormula != null)
 			{
 				formatConditionType = FormatConditionType.Expression;
-				array = entry.byte_0;
+				array = entry.expressionFormula;
 			}
 			else
 			{

@@ -6,8 +6,8 @@ namespace Biff8Records
 	/// </summary>
 	internal struct PageBreakEntry
 	{
-		internal uint uint_0;
+		internal uint streamPosition;
 
-		internal ushort ushort_0;
+		internal ushort recordOffset;
 	}
 }

@@ -34,8 +34,8 @@ namespace Biff8Records
 					PageBreakEntry entry = (PageBreakEntry)entries[i];
 					// Each entry has a four-byte value, then a two-byte value at offset + 4. The
 					// other two bytes stay zero.
-					Array.Copy(BitConverter.GetBytes(entry.uint_0), 0, this.recordData, offset, 4);
-					Array.Copy(BitConverter.GetBytes(entry.ushort_0), 0, this.recordData, offset + 4, 2);
+					Array.Copy(BitConverter.GetBytes(entry.streamPosition), 0, this.recordData, offset, 4);
+					Array.Copy(BitConverter.GetBytes(entry.recordOffset), 0, this.recordData, offset + 4, 2);
 					offset += 8;
 				}
 				writer.WriteInt16(this.GetCode());
@@ -73,8 +73,8 @@ namespace Biff8Records
 					offset = 2;
 				}
 				PageBreakEntry entry2 = (PageBreakEntry)entries[j];
-				Array.Copy(BitConverter.GetBytes(entry2.uint_0), 0, this.recordData, offset, 4);
-				Array.Copy(BitConverter.GetBytes(entry2.ushort_0), 0, this.recordData, offset + 4, 2);
+				Array.Copy(BitConverter.GetBytes(entry2.streamPosition), 0, this.recordData, offset, 4);
+				Array.Copy(BitConverter.GetBytes(entry2.recordOffset), 0, this.recordData, offset + 4, 2);
 				offset += 8;
 			}
 			// An offset of 2 means only the header has been written since the last flush.

@@ -72,8 +72,8 @@ namespace Biff8Records
 				if (i % 8 == 0)
 				{
 					PageBreakEntry entry = new PageBreakEntry();
-					entry.uint_0 = (uint)(blockStart + 4 + used);
-					entry.ushort_0 = (ushort)(4 + used);
+					entry.streamPosition = (uint)(blockStart + 4 + used);
+					entry.recordOffset = (ushort)(4 + used);
 					index.Add(entry);
 				}
 				Array.Copy(BitConverter.GetBytes((ushort)text.Length), 0, block, used, 2);

@@ -5,8 +5,8 @@ namespace Biff8Records
 	/// </summary>
 	internal struct TextRunSpan
 	{
-		internal int int_0;
+		internal int firstChar;
 
-		internal int int_1;
+		internal int fontIndex;
 	}
 }

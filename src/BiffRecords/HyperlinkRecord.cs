@@ -19,14 +19,14 @@ namespace BiffRecords
 
 		internal void SetLink(SheetHyperlink link)
 		{
-			string[] texts = new string[] { link.string_0, link.string_1, link.string_2, link.string_3 };
+			string[] texts = new string[] { link.relationshipId, link.location, link.tooltip, link.displayText };
 			int size = 16;
 			foreach (string text in texts)
 			{
 				size += 4 + ((text == null) ? 0 : text.Length * 2);
 			}
 			this.ExtraBytes = new byte[size];
-			RecordHelpers.WriteCellArea(link.cellArea_0, this.ExtraBytes, 0);
+			RecordHelpers.WriteCellArea(link.area, this.ExtraBytes, 0);
 			int offset = 16;
 			foreach (string text in texts)
 			{

@@ -179,7 +179,7 @@ namespace PivotSlicers
 		{
 			// The stored sheetId is returned as is, even when the table has entries and sheetId
 			// is null.
-			if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.sheetId != null))
+			if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.entries.Count > 0 || worksheet.packageInfo.sheetId != null))
 			{
 				return worksheet.packageInfo.sheetId;
 			}
@@ -214,7 +214,7 @@ namespace PivotSlicers
 			{
 				// Uses the same "has stored name" test as ResolveSheetName and compares against
 				// the formatted id string.
-				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.hashtable_0.Count > 0 || worksheet.packageInfo.sheetId != null) && worksheet.packageInfo.sheetId == StringIdResolver.IntToString(id))
+				if (worksheet.packageInfo != null && (worksheet.packageInfo.entries.entries.Count > 0 || worksheet.packageInfo.sheetId != null) && worksheet.packageInfo.sheetId == StringIdResolver.IntToString(id))
 				{
 					return true;
 				}

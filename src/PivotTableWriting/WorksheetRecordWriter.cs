@@ -243,7 +243,7 @@ internal class WorksheetRecordWriter
 			PartRelationship relationship = (PartRelationship)relationships[i];
 			// Only relationships of the slicer type produce slicer records; all others are
 			// ignored.
-			if (relationship.string_2.Equals("http://schemas.microsoft.com/office/2007/relationships/slicer"))
+			if (relationship.type.Equals("http://schemas.microsoft.com/office/2007/relationships/slicer"))
 			{
 				slicers.Add(relationship);
 			}
@@ -260,7 +260,7 @@ internal class WorksheetRecordWriter
 		for (int num = 0; num < slicerCount; num++)
 		{
 			PartRelationship relationship = (PartRelationship)slicers[num];
-			PivotDisplayNameRecord slicerRecord = new PivotDisplayNameRecord(relationship.string_1);
+			PivotDisplayNameRecord slicerRecord = new PivotDisplayNameRecord(relationship.id);
 			slicerRecord.WriteTo(buffer);
 			BinaryRecord endSlicer = new BinaryRecord(1082);
 			endSlicer.WriteTo(buffer);

@@ -9,16 +9,16 @@ namespace App.Records
 		/// <summary>
 		/// The shape id, as digits.
 		/// </summary>
-		internal string string_1;
+		internal string shapeId;
 
 		/// <summary>
 		/// The relationship id of the control's part.
 		/// </summary>
-		internal string string_6;
+		internal string relationshipId;
 
 		/// <summary>
 		/// The control's name.
 		/// </summary>
-		internal string string_0;
+		internal string name;
 	}
 }

@@ -1,21 +1,21 @@
 namespace App.Records
 {
 	/// <summary>
-	/// A relationship of a part: its target (string_0), id (string_1) and type (string_2).
+	/// A relationship of a part: its target (target), id (id) and type (type).
 	/// </summary>
 	internal class PartRelationship
 	{
-		internal string string_0;
+		internal string target;
 
-		internal string string_1;
+		internal string id;
 
-		internal string string_2;
+		internal string type;
 
 		internal PartRelationship(string target, string id, string type)
 		{
-			this.string_0 = target;
-			this.string_1 = id;
-			this.string_2 = type;
+			this.target = target;
+			this.id = id;
+			this.type = type;
 		}
 	}
 }

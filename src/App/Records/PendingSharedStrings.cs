@@ -3,15 +3,15 @@ using System.Collections;
 namespace App.Records
 {
 	/// <summary>
-	/// Strings to be added behind the shared-string table's first int_2 entries while a package
-	/// is written; uint_0 is the count of string cells then.
+	/// Strings to be added behind the shared-string table's first tableCount entries while a package
+	/// is written; stringCellCount is the count of string cells then.
 	/// </summary>
 	internal class PendingSharedStrings
 	{
-		internal uint uint_0;
+		internal uint stringCellCount;
 
-		internal int int_2;
+		internal int tableCount;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList strings = new ArrayList();
 	}
 }

@@ -30,13 +30,13 @@ namespace App.Records
 			}
 			SharedStringTable table = workbook.Worksheets.sharedStrings;
 			PendingSharedStrings pending = package.pendingStrings;
-			// The count attribute takes pending.uint_0 instead of the table's total length
+			// The count attribute takes pending.stringCellCount instead of the table's total length
 			// whenever pending entries exist.
-			writer.WriteAttributeString("count", StringIdResolver.UIntToString((pending == null) ? table.TotalLength() : pending.uint_0));
-			writer.WriteAttributeString("uniqueCount", StringIdResolver.IntToString((pending == null) ? table.Count() : (pending.int_2 + pending.arrayList_0.Count)));
-			// When extra entries are pending, only the first int_2 table entries are written here
-			// and the pending strings follow, so uniqueCount is int_2 plus the pending count.
-			int num = (pending == null) ? table.Count() : pending.int_2;
+			writer.WriteAttributeString("count", StringIdResolver.UIntToString((pending == null) ? table.TotalLength() : pending.stringCellCount));
+			writer.WriteAttributeString("uniqueCount", StringIdResolver.IntToString((pending == null) ? table.Count() : (pending.tableCount + pending.strings.Count)));
+			// When extra entries are pending, only the first tableCount table entries are written here
+			// and the pending strings follow, so uniqueCount is tableCount plus the pending count.
+			int num = (pending == null) ? table.Count() : pending.tableCount;
 			for (int i = 0; i < num; i++)
 			{
 				TextValue entry = table.entries[i];
@@ -70,7 +70,7 @@ namespace App.Records
 			}
 			if (pending != null)
 			{
-				foreach (string current in pending.arrayList_0)
+				foreach (string current in pending.strings)
 				{
 					writer.StartElement("si");
 					SharedStringTableWriter.WriteText(writer, current);

@@ -8,14 +8,14 @@ namespace App.Records
 	/// </summary>
 	internal class SheetHyperlink
 	{
-		internal CellArea cellArea_0;
+		internal CellArea area;
 
-		internal string string_0;
+		internal string relationshipId;
 
-		internal string string_1;
+		internal string location;
 
-		internal string string_2;
+		internal string tooltip;
 
-		internal string string_3;
+		internal string displayText;
 	}
 }
