@@ -357,7 +357,7 @@ namespace Biff8Records
 		}
 
 		/// <summary>
-		/// byte_0 is sized from 26 + GetFormattingSize() + 17, so that sum must cover everything WriteFormatting
+		/// recordData is sized from 26 + GetFormattingSize() + 17, so that sum must cover everything WriteFormatting
 		/// and WriteTemplateParameters write.
 		/// </summary>
 		internal void SetFormatCondition(FormatConditionEntry entry)
