@@ -34,9 +34,9 @@ namespace Biff8Records
 			// Copy the first array to second array.
 			System.Array.Copy( key.GetSalt(), 0, recordData, 6, 16);
 			// Copy the first array to second array.
-			System.Array.Copy( key.byte_1, 0, recordData, 22, 16);
+			System.Array.Copy( key.encryptedVerifier, 0, recordData, 22, 16);
 			// Copy the first array to second array.
-			System.Array.Copy( key.byte_2, 0, recordData, 38, 16);
+			System.Array.Copy( key.encryptedVerifierHash, 0, recordData, 38, 16);
 		}
 	
 		internal void WritePasswordHash(string password)
@@ -54,10 +54,10 @@ namespace Biff8Records
 		[App.Helpers.EnabledAttribute(true)]
 		internal void WriteObjectInfo(Hashing.ObjectInfo info)
 		{
-			// Example: byte_2 of 16, byte_4 of 20 and a 10-char string_0 give 18+32+20=70, plus a
+			// Example: salt of 16, encryptedVerifierHash of 20 and a 10-char providerName give 18+32+20=70, plus a
 			// headerSize of 36+20+2=58, for 128 bytes in total.
-			SetLength((short)(18 + info.byte_2.Length * 2 + info.byte_4.Length));
-			int headerSize = 36 + info.string_0.Length * 2 + 2;
+			SetLength((short)(18 + info.salt.Length * 2 + info.encryptedVerifierHash.Length));
+			int headerSize = 36 + info.providerName.Length * 2 + 2;
 			SetLength((short)(Length + headerSize));
 			recordData = new byte[Length];
 			recordData[0] = 1;
@@ -72,30 +72,30 @@ namespace Biff8Records
 			// Copy the first array to second array.
 			System.Array.Copy( System.BitConverter.GetBytes(32772), 0, recordData, 26, 4);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.uint_4), 0, recordData, 30, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.keySize), 0, recordData, 30, 4);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.uint_0), 0, recordData, 34, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.providerType), 0, recordData, 34, 4);
 			// Convert the string to array of byte.
-			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(info.string_0);
+			byte[] bytes = System.Text.Encoding.Unicode.GetBytes(info.providerName);
 			// Copy the first array to second array.
 			System.Array.Copy( bytes, 0, recordData, 46, bytes.Length);
 			// The extra 2 bytes leave a zero terminator after the name, because a new array is
 			// zero-filled.
 			int offset = 46 + (bytes.Length + 2);
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.byte_2.Length), 0, recordData, offset, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.salt.Length), 0, recordData, offset, 4);
 			offset += 4;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_2, 0, recordData, offset, info.byte_2.Length);
-			offset += info.byte_2.Length;
+			System.Array.Copy( info.salt, 0, recordData, offset, info.salt.Length);
+			offset += info.salt.Length;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_3, 0, recordData, offset, info.byte_2.Length);
-			offset += info.byte_2.Length;
+			System.Array.Copy( info.encryptedVerifier, 0, recordData, offset, info.salt.Length);
+			offset += info.salt.Length;
 			// Copy the first array to second array.
-			System.Array.Copy( System.BitConverter.GetBytes(info.byte_4.Length), 0, recordData, offset, 4);
+			System.Array.Copy( System.BitConverter.GetBytes(info.encryptedVerifierHash.Length), 0, recordData, offset, 4);
 			offset += 4;
 			// Copy the first array to second array.
-			System.Array.Copy( info.byte_4, 0, recordData, offset, info.byte_4.Length);
+			System.Array.Copy( info.encryptedVerifierHash, 0, recordData, offset, info.encryptedVerifierHash.Length);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace BiffRecords
 		internal void SetData(Validation validation)
 		{
 			string[] texts = new string[] { validation.string_2, validation.string_3, validation.string_0, validation.string_1 };
-			int size = 4 + 4 + validation.arrayList_0.Count * 16 + 16;
+			int size = 4 + 4 + validation.areas.Count * 16 + 16;
 			foreach (string text in texts)
 			{
 				if (text != null)
@@ -27,7 +27,7 @@ namespace BiffRecords
 					size += text.Length * 2;
 				}
 			}
-			size += DataValidationRecord.FormulaSize(validation.byte_0) + DataValidationRecord.FormulaSize(validation.byte_1);
+			size += DataValidationRecord.FormulaSize(validation.formula1Tokens) + DataValidationRecord.FormulaSize(validation.formula2Tokens);
 			this.ExtraBytes = new byte[size];
 			int flags = (validation.validationType & 0xF) | ((validation.errorStyle & 7) << 4) | ((validation.operatorType & 0xF) << 20);
 			if (validation.bool_0)
@@ -47,14 +47,14 @@ namespace BiffRecords
 				flags |= 0x80000;
 			}
 			Array.Copy(BitConverter.GetBytes(flags), 0, this.ExtraBytes, 0, 4);
-			RecordHelpers.WriteCellAreas(validation.arrayList_0, this.ExtraBytes, 4);
-			int offset = 8 + validation.arrayList_0.Count * 16;
+			RecordHelpers.WriteCellAreas(validation.areas, this.ExtraBytes, 4);
+			int offset = 8 + validation.areas.Count * 16;
 			foreach (string text in texts)
 			{
 				offset = RecordHelpers.WriteString(this.ExtraBytes, offset, text);
 			}
-			offset = DataValidationRecord.WriteFormula(validation.byte_0, this.ExtraBytes, offset);
-			DataValidationRecord.WriteFormula(validation.byte_1, this.ExtraBytes, offset);
+			offset = DataValidationRecord.WriteFormula(validation.formula1Tokens, this.ExtraBytes, offset);
+			DataValidationRecord.WriteFormula(validation.formula2Tokens, this.ExtraBytes, offset);
 		}
 
 		private static int FormulaSize(byte[] tokens)

@@ -12,17 +12,17 @@ namespace Hashing;
 /// </summary>
 internal class EncryptionKey
 {
-	private byte[] byte_0;
+	private byte[] salt;
 
 	/// <summary>
 	/// Encrypted verifier.
 	/// </summary>
-	internal byte[] byte_1;
+	internal byte[] encryptedVerifier;
 
 	/// <summary>
 	/// Encrypted MD5 of the verifier.
 	/// </summary>
-	internal byte[] byte_2;
+	internal byte[] encryptedVerifierHash;
 
 	/// <summary>
 	/// The first 5 bytes of MD5 over 16 copies of (the first 5 bytes of MD5(password), salt).
@@ -32,14 +32,14 @@ internal class EncryptionKey
 	internal EncryptionKey(string password)
 	{
 		RandomNumberGenerator random = RandomNumberGenerator.Create();
-		byte_0 = new byte[16];
-		random.GetBytes(byte_0);
+		salt = new byte[16];
+		random.GetBytes(salt);
 		byte[] passwordHash = Md5(Encoding.Unicode.GetBytes(password));
 		byte[] buffer = new byte[16 * 21];
 		for (int i = 0; i < 16; i++)
 		{
 			Array.Copy(passwordHash, 0, buffer, i * 21, 5);
-			Array.Copy(byte_0, 0, buffer, i * 21 + 5, 16);
+			Array.Copy(salt, 0, buffer, i * 21 + 5, 16);
 		}
 		truncatedHash = new byte[5];
 		Array.Copy(Md5(buffer), truncatedHash, 5);
@@ -50,10 +50,10 @@ internal class EncryptionKey
 		Array.Copy(verifier, data, 16);
 		Array.Copy(Md5(verifier), 0, data, 16, 16);
 		Transform(CreateState(0), data, 0, 32);
-		byte_1 = new byte[16];
-		byte_2 = new byte[16];
-		Array.Copy(data, byte_1, 16);
-		Array.Copy(data, 16, byte_2, 0, 16);
+		encryptedVerifier = new byte[16];
+		encryptedVerifierHash = new byte[16];
+		Array.Copy(data, encryptedVerifier, 16);
+		Array.Copy(data, 16, encryptedVerifierHash, 0, 16);
 	}
 
 	/// <summary>
@@ -61,7 +61,7 @@ internal class EncryptionKey
 	/// </summary>
 	internal byte[] GetSalt()
 	{
-		return byte_0;
+		return salt;
 	}
 
 	/// <summary>

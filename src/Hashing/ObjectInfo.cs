@@ -9,32 +9,32 @@ internal class ObjectInfo
 	/// <summary>
 	/// Provider type.
 	/// </summary>
-	internal uint uint_0;
+	internal uint providerType;
 
 	/// <summary>
 	/// Key size in bits.
 	/// </summary>
-	internal uint uint_4;
+	internal uint keySize;
 
 	/// <summary>
 	/// Cryptographic service provider name.
 	/// </summary>
-	internal string string_0;
+	internal string providerName;
 
 	/// <summary>
 	/// Salt.
 	/// </summary>
-	internal byte[] byte_2;
+	internal byte[] salt;
 
 	/// <summary>
 	/// Encrypted verifier, as long as the salt.
 	/// </summary>
-	internal byte[] byte_3;
+	internal byte[] encryptedVerifier;
 
 	/// <summary>
 	/// Encrypted verifier hash.
 	/// </summary>
-	internal byte[] byte_4;
+	internal byte[] encryptedVerifierHash;
 
 	/// <summary>
 	/// Would decipher a block of the library's own hidden resources with the given seed. No

@@ -36,11 +36,11 @@ namespace Aspose.Cells
 
 		internal string string_3;
 
-		internal byte[] byte_0;
+		internal byte[] formula1Tokens;
 
-		internal byte[] byte_1;
+		internal byte[] formula2Tokens;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList areas = new ArrayList();
 
 		internal Validation()
 		{
