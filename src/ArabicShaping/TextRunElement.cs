@@ -62,7 +62,7 @@ namespace ArabicShaping
 				// rewrites the run's own Text.
 				run.Text = run.Text.Replace('\r', ' ');
 				TextElement textElement = new TextElement(drawingFont, color, new PointF(location.X, location.Y), run.Text, run.Font.IsSuperscript, run.Font.IsSubscript);
-				textElement.fontUnderlineType_0 = run.Font.Underline;
+				textElement.underline = run.Font.Underline;
 				elements.Add(textElement);
 			}
 		}

@@ -12,7 +12,7 @@ namespace BiffRecords
 		internal GroupRecord(PivotGroupSet groupSet)
 		{
 			this.Code = 249;
-			this.ExtraBytes = BitConverter.GetBytes(groupSet.arrayList_0.Count);
+			this.ExtraBytes = BitConverter.GetBytes(groupSet.groups.Count);
 		}
 	}
 }

@@ -18,12 +18,12 @@ namespace BiffRecords
 
 		internal void SetData(PaneSelection selection)
 		{
-			this.ExtraBytes = new byte[20 + selection.arrayList_0.Count * 16];
+			this.ExtraBytes = new byte[20 + selection.areas.Count * 16];
 			Array.Copy(BitConverter.GetBytes(selection.int_3), 0, this.ExtraBytes, 0, 4);
 			Array.Copy(BitConverter.GetBytes(selection.int_0), 0, this.ExtraBytes, 4, 4);
 			Array.Copy(BitConverter.GetBytes(selection.int_1), 0, this.ExtraBytes, 8, 4);
 			Array.Copy(BitConverter.GetBytes(selection.int_2), 0, this.ExtraBytes, 12, 4);
-			RecordHelpers.WriteCellAreas(selection.arrayList_0, this.ExtraBytes, 16);
+			RecordHelpers.WriteCellAreas(selection.areas, this.ExtraBytes, 16);
 		}
 	}
 }

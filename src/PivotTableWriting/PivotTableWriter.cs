@@ -215,9 +215,9 @@ namespace PivotTableWriting
 			ArrayList indexes = null;
 			// Each group is written as a group item record, then one index record with a 383 end
 			// record per member, then a 252 end record; the set is closed by 250 and then 248.
-			for (int i = 0; i < groupSet.arrayList_0.Count; i++)
+			for (int i = 0; i < groupSet.groups.Count; i++)
 			{
-				group = (PivotGroup)groupSet.arrayList_0[i];
+				group = (PivotGroup)groupSet.groups[i];
 				groupItemRecord = new GroupItemRecord(group);
 				groupItemRecord.WriteTo(output);
 				indexes = group.itemIndexes;

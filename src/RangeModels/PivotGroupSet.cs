@@ -9,6 +9,6 @@ namespace RangeModels
 	{
 		internal int int_0;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList groups = new ArrayList();
 	}
 }

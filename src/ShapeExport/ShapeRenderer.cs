@@ -914,11 +914,11 @@ namespace ShapeExport
 					element.Font = ConvertToGdiFont(textCell.Font);
 					element.FontColor = System.Drawing.Color.FromArgb(255, textCell.Font.Color);
 				}
-				element.TextRotation = textCell.short_0;
+				element.TextRotation = textCell.rotationAngle;
 				element.TextHorizontalAlignment = ConvertTextAlignment(textCell.TextHorizontalAlignment);
 				element.TextVerticalAlignment = ConvertTextAlignment(textCell.TextVerticalAlignment);
 				element.SetTextOrientation(ConvertTextOrientation(textCell.TextOrientationType));
-				element.TextDirection = ConvertTextDirection(textCell.textDirectionType_0);
+				element.TextDirection = ConvertTextDirection(textCell.textDirection);
 				element.SetJustifyLastLine(textCell.IsJustifyLastLine());
 				element.SetTextLocked(textCell.IsLocked());
 				if (textCell.IsRichText)

@@ -16,7 +16,7 @@ internal struct TextMeasure
 {
 	/// <summary>
 	/// Returns {width, height} in pixels. Height always comes from the measured text. Width does
-	/// too when bool_1 is false; otherwise the shape's own width is kept.
+	/// too when isTextWrapped is false; otherwise the shape's own width is kept.
 	/// </summary>
 	internal static int[] ComputeTextSize(Shape shape)
 	{
@@ -26,8 +26,8 @@ internal struct TextMeasure
 		int topMargin = RoundUp(ToPixels(shape, msoTextFrame.TopMarginPt));
 		int bottomMargin = RoundUp(ToPixels(shape, msoTextFrame.BottomMarginPt));
 		int num = shape.Width - leftMargin - rightMargin;
-		// With bool_1 false the text is measured without wrapping to the shape's width.
-		if (!shape.GetRichText().bool_1)
+		// With isTextWrapped false the text is measured without wrapping to the shape's width.
+		if (!shape.GetRichText().isTextWrapped)
 		{
 			num = 2147483647;
 		}
@@ -63,7 +63,7 @@ internal struct TextMeasure
 			sizeF = (empty = calculator.Calculate(graphicsContext).Size);
 		}
 		int num2 = shape.Width;
-		if (!shape.GetRichText().bool_1)
+		if (!shape.GetRichText().isTextWrapped)
 		{
 			num2 = RoundUp(leftMargin + rightMargin + sizeF.Width);
 			// 3 pixels are added only when margins are non-zero. With margins of 4 and 4 and text

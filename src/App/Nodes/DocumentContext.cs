@@ -79,7 +79,7 @@ namespace App.Nodes
 			this.content.Append(" Tj ET\n");
 			// An underline runs the text's width a tenth of the size below the baseline, a
 			// strikeout 0.3 of the size above it.
-			if (text.fontUnderlineType_0 != Aspose.Cells.FontUnderlineType.None)
+			if (text.underline != Aspose.Cells.FontUnderlineType.None)
 			{
 				this.StrokeTextLine(text, size * 0.9f);
 			}

@@ -22,7 +22,7 @@ namespace App.Nodes
 
 		internal bool IsSubscript;
 
-		internal FontUnderlineType fontUnderlineType_0;
+		internal FontUnderlineType underline;
 
 		internal TextElement(DrawingFont font, Color color, PointF location, string text, bool isSuperscript, bool isSubscript)
 		{

@@ -88,11 +88,11 @@ namespace App.Records
 			{
 				PhoneticRun run = phonetic.runs[i];
 				writer.StartElement("rPh");
-				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.IntToString(run.int_0));
+				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.IntToString(run.baseStart));
 				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
 				// 4.
-				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.IntToString(run.int_0 + run.int_1 - 1));
-				SharedStringTableWriter.WriteText(writer, run.string_0);
+				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.IntToString(run.baseStart + run.baseLength - 1));
+				SharedStringTableWriter.WriteText(writer, run.text);
 				writer.EndElementAuto();
 			}
 			writer.StartElement("phoneticPr");

@@ -15,6 +15,6 @@ namespace Aspose.Cells
 
 		internal int int_3 = 3;
 
-		internal ArrayList arrayList_0 = new ArrayList();
+		internal ArrayList areas = new ArrayList();
 	}
 }

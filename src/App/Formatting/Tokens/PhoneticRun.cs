@@ -1,14 +1,14 @@
 namespace App.Formatting.Tokens
 {
 	/// <summary>
-	/// One phonetic run: its text over the base characters from int_0, int_1 long.
+	/// One phonetic run: its text over the base characters from baseStart, baseLength long.
 	/// </summary>
 	internal class PhoneticRun
 	{
-		internal int int_0;
+		internal int baseStart;
 
-		internal int int_1;
+		internal int baseLength;
 
-		internal string string_0;
+		internal string text;
 	}
 }

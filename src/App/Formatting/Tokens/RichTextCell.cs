@@ -33,7 +33,7 @@ namespace App.Formatting.Tokens
 		/// <summary>
 		/// The rotation of the text in degrees.
 		/// </summary>
-		internal short short_0;
+		internal short rotationAngle;
 
 		/// <summary>
 		/// The font of the whole text, made on first use from the owner's workbook.
@@ -60,7 +60,7 @@ namespace App.Formatting.Tokens
 
 		internal TextOrientationType TextOrientationType = TextOrientationType.NoRotation;
 
-		internal TextDirectionType textDirectionType_0;
+		internal TextDirectionType textDirection;
 
 		/// <summary>
 		/// Whether runs of the text carry their own fonts.
@@ -148,10 +148,10 @@ namespace App.Formatting.Tokens
 			this.text = source.text;
 			this.TextHorizontalAlignment = source.TextHorizontalAlignment;
 			this.TextVerticalAlignment = source.TextVerticalAlignment;
-			this.short_0 = source.short_0;
+			this.rotationAngle = source.rotationAngle;
 			this.TextOrientationType = source.TextOrientationType;
-			this.textDirectionType_0 = source.textDirectionType_0;
-			this.bool_1 = source.bool_1;
+			this.textDirection = source.textDirection;
+			this.isTextWrapped = source.isTextWrapped;
 			if (source.font != null)
 			{
 				this.Font.Copy(source.font);
@@ -189,7 +189,7 @@ namespace App.Formatting.Tokens
 		/// Whether the text wraps at the shape's width; when false an auto-sized shape takes the
 		/// width of its longest line. Nothing in the build sets it yet.
 		/// </summary>
-		internal bool bool_1;
+		internal bool isTextWrapped;
 
 		private bool locked = true;
 
