@@ -76,7 +76,7 @@ namespace ArabicShaping
 		}
 
 		/// <summary>
-		/// Switches to the section section names, and back to the default font.
+		/// Switches back to the default font in the current section.
 		/// </summary>
 		internal void ResetFont()
 		{

@@ -1650,7 +1650,7 @@ namespace ShapeExport
 			case Aspose.Cells.Drawing.MsoPresetTextEffectShape.CanDown:
 				return TextEffectPreset.CanDown;
 			default:
-				// Unlisted preset shapes map to const_9, the same value as ArchDownCurve.
+				// Unlisted preset shapes map to ArchDownCurve.
 				return TextEffectPreset.ArchDownCurve;
 			}
 		}

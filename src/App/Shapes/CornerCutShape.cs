@@ -74,7 +74,7 @@ namespace App.Shapes
                 // box with singleC 20, singleN is (100-20)*2 = 160.
                 float singleN=(bounds.Height-singleC)*bounds.Width/bounds.Height;
                 float singleO=(bounds.Width-singleJ)*bounds.Height/bounds.Width;
-                // An FlipMode outside 1 to 4 leaves every point at (0,0), so the path collapses to a
+                // A FlipMode outside 1 to 4 leaves every point at (0,0), so the path collapses to a
                 // single point.
                 switch(this.Shape.FlipMode)
                 {

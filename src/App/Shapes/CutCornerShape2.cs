@@ -42,7 +42,7 @@ namespace App.Shapes
 				// end, eight for both ends, and a plain rectangle for neither.
 				if (firstCut != 0f && secondCut == 0f)
 				{
-					// An FlipMode value outside 1..4 matches no case and leaves every point at
+					// A FlipMode value outside 1..4 matches no case and leaves every point at
 					// (0,0). That adds a degenerate figure instead of throwing.
 					switch (base.Shape.FlipMode)
 					{
