@@ -1247,8 +1247,6 @@ namespace Formulas {
                     // value of the other sign stay zero in each group.
                     double[] positives = new double[end - start];
                     double[] negatives = new double[end - start];
-                    int positiveIndex = 0;
-                    int negativeIndex = 0;
                     for (int i = start; i < end; i++)
                     {
                         if (values[i] < 0.0)

@@ -1475,8 +1475,6 @@ namespace App.Formatting.Tokens {
 
             double[] positives = new double[values.Length];
             double[] negatives = new double[values.Length];
-            int positiveIndex = 0;
-            int negativeIndex = 0;
 
             for (int index = 0; index < values.Length; ++index) {
                 if (values[index] < 0.0)
