@@ -138,6 +138,8 @@ namespace Cells.Tests
 		[InlineData("=DELTA(0)", "1")]
 		[InlineData("=ROUND(MIRR({-100,50,-20,80},0.1,0.12),6)", "0.069918")]
 		[InlineData("=ROUND(YIELD(DATE(2008,2,15),DATE(2008,6,15),0.0575,99,100,2,0),6)", "0.087536")]
+		[InlineData("=SUBTOTAL(5,C1:C3)", "1")]
+		[InlineData("=SUBTOTAL(105,E1:E3)", "1")]
 		public void FunctionsGiveTheirResults(string formula, string expected)
 		{
 			Assert.Equal(expected, Convert.ToString(Calculate(formula).Value, CultureInfo.InvariantCulture));

@@ -861,7 +861,7 @@ namespace Formulas
 				break;
 			case 5:
 			case 105:
-				aggregator = new MaxAggregator(false);
+				aggregator = new MinAggregator(false);
 				break;
 			case 6:
 			case 106:
