@@ -138,6 +138,8 @@ namespace Cells.Tests
 		[InlineData("=DELTA(0)", "1")]
 		[InlineData("=ROUND(MIRR({-100,50,-20,80},0.1,0.12),6)", "0.069918")]
 		[InlineData("=ROUND(YIELD(DATE(2008,2,15),DATE(2008,6,15),0.0575,99,100,2,0),6)", "0.087536")]
+		[InlineData("=ACCRINT(DATE(2020,1,1),DATE(2020,7,1),DATE(2021,1,1),0.1,1000,2,0)", "100")]
+		[InlineData("=ACCRINT(DATE(2020,1,1),DATE(2020,4,1),DATE(2020,10,1),0.1,1000,4,0)", "75")]
 		[InlineData("=SUBTOTAL(5,C1:C3)", "1")]
 		[InlineData("=SUBTOTAL(105,E1:E3)", "1")]
 		public void FunctionsGiveTheirResults(string formula, string expected)

@@ -654,9 +654,9 @@ namespace Formulas {
             DateTime periodStart;
             if (settlement > firstInterest)
             {
-                // Here the frequency slot receives 12/frequency, so the step used is
-                // 12/(12/frequency) months.
-                periodStart = BondFunctions.PreviousCouponDate(firstInterest, settlement, months, basis);
+                // Coupon dates step back from settlement by 12/frequency months until they
+                // fall before the first interest date, also when settlement is a coupon date.
+                periodStart = BondFunctions.PreviousCouponDate(firstInterest.AddDays(-1), settlement, frequency, basis);
             }
             else
             {

@@ -295,11 +295,11 @@ namespace App.Formatting.Tokens {
                         int backMonths = -months;
                         DateTime periodStart;
 
-                        // Here firstInterest takes the settlement role and settlement takes the
-                        // maturity role, and the month count is passed where a frequency is
-                        // expected.
+                        // Here the day before firstInterest takes the settlement role and
+                        // settlement takes the maturity role, so the period starts before the
+                        // first interest date even when settlement falls on a coupon date.
                         if (settlement > firstInterest)
-                            periodStart = FindPreviousCouponDate(firstInterest, settlement, months, basis);
+                            periodStart = FindPreviousCouponDate(firstInterest.AddDays(-1), settlement, frequency, basis);
                         else {
                             periodStart = AddMonthsKeepMonthEnd(firstInterest, backMonths, basis, false);
                         }
