@@ -169,6 +169,11 @@ class RangeIterator : ICellIterator
 			}
 			currentColumn = firstColumn;
 		}
+		// As in MoveNext, the shared key is moved to the sheet reached for 3D areas.
+		if (firstSheet < lastSheet)
+		{
+			key.Minor = (key.Revision = (ushort)currentSheet);
+		}
 		return true;
 	}
 
