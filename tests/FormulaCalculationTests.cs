@@ -167,6 +167,31 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void LookupsSearchARowOrAColumnOfALinkedWorkbook()
+		{
+			Workbook workbook = new Workbook();
+			SheetData link = new SheetData();
+			link.Type = LinkEntryType.Item0;
+			link.SetReference("Book2.xlsx");
+			link.SetSheetNames(new string[] { "Sheet1" });
+			link.CreateRowList(0);
+			for (int i = 1; i <= 8; i++)
+			{
+				link.GetSheetRows(0).SetValue(0, i, i * 10.0);
+			}
+			for (int i = 1; i <= 8; i++)
+			{
+				link.GetSheetRows(0).SetValue(i, 0, i * 10.0);
+			}
+			workbook.Worksheets.GetExternalLinks().Add(link);
+			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
+			cells["K1"].Formula = "=MATCH(30,[1]Sheet1!A2:A9,0)";
+			cells["K2"].Formula = "=MATCH(30,[1]Sheet1!B1:I1,0)";
+			workbook.CalculateFormula();
+			Assert.Equal(new object[] { 3.0, 3.0 }, new object[] { cells["K1"].Value, cells["K2"].Value });
+		}
+
+		[Fact]
 		public void AnArrayFormulaGivesEachCellOfItsAreaItsElement()
 		{
 			Workbook workbook = new Workbook();

@@ -250,7 +250,7 @@ namespace Formulas
 			return currentRow;
 		}
 
-		public override ICellIterator GetColumn(int rowOffset)
+		public override ICellIterator GetRow(int rowOffset)
 		{
 			int num = rows.LowerBoundIndex(rowOffset + firstRow);
 			if (num < 0)
@@ -260,7 +260,7 @@ namespace Formulas
 			return new SingleValueReference(FindElement(rows.RowAt(num), column));
 		}
 
-		public override ICellIterator GetRow(int columnOffset)
+		public override ICellIterator GetColumn(int columnOffset)
 		{
 			return this;
 		}

@@ -226,12 +226,12 @@ namespace Formulas
 			return currentColumn;
 		}
 
-		public override ICellIterator GetColumn(int rowOffset)
+		public override ICellIterator GetRow(int rowOffset)
 		{
 			return this;
 		}
 
-		public override ICellIterator GetRow(int columnOffset)
+		public override ICellIterator GetColumn(int columnOffset)
 		{
 			// Each column of a single-row view is a single value.
 			return new SingleValueReference(FindElement(store, columnOffset + firstColumn));
