@@ -187,8 +187,9 @@ namespace Cells.Tests
 			Aspose.Cells.Cells cells = workbook.Worksheets[0].Cells;
 			cells["K1"].Formula = "=MATCH(30,[1]Sheet1!A2:A9,0)";
 			cells["K2"].Formula = "=MATCH(30,[1]Sheet1!B1:I1,0)";
+			cells["K3"].Formula = "=MATCH(35,[1]Sheet1!B1:I1,1)";
 			workbook.CalculateFormula();
-			Assert.Equal(new object[] { 3.0, 3.0 }, new object[] { cells["K1"].Value, cells["K2"].Value });
+			Assert.Equal(new object[] { 3.0, 3.0, 3.0 }, new object[] { cells["K1"].Value, cells["K2"].Value, cells["K3"].Value });
 		}
 
 		[Fact]

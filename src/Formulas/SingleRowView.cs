@@ -156,6 +156,7 @@ namespace Formulas
 			if (cellEnumerator.GetCurrent().Type != 0)
 			{
 				currentColumn = cellEnumerator.GetCurrent().Column - firstColumn;
+				current = FormulaOperations.ToValueNode(cellEnumerator.GetCurrent(), context);
 				return true;
 			}
 			while (cellEnumerator.MoveNext())
