@@ -188,8 +188,9 @@ namespace Cells.Tests
 			cells["K1"].Formula = "=MATCH(30,[1]Sheet1!A2:A9,0)";
 			cells["K2"].Formula = "=MATCH(30,[1]Sheet1!B1:I1,0)";
 			cells["K3"].Formula = "=MATCH(35,[1]Sheet1!B1:I1,1)";
+			cells["K4"].Formula = "=MATCH(35,[1]Sheet1!C1:I1,1)";
 			workbook.CalculateFormula();
-			Assert.Equal(new object[] { 3.0, 3.0, 3.0 }, new object[] { cells["K1"].Value, cells["K2"].Value, cells["K3"].Value });
+			Assert.Equal(new object[] { 3.0, 3.0, 3.0, 2.0 }, new object[] { cells["K1"].Value, cells["K2"].Value, cells["K3"].Value, cells["K4"].Value });
 		}
 
 		[Fact]

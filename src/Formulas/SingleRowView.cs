@@ -144,8 +144,9 @@ namespace Formulas
 					return false;
 				}
 			}
-			// Here column is absolute, while currentColumn holds an offset.
-			if (currentColumn == column)
+			// Here column is absolute, while currentColumn holds an offset, so the offset of the
+			// target is compared.
+			if (currentColumn == column - firstColumn)
 			{
 				return true;
 			}
