@@ -218,8 +218,10 @@ namespace Cells.Tests
 				cells[i, 4].PutValue(i + 1);
 			}
 			cells["G1"].SetArrayFormula("=ABS(E1:E3-5)", 3, 1);
+			cells["H1"].Formula = "=SUMPRODUCT(IF(D1:E1,1,5)*{1;1})";
 			workbook.CalculateFormula();
 			Assert.Equal(new object[] { 4.0, 3.0, 2.0 }, new object[] { cells["G1"].Value, cells["G2"].Value, cells["G3"].Value });
+			Assert.Equal(12.0, cells["H1"].Value);
 		}
 
 		private class DoubleFunction : ICustomFunction

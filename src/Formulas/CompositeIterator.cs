@@ -459,11 +459,11 @@ namespace Formulas
 			if (this.cache != null)
 			{
 				ValueHolder holder = this.cache.GetCell(row, column);
-				if (holder != null)
+				if (holder != null && holder.GetHasValue())
 				{
 					// The position was already computed (or lies outside the cache's range and
-					// maps to the fallback holder), so its value is reused and the freshly
-					// gathered values are dropped.
+					// maps to the fallback holder once that holds the blank result), so its value
+					// is reused and the freshly gathered values are dropped.
 					this.current = holder.GetValue();
 				}
 				else
@@ -695,7 +695,7 @@ namespace Formulas
 			if (this.cache != null)
 			{
 				ValueHolder holder = this.cache.GetCell(this.dimension.CurrentRow(), this.dimension.CurrentColumn());
-				if (holder != null)
+				if (holder != null && holder.GetHasValue())
 				{
 					this.current = holder.GetValue();
 				}
