@@ -1040,12 +1040,12 @@ namespace Formulas
 					return (ErrorResult)range.GetCell(0, 0);
 				double[] values = new double[range.CellCount()];
 				// Unless packing is requested, the row is prefilled with defaultValue. Flag 65536
-				// is then turned on as well, so AggregateNumbers overwrites gaps with 0 rather
-				// than keeping that prefill.
+				// is then turned off, so AggregateNumbers keeps that prefill in the gaps rather
+				// than overwriting them with 0.
 				if ((flags & 0x8000) == 0 && defaultValue != 0.0)
 				{
 					ArrayDimensionHelper.Fill(values, 0, values.Length, defaultValue);
-					flags |= 65536;
+					flags &= ~65536;
 				}
 				// The empty marking happens before the numbers are read, and skipping of empty
 				// cells is turned back on afterwards. AggregateNumbers needs to see the empty
