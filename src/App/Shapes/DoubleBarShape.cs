@@ -25,10 +25,10 @@ namespace App.Shapes
             if (base.Shape.adjustValues.Values.Count > 0)
             {
                 // Adjustment values are in 1/100000 of the shorter side; a value of 23520 on a
-                // 100-by-200 box gives 100 * 23520 / 100000 = 23.52 units. Index 1 is read
-                // whenever the list is non-empty, so a list holding one value throws here.
+                // 100-by-200 box gives 100 * 23520 / 100000 = 23.52 units. A list holding one
+                // value keeps the default gap.
                 single_adj_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0])) / 100000;
-                single_hgt_1 = (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1])) / 100000;
+                single_hgt_1 = base.Shape.adjustValues.Values.Count > 1 ? (Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1])) / 100000 : Math.Min(bounds.Width, bounds.Height) * 0.1176f;
             }
             else
             {
