@@ -80,14 +80,13 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			if (this.Shape.adjustValues != null)
 			{
-				// A non-empty list must hold at least two values, because index 1 is read
-				// unconditionally.
+				// A list holding one value keeps the default half-width.
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Values are out of 100000. For example, 25000 on a height of 80 gives a roll
 					// height of 20.
 					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					this.bodyHalfWidth = this.Shape.adjustValues.Values.Count > 1 ? this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : this.Shape.Width / 2f * 50000f / 100000f;
 				}
 				else
 				{
