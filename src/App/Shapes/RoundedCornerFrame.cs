@@ -34,7 +34,7 @@ namespace App.Shapes
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					secondRadius = this.Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : Math.Min(bounds.Width, bounds.Height) * 0.16f;
 				}
 				else
 				{
@@ -295,7 +295,7 @@ namespace App.Shapes
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					radius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
-					secondRadius = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					secondRadius = this.Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : Math.Min(bounds.Width, bounds.Height) * 0.16f;
 				}
 				else
 				{
