@@ -2049,17 +2049,20 @@ namespace App.Shapes
 			float x1 = 0f;
 			float x2 = 0f;
 			float y1 = 0f;
+			float y2 = 0f;
 			if (shape.adjustValues != null)
 			{
 				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
 				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
 				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
+				y2 = Convert.ToSingle(shape.adjustValues.Values[2]) / 100000f * (float)shape.Height;
 			}
 			else
 			{
 				x1 = -0.08333f * (float)shape.Width;
 				x2 = -0.38333f * (float)shape.Width;
 				y1 = 0.1875f * (float)shape.Height;
+				y2 = 1.125f * (float)shape.Height;
 			}
 			float extraWidth = 0f;
 			float minX = (x1 > x2) ? x2 : x1;
@@ -2073,8 +2076,8 @@ namespace App.Shapes
 				extraWidth += maxX - (float)shape.Width;
 			}
 			float extraHeight = 0f;
-			float minY = (x1 > y1) ? y1 : x1;
-			float maxY = (x1 < y1) ? y1 : x1;
+			float minY = (y1 > y2) ? y2 : y1;
+			float maxY = (y1 < y2) ? y2 : y1;
 			if (minY < 0f)
 			{
 				extraHeight += -minY;
