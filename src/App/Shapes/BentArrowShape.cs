@@ -74,12 +74,12 @@ namespace App.Shapes
 			if (base.Shape.adjustValues.Values.Count > 0)
 			{
 				// Bar and gap sizes scale with the shape's own Height, not the bounds passed in,
-				// so the two must agree for the shape to fit. Indices 1 and 2 are read whenever
-				// the list is non-empty.
+				// so the two must agree for the shape to fit. Values missing from a shorter list
+				// keep their defaults.
 				single_bar = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.Values[0]) /100000f;
                 // The angle is stored in 1/60000 of a degree; 6600000 gives 110 degrees.
-                single_ang_deg = Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 60000f;
-                single_height = base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.Values[2]) / 100000f;
+                single_ang_deg = base.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 60000f : 110;
+                single_height = base.Shape.adjustValues.Values.Count > 2 ? base.Shape.Height * Convert.ToSingle(base.Shape.adjustValues.Values[2]) / 100000f : base.Shape.Height * 11759f / 100000f;
 			}
 			else
 			{

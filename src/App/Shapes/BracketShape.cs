@@ -76,14 +76,14 @@ namespace App.Shapes
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are fractions in units of 1/100000 of the shape size, so
-					// 50000 on a 200-wide shape gives 100. The list is read by index up to 5, so a
-					// non-empty list is assumed to hold at least six entries.
-					tipX = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
-					tipY = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
-					barX = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+					// 50000 on a 200-wide shape gives 100. Up to six entries are read;
+					// values missing from a shorter list keep their defaults.
+					tipX = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
+					tipY = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
+					barX = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
 					barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-					bendX = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
-					bendY = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+					bendX = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
+					bendY = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
 				}
 				else
 				{
@@ -191,12 +191,12 @@ namespace App.Shapes
 			float bendY = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				tipX = System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
-				tipY = System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
-				barX = System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				tipX = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
+				tipY = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
+				barX = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
 				barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
-				bendY = System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				bendX = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
+				bendY = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
 			}
 			else
 			{

@@ -27,12 +27,11 @@ namespace App.Shapes
                     // Adjust values are in 1/100000 of the shorter side, so 50000 on a 200 by 100
                     // box gives a cut of 50.
                     singleC=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[0])/100000;
-                    // Index 1 is read whenever the list is non-empty, so a list holding a single
-                    // value throws here.
-                    singleJ=Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[1])/100000;
+                    // A list holding one value keeps the default second cut.
+                    singleJ=this.Shape.adjustValues.Values.Count>1?Math.Min(bounds.Width,bounds.Height)*Convert.ToSingle(this.Shape.adjustValues.Values[1])/100000:Math.Min(bounds.Width,bounds.Height)*0.33333f;
                     // The raw sum, before scaling, is kept to spot the case where both values
                     // together reach the full 100000.
-                    singleM=Convert.ToSingle(this.Shape.adjustValues.Values[0])+Convert.ToSingle(this.Shape.adjustValues.Values[1]);
+                    singleM=Convert.ToSingle(this.Shape.adjustValues.Values[0])+(this.Shape.adjustValues.Values.Count>1?Convert.ToSingle(this.Shape.adjustValues.Values[1]):33333f);
                 }
                 else
                 {

@@ -37,7 +37,7 @@ namespace App.Shapes
 					// example, with 200x100 bounds and a value of 16667, the cut is 100 * 16667 /
 					// 100000 = 16.667. The first value sets cut1 and the second sets cut2.
 					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f;
+					cut2 = Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f : Math.Min(bounds.Width, bounds.Height) * 0.16f;
 				}
 				else
 				{
@@ -279,7 +279,7 @@ namespace App.Shapes
 					// This must stay the same formula as CreatePath so the text inset follows the
 					// drawn cuts.
 					cut1 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f;
-					cut2 = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f;
+					cut2 = Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f : Math.Min(bounds.Width, bounds.Height) * 0.16f;
 				}
 				else
 				{

@@ -29,11 +29,11 @@ namespace App.Shapes
 			{
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
-					// Values are thousandths of a percent of the shorter side; at least three
-					// entries must be present once the list is non-empty.
+					// Values are thousandths of a percent of the shorter side; values missing
+					// from a shorter list keep their defaults.
 					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
-					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
-					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f;
+					adjust2 = this.Shape.adjustValues.Values.Count > 1 ? minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : minSide * 0.25f;
+					adjust3 = this.Shape.adjustValues.Values.Count > 2 ? minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f : minSide * 0.25f;
 				}
 				else
 				{

@@ -29,9 +29,8 @@ namespace App.Shapes
 					// Adjustment values are scaled by 1/100000 of the shorter side. For example, a
 					// 200x100 box with value 16000 gives 100 * 16000 / 100000 = 16.
 					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
-					// Reading index 1 assumes that a non-empty adjustment list holds at least two
-					// entries. A list with one entry throws ArgumentOutOfRangeException here.
-					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
+					// A list holding one value keeps the default second cut of 0.
+					secondCut = base.Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f : 0f;
 				}
 				else
 				{
@@ -269,7 +268,7 @@ namespace App.Shapes
 					// This must match CreatePath's scaling so that the text inset follows the
 					// drawn cuts. A change to one formula has to be made in the other as well.
 					firstCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[0]) / 100000f;
-					secondCut = Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f;
+					secondCut = base.Shape.adjustValues.Values.Count > 1 ? Math.Min(bounds.Width, bounds.Height) * Convert.ToSingle(base.Shape.adjustValues.Values[1]) / 100000f : 0f;
 				}
 				else
 				{

@@ -33,11 +33,11 @@ namespace App.Shapes
 			float shift = 0f;
 			if (this.Shape.adjustValues != null)
 			{
-				// A non-empty list must contain two values, because index 1 is read.
+				// A list holding one value keeps the default shift of 0.
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					amplitude = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * height / 100000f;
-					shift = Convert.ToSingle(this.Shape.adjustValues.Values[1]) * width / 100000f;
+					shift = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) * width / 100000f : 0f * width / 100000f;
 				}
 				else
 				{

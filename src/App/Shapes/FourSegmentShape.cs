@@ -49,19 +49,19 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			// Needs eight entries: y and x pairs for points 1 to 4 at 0 and 1, 2 and 3, 4 and 5,
-			// and 6 and 7. Each is a fraction of 100000 of the size, so 100000 means a full width
-			// or height.
+			// Up to eight entries, missing ones kept at the defaults: y and x pairs for points 1
+			// to 4 at 0 and 1, 2 and 3, 4 and 5, and 6 and 7. Each is a fraction of 100000 of the
+			// size, so 100000 means a full width or height.
 			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x1 = Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width : -0.08333f * Shape.Width;
 				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
-				x4 = Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width;
-				y4 = Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height;
+				x2 = Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
+				y2 = Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height : 0.1875f * Shape.Height;
+				x3 = Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
+				y3 = Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height : 1f * Shape.Height;
+				x4 = Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width : -0.08918f * Shape.Width;
+				y4 = Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height : 1.12963f * Shape.Height;
 			}
 			else
 			{
@@ -161,14 +161,14 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width;
+				x1 = Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width : -0.08333f * Shape.Width;
 				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
-				x2 = Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width;
-				y2 = Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height;
-				x3 = Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width;
-				y3 = Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height;
-				x4 = Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width;
-				y4 = Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height;
+				x2 = Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
+				y2 = Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height : 0.1875f * Shape.Height;
+				x3 = Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
+				y3 = Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height : 1f * Shape.Height;
+				x4 = Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width : -0.08918f * Shape.Width;
+				y4 = Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height : 1.12963f * Shape.Height;
 			}
 			else
 			{

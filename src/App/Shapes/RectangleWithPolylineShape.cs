@@ -56,8 +56,8 @@ namespace App.Shapes
 		}
 
 		/// <summary>
-		/// Point order in the list is end, bend, start, each stored Y then X. Six items are needed
-		/// once the list is non-empty.
+		/// Point order in the list is end, bend, start, each stored Y then X. Items missing from a
+		/// shorter list keep their defaults.
 		/// </summary>
 		internal override GraphicsPath CreatePath(RectangleF area)
 		{
@@ -94,12 +94,12 @@ namespace App.Shapes
 			}
 			else
 			{
-				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				startX = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
+				startY = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
+				endX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
 				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				bendX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
+				bendY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
 			}
 			// The nested ternaries are the min and max of start, bend and end per axis. They
 			// decide the left, right, top and bottom overhang.
@@ -170,12 +170,12 @@ namespace App.Shapes
 			float bendY = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				startX = Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width;
-				startY = Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height;
-				endX = Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width;
+				startX = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
+				startY = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
+				endX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
 				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width;
-				bendY = Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height;
+				bendX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
+				bendY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
 			}
 			else
 			{

@@ -31,12 +31,12 @@ namespace App.Shapes
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustment values are in thousandths of a percent of the shorter side, so
-					// 50000 gives half of minSide; a list that holds fewer than four entries
-					// throws here.
+					// 50000 gives half of minSide; values missing from a
+					// shorter list keep their defaults.
 					adjust1 = minSide * (Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f);
-					adjust2 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
-					adjust3 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f;
-					adjust4 = minSide * Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f;
+					adjust2 = this.Shape.adjustValues.Values.Count > 1 ? minSide * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : minSide * 0.25f;
+					adjust3 = this.Shape.adjustValues.Values.Count > 2 ? minSide * Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f : minSide * 0.25f;
+					adjust4 = this.Shape.adjustValues.Values.Count > 3 ? minSide * Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f : minSide * 0.4375f;
 				}
 				else
 				{

@@ -2622,7 +2622,7 @@ namespace App.Shapes
 					}
 					// For example, on a 200 x 100 box an adjustment of 50000 gives ratio 2 and a
 					// shaft of 200 × (1 − 0.25) = 150.
-					shaftLength = rect.Width * (1f - Convert.ToSingle(adjustments.Values[1]) / (scale * ratio));
+					shaftLength = adjustments.Values.Count > 1 ? rect.Width * (1f - Convert.ToSingle(adjustments.Values[1]) / (scale * ratio)) : rect.Width * (1f - 50000f / (scale * ratio));
 				}
 				else
 				{

@@ -25,13 +25,13 @@ namespace App.Shapes
 			float gainedNumber = 1;
 			if (Shape.adjustValues != null)
 			{
-				// Adjust values are read as parts of 100000 of the smaller side and need at least
-				// three entries; a nonzero count below three throws when indexing.
+				// Adjust values are read as parts of 100000 of the smaller side; values missing
+				// from a shorter list keep their defaults.
 				if (Shape.adjustValues.Values.Count > 0)
 				{
 					barHeight = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000;
-					gap = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000 * gainedNumber;
-					radius = Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000;
+					gap = Shape.adjustValues.Values.Count > 1 ? Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000 * gainedNumber : Math.Min(Shape.Width, Shape.Height) * 2930 / 100000;
+					radius = Shape.adjustValues.Values.Count > 2 ? Math.Min(Shape.Width, Shape.Height) * System.Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000 : Math.Min(Shape.Width, Shape.Height) * 11760 / 100000;
 
 				}
 				else

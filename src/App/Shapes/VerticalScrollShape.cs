@@ -72,14 +72,13 @@ namespace App.Shapes
 			GraphicsPath path = new GraphicsPath();
 			if (this.Shape.adjustValues != null)
 			{
-				// Any non-empty list reads both index 0 and index 1, so a list with a single value
-				// throws.
+				// A list holding one value keeps the default half-width.
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					// Adjustments are fractions of 100000. For example, 16667 on a height of 120
 					// gives a roll of about 20.
 					this.rollHeight = this.Shape.Height * Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f;
-					this.bodyHalfWidth = this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f;
+					this.bodyHalfWidth = this.Shape.adjustValues.Values.Count > 1 ? this.Shape.Width / 2f * Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f : this.Shape.Width / 2f * 50000f / 100000f;
 				}
 				else
 				{
