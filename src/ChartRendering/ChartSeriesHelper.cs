@@ -229,8 +229,8 @@ namespace ChartRendering
 			{
 				ChartSeries series = seriesCollection.GetSeries(i);
 				DataPointCollection seriesPoints = series.GetPoints();
-				// A series with pointIndex + 1 or fewer points is left unchanged.
-				if (seriesPoints.Count - 1 > pointIndex)
+				// A series with pointIndex or fewer points is left unchanged.
+				if (seriesPoints.Count > pointIndex)
 				{
 					seriesPoints.RemoveAt(pointIndex);
 				}
