@@ -835,7 +835,7 @@ namespace ChartRendering
 						// A change of line format between consecutive points closes the current
 						// run; the next run starts from the shared point so the line stays
 						// connected.
-						if (!segmentPoint.GetLine().DrawsSameAs(dataPoint.GetLine()) && segment.Count > 1)
+						if (segment.Count > 1 && !segmentPoint.GetLine().DrawsSameAs(dataPoint.GetLine()))
 						{
 							System.Drawing.PointF[] line = StackedChartRenderer.ToPointArray(segment);
 							StackedChartRenderer.DrawCurveSegments(graphics, line, segmentPoint);

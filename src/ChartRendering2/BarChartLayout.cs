@@ -923,7 +923,7 @@ namespace ChartRendering2
                             // When the border style changes, the finished run is drawn in the old
                             // style. The new run restarts from the last location so the line stays
                             // joined.
-                            if (!segmentPoint.method_4().method_4(dataPoint.method_4()) && segment.Count > 1)
+                            if (segment.Count > 1 && !segmentPoint.method_4().method_4(dataPoint.method_4()))
                             {
                                 PointF[] linePoints = ToPointArray(segment);
                                 DrawPolyline(graphics, linePoints, segmentPoint);
