@@ -706,7 +706,7 @@ namespace ChartRendering2
                 case LabelPosition.Center:
                     y = barBounds.Y + (barBounds.Height / 2f) - (labelSize.Height / 2f);
                     break;
-                case LabelPosition.InsideEnd:
+                case LabelPosition.InsideBase:
                     if (labelAbove)
                     {
                         y = (barBounds.Y + barBounds.Height) - labelSize.Height;
@@ -718,7 +718,7 @@ namespace ChartRendering2
                         y += 5;
                     }
                     break;
-                case LabelPosition.InsideBase:
+                case LabelPosition.InsideEnd:
                     if (labelAbove)
                     {
                         y = barBounds.Y;

@@ -397,9 +397,9 @@ namespace ChartRendering2
                 case LabelPosition.Center:
                     x = barRect.X + (barRect.Width / 2f - labelSize.Width / 2f);
                     break;
-                // InsideEnd sits just inside the end nearest X for positive bars, 5 px in, and
-                // flush with the right edge for negative ones.
-                case LabelPosition.InsideEnd:
+                // InsideBase sits just inside the base, the end nearest X for positive bars, 5 px
+                // in, and flush with the right edge for negative ones.
+                case LabelPosition.InsideBase:
                     if (isPositive)
                     {
                         x = barRect.X;
@@ -410,9 +410,9 @@ namespace ChartRendering2
                         x = barRect.X + barRect.Width - labelSize.Width;
                     }
                     break;
-                // InsideBase mirrors InsideEnd: the right edge less 1 px for positive bars, and 6
+                // InsideEnd mirrors InsideBase: the right edge less 1 px for positive bars, and 6
                 // px in from the left for negative bars.
-                case LabelPosition.InsideBase:
+                case LabelPosition.InsideEnd:
                     if (isPositive)
                     {
                         x = barRect.X + barRect.Width - labelSize.Width;
