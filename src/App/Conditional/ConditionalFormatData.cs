@@ -96,8 +96,8 @@ namespace App.Conditional
     }
 
     /// <summary>
-    /// Returns null when there are no rules. Rules whose Areas is null are skipped; Read leaves
-    /// Areas null for a rule with no areas.
+    /// Returns null when there are no rules. Rules whose Areas is null are skipped; Read gives a
+    /// rule with no areas an empty Areas.
     /// </summary>
     internal ArrayList GetAllCellAreas()
     {
@@ -187,9 +187,9 @@ namespace App.Conditional
           offset += 4;
           Int32 areaCount = ReadCount(data, offset, 16);
           offset += 4;
+          rule.Areas = new CellArea[areaCount];
           if ((areaCount > 0))
           {
-            rule.Areas = new CellArea[areaCount];
             for (Int32 areaIndex = 0; (areaIndex < areaCount); areaIndex++)
             {
               CellArea area = new CellArea();
