@@ -343,20 +343,20 @@ namespace App.Layout
             }
             else
             {
-                // Copies the old style bytes, but the width code is set one higher than oldTag &
-                // 3. The old bits were a byte count, so a 1-byte style gets code 2 here and so on.
+                // Copies the old style bytes with their width code, oldTag & 3, which is their byte
+                // count; an entry without a style (code 0) copies nothing.
                 switch (oldTag & 3)
                 {
-                    case 0:
+                    case 1:
                         tag |= 1;
                         buffer[length++] = data[index++];
                         break;
-                    case 1:
+                    case 2:
                         tag |= 2;
                         buffer[length++] = data[index++];
                         buffer[length++] = data[index++];
                         break;
-                    case 2:
+                    case 3:
                         tag |= 3;
                         buffer[length++] = data[index++];
                         buffer[length++] = data[index++];
