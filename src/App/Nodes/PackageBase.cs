@@ -33,13 +33,13 @@ namespace App.Nodes
             {
                 return target;
             }
-            // num ends at the last '/' seen up to the first differing character; num3 is the index
-            // just past it.
+            // num ends at the last '/' that both share before the first differing character; num3
+            // is the index just past it.
             int num = 0;
             int num2 = Math.Min(source.Length, target.Length);
             for (int i = 0; i < num2; i++)
             {
-                if (source[i] == '/')
+                if (source[i] == '/' && target[i] == '/')
                 {
                     num = i;
                 }
