@@ -115,7 +115,7 @@ namespace App.Records
 					value2 = "center";
 					break;
 				case PhoneticAlignment.Distributed:
-					value2 = "Distributed";
+					value2 = "distributed";
 					break;
 				case PhoneticAlignment.NoControl:
 					value2 = "noControl";
