@@ -1991,7 +1991,7 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 7)
 			{
 				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
 				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
@@ -2050,7 +2050,7 @@ namespace App.Shapes
 			float x2 = 0f;
 			float y1 = 0f;
 			float y2 = 0f;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 3)
 			{
 				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
 				x2 = Convert.ToSingle(shape.adjustValues.Values[3]) / 100000f * (float)shape.Width;
@@ -2099,7 +2099,7 @@ namespace App.Shapes
 			float y1 = 0f;
 			float x2 = 0f;
 			float y2 = 0f;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 5)
 			{
 				x3 = Convert.ToSingle(shape.adjustValues.Values[5]) / 100000f * (float)shape.Width;
 				y3 = Convert.ToSingle(shape.adjustValues.Values[4]) / 100000f * (float)shape.Height;
@@ -2158,7 +2158,7 @@ namespace App.Shapes
 			float y3 = 0f;
 			float x4 = 0f;
 			float y4 = 0f;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 7)
 			{
 				x1 = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * (float)shape.Width;
 				y1 = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * (float)shape.Height;
@@ -2223,7 +2223,7 @@ namespace App.Shapes
 			float adjustY = 0f;
 			float extraWidth = 0f;
 			float extraHeight = 0f;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 1)
 			{
 				adjustX = Convert.ToSingle(shape.adjustValues.Values[0]) / 100000f * width;
 				adjustY = Convert.ToSingle(shape.adjustValues.Values[1]) / 100000f * height;
@@ -2455,7 +2455,7 @@ namespace App.Shapes
 		{
 			long adjust1 = 0L;
 			long adjust2 = 0L;
-			if (shape.adjustValues != null)
+			if (shape.adjustValues != null && shape.adjustValues.Values.Count > 1)
 			{
 				adjust1 = Convert.ToInt64(shape.adjustValues.Values[0]);
 				adjust2 = Convert.ToInt64(shape.adjustValues.Values[1]);
