@@ -144,15 +144,7 @@ namespace Cells.Tests
 			Chart chart = MakeChart(ChartType.Radar, 1, 2, 3);
 			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
 			{
-				int side = Math.Min(bitmap.Width * 8 / 10, bitmap.Height * 8 / 10);
-				int centerX = bitmap.Width / 10 + bitmap.Width * 8 / 10 / 2;
-				int centerY = bitmap.Height / 10 + bitmap.Height * 8 / 10 / 2;
-				int top = 0;
-				while (top < centerY && bitmap.GetPixel(centerX, top).ToArgb() != First.ToArgb())
-				{
-					top++;
-				}
-				Assert.InRange(centerY - top, side / 6 - 2, side / 6 + 2);
+				AssertFirstSeriesCrossesAtAThird(bitmap);
 			}
 			// A second series shorter than the first (B1:B2 = 2, 2) draws its line up to its last
 			// value in the second palette colour; the first series stays where it was.
@@ -160,6 +152,12 @@ namespace Cells.Tests
 			chart.Worksheet.Cells["B2"].PutValue(2);
 			chart.NSeries.Add("B1:B2", true);
 			using (Bitmap bitmap = chart.ToImage(new ImageOrPrintOptions()))
+			{
+				AssertFirstSeriesCrossesAtAThird(bitmap);
+				Assert.True(CountColor(bitmap, Second) > 20);
+			}
+
+			void AssertFirstSeriesCrossesAtAThird(Bitmap bitmap)
 			{
 				int side = Math.Min(bitmap.Width * 8 / 10, bitmap.Height * 8 / 10);
 				int centerX = bitmap.Width / 10 + bitmap.Width * 8 / 10 / 2;
@@ -170,7 +168,6 @@ namespace Cells.Tests
 					top++;
 				}
 				Assert.InRange(centerY - top, side / 6 - 2, side / 6 + 2);
-				Assert.True(CountColor(bitmap, Color.FromArgb(0x99, 0x33, 0x66)) > 20);
 			}
 		}
 

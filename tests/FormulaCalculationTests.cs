@@ -178,9 +178,6 @@ namespace Cells.Tests
 			for (int i = 1; i <= 8; i++)
 			{
 				link.GetSheetRows(0).SetValue(0, i, i * 10.0);
-			}
-			for (int i = 1; i <= 8; i++)
-			{
 				link.GetSheetRows(0).SetValue(i, 0, i * 10.0);
 			}
 			workbook.Worksheets.GetExternalLinks().Add(link);
