@@ -277,6 +277,15 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void AnAmpersandThatStartsNoEntityEndsItsValueAtTheQuote()
+		{
+			string sheet = "<table:table table:name=\"Q&A\" table:print=\"false\"><table:table-row><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
+			Assert.Equal("Q&A", workbook.Worksheets[0].Name);
+			Assert.Equal("x", workbook.Worksheets[0].Cells["A1"].Value);
+		}
+
+		[Fact]
 		public void APackageOfAnotherDocumentKindIsRefused()
 		{
 			Assert.Throws<CellsException>(() => new Workbook(MakeOds("application/vnd.oasis.opendocument.text", "", null), LoadFormat.ODS));

@@ -1705,16 +1705,17 @@ namespace Markup
 					terminated = true;
 					break;
 				}
-				// These chars show the '&' is not an entity; charIndex steps back so the caller's
-				// scan reads that char itself.
+				// These chars show the '&' is not an entity; charIndex goes back to the '&' so the
+				// caller's scan reads the chars after it itself.
 				if (c == '/' || c == '<' || c == '>')
 				{
-					this.charIndex--;
+					this.charIndex = start;
 					return;
 				}
 			}
 			if (!terminated)
 			{
+				this.charIndex = start;
 				return;
 			}
 			// length now counts '&' through ';'; e.g. "&lt;" gives 4, and "&;" gives 2, which is
@@ -1736,6 +1737,7 @@ namespace Markup
 						int digit = HexDigits.GetDigitValue(this.CharBuffer[start + i]);
 						if (digit < 0)
 						{
+							this.charIndex = start;
 							return;
 						}
 						code = (code << 4) + digit;
@@ -1747,6 +1749,7 @@ namespace Markup
 					{
 						if (!char.IsDigit(this.CharBuffer[start + i]))
 						{
+							this.charIndex = start;
 							return;
 						}
 						code = code * 10 + (int)(this.CharBuffer[start + i] - '0');
@@ -1800,6 +1803,10 @@ namespace Markup
 				this.BufferLength -= length;
 				this.charIndex = start;
 				this.CharBuffer[this.BufferLength] = '\0';
+			}
+			else
+			{
+				this.charIndex = start;
 			}
 		}
 
