@@ -1614,9 +1614,9 @@ namespace Markup
 				case XmlNodeKind.EndElement:
 					parent = parent.Parent;
 					depth--;
-					// Takes back the mode saved for the element being closed, the one at the new
-					// depth.
-					this.RawTextMode = this.WhitespaceStack[depth];
+					// Takes back the mode saved for the parent of the element being closed, the
+					// one below the new depth; at depth 0 the mode from before the tree.
+					this.RawTextMode = (depth > 0) ? this.WhitespaceStack[depth - 1] : savedRawTextMode;
 					break;
 				}
 			}
