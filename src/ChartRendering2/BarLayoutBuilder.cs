@@ -50,8 +50,8 @@ namespace ChartRendering2
                 return BuildClusteredBarRectsByDate(graphics, chart, series, plotRect, baseLine, crossValue);
             }
             // On a logarithmic axis the max, min and crossing value are all passed through
-            // method_9, so the error bar lengths and the crossing position use the same scale. The
-            // bar length itself below still divides by the raw MaxValue - MinValue.
+            // method_9, so the bar length, the error bar lengths and the crossing position use the
+            // same scale.
             double maxValue = valueAxis.IsLogarithmic ? valueAxis.method_9(valueAxis.MaxValue) : (double)valueAxis.MaxValue;
             double minValue = valueAxis.IsLogarithmic ? valueAxis.method_9(valueAxis.MinValue) : (double)valueAxis.MinValue;
             crossValue = valueAxis.IsLogarithmic ? valueAxis.method_9(crossValue) : crossValue;
@@ -133,7 +133,7 @@ namespace ChartRendering2
                     // The sign carries direction. crossValue 0, value 50, axis 0..100, width 400
                     // gives -200, and the negative result here means the bar grows to the right of
                     // baseLine.
-                    float barLength = (float)(crossValue - value) / (float)(valueAxis.MaxValue - valueAxis.MinValue) * plotRect.Width;
+                    float barLength = (float)(crossValue - value) / (float)(maxValue - minValue) * plotRect.Width;
                     // Bars thinner than one pixel are widened to exactly one pixel in their own
                     // direction so tiny non-zero values stay visible. Only an exact 0 remains
                     // empty.
