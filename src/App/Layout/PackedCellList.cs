@@ -1476,14 +1476,14 @@ namespace App.Layout
 
         public override int InsertCell(int index, CellValue value)
         {
-            // This check runs before BuildIndex, so offsets must already exist when the index is
-            // in range. Otherwise the value is appended.
+            // The index is built before the range check; an index out of range appends the
+            // value.
+            if (dataEnd < 0)
+            {
+                BuildIndex();
+            }
             if (index >= 0 && index < offsets.Count)
             {
-                if (dataEnd < 0)
-                {
-                    BuildIndex();
-                }
                 int length = EncodeEntry(value, -1, 7);
                 int pos = InsertEntry(index, length);
                 Array.Copy(buffer, 0, data, pos, length);
@@ -1507,15 +1507,15 @@ namespace App.Layout
             {
                 return index;
             }
+            if (dataEnd < 0)
+            {
+                BuildIndex();
+            }
             if (index >= 0 && index < offsets.Count)
             {
                 if (count == 1)
                 {
                     return InsertCell(index, values[start]);
-                }
-                if (dataEnd < 0)
-                {
-                    BuildIndex();
                 }
                 // Encodes every entry first, so the row is shifted only once for the combined
                 // length.
