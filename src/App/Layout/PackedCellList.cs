@@ -1455,6 +1455,7 @@ namespace App.Layout
             byte[] encoded = new byte[buffer.Length * values.Length];
             offsets.EnsureCapacity(values.Length);
             int total = 0;
+            int first = offsets.Count;
             count += start;
             for (; start < count; start++)
             {
@@ -1471,7 +1472,7 @@ namespace App.Layout
             dataEnd += total;
             UpdateTail();
             BumpVersion();
-            return offsets.Count - values.Length;
+            return first;
         }
 
         public override int InsertCell(int index, CellValue value)
