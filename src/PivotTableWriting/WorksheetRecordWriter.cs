@@ -94,15 +94,15 @@ internal class WorksheetRecordWriter
 			StringRecord drawingRecord = new StringRecord(sheetInfo.drawing.relationshipId);
 			drawingRecord.WriteTo(buffer);
 		}
-		if (sheetInfo.headerFooterLegacyDrawing.relationshipId != null)
-		{
-			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.headerFooterLegacyDrawing.relationshipId);
-			legacyDrawingFooterRecord.WriteTo(buffer);
-		}
 		if (sheetInfo.legacyDrawing.relationshipId != null)
 		{
 			LegacyDrawingRecord legacyDrawingRecord = new LegacyDrawingRecord(sheetInfo.legacyDrawing.relationshipId);
 			legacyDrawingRecord.WriteTo(buffer);
+		}
+		if (sheetInfo.headerFooterLegacyDrawing.relationshipId != null)
+		{
+			LegacyDrawingHeaderFooterRecord legacyDrawingFooterRecord = new LegacyDrawingHeaderFooterRecord(sheetInfo.headerFooterLegacyDrawing.relationshipId);
+			legacyDrawingFooterRecord.WriteTo(buffer);
 		}
 		if (sheetInfo.backgroundId != null)
 		{
