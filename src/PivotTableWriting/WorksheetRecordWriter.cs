@@ -441,8 +441,8 @@ internal class WorksheetRecordWriter
 
 	private void WritePageSetup(PageSetup pageSetup, string printerSettingsId, HorizontalPageBreakCollection horizontalPageBreaks, VerticalPageBreakCollection verticalPageBreaks)
 	{
-		// Print options, margins and page setup are written before page breaks, and the header and
-		// footer after them; this order is kept for the sheet and for every custom view.
+		// Print options, margins, page setup and the header and footer are written before page
+		// breaks; this order is kept for the sheet and for every custom view.
 		if (pageSetup != null)
 		{
 			PrintOptionsRecord printOptions = new PrintOptionsRecord(pageSetup);
@@ -451,6 +451,7 @@ internal class WorksheetRecordWriter
 			margins.WriteTo(buffer);
 			PageSetupRecord pageSetupRecord = new PageSetupRecord(pageSetup, printerSettingsId);
 			pageSetupRecord.WriteTo(buffer);
+			WriteHeaderFooter(pageSetup);
 		}
 		if (horizontalPageBreaks != null && horizontalPageBreaks.Count > 0)
 		{
@@ -477,10 +478,6 @@ internal class WorksheetRecordWriter
 			}
 			BinaryRecord endColumnBreaks = new BinaryRecord(395);
 			endColumnBreaks.WriteTo(buffer);
-		}
-		if (pageSetup != null)
-		{
-			WriteHeaderFooter(pageSetup);
 		}
 	}
 
