@@ -89,9 +89,9 @@ namespace App.Records
 				PhoneticRun run = phonetic.runs[i];
 				writer.StartElement("rPh");
 				writer.WriteNamespacedAttributeString("sb", null, StringIdResolver.IntToString(run.baseStart));
-				// The end index is inclusive; a run starting at 3 with length 2 gives sb 3 and eb
-				// 4.
-				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.IntToString(run.baseStart + run.baseLength - 1));
+				// The end index is exclusive; a run starting at 3 with length 2 gives sb 3 and eb
+				// 5.
+				writer.WriteNamespacedAttributeString("eb", null, StringIdResolver.IntToString(run.baseStart + run.baseLength));
 				SharedStringTableWriter.WriteText(writer, run.text);
 				writer.EndElementAuto();
 			}
