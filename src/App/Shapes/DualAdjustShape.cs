@@ -19,14 +19,14 @@ namespace App.Shapes
 		{
 			long adjust1 = 0L;
             long adjust2 = 0L;
-			// A non-empty adjustment list must hold at least two values, or reading index 1
-			// throws. With no list, or an empty one, both values default to 50000.
+			// With no list, or an empty one, both values default to 50000; a lone first value
+			// leaves the second at 50000.
 			if (Shape.adjustValues != null)
 			{
 				if (Shape.adjustValues.Values.Count > 0)
 				{
 					adjust1 = Convert.ToInt64(Shape.adjustValues.Values[0]);
-					adjust2 = Convert.ToInt64(Shape.adjustValues.Values[1]);
+					adjust2 = Shape.adjustValues.Values.Count > 1 ? Convert.ToInt64(Shape.adjustValues.Values[1]) : 50000L;
 				}
 				else
 				{

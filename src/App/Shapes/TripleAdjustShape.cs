@@ -19,16 +19,15 @@ namespace App.Shapes
 			long adjust1 = 0L;
 			long adjust2 = 0L;
 			long adjust3 = 0L;
-			// A non-empty adjustment list must hold three values, or the indexer throws. The
-			// defaults are -25532, -670584 and 75000, so the first two fall outside the 0 to
-			// 100000 span.
+			// Values missing from a shorter list keep their defaults. The defaults are -25532,
+			// -670584 and 75000, so the first two fall outside the 0 to 100000 span.
 			if (Shape.adjustValues != null)
 			{
 				if (Shape.adjustValues.Values.Count > 0)
 				{
 					adjust1 = Convert.ToInt64(Shape.adjustValues.Values[0]);
-					adjust2 = Convert.ToInt64(Shape.adjustValues.Values[1]);
-					adjust3 = Convert.ToInt64(Shape.adjustValues.Values[2]);
+					adjust2 = Shape.adjustValues.Values.Count > 1 ? Convert.ToInt64(Shape.adjustValues.Values[1]) : -670584L;
+					adjust3 = Shape.adjustValues.Values.Count > 2 ? Convert.ToInt64(Shape.adjustValues.Values[2]) : 75000L;
 				}
 				else
 				{
