@@ -55,8 +55,9 @@ namespace App.Shapes
 			// The shift narrows each edge by twice its absolute value. For example, a width of 200
 			// with a shift of 10 gives a wave width of 180.
 			float waveWidth = width - 2f * Math.Abs(shift);
-			// A path is built only when both flips agree. When only one flip is set, the returned
-			// path is empty and nothing is drawn.
+			// When the flips agree, the top edge runs left to right. When exactly one flip is set,
+			// the branches below mirror the path: the top edge runs right to left and the bottom
+			// edge left to right.
 			if (this.Shape.IsFlippedHorizontally() == this.Shape.IsFlippedVertically())
 			{
 				if (shift >= 0f)
@@ -71,6 +72,18 @@ namespace App.Shapes
 					path.AddBezier(x + waveWidth, y + height - amplitude, x + waveWidth / 2f, y + height + 2f * amplitude, x + waveWidth / 2f, y + height - 4f * amplitude, x, y + height - amplitude);
 					path.CloseFigure();
 				}
+			}
+			else if (shift >= 0f)
+			{
+				path.AddBezier(x + width, y + amplitude, x + 2f * Math.Abs(shift) + waveWidth / 2f, y - 2f * amplitude, x + 2f * Math.Abs(shift) + waveWidth / 2f, y + 4f * amplitude, x + 2f * Math.Abs(shift), y + amplitude);
+				path.AddBezier(x, y + height - amplitude, x + waveWidth / 2f, y + height + 2f * amplitude, x + waveWidth / 2f, y + height - 4f * amplitude, x + waveWidth, y + height - amplitude);
+				path.CloseFigure();
+			}
+			else
+			{
+				path.AddBezier(x + waveWidth, y + amplitude, x + waveWidth / 2f, y - 2f * amplitude, x + waveWidth / 2f, y + 4f * amplitude, x, y + amplitude);
+				path.AddBezier(x + 2f * Math.Abs(shift), y + height - amplitude, x + 2f * Math.Abs(shift) + waveWidth / 2f, y + height + 2f * amplitude, x + 2f * Math.Abs(shift) + waveWidth / 2f, y + height - 4f * amplitude, x + width, y + height - amplitude);
+				path.CloseFigure();
 			}
 			return path;
 		}
