@@ -1056,9 +1056,9 @@ namespace App.Shapes
 		{
 			LineFormat lineFormat = shape.Line;
 			ArrayList points = new ArrayList();
-			// Directions 1 and 4 run along the top-left to bottom-right diagonal. Directions 2 and
-			// 3 run along the bottom-left to top-right diagonal.
-			if (shape.FlipMode == 1 || shape.FlipMode == 4)
+			// Directions 1 and 3 run along the top-left to bottom-right diagonal. Directions 2 and
+			// 4 run along the bottom-left to top-right diagonal.
+			if (shape.FlipMode == 1 || shape.FlipMode == 3)
 			{
 				points.Add(new PointF(shape.X, shape.Y));
 				points.Add(new PointF(shape.GetBounds().Right, shape.GetBounds().Bottom));
