@@ -36,7 +36,7 @@ namespace Shapes
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] array = new PointF[3];
 			int index;
-			// Flips 1 and 4 draw point-up; flips 2 and 3 mirror y within the enlarged height,
+			// Flips 1 and 4 draw point-up; flips 2 and 3 mirror y within the bounds,
 			// giving point-down. Any other flip value yields an empty path.
 			switch (this.info.FlipMode)
 			{
@@ -56,9 +56,9 @@ namespace Shapes
 			case 3:
 				for (index = 0; index < 5; index++)
 				{
-					array[0] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(18 + index * 72))) * (double)width / 2.0)), (float)((int)((double)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(18 + index * 72))) * (double)height / 2.0)))));
-					array[1] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(54 + index * 72))) * (double)innerWidth / 2.0)), (float)((int)((double)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(54 + index * 72))) * (double)innerHeight / 2.0)))));
-					array[2] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(18 + (index + 1) * 72))) * (double)width / 2.0)), (float)((int)((double)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(18 + (index + 1) * 72))) * (double)height / 2.0)))));
+					array[0] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(18 + index * 72))) * (double)width / 2.0)), (float)((int)((double)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(18 + index * 72))) * (double)height / 2.0)))));
+					array[1] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(54 + index * 72))) * (double)innerWidth / 2.0)), (float)((int)((double)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(54 + index * 72))) * (double)innerHeight / 2.0)))));
+					array[2] = new PointF((float)((int)((double)(x + width / 2f) + Math.Cos(AngleMath.ToRadians((double)(18 + (index + 1) * 72))) * (double)width / 2.0)), (float)((int)((double)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians((double)(18 + (index + 1) * 72))) * (double)height / 2.0)))));
 					graphicsPath.AddLine(array[0], array[1]);
 					graphicsPath.AddLine(array[1], array[2]);
 				}

@@ -78,7 +78,7 @@ namespace App.Shapes
 			x = (float)((double)x - (double)width * (1.0 - Math.Cos(AngleMath.ToRadians(18.0))) / 2.0);
 			GraphicsPath graphicsPath = new GraphicsPath();
 			PointF[] points = new PointF[3];
-			// Flip modes 1 and 4 draw upright and 2 and 3 mirror y within the enlarged height. Any
+			// Flip modes 1 and 4 draw upright and 2 and 3 mirror y within the bounds. Any
 			// other value yields an empty path.
 			switch (Shape.FlipMode)
 			{
@@ -102,9 +102,9 @@ namespace App.Shapes
 			{
 				for (int j = 0; j < 5; j++)
 				{
-					points[0] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(18 + j * 72)) * width / 2.0)), (float)((int)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians(18 + j * 72)) * height / 2.0))));
-					points[1] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(54 + j * 72)) * innerWidth / 2.0)), (float)((int)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians(54 + j * 72)) * innerHeight / 2.0))));
-					points[2] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(18 + (j + 1) * 72)) * width / 2.0)), (float)((int)(y + height - (height / 2f + -Math.Sin(AngleMath.ToRadians(18 + (j + 1) * 72)) * height / 2.0))));
+					points[0] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(18 + j * 72)) * width / 2.0)), (float)((int)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians(18 + j * 72)) * height / 2.0))));
+					points[1] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(54 + j * 72)) * innerWidth / 2.0)), (float)((int)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians(54 + j * 72)) * innerHeight / 2.0))));
+					points[2] = new PointF((float)((int)(x + width / 2f + Math.Cos(AngleMath.ToRadians(18 + (j + 1) * 72)) * width / 2.0)), (float)((int)(y + bounds.Height - (height / 2f + -Math.Sin(AngleMath.ToRadians(18 + (j + 1) * 72)) * height / 2.0))));
 					graphicsPath.AddLine(points[0], points[1]);
 					graphicsPath.AddLine(points[1], points[2]);
 				}
