@@ -551,7 +551,7 @@ namespace App.Shapes
 						}
 						// The row != y test keeps an over-long word from leaving an empty column.
 						// A word taller than the box still begins at the top.
-						if (row != y && row + cellSize.Height * (float)word.Length > height)
+						if (row != y && row + cellSize.Height * (float)word.Length > y + height)
 						{
 							if (direction == TextDirection.RightToLeft)
 							{
@@ -692,7 +692,7 @@ namespace App.Shapes
 						if (i == matches.Count - 1)
 						{
 							word = text.Substring(matches[i].Index + matches[i].Length, text.Length - (matches[i].Index + matches[i].Length));
-							if (row != y && row + cellSize.Height * (float)word.Length > height)
+							if (row != y && row + cellSize.Height * (float)word.Length > y + height)
 							{
 								if (direction == TextDirection.RightToLeft)
 								{
