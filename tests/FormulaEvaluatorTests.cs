@@ -110,6 +110,7 @@ namespace Cells.Tests
 			Assert.Equal(0.087536, Math.Round((double)Calculate("=YIELD(DATE(2008,2,15),DATE(2008,6,15),0.0575,99,100,2,0)"), 6));
 			Assert.Equal(100.0, Calculate("=ACCRINT(DATE(2020,1,1),DATE(2020,7,1),DATE(2021,1,1),0.1,1000,2,0)"));
 			Assert.Equal(75.0, Calculate("=ACCRINT(DATE(2020,1,1),DATE(2020,4,1),DATE(2020,10,1),0.1,1000,4,0)"));
+			Assert.Equal(110.0, Calculate("=COUPDAYSNC(DATE(2011,1,25),DATE(2011,11,15),2,4)"));
 		}
 
 		[Fact]

@@ -640,9 +640,7 @@ namespace App.Formatting.Tokens {
                     days = ActualDays(settlement, NextCouponDate(settlement, maturity, frequency, basis));
                     break;
                 case 4:
-                    // The next coupon date comes first here, so on basis 4 the count runs from the
-                    // coupon date back to settlement.
-                    days = Days360European(NextCouponDate(settlement, maturity, frequency, basis), settlement);
+                    days = Days360European(settlement, NextCouponDate(settlement, maturity, frequency, basis));
                     break;
             }
             return days;
