@@ -111,6 +111,8 @@ namespace Cells.Tests
 			Assert.Equal(100.0, Calculate("=ACCRINT(DATE(2020,1,1),DATE(2020,7,1),DATE(2021,1,1),0.1,1000,2,0)"));
 			Assert.Equal(75.0, Calculate("=ACCRINT(DATE(2020,1,1),DATE(2020,4,1),DATE(2020,10,1),0.1,1000,4,0)"));
 			Assert.Equal(110.0, Calculate("=COUPDAYSNC(DATE(2011,1,25),DATE(2011,11,15),2,4)"));
+			Assert.Equal(1.125, (double)Calculate("=DOLLARDE(1.1,8)"), 10);
+			Assert.Equal(1.1, (double)Calculate("=DOLLARFR(1.125,8)"), 10);
 		}
 
 		[Fact]

@@ -1313,7 +1313,7 @@ namespace App.Formatting.Tokens {
             double integer = (int)fractionalDollar;
             double part = fractionalDollar % 1;
 
-            double ret = integer + (part / fraction) * 100;
+            double ret = integer + (part / fraction) * System.Math.Pow(10, 1 + (int)System.Math.Floor(System.Math.Log10(fraction)));
             return ret;
         }
 
@@ -1326,7 +1326,7 @@ namespace App.Formatting.Tokens {
             double integer = (int)decimalDollar;
             double part = decimalDollar % 1;
             // Inverse of the conversion above: 1.125 with 16 gives 1 + 0.125*16/100 = 1.02.
-            double ret = integer + part * fraction / 100;
+            double ret = integer + part * fraction / System.Math.Pow(10, 1 + (int)System.Math.Floor(System.Math.Log10(fraction)));
             return ret;
         }
 
