@@ -302,6 +302,13 @@ namespace Formulas
 			num = store.FindCellEntry(buffer, num, (short)minColumn, true, true);
 			maxColumn = buffer.Column - firstColumn;
 			minColumn -= firstColumn;
+			// Only one cell is occupied, which puts the view in the single-cell mode: the other
+			// methods answer from the cached node, so it is read here.
+			if (minColumn == maxColumn)
+			{
+				current = FindElement(store, minColumn + firstColumn);
+				currentColumn = minColumn;
+			}
 		}
 	}
 }
