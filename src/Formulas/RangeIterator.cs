@@ -248,7 +248,7 @@ class RangeIterator : ICellIterator
 
 	public ICellIterator GetRow(int row)
 	{
-		if (firstRow == lastRow)
+		if (firstRow == lastRow && firstSheet == lastSheet)
 		{
 			return this;
 		}
