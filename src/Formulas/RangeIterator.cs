@@ -153,6 +153,11 @@ class RangeIterator : ICellIterator
 		currentSheet = firstSheet + row / rowsPerSheet;
 		currentRow = firstRow + row % rowsPerSheet;
 		currentColumn = firstColumn + column;
+		// A row past the last sheet returns false.
+		if (currentSheet > lastSheet)
+		{
+			return false;
+		}
 		// An offset past the last column moves to the start of the next row, and past the last
 		// sheet returns false.
 		if (currentColumn > lastColumn)
