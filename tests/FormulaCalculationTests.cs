@@ -163,8 +163,10 @@ namespace Cells.Tests
 			cells["C2"].Formula = "=SUM([1]Sheet1!A1:A3)";
 			cells["C3"].Formula = "=SUMPRODUCT([1]Sheet1!A1:B3*1)";
 			cells["C4"].Formula = "=SUMPRODUCT([1]Sheet1!B1:C1,{1,1})";
+			cells["C5"].Formula = "=SUMPRODUCT([1]Sheet1!A1:B3)";
+			cells["C6"].Formula = "=SUMIF([1]Sheet1!A1:B1,\">2\")";
 			workbook.CalculateFormula();
-			Assert.Equal(new object[] { 8.0, 5.0, 8.0, 3.0 }, new object[] { cells["C1"].Value, cells["C2"].Value, cells["C3"].Value, cells["C4"].Value });
+			Assert.Equal(new object[] { 8.0, 5.0, 8.0, 3.0, 8.0, 8.0 }, new object[] { cells["C1"].Value, cells["C2"].Value, cells["C3"].Value, cells["C4"].Value, cells["C5"].Value, cells["C6"].Value });
 		}
 
 		[Fact]

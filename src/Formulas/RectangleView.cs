@@ -334,7 +334,7 @@ namespace Formulas
 			return currentRow * (lastColumn - firstColumn + 1) + currentColumn;
 		}
 
-		public override ICellIterator GetColumn(int rowOffset)
+		public override ICellIterator GetRow(int rowOffset)
 		{
 			int num = rows.LowerBoundIndex(rowOffset + firstRow);
 			if (num < 0)
@@ -346,7 +346,7 @@ namespace Formulas
 			return new SingleRowView(context, rows.RowAt(num), firstColumn, lastColumn);
 		}
 
-		public override ICellIterator GetRow(int columnOffset)
+		public override ICellIterator GetColumn(int columnOffset)
 		{
 			return new SingleColumnView(context, rows, columnOffset + firstColumn, firstRow, lastRow);
 		}
