@@ -453,7 +453,7 @@ namespace Formulas
 			case FunctionId.AverageIf:
 			{
 				ICellIterator range = FormulaOperations.GetNodeAsRange(args[0], context);
-				ICellIterator sumRange = args.Length > 2 && args[2] != null ? FormulaOperations.GetNodeAsRange(args[2], context) : FormulaOperations.GetNodeAsRange(args[0], context);
+				ICellIterator sumRange = FormulaOperations.GetNodeAsRange(args.Length > 2 && args[2] != null ? args[2] : args[0], context);
 				return new SumAggregator(context, new OperatorBase[] { FormulaOperations.BuildCriteria(args[1], context) }, id == FunctionId.AverageIf).Process(new ICellIterator[] { sumRange, range }, new bool[2]);
 			}
 			case FunctionId.CountIfs:
