@@ -113,6 +113,8 @@ namespace Cells.Tests
 			Assert.Equal(110.0, Calculate("=COUPDAYSNC(DATE(2011,1,25),DATE(2011,11,15),2,4)"));
 			Assert.Equal(1.125, (double)Calculate("=DOLLARDE(1.1,8)"), 10);
 			Assert.Equal(1.1, (double)Calculate("=DOLLARFR(1.125,8)"), 10);
+			Assert.Equal(108.0, (double)Calculate("=VDB(1000,0,5,4,5)"), 10);
+			Assert.Equal(51.84, (double)Calculate("=VDB(1000,0,5,4,5,2,TRUE)"), 10);
 		}
 
 		[Fact]

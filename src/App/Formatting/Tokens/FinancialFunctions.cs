@@ -1277,6 +1277,9 @@ namespace App.Formatting.Tokens {
 
             for (int index = 1; index <= periods; index++) {
                 depreciation = System.Math.Min((cost - total) * rate, cost - total - salvage);
+                // Unless told not to, take straight-line over the life left once it is larger.
+                if (!noSwitch)
+                    depreciation = System.Math.Max(depreciation, (cost - total - salvage) / System.Math.Max(life - index + 1, 1));
 
                 if (startPeriod < index)
                     sum += depreciation;
