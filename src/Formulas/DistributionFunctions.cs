@@ -404,7 +404,9 @@ namespace Formulas
 			Array.Copy(values, start, range, 0, end - start);
 			double variance = DistributionFunctions.SampleVariance(range, 1, range.Length);
 			double z = (average - mean) / Math.Sqrt(variance / (double)range.Length);
-			return 1.0 - FinancialMath.StandardNormalDistribution(z);
+			// Gives the right-tail probability under Student's t with n - 1 degrees of freedom.
+			double tail = StudentT.TailProbability(Math.Abs(z), (double)(range.Length - 1), 1);
+			return z < 0.0 ? 1.0 - tail : tail;
 		}
 
 		/// <summary>
