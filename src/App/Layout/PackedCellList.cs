@@ -1256,8 +1256,12 @@ namespace App.Layout
                 capacity *= 14;
                 if (blockEnd - first > capacity)
                 {
+                    if (dataEnd < 0)
+                    {
+                        BuildIndex();
+                    }
                     blockId = storage.FindRangeChecked(blockId, blockOffset, first, blockEnd, capacity, true);
-                    Reload();
+                    first += Reload();
                 }
             }
             if (dataEnd > first)
