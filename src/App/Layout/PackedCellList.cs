@@ -980,9 +980,8 @@ namespace App.Layout
                 {
                     return -1;
                 }
-                // The clamp sets start to Count rather than Count-1. FindIndex would then read
-                // past the stored offsets.
-                start = offsets.Count;
+                // The clamp sets start to the last entry, Count-1, as FindIndexInRange does.
+                start = offsets.Count - 1;
             }
             int found = FindIndex(start);
             if (key == found)
