@@ -1187,7 +1187,7 @@ namespace App.Layout
                 }
                 first = 0;
             }
-            else if (last < 0)
+            if (last < 0)
             {
                 last = offsets.Count;
             }
