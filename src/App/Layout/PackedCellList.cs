@@ -1575,13 +1575,13 @@ namespace App.Layout
                     index = offsets.Count;
                 }
                 PackedCellList other = (PackedCellList)source;
+                if (other.dataEnd < 0)
+                {
+                    other.BuildIndex();
+                }
                 if (start < 0)
                 {
                     start = 0;
-                    if (other.dataEnd < 0)
-                    {
-                        other.BuildIndex();
-                    }
                 }
                 int length = start + count;
                 if (length < other.offsets.Count)
