@@ -177,11 +177,14 @@ namespace Cells.Tests
 			cells["A3"].PutValue(3);
 			cells["B1"].SetArrayFormula("=A1:A3*10", 3, 1);
 			cells["C1"].SetArrayFormula("=SUM(A1:A3*A1:A3)", 1, 1);
+			// A4 and A5 have no stored row on either side of the &.
+			cells["D1"].SetArrayFormula("=A3:A5&A3:A5", 3, 1);
 			Assert.Equal(20.0, Calculate(workbook, "=B2"));
 			Assert.Equal(10.0, cells["B1"].Value);
 			Assert.Equal(20.0, cells["B2"].Value);
 			Assert.Equal(30.0, cells["B3"].Value);
 			Assert.Equal(14.0, Calculate(workbook, "=C1"));
+			Assert.Equal("33|", Calculate(workbook, "=D1&\"|\"&D2"));
 		}
 
 		[Fact]

@@ -360,11 +360,10 @@ namespace App.Calculation
 				bool isNull = value == null;
 				if (isNull)
 				{
-					// This calls ToString on the second element with no null check, so that
-					// element must be present here.
+					// A null second element as well gives empty text.
 					result[i] = new object[]
 					{
-						second.GetValue(i).ToString()
+						(second.GetValue(i) == null) ? "" : second.GetValue(i).ToString()
 					};
 				}
 				else
