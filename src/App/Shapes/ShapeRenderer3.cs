@@ -492,6 +492,10 @@ namespace App.Shapes
 		/// </summary>
 		public static void DrawWrappedText(IGraphicsContext graphics, string text, Font font, Color color, float x, float y, float width, float height, TextAlignment alignment, TextAlignment lineAlignment, TextDirection direction)
 		{
+			if (text == null)
+			{
+				return;
+			}
 			// The block is measured first so that it can be placed inside the box before drawing.
 			// lineAlignment moves it horizontally and alignment moves it vertically, because the
 			// text axes are turned.
