@@ -179,12 +179,17 @@ namespace Cells.Tests
 			cells["C1"].SetArrayFormula("=SUM(A1:A3*A1:A3)", 1, 1);
 			// A4 and A5 have no stored row on either side of the &.
 			cells["D1"].SetArrayFormula("=A3:A5&A3:A5", 3, 1);
+			// Here the row is missing on one side only.
+			cells["E1"].SetArrayFormula("=A1:A3&A3:A5", 3, 1);
+			cells["F1"].SetArrayFormula("=A3:A5&A1:A3", 3, 1);
 			Assert.Equal(20.0, Calculate(workbook, "=B2"));
 			Assert.Equal(10.0, cells["B1"].Value);
 			Assert.Equal(20.0, cells["B2"].Value);
 			Assert.Equal(30.0, cells["B3"].Value);
 			Assert.Equal(14.0, Calculate(workbook, "=C1"));
 			Assert.Equal("33|", Calculate(workbook, "=D1&\"|\"&D2"));
+			Assert.Equal("13|2", Calculate(workbook, "=E1&\"|\"&E2"));
+			Assert.Equal("31|2", Calculate(workbook, "=F1&\"|\"&F2"));
 		}
 
 		[Fact]

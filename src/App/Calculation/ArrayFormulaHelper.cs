@@ -348,8 +348,8 @@ namespace App.Calculation
 
 		/// <summary>
 		/// Joins text cell by cell and always returns one array per element of first. A null first
-		/// element yields the second value's text alone. A scalar first element is joined with the
-		/// matching second element.
+		/// element yields the second value's text alone; a row missing on one side only is joined
+		/// as a row of blanks. A scalar first element is joined with the matching second element.
 		/// </summary>
 		internal static object ConcatenateArrays(Array first, Array second)
 		{
@@ -357,6 +357,11 @@ namespace App.Calculation
 			for (int i = 0; i < first.Length; i++)
 			{
 				object value = first.GetValue(i);
+				// A missing first row against a present second row is joined as a row of blanks.
+				if (value == null && second.GetValue(i) is Array)
+				{
+					value = new object[((Array)second.GetValue(i)).Length];
+				}
 				bool isNull = value == null;
 				if (isNull)
 				{
@@ -372,7 +377,8 @@ namespace App.Calculation
 					if (isArray)
 					{
 						Array firstRow = (Array)value;
-						Array secondRow = (Array)second.GetValue(i);
+						// A missing second row is joined as a row of blanks.
+						Array secondRow = (Array)second.GetValue(i) ?? new object[firstRow.Length];
 						// The result row takes the second row's length but is filled only up to
 						// the first row's length, so any extra cells stay null.
 						result[i] = new object[secondRow.Length];
