@@ -286,6 +286,15 @@ namespace Cells.Tests
 		}
 
 		[Fact]
+		public void AnUnquotedValueKeepsItsSlashAndTheElementStaysOpen()
+		{
+			string sheet = "<table:table table:name=\"S\"><table:table-row><table:shapes><table:shape a=x/y><text:p>s</text:p></table:shape></table:shapes><table:table-cell office:value-type=string office:string-value=a/b><text:p>z</text:p></table:table-cell><table:table-cell office:value-type=\"string\"><text:p>x</text:p></table:table-cell></table:table-row></table:table>";
+			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
+			Assert.Equal("a/b", workbook.Worksheets[0].Cells["A1"].Value);
+			Assert.Equal("x", workbook.Worksheets[0].Cells["B1"].Value);
+		}
+
+		[Fact]
 		public void APackageOfAnotherDocumentKindIsRefused()
 		{
 			Assert.Throws<CellsException>(() => new Workbook(MakeOds("application/vnd.oasis.opendocument.text", "", null), LoadFormat.ODS));

@@ -466,7 +466,7 @@ namespace Markup
 					}
 					bool seekingValue = true;
 					// Stays true when the value starts without a quote; such a value ends at
-					// whitespace, '/' or '>'.
+					// whitespace, "/>" or '>'.
 					bool unquoted = true;
 					while (seekingValue)
 					{
@@ -525,10 +525,14 @@ namespace Markup
 							this.RefillBuffer();
 							this.charIndex--;
 							break;
-						// An unquoted value ended by '/' marks the element as empty, as in <a
-						// b=c/>.
+						// An unquoted value ended by "/>" marks the element as empty, as in <a
+						// b=c/>; any other '/' stays in the value, as in <a href=x/y>.
 						case '/':
-							if (unquoted)
+							if (this.charIndex + 1 >= this.BufferLength)
+							{
+								this.EnsureBufferCapacity(1);
+							}
+							if (unquoted && this.CharBuffer[this.charIndex + 1] == '>')
 							{
 								inValue = false;
 								inAttributes = false;
@@ -1067,10 +1071,19 @@ namespace Markup
 								case '>':
 									inTag = false;
 									break;
-								// A '/' inside a start tag is taken as a self-closing mark and
-								// undoes the depth step just made.
+								// A '/' right before the '>' of a start tag is taken as a
+								// self-closing mark and undoes the depth step just made.
 								case '/':
-									depth--;
+									this.charIndex++;
+									if (this.charIndex >= this.BufferLength)
+									{
+										this.RefillOrThrow();
+									}
+									if (this.CharBuffer[this.charIndex] == '>')
+									{
+										depth--;
+									}
+									this.charIndex--;
 									break;
 								case '"':
 								case '\'':
@@ -1494,7 +1507,16 @@ namespace Markup
 								inTag = false;
 								break;
 							case '/':
-								depth--;
+								this.charIndex++;
+								if (this.charIndex >= this.BufferLength)
+								{
+									this.FillBufferKeepingText();
+								}
+								if (this.CharBuffer[this.charIndex] == '>')
+								{
+									depth--;
+								}
+								this.charIndex--;
 								break;
 							case '"':
 							case '\'':
