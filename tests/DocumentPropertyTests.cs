@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Threading.Tasks;
 using System.Xml;
 using Aspose.Cells;
 using Aspose.Cells.Properties;
@@ -292,6 +293,15 @@ namespace Cells.Tests
 			Workbook workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", sheet, null), LoadFormat.ODS);
 			Assert.Equal("a/b", workbook.Worksheets[0].Cells["A1"].Value);
 			Assert.Equal("x", workbook.Worksheets[0].Cells["B1"].Value);
+		}
+
+		[Fact]
+		public void MetaThatEndsAfterACommentInsideAnElementKeepsItsText()
+		{
+			string meta = Meta.Substring(0, Meta.IndexOf("</dc:title>")) + "<!-- c -->";
+			Workbook workbook = null;
+			Assert.True(Task.Run(() => workbook = new Workbook(MakeOds("application/vnd.oasis.opendocument.spreadsheet", "<table:table table:name=\"S\"/>", meta), LoadFormat.ODS)).Wait(20000));
+			Assert.Equal("T", workbook.BuiltInDocumentProperties.Title);
 		}
 
 		[Fact]

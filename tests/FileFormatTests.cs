@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Threading.Tasks;
 using App.Records;
 using Aspose.Cells;
 using Markup;
@@ -86,6 +87,15 @@ namespace Cells.Tests
 			// content.xml is there too: a package with [Content_Types].xml is never taken as ODS.
 			FileFormatInfo info = FileFormatUtil.DetectFileFormat(Zip("[Content_Types].xml", ContentTypes(contentType), "content.xml", "<x/>"));
 			Assert.Equal(expected, info.FileFormatType);
+		}
+
+		[Fact]
+		public void ContentTypesThatEndAfterACommentLeaveTheFormatUnknown()
+		{
+			string types = ContentTypes("application/vnd.example.unknown+xml").Replace("</Types>", "<!-- c -->");
+			FileFormatInfo info = null;
+			Assert.True(Task.Run(() => info = FileFormatUtil.DetectFileFormat(Zip("[Content_Types].xml", types, "content.xml", "<x/>"))).Wait(20000));
+			Assert.Equal(FileFormatType.Unknown, info.FileFormatType);
 		}
 
 		[Fact]

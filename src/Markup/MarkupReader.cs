@@ -1186,7 +1186,8 @@ namespace Markup
 		/// <summary>
 		/// Returns the text content of the current start tag and moves past its end tag. An empty
 		/// element gives "". Child elements throw; comments and declarations between text parts are
-		/// skipped, and CData sections are appended.
+		/// skipped, and CData sections are appended. Input that ends after one of them, before the
+		/// end tag, gives the text read so far.
 		/// </summary>
 		public string ReadElementText()
 		{
@@ -1198,7 +1199,7 @@ namespace Markup
 			this.tokenStart = this.charIndex + 1;
 			string text = this.ReadText();
 			this.ReadTag();
-			while (this.CurrentNode.Kind != XmlNodeKind.EndElement)
+			while (this.CurrentNode.Kind != XmlNodeKind.EndElement && this.CurrentNode.Kind != XmlNodeKind.None)
 			{
 				XmlNodeKind kind = this.CurrentNode.Kind;
 				if (kind == XmlNodeKind.Element)

@@ -338,7 +338,7 @@ namespace Aspose.Cells
 				return true;
 			}
 			reader.Read();
-			while (reader.NodeType() != XmlNodeKind.EndElement)
+			while (reader.NodeType() != XmlNodeKind.EndElement && reader.NodeType() != XmlNodeKind.None)
 			{
 				reader.MoveToContent();
 				// Nodes that are not elements are skipped. Each element is tested by its
