@@ -79,14 +79,14 @@ namespace App.Shapes
 					// Up to eight adjustment values are read; missing ones keep their defaults.
 					// Values are fractions in units of 1/100000 of the shape size, and the pairs are
 					// stored as y then x.
-					x1 = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+					x1 = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 					y1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-					x2 = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-					y2 = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
-					x3 = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-					y3 = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1f * this.Shape.Height;
-					x4 = this.Shape.adjustValues.Values.Count > 7 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-					y4 = this.Shape.adjustValues.Values.Count > 6 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height : 1.12963f * this.Shape.Height;
+					x2 = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+					y2 = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
+					x3 = this.AdjustFraction(5, this.Shape.Width, -0.16667f);
+					y3 = this.AdjustFraction(4, this.Shape.Height, 1f);
+					x4 = this.AdjustFraction(7, this.Shape.Width, -0.08333f);
+					y4 = this.AdjustFraction(6, this.Shape.Height, 1.12963f);
 				}
 				else
 				{
@@ -206,14 +206,14 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				x1 = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				y1 = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				x2 = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				y2 = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
-				x3 = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				y3 = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1f * this.Shape.Height;
-				x4 = this.Shape.adjustValues.Values.Count > 7 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-				y4 = this.Shape.adjustValues.Values.Count > 6 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height : 1.12963f * this.Shape.Height;
+				x2 = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				y2 = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
+				x3 = this.AdjustFraction(5, this.Shape.Width, -0.16667f);
+				y3 = this.AdjustFraction(4, this.Shape.Height, 1f);
+				x4 = this.AdjustFraction(7, this.Shape.Width, -0.08333f);
+				y4 = this.AdjustFraction(6, this.Shape.Height, 1.12963f);
 			}
 			else
 			{

@@ -78,12 +78,12 @@ namespace App.Shapes
 					// Adjustment values are fractions in units of 1/100000 of the shape size, so
 					// 50000 on a 200-wide shape gives 100. Up to six entries are read;
 					// values missing from a shorter list keep their defaults.
-					tipX = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
-					tipY = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-					barX = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+					tipX = this.AdjustFraction(5, this.Shape.Width, -0.46667f);
+					tipY = this.AdjustFraction(4, this.Shape.Height, 1.125f);
+					barX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 					barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-					bendX = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-					bendY = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
+					bendX = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+					bendY = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
 				}
 				else
 				{
@@ -191,12 +191,12 @@ namespace App.Shapes
 			float bendY = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				tipX = this.Shape.adjustValues.Values.Count > 5 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
-				tipY = this.Shape.adjustValues.Values.Count > 4 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-				barX = this.Shape.adjustValues.Values.Count > 1 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				tipX = this.AdjustFraction(5, this.Shape.Width, -0.46667f);
+				tipY = this.AdjustFraction(4, this.Shape.Height, 1.125f);
+				barX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				barY = System.Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = this.Shape.adjustValues.Values.Count > 3 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				bendY = this.Shape.adjustValues.Values.Count > 2 ? System.Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
+				bendX = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				bendY = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
 			}
 			else
 			{

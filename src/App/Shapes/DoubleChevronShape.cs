@@ -102,14 +102,14 @@ namespace App.Shapes
 			{
 				// Items are paired Y then X: [0],[1] is point1 up to [6],[7] is point4, each in
 				// 1/100000 of the size. Missing items keep their defaults.
-				point1X = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				point1X = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				point1Y = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				point2X = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				point2Y = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
-				point3X = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				point3Y = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1f * this.Shape.Height;
-				point4X = this.Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-				point4Y = this.Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height : 1.12963f * this.Shape.Height;
+				point2X = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				point2Y = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
+				point3X = this.AdjustFraction(5, this.Shape.Width, -0.16667f);
+				point3Y = this.AdjustFraction(4, this.Shape.Height, 1f);
+				point4X = this.AdjustFraction(7, this.Shape.Width, -0.08333f);
+				point4Y = this.AdjustFraction(6, this.Shape.Height, 1.12963f);
 			}
 			// The min is taken over three points, then folded with point4. Leaving out the second
 			// step would ignore point4 when sizing the overhang.
@@ -200,14 +200,14 @@ namespace App.Shapes
 			float point4Y = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				point1X = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				point1X = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				point1Y = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				point2X = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				point2Y = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
-				point3X = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				point3Y = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1f * this.Shape.Height;
-				point4X = this.Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(this.Shape.adjustValues.Values[7]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-				point4Y = this.Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(this.Shape.adjustValues.Values[6]) / 100000f * this.Shape.Height : 1.12963f * this.Shape.Height;
+				point2X = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				point2Y = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
+				point3X = this.AdjustFraction(5, this.Shape.Width, -0.16667f);
+				point3Y = this.AdjustFraction(4, this.Shape.Height, 1f);
+				point4X = this.AdjustFraction(7, this.Shape.Width, -0.08333f);
+				point4Y = this.AdjustFraction(6, this.Shape.Height, 1.12963f);
 			}
 			else
 			{

@@ -37,7 +37,7 @@ namespace App.Shapes
 				if (this.Shape.adjustValues.Values.Count > 0)
 				{
 					amplitude = Convert.ToSingle(this.Shape.adjustValues.Values[0]) * height / 100000f;
-					shift = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) * width / 100000f : 0f * width / 100000f;
+					shift = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) * width / 100000f : 0f;
 				}
 				else
 				{

@@ -54,14 +54,14 @@ namespace App.Shapes
 			// size, so 100000 means a full width or height.
 			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width : -0.08333f * Shape.Width;
+				x1 = AdjustFraction(1, Shape.Width, -0.08333f);
 				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
-				x2 = Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
-				y2 = Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height : 0.1875f * Shape.Height;
-				x3 = Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
-				y3 = Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height : 1f * Shape.Height;
-				x4 = Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width : -0.08918f * Shape.Width;
-				y4 = Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height : 1.12963f * Shape.Height;
+				x2 = AdjustFraction(3, Shape.Width, -0.16667f);
+				y2 = AdjustFraction(2, Shape.Height, 0.1875f);
+				x3 = AdjustFraction(5, Shape.Width, -0.16667f);
+				y3 = AdjustFraction(4, Shape.Height, 1f);
+				x4 = AdjustFraction(7, Shape.Width, -0.08918f);
+				y4 = AdjustFraction(6, Shape.Height, 1.12963f);
 			}
 			else
 			{
@@ -161,14 +161,14 @@ namespace App.Shapes
 			float y4 = 0f;
 			if (Shape.adjustValues != null && Shape.adjustValues.Values.Count > 0)
 			{
-				x1 = Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(Shape.adjustValues.Values[1]) / 100000f * Shape.Width : -0.08333f * Shape.Width;
+				x1 = AdjustFraction(1, Shape.Width, -0.08333f);
 				y1 = Convert.ToSingle(Shape.adjustValues.Values[0]) / 100000f * Shape.Height;
-				x2 = Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(Shape.adjustValues.Values[3]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
-				y2 = Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(Shape.adjustValues.Values[2]) / 100000f * Shape.Height : 0.1875f * Shape.Height;
-				x3 = Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(Shape.adjustValues.Values[5]) / 100000f * Shape.Width : -0.16667f * Shape.Width;
-				y3 = Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(Shape.adjustValues.Values[4]) / 100000f * Shape.Height : 1f * Shape.Height;
-				x4 = Shape.adjustValues.Values.Count > 7 ? Convert.ToSingle(Shape.adjustValues.Values[7]) / 100000f * Shape.Width : -0.08918f * Shape.Width;
-				y4 = Shape.adjustValues.Values.Count > 6 ? Convert.ToSingle(Shape.adjustValues.Values[6]) / 100000f * Shape.Height : 1.12963f * Shape.Height;
+				x2 = AdjustFraction(3, Shape.Width, -0.16667f);
+				y2 = AdjustFraction(2, Shape.Height, 0.1875f);
+				x3 = AdjustFraction(5, Shape.Width, -0.16667f);
+				y3 = AdjustFraction(4, Shape.Height, 1f);
+				x4 = AdjustFraction(7, Shape.Width, -0.08918f);
+				y4 = AdjustFraction(6, Shape.Height, 1.12963f);
 			}
 			else
 			{

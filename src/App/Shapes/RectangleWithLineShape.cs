@@ -93,9 +93,9 @@ namespace App.Shapes
 				// A non-empty list holds up to four items, missing ones kept at the defaults:
 				// start Y, start X, end Y, end X, in 1/100000 of the size.
 				startY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				startX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-				endY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-				endX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.38333f * this.Shape.Width;
+				startX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
+				endY = this.AdjustFraction(2, this.Shape.Height, 1.125f);
+				endX = this.AdjustFraction(3, this.Shape.Width, -0.38333f);
 			}
 			float lineStartX = startX;
 			float lineEndX = endX;
@@ -163,9 +163,9 @@ namespace App.Shapes
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
 				startY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				startX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
-				endY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-				endX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.38333f * this.Shape.Width;
+				startX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
+				endY = this.AdjustFraction(2, this.Shape.Height, 1.125f);
+				endX = this.AdjustFraction(3, this.Shape.Width, -0.38333f);
 			}
 			else
 			{

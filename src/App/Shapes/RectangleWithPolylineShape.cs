@@ -94,12 +94,12 @@ namespace App.Shapes
 			}
 			else
 			{
-				startX = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
-				startY = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-				endX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				startX = this.AdjustFraction(5, this.Shape.Width, -0.46667f);
+				startY = this.AdjustFraction(4, this.Shape.Height, 1.125f);
+				endX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				bendY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
+				bendX = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				bendY = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
 			}
 			// The nested ternaries are the min and max of start, bend and end per axis. They
 			// decide the left, right, top and bottom overhang.
@@ -170,12 +170,12 @@ namespace App.Shapes
 			float bendY = 0f;
 			if (this.Shape.adjustValues != null && this.Shape.adjustValues.Values.Count > 0)
 			{
-				startX = this.Shape.adjustValues.Values.Count > 5 ? Convert.ToSingle(this.Shape.adjustValues.Values[5]) / 100000f * this.Shape.Width : -0.46667f * this.Shape.Width;
-				startY = this.Shape.adjustValues.Values.Count > 4 ? Convert.ToSingle(this.Shape.adjustValues.Values[4]) / 100000f * this.Shape.Height : 1.125f * this.Shape.Height;
-				endX = this.Shape.adjustValues.Values.Count > 1 ? Convert.ToSingle(this.Shape.adjustValues.Values[1]) / 100000f * this.Shape.Width : -0.08333f * this.Shape.Width;
+				startX = this.AdjustFraction(5, this.Shape.Width, -0.46667f);
+				startY = this.AdjustFraction(4, this.Shape.Height, 1.125f);
+				endX = this.AdjustFraction(1, this.Shape.Width, -0.08333f);
 				endY = Convert.ToSingle(this.Shape.adjustValues.Values[0]) / 100000f * this.Shape.Height;
-				bendX = this.Shape.adjustValues.Values.Count > 3 ? Convert.ToSingle(this.Shape.adjustValues.Values[3]) / 100000f * this.Shape.Width : -0.16667f * this.Shape.Width;
-				bendY = this.Shape.adjustValues.Values.Count > 2 ? Convert.ToSingle(this.Shape.adjustValues.Values[2]) / 100000f * this.Shape.Height : 0.1875f * this.Shape.Height;
+				bendX = this.AdjustFraction(3, this.Shape.Width, -0.16667f);
+				bendY = this.AdjustFraction(2, this.Shape.Height, 0.1875f);
 			}
 			else
 			{

@@ -191,6 +191,15 @@ internal class ShapeRenderer : IDisposable
 		return matrix;
 	}
 
+	/// <summary>
+	/// The adjust value at index, in 1/100000 of size; a list too short to hold it gives the
+	/// default fraction of size.
+	/// </summary>
+	protected float AdjustFraction(int index, float size, float defaultFraction)
+	{
+		return Shape.adjustValues.Values.Count > index ? Convert.ToSingle(Shape.adjustValues.Values[index]) / 100000f * size : defaultFraction * size;
+	}
+
 	internal virtual GraphicsPath CreatePath(RectangleF bounds)
 	{
 		return new GraphicsPath();
